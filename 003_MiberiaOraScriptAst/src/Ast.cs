@@ -27,7 +27,7 @@ namespace Miberia.Ora.Script.Ast
         /// </para>
         /// </summary>
         public readonly OrasKeyword Recyclebin = null; // RECYCLEBIN
-        public readonly Option<OrasLiteralExpr> OriginalName = null; // OrasLiteralExpr
+        public readonly Option<OrasLiteralExpr> OriginalName = default; // OrasLiteralExpr
 
         public new const string NodeName = "ShowRecyclebinOption";
         private static NodeFactory factory;
@@ -438,6 +438,12 @@ namespace Miberia.Ora.Script.Ast
         /// The unused int parameter only gives this constructor its own signature. It does no
         /// validation and is the one deserialization uses.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OrasShowSingleOption(Choice<OrasShowOptionKeyword, OrasLiteralExpr> showOption) : this(MemberValidation(showOption) ? showOption : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OrasShowSingleOption(Choice<OrasShowOptionKeyword, OrasLiteralExpr> showOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(showOption) ? showOption : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OrasShowSingleOption(
           Choice<OrasShowOptionKeyword, OrasLiteralExpr> showOption,

@@ -8,9 +8,7 @@ namespace Miberia.Ora.Script.Ast
     using Zenletia.Common.Serialization;
     using Miberia.AnsiSql.AST;
     using Miberia.Ora.Sql.Ast;
-    using Miberia.AnsiSql.Emit;
     using Zenletia.Common.Tools;
-    using Miberia.Ora.Sql.AssessmentMode;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
     /// <summary>

@@ -2,7 +2,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Tree;
 using Zenletia.Common.Visitor;
 using System;
 using System.ComponentModel.Composition;
@@ -54,7 +53,7 @@ namespace Miberia.Ora.Script.Ast
         /// statics are used.
         /// </summary>
         private static readonly Nil InitToken = OrasLanguageServices.InitToken;
-        private static readonly int nodeIndex = Comment.GetNodeIndex();
+        private static readonly int nodeIndex = GetNodeIndex();
     }
 
     /// <summary>

@@ -641,7 +641,7 @@ namespace Miberia.Ora.Script.Ast
         
         public override Miberia.AnsiSql.AST.ElementKind GetElementKind()
         {
-            return Miberia.AnsiSql.AST.ElementKind.Terminals + 0;
+            return Miberia.AnsiSql.AST.ElementKind.Append;
         }
         
         [ExcludeFromCodeCoverage]

@@ -1,11 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.Sql.Ast.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -32,7 +29,7 @@ namespace Miberia.Ora.Script.Ast
     
         public override Miberia.AnsiSql.AST.ElementKind GetElementKind()
         {
-            return Miberia.AnsiSql.AST.ElementKind.ArchiveLogCommand;
+            return Miberia.AnsiSql.AST.ElementKind.ArchiveLog;
         }
 
 

@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.Sql.Ast.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -126,7 +126,6 @@ namespace Miberia.Ora.Script.Ast
       // stored wins.
       get { return factory ?? (factory = new NodeFactory()); }
     }
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]

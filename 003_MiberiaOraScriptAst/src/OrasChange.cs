@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.AST;
 using Atoms = Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;using Miberia.Assessment.AssessmentMode.Attributes;
 namespace Miberia.Ora.Script.Ast {

@@ -119,7 +119,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OrasClear Copy(Sequence<OrasClearOption> options = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+		public OrasClear Copy(Sequence<OrasClearOption> options = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// A null argument means keep the current options, so Copy cannot be used to set
 			// options to null.
@@ -129,7 +129,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx) {
+		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) {
 			return OrasEmit.Instance.CreateClear(ctx.Apply(this.Clear), ctx.Apply(this.Options));
 		}
 		#endregion Foundation

@@ -101,7 +101,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OrasClearClause Copy(Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+		public OrasClearClause Copy(Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// With no replaceable members, a copy only rebuilds the keyword and records the copy
 			// for tracking.
@@ -111,7 +111,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx) {
+		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) {
 			return OrasEmit.Instance.CreateClearClause(ctx.Apply(this.Clear));
 		}
 		#endregion Foundation

@@ -116,7 +116,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OrasColumn Copy(OrasLiteralExpr columnName = null, Sequence<OrasColumnOption> options = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+		public OrasColumn Copy(OrasLiteralExpr columnName = null, Sequence<OrasColumnOption> options = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// Null arguments keep the current name and options, so Copy cannot clear either
 			// member.
@@ -126,7 +126,7 @@ namespace Miberia.Ora.Script.Ast
 		}
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx) {
+		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) {
 			return OrasEmit.Instance.CreateColumn(ctx.Apply(this.Column), ctx.Apply(this.ColumnName), ctx.Apply(this.Options));
 		}
 		#endregion Foundation

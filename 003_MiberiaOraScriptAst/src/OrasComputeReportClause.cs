@@ -31,6 +31,12 @@ namespace Miberia.Ora.Script.Ast
             }
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OrasComputeReportClause(Choice<OrasLiteralExpr, OrasKeyword> report) : this(MemberValidation(report) ? report : default, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OrasComputeReportClause(Choice<OrasLiteralExpr, OrasKeyword> report, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(report) ? report : default) { }
+
 		protected OrasComputeReportClause(Choice<OrasLiteralExpr, OrasKeyword> report, int __filler)
             : base(0)
 		{

@@ -15,7 +15,7 @@ namespace Miberia.Ora.Script.Ast
 	  /// <summary>
 	  /// Models a create statement whose body is wrapped.
 	  /// </summary>
-	  public class OrasCreateWrappedElement : OrasStat, ISqlTopLevelObject, ISqlOutOfScopeTopLevelCodeUnit, IDynamicGrammarElement
+	  public class OrasCreateWrappedElement : OrasStat, ISqlTopLevelObject, ISqlOutOfScopeTopLevelCodeUnit, IDynamicGrammarElement, SnowFlake.Common.Script.Ast.IScriptTopLevelElement
 	  {
 		/// <summary>
 		/// Create statement whose body is wrapped. It is reported as an out-of-scope code unit and

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Sql.Ast;
@@ -7,7 +7,7 @@ namespace Miberia.Ora.Script.Ast
 {
     public abstract partial class OrasDelegateProvider<TContext> : OraDelegateProvider<TContext>
     {
-        [DelegateRequest(2, 13, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 13, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeAliasOption(OrasAttributeAliasOption node, TContext ctx)
         {
             // Every hook in this file forwards to the same phase on its parent kind: exit to exit,
@@ -21,7 +21,7 @@ namespace Miberia.Ora.Script.Ast
         /// and only the VisitorRequest differs between them. Each node kind in this file has its
         /// own pair, shared by its five hooks.
         /// </summary>
-        [DelegateRequest(2, 14, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 14, VisitorRequest.Visit)]
         protected virtual void VisitAttributeClearOption(OrasAttributeClearOption node, TContext ctx)
         {
             // This forwards to VisitAttributeOption so that handling written for the general
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 14, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 14, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttributeClearOption(OrasAttributeClearOption node, TContext ctx)
         {
             // Hooks named EnterNode are bound to the EnterChildren request, and hooks named
@@ -53,7 +53,7 @@ namespace Miberia.Ora.Script.Ast
             EnterNodeAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 14, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 14, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeClearOption(OrasAttributeClearOption node, TContext ctx)
         {
             ExitNodeAttributeOption(node, ctx);
@@ -63,7 +63,7 @@ namespace Miberia.Ora.Script.Ast
         /// Format options follow the same pattern as clear options: five hooks with one shared pair
         /// of request arguments, each forwarding to the attribute option hook of the same phase.
         /// </summary>
-        [DelegateRequest(2, 15, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 15, VisitorRequest.Visit)]
         protected virtual void VisitAttributeFormatOption(OrasAttributeFormatOption node, TContext ctx)
         {
             VisitAttributeOption(node, ctx);
@@ -81,13 +81,13 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 15, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 15, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttributeFormatOption(OrasAttributeFormatOption node, TContext ctx)
         {
             EnterNodeAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 15, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 15, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeFormatOption(OrasAttributeFormatOption node, TContext ctx)
         {
             ExitNodeAttributeOption(node, ctx);
@@ -97,7 +97,7 @@ namespace Miberia.Ora.Script.Ast
         /// Like options forward to the attribute option hooks in the same way, so an attribute
         /// option override covers them by default.
         /// </summary>
-        [DelegateRequest(2, 16, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 16, VisitorRequest.Visit)]
         protected virtual void VisitAttributeLikeOption(OrasAttributeLikeOption node, TContext ctx)
         {
             VisitAttributeOption(node, ctx);
@@ -115,13 +115,13 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 16, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 16, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttributeLikeOption(OrasAttributeLikeOption node, TContext ctx)
         {
             EnterNodeAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 16, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 16, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeLikeOption(OrasAttributeLikeOption node, TContext ctx)
         {
             ExitNodeAttributeOption(node, ctx);
@@ -131,7 +131,7 @@ namespace Miberia.Ora.Script.Ast
         /// On/off options are the last attribute option kind here, and they also fall back to the
         /// attribute option hooks.
         /// </summary>
-        [DelegateRequest(2, 17, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 17, VisitorRequest.Visit)]
         protected virtual void VisitAttributeOnOffOption(OrasAttributeOnOffOption node, TContext ctx)
         {
             VisitAttributeOption(node, ctx);
@@ -149,19 +149,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 17, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 17, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttributeOnOffOption(OrasAttributeOnOffOption node, TContext ctx)
         {
             EnterNodeAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 17, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 17, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeOnOffOption(OrasAttributeOnOffOption node, TContext ctx)
         {
             ExitNodeAttributeOption(node, ctx);
         }
 
-        [DelegateRequest(2, 18, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 18, VisitorRequest.Visit)]
         protected virtual void VisitDuplicatesAction(OrasDuplicatesAction node, TContext ctx)
         {
             // Duplicates actions forward to the break report element action hooks, not to any
@@ -182,19 +182,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 18, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 18, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDuplicatesAction(OrasDuplicatesAction node, TContext ctx)
         {
             EnterNodeBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 18, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 18, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDuplicatesAction(OrasDuplicatesAction node, TContext ctx)
         {
             ExitNodeBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 19, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 19, VisitorRequest.Visit)]
         protected virtual void VisitSkipAction(OrasSkipAction node, TContext ctx)
         {
             // Skip actions share the break report element chain with duplicates actions, so a
@@ -214,19 +214,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 19, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 19, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkipAction(OrasSkipAction node, TContext ctx)
         {
             EnterNodeBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 19, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 19, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkipAction(OrasSkipAction node, TContext ctx)
         {
             ExitNodeBreakReportElementAction(node, ctx);
         }
 
-        [DelegateRequest(2, 20, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 20, VisitorRequest.Visit)]
         protected virtual void VisitColumnAliasOption(OrasColumnAliasOption node, TContext ctx)
         {
             // Column alias options forward to the column option hooks, not to the attribute option
@@ -247,13 +247,13 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 20, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 20, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnAliasOption(OrasColumnAliasOption node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 20, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 20, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnAliasOption(OrasColumnAliasOption node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
@@ -263,7 +263,7 @@ namespace Miberia.Ora.Script.Ast
         /// Column clear options forward to the column option hooks, not to AttributeClearOption,
         /// even though the two kinds share a name.
         /// </summary>
-        [DelegateRequest(2, 21, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 21, VisitorRequest.Visit)]
         protected virtual void VisitColumnClearOption(OrasColumnClearOption node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -281,19 +281,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 21, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 21, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnClearOption(OrasColumnClearOption node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 21, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 21, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnClearOption(OrasColumnClearOption node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 22, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 22, VisitorRequest.Visit)]
         protected virtual void VisitColumnFormatOption(OrasColumnFormatOption node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -311,13 +311,13 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 22, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 22, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnFormatOption(OrasColumnFormatOption node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 22, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 22, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnFormatOption(OrasColumnFormatOption node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
@@ -327,7 +327,7 @@ namespace Miberia.Ora.Script.Ast
         /// Column like options use the column option chain. Overriding VisitColumnOption alone
         /// therefore changes their visit step while leaving their other phases as they are.
         /// </summary>
-        [DelegateRequest(2, 23, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 23, VisitorRequest.Visit)]
         protected virtual void VisitColumnLikeOption(OrasColumnLikeOption node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -345,19 +345,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 23, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 23, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnLikeOption(OrasColumnLikeOption node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 23, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 23, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnLikeOption(OrasColumnLikeOption node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 24, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 24, VisitorRequest.Visit)]
         protected virtual void VisitColumnOnOffOption(OrasColumnOnOffOption node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -375,19 +375,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 24, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 24, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnOnOffOption(OrasColumnOnOffOption node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 24, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 24, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnOnOffOption(OrasColumnOnOffOption node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 25, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 25, VisitorRequest.Visit)]
         protected virtual void VisitEntmapClause(OrasEntmapClause node, TContext ctx)
         {
             // OrasEntmapClause is named as a clause, but it is handled as a column option here:
@@ -409,19 +409,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 25, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 25, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEntmapClause(OrasEntmapClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 25, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 25, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEntmapClause(OrasEntmapClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 26, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 26, VisitorRequest.Visit)]
         protected virtual void VisitFoldAfterClause(OrasFoldAfterClause node, TContext ctx)
         {
             // Fold after, fold before, heading, justify, new line, new value and null clauses take
@@ -442,19 +442,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 26, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 26, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFoldAfterClause(OrasFoldAfterClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 26, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 26, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFoldAfterClause(OrasFoldAfterClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 27, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 27, VisitorRequest.Visit)]
         protected virtual void VisitFoldBeforeClause(OrasFoldBeforeClause node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -472,19 +472,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 27, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 27, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFoldBeforeClause(OrasFoldBeforeClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 27, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 27, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFoldBeforeClause(OrasFoldBeforeClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 28, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 28, VisitorRequest.Visit)]
         protected virtual void VisitHeadingClause(OrasHeadingClause node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -502,19 +502,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 28, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 28, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHeadingClause(OrasHeadingClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 28, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 28, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHeadingClause(OrasHeadingClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 29, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 29, VisitorRequest.Visit)]
         protected virtual void VisitJustifyClause(OrasJustifyClause node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -532,19 +532,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 29, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 29, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeJustifyClause(OrasJustifyClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 29, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 29, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeJustifyClause(OrasJustifyClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 30, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 30, VisitorRequest.Visit)]
         protected virtual void VisitNewLineClause(OrasNewLineClause node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -562,19 +562,19 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 30, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 30, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNewLineClause(OrasNewLineClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 30, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 30, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNewLineClause(OrasNewLineClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 31, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 31, VisitorRequest.Visit)]
         protected virtual void VisitNewValueClause(OrasNewValueClause node, TContext ctx)
         {
             VisitColumnOption(node, ctx);
@@ -592,13 +592,13 @@ namespace Miberia.Ora.Script.Ast
             AfterChildrenColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 31, VisitorRequest.EnterChildren)]
+        [DelegateRequest(2, 31, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNewValueClause(OrasNewValueClause node, TContext ctx)
         {
             EnterNodeColumnOption(node, ctx);
         }
 
-        [DelegateRequest(2, 31, VisitorRequest.ExitChildren)]
+        [DelegateRequest(2, 31, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNewValueClause(OrasNewValueClause node, TContext ctx)
         {
             ExitNodeColumnOption(node, ctx);
@@ -608,7 +608,7 @@ namespace Miberia.Ora.Script.Ast
         /// For null clauses only the visit and before-children hooks appear here. Both forward to
         /// the column option hooks of the same phase.
         /// </summary>
-        [DelegateRequest(2, 32, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 32, VisitorRequest.Visit)]
         protected virtual void VisitNullClause(OrasNullClause node, TContext ctx)
         {
             // Forwarding to VisitColumnOption keeps null clauses in the column option chain with

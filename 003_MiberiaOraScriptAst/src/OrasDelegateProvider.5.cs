@@ -26,230 +26,230 @@ switch (astType)
 // Kinds missing from this switch, such as AttributeOption, ColumnOption or ShowOption, fall
 // through to the base provider. Their DelegateRequest-marked methods below are how they get wired
 // in, so adding a case for one of them here would change which path handles it.
-case (int)OrasType.AcceptDataTypeOption:
+case OrasConstants._AcceptDataTypeOption:
     return new AcceptDataTypeOptionDelegate(this, request);
-case (int)OrasType.BreakKeyword:
+case OrasConstants._BreakKeyword:
     return new BreakKeywordDelegate(this, request);
-case (int)OrasType.ClearOption:
+case OrasConstants._ClearOption:
     return new ClearOptionDelegate(this, request);
-case (int)OrasType.CommitRollbackNone:
+case OrasConstants._CommitRollbackNone:
     return new CommitRollbackNoneDelegate(this, request);
-case (int)OrasType.ErrorObject:
+case OrasConstants._ErrorObject:
     return new ErrorObjectDelegate(this, request);
-case (int)OrasType.ExitQuitKeyword:
+case OrasConstants._ExitQuitKeyword:
     return new ExitQuitKeywordDelegate(this, request);
-case (int)OrasType.FunctionKeyword:
+case OrasConstants._FunctionKeyword:
     return new FunctionKeywordDelegate(this, request);
-case (int)OrasType.Ident:
+case OrasConstants._Ident:
     return new IdentDelegate(this, request);
-case (int)OrasType.Keyword:
+case OrasConstants._Keyword:
     return new KeywordDelegate(this, request);
-case (int)OrasType.OnOffKeyword:
+case OrasConstants._OnOffKeyword:
     return new OnOffKeywordDelegate(this, request);
-case (int)OrasType.ParameterKind:
+case OrasConstants._ParameterKind:
     return new ParameterKindDelegate(this, request);
-case (int)OrasType.PositionKeyword:
+case OrasConstants._PositionKeyword:
     return new PositionKeywordDelegate(this, request);
-case (int)OrasType.PrintKeyword:
+case OrasConstants._PrintKeyword:
     return new PrintKeywordDelegate(this, request);
-case (int)OrasType.PrintSpecKeyword:
+case OrasConstants._PrintSpecKeyword:
     return new PrintSpecKeywordDelegate(this, request);
-case (int)OrasType.Punctuator:
+case OrasConstants._Punctuator:
     return new PunctuatorDelegate(this, request);
-case (int)OrasType.ShowOptionKeyword:
+case OrasConstants._ShowOptionKeyword:
     return new ShowOptionKeywordDelegate(this, request);
-case (int)OrasType.SpoolKeyword:
+case OrasConstants._SpoolKeyword:
     return new SpoolKeywordDelegate(this, request);
-case (int)OrasType.StatementTermination:
+case OrasConstants._StatementTermination:
     return new StatementTerminationDelegate(this, request);
-case (int)OrasType.SuccessFailureWarning:
+case OrasConstants._SuccessFailureWarning:
     return new SuccessFailureWarningDelegate(this, request);
-case (int)OrasType.TextArgument:
+case OrasConstants._TextArgument:
     return new TextArgumentDelegate(this, request);
-case (int)OrasType.WheneverErrorKind:
+case OrasConstants._WheneverErrorKind:
     return new WheneverErrorKindDelegate(this, request);
-case (int)OrasType.WrappedLine:
+case OrasConstants._WrappedLine:
     return new WrappedLineDelegate(this, request);
-case (int)OrasType.WrappedTruncatedKeyword:
+case OrasConstants._WrappedTruncatedKeyword:
     return new WrappedTruncatedKeywordDelegate(this, request);
 // From here the cases move from leaf tokens to statement and clause nodes; the order of cases has
 // no effect on the result, since every kind maps to exactly one delegate.
-case (int)OrasType.DeclarationItemStat:
+case OrasConstants._DeclarationItemStat:
     return new DeclarationItemStatDelegate(this, request);
-case (int)OrasType.CreateWrappedElement:
+case OrasConstants._CreateWrappedElement:
     return new CreateWrappedElementDelegate(this, request);
-case (int)OrasType.EmptyStat:
+case OrasConstants._EmptyStat:
     return new EmptyStatDelegate(this, request);
-case (int)OrasType.StatWithTermination:
+case OrasConstants._StatWithTermination:
     return new StatWithTerminationDelegate(this, request);
-case (int)OrasType.Unit:
+case OrasConstants._Unit:
     return new UnitDelegate(this, request);
-case (int)OrasType.Whitespace:
+case OrasConstants._Whitespace:
     return new WhitespaceDelegate(this, request);
-case (int)OrasType.WrappedBody:
+case OrasConstants._WrappedBody:
     return new WrappedBodyDelegate(this, request);
-case (int)OrasType.WrappedLineCompound:
+case OrasConstants._WrappedLineCompound:
     return new WrappedLineCompoundDelegate(this, request);
-case (int)OrasType.AcceptFormatOption:
+case OrasConstants._AcceptFormatOption:
     return new AcceptFormatOptionDelegate(this, request);
-case (int)OrasType.AcceptPromptClause:
+case OrasConstants._AcceptPromptClause:
     return new AcceptPromptClauseDelegate(this, request);
-case (int)OrasType.DataTypeOption:
+case OrasConstants._DataTypeOption:
     return new DataTypeOptionDelegate(this, request);
-case (int)OrasType.DefaultClause:
+case OrasConstants._DefaultClause:
     return new DefaultClauseDelegate(this, request);
-case (int)OrasType.HideClause:
+case OrasConstants._HideClause:
     return new HideClauseDelegate(this, request);
-case (int)OrasType.PromptOption:
+case OrasConstants._PromptOption:
     return new PromptOptionDelegate(this, request);
-case (int)OrasType.AttributeAliasOption:
+case OrasConstants._AttributeAliasOption:
     return new AttributeAliasOptionDelegate(this, request);
-case (int)OrasType.AttributeClearOption:
+case OrasConstants._AttributeClearOption:
     return new AttributeClearOptionDelegate(this, request);
-case (int)OrasType.AttributeFormatOption:
+case OrasConstants._AttributeFormatOption:
     return new AttributeFormatOptionDelegate(this, request);
-case (int)OrasType.AttributeLikeOption:
+case OrasConstants._AttributeLikeOption:
     return new AttributeLikeOptionDelegate(this, request);
-case (int)OrasType.AttributeOnOffOption:
+case OrasConstants._AttributeOnOffOption:
     return new AttributeOnOffOptionDelegate(this, request);
-case (int)OrasType.DuplicatesAction:
+case OrasConstants._DuplicatesAction:
     return new DuplicatesActionDelegate(this, request);
-case (int)OrasType.SkipAction:
+case OrasConstants._SkipAction:
     return new SkipActionDelegate(this, request);
-case (int)OrasType.ColumnAliasOption:
+case OrasConstants._ColumnAliasOption:
     return new ColumnAliasOptionDelegate(this, request);
-case (int)OrasType.ColumnClearOption:
+case OrasConstants._ColumnClearOption:
     return new ColumnClearOptionDelegate(this, request);
-case (int)OrasType.ColumnFormatOption:
+case OrasConstants._ColumnFormatOption:
     return new ColumnFormatOptionDelegate(this, request);
-case (int)OrasType.ColumnLikeOption:
+case OrasConstants._ColumnLikeOption:
     return new ColumnLikeOptionDelegate(this, request);
-case (int)OrasType.ColumnOnOffOption:
+case OrasConstants._ColumnOnOffOption:
     return new ColumnOnOffOptionDelegate(this, request);
-case (int)OrasType.EntmapClause:
+case OrasConstants._EntmapClause:
     return new EntmapClauseDelegate(this, request);
-case (int)OrasType.FoldAfterClause:
+case OrasConstants._FoldAfterClause:
     return new FoldAfterClauseDelegate(this, request);
-case (int)OrasType.FoldBeforeClause:
+case OrasConstants._FoldBeforeClause:
     return new FoldBeforeClauseDelegate(this, request);
-case (int)OrasType.HeadingClause:
+case OrasConstants._HeadingClause:
     return new HeadingClauseDelegate(this, request);
-case (int)OrasType.JustifyClause:
+case OrasConstants._JustifyClause:
     return new JustifyClauseDelegate(this, request);
-case (int)OrasType.NewLineClause:
+case OrasConstants._NewLineClause:
     return new NewLineClauseDelegate(this, request);
-case (int)OrasType.NewValueClause:
+case OrasConstants._NewValueClause:
     return new NewValueClauseDelegate(this, request);
-case (int)OrasType.NullClause:
+case OrasConstants._NullClause:
     return new NullClauseDelegate(this, request);
-case (int)OrasType.OldValueClause:
+case OrasConstants._OldValueClause:
     return new OldValueClauseDelegate(this, request);
-case (int)OrasType.PrintOptionClause:
+case OrasConstants._PrintOptionClause:
     return new PrintOptionClauseDelegate(this, request);
-case (int)OrasType.WrappedTruncatedClause:
+case OrasConstants._WrappedTruncatedClause:
     return new WrappedTruncatedClauseDelegate(this, request);
-case (int)OrasType.ComputeFunctionOption:
+case OrasConstants._ComputeFunctionOption:
     return new ComputeFunctionOptionDelegate(this, request);
-case (int)OrasType.ComputeLabelClause:
+case OrasConstants._ComputeLabelClause:
     return new ComputeLabelClauseDelegate(this, request);
-case (int)OrasType.ComputeOfOption:
+case OrasConstants._ComputeOfOption:
     return new ComputeOfOptionDelegate(this, request);
-case (int)OrasType.ComputeOnOption:
+case OrasConstants._ComputeOnOption:
     return new ComputeOnOptionDelegate(this, request);
-case (int)OrasType.ComputeOption:
+case OrasConstants._ComputeOption:
     return new ComputeOptionDelegate(this, request);
-case (int)OrasType.ComputeReportClause:
+case OrasConstants._ComputeReportClause:
     return new ComputeReportClauseDelegate(this, request);
 // Whole commands such as Accept, Break, Column and Set start here; their delegates forward to the
 // command-level callbacks, not to the option or clause callbacks above.
-case (int)OrasType.Accept:
+case OrasConstants._Accept:
     return new AcceptDelegate(this, request);
-case (int)OrasType.AliasClause:
+case OrasConstants._AliasClause:
     return new AliasClauseDelegate(this, request);
-case (int)OrasType.Append:
+case OrasConstants._Append:
     return new AppendDelegate(this, request);
-case (int)OrasType.ArchiveLog:
+case OrasConstants._ArchiveLog:
     return new ArchiveLogDelegate(this, request);
-case (int)OrasType.AssignmentStatement:
+case OrasConstants._AssignmentStatement:
     return new AssignmentStatementDelegate(this, request);
-case (int)OrasType.Attribute:
+case OrasConstants._Attribute:
     return new AttributeDelegate(this, request);
-case (int)OrasType.Break:
+case OrasConstants._Break:
     return new BreakDelegate(this, request);
-case (int)OrasType.BreakAction:
+case OrasConstants._BreakAction:
     return new BreakActionDelegate(this, request);
-case (int)OrasType.Btitle:
+case OrasConstants._Btitle:
     return new BtitleDelegate(this, request);
-case (int)OrasType.Change:
+case OrasConstants._Change:
     return new ChangeDelegate(this, request);
-case (int)OrasType.Clear:
+case OrasConstants._Clear:
     return new ClearDelegate(this, request);
-case (int)OrasType.ClearClause:
+case OrasConstants._ClearClause:
     return new ClearClauseDelegate(this, request);
-case (int)OrasType.Column:
+case OrasConstants._Column:
     return new ColumnDelegate(this, request);
-case (int)OrasType.Compute:
+case OrasConstants._Compute:
     return new ComputeDelegate(this, request);
-case (int)OrasType.ContinueClause:
+case OrasConstants._ContinueClause:
     return new ContinueClauseDelegate(this, request);
-case (int)OrasType.Define:
+case OrasConstants._Define:
     return new DefineDelegate(this, request);
-case (int)OrasType.ExitClause:
+case OrasConstants._ExitClause:
     return new ExitClauseDelegate(this, request);
-case (int)OrasType.ExitClauseArgument:
+case OrasConstants._ExitClauseArgument:
     return new ExitClauseArgumentDelegate(this, request);
-case (int)OrasType.FormatClause:
+case OrasConstants._FormatClause:
     return new FormatClauseDelegate(this, request);
-case (int)OrasType.Host:
+case OrasConstants._Host:
     return new HostDelegate(this, request);
-case (int)OrasType.LikeClause:
+case OrasConstants._LikeClause:
     return new LikeClauseDelegate(this, request);
-case (int)OrasType.LiteralExpr:
+case OrasConstants._LiteralExpr:
     return new LiteralExprDelegate(this, request);
-case (int)OrasType.OnOffClause:
+case OrasConstants._OnOffClause:
     return new OnOffClauseDelegate(this, request);
-case (int)OrasType.PrintSpecFormatOption:
+case OrasConstants._PrintSpecFormatOption:
     return new PrintSpecFormatOptionDelegate(this, request);
-case (int)OrasType.Prompt:
+case OrasConstants._Prompt:
     return new PromptDelegate(this, request);
-case (int)OrasType.Remark:
+case OrasConstants._Remark:
     return new RemarkDelegate(this, request);
-case (int)OrasType.Set:
+case OrasConstants._Set:
     return new SetDelegate(this, request);
-case (int)OrasType.SetArgument:
+case OrasConstants._SetArgument:
     return new SetArgumentDelegate(this, request);
-case (int)OrasType.Show:
+case OrasConstants._Show:
     return new ShowDelegate(this, request);
-case (int)OrasType.Spool:
+case OrasConstants._Spool:
     return new SpoolDelegate(this, request);
-case (int)OrasType.Start:
+case OrasConstants._Start:
     return new StartDelegate(this, request);
-case (int)OrasType.TitleOption:
+case OrasConstants._TitleOption:
     return new TitleOptionDelegate(this, request);
-case (int)OrasType.WheneverError:
+case OrasConstants._WheneverError:
     return new WheneverErrorDelegate(this, request);
 // These option kinds are the specific arguments of a show command; the general ShowOption and
 // ShowErrorOptionArgument kinds have no case and are handled through the attribute-marked methods
 // below.
-case (int)OrasType.AnalyticViewOption:
+case OrasConstants._AnalyticViewOption:
     return new AnalyticViewOptionDelegate(this, request);
-case (int)OrasType.AttributeDimensionOption:
+case OrasConstants._AttributeDimensionOption:
     return new AttributeDimensionOptionDelegate(this, request);
-case (int)OrasType.JavaClassOption:
+case OrasConstants._JavaClassOption:
     return new JavaClassOptionDelegate(this, request);
-case (int)OrasType.PackageBodyOption:
+case OrasConstants._PackageBodyOption:
     return new PackageBodyOptionDelegate(this, request);
-case (int)OrasType.ShowErrorOption:
+case OrasConstants._ShowErrorOption:
     return new ShowErrorOptionDelegate(this, request);
-case (int)OrasType.ShowParameterOption:
+case OrasConstants._ShowParameterOption:
     return new ShowParameterOptionDelegate(this, request);
-case (int)OrasType.ShowRecyclebinOption:
+case OrasConstants._ShowRecyclebinOption:
     return new ShowRecyclebinOptionDelegate(this, request);
-case (int)OrasType.ShowSingleOption:
+case OrasConstants._ShowSingleOption:
     return new ShowSingleOptionDelegate(this, request);
-case (int)OrasType.SingleNameErrorArgument:
+case OrasConstants._SingleNameErrorArgument:
     return new SingleNameErrorArgumentDelegate(this, request);
-case (int)OrasType.TypeBodyOption:
+case OrasConstants._TypeBodyOption:
     return new TypeBodyOptionDelegate(this, request);
 }
 
@@ -264,7 +264,7 @@ case (int)OrasType.TypeBodyOption:
         /// Attribute options are treated as compound nodes: entering one runs the shared compound
         /// entry logic unless a subclass overrides this method.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.AttributeOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 113, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttributeOption(OrasAttributeOption node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -274,7 +274,7 @@ case (int)OrasType.TypeBodyOption:
         /// usually override the other as well, so that per-node state pushed on entry is popped on
         /// exit.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.AttributeOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 113, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttributeOption(OrasAttributeOption node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -283,7 +283,7 @@ case (int)OrasType.TypeBodyOption:
         /// The break report element action is handled as a compound node in all five phases.
         /// Overriding a single phase leaves the other four on the compound defaults.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.BreakReportElementAction, VisitorRequest.Visit)]
+        [DelegateRequest(2, 114, VisitorRequest.Visit)]
         protected virtual void VisitBreakReportElementAction(OrasBreakReportElementAction node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -292,7 +292,7 @@ case (int)OrasType.TypeBodyOption:
         /// Runs after the node is visited and before any child is traversed, so state set here is
         /// visible while the children are processed.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.BreakReportElementAction, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 114, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBreakReportElementAction(OrasBreakReportElementAction node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -301,17 +301,17 @@ case (int)OrasType.TypeBodyOption:
         /// Runs once all children have been traversed, so results gathered from the children are
         /// complete at this point.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.BreakReportElementAction, VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 114, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBreakReportElementAction(OrasBreakReportElementAction node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.BreakReportElementAction, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 114, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBreakReportElementAction(OrasBreakReportElementAction node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.BreakReportElementAction, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 114, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBreakReportElementAction(OrasBreakReportElementAction node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -320,27 +320,27 @@ case (int)OrasType.TypeBodyOption:
         /// Column options reuse the compound callbacks in every phase, just like the other option
         /// kinds in this group.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ColumnOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 115, VisitorRequest.Visit)]
         protected virtual void VisitColumnOption(OrasColumnOption node, TContext ctx) {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ColumnOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 115, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnOption(OrasColumnOption node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ColumnOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 115, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnOption(OrasColumnOption node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ColumnOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 115, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnOption(OrasColumnOption node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ColumnOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 115, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnOption(OrasColumnOption node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -349,7 +349,7 @@ case (int)OrasType.TypeBodyOption:
         /// A top-level script command is treated as a statement rather than a compound, so
         /// statement-level handling such as termination and per-statement state applies to it.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ScriptTopLevelCommand, VisitorRequest.Visit)]
+        [DelegateRequest(2, 116, VisitorRequest.Visit)]
         protected virtual void VisitScriptTopLevelCommand(OrasScriptTopLevelCommand node, TContext ctx) {
             VisitStat(node, ctx);
         }
@@ -358,17 +358,17 @@ case (int)OrasType.TypeBodyOption:
         /// Uses the statement before-children hook so top-level commands take part in the same
         /// per-statement bookkeeping as SQL statements.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ScriptTopLevelCommand, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 116, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenScriptTopLevelCommand(OrasScriptTopLevelCommand node, TContext ctx) {
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ScriptTopLevelCommand, VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 116, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenScriptTopLevelCommand(OrasScriptTopLevelCommand node, TContext ctx) {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ScriptTopLevelCommand, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 116, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeScriptTopLevelCommand(OrasScriptTopLevelCommand node, TContext ctx) {
             EnterNodeStat(node, ctx);
         }
@@ -377,7 +377,7 @@ case (int)OrasType.TypeBodyOption:
         /// Pairs with the statement entry above; keep both on the statement path, or entry and exit
         /// bookkeeping will no longer match.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ScriptTopLevelCommand, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 116, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeScriptTopLevelCommand(OrasScriptTopLevelCommand node, TContext ctx) {
             ExitNodeStat(node, ctx);
         }
@@ -386,27 +386,27 @@ case (int)OrasType.TypeBodyOption:
         /// The generic show option falls back to compound handling; the specific show argument
         /// kinds go through their own delegates in the switch.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowOption, VisitorRequest.Visit)]
+        [DelegateRequest(2, 117, VisitorRequest.Visit)]
         protected virtual void VisitShowOption(OrasShowOption node, TContext ctx) {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowOption, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 117, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShowOption(OrasShowOption node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowOption, VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 117, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShowOption(OrasShowOption node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowOption, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 117, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShowOption(OrasShowOption node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowOption, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 117, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShowOption(OrasShowOption node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -415,27 +415,27 @@ case (int)OrasType.TypeBodyOption:
         /// Show error arguments are also compound, so their child identifiers are traversed through
         /// the default compound hooks.
         /// </summary>
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowErrorOptionArgument, VisitorRequest.Visit)]
+        [DelegateRequest(2, 118, VisitorRequest.Visit)]
         protected virtual void VisitShowErrorOptionArgument(OrasShowErrorOptionArgument node, TContext ctx) {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowErrorOptionArgument, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(2, 118, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShowErrorOptionArgument(OrasShowErrorOptionArgument node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowErrorOptionArgument, VisitorRequest.AfterChildren)]
+        [DelegateRequest(2, 118, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShowErrorOptionArgument(OrasShowErrorOptionArgument node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowErrorOptionArgument, VisitorRequest.EnterNode)]
+        [DelegateRequest(2, 118, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShowErrorOptionArgument(OrasShowErrorOptionArgument node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(LangExtent.Oras, OrasType.ShowErrorOptionArgument, VisitorRequest.ExitNode)]
+        [DelegateRequest(2, 118, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShowErrorOptionArgument(OrasShowErrorOptionArgument node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }

@@ -8,8 +8,7 @@ using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Script.Ast
 {
-    [DelegateProviderBase.DelegateProviderRoot(typeof(OrasDelegateProvider<>))]
-    [ExcludeFromCodeCoverage]
+    [DelegateProviderBase.DelegateProviderRoot(2, 109)]
     public abstract partial class OrasDelegateProvider<TContext> : OraDelegateProvider<TContext>
     {
         #region AstDelegate : OnOff

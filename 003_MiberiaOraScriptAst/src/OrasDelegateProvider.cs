@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.Ora.Sql.Ast;
 
@@ -12,6 +12,7 @@ namespace Miberia.Ora.Script.Ast
     [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(2, 109)]
     public abstract partial class OrasDelegateProvider<TContext> : OraDelegateProvider<TContext>
+        where TContext : class
     {
         /// <summary>
         /// The two numbers in each DelegateRequest attribute tie the method to one script node

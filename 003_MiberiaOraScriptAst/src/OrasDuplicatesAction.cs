@@ -112,7 +112,6 @@ namespace Miberia.Ora.Script.Ast
       // they hold no state.
       get { return factory ?? (factory = new NodeFactory()); }
     }
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]

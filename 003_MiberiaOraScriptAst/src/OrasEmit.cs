@@ -100,7 +100,14 @@ namespace Miberia.Ora.Script.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		internal OrasUnit CreateUnit(Sequence<IScriptStat> stats)
-			=> stats.IsEmpty ? new(stats, new LocationInfo()) : new(stats);
+		{
+			if (stats.IsEmpty)
+			{
+				var location = new LocationInfo();
+				return new(stats, ref location);
+			}
+			return new(stats);
+		}
 
 		/// <summary>
 		/// The comments attach to the generated wrapped keyword, not to the lines. With no lines
@@ -938,93 +945,93 @@ namespace Miberia.Ora.Script.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OrasAcceptDataTypeOption AcceptDataTypeOption(AcceptDataTypeOptionEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasBreakKeyword BreakKeyword(BreakActionEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasClearOption ClearOption(ClearOptionEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasCommitRollbackNone CommitRollbackNone(CommitRollbackNoneEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasErrorObject ErrorObject(ErrorObjectEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasExitQuitKeyword ExitQuitKeyword(ExitQuitEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasFunctionKeyword FunctionKeyword(FunctionEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		/// <summary>
 		/// The text is passed as given and is not checked here.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OrasIdent Ident(string text, Comments comments = default)
-			=> new(text, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(text, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasKeyword Keyword(Keyword kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasOnOffKeyword OnOffKeyword(OnOffEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasParameterKind ParameterKind(ParameterKindEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasPositionKeyword PositionKeyword(Position kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasPrintKeyword PrintKeyword(PrintEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasPrintSpecKeyword PrintSpecKeyword(PrintSpecEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasPunctuator Punctuator(Punctuator kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasShowOptionKeyword ShowOptionKeyword(ShowOptionKeywordEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasSpoolKeyword SpoolKeyword(SpoolKindEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasStatementTermination StatementTermination(StatementTerminationEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasSuccessFailureWarning SuccessFailureWarning(SuccessFailureWarningEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		/// <summary>
 		/// The value is passed as given and is not checked here.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OrasTextArgument TextArgument(string value, Comments comments = default)
-			=> new(value, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(value, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasWheneverErrorKind WheneverErrorKind(WheneverErrorKindEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		/// <summary>
 		/// Each wrapped line keeps its own comments in its metadata, apart from the wrapped
@@ -1032,10 +1039,10 @@ namespace Miberia.Ora.Script.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OrasWrappedLine WrappedLine(string value, Comments comments = default)
-			=> new(value, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(value, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 
 		[ExcludeFromCodeCoverage]
 		public OrasWrappedTruncatedKeyword WrappedTruncatedKeyword(WrappedTruncatedEnum kind, Comments comments = default)
-			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments));
+			=> new(kind, ref Emit.CreateEmitMetadata(OrasLanguageServices.Instance, comments, out EmitMetadata md));
 	}
 }

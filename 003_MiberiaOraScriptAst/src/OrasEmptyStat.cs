@@ -36,7 +36,7 @@ namespace Miberia.Ora.Script.Ast
     /// serializer calls it directly and so skips the null check.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected OrasEmptyStat(OrasStatementTermination termination, int __filler) : base(default)
+    protected OrasEmptyStat(OrasStatementTermination termination, int __filler) : base(0)
     {
       this.Termination = termination;
     }

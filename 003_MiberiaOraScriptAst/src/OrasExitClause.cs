@@ -33,7 +33,7 @@ namespace Miberia.Ora.Script.Ast
     /// <remarks>
     /// Node can return a valid element kind even if it has no value.
     /// </remarks>
-    public override ElementKind GetElementKind() { return ElementKind.OrasExitClause; }
+    public override ElementKind GetElementKind() { return ElementKind.Exit; }
 
     #region Slots
 
@@ -286,7 +286,7 @@ namespace Miberia.Ora.Script.Ast
           return OrasEmit.Instance.ExitClause(
             this.exitQuit,
             ((IBuilder<OrasExitClauseArgument>)this.exitArgument.Builder)?.Build() ?? this.exitArgument.Value,
-            (Option<OrasCommitRollbackNone>)this.commitOrRollback
+            this.commitOrRollback
             );
         }
         catch(ArgumentNullException ex)

@@ -38,6 +38,12 @@ namespace Miberia.Ora.Script.Ast
     /// validation.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal OrasExitClauseArgument(Choice<OrasSuccessFailureWarning, SqlExpr> argumentOption) : this(MemberValidation(argumentOption) ? argumentOption : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OrasExitClauseArgument(Choice<OrasSuccessFailureWarning, SqlExpr> argumentOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(argumentOption) ? argumentOption : default) { }
+
+    [ExcludeFromCodeCoverage]
     protected OrasExitClauseArgument(Choice<OrasSuccessFailureWarning, SqlExpr> argumentOption, int __filler)
     : base(0)
     {

@@ -13,18 +13,18 @@ namespace Miberia.Ora.Script.Ast;
 /// is immutable once built.
 /// </summary>
 public class OrasHideClause : global::Miberia.Ora.Script.Ast.OrasAcceptOption {
-  public readonly global::Miberia.Ora.Sql.Ast.OrasKeyword Hide;
+  public readonly global::Miberia.Ora.Script.Ast.OrasKeyword Hide;
   public const string NodeName = "HideClause";
   static NodeFactory factory;
   private const long uniqueKey = 639276724017948631L;
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  internal OrasHideClause(global::Miberia.Ora.Sql.Ast.OrasKeyword hide)
-    : this(MemberValidation(hide) ? hide : default(global::Miberia.Ora.Sql.Ast.OrasKeyword), 0) {
+  internal OrasHideClause(global::Miberia.Ora.Script.Ast.OrasKeyword hide)
+    : this(MemberValidation(hide) ? hide : default(global::Miberia.Ora.Script.Ast.OrasKeyword), 0) {
   }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  static bool MemberValidation(global::Miberia.Ora.Sql.Ast.OrasKeyword hide)
+  static bool MemberValidation(global::Miberia.Ora.Script.Ast.OrasKeyword hide)
   {
     // Reports the member name so builders can turn the ArgumentNullException into a missing-member
     // error.
@@ -36,18 +36,18 @@ public class OrasHideClause : global::Miberia.Ora.Script.Ast.OrasAcceptOption {
   }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  protected OrasHideClause(global::Miberia.Ora.Sql.Ast.OrasKeyword hide, int __filler) : base(0)
+  protected OrasHideClause(global::Miberia.Ora.Script.Ast.OrasKeyword hide, int __filler) : base(0)
   {
     this.Hide = hide;
   }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  internal OrasHideClause(global::Miberia.Ora.Sql.Ast.OrasKeyword hide, ref LocationInfo locationInfo)
-    : this(ref locationInfo, MemberValidation(hide)? hide : default(global::Miberia.Ora.Sql.Ast.OrasKeyword)) {
+  internal OrasHideClause(global::Miberia.Ora.Script.Ast.OrasKeyword hide, ref LocationInfo locationInfo)
+    : this(ref locationInfo, MemberValidation(hide)? hide : default(global::Miberia.Ora.Script.Ast.OrasKeyword)) {
   }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  protected OrasHideClause(ref LocationInfo locationInfo, global::Miberia.Ora.Sql.Ast.OrasKeyword hide) : base(ref locationInfo, false)
+  protected OrasHideClause(ref LocationInfo locationInfo, global::Miberia.Ora.Script.Ast.OrasKeyword hide) : base(ref locationInfo, false)
   {
     this.Hide = hide;
   }

@@ -38,7 +38,7 @@ public partial class OrasLanguageServices : LanguageServices
 	/// Commented-out AST text is both opened and closed with the line-comment mark "--". The null
 	/// separator means no value separator mark is defined.
 	/// </summary>
-	protected override (string AstBegin, string AstEnd, string AstValueSeparator) InitCommentedAstMarks()
+	protected override (string, string, string) InitCommentedAstMarks()
 		=> ("--", "--", null);
 
 
@@ -47,7 +47,7 @@ public partial class OrasLanguageServices : LanguageServices
 	/// (U+2029) all end a line. The two flags make CR and LF themselves report line ends.
 	/// </summary>
 	protected override EolFinder CreateEolFinder()
-		=> new(callLineFeed: true, callCarriageReturn: true, '\r', '\n', '\u0085', '\u2028', '\u2029');
+		=> new(true, true, '\r', '\n', '\u0085', '\u2028', '\u2029');
 
 
 	#endregion abstract implementation
@@ -56,6 +56,9 @@ public partial class OrasLanguageServices : LanguageServices
 	/// Instance is assigned before Init runs, so anything Init reaches through the base class
 	/// already sees a non-null Instance.
 	/// </summary>
+	public static OrasLanguageServices Instance;
+	internal static Zenletia.Common.Nil InitToken;
+
 	static OrasLanguageServices()
 	{
 		Instance = new OrasLanguageServices();

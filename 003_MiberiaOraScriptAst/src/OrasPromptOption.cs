@@ -13,13 +13,13 @@ namespace Miberia.Ora.Script.Ast;
 /// clause or a keyword, held as a Choice.
 /// </summary>
 public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption {
-  public readonly global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> Noprompt;
+  public readonly global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> Noprompt;
   public const string NodeName = "PromptOption";
   static NodeFactory factory;
   private const long uniqueKey = 639276724017949712L;
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  static bool MemberValidation(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> noprompt)
+  static bool MemberValidation(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt)
   {
     // Checks the value inside the Choice, not the Choice itself, which is a value whose empty
     // state has a null Value.
@@ -30,14 +30,20 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
     return true;
   }
 
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt) : this(MemberValidation(noprompt) ? noprompt : default, 0) { }
+
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(noprompt) ? noprompt : default) { }
+
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  protected OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> noprompt, int __filler) : base(0)
+  protected OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt, int __filler) : base(0)
   {
     this.Noprompt = noprompt;
   }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  protected OrasPromptOption(ref LocationInfo locationInfo, global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> noprompt) : base(ref locationInfo, false)
+  protected OrasPromptOption(ref LocationInfo locationInfo, global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt) : base(ref locationInfo, false)
   {
     this.Noprompt = noprompt;
   }
@@ -86,7 +92,7 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
   public static Factory<OrasPromptOption, Builder> Factory { get { return (factory == null? (factory = new NodeFactory()) : factory); }  }
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-  public OrasPromptOption Copy(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> noprompt = default(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword>), ICopyTrackerTokenSource trackerTokenSource = null)
+  public OrasPromptOption Copy(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt = default(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword>), ICopyTrackerTokenSource trackerTokenSource = null)
   {
     var result = global::Miberia.Ora.Script.Ast.OrasEmit.Instance.CreatePromptOption(
       noprompt.Kind != default(global::Zenletia.Common.AST.ChoiceKind)? noprompt : Noprompt);
@@ -98,7 +104,7 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
   protected override global::Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
   {
     return global::Miberia.Ora.Script.Ast.OrasEmit.Instance.CreatePromptOption(
-      ctx.Apply<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword>(Noprompt)
+      ctx.Apply<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword>(Noprompt)
        );
   }
 
@@ -141,7 +147,7 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
     {
       // Bypasses validation, so an empty Choice in the stream yields a node whose Noprompt has no
       // value.
-      return new OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword>.Read(ctx), 0);
+      return new OrasPromptOption(global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword>.Read(ctx), 0);
     }
   }
 
@@ -149,8 +155,8 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
 
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
   public class Builder : CompoundBuilder<OrasPromptOption> {
-    private global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> noprompt;
-    private global::Zenletia.Common.AST.ChoiceBuilder<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> nopromptBuilder;
+    private global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> noprompt;
+    private global::Zenletia.Common.AST.ChoiceBuilder<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> nopromptBuilder;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
     public Builder(OrasPromptOption origin = null) : base(origin)
@@ -164,7 +170,7 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
     public override int TypeId { get { return global::Miberia.Ora.Script.Ast.OrasConstants.PromptOption; } }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-    public global::Zenletia.Common.AST.ChoiceBuilder<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> NopromptBuilder
+    public global::Zenletia.Common.AST.ChoiceBuilder<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> NopromptBuilder
     {
       get {
         // The child builder is created on first access from the current Choice and cached until
@@ -174,7 +180,7 @@ public class OrasPromptOption : global::Miberia.Ora.Script.Ast.OrasAcceptOption 
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-    public global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Sql.Ast.OrasKeyword> Noprompt
+    public global::Zenletia.Common.AST.Choice<global::Miberia.Ora.Script.Ast.OrasAcceptPromptClause,global::Miberia.Ora.Script.Ast.OrasKeyword> Noprompt
     {
       get {
         return noprompt;

@@ -3,29 +3,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.DataTypes;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.MacroSubstitutions;
-using Miberia.AnsiSql.AST.MergeInto;
-using Miberia.AnsiSql.AST.OrderBy;
-using Miberia.AnsiSql.AST.Pivot;
-using Miberia.AnsiSql.AST.QueryTableExpression;
-using Miberia.AnsiSql.AST.ReferencingElements;
-using Miberia.AnsiSql.AST.RegularExpressions;
-using Miberia.AnsiSql.AST.SearchedCase;
-using Miberia.AnsiSql.AST.SelectList;
-using Miberia.AnsiSql.AST.SimpleCase;
-using Miberia.AnsiSql.AST.TableConstructor;
-using Miberia.AnsiSql.AST.TableExpression;
-using Miberia.AnsiSql.AST.UnPivot;
-using Miberia.AnsiSql.Extensions;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.Core.Diagnostics;
 using Miberia.Ora.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 
@@ -43,7 +25,7 @@ namespace Miberia.Ora.Script.Ast
 		
 		public const string NodeName = "Set";
 		
-		public override ElementKind GetElementKind() => OrasElementKinds.Set;
+		public override ElementKind GetElementKind() => ElementKind.Set;
 		
 		internal OrasSet(OrasKeyword set, Sequence<OrasSetArgument> variables)
 			: this(MemberValidation(set, variables)? set : null, variables, 0)

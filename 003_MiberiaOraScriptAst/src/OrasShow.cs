@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -17,7 +16,7 @@ namespace Miberia.Ora.Script.Ast
     //	;
 
     [Category("SQL*Plus", true, false)]
-    [GrammarElement("SHOW", isComplete: true, isEmpty: false)]
+    [GrammarElement("SHOW", true, false)]
     public class OrasShow : OrasScriptTopLevelCommand
     {
         public readonly OrasKeyword Show;

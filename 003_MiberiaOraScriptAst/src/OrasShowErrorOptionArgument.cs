@@ -1,7 +1,6 @@
 using System.CodeDom.Compiler;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

@@ -1,13 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
-using Zenletia.Common.Script;
-using Zenletia.Common.Script.Ast;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Script.Ast;

@@ -44,6 +44,12 @@ namespace Miberia.Ora.Script.Ast
     /// Non-validating constructor used by the deserializer; the int only tells the overloads apart.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal OrasSkipAction(Option<OrasBreakKeyword> skip, Choice<OrasLiteralExpr, OrasBreakKeyword> skipValue) : this(MemberValidation(skipValue) ? skip : default, skipValue, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OrasSkipAction(Option<OrasBreakKeyword> skip, Choice<OrasLiteralExpr, OrasBreakKeyword> skipValue, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(skipValue) ? skip : default, skipValue) { }
+
+    [ExcludeFromCodeCoverage]
     protected OrasSkipAction(Option<OrasBreakKeyword> skip, Choice<OrasLiteralExpr, OrasBreakKeyword> skipValue, int __filler)
     : base(0)
     {
@@ -101,7 +107,6 @@ namespace Miberia.Ora.Script.Ast
     {
       get { return factory ?? (factory = new NodeFactory()); }
     }
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]

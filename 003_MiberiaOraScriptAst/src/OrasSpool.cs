@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.SourceCode;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -18,7 +16,7 @@ namespace Miberia.Ora.Script.Ast
     //	;
 
     [Category("SQL*Plus", true, false)]
-    [GrammarElement("SPOOL", isComplete: true, isEmpty: false)]
+    [GrammarElement("SPOOL", true, false)]
     public class OrasSpool : OrasScriptTopLevelCommand
     {
         public readonly OrasKeyword Spool;

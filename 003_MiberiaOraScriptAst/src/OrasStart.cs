@@ -47,6 +47,12 @@ namespace Miberia.Ora.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OrasStart(Choice<OrasKeyword, OrasPunctuator> start, Sequence<OrasTextArgument> arguments) : this(MemberValidation(start, arguments) ? start : default, arguments, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OrasStart(Choice<OrasKeyword, OrasPunctuator> start, Sequence<OrasTextArgument> arguments, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(start, arguments) ? start : default, arguments) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OrasStart(Choice<OrasKeyword, OrasPunctuator> start, Sequence<OrasTextArgument> arguments, int __filler) : base(0)
 		{
 			this.Start = start;

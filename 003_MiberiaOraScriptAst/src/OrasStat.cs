@@ -16,7 +16,7 @@ namespace Miberia.Ora.Script.Ast
     public const string NodeName = "Stat";
 
     [ExcludeFromCodeCoverage]
-    protected OrasStat(int __filler) : base(default)
+    protected OrasStat(int __filler) : base(0)
     {
     }
 

@@ -22,7 +22,7 @@ public class OrasStatWithTermination : OrasStat, IScriptStatWithTermination, ISc
 
     public readonly Option<OrasStatementTermination> StatTermination;
 
-    public RelationKind RelationKind => RelationKind.StatWithTermination;
+    public RelationKind RelationKind => RelationKind.SqlStatement;
 
     public SnowFlake.Common.Script.Ast.IScriptTopLevelElement GetStat() {return Stat;}
 
@@ -51,7 +51,7 @@ public class OrasStatWithTermination : OrasStat, IScriptStatWithTermination, ISc
     /// </summary>
     [ExcludeFromCodeCoverage]
     protected OrasStatWithTermination(SnowFlake.Common.Script.Ast.IScriptTopLevelElement stat,
-      Option<OrasStatementTermination> statTermination, int __filler) : base(default)
+      Option<OrasStatementTermination> statTermination, int __filler) : base(0)
     {
       this.Stat = stat;
       this.StatTermination = statTermination;

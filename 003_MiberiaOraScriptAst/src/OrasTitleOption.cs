@@ -34,6 +34,12 @@ namespace Miberia.Ora.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OrasTitleOption(Choice<OrasPrintSpecFormatOption, OrasOnOffClause> argumentOption) : this(MemberValidation(argumentOption) ? argumentOption : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OrasTitleOption(Choice<OrasPrintSpecFormatOption, OrasOnOffClause> argumentOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(argumentOption) ? argumentOption : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OrasTitleOption(Choice<OrasPrintSpecFormatOption, OrasOnOffClause> argumentOption, int __filler) : base(0)
 		{
 			this.ArgumentOption = argumentOption;

@@ -39,7 +39,7 @@ public class OrasUnit : OrasCompound, IScriptUnit
     /// Unvalidated path used by deserialization.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected OrasUnit(Sequence<SnowFlake.Common.Script.Ast.IScriptStat> stats, int __filler) : base(default)
+    protected OrasUnit(Sequence<SnowFlake.Common.Script.Ast.IScriptStat> stats, int __filler) : base(0)
     {
       this.Stats = stats;
     }

@@ -2,7 +2,6 @@ namespace Miberia.Ora.Script.Ast;
 
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Linq;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
 

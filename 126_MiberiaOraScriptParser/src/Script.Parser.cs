@@ -4,20 +4,14 @@ namespace Miberia.Ora.Script.Parser;
 #pragma warning disable CS1591
 #pragma warning disable CS0168
 
-using exprModel;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.builders;
 using Miberia.Ora.Parser;
-using Miberia.Ora.Parser.KeywordMapping;
 using Miberia.Ora.Script.Ast;
-using Miberia.Ora.Script.Ast.Internal;
 using Miberia.Ora.Script.Parser.KeywordMapping;
-using Miberia.Ora.Script.Parser.Builders;
 using Miberia.Ora.Sql.Ast;
 using System.Runtime.CompilerServices;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;

@@ -2,7 +2,6 @@ namespace Miberia.Ora.Script.Parser
 {
 	using System.Collections.Generic;
 	using Zenletia.Common.Store;
-	using Zenletia.Matchine.Runtime.AST;
 	using Miberia.AnsiSql.Parser;
 
 	/// <summary>

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Script.Parser;
 using System.Collections.Generic;
-using static Miberia.Ora.Script.Ast.OrasAstFactory;
 using static Miberia.Ora.Script.Parser.Tokens;
 using SnowFlake.Common.Script.Ast;
 using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
@@ -33,7 +32,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         Token objectType = null;
         // Alloc reports whether a fresh cursor was set up over the fragment. When it was not, the
         // single-keyword branch still runs its checks against the restored position.
-        var allocated = s.Alloc(ref cursor);
+        var allocated = s.Alloc(out cursor);
         if (allocated)
         {
             start = cursor.c.RootIndex;
@@ -46,7 +45,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                 // HIERARCHY is tried first and VIEW last among the single keywords. A lone VIEW is
                 // therefore accepted here before the two-word ANALYTIC VIEW branch below is ever
                 // reached.
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_HIERARCHY, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_HIERARCHY, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -64,7 +63,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             // test the same token, so the keyword is read only once.
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_FUNCTION, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_FUNCTION, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -76,7 +75,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_PROCEDURE, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_PROCEDURE, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -88,7 +87,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_TRIGGER, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_TRIGGER, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -100,7 +99,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_VIEW, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_VIEW, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -130,12 +129,12 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             Token analytic = null;
             Token view = null;
-            if (s.Alloc(ref cursor))
+            if (s.Alloc(out cursor))
             {
                 start = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_ANALYTIC, this);
+                    matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_ANALYTIC, this);
                     if (matched)
                     {
                         this.Matched(cursor.c.Value);
@@ -144,7 +143,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                         // through to the reset and the next alternative, and returns no node.
                         if (cursor.c.MoveNext())
                         {
-                            matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_VIEW, this);
+                            matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_VIEW, this);
                             if (matched)
                             {
                                 this.Matched(cursor.c.Value);
@@ -171,12 +170,12 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             Token attribute = null;
             Token dimension = null;
-            if (s.Alloc(ref cursor))
+            if (s.Alloc(out cursor))
             {
                 start = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_ATTRIBUTE, this);
+                    matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_ATTRIBUTE, this);
                     if (matched)
                     {
                         this.Matched(cursor.c.Value);
@@ -185,7 +184,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                         // and the input is rewound.
                         if (cursor.c.MoveNext())
                         {
-                            matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_DIMENSION, this);
+                            matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_DIMENSION, this);
                             if (matched)
                             {
                                 this.Matched(cursor.c.Value);
@@ -212,12 +211,12 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             Token package = null;
             Token packageBody = null;
-            if (s.Alloc(ref cursor))
+            if (s.Alloc(out cursor))
             {
                 start = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_PACKAGE, this);
+                    matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_PACKAGE, this);
                     if (matched)
                     {
                         this.Matched(cursor.c.Value);
@@ -228,7 +227,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                         cursor.c.Save();
                         if (cursor.c.MoveNext())
                         {
-                            matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_BODY, this);
+                            matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_BODY, this);
                             if (matched)
                             {
                                 this.Matched(cursor.c.Value);
@@ -268,12 +267,12 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             Token type = null;
             Token typeBody = null;
-            if (s.Alloc(ref cursor))
+            if (s.Alloc(out cursor))
             {
                 start = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_TYPE, this);
+                    matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_TYPE, this);
                     if (matched)
                     {
                         this.Matched(cursor.c.Value);
@@ -283,7 +282,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                         cursor.c.Save();
                         if (cursor.c.MoveNext())
                         {
-                            matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_BODY, this);
+                            matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_BODY, this);
                             if (matched)
                             {
                                 this.Matched(cursor.c.Value);
@@ -319,12 +318,12 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             Token java = null;
             Token javaClass = null;
-            if (s.Alloc(ref cursor))
+            if (s.Alloc(out cursor))
             {
                 start = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_JAVA, this);
+                    matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_JAVA, this);
                     if (matched)
                     {
                         this.Matched(cursor.c.Value);
@@ -334,7 +333,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                         cursor.c.Save();
                         if (cursor.c.MoveNext())
                         {
-                            matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_CLASS, this);
+                            matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_CLASS, this);
                             if (matched)
                             {
                                 this.Matched(cursor.c.Value);
@@ -384,7 +383,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         Token keyword = null;
         OrasLiteralExpr literal = null;
         OrasLiteralExpr value = null;
-        if (!s.Alloc(ref cursor))
+        if (!s.Alloc(out cursor))
         {
             // When allocation fails, the method returns an option with a null keyword and a null
             // value instead of returning null.
@@ -397,7 +396,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         {
             // This save pairs with the Rollback below when no keyword matches.
             cursor.c.Save();
-            var matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_PARAMETER, this);
+            var matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_PARAMETER, this);
             if (matched)
             {
                 this.Matched(cursor.c.Value);
@@ -408,7 +407,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_PARAMETERS, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_PARAMETERS, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -420,7 +419,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_SPPARAMETER, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_SPPARAMETER, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -432,7 +431,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_SPPARAMETERS, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_SPPARAMETERS, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -489,7 +488,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         Token keyword = null;
         OrasLiteralExpr literal = null;
         OrasLiteralExpr value = null;
-        if (!s.Alloc(ref cursor))
+        if (!s.Alloc(out cursor))
         {
             cursor.c.Restore();
             cursor.c.SyncParent();
@@ -499,7 +498,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         if (cursor.c.MoveNext())
         {
             cursor.c.Save();
-            var matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_RECYC, this);
+            var matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_RECYC, this);
             if (matched)
             {
                 this.Matched(cursor.c.Value);
@@ -510,7 +509,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_RECYCLEBIN, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_RECYCLEBIN, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -565,7 +564,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         OrasBreakAction action = null;
         IList<OrasBreakAction> actions = null;
         int count = 0;
-        var allocated = s.Alloc(ref cursor);
+        var allocated = s.Alloc(out cursor);
         if (allocated)
         {
             start = cursor.c.RootIndex;
@@ -576,7 +575,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             if (allocated)
             {
                 cursor.c.Save();
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_BRE, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_BRE, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -592,7 +591,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
             }
             if (!matched)
             {
-                matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_BREAK, this);
+                matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_BREAK, this);
                 if (matched)
                 {
                     this.Matched(cursor.c.Value);
@@ -659,7 +658,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
         OrasBreakReportElementAction element = null;
         IList<OrasBreakReportElementAction> elements = null;
         int count = 0;
-        var allocated = s.Alloc(ref cursor);
+        var allocated = s.Alloc(out cursor);
         // When allocation fails, the loop first runs once in retry mode, skipping target and
         // condition parsing, and then runs once more normally.
         var retry = !allocated;
@@ -672,7 +671,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                 cursor.c.Reset(start);
                 return null;
             }
-            var onMatched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_ON, this);
+            var onMatched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_ON, this);
             if (!onMatched)
             {
                 this.Failed(cursor.c.Value);
@@ -706,7 +705,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                     var matched = false;
                     if (allocated)
                     {
-                        matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_ROW, this);
+                        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_ROW, this);
                         if (matched)
                         {
                             this.Matched(cursor.c.Value);
@@ -718,7 +717,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, IScriptParser
                     }
                     if (!matched)
                     {
-                        matched = cursor.c.Value is not null && cursor.c.Value.Match<RObjectType>(_REPORT, this);
+                        matched = cursor.c.Value is not null && cursor.c.Value.MλMatch<RObjectType>(_REPORT, this);
                         if (matched)
                         {
                             this.Matched(cursor.c.Value);

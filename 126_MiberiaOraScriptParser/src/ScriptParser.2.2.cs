@@ -1,16 +1,13 @@
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Mappers;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Syntax.Shortcuts;
-using Artinsoft.Parsers.Coco;
-using Miberia.AnsiSql.Ast;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.Ora.Script.Ast;
 using SnowFlake.Common.Script.Ast;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 using System.Collections.Generic;
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Script.Parser
 {

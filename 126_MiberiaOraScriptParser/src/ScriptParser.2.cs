@@ -17,7 +17,7 @@ namespace Miberia.Ora.Script.Parser
 		/// </summary>
 		protected virtual OrasAssignmentStatement CreateAssignmentStatement(OrasLiteralExpr assigmentTarget, Token assignToken, IList<OrasLiteralExpr> arguments)
 		{
-			return new OrasAssignmentStatement(assigmentTarget, ToAtom(assignToken, Punctuator.EQUAL), Sequence.Create(arguments));
+			return new OrasAssignmentStatement(assigmentTarget, ToAtom(assignToken, Punctuator.Assign), Sequence.Create(arguments));
 		}
 
 		/// <summary>
@@ -26,12 +26,12 @@ namespace Miberia.Ora.Script.Parser
 		/// </summary>
 		protected virtual IOrasScriptTopLevelCommand CreateDefine(Token defineTk, OrasAssignmentStatement assigment)
 		{
-			return new OrasDefine(ToAtom(defineTk, Keyword.DeFinE), assigment);
+			return new OrasDefine(ToAtom(defineTk, Keyword.Define), assigment);
 		}
 
 		protected virtual OrasAliasClause CreateAliasClause(Token aliasTk, OrasLiteralExpr text)
 		{
-			return new OrasAliasClause(ToAtom(aliasTk, Keyword.AliaS), text);
+			return new OrasAliasClause(ToAtom(aliasTk, Keyword.Alias), text);
 		}
 
 		protected virtual OrasColumnAliasOption CreateColumnAliasOption(OrasAliasClause aliasClause)
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasClearClause CreateClearClause(Token clearTk)
 		{
-			return new OrasClearClause(ToAtom(clearTk, Keyword.ClearE));
+			return new OrasClearClause(ToAtom(clearTk, Keyword.Clear));
 		}
 
 		protected virtual OrasColumnClearOption CreateColumnClearOption(OrasClearClause clearClause)
@@ -57,17 +57,17 @@ namespace Miberia.Ora.Script.Parser
 		/// </summary>
 		protected virtual OrasColumnOption CreateEntmap(Token entmapTk, OrasOnOffKeyword onoff)
 		{
-			return new OrasEntmapClause(ToAtom(entmapTk, Keyword.EntmaP), onoff);
+			return new OrasEntmapClause(ToAtom(entmapTk, Keyword.Entmap), onoff);
 		}
 
 		protected virtual OrasColumnOption CreateFoldAfter(Token foldAfterTk)
 		{
-			return new OrasFoldAfterClause(ToAtom(foldAfterTk, Keyword.FolD_AfteR));
+			return new OrasFoldAfterClause(ToAtom(foldAfterTk, Keyword.Fold_After));
 		}
 
 		protected virtual OrasColumnOption CreateFoldBefore(Token foldBeforeTk)
 		{
-			return new OrasFoldBeforeClause(ToAtom(foldBeforeTk, Keyword.FolD_BefoRe));
+			return new OrasFoldBeforeClause(ToAtom(foldBeforeTk, Keyword.Fold_Before));
 		}
 
 		protected virtual OrasColumnFormatOption CreateColumnFormatOption(OrasFormatClause formatClause)
@@ -77,7 +77,7 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasColumnOption CreateHeading(Token headingTk, OrasLiteralExpr text)
 		{
-			return new OrasHeadingClause(ToAtom(headingTk, Keyword.HeadinG), text);
+			return new OrasHeadingClause(ToAtom(headingTk, Keyword.Heading), text);
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateHost(Token hostTk, IList<Token> arguments)
@@ -85,17 +85,17 @@ namespace Miberia.Ora.Script.Parser
 			// Each raw token becomes its own text argument in source order. An empty token list
 			// gives a HOST node with an empty argument sequence.
 			List<OrasTextArgument> arguments2 = arguments.Select((Token x) => ToTextArgument(x)).ToList();
-			return new OrasHost(ToAtom(hostTk, Keyword.HosT), Sequence.Create(arguments2));
+			return new OrasHost(ToAtom(hostTk, Keyword.Host), Sequence.Create(arguments2));
 		}
 
 		protected virtual OrasColumnOption CreateJustify(Token justifyTk, OrasPositionKeyword position)
 		{
-			return new OrasJustifyClause(ToAtom(justifyTk, Keyword.JustifY), position);
+			return new OrasJustifyClause(ToAtom(justifyTk, Keyword.Justify), position);
 		}
 
 		protected virtual OrasLikeClause CreateLikeClause(Token likeTk, OrasLiteralExpr text)
 		{
-			return new OrasLikeClause(ToAtom(likeTk, Keyword.LikE), text);
+			return new OrasLikeClause(ToAtom(likeTk, Keyword.Like), text);
 		}
 
 		protected virtual OrasColumnLikeOption CreateColumnLikeOption(OrasLikeClause likeClause)
@@ -105,22 +105,22 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasColumnOption CreateNewLine(Token nLineTk)
 		{
-			return new OrasNewLineClause(ToAtom(nLineTk, Keyword.NeW_LinE));
+			return new OrasNewLineClause(ToAtom(nLineTk, Keyword.NewLine));
 		}
 
 		protected virtual OrasColumnOption CreateNewValue(Token newVTk, OrasLiteralExpr variable)
 		{
-			return new OrasNewValueClause(ToAtom(newVTk, Keyword.NeW_ValuE), variable);
+			return new OrasNewValueClause(ToAtom(newVTk, Keyword.New_Value), variable);
 		}
 
 		protected virtual OrasColumnOption CreateNull(Token nullTk, OrasLiteralExpr text)
 		{
-			return new OrasNullClause(ToAtom(nullTk, Keyword.NulL), text);
+			return new OrasNullClause(ToAtom(nullTk, Keyword.Null), text);
 		}
 
 		protected virtual OrasColumnOption CreateOldValue(Token oldVTk, OrasLiteralExpr variable)
 		{
-			return new OrasOldValueClause(ToAtom(oldVTk, Keyword.OlD_ValuE), variable);
+			return new OrasOldValueClause(ToAtom(oldVTk, Keyword.Old_Value), variable);
 		}
 
 		protected virtual OrasOnOffClause CreateOnOffClause(Token tk)
@@ -182,14 +182,14 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// The option list is converted to the tree's sequence type. An empty list gives a
 			// CLEAR node with no options rather than null.
-			return new OrasClear(ToAtom(clearTk, Keyword.ClearE), options.ToSeq());
+			return new OrasClear(ToAtom(clearTk, Keyword.Clear), options.ToSeq());
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateColumn(Token columnTk, OrasLiteralExpr columnNm, IList<OrasColumnOption> options)
 		{
 			// The column name may carry no options. The sequence is then empty, and the node still
 			// records the COLUMN keyword and the name.
-			return new OrasColumn(ToAtom(columnTk, Keyword.ColumN), columnNm, options.ToSeq());
+			return new OrasColumn(ToAtom(columnTk, Keyword.Column), columnNm, options.ToSeq());
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateRemark(Token remarkTk, IList<Token> arguments)
@@ -197,12 +197,12 @@ namespace Miberia.Ora.Script.Parser
 			// This works the same way as HOST: the remark words are kept as separate text
 			// arguments rather than joined into one string.
 			List<OrasTextArgument> arguments2 = arguments.Select((Token x) => ToTextArgument(x)).ToList();
-			return new OrasRemark(ToAtom(remarkTk, Keyword.RemarK), Sequence.Create(arguments2));
+			return new OrasRemark(ToAtom(remarkTk, Keyword.Remark), Sequence.Create(arguments2));
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateSet(Token setTk, IList<OrasSetArgument> variables)
 		{
-			return new OrasSet(ToAtom(setTk, Keyword.SeT), variables.ToSeq());
+			return new OrasSet(ToAtom(setTk, Keyword.Set), variables.ToSeq());
 		}
 
 		protected virtual OrasSetArgument CreateSetCompound(OrasLiteralExpr variabelName, Token variableValue)
@@ -227,12 +227,12 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// Both the file name and the spool option are optional. A null for either reaches the
 			// node as null, so SPOOL with no arguments still builds an OrasSpool.
-			return new OrasSpool(ToAtom(spoolTk, Keyword.SpooL), (fileName != null) ? fileName : ((OrasLiteralExpr)null), (spoolOption != null) ? spoolOption : ((OrasSpoolKeyword)null));
+			return new OrasSpool(ToAtom(spoolTk, Keyword.Spool), (fileName != null) ? fileName : ((OrasLiteralExpr)null), (spoolOption != null) ? spoolOption : ((OrasSpoolKeyword)null));
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateShow(Token showToken, IList<OrasShowOption> options)
 		{
-			return new OrasShow(ToAtom(showToken, Keyword.ShoW), options.ToSeq());
+			return new OrasShow(ToAtom(showToken, Keyword.Show), options.ToSeq());
 		}
 
 		protected virtual OrasShowOption CreateSingleShowOption(Token optionKeyword)
@@ -251,7 +251,7 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// Both the argument and the object name may be null when SHOW ERRORS has no
 			// qualifiers. Only the ERRORS keyword is required.
-			return new OrasShowErrorOption(ToAtom(errorsToken, Keyword.ErrorS), (argument != null) ? argument : ((OrasShowErrorOptionArgument)null), (objectName != null) ? objectName : ((OrasLiteralExpr)null));
+			return new OrasShowErrorOption(ToAtom(errorsToken, Keyword.Errors), (argument != null) ? argument : ((OrasShowErrorOptionArgument)null), (objectName != null) ? objectName : ((OrasLiteralExpr)null));
 		}
 
 		protected virtual OrasErrorObject CreateErrorObject(Token tk)
@@ -285,31 +285,31 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasShowErrorOptionArgument CreateAnalyticView(Token analyticToken, Token viewToken)
 		{
-			return new OrasAnalyticViewOption(ToAtom(analyticToken, Keyword.AnalytiC), ToAtom(viewToken, Keyword.ViewS));
+			return new OrasAnalyticViewOption(ToAtom(analyticToken, Keyword.Analytic), ToAtom(viewToken, Keyword.View));
 		}
 
 		protected virtual OrasShowErrorOptionArgument CreateAttributeDimension(Token attribuiteToken, Token dimensionToken)
 		{
 			// Keyword.ATtribute is the same keyword CreateAttribute uses, so one mapping serves
 			// both the SHOW ERRORS argument and the ATTRIBUTE command.
-			return new OrasAttributeDimensionOption(ToAtom(attribuiteToken, Keyword.ATtribute), ToAtom(dimensionToken, Keyword.DimensionS));
+			return new OrasAttributeDimensionOption(ToAtom(attribuiteToken, Keyword.Attribute), ToAtom(dimensionToken, Keyword.Dimension));
 		}
 
 		protected virtual OrasPackageBodyOption CreatePackageBody(Token packageToken, Token bodyToken)
 		{
-			return new OrasPackageBodyOption(ToAtom(packageToken, Keyword.PackagE), ToAtom(bodyToken, Keyword.BodY));
+			return new OrasPackageBodyOption(ToAtom(packageToken, Keyword.Package), ToAtom(bodyToken, Keyword.Body));
 		}
 
 		protected virtual OrasTypeBodyOption CreateTypeBody(Token typeToken, Token bodyToken)
 		{
 			// TYPE BODY and PACKAGE BODY both map their second token to Keyword.BodY. Only the
 			// first atom tells the two options apart.
-			return new OrasTypeBodyOption(ToAtom(typeToken, Keyword.TypE), ToAtom(bodyToken, Keyword.BodY));
+			return new OrasTypeBodyOption(ToAtom(typeToken, Keyword.Type), ToAtom(bodyToken, Keyword.Body));
 		}
 
 		protected virtual OrasJavaClassOption CreateJavaClass(Token javaToken, Token classToken)
 		{
-			return new OrasJavaClassOption(ToAtom(javaToken, Keyword.JavA), ToAtom(classToken, Keyword.ClasS));
+			return new OrasJavaClassOption(ToAtom(javaToken, Keyword.Java), ToAtom(classToken, Keyword.Class));
 		}
 
 		protected virtual OrasParameterKind CreateParameterKind(Token tk)
@@ -332,7 +332,7 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasShowRecyclebinOption CreateShowRecyclebinOption(Token recyclebinToken, OrasLiteralExpr literal)
 		{
-			return new OrasShowRecyclebinOption(ToAtom(recyclebinToken, Keyword.RecyclebiN), (literal != null) ? literal : ((OrasLiteralExpr)null));
+			return new OrasShowRecyclebinOption(ToAtom(recyclebinToken, Keyword.Recyclebin), (literal != null) ? literal : ((OrasLiteralExpr)null));
 		}
 
 		protected virtual OrasDataTypeOption CreateAcceptDataTypeOption(Token tk)
@@ -355,7 +355,7 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual OrasAcceptOption CreateDefault(Token defaultTk, OrasLiteralExpr text)
 		{
-			return new OrasDefaultClause(ToAtom(defaultTk, Keyword.DefauleT), text);
+			return new OrasDefaultClause(ToAtom(defaultTk, Keyword.Default), text);
 		}
 
 		protected virtual OrasPromptOption CreatePromptOption(OrasAcceptPromptClause promptClause, Token noprTk)
@@ -363,22 +363,22 @@ namespace Miberia.Ora.Script.Parser
 			// The NOPROMPT token wins whenever it is present, and promptClause is then ignored.
 			// Only when noprTk is null does promptClause fill the Choice, so a null promptClause
 			// with a null noprTk yields an option holding neither form.
-			return new OrasPromptOption((noprTk != null) ? ToAtom(noprTk, Keyword.NoprompT) : ((Choice<OrasAcceptPromptClause, OrasKeyword>)promptClause));
+			return new OrasPromptOption((noprTk != null) ? ToAtom(noprTk, Keyword.Noprompt) : ((Choice<OrasAcceptPromptClause, OrasKeyword>)promptClause));
 		}
 
 		protected virtual OrasAcceptPromptClause CreatePromptClause(Token promptTk, OrasLiteralExpr expr)
 		{
-			return new OrasAcceptPromptClause(ToAtom(promptTk, Keyword.PrompT), expr);
+			return new OrasAcceptPromptClause(ToAtom(promptTk, Keyword.Prompt), expr);
 		}
 
 		protected virtual OrasAcceptOption CreateHideOption(Token hideTk)
 		{
-			return new OrasHideClause(ToAtom(hideTk, Keyword.HidE));
+			return new OrasHideClause(ToAtom(hideTk, Keyword.Hide));
 		}
 
 		protected virtual IOrasScriptTopLevelCommand CreateAccept(Token acceptTk, OrasLiteralExpr variableName, IList<OrasAcceptOption> options)
 		{
-			return new OrasAccept(ToAtom(acceptTk, Keyword.AccepT), variableName, options.ToSeq());
+			return new OrasAccept(ToAtom(acceptTk, Keyword.Accept), variableName, options.ToSeq());
 		}
 
 		protected virtual OrasAttributeAliasOption CreateAttributeAliasOption(OrasAliasClause aliasClause)
@@ -408,7 +408,7 @@ namespace Miberia.Ora.Script.Parser
 
 		protected virtual IOrasScriptTopLevelCommand CreateAttribute(Token attributeTk, OrasLiteralExpr attributeName, IList<OrasAttributeOption> options)
 		{
-			return new OrasAttribute(ToAtom(attributeTk, Keyword.ATtribute), attributeName, options.ToSeq());
+			return new OrasAttribute(ToAtom(attributeTk, Keyword.Attribute), attributeName, options.ToSeq());
 		}
 
 		protected virtual OrasPrintSpecKeyword CreatePrintSpecKeyword(Token tk)
@@ -437,7 +437,7 @@ namespace Miberia.Ora.Script.Parser
 		{
 			// The break actions are built elsewhere and are only gathered here. An empty list
 			// gives a BREAK node with no actions.
-			return new OrasBreak(ToAtom(breakToken, Keyword.BreaK), actions.ToSeq());
+			return new OrasBreak(ToAtom(breakToken, Keyword.Break), actions.ToSeq());
 		}
 	}
 }

@@ -55,17 +55,17 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
 
     protected virtual IOrasScriptTopLevelCommand CreateBtitle(Token btitleTk, IList<OrasLiteralExpr> text, IList<OrasTitleOption> titleOption)
     {
-        return new OrasBtitle(ToAtom(btitleTk, Keyword.BTITLE), text.ToSeq(), titleOption.ToSeq());
+        return new OrasBtitle(ToAtom(btitleTk, Keyword.Btitle), text.ToSeq(), titleOption.ToSeq());
     }
 
     protected virtual IOrasScriptTopLevelCommand CreateChange(Token changeTk, Token expr)
     {
-        return new OrasChange(ToAtom(changeTk, Keyword.CHANGE), ToTextArgument(expr));
+        return new OrasChange(ToAtom(changeTk, Keyword.Change), ToTextArgument(expr));
     }
 
     protected virtual OrasComputeLabelClause CreateLabelClause(Token labelToken, OrasLiteralExpr text)
     {
-        return new OrasComputeLabelClause(ToAtom(labelToken, Keyword.LABEL), text);
+        return new OrasComputeLabelClause(ToAtom(labelToken, Keyword.Label), text);
     }
 
     /// <summary>
@@ -86,7 +86,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
 
     protected virtual OrasComputeOfOption CreateOfOption(Token ofToken, IList<OrasLiteralExpr> expr)
     {
-        return new OrasComputeOfOption(ToAtom(ofToken, Keyword.OF), expr.ToSeq());
+        return new OrasComputeOfOption(ToAtom(ofToken, Keyword.Of), expr.ToSeq());
     }
 
     /// <summary>
@@ -96,9 +96,9 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
     {
         return reportToken.kind switch
         {
-            146 => ToAtom(reportToken, Keyword.REPORT)
+            146 => ToAtom(reportToken, Keyword.Report)
             ,
-            149 => ToAtom(reportToken, Keyword.ROW)
+            149 => ToAtom(reportToken, Keyword.Row)
             ,
             _ => throw new ArgumentException(@"Must be Report or Row", nameof(reportToken))
         };
@@ -112,7 +112,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
 
     protected virtual OrasComputeOnOption CreateOnOption(Token onToken, IList<OrasComputeReportClause> report)
     {
-        return new OrasComputeOnOption(ToAtom(onToken, Keyword.ON), report.ToSeq());
+        return new OrasComputeOnOption(ToAtom(onToken, Keyword.On), report.ToSeq());
     }
 
     protected virtual OrasComputeOption CreateComputeOption(IList<OrasComputeFunctionOption> function, OrasComputeOfOption ofOption, OrasComputeOnOption onOption)
@@ -122,7 +122,7 @@ public partial class ScriptParser : BaseParser<OrasSource>, SnowFlake.Common.Scr
 
     protected virtual IOrasScriptTopLevelCommand CreateCompute(Token computeTk, OrasComputeOption computeOption)
     {
-        return new OrasCompute(ToAtom(computeTk, Keyword.COMPUTE), computeOption);
+        return new OrasCompute(ToAtom(computeTk, Keyword.Compute), computeOption);
     }
 
     /// <summary>

@@ -8,15 +8,12 @@ using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Parser;
 
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 
-using PEG           = Zenletia.Parsers.PEG;
 using Coco          = Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Exceptions;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Ora.Sql.Ast;
 using SnowFlake.Common.Script;
@@ -129,7 +126,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
                 cursor.c.Reset(rootIndex);
                 return null;
             }
-            if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._BEGIN_BODY_WRAP, this)))
+            if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._WRAPPED, this)))
             {
                 this.MλFailed(cursor.c.Value);
                 cursor.c.Reset(rootIndex);
@@ -152,7 +149,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
 
         while (lineAvailable)
         {
-            if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._RemarkOrEmptyLine, this)))
+            if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._WRAPPED_LINE, this)))
             {
                 this.MλFailed(cursor.c.Value);
                 break;
@@ -165,7 +162,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
             cursor.c.Save();
             if (cursor.c.MoveNext())
             {
-                if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._END_BODY_WRAP, this))
+                if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._WRAPPED_LINE_END, this))
                 {
                     this.MλMatched(cursor.c.Value);
                     endWrap = cursor.c.Value;
@@ -281,7 +278,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
                     promptKeyword = cursor.c.Value;
                     if (cursor.c.MoveNext())
                     {
-                        if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._StringLiteral, this))
+                        if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXTARGUMENT, this))
                         {
                             this.MλMatched(cursor.c.Value);
                             promptText = cursor.c.Value;
@@ -354,7 +351,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
                     appendKeyword = cursor.c.Value;
                     if (cursor.c.MoveNext())
                     {
-                        if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._StringLiteral, this))
+                        if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXTARGUMENT, this))
                         {
                             this.MλMatched(cursor.c.Value);
                             appendText = cursor.c.Value;
@@ -433,7 +430,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
                         // The count is snapshotted before each literal. A token that fails is then
                         // trimmed back to what was bound before it.
                         hostTextCount = hostText?.Count ?? 0;
-                        if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._StringLiteral, this)))
+                        if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXTARGUMENT, this)))
                         {
                             this.MλFailed(cursor.c.Value);
                             break;
@@ -523,7 +520,7 @@ public partial class ScriptParser:BaseParser<global::Miberia.Ora.Script.Ast.Oras
                             break;
                         }
                         remarkTextCount = remarkText?.Count ?? 0;
-                        if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._StringLiteral, this)))
+                        if (!(cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._TEXTARGUMENT, this)))
                         {
                             this.MλFailed(cursor.c.Value);
                             break;

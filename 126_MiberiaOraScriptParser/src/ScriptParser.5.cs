@@ -6,16 +6,13 @@ using System.Runtime.CompilerServices;
 using MλIsMatched = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using MatchOps = Zenletia.Matchine.Runtime.MatcherOps;
-using Zenletia.Common.Tools.Scanner;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Types;
 using Miberia.Ora.Parser;
 using Zenletia.Common.AST;
 using Miberia.Ora.Script.Ast;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Ast;
 using Zenletia.Matchine.Runtime.Collections;
 using SnowFlake.Common.Script.Ast;
 

@@ -1,7 +1,6 @@
 using Miberia.Ora.Script.Ast;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Miberia.AnsiSql.Parser.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using System.CodeDom.Compiler;

@@ -1,10 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.QueryAST;
-using Zenletia.Common.Tools.Extensions;
-using Zenletia.Common.Tools.Flow;
 using Zenletia.Common.Tools.Parser;
 
 using msa = Miberia.Ora.Script.Ast;

@@ -1,20 +1,15 @@
 using Miberia.AnsiSql.Parser;
 using System.Collections.Generic;
-using Snowflake.Script.Ast.Factory;
-using Snowflake.Sql.Ast.Factory;
 using Miberia.Ora.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Ora.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Collections.Sequences;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Tokens = Miberia.Ora.Sql.Ast.Tokens;
 using Token = Zenletia.Parsers.Coco.Token;
 using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Lexer;
 
 
 namespace Miberia.Ora.Script.Parser
@@ -550,7 +545,7 @@ namespace Miberia.Ora.Script.Parser
             // into RESTART and then FAIL. There the C alternative is tried once, guarded by bit 0.
             if(c.c.MoveNext())
             {
-                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._object_name, this) : false))
+                if((c.c.Value is not null ? c.c.Value.MλMatch((int)Tokens._TEXTARGUMENT, this) : false))
                 {
                     this.MλMatched(c.c.Value);
                     f_2570 = c.c.Value;

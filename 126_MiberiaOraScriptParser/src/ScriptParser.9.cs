@@ -1,9 +1,7 @@
 using Miberia.Ora.Script.Ast;
 
-using Artinsoft.Matchine.Runtime.Collections;
-using Miberia.Ora.Script.Ast.SelectionExtensions;
-using Artinsoft.Matchine.Runtime.Mappers;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 
 namespace Miberia.Ora.Script.Parser
 {

@@ -15,6 +15,8 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Threading;
 using Zenletia.Matchine.Runtime.Collections;
+using Keyword = Miberia.Ora.Script.Ast.Keyword;
+using Punctuator = Miberia.Ora.Script.Ast.Punctuator;
 namespace Miberia.Ora.Script.Parser
 {
     using Zenletia.Matchine.Runtime;
@@ -26,7 +28,7 @@ namespace Miberia.Ora.Script.Parser
         private readonly ISqlParsingErrorMessageCustomizer parsingErrorMessageCustomizer;
         private readonly bool isDynamicSqlContext;
         private OraParser nested = null;
-        private static OrasKeywordMapper mapper;
+        private static OrasKeywordMapper mapper = OrasKeywordMapper.Instance;
         private static FollowSet StatFollow;
         private static NestingPairs StandardNesting;
         private static RecoverySetup StatRecovery;
@@ -139,8 +141,8 @@ namespace Miberia.Ora.Script.Parser
                 // Any exception from the nested SQL parser becomes null, so the caller treats the
                 // input as not matching a statement. The cast also gives null if the nested result
                 // does not implement IScriptTopLevelElement.
-                return BaseParser.Nest(ref cursor, this, "", (Fragment<Token> s, OraParser target, in string ctx) => InitializeNestedParser(in s, target, true),
-                           (Cursor<Token> c, OraParser p, in string e) => p.Stat(ref c, e)) as IScriptTopLevelElement;
+                return BaseParser.Nest<ScriptParser, OraParser, string, Compound>(ref cursor, this, "", (in Fragment<Token> s, ScriptParser host, out OraParser target) => InitializeNestedParser(in s, target = host.nested ??= new OraParser(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext), true),
+                           (OraParser p, in Fragment<Token> c, string e) => p.Parse(in c, default)) as IScriptTopLevelElement;
 
             }
             catch (Exception)
@@ -153,8 +155,8 @@ namespace Miberia.Ora.Script.Parser
         {
             try
             {
-                return BaseParser.Nest(ref cursor, this, "", (Fragment<Token> s, OraParser target, in string ctx) => InitializeNestedParser(in s, target, true),
-                           (Cursor<Token> c, OraParser p, in string e) => p.WrappableStatement(ref c, e));
+                return BaseParser.Nest<ScriptParser, OraParser, string, OraCreateWrappedElement>(ref cursor, this, "", (in Fragment<Token> s, ScriptParser host, out OraParser target) => InitializeNestedParser(in s, target = host.nested ??= new OraParser(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext), true),
+                           (OraParser p, in Fragment<Token> c, string e) => p.ParseWrappableStatementPart(in c, default));
             }
             catch (Exception)
             {
@@ -166,8 +168,8 @@ namespace Miberia.Ora.Script.Parser
         {
             try
             {
-                return BaseParser.Nest(ref cursor, this, "", (Fragment<Token> s, OraParser target, in string ctx) => InitializeNestedParser(in s, target),
-                           (Cursor<Token> c, OraParser p, in string e) => p.SqlExpression(ref c, e));
+                return BaseParser.Nest<ScriptParser, OraParser, string, SqlExpr>(ref cursor, this, "", (in Fragment<Token> s, ScriptParser host, out OraParser target) => InitializeNestedParser(in s, target = host.nested ??= new OraParser(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext)),
+                           (OraParser p, in Fragment<Token> c, string e) => p.ParseSqlExpr(in c, default));
             }
             catch (Exception)
             {
@@ -193,7 +195,7 @@ namespace Miberia.Ora.Script.Parser
                 return new OrasStatWithTermination(stat, CreateStatementTermination(StatementTerminationEnum.Semicolon, sc));
 
             if (sc.kind == Tokens._SLASH)
-                return new OrasStatWithTermination(stat, CreateStatementTermination(StatementTerminationEnum.Slash, sc));
+                return new OrasStatWithTermination(stat, CreateStatementTermination(StatementTerminationEnum.SlashLine, sc));
 
             return null;
         }
@@ -207,9 +209,9 @@ namespace Miberia.Ora.Script.Parser
             // used as the NewLine terminator and is expected to be non-null.
             OrasStatementTermination statementTermination = null;
             if (sh != null)
-                statementTermination = CreateStatementTermination(StatementTerminationEnum.Slash, sh);
+                statementTermination = CreateStatementTermination(StatementTerminationEnum.SlashLine, sh);
             else
-                statementTermination = CreateStatementTermination(StatementTerminationEnum.NewLine, nl2);
+                statementTermination = CreateStatementTermination(StatementTerminationEnum.BlankLine, nl2);
 
             return new OrasStatWithTermination(stat, statementTermination);
         }
@@ -217,7 +219,7 @@ namespace Miberia.Ora.Script.Parser
         private OrasUnit CreateUnit(IList<IScriptStat> stats) => new OrasUnit(stats.ToSeq());
 
         protected OrasStatementTermination CreateStatementTermination(StatementTerminationEnum kind, Token referent) =>
-             new OrasStatementTermination(kind, base.CreateAtomMetadata(referent));
+             new OrasStatementTermination(kind, ref base.CreateAtomMetadata(referent));
 
         #endregion
 
@@ -228,7 +230,7 @@ namespace Miberia.Ora.Script.Parser
             // Without a slash, the wrapped element itself is the statement and carries no
             // termination.
             if (slash != null)
-                return new OrasStatWithTermination(wrappedElement, CreateStatementTermination(StatementTerminationEnum.Slash, slash));
+                return new OrasStatWithTermination(wrappedElement, CreateStatementTermination(StatementTerminationEnum.SlashLine, slash));
             else
                 return wrappedElement;
         }
@@ -250,21 +252,21 @@ namespace Miberia.Ora.Script.Parser
         {
             if (tk == null) return null;
 
-            return new OrasKeyword(tk.val, kind, base.CreateAtomMetadata(tk));
+            return new OrasKeyword(tk.val, kind, ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasIdent ToAtom(Token tk)
         {
             if (tk == null) return null;
 
-            return new OrasIdent(tk.val, base.CreateAtomMetadata(tk));
+            return new OrasIdent(tk.val, ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasWrappedLine NewWrappedLine(Token tk)
         {
             if (tk == null) return null;
 
-            return new OrasWrappedLine(tk.val, base.CreateAtomMetadata(tk));
+            return new OrasWrappedLine(tk.val, ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasWrappedLineCompound CreateWrappedLineCompound(OrasWrappedLine wrappedLine) =>
@@ -275,7 +277,7 @@ namespace Miberia.Ora.Script.Parser
         private OrasPunctuator ToAtom(Token tk, Punctuator kind)
         {
             if (tk != null)
-                return new OrasPunctuator(kind, base.CreateAtomMetadata(tk));
+                return new OrasPunctuator(kind, ref base.CreateAtomMetadata(tk));
             return null;
         }
 
@@ -287,7 +289,7 @@ namespace Miberia.Ora.Script.Parser
                 return new OrasEmptyStat(CreateStatementTermination(StatementTerminationEnum.Semicolon, sc));
 
             if (sc.kind == Tokens._SLASH)
-                return new OrasEmptyStat(CreateStatementTermination(StatementTerminationEnum.Slash, sc));
+                return new OrasEmptyStat(CreateStatementTermination(StatementTerminationEnum.SlashLine, sc));
 
             return null;
         }
@@ -303,7 +305,7 @@ namespace Miberia.Ora.Script.Parser
         private OrasTextArgument ToTextArgument(Token tk)
         {
             if (tk != null)
-                return new OrasTextArgument(tk.val, base.CreateAtomMetadata(tk));
+                return new OrasTextArgument(tk.val, ref base.CreateAtomMetadata(tk));
 
             return null;
         }
@@ -316,9 +318,9 @@ namespace Miberia.Ora.Script.Parser
             // only in the keyword or punctuator they keep. Any other token throws.
             switch (startToken.kind)
             {
-                case Tokens._START: fileKeyword = ToAtom(startToken, Keyword.Start); break;
-                case Tokens._AT: fileKeyword = ToAtom(startToken, Punctuator.At); break;
-                case Tokens._ATAT: fileKeyword = ToAtom(startToken, Punctuator.DoubleAt); break;
+                case Tokens.START: fileKeyword = ToAtom(startToken, Keyword.Start); break;
+                case Tokens.AT: fileKeyword = ToAtom(startToken, Punctuator.At); break;
+                case Tokens.DOUBLEAT: fileKeyword = ToAtom(startToken, Punctuator.DoubleAt); break;
                 default: throw new ArgumentException("Must be Start, At or DoubleAt", nameof(startToken));
             }
 
@@ -346,7 +348,7 @@ namespace Miberia.Ora.Script.Parser
             var enumName = nameof(WheneverErrorKindEnum);
             // Maps the token to its enum value through the static mapper, using the enum name for
             // lookup and errors. The mapper must be set before any of these creators run.
-            return new OrasWheneverErrorKind(tk.val, mapper.GetKeyword<WheneverErrorKindEnum>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasWheneverErrorKind(tk.val, mapper.GetKeyword<WheneverErrorKindEnum>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasSuccessFailureWarning CreateSuccessFailureWarning(Token tk)
@@ -354,7 +356,7 @@ namespace Miberia.Ora.Script.Parser
             if (tk == null) return null;
 
             var enumName = nameof(SuccessFailureWarningEnum);
-            return new OrasSuccessFailureWarning(tk.val, mapper.GetKeyword<SuccessFailureWarningEnum>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasSuccessFailureWarning(tk.val, mapper.GetKeyword<SuccessFailureWarningEnum>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasCommitRollbackNone CreateCommitRollbackNone(Token tk)
@@ -362,7 +364,7 @@ namespace Miberia.Ora.Script.Parser
             if (tk == null) return null;
 
             var enumName = nameof(CommitRollbackNoneEnum);
-            return new OrasCommitRollbackNone(tk.val, mapper.GetKeyword<CommitRollbackNoneEnum>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasCommitRollbackNone(tk.val, mapper.GetKeyword<CommitRollbackNoneEnum>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasExitClause CreateExitClause(Token exitTk, OrasExitClauseArgument argument, Token commitRollbackTk) =>
@@ -393,7 +395,7 @@ namespace Miberia.Ora.Script.Parser
             if (tk == null) return null;
 
             var enumName = nameof(OnOffEnum);
-            return new OrasOnOffKeyword(tk.val, mapper.GetKeyword<OnOffEnum>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasOnOffKeyword(tk.val, mapper.GetKeyword<OnOffEnum>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasExitQuitKeyword CreateExitQuitKeyword(Token tk)
@@ -401,7 +403,7 @@ namespace Miberia.Ora.Script.Parser
             if (tk == null) return null;
 
             var enumName = nameof(ExitQuitEnum);
-            return new OrasExitQuitKeyword(tk.val, mapper.GetKeyword<ExitQuitEnum>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasExitQuitKeyword(tk.val, mapper.GetKeyword<ExitQuitEnum>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual OrasPositionKeyword CreatePositionKeyword(Token tk)
@@ -409,7 +411,7 @@ namespace Miberia.Ora.Script.Parser
             if (tk == null) return null;
 
             var enumName = nameof(Position);
-            return new OrasPositionKeyword(tk.val, mapper.GetKeyword<Position>(tk, enumName), base.CreateAtomMetadata(tk));
+            return new OrasPositionKeyword(tk.val, mapper.GetKeyword<Position>(tk, enumName), ref base.CreateAtomMetadata(tk));
         }
 
         protected virtual IOrasScriptTopLevelCommand CreateAppend(Token appendTk, Token argument)

@@ -1,13 +1,6 @@
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.LR1;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.AST;
-using Zenletia.Parsers.Coco.LR;
-using Zenletia.Parsers.Coco.Tokens.ANSI;
-using Zenletia.Parsers.Coco.Tokens.ANSI.Numbers;
-using Zenletia.Parsers.Coco.Tokens.ANSI.Strings;
-using Zenletia.Parsers.Coco.Tokens.Default;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using System;

@@ -4,7 +4,6 @@ using Miberia.Ora.Parser;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;
-using static Zenletia.Matchine.Runtime.Matcher.MatcherOps;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools.Parser;

@@ -509,7 +509,7 @@ namespace Miberia.Ora.Parser
                         // Requires at least 1 element with no practical upper bound
                         // (int.MaxValue). The false argument is passed to Seq as it stands. An
                         // empty pair of parentheses fails this rule.
-                        if (FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, ref fragment, new BaseParser.SequenceElementParser<OraMaterializedViewColumnElement, OraParser>((OraParser p, in Fragment<Token> s2) =>
+                        if (FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, ref fragment, new BaseParser.SequenceElementParser<OraMaterializedViewColumnElement, OraParser>((OraParser p, Fragment<Token> s2) =>
                         {
                             return p.MaterializedViewColumnElement(in s2);
                         }), Tokens._COMMA, ref elements, ref commas, false, 1, int.MaxValue)))

@@ -3,13 +3,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Semantics;
-using Zenletia.Parsers.Coco.Utils;
 using Zenletia.Common.AST;
 using System.Linq;
 using System.Diagnostics;
-using Sym = Miberia.AnsiSql.Parser.SqlParserSymbols;
-using SymOra = Miberia.Ora.Parser.OraParserSymbols;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -28,26 +24,26 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPlSubtypeDefinition CreateSubTypeDefinition(Token subType, SqlName subTypeName, Token iss, SqlTypeAttribute baseType, OraPlConstraintOrCharacterSet contrOrChrSet, Token not, Token nll)
 		{
 			return new OraPlSubtypeDefinition(
-				ToAtom(subType, OraKeyword.Subtype), subTypeName, ToAtom(iss, SqlKeyword.Is),
+				ToAtom(subType, Miberia.Ora.Sql.Ast.Keyword.Subtype), subTypeName, ToAtom(iss, Miberia.AnsiSql.AST.Keyword.Is),
 				baseType, contrOrChrSet,
-				ToAtom(not, SqlKeyword.Not), ToAtom(nll, SqlKeyword.Null_));
+				ToAtom(not, Miberia.AnsiSql.AST.Keyword.Not), ToAtom(nll, Miberia.AnsiSql.AST.Keyword.Null));
 		}
 		protected virtual OraPlAssociateArrayIndexByClause CreateAssociateArrayIndexClause(Token tokenIndex, Token tokenBy, SqlTypeAttribute datatype)
 		{
 			return new OraPlAssociateArrayIndexByClause(
-					ToAtom(tokenIndex, SqlKeyword.Index), ToAtom(tokenBy, SqlKeyword.By), datatype);
+					ToAtom(tokenIndex, Miberia.AnsiSql.AST.Keyword.Index), ToAtom(tokenBy, Miberia.AnsiSql.AST.Keyword.By), datatype);
 		}
 		protected virtual OraPlPragmaAutonomousTransaction CreatePlPragmaAutonomousTransaction(Token tkp, Token tk)
 		{
 			return new OraPlPragmaAutonomousTransaction(
-					ToAtom(tkp, OraKeyword.Pragma), ToAtom(tk, OraKeyword.Autonomous_transaction));
+					ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tk, Miberia.Ora.Sql.Ast.Keyword.Autonomous_Transaction));
 		}
 		protected virtual OraPlPragmaCoverage CreatePlPragmaCoverage(Token tkp, Token tkc, Token lpar, SqlLiteralExpr e, Token rpar)
 		{
 			return new OraPlPragmaCoverage(
-					ToAtom(tkp, OraKeyword.Pragma), ToAtom(tkc, OraKeyword.Coverage),
-					ToAtom(lpar, SqlPunctuator.LeftParen),
-					e, ToAtom(rpar, SqlPunctuator.RightParen));
+					ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tkc, Miberia.Ora.Sql.Ast.Keyword.Coverage),
+					ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+					e, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		/// <summary>
 		/// The comma separates the deprecated identifier from the optional message literal.
@@ -56,10 +52,10 @@ namespace Miberia.Ora.Parser
 			SqlName plsId, Token tkc, SqlLiteralExpr e, Token rpar)
 		{
 			return new OraPlPragmaDeprecate(
-				 ToAtom(tkp, OraKeyword.Pragma), ToAtom(tkd, OraKeyword.Deprecate),
-				 ToAtom(lpar, SqlPunctuator.LeftParen),
-				 plsId, ToAtom(tkc, SqlPunctuator.Comma),
-				 e, ToAtom(rpar, SqlPunctuator.RightParen));
+				 ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tkd, Miberia.Ora.Sql.Ast.Keyword.Deprecate),
+				 ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+				 plsId, ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma),
+				 e, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
 		}
 		/// <summary>
@@ -69,10 +65,10 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPlPragmaInline CreatePlPragmaInline(Token tkp, Token tkl, Token lpar, SqlName sb, Token tkc, SqlLiteralExpr e, Token rpar)
 		{
 			return new OraPlPragmaInline(
-							ToAtom(tkp, OraKeyword.Pragma), ToAtom(tkl, SqlKeyword.Inline),
-							ToAtom(lpar, SqlPunctuator.LeftParen),
-							sb, ToAtom(tkc, SqlPunctuator.Comma), e,
-							ToAtom(rpar, SqlPunctuator.RightParen));
+							ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tkl, Miberia.AnsiSql.AST.Keyword.Inline),
+							ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+							sb, ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), e,
+							ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		/// <summary>
 		/// A null token yields null, so optional mode keywords pass through as absent.
@@ -95,7 +91,7 @@ namespace Miberia.Ora.Parser
 		}
 		protected virtual OraRestrictReferencePragmaMode CreateRestrictReferencePragmaMode(Token tk, Token tkc)
 		{
-			return new OraRestrictReferencePragmaMode(ToRestrictReferencePragmaKeyword(tk), ToAtom(tkc, SqlPunctuator.Comma));
+			return new OraRestrictReferencePragmaMode(ToRestrictReferencePragmaKeyword(tk), ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma));
 		}
 		/// <summary>
 		/// The first argument is a subprogram name or the DEFAULT keyword. A non-null name always
@@ -104,26 +100,26 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPlPragmaRestrictReferences CreatePlPragmaRestrictReferences(Token tkp, Token tkr, Token lpar, SqlName n, Token tkd, Token tkc, IList<OraRestrictReferencePragmaMode> items, Token rpar)
 		{
 			return new OraPlPragmaRestrictReferences(
-				ToAtom(tkp, OraKeyword.Pragma), ToAtom(tkr, OraKeyword.Restrict_References), ToAtom(lpar, SqlPunctuator.LeftParen),
-				n != null ? ((Choice<SqlName, SqlKeyword>)n) : ((Choice<SqlName, SqlKeyword>)ToAtom(tkd, SqlKeyword.Default)),
-				ToAtom(tkc, SqlPunctuator.Comma), items.ToSeq(), ToAtom(rpar, SqlPunctuator.RightParen)
+				ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tkr, Miberia.Ora.Sql.Ast.Keyword.Restrict_References), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+				n != null ? ((Choice<SqlName, SqlKeyword>)n) : ((Choice<SqlName, SqlKeyword>)ToAtom(tkd, Miberia.AnsiSql.AST.Keyword.Default)),
+				ToAtom(tkc, Miberia.AnsiSql.AST.Punctuator.Comma), items.ToSeq(), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
 			);
 		}
 		protected virtual OraPlPragmaSeriallyReusable CreatePragmaSeriallyReusable(Token tkp, Token tk)
 		{
 			return new OraPlPragmaSeriallyReusable(
-				ToAtom(tkp, OraKeyword.Pragma),
-				ToAtom(tk, OraKeyword.Serially_reusable));
+				ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma),
+				ToAtom(tk, Miberia.Ora.Sql.Ast.Keyword.Serially_Reusable));
 		}
 		protected virtual OraPlPragmaSuppressesWarning CreatePlPragmaSuppressesWarning(Token tkp, Token tksw, Token lpar, SqlName plsId, Token rpar)
 		{
-			return new OraPlPragmaSuppressesWarning(ToAtom(tkp, OraKeyword.Pragma), ToAtom(tksw, OraKeyword.Suppresses_Warning),
-				ToAtom(lpar, SqlPunctuator.LeftParen),
-				plsId, ToAtom(rpar, SqlPunctuator.RightParen));
+			return new OraPlPragmaSuppressesWarning(ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tksw, Miberia.Ora.Sql.Ast.Keyword.Suppress_WarningPragma),
+				ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+				plsId, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		protected virtual OraPlPragmaUdf CreatePlPragmaUdf(Token tkp, Token tku)
 		{
-			return new OraPlPragmaUdf(ToAtom(tkp, OraKeyword.Pragma), ToAtom(tku, OraKeyword.Udf));
+			return new OraPlPragmaUdf(ToAtom(tkp, Miberia.Ora.Sql.Ast.Keyword.Pragma), ToAtom(tku, Miberia.Ora.Sql.Ast.Keyword.Udf));
 		}
 		protected virtual OraPlPragmaStat CreatePlPragmaStat(OraPlPragma p)
 		{
@@ -137,7 +133,7 @@ namespace Miberia.Ora.Parser
 		protected virtual Miberia.AnsiSql.AST.SqlCaseStatement CreateCaseStatement(Token caseToken, SqlExpr valueToMatch,
 			 IList<SqlCaseWhenStatement> cases, SqlCaseElseStatement @else, Token endToken, Token case2, SqlName label)
 		{
-			return new OraPlCaseStatement(ToAtom(caseToken, SqlKeyword.Case), valueToMatch, cases.ToSeq(), @else, ToAtom(endToken, SqlKeyword.End), ToAtom(case2, SqlKeyword.Case), label);
+			return new OraPlCaseStatement(ToAtom(caseToken, Miberia.AnsiSql.AST.Keyword.Case), valueToMatch, cases.ToSeq(), @else, ToAtom(endToken, Miberia.AnsiSql.AST.Keyword.End_), ToAtom(case2, Miberia.AnsiSql.AST.Keyword.Case), label);
 		}
 		/// <summary>
 		/// The cursor is either a host parameter or a name, and the source is either a query or an
@@ -146,9 +142,9 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPlOpenForStatement CreateOpenForStatement(Token tkopen, SqlHostParameterName hpn, SqlName n, Token tkfor, ISqlQuery sel, SqlExpr expr, SqlUsing uc)
 		{
 			return new OraPlOpenForStatement(
-				ToAtom(tkopen, SqlKeyword.Open),
+				ToAtom(tkopen, Miberia.AnsiSql.AST.Keyword.Open),
 				hpn != null ? (Choice<SqlHostParameterName, SqlName>)hpn : (Choice<SqlHostParameterName, SqlName>)n,
-				ToAtom(tkfor, SqlKeyword.For),
+				ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For),
 				sel != null ? (Choice<SqlQuery, SqlExpr>)((SqlQuery)sel) : (Choice<SqlQuery, SqlExpr>)expr, uc);
 		}
 		/// <summary>
@@ -157,7 +153,7 @@ namespace Miberia.Ora.Parser
 		/// </summary>
 		protected virtual SqlInsertIntoBody CreateInsertIntoBody(Token tkinto, SqlInsertionTarget tn, SqlName alias, SqlInsertIntoValues ib, OraErrorLoggingClause el)
 		{
-			return new OraInsertIntoBody(ToAtom(tkinto, SqlKeyword.Into), tn, alias, ib, el);
+			return new OraInsertIntoBody(ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.Into), tn, alias, ib, el);
 		}
 		protected virtual OraInsertionTargetTableExpression CreateInsertionTargetTableExpression(SqlTableFactor te)
 		{
@@ -167,8 +163,8 @@ namespace Miberia.Ora.Parser
 			Token tkusing, SqlMergeUsing mergeUsings, Token tkon, SqlExpr searchCondition,
 			IList<ISqlMergeMatchOperation> matchOperations, OraErrorLoggingClause errorLogging)
 		{
-			return new OraMergeStatement(ToAtom(tkmerge, SqlKeyword.Merge), ToAtom(tkinto, SqlKeyword.Into), target, partition,
-				alias, ToAtom(tkusing, SqlKeyword.Using), mergeUsings, ToAtom(tkon, SqlKeyword.On), searchCondition, matchOperations.ToSeq(), errorLogging);
+			return new OraMergeStatement(ToAtom(tkmerge, Miberia.AnsiSql.AST.Keyword.Merge), ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.Into), target, partition,
+				alias, ToAtom(tkusing, Miberia.AnsiSql.AST.Keyword.Using), mergeUsings, ToAtom(tkon, Miberia.AnsiSql.AST.Keyword.On), searchCondition, matchOperations.ToSeq(), errorLogging);
 		}
 		protected virtual SqlUpdateStatement CreateUpdateStatement(SqlUpdateStart updateStart, ISqlUpdateTarget tableName, SqlUpdateSetClause usc,
 		IList<SqlUpdateOption> updateOptions, OraReturningClause rc, OraErrorLoggingClause errorLog)
@@ -190,7 +186,7 @@ namespace Miberia.Ora.Parser
 			// into an Oracle node, otherwise the base delete is kept.
 			if (errorLoggingClause != null || returningClause != null)
 			{
-				return new OraDeleteStatement(ToAtom(delete, SqlKeyword.Delete), fromClause, whereClause, usingClause, returningClause, errorLoggingClause);
+				return new OraDeleteStatement(ToAtom(delete, Miberia.AnsiSql.AST.Keyword.Delete), fromClause, whereClause, usingClause, returningClause, errorLoggingClause);
 			}
 			return base.CreateDelete(delete, fromClause, whereClause, usingClause);
 		}
@@ -223,16 +219,16 @@ namespace Miberia.Ora.Parser
 		protected virtual OraInsertValuesConstructor CreateInsertValuesConstructor(SqlInsertColumnList cl, SqlOverrideClause oc, Token tkv, Token lpar, IList<SqlExpr> exprL, IList<Token> commas, Token rpar, OraReturningClause rc, SqlUsing us)
 		{
 			return new OraInsertValuesConstructor(cl, oc,
-			 ToAtom(tkv, SqlKeyword.Values),
-			 ToAtom(lpar, SqlPunctuator.LeftParen),
+			 ToAtom(tkv, Miberia.AnsiSql.AST.Keyword.Values),
+			 ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
 			 ToCommaSeq(exprL, commas),
-			 ToAtom(rpar, SqlPunctuator.RightParen), rc, us);
+			 ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), rc, us);
 		}
 		protected virtual OraErrorLoggingClause CreateErrorLoggingClause(Token tklog, Token tkerrors, Token tkinto, SqlName st, SqlParenthesizedExpr pve, OraRejectLimitValue rl)
 		{
-			return new OraErrorLoggingClause(ToAtom(tklog, SqlKeyword.Log),
-				ToAtom(tkerrors, OraKeyword.Errors),
-				ToAtom(tkinto, SqlKeyword.Into), st, pve, rl
+			return new OraErrorLoggingClause(ToAtom(tklog, Miberia.AnsiSql.AST.Keyword.Log),
+				ToAtom(tkerrors, Miberia.Ora.Sql.Ast.Keyword.Errors),
+				ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.Into), st, pve, rl
 				);
 		}
 		/// <summary>
@@ -240,7 +236,7 @@ namespace Miberia.Ora.Parser
 		/// </summary>
 		protected virtual OraConditionalInsertItem CreateConditionalInsertItem(Token tkwhen, SqlExpr condition, Token tkthen, IList<SqlInsertIntoBody> ib)
 		{
-			return new OraConditionalInsertItem(ToAtom(tkwhen, SqlKeyword.When), condition, ToAtom(tkthen, SqlKeyword.Then), ib.ToSeq());
+			return new OraConditionalInsertItem(ToAtom(tkwhen, Miberia.AnsiSql.AST.Keyword.When), condition, ToAtom(tkthen, Miberia.AnsiSql.AST.Keyword.Then), ib.ToSeq());
 		}
 		/// <summary>
 		/// The FIRST or ALL token is optional, and a null token gives a null keyword.
@@ -271,7 +267,7 @@ namespace Miberia.Ora.Parser
 		/// </summary>
 		protected virtual OraConditionalInsertElse CreateConditionalInsertElse(Token tkelse, IList<SqlInsertIntoBody> ib)
 		{
-			return new OraConditionalInsertElse(ToAtom(tkelse, SqlKeyword.Else), ib.ToSeq());
+			return new OraConditionalInsertElse(ToAtom(tkelse, Miberia.AnsiSql.AST.Keyword.Else), ib.ToSeq());
 		}
 
 	}

@@ -7,6 +7,7 @@ using Miberia.Ora.Sql.Ast;
 using Zenletia.Parsers.Coco;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
 using Keyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -20,9 +21,9 @@ namespace Miberia.Ora.Parser
 (Token lpar, IList<ISqlCommonSequenceGeneratorOption> commonSequenceGeneratorOptions
 , Token rpar)
 		{
-			return new OraIdentitySequenceOptions(ToAtom(lpar, Punctuator.LeftParenthesis)
+			return new OraIdentitySequenceOptions(ToAtom(lpar, Punctuator.Lpar)
 												, commonSequenceGeneratorOptions.ToSeq()
-												, ToAtom(rpar, Punctuator.RightParenthesis));
+												, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual SqlGeneratedClauseValue CreateGeneratedAsIdentity(Token tkas
@@ -30,7 +31,7 @@ namespace Miberia.Ora.Parser
 		{
 			// Oracle identity options come in cs, so the common generator option slot is always
 			// left empty.
-			return new OraGeneratedAsIdentity(ToAtom(tkas, AnsiKeyword.AS), ToAtom(tkidentity, AnsiKeyword.IDENTITY)
+			return new OraGeneratedAsIdentity(ToAtom(tkas, AnsiKeyword.Aas), ToAtom(tkidentity, AnsiKeyword.Identity)
 										, (Option<SqlCommonSequenceGeneratorOptions>)Option.Empty
 										, cs);
 		}
@@ -38,7 +39,7 @@ namespace Miberia.Ora.Parser
 		protected virtual SqlByDefault CreateByDefault(Token by, Token defaultt
 , OraOnNull onNull)
 		{
-			return new OraByDefault(ToAtom(by, AnsiKeyword.BY), ToAtom(defaultt, AnsiKeyword.DEFAULT), onNull);
+			return new OraByDefault(ToAtom(by, AnsiKeyword.By), ToAtom(defaultt, AnsiKeyword.Default), onNull);
 		}
 		
 		protected virtual OraIdentityStartWithOption CreateIdentityStartWithOption
@@ -46,8 +47,8 @@ namespace Miberia.Ora.Parser
 		{
 			// A non-null start value always wins. LIMIT VALUE is used only when snl is null, so
 			// passing both drops ilv without notice.
-			return new OraIdentityStartWithOption(ToAtom(keys, AnsiKeyword.START)
-												, ToAtom(keyw, AnsiKeyword.WITH)
+			return new OraIdentityStartWithOption(ToAtom(keys, Miberia.AnsiSql.AST.Keyword.Startt)
+												, ToAtom(keyw, AnsiKeyword.With)
 												, snl != null
 													? (Choice<SqlSequenceGeneratorStartValue,
 														OraIdentityLimitValue>)snl
@@ -58,20 +59,20 @@ namespace Miberia.Ora.Parser
 		protected virtual OraIdentityLimitValue CreateIdentityLimitValue
 (Token keyl, Token keyv)
 		{
-			return new OraIdentityLimitValue(ToAtom(keyl, AnsiKeyword.LIMIT), ToAtom(keyv, AnsiKeyword.VALUE));
+			return new OraIdentityLimitValue(ToAtom(keyl, AnsiKeyword.Limit), ToAtom(keyv, AnsiKeyword.Value));
 		}
 
 		protected virtual OraColumnEncrypt CreateColumnEncrypt(Token encr
 , OraEncryptionSpec encrSpec)
 		{
-			return new OraColumnEncrypt(ToAtom(encr, Keyword.ENCRYPT), encrSpec);
+			return new OraColumnEncrypt(ToAtom(encr, Keyword.Encrypt), encrSpec);
 		}
 
 		protected virtual OraEncryptionSpec CreateEncryptionSpec(Token usingToken
 , Token encryptAlgorithm, OraIdentifiedByPasswordClause identified
 , Token integrityAlgorithm, OraSaltNoSalt salt)
 		{
-			return new OraEncryptionSpec(ToAtom(usingToken, AnsiKeyword.USING)
+			return new OraEncryptionSpec(ToAtom(usingToken, AnsiKeyword.Using)
 										, encryptAlgorithm != null
 											? (Option<SqlLiteral>)ToAtom(encryptAlgorithm
 													, ToLiteral(encryptAlgorithm))
@@ -86,7 +87,7 @@ namespace Miberia.Ora.Parser
 		
 		protected virtual OraSaltNoSalt CreateSaltNoSalt(Token no, Token salt)
 		{
-			return new OraSaltNoSalt(ToAtom(no, AnsiKeyword.NO), ToAtom(salt, Keyword.SALT));
+			return new OraSaltNoSalt(ToAtom(no, AnsiKeyword.No), ToAtom(salt, Keyword.Salt));
 		}
 
 		protected virtual OraColumnConstraintSequence CreateColumnConstraintSequence
@@ -98,21 +99,21 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPartialIndexClause CreatePartialIndexClause
 (Token indexing, Token partialorfull)
 		{
-			return new OraPartialIndexClause(ToAtom(indexing, Keyword.INDEXING), ToPartialOrFullKeyword(partialorfull));
+			return new OraPartialIndexClause(ToAtom(indexing, Keyword.Indexing), ToPartialOrFullKeyword(partialorfull));
 		}
 
 		protected virtual OraIndexAttibuteOnline CreateIndexAttributeOnline
 (Token online)
 		{
-			return new OraIndexAttibuteOnline(ToAtom(online, Keyword.ONLINE));
+			return new OraIndexAttibuteOnline(ToAtom(online, Keyword.Online));
 		}
 
 		protected virtual OraIndexAttributeTablespace CreateIndexAttributeTablespace
 (Token tb, Token d, SqlName n)
 		{
-			return new OraIndexAttributeTablespace(ToAtom(tb, AnsiKeyword.TABLESPACE)
+			return new OraIndexAttributeTablespace(ToAtom(tb, AnsiKeyword.Tablespace)
 													, d != null
-														? (Choice<SqlKeyword, SqlName>)ToAtom(d, AnsiKeyword.DEFAULT)
+														? (Choice<SqlKeyword, SqlName>)ToAtom(d, AnsiKeyword.Default)
 														: (Choice<SqlKeyword, SqlName>)n);
 		}
 
@@ -125,7 +126,7 @@ namespace Miberia.Ora.Parser
 		protected virtual OraIndexAttributeReverse CreateIndexAttributeReverse
 (Token tk)
 		{
-			return new OraIndexAttributeReverse(ToAtom(tk, AnsiKeyword.REVERSE));
+			return new OraIndexAttributeReverse(ToAtom(tk, AnsiKeyword.Reverse));
 		}
 
 		protected virtual OraIndexAttributeVisibleInvisible CreateIndexAttributeVisibleInvisible
@@ -137,7 +138,7 @@ namespace Miberia.Ora.Parser
 		protected virtual OraIndexType CreateIndexType(Token indextype, Token iis
 , Choice<OraDomainIndexClause, OraXMLIndexClause> domainorxml)
 		{
-			return new OraIndexType(ToAtom(indextype, Keyword.INDEXTYPE), ToAtom(iis, AnsiKeyword.IS), domainorxml);
+			return new OraIndexType(ToAtom(indextype, Keyword.Indextype), ToAtom(iis, AnsiKeyword.Is), domainorxml);
 		}
 
 		protected virtual OraIndexPropertySequence CreateIndexPropertySequence
@@ -149,13 +150,13 @@ namespace Miberia.Ora.Parser
 		protected virtual OraUsingIndexClause CreateUsingIndexClause(Token us, Token index
 , OraUsingIndexElement element)
 		{
-			return new OraUsingIndexClause(ToAtom(us, AnsiKeyword.USING), ToAtom(index, AnsiKeyword.INDEX), element);
+			return new OraUsingIndexClause(ToAtom(us, AnsiKeyword.Using), ToAtom(index, AnsiKeyword.Index), element);
 		}
 
 		protected virtual OraCreateIndexWithParenthesis CreateIndexWithParenthesis
 (Token lpar, SqlCreateIndex st, Token rpar)
 		{
-			return new OraCreateIndexWithParenthesis(ToAtom(lpar, Punctuator.LeftParenthesis), st, ToAtom(rpar, Punctuator.RightParenthesis));
+			return new OraCreateIndexWithParenthesis(ToAtom(lpar, Punctuator.Lpar), st, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual OraIndexCompression CreateIndexCompression
@@ -179,13 +180,13 @@ namespace Miberia.Ora.Parser
 		protected virtual OraCompressAdvanced CreateCompressAdvanced(Token keyc
 , Token keya, Token keyhl)
 		{
-			return new OraCompressAdvanced(ToAtom(keyc, Keyword.COMPRESS), ToAtom(keya, Keyword.ADVANCED), ToHighOrLowKeyword(keyhl));
+			return new OraCompressAdvanced(ToAtom(keyc, Keyword.Compress), ToAtom(keya, Keyword.Advanced), ToHighOrLowKeyword(keyhl));
 		}
 
 		protected virtual OraLocalPartitionedIndex CreateLocalPartitionedIndex
 (Token local, OraPartitionedTable partitionedTable)
 		{
-			return new OraLocalPartitionedIndex(ToAtom(local, AnsiKeyword.LOCAL), partitionedTable);
+			return new OraLocalPartitionedIndex(ToAtom(local, AnsiKeyword.Local), partitionedTable);
 		}
 
 		protected virtual OraPartitionedTable CreatePartitionedTable(OraStoreIn storeIn
@@ -215,9 +216,9 @@ namespace Miberia.Ora.Parser
 (Token lpar, IList<OraOnPartitionedTableItem> items
 , IList<Token> commas, Token rpar)
 		{
-			return new OraOnPartitionedTableSequence(ToAtom(lpar, Punctuator.LeftParenthesis)
+			return new OraOnPartitionedTableSequence(ToAtom(lpar, Punctuator.Lpar)
 													,ToCommaSeq(items, commas)
-													, ToAtom(rpar, Punctuator.RightParenthesis));
+													, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual OraOnPartitionedTableItem CreateOnPartitionedTableItem
@@ -226,11 +227,11 @@ namespace Miberia.Ora.Parser
 			// Only a PARTITION token kind gives a partition item. Any other token, not just
 			// SUBPARTITION, becomes a subpartition item tagged with the SUBPARTITION keyword.
 			if(partition.kind == Tokens._PARTITION)
-				return new OraOnPartitionedTablePartitionItem(ToAtom(partition, AnsiKeyword.PARTITION)
+				return new OraOnPartitionedTablePartitionItem(ToAtom(partition, AnsiKeyword.Partition)
 															, name
 															, onPartitionedTableItemDescription);
 			else
-				return new OraOnPartitionedTableSubpartitionItem(ToAtom(partition, Keyword.SUBPARTITION)
+				return new OraOnPartitionedTableSubpartitionItem(ToAtom(partition, Keyword.Subpartition)
 															, name
 															, onPartitionedTableItemDescription);
 		}
@@ -282,7 +283,7 @@ segmentAttrOrIndexCompressions, Token usable
 		protected virtual OraGlobalPartitionedIndex CreateGlobalPartitionedIndex(Token gl
 , Choice<OraGlobalPartitionedRange, OraCompositeHashPartition> gprh)
 		{
-			return new OraGlobalPartitionedIndex(ToAtom(gl, AnsiKeyword.GLOBAL), gprh);
+			return new OraGlobalPartitionedIndex(ToAtom(gl, AnsiKeyword.Global), gprh);
 		}
 
 		protected virtual OraGlobalPartitionedRange CreateGlobalPartitionedRange
@@ -290,9 +291,9 @@ segmentAttrOrIndexCompressions, Token usable
 indexPartitioningClauses, IList<Token> commas, Token rpar)
 		{
 			return new OraGlobalPartitionedRange(partitionByRange
-												, ToAtom(lpar, Punctuator.LeftParenthesis)
+												, ToAtom(lpar, Punctuator.Lpar)
 												,ToCommaSeq(indexPartitioningClauses, commas)
-												, ToAtom(rpar, Punctuator.RightParenthesis));
+												, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual OraIndexPartitioningClause CreateIndexPartitioningClause
@@ -301,7 +302,7 @@ indexPartitioningClauses, IList<Token> commas, Token rpar)
 , IList<OraSegmentAttrOrIndexCompression> segmentAttributes)
 		{
 			
-			return new OraIndexPartitioningClause(ToAtom(partition, Keyword.PARTITION)
+			return new OraIndexPartitioningClause(ToAtom(partition, Keyword.Partition)
 				, partitionName
 				, rangeValuesClause
 				, segmentAttributes?.ToSeq() ?? new Sequence<OraSegmentAttrOrIndexCompression>()
@@ -329,30 +330,30 @@ indexPartitioningClauses, IList<Token> commas, Token rpar)
 		protected virtual OraInitially CreateInitially(Token ini
 , Token inmediateordeferred)
 		{
-			return new OraInitially(ToAtom(ini, AnsiKeyword.INITIALLY), ToInmediateOrDeferredKeyword(inmediateordeferred));
+			return new OraInitially(ToAtom(ini, AnsiKeyword.Initially), ToInmediateOrDeferredKeyword(inmediateordeferred));
 		}
 
 		protected virtual OraNotDeferrable CreateNotDeferrable(Token not, Token deferrable)
 		{
-			return new OraNotDeferrable(ToAtom(not, AnsiKeyword.NOT), ToAtom(deferrable, AnsiKeyword.DEFERRABLE));
+			return new OraNotDeferrable(ToAtom(not, AnsiKeyword.Not), ToAtom(deferrable, AnsiKeyword.Deferrable));
 		}
 
 		protected virtual OraSetNull CreateSetNull(Token set, Token nil)
 		{
-			return new OraSetNull(ToAtom(set, AnsiKeyword.SET), ToAtom(nil, AnsiKeyword.NULL));
+			return new OraSetNull(ToAtom(set, AnsiKeyword.Set), ToAtom(nil, AnsiKeyword.Null));
 		}
 
 		protected virtual SqlKeyword CreateCascadeKeyword(Token tk)
 		{
 			// Gives back a bare keyword, which is then passed to CreateOnDelete as the SqlKeyword
 			// side of its choice.
-			return ToAtom(tk, AnsiKeyword.CASCADE);
+			return ToAtom(tk, AnsiKeyword.Cascade);
 		}
 
 		protected virtual OraOnDelete CreateOnDelete(Token on, Token delete
 , Choice<SqlKeyword, OraSetNull> tk)
 		{
-			return new OraOnDelete(ToAtom(on, AnsiKeyword.ON), ToAtom(delete, AnsiKeyword.DELETE), tk);
+			return new OraOnDelete(ToAtom(on, AnsiKeyword.On), ToAtom(delete, AnsiKeyword.Delete), tk);
 		}
 
 		protected virtual OraReferencesClause CreateReferencesClause(Token 
@@ -362,7 +363,7 @@ references
 		{
 			// REFERENCES in this form takes no column-definition options, so that slot is always
 			// an empty sequence.
-			return new OraReferencesClause(ToAtom(references, AnsiKeyword.REFERENCES), referencedTableAndColumns
+			return new OraReferencesClause(ToAtom(references, AnsiKeyword.References), referencedTableAndColumns
 					, Sequence<ISqlColumnDefinitionOption>.Empty, onDelete);
 		}
 	}

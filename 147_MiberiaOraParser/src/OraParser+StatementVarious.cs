@@ -606,7 +606,7 @@ namespace Miberia.Ora.Parser
 																					if((!Start53.MλIsFail()))
 																					{
 																						cur.c.SyncParent();
-																						return Start53;
+																						return (ISqlStatement)Start53;
 																					}
 																					{
 																						// The collection-method, record-call and
@@ -768,7 +768,7 @@ namespace Miberia.Ora.Parser
 																											// statement's first token. It uses StatRecovery to
 																											// build a SqlStatementWithTermination through the
 																											// given factory.
-																											Start70 = base.TryRecover<SqlStatementWithTermination>(ref s, StatRecovery, SqlStatementWithTermination.Factory);
+																											Start70 = base.TryRecover<SqlStatementWithTermination>(in s, StatRecovery, SqlStatementWithTermination.Factory);
 																											if((!Start70.MλIsFail()))
 																											{
 																												Start71 = Start70;
@@ -947,7 +947,7 @@ namespace Miberia.Ora.Parser
 			cur.c.SyncParent();
 			// The node is built from all three keyword tokens, the characteristics list and the
 			// inner statement.
-			return CreateOraExplainPlan(explainToken, planToken, ExplainCharacteristics, forToken, stat_1);
+			return CreateOraExplainPlan(explainToken, planToken, ExplainCharacteristics, forToken, (ISqlStatement)stat_1);
 }
 		}
 		

@@ -21,7 +21,7 @@ public partial class OraParser : SqlParser
   protected virtual OraCompressionClause CreateCompressionClause(Token compression, Token enabledDisabled, Token compressionOption)
   {
     return new OraCompressionClause(
-      ToAtom(compression, SqlKeyword.Compression), 
+      ToAtom(compression, Miberia.AnsiSql.AST.Keyword.Compression), 
       ToEnabledDisabledKeyword(enabledDisabled), 
       ToCriticalHighLowMediumNoneKeyword(compressionOption));
   }
@@ -30,9 +30,9 @@ public partial class OraParser : SqlParser
   protected virtual OraDatapumpClause CreateDatapumpClause(Token datapump, Token tkinternal, Token table, SqlName name)
   {
     return new OraDatapumpClause(
-      ToAtom(datapump, OraKeyword.Datapump), 
-      ToAtom(tkinternal, OraKeyword.Internal), 
-      ToAtom(table, SqlKeyword.Table), 
+      ToAtom(datapump, Miberia.Ora.Sql.Ast.Keyword.Datapump), 
+      ToAtom(tkinternal, Miberia.Ora.Sql.Ast.Keyword.Internal), 
+      ToAtom(table, Miberia.AnsiSql.AST.Keyword.Table), 
       name);
   }
   #endregion OraDatapumpClause
@@ -40,8 +40,8 @@ public partial class OraParser : SqlParser
   protected virtual OraDebugClause CreateDebugClause(Token debug, Token equal, SqlParenthesizedExpr parenthesizedExpr)
   {
     return new OraDebugClause(
-      ToAtom(debug, SqlKeyword.Debug), 
-      ToAtom(equal, SqlOperator.Equal), 
+      ToAtom(debug, Miberia.AnsiSql.AST.Keyword.Debug), 
+      ToAtom(equal, Miberia.AnsiSql.AST.Operator.Equal), 
       parenthesizedExpr);
   }
   #endregion OraDebugClause
@@ -49,7 +49,7 @@ public partial class OraParser : SqlParser
   protected virtual OraEncryptionClause CreateEncryptionClause(Token encryption, Token enabledDisabled)
   {
     return new OraEncryptionClause(
-      ToAtom(encryption, OraKeyword.Encryption), 
+      ToAtom(encryption, Miberia.Ora.Sql.Ast.Keyword.Encryption), 
       ToEnabledDisabledKeyword(enabledDisabled));
   }
   #endregion OraEncryptionClause
@@ -57,7 +57,7 @@ public partial class OraParser : SqlParser
   protected virtual OraHadoopTrailersClause CreateHadoopTrailersClause(Token hadoop_Trailers, Token enabledDisabled)
   {
     return new OraHadoopTrailersClause(
-      ToAtom(hadoop_Trailers, OraKeyword.Hadoop_Trailers), 
+      ToAtom(hadoop_Trailers, Miberia.Ora.Sql.Ast.Keyword.Hadoop_Trailers), 
       ToEnabledDisabledKeyword(enabledDisabled));
   }
   #endregion OraHadoopTrailersClause
@@ -65,7 +65,7 @@ public partial class OraParser : SqlParser
   protected virtual OraJobClause CreateJobClause(Token job, SqlParenthesizedExpr parenthesizedExpr)
   {
     return new OraJobClause(
-      ToAtom(job, OraKeyword.Job), 
+      ToAtom(job, Miberia.Ora.Sql.Ast.Keyword.Job), 
       parenthesizedExpr);
   }
   #endregion OraJobClause
@@ -85,7 +85,7 @@ public partial class OraParser : SqlParser
   protected virtual OraWorkeridClause CreateWorkeridClause(Token workerid, SqlSignedNumericLiteral numericLiteral)
   {
     return new OraWorkeridClause(
-      ToAtom(workerid, OraKeyword.Workerid), 
+      ToAtom(workerid, Miberia.Ora.Sql.Ast.Keyword.Workerid), 
       numericLiteral);
   }
   #endregion OraWorkeridClause
@@ -104,7 +104,7 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldDefinitions CreateFieldDefinitions(Token fd, IList<OraFieldDefinitionsItem> itm, OraFieldList fl)
   {
     return new OraFieldDefinitions(
-      ToAtom(fd, OraKeyword.Fields), 
+      ToAtom(fd, Miberia.Ora.Sql.Ast.Keyword.Fields), 
       itm.ToSeq(),
       fl);
   }
@@ -113,9 +113,9 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldList CreateFieldList(Token lpar, IList<OraFieldListItem> items, Token rpar)
   {
     return new OraFieldList(
-      ToAtom(lpar, SqlPunctuator.LeftParen), 
+      ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
       items.ToSeq(),
-      ToAtom(rpar, SqlPunctuator.RightParen));
+      ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
   }
   #endregion OraFieldList
   #region OraFieldListItem
@@ -130,7 +130,7 @@ public partial class OraParser : SqlParser
       dt, 
       ins, 
       lls, 
-      ToAtom(comma, SqlPunctuator.Comma));
+      ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma));
   }
   #endregion OraFieldListItem
   #region OraPosSpec
@@ -141,13 +141,13 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldListPosSpec CreatePosSpec(Token position, Token lpar, Choice<SqlLiteral, OraPosSpecIncrement> LiteralOrPosSpecIncrement, Token colon, Token plus, Token literal, Token rpar)
   {
     return new OraFieldListPosSpec(
-      ToAtom(position, SqlKeyword.Position), 
-      ToAtom(lpar, SqlPunctuator.LeftParen), 
+      ToAtom(position, Miberia.AnsiSql.AST.Keyword.Position), 
+      ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
       LiteralOrPosSpecIncrement, 
-      ToAtom(colon, SqlPunctuator.Colon), 
-      ToAtom(plus, SqlOperator.Plus), 
+      ToAtom(colon, Miberia.AnsiSql.AST.Punctuator.Colon), 
+      ToAtom(plus, Miberia.AnsiSql.AST.Operator.Plus), 
       CreateLiteral(literal),
-      ToAtom(rpar, SqlPunctuator.RightParen));
+      ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
   }
   #endregion OraPosSpec
   #region OraPosSpecIncrement
@@ -158,10 +158,10 @@ public partial class OraParser : SqlParser
   protected virtual OraPosSpecIncrement CreatePosSpecIncrement(Token pointer, Token plus, Token minus, Token increment, Token literal)
   {
     return new OraPosSpecIncrement(
-      ToAtom(pointer, SqlPunctuator.RefOp), 
-      ToAtom(plus, SqlOperator.Plus), 
-      ToAtom(minus, SqlOperator.Minus), 
-      ToAtom(increment, SqlKeyword.Increment), 
+      ToAtom(pointer, Miberia.AnsiSql.AST.Punctuator.Pointer), 
+      ToAtom(plus, Miberia.AnsiSql.AST.Operator.Plus), 
+      ToAtom(minus, Miberia.AnsiSql.AST.Operator.Minus), 
+      ToAtom(increment, Miberia.AnsiSql.AST.Keyword.Increment), 
       CreateLiteral(literal));
   }
   #endregion OraPosSpecIncrement
@@ -173,12 +173,12 @@ public partial class OraParser : SqlParser
   protected virtual OraDataTypeSpec CreateDataTypeSpec(Token unsigned, SqlDataType dataType, SqlDataTypeSize dataTypeSize, Token format, Token counted, Token external, SqlDataTypeSize externalSize, OraFieldDefinitionDelimSpec fieldDefinitionDelimSpec, OraFieldDefinitionTrimSpec fieldDefinitionTrimSpec, OraFieldDefinitionDateFormat fieldDefinitionDateFormat)
   {
     return new OraDataTypeSpec(
-      ToAtom(unsigned, OraKeyword.Unsigned), 
+      ToAtom(unsigned, Miberia.Ora.Sql.Ast.Keyword.Unsigned), 
       dataType, 
       dataTypeSize, 
       CreateLiteral(format), 
-      ToAtom(counted, OraKeyword.Counted), 
-      ToAtom(external, SqlKeyword.External), 
+      ToAtom(counted, Miberia.Ora.Sql.Ast.Keyword.Counted), 
+      ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), 
       externalSize, 
       fieldDefinitionDelimSpec, 
       fieldDefinitionTrimSpec, 
@@ -210,7 +210,7 @@ public partial class OraParser : SqlParser
   protected virtual OraLLSClause CreateLLSClause(Token tkl, SqlName idnt)
   {
     return new OraLLSClause(
-      ToAtom(tkl, OraKeyword.Lls), 
+      ToAtom(tkl, Miberia.Ora.Sql.Ast.Keyword.LLS), 
       idnt);
   }
   #endregion OraLLSClause
@@ -218,9 +218,9 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldDefinitionCsv CreateFieldDefinitionCSV(Token csv, Token wth, Token emb)
   {
     return new OraFieldDefinitionCsv(
-      ToAtom(csv, SqlKeyword.Csv), 
+      ToAtom(csv, Miberia.AnsiSql.AST.Keyword.Csv), 
       ToWithOrWithoutKeyword(wth), 
-      ToAtom(emb, OraKeyword.Embedded));
+      ToAtom(emb, Miberia.Ora.Sql.Ast.Keyword.Embedded));
   }
   #endregion OraFieldDefinitionCsv
   #region OraFieldDefinitionAll
@@ -231,34 +231,34 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldDefinitionAll CreateFieldDefinitionAllFields(Token al, Token flds, Token ov, Token ths, Token flds2)
   {
     return new OraFieldDefinitionAll(
-      ToAtom(al, SqlKeyword.All), 
-      ToAtom(flds, OraKeyword.Fields), 
-      ToAtom(ov, OraKeyword.Overriding), 
-      ToAtom(ths, OraKeyword.This), 
-      ToAtom(flds2, OraKeyword.Fields));
+      ToAtom(al, Miberia.AnsiSql.AST.Keyword.All), 
+      ToAtom(flds, Miberia.Ora.Sql.Ast.Keyword.Fields), 
+      ToAtom(ov, Miberia.Ora.Sql.Ast.Keyword.Override), 
+      ToAtom(ths, Miberia.Ora.Sql.Ast.Keyword.These), 
+      ToAtom(flds2, Miberia.Ora.Sql.Ast.Keyword.Fields));
   }
   #endregion OraFieldDefinitionAll
   #region OraFieldDefinitionMissing
   protected virtual OraFieldDefinitionMissing CreateFieldDefinitionMissingField(Token ms, Token fld, Token vl, Token ar, Token nll)
   {
     return new OraFieldDefinitionMissing(
-      ToAtom(ms, OraKeyword.Missing), 
-      ToAtom(fld, OraKeyword.Field), 
-      ToAtom(vl, SqlKeyword.Values), 
-      ToAtom(ar, SqlKeyword.Are), 
-      ToAtom(nll, SqlKeyword.Null));
+      ToAtom(ms, Miberia.Ora.Sql.Ast.Keyword.Missing), 
+      ToAtom(fld, Miberia.Ora.Sql.Ast.Keyword.Field), 
+      ToAtom(vl, Miberia.AnsiSql.AST.Keyword.Values), 
+      ToAtom(ar, Miberia.AnsiSql.AST.Keyword.Are), 
+      ToAtom(nll, Miberia.AnsiSql.AST.Keyword.Null));
   }
   #endregion OraFieldDefinitionMissing
   #region OraFieldDefinitionReject
   protected virtual OraFieldDefinitionReject CreateFieldDefinitionReject(Token rj, Token rs, Token wth, Token al, Token nll, Token flds)
   {
     return new OraFieldDefinitionReject(
-      ToAtom(rj, OraKeyword.Reject), 
-      ToAtom(rs, SqlKeyword.Rows), 
-      ToAtom(wth, SqlKeyword.With), 
-      ToAtom(al, SqlKeyword.All), 
-      ToAtom(nll, SqlKeyword.Null), 
-      ToAtom(flds, OraKeyword.Fields));
+      ToAtom(rj, Miberia.Ora.Sql.Ast.Keyword.Reject), 
+      ToAtom(rs, Miberia.AnsiSql.AST.Keyword.Rows), 
+      ToAtom(wth, Miberia.AnsiSql.AST.Keyword.With), 
+      ToAtom(al, Miberia.AnsiSql.AST.Keyword.All), 
+      ToAtom(nll, Miberia.AnsiSql.AST.Keyword.Null), 
+      ToAtom(flds, Miberia.Ora.Sql.Ast.Keyword.Fields));
   }
   #endregion OraFieldDefinitionReject
   #region OraFieldDefinitionNullif
@@ -278,9 +278,9 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldDefinitionDateFormat CreateFieldDefinitionDateFormat(Token dateFormat, SqlDateTimeType dateTimeType, Token mask, SqlExpr expr)
   {
     return new OraFieldDefinitionDateFormat(
-      ToAtom(dateFormat, OraKeyword.Date), 
+      ToAtom(dateFormat, Miberia.Ora.Sql.Ast.Keyword.Date), 
       dateTimeType, 
-      ToAtom(mask, OraKeyword.Mask), 
+      ToAtom(mask, Miberia.Ora.Sql.Ast.Keyword.Mask), 
       expr);
   }
   #endregion OraFieldDefinitionDateFormat
@@ -293,7 +293,7 @@ public partial class OraParser : SqlParser
   {
     return new OraFieldDefinitionDelimSpec(
       terminatedBy, 
-      ToAtom(optionally, OraKeyword.Optionally), 
+      ToAtom(optionally, Miberia.Ora.Sql.Ast.Keyword.Optionally), 
       enclosedBy);
   }
   #endregion OraFieldDefinitionDelimSpec
@@ -305,13 +305,13 @@ public partial class OraParser : SqlParser
     // keyword built from ws fill the slot. Each branch is cast to the same three-way choice type
     // so that the conditional expression has a single type.
     return new OraTerminatedBy(
-      ToAtom(ter, OraKeyword.Terminated), 
-      ToAtom(tkb, SqlKeyword.By),             
+      ToAtom(ter, Miberia.Ora.Sql.Ast.Keyword.Terminated), 
+      ToAtom(tkb, Miberia.AnsiSql.AST.Keyword.By),             
       value.Value != null ? 
       value.Value1 != null ? 
       (Choice<OraKeyword, OraHexadecimalString, OraDetectedNewline>)value.Value1 : 
       (Choice<OraKeyword, OraHexadecimalString, OraDetectedNewline>)value.Value2 : 
-      (Choice<OraKeyword, OraHexadecimalString, OraDetectedNewline>)ToAtom(ws, OraKeyword.Whitespace));
+      (Choice<OraKeyword, OraHexadecimalString, OraDetectedNewline>)ToAtom(ws, Miberia.Ora.Sql.Ast.Keyword.Whitespace));
   }
   #endregion OraTerminatedBy
   #region OraEnclosedBy
@@ -322,10 +322,10 @@ public partial class OraParser : SqlParser
   protected virtual OraEnclosedBy CreateEnclosedBy(Token enclosed, Token by, Token literal, Token and, Token literal2)
   {
     return new OraEnclosedBy(
-      ToAtom(enclosed, OraKeyword.Enclosed), 
-      ToAtom(by, SqlKeyword.By), 
+      ToAtom(enclosed, Miberia.Ora.Sql.Ast.Keyword.Enclosed), 
+      ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), 
       CreateLiteral(literal), 
-      ToAtom(and, SqlKeyword.And), 
+      ToAtom(and, Miberia.AnsiSql.AST.Keyword.And), 
       CreateLiteral(literal2));
   }
   #endregion OraEnclosedBy
@@ -359,7 +359,7 @@ public partial class OraParser : SqlParser
   protected virtual OraFieldDefinitionIgnoreChars CreateFieldDefinitionIgnoreChars(Token ign)
   {
     return new OraFieldDefinitionIgnoreChars(
-      ToAtom(ign, OraKeyword.Ignore));
+      ToAtom(ign, Miberia.Ora.Sql.Ast.Keyword.Ignore));
   }
   #endregion OraFieldDefinitionIgnoreChars
   #region OraOpaqueFormatSpec
@@ -370,9 +370,9 @@ public partial class OraParser : SqlParser
   protected virtual OraOpaqueFormatSpec CreateOpaqueFormatSpec(Token lp, IList<IOraOpaqueFormat> opaqueFormat, Token rp)
   {
     return new OraOpaqueFormatSpec(
-      ToAtom(lp, SqlPunctuator.LeftParen), 
+      ToAtom(lp, Miberia.AnsiSql.AST.Punctuator.Lpar), 
       opaqueFormat.ToSeq(), 
-      ToAtom(rp, SqlPunctuator.RightParen));
+      ToAtom(rp, Miberia.AnsiSql.AST.Punctuator.Rpar));
   }
   #endregion OraOpaqueFormatSpec
 
@@ -435,7 +435,7 @@ public partial class OraParser : SqlParser
   protected virtual OraPlCursorReturn CreatePlCursorReturn(Token returnTk, SqlTypeAttribute returntype)
   {
     return new OraPlCursorReturn(
-      ToAtom(returnTk, SqlKeyword.Return), 
+      ToAtom(returnTk, Miberia.AnsiSql.AST.Keyword.Return), 
       returntype);
   }
   #endregion OraPlCursorReturn

@@ -14,7 +14,7 @@ using Zenletia.Common.Tools.Parser;
 using Miberia.Ora.Sql.Ast;
 namespace Miberia.Ora.Parser
 {
-  public class OraParser : Miberia.AnsiSql.Parser.SqlParser 
+  public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser 
   {
     #region PivotUnpivotAlias MATCHER
 
@@ -487,9 +487,9 @@ namespace Miberia.Ora.Parser
       var y1 = (int)0;
       IList<OraAnyKeywordAst> f = null;
       IList<Token> f1 = null;
-      if (MatchOps.MλMatch<bool, OraParser>(isUnpivot, false, this, default(RStructType)))
+      if (MatchOps.MλMatch(isUnpivot, false, this, default(RStructType)))
       {
-        MatchOps.MλMatched<OraParser, bool>(this, isUnpivot);
+        MatchOps.MλMatched(this, isUnpivot);
         if (s.MλAlloc(ref c))
         {
           y1 = c.c.RootIndex;
@@ -513,7 +513,7 @@ namespace Miberia.Ora.Parser
       }
       else
       {
-        MatchOps.MλFailed<OraParser, bool>(this, isUnpivot);
+        MatchOps.MλFailed(this, isUnpivot);
       }
       L_END1:
       Choice<SqlColumnNameList, SqlName> f2 = default;
@@ -523,9 +523,9 @@ namespace Miberia.Ora.Parser
       // y2 keeps the literal value from before the optional part, so it can be put back if that
       // part fails.
       var y2 = f5;
-      if (MatchOps.MλMatch<bool, OraParser>(isUnpivot, true, this, default(RStructType)))
+      if (MatchOps.MλMatch(isUnpivot, true, this, default(RStructType)))
       {
-        MatchOps.MλMatched<OraParser, bool>(this, isUnpivot);
+        MatchOps.MλMatched(this, isUnpivot);
         if (s.MλAlloc(ref c))
         {
           y1 = c.c.RootIndex;
@@ -585,7 +585,7 @@ namespace Miberia.Ora.Parser
       }
       else
       {
-        MatchOps.MλFailed<OraParser, bool>(this, isUnpivot);
+        MatchOps.MλFailed(this, isUnpivot);
       }
       // Reached when neither form matched, so the base grammar gets the unchanged fragment.
       L_END4: return base.PivotInItem(s, isUnpivot);

@@ -409,7 +409,7 @@ namespace Miberia.Ora.Parser
                         this.MλMatched(c.c.Value);
                         Zenletia.Parsers.Coco.Token anyToken = c.c.Value;
                         c.c.SyncParent();
-                        return CreateAnyKeywordAst(((SqlParser)this).ToAtom(anyToken, Keyword.ANY));
+                        return CreateAnyKeywordAst(this.ToAtom(anyToken, Miberia.AnsiSql.AST.Keyword.Any));
                     }
                 }
             }

@@ -3,32 +3,17 @@ using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.MacroOps;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Dom;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.FailTest.AnyTypeMatch;
-using Zenletia.Common.Loader;
 using Zenletia.Matchine.Runtime.Collections;
 
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsCommon;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsCommonWithSubParserySupport;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsCST2AST;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsDebug2;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsDebug;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsDom;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsDomMember;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsDomProp;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsProps;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsSyntaxProps;
-using static Zenletia.Matchine.Runtime.MacroOps.MacroOpsTokenStream;
 using _tokenGenerated = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.Ora.Parser
 {
-    public class OraParser
+    public partial class OraParser
       : Miberia.AnsiSql.Parser.SqlParser
     {
         /// <summary>

@@ -1,16 +1,11 @@
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.AST.Factories;
-using Miberia.AnsiSql.AST.Support;
 using System.Runtime.CompilerServices;
-using Zenletia.Matchine.Runtime.Reporting;
 using Zenletia.Matchine.Runtime;                   
-using Zenletia.Matchine.Runtime.Collection;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Factories;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
 using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

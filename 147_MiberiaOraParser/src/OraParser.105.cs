@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Cursors;
 using Zenletia.Parsers.Coco;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Scanner;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
@@ -74,7 +72,7 @@ namespace Miberia.Ora.Parser
                 fragment = fcursor.c.CreateFragment();
                 // SelectList reports its result through selectList and selectTokens, so both the
                 // call's return value and selectList must pass the fail check.
-                var selected = !NullableFail.MλIsFail(this.SelectList(ref fragment, ref selectList, ref selectTokens));
+                var selected = !NullableFail.MλIsFail(this.SelectList(ref fragment, out selectList, out selectTokens));
                 if (selected)
                 {
                     fcursor.c.Sync();
@@ -317,7 +315,7 @@ namespace Miberia.Ora.Parser
 
                 fcursor.c.Save();
                 fragment = fcursor.c.CreateFragment();
-                var selected = !NullableFail.MλIsFail(this.SelectList(ref fragment, ref selectList, ref selectTokens));
+                var selected = !NullableFail.MλIsFail(this.SelectList(ref fragment, out selectList, out selectTokens));
                 if (selected)
                 {
                     fcursor.c.Sync();

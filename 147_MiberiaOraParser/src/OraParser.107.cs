@@ -11,14 +11,12 @@ namespace Miberia.Ora.Parser
 	using Zenletia.Common.Tools.Parser;
 	using Zenletia.Matchine.Runtime;
 	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-	using Zenletia.Matchine.Runtime.ValueConverters;
 	using Zenletia.Matchine.Runtime.Collections;
 	using Zenletia.Parsers.Coco;
 	using value = System.Object;
 	using Zenletia.Matchine.Runtime.Matcher;
 	using Miberia.AnsiSql.AST;
 	using Miberia.AnsiSql.Parser;
-	using static Zenletia.Common.Tools.Parser.ParserContext;
 	using Sql = Miberia.Ora.Sql.Ast;
 
 	public partial class OraParser
@@ -41,13 +39,13 @@ namespace Miberia.Ora.Parser
 				soO= c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (c.c.Value?.MλMatch(Tokens._OVER, this) ?? (Tokens._OVER)._failAlwaysMatcher()) 
+					if (c.c.Value?.MλMatch(Tokens._OVER, this) ?? false) 
 					{
 						MλMatched(c.c.Value);
 						token0 = c.c.Value;
 						if (c.c.MoveNext())
 						{
-							if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? (Tokens._LPAR)._failAlwaysMatcher()) 
+							if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? false) 
 							{
 								MλMatched(c.c.Value);
 								token1 = c.c.Value;
@@ -55,7 +53,7 @@ namespace Miberia.Ora.Parser
 								// clause can be rolled back without moving this cursor. On
 								// success, Sync moves the cursor past the tokens it consumed.
 								c.c.Save();
-								ow = AvWindowClause(in c.c.CreateFragment());
+								ow = AvWindowClause(c.c.CreateFragment());
 								if (ow.MλIsFail())
 									c.c.Rollback();
 								else
@@ -65,7 +63,7 @@ namespace Miberia.Ora.Parser
 									w = ow;
 									if (c.c.MoveNext())
 									{
-										if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? (Tokens._RPAR)._failAlwaysMatcher()) 
+										if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? false) 
 										{
 											MλMatched(c.c.Value);
 											token2 = c.c.Value;
@@ -122,7 +120,7 @@ namespace Miberia.Ora.Parser
 			soO= c.c.RootIndex; // entering stochastic
 			if (!c.c.MoveNext())
 				goto LBL_Error;
-			if (c.c.Value?.MλMatch(Tokens._KEEP, this) ?? (Tokens._KEEP)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._KEEP, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token0 = c.c.Value;
@@ -134,7 +132,7 @@ namespace Miberia.Ora.Parser
 			}
 			if (!c.c.MoveNext())
 				goto LBL_Error;
-			if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? (Tokens._LPAR)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token1 = c.c.Value;
@@ -146,7 +144,7 @@ namespace Miberia.Ora.Parser
 			}
 			if (!c.c.MoveNext())
 				goto LBL_Error;
-			if (c.c.Value?.MλMatch(Tokens._DENSE_RANK, this) ?? (Tokens._DENSE_RANK)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._DENSE_RANK, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token2 = c.c.Value;
@@ -164,7 +162,7 @@ namespace Miberia.Ora.Parser
 			// partition clause was taken. Clearing bit 2 here lets SLBL_0003 try LAST once if
 			// FIRST fails or its tail does not match.
 			alts &= ~0x00000002u; // entering branch: 0
-			if (c.c.Value?.MλMatch(Tokens._FIRST, this) ?? (Tokens._FIRST)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._FIRST, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				goto SLBL_0002;
@@ -176,7 +174,7 @@ namespace Miberia.Ora.Parser
 		SLBL_0002:
 			token3 = c.c.Value;
 			c.c.Save();
-			ow = WindowOrderClause(ref c.c.CreateFragment());	// For choice points, we need to create
+			ow = WindowOrderClause(c.c.CreateFragment());	// For choice points, we need to create
 																// a custom extraction to handle partial 
 																// results on matching error.
 			if (ow.MλIsFail())
@@ -190,7 +188,7 @@ namespace Miberia.Ora.Parser
 			w = ow;
 			if (!c.c.MoveNext())
 				goto SLBL_0005;
-			if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? (Tokens._RPAR)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token4 = c.c.Value;
@@ -204,7 +202,7 @@ namespace Miberia.Ora.Parser
 			alts &= ~0x00000001u; // entering branch: 1
 			pp = p;
 			c.c.Save();
-			pow = OverPartitionClause(in c.c.CreateFragment());
+			pow = OverPartitionClause(c.c.CreateFragment());
 			if (pow.MλIsFail())
 				c.c.Rollback();
 			else
@@ -233,7 +231,7 @@ namespace Miberia.Ora.Parser
 			if ((alts & 0x00000002u) == 0) // if branch 1 has not been tried
 			{
 				alts |= 0x00000002u;
-				if (c.c.Value?.MλMatch(Tokens._LAST, this) ?? (Tokens._LAST)._failAlwaysMatcher()) 
+				if (c.c.Value?.MλMatch(Tokens._LAST, this) ?? false) 
 				{
 					MλMatched(c.c.Value);
 					goto SLBL_0002;
@@ -266,7 +264,7 @@ namespace Miberia.Ora.Parser
 			{
 				soO= c.c.RootIndex;
 				c.c.Save();
-				value = OverAnalyticClause(in c.c.CreateFragment());
+				value = OverAnalyticClause(c.c.CreateFragment());
 				if (value.MλIsFail())
 					c.c.Rollback();
 				else
@@ -308,7 +306,7 @@ namespace Miberia.Ora.Parser
 			soO= c.c.RootIndex; // entering stochastic
 			if (!c.c.MoveNext())
 				goto LBL_Error;
-			if (c.c.Value?.MλMatch(Tokens._OVER, this) ?? (Tokens._OVER)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._OVER, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token0 = c.c.Value;
@@ -320,7 +318,7 @@ namespace Miberia.Ora.Parser
 			}
 			if (!c.c.MoveNext())
 				goto LBL_Error;
-			if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? (Tokens._LPAR)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._LPAR, this) ?? false) 
 			{
 				MλMatched(c.c.Value);
 				token1 = c.c.Value;
@@ -337,7 +335,7 @@ namespace Miberia.Ora.Parser
 			alts &= ~0x00000001u; // entering branch: 0
 			pw = w;
 			c.c.Save();
-			ow = WindowPartitionClause(ref c.c.CreateFragment());	// For choice points, we need to create
+			ow = WindowPartitionClause(c.c.CreateFragment());	// For choice points, we need to create
 																	// a custom extraction to handle partial 
 																	// results on matching error.
 			if (ow.MλIsFail())
@@ -367,7 +365,7 @@ namespace Miberia.Ora.Parser
 		SLBL_0003:
 			if (c.c.MoveNext())
 			{
-				if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? (Tokens._RPAR)._failAlwaysMatcher()) 
+				if (c.c.Value?.MλMatch(Tokens._RPAR, this) ?? false) 
 				{
 					MλMatched(c.c.Value);
 					token2 = c.c.Value;
@@ -409,7 +407,7 @@ namespace Miberia.Ora.Parser
 			// each tried at most once. They are tried in order, against the same token LTRIM
 			// failed on.
 			alts &= ~0x00000003u; // entering branch: 0
-			if (c.c.Value?.MλMatch(Tokens._LTRIM, this) ?? (Tokens._LTRIM)._failAlwaysMatcher()) 
+			if (c.c.Value?.MλMatch(Tokens._LTRIM, this) ?? false) 
 				goto SLBL_0001;
 
 			MλFailed(c.c.Value);
@@ -425,7 +423,7 @@ namespace Miberia.Ora.Parser
 			{
 				expr = w;
 				c.c.Save();
-				sal = ArgumentList(ref c.c.CreateFragment());	// For choice points, we need to create
+				sal = ArgumentList(c.c.CreateFragment());	// For choice points, we need to create
 																// a custom extraction to handle partial 
 																// results on matching error.
 				if (sal.MλIsFail())
@@ -446,7 +444,7 @@ namespace Miberia.Ora.Parser
 			if ((alts & 0x00000001u) == 0) // if branch 1 has not been tried
 			{
 				alts |= 0x00000001u;
-				if (c.c.Value?.MλMatch(Tokens._RTRIM, this) ?? (Tokens._RTRIM)._failAlwaysMatcher()) 
+				if (c.c.Value?.MλMatch(Tokens._RTRIM, this) ?? false) 
 				{
 					MλMatched(c.c.Value);
 					goto LBL_0002;
@@ -458,7 +456,7 @@ namespace Miberia.Ora.Parser
 			if ((alts & 0x00000002u) == 0) // if branch 2 has not been tried
 			{
 				alts |= 0x00000002u;
-				if (c.c.Value?.MλMatch(Tokens._REPLACE, this) ?? (Tokens._REPLACE)._failAlwaysMatcher()) 
+				if (c.c.Value?.MλMatch(Tokens._REPLACE, this) ?? false) 
 				{
 					MλMatched(c.c.Value);
 					goto LBL_0002;
@@ -489,7 +487,7 @@ namespace Miberia.Ora.Parser
 				soO= c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (c.c.Value?.MλMatch(Tokens._SYS, this) ?? (Tokens._SYS)._failAlwaysMatcher()) 
+					if (c.c.Value?.MλMatch(Tokens._SYS, this) ?? false) 
 					{
 						MλMatched(c.c.Value);
 						// SYS and XMLTYPE go into ct1 and the dot into ct2.
@@ -498,13 +496,13 @@ namespace Miberia.Ora.Parser
 						Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref ct1, c.c.Value);
 						if (c.c.MoveNext())
 						{
-							if (c.c.Value?.MλMatch(Tokens._DOT, this) ?? (Tokens._DOT)._failAlwaysMatcher()) 
+							if (c.c.Value?.MλMatch(Tokens._DOT, this) ?? false) 
 							{
 								MλMatched(c.c.Value);
 								Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref ct2, c.c.Value);
 								if (c.c.MoveNext())
 								{
-									if (c.c.Value?.MλMatch(Tokens._XMLTYPE, this) ?? (Tokens._XMLTYPE)._failAlwaysMatcher()) 
+									if (c.c.Value?.MλMatch(Tokens._XMLTYPE, this) ?? false) 
 									{
 										MλMatched(c.c.Value);
 										Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref ct1, c.c.Value);
@@ -513,7 +511,7 @@ namespace Miberia.Ora.Parser
 										{
 											e = sqle;
 											c.c.Save();
-											sal1 = ArgumentList(ref c.c.CreateFragment());
+											sal1 = ArgumentList(c.c.CreateFragment());
 											if (sal1.MλIsFail())
 												c.c.Rollback();
 											else
@@ -557,7 +555,7 @@ namespace Miberia.Ora.Parser
 			{
 				soO= c.c.RootIndex;
 				c.c.Save();
-				poa = ListaggOverflowClause(ref c.c.CreateFragment());
+				poa = ListaggOverflowClause(c.c.CreateFragment());
 				if (poa.MλIsFail())
 					c.c.Rollback();
 				else
@@ -584,7 +582,7 @@ namespace Miberia.Ora.Parser
 			{
 				soO= c.c.RootIndex;
 				c.c.Save();
-				poa1 = ToFunctionDefault(in c.c.CreateFragment());
+				poa1 = ToFunctionDefault(c.c.CreateFragment());
 				if (poa1.MλIsFail())
 					c.c.Rollback();
 				else
@@ -611,7 +609,7 @@ namespace Miberia.Ora.Parser
 			{
 				soO= c.c.RootIndex;
 				c.c.Save();
-				poa2 = JsonOnNullClause(in c.c.CreateFragment());
+				poa2 = JsonOnNullClause(c.c.CreateFragment());
 				if (poa2.MλIsFail())
 					c.c.Rollback();
 				else
@@ -636,7 +634,7 @@ namespace Miberia.Ora.Parser
 			{
 				soO= c.c.RootIndex;
 				c.c.Save();
-				poa3 = JsonValueReturningClause(in c.c.CreateFragment());
+				poa3 = JsonValueReturningClause(c.c.CreateFragment());
 				if (poa3.MλIsFail())
 					c.c.Rollback();
 				else
@@ -662,7 +660,7 @@ namespace Miberia.Ora.Parser
 				soO= c.c.RootIndex;
 				if (c.c.MoveNext())
 				{
-					if (c.c.Value?.MλMatch(Tokens._IDENT, this) ?? (Tokens._IDENT)._failAlwaysMatcher()) 
+					if (c.c.Value?.MλMatch(Tokens._IDENT, this) ?? false) 
 					{
 						MλMatched(c.c.Value);
 						id5 = c.c.Value;

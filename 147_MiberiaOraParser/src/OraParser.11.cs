@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Oracle.Sql.Parser;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 
 
@@ -40,7 +41,7 @@ namespace Miberia.Ora.Parser
 		{
 			// The RELIES_ON part is optional and may be null; the result cache node keeps it as
 			// given.
-			return new OraPlResultCacheClause(ToAtom(resultCache, OraKeyword.PlResultCache), plResultReliesOn);
+			return new OraPlResultCacheClause(ToAtom(resultCache, Miberia.Ora.Sql.Ast.Keyword.Result_cache), plResultReliesOn);
 		}
         
 		//1049,,PlResultReliesOn
@@ -48,7 +49,7 @@ namespace Miberia.Ora.Parser
 		{
 			// Parentheses are kept as separate atoms so the original spelling and position of the
 			// RELIES_ON list survive into the tree.
-			return new OraPlResultReliesOn(ToAtom(reliesOn, OraKeyword.PlResultRelies), ToAtom(lpar, Punctuator.LeftParen), nameList, ToAtom(rpar, Punctuator.RightParen));
+			return new OraPlResultReliesOn(ToAtom(reliesOn, Miberia.Ora.Sql.Ast.Keyword.Relies_on), ToAtom(lpar, Punctuator.Lpar), nameList, ToAtom(rpar, Punctuator.Rpar));
 		}
         
 		//1031,,PlParameterDeclaration
@@ -63,7 +64,7 @@ namespace Miberia.Ora.Parser
             // IN, OUT and NOCOPY are each optional; absent ones reach ToAtom as null tokens, so a
             // parameter with no mode keeps all three slots and the mode is read from which are
             // present.
-            return new OraPlParameterDescription(ToAtom(inKeyw, SqlKeyword.In), ToAtom(outKeyw, SqlKeyword.Out), ToAtom(nocopyKeyw, OraKeyword.NoCopy), datatype, defaultExpr);
+            return new OraPlParameterDescription(ToAtom(inKeyw, Miberia.AnsiSql.AST.Keyword.In), ToAtom(outKeyw, Miberia.AnsiSql.AST.Keyword.Out), ToAtom(nocopyKeyw, Miberia.Ora.Sql.Ast.Keyword.Nocopy), datatype, defaultExpr);
 		}
 
 		protected OraConditionalExpression CreateConditionalExpression(SqlExpr ce)
@@ -74,7 +75,7 @@ namespace Miberia.Ora.Parser
 		//1030,,PlUsingClauseItem
 		protected virtual OraPlUsingClauseItem CreateUsingClauseItem(Token inn, Token outt, SqlExpr expr)
 		{
-			return new OraPlUsingClauseItem(ToAtom(inn, SqlKeyword.In), ToAtom(outt, SqlKeyword.Out), expr);
+			return new OraPlUsingClauseItem(ToAtom(inn, Miberia.AnsiSql.AST.Keyword.In), ToAtom(outt, Miberia.AnsiSql.AST.Keyword.Out), expr);
 		}
 		#region Begin Class 'OraObjectViewClause' Factory Methods 
 		//-------------------------------------------------------
@@ -87,7 +88,7 @@ namespace Miberia.Ora.Parser
 			// The Choice takes the WITH OBJECT part when it is non-null and otherwise the UNDER
 			// part, so when both are null the Choice is built from a null UNDER value; callers
 			// pass at most one of the two.
-			return new OraObjectViewClause(ToAtom(of, SqlKeyword.Of), name, objViewClauseWithObject != null ? (Choice<OraObjViewClauseWithObject,OraObjViewClauseUnder>) objViewClauseWithObject :  objViewClauseUnder, objViewClauseConstraintOptions);
+			return new OraObjectViewClause(ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of), name, objViewClauseWithObject != null ? (Choice<OraObjViewClauseWithObject,OraObjViewClauseUnder>) objViewClauseWithObject :  objViewClauseUnder, objViewClauseConstraintOptions);
 		}
 		
 		//1038,1.1,ObjViewClauseWithObject
@@ -95,13 +96,13 @@ namespace Miberia.Ora.Parser
 		{
 			// A DEFAULT token wins over the column list: when def is present the name list is
 			// ignored, and when def is null the Choice carries nameList even if that is null too.
-			return new OraObjViewClauseWithObject(ToAtom(with, SqlKeyword.With), ToAtom(obj, SqlKeyword.Object), ToIdentifierIdKeyword(keyw), def != null ? (Choice<SqlKeyword,SqlColumnNameList>) ToAtom(def, SqlKeyword.Default) :  nameList);
+			return new OraObjViewClauseWithObject(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(obj, Miberia.AnsiSql.AST.Keyword.Object), ToIdentifierIdKeyword(keyw), def != null ? (Choice<SqlKeyword,SqlColumnNameList>) ToAtom(def, Miberia.AnsiSql.AST.Keyword.Default) :  nameList);
 		}
 		
 		//1042,2.1,ObjViewClauseUnder
 		protected virtual OraObjViewClauseUnder CreateObjViewClauseUnder(Token under, SqlName schqn)
 		{
-			return new OraObjViewClauseUnder(ToAtom(under, OraKeyword.Under), schqn);
+			return new OraObjViewClauseUnder(ToAtom(under, Miberia.Ora.Sql.Ast.Keyword.Under), schqn);
 		}
 		
 		//1044,2.2,ObjViewClauseConstraintOptions
@@ -110,7 +111,7 @@ namespace Miberia.Ora.Parser
 			// ToCommaSeq pairs each constraint option with its separating comma, so the comma list
 			// is expected to hold one entry fewer than the option list, preserving the source
 			// punctuation in the tree.
-			return new OraObjViewClauseConstraintOptions(ToAtom(lpar, Punctuator.LeftParen), this.ToCommaSeq(constr, comma), ToAtom(rpar, Punctuator.RightParen));
+			return new OraObjViewClauseConstraintOptions(ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq(constr, comma), ToAtom(rpar, Punctuator.Rpar));
 		}
         
 		//1046,,ConstraintsOptions
@@ -133,15 +134,15 @@ namespace Miberia.Ora.Parser
 		//1051,,Bequeath (VIEW_PROPERTIES)
 		protected virtual OraBequeath CreateBequeath(Token bq, Token tk)
 		{
-			return new OraBequeath(ToAtom(bq, OraKeyword.Bequeath), ToOraCurrentUserDefinerKeyword(tk));
+			return new OraBequeath(ToAtom(bq, Miberia.Ora.Sql.Ast.Keyword.Bequeath), ToOraCurrentUserDefinerKeyword(tk));
 		}
         
 		//1052,,ViewEditionable (VIEW_PROPERTIES)
 		protected virtual OraViewEditionable CreateEditionable(Token editionable, Token editioning)
 		{
 			return new OraViewEditionable(
-				ToAtom(editionable, OraKeyword.EditionAble), 
-				ToAtom(editioning, OraKeyword.Editioning)
+				ToAtom(editionable, Miberia.Ora.Sql.Ast.Keyword.Editionable), 
+				ToAtom(editioning, Miberia.Ora.Sql.Ast.Keyword.Editioning)
 			);
 		}
 
@@ -160,11 +161,11 @@ namespace Miberia.Ora.Parser
 		protected virtual OraViewXmlType CreateXmlTypeView(Token of, Token xmlType, OraXMLSchemaSpec xmlSchemaSpec, Token with, Token objectToken, Token IdentifierOrIdKeyword, Choice<SqlKeyword, SqlExpr> defaultOrExpr)
 		{
 			return new OraViewXmlType(
-				ToAtom(of, SqlKeyword.Of), 
-				ToAtom(xmlType, OraKeyword.XmlType), 
+				ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of), 
+				ToAtom(xmlType, Miberia.Ora.Sql.Ast.Keyword.XMLType), 
 				xmlSchemaSpec,
-				ToAtom(with, SqlKeyword.With),
-				ToAtom(objectToken, SqlKeyword.Object),
+				ToAtom(with, Miberia.AnsiSql.AST.Keyword.With),
+				ToAtom(objectToken, Miberia.AnsiSql.AST.Keyword.Object),
 				ToIdentifierIdKeyword(IdentifierOrIdKeyword),
 				defaultOrExpr
 			);
@@ -208,7 +209,7 @@ namespace Miberia.Ora.Parser
 		{
 			// The cursor source is either a named cursor with arguments or an inline query; the
 			// Choice keeps whichever the grammar matched.
-			return new OraPlCursorForLoop(ToAtom(fr, SqlKeyword.For), cr, ToAtom(inn, SqlKeyword.In), crs, bl);
+			return new OraPlCursorForLoop(ToAtom(fr, Miberia.AnsiSql.AST.Keyword.For), cr, ToAtom(inn, Miberia.AnsiSql.AST.Keyword.In), crs, bl);
 		}
         		
 		#region Begin Class 'OraSubQueryRestrictionClause' Factory Methods
@@ -219,7 +220,7 @@ namespace Miberia.Ora.Parser
 		//1060,,CheckOption
 		protected virtual OraCheckOption CreateCheckOption(Token check, Token option)
 		{
-			return new OraCheckOption(ToAtom(check, SqlKeyword.Check), ToAtom(option, SqlKeyword.Option));
+			return new OraCheckOption(ToAtom(check, Miberia.AnsiSql.AST.Keyword.Check), ToAtom(option, Miberia.AnsiSql.AST.Keyword.Option_));
 		}
 		
 		//Class of SUB_QUER,,SubQueryRestriction
@@ -227,7 +228,7 @@ namespace Miberia.Ora.Parser
 		{
 			// The restriction is either READ ONLY or CHECK OPTION, and the constraint name after
 			// it is optional and may be null.
-			return new OraSubQueryRestrictionClause(ToAtom(with, SqlKeyword.With), choice, nm);
+			return new OraSubQueryRestrictionClause(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), choice, nm);
 		}
 		#endregion
 		#region Begin Class 'OraXMLSchemaSpec' Factory Methods
@@ -240,19 +241,19 @@ namespace Miberia.Ora.Parser
 		{
 			// Every XML schema part except the element keyword arrives already built; absent
 			// optional parts stay null in the node.
-			return new OraXMLSchemaSpec(schema, ToAtom(element, SqlKeyword.Element), elemItem, st, non, any, id);
+			return new OraXMLSchemaSpec(schema, ToAtom(element, Miberia.AnsiSql.AST.Keyword.Element), elemItem, st, non, any, id);
 		}
 		
 		//1076,,XmlSchema
 		protected virtual OraXmlSchema CreateXmlSchema(Token xmlschema, SqlExpr expr)
 		{
-			return new OraXmlSchema(ToAtom(xmlschema, OraKeyword.XmlSchemaKeyw), expr);
+			return new OraXmlSchema(ToAtom(xmlschema, Miberia.Ora.Sql.Ast.Keyword.XMLSchema), expr);
 		}
 		
 		//1061,,XmlSchemaSpecId
 		protected virtual OraXMLSchemaSpecId CreateXmlSchemaSpecId(Token id, SqlLiteralExpr num)
 		{
-			return new OraXMLSchemaSpecId(ToAtom(id, OraKeyword.Id), num);
+			return new OraXMLSchemaSpecId(ToAtom(id, Miberia.Ora.Sql.Ast.Keyword.Id), num);
 		}
 		#endregion
 		
@@ -297,25 +298,25 @@ namespace Miberia.Ora.Parser
 		{
 			// The final word is mapped as LOBS or TABLES through its own family, since either may
 			// follow STORE ALL VARRAYS AS.
-			return new OraStoreAllVarrays(ToAtom(store, OraKeyword.Store), ToAtom(all, SqlKeyword.All), ToAtom(varrays, OraKeyword.Varrays), ToAtom(aas, SqlKeyword.As), ToLobsTablesKeyword(lobOrtables));
+			return new OraStoreAllVarrays(ToAtom(store, Miberia.Ora.Sql.Ast.Keyword.Store), ToAtom(all, Miberia.AnsiSql.AST.Keyword.All), ToAtom(varrays, Miberia.Ora.Sql.Ast.Keyword.Varrays), ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToLobsTablesKeyword(lobOrtables));
 		}
 		
 		//1065,,XmlSchemaURLNumeralElement
 		protected virtual OraXmlSchemaURLNumeralElement CreateXmlSchemaURLNumeralElement(SqlExpr expr, Token numeral, SqlName id)
 		{
-			return new OraXmlSchemaURLNumeralElement(expr, ToAtom(numeral, OraKeyword.Numeral), id);
+			return new OraXmlSchemaURLNumeralElement(expr, ToAtom(numeral, Miberia.Ora.Sql.Ast.Keyword.Numeral), id);
 		}
 		
 		//1098,,AllowDisallowAnySchema
 		protected virtual OraAllowDisallowAnySchema CreateAllowDisallowAnySchema(Token allowordisallow, Token anyschema)
 		{
-			return new OraAllowDisallowAnySchema(ToAllowDisallowKeyword(allowordisallow), ToAtom(anyschema, OraKeyword.Anyschema));
+			return new OraAllowDisallowAnySchema(ToAllowDisallowKeyword(allowordisallow), ToAtom(anyschema, Miberia.Ora.Sql.Ast.Keyword.AnySchema));
 		}
 
 		//1099,,AllowDisallowNonSchema
 		protected virtual OraAllowDisallowNonSchema CreateAllowDisallowNonSchema(Token allowordisallow, Token nonschema)
 		{
-			return new OraAllowDisallowNonSchema(ToAllowDisallowKeyword(allowordisallow), ToAtom(nonschema, OraKeyword.NonSchema));
+			return new OraAllowDisallowNonSchema(ToAllowDisallowKeyword(allowordisallow), ToAtom(nonschema, Miberia.Ora.Sql.Ast.Keyword.NonSchema));
 		}
 		
 		
@@ -347,7 +348,7 @@ namespace Miberia.Ora.Parser
 		{
 			// View constraints are comma separated like the object view options, so the same
 			// pairing of items and commas applies.
-			return new OraViewConstraintSequence(ToAtom(lpar, Punctuator.LeftParen), this.ToCommaSeq(seq, commas), ToAtom(rpar, Punctuator.RightParen));
+			return new OraViewConstraintSequence(ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq(seq, commas), ToAtom(rpar, Punctuator.Rpar));
 		}
 		#endregion
 		
@@ -359,31 +360,31 @@ namespace Miberia.Ora.Parser
 		//1112,,CalcMeasClause
 		protected virtual OraCalcMeasClause CreateCalcMeasClause(SqlName measName, Token tkas, Token lpar, SqlExpr expr, Token rpar)
 		{
-			return new OraCalcMeasClause(measName, ToAtom(tkas, SqlKeyword.As), ToAtom(lpar, Punctuator.LeftParen), expr, ToAtom(rpar, Punctuator.RightParen));
+			return new OraCalcMeasClause(measName, ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(lpar, Punctuator.Lpar), expr, ToAtom(rpar, Punctuator.Rpar));
 		}
 		//1105,,AddCalcsClause
 		protected virtual OraAddCalcsClause CreateAddCalcsClause(Token tkadd, Token tkmeasures, Token lpar, IList<OraCalcMeasClause> cmc, IList<Token>comma, Token rpar)
 		{
 			// Each calculated measure is kept with its separating comma so the ADD MEASURES list
 			// can be printed back in its source form.
-			return new OraAddCalcsClause(ToAtom(tkadd, SqlKeyword.Add), ToAtom(tkmeasures, OraKeyword.Measures), ToAtom(lpar, Punctuator.LeftParen), this.ToCommaSeq(cmc, comma), ToAtom(rpar, Punctuator.RightParen));
+			return new OraAddCalcsClause(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tkmeasures, Miberia.Ora.Sql.Ast.Keyword.Measures), ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq(cmc, comma), ToAtom(rpar, Punctuator.Rpar));
 		}
 		//1107,,FilterClauseMeasures
 		protected virtual OraFilterClauseMeasures CreateFilterClauseMeasures(Token tkmeasures, Token tkto, SqlExpr expr)
 		{
-			return new OraFilterClauseMeasures(ToAtom(tkmeasures, OraKeyword.Measures), ToAtom(tkto, SqlKeyword.To), expr);
+			return new OraFilterClauseMeasures(ToAtom(tkmeasures, Miberia.Ora.Sql.Ast.Keyword.Measures), ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.To), expr);
 		}
 		
 		//1108,,FilterClauseHierAlias
 		protected virtual OraFilterClauseHierAlias CreateFilterClauseHierAlias(SqlName hierAlias, Token tkto, SqlExpr expr)
 		{
-			return new OraFilterClauseHierAlias(hierAlias, ToAtom(tkto, SqlKeyword.To), expr);
+			return new OraFilterClauseHierAlias(hierAlias, ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.To), expr);
 		}
 		//1110,,FilterClauses
 		protected virtual OraFilterClauses CreateFilterClauses(Token tkfilter, Token tkfact, Token lpar, IList<OraFilterClause> fc, IList<Token>commas, Token rpar)
 		{
 			// Filter clauses use the same item and comma pairing inside FILTER FACT parentheses.
-			return new OraFilterClauses(ToAtom(tkfilter, SqlKeyword.Filter), ToAtom(tkfact, OraKeyword.Fact), ToAtom(lpar, Punctuator.LeftParen), this.ToCommaSeq(fc, commas), ToAtom(rpar, Punctuator.RightParen));
+			return new OraFilterClauses(ToAtom(tkfilter, Miberia.AnsiSql.AST.Keyword.Filter), ToAtom(tkfact, Miberia.Ora.Sql.Ast.Keyword.Fact), ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq(fc, commas), ToAtom(rpar, Punctuator.Rpar));
 		}
 		#endregion
 

@@ -1,23 +1,18 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Matchine.Common.Source;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Common.Source;
-using Zenletia.Matchine.Runtime.Driver;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Transforms;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.Matchine.Runtime.Collections;
 using Miberia.Ora.Sql.Ast;
 using System.Collections.Immutable;
 using static System.Collections.Immutable.ImmutableArray;
 using static Miberia.AnsiSql.Parser.Tokens;
-using static Miberia.AnsiSql.Parser.Support;
+using static Miberia.Ora.Parser.Tokens;
 
 #pragma warning disable CS8763
 #nullable enable

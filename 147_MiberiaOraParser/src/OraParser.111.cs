@@ -16,7 +16,7 @@ namespace Miberia.Ora.Parser;
 /// from the same start position, and returns null when none matches, so callers can treat null as
 /// "no match here".
 /// </summary>
-public class OraParser : SqlParser
+public partial class OraParser : SqlParser
 {
 	/// <summary>
 	/// Matches one type property: an invoker-rights clause, or failing that an accessible-by
@@ -620,7 +620,7 @@ public class OraParser : SqlParser
 					}
 				}
 				cursor.c.SyncParent();
-				return CreateArrayDefinition((OraCreateTypeVarrayStart)arrayStart, arrayOfKeyword, arrayLeftParen, arrayDataType, arrayNotKeyword, arrayNullKeyword, arrayRightParen);
+				return CreateArrayDefinition(arrayStart.Value2, arrayOfKeyword, arrayLeftParen, arrayDataType, arrayNotKeyword, arrayNullKeyword, arrayRightParen);
 			}
 		}
 		// Neither collection form matched, so the cursor is reset and null is returned.

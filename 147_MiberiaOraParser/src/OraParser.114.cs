@@ -1,15 +1,12 @@
 using System;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Tools.Log;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using System.Collections.Generic;
-using Miberia.AnsiSql.AST.Evaluation;
 using System.Collections.Immutable;
-using Miberia.AnsiSql.Parser.SqlMigration;
 using Miberia.Ora.Sql.Ast;
 namespace Miberia.Ora.Parser
 {

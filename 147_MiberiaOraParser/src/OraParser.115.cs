@@ -670,7 +670,7 @@ namespace Miberia.Ora.Parser
                         tklpar = c.c.Value;
                         c.c.Save();
                         var fragment = c.c.CreateFragment();
-                        var f2 = Statement(in fragment);
+                        var f2 = Statement(in fragment, default(Zenletia.Common.Tools.Parser.FollowSet));
                         if (f2.MλIsFail())
                         {
                             c.c.Rollback();

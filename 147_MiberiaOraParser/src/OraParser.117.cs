@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Zenletia.Common.Configurations;
-using Zenletia.Common.FrontEnd;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Helpers;
 using Zenletia.Matchine.Runtime.Matcher;
 
 using Zenletia.Parsers.Coco;
@@ -18,13 +15,12 @@ using Miberia.AnsiSql.Parser;
 using Zenletia.Common.AST;
 using Zenletia.Parsers;
 
-using SqlLocation = Miberia.AnsiSql.Parser.SqlLocation;
 using Miberia.Ora.Sql.Ast;
 
 
 namespace Miberia.Ora.Parser
 {
-  public class OraParser : SqlParser
+  public partial class OraParser : SqlParser
   {
     /// <summary>
     /// Parses a table or varray definition followed by an optional INDEX BY clause. It returns null

@@ -20,7 +20,7 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraHierarchiesClause(
-                ToAtom(tkhier,Sql.Ast.Keyword.HIERARCHIES),
+                ToAtom(tkhier,Sql.Ast.Keyword.Hierarchies),
                 hierAlias
                 );
         }
@@ -36,7 +36,7 @@ namespace Miberia.Ora.Parser
 
         {
             return new Sql.Ast.OraSubAvClause(
-                ToAtom(tkusing,Keyword.USING),
+                ToAtom(tkusing,Keyword.Using),
                 avName,
                 hierClause,
                 filterClauses,
@@ -58,12 +58,12 @@ namespace Miberia.Ora.Parser
         {
             return new Sql.Ast.OraSubavFactoringClause(
                 subavName,
-                ToAtom(tkanalytic, Sql.Ast.Keyword.ANALYTIC),
-                ToAtom(tkview, Keyword.VIEW),
-                ToAtom(tkas, Keyword.AS),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(tkanalytic, Sql.Ast.Keyword.Analytic),
+                ToAtom(tkview, Keyword.View),
+                ToAtom(tkas, Keyword.Aas),
+                ToAtom(lpar, Punctuator.Lpar),
                 sac,
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -103,11 +103,11 @@ namespace Miberia.Ora.Parser
             // items and commas must line up for ToCommaSeq, normally one comma fewer than items.
             return new Sql.Ast.OraWithCte
                 (
-                ToAtom(lpar, Punctuator.OpenParenthesis),
-                ToAtom(with,Keyword.WITH),
+                ToAtom(lpar, Punctuator.Lpar),
+                ToAtom(with,Keyword.With),
                 d,
                 ToCommaSeq(items,commas),
-                ToAtom(rpar, Punctuator.CloseParenthesis),
+                ToAtom(rpar, Punctuator.Rpar),
                 query
                 );
         }
@@ -128,9 +128,9 @@ namespace Miberia.Ora.Parser
         {
             return new Sql.Ast.OraOrderBy
                 (
-                ToAtom(order,Keyword.ORDER),
-                ToAtom(siblings, Sql.Ast.Keyword.SIBLINGS),
-                ToAtom(by, Keyword.BY),
+                ToAtom(order,Keyword.Order),
+                ToAtom(siblings, Sql.Ast.Keyword.Siblings),
+                ToAtom(by, Keyword.By),
                 ToCommaSeq(orderByValues, commas)
                 );
         }
@@ -152,9 +152,9 @@ namespace Miberia.Ora.Parser
             // Node order follows source order: FOR, lock strength, OF, names, then the wait or
             // skip-locked choice.
             return new Sql.Ast.OraForUpdateClause(
-                ToAtom(@for, Keyword.FOR),
+                ToAtom(@for, Keyword.For),
                 update,
-                ToAtom(of,Keyword.OF),
+                ToAtom(of,Keyword.Of),
                 Option.Empty,
                 ToCommaSeq(items, commas),
                 ch
@@ -172,7 +172,7 @@ namespace Miberia.Ora.Parser
             
         {
             return new Sql.Ast.OraWait(
-                ToAtom(wait, Sql.Ast.Keyword.WAIT),
+                ToAtom(wait, Sql.Ast.Keyword.Wait),
                 CreateLiteral(li));
 
         }
@@ -183,8 +183,8 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraSkipLocked(
-                ToAtom(skip, Sql.Ast.Keyword.SKIP),
-                ToAtom(locked, Sql.Ast.Keyword.LOCKED)
+                ToAtom(skip, Sql.Ast.Keyword.Skip),
+                ToAtom(locked, Sql.Ast.Keyword.Locked)
                 );
         }
         /// <summary>
@@ -195,7 +195,7 @@ namespace Miberia.Ora.Parser
             Token nowait
             )
         {
-            return ToAtom(nowait, Sql.Ast.Keyword.NOWAIT);
+            return ToAtom(nowait, Sql.Ast.Keyword.Nowait);
         }
 
         /// <summary>
@@ -212,9 +212,9 @@ namespace Miberia.Ora.Parser
         {
             return new Sql.Ast.OraConnectBy
                 (
-                ToAtom(connect,Keyword.CONNECT),
-                ToAtom(by, Keyword.BY),
-                ToAtom(nocycle, Sql.Ast.Keyword.NOCYCLE),
+                ToAtom(connect,Keyword.Connect),
+                ToAtom(by, Keyword.By),
+                ToAtom(nocycle, Sql.Ast.Keyword.Nocycle),
                 condition
                 );
         }
@@ -225,9 +225,9 @@ namespace Miberia.Ora.Parser
             IList<Token> commas, Token rpar)
         {
             return new Sql.Ast.OraExprList(
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         protected virtual Sql.Ast.OraExprAndAlias CreateExprAndAlias
@@ -282,9 +282,9 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraParenthesizedLiteralList(
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -326,12 +326,12 @@ namespace Miberia.Ora.Parser
             // The trailing Option.Empty slot stays empty for every pivot operation built here.
             return new Sql.Ast.OraPivotOperation(
                 ToPivotUnpivotKeyword(pivotUnpivot),
-                ToAtom(xml, Sql.Ast.Keyword.XML),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(xml, Sql.Ast.Keyword.Xml),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(aggregateFunction,commas),
                 forClause,
                 withAggregateFunctionList,
-                ToAtom(rpar, Punctuator.CloseParenthesis),
+                ToAtom(rpar, Punctuator.Rpar),
                 asClause,
                 Option.Empty
                 );
@@ -344,7 +344,7 @@ namespace Miberia.Ora.Parser
         {
             return new Sql.Ast.OraUnPivotInAsLiteral(
                 ToAtom
-                (at,Keyword.AS),
+                (at,Keyword.Aas),
                 lit
                 );
         }
@@ -352,7 +352,7 @@ namespace Miberia.Ora.Parser
             (Token aas, SqlName name)
         {
             return new Sql.Ast.OraAsAlias(
-                ToAtom(aas, Keyword.AS),
+                ToAtom(aas, Keyword.Aas),
                 name
                 );
 
@@ -387,10 +387,10 @@ namespace Miberia.Ora.Parser
             return new Sql.Ast.OraPartitionExtensionClause(
                 ToPartitionSubPartitionKeyword
                 (partitionOrSubpartitionKeyword),
-                ToAtom(forToken, Keyword.FOR),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(forToken, Keyword.For),
+                ToAtom(lpar, Punctuator.Lpar),
                 nameList,
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -408,11 +408,11 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraSampleClause(
-                ToAtom(sample,Sql.Ast.Keyword.SAMPLE),
-                ToAtom(block, Sql.Ast.Keyword.BLOCK),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(sample,Sql.Ast.Keyword.Sample),
+                ToAtom(block, Sql.Ast.Keyword.Block),
+                ToAtom(lpar, Punctuator.Lpar),
                 percent,
-                ToAtom(rpar, Punctuator.CloseParenthesis),
+                ToAtom(rpar, Punctuator.Rpar),
                 sd
                 );
         }
@@ -425,10 +425,10 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraSeed(
-                ToAtom(Seed,Sql.Ast.Keyword.SEED),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(Seed,Sql.Ast.Keyword.Seed),
+                ToAtom(lpar, Punctuator.Lpar),
                 exp,
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
 
         }
@@ -444,9 +444,9 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraParenthesizedPlus(
-                ToAtom(lpar2, Punctuator.OpenParenthesis),
+                ToAtom(lpar2, Punctuator.Lpar),
                 ToAtom(plus, Operator.Plus),
-                ToAtom(rpar2, Punctuator.CloseParenthesis)
+                ToAtom(rpar2, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -477,18 +477,18 @@ namespace Miberia.Ora.Parser
                 return null;
             Sql.Ast.FullLeftRight kind;
             if (tk.kind == Tokens._FULL)
-                kind = Sql.Ast.FullLeftRight.FULL;
+                kind = Sql.Ast.FullLeftRight.Full;
             else if (tk.kind == Tokens._LEFT)
-                kind = Sql.Ast.FullLeftRight.LEFT;
+                kind = Sql.Ast.FullLeftRight.Left;
             else if (tk.kind == Tokens._RIGHT)
-                kind = Sql.Ast.FullLeftRight.RIGHT;
+                kind = Sql.Ast.FullLeftRight.Right;
             else
                 throw new InvalidOperationException("Invalid Token " + tk.val);
             return new Sql.Ast.OraFullLeftRightKeyword
                 (
                     tk.val,
                     kind,
-                    CreateAtomMetadata(tk)
+                    ref CreateAtomMetadata(tk)
                 );
         }
 
@@ -507,11 +507,11 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraCrossJoin(
-                ToAtom(tkNatural, Keyword.NATURAL),
-                ToAtom(tkCross, Keyword.CROSS),
-                ToAtom(tkNatural2, Keyword.NATURAL),
-                ToAtom(tkInner, Keyword.INNER),
-                ToAtom(tkJoin, Keyword.JOIN),
+                ToAtom(tkNatural, Keyword.Natural),
+                ToAtom(tkCross, Keyword.Cross),
+                ToAtom(tkNatural2, Keyword.Natural),
+                ToAtom(tkInner, Keyword.Inner),
+                ToAtom(tkJoin, Keyword.Join),
                 TableReference
                 );
         }
@@ -540,12 +540,12 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraRowPatternClause(
-                ToAtom(matchRecognize, Sql.Ast.Keyword.MATCH_RECOGNIZE),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(matchRecognize, Sql.Ast.Keyword.MatchRecognize),
+                ToAtom(lpar, Punctuator.Lpar),
                 partitionBy, orderBy, measures,
                 rowsPerMatch,
                 pattern, define,
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -559,10 +559,10 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraRowPatternRowsPerMatch(
-                ToAtom(all, Keyword.ALL),
-                ToAtom(rows, Keyword.ROWS),
+                ToAtom(all, Keyword.All),
+                ToAtom(rows, Keyword.Rows),
                 per,
-                ToAtom(match, Keyword.MATCH)
+                ToAtom(match, Keyword.Match)
                 );
         }
         protected virtual Sql.Ast.OraRowPatternMeasures CreateRowPatternMeasures(
@@ -572,7 +572,7 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraRowPatternMeasures(
-                ToAtom(measures, Sql.Ast.Keyword.MEASURES),
+                ToAtom(measures, Sql.Ast.Keyword.Measures),
                 ToCommaSeq(items, commas)
                 );
         }
@@ -586,10 +586,10 @@ namespace Miberia.Ora.Parser
             // The pattern terms are space separated, not comma separated, so they become a plain
             // sequence without ToCommaSeq.
             return new Sql.Ast.OraRowPatternPattern(
-                ToAtom(pattern, Sql.Ast.Keyword.PATTERN),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(pattern, Sql.Ast.Keyword.Pattern),
+                ToAtom(lpar, Punctuator.Lpar),
                 terms.ToSeq(),
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -613,7 +613,7 @@ namespace Miberia.Ora.Parser
             if(quantifier.kind == Tokens._TIMES)
                 return new Sql.Ast.OraRowPatternTerm(
                     name,
-                    ToAtom(quantifier,Operator.Asterisk)
+                    ToAtom(quantifier,Miberia.AnsiSql.AST.Operator.Multiply)
                     );
             return new Sql.Ast.OraRowPatternTerm(
                     name,
@@ -627,7 +627,7 @@ namespace Miberia.Ora.Parser
             )
         {
             return new Sql.Ast.OraRowPatternDefine(
-                ToAtom(define, Sql.Ast.Keyword.DEFINE),
+                ToAtom(define, Sql.Ast.Keyword.Define),
                 ToCommaSeq(defs,commas)
                 );
         }
@@ -639,7 +639,7 @@ namespace Miberia.Ora.Parser
         {
             return new Sql.Ast.OraRowPatternDefinition(
                 name,
-                ToAtom(aas,Keyword.AS),
+                ToAtom(aas,Keyword.Aas),
                 condition
                 );
         }

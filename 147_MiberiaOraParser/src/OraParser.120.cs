@@ -2,13 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
-using op = Artinsoft.Matchine.Runtime.MatcherOps;
-using fail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using op = Zenletia.Matchine.Runtime.MatcherOps;
+using fail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {
@@ -485,7 +485,7 @@ namespace Miberia.Ora.Parser
                                     // fails.
                                     __tmp2 = @ExceptionHandlerSection;
                                     c.c.Save();
-                                    __tval8 = ExceptionHandlerSection(c.c.CreateFragment());
+                                    __tval8 = this.ExceptionHandlerSection(c.c.CreateFragment());
                                     if(fail.MλIsFail(__tval8))
                                     {
                                         c.c.Rollback();
@@ -672,7 +672,7 @@ namespace Miberia.Ora.Parser
                                         __bloom__ &= 4294967294;
                                         __tmp8 = @Name;
                                         c.c.Save();
-                                        __tmp6 = Name(c.c.CreateFragment());
+                                        __tmp6 = this.Name(c.c.CreateFragment());
                                         if(fail.MλIsFail(__tmp6))
                                         {
                                             c.c.Rollback();

@@ -1,14 +1,10 @@
 using Zenletia.Common.Tools.Parser;
 namespace Miberia.Ora.Parser {
-	using Zenletia.Common.DataFlow.Text;
-	using Zenletia.Common.Debugging;
 	using Zenletia.Matchine.Runtime;
 	using Zenletia.Matchine.Runtime.Collections;
 	using Zenletia.Matchine.Runtime.FailTest;
 	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 	using Zenletia.Matchine.Runtime.Matcher;
-	using Zenletia.Matchine.Runtime.Recovery;
-	using Zenletia.Parsers.Helper;
 	using Zenletia.Common.Tools.Parser;
 	
 	

@@ -214,7 +214,7 @@ namespace Miberia.Ora.Parser
                 // The list needs at least 1 and at most int.MaxValue from-elements separated by
                 // commas. The separators go into d and the elements into el, both passed to
                 // CreateFrom.
-                bool parsed = base.Seq<SqlFromElement, OraParser>(
+                bool? parsed = base.Seq<SqlFromElement, OraParser>(
                     this,
                     ref elementsFragment,
                     (OraParser parser, Fragment<Token> elementFragment) => parser.FromElement(ref elementFragment),

@@ -2,7 +2,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using static Miberia.Ora.Sql.Ast.ActionFactory;
 using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using ObjectFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ObjectFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.Ora.Parser

@@ -1,33 +1,19 @@
 using System;
 
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Caching;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collecting;
-using Artinsoft.Matchine.Runtime.Iterators;
-using Artinsoft.Matchine.Runtime.Comparers;
-using Artinsoft.Matchine.Runtime.Resolvers;
-using Artinsoft.Parsers;
-using Artinsoft.Lexers;
-using Artinsoft.Lexers.Abstract;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Math;
-using Artinsoft.Is;
-using Artinsoft.Is.Application;
 using Zenletia.Common.Tools;
 using Tokens = Miberia.AnsiSql.Parser.Tokens;
 
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime.Scanning;
-using Miberia.Mig.Parser.Ast;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Zenletia.Common.AST.Scanner;
 using System.Collections.Immutable;
-using Miberia.Ora.Sql.Pretty;
 namespace Miberia.Ora.Parser
 {
     public partial class OraParser : SqlParser

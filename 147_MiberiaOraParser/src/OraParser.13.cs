@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
+using KeywordNames = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Ora.Parser
 {
@@ -17,8 +18,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraQueryPartitionClause CreateQueryPartitionClause(Token pat, Token by, Token lpar, IList<SqlExpr> items, IList<Token> commas, Token rpar)
         {
-            return new OraQueryPartitionClause(ToAtom(pat, Partition), ToAtom(by, By), ToAtom(lpar, LParen), 
-                ToCommaSeq(items, commas), ToAtom(rpar, RParen));
+            return new OraQueryPartitionClause(ToAtom(pat, Miberia.AnsiSql.AST.Keyword.Partition), ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
+                ToCommaSeq(items, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
         protected virtual SqlSearchOderName CreateSearchElement(SqlName cAlias, Token AscDesc, SqlNullsFirstLast nfl)
         {
@@ -53,7 +54,7 @@ namespace Miberia.Ora.Parser
             }
             else
             {
-                return new OraSelect(ToAtom(tkselect, SELECT), so, obc, rs, ft, forUpdate);
+                return new OraSelect(ToAtom(tkselect, Miberia.AnsiSql.AST.Keyword.Select), so, obc, rs, ft, forUpdate);
             }
         }
 
@@ -79,7 +80,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual SqlGeneralSetFunction CreateOraGeneralSetFunction(Token aggregateFunctionKeyword, Token lpar, SqlSetQuantifier setQuantifier, SqlExpr expr, Token rpar, OraOverAnalyticClause overAnalyticClause)
         {
-            return new OraGeneralSetFunction(ToAggregateFuncKeyword(aggregateFunctionKeyword), ToAtom(lpar, LParen), setQuantifier, expr, ToAtom(rpar, RParen), overAnalyticClause);
+            return new OraGeneralSetFunction(ToAggregateFuncKeyword(aggregateFunctionKeyword), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), setQuantifier, expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), overAnalyticClause);
         }
         /// <summary>
         /// Maps an aggregate keyword token onto AggregateFuncKeywords while keeping the token's
@@ -101,7 +102,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraOverAnalyticClause CreateOverAnalyticClause(Token over, Token lpar, OraAnalyticClause analyC, Token rpar)
         {
-            return new OraOverAnalyticClause(ToAtom(over, OVER), ToAtom(lpar, LParen), analyC, ToAtom(rpar, RParen));
+            return new OraOverAnalyticClause(ToAtom(over, Miberia.AnsiSql.AST.Keyword.Over), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), analyC, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraAnalyticClause CreateAnalyticClause(IList<OraWindowNameOrPartition> windowNameOrPartitions, IList<Token> commas, OraOrderByClauseWithWindowingClause orderByClauseWithWindowingClause)
@@ -123,11 +124,11 @@ namespace Miberia.Ora.Parser
         {
             // The cast requires the aggregate built earlier to be a SqlGeneralSetFunction; any
             // other expression type throws InvalidCastException here.
-            return new OraFirstOrLastFunction((SqlGeneralSetFunction)generalSetFunction, ToAtom(keep, KEEP), ToAtom(lpar, LParen), ToAtom(denseRank, DENSE_RANK), ToFirstOrLastKeyword(firstOrLastKeyword), orderBy, ToAtom(rpar, RParen), overWindowPartitionClause);
+            return new OraFirstOrLastFunction((SqlGeneralSetFunction)generalSetFunction, ToAtom(keep, Miberia.AnsiSql.AST.Keyword.Keep), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(denseRank, Miberia.AnsiSql.AST.Keyword.Dense_Rank), ToFirstOrLastKeyword(firstOrLastKeyword), orderBy, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), overWindowPartitionClause);
         }
         protected virtual OraOverWindowPartitionClause CreateOverPartitionClause(Token over, Token lpar, SqlWindowPartitionClause windowPartitionClause, Token rpar)
         {
-            return new OraOverWindowPartitionClause(ToAtom(over, OVER), ToAtom(lpar, LParen), windowPartitionClause, ToAtom(rpar, RParen));                                    
+            return new OraOverWindowPartitionClause(ToAtom(over, Miberia.AnsiSql.AST.Keyword.Over), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), windowPartitionClause, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));                                    
         }
 
         /// <summary>
@@ -157,7 +158,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraLateralSubquery CreateLateralSubquery(Token lat, Token lpar, SqlSubQuery sb, OraSubQueryRestrictionClause sq, Token rpar, IList<ISqlTableFactorOption> options)
         {
-            return new OraLateralSubquery(ToAtom(lat, LATERAL), ToAtom(lpar, LParen), sb, sq, ToAtom(rpar, RParen), options.ToSeq());
+            return new OraLateralSubquery(ToAtom(lat, Miberia.AnsiSql.AST.Keyword.Lateral), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), sb, sq, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), options.ToSeq());
         }
 
         /// <summary>
@@ -166,7 +167,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraOnlyTableReference CreateOnlyQueryTableExpression(Token onl, Token lpar, SqlTableFactor qte, Token rpar, IList<ISqlTableFactorOption> options)
         {
-            return new OraOnlyTableReference(ToAtom(onl, ONLY), ToAtom(lpar, LParen), qte, ToAtom(rpar, RParen), options.ToSeq());
+            return new OraOnlyTableReference(ToAtom(onl, Miberia.AnsiSql.AST.Keyword.Only), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), qte, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), options.ToSeq());
         }        
                 
         /// <summary>
@@ -190,11 +191,11 @@ namespace Miberia.Ora.Parser
         /// </summary>
         public virtual OraKeepDenseRank CreateKeepDenseRank(Token keep, Token lpar, Token denseRnk, Token keyw, SqlOrderBy ob, Token rpar, OraOverWindowPartitionClause opc)
         { 
-            return new OraKeepDenseRank(ToAtom(keep, KEEP), ToAtom(lpar, LParen), ToAtom(denseRnk, DENSE_RANK), ToFirstOrLastKeyword(keyw), ob, ToAtom(rpar, RParen), opc);
+            return new OraKeepDenseRank(ToAtom(keep, Miberia.AnsiSql.AST.Keyword.Keep), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(denseRnk, Miberia.AnsiSql.AST.Keyword.Dense_Rank), ToFirstOrLastKeyword(keyw), ob, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), opc);
         }
         public virtual OraOverAvWindowClause CreateOverAvWindowClause(Token ovr, Token lpar, OraAvWindowClause awc, Token rpar)
         {
-            return new OraOverAvWindowClause(ToAtom(ovr, OVER), ToAtom(lpar, LParen), awc, ToAtom(rpar, RParen));
+            return new OraOverAvWindowClause(ToAtom(ovr, Miberia.AnsiSql.AST.Keyword.Over), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), awc, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -203,7 +204,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraModifiedExternalTable CreateModifiedExternalTable(Token external, Token modified, Token lpar, OraDefaultDirectory defaultDirectory, OraDirectoryLocation directoryLocation, OraModifiedExternalAccessParameters modifiedExternalAccessParameters, OraRejectLimitValue rejectLimitValue, Token rpar)
         {
-            return new OraModifiedExternalTable(ToAtom(external, EXTERNAL), ToAtom(modified, MODIFIED), ToAtom(lpar, LParen), defaultDirectory, directoryLocation, modifiedExternalAccessParameters, rejectLimitValue, ToAtom(rpar, RParen));
+            return new OraModifiedExternalTable(ToAtom(external, Miberia.AnsiSql.AST.Keyword.External), ToAtom(modified, Miberia.AnsiSql.AST.Keyword.Modifies), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), defaultDirectory, directoryLocation, modifiedExternalAccessParameters, rejectLimitValue, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual SqlJsonTableRegularColumnDefinition CreateOraJsonRegularColumnDefinitions(SqlName nm, SqlDataType typ, Token tk, Token path, SqlLiteralExpr exp, IList<SqlJsonTableBehavior> tcb)
@@ -214,11 +215,11 @@ namespace Miberia.Ora.Parser
             {
                 // When tk is null the TRUNCATE atom is built from a null token, so the value
                 // column carries no TRUNCATE keyword.
-                return new OraJsonValueColumn(nm, typ, ToAtom(tk, KeywordNames.TRUNCATE), ToAtom(path, PATH), exp, tcb.ToSeq());
+                return new OraJsonValueColumn(nm, typ, ToAtom(tk, KeywordNames.Truncate), ToAtom(path, Miberia.AnsiSql.AST.Keyword.Path), exp, tcb.ToSeq());
             }
             else
             {
-                return new OraJsonExistsColumn(nm, typ, ToAtom(tk, EXISTS), ToAtom(path, PATH), exp, tcb.ToSeq());
+                return new OraJsonExistsColumn(nm, typ, ToAtom(tk, Miberia.AnsiSql.AST.Keyword.Exists), ToAtom(path, Miberia.AnsiSql.AST.Keyword.Path), exp, tcb.ToSeq());
             }
         }
 
@@ -228,7 +229,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraJsonQueryColumn CreateJsonQueryColumn(SqlName nm, SqlDataType typ, Token tk, SqlJsonInputClause fj, SqlJsonColumnWrapperBehavior wc, Token path, SqlLiteralExpr exp, IList<SqlJsonTableBehavior> tcb)
         {
-            return new OraJsonQueryColumn(nm, typ, ToAtom(tk, KeywordNames.TRUNCATE), fj, wc, ToAtom(path, PATH), exp, tcb.ToSeq());
+            return new OraJsonQueryColumn(nm, typ, ToAtom(tk, KeywordNames.Truncate), fj, wc, ToAtom(path, Miberia.AnsiSql.AST.Keyword.Path), exp, tcb.ToSeq());
         }
 
         /// <summary>
@@ -242,21 +243,21 @@ namespace Miberia.Ora.Parser
 
         protected virtual SqlJsonTableBehaviorStart CreateTrueBehavior(Token tk)
         {
-            return new OraTrueBehavior(ToAtom(tk, TRUE));
+            return new OraTrueBehavior(ToAtom(tk, Miberia.AnsiSql.AST.Keyword.True));
         }
 
         protected virtual SqlJsonTableBehaviorStart CreateFalseBehavior(Token tk)
         {
-            return new OraFalseBehavior(ToAtom(tk, FALSE));
+            return new OraFalseBehavior(ToAtom(tk, Miberia.AnsiSql.AST.Keyword.False));
         }         
         protected virtual OraJsonExistsColumn CreateJsonExistsColumn(SqlName nm, SqlDataType typ, Token tk, Token path, SqlLiteralExpr exp, IList<SqlJsonTableBehavior> tcb)
         {
-            return new OraJsonExistsColumn(nm, typ, ToAtom(tk, EXISTS), ToAtom(path, PATH), exp, tcb.ToSeq());
+            return new OraJsonExistsColumn(nm, typ, ToAtom(tk, Miberia.AnsiSql.AST.Keyword.Exists), ToAtom(path, Miberia.AnsiSql.AST.Keyword.Path), exp, tcb.ToSeq());
         }
 
         protected virtual OraJsonValueColumn CreateJsonValueColumn(SqlName nm, SqlDataType typ, Token tk, Token path, SqlLiteralExpr exp, IList<SqlJsonTableBehavior> tcb)
         {
-            return new OraJsonValueColumn(nm, typ, ToAtom(tk, KeywordNames.TRUNCATE), ToAtom(path, PATH), exp, tcb.ToSeq());
+            return new OraJsonValueColumn(nm, typ, ToAtom(tk, KeywordNames.Truncate), ToAtom(path, Miberia.AnsiSql.AST.Keyword.Path), exp, tcb.ToSeq());
         }
 
     }

@@ -5,6 +5,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {

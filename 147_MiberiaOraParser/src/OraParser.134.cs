@@ -5,11 +5,9 @@ using System.Collections.Immutable;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Input;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
 
-using RType = Miberia.AnsiSql.AST.SqlQueryType;
 using Miberia.AnsiSql.AST;
 
 using DBType = Miberia.Ora.Sql.Ast.OraDropType;

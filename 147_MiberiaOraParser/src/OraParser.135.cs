@@ -8,7 +8,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.Ora.Parser;
 
-using Type = Zenletia.Common.AST.Type;
 using Zenletia.Common.Tools.Parser;
 
 using Miberia.AnsiSql.AST;

@@ -7,7 +7,6 @@ namespace Miberia.Ora.Parser
     using Zenletia.Matchine.Runtime.FailTest;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.FailTest.Nullable;
-    using Zenletia.Matchine.Runtime.Flow;
     using Zenletia.Parsers.Coco;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.Parser;

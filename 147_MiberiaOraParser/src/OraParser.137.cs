@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Runtime;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
@@ -476,7 +474,7 @@ namespace Miberia.Ora.Parser
                         cursor.c.SyncParent();
                         // CURRENT_USER is stored as a keyword atom, not as a name expression. That
                         // keeps it distinct from a user that happens to be spelled the same way.
-                        return ToAtom(currentUser, Keyword.CURRENT_USER);
+                        return ToAtom(currentUser, Miberia.AnsiSql.AST.Keyword.Current_User);
                     }
                 }
             }

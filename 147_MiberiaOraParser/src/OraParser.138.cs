@@ -3,21 +3,13 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.Parameters;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast;
 using Zenletia.Parsers.Coco;
 using Miberia.Ora.Sql.Ast;
-using Miberia.AnsiSql.AST.Parameterized;
-using Miberia.AnsiSql.AST.Semantical;
-using Miberia.AnsiSql.AST.SemanticAnalysis;
-using Miberia.AnsiSql.Analyzer;
-using Miberia.AnsiSql.Ast.SemanticAnalysis.SemanticScopes;
 namespace Miberia.Ora.Parser
 {
 #line hidden
-    using FailTest = FailTest.AnyTypeButStructMatch;
     public partial class OraParser : SqlParser
     {
         /// <summary>

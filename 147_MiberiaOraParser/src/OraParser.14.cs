@@ -24,12 +24,12 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraCastFunction CreateCastFunction(Token cast, Token lpar, SqlCastOperand castOperand, Token Aas, SqlCastTarget castTarget, OraToFunctionDefault toFunctionDefault, OraToFunctionFormatNLSParam toFunctionFormatNlsParam, Token rpar)
         {
-            return new OraCastFunction(ToAtom(cast, Keyword.CAST), ToAtom(lpar, P.LPAREN), castOperand, ToAtom(Aas, Keyword.AS), castTarget, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, P.RPAREN));
+            return new OraCastFunction(ToAtom(cast, Keyword.Cast), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), castOperand, ToAtom(Aas, Keyword.Aas), castTarget, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraCastMultiset CreateCastMultiset(Token ms, Miberia.AnsiSql.AST.SqlLbOrLbT lp, Miberia.AnsiSql.AST.SqlSubQuery sq, Miberia.AnsiSql.AST.SqlRbOrRbT rp)
         {
-            return new OraCastMultiset(ToAtom(ms, Keyword.MULTISET), lp, sq, rp);
+            return new OraCastMultiset(ToAtom(ms, Keyword.Multiset), lp, sq, rp);
         }
 
         protected virtual OraCreateSynonym CreateCreateSynonym(Token create, SqlOrReplace orReplace, Token tk, Token _public, Token synonym, Miberia.AnsiSql.AST.SqlName name, OraTableSharing tableSharing, Token _for, Miberia.AnsiSql.AST.SqlName objectName)
@@ -37,24 +37,24 @@ namespace Miberia.Ora.Parser
             // The keyword kind of tk and the target name are decided by helper conversions, not
             // fixed atoms. Any change to what NONEDITIONABLE-style tokens map to belongs in
             // ToOraNonEditionableKeyword.
-            return new OraCreateSynonym(ToAtom(create, Keyword.CREATE), orReplace, ToOraNonEditionableKeyword(tk), ToAtom(_public, Keyword.PUBLIC), ToAtom(synonym, Keyword.SYNONYM), name, tableSharing, ToAtom(_for, Keyword.FOR), CreateSynonymObjectName(objectName));
+            return new OraCreateSynonym(ToAtom(create, Keyword.Create), orReplace, ToOraNonEditionableKeyword(tk), ToAtom(_public, Keyword.Public), ToAtom(synonym, Keyword.Synonym), name, tableSharing, ToAtom(_for, Keyword.For), CreateSynonymObjectName(objectName));
         }
 
         protected virtual OraNestedClause CreateNestedClause(SqlTableReference tr, Token tknested, Token tkpath, Token tkident, OraNestedIdentifierExt nie, IList<SqlJsonTableBehavior> jteb, SqlJsonTableColumnsClause cc, SqlAsCorrelationName acn)
         {
             // The identifier after PATH is converted with no keyword kind. The behaviour list is
             // copied into a sequence for the node.
-            return new OraNestedClause(tr, ToAtom(tknested, Keyword.NESTED), ToAtom(tkpath, Keyword.PATH), ToAtom(tkident), nie, jteb.ToSeq(), cc, acn);
+            return new OraNestedClause(tr, ToAtom(tknested, Keyword.Nested), ToAtom(tkpath, Keyword.Path), ToAtom(tkident), nie, jteb.ToSeq(), cc, acn);
         }
 
         protected virtual OraArrayStep CreateArrayStep(Token tklb, OraArrayStepElement e, Token tkrb)
         {
-            return new OraArrayStep(ToAtom(tklb, P.LBRACKET), e, ToAtom(tkrb, P.RBRACKET));
+            return new OraArrayStep(ToAtom(tklb, P.Lbracket), e, ToAtom(tkrb, P.Rbracket));
         }
 
         protected virtual OraArrayStepPointer CreateArrayStepPointer(Token tkt)
         {
-            return new OraArrayStepPointer(ToAtom(tkt, P.SHARP));
+            return new OraArrayStepPointer(ToAtom(tkt, Miberia.AnsiSql.AST.Punctuator.Pointer));
         }
 
         protected virtual OraArrayIntegerSequence CreateArrayIntegerSequence(IList<OraArrayInteger> ai, IList<Token> commas)
@@ -66,19 +66,19 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraArrayInteger CreateArrayInteger(SqlExpr expr, Token tkt, SqlExpr expr2)
         {
-            return new OraArrayInteger(expr, ToAtom(tkt, Keyword.TO), expr2);
+            return new OraArrayInteger(expr, ToAtom(tkt, Keyword.To), expr2);
         }
 
         protected virtual OraNestedIdentifierPath CreateNestedIdentifierPath(Token tkc, SqlLiteralExpr le)
         {
-            return new OraNestedIdentifierPath(ToAtom(tkc, P.COMMA), le);
+            return new OraNestedIdentifierPath(ToAtom(tkc, P.Comma), le);
         }
 
         protected virtual OraJsonObjectArray CreateJsonObjectArray(Token tkd, Token tkob, OraArrayStep ars)
         {
             // The key token is converted with no fixed keyword kind, because it is an
             // identifier-like key, not a reserved word.
-            return new OraJsonObjectArray(ToAtom(tkd, OP.ARROW), ToAtom(tkob), ars);
+            return new OraJsonObjectArray(ToAtom(tkd, Miberia.AnsiSql.AST.Operator.Deference), ToAtom(tkob), ars);
         }
 
         protected virtual OraJsonObjectKeySequence CreateJsonObjectKeySequence(IList<OraJsonObjectArray> oa)
@@ -90,25 +90,25 @@ namespace Miberia.Ora.Parser
         {
             // The AS clause is built only when a name was parsed. If the AS token comes without a
             // name, it is dropped rather than producing a clause with a null name.
-            return new OraJsonTableNestedColumns(ToAtom(nested, Keyword.NESTED), ToAtom(path, Keyword.PATH), expr, arrayStep, name != null ? CreateAsClause(aas, name) : null, jsonTableColumnsClause);
+            return new OraJsonTableNestedColumns(ToAtom(nested, Keyword.Nested), ToAtom(path, Keyword.Path), expr, arrayStep, name != null ? CreateAsClause(aas, name) : null, jsonTableColumnsClause);
         }
 
         protected virtual OraLobPartitioningStorage CreateLobPartitioningStorage(Token lobtk, Token lpar, SqlName litem, Token rpar, Token st, Token aas, Token tk, OraLobPartitioningStoragePart part2)
         {
             // The storage keyword comes from the token through ToSecureBasicFileKeyword, so either
             // accepted spelling maps to its own kind.
-            return new OraLobPartitioningStorage(ToAtom(lobtk, OraKeyword.Lob), ToAtom(lpar, P.LPAREN), litem, ToAtom(rpar, P.RPAREN), ToAtom(st, OraKeyword.Store), ToAtom(aas, Keyword.AS), ToSecureBasicFileKeyword(tk), part2);
+            return new OraLobPartitioningStorage(ToAtom(lobtk, OraKeyword.Lob), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), litem, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), ToAtom(st, OraKeyword.Store), ToAtom(aas, Keyword.Aas), ToSecureBasicFileKeyword(tk), part2);
         }
 
         protected virtual OraLobPartitioningStoragePart CreateLobPartitioningStoragePart(SqlName lobsegname, Token lpar, OraTablespaceClause tbs, Token rpar)
         {
-            return new OraLobPartitioningStoragePart(lobsegname, ToAtom(lpar, P.LPAREN), tbs, ToAtom(rpar, P.RPAREN));
+            return new OraLobPartitioningStoragePart(lobsegname, ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), tbs, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraLobSubpartition CreateLobSubpartition(Token lpar, Token sb, SqlName nm, IList<OraLobPartitioningStorageOrVarrayColProperties> items, Token rpar)
         {
             // The subpartition items are copied into a sequence between the parentheses.
-            return new OraLobSubpartition(ToAtom(lpar, P.LPAREN), ToAtom(sb, OraKeyword.Subpartition), nm, items.ToSeq(), ToAtom(rpar, P.RPAREN));
+            return new OraLobSubpartition(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToAtom(sb, OraKeyword.Subpartition), nm, items.ToSeq(), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraLobPartitionStorage CreateLobPartitionStorage(Token partition, SqlName pname, IList<OraLobStorageClauseOrVarrayColProperties> items, OraLobSubpartition sub)
@@ -127,7 +127,7 @@ namespace Miberia.Ora.Parser
             // The fourth argument is always Option.Empty here, so an OPEN built by this hook never
             // carries that trailing part. The cursor name is wrapped as a referenced name, not a
             // declaration.
-            return new OraPlOpenStatement(ToAtom(op, Keyword.OPEN), ToReferencedName(name), al, Option.Empty);
+            return new OraPlOpenStatement(ToAtom(op, Keyword.Open), ToReferencedName(name), al, Option.Empty);
         }
 
         protected virtual OraPlCloseStatementHost CreatePlCloseStatementHost(SqlHostParameterName hpn)
@@ -169,7 +169,7 @@ namespace Miberia.Ora.Parser
         {
             // BULK, COLLECT and INTO are kept as separate atoms so the original spelling is
             // preserved. The targets form a comma sequence: two targets, one comma.
-            return new OraPlBulkCollectIntoClause(ToAtom(tkb, OraKeyword.Bulk), ToAtom(tkc, Keyword.COLLECT), ToAtom(tki, Keyword.INTO), ToCommaSeq(items, commas));
+            return new OraPlBulkCollectIntoClause(ToAtom(tkb, OraKeyword.Bulk), ToAtom(tkc, Keyword.Collect), ToAtom(tki, Keyword.Into), ToCommaSeq(items, commas));
         }
 
         protected virtual SqlFetchTarget CreateFetchHostCursor(SqlHostParameterName hpn)
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Parser
         protected virtual SqlFetchStatementAction CreateFetchBulkCollect(OraPlBulkCollectIntoClause bci, Token tkl, SqlExpr ne)
         {
             // The limit expression follows LIMIT and is stored next to the bulk collect clause.
-            return new OraFetchBulkCollect(bci, ToAtom(tkl, Keyword.LIMIT), ne);
+            return new OraFetchBulkCollect(bci, ToAtom(tkl, Keyword.Limit), ne);
         }
         #endregion Statement FETCH
 
@@ -188,7 +188,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraPlForLoopStatement CreateForLoopStatement(Token tkfor, OraPlIterator iterator, SqlBaseLoopBody blb)
         {
-            return new OraPlForLoopStatement(ToAtom(tkfor, Keyword.FOR), iterator, blb);
+            return new OraPlForLoopStatement(ToAtom(tkfor, Keyword.For), iterator, blb);
         }
 
         /// <summary>
@@ -222,12 +222,12 @@ namespace Miberia.Ora.Parser
         {
             // Lower bound, the two-dot token, upper bound, and then an optional BY step. The step
             // expression follows the BY keyword.
-            return new OraPlSteppedControl(lb, ToAtom(dd, P.DOT2), ub, ToAtom(tkby, Keyword.BY), step);
+            return new OraPlSteppedControl(lb, ToAtom(dd, Miberia.AnsiSql.AST.Punctuator.DoubleDot), ub, ToAtom(tkby, Keyword.By), step);
         }
 
         protected virtual OraPlRepeatExpr CreatePlRepeatExpr(Token tkrepeat, SqlExpr expr)
         {
-            return new OraPlRepeatExpr(ToAtom(tkrepeat, Keyword.REPEAT), expr);
+            return new OraPlRepeatExpr(ToAtom(tkrepeat, Keyword.Repeat), expr);
         }
 
         /// <summary>
@@ -236,17 +236,17 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlIterationValueDynamicSql CreatePlIterationValueDynamicSql(Token lpar, SqlQuery ex, Token rpar)
         {
-            return new OraPlIterationValueDynamicSql(ToAtom(lpar, P.LPAREN), ex, ToAtom(rpar, P.RPAREN));
+            return new OraPlIterationValueDynamicSql(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ex, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraPlIterationValueStat CreatePlIterationValueStat(Token lpar, ISqlStatement stat, Token rpar)
         {
-            return new OraPlIterationValueStat(ToAtom(lpar, P.LPAREN), stat, ToAtom(rpar, P.RPAREN));
+            return new OraPlIterationValueStat(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), stat, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraPlIterationValueExpr CreatePlIterationValueExpr(Token lpar, SqlExpr expr, Token rpar)
         {
-            return new OraPlIterationValueExpr(ToAtom(lpar, P.LPAREN), expr, ToAtom(rpar, P.RPAREN));
+            return new OraPlIterationValueExpr(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -276,14 +276,14 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlIterationOfControl CreatePlIterationOfControl(Token tk, Token tkof, OraPlIterationOfControlValue v)
         {
-            return new OraPlIterationOfControl(ToValuesIndicesPairsKeyword(tk), ToAtom(tkof, Keyword.OF), v);
+            return new OraPlIterationOfControl(ToValuesIndicesPairsKeyword(tk), ToAtom(tkof, Keyword.Of), v);
         }
 
         protected virtual OraIsEmptyPredicate CreateIsEmptyPredicate(SqlExpr left, Token isToken, Token notToken, Token emptyToken)
         {
             // NOT is optional, and a null notToken means plain IS EMPTY. The predicate keeps both
             // forms in one node type, so consumers must check for the NOT keyword.
-            return new OraIsEmptyPredicate(left, ToAtom(isToken, Keyword.IS), notToken != null ? CreateNotKeyword(notToken) : null, ToAtom(emptyToken, Keyword.EMPTY));
+            return new OraIsEmptyPredicate(left, ToAtom(isToken, Keyword.Is), notToken != null ? CreateNotKeyword(notToken) : null, ToAtom(emptyToken, Keyword.Empty));
         }
 
         protected virtual OraPlIterationOfControlExpr CreatePlIterationOfControlExpr(SqlExpr expr)
@@ -300,7 +300,7 @@ namespace Miberia.Ora.Parser
         {
             // Both declarators share one IN clause. The qualified iteration controls form a comma
             // sequence, for example two controls and one comma.
-            return new OraPlIterator(id, ToAtom(tkc, P.COMMA), id2, ToAtom(tkin, Keyword.IN), ToCommaSeq(qit, commas));
+            return new OraPlIterator(id, ToAtom(tkc, P.Comma), id2, ToAtom(tkin, Keyword.In), ToCommaSeq(qit, commas));
         }
         #endregion FOR LOOP
 

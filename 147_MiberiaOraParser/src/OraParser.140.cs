@@ -6,7 +6,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Matcher;
 using Zenletia.Common.Tools.Parser;
 using Auto = Zenletia.Parsers.Coco.Token;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;

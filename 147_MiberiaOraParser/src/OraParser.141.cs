@@ -11,6 +11,7 @@ namespace Miberia.Ora.Parser
     using Zenletia.Common.AST;
     using Token = Zenletia.Parsers.Coco.Token;
     using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
+    using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
     public partial class OraParser : SqlParser {
 

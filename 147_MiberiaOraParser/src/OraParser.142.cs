@@ -374,7 +374,7 @@ namespace Miberia.Ora.Parser
                         c.c.SyncParent();
                         // REUSE becomes an atom keyword node and fills the second slot of the
                         // Choice.
-                        return ToAtom(reuseToken, Keyword.REUSE);
+                        return ToAtom(reuseToken, Keyword.Reuse);
                     }
                 }
             }

@@ -1,17 +1,11 @@
 using System.Collections.Generic;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.PreProc;
-using Zenletia.Common.PreProc.Token;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Runtime;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Config;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Errors;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;

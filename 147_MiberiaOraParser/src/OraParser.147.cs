@@ -235,7 +235,7 @@ namespace Miberia.Ora.Parser {
                         this.MλMatched( c.c.Value );
                         rowidKeyword = c.c.Value;
                         c.c.SyncParent();
-                        return (Choice<SqlPrimaryKey, OraKeyword>) ToAtom( rowidKeyword, Keyword.ROWID );
+                        return (Choice<SqlPrimaryKey, OraKeyword>) ToAtom( rowidKeyword, Miberia.Ora.Sql.Ast.Keyword.Rowid );
                     }
                 }
             }
@@ -552,7 +552,7 @@ namespace Miberia.Ora.Parser {
             // When no DEFAULT keyword came before, the name parse always runs. When one did come,
             // the keyword has to match the matcher first; otherwise the method reports a failure
             // on that keyword and returns null.
-            if ((defaultKeyword is not null ? MatchOps.MλMatch<OraParser>( defaultKeyword, null, this, default(RObjectType) ) : true)) {
+            if ((defaultKeyword is not null ? MatchOps.MλMatch( defaultKeyword, null, this, default(RObjectType) ) : true)) {
                 this.MλMatched( defaultKeyword );
                 if (s.MλAlloc( ref c )) {
                     i = c.c.RootIndex;

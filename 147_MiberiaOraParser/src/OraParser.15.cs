@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Tables;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Spec;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Clause;
-using Miberia.AnsiSql.AST.Command.Dml;
-using SelveDor.DataType.Dsat;
-using Miberia.AnsiSql.AST.Expr.Val;
 using Zenletia.Common.AST;
-using Miberia.Ora.Spec;
 using Miberia.Ora.Sql.Ast;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -35,7 +29,7 @@ namespace Miberia.Ora.Parser
 			return new OraFileWithClobOrBinaryAndLobParameter(
 				ToSecureBasicFileKeyword(secureBasicFileKeyword),
 				clob != null ? (Choice<SqlKeyword, OraBinaryXml>)ToAtom(clob,
-					Keyword.CLOB) : binaryXml,
+					Keyword.Clob) : binaryXml,
 				lobSegnameOrLobParameters);
 		}
 		
@@ -51,8 +45,8 @@ namespace Miberia.Ora.Parser
 			// objRel takes precedence over fileClobLobClause when both are given; the file form is
 			// used only when no object-relational clause was parsed.
 			return new OraStoreAsObjectOrFile(
-				ToAtom(store, OraKeyword.STORE),
-				ToAtom(aas, Keyword.AS),
+				ToAtom(store, OraKeyword.Store),
+				ToAtom(aas, Keyword.Aas),
 				objRel != null ? (Choice<OraObjectRelational,
 				OraFileWithClobOrBinaryAndLobParameter>)objRel :
 				fileClobLobClause);
@@ -64,9 +58,9 @@ namespace Miberia.Ora.Parser
 		protected virtual OraColumnAsExpr CreateColumnAsExpression(
 			SqlName colName, Token aas, Token lpar, SqlExpr expr, Token rpar)
 		{
-			return new OraColumnAsExpr(colName, ToAtom(aas, Keyword.AS),
-				ToAtom(lpar, Punctuator.LPAR), expr, ToAtom(rpar,
-					Punctuator.RPAR));
+			return new OraColumnAsExpr(colName, ToAtom(aas, Keyword.Aas),
+				ToAtom(lpar, Punctuator.Lpar), expr, ToAtom(rpar,
+					Punctuator.Rpar));
 		}
 		
 		protected virtual OraXMLTypeVirtualColumns
@@ -77,9 +71,9 @@ namespace Miberia.Ora.Parser
 			// Column expressions and their separating commas are paired into one comma sequence,
 			// so commas should hold one entry fewer than colExpr, in source order.
 			return new OraXMLTypeVirtualColumns(
-				ToAtom(virt, OraKeyword.VIRTUAL), ToAtom(cols, Keyword.COLUMNS),
-				ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(colExpr, commas),
-				ToAtom(rpar, Punctuator.RPAR));
+				ToAtom(virt, OraKeyword.Virtual), ToAtom(cols, Keyword.Columns),
+				ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(colExpr, commas),
+				ToAtom(rpar, Punctuator.Rpar));
 		}
 		
 		protected virtual OraXMLSchemaSpecElementItem CreateElementOrUrl(
@@ -100,7 +94,7 @@ namespace Miberia.Ora.Parser
 			// so later passes can find the dynamic SQL text it carries; any other name, or a null
 			// name, builds a plain procedure call. The match is on the whole formatted name, so a
 			// schema-qualified form such as SYS.DBMS_SQL.PARSE does not match.
-			if (pn != null && pn.GetName(NameFormat.NAME).Equals(
+			if (pn != null && pn.GetName(NameFormat.Name).Equals(
 				"DBMS_SQL.PARSE", StringComparison.OrdinalIgnoreCase))
 			{
 				// nestedCalls is dereferenced here and below without a null check, so the grammar
@@ -118,30 +112,30 @@ namespace Miberia.Ora.Parser
 			Token dot, OraPlProcedureCall procedureCall)
 		{
 			return new OraPlNestedCall(
-				ToAtom(dot, Operator.PERIOD), procedureCall);
+				ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), procedureCall);
 		}
 
 		public virtual OraJavaResourceObject CreateJavaResourceObject(
 			Token java, Token resource)
 		{
 			return new OraJavaResourceObject(
-				ToAtom(java, OraKeyword.JAVA), ToAtom(resource, Keyword.RESOURCE));
+				ToAtom(java, OraKeyword.Java), ToAtom(resource, Keyword.Resource));
 		}
 
 		public virtual OraJavaSourceObject CreateJavaSourceObject(
 			Token java, Token source)
 		{
 			return new OraJavaSourceObject(
-				ToAtom(java, OraKeyword.JAVA), ToAtom(source, Keyword.SOURCE));
+				ToAtom(java, OraKeyword.Java), ToAtom(source, Keyword.Source));
 		}
 
 		public virtual OraSqlTranslationProfileObject
 			CreateSqlTranslationProfileObject(Token sql, Token translation,
 				Token profile)
 		{
-			return new OraSqlTranslationProfileObject(ToAtom(sql, Keyword.SQL),
-				ToAtom(translation, Keyword.TRANSLATION),
-				ToAtom(profile, Keyword.PROFILE));
+			return new OraSqlTranslationProfileObject(ToAtom(sql, Keyword.Sql),
+				ToAtom(translation, Keyword.Translation),
+				ToAtom(profile, Keyword.Profile));
 		}
 		
 		/// <summary>
@@ -171,33 +165,33 @@ namespace Miberia.Ora.Parser
 				Token set)
 		{
 			return new OraAdministerSqlTuningSetGrant(
-				ToAtom(administer, OraKeyword.ADMINISTER),
-				ToAtom(any, Keyword.ANY), ToAtom(sql, Keyword.SQL),
-				ToAtom(tuning, OraKeyword.TUNING), ToAtom(set, Keyword.SET));
+				ToAtom(administer, OraKeyword.Administer),
+				ToAtom(any, Keyword.Any), ToAtom(sql, Keyword.Sql),
+				ToAtom(tuning, OraKeyword.Tuning), ToAtom(set, Keyword.Set));
 		}
 		
 		protected virtual OraCreateSqlProfileGrant CreateSqlProfileGrant(
 			Token create, Token any, Token sql, Token profile)
 		{
 			return new OraCreateSqlProfileGrant(
-				ToAtom(create, Keyword.CREATE), ToAtom(any, Keyword.ANY),
-				ToAtom(sql, Keyword.SQL), ToAtom(profile, Keyword.PROFILE));
+				ToAtom(create, Keyword.Create), ToAtom(any, Keyword.Any),
+				ToAtom(sql, Keyword.Sql), ToAtom(profile, Keyword.Profile));
 		}
 		
 		protected virtual OraAlterSqlProfileGrant CreateAlterSqlProfileGrant(
 			Token alter, Token any, Token sql, Token profile)
 		{
 			return new OraAlterSqlProfileGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(any, Keyword.ANY),
-				ToAtom(sql, Keyword.SQL), ToAtom(profile, Keyword.PROFILE));
+				ToAtom(alter, Keyword.Alter), ToAtom(any, Keyword.Any),
+				ToAtom(sql, Keyword.Sql), ToAtom(profile, Keyword.Profile));
 		}
 		
 		protected virtual OraDropSqlProfileGrant CreateDropSqlProfileGrant(
 			Token drop, Token any, Token sql, Token profile)
 		{
 			return new OraDropSqlProfileGrant(
-				ToAtom(drop, Keyword.DROP), ToAtom(any, Keyword.ANY),
-				ToAtom(sql, Keyword.SQL), ToAtom(profile, Keyword.PROFILE));
+				ToAtom(drop, Keyword.Drop), ToAtom(any, Keyword.Any),
+				ToAtom(sql, Keyword.Sql), ToAtom(profile, Keyword.Profile));
 		}
 		
 		/// <summary>
@@ -208,33 +202,33 @@ namespace Miberia.Ora.Parser
 				Token sql, Token management, Token object_)
 		{
 			return new OraAdministerSqlManagementObjectGrant(
-				ToAtom(administer, OraKeyword.ADMINISTER), ToAtom(sql,
-					Keyword.SQL), ToAtom(management, OraKeyword.MANAGEMENT),
-					ToAtom(object_, Keyword.OBJECT));
+				ToAtom(administer, OraKeyword.Administer), ToAtom(sql,
+					Keyword.Sql), ToAtom(management, OraKeyword.Management),
+					ToAtom(object_, Keyword.Object));
 		}
 		
 		protected virtual OraCreateAnalyticViewGrant CreateAnalyticViewGrant(
 			Token create, Token any, Token analytic, Token view)
 		{
 			return new OraCreateAnalyticViewGrant(
-				ToAtom(create, Keyword.CREATE), ToAtom(any, Keyword.ANY),
-				ToAtom(analytic, OraKeyword.ANALYTIC), ToAtom(view, Keyword.VIEW));
+				ToAtom(create, Keyword.Create), ToAtom(any, Keyword.Any),
+				ToAtom(analytic, OraKeyword.Analytic), ToAtom(view, Keyword.View));
 		}
 		
 		protected virtual OraAlterAnalyticViewGrant CreateAlterAnalyticViewGrant(
 			Token alter, Token any, Token analytic, Token view)
 		{
 			return new OraAlterAnalyticViewGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(any, Keyword.ANY),
-				ToAtom(analytic, OraKeyword.ANALYTIC), ToAtom(view, Keyword.VIEW));
+				ToAtom(alter, Keyword.Alter), ToAtom(any, Keyword.Any),
+				ToAtom(analytic, OraKeyword.Analytic), ToAtom(view, Keyword.View));
 		}
 		
 		protected virtual OraDropAnalyticViewGrant CreateDropAnalyticViewGrant(
 			Token drop, Token any, Token analytic, Token view)
 		{
 			return new OraDropAnalyticViewGrant(
-				ToAtom(drop, Keyword.DROP), ToAtom(any, Keyword.ANY),
-				ToAtom(analytic, OraKeyword.ANALYTIC), ToAtom(view, Keyword.VIEW));
+				ToAtom(drop, Keyword.Drop), ToAtom(any, Keyword.Any),
+				ToAtom(analytic, OraKeyword.Analytic), ToAtom(view, Keyword.View));
 		}
 
 		protected virtual OraCreateAttributeDimensionGrant
@@ -242,9 +236,9 @@ namespace Miberia.Ora.Parser
 				Token attribute, Token dimension)
 		{
 			return new OraCreateAttributeDimensionGrant(
-				ToAtom(create, Keyword.CREATE), ToAtom(any, Keyword.ANY),
-				ToAtom(attribute, Keyword.ATTRIBUTE),
-				ToAtom(dimension, OraKeyword.DIMENSION));
+				ToAtom(create, Keyword.Create), ToAtom(any, Keyword.Any),
+				ToAtom(attribute, Keyword.Attribute),
+				ToAtom(dimension, OraKeyword.Dimension));
 		}
 
 		protected virtual OraAlterAttributeDimensionGrant
@@ -252,9 +246,9 @@ namespace Miberia.Ora.Parser
 				Token attribute, Token dimension)
 		{
 			return new OraAlterAttributeDimensionGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(any, Keyword.ANY),
-				ToAtom(attribute, Keyword.ATTRIBUTE),
-				ToAtom(dimension, OraKeyword.DIMENSION));
+				ToAtom(alter, Keyword.Alter), ToAtom(any, Keyword.Any),
+				ToAtom(attribute, Keyword.Attribute),
+				ToAtom(dimension, OraKeyword.Dimension));
 		}
 
 		protected virtual OraDropAttributeDimensionGrant
@@ -262,47 +256,47 @@ namespace Miberia.Ora.Parser
 				Token attribute, Token dimension)
 		{
 			return new OraDropAttributeDimensionGrant(
-				ToAtom(drop, Keyword.DROP), ToAtom(any, Keyword.ANY),
-				ToAtom(attribute, Keyword.ATTRIBUTE),
-				ToAtom(dimension, OraKeyword.DIMENSION));
+				ToAtom(drop, Keyword.Drop), ToAtom(any, Keyword.Any),
+				ToAtom(attribute, Keyword.Attribute),
+				ToAtom(dimension, OraKeyword.Dimension));
 		}
 		
 		protected virtual OraCreateClusterGrant CreateClusterGrant(
 			Token create, Token any, Token cluster)
 		{
-			return new OraCreateClusterGrant(ToAtom(create, Keyword.CREATE),
-				ToAtom(any, Keyword.ANY), ToAtom(cluster, Keyword.CLUSTER));
+			return new OraCreateClusterGrant(ToAtom(create, Keyword.Create),
+				ToAtom(any, Keyword.Any), ToAtom(cluster, Keyword.Cluster));
 		}
 		
 		protected virtual OraAlterClusterGrant CreateAlterClusterGrant(
 			Token alter, Token any, Token cluster)
 		{
 			return new OraAlterClusterGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(any, Keyword.ANY),
-				ToAtom(cluster, Keyword.CLUSTER));
+				ToAtom(alter, Keyword.Alter), ToAtom(any, Keyword.Any),
+				ToAtom(cluster, Keyword.Cluster));
 		}
 		
 		protected virtual OraDropClusterGrant CreateDropClusterGrant(
 			Token drop, Token any, Token cluster)
 		{
 			return new OraDropClusterGrant(
-				ToAtom(drop, Keyword.DROP), ToAtom(any, Keyword.ANY),
-				ToAtom(cluster, Keyword.CLUSTER));
+				ToAtom(drop, Keyword.Drop), ToAtom(any, Keyword.Any),
+				ToAtom(cluster, Keyword.Cluster));
 		}
 		
 		protected virtual OraCreateAnyContextGrant CreateAnyContextGrant(
 			Token create, Token any, Token context)
 		{
-			return new OraCreateAnyContextGrant(ToAtom(create, Keyword.CREATE),
-				ToAtom(any, Keyword.ANY), ToAtom(context, OraKeyword.CONTEXT));
+			return new OraCreateAnyContextGrant(ToAtom(create, Keyword.Create),
+				ToAtom(any, Keyword.Any), ToAtom(context, OraKeyword.Context));
 		}
 		
 		protected virtual OraDropAnyContextGrant CreateDropAnyContextGrant(
 			Token drop, Token any, Token context)
 		{
 			return new OraDropAnyContextGrant(
-				ToAtom(drop, Keyword.DROP), ToAtom(any, Keyword.ANY),
-				ToAtom(context, OraKeyword.CONTEXT));
+				ToAtom(drop, Keyword.Drop), ToAtom(any, Keyword.Any),
+				ToAtom(context, OraKeyword.Context));
 		}
 		
 		protected virtual OraExemptRedactionPolicyGrant
@@ -310,29 +304,29 @@ namespace Miberia.Ora.Parser
 				Token policy)
 		{
 			return new OraExemptRedactionPolicyGrant(
-				ToAtom(exempt, OraKeyword.EXEMPT), ToAtom(redaction,
-					OraKeyword.REDACTION), ToAtom(policy, Keyword.POLICY));
+				ToAtom(exempt, OraKeyword.Exempt), ToAtom(redaction,
+					OraKeyword.Redaction), ToAtom(policy, Keyword.Policy));
 		}
 		
 		protected virtual OraAlterDatabaseGrant CreateAlterDatabaseGrant(
 			Token alter, Token database)
 		{
 			return new OraAlterDatabaseGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(database, Keyword.DATABASE));
+				ToAtom(alter, Keyword.Alter), ToAtom(database, Keyword.Database));
 		}
 		
 		protected virtual OraAlterSystemGrant CreateAlterSystemGrant(
 			Token alter, Token system)
 		{
 			return new OraAlterSystemGrant(
-				ToAtom(alter, Keyword.ALTER), ToAtom(system, Keyword.SYSTEM));
+				ToAtom(alter, Keyword.Alter), ToAtom(system, Keyword.System));
 		}
 		
 		protected virtual OraAuditSystemGrant CreateAuditSystemGrant(
 			Token audit, Token system)
 		{
-			return new OraAuditSystemGrant(ToAtom(audit, OraKeyword.AUDIT),
-				ToAtom(system, Keyword.SYSTEM));
+			return new OraAuditSystemGrant(ToAtom(audit, OraKeyword.Audit),
+				ToAtom(system, Keyword.System));
 		}
 		
 		/// <summary>
@@ -342,9 +336,9 @@ namespace Miberia.Ora.Parser
 		protected virtual OraCreateDatabaseLinkGrant CreateDatabaseLinkGrant(
 			Token create, Token public_, Token database, Token link)
 		{
-			return new OraCreateDatabaseLinkGrant(ToAtom(create, Keyword.CREATE),
-				ToAtom(public_, Keyword.PUBLIC), ToAtom(database,
-					Keyword.DATABASE), ToAtom(link, OraKeyword.LINK));
+			return new OraCreateDatabaseLinkGrant(ToAtom(create, Keyword.Create),
+				ToAtom(public_, Keyword.Public), ToAtom(database,
+					Keyword.Database), ToAtom(link, OraKeyword.Link));
 		}
 		
 		/// <summary>
@@ -353,9 +347,9 @@ namespace Miberia.Ora.Parser
 		protected virtual OraAlterDatabaseLinkGrant CreateAlterDatabaseLinkGrant(
 			Token alter, Token public_, Token database, Token link)
 		{
-			return new OraAlterDatabaseLinkGrant(ToAtom(alter, Keyword.ALTER),
-				ToAtom(public_, Keyword.PUBLIC), ToAtom(database,
-					Keyword.DATABASE), ToAtom(link, OraKeyword.LINK));
+			return new OraAlterDatabaseLinkGrant(ToAtom(alter, Keyword.Alter),
+				ToAtom(public_, Keyword.Public), ToAtom(database,
+					Keyword.Database), ToAtom(link, OraKeyword.Link));
 		}
 		
 		/// <summary>
@@ -364,9 +358,9 @@ namespace Miberia.Ora.Parser
 		protected virtual OraDropDatabaseLinkGrant CreateDropDatabaseLinkGrant(
 			Token drop, Token public_, Token database, Token link)
 		{
-			return new OraDropDatabaseLinkGrant(ToAtom(drop, Keyword.DROP),
-				ToAtom(public_, Keyword.PUBLIC), ToAtom(database,
-					Keyword.DATABASE), ToAtom(link, OraKeyword.LINK));
+			return new OraDropDatabaseLinkGrant(ToAtom(drop, Keyword.Drop),
+				ToAtom(public_, Keyword.Public), ToAtom(database,
+					Keyword.Database), ToAtom(link, OraKeyword.Link));
 		}
 		
 		/// <summary>
@@ -377,8 +371,8 @@ namespace Miberia.Ora.Parser
 				Token session)
 		{
 			return new OraDebugConnectSessionGrant(
-				ToAtom(debug, Keyword.DEBUG), ToAtom(connect, Keyword.CONNECT),
-				ToAtom(session, Keyword.SESSION));
+				ToAtom(debug, Keyword.Debug), ToAtom(connect, Keyword.Connect),
+				ToAtom(session, Keyword.Session));
 		}
 	}
 }

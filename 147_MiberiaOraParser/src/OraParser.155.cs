@@ -8,7 +8,6 @@ using Zenletia.Matchine.Runtime;
 
 using Zenletia.Matchine.Runtime.Matcher;
 
-using Zenletia.Matchine.Runtime.Parsers;
 
 using Zenletia.Matchine.Runtime.Collections;
 
@@ -21,6 +20,7 @@ using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 
 using Miberia.Ora.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 
 
@@ -470,7 +470,8 @@ namespace Miberia.Ora.Parser
                     if (!MatcherOps.MλIsFail(action0))
                     {
                         action1 = action0;
-                        cursor.c.SyncParent();
+                        // The base rule parsed the same fragment and recorded how far it got; the guard cursor
+                        // here only stepped over the first token, so it must not report its own position.
                         return action1;
                     }
                 }

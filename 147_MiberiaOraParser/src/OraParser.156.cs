@@ -12,7 +12,7 @@ using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 namespace Miberia.Ora.Parser
 {
 
-public class OraParser: SqlParser
+public partial class OraParser: SqlParser
 {
 	/**
 	 * ::= ( :ABSENT: | :NULL: ) :ON: :NULL:

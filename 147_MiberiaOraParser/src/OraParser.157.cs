@@ -3,10 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;
 
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Parser.Recovery;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -14,9 +12,7 @@ using Miberia.Ora.Sql.Ast;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Automaton;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.ParseTree;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 

@@ -38,7 +38,7 @@ namespace Miberia.Ora.Parser
 		/// </summary>
 		protected virtual OraAnalyzeAnyDictionaryGrant CreateAnalyzeAnyDictionaryGrant(Token analyze, Token any, Token dictionary)
 		{
-			var analyze_token = ToAtom(analyze, SqlKeyword.ANALYZE);
+			var analyze_token = ToAtom(analyze, SqlKeyword.Analyze);
 
 			var any_token = ToAtom(any, SqlKeyword.Any);
 

@@ -1130,75 +1130,75 @@ namespace Miberia.Ora.Parser
             // variants are Oracle codes.
             oraLeadLagFunctionNameMap = new Dictionary<int, LeadLagFunctionName>
             {
-                { Miberia.AnsiSql.Parser.Tokens._LAG, LeadLagFunctionName.LAG },
-                { Tokens._LAG_DIFF, LeadLagFunctionName.LAG_DIFF },
-                { Tokens._LAG_DIFF_PERCENT, LeadLagFunctionName.LAG_DIFF_PERCENT },
-                { Miberia.AnsiSql.Parser.Tokens._LEAD, LeadLagFunctionName.LEAD },
-                { Tokens._LEAD_DIFF, LeadLagFunctionName.LEAD_DIFF },
-                { Tokens._LEAD_DIFF_PERCENT, LeadLagFunctionName.LEAD_DIFF_PERCENT },
+                { Miberia.AnsiSql.Parser.Tokens._LAG, LeadLagFunctionName.Lag },
+                { Tokens._LAG_DIFF, LeadLagFunctionName.LagDiff },
+                { Tokens._LAG_DIFF_PERCENT, LeadLagFunctionName.LagDifPercent },
+                { Miberia.AnsiSql.Parser.Tokens._LEAD, LeadLagFunctionName.Lead },
+                { Tokens._LEAD_DIFF, LeadLagFunctionName.LeadDiff },
+                { Tokens._LEAD_DIFF_PERCENT, LeadLagFunctionName.LeadDiffPercent },
             }
             ;
             // HIER_ANCESTOR, HIER_LAG, HIER_LEAD and HIER_PARENT are keywords in idents but have
             // no entry here.
             hierFunctionNameMap = new Dictionary<int, HierFunctionName>
             {
-                { Tokens._HIER_CAPTION, HierFunctionName.HIER_CAPTION },
-                { Tokens._HIER_DEPTH, HierFunctionName.HIER_DEPTH },
-                { Tokens._HIER_DESCRIPTION, HierFunctionName.HIER_DESCRIPTION },
-                { Tokens._HIER_LEVEL, HierFunctionName.HIER_LEVEL },
-                { Tokens._HIER_MEMBER_NAME, HierFunctionName.HIER_MEMBER_NAME },
-                { Tokens._HIER_MEMBER_UNIQUE_NAME, HierFunctionName.HIER_MEMBER_UNIQUE_NAME },
+                { Tokens._HIER_CAPTION, HierFunctionName.HierCaption },
+                { Tokens._HIER_DEPTH, HierFunctionName.HierDepth },
+                { Tokens._HIER_DESCRIPTION, HierFunctionName.HierDescription },
+                { Tokens._HIER_LEVEL, HierFunctionName.HierLevel },
+                { Tokens._HIER_MEMBER_NAME, HierFunctionName.HierMemberName },
+                { Tokens._HIER_MEMBER_UNIQUE_NAME, HierFunctionName.HierMemberUniqueName },
             }
             ;
             dnfsSkipDateCacheReadsizeKeywordMap = new Dictionary<int, DnfsSkipDateCacheReadsize>
             {
-                { Tokens._DNFS_READBUFFERS, DnfsSkipDateCacheReadsize.DNFS_READBUFFERS },
-                { Tokens._DATE_CACHE, DnfsSkipDateCacheReadsize.DATE_CACHE },
-                { Tokens._READSIZE, DnfsSkipDateCacheReadsize.READSIZE },
-                { Miberia.AnsiSql.Parser.Tokens._SKIP, DnfsSkipDateCacheReadsize.SKIP },
+                { Tokens._DNFS_READBUFFERS, DnfsSkipDateCacheReadsize.DNSF_Readbuffers },
+                { Tokens._DATE_CACHE, DnfsSkipDateCacheReadsize.Date_Cache },
+                { Tokens._READSIZE, DnfsSkipDateCacheReadsize.Readsize },
+                { Miberia.AnsiSql.Parser.Tokens._SKIP, DnfsSkipDateCacheReadsize.Skip },
             }
             ;
             // Each trim keyword maps to exactly one TrimSpec value, and every key is an Oracle
             // token code.
             trimSpecKeywordMap = new Dictionary<int, TrimSpec>
             {
-                { Tokens._LTRIM, TrimSpec.LTRIM },
-                { Tokens._LDRTRIM, TrimSpec.LDRTRIM },
-                { Tokens._LRTRIM, TrimSpec.LRTRIM },
-                { Tokens._RTRIM, TrimSpec.RTRIM },
-                { Tokens._NOTRIM, TrimSpec.NOTRIM },
+                { Tokens._LTRIM, Miberia.Ora.Sql.Ast.TrimSpec.Ltrim },
+                { Tokens._LDRTRIM, Miberia.Ora.Sql.Ast.TrimSpec.Ldrtrim },
+                { Tokens._LRTRIM, Miberia.Ora.Sql.Ast.TrimSpec.Lrtrim },
+                { Tokens._RTRIM, Miberia.Ora.Sql.Ast.TrimSpec.Rtrim },
+                { Tokens._NOTRIM, Miberia.Ora.Sql.Ast.TrimSpec.Notrim },
             }
             ;
             // Keys mix ANSI codes (AVG, COUNT, MAX, MIN, SUM) with Oracle codes (STDDEV,
             // VARIANCE).
             aggregateFuncKeywordMap = new Dictionary<int, AggregateFuncKeywords>
             {
-                { Miberia.AnsiSql.Parser.Tokens._AVG, AggregateFuncKeywords.AVG },
-                { Miberia.AnsiSql.Parser.Tokens._COUNT, AggregateFuncKeywords.COUNT },
-                { Miberia.AnsiSql.Parser.Tokens._MAX, AggregateFuncKeywords.MAX },
-                { Miberia.AnsiSql.Parser.Tokens._MIN, AggregateFuncKeywords.MIN },
-                { Tokens._STDDEV, AggregateFuncKeywords.STDDEV },
-                { Miberia.AnsiSql.Parser.Tokens._SUM, AggregateFuncKeywords.SUM },
-                { Tokens._VARIANCE, AggregateFuncKeywords.VARIANCE },
+                { Miberia.AnsiSql.Parser.Tokens._AVG, AggregateFuncKeywords.Avg },
+                { Miberia.AnsiSql.Parser.Tokens._COUNT, AggregateFuncKeywords.Count },
+                { Miberia.AnsiSql.Parser.Tokens._MAX, AggregateFuncKeywords.Max },
+                { Miberia.AnsiSql.Parser.Tokens._MIN, AggregateFuncKeywords.Min },
+                { Tokens._STDDEV, AggregateFuncKeywords.Stddev },
+                { Miberia.AnsiSql.Parser.Tokens._SUM, AggregateFuncKeywords.Sum },
+                { Tokens._VARIANCE, AggregateFuncKeywords.Variance },
             }
             ;
             // FIRST, LAST and LIMIT come from the ANSI token class and are not in idents.
             collectionMethodNoParamKeywordMap = new Dictionary<int, CollectionMethodNoParam>
             {
-                { Miberia.AnsiSql.Parser.Tokens._COUNT, CollectionMethodNoParam.COUNT },
-                { Miberia.AnsiSql.Parser.Tokens._FIRST, CollectionMethodNoParam.FIRST },
-                { Miberia.AnsiSql.Parser.Tokens._LAST, CollectionMethodNoParam.LAST },
-                { Miberia.AnsiSql.Parser.Tokens._LIMIT, CollectionMethodNoParam.LIMIT },
+                { Miberia.AnsiSql.Parser.Tokens._COUNT, CollectionMethodNoParam.Count },
+                { Miberia.AnsiSql.Parser.Tokens._FIRST, CollectionMethodNoParam.First },
+                { Miberia.AnsiSql.Parser.Tokens._LAST, CollectionMethodNoParam.Last },
+                { Miberia.AnsiSql.Parser.Tokens._LIMIT, CollectionMethodNoParam.Limit },
             }
             ;
             // LENGTH is the ANSI code. The other four keys are Oracle codes.
             cDeclarationPropertyKeywordMap = new Dictionary<int, CDeclarationProperty>
             {
-                { Miberia.AnsiSql.Parser.Tokens._LENGTH, CDeclarationProperty.LENGTH },
-                { Tokens._DURATION, CDeclarationProperty.DURATION },
-                { Tokens._MAXLEN, CDeclarationProperty.MAXLEN },
-                { Tokens._CHARSETID, CDeclarationProperty.CHARSETID },
-                { Tokens._CHARSETFORM, CDeclarationProperty.CHARSETFORM },
+                { Miberia.AnsiSql.Parser.Tokens._LENGTH, CDeclarationProperty.Length },
+                { Tokens._DURATION, CDeclarationProperty.Duration },
+                { Tokens._MAXLEN, CDeclarationProperty.Maxlen },
+                { Tokens._CHARSETID, CDeclarationProperty.Charsetid },
+                { Tokens._CHARSETFORM, CDeclarationProperty.Charsetform },
             }
             ;
             // Tokens that may begin a statement. IDENT covers statements that start with a name.
@@ -1485,7 +1485,7 @@ namespace Miberia.Ora.Parser
             PlFunctionDeclarationRecovery = new RecoverySetup(92, "Function declaration", FunctionStart, SemicolonFollow, StandardNesting, false);
             // Derived from StatRecovery and must follow it. It keeps the id, name, follow set and
             // nesting, and replaces only the fallback with an empty start set.
-            StatRecovery2 = StatRecovery.With(fallback: default(StartSet));
+            StatRecovery2 = StatRecovery.With(start: new StartSet());
             // Reads ItemMemberStart and ItemMemberFollow, both assigned above.
             ItemMemberRecovery = new RecoverySetup(81, "Declared item member", ItemMemberStart, ItemMemberFollow, StandardNesting, false);
             // Uses the same StatementFollow as StatRecovery but starts only at CREATE.

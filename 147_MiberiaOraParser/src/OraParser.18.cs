@@ -19,56 +19,56 @@ namespace Miberia.Ora.Parser
 		/// </summary>
 		protected virtual OraCreateTypeGrant CreateAnyTypeGrant(Token create, Token any, Token type)
 		{
-			return new OraCreateTypeGrant(ToAtom(create, Ansi.Keyword.CREATE), ToAtom(any, Ansi.Keyword.ANY),
-				ToAtom(type, Ansi.Keyword.TYPE));
+			return new OraCreateTypeGrant(ToAtom(create, Ansi.Keyword.Create), ToAtom(any, Ansi.Keyword.Any),
+				ToAtom(type, Ansi.Keyword.Type));
 		}
 
 		protected virtual OraAlterAnyTypeGrant CreateAlterTypeGrant(Token alter, Token any, Token type)
 		{
-			return new OraAlterAnyTypeGrant(ToAtom(alter, Ansi.Keyword.ALTER), ToAtom(any, Ansi.Keyword.ANY),
-				ToAtom(type, Ansi.Keyword.TYPE));
+			return new OraAlterAnyTypeGrant(ToAtom(alter, Ansi.Keyword.Alter), ToAtom(any, Ansi.Keyword.Any),
+				ToAtom(type, Ansi.Keyword.Type));
 		}
 
 		protected virtual OraExecuteAnyTypeGrant CreateExecuteTypeGrant(Token execute, Token any, Token type)
 		{
-			return new OraExecuteAnyTypeGrant(ToAtom(execute, Ansi.Keyword.EXECUTE), ToAtom(any, Ansi.Keyword.ANY),
-				ToAtom(type, Ansi.Keyword.TYPE));
+			return new OraExecuteAnyTypeGrant(ToAtom(execute, Ansi.Keyword.Execute), ToAtom(any, Ansi.Keyword.Any),
+				ToAtom(type, Ansi.Keyword.Type));
 		}
 
 		protected virtual OraUnderAnyTypeGrant CreateUnderTypeGrant(Token under, Token any, Token type)
 		{
-			return new OraUnderAnyTypeGrant(ToAtom(under, Ansi.Keyword.UNDER), ToAtom(any, Ansi.Keyword.ANY),
-				ToAtom(type, Ansi.Keyword.TYPE));
+			return new OraUnderAnyTypeGrant(ToAtom(under, Ansi.Keyword.Under), ToAtom(any, Ansi.Keyword.Any),
+				ToAtom(type, Ansi.Keyword.Type));
 		}
 
 		protected virtual OraAlterUserGrant CreateAlterUserGrant(Token alter, Token user)
 		{
-			return new OraAlterUserGrant(ToAtom(alter, Ansi.Keyword.ALTER), ToAtom(user, Ansi.Keyword.USER));
+			return new OraAlterUserGrant(ToAtom(alter, Ansi.Keyword.Alter), ToAtom(user, Ansi.Keyword.User));
 		}
 
 		protected virtual OraCreateAnyViewGrant CreateAnyViewGrant(Token create, Token any, Token view)
 		{
-			return new OraCreateAnyViewGrant(ToAtom(create, Ansi.Keyword.CREATE), ToAtom(any, Ansi.Keyword.ANY), ToAtom(view, Ansi.Keyword.VIEW));
+			return new OraCreateAnyViewGrant(ToAtom(create, Ansi.Keyword.Create), ToAtom(any, Ansi.Keyword.Any), ToAtom(view, Ansi.Keyword.View));
 		}
 
 		protected virtual OraDropAnyViewGrant CreateDropAnyViewGrant(Token drop, Token any, Token view)
 		{
-			return new OraDropAnyViewGrant(ToAtom(drop, Ansi.Keyword.DROP), ToAtom(any, Ansi.Keyword.ANY), ToAtom(view, Ansi.Keyword.VIEW));
+			return new OraDropAnyViewGrant(ToAtom(drop, Ansi.Keyword.Drop), ToAtom(any, Ansi.Keyword.Any), ToAtom(view, Ansi.Keyword.View));
 		}
 
 		protected virtual OraUnderAnyViewGrant CreateUnderAnyViewGrant(Token under, Token any,Token view)
 		{
-			return new OraUnderAnyViewGrant(ToAtom(under, Ansi.Keyword.UNDER), ToAtom(any, Ansi.Keyword.ANY), ToAtom(view, Ansi.Keyword.VIEW));
+			return new OraUnderAnyViewGrant(ToAtom(under, Ansi.Keyword.Under), ToAtom(any, Ansi.Keyword.Any), ToAtom(view, Ansi.Keyword.View));
 		}
 
 		protected virtual OraMergeViewGrant CreateMergeViewGrant(Token merge, Token any, Token view)
 		{
-			return new OraMergeViewGrant(ToAtom(merge, Ansi.Keyword.MERGE), ToAtom(any, Ansi.Keyword.ANY), ToAtom(view, Ansi.Keyword.VIEW));
+			return new OraMergeViewGrant(ToAtom(merge, Ansi.Keyword.Merge), ToAtom(any, Ansi.Keyword.Any), ToAtom(view, Ansi.Keyword.View));
 		}
 
 		protected virtual OraAnalyzeAnyGrant CreateAnalyzeAnyGrant(Token analyze, Token any)
 		{
-			return new OraAnalyzeAnyGrant(ToAtom(analyze, Ansi.Keyword.ANALYZE), ToAtom(any, Ansi.Keyword.ANY));
+			return new OraAnalyzeAnyGrant(ToAtom(analyze, Ansi.Keyword.Analyze), ToAtom(any, Ansi.Keyword.Any));
 		}
 
 		protected virtual OraAuditAnyGrant CreateAuditAnyGrant(Token audit, Token any)
@@ -76,75 +76,75 @@ namespace Miberia.Ora.Parser
 			// AUDIT, BECOME, CHANGE, NOTIFICATION and similar words come from the Oracle keyword
 			// set, and the shared words come from the ANSI set. Keep each word in the set where it
 			// is defined.
-			return new OraAuditAnyGrant(ToAtom(audit, Ora.Sql.Ast.Keyword.AUDIT), ToAtom(any, Ansi.Keyword.ANY));
+			return new OraAuditAnyGrant(ToAtom(audit, Ora.Sql.Ast.Keyword.Audit), ToAtom(any, Ansi.Keyword.Any));
 		}
 
 		protected virtual OraBecomeUserGrant CreateBecomeUserGrant(Token become , Token user)
 		{
-			return new OraBecomeUserGrant(ToAtom(become, Ora.Sql.Ast.Keyword.BECOME), ToAtom(user, Ansi.Keyword.USER));
+			return new OraBecomeUserGrant(ToAtom(become, Ora.Sql.Ast.Keyword.Become), ToAtom(user, Ansi.Keyword.User));
 		}
 
 		protected virtual OraChangeNotificationGrant CreateChangeNotificationGrant(Token change, Token notification)
 		{
-			return new OraChangeNotificationGrant(ToAtom(change, Ora.Sql.Ast.Keyword.CHANGE), ToAtom(notification, Ora.Sql.Ast.Keyword.NOTIFICATION));
+			return new OraChangeNotificationGrant(ToAtom(change, Ora.Sql.Ast.Keyword.Change), ToAtom(notification, Ora.Sql.Ast.Keyword.Notification));
 		}
 
 		protected virtual OraCommentAnyTableGrant CreateCommentAnyTableGrant(Token comment, Token any , Token table)
 		{
-			return new OraCommentAnyTableGrant(ToAtom(comment, Ansi.Keyword.COMMENT), ToAtom(any, Ansi.Keyword.ANY), ToAtom(table, Ansi.Keyword.TABLE));
+			return new OraCommentAnyTableGrant(ToAtom(comment, Ansi.Keyword.Comment), ToAtom(any, Ansi.Keyword.Any), ToAtom(table, Ansi.Keyword.Table));
 		}
 
 		protected virtual OraExemptAccessPolicyGrant CreateExemptAccessPolicyGrant(Token exempt, Token access, Token policy)
 		{
-			return new OraExemptAccessPolicyGrant(ToAtom(exempt, Ora.Sql.Ast.Keyword.EXEMPT), ToAtom(access, Ansi.Keyword.ACCESS), ToAtom(policy, Ansi.Keyword.POLICY));
+			return new OraExemptAccessPolicyGrant(ToAtom(exempt, Ora.Sql.Ast.Keyword.Exempt), ToAtom(access, Ansi.Keyword.Access), ToAtom(policy, Ansi.Keyword.Policy));
 		}
 
 		protected virtual OraForceTransactionGrant CreateForceTransactionGrant(Token force ,Token any , Token transaction)
 		{
-			return new OraForceTransactionGrant(ToAtom(force, Ansi.Keyword.FORCE), ToAtom(any,Ansi.Keyword.ANY), ToAtom(transaction, Ansi.Keyword.TRANSACTION));
+			return new OraForceTransactionGrant(ToAtom(force, Ansi.Keyword.Force), ToAtom(any,Ansi.Keyword.Any), ToAtom(transaction, Ansi.Keyword.Transaction));
 		}
 
 		protected virtual OraGrantAnyPrivilegeGrant CreatePrivilegeGrant(Token grant, Token any, Token object_, Token privilege)
 		{
 			// The node keeps all four words of GRANT ANY OBJECT PRIVILEGE in source order.
-			return new OraGrantAnyPrivilegeGrant(ToAtom(grant, Ansi.Keyword.GRANT), ToAtom(any, Ansi.Keyword.ANY), ToAtom(object_, Ansi.Keyword.OBJECT), ToAtom(privilege, Ora.Sql.Ast.Keyword.PRIVILEGE));
+			return new OraGrantAnyPrivilegeGrant(ToAtom(grant, Ansi.Keyword.Grant), ToAtom(any, Ansi.Keyword.Any), ToAtom(object_, Ansi.Keyword.Object), ToAtom(privilege, Ora.Sql.Ast.Keyword.Privilege));
 		}
 
 		protected virtual OraInheritPrivilegesGrant CreateInheritPrivilegesGrant(Token inherit, Token any, Token privileges)
 		{
-			return new OraInheritPrivilegesGrant(ToAtom(inherit, Ora.Sql.Ast.Keyword.INHERIT), ToAtom(any, Ansi.Keyword.ANY), ToAtom(privileges, Ansi.Keyword.PRIVILEGES));
+			return new OraInheritPrivilegesGrant(ToAtom(inherit, Ora.Sql.Ast.Keyword.Inherit), ToAtom(any, Ansi.Keyword.Any), ToAtom(privileges, Ansi.Keyword.Privileges));
 		}
 
 		protected virtual OraKeepDatetimeGrant CreateKeepDateTimeGrant(Token keep, Token date, Token time)
 		{
 			// The privilege keeps DATE and TIME as separate atoms rather than one combined
 			// keyword.
-			return new OraKeepDatetimeGrant(ToAtom(keep, Ansi.Keyword.KEEP), ToAtom(date, Ansi.Keyword.DATE), ToAtom(time, Ansi.Keyword.TIME));
+			return new OraKeepDatetimeGrant(ToAtom(keep, Ansi.Keyword.Keep), ToAtom(date, Ansi.Keyword.Date), ToAtom(time, Ansi.Keyword.Time));
 		}
 
 		protected virtual OraKeepSysguidGrant CreateKeepSysguidGrant(Token keep, Token sysguid)
 		{
-			return new OraKeepSysguidGrant(ToAtom(keep, Ansi.Keyword.KEEP), ToAtom(sysguid, Ora.Sql.Ast.Keyword.SYSGUID));
+			return new OraKeepSysguidGrant(ToAtom(keep, Ansi.Keyword.Keep), ToAtom(sysguid, Ora.Sql.Ast.Keyword.Sysguid));
 	}
 
 		protected virtual OraKeepSequenceGrant CreateKeepSequenceGrant(Token keep, Token sequence)
 		{
-			return new OraKeepSequenceGrant(ToAtom(keep, Ansi.Keyword.KEEP), ToAtom(sequence, Ansi.Keyword.SEQUENCE));
+			return new OraKeepSequenceGrant(ToAtom(keep, Ansi.Keyword.Keep), ToAtom(sequence, Ansi.Keyword.Sequence_));
 		}
 
 		protected virtual OraPurgeDbaRecyclebinGrant CreatePurgeDbaRecyclebinGrant(Token purge, Token dbaRecyclebin)
 		{
-			return new OraPurgeDbaRecyclebinGrant(ToAtom(purge, Ansi.Keyword.PURGE), ToAtom(dbaRecyclebin, Ora.Sql.Ast.Keyword.DBA_RECYCLEBIN));
+			return new OraPurgeDbaRecyclebinGrant(ToAtom(purge, Ansi.Keyword.Purge), ToAtom(dbaRecyclebin, Ora.Sql.Ast.Keyword.Dba_Recyclebin));
 		}
 
 		protected virtual OraSelectAnyDictionaryGrant CreateSelectDictionaryGrant(Token select,Token any,Token dictionary )
 		{
-			return new OraSelectAnyDictionaryGrant(ToAtom(select, Ansi.Keyword.SELECT), ToAtom(any, Ansi.Keyword.ANY),ToAtom(dictionary, Ora.Sql.Ast.Keyword.DICTIONARY));
+			return new OraSelectAnyDictionaryGrant(ToAtom(select, Ansi.Keyword.Select), ToAtom(any, Ansi.Keyword.Any),ToAtom(dictionary, Ora.Sql.Ast.Keyword.Dictionary));
 		}
 
 		protected virtual OraSelectAnyTransactionGrant CreateSelectTransactionGrant(Token select, Token any, Token transaction)
 		{
-			return new OraSelectAnyTransactionGrant(ToAtom(select, Ansi.Keyword.SELECT), ToAtom(any, Ansi.Keyword.ANY), ToAtom(transaction, Ansi.Keyword.TRANSACTION));
+			return new OraSelectAnyTransactionGrant(ToAtom(select, Ansi.Keyword.Select), ToAtom(any, Ansi.Keyword.Any), ToAtom(transaction, Ansi.Keyword.Transaction));
 		}
 
 		protected virtual OraPrivilegeAction CreatePrivilegeAction(Token privilege)
@@ -158,17 +158,17 @@ namespace Miberia.Ora.Parser
 		{
 			// The value after '=' is mapped by its own keyword helper rather than ToAtom, since
 			// either ALL or CURRENT may appear there.
-			return new OraContainerOption(ToAtom(container, Ora.Sql.Ast.Keyword.CONTAINER),ToAtom(eq, Ansi.Operator.EQL),toAllCurrentKeyword(allCurrent));
+			return new OraContainerOption(ToAtom(container, Ora.Sql.Ast.Keyword.Container),ToAtom(eq, Miberia.AnsiSql.AST.Operator.Equal),toAllCurrentKeyword(allCurrent));
 		}
 
 		protected virtual OraForceOption CreateForceOption(Token force)
 		{
-			return new OraForceOption(ToAtom(force,Ansi.Keyword.FORCE));
+			return new OraForceOption(ToAtom(force,Ansi.Keyword.Force));
 		}
 
 		protected virtual OraCascadeConstraintsOption CreateCascadeConstraintsOption(Token cascade, Token constraints)
 		{
-			return new OraCascadeConstraintsOption(ToAtom(cascade, Ansi.Keyword.CASCADE), ToAtom(constraints, Ansi.Keyword.CONSTRAINTS));
+			return new OraCascadeConstraintsOption(ToAtom(cascade, Ansi.Keyword.Cascade), ToAtom(constraints, Ansi.Keyword.Constraints));
 		}
 
 		protected virtual OraPlExpressionTarget CreatePlExpressionTarget(SqlExpr index)
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Parser
 		{
 			// The SCN-or-TIMESTAMP word is mapped to an enum-backed keyword so that both variants
 			// share one flashback node type.
-			return new OraAsOfFlashback(ToAtom(asToken,Ansi.Keyword.AS),ToAtom(of,Ansi.Keyword.OF),ToScnOrTimestampKeyword(scnOrTimestamp), expr);
+			return new OraAsOfFlashback(ToAtom(asToken,Ansi.Keyword.Aas),ToAtom(of,Ansi.Keyword.Of),ToScnOrTimestampKeyword(scnOrTimestamp), expr);
 		}
 
 		protected virtual OraScnOrTimestampKeyword ToScnOrTimestampKeyword(Token token)
@@ -204,17 +204,17 @@ namespace Miberia.Ora.Parser
 		{
 			// q-quoted literals are tagged Verbatim because their body is taken without escape
 			// processing.
-			return new OraQStringLiteralExpr(ToQString(qstring, LiteralKind.Verbatim));
+			return new OraQStringLiteralExpr(ToQString(qstring, Miberia.Ora.Sql.Ast.LiteralKind.QStringLiteral));
 		}
 
 		protected virtual OraUStringLiteralExpr CreateUStringLiteralExpr(Token ustring)
 		{
 			// U-prefixed literals are tagged NCharString so that later stages treat them as
 			// national character data.
-			return new OraUStringLiteralExpr(ToUString(ustring, LiteralKind.NCharString));
+			return new OraUStringLiteralExpr(ToUString(ustring, Miberia.Ora.Sql.Ast.LiteralKind.UStringLiteral));
 		}
 
-		protected virtual OraQStringLiteral ToQString(Token tk, LiteralKind kind)
+		protected virtual OraQStringLiteral ToQString(Token tk, Miberia.Ora.Sql.Ast.LiteralKind kind)
 		{
 			// Null in gives null out, so callers need no check of their own when the literal token
 			// is optional.
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Parser
 		}
 
 
-		protected virtual OraUStringLiteral ToUString(Token tk, LiteralKind kind)
+		protected virtual OraUStringLiteral ToUString(Token tk, Miberia.Ora.Sql.Ast.LiteralKind kind)
 		{
 			if (tk == null)
 				return null;
@@ -241,14 +241,14 @@ namespace Miberia.Ora.Parser
 
 		protected virtual OraPlProcedureDefinition CreatePlProcedureDefinition(OraPlRoutineHeading procedureHeading, IList<IOraPropertyClause> propertyClause, OraPlRoutineBody routineBody)
 		{
-			return new OraPlProcedureDefinition(procedureHeading, ToSeq(propertyClause), routineBody);
+			return new OraPlProcedureDefinition(procedureHeading, SequenceExt.ToSeq(propertyClause), routineBody);
 		}
 
 		protected virtual OraPlProcedureDeclaration CreatePlProcedureDeclaration(OraPlRoutineHeading ph, IList<IOraPropertyClause> propertyClause)
 		{
 			// A bare declaration has no body, so the body slot is filled with Option.Empty instead
 			// of null.
-			return new OraPlProcedureDeclaration(ph, ToSeq(propertyClause), Option.Empty);
+			return new OraPlProcedureDeclaration(ph, SequenceExt.ToSeq(propertyClause), Option.Empty);
 		}
 
 		protected virtual OraPlRoutineHeading CreatePlProcedureHeading(Token tkp, SqlName pn , SqlParameterList paramL)
@@ -261,9 +261,9 @@ namespace Miberia.Ora.Parser
 		{
 			// Fields and their separating commas are merged by ToCommaSeq, so the commas list is
 			// expected to hold one entry fewer than the fields.
-			return new OraPlRecordTypeDefinition(ToAtom(tkt, Ora.Sql.Ast.Keyword.TYPE), rt, ToAtom(tkis, Ansi.Keyword.IS),
-				ToAtom(tkrecord, Ora.Sql.Ast.Keyword.RECORD), ToAtom(tklpar, Ansi.Punctuator.LPAR),
-				ToCommaSeq(fd, commas), ToAtom(tkrpar, Ansi.Punctuator.RPAR));
+			return new OraPlRecordTypeDefinition(ToAtom(tkt, Ora.Sql.Ast.Keyword.Type), rt, ToAtom(tkis, Ansi.Keyword.Is),
+				ToAtom(tkrecord, Ora.Sql.Ast.Keyword.Record), ToAtom(tklpar, Ansi.Punctuator.Lpar),
+				ToCommaSeq(fd, commas), ToAtom(tkrpar, Ansi.Punctuator.Rpar));
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace Miberia.Ora.Parser
 
 		protected virtual OraPlDataTypeAttributeRef CreatePlDataTypeAttributeRef(Token tkref, SqlDataType dt)
 		{
-			return new OraPlDataTypeAttributeRef(ToAtom(tkref,Ansi.Keyword.REF), dt);
+			return new OraPlDataTypeAttributeRef(ToAtom(tkref,Ansi.Keyword.Ref), dt);
 		}
 
 		protected virtual OraPlDataTypeAttributeRef CreatePlDataTypeAttributeRef(SqlDataType dt)
@@ -309,7 +309,7 @@ namespace Miberia.Ora.Parser
 		protected virtual OraPlCollectionTypeDefinition CreatePlCollectionTypeDefinition(Token tkt, SqlName tn,
 			Token tkis, OraCreateTypeArrayOrTableDefinition arrayOrTableDefinition , OraPlAssociateArrayIndexByClause oraPlAssociateArrayIndexByClause)
 		{
-			return new OraPlCollectionTypeDefinition(ToAtom(tkt, Ora.Sql.Ast.Keyword.TYPE), tn, ToAtom(tkis, Ansi.Keyword.IS), arrayOrTableDefinition, oraPlAssociateArrayIndexByClause);
+			return new OraPlCollectionTypeDefinition(ToAtom(tkt, Ora.Sql.Ast.Keyword.Type), tn, ToAtom(tkis, Ansi.Keyword.Is), arrayOrTableDefinition, oraPlAssociateArrayIndexByClause);
 		}
 	}
 }

@@ -8,12 +8,12 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Oracle.Sql.Parser;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser;
 
 public partial class OraParser : SqlParser
 {
-    static OraKeywordMapper mapper;
 
     /// <summary>
     /// Keeps the all keyword as an atom together with the insert bodies and the source subquery, so
@@ -39,7 +39,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraCollectionMethodNoParamKeyword(token.val,
                     mapper.GetKeyword<CollectionMethodNoParam>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -51,7 +51,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraCollectionMethodParamKeyword(token.val,
                     mapper.GetKeyword<CollectionMethodParam>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -63,7 +63,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraCollectionMethodOptionalParamKeyword(token.val,
                     mapper.GetKeyword<CollectionMethodOptionalParam>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -74,7 +74,7 @@ public partial class OraParser : SqlParser
     /// </summary>
     protected virtual OraPlCollectionMethodIndex CreatePlCollectionMethodIndex(Token lp,
         SqlName name, Token rp, Token tkdot) =>
-    new(ToAtom(lp, Punctuator.LParen), name, ToAtom(rp, Punctuator.RParen), ToAtom(tkdot, Operator.Dot));
+    new(ToAtom(lp, Punctuator.Lpar), name, ToAtom(rp, Punctuator.Rpar), ToAtom(tkdot, Miberia.AnsiSql.AST.Operator.Dot));
 
     /// <summary>
     /// An element index is stored as an ordinary parenthesized expression holding one item and no
@@ -95,8 +95,8 @@ public partial class OraParser : SqlParser
         SqlName collectionVariable, OraPlCollectionMethodIndex index,
         SqlParenthesizedExpr outerElementIndex, SqlParenthesizedExpr elementIndex,
         SqlName collectionName, Token tkdot, Token tk, Token lp, Token rp) =>
-    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Operator.Dot),
-            ToCollectionMethodNoParamKeyword(tk), ToAtom(lp, Punctuator.LParen), ToAtom(rp, Punctuator.RParen));
+    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Miberia.AnsiSql.AST.Operator.Dot),
+            ToCollectionMethodNoParamKeyword(tk), ToAtom(lp, Punctuator.Lpar), ToAtom(rp, Punctuator.Rpar));
 
     /// <summary>
     /// Same argument reordering as the no-parameter form; the argument list al carries the method's
@@ -106,7 +106,7 @@ public partial class OraParser : SqlParser
         SqlName collectionVariable, OraPlCollectionMethodIndex index,
         SqlParenthesizedExpr outerElementIndex, SqlParenthesizedExpr elementIndex,
         SqlName collectionName, Token tkdot, Token tk, SqlArgumentList al) =>
-    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Operator.Dot),
+    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Miberia.AnsiSql.AST.Operator.Dot),
             ToCollectionMethodParamKeyword(tk), al);
 
     /// <summary>
@@ -117,7 +117,7 @@ public partial class OraParser : SqlParser
         SqlName collectionVariable, OraPlCollectionMethodIndex index,
         SqlParenthesizedExpr outerElementIndex, SqlParenthesizedExpr elementIndex,
         SqlName collectionName, Token tkdot, Token tk, SqlArgumentList al) =>
-    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Operator.Dot),
+    new(collectionVariable, index, collectionName, outerElementIndex, elementIndex, ToAtom(tkdot, Miberia.AnsiSql.AST.Operator.Dot),
             ToCollectionMethodOptionalParamKeyword(tk), al);
 
     /// <summary>
@@ -131,7 +131,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraCommonSequenceKeyword(token.val,
                     mapper.GetKeyword<CommonSequenceKeyword>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -149,7 +149,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraScaleShardKeyword(token.val,
                     mapper.GetKeyword<ScaleShard>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -161,7 +161,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraExtendNoExtendKeyword(token.val,
                     mapper.GetKeyword<ExtendNoExtend>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -180,7 +180,7 @@ public partial class OraParser : SqlParser
         if (token != null)
         return new OraKeepDropKeyword(token.val,
                     mapper.GetKeyword<KeepDrop>(token, sqlElementName),
-                    CreateAtomMetadata(token));
+                    ref CreateAtomMetadata(token));
 
         return null;
     }
@@ -289,7 +289,7 @@ public partial class OraParser : SqlParser
         Token part, SqlName name, IList<OraNestedTableOrLobStorageOrVarrayColProp> props,
         Token lpar, IList<OraOutOfLinePartStorageSubpartition> items, IList<Token> commas, Token rpar) =>
     new OraOutOfLinePartStorage(ToAtom(part, OraKeyword.Partition), name,
-        props.ToSeq(), ToAtom(lpar, Punctuator.LParen), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RParen));
+        props.ToSeq(), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
 
     /// <summary>
     /// Only props may be null here; a missing property list becomes an empty list so the node
@@ -298,8 +298,8 @@ public partial class OraParser : SqlParser
     protected virtual OraAddColumnClause CreateAddColumnClause(
         Token add, Token lpar, IList<ISqlTableElement> cols,
         IList<Token> commas, Token rpar, IList<OraColumnProperty> props, OraParenthesizeOutOfLinePartStorageSeq seq) =>
-    new OraAddColumnClause(ToAtom(add, Keyword.Add), ToAtom(lpar, Punctuator.LParen),
-        ToCommaSeq(cols, commas), ToAtom(rpar, Punctuator.RParen), props?.ToSeq() ?? new List<OraColumnProperty>(),
+    new OraAddColumnClause(ToAtom(add, Keyword.Add), ToAtom(lpar, Punctuator.Lpar),
+        ToCommaSeq(cols, commas), ToAtom(rpar, Punctuator.Rpar), props?.ToSeq() ?? new Sequence<OraColumnProperty>(),
         seq);
     #endregion
 }

@@ -5,23 +5,15 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Oracle.Sql.Parser;
 using System.Collections.Generic;
-using static Miberia.Ora.Sql.Ast.Extensions;
-using Miberia.AnsiSql.AST.TableDefinition;
 using Zenletia.Common.AST;
-using Miberia.Ora.ALN.AST;
-using static Miberia.Ora.Sql.Ast.Extensions2;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraSqlKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
     public partial class OraParser : SqlParser
     {
-        /// <summary>
-        /// One mapper instance is shared by every parser through this static field, so it must hold
-        /// no per-parse state.
-        /// </summary>
-        static OraKeywordMapper mapper = new OraKeywordMapper();
 
         /// <summary>
         /// The comma list pairs items with the separators between them; for n storage items there
@@ -29,7 +21,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraParenthesizeOutOfLinePartStorageSeq CreateParenthesizeOutOfLinePartStorageSeq(Token lpar, IList<OraOutOfLinePartStorage> cols, IList<Token> commas, Token rpar)
         {
-            return new OraParenthesizeOutOfLinePartStorageSeq(ToAtom(lpar, punc: Punctuator.LeftParenthesis), ToCommaSeq<OraOutOfLinePartStorage>(cols, commas), ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraParenthesizeOutOfLinePartStorageSeq(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq<OraOutOfLinePartStorage>(cols, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraModifyColVisibility CreateModifyColVisibility(SqlName nm, Token tk)
@@ -39,7 +31,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraIsOfType CreateIsOfType(Token ele, Token iss, Token of, Token type, Token lpar, Token only, SqlDataType dt, Token rpar)
         {
-            return new OraIsOfType(ToAtom(ele, key: Keyword.Element), ToAtom(iss, key: Keyword.IS), ToAtom(of, key: Keyword.OF), ToAtom(type, key: Keyword.TYPE), ToAtom(lpar, punc: Punctuator.LeftParenthesis), ToAtom(only, key: Keyword.ONLY), dt, ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraIsOfType(ToAtom(ele, Keyword.Element), ToAtom(iss, Keyword.Is), ToAtom(of, Keyword.Of), ToAtom(type, Keyword.Type), ToAtom(lpar, Punctuator.Lpar), ToAtom(only, Keyword.Only), dt, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraSubstitutableColumnClause CreateSubstitutableColumnClause(Choice<OraIsOfType, OraSubstitutableAtAllLevels> condition)
@@ -49,12 +41,12 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraSubstitutableAtAllLevels CreateSubstitutableAtAllLevels(Token nt, Token sub, Token at, Token all, Token lvls)
         {
-            return new OraSubstitutableAtAllLevels(ToAtom(nt, key: Keyword.NOT), ToAtom(sub, key: OraSqlKeyword.SUBSTITUTABLE), ToAtom(at, key: Keyword.AT), ToAtom(all, key: Keyword.ALL), ToAtom(lvls, key: OraSqlKeyword.LEVELS));
+            return new OraSubstitutableAtAllLevels(ToAtom(nt, Keyword.Not), ToAtom(sub, OraSqlKeyword.Substitutable), ToAtom(at, Keyword.At), ToAtom(all, Keyword.All), ToAtom(lvls, OraSqlKeyword.Levels));
         }
 
         protected virtual OraModifyColSubstituable CreateModifyColSubstitutable(Token mod, Token column, SqlName nm, Token nt, Token sub, Token at, Token all, Token levels, Token fr)
         {
-            return new OraModifyColSubstituable(ToAtom(mod, key: Keyword.MODIFY), ToAtom(column, key: Keyword.COLUMN), nm, ToAtom(nt, key: Keyword.NOT), ToAtom(sub, key: OraSqlKeyword.SUBSTITUTABLE), ToAtom(at, key: Keyword.AT), ToAtom(all, key: Keyword.ALL), ToAtom(levels, key: OraSqlKeyword.LEVELS), ToAtom(fr,key: OraSqlKeyword.FORCE));
+            return new OraModifyColSubstituable(ToAtom(mod, Keyword.Modify), ToAtom(column, Keyword.Column), nm, ToAtom(nt, Keyword.Not), ToAtom(sub, OraSqlKeyword.Substitutable), ToAtom(at, Keyword.At), ToAtom(all, Keyword.All), ToAtom(levels, OraSqlKeyword.Levels), ToAtom(fr,OraSqlKeyword.Force));
         }
 
         /// <summary>
@@ -63,36 +55,36 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraParentheziseColVisiblitySeq CreateColVisibilySeq(Token mod, Token lpar, IList<OraModifyColVisibility> items, IList<Token> commas, Token rpar)
         {
-            return new OraParentheziseColVisiblitySeq(ToAtom(mod, key: Keyword.MODIFY), ToAtom(lpar, punc: Punctuator.LeftParenthesis), ToCommaSeq<OraModifyColVisibility>(items, commas), ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraParentheziseColVisiblitySeq(ToAtom(mod, Keyword.Modify), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq<OraModifyColVisibility>(items, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraDropPeriodClause CreateDropPeriodClause(Token drop, Token lPar, SqlTablePeriodDefinition periodDefinition, Token rPar)
         {
-            return new OraDropPeriodClause(ToAtom(drop, key: Keyword.DROP), ToAtom(lPar, punc: Punctuator.LeftParenthesis), periodDefinition, ToAtom(rPar, punc: Punctuator.RightParenthesis));
+            return new OraDropPeriodClause(ToAtom(drop, Keyword.Drop), ToAtom(lPar, Punctuator.Lpar), periodDefinition, ToAtom(rPar, Punctuator.Rpar));
         }
 
         protected virtual OraRenameColumnClause CreateRenameColumnClause(Token ren, Token col, SqlName nm, Token to, SqlName newname)
         {
-            return new OraRenameColumnClause(ToAtom(ren, key: Keyword.RENAME), ToAtom(col, key: Keyword.COLUMN), nm, ToAtom(to, key: Keyword.TO), newname);
+            return new OraRenameColumnClause(ToAtom(ren, Keyword.Rename), ToAtom(col, Keyword.Column), nm, ToAtom(to, Keyword.To), newname);
         }
 
         protected virtual OraModifyCollectionRetrieval CreateModifyCollectionRetrieval(Token mod, Token nested, Token table, SqlName nm, Token ret, Token aas, Token tk)
         {
-            return new OraModifyCollectionRetrieval(ToAtom(mod, key: Keyword.MODIFY), ToAtom(nested, key: Keyword.NESTED), ToAtom(table, key: Keyword.TABLE), nm, ToAtom(ret, key: Keyword.RETURN), ToAtom(aas, key: Keyword.AS), ToLocatorOrValueKeyword(tk));
+            return new OraModifyCollectionRetrieval(ToAtom(mod, Keyword.Modify), ToAtom(nested, Keyword.Nested), ToAtom(table, Keyword.Table), nm, ToAtom(ret, Keyword.Return), ToAtom(aas, Keyword.Aas), ToLocatorOrValueKeyword(tk));
         }
 
 
 
         protected virtual OraModifyLOBStorageClause CreateModifyLOBStorageClause(Token mod, Token lob, Token lpar, SqlName nm, Token rpar, OraModifyLOBParameters parms)
         {
-            return new OraModifyLOBStorageClause(ToAtom(mod, key: Keyword.MODIFY), ToAtom(lob, key: OraSqlKeyword.LOB), ToAtom(lpar, punc: Punctuator.LeftParenthesis), nm, ToAtom(rpar, punc: Punctuator.RightParenthesis), parms);
+            return new OraModifyLOBStorageClause(ToAtom(mod, Keyword.Modify), ToAtom(lob, OraSqlKeyword.Lob), ToAtom(lpar, Punctuator.Lpar), nm, ToAtom(rpar, Punctuator.Rpar), parms);
         }
 
         protected virtual OraModifyLOBParameters CreateModifyLOBParameters(Token lpar, IList<OraModifyLOBParameterItem> items, Token rpar)
         {
             // Unlike the comma-separated lists, LOB parameter items are stored as a plain sequence
             // with no separator tokens.
-            return new OraModifyLOBParameters(ToAtom(lpar, punc: Punctuator.LeftParenthesis), items.ToSeq(), ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraModifyLOBParameters(ToAtom(lpar, Punctuator.Lpar), items.ToSeq(), ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -101,7 +93,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraAlterVarrayColProperties CreateAlterVarrayColProperties(Token mod, Token varray, SqlName nm, OraModifyLOBParameters prms)
         {
-            return new OraAlterVarrayColProperties(ToAtom(mod, key: Keyword.MODIFY), ToAtom(varray, key: OraSqlKeyword.VARRAY), nm, prms);
+            return new OraAlterVarrayColProperties(ToAtom(mod, Keyword.Modify), ToAtom(varray, OraSqlKeyword.Varray), nm, prms);
         }
 
         /// <summary>
@@ -112,32 +104,32 @@ namespace Miberia.Ora.Parser
         {
             // CASCADE, the keep/drop index part and ONLINE are passed straight through, so each
             // may be null when the clause omits it.
-            return new OraDropConstraintClause(ToAtom(drop, key: Keyword.DROP), ch,ToAtom( cas, key: Keyword.CASCADE), nd, ToAtom(onl, key: OraSqlKeyword.ONLINE));
+            return new OraDropConstraintClause(ToAtom(drop, Keyword.Drop), ch,ToAtom( cas, Keyword.Cascade), nd, ToAtom(onl, OraSqlKeyword.Online));
         }
 
         protected virtual OraKeepDropIndex CreateKeepDropIndex(Token tk, Token ind)
         {
-            return new OraKeepDropIndex(ToKeepDropKeyword( tk), ToAtom(ind, key: Keyword.INDEX));
+            return new OraKeepDropIndex(ToKeepDropKeyword( tk), ToAtom(ind, Keyword.Index));
         }
 
         protected virtual OraUniqueWithNameList CreateUniqueWithNameList(Token unique, Token lpar, SqlNameList nms, Token rpar)
         {
-            return new OraUniqueWithNameList(ToAtom(unique, key: Keyword.UNIQUE), ToAtom(lpar,punc:Punctuator.LeftParenthesis), nms, ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraUniqueWithNameList(ToAtom(unique, Keyword.Unique), ToAtom(lpar,Punctuator.Lpar), nms, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraRenameConstraint CreateRenameConstraint(Token rn, Token cs, SqlName nm, Token to, SqlName nw)
         {
-            return new OraRenameConstraint(ToAtom(rn, key: Keyword.RENAME), ToAtom(cs, key: Keyword.CONSTRAINT), nm, ToAtom(to, key: Keyword.TO), nw);
+            return new OraRenameConstraint(ToAtom(rn, Keyword.Rename), ToAtom(cs, Keyword.Constraint), nm, ToAtom(to, Keyword.To), nw);
         }
 
         protected virtual OraModifyConstraintClause CreateModifyConstraint(Token md, Choice<SqlPrimaryKey, SqlConstraintNameDefinition, OraUniqueWithNameList> ch, OraConstraintState st, Token cs)
         {
-            return new OraModifyConstraintClause(ToAtom(md, key: Keyword.MODIFY), ch, st, ToAtom(cs, key: Keyword.CASCADE));
+            return new OraModifyConstraintClause(ToAtom(md, Keyword.Modify), ch, st, ToAtom(cs, Keyword.Cascade));
         }
 
         protected virtual OraAddConstraint CreateAddConstraint(Token add, Choice<OraOutOfLineRefConstraint, OraOutofLineConstraintSequence> ch)
         {
-            return new OraAddConstraint(ToAtom(add, key: Keyword.ADD), ch);
+            return new OraAddConstraint(ToAtom(add, Keyword.Add), ch);
         }
         /// <summary>
         /// The second token is stored with the TO keyword; the new table name is the only name in
@@ -145,7 +137,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraRenameTable CreateRenameTable(Token rn, Token t, SqlName nm)
         {
-            return new OraRenameTable(ToAtom(rn, key: Keyword.RENAME), ToAtom(t, key: Keyword.TO), nm);
+            return new OraRenameTable(ToAtom(rn, Keyword.Rename), ToAtom(t, Keyword.To), nm);
         }
 
         /// <summary>
@@ -154,7 +146,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlConstantDeclaration CreatePlConstantDeclaration(SqlName constantName, Token tkconst, SqlTypeAttribute dt, OraPlDefaultExprAssign defaultExpression)
         {
-            return new OraPlConstantDeclaration(constantName, ToAtom(tkconst,key:OraSqlKeyword.CONSTANT), dt, defaultExpression);
+            return new OraPlConstantDeclaration(constantName, ToAtom(tkconst,OraSqlKeyword.Constant), dt, defaultExpression);
         }
 
         /// <summary>
@@ -163,17 +155,17 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlDefaultExprAssign CreateDefaultExprAssign(Token not, Token nullToken, Token DefaultColonAssignKeyword, SqlExpr expr)
         {
-            return new OraPlDefaultExprAssign(ToAtom(not, key: Keyword.NOT), ToAtom(nullToken,key:Keyword.NULL), ToOraDefaultColonAssignKeyword(DefaultColonAssignKeyword), expr);
+            return new OraPlDefaultExprAssign(ToAtom(not, Keyword.Not), ToAtom(nullToken,Keyword.Null), ToOraDefaultColonAssignKeyword(DefaultColonAssignKeyword), expr);
         }
 
         protected virtual OraPlDeterministicClause CreatePlDeterministicClause(Token tk)
         {
-            return new OraPlDeterministicClause(ToAtom(tk,key:Keyword.DETERMINISTIC));
+            return new OraPlDeterministicClause(ToAtom(tk,Keyword.Deterministic));
         }
 
         protected virtual OraPlParallelEnableClause CreatePlParallelEnableClause(Token tkp, Token lpar, OraPlPartitionArgumentBy p, Token rpar)
         {
-            return new OraPlParallelEnableClause(ToAtom(tkp, key: OraSqlKeyword.PARALLEL_ENABLE), ToAtom(lpar, punc:Punctuator.LeftParenthesis), p, ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraPlParallelEnableClause(ToAtom(tkp, OraSqlKeyword.Parallel_enable), ToAtom(lpar, Punctuator.Lpar), p, ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -182,12 +174,12 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlPartitionArgumentBy CreatePlPartitionArgumentBy(Token tkp, SqlExpr arg, Token tkb, OraPlPartitionArgumentByValue av)
         {
-            return new OraPlPartitionArgumentBy(ToAtom(tkp, key:Keyword.PARTITION), arg, ToAtom(tkb,key:Keyword.BY), av);
+            return new OraPlPartitionArgumentBy(ToAtom(tkp, Keyword.Partition), arg, ToAtom(tkb,Keyword.By), av);
         }
 
         protected virtual OraPlPartitionArgumentByValueColumn CreatePlPartitionArgumentByValueColumn(Token tkv, Token lpar, SqlExpr expr, Token rpar)
         {
-            return new OraPlPartitionArgumentByValueColumn(ToAtom(tkv,key:Keyword.VALUE), ToAtom(lpar,punc:Punctuator.LeftParenthesis), expr, ToAtom(rpar,punc:Punctuator.RightParenthesis));
+            return new OraPlPartitionArgumentByValueColumn(ToAtom(tkv,Keyword.Value), ToAtom(lpar,Punctuator.Lpar), expr, ToAtom(rpar,Punctuator.Rpar));
         }
 
         /// <summary>
@@ -196,7 +188,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlPartitionArgumentByHashRange CreatePlPartitionArgumentByHashRange(Token tk, Token lpar, IList<SqlExpr> exprL, IList<Token> commas, Token rpar, OraPlStreamingClause sc)
         {
-            return new OraPlPartitionArgumentByHashRange(ToHashListRangeKeyword( tk), ToAtom(lpar, punc: Punctuator.LeftParenthesis), ToCommaSeq<SqlExpr>(exprL,commas), ToAtom(rpar, punc: Punctuator.RightParenthesis), sc);
+            return new OraPlPartitionArgumentByHashRange(ToHashListRangeKeyword( tk), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq<SqlExpr>(exprL,commas), ToAtom(rpar, Punctuator.Rpar), sc);
         }
 
         /// <summary>
@@ -225,13 +217,13 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlStreamingClause CreatePlStreamingClause(Token tk, SqlExpr expr, Token tkby, Token lpar,IList<SqlExpr> exprL, IList<Token> commas, Token rpar)
         {
-            return new OraPlStreamingClause(ToOraOrderClusterKeyword(tk), expr, ToAtom(tkby, key: Keyword.BY), ToAtom(lpar, punc: Punctuator.LeftParenthesis), ToCommaSeq<SqlExpr>(exprL, commas), ToAtom(rpar, punc: Punctuator.RightParenthesis));
+            return new OraPlStreamingClause(ToOraOrderClusterKeyword(tk), expr, ToAtom(tkby, Keyword.By), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq<SqlExpr>(exprL, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
 
         protected virtual OraPlPartitionArgumentByAny CreatePlPartitionArgumentByAny(Token tk)
         {
-            return new OraPlPartitionArgumentByAny(ToAtom(tk, key: Keyword.ANY));
+            return new OraPlPartitionArgumentByAny(ToAtom(tk, Keyword.Any));
         }
 
         /// <summary>
@@ -251,14 +243,14 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraPlRowTablePolymorphic CreatePlRowTablePolymorphic(Token tk, Token tkp)
         {
-            return new OraPlRowTablePolymorphic(ToOraRowTableKeyword(tk), ToAtom(tkp, key:OraSqlKeyword.POLYMORPHIC));
+            return new OraPlRowTablePolymorphic(ToOraRowTableKeyword(tk), ToAtom(tkp, OraSqlKeyword.Polymorphic));
         }
 
 
 
         protected virtual OraPlUsingSchemaImplementation CreatePlUsingSchemaImplementation(Token tkusing, SqlName n)
         {
-            return new OraPlUsingSchemaImplementation(ToAtom(tkusing, key: Keyword.USING), n);
+            return new OraPlUsingSchemaImplementation(ToAtom(tkusing, Keyword.Using), n);
         }
 
         /// <summary>
@@ -267,7 +259,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlPipelinedClause CreatePlPipelinedClause(Token tkp, OraPlRowTablePolymorphic rtp, OraPlUsingSchemaImplementation usi)
         {
-            return new OraPlPipelinedClause(ToAtom(tkp, key: OraSqlKeyword.PIPELINED), rtp, usi);
+            return new OraPlPipelinedClause(ToAtom(tkp, OraSqlKeyword.Pipelined), rtp, usi);
         }
 
         /// <summary>
@@ -275,7 +267,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlInitializeSection CreatePlInitializeSection(Token tkbegin, IList<ISqlStatement> stat, SqlExceptionHandlerSection ehc)
         {
-            return new OraPlInitializeSection(ToAtom(tkbegin,key:Keyword.BEGIN), stat.ToSeq(), ehc);
+            return new OraPlInitializeSection(ToAtom(tkbegin,Keyword.Begin), stat.ToSeq(), ehc);
         }
 
     }

@@ -6,6 +6,8 @@ using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
 using System.Collections.Generic;
 using System;
+using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
+using Operators = Miberia.AnsiSql.AST.Operator;
 
 namespace Miberia.Ora.Parser
 {
@@ -19,18 +21,18 @@ namespace Miberia.Ora.Parser
             // OR, REPLACE and the editionability keyword are optional and wrapped with ToOpt,
             // while CREATE, PROCEDURE and the name are required. The same shape is repeated by the
             // other wrapped headings below.
-            return new OraWrappedProcedureHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                            ToAtom(tkor, Operators.Or).ToOpt(),
-                                            ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                            ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
+            return new OraWrappedProcedureHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                            ToAtom(tkor, Operators.Or),
+                                            ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                            ToOraNonEditionableKeyword(tkeditionable),
                                             ToAtom(tkprocedure, AnsiKeyword.Procedure),
                                             pname);
         }
         protected virtual OraWrappedFunctionHeading OraCreateWrappedFunctionHeading(Token tkcreate, Token tkor, Token tkreplace, Token tkeditionable, Token tkfunction, SqlName pname) {
-            return new OraWrappedFunctionHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                            ToAtom(tkor, Operators.Or).ToOpt(),
-                                            ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                            ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
+            return new OraWrappedFunctionHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                            ToAtom(tkor, Operators.Or),
+                                            ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                            ToOraNonEditionableKeyword(tkeditionable),
                                             ToAtom(tkfunction, AnsiKeyword.Function),
                                             pname);
         }        
@@ -40,21 +42,21 @@ namespace Miberia.Ora.Parser
             // derive from OraWrappedPackageHeading, so callers get the base type either way.
             if (tkbody != null)
             {
-                return new OraWrappedPackageBodyHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                                ToAtom(tkor, Operators.Or).ToOpt(),
-                                                ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                                ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
-                                                ToAtom(tkpackage, OraKeyword.Package),
-                                                ToAtom(tkbody, OraKeyword.Body),
+                return new OraWrappedPackageBodyHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                                ToAtom(tkor, Operators.Or),
+                                                ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                                ToOraNonEditionableKeyword(tkeditionable),
+                                                ToAtom(tkpackage, Miberia.Ora.Sql.Ast.Keyword.Package),
+                                                ToAtom(tkbody, Miberia.Ora.Sql.Ast.Keyword.Body),
                                                 pname);
             }
             else
             {
-                return new OraWrappedPackageHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                                ToAtom(tkor, Operators.Or).ToOpt(),
-                                                ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                                ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
-                                                ToAtom(tkpackage, OraKeyword.Package),
+                return new OraWrappedPackageHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                                ToAtom(tkor, Operators.Or),
+                                                ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                                ToOraNonEditionableKeyword(tkeditionable),
+                                                ToAtom(tkpackage, Miberia.Ora.Sql.Ast.Keyword.Package),
                                                 pname);
             }
         }
@@ -63,21 +65,21 @@ namespace Miberia.Ora.Parser
             // plain type heading is built without a body atom.
             if (tkbody != null)
             {
-                return new OraWrappedTypeBodyHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                                ToAtom(tkor, Operators.Or).ToOpt(),
-                                                ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                                ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
-                                                ToAtom(tktype, OraKeyword.Type),
-                                                ToAtom(tkbody, OraKeyword.Body),
+                return new OraWrappedTypeBodyHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                                ToAtom(tkor, Operators.Or),
+                                                ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                                ToOraNonEditionableKeyword(tkeditionable),
+                                                ToAtom(tktype, Miberia.Ora.Sql.Ast.Keyword.Type),
+                                                ToAtom(tkbody, Miberia.Ora.Sql.Ast.Keyword.Body),
                                                 pname);
             }
             else
             {
-                return new OraWrappedTypeHeading(ToAtom(tkcreate, SqlKeyword.Create),
-                                                ToAtom(tkor, Operators.Or).ToOpt(),
-                                                ToAtom<SqlKeyword>(tkreplace, AnsiKeyword.Replace).ToOpt(),
-                                                ToOraNonEditionableKeyword(tkeditionable).ToOpt(),
-                                                ToAtom(tktype, OraKeyword.Type),
+                return new OraWrappedTypeHeading(ToAtom(tkcreate, Miberia.AnsiSql.AST.Keyword.Create),
+                                                ToAtom(tkor, Operators.Or),
+                                                ToAtom(tkreplace, AnsiKeyword.REPLACE),
+                                                ToOraNonEditionableKeyword(tkeditionable),
+                                                ToAtom(tktype, Miberia.Ora.Sql.Ast.Keyword.Type),
                                                pname);
             }
         }
@@ -92,9 +94,9 @@ namespace Miberia.Ora.Parser
             return new OraMergeUpdateSpecification(ToAtom(tku, AnsiKeyword.Update),
                                             ToAtom(tks, AnsiKeyword.Set),
                                             ToCommaSeq(set, commas1),
-                                            wc.ToOpt(),
-                                            ToAtom(tkdelete, SqlKeyword.Delete).ToOpt(),
-                                            wc2.ToOpt());
+                                            wc,
+                                            ToAtom(tkdelete, Miberia.AnsiSql.AST.Keyword.Delete),
+                                            wc2);
         }
 
         protected virtual OraMergeInsertRecordBody CreateOraMergeInsertRecordBody(Token tkvalues, SqlExpr expr) {
@@ -106,27 +108,27 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlRefCursorTypeDefinition CreatePlRefCursorTypeDefinition(Token tktype, SqlName typeName, Token tkis, Token tkref, Token tkcursor, Token tkreturn, SqlTypeAttribute returnType)
         {
-            return new OraPlRefCursorTypeDefinition(ToAtom(tktype, OraKeyword.Type),
+            return new OraPlRefCursorTypeDefinition(ToAtom(tktype, Miberia.Ora.Sql.Ast.Keyword.Type),
                                             typeName,
                                             ToAtom(tkis, AnsiKeyword.Is),
                                             ToAtom(tkref, AnsiKeyword.Ref),
                                             ToAtom(tkcursor, AnsiKeyword.Cursor),
-                                            ToAtom(tkreturn, SqlKeyword.Return).ToOpt(),
-                                            returnType.ToOpt());
+                                            ToAtom(tkreturn, Miberia.AnsiSql.AST.Keyword.Return),
+                                            returnType);
         }
         protected virtual OraPlReturnTypeAttribute CreatePlReturnTypeAttribute(SqlTypeAttribute attbType) {
             return new OraPlReturnTypeAttribute(attbType);
         }
 
         protected virtual OraCommentOnAuditClause CreateCommentOnAudit(Token au, Token po, SqlName objectName) {
-            return new OraCommentOnAuditClause(ToAtom(au, OraKeyword.Audit),
-                                            ToAtom(po, SqlKeyword.Policy),
+            return new OraCommentOnAuditClause(ToAtom(au, Miberia.Ora.Sql.Ast.Keyword.Audit),
+                                            ToAtom(po, Miberia.AnsiSql.AST.Keyword.Policy),
                                             objectName);
         }       
 
         protected virtual OraOnMiningClause CreateOnMiningClause(Token mi, Token mo, SqlName nm) {
-            return new OraOnMiningClause(ToAtom(mi, OraKeyword.Mining),
-                                            ToAtom(mo, OraKeyword.Model),
+            return new OraOnMiningClause(ToAtom(mi, Miberia.Ora.Sql.Ast.Keyword.Mining),
+                                            ToAtom(mo, Miberia.Ora.Sql.Ast.Keyword.Model),
                                             nm);
         }
 
@@ -135,7 +137,7 @@ namespace Miberia.Ora.Parser
         /// names and the separator appear in the tree.
         /// </summary>
         protected virtual OraAtDbLinkName CreateAtDbLinkName(SqlName left, Token at, SqlName right) {
-            return new OraAtDbLinkName(left, ToAtom(at, AnsiPunctuator.AtSign), right);
+            return new OraAtDbLinkName(left, ToAtom(at, Miberia.AnsiSql.AST.Punctuator.At), right);
         }
 
         protected virtual OraAtDbLinkNameExpr CreateAtDbLinkNameExpr(OraAtDbLinkName atDbLinkName) {
@@ -148,9 +150,9 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraOutofLineConstraintSequence CreateOutofLineConstraintSequence(Token lpar, IList<OraColumnOutOfLineConstraint> items,
                                                                                          IList<Token> commas, Token rpar) {
-            return new OraOutofLineConstraintSequence(ToAtom(lpar, SqlPunctuator.LeftParentheses),
+            return new OraOutofLineConstraintSequence(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                                      ToCommaSeq(items, commas),
-                                                     ToAtom(rpar, SqlPunctuator.RightParentheses));
+                                                     ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraIsType CreateIsTypeExpression(SqlExprName nm, Token iss, SqlDataType tp) {
@@ -165,13 +167,13 @@ namespace Miberia.Ora.Parser
         protected virtual OraCreateDatabaseLink CreateCreateDatabaseLink(Token create, Token shared, Token publicToken, Token database, Token link, SqlName name, 
                                                                 IList<OraDbLinkProperty> dbLinkProperties, SqlUsing usingClause) {
                 return new OraCreateDatabaseLink(ToAtom(create, AnsiKeyword.Create),
-                                                ToAtom(shared, OraKeyword.Shared).ToOpt(),
-                                                ToAtom(publicToken, AnsiKeyword.Public).ToOpt(),
+                                                ToAtom(shared, Miberia.Ora.Sql.Ast.Keyword.Shared),
+                                                ToAtom(publicToken, AnsiKeyword.Public),
                                                 ToAtom(database, AnsiKeyword.Database),
-                                                ToAtom(link, OraKeyword.Link),
+                                                ToAtom(link, Miberia.Ora.Sql.Ast.Keyword.Link),
                                                 name,
                                                 dbLinkProperties.ToSeq(),
-                                                usingClause.ToOpt());
+                                                usingClause);
         }
 
         /// <summary>
@@ -190,7 +192,7 @@ namespace Miberia.Ora.Parser
                                                                     Choice<SqlKeyword, 
                                                                             OraIdentifiedByClause, 
                                                                             SqlExpr> us) {
-            return new OraConnectToClause(ToAtom(tkconnect, AnsiKeyword.Connect), ToAtom(tkto, SqlKeyword.To), us);
+            return new OraConnectToClause(ToAtom(tkconnect, AnsiKeyword.Connect), ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.To), us);
         }
 
         /// <summary>
@@ -199,7 +201,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraIdentifiedByClause CreateIdentifiedByClause(SqlExpr un, OraIdentifiedByPasswordClause identified, 
                                                                         OraDbLinkAuthenticationClause dbla) {
-            return new OraIdentifiedByClause(un, identified, dbla.ToOpt());
+            return new OraIdentifiedByClause(un, identified, dbla);
         }
 
         /// <summary>
@@ -208,13 +210,13 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraIdentifiedByPasswordClause CreateIdentifiedByPasswordClause(Token tkid, Token tkby, Choice<SqlExpr, OraValuesPassword> psw)
         {
-            return new OraIdentifiedByPasswordClause(ToAtom(tkid, OraKeyword.Identified), ToAtom(tkby, AnsiKeyword.By), psw);
+            return new OraIdentifiedByPasswordClause(ToAtom(tkid, Miberia.Ora.Sql.Ast.Keyword.Identified), ToAtom(tkby, AnsiKeyword.By), psw);
         }
 
         protected virtual OraDbLinkAuthenticationClause CreateDbLinkAuthenticationClause(Token tkau, Token tkby, SqlExpr un,
                                                                                             OraIdentifiedByPasswordClause identified)
         {
-            return new OraDbLinkAuthenticationClause(ToAtom(tkau, OraKeyword.Authenticated),
+            return new OraDbLinkAuthenticationClause(ToAtom(tkau, Miberia.Ora.Sql.Ast.Keyword.Authenticated),
                                             ToAtom(tkby, AnsiKeyword.By), un, identified);
         }
 
@@ -228,14 +230,14 @@ namespace Miberia.Ora.Parser
             // add-policy clause wins, then a delete/enable/disable policy, and only when both are
             // null is the bare all-policies keyword used. If a caller passes more than one, the
             // later ones are silently dropped, so the grammar must supply only one.
-            return new OraIlmClause(ToAtom(ilm, OraKeyword.Ilm),
-                                    ToAtom(lpar,SqlPunctuator.LeftParentheses),
+            return new OraIlmClause(ToAtom(ilm, Miberia.Ora.Sql.Ast.Keyword.Ilm),
+                                    ToAtom(lpar,Miberia.AnsiSql.AST.Punctuator.Lpar),
                                     addPolicy != null
                                     ? (Choice<OraAddPolicyClause, OraDeleteOrEnableOrDisablePolicy, OraDeleteDisableEnableAllKeyword>)addPolicy
                                     : deltEnDisPolicy != null
                                         ? (Choice<OraAddPolicyClause, OraDeleteOrEnableOrDisablePolicy, OraDeleteDisableEnableAllKeyword>)deltEnDisPolicy
                                         : (Choice<OraAddPolicyClause, OraDeleteOrEnableOrDisablePolicy, OraDeleteDisableEnableAllKeyword>)ToOraDeleteDisableEnableAllKeyword(keyw),
-                                    ToAtom(rpar, SqlPunctuator.RightParentheses));
+                                    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }        
 
         protected virtual OraHeapOrgTableClause CreateHeapOrgTableClause(IList<SqlClause> properties) {
@@ -248,18 +250,18 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraDeleteDisableEnableAllKeyword ToOraDeleteDisableEnableAllKeyword(Token token)
         {
-            return token == null ? null : new OraDeleteDisableEnableAllKeyword(token.val, mapper.GetKeyword<DeleteDisableEnableAll>(token), CreateAtomMetadata(token));
+            return token == null ? null : new OraDeleteDisableEnableAllKeyword(token.val, mapper.GetKeyword<DeleteDisableEnableAll>(token, nameof(DeleteDisableEnableAll)), ref CreateAtomMetadata(token));
         }
         protected virtual OraAddPolicyClause CreateAddPolicyClause(Token add, Token policy, OraPolicyClause policyClause)
         {
             return new OraAddPolicyClause(ToAtom(add, AnsiKeyword.Add),
-                                        ToAtom(policy, SqlKeyword.Policy),
+                                        ToAtom(policy, Miberia.AnsiSql.AST.Keyword.Policy),
                                         policyClause);
         }
         protected virtual OraDeleteOrEnableOrDisablePolicy CreateDeleteEnableDisablePolicy(Token keyw, Token policy, SqlName policyName)
         {
             return new OraDeleteOrEnableOrDisablePolicy(ToOraDeleteDisableEnableKeyword(keyw),
-                                        ToAtom(policy, SqlKeyword.Policy),
+                                        ToAtom(policy, Miberia.AnsiSql.AST.Keyword.Policy),
                                         policyName);
         }
         /// <summary>
@@ -269,7 +271,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraDeleteDisableEnableKeyword ToOraDeleteDisableEnableKeyword(Token token)
         {
-            return token == null ? null : new OraDeleteDisableEnableKeyword(token.val, mapper.GetKeyword<DeleteDisableEnable>(token), CreateAtomMetadata(token));
+            return token == null ? null : new OraDeleteDisableEnableKeyword(token.val, mapper.GetKeyword<DeleteDisableEnable>(token, nameof(DeleteDisableEnable)), ref CreateAtomMetadata(token));
         }
         protected virtual OraPolicyClause CreatePolicyClause(OraOptimizeClause optmC, OraTieringClause tierC, OraConditionClause condC)
         {
@@ -285,14 +287,14 @@ namespace Miberia.Ora.Parser
         /// keyword.
         /// </summary>
         protected virtual OraTieringClause CreateTieringClause(Token segment, Token tier, Token to, Token lowCostToTbs) {
-            return new OraTieringClause(ToAtom(segment, OraKeyword.Segment),
-                                        ToAtom(tier, OraKeyword.Tier),
-                                        ToAtom(to, SqlKeyword.To),
-                                        ToAtom(lowCostToTbs, OraKeyword.LowCostToTbs)
+            return new OraTieringClause(ToAtom(segment, Miberia.Ora.Sql.Ast.Keyword.Segment),
+                                        ToAtom(tier, Miberia.Ora.Sql.Ast.Keyword.Tier),
+                                        ToAtom(to, Miberia.AnsiSql.AST.Keyword.To),
+                                        ToAtom(lowCostToTbs, Miberia.Ora.Sql.Ast.Keyword.Low_Cost_Tbs)
                                         );
         }
         protected virtual OraOptimizeClause CreateOptimizeClause(Token optimize, OraConditionClause conditionClause) {
-            return new OraOptimizeClause(ToAtom(optimize, OraKeyword.Optimize), conditionClause);
+            return new OraOptimizeClause(ToAtom(optimize, Miberia.Ora.Sql.Ast.Keyword.Optimize), conditionClause);
         }
         protected virtual OraConditionClause CreateConditionClause(OraTrackingStatisticsClause trackStatsClause, OraOnPlSqlFunctionName onPlSqlFuncName) {
             // The tracking-statistics clause takes precedence over the function-name form. A null
@@ -306,10 +308,10 @@ namespace Miberia.Ora.Parser
         /// The parentheses and ON are required around the function name in this condition form.
         /// </summary>
         protected virtual OraOnPlSqlFunctionName CreateOnPlSqlFunctionName(Token lpar, Token on, SqlName plSqlFuncName, Token rpar) {
-            return new OraOnPlSqlFunctionName(ToAtom(lpar, SqlPunctuator.LeftParentheses),
+            return new OraOnPlSqlFunctionName(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                             ToAtom(on, AnsiKeyword.On),
                                             plSqlFuncName,
-                                            ToAtom(rpar, SqlPunctuator.RightParentheses));
+                                            ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
     }//End OraParser
 }

@@ -6,25 +6,17 @@ using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.AST;
 using Miberia.Oracle.Sql.Parser;
-using Miberia.Ora.Parser.AST.Procedural;
-using Miberia.Ora.Parser.AST.Procedural.Oracle;
-using Miberia.Ora.Parser.AST.Procedural.Fragment;
 using Miberia.Ora.Sql.Ast;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 
 namespace Miberia.Ora.Parser
 {
     public partial class OraParser : SqlParser
     {
-        /// <summary>
-        /// One mapper instance is shared by every parser instance through this static field, so
-        /// GetKeyword must not depend on per-parse state.
-        /// </summary>
-        private static OraKeywordMapper mapper = new OraKeywordMapper();
 
         #region Create Protected Methods
 
@@ -36,8 +28,8 @@ namespace Miberia.Ora.Parser
           /*#CreateFunctionContent_Start 8d3e5b359b4ac301d5b4fb5a8446a662ad358177ff83c048caf7cdb7b3032b70 */
         {
             return new OraTrackingStatisticsClause(
-                this.ToAtom(after, Keyword.AFTER), literal, ToDaysMonthsYearsKeyword(daysMonthsYearsKeyword), 
-                this.ToAtom(of, Keyword.OF), this.ToAtom(no, Keyword.NO), ToAccessCreationModificationKeyword(accessCreationModificationKeyword));
+                this.ToAtom(after, Keyword.After), literal, ToDaysMonthsYearsKeyword(daysMonthsYearsKeyword), 
+                this.ToAtom(of, Keyword.Of), this.ToAtom(no, Keyword.No), ToAccessCreationModificationKeyword(accessCreationModificationKeyword));
         }
           /*#CreateFunctionContent_End 8d3e5b359b4ac301d5b4fb5a8446a662ad358177ff83c048caf7cdb7b3032b70 */
 
@@ -83,13 +75,13 @@ namespace Miberia.Ora.Parser
             // Column items and table items are paired with their own comma lists: comma separates
             // nmeAlsIndxExpr and comma2 separates nmeWthAls.
             return new OraBitmapJoinIndexClause(tableName, 
-                this.ToAtom(lpar, Punctuator.LPAREN),
+                this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 this.ToCommaSeq(nmeAlsIndxExpr, comma),
-                this.ToAtom(rpar, Punctuator.RPAREN), 
-                this.ToAtom(from, Keyword.FROM), 
+                this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), 
+                this.ToAtom(from, Keyword.From), 
                 this.ToCommaSeq(nmeWthAls, comma2), 
                 whereCond, lclPartIndx, 
-                indxAttr?.ToSeq() ?? new List<SqlClause>()
+                indxAttr?.ToSeq() ?? new Sequence<SqlClause>()
                );
         }
           /*#CreateFunctionContent_End e00186db09877fd1f6eacd0eacaf8cd4230b694d68510748b4e1972fa386096f */
@@ -120,14 +112,14 @@ namespace Miberia.Ora.Parser
         {
             // The parameter literal sits between explicit parenthesis atoms, so the source layout
             // can be reproduced.
-            return new OraODCIParameters(this.ToAtom(param, Keyword.PARAMETERS), this.ToAtom(lpar, Punctuator.LPAREN), odciParams, this.ToAtom(rpar, Punctuator.RPAREN));
+            return new OraODCIParameters(this.ToAtom(param, Keyword.Parameters), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), odciParams, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
           /*#CreateFunctionContent_End f07971f355d8c044c18e8efb6b9257a110bf95b5e8057f080f2401ceb9a9ce2a */
 
         protected virtual OraPartitionODCIParameters CreatePartitionODCIParameters(Token partition, SqlName partitionName, OraODCIParameters odciParameters)
           /*#CreateFunctionContent_Start 91bea10a46ef4e13f02d91f2f61ae5c69a9465c7fe94267aa68c52c3391af890 */
         {
-            return new OraPartitionODCIParameters(this.ToAtom(partition,OraKeyword.PARTITION), partitionName, odciParameters);
+            return new OraPartitionODCIParameters(this.ToAtom(partition,OraKeyword.Partition), partitionName, odciParameters);
         }
           /*#CreateFunctionContent_End 91bea10a46ef4e13f02d91f2f61ae5c69a9465c7fe94267aa68c52c3391af890 */
 
@@ -145,10 +137,10 @@ namespace Miberia.Ora.Parser
         {
             // The LOCAL wrapper keeps its parentheses as atoms around the partition parameter
             // sequence.
-            return new OraLocalDomainIndexClause(this.ToAtom(local, Keyword.LOCAL), 
-                this.ToAtom(lpar, Punctuator.LPAREN),
+            return new OraLocalDomainIndexClause(this.ToAtom(local, Keyword.Local), 
+                this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 partitionOdciParametersSeq,
-                this.ToAtom(rpar,Punctuator.RPAREN));
+                this.ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
           /*#CreateFunctionContent_End 2d76760ce78fb174eef1193841d1487797497eefbc6f02af4c20fccf40f43495 */
 
@@ -157,14 +149,14 @@ namespace Miberia.Ora.Parser
         {
             // The XDB, dot and XMLINDEX tokens together form the dotted index type name, each kept
             // as its own atom.
-            return new OraXMLIndexClause(this.ToAtom(xdb, OraKeyword.XDB), this.ToAtom(dot, Operator.DOT), this.ToAtom(xmlIndex, OraKeyword.XMLINDEX), localXmlIndexClause, parallelClause, xmlIndexParameterClause);
+            return new OraXMLIndexClause(this.ToAtom(xdb, OraKeyword.Xdb), this.ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), this.ToAtom(xmlIndex, OraKeyword.XMLIndex), localXmlIndexClause, parallelClause, xmlIndexParameterClause);
         }
           /*#CreateFunctionContent_End 6f3054cf85f836dd75927970f45d275f87e9c9ed193afc05744a83a1ab18b48c */
 
         protected virtual OraPartitionXMLIndexParametersClause CreatePartitionXMLIndexParamatersClause(Token partition, SqlName name, OraXMLIndexParameterClause xmlIndexParameterClause)
           /*#CreateFunctionContent_Start 185770f2577ccdf64ec05e98f5c92f17ad79c109ac157cd198c04c86bf01689f */
         {
-            return new OraPartitionXMLIndexParametersClause(this.ToAtom(partition,OraKeyword.PARTITION), name, xmlIndexParameterClause);
+            return new OraPartitionXMLIndexParametersClause(this.ToAtom(partition,OraKeyword.Partition), name, xmlIndexParameterClause);
         }
           /*#CreateFunctionContent_End 185770f2577ccdf64ec05e98f5c92f17ad79c109ac157cd198c04c86bf01689f */
 
@@ -182,17 +174,17 @@ namespace Miberia.Ora.Parser
         {
             // The name starts with "Crate" and callers bind to that exact name, so renaming it
             // breaks them.
-            return new OraLocalXMLIndexClause(this.ToAtom(local, Keyword.LOCAL), 
-                 this.ToAtom(lpar, Punctuator.LPAREN), 
+            return new OraLocalXMLIndexClause(this.ToAtom(local, Keyword.Local), 
+                 this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
                  partitionXmlIndexParametersClauseSeq,
-                 this.ToAtom(rpar, Punctuator.RPAREN));
+                 this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
           /*#CreateFunctionContent_End ee3aaad26d3be22419d9863faea5940d57b69849c2a25c1182bea35bb7950615 */
 
         protected virtual OraRatioToReportFunction CreateRatioToReportFunction(Token rt, Token lp, SqlExpr expr, Token rp, OraOverAnalyticClause ov)
           /*#CreateFunctionContent_Start b5ffb89a7bcd9a797c652ed1261f3ad0131b37c779e92005a4d65f38ed92ddb9 */
         {
-            return new OraRatioToReportFunction(this.ToAtom(rt, OraKeyword.RATIO_TO_REPORT), this.ToAtom(lp, Punctuator.LPAREN), expr, this.ToAtom(rp, Punctuator.RPAREN), ov);
+            return new OraRatioToReportFunction(this.ToAtom(rt, OraKeyword.Ratio_to_report), this.ToAtom(lp, Miberia.AnsiSql.AST.Punctuator.Lpar), expr, this.ToAtom(rp, Miberia.AnsiSql.AST.Punctuator.Rpar), ov);
         }
           /*#CreateFunctionContent_End b5ffb89a7bcd9a797c652ed1261f3ad0131b37c779e92005a4d65f38ed92ddb9 */
 
@@ -200,8 +192,8 @@ namespace Miberia.Ora.Parser
           /*#CreateFunctionContent_Start e984c618d4a41f89aa5a6879f242f9595b72cff1aa906f585b6b2e0e65566650 */
         {
             return new OraNoForce(
-                this.ToAtom(no, Keyword.NO), 
-                this.ToAtom(force,Keyword.FORCE));
+                this.ToAtom(no, Keyword.No), 
+                this.ToAtom(force,Keyword.Force));
         }
           /*#CreateFunctionContent_End e984c618d4a41f89aa5a6879f242f9595b72cff1aa906f585b6b2e0e65566650 */
 
@@ -226,7 +218,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraSortColumnOption CreateSortColumnOption(Token tksort)
           /*#CreateFunctionContent_Start eaa16ebec52f61de903f02a8c5eb9dd08cf603e4615acfd6e9e465f189a0d2d7 */
         {
-            return new OraSortColumnOption(this.ToAtom(tksort, OraKeyword.SORT));
+            return new OraSortColumnOption(this.ToAtom(tksort, OraKeyword.Sort));
         }
           /*#CreateFunctionContent_End eaa16ebec52f61de903f02a8c5eb9dd08cf603e4615acfd6e9e465f189a0d2d7 */
 
@@ -242,14 +234,14 @@ namespace Miberia.Ora.Parser
         protected virtual OraVirtualColumnOption CreateVirtualColumnOption(Token tkvirtual)
           /*#CreateFunctionContent_Start f3293c15d96172370015c8bce29f1a0ed5b62b096cdb8c7c834a6d2540567077 */
         {
-            return new OraVirtualColumnOption(this.ToAtom(tkvirtual, OraKeyword.VIRTUAL));
+            return new OraVirtualColumnOption(this.ToAtom(tkvirtual, OraKeyword.Virtual));
         }
           /*#CreateFunctionContent_End f3293c15d96172370015c8bce29f1a0ed5b62b096cdb8c7c834a6d2540567077 */
 
         protected virtual OraAsExpressionColumnOption CreateAsExpressionColumnOption(Token tkas, Token lpar, SqlExpr expr, Token rpar)
           /*#CreateFunctionContent_Start cbe00d6f241b4abc382ce44be183a61d7dbda46fb7e98e7fcfccb823ce5fb169 */
         {
-            return new OraAsExpressionColumnOption(this.ToAtom(tkas, Keyword.AS), this.ToAtom(lpar, Punctuator.LPAREN), expr, this.ToAtom(rpar, Punctuator.RPAREN));
+            return new OraAsExpressionColumnOption(this.ToAtom(tkas, Keyword.Aas), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), expr, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
           /*#CreateFunctionContent_End cbe00d6f241b4abc382ce44be183a61d7dbda46fb7e98e7fcfccb823ce5fb169 */
 
@@ -258,7 +250,7 @@ namespace Miberia.Ora.Parser
         {
             // The third constructor argument is always Option.Empty here, so this builder never
             // fills that slot.
-            return new OraCommit(this.ToAtom(tkc, Keyword.COMMIT), this.ToWorkTransactionKeyword(tkw), Option.Empty, body);
+            return new OraCommit(this.ToAtom(tkc, Keyword.Commit), this.ToWorkTransactionKeyword(tkw), Option.Empty, body);
         }
           /*#CreateFunctionContent_End d1785ebd276bc5fe8080c1f8e6ccdeb37cb2ba2916be1de583eb8e68b27969ff */
 
@@ -298,7 +290,7 @@ namespace Miberia.Ora.Parser
         {
             // tkwnw and tkib are separate optional write options mapped by the same keyword
             // mapper, and either may be absent.
-            return new OraWriteClause(this.ToAtom(tkw, Keyword.WRITE), this.ToCommitWriteOptionKeyword(tkwnw), this.ToCommitWriteOptionKeyword(tkib));
+            return new OraWriteClause(this.ToAtom(tkw, Keyword.Write), this.ToCommitWriteOptionKeyword(tkwnw), this.ToCommitWriteOptionKeyword(tkib));
         }
           /*#CreateFunctionContent_End 0b5eb7977d81de4042b994c22b35828e8b59164408a4e435a154d776e5e4f5cc */
 
@@ -307,21 +299,21 @@ namespace Miberia.Ora.Parser
         {
             // The string literal and the integer precision node are passed through unchanged after
             // the FORCE keyword.
-            return new OraCommitForceClause(this.ToAtom(tkf, Keyword.FORCE), str, intg);
+            return new OraCommitForceClause(this.ToAtom(tkf, Keyword.Force), str, intg);
         }
           /*#CreateFunctionContent_End dc601cca6e5c4e8c3f363b93c2e5e03942f13a9e96f784352b2c65ade491c26c */
 
         protected virtual OraCommentClause CreateCommentClause(Token tkc, SqlLiteral le)
           /*#CreateFunctionContent_Start 0c84a5dda92dd96c2e1e08b666dcd35b13c318d19407f4c1b233106e3ebc556b */
         {
-            return new OraCommentClause(this.ToAtom(tkc, OraKeyword.COMMENT), le);
+            return new OraCommentClause(this.ToAtom(tkc, OraKeyword.Comment), le);
         }
           /*#CreateFunctionContent_End 0c84a5dda92dd96c2e1e08b666dcd35b13c318d19407f4c1b233106e3ebc556b */
 
         protected virtual OraMaterializedViewLog CreateMaterializedViewLog(Token keyw, Token materialized, Token view, Token log)
           /*#CreateFunctionContent_Start e833155d9f4d2d27d35a316f821bcc9ad842e6f879018d83f245c7a0bc44c29c */
         {
-            return new OraMaterializedViewLog(this.ToPreservePurgeKeyword(keyw), this.ToAtom(materialized, Keyword.MATERIALIZED), this.ToAtom(view, Keyword.VIEW), this.ToAtom(log, Keyword.LOG));
+            return new OraMaterializedViewLog(this.ToPreservePurgeKeyword(keyw), this.ToAtom(materialized, Keyword.Materialized), this.ToAtom(view, Keyword.View), this.ToAtom(log, Keyword.Log));
         }
           /*#CreateFunctionContent_End e833155d9f4d2d27d35a316f821bcc9ad842e6f879018d83f245c7a0bc44c29c */
 
@@ -344,7 +336,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraDropAll CreateDropAll(Token drop, Token all)
           /*#CreateFunctionContent_Start 16adfc1f14c2acd82b1a741ee8a7d9084f0310bb1baa1b8d79c7fcd846bd0ccf */
         {
-            return new OraDropAll(this.ToAtom(drop, Keyword.DROP), this.ToAtom(all, Keyword.ALL));
+            return new OraDropAll(this.ToAtom(drop, Keyword.Drop), this.ToAtom(all, Keyword.All));
         }
           /*#CreateFunctionContent_End 16adfc1f14c2acd82b1a741ee8a7d9084f0310bb1baa1b8d79c7fcd846bd0ccf */
 
@@ -353,7 +345,7 @@ namespace Miberia.Ora.Parser
         {
             // The first part is either the DROP ALL pair or a single keyword, and STORAGE follows
             // in both cases.
-            return new OraDropAllOrReuseStorage(dropAllOrReuse, this.ToAtom(storage, OraKeyword.STORAGE));
+            return new OraDropAllOrReuseStorage(dropAllOrReuse, this.ToAtom(storage, OraKeyword.Storage));
         }
           /*#CreateFunctionContent_End 61f8d1da346cd0fa9f049347b44950f3001c9959be9ba9f65a9f08fb1c0e6d1f */
 
@@ -362,7 +354,7 @@ namespace Miberia.Ora.Parser
         {
             // The returned node is the Java form of the call specification; the literal holds the
             // Java name string and is not checked here.
-            return new OraPlJavaDeclaration(this.ToAtom(tkl, Keyword.LANGUAGE), this.ToAtom(tkj, OraKeyword.JAVA), this.ToAtom(tkn, Keyword.NAME), st);
+            return new OraPlJavaDeclaration(this.ToAtom(tkl, Keyword.Language), this.ToAtom(tkj, OraKeyword.Java), this.ToAtom(tkn, Keyword.Name), st);
         }
           /*#CreateFunctionContent_End bc7900f842fae3b3e6d5ab0ced3dbe939524c7ef5e74cd5465e06207a05684fa */
 
@@ -380,7 +372,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraLibraryClause CreateLibraryClause(Token tkl, SqlName na)
           /*#CreateFunctionContent_Start 12fb6b97aa3509fb267ebe45e23ab1219d0aa4f9df4c54d1529ae2bec3d7baa6 */
         {
-            return new OraLibraryClause(this.ToAtom(tkl, OraKeyword.LIBRARY), na);
+            return new OraLibraryClause(this.ToAtom(tkl, OraKeyword.Library), na);
         }
           /*#CreateFunctionContent_End 12fb6b97aa3509fb267ebe45e23ab1219d0aa4f9df4c54d1529ae2bec3d7baa6 */
 
@@ -388,7 +380,7 @@ namespace Miberia.Ora.Parser
           /*#CreateFunctionContent_Start 97663b7e06061fa91e3b5afbfff6a097f5970de248779576b3199a70b4e84a31 */
         {
             // The AGENT IN clause keeps its argument list exactly as parsed.
-            return new OraPlCDeclarationAgentInClause(this.ToAtom(tka, OraKeyword.AGENT), this.ToAtom(tki, Keyword.IN), args);
+            return new OraPlCDeclarationAgentInClause(this.ToAtom(tka, OraKeyword.Agent), this.ToAtom(tki, Keyword.In), args);
         }
           /*#CreateFunctionContent_End 97663b7e06061fa91e3b5afbfff6a097f5970de248779576b3199a70b4e84a31 */
 

@@ -1,3 +1,4 @@
+using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -5,6 +6,9 @@ using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Common.AST;
 using System.Collections.Immutable;
+using Ak = Miberia.AnsiSql.AST.Keyword;
+using Am = Miberia.AnsiSql.AST.Punctuator;
+using OraKeywordKind = Miberia.Ora.Sql.Ast.Keyword;
 
 namespace Miberia.Ora.Parser;
 
@@ -13,7 +17,7 @@ public partial class OraParser : SqlParser
 
   protected virtual OraNameClause CreateNameClause(Token tkn, SqlName name)
   {
-    return new OraNameClause(ToAtom(tkn, Ak.Nameclause), name);
+    return new OraNameClause(ToAtom(tkn, Ak.Name), name);
   }
   protected virtual OraWithContext CreateWithContext(Token tkw, Token tkc)
   {

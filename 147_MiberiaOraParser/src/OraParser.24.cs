@@ -6,6 +6,7 @@ using Zenletia.Common.AST;
 using System.Collections.Generic;
 using KeywordAlias = Miberia.AnsiSql.AST.Keyword;
 using OraKeywordAlias = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -17,7 +18,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraAlterTypeCascadeClause CreateAlterTypeCascadeClause(Token cascade, OraAlterTypeTableDataHandling tableDataHandling, OraAlterTypeExceptionsClause exceptions)
         => new OraAlterTypeCascadeClause(
-            ToAtom(cascade, KeywordAlias.CASCADE),
+            ToAtom(cascade, KeywordAlias.Cascade),
             (Option<OraAlterTypeTableDataHandling>)tableDataHandling,
             (Option<OraAlterTypeExceptionsClause>)exceptions
         );
@@ -36,17 +37,17 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraAlterTypeIncludingTableData CreateAlterTypeIncludingTableData(Token @not, Token including, Token table, Token data)
         => new OraAlterTypeIncludingTableData(
-            (Option<SqlKeyword>)ToAtom(@not, KeywordAlias.NOT),
-            ToAtom(including, KeywordAlias.INCLUDING),
-            ToAtom(table, KeywordAlias.TABLE),
-            ToAtom(data, KeywordAlias.DATA)
+            (Option<SqlKeyword>)ToAtom(@not, KeywordAlias.Not),
+            ToAtom(including, KeywordAlias.Including),
+            ToAtom(table, KeywordAlias.Table),
+            ToAtom(data, KeywordAlias.Data)
         );
 
         protected virtual OraAlterTypeConvertToSubstitutable CreateAlterTypeConvertToSubstitutable(Token convert, Token to, Token substitutable)
         => new OraAlterTypeConvertToSubstitutable(
-            ToAtom(convert, KeywordAlias.CONVERT),
-            ToAtom(to, KeywordAlias.TO),
-            ToAtom(substitutable, OraKeywordAlias.SUBSTITUTABLE)
+            ToAtom(convert, KeywordAlias.Convert),
+            ToAtom(to, KeywordAlias.To),
+            ToAtom(substitutable, OraKeywordAlias.Substitutable)
         );
 
         /// <summary>
@@ -54,9 +55,9 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraAlterTypeExceptionsClause CreateAlterTypeExceptionsClause(Token force, Token exceptions, Token into, SqlName tableName)
         => new OraAlterTypeExceptionsClause(
-            (Option<SqlKeyword>)ToAtom(force, KeywordAlias.FORCE),
-            ToAtom(exceptions, OraKeywordAlias.EXCEPTIONS),
-            ToAtom(into, KeywordAlias.INTO),
+            (Option<SqlKeyword>)ToAtom(force, KeywordAlias.Force),
+            ToAtom(exceptions, OraKeywordAlias.Exceptions),
+            ToAtom(into, KeywordAlias.Into),
             tableName
         );
 
@@ -69,24 +70,24 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraAlterTrigger CreateAlterTrigger(Token alter, Token trigger, SqlName name, ISqlAlterStatementAction action)
         => new OraAlterTrigger(
-            ToAtom(alter, KeywordAlias.ALTER),
-            ToAtom(trigger, KeywordAlias.TRIGGER),
+            ToAtom(alter, KeywordAlias.Alter),
+            ToAtom(trigger, KeywordAlias.Trigger),
             ToReferencedName(name),
             action
         );
 
         protected virtual OraAlterPackage CreateAlterPackage(Token alter, Token package, SqlName name, ISqlAlterStatementAction action)
         => new OraAlterPackage(
-            ToAtom(alter, KeywordAlias.ALTER),
-            ToAtom(package, OraKeywordAlias.PACKAGE),
+            ToAtom(alter, KeywordAlias.Alter),
+            ToAtom(package, OraKeywordAlias.Package),
             ToReferencedName(name),
             action
         );
 
         protected virtual OraAlterFunction CreateAlterFunction(Token alter, Token function, SqlName name, ISqlAlterStatementAction action)
         => new OraAlterFunction(
-            ToAtom(alter, KeywordAlias.ALTER),
-            ToAtom(function, KeywordAlias.FUNCTION),
+            ToAtom(alter, KeywordAlias.Alter),
+            ToAtom(function, KeywordAlias.Function),
             ToReferencedName(name),
             action
         );
@@ -111,7 +112,7 @@ namespace Miberia.Ora.Parser
                 SqlDataTypeSizeArgument scale = ConvertFromTokenToOraPrecision(scaleToken);
                 return new OraNumberPrecisionWithoutParenthesis(
                     precision,
-                    new OraPrecisionDecimals(ToAtom(comma, Punctuator.COMMA), scale )
+                    new OraPrecisionDecimals(ToAtom(comma, Punctuator.Comma), scale )
                 );
             }
             return new OraNumberPrecisionWithoutParenthesis(
@@ -122,7 +123,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraPlRangeBoundsClauseLowerUpper CreatePlRangeBoundsClauseLowerUpper(Token range, OraPlBoundsClauseLowerUpper bounds)
             => new OraPlRangeBoundsClauseLowerUpper(
-                ToAtom(range, KeywordAlias.RANGE), bounds
+                ToAtom(range, KeywordAlias.Range), bounds
             );
 
         protected virtual OraPlRecordCall CreateRecordCall(SqlExpr expression)
@@ -130,8 +131,8 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraAlterSessionStatement CreateAlterSessionStatement(Token alter, Token session, OraAlterSessionOption option)
         => new OraAlterSessionStatement(
-            ToAtom(alter, KeywordAlias.ALTER),
-            ToAtom(session, KeywordAlias.SESSION),
+            ToAtom(alter, KeywordAlias.Alter),
+            ToAtom(session, KeywordAlias.Session),
             option
         );
 
@@ -142,15 +143,15 @@ namespace Miberia.Ora.Parser
         protected virtual OraAlterSessionParallel CreateAlterSessionParallel(Token enableDisableForceToken, Token parallelToken, Token ddlDmlQueryToken, Token parallel2Token, Token integer)
         => new OraAlterSessionParallel(
             toEnableDisableForceKeyword(enableDisableForceToken),
-            ToAtom(parallelToken, KeywordAlias.PARALLEL),
+            ToAtom(parallelToken, KeywordAlias.Parallel),
             toDmlDdlQueryKeyword(ddlDmlQueryToken),
-            (Option<SqlKeyword>)(parallel2Token != null ? ToAtom(parallel2Token, KeywordAlias.PARALLEL) : null),
+            (Option<SqlKeyword>)(parallel2Token != null ? ToAtom(parallel2Token, KeywordAlias.Parallel) : null),
             (Option<SqlLiteral>)(integer != null ? ToAtom(integer, ToLiteral(integer)) : null)
         );
 
         protected virtual OraAlterSessionSetClause CreateAlterSessionSetClauseOption(Token set, OraAlterSessionSetClauseOption sessionSetOption)
         => new OraAlterSessionSetClause(
-            ToAtom(set, KeywordAlias.SET),
+            ToAtom(set, KeywordAlias.Set),
             sessionSetOption
         );
 
@@ -162,7 +163,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraForceString CreateForceString(Token force, SqlLiteral str)
         => new OraForceString(
-            ToAtom(force, KeywordAlias.FORCE),
+            ToAtom(force, KeywordAlias.Force),
             str
         );
 
@@ -178,8 +179,8 @@ namespace Miberia.Ora.Parser
         => new OraCreateTypeObjectDefinition(
             ToAtom(
                 asIsKeyword,
-                asIsKeyword.kind == Tokens._AS ? KeywordAlias.AS : KeywordAlias.IS),
-            ToAtom(objectKeyword, KeywordAlias.OBJECT),
+                asIsKeyword.kind == Tokens._AS ? KeywordAlias.Aas : KeywordAlias.Is),
+            ToAtom(objectKeyword, KeywordAlias.Object),
             typeDefinitionBody
         );
 
@@ -223,16 +224,16 @@ namespace Miberia.Ora.Parser
                 );
             }
             return new OraCreateTypeStart(
-                ToAtom(create, KeywordAlias.CREATE),
+                ToAtom(create, KeywordAlias.Create),
                     options.ToSeq(),
-                    CreateTypeOrDomainKeyword(type, TypeOrDomainKeyword.TYPE),
-                    ToAtom(tkbody, OraKeywordAlias.BODY)
+                    CreateTypeOrDomainKeyword(type, TypeOrDomainKeyword.Type),
+                    ToAtom(tkbody, OraKeywordAlias.Body)
             );
         }
 
         protected virtual OraCreateTypeOidClause CreateTypeOidClause(Token oidKeyword, SqlLiteral stringLiteral)
         => new OraCreateTypeOidClause(
-            ToAtom(oidKeyword, OraKeywordAlias.OID),
+            ToAtom(oidKeyword, OraKeywordAlias.Oid),
             stringLiteral
         );
 
@@ -249,7 +250,7 @@ namespace Miberia.Ora.Parser
             SqlCreateTypeDefinition typeDefinition,
             SqlCreateTypeOptionList optionList)
         => new OraCreateTypeBody(
-            (Option<OraKeyword>)ToAtom(forceKeyword, OraKeywordAlias.FORCE),
+            (Option<OraKeyword>)ToAtom(forceKeyword, OraKeywordAlias.Force),
             (Option<OraCreateTypeOidClause>)oidClause,
             (Option<OraPlSharingClause>)sharingClause,
             (Option<OraPlDefaultCollationClause>)defaultCollationClause,
@@ -266,7 +267,7 @@ namespace Miberia.Ora.Parser
             Token notKeyword,
             Token optionToken)
         => new OraCreateTypeOption(
-            (Option<SqlKeyword>)ToAtom(notKeyword, KeywordAlias.NOT),
+            (Option<SqlKeyword>)ToAtom(notKeyword, KeywordAlias.Not),
             ToOraCreateTypeOptionKeyword(optionToken));
 
         /// <summary>
@@ -274,8 +275,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraCreateTypeVaryingArrayStart CreateVaryingArrayStart(Token varying, Token array)
         => new OraCreateTypeVaryingArrayStart(
-            (Option<SqlKeyword>)ToAtom(varying, KeywordAlias.VARYING),
-            ToAtom(array, KeywordAlias.ARRAY)
+            (Option<SqlKeyword>)ToAtom(varying, KeywordAlias.Varying),
+            ToAtom(array, KeywordAlias.Array)
         );
 
         /// <summary>
@@ -284,10 +285,10 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraCreateTypeVarrayStart CreateVarrayStart(Token varray, Token lParen, SqlLiteral sizeLimit, Token rParen)
         => new OraCreateTypeVarrayStart(
-            (Choice<OraKeyword, OraCreateTypeVaryingArrayStart>)ToAtom(varray, OraKeywordAlias.VARRAY),
-            ToAtom(lParen, Punctuator.LPAREN),
+            (Choice<OraKeyword, OraCreateTypeVaryingArrayStart>)ToAtom(varray, OraKeywordAlias.Varray),
+            ToAtom(lParen, Miberia.AnsiSql.AST.Punctuator.Lpar),
             sizeLimit,
-            ToAtom(rParen, Punctuator.RPAREN)
+            ToAtom(rParen, Miberia.AnsiSql.AST.Punctuator.Rpar)
         );
 
         protected virtual OraCreateTypeVarrayStart CreateVaryingArrayStart(
@@ -297,9 +298,9 @@ namespace Miberia.Ora.Parser
             Token rParen)
         => new OraCreateTypeVarrayStart(
             (Choice<OraKeyword, OraCreateTypeVaryingArrayStart>)varyingStart,
-            ToAtom(lParen, Punctuator.LPAREN),
+            ToAtom(lParen, Miberia.AnsiSql.AST.Punctuator.Lpar),
             sizeLimit,
-            ToAtom(rParen, Punctuator.RPAREN)
+            ToAtom(rParen, Miberia.AnsiSql.AST.Punctuator.Rpar)
         );
 
         /// <summary>
@@ -315,13 +316,13 @@ namespace Miberia.Ora.Parser
             Token @null,
             Token rParen)
         => new OraCreateTypeArrayOrTableDefinition(
-            (Choice<SqlKeyword, OraCreateTypeVarrayStart>)ToAtom(table, KeywordAlias.TABLE),
-            ToAtom(of, KeywordAlias.OF),
-            (Option<SqlPunctuator>)ToAtom(lParen, Punctuator.LPAREN),
+            (Choice<SqlKeyword, OraCreateTypeVarrayStart>)ToAtom(table, KeywordAlias.Table),
+            ToAtom(of, KeywordAlias.Of),
+            (Option<SqlPunctuator>)ToAtom(lParen, Miberia.AnsiSql.AST.Punctuator.Lpar),
             dataTypeAttribute,
-            (Option<SqlKeyword>)ToAtom(not, KeywordAlias.NOT),
-            (Option<SqlKeyword>)ToAtom(@null, KeywordAlias.NULL),
-            (Option<SqlPunctuator>)ToAtom(rParen, Punctuator.RPAREN)
+            (Option<SqlKeyword>)ToAtom(not, KeywordAlias.Not),
+            (Option<SqlKeyword>)ToAtom(@null, KeywordAlias.Null),
+            (Option<SqlPunctuator>)ToAtom(rParen, Miberia.AnsiSql.AST.Punctuator.Rpar)
         );
 
         protected virtual OraCreateTypeArrayOrTableDefinition CreateArrayDefinition(
@@ -334,12 +335,12 @@ namespace Miberia.Ora.Parser
             Token rParen)
         => new OraCreateTypeArrayOrTableDefinition(
             (Choice<SqlKeyword, OraCreateTypeVarrayStart>)definitionStart,
-            ToAtom(of, KeywordAlias.OF),
-            (Option<SqlPunctuator>)ToAtom(lParen, Punctuator.LPAREN),
+            ToAtom(of, KeywordAlias.Of),
+            (Option<SqlPunctuator>)ToAtom(lParen, Miberia.AnsiSql.AST.Punctuator.Lpar),
             dataTypeAttribute,
-            (Option<SqlKeyword>)ToAtom(not, KeywordAlias.NOT),
-            (Option<SqlKeyword>)ToAtom(@null, KeywordAlias.NULL),
-            (Option<SqlPunctuator>)ToAtom(rParen, Punctuator.RPAREN)
+            (Option<SqlKeyword>)ToAtom(not, KeywordAlias.Not),
+            (Option<SqlKeyword>)ToAtom(@null, KeywordAlias.Null),
+            (Option<SqlPunctuator>)ToAtom(rParen, Miberia.AnsiSql.AST.Punctuator.Rpar)
         );
 
         /// <summary>
@@ -348,7 +349,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual SqlDefaultClause CreateDefaultClause(Token def, OraOnNull on, SqlDefaultOption opt)
         => new OraDefaultClause(
-            ToAtom(def, KeywordAlias.DEFAULT),
+            ToAtom(def, KeywordAlias.Default),
             (Option<OraOnNull>)on,
             (Option<SqlDefaultOption>)opt
         );
@@ -364,7 +365,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraOfObjectTypeClause CreateOfObjectTypeClause(Token of, SqlName name)
         => new OraOfObjectTypeClause(
-            ToAtom(of, KeywordAlias.OF),
+            ToAtom(of, KeywordAlias.Of),
             name
         );
 
@@ -378,9 +379,9 @@ namespace Miberia.Ora.Parser
             IList<Token> commas,
             Token rightParenthesis)
         => new OraMaterializedViewColumnElementList(
-            ToAtom(leftParenthesis, Punctuator.LPAREN),
+            ToAtom(leftParenthesis, Miberia.AnsiSql.AST.Punctuator.Lpar),
             this.ToCommaSeq(columnElements, commas),
-            ToAtom(rightParenthesis, Punctuator.RPAREN)
+            ToAtom(rightParenthesis, Miberia.AnsiSql.AST.Punctuator.Rpar)
         );
 
         protected virtual OraMaterializedViewColumnAlias CreateMaterializedViewColumnAlias(

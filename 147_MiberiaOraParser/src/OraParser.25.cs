@@ -164,7 +164,7 @@ namespace Miberia.Ora.Parser
         protected virtual O.OraRefreshStartWith CreateRefreshStartWith(Token start, Token @with, A.SqlExpr date)
         {
             return new O.OraRefreshStartWith(
-                this.ToAtom(start, A.Keyword.Start),
+                this.ToAtom(start, Miberia.AnsiSql.AST.Keyword.Startt),
                 this.ToAtom(@with, A.Keyword.With),
                 date);
         }
@@ -419,7 +419,7 @@ namespace Miberia.Ora.Parser
             // becomes an OraConnectByRoot node wrapping the operand.
             if (op.kind == Tokens._CONNECT_BY_ROOT)
             {
-                return new O.OraConnectByRoot(ToAtom(op, O.Keyword.ConnectByRoot), expr);
+                return new O.OraConnectByRoot(ToAtom(op, O.Keyword.Connect_By_Root), expr);
             }
             else
             {
@@ -435,7 +435,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected O.OraFieldRangeCondition CreateRangeCondition(A.SqlLiteral start, Token tk, A.SqlLiteral end)
         {
-            return new O_A.OraFieldRangeCondition(start, this.ToAtom(tk, A.Punctuator.RangeSeparator), end);
+            return new O_A.OraFieldRangeCondition(start, this.ToAtom(tk, Miberia.AnsiSql.AST.Punctuator.DoubleDot), end);
         }
 
         /// <summary>
@@ -445,9 +445,9 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual Miberia.AnsiSql.AST.SqlSetQuery CreateOraNestedQuery(Token lpar, Miberia.AnsiSql.AST.ISqlQuery select, Token rpar, Miberia.AnsiSql.AST.SqlOrderBy or, Miberia.AnsiSql.AST.SqlResultOffsetClause ro, Miberia.AnsiSql.AST.SqlFetchFirstClause fft) 
         {
-            return new O.OraNestedQuery(this.ToAtom(lpar, A.Punctuator.GroupOpen),
+            return new O.OraNestedQuery(this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 select,
-               this.ToAtom(rpar, A.Punctuator.GroupClose),
+               this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 (Option<A.SqlOrderBy>)or,
                 (Option<A.SqlResultOffsetClause>)ro,
                 (Option<A.SqlFetchFirstClause>)fft);

@@ -12,6 +12,7 @@ using Miberia.Oracle.Sql.Parser;
 
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -20,11 +21,6 @@ namespace Miberia.Ora.Parser
         : SqlParser
     {
         /// <summary>
-        /// One shared mapper serves every parser instance; the To...Keyword helpers all resolve
-        /// token text through it, so it must not hold per-parse state.
-        /// </summary>
-        static OraKeywordMapper mapper = new OraKeywordMapper();
-        /// <summary>
         /// The conditional-compilation factories below ($IF/$ELSIF/$ELSE) come in three shapes, for
         /// statements, property clauses and package declaration items, each wrapping the keyword
         /// tokens as atoms and the bodies as sequences.
@@ -32,9 +28,9 @@ namespace Miberia.Ora.Parser
         protected virtual OraDollarElsif CreateDollarElsif(Token elsif, SqlExpr conditionalExpr, Token then, IList<ISqlStatement> stats)
         {
             return new OraDollarElsif(
-            ToAtom(elsif, OraKeyword.Elsif),
+            ToAtom(elsif, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.ElsIf),
             conditionalExpr,
-            ToAtom(then, OraKeyword.Then),
+            ToAtom(then, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Then),
             stats.ToSeq());
         }
         /// <summary>
@@ -44,59 +40,59 @@ namespace Miberia.Ora.Parser
         protected virtual OraDollarIfStatement CreateDollarIfStatement(Token ifStamt, SqlExpr ce, Token then, IList<ISqlStatement> stats, IList<OraDollarElsif> elseIf, OraDollarElse elseStmt, Token end)
         {
             return new OraDollarIfStatement(
-            ToAtom(ifStamt, OraKeyword.If),
+            ToAtom(ifStamt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.If),
             ce,
-            ToAtom(then, OraKeyword.Then),
+            ToAtom(then, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Then),
             stats.ToSeq(),
             elseIf.ToSeq(),
             elseStmt,
-            ToAtom(end, OraKeyword.End));
+            ToAtom(end, OraKeyword.End_));
         }
         protected virtual OraDollarElse CreateDollarElse(Token elseStmt, IList<ISqlStatement> stats)
         {
             return new OraDollarElse(
-            ToAtom(elseStmt, OraKeyword.Else),
+            ToAtom(elseStmt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Else),
             stats.ToSeq());
         }
         protected virtual OraDollarIfPropertyClause CreateDollarIfPropertyClause(Token ifStamt, SqlExpr conditionalExpression, Token then, IList<IOraPropertyClause> thenProperties, OraDollarIfPropertyElse elseClause, Token end)
         {
             return new OraDollarIfPropertyClause(
-            ToAtom(ifStamt, OraKeyword.If),
+            ToAtom(ifStamt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.If),
             conditionalExpression,
-            ToAtom(then, OraKeyword.Then),
+            ToAtom(then, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Then),
             thenProperties.ToSeq(),
             elseClause,
-            ToAtom(end, OraKeyword.End));
+            ToAtom(end, OraKeyword.End_));
         }
         protected virtual OraDollarIfPropertyElse CreateDollarIfPropertyElse(Token elseStmt, IList<IOraPropertyClause> properties)
         {
             return new OraDollarIfPropertyElse(
-            ToAtom(elseStmt, OraKeyword.Else),
+            ToAtom(elseStmt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Else),
             properties.ToSeq());
         }
         protected virtual OraDollarIfPackageItem CreateDollarIfPackageItem(Token ifStamt, SqlExpr conditionalExpression, Token then, IList<ISqlDeclarationItem> items, IList<OraDollarIfPackageItemElsif> elseIf, OraDollarIfPackageItemElse elseBranch, Token end)
         {
             return new OraDollarIfPackageItem(
-            ToAtom(ifStamt, OraKeyword.If),
+            ToAtom(ifStamt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.If),
             conditionalExpression,
-            ToAtom(then, OraKeyword.Then),
+            ToAtom(then, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Then),
             items.ToSeq(),
             elseIf.ToSeq(),
             elseBranch,
-            ToAtom(end, OraKeyword.End));
+            ToAtom(end, OraKeyword.End_));
         }
         protected virtual OraDollarIfPackageItemElsif CreateDollarIfPackageItemElsif(Token elsif, SqlExpr conditionalExpression, Token then, IList<ISqlDeclarationItem> items)
         {
             return new OraDollarIfPackageItemElsif(
-            ToAtom(elsif, OraKeyword.Elsif),
+            ToAtom(elsif, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.ElsIf),
             conditionalExpression,
-            ToAtom(then, OraKeyword.Then),
+            ToAtom(then, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Then),
             items.ToSeq());
         }
         protected virtual OraDollarIfPackageItemElse CreateDollarIfPackageItemElse(Token elseStmt, IList<ISqlDeclarationItem> items)
         {
             return new OraDollarIfPackageItemElse(
-            ToAtom(elseStmt, OraKeyword.Else),
+            ToAtom(elseStmt, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Else),
             items.ToSeq());
         }
         protected virtual OraLockTableInMode CreateLockTableInMode(Token i, IOraLockModeClause lockMode, Token mode, OraNowaitOrWaitOrSkipLocked noWaitOrWait)
@@ -219,7 +215,7 @@ namespace Miberia.Ora.Parser
             outDef,
             ToAtom(returnTk, Keyword.Return),
             ToAtom(self, OraKeyword.Self),
-            ToAtom(aas, Keyword.As),
+            ToAtom(aas, Keyword.Aas),
             ToAtom(result, Keyword.Result),
             ToOraIsAsKeyword(isAs),
             body);
@@ -231,14 +227,14 @@ namespace Miberia.Ora.Parser
         protected virtual OraConstructorSpecOutDefinition CreateConstructorSpecOutDefinition(Token lpar, Token self, Token inTk, Token outTk, SqlDataType dataType, Token comma, SqlParameterList parameters, Token rpar)
         {
             return new OraConstructorSpecOutDefinition(
-            ToAtom(lpar, Punctuator.LeftParen),
+            ToAtom(lpar, Punctuator.Lpar),
             ToAtom(self, OraKeyword.Self),
             ToAtom(inTk, Keyword.In),
             ToAtom(outTk, Keyword.Out),
             dataType,
             ToAtom(comma, Punctuator.Comma),
             parameters,
-            ToAtom(rpar, Punctuator.RightParen));
+            ToAtom(rpar, Punctuator.Rpar));
 
         }
         /// <summary>
@@ -269,7 +265,7 @@ namespace Miberia.Ora.Parser
             (
                 ToOraIsAsKeyword(tkias),
                 bodyElement.ToSeq(),
-                ToAtom(tkend, Keyword.End)
+                ToAtom(tkend, Keyword.End_)
              );
         }
         /// <summary>
@@ -282,19 +278,19 @@ namespace Miberia.Ora.Parser
             inheritanceClause.ToSeq(),
             ToOraMemberOrStaticKeyword(memberOrStatic),
             objectDeclaration,
-            ToAtom(tkscolon, Punctuator.SemiColon));
+            ToAtom(tkscolon, Punctuator.Semicolon));
         }
 
         protected virtual OraXmlElement CreateOraXmlElement(Token xmlElement, Token lpar, Token nameForm, SqlExpr elementName, Token comma, IList<SqlExpr> contents, IList<Token> commas, Token rpar)
         {
             return new OraXmlElement(
             ToAtom(xmlElement, OraKeyword.XmlElement),
-            ToAtom(lpar, Punctuator.LeftParen),
+            ToAtom(lpar, Punctuator.Lpar),
             ToXmlElementNameFormKeyword(nameForm),
             elementName,
             ToAtom(comma, Punctuator.Comma),
             this.ToCommaSeq(contents ?? Array.Empty<SqlExpr>(), commas ?? Array.Empty<Token>()),
-            ToAtom(rpar, Punctuator.RightParen));
+            ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraXmlElementNameFormKeyword ToXmlElementNameFormKeyword(Token token)
@@ -314,12 +310,12 @@ namespace Miberia.Ora.Parser
         {
             return new OraXmlPi(
             ToAtom(xmlpi, OraKeyword.XmlPi),
-            ToAtom(lpar, Punctuator.LeftParen),
+            ToAtom(lpar, Punctuator.Lpar),
             ToAtom(nameKeyword, Keyword.Name),
             target.ToNameExpr(),
             ToAtom(comma, Punctuator.Comma),
             value,
-            ToAtom(rpar, Punctuator.RightParen));
+            ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraXmlSerialize CreateOraXmlSerialize(
@@ -336,12 +332,12 @@ namespace Miberia.Ora.Parser
             // passes through unchanged.
             return new OraXmlSerialize(
             ToAtom(tkxs, OraKeyword.XmlSerialize),
-            ToAtom(lpar, Punctuator.LeftParen),
+            ToAtom(lpar, Punctuator.Lpar),
             ToXmlSerializeDocumentContentKeyword(tkdc),
             expr,
             CreateOraXmlSerializeAsType(tkas, dataType),
             indent,
-            ToAtom(rpar, Punctuator.RightParen));
+            ToAtom(rpar, Punctuator.Rpar));
         }
     }
 }

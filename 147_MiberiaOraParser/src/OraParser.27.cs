@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Common.AST;
-using Zenletia.Parsers.Coco.Extensions;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -12,10 +10,9 @@ using Ast = Miberia.Ora.Sql.Ast;
 using Atom = Zenletia.Common.AST.Atom;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
-using Operation = Zenletia.Common.AST.Operation;
 using Option = Zenletia.Common.AST.Option;
-using AssignOperator = Miberia.AnsiSql.AST.AssignOperator;
 using Tokens = Miberia.Ora.Parser.Tokens;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -53,7 +50,7 @@ namespace Miberia.Ora.Parser
             {
                 return null;
             }
-            return new OraXmlSerializeAsType( ToAtom( tkas, Keyword.AS ), dataType );
+            return new OraXmlSerializeAsType( ToAtom( tkas, Keyword.Aas ), dataType );
         }
 
         /// <summary>
@@ -68,7 +65,7 @@ namespace Miberia.Ora.Parser
             Zenletia.Parsers.Coco.Token eq,
             SqlExpr sizeExpr )
         {
-            return new OraXmlSerializeIndent( ToAtom( tkn, Keyword.NO ), ToAtom( tki, Ast.Keyword.INDENT ), CreateOraXmlSerializeSizeAssign( tks, eq, sizeExpr ) );
+            return new OraXmlSerializeIndent( ToAtom( tkn, Keyword.No ), ToAtom( tki, Ast.Keyword.Indent ), CreateOraXmlSerializeSizeAssign( tks, eq, sizeExpr ) );
         }
 
         /// <summary>
@@ -81,7 +78,7 @@ namespace Miberia.Ora.Parser
             {
                 return null;
             }
-            return new OraXmlSerializeSizeAssign( ToAtom( tks, Keyword.SIZE ), ToAtom( eq, Operator.EQUAL ), sizeExpr );
+            return new OraXmlSerializeSizeAssign( ToAtom( tks, Keyword.Size ), ToAtom( eq, Operator.Equal ), sizeExpr );
         }
 
         #region JSON
@@ -107,24 +104,24 @@ namespace Miberia.Ora.Parser
         )
         {
             return new OraJsonValueFunction(
-                ToAtom( jsonValueTk, Ast.Keyword.JSON_VALUE ),
-                ToAtom( lpar, Punctuator.L_PAREN ),
+                ToAtom( jsonValueTk, Ast.Keyword.Json_value ),
+                ToAtom( lpar, Miberia.AnsiSql.AST.Punctuator.Lpar ),
                 jsonExpr,
-                ToAtom( formatTk, Keyword.FORMAT ),
-                ToAtom( jsonTk, AnsiSql.AST.Keyword.JSON ),
-                ToAtom( comma, Punctuator.COMMA ),
+                ToAtom( formatTk, Keyword.Format ),
+                ToAtom( jsonTk, AnsiSql.AST.Keyword.Json ),
+                ToAtom( comma, Punctuator.Comma ),
                 jsonPathExpr,
                 returningClause,
                 onErrorClause,
                 onEmptyClause,
                 onMismatchClause.ToSeq(),
-                ToAtom( rpar, Punctuator.R_PAREN )
+                ToAtom( rpar, Miberia.AnsiSql.AST.Punctuator.Rpar )
             );
         }
 
         protected virtual OraJsonValueReturningClause CreateJsonValueReturningClause( Zenletia.Parsers.Coco.Token returningTk, OraJsonValueReturnType returnType, Zenletia.Parsers.Coco.Token asciiTk )
         {
-            return new OraJsonValueReturningClause( ToAtom( returningTk, Keyword.RETURNING ), returnType, ToAtom( asciiTk, Keyword.ASCII ) );
+            return new OraJsonValueReturningClause( ToAtom( returningTk, Keyword.Returning ), returnType, ToAtom( asciiTk, Keyword.Ascii ) );
         }
 
         protected virtual OraJsonValueReturnType CreateJsonValueReturnType( SqlDataType dataType )
@@ -134,12 +131,12 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraJsonValueReturnVarchar CreateJsonValueReturnVarchar( SqlDataType dataType, Zenletia.Parsers.Coco.Token truncate )
         {
-            return new OraJsonValueReturnVarchar( dataType, ToAtom( truncate, AnsiSql.AST.Keyword.TRUNCATE ) );
+            return new OraJsonValueReturnVarchar( dataType, ToAtom( truncate, AnsiSql.AST.Keyword.Truncate ) );
         }
 
         protected virtual OraJsonValueReturnUserDefinedType CreateJsonValueReturnUserDefinedType( SqlDataType dataType, Zenletia.Parsers.Coco.Token usingTk, Zenletia.Parsers.Coco.Token caseTk, Zenletia.Parsers.Coco.Token minus, Zenletia.Parsers.Coco.Token sensitive, Zenletia.Parsers.Coco.Token mapping )
         {
-            return new OraJsonValueReturnUserDefinedType( dataType, ToAtom( usingTk, Keyword.USING ), ToAtom( caseTk, AnsiSql.AST.Keyword.CASE ), ToAtom( minus, Operator.MINUS ), ToAtom( sensitive, AnsiSql.AST.Keyword.SENSITIVE ), ToAtom( mapping, Ast.Keyword.MAPPING ) );
+            return new OraJsonValueReturnUserDefinedType( dataType, ToAtom( usingTk, Keyword.Using ), ToAtom( caseTk, AnsiSql.AST.Keyword.Case ), ToAtom( minus, Operator.Minus ), ToAtom( sensitive, AnsiSql.AST.Keyword.Sensitive ), ToAtom( mapping, Ast.Keyword.Mapping ) );
         }
 
         /// <summary>
@@ -151,7 +148,7 @@ namespace Miberia.Ora.Parser
             return new OraJsonValueOnErrorEmptyClause(
                 ToErrorNullDefaultKeyword( errorNullDefault ),
                 literal,
-                ToAtom( onTk, Keyword.ON ),
+                ToAtom( onTk, Keyword.On ),
                 ToEmptyErrorKeyword( errorTk )
             );
         }
@@ -161,7 +158,7 @@ namespace Miberia.Ora.Parser
             return new OraJsonValueOnErrorEmptyClause(
                 ToErrorNullDefaultKeyword( errorNullDefault ),
                 literal,
-                ToAtom( onTk, Keyword.ON ),
+                ToAtom( onTk, Keyword.On ),
                 ToEmptyErrorKeyword( emptyTk )
             );
         }
@@ -185,7 +182,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraJsonValueOnMismatchClause CreateJsonValueOnMismatchClause( Zenletia.Parsers.Coco.Token ignoreErrorNull, Zenletia.Parsers.Coco.Token onTk, Zenletia.Parsers.Coco.Token mismatchTk, OraJsonValueOnMismatchValues values )
         {
-            return new OraJsonValueOnMismatchClause( ToIgnoreErrorNullKeyword( ignoreErrorNull ), ToAtom( onTk, Keyword.ON ), ToAtom( mismatchTk, Ast.Keyword.MISMATCH ), values );
+            return new OraJsonValueOnMismatchClause( ToIgnoreErrorNullKeyword( ignoreErrorNull ), ToAtom( onTk, Keyword.On ), ToAtom( mismatchTk, Ast.Keyword.Mismatch ), values );
         }
 
         /// <summary>
@@ -194,23 +191,23 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraJsonValueOnMismatchValues CreateJsonValueOnMismatchValues( Zenletia.Parsers.Coco.Token lpar, IList<OraOnMismatchValue> values, IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rpar )
         {
-            return new OraJsonValueOnMismatchValues( ToAtom( lpar, Punctuator.L_PAREN ), ToCommaSeq( values, commas ), ToAtom( rpar, Punctuator.R_PAREN ) );
+            return new OraJsonValueOnMismatchValues( ToAtom( lpar, Miberia.AnsiSql.AST.Punctuator.Lpar ), ToCommaSeq( values, commas ), ToAtom( rpar, Miberia.AnsiSql.AST.Punctuator.Rpar ) );
         }
 
 
         protected virtual OraOnMismatchValue CreateMissingData( Zenletia.Parsers.Coco.Token missing, Zenletia.Parsers.Coco.Token data )
         {
-            return new OraMissingData( ToAtom( missing, Ast.Keyword.MISSING ), ToAtom( data, Keyword.DATA ) );
+            return new OraMissingData( ToAtom( missing, Ast.Keyword.Missing ), ToAtom( data, Keyword.Data ) );
         }
 
         protected virtual OraOnMismatchValue CreateExtraData( Zenletia.Parsers.Coco.Token extra, Zenletia.Parsers.Coco.Token data )
         {
-            return new OraMissingData( ToAtom( extra, Ast.Keyword.EXTRA ), ToAtom( data, Keyword.DATA ) );
+            return new OraMissingData( ToAtom( extra, Ast.Keyword.Extra ), ToAtom( data, Keyword.Data ) );
         }
 
         protected virtual OraOnMismatchValue CreateTypeError( Zenletia.Parsers.Coco.Token type, Zenletia.Parsers.Coco.Token error )
         {
-            return new OraTypeError( ToAtom( type, Keyword.TYPE ), ToAtom( error, Keyword.ERROR ) );
+            return new OraTypeError( ToAtom( type, Keyword.Type ), ToAtom( error, Keyword.Error ) );
         }
 
         /// <summary>
@@ -246,12 +243,12 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraVersionsClause CreateVersionsClause( Zenletia.Parsers.Coco.Token tkversions, Zenletia.Parsers.Coco.Token tkbetween, Zenletia.Parsers.Coco.Token scnOrTimestamp, Choice<SqlMinMaxValueKeyword, SqlExpr> startValue, Zenletia.Parsers.Coco.Token tkand, Choice<SqlMinMaxValueKeyword, SqlExpr> endValue )
         {
-            return new OraVersionsClause( ToAtom( tkversions, Ast.Keyword.VERSIONS ), ToAtom( tkbetween, Keyword.BETWEEN ), ToScnOrTimestampKeyword( scnOrTimestamp ), startValue, ToAtom( tkand, Keyword.AND ), endValue );
+            return new OraVersionsClause( ToAtom( tkversions, Ast.Keyword.Versions ), ToAtom( tkbetween, Keyword.Between ), ToScnOrTimestampKeyword( scnOrTimestamp ), startValue, ToAtom( tkand, Keyword.And ), endValue );
         }
 
         protected virtual OraAggregateClause CreateAggregateClause( Zenletia.Parsers.Coco.Token tkaggregate, Zenletia.Parsers.Coco.Token tkusing, SqlName name )
         {
-            return new OraAggregateClause( ToAtom( tkaggregate, Ast.Keyword.AGGREGATE ), ToAtom( tkusing, Keyword.USING ), name );
+            return new OraAggregateClause( ToAtom( tkaggregate, Ast.Keyword.Aggregate ), ToAtom( tkusing, Keyword.Using ), name );
         }
 
         protected virtual OraAggregateBody CreateAggregateBody( OraAggregateClause aggregateClause )
@@ -261,7 +258,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraStringType CreateStringType( Zenletia.Parsers.Coco.Token tkstring, SqlDataTypeSize size )
         {
-            return new OraStringType( ToAtom( tkstring, Keyword.STRING ), size );
+            return new OraStringType( ToAtom( tkstring, Keyword.String ), size );
         }
 
         protected OraObjectNameKeyword ToObjectNameKeyword( Zenletia.Parsers.Coco.Token alias )
@@ -333,12 +330,12 @@ namespace Miberia.Ora.Parser
             }
             // The synonym name is wrapped as a referenced name, because it points to an existing
             // object rather than declaring one.
-            return new OraDropSynonym( ToAtom( drop, Keyword.DROP ), ToAtom( publicToken, Keyword.PUBLIC ), ToAtom( synonymToken, Keyword.SYNONYM ), ToReferencedName( synonymName ), options.ToSeq() );
+            return new OraDropSynonym( ToAtom( drop, Keyword.Drop ), ToAtom( publicToken, Keyword.Public ), ToAtom( synonymToken, Keyword.Synonym ), ToReferencedName( synonymName ), options.ToSeq() );
         }
 
         protected virtual IOraDropSynonymOption CreateDropSynonymForceOption( Zenletia.Parsers.Coco.Token forceToken )
         {
-            return new OraDropSynonymForceOption( ToAtom( forceToken, Keyword.FORCE ) );
+            return new OraDropSynonymForceOption( ToAtom( forceToken, Keyword.Force ) );
         }
 
         /// <summary>
@@ -374,7 +371,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraJsonObjectFunction CreateJsonObjectFunction( Zenletia.Parsers.Coco.Token jsonObject, Zenletia.Parsers.Coco.Token lpar, OraJsonObjectContent jsonObjectContent, Zenletia.Parsers.Coco.Token rpar )
         {
-            return new OraJsonObjectFunction( ToAtom( jsonObject, Ast.Keyword.JSON_OBJECT ), ToAtom( lpar, Punctuator.L_PAREN ), jsonObjectContent, ToAtom( rpar, Punctuator.R_PAREN ) );
+            return new OraJsonObjectFunction( ToAtom( jsonObject, Ast.Keyword.Json_Object ), ToAtom( lpar, Miberia.AnsiSql.AST.Punctuator.Lpar ), jsonObjectContent, ToAtom( rpar, Miberia.AnsiSql.AST.Punctuator.Rpar ) );
         }
 
         /// <summary>
@@ -383,7 +380,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraJsonObjectContent CreateJsonObjectContent( IOraJsonObjectExpr jsonObjectExpr, OraJsonOnNullClause onNullClause, OraJsonValueReturningClause returningClause, Zenletia.Parsers.Coco.Token strict, OraJsonObjectWithUniqueKeysClause withUniqueKeysClause )
         {
-            return new OraJsonObjectContent( jsonObjectExpr, onNullClause, returningClause, ToAtom( strict, Keyword.STRICT ), withUniqueKeysClause );
+            return new OraJsonObjectContent( jsonObjectExpr, onNullClause, returningClause, ToAtom( strict, Keyword.Strict ), withUniqueKeysClause );
         }
 
         /// <summary>
@@ -405,17 +402,17 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraJsonOnNullClause CreateJsonOnNullClause( Zenletia.Parsers.Coco.Token nullOrAbsent, Zenletia.Parsers.Coco.Token on, Zenletia.Parsers.Coco.Token nullKeyw )
         {
-            return new OraJsonOnNullClause( ToAbsentOrNulllKeyword( nullOrAbsent ), ToAtom( on, Keyword.ON ), ToAtom( nullKeyw, Keyword.NULL ) );
+            return new OraJsonOnNullClause( ToAbsentOrNulllKeyword( nullOrAbsent ), ToAtom( on, Keyword.On ), ToAtom( nullKeyw, Keyword.Null ) );
         }
 
         protected virtual OraJsonPrettyClause CreateJsonPrettyClause( Zenletia.Parsers.Coco.Token pretty )
         {
-            return new OraJsonPrettyClause( ToAtom( pretty, Ast.Keyword.PRETTY ) );
+            return new OraJsonPrettyClause( ToAtom( pretty, Ast.Keyword.Pretty ) );
         }
 
         protected virtual OraJsonObjectReturnVarcharWithTypename CreateJsonObjectReturnVarcharWithTypename( SqlDataType dataType, Zenletia.Parsers.Coco.Token with, Zenletia.Parsers.Coco.Token typeName )
         {
-            return new OraJsonObjectReturnVarcharWithTypename( dataType, ToAtom( with, Keyword.WITH ), ToAtom( typeName, Ast.Keyword.TYPENAME ) );
+            return new OraJsonObjectReturnVarcharWithTypename( dataType, ToAtom( with, Keyword.With ), ToAtom( typeName, Ast.Keyword.Typename ) );
         }
 
         protected virtual OraWildCardEntry CreateWildCardEntry( SqlQualifiedAsterisk id )
@@ -429,12 +426,12 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraKeyValueRegularEntry CreateKeyValueRegularEntry( Zenletia.Parsers.Coco.Token key, SqlLiteralExpr literalExpr, Zenletia.Parsers.Coco.Token value, SqlExpr expr )
         {
-            return new OraKeyValueRegularEntry( ToAtom( key, Keyword.KEY ), literalExpr, ToValueOrIsKeyword( value ), expr );
+            return new OraKeyValueRegularEntry( ToAtom( key, Keyword.Key ), literalExpr, ToValueOrIsKeyword( value ), expr );
         }
 
         protected virtual OraKeyValueRegularEntry CreateKeyValueRegularEntry( Zenletia.Parsers.Coco.Token key, SqlExpr keyExpr, Zenletia.Parsers.Coco.Token value, SqlExpr expr )
         {
-            return new OraKeyValueRegularEntry( ToAtom( key, Keyword.KEY ), keyExpr, ToValueOrIsKeyword( value ), expr );
+            return new OraKeyValueRegularEntry( ToAtom( key, Keyword.Key ), keyExpr, ToValueOrIsKeyword( value ), expr );
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;
@@ -18,15 +17,15 @@ public partial class OraParser : SqlParser
 {
     protected virtual OraExprColonExprRegularEntry CreateExprColonExprRegularEntry(SqlExpr expr1, Token colon, SqlExpr expr2)
     {
-        return new OraExprColonExprRegularEntry(expr1, ToAtom(colon, Sql.Punctuator.COLON), expr2);
+        return new OraExprColonExprRegularEntry(expr1, ToAtom(colon, Sql.Punctuator.Colon), expr2);
     }
 
     protected virtual OraJsonObjectWithUniqueKeysClause CreateJsonObjectWithUniqueKeysClause(Token with, Token unique, Token keys)
     {
         return new OraJsonObjectWithUniqueKeysClause(
             ToWithOrWithoutKeyword(with),
-            ToAtom(unique, Sql.Keyword.UNIQUE),
-            ToAtom(keys, Sql.Keyword.KEYS)
+            ToAtom(unique, Sql.Keyword.Unique),
+            ToAtom(keys, Sql.Keyword.Keys)
         );
     }
 
@@ -34,8 +33,8 @@ public partial class OraParser : SqlParser
     {
         return new OraRegularEntryWithFormatClause(
             regularEntry,
-            ToAtom(format, Sql.Keyword.FORMAT),
-            ToAtom(json, Sql.Keyword.JSON)
+            ToAtom(format, Sql.Keyword.Format),
+            ToAtom(json, Sql.Keyword.Json)
         );
     }
 
@@ -63,7 +62,7 @@ public partial class OraParser : SqlParser
             keyword = (OraStrictLaxKeyword?)mapper.GetKeyword<StrictLaxKeyword>(strictLaxKeyword, name);
         }
 
-        return new OraIsJsonExpr(left, ToAtom(isToken, Sql.Keyword.IS), ToAtom(notToken, Sql.Keyword.NOT), ToAtom(jsonToken, Sql.Keyword.JSON), formatJson, keyword, withUniqueKeys);
+        return new OraIsJsonExpr(left, ToAtom(isToken, Sql.Keyword.Is), ToAtom(notToken, Sql.Keyword.Not), ToAtom(jsonToken, Sql.Keyword.Json), formatJson, keyword, withUniqueKeys);
     }
 
     /// <summary>
@@ -73,8 +72,8 @@ public partial class OraParser : SqlParser
     protected virtual OraFormatJson CreateFormatJson(Token format, Token json)
     {
         return new OraFormatJson(
-            ToAtom(format, Sql.Keyword.FORMAT),
-            ToAtom(json, Sql.Keyword.JSON),
+            ToAtom(format, Sql.Keyword.Format),
+            ToAtom(json, Sql.Keyword.Json),
             Option.Empty
         );
     }
@@ -85,16 +84,16 @@ public partial class OraParser : SqlParser
     protected virtual OraFormatJson CreateFormatOson(Token format, Token oson)
     {
         return new OraFormatJson(
-            ToAtom(format, Sql.Keyword.FORMAT),
+            ToAtom(format, Sql.Keyword.Format),
             Option.Empty,
-            ToAtom(oson, Keyword.OSON)
+            ToAtom(oson, Keyword.Oson)
         );
     }
 
     protected virtual OraJsonObjectAsteriskExpr CreateJsonObjectAsteriskExpr(Token asterisk)
     {
         return new OraJsonObjectAsteriskExpr(
-            ToAtom(asterisk, Sql.Punctuator.ASTERISK)
+            ToAtom(asterisk, Miberia.AnsiSql.AST.Punctuator.Pointer)
         );
     }
 
@@ -116,16 +115,16 @@ public partial class OraParser : SqlParser
     )
     {
         return new OraJsonArrayAggFunction(
-            ToAtom(jsonArrayAgg, Keyword.JSON_ARRAYAGG),
-            ToAtom(lpar, Sql.Punctuator.LPAR),
+            ToAtom(jsonArrayAgg, Keyword.Json_Arrayagg),
+            ToAtom(lpar, Sql.Punctuator.Lpar),
             expr,
-            ToAtom(format, Sql.Keyword.FORMAT),
-            ToAtom(json, Sql.Keyword.JSON),
+            ToAtom(format, Sql.Keyword.Format),
+            ToAtom(json, Sql.Keyword.Json),
             orderBy,
             onNullClause,
             returningClause,
-            ToAtom(strict, Sql.Keyword.STRICT),
-            ToAtom(rpar, Sql.Punctuator.RPAR)
+            ToAtom(strict, Sql.Keyword.Strict),
+            ToAtom(rpar, Sql.Punctuator.Rpar)
         );
     }
 
@@ -141,21 +140,21 @@ public partial class OraParser : SqlParser
     )
     {
         return new OraJsonObjectAggFunction(
-            ToAtom(jsonObjectAgg, Keyword.JSON_OBJECTAGG),
-            ToAtom(lpar, Sql.Punctuator.LPAR),
+            ToAtom(jsonObjectAgg, Keyword.Json_Objectagg),
+            ToAtom(lpar, Sql.Punctuator.Lpar),
             entry,
             onNullClause,
             returningClause,
-            ToAtom(strict, Sql.Keyword.STRICT),
+            ToAtom(strict, Sql.Keyword.Strict),
             withUniqueKeysClause,
-            ToAtom(rpar, Sql.Punctuator.RPAR)
+            ToAtom(rpar, Sql.Punctuator.Rpar)
         );
     }
 
     protected virtual OraModelClause CreateModelClause(Token tkoModel, OraCellReferenceOptions? cellReferenceOptions, OraReturnRowClause? returnRowClause, OraReferenceModel? referenceModel, OraMainModel mainModel)
     {
         return new OraModelClause(
-            ToAtom(tkoModel, Keyword.MODEL),
+            ToAtom(tkoModel, Keyword.Model),
             cellReferenceOptions,
             returnRowClause,
             referenceModel,
@@ -166,7 +165,7 @@ public partial class OraParser : SqlParser
     protected virtual OraMainModel CreateMainModel(Token tkoMain, SqlName? name, OraModelColumnClauses modelColumnClauses, OraCellReferenceOptions? cellReferenceOptions, OraModelRulesClause? modelRulesClause)
     {
         return new OraMainModel(
-            ToAtom(tkoMain, Keyword.MAIN),
+            ToAtom(tkoMain, Keyword.Main),
             name,
             modelColumnClauses,
             cellReferenceOptions,
@@ -177,8 +176,8 @@ public partial class OraParser : SqlParser
     protected virtual OraPartitionByExpression CreatePartitionByExpression(Token tkoPartition, Token tkoBy, SqlExpr parenthesizedExpr)
     {
         return new OraPartitionByExpression(
-            ToAtom(tkoPartition, Sql.Keyword.PARTITION),
-            ToAtom(tkoBy, Sql.Keyword.BY),
+            ToAtom(tkoPartition, Sql.Keyword.Partition),
+            ToAtom(tkoBy, Sql.Keyword.By),
             parenthesizedExpr
         );
     }
@@ -187,10 +186,10 @@ public partial class OraParser : SqlParser
     {
         return new OraModelColumnClauses(
             partitionByExpr,
-            ToAtom(tkoDimension, Keyword.DIMENSION),
-            ToAtom(tkoBy, Sql.Keyword.BY),
+            ToAtom(tkoDimension, Keyword.Dimension),
+            ToAtom(tkoBy, Sql.Keyword.By),
             parenthesizedExprDimensions,
-            ToAtom(tkoMeasures, Keyword.MEASURES),
+            ToAtom(tkoMeasures, Keyword.Measures),
             parenthesizedExprMeasures
         );
     }
@@ -203,16 +202,16 @@ public partial class OraParser : SqlParser
     {
         return new OraModelRulesClause(
             modelRulesClauseRules,
-            ToAtom(lpar, Sql.Punctuator.LPAR),
+            ToAtom(lpar, Sql.Punctuator.Lpar),
             ToCommaSeq(items, commas),
-            ToAtom(rpar, Sql.Punctuator.RPAR)
+            ToAtom(rpar, Sql.Punctuator.Rpar)
         );
     }
 
     protected virtual OraModelRulesClauseRules CreateModelRulesClauseRules(Token tkRules, OraUpdateUpsertAll? updateUpsert, OraAutomaticSequentialOrder? automaticSequential, OraModelIterateClause? modelIterateClause)
     {
         return new OraModelRulesClauseRules(
-            ToAtom(tkRules, Keyword.RULES),
+            ToAtom(tkRules, Keyword.Rules),
             updateUpsert,
             automaticSequential,
             modelIterateClause
@@ -225,7 +224,7 @@ public partial class OraParser : SqlParser
             updateUpsert,
             cellAssignment,
             orderByClause,
-            ToAtom(assign, Sql.Operator.ASSIGN),
+            ToAtom(assign, Sql.Operator.Assign),
             expr
         );
     }
@@ -237,9 +236,9 @@ public partial class OraParser : SqlParser
         // reproduced from this node.
         return new OraCellAssignment(
             measureColumn,
-            ToAtom(lbracket, Sql.Punctuator.LBRACK),
+            ToAtom(lbracket, Miberia.AnsiSql.AST.Punctuator.Lbracket),
             items.ToSeq(),
-            ToAtom(rbracket, Sql.Punctuator.RBRACK)
+            ToAtom(rbracket, Miberia.AnsiSql.AST.Punctuator.Rbracket)
         );
     }
 
@@ -256,10 +255,10 @@ public partial class OraParser : SqlParser
     protected virtual OraModelIterateClause CreateModelIterateClause(Token tkIterate, Token lpar, SqlExpr number, Token rpar, OraUntilCondition untilCondition)
     {
         return new OraModelIterateClause(
-            ToAtom(tkIterate, Keyword.ITERATE),
-            ToAtom(lpar, Sql.Punctuator.LPAR),
+            ToAtom(tkIterate, Keyword.Iterate),
+            ToAtom(lpar, Sql.Punctuator.Lpar),
             number,
-            ToAtom(rpar, Sql.Punctuator.RPAR),
+            ToAtom(rpar, Sql.Punctuator.Rpar),
             untilCondition
         );
     }
@@ -267,19 +266,19 @@ public partial class OraParser : SqlParser
     protected virtual OraUntilCondition CreateUntilCondition(Token tkUntil, Token lpar, SqlExpr condition, Token rpar)
     {
         return new OraUntilCondition(
-            ToAtom(tkUntil, Sql.Keyword.UNTIL),
-            ToAtom(lpar, Sql.Punctuator.LPAR),
+            ToAtom(tkUntil, Sql.Keyword.Until),
+            ToAtom(lpar, Sql.Punctuator.Lpar),
             condition,
-            ToAtom(rpar, Sql.Punctuator.RPAR)
+            ToAtom(rpar, Sql.Punctuator.Rpar)
         );
     }
 
     protected virtual OraReturnRowClause CreateReturnRowClause(Token tkReturn, Token updatedAll, Token tkRows)
     {
         return new OraReturnRowClause(
-            ToAtom(tkReturn, Sql.Keyword.RETURN),
+            ToAtom(tkReturn, Sql.Keyword.Return),
             ToUpdatedAllKeyword(updatedAll),
-            ToAtom(tkRows, Sql.Keyword.ROWS)
+            ToAtom(tkRows, Sql.Keyword.Rows)
         );
     }
 
@@ -303,7 +302,7 @@ public partial class OraParser : SqlParser
         return new OraUpdatedAllKeyword(
             token.val,
             mapper.GetKeyword<UpdatedAll>(token, name),
-            CreateAtomMetadata(token, ref metadata));
+            ref CreateAtomMetadata(token, ref metadata));
     }
 
     protected virtual IOraCreatePackageStart CreateCreatePackageStart
@@ -323,21 +322,21 @@ public partial class OraParser : SqlParser
         // specification node.
         if(body != null)
             return new OraCreatePackageBodyStart(
-            ToAtom(create, Sql.Keyword.CREATE),
+            ToAtom(create, Sql.Keyword.Create),
             replaceClause,
             ToOraNonEditionableKeyword(editionable),
-            ToAtom(package, Keyword.PACKAGE),
-            ToAtom(body, Keyword.BODY),
+            ToAtom(package, Keyword.Package),
+            ToAtom(body, Keyword.Body),
             ifNotExists,
             packageName,
             sharingClause
         );
         else
             return new OraCreatePackageStart(
-                ToAtom(create, Sql.Keyword.CREATE),
+                ToAtom(create, Sql.Keyword.Create),
                 replaceClause,
                 ToOraNonEditionableKeyword(editionable),
-                ToAtom(package, Keyword.PACKAGE),
+                ToAtom(package, Keyword.Package),
                 ifNotExists,
                 packageName,
                 sharingClause
@@ -357,7 +356,7 @@ public partial class OraParser : SqlParser
     {
         return new OraCreatePackageBlockEnd(
             initializeSection,
-            ToAtom(end, Sql.Keyword.END),
+            ToAtom(end, Sql.Keyword.End_),
             packageName
         );
     }

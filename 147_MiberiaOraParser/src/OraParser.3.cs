@@ -1,6 +1,5 @@
 using Miberia.Oracle.Sql.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.Coco;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -16,9 +15,7 @@ using SqlConstraintNameDefinition = Miberia.AnsiSql.AST.SqlConstraintNameDefinit
 using SqlReferentialConstraintDefinition = Miberia.AnsiSql.AST.SqlReferentialConstraintDefinition;
 using SqlColumnConstraint = Miberia.AnsiSql.AST.SqlColumnConstraint;
 using SqlTableConstraintDefinition = Miberia.AnsiSql.AST.SqlTableConstraintDefinition;
-using SqlPartitionKeyValue = Miberia.AnsiSql.AST.SqlPartitionKeyValue;
-using SqlSubpartitionList = Miberia.AnsiSql.AST.SqlSubpartitionList;
-using SqlPartitioningClause = Miberia.AnsiSql.AST.SqlPartitioningClause;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -29,14 +26,14 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraScopeIs CreateScopeIs(Token sc, Token iis, SqlName nm)
         {
-            return new OraScopeIs(ToAtom(sc, AnsiSql.AST.Keyword.SCOPE), ToAtom(iis, AnsiSql.AST.Keyword.IS), nm);
+            return new OraScopeIs(ToAtom(sc, AnsiSql.AST.Keyword.Scope), ToAtom(iis, AnsiSql.AST.Keyword.Is), nm);
         }
 
         protected virtual OraWithRowID
             CreateWithRowID(Token with, Token rowid)
         {
-            return new OraWithRowID(ToAtom(with, AnsiSql.AST.Keyword.WITH)
-                                    , ToAtom(rowid, Ast.Keyword.ROW_ID));
+            return new OraWithRowID(ToAtom(with, AnsiSql.AST.Keyword.With)
+                                    , ToAtom(rowid, Ast.Keyword.Rowid));
         }
 
         /// <summary>
@@ -49,7 +46,7 @@ namespace Miberia.Ora.Parser
                                      OraConstraintState constraintState)
         {
             return new OraConstraintReferences(
-                constraintNameDefinition: constraintNameDefinition,
+                constraintName: constraintNameDefinition,
                 referencesClause: referencesClause,
                 constraintState: constraintState);
         }
@@ -63,11 +60,11 @@ namespace Miberia.Ora.Parser
                                         SqlName id, Token rpar, Token iis, SqlName scopetable)
         {
             return new OraScopeForConstraint(
-                            ToAtom(scope, Keyword.SCOPE),
-                            ToAtom(tfor, Keyword.FOR),
-                            ToAtom(lpar, Punctuator.LP), id,
-                            ToAtom(rpar, Punctuator.RP),
-                            ToAtom(iis, Keyword.IS),
+                            ToAtom(scope, Keyword.Scope),
+                            ToAtom(tfor, Keyword.For),
+                            ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), id,
+                            ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                            ToAtom(iis, Keyword.Is),
                             scopetable
                 );
         }
@@ -78,11 +75,11 @@ namespace Miberia.Ora.Parser
             CreateRefConstraint(Token tref, Token lpar, SqlName id, Token rpar, Token with, Token rowid)
         {
             return new OraRefConstraint(
-                            ToAtom(tref, Keyword.REF),
-                            ToAtom(lpar, Punctuator.LP), id,
-                            ToAtom(rpar, Punctuator.RP),
-                            ToAtom(with, Keyword.WITH),
-                            ToAtom(rowid, Ast.Keyword.ROW_ID)
+                            ToAtom(tref, Keyword.Ref),
+                            ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), id,
+                            ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                            ToAtom(with, Keyword.With),
+                            ToAtom(rowid, Ast.Keyword.Rowid)
                     );
         }
         /// <summary>
@@ -95,9 +92,9 @@ namespace Miberia.Ora.Parser
         {
 
             return new OraForeignKeyConstraint(
-                        constraintNameDefinition: constraintNameDefinition,
-                        referentialConstraintDefinition: referentialConstraintDefinition,
-                        constraintState: constraintState);
+                        constraintName: constraintNameDefinition,
+                        referentialConstraint: referentialConstraintDefinition,
+                        state: constraintState);
         }
 
         /// <summary>
@@ -112,8 +109,8 @@ namespace Miberia.Ora.Parser
         {
             return new OraTableCompression(
                 rowColumn:ToRowColumnKeyword(rowColumn),
-                store: ToAtom(store, Ast.Keyword.STORE),
-                compress: ToCompressNoCompressKeyword(compress),
+                store: ToAtom(store, Ast.Keyword.Store),
+                compressNoCompress: ToCompressNoCompressKeyword(compress),
                 tableCompressionOptions: tableCompressionOptions.ToSeq());
         }
 
@@ -127,9 +124,9 @@ namespace Miberia.Ora.Parser
                                                             Token highOrLow )
         {
             return new OraColumnCompressForType(
-                forToken:ToAtom(forToken,AnsiSql.AST.Keyword.FOR),
-                forCompresskeyword : ToForCompressKeyword(forCompresskeyword),
-                highOrLow: ToHighOrLowKeyword( highOrLow)
+                For:ToAtom(forToken,AnsiSql.AST.Keyword.For),
+                ForCompressKeywordCKeyword : ToForCompressKeyword(forCompresskeyword),
+                HighOrLowKeyw: ToHighOrLowKeyword( highOrLow)
             );
         }
 
@@ -143,10 +140,10 @@ namespace Miberia.Ora.Parser
                                                         Token locking)
         {
             return new OraColumnCompressRowLevelLocking(
-                            no:ToAtom(no,AnsiSql.AST.Keyword.NO),
-                            row:ToAtom(row,AnsiSql.AST.Keyword.ROW),
-                            level:ToAtom(level,AnsiSql.AST.Keyword.LEVEL),
-                            locking:ToAtom(locking,Ast.Keyword.LOCKING));
+                            No:ToAtom(no,AnsiSql.AST.Keyword.No),
+                            Row:ToAtom(row,AnsiSql.AST.Keyword.Row),
+                            Level:ToAtom(level,AnsiSql.AST.Keyword.Level),
+                            Locking:ToAtom(locking,Ast.Keyword.Locking));
         }
 
         /// <summary>
@@ -170,9 +167,9 @@ namespace Miberia.Ora.Parser
                 // The keyword is resolved through the mapper by the RowColumn type name, so the
                 // token text must match one of that type's members.
                 var symTokRowColumn = mapper.GetKeyword<Ast.RowColumn>(token, kwname);
-                return new OraRowColumnKeyword(tok: token.val,
-                                        symtok: symTokRowColumn,
-                                        metadata: CreateAtomMetadata(token, out metaSym));
+                return new OraRowColumnKeyword(text: token.val,
+                                        kind: symTokRowColumn,
+                                        md: ref CreateAtomMetadata(token, out metaSym));
             }
             return null;
         }
@@ -192,7 +189,7 @@ namespace Miberia.Ora.Parser
                                         OraInmemoryAttributesOptions inmemoryAttributesOptions)
         {
             return new OraInmemoryAttributes(
-                    inmemory: ToAtom(inmemory, Ast.Keyword.INMEMORY),
+                    inmemory: ToAtom(inmemory, Ast.Keyword.Inmemory),
                     inmemoryAttributesOptions: inmemoryAttributesOptions);
         }
         /// <summary>
@@ -200,26 +197,26 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraNoInmemory  CreateNoInmemory(Token keyn, Token keyim)
         {
-            return new OraNoInmemory(no: ToAtom(keyn,AnsiSql.AST.Keyword.NO),
-                                        inmemory:ToAtom(keyim,Ast.Keyword.INMEMORY));
+            return new OraNoInmemory(no: ToAtom(keyn,AnsiSql.AST.Keyword.No),
+                                        inmemory:ToAtom(keyim,Ast.Keyword.Inmemory));
         }
 
         protected virtual OraInmemoryColumItem
             CreateInmemoryColumnItem(OraInmemoryOrNoInmemory inmemoryOrNoInmemory,
                                         OraInmemoryColumns inmemoryColumns)
         {
-            return new OraInmemoryColumItem(inmemoryOrNoInmemory: inmemoryOrNoInmemory,
-                    inmemoryColumns: inmemoryColumns);
+            return new OraInmemoryColumItem(inMemoryOrNoInMemory: inmemoryOrNoInmemory,
+                    columns: inmemoryColumns);
         }
         protected virtual OraInmemoryColumns
             CreateInmemoryColumns(Token lp, IList<SqlName> cols, IList<Token> comma, Token rp)
-            => new OraInmemoryColumns(lp: ToAtom(lp, Punctuator.LP),
-                                        cols: ToCommaSeq(cols, comma),
-                                        rp: ToAtom(rp, Punctuator.RP));
+            => new OraInmemoryColumns(lpar: ToAtom(lp, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                                        columns: ToCommaSeq(cols, comma),
+                                        rpar: ToAtom(rp, Miberia.AnsiSql.AST.Punctuator.Rpar));
         protected virtual OraColumnInlineConstraint
             CreateInlineConstraint(SqlColumnConstraint columnConstraint, OraConstraintState constraintState)
         {
-            return new OraColumnInlineConstraint(columnConstraint: columnConstraint, constraintState: constraintState);
+            return new OraColumnInlineConstraint(columnConstraint: columnConstraint, state: constraintState);
         }
 
         /// <summary>
@@ -231,9 +228,9 @@ namespace Miberia.Ora.Parser
                                 Token precheckState)
         {
             return new OraColumnOutOfLineConstraint(
-                tableConstraintDefinition: tableConstraintDefinition,
-                constraintState: constraintState,
-                precheckState: ToOraPrecheckOrNoPrecheckKeyword(precheckState));
+                constraint: tableConstraintDefinition,
+                state: constraintState,
+                prechekOrNoPrecheck: ToOraPrecheckOrNoPrecheckKeyword(precheckState));
         }
 
         protected virtual OraSupplementalLoggingProps
@@ -243,9 +240,9 @@ namespace Miberia.Ora.Parser
                                                     OraSupplementalIdKeyClause sikc)
         {
             return new OraSupplementalLoggingProps(
-                        supplementlog: ToAtom(spp, Ast.Keyword.SUPPLEMENTAL_LOG),
-                        log: ToAtom(lg, AnsiSql.AST.Keyword.LOG),
-                        loggingOption:slgc!=null? (Choice<OraSupplementalLogGrpClause, OraSupplementalIdKeyClause>)slgc: sikc);
+                        supplemental: ToAtom(spp, Miberia.Ora.Sql.Ast.Keyword.Supplemental),
+                        log: ToAtom(lg, AnsiSql.AST.Keyword.Log),
+                        supplementalLogDescription:slgc!=null? (Choice<OraSupplementalLogGrpClause, OraSupplementalIdKeyClause>)slgc: sikc);
         }
         protected virtual OraSupplementalLogGrpClause
                     CreateSupplementalLogGrpClause(Token group,
@@ -257,12 +254,12 @@ namespace Miberia.Ora.Parser
                                                     Token always)
         {
             return new OraSupplementalLogGrpClause(
-                        group: ToAtom(group, AnsiSql.AST.Keyword.GROUP),
-                        name: name,
-                        lpar: ToAtom(lpar, Punctuator.LP),
-                        columnNoLogs: ToCommaSeq(columnNoLogs, commas),
-                        rpar: ToAtom(rpar, Punctuator.RP),
-                        always: ToAtom(always, Keyword.ALWAYS));
+                        group: ToAtom(group, AnsiSql.AST.Keyword.Group),
+                        groupName: name,
+                        lpar: ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                        columnsSequence: ToCommaSeq(columnNoLogs, commas),
+                        rpar: ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                        always: ToAtom(always, Keyword.Always));
         }
 
         /// <summary>
@@ -272,8 +269,8 @@ namespace Miberia.Ora.Parser
         protected virtual SqlUniqueSpecification
             CreateUniqueIndexSpecification(Token unique, Token index)
         {
-            return new OraUniqueIndex(ToAtom(unique, AnsiSql.AST.Keyword.UNIQUE),
-                                        ToAtom(index, AnsiSql.AST.Keyword.INDEX));
+            return new OraUniqueIndex(ToAtom(unique, AnsiSql.AST.Keyword.Unique),
+                                        ToAtom(index, AnsiSql.AST.Keyword.Index));
         }
 
         /// <summary>
@@ -283,15 +280,15 @@ namespace Miberia.Ora.Parser
         protected virtual SqlUniqueSpecification
             CreateSystemGeneratedSpecification(Token tksys, Token tkgen)
         {
-            return new OraSystemGenerated(ToAtom(tksys, AnsiSql.AST.Keyword.SYSTEM)
-                                            , ToAtom(tkgen, Keyword.GENERATED));
+            return new OraSystemGenerated(ToAtom(tksys, AnsiSql.AST.Keyword.System)
+                                            , ToAtom(tkgen, Keyword.Generated));
         }
         protected virtual OraOidClause
             CreateOidClause(Token tkobj, Token tkiden, Token tkis, SqlUniqueSpecification us)
         {
-            return new OraOidClause(ToAtom(tkobj, AnsiSql.AST.Keyword.OBJECT),
-                                        ToAtom(tkiden, Ast.Keyword.OIDENTIFIER),
-                                        ToAtom(tkis, AnsiSql.AST.Keyword.IS),
+            return new OraOidClause(ToAtom(tkobj, AnsiSql.AST.Keyword.Object),
+                                        ToAtom(tkiden, Miberia.Ora.Sql.Ast.Keyword.Identifier),
+                                        ToAtom(tkis, AnsiSql.AST.Keyword.Is),
                                         us);
         }
 
@@ -301,17 +298,17 @@ namespace Miberia.Ora.Parser
         protected virtual OraOidIndexClause
             CreateOidIndexClause(Token tkoi, SqlName indexname, Token lpar, IList<SqlClause> items, Token rpar)
         {
-            return new OraOidIndexClause(ToAtom(tkoi, Ast.Keyword.OIDINDEX),
+            return new OraOidIndexClause(ToAtom(tkoi, Ast.Keyword.Oidindex),
                                     indexname,
-                                    ToAtom(lpar, Punctuator.LP),
+                                    ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                     items.ToSeq(),
-                                    ToAtom(rpar, Punctuator.RP));
+                                    ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraXmlTypeWithStorage
             CreateXmlTypeWithStorage(Token xmlt, OraXMLTypeStorage xmlts)
         {
-            return new OraXmlTypeWithStorage(ToAtom(xmlt, Ast.Keyword.XMLTYPE),
+            return new OraXmlTypeWithStorage(ToAtom(xmlt, Ast.Keyword.XMLType),
                                     xmlts);
         }
 
@@ -330,7 +327,7 @@ namespace Miberia.Ora.Parser
                     OraPhysicalAndTableProperties pandtp
             )
         {
-            return new OraObjectTable(ToAtom(of, AnsiSql.AST.Keyword.OF),
+            return new OraObjectTable(ToAtom(of, AnsiSql.AST.Keyword.Of),
                                         objectType,
                                         tel,
                                         ocr,
@@ -356,16 +353,16 @@ namespace Miberia.Ora.Parser
                                         OraPhysicalAndTableProperties pandtp)
         {
             return new OraXmlTypeTable(
-                                        of: ToAtom(of, AnsiSql.AST.Keyword.OF),
-                                        xmltype: ToAtom(xmlt,Ast.Keyword.XMLTYPE),
-                                        tableElements: tel,
+                                        of: ToAtom(of, AnsiSql.AST.Keyword.Of),
+                                        xMLType: ToAtom(xmlt,Ast.Keyword.XMLType),
+                                        objectProperties: tel,
                                         xmlTypeWithStorage:xmlws,
-                                        xmlTypeSchemaSpec:xmlschemaspec,
-                                        xmlTypeVirtualColumns: xmltvc,
-                                        tableOnCommitRows:ocr,
+                                        xmlSchemaSpec:xmlschemaspec,
+                                        virtualColumns: xmltvc,
+                                        commitRows:ocr,
                                         oidClause: oc,
                                         oidIndexClause: oic,
-                                        physicalAndTableProperties: pandtp);
+                                        physicalAndTableProperty: pandtp);
         }
         /// <summary>
         /// A column name followed by NO LOG inside a supplemental log group.
@@ -375,8 +372,8 @@ namespace Miberia.Ora.Parser
         {
             return new OraColumnNoLog(
                             columnName: name,
-                            no: ToAtom(no, AnsiSql.AST.Keyword.NO),
-                            log: ToAtom(log, AnsiSql.AST.Keyword.LOG));
+                            no: ToAtom(no, AnsiSql.AST.Keyword.No),
+                            log: ToAtom(log, AnsiSql.AST.Keyword.Log));
 
         }
         protected virtual OraSupplementalIdKeyClause
@@ -385,11 +382,11 @@ namespace Miberia.Ora.Parser
         {
 
             var supp = new OraSupplementalIdKeyClause(
-                            data: ToAtom(dt, AnsiSql.AST.Keyword.DATA),
-                            lpar: ToAtom(lpar, Punctuator.LP),
-                            items: ToCommaSeq(items, commas),
-                            rpar: ToAtom(rpar, Punctuator.RP),
-                            columns: ToAtom(clm, AnsiSql.AST.Keyword.COLUMNS));
+                            data: ToAtom(dt, AnsiSql.AST.Keyword.Data),
+                            lpar: ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                            supplementalIdKey: ToCommaSeq(items, commas),
+                            rpar: ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                            columns: ToAtom(clm, AnsiSql.AST.Keyword.Columns));
 
             return supp;
         }
@@ -401,22 +398,22 @@ namespace Miberia.Ora.Parser
             // first non-null argument is stored, and if all three are null the foreign key branch
             // stores null.
             return new OraAllPrimaryUniqueForeignItem(
-                            ak != null ? (Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey>)ToAtom(ak, AnsiSql.AST.Keyword.ALL) :
+                            ak != null ? (Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey>)ToAtom(ak, AnsiSql.AST.Keyword.All) :
                             (us != null ? (Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey>)us : fk));
         }
 
         protected virtual OraForeignKey
             CreateForeignKey(Token fr, Token kk)
         {
-            return new OraForeignKey(ToAtom(fr, AnsiSql.AST.Keyword.FOREIGN),
-                                        ToAtom(kk, AnsiSql.AST.Keyword.KEY));
+            return new OraForeignKey(ToAtom(fr, AnsiSql.AST.Keyword.Foreign),
+                                        ToAtom(kk, AnsiSql.AST.Keyword.Key));
         }
 
         /// <summary>
         /// The second token is mapped as KEEP, NONE or DEFAULT despite its parameter name.
         /// </summary>
         protected virtual OraCellFlashCache CreateCellFlashCache(Token cell, Token tdefault)
-            => new OraCellFlashCache(ToAtom(cell, Ast.Keyword.CELL_FLASH_CACHE),
+            => new OraCellFlashCache(ToAtom(cell, Ast.Keyword.Cell_Flash_Cache),
                                         ToKeepNoneDefaultKeyword(tdefault));
         /// <summary>
         /// EVALUATION USING is followed by one edition option: current, null or named edition.
@@ -425,17 +422,17 @@ namespace Miberia.Ora.Parser
                     Token usingToken,
                     OraEvaluationEditionOption evaluationEditionOption)
             => new OraEvaluationEditionClause(
-                ToAtom(evaluate, Ast.Keyword.EVALUATION),
-                ToAtom(usingToken, AnsiSql.AST.Keyword.USING),
+                ToAtom(evaluate, Miberia.Ora.Sql.Ast.Keyword.Evaluate),
+                ToAtom(usingToken, AnsiSql.AST.Keyword.Using),
                 evaluationEditionOption);
         protected virtual OraCurrentEdition CreateCurrentEdition(Token current, Token edition)
-            => new OraCurrentEdition(ToAtom(current, AnsiSql.AST.Keyword.CURRENT),
-                ToAtom(edition, Ast.Keyword.EDITION));
+            => new OraCurrentEdition(ToAtom(current, AnsiSql.AST.Keyword.Current),
+                ToAtom(edition, Ast.Keyword.Edition));
         protected virtual OraNullEdition CreateNullEdition(Token nullToken, Token edition)
-            => new OraNullEdition(ToAtom(nullToken, AnsiSql.AST.Keyword.NULL),
-                    ToAtom(edition, Ast.Keyword.EDITION));
+            => new OraNullEdition(ToAtom(nullToken, AnsiSql.AST.Keyword.Null),
+                    ToAtom(edition, Ast.Keyword.Edition));
         protected virtual OraNamedEdition CreateNamedEdition(Token edition, SqlName name)
-            => new OraNamedEdition(ToAtom(edition, Ast.Keyword.EDITION), name);
+            => new OraNamedEdition(ToAtom(edition, Ast.Keyword.Edition), name);
 
 
         /// <summary>
@@ -452,8 +449,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraUnusableBefore CreateUnusableBefore(Token unusable, Token before, OraEvaluationEditionOption option)
             => new OraUnusableBefore(
-                    ToAtom(unusable, Ast.Keyword.UNUSABLE),
-                    ToAtom(before, AnsiSql.AST.Keyword.BEFORE),
+                    ToAtom(unusable, Ast.Keyword.Unusable),
+                    ToAtom(before, AnsiSql.AST.Keyword.Before),
                     option);
     }
 }

@@ -25,7 +25,7 @@ namespace Miberia.Ora.Parser
       {
         var c = s.CreateCursor();
         var root = c.RootIndex;
-        if (c.MoveNextMatch(Tokens._PARENT))
+        if ((c.MoveNext() && MλMatch(c.Value, Tokens._PARENT)))
         {
           Token parentKeyword = c.Value;
           c.Save();
@@ -37,7 +37,7 @@ namespace Miberia.Ora.Parser
           }
           // When the name fails, the rollback undoes the span opened after PARENT. The reset below
           // then also gives back the PARENT keyword itself.
-          if (!parentTable.MatchFail())
+          if (!parentTable.MλIsFail())
           {
             c.Sync();
             c.Commit();
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Parser
         }
         // MatchFail is checked rather than null, so a result is treated as a match only when it
         // passes MatchFail.
-        if (!asqhash.MatchFail())
+        if (!asqhash.MλIsFail())
         {
           c.Sync();
           c.Commit();
@@ -94,7 +94,7 @@ namespace Miberia.Ora.Parser
           Ast.OraRelationalTable r = RelationalTable(in span);
           tblhash = r;
         }
-        if (!tblhash.MatchFail())
+        if (!tblhash.MλIsFail())
         {
           c.Sync();
           c.Commit();
@@ -115,7 +115,7 @@ namespace Miberia.Ora.Parser
           Ast.OraXmlTypeTable r = XMLTable(in span);
           xmltable = r;
         }
-        if (!xmltable.MatchFail())
+        if (!xmltable.MλIsFail())
         {
           c.Sync();
           c.Commit();
@@ -136,7 +136,7 @@ namespace Miberia.Ora.Parser
           Ast.OraObjectTable r = ObjectTable(in span);
           objtable = r;
         }
-        if (!objtable.MatchFail())
+        if (!objtable.MλIsFail())
         {
           c.Sync();
           c.Commit();
@@ -160,7 +160,7 @@ namespace Miberia.Ora.Parser
       {
         var c = s.CreateCursor();
         var root = c.RootIndex;
-        if (c.MoveNextMatch(Tokens._LPAR))
+        if ((c.MoveNext() && MλMatch(c.Value, Tokens._LPAR)))
         {
           Token lpar = c.Value;
           c.Save();
@@ -171,14 +171,14 @@ namespace Miberia.Ora.Parser
           // Each element is parsed by FirstTableElement, and the separators are collected into sep
           // so the node can keep them.
           bool? matched = Seq<ISqlTableElement, OraParser>(this, ref span, (p, s2) => p.FirstTableElement(ref s2), Tokens._COMMA, ref tables, ref sep, false, 1, int.MaxValue);
-          if (!matched.MatchFail())
+          if (!matched.MλIsFail())
           {
             c.Sync();
             c.Commit();
             // The element list has already been committed at this point. If the closing
             // parenthesis is missing, control still falls through to Reset(root), and the method
             // returns null, not a partial table.
-            if (c.MoveNextMatch(Tokens._RPAR))
+            if ((c.MoveNext() && MλMatch(c.Value, Tokens._RPAR)))
             {
               Token rpar = c.Value;
 
@@ -191,7 +191,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraBlockchainTableClause r = BlockchainTableClause(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -212,7 +212,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraRelationalTableDefaultCollation r = DefaultCollationName(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraTableOnCommitDefinition r = OnCommitDefinition(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -250,7 +250,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraTableOnCommitRows r = OnCommitRows(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -269,7 +269,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraUsageQueue r = UsageQueue(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -288,7 +288,7 @@ namespace Miberia.Ora.Parser
                 c.Save();
                 Fragment<Token> span0 = c.CreateFragment();
                 Ast.OraPhysicalAndTableProperties r = PhysicalAndTableProperties(in span0);
-                if (!r.MatchFail())
+                if (!r.MλIsFail())
                 {
                   c.Sync();
                   c.Commit();
@@ -323,7 +323,7 @@ namespace Miberia.Ora.Parser
       {
         var c = s.CreateCursor();
         var root = c.RootIndex;
-        if (c.MoveNextMatch(Tokens._OF))
+        if ((c.MoveNext() && MλMatch(c.Value, Tokens._OF)))
         {
           Token of_ = c.Value;
           c.Save();
@@ -333,7 +333,7 @@ namespace Miberia.Ora.Parser
             SqlName r = Name(ref span);
             typename = r;
           }
-          if (!typename.MatchFail())
+          if (!typename.MλIsFail())
           {
             c.Sync();
             c.Commit();
@@ -346,7 +346,7 @@ namespace Miberia.Ora.Parser
               c.Save();
               Fragment<Token> span0 = c.CreateFragment();
               SqlTableElementList r = TableElementList(ref span0);
-              if (!r.MatchFail())
+              if (!r.MλIsFail())
               {
                 c.Sync();
                 c.Commit();
@@ -367,7 +367,7 @@ namespace Miberia.Ora.Parser
               c.Save();
               Fragment<Token> span0 = c.CreateFragment();
               Ast.OraTableOnCommitRows r = OnCommitRows(in span0);
-              if (!r.MatchFail())
+              if (!r.MλIsFail())
               {
                 c.Sync();
                 c.Commit();
@@ -386,7 +386,7 @@ namespace Miberia.Ora.Parser
               c.Save();
               Fragment<Token> span0 = c.CreateFragment();
               Ast.OraOidClause r = OidClause(in span0);
-              if (!r.MatchFail())
+              if (!r.MλIsFail())
               {
                 c.Sync();
                 c.Commit();
@@ -405,7 +405,7 @@ namespace Miberia.Ora.Parser
               c.Save();
               Fragment<Token> span0 = c.CreateFragment();
               Ast.OraOidIndexClause r = OidIndexClause(in span0);
-              if (!r.MatchFail())
+              if (!r.MλIsFail())
               {
                 c.Sync();
                 c.Commit();
@@ -424,7 +424,7 @@ namespace Miberia.Ora.Parser
               c.Save();
               Fragment<Token> span0 = c.CreateFragment();
               Ast.OraPhysicalAndTableProperties r = PhysicalAndTableProperties(in span0);
-              if (!r.MatchFail())
+              if (!r.MλIsFail())
               {
                 c.Sync();
                 c.Commit();

@@ -8,12 +8,8 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
 using StrNS = System.String;
 using NumNS = System.Numerics;
-using Zenletia.AccelerationSuite.AST;
-using Zenletia.AccelerationSuite.AST.Sql.Impl;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.AnsiSql.AST.Impl;
-using Miberia.Ora.Sql.Ast.ExtendedImpl;
 using SQLParser = Miberia.AnsiSql.Parser.SqlParser;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using static Miberia.AnsiSql.Parser.Tokens;
@@ -554,7 +550,7 @@ namespace Miberia.Ora.Parser
                                         // The slice is rebuilt after every item, so it always
                                         // spans from after LPAR to the end of the last committed
                                         // item.
-                                        c.CreateSlice(rid, out IndexAttributeTablespaceItem__3_s);
+                                        c.CreateSlice(rid, ref IndexAttributeTablespaceItem__3_s);
                                         lid = IndexAttributeTablespaceItem__3 == null ? (int)0 : IndexAttributeTablespaceItem__3.Count;
                                         continue;
                                     };

@@ -6,6 +6,7 @@ using Miberia.AnsiSql.Parser;
 using Zenletia.Common.Tools.Parser;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Matchine.Runtime;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {

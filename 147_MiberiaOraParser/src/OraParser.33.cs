@@ -7,7 +7,6 @@ namespace Miberia.Ora.Parser
     /* For namespace access possibries */
     using Miberia.AnsiSql.AST;
     using Sql.Ast;
-    using Miberia.AnsiSql.AST.Function;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.Ora.Parser
 {
 	public partial class OraParser : AnsiSql.Parser.SqlParser
@@ -14,7 +14,7 @@ namespace Miberia.Ora.Parser
 		/// Matches one token against the expected kind and reports the outcome either way; a null
 		/// token counts as a mismatch, not an error.
 		/// </summary>
-		private bool TryMatchToken(Artinsoft.Parsers.Coco.Token value, Artinsoft.Parsers.Coco.Token expected)
+		private bool TryMatchToken(Zenletia.Parsers.Coco.Token value, int expected)
 		{
 			bool matched = value is not null && value.MλMatch<RObjectType>(expected, this, default(RObjectType));
 			if (matched)
@@ -33,23 +33,23 @@ namespace Miberia.Ora.Parser
 		/// returns null on failure, with the cursor reset to its starting index. At least a file
 		/// kind or a part must follow STORE AS.
 		/// </summary>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobPartitioningStorage LobPartitioningStorage(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.Ora.Sql.Ast.OraLobPartitioningStorage LobPartitioningStorage(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int rootIndex = 0;
-			Artinsoft.Parsers.Coco.Token lobToken = null;
-			Artinsoft.Parsers.Coco.Token lparToken = null;
+			Zenletia.Parsers.Coco.Token lobToken = null;
+			Zenletia.Parsers.Coco.Token lparToken = null;
 			SqlName lobName = null;
-			Artinsoft.Parsers.Coco.Token rparToken = null;
-			Artinsoft.Parsers.Coco.Token storeToken = null;
-			Artinsoft.Parsers.Coco.Token asToken = null;
-			Artinsoft.Parsers.Coco.Token fileToken = null;
-			Slice<Artinsoft.Parsers.Coco.Token> storageSlice = default(Slice<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Parsers.Coco.Token rparToken = null;
+			Zenletia.Parsers.Coco.Token storeToken = null;
+			Zenletia.Parsers.Coco.Token asToken = null;
+			Zenletia.Parsers.Coco.Token fileToken = null;
+			Slice<Zenletia.Parsers.Coco.Token> storageSlice = default(Slice<Zenletia.Parsers.Coco.Token>);
 			SqlName partName = null;
-			Slice<Artinsoft.Parsers.Coco.Token> partSlice = default(Slice<Artinsoft.Parsers.Coco.Token>);
-			Artinsoft.Parsers.Coco.Token partLpar = null;
+			Slice<Zenletia.Parsers.Coco.Token> partSlice = default(Slice<Zenletia.Parsers.Coco.Token>);
+			Zenletia.Parsers.Coco.Token partLpar = null;
 			Miberia.Ora.Sql.Ast.OraTablespaceClause tablespace = null;
-			Artinsoft.Parsers.Coco.Token partRpar = null;
+			Zenletia.Parsers.Coco.Token partRpar = null;
 			Miberia.Ora.Sql.Ast.OraLobPartitioningStoragePart part = null;
 			// If the cursor cannot be allocated, rootIndex is still 0, so the reset goes to index
 			// 0.
@@ -74,7 +74,7 @@ namespace Miberia.Ora.Parser
 			// Save before a sub-parse; Rollback on failure, or Sync then Commit on success, keeps
 			// the cursor stack balanced.
 			cursorForFragment.c.Save();
-			Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
+			Fragment<Zenletia.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
 			SqlName parsedName = Name(ref fragment);
 			if (FailOps.MλIsFail<SqlName>(parsedName))
 			{
@@ -251,17 +251,17 @@ namespace Miberia.Ora.Parser
 		/// Parses "LOB ( columns ) STORE AS [BASICFILE|SECUREFILE] [segment] [( parameters )]".
 		/// Once AS has matched, the clause always succeeds, because every later part is optional.
 		/// </summary>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobStorageClause LobStorageClause(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.Ora.Sql.Ast.OraLobStorageClause LobStorageClause(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int rootIndex = 0;
-			Artinsoft.Parsers.Coco.Token lobToken = null;
-			Artinsoft.Parsers.Coco.Token lparToken = null;
+			Zenletia.Parsers.Coco.Token lobToken = null;
+			Zenletia.Parsers.Coco.Token lparToken = null;
 			SqlNameList columnNames = null;
-			Artinsoft.Parsers.Coco.Token rparToken = null;
-			Artinsoft.Parsers.Coco.Token storeToken = null;
-			Artinsoft.Parsers.Coco.Token asToken = null;
-			Artinsoft.Parsers.Coco.Token fileToken = null;
+			Zenletia.Parsers.Coco.Token rparToken = null;
+			Zenletia.Parsers.Coco.Token storeToken = null;
+			Zenletia.Parsers.Coco.Token asToken = null;
+			Zenletia.Parsers.Coco.Token fileToken = null;
 			SqlName segmentName = null;
 			Miberia.Ora.Sql.Ast.OraLobStorageParameters storageParameters = null;
 			if (!s.MλAlloc(ref cursorForFragment))
@@ -283,7 +283,7 @@ namespace Miberia.Ora.Parser
 			}
 			lparToken = cursorForFragment.c.Value;
 			cursorForFragment.c.Save();
-			Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
+			Fragment<Zenletia.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
 			SqlNameList parsedNames = NameList(ref fragment);
 			if (FailOps.MλIsFail<SqlNameList>(parsedNames))
 			{
@@ -365,15 +365,15 @@ namespace Miberia.Ora.Parser
 		/// Parses "( [storage] [parameter sequence] )". At least one of the two must be present,
 		/// followed by ")". Otherwise it returns null and resets.
 		/// </summary>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobStorageParameters LobStorageParameters(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.Ora.Sql.Ast.OraLobStorageParameters LobStorageParameters(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int rootIndex = 0;
-			Artinsoft.Parsers.Coco.Token lparToken = null;
+			Zenletia.Parsers.Coco.Token lparToken = null;
 			Miberia.Ora.Sql.Ast.OraStorageClause storageClause = null;
-			Slice<Artinsoft.Parsers.Coco.Token> item = default(Slice<Artinsoft.Parsers.Coco.Token>);
+			Slice<Zenletia.Parsers.Coco.Token> item = default(Slice<Zenletia.Parsers.Coco.Token>);
 			Miberia.Ora.Sql.Ast.OraLobParameterOrTablespaceSeq parameterSeq = null;
-			Artinsoft.Parsers.Coco.Token rparToken = null;
+			Zenletia.Parsers.Coco.Token rparToken = null;
 			if (!s.MλAlloc(ref cursorForFragment))
 			{
 				cursorForFragment.c.Reset(rootIndex);
@@ -389,7 +389,7 @@ namespace Miberia.Ora.Parser
 			cursorForFragment.c.Save();
 			bool storageOmitted = false;
 			cursorForFragment.c.Save();
-			Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
+			Fragment<Zenletia.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
 			Miberia.Ora.Sql.Ast.OraStorageClause parsedStorage = StorageClause(in fragment);
 			if (FailOps.MλIsFail<Miberia.Ora.Sql.Ast.OraStorageClause>(parsedStorage))
 			{
@@ -466,12 +466,12 @@ namespace Miberia.Ora.Parser
 		/// Greedy repetition: it collects elements until the first one that fails to parse. With
 		/// zero elements the list stays null and the method returns null.
 		/// </summary>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobParameterOrTablespaceSeq LobParameterOrTablespaceSeq(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.Ora.Sql.Ast.OraLobParameterOrTablespaceSeq LobParameterOrTablespaceSeq(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int sliceStart = 0;
 			int rootIndex = 0;
-			Slice<Artinsoft.Parsers.Coco.Token> item = default(Slice<Artinsoft.Parsers.Coco.Token>);
+			Slice<Zenletia.Parsers.Coco.Token> item = default(Slice<Zenletia.Parsers.Coco.Token>);
 			Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace element = null;
 			System.Collections.Generic.IList<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace> list = null;
 			int count = 0;
@@ -484,7 +484,7 @@ namespace Miberia.Ora.Parser
 				while (true)
 				{
 					cursorForFragment.c.Save();
-					Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
+					Fragment<Zenletia.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
 					element = LobParameterOrTablespace(in fragment);
 					if (FailOps.MλIsFail<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace>(element))
 					{
@@ -493,12 +493,12 @@ namespace Miberia.Ora.Parser
 					}
 					cursorForFragment.c.Sync();
 					cursorForFragment.c.Commit();
-					Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace, Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace>(ref list, element);
+					Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace, Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace>(ref list, element);
 					cursorForFragment.c.CreateSlice(sliceStart, ref item);
 					count = list == null ? 0 : list.Count;
 				}
 				// Trims the list to the count recorded after the last successful element.
-				Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace>(list, count);
+				Zenletia.Matchine.Runtime.MatcherOps.SetLength<Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace>(list, count);
 				if (list != null)
 				{
 					cursorForFragment.c.SyncParent();
@@ -513,9 +513,9 @@ namespace Miberia.Ora.Parser
 		/// One tablespace clause or LOB parameter set, optionally followed by a storage clause. A
 		/// missing storage clause still gives a result, with storageClause null.
 		/// </summary>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace LobParameterOrTablespace(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.Ora.Sql.Ast.OraLobParameterOrTablespace LobParameterOrTablespace(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> cursorForFragment = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int rootIndex = 0;
 			Zenletia.Common.AST.Choice<Miberia.Ora.Sql.Ast.OraTablespaceClause, Miberia.Ora.Sql.Ast.OraLobParameters> tablespaceOrParameters = default(Zenletia.Common.AST.Choice<Miberia.Ora.Sql.Ast.OraTablespaceClause, Miberia.Ora.Sql.Ast.OraLobParameters>);
 			Miberia.Ora.Sql.Ast.OraStorageClause storageClause = null;
@@ -523,7 +523,7 @@ namespace Miberia.Ora.Parser
 			{
 				rootIndex = cursorForFragment.c.RootIndex;
 				cursorForFragment.c.Save();
-				Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
+				Fragment<Zenletia.Parsers.Coco.Token> fragment = cursorForFragment.c.CreateFragment();
 				Zenletia.Common.AST.Choice<Miberia.Ora.Sql.Ast.OraTablespaceClause, Miberia.Ora.Sql.Ast.OraLobParameters> parsedChoice = TableSpaceLobParameters(in fragment);
 				if (FailOps.MλIsFail<Zenletia.Common.AST.Choice<Miberia.Ora.Sql.Ast.OraTablespaceClause, Miberia.Ora.Sql.Ast.OraLobParameters>>(parsedChoice))
 				{

@@ -336,7 +336,7 @@ namespace Miberia.Ora.Parser
                         c.c.SyncParent();
                         // A quoted field name is kept as a literal atom that still refers to its
                         // source token.
-                        return ((Miberia.AnsiSql.Parser.SqlParser)this).ToAtom(STRING_CONSTANT, ToLiteral(STRING_CONSTANT));
+                        return this.ToAtom(STRING_CONSTANT, ToLiteral(STRING_CONSTANT));
                     }
 
                     this.MλFailed(c.c.Value);

@@ -2,15 +2,14 @@ using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Matchine.Runtime;
-using Atom=Miberia.AnsiSql.AST.Atom;
 using SqlName=Miberia.AnsiSql.AST.SqlName; 
 using Keyword=Miberia.AnsiSql.AST.Keyword;
 using OraKeyword=Miberia.Ora.Sql.Ast.Keyword;
 using OraSql=Miberia.Ora.Sql;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
-using Zenletia.Matchine.Runtime.Xml;
 using Zenletia.Common.AST;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 
 namespace Miberia.Ora.Parser
@@ -24,7 +23,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraUnusableBeginningWith CreateUnusableBeginningWith(Token unusable, Token beginning, Token with, OraEvaluationEditionOption option)
         {
-            return new OraUnusableBeginningWith(this.ToAtom(unusable, OraKeyword.UNUSABLE), this.ToAtom(beginning, OraKeyword.BEGINNING), this.ToAtom(with, Keyword.WITH), option);
+            return new OraUnusableBeginningWith(this.ToAtom(unusable, OraKeyword.Unusable), this.ToAtom(beginning, OraKeyword.Beginning), this.ToAtom(with, Keyword.With), option);
         }
 
 
@@ -338,8 +337,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlSharingClause CreatePlSharingClause(Token tksharing, Token tkassign, Token tk)
         {
-            return new OraPlSharingClause(this.ToAtom(tksharing, OraKeyword.SHARING), 
-                                          this.ToAtom(tkassign, Operator.EQUAL), 
+            return new OraPlSharingClause(this.ToAtom(tksharing, OraKeyword.Sharing), 
+                                          this.ToAtom(tkassign, Miberia.AnsiSql.AST.Operator.Equal), 
                                           this.ToMetadataNoneKeyword(tk));
         }
 
@@ -364,7 +363,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlInvokerRightsClause CreatePlInvokerRightsClause(Token tkauthid, Token tk)
         {
-            return new OraPlInvokerRightsClause(this.ToAtom(tkauthid, OraKeyword.AUTHID), this.ToOraCurrentUserDefinerKeyword(tk));
+            return new OraPlInvokerRightsClause(this.ToAtom(tkauthid, OraKeyword.Authid), this.ToOraCurrentUserDefinerKeyword(tk));
         }
 
         /// <summary>
@@ -373,16 +372,16 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlAccessibleByClause CreateOraPlAccessibleByClause(Token tkaccessible, Token tkby, Token tklpar, IList<OraPlAccessor> cd, IList<Token> commas, Token tkrpar)
         {
-            return new OraPlAccessibleByClause(this.ToAtom(tkaccessible, OraKeyword.ACCESSIBLE), 
-                                               this.ToAtom(tkby, Keyword.BY),
-                                               this.ToAtom(tklpar,Punctuator.LPAREN), 
+            return new OraPlAccessibleByClause(this.ToAtom(tkaccessible, OraKeyword.Accessible), 
+                                               this.ToAtom(tkby, Keyword.By),
+                                               this.ToAtom(tklpar,Miberia.AnsiSql.AST.Punctuator.Lpar), 
                                                this.ToCommaSeq<OraPlAccessor>(cd,commas), 
-                                               this.ToAtom(tkrpar, Punctuator.RPAREN));
+                                               this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraPlSqlMacroClause CreatePlSqlMacroClause(Token sqlMacro, OraSqlMacroType macroType)
         {
-            return new OraPlSqlMacroClause(this.ToAtom(sqlMacro, OraKeyword.SQL_MACRO), macroType);
+            return new OraPlSqlMacroClause(this.ToAtom(sqlMacro, OraKeyword.Sql_macro), macroType);
         }
 
 
@@ -392,11 +391,11 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraSqlMacroType CreateSqlMacroType(Token lpar, Token type, Token annotation, Token scalarTable, Token rpar)
         {
-            return new OraSqlMacroType(this.ToAtom(lpar, Punctuator.LPAREN), 
-                                               this.ToAtom(type, Keyword.TYPE), 
-                                               this.ToAtom(annotation, Operator.AT), 
+            return new OraSqlMacroType(this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
+                                               this.ToAtom(type, Keyword.Type), 
+                                               this.ToAtom(annotation, Miberia.AnsiSql.AST.Operator.NamedAnnotation), 
                                                this.ToScalarTableKeyword(scalarTable), 
-                                               this.ToAtom(rpar, Punctuator.RPAREN));
+                                               this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -405,8 +404,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraPlBody CreatePlProcedureBody(Token tkbegin, IList<ISqlStatement> stat, SqlExceptionHandlerSection ehc, Token tkend, SqlName tkname)
         {
-            return new OraPlBody(this.ToAtom(tkbegin, Keyword.BEGIN), stat.ToSeq(), ehc, 
-                                        this.ToAtom(tkend, Keyword.END), tkname);
+            return new OraPlBody(this.ToAtom(tkbegin, Keyword.Begin), stat.ToSeq(), ehc, 
+                                        this.ToAtom(tkend, Keyword.End_), tkname);
         }
 
         protected virtual OraPlProcedureDeclareSectionBody CreatePlProcedureDeclareSectionBody(SqlStat ds, OraPlBody pb)
@@ -429,7 +428,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraStat CreateLanguageStatement(ISqlStatement stat, Token scolon)
         {
-            return new OraStat(stat, this.ToAtom(scolon, Punctuator.SEMICOLON));
+            return new OraStat(stat, this.ToAtom(scolon, Punctuator.Semicolon));
         }
 
         protected virtual OraPlSqlBlock CreatePlSqlBlock(SqlDeclareStatement ds, OraPlBody body)
@@ -455,12 +454,12 @@ namespace Miberia.Ora.Parser
         /// </summary>
         OraLobStorageClause CreateLobStorageClause(Token lob, Token lpar, SqlNameList lst, Token rpar, Token st, Token aas, Token sbf, SqlName id, OraLobStorageParameters prms)
         {
-            return new OraLobStorageClause(this.ToAtom(lob, OraKeyword.LOB),
-                                           this.ToAtom(lpar, Punctuator.LPAREN),
+            return new OraLobStorageClause(this.ToAtom(lob, OraKeyword.Lob),
+                                           this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                            lst,
-                                           this.ToAtom(rpar, Punctuator.RPAREN),
-                                           this.ToAtom(st, OraKeyword.STORE),
-                                           this.ToAtom(aas, Keyword.AS),
+                                           this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                                           this.ToAtom(st, OraKeyword.Store),
+                                           this.ToAtom(aas, Keyword.Aas),
                                            this.ToSecureBasicFileKeyword(sbf),
                                            id,
                                            prms);
@@ -472,7 +471,7 @@ namespace Miberia.Ora.Parser
         /// </summary>
         OraLobStorageParameters CreateLobStorageParameters(Token lpar, OraStorageClause sc, OraLobParameterOrTablespaceSeq sq, Token rpar)
         {
-            return new OraLobStorageParameters(this.ToAtom(lpar, Punctuator.LPAREN), sc != null ? (Choice<OraStorageClause, OraLobParameterOrTablespaceSeq>)sc : sq, this.ToAtom(rpar, Punctuator.RPAREN));
+            return new OraLobStorageParameters(this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), sc != null ? (Choice<OraStorageClause, OraLobParameterOrTablespaceSeq>)sc : sq, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         OraLobParameterOrTablespaceSeq CreateLobParameterOrTablespaceSeq(IList<OraLobParameterOrTablespace> lobParameterOrTablespaces)
@@ -494,7 +493,7 @@ namespace Miberia.Ora.Parser
             Sequence<SqlClause> clauseSeq = clauses != null ? clauses.ToSeq() : null;
             if (clauseSeq == null)
             {
-                clauseSeq = new List<SqlClause>();
+                clauseSeq = new Sequence<SqlClause>();
             }
             return new OraPhysicalAndTableProperties(startingPhysicalProperty, clauseSeq, exsub);
         }
@@ -526,8 +525,8 @@ namespace Miberia.Ora.Parser
         /// </summary>
         protected virtual OraRowArchival CreateRowArchival(Token row, Token archival)
         {
-            return new OraRowArchival(this.ToAtom(row, Keyword.ROW), 
-                                      this.ToAtom(archival, OraKeyword.ARCHIVAL)
+            return new OraRowArchival(this.ToAtom(row, Keyword.Row), 
+                                      this.ToAtom(archival, OraKeyword.Archival)
                                      );
         }
 

@@ -1,27 +1,15 @@
 using System.Collections.Immutable;
 using Zenletia.Common;
-using Zenletia.Common.Strings;
-using Zenletia.Common.Collections;
-using Zenletia.Common.IO;
-using Zenletia.Common.LangAST;
-using Zenletia.Common.ASTSupport;
 using Zenletia.Common.Tools.Parser;
 using CommonParser = Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
-using Zenletia.Matchine.Runtime; using Zenletia.Matchine.Runtime.Collections;using Tok = Zenletia.Matchine.Runtime.Left<int, Zenletia.Parsers.Coco.Token>;
-using NTok = Zenletia.Matchine.Runtime.Left<int, Zenletia.Parsers.Coco.NonterminalToken>;
-using pInf = Zenletia.Matchine.Runtime.Left<int, Zenletia.Parsers.Coco.ParsingInfo>;
-using CSharpPatcher.Parsing;
-using Miberia.AnsiSql.Ast;
+using Zenletia.Matchine.Runtime; using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Ast;
-using Miberia.Ora.Ast;
 using Miberia.Ora.Sql;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.Parser;
-using Beta.Ast; using Beta.LCode.IK;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.CodeAnalysis.NullableFlow.LeftRight;namespace Miberia.Ora.Parser{
+namespace Miberia.Ora.Parser{
 
 	public partial class OraParser: SqlParser {
 		protected virtual OraFieldDefinitionsItem FieldDefinitionsItem(in Fragment<Token> s){

@@ -1,13 +1,14 @@
 namespace Miberia.Ora.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 public partial class OraParser: Miberia.AnsiSql.Parser.SqlParser {
-protected virtual OraPosSpecIncrement PosSpecIncrement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s ) {
-    Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+protected virtual OraPosSpecIncrement PosSpecIncrement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s ) {
+    Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
     // Each bit records that one optional element has already been retried as absent: 0x10 is the
     // star, 0x08 plus, 0x04 minus, 0x02 the increment keyword and 0x01 the integer. Once a bit is
     // set, a later failure unwinds to the element before it.
@@ -174,9 +175,9 @@ protected virtual OraPosSpecIncrement PosSpecIncrement(in Artinsoft.Matchine.Run
     c.c.Reset(λ0);
     return null;
 }
-protected virtual OraDataTypeSpec DataTypeSpec(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s ) {
-    Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
-    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+protected virtual OraDataTypeSpec DataTypeSpec(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s ) {
+    Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
+    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
     // Bit map here: 0x200 unsigned, 0x100 first size, 0x80 the name slot, 0x40 quoted identifier
     // already tried, 0x20 counted, 0x10 external, 0x08 external size, 0x04 delimiters, 0x02
     // trimming, 0x01 date format.
@@ -518,9 +519,9 @@ protected virtual OraDataTypeSpec DataTypeSpec(in Artinsoft.Matchine.Runtime.Col
     c.c.SyncParent();
     return CreateDataTypeSpec(λ1, λ3, λ5, λ6, λ7, λ8, λ10, λ12, λ14, λ16 );
 }
-protected virtual OraInitSpec InitSpec(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s ) {
-    Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
-    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+protected virtual OraInitSpec InitSpec(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s ) {
+    Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
+    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
     uint λ = 0;
     int λ0 = 0;
     Token λ1 = null;
@@ -579,9 +580,9 @@ protected virtual OraInitSpec InitSpec(in Artinsoft.Matchine.Runtime.Collections
     c.c.SyncParent();
     return CreateInitSpec(λ1, λ3 );
 }
-protected virtual OraLLSClause LLSClause(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s ) {
-    Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
-    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+protected virtual OraLLSClause LLSClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s ) {
+    Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
+    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
     int λ = 0;
     Token λ0 = null;
     Miberia.AnsiSql.AST.SqlName λ1 = null;

@@ -13,7 +13,7 @@ using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {
-    public class OraParser: SqlParser
+    public partial class OraParser: SqlParser
     {
         protected virtual OraInmemoryAttributes InmemoryAttributes(in Fragment<Token> s) {
             CursorForFragment<Token> c = new CursorForFragment<Token>();

@@ -9,16 +9,9 @@ namespace Miberia.Ora.Parser
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Zenletia.Matchine.Runtime.InputSymbols;
     using Zenletia.Matchine.Runtime.Matcher;
-    using Zenletia.Matchine.Runtime.Matchers;
-    using Zenletia.Matchine.Runtime.Matchers.Collections;
-    using Zenletia.Matchine.Runtime.Matchers.Internals;
-    using Zenletia.Matchine.Runtime.Memoizing;
-    using Zenletia.Matchine.Runtime.Producers.Internals;
     using Zenletia.Parsers;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Parsers.Internals;
 
     using Miberia.Ora.Sql.Ast;
 

@@ -8,6 +8,7 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 using Token = Zenletia.Parsers.Coco.Token;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {

@@ -14,13 +14,8 @@ namespace Miberia.Ora.Parser
     /// <summary>
     /// Parser for Oracle PL/SQL
     /// </summary>
-    public class OraParser : SqlParser
+    public partial class OraParser : SqlParser
     {
-        /// <summary>
-        /// Shared by every parser instance; the keyword-mapping helpers read it and assume it was
-        /// assigned before parsing starts.
-        /// </summary>
-        private static OraKeywordMapper mapper;
 
         protected virtual OraOperator ToAtom(Token tk, Operator kind)
         {
@@ -36,12 +31,12 @@ namespace Miberia.Ora.Parser
             OraPlCursorParameterSeq cp
             )
         {
-            return new OraPlCursorNameParameters(ToAtom(tkcursor, Keyword.CURSOR), tkident, cp);
+            return new OraPlCursorNameParameters(ToAtom(tkcursor, Keyword.Cursor), tkident, cp);
         }
 
         protected virtual SqlKeyword CreateMaxValueKeyword(Token tk)
         {
-            return ToAtom(tk, Keyword.MAXVALUE);
+            return ToAtom(tk, Keyword.Maxvalue);
         }
 
         protected virtual OraLiteralOrMaxValue CreateLiteralOrMaxValue(
@@ -68,7 +63,7 @@ namespace Miberia.Ora.Parser
                 ch,
                 ui,
                 ec,
-                ToAtom(cc, Keyword.CASCADE));
+                ToAtom(cc, Keyword.Cascade));
         }
 
         protected virtual OraVarrayColProperties CreateVarrayColProperties(
@@ -83,22 +78,22 @@ namespace Miberia.Ora.Parser
             // clause.
             return new OraVarrayColProperties(
                 varrayOrOpaqueType,
-                ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 name,
-                ToAtom(rpar, Punctuator.CLOSING_PARENTHESIS),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 varrayOrSusbtitutableColumn);
         }
 
         protected virtual OraKeyword CreateVarray(Token vrr)
         {            
-            return ToAtom(vrr,OraKeywordKind.VARRAY);
+            return ToAtom(vrr,OraKeywordKind.Varray);
         }
 
         protected virtual OraOpaqueType CreateOpaqueType(Token op, Token tp)
         {
             return new OraOpaqueType(
-                ToAtom(op,OraKeywordKind.OPAQUE),
-                ToAtom(tp, Keyword.TYPE));
+                ToAtom(op,OraKeywordKind.Opaque),
+                ToAtom(tp, Keyword.Type));
         }
 
         protected virtual OraVarrayColumnPropertyDescription CreateVarrayColumnPropertyDescription(
@@ -119,10 +114,10 @@ namespace Miberia.Ora.Parser
             // SECUREFILE/BASICFILE is optional and mapped through its own keyword helper; the LOB
             // part that follows may hold a segment name or LOB parameters.
             return new OraVarrayStorageClause(
-                ToAtom(store, OraKeywordKind.STORE),
-                ToAtom(aas, Keyword.AS),
+                ToAtom(store, OraKeywordKind.Store),
+                ToAtom(aas, Keyword.Aas),
                 ToSecureBasicFileKeyword(secureBasicFile),
-                ToAtom(lob,OraKeywordKind.LOB),
+                ToAtom(lob,OraKeywordKind.Lob),
                 lobSegnameOrLobParameters
                 );
         }
@@ -138,8 +133,8 @@ namespace Miberia.Ora.Parser
             // The LOCATOR or VALUE word is mapped by its own helper; when the clause is absent all
             // three tokens are null and so are the atoms.
             return new OraReturnAs(
-                ToAtom(@return, Keyword.RETURN),
-                ToAtom(@as, Keyword.AS),
+                ToAtom(@return, Keyword.Return),
+                ToAtom(@as, Keyword.Aas),
                 ToLocatorOrValueKeyword(lv));
         }
         protected virtual OraNestedTableProperties CreateNestedTableProperties(
@@ -149,9 +144,9 @@ namespace Miberia.Ora.Parser
             // The clause list is converted with ToSeq directly, so items must not be null here,
             // unlike the overflow builder.
             return new OraNestedTableProperties(
-                ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 items.ToSeq(),
-                ToAtom(rpar, Punctuator.CLOSING_PARENTHESIS));
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraNestedTableColProperties CreateNestedTableColProperties(
@@ -172,13 +167,13 @@ namespace Miberia.Ora.Parser
             // the conditional has a single type and each branch lands in the matching side of the
             // choice.
             return new OraNestedTableColProperties(
-                ToAtom(nested, Keyword.NESTED),
-                ToAtom(table, Keyword.TABLE),
-                n!=null?(Choice<SqlName,OraKeyword>)n:(Choice<SqlName,OraKeyword>)ToAtom(cv, OraKeywordKind.COLUMN_VALUE),
+                ToAtom(nested, Keyword.Nested),
+                ToAtom(table, Keyword.Table),
+                n!=null?(Choice<SqlName,OraKeyword>)n:(Choice<SqlName,OraKeyword>)ToAtom(cv, OraKeywordKind.Column_Value),
                 sc,
                 ToGlobalOrLocalKeyword(globalorlocal),
-                ToAtom(store, OraKeywordKind.STORE),
-                ToAtom(aas, Keyword.AS),
+                ToAtom(store, OraKeywordKind.Store),
+                ToAtom(aas, Keyword.Aas),
                 id,
                 np,
                 rs);
@@ -190,7 +185,7 @@ namespace Miberia.Ora.Parser
             OraSubstitutableColumnClause clause)
         {
             return new OraObjectTypeColProperties(
-                ToAtom(column, Keyword.COLUMN),
+                ToAtom(column, Keyword.Column),
                 columnName,
                 clause);
         }
@@ -209,12 +204,12 @@ namespace Miberia.Ora.Parser
             // commas is expected to hold one fewer token than items, e.g. three bounds with two
             // commas.
             return new OraRangeValuesClause(
-              ToAtom(values, Keyword.VALUES),
-              ToAtom(less, OraKeywordKind.LESS),
-              ToAtom(than, OraKeywordKind.THAN),
-              ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+              ToAtom(values, Keyword.Values),
+              ToAtom(less, OraKeywordKind.Less),
+              ToAtom(than, OraKeywordKind.Than),
+              ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
               ToCommaSeq(items, commas),
-              ToAtom(rpar, Punctuator.CLOSING_PARENTHESIS)
+              ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
         }
 
@@ -234,7 +229,7 @@ namespace Miberia.Ora.Parser
             Token indexing,
             SqlOnOffKeyword onoff)
         {
-            return new OraIndexingClause(ToAtom(indexing, OraKeywordKind.INDEXING), onoff);
+            return new OraIndexingClause(ToAtom(indexing, OraKeywordKind.Indexing), onoff);
             
         }
         
@@ -243,7 +238,7 @@ namespace Miberia.Ora.Parser
             Token onlywrite
             )
         {
-            return new OraReadOnlyClause(ToAtom(read, Keyword.READ), ToOnlyOrWriteKeyword(onlywrite));
+            return new OraReadOnlyClause(ToAtom(read, Keyword.Read), ToOnlyOrWriteKeyword(onlywrite));
                 
         }
         protected virtual OraPrefixCompressionCompress CreatePrefixCompressionCompress(Token compress, Token integer)
@@ -251,20 +246,20 @@ namespace Miberia.Ora.Parser
             // The integer token becomes a literal node; when COMPRESS has no count this depends on
             // CreateLiteral accepting a null token.
             return new OraPrefixCompressionCompress(
-                ToAtom(compress, OraKeywordKind.COMPRESS),
+                ToAtom(compress, OraKeywordKind.Compress),
                 CreateLiteral(integer)
                 );
         }
         protected virtual OraPrefixCompressionNoCompress CreatePrefixCompressionNoCompress(Token nocompress)
         {
-            return new OraPrefixCompressionNoCompress(ToAtom(nocompress, OraKeywordKind.NOCOMPRESS));
+            return new OraPrefixCompressionNoCompress(ToAtom(nocompress, OraKeywordKind.Nocompress));
         }
         protected virtual OraOverFlow CreateOverFlow(Token overflow, IList<SqlClause> sc)
         {
             // A missing clause list becomes an empty list, so the overflow node is built with an
             // empty sequence rather than null when OVERFLOW has no following clauses; a non-null
             // list is converted with ToSeq.
-            return new OraOverFlow(ToAtom(overflow, Keyword.OVERFLOW),sc==null? new List<SqlClause>(): sc.ToSeq());
+            return new OraOverFlow(ToAtom(overflow, Keyword.Overflow),sc==null? new Sequence<SqlClause>(): sc.ToSeq());
         }
 
         protected virtual OraInternalExternalKeyword ToInternalExternalKeyword(Token token)
@@ -301,7 +296,7 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraInmemoryText CreateInmemoryText(Token text, Choice<SqlNameList,OraColumnNameUsingSequence> list)
         {
-            return new OraInmemoryText(ToAtom(text, Keyword.TEXT), list);
+            return new OraInmemoryText(ToAtom(text, Keyword.Text), list);
         }
 
         protected virtual OraColumnNameUsingItem CreateColumnNameUsingItem(
@@ -311,7 +306,7 @@ namespace Miberia.Ora.Parser
         {
             return new OraColumnNameUsingItem(
                 id,
-                ToAtom(@using, Keyword.USING),
+                ToAtom(@using, Keyword.Using),
                 pident);
         }
 
@@ -333,7 +328,7 @@ namespace Miberia.Ora.Parser
             )
         {
             return new OraRangePartitionsItemFromSequence(
-                ToAtom(partition, OraKeywordKind.PARTITION),
+                ToAtom(partition, OraKeywordKind.Partition),
                 name,
                 rangeValuesClause,
                 tablePartitionDescription,
@@ -352,9 +347,9 @@ namespace Miberia.Ora.Parser
             // The partition-by-range head comes first, then the parenthesised, comma-separated
             // partition list in source order.
             return new OraRangePartitions(pbr, 
-                ToAtom(lpar2, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(lpar2, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar2, Punctuator.CLOSING_PARENTHESIS));
+                ToAtom(rpar2, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraStoreIn CreateStoreIn(
@@ -366,11 +361,11 @@ namespace Miberia.Ora.Parser
             )
         {
             return new OraStoreIn(
-                ToAtom(store, OraKeywordKind.STORE),
-                ToAtom(@in, Keyword.IN),
-                ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(store, OraKeywordKind.Store),
+                ToAtom(@in, Keyword.In),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 nms,
-                ToAtom(rpar, Punctuator.CLOSING_PARENTHESIS));
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraPartitionByInterval CreatePartitionByInterval(
@@ -383,9 +378,9 @@ namespace Miberia.Ora.Parser
         {
             // The interval expression is kept as parsed between the parentheses; the STORE IN part
             // may be null when omitted.
-            return new OraPartitionByInterval(ToAtom(interval,Keyword.INTERVAL), 
-                ToAtom(lpar,Punctuator.OPENING_PARENTHESIS), expr,
-                ToAtom(rpar,Punctuator.CLOSING_PARENTHESIS),storeIn);
+            return new OraPartitionByInterval(ToAtom(interval,Keyword.Interval), 
+                ToAtom(lpar,Miberia.AnsiSql.AST.Punctuator.Lpar), expr,
+                ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar),storeIn);
         }
 
         protected virtual OraPartitionByRange CreatePartitionByRange(
@@ -401,12 +396,12 @@ namespace Miberia.Ora.Parser
             // The interval clause is optional and trails the column list, so plain range
             // partitioning passes null.
             return new OraPartitionByRange(
-                ToAtom(partition, OraKeywordKind.PARTITION),
-                ToAtom(by, Keyword.BY),
-                ToAtom(range, Keyword.RANGE),
-                ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(partition, OraKeywordKind.Partition),
+                ToAtom(by, Keyword.By),
+                ToAtom(range, Keyword.Range),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 nameList,
-                ToAtom(rpar, Punctuator.CLOSING_PARENTHESIS),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 partitionByInterval);
         }
 
@@ -424,9 +419,9 @@ namespace Miberia.Ora.Parser
             return new OraCompositeRangePartitions(
                 parByRng,
                 st,
-                ToAtom(lpar,Punctuator.OPENING_PARENTHESIS),
+                ToAtom(lpar,Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(rngParDescSeq,commas),
-                ToAtom(rpar,Punctuator.CLOSING_PARENTHESIS)
+                ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -443,12 +438,12 @@ namespace Miberia.Ora.Parser
             Token rpar)
         {
             return new OraTableSubpartitioningClause(
-                ToAtom(subpartition,OraKeywordKind.SUBPARTITION),
-                ToAtom(by, Keyword.BY),
+                ToAtom(subpartition,OraKeywordKind.Subpartition),
+                ToAtom(by, Keyword.By),
                 ToHashListRangeKeyword(keyw),
-                ToAtom(lpar, Punctuator.OPENING_PARENTHESIS),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 nms,
-                ToAtom(rpar,Punctuator.CLOSING_PARENTHESIS));
+                ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraSubpartitionByRange CreateSubpartitionByRange(

@@ -32,9 +32,9 @@ public partial class OraParser : SqlParser
 		// The first alternative applies only inside a sequence, where the constraint must be
 		// followed by a comma or a closing parenthesis. Otherwise parsing falls through to the
 		// second alternative further down, which needs no such follower.
-		if (isInSequence.MλMatch(true, this))
+		if (MatchOps.MλMatch(isInSequence, true, this, default(RStructType)))
 		{
-			this.MλMatched(isInSequence);
+			MatchOps.MλMatched(this, isInSequence);
 			if (s.MλAlloc(out cursor))
 			{
 				rootIndex = cursor.c.RootIndex;
@@ -78,7 +78,8 @@ public partial class OraParser : SqlParser
 						cursor.c.CreateSlice(sliceRootIndex, out value);
 						// Peeks one item ahead without moving the cursor. The comma or parenthesis
 						// stays unconsumed for the enclosing list to read.
-						if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, out var item))
+						Token item = null;
+						if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, ref item))
 						{
 							bool isFollowed;
 							if (item is null || !item.MλMatch(AnsiTokens._COMMA, this))
@@ -173,7 +174,7 @@ public partial class OraParser : SqlParser
 		}
 		else
 		{
-			this.MλFailed(isInSequence);
+			MatchOps.MλFailed(this, isInSequence);
 		}
 		SqlTableConstraintDefinition tableDefinitionResult = null;
 		SqlTableConstraintDefinition tableDefinition = null;
@@ -462,7 +463,7 @@ public partial class OraParser : SqlParser
 			cursor.c.Save();
 			// Needs at least one column, with commas as separators. The matched columns and the
 			// commas are returned in separate lists.
-			if (base.Seq<OraColumnNoLog, OraParser>(this, cursor.c.CreateFragment(), (OraParser p, Fragment<Token> s2) => p.ColumnNoLog(in s2), AnsiTokens._COMMA, out groups, out commas, isRequired: false, 1, int.MaxValue).MλIsFail())
+			if (base.Seq<OraColumnNoLog, OraParser>(this, cursor.c.CreateFragment(), (OraParser p, Fragment<Token> s2) => p.ColumnNoLog(in s2), AnsiTokens._COMMA, ref groups, ref commas, false, 1, int.MaxValue).MλIsFail())
 			{
 				cursor.c.Rollback();
 				cursor.c.Reset(rootIndex);
@@ -621,7 +622,7 @@ public partial class OraParser : SqlParser
 			cursor.c.Save();
 			// Requires at least one item, with commas as separators. The items and the commas are
 			// returned in separate lists.
-			if (base.Seq<OraAllPrimaryUniqueForeignItem, OraParser>(this, cursor.c.CreateFragment(), (OraParser p, Fragment<Token> s2) => p.AllPrimaryUniqueForeignItem(in s2), AnsiTokens._COMMA, out items, out commas, isRequired: false, 1, int.MaxValue).MλIsFail())
+			if (base.Seq<OraAllPrimaryUniqueForeignItem, OraParser>(this, cursor.c.CreateFragment(), (OraParser p, Fragment<Token> s2) => p.AllPrimaryUniqueForeignItem(in s2), AnsiTokens._COMMA, ref items, ref commas, false, 1, int.MaxValue).MλIsFail())
 			{
 				cursor.c.Rollback();
 				cursor.c.Reset(rootIndex);

@@ -10,6 +10,7 @@ using Miberia.Ora.Sql.Ast;
  
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
  
 namespace Miberia.Ora.Parser
 {
@@ -232,7 +233,7 @@ namespace Miberia.Ora.Parser
         NEXT6:;
             // The base rule receives the original fragment. Every failed Oracle attempt above was
             // rewound with Reset, so it starts at the first token.
-            return base.UniqueSpecification(ref s);
+            return base.UniqueSpecification(in s);
         }
 
         #endregion 
@@ -535,7 +536,7 @@ namespace Miberia.Ora.Parser
         NEXT18:;
             // Reached only when no Oracle statement form matched. The base rule starts again at
             // the first token of s.
-            return base.Statement(ref s, isNested);
+            return base.Statement(in s, isNested);
         }
 
         #endregion 
@@ -625,7 +626,7 @@ namespace Miberia.Ora.Parser
             return (_outputOfTheQueryExpressionPrimary3);
         NEXT6:;
             // Reached when neither Oracle query form matched.
-            return base.Query(ref s);
+            return base.Query(in s);
         }
 
         #endregion 
@@ -862,7 +863,7 @@ namespace Miberia.Ora.Parser
             return CreateCommentOnObjectName(_TOKEN_COLUMN1, _outputOfTheColumnName5);
         NEXT19:;
             // Standard comment targets are used only when none of the Oracle forms above matched.
-            return base.CommentObject(ref s);
+            return base.CommentObject(in s);
         }
 
         #endregion 

@@ -7,6 +7,7 @@ using Zenletia.Common.Tools.Parser;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {

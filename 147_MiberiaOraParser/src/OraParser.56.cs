@@ -225,7 +225,7 @@ namespace Miberia.Ora.Parser
                         cursor.c.SyncParent();
                         // Wraps the RETURN token as a keyword atom on the keyword side of the
                         // choice.
-                        return (Choice<SqlKeyword, SqlName>)((SqlParser)this).ToAtom(returnToken, Keyword.RETURN);
+                        return (Choice<SqlKeyword, SqlName>)this.ToAtom(returnToken, Miberia.AnsiSql.AST.Keyword.Return);
                     }
                 }
             }

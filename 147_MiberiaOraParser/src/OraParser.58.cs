@@ -390,7 +390,8 @@ namespace Miberia.Ora.Parser {
         if (c.c.MoveNext()) {
           SqlDataType baseType = base.Type(in s);
           if (!MatcherOps.MλIsFail<SqlDataType>(baseType)) {
-            c.c.SyncParent();
+            // The base rule parsed the same fragment and recorded how far it got; the guard cursor
+            // here only stepped over the first token, so it must not report its own position.
             return baseType;
           }
         }

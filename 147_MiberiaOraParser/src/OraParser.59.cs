@@ -94,7 +94,8 @@ namespace Miberia.Ora.Parser
           SqlDataType type = base.Type(in s);
           if (!FailOps.MλIsFail<SqlDataType>(type))
           {
-            cursor.c.SyncParent();
+            // The base rule parsed the same fragment and recorded how far it got; the guard cursor
+            // here only stepped over the first token, so it must not report its own position.
             return type;
           }
         }
@@ -170,7 +171,8 @@ namespace Miberia.Ora.Parser
           SqlDataTypeSizeArgument argument = base.DataTypeSizeArgument(in s);
           if (!FailOps.MλIsFail<SqlDataTypeSizeArgument>(argument))
           {
-            cursor.c.SyncParent();
+            // The base rule parsed the same fragment and recorded how far it got; the guard cursor
+            // here only stepped over the first token, so it must not report its own position.
             return argument;
           }
         }

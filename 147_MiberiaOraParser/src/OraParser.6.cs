@@ -8,6 +8,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Oracle.Sql.Parser;
 using Keyword = Miberia.Ora.Sql.Ast.Keyword;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
@@ -18,7 +19,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraReferencePartitioningDesc CreateReferencePartitioningDesc(Token partition, SqlName name, 
             OraTablePartitionDescription tablePartitionDescription)
         {
-            return new OraReferencePartitioningDesc(ToAtom(partition, Keyword.PARTITION), name, tablePartitionDescription);
+            return new OraReferencePartitioningDesc(ToAtom(partition, Keyword.Partition), name, tablePartitionDescription);
         }
 
         protected virtual OraExternalDataProps CreateExternalDataProps(OraDefaultDirectory defaultDirectory,
@@ -32,12 +33,12 @@ namespace Miberia.Ora.Parser
             // Exactly one of the integer literal or UNLIMITED is expected; when intc is null the
             // limit falls back to the UNLIMITED token, so a missing integer and a missing
             // UNLIMITED together still produce an atom built from a null token.
-            return new OraRejectLimitValue(ToAtom(rj, Keyword.REJECT), ToAtom(lm, AnsiKeyword.LIMIT), intc != null ? CreateLiteral(intc) : ToAtom(un, Keyword.UNLIMITED));
+            return new OraRejectLimitValue(ToAtom(rj, Keyword.Reject), ToAtom(lm, AnsiKeyword.Limit), intc != null ? CreateLiteral(intc) : ToAtom(un, Keyword.Unlimited));
         }
 
         protected virtual OraDefaultDirectory CreateDefaultDirectory(Token def, Token dir, SqlName dirName)
         {
-            return new OraDefaultDirectory(ToAtom(def, AnsiKeyword.DEFAULT), ToAtom(dir, Keyword.DIRECTORY), dirName);
+            return new OraDefaultDirectory(ToAtom(def, AnsiKeyword.Default), ToAtom(dir, Keyword.Directory), dirName);
         }
 
         protected virtual OraDirectoryLocation CreateDirectoryLocation(Token loc, Token lpar, IList<OraDirectoryLocationSpecifier> dirLocSpec,
@@ -46,49 +47,49 @@ namespace Miberia.Ora.Parser
 
             // ToCommaSeq pairs each location specifier with the comma that follows it, so the
             // comma list is expected to hold one fewer entry than the specifier list.
-            return new OraDirectoryLocation(ToAtom(loc, AnsiKeyword.LOCATION), ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(dirLocSpec, commas), ToAtom(rpar, Punctuator.RPAR));
+            return new OraDirectoryLocation(ToAtom(loc, AnsiKeyword.Location), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(dirLocSpec, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraUsingClob CreateUsingClob(Token us, Token clb, SqlSubQuery subq)
         {
-            return new OraUsingClob(ToAtom(us, AnsiKeyword.USING), ToAtom(clb, AnsiKeyword.CLOB), subq);
+            return new OraUsingClob(ToAtom(us, AnsiKeyword.Using), ToAtom(clb, AnsiKeyword.Clob), subq);
         }
 
         protected virtual OraParenthesizedName CreateParenthesizedName(Token lpar, SqlName name, Token rpar)
         {
-            return new OraParenthesizedName(ToAtom(lpar, Punctuator.LPAR), name, ToAtom(rpar, Punctuator.RPAR));
+            return new OraParenthesizedName(ToAtom(lpar, Punctuator.Lpar), name, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraAccessParameters CreateAccessParameter(Token accs, Token prms, IList<IOraAccessParametersOption> opt)
         {
             // Unlike the cluster clause, opt is converted without a null check, so the caller must
             // pass a list, even an empty one.
-            return new OraAccessParameters(ToAtom(accs, AnsiKeyword.ACCESS), ToAtom(prms, AnsiKeyword.PARAMETERS), opt.ToSeq());
+            return new OraAccessParameters(ToAtom(accs, AnsiKeyword.Access), ToAtom(prms, AnsiKeyword.Parameters), opt.ToSeq());
         }
 
         protected virtual OraModifiedExternalAccessParameters CreateModifiedExternalAccessParameters(Token accs, Token prms, Token opt, SqlLiteralExpr exp) {
-            return new OraModifiedExternalAccessParameters(ToAtom(accs, AnsiKeyword.ACCESS), ToAtom(prms, AnsiKeyword.PARAMETERS), ToBadDiscardLogfileKeyword(opt), exp);
+            return new OraModifiedExternalAccessParameters(ToAtom(accs, AnsiKeyword.Access), ToAtom(prms, AnsiKeyword.Parameters), ToBadDiscardLogfileKeyword(opt), exp);
         }
 
         protected virtual OraDirectoryLocationSpecifier CreateDirectoryLocationSpecifier(SqlExpr directoryName, 
             Token colon, Token locationSpecifier)
         {
-            return new OraDirectoryLocationSpecifier(directoryName, ToAtom(colon, Punctuator.COLON), CreateLiteral(locationSpecifier));
+            return new OraDirectoryLocationSpecifier(directoryName, ToAtom(colon, Punctuator.Colon), CreateLiteral(locationSpecifier));
         }
 
         protected virtual OraSysdateFunction CreateSysdateFunction(Token sd)
         {
-            return new OraSysdateFunction(ToAtom(sd, Keyword.SYSDATE));
+            return new OraSysdateFunction(ToAtom(sd, Keyword.Sysdate));
         }
 
         protected virtual OraUidFunction CreateUidFunction(Token uid)
         {
-            return new OraUidFunction(ToAtom(uid, Keyword.UID));
+            return new OraUidFunction(ToAtom(uid, Keyword.Uid));
         }
 
         protected virtual OraTruncFunction CreateTruncFunction(Token tc, SqlArgumentList al)
         {
-            return new OraTruncFunction(ToAtom(tc, Keyword.TRUNC), al);
+            return new OraTruncFunction(ToAtom(tc, Keyword.Trunc), al);
         }
 
         protected virtual OraUniqueBitmapMultivalueKeyword ToUniqueBitmapMultivalueKeyword(Token token)
@@ -100,7 +101,7 @@ namespace Miberia.Ora.Parser
                // The enum's type name is handed to the mapper, which uses it to look up the token
                // among that enum's members.
                var name = typeof(UnirqueOrBitmapOrMultivalue).Name;
-               return new OraUniqueBitmapMultivalueKeyword(token.val, mapper.GetKeyword<UnirqueOrBitmapOrMultivalue>(token, name), CreateAtomMetadata(token));
+               return new OraUniqueBitmapMultivalueKeyword(token.val, mapper.GetKeyword<UnirqueOrBitmapOrMultivalue>(token, name), ref CreateAtomMetadata(token));
             }
 
             return null;
@@ -113,7 +114,7 @@ namespace Miberia.Ora.Parser
                 var name = typeof(UsableUnusable).Name;
                 // Same null-in, null-out rule as the other keyword mappers; the enum is fully
                 // qualified here but names the same type used for the lookup name.
-                return new OraUsableUnusableKeyword(token.val, mapper.GetKeyword<Miberia.Ora.Sql.Ast.UsableUnusable>(token, name), CreateAtomMetadata(token));
+                return new OraUsableUnusableKeyword(token.val, mapper.GetKeyword<Miberia.Ora.Sql.Ast.UsableUnusable>(token, name), ref CreateAtomMetadata(token));
             }
 
             return null;
@@ -126,7 +127,7 @@ namespace Miberia.Ora.Parser
         {
             // The ILM clause sits between the index name and ON to keep the children in source
             // order; ilm and properties may be null when those parts are absent.
-            return new OraCreateIndexStatement(ToAtom(create, AnsiKeyword.CREATE), properties, ToAtom(index, AnsiKeyword.INDEX), name, ilm, ToAtom(on, AnsiKeyword.ON), 
+            return new OraCreateIndexStatement(ToAtom(create, AnsiKeyword.Create), properties, ToAtom(index, AnsiKeyword.Index), name, ilm, ToAtom(on, AnsiKeyword.On), 
                 indexDefinition, indexOption.ToSeq());
         }
 
@@ -134,14 +135,14 @@ namespace Miberia.Ora.Parser
         {
             // A missing attribute list becomes an empty list, so the cluster clause never holds a
             // null collection.
-            return new OraClusterIndexClause(ToAtom(cluster, AnsiKeyword.CLUSTER), clustername, 
-                attributes != null ? attributes.ToSeq() : new List<SqlClause>());
+            return new OraClusterIndexClause(ToAtom(cluster, AnsiKeyword.Cluster), clustername, 
+                attributes != null ? attributes.ToSeq() : new Sequence<SqlClause>());
         }
 
         protected virtual OraTableIndexClause CreateTableIndexClause(SqlName table, SqlAsCorrelationName aas, 
             Token lpar, IList<SqlIndexElement> items, IList<Token> commas, Token rpar, OraIndexProperties properties)
         {
-            return new OraTableIndexClause(table, aas, ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RPAR), properties);
+            return new OraTableIndexClause(table, aas, ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar), properties);
         }
 
         protected virtual SqlCreateIndexProperties CreateCreateIndexProperties(Token indexOption)
@@ -154,7 +155,7 @@ namespace Miberia.Ora.Parser
         {
             // The IMMEDIATE or DEFERRED keyword comes from a mapper rather than ToAtom because
             // either word may appear in that position.
-            return new OraDeferredImmediateInvalidation(ToInmediateOrDeferredKeyword(tk), ToAtom(inv, Keyword.INVALIDATION));
+            return new OraDeferredImmediateInvalidation(ToInmediateOrDeferredKeyword(tk), ToAtom(inv, Keyword.Invalidation));
         }
 
         protected virtual OraInmemoryAttributesOptions CreateInmemoryAttributesOptions(OraInmemoryPriority inmemoryPriority,
@@ -166,18 +167,18 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraShardsClause CreateShardsClause(Token cn, Token lpar, SqlName nm, Token rpar, IList<ISqlTableFactorOption> options)
         {
-            return new OraShardsClause(ToAtom(cn, Keyword.SHARDS), ToAtom(lpar, Punctuator.LPAR), nm, ToAtom(rpar, Punctuator.RPAR), options.ToSeq());
+            return new OraShardsClause(ToAtom(cn, Keyword.Shards), ToAtom(lpar, Punctuator.Lpar), nm, ToAtom(rpar, Punctuator.Rpar), options.ToSeq());
         }
 
         protected virtual OraContainersClause CreateContainersClause(Token cn, Token lpar, SqlName nm, Token rpar, IList<ISqlTableFactorOption> options)
         {
-            return new OraContainersClause(ToAtom(cn, Keyword.CONTAINERS), ToAtom(lpar, Punctuator.LPAR), nm, ToAtom(rpar, Punctuator.RPAR), options.ToSeq());
+            return new OraContainersClause(ToAtom(cn, Keyword.Containers), ToAtom(lpar, Punctuator.Lpar), nm, ToAtom(rpar, Punctuator.Rpar), options.ToSeq());
         }
 
         protected virtual OraXMLNamespacesClause CreateXMLNamespacesClause(Token xt, Token lpar, 
             IList<SqlXmlNamespacesValue> items, IList<Token> commas, Token rpar)
         {
-            return new OraXMLNamespacesClause(ToAtom(xt, AnsiKeyword.XMLNAMESPACES), ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RPAR));
+            return new OraXMLNamespacesClause(ToAtom(xt, AnsiKeyword.Xmlnamespaces), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual OraXMLPassingClause CreateXMLPassingClause(Token passing, Token by, Token value, 
@@ -185,7 +186,7 @@ namespace Miberia.Ora.Parser
         {
             // BY and VALUE are optional after PASSING, so either token may be null while the
             // expression list is still built.
-            return new OraXMLPassingClause(ToAtom(passing, AnsiKeyword.PASSING), ToAtom(by, AnsiKeyword.BY), ToAtom(value, AnsiKeyword.VALUE), ToCommaSeq(exprAsIdentifiers, commas));
+            return new OraXMLPassingClause(ToAtom(passing, AnsiKeyword.Passing), ToAtom(by, AnsiKeyword.By), ToAtom(value, AnsiKeyword.Value), ToCommaSeq(exprAsIdentifiers, commas));
         }
 
         protected virtual OraExprAsIdentifier CreateExprAsIdentifier(SqlExpr expr, Token asClause, SqlName name)
@@ -197,8 +198,8 @@ namespace Miberia.Ora.Parser
         protected virtual OraReturningSequenceByRef CreateReturningSequenceByRef(Token returning, Token lpar, Token sequence, 
             Token rpar, Token by, Token refToken)
         {
-            return new OraReturningSequenceByRef(ToAtom(returning, AnsiKeyword.RETURNING), ToAtom(lpar, Punctuator.LPAR), ToAtom(sequence, AnsiKeyword.SEQUENCE), 
-                ToAtom(rpar, Punctuator.RPAR), ToAtom(by, AnsiKeyword.BY), ToAtom(refToken, AnsiKeyword.REF));
+            return new OraReturningSequenceByRef(ToAtom(returning, AnsiKeyword.Returning), ToAtom(lpar, Punctuator.Lpar), ToAtom(sequence, AnsiKeyword.Sequence_), 
+                ToAtom(rpar, Punctuator.Rpar), ToAtom(by, AnsiKeyword.By), ToAtom(refToken, AnsiKeyword.Ref));
         }
 
         protected virtual OraToTimestampKeyword ToToTimestampKeyword(Token token)
@@ -207,7 +208,7 @@ namespace Miberia.Ora.Parser
             {
                 var name = typeof(ToTimestamp).Name;
                 // Resolves to the TO_TIMESTAMP or TO_TIMESTAMP_TZ member matching the token read.
-                return new OraToTimestampKeyword(token.val, mapper.GetKeyword<ToTimestamp>(token, name), CreateAtomMetadata(token));
+                return new OraToTimestampKeyword(token.val, mapper.GetKeyword<ToTimestamp>(token, name), ref CreateAtomMetadata(token));
             }
 
             return null;
@@ -224,12 +225,12 @@ namespace Miberia.Ora.Parser
             if (toNumber.kind == Tokens._TO_NUMBER)
             {
                 result = new OraToNumberFunction(
-            ToAtom(toNumber, Keyword.TO_NUMBER), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+            ToAtom(toNumber, Keyword.To_number), ToAtom(lpar, Punctuator.Lpar), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.Rpar));
             }
             else if (toNumber.kind == Tokens._TO_DATE)
             {
                 result = new OraToDateFunction(
-              ToAtom(toNumber, Keyword.TO_DATE), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+              ToAtom(toNumber, Keyword.To_date), ToAtom(lpar, Punctuator.Lpar), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.Rpar));
             }
             else if (toNumber.kind == Tokens._TO_TIMESTAMP_TZ || toNumber.kind == Tokens._TO_TIMESTAMP)
             {
@@ -237,7 +238,7 @@ namespace Miberia.Ora.Parser
                 // rather than a fixed ToAtom, so the node records which of the two spellings was
                 // read.
                 result = new OraToTimestampFunction(
-                    ToToTimestampKeyword(toNumber), ToAtom(lpar, Punctuator.LPAR), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.RPAR));
+                    ToToTimestampKeyword(toNumber), ToAtom(lpar, Punctuator.Lpar), expr, toFunctionDefault, toFunctionFormatNlsParam, ToAtom(rpar, Punctuator.Rpar));
             }
             else
             {
@@ -254,14 +255,14 @@ namespace Miberia.Ora.Parser
         {
             // Builds the DEFAULT value ON CONVERSION ERROR part shared by all the TO_ conversion
             // functions, not only TO_NUMBER.
-            return new OraToFunctionDefault(ToAtom(dt, AnsiKeyword.DEFAULT), rv, ToAtom(ot, AnsiKeyword.ON), ToAtom(ct, Keyword.CONVERSION), ToAtom(et, AnsiKeyword.ERROR));
+            return new OraToFunctionDefault(ToAtom(dt, AnsiKeyword.Default), rv, ToAtom(ot, AnsiKeyword.On), ToAtom(ct, Keyword.Conversion), ToAtom(et, AnsiKeyword.Error));
         }
 
         protected virtual OraToFunctionFormatNLSParam CreateToFunctionFormatNLSParam(Token comma, SqlExpr format, Token comma2, SqlExpr nlsParam)
         {
             // The second comma and the NLS parameter are optional, so comma2 and nlsParam may be
             // null when only a format is given.
-            return new OraToFunctionFormatNLSParam(ToAtom(comma, Punctuator.COMMA), format, ToAtom(comma2, Punctuator.COMMA), nlsParam);
+            return new OraToFunctionFormatNLSParam(ToAtom(comma, Punctuator.Comma), format, ToAtom(comma2, Punctuator.Comma), nlsParam);
         }
 
         protected virtual OraExtractAbbrRegionFieldKeyword CreateExtractAbbrRegionFieldKeyword(Token tz)
@@ -278,7 +279,7 @@ namespace Miberia.Ora.Parser
             if (token != null)
             {
                 var name = typeof(TimezoneAbbrOrRegion).Name;
-                return new OraTimezoneAbbrRegionKeyword(token.val, mapper.GetKeyword<TimezoneAbbrOrRegion>(token, name), CreateAtomMetadata(token));
+                return new OraTimezoneAbbrRegionKeyword(token.val, mapper.GetKeyword<TimezoneAbbrOrRegion>(token, name), ref CreateAtomMetadata(token));
             }
 
             return null;
@@ -288,7 +289,7 @@ namespace Miberia.Ora.Parser
         {
             // The level keyword is resolved by a mapper because several words are accepted after
             // PRIORITY.
-            return new OraInmemoryPriority(ToAtom(prior, Keyword.PRIORITY), ToCriticalHighLowMediumNoneKeyword(keyw));
+            return new OraInmemoryPriority(ToAtom(prior, Keyword.Priority), ToCriticalHighLowMediumNoneKeyword(keyw));
         }
 
         #endregion

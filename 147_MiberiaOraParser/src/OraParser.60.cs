@@ -1,8 +1,6 @@
 using Miberia.AnsiSql.Parser;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Parser.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.Parser.Tools;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;

@@ -6,6 +6,7 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Matchine.Runtime.Matcher;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser
 {

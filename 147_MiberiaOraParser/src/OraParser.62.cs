@@ -1,13 +1,13 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Terminal = Artinsoft.Parsers.Coco.Token;
-using TokenFragment = Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>;
-using TokenCursor = Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>;
-using FailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using Terminal = Zenletia.Parsers.Coco.Token;
+using TokenFragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
+using TokenCursor = Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>;
+using FailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Miberia.Ora.Parser
 {

@@ -4,13 +4,11 @@ using Zenletia.Parsers.Coco;
 
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.AnsiSql.Parser;
 using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
 using System.Runtime.CompilerServices;
 
-using Op = Zenletia.Parsers.Coco.Operation;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
 using Punctuator = Miberia.AnsiSql.AST.Punctuator;
@@ -18,7 +16,6 @@ using OraKeywordKind = Miberia.Ora.Sql.Ast.Keyword;
 using OraOperatorKind = Miberia.Ora.Sql.Ast.Operator;
 using System.Linq;
 using System;
-using Zenletia.Common.AST.Extensions;
 
 public partial class OraParser : SqlParser
 {
@@ -37,19 +34,19 @@ public partial class OraParser : SqlParser
 
     protected virtual OraInmemoryMemcompressAuto CreateMemcompressAuto(Token memc, Token auto)
     {
-        return new OraInmemoryMemcompressAuto(ToAtom(memc, OraKeywordKind.MemCompress), ToAtom(auto, OraKeywordKind.Auto));
+        return new OraInmemoryMemcompressAuto(ToAtom(memc, OraKeywordKind.Memcompress), ToAtom(auto, OraKeywordKind.Auto));
     }
 
     protected virtual OraInmemoryNoMemcompress CreateNoMemcompress(Token no, Token memc)
     {
-        return new OraInmemoryNoMemcompress(ToAtom(no, Keyword.No), ToAtom(memc, OraKeywordKind.MemCompress));
+        return new OraInmemoryNoMemcompress(ToAtom(no, Keyword.No), ToAtom(memc, OraKeywordKind.Memcompress));
     }
 
     protected virtual OraInmemoryMemcompressFor CreateMemcompressFor(Token memc, Token fr, Token dml, OraQueryOrCapacityHighOrLowStatement qchl)
     {
         // DML is used when present, otherwise the query/capacity high/low statement is used. The
         // two are mutually exclusive children of the same slot.
-        return new OraInmemoryMemcompressFor(ToAtom(memc, OraKeywordKind.MemCompress), ToAtom(fr, Keyword.For), dml != null ? ToAtom(dml, OraKeywordKind.Dml) : qchl);
+        return new OraInmemoryMemcompressFor(ToAtom(memc, OraKeywordKind.Memcompress), ToAtom(fr, Keyword.For), dml != null ? ToAtom(dml, OraKeywordKind.Dml) : qchl);
     }
 
     protected virtual OraQueryOrCapacityHighOrLowStatement CreateQueryOrCapacityHighOrLowStatement(Token keyqc, Token keyhl)
@@ -87,7 +84,7 @@ public partial class OraParser : SqlParser
 
     protected virtual OraRowIdRange CreateRowIdRange(Token rowid, Token range)
     {
-        return new OraRowIdRange(ToAtom(rowid, OraKeywordKind.RowId), ToAtom(range, Keyword.Range));
+        return new OraRowIdRange(ToAtom(rowid, OraKeywordKind.Rowid), ToAtom(range, Keyword.Range));
     }
 
     protected virtual OraInmemoryDistributeForService CreateDistributeForService(Token fr, Token serv, SqlName ident, Token keyw)
@@ -133,12 +130,12 @@ public partial class OraParser : SqlParser
     {
         // The literal inside the parentheses goes through CreateLiteral, so its kind is decided
         // there and not by this predicate.
-        return new OraPlConditionalPredicate(this.ToInsertingDeletingUpdatingKeyword(insertingDeletingUpdatingKeyword), ToAtom(lpar, Punctuator.LeftParen), CreateLiteral(literal), ToAtom(rpar, Punctuator.RightParen));
+        return new OraPlConditionalPredicate(this.ToInsertingDeletingUpdatingKeyword(insertingDeletingUpdatingKeyword), ToAtom(lpar, Punctuator.Lpar), CreateLiteral(literal), ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual OraGeneralizedInvocationTarget CreateGeneralizedInvocationTarget(Token lpar, Token self, Token aas, SqlName superType, Token rpar)
     {
-        return new OraGeneralizedInvocationTarget(ToAtom(lpar, Punctuator.LeftParen), ToAtom(self, OraKeywordKind.Self), ToAtom(aas, Keyword.As), superType, ToAtom(rpar, Punctuator.RightParen));
+        return new OraGeneralizedInvocationTarget(ToAtom(lpar, Punctuator.Lpar), ToAtom(self, OraKeywordKind.Self), ToAtom(aas, Keyword.Aas), superType, ToAtom(rpar, Punctuator.Rpar));
     }
 
     /// <summary>
@@ -158,19 +155,19 @@ public partial class OraParser : SqlParser
 
     protected virtual OraPlCollectionExists CreatePlCollectionExists(SqlExpr collectionExpr, Token tkdot, Token tkexists, Token tklpar, SqlExpr index, Token tkrpar)
     {
-        return new OraPlCollectionExists(collectionExpr, ToAtom(tkdot, Operator.Dot), ToAtom(tkexists, Keyword.Exists), ToAtom(tklpar, Punctuator.LeftParen), index, ToAtom(tkrpar, Punctuator.RightParen));
+        return new OraPlCollectionExists(collectionExpr, ToAtom(tkdot, Operator.Dot), ToAtom(tkexists, Keyword.Exists), ToAtom(tklpar, Punctuator.Lpar), index, ToAtom(tkrpar, Punctuator.Rpar));
     }
 
     protected virtual OraPlNamedCursorPercentBoolean CreatePlNamedCursorPercentBoolean(SqlName namedCursor, Token tkperc, Token tk)
     {
         // The attribute after % is mapped through the FoundIsOpenNotFound set, and the same
         // mapping is shared with the SQL% form.
-        return new OraPlNamedCursorPercentBoolean(namedCursor, ToAtom(tkperc, Punctuator.PercentSign), ToFoundIsOpenNotFoundKeyword(tk));
+        return new OraPlNamedCursorPercentBoolean(namedCursor, ToAtom(tkperc, Miberia.AnsiSql.AST.Punctuator.Percent), ToFoundIsOpenNotFoundKeyword(tk));
     }
 
     protected virtual OraPlSqlPercentBoolean CreatePlSqlPercentBoolean(Token tksql, Token tkperc, Token tk)
     {
-        return new OraPlSqlPercentBoolean(ToAtom(tksql, Keyword.Sql), ToAtom(tkperc, Punctuator.PercentSign), ToFoundIsOpenNotFoundKeyword(tk));
+        return new OraPlSqlPercentBoolean(ToAtom(tksql, Keyword.Sql), ToAtom(tkperc, Miberia.AnsiSql.AST.Punctuator.Percent), ToFoundIsOpenNotFoundKeyword(tk));
     }
 
     /// <summary>
@@ -197,8 +194,8 @@ public partial class OraParser : SqlParser
     {
         // The parentheses and index are passed through as given, so callers pass null for them
         // when the attribute has no index argument.
-        return new OraPlSqlPercentNumeric(ToAtom(sql, Keyword.Sql), ToAtom(percent, Punctuator.PercentSign), ToOraRowCountBulkRowCountKeyword(tk),
-            ToAtom(lpar, Punctuator.LeftParen), index, ToAtom(rpar, Punctuator.RightParen));
+        return new OraPlSqlPercentNumeric(ToAtom(sql, Keyword.Sql), ToAtom(percent, Miberia.AnsiSql.AST.Punctuator.Percent), ToOraRowCountBulkRowCountKeyword(tk),
+            ToAtom(lpar, Punctuator.Lpar), index, ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual OraRowCountBulkRowCountKeyword ToOraRowCountBulkRowCountKeyword(Token token)
@@ -241,7 +238,7 @@ public partial class OraParser : SqlParser
     protected virtual OraPlCollectionNumericSubExpr CreatePlCollectionNumericSubExpr(SqlExpr collectionExpr, Token dot, Token collectionSubExprKeyword, Token lpar, SqlExpr index, Token rpar)
     {
         return new OraPlCollectionNumericSubExpr(collectionExpr, ToAtom(dot, Operator.Dot), ToOraCollectionSubExprKeyword(collectionSubExprKeyword),
-            ToAtom(lpar, Punctuator.LeftParen), index, ToAtom(rpar, Punctuator.RightParen));
+            ToAtom(lpar, Punctuator.Lpar), index, ToAtom(rpar, Punctuator.Rpar));
     }
 
     /// <summary>
@@ -250,7 +247,7 @@ public partial class OraParser : SqlParser
     /// </summary>
     protected virtual OraPlNamedCursorPercentNumeric CreateOraPlNamedCursorPercentNumeric(SqlName namedCursor, Token tkperc, Token tkrowcount)
     {
-        return new OraPlNamedCursorPercentNumeric(namedCursor, ToAtom(tkperc, Punctuator.PercentSign), ToAtom(tkrowcount, OraKeywordKind.RowCount));
+        return new OraPlNamedCursorPercentNumeric(namedCursor, ToAtom(tkperc, Miberia.AnsiSql.AST.Punctuator.Percent), ToAtom(tkrowcount, OraKeywordKind.Rowcount));
     }
 
     protected virtual OraPlExponentExpr CreateExponentiateExpression(SqlExpr left, Token tkexponent, SqlExpr r)
@@ -262,7 +259,7 @@ public partial class OraParser : SqlParser
 
     protected virtual OraRowNumExpr CreateRowNumExpr(Token tkrownum)
     {
-        return new OraRowNumExpr(ToAtom(tkrownum, OraKeywordKind.RowNum));
+        return new OraRowNumExpr(ToAtom(tkrownum, OraKeywordKind.Rownum));
     }
 
     protected virtual OraSeqCurrvalNextvalExpr CreateOraSeqCurrvalNextvalExpr(SqlName seqid, Token tkdot, Token tk)
@@ -334,8 +331,8 @@ public partial class OraParser : SqlParser
     {
         // The inner parentheses wrap the measure expression and the second pair wraps the OVER
         // clause. Swapping lpar and lpar2 would give the nodes the wrong source positions.
-        return new OraLeadLagExpression(ToOraLeadLagFunctionName(functionName), ToAtom(lpar, Punctuator.LeftParen), calcMeasExpr, ToAtom(rpar, Punctuator.RightParen)
-            , ToAtom(tkover, Keyword.Over), ToAtom(lpar2, Punctuator.LeftParen), leadLagC, ToAtom(rpar2, Punctuator.RightParen));
+        return new OraLeadLagExpression(ToOraLeadLagFunctionName(functionName), ToAtom(lpar, Punctuator.Lpar), calcMeasExpr, ToAtom(rpar, Punctuator.Rpar)
+            , ToAtom(tkover, Keyword.Over), ToAtom(lpar2, Punctuator.Lpar), leadLagC, ToAtom(rpar2, Punctuator.Rpar));
     }
 
     /// <summary>

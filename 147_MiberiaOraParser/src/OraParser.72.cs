@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Tracing;
-using Zenletia.Common.Tools.Utils;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Collections.Readers;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Runtime;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -22,7 +18,6 @@ namespace Miberia.Ora.Parser
 {
   public partial class OraParser : SqlParser
   {
-    private static RecoverySetup PartitionDefinitionRecovery;
     /// <summary>
     /// Parses "PARTITION BY LIST ( columns )" followed by an optional AUTOMATIC clause. A missing
     /// keyword, parenthesis or column list fails the whole rule, but a failed AUTOMATIC clause

@@ -6,8 +6,6 @@ using Zenletia.Matchine.Runtime;
 
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.TBatis.Runtime;
-using Zenletia.TBatis.Runtime.QueryParser;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;

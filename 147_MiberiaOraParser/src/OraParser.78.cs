@@ -1,6 +1,5 @@
 namespace Miberia.Ora.Parser
 {
-	using Zenletia.AbstractSyntaxTree.SqlModel;
 	using Zenletia.Parsers.Coco;
 	using Zenletia.Matchine.Runtime;
 	using Zenletia.Matchine.Runtime.Collections;
@@ -260,7 +259,7 @@ namespace Miberia.Ora.Parser
 			c.Commit();
 			r2 = v7;
 		F2:
-			c.CreateSlice(sp2, out _v4);
+			c.CreateSlice(sp2, ref _v4);
 			// Fails "MEMCOMPRESS FOR" with nothing after it: going on to F3 gives up the remaining
 			// options and ends at Fail.
 			if ((v3 != null) || (r2 != null))
@@ -505,7 +504,7 @@ namespace Miberia.Ora.Parser
 			c.Commit();
 			r2 = v2;
 		F2:
-			c.CreateSlice(sp1, out t1);
+			c.CreateSlice(sp1, ref t1);
 			// Neither AUTO nor BY parsed, so the alternatives are abandoned until the rule fails.
 			if ((v1 != null) || (r2 != null))
 				goto End;
@@ -590,7 +589,7 @@ namespace Miberia.Ora.Parser
 		IL0:
 			v3 = c.Value;
 		F2:
-			c.CreateSlice(sp1, out t1);
+			c.CreateSlice(sp1, ref t1);
 			// The same test decides that a lone BY fails after the remaining options have been
 			// given up.
 			if ((r2 != null) || (v3 != null))

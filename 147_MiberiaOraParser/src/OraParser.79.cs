@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Error;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
@@ -17,7 +16,7 @@ namespace Miberia.Ora.Parser;
 /// <summary>
 /// Represents an extended Oracle SQL parser.
 /// </summary>
-public class OraParser : SqlParser
+public partial class OraParser : SqlParser
 {
     /// <summary>
     /// Tries a detected-newline marker first, then a hexadecimal string built from an optional

@@ -1,23 +1,18 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Helpers;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeyword = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Ora.Parser
 {
     public partial class OraParser : SqlParser
     {
-        /// <summary>
-        /// Shared by every parser instance and used by all keyword conversions below, so it has to
-        /// be assigned before any of them runs; otherwise they fail on a null reference.
-        /// </summary>
-        private static OraKeywordMapper mapper;
 
         /// <summary>
         /// Builds a boundary whose start is on the following side; each argument pair forms an
@@ -29,7 +24,7 @@ namespace Miberia.Ora.Parser
             // null the choice always wraps exprFollowing, even if that is null too. The end bound
             // likewise prefers exprFollowing2 and falls back to unboundedFollowing.
             return new 
-                OraFollowingBoundary(currentMember != null ? ((Zenletia.Common.AST.Choice<OraCurrentMember, SqlWindowFrameFollowing>)currentMember) : ((Zenletia.Common.AST.Choice<OraCurrentMember, SqlWindowFrameFollowing>)exprFollowing), ToAtom(tkand, Keyword.AND), exprFollowing2 != null ? ((Zenletia.Common.AST.Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing>)exprFollowing2) : ((Zenletia.Common.AST.Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing>)unboundedFollowing));
+                OraFollowingBoundary(currentMember != null ? ((Zenletia.Common.AST.Choice<OraCurrentMember, SqlWindowFrameFollowing>)currentMember) : ((Zenletia.Common.AST.Choice<OraCurrentMember, SqlWindowFrameFollowing>)exprFollowing), ToAtom(tkand, Keyword.And), exprFollowing2 != null ? ((Zenletia.Common.AST.Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing>)exprFollowing2) : ((Zenletia.Common.AST.Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing>)unboundedFollowing));
         }
 
         protected virtual OraBoundaryCurrentMember CreateBoundaryCurrentMember(OraCurrentMember ne)
@@ -61,7 +56,7 @@ namespace Miberia.Ora.Parser
             // The start bound prefers unboundedPreceding and falls back to exprPreceding, so a
             // caller that supplies both keeps only the unbounded form. The end bound is passed
             // through unchanged.
-            return new OraPrecedingBoundary(unboundedPreceding != null ? ((Zenletia.Common.AST.Choice<SqlUnboundedPreceding, SqlWindowFramePreceding>)unboundedPreceding) : ((Zenletia.Common.AST.Choice<SqlUnboundedPreceding, SqlWindowFramePreceding>)exprPreceding), ToAtom(tkand, Keyword.AND), precedingBoundaryEnd);
+            return new OraPrecedingBoundary(unboundedPreceding != null ? ((Zenletia.Common.AST.Choice<SqlUnboundedPreceding, SqlWindowFramePreceding>)unboundedPreceding) : ((Zenletia.Common.AST.Choice<SqlUnboundedPreceding, SqlWindowFramePreceding>)exprPreceding), ToAtom(tkand, Keyword.And), precedingBoundaryEnd);
         }
 
         protected virtual OraLevelParentKeyword CreateLevelParentKeyword(Token tk)
@@ -75,7 +70,7 @@ namespace Miberia.Ora.Parser
             // clause; lp wins when both are present, and aat is wrapped when lp is null.
             return 
                 new OraWithInLevelParentAncestor(
-                    ToAtom(tkwithin, Keyword.WITHIN), lp != null ? ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAncestorAtLevel>)lp) : ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAncestorAtLevel>)aat)
+                    ToAtom(tkwithin, Keyword.Within), lp != null ? ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAncestorAtLevel>)lp) : ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAncestorAtLevel>)aat)
                 );
         }
 
@@ -83,7 +78,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraAncestorAtLevel(
-                    ToAtom(tkancestor, OraKeyword.ANCESTOR), ToAtom(tkat, Keyword.AT), ToAtom(tklevel, Keyword.LEVEL), levelRef
+                    ToAtom(tkancestor, OraKeyword.Ancestor), ToAtom(tkat, Keyword.At), ToAtom(tklevel, Keyword.Level), levelRef
                 );
         }
 
@@ -91,9 +86,9 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraAvWindowClause(
-                    ToAtom(tkhierarchy, Keyword.HIERARCHY),
+                    ToAtom(tkhierarchy, Keyword.Hierarchy),
                     tkident,
-                    ToAtom(tkbetween, Keyword.BETWEEN),
+                    ToAtom(tkbetween, Keyword.Between),
                     pb != null ? ((Zenletia.Common.AST.Choice<OraPrecedingBoundary, OraFollowingBoundary>)pb) : ((Zenletia.Common.AST.Choice<OraPrecedingBoundary, OraFollowingBoundary>)fb),
                     with
                 );
@@ -105,10 +100,10 @@ namespace Miberia.Ora.Parser
             return
                 new OraAvWindowExpression(
                     aggregateFunction,
-                    ToAtom(tkover, Keyword.OVER),
-                    ToAtom(tklpar, Punctuator.LPAR),
+                    ToAtom(tkover, Keyword.Over),
+                    ToAtom(tklpar, Punctuator.Lpar),
                     windowClause, 
-                    ToAtom(tkrpar, Punctuator.RPAR)
+                    ToAtom(tkrpar, Punctuator.Rpar)
                 );
         }
 
@@ -126,10 +121,10 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraRankClause(
-                        ToAtom(tkhierarchy, Keyword.HIERARCHY),
+                        ToAtom(tkhierarchy, Keyword.Hierarchy),
                         hierarchyRef,
-                        ToAtom(tkorder, Keyword.ORDER),
-                        ToAtom(tkby, Keyword.BY),
+                        ToAtom(tkorder, Keyword.Order),
+                        ToAtom(tkby, Keyword.By),
                         ToCommaSeq(values, commas),
                         with
                 );
@@ -140,12 +135,12 @@ namespace Miberia.Ora.Parser
             return
                 new OraRankExpression(
                     functionName,
-                    ToAtom(lpar, Punctuator.LPAR),
-                    ToAtom(rpar, Punctuator.RPAR),
-                    ToAtom(tkover, Keyword.OVER),
-                    ToAtom(lpar2, Punctuator.LPAR),
+                    ToAtom(lpar, Punctuator.Lpar),
+                    ToAtom(rpar, Punctuator.Rpar),
+                    ToAtom(tkover, Keyword.Over),
+                    ToAtom(lpar2, Punctuator.Lpar),
                     rankClause,
-                    ToAtom(rpar2, Punctuator.RPAR)
+                    ToAtom(rpar2, Punctuator.Rpar)
                 );
         }
 
@@ -155,20 +150,20 @@ namespace Miberia.Ora.Parser
             return 
                 new OraMemberExpressionExpr(
                     levelRef,
-                    ToAtom(tklbrack, Punctuator.LBRACK),
+                    ToAtom(tklbrack, Miberia.AnsiSql.AST.Punctuator.Lbracket),
                     expr,
-                    ToAtom(tkrbrack, Punctuator.RBRACK)
+                    ToAtom(tkrbrack, Miberia.AnsiSql.AST.Punctuator.Rbracket)
                 );
         }
 
         protected virtual OraMemberExpressionAll CreateMemberExpressionAll(Token tkall)
         {
-            return new OraMemberExpressionAll(ToAtom(tkall, Keyword.ALL));
+            return new OraMemberExpressionAll(ToAtom(tkall, Keyword.All));
         }
 
         protected virtual OraMemberExpressionNull CreateMemberExpressionNull(Token tknull)
         {
-            return new OraMemberExpressionNull(ToAtom(tknull, Keyword.NULL));
+            return new OraMemberExpressionNull(ToAtom(tknull, Keyword.Null));
         }
 
         protected virtual OraMemberExpressionMember CreateMemberExpressionMember(OraCurrentMember cm)
@@ -178,14 +173,14 @@ namespace Miberia.Ora.Parser
 
         protected virtual OraShareClauseRefParent CreateShareClauseRefParent(Token tkparent)
         {
-            return new OraShareClauseRefParent(ToAtom(tkparent, OraKeyword.PARENT));
+            return new OraShareClauseRefParent(ToAtom(tkparent, OraKeyword.Parent));
         }
 
         protected virtual OraShareClauseRefLevel CreateShareClauseRefLevel(Token tklevel, SqlName levelRef)
         {
             return 
                 new OraShareClauseRefLevel(
-                    ToAtom(tklevel, Keyword.LEVEL), levelRef
+                    ToAtom(tklevel, Keyword.Level), levelRef
                 );
         }
 
@@ -193,7 +188,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraShareClauseRefMember(
-                    ToAtom(tkmember, Keyword.MEMBER), memberExpression
+                    ToAtom(tkmember, Keyword.Member), memberExpression
                 );
         }
 
@@ -201,7 +196,7 @@ namespace Miberia.Ora.Parser
         {
             return
                 new OraShareClause(
-                    ToAtom(tkhie, Keyword.HIERARCHY), hierarchyRef, scr
+                    ToAtom(tkhie, Keyword.Hierarchy), hierarchyRef, scr
                 );
         }
 
@@ -209,11 +204,11 @@ namespace Miberia.Ora.Parser
         {
             return
                 new OraShareOfExpression(
-                    ToAtom(tkshare, OraKeyword.SHARE_OF),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(tkshare, OraKeyword.Share_of),
+                    ToAtom(lpar, Punctuator.Lpar),
                     expr,
                     sc,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -225,8 +220,8 @@ namespace Miberia.Ora.Parser
         {
             return
                 new OraPositionFrom(
-                    ToAtom(tkposition, Keyword.POSITION),
-                    ToAtom(tkfrom, Keyword.FROM),
+                    ToAtom(tkposition, Keyword.Position),
+                    ToAtom(tkfrom, Keyword.From),
                     ToOraBeginningEndKeyword(tk)
                 );
         }
@@ -235,10 +230,10 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraAcrossAncestor(
-                    ToAtom(tkacross, OraKeyword.ACROSS),
-                    ToAtom(tkancestor, OraKeyword.ANCESTOR),
-                    ToAtom(tkat, Keyword.AT), 
-                    ToAtom(tklevel, Keyword.LEVEL), levelRef, positionFrom
+                    ToAtom(tkacross, OraKeyword.Across),
+                    ToAtom(tkancestor, OraKeyword.Ancestor),
+                    ToAtom(tkat, Keyword.At), 
+                    ToAtom(tklevel, Keyword.Level), levelRef, positionFrom
                 );
         }
 
@@ -250,13 +245,13 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraHierAncestorExpression(
-                    ToAtom(tkhier, OraKeyword.HIER_ANCESTOR),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(tkhier, OraKeyword.Hier_Ancestor),
+                    ToAtom(lpar, Punctuator.Lpar),
                     memberExpr,
-                    ToAtom(tkat, Keyword.AT),
+                    ToAtom(tkat, Keyword.At),
                     ToLevelDepthKeyword(tk),
                     expr,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -288,10 +283,10 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraHierParentExpression(
-                    ToAtom(tkhier, OraKeyword.HIER_PARENT),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(tkhier, OraKeyword.Hier_Parent),
+                    ToAtom(lpar, Punctuator.Lpar),
                     me,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -304,9 +299,9 @@ namespace Miberia.Ora.Parser
             return 
                 new OraHierLeadLagExpression(
                     ToHierLeadLagKeyword(tk),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(lpar, Punctuator.Lpar),
                     clause,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -334,7 +329,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraWithInLevelParentAcross(
-                    ToAtom(tkwithin, Keyword.WITHIN), lp != null ? ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAcrossAncestor>)lp) : ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAcrossAncestor>)aat)
+                    ToAtom(tkwithin, Keyword.Within), lp != null ? ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAcrossAncestor>)lp) : ((Zenletia.Common.AST.Choice<OraLevelParentKeyword, OraAcrossAncestor>)aat)
                 );
         }
 
@@ -342,7 +337,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraHierLeadLagClause(
-                    memberExpr, ToAtom(tkoffset, Keyword.OFFSET), offSetExpr, clause
+                    memberExpr, ToAtom(tkoffset, Keyword.Offset), offSetExpr, clause
                 );
         }
 
@@ -355,7 +350,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraQualifier(
-                    hierRef, ToAtom(tkeq, Operator.EQ), me
+                    hierRef, ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Equal), me
                 );
         }
 
@@ -363,12 +358,12 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraQdrExpression(
-                    ToAtom(tkqualify, OraKeyword.QUALIFY),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(tkqualify, OraKeyword.Qualify),
+                    ToAtom(lpar, Punctuator.Lpar),
                     calcMeasExpr,
-                    ToAtom(tkcomma, Punctuator.COMMA),
+                    ToAtom(tkcomma, Punctuator.Comma),
                     qualifier,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -381,12 +376,12 @@ namespace Miberia.Ora.Parser
             return 
                 new OraAvHierExpression(
                     ToHierFunctionName(tkfunctionName),
-                    ToAtom(lpar, Punctuator.LPAR),
+                    ToAtom(lpar, Punctuator.Lpar),
                     memberExpr, 
-                    ToAtom(tkwithin, Keyword.WITHIN),
-                    ToAtom(tkhierarcny, Keyword.HIERARCHY),
+                    ToAtom(tkwithin, Keyword.Within),
+                    ToAtom(tkhierarcny, Keyword.Hierarchy),
                     hierRef,
-                    ToAtom(rpar, Punctuator.RPAR)
+                    ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
@@ -413,7 +408,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraCursorExpression(
-                    ToAtom(tkcursor, Keyword.CURSOR), sq
+                    ToAtom(tkcursor, Keyword.Cursor), sq
                 );
         }
 
@@ -421,7 +416,7 @@ namespace Miberia.Ora.Parser
         {
             return 
                 new OraRecordFormatInfo(
-                    ToAtom(records, OraKeyword.RECORDS),
+                    ToAtom(records, OraKeyword.Records),
                     leadingRecordSpecOption,
                         variableFixed != null ? ((Zenletia.Common.AST.Choice<OraVariableFixed, OraDelimitedBy, OraXmlTag>)variableFixed) : (delimitedBy != null ? ((Zenletia.Common.AST.Choice<OraVariableFixed, OraDelimitedBy, OraXmlTag>)delimitedBy) : ((Zenletia.Common.AST.Choice<OraVariableFixed, OraDelimitedBy, OraXmlTag>)xmlTag)),
                     recordSpecOption

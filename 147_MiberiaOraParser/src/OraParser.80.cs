@@ -30,7 +30,7 @@ namespace Miberia.Ora.Parser;
             r00_memo = c.RootIndex;
             if (!c.MoveNext())
                 goto N00;
-            if (!MλMatch(_PREPROCESSOR))
+            if (!MλMatch(c.Value, Tokens._PREPROCESSOR))
             {
                 MλFailed(c.Value);
                 goto N00;
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Parser;
             rY_NameColon = rM_NameColon;
             c.Save();
             Fragment<Token> m00 = c.CreateFragment();
-            if (Zenletia.Matchine.Runtime.FailTest.MλIsFail(rM_NameColon = NameColon(m00)))
+            if (Zenletia.Matchine.Runtime.MatcherOps.MλIsFail(rM_NameColon = NameColon(m00)))
             {
                 c.Rollback();
                 goto N01;
@@ -62,7 +62,7 @@ namespace Miberia.Ora.Parser;
             // Bit 0 marks that the quoted-identifier alternative was tried, so M03 tries it at
             // most once per attempt.
             flags &= ~(1U << 0);
-            if (!MλMatch(_STRINGCON))
+            if (!MλMatch(c.Value, Tokens._STRINGCON))
             {
                 MλFailed(c.Value);
                 goto M03;
@@ -77,7 +77,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & 1U << 0) == 0)
             {
                 flags |= 1U << 0;
-                if (MλMatch(_QUOTEDIDENTIFIER))
+                if (MλMatch(c.Value, Tokens._QUOTEDIDENTIFIER))
                 {
                     MλMatched(c.Value);
                     goto M04;
@@ -141,24 +141,24 @@ namespace Miberia.Ora.Parser;
             if (!s.MλAlloc(ref c)) goto M04;
             r00_memo = c.RootIndex;
             if (!c.MoveNext()) goto M01;
-            if (!MλMatch(_DATA)) { MλFailed(c.Value); goto M01; }
+            if (!MλMatch(c.Value, Tokens._DATA)) { MλFailed(c.Value); goto M01; }
             MλMatched(c.Value); r00 = c.Value;
             if (!c.MoveNext()) goto M01;
-            if (!MλMatch(_IS)) { MλFailed(c.Value); goto M01; }
+            if (!MλMatch(c.Value, Tokens._IS)) { MλFailed(c.Value); goto M01; }
             MλMatched(c.Value); r01 = c.Value;
             if (!c.MoveNext()) goto M01;
 
             c.Save();
             flags &= ~(1U << 0);
 
-            if (!MλMatch(_BIG)) { MλFailed(c.Value); goto M02; }
+            if (!MλMatch(c.Value, Tokens._BIG)) { MλFailed(c.Value); goto M02; }
             MλMatched(c.Value);
 
         // Shared target for both byte orders. LITTLE jumps back here after the BIG test fails, so
         // ENDIAN is checked in one place only.
         M03: rM0 = c.Value;
             if (!c.MoveNext()) goto M04;
-            if (!MλMatch(_ENDIAN))
+            if (!MλMatch(c.Value, Tokens._ENDIAN))
             {
                 MλFailed(c.Value);
                 goto M04;
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 0)) == 0)
             {
                 flags |= 1U << 0;
-                if (MλMatch(_LITTLE))
+                if (MλMatch(c.Value, Tokens._LITTLE))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -218,14 +218,14 @@ namespace Miberia.Ora.Parser;
             if (!s.MλAlloc(ref c)) goto M00;
             r00_memo = c.RootIndex;
             if (!c.MoveNext()) goto M01;
-            if (!MλMatch(_BYTEORDERMARK)) { MλFailed(c.Value); goto M01; }
+            if (!MλMatch(c.Value, Tokens._BYTEORDERMARK)) { MλFailed(c.Value); goto M01; }
             MλMatched(c.Value); r00 = c.Value;
             if (!c.MoveNext()) goto M01;
 
             c.Save();
             flags &= ~(1U << 0);
 
-            if (!MλMatch(_CHECK)) { MλFailed(c.Value); goto M02; }
+            if (!MλMatch(c.Value, Tokens._CHECK)) { MλFailed(c.Value); goto M02; }
             MλMatched(c.Value);
 
         M03: r01 = c.Value;
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 0)) == 0)
             {
                 flags |= 1U << 0;
-                if (MλMatch(_NOCHECK))
+                if (MλMatch(c.Value, Tokens._NOCHECK))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -290,7 +290,7 @@ namespace Miberia.Ora.Parser;
             if (!c.MoveNext())
                 goto M01;
 
-            if (!MλMatch(_STRING))
+            if (!MλMatch(c.Value, Tokens._STRING))
             {
                 MλFailed(c.Value);
                 goto M01;
@@ -302,7 +302,7 @@ namespace Miberia.Ora.Parser;
             if (!c.MoveNext())
                 goto M01;
 
-            if (!MλMatch(_SIZES))
+            if (!MλMatch(c.Value, Tokens._SIZES))
             {
                 MλFailed(c.Value);
                 goto M01;
@@ -314,7 +314,7 @@ namespace Miberia.Ora.Parser;
             if (!c.MoveNext())
                 goto M01;
 
-            if (!MλMatch(_ARE))
+            if (!MλMatch(c.Value, Tokens._ARE))
             {
                 MλFailed(c.Value);
                 goto M01;
@@ -326,7 +326,7 @@ namespace Miberia.Ora.Parser;
             if (!c.MoveNext())
                 goto M01;
 
-            if (!MλMatch(_IN))
+            if (!MλMatch(c.Value, Tokens._IN))
             {
                 MλFailed(c.Value);
                 goto M01;
@@ -341,7 +341,7 @@ namespace Miberia.Ora.Parser;
             c.Save();
             flags &= ~(1U << 0);
 
-            if (!MλMatch(_BYTES))
+            if (!MλMatch(c.Value, Tokens._BYTES))
             {
                 MλFailed(c.Value);
                 goto M02;
@@ -357,7 +357,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & 1U << 0) == 0)
             {
                 flags |= 1U << 0;
-                if (MλMatch(_CHARACTERS_))
+                if (MλMatch(c.Value, Tokens._CHARACTERS_))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -404,17 +404,17 @@ namespace Miberia.Ora.Parser;
             if (!s.MλAlloc(ref c)) goto M01;
             r00_memo = c.RootIndex;
             if (!c.MoveNext()) goto M01;
-            if (!MλMatch(_LOAD)) { MλFailed(c.Value); goto M01; }
+            if (!MλMatch(c.Value, Tokens._LOAD)) { MλFailed(c.Value); goto M01; }
             MλMatched(c.Value); r00 = c.Value;
             if (!c.MoveNext()) goto M01;
-            if (!MλMatch(_WHEN)) { MλFailed(c.Value); goto M01; }
+            if (!MλMatch(c.Value, Tokens._WHEN)) { MλFailed(c.Value); goto M01; }
             MλMatched(c.Value); r01 = c.Value;
             // Save before the sub-parse so that a failed Expression call leaves no tokens consumed
             // past WHEN.
             c.Save();
             Fragment<Token> m00 = c.CreateFragment();
             rM_Expression = Expression(ref m00);
-            if (Zenletia.Matchine.Runtime.FailTest.MλIsFail(rM_Expression)) { c.Rollback(); goto M01; }
+            if (Zenletia.Matchine.Runtime.MatcherOps.MλIsFail(rM_Expression)) { c.Rollback(); goto M01; }
             c.Sync();
             c.Commit();
             goto M02;
@@ -465,7 +465,7 @@ namespace Miberia.Ora.Parser;
             flags &= ~(1U << 2);
             flags &= ~(1U << 1);
 
-            if (!MλMatch(_DATE_CACHE))
+            if (!MλMatch(c.Value, Tokens._DATE_CACHE))
             {
                 MλFailed(c.Value);
                 goto M02;
@@ -495,7 +495,7 @@ namespace Miberia.Ora.Parser;
                 // again.
                 r021_saved = r021;
 
-                if (!MλMatch(_EQ))
+                if (!MλMatch(c.Value, Tokens._EQ))
                 {
                     MλFailed(c.Value);
                     goto M01;
@@ -510,7 +510,7 @@ namespace Miberia.Ora.Parser;
         M04:
             if (c.MoveNext())
             {
-                if (!MλMatch(_INTCON))
+                if (!MλMatch(c.Value, Tokens._INTCON))
                 {
                     MλFailed(c.Value);
                 }
@@ -542,7 +542,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 1)) == 0)
             {
                 flags |= 1U << 1;
-                if (MλMatch(_DNFS_READBUFFERS))
+                if (MλMatch(c.Value, Tokens._DNFS_READBUFFERS))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -553,7 +553,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 2)) == 0)
             {
                 flags |= 1U << 2;
-                if (MλMatch(_READSIZE))
+                if (MλMatch(c.Value, Tokens._READSIZE))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -564,7 +564,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 3)) == 0)
             {
                 flags |= 1U << 3;
-                if (MλMatch(_SKIP))
+                if (MλMatch(c.Value, Tokens._SKIP))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -575,7 +575,7 @@ namespace Miberia.Ora.Parser;
             if ((flags & (1U << 4)) == 0)
             {
                 flags |= 1U << 4;
-                if (MλMatch(_IGNORE_HEADER))
+                if (MλMatch(c.Value, Tokens._IGNORE_HEADER))
                 {
                     MλMatched(c.Value);
                     goto M03;
@@ -622,7 +622,7 @@ namespace Miberia.Ora.Parser;
             if (!c.MoveNext())
                 goto M01;
 
-            if (!MλMatch(_CREDENTIAL))
+            if (!MλMatch(c.Value, Tokens._CREDENTIAL))
             {
                 MλFailed(c.Value);
                 goto M01;
@@ -634,7 +634,7 @@ namespace Miberia.Ora.Parser;
             c.Save();
             Fragment<Token> m00 = c.CreateFragment();
             rM_NameOrLiteralExpr = NameOrLiteralExpr(m00);
-            if (Zenletia.Matchine.Runtime.FailTest.MλIsFail(rM_NameOrLiteralExpr))
+            if (Zenletia.Matchine.Runtime.MatcherOps.MλIsFail(rM_NameOrLiteralExpr))
             {
                 c.Rollback();
                 goto M01;

@@ -12,6 +12,7 @@ namespace Miberia.Ora.Parser
     using Miberia.Ora.Sql.Ast;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.Parser;
+    using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 using System.Collections.Immutable;
 
     

@@ -8,20 +8,10 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Miberia.Ora.Parser {
     public partial class OraParser : SqlParser {
-        /// <summary>
-        /// Records a match or failure for the token, then returns the same flag so the call can sit
-        /// inside a condition.
-        /// </summary>
-        private bool ReportMatch(Token token, bool matches) {
-            if (matches)
-                this.MλMatched(token);
-            else
-                this.MλFailed(token);
-            return matches;
-        }
         protected virtual OraIsJsonExpr IsJsonExpr(SqlExpr left, in Fragment<Token> s) {
             var c = default(CursorForFragment<Token>);
             var pos = 0;

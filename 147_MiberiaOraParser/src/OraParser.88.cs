@@ -180,7 +180,7 @@ namespace Miberia.Ora.Parser {
 			var committed_30 = -1;
 			Token withinToken = null;
 			Miberia.Ora.Sql.Ast.OraLevelParentKeyword keyword_35 = null;
-			Slice<Token> _portion_36;
+			Slice<Token> _portion_36 = default;
 			Miberia.Ora.Sql.Ast.OraAcrossAncestor ancestor_37 = null;
 			
 			if(!s.MλAlloc(out c)) return null;
@@ -230,7 +230,7 @@ namespace Miberia.Ora.Parser {
 				
 				ancestor_37 = ancestorResult;
 			}
-			c.CreateSlice(committed_24, out _portion_36 );
+			c.CreateSlice(committed_24, ref _portion_36 );
 			// WITHIN alone is not accepted: at least one of the level/parent keyword or the
 			// across-ancestor part must have matched, otherwise the whole clause fails and the
 			// cursor goes back to the root.

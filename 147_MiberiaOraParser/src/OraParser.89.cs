@@ -23,7 +23,7 @@ namespace Miberia.Ora.Parser
   /// the root index. It then matches tokens or sub-rules, and on failure resets to that root index
   /// and returns null, so the caller sees no tokens consumed.
   /// </summary>
-  public class OraParser:SqlParser
+  public partial class OraParser:SqlParser
   {
     /// <summary>
     /// Matches the CURSOR keyword followed by a subquery. Both parts are required, and a missing

@@ -1,7 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Parsers.BeginEnd;
-using Zenletia.Matchine.Constant;
-using Zenletia.Matchine.Modeling;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
@@ -10,17 +7,15 @@ using Miberia.Oracle.Sql.Parser;
 using Miberia.Ora.Sql.Ast;
 using System;
 using System.Collections.Generic;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using OraKeywords = Miberia.Ora.Sql.Ast.Keyword;
+using SqlKeywords = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Ora.Parser {
 
     public partial class OraParser {
         #region keyword mapper
 
-        /// <summary>
-        /// One keyword mapper is shared by every parser instance, because it is static; each
-        /// To...Keyword helper below resolves a token's text through it against one keyword enum.
-        /// </summary>
-        private static OraKeywordMapper mapper = new OraKeywordMapper();
 
         #endregion keyword mapper
 
@@ -45,7 +40,7 @@ namespace Miberia.Ora.Parser {
         }
 
         protected virtual OraXmlTag CreateXmlTagStatement(Token xmlTag, Token strngc) {
-            return new OraXmlTag(ToAtom(xmlTag, OraKeywords.Xmltag), CreateLiteral(strngc));
+            return new OraXmlTag(ToAtom(xmlTag, OraKeywords.XMLTag), CreateLiteral(strngc));
         }
 
         /// <summary>
@@ -113,7 +108,7 @@ namespace Miberia.Ora.Parser {
         }
 
         protected virtual OraRecordSpecItem CreateRecordSpecByteorder(Token byteOrder, Token check) {
-            return new OraRecordSpecByteorder(ToAtom(byteOrder, OraKeywords.Byteorder), ToCheckNoCheckKeyword(check));
+            return new OraRecordSpecByteorder(ToAtom(byteOrder, OraKeywords.Byteordermark), ToCheckNoCheckKeyword(check));
         }
 
         /// <summary>
@@ -136,7 +131,7 @@ namespace Miberia.Ora.Parser {
         }
 
         protected virtual OraRecordSpecItem CreateRecordSpecStringSize(Token strng, Token sizes, Token are, Token inn, Token keyw) {
-            return new OraRecordSpecStringSize(ToAtom(strng, SqlKeywords.Strings), ToAtom(sizes, OraKeywords.Sizes), ToAtom(are, SqlKeywords.Are), ToAtom(inn, SqlKeywords.In), ToByteCharactersKeyword(keyw));
+            return new OraRecordSpecStringSize(ToAtom(strng, SqlKeywords.String), ToAtom(sizes, OraKeywords.Sizes), ToAtom(are, SqlKeywords.Are), ToAtom(inn, SqlKeywords.In), ToByteCharactersKeyword(keyw));
         }
 
         protected virtual OraBytesCharactersKeyword ToByteCharactersKeyword(Token token)
@@ -164,7 +159,7 @@ namespace Miberia.Ora.Parser {
         /// </summary>
         protected virtual OraRecordSpecItem CreateDnfsSkipDateCacheReadSizeStatement(Token keyw, Token equal, Token intc)
         {
-            return new OraDnfsSkipDateCacheReadsize(ToDnfsSkipDateCacheReadsizeKeyword(keyw), ToAtom(equal, Operator.EQ), CreateLiteral(intc));
+            return new OraDnfsSkipDateCacheReadsize(ToDnfsSkipDateCacheReadsizeKeyword(keyw), ToAtom(equal, Miberia.AnsiSql.AST.Operator.Equal), CreateLiteral(intc));
         }
 
         protected virtual OraRecordSpecItem CreateRecordSpecCredential(Token credential, Choice<SqlName, SqlLiteralExpr> value){
@@ -222,11 +217,11 @@ namespace Miberia.Ora.Parser {
         /// object is present, the node holds the NONE keyword atom built from the none token.
         /// </summary>
         protected virtual OraRecordSpecItem CreateRecordSpecFieldNames(Token fieldN, OraRecordSpecFirstFile firstFile, OraRecordSpecAllFiles allFiles, Token none){
-            return new OraRecordSpecFieldNames(ToAtom(fieldN, OraKeywords.Fieldnames), firstFile != null ? firstFile : allFiles != null ? (Choice<SqlKeyword, OraRecordSpecAllFiles, OraRecordSpecFirstFile>)allFiles : ToAtom(none, SqlKeywords.None));
+            return new OraRecordSpecFieldNames(ToAtom(fieldN, OraKeywords.Field_Names), firstFile != null ? firstFile : allFiles != null ? (Choice<SqlKeyword, OraRecordSpecAllFiles, OraRecordSpecFirstFile>)allFiles : ToAtom(none, SqlKeywords.None));
         }
 
         protected virtual OraRecordSpecItem CreateRecordSpecIoOptions(Token ioOptions, Token keyw){
-            return new OraRecordSpecIoOptions(ToAtom(ioOptions, OraKeywords.Io_Options), ToDirectNodirectIOKeyword(keyw));
+            return new OraRecordSpecIoOptions(ToAtom(ioOptions, OraKeywords.IO_Options), ToDirectNodirectIOKeyword(keyw));
         }
 
         protected virtual OraDirectNodirectIOKeyword ToDirectNodirectIOKeyword(Token token)
@@ -305,7 +300,7 @@ namespace Miberia.Ora.Parser {
         /// one entry fewer than options. For example, three transforms come with two commas.
         /// </summary>
         protected virtual OraColumnTransformsClause CreateColumnTransformsClause(Token cl, Token trms, Token lpar, IList<OraLoaderTransform> options, IList<Token> commas, Token rpar) {
-            return new OraColumnTransformsClause(ToAtom(cl, SqlKeywords.Column), ToAtom(trms, OraKeywords.Transforms), ToAtom(lpar, Punctuator.Lp), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator.Rp));
+            return new OraColumnTransformsClause(ToAtom(cl, SqlKeywords.Column), ToAtom(trms, OraKeywords.Transforms), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(options, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraLoaderTransform CreateLoaderTransform(SqlName id, Token fr, OraLoaderTransformOption lto) {
@@ -325,7 +320,7 @@ namespace Miberia.Ora.Parser {
         /// either a field name or a constant definition.
         /// </summary>
         protected virtual OraConcatDefinition CreateConcatDefinition(Token ct, Token lpar, IList<OraFieldOrConstantDefinition> options, IList<Token> commas, Token rpar) {
-            return new OraConcatDefinition(ToAtom(ct, OraKeywords.Concat), ToAtom(lpar, Punctuator.Lp), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator.Rp));
+            return new OraConcatDefinition(ToAtom(ct, OraKeywords.Concat), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(options, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual OraFieldOrConstantDefinition CreateFieldOrConstantDefinition(OraConstantDefinition cd, SqlName id) {
@@ -339,11 +334,11 @@ namespace Miberia.Ora.Parser {
         /// null check, so callers pass an empty list when there are no attributes.
         /// </summary>
         protected virtual OraLobfileDefinition CreateLobfileDefinition(Token lobfile, Token lpar, IList<OraFieldOrConstantDefinition> fieldOrConstantDefinitions, IList<Token> commas, Token rpar, IList<IOraLobfileAttr> lobfileAttrList) {
-            return new OraLobfileDefinition(ToAtom(lobfile, OraKeywords.Lobfile), ToAtom(lpar, Punctuator.Lp), ToCommaSeq(fieldOrConstantDefinitions, commas), ToAtom(rpar, Punctuator.Rp), lobfileAttrList.ToSeq());
+            return new OraLobfileDefinition(ToAtom(lobfile, OraKeywords.Lobfile), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(fieldOrConstantDefinitions, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), lobfileAttrList.ToSeq());
         }
 
         protected virtual OraFromDirectoryClause CreateFromDirectoryClause(Token fromKeyword, Token tokenLpar, IList<SqlName> names, IList<Token> commas, Token tokenRPar) {
-            return new OraFromDirectoryClause(ToAtom(fromKeyword, SqlKeywords.From), ToAtom(tokenLpar, Punctuator.Lp), ToCommaSeq(names, commas), ToAtom(tokenRPar, Punctuator.Rp));
+            return new OraFromDirectoryClause(ToAtom(fromKeyword, SqlKeywords.From), ToAtom(tokenLpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(names, commas), ToAtom(tokenRPar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -351,7 +346,7 @@ namespace Miberia.Ora.Parser {
         /// the equals sign.
         /// </summary>
         protected virtual OraCharacterSetClause CreateCharacterSetClause(Token characterSetKeyword, Token equalToken, SqlCharacterSet characterSetClause) {
-            return new OraCharacterSetClause(ToAtom(characterSetKeyword, OraKeywords.CharacterSet), ToAtom(equalToken, Operator.EQ), characterSetClause);
+            return new OraCharacterSetClause(ToAtom(characterSetKeyword, OraKeywords.Characterset), ToAtom(equalToken, Miberia.AnsiSql.AST.Operator.Equal), characterSetClause);
         }
 
         protected virtual OraBlobClobClause CreateBlobClobClauseClause(Token blobOrClobKeyword) {
@@ -377,7 +372,7 @@ namespace Miberia.Ora.Parser {
         /// given.
         /// </summary>
         protected virtual OraStartofDefinition CreateStartofDefinition(Token st, SqlName id, SqlDataTypeSize ps) {
-            return new OraStartofDefinition(ToAtom(st, OraKeywords.Start), id, ps);
+            return new OraStartofDefinition(ToAtom(st, (Miberia.Ora.Sql.Ast.Keyword)Miberia.AnsiSql.AST.Keyword.Startt), id, ps);
         }
         
         /// <summary>
@@ -396,7 +391,7 @@ namespace Miberia.Ora.Parser {
         }
 
         protected virtual OraVersionClause CreateVersionClause(Token version, Token equal, IOraVersionOption versionOption) {
-            return new OraVersionClause(ToAtom(version, SqlKeywords.Version), ToAtom(equal, Operator.EQ), versionOption);
+            return new OraVersionClause(ToAtom(version, SqlKeywords.Version), ToAtom(equal, Miberia.AnsiSql.AST.Operator.Equal), versionOption);
         }
 
         #endregion OraSqlLdr

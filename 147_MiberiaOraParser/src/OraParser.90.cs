@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Zenletia.Matchine;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Tables;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;

@@ -10,10 +10,8 @@ using static Miberia.AnsiSql.Parser.Tokens;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Coincidence;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.Tools.Parser;
-using Miberia.AnsiSql.Sql.Ast.Nested.Shared;
 
 namespace Miberia.Ora.Parser
 {

@@ -1,13 +1,13 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 namespace Miberia.Ora.Parser
 {

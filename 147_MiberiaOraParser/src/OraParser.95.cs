@@ -7,6 +7,7 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Parsers.Coco;
 using static Miberia.AnsiSql.Parser.Tokens;
+using static Miberia.Ora.Parser.Tokens;
 
 namespace Miberia.Ora.Parser;
 
@@ -26,7 +27,7 @@ public partial class OraParser : SqlParser
     {
         // Parses "USING name" followed by optional hierarchies, filter and added-calculation
         // clauses; returns null and resets the cursor to its entry index on failure.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
         // Each bit marks an optional clause whose "absent" branch has already been tried: 0b100
         // hierarchies, 0b010 filters, 0b001 added calculations. A set bit keeps the retry labels
@@ -36,9 +37,9 @@ public partial class OraParser : SqlParser
         OraFilterClauses? eWh = default;
         OraAddCalcsClause? eCalcs = default;
 
-        if (!c.ToFirst())
+        if (!c.MoveNext())
             goto RE;
-        if (!_USING.Match(c.Value))
+        if (!MλMatch(c.Value, _USING))
         {
             this.Failed(c.Value);
             goto RE;
@@ -49,7 +50,7 @@ public partial class OraParser : SqlParser
         // This outer save is the restore point for the hierarchies alternative; the inner save
         // below covers only the attempt itself.
         c.Save();
-        var e = this.Name(c.TakeRestPlusOne());
+        var e = this.Name(c.CreateFragment());
         if (e.IsFail())
         {
             c.Rollback();
@@ -65,7 +66,7 @@ public partial class OraParser : SqlParser
         eHs = default;
 
         c.Save();
-        var hs = this.HierarchiesClause(c.TakeRestPlusOne());
+        var hs = this.HierarchiesClause(c.CreateFragment());
         if (hs.IsFail())
         {
             c.Rollback();
@@ -80,7 +81,7 @@ public partial class OraParser : SqlParser
         eWh = default;
 
         c.Save();
-        var wh = this.FilterClauses(c.TakeRestPlusOne());
+        var wh = this.FilterClauses(c.CreateFragment());
         if (wh.IsFail())
         {
             c.Rollback();
@@ -95,7 +96,7 @@ public partial class OraParser : SqlParser
         eCalcs = default;
 
         c.Save();
-        var row = this.AddCalcsClause(c.TakeRestPlusOne());
+        var row = this.AddCalcsClause(c.CreateFragment());
         if (row.IsFail())
         {
             c.Rollback();
@@ -168,12 +169,12 @@ public partial class OraParser : SqlParser
     {
         // Parses "name ANALYTIC VIEW AS ( subav_clause )". Any mismatch resets to the start and
         // returns null, so a caller can try another alternative.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
 
         {
             c.Save();
-            var e0 = this.Name(c.TakeRestPlusOne());
+            var e0 = this.Name(c.CreateFragment());
             if (e0.IsFail())
             {
                 c.Rollback();
@@ -184,9 +185,9 @@ public partial class OraParser : SqlParser
 
             // Each keyword step advances one token first; running out of input counts as a
             // failure, not an error.
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!Tokens._ANALYTIC.Match(c.Value))
+            if (!MλMatch(c.Value, Tokens._ANALYTIC))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -194,9 +195,9 @@ public partial class OraParser : SqlParser
             this.Matched(c.Value);
             var tCLA = c.Value;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_VIEW.Match(c.Value))
+            if (!MλMatch(c.Value, _VIEW))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -204,9 +205,9 @@ public partial class OraParser : SqlParser
             this.Matched(c.Value);
             var tCLV = c.Value;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_AS.Match(c.Value))
+            if (!MλMatch(c.Value, _AS))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -214,9 +215,9 @@ public partial class OraParser : SqlParser
             this.Matched(c.Value);
             var tAS = c.Value;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_LPAR.Match(c.Value))
+            if (!MλMatch(c.Value, _LPAR))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -225,7 +226,7 @@ public partial class OraParser : SqlParser
             var tLPar = c.Value;
 
             c.Save();
-            var e1 = this.SubAvClause(c.TakeRestPlusOne());
+            var e1 = this.SubAvClause(c.CreateFragment());
             if (e1.IsFail())
             {
                 c.Rollback();
@@ -234,9 +235,9 @@ public partial class OraParser : SqlParser
             c.Sync(); c.Commit();
             var eAV = e1;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_RPAR.Match(c.Value))
+            if (!MλMatch(c.Value, _RPAR))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -265,13 +266,13 @@ public partial class OraParser : SqlParser
     {
         // Oracle CYCLE clause of a recursive query. All parts are required, so there is no
         // backtracking and the first mismatch fails the whole clause.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
 
         {
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_CYCLE.Match(c.Value))
+            if (!MλMatch(c.Value, _CYCLE))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -284,7 +285,8 @@ public partial class OraParser : SqlParser
             IList<Token>? e1f = default;
             // Comma-separated list with at least one name; the separators are kept in e1f so the
             // node can reproduce the source tokens.
-            if (this.Seq(c.TakeRestPlusOne(), p => p.Name, _COMMA, out e1s, out e1f, false, 1).IsFail())
+            var f1 = c.CreateFragment();
+            if (this.Seq<SqlName, OraParser>(this, ref f1, (p, s2) => p.Name(in s2), _COMMA, ref e1s, ref e1f, false, 1, int.MaxValue).IsFail())
             {
                 c.Rollback();
                 goto RE;
@@ -292,9 +294,9 @@ public partial class OraParser : SqlParser
             c.Sync(); c.Commit();
             var p1s = e1s!;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_SET.Match(c.Value))
+            if (!MλMatch(c.Value, _SET))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -303,7 +305,7 @@ public partial class OraParser : SqlParser
             var t2 = c.Value;
 
             c.Save();
-            var e3 = this.Name(c.TakeRestPlusOne());
+            var e3 = this.Name(c.CreateFragment());
             if (e3.IsFail())
             {
                 c.Rollback();
@@ -312,9 +314,9 @@ public partial class OraParser : SqlParser
             c.Sync(); c.Commit();
             var e23 = e3;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_TO_.Match(c.Value))
+            if (!MλMatch(c.Value, _TO_))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -323,7 +325,7 @@ public partial class OraParser : SqlParser
             var t4 = c.Value;
 
             c.Save();
-            var e5 = this.Expression(c.TakeRestPlusOne());
+            var e5 = this.Expression(c.CreateFragment());
             if (e5.IsFail())
             {
                 c.Rollback();
@@ -332,9 +334,9 @@ public partial class OraParser : SqlParser
             c.Sync(); c.Commit();
             var e45 = e5;
 
-            if (!c.ToPlusOne())
+            if (!c.MoveNext())
                 goto RE;
-            if (!_DEFAULT.Match(c.Value))
+            if (!MλMatch(c.Value, _DEFAULT))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -343,7 +345,7 @@ public partial class OraParser : SqlParser
             var t6 = c.Value;
 
             c.Save();
-            var e7 = this.Expression(c.TakeRestPlusOne());
+            var e7 = this.Expression(c.CreateFragment());
             if (e7.IsFail())
             {
                 c.Rollback();
@@ -374,14 +376,14 @@ public partial class OraParser : SqlParser
     {
         // Parses "name (ASC|DESC)? nulls_first_last?". Bits: 0b100 means no direction token is
         // present, 0b010 means DESC has been tried, 0b001 means NULLS has been treated as absent.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
         uint submask = 0b0000;
         SqlNullsFirstLast? eN = default;
         Token? tO = default;
 
         c.Save();
-        var e = this.Name(c.TakeRestPlusOne());
+        var e = this.Name(c.CreateFragment());
         if (e.IsFail())
         {
             c.Rollback();
@@ -394,7 +396,7 @@ public partial class OraParser : SqlParser
 
         // End of input after the name leaves no direction token; marking bit 0b100 also makes a
         // later NULLS failure end in failure instead of a retry.
-        if (!c.ToPlusOne())
+        if (!c.MoveNext())
         {
             c.Restore();
             submask |= 0b0100u;
@@ -405,7 +407,7 @@ public partial class OraParser : SqlParser
         submask &= 0b1111_1101u;
         // If ASC does not match, the same token is checked against DESC at forD without moving the
         // cursor.
-        if (!_ASC.Match(c.Value))
+        if (!MλMatch(c.Value, _ASC))
         {
             this.Failed(c.Value);
             goto forD;
@@ -421,7 +423,7 @@ public partial class OraParser : SqlParser
             eN = default;
 
             c.Save();
-            var n1 = this.NullsFirstLast(c.TakeRestPlusOne());
+            var n1 = this.NullsFirstLast(c.CreateFragment());
             if (n1.IsFail())
             {
                 c.Rollback();
@@ -464,7 +466,7 @@ public partial class OraParser : SqlParser
             {
                 submask |= 0b0010u;
 
-                if (_DESC.Match(c.Value))
+                if (MλMatch(c.Value, _DESC))
                 {
                     this.Matched(c.Value);
                     goto forO;
@@ -504,11 +506,11 @@ public partial class OraParser : SqlParser
     {
         // A PL/SQL function definition must be followed by a semicolon; reaching end of input
         // before it falls through to failure.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
 
         c.Save();
-        var e0 = this.PlFunctionDefinition(c.TakeRestPlusOne());
+        var e0 = this.PlFunctionDefinition(c.CreateFragment());
         if (e0.IsFail())
         {
             c.Rollback();
@@ -517,9 +519,9 @@ public partial class OraParser : SqlParser
         c.Sync(); c.Commit();
         var fd = e0;
 
-        if (c.ToPlusOne())
+        if (c.MoveNext())
         {
-            if (!_SCOLON.Match(c.Value))
+            if (!MλMatch(c.Value, _SCOLON))
             {
                 this.Failed(c.Value);
                 goto RE;
@@ -546,12 +548,12 @@ public partial class OraParser : SqlParser
     /// </summary>
     protected override SqlWithElement? WithElementBase(in Fragment<Token> s)
     {
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
         OraSubavFactoringClause? wfc = default;
 
         c.Save();
-        var e4 = this.SubavFactoringClause(c.TakeRestPlusOne());
+        var e4 = this.SubavFactoringClause(c.CreateFragment());
         if (e4.IsFail())
         {
             c.Rollback();
@@ -581,7 +583,7 @@ public partial class OraParser : SqlParser
     {
         // WITH with an optional leading PL/SQL function declaration. Bit 0b001 is set once the
         // declaration has been treated as absent.
-        var c = s.Allocate();
+        var c = s.MλAlloc();
         var st = c.RootIndex;
         uint submask = 0b0000;
         OraPlSqlDeclaration? pls = default;
@@ -589,9 +591,9 @@ public partial class OraParser : SqlParser
         IList<Token>? e1f = default;
         ISqlDml? eDml = default;
 
-        if (!c.ToFirst())
+        if (!c.MoveNext())
             goto E2;
-        if (!_WITH.Match(c.Value))
+        if (!MλMatch(c.Value, _WITH))
         {
             this.Failed(c.Value);
             goto E2;
@@ -604,7 +606,7 @@ public partial class OraParser : SqlParser
         pls = default;
 
         c.Save();
-        var e0 = this.PlSqlDeclaration(c.TakeRestPlusOne());
+        var e0 = this.PlSqlDeclaration(c.CreateFragment());
         if (e0.IsFail())
         {
             c.Rollback();
@@ -617,7 +619,8 @@ public partial class OraParser : SqlParser
         c.Save();
         // The final argument 0 allows an empty element list, unlike the CYCLE name list, which
         // requires at least one.
-        if (this.Seq(c.TakeRestPlusOne(), p => p.WithElementBase, _COMMA, out e1s, out e1f, false, 0).IsFail())
+        var f1 = c.CreateFragment();
+        if (this.Seq<SqlWithElement, OraParser>(this, ref f1, (p, s2) => p.WithElementBase(in s2), _COMMA, ref e1s, ref e1f, false, 0, int.MaxValue).IsFail())
         {
             c.Rollback();
             goto E0;
@@ -625,7 +628,7 @@ public partial class OraParser : SqlParser
         c.Sync(); c.Commit();
 
         c.Save();
-        var e2 = this.DmlOrQuery(c.TakeRestPlusOne());
+        var e2 = this.DmlOrQuery(c.CreateFragment());
         if (e2.IsFail())
         {
             c.Rollback();

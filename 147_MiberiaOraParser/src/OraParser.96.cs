@@ -3,11 +3,8 @@ using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Cursors;
-using Zenletia.Matchine.Runtime.Exceptions;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Matchine.Runtime.Matcher;
@@ -643,7 +640,7 @@ namespace Miberia.Ora.Parser
                 // "()" therefore fails here, not at the closing parenthesis.
                 if (Seq(this, cursorForFragment.CreateFragment(),
                         (parser, s2) => parser.SelectSublist(s2),
-                        Miberia.AnsiSql.Parser.Tokens._COMMA, out r___items, out r___seps, false, 0 + 1, int.MaxValue).MλIsFail())
+                        Miberia.AnsiSql.Parser.Tokens._COMMA, ref r___items, ref r___seps, false, 0 + 1, int.MaxValue).MλIsFail())
                 {
                     cursorForFragment.Rollback();
                     goto failedAlt0;

@@ -132,7 +132,7 @@ public partial class OraParser : SqlParser
                                         // The options sequence may match nothing and still
                                         // succeed, so "ONLY (t)" alone is accepted. Only a hard
                                         // failure rolls back.
-                                        if (!SeqTableFactorOption(ref fragment, ref options).MλIsFail())
+                                        if (!SeqTableFactorOption(ref fragment, out options).MλIsFail())
                                         {
                                             c.c.Sync();
                                             c.c.Commit();
@@ -414,7 +414,7 @@ public partial class OraParser : SqlParser
                 rightPar = c.c.Value;
                 c.c.Save();
                 fragment = c.c.CreateFragment();
-                if (!SeqTableFactorOption(ref fragment, ref options).MλIsFail())
+                if (!SeqTableFactorOption(ref fragment, out options).MλIsFail())
                 {
                     c.c.Sync();
                     c.c.Commit();

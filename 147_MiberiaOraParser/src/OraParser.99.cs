@@ -1,23 +1,15 @@
 using System.Diagnostics;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Util;
+using Zenletia.Parsers.Coco;
 using Trace = System.Diagnostics.Debug;
-using Zenletia.Common.Tools.AST;
-using Zenletia.Common.Tools.Exceptions;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Automata;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.ForestPreparation;
-using Artinsoft.Matchine.Runtime.Memo;
-using Artinsoft.Matchine.Runtime.Ops;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
-using Tree = Zenletia.Common.Tools.AST.Tree<Miberia.Ora.Sql.Ast.OraObject>;
-using Fragment = Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Fragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Parser
@@ -113,7 +105,7 @@ namespace Miberia.Ora.Parser
 				goto AsCorrelationName_4925;
 			}
 			//Nodo 43
-			if(!Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 2, ref s37))
+			if(!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 2, ref s37))
 			{
 				goto AsCorrelationName_4925;
 			}
@@ -190,7 +182,7 @@ namespace Miberia.Ora.Parser
 				goto AsCorrelationName_7292;
 			}
 			//Nodo 58
-			if(Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s53))
+			if(Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s53))
 			{
 			}
 			else
@@ -228,7 +220,7 @@ namespace Miberia.Ora.Parser
 				goto AsCorrelationName_44965;
 			}
 			//Nodo 72
-			if(Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s67))
+			if(Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s67))
 			{
 			}
 			else
@@ -266,7 +258,7 @@ namespace Miberia.Ora.Parser
 				goto AsCorrelationName_19202;
 			}
 			//Nodo 86
-			if(Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s81))
+			if(Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s81))
 			{
 			}
 			else
@@ -304,7 +296,7 @@ namespace Miberia.Ora.Parser
 				goto AsCorrelationName_8364;
 			}
 			//Nodo 98
-			if(!Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s92))
+			if(!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem<Token>(ref c.c, 1, ref s92))
 			{
 				goto AsCorrelationName_8364;
 			}

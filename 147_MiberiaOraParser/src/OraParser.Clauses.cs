@@ -2,16 +2,9 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Experimental;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Rewriter.Visitor;
-using Zenletia.Matchine.Runtime.Rewriter;
-using Zenletia.Matchine.Runtime.TreeContructionInstructions;
 
-using Zenletia.Common.Ast;
 using Zenletia.Parsers.Coco;
-using Zenletia.Matchine.Runtime.Diagnostics;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools.Parser;
 using Tokens = Miberia.AnsiSql.Parser.Tokens;
 using SqlAst = Miberia.AnsiSql.AST;

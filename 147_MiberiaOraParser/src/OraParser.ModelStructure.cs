@@ -72,7 +72,7 @@ namespace Miberia.Ora.Parser {
                     // virtCols.
                     Fragment<Token> f = cursor.c.CreateFragment();
                     if (!Seq<OraColumnAsExpr, OraParser>(this, ref f, static (p, s2) => p.ColumnAsExpr(in s2), Tokens._COMMA,
-                      ref virtCols, ref commaToks, false, 1, int.MaxValue).MλIsFail<bool>())
+                      ref virtCols, ref commaToks, false, 1, int.MaxValue).MλIsFail())
                     {
                       // Sync moves this cursor past the tokens that the column list used, and
                       // Commit drops the saved position. The RPAR check must come after these two

@@ -1,9 +1,8 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Helpers;
-using Artinsoft.Matchine.Runtime.Matcher;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using py = Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using py = Zenletia.Parsers.Coco;
 using gms = Miberia.AnsiSql.AST;
 using gmp = Miberia.AnsiSql.Parser;
 using yms = Miberia.Ora.Sql.Ast;

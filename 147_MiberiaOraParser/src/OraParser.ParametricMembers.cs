@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Mα = Artinsoft.Matchine.Runtime.Matcher;
-using mΚ = Artinsoft.Matchine.Runtime.MatcherOps;
-using Fτ = Artinsoft.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Mα = Zenletia.Matchine.Runtime.Matcher;
+using mΚ = Zenletia.Matchine.Runtime.MatcherOps;
+using Fτ = Zenletia.Matchine.Runtime.FailTest;
 namespace Miberia.Ora.Parser
 {
 	public partial class OraParser : Miberia.AnsiSql.Parser.SqlParser {
@@ -15,12 +15,12 @@ namespace Miberia.Ora.Parser
 		/// Parses: concatDefinition = "CONCAT" "(" fieldOrConstantDefinition { "," fieldOrConstantDefinition } ")" .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraConcatDefinition ConcatDefinition(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraConcatDefinition ConcatDefinition(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
+			Zenletia.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
 			System.Collections.Generic.IList<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition> hLs0 = null;
-			System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> hLEs0 = null;
+			System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> hLEs0 = null;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;
 				{
@@ -42,7 +42,7 @@ namespace Miberia.Ora.Parser
 											// is rejected. Items land in hLs0 and the separating
 											// commas in hLEs0, which are passed to the node
 											// separately.
-											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>((OraParser p, Fragment<Artinsoft.Parsers.Coco.Token> s2) => p.FieldOrConstantDefinition(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
+											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>((OraParser p, Fragment<Zenletia.Parsers.Coco.Token> s2) => p.FieldOrConstantDefinition(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
 											{
 												// A failed inner list is rolled back and control
 												// falls through to the final Reset, so no partial
@@ -83,11 +83,11 @@ namespace Miberia.Ora.Parser
 		/// Parses: fieldOrConstantDefinition = constantDefinition | name .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition FieldOrConstantDefinition(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition FieldOrConstantDefinition(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
 			Miberia.Ora.Sql.Ast.OraConstantDefinition hM0 = null, hF0 = null;
-			Fragment<Artinsoft.Parsers.Coco.Token> qlϝ0;
+			Fragment<Zenletia.Parsers.Coco.Token> qlϝ0;
 			Miberia.AnsiSql.AST.SqlName hM1 = null, hF1 = null;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;
@@ -145,12 +145,12 @@ namespace Miberia.Ora.Parser
 		/// Parses: lobfileDefinition = "LOBFILE" "(" fieldOrConstantDefinition { "," fieldOrConstantDefinition } ")" { lobfileAttrList } .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraLobfileDefinition LobfileDefinition(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraLobfileDefinition LobfileDefinition(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
+			Zenletia.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
 			System.Collections.Generic.IList<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition> hLs0 = null;
-			System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> hLEs0 = null;
+			System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> hLEs0 = null;
 			Miberia.Ora.Sql.Ast.IOraLobfileAttr hI0 = null;
 			System.Collections.Generic.IList<Miberia.Ora.Sql.Ast.IOraLobfileAttr> hLs1 = null;
 			int hB0 = 0;
@@ -176,7 +176,7 @@ namespace Miberia.Ora.Parser
 											var innerFragment = hMv0.c.CreateFragment();
 											// At least one item is required inside LOBFILE( ), as
 											// in CONCAT.
-											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>((OraParser p, Fragment<Artinsoft.Parsers.Coco.Token> s2) => p.FieldOrConstantDefinition(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
+											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition, OraParser>((OraParser p, Fragment<Zenletia.Parsers.Coco.Token> s2) => p.FieldOrConstantDefinition(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
 											{
 												hMv0.c.Rollback();
 											}
@@ -241,11 +241,11 @@ namespace Miberia.Ora.Parser
 		/// Parses: lobfileAttrList = fromDirectoryClause | characterSetClause | blobClobClause .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.IOraLobfileAttr LobfileAttrList(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.IOraLobfileAttr LobfileAttrList(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
 			Miberia.Ora.Sql.Ast.OraFromDirectoryClause hM0 = null, hF0 = null;
-			Fragment<Artinsoft.Parsers.Coco.Token> qlϝ0;
+			Fragment<Zenletia.Parsers.Coco.Token> qlϝ0;
 			Miberia.Ora.Sql.Ast.OraCharacterSetClause hM1 = null, hF1 = null;
 			Miberia.Ora.Sql.Ast.OraBlobClobClause hM2 = null, hF2 = null;
 			if (s.MλAlloc(ref hMv0)) {
@@ -321,12 +321,12 @@ namespace Miberia.Ora.Parser
 		/// Parses: fromDirectoryClause = "FROM" "(" name { "," name } ")" .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraFromDirectoryClause FromDirectoryClause(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraFromDirectoryClause FromDirectoryClause(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
+			Zenletia.Parsers.Coco.Token hPs0 = null, hT0 = null, hPs1 = null;
 			System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlName> hLs0 = null;
-			System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> hLEs0 = null;
+			System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> hLEs0 = null;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;
 				{
@@ -345,7 +345,7 @@ namespace Miberia.Ora.Parser
 											var innerFragment = hMv0.c.CreateFragment();
 											// The list holds names only. At least one directory
 											// name is required between the parentheses.
-											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.AnsiSql.AST.SqlName, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.AnsiSql.AST.SqlName, OraParser>((OraParser p, Fragment<Artinsoft.Parsers.Coco.Token> s2) => p.Name(ref s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
+											if (Fτ.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<Miberia.AnsiSql.AST.SqlName, OraParser>(this, ref innerFragment, new BaseParser.SequenceElementParser<Miberia.AnsiSql.AST.SqlName, OraParser>((OraParser p, Fragment<Zenletia.Parsers.Coco.Token> s2) => p.Name(ref s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref hLs0, ref hLEs0, false, 1, int.MaxValue)))
 											{
 												hMv0.c.Rollback();
 											}
@@ -377,12 +377,12 @@ namespace Miberia.Ora.Parser
 		/// Parses: characterSetClause = "CHARACTERSET" "=" characterSet .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraCharacterSetClause CharacterSetClause(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraCharacterSetClause CharacterSetClause(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hPs0 = null, hPs1 = null;
+			Zenletia.Parsers.Coco.Token hPs0 = null, hPs1 = null;
 			Miberia.AnsiSql.AST.SqlCharacterSet hM0 = null, hF0 = null;
-			Fragment<Artinsoft.Parsers.Coco.Token> qlϝ0;
+			Fragment<Zenletia.Parsers.Coco.Token> qlϝ0;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;
 				{
@@ -429,10 +429,10 @@ namespace Miberia.Ora.Parser
 		/// Parses: blobClobClause = "BLOB" | "CLOB" .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraBlobClobClause BlobClobClause(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraBlobClobClause BlobClobClause(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hT0 = null;
+			Zenletia.Parsers.Coco.Token hT0 = null;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;
 				{
@@ -481,12 +481,12 @@ namespace Miberia.Ora.Parser
 		/// Parses: startofDefinition = "STARTOF" name dataTypeSize .
 		/// </summary>
 		/// <param name = "s">Input Stream</param>
-		protected virtual Miberia.Ora.Sql.Ast.OraStartofDefinition StartofDefinition(in Fragment<Artinsoft.Parsers.Coco.Token>  s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> hMv0 = default;
+		protected virtual Miberia.Ora.Sql.Ast.OraStartofDefinition StartofDefinition(in Fragment<Zenletia.Parsers.Coco.Token>  s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> hMv0 = default;
 			int hIx0 = 0;
-			Artinsoft.Parsers.Coco.Token hPs0 = null;
+			Zenletia.Parsers.Coco.Token hPs0 = null;
 			Miberia.AnsiSql.AST.SqlName hM0 = null, hF0 = null;
-			Fragment<Artinsoft.Parsers.Coco.Token> qlϝ0;
+			Fragment<Zenletia.Parsers.Coco.Token> qlϝ0;
 			Miberia.AnsiSql.AST.SqlDataTypeSize hM1 = null, hF1 = null;
 			if (s.MλAlloc(ref hMv0)) {
 				hIx0 = hMv0.c.RootIndex;

@@ -9,16 +9,6 @@ namespace Miberia.Ora.Parser
 {
     public partial class OraParser
     {
-        /// <summary>
-        /// Recovery rule for a single column transform: the parser may resume where a constant
-        /// definition starts or at the next comma.
-        /// </summary>
-        private static Zenletia.Common.Tools.Parser.RecoverySetup ColumnFieldDefinitionRecovery
-            = new Zenletia.Common.Tools.Parser.RecoverySetup(
-                      new Zenletia.Common.Tools.Parser.RecoveryHint(
-                              new Miberia.Ora.Parser.OraParser.ParserMethod<Miberia.Ora.Sql.Ast.OraLoaderTransform>(p=> p.ConstantDefinition),
-                              Zenletia.Matchine.Runtime.Matcher.RObjectTypeMatcher.OfType(Miberia.AnsiSql.Parser.Tokens._COMMA)
-          ));
 
         /// <summary>
         /// Literal first, then qualified name; the first alternative that succeeds wins. Returns
@@ -97,7 +87,7 @@ namespace Miberia.Ora.Parser
                         // alternative is reset and null is returned.
                         if (!c.MoveNext())
                         { goto l1; }
-                        if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLON,this)??Miberia.AnsiSql.Parser.Tokens._COLON.IsVirtual)
+                        if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLON,this)??false)
                         { this.MλFailed(c.Value); goto l1; }
                         this.MλMatched(c.Value);
                         var val3=c.Value;
@@ -177,21 +167,21 @@ namespace Miberia.Ora.Parser
                        {
                            if (!c.MoveNext())
                            { goto l0; }
-                           if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLUMN,this)??Miberia.AnsiSql.Parser.Tokens._COLUMN.IsVirtual)
+                           if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLUMN,this)??false)
                            { this.MλFailed(c.Value); goto l0; }
                            this.MλMatched(c.Value);
                            var val1=c.Value;
                            {
                                if (!c.MoveNext())
                                { goto l0; }
-                               if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TRANSFORMS,this)??Tokens._TRANSFORMS.IsVirtual)
+                               if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TRANSFORMS,this)??false)
                                { this.MλFailed(c.Value); goto l0; }
                                this.MλMatched(c.Value);
                                var val2=c.Value;
                                {
                                    if (!c.MoveNext())
                                    { goto l0; }
-                                   if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,this)??Miberia.AnsiSql.Parser.Tokens._LPAR.IsVirtual)
+                                   if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR,this)??false)
                                    { this.MλFailed(c.Value); goto l0; }
                                    this.MλMatched(c.Value);
                                    var val3=c.Value;
@@ -216,7 +206,7 @@ namespace Miberia.Ora.Parser
                                        {
                                            if (!c.MoveNext())
                                            { goto l0; }
-                                           if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this)??Miberia.AnsiSql.Parser.Tokens._RPAR.IsVirtual)
+                                           if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this)??false)
                                            { this.MλFailed(c.Value); goto l0; }
                                            this.MλMatched(c.Value);
                                            var val7=c.Value;
@@ -261,7 +251,7 @@ namespace Miberia.Ora.Parser
                                  var val2=val1;
                                  if (!c.MoveNext())
                                  { goto l0; }
-                                 if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_,this)??Miberia.AnsiSql.Parser.Tokens._FROM_.IsVirtual)
+                                 if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_,this)??false)
                                  { this.MλFailed(c.Value); goto l0; }
                                  this.MλMatched(c.Value);
                                  var val3=c.Value;
@@ -282,14 +272,14 @@ namespace Miberia.Ora.Parser
                                      // A closing parenthesis is accepted in place of the comma so
                                      // the last transform in the list parses without a trailing
                                      // separator.
-                                     if (!val7?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA,this)??Miberia.AnsiSql.Parser.Tokens._COMMA.IsVirtual)
+                                     if (!val7?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA,this)??false)
                                      {
                                          // The failed comma match is still reported before the
                                          // parenthesis is tried, so a valid final entry records
                                          // one failure even though it succeeds.
                                          this.MλFailed(val7);
                                          /* RPAR */
-                                         if (!val7?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this)??Miberia.AnsiSql.Parser.Tokens._RPAR.IsVirtual)
+                                         if (!val7?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR,this)??false)
                                          { this.MλFailed(val7); goto l0; }
                                      }
                                      this.MλMatched(val7);
@@ -425,7 +415,7 @@ namespace Miberia.Ora.Parser
                          { goto l0; }
                          // The null transform is the single NULL keyword; any other token resets
                          // the cursor and returns null so the next option is tried.
-                         if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._NULL,this)??Miberia.AnsiSql.Parser.Tokens._NULL.IsVirtual)
+                         if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._NULL,this)??false)
                          { this.MλFailed(c.Value); goto l0; }
                          else{ this.MλMatched(c.Value);  
                              var val1=c.Value;
@@ -451,7 +441,7 @@ namespace Miberia.Ora.Parser
                     {
                         if (!c.MoveNext())
                         { goto l0; }
-                        if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONSTANT,this)??Tokens._CONSTANT.IsVirtual)
+                        if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONSTANT,this)??false)
                         { this.MλFailed(c.Value); goto l0; }
                         this.MλMatched(c.Value);
                         var val1=c.Value;
@@ -472,7 +462,7 @@ namespace Miberia.Ora.Parser
                                 // definition still succeeds with a null colon token.
                                 if (c.MoveNext())
                                 {
-                                    if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLON,this)??Miberia.AnsiSql.Parser.Tokens._COLON.IsVirtual)
+                                    if (!c.Value?.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COLON,this)??false)
                                     { this.MλFailed(c.Value); c.Restore(); }
                                     else
                                     {

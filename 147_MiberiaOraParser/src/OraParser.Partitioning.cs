@@ -18,7 +18,7 @@ namespace Miberia.Ora.Parser
             // Wraps the SUBPARTITIONS keyword and its count literal as atoms. The optional STORE
             // IN clause is passed through as it came, possibly null.
             return new OraSubpartitionByHashSubpartitions(
-                ToAtom(subpartitions, OraKeyword.OraSPBYHASHαSUBPARTITIONS),
+                ToAtom(subpartitions, Miberia.Ora.Sql.Ast.Keyword.Subpartitions),
                 ToAtom(integer, ToLiteral(integer)),
                 storeIn);
         }

@@ -40,7 +40,7 @@ namespace Miberia.Ora.Parser
         {
             // The OVERFLOW atom is always built from the token. The STORE IN part may be null when
             // the grammar leaves it out.
-            return new OraOverFlowStoreIn(ToAtom(tk, AnsiKeyword.OverFlow), sti);
+            return new OraOverFlowStoreIn(ToAtom(tk, AnsiKeyword.Overflow), sti);
         }
 
 
@@ -121,9 +121,9 @@ namespace Miberia.Ora.Parser
             // Items and commas are merged into one comma sequence. The commas list is expected to
             // hold one fewer entry than the items list, since commas sit only between items.
             return new OraIndividualHashPartitions(
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <param name="partition">§ora_TablePartitioningClause:keyword:αOraCompositeHashPartitionαPARTITION|482§</param>
@@ -146,12 +146,12 @@ namespace Miberia.Ora.Parser
             // The partition body is a Choice. It is either an explicit list of hash partitions or
             // a partition count, and exactly one of them comes from the grammar.
             return new OraCompositeHashPartition(
-                ToAtom(partition, OraKeyword.OraPARTITIONαPARTITION),
+                ToAtom(partition, Miberia.Ora.Sql.Ast.Keyword.Partition),
                 ToAtom(by, AnsiKeyword.By),
                 ToAtom(hash, AnsiKeyword.Hash),
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 nameList,
-                ToAtom(rpar, Punctuator.RParen),
+                ToAtom(rpar, Punctuator.Rpar),
                 subPartitionOption,
                 individualOrPartitionHash);
         }
@@ -168,7 +168,7 @@ namespace Miberia.Ora.Parser
             // System partitioning takes the same choice of body as hash partitioning, but it has
             // no column list and no subpartition option.
             return new OraSystemPartitioning(
-                ToAtom(partition, OraKeyword.OraPARTITIONαPARTITION),
+                ToAtom(partition, Miberia.Ora.Sql.Ast.Keyword.Partition),
                 ToAtom(by, AnsiKeyword.By),
                 ToAtom(system, AnsiKeyword.System),
                 individualOrPartitionHash);
@@ -194,9 +194,9 @@ namespace Miberia.Ora.Parser
             // Otherwise the template is the count literal built from intc, so intc must then be
             // non-null.
             return new OraSubpartitionTemplate(
-                ToAtom(sub, OraKeyword.OraSUBPARTITIONαSUBPARTITION),
+                ToAtom(sub, Miberia.Ora.Sql.Ast.Keyword.Subpartition),
                 ToAtom(templ, AnsiKeyword.Template),
-                seqOpt != null ? Choice.Create1<OraSubpartitionSequenceOptions, SqlLiteral>(seqOpt) : Choice.Create2<OraSubpartitionSequenceOptions, SqlLiteral>(ToAtom(intc, ToLiteral(intc))));
+                seqOpt != null ? (Choice<OraSubpartitionSequenceOptions, SqlLiteral>)(seqOpt) : (Choice<OraSubpartitionSequenceOptions, SqlLiteral>)(ToAtom(intc, ToLiteral(intc))));
         }
 
         /// <param name="lpar">§ora_SUBPartitions_for_range:punctuator:αorpartition_lp|901§</param>
@@ -207,9 +207,9 @@ namespace Miberia.Ora.Parser
             // The parentheses are stored as atoms around the sequence so the source layout can be
             // rebuilt.
             return new OraSubpartitionSequenceOptions(
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 subseq,
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <param name="rngSubDesc">§OraSubpartitionSequenceOptions:*OraRangeSubpartitionDesc|734§</param>

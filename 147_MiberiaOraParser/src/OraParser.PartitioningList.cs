@@ -18,7 +18,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraAutomaticStoreIn CreateAutomaticStoreIn(Token auto, OraStoreIn storein)
         {
             // AUTOMATIC is always wrapped as an atom. The STORE IN part may be null.
-            return new OraAutomaticStoreIn(ToAtom(auto, OraKeyword.OraAUTOMATICαAUTOMATIC), storein);
+            return new OraAutomaticStoreIn(ToAtom(auto, Miberia.Ora.Sql.Ast.Keyword.Automatic), storein);
         }
 
         /// <param name="comp">?{§list_partitions_clause:%OraCompositeListPartitions%}</param>
@@ -47,9 +47,9 @@ namespace Miberia.Ora.Parser
             return new OraCompositeListPartitions(
                 clp,
                 ch,
-                ToAtom(lpar2, Punctuator.LParen),
+                ToAtom(lpar2, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar2, Punctuator.RParen));
+                ToAtom(rpar2, Punctuator.Rpar));
         }
 
         /// <param name="partition">§ora_TablePartitioningClause:keyword:αOraCommonListPartitionαPARTITION|555§</param>
@@ -70,12 +70,12 @@ namespace Miberia.Ora.Parser
             // The column list and the automatic clause are optional and may be null. Keywords and
             // parentheses become atoms.
             return new OraCommonListPartition(
-                ToAtom(partition, OraKeyword.OraPARTITIONαPARTITION),
+                ToAtom(partition, Miberia.Ora.Sql.Ast.Keyword.Partition),
                 ToAtom(by, AnsiKeyword.By),
-                ToAtom(list, OraKeyword.OraLISTαLIST),
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(list, Miberia.Ora.Sql.Ast.Keyword.List),
+                ToAtom(lpar, Punctuator.Lpar),
                 nms,
-                ToAtom(rpar, Punctuator.RParen),
+                ToAtom(rpar, Punctuator.Rpar),
                 au);
         }
 
@@ -93,9 +93,9 @@ namespace Miberia.Ora.Parser
             // with the commas between them.
             return new OraListPartition(
                 cmn,
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
 
@@ -155,9 +155,9 @@ namespace Miberia.Ora.Parser
             // the DEFAULT token is used. The parentheses are optional and may be null.
             return new OraListValuesClause(
                 ToAtom(vl, AnsiKeyword.Values),
-                ToAtom(lpar, Punctuator.LParen),
-                vs != null ? Choice.Create1<OraListValues, SqlKeyword>(vs) : Choice.Create2<OraListValues, SqlKeyword>(ToAtom(def, AnsiKeyword.Default)),
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(lpar, Punctuator.Lpar),
+                vs != null ? (Choice<OraListValues, SqlKeyword>)(vs) : (Choice<OraListValues, SqlKeyword>)(ToAtom(def, AnsiKeyword.Default)),
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <param name="items">§list_partition_values_items:*OraListValuesSpecification:αOraListValuesprecificationαcomma.784|560§</param>
@@ -179,9 +179,9 @@ namespace Miberia.Ora.Parser
             // Wraps one parenthesised group of values or NULLs, keeping its commas so the source
             // layout can be rebuilt.
             return new OraListValuesSpecification(
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(properties, commas),
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <param name="nl">§list_partition_value_properties:#keyword:αSQLNullαNULL|820§</param>
@@ -190,7 +190,7 @@ namespace Miberia.Ora.Parser
         {
             // A NULL token takes precedence, and the expression is ignored in that case. Otherwise
             // the expression fills the first alternative of the Choice.
-            return new OraNullOrLiteral((nl != null) ? ToAtom(nl, AnsiKeyword.Null) : Choice.Create1<SqlExpr, SqlKeyword>(expr));
+            return new OraNullOrLiteral((nl != null) ? ToAtom(nl, AnsiKeyword.Null) : (Choice<SqlExpr, SqlKeyword>)(expr));
         }
     }
 }

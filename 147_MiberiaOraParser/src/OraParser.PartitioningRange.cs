@@ -51,7 +51,7 @@ namespace Miberia.Ora.Parser
             // then the optional read-only, indexing, storage and external clauses, kept in that
             // order.
             return new OraListSubpartitionDesc(
-                ToAtom(subpartition, OraKeyword.OraSUBPARTITIONαSUBPARTITION),
+                ToAtom(subpartition, Miberia.Ora.Sql.Ast.Keyword.Subpartition),
                 name,
                 listValuesClause,
                 readOnlyClause,
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Parser
         protected virtual OraPartitioningStorageOverFlow CreatePartitioningStorageOverFlow(Token tk, OraTablespaceClause tb)
         {
             // The tablespace part is optional. The OVERFLOW keyword is always turned into an atom.
-            return new OraPartitioningStorageOverFlow(ToAtom(tk, AnsiKeyword.OverFlow), tb);
+            return new OraPartitioningStorageOverFlow(ToAtom(tk, AnsiKeyword.Overflow), tb);
         }
 
         /// <param name="subpartition">§rangeSubpartitionDescription_subpart:keyword:αOraSubpartitionαSUBPARTITION|571§</param>
@@ -91,7 +91,7 @@ namespace Miberia.Ora.Parser
             // Matches the list subpartition layout, but with a range values clause in place of the
             // list values.
             return new OraRangeSubpartitionDesc(
-                ToAtom(subpartition, OraKeyword.OraSUBPARTITIONαSUBPARTITION),
+                ToAtom(subpartition, Miberia.Ora.Sql.Ast.Keyword.Subpartition),
                 name,
                 rangeValuesClause,
                 readOnlyClause,
@@ -119,12 +119,12 @@ namespace Miberia.Ora.Parser
             // The name in parentheses is the single name that the reference partitioning is built
             // on. The trailing description sequence is optional and may be null.
             return new OraReferencePartitioning(
-                ToAtom(partition, OraKeyword.OraPARTITIONαPARTITION),
+                ToAtom(partition, Miberia.Ora.Sql.Ast.Keyword.Partition),
                 ToAtom(by, AnsiKeyword.By),
                 ToAtom(refernce, AnsiKeyword.Reference),
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 name,
-                ToAtom(rpar, Punctuator.RParen),
+                ToAtom(rpar, Punctuator.Rpar),
                 referencePartitioningDescSequence);
         }
 
@@ -139,9 +139,9 @@ namespace Miberia.Ora.Parser
             // The reference partition descriptions are wrapped in parentheses and joined with the
             // commas between them.
             return new OraReferencePartitioningDescSequence(
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuator.RParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
     }
 }

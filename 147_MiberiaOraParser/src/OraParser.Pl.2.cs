@@ -35,14 +35,14 @@ namespace Miberia.Ora.Parser
 
             if (!c.MoveNext()) goto m1;
 
-            λSave(c);
+            c.Save();
 
             // Both alternative bits are cleared before the first keyword test, so PRIOR and EXISTS
             // stay available as fallbacks.
             d &= 0xfffffffdU;
             d &= 0xfffffffeU;
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.NEXT, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._NEXT, this))
             {
                 λFailed(c.Value);
                 goto m2;
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Parser
 
             e = c.Value;
 
-            λSave(c);
+            c.Save();
 
             // The argument list is mandatory here. If it fails, the jump to m0 restores the cursor
             // and lets the remaining keywords be tried.
@@ -63,19 +63,19 @@ namespace Miberia.Ora.Parser
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(h))
             {
-                λRollback(c);
+                c.Rollback();
                 goto m0;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             g = h;
 
             goto m5;
 
         m0:
-            λRestore(c);
+            c.Restore();
 
         // Keyword alternatives are tried in a fixed order: NEXT first, then PRIOR, then EXISTS.
         // Once both bits are set, the rule fails.
@@ -85,7 +85,7 @@ namespace Miberia.Ora.Parser
                 d |= 0x00000001U;
 
 
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.PRIOR, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._PRIOR, this))
                 {
                     λFailed(c.Value);
                 }
@@ -99,7 +99,7 @@ namespace Miberia.Ora.Parser
             {
                 d |= 0x00000002U;
 
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.EXISTS, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXISTS, this))
                 {
                     λFailed(c.Value);
                 }
@@ -109,16 +109,16 @@ namespace Miberia.Ora.Parser
                 }
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m1:
-            λReset(f);
+            c.Reset(f);
 
             goto m6;
 
 
         m5:
-            λSyncParent(c);
+            c.SyncParent();
 
             return CreatePlCollectionMethodParam(collectionVariable,index,outerElementIndex,elementIndex,collectionName,tkdot, e,
                 g);
@@ -154,12 +154,12 @@ namespace Miberia.Ora.Parser
 
             if (!c.MoveNext()) goto m1;
 
-            λSave(c);
+            c.Save();
 
             d &= 0xfffffffbU;
             d &= 0xfffffffdU;
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.DELETE, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DELETE, this))
             {
                 λFailed(c.Value);
                 goto m2;
@@ -170,24 +170,24 @@ namespace Miberia.Ora.Parser
 
             e = c.Value;
 
-            λSave(c);
+            c.Save();
             // Bit 0 guards the single retry that treats the argument list as absent. Bits 1 and 2
             // guard the EXTEND and TRIM alternatives.
             d &= 0xfffffffeU;
 
             i = g;
-            λSave(c);
+            c.Save();
 
             h = ArgumentList(c.CreateFragment());
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(h))
             {
-                λRollback(c);
+                c.Rollback();
                 goto m0;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             g = h;
 
@@ -202,17 +202,17 @@ namespace Miberia.Ora.Parser
             {
                 d |= 0x00000001U;
 
-                λRestore(c);
+                c.Restore();
                 g = i;
 
                 goto m5;
             }
             else
             {
-                λRollback(c);
+                c.Rollback();
             }
             
-            λRestore(c);
+            c.Restore();
 
         m2:
             if ((d & 0x00000002U) == 0)
@@ -221,7 +221,7 @@ namespace Miberia.Ora.Parser
 
 
                 // This uses Scanner directly rather than the SC alias; both name the same type.
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Scanner.EXTEND, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXTEND, this))
                 {
                     λFailed(c.Value);
                 }
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Parser
             {
                 d |= 0x00000004U;
 
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.TRIM, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TRIM, this))
                 {
                     λFailed(c.Value);
                 }
@@ -245,16 +245,16 @@ namespace Miberia.Ora.Parser
                 }
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m1:
-            λReset(f);
+            c.Reset(f);
 
             goto m6;
 
 
         m5:
-            λSyncParent(c);
+            c.SyncParent();
 
             return CreatePlCollectionMethodOptionalParam(collectionVariable,index,outerElementIndex,elementIndex,collectionName,tkdot,
                 e,g);

@@ -104,7 +104,7 @@ partial class OraParser
     goto alt1_1;
   alt0_1:;
     cursor.c.SyncParent();
-    return ToAtom(@alt7, Keyword.EXTERNAL);
+    return ToAtom(@alt7, Keyword.External);
   alt1_1:;
 
     SqlLanguageClause alt8 = null;

@@ -8,8 +8,6 @@ using PegFragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Pars
 using Zenletia.Common.Tools;
 
 using match = Zenletia.Common.Tools.Parser.BaseParser;
-using static Zenletia.Matchine.Runtime.Matcher.MatcherOps;
-using static Zenletia.Matchine.Runtime.Matcher.MatcherInfix;
 using System.Collections.Immutable;
 
 using Zenletia.Matchine.Runtime;
@@ -22,8 +20,6 @@ using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using Zenletia.Common.Tools.Parser;
-using SqlLexMatcher =
-  Miberia.AnsiSql.Parser.Tokens.SqlLexerMatcher;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.Parser;

@@ -1,14 +1,13 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Helpers;
-using Artinsoft.Matchine.Runtime.Matcher;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using yms = Miberia.Ora.Sql.Ast;
 using gms = Miberia.AnsiSql.AST;
 using ymp = Miberia.Ora.Parser;
 using gmp = Miberia.AnsiSql.Parser;
-using py = Artinsoft.Parsers.Coco;
+using py = Zenletia.Parsers.Coco;
 
 namespace Miberia.Ora.Parser
 {

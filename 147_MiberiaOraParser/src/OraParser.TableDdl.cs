@@ -46,7 +46,7 @@ namespace Miberia.Ora.Parser
 
             if (!c.MoveNext()) goto m0;
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.TABLE, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TABLE, this))
             {
                 λFailed(c.Value);
                 goto m0;
@@ -56,63 +56,63 @@ namespace Miberia.Ora.Parser
 
             h = c.Value;
 
-            λSave(c);
+            c.Save();
 
             j = Name(c.CreateFragment());
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(j))
             {
-                λRollback(c);
+                c.Rollback();
                 goto m0;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             g = j;
 
-            λSave(c);
+            c.Save();
             // Bit 1 allows one retry without the first memoptimize clause. Bit 0 does the same for
             // the second.
             d &= 0xfffffffdU;
 
             p1 = o;
-            λSave(c);
+            c.Save();
 
             m = TableMemoptimize(c.CreateFragment());
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(m))
             {
-                λRollback(c);
+                c.Rollback();
                 // A failed first memoptimize clause goes to m1, which clears o and resumes at the
                 // second clause.
                 goto m1;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             o = m;
 
         m3:
-            λSave(c);
+            c.Save();
             d &= 0xfffffffeU;
 
             r1 = s0;
-            λSave(c);
+            c.Save();
 
             q = TableMemoptimize(c.CreateFragment());
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(q))
             {
-                λRollback(c);
+                c.Rollback();
                 // A failed second memoptimize clause goes to m2, which clears s0 and resumes at
                 // the action loop.
                 goto m2;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             s0 = q;
 
@@ -122,18 +122,18 @@ namespace Miberia.Ora.Parser
 
             while (true)
             {
-                λSave(c);
+                c.Save();
 
                 u = AlterTableAction(c.CreateFragment());
 
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(u))
                 {
-                    λRollback(c);
+                    c.Rollback();
                     break;
                 }
 
-                λSync(c);
-                λCommit(c);
+                c.Sync();
+                c.Commit();
 
                 Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref t,u);
                 z = t==null?0:t.Count;
@@ -149,22 +149,22 @@ namespace Miberia.Ora.Parser
 
             while (true)
             {
-                λSave(c);
+                c.Save();
 
                 x = PostAlterTableActionItem(c.CreateFragment());
 
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(x))
                 {
-                    λRollback(c);
+                    c.Rollback();
                     break;
                 }
 
-                λSync(c);
-                λCommit(c);
+                c.Sync();
+                c.Commit();
 
                 Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref w,x);
 
-                λSlice(e,out v);
+                c.CreateSlice(e, ref v);
 
                 y = w==null?0:w.Count;
             }
@@ -182,35 +182,35 @@ namespace Miberia.Ora.Parser
             {
                 d |= 0x00000001U;
 
-                λRestore(c);
+                c.Restore();
                 s0 = r1;
 
                 goto m4;
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m1:
             if ((d & 0x00000002U) == 0)
             {
                 d |= 0x00000002U;
 
-                λRestore(c);
+                c.Restore();
                 o = p1;
 
                 goto m3;
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m0:
-            λReset(f);
+            c.Reset(f);
 
             goto m6;
 
 
         m5:
-            λSyncParent(c);
+            c.SyncParent();
 
             return CreateAlterTableStatement(alter,h,g,o,s0,t,w);
 
@@ -233,18 +233,18 @@ namespace Miberia.Ora.Parser
             {
                 d = c.RootIndex;
 
-                λSave(c);
+                c.Save();
 
                 f = PostAlterTableAllConstraints(c.CreateFragment());
 
                 if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(f))
                 {
-                    λRollback(c);
+                    c.Rollback();
                     goto m0;
                 }
 
-                λSync(c);
-                λCommit(c);
+                c.Sync();
+                c.Commit();
 
                 e = f;
 
@@ -253,12 +253,12 @@ namespace Miberia.Ora.Parser
             }
 
             m0:
-                λReset(d);
+                c.Reset(d);
 
                 goto m2;
 
             m1:
-                λSyncParent(c);
+                c.SyncParent();
 
                 return e;
 
@@ -270,18 +270,18 @@ namespace Miberia.Ora.Parser
                 {
                     d = c.RootIndex;
 
-                    λSave(c);
+                    c.Save();
 
                     h = PostAlterTableProperty(c.CreateFragment());
 
                     if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(h))
                     {
-                        λRollback(c);
+                        c.Rollback();
                         goto m3;
                     }
 
-                    λSync(c);
-                    λCommit(c);
+                    c.Sync();
+                    c.Commit();
 
                     g = h;
 
@@ -290,12 +290,12 @@ namespace Miberia.Ora.Parser
                 }
 
                 m3:
-                    λReset(d);
+                    c.Reset(d);
 
                     goto m5;
 
                 m4:
-                    λSyncParent(c);
+                    c.SyncParent();
 
                     return g;
 
@@ -307,18 +307,18 @@ namespace Miberia.Ora.Parser
                     {
                         d = c.RootIndex;
 
-                        λSave(c);
+                        c.Save();
 
                         j = EnableDisableClause(c.CreateFragment());
 
                         if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(j))
                         {
-                            λRollback(c);
+                            c.Rollback();
                             goto m6;
                         }
 
-                        λSync(c);
-                        λCommit(c);
+                        c.Sync();
+                        c.Commit();
 
                         i = j;
 
@@ -327,12 +327,12 @@ namespace Miberia.Ora.Parser
                     }
 
                     m6:
-                        λReset(d);
+                        c.Reset(d);
 
                         goto m8;
 
                     m7:
-                        λSyncParent(c);
+                        c.SyncParent();
 
                         // Only this alternative is wrapped in a new node. The other two are
                         // returned as produced.
@@ -361,11 +361,11 @@ namespace Miberia.Ora.Parser
 
             if (!c.MoveNext()) goto m1;
 
-            λSave(c);
+            c.Save();
 
             d &= 0xfffffffeU;
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.ENABLE, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ENABLE, this))
             {
                 λFailed(c.Value);
                 goto m2;
@@ -381,7 +381,7 @@ namespace Miberia.Ora.Parser
             if (!c.MoveNext()) goto m0;
 
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.ALL, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ALL, this))
             {
                 λFailed(c.Value);
                 goto m0;
@@ -394,7 +394,7 @@ namespace Miberia.Ora.Parser
             if (!c.MoveNext()) goto m0;
 
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.CONSTRAINTS, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONSTRAINTS, this))
             {
                 λFailed(c.Value);
                 goto m0;
@@ -407,7 +407,7 @@ namespace Miberia.Ora.Parser
             goto m4;
 
         m0:
-            λRestore(c);
+            c.Restore();
 
         m2:
             if ((d & 0x00000001U) == 0)
@@ -415,7 +415,7 @@ namespace Miberia.Ora.Parser
                 d |= 0x00000001U;
 
 
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.DISABLE, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DISABLE, this))
                 {
                     λFailed(c.Value);
                 }
@@ -425,16 +425,16 @@ namespace Miberia.Ora.Parser
                 }
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m1:
-            λReset(f);
+            c.Reset(f);
 
             goto m6;
 
 
         m4:
-            λSyncParent(c);
+            c.SyncParent();
 
             return CreatePostAlterTableAllConstraints(e,g,i);
 
@@ -461,11 +461,11 @@ namespace Miberia.Ora.Parser
 
             if (!c.MoveNext()) goto m1;
 
-            λSave(c);
+            c.Save();
 
             d &= 0xfffffffeU;
 
-            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.ENABLE, this))
+            if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ENABLE, this))
             {
                 λFailed(c.Value);
                 goto m2;
@@ -476,18 +476,18 @@ namespace Miberia.Ora.Parser
 
             e = c.Value;
 
-            λSave(c);
+            c.Save();
 
             h = Property(c.CreateFragment());
 
             if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(h))
             {
-                λRollback(c);
+                c.Rollback();
                 goto m0;
             }
 
-            λSync(c);
-            λCommit(c);
+            c.Sync();
+            c.Commit();
 
             g = h;
             // A Choice in which no member is set counts as a failed property, even though Property
@@ -498,7 +498,7 @@ namespace Miberia.Ora.Parser
             }
 
         m0:
-            λRestore(c);
+            c.Restore();
 
         m2:
             if ((d & 0x00000001U) == 0)
@@ -506,7 +506,7 @@ namespace Miberia.Ora.Parser
                 d |= 0x00000001U;
 
 
-                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(SC.DISABLE, this))
+                if (c.Value==null || !c.Value.λMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DISABLE, this))
                 {
                     λFailed(c.Value);
                 }
@@ -516,16 +516,16 @@ namespace Miberia.Ora.Parser
                 }
             }
 
-            λRollback(c);
+            c.Rollback();
 
         m1:
-            λReset(f);
+            c.Reset(f);
 
             goto m6;
 
 
         m4:
-            λSyncParent(c);
+            c.SyncParent();
 
             return CreatePostAlterTableProperty(e,g);
 

@@ -1,4 +1,5 @@
 using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools.Parser;
@@ -33,7 +34,7 @@ namespace Miberia.Ora.Parser
 			var __defaultCollationClause__prev = __defaultCollationClause;
 			var __constraintOrType__prev = __constraintOrType;
 			var __tableSharing__prev = __tableSharing;
-			if (!s.MλAlloc(out c)) goto k_0;
+			if (!s.MλAlloc(ref c)) goto k_0;
 			@fr = c.Root.RootIndex;
 			// Clearing bit 0x8 on entry re-arms the table sharing skip; the other parts clear 0x4,
 			// 0x2 and 0x1 in the same way each time they are entered.
@@ -82,7 +83,7 @@ namespace Miberia.Ora.Parser
 			c.Root.Sync();
 			c.Root.Commit();
 			__bequeath_1 = __bequeath;
-			i_3: c.Root.CreateSlice( incr, out __sequence);
+			i_3: c.Root.CreateSlice( incr, ref __sequence);
 			// If all four parts came back null nothing was consumed, so the code falls into the
 			// retry chain instead of building an empty specification.
 			if(__tableSharing_1 != null || __constraintOrType_1 != null || __defaultCollationClause_1 != null || __bequeath_1 != null )
@@ -149,7 +150,7 @@ namespace Miberia.Ora.Parser
 			Token __default = null;
 			var __restriction__prev = __restriction;
 			var __default__prev = __default;
-			if (!s.MλAlloc(out c)) goto j_0;
+			if (!s.MλAlloc(ref c)) goto j_0;
 			@fr = c.Root.RootIndex;
 			c.Root.Save(); fs_1&=0xFFFFFFFB;__restriction__prev = __restriction_1;
 			c.Root.Save();
@@ -177,7 +178,7 @@ namespace Miberia.Ora.Parser
 			this.MλMatched(c.Root.Value);
 			{ }
 			i_1: __default = c.Root.Value;
-			i_2: c.Root.CreateSlice( incr, out __sequence);
+			i_2: c.Root.CreateSlice( incr, ref __sequence);
 			// A result with neither a restriction nor a keyword counts as no match and goes to the
 			// fallback chain.
 			if(__restriction_1 != null || __default != null )
@@ -237,7 +238,7 @@ namespace Miberia.Ora.Parser
 			var @fr = 0;
 			OraViewXmlType __xmlTypeView = null;
 			OraViewXmlType __xmlTypeView_1 = null;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				@fr = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr = c.Root.CreateFragment();
@@ -259,7 +260,7 @@ namespace Miberia.Ora.Parser
 			k_0: 
 			OraObjectViewClause _objectView = null;
 			OraObjectViewClause _objectView_1 = null;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				@fr = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr1 = c.Root.CreateFragment();
@@ -281,7 +282,7 @@ namespace Miberia.Ora.Parser
 			k_1: 
 			OraViewConstraintSequence constraints = null;
 			OraViewConstraintSequence constraints_1 = null;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				@fr = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr2 = c.Root.CreateFragment();
@@ -315,7 +316,7 @@ namespace Miberia.Ora.Parser
 			IList<OraViewOutOfLineOrAliasInline> constraint = null;
 			IList<Token> __comma = null;
 			Token __rpar = null;
-			if (s.MλAlloc(out c)) {
+			if (s.MλAlloc(ref c)) {
 					@fr = c.Root.RootIndex;
 				if (c.Root.MoveNext()) {
 					bool resultc_1;
@@ -330,7 +331,7 @@ namespace Miberia.Ora.Parser
 					var __t_fr = c.Root.CreateFragment();
 					// The Seq bounds 1 and int.MaxValue forbid an empty list, so "()" does not
 					// match.
-					if (Seq<OraViewOutOfLineOrAliasInline, OraParser>(this, ref __t_fr, (p, s2) => p.ViewOutOfLineOrAliasInline(s2), Miberia.AnsiSql.Parser.Tokens._COMMA, out constraint, out __comma, false, 1, int.MaxValue).MλIsFail()) {
+					if (Seq<OraViewOutOfLineOrAliasInline, OraParser>(this, ref __t_fr, (p, s2) => p.ViewOutOfLineOrAliasInline(s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref constraint, ref __comma, false, 1, int.MaxValue).MλIsFail()) {
 						goto k_0;
 					}
 					c.Root.Sync();
@@ -366,7 +367,7 @@ namespace Miberia.Ora.Parser
 			var @fr = 0;
 			Zenletia.Common.AST.Choice<OraColumnOutOfLineConstraint, OraViewAliasInlineConstraint> __outOfLine_1 = default;
 			Zenletia.Common.AST.Choice<OraColumnOutOfLineConstraint, OraViewAliasInlineConstraint> __outOfLine = default;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				@fr = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr = c.Root.CreateFragment();
@@ -400,7 +401,7 @@ namespace Miberia.Ora.Parser
 			int l_0 = 0;
 			OraColumnOutOfLineConstraint __outOfLineConstraint = null;
 			OraColumnOutOfLineConstraint __outOfLineConstraint_1 = null;
-			if (s.MλAlloc(out c)) {
+			if (s.MλAlloc(ref c)) {
 				l_0 = c.Root.RootIndex;
 				c.Root.Save();
 				var fr_1 = c.Root.CreateFragment();
@@ -422,7 +423,7 @@ namespace Miberia.Ora.Parser
 			k_0: 
 			OraViewAliasInlineConstraint __viewAliasInlineConstraint = null;
 			OraViewAliasInlineConstraint __viewAliasInlineConstraint_1 = null;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				l_0 = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr = c.Root.CreateFragment();
@@ -459,7 +460,7 @@ namespace Miberia.Ora.Parser
 			OraColumnConstraintSequence __inline = null;
 			var __visible__prev = __visible;
 			var __inline__prev = __inline;
-			if (!s.MλAlloc(out c)) goto m__1;
+			if (!s.MλAlloc(ref c)) goto m__1;
 			@fr = c.Root.RootIndex;
 			c.Root.Save();
 			var __t_fr = c.Root.CreateFragment();
@@ -555,7 +556,7 @@ namespace Miberia.Ora.Parser
 			var @fr = 0;
 			Zenletia.Common.AST.Choice<OraEditioningOrNonEditionableKeyword, OraViewEditionable> __editionChoice_1 = default;
 			Zenletia.Common.AST.Choice<OraEditioningOrNonEditionableKeyword, OraViewEditionable> __editionChoice = default;
-			if (s.MλAlloc(out c)) { 
+			if (s.MλAlloc(ref c)) { 
 				@fr = c.Root.RootIndex;
 				c.Root.Save();
 				var __t_fr = c.Root.CreateFragment();

@@ -9,8 +9,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Oracle.Sql.Parser;
-using Enum = Zenletia.Common.Tools.Parser.Enum;
-using Zenletia.Common.AST.Enums;
 using Zenletia.Common.AST;
 using System.Threading;
 using SqlKeyword = Miberia.AnsiSql.AST.Keyword;
@@ -47,7 +45,6 @@ namespace Miberia.Ora.Parser{
         /// </summary>
         public scg::HashSet<int> OraReservedFunctionNames = new scg::HashSet<int> { Miberia.AnsiSql.Parser.Tokens._JSON_TABLE, Tokens._JSON_VALUE };
         public scg::HashSet<string> OraReservedFunctionNamesValues = new scg::HashSet<string> { "JSON_TABLE" };
-        private static OraKeywordMapper mapper;
         private static scg::Dictionary<int, OraCriticalHighLowMediumNone> criticalHighLowMediumNoneKeywordMap;
         private static scg::Dictionary<int, LeadLagFunctionName> oraLeadLagFunctionNameMap;
         private static scg::Dictionary<int, HierFunctionName> hierFunctionNameMap;
@@ -174,7 +171,7 @@ namespace Miberia.Ora.Parser{
             // instead of an exception.
             try
             {
-                return Expression(ref tokens);
+                return Expression(in tokens);
             }
             catch (Exception)
             {
@@ -204,7 +201,7 @@ namespace Miberia.Ora.Parser{
         protected virtual OraInto CreateOraInto(Token intoKeyword,
                                                     SqlName tableName)
         {
-            return new OraInto(ToAtom(intoKeyword, SqlKeyword.INTO),
+            return new OraInto(ToAtom(intoKeyword, SqlKeyword.Into),
                                 tableName);
         }
 
@@ -213,8 +210,8 @@ namespace Miberia.Ora.Parser{
                                                                     SqlAssignOperator assignOperator,
                                                                     SqlLiteralExpr idValue)
         {
-            return new OraSetStatementId(ToAtom(setKeyword, SqlKeyword.SET),
-                                            ToAtom(statementIdKeyword, OraKeyword.STATEMENT_ID),
+            return new OraSetStatementId(ToAtom(setKeyword, SqlKeyword.Set),
+                                            ToAtom(statementIdKeyword, OraKeyword.Statement_id),
                                             assignOperator,
                                             idValue);
         }
@@ -226,16 +223,16 @@ namespace Miberia.Ora.Parser{
                                                                 ISqlStatement statement)
         {
             // Characteristics are turned into a sequence here, so the list must not be null.
-            return new OraExplainPlan(ToAtom(explainKeyword, SqlKeyword.EXPLAIN),
-                                        ToAtom(planKeyword, OraKeyword.PLAN),
+            return new OraExplainPlan(ToAtom(explainKeyword, SqlKeyword.Explain),
+                                        ToAtom(planKeyword, OraKeyword.Plan),
                                         characteristics.ToSeq(),
-                                        ToAtom(forKeyword, SqlKeyword.FOR),
+                                        ToAtom(forKeyword, SqlKeyword.For),
                                         statement);
         }
 
         protected virtual OraPrivateTableScope CreatePrivateScope(Token pr, Token tp)
         {
-            return new OraPrivateTableScope(ToAtom(pr, OraKeyword.PRIVATE), ToAtom(tp, SqlKeyword.TEMPORARY));
+            return new OraPrivateTableScope(ToAtom(pr, OraKeyword.Private), ToAtom(tp, SqlKeyword.Temporary));
         }
 
         protected virtual OraTableScope CreateOraTableScope(Token tkn)
@@ -245,12 +242,12 @@ namespace Miberia.Ora.Parser{
 
         protected virtual OraTableSharing CreateTableSharing(Token sh, Token tke, OraSharingOption shv)
         {
-            return new OraTableSharing(ToAtom(sh, OraKeyword.SHARING), ToAtom(tke, SqlOperator.EQUALS), shv);
+            return new OraTableSharing(ToAtom(sh, OraKeyword.Sharing), ToAtom(tke, SqlOperator.Equals), shv);
         }
 
         protected virtual OraSharingExtendedData CreateSharingOptionExtendedData(Token ext, Token dt)
         {
-            return new OraSharingExtendedData(ToAtom(ext, OraKeyword.EXTENDED), ToAtom(dt, SqlKeyword.DATA));
+            return new OraSharingExtendedData(ToAtom(ext, OraKeyword.Extended), ToAtom(dt, SqlKeyword.Data));
         }
 
         protected virtual OraSharingValue CreateSharingOptionValue(Token tkn)
@@ -260,17 +257,17 @@ namespace Miberia.Ora.Parser{
 
         protected virtual OraTableMemoptimize CreateTableMemoptimize(Token mo, Token fr, Token rw)
         {
-            return new OraTableMemoptimize(ToAtom(mo, OraKeyword.MEMOPTIMIZE), ToAtom(fr, SqlKeyword.FOR), ToReadWriteKeyword(rw));
+            return new OraTableMemoptimize(ToAtom(mo, OraKeyword.Memoptimize), ToAtom(fr, SqlKeyword.For), ToReadWriteKeyword(rw));
         }
 
         protected virtual OraTableParent CreateParentTable(Token pr, SqlName tn)
         {
-            return new OraTableParent(ToAtom(pr, OraKeyword.PARENT), tn);
+            return new OraTableParent(ToAtom(pr, OraKeyword.Parent), tn);
         }
 
         protected virtual OraSetQuantifierUnique CreateSetQuantifierUnique(Token unique)
         {
-            return new OraSetQuantifierUnique(ToAtom(unique, SqlKeyword.UNIQUE));
+            return new OraSetQuantifierUnique(ToAtom(unique, SqlKeyword.Unique));
         }
 
         /// <summary>
@@ -281,8 +278,8 @@ namespace Miberia.Ora.Parser{
             Token rpar, OraBlockchainTableClause bc, OraRelationalTableDefaultCollation dcn, OraTableOnCommitDefinition cd,
             OraTableOnCommitRows cr, OraUsageQueue uq, OraPhysicalAndTableProperties tp)
         {
-            return new OraRelationalTable(ToAtom(lpar, Punctuators.ParenthesisOpen), ToCommaSeq(items, commas),
-                ToAtom(rpar, Punctuators.ParenthesisClose), bc, dcn, cd, cr, uq, tp);
+            return new OraRelationalTable(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(items, commas),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), bc, dcn, cd, cr, uq, tp);
         }
 
         protected virtual SqlAsSubqueryClause CreateAsSubqueryClause(SqlColumnNameList columnNameList,
@@ -302,7 +299,7 @@ namespace Miberia.Ora.Parser{
             }
 
             return new OraAsSubqueryClause(columnNameList, blockchainClause, defaultCollation, onCommitDefinition,
-                onCommitRows, usageQueue, physicalAndTableProperties, ToAtom(tkAs, SqlKeyword.AS), subQuery, dataFillingOption);
+                onCommitRows, usageQueue, physicalAndTableProperties, ToAtom(tkAs, SqlKeyword.Aas), subQuery, dataFillingOption);
         }
 
         protected virtual SqlName CreateCtasColumnName(SqlName name, scg::IList<OraColumnConstraintSequence> inlineConstraints)
@@ -325,19 +322,19 @@ namespace Miberia.Ora.Parser{
 
         protected virtual OraTableOnCommitDefinition CreateOnCommitDefinition(Token on, Token cm, Token dp, Token def)
         {
-            return new OraTableOnCommitDefinition(ToAtom(on, SqlKeyword.ON), ToAtom(cm, SqlKeyword.COMMIT),
-                ToDropPreserveKeyword(dp), ToAtom(def, SqlKeyword.DEFINITION));
+            return new OraTableOnCommitDefinition(ToAtom(on, SqlKeyword.On), ToAtom(cm, SqlKeyword.Commit),
+                ToDropPreserveKeyword(dp), ToAtom(def, SqlKeyword.Definition));
         }
 
         protected virtual OraTableOnCommitRows CreateOnCommitRows(Token on, Token cm, Token dp, Token rs)
         {
-            return new OraTableOnCommitRows(ToAtom(on, SqlKeyword.ON), ToAtom(cm, SqlKeyword.COMMIT),
-                ToDeletePreserveKeyword(dp), ToAtom(rs, SqlKeyword.ROWS));
+            return new OraTableOnCommitRows(ToAtom(on, SqlKeyword.On), ToAtom(cm, SqlKeyword.Commit),
+                ToDeletePreserveKeyword(dp), ToAtom(rs, SqlKeyword.Rows));
         }
 
         protected virtual OraDeferredSegmentCreation CreateDeferedSegmentCreation(Token segment, Token creation, Token inmediateordeferred)
         {
-            return new OraDeferredSegmentCreation(ToAtom(segment, OraKeyword.SEGMENT), ToAtom(creation, OraKeyword.CREATION),
+            return new OraDeferredSegmentCreation(ToAtom(segment, OraKeyword.Segment), ToAtom(creation, OraKeyword.Creation),
                 ToInmediateOrDeferredKeyword(inmediateordeferred));
         }
 
@@ -350,7 +347,7 @@ namespace Miberia.Ora.Parser{
         protected virtual OraComputeStatistics CreateComputeStatistics(Token compute, Token system, 
             Token statistics, OraForClause forClause)
         {
-            return new OraComputeStatistics(ToAtom(compute, SqlKeyword.COMPUTE), ToAtom(system, SqlKeyword.SYSTEM), ToAtom(statistics, SqlKeyword.STATISTICS), forClause);
+            return new OraComputeStatistics(ToAtom(compute, SqlKeyword.Compute), ToAtom(system, SqlKeyword.System), ToAtom(statistics, SqlKeyword.Statistics), forClause);
         }
 
         protected virtual OraLoggingClause CreateLoggingClause(Token tk) => new(ToLoggingClauseKeyword(tk));
@@ -374,7 +371,7 @@ namespace Miberia.Ora.Parser{
 
         protected virtual OraTablespaceClause CreateTablespaceClause(Token tablespace, Token set, SqlName id)
         {
-            return new OraTablespaceClause(ToAtom(tablespace, SqlKeyword.TABLESPACE), ToAtom(set, SqlKeyword.SET), id);
+            return new OraTablespaceClause(ToAtom(tablespace, SqlKeyword.Tablespace), ToAtom(set, SqlKeyword.Set), id);
         }
 
         protected virtual OraSegmentAttributesClause CreateSegmentAttributesClause(scg::IList<SqlClause> items)

@@ -19,6 +19,7 @@ namespace Miberia.Ora.Parser
   using global::Miberia.Ora.Sql.Ast;
   using global::Miberia.AnsiSql.Parser;
   using global::Miberia.AnsiSql.AST;
+  using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
   public partial class OraParser: SqlParser
   {
@@ -481,7 +482,7 @@ namespace Miberia.Ora.Parser
             this.MλMatched(c3.c.Value);
             r0 = c3.c.Value;
             c3.c.SyncParent();
-            return this.ToAtom(r0,Keyword.DEFAULT);
+            return this.ToAtom(r0,Miberia.AnsiSql.AST.Keyword.Default);
           }
           this.MλFailed(c3.c.Value);
         }

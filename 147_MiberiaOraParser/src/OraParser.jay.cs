@@ -10,6 +10,7 @@ using Miberia.Oracle.Sql.Parser;
 using Zenletia.Matchine.Runtime;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
 using OraKeywordKind = Miberia.Ora.Sql.Ast.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 /// <summary>
 /// Represents a Parser for SQL code.
@@ -79,11 +80,11 @@ namespace Miberia.Ora.Parser
         {
             // The '%' token is stored as the mod punctuator, since it is the same character as in
             // attribute access such as name%ROWTYPE.
-            return new OraPlTypeAttributeAccess(name, ToAtom(tkperc, Punctuator.mod),ToRowTypeTypeKeyword(tkrowtype));
+            return new OraPlTypeAttributeAccess(name, ToAtom(tkperc, Miberia.AnsiSql.AST.Punctuator.Percent),ToRowTypeTypeKeyword(tkrowtype));
         }
         protected virtual OraDefaultCollationClause CreateDefaultCollationClause(Token tkdefault, OraCollation collation)
         {
-            return new OraDefaultCollationClause(ToAtom(tkdefault, AnsiKeyword.DEFAULT), collation);
+            return new OraDefaultCollationClause(ToAtom(tkdefault, AnsiKeyword.Default), collation);
         }
         protected virtual SqlDataTypeSizeArgument ConvertFromTokenToOraPrecision(Token tk, Token minusToken = null)
         {
@@ -95,7 +96,7 @@ namespace Miberia.Ora.Parser
             {
                 // A '*' precision token becomes an undefined-precision node instead of a literal,
                 // so a size written as (*) is kept apart from a numeric size.
-                return new OraPrecisionIntegerUndefined(ToAtom(tk,Operator.time));
+                return new OraPrecisionIntegerUndefined(ToAtom(tk,Miberia.AnsiSql.AST.Operator.Multiply));
             }
             else
             {
@@ -129,11 +130,11 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraLongRawType CreateLongRawType(Token lg, Token raw)
         {
-            return new OraLongRawType(ToAtom(lg, AnsiKeyword.lg), ToAtom(raw, OraKeywordKind.raw));
+            return new OraLongRawType(ToAtom(lg, Miberia.AnsiSql.AST.Keyword.Long), ToAtom(raw, OraKeywordKind.Raw));
         }
         protected virtual OraSysPrefix CreateSysPrefix(Token sys, Token dot)
         {
-            return new OraSysPrefix(ToAtom(sys, OraKeywordKind.sys), ToDot(dot));
+            return new OraSysPrefix(ToAtom(sys, OraKeywordKind.Sys), ToDot(dot));
         }
         protected virtual OraUriType CreateUriType(OraSysPrefix sys, Token uriType)
         {
@@ -143,7 +144,7 @@ namespace Miberia.Ora.Parser
         }
         protected virtual SqlWithWithoutTimeZone CreateWithLocalTimeZone(Token wt, Token lc, SqlTimeZoneOption timeZone)
         {
-            return new OraWithLocalTimeZone(ToWithOrWithoutKeyword(wt), ToAtom(lc, AnsiKeyword.local), timeZone);
+            return new OraWithLocalTimeZone(ToWithOrWithoutKeyword(wt), ToAtom(lc, AnsiKeyword.Local), timeZone);
         }
         protected virtual OraLobDeduplicatedClause CreateLobDuplicatedClause(Token tk)
         {
@@ -151,7 +152,7 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraLobRetentionMin CreateLobRetentionMin(Token min, Token integer)
         {
-            return new OraLobRetentionMin(ToAtom(min, AnsiKeyword.min), CreateLiteral(integer));
+            return new OraLobRetentionMin(ToAtom(min, AnsiKeyword.Min), CreateLiteral(integer));
         }
         protected virtual OraDeduplicateOrKeepDuplicatesKeyword ToDeduplicateOrKeepDuplicatesKeyword(Token token)
         {
@@ -182,7 +183,7 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraLobRetentionClause CreateLobRetentionClause(Token retention, OraLobRetentionOption lobRetentionOption)
         {
-            return new OraLobRetentionClause(ToAtom(retention, OraKeywordKind.retention), lobRetentionOption);
+            return new OraLobRetentionClause(ToAtom(retention, OraKeywordKind.Retention), lobRetentionOption);
         }
         protected virtual OraLobRetentionOption CreateLobRetentionOption(Token tk, OraLobRetentionMin mn)
         {
@@ -193,17 +194,17 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraLobCompress CreateLobCompress(Token compress, Token highmediumlow)
         {
-            return new OraLobCompress(ToAtom(compress, OraKeywordKind.compress), ToCriticalHighLowMediumNoneKeyword(highmediumlow));
+            return new OraLobCompress(ToAtom(compress, OraKeywordKind.Compress), ToCriticalHighLowMediumNoneKeyword(highmediumlow));
         }
         protected virtual OraLobCompressionClause CreateLobCompressionClause(object KeywordOrLobCompress)
         {
             // A raw token is always taken as the NOCOMPRESS keyword whatever its text; any other
             // value is cast to a compression node, and anything that is not one becomes null.
-            return new OraLobCompressionClause(KeywordOrLobCompress is Token ? (Choice<OraKeyword, OraLobCompress>)ToAtom(KeywordOrLobCompress as Token, OraKeywordKind.nocompress) : (Choice<OraKeyword, OraLobCompress>)(KeywordOrLobCompress as OraLobCompress));
+            return new OraLobCompressionClause(KeywordOrLobCompress is Token ? (Choice<OraKeyword, OraLobCompress>)ToAtom(KeywordOrLobCompress as Token, OraKeywordKind.Nocompress) : (Choice<OraKeyword, OraLobCompress>)(KeywordOrLobCompress as OraLobCompress));
         }
         protected virtual OraCacheReads CreateCacheReads(Token cache, Token reads)
         {
-            return new OraCacheReads(ToAtom(cache, AnsiKeyword.CACHE), ToAtom(reads, AnsiKeyword.READS));
+            return new OraCacheReads(ToAtom(cache, AnsiKeyword.Cache), ToAtom(reads, AnsiKeyword.Reads));
         }
         private OraXmlTypesKeyword ToXMLType(Token token)
         {
@@ -236,7 +237,7 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraLobKeywordAsParameter CreateLobAsItem(Token lb)
         {
-            return new OraLobKeywordAsParameter(ToAtom(lb, OraKeywordKind.lob));
+            return new OraLobKeywordAsParameter(ToAtom(lb, OraKeywordKind.Lob));
         }
         private OraSpatialTypesKeyword ToSpatialType(Token token)
         {
@@ -274,13 +275,13 @@ namespace Miberia.Ora.Parser
             }
             else if (tk.kind == Tokens._DEFAULT)
             {
-                return ToAtom(tk, AnsiKeyword.DEFAULT);
+                return ToAtom(tk, AnsiKeyword.Default);
             }
             else if (tk.kind == Tokens._COLONASSIGN)
             {
                 // ':=' is stored as the same operator as '=', with the token text kept in the
                 // atom.
-                return ToAtom(tk, Operator.e);
+                return ToAtom(tk, Miberia.AnsiSql.AST.Operator.Equal);
             }
             else
             {
@@ -307,7 +308,7 @@ namespace Miberia.Ora.Parser
         {
             // The enable or disable token is mapped by keyword lookup, while STORAGE, IN and ROW
             // are stored as fixed keywords with no check of their text.
-            return new OraEnableDisableStorageInRow(CreateEnableDisableKeyword(ed), ToAtom(st, OraKeywordKind.st),ToAtom(tin,AnsiKeyword.IN), ToAtom(row, AnsiKeyword.ROW));
+            return new OraEnableDisableStorageInRow(CreateEnableDisableKeyword(ed), ToAtom(st, Miberia.Ora.Sql.Ast.Keyword.Storage),ToAtom(tin,AnsiKeyword.In), ToAtom(row, AnsiKeyword.Row));
         }
         protected virtual OraLobParameters CreateLobParameters(IList<OraLobParametersItem> items)
         {
@@ -319,17 +320,17 @@ namespace Miberia.Ora.Parser
         {
             // A raw token is always taken as the NOENCRYPT keyword; any other argument is treated
             // as a column encryption node, and one of another type becomes null.
-            return new OraEncryptDecrypt(tk is Token ? (Choice<OraColumnEncrypt, OraKeyword>)ToAtom(tk as Token, OraKeywordKind.noencrypt) : (Choice<OraColumnEncrypt, OraKeyword>)(tk as OraColumnEncrypt));
+            return new OraEncryptDecrypt(tk is Token ? (Choice<OraColumnEncrypt, OraKeyword>)ToAtom(tk as Token, Miberia.Ora.Sql.Ast.Keyword.NoEncrypt) : (Choice<OraColumnEncrypt, OraKeyword>)(tk as OraColumnEncrypt));
         }
         protected virtual OraFlashbackArchiveClause CreateFlashbackArchiveClause(Token no, Token flashback, Token archive, SqlName name)
         {
             // The NO token may be absent when the clause names an archive; each token is passed on
             // as given.
-            return new OraFlashbackArchiveClause(ToAtom(no, AnsiKeyword.NO), ToAtom(flashback, OraKeywordKind.flashback), ToAtom(archive, OraKeywordKind.archive), name);
+            return new OraFlashbackArchiveClause(ToAtom(no, AnsiKeyword.No), ToAtom(flashback, OraKeywordKind.Flashback), ToAtom(archive, OraKeywordKind.Archive), name);
         }
         protected virtual OraRowMovementClause CreateRowMovementClause(Token ed, Token row, Token mvm)
         {
-            return new OraRowMovementClause(CreateEnableDisableKeyword(ed), ToAtom(row, AnsiKeyword.ROW), ToAtom(mvm, OraKeywordKind.mvm));
+            return new OraRowMovementClause(CreateEnableDisableKeyword(ed), ToAtom(row, AnsiKeyword.Row), ToAtom(mvm, Miberia.Ora.Sql.Ast.Keyword.Movement));
         }
         private OraGlobalOrLocalKeyword ToGlobalOrLocalKeyword(Token token)
         {
@@ -353,7 +354,7 @@ namespace Miberia.Ora.Parser
         {
             // The commas are paired with the items by ToCommaSeq, so the list should hold one
             // comma fewer than there are items.
-            return new OraPlCursorParameterSeq(ToAtom(tklpar, Punctuator.lpar), ToCommaSeq(items, commas), ToAtom(tkrpar, Punctuator.rpar));
+            return new OraPlCursorParameterSeq(ToAtom(tklpar, Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(tkrpar, Punctuator.Rpar));
         }
         protected virtual OraPlCursorDeclaration CreatePlCursorDeclaration(OraPlCursorNameParameters cnp, OraPlCursorReturn rt)
         {
@@ -361,7 +362,7 @@ namespace Miberia.Ora.Parser
         }
         protected virtual OraPlCursorDefinition CreateOraPlCursorDefinition(OraPlCursorNameParameters cnp, OraPlCursorReturn rt, Token tkis, SqlSubQuery sel)
         {
-            return new OraPlCursorDefinition(cnp, rt, ToAtom(tkis, AnsiKeyword.IS), sel);
+            return new OraPlCursorDefinition(cnp, rt, ToAtom(tkis, AnsiKeyword.Is), sel);
         }
         protected virtual OraPlVariableDeclaration CreatePlVariableDeclaration(SqlNameList variableName, SqlTypeAttribute type, SqlNotNullClause notnull, SqlLocalVariableAssignExpression AssignExpression)
         {
@@ -371,11 +372,11 @@ namespace Miberia.Ora.Parser
         {
             // The INDICATOR token and the indicator variable are optional and may be null when the
             // host variable is used alone.
-            return new OraPlPlaceHolder(hostVariable, ToAtom(tkIndicator, AnsiKeyword.indicator), indicatorVariable);
+            return new OraPlPlaceHolder(hostVariable, ToAtom(tkIndicator, AnsiKeyword.Indicator), indicatorVariable);
         }
         protected virtual OraPlAssignmentStatement CreatePlAssignmentStatement(OraPlAssignStatementTarget target, Token tkop, SqlExpr expr)
         {
-            return new OraPlAssignmentStatement(target, ToAtom(tkop, Operator.e), expr);
+            return new OraPlAssignmentStatement(target, ToAtom(tkop, Miberia.AnsiSql.AST.Operator.Equal), expr);
         }
         #endregion
         protected override SqlTypeAliasKeywordBase ToSqlTypeAlias(Token tk)
@@ -385,8 +386,8 @@ namespace Miberia.Ora.Parser
             // shared ANSI ones.
             OraTypeAlias alias = mapper.GetKeyword<OraTypeAlias>(tk, typeof(OraTypeAlias).Name);
             // The text of the alias is computed but not used by the rest of this method.
-            string s = alias.ToText();
-            if (alias == OraTypeAlias.none)
+            string s = ((Miberia.Ora.Sql.Ast.Keyword)alias).ToText();
+            if (alias == default(OraTypeAlias))
             {
                 return base.ToSqlTypeAlias(tk);
             }

@@ -3,10 +3,8 @@ namespace Miberia.Ora.Parser
 {
 	using System;
 	using System.Collections;
-	using Zenletia.Common.Tools.Errors;
 	using Zenletia.Common.Tools.Parser;
 	using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-	using Zenletia.Matchine.Runtime.CursorStrategies;
 	using Zenletia.Parsers.Coco;
 	using Zenletia.Common.AST;
 	using Miberia.AnsiSql.AST;
@@ -37,13 +35,13 @@ namespace Miberia.Ora.Parser
 			Miberia.Ora.Sql.Ast.OraPrecedingBoundary local_start_of_window = null;
 			Miberia.Ora.Sql.Ast.OraFollowingBoundary end_of_window = null;
 			Miberia.Ora.Sql.Ast.OraFollowingBoundary local_end_of_window = null;
-			Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token> local_end_of_window__;
+			Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token> local_end_of_window__ = default;
 			Miberia.Ora.Sql.Ast.OraWithInLevelParentAncestor restriction = null;
 			Miberia.Ora.Sql.Ast.OraWithInLevelParentAncestor local_restriction = null;
 			Miberia.Ora.Sql.Ast.OraWithInLevelParentAncestor local_restriction_ = local_restriction;
 			Miberia.Ora.Sql.Ast.OraFollowingBoundary try_matched1 = local_end_of_window;
 			Miberia.Ora.Sql.Ast.OraPrecedingBoundary try_matched0 = local_start_of_window;
-			if (!(s.MλAlloc(out c))) { goto _match_fail_39; }
+			if (!(s.MλAlloc(ref c))) { goto _match_fail_39; }
 			ai2 = c.RootIndex;
 			if (!(c.MoveNext())) { goto _match_fail_28; }
 			// A null token matches only when the expected token is also null. Any other mismatch
@@ -83,7 +81,7 @@ namespace Miberia.Ora.Parser
 				goto _match_fail_3; } c.Sync();
 			c.Commit();
 			local_end_of_window = end_of_window;
-		_match_fail_1: c.CreateSlice(ai1, out local_end_of_window__);
+		_match_fail_1: c.CreateSlice(ai1, ref local_end_of_window__);
 			// At least one of the two boundaries must be present, so a bare "HIERARCHY name
 			// BETWEEN" is rejected. This check is reached only after the end boundary has been
 			// tried and possibly skipped. If both are still null, control falls through the retry
@@ -150,7 +148,7 @@ namespace Miberia.Ora.Parser
 			Miberia.Ora.Sql.Ast.OraAvWindowClause clause = null;
 			Miberia.Ora.Sql.Ast.OraAvWindowClause local_clause = null;
 			Zenletia.Parsers.Coco.Token local_rParTok = null;
-			if (s.MλAlloc(out c)) { ai1 = c.RootIndex;
+			if (s.MλAlloc(ref c)) { ai1 = c.RootIndex;
 				c.Save();
 				name = AggregateFunction(c.CreateFragment());
 				if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name)) { c.Rollback();
@@ -190,7 +188,7 @@ namespace Miberia.Ora.Parser
 			Miberia.AnsiSql.AST.SqlExpr local_name = null;
 			Miberia.AnsiSql.AST.SqlArgumentList arguments = null;
 			Miberia.AnsiSql.AST.SqlArgumentList local_arguments = null;
-			if (s.MλAlloc(out c)) { ai1 = c.RootIndex;
+			if (s.MλAlloc(ref c)) { ai1 = c.RootIndex;
 				c.Save();
 				name = ValueExpressionPrimary(c.CreateFragment());
 				if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name)) { c.Rollback();
@@ -236,7 +234,7 @@ namespace Miberia.Ora.Parser
 			Miberia.Ora.Sql.Ast.OraWithInLevelParentAncestor local_restriction = null;
 			Miberia.Ora.Sql.Ast.OraWithInLevelParentAncestor local_restriction_ = local_restriction;
 			aq<int, int, Zenletia.Parsers.Coco.Token> backup = null;
-			if (!(s.MλAlloc(out c))) { goto _match_fail_63; }
+			if (!(s.MλAlloc(ref c))) { goto _match_fail_63; }
 			ai1 = c.RootIndex;
 			if (!(c.MoveNext())) { goto _match_fail_61; }
 			if ((c.Value!=null) ? !(c.Value.MλMatch(Tokens._HIERARCHY, this)) : Tokens._HIERARCHY != null) { this.MλFailed(c.Value);
@@ -332,7 +330,7 @@ namespace Miberia.Ora.Parser
 			Miberia.Ora.Sql.Ast.OraRankClause clause = null;
 			Miberia.Ora.Sql.Ast.OraRankClause local_clause = null;
 			Zenletia.Parsers.Coco.Token local_rParTok1 = null;
-			if (s.MλAlloc(out c)) { ai1 = c.RootIndex;
+			if (s.MλAlloc(ref c)) { ai1 = c.RootIndex;
 				c.Save();
 				name = Name(c.CreateFragment());
 				if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name)) { c.Rollback();
@@ -379,7 +377,7 @@ namespace Miberia.Ora.Parser
 			Miberia.Ora.Sql.Ast.OraShareClause share = null;
 			Miberia.Ora.Sql.Ast.OraShareClause local_share = null;
 			Zenletia.Parsers.Coco.Token local_rParTok = null;
-			if (s.MλAlloc(out c)) { ai1 = c.RootIndex;
+			if (s.MλAlloc(ref c)) { ai1 = c.RootIndex;
 				if (c.MoveNext()) { if ((c.Value!=null) ? !(c.Value.MλMatch(Tokens._SHARE_OF, this)) : Tokens._SHARE_OF != null) { this.MλFailed(c.Value);
 						goto _match_fail_1; } this.MλMatched(c.Value); local_shareOfTok = c.Value;
 					if (c.MoveNext()) { if ((c.Value!=null) ? !(c.Value.MλMatch(Tokens._LPAR, this)) : Tokens._LPAR != null) { this.MλFailed(c.Value);

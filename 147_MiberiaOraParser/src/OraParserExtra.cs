@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Ast;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Parser

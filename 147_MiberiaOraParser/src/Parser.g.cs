@@ -13,12 +13,9 @@ using Zenletia.Common.AST;
 using RToken = Zenletia.Parsers.Coco.Token;
 
 namespace Miberia.Ora.Parser {
-	using Zenletia.Common.Errors.Parser;
 	using Miberia.AnsiSql.AST;
 	using Miberia.AnsiSql.Parser;
 	using Miberia.Ora.Sql.Ast;
-	using static Zenletia.Matchine.Runtime.Matcher.RObjectMatcher;
-	using static Zenletia.Matchine.Runtime.Matcher.RStringMatcher;
 	public partial class OraParser
 	{
 
@@ -399,7 +396,7 @@ namespace Miberia.Ora.Parser {
 			return_token = c.c.Value;
 			c.c.Save ();
 			var __f0 = c.c.CreateFragment ();
-			if (base.Seq (this, ref __f0, (p, s2) => p.Expression (ref s2), Tokens._COMMA, ref sql_expr, ref sql_expr_delim).MλIsFail ()) goto __ANONYMOUS3;
+			if (base.Seq (this, ref __f0, (p, s2) => p.Expression (ref s2), Tokens._COMMA, ref sql_expr, ref sql_expr_delim, false, 1, int.MaxValue).MλIsFail ()) goto __ANONYMOUS3;
 			c.c.Sync ();
 			c.c.Commit ();
 			c.c.Save ();
@@ -486,7 +483,7 @@ namespace Miberia.Ora.Parser {
 			c.c.Save ();
 			var __f0 = c.c.CreateFragment ();
 			// Try First Option
-			if (base.Seq (this, ref __f0, (p, s2) => p.Expression (ref s2), Tokens._COMMA, SqlParser.ColumnsValuesRecovery, SqlParenthesizedExpr.Factory, ref rows, ref rows_delim).MλIsFail ()) goto __ANONYMOUS6;
+			if (base.Seq (this, ref __f0, (p, s2) => p.Expression (ref s2), Tokens._COMMA, SqlParser.ColumnsValuesRecovery, SqlParenthesizedExpr.Factory, ref rows, ref rows_delim, false, 1, int.MaxValue).MλIsFail ()) goto __ANONYMOUS6;
 			c.c.Sync ();
 			c.c.Commit ();
 			__p0 = c.c.RootIndex + 1;

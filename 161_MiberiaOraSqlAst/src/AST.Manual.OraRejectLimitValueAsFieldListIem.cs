@@ -1,7 +1,6 @@
 namespace Miberia.Ora.Sql.Ast {
   using Zenletia.Common.AST;
   using Zenletia.Common.Serialization;
-  using Zenletia.Common.SmartEnums;
   using System;
   using System.Collections.Immutable;
   using System.Diagnostics.CodeAnalysis;

@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         private OraAbsentOrNullKeyword():base(){ }
 
-        internal OraAbsentOrNullKeyword(AbsentNull kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAbsentOrNullKeyword(AbsentNull kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAbsentOrNullKeyword(string text, AbsentNull kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAbsentOrNullKeyword(string text, AbsentNull kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         private OraAccessCreationModificationKeyword():base(){ }
 
-        internal OraAccessCreationModificationKeyword(AccessCreationModification kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAccessCreationModificationKeyword(AccessCreationModification kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAccessCreationModificationKeyword(string text, AccessCreationModification kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAccessCreationModificationKeyword(string text, AccessCreationModification kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         private OraAccessDriverTypesKeyword():base(){ }
 
-        internal OraAccessDriverTypesKeyword(AccessDriverTypes kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAccessDriverTypesKeyword(AccessDriverTypes kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAccessDriverTypesKeyword(string text, AccessDriverTypes kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAccessDriverTypesKeyword(string text, AccessDriverTypes kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

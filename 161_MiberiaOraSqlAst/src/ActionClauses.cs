@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Types;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Ora.Sql.Ast {
@@ -217,6 +216,14 @@ namespace Miberia.Ora.Sql.Ast {
             if(__nullMember != null) throw new ArgumentNullException(__nullMember, $"{nameof(OraMappingPctthresholdPrefix)} must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal OraMappingPctthresholdPrefix(Choice<OraMappingTableClause, OraPctthresholdInteger,
+                OraPrefixCompression> indexOrgTableClauseItem) : this(MemberValidation(indexOrgTableClauseItem) ? indexOrgTableClauseItem : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraMappingPctthresholdPrefix(Choice<OraMappingTableClause, OraPctthresholdInteger,
+                OraPrefixCompression> indexOrgTableClauseItem, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indexOrgTableClauseItem) ? indexOrgTableClauseItem : default) { }
 
         [ExcludeFromCodeCoverage]
         protected OraMappingPctthresholdPrefix(

@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         protected OraAdvancedOrBasicKeyword():base(){ }
 
-        internal OraAdvancedOrBasicKeyword(AdvancedOrBasic kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAdvancedOrBasicKeyword(AdvancedOrBasic kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAdvancedOrBasicKeyword(string text, AdvancedOrBasic kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAdvancedOrBasicKeyword(string text, AdvancedOrBasic kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

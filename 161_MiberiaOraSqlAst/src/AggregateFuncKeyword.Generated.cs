@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         protected OraAggregateFuncKeyword():base(){ }
 
-        internal OraAggregateFuncKeyword(AggregateFuncKeywords kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAggregateFuncKeyword(AggregateFuncKeywords kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAggregateFuncKeyword(string text, AggregateFuncKeywords kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAggregateFuncKeyword(string text, AggregateFuncKeywords kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

@@ -20,9 +20,9 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         protected OraAllCurrentKeyword():base(){ }
 
-        internal OraAllCurrentKeyword(AllCurrent kind, ref EmitMetadata md): base(kind, ref md)    {}
+        internal OraAllCurrentKeyword(AllCurrent kind, ref EmitMetadata md): base((Keyword)kind, ref md)    {}
 
-        internal OraAllCurrentKeyword(string text, AllCurrent kind, ref AtomMetadata md): base(text, kind, ref md){}
+        internal OraAllCurrentKeyword(string text, AllCurrent kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md){}
 
         #endregion
 

@@ -135,7 +135,7 @@ public class OraPlSteppedControl : OraPlIterationControl
 		// A null argument means "keep the current member"; for by, true adds a fresh BY keyword,
 		// false removes it, and null keeps the existing one. DoubleDot is always reused from this
 		// node.
-		OraPlSteppedControl result = OraEmit.Instance.CreatePlSteppedControl(lowerBound ?? LowerBound, DoubleDot, upperBound ?? UpperBound, by.HasValue ? (by.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.BY) : Option.Empty) : By, step.HasValue ? step.Value : Step);
+		OraPlSteppedControl result = OraEmit.Instance.CreatePlSteppedControl(lowerBound ?? LowerBound, DoubleDot, upperBound ?? UpperBound, by.HasValue ? (by.Value ? ((Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.By) : Option.Empty) : By, step.HasValue ? step.Value : Step);
 		((Compound)this).TrackCopy((Compound)result, trackerTokenSource);
 		return result;
 	}

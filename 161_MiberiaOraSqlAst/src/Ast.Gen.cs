@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Visitor.Concrete;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -11,7 +9,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Serialization;
-using ASTConstants = Zenletia.Common.CoreAST.Constants;
 #pragma warning disable 219
 using SqlAst = Miberia.AnsiSql.AST;
 

@@ -122,9 +122,9 @@ namespace Miberia.Ora.Sql.Ast
             // The same comments value is given to both the opening and the closing parenthesis, so
             // it appears on each token. A null item list gives "PARTITION BY RANGE ... ()" with no
             // items.
-            return this.CreateRangePartitions(partitionByRange2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments),
+            return this.CreateRangePartitions(partitionByRange2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 object.ReferenceEquals(items, null) ? Sequence<OraRangePartitionsItemFromSequence, SqlComma>.Empty : items,
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -184,7 +184,7 @@ namespace Miberia.Ora.Sql.Ast
             // The tokens are built in clause order: VALUES, LESS, THAN, "(", items, ")". The same
             // comments value is attached to every keyword and parenthesis. A null list gives
             // "VALUES LESS THAN ()".
-            return this.CreateRangeValuesClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Less, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Than, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), object.ReferenceEquals(items, null) ? Sequence<OraLiteralOrMaxValue, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+            return this.CreateRangeValuesClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Less, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Than, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), object.ReferenceEquals(items, null) ? Sequence<OraLiteralOrMaxValue, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -270,12 +270,12 @@ namespace Miberia.Ora.Sql.Ast
             return
                 CreateDirectoryLocation(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Location, comments),
                     (lpar ?? directoryLocationLparDefaultValue) ?
-                        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty,
+                        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
                     object.ReferenceEquals(directoryLocationSequence, null) ?
                         Sequence<OraDirectoryLocationSpecifier, SqlComma>.Empty :
                         directoryLocationSequence,
                     (rpar ?? directoryLocationRparDefaultValue) ?
-                        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty);
+                        SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -562,7 +562,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The parentheses are always emitted around the subparts sequence, and both carry the
             // same comments.
-            return this.CreateSubpartitionSequenceOptions(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), subpartsSequence, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+            return this.CreateSubpartitionSequenceOptions(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), subpartsSequence, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -617,7 +617,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The column list defaults to an empty name list, so the parentheses are always
             // emitted, giving "SUBPARTITION BY <keyword> ()" when no columns are given.
-            return this.CreateTableSubpartitioningClause(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Subpartition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), keyword, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), columnsList ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+            return this.CreateTableSubpartitioningClause(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Subpartition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), keyword, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columnsList ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]

@@ -33,6 +33,12 @@ namespace Miberia.Ora.Sql.Ast
     }
 
     [ExcludeFromCodeCoverage]
+    internal OraMaterializedViewIndexClause(Zenletia.Common.AST.Choice<OraUsingIndexClause, OraUsingNoIndexClause> usingIndexOrUsingNoIndex) : this(MemberValidation(usingIndexOrUsingNoIndex) ? usingIndexOrUsingNoIndex : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraMaterializedViewIndexClause(Zenletia.Common.AST.Choice<OraUsingIndexClause, OraUsingNoIndexClause> usingIndexOrUsingNoIndex, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(usingIndexOrUsingNoIndex) ? usingIndexOrUsingNoIndex : default) { }
+
+    [ExcludeFromCodeCoverage]
     [SuppressMessage("Microsoft.StyleCop.CSharp.OrderingRules", "SA1202:ElementsMustBeOrderedByAccess", Justification = "Generated")]
     [SuppressMessage("Microsoft.StyleCop.CSharp.LayoutRules", "SA1516:ElementsMustBeSeparatedByBlankLine", Justification = "Generated")]
     protected OraMaterializedViewIndexClause(Zenletia.Common.AST.Choice<OraUsingIndexClause, OraUsingNoIndexClause> usingIndexOrUsingNoIndex, int __filler) : base(default(int))

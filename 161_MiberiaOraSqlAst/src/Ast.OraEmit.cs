@@ -140,7 +140,7 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Major Code Smell", "S1133:Deprecated code should be removed", Justification = "<Pending>")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public OraOidClause OidClause(SqlUniqueSpecification uniqueSpecification, Comments comments = default(Comments))
-            => this.CreateOidClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Object_, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Identifier, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments), uniqueSpecification);
+            => this.CreateOidClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Object, comments), OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Identifier, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments), uniqueSpecification);
         /// <summary>
         /// Internal factory taking ready-made tokens. Argument order matches the order of the
         /// clause text.
@@ -217,7 +217,7 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Major Code Smell", "S1133:Deprecated code should be removed", Justification = "<Pending>")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public OraCompoundTrigger CompoundTrigger(SqlStat declareSection = default(SqlStat), Sequence<OraTimingPointSection> timingSection = default(Sequence<OraTimingPointSection>), SqlName triggerName = default(SqlName), Comments comments = default(Comments))
-            => this.CreateCompoundTrigger(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Compound_, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trigger, comments), Option.New(declareSection), timingSection == null ? Sequence<OraTimingPointSection>.Empty : timingSection, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments), Option.New(triggerName));
+            => this.CreateCompoundTrigger(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Compound_, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trigger, comments), Option.New(declareSection), timingSection == null ? Sequence<OraTimingPointSection>.Empty : timingSection, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments), Option.New(triggerName));
         /// <summary>
         /// Internal factory. The keyword tokens are interleaved with the caller's parts in
         /// statement order, so the public wrapper must keep passing them in this sequence.
@@ -343,7 +343,7 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Major Code Smell", "S1133:Deprecated code should be removed", Justification = "<Pending>")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public OraTimingPointSection TimingPointSection(OraTimingPoint timingPoint1, OraTimingPoint timingPoint2, Sequence<ISqlStatement> statements = default(Sequence<ISqlStatement>), SqlExceptionHandlerSection exception = default(SqlExceptionHandlerSection), Comments comments = default(Comments))
-            => this.CreateTimingPointSection(timingPoint1, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), statements == null ? Sequence<ISqlStatement>.Empty : statements, Option.New(exception), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments), timingPoint2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments));
+            => this.CreateTimingPointSection(timingPoint1, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments), statements == null ? Sequence<ISqlStatement>.Empty : statements, Option.New(exception), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments), timingPoint2, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments));
         /// <summary>
         /// Internal factory. timingPoint2 comes after end_ and before the semicolon, matching where
         /// it appears in the section text.

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using AnsiSql = Miberia.AnsiSql.AST.Factory;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -212,7 +211,7 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public OraMergeViewGrant Copy(bool? any = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) {
             // Merge and View are reused as they are, not cloned.
-            var n = OraEmit.Instance.CreateMergeViewGrant(Merge, any.HasValue ? (any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Any : (Option<SqlKeyword>)Option.Empty) : Any, View);
+            var n = OraEmit.Instance.CreateMergeViewGrant(Merge, any.HasValue ? (any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty) : Any, View);
             TrackCopy(n, trackerTokenSource);
             return n;
         }

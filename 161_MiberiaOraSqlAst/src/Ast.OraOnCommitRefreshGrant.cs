@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using AnsiSql = Miberia.AnsiSql.AST.Factory;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Ora.Sql.Ast;
 

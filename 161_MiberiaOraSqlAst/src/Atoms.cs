@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// than from source.
 		/// </summary>
 		internal OraValueOrIsKeyword(ValueIs kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// the parser.
 		/// </summary>
 		internal OraValueOrIsKeyword(string text, ValueIs kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -101,12 +101,12 @@ namespace Miberia.Ora.Sql.Ast
 		OraValuesIndicesPairsKeyword() { }
 		
 		internal OraValuesIndicesPairsKeyword(ValuesIndicesPairs kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraValuesIndicesPairsKeyword(string text, ValuesIndicesPairs kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -159,12 +159,12 @@ namespace Miberia.Ora.Sql.Ast
 		protected OraVariableFixedKeyword() { }
 		
 		internal OraVariableFixedKeyword(VariableOrFixed kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraVariableFixedKeyword(string text, VariableOrFixed kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -213,12 +213,12 @@ namespace Miberia.Ora.Sql.Ast
 		protected OraVisibleOrInvisibleKeyword() { }
 		
 		internal OraVisibleOrInvisibleKeyword(VisibleOrInvisible kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraVisibleOrInvisibleKeyword(string text, VisibleOrInvisible kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -267,12 +267,12 @@ namespace Miberia.Ora.Sql.Ast
 		protected OraXmlElementNameFormKeyword() { }
 		
 		internal OraXmlElementNameFormKeyword(XmlElementNameForm kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraXmlElementNameFormKeyword(string text, XmlElementNameForm kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -321,12 +321,12 @@ namespace Miberia.Ora.Sql.Ast
 		protected OraXmlSerializeDocumentContentKeyword() { }
 		
 		internal OraXmlSerializeDocumentContentKeyword(XmlSerializeDocumentContent kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraXmlSerializeDocumentContentKeyword(string text, XmlSerializeDocumentContent kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		
@@ -376,12 +376,12 @@ namespace Miberia.Ora.Sql.Ast
 		OraXmlTypesKeyword() { }
 		
 		internal OraXmlTypesKeyword(XmlTypes kind, ref Zenletia.Common.AST.EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 		
 		internal OraXmlTypesKeyword(string text, XmlTypes kind, ref Zenletia.Common.AST.AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 		

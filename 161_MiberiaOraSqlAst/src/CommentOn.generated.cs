@@ -2,12 +2,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using AnsiAst = Miberia.AnsiSql.AST;
-using Original = Miberia.Assessment.AssessmentMode.Attributes.ParserOriginalAstAnnotation;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using OriginalAstAnnotation = Miberia.Assessment.AssessmentMode.Attributes.ParserOriginalAstAnnotation;
-using TransformedNameAnnotation = Miberia.Assessment.AssessmentMode.Attributes.TransformEnginePropertyAnnotation;
 
 namespace Miberia.Ora.Sql.Ast
 {

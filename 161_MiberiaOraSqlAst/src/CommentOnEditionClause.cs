@@ -172,7 +172,6 @@ namespace Miberia.Ora.Sql.Ast
 		/// Identifies this node type in a serialized stream. Changing it makes previously saved
 		/// trees of this type unreadable.
 		/// </summary>
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 637472734048671034L;
 
 		[global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

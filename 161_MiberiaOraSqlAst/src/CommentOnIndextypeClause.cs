@@ -167,7 +167,6 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// Type key in serialized data. Altering it breaks loading of trees saved earlier.
 		/// </summary>
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 637472734048681041L;
 
 		[global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

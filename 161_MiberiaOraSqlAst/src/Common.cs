@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Format.Adlw;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Assert = System.Diagnostics.Debug;

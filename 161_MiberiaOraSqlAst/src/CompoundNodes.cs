@@ -461,7 +461,7 @@ namespace Miberia.Ora.Sql.Ast
 					value: this.valueBuilder != null
 							? this.value = valueBuilder.Build()
 							: this.value,
-					@base: Comments);
+					comments: Comments);
 				}
 				catch (ArgumentNullException ex)
 				{
@@ -516,6 +516,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// This is the unchecked overload used by the serializer. Here Detected may be empty and
 		/// Newline is not checked.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraDetectedNewline(Option<OraKeyword> detected, OraKeyword newline) : this(detected, newline, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraDetectedNewline(Option<OraKeyword> detected, OraKeyword newline, ref LocationInfo locationInfo) : this(ref locationInfo, detected, newline) { }
+
 		[ExcludeFromCodeCoverage]
 		protected
 		OraDetectedNewline(
@@ -795,7 +801,7 @@ namespace Miberia.Ora.Sql.Ast
 					return OraEmit.Instance
 					.DetectedNewline(
 					detected: this.detected,
-					@base: Comments);
+					comments: Comments);
 				}
 				catch (ArgumentNullException ex)
 				{
@@ -1277,7 +1283,7 @@ namespace Miberia.Ora.Sql.Ast
 					@string: this.@string,
 					and: this.and,
 					string2: this.string2,
-					@base: Comments);
+					comments: Comments);
 				}
 				catch (ArgumentNullException ex)
 				{

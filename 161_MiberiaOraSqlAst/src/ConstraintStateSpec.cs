@@ -1,12 +1,9 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
-using SnowFlake.Common.AST;
-using Zenletia.Common.Unparsing;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast

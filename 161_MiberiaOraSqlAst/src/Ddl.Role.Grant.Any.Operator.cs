@@ -7,9 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Scanner;
-using Zenletia.Common.Parser;
-using Zenletia.Common.AST.Expressions;
 
 using Miberia.AnsiSql.AST;
 using MefSerializer = System.ComponentModel.Composition.ExportAttribute;
@@ -68,7 +65,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		// fillter is used to get differente methods sigantures
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected OraAlterOperatorGrant(SqlKeyword alter, SqlKeyword any, OraKeyword @operator, int __filler) : base()
+		protected OraAlterOperatorGrant(SqlKeyword alter, SqlKeyword any, OraKeyword @operator, int __filler) : base(0)
 		{
 			this.Alter = alter;
 			this.Any = any;

@@ -3,11 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Cfg;
-using Zenletia.Common.AST.Complex;
-using Zenletia.Common.AST.Multi;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.Directives;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -152,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null argument keeps the current member. For Public, true puts in the PUBLIC
 			// keyword, false clears it, and null keeps this.Public. Drop and Synonym are always
 			// reused from this node.
-			OraDropSynonym node = OraEmit.Instance.CreateDropSynonym(this.Drop, @public.HasValue ? (@public.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.Public : Zenletia.Common.AST.Option.Empty) : this.Public, this.Synonym, synonymName ?? this.SynonymName, dropSynonymOptions ?? this.DropSynonymOptions);
+			OraDropSynonym node = OraEmit.Instance.CreateDropSynonym(this.Drop, @public.HasValue ? (@public.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Public : Zenletia.Common.AST.Option.Empty) : this.Public, this.Synonym, synonymName ?? this.SynonymName, dropSynonymOptions ?? this.DropSynonymOptions);
 			this.TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -3,10 +3,8 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Gen;
 using Console = System.Console;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -129,7 +127,7 @@ namespace Miberia.Ora.Sql.Ast{
             // A null argument keeps the current member; for equal, true installs a fresh Equal
             // operator, false drops it, and null keeps the existing one, so passing false is the
             // only way to remove the sign through Copy.
-            var __emit__ = OraEmit.Instance.CreateDnfsSkipDateCacheReadsize((object)keyword == null ? this.Keyword : keyword, equal == null ? Equal : (equal.Value ? (Option<SqlOperator>)(SqlOperator) Operator.Equal : Option.Empty), (object)value == null ? Value : value);
+            var __emit__ = OraEmit.Instance.CreateDnfsSkipDateCacheReadsize((object)keyword == null ? this.Keyword : keyword, equal == null ? Equal : (equal.Value ? (Option<SqlOperator>)(SqlOperator) AnsiSql.AST.Operator.Equal : Option.Empty), (object)value == null ? Value : value);
             ((Compound)this).TrackCopy(__emit__, trackerTokenSource);
             return __emit__;
         }
@@ -259,6 +257,12 @@ namespace Miberia.Ora.Sql.Ast{
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal OraEtOutputFiles(Choice<OraNoBadDiscardLogfileKeyword,OraEtOutputFilesOption> fileOption) : this(MemberValidation(fileOption) ? fileOption : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraEtOutputFiles(Choice<OraNoBadDiscardLogfileKeyword,OraEtOutputFilesOption> fileOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(fileOption) ? fileOption : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraEtOutputFiles(Choice<OraNoBadDiscardLogfileKeyword,OraEtOutputFilesOption> fileOption, int __filler):
             base(0)

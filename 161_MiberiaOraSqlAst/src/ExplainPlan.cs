@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.Explain;
+            return ElementKind.ExplainPlan;
         }
 
         public string CodeUnitCategory => "OTHER";

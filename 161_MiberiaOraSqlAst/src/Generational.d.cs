@@ -36,6 +36,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The int parameter only selects this unvalidated overload, used by the serializer.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationExternalParameter(Choice<OraKeyword, OraPlCDeclarationSelfClause, OraPlExternalParameterPropertyByReferenceClause> parameterOption) : this(MemberValidation(parameterOption) ? parameterOption : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationExternalParameter(Choice<OraKeyword, OraPlCDeclarationSelfClause, OraPlExternalParameterPropertyByReferenceClause> parameterOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameterOption) ? parameterOption : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlCDeclarationExternalParameter(Choice<OraKeyword, OraPlCDeclarationSelfClause, OraPlExternalParameterPropertyByReferenceClause> parameterOption, int __filler) : base(0)
         {
             ParameterOption = parameterOption;
@@ -103,7 +109,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Emptiness is tested by Kind, not by null, because Choice is passed by value and its
             // default is the empty kind.
-            var result = OraEmit.Instance.CreatePlCDeclarationExternalParameter(parameterOption.Kind == Choice.Empty ? ParameterOption : parameterOption);
+            var result = OraEmit.Instance.CreatePlCDeclarationExternalParameter(parameterOption.Kind == ChoiceKind.Empty ? ParameterOption : parameterOption);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -780,6 +780,11 @@ namespace Miberia.Ora.Sql.Ast
 		/// are not part of that run.
 		/// </summary>
 		LAST	= 1197,
+		/// <summary>
+		/// NOENCRYPT (the lob encryption option), which the parser names and the list above lacked:
+		/// a code after LAST.
+		/// </summary>
+		NoEncrypt	= 1198,
 		//[aA][cC][cC][eE][sS][sS]
 		Access	= 3,
 		All	= 9,

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -35,12 +34,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 protected OraAllDefaultNoneKeyword(){}
 
-		internal OraAllDefaultNoneKeyword(AllDefaultNone kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAllDefaultNoneKeyword(AllDefaultNone kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAllDefaultNoneKeyword(string  text, AllDefaultNone kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -113,12 +112,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraAllowDisallowKeyword(){}
 
-		internal OraAllowDisallowKeyword(AllowDisallow kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAllowDisallowKeyword(AllowDisallow kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAllowDisallowKeyword(string  text, AllowDisallow kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -182,12 +181,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 private OraAnyTypesKeyword(){}
 
-		internal OraAnyTypesKeyword(AnyTypes kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAnyTypesKeyword(AnyTypes kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAnyTypesKeyword(string  text, AnyTypes kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -250,12 +249,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraAssociateDisassociateKeyword(){}
 
-		internal OraAssociateDisassociateKeyword(AssociateDisassociate kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAssociateDisassociateKeyword(AssociateDisassociate kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAssociateDisassociateKeyword(string  text, AssociateDisassociate kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -318,12 +317,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 private OraAutomaticSequentialKeyword(){}
 
-		internal OraAutomaticSequentialKeyword(AutomaticSequential kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAutomaticSequentialKeyword(AutomaticSequential kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAutomaticSequentialKeyword(string  text, AutomaticSequential kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -385,12 +384,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraAutoMaxNoneKeyword(){}
 
-		internal OraAutoMaxNoneKeyword(AutoMaxNone kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraAutoMaxNoneKeyword(AutoMaxNone kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraAutoMaxNoneKeyword(string  text, AutoMaxNone kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -449,12 +448,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraBadDiscardLogfileKeyword(){}
 
-		internal OraBadDiscardLogfileKeyword(BadDiscardLogfile kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraBadDiscardLogfileKeyword(BadDiscardLogfile kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraBadDiscardLogfileKeyword(string  text, BadDiscardLogfile kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -513,12 +512,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraBeginningEndKeyword(){}
 
-		internal OraBeginningEndKeyword(BeginningEnd kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraBeginningEndKeyword(BeginningEnd kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraBeginningEndKeyword(string  text, BeginningEnd kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -580,12 +579,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 private OraBlobClobKeyword(){}
 
-		internal OraBlobClobKeyword(BlobClob kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraBlobClobKeyword(BlobClob kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraBlobClobKeyword(string  text, BlobClob kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -644,12 +643,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraBytesCharactersKeyword(){}
 
-		internal OraBytesCharactersKeyword(BytesCharacters kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraBytesCharactersKeyword(BytesCharacters kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraBytesCharactersKeyword(string  text, BytesCharacters kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -708,12 +707,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		 protected OraCacheNoCacheKeyword(){}
 
-		internal OraCacheNoCacheKeyword(CacheNoCache kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraCacheNoCacheKeyword(CacheNoCache kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraCacheNoCacheKeyword(string  text, CacheNoCache kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -775,12 +774,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 private OraCDeclarationPropertyKeyword(){}
 
-		internal OraCDeclarationPropertyKeyword(CDeclarationProperty kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraCDeclarationPropertyKeyword(CDeclarationProperty kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraCDeclarationPropertyKeyword(string  text, CDeclarationProperty kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -842,12 +841,12 @@ namespace Miberia.Ora.Sql.Ast
 		 /// </summary>
 		 private OraCharactersetLanguageTerritoryKeyword(){}
 
-		internal OraCharactersetLanguageTerritoryKeyword(CharactersetLanguageTerritory kind, ref EmitMetadata md) : base (kind, ref md)
+		internal OraCharactersetLanguageTerritoryKeyword(CharactersetLanguageTerritory kind, ref EmitMetadata md) : base ((Keyword)kind, ref md)
 		{ 
 		}
  
 		internal OraCharactersetLanguageTerritoryKeyword(string  text, CharactersetLanguageTerritory kind , ref AtomMetadata md) :
-			base(text, kind, ref md)
+			base(text, (Keyword)kind, ref md)
 		{
 		}
 

@@ -1,7 +1,6 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Ast;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast

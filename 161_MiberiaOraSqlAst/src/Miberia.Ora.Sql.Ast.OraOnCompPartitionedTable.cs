@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         /// and skips validation.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraOnCompPartitionedTable(Option<OraStoreIn> storeIn, OraOnPartitionedTableSequence partitionSequence) : this(MemberValidation(partitionSequence) ? storeIn : default, partitionSequence, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraOnCompPartitionedTable(Option<OraStoreIn> storeIn, OraOnPartitionedTableSequence partitionSequence, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(partitionSequence) ? storeIn : default, partitionSequence) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraOnCompPartitionedTable(
             Option<OraStoreIn> storeIn,
             OraOnPartitionedTableSequence partitionSequence,

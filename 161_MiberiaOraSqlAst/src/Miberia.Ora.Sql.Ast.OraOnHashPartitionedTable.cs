@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         /// and skips validation, so stored data is taken as written.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraOnHashPartitionedTable(Choice<OraStoreIn, OraOnPartitionedTableSequence> listOrRangePartitionSequence) : this(MemberValidation(listOrRangePartitionSequence) ? listOrRangePartitionSequence : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraOnHashPartitionedTable(Choice<OraStoreIn, OraOnPartitionedTableSequence> listOrRangePartitionSequence, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(listOrRangePartitionSequence) ? listOrRangePartitionSequence : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraOnHashPartitionedTable(
             Choice<OraStoreIn, OraOnPartitionedTableSequence> listOrRangePartitionSequence,
             int __filler)

@@ -15,7 +15,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Shared base for out-of-line reference constraint nodes; the Ora services are returned so
 	/// these nodes are handled with the Ora language rules rather than the base ANSI ones.
 	/// </summary>
-	public abstract class OraOutOfLineRefConstraint: SqlTableElement, IOraAst
+	public abstract partial class OraOutOfLineRefConstraint: SqlTableElement, IOraAst
 	{
 		public const string NodeName = "OutOfLineRefConstraint";
 		static readonly Nil InitToken = OraLanguageServices.InitToken;
@@ -128,6 +128,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// The filler argument only tells this overload apart from the others; it skips null
 		/// validation, so the serializer can rebuild nodes directly through it.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraForeignKeyConstraint(Option<SqlConstraintNameDefinition> constraintName, SqlReferentialConstraintDefinition referentialConstraint, Option<OraConstraintState> state) : this(MemberValidation(referentialConstraint) ? constraintName : default, referentialConstraint, state, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraForeignKeyConstraint(Option<SqlConstraintNameDefinition> constraintName, SqlReferentialConstraintDefinition referentialConstraint, Option<OraConstraintState> state, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(referentialConstraint) ? constraintName : default, referentialConstraint, state) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraForeignKeyConstraint(
 			Option<SqlConstraintNameDefinition> constraintName,

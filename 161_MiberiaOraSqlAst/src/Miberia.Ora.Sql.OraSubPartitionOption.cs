@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraSubPartitionOption(Choice<OraSubpartitionByRange, OraSubpartitionByList, OraSubpartitionByHash> subPartitionByRangeOrListOrHash) : this(MemberValidation(subPartitionByRangeOrListOrHash) ? subPartitionByRangeOrListOrHash : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraSubPartitionOption(Choice<OraSubpartitionByRange, OraSubpartitionByList, OraSubpartitionByHash> subPartitionByRangeOrListOrHash, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(subPartitionByRangeOrListOrHash) ? subPartitionByRangeOrListOrHash : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraSubPartitionOption(
               Choice<OraSubpartitionByRange, OraSubpartitionByList, OraSubpartitionByHash> subPartitionByRangeOrListOrHash
             , int __filler) : base(0)

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.AST.AST;
 using Zenletia.Common;
 
 namespace Miberia.Ora.Sql.Ast
@@ -105,7 +104,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraAggregateBody, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -296,7 +294,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraFetchBulkCollect, Builder> Factory => factory ?? (factory = new NodeFactory());

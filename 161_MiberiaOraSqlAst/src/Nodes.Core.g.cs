@@ -1,14 +1,9 @@
-using Zenletia.Common.Tools.Items;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.Items.exportation;
-using Zenletia.Common.Abstract;
-using Zenletia.Common.Tools.Common.DOMTree;
 using System.Xml.Schema;
 using Zenletia.Common.Tools;
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.ASTItem;
 namespace Miberia.Ora.Sql.Ast
 {
 	#region Nodes

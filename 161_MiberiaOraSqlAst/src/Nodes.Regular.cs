@@ -135,7 +135,7 @@ public class OraExprColonExprRegularEntry : OraCompound, IOraRegularEntry
     {
         OraExprColonExprRegularEntry copyResult = OraEmit.Instance.CreateExprColonExprRegularEntry(
             keyName ?? this.KeyName,
-            colon.HasValue ? colon.Value ? Punctuator.Colon : Option.Empty : this.Colon,
+            colon.HasValue ? colon.Value ? AnsiSql.AST.Punctuator.Colon : Option.Empty : this.Colon,
             valueExpr.HasValue ? valueExpr.Value : this.ValueExpr);
         // Records the new node as a copy of this one when a tracker token source is given.
         TrackCopy(copyResult, trackerTokenSource);
@@ -229,13 +229,7 @@ public class OraExprColonExprRegularEntry : OraCompound, IOraRegularEntry
             => keyName.SetBuilder(builder, this);
 
         public MemberProxy<SqlExpr> GetKeyNameSlot()
-            => CreateMemberProxy(this, static (builder, val) =>
-            {
-                ref var mem = ref builder.keyName;
-                // The flag chooses between the stored value and the stored child builder of the
-                // same member.
-                return ref val ? ref mem.Value : ref mem.Builder;
-            });
+            => CreateMemberProxy(this, static builder => ref builder.keyName);
 
 
         public bool? Colon
@@ -267,11 +261,7 @@ public class OraExprColonExprRegularEntry : OraCompound, IOraRegularEntry
             => valueExpr.SetBuilder(builder, this);
 
         public MemberProxy<SqlExpr> GetValueExprSlot()
-            => CreateMemberProxy(this, static (builder, val) =>
-            {
-                ref var mem = ref builder.valueExpr;
-                return ref val ? ref mem.Value : ref mem.Builder;
-            });
+            => CreateMemberProxy(this, static builder => ref builder.valueExpr);
 
 
         protected override OraExprColonExprRegularEntry BuildImpl()

@@ -12,7 +12,6 @@ namespace Miberia.Ora.Sql.Ast
 
     using AnsiStatement = Miberia.AnsiSql.AST.ISqlStatement;
     using AnsiExpr = Miberia.AnsiSql.AST.SqlExpr;
-    using AnsiSignedNumber = Miberia.AnsiSql.AST.SignedNumber;
 
 	public partial class OraDollarElsif: Miberia.AnsiSql.AST.SqlCompound
 	{

@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using OriginalAstAnnotation = Miberia.Assessment.AssessmentMode.Attributes.ParserOriginalAstAnnotation;
-using TransformedNameAnnotation = Miberia.Assessment.AssessmentMode.Attributes.TransformEnginePropertyAnnotation;
 
 namespace Miberia.Ora.Sql.Ast
 {

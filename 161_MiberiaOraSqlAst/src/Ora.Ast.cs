@@ -50,7 +50,7 @@
             [ExcludeFromCodeCoverage]
             public OraWorkeridClause WorkeridClause(SqlSignedNumericLiteral number, Comments comments = default)
             {
-                return CreateWorkeridClause(Instance.Keyword(Keyword.Workerid, comments), number);
+                return CreateWorkeridClause(Instance.Keyword(Ast.Keyword.Workerid, comments), number);
             }
 
             [ExcludeFromCodeCoverage]
@@ -65,7 +65,7 @@
             [ExcludeFromCodeCoverage]
             public OraXmlTag XmlTag(SqlLiteral literal, Comments comments = default)
             {
-                return CreateXmlTag(Instance.Keyword(Keyword.XMLTag, comments), literal);
+                return CreateXmlTag(Instance.Keyword(Ast.Keyword.XMLTag, comments), literal);
             }
 
             [ExcludeFromCodeCoverage]
@@ -117,7 +117,7 @@
             {
                 return CreateEnableDisableStorageInRow(
                     enableDisable,
-                    Instance.Keyword(Keyword.Storage, comments),
+                    Instance.Keyword(Ast.Keyword.Storage, comments),
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments),
                     SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments));
             }
@@ -162,7 +162,7 @@
             [ExcludeFromCodeCoverage]
             public OraLobCompress LobCompress(OraCriticalHighLowMediumNoneKeyword highMediumLowKeyword, Comments comments = default)
             {
-                return CreateLobCompress(Instance.Keyword(Keyword.Compress, comments), highMediumLowKeyword);
+                return CreateLobCompress(Instance.Keyword(Ast.Keyword.Compress, comments), highMediumLowKeyword);
             }
 
             [ExcludeFromCodeCoverage]
@@ -198,7 +198,7 @@
             [ExcludeFromCodeCoverage]
             public OraLobKeywordAsParameter LobKeywordAsParameter(Comments comments = default)
             {
-                return CreateLobKeywordAsParameter(Instance.Keyword(Keyword.Lob, comments));
+                return CreateLobKeywordAsParameter(Instance.Keyword(Ast.Keyword.Lob, comments));
             }
 
             [ExcludeFromCodeCoverage]
@@ -237,7 +237,7 @@
             [ExcludeFromCodeCoverage]
             public OraLobRetentionClause LobRetentionClause(OraLobRetentionOption retentionOpt = null, Comments comments = default)
             {
-                return CreateLobRetentionClause(Instance.Keyword(Keyword.Retention, comments), Option.New<OraLobRetentionOption>(retentionOpt));
+                return CreateLobRetentionClause(Instance.Keyword(Ast.Keyword.Retention, comments), Option.New<OraLobRetentionOption>(retentionOpt));
             }
 
             [ExcludeFromCodeCoverage]
@@ -320,12 +320,12 @@
             public OraLobPartitioningStorage LobPartitioningStorage(SqlName lobItemName, OraSecureBasicFileKeyword secureOrBasicFile = null, OraLobPartitioningStoragePart partTwo = null, Comments comments = default)
             {
                 return CreateLobPartitioningStorage(
-                    Instance.Keyword(Keyword.Lob, comments),
+                    Instance.Keyword(Ast.Keyword.Lob, comments),
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                     lobItemName,
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
-                    Instance.Keyword(Keyword.Store, comments),
-                    SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+                    Instance.Keyword(Ast.Keyword.Store, comments),
+                    SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
                     Option.New<OraSecureBasicFileKeyword>(secureOrBasicFile),
                     Option.New<OraLobPartitioningStoragePart>(partTwo));
             }
@@ -387,7 +387,7 @@
             public OraLobPartitionStorage LobPartitionStorage(SqlName partitionName, Sequence<OraLobStorageClauseOrVarrayColProperties> lobOrVarrayItems = null, OraLobSubpartition subpartition = null, Comments comments = default)
             {
                 return CreateLobPartitionStorage(
-                    Instance.Keyword(Keyword.Partition, comments),
+                    Instance.Keyword(Ast.Keyword.Partition, comments),
                     partitionName,
                     lobOrVarrayItems ?? Sequence<OraLobStorageClauseOrVarrayColProperties>.Empty,
                     Option.New<OraLobSubpartition>(subpartition));
@@ -432,12 +432,12 @@
             public OraLobStorageClause LobStorageClause(SqlNameList items = null, OraSecureBasicFileKeyword secureBasic = null, SqlName name = null, OraLobStorageParameters parameters = null, Comments comments = default)
             {
                 return CreateLobStorageClause(
-                    Instance.Keyword(Keyword.Lob, comments),
+                    Instance.Keyword(Ast.Keyword.Lob, comments),
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                     items ?? SqlEmit.Instance.NameList(default(Sequence<SqlName, SqlComma>)),
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
-                    Instance.Keyword(Keyword.Store, comments),
-                    SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+                    Instance.Keyword(Ast.Keyword.Store, comments),
+                    SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
                     Option.New<OraSecureBasicFileKeyword>(secureBasic),
                     Option.New<SqlName>(name),
                     Option.New<OraLobStorageParameters>(parameters));
@@ -488,7 +488,7 @@
             {
                 return CreateLobSubpartition(
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
-                    Instance.Keyword(Keyword.Subpartition, comments),
+                    Instance.Keyword(Ast.Keyword.Subpartition, comments),
                     subpartitionName,
                     items ?? Sequence<OraLobPartitioningStorageOrVarrayColProperties>.Empty,
                     SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));

@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Collections;
     using Generic = System.Collections.Generic;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
@@ -40,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast {
         /// </summary>
         public readonly Option<OraLobSegnameOrLobParameters> LobClause;
         #region Constructors
+
+        [ExcludeFromCodeCoverage]
+        internal OraFileWithClobOrBinaryAndLobParameter(Option<OraSecureBasicFileKeyword> fileKeyw, Choice<SqlKeyword, OraBinaryXml> clobOrBinaryXml, Option<OraLobSegnameOrLobParameters> lobClause) : this(MemberValidation(clobOrBinaryXml) ? fileKeyw : default, clobOrBinaryXml, lobClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraFileWithClobOrBinaryAndLobParameter(Option<OraSecureBasicFileKeyword> fileKeyw, Choice<SqlKeyword, OraBinaryXml> clobOrBinaryXml, Option<OraLobSegnameOrLobParameters> lobClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(clobOrBinaryXml) ? fileKeyw : default, clobOrBinaryXml, lobClause) { }
 
         [ExcludeFromCodeCoverage]
         protected OraFileWithClobOrBinaryAndLobParameter(Option<OraSecureBasicFileKeyword> fileKeyw, Choice<SqlKeyword, OraBinaryXml> clobOrBinaryXml, Option<OraLobSegnameOrLobParameters> lobClause, int __filler)
@@ -164,7 +169,7 @@ namespace Miberia.Ora.Sql.Ast {
             // same creation path as other emitted nodes.
             OraFileWithClobOrBinaryAndLobParameter node = OraEmit.Instance.CreateFileWithClobOrBinaryAndLobParameter(
                 (fileKeyw.HasValue) ? fileKeyw.Value : this.FileKeyw,
-                clobOrBinaryXml.Kind == Kind.None? ClobOrBinaryXml : clobOrBinaryXml,
+                clobOrBinaryXml.Kind == ChoiceKind.None? ClobOrBinaryXml : clobOrBinaryXml,
                 (lobClause.HasValue) ? lobClause.Value : this.LobClause
             );
             // Records the link from this node to its copy when a tracker token source is given.

@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Collections;
     using Generic = System.Collections.Generic;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;

@@ -31,6 +31,12 @@ namespace Miberia.Ora.Sql.Ast
     /// used by deserialization.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal OraSubstitutableColumnClause(Choice<OraIsOfType, OraSubstitutableAtAllLevels> condition) : this(MemberValidation(condition) ? condition : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraSubstitutableColumnClause(Choice<OraIsOfType, OraSubstitutableAtAllLevels> condition, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(condition) ? condition : default) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraSubstitutableColumnClause( Choice<OraIsOfType, OraSubstitutableAtAllLevels> condition, int __filler) : base(0)
     {
       Condition = condition;

@@ -9,10 +9,8 @@ namespace Miberia.Ora.Sql.Ast
 {
   using Compound = Zenletia.Common.AST.Compound;
   using ICompound = Zenletia.Common.AST.ICompound;
-  using Group = Zenletia.Common.AST.Group;
   using Atom = Zenletia.Common.AST.Atom;
   using PlainAtom = Zenletia.Common.AST.PlainAtom;
-  using Factory = Zenletia.Common.AST.Factory;
 
   public class OraOutOfLinePartStorage
     : OraCompound
@@ -149,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast
       // A null argument keeps the current member. For lpar and rpar, null keeps the existing
       // token, true makes a fresh parenthesis and false drops it. Partition is never replaceable
       // through Copy.
-      var copy = OraEmit.Instance.CreateOutOfLinePartStorage(this.Partition, name ?? this.Name, items ?? this.Items, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)Punctuator.Lpar : Option.Empty) : this.Lpar, subpartitions ?? this.Subpartitions, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)Punctuator.Rpar : Option.Empty) : this.Rpar);
+      var copy = OraEmit.Instance.CreateOutOfLinePartStorage(this.Partition, name ?? this.Name, items ?? this.Items, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)AnsiSql.AST.Punctuator.Lpar : Option.Empty) : this.Lpar, subpartitions ?? this.Subpartitions, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)AnsiSql.AST.Punctuator.Rpar : Option.Empty) : this.Rpar);
       // Records the copy against its source so tracker tokens can relate the new node to this one.
       TrackCopy(copy, trackerTokenSource);
         

@@ -4,15 +4,11 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Ext;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Location;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Ext;
 using Miberia.AnsiSql.AST;
 using AbsExpression = Miberia.AnsiSql.AST.SqlExpr;
-using Miberia.Ora.AST;
 public class OraPlRowTablePolymorphic : OraCompound {
     public const string NodeName = "PlRowTablePolymorphic";
     public readonly OraRowTableKeyword Keyword;
@@ -81,7 +77,6 @@ public class OraPlRowTablePolymorphic : OraCompound {
     [ExcludeFromCodeCoverage]
     protected override int SlotCount { get { return 2; } }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<OraPlRowTablePolymorphic, Builder> factory;
     [ExcludeFromCodeCoverage]
     public static Factory<OraPlRowTablePolymorphic, Builder> Factory {
@@ -285,7 +280,6 @@ public class OraPlStreamingClause : OraCompound {
     [ExcludeFromCodeCoverage]
     protected override int SlotCount { get { return 6; } }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<OraPlStreamingClause, Builder> factory;
     [ExcludeFromCodeCoverage]
     public static Factory<OraPlStreamingClause, Builder> Factory {

@@ -14,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
     /// nested statements, zero or more ELSIF parts, an optional ELSE part and the END keyword, in
     /// source order.
     /// </summary>
-    [Category("Statement", isTopLevel: true)]
+    [Category("Statement", true)]
     [GrammarElement("IF")]
     public class OraDollarIfStatement : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSql.AST.ISqlControlOfFlowStatement
     {

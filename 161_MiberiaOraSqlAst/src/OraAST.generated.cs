@@ -181,7 +181,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Both parentheses receive the same comments, so any comment given is attached to the
             // opening and the closing punctuator alike.
-            return this.CreateCreateIndexWithParenthesis(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), createIndex, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+            return this.CreateCreateIndexWithParenthesis(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), createIndex, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -355,7 +355,7 @@ namespace Miberia.Ora.Sql.Ast
             // empty option list between them.
             Sequence<OraParallelOptionItem> newParallelOptionsSequence = parallelOptionsSequence ?? (Sequence<OraParallelOptionItem>.Empty);
             // Both parentheses get the passed comments, so each one carries them.
-            return this.CreateParallelOptions(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), newParallelOptionsSequence, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+            return this.CreateParallelOptions(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), newParallelOptionsSequence, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]

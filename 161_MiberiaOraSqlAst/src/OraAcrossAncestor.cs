@@ -286,13 +286,13 @@ namespace Miberia.Ora.Sql.Ast
 					// A built child builder takes priority over a directly set value. Wrapping the
 					// result in Option.New makes an unset position clear the original one and not
 					// keep it.
-					return Origin.Copy(levelRef: LevelRef, positionFrom: Option.New(positionFrom.Build() ?? PositionFrom), CopyTrackerToken);
+					return Origin.Copy(levelRef: LevelRef, positionFrom: Option.New(positionFrom.GetValue() ?? PositionFrom), CopyTrackerToken);
 				}
 				try
 				{
 					// Without an origin the keywords are produced by the emitter. A null LevelRef
 					// surfaces as ArgumentNullException and is rethrown as a missing-member error.
-					return OraEmit.Instance.AcrossAncestor(LevelRef, positionFrom.Build() ?? PositionFrom, Comments);
+					return OraEmit.Instance.AcrossAncestor(LevelRef, positionFrom.GetValue() ?? PositionFrom, Comments);
 				}
 				catch (ArgumentNullException e)
 				{

@@ -233,7 +233,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraAddColumnClause Copy(bool? lpar = null, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlTableElement,Miberia.AnsiSql.AST.SqlComma> columns = null, bool? rpar = null, Zenletia.Common.AST.Sequence<OraColumnProperty> properties = null, Option<OraParenthesizeOutOfLinePartStorageSeq>? outOfLinePartStorage = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // Add is always taken from this node; Copy offers no way to replace it.
-            var res = OraEmit.Instance.CreateAddColumnClause(this.Add, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR : (Option<SqlPunctuator>)Option.Empty : this.Lpar, columns ?? this.Columns, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR : (Option<SqlPunctuator>)Option.Empty : this.Rpar, properties ?? this.Properties, outOfLinePartStorage ?? this.OutOfLinePartStorage); TrackCopy(res, trackerTokenSource); return res; 
+            var res = OraEmit.Instance.CreateAddColumnClause(this.Add, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : this.Lpar, columns ?? this.Columns, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : this.Rpar, properties ?? this.Properties, outOfLinePartStorage ?? this.OutOfLinePartStorage); TrackCopy(res, trackerTokenSource); return res; 
         }
 
         [ExcludeFromCodeCoverage]

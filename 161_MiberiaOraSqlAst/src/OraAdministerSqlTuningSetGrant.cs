@@ -118,7 +118,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraAdministerSqlTuningSetGrant Copy(bool? any = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var other = OraEmit.Instance.CreateAdministerSqlTuningSetGrant(Administer, any.HasValue ? (any.Value ? new Option<SqlKeyword>(SqlKeyword.Any) : Option.Empty) : Any, Sql, Tuning, Set);
+            var other = OraEmit.Instance.CreateAdministerSqlTuningSetGrant(Administer, any.HasValue ? (any.Value ? new Option<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Any) : Option.Empty) : Any, Sql, Tuning, Set);
             TrackCopy(other, trackerTokenSource);
             return other;
         }

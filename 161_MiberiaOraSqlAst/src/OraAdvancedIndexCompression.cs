@@ -41,6 +41,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraAdvancedIndexCompression(Choice<OraPrefixCompressionNoCompress, OraCompressAdvanced> compress) : this(MemberValidation(compress) ? compress : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraAdvancedIndexCompression(Choice<OraPrefixCompressionNoCompress, OraCompressAdvanced> compress, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compress) ? compress : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraAdvancedIndexCompression (
             Choice<OraPrefixCompressionNoCompress, OraCompressAdvanced> compress
             , int __filler

@@ -48,6 +48,12 @@ namespace Miberia.Ora.Sql.Ast
         /// callers must pass checked members.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraAggregateFunctionAs(Choice<SqlFunctionExpr, SqlGeneralSetFunction> function, Option<OraAsAlias> aas) : this(MemberValidation(function) ? function : default, aas, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraAggregateFunctionAs(Choice<SqlFunctionExpr, SqlGeneralSetFunction> function, Option<OraAsAlias> aas, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(function) ? function : default, aas) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraAggregateFunctionAs(Choice<SqlFunctionExpr, SqlGeneralSetFunction> function, Option<OraAsAlias> aas, int __filler) : base(0)
         {
             Function = function;

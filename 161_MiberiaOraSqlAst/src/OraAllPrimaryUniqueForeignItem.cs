@@ -1,10 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Exception;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using static Miberia.AnsiSql.AST.AnsiSqlEmit;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -45,6 +43,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The filler argument only separates this overload from the validating path;
         /// deserialization calls it with 0 so stored nodes are rebuilt without a null check.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraAllPrimaryUniqueForeignItem(Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey> allPrimaryUniqueForeignItem) : this(MemberValidation(allPrimaryUniqueForeignItem) ? allPrimaryUniqueForeignItem : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraAllPrimaryUniqueForeignItem(Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey> allPrimaryUniqueForeignItem, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(allPrimaryUniqueForeignItem) ? allPrimaryUniqueForeignItem : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraAllPrimaryUniqueForeignItem(Choice<SqlKeyword, SqlUniqueSpecification, OraForeignKey> allPrimaryUniqueForeignItem, int __filler)
             : base(0)

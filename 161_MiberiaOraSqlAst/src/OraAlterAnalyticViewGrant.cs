@@ -137,7 +137,6 @@ namespace Miberia.Ora.Sql.Ast
 		#region Factory
 		[ExcludeFromCodeCoverage]
 		public static Factory<OraAlterAnalyticViewGrant, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -129,7 +129,6 @@ namespace Miberia.Ora.Sql.Ast
 		#region Factory
 		[ExcludeFromCodeCoverage]
 		public static Factory<OraAlterAnyIndexGrant, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

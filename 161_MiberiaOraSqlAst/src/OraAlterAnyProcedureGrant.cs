@@ -123,7 +123,6 @@ namespace Miberia.Ora.Sql.Ast
 		#region Factory
 		[ExcludeFromCodeCoverage]
 		public static Factory<OraAlterAnyProcedureGrant, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

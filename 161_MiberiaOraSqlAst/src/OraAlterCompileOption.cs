@@ -161,7 +161,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraAlterCompileOption Copy(bool? debug = default, Option<OraCompileSpecificationKeyword>? compileSpecification = default, Option<OraReuseSettings>? reuseSettings = default, ICopyTrackerTokenSource? trackerTokenSource = default)
         {
-            var newNode = OraEmit.Instance.CreateAlterCompileOption((this.Compile), debug is not null ? (debug.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DEBUG : Option.Empty) : this.Debug, compileSpecification.HasValue ? compileSpecification.Value : this.CompileSpecification, (reuseSettings.HasValue ? reuseSettings.Value : this.ReuseSettings));
+            var newNode = OraEmit.Instance.CreateAlterCompileOption((this.Compile), debug is not null ? (debug.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Debug : Option.Empty) : this.Debug, compileSpecification.HasValue ? compileSpecification.Value : this.CompileSpecification, (reuseSettings.HasValue ? reuseSettings.Value : this.ReuseSettings));
             this.TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -119,7 +119,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

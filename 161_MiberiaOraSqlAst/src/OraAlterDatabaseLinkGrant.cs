@@ -133,7 +133,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         public string CodeUnitCategory { get { return "FUNCTION"; } }
-        public ElementKind GetElementKind() { return ElementKind.Function; }
+        public ElementKind GetElementKind() { return ElementKind.AlterFunction; }
 
         #region Constructors
 

@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using System;
-using Zenletia.Common.Core;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

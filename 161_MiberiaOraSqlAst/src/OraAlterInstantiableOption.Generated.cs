@@ -2,11 +2,11 @@ namespace Miberia.Ora.Sql.Ast
 {
     using global::Zenletia.Common.AST;
     using global::Zenletia.Common.Serialization;
-    using global::Zenletia.Common.Services;
     using global::Zenletia.Common.Tools;
     using global::Zenletia.Common.Visitor;
     using global::Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
+    using Zenletia.Common;
     using SC = global::System.Collections;
     using SCG = global::System.Collections.Generic;
     /// <summary>
@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         #pragma warning disable IDE0060
         protected OraAlterInstantiableOption(Sequence<OraAlterTypeInstantiableFlag> flags, Option<OraAlterTypeDependentHandling> dependentHandling, int __filler)
-          : base(default)
+          : base(0)
         {
             _ = InitToken;
             Flags = flags;

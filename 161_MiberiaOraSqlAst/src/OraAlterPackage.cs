@@ -16,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
     {
         public string CodeUnitCategory => "PACKAGE";
 
-        public ElementKind GetElementKind() => AnsiSql.AST.ElementKind.Package;
+        public ElementKind GetElementKind() => AnsiSql.AST.ElementKind.AlterPackage;
 
         public readonly SqlKeyword Alter;
         public readonly OraKeyword Package;

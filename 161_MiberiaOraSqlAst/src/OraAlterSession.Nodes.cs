@@ -152,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // With parallel2 false the member becomes Option.Empty, so the original keyword and
             // its comments are lost even when it was present before.
-            OraAlterSessionParallel copy = OraEmit.Instance.CreateAlterSessionParallel(enableDisableForceKeyword == null ? EnableDisableForceKeyword : enableDisableForceKeyword, Parallel, dmlDdlQueryKeyword == null ? DmlDdlQueryKeyword : dmlDdlQueryKeyword, parallel2.HasValue ? parallel2.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.PARALLEL : Zenletia.Common.AST.Option.Empty : Parallel2, number.HasValue ? number.Value : Number);
+            OraAlterSessionParallel copy = OraEmit.Instance.CreateAlterSessionParallel(enableDisableForceKeyword == null ? EnableDisableForceKeyword : enableDisableForceKeyword, Parallel, dmlDdlQueryKeyword == null ? DmlDdlQueryKeyword : dmlDdlQueryKeyword, parallel2.HasValue ? parallel2.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Parallel : Zenletia.Common.AST.Option.Empty : Parallel2, number.HasValue ? number.Value : Number);
 
             TrackCopy(copy, trackerTokenSource);
             return copy;

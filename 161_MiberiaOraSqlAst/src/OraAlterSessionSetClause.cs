@@ -2,11 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeDom;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Interfaces;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Strings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

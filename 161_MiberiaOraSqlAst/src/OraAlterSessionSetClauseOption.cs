@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Interfaces;
-using Zenletia.Common.Strings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Abstract base for each option that can follow SET in ALTER SESSION SET; it adds no children
     /// of its own.
     /// </summary>
-    public abstract class OraAlterSessionSetClauseOption : SqlCompound
+    public abstract partial class OraAlterSessionSetClauseOption : SqlCompound
     {
         public const string NodeName = "AlterSessionSetClauseOption";
         private static readonly Nil InitToken;

@@ -3,11 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeDom;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Interfaces;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Strings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -18,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Syntax node for an ALTER SESSION statement, holding the ALTER and SESSION keywords and one
     /// session option, all required on the validating constructors.
     /// </summary>
-    [CategoryAttribute("DDL", true, false), GrammarElementAttribute("ALTER SESSION", infiniteLoopRework: true, optional: false)]
+    [CategoryAttribute("DDL", true, false), GrammarElementAttribute("ALTER SESSION", true, false)]
 
     public class OraAlterSessionStatement : SqlDataDefinitionLanguage
     {

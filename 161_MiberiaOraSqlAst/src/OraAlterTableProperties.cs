@@ -11,7 +11,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     ///
     /// ASTGEN-Ignore-Line //INFO: this is the abstract class that represent to alter table clauses base
-    public abstract class OraAlterTableProperties : SqlAlterTableAction, IOraAst
+    public abstract partial class OraAlterTableProperties : SqlAlterTableAction, IOraAst
     {
         /// <summary>
         /// Name used for this node kind; derived nodes declare their own NodeName, which hides this

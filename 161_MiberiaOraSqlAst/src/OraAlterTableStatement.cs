@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using static Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -16,7 +15,7 @@ namespace Miberia.Ora.Sql.Ast
 {
 	#region AlterTableStatement
 
-    [Category("DDL", changesContext: true)]
+    [Category("DDL", true)]
     [GrammarElement("ALTER TABLE")]
     public class OraAlterTableStatement : SqlAlterTableStatement, IOraAst
     {

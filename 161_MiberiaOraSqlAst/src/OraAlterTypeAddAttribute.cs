@@ -176,12 +176,12 @@ namespace Miberia.Ora.Sql.Ast
 
 
         [ExcludeFromCodeCoverage]
-        public OraAlterTypeAddAttribute Copy(bool? lpar = null, Sequence<SqlColumnDefinition,SqlComma> attributes = null, bool? rpar = null, Option<OraAlterTypeDependentHandling>? dependentHandling = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public OraAlterTypeAddAttribute Copy(bool? lpar = null, Sequence<SqlColumnDefinition,SqlComma> attributes = null, bool? rpar = null, Option<OraAlterTypeDependentHandling>? dependentHandling = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // For lpar and rpar, null keeps the current token, true inserts a fresh parenthesis
             // and false removes it. For attributes and dependentHandling, null keeps the current
             // value. Add and Attribute are always carried over unchanged.
-            var result = OraEmit.Instance.CreateAlterTypeAddAttribute(Add, Attribute, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : (Option<SqlPunctuator>)Option.Empty : Lpar, attributes ?? Attributes, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : (Option<SqlPunctuator>)Option.Empty : Rpar, dependentHandling ?? DependentHandling);
+            var result = OraEmit.Instance.CreateAlterTypeAddAttribute(Add, Attribute, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : Lpar, attributes ?? Attributes, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : Rpar, dependentHandling ?? DependentHandling);
             // Records the new node as a copy of this one so trackers can follow it. The token
             // source may be null.
             this.TrackCopy(result, trackerTokenSource);
@@ -189,7 +189,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Every member, including the required keywords, goes through the replacer context, so
             // a rewrite can swap any child.

@@ -1,11 +1,9 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Builtins;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

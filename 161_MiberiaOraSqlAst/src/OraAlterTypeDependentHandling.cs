@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -38,6 +37,9 @@ namespace Miberia.Ora.Sql.Ast
 		/// Used by deserialization; it skips member validation and takes no location, so a stored
 		/// null choice is not rechecked.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraAlterTypeDependentHandling(Choice<OraKeyword, OraAlterTypeCascadeClause> handling) : this(MemberValidation(handling) ? handling : default, 0) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraAlterTypeDependentHandling(Choice<OraKeyword, OraAlterTypeCascadeClause> handling, int __filler)
 		: base(0)

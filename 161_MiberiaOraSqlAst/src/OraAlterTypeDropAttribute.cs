@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -202,7 +201,7 @@ namespace Miberia.Ora.Sql.Ast
 			// For each nullable argument, null keeps the current member. For lpar and rpar, true
 			// creates a fresh punctuator and false removes it. Drop and Attribute always come from
 			// this node, since Copy cannot change them.
-			var instance = OraEmit.Instance.CreateAlterTypeDropAttribute(this.Drop, this.Attribute, lpar == null ? this.Lpar : lpar.Value ? (SqlPunctuator)Punctuator.Lpar : Option.Empty, attributes == null ? this.Attributes : attributes, rpar == null ? this.Rpar : rpar.Value ? (SqlPunctuator)Punctuator.Rpar : Option.Empty, dependentHandling == null ? this.DependentHandling : dependentHandling.Value);
+			var instance = OraEmit.Instance.CreateAlterTypeDropAttribute(this.Drop, this.Attribute, lpar == null ? this.Lpar : lpar.Value ? (SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Option.Empty, attributes == null ? this.Attributes : attributes, rpar == null ? this.Rpar : rpar.Value ? (SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Option.Empty, dependentHandling == null ? this.DependentHandling : dependentHandling.Value);
 			TrackCopy(instance, trackerTokenSource);
 			return instance;
 		}

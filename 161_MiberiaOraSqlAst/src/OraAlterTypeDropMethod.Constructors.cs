@@ -3,13 +3,8 @@ namespace Miberia.Ora.Sql.Ast
 	using System.Diagnostics.CodeAnalysis;
 	using System;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Serialization;
 	using Miberia.AnsiSql.AST;
-	using MFilter = Zenletia.Common.Tools.BaseMessage.Filter;
-	using MNone = Zenletia.Common.Tools.BaseMessage.AllNone;
-	using MAll = Zenletia.Common.Tools.BaseMessage.AllNoneFilter<Zenletia.Common.Tools.BaseMessage.Filter>.All;
-	using MAny = Zenletia.Common.Tools.BaseMessage.AllNoneFilter<Zenletia.Common.Tools.BaseMessage.Filter>.Any;
 	using Zenletia.Common.Tools;
 
 	[SuppressMessage("Microsoft.Style", "IDE0079", Justification = "CodeAnalysis do not like ordering directives.")]

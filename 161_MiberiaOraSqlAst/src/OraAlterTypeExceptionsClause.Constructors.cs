@@ -3,13 +3,8 @@ namespace Miberia.Ora.Sql.Ast
 	using System.Diagnostics.CodeAnalysis;
 	using System;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Serialization;
 	using Miberia.AnsiSql.AST;
-	using MFilter = Zenletia.Common.Tools.BaseMessage.Filter;
-	using MNone = Zenletia.Common.Tools.BaseMessage.AllNone;
-	using MAll = Zenletia.Common.Tools.BaseMessage.AllNoneFilter<Zenletia.Common.Tools.BaseMessage.Filter>.All;
-	using MAny = Zenletia.Common.Tools.BaseMessage.AllNoneFilter<Zenletia.Common.Tools.BaseMessage.Filter>.Any;
 	using Zenletia.Common.Tools;
 
 	[SuppressMessage("Microsoft.Style", "IDE0079", Justification = "CodeAnalysis do not like ordering directives.")]
@@ -39,6 +34,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// Unvalidated path used by the serializer; the int only separates this overload from
 		/// others.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraAlterTypeExceptionsClause(Option<SqlKeyword> force, OraKeyword exceptions, SqlKeyword into, SqlName tableName) : this(MemberValidation(exceptions, into, tableName) ? force : default, exceptions, into, tableName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraAlterTypeExceptionsClause(Option<SqlKeyword> force, OraKeyword exceptions, SqlKeyword into, SqlName tableName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(exceptions, into, tableName) ? force : default, exceptions, into, tableName) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraAlterTypeExceptionsClause(Option<SqlKeyword> force, OraKeyword exceptions, SqlKeyword into, SqlName tableName, int __filler)
 			: base(0)
@@ -187,7 +188,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Both branches of the inner conditional convert to Option of SqlKeyword so the whole
 			// conditional has one type.
 			var result = OraEmit.Instance.CreateAlterTypeExceptionsClause(force != null ?
-			                            (bool)force ? (SqlKeyword)Keyword.Force : (Option<SqlKeyword>)Option.Empty :
+			                            (bool)force ? (SqlKeyword)AnsiSql.AST.Keyword.Force : (Option<SqlKeyword>)Option.Empty :
 			                            Force, Exceptions,
 			                            Into, tableName ?? TableName);
 			TrackCopy(result, trackerTokenSource);

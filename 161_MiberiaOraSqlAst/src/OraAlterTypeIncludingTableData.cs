@@ -6,6 +6,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -52,6 +53,12 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal OraAlterTypeIncludingTableData(Option<SqlKeyword> not, SqlKeyword including, SqlKeyword table, SqlKeyword data) : this(not, including, table, data, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraAlterTypeIncludingTableData(Option<SqlKeyword> not, SqlKeyword including, SqlKeyword table, SqlKeyword data, ref LocationInfo locationInfo) : this(ref locationInfo, not, including, table, data) { }
+
         [ExcludeFromCodeCoverage()]
         protected OraAlterTypeIncludingTableData(Option<SqlKeyword> not, SqlKeyword including, SqlKeyword table, SqlKeyword data, Int32 __filler) : 
                 base(0)
@@ -166,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null argument keeps the existing NOT. True inserts a fresh NOT keyword, and false
             // removes it. The three fixed keywords are always reused.
             OraAlterTypeIncludingTableData result = OraEmit.Instance.CreateAlterTypeIncludingTableData(
-                not != null ? not.Value ? (SqlKeyword)Keyword.Not : Zenletia.Common.AST.Option.Empty : Not,
+                not != null ? not.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Not : Zenletia.Common.AST.Option.Empty : Not,
                 Including,
                 Table,
                 Data);

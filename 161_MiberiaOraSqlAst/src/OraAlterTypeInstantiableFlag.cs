@@ -7,10 +7,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.AnsiSql.UpConvert;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -52,6 +50,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		/// <summary>Constructs a new instance.</summary>
+		[ExcludeFromCodeCoverage]
+		internal OraAlterTypeInstantiableFlag(Option<SqlKeyword> not, SqlFinalInstantiableKeyword finalInstantiableKeyword) : this(not, finalInstantiableKeyword, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraAlterTypeInstantiableFlag(Option<SqlKeyword> not, SqlFinalInstantiableKeyword finalInstantiableKeyword, ref LocationInfo locationInfo) : this(ref locationInfo, not, finalInstantiableKeyword) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraAlterTypeInstantiableFlag(Option<SqlKeyword> not, SqlFinalInstantiableKeyword finalInstantiableKeyword, Int32 __filler)
 			: base(0)
@@ -230,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
                     if (origin.Not.HasValue)this.not = origin.Not.HasValue;
                     // The keyword node is stored only as its kind, so BuildImpl and Copy rebuild a
                     // fresh keyword node from that kind and the original token is not reused.
-                    this.finalInstantiableKeyword = ((SqlKeyword)origin.FinalInstantiableKeyword).Kind;
+                    this.finalInstantiableKeyword = (FinalInstantiableKeyword)((SqlKeyword)origin.FinalInstantiableKeyword).Kind;
                 }
             }
 

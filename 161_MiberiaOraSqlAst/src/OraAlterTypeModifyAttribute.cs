@@ -6,6 +6,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -197,9 +198,9 @@ namespace Miberia.Ora.Sql.Ast
             OraAlterTypeModifyAttribute result = OraEmit.Instance.CreateAlterTypeModifyAttribute(
                 Modify,
                 Attribute,
-                lpar != null ? lpar.Value ? (SqlPunctuator)Punctuator.Lpar : Zenletia.Common.AST.Option.Empty : Lpar,
+                lpar != null ? lpar.Value ? (SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Zenletia.Common.AST.Option.Empty : Lpar,
                 attributes ?? Attributes,
-                rpar != null ? rpar.Value ? (SqlPunctuator)Punctuator.Rpar : Zenletia.Common.AST.Option.Empty : Rpar,
+                rpar != null ? rpar.Value ? (SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Zenletia.Common.AST.Option.Empty : Rpar,
                 dependentHandling != null ? dependentHandling.Value : DependentHandling);
             TrackCopy(result, trackerTokenSource);
             return result;

@@ -36,6 +36,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OraArrobaDblinkOrPartition(Choice<OraArrobaDblink, OraPartitionExtensionClause> arrobaDblinkOrPartition) : this(arrobaDblinkOrPartition, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraArrobaDblinkOrPartition(Choice<OraArrobaDblink, OraPartitionExtensionClause> arrobaDblinkOrPartition, ref LocationInfo locationInfo) : this(ref locationInfo, arrobaDblinkOrPartition) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraArrobaDblinkOrPartition(Choice<OraArrobaDblink, OraPartitionExtensionClause> arrobaDblinkOrPartition, int __filler)
 			: base(0)
 		{

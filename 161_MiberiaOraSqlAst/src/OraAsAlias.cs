@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -39,6 +38,12 @@ namespace Miberia.Ora.Sql.Ast
       return true;
     }
     
+    [ExcludeFromCodeCoverage]
+    internal OraAsAlias(Option<SqlKeyword> aas, SqlName alias) : this(MemberValidation(alias) ? aas : default, alias, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraAsAlias(Option<SqlKeyword> aas, SqlName alias, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(alias) ? aas : default, alias) { }
+
     [ExcludeFromCodeCoverage]
     protected OraAsAlias(Option<SqlKeyword> aas, SqlName alias, int __filler) : base(0)
     {
@@ -119,7 +124,7 @@ namespace Miberia.Ora.Sql.Ast
       // A null aas keeps the current AS; true puts in a fresh AS keyword and false drops it, so
       // the original AS token is lost whenever a value is given.
       var __result = OraEmit.Instance.CreateAsAlias(aas.HasValue ?
-          (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : Option.Empty)
+          (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Aas : Option.Empty)
           : Aas, alias ?? Alias);
       TrackCopy(__result, trackerTokenSource);
       return __result;

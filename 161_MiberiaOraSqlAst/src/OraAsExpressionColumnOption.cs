@@ -3,10 +3,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Exception;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using static Miberia.AnsiSql.AST.AnsiSqlEmit;
 
 namespace Miberia.Ora.Sql.Ast
 {

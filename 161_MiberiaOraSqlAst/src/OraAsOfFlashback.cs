@@ -1,6 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Emit;
+using static Zenletia.Common.AST.Emit;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -50,6 +50,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The trailing int only distinguishes this overload from the located one. Both this
         /// constructor and the serializer pass 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraAsSubqueryClause(Option<SqlColumnNameList> columnNameList, Option<OraBlockchainTableClause> blockchainClause, Option<OraRelationalTableDefaultCollation> defaultCollation, Option<OraTableOnCommitDefinition> onCommitDefinition, Option<OraTableOnCommitRows> onCommitRows, Option<OraUsageQueue> usageQueue, Option<OraPhysicalAndTableProperties> properties, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData) : this(MemberValidation(tableSubquery) ? columnNameList : default, blockchainClause, defaultCollation, onCommitDefinition, onCommitRows, usageQueue, properties, aas, tableSubquery, withOrWithoutData, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraAsSubqueryClause(Option<SqlColumnNameList> columnNameList, Option<OraBlockchainTableClause> blockchainClause, Option<OraRelationalTableDefaultCollation> defaultCollation, Option<OraTableOnCommitDefinition> onCommitDefinition, Option<OraTableOnCommitRows> onCommitRows, Option<OraUsageQueue> usageQueue, Option<OraPhysicalAndTableProperties> properties, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableSubquery) ? columnNameList : default, blockchainClause, defaultCollation, onCommitDefinition, onCommitRows, usageQueue, properties, aas, tableSubquery, withOrWithoutData) { }
+
         [ExcludeFromCodeCoverage]
         protected OraAsSubqueryClause(Option<SqlColumnNameList> columnNameList, Option<OraBlockchainTableClause> blockchainClause, Option<OraRelationalTableDefaultCollation> defaultCollation, Option<OraTableOnCommitDefinition> onCommitDefinition, Option<OraTableOnCommitRows> onCommitRows, Option<OraUsageQueue> usageQueue, Option<OraPhysicalAndTableProperties> properties, Option<SqlKeyword> aas, SqlSubQuery tableSubquery, Option<SqlDataFillingOption> withOrWithoutData, int __filler)
           : base(columnNameList, aas, tableSubquery, withOrWithoutData, 0)
@@ -171,7 +177,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null argument means "keep the current value", so an Option that is present but
             // empty must be passed to clear an optional member. For aas, true yields Keyword.As,
             // false yields an empty Option, and null keeps the existing Aas node.
-            OraAsSubqueryClause clause = OraEmit.Instance.CreateAsSubqueryClause(columnNameList ?? ColumnNameList, blockchainClause ?? BlockchainClause, defaultCollation ?? DefaultCollation, onCommitDefinition ?? OnCommitDefinition, onCommitRows ?? OnCommitRows, usageQueue ?? UsageQueue, properties ?? Properties, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.As : (Option<SqlKeyword>) Option.Empty) : Aas, tableSubquery ?? TableSubquery, withOrWithoutData ?? WithOrWithoutData);
+            OraAsSubqueryClause clause = OraEmit.Instance.CreateAsSubqueryClause(columnNameList ?? ColumnNameList, blockchainClause ?? BlockchainClause, defaultCollation ?? DefaultCollation, onCommitDefinition ?? OnCommitDefinition, onCommitRows ?? OnCommitRows, usageQueue ?? UsageQueue, properties ?? Properties, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>) (SqlKeyword) AnsiSql.AST.Keyword.Aas : (Option<SqlKeyword>) Option.Empty) : Aas, tableSubquery ?? TableSubquery, withOrWithoutData ?? WithOrWithoutData);
             // The new node is linked to this one for copy tracking. trackerTokenSource may be
             // null.
             this.TrackCopy(clause, trackerTokenSource);

@@ -5,10 +5,7 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Utility;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Collections;
-using Zenletia.Common.CoreAST;
 using DDAV = Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using DMV = Miberia.Ora.Sql.Ast;
@@ -17,7 +14,7 @@ public abstract partial class OraDelegateProvider<TContext>:
 Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 {
 	// OraParallelClause override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1346, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeParallelClause(DMV.OraParallelClause node, TContext ctx) 
 	{ 
 		// OraParallelClause has only enter and exit hooks in this part of the class. Entering
@@ -25,7 +22,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 		this.EnterNodeClause(node,ctx); 
 
 	}
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1346, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeParallelClause(DMV.OraParallelClause node, TContext ctx) 
 	{ 
 		// This keeps the exit symmetric with the enter hook above. If one is overridden without
@@ -34,7 +31,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 	// OraPhysicalAttributesItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1347, VisitorRequest.Visit)]
 	protected virtual void VisitPhysicalAttributesItem(DMV.OraPhysicalAttributesItem node, TContext ctx) 
 	{ 
 		// This hook passes on to the SegmentAttributeItem hook rather than straight to the clause
@@ -45,7 +42,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1347, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPhysicalAttributesItem(DMV.OraPhysicalAttributesItem node, TContext ctx) 
 	{ 
 		// This goes through the SegmentAttributeItem hook first, like the visit hook above, so
@@ -54,7 +51,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1347, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPhysicalAttributesItem(DMV.OraPhysicalAttributesItem node, TContext ctx) 
 	{ 
 		// This follows the same two-step chain as the other PhysicalAttributesItem hooks; the
@@ -64,7 +61,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1347, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePhysicalAttributesItem(DMV.OraPhysicalAttributesItem node, TContext ctx) 
 	{ 
 		// This enters through SegmentAttributeItem and then Clause. An override here that does not
@@ -73,7 +70,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1347, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePhysicalAttributesItem(DMV.OraPhysicalAttributesItem node, TContext ctx) 
 	{ 
 		// This exit takes the same chain as the enter hook, so paired enter and exit work at each
@@ -83,7 +80,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraSegmentAttributeItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1348, VisitorRequest.Visit)]
 	protected virtual void VisitSegmentAttributeItem(DMV.OraSegmentAttributeItem node, TContext ctx) 
 	{ 
 		// SegmentAttributeItem nodes, and PhysicalAttributesItem nodes passed on from above, end
@@ -92,28 +89,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1348, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSegmentAttributeItem(DMV.OraSegmentAttributeItem node, TContext ctx) 
 	{ 
 		this.BeforeChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1348, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSegmentAttributeItem(DMV.OraSegmentAttributeItem node, TContext ctx) 
 	{ 
 		this.AfterChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1348, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSegmentAttributeItem(DMV.OraSegmentAttributeItem node, TContext ctx) 
 	{ 
 		this.EnterNodeClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1348, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSegmentAttributeItem(DMV.OraSegmentAttributeItem node, TContext ctx) 
 	{ 
 		this.ExitNodeClause(node, ctx); 
@@ -121,7 +118,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraStorageClauseItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1349, VisitorRequest.Visit)]
 	protected virtual void VisitStorageClauseItem(DMV.OraStorageClauseItem node, TContext ctx) 
 	{ 
 		// Storage clause items are handled as compound nodes, not clauses, so clause-level
@@ -130,28 +127,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1349, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStorageClauseItem(DMV.OraStorageClauseItem node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1349, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStorageClauseItem(DMV.OraStorageClauseItem node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1349, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStorageClauseItem(DMV.OraStorageClauseItem node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1349, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStorageClauseItem(DMV.OraStorageClauseItem node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -159,7 +156,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraColumnProperty override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1350, VisitorRequest.Visit)]
 	protected virtual void VisitColumnProperty(DMV.OraColumnProperty node, TContext ctx) 
 	{ 
 		// Column properties go to the clause level, unlike most of the other kinds in this file,
@@ -168,28 +165,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1350, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnProperty(DMV.OraColumnProperty node, TContext ctx) 
 	{ 
 		this.BeforeChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1350, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnProperty(DMV.OraColumnProperty node, TContext ctx) 
 	{ 
 		this.AfterChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1350, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeColumnProperty(DMV.OraColumnProperty node, TContext ctx) 
 	{ 
 		this.EnterNodeClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1350, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeColumnProperty(DMV.OraColumnProperty node, TContext ctx) 
 	{ 
 		this.ExitNodeClause(node, ctx); 
@@ -197,7 +194,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraAttributeClusteringClause override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1351, VisitorRequest.Visit)]
 	protected virtual void VisitAttributeClusteringClause(DMV.OraAttributeClusteringClause node, TContext ctx) 
 	{ 
 		// Attribute clustering clauses take the clause path. Overrides of the clause hooks apply
@@ -206,28 +203,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1351, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAttributeClusteringClause(DMV.OraAttributeClusteringClause node, TContext ctx) 
 	{ 
 		this.BeforeChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1351, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAttributeClusteringClause(DMV.OraAttributeClusteringClause node, TContext ctx) 
 	{ 
 		this.AfterChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1351, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAttributeClusteringClause(DMV.OraAttributeClusteringClause node, TContext ctx) 
 	{ 
 		this.EnterNodeClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1351, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAttributeClusteringClause(DMV.OraAttributeClusteringClause node, TContext ctx) 
 	{ 
 		this.ExitNodeClause(node, ctx); 
@@ -235,7 +232,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraCreateMvRefresh override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1352, VisitorRequest.Visit)]
 	protected virtual void VisitCreateMvRefresh(DMV.OraCreateMvRefresh node, TContext ctx) 
 	{ 
 		// Materialized view refresh nodes take the compound path, like their refresh elements
@@ -244,28 +241,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1352, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCreateMvRefresh(DMV.OraCreateMvRefresh node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1352, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCreateMvRefresh(DMV.OraCreateMvRefresh node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1352, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateMvRefresh(DMV.OraCreateMvRefresh node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1352, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateMvRefresh(DMV.OraCreateMvRefresh node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -273,7 +270,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraRefreshElement override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1353, VisitorRequest.Visit)]
 	protected virtual void VisitRefreshElement(DMV.OraRefreshElement node, TContext ctx) 
 	{ 
 		// Each refresh element is handled as a compound of its own, so compound-level hooks run
@@ -282,28 +279,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1353, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRefreshElement(DMV.OraRefreshElement node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1353, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRefreshElement(DMV.OraRefreshElement node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1353, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRefreshElement(DMV.OraRefreshElement node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1353, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRefreshElement(DMV.OraRefreshElement node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -311,7 +308,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraStartWithNextElement override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1354, VisitorRequest.Visit)]
 	protected virtual void VisitStartWithNextElement(DMV.OraStartWithNextElement node, TContext ctx) 
 	{ 
 		// START WITH / NEXT elements use the compound path by default.
@@ -319,28 +316,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1354, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStartWithNextElement(DMV.OraStartWithNextElement node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1354, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStartWithNextElement(DMV.OraStartWithNextElement node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1354, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStartWithNextElement(DMV.OraStartWithNextElement node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1354, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStartWithNextElement(DMV.OraStartWithNextElement node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -349,7 +346,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 
 	// OraMaterializedViewColumnElement override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1355, VisitorRequest.Visit)]
 	protected virtual void VisitMaterializedViewColumnElement(DMV.OraMaterializedViewColumnElement node, TContext ctx) 
 	{ 
 		// Materialized view column elements are passed on to the compound level unchanged.
@@ -357,28 +354,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1355, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMaterializedViewColumnElement(DMV.OraMaterializedViewColumnElement node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1355, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMaterializedViewColumnElement(DMV.OraMaterializedViewColumnElement node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1355, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMaterializedViewColumnElement(DMV.OraMaterializedViewColumnElement node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1355, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMaterializedViewColumnElement(DMV.OraMaterializedViewColumnElement node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -387,10 +384,10 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 
 	// OraPlRoutineElement override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1356, VisitorRequest.Visit)]
 	protected virtual void VisitPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx); 
+		this.VisitCompound((SqlCompound)node, ctx); 
 
 	}
 
@@ -399,10 +396,10 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	/// is the same as for the other compound kinds: before-children handling goes to the compound
 	/// level.
 	/// </summary>
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1356, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx); 
+		this.BeforeChildrenCompound((SqlCompound)node, ctx); 
 
 	}
 
@@ -410,10 +407,10 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	/// After-children handling uses the same cast form as the before hook, so the compound level
 	/// sees both calls for OraPlRoutineElement.
 	/// </summary>
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1356, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx); 
+		this.AfterChildrenCompound((SqlCompound)node, ctx); 
 
 	}
 
@@ -421,10 +418,10 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	/// Entering a routine element is treated as entering a general compound, with the node passed
 	/// as SqlCompound.
 	/// </summary>
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1356, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx); 
+		this.EnterNodeCompound((SqlCompound)node, ctx); 
 
 	}
 
@@ -432,16 +429,16 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	/// This exit pairs with the enter hook above and reaches the compound level through the same
 	/// cast.
 	/// </summary>
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1356, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePlRoutineElement(DMV.OraPlRoutineElement node, TContext ctx) 
 	{ 
-		((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx); 
+		this.ExitNodeCompound((SqlCompound)node, ctx); 
 
 	}
 
 
 	// OraRecordSpecItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1357, VisitorRequest.Visit)]
 	protected virtual void VisitRecordSpecItem(DMV.OraRecordSpecItem node, TContext ctx) 
 	{ 
 		// Record spec items take the compound path.
@@ -449,28 +446,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1357, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRecordSpecItem(DMV.OraRecordSpecItem node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1357, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRecordSpecItem(DMV.OraRecordSpecItem node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1357, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRecordSpecItem(DMV.OraRecordSpecItem node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1357, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRecordSpecItem(DMV.OraRecordSpecItem node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -478,7 +475,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraFieldDefinitionsItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1358, VisitorRequest.Visit)]
 	protected virtual void VisitFieldDefinitionsItem(DMV.OraFieldDefinitionsItem node, TContext ctx) 
 	{ 
 		// Field definition items take the compound path.
@@ -486,28 +483,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1358, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFieldDefinitionsItem(DMV.OraFieldDefinitionsItem node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1358, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFieldDefinitionsItem(DMV.OraFieldDefinitionsItem node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1358, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFieldDefinitionsItem(DMV.OraFieldDefinitionsItem node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1358, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFieldDefinitionsItem(DMV.OraFieldDefinitionsItem node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -515,7 +512,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraLoaderTransformOption override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1359, VisitorRequest.Visit)]
 	protected virtual void VisitLoaderTransformOption(DMV.OraLoaderTransformOption node, TContext ctx) 
 	{ 
 		// Loader transform options take the compound path.
@@ -523,28 +520,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1359, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLoaderTransformOption(DMV.OraLoaderTransformOption node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1359, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLoaderTransformOption(DMV.OraLoaderTransformOption node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1359, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLoaderTransformOption(DMV.OraLoaderTransformOption node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1359, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLoaderTransformOption(DMV.OraLoaderTransformOption node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -552,7 +549,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraLobParametersItem override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1360, VisitorRequest.Visit)]
 	protected virtual void VisitLobParametersItem(DMV.OraLobParametersItem node, TContext ctx) 
 	{ 
 		// LOB parameter items take the clause path, like segment attribute items.
@@ -560,28 +557,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1360, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLobParametersItem(DMV.OraLobParametersItem node, TContext ctx) 
 	{ 
 		this.BeforeChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1360, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLobParametersItem(DMV.OraLobParametersItem node, TContext ctx) 
 	{ 
 		this.AfterChildrenClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1360, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLobParametersItem(DMV.OraLobParametersItem node, TContext ctx) 
 	{ 
 		this.EnterNodeClause(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1360, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLobParametersItem(DMV.OraLobParametersItem node, TContext ctx) 
 	{ 
 		this.ExitNodeClause(node, ctx); 
@@ -589,7 +586,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraBlockchainTableClause override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1361, VisitorRequest.Visit)]
 	protected virtual void VisitBlockchainTableClause(DMV.OraBlockchainTableClause node, TContext ctx) 
 	{ 
 		// Blockchain table clauses take the compound path even though the type name ends in
@@ -598,28 +595,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1361, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenBlockchainTableClause(DMV.OraBlockchainTableClause node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1361, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenBlockchainTableClause(DMV.OraBlockchainTableClause node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1361, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeBlockchainTableClause(DMV.OraBlockchainTableClause node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1361, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeBlockchainTableClause(DMV.OraBlockchainTableClause node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -627,7 +624,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraSharingOption override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1362, VisitorRequest.Visit)]
 	protected virtual void VisitSharingOption(DMV.OraSharingOption node, TContext ctx) 
 	{ 
 		// Sharing options take the compound path.
@@ -635,28 +632,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1362, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSharingOption(DMV.OraSharingOption node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1362, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSharingOption(DMV.OraSharingOption node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1362, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSharingOption(DMV.OraSharingOption node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1362, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSharingOption(DMV.OraSharingOption node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -664,7 +661,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraTableCompressionOption override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1363, VisitorRequest.Visit)]
 	protected virtual void VisitTableCompressionOption(DMV.OraTableCompressionOption node, TContext ctx) 
 	{ 
 		// Table compression options take the compound path.
@@ -672,28 +669,28 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1363, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTableCompressionOption(DMV.OraTableCompressionOption node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1363, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTableCompressionOption(DMV.OraTableCompressionOption node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1363, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTableCompressionOption(DMV.OraTableCompressionOption node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1363, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTableCompressionOption(DMV.OraTableCompressionOption node, TContext ctx) 
 	{ 
 		this.ExitNodeCompound(node, ctx); 
@@ -701,7 +698,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	}
 
 	// OraPhysicalPropertyOrganizationBody override delegates
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1364, VisitorRequest.Visit)]
 	protected virtual void VisitPhysicalPropertyOrganizationBody(DMV.OraPhysicalPropertyOrganizationBody node, TContext ctx) 
 	{ 
 		// Organization bodies take the compound path for visiting and child handling.
@@ -709,14 +706,14 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1364, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPhysicalPropertyOrganizationBody(DMV.OraPhysicalPropertyOrganizationBody node, TContext ctx) 
 	{ 
 		this.BeforeChildrenCompound(node, ctx); 
 
 	}
 
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1364, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPhysicalPropertyOrganizationBody(DMV.OraPhysicalPropertyOrganizationBody node, TContext ctx) 
 	{ 
 		this.AfterChildrenCompound(node, ctx); 
@@ -726,7 +723,7 @@ Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 	/// <summary>
 	/// Entering an organization body passes on to the compound level.
 	/// </summary>
-	[DelegateRequestMethod()]
+	[DelegateRequest(1, 1364, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePhysicalPropertyOrganizationBody(DMV.OraPhysicalPropertyOrganizationBody node, TContext ctx) 
 	{ 
 		this.EnterNodeCompound(node, ctx); 

@@ -64,6 +64,12 @@ public partial class OraPlQualIterationCtl : SqlCompound
 	/// <param name="predClauseWhen">A OraPlPredClauseSeqWhen optional value</param>
 	/// <param name="__filler">filler to separate signature from code compiled in all supported frameworks</param>
 	[ExcludeFromCodeCoverage]
+	internal OraPlQualIterationCtl(Option<SqlKeyword> reverse, OraPlIterationControl iterationControl, Option<OraPlPredClauseSeqWhile> predClauseWhile, Option<OraPlPredClauseSeqWhen> predClauseWhen) : this(reverse, iterationControl, predClauseWhile, predClauseWhen, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal OraPlQualIterationCtl(Option<SqlKeyword> reverse, OraPlIterationControl iterationControl, Option<OraPlPredClauseSeqWhile> predClauseWhile, Option<OraPlPredClauseSeqWhen> predClauseWhen, ref LocationInfo locationInfo) : this(ref locationInfo, reverse, iterationControl, predClauseWhile, predClauseWhen) { }
+
+	[ExcludeFromCodeCoverage]
 	protected OraPlQualIterationCtl(Option<SqlKeyword> reverse, OraPlIterationControl iterationControl, Option<OraPlPredClauseSeqWhile> predClauseWhile, Option<OraPlPredClauseSeqWhen> predClauseWhen, int __filler) : base(0)
 	{
 		// Discarding InitToken still touches the static field, which guarantees the static
@@ -315,7 +321,7 @@ private const long uniqueKey = 639276723780532194L;
 		// keyword, and false clears it. A null iterationControl keeps the current one. The clause
 		// Options are nullable, so passing Option.Empty explicitly removes a clause, while null
 		// keeps it.
-		OraPlQualIterationCtl copy = OraEmit.Instance.CreatePlQualIterationCtl(reverse.HasValue? reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.REVERSE : Option.Empty:Reverse, iterationControl ?? this.IterationControl, predClauseWhile.HasValue? predClauseWhile.Value : this.PredClauseWhile, predClauseWhen.HasValue? predClauseWhen.Value : this.PredClauseWhen);
+		OraPlQualIterationCtl copy = OraEmit.Instance.CreatePlQualIterationCtl(reverse.HasValue? reverse.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Reverse : Option.Empty:Reverse, iterationControl ?? this.IterationControl, predClauseWhile.HasValue? predClauseWhile.Value : this.PredClauseWhile, predClauseWhen.HasValue? predClauseWhen.Value : this.PredClauseWhen);
 		// Tracking lets callers map the original node to this copy.
 		this.TrackCopy(copy, trackerTokenSource);
 		return copy;
@@ -513,6 +519,12 @@ public partial class OraPlRepeatExpr : OraPlIterationControl
 	/// <param name="repeat">A SqlKeyword optional value</param>
 	/// <param name="expr">An SqlExpr value</param>
 	/// <param name="__filler">filler to separate signature from code compiled in all supported frameworks</param>
+	[ExcludeFromCodeCoverage]
+	internal OraPlRepeatExpr(Option<SqlKeyword> repeat, SqlExpr expr) : this(repeat, expr, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal OraPlRepeatExpr(Option<SqlKeyword> repeat, SqlExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, repeat, expr) { }
+
 	[ExcludeFromCodeCoverage]
 	protected OraPlRepeatExpr(Option<SqlKeyword> repeat, SqlExpr expr, int __filler) : base(0)
 	{
@@ -726,7 +738,7 @@ private const long uniqueKey = 639276723780534665L;
 	{
 		// repeat null keeps the current keyword, true creates the REPEAT keyword, and false drops
 		// it. A null expr keeps the current expression.
-		OraPlRepeatExpr copy = OraEmit.Instance.CreatePlRepeatExpr(repeat.HasValue? repeat.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.REPEAT : Option.Empty:Repeat, expr ?? this.Expr);
+		OraPlRepeatExpr copy = OraEmit.Instance.CreatePlRepeatExpr(repeat.HasValue? repeat.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Repeat : Option.Empty:Repeat, expr ?? this.Expr);
 		// Records the link between this node and the copy so callers can map one to the other.
 		this.TrackCopy(copy, trackerTokenSource);
 		return copy;

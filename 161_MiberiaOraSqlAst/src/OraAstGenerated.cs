@@ -4,7 +4,7 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -53,6 +53,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Deserialization constructor; the filler argument only tells it apart from the other
         /// overloads and is always 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraPlDataTypeAttributeRef(Option<SqlKeyword> @ref, SqlDataType dataType) : this(MemberValidation(dataType) ? @ref : default, dataType, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlDataTypeAttributeRef(Option<SqlKeyword> @ref, SqlDataType dataType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? @ref : default, dataType) { }
+
         [ExcludeFromCodeCoverage]
         protected OraPlDataTypeAttributeRef(
             Option<SqlKeyword> @ref
@@ -146,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast
         public new OraPlDataTypeAttributeRef Copy(bool? @ref = null, SqlDataType dataType = default(SqlDataType), ICopyTrackerTokenSource trackerTokenSource = default(ICopyTrackerTokenSource))
         {
             OraPlDataTypeAttributeRef copyResult = OraEmit.Instance.CreatePlDataTypeAttributeRef(
-                    @ref: @ref.HasValue ? (@ref.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Ref : (Option<SqlKeyword>)Option.Empty) : this.Ref,
+                    @ref: @ref.HasValue ? (@ref.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Ref : (Option<SqlKeyword>)Option.Empty) : this.Ref,
                     dataType: dataType ?? this.DataType);
             this.TrackCopy(copyResult, trackerTokenSource);
             return copyResult;
@@ -393,6 +399,12 @@ namespace Miberia.Ora.Sql.Ast
             }
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlProcedureDeclareSectionBody(Option<SqlStat> declareSection, OraPlBody body) : this(MemberValidation(body) ? declareSection : default, body, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlProcedureDeclareSectionBody(Option<SqlStat> declareSection, OraPlBody body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(body) ? declareSection : default, body) { }
 
         [ExcludeFromCodeCoverage]
         protected OraPlProcedureDeclareSectionBody(
@@ -653,7 +665,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Abstract base for PL/SQL property clauses; it defines no members of its own.
     /// </summary>
-    public abstract class OraPlPropertyClause : OraClause, IOraPropertyClause
+    public abstract class OraPlPropertyClause : OraClause, IOraPropertyClause, Miberia.AnsiSql.AST.ISqlRoutineCharacteristic
     {
         public new const string NodeName = "PlPropertyClause";
 

@@ -25,7 +25,7 @@ namespace Miberia.Ora.Sql.Ast
         /// so the null! branch is never reached; it exists only to make the conditional an
         /// expression.
         /// </summary>
-        internal OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item): this(MemberValidation(item) ? item : null!, default(int))
+        internal OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item): this(MemberValidation(item) ? item : default, default(int))
         {
         }
 
@@ -36,11 +36,11 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
-        protected OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item, int __filler) : base(ProductionType.ContainsChild)
+        protected OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item, int __filler) : base(0)
         {
             Item = item;
         }
-        internal OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : null!)
+        internal OraInmemoryClause(Choice<OraNoInmemory, OraInmemoryClauseChild> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default)
         {
         }
 
@@ -241,7 +241,7 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
-        protected OraInmemoryClauseChild(OraInmemoryAttributes attributes, Option<OraInmemoryText> inmemoryText, int __filler) : base(ProductionType.ContainsChild)
+        protected OraInmemoryClauseChild(OraInmemoryAttributes attributes, Option<OraInmemoryText> inmemoryText, int __filler) : base(0)
         {
             Attributes = attributes;
             InmemoryText = inmemoryText;
@@ -309,7 +309,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="attributes"> Replacement for the compound member in the copy </param>        /// <param name="inmemoryText"> Replacement for the option member in the copy </param>
         /// <param name="trackerTokenSource">Token used for output tracking.</param>
         [ExcludeFromCodeCoverage]
-        public OraInmemoryClauseChild Copy(OraInmemoryAttributes? attributes = default(OraInmemoryAttributes), Option<OraInmemoryText>? inmemoryText = default(Option<OraInmemoryText>), ICopyTrackerTokenSource? trackerTokenSource = null)
+        public OraInmemoryClauseChild Copy(OraInmemoryAttributes? attributes = default(OraInmemoryAttributes), Option<OraInmemoryText>? inmemoryText = null, ICopyTrackerTokenSource? trackerTokenSource = null)
         {
             // A null attributes argument or an absent inmemoryText argument keeps the current
             // member in the copy.

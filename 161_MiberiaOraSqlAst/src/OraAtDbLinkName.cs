@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
                 yield return name;
                 // Belongs to the method body, not the loop; it runs once, after all of Left's
                 // names.
-                yield return Right.GetName(NameFormat.Compatible);
+                yield return Right.GetName(NameFormat.Simple);
         }
         
         
@@ -48,12 +48,12 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         public override string GetName(NameFormat format)
         {
-            if ((format & NameFormat.Compatible) == 0) {
+            if ((format & NameFormat.Simple) == 0) {
                 // Source without Compatible is promoted to Source|Compatible just for the Right
                 // part.
-                return this.Right.GetName((format & NameFormat.Source) != 0 ? format | NameFormat.Compatible : format);
+                return this.Right.GetName((format & NameFormat.Qualified) != 0 ? format | NameFormat.Simple : format);
             }
-            if ((format & NameFormat.Source) != 0)
+            if ((format & NameFormat.Qualified) != 0)
                 return this.Left.GetName(format) + this.At.Text + this.Right.GetName(format);
             return this.Right.GetName(format);
         }

@@ -37,17 +37,17 @@ namespace Miberia.Ora.Sql.Ast
       {
         foreach (string s in DbLinkName.Left.Names)
           yield return s;
-        yield return DbLinkName.Right.GetName(NameFormat.Text);
+        yield return DbLinkName.Right.GetName(NameFormat.Simple);
       }
     }
     public override string GetName(NameFormat format)
     {
       // Without the Format flag, only Right is returned. If UseQuotes is set, Format is added
       // before calling Right.
-      if ((format & NameFormat.Format) == 0)
-        return DbLinkName.Right.GetName((format & NameFormat.UseQuotes)!=0 ? format|NameFormat.Format : format);
+      if ((format & NameFormat.Simple) == 0)
+        return DbLinkName.Right.GetName((format & NameFormat.Qualified)!=0 ? format|NameFormat.Simple : format);
       else
-      if ((format & NameFormat.UseQuotes)!=0)
+      if ((format & NameFormat.Qualified)!=0)
       {
         // Only when both Format and UseQuotes are set are the three parts joined, as Left + At
         // text + Right, with no added spaces.

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
         /// type, so every SortNoSort member must have a matching Keyword value.
         /// </summary>
         internal OraSortOrNoSortKeyword(SortNoSort kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
 
@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
         /// keyword it is.
         /// </summary>
         internal OraSortOrNoSortKeyword(string text, SortNoSort kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
 
@@ -131,12 +131,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraSpatialTypesKeyword(SpatialTypes kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraSpatialTypesKeyword(string text, SpatialTypes kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -205,12 +205,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraSqlPercentKeyword(FoundIsOpenNotFound kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraSqlPercentKeyword(string text, FoundIsOpenNotFound kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -272,12 +272,12 @@ namespace Miberia.Ora.Sql.Ast
         private const long uniqueKey = 639276723781025833L;
         
         internal OraStrictLaxKeyword(StrictLaxKeyword kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraStrictLaxKeyword(string text, StrictLaxKeyword kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -348,12 +348,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraTableScopeKeyword(TableScopeKeyword kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraTableScopeKeyword(string text, TableScopeKeyword kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -418,12 +418,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraTdoStructKeyword(TdoStruct kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraTdoStructKeyword(string text, TdoStruct kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -487,12 +487,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraTimezoneAbbrRegionKeyword(TimezoneAbbrOrRegion kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraTimezoneAbbrRegionKeyword(string text, TimezoneAbbrOrRegion kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -556,12 +556,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraToTimestampKeyword(ToTimestamp kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraToTimestampKeyword(string text, ToTimestamp kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -624,12 +624,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraTrimSpecKeyword(TrimSpec kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraTrimSpecKeyword(string text, TrimSpec kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -696,12 +696,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The base takes the OraTypeAlias value directly, so no Keyword cast is needed here.
         /// </summary>
         internal OraTypeAliasKeyword(OraTypeAlias kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
         
         internal OraTypeAliasKeyword(string text, OraTypeAlias kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
         
@@ -770,12 +770,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraUniqueBitmapMultivalueKeyword(UnirqueOrBitmapOrMultivalue kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraUniqueBitmapMultivalueKeyword(string text, UnirqueOrBitmapOrMultivalue kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -838,12 +838,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraUnitKindKeyword(UnitKind kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraUnitKindKeyword(string text, UnitKind kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -907,12 +907,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraUpdatedAllKeyword(UpdatedAll kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraUpdatedAllKeyword(string text, UpdatedAll kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -975,12 +975,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraUsableUnusableKeyword(UsableUnusable kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraUsableUnusableKeyword(string text, UsableUnusable kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         
@@ -1042,12 +1042,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         internal OraValidateNoValidateKeyword(ValidateNoValidate kind, ref EmitMetadata md)
-            : base((Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base((Keyword) kind, ref md)
         {
         }
         
         internal OraValidateNoValidateKeyword(string text, ValidateNoValidate kind, ref AtomMetadata md)
-            : base(text, (Miberia.AnsiSql.AST.Keyword) kind, ref md)
+            : base(text, (Keyword) kind, ref md)
         {
         }
         

@@ -104,7 +104,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Ranked as a primary expression, so it never gets wrapped in parentheses when placed
         /// inside another expression.
         /// </summary>
-        protected override Precedence Precedence { get { return Precedence.PrimaryExpression; } }
+        protected override Precedence Precedence { get { return Precedence.Primary; } }
         
         [ExcludeFromCodeCoverage]
         protected override int AstType 

@@ -268,10 +268,10 @@ namespace Miberia.Ora.Sql.Ast
                     var node = (OraEmit.Instance).AvWindowClause(
                         this.hierarchyRef.GetValue(),
                         this.boundaryBuilder != null ? this.boundary = this.boundaryBuilder.Build() : this.boundary,
-                        this.withInNode.Builder?.Build() ?? this.withInNode.Value
+                        this.withInNode.Builder?.Build() ?? this.withInNode.Value,
+                        // Comments collected on the builder are kept on the new node.
+                        Comments
                     );
-                    // Comments collected on the builder are kept on the new node.
-                    node.Comments.AddRange(Comments);
                     return node;
                 } catch (ArgumentNullException missingFieldEx) {
                     // Rewraps the null-argument failure so the error names the missing member of

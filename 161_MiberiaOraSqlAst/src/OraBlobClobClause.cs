@@ -111,7 +111,6 @@ namespace Miberia.Ora.Sql.Ast
 				ctx.Apply(BlobOrClob));
 		}
 
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private class NodeFactory : Factory<OraBlobClobClause, Builder>
 		{
 			protected override OraBlobClobClause CreateErrorNode(ref LocationInfo location)
@@ -131,7 +130,6 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[GeneratedCode("Miberia.Common.AST.Generator", "1.0.0.0")]
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		[System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
 		internal class Serializer
 			: Compound.CompoundSerializer<OraBlobClobClause>
@@ -151,7 +149,6 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[GeneratedCode("Miberia.Common.AST.Generator", "1.0.0.0")]
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		public class Builder
 			: CompoundBuilder<OraBlobClobClause>
 		{

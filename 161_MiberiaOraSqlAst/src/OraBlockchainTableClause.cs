@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -3,17 +3,10 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 #if SNOWFLAKE_FILTERED_NAMESPACES // defined in Snowflake/Common/AssemblyInfo.cs
 using SnowFlake.Common;
-using SnowFlake.Common.AST;
-using Miberia.SnowConvert.Ast.Visitors;
-using Miberia.SnowConvert.Converters.Common;
 #else
 using Zenletia.Common.AST;
-using Zenletia.Common.Converters;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Visitors;
-using Miberia.Assessment.AssessmentMode.Ast;
-using Miberia.Assessment.AssessmentMode.Ast.Visitors;
 #endif
 
 namespace Miberia.Ora.Sql.Ast

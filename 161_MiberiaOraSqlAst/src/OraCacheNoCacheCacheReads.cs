@@ -3,8 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast.Core;
-using Miberia.AnsiSql.Formatter;
 using System;
 using System.Collections.Immutable;
 
@@ -52,6 +50,12 @@ namespace Miberia.Ora.Sql.Ast
     /// The int parameter only separates this overload from the others and is ignored. The
     /// serializer calls it with 0, and no member check runs here.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal OraCacheNoCacheCacheReads(Choice<OraCacheReads, OraCacheNoCacheKeyword> cacheReadsOrCacheNoCache, Option<OraLoggingClause> loggingClause) : this(MemberValidation(cacheReadsOrCacheNoCache) ? cacheReadsOrCacheNoCache : default, loggingClause, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal OraCacheNoCacheCacheReads(Choice<OraCacheReads, OraCacheNoCacheKeyword> cacheReadsOrCacheNoCache, Option<OraLoggingClause> loggingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cacheReadsOrCacheNoCache) ? cacheReadsOrCacheNoCache : default, loggingClause) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected OraCacheNoCacheCacheReads(Choice<OraCacheReads, OraCacheNoCacheKeyword> cacheReadsOrCacheNoCache, Option<OraLoggingClause> loggingClause, int __filler)
         : base(0)
@@ -145,7 +149,7 @@ namespace Miberia.Ora.Sql.Ast
       ICopyTrackerTokenSource trackerTokenSource = null)
     {
       var newNode = OraEmit.Instance.CreateCacheNoCacheCacheReads(
-        cacheReadsOrCacheNoCache.Kind == Choice.None ? this.CacheReadsOrCacheNoCache : cacheReadsOrCacheNoCache,
+        cacheReadsOrCacheNoCache.Kind == ChoiceKind.None ? this.CacheReadsOrCacheNoCache : cacheReadsOrCacheNoCache,
         loggingClause.HasValue ? loggingClause.Value : this.LoggingClause
         );
       // Records the new node as a copy of this one, so trackers can link the two.

@@ -2,7 +2,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Messages; 
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -3,8 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast.Core;
-using Miberia.AnsiSql.Formatter;
 using System;
 using System.Collections.Immutable;
 

@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast
 #pragma warning disable
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Exceptions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -14,6 +13,7 @@ namespace Miberia.Ora.Sql.Ast
     using System.Linq;
     using System.Runtime.CompilerServices;
     using Miberia.Ora.Sql.Ast;
+    using Zenletia.Common;
 
     /// <summary>
     /// Represents a <see cref="OraCastFunction"/>.

@@ -35,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
 		
 		#pragma warning disable 169,1591
 		[ExcludeFromCodeCoverage]
+		internal OraCellReferenceOptions(Option<OraIgnoreKeepKeyword> ignoreKeep, Option<OraKeyword> nav, Option<OraCellUniqueOption> cellUniqueOption) : this(MemberValidation() ? ignoreKeep : default, nav, cellUniqueOption, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraCellReferenceOptions(Option<OraIgnoreKeepKeyword> ignoreKeep, Option<OraKeyword> nav, Option<OraCellUniqueOption> cellUniqueOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? ignoreKeep : default, nav, cellUniqueOption) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraCellReferenceOptions(Option<OraIgnoreKeepKeyword> ignoreKeep, Option<OraKeyword> nav, Option<OraCellUniqueOption> cellUniqueOption, int __filler)
 			: base(0)
 		{
@@ -125,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraCellReferenceOptions Copy(Option<OraIgnoreKeepKeyword>? ignoreKeep = null, bool? nav = null, Option<OraCellUniqueOption>? cellUniqueOption = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var r_ = OraEmit.Instance.CreateCellReferenceOptions(ignoreKeep.HasValue ? ignoreKeep.Value : this.IgnoreKeep, nav.HasValue ? (nav.Value ? Zenletia.Common.AST.Option.New<OraKeyword>(Keyword.Nav) : Zenletia.Common.AST.Option.Empty) : this.Nav, cellUniqueOption.HasValue ? cellUniqueOption.Value : this.CellUniqueOption);
+			var r_ = OraEmit.Instance.CreateCellReferenceOptions(ignoreKeep.HasValue ? ignoreKeep.Value : this.IgnoreKeep, nav.HasValue ? (nav.Value ? Zenletia.Common.AST.Option.New<OraKeyword>((OraKeyword)Keyword.Nav) : Zenletia.Common.AST.Option.Empty) : this.Nav, cellUniqueOption.HasValue ? cellUniqueOption.Value : this.CellUniqueOption);
 			TrackCopy(r_, trackerTokenSource);
 			return r_;
 		}

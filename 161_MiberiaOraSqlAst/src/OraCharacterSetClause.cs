@@ -122,7 +122,6 @@ namespace Miberia.Ora.Sql.Ast
 				ctx.Apply(Characterset), ctx.Apply(Equal), ctx.Apply(CharacterSetClause));
 		}
 
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private class NodeFactory : Factory<OraCharacterSetClause, Builder>
 		{
 			protected override OraCharacterSetClause CreateErrorNode(ref LocationInfo location)
@@ -142,7 +141,6 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[GeneratedCode("Miberia.Common.AST.Generator", "1.0.0.0")]
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		[System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
 		internal class Serializer
 			: Compound.CompoundSerializer<OraCharacterSetClause>
@@ -164,7 +162,6 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[GeneratedCode("Miberia.Common.AST.Generator", "1.0.0.0")]
-		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		public class Builder
 			: CompoundBuilder<OraCharacterSetClause>
 		{

@@ -6,15 +6,10 @@ namespace Miberia.Ora.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Encodings;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.Ora.Sql.Emit;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Emit;
-    using Zenletia.Common.EncodedText;
     using Miberia.Assessment.AssessmentMode;
-    using SelveDor.Emit;
     
     /// <summary>
     /// Represents the node declared as 'OraClusterIndexClause'.
@@ -242,7 +237,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
         /// <exclude/>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <exclude />
         [ExcludeFromCodeCoverage]
@@ -295,7 +289,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
         /// <exclude/>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723779872873L;
     }
 }

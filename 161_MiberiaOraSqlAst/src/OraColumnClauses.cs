@@ -11,7 +11,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     ///
     /// ASTGEN-Ignore-Line //INFO: Use to extend the capacity of alter column type
-    public abstract class OraColumnClauses : SqlAlterTableAction, IOraAst
+    public abstract partial class OraColumnClauses : SqlAlterTableAction, IOraAst
     {
         /// <summary>
         /// Name of this node kind; derived nodes hide it with their own NodeName.

@@ -9,7 +9,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Abstract base for every entry that can appear in a column-clause action sequence; it adds no
 	/// members.
 	/// </summary>
-	public abstract class OraColumnClausesActionSequenceItem : OraCompound
+	public abstract partial class OraColumnClausesActionSequenceItem : OraCompound
 	{
 		public const string NodeName = @"ColumnClausesActionSequenceItem";
 

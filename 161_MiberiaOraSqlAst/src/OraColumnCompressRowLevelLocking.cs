@@ -92,6 +92,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraColumnCompressRowLevelLocking(Option<SqlKeyword> No, SqlKeyword Row, SqlKeyword Level, OraKeyword Locking) : this(No, Row, Level, Locking, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraColumnCompressRowLevelLocking(Option<SqlKeyword> No, SqlKeyword Row, SqlKeyword Level, OraKeyword Locking, ref LocationInfo locationInfo) : this(ref locationInfo, No, Row, Level, Locking) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraColumnCompressRowLevelLocking( Option<SqlKeyword> No, SqlKeyword Row, SqlKeyword Level, OraKeyword Locking, int __filler ) : base(0)
 		{
 			this.No = No;
@@ -158,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast
 			, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null )
 		{
 			var copy = OraEmit.Instance.CreateColumnCompressRowLevelLocking(
-				no != null ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No : (Option<SqlKeyword>)Option.Empty : No, 
+				no != null ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : (Option<SqlKeyword>)Option.Empty : No, 
 				Row, 
 				Level, 
 				Locking

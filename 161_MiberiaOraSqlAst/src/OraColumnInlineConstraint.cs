@@ -68,20 +68,20 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal OraColumnInlineConstraint(SqlColumnConstraint? columnConstraint, Option<OraConstraintState> state, ref LocationInfo? locationInfo)
+        internal OraColumnInlineConstraint(SqlColumnConstraint? columnConstraint, Option<OraConstraintState> state, ref LocationInfo locationInfo)
             : this(ref locationInfo, MemberValidation(columnConstraint) ? columnConstraint : null, state)
         {
         }
 
         [ExcludeFromCodeCoverage]
-        protected OraColumnInlineConstraint(ref LocationInfo? locationInfo, SqlColumnConstraint? columnConstraint, Option<OraConstraintState> state)
+        protected OraColumnInlineConstraint(ref LocationInfo locationInfo, SqlColumnConstraint? columnConstraint, Option<OraConstraintState> state)
             : base(ref locationInfo, false)
         {
             this.ColumnConstraint = columnConstraint;
             this.State = state;
         }
         [ExcludeFromCodeCoverage]
-        protected OraColumnInlineConstraint(ref LocationInfo? locationInfo, bool isError)
+        protected OraColumnInlineConstraint(ref LocationInfo locationInfo, bool isError)
             : base(ref locationInfo, isError)
         {
         }
@@ -151,7 +151,7 @@ namespace Miberia.Ora.Sql.Ast
         class NodeFactory
             : Factory<OraColumnInlineConstraint, OraColumnInlineConstraint.Builder>
         {
-            protected override OraColumnInlineConstraint CreateErrorNode(ref LocationInfo? location)
+            protected override OraColumnInlineConstraint CreateErrorNode(ref LocationInfo location)
                 => new OraColumnInlineConstraint(ref location);
 
             protected override OraColumnInlineConstraint CreateErrorNode(Sequence<PlainAtom> text)
@@ -168,7 +168,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Type key for serialization. It must stay unique and stable, or stored trees cannot be
         /// read.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778333138;
 
         [ExcludeFromCodeCoverage]

@@ -7,7 +7,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Abstract base for inline REF constraints on a column. It is both a column-definition option
 	/// and an option whose order matters, and it adds no members of its own.
 	/// </summary>
-	public abstract class OraColumnInlineRefConstraint : OraCompound, Miberia.AnsiSql.AST.ISqlColumnDefinitionOption, Miberia.AnsiSql.AST.ISqlOrderSensitiveOption
+	public abstract partial class OraColumnInlineRefConstraint : OraCompound, Miberia.AnsiSql.AST.ISqlColumnDefinitionOption, Miberia.AnsiSql.AST.ISqlOrderSensitiveOption
 	{
 		public const string NodeName = "ColumnInlineRefConstraint";
 		

@@ -106,7 +106,6 @@ namespace Miberia.Ora.Sql.Ast
         public static Factory<OraColumnNameUsingItem, Builder> Factory
             => factory ?? (factory = new NodeFactory());
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;			
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -161,13 +160,11 @@ namespace Miberia.Ora.Sql.Ast
 				
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public const string NodeName = "ColumnNameUsingItem";
 
         /// <summary>
         /// Stable type key for serialization; it must stay unique among exported serializers.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778783419L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

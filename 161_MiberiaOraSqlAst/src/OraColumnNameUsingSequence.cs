@@ -94,7 +94,6 @@ namespace Miberia.Ora.Sql.Ast
         public static Factory<OraColumnNameUsingSequence, Builder> Factory
             => factory ?? (factory = new NodeFactory());
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;			
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -147,10 +146,8 @@ namespace Miberia.Ora.Sql.Ast
 				
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public const string NodeName = "ColumnNameUsingSequence";
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778785531L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Example: Copy(no: false) on a node with NO and LOG gives a node with only LOG,
             // keeping the same ColumnName.
-            var n = OraEmit.Instance.CreateColumnNoLog( columnName ?? this.ColumnName, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No : Option.Empty : this.No, log.HasValue ? log.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Log : Option.Empty : this.Log );
+            var n = OraEmit.Instance.CreateColumnNoLog( columnName ?? this.ColumnName, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : Option.Empty : this.No, log.HasValue ? log.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Log : Option.Empty : this.Log );
             TrackCopy(n, trackerTokenSource);
             return n;
         }
@@ -237,7 +237,7 @@ namespace Miberia.Ora.Sql.Ast
             public void SetColumnNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName { columnName.SetBuilder(builder, this); }
             public MemberProxy<SqlName> GetColumnNameSlot()
             {
-                return CreateMemberProxy(this, member: static builder => ref builder.columnName);
+                return CreateMemberProxy(this, static builder => ref builder.columnName);
             }
             public bool? No { get { return no; } set { no = value; SetModified(); } }
 

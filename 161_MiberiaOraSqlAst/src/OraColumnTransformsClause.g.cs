@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Visitor;
 using System;
 using System.ComponentModel.Composition;
@@ -192,10 +191,8 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778513326L;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         // Builder class
 

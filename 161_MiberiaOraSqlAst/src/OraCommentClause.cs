@@ -10,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// COMMENT clause holding the keyword and a literal. The attributes mark it as a grammar
 	/// element that is added to the statement and place it in the Statement category.
 	/// </summary>
-	[GrammarElement( parserName: "COMMENT", addToStatement: true )]
+	[GrammarElement( "COMMENT", true )]
 	[Category( "Statement", true )]
 	public class OraCommentClause : OraCompound
 	{

@@ -1,12 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Antlr;
-using Zenletia.Common.Converter;
-using Zenletia.Common.Listener;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Contracts;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System;

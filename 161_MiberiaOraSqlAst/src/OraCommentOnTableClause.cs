@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;

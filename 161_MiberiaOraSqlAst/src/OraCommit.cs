@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast{

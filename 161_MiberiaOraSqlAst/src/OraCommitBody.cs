@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 namespace Miberia.Ora.Sql.Ast{
 #pragma warning disable 661, 660, 1591
@@ -35,6 +34,12 @@ public class OraCommitBody : OraCompound
 
 	///<param name="clause" type="Zenletia.Common.AST.Choice&lt;OraCommitCommentWriteClause, OraCommitForceClause&gt;"></param>
 	///<param name="__filler" type="int">a filler to differentiate the overloads</param>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraCommitBody(Zenletia.Common.AST.Choice<OraCommitCommentWriteClause, OraCommitForceClause> clause) : this(MemberValidation(clause) ? clause : default, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraCommitBody(Zenletia.Common.AST.Choice<OraCommitCommentWriteClause, OraCommitForceClause> clause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(clause) ? clause : default) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraCommitBody(Zenletia.Common.AST.Choice<OraCommitCommentWriteClause, OraCommitForceClause> clause, int __filler)
 			: base(0)

@@ -40,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraCommitCommentWriteClause(Option<OraCommentClause> comment, Option<OraWriteClause> write) : this(MemberValidation() ? comment : default, write, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraCommitCommentWriteClause(Option<OraCommentClause> comment, Option<OraWriteClause> write, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? comment : default, write) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraCommitCommentWriteClause(Option<OraCommentClause> comment, Option<OraWriteClause> write, int __filler)
             : base(0)
         {

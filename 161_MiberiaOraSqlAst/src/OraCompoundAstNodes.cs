@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Misc;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using SnowFlake.Common.Assessment.Common;
 using SnowFlake.Common.Script.Ast;
 using System;
 using System.Collections.Immutable;

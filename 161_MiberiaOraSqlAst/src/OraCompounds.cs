@@ -7,7 +7,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Miberia.AnsiSql.AST.Operators;
 
     public class OraIndividualHashPartitions : OraCompound
     {
@@ -90,7 +89,7 @@ return Items.Fill(ref slot);
 case 2:
 return slot.Fill(Rpar);
 default:
-throw EX.ArgumentOutOfBounds();
+throw new System.ArgumentException("Index out of bounds");
 }
 }
 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -339,7 +338,7 @@ return Items.Fill(ref slot);
 case 3:
 return slot.Fill(Rpar);
 default:
-throw EX.ArgumentOutOfBounds();
+throw new System.ArgumentException("Index out of bounds");
 }
 }
 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -5,13 +5,9 @@ namespace Miberia.Ora.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Encodings;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.Ora.Sql.Emit;
-    using Zenletia.Common.EncodedText;
     using Miberia.Assessment.AssessmentMode;
-    using SelveDor.Emit;
     
     /// <summary>
     /// Represents the node declared as 'OraCompressAdvanced'.
@@ -201,7 +197,6 @@ namespace Miberia.Ora.Sql.Ast
             return OraEmit.Instance.CreateCompressAdvanced(ctx.Apply<OraKeyword>(this.Compress), ctx.Apply<OraKeyword>(this.Advanced), ctx.Apply<OraHighOrLowKeyword>(this.HighOrLow));
         }
         /// <exclude/>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <exclude />
         [ExcludeFromCodeCoverage]
@@ -253,7 +248,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
         /// <exclude/>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723779875972L;
     }
 }

@@ -5,12 +5,9 @@ namespace Miberia.Ora.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Encodings;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.Ora.Sql.Emit;
     using Miberia.Assessment.AssessmentMode;
-    using SelveDor.Emit;
     
     /// <content>
     /// This part of <see cref="T:Miberia.Ora.Sql.Ast.OraCompressAdvanced"/> contains the definition of its inner class <see cref="T:Miberia.Ora.Sql.Ast.OraCompressAdvanced.Builder"/>.

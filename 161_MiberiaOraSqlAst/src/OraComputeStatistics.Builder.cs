@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Messages; 
 
 namespace Miberia.Ora.Sql.Ast
 {

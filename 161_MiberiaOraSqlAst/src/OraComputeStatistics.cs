@@ -126,7 +126,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             OraComputeStatistics result = OraEmit.Instance.CreateComputeStatistics(
                 this.Compute, 
-                system == null ? this.System : (system.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.SYSTEM : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty), 
+                system == null ? this.System : (system.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.System : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty), 
                 this.Statistics, 
                 forClause == null ? this.ForClause : forClause.Value);
             this.TrackCopy(result, trackerTokenSource);

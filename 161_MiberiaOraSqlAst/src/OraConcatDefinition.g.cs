@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Properties;
 using Zenletia.Common.Visitor;
 using System;
 using System.ComponentModel.Composition;
@@ -184,10 +183,8 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778514708L;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         // Builder class
 

@@ -43,6 +43,12 @@ namespace Miberia.Ora.Sql.Ast
         /// path skips member validation and is what the serializer uses.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraConditionClause(Choice<OraTrackingStatisticsClause, OraOnPlSqlFunctionName> conditionClauseChoice) : this(MemberValidation(conditionClauseChoice) ? conditionClauseChoice : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraConditionClause(Choice<OraTrackingStatisticsClause, OraOnPlSqlFunctionName> conditionClauseChoice, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(conditionClauseChoice) ? conditionClauseChoice : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraConditionClause(
                 Choice<OraTrackingStatisticsClause, OraOnPlSqlFunctionName> conditionClauseChoice, int __filler) : base(0)
         {

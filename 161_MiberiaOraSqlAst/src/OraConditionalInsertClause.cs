@@ -61,6 +61,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OraConditionalInsertClause(Option<OraFirstAllKeyword> keyword, Sequence<OraConditionalInsertItem> conditionalItem, Option<OraConditionalInsertElse> @else, Option<SqlSubQuery> subQuery) : this(keyword, conditionalItem, @else, subQuery, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraConditionalInsertClause(Option<OraFirstAllKeyword> keyword, Sequence<OraConditionalInsertItem> conditionalItem, Option<OraConditionalInsertElse> @else, Option<SqlSubQuery> subQuery, ref LocationInfo locationInfo) : this(ref locationInfo, keyword, conditionalItem, @else, subQuery) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraConditionalInsertClause(Option<OraFirstAllKeyword> keyword, Sequence<OraConditionalInsertItem> conditionalItem, Option<OraConditionalInsertElse> @else, Option<SqlSubQuery> subQuery, int __filler) : base(0)
 		{
 			Keyword = keyword;

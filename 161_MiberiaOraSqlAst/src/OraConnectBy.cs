@@ -11,7 +11,7 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 namespace Miberia.Ora.Sql.Ast
 {
   [Category("Query", true, false)]
-  [GrammarElementAttribute("CONNECT BY",isStarting:true)]
+  [GrammarElementAttribute("CONNECT BY",true)]
   public class OraConnectBy : SqlConnectBy
   {
     [After("By")]

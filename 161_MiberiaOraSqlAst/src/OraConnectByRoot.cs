@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     protected override Precedence Precedence {
       get {
-        return Precedence.STRONGEST;
+        return Precedence.Atomic;
       }
     }
 

@@ -9,7 +9,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// <summary>
 	/// This class represents the parent of a family of nodes.Is not intended to be instantiated.
 	/// </summary>
-	public abstract class OraConstraint : OraCompound
+	public abstract partial class OraConstraint : OraCompound
 	{
 
 		/// <summary>To track the consistency of public members (ErrorNodes are unchecked)</summary>

@@ -10,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Abstract base for constraint clauses used as ALTER TABLE actions, tied to the Oracle
 	/// language services.
 	/// </summary>
-	public abstract class OraConstraintClauses : SqlAlterTableAction, IOraAst, IAst, IVisitable<IAst>, ILocatable
+	public abstract partial class OraConstraintClauses : SqlAlterTableAction, IOraAst, IAst, IVisitable<IAst>, ILocatable
 	{
 		public const string NodeName = @"ConstraintClauses";
 

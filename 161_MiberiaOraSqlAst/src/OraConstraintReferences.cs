@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -50,7 +49,7 @@ namespace Miberia.Ora.Sql.Ast
 			OraReferencesClause referencesClause,
 			Option<OraConstraintState> constraintState,
 			int __filler)
-			: base(default)
+			: base(0)
 		{
 			// This overload skips MemberValidation, so a null ReferencesClause is accepted here;
 			// the deserializer relies on it to rebuild nodes as written.
@@ -186,7 +185,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<OraConstraintReferences, Builder> Factory => factory ?? (factory = new NodeFactory());

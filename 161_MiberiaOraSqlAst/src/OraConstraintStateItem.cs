@@ -2,17 +2,15 @@ namespace Miberia.Ora.Sql.Ast
 {
   using System.Diagnostics.CodeAnalysis;
   using System.ComponentModel.Composition;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.AST;
   using Zenletia.Common.Serialization;
-  using Zenletia.Common.Parsing;
   using Zenletia.Common.Tools;
   
   /// <summary>
   /// Common base for the items of a constraint state list; it has no children of its own, so each
   /// derived item supplies its own slots, type and serializer.
   /// </summary>
-  public abstract class OraConstraintStateItem : OraCompound
+  public abstract partial class OraConstraintStateItem : OraCompound
   {
     #region Constructors
     

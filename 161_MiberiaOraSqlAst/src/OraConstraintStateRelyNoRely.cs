@@ -206,7 +206,7 @@ public class OraConstraintStateRelyNoRely : OraConstraintStateItem
         {
             if (origin != null)
             {
-                this.relyNorelyKeyword = origin.RelyNorelyKeyword.Kind;
+                this.relyNorelyKeyword = (RelyNorelyKeyword)origin.RelyNorelyKeyword.Kind;
             }
         }
 

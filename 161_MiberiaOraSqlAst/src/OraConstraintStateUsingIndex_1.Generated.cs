@@ -10,7 +10,6 @@ using System.Linq.Expressions;
 
 namespace Miberia.Ora.Sql.Ast
 {
-using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMemberAttribute;
 
 	/// <summary>
 	/// Syntax-tree node holding exactly one index clause child, and it is never null on a node
@@ -142,7 +141,6 @@ using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMe
 		/// Identifies this node type in serialized data; changing it leaves earlier serialized
 		/// trees unreadable by this serializer.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723778348107L;
 		static OraConstraintStateUsingIndex.NodeFactory factory;
 

@@ -10,7 +10,6 @@ using System.Linq.Expressions;
 
 namespace Miberia.Ora.Sql.Ast
 {
-using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMemberAttribute;
 
 	/// <summary>
 	/// Syntax-tree node holding the validate or no-validate keyword as its single child.
@@ -129,7 +128,6 @@ using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMe
 		/// <summary>
 		/// Serialization key for this node type; it must stay stable for stored trees to load.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723778349215L;
 		static OraConstraintStateValidateNoValidate.NodeFactory factory;
 

@@ -27,6 +27,14 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OraConstraintsOptions(Choice<	OraColumnOutOfLineConstraint,
+				OraIdentWithColumnConstraintSeq> constraints) : this(MemberValidation(constraints) ? constraints : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraConstraintsOptions(Choice<	OraColumnOutOfLineConstraint,
+				OraIdentWithColumnConstraintSeq> constraints, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraints) ? constraints : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraConstraintsOptions(Choice<	OraColumnOutOfLineConstraint,
 				OraIdentWithColumnConstraintSeq> constraints, int __filler) : base(0)
 		{

@@ -52,6 +52,12 @@ namespace Miberia.Ora.Sql.Ast {
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OraConstructorSpec(Option<SqlKeyword> final, Option<SqlKeyword> instantiable, SqlKeyword constructor, SqlKeyword function, SqlDataType dataType, Option<OraConstructorSpecOutDefinition> outDefinition, SqlKeyword @return, OraKeyword self, SqlKeyword aas, SqlKeyword result, Option<OraIsAsKeyword> isAs, Option<OraPlProceduralSourceBody> body) : this(MemberValidation(constructor, function, dataType, @return, self, aas, result) ? final : default, instantiable, constructor, function, dataType, outDefinition, @return, self, aas, result, isAs, body, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraConstructorSpec(Option<SqlKeyword> final, Option<SqlKeyword> instantiable, SqlKeyword constructor, SqlKeyword function, SqlDataType dataType, Option<OraConstructorSpecOutDefinition> outDefinition, SqlKeyword @return, OraKeyword self, SqlKeyword aas, SqlKeyword result, Option<OraIsAsKeyword> isAs, Option<OraPlProceduralSourceBody> body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constructor, function, dataType, @return, self, aas, result) ? final : default, instantiable, constructor, function, dataType, outDefinition, @return, self, aas, result, isAs, body) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraConstructorSpec(Option<SqlKeyword> final, Option<SqlKeyword> instantiable, SqlKeyword constructor, SqlKeyword function, SqlDataType dataType, Option<OraConstructorSpecOutDefinition> outDefinition, SqlKeyword @return, OraKeyword self, SqlKeyword aas, SqlKeyword result, Option<OraIsAsKeyword> isAs, Option<OraPlProceduralSourceBody> body, int __filler) :
 			base(0)
 		{
@@ -377,8 +383,8 @@ namespace Miberia.Ora.Sql.Ast {
 			// A null flag keeps this node's keyword; true emits the standard keyword, and false
 			// clears it, so Copy(final: false) drops FINAL while Copy() keeps it.
 			var res = OraEmit.Instance.CreateConstructorSpec(
-				final: final.HasValue ? (final.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Final : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Final, 
-				instantiable: instantiable.HasValue ? (instantiable.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Instantiable : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Instantiable, 
+				final: final.HasValue ? (final.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Final : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Final, 
+				instantiable: instantiable.HasValue ? (instantiable.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Instantiable : (Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : this.Instantiable, 
 				constructor: Constructor, 
 				function: Function, 
 				dataType: dataType ?? DataType, 

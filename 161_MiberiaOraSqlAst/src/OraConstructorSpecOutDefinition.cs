@@ -164,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast
 			// a fresh keyword or comma, false empties it. Lpar and Rpar are always reused as they
 			// are. For dataType, null keeps DataType, while a value that is itself an empty Option
 			// clears it.
-			OraConstructorSpecOutDefinition result = OraEmit.Instance.CreateConstructorSpecOutDefinition(Lpar, self.HasValue ? (self.Value ? ((Option<OraKeyword>)(OraKeyword)Keyword.Self) : Option.Empty) : Self, @in.HasValue ? (@in.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.In) : Option.Empty) : In, @out.HasValue ? (@out.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Out) : Option.Empty) : Out, dataType.HasValue ? dataType.Value : DataType, comma.HasValue ? (comma.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.CommaPunctuator) : Option.Empty) : Comma, parameterList ?? ParameterList, Rpar);
+			OraConstructorSpecOutDefinition result = OraEmit.Instance.CreateConstructorSpecOutDefinition(Lpar, self.HasValue ? (self.Value ? ((Option<OraKeyword>)(OraKeyword)Keyword.Self) : Option.Empty) : Self, @in.HasValue ? (@in.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.In) : Option.Empty) : In, @out.HasValue ? (@out.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Out) : Option.Empty) : Out, dataType.HasValue ? dataType.Value : DataType, comma.HasValue ? (comma.Value ? ((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma) : Option.Empty) : Comma, parameterList ?? ParameterList, Rpar);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

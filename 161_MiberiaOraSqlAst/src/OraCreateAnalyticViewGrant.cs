@@ -1,12 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Antlr;
-using Zenletia.Common.Converter;
-using Zenletia.Common.Listener;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Contracts;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System;
@@ -152,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraCreateAnalyticViewGrant Copy(bool? any = null, ICopyTrackerTokenSource trackerTokenSource = default)
         {
-            OraCreateAnalyticViewGrant copy = OraEmit.Instance.CreateCreateAnalyticViewGrant(this.Create, any.HasValue ? (any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ANY : (Option<SqlKeyword>)Option.Empty) : this.Any, this.Analytic, this.View);
+            OraCreateAnalyticViewGrant copy = OraEmit.Instance.CreateCreateAnalyticViewGrant(this.Create, any.HasValue ? (any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty) : this.Any, this.Analytic, this.View);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -131,7 +131,6 @@ namespace Miberia.Ora.Sql.Ast
         protected override int SlotCount => 5;
 
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

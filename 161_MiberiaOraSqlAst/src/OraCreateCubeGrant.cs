@@ -124,7 +124,6 @@ namespace Miberia.Ora.Sql.Ast
         protected override int SlotCount => 4;
 
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

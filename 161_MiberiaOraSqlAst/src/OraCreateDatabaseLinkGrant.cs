@@ -192,7 +192,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A null @public keeps the current Public, true puts in a new PUBLIC keyword, and
             // false gives an empty option. Create, Database and Link are reused as they are.
-            var result = OraEmit.Instance.CreateCreateDatabaseLinkGrant(Create, @public.HasValue ? @public.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Public : (Option<SqlKeyword>)Option.Empty : Public, Database, Link);
+            var result = OraEmit.Instance.CreateCreateDatabaseLinkGrant(Create, @public.HasValue ? @public.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Public : (Option<SqlKeyword>)Option.Empty : Public, Database, Link);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -177,7 +177,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A null any keeps the current Any, true puts in a new ANY keyword, and false gives an
             // empty option.
-            var result = OraEmit.Instance.CreateCreateDimensionGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Any : (Option<SqlKeyword>)Option.Empty : Any, Dimension);
+            var result = OraEmit.Instance.CreateCreateDimensionGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty : Any, Dimension);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

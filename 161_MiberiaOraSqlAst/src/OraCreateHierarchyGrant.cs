@@ -153,7 +153,7 @@ namespace Miberia.Ora.Sql.Ast
 		public OraCreateHierarchyGrant Copy(bool? @any = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			// A null any keeps this node's Any. True inserts the Any keyword, and false drops it.
-			var copy = OraEmit.Instance.CreateCreateHierarchyGrant(this.Create, @any.HasValue ? (@any.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword) @Keyword.Any : (Option<SqlKeyword>)Option.Empty) : this.Any, this.Hierarchy);
+			var copy = OraEmit.Instance.CreateCreateHierarchyGrant(this.Create, @any.HasValue ? (@any.Value ? (Option<SqlKeyword>)(SqlKeyword)@AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty) : this.Any, this.Hierarchy);
 			this.TrackCopy(copy, trackerTokenSource);
 
 			return copy;

@@ -17,8 +17,8 @@ namespace Miberia.Ora.Sql.Ast
 	/// <summary>
 	/// CREATE PACKAGE statement.
 	/// </summary>
-	[Category("DDL", isTopLevel: true)]
-	[GrammarElement("CREATE PACKAGE", isTopLevel: true)]
+	[Category("DDL", true)]
+	[GrammarElement("CREATE PACKAGE", true)]
 	public class OraCreatePackage: SqlDataDefinitionLanguage, IOraAst, IScriptTopLevelElement
 	{
 		public const string NodeName = "CreatePackage";
@@ -164,7 +164,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public override LanguageServices Services => OraLanguageServices.Instance;
 
-		public virtual ElementKind GetElementKind() => ElementKind.ProcedureLikeObject;
+		public virtual ElementKind GetElementKind() => ElementKind.CreatePackage;
 
 		/// <summary>
 		/// Returns null when the node has no start, as in the error node built from a location or

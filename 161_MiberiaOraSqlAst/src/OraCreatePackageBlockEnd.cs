@@ -1,7 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using NullReplacer = Zenletia.Common.Tools.IReplacer<Zenletia.Common.Nil>;
-using BoolReplacer = Zenletia.Common.Tools.IReplacer<bool>;
 using TypeDefinition = Zenletia.Common.Nil;
 using BooleanTypeDefinition = Zenletia.Common.Nil;
 using IntegerTypeDefinition = Zenletia.Common.Nil;
@@ -57,6 +55,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Constructor used on deserialization; the int only tells it apart from the location
         /// overload and is not stored.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraCreatePackageBlockEnd(Option<OraPlInitializeSection> initializeSection, Miberia.AnsiSql.AST.SqlKeyword end_, Option<Miberia.AnsiSql.AST.SqlName> packageName) : this(MemberValidation(end_) ? initializeSection : default, end_, packageName, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraCreatePackageBlockEnd(Option<OraPlInitializeSection> initializeSection, Miberia.AnsiSql.AST.SqlKeyword end_, Option<Miberia.AnsiSql.AST.SqlName> packageName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(end_) ? initializeSection : default, end_, packageName) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraCreatePackageBlockEnd(
                 Option<OraPlInitializeSection> initializeSection,

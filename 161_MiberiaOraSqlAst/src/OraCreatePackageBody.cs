@@ -339,6 +339,6 @@ namespace Miberia.Ora.Sql.Ast
         /// This is the category label reported for this code unit.
         /// </summary>
         public override string CodeUnitCategory => "PACKAGE BODY";
-        public override ElementKind GetElementKind() => ElementKind.PackageBody;
+        public override ElementKind GetElementKind() => ElementKind.CreatePackageBody;
     }
 }

@@ -1,7 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tools;
-using Zenletia.Common.AST.Visitors;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -266,7 +263,7 @@ public class Builder : CompoundBuilder<OraCreatePackageBodyStart>
 		{ orReplace.SetValue(value, this); }
     }
 
-    public TBuilder GetOrReplaceBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlOrReplace where TBuilder : BuilderBase, IAstBuilder<TNode>
+    public TBuilder GetOrReplaceBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlOrReplace where TBuilder : BaseBuilder, IAstBuilder<TNode>
     {
 		return GetBuilder(factory, ref orReplace);
     }
@@ -305,7 +302,7 @@ public class Builder : CompoundBuilder<OraCreatePackageBodyStart>
 		{ ifNotExists.SetValue(value, this); }
     }
 
-    public TBuilder GetIfNotExistsBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlIfNotExists where TBuilder : BuilderBase, IAstBuilder<TNode>
+    public TBuilder GetIfNotExistsBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlIfNotExists where TBuilder : BaseBuilder, IAstBuilder<TNode>
     {
 		return GetBuilder(factory, ref ifNotExists);
     }
@@ -331,7 +328,7 @@ public class Builder : CompoundBuilder<OraCreatePackageBodyStart>
 		{ name.SetValue(value??throw new ArgumentNullException("value","Name value can't be null."), this); }
     }
 
-    public TBuilder GetNameBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlName where TBuilder : BuilderBase, IAstBuilder<TNode>
+    public TBuilder GetNameBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode>
     {
 		return GetBuilder(factory, ref name);
     }
@@ -356,7 +353,7 @@ public class Builder : CompoundBuilder<OraCreatePackageBodyStart>
 		{ sharingClause.SetValue(value, this); }
     }
 
-    public TBuilder GetSharingClauseBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : OraPlSharingClause where TBuilder : BuilderBase, IAstBuilder<TNode>
+    public TBuilder GetSharingClauseBuilder<TNode,TBuilder>(IBuilderFactory<TNode,TBuilder> factory) where TNode : OraPlSharingClause where TBuilder : BaseBuilder, IAstBuilder<TNode>
     {
 		return GetBuilder(factory, ref sharingClause);
     }
@@ -377,11 +374,11 @@ public class Builder : CompoundBuilder<OraCreatePackageBodyStart>
         // the origin's values. A member's nested builder takes precedence over its stored value.
         if(Origin!=null)
         {
-            return Origin.Copy(orReplace.GetValue()!=null?Option.New<SqlOrReplace>((orReplace.Builder as IBuilder<SqlOrReplace>)?.Build()??orReplace.Value):null,
+            return Origin.Copy(orReplace.GetValue()!=null?Option.New<SqlOrReplace>((orReplace.Builder as IBuilder<SqlOrReplace>)?.Build()??orReplace.Value):(Option<SqlOrReplace>?)null,
             editionableKeyword,
-            ifNotExists.GetValue()!=null?Option.New<SqlIfNotExists>((ifNotExists.Builder as IBuilder<SqlIfNotExists>)?.Build()??ifNotExists.Value):null,
+            ifNotExists.GetValue()!=null?Option.New<SqlIfNotExists>((ifNotExists.Builder as IBuilder<SqlIfNotExists>)?.Build()??ifNotExists.Value):(Option<SqlIfNotExists>?)null,
             name.GetValue(),
-            sharingClause.GetValue()!=null?Option.New<OraPlSharingClause>((sharingClause.Builder as IBuilder<OraPlSharingClause>)?.Build()??sharingClause.Value):null,
+            sharingClause.GetValue()!=null?Option.New<OraPlSharingClause>((sharingClause.Builder as IBuilder<OraPlSharingClause>)?.Build()??sharingClause.Value):(Option<OraPlSharingClause>?)null,
             CopyTrackerToken);
         }
         // Without an origin, a missing required member surfaces from the emitter as

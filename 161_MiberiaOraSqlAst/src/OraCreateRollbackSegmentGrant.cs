@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
 		[SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1310:FieldNamesMustNotContainUnderscore")]
 		public const string NodeName = "CreateRollbackSegmentGrant";
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateRollbackSegmentGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword rollback, OraKeyword segment)
 			: this(MemberValidation(create, rollback, segment) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), rollback, segment, 0)
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// constructor runs. The names are checked in slot order, so only the first null one is
 		/// reported.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword rollback, OraKeyword segment)
 		{
@@ -61,7 +61,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// The unused int parameter only tells this overload apart from the validating internal
 		/// one. This overload skips validation, and deserialization relies on that.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateRollbackSegmentGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword rollback, OraKeyword segment, int __filler)
 			: base(0)
@@ -75,14 +75,14 @@ namespace Miberia.Ora.Sql.Ast
 		/// Validates like the first constructor, but passes the source location through to the base
 		/// instead of calling base(0).
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateRollbackSegmentGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword rollback, OraKeyword segment, ref LocationInfo locationInfo)
 			: this(ref locationInfo, MemberValidation(create, rollback, segment) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), rollback, segment)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateRollbackSegmentGrant(ref LocationInfo locationInfo, Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword rollback, OraKeyword segment)
 			: base(ref locationInfo, false)
@@ -96,14 +96,14 @@ namespace Miberia.Ora.Sql.Ast
 		/// Lets derived types choose the error flag themselves. The location-only constructor
 		/// always passes true.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateRollbackSegmentGrant(ref LocationInfo locationInfo, bool isError)
 			: base(ref locationInfo, isError)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateRollbackSegmentGrant(Sequence<PlainAtom> text)
 			: base(text)
@@ -114,25 +114,24 @@ namespace Miberia.Ora.Sql.Ast
 		/// Builds an error node with no members; the factory uses it for an unparsed region.
 		/// Create, Rollback and Segment stay null here.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateRollbackSegmentGrant(ref LocationInfo locationInfo)
 			: base(ref locationInfo, true)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateRollbackSegmentGrant(PlainAtom node)
 			: base(node)
 		{
 		}
 		
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int AstType { get { return OraConstants.CreateRollbackSegmentGrant; } }
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
 		{
@@ -148,11 +147,9 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; }}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<OraCreateRollbackSegmentGrant, Builder> Factory
 		{
@@ -161,25 +158,24 @@ namespace Miberia.Ora.Sql.Ast
 			get { return factory ?? (factory = new NodeFactory()); }
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Zenletia.Common.AST.Factory<OraCreateRollbackSegmentGrant, Builder>
 		{
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateRollbackSegmentGrant CreateErrorNode(ref LocationInfo location)
 			{
 				return new OraCreateRollbackSegmentGrant(ref location);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateRollbackSegmentGrant CreateErrorNode(Sequence<PlainAtom> text)
 			{
 				return new OraCreateRollbackSegmentGrant(text);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public override Builder CreateBuilder(OraCreateRollbackSegmentGrant node)
 			{
@@ -191,7 +187,6 @@ namespace Miberia.Ora.Sql.Ast
 		/// Exported through MEF as ISerializerDelegate, so it is found by composition rather than
 		/// referenced directly.
 		/// </summary>
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		[System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<OraCreateRollbackSegmentGrant>
@@ -200,11 +195,10 @@ namespace Miberia.Ora.Sql.Ast
 			/// The key pairs stored data with this serializer. Changing it makes nodes written
 			/// earlier unreadable by this type.
 			/// </summary>
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override long Key { get { return uniqueKey; } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override void WriteChildren(OraCreateRollbackSegmentGrant node, Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -213,7 +207,7 @@ namespace Miberia.Ora.Sql.Ast
 				ctx.Write(node.Segment);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateRollbackSegmentGrant CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -230,18 +224,17 @@ namespace Miberia.Ora.Sql.Ast
 		public class Builder : Zenletia.Common.AST.CompoundBuilder<OraCreateRollbackSegmentGrant>
 		{
 			/// <param name="origin">The origin of the builder. This can be null.</param>
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public Builder(OraCreateRollbackSegmentGrant origin = default(OraCreateRollbackSegmentGrant))
 				: base(origin)
 			{
 			}
 
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override int TypeId { get { return OraConstants.CreateRollbackSegmentGrant; } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateRollbackSegmentGrant BuildImpl()
 			{
@@ -261,7 +254,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 
 		}
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		public OraCreateRollbackSegmentGrant Copy(ICopyTrackerTokenSource trackerTokenSource = null)
 		{
@@ -272,7 +265,7 @@ namespace Miberia.Ora.Sql.Ast
 			return copy;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override Zenletia.Common.AST.Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 		{
@@ -281,10 +274,8 @@ namespace Miberia.Ora.Sql.Ast
 			return OraEmit.Instance.CreateCreateRollbackSegmentGrant(ctx.Apply(Create), ctx.Apply(Rollback), ctx.Apply(Segment));
 		}
 
-		[AvoidOptimization]
 		private const long uniqueKey = 639276723779374368L;
 
-		[AvoidOptimization]
 		private static NodeFactory factory;
 	}
 }

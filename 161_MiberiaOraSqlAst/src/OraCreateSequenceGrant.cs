@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
 		[SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1310:FieldNamesMustNotContainUnderscore")]
 		public const string NodeName = "CreateSequenceGrant";
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateSequenceGrant(Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> any, Miberia.AnsiSql.AST.SqlKeyword sequence_)
 			: this(MemberValidation(create, sequence_) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), any, sequence_, 0)
@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// Any is not validated, because an empty Option is a legal value.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword sequence_)
 		{
@@ -57,7 +57,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// The unused int parameter only separates this overload from the validating one. The
 		/// serializer uses it, so it skips the null check.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSequenceGrant(Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> any, Miberia.AnsiSql.AST.SqlKeyword sequence_, int __filler)
 			: base(0)
@@ -67,14 +67,14 @@ namespace Miberia.Ora.Sql.Ast
 			Sequence_ = sequence_;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateSequenceGrant(Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> any, Miberia.AnsiSql.AST.SqlKeyword sequence_, ref LocationInfo locationInfo)
 			: this(ref locationInfo, MemberValidation(create, sequence_) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), any, sequence_)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSequenceGrant(ref LocationInfo locationInfo, Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> any, Miberia.AnsiSql.AST.SqlKeyword sequence_)
 			: base(ref locationInfo, false)
@@ -84,39 +84,38 @@ namespace Miberia.Ora.Sql.Ast
 			Sequence_ = sequence_;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSequenceGrant(ref LocationInfo locationInfo, bool isError)
 			: base(ref locationInfo, isError)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateSequenceGrant(Sequence<PlainAtom> text)
 			: base(text)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateSequenceGrant(ref LocationInfo locationInfo)
 			: base(ref locationInfo, true)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSequenceGrant(PlainAtom node)
 			: base(node)
 		{
 		}
 		
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int AstType { get { return OraConstants.CreateSequenceGrant; } }
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
 		{
@@ -131,11 +130,9 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; }}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<OraCreateSequenceGrant, Builder> Factory
 		{
@@ -144,25 +141,24 @@ namespace Miberia.Ora.Sql.Ast
 			get { return factory ?? (factory = new NodeFactory()); }
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Zenletia.Common.AST.Factory<OraCreateSequenceGrant, Builder>
 		{
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSequenceGrant CreateErrorNode(ref LocationInfo location)
 			{
 				return new OraCreateSequenceGrant(ref location);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSequenceGrant CreateErrorNode(Sequence<PlainAtom> text)
 			{
 				return new OraCreateSequenceGrant(text);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public override Builder CreateBuilder(OraCreateSequenceGrant node)
 			{
@@ -170,7 +166,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		[System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<OraCreateSequenceGrant>
@@ -179,11 +174,10 @@ namespace Miberia.Ora.Sql.Ast
 			/// The stored data is tied to this key, so it must stay stable for existing data to
 			/// load.
 			/// </summary>
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override long Key { get { return uniqueKey; } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override void WriteChildren(OraCreateSequenceGrant node, Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -194,7 +188,7 @@ namespace Miberia.Ora.Sql.Ast
 				ctx.Write(node.Sequence_);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSequenceGrant CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -210,7 +204,7 @@ namespace Miberia.Ora.Sql.Ast
 		public class Builder : Zenletia.Common.AST.CompoundBuilder<OraCreateSequenceGrant>
 		{
 			/// <param name="origin">The origin of the builder. This can be null.</param>
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public Builder(OraCreateSequenceGrant origin = default(OraCreateSequenceGrant))
 				: base(origin)
@@ -224,19 +218,16 @@ namespace Miberia.Ora.Sql.Ast
 				}
 			}
 
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override int TypeId { get { return OraConstants.CreateSequenceGrant; } }
 
 			[SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1306:FieldNamesMustBeginWithLowerCaseLetter")]
-			[AvoidOptimization]
 			private System.Nullable<System.Boolean> any;
 
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public System.Nullable<System.Boolean> Any { get { return any; } set { any = value; SetModified(); } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSequenceGrant BuildImpl()
 			{
@@ -254,7 +245,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 
 		}
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		public OraCreateSequenceGrant Copy(bool? any = default(bool?), ICopyTrackerTokenSource trackerTokenSource = null)
 		{
@@ -265,7 +256,7 @@ namespace Miberia.Ora.Sql.Ast
 			return copy;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override Zenletia.Common.AST.Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 		{
@@ -274,10 +265,8 @@ namespace Miberia.Ora.Sql.Ast
 			return OraEmit.Instance.CreateCreateSequenceGrant(ctx.Apply(Create), ctx.Apply(Any), ctx.Apply(Sequence_));
 		}
 
-		[AvoidOptimization]
 		private const long uniqueKey = 639276723779377931L;
 
-		[AvoidOptimization]
 		private static NodeFactory factory;
 	}
 }

@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
 		[SuppressMessage("Microsoft.StyleCop.CSharp.NamingRules", "SA1310:FieldNamesMustNotContainUnderscore")]
 		public const string NodeName = "CreateSessionGrant";
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateSessionGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword session)
 			: this(MemberValidation(create, session) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), session, 0)
@@ -40,7 +40,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// Checked inside the chaining expression, so the check throws before the base constructor
 		/// runs.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		private static bool MemberValidation(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword session)
 		{
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// The int parameter exists only to pick this overload, which is used by deserialization
 		/// and skips the null check.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSessionGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword session, int __filler)
 			: base(0)
@@ -64,14 +64,14 @@ namespace Miberia.Ora.Sql.Ast
 			Session = session;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		internal OraCreateSessionGrant(Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword session, ref LocationInfo locationInfo)
 			: this(ref locationInfo, MemberValidation(create, session) ? create : default(Miberia.AnsiSql.AST.SqlKeyword), session)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSessionGrant(ref LocationInfo locationInfo, Miberia.AnsiSql.AST.SqlKeyword create, Miberia.AnsiSql.AST.SqlKeyword session)
 			: base(ref locationInfo, false)
@@ -80,14 +80,14 @@ namespace Miberia.Ora.Sql.Ast
 			Session = session;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSessionGrant(ref LocationInfo locationInfo, bool isError)
 			: base(ref locationInfo, isError)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateSessionGrant(Sequence<PlainAtom> text)
 			: base(text)
@@ -97,28 +97,27 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// Error node: the base gets isError true, and both members are left null.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected internal OraCreateSessionGrant(ref LocationInfo locationInfo)
 			: base(ref locationInfo, true)
 		{
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected OraCreateSessionGrant(PlainAtom node)
 			: base(node)
 		{
 		}
 		
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int AstType { get { return OraConstants.CreateSessionGrant; } }
 
 		/// <summary>
 		/// Only two slots exist, indexes 0 and 1, in the same order as the serializer writes them.
 		/// </summary>
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override int GetSlot(int index, ref Slot slot)
 		{
@@ -130,11 +129,9 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 2; }}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<OraCreateSessionGrant, Builder> Factory
 		{
@@ -143,25 +140,24 @@ namespace Miberia.Ora.Sql.Ast
 			get { return factory ?? (factory = new NodeFactory()); }
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Zenletia.Common.AST.Factory<OraCreateSessionGrant, Builder>
 		{
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSessionGrant CreateErrorNode(ref LocationInfo location)
 			{
 				return new OraCreateSessionGrant(ref location);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSessionGrant CreateErrorNode(Sequence<PlainAtom> text)
 			{
 				return new OraCreateSessionGrant(text);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public override Builder CreateBuilder(OraCreateSessionGrant node)
 			{
@@ -169,7 +165,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[AvoidOptimization]
 		[ExcludeFromCodeCoverage]
 		[System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<OraCreateSessionGrant>
@@ -177,11 +172,10 @@ namespace Miberia.Ora.Sql.Ast
 			/// <summary>
 			/// Must remain unchanged for previously serialized nodes of this type to be read back.
 			/// </summary>
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override long Key { get { return uniqueKey; } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override void WriteChildren(OraCreateSessionGrant node, Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -189,7 +183,7 @@ namespace Miberia.Ora.Sql.Ast
 				ctx.Write(node.Session);
 			}
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSessionGrant CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
@@ -205,18 +199,17 @@ namespace Miberia.Ora.Sql.Ast
 		public class Builder : Zenletia.Common.AST.CompoundBuilder<OraCreateSessionGrant>
 		{
 			/// <param name="origin">The origin of the builder. This can be null.</param>
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			public Builder(OraCreateSessionGrant origin = default(OraCreateSessionGrant))
 				: base(origin)
 			{
 			}
 
-			[AvoidOptimization]
 			[ExcludeFromCodeCoverage]
 			public override int TypeId { get { return OraConstants.CreateSessionGrant; } }
 
-			[AvoidOptimization]
+			[MethodImpl(MethodImplOptions.NoOptimization)]
 			[ExcludeFromCodeCoverage]
 			protected override OraCreateSessionGrant BuildImpl()
 			{
@@ -234,7 +227,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 
 		}
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		public OraCreateSessionGrant Copy(ICopyTrackerTokenSource trackerTokenSource = null)
 		{
@@ -244,17 +237,15 @@ namespace Miberia.Ora.Sql.Ast
 			return copy;
 		}
 
-		[AvoidOptimization]
+		[MethodImpl(MethodImplOptions.NoOptimization)]
 		[ExcludeFromCodeCoverage]
 		protected override Zenletia.Common.AST.Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 		{
 			return OraEmit.Instance.CreateCreateSessionGrant(ctx.Apply(Create), ctx.Apply(Session));
 		}
 
-		[AvoidOptimization]
 		private const long uniqueKey = 639276723779380605L;
 
-		[AvoidOptimization]
 		private static NodeFactory factory;
 	}
 }

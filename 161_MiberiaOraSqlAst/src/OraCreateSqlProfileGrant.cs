@@ -117,7 +117,7 @@ public class OraCreateSqlProfileGrant : OraCompound, ISqlGrant, ISqlCompound, IC
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	protected OraCreateSqlProfileGrant(ref LocationInfo locationInfo, SqlKeyword create, SqlKeyword any, SqlKeyword sql, SqlKeyword profile)
-		: base(ref locationInfo, noBody: false)
+		: base(ref locationInfo, false)
 	{
 		Create = create;
 		Any = any;

@@ -99,7 +99,7 @@ public class OraCreateSqlTranslationProfileGrant : OraCompound, ISqlGrant, ISqlC
 	/// </summary>
 	[ExcludeFromCodeCoverage]
 	protected OraCreateSqlTranslationProfileGrant(ref LocationInfo locationInfo, SqlKeyword create, Option<SqlKeyword> any, OraSqlTranslationProfileObject translationProfile)
-		: base(ref locationInfo, noBody: false)
+		: base(ref locationInfo, false)
 	{
 		Create = create;
 		Any = any;
@@ -197,7 +197,7 @@ public class OraCreateSqlTranslationProfileGrant : OraCompound, ISqlGrant, ISqlC
 	public OraCreateSqlTranslationProfileGrant Copy(bool? any = null, OraSqlTranslationProfileObject translationProfile = null, ICopyTrackerTokenSource trackerTokenSource = null)
 	{
 		// A null any keeps the current Any, false removes it, and true sets it to the Any keyword.
-		Option<SqlKeyword> anyOption = ((!any.HasValue) ? Any : ((!any.Value) ? Option.Empty : (SqlKeyword)Keyword.Any));
+		Option<SqlKeyword> anyOption = ((!any.HasValue) ? Any : ((!any.Value) ? Option.Empty : (SqlKeyword)AnsiSql.AST.Keyword.Any));
 		// A null translationProfile argument keeps the current member.
 		OraCreateSqlTranslationProfileGrant copy = OraEmit.Instance.CreateCreateSqlTranslationProfileGrant(Create, anyOption, translationProfile ?? TranslationProfile);
 		TrackCopy(copy, trackerTokenSource);

@@ -2,8 +2,7 @@ namespace Miberia.Ora.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.Attributes;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -235,7 +234,7 @@ namespace Miberia.Ora.Sql.Ast
                 this.Create,
                 orReplace ?? this.OrReplace,
                 nonEditionableKeyword ?? this.NonEditionableKeyword,
-                @public.HasValue ? (@public.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.PUBLIC : Option.Empty) : this.Public,
+                @public.HasValue ? (@public.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Public : Option.Empty) : this.Public,
                 this.Synonym,
                 synonymName ?? this.SynonymName,
                 sharing ?? this.Sharing,
@@ -486,13 +485,13 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraCreateSynonym BuildImpl()
             {
                 return (this.Origin == null) ? OraEmit.Instance.CreateSynonym(
-                    Synonym: this.synonymName.GetValue(),
-                    Target: this.objectName.GetValue(),
-                    OrReplace: this.orReplace.Builder?.Build() ?? this.orReplace.Value,
-                    NonEditionableKeyword: this.nonEditionableKeyword,
-                    Public: this.@public,
-                    Sharing: this.sharing.Builder?.Build() ?? this.sharing.Value,
-                    Comments: this.Comments
+                    synonymName: this.synonymName.GetValue(),
+                    objectName: this.objectName.GetValue(),
+                    orReplace: this.orReplace.Builder?.Build() ?? this.orReplace.Value,
+                    nonEditionableKeyword: this.nonEditionableKeyword,
+                    @public: this.@public,
+                    sharing: this.sharing.Builder?.Build() ?? this.sharing.Value,
+                    comments: this.Comments
                 ) : this.Origin.Copy(
                     orReplace: Option.New(this.orReplace.Builder?.Build() ?? this.orReplace.Value),
                     nonEditionableKeyword: this.nonEditionableKeyword,

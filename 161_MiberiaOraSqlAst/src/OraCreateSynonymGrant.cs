@@ -136,7 +136,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A new node is built through the emitter rather than by cloning. The copy is then
             // linked to this node for tracking.
-            var result = OraEmit.Instance.CreateCreateSynonymGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ANY : (Option<SqlKeyword>)Option.Empty : Any, Synonym);
+            var result = OraEmit.Instance.CreateCreateSynonymGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty : Any, Synonym);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

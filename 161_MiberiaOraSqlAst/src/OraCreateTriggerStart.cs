@@ -2,12 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Expressions;
-using Zenletia.Common.AST.Statements;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Serialization;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
@@ -220,6 +217,16 @@ namespace Miberia.Ora.Sql.Ast
 			/// written earlier from being read.
 			/// </summary>
 			public override long Key => uniqueKey;
+
+			protected override void WriteChildren(OraCreateTriggerStart node, SerializerContext ctx)
+			{
+				// Written in slot order, the order CreateObject reads them back.
+				ctx.Write<SqlKeyword>(node.Create);
+				node.OrReplace.Serialize(ctx);
+				node.EditionableKeyword.Serialize(ctx);
+				ctx.Write<SqlKeyword>(node.Trigger);
+				ctx.Write<SqlName>(node.Name);
+			}
 
 			protected override OraCreateTriggerStart CreateObject(SerializerContext ctx)
 			{

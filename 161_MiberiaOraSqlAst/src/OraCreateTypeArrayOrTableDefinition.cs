@@ -4,13 +4,13 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
 
 using SnowFlake.Common.Script.Ast;
+using JetBrains.Annotations;
 
 #region GEN
 namespace Miberia.Ora.Sql.Ast
@@ -47,6 +47,12 @@ namespace Miberia.Ora.Sql.Ast
 				throw new ArgumentNullException(____, "OraCreateTypeArrayOrTableDefinition must not contain null members.");
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal OraCreateTypeArrayOrTableDefinition(Choice<global::Miberia.AnsiSql.AST.SqlKeyword,OraCreateTypeVarrayStart> definitionStart, global::Miberia.AnsiSql.AST.SqlKeyword of, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> lpar, global::Miberia.AnsiSql.AST.SqlTypeAttribute definitionDatatype, Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Option<global::Miberia.AnsiSql.AST.SqlKeyword> @null, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> rpar) : this(MemberValidation(definitionStart, of, definitionDatatype) ? definitionStart : default, of, lpar, definitionDatatype, not, @null, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraCreateTypeArrayOrTableDefinition(Choice<global::Miberia.AnsiSql.AST.SqlKeyword,OraCreateTypeVarrayStart> definitionStart, global::Miberia.AnsiSql.AST.SqlKeyword of, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> lpar, global::Miberia.AnsiSql.AST.SqlTypeAttribute definitionDatatype, Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Option<global::Miberia.AnsiSql.AST.SqlKeyword> @null, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(definitionStart, of, definitionDatatype) ? definitionStart : default, of, lpar, definitionDatatype, not, @null, rpar) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraCreateTypeArrayOrTableDefinition(Choice<global::Miberia.AnsiSql.AST.SqlKeyword,OraCreateTypeVarrayStart> definitionStart, global::Miberia.AnsiSql.AST.SqlKeyword of, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> lpar, global::Miberia.AnsiSql.AST.SqlTypeAttribute definitionDatatype, Option<global::Miberia.AnsiSql.AST.SqlKeyword> not, Option<global::Miberia.AnsiSql.AST.SqlKeyword> @null, Option<global::Miberia.AnsiSql.AST.SqlPunctuator> rpar, [UsedImplicitly] int __filler) : base(0)
 		{

@@ -40,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
         /// others. Its value is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraCreateTypeBody(Option<OraKeyword> force, Option<OraCreateTypeOidClause> oidClause, Option<OraPlSharingClause> sharingClause, Option<OraPlDefaultCollationClause> defaultCollationClause, Option<OraPlPropertyClause> typeProperty, Option<SqlCreateTypeDefinition> typeDefinition, Option<SqlCreateTypeOptionList> optionList) : this(MemberValidation() ? force : default, oidClause, sharingClause, defaultCollationClause, typeProperty, typeDefinition, optionList, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeBody(Option<OraKeyword> force, Option<OraCreateTypeOidClause> oidClause, Option<OraPlSharingClause> sharingClause, Option<OraPlDefaultCollationClause> defaultCollationClause, Option<OraPlPropertyClause> typeProperty, Option<SqlCreateTypeDefinition> typeDefinition, Option<SqlCreateTypeOptionList> optionList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? force : default, oidClause, sharingClause, defaultCollationClause, typeProperty, typeDefinition, optionList) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraCreateTypeBody(Option<OraKeyword> force, Option<OraCreateTypeOidClause> oidClause, Option<OraPlSharingClause> sharingClause, Option<OraPlDefaultCollationClause> defaultCollationClause, Option<OraPlPropertyClause> typeProperty, Option<SqlCreateTypeDefinition> typeDefinition, Option<SqlCreateTypeOptionList> optionList, Int32 __filler)
             :
             base(0)

@@ -122,7 +122,7 @@ namespace Miberia.Ora.Sql.Ast {
 
     [ExcludeFromCodeCoverage]
     public OraCreateTypeElementSpec Copy(Sequence<OraCreateTypeInheritanceClause> inheritanceClauses = null, Sequence<OraCreateTypeElementSpecItem> specItem = null, bool? comma = null, Option<OraPlPragmaRestrictReferences>? restrictReferences = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-      var res = OraEmit.Instance.CreateCreateTypeElementSpec(inheritanceClauses ?? this.InheritanceClauses, specItem ?? this.SpecItem, comma.HasValue? (comma.Value? (Option<SqlPunctuator>)Punctuator.COMMA: Option.Empty): this.Comma, restrictReferences.HasValue? restrictReferences.Value: this.RestrictReferences);
+      var res = OraEmit.Instance.CreateCreateTypeElementSpec(inheritanceClauses ?? this.InheritanceClauses, specItem ?? this.SpecItem, comma.HasValue? (comma.Value? (Option<SqlPunctuator>)AnsiSql.AST.Punctuator.Comma: Option.Empty): this.Comma, restrictReferences.HasValue? restrictReferences.Value: this.RestrictReferences);
       this.TrackCopy(res, trackerTokenSource);
       return res;
     }

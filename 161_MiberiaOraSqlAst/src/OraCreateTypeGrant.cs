@@ -125,7 +125,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraCreateTypeGrant Copy(bool? any = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = OraEmit.Instance.CreateCreateTypeGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ANY : (Option<SqlKeyword>)Option.Empty : Any, Type);
+            var result = OraEmit.Instance.CreateCreateTypeGrant(Create, any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : (Option<SqlKeyword>)Option.Empty : Any, Type);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -37,6 +37,12 @@ namespace Miberia.Ora.Sql.Ast {
     /// overloads. It is used by deserialization.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal OraCreateTypeInheritanceClause(Option<SqlKeyword> not, OraOverridingOrFinalOrInstantiableKeyword overridingOrFinalOrInstantiable) : this(not, overridingOrFinalOrInstantiable, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraCreateTypeInheritanceClause(Option<SqlKeyword> not, OraOverridingOrFinalOrInstantiableKeyword overridingOrFinalOrInstantiable, ref LocationInfo locationInfo) : this(ref locationInfo, not, overridingOrFinalOrInstantiable) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraCreateTypeInheritanceClause(Option<SqlKeyword> not, OraOverridingOrFinalOrInstantiableKeyword overridingOrFinalOrInstantiable, int filler_): base(0){
       this.Not = not;
       OverridingOrFinalOrInstantiable = overridingOrFinalOrInstantiable;
@@ -87,7 +93,7 @@ namespace Miberia.Ora.Sql.Ast {
 
     [ExcludeFromCodeCoverage]
     public OraCreateTypeInheritanceClause Copy(bool? not = null, OraOverridingOrFinalOrInstantiableKeyword overridingOrFinalOrInstantiable = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-      var res = OraEmit.Instance.CreateCreateTypeInheritanceClause(not.HasValue? (not.Value? (Option<SqlKeyword>)Keyword.NOT: Option.Empty): this.Not, overridingOrFinalOrInstantiable ?? this.OverridingOrFinalOrInstantiable);
+      var res = OraEmit.Instance.CreateCreateTypeInheritanceClause(not.HasValue? (not.Value? (Option<SqlKeyword>)AnsiSql.AST.Keyword.Not: Option.Empty): this.Not, overridingOrFinalOrInstantiable ?? this.OverridingOrFinalOrInstantiable);
       this.TrackCopy(res, trackerTokenSource);
       return res;
     }

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Collections;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -44,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// where members are already known.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected OraCreateTypeOidClause(OraKeyword oid, SqlLiteral objectIdentifier, int __filler) : base(default) {
+        protected OraCreateTypeOidClause(OraKeyword oid, SqlLiteral objectIdentifier, int __filler) : base(0) {
             Oid = oid;
             ObjectIdentifier = objectIdentifier;
         }

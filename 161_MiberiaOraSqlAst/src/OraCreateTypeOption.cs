@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Collections;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -41,7 +40,13 @@ namespace Miberia.Ora.Sql.Ast {
         /// non-null TypeOption.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected OraCreateTypeOption(Option<SqlKeyword> not, OraCreateTypeOptionKeywords typeOption, int __filler) : base(default) {
+        internal OraCreateTypeOption(Option<SqlKeyword> not, OraCreateTypeOptionKeywords typeOption) : this(MemberValidation(typeOption) ? not : default, typeOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeOption(Option<SqlKeyword> not, OraCreateTypeOptionKeywords typeOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(typeOption) ? not : default, typeOption) { }
+
+        [ExcludeFromCodeCoverage]
+        protected OraCreateTypeOption(Option<SqlKeyword> not, OraCreateTypeOptionKeywords typeOption, int __filler) : base(0) {
             _ = OraCreateTypeOption.InitToken;
             Not = not;
             TypeOption = typeOption;
@@ -101,7 +106,7 @@ namespace Miberia.Ora.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public OraCreateTypeOption Copy(bool? not = default, OraCreateTypeOptionKeywords typeOption = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             var newNode = OraEmit.Instance.CreateCreateTypeOption(
-                not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : Option.Empty : Not, typeOption is object ? typeOption : TypeOption);
+                not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : Option.Empty : Not, typeOption is object ? typeOption : TypeOption);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
       InitToken = OraLanguageServices.InitToken;
     }
     
-    public abstract Keyword GetKind();
+    public abstract Miberia.AnsiSql.AST.Keyword GetKind();
     public abstract string GetPartialGrammarElement(IElementsContext context);
     public abstract ElementKind GetElementKind();
     

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -56,6 +56,12 @@ public partial class OraCrossJoin
         var natural2St = this.Natural2.HasValue ? "NATURAL " : string.Empty;
         return $"{naturalSt}CROSS {natural2St}{innerSt}JOIN";
     }
+
+    [ExcludeFromCodeCoverage]
+    internal OraCrossJoin(Option<SqlKeyword> natural, SqlKeyword cross, Option<SqlKeyword> natural2, Option<SqlKeyword> inner, SqlKeyword join, Option<SqlTableReference> tableReference2) : this(MemberValidation(cross, join) ? natural : default, cross, natural2, inner, join, tableReference2, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraCrossJoin(Option<SqlKeyword> natural, SqlKeyword cross, Option<SqlKeyword> natural2, Option<SqlKeyword> inner, SqlKeyword join, Option<SqlTableReference> tableReference2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cross, join) ? natural : default, cross, natural2, inner, join, tableReference2) { }
 
     [ExcludeFromCodeCoverage]
     protected OraCrossJoin(
@@ -190,7 +196,7 @@ public partial class OraCrossJoin
         // Each flag works in three states. Null keeps the current keyword token, true puts in a
         // new keyword, and false removes it. The null case keeps the original token, so its
         // location and trivia are not lost.
-        var copy = OraEmit.Instance.CreateCrossJoin(natural: natural.HasValue ? natural.Value ? (SqlKeyword)Keyword.Natural : Option.Empty : this.Natural, cross: this.Cross, natural2: natural2.HasValue ? natural2.Value ? (SqlKeyword)Keyword.Natural : Option.Empty : this.Natural2, inner: inner.HasValue ? inner.Value ? (SqlKeyword)Keyword.Inner : Option.Empty : this.Inner, join: this.Join, tableReference2: tableReference2.HasValue ? tableReference2.Value : this.TableReference2);
+        var copy = OraEmit.Instance.CreateCrossJoin(natural: natural.HasValue ? natural.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Natural : Option.Empty : this.Natural, cross: this.Cross, natural2: natural2.HasValue ? natural2.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Natural : Option.Empty : this.Natural2, inner: inner.HasValue ? inner.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Inner : Option.Empty : this.Inner, join: this.Join, tableReference2: tableReference2.HasValue ? tableReference2.Value : this.TableReference2);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }
@@ -213,6 +219,17 @@ public partial class OraCrossJoin
     internal class Serializer : CompoundSerializer<OraCrossJoin>
     {
         public override long Key => OraCrossJoin.uniqueKey;
+
+        protected override void WriteChildren(OraCrossJoin node, SerializerContext ctx)
+        {
+        	// Written in slot order, the order CreateObject reads them back.
+        	node.Natural.Serialize(ctx);
+        	ctx.Write<SqlKeyword>(node.Cross);
+        	node.Natural2.Serialize(ctx);
+        	node.Inner.Serialize(ctx);
+        	ctx.Write<SqlKeyword>(node.Join);
+        	node.TableReference2.Serialize(ctx);
+        }
 
         protected override OraCrossJoin CreateObject(SerializerContext ctx)
         {
@@ -296,7 +313,7 @@ public partial class OraCrossJoin
         public void SetTableReference2Builder<TNode>(IAstBuilder<TNode> builder)
             where TNode : SqlTableReference => this.tableReference2.SetBuilder(builder, this);
 
-        public MemberProxy<SqlTableReference> GetTableReference2Slot() => CreateMemberProxy(builder: this, builderExpr: static builder => ref builder.tableReference2);
+        public MemberProxy<SqlTableReference> GetTableReference2Slot() => CreateMemberProxy(this, static builder => ref builder.tableReference2);
 
         protected override OraCrossJoin BuildImpl()
         {

@@ -51,7 +51,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             get
             {
-                yield return Name.GetName(NameFormat.Unquoted);
+                yield return Name.GetName(NameFormat.Simple);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Miberia.Ora.Sql.Ast
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName { name.SetBuilder(builder, this); }
             public MemberProxy<SqlName> GetNameSlot()
             {
-                return CreateMemberProxy(this, member: static builder => ref builder.name);
+                return CreateMemberProxy(this, static builder => ref builder.name);
             }
             public SequenceBuilder<OraColumnConstraintSequence> InlineConstraintsBuilder { get { return inlineConstraintsBuilder ?? (inlineConstraintsBuilder = CreateSequenceBuilder(inlineConstraints)); } }
             public Sequence<OraColumnConstraintSequence> InlineConstraints

@@ -5,10 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.ExceptionHandling;
-using Zenletia.Common.Persistence.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser;
 using Miberia.Assessment.AssessmentMode;
 namespace Miberia.Ora.Sql.Ast
 {

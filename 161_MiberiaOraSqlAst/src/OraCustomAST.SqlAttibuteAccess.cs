@@ -38,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Concatenates the three parts with no separators, so a name "emp.sal" with keyword
             // "TYPE" gives "emp.sal%TYPE".
-            return Name.GetName(NameFormat.Default) + Percent.Text + Keyword.Text;
+            return Name.GetName(NameFormat.Simple) + Percent.Text + Keyword.Text;
         }
 
         public ISqlName GetName()

@@ -5,11 +5,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.ExceptionHandling;
-using Zenletia.Common.Persistence.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser;
 using Miberia.Assessment.AssessmentMode;
+using Zenletia.Common;
 namespace Miberia.Ora.Sql.Ast
 {
 	/// <summary>
@@ -18,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// </summary>
 	public class OraDataBaseLinkRef : SqlExpr, IOraAst
 	{
-		protected override Precedence Precedence { get { return Precedence.Postfix; } }
+		protected override Precedence Precedence { get { return Precedence.Primary; } }
 		
 		public readonly SqlName Name;
 		

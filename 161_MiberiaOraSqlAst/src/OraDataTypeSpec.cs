@@ -42,6 +42,12 @@ namespace Miberia.Ora.Sql.Ast {
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraDataTypeSpec(global::Zenletia.Common.AST.Option<OraKeyword> unsigned, SqlDataType type, Zenletia.Common.AST.Option<SqlDataTypeSize> size, Zenletia.Common.AST.Option<SqlLiteral> format, Zenletia.Common.AST.Option<OraKeyword> counted, Zenletia.Common.AST.Option<SqlKeyword> external, Zenletia.Common.AST.Option<SqlDataTypeSize> externalSize, Zenletia.Common.AST.Option<OraFieldDefinitionDelimSpec> delimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionTrimSpec> trimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionDateFormat> dateFormat) : this(MemberValidation(type) ? unsigned : default, type, size, format, counted, external, externalSize, delimSpec, trimSpec, dateFormat, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraDataTypeSpec(global::Zenletia.Common.AST.Option<OraKeyword> unsigned, SqlDataType type, Zenletia.Common.AST.Option<SqlDataTypeSize> size, Zenletia.Common.AST.Option<SqlLiteral> format, Zenletia.Common.AST.Option<OraKeyword> counted, Zenletia.Common.AST.Option<SqlKeyword> external, Zenletia.Common.AST.Option<SqlDataTypeSize> externalSize, Zenletia.Common.AST.Option<OraFieldDefinitionDelimSpec> delimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionTrimSpec> trimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionDateFormat> dateFormat, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(type) ? unsigned : default, type, size, format, counted, external, externalSize, delimSpec, trimSpec, dateFormat) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraDataTypeSpec(global::Zenletia.Common.AST.Option<OraKeyword> unsigned, SqlDataType type, Zenletia.Common.AST.Option<SqlDataTypeSize> size, Zenletia.Common.AST.Option<SqlLiteral> format, Zenletia.Common.AST.Option<OraKeyword> counted, Zenletia.Common.AST.Option<SqlKeyword> external, Zenletia.Common.AST.Option<SqlDataTypeSize> externalSize, Zenletia.Common.AST.Option<OraFieldDefinitionDelimSpec> delimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionTrimSpec> trimSpec, Zenletia.Common.AST.Option<OraFieldDefinitionDateFormat> dateFormat, int __filler)
             : base(0) {
             Unsigned = unsigned;

@@ -1,17 +1,13 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Expressions;
-using Zenletia.Common.AST.Statements;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Serialization;
 using Zenletia.Common.Visitor;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Visitation;
 
 namespace Miberia.Ora.Sql.Ast
 {

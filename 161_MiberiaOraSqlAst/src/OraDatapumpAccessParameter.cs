@@ -2,15 +2,11 @@ namespace Miberia.Ora.Sql.Ast
 {
 	using LocationInfo = Zenletia.Common.AST.LocationInfo;
 	using Compound = Zenletia.Common.AST.Compound;
-	using CompoundBuilder = Zenletia.Common.AST.CompoundBuilder;
 	using Slot = Zenletia.Common.AST.Slot;
 	using Atom = Zenletia.Common.AST.Atom;
 	using Option = Zenletia.Common.AST.Option;
-	using OptionFactory = Zenletia.Common.AST.OptionFactory;
 	using ReplacerContext = Zenletia.Common.Tools.ReplacerContext;
 	using SerializerContext = Zenletia.Common.Serialization.SerializerContext;
-	using DeserializerContext = Zenletia.Common.Serialization.DeserializerContext;
-	using CompoundSerializer = Zenletia.Common.AST.Compound.CompoundSerializer;
 
 	using System;
 	using System.Diagnostics.CodeAnalysis;

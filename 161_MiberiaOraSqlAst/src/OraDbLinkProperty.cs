@@ -35,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraDbLinkProperty(Choice<OraConnectToClause, OraDbLinkAuthenticationClause> property) : this(MemberValidation(property) ? property : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraDbLinkProperty(Choice<OraConnectToClause, OraDbLinkAuthenticationClause> property, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(property) ? property : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraDbLinkProperty(Choice<OraConnectToClause, OraDbLinkAuthenticationClause> property, int __filler)
             : base(0)
         {

@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Tools;
-using Zenletia.Common.ParseTree;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 
@@ -39,7 +37,6 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Name used by serialization mechanisms.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "DebugAnyProcedureGrant";
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
@@ -267,7 +264,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723779398719;
 
         #endregion

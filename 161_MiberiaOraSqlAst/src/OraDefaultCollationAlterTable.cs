@@ -5,7 +5,6 @@ namespace Miberia.Ora.Sql.Ast
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Nodes;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;

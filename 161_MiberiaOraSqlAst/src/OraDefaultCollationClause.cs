@@ -11,16 +11,13 @@
 namespace Miberia.Ora.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.Comments;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.ScriptDom;
-    using static Miberia.AnsiSql.AST.SqlAstConstants;
     using IEnumerable = System.Collections.IEnumerable;
     using IEnumerator = System.Collections.IEnumerator;
     
     
     /// <summary>DefaultCollationClause</summary>
-    public class OraDefaultCollationClause : OraCompound, Miberia.AnsiSql.AST.ISqlTriggerClause
+    public class OraDefaultCollationClause : OraCompound, Miberia.AnsiSql.AST.ISqlTriggerClause, Miberia.AnsiSql.AST.ISqlViewSpecification
     {
         
         public readonly Miberia.AnsiSql.AST.SqlKeyword Default;

@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraDeferredSegmentPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment) : this(MemberValidation() ? deferredSegment : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraDeferredSegmentPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? deferredSegment : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraDeferredSegmentPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment, int __filler) : base(0) 
         {
             this.DeferredSegment = deferredSegment;

@@ -1,7 +1,7 @@
 namespace Miberia.Ora.Sql.Ast
 {
     using Zenletia.Common;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
 
@@ -10,9 +10,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SizeClauseKeyword nodes in pre-order</summary>
         /// <param name="node">The target SizeClauseKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SizeClauseKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1303, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSizeClauseKeyword(OraSizeClauseKeyword node, TContext ctx)
         {
             // Every hook here forwards to the shared keyword step for its visitor request. A
@@ -24,9 +22,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SizeClauseKeyword nodes in post-order</summary>
         /// <param name="node">The target SizeClauseKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SizeClauseKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1303, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSizeClauseKeyword(OraSizeClauseKeyword node, TContext ctx)
         {
             // The post-order counterpart of BeforeChildrenKeyword. Work the pre-order step puts in
@@ -37,9 +33,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SizeClauseKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target SizeClauseKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SizeClauseKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1303, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSizeClauseKeyword(OraSizeClauseKeyword node, TContext ctx)
         {
             // The DelegateRequest attribute above ties this method to the node kind and request.
@@ -51,9 +45,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SizeClauseKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target SizeClauseKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SizeClauseKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1303, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSizeClauseKeyword(OraSizeClauseKeyword node, TContext ctx)
         {
             // Exit pairs with EnterNodeKeyword. Keep both on the same handling so the context
@@ -65,9 +57,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SortOrNoSortKeyword node</summary>
         /// <param name="node">The target SortOrNoSortKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SortOrNoSortKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1304, VisitorRequest.Visit)]
         protected virtual void VisitSortOrNoSortKeyword(OraSortOrNoSortKeyword node, TContext ctx)
         {
             // The Visit request hands on to the generic keyword visit. This kind has no behaviour
@@ -78,9 +68,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SortOrNoSortKeyword nodes in pre-order</summary>
         /// <param name="node">The target SortOrNoSortKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SortOrNoSortKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1304, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSortOrNoSortKeyword(OraSortOrNoSortKeyword node, TContext ctx)
         {
             // Forwards to the shared pre-order keyword step, so SortOrNoSortKeyword behaves like
@@ -91,9 +79,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SortOrNoSortKeyword nodes in post-order</summary>
         /// <param name="node">The target SortOrNoSortKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SortOrNoSortKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1304, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSortOrNoSortKeyword(OraSortOrNoSortKeyword node, TContext ctx)
         {
             // Pairs with BeforeChildrenKeyword for this kind.
@@ -103,9 +89,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SortOrNoSortKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target SortOrNoSortKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SortOrNoSortKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1304, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSortOrNoSortKeyword(OraSortOrNoSortKeyword node, TContext ctx)
         {
             // Forwards to the shared enter step. Overriding here affects only SortOrNoSortKeyword.
@@ -115,9 +99,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SortOrNoSortKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target SortOrNoSortKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SortOrNoSortKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1304, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSortOrNoSortKeyword(OraSortOrNoSortKeyword node, TContext ctx)
         {
             // Pairs with the enter step above. Keep both on the same handling.
@@ -128,9 +110,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SpatialTypesKeyword node</summary>
         /// <param name="node">The target SpatialTypesKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SpatialTypesKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1305, VisitorRequest.Visit)]
         protected virtual void VisitSpatialTypesKeyword(OraSpatialTypesKeyword node, TContext ctx)
         {
             // The generic keyword visit. Override it here for handling specific to
@@ -141,9 +121,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SpatialTypesKeyword nodes in pre-order</summary>
         /// <param name="node">The target SpatialTypesKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SpatialTypesKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1305, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSpatialTypesKeyword(OraSpatialTypesKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -153,9 +131,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SpatialTypesKeyword nodes in post-order</summary>
         /// <param name="node">The target SpatialTypesKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SpatialTypesKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1305, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSpatialTypesKeyword(OraSpatialTypesKeyword node, TContext ctx)
         {
             // Shared post-order keyword step. It pairs with the pre-order step above.
@@ -165,9 +141,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SpatialTypesKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target SpatialTypesKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SpatialTypesKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1305, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSpatialTypesKeyword(OraSpatialTypesKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -177,9 +151,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SpatialTypesKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target SpatialTypesKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SpatialTypesKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1305, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSpatialTypesKeyword(OraSpatialTypesKeyword node, TContext ctx)
         {
             // Shared exit step. It pairs with the enter step above.
@@ -190,9 +162,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SqlPercentKeyword node</summary>
         /// <param name="node">The target SqlPercentKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SqlPercentKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1306, VisitorRequest.Visit)]
         protected virtual void VisitSqlPercentKeyword(OraSqlPercentKeyword node, TContext ctx)
         {
             // The generic keyword visit. The node type and the DelegateRequest kind must name the
@@ -203,9 +173,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SqlPercentKeyword nodes in pre-order</summary>
         /// <param name="node">The target SqlPercentKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SqlPercentKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1306, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSqlPercentKeyword(OraSqlPercentKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -215,9 +183,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SqlPercentKeyword nodes in post-order</summary>
         /// <param name="node">The target SqlPercentKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SqlPercentKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1306, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSqlPercentKeyword(OraSqlPercentKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -227,9 +193,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SqlPercentKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target SqlPercentKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SqlPercentKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1306, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSqlPercentKeyword(OraSqlPercentKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -239,9 +203,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to SqlPercentKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target SqlPercentKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.SqlPercentKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1306, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSqlPercentKeyword(OraSqlPercentKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -252,9 +214,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to StrictLaxKeyword node</summary>
         /// <param name="node">The target StrictLaxKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.StrictLaxKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1307, VisitorRequest.Visit)]
         protected virtual void VisitStrictLaxKeyword(OraStrictLaxKeyword node, TContext ctx)
         {
             // The generic keyword visit for StrictLaxKeyword.
@@ -264,9 +224,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to StrictLaxKeyword nodes in pre-order</summary>
         /// <param name="node">The target StrictLaxKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.StrictLaxKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1307, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStrictLaxKeyword(OraStrictLaxKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -276,9 +234,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to StrictLaxKeyword nodes in post-order</summary>
         /// <param name="node">The target StrictLaxKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.StrictLaxKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1307, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStrictLaxKeyword(OraStrictLaxKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -288,9 +244,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to StrictLaxKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target StrictLaxKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.StrictLaxKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1307, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStrictLaxKeyword(OraStrictLaxKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -300,9 +254,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to StrictLaxKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target StrictLaxKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.StrictLaxKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1307, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStrictLaxKeyword(OraStrictLaxKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -313,9 +265,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TableScopeKeyword node</summary>
         /// <param name="node">The target TableScopeKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TableScopeKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1308, VisitorRequest.Visit)]
         protected virtual void VisitTableScopeKeyword(OraTableScopeKeyword node, TContext ctx)
         {
             // The generic keyword visit for TableScopeKeyword.
@@ -325,9 +275,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TableScopeKeyword nodes in pre-order</summary>
         /// <param name="node">The target TableScopeKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TableScopeKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1308, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTableScopeKeyword(OraTableScopeKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -337,9 +285,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TableScopeKeyword nodes in post-order</summary>
         /// <param name="node">The target TableScopeKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TableScopeKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1308, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTableScopeKeyword(OraTableScopeKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -349,9 +295,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TableScopeKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target TableScopeKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TableScopeKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1308, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTableScopeKeyword(OraTableScopeKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -361,9 +305,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TableScopeKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target TableScopeKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TableScopeKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1308, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTableScopeKeyword(OraTableScopeKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -374,9 +316,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TdoStructKeyword node</summary>
         /// <param name="node">The target TdoStructKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TdoStructKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1309, VisitorRequest.Visit)]
         protected virtual void VisitTdoStructKeyword(OraTdoStructKeyword node, TContext ctx)
         {
             // The generic keyword visit. TdoStructKeyword is used as it stands.
@@ -386,9 +326,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TdoStructKeyword nodes in pre-order</summary>
         /// <param name="node">The target TdoStructKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TdoStructKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1309, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTdoStructKeyword(OraTdoStructKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -398,9 +336,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TdoStructKeyword nodes in post-order</summary>
         /// <param name="node">The target TdoStructKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TdoStructKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1309, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTdoStructKeyword(OraTdoStructKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -410,9 +346,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TdoStructKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target TdoStructKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TdoStructKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1309, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTdoStructKeyword(OraTdoStructKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -422,9 +356,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TdoStructKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target TdoStructKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TdoStructKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1309, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTdoStructKeyword(OraTdoStructKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -435,9 +367,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TimezoneAbbrRegionKeyword node</summary>
         /// <param name="node">The target TimezoneAbbrRegionKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TimezoneAbbrRegionKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1310, VisitorRequest.Visit)]
         protected virtual void VisitTimezoneAbbrRegionKeyword(OraTimezoneAbbrRegionKeyword node, TContext ctx)
         {
             // The generic keyword visit for TimezoneAbbrRegionKeyword.
@@ -447,9 +377,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TimezoneAbbrRegionKeyword nodes in pre-order</summary>
         /// <param name="node">The target TimezoneAbbrRegionKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TimezoneAbbrRegionKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1310, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimezoneAbbrRegionKeyword(OraTimezoneAbbrRegionKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -459,9 +387,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TimezoneAbbrRegionKeyword nodes in post-order</summary>
         /// <param name="node">The target TimezoneAbbrRegionKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TimezoneAbbrRegionKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1310, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimezoneAbbrRegionKeyword(OraTimezoneAbbrRegionKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -471,9 +397,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TimezoneAbbrRegionKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target TimezoneAbbrRegionKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TimezoneAbbrRegionKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1310, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimezoneAbbrRegionKeyword(OraTimezoneAbbrRegionKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -483,9 +407,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TimezoneAbbrRegionKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target TimezoneAbbrRegionKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TimezoneAbbrRegionKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1310, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimezoneAbbrRegionKeyword(OraTimezoneAbbrRegionKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -496,9 +418,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ToTimestampKeyword node</summary>
         /// <param name="node">The target ToTimestampKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ToTimestampKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1311, VisitorRequest.Visit)]
         protected virtual void VisitToTimestampKeyword(OraToTimestampKeyword node, TContext ctx)
         {
             // The generic keyword visit. Despite the name, this is keyword handling, not
@@ -509,9 +429,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ToTimestampKeyword nodes in pre-order</summary>
         /// <param name="node">The target ToTimestampKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ToTimestampKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1311, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenToTimestampKeyword(OraToTimestampKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -521,9 +439,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ToTimestampKeyword nodes in post-order</summary>
         /// <param name="node">The target ToTimestampKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ToTimestampKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1311, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenToTimestampKeyword(OraToTimestampKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -533,9 +449,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ToTimestampKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target ToTimestampKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ToTimestampKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1311, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeToTimestampKeyword(OraToTimestampKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -545,9 +459,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ToTimestampKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target ToTimestampKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ToTimestampKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1311, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeToTimestampKeyword(OraToTimestampKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -558,9 +470,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TrimSpecKeyword node</summary>
         /// <param name="node">The target TrimSpecKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TrimSpecKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1312, VisitorRequest.Visit)]
         protected virtual void VisitTrimSpecKeyword(OraTrimSpecKeyword node, TContext ctx)
         {
             // The generic keyword visit for TrimSpecKeyword.
@@ -570,9 +480,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TrimSpecKeyword nodes in pre-order</summary>
         /// <param name="node">The target TrimSpecKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TrimSpecKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1312, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTrimSpecKeyword(OraTrimSpecKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -582,9 +490,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TrimSpecKeyword nodes in post-order</summary>
         /// <param name="node">The target TrimSpecKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TrimSpecKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1312, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTrimSpecKeyword(OraTrimSpecKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -594,9 +500,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TrimSpecKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target TrimSpecKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TrimSpecKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1312, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTrimSpecKeyword(OraTrimSpecKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -606,9 +510,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TrimSpecKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target TrimSpecKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TrimSpecKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1312, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTrimSpecKeyword(OraTrimSpecKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -619,9 +521,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TypeAliasKeyword node</summary>
         /// <param name="node">The target TypeAliasKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TypeAliasKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1313, VisitorRequest.Visit)]
         protected virtual void VisitTypeAliasKeyword(OraTypeAliasKeyword node, TContext ctx)
         {
             // TypeAliasKeyword does not use the generic keyword handling that every other kind in
@@ -633,9 +533,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TypeAliasKeyword nodes in pre-order</summary>
         /// <param name="node">The target TypeAliasKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TypeAliasKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1313, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeAliasKeyword(OraTypeAliasKeyword node, TContext ctx)
         {
             // The pre-order step also goes to the type-alias handling, not BeforeChildrenKeyword.
@@ -647,9 +545,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TypeAliasKeyword nodes in post-order</summary>
         /// <param name="node">The target TypeAliasKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TypeAliasKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1313, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeAliasKeyword(OraTypeAliasKeyword node, TContext ctx)
         {
             // The post-order step pairs with BeforeChildrenTypeAliasKeywordBase. Anything set up
@@ -661,9 +557,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TypeAliasKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target TypeAliasKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TypeAliasKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1313, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTypeAliasKeyword(OraTypeAliasKeyword node, TContext ctx)
         {
             // Entering a TypeAliasKeyword goes to the type-alias handling. Switching only this
@@ -675,9 +569,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to TypeAliasKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target TypeAliasKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.TypeAliasKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1313, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTypeAliasKeyword(OraTypeAliasKeyword node, TContext ctx)
         {
             // The exit step closes what EnterNodeTypeAliasKeywordBase opened. Redirecting one
@@ -689,9 +581,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UniqueBitmapMultivalueKeyword node</summary>
         /// <param name="node">The target UniqueBitmapMultivalueKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UniqueBitmapMultivalueKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1314, VisitorRequest.Visit)]
         protected virtual void VisitUniqueBitmapMultivalueKeyword(OraUniqueBitmapMultivalueKeyword node, TContext ctx)
         {
             // Back to the generic keyword handling, unlike the TypeAliasKeyword group above.
@@ -701,9 +591,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UniqueBitmapMultivalueKeyword nodes in pre-order</summary>
         /// <param name="node">The target UniqueBitmapMultivalueKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UniqueBitmapMultivalueKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1314, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUniqueBitmapMultivalueKeyword(OraUniqueBitmapMultivalueKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -713,9 +601,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UniqueBitmapMultivalueKeyword nodes in post-order</summary>
         /// <param name="node">The target UniqueBitmapMultivalueKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UniqueBitmapMultivalueKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1314, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUniqueBitmapMultivalueKeyword(OraUniqueBitmapMultivalueKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -725,9 +611,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UniqueBitmapMultivalueKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target UniqueBitmapMultivalueKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UniqueBitmapMultivalueKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1314, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUniqueBitmapMultivalueKeyword(OraUniqueBitmapMultivalueKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -737,9 +621,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UniqueBitmapMultivalueKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target UniqueBitmapMultivalueKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UniqueBitmapMultivalueKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1314, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUniqueBitmapMultivalueKeyword(OraUniqueBitmapMultivalueKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -750,9 +632,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UnitKindKeyword node</summary>
         /// <param name="node">The target UnitKindKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UnitKindKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1315, VisitorRequest.Visit)]
         protected virtual void VisitUnitKindKeyword(OraUnitKindKeyword node, TContext ctx)
         {
             // The generic keyword visit for UnitKindKeyword.
@@ -762,9 +642,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UnitKindKeyword nodes in pre-order</summary>
         /// <param name="node">The target UnitKindKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UnitKindKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1315, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnitKindKeyword(OraUnitKindKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -774,9 +652,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UnitKindKeyword nodes in post-order</summary>
         /// <param name="node">The target UnitKindKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UnitKindKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1315, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnitKindKeyword(OraUnitKindKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -786,9 +662,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UnitKindKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target UnitKindKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UnitKindKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1315, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnitKindKeyword(OraUnitKindKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -798,9 +672,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UnitKindKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target UnitKindKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UnitKindKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1315, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnitKindKeyword(OraUnitKindKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -811,9 +683,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UpdatedAllKeyword node</summary>
         /// <param name="node">The target UpdatedAllKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UpdatedAllKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1316, VisitorRequest.Visit)]
         protected virtual void VisitUpdatedAllKeyword(OraUpdatedAllKeyword node, TContext ctx)
         {
             // The generic keyword visit for UpdatedAllKeyword.
@@ -823,9 +693,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UpdatedAllKeyword nodes in pre-order</summary>
         /// <param name="node">The target UpdatedAllKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UpdatedAllKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1316, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdatedAllKeyword(OraUpdatedAllKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -835,9 +703,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UpdatedAllKeyword nodes in post-order</summary>
         /// <param name="node">The target UpdatedAllKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UpdatedAllKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1316, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdatedAllKeyword(OraUpdatedAllKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -847,9 +713,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UpdatedAllKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target UpdatedAllKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UpdatedAllKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1316, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdatedAllKeyword(OraUpdatedAllKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -859,9 +723,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UpdatedAllKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target UpdatedAllKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UpdatedAllKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1316, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdatedAllKeyword(OraUpdatedAllKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -872,9 +734,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UsableUnusableKeyword node</summary>
         /// <param name="node">The target UsableUnusableKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UsableUnusableKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1317, VisitorRequest.Visit)]
         protected virtual void VisitUsableUnusableKeyword(OraUsableUnusableKeyword node, TContext ctx)
         {
             // The generic keyword visit for UsableUnusableKeyword.
@@ -884,9 +744,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UsableUnusableKeyword nodes in pre-order</summary>
         /// <param name="node">The target UsableUnusableKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UsableUnusableKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1317, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUsableUnusableKeyword(OraUsableUnusableKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -896,9 +754,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UsableUnusableKeyword nodes in post-order</summary>
         /// <param name="node">The target UsableUnusableKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UsableUnusableKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1317, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsableUnusableKeyword(OraUsableUnusableKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -908,9 +764,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UsableUnusableKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target UsableUnusableKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UsableUnusableKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1317, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsableUnusableKeyword(OraUsableUnusableKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -920,9 +774,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to UsableUnusableKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target UsableUnusableKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.UsableUnusableKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1317, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsableUnusableKeyword(OraUsableUnusableKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -933,9 +785,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValidateNoValidateKeyword node</summary>
         /// <param name="node">The target ValidateNoValidateKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValidateNoValidateKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1318, VisitorRequest.Visit)]
         protected virtual void VisitValidateNoValidateKeyword(OraValidateNoValidateKeyword node, TContext ctx)
         {
             // The generic keyword visit for ValidateNoValidateKeyword.
@@ -945,9 +795,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValidateNoValidateKeyword nodes in pre-order</summary>
         /// <param name="node">The target ValidateNoValidateKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValidateNoValidateKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1318, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValidateNoValidateKeyword(OraValidateNoValidateKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -957,9 +805,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValidateNoValidateKeyword nodes in post-order</summary>
         /// <param name="node">The target ValidateNoValidateKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValidateNoValidateKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1318, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValidateNoValidateKeyword(OraValidateNoValidateKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -969,9 +815,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValidateNoValidateKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target ValidateNoValidateKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValidateNoValidateKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1318, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValidateNoValidateKeyword(OraValidateNoValidateKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -981,9 +825,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValidateNoValidateKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target ValidateNoValidateKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValidateNoValidateKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1318, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValidateNoValidateKeyword(OraValidateNoValidateKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -994,9 +836,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValueOrIsKeyword node</summary>
         /// <param name="node">The target ValueOrIsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValueOrIsKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1319, VisitorRequest.Visit)]
         protected virtual void VisitValueOrIsKeyword(OraValueOrIsKeyword node, TContext ctx)
         {
             // The generic keyword visit for ValueOrIsKeyword.
@@ -1006,9 +846,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValueOrIsKeyword nodes in pre-order</summary>
         /// <param name="node">The target ValueOrIsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValueOrIsKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1319, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValueOrIsKeyword(OraValueOrIsKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -1018,9 +856,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValueOrIsKeyword nodes in post-order</summary>
         /// <param name="node">The target ValueOrIsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValueOrIsKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1319, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValueOrIsKeyword(OraValueOrIsKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -1030,9 +866,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValueOrIsKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target ValueOrIsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValueOrIsKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1319, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValueOrIsKeyword(OraValueOrIsKeyword node, TContext ctx)
         {
             // Shared enter step.
@@ -1042,9 +876,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValueOrIsKeyword nodes when visitor exits node</summary>
         /// <param name="node">The target ValueOrIsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValueOrIsKeyword,
-            (int)VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1319, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValueOrIsKeyword(OraValueOrIsKeyword node, TContext ctx)
         {
             // Shared exit step.
@@ -1055,9 +887,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValuesIndicesPairsKeyword node</summary>
         /// <param name="node">The target ValuesIndicesPairsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValuesIndicesPairsKeyword,
-            (int)VisitorRequest.Visit)]
+        [DelegateRequest(1, 1320, VisitorRequest.Visit)]
         protected virtual void VisitValuesIndicesPairsKeyword(OraValuesIndicesPairsKeyword node, TContext ctx)
         {
             // The generic keyword visit for ValuesIndicesPairsKeyword.
@@ -1067,9 +897,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValuesIndicesPairsKeyword nodes in pre-order</summary>
         /// <param name="node">The target ValuesIndicesPairsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValuesIndicesPairsKeyword,
-            (int)VisitorRequest.PreChildren)]
+        [DelegateRequest(1, 1320, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValuesIndicesPairsKeyword(OraValuesIndicesPairsKeyword node, TContext ctx)
         {
             // Shared pre-order keyword step.
@@ -1079,9 +907,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValuesIndicesPairsKeyword nodes in post-order</summary>
         /// <param name="node">The target ValuesIndicesPairsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValuesIndicesPairsKeyword,
-            (int)VisitorRequest.PostChildren)]
+        [DelegateRequest(1, 1320, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValuesIndicesPairsKeyword(OraValuesIndicesPairsKeyword node, TContext ctx)
         {
             // Shared post-order keyword step.
@@ -1091,9 +917,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>Implements visits to ValuesIndicesPairsKeyword nodes when visitor enters node</summary>
         /// <param name="node">The target ValuesIndicesPairsKeyword node being visited.</param>
         /// <param name="ctx">The current context of the visitor implementing this provider.</param>
-        [DelegateRequest(
-            OraNodeTypes.ValuesIndicesPairsKeyword,
-            (int)VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1320, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValuesIndicesPairsKeyword(OraValuesIndicesPairsKeyword node, TContext ctx)
         {
             // Shared enter step. Whatever it puts in the context is expected to be closed by the

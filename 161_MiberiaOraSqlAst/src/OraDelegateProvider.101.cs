@@ -1,11 +1,9 @@
 namespace Miberia.Ora.Sql.Ast
 {
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Tools.DelegateProviderBase;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Zenletia.Common.Visitor;
 	using Miberia.AnsiSql.AST;
-	using Miberia.AnsiSql.AST.Tools;
 	using System.Diagnostics.CodeAnalysis;
 
 	#region Delegate Provider

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -11,12 +11,6 @@ namespace Miberia.Ora.Sql.Ast
     {
         partial class PlIterationOfControlExprDelegate : AstDelegate<OraPlIterationOfControlExpr, TContext>
         {
-            /// <summary>
-            /// The owner is the provider whose overridable handlers receive every hook for this
-            /// node kind. It is never reassigned, so one dispatcher always reports to the same
-            /// provider.
-            /// </summary>
-            private readonly OraDelegateProvider<TContext> owner;
 
             /// <summary>
             /// Runs the provider's before-children handler for this node kind. Nothing here checks

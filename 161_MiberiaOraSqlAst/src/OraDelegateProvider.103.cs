@@ -3,7 +3,7 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using System;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 #pragma warning disable CS8600, CS8602, CS8603, CS8604 // Nullable reference warnings in generated visitor code
 

@@ -1,13 +1,9 @@
 using System.Collections.Immutable;
-using Zenletia.Common.ExceptionHandling;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
-using Miberia.AnsiSql.AST.Ast;
 
 namespace Miberia.Ora.Sql.Ast
 {

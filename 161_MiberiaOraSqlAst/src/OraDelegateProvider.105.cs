@@ -1,6 +1,6 @@
 namespace Miberia.Ora.Sql.Ast;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -266,27 +266,27 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         /// OraJsonTableNestedColumns better, is skipped. Removing the cast can silently switch this
         /// node to a different hook.
         /// </summary>
-        protected override void Visit(OraJsonTableNestedColumns node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitJsonTableNestedColumns(node, ctx); }
+        protected override void Visit(OraJsonTableNestedColumns node, TContext ctx) { owner.VisitJsonTableNestedColumns((SqlJsonTableNestedColumns)node, ctx); }
         /// <summary>
         /// The base-class cast applies to every hook of this node, so BeforeChildren binds to the
         /// same family of members as Visit. Casting some hooks and not others would split one
         /// node's traversal across two sets of handlers.
         /// </summary>
-        protected override void BeforeChildren(OraJsonTableNestedColumns node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenJsonTableNestedColumns(node, ctx); }
+        protected override void BeforeChildren(OraJsonTableNestedColumns node, TContext ctx) { owner.BeforeChildrenJsonTableNestedColumns((SqlJsonTableNestedColumns)node, ctx); }
         /// <summary>
         /// This must stay cast like its siblings so that AfterChildren pairs with the
         /// BeforeChildren bound above.
         /// </summary>
-        protected override void AfterChildren(OraJsonTableNestedColumns node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenJsonTableNestedColumns(node, ctx); }
+        protected override void AfterChildren(OraJsonTableNestedColumns node, TContext ctx) { owner.AfterChildrenJsonTableNestedColumns((SqlJsonTableNestedColumns)node, ctx); }
         /// <summary>
         /// EnterNode also binds through SqlDelegateProvider. Keep it consistent with ExitNode below
         /// so that enter and exit bookkeeping happens on the same handler family.
         /// </summary>
-        protected override void EnterNode(OraJsonTableNestedColumns node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeJsonTableNestedColumns(node, ctx); }
+        protected override void EnterNode(OraJsonTableNestedColumns node, TContext ctx) { owner.EnterNodeJsonTableNestedColumns((SqlJsonTableNestedColumns)node, ctx); }
         /// <summary>
         /// ExitNode closes what EnterNode opened, and it is bound the same way for the same reason.
         /// </summary>
-        protected override void ExitNode(OraJsonTableNestedColumns node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeJsonTableNestedColumns(node, ctx); }
+        protected override void ExitNode(OraJsonTableNestedColumns node, TContext ctx) { owner.ExitNodeJsonTableNestedColumns((SqlJsonTableNestedColumns)node, ctx); }
     }
 
     // -----------------------------------------------------------------------
@@ -481,25 +481,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         /// effect. Adding a CrossJoin member with new, or a narrower overload on
         /// OraDelegateProvider, will not take effect without removing every cast here.
         /// </summary>
-        protected override void Visit(OraCrossJoin node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitCrossJoin(node, ctx); }
+        protected override void Visit(OraCrossJoin node, TContext ctx) { owner.VisitCrossJoin((SqlCrossJoin)node, ctx); }
         /// <summary>
         /// The cast is repeated per hook. All five must change together or the node's hooks end up
         /// resolved against different declarations.
         /// </summary>
-        protected override void BeforeChildren(OraCrossJoin node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCrossJoin(node, ctx); }
+        protected override void BeforeChildren(OraCrossJoin node, TContext ctx) { owner.BeforeChildrenCrossJoin((SqlCrossJoin)node, ctx); }
         /// <summary>
         /// AfterChildren must resolve alongside BeforeChildren so that work begun before the
         /// children is finished by the matching handler.
         /// </summary>
-        protected override void AfterChildren(OraCrossJoin node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenCrossJoin(node, ctx); }
+        protected override void AfterChildren(OraCrossJoin node, TContext ctx) { owner.AfterChildrenCrossJoin((SqlCrossJoin)node, ctx); }
         /// <summary>
         /// EnterNode is bound through the base type, matching ExitNode.
         /// </summary>
-        protected override void EnterNode(OraCrossJoin node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeCrossJoin(node, ctx); }
+        protected override void EnterNode(OraCrossJoin node, TContext ctx) { owner.EnterNodeCrossJoin((SqlCrossJoin)node, ctx); }
         /// <summary>
         /// This pairs with EnterNode above, through the same base-class binding.
         /// </summary>
-        protected override void ExitNode(OraCrossJoin node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeCrossJoin(node, ctx); }
+        protected override void ExitNode(OraCrossJoin node, TContext ctx) { owner.ExitNodeCrossJoin((SqlCrossJoin)node, ctx); }
     }
 
     // -----------------------------------------------------------------------

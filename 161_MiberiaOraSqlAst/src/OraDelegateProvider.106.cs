@@ -185,7 +185,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraPivotOperation node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitPivotOperation((SqlPivotOperation)node, ctx);
+				owner.VisitPivotOperation((SqlPivotOperation)node, ctx);
 			}
 
 			/// <summary>
@@ -194,22 +194,22 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(OraPivotOperation node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenPivotOperation((SqlPivotOperation)node, ctx);
+				owner.BeforeChildrenPivotOperation((SqlPivotOperation)node, ctx);
 			}
 
 			protected override void AfterChildren(OraPivotOperation node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenPivotOperation((SqlPivotOperation)node, ctx);
+				owner.AfterChildrenPivotOperation((SqlPivotOperation)node, ctx);
 			}
 
 			protected override void EnterNode(OraPivotOperation node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodePivotOperation((SqlPivotOperation)node, ctx);
+				owner.EnterNodePivotOperation((SqlPivotOperation)node, ctx);
 			}
 
 			protected override void ExitNode(OraPivotOperation node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodePivotOperation((SqlPivotOperation)node, ctx);
+				owner.ExitNodePivotOperation((SqlPivotOperation)node, ctx);
 			}
 		}
 
@@ -852,7 +852,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraStat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitStat((SqlStat)node, ctx);
+				owner.VisitStat((SqlStat)node, ctx);
 			}
 
 			/// <summary>
@@ -861,22 +861,22 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(OraStat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenStat((SqlStat)node, ctx);
+				owner.BeforeChildrenStat((SqlStat)node, ctx);
 			}
 
 			protected override void AfterChildren(OraStat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenStat((SqlStat)node, ctx);
+				owner.AfterChildrenStat((SqlStat)node, ctx);
 			}
 
 			protected override void EnterNode(OraStat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeStat((SqlStat)node, ctx);
+				owner.EnterNodeStat((SqlStat)node, ctx);
 			}
 
 			protected override void ExitNode(OraStat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeStat((SqlStat)node, ctx);
+				owner.ExitNodeStat((SqlStat)node, ctx);
 			}
 		}
 

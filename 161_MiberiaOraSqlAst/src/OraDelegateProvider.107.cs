@@ -1,12 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Ast;
 
 using Zenletia.Common;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.Debug;
 namespace Miberia.Ora.Sql.Ast
 {
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>

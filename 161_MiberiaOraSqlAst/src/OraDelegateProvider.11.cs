@@ -3,7 +3,7 @@ namespace Miberia.Ora.Sql.Ast {
     using Zenletia.Common.Text;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Miberia.AnsiSql.AST;
 
 	/// <summary>
@@ -23,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// keyword hook. A derived class can handle all keywords in one place and override only the
         /// kinds that need their own handling.
         /// </summary>
-        [DelegateRequest(1320, VisitorRequest.Exit)]
+        [DelegateRequest(1320, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeValuesIndicesPairsKeyword(OraValuesIndicesPairsKeyword node, TContext ctx) {
 			// The exit hook forwards to ExitNodeKeyword. An override that does not call base stops
 			// the generic keyword exit handling for this node.
@@ -63,12 +63,12 @@ namespace Miberia.Ora.Sql.Ast {
 		/// Enter and exit bracket the node. An override of one usually needs a matching override of
 		/// the other when ctx holds nesting state.
 		/// </summary>
-		[DelegateRequest(1321, VisitorRequest.Enter)]
+		[DelegateRequest(1321, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVariableFixedKeyword(OraVariableFixedKeyword node, TContext ctx) {
 			this.EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1321, VisitorRequest.Exit)]
+		[DelegateRequest(1321, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVariableFixedKeyword(OraVariableFixedKeyword node, TContext ctx) {
 			this.ExitNodeKeyword(node, ctx);
 		}
@@ -92,12 +92,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1322, VisitorRequest.Enter)]
+		[DelegateRequest(1322, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVisibleOrInvisibleKeyword(OraVisibleOrInvisibleKeyword node, TContext ctx) {
 			this.EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1322, VisitorRequest.Exit)]
+		[DelegateRequest(1322, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVisibleOrInvisibleKeyword(OraVisibleOrInvisibleKeyword node, TContext ctx) {
 			this.ExitNodeKeyword(node, ctx);
 		}
@@ -120,12 +120,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1323, VisitorRequest.Enter)]
+		[DelegateRequest(1323, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeXmlElementNameFormKeyword(OraXmlElementNameFormKeyword node, TContext ctx) {
 			this.EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1323, VisitorRequest.Exit)]
+		[DelegateRequest(1323, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeXmlElementNameFormKeyword(OraXmlElementNameFormKeyword node, TContext ctx) {
 			this.ExitNodeKeyword(node, ctx);
 		}
@@ -148,12 +148,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1324, VisitorRequest.Enter)]
+		[DelegateRequest(1324, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeXmlSerializeDocumentContentKeyword(OraXmlSerializeDocumentContentKeyword node, TContext ctx) {
 			this.EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1324, VisitorRequest.Exit)]
+		[DelegateRequest(1324, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeXmlSerializeDocumentContentKeyword(OraXmlSerializeDocumentContentKeyword node, TContext ctx) {
 			this.ExitNodeKeyword(node, ctx);
 		}
@@ -176,12 +176,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1325, VisitorRequest.Enter)]
+		[DelegateRequest(1325, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeXmlTypesKeyword(OraXmlTypesKeyword node, TContext ctx) {
 			this.EnterNodeKeyword(node, ctx);
 		}
 
-		[DelegateRequest(1325, VisitorRequest.Exit)]
+		[DelegateRequest(1325, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeXmlTypesKeyword(OraXmlTypesKeyword node, TContext ctx) {
 			this.ExitNodeKeyword(node, ctx);
 		}
@@ -205,12 +205,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(71, VisitorRequest.Enter)]
+		[DelegateRequest(71, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnAuditClause(OraCommentOnAuditClause node, TContext ctx) {
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest(71, VisitorRequest.Exit)]
+		[DelegateRequest(71, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnAuditClause(OraCommentOnAuditClause node, TContext ctx) {
 			this.ExitNodeCompound(node, ctx);
 		}
@@ -238,12 +238,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(72, VisitorRequest.Enter)]
+		[DelegateRequest(72, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConstraintReferences(OraConstraintReferences node, TContext ctx) {
 			this.EnterNodeColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(72, VisitorRequest.Exit)]
+		[DelegateRequest(72, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeConstraintReferences(OraConstraintReferences node, TContext ctx) {
 			this.ExitNodeColumnInlineRefConstraint(node, ctx);
 		}
@@ -267,12 +267,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(73, VisitorRequest.Enter)]
+		[DelegateRequest(73, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeScopeIs(OraScopeIs node, TContext ctx) {
 			this.EnterNodeColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(73, VisitorRequest.Exit)]
+		[DelegateRequest(73, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeScopeIs(OraScopeIs node, TContext ctx) {
 			this.ExitNodeColumnInlineRefConstraint(node, ctx);
 		}
@@ -296,12 +296,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(74, VisitorRequest.Enter)]
+		[DelegateRequest(74, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithRowID(OraWithRowID node, TContext ctx) {
 			this.EnterNodeColumnInlineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(74, VisitorRequest.Exit)]
+		[DelegateRequest(74, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithRowID(OraWithRowID node, TContext ctx) {
 			this.ExitNodeColumnInlineRefConstraint(node, ctx);
 		}
@@ -333,12 +333,12 @@ namespace Miberia.Ora.Sql.Ast {
 		/// Enter forwards to EnterNodeConstraint. An override that drops the base call also hides
 		/// this node from the generic enter logic.
 		/// </summary>
-		[DelegateRequest(75, VisitorRequest.Enter)]
+		[DelegateRequest(75, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeColumnInlineConstraint(OraColumnInlineConstraint node, TContext ctx) {
 			this.EnterNodeConstraint(node, ctx);
 		}
 
-		[DelegateRequest(75, VisitorRequest.Exit)]
+		[DelegateRequest(75, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumnInlineConstraint(OraColumnInlineConstraint node, TContext ctx) {
 			this.ExitNodeConstraint(node, ctx);
 		}
@@ -358,12 +358,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenConstraint(node, ctx);
 		}
 
-		[DelegateRequest(76, VisitorRequest.Enter)]
+		[DelegateRequest(76, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeColumnOutOfLineConstraint(OraColumnOutOfLineConstraint node, TContext ctx) {
 			this.EnterNodeConstraint(node, ctx);
 		}
 
-		[DelegateRequest(76, VisitorRequest.Exit)]
+		[DelegateRequest(76, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumnOutOfLineConstraint(OraColumnOutOfLineConstraint node, TContext ctx) {
 			this.ExitNodeConstraint(node, ctx);
 		}
@@ -388,12 +388,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(77, VisitorRequest.Enter)]
+		[DelegateRequest(77, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeForeignKeyConstraint(OraForeignKeyConstraint node, TContext ctx) {
 			this.EnterNodeOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(77, VisitorRequest.Exit)]
+		[DelegateRequest(77, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeForeignKeyConstraint(OraForeignKeyConstraint node, TContext ctx) {
 			this.ExitNodeOutOfLineRefConstraint(node, ctx);
 		}
@@ -413,12 +413,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(78, VisitorRequest.Enter)]
+		[DelegateRequest(78, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRefConstraint(OraRefConstraint node, TContext ctx) {
 			this.EnterNodeOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(78, VisitorRequest.Exit)]
+		[DelegateRequest(78, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRefConstraint(OraRefConstraint node, TContext ctx) {
 			this.ExitNodeOutOfLineRefConstraint(node, ctx);
 		}
@@ -438,12 +438,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(79, VisitorRequest.Enter)]
+		[DelegateRequest(79, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeScopeForConstraint(OraScopeForConstraint node, TContext ctx) {
 			this.EnterNodeOutOfLineRefConstraint(node, ctx);
 		}
 
-		[DelegateRequest(79, VisitorRequest.Exit)]
+		[DelegateRequest(79, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeScopeForConstraint(OraScopeForConstraint node, TContext ctx) {
 			this.ExitNodeOutOfLineRefConstraint(node, ctx);
 		}
@@ -468,12 +468,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenCompound(node, ctx);
 		}
 
-		[DelegateRequest(80, VisitorRequest.Enter)]
+		[DelegateRequest(80, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConstraintState(OraConstraintState node, TContext ctx) {
 			this.EnterNodeCompound(node, ctx);
 		}
 
-		[DelegateRequest(80, VisitorRequest.Exit)]
+		[DelegateRequest(80, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeConstraintState(OraConstraintState node, TContext ctx) {
 			this.ExitNodeCompound(node, ctx);
 		}
@@ -497,12 +497,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenConstraintStateItem(node, ctx);
 		}
 
-		[DelegateRequest(81, VisitorRequest.Enter)]
+		[DelegateRequest(81, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInitially(OraInitially node, TContext ctx) {
 			this.EnterNodeConstraintStateItem(node, ctx);
 		}
 
-		[DelegateRequest(81, VisitorRequest.Exit)]
+		[DelegateRequest(81, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInitially(OraInitially node, TContext ctx) {
 			this.ExitNodeConstraintStateItem(node, ctx);
 		}
@@ -526,12 +526,12 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenConstraintStateItem(node, ctx);
 		}
 
-		[DelegateRequest(82, VisitorRequest.Enter)]
+		[DelegateRequest(82, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNotDeferrable(OraNotDeferrable node, TContext ctx) {
 			this.EnterNodeConstraintStateItem(node, ctx);
 		}
 
-		[DelegateRequest(82, VisitorRequest.Exit)]
+		[DelegateRequest(82, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNotDeferrable(OraNotDeferrable node, TContext ctx) {
 			this.ExitNodeConstraintStateItem(node, ctx);
 		}
@@ -555,7 +555,7 @@ namespace Miberia.Ora.Sql.Ast {
 			this.AfterChildrenConstraintStateItem(node, ctx);
 		}
 
-		[DelegateRequest(83, VisitorRequest.Enter)]
+		[DelegateRequest(83, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConstraintStateEnableDisable(OraConstraintStateEnableDisable node, TContext ctx) {
 			this.EnterNodeConstraintStateItem(node, ctx);
 		}

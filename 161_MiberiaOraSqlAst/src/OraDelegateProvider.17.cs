@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -13,7 +13,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// BeforeChildren, AfterChildren, EnterNode or ExitNode, because each of the five forwards
     /// separately.
     /// </summary>
-    [DelegateRequest(1, 191, VisitorRequest.All)]
+    [DelegateRequest(1, 191, VisitorRequest.Visit)]
     protected virtual void VisitEtOutputFilesSequence(OraEtOutputFilesSequence node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     /// <summary>
     /// All five hooks for one node kind carry the same second attribute number, and that number
@@ -36,7 +36,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// OraNameColon forwards straight to the Compound hooks and skips RecordSpecItem. An override
     /// of the RecordSpecItem hooks never sees this node unless the Compound hooks route it there.
     /// </summary>
-    [DelegateRequest(1, 192, VisitorRequest.All)]
+    [DelegateRequest(1, 192, VisitorRequest.Visit)]
     protected virtual void VisitNameColon(OraNameColon node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 192, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNameColon(OraNameColon node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -50,7 +50,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The all-files spec forwards to the Compound hooks, not to RecordSpecItem. Logic written for
     /// record spec items in general will not run for it by default.
     /// </summary>
-    [DelegateRequest(1, 193, VisitorRequest.All)]
+    [DelegateRequest(1, 193, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecAllFiles(OraRecordSpecAllFiles node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 193, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecAllFiles(OraRecordSpecAllFiles node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -64,7 +64,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The byte-order spec joins the RecordSpecItem hooks. See OraRecoredSpecByteorder below, which
     /// has its own separate hooks.
     /// </summary>
-    [DelegateRequest(1, 194, VisitorRequest.All)]
+    [DelegateRequest(1, 194, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecByteorder(OraRecordSpecByteorder node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 194, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecByteorder(OraRecordSpecByteorder node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -78,7 +78,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The credential spec falls back to RecordSpecItem. An override of this hook alone leaves
     /// every other record spec item on the shared default.
     /// </summary>
-    [DelegateRequest(1, 195, VisitorRequest.All)]
+    [DelegateRequest(1, 195, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecCredential(OraRecordSpecCredential node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 195, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecCredential(OraRecordSpecCredential node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -91,7 +91,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The DATA IS spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 196, VisitorRequest.All)]
+    [DelegateRequest(1, 196, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecDataIs(OraRecordSpecDataIs node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 196, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecDataIs(OraRecordSpecDataIs node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -104,7 +104,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The DNFS disable-directory spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 197, VisitorRequest.All)]
+    [DelegateRequest(1, 197, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecDNFSDisableDirectory(OraRecordSpecDNFSDisableDirectory node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 197, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecDNFSDisableDirectory(OraRecordSpecDNFSDisableDirectory node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -117,7 +117,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The field-names spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 198, VisitorRequest.All)]
+    [DelegateRequest(1, 198, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecFieldNames(OraRecordSpecFieldNames node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 198, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecFieldNames(OraRecordSpecFieldNames node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -131,7 +131,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The first-file spec forwards to the Compound hooks, like the all-files spec, and not to
     /// RecordSpecItem.
     /// </summary>
-    [DelegateRequest(1, 199, VisitorRequest.All)]
+    [DelegateRequest(1, 199, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecFirstFile(OraRecordSpecFirstFile node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 199, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecFirstFile(OraRecordSpecFirstFile node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -144,7 +144,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The IO options spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 200, VisitorRequest.All)]
+    [DelegateRequest(1, 200, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecIoOptions(OraRecordSpecIoOptions node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 200, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecIoOptions(OraRecordSpecIoOptions node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -158,7 +158,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The load-condition spec forwards to the RecordSpecItem hooks. Code that needs its condition
     /// must override here, because the general hook receives it only as a record spec item.
     /// </summary>
-    [DelegateRequest(1, 201, VisitorRequest.All)]
+    [DelegateRequest(1, 201, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecLoadWhen(OraRecordSpecLoadWhen node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 201, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecLoadWhen(OraRecordSpecLoadWhen node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -172,7 +172,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// OraRecordSpecOption goes to the Compound hooks and not to RecordSpecItem. Handling for
     /// record spec items does not reach it through the default chain.
     /// </summary>
-    [DelegateRequest(1, 202, VisitorRequest.All)]
+    [DelegateRequest(1, 202, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecOption(OraRecordSpecOption node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 202, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecOption(OraRecordSpecOption node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -185,7 +185,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The preprocessor spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 203, VisitorRequest.All)]
+    [DelegateRequest(1, 203, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecPreprocessor(OraRecordSpecPreprocessor node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 203, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecPreprocessor(OraRecordSpecPreprocessor node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -198,7 +198,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The string-size spec forwards to the RecordSpecItem hooks.
     /// </summary>
-    [DelegateRequest(1, 204, VisitorRequest.All)]
+    [DelegateRequest(1, 204, VisitorRequest.Visit)]
     protected virtual void VisitRecordSpecStringSize(OraRecordSpecStringSize node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 204, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecordSpecStringSize(OraRecordSpecStringSize node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -214,7 +214,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// OraRecordSpecByteorder hooks do. Code that handles byte order must override both sets, or it
     /// will miss one of the two node kinds.
     /// </summary>
-    [DelegateRequest(1, 205, VisitorRequest.All)]
+    [DelegateRequest(1, 205, VisitorRequest.Visit)]
     protected virtual void VisitRecoredSpecByteorder(OraRecoredSpecByteorder node, TContext ctx) => VisitRecordSpecItem(node, ctx);
     [DelegateRequest(1, 205, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRecoredSpecByteorder(OraRecoredSpecByteorder node, TContext ctx) => BeforeChildrenRecordSpecItem(node, ctx);
@@ -228,7 +228,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The LOB clause forwards to the Compound hooks. Only an override here or on Compound affects
     /// it.
     /// </summary>
-    [DelegateRequest(1, 206, VisitorRequest.All)]
+    [DelegateRequest(1, 206, VisitorRequest.Visit)]
     protected virtual void VisitBlobClobClause(OraBlobClobClause node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 206, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBlobClobClause(OraBlobClobClause node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -242,7 +242,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The character-set clause forwards to the Compound hooks. It is not treated as a record spec
     /// item.
     /// </summary>
-    [DelegateRequest(1, 207, VisitorRequest.All)]
+    [DelegateRequest(1, 207, VisitorRequest.Visit)]
     protected virtual void VisitCharacterSetClause(OraCharacterSetClause node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 207, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCharacterSetClause(OraCharacterSetClause node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -256,7 +256,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The column-transforms clause forwards to the Compound hooks. It is not treated as a record
     /// spec item.
     /// </summary>
-    [DelegateRequest(1, 208, VisitorRequest.All)]
+    [DelegateRequest(1, 208, VisitorRequest.Visit)]
     protected virtual void VisitColumnTransformsClause(OraColumnTransformsClause node, TContext ctx) => VisitCompound(node, ctx);
     [DelegateRequest(1, 208, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenColumnTransformsClause(OraColumnTransformsClause node, TContext ctx) => BeforeChildrenCompound(node, ctx);

@@ -1,7 +1,7 @@
 #pragma warning disable
 namespace Miberia.Ora.Sql.Ast
 {
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -27,7 +27,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraConcatDefinition.
         /// </summary>
-        [DelegateRequest(1, 209, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 209, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConcatDefinition(Miberia.Ora.Sql.Ast.OraConcatDefinition node, TContext ctx)
         {
             // This forwards to the pre-visit stage of the loader transform option handler, keeping
@@ -39,7 +39,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraConcatDefinition.
         /// </summary>
-        [DelegateRequest(1, 209, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 209, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConcatDefinition(Miberia.Ora.Sql.Ast.OraConcatDefinition node, TContext ctx)
         {
             // This forwards the post-visit stage to the loader transform option handler. For each
@@ -85,7 +85,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraConstantDefinition.
         /// </summary>
-        [DelegateRequest(1, 210, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 210, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConstantDefinition(Miberia.Ora.Sql.Ast.OraConstantDefinition node, TContext ctx)
         {
             // This has the same stage-preserving forward as the concat definition. A constant
@@ -96,7 +96,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraConstantDefinition.
         /// </summary>
-        [DelegateRequest(1, 210, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 210, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConstantDefinition(Miberia.Ora.Sql.Ast.OraConstantDefinition node, TContext ctx)
         {
             // This forwards the post-visit stage for constant definitions to the loader transform
@@ -141,7 +141,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraDataTypeSpec.
         /// </summary>
-        [DelegateRequest(1, 211, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 211, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataTypeSpec(Miberia.Ora.Sql.Ast.OraDataTypeSpec node, TContext ctx)
         {
             // The pre-visit stage of a data type spec forwards to the compound handler's pre-visit
@@ -152,7 +152,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraDataTypeSpec.
         /// </summary>
-        [DelegateRequest(1, 211, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 211, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDataTypeSpec(Miberia.Ora.Sql.Ast.OraDataTypeSpec node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -194,7 +194,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionAll.
         /// </summary>
-        [DelegateRequest(1, 212, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 212, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionAll(Miberia.Ora.Sql.Ast.OraFieldDefinitionAll node, TContext ctx)
         {
             // Each stage of a field definition variant forwards to the matching
@@ -206,7 +206,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionAll.
         /// </summary>
-        [DelegateRequest(1, 212, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 212, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionAll(Miberia.Ora.Sql.Ast.OraFieldDefinitionAll node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -242,7 +242,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionCsv.
         /// </summary>
-        [DelegateRequest(1, 213, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 213, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionCsv(Miberia.Ora.Sql.Ast.OraFieldDefinitionCsv node, TContext ctx)
         {
             // The Csv variant keeps the same stage on the FieldDefinitionsItem route as the other
@@ -253,7 +253,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionCsv.
         /// </summary>
-        [DelegateRequest(1, 213, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 213, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionCsv(Miberia.Ora.Sql.Ast.OraFieldDefinitionCsv node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -289,7 +289,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionDateFormat.
         /// </summary>
-        [DelegateRequest(1, 214, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 214, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionDateFormat(Miberia.Ora.Sql.Ast.OraFieldDefinitionDateFormat node, TContext ctx)
         {
             // The DateFormat variant forwards pre-visit to the shared FieldDefinitionsItem
@@ -300,7 +300,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionDateFormat.
         /// </summary>
-        [DelegateRequest(1, 214, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 214, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionDateFormat(Miberia.Ora.Sql.Ast.OraFieldDefinitionDateFormat node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -336,7 +336,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionDelimSpec.
         /// </summary>
-        [DelegateRequest(1, 215, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 215, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionDelimSpec(Miberia.Ora.Sql.Ast.OraFieldDefinitionDelimSpec node, TContext ctx)
         {
             // The DelimSpec variant forwards pre-visit to the shared FieldDefinitionsItem handler.
@@ -346,7 +346,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionDelimSpec.
         /// </summary>
-        [DelegateRequest(1, 215, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 215, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionDelimSpec(Miberia.Ora.Sql.Ast.OraFieldDefinitionDelimSpec node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -382,7 +382,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionIgnoreChars.
         /// </summary>
-        [DelegateRequest(1, 216, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 216, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionIgnoreChars(Miberia.Ora.Sql.Ast.OraFieldDefinitionIgnoreChars node, TContext ctx)
         {
             // The IgnoreChars variant forwards pre-visit to the shared FieldDefinitionsItem
@@ -393,7 +393,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionIgnoreChars.
         /// </summary>
-        [DelegateRequest(1, 216, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 216, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionIgnoreChars(Miberia.Ora.Sql.Ast.OraFieldDefinitionIgnoreChars node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -429,7 +429,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionMissing.
         /// </summary>
-        [DelegateRequest(1, 217, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 217, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionMissing(Miberia.Ora.Sql.Ast.OraFieldDefinitionMissing node, TContext ctx)
         {
             // The Missing variant forwards pre-visit to the shared FieldDefinitionsItem handler.
@@ -439,7 +439,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionMissing.
         /// </summary>
-        [DelegateRequest(1, 217, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 217, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionMissing(Miberia.Ora.Sql.Ast.OraFieldDefinitionMissing node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -475,7 +475,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionNullif.
         /// </summary>
-        [DelegateRequest(1, 218, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 218, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionNullif(Miberia.Ora.Sql.Ast.OraFieldDefinitionNullif node, TContext ctx)
         {
             // The Nullif variant forwards pre-visit to the shared FieldDefinitionsItem handler.
@@ -485,7 +485,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionNullif.
         /// </summary>
-        [DelegateRequest(1, 218, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 218, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionNullif(Miberia.Ora.Sql.Ast.OraFieldDefinitionNullif node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -521,7 +521,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionReject.
         /// </summary>
-        [DelegateRequest(1, 219, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 219, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionReject(Miberia.Ora.Sql.Ast.OraFieldDefinitionReject node, TContext ctx)
         {
             // The Reject variant forwards pre-visit to the shared FieldDefinitionsItem handler.
@@ -531,7 +531,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionReject.
         /// </summary>
-        [DelegateRequest(1, 219, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 219, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionReject(Miberia.Ora.Sql.Ast.OraFieldDefinitionReject node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -570,7 +570,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitions.
         /// </summary>
-        [DelegateRequest(1, 220, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 220, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitions(Miberia.Ora.Sql.Ast.OraFieldDefinitions node, TContext ctx)
         {
             // The container's pre-visit stage goes to the compound handler, not to the item
@@ -581,7 +581,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitions.
         /// </summary>
-        [DelegateRequest(1, 220, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 220, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitions(Miberia.Ora.Sql.Ast.OraFieldDefinitions node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -617,7 +617,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionTrimSpec.
         /// </summary>
-        [DelegateRequest(1, 221, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 221, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldDefinitionTrimSpec(Miberia.Ora.Sql.Ast.OraFieldDefinitionTrimSpec node, TContext ctx)
         {
             // The TrimSpec variant forwards pre-visit to the shared FieldDefinitionsItem handler.
@@ -627,7 +627,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldDefinitionTrimSpec.
         /// </summary>
-        [DelegateRequest(1, 221, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 221, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldDefinitionTrimSpec(Miberia.Ora.Sql.Ast.OraFieldDefinitionTrimSpec node, TContext ctx)
         {
             AfterChildrenFieldDefinitionsItem(node, ctx);
@@ -666,7 +666,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldList.
         /// </summary>
-        [DelegateRequest(1, 222, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 222, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldList(Miberia.Ora.Sql.Ast.OraFieldList node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -675,7 +675,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldList.
         /// </summary>
-        [DelegateRequest(1, 222, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 222, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldList(Miberia.Ora.Sql.Ast.OraFieldList node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -715,7 +715,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldListItem.
         /// </summary>
-        [DelegateRequest(1, 223, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 223, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldListItem(Miberia.Ora.Sql.Ast.OraFieldListItem node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -724,7 +724,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldListItem.
         /// </summary>
-        [DelegateRequest(1, 223, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 223, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldListItem(Miberia.Ora.Sql.Ast.OraFieldListItem node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -763,7 +763,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldListPosSpec.
         /// </summary>
-        [DelegateRequest(1, 224, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 224, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldListPosSpec(Miberia.Ora.Sql.Ast.OraFieldListPosSpec node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -772,7 +772,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldListPosSpec.
         /// </summary>
-        [DelegateRequest(1, 224, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 224, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldListPosSpec(Miberia.Ora.Sql.Ast.OraFieldListPosSpec node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -811,7 +811,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition.
         /// </summary>
-        [DelegateRequest(1, 225, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 225, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldOrConstantDefinition(Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -820,7 +820,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition.
         /// </summary>
-        [DelegateRequest(1, 225, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 225, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldOrConstantDefinition(Miberia.Ora.Sql.Ast.OraFieldOrConstantDefinition node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -860,7 +860,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Pre-Visit request for Miberia.Ora.Sql.Ast.OraFieldRangeCondition.
         /// </summary>
-        [DelegateRequest(1, 226, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 226, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFieldRangeCondition(Miberia.Ora.Sql.Ast.OraFieldRangeCondition node, TContext ctx)
         {
             // This forwards to the same stage of the expression handler. If a subclass overrides
@@ -873,7 +873,7 @@ using Miberia.AnsiSql.AST;
         /// <summary>
         /// Post-Visit request for Miberia.Ora.Sql.Ast.OraFieldRangeCondition.
         /// </summary>
-        [DelegateRequest(1, 226, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 226, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFieldRangeCondition(Miberia.Ora.Sql.Ast.OraFieldRangeCondition node, TContext ctx)
         {
             // This is the last stage listed for range conditions. Unlike the other node kinds

@@ -1,7 +1,7 @@
 #pragma warning disable ZenletiaIR0001
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
@@ -9,12 +9,12 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast;
 
 [ExcludeFromCodeCoverage]
-[DelegateProviderRoot(typeof(ISqlVisitor))]
+[DelegateProviderRoot(1, 1328)]
 public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
   #region OraDropClustering
   /// <summary>OraDelegateProvider.Visit(OraDropClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropClustering), VisitorRequest.Visit)]
+  [DelegateRequest(1, 17, VisitorRequest.Visit)]
   protected virtual void VisitDropClustering(OraDropClustering node, TContext ctx)
   {
     // A dropped clustering has no handler of its own here, so it is treated as a general ALTER
@@ -23,7 +23,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraDropClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropClustering), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 17, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenDropClustering(OraDropClustering node, TContext ctx)
   {
     // Each stage forwards to the same-named stage of the general handler. If one stage is routed
@@ -33,7 +33,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraDropClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropClustering), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 17, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenDropClustering(OraDropClustering node, TContext ctx)
   {
     // The after-children stage pairs with BeforeChildren above, and both go to the
@@ -42,7 +42,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraDropClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropClustering), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 17, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeDropClustering(OraDropClustering node, TContext ctx)
   {
     // The enter stage goes to the table-properties enter handler and is matched by ExitNode below.
@@ -50,7 +50,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraDropClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropClustering), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 17, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeDropClustering(OraDropClustering node, TContext ctx)
   {
     // Exit pairs with EnterNode. Keep both routed to the same general kind.
@@ -61,7 +61,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraDropConstraintClause
   /// <summary>OraDelegateProvider.Visit(OraDropConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropConstraintClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 18, VisitorRequest.Visit)]
   protected virtual void VisitDropConstraintClause(OraDropConstraintClause node, TContext ctx)
   {
     // Dropping a constraint is routed to the handler shared by all constraint clauses, the same as
@@ -70,7 +70,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraDropConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropConstraintClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 18, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenDropConstraintClause(OraDropConstraintClause node, TContext ctx)
   {
     // This stage forwards before children to the constraint-clauses handler, in line with the
@@ -79,7 +79,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraDropConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropConstraintClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 18, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenDropConstraintClause(OraDropConstraintClause node, TContext ctx)
   {
     // This stage forwards after children to the constraint-clauses handler. It pairs with
@@ -88,7 +88,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraDropConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropConstraintClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 18, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeDropConstraintClause(OraDropConstraintClause node, TContext ctx)
   {
     // The enter stage goes to the constraint-clauses handler and pairs with ExitNode.
@@ -96,7 +96,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraDropConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropConstraintClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 18, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeDropConstraintClause(OraDropConstraintClause node, TContext ctx)
   {
     // The exit stage goes to the constraint-clauses handler and pairs with EnterNode.
@@ -107,7 +107,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraDropPeriodClause
   /// <summary>OraDelegateProvider.Visit(OraDropPeriodClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropPeriodClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 19, VisitorRequest.Visit)]
   protected virtual void VisitDropPeriodClause(OraDropPeriodClause node, TContext ctx)
   {
     // A dropped period is handled as one item of a column-clauses action sequence, not as a
@@ -116,7 +116,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraDropPeriodClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropPeriodClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 19, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenDropPeriodClause(OraDropPeriodClause node, TContext ctx)
   {
     // This stage forwards before children to the action-sequence item handler.
@@ -124,7 +124,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraDropPeriodClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropPeriodClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 19, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenDropPeriodClause(OraDropPeriodClause node, TContext ctx)
   {
     // This stage forwards after children to the action-sequence item handler.
@@ -132,7 +132,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraDropPeriodClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropPeriodClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 19, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeDropPeriodClause(OraDropPeriodClause node, TContext ctx)
   {
     // The enter stage goes to the action-sequence item handler and pairs with ExitNode.
@@ -140,7 +140,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraDropPeriodClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraDropPeriodClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 19, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeDropPeriodClause(OraDropPeriodClause node, TContext ctx)
   {
     // The exit stage goes to the action-sequence item handler and pairs with EnterNode.
@@ -151,7 +151,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraKeepDropIndex
   /// <summary>OraDelegateProvider.Visit(OraKeepDropIndex) dispatcher</summary>
-  [DelegateRequest(typeof(OraKeepDropIndex), VisitorRequest.Visit)]
+  [DelegateRequest(1, 20, VisitorRequest.Visit)]
   protected virtual void VisitKeepDropIndex(OraKeepDropIndex node, TContext ctx)
   {
     // Keep or drop index has no more specific general kind here, so it falls back to the plain
@@ -160,7 +160,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraKeepDropIndex) dispatcher</summary>
-  [DelegateRequest(typeof(OraKeepDropIndex), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 20, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenKeepDropIndex(OraKeepDropIndex node, TContext ctx)
   {
     // This stage falls back to the compound handler before children.
@@ -168,7 +168,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraKeepDropIndex) dispatcher</summary>
-  [DelegateRequest(typeof(OraKeepDropIndex), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 20, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenKeepDropIndex(OraKeepDropIndex node, TContext ctx)
   {
     // This stage falls back to the compound handler after children.
@@ -176,7 +176,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraKeepDropIndex) dispatcher</summary>
-  [DelegateRequest(typeof(OraKeepDropIndex), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 20, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeKeepDropIndex(OraKeepDropIndex node, TContext ctx)
   {
     // The enter stage falls back to the compound handler.
@@ -184,7 +184,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraKeepDropIndex) dispatcher</summary>
-  [DelegateRequest(typeof(OraKeepDropIndex), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 20, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeKeepDropIndex(OraKeepDropIndex node, TContext ctx)
   {
     // The exit stage falls back to the compound handler.
@@ -195,7 +195,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraLOBParametersItemStorageClause
   /// <summary>OraDelegateProvider.Visit(OraLOBParametersItemStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraLOBParametersItemStorageClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 21, VisitorRequest.Visit)]
   protected virtual void VisitLOBParametersItemStorageClause(OraLOBParametersItemStorageClause node, TContext ctx)
   {
     // A storage clause inside LOB parameters shares the LOB parameter item handler with the other
@@ -204,28 +204,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraLOBParametersItemStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraLOBParametersItemStorageClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 21, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenLOBParametersItemStorageClause(OraLOBParametersItemStorageClause node, TContext ctx)
   {
     BeforeChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraLOBParametersItemStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraLOBParametersItemStorageClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 21, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenLOBParametersItemStorageClause(OraLOBParametersItemStorageClause node, TContext ctx)
   {
     AfterChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraLOBParametersItemStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraLOBParametersItemStorageClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 21, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeLOBParametersItemStorageClause(OraLOBParametersItemStorageClause node, TContext ctx)
   {
     EnterNodeModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraLOBParametersItemStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraLOBParametersItemStorageClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 21, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeLOBParametersItemStorageClause(OraLOBParametersItemStorageClause node, TContext ctx)
   {
     ExitNodeModifyLOBParameterItem(node, ctx);
@@ -235,7 +235,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyClustering
   /// <summary>OraDelegateProvider.Visit(OraModifyClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyClustering), VisitorRequest.Visit)]
+  [DelegateRequest(1, 22, VisitorRequest.Visit)]
   protected virtual void VisitModifyClustering(OraModifyClustering node, TContext ctx)
   {
     // Modifying clustering goes to the same general handler as dropping it, so an override of the
@@ -244,28 +244,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyClustering), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 22, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyClustering(OraModifyClustering node, TContext ctx)
   {
     BeforeChildrenAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyClustering), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 22, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyClustering(OraModifyClustering node, TContext ctx)
   {
     AfterChildrenAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyClustering), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 22, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyClustering(OraModifyClustering node, TContext ctx)
   {
     EnterNodeAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyClustering) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyClustering), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 22, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyClustering(OraModifyClustering node, TContext ctx)
   {
     ExitNodeAlterTableProperties(node, ctx);
@@ -275,7 +275,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyCollectionRetrieval
   /// <summary>OraDelegateProvider.Visit(OraModifyCollectionRetrieval) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyCollectionRetrieval), VisitorRequest.Visit)]
+  [DelegateRequest(1, 23, VisitorRequest.Visit)]
   protected virtual void VisitModifyCollectionRetrieval(OraModifyCollectionRetrieval node, TContext ctx)
   {
     // Collection retrieval changes are handled as column clauses, alongside LOB storage changes.
@@ -283,28 +283,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyCollectionRetrieval) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyCollectionRetrieval), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 23, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyCollectionRetrieval(OraModifyCollectionRetrieval node, TContext ctx)
   {
     BeforeChildrenColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyCollectionRetrieval) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyCollectionRetrieval), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 23, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyCollectionRetrieval(OraModifyCollectionRetrieval node, TContext ctx)
   {
     AfterChildrenColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyCollectionRetrieval) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyCollectionRetrieval), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 23, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyCollectionRetrieval(OraModifyCollectionRetrieval node, TContext ctx)
   {
     EnterNodeColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyCollectionRetrieval) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyCollectionRetrieval), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 23, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyCollectionRetrieval(OraModifyCollectionRetrieval node, TContext ctx)
   {
     ExitNodeColumnClauses(node, ctx);
@@ -314,7 +314,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyColSubstituable
   /// <summary>OraDelegateProvider.Visit(OraModifyColSubstituable) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColSubstituable), VisitorRequest.Visit)]
+  [DelegateRequest(1, 24, VisitorRequest.Visit)]
   protected virtual void VisitModifyColSubstituable(OraModifyColSubstituable node, TContext ctx)
   {
     // This node goes to the modify-column-clauses handler, a narrower kind than the column-clauses
@@ -323,28 +323,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyColSubstituable) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColSubstituable), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 24, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyColSubstituable(OraModifyColSubstituable node, TContext ctx)
   {
     BeforeChildrenModifyColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyColSubstituable) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColSubstituable), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 24, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyColSubstituable(OraModifyColSubstituable node, TContext ctx)
   {
     AfterChildrenModifyColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyColSubstituable) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColSubstituable), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 24, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyColSubstituable(OraModifyColSubstituable node, TContext ctx)
   {
     EnterNodeModifyColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyColSubstituable) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColSubstituable), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 24, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyColSubstituable(OraModifyColSubstituable node, TContext ctx)
   {
     ExitNodeModifyColumnClauses(node, ctx);
@@ -354,7 +354,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyColVisibility
   /// <summary>OraDelegateProvider.Visit(OraModifyColVisibility) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColVisibility), VisitorRequest.Visit)]
+  [DelegateRequest(1, 25, VisitorRequest.Visit)]
   protected virtual void VisitModifyColVisibility(OraModifyColVisibility node, TContext ctx)
   {
     // Column visibility falls back to the compound handler at every stage.
@@ -362,28 +362,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyColVisibility) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColVisibility), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 25, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyColVisibility(OraModifyColVisibility node, TContext ctx)
   {
     BeforeChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyColVisibility) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColVisibility), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 25, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyColVisibility(OraModifyColVisibility node, TContext ctx)
   {
     AfterChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyColVisibility) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColVisibility), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 25, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyColVisibility(OraModifyColVisibility node, TContext ctx)
   {
     EnterNodeCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyColVisibility) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyColVisibility), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 25, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyColVisibility(OraModifyColVisibility node, TContext ctx)
   {
     ExitNodeCompound(node, ctx);
@@ -393,7 +393,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyConstraintClause
   /// <summary>OraDelegateProvider.Visit(OraModifyConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyConstraintClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 26, VisitorRequest.Visit)]
   protected virtual void VisitModifyConstraintClause(OraModifyConstraintClause node, TContext ctx)
   {
     // Modifying a constraint shares the constraint-clauses handler with dropping one.
@@ -401,28 +401,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyConstraintClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 26, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyConstraintClause(OraModifyConstraintClause node, TContext ctx)
   {
     BeforeChildrenConstraintClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyConstraintClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 26, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyConstraintClause(OraModifyConstraintClause node, TContext ctx)
   {
     AfterChildrenConstraintClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyConstraintClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 26, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyConstraintClause(OraModifyConstraintClause node, TContext ctx)
   {
     EnterNodeConstraintClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyConstraintClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyConstraintClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 26, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyConstraintClause(OraModifyConstraintClause node, TContext ctx)
   {
     ExitNodeConstraintClauses(node, ctx);
@@ -432,7 +432,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyLOBParameters
   /// <summary>OraDelegateProvider.Visit(OraModifyLOBParameters) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBParameters), VisitorRequest.Visit)]
+  [DelegateRequest(1, 27, VisitorRequest.Visit)]
   protected virtual void VisitModifyLOBParameters(OraModifyLOBParameters node, TContext ctx)
   {
     // The LOB parameters container uses the compound handler, while its items go to the LOB
@@ -441,28 +441,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyLOBParameters) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBParameters), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 27, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyLOBParameters(OraModifyLOBParameters node, TContext ctx)
   {
     BeforeChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyLOBParameters) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBParameters), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 27, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyLOBParameters(OraModifyLOBParameters node, TContext ctx)
   {
     AfterChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyLOBParameters) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBParameters), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 27, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyLOBParameters(OraModifyLOBParameters node, TContext ctx)
   {
     EnterNodeCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyLOBParameters) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBParameters), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 27, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyLOBParameters(OraModifyLOBParameters node, TContext ctx)
   {
     ExitNodeCompound(node, ctx);
@@ -472,7 +472,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyLobParametersItem
   /// <summary>OraDelegateProvider.Visit(OraModifyLobParametersItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLobParametersItem), VisitorRequest.Visit)]
+  [DelegateRequest(1, 28, VisitorRequest.Visit)]
   protected virtual void VisitModifyLobParametersItem(OraModifyLobParametersItem node, TContext ctx)
   {
     // The item's casing differs from LOB elsewhere, but it still routes to ModifyLOBParameterItem
@@ -481,28 +481,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyLobParametersItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLobParametersItem), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 28, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyLobParametersItem(OraModifyLobParametersItem node, TContext ctx)
   {
     BeforeChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyLobParametersItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLobParametersItem), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 28, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyLobParametersItem(OraModifyLobParametersItem node, TContext ctx)
   {
     AfterChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyLobParametersItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLobParametersItem), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 28, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyLobParametersItem(OraModifyLobParametersItem node, TContext ctx)
   {
     EnterNodeModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyLobParametersItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLobParametersItem), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 28, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyLobParametersItem(OraModifyLobParametersItem node, TContext ctx)
   {
     ExitNodeModifyLOBParameterItem(node, ctx);
@@ -512,7 +512,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyLOBStorageClause
   /// <summary>OraDelegateProvider.Visit(OraModifyLOBStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBStorageClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 29, VisitorRequest.Visit)]
   protected virtual void VisitModifyLOBStorageClause(OraModifyLOBStorageClause node, TContext ctx)
   {
     // LOB storage changes are handled as column clauses.
@@ -520,28 +520,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyLOBStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBStorageClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 29, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyLOBStorageClause(OraModifyLOBStorageClause node, TContext ctx)
   {
     BeforeChildrenColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyLOBStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBStorageClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 29, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyLOBStorageClause(OraModifyLOBStorageClause node, TContext ctx)
   {
     AfterChildrenColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyLOBStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBStorageClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 29, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyLOBStorageClause(OraModifyLOBStorageClause node, TContext ctx)
   {
     EnterNodeColumnClauses(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyLOBStorageClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyLOBStorageClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 29, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyLOBStorageClause(OraModifyLOBStorageClause node, TContext ctx)
   {
     ExitNodeColumnClauses(node, ctx);
@@ -551,7 +551,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraModifyStorageClauseItem
   /// <summary>OraDelegateProvider.Visit(OraModifyStorageClauseItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyStorageClauseItem), VisitorRequest.Visit)]
+  [DelegateRequest(1, 30, VisitorRequest.Visit)]
   protected virtual void VisitModifyStorageClauseItem(OraModifyStorageClauseItem node, TContext ctx)
   {
     // A storage clause item is routed as a LOB parameter item.
@@ -559,28 +559,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraModifyStorageClauseItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyStorageClauseItem), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 30, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenModifyStorageClauseItem(OraModifyStorageClauseItem node, TContext ctx)
   {
     BeforeChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraModifyStorageClauseItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyStorageClauseItem), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 30, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenModifyStorageClauseItem(OraModifyStorageClauseItem node, TContext ctx)
   {
     AfterChildrenModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraModifyStorageClauseItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyStorageClauseItem), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 30, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeModifyStorageClauseItem(OraModifyStorageClauseItem node, TContext ctx)
   {
     EnterNodeModifyLOBParameterItem(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraModifyStorageClauseItem) dispatcher</summary>
-  [DelegateRequest(typeof(OraModifyStorageClauseItem), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 30, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeModifyStorageClauseItem(OraModifyStorageClauseItem node, TContext ctx)
   {
     ExitNodeModifyLOBParameterItem(node, ctx);
@@ -590,7 +590,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraMoveTableClause
   /// <summary>OraDelegateProvider.Visit(OraMoveTableClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTableClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 31, VisitorRequest.Visit)]
   protected virtual void VisitMoveTableClause(OraMoveTableClause node, TContext ctx)
   {
     // Moving a table is a table property, unlike moving a partition, which goes to the alter-table
@@ -599,28 +599,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraMoveTableClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTableClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 31, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenMoveTableClause(OraMoveTableClause node, TContext ctx)
   {
     BeforeChildrenAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraMoveTableClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTableClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 31, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenMoveTableClause(OraMoveTableClause node, TContext ctx)
   {
     AfterChildrenAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraMoveTableClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTableClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 31, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeMoveTableClause(OraMoveTableClause node, TContext ctx)
   {
     EnterNodeAlterTableProperties(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraMoveTableClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTableClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 31, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeMoveTableClause(OraMoveTableClause node, TContext ctx)
   {
     ExitNodeAlterTableProperties(node, ctx);
@@ -630,7 +630,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraMoveTablePartitionClause
   /// <summary>OraDelegateProvider.Visit(OraMoveTablePartitionClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTablePartitionClause), VisitorRequest.Visit)]
+  [DelegateRequest(1, 32, VisitorRequest.Visit)]
   protected virtual void VisitMoveTablePartitionClause(OraMoveTablePartitionClause node, TContext ctx)
   {
     // The explicit cast to SqlAlterTableAction fixes which VisitAlterTableAction overload the
@@ -640,7 +640,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraMoveTablePartitionClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTablePartitionClause), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 32, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenMoveTablePartitionClause(OraMoveTablePartitionClause node, TContext ctx)
   {
     // The cast here does the same job as in the Visit stage. Keep all five stages of this node
@@ -650,7 +650,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraMoveTablePartitionClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTablePartitionClause), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 32, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenMoveTablePartitionClause(OraMoveTablePartitionClause node, TContext ctx)
   {
     // The cast selects the SqlAlterTableAction overload for the after-children stage, matching the
@@ -659,7 +659,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraMoveTablePartitionClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTablePartitionClause), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 32, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeMoveTablePartitionClause(OraMoveTablePartitionClause node, TContext ctx)
   {
     // The cast is kept in step with ExitNode below, so that entering and leaving a partition move
@@ -668,7 +668,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraMoveTablePartitionClause) dispatcher</summary>
-  [DelegateRequest(typeof(OraMoveTablePartitionClause), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 32, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeMoveTablePartitionClause(OraMoveTablePartitionClause node, TContext ctx)
   {
     // The cast pins the overload for the exit stage. Dropping it in only this method would let
@@ -680,7 +680,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraNestedTableOrLobStorageOrVarrayColProp
   /// <summary>OraDelegateProvider.Visit(OraNestedTableOrLobStorageOrVarrayColProp) dispatcher</summary>
-  [DelegateRequest(typeof(OraNestedTableOrLobStorageOrVarrayColProp), VisitorRequest.Visit)]
+  [DelegateRequest(1, 33, VisitorRequest.Visit)]
   protected virtual void VisitNestedTableOrLobStorageOrVarrayColProp(OraNestedTableOrLobStorageOrVarrayColProp node, TContext ctx)
   {
     // This combined column-property node falls back to the compound handler.
@@ -688,28 +688,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraNestedTableOrLobStorageOrVarrayColProp) dispatcher</summary>
-  [DelegateRequest(typeof(OraNestedTableOrLobStorageOrVarrayColProp), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenNestedTableOrLobStorageOrVarrayColProp(OraNestedTableOrLobStorageOrVarrayColProp node, TContext ctx)
   {
     BeforeChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraNestedTableOrLobStorageOrVarrayColProp) dispatcher</summary>
-  [DelegateRequest(typeof(OraNestedTableOrLobStorageOrVarrayColProp), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenNestedTableOrLobStorageOrVarrayColProp(OraNestedTableOrLobStorageOrVarrayColProp node, TContext ctx)
   {
     AfterChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraNestedTableOrLobStorageOrVarrayColProp) dispatcher</summary>
-  [DelegateRequest(typeof(OraNestedTableOrLobStorageOrVarrayColProp), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeNestedTableOrLobStorageOrVarrayColProp(OraNestedTableOrLobStorageOrVarrayColProp node, TContext ctx)
   {
     EnterNodeCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.ExitNode(OraNestedTableOrLobStorageOrVarrayColProp) dispatcher</summary>
-  [DelegateRequest(typeof(OraNestedTableOrLobStorageOrVarrayColProp), VisitorRequest.ExitNode)]
+  [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
   protected virtual void ExitNodeNestedTableOrLobStorageOrVarrayColProp(OraNestedTableOrLobStorageOrVarrayColProp node, TContext ctx)
   {
     ExitNodeCompound(node, ctx);
@@ -719,7 +719,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
   #region OraOutofLineConstraintSequence
   /// <summary>OraDelegateProvider.Visit(OraOutofLineConstraintSequence) dispatcher</summary>
-  [DelegateRequest(typeof(OraOutofLineConstraintSequence), VisitorRequest.Visit)]
+  [DelegateRequest(1, 34, VisitorRequest.Visit)]
   protected virtual void VisitOutofLineConstraintSequence(OraOutofLineConstraintSequence node, TContext ctx)
   {
     // An out-of-line constraint sequence falls back to the compound handler.
@@ -727,21 +727,21 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
   }
 
   /// <summary>OraDelegateProvider.BeforeChildren(OraOutofLineConstraintSequence) dispatcher</summary>
-  [DelegateRequest(typeof(OraOutofLineConstraintSequence), VisitorRequest.BeforeVisitChildren)]
+  [DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
   protected virtual void BeforeChildrenOutofLineConstraintSequence(OraOutofLineConstraintSequence node, TContext ctx)
   {
     BeforeChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.AfterChildren(OraOutofLineConstraintSequence) dispatcher</summary>
-  [DelegateRequest(typeof(OraOutofLineConstraintSequence), VisitorRequest.AfterVisitChildren)]
+  [DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
   protected virtual void AfterChildrenOutofLineConstraintSequence(OraOutofLineConstraintSequence node, TContext ctx)
   {
     AfterChildrenCompound(node, ctx);
   }
 
   /// <summary>OraDelegateProvider.EnterNode(OraOutofLineConstraintSequence) dispatcher</summary>
-  [DelegateRequest(typeof(OraOutofLineConstraintSequence), VisitorRequest.EnterNode)]
+  [DelegateRequest(1, 34, VisitorRequest.EnterNode)]
   protected virtual void EnterNodeOutofLineConstraintSequence(OraOutofLineConstraintSequence node, TContext ctx)
   {
     EnterNodeCompound(node, ctx);

@@ -1,9 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment;
-using Miberia.Assessment.Ast;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Sql.Ast {
@@ -12,7 +11,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=282
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 282, VisitorRequest.Visit)]
+        [DelegateRequest(1, 282, VisitorRequest.Visit)]
         protected virtual void VisitLobSubpartition(OraLobSubpartition node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -20,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=282
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 282, VisitorRequest.Enter)]
+        [DelegateRequest(1, 282, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLobSubpartition(OraLobSubpartition node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -28,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=282
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 282, VisitorRequest.Exit)]
+        [DelegateRequest(1, 282, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLobSubpartition(OraLobSubpartition node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -36,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=282
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 282, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 282, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLobSubpartition(OraLobSubpartition node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -44,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=282
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 282, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 282, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLobSubpartition(OraLobSubpartition node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -52,7 +51,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=283
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 283, VisitorRequest.Visit)]
+        [DelegateRequest(1, 283, VisitorRequest.Visit)]
         protected virtual void VisitAccessParameters(OraAccessParameters node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -60,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=283
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 283, VisitorRequest.Enter)]
+        [DelegateRequest(1, 283, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAccessParameters(OraAccessParameters node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -68,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=283
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 283, VisitorRequest.Exit)]
+        [DelegateRequest(1, 283, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAccessParameters(OraAccessParameters node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -76,7 +75,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=283
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 283, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 283, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAccessParameters(OraAccessParameters node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -84,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=283
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 283, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 283, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAccessParameters(OraAccessParameters node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -92,7 +91,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=284
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 284, VisitorRequest.Visit)]
+        [DelegateRequest(1, 284, VisitorRequest.Visit)]
         protected virtual void VisitAllPrimaryUniqueForeignItem(OraAllPrimaryUniqueForeignItem node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -100,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=284
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 284, VisitorRequest.Enter)]
+        [DelegateRequest(1, 284, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAllPrimaryUniqueForeignItem(OraAllPrimaryUniqueForeignItem node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -108,7 +107,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=284
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 284, VisitorRequest.Exit)]
+        [DelegateRequest(1, 284, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAllPrimaryUniqueForeignItem(OraAllPrimaryUniqueForeignItem node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -116,7 +115,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=284
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 284, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 284, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllPrimaryUniqueForeignItem(OraAllPrimaryUniqueForeignItem node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -124,7 +123,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=284
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 284, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 284, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllPrimaryUniqueForeignItem(OraAllPrimaryUniqueForeignItem node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -132,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=285
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 285, VisitorRequest.Visit)]
+        [DelegateRequest(1, 285, VisitorRequest.Visit)]
         protected virtual void VisitAsExpressionColumnOption(OraAsExpressionColumnOption node, TContext ctx) {
             this.VisitGeneratedClauseValue(((SqlGeneratedClauseValue)(node)), ctx);
         }
@@ -140,7 +139,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=285
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 285, VisitorRequest.Enter)]
+        [DelegateRequest(1, 285, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsExpressionColumnOption(OraAsExpressionColumnOption node, TContext ctx) {
             this.BeforeChildrenGeneratedClauseValue(((SqlGeneratedClauseValue)(node)), ctx);
         }
@@ -148,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=285
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 285, VisitorRequest.Exit)]
+        [DelegateRequest(1, 285, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsExpressionColumnOption(OraAsExpressionColumnOption node, TContext ctx) {
             this.AfterChildrenGeneratedClauseValue(((SqlGeneratedClauseValue)(node)), ctx);
         }
@@ -156,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=285
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 285, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 285, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsExpressionColumnOption(OraAsExpressionColumnOption node, TContext ctx) {
             this.EnterNodeGeneratedClauseValue(((SqlGeneratedClauseValue)(node)), ctx);
         }
@@ -164,7 +163,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=285
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 285, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 285, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsExpressionColumnOption(OraAsExpressionColumnOption node, TContext ctx) {
             this.ExitNodeGeneratedClauseValue(((SqlGeneratedClauseValue)(node)), ctx);
         }
@@ -172,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=286
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 286, VisitorRequest.Visit)]
+        [DelegateRequest(1, 286, VisitorRequest.Visit)]
         protected virtual void VisitAsSubqueryClause(OraAsSubqueryClause node, TContext ctx) {
             this.VisitAsSubqueryClause(((SqlAsSubqueryClause)(node)), ctx);
         }
@@ -180,7 +179,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=286
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 286, VisitorRequest.Enter)]
+        [DelegateRequest(1, 286, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsSubqueryClause(OraAsSubqueryClause node, TContext ctx) {
             this.BeforeChildrenAsSubqueryClause(((SqlAsSubqueryClause)(node)), ctx);
         }
@@ -188,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=286
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 286, VisitorRequest.Exit)]
+        [DelegateRequest(1, 286, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsSubqueryClause(OraAsSubqueryClause node, TContext ctx) {
             this.AfterChildrenAsSubqueryClause(((SqlAsSubqueryClause)(node)), ctx);
         }
@@ -196,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=286
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 286, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 286, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsSubqueryClause(OraAsSubqueryClause node, TContext ctx) {
             this.EnterNodeAsSubqueryClause(((SqlAsSubqueryClause)(node)), ctx);
         }
@@ -204,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=286
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 286, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 286, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsSubqueryClause(OraAsSubqueryClause node, TContext ctx) {
             this.ExitNodeAsSubqueryClause(((SqlAsSubqueryClause)(node)), ctx);
         }
@@ -212,7 +211,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=287
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 287, VisitorRequest.Visit)]
+        [DelegateRequest(1, 287, VisitorRequest.Visit)]
         protected virtual void VisitBinaryXml(OraBinaryXml node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -220,7 +219,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=287
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 287, VisitorRequest.Enter)]
+        [DelegateRequest(1, 287, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryXml(OraBinaryXml node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -228,7 +227,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=287
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 287, VisitorRequest.Exit)]
+        [DelegateRequest(1, 287, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryXml(OraBinaryXml node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -236,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=287
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 287, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 287, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryXml(OraBinaryXml node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -244,7 +243,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=287
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 287, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 287, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryXml(OraBinaryXml node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -252,7 +251,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=288
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 288, VisitorRequest.Visit)]
+        [DelegateRequest(1, 288, VisitorRequest.Visit)]
         protected virtual void VisitColumnAsExpr(OraColumnAsExpr node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -260,7 +259,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=288
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 288, VisitorRequest.Enter)]
+        [DelegateRequest(1, 288, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnAsExpr(OraColumnAsExpr node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -268,7 +267,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=288
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 288, VisitorRequest.Exit)]
+        [DelegateRequest(1, 288, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnAsExpr(OraColumnAsExpr node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -276,7 +275,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=288
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 288, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 288, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnAsExpr(OraColumnAsExpr node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -284,7 +283,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=288
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 288, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 288, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnAsExpr(OraColumnAsExpr node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -292,7 +291,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=289
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 289, VisitorRequest.Visit)]
+        [DelegateRequest(1, 289, VisitorRequest.Visit)]
         protected virtual void VisitColumnConstraintSequence(OraColumnConstraintSequence node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -300,7 +299,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=289
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 289, VisitorRequest.Enter)]
+        [DelegateRequest(1, 289, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnConstraintSequence(OraColumnConstraintSequence node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -308,7 +307,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=289
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 289, VisitorRequest.Exit)]
+        [DelegateRequest(1, 289, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnConstraintSequence(OraColumnConstraintSequence node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -316,7 +315,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=289
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 289, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 289, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnConstraintSequence(OraColumnConstraintSequence node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -324,7 +323,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=289
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 289, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 289, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnConstraintSequence(OraColumnConstraintSequence node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -332,7 +331,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=290
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 290, VisitorRequest.Visit)]
+        [DelegateRequest(1, 290, VisitorRequest.Visit)]
         protected virtual void VisitColumnEncrypt(OraColumnEncrypt node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -340,7 +339,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=290
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 290, VisitorRequest.Enter)]
+        [DelegateRequest(1, 290, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnEncrypt(OraColumnEncrypt node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -348,7 +347,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=290
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 290, VisitorRequest.Exit)]
+        [DelegateRequest(1, 290, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnEncrypt(OraColumnEncrypt node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -356,7 +355,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=290
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 290, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 290, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnEncrypt(OraColumnEncrypt node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -364,7 +363,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=290
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 290, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 290, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnEncrypt(OraColumnEncrypt node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -372,7 +371,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=291
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 291, VisitorRequest.Visit)]
+        [DelegateRequest(1, 291, VisitorRequest.Visit)]
         protected virtual void VisitColumnNoLog(OraColumnNoLog node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -380,7 +379,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=291
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 291, VisitorRequest.Enter)]
+        [DelegateRequest(1, 291, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnNoLog(OraColumnNoLog node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -388,7 +387,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=291
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 291, VisitorRequest.Exit)]
+        [DelegateRequest(1, 291, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnNoLog(OraColumnNoLog node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -396,7 +395,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=291
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 291, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 291, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnNoLog(OraColumnNoLog node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -404,7 +403,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=291
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 291, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 291, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnNoLog(OraColumnNoLog node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -412,7 +411,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=292
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 292, VisitorRequest.Visit)]
+        [DelegateRequest(1, 292, VisitorRequest.Visit)]
         protected virtual void VisitCtasColumnName(OraCtasColumnName node, TContext ctx) {
             this.VisitName(((SqlName)(node)), ctx);
         }
@@ -420,7 +419,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=292
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 292, VisitorRequest.Enter)]
+        [DelegateRequest(1, 292, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCtasColumnName(OraCtasColumnName node, TContext ctx) {
             this.BeforeChildrenName(((SqlName)(node)), ctx);
         }
@@ -428,7 +427,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=292
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 292, VisitorRequest.Exit)]
+        [DelegateRequest(1, 292, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCtasColumnName(OraCtasColumnName node, TContext ctx) {
             this.AfterChildrenName(((SqlName)(node)), ctx);
         }
@@ -436,7 +435,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=292
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 292, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 292, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCtasColumnName(OraCtasColumnName node, TContext ctx) {
             this.EnterNodeName(((SqlName)(node)), ctx);
         }
@@ -444,7 +443,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=292
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 292, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 292, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCtasColumnName(OraCtasColumnName node, TContext ctx) {
             this.ExitNodeName(((SqlName)(node)), ctx);
         }
@@ -452,7 +451,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=293
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 293, VisitorRequest.Visit)]
+        [DelegateRequest(1, 293, VisitorRequest.Visit)]
         protected virtual void VisitDefaultClause(OraDefaultClause node, TContext ctx) {
             this.VisitDefaultClause(((SqlDefaultClause)(node)), ctx);
         }
@@ -460,7 +459,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=293
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 293, VisitorRequest.Enter)]
+        [DelegateRequest(1, 293, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefaultClause(OraDefaultClause node, TContext ctx) {
             this.BeforeChildrenDefaultClause(((SqlDefaultClause)(node)), ctx);
         }
@@ -468,7 +467,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=293
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 293, VisitorRequest.Exit)]
+        [DelegateRequest(1, 293, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDefaultClause(OraDefaultClause node, TContext ctx) {
             this.AfterChildrenDefaultClause(((SqlDefaultClause)(node)), ctx);
         }
@@ -476,7 +475,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=293
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 293, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 293, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDefaultClause(OraDefaultClause node, TContext ctx) {
             this.EnterNodeDefaultClause(((SqlDefaultClause)(node)), ctx);
         }
@@ -484,7 +483,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=293
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 293, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 293, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefaultClause(OraDefaultClause node, TContext ctx) {
             this.ExitNodeDefaultClause(((SqlDefaultClause)(node)), ctx);
         }
@@ -492,7 +491,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=294
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 294, VisitorRequest.Visit)]
+        [DelegateRequest(1, 294, VisitorRequest.Visit)]
         protected virtual void VisitEnableDisableClause(OraEnableDisableClause node, TContext ctx) {
             this.VisitClause(node, ctx);
         }
@@ -500,7 +499,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=294
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 294, VisitorRequest.Enter)]
+        [DelegateRequest(1, 294, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEnableDisableClause(OraEnableDisableClause node, TContext ctx) {
             this.BeforeChildrenClause(node, ctx);
         }
@@ -508,7 +507,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=294
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 294, VisitorRequest.Exit)]
+        [DelegateRequest(1, 294, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEnableDisableClause(OraEnableDisableClause node, TContext ctx) {
             this.AfterChildrenClause(node, ctx);
         }
@@ -516,7 +515,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=294
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 294, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 294, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEnableDisableClause(OraEnableDisableClause node, TContext ctx) {
             this.EnterNodeClause(node, ctx);
         }
@@ -524,7 +523,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=294
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 294, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 294, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEnableDisableClause(OraEnableDisableClause node, TContext ctx) {
             this.ExitNodeClause(node, ctx);
         }
@@ -532,7 +531,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=295
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 295, VisitorRequest.Visit)]
+        [DelegateRequest(1, 295, VisitorRequest.Visit)]
         protected virtual void VisitEncryptionSpec(OraEncryptionSpec node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -540,7 +539,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=295
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 295, VisitorRequest.Enter)]
+        [DelegateRequest(1, 295, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEncryptionSpec(OraEncryptionSpec node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -548,7 +547,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=295
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 295, VisitorRequest.Exit)]
+        [DelegateRequest(1, 295, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEncryptionSpec(OraEncryptionSpec node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -556,7 +555,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=295
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 295, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 295, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEncryptionSpec(OraEncryptionSpec node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -564,7 +563,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=295
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 295, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 295, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEncryptionSpec(OraEncryptionSpec node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -572,7 +571,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=296
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 296, VisitorRequest.Visit)]
+        [DelegateRequest(1, 296, VisitorRequest.Visit)]
         protected virtual void VisitFileWithClobOrBinaryAndLobParameter(OraFileWithClobOrBinaryAndLobParameter node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -580,7 +579,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=296
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 296, VisitorRequest.Enter)]
+        [DelegateRequest(1, 296, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFileWithClobOrBinaryAndLobParameter(OraFileWithClobOrBinaryAndLobParameter node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -588,7 +587,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=296
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 296, VisitorRequest.Exit)]
+        [DelegateRequest(1, 296, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFileWithClobOrBinaryAndLobParameter(OraFileWithClobOrBinaryAndLobParameter node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -596,7 +595,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=296
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 296, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 296, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFileWithClobOrBinaryAndLobParameter(OraFileWithClobOrBinaryAndLobParameter node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -604,7 +603,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=296
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 296, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 296, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFileWithClobOrBinaryAndLobParameter(OraFileWithClobOrBinaryAndLobParameter node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -612,7 +611,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=297
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 297, VisitorRequest.Visit)]
+        [DelegateRequest(1, 297, VisitorRequest.Visit)]
         protected virtual void VisitForeignKey(OraForeignKey node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -620,7 +619,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=297
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 297, VisitorRequest.Enter)]
+        [DelegateRequest(1, 297, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForeignKey(OraForeignKey node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -628,7 +627,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=297
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 297, VisitorRequest.Exit)]
+        [DelegateRequest(1, 297, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForeignKey(OraForeignKey node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -636,7 +635,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=297
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 297, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 297, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForeignKey(OraForeignKey node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -644,7 +643,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=297
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 297, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 297, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForeignKey(OraForeignKey node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -652,7 +651,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=298
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 298, VisitorRequest.Visit)]
+        [DelegateRequest(1, 298, VisitorRequest.Visit)]
         protected virtual void VisitForExchange(OraForExchange node, TContext ctx) {
             this.VisitCompound(node, ctx);
         }
@@ -660,7 +659,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=298
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 298, VisitorRequest.Enter)]
+        [DelegateRequest(1, 298, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForExchange(OraForExchange node, TContext ctx) {
             this.BeforeChildrenCompound(node, ctx);
         }
@@ -668,7 +667,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=298
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 298, VisitorRequest.Exit)]
+        [DelegateRequest(1, 298, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForExchange(OraForExchange node, TContext ctx) {
             this.AfterChildrenCompound(node, ctx);
         }
@@ -676,7 +675,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=298
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 298, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 298, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForExchange(OraForExchange node, TContext ctx) {
             this.EnterNodeCompound(node, ctx);
         }
@@ -684,7 +683,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=298
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 298, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 298, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForExchange(OraForExchange node, TContext ctx) {
             this.ExitNodeCompound(node, ctx);
         }
@@ -692,7 +691,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// <remarks>
         /// EvalOrder=299
         /// </remarks>
-        [DelegateRequest(VisitorKind.AstVisitor, 299, VisitorRequest.Visit)]
+        [DelegateRequest(1, 299, VisitorRequest.Visit)]
         protected virtual void VisitGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx) {
             this.VisitGeneratedAsIdentity(((SqlGeneratedAsIdentity)(node)), ctx);
         }

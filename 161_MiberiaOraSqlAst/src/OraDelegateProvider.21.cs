@@ -1,7 +1,7 @@
 namespace Miberia.Ora.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 299, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 299, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
 		=> this.BeforeChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
 
@@ -21,7 +21,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 299, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 299, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
 		=> this.AfterChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
 
@@ -30,7 +30,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 299, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 299, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
 		=> this.EnterNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
 
@@ -39,7 +39,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 299, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 299, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeGeneratedAsIdentity(OraGeneratedAsIdentity node, TContext ctx)
 		=> this.ExitNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
 
@@ -48,7 +48,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 300, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 300, VisitorRequest.Visit)]
 	protected virtual void VisitIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -57,7 +57,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 300, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 300, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -66,7 +66,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 300, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 300, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -75,7 +75,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 300, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 300, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -84,7 +84,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 300, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 300, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIdentityLimitValue(OraIdentityLimitValue node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -93,7 +93,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 301, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 301, VisitorRequest.Visit)]
 	protected virtual void VisitIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -102,7 +102,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 301, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 301, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -111,7 +111,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 301, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 301, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -120,7 +120,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 301, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 301, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -129,7 +129,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 301, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 301, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIdentitySequenceOptions(OraIdentitySequenceOptions node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -138,7 +138,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 302, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 302, VisitorRequest.Visit)]
 	protected virtual void VisitIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
 		=> this.VisitBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
 
@@ -147,7 +147,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 302, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 302, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
 		=> this.BeforeChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
 
@@ -156,7 +156,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 302, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 302, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
 		=> this.AfterChildrenBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
 
@@ -165,7 +165,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 302, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 302, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
 		=> this.EnterNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
 
@@ -174,7 +174,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 302, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 302, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIdentityStartWithOption(OraIdentityStartWithOption node, TContext ctx)
 		=> this.ExitNodeBasicSequenceGeneratorOption((SqlBasicSequenceGeneratorOption)node, ctx);
 
@@ -183,7 +183,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 303, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 303, VisitorRequest.Visit)]
 	protected virtual void VisitLogicalReplication(OraLogicalReplication node, TContext ctx)
 		=> this.VisitClause(node, ctx);
 
@@ -192,7 +192,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 303, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 303, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLogicalReplication(OraLogicalReplication node, TContext ctx)
 		=> this.BeforeChildrenClause(node, ctx);
 
@@ -201,7 +201,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 303, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 303, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLogicalReplication(OraLogicalReplication node, TContext ctx)
 		=> this.AfterChildrenClause(node, ctx);
 
@@ -210,7 +210,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 303, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 303, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLogicalReplication(OraLogicalReplication node, TContext ctx)
 		=> this.EnterNodeClause(node, ctx);
 
@@ -219,7 +219,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 303, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 303, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLogicalReplication(OraLogicalReplication node, TContext ctx)
 		=> this.ExitNodeClause(node, ctx);
 
@@ -228,7 +228,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 304, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 304, VisitorRequest.Visit)]
 	protected virtual void VisitNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
 		=> this.VisitColumnProperty(node, ctx);
 
@@ -237,7 +237,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 304, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 304, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
 		=> this.BeforeChildrenColumnProperty(node, ctx);
 
@@ -246,7 +246,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 304, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 304, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
 		=> this.AfterChildrenColumnProperty(node, ctx);
 
@@ -255,7 +255,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 304, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 304, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
 		=> this.EnterNodeColumnProperty(node, ctx);
 
@@ -264,7 +264,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 304, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 304, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeNestedTableColProperties(OraNestedTableColProperties node, TContext ctx)
 		=> this.ExitNodeColumnProperty(node, ctx);
 
@@ -273,7 +273,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 305, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 305, VisitorRequest.Visit)]
 	protected virtual void VisitNestedTableProperties(OraNestedTableProperties node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -282,7 +282,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 305, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 305, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenNestedTableProperties(OraNestedTableProperties node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -291,7 +291,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 305, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 305, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenNestedTableProperties(OraNestedTableProperties node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -300,7 +300,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 305, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 305, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeNestedTableProperties(OraNestedTableProperties node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -309,7 +309,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 305, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 305, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeNestedTableProperties(OraNestedTableProperties node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -318,7 +318,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 306, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 306, VisitorRequest.Visit)]
 	protected virtual void VisitObjectRelational(OraObjectRelational node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -327,7 +327,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 306, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 306, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenObjectRelational(OraObjectRelational node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -336,7 +336,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 306, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 306, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenObjectRelational(OraObjectRelational node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -345,7 +345,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 306, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 306, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeObjectRelational(OraObjectRelational node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -354,7 +354,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 306, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 306, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeObjectRelational(OraObjectRelational node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -363,7 +363,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 307, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 307, VisitorRequest.Visit)]
 	protected virtual void VisitObjectTable(OraObjectTable node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -372,7 +372,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 307, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 307, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenObjectTable(OraObjectTable node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -381,7 +381,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 307, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 307, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenObjectTable(OraObjectTable node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -390,7 +390,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 307, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 307, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeObjectTable(OraObjectTable node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -399,7 +399,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 307, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 307, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeObjectTable(OraObjectTable node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -408,7 +408,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 308, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 308, VisitorRequest.Visit)]
 	protected virtual void VisitOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
 		=> this.VisitTableElement((SqlTableElement)node, ctx);
 
@@ -417,7 +417,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 308, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 308, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
 		=> this.BeforeChildrenTableElement((SqlTableElement)node, ctx);
 
@@ -426,7 +426,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 308, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 308, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
 		=> this.AfterChildrenTableElement((SqlTableElement)node, ctx);
 
@@ -435,7 +435,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 308, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 308, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
 		=> this.EnterNodeTableElement((SqlTableElement)node, ctx);
 
@@ -444,7 +444,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 308, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 308, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeOutOfLineConstraintProperty(OraOutOfLineConstraintProperty node, TContext ctx)
 		=> this.ExitNodeTableElement((SqlTableElement)node, ctx);
 
@@ -453,7 +453,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 309, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 309, VisitorRequest.Visit)]
 	protected virtual void VisitPrivateTableScope(OraPrivateTableScope node, TContext ctx)
 		=> this.VisitTableScope((SqlTableScope)node, ctx);
 
@@ -462,7 +462,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 309, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 309, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
 		=> this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
 
@@ -471,7 +471,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 309, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 309, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPrivateTableScope(OraPrivateTableScope node, TContext ctx)
 		=> this.AfterChildrenTableScope((SqlTableScope)node, ctx);
 
@@ -480,7 +480,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 309, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 309, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
 		=> this.EnterNodeTableScope((SqlTableScope)node, ctx);
 
@@ -489,7 +489,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 309, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 309, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePrivateTableScope(OraPrivateTableScope node, TContext ctx)
 		=> this.ExitNodeTableScope((SqlTableScope)node, ctx);
 
@@ -498,7 +498,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 310, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 310, VisitorRequest.Visit)]
 	protected virtual void VisitRejectLimit(OraRejectLimit node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -507,7 +507,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 310, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 310, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRejectLimit(OraRejectLimit node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -516,7 +516,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 310, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 310, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRejectLimit(OraRejectLimit node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -525,7 +525,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 310, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 310, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRejectLimit(OraRejectLimit node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -534,7 +534,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 310, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 310, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRejectLimit(OraRejectLimit node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -543,7 +543,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 311, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 311, VisitorRequest.Visit)]
 	protected virtual void VisitRejectLimitValue(OraRejectLimitValue node, TContext ctx)
 		=> this.VisitRejectLimit(node, ctx);
 
@@ -552,7 +552,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 311, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 311, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRejectLimitValue(OraRejectLimitValue node, TContext ctx)
 		=> this.BeforeChildrenRejectLimit(node, ctx);
 
@@ -561,7 +561,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 311, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 311, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRejectLimitValue(OraRejectLimitValue node, TContext ctx)
 		=> this.AfterChildrenRejectLimit(node, ctx);
 
@@ -570,7 +570,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 311, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 311, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRejectLimitValue(OraRejectLimitValue node, TContext ctx)
 		=> this.EnterNodeRejectLimit(node, ctx);
 
@@ -579,7 +579,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 311, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 311, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRejectLimitValue(OraRejectLimitValue node, TContext ctx)
 		=> this.ExitNodeRejectLimit(node, ctx);
 
@@ -588,7 +588,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 312, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 312, VisitorRequest.Visit)]
 	protected virtual void VisitRelationalTable(OraRelationalTable node, TContext ctx)
 		=> this.VisitTableElementList((SqlTableElementList)node, ctx);
 
@@ -597,7 +597,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 312, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 312, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRelationalTable(OraRelationalTable node, TContext ctx)
 		=> this.BeforeChildrenTableElementList((SqlTableElementList)node, ctx);
 
@@ -606,7 +606,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 312, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 312, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRelationalTable(OraRelationalTable node, TContext ctx)
 		=> this.AfterChildrenTableElementList((SqlTableElementList)node, ctx);
 
@@ -615,7 +615,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 312, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 312, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRelationalTable(OraRelationalTable node, TContext ctx)
 		=> this.EnterNodeTableElementList((SqlTableElementList)node, ctx);
 
@@ -624,7 +624,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 312, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 312, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRelationalTable(OraRelationalTable node, TContext ctx)
 		=> this.ExitNodeTableElementList((SqlTableElementList)node, ctx);
 
@@ -633,7 +633,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 313, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 313, VisitorRequest.Visit)]
 	protected virtual void VisitRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -642,7 +642,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 313, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 313, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -651,7 +651,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 313, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 313, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -660,7 +660,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 313, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 313, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -669,7 +669,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 313, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 313, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeRelationalTableDefaultCollation(OraRelationalTableDefaultCollation node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -678,7 +678,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 314, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 314, VisitorRequest.Visit)]
 	protected virtual void VisitReturnAs(OraReturnAs node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -687,7 +687,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 314, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 314, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenReturnAs(OraReturnAs node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -696,7 +696,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 314, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 314, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenReturnAs(OraReturnAs node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -705,7 +705,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 314, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 314, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeReturnAs(OraReturnAs node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -714,7 +714,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 314, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 314, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeReturnAs(OraReturnAs node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -723,7 +723,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 315, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 315, VisitorRequest.Visit)]
 	protected virtual void VisitSaltNoSalt(OraSaltNoSalt node, TContext ctx)
 		=> this.VisitCompound(node, ctx);
 
@@ -732,7 +732,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 315, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 315, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSaltNoSalt(OraSaltNoSalt node, TContext ctx)
 		=> this.BeforeChildrenCompound(node, ctx);
 
@@ -741,7 +741,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 315, VisitorRequest.Exit)]
+	[DelegateRequestAttribute(1, 315, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSaltNoSalt(OraSaltNoSalt node, TContext ctx)
 		=> this.AfterChildrenCompound(node, ctx);
 
@@ -750,7 +750,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 315, VisitorRequest.Enter)]
+	[DelegateRequestAttribute(1, 315, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSaltNoSalt(OraSaltNoSalt node, TContext ctx)
 		=> this.EnterNodeCompound(node, ctx);
 
@@ -759,7 +759,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 315, VisitorRequest.Leave)]
+	[DelegateRequestAttribute(1, 315, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSaltNoSalt(OraSaltNoSalt node, TContext ctx)
 		=> this.ExitNodeCompound(node, ctx);
 
@@ -768,7 +768,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 316, VisitorRequest.VisitNode)]
+	[DelegateRequestAttribute(1, 316, VisitorRequest.Visit)]
 	protected virtual void VisitSharingExtendedData(OraSharingExtendedData node, TContext ctx)
 		=> this.VisitSharingOption(node, ctx);
 
@@ -777,7 +777,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// </summary>
 	/// <param name="node">The node to process.</param>
 	/// <param name="ctx">The context. </param>
-	[DelegateRequestAttribute(1, 316, VisitorRequest.Init)]
+	[DelegateRequestAttribute(1, 316, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSharingExtendedData(OraSharingExtendedData node, TContext ctx)
 		=> this.BeforeChildrenSharingOption(node, ctx);
 }

@@ -2,7 +2,7 @@ using System;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -12,9 +12,8 @@ namespace Miberia.Ora.Sql.Ast
 	/// VisitCompound in a subclass therefore also changes every Oracle node here that forwards to
 	/// it, unless that node's own handler is overridden too.
 	/// </summary>
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-	[DelegateProviderRootAttribute(VisitorRequest.AllVisits, 1328)]
-	public abstract class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+	[DelegateProviderRootAttribute(1, 1328)]
+	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		//
 		//	Delegate methods providing "Animator" behavior for "OraSharingExtendedData"
@@ -384,7 +383,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(326, VisitorRequest.Visit)]
 		protected virtual void VisitTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+			this.VisitCompound((SqlCompound)node, ctx);
 		}
 		
 		/// <summary>
@@ -394,25 +393,25 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(326, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(326, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableMemoptimize(OraTableMemoptimize node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound((SqlCompound)node, ctx);
 		}
 		
 		//
@@ -492,7 +491,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(329, VisitorRequest.Visit)]
 		protected virtual void VisitTableParent(OraTableParent node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+			this.VisitCompound((SqlCompound)node, ctx);
 		}
 		
 		/// <summary>
@@ -502,25 +501,25 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(329, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableParent(OraTableParent node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+			this.BeforeChildrenCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableParent(OraTableParent node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+			this.AfterChildrenCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableParent(OraTableParent node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+			this.EnterNodeCompound((SqlCompound)node, ctx);
 		}
 		
 		[DelegateRequest(329, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableParent(OraTableParent node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+			this.ExitNodeCompound((SqlCompound)node, ctx);
 		}
 		
 		//
@@ -530,7 +529,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(330, VisitorRequest.Visit)]
 		protected virtual void VisitTableScope(OraTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitTableScope((SqlTableScope)node, ctx);
+			this.VisitTableScope((SqlTableScope)node, ctx);
 		}
 		
 		/// <summary>
@@ -540,7 +539,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(330, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTableScope(OraTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenTableScope((SqlTableScope)node, ctx);
+			this.BeforeChildrenTableScope((SqlTableScope)node, ctx);
 		}
 		
 		/// <summary>
@@ -549,7 +548,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(330, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTableScope(OraTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenTableScope((SqlTableScope)node, ctx);
+			this.AfterChildrenTableScope((SqlTableScope)node, ctx);
 		}
 		
 		/// <summary>
@@ -558,7 +557,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(330, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTableScope(OraTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeTableScope((SqlTableScope)node, ctx);
+			this.EnterNodeTableScope((SqlTableScope)node, ctx);
 		}
 		
 		/// <summary>
@@ -568,7 +567,7 @@ namespace Miberia.Ora.Sql.Ast
 		[DelegateRequest(330, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTableScope(OraTableScope node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeTableScope((SqlTableScope)node, ctx);
+			this.ExitNodeTableScope((SqlTableScope)node, ctx);
 		}
 		
 		//

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -12,7 +12,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// value. The number ties the hook to its node kind, so it must stay unique per kind and shared
     /// across that kind's hooks.
     /// </summary>
-    [DelegateRequest(333, VisitorRequest.Enter)]
+    [DelegateRequest(333, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUsingClob(OraUsingClob node, TContext ctx)
     {
         // Entry defers to the general compound hook, so a subclass that only overrides compound
@@ -20,7 +20,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(333, VisitorRequest.Exit)]
+    [DelegateRequest(333, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUsingClob(OraUsingClob node, TContext ctx)
     {
         // Exit defers to the compound hook, keeping it paired with the compound entry call.
@@ -56,13 +56,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(334, VisitorRequest.Enter)]
+    [DelegateRequest(334, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVariableFixed(OraVariableFixed node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(334, VisitorRequest.Exit)]
+    [DelegateRequest(334, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVariableFixed(OraVariableFixed node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -90,13 +90,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(335, VisitorRequest.Enter)]
+    [DelegateRequest(335, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVirtualColumnOption(OraVirtualColumnOption node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(335, VisitorRequest.Exit)]
+    [DelegateRequest(335, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVirtualColumnOption(OraVirtualColumnOption node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -124,13 +124,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(336, VisitorRequest.Enter)]
+    [DelegateRequest(336, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVisibleOrInvisibleColumnOption(OraVisibleOrInvisibleColumnOption node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(336, VisitorRequest.Exit)]
+    [DelegateRequest(336, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVisibleOrInvisibleColumnOption(OraVisibleOrInvisibleColumnOption node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -157,13 +157,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(337, VisitorRequest.Enter)]
+    [DelegateRequest(337, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeXMLTypeVirtualColumns(OraXMLTypeVirtualColumns node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(337, VisitorRequest.Exit)]
+    [DelegateRequest(337, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeXMLTypeVirtualColumns(OraXMLTypeVirtualColumns node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -194,7 +194,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenStartingPhysicalProperty(node, ctx);
     }
 
-    [DelegateRequest(338, VisitorRequest.Enter)]
+    [DelegateRequest(338, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDeferredSegmentPhysicalPropertyStart(OraDeferredSegmentPhysicalPropertyStart node, TContext ctx)
     {
         // Entry delegates to the parent kind. The external-partition entry hook calls this method,
@@ -202,7 +202,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         EnterNodeStartingPhysicalProperty(node, ctx);
     }
 
-    [DelegateRequest(338, VisitorRequest.Exit)]
+    [DelegateRequest(338, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDeferredSegmentPhysicalPropertyStart(OraDeferredSegmentPhysicalPropertyStart node, TContext ctx)
     {
         // Exit delegates to the parent kind. It should stay paired with the entry hook above.
@@ -236,7 +236,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenDeferredSegmentPhysicalPropertyStart(node, ctx);
     }
 
-    [DelegateRequest(339, VisitorRequest.Enter)]
+    [DelegateRequest(339, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExternalPartitionAttributesPhysicalPropertyStart(OraExternalPartitionAttributesPhysicalPropertyStart node, TContext ctx)
     {
         // Entry for external-partition nodes reaches the starting-physical-property entry hook
@@ -245,7 +245,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         EnterNodeDeferredSegmentPhysicalPropertyStart(node, ctx);
     }
 
-    [DelegateRequest(339, VisitorRequest.Exit)]
+    [DelegateRequest(339, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExternalPartitionAttributesPhysicalPropertyStart(OraExternalPartitionAttributesPhysicalPropertyStart node, TContext ctx)
     {
         // Exit mirrors entry through the same two-level chain. Keep both paths consistent so any
@@ -275,13 +275,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(340, VisitorRequest.Enter)]
+    [DelegateRequest(340, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHeapOrgTableClause(OraHeapOrgTableClause node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(340, VisitorRequest.Exit)]
+    [DelegateRequest(340, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHeapOrgTableClause(OraHeapOrgTableClause node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -309,13 +309,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(341, VisitorRequest.Enter)]
+    [DelegateRequest(341, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexOrgOverflowClause(OraIndexOrgOverflowClause node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(341, VisitorRequest.Exit)]
+    [DelegateRequest(341, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexOrgOverflowClause(OraIndexOrgOverflowClause node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -343,13 +343,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(342, VisitorRequest.Enter)]
+    [DelegateRequest(342, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexOrgTableClause(OraIndexOrgTableClause node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(342, VisitorRequest.Exit)]
+    [DelegateRequest(342, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexOrgTableClause(OraIndexOrgTableClause node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -378,13 +378,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(343, VisitorRequest.Enter)]
+    [DelegateRequest(343, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryAttributes(OraInmemoryAttributes node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(343, VisitorRequest.Exit)]
+    [DelegateRequest(343, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryAttributes(OraInmemoryAttributes node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -412,13 +412,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(344, VisitorRequest.Enter)]
+    [DelegateRequest(344, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryAttributesOptions(OraInmemoryAttributesOptions node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(344, VisitorRequest.Exit)]
+    [DelegateRequest(344, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryAttributesOptions(OraInmemoryAttributesOptions node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -446,13 +446,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(345, VisitorRequest.Enter)]
+    [DelegateRequest(345, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryColumItem(OraInmemoryColumItem node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(345, VisitorRequest.Exit)]
+    [DelegateRequest(345, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryColumItem(OraInmemoryColumItem node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -480,13 +480,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(346, VisitorRequest.Enter)]
+    [DelegateRequest(346, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryColumns(OraInmemoryColumns node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(346, VisitorRequest.Exit)]
+    [DelegateRequest(346, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryColumns(OraInmemoryColumns node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -514,13 +514,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(347, VisitorRequest.Enter)]
+    [DelegateRequest(347, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryDistribute(OraInmemoryDistribute node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(347, VisitorRequest.Exit)]
+    [DelegateRequest(347, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryDistribute(OraInmemoryDistribute node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -548,13 +548,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(348, VisitorRequest.Enter)]
+    [DelegateRequest(348, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryDistributeAutoOrBy(OraInmemoryDistributeAutoOrBy node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(348, VisitorRequest.Exit)]
+    [DelegateRequest(348, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryDistributeAutoOrBy(OraInmemoryDistributeAutoOrBy node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -581,13 +581,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(349, VisitorRequest.Enter)]
+    [DelegateRequest(349, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryDistributeBy(OraInmemoryDistributeBy node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(349, VisitorRequest.Exit)]
+    [DelegateRequest(349, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryDistributeBy(OraInmemoryDistributeBy node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -614,13 +614,13 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(350, VisitorRequest.Enter)]
+    [DelegateRequest(350, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInmemoryDistributeForService(OraInmemoryDistributeForService node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(350, VisitorRequest.Exit)]
+    [DelegateRequest(350, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInmemoryDistributeForService(OraInmemoryDistributeForService node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);

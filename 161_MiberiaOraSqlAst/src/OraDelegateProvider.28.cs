@@ -1,6 +1,6 @@
 namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
 
     public abstract partial class OraDelegateProvider<TContext> : AnsiSql.AST.SqlDelegateProvider<TContext>

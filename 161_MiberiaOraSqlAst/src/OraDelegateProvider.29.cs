@@ -1,12 +1,11 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast
 {
 
-	[ExcludeFromCodeCoverage]
-	[DelegateProviderRoot(1328)] 
+	[DelegateProviderRoot(1, 1328)] 
 	public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 
 	{

@@ -3,9 +3,8 @@ namespace Miberia.Ora.Sql.Ast;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>

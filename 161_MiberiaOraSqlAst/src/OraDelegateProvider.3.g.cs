@@ -3,10 +3,8 @@ using System.Runtime.CompilerServices;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.DelegateProviderSearch;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {

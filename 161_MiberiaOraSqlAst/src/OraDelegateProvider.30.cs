@@ -2,10 +2,8 @@
 
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Ast;
-using Zenletia.Common.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
 
@@ -16,9 +14,8 @@ namespace Miberia.Ora.Sql.Ast
     /// of the base provider. Coverage tools skip it, so its tests must come from the derived
     /// providers that override these hooks.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 1328)]
-    public abstract class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         // Grant Statements
 

@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.Tools.DelegateProviderBase.DelegateProvider;
 
 #nullable disable
 namespace Miberia.Ora.Sql.Ast
@@ -17,7 +15,7 @@ namespace Miberia.Ora.Sql.Ast
         /// AfterChildrenCreateTableGrant also changes how any-table grants are handled, unless this
         /// method is overridden too.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTableGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 560, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateAnyTableGrant(OraCreateAnyTableGrant node, TContext ctx)
         {
             // Passes the any-table node to the table-grant handler, which can only accept it if
@@ -29,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes to the table-grant handler, so changes made there for the EnterNode stage also
         /// reach any-table grants.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTableGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 560, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateAnyTableGrant(OraCreateAnyTableGrant node, TContext ctx)
         {
             this.EnterNodeCreateTableGrant(node, ctx);
@@ -39,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Ends the any-table stages the same way as a plain table grant. Override this one only
         /// when the two must differ on exit.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTableGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 560, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateAnyTableGrant(OraCreateAnyTableGrant node, TContext ctx)
         {
             this.ExitNodeCreateTableGrant(node, ctx);
@@ -48,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Any-trigger grants share every stage with plain trigger grants. Override these methods
         /// when the any form needs its own output, and leave the trigger-grant methods unchanged.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTriggerGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 561, VisitorRequest.Visit)]
         protected virtual void VisitCreateAnyTriggerGrant(OraCreateAnyTriggerGrant node, TContext ctx)
         {
             // Routes the Visit stage through VisitCreateTriggerGrant, so a subclass that handles
@@ -60,7 +58,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Keeps the BeforeChildren stage paired with the trigger-grant handler, matching the
         /// routing of the other stages for this node.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTriggerGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 561, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateAnyTriggerGrant(OraCreateAnyTriggerGrant node, TContext ctx)
         {
             this.BeforeChildrenCreateTriggerGrant(node, ctx);
@@ -70,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the AfterChildren stage to the trigger-grant handler. If only some stages of this
         /// node were rerouted, the stages could get out of step with each other.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTriggerGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 561, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateAnyTriggerGrant(OraCreateAnyTriggerGrant node, TContext ctx)
         {
             this.AfterChildrenCreateTriggerGrant(node, ctx);
@@ -80,7 +78,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the EnterNode stage to the trigger-grant handler, in line with the other stages
         /// of this node.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTriggerGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 561, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateAnyTriggerGrant(OraCreateAnyTriggerGrant node, TContext ctx)
         {
             this.EnterNodeCreateTriggerGrant(node, ctx);
@@ -90,7 +88,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the ExitNode stage to the trigger-grant handler, so the exit stays matched with
         /// the entry at EnterNodeCreateAnyTriggerGrant.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyTriggerGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 561, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateAnyTriggerGrant(OraCreateAnyTriggerGrant node, TContext ctx)
         {
             this.ExitNodeCreateTriggerGrant(node, ctx);
@@ -99,7 +97,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Any-view grants follow plain view grants at every stage, so view-grant overrides apply
         /// here as well.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyViewGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 562, VisitorRequest.Visit)]
         protected virtual void VisitCreateAnyViewGrant(OraCreateAnyViewGrant node, TContext ctx)
         {
             // Routes the Visit stage to VisitCreateViewGrant, not to the compound handler, so the
@@ -110,7 +108,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Routes the BeforeChildren stage to the view-grant handler.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyViewGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 562, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateAnyViewGrant(OraCreateAnyViewGrant node, TContext ctx)
         {
             this.BeforeChildrenCreateViewGrant(node, ctx);
@@ -119,7 +117,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Routes the AfterChildren stage to the view-grant handler.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyViewGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 562, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateAnyViewGrant(OraCreateAnyViewGrant node, TContext ctx)
         {
             this.AfterChildrenCreateViewGrant(node, ctx);
@@ -128,7 +126,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Routes the EnterNode stage to the view-grant handler.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyViewGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 562, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateAnyViewGrant(OraCreateAnyViewGrant node, TContext ctx)
         {
             this.EnterNodeCreateViewGrant(node, ctx);
@@ -138,7 +136,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the ExitNode stage to the view-grant handler, which closes what
         /// EnterNodeCreateAnyViewGrant opened.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAnyViewGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 562, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateAnyViewGrant(OraCreateAnyViewGrant node, TContext ctx)
         {
             this.ExitNodeCreateViewGrant(node, ctx);
@@ -148,7 +146,7 @@ namespace Miberia.Ora.Sql.Ast
         /// compound handlers. Each node's children are still walked, and overriding a compound
         /// method changes all of these grants at once.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAttributeDimensionGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 563, VisitorRequest.Visit)]
         protected virtual void VisitCreateAttributeDimensionGrant(OraCreateAttributeDimensionGrant node, TContext ctx)
         {
             // Routes the Visit stage to VisitCompound, the default for nodes with no
@@ -160,7 +158,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the BeforeChildren stage to the compound handler, which runs before the
         /// attribute-dimension node's children are walked.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAttributeDimensionGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 563, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateAttributeDimensionGrant(OraCreateAttributeDimensionGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
@@ -170,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the AfterChildren stage to the compound handler, which runs once all children
         /// have been walked.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAttributeDimensionGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 563, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateAttributeDimensionGrant(OraCreateAttributeDimensionGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -179,7 +177,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Routes the EnterNode stage to the compound handler, paired with ExitNodeCompound below.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAttributeDimensionGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 563, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateAttributeDimensionGrant(OraCreateAttributeDimensionGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
@@ -189,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Routes the ExitNode stage to the compound handler, keeping it matched with the EnterNode
         /// call for the same node.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateAttributeDimensionGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 563, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateAttributeDimensionGrant(OraCreateAttributeDimensionGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -198,31 +196,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Cluster grants use the compound handlers at every stage. Override these methods to give
         /// them their own output.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateClusterGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 564, VisitorRequest.Visit)]
         protected virtual void VisitCreateClusterGrant(OraCreateClusterGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateClusterGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 564, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateClusterGrant(OraCreateClusterGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateClusterGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 564, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateClusterGrant(OraCreateClusterGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateClusterGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 564, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateClusterGrant(OraCreateClusterGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateClusterGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 564, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateClusterGrant(OraCreateClusterGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -231,31 +229,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Cube build process grants are routed apart from cube grants. Each type has its own
         /// methods, so overriding one leaves the other on the compound default.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateCubeBuildProcessGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 565, VisitorRequest.Visit)]
         protected virtual void VisitCreateCubeBuildProcessGrant(OraCreateCubeBuildProcessGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeBuildProcessGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 565, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateCubeBuildProcessGrant(OraCreateCubeBuildProcessGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeBuildProcessGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 565, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateCubeBuildProcessGrant(OraCreateCubeBuildProcessGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeBuildProcessGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 565, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateCubeBuildProcessGrant(OraCreateCubeBuildProcessGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeBuildProcessGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 565, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateCubeBuildProcessGrant(OraCreateCubeBuildProcessGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -263,31 +261,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Cube grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateCubeGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 566, VisitorRequest.Visit)]
         protected virtual void VisitCreateCubeGrant(OraCreateCubeGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 566, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateCubeGrant(OraCreateCubeGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 566, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateCubeGrant(OraCreateCubeGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 566, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateCubeGrant(OraCreateCubeGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateCubeGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 566, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateCubeGrant(OraCreateCubeGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -295,31 +293,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Database link grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateDatabaseLinkGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 567, VisitorRequest.Visit)]
         protected virtual void VisitCreateDatabaseLinkGrant(OraCreateDatabaseLinkGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDatabaseLinkGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 567, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDatabaseLinkGrant(OraCreateDatabaseLinkGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDatabaseLinkGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 567, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDatabaseLinkGrant(OraCreateDatabaseLinkGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDatabaseLinkGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 567, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDatabaseLinkGrant(OraCreateDatabaseLinkGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDatabaseLinkGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 567, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDatabaseLinkGrant(OraCreateDatabaseLinkGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -328,31 +326,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Dimension grants are routed apart from attribute-dimension grants, and both use the
         /// compound default.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateDimensionGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 568, VisitorRequest.Visit)]
         protected virtual void VisitCreateDimensionGrant(OraCreateDimensionGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDimensionGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 568, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDimensionGrant(OraCreateDimensionGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDimensionGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 568, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDimensionGrant(OraCreateDimensionGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDimensionGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 568, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDimensionGrant(OraCreateDimensionGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateDimensionGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 568, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDimensionGrant(OraCreateDimensionGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -361,31 +359,31 @@ namespace Miberia.Ora.Sql.Ast
         /// External job grants have their own methods, separate from job grants, although both
         /// currently reach the same compound handlers.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateExternalJobGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 569, VisitorRequest.Visit)]
         protected virtual void VisitCreateExternalJobGrant(OraCreateExternalJobGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateExternalJobGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 569, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateExternalJobGrant(OraCreateExternalJobGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateExternalJobGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 569, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateExternalJobGrant(OraCreateExternalJobGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateExternalJobGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 569, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateExternalJobGrant(OraCreateExternalJobGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateExternalJobGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 569, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateExternalJobGrant(OraCreateExternalJobGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -393,31 +391,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Hierarchy grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateHierarchyGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 570, VisitorRequest.Visit)]
         protected virtual void VisitCreateHierarchyGrant(OraCreateHierarchyGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateHierarchyGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 570, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateHierarchyGrant(OraCreateHierarchyGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateHierarchyGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 570, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateHierarchyGrant(OraCreateHierarchyGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateHierarchyGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 570, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateHierarchyGrant(OraCreateHierarchyGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateHierarchyGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 570, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateHierarchyGrant(OraCreateHierarchyGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -425,31 +423,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Index type grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateIndexTypeGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 571, VisitorRequest.Visit)]
         protected virtual void VisitCreateIndexTypeGrant(OraCreateIndexTypeGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateIndexTypeGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 571, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateIndexTypeGrant(OraCreateIndexTypeGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateIndexTypeGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 571, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateIndexTypeGrant(OraCreateIndexTypeGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateIndexTypeGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 571, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateIndexTypeGrant(OraCreateIndexTypeGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateIndexTypeGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 571, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateIndexTypeGrant(OraCreateIndexTypeGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -458,31 +456,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Job grants are routed to the compound handlers. Overriding these methods does not change
         /// external job grants.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateJobGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 572, VisitorRequest.Visit)]
         protected virtual void VisitCreateJobGrant(OraCreateJobGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateJobGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 572, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateJobGrant(OraCreateJobGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateJobGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 572, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateJobGrant(OraCreateJobGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateJobGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 572, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateJobGrant(OraCreateJobGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateJobGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 572, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateJobGrant(OraCreateJobGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -490,31 +488,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Library grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateLibraryGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 573, VisitorRequest.Visit)]
         protected virtual void VisitCreateLibraryGrant(OraCreateLibraryGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLibraryGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 573, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateLibraryGrant(OraCreateLibraryGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLibraryGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 573, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateLibraryGrant(OraCreateLibraryGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLibraryGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 573, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateLibraryGrant(OraCreateLibraryGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLibraryGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 573, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateLibraryGrant(OraCreateLibraryGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -522,31 +520,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Lockdown profile grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateLockdownProfileGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 574, VisitorRequest.Visit)]
         protected virtual void VisitCreateLockdownProfileGrant(OraCreateLockdownProfileGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLockdownProfileGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 574, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateLockdownProfileGrant(OraCreateLockdownProfileGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLockdownProfileGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 574, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateLockdownProfileGrant(OraCreateLockdownProfileGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLockdownProfileGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 574, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateLockdownProfileGrant(OraCreateLockdownProfileGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateLockdownProfileGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 574, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateLockdownProfileGrant(OraCreateLockdownProfileGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -555,31 +553,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Materialized view grants go to the compound handlers, not to the view-grant handlers
         /// that any-view grants use. View-grant overrides therefore do not reach this node.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateMaterializedViewGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 575, VisitorRequest.Visit)]
         protected virtual void VisitCreateMaterializedViewGrant(OraCreateMaterializedViewGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMaterializedViewGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 575, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateMaterializedViewGrant(OraCreateMaterializedViewGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMaterializedViewGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 575, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateMaterializedViewGrant(OraCreateMaterializedViewGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMaterializedViewGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 575, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateMaterializedViewGrant(OraCreateMaterializedViewGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMaterializedViewGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 575, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateMaterializedViewGrant(OraCreateMaterializedViewGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -587,31 +585,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Measure folder grants are routed to the compound handlers at every stage.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateMeasureFolderGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 576, VisitorRequest.Visit)]
         protected virtual void VisitCreateMeasureFolderGrant(OraCreateMeasureFolderGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMeasureFolderGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 576, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateMeasureFolderGrant(OraCreateMeasureFolderGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMeasureFolderGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 576, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateMeasureFolderGrant(OraCreateMeasureFolderGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMeasureFolderGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 576, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateMeasureFolderGrant(OraCreateMeasureFolderGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMeasureFolderGrant), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 576, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateMeasureFolderGrant(OraCreateMeasureFolderGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -619,25 +617,25 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Mining model grants are routed to the compound handlers.
         /// </summary>
-        [DelegateRequest(typeof(OraCreateMiningModelGrant), VisitorRequest.Visit)]
+        [DelegateRequest(1, 577, VisitorRequest.Visit)]
         protected virtual void VisitCreateMiningModelGrant(OraCreateMiningModelGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMiningModelGrant), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 577, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateMiningModelGrant(OraCreateMiningModelGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMiningModelGrant), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 577, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateMiningModelGrant(OraCreateMiningModelGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateMiningModelGrant), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 577, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateMiningModelGrant(OraCreateMiningModelGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);

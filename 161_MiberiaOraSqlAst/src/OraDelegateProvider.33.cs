@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -8,7 +8,7 @@ namespace Miberia.Ora.Sql.Ast
 public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     // Generated delegate methods
-    [DelegateRequest(1, 577, VisitorRequest.Exit)]
+    [DelegateRequest(1, 577, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateMiningModelGrant(OraCreateMiningModelGrant node, TContext ctx)
     {
         // An override that does not call base skips ExitNodeCompound for this node type, so shared
@@ -33,7 +33,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The Before hook forwards to BeforeChildrenCompound. Keep that pairing: crossing it with the
     /// After handler would swap the two shared steps for this node type.
     /// </summary>
-    [DelegateRequest(1, 578, VisitorRequest.Before)]
+    [DelegateRequest(1, 578, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateOperatorGrant(OraCreateOperatorGrant node, TContext ctx)
     {
         // An override that needs both its own work and the shared work must call base.
@@ -43,7 +43,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// <summary>
     /// The After hook pairs with AfterChildrenCompound, the counterpart of the Before hook above.
     /// </summary>
-    [DelegateRequest(1, 578, VisitorRequest.After)]
+    [DelegateRequest(1, 578, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateOperatorGrant(OraCreateOperatorGrant node, TContext ctx)
     {
         // If an override leaves out base, only this node type loses the shared step; the others
@@ -55,7 +55,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// The Entry request maps to a method named EnterNode, and the Exit request to ExitNode. The
     /// request value, not the method name, selects the step.
     /// </summary>
-    [DelegateRequest(1, 578, VisitorRequest.Entry)]
+    [DelegateRequest(1, 578, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateOperatorGrant(OraCreateOperatorGrant node, TContext ctx)
     {
         // This passes the same node and context through unchanged, so state the compound handler
@@ -67,7 +67,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// This pairs with the Entry hook for 578; shared handling stays balanced only while both
     /// forward or both are overridden consistently.
     /// </summary>
-    [DelegateRequest(1, 578, VisitorRequest.Exit)]
+    [DelegateRequest(1, 578, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateOperatorGrant(OraCreateOperatorGrant node, TContext ctx)
     {
         // The node is passed as given. Nothing here checks it for null, so any check must happen
@@ -86,28 +86,28 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 579, VisitorRequest.Before)]
+    [DelegateRequest(1, 579, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateOutlineGrant(OraCreateOutlineGrant node, TContext ctx)
     {
         // This is the shared step before the children.
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 579, VisitorRequest.After)]
+    [DelegateRequest(1, 579, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateOutlineGrant(OraCreateOutlineGrant node, TContext ctx)
     {
         // This is the shared step after the children.
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 579, VisitorRequest.Entry)]
+    [DelegateRequest(1, 579, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateOutlineGrant(OraCreateOutlineGrant node, TContext ctx)
     {
         // This is the shared entry step for this node type.
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 579, VisitorRequest.Exit)]
+    [DelegateRequest(1, 579, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateOutlineGrant(OraCreateOutlineGrant node, TContext ctx)
     {
         // This is the shared exit step for this node type.
@@ -125,25 +125,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 580, VisitorRequest.Before)]
+    [DelegateRequest(1, 580, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreatePluggableDatabaseGrant(OraCreatePluggableDatabaseGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 580, VisitorRequest.After)]
+    [DelegateRequest(1, 580, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreatePluggableDatabaseGrant(OraCreatePluggableDatabaseGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 580, VisitorRequest.Entry)]
+    [DelegateRequest(1, 580, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreatePluggableDatabaseGrant(OraCreatePluggableDatabaseGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 580, VisitorRequest.Exit)]
+    [DelegateRequest(1, 580, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreatePluggableDatabaseGrant(OraCreatePluggableDatabaseGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -161,25 +161,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 581, VisitorRequest.Before)]
+    [DelegateRequest(1, 581, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreatePublicSynonymGrant(OraCreatePublicSynonymGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 581, VisitorRequest.After)]
+    [DelegateRequest(1, 581, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreatePublicSynonymGrant(OraCreatePublicSynonymGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 581, VisitorRequest.Entry)]
+    [DelegateRequest(1, 581, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreatePublicSynonymGrant(OraCreatePublicSynonymGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 581, VisitorRequest.Exit)]
+    [DelegateRequest(1, 581, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreatePublicSynonymGrant(OraCreatePublicSynonymGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -194,25 +194,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 582, VisitorRequest.Before)]
+    [DelegateRequest(1, 582, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateRollbackSegmentGrant(OraCreateRollbackSegmentGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 582, VisitorRequest.After)]
+    [DelegateRequest(1, 582, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateRollbackSegmentGrant(OraCreateRollbackSegmentGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 582, VisitorRequest.Entry)]
+    [DelegateRequest(1, 582, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateRollbackSegmentGrant(OraCreateRollbackSegmentGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 582, VisitorRequest.Exit)]
+    [DelegateRequest(1, 582, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateRollbackSegmentGrant(OraCreateRollbackSegmentGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -227,25 +227,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 583, VisitorRequest.Before)]
+    [DelegateRequest(1, 583, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateSequenceGrant(OraCreateSequenceGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 583, VisitorRequest.After)]
+    [DelegateRequest(1, 583, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateSequenceGrant(OraCreateSequenceGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 583, VisitorRequest.Entry)]
+    [DelegateRequest(1, 583, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateSequenceGrant(OraCreateSequenceGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 583, VisitorRequest.Exit)]
+    [DelegateRequest(1, 583, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateSequenceGrant(OraCreateSequenceGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -260,25 +260,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 584, VisitorRequest.Before)]
+    [DelegateRequest(1, 584, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateSessionGrant(OraCreateSessionGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 584, VisitorRequest.After)]
+    [DelegateRequest(1, 584, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateSessionGrant(OraCreateSessionGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 584, VisitorRequest.Entry)]
+    [DelegateRequest(1, 584, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateSessionGrant(OraCreateSessionGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 584, VisitorRequest.Exit)]
+    [DelegateRequest(1, 584, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateSessionGrant(OraCreateSessionGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -294,25 +294,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 585, VisitorRequest.Before)]
+    [DelegateRequest(1, 585, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateSqlProfileGrant(OraCreateSqlProfileGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 585, VisitorRequest.After)]
+    [DelegateRequest(1, 585, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateSqlProfileGrant(OraCreateSqlProfileGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 585, VisitorRequest.Entry)]
+    [DelegateRequest(1, 585, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateSqlProfileGrant(OraCreateSqlProfileGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 585, VisitorRequest.Exit)]
+    [DelegateRequest(1, 585, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateSqlProfileGrant(OraCreateSqlProfileGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -327,25 +327,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 586, VisitorRequest.Before)]
+    [DelegateRequest(1, 586, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateSqlTranslationProfileGrant(OraCreateSqlTranslationProfileGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 586, VisitorRequest.After)]
+    [DelegateRequest(1, 586, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateSqlTranslationProfileGrant(OraCreateSqlTranslationProfileGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 586, VisitorRequest.Entry)]
+    [DelegateRequest(1, 586, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateSqlTranslationProfileGrant(OraCreateSqlTranslationProfileGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 586, VisitorRequest.Exit)]
+    [DelegateRequest(1, 586, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateSqlTranslationProfileGrant(OraCreateSqlTranslationProfileGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -360,25 +360,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 587, VisitorRequest.Before)]
+    [DelegateRequest(1, 587, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateSynonymGrant(OraCreateSynonymGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 587, VisitorRequest.After)]
+    [DelegateRequest(1, 587, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateSynonymGrant(OraCreateSynonymGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 587, VisitorRequest.Entry)]
+    [DelegateRequest(1, 587, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateSynonymGrant(OraCreateSynonymGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 587, VisitorRequest.Exit)]
+    [DelegateRequest(1, 587, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateSynonymGrant(OraCreateSynonymGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -393,25 +393,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 588, VisitorRequest.Before)]
+    [DelegateRequest(1, 588, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateTablespaceGrant(OraCreateTablespaceGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 588, VisitorRequest.After)]
+    [DelegateRequest(1, 588, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateTablespaceGrant(OraCreateTablespaceGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 588, VisitorRequest.Entry)]
+    [DelegateRequest(1, 588, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateTablespaceGrant(OraCreateTablespaceGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 588, VisitorRequest.Exit)]
+    [DelegateRequest(1, 588, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateTablespaceGrant(OraCreateTablespaceGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -426,25 +426,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 589, VisitorRequest.Before)]
+    [DelegateRequest(1, 589, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateTypeGrant(OraCreateTypeGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 589, VisitorRequest.After)]
+    [DelegateRequest(1, 589, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateTypeGrant(OraCreateTypeGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 589, VisitorRequest.Entry)]
+    [DelegateRequest(1, 589, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateTypeGrant(OraCreateTypeGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 589, VisitorRequest.Exit)]
+    [DelegateRequest(1, 589, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateTypeGrant(OraCreateTypeGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -459,25 +459,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 590, VisitorRequest.Before)]
+    [DelegateRequest(1, 590, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDebugAnyProcedureGrant(OraDebugAnyProcedureGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 590, VisitorRequest.After)]
+    [DelegateRequest(1, 590, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDebugAnyProcedureGrant(OraDebugAnyProcedureGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 590, VisitorRequest.Entry)]
+    [DelegateRequest(1, 590, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDebugAnyProcedureGrant(OraDebugAnyProcedureGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 590, VisitorRequest.Exit)]
+    [DelegateRequest(1, 590, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDebugAnyProcedureGrant(OraDebugAnyProcedureGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -492,25 +492,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 591, VisitorRequest.Before)]
+    [DelegateRequest(1, 591, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDebugConnectSessionGrant(OraDebugConnectSessionGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 591, VisitorRequest.After)]
+    [DelegateRequest(1, 591, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDebugConnectSessionGrant(OraDebugConnectSessionGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 591, VisitorRequest.Entry)]
+    [DelegateRequest(1, 591, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDebugConnectSessionGrant(OraDebugConnectSessionGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 591, VisitorRequest.Exit)]
+    [DelegateRequest(1, 591, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDebugConnectSessionGrant(OraDebugConnectSessionGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -525,25 +525,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 592, VisitorRequest.Before)]
+    [DelegateRequest(1, 592, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDeleteAnyTableGrant(OraDeleteAnyTableGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 592, VisitorRequest.After)]
+    [DelegateRequest(1, 592, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDeleteAnyTableGrant(OraDeleteAnyTableGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 592, VisitorRequest.Entry)]
+    [DelegateRequest(1, 592, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDeleteAnyTableGrant(OraDeleteAnyTableGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 592, VisitorRequest.Exit)]
+    [DelegateRequest(1, 592, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDeleteAnyTableGrant(OraDeleteAnyTableGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -558,25 +558,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 593, VisitorRequest.Before)]
+    [DelegateRequest(1, 593, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDeleteCubeGrant(OraDeleteCubeGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 593, VisitorRequest.After)]
+    [DelegateRequest(1, 593, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDeleteCubeGrant(OraDeleteCubeGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 593, VisitorRequest.Entry)]
+    [DelegateRequest(1, 593, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDeleteCubeGrant(OraDeleteCubeGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 593, VisitorRequest.Exit)]
+    [DelegateRequest(1, 593, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDeleteCubeGrant(OraDeleteCubeGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -591,25 +591,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 594, VisitorRequest.Before)]
+    [DelegateRequest(1, 594, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDeleteMeasureFolderGrant(OraDeleteMeasureFolderGrant node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 594, VisitorRequest.After)]
+    [DelegateRequest(1, 594, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDeleteMeasureFolderGrant(OraDeleteMeasureFolderGrant node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 594, VisitorRequest.Entry)]
+    [DelegateRequest(1, 594, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDeleteMeasureFolderGrant(OraDeleteMeasureFolderGrant node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 594, VisitorRequest.Exit)]
+    [DelegateRequest(1, 594, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDeleteMeasureFolderGrant(OraDeleteMeasureFolderGrant node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -626,21 +626,21 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 595, VisitorRequest.Before)]
+    [DelegateRequest(1, 595, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropAnalyticViewGrant(OraDropAnalyticViewGrant node, TContext ctx)
     {
         // The default Before hook forwards to BeforeChildrenCompound.
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 595, VisitorRequest.After)]
+    [DelegateRequest(1, 595, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropAnalyticViewGrant(OraDropAnalyticViewGrant node, TContext ctx)
     {
         // The default After hook forwards to AfterChildrenCompound.
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(1, 595, VisitorRequest.Entry)]
+    [DelegateRequest(1, 595, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropAnalyticViewGrant(OraDropAnalyticViewGrant node, TContext ctx)
     {
         // The Entry hook forwards to EnterNodeCompound. Overriding it without calling base drops

@@ -4,7 +4,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.Ora.Sql.Ast
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(1, 1328)]
     public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
@@ -15,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Giving a method a different n, or reusing one phase twice for the same n, would bind it
         /// to a different node kind or phase than its name suggests.
         /// </summary>
-        [DelegateRequest(1, 612, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 612, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropIndexTypeGrant(OraDropIndexTypeGrant node, TContext ctx)
         {
             // By default this forwards to the general Compound handler, so a subclass that
@@ -30,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
         /// example, BeforeChildren must forward to BeforeChildrenCompound and not to VisitCompound,
         /// or the general handler would run at the wrong point in the walk.
         /// </summary>
-        [DelegateRequest(1, 613, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 613, VisitorRequest.Visit)]
         protected virtual void VisitDropLibraryGrant(OraDropLibraryGrant node, TContext ctx)
         {
             // Forwarding with the node typed as the more specific grant class relies on it being
@@ -51,19 +50,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 613, VisitorRequest.Enter)]
+        [DelegateRequest(1, 613, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropLibraryGrant(OraDropLibraryGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 613, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 613, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropLibraryGrant(OraDropLibraryGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 614, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 614, VisitorRequest.Visit)]
         protected virtual void VisitDropLockdownProfileGrant(OraDropLockdownProfileGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -81,19 +80,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 614, VisitorRequest.Enter)]
+        [DelegateRequest(1, 614, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropLockdownProfileGrant(OraDropLockdownProfileGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 614, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 614, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropLockdownProfileGrant(OraDropLockdownProfileGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 615, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 615, VisitorRequest.Visit)]
         protected virtual void VisitDropMaterializedViewGrant(OraDropMaterializedViewGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -111,19 +110,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 615, VisitorRequest.Enter)]
+        [DelegateRequest(1, 615, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropMaterializedViewGrant(OraDropMaterializedViewGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 615, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 615, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropMaterializedViewGrant(OraDropMaterializedViewGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 616, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 616, VisitorRequest.Visit)]
         protected virtual void VisitDropMeasureFolderGrant(OraDropMeasureFolderGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -141,19 +140,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 616, VisitorRequest.Enter)]
+        [DelegateRequest(1, 616, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropMeasureFolderGrant(OraDropMeasureFolderGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 616, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 616, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropMeasureFolderGrant(OraDropMeasureFolderGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 617, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 617, VisitorRequest.Visit)]
         protected virtual void VisitDropMiningModelGrant(OraDropMiningModelGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -171,19 +170,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 617, VisitorRequest.Enter)]
+        [DelegateRequest(1, 617, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropMiningModelGrant(OraDropMiningModelGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 617, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 617, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropMiningModelGrant(OraDropMiningModelGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 618, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 618, VisitorRequest.Visit)]
         protected virtual void VisitDropOperatorGrant(OraDropOperatorGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -201,19 +200,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 618, VisitorRequest.Enter)]
+        [DelegateRequest(1, 618, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropOperatorGrant(OraDropOperatorGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 618, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 618, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropOperatorGrant(OraDropOperatorGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 619, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 619, VisitorRequest.Visit)]
         protected virtual void VisitDropOutlineGrant(OraDropOutlineGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -231,19 +230,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 619, VisitorRequest.Enter)]
+        [DelegateRequest(1, 619, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropOutlineGrant(OraDropOutlineGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 619, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 619, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropOutlineGrant(OraDropOutlineGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 620, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 620, VisitorRequest.Visit)]
         protected virtual void VisitDropPublicSynonymGrant(OraDropPublicSynonymGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -261,19 +260,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 620, VisitorRequest.Enter)]
+        [DelegateRequest(1, 620, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropPublicSynonymGrant(OraDropPublicSynonymGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 620, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 620, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropPublicSynonymGrant(OraDropPublicSynonymGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 621, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 621, VisitorRequest.Visit)]
         protected virtual void VisitDropRollbackSegmentGrant(OraDropRollbackSegmentGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -291,19 +290,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 621, VisitorRequest.Enter)]
+        [DelegateRequest(1, 621, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropRollbackSegmentGrant(OraDropRollbackSegmentGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 621, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 621, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropRollbackSegmentGrant(OraDropRollbackSegmentGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 622, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 622, VisitorRequest.Visit)]
         protected virtual void VisitDropSequenceGrant(OraDropSequenceGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -321,19 +320,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 622, VisitorRequest.Enter)]
+        [DelegateRequest(1, 622, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropSequenceGrant(OraDropSequenceGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 622, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 622, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropSequenceGrant(OraDropSequenceGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 623, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 623, VisitorRequest.Visit)]
         protected virtual void VisitDropSqlProfileGrant(OraDropSqlProfileGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -351,19 +350,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 623, VisitorRequest.Enter)]
+        [DelegateRequest(1, 623, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropSqlProfileGrant(OraDropSqlProfileGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 623, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 623, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropSqlProfileGrant(OraDropSqlProfileGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 624, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 624, VisitorRequest.Visit)]
         protected virtual void VisitDropSqlTranslationProfileGrant(OraDropSqlTranslationProfileGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -381,19 +380,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 624, VisitorRequest.Enter)]
+        [DelegateRequest(1, 624, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropSqlTranslationProfileGrant(OraDropSqlTranslationProfileGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 624, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 624, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropSqlTranslationProfileGrant(OraDropSqlTranslationProfileGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 625, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 625, VisitorRequest.Visit)]
         protected virtual void VisitDropSynonymGrant(OraDropSynonymGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -411,19 +410,19 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 625, VisitorRequest.Enter)]
+        [DelegateRequest(1, 625, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropSynonymGrant(OraDropSynonymGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 625, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 625, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropSynonymGrant(OraDropSynonymGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 626, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 626, VisitorRequest.Visit)]
         protected virtual void VisitDropTablespaceGrant(OraDropTablespaceGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -441,13 +440,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 626, VisitorRequest.Enter)]
+        [DelegateRequest(1, 626, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropTablespaceGrant(OraDropTablespaceGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 626, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 626, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropTablespaceGrant(OraDropTablespaceGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -458,7 +457,7 @@ namespace Miberia.Ora.Sql.Ast
         /// below. Only the "any procedure" variant gets the intermediate ExecuteProcedureGrant
         /// step.
         /// </summary>
-        [DelegateRequest(1, 627, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 627, VisitorRequest.Visit)]
         protected virtual void VisitExecuteAnyClassGrant(OraExecuteAnyClassGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -476,13 +475,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 627, VisitorRequest.Enter)]
+        [DelegateRequest(1, 627, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteAnyClassGrant(OraExecuteAnyClassGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 627, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 627, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteAnyClassGrant(OraExecuteAnyClassGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -494,7 +493,7 @@ namespace Miberia.Ora.Sql.Ast
         /// ExecuteProcedureGrant phase therefore also runs for this node. Redirecting these five
         /// methods to Compound would silently drop that behaviour for the "any procedure" variant.
         /// </summary>
-        [DelegateRequest(1, 628, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 628, VisitorRequest.Visit)]
         protected virtual void VisitExecuteAnyProcedureGrant(OraExecuteAnyProcedureGrant node, TContext ctx)
         {
             // This passes the node as an OraExecuteAnyProcedureGrant to a method declared for the
@@ -521,13 +520,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenExecuteProcedureGrant(node, ctx);
         }
 
-        [DelegateRequest(1, 628, VisitorRequest.Enter)]
+        [DelegateRequest(1, 628, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteAnyProcedureGrant(OraExecuteAnyProcedureGrant node, TContext ctx)
         {
             this.EnterNodeExecuteProcedureGrant(node, ctx);
         }
 
-        [DelegateRequest(1, 628, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 628, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteAnyProcedureGrant(OraExecuteAnyProcedureGrant node, TContext ctx)
         {
             // The post-visit phase for kind 628 also goes through ExecuteProcedureGrant. This
@@ -539,7 +538,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Kind 629 returns to the Compound fallback. So the routing through ExecuteProcedureGrant
         /// is confined to kind 628 and does not extend to the other ExecuteAny grants.
         /// </summary>
-        [DelegateRequest(1, 629, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 629, VisitorRequest.Visit)]
         protected virtual void VisitExecuteAnyProgramGrant(OraExecuteAnyProgramGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -557,13 +556,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 629, VisitorRequest.Enter)]
+        [DelegateRequest(1, 629, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteAnyProgramGrant(OraExecuteAnyProgramGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 629, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 629, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteAnyProgramGrant(OraExecuteAnyProgramGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -575,7 +574,7 @@ namespace Miberia.Ora.Sql.Ast
         /// partial class. Those must keep tag 630 and forward to the matching Compound phases, so
         /// that all five phases stay consistent.
         /// </summary>
-        [DelegateRequest(1, 630, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 630, VisitorRequest.Visit)]
         protected virtual void VisitExecuteAnyTypeGrant(OraExecuteAnyTypeGrant node, TContext ctx)
         {
             this.VisitCompound(node, ctx);

@@ -1,10 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Ora.Sql.Ast {
 	//----------------------------------------------------------

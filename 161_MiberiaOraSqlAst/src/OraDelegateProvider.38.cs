@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -18,7 +18,7 @@ namespace Miberia.Ora.Sql.Ast
         /// handler, so an override of VisitCompound also covers this node unless this method is
         /// overridden.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 752, VisitorRequest.Visit)]
+        [DelegateRequest(1, 752, VisitorRequest.Visit)]
         protected virtual void VisitCompressAdvanced(OraCompressAdvanced node, TContext ctx)
             => VisitCompound(node, ctx);
 
@@ -26,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This defers to the Compound handler so the node gets the same before-children treatment
         /// as any compound node.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 752, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 752, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompressAdvanced(OraCompressAdvanced node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This mirrors BeforeChildren. If one of the pair is overridden, overriding the other too
         /// keeps any state pushed before the children balanced.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 752, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 752, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompressAdvanced(OraCompressAdvanced node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
@@ -42,11 +42,11 @@ namespace Miberia.Ora.Sql.Ast
         /// Enter and Exit forward as a pair to the Compound handlers. Overriding only one of them
         /// can leave context changes unmatched.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 752, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 752, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompressAdvanced(OraCompressAdvanced node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 752, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 752, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompressAdvanced(OraCompressAdvanced node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -57,30 +57,30 @@ namespace Miberia.Ora.Sql.Ast
         /// This uses the same pattern as the other groups. The condition clause is handled as a
         /// generic compound node under its own request number.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 753, VisitorRequest.Visit)]
+        [DelegateRequest(1, 753, VisitorRequest.Visit)]
         protected virtual void VisitConditionClause(OraConditionClause node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 753, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 753, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConditionClause(OraConditionClause node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 753, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 753, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConditionClause(OraConditionClause node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 753, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 753, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConditionClause(OraConditionClause node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 753, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 753, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConditionClause(OraConditionClause node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
 
         #region OraCreateIndexProperties
 
-        [DelegateRequest((byte)VisitPass.First, 754, VisitorRequest.Visit)]
+        [DelegateRequest(1, 754, VisitorRequest.Visit)]
         protected virtual void VisitCreateIndexProperties(OraCreateIndexProperties node, TContext ctx)
             => VisitCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
 
@@ -88,7 +88,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast prevents self-recursion here too. The base-kind overload shares this method's
         /// name, so an uncast call would bind back to this method.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 754, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 754, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateIndexProperties(OraCreateIndexProperties node, TContext ctx)
             => BeforeChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
 
@@ -96,7 +96,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast selects the SqlCreateIndexProperties overload instead of this method. Without
         /// it the call would recurse forever.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 754, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 754, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateIndexProperties(OraCreateIndexProperties node, TContext ctx)
             => AfterChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
 
@@ -104,7 +104,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast selects the SqlCreateIndexProperties overload instead of this method. Without
         /// it the call would recurse forever.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 754, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 754, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateIndexProperties(OraCreateIndexProperties node, TContext ctx)
             => EnterNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
 
@@ -112,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast selects the SqlCreateIndexProperties overload instead of this method. Without
         /// it the call would recurse forever.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 754, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 754, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateIndexProperties(OraCreateIndexProperties node, TContext ctx)
             => ExitNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
         #endregion
@@ -124,7 +124,7 @@ namespace Miberia.Ora.Sql.Ast
         /// statement node is then processed as the general create-index kind. Derived classes that
         /// override only the SqlCreateIndex handlers also receive Oracle index statements this way.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 755, VisitorRequest.Visit)]
+        [DelegateRequest(1, 755, VisitorRequest.Visit)]
         protected virtual void VisitCreateIndexStatement(OraCreateIndexStatement node, TContext ctx)
             => VisitCreateIndex((SqlCreateIndex)node, ctx);
 
@@ -132,19 +132,19 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast to SqlCreateIndex fixes which BeforeChildrenCreateIndex overload handles the
         /// node.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 755, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 755, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateIndexStatement(OraCreateIndexStatement node, TContext ctx)
             => BeforeChildrenCreateIndex((SqlCreateIndex)node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 755, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 755, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateIndexStatement(OraCreateIndexStatement node, TContext ctx)
             => AfterChildrenCreateIndex((SqlCreateIndex)node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 755, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 755, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateIndexStatement(OraCreateIndexStatement node, TContext ctx)
             => EnterNodeCreateIndex((SqlCreateIndex)node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 755, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 755, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateIndexStatement(OraCreateIndexStatement node, TContext ctx)
             => ExitNodeCreateIndex((SqlCreateIndex)node, ctx);
         #endregion
@@ -155,23 +155,23 @@ namespace Miberia.Ora.Sql.Ast
         /// This node has no kind-specific handling and falls through to the Compound handlers for
         /// every request.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 756, VisitorRequest.Visit)]
+        [DelegateRequest(1, 756, VisitorRequest.Visit)]
         protected virtual void VisitDeferredImmediateInvalidation(OraDeferredImmediateInvalidation node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 756, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 756, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeferredImmediateInvalidation(OraDeferredImmediateInvalidation node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 756, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 756, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDeferredImmediateInvalidation(OraDeferredImmediateInvalidation node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 756, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 756, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDeferredImmediateInvalidation(OraDeferredImmediateInvalidation node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 756, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 756, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDeferredImmediateInvalidation(OraDeferredImmediateInvalidation node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -183,23 +183,23 @@ namespace Miberia.Ora.Sql.Ast
         /// override these methods rather than the Compound handlers, which are shared by many
         /// kinds.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 757, VisitorRequest.Visit)]
+        [DelegateRequest(1, 757, VisitorRequest.Visit)]
         protected virtual void VisitDeleteOrEnableOrDisablePolicy(OraDeleteOrEnableOrDisablePolicy node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 757, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 757, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeleteOrEnableOrDisablePolicy(OraDeleteOrEnableOrDisablePolicy node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 757, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 757, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDeleteOrEnableOrDisablePolicy(OraDeleteOrEnableOrDisablePolicy node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 757, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 757, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDeleteOrEnableOrDisablePolicy(OraDeleteOrEnableOrDisablePolicy node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 757, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 757, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDeleteOrEnableOrDisablePolicy(OraDeleteOrEnableOrDisablePolicy node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -210,23 +210,23 @@ namespace Miberia.Ora.Sql.Ast
         /// Index compression forwards to the Clause handlers, not the Compound ones. Changing this
         /// would alter which base-kind overrides apply to it.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 758, VisitorRequest.Visit)]
+        [DelegateRequest(1, 758, VisitorRequest.Visit)]
         protected virtual void VisitIndexCompression(OraIndexCompression node, TContext ctx)
             => VisitClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 758, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 758, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIndexCompression(OraIndexCompression node, TContext ctx)
             => BeforeChildrenClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 758, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 758, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexCompression(OraIndexCompression node, TContext ctx)
             => AfterChildrenClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 758, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 758, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexCompression(OraIndexCompression node, TContext ctx)
             => EnterNodeClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 758, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 758, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexCompression(OraIndexCompression node, TContext ctx)
             => ExitNodeClause(node, ctx);
         #endregion
@@ -237,23 +237,23 @@ namespace Miberia.Ora.Sql.Ast
         /// The subpartition clause is routed to the PartitionedTable handlers. It shares whatever
         /// partitioning logic derived classes place there.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 759, VisitorRequest.Visit)]
+        [DelegateRequest(1, 759, VisitorRequest.Visit)]
         protected virtual void VisitIndexSubpartitionClause(OraIndexSubpartitionClause node, TContext ctx)
             => VisitPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 759, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 759, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIndexSubpartitionClause(OraIndexSubpartitionClause node, TContext ctx)
             => BeforeChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 759, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 759, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndexSubpartitionClause(OraIndexSubpartitionClause node, TContext ctx)
             => AfterChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 759, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 759, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndexSubpartitionClause(OraIndexSubpartitionClause node, TContext ctx)
             => EnterNodePartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 759, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 759, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndexSubpartitionClause(OraIndexSubpartitionClause node, TContext ctx)
             => ExitNodePartitionedTable(node, ctx);
         #endregion
@@ -263,23 +263,23 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// This clause has no kind-specific behaviour and falls through to the Compound handlers.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 760, VisitorRequest.Visit)]
+        [DelegateRequest(1, 760, VisitorRequest.Visit)]
         protected virtual void VisitLocalDomainIndexClause(OraLocalDomainIndexClause node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 760, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 760, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalDomainIndexClause(OraLocalDomainIndexClause node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 760, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 760, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalDomainIndexClause(OraLocalDomainIndexClause node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 760, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 760, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalDomainIndexClause(OraLocalDomainIndexClause node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 760, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 760, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalDomainIndexClause(OraLocalDomainIndexClause node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -290,23 +290,23 @@ namespace Miberia.Ora.Sql.Ast
         /// A local partitioned index is treated as a clause. It goes to the Clause handlers, not to
         /// the PartitionedTable ones.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 761, VisitorRequest.Visit)]
+        [DelegateRequest(1, 761, VisitorRequest.Visit)]
         protected virtual void VisitLocalPartitionedIndex(OraLocalPartitionedIndex node, TContext ctx)
             => VisitClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 761, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 761, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalPartitionedIndex(OraLocalPartitionedIndex node, TContext ctx)
             => BeforeChildrenClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 761, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 761, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalPartitionedIndex(OraLocalPartitionedIndex node, TContext ctx)
             => AfterChildrenClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 761, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 761, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalPartitionedIndex(OraLocalPartitionedIndex node, TContext ctx)
             => EnterNodeClause(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 761, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 761, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalPartitionedIndex(OraLocalPartitionedIndex node, TContext ctx)
             => ExitNodeClause(node, ctx);
         #endregion
@@ -316,23 +316,23 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// The XML index clause forwards to the Compound handlers for all five requests.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 762, VisitorRequest.Visit)]
+        [DelegateRequest(1, 762, VisitorRequest.Visit)]
         protected virtual void VisitLocalXMLIndexClause(OraLocalXMLIndexClause node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 762, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 762, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalXMLIndexClause(OraLocalXMLIndexClause node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 762, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 762, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalXMLIndexClause(OraLocalXMLIndexClause node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 762, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 762, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalXMLIndexClause(OraLocalXMLIndexClause node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 762, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 762, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalXMLIndexClause(OraLocalXMLIndexClause node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -342,23 +342,23 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// This forwards to the Compound handlers for all five requests.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 763, VisitorRequest.Visit)]
+        [DelegateRequest(1, 763, VisitorRequest.Visit)]
         protected virtual void VisitNameOrAliasWithIndexExpr(OraNameOrAliasWithIndexExpr node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 763, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 763, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameOrAliasWithIndexExpr(OraNameOrAliasWithIndexExpr node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 763, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 763, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameOrAliasWithIndexExpr(OraNameOrAliasWithIndexExpr node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 763, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 763, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameOrAliasWithIndexExpr(OraNameOrAliasWithIndexExpr node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 763, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 763, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameOrAliasWithIndexExpr(OraNameOrAliasWithIndexExpr node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -368,23 +368,23 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// This forwards to the Compound handlers for all five requests.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 764, VisitorRequest.Visit)]
+        [DelegateRequest(1, 764, VisitorRequest.Visit)]
         protected virtual void VisitNameWithAlias(OraNameWithAlias node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 764, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 764, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameWithAlias(OraNameWithAlias node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 764, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 764, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameWithAlias(OraNameWithAlias node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 764, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 764, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameWithAlias(OraNameWithAlias node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 764, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 764, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameWithAlias(OraNameWithAlias node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -395,23 +395,23 @@ namespace Miberia.Ora.Sql.Ast
         /// The composite and hash variants both forward to the PartitionedTable handlers. An
         /// override there affects both kinds.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 765, VisitorRequest.Visit)]
+        [DelegateRequest(1, 765, VisitorRequest.Visit)]
         protected virtual void VisitOnCompPartitionedTable(OraOnCompPartitionedTable node, TContext ctx)
             => VisitPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 765, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 765, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnCompPartitionedTable(OraOnCompPartitionedTable node, TContext ctx)
             => BeforeChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 765, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 765, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnCompPartitionedTable(OraOnCompPartitionedTable node, TContext ctx)
             => AfterChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 765, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 765, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnCompPartitionedTable(OraOnCompPartitionedTable node, TContext ctx)
             => EnterNodePartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 765, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 765, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnCompPartitionedTable(OraOnCompPartitionedTable node, TContext ctx)
             => ExitNodePartitionedTable(node, ctx);
         #endregion
@@ -422,23 +422,23 @@ namespace Miberia.Ora.Sql.Ast
         /// This group forwards to the PartitionedTable handlers, the same as the composite variant
         /// above.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 766, VisitorRequest.Visit)]
+        [DelegateRequest(1, 766, VisitorRequest.Visit)]
         protected virtual void VisitOnHashPartitionedTable(OraOnHashPartitionedTable node, TContext ctx)
             => VisitPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 766, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 766, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnHashPartitionedTable(OraOnHashPartitionedTable node, TContext ctx)
             => BeforeChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 766, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 766, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnHashPartitionedTable(OraOnHashPartitionedTable node, TContext ctx)
             => AfterChildrenPartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 766, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 766, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnHashPartitionedTable(OraOnHashPartitionedTable node, TContext ctx)
             => EnterNodePartitionedTable(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 766, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 766, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnHashPartitionedTable(OraOnHashPartitionedTable node, TContext ctx)
             => ExitNodePartitionedTable(node, ctx);
         #endregion
@@ -449,23 +449,23 @@ namespace Miberia.Ora.Sql.Ast
         /// This is the parent handler that partition items chain into. Any change here also reaches
         /// OraOnPartitionedTablePartitionItem through its forwarding.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 767, VisitorRequest.Visit)]
+        [DelegateRequest(1, 767, VisitorRequest.Visit)]
         protected virtual void VisitOnPartitionedTableItem(OraOnPartitionedTableItem node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 767, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 767, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnPartitionedTableItem(OraOnPartitionedTableItem node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 767, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 767, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnPartitionedTableItem(OraOnPartitionedTableItem node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 767, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 767, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnPartitionedTableItem(OraOnPartitionedTableItem node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 767, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 767, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnPartitionedTableItem(OraOnPartitionedTableItem node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -476,23 +476,23 @@ namespace Miberia.Ora.Sql.Ast
         /// The item description forwards straight to the Compound handlers. It does not go through
         /// the OnPartitionedTableItem handlers.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 768, VisitorRequest.Visit)]
+        [DelegateRequest(1, 768, VisitorRequest.Visit)]
         protected virtual void VisitOnPartitionedTableItemDescription(OraOnPartitionedTableItemDescription node, TContext ctx)
             => VisitCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 768, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 768, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnPartitionedTableItemDescription(OraOnPartitionedTableItemDescription node, TContext ctx)
             => BeforeChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 768, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 768, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnPartitionedTableItemDescription(OraOnPartitionedTableItemDescription node, TContext ctx)
             => AfterChildrenCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 768, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 768, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnPartitionedTableItemDescription(OraOnPartitionedTableItemDescription node, TContext ctx)
             => EnterNodeCompound(node, ctx);
 
-        [DelegateRequest((byte)VisitPass.First, 768, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 768, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnPartitionedTableItemDescription(OraOnPartitionedTableItemDescription node, TContext ctx)
             => ExitNodeCompound(node, ctx);
         #endregion
@@ -505,7 +505,7 @@ namespace Miberia.Ora.Sql.Ast
         /// override of VisitOnPartitionedTableItem in a derived class also applies to partition
         /// items, unless this method is overridden as well.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 769, VisitorRequest.Visit)]
+        [DelegateRequest(1, 769, VisitorRequest.Visit)]
         protected virtual void VisitOnPartitionedTablePartitionItem(OraOnPartitionedTablePartitionItem node, TContext ctx)
             => VisitOnPartitionedTableItem(node, ctx);
 
@@ -513,7 +513,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This chains through BeforeChildrenOnPartitionedTableItem, so overrides for the parent
         /// item kind also run for partition items.
         /// </summary>
-        [DelegateRequest((byte)VisitPass.First, 769, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 769, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnPartitionedTablePartitionItem(OraOnPartitionedTablePartitionItem node, TContext ctx)
             => BeforeChildrenOnPartitionedTableItem(node, ctx);
         #endregion

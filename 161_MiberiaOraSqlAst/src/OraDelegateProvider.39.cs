@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 namespace Miberia.Ora.Sql.Ast
 {
@@ -10,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
     /// other kind may reuse it, so that each hook is registered against the right node. This kind
     /// uses 787, and each later kind takes the next number.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 787)]
+    [DelegateRequest(1, 787, VisitorRequest.Visit)]
     protected virtual void VisitByDefault(OraByDefault node, TContext ctx)
     {
       // The base qualifier is required here. An unqualified call with an OraByDefault argument
@@ -22,7 +22,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraByDefault" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 787)]
+    [DelegateRequest(1, 787, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenByDefault(OraByDefault node, TContext ctx)
     {
       // The base qualifier keeps this from calling itself. An unqualified call would resolve to
@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraByDefault" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 787)]
+    [DelegateRequest(1, 787, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenByDefault(OraByDefault node, TContext ctx)
     {
       // Uses base so that the ANSI SQL handler runs, not this overload. Dropping the qualifier
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraByDefault" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 787)]
+    [DelegateRequest(1, 787, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeByDefault(OraByDefault node, TContext ctx)
     {
       // Uses base so that control reaches the ANSI SQL enter handler. An unqualified call would
@@ -53,7 +53,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraByDefault" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 787)]
+    [DelegateRequest(1, 787, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeByDefault(OraByDefault node, TContext ctx)
     {
       // Uses base so that the ANSI SQL exit handler receives the node. Without it, overload
@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Number 788 belongs to OraByReference. All five hooks below repeat it. Changing one of them
     /// without the others would attach that hook to a different node kind.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 788)]
+    [DelegateRequest(1, 788, VisitorRequest.Visit)]
     protected virtual void VisitByReference(OraByReference node, TContext ctx)
     {
       // OraByReference has no kind-specific default, so its visit falls back to the generic
@@ -75,7 +75,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraByReference" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 788)]
+    [DelegateRequest(1, 788, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenByReference(OraByReference node, TContext ctx)
     {
       // The before-children hook passes to the compound handler, just like the visit hook. Each of
@@ -85,7 +85,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraByReference" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 788)]
+    [DelegateRequest(1, 788, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenByReference(OraByReference node, TContext ctx)
     {
       // After-children processing passes to the compound handler. Any work done there runs once
@@ -95,7 +95,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraByReference" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 788)]
+    [DelegateRequest(1, 788, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeByReference(OraByReference node, TContext ctx)
     {
       // Enter passes to the compound handler. A subclass that pushes state here should pop it in
@@ -105,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraByReference" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 788)]
+    [DelegateRequest(1, 788, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeByReference(OraByReference node, TContext ctx)
     {
       // Exit passes to the compound handler, paired with the enter hook above.
@@ -114,7 +114,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 789 is used by all five OraCheckOption hooks.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 789)]
+    [DelegateRequest(1, 789, VisitorRequest.Visit)]
     protected virtual void VisitCheckOption(OraCheckOption node, TContext ctx)
     {
       // With no specific default, check options are treated as plain compound nodes.
@@ -123,7 +123,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCheckOption" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 789)]
+    [DelegateRequest(1, 789, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCheckOption(OraCheckOption node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -131,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCheckOption" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 789)]
+    [DelegateRequest(1, 789, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCheckOption(OraCheckOption node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -139,7 +139,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCheckOption" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 789)]
+    [DelegateRequest(1, 789, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCheckOption(OraCheckOption node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -147,7 +147,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCheckOption" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 789)]
+    [DelegateRequest(1, 789, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCheckOption(OraCheckOption node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -156,7 +156,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Number 790 is used by all five OraCollate hooks. It is distinct from OraCollation's 791 even
     /// though the names are close.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 790)]
+    [DelegateRequest(1, 790, VisitorRequest.Visit)]
     protected virtual void VisitCollate(OraCollate node, TContext ctx)
     {
       // OraCollate falls back to the compound handler.
@@ -165,7 +165,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCollate" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 790)]
+    [DelegateRequest(1, 790, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCollate(OraCollate node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -173,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCollate" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 790)]
+    [DelegateRequest(1, 790, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCollate(OraCollate node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -181,7 +181,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCollate" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 790)]
+    [DelegateRequest(1, 790, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCollate(OraCollate node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -189,7 +189,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCollate" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 790)]
+    [DelegateRequest(1, 790, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCollate(OraCollate node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -197,7 +197,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 791 belongs to OraCollation. Keep it separate from OraCollate's number.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 791)]
+    [DelegateRequest(1, 791, VisitorRequest.Visit)]
     protected virtual void VisitCollation(OraCollation node, TContext ctx)
     {
       // OraCollation falls back to the compound handler, as OraCollate does, so overriding
@@ -207,7 +207,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCollation" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 791)]
+    [DelegateRequest(1, 791, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCollation(OraCollation node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -215,7 +215,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCollation" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 791)]
+    [DelegateRequest(1, 791, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCollation(OraCollation node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -223,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCollation" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 791)]
+    [DelegateRequest(1, 791, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCollation(OraCollation node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCollation" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 791)]
+    [DelegateRequest(1, 791, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCollation(OraCollation node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -239,7 +239,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 792 belongs to OraColumnCompressForType.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 792)]
+    [DelegateRequest(1, 792, VisitorRequest.Visit)]
     protected virtual void VisitColumnCompressForType(OraColumnCompressForType node, TContext ctx)
     {
       // The compression nodes defer to the table-compression-option handler, not straight to the
@@ -250,7 +250,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraColumnCompressForType" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 792)]
+    [DelegateRequest(1, 792, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenColumnCompressForType(OraColumnCompressForType node, TContext ctx)
     {
       BeforeChildrenTableCompressionOption(node, ctx);
@@ -258,7 +258,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraColumnCompressForType" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 792)]
+    [DelegateRequest(1, 792, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenColumnCompressForType(OraColumnCompressForType node, TContext ctx)
     {
       AfterChildrenTableCompressionOption(node, ctx);
@@ -266,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraColumnCompressForType" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 792)]
+    [DelegateRequest(1, 792, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeColumnCompressForType(OraColumnCompressForType node, TContext ctx)
     {
       EnterNodeTableCompressionOption(node, ctx);
@@ -274,7 +274,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraColumnCompressForType" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 792)]
+    [DelegateRequest(1, 792, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeColumnCompressForType(OraColumnCompressForType node, TContext ctx)
     {
       ExitNodeTableCompressionOption(node, ctx);
@@ -282,7 +282,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 793 belongs to OraColumnCompressRowLevelLocking.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 793)]
+    [DelegateRequest(1, 793, VisitorRequest.Visit)]
     protected virtual void VisitColumnCompressRowLevelLocking(OraColumnCompressRowLevelLocking node, TContext ctx)
     {
       // Shares the table-compression-option handler with OraColumnCompressForType. Overriding
@@ -293,7 +293,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraColumnCompressRowLevelLocking" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 793)]
+    [DelegateRequest(1, 793, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenColumnCompressRowLevelLocking(OraColumnCompressRowLevelLocking node, TContext ctx)
     {
       BeforeChildrenTableCompressionOption(node, ctx);
@@ -301,7 +301,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraColumnCompressRowLevelLocking" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 793)]
+    [DelegateRequest(1, 793, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenColumnCompressRowLevelLocking(OraColumnCompressRowLevelLocking node, TContext ctx)
     {
       AfterChildrenTableCompressionOption(node, ctx);
@@ -309,7 +309,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraColumnCompressRowLevelLocking" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 793)]
+    [DelegateRequest(1, 793, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeColumnCompressRowLevelLocking(OraColumnCompressRowLevelLocking node, TContext ctx)
     {
       EnterNodeTableCompressionOption(node, ctx);
@@ -317,7 +317,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraColumnCompressRowLevelLocking" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 793)]
+    [DelegateRequest(1, 793, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeColumnCompressRowLevelLocking(OraColumnCompressRowLevelLocking node, TContext ctx)
     {
       ExitNodeTableCompressionOption(node, ctx);
@@ -325,7 +325,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 794 belongs to OraCommentClause.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 794)]
+    [DelegateRequest(1, 794, VisitorRequest.Visit)]
     protected virtual void VisitCommentClause(OraCommentClause node, TContext ctx)
     {
       // Comment clauses use the generic compound handler by default.
@@ -334,7 +334,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommentClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 794)]
+    [DelegateRequest(1, 794, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommentClause(OraCommentClause node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -342,7 +342,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommentClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 794)]
+    [DelegateRequest(1, 794, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommentClause(OraCommentClause node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -350,7 +350,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommentClause" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 794)]
+    [DelegateRequest(1, 794, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommentClause(OraCommentClause node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -358,7 +358,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommentClause" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 794)]
+    [DelegateRequest(1, 794, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommentClause(OraCommentClause node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -367,7 +367,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Number 795 belongs to OraCommit. Unlike most kinds here, its default goes to the ANSI SQL
     /// commit handler rather than to a generic parent handler.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 795)]
+    [DelegateRequest(1, 795, VisitorRequest.Visit)]
     protected virtual void VisitCommit(OraCommit node, TContext ctx)
     {
       // The base qualifier is needed. OraCommit binds most closely to this overload, so an
@@ -378,7 +378,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommit" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 795)]
+    [DelegateRequest(1, 795, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommit(OraCommit node, TContext ctx)
     {
       // Uses base for the same reason as the visit hook: an unqualified call would bind to this
@@ -388,7 +388,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommit" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 795)]
+    [DelegateRequest(1, 795, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommit(OraCommit node, TContext ctx)
     {
       // Uses base so that the ANSI SQL after-children handler for commits runs, not this method
@@ -398,7 +398,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommit" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 795)]
+    [DelegateRequest(1, 795, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommit(OraCommit node, TContext ctx)
     {
       // Uses base so that the enter hook falls through to the ANSI SQL commit handler rather than
@@ -408,7 +408,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommit" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 795)]
+    [DelegateRequest(1, 795, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommit(OraCommit node, TContext ctx)
     {
       // Uses base so that the exit hook falls through to the ANSI SQL commit handler rather than
@@ -419,7 +419,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Number 796 belongs to OraCommitBody. It is a separate kind from OraCommit and does not reach
     /// the ANSI SQL commit handler.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 796)]
+    [DelegateRequest(1, 796, VisitorRequest.Visit)]
     protected virtual void VisitCommitBody(OraCommitBody node, TContext ctx)
     {
       // The commit body falls back to the compound handler, not to the commit handler above. An
@@ -429,7 +429,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommitBody" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 796)]
+    [DelegateRequest(1, 796, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommitBody(OraCommitBody node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -437,7 +437,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommitBody" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 796)]
+    [DelegateRequest(1, 796, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommitBody(OraCommitBody node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -445,7 +445,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitBody" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 796)]
+    [DelegateRequest(1, 796, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommitBody(OraCommitBody node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -453,7 +453,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitBody" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 796)]
+    [DelegateRequest(1, 796, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommitBody(OraCommitBody node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -461,7 +461,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 797 belongs to OraCommitCommentWriteClause.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 797)]
+    [DelegateRequest(1, 797, VisitorRequest.Visit)]
     protected virtual void VisitCommitCommentWriteClause(OraCommitCommentWriteClause node, TContext ctx)
     {
       // Defaults to the compound handler.
@@ -470,7 +470,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommitCommentWriteClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 797)]
+    [DelegateRequest(1, 797, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommitCommentWriteClause(OraCommitCommentWriteClause node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -478,7 +478,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommitCommentWriteClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 797)]
+    [DelegateRequest(1, 797, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommitCommentWriteClause(OraCommitCommentWriteClause node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -486,7 +486,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitCommentWriteClause" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 797)]
+    [DelegateRequest(1, 797, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommitCommentWriteClause(OraCommitCommentWriteClause node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -494,7 +494,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitCommentWriteClause" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 797)]
+    [DelegateRequest(1, 797, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommitCommentWriteClause(OraCommitCommentWriteClause node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -502,7 +502,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 798 belongs to OraCommitForceClause.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 798)]
+    [DelegateRequest(1, 798, VisitorRequest.Visit)]
     protected virtual void VisitCommitForceClause(OraCommitForceClause node, TContext ctx)
     {
       // Defaults to the compound handler.
@@ -511,7 +511,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommitForceClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 798)]
+    [DelegateRequest(1, 798, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommitForceClause(OraCommitForceClause node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -519,7 +519,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommitForceClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 798)]
+    [DelegateRequest(1, 798, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommitForceClause(OraCommitForceClause node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -527,7 +527,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitForceClause" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 798)]
+    [DelegateRequest(1, 798, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommitForceClause(OraCommitForceClause node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -535,7 +535,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommitForceClause" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 798)]
+    [DelegateRequest(1, 798, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommitForceClause(OraCommitForceClause node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -543,7 +543,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 799 belongs to OraCommonSequence.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 799)]
+    [DelegateRequest(1, 799, VisitorRequest.Visit)]
     protected virtual void VisitCommonSequence(OraCommonSequence node, TContext ctx)
     {
       // Defaults to the compound handler.
@@ -552,7 +552,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommonSequence" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 799)]
+    [DelegateRequest(1, 799, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommonSequence(OraCommonSequence node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -560,7 +560,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommonSequence" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 799)]
+    [DelegateRequest(1, 799, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommonSequence(OraCommonSequence node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -568,7 +568,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommonSequence" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 799)]
+    [DelegateRequest(1, 799, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommonSequence(OraCommonSequence node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -576,7 +576,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommonSequence" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 799)]
+    [DelegateRequest(1, 799, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommonSequence(OraCommonSequence node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -584,7 +584,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 800 belongs to OraCommonSequenceScaleShardOption.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 800)]
+    [DelegateRequest(1, 800, VisitorRequest.Visit)]
     protected virtual void VisitCommonSequenceScaleShardOption(OraCommonSequenceScaleShardOption node, TContext ctx)
     {
       // This option node is not routed through the OraCommonSequence handler. Overriding
@@ -594,7 +594,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraCommonSequenceScaleShardOption" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 800)]
+    [DelegateRequest(1, 800, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommonSequenceScaleShardOption(OraCommonSequenceScaleShardOption node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -602,7 +602,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraCommonSequenceScaleShardOption" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 800)]
+    [DelegateRequest(1, 800, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommonSequenceScaleShardOption(OraCommonSequenceScaleShardOption node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -610,7 +610,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommonSequenceScaleShardOption" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 800)]
+    [DelegateRequest(1, 800, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommonSequenceScaleShardOption(OraCommonSequenceScaleShardOption node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -618,7 +618,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraCommonSequenceScaleShardOption" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 800)]
+    [DelegateRequest(1, 800, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommonSequenceScaleShardOption(OraCommonSequenceScaleShardOption node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -626,7 +626,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 801 belongs to OraConditionalExpression.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 801)]
+    [DelegateRequest(1, 801, VisitorRequest.Visit)]
     protected virtual void VisitConditionalExpression(OraConditionalExpression node, TContext ctx)
     {
       // Despite its name, this node goes to the compound handler, not the expression handler.
@@ -636,7 +636,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraConditionalExpression" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 801)]
+    [DelegateRequest(1, 801, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConditionalExpression(OraConditionalExpression node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -644,7 +644,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraConditionalExpression" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 801)]
+    [DelegateRequest(1, 801, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConditionalExpression(OraConditionalExpression node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -652,7 +652,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConditionalExpression" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 801)]
+    [DelegateRequest(1, 801, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConditionalExpression(OraConditionalExpression node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -660,7 +660,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConditionalExpression" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 801)]
+    [DelegateRequest(1, 801, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConditionalExpression(OraConditionalExpression node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -668,7 +668,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 802 belongs to OraConnectByRoot.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 802)]
+    [DelegateRequest(1, 802, VisitorRequest.Visit)]
     protected virtual void VisitConnectByRoot(OraConnectByRoot node, TContext ctx)
     {
       // OraConnectByRoot is routed to the expression handler, not the compound one. Code that
@@ -678,7 +678,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraConnectByRoot" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 802)]
+    [DelegateRequest(1, 802, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConnectByRoot(OraConnectByRoot node, TContext ctx)
     {
       // This before-children hook follows the same routing as the visit hook and goes to the
@@ -689,7 +689,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraConnectByRoot" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 802)]
+    [DelegateRequest(1, 802, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConnectByRoot(OraConnectByRoot node, TContext ctx)
     {
       // The after-children hook also goes to the expression handler, to match the visit routing.
@@ -698,7 +698,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConnectByRoot" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 802)]
+    [DelegateRequest(1, 802, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConnectByRoot(OraConnectByRoot node, TContext ctx)
     {
       // The enter hook goes to the expression handler, paired with the exit hook below. An
@@ -708,7 +708,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConnectByRoot" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 802)]
+    [DelegateRequest(1, 802, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConnectByRoot(OraConnectByRoot node, TContext ctx)
     {
       // The exit hook goes to the expression handler, mirroring the enter hook above.
@@ -717,7 +717,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 803 belongs to OraConnectToClause.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 803)]
+    [DelegateRequest(1, 803, VisitorRequest.Visit)]
     protected virtual void VisitConnectToClause(OraConnectToClause node, TContext ctx)
     {
       // Defaults to the compound handler.
@@ -726,7 +726,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraConnectToClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 803)]
+    [DelegateRequest(1, 803, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConnectToClause(OraConnectToClause node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -734,7 +734,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraConnectToClause" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 803)]
+    [DelegateRequest(1, 803, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConnectToClause(OraConnectToClause node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -742,7 +742,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConnectToClause" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 803)]
+    [DelegateRequest(1, 803, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConnectToClause(OraConnectToClause node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -750,7 +750,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConnectToClause" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 803)]
+    [DelegateRequest(1, 803, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConnectToClause(OraConnectToClause node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -758,7 +758,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Number 804 belongs to OraConstraintsOptions.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 804)]
+    [DelegateRequest(1, 804, VisitorRequest.Visit)]
     protected virtual void VisitConstraintsOptions(OraConstraintsOptions node, TContext ctx)
     {
       // Defaults to the compound handler.
@@ -767,7 +767,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered before children of <see cref="OraConstraintsOptions" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.BeforeChildren, 804)]
+    [DelegateRequest(1, 804, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConstraintsOptions(OraConstraintsOptions node, TContext ctx)
     {
       BeforeChildrenCompound(node, ctx);
@@ -775,7 +775,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered after children of <see cref="OraConstraintsOptions" /> node is visited.</summary>
      /// <param name="node">The node being visited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.AfterChildren, 804)]
+    [DelegateRequest(1, 804, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConstraintsOptions(OraConstraintsOptions node, TContext ctx)
     {
       AfterChildrenCompound(node, ctx);
@@ -783,7 +783,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConstraintsOptions" /> node is entered.</summary>
      /// <param name="node">The node being entered.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.EnterNode, 804)]
+    [DelegateRequest(1, 804, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintsOptions(OraConstraintsOptions node, TContext ctx)
     {
       EnterNodeCompound(node, ctx);
@@ -791,7 +791,7 @@ namespace Miberia.Ora.Sql.Ast
      /// <summary>Triggered when <see cref="OraConstraintsOptions" /> node is exited.</summary>
      /// <param name="node">The node being exited.</param>
      /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest(VisitorRequest.ExitNode, 804)]
+    [DelegateRequest(1, 804, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintsOptions(OraConstraintsOptions node, TContext ctx)
     {
       ExitNodeCompound(node, ctx);
@@ -800,7 +800,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Number 805 belongs to OraCreateDatabaseLink. Its remaining hooks must reuse this same
     /// number.
     /// </summary>
-    [DelegateRequest(VisitorRequest.Visit, 805)]
+    [DelegateRequest(1, 805, VisitorRequest.Visit)]
     protected virtual void VisitCreateDatabaseLink(OraCreateDatabaseLink node, TContext ctx)
     {
       // Database-link creation is handled as a data-definition statement by default, so overrides

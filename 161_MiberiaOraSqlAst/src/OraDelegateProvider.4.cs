@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -16,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
         /// If that node happens to implement any interface, no method for that interface will
         /// be invoked.
         /// </summary>
-        [DelegateRequest(1, 64, VisitorRequest.Enter)]
+        [DelegateRequest(1, 64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTypeIncludingTableData(OraAlterTypeIncludingTableData node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
         /// If that node happens to implement any interface that has no own method, no method for 
         /// that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 64, VisitorRequest.Exit)]
+        [DelegateRequest(1, 64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTypeIncludingTableData(OraAlterTypeIncludingTableData node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -69,7 +69,7 @@ namespace Miberia.Ora.Sql.Ast
         /// If that node happens to implement any interface, no method for that interface will
         /// be invoked.
         /// </summary>
-        [DelegateRequest(1, 65, VisitorRequest.Enter)]
+        [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTypeModifyAttribute(OraAlterTypeModifyAttribute node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -80,7 +80,7 @@ namespace Miberia.Ora.Sql.Ast
         /// If that node happens to implement any interface that has no own method, no method for 
         /// that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 65, VisitorRequest.Exit)]
+        [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTypeModifyAttribute(OraAlterTypeModifyAttribute node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -122,7 +122,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAlterTypeModifyElementType.  If that node happens to implement any interface,
         /// no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 66, VisitorRequest.Enter)]
+        [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTypeModifyElementType(OraAlterTypeModifyElementType node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -133,7 +133,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAlterTypeModifyElementType.  If that node happens to implement any interface
         /// that has no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 66, VisitorRequest.Exit)]
+        [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTypeModifyElementType(OraAlterTypeModifyElementType node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -175,7 +175,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAlterTypeTableDataHandling.  If that node happens to implement any interface,
         /// no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 67, VisitorRequest.Enter)]
+        [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTypeTableDataHandling(OraAlterTypeTableDataHandling node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAlterTypeTableDataHandling.  If that node happens to implement any interface
         /// that has no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 67, VisitorRequest.Exit)]
+        [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTypeTableDataHandling(OraAlterTypeTableDataHandling node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 68, VisitorRequest.Enter)]
+        [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterFunction(OraAlterFunction node, TContext ctx)
         {
             EnterNodeAlterStatement(node, ctx);
@@ -239,7 +239,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface that has no own method, no method for that
         /// interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 68, VisitorRequest.Exit)]
+        [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterFunction(OraAlterFunction node, TContext ctx)
         {
             ExitNodeAlterStatement(node, ctx);
@@ -279,7 +279,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This method is invoked while entering a node of type OraAlterPackage.  If that node
         /// happens to implement any interface, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 69, VisitorRequest.Enter)]
+        [DelegateRequest(1, 69, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterPackage(OraAlterPackage node, TContext ctx)
         {
             EnterNodeAlterStatement(node, ctx);
@@ -290,7 +290,7 @@ namespace Miberia.Ora.Sql.Ast
         /// happens to implement any interface that has no own method, no method for that
         /// interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 69, VisitorRequest.Exit)]
+        [DelegateRequest(1, 69, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterPackage(OraAlterPackage node, TContext ctx)
         {
             ExitNodeAlterStatement(node, ctx);
@@ -330,7 +330,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This method is invoked while entering a node of type OraAlterTrigger.  If that node
         /// happens to implement any interface, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 70, VisitorRequest.Enter)]
+        [DelegateRequest(1, 70, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTrigger(OraAlterTrigger node, TContext ctx)
         {
             EnterNodeAlterStatement(node, ctx);
@@ -341,7 +341,7 @@ namespace Miberia.Ora.Sql.Ast
         /// happens to implement any interface that has no own method, no method for that
         /// interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 70, VisitorRequest.Exit)]
+        [DelegateRequest(1, 70, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTrigger(OraAlterTrigger node, TContext ctx)
         {
             ExitNodeAlterStatement(node, ctx);
@@ -383,7 +383,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAbsentOrNullKeyword.  If that node happens to implement any interface, no method
         /// for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1171, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1171, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAbsentOrNullKeyword(OraAbsentOrNullKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -394,7 +394,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAbsentOrNullKeyword.  If that node happens to implement any interface that has
         /// no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1171, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1171, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAbsentOrNullKeyword(OraAbsentOrNullKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -436,7 +436,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAccessCreationModificationKeyword.  If that node happens to implement any
         /// interface, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1172, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1172, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAccessCreationModificationKeyword(OraAccessCreationModificationKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -447,7 +447,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAccessCreationModificationKeyword.  If that node happens to implement any
         /// interface that has no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1172, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1172, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAccessCreationModificationKeyword(OraAccessCreationModificationKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -489,7 +489,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAccessDriverTypesKeyword.  If that node happens to implement any interface, no
         /// method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1173, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1173, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAccessDriverTypesKeyword(OraAccessDriverTypesKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -500,7 +500,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAccessDriverTypesKeyword.  If that node happens to implement any interface that
         /// has no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1173, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1173, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAccessDriverTypesKeyword(OraAccessDriverTypesKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -542,7 +542,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 1174, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1174, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdvancedOrBasicKeyword(OraAdvancedOrBasicKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -553,7 +553,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface that has no own method, no method for
         /// that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1174, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1174, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdvancedOrBasicKeyword(OraAdvancedOrBasicKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -595,7 +595,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 1175, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1175, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAggregateFuncKeyword(OraAggregateFuncKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -606,7 +606,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface that has no own method, no method for
         /// that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1175, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1175, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAggregateFuncKeyword(OraAggregateFuncKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -648,7 +648,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 1176, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1176, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllCurrentKeyword(OraAllCurrentKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -659,7 +659,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface that has no own method, no method for that
         /// interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1176, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1176, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllCurrentKeyword(OraAllCurrentKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -701,7 +701,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAllDefaultNoneKeyword.  If that node happens to implement any interface, no
         /// method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1177, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1177, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllDefaultNoneKeyword(OraAllDefaultNoneKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -712,7 +712,7 @@ namespace Miberia.Ora.Sql.Ast
         /// OraAllDefaultNoneKeyword.  If that node happens to implement any interface that has
         /// no own method, no method for that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1177, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1177, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllDefaultNoneKeyword(OraAllDefaultNoneKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -754,7 +754,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 1178, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1178, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAllowDisallowKeyword(OraAllowDisallowKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -765,7 +765,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that node happens to implement any interface that has no own method, no method for
         /// that interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1178, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1178, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAllowDisallowKeyword(OraAllowDisallowKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -807,7 +807,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface, no method for that interface will be
         /// invoked.
         /// </summary>
-        [DelegateRequest(1, 1179, VisitorRequest.Enter)]
+        [DelegateRequest(1, 1179, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnyTypesKeyword(OraAnyTypesKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
@@ -818,7 +818,7 @@ namespace Miberia.Ora.Sql.Ast
         /// node happens to implement any interface that has no own method, no method for that
         /// interface will be invoked.
         /// </summary>
-        [DelegateRequest(1, 1179, VisitorRequest.Exit)]
+        [DelegateRequest(1, 1179, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnyTypesKeyword(OraAnyTypesKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);

@@ -11,22 +11,22 @@ namespace Miberia.Ora.Sql.Ast
         {
             protected override void BeforeChildren(OraPurgeDbaRecyclebinGrant node, TContext ctx)
             {
-                owner.BeforeChildrenPurgeDbaRecyclebinGrant(node, ctx);
+                _owner.BeforeChildrenPurgeDbaRecyclebinGrant(node, ctx);
             }
             
             protected override void AfterChildren(OraPurgeDbaRecyclebinGrant node, TContext ctx)
             {
-                owner.AfterChildrenPurgeDbaRecyclebinGrant(node, ctx);
+                _owner.AfterChildrenPurgeDbaRecyclebinGrant(node, ctx);
             }
             
             protected override void EnterNode(OraPurgeDbaRecyclebinGrant node, TContext ctx)
             {
-                owner.EnterNodePurgeDbaRecyclebinGrant(node, ctx);
+                _owner.EnterNodePurgeDbaRecyclebinGrant(node, ctx);
             }
             
             protected override void ExitNode(OraPurgeDbaRecyclebinGrant node, TContext ctx)
             {
-                owner.ExitNodePurgeDbaRecyclebinGrant(node, ctx);
+                _owner.ExitNodePurgeDbaRecyclebinGrant(node, ctx);
             }
         }
         

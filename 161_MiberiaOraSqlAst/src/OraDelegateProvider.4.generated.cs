@@ -1,6 +1,6 @@
 namespace Miberia.Ora.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
 
@@ -34,13 +34,13 @@ namespace Miberia.Ora.Sql.Ast
         /// Enter and exit hooks are separate requests from before and after children, and each
         /// passes on to its own compound counterpart, never to a sibling hook.
         /// </summary>
-        [DelegateRequest(1058, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1058, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionByExpression(OraPartitionByExpression node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1058, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1058, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionByExpression(OraPartitionByExpression node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -70,13 +70,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1059, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1059, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReferenceModel(OraReferenceModel node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1059, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1059, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReferenceModel(OraReferenceModel node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -100,13 +100,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1060, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1060, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReturnRowClause(OraReturnRowClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1060, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1060, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReturnRowClause(OraReturnRowClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -134,13 +134,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1061, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1061, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleColumnForLoop(OraSingleColumnForLoop node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1061, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1061, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleColumnForLoop(OraSingleColumnForLoop node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -164,13 +164,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1062, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1062, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleColumnIn(OraSingleColumnIn node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1062, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1062, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleColumnIn(OraSingleColumnIn node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -194,13 +194,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1063, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1063, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleColumnLike(OraSingleColumnLike node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1063, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1063, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleColumnLike(OraSingleColumnLike node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -228,13 +228,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1064, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1064, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUntilCondition(OraUntilCondition node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1064, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1064, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUntilCondition(OraUntilCondition node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -258,13 +258,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1065, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1065, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnalyticClause(OraAnalyticClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1065, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1065, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnalyticClause(OraAnalyticClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -295,13 +295,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenConnectBy((Miberia.AnsiSql.AST.SqlConnectBy)(node), ctx);
         }
 
-        [DelegateRequest(1066, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1066, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConnectBy(OraConnectBy node, TContext ctx)
         {
             this.EnterNodeConnectBy((Miberia.AnsiSql.AST.SqlConnectBy)(node), ctx);
         }
 
-        [DelegateRequest(1066, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1066, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConnectBy(OraConnectBy node, TContext ctx)
         {
             this.ExitNodeConnectBy((Miberia.AnsiSql.AST.SqlConnectBy)(node), ctx);
@@ -331,13 +331,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenSetQuery((Miberia.AnsiSql.AST.SqlSetQuery)(node), ctx);
         }
 
-        [DelegateRequest(1067, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1067, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNestedQuery(OraNestedQuery node, TContext ctx)
         {
             this.EnterNodeSetQuery((Miberia.AnsiSql.AST.SqlSetQuery)(node), ctx);
         }
 
-        [DelegateRequest(1067, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1067, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNestedQuery(OraNestedQuery node, TContext ctx)
         {
             this.ExitNodeSetQuery((Miberia.AnsiSql.AST.SqlSetQuery)(node), ctx);
@@ -361,13 +361,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1068, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1068, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnConditionOrUsing(OraOnConditionOrUsing node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1068, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1068, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnConditionOrUsing(OraOnConditionOrUsing node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -397,13 +397,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenOrderBy((Miberia.AnsiSql.AST.SqlOrderBy)(node), ctx);
         }
 
-        [DelegateRequest(1069, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1069, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderBy(OraOrderBy node, TContext ctx)
         {
             this.EnterNodeOrderBy((Miberia.AnsiSql.AST.SqlOrderBy)(node), ctx);
         }
 
-        [DelegateRequest(1069, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1069, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderBy(OraOrderBy node, TContext ctx)
         {
             this.ExitNodeOrderBy((Miberia.AnsiSql.AST.SqlOrderBy)(node), ctx);
@@ -431,13 +431,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1070, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1070, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderByClauseWithWindowingClause(OraOrderByClauseWithWindowingClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1070, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1070, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderByClauseWithWindowingClause(OraOrderByClauseWithWindowingClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -461,13 +461,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1071, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1071, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverAnalyticClause(OraOverAnalyticClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1071, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1071, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverAnalyticClause(OraOverAnalyticClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -497,13 +497,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)(node), ctx);
         }
 
-        [DelegateRequest(1072, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1072, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverAnalyticClauseExpr(OraOverAnalyticClauseExpr node, TContext ctx)
         {
             this.EnterNodeExpr((Miberia.AnsiSql.AST.SqlExpr)(node), ctx);
         }
 
-        [DelegateRequest(1072, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1072, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverAnalyticClauseExpr(OraOverAnalyticClauseExpr node, TContext ctx)
         {
             this.ExitNodeExpr((Miberia.AnsiSql.AST.SqlExpr)(node), ctx);
@@ -527,13 +527,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1073, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1073, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverWindowPartitionClause(OraOverWindowPartitionClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1073, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1073, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverWindowPartitionClause(OraOverWindowPartitionClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -557,13 +557,13 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1074, Zenletia.Common.Visitor.VisitorRequest.EnterNodeRequest)]
+        [DelegateRequest(1074, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQueryPartitionClause(OraQueryPartitionClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1074, Zenletia.Common.Visitor.VisitorRequest.ExitNodeRequest)]
+        [DelegateRequest(1074, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQueryPartitionClause(OraQueryPartitionClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);

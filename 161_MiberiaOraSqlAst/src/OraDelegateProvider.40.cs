@@ -3,15 +3,12 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase.Protoypes;
 
 
 using Miberia.AnsiSql.AST;
 using OsEnvironment = System.Environment;
-using static Zenletia.Common.Tools.DelegateProviderBase.ProtoypesExtensions.ProtoypesExtensions;
 using Miberia.Assessment.AssessmentMode;
 
 
@@ -50,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
     /// would bind to this same method and recurse until the stack overflows. The same holds for
     /// every other CreateSynonym callback below.
     /// </summary>
-    [DelegateRequest(1,806,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 806, VisitorRequest.Visit)]
     protected virtual void VisitCreateSynonym( OraCreateSynonym node, TContext ctx)
     { VisitCreateSynonym((SqlCreateSynonym) node,ctx); }
     [DelegateRequest(1,806,VisitorRequest.BeforeChildren)]
@@ -71,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast
     /// forward to the compound handlers. Overriding VisitEvaluationEditionOption therefore also
     /// changes how this node is visited.
     /// </summary>
-    [DelegateRequest(1,807,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 807, VisitorRequest.Visit)]
     protected virtual void VisitCurrentEdition( OraCurrentEdition node, TContext ctx)
     { VisitEvaluationEditionOption(node,ctx); }
     /// <summary>
@@ -95,7 +92,7 @@ namespace Miberia.Ora.Sql.Ast
     /// A database-link reference is walked as a plain expression. Any override of the expression
     /// handlers applies to it as well.
     /// </summary>
-    [DelegateRequest(1,808,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 808, VisitorRequest.Visit)]
     protected virtual void VisitDataBaseLinkRef( OraDataBaseLinkRef node, TContext ctx)
     { VisitExpr(node,ctx); }
     [DelegateRequest(1,808,VisitorRequest.BeforeChildren)]
@@ -115,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Authentication clauses have no behaviour of their own here. All five phases go straight to
     /// the generic compound-node handlers.
     /// </summary>
-    [DelegateRequest(1,809,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 809, VisitorRequest.Visit)]
     protected virtual void VisitDbLinkAuthenticationClause( OraDbLinkAuthenticationClause node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,809,VisitorRequest.BeforeChildren)]
@@ -135,7 +132,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Link properties are treated as generic compound nodes, the same as the authentication
     /// clause.
     /// </summary>
-    [DelegateRequest(1,810,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 810, VisitorRequest.Visit)]
     protected virtual void VisitDbLinkProperty( OraDbLinkProperty node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,810,VisitorRequest.BeforeChildren)]
@@ -155,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast
     /// The default collation clause is routed to the compound handlers. Only an override of these
     /// methods sets it apart from other compound nodes.
     /// </summary>
-    [DelegateRequest(1,811,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 811, VisitorRequest.Visit)]
     protected virtual void VisitDefaultCollationClause( OraDefaultCollationClause node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,811,VisitorRequest.BeforeChildren)]
@@ -176,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
     /// method and its base have the same name, so without the cast the call would resolve to
     /// itself.
     /// </summary>
-    [DelegateRequest(1,812,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 812, VisitorRequest.Visit)]
     protected virtual void VisitDeleteStatement( OraDeleteStatement node, TContext ctx)
     { VisitDeleteStatement((SqlDeleteStatement) node,ctx); }
     [DelegateRequest(1,812,VisitorRequest.BeforeChildren)]
@@ -198,7 +195,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Domain index clauses fall back to the compound handlers in every phase.
     /// </summary>
-    [DelegateRequest(1,813,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 813, VisitorRequest.Visit)]
     protected virtual void VisitDomainIndexClause( OraDomainIndexClause node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,813,VisitorRequest.BeforeChildren)]
@@ -217,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// Drop-all nodes fall back to the compound handlers in every phase.
     /// </summary>
-    [DelegateRequest(1,814,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 814, VisitorRequest.Visit)]
     protected virtual void VisitDropAll( OraDropAll node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,814,VisitorRequest.BeforeChildren)]
@@ -238,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast
     /// the compound handlers. Only the option has an intermediate level that other nodes route
     /// through.
     /// </summary>
-    [DelegateRequest(1,815,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 815, VisitorRequest.Visit)]
     protected virtual void VisitEvaluationEditionClause( OraEvaluationEditionClause node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,815,VisitorRequest.BeforeChildren)]
@@ -258,7 +255,7 @@ namespace Miberia.Ora.Sql.Ast
     /// CurrentEdition forwards here, so this is the shared entry point for edition options.
     /// Changing it affects both node kinds.
     /// </summary>
-    [DelegateRequest(1,816,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 816, VisitorRequest.Visit)]
     protected virtual void VisitEvaluationEditionOption( OraEvaluationEditionOption node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,816,VisitorRequest.BeforeChildren)]
@@ -278,7 +275,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Window-frame boundary nodes forward to the PrecedingBoundaryEnd handlers. A boundary kind
     /// routed here gets whatever those handlers do.
     /// </summary>
-    [DelegateRequest(1,817,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 817, VisitorRequest.Visit)]
     protected virtual void VisitBoundaryCurrentMember( OraBoundaryCurrentMember node, TContext ctx)
     { VisitPrecedingBoundaryEnd(node,ctx); }
     [DelegateRequest(1,817,VisitorRequest.BeforeChildren)]
@@ -298,7 +295,7 @@ namespace Miberia.Ora.Sql.Ast
     /// The following-side expression boundary uses the same PrecedingBoundaryEnd handlers as the
     /// preceding-side ones. Telling them apart means overriding these methods for this kind.
     /// </summary>
-    [DelegateRequest(1,818,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 818, VisitorRequest.Visit)]
     protected virtual void VisitBoundaryExprFollowing( OraBoundaryExprFollowing node, TContext ctx)
     { VisitPrecedingBoundaryEnd(node,ctx); }
     [DelegateRequest(1,818,VisitorRequest.BeforeChildren)]
@@ -318,7 +315,7 @@ namespace Miberia.Ora.Sql.Ast
     /// The preceding-side expression boundary forwards to the same handlers as the current-member
     /// and following-side boundaries.
     /// </summary>
-    [DelegateRequest(1,819,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 819, VisitorRequest.Visit)]
     protected virtual void VisitBoundaryExprPreceding( OraBoundaryExprPreceding node, TContext ctx)
     { VisitPrecedingBoundaryEnd(node,ctx); }
     [DelegateRequest(1,819,VisitorRequest.BeforeChildren)]
@@ -338,7 +335,7 @@ namespace Miberia.Ora.Sql.Ast
     /// This boundary kind is routed to the compound handlers, not to PrecedingBoundaryEnd like the
     /// other boundary kinds in this group.
     /// </summary>
-    [DelegateRequest(1,820,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 820, VisitorRequest.Visit)]
     protected virtual void VisitBoundaryPrecedingFollowing( OraBoundaryPrecedingFollowing node, TContext ctx)
     { VisitCompound(node,ctx); }
     [DelegateRequest(1,820,VisitorRequest.BeforeChildren)]
@@ -358,7 +355,7 @@ namespace Miberia.Ora.Sql.Ast
     /// An unbounded following boundary shares the PrecedingBoundaryEnd handlers with the other
     /// boundary ends.
     /// </summary>
-    [DelegateRequest(1,821,VisitorRequest.VisitChildren)]
+    [DelegateRequest(1, 821, VisitorRequest.Visit)]
     protected virtual void VisitBoundaryUnboundedFollowing( OraBoundaryUnboundedFollowing node, TContext ctx)
     { VisitPrecedingBoundaryEnd(node,ctx); }
     [DelegateRequest(1,821,VisitorRequest.BeforeChildren)]

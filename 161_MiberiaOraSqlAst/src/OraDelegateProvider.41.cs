@@ -1,11 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Language;
-using Zenletia.Common.AText.ATextBase;
-using Zenletia.Common.AText.Extraction;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -44,14 +40,14 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenCurrentMember(OraCurrentMember node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(822, VisitorRequest.Enter)]
+        [DelegateRequest(822, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentMember(OraCurrentMember node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
         /// <summary>
         /// Enter and Exit are the generic requests for this node kind. Each one keeps to the same
         /// number and forwards to the matching generic Compound handler.
         /// </summary>
-        [DelegateRequest(822, VisitorRequest.Exit)]
+        [DelegateRequest(822, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentMember(OraCurrentMember node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraCurrentMember
@@ -74,10 +70,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenFollowingBoundary(OraFollowingBoundary node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(823, VisitorRequest.Enter)]
+        [DelegateRequest(823, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFollowingBoundary(OraFollowingBoundary node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(823, VisitorRequest.Exit)]
+        [DelegateRequest(823, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFollowingBoundary(OraFollowingBoundary node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraFollowingBoundary
@@ -100,10 +96,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenPrecedingBoundary(OraPrecedingBoundary node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(824, VisitorRequest.Enter)]
+        [DelegateRequest(824, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrecedingBoundary(OraPrecedingBoundary node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(824, VisitorRequest.Exit)]
+        [DelegateRequest(824, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrecedingBoundary(OraPrecedingBoundary node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraPrecedingBoundary
@@ -125,10 +121,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAncestorAtLevel(OraAncestorAtLevel node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(825, VisitorRequest.Enter)]
+        [DelegateRequest(825, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAncestorAtLevel(OraAncestorAtLevel node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(825, VisitorRequest.Exit)]
+        [DelegateRequest(825, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAncestorAtLevel(OraAncestorAtLevel node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraAncestorAtLevel
@@ -152,14 +148,14 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAvHierExpression(OraAvHierExpression node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(826, VisitorRequest.Enter)]
+        [DelegateRequest(826, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAvHierExpression(OraAvHierExpression node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
         /// <summary>
         /// Exit forwards to ExitNodeExpr, matching the Expr target used by the other phases of
         /// OraAvHierExpression.
         /// </summary>
-        [DelegateRequest(826, VisitorRequest.Exit)]
+        [DelegateRequest(826, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAvHierExpression(OraAvHierExpression node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraAvHierExpression
@@ -181,10 +177,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAvWindowClause(OraAvWindowClause node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(827, VisitorRequest.Enter)]
+        [DelegateRequest(827, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAvWindowClause(OraAvWindowClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(827, VisitorRequest.Exit)]
+        [DelegateRequest(827, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAvWindowClause(OraAvWindowClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraAvWindowClause
@@ -208,10 +204,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAvWindowExpression(OraAvWindowExpression node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(828, VisitorRequest.Enter)]
+        [DelegateRequest(828, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAvWindowExpression(OraAvWindowExpression node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
-        [DelegateRequest(828, VisitorRequest.Exit)]
+        [DelegateRequest(828, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAvWindowExpression(OraAvWindowExpression node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraAvWindowExpression
@@ -234,10 +230,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenCursorExpression(OraCursorExpression node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(829, VisitorRequest.Enter)]
+        [DelegateRequest(829, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorExpression(OraCursorExpression node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
-        [DelegateRequest(829, VisitorRequest.Exit)]
+        [DelegateRequest(829, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorExpression(OraCursorExpression node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraCursorExpression
@@ -259,10 +255,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenIsType(OraIsType node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(830, VisitorRequest.Enter)]
+        [DelegateRequest(830, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIsType(OraIsType node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
-        [DelegateRequest(830, VisitorRequest.Exit)]
+        [DelegateRequest(830, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIsType(OraIsType node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraIsType
@@ -286,10 +282,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenLeadLagClause(OraLeadLagClause node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(831, VisitorRequest.Enter)]
+        [DelegateRequest(831, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeadLagClause(OraLeadLagClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(831, VisitorRequest.Exit)]
+        [DelegateRequest(831, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeadLagClause(OraLeadLagClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraLeadLagClause
@@ -313,14 +309,14 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenLeadLagClauseAcross(OraLeadLagClauseAcross node, TContext ctx) { AfterChildrenLeadLagClauseWithinAcross(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(832, VisitorRequest.Enter)]
+        [DelegateRequest(832, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeadLagClauseAcross(OraLeadLagClauseAcross node, TContext ctx) { EnterNodeLeadLagClauseWithinAcross(node, ctx); }
         
         /// <summary>
         /// Exit forwards to the WithinAcross exit handler, keeping all five phases of this node
         /// kind on the same general target.
         /// </summary>
-        [DelegateRequest(832, VisitorRequest.Exit)]
+        [DelegateRequest(832, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeadLagClauseAcross(OraLeadLagClauseAcross node, TContext ctx) { ExitNodeLeadLagClauseWithinAcross(node, ctx); }
         #endregion Visitor Methods
         #endregion OraLeadLagClauseAcross
@@ -343,10 +339,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenAcrossAncestor(OraAcrossAncestor node, TContext ctx) { AfterChildrenCompound(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(833, VisitorRequest.Enter)]
+        [DelegateRequest(833, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAcrossAncestor(OraAcrossAncestor node, TContext ctx) { EnterNodeCompound(node, ctx); }
         
-        [DelegateRequest(833, VisitorRequest.Exit)]
+        [DelegateRequest(833, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAcrossAncestor(OraAcrossAncestor node, TContext ctx) { ExitNodeCompound(node, ctx); }
         #endregion Visitor Methods
         #endregion OraAcrossAncestor
@@ -371,10 +367,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenLeadLagClauseWith(OraLeadLagClauseWith node, TContext ctx) { AfterChildrenLeadLagClauseWithinAcross(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(834, VisitorRequest.Enter)]
+        [DelegateRequest(834, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeadLagClauseWith(OraLeadLagClauseWith node, TContext ctx) { EnterNodeLeadLagClauseWithinAcross(node, ctx); }
         
-        [DelegateRequest(834, VisitorRequest.Exit)]
+        [DelegateRequest(834, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeadLagClauseWith(OraLeadLagClauseWith node, TContext ctx) { ExitNodeLeadLagClauseWithinAcross(node, ctx); }
         #endregion Visitor Methods
         #endregion OraLeadLagClauseWith
@@ -397,10 +393,10 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenLeadLagExpression(OraLeadLagExpression node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(835, VisitorRequest.Enter)]
+        [DelegateRequest(835, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeadLagExpression(OraLeadLagExpression node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
-        [DelegateRequest(835, VisitorRequest.Exit)]
+        [DelegateRequest(835, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeadLagExpression(OraLeadLagExpression node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraLeadLagExpression
@@ -423,13 +419,13 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenPlSqlBulkExceptions(OraPlSqlBulkExceptions node, TContext ctx) { AfterChildrenExpr(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(836, VisitorRequest.Enter)]
+        [DelegateRequest(836, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlBulkExceptions(OraPlSqlBulkExceptions node, TContext ctx) { EnterNodeExpr(node, ctx); }
         
         /// <summary>
         /// Exit keeps OraPlSqlBulkExceptions on Expr, the same target its other phases use.
         /// </summary>
-        [DelegateRequest(836, VisitorRequest.Exit)]
+        [DelegateRequest(836, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlBulkExceptions(OraPlSqlBulkExceptions node, TContext ctx) { ExitNodeExpr(node, ctx); }
         #endregion Visitor Methods
         #endregion OraPlSqlBulkExceptions
@@ -453,14 +449,14 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenPlSqlBulkExceptionsCount(OraPlSqlBulkExceptionsCount node, TContext ctx) { AfterChildrenPlSqlBulkExceptionsFinal(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(837, VisitorRequest.Enter)]
+        [DelegateRequest(837, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlBulkExceptionsCount(OraPlSqlBulkExceptionsCount node, TContext ctx) { EnterNodePlSqlBulkExceptionsFinal(node, ctx); }
         
         /// <summary>
         /// Exit forwards to PlSqlBulkExceptionsFinal, the same target as the other phases of the
         /// Count form.
         /// </summary>
-        [DelegateRequest(837, VisitorRequest.Exit)]
+        [DelegateRequest(837, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlBulkExceptionsCount(OraPlSqlBulkExceptionsCount node, TContext ctx) { ExitNodePlSqlBulkExceptionsFinal(node, ctx); }
         #endregion Visitor Methods
         #endregion OraPlSqlBulkExceptionsCount
@@ -484,14 +480,14 @@ namespace Miberia.Ora.Sql.Ast
         protected virtual void AfterChildrenPlSqlBulkExceptionsIndex(OraPlSqlBulkExceptionsIndex node, TContext ctx) { AfterChildrenPlSqlBulkExceptionsFinal(node, ctx); }
 
         // Generic delegates
-        [DelegateRequest(838, VisitorRequest.Enter)]
+        [DelegateRequest(838, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlBulkExceptionsIndex(OraPlSqlBulkExceptionsIndex node, TContext ctx) { EnterNodePlSqlBulkExceptionsFinal(node, ctx); }
         
         /// <summary>
         /// Exit forwards to PlSqlBulkExceptionsFinal, the same target as the other phases of the
         /// Index form.
         /// </summary>
-        [DelegateRequest(838, VisitorRequest.Exit)]
+        [DelegateRequest(838, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlBulkExceptionsIndex(OraPlSqlBulkExceptionsIndex node, TContext ctx) { ExitNodePlSqlBulkExceptionsFinal(node, ctx); }
         #endregion Visitor Methods
         #endregion OraPlSqlBulkExceptionsIndex

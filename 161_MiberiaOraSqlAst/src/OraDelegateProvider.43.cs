@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Ora.Sql.Ast;
 
 
-[ExcludeFromCodeCoverage]
 public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
 }

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeInsertionTarget(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)875, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)875, VisitorRequest.Visit)]
 		protected virtual void VisitInsertValuesConstructor(OraInsertValuesConstructor node, TContext ctx)
         {
 			// The base qualifier is required here. This method has the same name and a more
@@ -76,7 +76,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.ExitNodeInsertValuesConstructor(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)876, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)876, VisitorRequest.Visit)]
 		protected virtual void VisitMultiTableInsertAll(OraMultiTableInsertAll node, TContext ctx)
         {
 			// Routed through the generic multi-table insert value handlers, which are virtual, so
@@ -108,7 +108,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeMutiTableInsertValue(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)877, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)877, VisitorRequest.Visit)]
 		protected virtual void VisitIsEmptyPredicate(OraIsEmptyPredicate node, TContext ctx)
         {
 			// Treated as a plain predicate. Any predicate-level override in a subclass also
@@ -140,7 +140,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodePredicate(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)878, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)878, VisitorRequest.Visit)]
 		protected virtual void VisitIsOfType(OraIsOfType node, TContext ctx)
         {
 			// Routed to the compound handler. A subclass override of the compound hooks affects
@@ -172,7 +172,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)879, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)879, VisitorRequest.Visit)]
 		protected virtual void VisitLabeledStat(OraLabeledStat node, TContext ctx)
         {
 			// Delegates to the generic labeled statement handler via virtual dispatch.
@@ -203,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeBaseLabeledStat(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)880, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)880, VisitorRequest.Visit)]
 		protected virtual void VisitLibraryClause(OraLibraryClause node, TContext ctx)
         {
 			// Falls back to the generic compound handling, like the other clause kinds in this
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)881, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)881, VisitorRequest.Visit)]
 		protected virtual void VisitLockExclusiveClause(OraLockExclusiveClause node, TContext ctx)
         {
 			// The lock clauses have no dedicated generic handler and use the compound hooks.
@@ -266,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)882, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)882, VisitorRequest.Visit)]
 		protected virtual void VisitLockRowClause(OraLockRowClause node, TContext ctx)
         {
 			VisitCompound(node, ctx);
@@ -296,7 +296,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)883, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)883, VisitorRequest.Visit)]
 		protected virtual void VisitLockShareClause(OraLockShareClause node, TContext ctx)
         {
 			VisitCompound(node, ctx);
@@ -326,7 +326,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)884, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)884, VisitorRequest.Visit)]
 		protected virtual void VisitLockTable(OraLockTable node, TContext ctx)
         {
 			// A lock table statement is handled as a data manipulation statement, so DML-level
@@ -358,7 +358,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeDataManipulationLanguage(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)885, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)885, VisitorRequest.Visit)]
 		protected virtual void VisitLockTableInMode(OraLockTableInMode node, TContext ctx)
         {
 			// Handled as a compound node, like the other lock parts.
@@ -389,7 +389,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)886, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)886, VisitorRequest.Visit)]
 		protected virtual void VisitLockTableName(OraLockTableName node, TContext ctx)
         {
 			// Handled as a compound node.
@@ -420,7 +420,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)887, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)887, VisitorRequest.Visit)]
 		protected virtual void VisitMergeStatement(OraMergeStatement node, TContext ctx)
         {
 			// The Oracle merge shares its name with the generic merge handler, so base is what
@@ -461,7 +461,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.ExitNodeMergeStatement(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)888, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)888, VisitorRequest.Visit)]
 		protected virtual void VisitMergeUpdateSpecification(OraMergeUpdateSpecification node, TContext ctx)
         {
 			// Same name as the generic update specification handler, so base is needed to avoid
@@ -497,7 +497,7 @@ namespace Miberia.Ora.Sql.Ast
 			base.ExitNodeMergeUpdateSpecification(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)889, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)889, VisitorRequest.Visit)]
 		protected virtual void VisitNameClause(OraNameClause node, TContext ctx)
         {
 			// Handled as a compound node.
@@ -528,7 +528,7 @@ namespace Miberia.Ora.Sql.Ast
 			ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((byte)1, (int)890, VisitorRequest.CurrentNode)]
+        [DelegateRequest((byte)1, (int)890, VisitorRequest.Visit)]
 		protected virtual void VisitNamedEdition(OraNamedEdition node, TContext ctx)
         {
 			// Routed to the generic evaluation edition option handler through virtual dispatch.

@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Ora.Sql.Ast
 {

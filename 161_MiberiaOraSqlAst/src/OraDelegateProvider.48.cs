@@ -1,11 +1,10 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 1328)]
 public abstract partial class OraDelegateProvider<TContext>
     : SqlDelegateProvider<TContext>
@@ -34,10 +33,10 @@ public abstract partial class OraDelegateProvider<TContext>
     /// here leaves Visit, After, EnterNode and ExitNode on their defaults. A subclass that needs
     /// matching setup and teardown has to override both ends itself.
     /// </summary>
-    [DelegateRequest(1, 957, VisitorRequest.Before)]
+    [DelegateRequest(1, 957, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlFunctionDefinition(OraPlFunctionDefinition node, TContext ctx)
         => BeforeChildrenPlRoutineElement(node, ctx);
-    [DelegateRequest(1, 957, VisitorRequest.After)]
+    [DelegateRequest(1, 957, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlFunctionDefinition(OraPlFunctionDefinition node, TContext ctx)
         => AfterChildrenPlRoutineElement(node, ctx);
     [DelegateRequest(1, 957, VisitorRequest.EnterNode)]
@@ -54,10 +53,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 958, VisitorRequest.Visit)]
     protected virtual void VisitPlFunctionDescriptionItem(OraPlFunctionDescriptionItem node, TContext ctx)
         => VisitCompound(node, ctx);
-    [DelegateRequest(1, 958, VisitorRequest.Before)]
+    [DelegateRequest(1, 958, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlFunctionDescriptionItem(OraPlFunctionDescriptionItem node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(1, 958, VisitorRequest.After)]
+    [DelegateRequest(1, 958, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlFunctionDescriptionItem(OraPlFunctionDescriptionItem node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
     [DelegateRequest(1, 958, VisitorRequest.EnterNode)]
@@ -74,10 +73,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 959, VisitorRequest.Visit)]
     protected virtual void VisitPlFunctionHeading(OraPlFunctionHeading node, TContext ctx)
         => VisitPlRoutineHeading(node, ctx);
-    [DelegateRequest(1, 959, VisitorRequest.Before)]
+    [DelegateRequest(1, 959, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlFunctionHeading(OraPlFunctionHeading node, TContext ctx)
         => BeforeChildrenPlRoutineHeading(node, ctx);
-    [DelegateRequest(1, 959, VisitorRequest.After)]
+    [DelegateRequest(1, 959, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlFunctionHeading(OraPlFunctionHeading node, TContext ctx)
         => AfterChildrenPlRoutineHeading(node, ctx);
     [DelegateRequest(1, 959, VisitorRequest.EnterNode)]
@@ -94,10 +93,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 960, VisitorRequest.Visit)]
     protected virtual void VisitPlInitializeSection(OraPlInitializeSection node, TContext ctx)
         => VisitCompound(node, ctx);
-    [DelegateRequest(1, 960, VisitorRequest.Before)]
+    [DelegateRequest(1, 960, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlInitializeSection(OraPlInitializeSection node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(1, 960, VisitorRequest.After)]
+    [DelegateRequest(1, 960, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlInitializeSection(OraPlInitializeSection node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
     [DelegateRequest(1, 960, VisitorRequest.EnterNode)]
@@ -114,10 +113,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 961, VisitorRequest.Visit)]
     protected virtual void VisitPlNameParameters(OraPlNameParameters node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 961, VisitorRequest.Before)]
+    [DelegateRequest(1, 961, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlNameParameters(OraPlNameParameters node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 961, VisitorRequest.After)]
+    [DelegateRequest(1, 961, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlNameParameters(OraPlNameParameters node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 961, VisitorRequest.EnterNode)]
@@ -134,10 +133,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 962, VisitorRequest.Visit)]
     protected virtual void VisitPlNestedCall(OraPlNestedCall node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 962, VisitorRequest.Before)]
+    [DelegateRequest(1, 962, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlNestedCall(OraPlNestedCall node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 962, VisitorRequest.After)]
+    [DelegateRequest(1, 962, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlNestedCall(OraPlNestedCall node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 962, VisitorRequest.EnterNode)]
@@ -155,10 +154,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 963, VisitorRequest.Visit)]
     protected virtual void VisitPlOpenForStatement(OraPlOpenForStatement node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 963, VisitorRequest.Before)]
+    [DelegateRequest(1, 963, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlOpenForStatement(OraPlOpenForStatement node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 963, VisitorRequest.After)]
+    [DelegateRequest(1, 963, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlOpenForStatement(OraPlOpenForStatement node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 963, VisitorRequest.EnterNode)]
@@ -175,10 +174,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 964, VisitorRequest.Visit)]
     protected virtual void VisitPlOpenStatement(OraPlOpenStatement node, TContext ctx)
         => VisitOpenStatement(node, ctx);
-    [DelegateRequest(1, 964, VisitorRequest.Before)]
+    [DelegateRequest(1, 964, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlOpenStatement(OraPlOpenStatement node, TContext ctx)
         => BeforeChildrenOpenStatement(node, ctx);
-    [DelegateRequest(1, 964, VisitorRequest.After)]
+    [DelegateRequest(1, 964, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlOpenStatement(OraPlOpenStatement node, TContext ctx)
         => AfterChildrenOpenStatement(node, ctx);
     [DelegateRequest(1, 964, VisitorRequest.EnterNode)]
@@ -195,10 +194,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 965, VisitorRequest.Visit)]
     protected virtual void VisitPlParameterDeclaration(OraPlParameterDeclaration node, TContext ctx)
         => VisitParameterDeclaration(node, ctx);
-    [DelegateRequest(1, 965, VisitorRequest.Before)]
+    [DelegateRequest(1, 965, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlParameterDeclaration(OraPlParameterDeclaration node, TContext ctx)
         => BeforeChildrenParameterDeclaration(node, ctx);
-    [DelegateRequest(1, 965, VisitorRequest.After)]
+    [DelegateRequest(1, 965, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlParameterDeclaration(OraPlParameterDeclaration node, TContext ctx)
         => AfterChildrenParameterDeclaration(node, ctx);
     [DelegateRequest(1, 965, VisitorRequest.EnterNode)]
@@ -215,10 +214,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 966, VisitorRequest.Visit)]
     protected virtual void VisitPlParameterDescription(OraPlParameterDescription node, TContext ctx)
         => VisitCompound(node, ctx);
-    [DelegateRequest(1, 966, VisitorRequest.Before)]
+    [DelegateRequest(1, 966, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlParameterDescription(OraPlParameterDescription node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(1, 966, VisitorRequest.After)]
+    [DelegateRequest(1, 966, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlParameterDescription(OraPlParameterDescription node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
     [DelegateRequest(1, 966, VisitorRequest.EnterNode)]
@@ -235,10 +234,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 967, VisitorRequest.Visit)]
     protected virtual void VisitPlPipeRowStatement(OraPlPipeRowStatement node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 967, VisitorRequest.Before)]
+    [DelegateRequest(1, 967, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlPipeRowStatement(OraPlPipeRowStatement node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 967, VisitorRequest.After)]
+    [DelegateRequest(1, 967, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlPipeRowStatement(OraPlPipeRowStatement node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 967, VisitorRequest.EnterNode)]
@@ -255,10 +254,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 968, VisitorRequest.Visit)]
     protected virtual void VisitPlPlaceHolder(OraPlPlaceHolder node, TContext ctx)
         => VisitPlAssignStatementTarget(node, ctx);
-    [DelegateRequest(1, 968, VisitorRequest.Before)]
+    [DelegateRequest(1, 968, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlPlaceHolder(OraPlPlaceHolder node, TContext ctx)
         => BeforeChildrenPlAssignStatementTarget(node, ctx);
-    [DelegateRequest(1, 968, VisitorRequest.After)]
+    [DelegateRequest(1, 968, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlPlaceHolder(OraPlPlaceHolder node, TContext ctx)
         => AfterChildrenPlAssignStatementTarget(node, ctx);
     [DelegateRequest(1, 968, VisitorRequest.EnterNode)]
@@ -271,10 +270,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 969, VisitorRequest.Visit)]
     protected virtual void VisitPlPragmaStat(OraPlPragmaStat node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 969, VisitorRequest.Before)]
+    [DelegateRequest(1, 969, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlPragmaStat(OraPlPragmaStat node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 969, VisitorRequest.After)]
+    [DelegateRequest(1, 969, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlPragmaStat(OraPlPragmaStat node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 969, VisitorRequest.EnterNode)]
@@ -290,10 +289,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 970, VisitorRequest.Visit)]
     protected virtual void VisitPlProcedureCall(OraPlProcedureCall node, TContext ctx)
         => VisitStat(node, ctx);
-    [DelegateRequest(1, 970, VisitorRequest.Before)]
+    [DelegateRequest(1, 970, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlProcedureCall(OraPlProcedureCall node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
-    [DelegateRequest(1, 970, VisitorRequest.After)]
+    [DelegateRequest(1, 970, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlProcedureCall(OraPlProcedureCall node, TContext ctx)
         => AfterChildrenStat(node, ctx);
     [DelegateRequest(1, 970, VisitorRequest.EnterNode)]
@@ -310,10 +309,10 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 971, VisitorRequest.Visit)]
     protected virtual void VisitPlProcedureDeclaration(OraPlProcedureDeclaration node, TContext ctx)
         => VisitPlRoutineElement(node, ctx);
-    [DelegateRequest(1, 971, VisitorRequest.Before)]
+    [DelegateRequest(1, 971, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlProcedureDeclaration(OraPlProcedureDeclaration node, TContext ctx)
         => BeforeChildrenPlRoutineElement(node, ctx);
-    [DelegateRequest(1, 971, VisitorRequest.After)]
+    [DelegateRequest(1, 971, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPlProcedureDeclaration(OraPlProcedureDeclaration node, TContext ctx)
         => AfterChildrenPlRoutineElement(node, ctx);
     [DelegateRequest(1, 971, VisitorRequest.EnterNode)]
@@ -330,7 +329,7 @@ public abstract partial class OraDelegateProvider<TContext>
     [DelegateRequest(1, 972, VisitorRequest.Visit)]
     protected virtual void VisitPlProcedureDefinition(OraPlProcedureDefinition node, TContext ctx)
         => VisitPlRoutineElement(node, ctx);
-    [DelegateRequest(1, 972, VisitorRequest.Before)]
+    [DelegateRequest(1, 972, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPlProcedureDefinition(OraPlProcedureDefinition node, TContext ctx)
         => BeforeChildrenPlRoutineElement(node, ctx);
 }

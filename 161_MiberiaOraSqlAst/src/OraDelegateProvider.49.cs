@@ -8,7 +8,7 @@ namespace Miberia.Ora.Sql.Ast
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		// OraPlProcedureDefinition
-		[DelegateRequestAttribute(1, 972, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 972, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlProcedureDefinition(OraPlProcedureDefinition node, TContext ctx)
 		{
 			// Every hook of a node kind is registered under the same node number, here 972 with
@@ -21,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// number. A derived visitor that overrides Enter for this kind and keeps state should
 		/// override Exit as well, so the state it sets is also undone.
 		/// </summary>
-		[DelegateRequestAttribute(1, 972, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 972, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlProcedureDefinition(OraPlProcedureDefinition node, TContext ctx)
 		{
 			// The node is passed on unchanged, so the PlRoutineElement hook sees the procedure
@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// Exit mirrors Enter above. Both use node number 972 and pass the node and context
 		/// straight through.
 		/// </summary>
-		[DelegateRequestAttribute(1, 972, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 972, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlProcedureDefinition(OraPlProcedureDefinition node, TContext ctx)
 		{
 			this.ExitNodePlRoutineElement(node, ctx);
@@ -47,22 +47,22 @@ namespace Miberia.Ora.Sql.Ast
 			// once, unless one of them is overridden here.
 			this.VisitPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 973, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 973, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlAccessibleByClause(OraPlAccessibleByClause node, TContext ctx)
 		{
 			this.BeforeChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 973, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 973, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlAccessibleByClause(OraPlAccessibleByClause node, TContext ctx)
 		{
 			this.AfterChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 973, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 973, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlAccessibleByClause(OraPlAccessibleByClause node, TContext ctx)
 		{
 			this.EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 973, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 973, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlAccessibleByClause(OraPlAccessibleByClause node, TContext ctx)
 		{
 			this.ExitNodePlPropertyClause(node, ctx);
@@ -76,22 +76,22 @@ namespace Miberia.Ora.Sql.Ast
 			// change to the node or the context.
 			this.VisitPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 974, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 974, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlDefaultCollationClause(OraPlDefaultCollationClause node, TContext ctx)
 		{
 			this.BeforeChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 974, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 974, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlDefaultCollationClause(OraPlDefaultCollationClause node, TContext ctx)
 		{
 			this.AfterChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 974, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 974, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlDefaultCollationClause(OraPlDefaultCollationClause node, TContext ctx)
 		{
 			this.EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 974, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 974, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlDefaultCollationClause(OraPlDefaultCollationClause node, TContext ctx)
 		{
 			this.ExitNodePlPropertyClause(node, ctx);
@@ -105,22 +105,22 @@ namespace Miberia.Ora.Sql.Ast
 			// other property clauses only by node number 975.
 			this.VisitPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 975, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 975, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlInvokerRightsClause(OraPlInvokerRightsClause node, TContext ctx)
 		{
 			this.BeforeChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 975, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 975, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlInvokerRightsClause(OraPlInvokerRightsClause node, TContext ctx)
 		{
 			this.AfterChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 975, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 975, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlInvokerRightsClause(OraPlInvokerRightsClause node, TContext ctx)
 		{
 			this.EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 975, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 975, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlInvokerRightsClause(OraPlInvokerRightsClause node, TContext ctx)
 		{
 			this.ExitNodePlPropertyClause(node, ctx);
@@ -136,7 +136,7 @@ namespace Miberia.Ora.Sql.Ast
 			// also use.
 			this.VisitCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 976, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 976, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlBody(OraPlBody node, TContext ctx)
 		{
 			// The Before and After hooks of a kind should forward to the Before and After hooks of
@@ -144,17 +144,17 @@ namespace Miberia.Ora.Sql.Ast
 			// the traversal.
 			this.BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 976, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 976, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlBody(OraPlBody node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 976, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 976, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlBody(OraPlBody node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 976, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 976, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlBody(OraPlBody node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -168,22 +168,22 @@ namespace Miberia.Ora.Sql.Ast
 			// hooks with the same node and context.
 			this.VisitDataTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 977, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 977, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlDataTypeAttributeRef(OraPlDataTypeAttributeRef node, TContext ctx)
 		{
 			this.BeforeChildrenDataTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 977, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 977, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlDataTypeAttributeRef(OraPlDataTypeAttributeRef node, TContext ctx)
 		{
 			this.AfterChildrenDataTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 977, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 977, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlDataTypeAttributeRef(OraPlDataTypeAttributeRef node, TContext ctx)
 		{
 			this.EnterNodeDataTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 977, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 977, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlDataTypeAttributeRef(OraPlDataTypeAttributeRef node, TContext ctx)
 		{
 			this.ExitNodeDataTypeAttribute(node, ctx);
@@ -197,22 +197,22 @@ namespace Miberia.Ora.Sql.Ast
 			// base method sees no difference between the two unless this hook is overridden.
 			this.VisitPlProceduralSourceBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 978, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 978, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlProcedureDeclareSectionBody(OraPlProcedureDeclareSectionBody node, TContext ctx)
 		{
 			this.BeforeChildrenPlProceduralSourceBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 978, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 978, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlProcedureDeclareSectionBody(OraPlProcedureDeclareSectionBody node, TContext ctx)
 		{
 			this.AfterChildrenPlProceduralSourceBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 978, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 978, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlProcedureDeclareSectionBody(OraPlProcedureDeclareSectionBody node, TContext ctx)
 		{
 			this.EnterNodePlProceduralSourceBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 978, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 978, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlProcedureDeclareSectionBody(OraPlProcedureDeclareSectionBody node, TContext ctx)
 		{
 			this.ExitNodePlProceduralSourceBody(node, ctx);
@@ -227,22 +227,22 @@ namespace Miberia.Ora.Sql.Ast
 			// bodies and result relies-on clauses.
 			this.VisitCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 979, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 979, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlRangeBoundsClauseLowerUpper(OraPlRangeBoundsClauseLowerUpper node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 979, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 979, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlRangeBoundsClauseLowerUpper(OraPlRangeBoundsClauseLowerUpper node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 979, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 979, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlRangeBoundsClauseLowerUpper(OraPlRangeBoundsClauseLowerUpper node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 979, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 979, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlRangeBoundsClauseLowerUpper(OraPlRangeBoundsClauseLowerUpper node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -256,22 +256,22 @@ namespace Miberia.Ora.Sql.Ast
 			// statements also see record calls.
 			this.VisitStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 980, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 980, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlRecordCall(OraPlRecordCall node, TContext ctx)
 		{
 			this.BeforeChildrenStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 980, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 980, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlRecordCall(OraPlRecordCall node, TContext ctx)
 		{
 			this.AfterChildrenStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 980, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 980, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlRecordCall(OraPlRecordCall node, TContext ctx)
 		{
 			this.EnterNodeStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 980, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 980, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlRecordCall(OraPlRecordCall node, TContext ctx)
 		{
 			this.ExitNodeStat(node, ctx);
@@ -285,22 +285,22 @@ namespace Miberia.Ora.Sql.Ast
 			// uses Compound.
 			this.VisitPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 981, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 981, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlResultCacheClause(OraPlResultCacheClause node, TContext ctx)
 		{
 			this.BeforeChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 981, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 981, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlResultCacheClause(OraPlResultCacheClause node, TContext ctx)
 		{
 			this.AfterChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 981, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 981, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlResultCacheClause(OraPlResultCacheClause node, TContext ctx)
 		{
 			this.EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 981, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 981, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlResultCacheClause(OraPlResultCacheClause node, TContext ctx)
 		{
 			this.ExitNodePlPropertyClause(node, ctx);
@@ -314,22 +314,22 @@ namespace Miberia.Ora.Sql.Ast
 			// property clause like OraPlResultCacheClause itself.
 			this.VisitCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 982, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 982, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlResultReliesOn(OraPlResultReliesOn node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 982, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 982, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlResultReliesOn(OraPlResultReliesOn node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 982, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 982, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlResultReliesOn(OraPlResultReliesOn node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 982, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 982, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlResultReliesOn(OraPlResultReliesOn node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -344,22 +344,22 @@ namespace Miberia.Ora.Sql.Ast
 			// only under the more general kind.
 			this.VisitInto(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 983, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 983, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlBulkCollectIntoClause(OraPlBulkCollectIntoClause node, TContext ctx)
 		{
 			this.BeforeChildrenInto(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 983, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 983, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlBulkCollectIntoClause(OraPlBulkCollectIntoClause node, TContext ctx)
 		{
 			this.AfterChildrenInto(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 983, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 983, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlBulkCollectIntoClause(OraPlBulkCollectIntoClause node, TContext ctx)
 		{
 			this.EnterNodeInto(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 983, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 983, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlBulkCollectIntoClause(OraPlBulkCollectIntoClause node, TContext ctx)
 		{
 			this.ExitNodeInto(node, ctx);
@@ -373,22 +373,22 @@ namespace Miberia.Ora.Sql.Ast
 			// for ordinary arguments also runs for these items unless this method is overridden.
 			this.VisitArgumentBase(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 984, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 984, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlBulkCollectionItem(OraPlBulkCollectionItem node, TContext ctx)
 		{
 			this.BeforeChildrenArgumentBase(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 984, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 984, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlBulkCollectionItem(OraPlBulkCollectionItem node, TContext ctx)
 		{
 			this.AfterChildrenArgumentBase(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 984, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 984, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlBulkCollectionItem(OraPlBulkCollectionItem node, TContext ctx)
 		{
 			this.EnterNodeArgumentBase(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 984, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 984, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlBulkCollectionItem(OraPlBulkCollectionItem node, TContext ctx)
 		{
 			this.ExitNodeArgumentBase(node, ctx);
@@ -403,22 +403,22 @@ namespace Miberia.Ora.Sql.Ast
 			// hook.
 			this.VisitExecuteBodyOption(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 985, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 985, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlDynamicReturningClause(OraPlDynamicReturningClause node, TContext ctx)
 		{
 			this.BeforeChildrenExecuteBodyOption(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 985, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 985, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlDynamicReturningClause(OraPlDynamicReturningClause node, TContext ctx)
 		{
 			this.AfterChildrenExecuteBodyOption(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 985, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 985, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlDynamicReturningClause(OraPlDynamicReturningClause node, TContext ctx)
 		{
 			this.EnterNodeExecuteBodyOption(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 985, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 985, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlDynamicReturningClause(OraPlDynamicReturningClause node, TContext ctx)
 		{
 			this.ExitNodeExecuteBodyOption(node, ctx);
@@ -432,22 +432,22 @@ namespace Miberia.Ora.Sql.Ast
 			// any other returns clause.
 			this.VisitReturnsType(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 986, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 986, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlReturnTypeAttribute(OraPlReturnTypeAttribute node, TContext ctx)
 		{
 			this.BeforeChildrenReturnsType(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 986, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 986, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlReturnTypeAttribute(OraPlReturnTypeAttribute node, TContext ctx)
 		{
 			this.AfterChildrenReturnsType(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 986, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 986, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlReturnTypeAttribute(OraPlReturnTypeAttribute node, TContext ctx)
 		{
 			this.EnterNodeReturnsType(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 986, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 986, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlReturnTypeAttribute(OraPlReturnTypeAttribute node, TContext ctx)
 		{
 			this.ExitNodeReturnsType(node, ctx);
@@ -461,22 +461,22 @@ namespace Miberia.Ora.Sql.Ast
 			// general SQL layer and from PL are processed alike by default.
 			this.VisitRoutineBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 987, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 987, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlRoutineBody(OraPlRoutineBody node, TContext ctx)
 		{
 			this.BeforeChildrenRoutineBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 987, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 987, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlRoutineBody(OraPlRoutineBody node, TContext ctx)
 		{
 			this.AfterChildrenRoutineBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 987, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 987, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlRoutineBody(OraPlRoutineBody node, TContext ctx)
 		{
 			this.EnterNodeRoutineBody(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 987, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 987, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlRoutineBody(OraPlRoutineBody node, TContext ctx)
 		{
 			this.ExitNodeRoutineBody(node, ctx);
@@ -490,12 +490,12 @@ namespace Miberia.Ora.Sql.Ast
 			// PlPropertyClause hooks.
 			this.VisitPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 988, VisitorRequest.Before)]
+		[DelegateRequestAttribute(1, 988, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlSharingClause(OraPlSharingClause node, TContext ctx)
 		{
 			this.BeforeChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 988, VisitorRequest.After)]
+		[DelegateRequestAttribute(1, 988, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlSharingClause(OraPlSharingClause node, TContext ctx)
 		{
 			this.AfterChildrenPlPropertyClause(node, ctx);

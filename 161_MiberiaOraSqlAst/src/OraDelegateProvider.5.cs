@@ -1,9 +1,7 @@
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Translation.Generator;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
@@ -21,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast
         /// and the last one picks the step, so the number plus the step should name exactly one
         /// method; a reused number could make two kinds collide on the same hook.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1180, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1180, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAssociateDisassociateKeyword(OraAssociateDisassociateKeyword node, TContext ctx)
         {
             // Only the enter and exit hooks are shown for the associate/disassociate keyword,
@@ -35,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
         /// enter should pop it here, because the default EnterNodeKeyword and ExitNodeKeyword calls
         /// are the only balancing these hooks provide.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1180, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1180, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAssociateDisassociateKeyword(OraAssociateDisassociateKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -46,7 +44,7 @@ namespace Miberia.Ora.Sql.Ast
         /// that overrides it takes over that step for this one kind. Call the base method too if
         /// the general keyword handling should still run.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1181, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1181, VisitorRequest.Visit)]
         protected virtual void VisitAutomaticSequentialKeyword(OraAutomaticSequentialKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
@@ -57,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
         /// in one of them and undone in the other relies on the base class calling them in that
         /// order.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1181, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1181, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAutomaticSequentialKeyword(OraAutomaticSequentialKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
@@ -68,19 +66,19 @@ namespace Miberia.Ora.Sql.Ast
         /// two leaves the other on its general keyword default, which can unbalance state kept in
         /// the context.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1181, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1181, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAutomaticSequentialKeyword(OraAutomaticSequentialKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1181, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1181, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAutomaticSequentialKeyword(OraAutomaticSequentialKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1181, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1181, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAutomaticSequentialKeyword(OraAutomaticSequentialKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -91,31 +89,31 @@ namespace Miberia.Ora.Sql.Ast
         /// node unchanged, typed as the specific keyword class, to the keyword handler of the same
         /// step.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1182, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1182, VisitorRequest.Visit)]
         protected virtual void VisitAutoMaxNoneKeyword(OraAutoMaxNoneKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1182, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1182, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAutoMaxNoneKeyword(OraAutoMaxNoneKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1182, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1182, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAutoMaxNoneKeyword(OraAutoMaxNoneKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1182, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1182, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAutoMaxNoneKeyword(OraAutoMaxNoneKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1182, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1182, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAutoMaxNoneKeyword(OraAutoMaxNoneKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -125,31 +123,31 @@ namespace Miberia.Ora.Sql.Ast
         /// The node types are distinct classes even where their names list several keywords, so an
         /// override here fires only for this kind and not for any single-keyword node.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1183, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1183, VisitorRequest.Visit)]
         protected virtual void VisitBadDiscardLogfileKeyword(OraBadDiscardLogfileKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1183, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1183, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBadDiscardLogfileKeyword(OraBadDiscardLogfileKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1183, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1183, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBadDiscardLogfileKeyword(OraBadDiscardLogfileKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1183, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1183, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBadDiscardLogfileKeyword(OraBadDiscardLogfileKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1183, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1183, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBadDiscardLogfileKeyword(OraBadDiscardLogfileKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -159,31 +157,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1184. Every hook in this group defaults to the general keyword handler, so a
         /// subclass that overrides nothing treats this node exactly like any other keyword.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1184, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1184, VisitorRequest.Visit)]
         protected virtual void VisitBeginningEndKeyword(OraBeginningEndKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1184, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1184, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBeginningEndKeyword(OraBeginningEndKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1184, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1184, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBeginningEndKeyword(OraBeginningEndKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1184, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1184, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBeginningEndKeyword(OraBeginningEndKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1184, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1184, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBeginningEndKeyword(OraBeginningEndKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -193,31 +191,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1185. The context object passes straight through every hook, so any state a
         /// subclass tracks lives in TContext and not in this class.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1185, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1185, VisitorRequest.Visit)]
         protected virtual void VisitBlobClobKeyword(OraBlobClobKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1185, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1185, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBlobClobKeyword(OraBlobClobKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1185, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1185, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBlobClobKeyword(OraBlobClobKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1185, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1185, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBlobClobKeyword(OraBlobClobKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1185, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1185, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBlobClobKeyword(OraBlobClobKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -227,31 +225,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1186. All hooks are protected virtual, so a subclass can replace any single step
         /// for this kind without touching the others.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1186, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1186, VisitorRequest.Visit)]
         protected virtual void VisitBytesCharactersKeyword(OraBytesCharactersKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1186, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1186, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBytesCharactersKeyword(OraBytesCharactersKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1186, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1186, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBytesCharactersKeyword(OraBytesCharactersKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1186, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1186, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBytesCharactersKeyword(OraBytesCharactersKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1186, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1186, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBytesCharactersKeyword(OraBytesCharactersKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -261,31 +259,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1187. Keep the step argument in each attribute matching the method name prefix,
         /// because the number alone does not tell the five hooks apart.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1187, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1187, VisitorRequest.Visit)]
         protected virtual void VisitCacheNoCacheKeyword(OraCacheNoCacheKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1187, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1187, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCacheNoCacheKeyword(OraCacheNoCacheKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1187, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1187, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCacheNoCacheKeyword(OraCacheNoCacheKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1187, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1187, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCacheNoCacheKeyword(OraCacheNoCacheKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1187, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1187, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCacheNoCacheKeyword(OraCacheNoCacheKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -295,31 +293,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1188. The hooks for this kind follow the same forwarding pattern as all the
         /// others.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1188, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1188, VisitorRequest.Visit)]
         protected virtual void VisitCDeclarationPropertyKeyword(OraCDeclarationPropertyKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1188, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1188, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCDeclarationPropertyKeyword(OraCDeclarationPropertyKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1188, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1188, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCDeclarationPropertyKeyword(OraCDeclarationPropertyKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1188, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1188, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCDeclarationPropertyKeyword(OraCDeclarationPropertyKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1188, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1188, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCDeclarationPropertyKeyword(OraCDeclarationPropertyKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -329,31 +327,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1189. Each hook forwards to the general keyword step of the same name, so
         /// subclass changes to those keyword methods reach this kind as well.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1189, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1189, VisitorRequest.Visit)]
         protected virtual void VisitCharactersetLanguageTerritoryKeyword(OraCharactersetLanguageTerritoryKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1189, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1189, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCharactersetLanguageTerritoryKeyword(OraCharactersetLanguageTerritoryKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1189, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1189, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCharactersetLanguageTerritoryKeyword(OraCharactersetLanguageTerritoryKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1189, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1189, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCharactersetLanguageTerritoryKeyword(OraCharactersetLanguageTerritoryKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1189, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1189, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCharactersetLanguageTerritoryKeyword(OraCharactersetLanguageTerritoryKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -363,31 +361,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1190. A new node kind added after this file should take the next unused number
         /// rather than one already taken here.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1190, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1190, VisitorRequest.Visit)]
         protected virtual void VisitCheckNocheckKeyword(OraCheckNocheckKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1190, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1190, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCheckNocheckKeyword(OraCheckNocheckKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1190, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1190, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCheckNocheckKeyword(OraCheckNocheckKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1190, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1190, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCheckNocheckKeyword(OraCheckNocheckKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1190, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1190, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCheckNocheckKeyword(OraCheckNocheckKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -397,31 +395,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1191. The visit hook forwards to VisitKeyword and the other four to their
         /// matching keyword steps.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1191, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1191, VisitorRequest.Visit)]
         protected virtual void VisitChunkPctversionFreepoolsKeyword(OraChunkPctversionFreepoolsKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1191, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1191, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenChunkPctversionFreepoolsKeyword(OraChunkPctversionFreepoolsKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1191, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1191, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenChunkPctversionFreepoolsKeyword(OraChunkPctversionFreepoolsKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1191, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1191, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeChunkPctversionFreepoolsKeyword(OraChunkPctversionFreepoolsKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1191, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1191, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeChunkPctversionFreepoolsKeyword(OraChunkPctversionFreepoolsKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -432,31 +430,31 @@ namespace Miberia.Ora.Sql.Ast
         /// parameter and parameter. Each has its own hooks, so an override for one of them does not
         /// cover the other two.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1192, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1192, VisitorRequest.Visit)]
         protected virtual void VisitCollectionMethodNoParamKeyword(OraCollectionMethodNoParamKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1192, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1192, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectionMethodNoParamKeyword(OraCollectionMethodNoParamKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1192, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1192, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectionMethodNoParamKeyword(OraCollectionMethodNoParamKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1192, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1192, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectionMethodNoParamKeyword(OraCollectionMethodNoParamKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1192, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1192, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectionMethodNoParamKeyword(OraCollectionMethodNoParamKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -466,31 +464,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1193 is the optional-parameter variant. It is dispatched separately from the
         /// no-parameter and parameter kinds on either side of it.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1193, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1193, VisitorRequest.Visit)]
         protected virtual void VisitCollectionMethodOptionalParamKeyword(OraCollectionMethodOptionalParamKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1193, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1193, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectionMethodOptionalParamKeyword(OraCollectionMethodOptionalParamKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1193, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1193, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectionMethodOptionalParamKeyword(OraCollectionMethodOptionalParamKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1193, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1193, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectionMethodOptionalParamKeyword(OraCollectionMethodOptionalParamKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1193, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1193, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectionMethodOptionalParamKeyword(OraCollectionMethodOptionalParamKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -500,31 +498,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1194 is the parameter variant. Its defaults are the same as for its two sibling
         /// kinds.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1194, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1194, VisitorRequest.Visit)]
         protected virtual void VisitCollectionMethodParamKeyword(OraCollectionMethodParamKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1194, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1194, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectionMethodParamKeyword(OraCollectionMethodParamKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1194, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1194, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectionMethodParamKeyword(OraCollectionMethodParamKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1194, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1194, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectionMethodParamKeyword(OraCollectionMethodParamKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1194, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1194, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectionMethodParamKeyword(OraCollectionMethodParamKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -534,31 +532,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1195. These are forwarding hooks like all the others, with no node-specific
         /// logic.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1195, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1195, VisitorRequest.Visit)]
         protected virtual void VisitCollectionSubExprKeyword(OraCollectionSubExprKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1195, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1195, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectionSubExprKeyword(OraCollectionSubExprKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1195, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1195, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectionSubExprKeyword(OraCollectionSubExprKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1195, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1195, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectionSubExprKeyword(OraCollectionSubExprKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1195, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1195, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectionSubExprKeyword(OraCollectionSubExprKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -567,31 +565,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Number 1196. Hooks for this kind also default to the general keyword handling.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1196, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1196, VisitorRequest.Visit)]
         protected virtual void VisitCommitWriteOptionKeyword(OraCommitWriteOptionKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1196, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1196, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommitWriteOptionKeyword(OraCommitWriteOptionKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1196, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1196, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommitWriteOptionKeyword(OraCommitWriteOptionKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1196, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1196, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommitWriteOptionKeyword(OraCommitWriteOptionKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1196, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1196, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommitWriteOptionKeyword(OraCommitWriteOptionKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);
@@ -601,31 +599,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Number 1197 is the last kind in this part of the partial class. Numbers for other kinds
         /// come from the other parts and must not repeat these.
         /// </summary>
-        [DelegateRequest(RequestType.Enter, 1197, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1197, VisitorRequest.Visit)]
         protected virtual void VisitCommonSequenceKeyword(OraCommonSequenceKeyword node, TContext ctx)
         {
             VisitKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1197, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1197, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommonSequenceKeyword(OraCommonSequenceKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1197, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1197, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommonSequenceKeyword(OraCommonSequenceKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node,ctx);
         }
         
-        [DelegateRequest(RequestType.Enter, 1197, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1197, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommonSequenceKeyword(OraCommonSequenceKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node,ctx);
         }
     
-        [DelegateRequest(RequestType.Enter, 1197, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1197, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommonSequenceKeyword(OraCommonSequenceKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node,ctx);

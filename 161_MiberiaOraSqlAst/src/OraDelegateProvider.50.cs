@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -13,7 +13,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// differ only in the request kind. A new node kind's hooks should follow the same pattern,
 		/// with one shared number for the group.
 		/// </summary>
-		[DelegateRequestAttribute(1, 988, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 988, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlSharingClause(OraPlSharingClause node, TContext ctx)
 		{
 			// A sharing clause is handled as a property clause by default. Overriding only
@@ -21,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast
 			// are entered, unless their own hooks are overridden too.
 			EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 988, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 988, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlSharingClause(OraPlSharingClause node, TContext ctx)
 		{
 			// This is the counterpart of the enter hook for a sharing clause, and it forwards to
@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 989, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 989, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlSqlBlock(OraPlSqlBlock node, TContext ctx)
 		{
 			// Enter and Exit forward in pairs. When one of them is overridden, the other usually
@@ -56,7 +56,7 @@ namespace Miberia.Ora.Sql.Ast
 			// ctx, stays balanced.
 			EnterNodeStat(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 989, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 989, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlSqlBlock(OraPlSqlBlock node, TContext ctx)
 		{
 			ExitNodeStat(node, ctx);
@@ -79,12 +79,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlSqlDeclaration(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 990, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 990, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlSqlFunctionDeclaration(OraPlSqlFunctionDeclaration node, TContext ctx)
 		{
 			EnterNodePlSqlDeclaration(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 990, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 990, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlSqlFunctionDeclaration(OraPlSqlFunctionDeclaration node, TContext ctx)
 		{
 			ExitNodePlSqlDeclaration(node, ctx);
@@ -105,12 +105,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 991, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 991, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlSqlMacroClause(OraPlSqlMacroClause node, TContext ctx)
 		{
 			EnterNodePlPropertyClause(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 991, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 991, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlSqlMacroClause(OraPlSqlMacroClause node, TContext ctx)
 		{
 			ExitNodePlPropertyClause(node, ctx);
@@ -133,12 +133,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlSqlDeclaration(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 992, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 992, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlSqlProcedureDeclaration(OraPlSqlProcedureDeclaration node, TContext ctx)
 		{
 			EnterNodePlSqlDeclaration(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 992, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 992, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlSqlProcedureDeclaration(OraPlSqlProcedureDeclaration node, TContext ctx)
 		{
 			ExitNodePlSqlDeclaration(node, ctx);
@@ -160,12 +160,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 993, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 993, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlTypeAttributeAccess(OraPlTypeAttributeAccess node, TContext ctx)
 		{
 			EnterNodeTypeAttribute(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 993, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 993, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlTypeAttributeAccess(OraPlTypeAttributeAccess node, TContext ctx)
 		{
 			ExitNodeTypeAttribute(node, ctx);
@@ -187,12 +187,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenUsingItem(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 994, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 994, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlUsingClauseItem(OraPlUsingClauseItem node, TContext ctx)
 		{
 			EnterNodeUsingItem(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 994, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 994, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlUsingClauseItem(OraPlUsingClauseItem node, TContext ctx)
 		{
 			ExitNodeUsingItem(node, ctx);
@@ -214,12 +214,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenLocalVariableDeclare(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 995, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 995, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlVariableDeclaration(OraPlVariableDeclaration node, TContext ctx)
 		{
 			EnterNodeLocalVariableDeclare(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 995, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 995, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlVariableDeclaration(OraPlVariableDeclaration node, TContext ctx)
 		{
 			ExitNodeLocalVariableDeclare(node, ctx);
@@ -241,12 +241,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 996, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 996, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSqlMacroType(OraSqlMacroType node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 996, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 996, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSqlMacroType(OraSqlMacroType node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -268,12 +268,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationControl(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 997, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 997, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlCursorIterationControl(OraPlCursorIterationControl node, TContext ctx)
 		{
 			EnterNodePlIterationControl(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 997, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 997, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlCursorIterationControl(OraPlCursorIterationControl node, TContext ctx)
 		{
 			ExitNodePlIterationControl(node, ctx);
@@ -296,12 +296,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 998, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 998, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterandDeclarator(OraPlIterandDeclarator node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 998, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 998, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterandDeclarator(OraPlIterandDeclarator node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -324,12 +324,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationControl(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 999, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 999, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationOfControl(OraPlIterationOfControl node, TContext ctx)
 		{
 			EnterNodePlIterationControl(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 999, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 999, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationOfControl(OraPlIterationOfControl node, TContext ctx)
 		{
 			ExitNodePlIterationControl(node, ctx);
@@ -352,12 +352,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationOfControlValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1000, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 1000, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationOfControlExpr(OraPlIterationOfControlExpr node, TContext ctx)
 		{
 			EnterNodePlIterationOfControlValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1000, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 1000, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationOfControlExpr(OraPlIterationOfControlExpr node, TContext ctx)
 		{
 			ExitNodePlIterationOfControlValue(node, ctx);
@@ -380,12 +380,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationOfControlValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1001, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 1001, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationOfControlParenthesize(OraPlIterationOfControlParenthesize node, TContext ctx)
 		{
 			EnterNodePlIterationOfControlValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1001, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 1001, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationOfControlParenthesize(OraPlIterationOfControlParenthesize node, TContext ctx)
 		{
 			ExitNodePlIterationOfControlValue(node, ctx);
@@ -408,12 +408,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1002, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 1002, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationValueDynamicSql(OraPlIterationValueDynamicSql node, TContext ctx)
 		{
 			EnterNodePlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1002, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 1002, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationValueDynamicSql(OraPlIterationValueDynamicSql node, TContext ctx)
 		{
 			ExitNodePlIterationValue(node, ctx);
@@ -433,12 +433,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1003, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 1003, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationValueExpr(OraPlIterationValueExpr node, TContext ctx)
 		{
 			EnterNodePlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1003, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 1003, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationValueExpr(OraPlIterationValueExpr node, TContext ctx)
 		{
 			ExitNodePlIterationValue(node, ctx);
@@ -462,12 +462,12 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			AfterChildrenPlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1004, VisitorRequest.Enter)]
+		[DelegateRequestAttribute(1, 1004, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlIterationValueStat(OraPlIterationValueStat node, TContext ctx)
 		{
 			EnterNodePlIterationValue(node, ctx);
 		}
-		[DelegateRequestAttribute(1, 1004, VisitorRequest.Exit)]
+		[DelegateRequestAttribute(1, 1004, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlIterationValueStat(OraPlIterationValueStat node, TContext ctx)
 		{
 			ExitNodePlIterationValue(node, ctx);

@@ -1,7 +1,7 @@
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -1,15 +1,12 @@
 using System.Collections.Immutable;
 using Miberia.Assessment.AssessmentMode;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Helpers;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
-using Utils = Zenletia.Common.Tools.Utils;
 
 namespace Miberia.Ora.Sql.Ast
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(1328)]
+    [DelegateProviderRoot(1, 1328)]
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         #region JsonTableNestedColumns methods
@@ -19,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
         /// unique to one node type. The Enter and Exit callbacks are the only ones shown for this
         /// node type.
         /// </summary>
-        [DelegateRequest(1090, VisitorRequest.Enter)] 
+        [DelegateRequest(1090, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeJsonTableNestedColumns(OraJsonTableNestedColumns node, TContext ctx)
         {
             // The base. prefix matters. This method has the same name and a more specific
@@ -27,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast
             // until the stack overflows.
             base.EnterNodeJsonTableNestedColumns(node, ctx);
         }
-        [DelegateRequest(1090, VisitorRequest.Exit)] 
+        [DelegateRequest(1090, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeJsonTableNestedColumns(OraJsonTableNestedColumns node, TContext ctx)
         {
             // This also needs base. for the same reason as the Enter callback. Dropping it makes
@@ -59,12 +56,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenJsonTableRegularColumnDefinition(node, ctx);
         }
-        [DelegateRequest(1091, VisitorRequest.Enter)] 
+        [DelegateRequest(1091, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeJsonValueColumn(OraJsonValueColumn node, TContext ctx)
         {
             EnterNodeJsonTableRegularColumnDefinition(node, ctx);
         }
-        [DelegateRequest(1091, VisitorRequest.Exit)] 
+        [DelegateRequest(1091, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeJsonValueColumn(OraJsonValueColumn node, TContext ctx)
         {
             ExitNodeJsonTableRegularColumnDefinition(node, ctx);
@@ -91,12 +88,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenTableReference(node, ctx);
         }
-        [DelegateRequest(1092, VisitorRequest.Enter)] 
+        [DelegateRequest(1092, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeNestedClause(OraNestedClause node, TContext ctx)
         {
             EnterNodeTableReference(node, ctx);
         }
-        [DelegateRequest(1092, VisitorRequest.Exit)] 
+        [DelegateRequest(1092, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeNestedClause(OraNestedClause node, TContext ctx)
         {
             ExitNodeTableReference(node, ctx);
@@ -123,12 +120,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenNestedIdentifierExt(node, ctx);
         }
-        [DelegateRequest(1093, VisitorRequest.Enter)] 
+        [DelegateRequest(1093, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeNestedIdentifierPath(OraNestedIdentifierPath node, TContext ctx)
         {
             EnterNodeNestedIdentifierExt(node, ctx);
         }
-        [DelegateRequest(1093, VisitorRequest.Exit)] 
+        [DelegateRequest(1093, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeNestedIdentifierPath(OraNestedIdentifierPath node, TContext ctx)
         {
             ExitNodeNestedIdentifierExt(node, ctx);
@@ -156,12 +153,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenJsonTableBehaviorStart(node, ctx);
         }
-        [DelegateRequest(1094, VisitorRequest.Enter)] 
+        [DelegateRequest(1094, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeTrueBehavior(OraTrueBehavior node, TContext ctx)
         {
             EnterNodeJsonTableBehaviorStart(node, ctx);
         }
-        [DelegateRequest(1094, VisitorRequest.Exit)] 
+        [DelegateRequest(1094, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeTrueBehavior(OraTrueBehavior node, TContext ctx)
         {
             ExitNodeJsonTableBehaviorStart(node, ctx);
@@ -188,12 +185,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1095, VisitorRequest.Enter)] 
+        [DelegateRequest(1095, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeAggregateFunctionAs(OraAggregateFunctionAs node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1095, VisitorRequest.Exit)] 
+        [DelegateRequest(1095, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeAggregateFunctionAs(OraAggregateFunctionAs node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -220,12 +217,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1096, VisitorRequest.Enter)] 
+        [DelegateRequest(1096, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeAnyKeywordAst(OraAnyKeywordAst node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1096, VisitorRequest.Exit)] 
+        [DelegateRequest(1096, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeAnyKeywordAst(OraAnyKeywordAst node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -252,12 +249,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1097, VisitorRequest.Enter)] 
+        [DelegateRequest(1097, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeAnyKeywordSequence(OraAnyKeywordSequence node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1097, VisitorRequest.Exit)] 
+        [DelegateRequest(1097, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeAnyKeywordSequence(OraAnyKeywordSequence node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -285,12 +282,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenFlashbackQueryClause(node, ctx);
         }
-        [DelegateRequest(1098, VisitorRequest.Enter)] 
+        [DelegateRequest(1098, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeAsOfFlashback(OraAsOfFlashback node, TContext ctx)
         {
             EnterNodeFlashbackQueryClause(node, ctx);
         }
-        [DelegateRequest(1098, VisitorRequest.Exit)] 
+        [DelegateRequest(1098, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeAsOfFlashback(OraAsOfFlashback node, TContext ctx)
         {
             ExitNodeFlashbackQueryClause(node, ctx);
@@ -317,12 +314,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest(1099, VisitorRequest.Enter)] 
+        [DelegateRequest(1099, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeContainersClause(OraContainersClause node, TContext ctx)
         {
             EnterNodeTableFactor(node, ctx);
         }
-        [DelegateRequest(1099, VisitorRequest.Exit)] 
+        [DelegateRequest(1099, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeContainersClause(OraContainersClause node, TContext ctx)
         {
             ExitNodeTableFactor(node, ctx);
@@ -352,12 +349,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             base.AfterChildrenCrossJoin(node, ctx);
         }
-        [DelegateRequest(1100, VisitorRequest.Enter)] 
+        [DelegateRequest(1100, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeCrossJoin(OraCrossJoin node, TContext ctx)
         {
             base.EnterNodeCrossJoin(node, ctx);
         }
-        [DelegateRequest(1100, VisitorRequest.Exit)] 
+        [DelegateRequest(1100, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeCrossJoin(OraCrossJoin node, TContext ctx)
         {
             base.ExitNodeCrossJoin(node, ctx);
@@ -384,12 +381,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1101, VisitorRequest.Enter)] 
+        [DelegateRequest(1101, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeExprAliasSequence(OraExprAliasSequence node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1101, VisitorRequest.Exit)] 
+        [DelegateRequest(1101, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeExprAliasSequence(OraExprAliasSequence node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -415,12 +412,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1102, VisitorRequest.Enter)] 
+        [DelegateRequest(1102, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeExprAndAlias(OraExprAndAlias node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1102, VisitorRequest.Exit)] 
+        [DelegateRequest(1102, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeExprAndAlias(OraExprAndAlias node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -447,12 +444,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenLateralTableFactor(node, ctx);
         }
-        [DelegateRequest(1103, VisitorRequest.Enter)] 
+        [DelegateRequest(1103, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeLateralSubquery(OraLateralSubquery node, TContext ctx)
         {
             EnterNodeLateralTableFactor(node, ctx);
         }
-        [DelegateRequest(1103, VisitorRequest.Exit)] 
+        [DelegateRequest(1103, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeLateralSubquery(OraLateralSubquery node, TContext ctx)
         {
             ExitNodeLateralTableFactor(node, ctx);
@@ -479,12 +476,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1104, VisitorRequest.Enter)] 
+        [DelegateRequest(1104, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeModifiedExternalAccessParameters(OraModifiedExternalAccessParameters node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1104, VisitorRequest.Exit)] 
+        [DelegateRequest(1104, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeModifiedExternalAccessParameters(OraModifiedExternalAccessParameters node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -511,12 +508,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1105, VisitorRequest.Enter)] 
+        [DelegateRequest(1105, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeModifiedExternalTable(OraModifiedExternalTable node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1105, VisitorRequest.Exit)] 
+        [DelegateRequest(1105, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeModifiedExternalTable(OraModifiedExternalTable node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -543,12 +540,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             AfterChildrenTableFactor(node, ctx);
         }
-        [DelegateRequest(1106, VisitorRequest.Enter)] 
+        [DelegateRequest(1106, VisitorRequest.EnterNode)] 
         protected virtual void EnterNodeNameObjectReference(OraNameObjectReference node, TContext ctx)
         {
             EnterNodeTableFactor(node, ctx);
         }
-        [DelegateRequest(1106, VisitorRequest.Exit)] 
+        [DelegateRequest(1106, VisitorRequest.ExitNode)] 
         protected virtual void ExitNodeNameObjectReference(OraNameObjectReference node, TContext ctx)
         {
             ExitNodeTableFactor(node, ctx);

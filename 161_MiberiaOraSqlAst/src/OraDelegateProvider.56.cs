@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -11,7 +11,7 @@ namespace Miberia.Ora.Sql.Ast
 #pragma warning disable CA1506, CA1052, DeliverablesPharaon0036
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext> 
 #pragma warning restore CA1506, CA1052, DeliverablesPharaon0036
-        where TContext : IVisitorContext
+        where TContext : class
     {
         #region Methods
         /// <summary>

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using static Zenletia.Common.Visitor.VisitorRequest;
 
@@ -8,7 +8,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 {
 	// AUTO GENERATED FROM OraCalcMeasClause
 
-	[DelegateRequest(1, 1141, Exit)]
+	[DelegateRequest(1, 1141, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCalcMeasClause(OraCalcMeasClause node, TContext ctx)
 	{
 		// The calculated-measures clause forwards only its exit callback; its other callbacks go
@@ -18,7 +18,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraFilterClauseHierAlias
 
-	[DelegateRequest(1, 1142, Visit)]
+	[DelegateRequest(1, 1142, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitFilterClauseHierAlias(OraFilterClauseHierAlias node, TContext ctx)
 	{
 		// A hierarchy-alias filter clause is handled as a plain filter clause. Overriding
@@ -30,25 +30,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 	/// All five callbacks of one node type share the same id (here 1142) and differ only in the
 	/// request kind.
 	/// </summary>
-	[DelegateRequest(1, 1142, Before)]
+	[DelegateRequest(1, 1142, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFilterClauseHierAlias(OraFilterClauseHierAlias node, TContext ctx)
 	{
 		BeforeChildrenFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1142, After)]
+	[DelegateRequest(1, 1142, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFilterClauseHierAlias(OraFilterClauseHierAlias node, TContext ctx)
 	{
 		AfterChildrenFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1142, Enter)]
+	[DelegateRequest(1, 1142, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFilterClauseHierAlias(OraFilterClauseHierAlias node, TContext ctx)
 	{
 		EnterNodeFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1142, Exit)]
+	[DelegateRequest(1, 1142, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFilterClauseHierAlias(OraFilterClauseHierAlias node, TContext ctx)
 	{
 		ExitNodeFilterClause(node, ctx);
@@ -56,31 +56,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraFilterClauseMeasures
 
-	[DelegateRequest(1, 1143, Visit)]
+	[DelegateRequest(1, 1143, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitFilterClauseMeasures(OraFilterClauseMeasures node, TContext ctx)
 	{
 		VisitFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1143, Before)]
+	[DelegateRequest(1, 1143, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFilterClauseMeasures(OraFilterClauseMeasures node, TContext ctx)
 	{
 		BeforeChildrenFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1143, After)]
+	[DelegateRequest(1, 1143, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFilterClauseMeasures(OraFilterClauseMeasures node, TContext ctx)
 	{
 		AfterChildrenFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1143, Enter)]
+	[DelegateRequest(1, 1143, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFilterClauseMeasures(OraFilterClauseMeasures node, TContext ctx)
 	{
 		EnterNodeFilterClause(node, ctx);
 	}
 
-	[DelegateRequest(1, 1143, Exit)]
+	[DelegateRequest(1, 1143, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFilterClauseMeasures(OraFilterClauseMeasures node, TContext ctx)
 	{
 		ExitNodeFilterClause(node, ctx);
@@ -88,7 +88,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraFilterClauses
 
-	[DelegateRequest(1, 1144, Visit)]
+	[DelegateRequest(1, 1144, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitFilterClauses(OraFilterClauses node, TContext ctx)
 	{
 		// Filter-clause lists have no handler of their own and fall through to the generic
@@ -97,25 +97,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1144, Before)]
+	[DelegateRequest(1, 1144, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFilterClauses(OraFilterClauses node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1144, After)]
+	[DelegateRequest(1, 1144, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFilterClauses(OraFilterClauses node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1144, Enter)]
+	[DelegateRequest(1, 1144, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFilterClauses(OraFilterClauses node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1144, Exit)]
+	[DelegateRequest(1, 1144, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFilterClauses(OraFilterClauses node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -123,31 +123,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraHierarchiesClause
 
-	[DelegateRequest(1, 1145, Visit)]
+	[DelegateRequest(1, 1145, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitHierarchiesClause(OraHierarchiesClause node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1145, Before)]
+	[DelegateRequest(1, 1145, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenHierarchiesClause(OraHierarchiesClause node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1145, After)]
+	[DelegateRequest(1, 1145, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenHierarchiesClause(OraHierarchiesClause node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1145, Enter)]
+	[DelegateRequest(1, 1145, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeHierarchiesClause(OraHierarchiesClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1145, Exit)]
+	[DelegateRequest(1, 1145, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeHierarchiesClause(OraHierarchiesClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -155,7 +155,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraSearchOderName
 
-	[DelegateRequest(1, 1146, Visit)]
+	[DelegateRequest(1, 1146, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitSearchOderName(OraSearchOderName node, TContext ctx)
 	{
 		// The base. prefix is required. C# looks for overload candidates in the most derived class
@@ -164,7 +164,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		base.VisitSearchOderName(node, ctx);
 	}
 
-	[DelegateRequest(1, 1146, Before)]
+	[DelegateRequest(1, 1146, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSearchOderName(OraSearchOderName node, TContext ctx)
 	{
 		// This uses base. for the same reason as the visit callback: without it the call resolves
@@ -172,19 +172,19 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		base.BeforeChildrenSearchOderName(node, ctx);
 	}
 
-	[DelegateRequest(1, 1146, After)]
+	[DelegateRequest(1, 1146, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSearchOderName(OraSearchOderName node, TContext ctx)
 	{
 		base.AfterChildrenSearchOderName(node, ctx);
 	}
 
-	[DelegateRequest(1, 1146, Enter)]
+	[DelegateRequest(1, 1146, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSearchOderName(OraSearchOderName node, TContext ctx)
 	{
 		base.EnterNodeSearchOderName(node, ctx);
 	}
 
-	[DelegateRequest(1, 1146, Exit)]
+	[DelegateRequest(1, 1146, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSearchOderName(OraSearchOderName node, TContext ctx)
 	{
 		base.ExitNodeSearchOderName(node, ctx);
@@ -192,7 +192,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraSubAvClause
 
-	[DelegateRequest(1, 1147, Visit)]
+	[DelegateRequest(1, 1147, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitSubAvClause(OraSubAvClause node, TContext ctx)
 	{
 		// The sub-AV clause is handled as a generic compound node, so compound handlers also run
@@ -200,25 +200,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1147, Before)]
+	[DelegateRequest(1, 1147, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSubAvClause(OraSubAvClause node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1147, After)]
+	[DelegateRequest(1, 1147, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSubAvClause(OraSubAvClause node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1147, Enter)]
+	[DelegateRequest(1, 1147, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSubAvClause(OraSubAvClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1147, Exit)]
+	[DelegateRequest(1, 1147, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSubAvClause(OraSubAvClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -226,7 +226,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraSubavFactoringClause
 
-	[DelegateRequest(1, 1148, Visit)]
+	[DelegateRequest(1, 1148, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitSubavFactoringClause(OraSubavFactoringClause node, TContext ctx)
 	{
 		// The cast makes the call bind to the overload whose parameter is SqlWithElement.
@@ -235,7 +235,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitWithElement((SqlWithElement)node, ctx);
 	}
 
-	[DelegateRequest(1, 1148, Before)]
+	[DelegateRequest(1, 1148, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSubavFactoringClause(OraSubavFactoringClause node, TContext ctx)
 	{
 		// This cast has the same purpose as in the visit callback: it pins overload resolution to
@@ -243,19 +243,19 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		BeforeChildrenWithElement((SqlWithElement)node, ctx);
 	}
 
-	[DelegateRequest(1, 1148, After)]
+	[DelegateRequest(1, 1148, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSubavFactoringClause(OraSubavFactoringClause node, TContext ctx)
 	{
 		AfterChildrenWithElement((SqlWithElement)node, ctx);
 	}
 
-	[DelegateRequest(1, 1148, Enter)]
+	[DelegateRequest(1, 1148, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSubavFactoringClause(OraSubavFactoringClause node, TContext ctx)
 	{
 		EnterNodeWithElement((SqlWithElement)node, ctx);
 	}
 
-	[DelegateRequest(1, 1148, Exit)]
+	[DelegateRequest(1, 1148, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSubavFactoringClause(OraSubavFactoringClause node, TContext ctx)
 	{
 		// Enter and exit both reach the WITH-element handlers, so state pushed on enter is popped
@@ -265,7 +265,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraWithCte
 
-	[DelegateRequest(1, 1149, Visit)]
+	[DelegateRequest(1, 1149, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitWithCte(OraWithCte node, TContext ctx)
 	{
 		// The base. prefix keeps this call from resolving to itself, as in the search-order-name
@@ -273,25 +273,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		base.VisitWithCte(node, ctx);
 	}
 
-	[DelegateRequest(1, 1149, Before)]
+	[DelegateRequest(1, 1149, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithCte(OraWithCte node, TContext ctx)
 	{
 		base.BeforeChildrenWithCte(node, ctx);
 	}
 
-	[DelegateRequest(1, 1149, After)]
+	[DelegateRequest(1, 1149, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithCte(OraWithCte node, TContext ctx)
 	{
 		base.AfterChildrenWithCte(node, ctx);
 	}
 
-	[DelegateRequest(1, 1149, Enter)]
+	[DelegateRequest(1, 1149, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithCte(OraWithCte node, TContext ctx)
 	{
 		base.EnterNodeWithCte(node, ctx);
 	}
 
-	[DelegateRequest(1, 1149, Exit)]
+	[DelegateRequest(1, 1149, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithCte(OraWithCte node, TContext ctx)
 	{
 		base.ExitNodeWithCte(node, ctx);
@@ -299,7 +299,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraWithContext
 
-	[DelegateRequest(1, 1150, Visit)]
+	[DelegateRequest(1, 1150, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitWithContext(OraWithContext node, TContext ctx)
 	{
 		// The WITH context is routed to the compound handlers, not to the WITH-element handlers
@@ -307,25 +307,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1150, Before)]
+	[DelegateRequest(1, 1150, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithContext(OraWithContext node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1150, After)]
+	[DelegateRequest(1, 1150, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithContext(OraWithContext node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1150, Enter)]
+	[DelegateRequest(1, 1150, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithContext(OraWithContext node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1150, Exit)]
+	[DelegateRequest(1, 1150, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithContext(OraWithContext node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -333,31 +333,31 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraWriteClause
 
-	[DelegateRequest(1, 1151, Visit)]
+	[DelegateRequest(1, 1151, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitWriteClause(OraWriteClause node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1151, Before)]
+	[DelegateRequest(1, 1151, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWriteClause(OraWriteClause node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1151, After)]
+	[DelegateRequest(1, 1151, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWriteClause(OraWriteClause node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1151, Enter)]
+	[DelegateRequest(1, 1151, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWriteClause(OraWriteClause node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
 	}
 
-	[DelegateRequest(1, 1151, Exit)]
+	[DelegateRequest(1, 1151, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWriteClause(OraWriteClause node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -365,7 +365,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraXmlRegularColumnDefinition
 
-	[DelegateRequest(1, 1152, Visit)]
+	[DelegateRequest(1, 1152, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitXmlRegularColumnDefinition(OraXmlRegularColumnDefinition node, TContext ctx)
 	{
 		// The base. prefix is needed here too. An unqualified call would pick this more specific
@@ -373,25 +373,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		base.VisitXmlRegularColumnDefinition(node, ctx);
 	}
 
-	[DelegateRequest(1, 1152, Before)]
+	[DelegateRequest(1, 1152, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenXmlRegularColumnDefinition(OraXmlRegularColumnDefinition node, TContext ctx)
 	{
 		base.BeforeChildrenXmlRegularColumnDefinition(node, ctx);
 	}
 
-	[DelegateRequest(1, 1152, After)]
+	[DelegateRequest(1, 1152, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenXmlRegularColumnDefinition(OraXmlRegularColumnDefinition node, TContext ctx)
 	{
 		base.AfterChildrenXmlRegularColumnDefinition(node, ctx);
 	}
 
-	[DelegateRequest(1, 1152, Enter)]
+	[DelegateRequest(1, 1152, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeXmlRegularColumnDefinition(OraXmlRegularColumnDefinition node, TContext ctx)
 	{
 		base.EnterNodeXmlRegularColumnDefinition(node, ctx);
 	}
 
-	[DelegateRequest(1, 1152, Exit)]
+	[DelegateRequest(1, 1152, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeXmlRegularColumnDefinition(OraXmlRegularColumnDefinition node, TContext ctx)
 	{
 		base.ExitNodeXmlRegularColumnDefinition(node, ctx);
@@ -399,7 +399,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraQStringLiteral
 
-	[DelegateRequest(1, 1326, Visit)]
+	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
 		// The ids for the Q and U string literal atoms (1326, 1327) lie outside the 1141–1155 run
@@ -408,25 +408,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1326, Before)]
+	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
 		BeforeChildrenAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1326, After)]
+	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
 		AfterChildrenAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1326, Enter)]
+	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
 		EnterNodeAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1326, Exit)]
+	[DelegateRequest(1, 1326, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeQStringLiteral(OraQStringLiteral node, TContext ctx)
 	{
 		ExitNodeAtom((SqlAtom)node, ctx);
@@ -434,7 +434,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraQStringLiteralExpr
 
-	[DelegateRequest(1, 1153, Visit)]
+	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
 		// The expression form of a Q-string literal gets its own id and goes to the expression
@@ -443,25 +443,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1153, Before)]
+	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
 		BeforeChildrenExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1153, After)]
+	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
 		AfterChildrenExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1153, Enter)]
+	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
 		EnterNodeExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1153, Exit)]
+	[DelegateRequest(1, 1153, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeQStringLiteralExpr(OraQStringLiteralExpr node, TContext ctx)
 	{
 		ExitNodeExpr((SqlExpr)node, ctx);
@@ -469,32 +469,32 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraUStringLiteral
 
-	[DelegateRequest(1, 1327, Visit)]
+	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		// A U-string literal is routed to the atom handlers just as a Q-string literal is.
 		VisitAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1327, Before)]
+	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		BeforeChildrenAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1327, After)]
+	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		AfterChildrenAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1327, Enter)]
+	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		EnterNodeAtom((SqlAtom)node, ctx);
 	}
 
-	[DelegateRequest(1, 1327, Exit)]
+	[DelegateRequest(1, 1327, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUStringLiteral(OraUStringLiteral node, TContext ctx)
 	{
 		ExitNodeAtom((SqlAtom)node, ctx);
@@ -502,7 +502,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraUStringLiteralExpr
 
-	[DelegateRequest(1, 1154, Visit)]
+	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
 		// The U-string expression form goes to the expression handlers, in parallel with the
@@ -510,25 +510,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1154, Before)]
+	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
 		BeforeChildrenExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1154, After)]
+	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
 		AfterChildrenExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1154, Enter)]
+	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
 		EnterNodeExpr((SqlExpr)node, ctx);
 	}
 
-	[DelegateRequest(1, 1154, Exit)]
+	[DelegateRequest(1, 1154, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeUStringLiteralExpr(OraUStringLiteralExpr node, TContext ctx)
 	{
 		ExitNodeExpr((SqlExpr)node, ctx);
@@ -536,7 +536,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 
 	// AUTO GENERATED FROM OraLengthUnit
 
-	[DelegateRequest(1, 1155, Visit)]
+	[DelegateRequest(1, 1155, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitLengthUnit(OraLengthUnit node, TContext ctx)
 	{
 		// The cast binds the call to the SqlLengthUnitBase overload. Length units in Oracle
@@ -544,25 +544,25 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
 		VisitLengthUnitBase((SqlLengthUnitBase)node, ctx);
 	}
 
-	[DelegateRequest(1, 1155, Before)]
+	[DelegateRequest(1, 1155, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLengthUnit(OraLengthUnit node, TContext ctx)
 	{
 		BeforeChildrenLengthUnitBase((SqlLengthUnitBase)node, ctx);
 	}
 
-	[DelegateRequest(1, 1155, After)]
+	[DelegateRequest(1, 1155, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLengthUnit(OraLengthUnit node, TContext ctx)
 	{
 		AfterChildrenLengthUnitBase((SqlLengthUnitBase)node, ctx);
 	}
 
-	[DelegateRequest(1, 1155, Enter)]
+	[DelegateRequest(1, 1155, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLengthUnit(OraLengthUnit node, TContext ctx)
 	{
 		EnterNodeLengthUnitBase((SqlLengthUnitBase)node, ctx);
 	}
 
-	[DelegateRequest(1, 1155, Exit)]
+	[DelegateRequest(1, 1155, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLengthUnit(OraLengthUnit node, TContext ctx)
 	{
 		ExitNodeLengthUnitBase((SqlLengthUnitBase)node, ctx);

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -9,8 +9,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// <summary>
 	/// Oracle delegate provider.
 	/// </summary>
-	[ExcludeFromCodeCoverage]
-	[DelegateProviderRoot(1328)]
+	[DelegateProviderRoot(1, 1328)]
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		#region delegate OraLongRawType

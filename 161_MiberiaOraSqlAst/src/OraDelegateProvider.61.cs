@@ -2,8 +2,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -15,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
         /// name alone does not select the hook, so keep the attribute in step with the parameter
         /// type when editing.
         /// </summary>
-        [DelegateRequest(typeof(OraPhysicalPropertyOrganizationBody), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1364, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePhysicalPropertyOrganizationBody(OraPhysicalPropertyOrganizationBody node, TContext ctx)
         {
             // Routed through this, so any subclass override of ExitNodeCompound also sees this
@@ -27,32 +26,32 @@ namespace Miberia.Ora.Sql.Ast
         /// This fragment is routed through the clause hooks, not the compound ones. Keep all five
         /// of its phases on the same family so Enter and Exit stay paired.
         /// </summary>
-        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1365, VisitorRequest.Visit)]
         protected virtual void VisitStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
         {
             // Uses this rather than base, so a subclass override of VisitClause also applies here.
             this.VisitClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Before)]
+        [DelegateRequest(1, 1365, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
         {
             this.BeforeChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.After)]
+        [DelegateRequest(1, 1365, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
         {
             this.AfterChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1365, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
         {
             this.EnterNodeClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraStartingPhysicalProperty), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1365, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStartingPhysicalProperty(OraStartingPhysicalProperty node, TContext ctx)
         {
             this.ExitNodeClause(node, ctx);
@@ -63,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast
         /// matching compound hook, so overriding a single phase leaves the others on the generic
         /// path.
         /// </summary>
-        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1366, VisitorRequest.Visit)]
         protected virtual void VisitPrefixCompression(OraPrefixCompression node, TContext ctx)
         {
             // Uses this rather than base, so overrides of VisitCompound in derived providers still
@@ -75,13 +74,13 @@ namespace Miberia.Ora.Sql.Ast
         /// The Before and After phases bracket the children. Work that must wrap child output
         /// belongs here, not in Visit.
         /// </summary>
-        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Before)]
+        [DelegateRequest(1, 1366, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrefixCompression(OraPrefixCompression node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.After)]
+        [DelegateRequest(1, 1366, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrefixCompression(OraPrefixCompression node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -91,7 +90,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Enter and Exit are paired phases. Anything pushed onto ctx in an Enter override needs
         /// the matching pop in the Exit override of the same fragment.
         /// </summary>
-        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1366, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrefixCompression(OraPrefixCompression node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
@@ -100,37 +99,37 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// This is the counterpart of the Enter hook above and uses the same compound routing.
         /// </summary>
-        [DelegateRequest(typeof(OraPrefixCompression), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1366, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrefixCompression(OraPrefixCompression node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1367, VisitorRequest.Visit)]
         protected virtual void VisitTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Before)]
+        [DelegateRequest(1, 1367, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.After)]
+        [DelegateRequest(1, 1367, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1367, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionItem), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1367, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTablePartitionDescriptionItem(OraTablePartitionDescriptionItem node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -140,128 +139,128 @@ namespace Miberia.Ora.Sql.Ast
         /// Like the starting physical property, this fragment goes through the clause hooks. Moving
         /// it to the compound hooks would change which overrides see it.
         /// </summary>
-        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1368, VisitorRequest.Visit)]
         protected virtual void VisitTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
         {
             // Uses this, so subclass overrides of VisitClause apply to this fragment.
             this.VisitClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Before)]
+        [DelegateRequest(1, 1368, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
         {
             this.BeforeChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.After)]
+        [DelegateRequest(1, 1368, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
         {
             this.AfterChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1368, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
         {
             this.EnterNodeClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitioningClause), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1368, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTablePartitioningClause(OraTablePartitioningClause node, TContext ctx)
         {
             this.ExitNodeClause(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1369, VisitorRequest.Visit)]
         protected virtual void VisitTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Before)]
+        [DelegateRequest(1, 1369, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.After)]
+        [DelegateRequest(1, 1369, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1369, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraTablePartitionDescriptionOption), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1369, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTablePartitionDescriptionOption(OraTablePartitionDescriptionOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1370, VisitorRequest.Visit)]
         protected virtual void VisitHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Before)]
+        [DelegateRequest(1, 1370, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.After)]
+        [DelegateRequest(1, 1370, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1370, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHashSubpartsByQuantity), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1370, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHashSubpartsByQuantity(OraHashSubpartsByQuantity node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1371, VisitorRequest.Visit)]
         protected virtual void VisitSubpartsSequence(OraSubpartsSequence node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Before)]
+        [DelegateRequest(1, 1371, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSubpartsSequence(OraSubpartsSequence node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.After)]
+        [DelegateRequest(1, 1371, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSubpartsSequence(OraSubpartsSequence node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1371, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSubpartsSequence(OraSubpartsSequence node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraSubpartsSequence), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1371, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSubpartsSequence(OraSubpartsSequence node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1372, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
             // Unlike the other fragments, this hook calls base.VisitCompound directly, so it skips
@@ -270,7 +269,7 @@ namespace Miberia.Ora.Sql.Ast
             base.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Before)]
+        [DelegateRequest(1, 1372, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
             // Calls base directly, so overrides of BeforeChildrenCompound in this class or derived
@@ -278,7 +277,7 @@ namespace Miberia.Ora.Sql.Ast
             base.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.After)]
+        [DelegateRequest(1, 1372, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
             // Calls base directly, so overrides of AfterChildrenCompound are not reached for this
@@ -286,7 +285,7 @@ namespace Miberia.Ora.Sql.Ast
             base.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1372, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
             // Calls base directly, so overrides of EnterNodeCompound are not reached for this
@@ -294,98 +293,98 @@ namespace Miberia.Ora.Sql.Ast
             base.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCreateTypeElementSpecItem), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1372, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElementSpecItem(OraCreateTypeElementSpecItem node, TContext ctx)
         {
             // Calls base directly, so overrides of ExitNodeCompound are not reached for this node.
             base.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1373, VisitorRequest.Visit)]
         protected virtual void VisitOnMismatchValue(OraOnMismatchValue node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Before)]
+        [DelegateRequest(1, 1373, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnMismatchValue(OraOnMismatchValue node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.After)]
+        [DelegateRequest(1, 1373, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnMismatchValue(OraOnMismatchValue node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1373, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnMismatchValue(OraOnMismatchValue node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraOnMismatchValue), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1373, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnMismatchValue(OraOnMismatchValue node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1374, VisitorRequest.Visit)]
         protected virtual void VisitPartitionedTable(OraPartitionedTable node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Before)]
+        [DelegateRequest(1, 1374, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionedTable(OraPartitionedTable node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.After)]
+        [DelegateRequest(1, 1374, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionedTable(OraPartitionedTable node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1374, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionedTable(OraPartitionedTable node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPartitionedTable), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1374, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionedTable(OraPartitionedTable node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1375, VisitorRequest.Visit)]
         protected virtual void VisitXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Before)]
+        [DelegateRequest(1, 1375, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.After)]
+        [DelegateRequest(1, 1375, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1375, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraXMLIndexParameterClause), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1375, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXMLIndexParameterClause(OraXMLIndexParameterClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -395,7 +394,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This is the shared funnel for clause-like fragments. Subclasses that override it change
         /// the default for every fragment routed through VisitClause.
         /// </summary>
-        [DelegateRequest(typeof(OraClause), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1376, VisitorRequest.Visit)]
         protected virtual void VisitClause(OraClause node, TContext ctx)
         {
             // This must stay base. With an OraClause argument, this.VisitClause resolves to this
@@ -403,7 +402,7 @@ namespace Miberia.Ora.Sql.Ast
             base.VisitClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraClause), VisitorRequest.Before)]
+        [DelegateRequest(1, 1376, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClause(OraClause node, TContext ctx)
         {
             // Must stay base. this.BeforeChildrenClause would call this overload again and never
@@ -411,21 +410,21 @@ namespace Miberia.Ora.Sql.Ast
             base.BeforeChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraClause), VisitorRequest.After)]
+        [DelegateRequest(1, 1376, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClause(OraClause node, TContext ctx)
         {
             // Must stay base. this.AfterChildrenClause would recurse into this same overload.
             base.AfterChildrenClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraClause), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1376, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClause(OraClause node, TContext ctx)
         {
             // Must stay base. this.EnterNodeClause would recurse into this same overload.
             base.EnterNodeClause(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraClause), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1376, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClause(OraClause node, TContext ctx)
         {
             // Must stay base. this.ExitNodeClause would recurse into this same overload.
@@ -436,7 +435,7 @@ namespace Miberia.Ora.Sql.Ast
         /// This is the shared funnel for compound fragments. Subclasses that override it change the
         /// default for every fragment routed through VisitCompound.
         /// </summary>
-        [DelegateRequest(typeof(OraCompound), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1377, VisitorRequest.Visit)]
         protected virtual void VisitCompound(OraCompound node, TContext ctx)
         {
             // This must stay base. With an OraCompound argument, this.VisitCompound resolves to
@@ -444,119 +443,119 @@ namespace Miberia.Ora.Sql.Ast
             base.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCompound), VisitorRequest.Before)]
+        [DelegateRequest(1, 1377, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(OraCompound node, TContext ctx)
         {
             // Must stay base. this.BeforeChildrenCompound would recurse into this same overload.
             base.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCompound), VisitorRequest.After)]
+        [DelegateRequest(1, 1377, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(OraCompound node, TContext ctx)
         {
             // Must stay base. this.AfterChildrenCompound would recurse into this same overload.
             base.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCompound), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1377, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(OraCompound node, TContext ctx)
         {
             // Must stay base. this.EnterNodeCompound would recurse into this same overload.
             base.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraCompound), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1377, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(OraCompound node, TContext ctx)
         {
             // Must stay base. this.ExitNodeCompound would recurse into this same overload.
             base.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1378, VisitorRequest.Visit)]
         protected virtual void VisitPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Before)]
+        [DelegateRequest(1, 1378, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.After)]
+        [DelegateRequest(1, 1378, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1378, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPrecedingBoundaryEnd), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1378, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrecedingBoundaryEnd(OraPrecedingBoundaryEnd node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1379, VisitorRequest.Visit)]
         protected virtual void VisitLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Before)]
+        [DelegateRequest(1, 1379, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.After)]
+        [DelegateRequest(1, 1379, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1379, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraLeadLagClauseWithinAcross), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1379, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeadLagClauseWithinAcross(OraLeadLagClauseWithinAcross node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1380, VisitorRequest.Visit)]
         protected virtual void VisitPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Before)]
+        [DelegateRequest(1, 1380, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.After)]
+        [DelegateRequest(1, 1380, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1380, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraPlSqlBulkExceptionsFinal), VisitorRequest.Exit)]
+        [DelegateRequest(1, 1380, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlBulkExceptionsFinal(OraPlSqlBulkExceptionsFinal node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -566,25 +565,25 @@ namespace Miberia.Ora.Sql.Ast
         /// This fragment follows the same compound routing as the others, so overrides of the
         /// OraCompound hooks also reach it.
         /// </summary>
-        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1381, VisitorRequest.Visit)]
         protected virtual void VisitHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Before)]
+        [DelegateRequest(1, 1381, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.After)]
+        [DelegateRequest(1, 1381, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
          
-        [DelegateRequest(typeof(OraHierNavigationExpression), VisitorRequest.Enter)]
+        [DelegateRequest(1, 1381, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);

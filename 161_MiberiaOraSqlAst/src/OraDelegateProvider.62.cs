@@ -14,14 +14,13 @@ namespace Miberia.Ora.Sql.Ast
     /// gets registered under the wrong phase.
     /// </summary>
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot((Int32)1, (Int32)1328)]
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public abstract class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
+    public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
         /// <summary>
         /// Only the exit phase is declared here for hierarchical navigation expressions. On exit
         /// the node gets the compound handling.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1381, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1381, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHierNavigationExpression(OraHierNavigationExpression node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -32,31 +31,31 @@ namespace Miberia.Ora.Sql.Ast
         /// differently, override the phase that is needed. The others keep forwarding to the
         /// compound hooks.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1382, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMemberExpression(OraMemberExpression node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1382, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMemberExpression(OraMemberExpression node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1382, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMemberExpression(OraMemberExpression node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1382, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMemberExpression(OraMemberExpression node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1382, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1382, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMemberExpression(OraMemberExpression node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -65,31 +64,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Share clause references get compound handling for all five phases.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1383, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitShareClauseRef(OraShareClauseRef node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1383, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShareClauseRef(OraShareClauseRef node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1383, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShareClauseRef(OraShareClauseRef node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1383, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShareClauseRef(OraShareClauseRef node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1383, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1383, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShareClauseRef(OraShareClauseRef node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -100,31 +99,31 @@ namespace Miberia.Ora.Sql.Ast
         /// explicit cast to SqlInsertStatementBody picks the base overload that takes that type,
         /// whatever other overloads could also accept the node.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
             VisitInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
             BeforeChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
             AfterChildrenInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
             EnterNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1384, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1384, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMutiTableInsertValue(OraMutiTableInsertValue node, TContext ctx)
         {
             ExitNodeInsertStatementBody((Miberia.AnsiSql.AST.SqlInsertStatementBody)node, ctx);
@@ -134,31 +133,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Assignment targets get compound handling by default. Overriding one phase leaves the
         /// other four forwarding to the compound hooks.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1385, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1385, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1385, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1385, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1385, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1385, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlAssignStatementTarget(OraPlAssignStatementTarget node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -167,31 +166,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Bounds clauses get compound handling for all five phases.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1386, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlBoundsClause(OraPlBoundsClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1386, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlBoundsClause(OraPlBoundsClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1386, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlBoundsClause(OraPlBoundsClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1386, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlBoundsClause(OraPlBoundsClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1386, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1386, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlBoundsClause(OraPlBoundsClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -203,31 +202,31 @@ namespace Miberia.Ora.Sql.Ast
         /// specifications too, unless the matching PlCallSpecification hook is overridden as well.
         /// The chain runs call specification, then procedural source body, then routine body.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1387, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlCallSpecification(OraPlCallSpecification node, TContext ctx)
         {
             VisitPlProceduralSourceBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1387, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlCallSpecification(OraPlCallSpecification node, TContext ctx)
         {
             BeforeChildrenPlProceduralSourceBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1387, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlCallSpecification(OraPlCallSpecification node, TContext ctx)
         {
             AfterChildrenPlProceduralSourceBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1387, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlCallSpecification(OraPlCallSpecification node, TContext ctx)
         {
             EnterNodePlProceduralSourceBody(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1387, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1387, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlCallSpecification(OraPlCallSpecification node, TContext ctx)
         {
             ExitNodePlProceduralSourceBody(node, ctx);
@@ -239,34 +238,34 @@ namespace Miberia.Ora.Sql.Ast
         /// the node to SqlStat, which fixes the overload that gets called. Each phase below does
         /// the same.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1388, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1388, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1388, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1388, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1388, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1388, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlCollectionMethodCall(OraPlCollectionMethodCall node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
+            this.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
         }
 
         /// <summary>
@@ -274,31 +273,31 @@ namespace Miberia.Ora.Sql.Ast
         /// expression overload, so expression handling in the base provider also runs for these
         /// nodes unless this hook is overridden.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
             VisitExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
             BeforeChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
             AfterChildrenExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
             EnterNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1389, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1389, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlCursorAttribute(OraPlSqlCursorAttribute node, TContext ctx)
         {
             ExitNodeExpr((Miberia.AnsiSql.AST.SqlExpr)node, ctx);
@@ -309,31 +308,31 @@ namespace Miberia.Ora.Sql.Ast
         /// where PlCallSpecification nodes land by default, so code here should not assume the node
         /// is a plain procedural source body.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
             VisitRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
             BeforeChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
             AfterChildrenRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
             EnterNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1390, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1390, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlProceduralSourceBody(OraPlProceduralSourceBody node, TContext ctx)
         {
             ExitNodeRoutineBody((Miberia.AnsiSql.AST.SqlRoutineBody)node, ctx);
@@ -343,31 +342,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Property clauses fall back to the clause handlers, not the compound ones. Each phase of
         /// this node keeps to that same target.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1391, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlPropertyClause(OraPlPropertyClause node, TContext ctx)
         {
             VisitClause(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1391, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlPropertyClause(OraPlPropertyClause node, TContext ctx)
         {
             BeforeChildrenClause(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1391, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlPropertyClause(OraPlPropertyClause node, TContext ctx)
         {
             AfterChildrenClause(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1391, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlPropertyClause(OraPlPropertyClause node, TContext ctx)
         {
             EnterNodeClause(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1391, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1391, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlPropertyClause(OraPlPropertyClause node, TContext ctx)
         {
             ExitNodeClause(node, ctx);
@@ -376,31 +375,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// INTO clauses get compound handling for all five phases.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1392, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlIntoClause(OraPlIntoClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1392, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlIntoClause(OraPlIntoClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1392, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlIntoClause(OraPlIntoClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1392, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlIntoClause(OraPlIntoClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1392, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1392, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlIntoClause(OraPlIntoClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -409,31 +408,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Declarations get compound handling for all five phases.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1393, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1393, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1393, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1393, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1393, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1393, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlSqlDeclaration(OraPlSqlDeclaration node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -444,91 +443,91 @@ namespace Miberia.Ora.Sql.Ast
         /// hooks. All default to compound handling, so they can be told apart only by overriding
         /// the hook for that kind.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1394, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlIterationControl(OraPlIterationControl node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1394, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlIterationControl(OraPlIterationControl node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1394, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlIterationControl(OraPlIterationControl node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1394, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlIterationControl(OraPlIterationControl node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1394, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1394, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlIterationControl(OraPlIterationControl node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1395, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1395, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1395, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1395, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1395, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1395, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlIterationOfControlValue(OraPlIterationOfControlValue node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1396, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlIterationValue(OraPlIterationValue node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1396, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlIterationValue(OraPlIterationValue node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1396, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlIterationValue(OraPlIterationValue node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1396, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlIterationValue(OraPlIterationValue node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1396, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1396, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlIterationValue(OraPlIterationValue node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -537,31 +536,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Partition arguments by value get compound handling for all five phases.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1397, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1397, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1397, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1397, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1397, (Zenletia.Common.Visitor.VisitorRequest)16)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1397, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlPartitionArgumentByValue(OraPlPartitionArgumentByValue node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -572,28 +571,28 @@ namespace Miberia.Ora.Sql.Ast
         /// and the node. The casts fix the SqlCompound overload on the base provider. The result is
         /// the same default as the other compound-backed hooks.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)2)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.VisitCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)1)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.BeforeChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)4)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.AfterChildrenCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest((Int32)1, (Int32)1398, (Zenletia.Common.Visitor.VisitorRequest)8)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 1398, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlTypeDefinition(OraPlTypeDefinition node, TContext ctx)
         {
-            ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)this).EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
+            this.EnterNodeCompound((Miberia.AnsiSql.AST.SqlCompound)node, ctx);
         }
     }
 }

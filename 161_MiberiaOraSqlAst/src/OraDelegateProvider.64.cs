@@ -252,7 +252,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void Visit(OraAlterTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitAlterTableStatement(node, ctx);
+                owner.VisitAlterTableStatement((SqlAlterTableStatement)node, ctx);
             }
 
             /// <summary>
@@ -261,7 +261,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(OraAlterTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenAlterTableStatement(node, ctx);
+                owner.BeforeChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx);
             }
 
             /// <summary>
@@ -270,7 +270,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void AfterChildren(OraAlterTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenAlterTableStatement(node, ctx);
+                owner.AfterChildrenAlterTableStatement((SqlAlterTableStatement)node, ctx);
             }
 
             /// <summary>
@@ -279,7 +279,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void EnterNode(OraAlterTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeAlterTableStatement(node, ctx);
+                owner.EnterNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
             }
 
             /// <summary>
@@ -288,7 +288,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void ExitNode(OraAlterTableStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeAlterTableStatement(node, ctx);
+                owner.ExitNodeAlterTableStatement((SqlAlterTableStatement)node, ctx);
             }
         }
         #endregion AlterTableStatementDelegate

@@ -6,8 +6,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
 {
-	[ExcludeFromCodeCoverage]
-	[DelegateProviderBase.DelegateProviderRoot(VisitorRequest.All, 1328)]
+	[DelegateProviderBase.DelegateProviderRoot(1, 1328)]
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		// ===== AlterInstantiableOption =====

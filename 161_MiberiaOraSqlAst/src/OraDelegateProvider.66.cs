@@ -1,20 +1,12 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.QualityColor;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.AstDelegate;
 using Zenletia.Common.Visitor;
 using Tools = Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SqlTokenKind;
-using Miberia.Ora.Sql.Ast.SqlStatement;
-using Miberia.Ora.Sql.Ast.OraSqlStatement;
-using Miberia.Ora.Sql.Ast.SqlTokenKind;
 
 namespace Miberia.Ora.Sql.Ast {
-	[ExcludeFromCodeCoverage]
 	[DelegateProviderRoot(1, 1328)]
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{

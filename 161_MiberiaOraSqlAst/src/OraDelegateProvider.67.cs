@@ -1,5 +1,4 @@
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Ast;
   using Zenletia.Common.Visitor;
   using Miberia.AnsiSql.AST;
 

@@ -1,18 +1,7 @@
-using AnsiSqlMetadata;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Microsoft.AnsiSql;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
-using Miberia.Ora.Sql.PlSqlReconstructor;
-using Miberia.Ora.Sql.DependencyGraph;
-using Miberia.Ora.Sql.Exceptions;
-using Miberia.Ora.Sql.Reporting;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.DoD;
-using Zenletia.Common.Domains;
-using Zenletia.Common.ReferenceTypingSystem;
 using SnowFlake.Common.Script.Ast;
 using System.ComponentModel.Composition;
 

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AST;
 
 namespace Miberia.Ora.Sql.Ast
 {

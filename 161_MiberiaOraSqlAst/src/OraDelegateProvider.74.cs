@@ -1,17 +1,13 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-using Antlr.Runtime;
 
 using Zenletia;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.Diagnostics;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Support;
 
 namespace Miberia.Ora.Sql.Ast;
 

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
 {
-	[ExcludeFromCodeCoverage]
 	[DelegateProviderBase.DelegateProviderRoot(1, 1328)]
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{

@@ -1,7 +1,5 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Context;
-using Zenletia.Common.Visitor.Provider;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
@@ -905,11 +903,6 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		private sealed partial class DataTypeSpecDelegate : AstDelegate<OraDataTypeSpec, TContext>
 		{
-			/// <summary>
-			/// This class is partial. The rest of its members live in another part of the same
-			/// class and share this owner field.
-			/// </summary>
-			private readonly OraDelegateProvider<TContext> owner;
 			/// <summary>
 			/// Entering an OraDataTypeSpec node is routed to the provider, the same way as for the
 			/// other node types.

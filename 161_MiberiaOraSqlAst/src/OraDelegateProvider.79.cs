@@ -908,7 +908,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void Visit(OraGeneratedAsIdentity node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+                owner.VisitGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
             }
 
             /// <summary>
@@ -917,7 +917,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(OraGeneratedAsIdentity node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+                owner.BeforeChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
             }
 
             /// <summary>
@@ -926,7 +926,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void AfterChildren(OraGeneratedAsIdentity node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+                owner.AfterChildrenGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
             }
 
             /// <summary>
@@ -935,7 +935,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void EnterNode(OraGeneratedAsIdentity node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+                owner.EnterNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
             }
 
             /// <summary>
@@ -944,7 +944,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void ExitNode(OraGeneratedAsIdentity node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
+                owner.ExitNodeGeneratedAsIdentity((SqlGeneratedAsIdentity)node, ctx);
             }
         }
 
@@ -965,7 +965,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void Visit(OraDefaultClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitDefaultClause((SqlDefaultClause)node, ctx);
+                owner.VisitDefaultClause((SqlDefaultClause)node, ctx);
             }
 
             /// <summary>
@@ -974,7 +974,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(OraDefaultClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDefaultClause((SqlDefaultClause)node, ctx);
+                owner.BeforeChildrenDefaultClause((SqlDefaultClause)node, ctx);
             }
 
             /// <summary>
@@ -983,7 +983,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void AfterChildren(OraDefaultClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenDefaultClause((SqlDefaultClause)node, ctx);
+                owner.AfterChildrenDefaultClause((SqlDefaultClause)node, ctx);
             }
 
             /// <summary>
@@ -991,7 +991,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void EnterNode(OraDefaultClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeDefaultClause((SqlDefaultClause)node, ctx);
+                owner.EnterNodeDefaultClause((SqlDefaultClause)node, ctx);
             }
 
             /// <summary>
@@ -999,7 +999,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void ExitNode(OraDefaultClause node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeDefaultClause((SqlDefaultClause)node, ctx);
+                owner.ExitNodeDefaultClause((SqlDefaultClause)node, ctx);
             }
         }
 

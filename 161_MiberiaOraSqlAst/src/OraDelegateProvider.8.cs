@@ -1,11 +1,7 @@
 #pragma warning disable
-using Zenletia.Common.Helper.Collections;
-using Zenletia.Common.Visitor.Delegates;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.DelegateProviderBase.Collections;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Collections;
 
 #pragma warning restore
 

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
     [DelegateProviderBase.DelegateProviderRootAttribute(1, 1328)]
-    [ExcludeFromCodeCoverage]
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
 		#region Delegates for OraAssociatesStatisticsTriggerEvent

@@ -3,6 +3,7 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Collections.Immutable;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
+    using Miberia.AnsiSql.AST;
 
     public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext> {
 
@@ -175,35 +176,35 @@ namespace Miberia.Ora.Sql.Ast {
             /// virtual override would still be dispatched as usual.
             /// </summary>
             protected override void Visit(OraCreateTypeStart node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitCreateTypeStart(node, ctx);
+                owner.VisitCreateTypeStart((SqlCreateTypeStart)node, ctx);
             }
             /// <summary>
             /// Cast kept for the same reason as in Visit: the before-children hook has to resolve
             /// to the shared handler, not a same-named hiding member.
             /// </summary>
             protected override void BeforeChildren(OraCreateTypeStart node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateTypeStart(node, ctx);
+                owner.BeforeChildrenCreateTypeStart((SqlCreateTypeStart)node, ctx);
             }
             /// <summary>
             /// Same binding rule as the hooks above; removing the cast could quietly send this
             /// event to a hiding member instead.
             /// </summary>
             protected override void AfterChildren(OraCreateTypeStart node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenCreateTypeStart(node, ctx);
+                owner.AfterChildrenCreateTypeStart((SqlCreateTypeStart)node, ctx);
             }
             /// <summary>
             /// Enter goes to the shared handler as well, so enter and exit stay paired on the same
             /// declaration.
             /// </summary>
             protected override void EnterNode(OraCreateTypeStart node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeCreateTypeStart(node, ctx);
+                owner.EnterNodeCreateTypeStart((SqlCreateTypeStart)node, ctx);
             }
             /// <summary>
             /// Exit must bind to the same base member family as enter; mixing a base enter with a
             /// hiding exit would unbalance any state the handlers keep in the context.
             /// </summary>
             protected override void ExitNode(OraCreateTypeStart node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeCreateTypeStart(node, ctx);
+                owner.ExitNodeCreateTypeStart((SqlCreateTypeStart)node, ctx);
             }
         }
 
@@ -772,14 +773,14 @@ namespace Miberia.Ora.Sql.Ast {
             /// name.
             /// </summary>
             protected override void Visit(OraViewSpecification node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitViewSpecification(node, ctx);
+                owner.VisitViewSpecification((SqlViewSpecification)node, ctx);
             }
             /// <summary>
             /// Keeps the before-children hook on the same shared handler as Visit, so both see the
             /// same base logic.
             /// </summary>
             protected override void BeforeChildren(OraViewSpecification node, TContext ctx) {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenViewSpecification(node, ctx);
+                owner.BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
             }
         }
     }

@@ -1,21 +1,10 @@
 #pragma warning disable 1591 		// Disable warnings about no XML documentation 
 
 using Zenletia.Common.AST;
-using Zenletia.Common.ControlFlow;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Extensions;
-using Zenletia.Common.DataBase;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.SqlCore.Commons;
-using Miberia.AnsiSql.Objects;
-using Zenletia.Common.SqlCore.Utils;
-using Miberia.AnsiSql.AST.Semantics.BindingProviders;
-using Miberia.AnsiSql.AST.Semantics.BindingProviders.Models;
-using Miberia.AnsiSql.AST.Semantics.Context.Binding;
 
 
 namespace Miberia.Ora.Sql.Ast
@@ -33,7 +22,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void AfterChildren(OraViewSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
+				owner.AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
 			}
 
             /// <summary>
@@ -43,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void EnterNode(OraViewSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
+				owner.EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
 			}
 
             /// <summary>
@@ -52,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void ExitNode(OraViewSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
+				owner.ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
 			}
 		}
         /// <summary>

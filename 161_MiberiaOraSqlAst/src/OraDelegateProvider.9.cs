@@ -4,7 +4,6 @@
 namespace Miberia.Ora.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Visitor;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;

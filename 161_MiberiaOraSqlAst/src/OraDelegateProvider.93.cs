@@ -794,7 +794,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void Visit(OraCreateIndexProperties node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
+                owner.VisitCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
             }
 
             /// <summary>
@@ -803,7 +803,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(OraCreateIndexProperties node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
+                owner.BeforeChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
             }
 
             /// <summary>
@@ -812,7 +812,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void AfterChildren(OraCreateIndexProperties node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
+                owner.AfterChildrenCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
             }
 
             /// <summary>
@@ -821,7 +821,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void EnterNode(OraCreateIndexProperties node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
+                owner.EnterNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
             }
 
             /// <summary>
@@ -830,7 +830,7 @@ namespace Miberia.Ora.Sql.Ast
             /// </summary>
             protected override void ExitNode(OraCreateIndexProperties node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
+                owner.ExitNodeCreateIndexProperties((SqlCreateIndexProperties)node, ctx);
             }
         }
 

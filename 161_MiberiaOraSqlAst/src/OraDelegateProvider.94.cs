@@ -438,14 +438,14 @@ namespace Miberia.Ora.Sql.Ast
 			/// Oracle-specific one. Both are explicit casts, so a node or provider of another
 			/// runtime type throws InvalidCastException here instead of being skipped.
 			/// </summary>
-			override protected void Visit(OraByDefault node, TContext ctx) { ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitByDefault((Miberia.AnsiSql.AST.SqlByDefault)node, ctx); }
+			override protected void Visit(OraByDefault node, TContext ctx) { owner.VisitByDefault((Miberia.AnsiSql.AST.SqlByDefault)node, ctx); }
 			/// <summary>
 			/// Only Visit and BeforeChildren are routed to the ANSI SQL hooks in this part of the
 			/// class. AfterChildren, EnterNode and ExitNode keep whatever behaviour AstDelegate
 			/// gives them, so hooks added for those events on the provider are not reached from
 			/// this delegate.
 			/// </summary>
-			override protected void BeforeChildren(OraByDefault node, TContext ctx){ ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenByDefault((Miberia.AnsiSql.AST.SqlByDefault)node, ctx); }
+			override protected void BeforeChildren(OraByDefault node, TContext ctx){ owner.BeforeChildrenByDefault((Miberia.AnsiSql.AST.SqlByDefault)node, ctx); }
 		}
 	}
 }

@@ -5,7 +5,6 @@ namespace Miberia.Ora.Sql.Ast
     using Miberia.AnsiSql.AST;
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(1, 1328)]
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {

@@ -205,7 +205,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.VisitInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 
 			/// <summary>
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(OraInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 
 			/// <summary>
@@ -223,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void AfterChildren(OraInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.AfterChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 
 			/// <summary>
@@ -231,7 +231,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void EnterNode(OraInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.EnterNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 
 			/// <summary>
@@ -240,7 +240,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void ExitNode(OraInsertIntoBody node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
+				owner.ExitNodeInsertIntoBody((SqlInsertIntoBody)node, ctx);
 			}
 		}
 
@@ -305,7 +305,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraInsertValuesConstructor node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
+				owner.VisitInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
 			}
 
 			/// <summary>
@@ -313,12 +313,12 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(OraInsertValuesConstructor node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
+				owner.BeforeChildrenInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
 			}
 
 			protected override void AfterChildren(OraInsertValuesConstructor node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
+				owner.AfterChildrenInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
 			}
 
 			/// <summary>
@@ -326,12 +326,12 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void EnterNode(OraInsertValuesConstructor node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
+				owner.EnterNodeInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
 			}
 
 			protected override void ExitNode(OraInsertValuesConstructor node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
+				owner.ExitNodeInsertValuesConstructor((SqlInsertValuesConstructor)node, ctx);
 			}
 		}
 
@@ -787,7 +787,7 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraMergeStatement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitMergeStatement((SqlMergeStatement)node, ctx);
+				owner.VisitMergeStatement((SqlMergeStatement)node, ctx);
 			}
 
 			/// <summary>
@@ -795,12 +795,12 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(OraMergeStatement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenMergeStatement((SqlMergeStatement)node, ctx);
+				owner.BeforeChildrenMergeStatement((SqlMergeStatement)node, ctx);
 			}
 
 			protected override void AfterChildren(OraMergeStatement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenMergeStatement((SqlMergeStatement)node, ctx);
+				owner.AfterChildrenMergeStatement((SqlMergeStatement)node, ctx);
 			}
 
 			/// <summary>
@@ -809,12 +809,12 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void EnterNode(OraMergeStatement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeMergeStatement((SqlMergeStatement)node, ctx);
+				owner.EnterNodeMergeStatement((SqlMergeStatement)node, ctx);
 			}
 
 			protected override void ExitNode(OraMergeStatement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeMergeStatement((SqlMergeStatement)node, ctx);
+				owner.ExitNodeMergeStatement((SqlMergeStatement)node, ctx);
 			}
 		}
 
@@ -838,17 +838,17 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void Visit(OraMergeUpdateSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
+				owner.VisitMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
 			}
 
 			protected override void BeforeChildren(OraMergeUpdateSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
+				owner.BeforeChildrenMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
 			}
 
 			protected override void AfterChildren(OraMergeUpdateSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
+				owner.AfterChildrenMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
 			}
 
 			/// <summary>
@@ -857,12 +857,12 @@ namespace Miberia.Ora.Sql.Ast
 			/// </summary>
 			protected override void EnterNode(OraMergeUpdateSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
+				owner.EnterNodeMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
 			}
 
 			protected override void ExitNode(OraMergeUpdateSpecification node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
+				owner.ExitNodeMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx);
 			}
 		}
 

@@ -1,6 +1,6 @@
 #pragma warning disable CS8600,CS8602,CS8603
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
 
@@ -15,8 +15,7 @@ namespace Miberia.Ora.Sql.Ast
         /// on another node type, or tagging two methods of one type with the same phase, would pair
         /// the wrong handlers.
         /// </summary>
-        [DelegateRequest(Id=457,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(457, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNestedTableOfClause(OraNestedTableOfClause node, TContext ctx)
         {
             // With no Oracle-specific handling, the nested-table clause takes the generic compound
@@ -28,15 +27,13 @@ namespace Miberia.Ora.Sql.Ast
         /// Only AfterChildren, EnterNode and ExitNode are declared for Id 457, so this node gets no
         /// Visit or BeforeChildren handler of its own in this file.
         /// </summary>
-        [DelegateRequest(Id=457,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(457, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNestedTableOfClause(OraNestedTableOfClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=457,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(457, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNestedTableOfClause(OraNestedTableOfClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -50,8 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         /// picks the SqlTriggerEvent overload, so analyzers written against the ANSI trigger event
         /// also see this Oracle variant.
         /// </summary>
-        [DelegateRequest(Id=458,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(458, VisitorRequest.Visit)]
         protected virtual void VisitSetContainerTriggerEvent(OraSetContainerTriggerEvent node, TContext ctx)
         {
             // The cast selects the overload by static type. Without it, the call could bind to a
@@ -60,29 +56,25 @@ namespace Miberia.Ora.Sql.Ast
             VisitTriggerEvent((SqlTriggerEvent)node, ctx);
         }
 
-        [DelegateRequest(Id=458,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(458, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetContainerTriggerEvent(OraSetContainerTriggerEvent node, TContext ctx)
         {
             BeforeChildrenTriggerEvent((SqlTriggerEvent)node, ctx);
         }
 
-        [DelegateRequest(Id=458,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(458, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetContainerTriggerEvent(OraSetContainerTriggerEvent node, TContext ctx)
         {
             AfterChildrenTriggerEvent((SqlTriggerEvent)node, ctx);
         }
 
-        [DelegateRequest(Id=458,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(458, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetContainerTriggerEvent(OraSetContainerTriggerEvent node, TContext ctx)
         {
             EnterNodeTriggerEvent((SqlTriggerEvent)node, ctx);
         }
 
-        [DelegateRequest(Id=458,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(458, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetContainerTriggerEvent(OraSetContainerTriggerEvent node, TContext ctx)
         {
             ExitNodeTriggerEvent((SqlTriggerEvent)node, ctx);
@@ -95,36 +87,31 @@ namespace Miberia.Ora.Sql.Ast
         /// A statement timing option has no ANSI counterpart here, so all five phases fall back to
         /// the compound handlers.
         /// </summary>
-        [DelegateRequest(Id=459,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(459, VisitorRequest.Visit)]
         protected virtual void VisitStatementTimingOption(OraStatementTimingOption node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=459,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(459, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementTimingOption(OraStatementTimingOption node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=459,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(459, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementTimingOption(OraStatementTimingOption node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=459,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(459, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementTimingOption(OraStatementTimingOption node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=459,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(459, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementTimingOption(OraStatementTimingOption node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -138,36 +125,31 @@ namespace Miberia.Ora.Sql.Ast
         /// needs to tell timing points apart must override these methods rather than the compound
         /// ones.
         /// </summary>
-        [DelegateRequest(Id=460,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(460, VisitorRequest.Visit)]
         protected virtual void VisitTimingPoint(OraTimingPoint node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=460,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(460, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimingPoint(OraTimingPoint node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=460,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(460, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimingPoint(OraTimingPoint node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=460,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(460, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimingPoint(OraTimingPoint node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=460,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(460, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimingPoint(OraTimingPoint node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -176,36 +158,31 @@ namespace Miberia.Ora.Sql.Ast
 
 
 
-        [DelegateRequest(Id=461,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(461, VisitorRequest.Visit)]
         protected virtual void VisitTimingPointSection(OraTimingPointSection node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=461,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(461, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimingPointSection(OraTimingPointSection node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=461,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(461, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimingPointSection(OraTimingPointSection node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=461,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(461, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimingPointSection(OraTimingPointSection node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=461,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(461, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimingPointSection(OraTimingPointSection node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -219,40 +196,35 @@ namespace Miberia.Ora.Sql.Ast
         /// SqlTransitionTableOrVariable is what sends the call to the base overload; dropping it
         /// would make the method call itself and recurse until the stack overflows.
         /// </summary>
-        [DelegateRequest(Id=462,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(462, VisitorRequest.Visit)]
         protected virtual void VisitTransitionTableOrVariable(OraTransitionTableOrVariable node, TContext ctx)
         {
             // This cast has to stay, for the same-name reason given above.
             VisitTransitionTableOrVariable((SqlTransitionTableOrVariable)node, ctx);
         }
 
-        [DelegateRequest(Id=462,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(462, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransitionTableOrVariable(OraTransitionTableOrVariable node, TContext ctx)
         {
             // This cast also guards against self-recursion, since the overload names match.
             BeforeChildrenTransitionTableOrVariable((SqlTransitionTableOrVariable)node, ctx);
         }
 
-        [DelegateRequest(Id=462,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(462, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransitionTableOrVariable(OraTransitionTableOrVariable node, TContext ctx)
         {
             // This cast is required so the call does not bind back to this method.
             AfterChildrenTransitionTableOrVariable((SqlTransitionTableOrVariable)node, ctx);
         }
 
-        [DelegateRequest(Id=462,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(462, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransitionTableOrVariable(OraTransitionTableOrVariable node, TContext ctx)
         {
             // This cast is required so the call does not bind back to this method.
             EnterNodeTransitionTableOrVariable((SqlTransitionTableOrVariable)node, ctx);
         }
 
-        [DelegateRequest(Id=462,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(462, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransitionTableOrVariable(OraTransitionTableOrVariable node, TContext ctx)
         {
             // This cast is required so the call does not bind back to this method.
@@ -267,36 +239,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Trigger versus Triggered, so the cast here only selects the overload and does not
         /// prevent recursion.
         /// </summary>
-        [DelegateRequest(Id=463,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(463, VisitorRequest.Visit)]
         protected virtual void VisitTriggerAction(OraTriggerAction node, TContext ctx)
         {
             VisitTriggeredAction((SqlTriggeredAction)node, ctx);
         }
 
-        [DelegateRequest(Id=463,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(463, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerAction(OraTriggerAction node, TContext ctx)
         {
             BeforeChildrenTriggeredAction((SqlTriggeredAction)node, ctx);
         }
 
-        [DelegateRequest(Id=463,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(463, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerAction(OraTriggerAction node, TContext ctx)
         {
             AfterChildrenTriggeredAction((SqlTriggeredAction)node, ctx);
         }
 
-        [DelegateRequest(Id=463,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(463, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerAction(OraTriggerAction node, TContext ctx)
         {
             EnterNodeTriggeredAction((SqlTriggeredAction)node, ctx);
         }
 
-        [DelegateRequest(Id=463,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(463, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerAction(OraTriggerAction node, TContext ctx)
         {
             ExitNodeTriggeredAction((SqlTriggeredAction)node, ctx);
@@ -309,36 +276,31 @@ namespace Miberia.Ora.Sql.Ast
         /// A PL/SQL block used as a trigger body is treated as a generic triggered statement, so
         /// statement-level analyzers cover it without Oracle-specific code.
         /// </summary>
-        [DelegateRequest(Id=464,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(464, VisitorRequest.Visit)]
         protected virtual void VisitTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
             VisitTriggeredStatement((SqlTriggeredStatement)node, ctx);
         }
 
-        [DelegateRequest(Id=464,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(464, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
             BeforeChildrenTriggeredStatement((SqlTriggeredStatement)node, ctx);
         }
 
-        [DelegateRequest(Id=464,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(464, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
             AfterChildrenTriggeredStatement((SqlTriggeredStatement)node, ctx);
         }
 
-        [DelegateRequest(Id=464,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(464, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
             EnterNodeTriggeredStatement((SqlTriggeredStatement)node, ctx);
         }
 
-        [DelegateRequest(Id=464,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(464, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggeredBlockStatement(OraTriggeredBlockStatement node, TContext ctx)
         {
             ExitNodeTriggeredStatement((SqlTriggeredStatement)node, ctx);
@@ -351,36 +313,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Edition clauses go through the compound path, which means dialects without editions will
         /// see only the generic node handling.
         /// </summary>
-        [DelegateRequest(Id=465,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(465, VisitorRequest.Visit)]
         protected virtual void VisitTriggerEditionClause(OraTriggerEditionClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=465,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(465, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerEditionClause(OraTriggerEditionClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=465,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(465, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerEditionClause(OraTriggerEditionClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=465,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(465, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerEditionClause(OraTriggerEditionClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=465,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(465, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerEditionClause(OraTriggerEditionClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -394,36 +351,31 @@ namespace Miberia.Ora.Sql.Ast
         /// nested-table detail is not passed on to the ANSI handler beyond the node instance
         /// itself.
         /// </summary>
-        [DelegateRequest(Id=466,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(466, VisitorRequest.Visit)]
         protected virtual void VisitTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
             VisitTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
         }
 
-        [DelegateRequest(Id=466,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(466, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
             BeforeChildrenTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
         }
 
-        [DelegateRequest(Id=466,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(466, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
             AfterChildrenTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
         }
 
-        [DelegateRequest(Id=466,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(466, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
             EnterNodeTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
         }
 
-        [DelegateRequest(Id=466,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(466, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOnNestedTable(OraTriggerOnNestedTable node, TContext ctx)
         {
             ExitNodeTriggerOnNameClause((SqlTriggerOnNameClause)node, ctx);
@@ -436,36 +388,31 @@ namespace Miberia.Ora.Sql.Ast
         /// A pluggable-database trigger target is routed to the base ON clause, not the named one,
         /// because it names no table or view.
         /// </summary>
-        [DelegateRequest(Id=467,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(467, VisitorRequest.Visit)]
         protected virtual void VisitTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
             VisitBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
         }
 
-        [DelegateRequest(Id=467,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(467, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
             BeforeChildrenBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
         }
 
-        [DelegateRequest(Id=467,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(467, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
             AfterChildrenBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
         }
 
-        [DelegateRequest(Id=467,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(467, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
             EnterNodeBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
         }
 
-        [DelegateRequest(Id=467,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(467, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOnPluggableDatabase(OraTriggerOnPluggableDatabase node, TContext ctx)
         {
             ExitNodeBaseTriggerOnClause((SqlBaseTriggerOnClause)node, ctx);
@@ -478,36 +425,31 @@ namespace Miberia.Ora.Sql.Ast
         /// Trigger ordering clauses go to the compound handlers, so derived analyzers see them only
         /// if they override these methods or the compound ones.
         /// </summary>
-        [DelegateRequest(Id=468,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(468, VisitorRequest.Visit)]
         protected virtual void VisitTriggerOrderingClause(OraTriggerOrderingClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=468,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(468, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTriggerOrderingClause(OraTriggerOrderingClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=468,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(468, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOrderingClause(OraTriggerOrderingClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=468,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(468, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOrderingClause(OraTriggerOrderingClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=468,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(468, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOrderingClause(OraTriggerOrderingClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -521,36 +463,31 @@ namespace Miberia.Ora.Sql.Ast
         /// the CreateTypeElementSpecItem overload, so the node must keep deriving from that item
         /// type.
         /// </summary>
-        [DelegateRequest(Id=469,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(469, VisitorRequest.Visit)]
         protected virtual void VisitConstructorSpec(OraConstructorSpec node, TContext ctx)
         {
             VisitCreateTypeElementSpecItem(node, ctx);
         }
 
-        [DelegateRequest(Id=469,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(469, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConstructorSpec(OraConstructorSpec node, TContext ctx)
         {
             BeforeChildrenCreateTypeElementSpecItem(node, ctx);
         }
 
-        [DelegateRequest(Id=469,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(469, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConstructorSpec(OraConstructorSpec node, TContext ctx)
         {
             AfterChildrenCreateTypeElementSpecItem(node, ctx);
         }
 
-        [DelegateRequest(Id=469,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(469, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConstructorSpec(OraConstructorSpec node, TContext ctx)
         {
             EnterNodeCreateTypeElementSpecItem(node, ctx);
         }
 
-        [DelegateRequest(Id=469,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(469, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConstructorSpec(OraConstructorSpec node, TContext ctx)
         {
             ExitNodeCreateTypeElementSpecItem(node, ctx);
@@ -559,36 +496,31 @@ namespace Miberia.Ora.Sql.Ast
 
 
 
-        [DelegateRequest(Id=470,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(470, VisitorRequest.Visit)]
         protected virtual void VisitConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(Id=470,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(470, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(Id=470,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(470, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(Id=470,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(470, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(Id=470,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(470, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConstructorSpecOutDefinition(OraConstructorSpecOutDefinition node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -601,36 +533,31 @@ namespace Miberia.Ora.Sql.Ast
         /// An element spec of an object type is forwarded as a custom CREATE TYPE element. The ANSI
         /// handler therefore receives Oracle type members through the custom-element hook.
         /// </summary>
-        [DelegateRequest(Id=471,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(471, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
             VisitCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
         }
 
-        [DelegateRequest(Id=471,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(471, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
             BeforeChildrenCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
         }
 
-        [DelegateRequest(Id=471,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(471, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
             AfterChildrenCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
         }
 
-        [DelegateRequest(Id=471,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(471, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
             EnterNodeCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
         }
 
-        [DelegateRequest(Id=471,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(471, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeElementSpec(OraCreateTypeElementSpec node, TContext ctx)
         {
             ExitNodeCreateTypeCustomElement((SqlCreateTypeCustomElement)node, ctx);
@@ -642,36 +569,31 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Inheritance clauses such as UNDER or FINAL go through the compound handlers.
         /// </summary>
-        [DelegateRequest(Id=472,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(472, VisitorRequest.Visit)]
         protected virtual void VisitCreateTypeInheritanceClause(OraCreateTypeInheritanceClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=472,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(472, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTypeInheritanceClause(OraCreateTypeInheritanceClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=472,
-            Requests = VisitorRequest.AfterChildren)]
+        [DelegateRequest(472, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTypeInheritanceClause(OraCreateTypeInheritanceClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=472,
-            Requests = VisitorRequest.EnterNode)]
+        [DelegateRequest(472, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTypeInheritanceClause(OraCreateTypeInheritanceClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(Id=472,
-            Requests = VisitorRequest.ExitNode)]
+        [DelegateRequest(472, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTypeInheritanceClause(OraCreateTypeInheritanceClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -685,15 +607,13 @@ namespace Miberia.Ora.Sql.Ast
         /// binds without a cast. Only Visit and BeforeChildren are declared for Id 473, so the
         /// other phases for this node get no handler in this file.
         /// </summary>
-        [DelegateRequest(Id=473,
-            Requests = VisitorRequest.Visit)]
+        [DelegateRequest(473, VisitorRequest.Visit)]
         protected virtual void VisitMapOrderFunctionSpec(OraMapOrderFunctionSpec node, TContext ctx)
         {
             VisitSubProgramSpec(node, ctx);
         }
 
-        [DelegateRequest(Id=473,
-            Requests = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(473, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMapOrderFunctionSpec(OraMapOrderFunctionSpec node, TContext ctx)
         {
             BeforeChildrenSubProgramSpec(node, ctx);

@@ -1,11 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.PartialMethodProvider;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
-using IPartialMethodProvider = Zenletia.Common.Tools.PartialMethodProvider.IPartialMethodProvider;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -14,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraSetContainerGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 666, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 666, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetContainerGrant(OraSetContainerGrant node, TContext ctx)
         {
             // Only the ExitNode step of OraSetContainerGrant is declared here, under number 666.
@@ -25,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraTranslateSqlGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 667, VisitorRequest.Visit)]
+        [DelegateRequest(1, 667, VisitorRequest.Visit)]
         protected virtual void VisitTranslateSqlGrant(OraTranslateSqlGrant node, TContext ctx)
         {
             // Each hook is virtual and holds only this one forwarding call. A derived translator
@@ -39,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         /// VisitorRequest value. Reusing another type's number in a new hook would group it with
         /// the wrong node type.
         /// </summary>
-        [DelegateRequest(MethodPriority.Level1, 667, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 667, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTranslateSqlGrant(OraTranslateSqlGrant node, TContext ctx)
         {
             // BeforeChildren runs for this node before its children are walked. Overriding it
@@ -48,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 667, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 667, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTranslateSqlGrant(OraTranslateSqlGrant node, TContext ctx)
         {
             // AfterChildren is the counterpart of BeforeChildren. When work is started in one, it
@@ -56,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 667, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 667, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTranslateSqlGrant(OraTranslateSqlGrant node, TContext ctx)
         {
             // EnterNode and ExitNode wrap the node as a whole. An override that pushes state into
@@ -64,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 667, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 667, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTranslateSqlGrant(OraTranslateSqlGrant node, TContext ctx)
         {
             // The compound handler receives the node as its compound base type. Any behaviour
@@ -75,7 +73,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUnderAnyTypeGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 668, VisitorRequest.Visit)]
+        [DelegateRequest(1, 668, VisitorRequest.Visit)]
         protected virtual void VisitUnderAnyTypeGrant(OraUnderAnyTypeGrant node, TContext ctx)
         {
             // OraUnderAnyTypeGrant uses number 668 for all its hooks and defaults to compound
@@ -83,25 +81,25 @@ namespace Miberia.Ora.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 668, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 668, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnderAnyTypeGrant(OraUnderAnyTypeGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 668, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 668, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnderAnyTypeGrant(OraUnderAnyTypeGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 668, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 668, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnderAnyTypeGrant(OraUnderAnyTypeGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 668, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 668, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnderAnyTypeGrant(OraUnderAnyTypeGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -109,32 +107,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUnderAnyViewGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 669, VisitorRequest.Visit)]
+        [DelegateRequest(1, 669, VisitorRequest.Visit)]
         protected virtual void VisitUnderAnyViewGrant(OraUnderAnyViewGrant node, TContext ctx)
         {
             // OraUnderAnyViewGrant uses number 669 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 669, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 669, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnderAnyViewGrant(OraUnderAnyViewGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 669, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 669, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnderAnyViewGrant(OraUnderAnyViewGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 669, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 669, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnderAnyViewGrant(OraUnderAnyViewGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 669, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 669, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnderAnyViewGrant(OraUnderAnyViewGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -142,32 +140,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUnlimitedTablespaceGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 670, VisitorRequest.Visit)]
+        [DelegateRequest(1, 670, VisitorRequest.Visit)]
         protected virtual void VisitUnlimitedTablespaceGrant(OraUnlimitedTablespaceGrant node, TContext ctx)
         {
             // OraUnlimitedTablespaceGrant uses number 670 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 670, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 670, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnlimitedTablespaceGrant(OraUnlimitedTablespaceGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 670, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 670, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnlimitedTablespaceGrant(OraUnlimitedTablespaceGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 670, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 670, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnlimitedTablespaceGrant(OraUnlimitedTablespaceGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 670, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 670, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnlimitedTablespaceGrant(OraUnlimitedTablespaceGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -175,32 +173,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUpdateAnyTableGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 671, VisitorRequest.Visit)]
+        [DelegateRequest(1, 671, VisitorRequest.Visit)]
         protected virtual void VisitUpdateAnyTableGrant(OraUpdateAnyTableGrant node, TContext ctx)
         {
             // OraUpdateAnyTableGrant uses number 671 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 671, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 671, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateAnyTableGrant(OraUpdateAnyTableGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 671, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 671, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateAnyTableGrant(OraUpdateAnyTableGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 671, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 671, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateAnyTableGrant(OraUpdateAnyTableGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 671, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 671, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateAnyTableGrant(OraUpdateAnyTableGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -208,32 +206,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUpdateCubeBuildProcessGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 672, VisitorRequest.Visit)]
+        [DelegateRequest(1, 672, VisitorRequest.Visit)]
         protected virtual void VisitUpdateCubeBuildProcessGrant(OraUpdateCubeBuildProcessGrant node, TContext ctx)
         {
             // OraUpdateCubeBuildProcessGrant uses number 672 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 672, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 672, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateCubeBuildProcessGrant(OraUpdateCubeBuildProcessGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 672, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 672, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateCubeBuildProcessGrant(OraUpdateCubeBuildProcessGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 672, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 672, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateCubeBuildProcessGrant(OraUpdateCubeBuildProcessGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 672, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 672, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateCubeBuildProcessGrant(OraUpdateCubeBuildProcessGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -241,32 +239,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUpdateCubeGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 673, VisitorRequest.Visit)]
+        [DelegateRequest(1, 673, VisitorRequest.Visit)]
         protected virtual void VisitUpdateCubeGrant(OraUpdateCubeGrant node, TContext ctx)
         {
             // OraUpdateCubeGrant uses number 673 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 673, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 673, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateCubeGrant(OraUpdateCubeGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 673, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 673, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateCubeGrant(OraUpdateCubeGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 673, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 673, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateCubeGrant(OraUpdateCubeGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 673, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 673, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateCubeGrant(OraUpdateCubeGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -274,32 +272,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUseAnyJobResourceGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 674, VisitorRequest.Visit)]
+        [DelegateRequest(1, 674, VisitorRequest.Visit)]
         protected virtual void VisitUseAnyJobResourceGrant(OraUseAnyJobResourceGrant node, TContext ctx)
         {
             // OraUseAnyJobResourceGrant uses number 674 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 674, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 674, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUseAnyJobResourceGrant(OraUseAnyJobResourceGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 674, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 674, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUseAnyJobResourceGrant(OraUseAnyJobResourceGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 674, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 674, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUseAnyJobResourceGrant(OraUseAnyJobResourceGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 674, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 674, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUseAnyJobResourceGrant(OraUseAnyJobResourceGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -307,7 +305,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraUseSqlTranslationProfileGrant   */
 
-        [DelegateRequest(MethodPriority.Level1, 675, VisitorRequest.Visit)]
+        [DelegateRequest(1, 675, VisitorRequest.Visit)]
         protected virtual void VisitUseSqlTranslationProfileGrant(OraUseSqlTranslationProfileGrant node, TContext ctx)
         {
             // OraUseSqlTranslationProfileGrant uses number 675. It is the last grant node type in
@@ -315,25 +313,25 @@ namespace Miberia.Ora.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 675, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 675, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUseSqlTranslationProfileGrant(OraUseSqlTranslationProfileGrant node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 675, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 675, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUseSqlTranslationProfileGrant(OraUseSqlTranslationProfileGrant node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 675, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 675, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUseSqlTranslationProfileGrant(OraUseSqlTranslationProfileGrant node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 675, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 675, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUseSqlTranslationProfileGrant(OraUseSqlTranslationProfileGrant node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -341,7 +339,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraCascadeConstraintsOption   */
 
-        [DelegateRequest(MethodPriority.Level1, 676, VisitorRequest.Visit)]
+        [DelegateRequest(1, 676, VisitorRequest.Visit)]
         protected virtual void VisitCascadeConstraintsOption(OraCascadeConstraintsOption node, TContext ctx)
         {
             // OraCascadeConstraintsOption uses number 676 and is still visited as a compound node.
@@ -349,25 +347,25 @@ namespace Miberia.Ora.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 676, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 676, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCascadeConstraintsOption(OraCascadeConstraintsOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 676, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 676, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCascadeConstraintsOption(OraCascadeConstraintsOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 676, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 676, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCascadeConstraintsOption(OraCascadeConstraintsOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 676, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 676, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCascadeConstraintsOption(OraCascadeConstraintsOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -375,32 +373,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraContainerOption   */
 
-        [DelegateRequest(MethodPriority.Level1, 677, VisitorRequest.Visit)]
+        [DelegateRequest(1, 677, VisitorRequest.Visit)]
         protected virtual void VisitContainerOption(OraContainerOption node, TContext ctx)
         {
             // OraContainerOption uses number 677 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 677, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 677, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainerOption(OraContainerOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 677, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 677, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContainerOption(OraContainerOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 677, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 677, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContainerOption(OraContainerOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 677, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 677, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContainerOption(OraContainerOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -408,32 +406,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraForceOption   */
 
-        [DelegateRequest(MethodPriority.Level1, 678, VisitorRequest.Visit)]
+        [DelegateRequest(1, 678, VisitorRequest.Visit)]
         protected virtual void VisitForceOption(OraForceOption node, TContext ctx)
         {
             // OraForceOption uses number 678 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 678, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 678, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForceOption(OraForceOption node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 678, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 678, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForceOption(OraForceOption node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 678, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 678, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForceOption(OraForceOption node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 678, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 678, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForceOption(OraForceOption node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -441,32 +439,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraJavaResourceObject   */
 
-        [DelegateRequest(MethodPriority.Level1, 679, VisitorRequest.Visit)]
+        [DelegateRequest(1, 679, VisitorRequest.Visit)]
         protected virtual void VisitJavaResourceObject(OraJavaResourceObject node, TContext ctx)
         {
             // OraJavaResourceObject uses number 679 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 679, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 679, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenJavaResourceObject(OraJavaResourceObject node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 679, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 679, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenJavaResourceObject(OraJavaResourceObject node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 679, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 679, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeJavaResourceObject(OraJavaResourceObject node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 679, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 679, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeJavaResourceObject(OraJavaResourceObject node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -474,32 +472,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraJavaSourceObject   */
 
-        [DelegateRequest(MethodPriority.Level1, 680, VisitorRequest.Visit)]
+        [DelegateRequest(1, 680, VisitorRequest.Visit)]
         protected virtual void VisitJavaSourceObject(OraJavaSourceObject node, TContext ctx)
         {
             // OraJavaSourceObject uses number 680 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 680, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 680, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenJavaSourceObject(OraJavaSourceObject node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 680, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 680, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenJavaSourceObject(OraJavaSourceObject node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 680, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 680, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeJavaSourceObject(OraJavaSourceObject node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 680, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 680, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeJavaSourceObject(OraJavaSourceObject node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -507,7 +505,7 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraObjectName   */
 
-        [DelegateRequest(MethodPriority.Level1, 681, VisitorRequest.Visit)]
+        [DelegateRequest(1, 681, VisitorRequest.Visit)]
         protected virtual void VisitObjectName(OraObjectName node, TContext ctx)
         {
             // OraObjectName uses number 681. Object names appear inside many statements, so an
@@ -515,25 +513,25 @@ namespace Miberia.Ora.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 681, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 681, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectName(OraObjectName node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 681, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 681, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenObjectName(OraObjectName node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 681, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 681, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectName(OraObjectName node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 681, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 681, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectName(OraObjectName node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -541,32 +539,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraObjectPrivilege   */
 
-        [DelegateRequest(MethodPriority.Level1, 682, VisitorRequest.Visit)]
+        [DelegateRequest(1, 682, VisitorRequest.Visit)]
         protected virtual void VisitObjectPrivilege(OraObjectPrivilege node, TContext ctx)
         {
             // OraObjectPrivilege uses number 682 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 682, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 682, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectPrivilege(OraObjectPrivilege node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 682, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 682, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenObjectPrivilege(OraObjectPrivilege node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 682, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 682, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectPrivilege(OraObjectPrivilege node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 682, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 682, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectPrivilege(OraObjectPrivilege node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -574,32 +572,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraOnMiningClause   */
 
-        [DelegateRequest(MethodPriority.Level1, 683, VisitorRequest.Visit)]
+        [DelegateRequest(1, 683, VisitorRequest.Visit)]
         protected virtual void VisitOnMiningClause(OraOnMiningClause node, TContext ctx)
         {
             // OraOnMiningClause uses number 683 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 683, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 683, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOnMiningClause(OraOnMiningClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 683, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 683, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOnMiningClause(OraOnMiningClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 683, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 683, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOnMiningClause(OraOnMiningClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 683, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 683, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOnMiningClause(OraOnMiningClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -607,32 +605,32 @@ namespace Miberia.Ora.Sql.Ast
 
         /*   OraSqlTranslationProfileObject   */
 
-        [DelegateRequest(MethodPriority.Level1, 684, VisitorRequest.Visit)]
+        [DelegateRequest(1, 684, VisitorRequest.Visit)]
         protected virtual void VisitSqlTranslationProfileObject(OraSqlTranslationProfileObject node, TContext ctx)
         {
             // OraSqlTranslationProfileObject uses number 684 and defaults to compound visiting.
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 684, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 684, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSqlTranslationProfileObject(OraSqlTranslationProfileObject node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 684, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 684, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSqlTranslationProfileObject(OraSqlTranslationProfileObject node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 684, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 684, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSqlTranslationProfileObject(OraSqlTranslationProfileObject node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(MethodPriority.Level1, 684, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 684, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSqlTranslationProfileObject(OraSqlTranslationProfileObject node, TContext ctx)
         {
             // The generic ExitNode step ends the walk of this node. It completes the pattern
@@ -644,7 +642,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The request number 685 follows on from 684 for the translation profile object. Each node
         /// type in this file takes the next number, and all hooks for one node type share it.
         /// </summary>
-        [DelegateRequest(MethodPriority.Level1, 685, VisitorRequest.Visit)]
+        [DelegateRequest(1, 685, VisitorRequest.Visit)]
         protected virtual void VisitDropBehavior(OraDropBehavior node, TContext ctx)
         {
             // Unlike every other hook in this file, drop behaviour does not go to the generic

@@ -1,12 +1,11 @@
 namespace Miberia.Ora.Sql.Ast
 {
-	using Zenletia.Common.Tools.DelegateProviderBase;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Zenletia.Common.Visitor;
 	using Miberia.AnsiSql.AST;
 	using System.Diagnostics.CodeAnalysis;
 
 	[DelegateProviderRoot(1, 1328)]
-	[ExcludeFromCodeCoverage]
 	public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		/// <summary>

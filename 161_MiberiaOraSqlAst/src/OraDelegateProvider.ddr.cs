@@ -1,10 +1,7 @@
 namespace Miberia.Ora.Sql.Ast
 {
-    using Miberia.AnsiSql.AST.Cas;
-    using Miberia.AnsiSql.AST.Ddl;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Dml;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using System.Diagnostics.CodeAnalysis;
 
         public abstract partial class OraDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>

@@ -1,8 +1,7 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;

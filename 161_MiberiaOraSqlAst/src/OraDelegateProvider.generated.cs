@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -14,7 +14,7 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// ExitNodeConstraintStateEnableDisable delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateEnableDisable to process</param>
-    [DelegateRequest(1, 83, VisitorRequest.Exit)]
+    [DelegateRequest(1, 83, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintStateEnableDisable(OraConstraintStateEnableDisable node, TContext ctx) { ExitNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
@@ -42,14 +42,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeConstraintStateExceptionClause delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateExceptionClause to process</param>
-    [DelegateRequest(1, 84, VisitorRequest.Enter)]
+    [DelegateRequest(1, 84, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintStateExceptionClause(OraConstraintStateExceptionClause node, TContext ctx) { EnterNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeConstraintStateExceptionClause delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateExceptionClause to process</param>
-    [DelegateRequest(1, 84, VisitorRequest.Exit)]
+    [DelegateRequest(1, 84, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintStateExceptionClause(OraConstraintStateExceptionClause node, TContext ctx) { ExitNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
@@ -77,14 +77,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeConstraintStateRelyNoRely delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateRelyNoRely to process</param>
-    [DelegateRequest(1, 85, VisitorRequest.Enter)]
+    [DelegateRequest(1, 85, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintStateRelyNoRely(OraConstraintStateRelyNoRely node, TContext ctx) { EnterNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeConstraintStateRelyNoRely delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateRelyNoRely to process</param>
-    [DelegateRequest(1, 85, VisitorRequest.Exit)]
+    [DelegateRequest(1, 85, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintStateRelyNoRely(OraConstraintStateRelyNoRely node, TContext ctx) { ExitNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
@@ -112,14 +112,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeConstraintStateUsingIndex delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateUsingIndex to process</param>
-    [DelegateRequest(1, 86, VisitorRequest.Enter)]
+    [DelegateRequest(1, 86, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintStateUsingIndex(OraConstraintStateUsingIndex node, TContext ctx) { EnterNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeConstraintStateUsingIndex delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateUsingIndex to process</param>
-    [DelegateRequest(1, 86, VisitorRequest.Exit)]
+    [DelegateRequest(1, 86, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintStateUsingIndex(OraConstraintStateUsingIndex node, TContext ctx) { ExitNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
@@ -147,14 +147,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeConstraintStateValidateNoValidate delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateValidateNoValidate to process</param>
-    [DelegateRequest(1, 87, VisitorRequest.Enter)]
+    [DelegateRequest(1, 87, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConstraintStateValidateNoValidate(OraConstraintStateValidateNoValidate node, TContext ctx) { EnterNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeConstraintStateValidateNoValidate delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraConstraintStateValidateNoValidate to process</param>
-    [DelegateRequest(1, 87, VisitorRequest.Exit)]
+    [DelegateRequest(1, 87, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConstraintStateValidateNoValidate(OraConstraintStateValidateNoValidate node, TContext ctx) { ExitNodeConstraintStateItem(node, ctx); }
 
     /// <summary>
@@ -182,14 +182,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexAttibuteOnline delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexAttibuteOnline to process</param>
-    [DelegateRequest(1, 88, VisitorRequest.Enter)]
+    [DelegateRequest(1, 88, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexAttibuteOnline(OraIndexAttibuteOnline node, TContext ctx) { EnterNodeIndexAttribute(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexAttibuteOnline delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexAttibuteOnline to process</param>
-    [DelegateRequest(1, 88, VisitorRequest.Exit)]
+    [DelegateRequest(1, 88, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexAttibuteOnline(OraIndexAttibuteOnline node, TContext ctx) { ExitNodeIndexAttribute(node, ctx); }
 
     /// <summary>
@@ -217,14 +217,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexAttributeReverse delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeReverse to process</param>
-    [DelegateRequest(1, 89, VisitorRequest.Enter)]
+    [DelegateRequest(1, 89, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexAttributeReverse(OraIndexAttributeReverse node, TContext ctx) { EnterNodeIndexAttribute(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexAttributeReverse delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeReverse to process</param>
-    [DelegateRequest(1, 89, VisitorRequest.Exit)]
+    [DelegateRequest(1, 89, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexAttributeReverse(OraIndexAttributeReverse node, TContext ctx) { ExitNodeIndexAttribute(node, ctx); }
 
     /// <summary>
@@ -252,14 +252,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexAttributeSortNoSort delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeSortNoSort to process</param>
-    [DelegateRequest(1, 90, VisitorRequest.Enter)]
+    [DelegateRequest(1, 90, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexAttributeSortNoSort(OraIndexAttributeSortNoSort node, TContext ctx) { EnterNodeIndexAttribute(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexAttributeSortNoSort delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeSortNoSort to process</param>
-    [DelegateRequest(1, 90, VisitorRequest.Exit)]
+    [DelegateRequest(1, 90, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexAttributeSortNoSort(OraIndexAttributeSortNoSort node, TContext ctx) { ExitNodeIndexAttribute(node, ctx); }
 
     /// <summary>
@@ -287,14 +287,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexAttributeTablespace delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeTablespace to process</param>
-    [DelegateRequest(1, 91, VisitorRequest.Enter)]
+    [DelegateRequest(1, 91, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexAttributeTablespace(OraIndexAttributeTablespace node, TContext ctx) { EnterNodeIndexAttribute(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexAttributeTablespace delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeTablespace to process</param>
-    [DelegateRequest(1, 91, VisitorRequest.Exit)]
+    [DelegateRequest(1, 91, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexAttributeTablespace(OraIndexAttributeTablespace node, TContext ctx) { ExitNodeIndexAttribute(node, ctx); }
 
     /// <summary>
@@ -322,14 +322,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexAttributeVisibleInvisible delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeVisibleInvisible to process</param>
-    [DelegateRequest(1, 92, VisitorRequest.Enter)]
+    [DelegateRequest(1, 92, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexAttributeVisibleInvisible(OraIndexAttributeVisibleInvisible node, TContext ctx) { EnterNodeIndexAttribute(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexAttributeVisibleInvisible delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexAttributeVisibleInvisible to process</param>
-    [DelegateRequest(1, 92, VisitorRequest.Exit)]
+    [DelegateRequest(1, 92, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexAttributeVisibleInvisible(OraIndexAttributeVisibleInvisible node, TContext ctx) { ExitNodeIndexAttribute(node, ctx); }
 
     /// <summary>
@@ -357,14 +357,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexPropertySequence delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexPropertySequence to process</param>
-    [DelegateRequest(1, 93, VisitorRequest.Enter)]
+    [DelegateRequest(1, 93, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexPropertySequence(OraIndexPropertySequence node, TContext ctx) { EnterNodeIndexProperties(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexPropertySequence delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexPropertySequence to process</param>
-    [DelegateRequest(1, 93, VisitorRequest.Exit)]
+    [DelegateRequest(1, 93, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexPropertySequence(OraIndexPropertySequence node, TContext ctx) { ExitNodeIndexProperties(node, ctx); }
 
     /// <summary>
@@ -392,14 +392,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeIndexType delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraIndexType to process</param>
-    [DelegateRequest(1, 94, VisitorRequest.Enter)]
+    [DelegateRequest(1, 94, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndexType(OraIndexType node, TContext ctx) { EnterNodeIndexProperties(node, ctx); }
 
     /// <summary>
     /// ExitNodeIndexType delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraIndexType to process</param>
-    [DelegateRequest(1, 94, VisitorRequest.Exit)]
+    [DelegateRequest(1, 94, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndexType(OraIndexType node, TContext ctx) { ExitNodeIndexProperties(node, ctx); }
 
     /// <summary>
@@ -427,14 +427,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeCacheNoCacheClause delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraCacheNoCacheClause to process</param>
-    [DelegateRequest(1, 95, VisitorRequest.Enter)]
+    [DelegateRequest(1, 95, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCacheNoCacheClause(OraCacheNoCacheClause node, TContext ctx) { EnterNodeClause(node, ctx); }
 
     /// <summary>
     /// ExitNodeCacheNoCacheClause delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraCacheNoCacheClause to process</param>
-    [DelegateRequest(1, 95, VisitorRequest.Exit)]
+    [DelegateRequest(1, 95, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCacheNoCacheClause(OraCacheNoCacheClause node, TContext ctx) { ExitNodeClause(node, ctx); }
 
     /// <summary>
@@ -462,14 +462,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeComputeStatistics delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraComputeStatistics to process</param>
-    [DelegateRequest(1, 96, VisitorRequest.Enter)]
+    [DelegateRequest(1, 96, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeComputeStatistics(OraComputeStatistics node, TContext ctx) { EnterNodePhysicalAttributesItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeComputeStatistics delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraComputeStatistics to process</param>
-    [DelegateRequest(1, 96, VisitorRequest.Exit)]
+    [DelegateRequest(1, 96, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeComputeStatistics(OraComputeStatistics node, TContext ctx) { ExitNodePhysicalAttributesItem(node, ctx); }
 
     /// <summary>
@@ -497,14 +497,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeCreateIndexWithParenthesis delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraCreateIndexWithParenthesis to process</param>
-    [DelegateRequest(1, 97, VisitorRequest.Enter)]
+    [DelegateRequest(1, 97, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateIndexWithParenthesis(OraCreateIndexWithParenthesis node, TContext ctx) { EnterNodeUsingIndexElement(node, ctx); }
 
     /// <summary>
     /// ExitNodeCreateIndexWithParenthesis delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraCreateIndexWithParenthesis to process</param>
-    [DelegateRequest(1, 97, VisitorRequest.Exit)]
+    [DelegateRequest(1, 97, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateIndexWithParenthesis(OraCreateIndexWithParenthesis node, TContext ctx) { ExitNodeUsingIndexElement(node, ctx); }
 
     /// <summary>
@@ -532,14 +532,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeDeferredSegmentCreation delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraDeferredSegmentCreation to process</param>
-    [DelegateRequest(1, 98, VisitorRequest.Enter)]
+    [DelegateRequest(1, 98, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDeferredSegmentCreation(OraDeferredSegmentCreation node, TContext ctx) { EnterNodeClause(node, ctx); }
 
     /// <summary>
     /// ExitNodeDeferredSegmentCreation delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraDeferredSegmentCreation to process</param>
-    [DelegateRequest(1, 98, VisitorRequest.Exit)]
+    [DelegateRequest(1, 98, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDeferredSegmentCreation(OraDeferredSegmentCreation node, TContext ctx) { ExitNodeClause(node, ctx); }
 
     /// <summary>
@@ -567,14 +567,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeExceptionsClause delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraExceptionsClause to process</param>
-    [DelegateRequest(1, 99, VisitorRequest.Enter)]
+    [DelegateRequest(1, 99, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExceptionsClause(OraExceptionsClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
 
     /// <summary>
     /// ExitNodeExceptionsClause delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraExceptionsClause to process</param>
-    [DelegateRequest(1, 99, VisitorRequest.Exit)]
+    [DelegateRequest(1, 99, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExceptionsClause(OraExceptionsClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
 
     /// <summary>
@@ -602,14 +602,14 @@ public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvide
     /// EnterNodeLoggingClause delegate - Enter.
     /// </summary>
     /// <param name="node">Node type OraLoggingClause to process</param>
-    [DelegateRequest(1, 100, VisitorRequest.Enter)]
+    [DelegateRequest(1, 100, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLoggingClause(OraLoggingClause node, TContext ctx) { EnterNodeSegmentAttributeItem(node, ctx); }
 
     /// <summary>
     /// ExitNodeLoggingClause delegate - Exit.
     /// </summary>
     /// <param name="node">Node type OraLoggingClause to process</param>
-    [DelegateRequest(1, 100, VisitorRequest.Exit)]
+    [DelegateRequest(1, 100, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLoggingClause(OraLoggingClause node, TContext ctx) { ExitNodeSegmentAttributeItem(node, ctx); }
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec element item node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 507, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXMLSchemaSpecElementItem(
             OraXMLSchemaSpecElementItem node,
             TContext ctx)
@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec element item node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 507, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXMLSchemaSpecElementItem(
             OraXMLSchemaSpecElementItem node,
             TContext ctx)
@@ -39,7 +39,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec element item node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 507, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXMLSchemaSpecElementItem(
             OraXMLSchemaSpecElementItem node,
             TContext ctx)
@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec element item node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 507, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXMLSchemaSpecElementItem(
             OraXMLSchemaSpecElementItem node,
             TContext ctx)
@@ -61,7 +61,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec Id node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 508, VisitorRequest.Visit)]
         protected virtual void VisitXMLSchemaSpecId(
             OraXMLSchemaSpecId node,
             TContext ctx)
@@ -72,7 +72,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec Id node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 508, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXMLSchemaSpecId(
             OraXMLSchemaSpecId node,
             TContext ctx)
@@ -83,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec Id node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 508, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXMLSchemaSpecId(
             OraXMLSchemaSpecId node,
             TContext ctx)
@@ -94,7 +94,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec Id node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 508, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXMLSchemaSpecId(
             OraXMLSchemaSpecId node,
             TContext ctx)
@@ -105,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec Id node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 508, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXMLSchemaSpecId(
             OraXMLSchemaSpecId node,
             TContext ctx)
@@ -116,7 +116,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 509, VisitorRequest.Visit)]
         protected virtual void VisitXmlSchemaURLNumeralElement(
             OraXmlSchemaURLNumeralElement node,
             TContext ctx)
@@ -127,7 +127,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 509, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlSchemaURLNumeralElement(
             OraXmlSchemaURLNumeralElement node,
             TContext ctx)
@@ -138,7 +138,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 509, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlSchemaURLNumeralElement(
             OraXmlSchemaURLNumeralElement node,
             TContext ctx)
@@ -149,7 +149,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 509, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlSchemaURLNumeralElement(
             OraXmlSchemaURLNumeralElement node,
             TContext ctx)
@@ -160,7 +160,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">xml schema spec URL Numeral Element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 509, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlSchemaURLNumeralElement(
             OraXmlSchemaURLNumeralElement node,
             TContext ctx)
@@ -171,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer database trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 510, VisitorRequest.Visit)]
         protected virtual void VisitAdministerDatabaseTriggerGrant(
             OraAdministerDatabaseTriggerGrant node,
             TContext ctx)
@@ -182,7 +182,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer database trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 510, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAdministerDatabaseTriggerGrant(
             OraAdministerDatabaseTriggerGrant node,
             TContext ctx)
@@ -193,7 +193,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer database trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 510, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAdministerDatabaseTriggerGrant(
             OraAdministerDatabaseTriggerGrant node,
             TContext ctx)
@@ -204,7 +204,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer database trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 510, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdministerDatabaseTriggerGrant(
             OraAdministerDatabaseTriggerGrant node,
             TContext ctx)
@@ -215,7 +215,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer database trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 510, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdministerDatabaseTriggerGrant(
             OraAdministerDatabaseTriggerGrant node,
             TContext ctx)
@@ -226,7 +226,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer key management grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 511, VisitorRequest.Visit)]
         protected virtual void VisitAdministerKeyManagementGrant(
             OraAdministerKeyManagementGrant node,
             TContext ctx)
@@ -237,7 +237,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer key management grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 511, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAdministerKeyManagementGrant(
             OraAdministerKeyManagementGrant node,
             TContext ctx)
@@ -248,7 +248,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer key management grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 511, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAdministerKeyManagementGrant(
             OraAdministerKeyManagementGrant node,
             TContext ctx)
@@ -259,7 +259,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer key management grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 511, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdministerKeyManagementGrant(
             OraAdministerKeyManagementGrant node,
             TContext ctx)
@@ -270,7 +270,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer key management grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 511, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdministerKeyManagementGrant(
             OraAdministerKeyManagementGrant node,
             TContext ctx)
@@ -281,7 +281,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql management object grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 512, VisitorRequest.Visit)]
         protected virtual void VisitAdministerSqlManagementObjectGrant(
             OraAdministerSqlManagementObjectGrant node,
             TContext ctx)
@@ -292,7 +292,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql management object grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 512, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAdministerSqlManagementObjectGrant(
             OraAdministerSqlManagementObjectGrant node,
             TContext ctx)
@@ -303,7 +303,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql management object grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 512, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAdministerSqlManagementObjectGrant(
             OraAdministerSqlManagementObjectGrant node,
             TContext ctx)
@@ -314,7 +314,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql management object grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 512, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdministerSqlManagementObjectGrant(
             OraAdministerSqlManagementObjectGrant node,
             TContext ctx)
@@ -325,7 +325,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql management object grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 512, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdministerSqlManagementObjectGrant(
             OraAdministerSqlManagementObjectGrant node,
             TContext ctx)
@@ -336,7 +336,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql tuning set grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 513, VisitorRequest.Visit)]
         protected virtual void VisitAdministerSqlTuningSetGrant(
             OraAdministerSqlTuningSetGrant node,
             TContext ctx)
@@ -347,7 +347,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql tuning set grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 513, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAdministerSqlTuningSetGrant(
             OraAdministerSqlTuningSetGrant node,
             TContext ctx)
@@ -358,7 +358,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql tuning set grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 513, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAdministerSqlTuningSetGrant(
             OraAdministerSqlTuningSetGrant node,
             TContext ctx)
@@ -369,7 +369,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql tuning set grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 513, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdministerSqlTuningSetGrant(
             OraAdministerSqlTuningSetGrant node,
             TContext ctx)
@@ -380,7 +380,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">administer sql tuning set grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 513, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdministerSqlTuningSetGrant(
             OraAdministerSqlTuningSetGrant node,
             TContext ctx)
@@ -391,7 +391,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter analytic view grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 514, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnalyticViewGrant(
             OraAlterAnalyticViewGrant node,
             TContext ctx)
@@ -402,7 +402,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter analytic view grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 514, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnalyticViewGrant(
             OraAlterAnalyticViewGrant node,
             TContext ctx)
@@ -413,7 +413,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter analytic view grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 514, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnalyticViewGrant(
             OraAlterAnalyticViewGrant node,
             TContext ctx)
@@ -424,7 +424,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter analytic view grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 514, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnalyticViewGrant(
             OraAlterAnalyticViewGrant node,
             TContext ctx)
@@ -435,7 +435,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter analytic view grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 514, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnalyticViewGrant(
             OraAlterAnalyticViewGrant node,
             TContext ctx)
@@ -446,7 +446,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any index grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 515, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyIndexGrant(
             OraAlterAnyIndexGrant node,
             TContext ctx)
@@ -457,7 +457,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any index grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 515, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyIndexGrant(
             OraAlterAnyIndexGrant node,
             TContext ctx)
@@ -468,7 +468,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any index grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 515, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyIndexGrant(
             OraAlterAnyIndexGrant node,
             TContext ctx)
@@ -479,7 +479,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any index grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 515, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyIndexGrant(
             OraAlterAnyIndexGrant node,
             TContext ctx)
@@ -490,7 +490,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any index grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 515, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyIndexGrant(
             OraAlterAnyIndexGrant node,
             TContext ctx)
@@ -501,7 +501,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any procedure grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 516, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
@@ -512,7 +512,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any procedure grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 516, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
@@ -523,7 +523,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any procedure grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 516, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
@@ -534,7 +534,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any procedure grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 516, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
@@ -545,7 +545,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any procedure grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 516, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyProcedureGrant(
             OraAlterAnyProcedureGrant node,
             TContext ctx)
@@ -556,7 +556,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any role grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 517, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyRoleGrant(
             OraAlterAnyRoleGrant node,
             TContext ctx)
@@ -567,7 +567,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any role grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 517, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyRoleGrant(
             OraAlterAnyRoleGrant node,
             TContext ctx)
@@ -578,7 +578,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any role grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 517, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyRoleGrant(
             OraAlterAnyRoleGrant node,
             TContext ctx)
@@ -589,7 +589,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any role grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 517, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyRoleGrant(
             OraAlterAnyRoleGrant node,
             TContext ctx)
@@ -600,7 +600,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any role grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 517, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyRoleGrant(
             OraAlterAnyRoleGrant node,
             TContext ctx)
@@ -611,7 +611,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any table grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 518, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyTableGrant(
             OraAlterAnyTableGrant node,
             TContext ctx)
@@ -622,7 +622,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any table grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 518, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyTableGrant(
             OraAlterAnyTableGrant node,
             TContext ctx)
@@ -633,7 +633,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any table grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 518, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyTableGrant(
             OraAlterAnyTableGrant node,
             TContext ctx)
@@ -644,7 +644,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any table grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 518, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyTableGrant(
             OraAlterAnyTableGrant node,
             TContext ctx)
@@ -655,7 +655,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any table grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 518, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyTableGrant(
             OraAlterAnyTableGrant node,
             TContext ctx)
@@ -666,7 +666,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 519, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyTriggerGrant(
             OraAlterAnyTriggerGrant node,
             TContext ctx)
@@ -677,7 +677,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 519, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyTriggerGrant(
             OraAlterAnyTriggerGrant node,
             TContext ctx)
@@ -688,7 +688,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 519, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyTriggerGrant(
             OraAlterAnyTriggerGrant node,
             TContext ctx)
@@ -699,7 +699,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 519, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyTriggerGrant(
             OraAlterAnyTriggerGrant node,
             TContext ctx)
@@ -710,7 +710,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any trigger grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 519, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyTriggerGrant(
             OraAlterAnyTriggerGrant node,
             TContext ctx)
@@ -721,7 +721,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any type grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 520, VisitorRequest.Visit)]
         protected virtual void VisitAlterAnyTypeGrant(
             OraAlterAnyTypeGrant node,
             TContext ctx)
@@ -732,7 +732,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any type grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 520, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAnyTypeGrant(
             OraAlterAnyTypeGrant node,
             TContext ctx)
@@ -743,7 +743,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any type grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 520, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAnyTypeGrant(
             OraAlterAnyTypeGrant node,
             TContext ctx)
@@ -754,7 +754,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any type grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 520, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAnyTypeGrant(
             OraAlterAnyTypeGrant node,
             TContext ctx)
@@ -765,7 +765,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter any type grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 520, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAnyTypeGrant(
             OraAlterAnyTypeGrant node,
             TContext ctx)
@@ -776,7 +776,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter attribute dimension grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 521, VisitorRequest.Visit)]
         protected virtual void VisitAlterAttributeDimensionGrant(
             OraAlterAttributeDimensionGrant node,
             TContext ctx)
@@ -787,7 +787,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter attribute dimension grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 521, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterAttributeDimensionGrant(
             OraAlterAttributeDimensionGrant node,
             TContext ctx)
@@ -798,7 +798,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter attribute dimension grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 521, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterAttributeDimensionGrant(
             OraAlterAttributeDimensionGrant node,
             TContext ctx)
@@ -809,7 +809,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter attribute dimension grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 521, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterAttributeDimensionGrant(
             OraAlterAttributeDimensionGrant node,
             TContext ctx)
@@ -820,7 +820,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter attribute dimension grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 521, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterAttributeDimensionGrant(
             OraAlterAttributeDimensionGrant node,
             TContext ctx)
@@ -831,7 +831,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cluster grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 522, VisitorRequest.Visit)]
         protected virtual void VisitAlterClusterGrant(
             OraAlterClusterGrant node,
             TContext ctx)
@@ -842,7 +842,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cluster grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 522, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterClusterGrant(
             OraAlterClusterGrant node,
             TContext ctx)
@@ -853,7 +853,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cluster grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 522, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterClusterGrant(
             OraAlterClusterGrant node,
             TContext ctx)
@@ -864,7 +864,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cluster grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 522, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterClusterGrant(
             OraAlterClusterGrant node,
             TContext ctx)
@@ -875,7 +875,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cluster grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 522, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterClusterGrant(
             OraAlterClusterGrant node,
             TContext ctx)
@@ -886,7 +886,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cube grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 523, VisitorRequest.Visit)]
         protected virtual void VisitAlterCubeGrant(
             OraAlterCubeGrant node,
             TContext ctx)
@@ -897,7 +897,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cube grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 523, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterCubeGrant(
             OraAlterCubeGrant node,
             TContext ctx)
@@ -908,7 +908,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cube grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 523, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterCubeGrant(
             OraAlterCubeGrant node,
             TContext ctx)
@@ -919,7 +919,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cube grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 523, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterCubeGrant(
             OraAlterCubeGrant node,
             TContext ctx)
@@ -930,7 +930,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter cube grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 523, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterCubeGrant(
             OraAlterCubeGrant node,
             TContext ctx)
@@ -941,7 +941,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter database grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.UserVisit)]
+        [DelegateRequest(1, 524, VisitorRequest.Visit)]
         protected virtual void VisitAlterDatabaseGrant(
             OraAlterDatabaseGrant node,
             TContext ctx)
@@ -952,7 +952,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter database grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 524, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterDatabaseGrant(
             OraAlterDatabaseGrant node,
             TContext ctx)
@@ -963,7 +963,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="node">alter database grant element node preceeded.</param>
         /// <param name="ctx">Execution Context.</param>
-        [DelegateRequest(VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 524, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterDatabaseGrant(
             OraAlterDatabaseGrant node,
             TContext ctx)

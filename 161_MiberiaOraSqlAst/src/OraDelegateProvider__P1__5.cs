@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
 
@@ -7,7 +7,7 @@ namespace Miberia.Ora.Sql.Ast
     public abstract partial class OraDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         // OraTruncFunction requests
-        [DelegateRequest(partIndex:1, 736, VisitorRequest.Visit)]
+        [DelegateRequest(1, 736, VisitorRequest.Visit)]
         protected virtual void VisitTruncFunction(OraTruncFunction node, TContext ctx)
         {
             // Default forwards an OraTruncFunction to the general expression handler, so it is
@@ -20,7 +20,7 @@ namespace Miberia.Ora.Sql.Ast
         /// request kind alone tells the five hooks for this node apart. A hook copied for another
         /// node must take that node's number, or it will be registered against the wrong node kind.
         /// </summary>
-        [DelegateRequest(partIndex:1, 736, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 736, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTruncFunction(OraTruncFunction node, TContext ctx)
         {
             // Forwards to the expression hook of the same request kind. Changing which base hook
@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 736, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 736, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTruncFunction(OraTruncFunction node, TContext ctx)
         {
             // The after-children hook mirrors the before-children one; both forward to the
@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 736, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 736, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTruncFunction(OraTruncFunction node, TContext ctx)
         {
             // Enter and exit stay paired with the same base handler family. Routing one to a
@@ -46,14 +46,14 @@ namespace Miberia.Ora.Sql.Ast
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 736, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 736, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTruncFunction(OraTruncFunction node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
         // OraUidFunction requests
-        [DelegateRequest(partIndex:1, 737, VisitorRequest.Visit)]
+        [DelegateRequest(1, 737, VisitorRequest.Visit)]
         protected virtual void VisitUidFunction(OraUidFunction node, TContext ctx)
         {
             // OraUidFunction takes its default behavior from the expression handlers, as
@@ -62,32 +62,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 737, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 737, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUidFunction(OraUidFunction node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 737, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 737, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUidFunction(OraUidFunction node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 737, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 737, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUidFunction(OraUidFunction node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 737, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 737, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUidFunction(OraUidFunction node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
         // OraExprAsIdentifier requests
-        [DelegateRequest(partIndex:1, 738, VisitorRequest.Visit)]
+        [DelegateRequest(1, 738, VisitorRequest.Visit)]
         protected virtual void VisitExprAsIdentifier(OraExprAsIdentifier node, TContext ctx)
         {
             // OraExprAsIdentifier falls back to the compound handlers rather than the expression
@@ -96,19 +96,19 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 738, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 738, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExprAsIdentifier(OraExprAsIdentifier node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 738, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 738, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExprAsIdentifier(OraExprAsIdentifier node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 738, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 738, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExprAsIdentifier(OraExprAsIdentifier node, TContext ctx)
         {
             // Enter goes to the compound handler, matching the visit and children hooks above, so
@@ -116,14 +116,14 @@ namespace Miberia.Ora.Sql.Ast
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 738, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 738, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExprAsIdentifier(OraExprAsIdentifier node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraReturningSequenceByRef requests
-        [DelegateRequest(partIndex:1, 739, VisitorRequest.Visit)]
+        [DelegateRequest(1, 739, VisitorRequest.Visit)]
         protected virtual void VisitReturningSequenceByRef(OraReturningSequenceByRef node, TContext ctx)
         {
             // OraReturningSequenceByRef forwards to the XML table function options handlers, not
@@ -132,19 +132,19 @@ namespace Miberia.Ora.Sql.Ast
             VisitXmlTableFunctionOptions(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 739, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 739, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReturningSequenceByRef(OraReturningSequenceByRef node, TContext ctx)
         {
             BeforeChildrenXmlTableFunctionOptions(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 739, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 739, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReturningSequenceByRef(OraReturningSequenceByRef node, TContext ctx)
         {
             AfterChildrenXmlTableFunctionOptions(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 739, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 739, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReturningSequenceByRef(OraReturningSequenceByRef node, TContext ctx)
         {
             // Enter and exit for this node both go to the XML table function options family; the
@@ -152,14 +152,14 @@ namespace Miberia.Ora.Sql.Ast
             EnterNodeXmlTableFunctionOptions(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 739, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 739, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReturningSequenceByRef(OraReturningSequenceByRef node, TContext ctx)
         {
             ExitNodeXmlTableFunctionOptions(node, ctx);
         }
 
         // OraXmlElement requests
-        [DelegateRequest(partIndex:1, 740, VisitorRequest.Visit)]
+        [DelegateRequest(1, 740, VisitorRequest.Visit)]
         protected virtual void VisitXmlElement(OraXmlElement node, TContext ctx)
         {
             // OraXmlElement is handled as an expression by default, like the other XML functions
@@ -167,32 +167,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 740, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 740, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlElement(OraXmlElement node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 740, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 740, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlElement(OraXmlElement node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 740, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 740, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlElement(OraXmlElement node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 740, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 740, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlElement(OraXmlElement node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
         // OraXMLNamespacesClause requests
-        [DelegateRequest(partIndex:1, 741, VisitorRequest.Visit)]
+        [DelegateRequest(1, 741, VisitorRequest.Visit)]
         protected virtual void VisitXMLNamespacesClause(OraXMLNamespacesClause node, TContext ctx)
         {
             // The XML namespaces clause uses the compound handlers; it is a clause inside a larger
@@ -200,32 +200,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 741, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 741, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXMLNamespacesClause(OraXMLNamespacesClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 741, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 741, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXMLNamespacesClause(OraXMLNamespacesClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 741, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 741, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXMLNamespacesClause(OraXMLNamespacesClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 741, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 741, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXMLNamespacesClause(OraXMLNamespacesClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraXMLPassingClause requests
-        [DelegateRequest(partIndex:1, 742, VisitorRequest.Visit)]
+        [DelegateRequest(1, 742, VisitorRequest.Visit)]
         protected virtual void VisitXMLPassingClause(OraXMLPassingClause node, TContext ctx)
         {
             // The XML passing clause follows the same compound routing as the namespaces clause,
@@ -233,64 +233,64 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 742, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 742, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXMLPassingClause(OraXMLPassingClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 742, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 742, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXMLPassingClause(OraXMLPassingClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 742, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 742, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXMLPassingClause(OraXMLPassingClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 742, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 742, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXMLPassingClause(OraXMLPassingClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraXmlPi requests
-        [DelegateRequest(partIndex:1, 743, VisitorRequest.Visit)]
+        [DelegateRequest(1, 743, VisitorRequest.Visit)]
         protected virtual void VisitXmlPi(OraXmlPi node, TContext ctx)
         {
             // OraXmlPi forwards to the expression handlers under number 743.
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 743, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 743, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlPi(OraXmlPi node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 743, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 743, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlPi(OraXmlPi node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 743, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 743, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlPi(OraXmlPi node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 743, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 743, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlPi(OraXmlPi node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
         // OraXmlSerialize requests
-        [DelegateRequest(partIndex:1, 744, VisitorRequest.Visit)]
+        [DelegateRequest(1, 744, VisitorRequest.Visit)]
         protected virtual void VisitXmlSerialize(OraXmlSerialize node, TContext ctx)
         {
             // OraXmlSerialize is an expression by default, while its parts, the as-type, indent
@@ -298,32 +298,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 744, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 744, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlSerialize(OraXmlSerialize node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 744, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 744, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlSerialize(OraXmlSerialize node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 744, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 744, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlSerialize(OraXmlSerialize node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 744, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 744, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlSerialize(OraXmlSerialize node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
         // OraXmlSerializeAsType requests
-        [DelegateRequest(partIndex:1, 745, VisitorRequest.Visit)]
+        [DelegateRequest(1, 745, VisitorRequest.Visit)]
         protected virtual void VisitXmlSerializeAsType(OraXmlSerializeAsType node, TContext ctx)
         {
             // The as-type part of an XML serialize goes to the compound handlers, not the
@@ -331,64 +331,64 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 745, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 745, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlSerializeAsType(OraXmlSerializeAsType node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 745, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 745, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlSerializeAsType(OraXmlSerializeAsType node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 745, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 745, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlSerializeAsType(OraXmlSerializeAsType node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 745, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 745, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlSerializeAsType(OraXmlSerializeAsType node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraXmlSerializeIndent requests
-        [DelegateRequest(partIndex:1, 746, VisitorRequest.Visit)]
+        [DelegateRequest(1, 746, VisitorRequest.Visit)]
         protected virtual void VisitXmlSerializeIndent(OraXmlSerializeIndent node, TContext ctx)
         {
             // The indent option of an XML serialize is a compound by default, under number 746.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 746, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 746, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlSerializeIndent(OraXmlSerializeIndent node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 746, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 746, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlSerializeIndent(OraXmlSerializeIndent node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 746, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 746, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlSerializeIndent(OraXmlSerializeIndent node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 746, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 746, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlSerializeIndent(OraXmlSerializeIndent node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraXmlSerializeSizeAssign requests
-        [DelegateRequest(partIndex:1, 747, VisitorRequest.Visit)]
+        [DelegateRequest(1, 747, VisitorRequest.Visit)]
         protected virtual void VisitXmlSerializeSizeAssign(OraXmlSerializeSizeAssign node, TContext ctx)
         {
             // The size assignment inside an XML serialize routes to the compound handlers under
@@ -396,32 +396,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 747, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 747, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlSerializeSizeAssign(OraXmlSerializeSizeAssign node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 747, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 747, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenXmlSerializeSizeAssign(OraXmlSerializeSizeAssign node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 747, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 747, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeXmlSerializeSizeAssign(OraXmlSerializeSizeAssign node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 747, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 747, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeXmlSerializeSizeAssign(OraXmlSerializeSizeAssign node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraAddPolicyClause requests
-        [DelegateRequest(partIndex:1, 748, VisitorRequest.Visit)]
+        [DelegateRequest(1, 748, VisitorRequest.Visit)]
         protected virtual void VisitAddPolicyClause(OraAddPolicyClause node, TContext ctx)
         {
             // OraAddPolicyClause takes the compound handlers as its default for all five request
@@ -429,32 +429,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 748, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 748, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAddPolicyClause(OraAddPolicyClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 748, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 748, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAddPolicyClause(OraAddPolicyClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 748, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 748, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAddPolicyClause(OraAddPolicyClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 748, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 748, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAddPolicyClause(OraAddPolicyClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraAdvancedIndexCompression requests
-        [DelegateRequest(partIndex:1, 749, VisitorRequest.Visit)]
+        [DelegateRequest(1, 749, VisitorRequest.Visit)]
         protected virtual void VisitAdvancedIndexCompression(OraAdvancedIndexCompression node, TContext ctx)
         {
             // Advanced index compression is handled as a plain compound, not as an index
@@ -462,32 +462,32 @@ namespace Miberia.Ora.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 749, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 749, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAdvancedIndexCompression(OraAdvancedIndexCompression node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 749, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 749, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAdvancedIndexCompression(OraAdvancedIndexCompression node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 749, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 749, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAdvancedIndexCompression(OraAdvancedIndexCompression node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 749, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 749, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAdvancedIndexCompression(OraAdvancedIndexCompression node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
         // OraBitmapJoinIndexClause requests
-        [DelegateRequest(partIndex:1, 750, VisitorRequest.Visit)]
+        [DelegateRequest(1, 750, VisitorRequest.Visit)]
         protected virtual void VisitBitmapJoinIndexClause(OraBitmapJoinIndexClause node, TContext ctx)
         {
             // The bitmap join index clause forwards to the index definition handlers. Work added
@@ -496,19 +496,19 @@ namespace Miberia.Ora.Sql.Ast
             VisitIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 750, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 750, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBitmapJoinIndexClause(OraBitmapJoinIndexClause node, TContext ctx)
         {
             BeforeChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 750, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 750, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBitmapJoinIndexClause(OraBitmapJoinIndexClause node, TContext ctx)
         {
             AfterChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 750, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 750, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBitmapJoinIndexClause(OraBitmapJoinIndexClause node, TContext ctx)
         {
             // Enter and exit both route to the index definition family, keeping setup and teardown
@@ -516,14 +516,14 @@ namespace Miberia.Ora.Sql.Ast
             EnterNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 750, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 750, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBitmapJoinIndexClause(OraBitmapJoinIndexClause node, TContext ctx)
         {
             ExitNodeIndexDefinition(node, ctx);
         }
 
         // OraClusterIndexClause requests
-        [DelegateRequest(partIndex:1, 751, VisitorRequest.Visit)]
+        [DelegateRequest(1, 751, VisitorRequest.Visit)]
         protected virtual void VisitClusterIndexClause(OraClusterIndexClause node, TContext ctx)
         {
             // The cluster index clause shares the index definition routing with the bitmap join
@@ -531,25 +531,25 @@ namespace Miberia.Ora.Sql.Ast
             VisitIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 751, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 751, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClusterIndexClause(OraClusterIndexClause node, TContext ctx)
         {
             BeforeChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 751, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 751, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClusterIndexClause(OraClusterIndexClause node, TContext ctx)
         {
             AfterChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 751, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 751, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClusterIndexClause(OraClusterIndexClause node, TContext ctx)
         {
             EnterNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(partIndex:1, 751, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 751, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClusterIndexClause(OraClusterIndexClause node, TContext ctx)
         {
             // Exit closes the index definition pairing begun in the enter hook above; overriding

@@ -1,6 +1,6 @@
 namespace Miberia.Ora.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using System.Xml.Serialization;
     using System.Diagnostics.CodeAnalysis;
@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
         /// subclass overrides only the pairs it cares about, and every other pair keeps the default
         /// forwarding.
         /// </summary>
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlTypeDefinition), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1398, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlTypeDefinition(global::Miberia.Ora.Sql.Ast.OraPlTypeDefinition node, TContext ctx)
         {
             // By default, leaving a type definition is handled exactly as leaving any compound
@@ -26,35 +26,35 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region VisitPlPragma
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlPragma), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1399, VisitorRequest.Visit)]
         protected virtual void VisitPlPragma(global::Miberia.Ora.Sql.Ast.OraPlPragma node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
         #endregion
         #region BeforeChildrenPlPragma
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlPragma), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1399, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPlPragma(global::Miberia.Ora.Sql.Ast.OraPlPragma node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenPlPragma
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlPragma), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1399, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPlPragma(global::Miberia.Ora.Sql.Ast.OraPlPragma node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodePlPragma
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlPragma), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1399, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePlPragma(global::Miberia.Ora.Sql.Ast.OraPlPragma node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodePlPragma
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraPlPragma), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1399, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePlPragma(global::Miberia.Ora.Sql.Ast.OraPlPragma node, TContext ctx)
         {
             // This is the exit partner of the enter hook above. If a subclass overrides one of the
@@ -63,7 +63,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region VisitAutomaticSequentialOrder
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1400, VisitorRequest.Visit)]
         protected virtual void VisitAutomaticSequentialOrder(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder node, TContext ctx)
         {
             // By default this node is treated as a plain compound. It gets no behaviour of its own
@@ -72,21 +72,21 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenAutomaticSequentialOrder
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1400, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAutomaticSequentialOrder(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenAutomaticSequentialOrder
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1400, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAutomaticSequentialOrder(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeAutomaticSequentialOrder
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1400, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAutomaticSequentialOrder(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder node, TContext ctx)
         {
             // The enter and exit hooks for this node forward to the compound handling as a pair.
@@ -95,14 +95,14 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region ExitNodeAutomaticSequentialOrder
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1400, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAutomaticSequentialOrder(global::Miberia.Ora.Sql.Ast.OraAutomaticSequentialOrder node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitUpdateUpsertAll
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1401, VisitorRequest.Visit)]
         protected virtual void VisitUpdateUpsertAll(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll node, TContext ctx)
         {
             // Upsert-all nodes fall back to compound handling. Statement-specific logic belongs in
@@ -112,35 +112,35 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenUpdateUpsertAll
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1401, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateUpsertAll(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenUpdateUpsertAll
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1401, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateUpsertAll(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeUpdateUpsertAll
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1401, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateUpsertAll(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeUpdateUpsertAll
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1401, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateUpsertAll(global::Miberia.Ora.Sql.Ast.OraUpdateUpsertAll node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitArrayStepElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraArrayStepElement), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1402, VisitorRequest.Visit)]
         protected virtual void VisitArrayStepElement(global::Miberia.Ora.Sql.Ast.OraArrayStepElement node, TContext ctx)
         {
             // An array step element gets only the compound default. An override here affects this
@@ -149,35 +149,35 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenArrayStepElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraArrayStepElement), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1402, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenArrayStepElement(global::Miberia.Ora.Sql.Ast.OraArrayStepElement node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenArrayStepElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraArrayStepElement), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1402, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenArrayStepElement(global::Miberia.Ora.Sql.Ast.OraArrayStepElement node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeArrayStepElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraArrayStepElement), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1402, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeArrayStepElement(global::Miberia.Ora.Sql.Ast.OraArrayStepElement node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeArrayStepElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraArrayStepElement), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1402, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeArrayStepElement(global::Miberia.Ora.Sql.Ast.OraArrayStepElement node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitNestedIdentifierExt
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1403, VisitorRequest.Visit)]
         protected virtual void VisitNestedIdentifierExt(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt node, TContext ctx)
         {
             // Nested identifier extensions are walked as ordinary compounds unless this hook is
@@ -186,35 +186,35 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenNestedIdentifierExt
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1403, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNestedIdentifierExt(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenNestedIdentifierExt
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1403, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNestedIdentifierExt(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeNestedIdentifierExt
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1403, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNestedIdentifierExt(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeNestedIdentifierExt
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1403, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNestedIdentifierExt(global::Miberia.Ora.Sql.Ast.OraNestedIdentifierExt node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitFlashbackQueryClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1404, VisitorRequest.Visit)]
         protected virtual void VisitFlashbackQueryClause(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause node, TContext ctx)
         {
             // A flashback query clause forwards to the compound handling at every stage, so a
@@ -223,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenFlashbackQueryClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1404, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFlashbackQueryClause(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause node, TContext ctx)
         {
             // This runs before the clause's child nodes are walked, so context set here is visible
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region AfterChildrenFlashbackQueryClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1404, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFlashbackQueryClause(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause node, TContext ctx)
         {
             // This runs after the clause's child nodes are walked, so it can use what their hooks
@@ -241,21 +241,21 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region EnterNodeFlashbackQueryClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1404, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFlashbackQueryClause(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeFlashbackQueryClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1404, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFlashbackQueryClause(global::Miberia.Ora.Sql.Ast.OraFlashbackQueryClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitNameObjectOptionalField
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1405, VisitorRequest.Visit)]
         protected virtual void VisitNameObjectOptionalField(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField node, TContext ctx)
         {
             // An optional name field is walked as a compound by default.
@@ -263,35 +263,35 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenNameObjectOptionalField
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1405, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNameObjectOptionalField(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenNameObjectOptionalField
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1405, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNameObjectOptionalField(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeNameObjectOptionalField
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1405, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameObjectOptionalField(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeNameObjectOptionalField
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1405, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameObjectOptionalField(global::Miberia.Ora.Sql.Ast.OraNameObjectOptionalField node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
         #endregion
         #region VisitFilterClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFilterClause), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1406, VisitorRequest.Visit)]
         protected virtual void VisitFilterClause(global::Miberia.Ora.Sql.Ast.OraFilterClause node, TContext ctx)
         {
             // A filter clause is walked as a compound by default. Override this hook to treat the
@@ -300,28 +300,28 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenFilterClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFilterClause), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1406, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFilterClause(global::Miberia.Ora.Sql.Ast.OraFilterClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region AfterChildrenFilterClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFilterClause), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1406, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFilterClause(global::Miberia.Ora.Sql.Ast.OraFilterClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion
         #region EnterNodeFilterClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFilterClause), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1406, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFilterClause(global::Miberia.Ora.Sql.Ast.OraFilterClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region ExitNodeFilterClause
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraFilterClause), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1406, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFilterClause(global::Miberia.Ora.Sql.Ast.OraFilterClause node, TContext ctx)
         {
             // This closes the filter clause. It pairs with the enter hook above.
@@ -334,7 +334,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Renaming the method keeps that pairing; changing the type or the stage in the attribute
         /// moves it.
         /// </summary>
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement), VisitorRequest.Visit)]
+        [DelegateRequest(1, 1407, VisitorRequest.Visit)]
         protected virtual void VisitCreateWrappedElement(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement node, TContext ctx)
         {
             // Unlike the other nodes in this class, a wrapped create element falls back to the
@@ -344,7 +344,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region BeforeChildrenCreateWrappedElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement), VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1407, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateWrappedElement(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement node, TContext ctx)
         {
             // This stage also goes to the data definition path. It matches the Visit hook above,
@@ -353,7 +353,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region AfterChildrenCreateWrappedElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement), VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1407, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateWrappedElement(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement node, TContext ctx)
         {
             // This stays on the data definition path like the other stages of this node. Moving
@@ -362,7 +362,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region EnterNodeCreateWrappedElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement), VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1407, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateWrappedElement(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement node, TContext ctx)
         {
             // Entering a wrapped create element is reported to the data definition handling, so
@@ -371,7 +371,7 @@ namespace Miberia.Ora.Sql.Ast
         }
         #endregion
         #region ExitNodeCreateWrappedElement
-        [DelegateRequest(typeof(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement), VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1407, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateWrappedElement(global::Miberia.Ora.Sql.Ast.OraCreateWrappedElement node, TContext ctx)
         {
             // This is the closing counterpart of the enter hook above. A subclass that overrides

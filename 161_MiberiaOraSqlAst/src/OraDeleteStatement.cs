@@ -247,6 +247,17 @@ namespace Miberia.Ora.Sql.Ast
 				}
 			}
 
+			protected override void WriteChildren(OraDeleteStatement node, SerializerContext ctx)
+			{
+				// Written in slot order, the order CreateObject reads them back.
+				ctx.Write<SqlKeyword>(node.Delete);
+				node.FromClause.Serialize(ctx);
+				node.Where.Serialize(ctx);
+				node.Using.Serialize(ctx);
+				node.ReturningClause.Serialize(ctx);
+				node.ErrorLogging.Serialize(ctx);
+			}
+
 			protected override OraDeleteStatement CreateObject(SerializerContext ctx)
 			{
 				// Reads must follow the slot order exactly, since the members are stored

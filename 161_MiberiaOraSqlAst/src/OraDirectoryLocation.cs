@@ -1,9 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Framework;
-using Zenletia.Common.Framework.Runtime;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
@@ -140,7 +137,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraDirectoryLocation Copy(bool? lpar = null, Sequence<OraDirectoryLocationSpecifier, SqlComma> directoryLocationSequence = null, bool? rpar = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var copy = OraEmit.Instance.CreateDirectoryLocation(Location, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR : (Option<SqlPunctuator>)Option.Empty) : Lpar, directoryLocationSequence ?? DirectoryLocationSequence, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR : (Option<SqlPunctuator>)Option.Empty) : Rpar);
+			var copy = OraEmit.Instance.CreateDirectoryLocation(Location, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty) : Lpar, directoryLocationSequence ?? DirectoryLocationSequence, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty) : Rpar);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -6,7 +6,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 
 #pragma warning disable 1591, 1573
 
@@ -44,6 +43,12 @@ namespace Miberia.Ora.Sql.Ast {
         /// Unchecked constructor used by deserialization; the unused int parameter only separates
         /// its signature from the validating overloads.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraDirectoryLocationSpecifier(Option<SqlExpr> directoryName, Option<SqlPunctuator> colon, SqlLiteral locationSpecifier) : this(MemberValidation(locationSpecifier) ? directoryName : default, colon, locationSpecifier, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraDirectoryLocationSpecifier(Option<SqlExpr> directoryName, Option<SqlPunctuator> colon, SqlLiteral locationSpecifier, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(locationSpecifier) ? directoryName : default, colon, locationSpecifier) { }
+
         [ExcludeFromCodeCoverage]
         protected OraDirectoryLocationSpecifier(
                 Option<SqlExpr> directoryName, 
@@ -126,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast {
         public OraDirectoryLocationSpecifier Copy(Option<SqlExpr>? directoryName = null, bool? colon = null, SqlLiteral locationSpecifier = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             OraDirectoryLocationSpecifier copyVar = OraEmit.Instance.CreateDirectoryLocationSpecifier(
                     directoryName == null ? DirectoryName : directoryName.Value, 
-                    colon == null ? Colon : (colon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Colon : Option.Empty), 
+                    colon == null ? Colon : (colon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Colon : Option.Empty), 
                     locationSpecifier == null ? LocationSpecifier : locationSpecifier);
             // Records the copy against the source node so copy tracking can link the two.
             TrackCopy(copyVar, trackerTokenSource);

@@ -2,9 +2,7 @@ using System;
 using System.CodeDom;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.External;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
@@ -221,7 +219,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Serialization identity for this node type; it must stay unique across all registered
         /// serializers and stable once data exists.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const Int64 uniqueKey = 639276723780015129L;
 
         [ExcludeFromCodeCoverage]

@@ -3,9 +3,7 @@ using System.CodeDom;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
-using Zenletia.Common.External;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
@@ -114,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraDropAll Copy( Boolean? all = null/* All */, ICopyTrackerTokenSource trackerTokenSource = null ) {
             var copy = OraEmit.Instance.CreateDropAll(
                 Drop,
-                all.HasValue ? all.Value ? Option.New( ( SqlKeyword )Keyword.All ) : Option<SqlKeyword>.Empty : this.All
+                all.HasValue ? all.Value ? Option.New( ( SqlKeyword )AnsiSql.AST.Keyword.All ) : Option<SqlKeyword>.Empty : this.All
                 );
             this.TrackCopy( copy, trackerTokenSource );
             return copy;
@@ -169,7 +167,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Serialization identity for this node; keep it stable and unique among registered
         /// serializers.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const Int64 uniqueKey = 639276723780016578L;
 
         /// <summary>

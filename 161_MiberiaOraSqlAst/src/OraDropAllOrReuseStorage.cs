@@ -22,6 +22,12 @@ public class OraDropAllOrReuseStorage : OraCompound, Miberia.AnsiSql.AST.ISqlTru
 	}
 
 	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal OraDropAllOrReuseStorage(Zenletia.Common.AST.Choice<OraDropAll, OraKeyword> dropAllOrReuse, OraKeyword storage) : this(MemberValidation(dropAllOrReuse, storage) ? dropAllOrReuse : default, storage, 0) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal OraDropAllOrReuseStorage(Zenletia.Common.AST.Choice<OraDropAll, OraKeyword> dropAllOrReuse, OraKeyword storage, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dropAllOrReuse, storage) ? dropAllOrReuse : default, storage) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected OraDropAllOrReuseStorage(Zenletia.Common.AST.Choice<OraDropAll, OraKeyword> dropAllOrReuse, OraKeyword storage, int __filler) : base (0) {
 		this.DropAllOrReuse = dropAllOrReuse;
 		this.Storage = storage;
@@ -91,7 +97,7 @@ public class OraDropAllOrReuseStorage : OraCompound, Miberia.AnsiSql.AST.ISqlTru
 	public OraDropAllOrReuseStorage Copy(Zenletia.Common.AST.Choice<OraDropAll, OraKeyword> dropAllOrReuse = default, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) {
 		// A default argument has Kind None, which means keep the current choice; any other variant
 		// replaces it, and Storage is always kept.
-		OraDropAllOrReuseStorage result = Miberia.Ora.Sql.Ast.OraEmit.Instance.CreateDropAllOrReuseStorage((dropAllOrReuse.Kind==Zenletia.Common.AST.Choice<OraDropAll, OraKeyword>.Variant.None) ? DropAllOrReuse : dropAllOrReuse, this.Storage);
+		OraDropAllOrReuseStorage result = Miberia.Ora.Sql.Ast.OraEmit.Instance.CreateDropAllOrReuseStorage((dropAllOrReuse.Kind==Zenletia.Common.AST.ChoiceKind.None) ? DropAllOrReuse : dropAllOrReuse, this.Storage);
 		TrackCopy(result, trackerTokenSource);
 		return result;
 	}

@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Base.Serialization;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -23,7 +22,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Any sits right after Drop. Slot order and serialized order both follow it: Drop, Any,
         /// Trigger.
         /// </summary>
-        [After(name: "Drop")]
+        [After("Drop")]
         public readonly SqlKeyword Any;
 
         public new const string NodeName = "DropAnyTriggerGrant";

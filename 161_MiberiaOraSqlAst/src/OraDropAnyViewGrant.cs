@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Base.Serialization;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -22,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Declared after Drop. GetSlot and the serializer both use the order Drop, Any, View.
         /// </summary>
-        [After(name: "Drop")]
+        [After("Drop")]
         public readonly SqlKeyword Any;
 
         public new const string NodeName = "DropAnyViewGrant";

@@ -9,7 +9,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Abstract base for drop-column clauses, which can appear as items in a column-clause action
 	/// sequence.
 	/// </summary>
-	public abstract class OraDropColumnClause : OraColumnClausesActionSequenceItem
+	public abstract partial class OraDropColumnClause : OraColumnClausesActionSequenceItem
 	{
 		public const string NodeName = @"DropColumnClause";
 

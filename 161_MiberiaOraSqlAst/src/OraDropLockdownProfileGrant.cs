@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -137,7 +136,6 @@ public class OraDropLockdownProfileGrant
 
     #region Factory
 
-    [ExcludeFromCodeCoverage]
     private static Factory<OraDropLockdownProfileGrant, Builder> factory;
 
     [ExcludeFromCodeCoverage]
@@ -196,7 +194,6 @@ public class OraDropLockdownProfileGrant
     /// Serialized data refers to this node type by this key, so changing it breaks reading data
     /// that was already written.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723779530374L;
 
     [ExcludeFromCodeCoverage]

@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -136,7 +135,6 @@ public class OraDropMaterializedViewGrant
 
     #region Factory
 
-    [ExcludeFromCodeCoverage]
     private static Factory<OraDropMaterializedViewGrant, Builder> factory;
 
     [ExcludeFromCodeCoverage]
@@ -192,7 +190,6 @@ public class OraDropMaterializedViewGrant
             new OraDropMaterializedViewGrant((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), 0)
             ;
     }
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723779533501L;
 
     [ExcludeFromCodeCoverage]

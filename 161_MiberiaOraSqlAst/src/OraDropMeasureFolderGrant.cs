@@ -3,7 +3,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -136,7 +135,6 @@ public class OraDropMeasureFolderGrant
 
     #region Factory
 
-    [ExcludeFromCodeCoverage]
     private static Factory<OraDropMeasureFolderGrant, Builder> factory;
 
     [ExcludeFromCodeCoverage]
@@ -191,7 +189,6 @@ public class OraDropMeasureFolderGrant
             new OraDropMeasureFolderGrant((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), (OraKeyword)ctx.Read(), (OraKeyword)ctx.Read(), 0)
             ;
     }
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723779536386L;
 
     [ExcludeFromCodeCoverage]

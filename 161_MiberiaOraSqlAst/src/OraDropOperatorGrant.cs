@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.Script.AST;
 
 namespace Miberia.Ora.Sql.Ast
 {

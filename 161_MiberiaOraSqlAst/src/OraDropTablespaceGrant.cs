@@ -1,14 +1,12 @@
 namespace Miberia.Ora.Sql.Ast
 {
 	using System;
-	using global::Miberia.Ora.Sql.Emit;
 	using Zenletia.Common.AST;
 	using global::Miberia.AnsiSql.AST;
 	using Zenletia.Common.Serialization;
 	using MF = Zenletia.Common.AST.Factory<OraDropTablespaceGrant , OraDropTablespaceGrant.Builder>;
 	using Zenletia.Common.Tools;
 	using System.ComponentModel.Composition;
-	using Zenletia.Common.Collections;
 	using System.Diagnostics.CodeAnalysis;
 
 	/// <summary>

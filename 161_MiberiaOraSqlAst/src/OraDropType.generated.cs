@@ -10,7 +10,6 @@ namespace Miberia.Ora.Sql.Ast {
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Visitor;
   using text = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
-  using Zenletia.Common.AST.Attributes;
   using SnowFlake.Common.Script.Ast;
   using Miberia.AnsiSql.AST;
   using nodes = Zenletia.Common.AST.Factory<OraDropType,OraDropType.Builder>;
@@ -20,8 +19,8 @@ namespace Miberia.Ora.Sql.Ast {
   /// Grammar node for a "DROP TYPE" statement. Drop, Type and TypeName are required, while
   /// IfNotExists and ForceOrValidate are optional.
   /// </summary>
-  [GrammarElement("DROP TYPE", inheritMethods: true, inheritDocumentation: false)]
-  [Category("DDL", inheritMethods: true, inheritDocumentation: false)]
+  [GrammarElement("DROP TYPE", true, false)]
+  [Category("DDL", true, false)]
   public class OraDropType : SqlDataDefinitionLanguage, ISqlCodeUnit {
     public readonly SqlKeyword Drop;
     public readonly SqlKeyword Type;

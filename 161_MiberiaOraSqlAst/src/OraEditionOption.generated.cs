@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SharedTokens;
 using Zenletia.Common.Tools;
 namespace Miberia.Ora.Sql.Ast;
 
@@ -36,7 +35,12 @@ public class OraEditionOption :
     }
 
     [ExcludeFromCodeCoverage]
-    [MemberNotNull(nameof(EditionOption))]
+    internal OraEditionOption(Zenletia.Common.AST.Choice<OraEditioningOrNonEditionableKeyword, OraViewEditionable> editionOption) : this(MemberValidation(editionOption) ? editionOption : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraEditionOption(Zenletia.Common.AST.Choice<OraEditioningOrNonEditionableKeyword, OraViewEditionable> editionOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(editionOption) ? editionOption : default) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraEditionOption(
         Zenletia.Common.AST.Choice<OraEditioningOrNonEditionableKeyword, OraViewEditionable> editionOption,
         int __filler)

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.AST.Expressions;
 
 namespace Miberia.Ora.Sql.Ast;
 
@@ -50,7 +49,7 @@ public class OraWindowNameOrPartition : OraCompound
 			SqlName,
 			SqlWindowPartitionClause
 			> windowPartitionOrName
-		 ) : this(MemberValidation(windowPartitionOrName) ? windowPartitionOrName : null, 0)
+		 ) : this(MemberValidation(windowPartitionOrName) ? windowPartitionOrName : default, 0)
     {
 
     }
@@ -77,7 +76,7 @@ public class OraWindowNameOrPartition : OraCompound
 			SqlName,
 			SqlWindowPartitionClause
 			> windowPartitionOrName
-		 , ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(windowPartitionOrName) ? windowPartitionOrName : null)
+		 , ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(windowPartitionOrName) ? windowPartitionOrName : default)
     {
 
     }
@@ -159,7 +158,7 @@ public class OraWindowNameOrPartition : OraCompound
    	{
         // A default choice (Kind is Choice.Default) means "keep the current value". Any other
         // choice replaces it. Calling Copy() with no arguments therefore produces an equal node.
-        OraWindowNameOrPartition result = OraEmit.Instance.CreateWindowNameOrPartition(windowPartitionOrName.Kind == Choice.Default ? WindowPartitionOrName : windowPartitionOrName);
+        OraWindowNameOrPartition result = OraEmit.Instance.CreateWindowNameOrPartition(windowPartitionOrName.Kind == default(ChoiceKind) ? WindowPartitionOrName : windowPartitionOrName);
         // The copy is registered with the tracker source so later passes can relate it to this
         // node.
         TrackCopy(result, trackerTokenSource);
@@ -473,7 +472,7 @@ public class OraArrayInteger : SqlCompound, IOraAst
         // A null expression or a null Option keeps the current member. For to, true supplies the
         // TO keyword, false removes it and null keeps the existing one. For example, Copy(to:
         // false) on "1 TO 5" keeps both expressions and drops the keyword.
-        OraArrayInteger result = OraEmit.Instance.CreateArrayInteger(integer ?? Integer, to.HasValue ? (to.Value ? SqlKeyword.To : Option.Empty) : To, integer2.HasValue ? integer2.Value : Integer2);
+        OraArrayInteger result = OraEmit.Instance.CreateArrayInteger(integer ?? Integer, to.HasValue ? (to.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.To : Option.Empty) : To, integer2.HasValue ? integer2.Value : Integer2);
         TrackCopy(result, trackerTokenSource);
         return result;
     }

@@ -13,7 +13,7 @@ public partial class OraEmit : Emit
 	public OraAsExpressionColumnOption AsExpressionColumnOption(SqlExpr columnExpression, Comments comments = default(Comments))
 	{
 		// The same comments value is attached to the AS keyword and to both parentheses.
-		return CreateAsExpressionColumnOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), columnExpression, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+		return CreateAsExpressionColumnOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columnExpression, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -43,7 +43,7 @@ public partial class OraEmit : Emit
 		// The AS keyword is emitted when aas is true, or when it is null and
 		// asSubqueryClauseAasDefaultValue is true; false always drops it. Each other optional
 		// clause is wrapped with Option.New, so a null argument becomes an absent part.
-		return CreateAsSubqueryClause(Option.New(columnNameList), Option.New(blockchainClause), Option.New(defaultCollation), Option.New(onCommitDefinition), Option.New(onCommitRows), Option.New(usageQueue), Option.New(properties), ((!aas.HasValue ? asSubqueryClauseAasDefaultValue : aas.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty), tableSubquery, Option.New(withOrWithoutData));
+		return CreateAsSubqueryClause(Option.New(columnNameList), Option.New(blockchainClause), Option.New(defaultCollation), Option.New(onCommitDefinition), Option.New(onCommitRows), Option.New(usageQueue), Option.New(properties), ((!aas.HasValue ? asSubqueryClauseAasDefaultValue : aas.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty), tableSubquery, Option.New(withOrWithoutData));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -80,7 +80,7 @@ public partial class OraEmit : Emit
 	public OraColumnAsExpr ColumnAsExpr(SqlName column, SqlExpr expr, Comments comments = default(Comments))
 	{
 		// Builds column AS ( expr ); the column name comes first and is not wrapped.
-		return CreateColumnAsExpr(column, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), expr, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+		return CreateColumnAsExpr(column, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expr, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -223,7 +223,7 @@ public partial class OraEmit : Emit
 		// USING is taken from encryptionSpecUsingDefaultValue when the flag is null; if that
 		// default is false and every other argument is null, the result is the empty spec built
 		// with an empty location.
-		return CreateEncryptionSpec(((!@using.HasValue ? encryptionSpecUsingDefaultValue : @using.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using_, comments) : Option<SqlKeyword>.Empty), Option.New(encryptAlgorithm), Option.New(identifiedByPassword), Option.New(integrityAlgorithm), Option.New(saltOrNoSalt));
+		return CreateEncryptionSpec(((!@using.HasValue ? encryptionSpecUsingDefaultValue : @using.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments) : Option<SqlKeyword>.Empty), Option.New(encryptAlgorithm), Option.New(identifiedByPassword), Option.New(integrityAlgorithm), Option.New(saltOrNoSalt));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -299,7 +299,7 @@ public partial class OraEmit : Emit
 		Comments comments = default(Comments))
 	{
 		// Only AS IDENTITY is emitted here as fixed keywords; both option groups are optional.
-		return CreateGeneratedAsIdentity(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Identity, comments), Option.New(commonSequence), Option.New(identitySequence));
+		return CreateGeneratedAsIdentity(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Identity, comments), Option.New(commonSequence), Option.New(identitySequence));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -333,7 +333,7 @@ public partial class OraEmit : Emit
 	{
 		// Each parenthesis is emitted or left out on its own flag, so one may appear without the
 		// other; the option list falls back to Sequence.Empty when null.
-		return CreateIdentitySequenceOptions(((!lpar.HasValue ? identitySequenceOptionsLparDefaultValue : lpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty), ((object)commonSequenceOption == null) ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : commonSequenceOption, ((!rpar.HasValue ? identitySequenceOptionsRparDefaultValue : rpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty));
+		return CreateIdentitySequenceOptions(((!lpar.HasValue ? identitySequenceOptionsLparDefaultValue : lpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty), ((object)commonSequenceOption == null) ? Sequence<ISqlCommonSequenceGeneratorOption>.Empty : commonSequenceOption, ((!rpar.HasValue ? identitySequenceOptionsRparDefaultValue : rpar.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty));
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -357,7 +357,7 @@ public partial class OraEmit : Emit
 	public OraIdentityStartWithOption IdentityStartWithOption(Choice<SqlSequenceGeneratorStartValue, OraIdentityLimitValue> startWithOption, Comments comments = default(Comments))
 	{
 		// The start value is either a generator start value or LIMIT VALUE, following START WITH.
-		return CreateIdentityStartWithOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Start, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), startWithOption);
+		return CreateIdentityStartWithOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Startt, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), startWithOption);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -401,7 +401,7 @@ public partial class OraEmit : Emit
 		// The fixed keywords are laid out in emitted order: NESTED TABLE, the item or keyword, the
 		// optional substitutable and global/local parts, then STORE AS and the storage table, then
 		// the optional properties and RETURN AS.
-		return CreateNestedTableColProperties(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Nested, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), nestedItemOrKeyword, Option.New(substitutable), Option.New(globalOrLocal), Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), storageTable, Option.New(properties), Option.New(returnAs));
+		return CreateNestedTableColProperties(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Nested, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), nestedItemOrKeyword, Option.New(substitutable), Option.New(globalOrLocal), Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), storageTable, Option.New(properties), Option.New(returnAs));
 	}
 
 	[ExcludeFromCodeCoverage]

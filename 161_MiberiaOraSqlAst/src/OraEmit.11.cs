@@ -20,7 +20,7 @@ public partial class OraEmit : Emit
         // RETURN and AS.
         return CreateReturnAs(
            SqlEmit.Instance.Keyword(AnsiKeyword.Return, comments),
-           (aas == null ? returnAsAasDefaultValue : (bool)aas) ? SqlEmit.Instance.Keyword(AnsiKeyword.As, comments) : Option<SqlKeyword>.Empty,
+           (aas == null ? returnAsAasDefaultValue : (bool)aas) ? SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments) : Option<SqlKeyword>.Empty,
            locatorOrValue);
     }
 
@@ -59,7 +59,7 @@ public partial class OraEmit : Emit
     {
         // STORE AS is fixed, and the caller picks either the object-relational form or the file
         // form.
-        return CreateStoreAsObjectOrFile(Instance.Keyword(OraKeywordKind.Store, comments), SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), storeAsOptions);
+        return CreateStoreAsObjectOrFile(Instance.Keyword(OraKeywordKind.Store, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), storeAsOptions);
     }
 
     [ExcludeFromCodeCoverage] public OraSubstitutableColumnClause SubstitutableColumnClause(
@@ -76,9 +76,9 @@ public partial class OraEmit : Emit
         // parentheses are always present even when no key kinds are listed.
         return CreateSupplementalIdKeyClause(
             SqlEmit.Instance.Keyword(AnsiKeyword.Data, comments),
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
             supplementalIdKey ?? Sequence<OraAllPrimaryUniqueForeignItem, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments),
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments),
             SqlEmit.Instance.Keyword(AnsiKeyword.Columns, comments));
     }
 
@@ -104,9 +104,9 @@ public partial class OraEmit : Emit
         return CreateSupplementalLogGrpClause(
             SqlEmit.Instance.Keyword(AnsiKeyword.Group, comments),
             groupName,
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
             columnsSequence ?? Sequence<OraColumnNoLog, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments),
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments),
             (always == null ? supplementalLogGrpClauseAlwaysDefaultValue : (bool)always) ? SqlEmit.Instance.Keyword(AnsiKeyword.Always, comments) : Option<SqlKeyword>.Empty);
     }
 
@@ -213,9 +213,9 @@ public partial class OraEmit : Emit
         // A null items argument becomes an empty sequence between the parentheses, so the node
         // always prints both brackets.
         return CreateNestedTableProperties( 
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments), 
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), 
             items ?? Sequence<SqlClause>.Empty, 
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments));
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage] internal OraNestedTableProperties CreateNestedTableProperties(
@@ -346,9 +346,9 @@ public partial class OraEmit : Emit
         // and an empty sequence is used. Every trailing clause is wrapped in an option, so a null
         // argument simply omits that clause.
         return CreateRelationalTable( 
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments), 
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), 
             tableElements ?? Sequence<ISqlTableElement, SqlComma>.Empty, 
-            SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments), 
+            SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments), 
             Option.New<OraBlockchainTableClause>( blockchainClause), 
             Option.New<OraRelationalTableDefaultCollation>( defaultCollation), 
             Option.New<OraTableOnCommitDefinition>( onCommitDefinition), 

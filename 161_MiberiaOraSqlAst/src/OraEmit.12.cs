@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null column list becomes an empty sequence, so the parentheses are always emitted
             // even when they contain nothing. The same comments object is passed to every keyword
             // and punctuator.
-            return CreateXMLTypeVirtualColumns(Instance.Keyword(Ast.Keyword.Virtual, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Columns, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), (sequenceOfColumAsExpr) ?? Sequence<OraColumnAsExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+            return CreateXMLTypeVirtualColumns(Instance.Keyword(Ast.Keyword.Virtual, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Columns, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (sequenceOfColumAsExpr) ?? Sequence<OraColumnAsExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -233,7 +233,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The parentheses are always created; a null column list becomes an empty sequence
             // between them.
-            return CreateInmemoryColumns(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), (columns) ?? Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+            return CreateInmemoryColumns(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (columns) ?? Sequence<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -62,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast
 			// The same comments value is attached to CLUSTER and to both parentheses. A null key
 			// column list becomes an empty sequence, leaving the parentheses with nothing between
 			// them.
-			return CreatePhysicalPropertiesCluster(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cluster, comments), clusterName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (clusterKeyColumnList is null ? Sequence<SqlName, SqlComma>.Empty : clusterKeyColumnList), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreatePhysicalPropertiesCluster(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cluster, comments), clusterName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (clusterKeyColumnList is null ? Sequence<SqlName, SqlComma>.Empty : clusterKeyColumnList), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -320,7 +320,7 @@ namespace Miberia.Ora.Sql.Ast
 			// BY comes from the AnsiSql keyword set, while PARTITION and LIST come from the Oracle
 			// set. Every token receives the same comments value. A null column list becomes an
 			// empty NameList().
-			return CreateCommonListPartition(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.List, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (columns ?? SqlEmit.Instance.NameList()), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments), Option.New(automatic));
+			return CreateCommonListPartition(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.List, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (columns ?? SqlEmit.Instance.NameList()), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New(automatic));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -342,7 +342,7 @@ namespace Miberia.Ora.Sql.Ast
 			// BY and HASH are taken from the AnsiSql keyword set. The partition-list choice is
 			// required and goes last, matching the grammar order. The subpartition option stays
 			// optional.
-			return CreateCompositeHashPartition(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Hash, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (columns ?? SqlEmit.Instance.NameList()), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments), Option.New(subPartitionByRangeOrListOrHash), individualHashPartitionsOrHashPartitionsByQuantity);
+			return CreateCompositeHashPartition(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Hash, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (columns ?? SqlEmit.Instance.NameList()), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New(subPartitionByRangeOrListOrHash), individualHashPartitionsOrHashPartitionsByQuantity);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -364,7 +364,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null body is replaced by CommonListPartition() with no arguments, which yields an
 			// empty column list and no AUTOMATIC clause. The subpartition option is required, and
 			// only the surrounding parentheses receive the comments.
-			return CreateCompositeListPartitions((body is null ? Instance.CommonListPartition() : body), subPartitionByRangeOrListOrHash, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (listPartitionDesc is null ? Sequence<OraListPartitionDescription, SqlComma>.Empty : listPartitionDesc), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreateCompositeListPartitions((body is null ? Instance.CommonListPartition() : body), subPartitionByRangeOrListOrHash, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (listPartitionDesc is null ? Sequence<OraListPartitionDescription, SqlComma>.Empty : listPartitionDesc), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -385,7 +385,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null range header falls back to PartitionByRange(), and null descriptions become
 			// an empty sequence. The subpartition option is required and has no default.
-			return CreateCompositeRangePartitions((partitionByRange is null ? Instance.PartitionByRange() : partitionByRange), subpartitionOption, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (rangePartitionDescSequence is null ? Sequence<OraRangePartitionDesc, SqlComma>.Empty : rangePartitionDescSequence), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreateCompositeRangePartitions((partitionByRange is null ? Instance.PartitionByRange() : partitionByRange), subpartitionOption, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (rangePartitionDescSequence is null ? Sequence<OraRangePartitionDesc, SqlComma>.Empty : rangePartitionDescSequence), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -471,7 +471,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null range header falls back to PartitionByRange(), and a null clause list becomes
 			// an empty sequence between the parentheses.
-			return CreateGlobalPartitionedRange((partitionByRange is null ? Instance.PartitionByRange() : partitionByRange), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (indexPartitioningClauses is null ? Sequence<OraIndexPartitioningClause, SqlComma>.Empty : indexPartitioningClauses), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreateGlobalPartitionedRange((partitionByRange is null ? Instance.PartitionByRange() : partitionByRange), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (indexPartitioningClauses is null ? Sequence<OraIndexPartitioningClause, SqlComma>.Empty : indexPartitioningClauses), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]

@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Both parentheses get the same comments value. A null items argument becomes an empty
 			// sequence, so the parentheses are still emitted around an empty list.
-			return this.CreateIndividualHashPartitions(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), items ?? Zenletia.Common.AST.Sequence<OraIndividualHashPartitionItem, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments));
+			return this.CreateIndividualHashPartitions(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), items ?? Zenletia.Common.AST.Sequence<OraIndividualHashPartitionItem, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 		}
 		[ExcludeFromCodeCoverage()]
@@ -55,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
 				newBody = OraEmit.Instance.CommonListPartition();
 			// The list items get the same null-to-empty rule as the hash partitions, and the
 			// parentheses are always present.
-			return this.CreateListPartition(newBody, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), items ?? Zenletia.Common.AST.Sequence<OraListPartitionItem, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments));
+			return this.CreateListPartition(newBody, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), items ?? Zenletia.Common.AST.Sequence<OraListPartitionItem, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraListPartition CreateListPartition(OraCommonListPartition body, SqlPunctuator lpar, Zenletia.Common.AST.Sequence<OraListPartitionItem, SqlComma> items, SqlPunctuator rpar)
@@ -116,7 +116,7 @@ namespace Miberia.Ora.Sql.Ast
 			// listValuesClauseLparDefaultValue and listValuesClauseRparDefaultValue; an explicit
 			// true or false overrides them. Each side is decided separately, so a caller can ask
 			// for one parenthesis without the other.
-			return this.CreateListValuesClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.List, comments), (lpar == null ? listValuesClauseLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments) : Option<SqlPunctuator>.Empty, listValue, (rpar == null ? listValuesClauseRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments) : Option<SqlPunctuator>.Empty);
+			return this.CreateListValuesClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments), (lpar == null ? listValuesClauseLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, listValue, (rpar == null ? listValuesClauseRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraListValuesClause CreateListValuesClause(SqlKeyword values, Option<SqlPunctuator> lpar, Choice<OraListValues, SqlKeyword> listValue, Option<SqlPunctuator> rpar)
@@ -130,7 +130,7 @@ namespace Miberia.Ora.Sql.Ast
 			// The same rule applies here with the listValuesSpecification defaults: null means use
 			// the field default, and each parenthesis is decided on its own. A null values
 			// argument becomes an empty sequence, so the node never holds a null list.
-			return this.CreateListValuesSpecification((lpar == null ? listValuesSpecificationLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments) : Option<SqlPunctuator>.Empty, values ?? Zenletia.Common.AST.Sequence<OraNullOrLiteral, SqlComma>.Empty, (rpar == null ? listValuesSpecificationRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments) : Option<SqlPunctuator>.Empty);
+			return this.CreateListValuesSpecification((lpar == null ? listValuesSpecificationLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, values ?? Zenletia.Common.AST.Sequence<OraNullOrLiteral, SqlComma>.Empty, (rpar == null ? listValuesSpecificationRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraListValuesSpecification CreateListValuesSpecification(Option<SqlPunctuator> lpar, Zenletia.Common.AST.Sequence<OraNullOrLiteral, SqlComma> values, Option<SqlPunctuator> rpar)
@@ -161,7 +161,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null segment attribute list becomes an empty sequence, so the node is just the
 			// OVERFLOW keyword.
-			return this.CreateOverFlow(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OverFlow, comments), segmentAttributeClause ?? Zenletia.Common.AST.Sequence<SqlClause>.Empty);
+			return this.CreateOverFlow(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Overflow, comments), segmentAttributeClause ?? Zenletia.Common.AST.Sequence<SqlClause>.Empty);
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraOverFlow CreateOverFlow(SqlKeyword overflow, Zenletia.Common.AST.Sequence<SqlClause> segmentAttributeClause)
@@ -172,7 +172,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage()]
 		public OraOverFlowStoreIn OverFlowStoreIn(OraStoreIn storeIn = default(OraStoreIn), Comments comments = default(Comments))
 		{
-			var overflow = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OverFlow, comments);
+			var overflow = SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Overflow, comments);
 			var newStoreIn = storeIn;
 			// If no store-in clause is given, one is built through OraEmit.Instance.StoreIn with
 			// all defaults, so OVERFLOW always has a STORE IN part after it.
@@ -191,7 +191,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Both parentheses around the interval expression are always emitted; STORE IN is
 			// optional.
-			return this.CreatePartitionByInterval(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Interval, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), expr, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments), Option.New<OraStoreIn>(store));
+			return this.CreatePartitionByInterval(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Interval, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expr, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<OraStoreIn>(store));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraPartitionByInterval CreatePartitionByInterval(SqlKeyword interval, SqlPunctuator lpar, SqlExpr expr, SqlPunctuator rpar, Option<OraStoreIn> store)
@@ -206,7 +206,7 @@ namespace Miberia.Ora.Sql.Ast
 			// always holds a SqlNameList object. The PARTITION keyword comes from OraEmit while
 			// BY, RANGE and the parentheses come from SqlEmit; all of them share the one comments
 			// value.
-			return this.CreatePartitionByRange(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), columns ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments), Option.New<OraPartitionByInterval>(interval));
+			return this.CreatePartitionByRange(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columns ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<OraPartitionByInterval>(interval));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraPartitionByRange CreatePartitionByRange(OraKeyword partition, SqlKeyword by, SqlKeyword range, SqlPunctuator lpar, SqlNameList columns, SqlPunctuator rpar, Option<OraPartitionByInterval> interval)
@@ -261,7 +261,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// The constraint name is required and always sits between parentheses; the description
 			// sequence is optional.
-			return this.CreateReferencePartitioning(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Reference, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), constraintName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments), Option.New<OraReferencePartitioningDescSequence>(referencePartitioningDescSequence));
+			return this.CreateReferencePartitioning(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Partition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Reference, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), constraintName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Option.New<OraReferencePartitioningDescSequence>(referencePartitioningDescSequence));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraReferencePartitioning CreateReferencePartitioning(OraKeyword partition, SqlKeyword by, SqlKeyword reference, SqlPunctuator lpar, SqlName constraintName, SqlPunctuator rpar, Option<OraReferencePartitioningDescSequence> referencePartitioningDescSequence)
@@ -286,7 +286,7 @@ namespace Miberia.Ora.Sql.Ast
 		public OraReferencePartitioningDescSequence ReferencePartitioningDescSequence(Zenletia.Common.AST.Sequence<OraReferencePartitioningDesc, SqlComma> partitioningDescSequence = default(Zenletia.Common.AST.Sequence<OraReferencePartitioningDesc, SqlComma>), Comments comments = default(Comments))
 		{
 			// A null sequence becomes empty, so an empty pair of parentheses is still emitted.
-			return this.CreateReferencePartitioningDescSequence(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), partitioningDescSequence ?? Zenletia.Common.AST.Sequence<OraReferencePartitioningDesc, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments));
+			return this.CreateReferencePartitioningDescSequence(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), partitioningDescSequence ?? Zenletia.Common.AST.Sequence<OraReferencePartitioningDesc, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraReferencePartitioningDescSequence CreateReferencePartitioningDescSequence(SqlPunctuator lpar, Zenletia.Common.AST.Sequence<OraReferencePartitioningDesc, SqlComma> partitioningDescSequence, SqlPunctuator rpar)
@@ -300,7 +300,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null tablespaces argument becomes a name list built from a null sequence, in the
 			// same way as the range columns. STORE is an Oracle keyword from OraEmit and IN is a
 			// shared keyword from SqlEmit.
-			return this.CreateStoreIn(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParenthesis, comments), tablespaces ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParenthesis, comments));
+			return this.CreateStoreIn(OraEmit.Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), tablespaces ?? SqlEmit.Instance.NameList((Zenletia.Common.AST.Sequence<SqlName, SqlComma>)null), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage()]
 		internal OraStoreIn CreateStoreIn(OraKeyword store, SqlKeyword @in, SqlPunctuator lpar, SqlNameList tablespaces, SqlPunctuator rpar)

@@ -43,8 +43,8 @@ namespace Miberia.Ora.Sql.Ast
 					dataType,
 					Option.New( outDefinition ),
 					SqlEmit.Instance.Keyword( AnsiKeyword.Return, comments ),
-					Instance.Keyword( Keyword.Self, comments ),
-					SqlEmit.Instance.Keyword( AnsiKeyword.As, comments ),
+					Instance.Keyword( Ast.Keyword.Self, comments ),
+					SqlEmit.Instance.Keyword( AnsiKeyword.Aas, comments ),
 					SqlEmit.Instance.Keyword( AnsiKeyword.Result, comments ),
 					Option.New( isAs ),
 					Option.New( body )
@@ -75,19 +75,19 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraConstructorSpecOutDefinition ConstructorSpecOutDefinition( bool? self = null, bool? @in = null, bool? @out = null, SqlDataType dataType = null, bool? comma = null, SqlParameterList parameterList = null, Comments comments = default )
 		{
-			SqlPunctuator lpar = SqlEmit.Instance.Punctuator( Punctuator.LeftParentheses, comments );
-			Option<OraKeyword> selfToken = (((self ?? constructorSpecOutDefinitionSelfDefaultValue) == false) ? Option<OraKeyword>.Empty : (Option<OraKeyword>)Instance.Keyword( Keyword.Self, comments ));
+			SqlPunctuator lpar = SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Lpar, comments );
+			Option<OraKeyword> selfToken = (((self ?? constructorSpecOutDefinitionSelfDefaultValue) == false) ? Option<OraKeyword>.Empty : (Option<OraKeyword>)Instance.Keyword( Ast.Keyword.Self, comments ));
 			Option<SqlKeyword> inToken = (((@in ?? constructorSpecOutDefinitionInDefaultValue) == false) ? Option<SqlKeyword>.Empty : (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiKeyword.In, comments ));
 			Option<SqlKeyword> outToken = (((@out ?? constructorSpecOutDefinitionOutDefaultValue) == false) ? Option<SqlKeyword>.Empty : (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiKeyword.Out, comments ));
 			Option<SqlDataType> dataTypeToken = Option.New( dataType );
 			// The comma between the leading SELF part and the parameter list is controlled only by
 			// its flag; it is not derived from whether the list below is empty, so callers must
 			// keep the two consistent.
-			Option<SqlPunctuator> commaToken = ((comma ?? constructorSpecOutDefinitionCommaDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Punctuator.Comma, comments );
+			Option<SqlPunctuator> commaToken = ((comma ?? constructorSpecOutDefinitionCommaDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Comma, comments );
 			// A null list becomes an empty parameter list rather than an absent one, so the node
 			// always holds a list.
 			SqlParameterList parameters = parameterList ?? SqlEmit.Instance.ParameterList();
-			SqlPunctuator rpar = SqlEmit.Instance.Punctuator( Punctuator.RightParentheses, comments );
+			SqlPunctuator rpar = SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Rpar, comments );
 
 			return CreateConstructorSpecOutDefinition( lpar, selfToken, inToken, outToken, dataTypeToken, commaToken, parameters, rpar );
 		}
@@ -116,7 +116,7 @@ namespace Miberia.Ora.Sql.Ast
 				(
 					inheritanceClauses ?? Sequence<OraCreateTypeInheritanceClause>.Empty,
 					specItem ?? Sequence<OraCreateTypeElementSpecItem>.Empty,
-					((comma ?? createTypeElementSpecCommaDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Punctuator.Comma, comments ),
+					((comma ?? createTypeElementSpecCommaDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Comma, comments ),
 					Option.New( restrictReferences )
 				);
 		}
@@ -217,11 +217,11 @@ namespace Miberia.Ora.Sql.Ast
 				(
 					definitionStart,
 					SqlEmit.Instance.Keyword( AnsiKeyword.Of, comments ),
-					((lpar ?? createTypeArrayOrTableDefinitionLparDefaultValue) == false) ? Option<SqlPunctuator>.Empty: (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Punctuator.LeftParentheses, comments ),
+					((lpar ?? createTypeArrayOrTableDefinitionLparDefaultValue) == false) ? Option<SqlPunctuator>.Empty: (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Lpar, comments ),
 					definitionDatatype,
 					(((not ?? createTypeArrayOrTableDefinitionNotDefaultValue) == false) ? Option<SqlKeyword>.Empty : (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiKeyword.Not, comments )),
 					(((@null ?? createTypeArrayOrTableDefinitionNullDefaultValue) == false) ? Option<SqlKeyword>.Empty : (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiKeyword.Null, comments )),
-					((rpar ?? createTypeArrayOrTableDefinitionRparDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Punctuator.RightParentheses, comments )
+					((rpar ?? createTypeArrayOrTableDefinitionRparDefaultValue) == false) ? Option<SqlPunctuator>.Empty : (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Rpar, comments )
 				);
 		}
 
@@ -244,7 +244,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			return CreateCreateTypeBody
 				(
-					(((force ?? createTypeBodyForceDefaultValue) == false) ? Option<OraKeyword>.Empty : (Option<OraKeyword>)Instance.Keyword( Keyword.Force, comments )),
+					(((force ?? createTypeBodyForceDefaultValue) == false) ? Option<OraKeyword>.Empty : (Option<OraKeyword>)Instance.Keyword( Ast.Keyword.Force, comments )),
 					Option.New( oidClause ),
 					Option.New( sharingClause ),
 					Option.New( defaultCollationClause ),
@@ -278,7 +278,7 @@ namespace Miberia.Ora.Sql.Ast
 		public OraCreateTypeObjectDefinition CreateTypeObjectDefinition( SqlCreateTypeDefinitionBody definitionBody, Comments comments = default )
 		{
 			// Fixes the prefix to AS OBJECT ahead of the supplied definition body.
-			return CreateCreateTypeObjectDefinition( SqlEmit.Instance.Keyword( AnsiKeyword.As, comments ), SqlEmit.Instance.Keyword( AnsiKeyword.Object, comments ), definitionBody );
+			return CreateCreateTypeObjectDefinition( SqlEmit.Instance.Keyword( AnsiKeyword.Aas, comments ), SqlEmit.Instance.Keyword( AnsiKeyword.Object, comments ), definitionBody );
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -295,7 +295,7 @@ namespace Miberia.Ora.Sql.Ast
 		public OraCreateTypeOidClause CreateTypeOidClause( SqlLiteral objectIdentifier, Comments comments = default )
 		{
 			// The identifier literal is used as given; no format is checked here.
-			return CreateCreateTypeOidClause( Instance.Keyword( Keyword.Oid, comments ), objectIdentifier );
+			return CreateCreateTypeOidClause( Instance.Keyword( Ast.Keyword.Oid, comments ), objectIdentifier );
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -330,7 +330,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// Always writes CREATE, the options, TYPE and BODY in that order; a null option
 			// sequence becomes empty.
-			return CreateCreateTypeStart( SqlEmit.Instance.Keyword( AnsiKeyword.Create, comments ), startOptions ?? Sequence<SqlStartOption>.Empty, SqlEmit.Instance.TypeOrDomainKeyword( TypeOrDomainKeyword.Type, comments ), Instance.Keyword( Keyword.Body, comments ) );
+			return CreateCreateTypeStart( SqlEmit.Instance.Keyword( AnsiKeyword.Create, comments ), startOptions ?? Sequence<SqlStartOption>.Empty, SqlEmit.Instance.TypeOrDomainKeyword( TypeOrDomainKeyword.Type, comments ), Instance.Keyword( Ast.Keyword.Body, comments ) );
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -365,7 +365,7 @@ namespace Miberia.Ora.Sql.Ast
 			SqlLiteral sizeLimit, Comments comments = default )
 		{
 			// The size limit is always wrapped in parentheses; its value is not validated here.
-			return CreateCreateTypeVarrayStart( varrayStart, SqlEmit.Instance.Punctuator( Punctuator.LeftParentheses, comments ), sizeLimit, SqlEmit.Instance.Punctuator( Punctuator.RightParentheses, comments ) );
+			return CreateCreateTypeVarrayStart( varrayStart, SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Lpar, comments ), sizeLimit, SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Rpar, comments ) );
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -400,7 +400,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// END is always appended after the body elements, and a null element sequence becomes
 			// empty so an IS/AS ... END shell can still be produced.
-			return CreateTypeDeclBody( asIsKeyword, bodyElements ?? Sequence<OraTypeDeclElement>.Empty, SqlEmit.Instance.Keyword( AnsiKeyword.End, comments ) );
+			return CreateTypeDeclBody( asIsKeyword, bodyElements ?? Sequence<OraTypeDeclElement>.Empty, SqlEmit.Instance.Keyword( AnsiKeyword.End_, comments ) );
 		}
 
 		[ExcludeFromCodeCoverage]

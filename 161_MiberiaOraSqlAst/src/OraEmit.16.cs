@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
@@ -17,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
             // A null inheritance sequence becomes the empty sequence, so the node never holds null
             // there. The comments are attached to the trailing semicolon, the only token this
             // method creates.
-            return CreateTypeDeclElement(inheritanceClause ?? Sequence<OraCreateTypeInheritanceClause>.Empty, Option.New<OraMemberOrStaticKeyword>(keyword), objectDeclaration, SqlEmit.Instance.Punctuator(Punctuator.SemiColon, comments));
+            return CreateTypeDeclElement(inheritanceClause ?? Sequence<OraCreateTypeInheritanceClause>.Empty, Option.New<OraMemberOrStaticKeyword>(keyword), objectDeclaration, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Semicolon, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraTypeDeclElement CreateTypeDeclElement(Sequence<OraCreateTypeInheritanceClause> inheritanceClause, Option<OraMemberOrStaticKeyword> keyword, IOraTypeDeclElement objectDeclaration, SqlPunctuator semicolon)
@@ -87,7 +86,7 @@ namespace Miberia.Ora.Sql.Ast
             // The same comments are attached to both the left and the right parenthesis. A null
             // constraint list becomes the empty sequence, which yields an empty pair of
             // parentheses.
-            return CreateObjViewClauseConstraintOptions(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), constraintsSequence ?? Sequence<OraConstraintsOptions, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateObjViewClauseConstraintOptions(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), constraintsSequence ?? Sequence<OraConstraintsOptions, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraObjViewClauseConstraintOptions CreateObjViewClauseConstraintOptions(SqlPunctuator lpar, Sequence<OraConstraintsOptions, SqlComma> constraintsSequence, SqlPunctuator rpar)
@@ -122,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Emits STORE ALL VARRAYS AS in that fixed order before the lobs or tables keyword,
             // with the comments attached to each of the four keywords.
-            return CreateStoreAllVarrays(Instance.Keyword(Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments), Instance.Keyword(Ast.Keyword.Varrays, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), lobsOrTables);
+            return CreateStoreAllVarrays(Instance.Keyword(Ast.Keyword.Store, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments), Instance.Keyword(Ast.Keyword.Varrays, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), lobsOrTables);
         }
         [ExcludeFromCodeCoverage]
         internal OraStoreAllVarrays CreateStoreAllVarrays(OraKeyword store, SqlKeyword all, OraKeyword varrays, SqlKeyword aas, OraLobsTablesKeyword lobsOrTables)
@@ -157,7 +156,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Both parentheses receive the comments, and a null constraint list becomes the empty
             // sequence.
-            return CreateViewConstraintSequence(SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), constraints ?? Sequence<OraViewOutOfLineOrAliasInline, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            return CreateViewConstraintSequence(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), constraints ?? Sequence<OraViewOutOfLineOrAliasInline, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraViewConstraintSequence CreateViewConstraintSequence(SqlPunctuator lpar, Sequence<OraViewOutOfLineOrAliasInline, SqlComma> constraints, SqlPunctuator rpar)

@@ -22,9 +22,9 @@ namespace Miberia.Ora.Sql.Ast
             // time. The same `comments` value is handed to every keyword, so any attached comment
             // appears on each token instead of only the first.
             return CreateAdministerSqlManagementObjectGrant(
-                Instance.Keyword(Keyword.Administer, comments), 
+                Instance.Keyword(Ast.Keyword.Administer, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sql, comments), 
-                Instance.Keyword(Keyword.Management, comments), 
+                Instance.Keyword(Ast.Keyword.Management, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Object, comments));
         }
         
@@ -56,10 +56,10 @@ namespace Miberia.Ora.Sql.Ast
             // CreateAdministerSqlTuningSetGrant, because every slot except `any` is a keyword of
             // the same kind and a swap would still compile.
             return CreateAdministerSqlTuningSetGrant(
-                Instance.Keyword(Keyword.Administer, comments), 
+                Instance.Keyword(Ast.Keyword.Administer, comments), 
                 (any ?? this.administerSqlTuningSetGrantAnyDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments) : Option<SqlKeyword>.Empty, 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sql, comments), 
-                Instance.Keyword(Keyword.Tuning, comments), 
+                Instance.Keyword(Ast.Keyword.Tuning, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments));
         }
         
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterAnalyticViewGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Analytic, comments), 
+                Instance.Keyword(Ast.Keyword.Analytic, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.View, comments));
         }
         
@@ -247,7 +247,7 @@ namespace Miberia.Ora.Sql.Ast
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Attribute, comments), 
-                Instance.Keyword(Keyword.Dimension, comments));
+                Instance.Keyword(Ast.Keyword.Dimension, comments));
         }
         
         /// <summary>
@@ -298,7 +298,7 @@ namespace Miberia.Ora.Sql.Ast
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cube, comments), 
-                (dimension ?? this.alterCubeGrantDimensionDefaultValue) ? Instance.Keyword(Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
+                (dimension ?? this.alterCubeGrantDimensionDefaultValue) ? Instance.Keyword(Ast.Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
         }
         
         /// <summary>
@@ -350,7 +350,7 @@ namespace Miberia.Ora.Sql.Ast
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 (public_ ?? this.alterDatabaseLinkGrantPublicDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Public, comments) : Option<SqlKeyword>.Empty, 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments), 
-                Instance.Keyword(Keyword.Link, comments));
+                Instance.Keyword(Ast.Keyword.Link, comments));
         }
         
         /// <summary>
@@ -377,7 +377,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterDimensionGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Dimension, comments));
+                Instance.Keyword(Ast.Keyword.Dimension, comments));
         }
         
         /// <summary>
@@ -423,7 +423,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterIndexTypeGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Indextype, comments));
+                Instance.Keyword(Ast.Keyword.Indextype, comments));
         }
         
         /// <summary>
@@ -445,7 +445,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterLibraryGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Library, comments));
+                Instance.Keyword(Ast.Keyword.Library, comments));
         }
         
         /// <summary>
@@ -468,7 +468,7 @@ namespace Miberia.Ora.Sql.Ast
             // ANSI keywords, giving ALTER LOCKDOWN PROFILE.
             return CreateAlterLockdownProfileGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
-                Instance.Keyword(Keyword.Lockdown, comments), 
+                Instance.Keyword(Ast.Keyword.Lockdown, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Profile, comments));
         }
         
@@ -516,8 +516,8 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterMiningModelGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Mining, comments), 
-                Instance.Keyword(Keyword.Model, comments));
+                Instance.Keyword(Ast.Keyword.Mining, comments), 
+                Instance.Keyword(Ast.Keyword.Model, comments));
         }
         
         /// <summary>
@@ -539,7 +539,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterOperatorGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Operator, comments));
+                Instance.Keyword(Ast.Keyword.Operator, comments));
         }
         
         /// <summary>
@@ -562,7 +562,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterOutlineGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                Instance.Keyword(Keyword.Outline, comments));
+                Instance.Keyword(Ast.Keyword.Outline, comments));
         }
         
         /// <summary>
@@ -633,7 +633,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterRollbackSegmentGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rollback, comments), 
-                Instance.Keyword(Keyword.Segment, comments));
+                Instance.Keyword(Ast.Keyword.Segment, comments));
         }
         
         /// <summary>
@@ -655,7 +655,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateAlterSequenceGrant(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments), 
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments));
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments));
         }
         
         /// <summary>

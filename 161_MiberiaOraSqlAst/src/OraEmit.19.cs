@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateDatabaseLinkGrant CreateDatabaseLinkGrant(bool? @public = null, Comments comments = null)
-			=> CreateCreateDatabaseLinkGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (@public ?? createDatabaseLinkGrantPublicDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments), Instance.Keyword(Keyword.Link, comments));
+			=> CreateCreateDatabaseLinkGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (@public ?? createDatabaseLinkGrantPublicDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments), Instance.Keyword(Ast.Keyword.Link, comments));
 
 		/// <summary>
 		/// Internal factories take already-built keywords in the order they appear in the privilege
@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateDimensionGrant CreateDimensionGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createDimensionGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Dimension, comments));
+			=> CreateCreateDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createDimensionGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Dimension, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateDimensionGrant CreateCreateDimensionGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword dimension)
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateExternalJobGrant CreateExternalJobGrant(Comments comments = null)
-			=> CreateCreateExternalJobGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.External, comments), Instance.Keyword(Keyword.Job, comments));
+			=> CreateCreateExternalJobGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.External, comments), Instance.Keyword(Ast.Keyword.Job, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateExternalJobGrant CreateCreateExternalJobGrant(SqlKeyword create, SqlKeyword external, OraKeyword job)
@@ -70,7 +70,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateIndexTypeGrant CreateIndexTypeGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateIndexTypeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createIndexTypeGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Indextype, comments));
+			=> CreateCreateIndexTypeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createIndexTypeGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Indextype, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateIndexTypeGrant CreateCreateIndexTypeGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword indextype)
@@ -81,7 +81,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateJobGrant CreateJobGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateJobGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createJobGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Job, comments));
+			=> CreateCreateJobGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createJobGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Job, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateJobGrant CreateCreateJobGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword job)
@@ -92,7 +92,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateLibraryGrant CreateLibraryGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateLibraryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createLibraryGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Library, comments));
+			=> CreateCreateLibraryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createLibraryGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Library, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateLibraryGrant CreateCreateLibraryGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword library)
@@ -104,7 +104,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateLockdownProfileGrant CreateLockdownProfileGrant(Comments comments = null)
-			=> CreateCreateLockdownProfileGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Keyword.Lockdown, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Profile, comments));
+			=> CreateCreateLockdownProfileGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Ast.Keyword.Lockdown, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Profile, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateLockdownProfileGrant CreateCreateLockdownProfileGrant(SqlKeyword create, OraKeyword lockdown, SqlKeyword profile)
@@ -126,7 +126,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateMeasureFolderGrant CreateMeasureFolderGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createMeasureFolderGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Measure, comments), Instance.Keyword(Keyword.Folder, comments));
+			=> CreateCreateMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createMeasureFolderGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Measure, comments), Instance.Keyword(Ast.Keyword.Folder, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateMeasureFolderGrant CreateCreateMeasureFolderGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword measure, OraKeyword folder)
@@ -138,7 +138,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateMiningModelGrant CreateMiningModelGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateMiningModelGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createMiningModelGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Mining, comments), Instance.Keyword(Keyword.Model, comments));
+			=> CreateCreateMiningModelGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createMiningModelGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Mining, comments), Instance.Keyword(Ast.Keyword.Model, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateMiningModelGrant CreateCreateMiningModelGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword mining, OraKeyword model)
@@ -149,7 +149,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateOperatorGrant CreateOperatorGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateOperatorGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createOperatorGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Operator, comments));
+			=> CreateCreateOperatorGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createOperatorGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Ast.Keyword.Operator, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateOperatorGrant CreateCreateOperatorGrant(SqlKeyword create, Option<SqlKeyword> any, OraKeyword @operator)
@@ -161,7 +161,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateOutlineGrant CreateOutlineGrant(Comments comments = null)
-			=> CreateCreateOutlineGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Outline, comments));
+			=> CreateCreateOutlineGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Outline, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateOutlineGrant CreateCreateOutlineGrant(SqlKeyword create, SqlKeyword any, OraKeyword outline)
@@ -172,7 +172,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreatePluggableDatabaseGrant CreatePluggableDatabaseGrant(Comments comments = null)
-			=> CreateCreatePluggableDatabaseGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Keyword.Pluggable, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments));
+			=> CreateCreatePluggableDatabaseGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.Keyword(Ast.Keyword.Pluggable, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreatePluggableDatabaseGrant CreateCreatePluggableDatabaseGrant(SqlKeyword create, OraKeyword pluggable, SqlKeyword database)
@@ -196,7 +196,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateRollbackSegmentGrant CreateRollbackSegmentGrant(Comments comments = null)
-			=> CreateCreateRollbackSegmentGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Rollback, comments), Instance.Keyword(Keyword.Segment, comments));
+			=> CreateCreateRollbackSegmentGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Rollback, comments), Instance.Keyword(Ast.Keyword.Segment, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal OraCreateRollbackSegmentGrant CreateCreateRollbackSegmentGrant(SqlKeyword create, SqlKeyword rollback, OraKeyword segment)
@@ -207,7 +207,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		[ExcludeFromCodeCoverage]
 		public OraCreateSequenceGrant CreateSequenceGrant(bool? any = null, Comments comments = null)
-			=> CreateCreateSequenceGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createSequenceGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Sequence, comments));
+			=> CreateCreateSequenceGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (any ?? createSequenceGrantAnyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Sequence_, comments));
 
 		/// <summary>
 		/// The trailing underscore in sequence_ is part of the parameter name, and the value is

@@ -43,7 +43,7 @@ public partial class OraEmit : Emit {
     /// exists to carry comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDeleteCubeGrant DeleteCubeGrant(bool? dimension = default, Comments comments = default) => CreateDeleteCubeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Delete, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), (!dimension.HasValue ? deleteCubeGrantDimensionDefaultValue : dimension.Value) ? Instance.Keyword(Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
+    public OraDeleteCubeGrant DeleteCubeGrant(bool? dimension = default, Comments comments = default) => CreateDeleteCubeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Delete, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), (!dimension.HasValue ? deleteCubeGrantDimensionDefaultValue : dimension.Value) ? Instance.Keyword(Ast.Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
     /// <summary>
     /// No defaulting happens on this path. The dimension option reaches the node exactly as given,
     /// empty or not.
@@ -56,7 +56,7 @@ public partial class OraEmit : Emit {
     /// method below depends on that mix through its OraKeyword parameters.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDeleteMeasureFolderGrant DeleteMeasureFolderGrant(Comments comments = default) => CreateDeleteMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Delete, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Measure, comments), Instance.Keyword(Keyword.Folder, comments));
+    public OraDeleteMeasureFolderGrant DeleteMeasureFolderGrant(Comments comments = default) => CreateDeleteMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Delete, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Measure, comments), Instance.Keyword(Ast.Keyword.Folder, comments));
     [ExcludeFromCodeCoverage]
     internal OraDeleteMeasureFolderGrant CreateDeleteMeasureFolderGrant(SqlKeyword delete, SqlKeyword any, OraKeyword measure, OraKeyword folder) => new(delete, any, measure, folder);
 
@@ -65,22 +65,22 @@ public partial class OraEmit : Emit {
     /// ANALYTIC VIEW with mixed keyword types in the node.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropAnalyticViewGrant DropAnalyticViewGrant(Comments comments = default) => CreateDropAnalyticViewGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Analytic, comments), SqlEmit.Instance.Keyword(AnsiKeyword.View, comments));
+    public OraDropAnalyticViewGrant DropAnalyticViewGrant(Comments comments = default) => CreateDropAnalyticViewGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Analytic, comments), SqlEmit.Instance.Keyword(AnsiKeyword.View, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropAnalyticViewGrant CreateDropAnalyticViewGrant(SqlKeyword drop, SqlKeyword any, OraKeyword analytic, SqlKeyword view) => new(drop, any, analytic, view);
 
     [ExcludeFromCodeCoverage]
-    public OraDropAnyContextGrant DropAnyContextGrant(Comments comments = default) => CreateDropAnyContextGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Context, comments));
+    public OraDropAnyContextGrant DropAnyContextGrant(Comments comments = default) => CreateDropAnyContextGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Context, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropAnyContextGrant CreateDropAnyContextGrant(SqlKeyword drop, SqlKeyword any, OraKeyword context) => new(drop, any, context);
 
     [ExcludeFromCodeCoverage]
-    public OraDropAnyDirectoryGrant DropAnyDirectoryGrant(Comments comments = default) => CreateDropAnyDirectoryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Directory, comments));
+    public OraDropAnyDirectoryGrant DropAnyDirectoryGrant(Comments comments = default) => CreateDropAnyDirectoryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Directory, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropAnyDirectoryGrant CreateDropAnyDirectoryGrant(SqlKeyword drop, SqlKeyword any, OraKeyword directory) => new(drop, any, directory);
 
     [ExcludeFromCodeCoverage]
-    public OraDropAnyEditionGrant DropAnyEditionGrant(Comments comments = default) => CreateDropAnyEditionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Edition, comments));
+    public OraDropAnyEditionGrant DropAnyEditionGrant(Comments comments = default) => CreateDropAnyEditionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Edition, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropAnyEditionGrant CreateDropAnyEditionGrant(SqlKeyword drop, SqlKeyword any, OraKeyword edition) => new(drop, any, edition);
 
@@ -123,7 +123,7 @@ public partial class OraEmit : Emit {
     /// mixes SqlKeyword and OraKeyword fields.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropAttributeDimensionGrant DropAttributeDimensionGrant(Comments comments = default) => CreateDropAttributeDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Attribute, comments), Instance.Keyword(Keyword.Dimension, comments));
+    public OraDropAttributeDimensionGrant DropAttributeDimensionGrant(Comments comments = default) => CreateDropAttributeDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Attribute, comments), Instance.Keyword(Ast.Keyword.Dimension, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropAttributeDimensionGrant CreateDropAttributeDimensionGrant(SqlKeyword drop, SqlKeyword any, SqlKeyword attribute, OraKeyword dimension) => new(drop, any, attribute, dimension);
 
@@ -141,7 +141,7 @@ public partial class OraEmit : Emit {
     /// dialect keyword set.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropCubeBuildProcessGrant DropCubeBuildProcessGrant(Comments comments = default) => CreateDropCubeBuildProcessGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Build, comments), Instance.Keyword(Keyword.Process, comments));
+    public OraDropCubeBuildProcessGrant DropCubeBuildProcessGrant(Comments comments = default) => CreateDropCubeBuildProcessGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Build, comments), Instance.Keyword(Ast.Keyword.Process, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropCubeBuildProcessGrant CreateDropCubeBuildProcessGrant(SqlKeyword drop, SqlKeyword any, SqlKeyword cube, SqlKeyword build, OraKeyword process) => new(drop, any, cube, build, process);
 
@@ -151,7 +151,7 @@ public partial class OraEmit : Emit {
     /// unchanged. If the result is false, the DIMENSION slot is Option.Empty rather than a keyword.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropCubeGrant DropCubeGrant(bool? dimension = default, Comments comments = default) => CreateDropCubeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), (!dimension.HasValue ? dropCubeGrantDimensionDefaultValue : dimension.Value) ? Instance.Keyword(Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
+    public OraDropCubeGrant DropCubeGrant(bool? dimension = default, Comments comments = default) => CreateDropCubeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Cube, comments), (!dimension.HasValue ? dropCubeGrantDimensionDefaultValue : dimension.Value) ? Instance.Keyword(Ast.Keyword.Dimension, comments) : Option<OraKeyword>.Empty);
     /// <summary>
     /// The optional dimension is passed through unchanged. Callers that build the node directly
     /// choose presence themselves, and no default field is consulted here.
@@ -165,7 +165,7 @@ public partial class OraEmit : Emit {
     /// here.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropDatabaseLinkGrant DropDatabaseLinkGrant(Comments comments = default) => CreateDropDatabaseLinkGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Public, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments), Instance.Keyword(Keyword.Link, comments));
+    public OraDropDatabaseLinkGrant DropDatabaseLinkGrant(Comments comments = default) => CreateDropDatabaseLinkGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Public, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Database, comments), Instance.Keyword(Ast.Keyword.Link, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropDatabaseLinkGrant CreateDropDatabaseLinkGrant(SqlKeyword drop, SqlKeyword @public, SqlKeyword database, OraKeyword link) => new(drop, @public, database, link);
 
@@ -174,7 +174,7 @@ public partial class OraEmit : Emit {
     /// grant it is always present.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropDimensionGrant DropDimensionGrant(Comments comments = default) => CreateDropDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Dimension, comments));
+    public OraDropDimensionGrant DropDimensionGrant(Comments comments = default) => CreateDropDimensionGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Dimension, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropDimensionGrant CreateDropDimensionGrant(SqlKeyword drop, SqlKeyword any, OraKeyword dimension) => new(drop, any, dimension);
 
@@ -192,12 +192,12 @@ public partial class OraEmit : Emit {
     /// therefore holds three keywords.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropIndexTypeGrant DropIndexTypeGrant(Comments comments = default) => CreateDropIndexTypeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Indextype, comments));
+    public OraDropIndexTypeGrant DropIndexTypeGrant(Comments comments = default) => CreateDropIndexTypeGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Indextype, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropIndexTypeGrant CreateDropIndexTypeGrant(SqlKeyword drop, SqlKeyword any, OraKeyword indextype) => new(drop, any, indextype);
 
     [ExcludeFromCodeCoverage]
-    public OraDropLibraryGrant DropLibraryGrant(Comments comments = default) => CreateDropLibraryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Library, comments));
+    public OraDropLibraryGrant DropLibraryGrant(Comments comments = default) => CreateDropLibraryGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Library, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropLibraryGrant CreateDropLibraryGrant(SqlKeyword drop, SqlKeyword any, OraKeyword library) => new(drop, any, library);
 
@@ -207,7 +207,7 @@ public partial class OraEmit : Emit {
     /// on that split.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropLockdownProfileGrant DropLockdownProfileGrant(Comments comments = default) => CreateDropLockdownProfileGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), Instance.Keyword(Keyword.Lockdown, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Profile, comments));
+    public OraDropLockdownProfileGrant DropLockdownProfileGrant(Comments comments = default) => CreateDropLockdownProfileGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), Instance.Keyword(Ast.Keyword.Lockdown, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Profile, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropLockdownProfileGrant CreateDropLockdownProfileGrant(SqlKeyword drop, OraKeyword lockdown, SqlKeyword profile) => new(drop, lockdown, profile);
 
@@ -225,7 +225,7 @@ public partial class OraEmit : Emit {
     /// distinct even though their shapes match.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropMeasureFolderGrant DropMeasureFolderGrant(Comments comments = default) => CreateDropMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Measure, comments), Instance.Keyword(Keyword.Folder, comments));
+    public OraDropMeasureFolderGrant DropMeasureFolderGrant(Comments comments = default) => CreateDropMeasureFolderGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Measure, comments), Instance.Keyword(Ast.Keyword.Folder, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropMeasureFolderGrant CreateDropMeasureFolderGrant(SqlKeyword drop, SqlKeyword any, OraKeyword measure, OraKeyword folder) => new(drop, any, measure, folder);
 
@@ -234,7 +234,7 @@ public partial class OraEmit : Emit {
     /// are OraKeyword.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropMiningModelGrant DropMiningModelGrant(Comments comments = default) => CreateDropMiningModelGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Mining, comments), Instance.Keyword(Keyword.Model, comments));
+    public OraDropMiningModelGrant DropMiningModelGrant(Comments comments = default) => CreateDropMiningModelGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Mining, comments), Instance.Keyword(Ast.Keyword.Model, comments));
     [ExcludeFromCodeCoverage]
     internal OraDropMiningModelGrant CreateDropMiningModelGrant(SqlKeyword drop, SqlKeyword any, OraKeyword mining, OraKeyword model) => new(drop, any, mining, model);
 
@@ -243,5 +243,5 @@ public partial class OraEmit : Emit {
     /// object word after the standard DROP ANY. This one follows that pattern.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraDropOperatorGrant DropOperatorGrant(Comments comments = default) => CreateDropOperatorGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Keyword.Operator, comments));
+    public OraDropOperatorGrant DropOperatorGrant(Comments comments = default) => CreateDropOperatorGrant(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Any, comments), Instance.Keyword(Ast.Keyword.Operator, comments));
 }

@@ -36,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateDropOutlineGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Outline, comments));
+		        Instance.Keyword(Ast.Keyword.Outline, comments));
 		}
 			
 
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateDropRollbackSegmentGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rollback, comments),
-		        Instance.Keyword(Keyword.Segment, comments));
+		        Instance.Keyword(Ast.Keyword.Segment, comments));
 		}
 			
 
@@ -111,7 +111,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateDropSequenceGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments));
+		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments));
 		}
 			
 
@@ -237,7 +237,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateExecuteAnyClassGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Class, comments));
+		        Instance.Keyword(Ast.Keyword.Class, comments));
 		}
 			
 
@@ -285,7 +285,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateExecuteAnyProgramGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Program, comments));
+		        Instance.Keyword(Ast.Keyword.Program, comments));
 		}
 			
 
@@ -333,7 +333,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateExecuteIndexTypeGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Indextype, comments));
+		        Instance.Keyword(Ast.Keyword.Indextype, comments));
 		}
 			
 
@@ -357,7 +357,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateExecuteLibraryGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Library, comments));
+		        Instance.Keyword(Ast.Keyword.Library, comments));
 		}
 			
 
@@ -381,7 +381,7 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateExecuteOperatorGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Execute, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Operator, comments));
+		        Instance.Keyword(Ast.Keyword.Operator, comments));
 		}
 			
 
@@ -405,7 +405,7 @@ namespace Miberia.Ora.Sql.Ast
 		    // EXEMPT is an Oracle keyword while ACCESS and POLICY come from the ANSI set, matching
 		    // the parameter types of CreateExemptAccessPolicyGrant.
 		    return this.CreateExemptAccessPolicyGrant(
-		        Instance.Keyword(Keyword.Exempt, comments),
+		        Instance.Keyword(Ast.Keyword.Exempt, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Access, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments));
 		}
@@ -430,8 +430,8 @@ namespace Miberia.Ora.Sql.Ast
 		{
 		    // Both EXEMPT and REDACTION are Oracle keywords; only POLICY comes from the ANSI set.
 		    return this.CreateExemptRedactionPolicyGrant(
-		        Instance.Keyword(Keyword.Exempt, comments),
-		        Instance.Keyword(Keyword.Redaction, comments),
+		        Instance.Keyword(Ast.Keyword.Exempt, comments),
+		        Instance.Keyword(Ast.Keyword.Redaction, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments));
 		}
 			
@@ -456,7 +456,7 @@ namespace Miberia.Ora.Sql.Ast
 		    // FLASHBACK is an Oracle keyword, so the first parameter of the Create method is
 		    // OraKeyword rather than SqlKeyword.
 		    return this.CreateFlashbackAnyTableGrant(
-		        Instance.Keyword(Keyword.Flashback, comments),
+		        Instance.Keyword(Ast.Keyword.Flashback, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments));
 		}
@@ -485,10 +485,10 @@ namespace Miberia.Ora.Sql.Ast
 		    // an explicit true or false always overrides it. A false result yields an empty
 		    // Option, so the node carries no ADMINISTER token and no comments for it.
 		    return this.CreateFlashbackArchiveGrant(
-		        Instance.Keyword(Keyword.Flashback, comments),
-		        Instance.Keyword(Keyword.Archive, comments),
+		        Instance.Keyword(Ast.Keyword.Flashback, comments),
+		        Instance.Keyword(Ast.Keyword.Archive, comments),
 		        ((administer) ?? (this.flashbackArchiveGrantAdministerDefaultValue))
-		            ? (Instance.Keyword(Keyword.Administer, comments))
+		            ? (Instance.Keyword(Ast.Keyword.Administer, comments))
 		            : (Zenletia.Common.AST.Option<OraKeyword>.Empty));
 		}
 
@@ -549,9 +549,9 @@ namespace Miberia.Ora.Sql.Ast
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Grant, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
 		        ((@object) ?? (this.grantAnyPrivilegeGrantObjectDefaultValue))
-		            ? (Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Objects, comments))
+		            ? (Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Object, comments))
 		            : (Zenletia.Common.AST.Option<SqlKeyword>.Empty),
-		        Instance.Keyword(Keyword.Privilege, comments));
+		        Instance.Keyword(Ast.Keyword.Privilege, comments));
 		}
 
 
@@ -602,7 +602,7 @@ namespace Miberia.Ora.Sql.Ast
 		    // A null any uses inheritPrivilegesGrantAnyDefaultValue. True inserts ANY between
 		    // INHERIT and PRIVILEGES; false leaves the Option empty.
 		    return this.CreateInheritPrivilegesGrant(
-		        Instance.Keyword(Keyword.Inherit, comments),
+		        Instance.Keyword(Ast.Keyword.Inherit, comments),
 		        ((any) ?? (this.inheritPrivilegesGrantAnyDefaultValue))
 		            ? (Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments))
 		            : (Zenletia.Common.AST.Option<SqlKeyword>.Empty),
@@ -632,11 +632,11 @@ namespace Miberia.Ora.Sql.Ast
 		    // inheritRemotePrivilegesGrantAnyDefaultValue, so the two grants can default
 		    // differently. ANY, when present, sits before REMOTE.
 		    return this.CreateInheritRemotePrivilegesGrant(
-		        Instance.Keyword(Keyword.Inherit, comments),
+		        Instance.Keyword(Ast.Keyword.Inherit, comments),
 		        ((any) ?? (this.inheritRemotePrivilegesGrantAnyDefaultValue))
 		            ? (Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments))
 		            : (Zenletia.Common.AST.Option<SqlKeyword>.Empty),
-		        Instance.Keyword(Keyword.Remote, comments),
+		        Instance.Keyword(Ast.Keyword.Remote, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Privileges, comments));
 		}
 
@@ -693,7 +693,7 @@ namespace Miberia.Ora.Sql.Ast
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cube, comments),
 		        ((dimension) ?? (this.insertCubeGrantDimensionDefaultValue))
-		            ? (Instance.Keyword(Keyword.Dimension, comments))
+		            ? (Instance.Keyword(Ast.Keyword.Dimension, comments))
 		            : (Zenletia.Common.AST.Option<OraKeyword>.Empty));
 		}
 
@@ -721,8 +721,8 @@ namespace Miberia.Ora.Sql.Ast
 		    return this.CreateInsertMeasureFolderGrant(
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Insert, comments),
 		        Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-		        Instance.Keyword(Keyword.Measure, comments),
-		        Instance.Keyword(Keyword.Folder, comments));
+		        Instance.Keyword(Ast.Keyword.Measure, comments),
+		        Instance.Keyword(Ast.Keyword.Folder, comments));
 		}
 			
 

@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateKeepSequenceGrant(
               SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Keep, comments),
-              SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments));
+              SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -383,7 +383,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateSelectSequenceGrant(
               SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Select, comments),
               SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Any, comments),
-              SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments));
+              SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments));
         }
 
         [ExcludeFromCodeCoverage]

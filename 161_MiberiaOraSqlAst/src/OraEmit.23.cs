@@ -51,7 +51,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraContainerOption ContainerOption(OraAllCurrentKeyword allCurrent, Comments comments = default)
         {
             return CreateContainerOption(
-                Instance.Keyword(Keyword.Container, comments),
+                Instance.Keyword(Ast.Keyword.Container, comments),
                 SqlEmit.Instance.Operator(AnsiOperator.Equal, comments),
                 allCurrent);
         }
@@ -78,7 +78,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraJavaResourceObject JavaResourceObject(Comments comments = default)
         {
             return CreateJavaResourceObject(
-                Instance.Keyword(Keyword.Java, comments),
+                Instance.Keyword(Ast.Keyword.Java, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Resource, comments));
         }
 
@@ -92,7 +92,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraJavaSourceObject JavaSourceObject(Comments comments = default)
         {
             return CreateJavaSourceObject(
-                Instance.Keyword(Keyword.Java, comments),
+                Instance.Keyword(Ast.Keyword.Java, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Source, comments));
         }
 
@@ -130,8 +130,8 @@ namespace Miberia.Ora.Sql.Ast
         public OraOnMiningClause OnMiningClause(SqlName objectName, Comments comments = default)
         {
             return CreateOnMiningClause(
-                Instance.Keyword(Keyword.Mining, comments),
-                Instance.Keyword(Keyword.Model, comments),
+                Instance.Keyword(Ast.Keyword.Mining, comments),
+                Instance.Keyword(Ast.Keyword.Model, comments),
                 objectName);
         }
 
@@ -161,7 +161,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateDropBehavior(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Cascade, comments),
-                Instance.Keyword(Keyword.Constraints, comments));
+                Instance.Keyword(Ast.Keyword.Constraints, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -175,9 +175,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateDropPackage(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments),
-                Instance.Keyword(Keyword.Package, comments),
+                Instance.Keyword(Ast.Keyword.Package, comments),
                 (body ?? dropPackageBodyDefaultValue)
-                    ? (Option<OraKeyword>)Instance.Keyword(Keyword.Body, comments)
+                    ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Body, comments)
                     : Option<OraKeyword>.Empty,
                 packageName);
         }
@@ -241,7 +241,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateErrorLoggingClause(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Log, comments),
-                Instance.Keyword(Keyword.Errors, comments),
+                Instance.Keyword(Ast.Keyword.Errors, comments),
                 (into ?? errorLoggingClauseIntoDefaultValue)
                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Into, comments)
                     : Option<SqlKeyword>.Empty,
@@ -261,7 +261,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateExplainPlan(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Explain, comments),
-                Instance.Keyword(Keyword.Plan, comments),
+                Instance.Keyword(Ast.Keyword.Plan, comments),
                 complement ?? Sequence<IOraExplainPlanCharacteristic>.Empty,
                 SqlEmit.Instance.Keyword(AnsiKeyword.For, comments),
                 statement);
@@ -290,7 +290,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateSetStatementId(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments),
-                Instance.Keyword(Keyword.Statement_id, comments),
+                Instance.Keyword(Ast.Keyword.Statement_id, comments),
                 assignOperator,
                 idValue);
         }
@@ -322,7 +322,7 @@ namespace Miberia.Ora.Sql.Ast
                     ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Json, comments)
                     : Option<SqlKeyword>.Empty,
                 (oson ?? formatJsonOsonDefaultValue)
-                    ? (Option<OraKeyword>)Instance.Keyword(Keyword.Oson, comments)
+                    ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Oson, comments)
                     : Option<OraKeyword>.Empty);
         }
 
@@ -375,7 +375,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraJsonObjectAsteriskExpr JsonObjectAsteriskExpr(Comments comments = default)
         {
-            return CreateJsonObjectAsteriskExpr(SqlEmit.Instance.Punctuator(AnsiPunctuator.Asterisk, comments));
+            return CreateJsonObjectAsteriskExpr(SqlEmit.Instance.Punctuator(AnsiPunctuator.Pointer, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -428,10 +428,10 @@ namespace Miberia.Ora.Sql.Ast
         public OraJsonObjectFunction JsonObjectFunction(OraJsonObjectContent jsonObjectContent = null, Comments comments = default)
         {
             return CreateJsonObjectFunction(
-                Instance.Keyword(Keyword.Json_Object, comments),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments),
+                Instance.Keyword(Ast.Keyword.Json_Object, comments),
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
                 Option.New<OraJsonObjectContent>(jsonObjectContent),
-                SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -446,7 +446,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateJsonObjectReturnVarcharWithTypename(
                 dataType,
                 SqlEmit.Instance.Keyword(AnsiKeyword.With, comments),
-                Instance.Keyword(Keyword.Typename, comments));
+                Instance.Keyword(Ast.Keyword.Typename, comments));
         }
     }
 }

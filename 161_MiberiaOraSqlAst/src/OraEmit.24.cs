@@ -15,8 +15,8 @@ public partial class OraEmit : Emit
         // they appear once per keyword.
         return CreateJsonObjectWithUniqueKeysClause(
             with,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.UNIQUE, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.KEYS, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Unique, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Keys, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -28,8 +28,8 @@ public partial class OraEmit : Emit
         // pair. The comments go only to ON and NULL.
         return CreateJsonOnNullClause(
             absentOrNullKeyword,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ON, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.NULL, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.On, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Null, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -44,7 +44,7 @@ public partial class OraEmit : Emit
         // an explicit false, or a false default, leaves the KEY keyword out. The same rule applies
         // to every bool? parameter in this file.
         return CreateKeyValueRegularEntry(
-            (key ?? keyValueRegularEntryKeyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.KEY, comments) : Option<SqlKeyword>.Empty,
+            (key ?? keyValueRegularEntryKeyDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Key, comments) : Option<SqlKeyword>.Empty,
             keyExpr,
             value,
             valueExpr);
@@ -61,8 +61,8 @@ public partial class OraEmit : Emit
         // entry. Each flag falls back to its own default when it is null.
         return CreateRegularEntryWithFormatClause(
             regularEntry,
-            (format ?? regularEntryWithFormatClauseFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.FORMAT, comments) : Option<SqlKeyword>.Empty,
-            (json ?? regularEntryWithFormatClauseJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.JSON, comments) : Option<SqlKeyword>.Empty);
+            (format ?? regularEntryWithFormatClauseFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Format, comments) : Option<SqlKeyword>.Empty,
+            (json ?? regularEntryWithFormatClauseJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Json, comments) : Option<SqlKeyword>.Empty);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -80,7 +80,7 @@ public partial class OraEmit : Emit
         // same comments.
         return CreateExtraData(
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Extra, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.DATA, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Data, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -101,17 +101,17 @@ public partial class OraEmit : Emit
         // closing parenthesis.
         return CreateJsonValueFunction(
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Json_value, comments),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             jsonExpr,
-            (format ?? jsonValueFunctionFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.FORMAT, comments) : Option<SqlKeyword>.Empty,
-            (json ?? jsonValueFunctionJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.JSON, comments) : Option<SqlKeyword>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.COMMA, comments),
+            (format ?? jsonValueFunctionFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Format, comments) : Option<SqlKeyword>.Empty,
+            (json ?? jsonValueFunctionJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Json, comments) : Option<SqlKeyword>.Empty,
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments),
             Option.New(jsonPathExpr),
             Option.New(returningClause),
             Option.New(onErrorClause),
             Option.New(onEmptyClause),
             onMismatchClause ?? Sequence<OraJsonValueOnMismatchClause>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -127,7 +127,7 @@ public partial class OraEmit : Emit
         return CreateJsonValueOnErrorEmptyClause(
             errorNullDefault,
             Option.New(literal),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ON, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.On, comments),
             SqlEmit.Instance.EmptyErrorKeyword(emptyErrorKeyword, comments));
     }
 
@@ -141,7 +141,7 @@ public partial class OraEmit : Emit
         // keyword set. A null values leaves the clause ending at MISMATCH.
         return CreateJsonValueOnMismatchClause(
             ignoreOrErrorOrNull,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ON, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.On, comments),
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Mismatch, comments),
             Option.New(values));
     }
@@ -155,9 +155,9 @@ public partial class OraEmit : Emit
         // is "()" rather than no list at all. Pass null for the whole values node in
         // JsonValueOnMismatchClause to omit the parentheses.
         return CreateJsonValueOnMismatchValues(
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             values ?? Sequence<OraOnMismatchValue, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -169,9 +169,9 @@ public partial class OraEmit : Emit
         // ASCII, when present, follows the return type. A null ascii uses the class-wide default
         // flag.
         return CreateJsonValueReturningClause(
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.RETURNING, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Returning, comments),
             returnType,
-            (ascii ?? jsonValueReturningClauseAsciiDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ASCII, comments) : Option<SqlKeyword>.Empty);
+            (ascii ?? jsonValueReturningClauseAsciiDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Ascii, comments) : Option<SqlKeyword>.Empty);
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -193,10 +193,10 @@ public partial class OraEmit : Emit
         // hyphen is printed.
         return CreateJsonValueReturnUserDefinedType(
             dataType,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.USING, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.CASE, comments),
-            SqlEmit.Instance.Operator(AnsiSql.AST.Operator.MINUS, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.SENSITIVE, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Using, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Case, comments),
+            SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Minus, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Sensitive, comments),
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Mapping, comments));
     }
 
@@ -209,7 +209,7 @@ public partial class OraEmit : Emit
         // it.
         return CreateJsonValueReturnVarchar(
             dataType,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.TRUNCATE, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Truncate, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -219,7 +219,7 @@ public partial class OraEmit : Emit
         // MISSING is a dialect keyword and DATA an ANSI keyword. Both carry the same comments.
         return CreateMissingData(
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Missing, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.DATA, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Data, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -228,8 +228,8 @@ public partial class OraEmit : Emit
     {
         // Both words are ANSI keywords and receive the same comments.
         return CreateTypeError(
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.TYPE, comments),
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.ERROR, comments));
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Type, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Error, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -248,15 +248,15 @@ public partial class OraEmit : Emit
         // reorders the emitted SQL.
         return CreateJsonArrayAggFunction(
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Json_Arrayagg, comments),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             expr,
-            (format ?? jsonArrayAggFunctionFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.FORMAT, comments) : Option<SqlKeyword>.Empty,
-            (json ?? jsonArrayAggFunctionJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.JSON, comments) : Option<SqlKeyword>.Empty,
+            (format ?? jsonArrayAggFunctionFormatDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Format, comments) : Option<SqlKeyword>.Empty,
+            (json ?? jsonArrayAggFunctionJsonDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Json, comments) : Option<SqlKeyword>.Empty,
             Option.New(orderBy),
             Option.New(onNullClause),
             Option.New(returningClause),
-            (strict ?? jsonArrayAggFunctionStrictDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.STRICT, comments) : Option<SqlKeyword>.Empty,
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            (strict ?? jsonArrayAggFunctionStrictDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Strict, comments) : Option<SqlKeyword>.Empty,
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -273,13 +273,13 @@ public partial class OraEmit : Emit
         // JSON flags.
         return CreateJsonObjectAggFunction(
             Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Json_Objectagg, comments),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             entry,
             Option.New(onNullClause),
             Option.New(returningClause),
-            (strict ?? jsonObjectAggFunctionStrictDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.STRICT, comments) : Option<SqlKeyword>.Empty,
+            (strict ?? jsonObjectAggFunctionStrictDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Strict, comments) : Option<SqlKeyword>.Empty,
             Option.New(withUniqueKeysClause),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -301,14 +301,14 @@ public partial class OraEmit : Emit
         // The optional DEFAULT and format clauses sit after the target and before the closing
         // parenthesis. That matches the position of AS target in CAST(operand AS target …).
         return CreateCastFunction(
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.CAST, comments),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Cast, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             castOperand,
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.AS, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments),
             target,
             Option.New(defaultClause),
             Option.New(fmtClause),
-            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -322,7 +322,7 @@ public partial class OraEmit : Emit
         // used. The comments are attached only to the MULTISET keyword, never to the brackets or
         // the subquery.
         return CreateCastMultiset(
-            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.MULTISET, comments),
+            SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Multiset, comments),
             leftPunctuator,
             subQuery,
             rightPunctuator);

@@ -20,7 +20,7 @@ namespace Miberia.Ora.Sql.Ast
         /// never null. The over-partition clause goes through Option.New and may be left out.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraFirstOrLastFunction FirstOrLastFunction(SqlGeneralSetFunction aggregateGeneralFunction, OraFirstOrLastKeyword keyword, SqlOrderBy orderBy = default, OraOverWindowPartitionClause overPartitionClause = default, Comments comments = default) => CreateFirstOrLastFunction(aggregateGeneralFunction, SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), SqlEmit.Instance.Keyword(AnsiKeyword.DenseRank, comments), keyword, orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), Option.New(overPartitionClause));
+        public OraFirstOrLastFunction FirstOrLastFunction(SqlGeneralSetFunction aggregateGeneralFunction, OraFirstOrLastKeyword keyword, SqlOrderBy orderBy = default, OraOverWindowPartitionClause overPartitionClause = default, Comments comments = default) => CreateFirstOrLastFunction(aggregateGeneralFunction, SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Dense_Rank, comments), keyword, orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), Option.New(overPartitionClause));
 
         /// <summary>
         /// The internal Create* methods take every token as given, with no defaults or null
@@ -34,7 +34,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Option.New. The value expression is required and sits between the fixed parentheses.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraGeneralSetFunction GeneralSetFunction(OraAggregateFuncKeyword keyword, SqlExpr valueExpression, SqlSetQuantifier setQuantifier = default, OraOverAnalyticClause overAnalyticClause = default, Comments comments = default) => CreateGeneralSetFunction(keyword, SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), Option.New(setQuantifier), valueExpression, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), Option.New(overAnalyticClause));
+        public OraGeneralSetFunction GeneralSetFunction(OraAggregateFuncKeyword keyword, SqlExpr valueExpression, SqlSetQuantifier setQuantifier = default, OraOverAnalyticClause overAnalyticClause = default, Comments comments = default) => CreateGeneralSetFunction(keyword, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), Option.New(setQuantifier), valueExpression, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), Option.New(overAnalyticClause));
 
         /// <summary>
         /// Stores its parts in source order. Optional parts arrive already wrapped in Option.
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         /// leading aggregate. Any changes to the token order should be made in both places.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraKeepDenseRank KeepDenseRank(OraFirstOrLastKeyword keyword, SqlOrderBy orderBy = default, OraOverWindowPartitionClause overPartitionClause = default, Comments comments = default) => CreateKeepDenseRank(SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), SqlEmit.Instance.Keyword(AnsiKeyword.DenseRank, comments), keyword, orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), Option.New(overPartitionClause));
+        public OraKeepDenseRank KeepDenseRank(OraFirstOrLastKeyword keyword, SqlOrderBy orderBy = default, OraOverWindowPartitionClause overPartitionClause = default, Comments comments = default) => CreateKeepDenseRank(SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Dense_Rank, comments), keyword, orderBy ?? SqlEmit.Instance.OrderBy(), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), Option.New(overPartitionClause));
 
         /// <summary>
         /// Stores tokens exactly as passed. The caller decides whether the ORDER BY is empty.
@@ -59,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The window clause is required. OVER and both parentheses are always added around it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraOverAvWindowClause OverAvWindowClause(OraAvWindowClause windowsClause, Comments comments = default) => CreateOverAvWindowClause(SqlEmit.Instance.Keyword(AnsiKeyword.Over, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), windowsClause, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraOverAvWindowClause OverAvWindowClause(OraAvWindowClause windowsClause, Comments comments = default) => CreateOverAvWindowClause(SqlEmit.Instance.Keyword(AnsiKeyword.Over, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), windowsClause, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// Stores tokens exactly as passed.
@@ -73,7 +73,7 @@ namespace Miberia.Ora.Sql.Ast
         /// comes from the Oracle keyword set, while the parentheses come from the ANSI emitter.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraRatioToReportFunction RatioToReportFunction(SqlExpr expr, OraOverAnalyticClause overClause = default, Comments comments = default) => CreateRatioToReportFunction(Instance.Keyword(Keyword.Ratio_to_report, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), expr, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments), overClause ?? Instance.OverAnalyticClause());
+        public OraRatioToReportFunction RatioToReportFunction(SqlExpr expr, OraOverAnalyticClause overClause = default, Comments comments = default) => CreateRatioToReportFunction(Instance.Keyword(Ast.Keyword.Ratio_to_report, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), expr, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), overClause ?? Instance.OverAnalyticClause());
 
         /// <summary>
         /// Expects a non-optional OVER clause, which matches the public builder's replacement of
@@ -86,7 +86,7 @@ namespace Miberia.Ora.Sql.Ast
         /// SYSDATE is a bare keyword with no parentheses.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraSysdateFunction SysdateFunction(Comments comments = default) => CreateSysdateFunction(Instance.Keyword(Keyword.Sysdate, comments));
+        public OraSysdateFunction SysdateFunction(Comments comments = default) => CreateSysdateFunction(Instance.Keyword(Ast.Keyword.Sysdate, comments));
 
         /// <summary>
         /// Stores the single keyword token.
@@ -99,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast
         /// ERROR part comes before the format/NLS part, and both are optional.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraToDateFunction ToDateFunction(SqlExpr exprToConvert, OraToFunctionDefault defaultDate = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToDateFunction(Instance.Keyword(Keyword.To_date, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), exprToConvert, Option.New(defaultDate), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraToDateFunction ToDateFunction(SqlExpr exprToConvert, OraToFunctionDefault defaultDate = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToDateFunction(Instance.Keyword(Ast.Keyword.To_date, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), exprToConvert, Option.New(defaultDate), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// Tokens are stored in emission order: keyword, (, expression, default, format, ).
@@ -112,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
         /// three words are ANSI keywords.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraToFunctionDefault ToFunctionDefault(SqlLiteral returnValue, Comments comments = default) => CreateToFunctionDefault(SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments), returnValue, SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Keyword.Conversion, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Error, comments));
+        public OraToFunctionDefault ToFunctionDefault(SqlLiteral returnValue, Comments comments = default) => CreateToFunctionDefault(SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments), returnValue, SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), Instance.Keyword(Ast.Keyword.Conversion, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Error, comments));
 
         /// <summary>
         /// Tokens are stored in the order the clause is written.
@@ -127,7 +127,7 @@ namespace Miberia.Ora.Sql.Ast
         /// whether nlsparam is given, so the caller must keep the two consistent.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraToFunctionFormatNLSParam ToFunctionFormatNLSParam(SqlExpr format, bool? comma2 = default, SqlExpr nlsparam = default, Comments comments = default) => CreateToFunctionFormatNLSParam(SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), format, (comma2 ?? toFunctionFormatNLSParamComma2DefaultValue) == true ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, Option.New(nlsparam));
+        public OraToFunctionFormatNLSParam ToFunctionFormatNLSParam(SqlExpr format, bool? comma2 = default, SqlExpr nlsparam = default, Comments comments = default) => CreateToFunctionFormatNLSParam(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments), format, (comma2 ?? toFunctionFormatNLSParamComma2DefaultValue) == true ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, Option.New(nlsparam));
 
         /// <summary>
         /// comma2 and nlsparam are kept as separate options, with no check that they agree.
@@ -136,7 +136,7 @@ namespace Miberia.Ora.Sql.Ast
         internal OraToFunctionFormatNLSParam CreateToFunctionFormatNLSParam(SqlPunctuator comma, SqlExpr format, Option<SqlPunctuator> comma2, Option<SqlExpr> nlsparam) => new OraToFunctionFormatNLSParam(comma, format, comma2, nlsparam);
 
         [ExcludeFromCodeCoverage]
-        public OraToNumberFunction ToNumberFunction(SqlExpr exprToConvert, OraToFunctionDefault defaultNumber = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToNumberFunction(Instance.Keyword(Keyword.To_number, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), exprToConvert, Option.New(defaultNumber), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraToNumberFunction ToNumberFunction(SqlExpr exprToConvert, OraToFunctionDefault defaultNumber = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToNumberFunction(Instance.Keyword(Ast.Keyword.To_number, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), exprToConvert, Option.New(defaultNumber), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// The layout is identical to CreateToDateFunction.
@@ -149,7 +149,7 @@ namespace Miberia.Ora.Sql.Ast
         /// TO_TIMESTAMP variant that OraToTimestampKeyword covers.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraToTimestampFunction ToTimestampFunction(OraToTimestampKeyword keyword, SqlExpr exprToConvert, OraToFunctionDefault defaultTimestamp = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToTimestampFunction(keyword, SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), exprToConvert, Option.New(defaultTimestamp), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraToTimestampFunction ToTimestampFunction(OraToTimestampKeyword keyword, SqlExpr exprToConvert, OraToFunctionDefault defaultTimestamp = default, OraToFunctionFormatNLSParam formatNlsparam = default, Comments comments = default) => CreateToTimestampFunction(keyword, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), exprToConvert, Option.New(defaultTimestamp), Option.New(formatNlsparam), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// The layout is identical to CreateToDateFunction, apart from the caller-supplied keyword.
@@ -162,7 +162,7 @@ namespace Miberia.Ora.Sql.Ast
         /// its own, so any parentheses come from the argument list node.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraTruncFunction TruncFunction(SqlArgumentList arguments = default, Comments comments = default) => CreateTruncFunction(Instance.Keyword(Keyword.Trunc, comments), arguments ?? SqlEmit.Instance.ArgumentList());
+        public OraTruncFunction TruncFunction(SqlArgumentList arguments = default, Comments comments = default) => CreateTruncFunction(Instance.Keyword(Ast.Keyword.Trunc, comments), arguments ?? SqlEmit.Instance.ArgumentList());
 
         /// <summary>
         /// Stores the keyword and the argument list.
@@ -174,7 +174,7 @@ namespace Miberia.Ora.Sql.Ast
         /// UID is a bare keyword with no parentheses.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraUidFunction UidFunction(Comments comments = default) => CreateUidFunction(Instance.Keyword(Keyword.Uid, comments));
+        public OraUidFunction UidFunction(Comments comments = default) => CreateUidFunction(Instance.Keyword(Ast.Keyword.Uid, comments));
 
         /// <summary>
         /// Stores the single keyword token.
@@ -201,7 +201,7 @@ namespace Miberia.Ora.Sql.Ast
         /// one is included or omitted independently.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraReturningSequenceByRef ReturningSequenceByRef(bool? returning = default, bool? lpar = default, bool? rpar = default, Comments comments = default) => CreateReturningSequenceByRef((returning ?? returningSequenceByRefReturningDefaultValue) == true ? SqlEmit.Instance.Keyword(AnsiKeyword.Returning, comments) : Option<SqlKeyword>.Empty, (lpar ?? returningSequenceByRefLparDefaultValue) == true ? SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Sequence, comments), (rpar ?? returningSequenceByRefRparDefaultValue) == true ? SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Ref, comments));
+        public OraReturningSequenceByRef ReturningSequenceByRef(bool? returning = default, bool? lpar = default, bool? rpar = default, Comments comments = default) => CreateReturningSequenceByRef((returning ?? returningSequenceByRefReturningDefaultValue) == true ? SqlEmit.Instance.Keyword(AnsiKeyword.Returning, comments) : Option<SqlKeyword>.Empty, (lpar ?? returningSequenceByRefLparDefaultValue) == true ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Sequence_, comments), (rpar ?? returningSequenceByRefRparDefaultValue) == true ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Ref, comments));
 
         /// <summary>
         /// Each optional token is stored independently.
@@ -215,7 +215,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Sequence.Empty, so the node never holds a null list.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraXmlElement XmlElement(OraXmlElementNameFormKeyword nameForm, SqlExpr elementName, bool? comma = default, Sequence<SqlExpr, SqlComma> contents = default, Comments comments = default) => CreateXmlElement(Instance.Keyword(Keyword.XmlElement, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), nameForm, elementName, (comma ?? xmlElementCommaDefaultValue) == true ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, contents ?? Sequence<SqlExpr, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraXmlElement XmlElement(OraXmlElementNameFormKeyword nameForm, SqlExpr elementName, bool? comma = default, Sequence<SqlExpr, SqlComma> contents = default, Comments comments = default) => CreateXmlElement(Instance.Keyword(Ast.Keyword.XmlElement, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), nameForm, elementName, (comma ?? xmlElementCommaDefaultValue) == true ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty, contents ?? Sequence<SqlExpr, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// The optional comma sits between the element name and the contents.
@@ -228,7 +228,7 @@ namespace Miberia.Ora.Sql.Ast
         /// still emitted around it.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public OraXMLNamespacesClause XMLNamespacesClause(Sequence<SqlXmlNamespacesValue, SqlComma> namespacesSequence = default, Comments comments = default) => CreateXMLNamespacesClause(SqlEmit.Instance.Keyword(AnsiKeyword.XmlNamespaces, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), namespacesSequence ?? Sequence<SqlXmlNamespacesValue, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+        public OraXMLNamespacesClause XMLNamespacesClause(Sequence<SqlXmlNamespacesValue, SqlComma> namespacesSequence = default, Comments comments = default) => CreateXMLNamespacesClause(SqlEmit.Instance.Keyword(AnsiKeyword.Xmlnamespaces, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), namespacesSequence ?? Sequence<SqlXmlNamespacesValue, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
         /// <summary>
         /// Stores tokens exactly as passed.

@@ -65,7 +65,7 @@ namespace Miberia.Ora.Sql.Ast
             // The same comments value is attached to both the opening and the closing parenthesis,
             // so any comments passed in show up on both tokens. A null item list gives an empty
             // list, which still emits the parentheses, as in "()".
-            return OraEmit.Instance.CreateOnPartitionedTableSequence(SqlEmit.Instance.Punctuator(Punctuator.LParen, comments), items == null ? Sequence<OraOnPartitionedTableItem, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(Punctuator.RParen, comments));
+            return OraEmit.Instance.CreateOnPartitionedTableSequence(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), items == null ? Sequence<OraOnPartitionedTableItem, SqlComma>.Empty : items, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -94,7 +94,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Token order is "(", ON, the name, then ")". Both parentheses and the ON keyword
             // share the caller's comments.
-            return OraEmit.Instance.CreateOnPlSqlFunctionName(SqlEmit.Instance.Punctuator(Punctuator.LParen, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), plSqlFunctionName, SqlEmit.Instance.Punctuator(Punctuator.RParen, comments));
+            return OraEmit.Instance.CreateOnPlSqlFunctionName(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), plSqlFunctionName, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -169,7 +169,7 @@ namespace Miberia.Ora.Sql.Ast
             // true or false overrides that default. The two parens are decided separately, so a
             // call can produce only one of them. For example, lpar true with rpar false gives "("
             // and no ")". The same comments value goes on whichever parens are emitted.
-            return OraEmit.Instance.CreateTableIndexClause(tableName, Option.New<SqlAsCorrelationName>(alias), (!lpar.HasValue ? tableIndexClauseLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Punctuator.LParen, comments) : Option<SqlPunctuator>.Empty, elementList == null ? Sequence<SqlIndexElement, SqlComma>.Empty : elementList, (!rpar.HasValue ? tableIndexClauseRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Punctuator.RParen, comments) : Option<SqlPunctuator>.Empty, Option.New<OraIndexProperties>(properties));
+            return OraEmit.Instance.CreateTableIndexClause(tableName, Option.New<SqlAsCorrelationName>(alias), (!lpar.HasValue ? tableIndexClauseLparDefaultValue : lpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, elementList == null ? Sequence<SqlIndexElement, SqlComma>.Empty : elementList, (!rpar.HasValue ? tableIndexClauseRparDefaultValue : rpar.Value) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, Option.New<OraIndexProperties>(properties));
         }
         
         [ExcludeFromCodeCoverage]
@@ -237,7 +237,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The at-sign is the Commat punctuator placed between the two names. Both names are
             // required and are passed through as given.
-            return OraEmit.Instance.CreateAtDbLinkName(left, SqlEmit.Instance.Punctuator(Punctuator.Commat, comments), right);
+            return OraEmit.Instance.CreateAtDbLinkName(left, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments), right);
         }
         
         [ExcludeFromCodeCoverage]
@@ -264,7 +264,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraArrobaDblink ArrobaDblink(SqlName dblink, Comments comments = default(Comments))
         {
             // Unlike AtDbLinkName, this node begins with the at-sign and has no name on its left.
-            return OraEmit.Instance.CreateArrobaDblink(SqlEmit.Instance.Punctuator(Punctuator.Commat, comments), dblink);
+            return OraEmit.Instance.CreateArrobaDblink(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments), dblink);
         }
         
         [ExcludeFromCodeCoverage]
@@ -294,7 +294,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // AS is emitted only when aas, or asAliasAasDefaultValue if aas is null, is true. The
             // alias name itself is always present.
-            return OraEmit.Instance.CreateAsAlias((!aas.HasValue ? asAliasAasDefaultValue : aas.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty, alias);
+            return OraEmit.Instance.CreateAsAlias((!aas.HasValue ? asAliasAasDefaultValue : aas.Value) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty, alias);
         }
         
         [ExcludeFromCodeCoverage]
@@ -333,7 +333,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraCheckOption CheckOption(Comments comments = default(Comments))
         {
             // Both CHECK and OPTION are fixed and share the caller's comments.
-            return OraEmit.Instance.CreateCheckOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Option, comments));
+            return OraEmit.Instance.CreateCheckOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Option_, comments));
         }
         
         [ExcludeFromCodeCoverage]

@@ -38,7 +38,7 @@ public partial class OraEmit : Emit
     {
         // The aggregate expression is placed before OVER ( window clause ). The window clause
         // itself must already be complete.
-        return CreateAvWindowExpression(aggregateFunction, SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), windowsClause, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateAvWindowExpression(aggregateFunction, SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), windowsClause, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -135,7 +135,7 @@ public partial class OraEmit : Emit
         // Two bracket pairs are built, one around the measure expression and one around the OVER
         // clause. The Create method's parameter order (lpar, expr, rpar, over, lpar1, clause,
         // rpar1) must match this call, or the brackets would land in the wrong place.
-        return CreateLeadLagExpression(Instance.LeadLagFunctionName(functionName, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), calcMeasExpr, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments), SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), leadLagClause, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateLeadLagExpression(Instance.LeadLagFunctionName(functionName, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), calcMeasExpr, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments), SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), leadLagClause, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -205,7 +205,7 @@ public partial class OraEmit : Emit
     {
         // The QUALIFY keyword comes from the dialect set. The comma separating the measure from
         // the qualifier is added here, so callers pass only the two operands.
-        return CreateQdrExpression(Instance.Keyword(Ast.Keyword.Qualify, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), calcMeasExpr, SqlEmit.Instance.Punctuator(AST.Punctuator.Comma, comments), qualifier, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateQdrExpression(Instance.Keyword(Ast.Keyword.Qualify, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), calcMeasExpr, SqlEmit.Instance.Punctuator(AST.Punctuator.Comma, comments), qualifier, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -247,7 +247,7 @@ public partial class OraEmit : Emit
     {
         // The function name is followed by an empty () pair, then OVER ( clause ). That gives two
         // bracket pairs, each pair built separately, so the node holds four punctuator tokens.
-        return CreateRankExpression(functionName, SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments), SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), rankClause, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateRankExpression(functionName, SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments), SqlEmit.Instance.Keyword(AST.Keyword.Over, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), rankClause, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -302,7 +302,7 @@ public partial class OraEmit : Emit
     {
         // The emitted shape is HIER_ANCESTOR ( member AT keyword expr ). The keyword argument
         // chooses the LEVEL or DEPTH form, and the caller supplies it already built.
-        return CreateHierAncestorExpression(Instance.Keyword(Ast.Keyword.Hier_Ancestor, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), memberExpression, SqlEmit.Instance.Keyword(AST.Keyword.At, comments), keyword, expr, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateHierAncestorExpression(Instance.Keyword(Ast.Keyword.Hier_Ancestor, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), memberExpression, SqlEmit.Instance.Keyword(AST.Keyword.At, comments), keyword, expr, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -330,7 +330,7 @@ public partial class OraEmit : Emit
     {
         // The lead or lag keyword is supplied by the caller rather than created here. Only the
         // brackets around the clause are added.
-        return CreateHierLeadLagExpression(leadOrLag, SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), clause, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateHierLeadLagExpression(leadOrLag, SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), clause, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -344,7 +344,7 @@ public partial class OraEmit : Emit
     {
         // The emitted shape is HIER_PARENT ( member ), with the keyword taken from the dialect
         // set.
-        return CreateHierParentExpression(Instance.Keyword(Ast.Keyword.Hier_Parent, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.LeftParen, comments), memberExpression, SqlEmit.Instance.Punctuator(AST.Punctuator.RightParen, comments));
+        return CreateHierParentExpression(Instance.Keyword(Ast.Keyword.Hier_Parent, comments), SqlEmit.Instance.Punctuator(AST.Punctuator.Lpar, comments), memberExpression, SqlEmit.Instance.Punctuator(AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -370,7 +370,7 @@ public partial class OraEmit : Emit
     public OraMemberExpressionExpr MemberExpressionExpr(SqlName levelRef, SqlLiteralExpr expr, Comments comments = default)
     {
         // The level member uses square brackets around the literal, not parentheses.
-        return CreateMemberExpressionExpr(levelRef, SqlEmit.Instance.Punctuator(AST.Punctuator.LeftBracket, comments), expr, SqlEmit.Instance.Punctuator(AST.Punctuator.RightBracket, comments));
+        return CreateMemberExpressionExpr(levelRef, SqlEmit.Instance.Punctuator(AST.Punctuator.Lbracket, comments), expr, SqlEmit.Instance.Punctuator(AST.Punctuator.Rbracket, comments));
     }
 
     [ExcludeFromCodeCoverage]

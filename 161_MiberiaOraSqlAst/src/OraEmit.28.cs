@@ -75,7 +75,7 @@ public partial class OraEmit : Emit
         // PARENT comes from the Ora keyword set, while LEVEL and MEMBER in the neighbouring
         // helpers come from the ANSI set. Swapping the source would produce a different keyword
         // node type.
-        return CreateShareClauseRefParent(Instance.Keyword(Keyword.Parent, comments));
+        return CreateShareClauseRefParent(Instance.Keyword(Ast.Keyword.Parent, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -90,7 +90,7 @@ public partial class OraEmit : Emit
     {
         // WITHIN is always emitted and the choice argument supplies the rest. The same holds for
         // the ancestor form below.
-        return CreateWithInLevelParentAcross(SqlEmit.Instance.Keyword(AnsiKeyword.WITHIN, comments), clause);
+        return CreateWithInLevelParentAcross(SqlEmit.Instance.Keyword(AnsiKeyword.Within, comments), clause);
     }
 
     [ExcludeFromCodeCoverage]
@@ -105,7 +105,7 @@ public partial class OraEmit : Emit
     {
         // The same comments value is passed to the keyword and to both parentheses, so any
         // comments given are attached to every token built here, not only the first.
-        return CreateShareOfExpression(Instance.Keyword(Keyword.Share_of, comments), SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments), calMeasExpr, shareClause, SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+        return CreateShareOfExpression(Instance.Keyword(Ast.Keyword.Share_of, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), calMeasExpr, shareClause, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -118,7 +118,7 @@ public partial class OraEmit : Emit
     [ExcludeFromCodeCoverage]
     public OraWithInLevelParentAncestor WithInLevelParentAncestor(Choice<OraLevelParentKeyword, OraAncestorAtLevel> withValue, Comments comments = default)
     {
-        return CreateWithInLevelParentAncestor(SqlEmit.Instance.Keyword(AnsiKeyword.WITHIN, comments), withValue);
+        return CreateWithInLevelParentAncestor(SqlEmit.Instance.Keyword(AnsiKeyword.Within, comments), withValue);
     }
 
     [ExcludeFromCodeCoverage]
@@ -134,9 +134,9 @@ public partial class OraEmit : Emit
         // A null list becomes an empty sequence. The parentheses are still emitted, so the node
         // renders as an empty pair rather than disappearing.
         return CreateExprList(
-            SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
             exprList ?? Sequence<SqlExpr, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -150,7 +150,7 @@ public partial class OraEmit : Emit
     public OraForceString ForceString(SqlLiteral @string, Comments comments = default)
     {
         // FORCE is always emitted before the literal, which is required.
-        return CreateForceString(SqlEmit.Instance.Keyword(AnsiKeyword.FORCE, comments), @string);
+        return CreateForceString(SqlEmit.Instance.Keyword(AnsiKeyword.Force, comments), @string);
     }
 
     [ExcludeFromCodeCoverage]
@@ -167,9 +167,9 @@ public partial class OraEmit : Emit
         // the name list are filled in independently, so nothing here ties OF to a non-empty name
         // list. A null name list becomes an empty sequence rather than an absent option.
         return CreateForUpdateClause(
-            SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments),
+            SqlEmit.Instance.Keyword(AnsiKeyword.For, comments),
             lockStrength,
-            (of is null ? forUpdateClauseOfDefaultValue : of!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.OF,comments) : Option<SqlKeyword>.Empty,
+            (of is null ? forUpdateClauseOfDefaultValue : of!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Of,comments) : Option<SqlKeyword>.Empty,
             Option.New(expr),
             nameSequence ?? Sequence<SqlName, SqlComma>.Empty,
             Option.New(nowaitWaitSkipLocked));
@@ -201,7 +201,7 @@ public partial class OraEmit : Emit
     public OraIdentifiedByPasswordClause IdentifiedByPasswordClause(Choice<SqlExpr, OraValuesPassword> password, Comments comments = default)
     {
         // IDENTIFIED is an Ora keyword and BY an ANSI keyword, and both receive the same comments.
-        return CreateIdentifiedByPasswordClause(Instance.Keyword(Keyword.Identified, comments), SqlEmit.Instance.Keyword(AnsiKeyword.BY, comments), password);
+        return CreateIdentifiedByPasswordClause(Instance.Keyword(Ast.Keyword.Identified, comments), SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), password);
     }
 
     [ExcludeFromCodeCoverage]
@@ -234,7 +234,7 @@ public partial class OraEmit : Emit
     {
         // ILM and the parentheses are always emitted around the chosen policy clause, and all
         // three share the comments.
-        return CreateIlmClause(Instance.Keyword(Keyword.Ilm, comments), SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments), indexIlmClauseChoice, SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+        return CreateIlmClause(Instance.Keyword(Ast.Keyword.Ilm, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), indexIlmClauseChoice, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -280,7 +280,7 @@ public partial class OraEmit : Emit
     {
         // A null branch list becomes an empty sequence, so ELSE is emitted even with no insert
         // bodies after it.
-        return CreateConditionalInsertElse(SqlEmit.Instance.Keyword(AnsiKeyword.ELSE, comments), elseMultiInsert ?? Sequence<SqlInsertIntoBody>.Empty);
+        return CreateConditionalInsertElse(SqlEmit.Instance.Keyword(AnsiKeyword.Else, comments), elseMultiInsert ?? Sequence<SqlInsertIntoBody>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -295,7 +295,7 @@ public partial class OraEmit : Emit
     {
         // WHEN and THEN are always emitted around the condition. A null insert list becomes empty,
         // so THEN can end the item.
-        return CreateConditionalInsertItem(SqlEmit.Instance.Keyword(AnsiKeyword.WHEN, comments), condition, SqlEmit.Instance.Keyword(AnsiKeyword.THEN, comments), multiInsert ?? Sequence<SqlInsertIntoBody>.Empty);
+        return CreateConditionalInsertItem(SqlEmit.Instance.Keyword(AnsiKeyword.When, comments), condition, SqlEmit.Instance.Keyword(AnsiKeyword.Then, comments), multiInsert ?? Sequence<SqlInsertIntoBody>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -326,7 +326,7 @@ public partial class OraEmit : Emit
     {
         // A null into falls back to insertIntoBodyIntoDefaultValue. True emits INTO and false
         // leaves it out, so callers pass false rather than null to force INTO off.
-        return CreateInsertIntoBody((into is null ? insertIntoBodyIntoDefaultValue : into!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.INTO,comments) : Option<SqlKeyword>.Empty, insertionTarget, Option.New(alias), Option.New(insertBody), Option.New(errorLogging));
+        return CreateInsertIntoBody((into is null ? insertIntoBodyIntoDefaultValue : into!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Into,comments) : Option<SqlKeyword>.Empty, insertionTarget, Option.New(alias), Option.New(insertBody), Option.New(errorLogging));
     }
 
     [ExcludeFromCodeCoverage]
@@ -355,10 +355,10 @@ public partial class OraEmit : Emit
         return CreateInsertValuesConstructor(
             Option.New(columnList),
              Option.New(overrideClause),
-             SqlEmit.Instance.Keyword(AnsiKeyword.VALUES,comments),
-             (lpar is null ? insertValuesConstructorLparDefaultValue : lpar!.Value) ? SqlEmit.Instance.Punctuator(Punctuator.LParenthesis,comments) : Option<SqlPunctuator>.Empty,
+             SqlEmit.Instance.Keyword(AnsiKeyword.Values,comments),
+             (lpar is null ? insertValuesConstructorLparDefaultValue : lpar!.Value) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments) : Option<SqlPunctuator>.Empty,
              tableValueConstructor ?? Sequence<SqlExpr, SqlComma>.Empty,
-             (rpar is null ? insertValuesConstructorRparDefaultValue : rpar!.Value) ? SqlEmit.Instance.Punctuator(Punctuator.RParenthesis,comments) : Option<SqlPunctuator>.Empty,
+             (rpar is null ? insertValuesConstructorRparDefaultValue : rpar!.Value) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments) : Option<SqlPunctuator>.Empty,
              Option.New(returningClause),
              Option.New(usingClause));
     }
@@ -375,7 +375,7 @@ public partial class OraEmit : Emit
     {
         // ALL is always emitted. The insert bodies default to an empty sequence and the subquery
         // is optional.
-        return CreateMultiTableInsertAll(SqlEmit.Instance.Keyword(AnsiKeyword.ALL, comments), multiInsert ?? Sequence<SqlInsertIntoBody>.Empty, Option.New(subQuery));
+        return CreateMultiTableInsertAll(SqlEmit.Instance.Keyword(AnsiKeyword.All, comments), multiInsert ?? Sequence<SqlInsertIntoBody>.Empty, Option.New(subQuery));
     }
 
     [ExcludeFromCodeCoverage]
@@ -390,7 +390,7 @@ public partial class OraEmit : Emit
     {
         // NOT is optional and sits between IS and EMPTY. A null not leaves the predicate as IS
         // EMPTY.
-        return CreateIsEmptyPredicate(predicative,SqlEmit.Instance.Keyword(AnsiKeyword.IS,comments),Option.New(not),SqlEmit.Instance.Keyword(AnsiKeyword.EMPTY,comments));
+        return CreateIsEmptyPredicate(predicative,SqlEmit.Instance.Keyword(AnsiKeyword.Is,comments),Option.New(not),SqlEmit.Instance.Keyword(AnsiKeyword.Empty,comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -406,6 +406,6 @@ public partial class OraEmit : Emit
         // ELEMENT and TYPE are optional through nullable flags that fall back to their default
         // fields. IS, OF, ONLY and both parentheses are always emitted, so the result always
         // carries ONLY inside parentheses. The token order follows the constructor argument order.
-        return CreateIsOfType((element is null ? isOfTypeElementDefaultValue : element!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.ELEMENT,comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.IS,comments), SqlEmit.Instance.Keyword(AnsiKeyword.OF,comments), (type is null ? isOfTypeTypeDefaultValue : type!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.TYPE,comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(Punctuator.LParenthesis,comments), SqlEmit.Instance.Keyword(AnsiKeyword.ONLY,comments), dataType, SqlEmit.Instance.Punctuator(Punctuator.RParenthesis,comments));
+        return CreateIsOfType((element is null ? isOfTypeElementDefaultValue : element!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Element,comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Is,comments), SqlEmit.Instance.Keyword(AnsiKeyword.Of,comments), (type is null ? isOfTypeTypeDefaultValue : type!.Value) ? SqlEmit.Instance.Keyword(AnsiKeyword.Type,comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments), SqlEmit.Instance.Keyword(AnsiKeyword.Only,comments), dataType, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
     }
 }

@@ -40,7 +40,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraLibraryClause LibraryClause(SqlName name, Comments comments = default)
 		{
-			return CreateLibraryClause(Instance.Keyword(Keyword.Library, comments), name);
+			return CreateLibraryClause(Instance.Keyword(Ast.Keyword.Library, comments), name);
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraLibraryClause CreateLibraryClause(OraKeyword library, SqlName name)
@@ -50,7 +50,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraLockExclusiveClause LockExclusiveClause(Comments comments = default)
 		{
-			return CreateLockExclusiveClause(Instance.Keyword(Keyword.Exclusive, comments));
+			return CreateLockExclusiveClause(Instance.Keyword(Ast.Keyword.Exclusive, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraLockExclusiveClause CreateLockExclusiveClause(OraKeyword exclusive)
@@ -75,7 +75,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null or omitted exclusive flag falls back to lockShareClauseExclusiveDefaultValue;
 			// only when the result is true is an EXCLUSIVE keyword added after SHARE, and it
 			// carries the same comments as SHARE.
-			return CreateLockShareClause(Instance.Keyword(Keyword.Share, comments), Option.New(lockModeKeyword), (exclusive ?? lockShareClauseExclusiveDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Keyword.Exclusive, comments) : Option<OraKeyword>.Empty);
+			return CreateLockShareClause(Instance.Keyword(Ast.Keyword.Share, comments), Option.New(lockModeKeyword), (exclusive ?? lockShareClauseExclusiveDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Exclusive, comments) : Option<OraKeyword>.Empty);
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraLockShareClause CreateLockShareClause(OraKeyword share, Option<OraLockModeKeyword> lockModeKeyword, Option<OraKeyword> exclusive)
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// LOCK is an Oracle keyword and TABLE an ANSI one; a null table list becomes an empty
 			// sequence, so a node with no table names can be built.
-			return CreateLockTable(Instance.Keyword(Keyword.Lock, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), lockTableName == null ? Sequence<OraLockTableName, SqlComma>.Empty : lockTableName, inMode);
+			return CreateLockTable(Instance.Keyword(Ast.Keyword.Lock, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), lockTableName == null ? Sequence<OraLockTableName, SqlComma>.Empty : lockTableName, inMode);
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraLockTable CreateLockTable(OraKeyword @lock, SqlKeyword table, Sequence<OraLockTableName, SqlComma> lockTableName, OraLockTableInMode inMode)
@@ -99,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// IN and MODE always surround the lock mode clause; a null wait option becomes an
 			// empty Option.
-			return CreateLockTableInMode(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), lockModeClause, Instance.Keyword(Keyword.Mode, comments), Option.New(nowaitOrWait));
+			return CreateLockTableInMode(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), lockModeClause, Instance.Keyword(Ast.Keyword.Mode, comments), Option.New(nowaitOrWait));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraLockTableInMode CreateLockTableInMode(SqlKeyword @in, IOraLockModeClause lockModeClause, OraKeyword mode, Option<OraNowaitOrWaitOrSkipLocked> nowaitOrWait)
@@ -158,7 +158,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraNamedEdition NamedEdition(SqlName name, Comments comments = default)
 		{
-			return CreateNamedEdition(Instance.Keyword(Keyword.Edition, comments), name);
+			return CreateNamedEdition(Instance.Keyword(Ast.Keyword.Edition, comments), name);
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraNamedEdition CreateNamedEdition(OraKeyword edition, SqlName name)
@@ -200,7 +200,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraNullEdition NullEdition(Comments comments = default)
 		{
-			return CreateNullEdition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), Instance.Keyword(Keyword.Edition, comments));
+			return CreateNullEdition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), Instance.Keyword(Ast.Keyword.Edition, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraNullEdition CreateNullEdition(SqlKeyword @null, OraKeyword edition)
@@ -212,7 +212,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// The parameter literal is always wrapped in a freshly made left and right
 			// parenthesis, both carrying the given comments.
-			return CreateODCIParameters(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parameters, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), oDCIParameters, SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+			return CreateODCIParameters(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parameters, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), oDCIParameters, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraODCIParameters CreateODCIParameters(SqlKeyword parameters, SqlPunctuator lpar, SqlLiteral oDCIParameters, SqlPunctuator rpar)
@@ -232,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraOpaqueType OpaqueType(Comments comments = default)
 		{
-			return CreateOpaqueType(Instance.Keyword(Keyword.Opaque, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments));
+			return CreateOpaqueType(Instance.Keyword(Ast.Keyword.Opaque, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraOpaqueType CreateOpaqueType(OraKeyword opaque, SqlKeyword type)
@@ -244,7 +244,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null literal list yields empty parentheses, so the node still has both
 			// punctuators.
-			return CreateParenthesizedLiteralList(SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), literalList == null ? Sequence<SqlLiteral, SqlComma>.Empty : literalList, SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+			return CreateParenthesizedLiteralList(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), literalList == null ? Sequence<SqlLiteral, SqlComma>.Empty : literalList, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraParenthesizedLiteralList CreateParenthesizedLiteralList(SqlPunctuator lpar, Sequence<SqlLiteral, SqlComma> literalList, SqlPunctuator rpar)
@@ -254,7 +254,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraParenthesizedName ParenthesizedName(SqlName name, Comments comments = default)
 		{
-			return CreateParenthesizedName(SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), name, SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+			return CreateParenthesizedName(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), name, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraParenthesizedName CreateParenthesizedName(SqlPunctuator lpar, SqlName name, SqlPunctuator rpar)
@@ -265,7 +265,7 @@ namespace Miberia.Ora.Sql.Ast
 		public OraParenthesizedPlus ParenthesizedPlus(Comments comments = default)
 		{
 			// The plus is made as an operator, not a punctuator, between the two parentheses.
-			return CreateParenthesizedPlus(SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), SqlEmit.Instance.Operator(Operator.Plus, comments), SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+			return CreateParenthesizedPlus(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Plus, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraParenthesizedPlus CreateParenthesizedPlus(SqlPunctuator lpar, SqlOperator plus, SqlPunctuator rpar)
@@ -275,7 +275,7 @@ namespace Miberia.Ora.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public OraPartialIndexClause PartialIndexClause(OraPartialOrFullKeyword partialOrFull, Comments comments = default)
 		{
-			return CreatePartialIndexClause(Instance.Keyword(Keyword.Indexing, comments), partialOrFull);
+			return CreatePartialIndexClause(Instance.Keyword(Ast.Keyword.Indexing, comments), partialOrFull);
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraPartialIndexClause CreatePartialIndexClause(OraKeyword indexing, OraPartialOrFullKeyword partialOrFull)
@@ -287,7 +287,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null ODCI parameters argument leaves the partition entry with only the PARTITION
 			// keyword and its name.
-			return CreatePartitionODCIParameters(Instance.Keyword(Keyword.Partition, comments), partitionName, Option.New(oDCIParameters));
+			return CreatePartitionODCIParameters(Instance.Keyword(Ast.Keyword.Partition, comments), partitionName, Option.New(oDCIParameters));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraPartitionODCIParameters CreatePartitionODCIParameters(OraKeyword partition, SqlName partitionName, Option<OraODCIParameters> oDCIParameters)
@@ -320,7 +320,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null XML index parameter clause becomes an empty Option, so the partition entry
 			// may hold just the keyword and name.
-			return CreatePartitionXMLIndexParametersClause(Instance.Keyword(Keyword.Partition, comments), partitionName, Option.New(xMLIndexParametersClause));
+			return CreatePartitionXMLIndexParametersClause(Instance.Keyword(Ast.Keyword.Partition, comments), partitionName, Option.New(xMLIndexParametersClause));
 		}
 		[ExcludeFromCodeCoverage]
 		internal OraPartitionXMLIndexParametersClause CreatePartitionXMLIndexParametersClause(OraKeyword partition, SqlName partitionName, Option<OraXMLIndexParameterClause> xMLIndexParametersClause)

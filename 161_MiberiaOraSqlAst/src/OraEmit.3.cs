@@ -254,14 +254,6 @@ namespace Miberia.Ora.Sql.Ast
         bool jsonValueColumnTruncateDefaultValue = false;
         bool jsonValueColumnPathDefaultValue = false;
         bool nestedClausePathDefaultValue = false;
-        bool crossJoinNaturalDefaultValue = false;
-        bool crossJoinNatural2DefaultValue = false;
-        bool crossJoinInnerDefaultValue = false;
-        bool lateralSubqueryLateralDefaultValue = false;
-        bool modifiedExternalTableLparDefaultValue = false;
-        bool modifiedExternalTableRparDefaultValue = false;
-        bool partitionExtensionClauseForDefaultValue = false;
-        bool pivotOperationXmlDefaultValue = false;
         bool rowPatternTermPlusDefaultValue = false;
         bool setTransactionStatementUseDefaultValue = false;
         bool setTransactionStatementRollbackDefaultValue = false;
@@ -287,11 +279,6 @@ namespace Miberia.Ora.Sql.Ast
         bool wrappedTypeHeadingOrDefaultValue = false;
         bool wrappedTypeHeadingREPLACEDefaultValue = false;
 
-        /// <summary>
-        /// Shared instance used by the factory methods themselves (for example Instance.Keyword for
-        /// Oracle-only keywords), so those keywords always come from this one object.
-        /// </summary>
-        public static readonly OraEmit Instance = new OraEmit();
 
         [ExcludeFromCodeCoverage]
         public OraAlterSessionParallel AlterSessionParallel(OraEnableDisableForceKeyword enableDisableForceKeyword, OraDmlDdlQueryKeyword dmlDdlQueryKeyword, bool? parallel2 = null, SqlLiteral number = null, Zenletia.Common.AST.Comments comments = default)
@@ -484,9 +471,9 @@ namespace Miberia.Ora.Sql.Ast
             // paired; passing true for only one gives an unbalanced clause, and leaving both null
             // gives neither.
             return CreateAddColumnClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Add, comments),
-                ((lpar ?? addColumnClauseLparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.OpeningParenth, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+                ((lpar ?? addColumnClauseLparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
                 columns ?? Zenletia.Common.AST.Sequence<ISqlTableElement, SqlComma>.Empty,
-                ((rpar ?? addColumnClauseRparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.ClosingParenth, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+                ((rpar ?? addColumnClauseRparDefaultValue) ? (SqlPunctuator)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
                 properties ?? Zenletia.Common.AST.Sequence<OraColumnProperty>.Empty,
                 Zenletia.Common.AST.Option.New(outOfLinePartStorage));
         }

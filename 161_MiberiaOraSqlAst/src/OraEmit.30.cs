@@ -23,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast
                 Option.New(valueToMatch),
                 whenCases == null ? Sequence<Miberia.AnsiSql.AST.SqlCaseWhenStatement>.Empty : whenCases,
                 Option.New(elseCase),
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments),
                 (case2 ?? this.plCaseStatementCase2DefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Case, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
                 Option.New(labelName));
         }
@@ -146,7 +146,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlBoundsClauseIndices PlBoundsClauseIndices(Miberia.AnsiSql.AST.SqlName collection, OraPlBoundsClauseBetween betweenNode = null, Comments comments = default)
         {
             return this.CreatePlBoundsClauseIndices(
-                OraEmit.Instance.Keyword(Keyword.Indices, comments),
+                OraEmit.Instance.Keyword(Ast.Keyword.Indices, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments),
                 collection, Option.New(betweenNode));
         }
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlBoundsClauseValues PlBoundsClauseValues(Miberia.AnsiSql.AST.SqlName collection, Comments comments = default)
         {
             return this.CreatePlBoundsClauseValues(
-                OraEmit.Instance.Keyword(Keyword.Values, comments),
+                OraEmit.Instance.Keyword(Ast.Keyword.Values, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments),
                 collection);
         }
@@ -241,7 +241,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlCDeclarationAgentInClause PlCDeclarationAgentInClause(Miberia.AnsiSql.AST.SqlArgumentList arguments = null, Comments comments = default)
         {
             return this.CreatePlCDeclarationAgentInClause(
-                OraEmit.Instance.Keyword(Keyword.Agent, comments),
+                OraEmit.Instance.Keyword(Ast.Keyword.Agent, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments),
                 arguments ?? Miberia.AnsiSql.AST.SqlEmit.Instance.ArgumentList());
         }
@@ -288,9 +288,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             return this.CreatePlCDeclarationParametersClause(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parameters, comments),
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 parametersList == null ? Sequence<OraPlCDeclarationExternalParameter, Miberia.AnsiSql.AST.SqlComma>.Empty : parametersList,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -317,7 +317,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         public OraPlCDeclarationSelfClause PlCDeclarationSelfClause(OraPlCDeclarationSelfClauseArgument argument = null, Comments comments = default)
         {
-            return this.CreatePlCDeclarationSelfClause(OraEmit.Instance.Keyword(Keyword.Self, comments), Option.New(argument));
+            return this.CreatePlCDeclarationSelfClause(OraEmit.Instance.Keyword(Ast.Keyword.Self, comments), Option.New(argument));
         }
 
         [ExcludeFromCodeCoverage]
@@ -371,7 +371,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return this.CreatePlJavaDeclaration(
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Language, comments),
-                OraEmit.Instance.Keyword(Keyword.Java, comments),
+                OraEmit.Instance.Keyword(Ast.Keyword.Java, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Name, comments),
                 @string);
         }
@@ -406,9 +406,9 @@ namespace Miberia.Ora.Sql.Ast
             Comments comments = default)
         {
             return this.CreatePlCollectionMethodIndex(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 name,
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments));
         }
 
@@ -447,8 +447,8 @@ namespace Miberia.Ora.Sql.Ast
                 Option.New(elementIndex),
                 Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments),
                 keyword,
-                (lpar ?? this.plCollectionMethodNoParamLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
-                (rpar ?? this.plCollectionMethodNoParamRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty);
+                (lpar ?? this.plCollectionMethodNoParamLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
+                (rpar ?? this.plCollectionMethodNoParamRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]

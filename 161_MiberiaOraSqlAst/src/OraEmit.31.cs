@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
             // the node never holds a null argument list, unlike the optional parts above, which
             // stay as empty options.
             SqlArgumentList no = argumentList ?? SqlEmit.Instance.ArgumentList(
-                    parameters: null
+                    arguments: null
             );
             // The argument order must match CreatePlCollectionMethodParam: collection variable,
             // index, collection name, outer and inner element index, dot, keyword, arguments.
@@ -80,7 +80,7 @@ namespace Miberia.Ora.Sql.Ast
             return this.CreatePlConstantDeclaration(
                     constantName
                     , constant: Instance.Keyword(
-                        Keyword.Constant
+                        Ast.Keyword.Constant
                         , comments
                     )
                     , dataType
@@ -252,10 +252,10 @@ namespace Miberia.Ora.Sql.Ast
             // A null parameter sequence is replaced with the empty sequence, so the parentheses
             // are still emitted and an empty list prints as a bare pair of parentheses.
             return this.CreatePlCursorParameterSeq(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.LPar
+                    Miberia.AnsiSql.AST.Punctuator.Lpar
                     , comments
                 ), cursorParameters == null ? Sequence<SqlParameterDeclaration, SqlComma>.Empty : cursorParameters, SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.RPar
+                    Miberia.AnsiSql.AST.Punctuator.Rpar
                     , comments
                 )
             );
@@ -385,20 +385,20 @@ namespace Miberia.Ora.Sql.Ast
             // come from the shared set.
             return this.CreateGeneralizedInvocationTarget(
                     lpar: SqlEmit.Instance.Punctuator(
-                        Miberia.AnsiSql.AST.Punctuator.LPar
+                        Miberia.AnsiSql.AST.Punctuator.Lpar
                         , comments
                     )
                     , self: Instance.Keyword(
-                        Keyword.Self
+                        Ast.Keyword.Self
                         , comments
                     )
                     , aas: SqlEmit.Instance.Keyword(
-                        Miberia.AnsiSql.AST.Keyword.As
+                        Miberia.AnsiSql.AST.Keyword.Aas
                         , comments
                     )
                     , superType
                     , rpar: SqlEmit.Instance.Punctuator(
-                        Miberia.AnsiSql.AST.Punctuator.RPar
+                        Miberia.AnsiSql.AST.Punctuator.Rpar
                         , comments
                     )
             );
@@ -436,12 +436,12 @@ namespace Miberia.Ora.Sql.Ast
                     , comments
                 )
                 , SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.LPar
+                    Miberia.AnsiSql.AST.Punctuator.Lpar
                     , comments
                 )
                 , index
                 , SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.RPar
+                    Miberia.AnsiSql.AST.Punctuator.Rpar
                     , comments
                 )
             );
@@ -479,12 +479,12 @@ namespace Miberia.Ora.Sql.Ast
                 )
                 , keyword
                 , (lpar ?? plCollectionNumericSubExprLparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.LPar
+                    Miberia.AnsiSql.AST.Punctuator.Lpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty
                 , Option.New<SqlExpr>(index)
                 , (rpar ?? plCollectionNumericSubExprRparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.RPar
+                    Miberia.AnsiSql.AST.Punctuator.Rpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty
             );
@@ -517,10 +517,10 @@ namespace Miberia.Ora.Sql.Ast
             // literal relies on Option.New to produce the empty case; the parentheses depend only
             // on their flags or the class defaults.
             return this.CreatePlConditionalPredicate(keyword, (lpar ?? plConditionalPredicateLparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.LPar
+                    Miberia.AnsiSql.AST.Punctuator.Lpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty, Option.New<SqlLiteral>(literal), (rpar ?? plConditionalPredicateRparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.RPar
+                    Miberia.AnsiSql.AST.Punctuator.Rpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty);
         }
@@ -547,7 +547,7 @@ namespace Miberia.Ora.Sql.Ast
             // The exponent operator belongs to this dialect's operator set, so the node stores an
             // OraOperator rather than a shared SqlOperator.
             return this.CreatePlExponentExpr(firstExpr, Instance.Operator(
-                    Operator.Exponent
+                    Ast.Operator.Exponent
                     , comments
                 )
                 , secondExpr
@@ -606,7 +606,7 @@ namespace Miberia.Ora.Sql.Ast
                     , comments
                 )
                 , rowcount: Instance.Keyword(
-                    Keyword.Rowcount
+                    Ast.Keyword.Rowcount
                     , comments
                 )
             );
@@ -693,12 +693,12 @@ namespace Miberia.Ora.Sql.Ast
                 )
                 , keyword
                 , (lpar ?? plSqlPercentNumericLparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.LPar
+                    Miberia.AnsiSql.AST.Punctuator.Lpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty
                 , Option.New<SqlExpr>(index)
                 , (rpar ?? plSqlPercentNumericRparDefaultValue) ? Option.New<SqlPunctuator>(SqlEmit.Instance.Punctuator(
-                    Miberia.AnsiSql.AST.Punctuator.RPar
+                    Miberia.AnsiSql.AST.Punctuator.Rpar
                     , comments
                 )) : Option<SqlPunctuator>.Empty
             );

@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     public OraPlForAllStatement PlForAllStatement(SqlName index, OraPlBoundsClause boundsClause, ISqlStatement dmlStatement, bool? save = default, bool? exceptions = default, Zenletia.Common.AST.Comments comments = default)
-      => CreatePlForAllStatement(Instance.Keyword(Keyword.ForAll, comments), index, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.In, comments), boundsClause, (save ?? plForAllStatementSaveDefaultValue) ? Instance.Keyword(Keyword.Save, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, (exceptions ?? plForAllStatementExceptionsDefaultValue) ? Instance.Keyword(Keyword.Exceptions, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, dmlStatement);
+      => CreatePlForAllStatement(Instance.Keyword(Ast.Keyword.ForAll, comments), index, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.In, comments), boundsClause, (save ?? plForAllStatementSaveDefaultValue) ? Instance.Keyword(Ast.Keyword.Save, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, (exceptions ?? plForAllStatementExceptionsDefaultValue) ? Instance.Keyword(Ast.Keyword.Exceptions, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, dmlStatement);
 
     [ExcludeFromCodeCoverage]
     internal OraPlForAllStatement CreatePlForAllStatement(OraKeyword forAll, SqlName index, SqlKeyword @in, OraPlBoundsClause boundsClause, Zenletia.Common.AST.Option<OraKeyword> save, Zenletia.Common.AST.Option<OraKeyword> exceptions, ISqlStatement dmlStatement) => new OraPlForAllStatement(forAll, index, @in, boundsClause, save, exceptions, dmlStatement);
@@ -141,7 +141,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     public OraPlParameterDescription PlParameterDescription(SqlTypeAttribute dataType, bool? @in = default, bool? @out = default, bool? nocopy = default, OraPlDefaultExprAssign defaultExpression = null, Zenletia.Common.AST.Comments comments = default)
-      => CreatePlParameterDescription((@in ?? plParameterDescriptionInDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.In, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, (@out ?? plParameterDescriptionOutDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Out, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, (nocopy ?? plParameterDescriptionNocopyDefaultValue) ? Instance.Keyword(Keyword.Nocopy, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, dataType, Zenletia.Common.AST.Option.New(defaultExpression));
+      => CreatePlParameterDescription((@in ?? plParameterDescriptionInDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.In, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, (@out ?? plParameterDescriptionOutDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Out, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, (nocopy ?? plParameterDescriptionNocopyDefaultValue) ? Instance.Keyword(Ast.Keyword.Nocopy, comments) : Zenletia.Common.AST.Option<OraKeyword>.Empty, dataType, Zenletia.Common.AST.Option.New(defaultExpression));
 
     [ExcludeFromCodeCoverage]
     internal OraPlParameterDescription CreatePlParameterDescription(Zenletia.Common.AST.Option<SqlKeyword> @in, Zenletia.Common.AST.Option<SqlKeyword> @out, Zenletia.Common.AST.Option<OraKeyword> nocopy, SqlTypeAttribute dataType, Zenletia.Common.AST.Option<OraPlDefaultExprAssign> defaultExpression) => new OraPlParameterDescription(@in, @out, nocopy, dataType, defaultExpression);
@@ -152,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     public OraPlPipeRowStatement PlPipeRowStatement(SqlExpr rowExpr, Zenletia.Common.AST.Comments comments = default)
-      => CreatePlPipeRowStatement(Instance.Keyword(Keyword.Pipe, comments), Instance.Keyword(Keyword.Row, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.OpenParenthesis, comments), rowExpr, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.CloseParenthesis, comments));
+      => CreatePlPipeRowStatement(Instance.Keyword(Ast.Keyword.Pipe, comments), Instance.Keyword(Ast.Keyword.Row, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), rowExpr, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
     [ExcludeFromCodeCoverage]
     internal OraPlPipeRowStatement CreatePlPipeRowStatement(OraKeyword pipe, OraKeyword row, SqlPunctuator lpar, SqlExpr rowExpr, SqlPunctuator rpar) => new OraPlPipeRowStatement(pipe, row, lpar, rowExpr, rpar);
@@ -203,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     public OraPlAccessibleByClause PlAccessibleByClause(Zenletia.Common.AST.Sequence<OraPlAccessor, SqlComma> accessor = null, Zenletia.Common.AST.Comments comments = default)
-      => CreatePlAccessibleByClause(Instance.Keyword(Keyword.Accessible, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.OpenParenthesis, comments), accessor ?? Zenletia.Common.AST.Sequence<OraPlAccessor, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.CloseParenthesis, comments));
+      => CreatePlAccessibleByClause(Instance.Keyword(Ast.Keyword.Accessible, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.By, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), accessor ?? Zenletia.Common.AST.Sequence<OraPlAccessor, SqlComma>.Empty, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 
     [ExcludeFromCodeCoverage]
     internal OraPlAccessibleByClause CreatePlAccessibleByClause(OraKeyword accessible, SqlKeyword by, SqlPunctuator lpar, Zenletia.Common.AST.Sequence<OraPlAccessor, SqlComma> accessor, SqlPunctuator rpar) => new OraPlAccessibleByClause(accessible, by, lpar, accessor, rpar);
@@ -218,7 +218,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Builds AUTHID followed by the given CURRENT_USER or DEFINER keyword.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public OraPlInvokerRightsClause PlInvokerRightsClause(OraCurrentUserDefinerKeyword keyword, Zenletia.Common.AST.Comments comments = default) => CreatePlInvokerRightsClause(Instance.Keyword(Keyword.Authid, comments), keyword);
+    public OraPlInvokerRightsClause PlInvokerRightsClause(OraCurrentUserDefinerKeyword keyword, Zenletia.Common.AST.Comments comments = default) => CreatePlInvokerRightsClause(Instance.Keyword(Ast.Keyword.Authid, comments), keyword);
 
     [ExcludeFromCodeCoverage]
     internal OraPlInvokerRightsClause CreatePlInvokerRightsClause(OraKeyword authid, OraCurrentUserDefinerKeyword keyword) => new OraPlInvokerRightsClause(authid, keyword);
@@ -229,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     public OraPlBody PlBody(Zenletia.Common.AST.Sequence<ISqlStatement> stats = null, SqlExceptionHandlerSection exceptionHandlerClause = null, SqlName name = null, Zenletia.Common.AST.Comments comments = default)
-      => CreatePlBody(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments), stats ?? Zenletia.Common.AST.Sequence<ISqlStatement>.Empty, Zenletia.Common.AST.Option.New(exceptionHandlerClause), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End, comments), Zenletia.Common.AST.Option.New(name));
+      => CreatePlBody(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments), stats ?? Zenletia.Common.AST.Sequence<ISqlStatement>.Empty, Zenletia.Common.AST.Option.New(exceptionHandlerClause), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End_, comments), Zenletia.Common.AST.Option.New(name));
 
     [ExcludeFromCodeCoverage]
     internal OraPlBody CreatePlBody(SqlKeyword begin, Zenletia.Common.AST.Sequence<ISqlStatement> stats, Zenletia.Common.AST.Option<SqlExceptionHandlerSection> exceptionHandlerClause, SqlKeyword end_, Zenletia.Common.AST.Option<SqlName> name) => new OraPlBody(begin, stats, exceptionHandlerClause, end_, name);

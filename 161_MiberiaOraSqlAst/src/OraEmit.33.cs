@@ -58,7 +58,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A null relies-on clause yields RESULT_CACHE on its own.
             return CreatePlResultCacheClause(
-                Instance.Keyword(Keyword.Result_cache, comments),
+                Instance.Keyword(Ast.Keyword.Result_cache, comments),
                 Option.New(reliesOn));
         }
         
@@ -83,10 +83,10 @@ namespace Miberia.Ora.Sql.Ast
             // The same comments value is passed to the keyword and both parentheses; a null data
             // source list gives RELIES_ON with empty parentheses.
             return CreatePlResultReliesOn(
-                Instance.Keyword(Keyword.Relies_on, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
+                Instance.Keyword(Ast.Keyword.Relies_on, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 Option.New(datasourceList),
-                SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Miberia.Ora.Sql.Ast
             // BULK comes from the Oracle keyword set while COLLECT and INTO come from the ANSI
             // set; a null argument list becomes an empty sequence so the node never holds null.
             return CreatePlBulkCollectIntoClause(
-                Instance.Keyword(Keyword.Bulk, comments),
+                Instance.Keyword(Ast.Keyword.Bulk, comments),
                 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Collect, comments),
                 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Into, comments),
                 arguments ?? Sequence<SqlArgumentBase, SqlComma>.Empty);
@@ -220,8 +220,8 @@ namespace Miberia.Ora.Sql.Ast
             // The Eq operator is emitted as the assignment sign between SHARING and the
             // metadata/none keyword.
             return CreatePlSharingClause(
-                Instance.Keyword(Keyword.Sharing, comments),
-                SqlEmit.Instance.Operator(Operator.Eq, comments),
+                Instance.Keyword(Ast.Keyword.Sharing, comments),
+                SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equal, comments),
                 keyword);
         }
 
@@ -268,7 +268,7 @@ namespace Miberia.Ora.Sql.Ast
             // A semicolon is always appended after the function definition and carries the given
             // comments.
             return CreatePlSqlFunctionDeclaration(functionDeclaration,
-                SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Semicolon, comments));
         }
 
         /// <summary>
@@ -290,7 +290,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A null macro type yields SQL_MACRO with no parenthesised type.
             return CreatePlSqlMacroClause(
-                Instance.Keyword(Keyword.Sql_macro, comments),
+                Instance.Keyword(Ast.Keyword.Sql_macro, comments),
                 Option.New(macroType));
         }
 
@@ -338,7 +338,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The Modulus punctuator is emitted as the percent sign between the name and the
             // ROWTYPE/TYPE keyword.
-            return CreatePlTypeAttributeAccess(name, SqlEmit.Instance.Punctuator(Punctuator.Modulus, comments), keyword);
+            return CreatePlTypeAttributeAccess(name, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Percent, comments), keyword);
         }
 
         /// <summary>
@@ -458,15 +458,15 @@ namespace Miberia.Ora.Sql.Ast
             // flags falling back to class-level defaults; the parentheses and the scalar/table
             // keyword are always emitted.
             return CreateSqlMacroType(
-                SqlEmit.Instance.Punctuator(Punctuator.LPar, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 (type ?? this.sqlMacroTypeTypeDefaultValue)
                     ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Type, comments)
                     : Option<SqlKeyword>.Empty,
                 (namedAnnotation ?? this.sqlMacroTypeNamedAnnotationDefaultValue)
-                    ? SqlEmit.Instance.Operator(Operator.MatchArrayLit, comments)
+                    ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.NamedAnnotation, comments)
                     : Option<SqlOperator>.Empty,
                 scalarTable,
-                SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -595,8 +595,8 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The dynamic SQL query is always wrapped in a pair of parentheses, each carrying the
             // same comments.
-            return CreatePlIterationValueDynamicSql(SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), dynamicSql,
-                SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+            return CreatePlIterationValueDynamicSql(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), dynamicSql,
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -617,7 +617,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlIterationValueExpr PlIterationValueExpr(SqlExpr expr, Comments comments = default)
         {
             // The expression is always wrapped in parentheses, both carrying the given comments.
-            return CreatePlIterationValueExpr(SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), expr, SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+            return CreatePlIterationValueExpr(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), expr, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -638,7 +638,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlIterationValueStat PlIterationValueStat(ISqlStatement sqlStatement, Comments comments = default)
         {
             // The statement is always wrapped in parentheses, both carrying the given comments.
-            return CreatePlIterationValueStat(SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), sqlStatement, SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+            return CreatePlIterationValueStat(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), sqlStatement, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace Miberia.Ora.Sql.Ast
             // iterand or the reverse.
             return CreatePlIterator(iterandDecl,
                 (comma ?? this.plIteratorCommaDefaultValue)
-                ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
                 : Option<SqlPunctuator>.Empty,
                 Option.New(iterandDecl2), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.In, comments),
                 iterationCtlSeq ?? Sequence<OraPlQualIterationCtl, SqlComma>.Empty

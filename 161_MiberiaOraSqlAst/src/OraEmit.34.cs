@@ -79,11 +79,11 @@ namespace Miberia.Ora.Sql.Ast
 			return CreatePlParallelEnableClause(
 				Instance.Keyword(OraKeywords.Parallel_enable, comments),
 				(lpar.HasValue ? lpar.Value : this.plParallelEnableClauseLparDefaultValue) 
-					? SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments)
+					? SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments)
 					: Option<SqlPunctuator>.Empty
 				, Option.New(partitionArg),
 				(rpar.HasValue ? rpar.Value : this.plParallelEnableClauseRparDefaultValue) 
-					? SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+					? SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 					: Option<SqlPunctuator>.Empty
 			);
 		}
@@ -129,9 +129,9 @@ namespace Miberia.Ora.Sql.Ast
 			// optional.
 			return CreatePlPartitionArgumentByHashRange(
 				keyword,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				column ?? Sequence<SqlExpr, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments),
 				Option.New(streamingClause)
 			);
 		}
@@ -145,10 +145,10 @@ namespace Miberia.Ora.Sql.Ast
 		public OraPlPartitionArgumentByValueColumn PlPartitionArgumentByValueColumn(SqlExpr column, Comments comments = default(Comments))
 		{
 			return CreatePlPartitionArgumentByValueColumn(
-				SqlEmit.Instance.Keyword(SqlKeywords.Value_N, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Keyword(SqlKeywords.Value, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				column,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -194,9 +194,9 @@ namespace Miberia.Ora.Sql.Ast
 				keyword,
 				expr,
 				SqlEmit.Instance.Keyword(SqlKeywords.By, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				column ?? Sequence<SqlExpr, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -293,9 +293,9 @@ namespace Miberia.Ora.Sql.Ast
 				typeName,
 				SqlEmit.Instance.Keyword(SqlKeywords.Is, comments),
 				Instance.Keyword(OraKeywords.Record, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				fieldDefinition ?? Sequence<OraPlFieldDefinition, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -377,9 +377,9 @@ namespace Miberia.Ora.Sql.Ast
 			return CreatePlPragmaCoverage(
 				Instance.Keyword(OraKeywords.Pragma, comments),
 				Instance.Keyword(OraKeywords.Coverage, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				pragmaArgument,
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -397,13 +397,13 @@ namespace Miberia.Ora.Sql.Ast
 			return CreatePlPragmaDeprecate(
 				Instance.Keyword(OraKeywords.Pragma, comments),
 				Instance.Keyword(OraKeywords.Deprecate, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.OpenParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Lpar, comments),
 				plsIdentifier,
 				(comma.HasValue ? comma.Value : this.plPragmaDeprecateCommaDefaultValue) 
 					? SqlEmit.Instance.Punctuator(SqlPunctuators.Comma, comments)
 					: Option<SqlPunctuator>.Empty,
 				Option.New(characterLiteral),
-				SqlEmit.Instance.Punctuator(SqlPunctuators.CloseParenthesis, comments)
+				SqlEmit.Instance.Punctuator(SqlPunctuators.Rpar, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]

@@ -29,13 +29,13 @@ namespace Miberia.Ora.Sql.Ast
             // One comments value is handed to every keyword and punctuator created here, so the
             // same comments are attached to each token rather than only to the first.
             return this.CreatePlPragmaExceptionInit(
-                      Instance.Keyword(Keyword.Pragma, comments)
-                    , Instance.Keyword(Keyword.Exception_Init, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
+                    , Instance.Keyword(Ast.Keyword.Exception_Init, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , exceptionName
-                    , SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
                     , errorCode
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -63,13 +63,13 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlPragmaInline PlPragmaInline(SqlName subProgram, SqlLiteralExpr yesNo, Comments comments = default(Comments))
         {
             return this.CreatePlPragmaInline(
-                      Instance.Keyword(Keyword.Pragma, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
                     , SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Inline, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , subProgram
-                    , SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
                     , yesNo
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -93,13 +93,13 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlPragmaRestrictReferences PlPragmaRestrictReferences(Choice<SqlName, SqlKeyword> nameOrDefault, Sequence<OraRestrictReferencePragmaMode> mode = null, Comments comments = default(Comments))
         {
             return this.CreatePlPragmaRestrictReferences(
-                      Instance.Keyword(Keyword.Pragma, comments)
-                    , Instance.Keyword(Keyword.Restrict_References, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
+                    , Instance.Keyword(Ast.Keyword.Restrict_References, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , nameOrDefault
-                    , SqlEmit.Instance.Punctuator(Punctuator.Comma, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments)
                     , mode ?? Sequence<OraRestrictReferencePragmaMode>.Empty
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -122,8 +122,8 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlPragmaSeriallyReusable PlPragmaSeriallyReusable(Comments comments = default(Comments))
         {
             return this.CreatePlPragmaSeriallyReusable(
-                      Instance.Keyword(Keyword.Pragma, comments)
-                    , Instance.Keyword(Keyword.Serially_Reusable, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
+                    , Instance.Keyword(Ast.Keyword.Serially_Reusable, comments)
                     );
         }
 
@@ -146,11 +146,11 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlPragmaSuppressesWarning PlPragmaSuppressesWarning(SqlName plsIdentifier, Comments comments = default(Comments))
         {
             return this.CreatePlPragmaSuppressesWarning(
-                      Instance.Keyword(Keyword.Pragma, comments)
-                    , Instance.Keyword(Keyword.Suppress_WarningPragma, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
+                    , Instance.Keyword(Ast.Keyword.Suppress_WarningPragma, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , plsIdentifier
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -171,8 +171,8 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlPragmaUdf PlPragmaUdf(Comments comments = default(Comments))
         {
             return this.CreatePlPragmaUdf(
-                      Instance.Keyword(Keyword.Pragma, comments)
-                    , Instance.Keyword(Keyword.Udf, comments)
+                      Instance.Keyword(Ast.Keyword.Pragma, comments)
+                    , Instance.Keyword(Ast.Keyword.Udf, comments)
                     );
         }
 
@@ -196,7 +196,7 @@ namespace Miberia.Ora.Sql.Ast
             // don't choose.
             return this.CreateRestrictReferencePragmaMode(
                       keyword
-                    , (comma ?? this.restrictReferencePragmaModeCommaDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty
+                    , (comma ?? this.restrictReferencePragmaModeCommaDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty
                     );
         }
 
@@ -275,7 +275,7 @@ namespace Miberia.Ora.Sql.Ast
             // Only the ROWID and RANGE keywords are emitted. RANGE comes from the ANSI keyword
             // set.
             return this.CreateRowIdRange(
-                      Instance.Keyword(Keyword.Rowid, comments)
+                      Instance.Keyword(Ast.Keyword.Rowid, comments)
                     , SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments)
                     );
         }
@@ -302,11 +302,11 @@ namespace Miberia.Ora.Sql.Ast
             // explicit true or false always overrides it. The keyword comes before the opening
             // parenthesis, giving SAMPLE BLOCK (expr).
             return this.CreateSampleClause(
-                      Instance.Keyword(Keyword.Sample, comments)
-                    , (block ?? this.sampleClauseBlockDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Keyword.Block, comments) : Option<OraKeyword>.Empty
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Sample, comments)
+                    , (block ?? this.sampleClauseBlockDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Block, comments) : Option<OraKeyword>.Empty
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , samplePercent
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     , Option.New(seed)
                     );
         }
@@ -354,10 +354,10 @@ namespace Miberia.Ora.Sql.Ast
             // The seed expression sits between parentheses made here. The caller supplies only the
             // inner expression.
             return this.CreateSeed(
-                      Instance.Keyword(Keyword.Seed, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Seed, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , seedValue
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -391,9 +391,9 @@ namespace Miberia.Ora.Sql.Ast
             // element list after the measure column name.
             return this.CreateCellAssignment(
                       measureColumn
-                    , SqlEmit.Instance.Punctuator(Punctuator.LBracket, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lbracket, comments)
                     , sequenceElements ?? Sequence<IOraCellAssignmentElement>.Empty
-                    , SqlEmit.Instance.Punctuator(Punctuator.RBracket, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rbracket, comments)
                     );
         }
 
@@ -444,7 +444,7 @@ namespace Miberia.Ora.Sql.Ast
             // path in CreateCellReferenceOptions is taken.
             return this.CreateCellReferenceOptions(
                       Option.New(ignoreKeep)
-                    , (nav ?? this.cellReferenceOptionsNavDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Keyword.Nav, comments) : Option<OraKeyword>.Empty
+                    , (nav ?? this.cellReferenceOptionsNavDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Nav, comments) : Option<OraKeyword>.Empty
                     , Option.New(cellUniqueOption)
                     );
         }
@@ -481,7 +481,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // DIMENSION here is the Oracle keyword, the same one used in ModelColumnClauses.
             return this.CreateCellUniqueDimension(
-                      Instance.Keyword(Keyword.Dimension, comments)
+                      Instance.Keyword(Ast.Keyword.Dimension, comments)
                     );
         }
 
@@ -532,8 +532,8 @@ namespace Miberia.Ora.Sql.Ast
             // SINGLE REFERENCE is two separate keyword tokens in that order. It is not one
             // combined keyword.
             return this.CreateCellUniqueSingle(
-                      Instance.Keyword(Keyword.Single, comments)
-                    , Instance.Keyword(Keyword.Reference, comments)
+                      Instance.Keyword(Ast.Keyword.Single, comments)
+                    , Instance.Keyword(Ast.Keyword.Reference, comments)
                     );
         }
 
@@ -559,7 +559,7 @@ namespace Miberia.Ora.Sql.Ast
             // is wrapped separately, so a name can be carried without the keyword and the keyword
             // without a name; no pairing between them is enforced here.
             return this.CreateMainModel(
-                      (main ?? this.mainModelMainDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Keyword.Main, comments) : Option<OraKeyword>.Empty
+                      (main ?? this.mainModelMainDefaultValue) ? (Option<OraKeyword>)Instance.Keyword(Ast.Keyword.Main, comments) : Option<OraKeyword>.Empty
                     , Option.New(name)
                     , modelColumnClauses
                     , Option.New(cellReferenceOptions)
@@ -588,7 +588,7 @@ namespace Miberia.Ora.Sql.Ast
             // reference model, main model. At most one reference model can be held, because a
             // single optional node is taken rather than a sequence.
             return this.CreateModelClause(
-                      Instance.Keyword(Keyword.Model, comments)
+                      Instance.Keyword(Ast.Keyword.Model, comments)
                     , Option.New(cellReferenceOptions)
                     , Option.New(returnRowClause)
                     , Option.New(referenceModel)
@@ -623,10 +623,10 @@ namespace Miberia.Ora.Sql.Ast
             // expressions are expected to carry their own parentheses, since none are added here.
             return this.CreateModelColumnClauses(
                       Option.New(partitionByExpr)
-                    , Instance.Keyword(Keyword.Dimension, comments)
+                    , Instance.Keyword(Ast.Keyword.Dimension, comments)
                     , SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments)
                     , parenthesizedDimensionExpr
-                    , Instance.Keyword(Keyword.Measures, comments)
+                    , Instance.Keyword(Ast.Keyword.Measures, comments)
                     , parenthesizedMeasureExpr
                     );
         }
@@ -655,10 +655,10 @@ namespace Miberia.Ora.Sql.Ast
             // The iteration count is wrapped in parentheses made here. The UNTIL condition is
             // optional and follows the closing parenthesis.
             return this.CreateModelIterateClause(
-                      Instance.Keyword(Keyword.Iterate, comments)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                      Instance.Keyword(Ast.Keyword.Iterate, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , number
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     , Option.New(untilCondition)
                     );
         }
@@ -682,9 +682,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             return this.CreateModelRulesClause(
                       Option.New(rules)
-                    , SqlEmit.Instance.Punctuator(Punctuator.LPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     , modelRulesElement ?? Sequence<OraModelRulesElement, SqlComma>.Empty
-                    , SqlEmit.Instance.Punctuator(Punctuator.RPar, comments)
+                    , SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 
@@ -710,7 +710,7 @@ namespace Miberia.Ora.Sql.Ast
             // RULES is always emitted when this node is built. The update or upsert choice, the
             // ordering and the iterate clause are each optional and kept in that order.
             return this.CreateModelRulesClauseRules(
-                      Instance.Keyword(Keyword.Rules, comments)
+                      Instance.Keyword(Ast.Keyword.Rules, comments)
                     , Option.New(updateUpsert)
                     , Option.New(automaticSequential)
                     , Option.New(modelIterateClause)

@@ -32,11 +32,11 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraSetQuantifierUnique SetQuantifierUnique( Comments comments = new Comments() )
+		public OraSetQuantifierUnique SetQuantifierUnique( Comments comments = default )
 		{
 			// The Unique keyword carries the given comments; the Create method takes an already
 			// built keyword.
-			return CreateSetQuantifierUnique(SqlEmit.Instance.Keyword( Keyword.Unique, comments ) );
+			return CreateSetQuantifierUnique(SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Unique, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -58,13 +58,13 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraArrayInteger ArrayInteger(  SqlExpr integer,  bool? to = null,  SqlExpr integer2 = null, Comments comments = new Comments() )
+		public OraArrayInteger ArrayInteger(  SqlExpr integer,  bool? to = null,  SqlExpr integer2 = null, Comments comments = default )
 		{
 			// The To keyword is emitted only when the flag resolves to true; a null argument falls
 			// back to arrayIntegerToDefaultValue. The second bound goes through Option.New, so for
 			// example ArrayInteger(a) with the default false gives just the integer, with no To
 			// and no second value.
-			return CreateArrayInteger( integer, (to ?? arrayIntegerToDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.To_, comments ) : Option<SqlKeyword>.Empty, Option.New( integer2 ) );
+			return CreateArrayInteger( integer, (to ?? arrayIntegerToDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.To, comments ) : Option<SqlKeyword>.Empty, Option.New( integer2 ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -95,11 +95,11 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraArrayStep ArrayStep(  OraArrayStepElement stepElement, Comments comments = new Comments() )
+		public OraArrayStep ArrayStep(  OraArrayStepElement stepElement, Comments comments = default )
 		{
 			// Both brackets are built with the same comments value, so any comments passed here
 			// are attached to the left and the right bracket alike.
-			return CreateArrayStep( SqlEmit.Instance.Punctuator( Punctuator.LeftBracket, comments ),  stepElement, SqlEmit.Instance.Punctuator( Punctuator.RightBracket, comments ) );
+			return CreateArrayStep( SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Lbracket, comments ),  stepElement, SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Rbracket, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -109,10 +109,10 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraArrayStepPointer ArrayStepPointer(  Comments comments = new Comments() )
+		public OraArrayStepPointer ArrayStepPointer(  Comments comments = default )
 		{
 			// This node holds only the Pointer punctuator, which carries any comments passed in.
-			return CreateArrayStepPointer( SqlEmit.Instance.Punctuator( Punctuator.Pointer, comments ) );
+			return CreateArrayStepPointer( SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Pointer, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -122,9 +122,9 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraFalseBehavior FalseBehavior(  Comments comments = new Comments() )
+		public OraFalseBehavior FalseBehavior(  Comments comments = default )
 		{
-			return  CreateFalseBehavior( SqlEmit.Instance.Keyword( Keyword.False, comments ) );
+			return  CreateFalseBehavior( SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.False, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -134,12 +134,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraJsonExistsColumn JsonExistsColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = new Comments() )
+		public OraJsonExistsColumn JsonExistsColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = default )
 		{
 			// The Exists keyword is always present. Path is emitted only when the flag, or
 			// jsonExistsColumnPathDefaultValue if the flag is null, is true. The same comments
 			// value goes to every keyword built here.
-			return CreateJsonExistsColumn( columnName, Option.New( dataType ), SqlEmit.Instance.Keyword( Keyword.Exists, comments ), (path ?? jsonExistsColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
+			return CreateJsonExistsColumn( columnName, Option.New( dataType ), SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Exists, comments ), (path ?? jsonExistsColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -149,9 +149,9 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraJsonObjectArray JsonObjectArray(  SqlIdent objectKey,  OraArrayStep arrayStep, Comments comments = new Comments() )
+		public OraJsonObjectArray JsonObjectArray(  SqlIdent objectKey,  OraArrayStep arrayStep, Comments comments = default )
 		{
-			return CreateJsonObjectArray( SqlEmit.Instance.Operator( Operator.Dot, comments ),  objectKey,  arrayStep );
+			return CreateJsonObjectArray( SqlEmit.Instance.Operator( AnsiSql.AST.Operator.Dot, comments ),  objectKey,  arrayStep );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -181,12 +181,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraJsonQueryColumn JsonQueryColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? truncate = null,  SqlJsonInputClause formatJson = null,  SqlJsonColumnWrapperBehavior wrapperClause = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = new Comments() )
+		public OraJsonQueryColumn JsonQueryColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? truncate = null,  SqlJsonInputClause formatJson = null,  SqlJsonColumnWrapperBehavior wrapperClause = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = default )
 		{
 			// Truncate and Path each fall back to their own configured default when null. A
 			// missing formatJson is replaced by a default JsonInputClause rather than left empty,
 			// because the node takes a required clause, not an Option.
-			return CreateJsonQueryColumn( columnName, Option.New( dataType ), (truncate ?? jsonQueryColumnTruncateDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Truncate, comments ) : Option<SqlKeyword>.Empty, formatJson == null ? SqlEmit.Instance.JsonInputClause() : formatJson, Option.New( wrapperClause ), (path ?? jsonQueryColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
+			return CreateJsonQueryColumn( columnName, Option.New( dataType ), (truncate ?? jsonQueryColumnTruncateDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Truncate, comments ) : Option<SqlKeyword>.Empty, formatJson == null ? SqlEmit.Instance.JsonInputClause() : formatJson, Option.New( wrapperClause ), (path ?? jsonQueryColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -210,12 +210,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraJsonTableNestedColumns JsonTableNestedColumns(  SqlExpr pathSpecification,  bool? path = null,  OraArrayStep arrayStep = null,  SqlAsClause nestedPathName = null,  SqlJsonTableColumnsClause columnsClause = null, Comments comments = new Comments() )
+		public OraJsonTableNestedColumns JsonTableNestedColumns(  SqlExpr pathSpecification,  bool? path = null,  OraArrayStep arrayStep = null,  SqlAsClause nestedPathName = null,  SqlJsonTableColumnsClause columnsClause = null, Comments comments = default )
 		{
 			// The Nested keyword is always emitted and Path depends on the flag or its default.
 			// The columns clause is required, so null is replaced by a default one, while
 			// arrayStep and nestedPathName stay optional.
-			return CreateJsonTableNestedColumns( SqlEmit.Instance.Keyword( Keyword.Nested, comments ), (path ?? jsonTableNestedColumnsPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Path, comments ) : Option<SqlKeyword>.Empty,  pathSpecification, Option.New( arrayStep ), Option.New( nestedPathName ), columnsClause == null ? SqlEmit.Instance.JsonTableColumnsClause() : columnsClause );
+			return CreateJsonTableNestedColumns( SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Nested, comments ), (path ?? jsonTableNestedColumnsPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Path, comments ) : Option<SqlKeyword>.Empty,  pathSpecification, Option.New( arrayStep ), Option.New( nestedPathName ), columnsClause == null ? SqlEmit.Instance.JsonTableColumnsClause() : columnsClause );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -225,12 +225,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraJsonValueColumn JsonValueColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? truncate = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = new Comments() )
+		public OraJsonValueColumn JsonValueColumn(  SqlName columnName,  SqlDataType dataType = null,  bool? truncate = null,  bool? path = null,  SqlLiteralExpr columnPathSpecification = null,  Sequence<SqlJsonTableBehavior> onEmptyError = null, Comments comments = default )
 		{
 			// The Truncate and Path flags fall back to jsonValueColumnTruncateDefaultValue and
 			// jsonValueColumnPathDefaultValue when null, and each keyword appears only when its
 			// flag is true.
-			return CreateJsonValueColumn( columnName, Option.New( dataType ), (truncate ?? jsonValueColumnTruncateDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Truncate, comments ) : Option<SqlKeyword>.Empty, (path ?? jsonValueColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
+			return CreateJsonValueColumn( columnName, Option.New( dataType ), (truncate ?? jsonValueColumnTruncateDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Truncate, comments ) : Option<SqlKeyword>.Empty, (path ?? jsonValueColumnPathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Path, comments ) : Option<SqlKeyword>.Empty, Option.New( columnPathSpecification ), onEmptyError == null ? Sequence<SqlJsonTableBehavior>.Empty : onEmptyError );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -240,12 +240,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraNestedClause NestedClause(  SqlTableReference tableRefence,  SqlIdent identifier,  bool? path = null,  OraNestedIdentifierExt ext = null,  Sequence<SqlJsonTableBehavior> emptyErrorClause = null,  SqlJsonTableColumnsClause columnsClause = null,  SqlAsCorrelationName correlationName = null, Comments comments = new Comments() )
+		public OraNestedClause NestedClause(  SqlTableReference tableRefence,  SqlIdent identifier,  bool? path = null,  OraNestedIdentifierExt ext = null,  Sequence<SqlJsonTableBehavior> emptyErrorClause = null,  SqlJsonTableColumnsClause columnsClause = null,  SqlAsCorrelationName correlationName = null, Comments comments = default )
 		{
 			// The Nested keyword is always emitted. A null columns clause becomes a default
 			// JsonTableColumnsClause, a null empty or error clause becomes an empty sequence, and
 			// ext and correlationName become Options.
-			return CreateNestedClause( tableRefence, SqlEmit.Instance.Keyword( Keyword.Nested, comments ), (path ?? nestedClausePathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( Keyword.Path, comments ) : Option<SqlKeyword>.Empty, identifier, Option.New( ext ), emptyErrorClause == null ? Sequence<SqlJsonTableBehavior>.Empty : emptyErrorClause, columnsClause == null ? SqlEmit.Instance.JsonTableColumnsClause() : columnsClause, Option.New( correlationName ) );
+			return CreateNestedClause( tableRefence, SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Nested, comments ), (path ?? nestedClausePathDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Path, comments ) : Option<SqlKeyword>.Empty, identifier, Option.New( ext ), emptyErrorClause == null ? Sequence<SqlJsonTableBehavior>.Empty : emptyErrorClause, columnsClause == null ? SqlEmit.Instance.JsonTableColumnsClause() : columnsClause, Option.New( correlationName ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -255,11 +255,11 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraNestedIdentifierPath NestedIdentifierPath(  SqlLiteralExpr pathExpression, Comments comments = new Comments() )
+		public OraNestedIdentifierPath NestedIdentifierPath(  SqlLiteralExpr pathExpression, Comments comments = default )
 		{
 			// The comma that separates the identifier from the path expression is created here, so
 			// callers pass only the literal path expression.
-			return CreateNestedIdentifierPath( SqlEmit.Instance.Punctuator( Punctuator.Comma, comments ),  pathExpression );
+			return CreateNestedIdentifierPath( SqlEmit.Instance.Punctuator( AnsiSql.AST.Punctuator.Comma, comments ),  pathExpression );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -269,9 +269,9 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraTrueBehavior TrueBehavior(  Comments comments = new Comments() )
+		public OraTrueBehavior TrueBehavior(  Comments comments = default )
 		{
-			return  CreateTrueBehavior( SqlEmit.Instance.Keyword( Keyword.True, comments ) );
+			return  CreateTrueBehavior( SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.True, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -294,9 +294,9 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public OraAnyKeywordAst AnyKeywordAst( Comments comments = new Comments() )
+		public OraAnyKeywordAst AnyKeywordAst( Comments comments = default )
 		{
-			return CreateAnyKeywordAst(SqlEmit.Instance.Keyword( Keyword.Any, comments ) );
+			return CreateAnyKeywordAst(SqlEmit.Instance.Keyword( AnsiSql.AST.Keyword.Any, comments ) );
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

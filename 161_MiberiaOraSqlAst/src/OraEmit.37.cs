@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // AS and OF are created separately, and each receives the same comments value.
             return CreateAsOfFlashback(
-                SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+                SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Of, comments),
                 scnOrTimestamp,
                 expression);
@@ -81,10 +81,10 @@ namespace Miberia.Ora.Sql.Ast
             Comments comments = default)
         {
             return CreateContainersClause(
-                OraEmit.Instance.Keyword(Keyword.Containers, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                OraEmit.Instance.Keyword(Ast.Keyword.Containers, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 name,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 options ?? Sequence<ISqlTableFactorOption>.Empty);
         }
 
@@ -185,10 +185,10 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateLateralSubquery(
                 (lateral ?? lateralSubqueryLateralDefaultValue ? SqlEmit.Instance.Keyword(AnsiKeyword.Lateral, comments) : Option<SqlKeyword>.Empty),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 derivedTable,
                 Option.New(restrictionClause),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 options ?? Sequence<ISqlTableFactorOption>.Empty);
         }
 
@@ -252,12 +252,12 @@ namespace Miberia.Ora.Sql.Ast
             return CreateModifiedExternalTable(
                 SqlEmit.Instance.Keyword(AnsiKeyword.External, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Modify, comments),
-                (lpar ?? modifiedExternalTableLparDefaultValue ? SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments) : Option<SqlPunctuator>.Empty),
+                (lpar ?? modifiedExternalTableLparDefaultValue ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty),
                 Option.New(defaultDirectory),
                 Option.New(location),
                 Option.New(accessParameters),
                 Option.New(reject),
-                (rpar ?? modifiedExternalTableRparDefaultValue ? SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments) : Option<SqlPunctuator>.Empty));
+                (rpar ?? modifiedExternalTableRparDefaultValue ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty));
         }
 
         [ExcludeFromCodeCoverage]
@@ -310,9 +310,9 @@ namespace Miberia.Ora.Sql.Ast
             // options follow after rpar.
             return CreateOnlyTableReference(
                         SqlEmit.Instance.Keyword(AnsiKeyword.Only, comments),
-                        SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                         tableExpression,
-                        SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments),
+                        SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                         options ?? Sequence<ISqlTableFactorOption>.Empty);
         }
 
@@ -335,9 +335,9 @@ namespace Miberia.Ora.Sql.Ast
             return CreatePartitionExtensionClause(
                 partition,
                 (@for ?? partitionExtensionClauseForDefaultValue ? SqlEmit.Instance.Keyword(AnsiKeyword.For, comments) : Option<SqlKeyword>.Empty),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 partitions ?? SqlEmit.Instance.NameList(null),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                 );
         }
 
@@ -359,12 +359,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreatePivotOperation(
                 pivotUnpivot,
-                (xml ?? pivotOperationXmlDefaultValue ? Instance.Keyword(Keyword.Xml, comments) : Option<OraKeyword>.Empty),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                (xml ?? pivotOperationXmlDefaultValue ? Instance.Keyword(Ast.Keyword.Xml, comments) : Option<OraKeyword>.Empty),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 aggregateFunctionList ?? Sequence<SqlAggregateExpressionAs, SqlComma>.Empty,
                 @for,
                 Option.New(withAggregateFunctionList),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 Option.New(asDerivedTableName),
                 Option.New(derivedColumnList)
             );
@@ -405,8 +405,8 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The same comments value is passed to every keyword and punctuator this method
             // creates, not only to the first token.
-            OraKeyword matchRecognize = Instance.Keyword(Keyword.MatchRecognize, comments);
-            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments);
+            OraKeyword matchRecognize = Instance.Keyword(Ast.Keyword.MatchRecognize, comments);
+            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments);
             Option<SqlWindowPartitionClause> partitionByOption = Option.New(partitionBy);
             Option<SqlOrderBy> orderByOption = Option.New(orderBy);
             Option<OraRowPatternMeasures> measuresOption = Option.New(measures);
@@ -417,7 +417,7 @@ namespace Miberia.Ora.Sql.Ast
             OraRowPatternPattern patternNotNull = pattern ?? Instance.RowPatternPattern(null, default);
             // A null define becomes a DEFINE keyword followed by an empty definition list.
             OraRowPatternDefine defineNotNull = define ?? Instance.RowPatternDefine(null, default);
-            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments);
+            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
 
             // The arguments must follow the constructor's order: keyword, lpar, the four optional
             // parts, pattern, define, rpar.
@@ -453,7 +453,7 @@ namespace Miberia.Ora.Sql.Ast
             Sequence<OraRowPatternDefinition, SqlComma> definitions = default,
             Comments comments = default)
         {
-            OraKeyword defineKeyword = Instance.Keyword(Keyword.Define, comments);
+            OraKeyword defineKeyword = Instance.Keyword(Ast.Keyword.Define, comments);
             // A null definition list becomes empty, so DEFINE may be emitted with no definitions
             // after it.
             Sequence<OraRowPatternDefinition, SqlComma> definitionsNotNull = definitions ?? Sequence<OraRowPatternDefinition, SqlComma>.Empty;
@@ -479,7 +479,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // AS is always created between the name and the condition, and it carries the caller's
             // comments.
-            SqlKeyword aas = SqlEmit.Instance.Keyword(AnsiKeyword.As, comments);
+            SqlKeyword aas = SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments);
             return CreateRowPatternDefinition(
                 name,
                 aas,
@@ -500,7 +500,7 @@ namespace Miberia.Ora.Sql.Ast
             Sequence<OraExprAndAlias, SqlComma> items = default,
             Comments comments = default)
         {
-            OraKeyword measures = Instance.Keyword(Keyword.Measures, comments);
+            OraKeyword measures = Instance.Keyword(Ast.Keyword.Measures, comments);
             // A null item list becomes empty, so MEASURES may be emitted with no items after it.
             Sequence<OraExprAndAlias, SqlComma> itemsNotNull = items ?? Sequence<OraExprAndAlias, SqlComma>.Empty;
             return CreateRowPatternMeasures(
@@ -521,12 +521,12 @@ namespace Miberia.Ora.Sql.Ast
             Sequence<OraRowPatternTerm> terms = default,
             Comments comments = default)
         {
-            OraKeyword pattern = Instance.Keyword(Keyword.Pattern, comments);
-            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments);
+            OraKeyword pattern = Instance.Keyword(Ast.Keyword.Pattern, comments);
+            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments);
             // A null term list becomes empty, and the parentheses are still emitted, giving
             // PATTERN ( ).
             Sequence<OraRowPatternTerm> termsNotNull = terms ?? Sequence<OraRowPatternTerm>.Empty;
-            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments);
+            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments);
             return CreateRowPatternPattern(
                 pattern,
                 lpar,
@@ -576,11 +576,6 @@ namespace Miberia.Ora.Sql.Ast
 
         #region properties
 
-        /// <summary>
-        /// This shared instance is the one other builders call through Instance. Its default fields
-        /// are therefore the values that apply whenever a bool argument is left null.
-        /// </summary>
-        public static readonly OraEmit Instance = new();
 
         #endregion
     }

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
       // MEASURES comes from the Oracle keyword set and TO from the ANSI set; swapping Instance and
       // SqlEmit.Instance here would look up the name in the wrong enum. Both tokens carry the same
       // comments.
-      return CreateFilterClauseMeasures(Instance.Keyword(Keyword.Measures, comments), SqlEmit.Instance.Keyword(AnsiKeyword.To, comments), predicate);
+      return CreateFilterClauseMeasures(Instance.Keyword(Ast.Keyword.Measures, comments), SqlEmit.Instance.Keyword(AnsiKeyword.To, comments), predicate);
     }
 
     [ExcludeFromCodeCoverage]
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
       // Every token here gets the same comments instance, so a single comment is attached to
       // FILTER, FACT and both parentheses alike. A null filter list becomes an empty sequence,
       // which gives FILTER FACT ( ) with nothing inside rather than a null child.
-      return CreateFilterClauses(SqlEmit.Instance.Keyword(AnsiKeyword.Filter, comments), Instance.Keyword(Keyword.Fact, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), filterClause == null? Sequence<OraFilterClause, SqlComma>.Empty : filterClause, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+      return CreateFilterClauses(SqlEmit.Instance.Keyword(AnsiKeyword.Filter, comments), Instance.Keyword(Ast.Keyword.Fact, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), filterClause == null? Sequence<OraFilterClause, SqlComma>.Empty : filterClause, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -61,7 +61,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // A null list is replaced by a freshly built empty column name list, so the node always has
       // a list child, even when no hierarchies are named.
-      return CreateHierarchiesClause(Instance.Keyword(Keyword.Hierarchies, comments), hierarchiesElements == null? SqlEmit.Instance.ColumnNameList() : hierarchiesElements);
+      return CreateHierarchiesClause(Instance.Keyword(Ast.Keyword.Hierarchies, comments), hierarchiesElements == null? SqlEmit.Instance.ColumnNameList() : hierarchiesElements);
     }
 
     [ExcludeFromCodeCoverage]
@@ -103,7 +103,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The fixed order ANALYTIC VIEW AS ( ... ) is built here; ANALYTIC comes from the Oracle
       // keyword set, while VIEW and AS come from the ANSI set.
-      return CreateSubavFactoringClause(subavName, Instance.Keyword(Keyword.Analytic, comments), SqlEmit.Instance.Keyword(AnsiKeyword.View, comments), SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), subAvClause, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+      return CreateSubavFactoringClause(subavName, Instance.Keyword(Ast.Keyword.Analytic, comments), SqlEmit.Instance.Keyword(AnsiKeyword.View, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), subAvClause, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -119,7 +119,7 @@ namespace Miberia.Ora.Sql.Ast
       // the class-wide default, true emits the punctuator, false leaves the Option empty. Passing
       // lpar without rpar, or the reverse, builds an unbalanced node, because neither flag checks
       // the other.
-      return CreateWithCte((lpar ?? withCteLparDefaultValue) ?  SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments): Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Option.New(declarations), cTEs == null? Sequence<SqlWithElement, SqlComma>.Empty : cTEs, (rpar ?? withCteRparDefaultValue) ?  SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments): Option<SqlPunctuator>.Empty, statement);
+      return CreateWithCte((lpar ?? withCteLparDefaultValue) ?  SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments): Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Option.New(declarations), cTEs == null? Sequence<SqlWithElement, SqlComma>.Empty : cTEs, (rpar ?? withCteRparDefaultValue) ?  SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments): Option<SqlPunctuator>.Empty, statement);
     }
 
     [ExcludeFromCodeCoverage]
@@ -131,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast
     [ExcludeFromCodeCoverage]
     public OraWithContext WithContext(Comments comments = default(Comments))
     {
-      return CreateWithContext(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Instance.Keyword(Keyword.Context, comments));
+      return CreateWithContext(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Instance.Keyword(Ast.Keyword.Context, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -209,7 +209,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // LONG is always emitted. RAW is added only when raw, or the default field when raw is null,
       // is true, so the same factory builds both LONG and LONG RAW.
-      return CreateLongRawType(SqlEmit.Instance.Keyword(AnsiKeyword.Long, comments), (raw ?? longRawTypeRawDefaultValue) ?  Instance.Keyword(Keyword.Raw, comments): Option<OraKeyword>.Empty);
+      return CreateLongRawType(SqlEmit.Instance.Keyword(AnsiKeyword.Long, comments), (raw ?? longRawTypeRawDefaultValue) ?  Instance.Keyword(Ast.Keyword.Raw, comments): Option<OraKeyword>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -235,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The scale node includes its own leading comma, so the precision node built from it needs
       // no separator token of its own.
-      return CreatePrecisionDecimals(SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), value);
+      return CreatePrecisionDecimals(SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma, comments), value);
     }
 
     [ExcludeFromCodeCoverage]
@@ -261,7 +261,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The undefined precision is represented by the multiply operator token, meaning an asterisk
       // in place of a numeric value.
-      return CreatePrecisionIntegerUndefined(SqlEmit.Instance.Operator(Operator.Multiply, comments));
+      return CreatePrecisionIntegerUndefined(SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Multiply, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -288,7 +288,7 @@ namespace Miberia.Ora.Sql.Ast
     public OraSysPrefix SysPrefix(Comments comments = default(Comments))
     {
       // SYS and the dot are stored as two tokens that share one comments instance.
-      return CreateSysPrefix(Instance.Keyword(Keyword.Sys, comments), SqlEmit.Instance.Operator(Operator.Dot, comments));
+      return CreateSysPrefix(Instance.Keyword(Ast.Keyword.Sys, comments), SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Dot, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -331,7 +331,7 @@ namespace Miberia.Ora.Sql.Ast
       // The OR operator and the REPLACE keyword are toggled separately, so OR without REPLACE, or
       // REPLACE without OR, is accepted and emitted as given. Each null flag falls back to its own
       // default field, so the two defaults can also disagree.
-      return CreateWrappedFunctionHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedFunctionHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedFunctionHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), SqlEmit.Instance.Keyword(AnsiKeyword.Function, comments), name);
+      return CreateWrappedFunctionHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedFunctionHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedFunctionHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), SqlEmit.Instance.Keyword(AnsiKeyword.Function, comments), name);
     }
 
     [ExcludeFromCodeCoverage]
@@ -346,7 +346,7 @@ namespace Miberia.Ora.Sql.Ast
       // This method emits PACKAGE followed by BODY as two separate Oracle keywords;
       // WrappedPackageHeading below differs only in leaving out BODY. The CREATE, OR and REPLACE
       // handling matches WrappedFunctionHeading.
-      return CreateWrappedPackageBodyHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedPackageBodyHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedPackageBodyHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), Instance.Keyword(Keyword.Package, comments), Instance.Keyword(Keyword.Body, comments), name);
+      return CreateWrappedPackageBodyHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedPackageBodyHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedPackageBodyHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), Instance.Keyword(Ast.Keyword.Package, comments), Instance.Keyword(Ast.Keyword.Body, comments), name);
     }
 
     [ExcludeFromCodeCoverage]
@@ -360,7 +360,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // This is the same as WrappedPackageBodyHeading but without the BODY keyword, so the node
       // names a package specification heading.
-      return CreateWrappedPackageHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedPackageHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedPackageHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), Instance.Keyword(Keyword.Package, comments), name);
+      return CreateWrappedPackageHeading(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), (or ?? wrappedPackageHeadingOrDefaultValue) ?  SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Or, comments): Option<SqlOperator>.Empty, (rEPLACE ?? wrappedPackageHeadingREPLACEDefaultValue) ?  SqlEmit.Instance.Keyword(AnsiKeyword.REPLACE, comments): Option<SqlKeyword>.Empty, Option.New(editionableKeyword), Instance.Keyword(Ast.Keyword.Package, comments), name);
     }
   }
 }

@@ -106,7 +106,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The parentheses around the period definition are always present. Every keyword and
       // punctuator in this clause gets the same comments.
-      return CreateDropPeriodClause(SqlEmit.Instance.Keyword(SqlKeywords.Drop, comments), SqlEmit.Instance.Punctuator(Punctuators.LPar, comments), periodDefinition, SqlEmit.Instance.Punctuator(Punctuators.RPar, comments));
+      return CreateDropPeriodClause(SqlEmit.Instance.Keyword(SqlKeywords.Drop, comments), SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments), periodDefinition, SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraDropPeriodClause CreateDropPeriodClause(SqlKeyword drop, SqlPunctuator lpar, SqlTablePeriodDefinition periodDefinition, SqlPunctuator rpar)
@@ -148,7 +148,7 @@ namespace Miberia.Ora.Sql.Ast
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public OraModifyCollectionRetrieval ModifyCollectionRetrieval(SqlName collectionItem, OraLocatorOrValueKeyword locatorOrValue, Comments comments = default)
     {
-      return CreateModifyCollectionRetrieval(SqlEmit.Instance.Keyword(SqlKeywords.Modify, comments), SqlEmit.Instance.Keyword(SqlKeywords.Nested, comments), SqlEmit.Instance.Keyword(SqlKeywords.Table, comments), collectionItem, SqlEmit.Instance.Keyword(SqlKeywords.Return, comments), SqlEmit.Instance.Keyword(SqlKeywords.As, comments), locatorOrValue);
+      return CreateModifyCollectionRetrieval(SqlEmit.Instance.Keyword(SqlKeywords.Modify, comments), SqlEmit.Instance.Keyword(SqlKeywords.Nested, comments), SqlEmit.Instance.Keyword(SqlKeywords.Table, comments), collectionItem, SqlEmit.Instance.Keyword(SqlKeywords.Return, comments), SqlEmit.Instance.Keyword(SqlKeywords.Aas, comments), locatorOrValue);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraModifyCollectionRetrieval CreateModifyCollectionRetrieval(SqlKeyword modify, SqlKeyword nested, SqlKeyword table, SqlName collectionItem, SqlKeyword @return, SqlKeyword aas, OraLocatorOrValueKeyword locatorOrValue)
@@ -205,7 +205,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The parentheses are always emitted, even when the parameter list is null or empty, so an
       // empty list renders as "()".
-      return CreateModifyLOBParameters(SqlEmit.Instance.Punctuator(Punctuators.LPar, comments), parameters == null ? Sequence<OraModifyLOBParameterItem>.Empty : parameters, SqlEmit.Instance.Punctuator(Punctuators.RPar, comments));
+      return CreateModifyLOBParameters(SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments), parameters == null ? Sequence<OraModifyLOBParameterItem>.Empty : parameters, SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraModifyLOBParameters CreateModifyLOBParameters(SqlPunctuator lpar, Sequence<OraModifyLOBParameterItem> parameters, SqlPunctuator rpar)
@@ -229,9 +229,9 @@ namespace Miberia.Ora.Sql.Ast
       (
         SqlEmit.Instance.Keyword(SqlKeywords.Modify, comments),
         Instance.Keyword(Keywords.Lob, comments),
-        SqlEmit.Instance.Punctuator(Punctuators.LPar, comments),
+        SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
         lobItem,
-        SqlEmit.Instance.Punctuator(Punctuators.RPar, comments),
+        SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
         @params ?? Instance.ModifyLOBParameters()
       );
     }
@@ -295,7 +295,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       // The two parentheses are chosen independently, each by its own flag or default. A
       // mismatched pair can be produced if only one of them is set.
-      return CreateOutofLineConstraintSequence((lpar ?? outofLineConstraintSequenceLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.LPar, comments) : Option<SqlPunctuator>.Empty, constraints == null ? Sequence<OraColumnOutOfLineConstraint, SqlComma>.Empty : constraints, (rpar ?? outofLineConstraintSequenceRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.RPar, comments) : Option<SqlPunctuator>.Empty);
+      return CreateOutofLineConstraintSequence((lpar ?? outofLineConstraintSequenceLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments) : Option<SqlPunctuator>.Empty, constraints == null ? Sequence<OraColumnOutOfLineConstraint, SqlComma>.Empty : constraints, (rpar ?? outofLineConstraintSequenceRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraOutofLineConstraintSequence CreateOutofLineConstraintSequence(Option<SqlPunctuator> lpar, Sequence<OraColumnOutOfLineConstraint, SqlComma> constraints, Option<SqlPunctuator> rpar)
@@ -316,7 +316,7 @@ namespace Miberia.Ora.Sql.Ast
       // The Oracle PARTITION keyword comes from this class, not the ANSI one. Items and
       // subpartitions default to empty sequences, and the parentheses follow the same separate
       // flag-or-default rule as the constraint sequence.
-      return CreateOutOfLinePartStorage(Instance.Keyword(Keywords.Partition, comments), name, items == null ? Sequence<OraNestedTableOrLobStorageOrVarrayColProp>.Empty : items, (lpar ?? outOfLinePartStorageLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.LPar, comments) : Option<SqlPunctuator>.Empty, subpartitions == null ? Sequence<OraOutOfLinePartStorageSubpartition, SqlComma>.Empty : subpartitions, (rpar ?? outOfLinePartStorageRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.RPar, comments) : Option<SqlPunctuator>.Empty);
+      return CreateOutOfLinePartStorage(Instance.Keyword(Keywords.Partition, comments), name, items == null ? Sequence<OraNestedTableOrLobStorageOrVarrayColProp>.Empty : items, (lpar ?? outOfLinePartStorageLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments) : Option<SqlPunctuator>.Empty, subpartitions == null ? Sequence<OraOutOfLinePartStorageSubpartition, SqlComma>.Empty : subpartitions, (rpar ?? outOfLinePartStorageRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraOutOfLinePartStorage CreateOutOfLinePartStorage(OraKeyword partition, SqlName name, Sequence<OraNestedTableOrLobStorageOrVarrayColProp> items, Option<SqlPunctuator> lpar, Sequence<OraOutOfLinePartStorageSubpartition, SqlComma> subpartitions, Option<SqlPunctuator> rpar)

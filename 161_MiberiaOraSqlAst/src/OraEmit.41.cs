@@ -158,7 +158,7 @@ namespace Miberia.Ora.Sql.Ast
         /// scope. The Ora leaf is still built with the Oracle language service.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public Miberia.Ora.Sql.Ast.OraErrorNullDefaultKeyword ErrorNullDefaultKeyword(Miberia.AnsiSql.AST.ErrorNullDefault kind, Comments comments = default)
+        public Miberia.Ora.Sql.Ast.OraErrorNullDefaultKeyword ErrorNullDefaultKeyword(ErrorNullDefault kind, Comments comments = default)
         {
             EmitMetadata metadata = default;
             return new Miberia.Ora.Sql.Ast.OraErrorNullDefaultKeyword(kind, ref CreateEmitMetadata(OraLanguageServices.Instance, comments, ref metadata));

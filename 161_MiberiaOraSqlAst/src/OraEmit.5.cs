@@ -34,11 +34,11 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The same comments value is handed to both parentheses, so any comment attached here
             // shows up on the opening and the closing token alike.
-            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments);
+            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             // An empty list still yields both parentheses, so "()" is built when no partitions are
             // given.
             Sequence<OraOutOfLinePartStorage, SqlComma> items = partitions ?? Sequence<OraOutOfLinePartStorage, SqlComma>.Empty;
-            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments);
+            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateParenthesizeOutOfLinePartStorageSeq(lpar, items, rpar);
         }
 
@@ -54,11 +54,11 @@ namespace Miberia.Ora.Sql.Ast
             // MODIFY and both parentheses all take the same comments argument, so one comment
             // passed in is repeated on three tokens.
             SqlKeyword modify = SqlEmit.Instance.Keyword(AnsiKeyword.Modify, comments);
-            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments);
+            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             // A null list becomes the empty sequence, and MODIFY with "()" is still produced in
             // that case.
             Sequence<OraModifyColVisibility, SqlComma> visibilities = items ?? Sequence<OraModifyColVisibility, SqlComma>.Empty;
-            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments);
+            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateParentheziseColVisiblitySeq(modify, lpar, visibilities, rpar);
         }
 
@@ -208,11 +208,11 @@ namespace Miberia.Ora.Sql.Ast
         public OraUniqueWithNameList UniqueWithNameList(SqlNameList nameList = null, Comments comments = default)
         {
             SqlKeyword unique = SqlEmit.Instance.Keyword(AnsiKeyword.Unique, comments);
-            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments);
+            SqlPunctuator lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             // A null name list is replaced by a list built from a null sequence, so the node
             // always holds a list object while the parentheses around it are always emitted.
             SqlNameList names = nameList ?? SqlEmit.Instance.NameList((Sequence<SqlName, SqlComma>)null);
-            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments);
+            SqlPunctuator rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateUniqueWithNameList(unique, lpar, names, rpar);
         }
 
@@ -381,13 +381,13 @@ namespace Miberia.Ora.Sql.Ast
             // them, or get parentheses around an empty list, and this method does not check that
             // they match.
             Option<SqlPunctuator> lparPunctuator = (lpar ?? alterTypeAddAttributeLparDefaultValue)
-                ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments)
+                ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments)
                 : Option<SqlPunctuator>.Empty;
             // A null attribute list becomes the empty sequence, so ADD ATTRIBUTE can be built with
             // no attributes at all.
             Sequence<SqlColumnDefinition, SqlComma> columns = attributes ?? Sequence<SqlColumnDefinition, SqlComma>.Empty;
             Option<SqlPunctuator> rparPunctuator = (rpar ?? alterTypeAddAttributeRparDefaultValue)
-                ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments)
+                ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments)
                 : Option<SqlPunctuator>.Empty;
             return CreateAlterTypeAddAttribute(add, attribute, lparPunctuator, columns, rparPunctuator, Option.New<OraAlterTypeDependentHandling>(dependentHandling));
         }

@@ -258,7 +258,10 @@ namespace Miberia.Ora.Sql.Ast
             // with both arguments null, reaches this branch, because the empty ColumnConstraint
             // supplied there is expected to report no start.
             if (columnConstraint.GetStart() == null && !state.HasValue)
-                return new OraColumnInlineConstraint(columnConstraint, state, default(Ar.LocationInfo));
+            {
+                Ar.LocationInfo location = default(Ar.LocationInfo);
+                return new OraColumnInlineConstraint(columnConstraint, state, ref location);
+            }
             return new OraColumnInlineConstraint(columnConstraint, state);
         }
 
@@ -357,7 +360,10 @@ namespace Miberia.Ora.Sql.Ast
             // it carries no position. A non-empty list takes the constructor that works out its
             // own location. ConstraintState() with no argument always ends up on the empty branch.
             if (items.IsEmpty)
-                return new OraConstraintState(items, default(Ar.LocationInfo));
+            {
+                Ar.LocationInfo location = default(Ar.LocationInfo);
+                return new OraConstraintState(items, ref location);
+            }
             return new OraConstraintState(items);
         }
 

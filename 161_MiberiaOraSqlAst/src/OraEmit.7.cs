@@ -122,7 +122,7 @@ namespace Miberia.Ora.Sql.Ast
             // Comments go on the REFRESH keyword, and a null element list becomes Sequence.Empty,
             // so the result stands for a bare REFRESH.
             return CreateMaterializedViewRefresh(
-                refresh: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REFRESH, comments),
+                refresh: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Refresh, comments),
                 refreshElements: refreshElements == null ? Zenletia.Common.AST.Sequence<OraRefreshElement>.Empty : refreshElements);
         }
 
@@ -143,8 +143,8 @@ namespace Miberia.Ora.Sql.Ast
             // The two-keyword phrase NEVER REFRESH is built in this order; the same comments are
             // attached to both keywords.
             return CreateNeverRefresh(
-                never: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NEVER, comments),
-                refresh: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REFRESH, comments));
+                never: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Never, comments),
+                refresh: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Refresh, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -174,7 +174,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraRefreshNext RefreshNext(SqlExpr date, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateRefreshNext(
-                next: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NEXT, comments),
+                next: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Next, comments),
                 date: date);
         }
 
@@ -193,7 +193,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraRefreshOnOption RefreshOnOption(OraRefreshOnOptionKeyword optionKeyword, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateRefreshOnOption(
-                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
                 optionKeyword: optionKeyword);
         }
 
@@ -214,8 +214,8 @@ namespace Miberia.Ora.Sql.Ast
             // The START and WITH keywords come before the date expression, and each of them
             // receives the comments.
             return CreateRefreshStartWith(
-                startt: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.START, comments),
-                with: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments),
+                startt: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Startt, comments),
+                with: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
                 date: date);
         }
 
@@ -267,9 +267,9 @@ namespace Miberia.Ora.Sql.Ast
             // The enforced/trusted keyword supplied by the caller sits between the fixed USING and
             // CONSTRAINTS keywords.
             return CreateRefreshUsingConstraints(
-                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments),
+                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
                 enforcedOrTrusted: enforcedOrTrusted,
-                constraints: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CONSTRAINTS, comments));
+                constraints: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Constraints, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -291,7 +291,7 @@ namespace Miberia.Ora.Sql.Ast
             // Only USING is emitted here; each rollback segment item brings its own ROLLBACK
             // SEGMENT keywords, and a null list becomes empty.
             return CreateRefreshUsingRollbackSegments(
-                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments),
+                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
                 rollbackSegments: rollbackSegments == null ? Zenletia.Common.AST.Sequence<OraRollbackSegmentItem>.Empty : rollbackSegments);
         }
 
@@ -312,7 +312,7 @@ namespace Miberia.Ora.Sql.Ast
             // The Choice holds either a primary key node or a dialect keyword, and it follows WITH
             // as given.
             return CreateRefreshWithClause(
-                @with: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments),
+                @with: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
                 primaryKeyOrRowid: primaryKeyOrRowid);
         }
 
@@ -340,9 +340,9 @@ namespace Miberia.Ora.Sql.Ast
             // given.
             return CreateRollbackSegmentItem(
                 @default: (@default.GetValueOrDefault(rollbackSegmentItemDefaultDefaultValue) ?
-                        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFAULT, comments) : Option<SqlKeyword>.Empty),
+                        SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments) : Option<SqlKeyword>.Empty),
                 masterOrLocalKeyword: Option.New(masterOrLocalKeyword),
-                rollback: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ROLLBACK, comments),
+                rollback: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rollback, comments),
                 segment: Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Segment, comments),
                 rollbackSegmentName: Option.New(rollbackSegmentName));
         }
@@ -368,7 +368,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraBuildClause BuildClause(OraImmediateOrDeferredKeyword immediateOrDeferred, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateBuildClause(
-                build: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BUILD, comments),
+                build: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Build, comments),
                 immediateOrDeferred: immediateOrDeferred);
         }
 
@@ -412,9 +412,9 @@ namespace Miberia.Ora.Sql.Ast
             // The parentheses are always emitted, even when the element list is null, which then
             // becomes empty and yields "()".
             return CreateMaterializedViewColumnElementList(
-                lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments),
+                lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 tableElements: tableElements == null ? Zenletia.Common.AST.Sequence<OraMaterializedViewColumnElement, SqlComma>.Empty : tableElements,
-                rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+                rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -462,8 +462,8 @@ namespace Miberia.Ora.Sql.Ast
         public OraMaterializedViewForUpdateClause MaterializedViewForUpdateClause(Zenletia.Common.AST.Comments comments = default)
         {
             return CreateMaterializedViewForUpdateClause(
-                @for: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments),
-                update: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.UPDATE, comments));
+                @for: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
+                update: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Update, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -511,7 +511,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraOfObjectTypeClause OfObjectTypeClause(SqlName typeName, Zenletia.Common.AST.Comments comments = default)
         {
             return CreateOfObjectTypeClause(
-                of: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OF, comments),
+                of: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments),
                 typeName: typeName);
         }
 
@@ -532,9 +532,9 @@ namespace Miberia.Ora.Sql.Ast
             // ON, PREBUILT and TABLE are always present; the reduced-precision clause is added
             // only when it is supplied.
             return CreateOnPrebuiltTableClause(
-                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
                 prebuilt: Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Prebuilt, comments),
-                table: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TABLE, comments),
+                table: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments),
                 reducedPrecision: Option.New(reducedPrecision));
         }
 
@@ -576,8 +576,8 @@ namespace Miberia.Ora.Sql.Ast
             // first, then ON QUERY COMPUTATION.
             return CreateOnQueryComputationClause(
                 enableDisableKeyword: enableDisableKeyword,
-                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
-                query: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+                on: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
+                query: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
                 computation: Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Computation, comments));
         }
 
@@ -645,7 +645,7 @@ namespace Miberia.Ora.Sql.Ast
             // keywords built here.
             return CreateQueryRewriteClause(
                 enableDisable: enableDisable,
-                query: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+                query: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
                 rewrite: Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Rewrite, comments));
         }
 
@@ -669,7 +669,7 @@ namespace Miberia.Ora.Sql.Ast
             return CreateReducedPrecisionClause(
                 withWithout: withWithout,
                 reduced: Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Reduced, comments),
-                precision: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PRECISION, comments));
+                precision: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Precision, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -691,9 +691,9 @@ namespace Miberia.Ora.Sql.Ast
             // The fixed sequence USING NO INDEX takes no arguments other than comments, which are
             // attached to all three keywords.
             return CreateUsingNoIndexClause(
-                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments),
-                no: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NO, comments),
-                index: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INDEX, comments));
+                @using: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
+                no: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments),
+                index: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

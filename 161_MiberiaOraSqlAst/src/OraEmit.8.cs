@@ -212,7 +212,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			return CreateCreatePackageBlockEnd(
 				Option.New(initializeSection)
-				, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments)
+				, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments)
 				, Option.New(packageName)
 			);
 		}
@@ -340,8 +340,8 @@ namespace Miberia.Ora.Sql.Ast
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments)
 				, Option.New(orReplace)
 				, Option.New(editionableKeyword)
-				, Instance.Keyword(Keyword.Package, comments)
-				, Instance.Keyword(Keyword.Body, comments)
+				, Instance.Keyword(Ast.Keyword.Package, comments)
+				, Instance.Keyword(Ast.Keyword.Body, comments)
 				, Option.New(ifNotExists)
 				, name
 				, Option.New(sharingClause)
@@ -439,7 +439,7 @@ namespace Miberia.Ora.Sql.Ast
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments)
 				, Option.New(orReplace)
 				, Option.New(editionableKeyword)
-				, Instance.Keyword(Keyword.Package, comments)
+				, Instance.Keyword(Ast.Keyword.Package, comments)
 				, Option.New(ifNotExists)
 				, name
 				, Option.New(sharingClause)
@@ -824,7 +824,7 @@ namespace Miberia.Ora.Sql.Ast
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecAllFiles(
 			SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments)
-			, Instance.Keyword(Keyword.Files, comments)
+			, Instance.Keyword(Ast.Keyword.Files, comments)
 			, (!ignore.HasValue ? recordSpecAllFilesIgnoreDefaultValue : ignore.Value)?
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ignore, comments):
 				Option<SqlKeyword>.Empty
@@ -873,7 +873,7 @@ namespace Miberia.Ora.Sql.Ast
 			OraCheckNocheckKeyword keyword
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecByteorder(
-			Instance.Keyword(Keyword.Byteordermark, comments)
+			Instance.Keyword(Ast.Keyword.Byteordermark, comments)
 			, keyword
 		);
 
@@ -915,7 +915,7 @@ namespace Miberia.Ora.Sql.Ast
 			Choice<SqlName, SqlLiteralExpr> value
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecCredential(
-			Instance.Keyword(Keyword.Credential, comments)
+			Instance.Keyword(Ast.Keyword.Credential, comments)
 			, value
 		);
 
@@ -960,7 +960,7 @@ namespace Miberia.Ora.Sql.Ast
 			SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments)
 			, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments)
 			, keyword
-			, Instance.Keyword(Keyword.Endian, comments)
+			, Instance.Keyword(Ast.Keyword.Endian, comments)
 		);
 
 		/// <summary>
@@ -1043,7 +1043,7 @@ namespace Miberia.Ora.Sql.Ast
 			Choice<SqlKeyword, OraRecordSpecAllFiles, OraRecordSpecFirstFile> value
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecFieldNames(
-			Instance.Keyword(Keyword.Field_Names, comments)
+			Instance.Keyword(Ast.Keyword.Field_Names, comments)
 			, value
 		);
 
@@ -1135,7 +1135,7 @@ namespace Miberia.Ora.Sql.Ast
 			OraDirectNodirectIOKeyword value
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecIoOptions(
-			Instance.Keyword(Keyword.IO_Options, comments)
+			Instance.Keyword(Ast.Keyword.IO_Options, comments)
 			, value
 		);
 
@@ -1177,7 +1177,7 @@ namespace Miberia.Ora.Sql.Ast
 			SqlExpr condition
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecLoadWhen(
-			Instance.Keyword(Keyword.Load, comments)
+			Instance.Keyword(Ast.Keyword.Load, comments)
 			, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments)
 			, condition
 		);
@@ -1273,7 +1273,7 @@ namespace Miberia.Ora.Sql.Ast
 			, OraNameColon directory = null
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecPreprocessor(
-			Instance.Keyword(Keyword.Preprocessor, comments)
+			Instance.Keyword(Ast.Keyword.Preprocessor, comments)
 			, Option.New(directory)
 			, name
 		);
@@ -1322,7 +1322,7 @@ namespace Miberia.Ora.Sql.Ast
 			, Comments comments = default(Comments)
 		) => CreateRecordSpecStringSize(
 			SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.String, comments)
-			, Instance.Keyword(Keyword.Sizes, comments)
+			, Instance.Keyword(Ast.Keyword.Sizes, comments)
 			, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Are, comments)
 			, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments)
 			, value
@@ -1381,7 +1381,7 @@ namespace Miberia.Ora.Sql.Ast
 			OraCheckNocheckKeyword keyword
 			, Comments comments = default(Comments)
 		) => CreateRecoredSpecByteorder(
-			Instance.Keyword(Keyword.Byteordermark, comments)
+			Instance.Keyword(Ast.Keyword.Byteordermark, comments)
 			, keyword
 		);
 
@@ -1455,7 +1455,7 @@ namespace Miberia.Ora.Sql.Ast
 			SqlCharacterSet characterSetClause
 			, Comments comments = default(Comments)
 		) => CreateCharacterSetClause(
-			Instance.Keyword(Keyword.Characterset, comments)
+			Instance.Keyword(Ast.Keyword.Characterset, comments)
 			, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments)
 			, characterSetClause
 		);

@@ -73,9 +73,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             return CreateLobfileDefinition(
                     Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Lobfile, comments),
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments),
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                     fieldOrConstantSequence ?? Sequence<OraFieldOrConstantDefinition, SqlComma>.Empty,
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments),
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                     lobfileAttrList ?? Sequence<IOraLobfileAttr>.Empty
                     );
         }
@@ -349,11 +349,11 @@ namespace Miberia.Ora.Sql.Ast
         public OraExternalTableClause ExternalTableClause(bool? type = null, OraAccessDriverTypesKeyword accessDriverKeyword = null, OraExternalDataProps dataProps = null, OraRejectLimitValue reject = null, OraInmemoryTableClause inmemory = null, Comments comments = default)
         {
             return CreateExternalTableClause(
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments),
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                     (type ?? externalTableClauseTypeDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments) : Option<SqlKeyword>.Empty,
                     Option.New<OraAccessDriverTypesKeyword>(accessDriverKeyword),
                     Option.New<OraExternalDataProps>(dataProps),
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments),
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                     Option.New<OraRejectLimitValue>(reject),
                     Option.New<OraInmemoryTableClause>(inmemory)
                     );
@@ -454,9 +454,9 @@ namespace Miberia.Ora.Sql.Ast
         public OraOpaqueFormatSpec OpaqueFormatSpec(Sequence<IOraOpaqueFormat> opaqueFormat = null, Comments comments = default)
         {
             return CreateOpaqueFormatSpec(
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments),
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                     opaqueFormat ?? Sequence<IOraOpaqueFormat>.Empty,
-                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments)
+                    SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
                     );
         }
 

@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraCommitForceClause CommitForceClause(SqlLiteral @string, SqlIntervalFractionalPrecision integer = null, Comments comments = default)
-            => CreateCommitForceClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._force, comments), @string, Option.New(integer));
+            => CreateCommitForceClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Force, comments), @string, Option.New(integer));
         /// <summary>
         /// Takes the keyword already built, so the caller decides which comments it carries.
         /// </summary>

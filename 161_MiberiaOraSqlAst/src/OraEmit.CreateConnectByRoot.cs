@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraConnectByRoot ConnectByRoot(SqlExpr expression, Comments comments = default)
-            => CreateConnectByRoot(Instance.Keyword(Keyword.Connect_By_Root, comments), expression);
+            => CreateConnectByRoot(Instance.Keyword(Ast.Keyword.Connect_By_Root, comments), expression);
         /// <summary>
         /// Expects the keyword node already built.
         /// </summary>

@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraConnectToClause ConnectToClause(Choice<SqlKeyword, OraIdentifiedByClause, SqlExpr> user, Comments comments = default)
-            => CreateConnectToClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._connect, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.To, comments), user);
+            => CreateConnectToClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Connect, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.To, comments), user);
         /// <summary>
         /// The Choice is stored as given, so exactly one alternative is present.
         /// </summary>

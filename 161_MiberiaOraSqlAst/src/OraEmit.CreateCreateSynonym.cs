@@ -13,7 +13,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraCreateSynonym CreateSynonym(SqlName synonymName, SqlSynonymObjectName objectName, SqlOrReplace orReplace = default, OraNonEditionableKeyword nonEditionableKeyword = default, bool? @public = default, OraTableSharing sharing = default, Comments comments = default)
-            => CreateCreateSynonym(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._create, comments), Option.New(orReplace), Option.New(nonEditionableKeyword), (@public ?? createSynonymPublicDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword._synonym, comments), synonymName, Option.New(sharing), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.For, comments), objectName);
+            => CreateCreateSynonym(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Create, comments), Option.New(orReplace), Option.New(nonEditionableKeyword), (@public ?? createSynonymPublicDefaultValue) ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Public, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Synonym, comments), synonymName, Option.New(sharing), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.For, comments), objectName);
         /// <summary>
         /// The arguments follow the statement order, with sharing placed between the synonym name
         /// and FOR.

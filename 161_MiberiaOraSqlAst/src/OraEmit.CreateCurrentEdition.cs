@@ -11,7 +11,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraCurrentEdition CurrentEdition(Comments comments = default)
-            => CreateCurrentEdition(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Current, comments), Instance.Keyword(Keyword.Edition, comments));
+            => CreateCurrentEdition(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Current, comments), Instance.Keyword(Ast.Keyword.Edition, comments));
         /// <summary>
         /// Both keywords must be supplied by the caller.
         /// </summary>

@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraDbLinkAuthenticationClause DbLinkAuthenticationClause(SqlExpr userName, OraIdentifiedByPasswordClause identifiedByPassword, Comments comments = default)
-            => CreateDbLinkAuthenticationClause(Instance.Keyword(Keyword.Authenticated, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.By, comments), userName, identifiedByPassword);
+            => CreateDbLinkAuthenticationClause(Instance.Keyword(Ast.Keyword.Authenticated, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.By, comments), userName, identifiedByPassword);
         /// <summary>
         /// The arguments follow the clause order: AUTHENTICATED, BY, user name, password clause.
         /// </summary>

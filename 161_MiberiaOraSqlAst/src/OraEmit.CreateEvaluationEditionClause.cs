@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraEvaluationEditionClause EvaluationEditionClause(OraEvaluationEditionOption evaluationEditionOption = default, Comments comments = default)
-            => CreateEvaluationEditionClause(Instance.Keyword(Keyword.Evaluate, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Using, comments), evaluationEditionOption ?? Instance.EvaluationEditionOption());
+            => CreateEvaluationEditionClause(Instance.Keyword(Ast.Keyword.Evaluate, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Using, comments), evaluationEditionOption ?? Instance.EvaluationEditionOption());
         /// <summary>
         /// EVALUATE, USING and the option, in that order.
         /// </summary>

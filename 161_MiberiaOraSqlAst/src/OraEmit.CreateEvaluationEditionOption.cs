@@ -10,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraEvaluationEditionOption EvaluationEditionOption(Comments comments = default)
-            => CreateEvaluationEditionOption(Instance.Keyword(Keyword.Edition, comments));
+            => CreateEvaluationEditionOption(Instance.Keyword(Ast.Keyword.Edition, comments));
         /// <summary>
         /// Wraps the keyword node unchanged.
         /// </summary>

@@ -12,7 +12,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraAncestorAtLevel AncestorAtLevel(SqlName levelRef, Comments comments = default)
-            => CreateAncestorAtLevel(Instance.Keyword(Keyword.Ancestor, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.At, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Level, comments), levelRef);
+            => CreateAncestorAtLevel(Instance.Keyword(Ast.Keyword.Ancestor, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.At, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Level, comments), levelRef);
         [ExcludeFromCodeCoverage]
         internal OraAncestorAtLevel CreateAncestorAtLevel(OraKeyword ancestor, SqlKeyword at, SqlKeyword level, SqlName levelRef)
             => new OraAncestorAtLevel(ancestor, at, level, levelRef);
@@ -22,6 +22,6 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraAvHierExpression AvHierExpression(HierFunctionName functionName, OraMemberExpression memberExpression, SqlName hierarchyRef, Comments comments = default)
-            => CreateAvHierExpression(Instance.HierFunctionName(functionName, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments), memberExpression, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Hierarchy, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Of, comments), hierarchyRef, SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            => CreateAvHierExpression(Instance.HierFunctionName(functionName, comments), SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), memberExpression, SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Hierarchy, comments), SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Of, comments), hierarchyRef, SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
 }

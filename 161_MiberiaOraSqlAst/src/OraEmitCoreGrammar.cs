@@ -14,7 +14,7 @@ namespace Miberia.Ora.Sql.Ast
 public  OraMaxextents Maxextents(Choice<SqlLiteral, OraKeyword> integerOrKeyword, Comments comments = default)
 {
 return CreateMaxextents(
-Instance.Keyword(Keyword.Maxextents, comments), 
+Instance.Keyword(Ast.Keyword.Maxextents, comments), 
 integerOrKeyword);
 }
 
@@ -30,7 +30,7 @@ return new OraMaxextents(
 public  OraMinextents Minextents(SqlLiteral integer, Comments comments = default)
 {
 return CreateMinextents(
-Instance.Keyword(Keyword.Minextents, comments), 
+Instance.Keyword(Ast.Keyword.Minextents, comments), 
 integer);
 }
 
@@ -69,7 +69,7 @@ return new OraNext(
 public  OraOptimal Optimal(Choice<OraSizeClause, SqlKeyword> sizeOrNull, Comments comments = default)
 {
 return CreateOptimal(
-Instance.Keyword(Keyword.Optimal, comments), 
+Instance.Keyword(Ast.Keyword.Optimal, comments), 
 sizeOrNull);
 }
 
@@ -85,7 +85,7 @@ return new OraOptimal(
 public  OraPctIncrease PctIncrease(SqlLiteral integer, Comments comments = default)
 {
 return CreatePctIncrease(
-Instance.Keyword(Keyword.Pctincrease, comments), 
+Instance.Keyword(Ast.Keyword.Pctincrease, comments), 
 integer);
 }
 
@@ -103,10 +103,10 @@ public  OraStorageClause StorageClause(Sequence<OraStorageClauseItem> items = nu
 // Both parentheses are always emitted, even when items is null and the empty sequence is used, so
 // an empty storage clause still reads as STORAGE followed by an empty parenthesis pair.
 return CreateStorageClause(
-Instance.Keyword(Keyword.Storage, comments), 
-SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), 
+Instance.Keyword(Ast.Keyword.Storage, comments), 
+SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
 items ?? Sequence<OraStorageClauseItem>.Empty, 
-SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -143,11 +143,11 @@ public  OraJsonStorageClause JsonStorageClause(Sequence<SqlName, SqlComma> jsonC
 // same comments value is attached to every generated token.
 return CreateJsonStorageClause(
 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Json, comments), 
-SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), 
+SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
 jsonColumns ?? Sequence<SqlName, SqlComma>.Empty, 
-SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments), 
-Instance.Keyword(Keyword.Store, comments), 
-SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), 
+SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments), 
+Instance.Keyword(Ast.Keyword.Store, comments), 
+SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), 
 Option.New(lobSegname), 
 Option.New(jsonParameters));
 }
@@ -192,9 +192,9 @@ public  OraVarrayColProperties VarrayColProperties(Choice<OraKeyword, OraOpaqueT
 // without the other.
 return CreateVarrayColProperties(
 varrayOrOpaqueType, 
-(lpar ?? varrayColPropertiesLparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments) : Option<SqlPunctuator>.Empty, 
+(lpar ?? varrayColPropertiesLparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
 varrayName, 
-(rpar ?? varrayColPropertiesRparDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments) : Option<SqlPunctuator>.Empty, 
+(rpar ?? varrayColPropertiesRparDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, 
 varrayColumDescription);
 }
 
@@ -251,10 +251,10 @@ return new OraVarrayLobStorage(
 public  OraVarrayStorageClause VarrayStorageClause(OraSecureBasicFileKeyword secureOrBasicFile = null, OraLobSegnameOrLobParameters lobSegnameOrLobParameters = null, Comments comments = default)
 {
 return CreateVarrayStorageClause(
-Instance.Keyword(Keyword.Store, comments), 
-SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), 
+Instance.Keyword(Ast.Keyword.Store, comments), 
+SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), 
 Option.New(secureOrBasicFile), 
-Instance.Keyword(Keyword.Lob, comments), 
+Instance.Keyword(Ast.Keyword.Lob, comments), 
 Option.New(lobSegnameOrLobParameters));
 }
 
@@ -295,7 +295,7 @@ public  OraXMLTypeColumnProperties XMLTypeColumnProperties(SqlName columnName, b
 // The COLUMN keyword after XMLTYPE is optional; a null flag uses the class default, and the
 // keyword is emitted only when the result is true.
 return CreateXMLTypeColumnProperties(
-Instance.Keyword(Keyword.XMLType, comments), 
+Instance.Keyword(Ast.Keyword.XMLType, comments), 
 (column ?? xMLTypeColumnPropertiesColumnDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments) : Option<SqlKeyword>.Empty, 
 columnName, 
 Option.New(xMLTypeStorage), 
@@ -329,7 +329,7 @@ return new OraXMLTypeStorage(storeOptions);
 public  OraAsSubquery AsSubquery(SqlSubQuery tableSubquery, Comments comments = default)
 {
 return CreateAsSubquery(
-SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), 
+SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), 
 tableSubquery);
 }
 
@@ -348,8 +348,8 @@ public  OraFlashbackArchiveClause FlashbackArchiveClause(bool? no = null, SqlNam
 // null, is true; the archive name stays optional either way.
 return CreateFlashbackArchiveClause(
 (no ?? flashbackArchiveClauseNoDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments) : Option<SqlKeyword>.Empty, 
-Instance.Keyword(Keyword.Flashback, comments), 
-Instance.Keyword(Keyword.Archive, comments), 
+Instance.Keyword(Ast.Keyword.Flashback, comments), 
+Instance.Keyword(Ast.Keyword.Archive, comments), 
 Option.New(name));
 }
 
@@ -397,11 +397,14 @@ internal  OraPhysicalAndTableProperties CreatePhysicalAndTableProperties( Option
 // explicit new LocationInfo, so an empty properties node carries its own fresh location instead of
 // the one the other constructor overload assigns.
 if(!physicalPropertiesStart.HasValue && properties.IsEmpty && !exchangeOrSubquery.HasValue)
+{
+	LocationInfo location = new LocationInfo();
 	return new OraPhysicalAndTableProperties(
 	physicalPropertiesStart, 
 	properties, 
 	exchangeOrSubquery, 
-	new LocationInfo());
+	ref location);
+}
 // At least one part is present here, so the node is built with the constructor overload that takes
 // no location argument.
 return new OraPhysicalAndTableProperties(
@@ -415,7 +418,7 @@ public  OraRowArchival RowArchival(Comments comments = default)
 {
 return CreateRowArchival(
 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), 
-Instance.Keyword(Keyword.Archival, comments));
+Instance.Keyword(Ast.Keyword.Archival, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -432,7 +435,7 @@ public  OraRowMovementClause RowMovementClause(SqlEnableDisableKeyword state, Co
 return CreateRowMovementClause(
 state, 
 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), 
-Instance.Keyword(Keyword.Movement, comments));
+Instance.Keyword(Ast.Keyword.Movement, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -450,7 +453,7 @@ public  OraDollarElse DollarElse(Sequence<ISqlStatement> statements= null, Comme
 // A null statement list becomes an empty sequence, so a $ELSE branch with no statements is still a
 // valid node.
 return CreateDollarElse(
-Instance.Keyword(Keyword.DollarElse, comments), 
+Instance.Keyword(Ast.Keyword.DollarElse, comments), 
 statements ?? Sequence<ISqlStatement>.Empty);
 }
 
@@ -468,9 +471,9 @@ public  OraDollarElsif DollarElsif(SqlExpr conditionalExpression, Sequence<ISqlS
 // $THEN is always emitted after the condition, so a caller provides only the expression and the
 // statements.
 return CreateDollarElsif(
-Instance.Keyword(Keyword.DollarElsif, comments), 
+Instance.Keyword(Ast.Keyword.DollarElsif, comments), 
 conditionalExpression, 
-Instance.Keyword(Keyword.DollarThen, comments), 
+Instance.Keyword(Ast.Keyword.DollarThen, comments), 
 statements ?? Sequence<ISqlStatement>.Empty);
 }
 
@@ -490,13 +493,13 @@ public  OraDollarIfPackageItem DollarIfPackageItem(SqlExpr conditionalExpression
 // $IF, $THEN and $END are always generated. A null item list or a null ELSIF list becomes an empty
 // sequence, and the ELSE branch is optional, so the smallest block is $IF condition $THEN $END.
 return CreateDollarIfPackageItem(
-Instance.Keyword(Keyword.DollarIf, comments), 
+Instance.Keyword(Ast.Keyword.DollarIf, comments), 
 conditionalExpression, 
-Instance.Keyword(Keyword.DollarThen, comments), 
+Instance.Keyword(Ast.Keyword.DollarThen, comments), 
 items ?? Sequence<ISqlDeclarationItem>.Empty, 
 elsIf ?? Sequence<OraDollarIfPackageItemElsif>.Empty, 
 Option.New(@else), 
-Instance.Keyword(Keyword.DollarEnd, comments));
+Instance.Keyword(Ast.Keyword.DollarEnd, comments));
 }
 
 [ExcludeFromCodeCoverage]
@@ -518,7 +521,7 @@ public  OraDollarIfPackageItemElse DollarIfPackageItemElse(Sequence<ISqlDeclarat
 // Unlike DollarElse, which holds statements, this branch holds declaration items for use inside a
 // package.
 return CreateDollarIfPackageItemElse(
-Instance.Keyword(Keyword.DollarElse, comments), 
+Instance.Keyword(Ast.Keyword.DollarElse, comments), 
 items ?? Sequence<ISqlDeclarationItem>.Empty);
 }
 
@@ -536,9 +539,9 @@ public  OraDollarIfPackageItemElsif DollarIfPackageItemElsif(SqlExpr conditional
 // The package-level $ELSIF has the same keyword layout as DollarElsif, but its body is declaration
 // items instead of statements.
 return CreateDollarIfPackageItemElsif(
-Instance.Keyword(Keyword.DollarElsif, comments), 
+Instance.Keyword(Ast.Keyword.DollarElsif, comments), 
 conditionalExpression, 
-Instance.Keyword(Keyword.DollarThen, comments), 
+Instance.Keyword(Ast.Keyword.DollarThen, comments), 
 items ?? Sequence<ISqlDeclarationItem>.Empty);
 }
 

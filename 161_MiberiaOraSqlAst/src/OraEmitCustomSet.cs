@@ -2,7 +2,6 @@ namespace Miberia.Ora.Sql.Ast
 {
 	using Zenletia.Common.AST;
 	using Miberia.AnsiSql.AST;
-	using Zenletia.Common.AST.ChoiceTypes;
 	using System.Diagnostics.CodeAnalysis;
 	
 	
@@ -20,10 +19,10 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateColumnTransformsClause(
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column,comments),
-					Instance.Keyword(Keyword.Transforms,comments),
-					SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis,comments),
+					Instance.Keyword(Ast.Keyword.Transforms,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
 					transformDescription ?? Sequence<OraLoaderTransform,SqlComma>.Empty,
-					SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis,comments));
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 		}
 	
 	
@@ -53,10 +52,10 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			return
 				CreateConcatDefinition(
-					Instance.Keyword(Keyword.Concat,comments),
-					SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis,comments),
+					Instance.Keyword(Ast.Keyword.Concat,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
 					fieldOrConstantSequence ?? Sequence<OraFieldOrConstantDefinition,SqlComma>.Empty,
-					SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis,comments));
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 		}
 	
 	
@@ -85,10 +84,10 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			return
 				CreateConstantDefinition(
-					Instance.Keyword(Keyword.Constant,comments),
+					Instance.Keyword(Ast.Keyword.Constant,comments),
 					constantName,
 					(colon ?? constantDefinitionColonDefaultValue)
-							? SqlEmit.Instance.Punctuator(Punctuator.Colon,comments)
+							? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Colon,comments)
 							: Option<SqlPunctuator>.Empty);
 		}
 	
@@ -122,13 +121,13 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateDataTypeSpec(
 					(unsigned ?? dataTypeSpecUnsignedDefaultValue)
-							? Instance.Keyword(Keyword.Unsigned,comments)
+							? Instance.Keyword(Ast.Keyword.Unsigned,comments)
 							: Option<OraKeyword>.Empty,
 					type,
 					Option.New(size),
 					Option.New(format),
 					(counted ?? dataTypeSpecCountedDefaultValue)
-							? Instance.Keyword(Keyword.Counted,comments)
+							? Instance.Keyword(Ast.Keyword.Counted,comments)
 							: Option<OraKeyword>.Empty,
 					(external ?? dataTypeSpecExternalDefaultValue)
 							? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External,comments)
@@ -177,10 +176,10 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateFieldDefinitionAll(
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All,comments),
-					Instance.Keyword(Keyword.Fields,comments),
-					Instance.Keyword(Keyword.Override,comments),
-					Instance.Keyword(Keyword.These,comments),
-					Instance.Keyword(Keyword.Fields,comments));
+					Instance.Keyword(Ast.Keyword.Fields,comments),
+					Instance.Keyword(Ast.Keyword.Override,comments),
+					Instance.Keyword(Ast.Keyword.These,comments),
+					Instance.Keyword(Ast.Keyword.Fields,comments));
 		}
 	
 	
@@ -215,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Csv,comments),
 					Option.New(keyword),
 					(embedded ?? fieldDefinitionCsvEmbeddedDefaultValue)
-							? Instance.Keyword(Keyword.Embedded,comments)
+							? Instance.Keyword(Ast.Keyword.Embedded,comments)
 							: Option<OraKeyword>.Empty);
 		}
 	
@@ -243,11 +242,11 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateFieldDefinitionDateFormat(
 					(date_Format ?? fieldDefinitionDateFormatDate_FormatDefaultValue)
-							? Instance.Keyword(Keyword.Date_Format,comments)
+							? Instance.Keyword(Ast.Keyword.Date_Format,comments)
 							: Option<OraKeyword>.Empty,
 					Option.New(dateType),
 					(mask ?? fieldDefinitionDateFormatMaskDefaultValue)
-							? Instance.Keyword(Keyword.Mask,comments)
+							? Instance.Keyword(Ast.Keyword.Mask,comments)
 							: Option<OraKeyword>.Empty,
 					Option.New(value));
 		}
@@ -293,7 +292,7 @@ namespace Miberia.Ora.Sql.Ast
 				CreateFieldDefinitionDelimSpec(
 					Option.New(terminatedBy),
 					(optionally ?? fieldDefinitionDelimSpecOptionallyDefaultValue)
-							? Instance.Keyword(Keyword.Optionally,comments)
+							? Instance.Keyword(Ast.Keyword.Optionally,comments)
 							: Option<OraKeyword>.Empty,
 					Option.New(enclosedBy));
 		}
@@ -331,7 +330,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A single keyword node carries the whole Ignore_chars_after_eor phrase.
 			return
 				CreateFieldDefinitionIgnoreChars(
-					Instance.Keyword(Keyword.Ignore_chars_after_eor,comments));
+					Instance.Keyword(Ast.Keyword.Ignore_chars_after_eor,comments));
 		}
 	
 	
@@ -351,8 +350,8 @@ namespace Miberia.Ora.Sql.Ast
 			// nodes.
 			return
 				CreateFieldDefinitionMissing(
-					Instance.Keyword(Keyword.Missing,comments),
-					Instance.Keyword(Keyword.Field,comments),
+					Instance.Keyword(Ast.Keyword.Missing,comments),
+					Instance.Keyword(Ast.Keyword.Field,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Are,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null,comments));
@@ -412,12 +411,12 @@ namespace Miberia.Ora.Sql.Ast
 			// Emits the fixed phrase Reject Rows With All Null Fields.
 			return
 				CreateFieldDefinitionReject(
-					Instance.Keyword(Keyword.Reject,comments),
+					Instance.Keyword(Ast.Keyword.Reject,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All,comments),
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null,comments),
-					Instance.Keyword(Keyword.Fields,comments));
+					Instance.Keyword(Ast.Keyword.Fields,comments));
 		}
 	
 	
@@ -447,7 +446,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			return
 				CreateFieldDefinitions(
-					Instance.Keyword(Keyword.Fields,comments),
+					Instance.Keyword(Ast.Keyword.Fields,comments),
 					definitions ?? Sequence<OraFieldDefinitionsItem>.Empty,
 					Option.New(fieldList));
 		}
@@ -491,9 +490,9 @@ namespace Miberia.Ora.Sql.Ast
 			// A null item list becomes an empty sequence so the parentheses are still emitted.
 			return
 				CreateFieldList(
-					SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
 					items ?? Sequence<OraFieldListItem>.Empty,
-					SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis,comments));
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 		}
 	
 	
@@ -527,7 +526,7 @@ namespace Miberia.Ora.Sql.Ast
 					Option.New(initSpec),
 					Option.New(lLSClause),
 					(comma ?? fieldListItemCommaDefaultValue)
-							? SqlEmit.Instance.Punctuator(Punctuator.Comma,comments)
+							? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Comma,comments)
 							: Option<SqlPunctuator>.Empty);
 		}
 	
@@ -564,16 +563,16 @@ namespace Miberia.Ora.Sql.Ast
 					(position ?? fieldListPosSpecPositionDefaultValue)
 							? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Position,comments)
 							: Option<SqlKeyword>.Empty,
-					SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
 					value,
 					(colon ?? fieldListPosSpecColonDefaultValue)
-							? SqlEmit.Instance.Punctuator(Punctuator.Colon,comments)
+							? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Colon,comments)
 							: Option<SqlPunctuator>.Empty,
 					(plus ?? fieldListPosSpecPlusDefaultValue)
-							? SqlEmit.Instance.Operator(Operator.Add,comments)
+							? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Plus,comments)
 							: Option<SqlOperator>.Empty,
 					Option.New(endOrLength),
-					SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis,comments));
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 		}
 	
 	
@@ -627,7 +626,7 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateFieldRangeCondition(
 					lowerRange,
-					SqlEmit.Instance.Punctuator(Punctuator.Colon,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Colon,comments),
 					upperRange);
 		}
 	
@@ -652,9 +651,9 @@ namespace Miberia.Ora.Sql.Ast
 			return
 				CreateFromDirectoryClause(
 					SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From,comments),
-					SqlEmit.Instance.Punctuator(Punctuator.OpenParenthesis,comments),
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar,comments),
 					directoryName ?? Sequence<SqlName,SqlComma>.Empty,
-					SqlEmit.Instance.Punctuator(Punctuator.CloseParenthesis,comments));
+					SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar,comments));
 		}
 	
 	

@@ -13,7 +13,7 @@ public partial class OraEmit
         // xmlPiCommaDefaultValue if the flag is null, is true. The value expression is wrapped as
         // an option, so a default value leaves it empty. The comma flag is independent of whether
         // a value is given, so the caller keeps the two consistent.
-        return CreateXmlPi(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.XmlPi, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NAME, comments), target, (comma ?? xmlPiCommaDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.COMMA, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlExpr>(valueExpr), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+        return CreateXmlPi(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.XmlPi, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Name, comments), target, (comma ?? xmlPiCommaDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlExpr>(valueExpr), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraXmlPi CreateXmlPi(OraKeyword xmlPi, Miberia.AnsiSql.AST.SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlKeyword name, Miberia.AnsiSql.AST.SqlExpr target, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlExpr> valueExpr, Miberia.AnsiSql.AST.SqlPunctuator rpar)
@@ -25,7 +25,7 @@ public partial class OraEmit
     {
         // The DOCUMENT/CONTENT keyword and the value are required. The AS type and indent clauses
         // are optional and become empty options when left at their defaults.
-        return CreateXmlSerialize(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.XmlSerialize, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), documentContent, valueExpr, Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeAsType>(asType), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeIndent>(indent), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+        return CreateXmlSerialize(Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.XmlSerialize, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), documentContent, valueExpr, Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeAsType>(asType), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeIndent>(indent), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraXmlSerialize CreateXmlSerialize(OraKeyword xmlSerialize, Miberia.AnsiSql.AST.SqlPunctuator lpar, OraXmlSerializeDocumentContentKeyword documentContent, Miberia.AnsiSql.AST.SqlExpr valueExpr, Zenletia.Common.AST.Option<OraXmlSerializeAsType> asType, Zenletia.Common.AST.Option<OraXmlSerializeIndent> indent, Miberia.AnsiSql.AST.SqlPunctuator rpar)
@@ -36,7 +36,7 @@ public partial class OraEmit
     public OraXmlSerializeAsType XmlSerializeAsType(Miberia.AnsiSql.AST.SqlDataType dataType, Zenletia.Common.AST.Comments comments = default)
     {
         // Only the AS keyword receives the comments. The data type is passed through unchanged.
-        return CreateXmlSerializeAsType(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments), dataType);
+        return CreateXmlSerializeAsType(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), dataType);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraXmlSerializeAsType CreateXmlSerializeAsType(Miberia.AnsiSql.AST.SqlKeyword aas, Miberia.AnsiSql.AST.SqlDataType dataType)
@@ -49,7 +49,7 @@ public partial class OraEmit
     {
         // NO is emitted only when the flag, or xmlSerializeIndentNoDefaultValue if the flag is
         // null, is true. INDENT is always emitted. The SIZE assignment is optional.
-        return CreateXmlSerializeIndent((no ?? xmlSerializeIndentNoDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NO, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Indent, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeSizeAssign>(sizeAssign));
+        return CreateXmlSerializeIndent((no ?? xmlSerializeIndentNoDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Indent, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraXmlSerializeSizeAssign>(sizeAssign));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraXmlSerializeIndent CreateXmlSerializeIndent(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> no, OraKeyword indent, Zenletia.Common.AST.Option<OraXmlSerializeSizeAssign> sizeAssign)
@@ -61,7 +61,7 @@ public partial class OraEmit
     {
         // This builds SIZE followed by the assignment operator as the equals sign, then the
         // caller's value.
-        return CreateXmlSerializeSizeAssign(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SIZE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.ASSIGN, comments), sizeValue);
+        return CreateXmlSerializeSizeAssign(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Size, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), sizeValue);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraXmlSerializeSizeAssign CreateXmlSerializeSizeAssign(Miberia.AnsiSql.AST.SqlKeyword size, Miberia.AnsiSql.AST.SqlOperator equal, Miberia.AnsiSql.AST.SqlExpr sizeValue)
@@ -74,7 +74,7 @@ public partial class OraEmit
     {
         // ADD POLICY is always emitted. The policy clause itself is optional, so a default call
         // yields the bare keywords.
-        return CreateAddPolicyClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.POLICY, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPolicyClause>(policyClause));
+        return CreateAddPolicyClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPolicyClause>(policyClause));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraAddPolicyClause CreateAddPolicyClause(Miberia.AnsiSql.AST.SqlKeyword add, Miberia.AnsiSql.AST.SqlKeyword policy, Zenletia.Common.AST.Option<OraPolicyClause> policyClause)
@@ -97,7 +97,7 @@ public partial class OraEmit
         // The parentheses, FROM keyword and empty sequences are filled in so that no child is
         // null. The table name and WHERE clause are declared nullable but passed on with the
         // null-forgiving operator. A null is not caught here and ends up inside the node.
-        return CreateBitmapJoinIndexClause(tableName, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), bitmapJoinIndexClauseSeq ?? Zenletia.Common.AST.Sequence<OraNameOrAliasWithIndexExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FROM, comments), nameWithAliaSequence ?? Zenletia.Common.AST.Sequence<Miberia.Ora.Sql.Ast.OraNameWithAlias, Miberia.AnsiSql.AST.SqlComma>.Empty, whereCondition!, Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraLocalPartitionedIndex>(localPartitionedIndex), indexAttributes ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause>.Empty);
+        return CreateBitmapJoinIndexClause(tableName, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), bitmapJoinIndexClauseSeq ?? Zenletia.Common.AST.Sequence<OraNameOrAliasWithIndexExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments), nameWithAliaSequence ?? Zenletia.Common.AST.Sequence<Miberia.Ora.Sql.Ast.OraNameWithAlias, Miberia.AnsiSql.AST.SqlComma>.Empty, whereCondition!, Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraLocalPartitionedIndex>(localPartitionedIndex), indexAttributes ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause>.Empty);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraBitmapJoinIndexClause CreateBitmapJoinIndexClause(Miberia.AnsiSql.AST.SqlName? tableName, Miberia.AnsiSql.AST.SqlPunctuator lpar, Zenletia.Common.AST.Sequence<OraNameOrAliasWithIndexExpr, Miberia.AnsiSql.AST.SqlComma> bitmapJoinIndexClauseSeq, Miberia.AnsiSql.AST.SqlPunctuator rpar, Miberia.AnsiSql.AST.SqlKeyword from, Zenletia.Common.AST.Sequence<Miberia.Ora.Sql.Ast.OraNameWithAlias, Miberia.AnsiSql.AST.SqlComma> nameWithAliaSequence, Miberia.AnsiSql.AST.SqlWhereClause whereCondition, Zenletia.Common.AST.Option<OraLocalPartitionedIndex> localPartitionedIndex, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause> indexAttributes)
@@ -111,7 +111,7 @@ public partial class OraEmit
     {
         // CLUSTER is always emitted. A null cluster name is passed through, and missing attributes
         // become an empty sequence.
-        return CreateClusterIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CLUSTER, comments), clusterName!, indexAttributes ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause>.Empty);
+        return CreateClusterIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cluster, comments), clusterName!, indexAttributes ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause>.Empty);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraClusterIndexClause CreateClusterIndexClause(Miberia.AnsiSql.AST.SqlKeyword cluster, Miberia.AnsiSql.AST.SqlName clusterName, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlClause> indexAttributes)
@@ -156,7 +156,7 @@ public partial class OraEmit
         // CREATE, INDEX and ON are always present. The properties, index name and ILM clause are
         // optional and become empty options when left at their defaults. The index definition is
         // required, and the options list defaults to empty.
-        return CreateCreateIndexStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CREATE, comments), Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlCreateIndexProperties>(properties), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INDEX, comments), Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlName>(indexName!), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraIlmClause>(ilm), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments), indexDefinition!, indexOption ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlCreateIndexOption>.Empty);
+        return CreateCreateIndexStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlCreateIndexProperties>(properties), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), Zenletia.Common.AST.Option.New<Miberia.AnsiSql.AST.SqlName>(indexName!), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraIlmClause>(ilm), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), indexDefinition!, indexOption ?? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlCreateIndexOption>.Empty);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraCreateIndexStatement CreateCreateIndexStatement(Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlCreateIndexProperties> properties, Miberia.AnsiSql.AST.SqlKeyword index, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> indexName, Zenletia.Common.AST.Option<OraIlmClause> ilm, Miberia.AnsiSql.AST.SqlKeyword on, Miberia.AnsiSql.AST.SqlIndexDefinition indexDefinition, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlCreateIndexOption> indexOption)
@@ -180,7 +180,7 @@ public partial class OraEmit
     {
         // The caller's DELETE, ENABLE or DISABLE keyword comes first, then the POLICY keyword,
         // then the name.
-        return CreateDeleteOrEnableOrDisablePolicy(keyw, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.POLICY, comments), policyName);
+        return CreateDeleteOrEnableOrDisablePolicy(keyw, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments), policyName);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraDeleteOrEnableOrDisablePolicy CreateDeleteOrEnableOrDisablePolicy(OraDeleteDisableEnableKeyword keyw, Miberia.AnsiSql.AST.SqlKeyword policy, Miberia.AnsiSql.AST.SqlName policyName)
@@ -214,7 +214,7 @@ public partial class OraEmit
         // Each parenthesis is decided separately, by its own flag or the class default when the
         // flag is null. The caller keeps LPAR and RPAR balanced, because nothing here enforces it.
         // The parameter sequence is optional independently of the parentheses.
-        return CreateLocalDomainIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LOCAL, comments), ((lpar ?? localDomainIndexClauseLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionODCIParametersSeq>(partitionODCIParametersSeq), ((rpar ?? localDomainIndexClauseRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
+        return CreateLocalDomainIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments), ((lpar ?? localDomainIndexClauseLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionODCIParametersSeq>(partitionODCIParametersSeq), ((rpar ?? localDomainIndexClauseRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraLocalDomainIndexClause CreateLocalDomainIndexClause(Miberia.AnsiSql.AST.SqlKeyword local, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Zenletia.Common.AST.Option<OraPartitionODCIParametersSeq> partitionODCIParametersSeq, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar)
@@ -225,7 +225,7 @@ public partial class OraEmit
     public OraLocalPartitionedIndex LocalPartitionedIndex(OraPartitionedTable partitionedTable = default, Zenletia.Common.AST.Comments comments = default)
     {
         // LOCAL is always emitted. The partitioned-table description is optional.
-        return CreateLocalPartitionedIndex(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LOCAL, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionedTable>(partitionedTable));
+        return CreateLocalPartitionedIndex(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionedTable>(partitionedTable));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraLocalPartitionedIndex CreateLocalPartitionedIndex(Miberia.AnsiSql.AST.SqlKeyword local, Zenletia.Common.AST.Option<OraPartitionedTable> partitionedTable)
@@ -237,7 +237,7 @@ public partial class OraEmit
     {
         // This mirrors the local domain index clause: LOCAL is always emitted, and each
         // parenthesis follows its own flag or default.
-        return CreateLocalXMLIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LOCAL, comments), ((lpar ?? localXMLIndexClauseLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionXMLIndexParametersClauseSeq>(paritionXMLIndexParametersClauseSeq), ((rpar ?? localXMLIndexClauseRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
+        return CreateLocalXMLIndexClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments), ((lpar ?? localXMLIndexClauseLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), Zenletia.Common.AST.Option.New<Miberia.Ora.Sql.Ast.OraPartitionXMLIndexParametersClauseSeq>(paritionXMLIndexParametersClauseSeq), ((rpar ?? localXMLIndexClauseRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal OraLocalXMLIndexClause CreateLocalXMLIndexClause(Miberia.AnsiSql.AST.SqlKeyword local, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Zenletia.Common.AST.Option<OraPartitionXMLIndexParametersClauseSeq> paritionXMLIndexParametersClauseSeq, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar)

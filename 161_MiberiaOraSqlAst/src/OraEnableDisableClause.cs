@@ -258,7 +258,7 @@ namespace Miberia.Ora.Sql.Ast
                 constraint.Kind == ChoiceKind.None ? Constraint : constraint,
                 usingIndex.HasValue ? usingIndex.Value : UsingIndex,
                 exceptionsClause.HasValue ? exceptionsClause.Value : ExceptionsClause,
-                cascade.HasValue ? cascade.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.CASCADE : Option.Empty : Cascade
+                cascade.HasValue ? cascade.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Cascade : Option.Empty : Cascade
             );
             ((Compound) this).TrackCopy((Compound) n, trackerTokenSource);
             return n;

@@ -36,6 +36,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraEncryptDecrypt(Choice<OraColumnEncrypt, OraKeyword> encryptOrDecrypt) : this(MemberValidation(encryptOrDecrypt) ? encryptOrDecrypt : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraEncryptDecrypt(Choice<OraColumnEncrypt, OraKeyword> encryptOrDecrypt, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(encryptOrDecrypt) ? encryptOrDecrypt : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraEncryptDecrypt(Choice<OraColumnEncrypt, OraKeyword> encryptOrDecrypt, int __filler)
         : base(0)
         {

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Parser;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -215,7 +215,7 @@ namespace Miberia.Ora.Sql.Ast
 			var result = OraEmit.Instance.CreateErrorLoggingClause(
 				Log,
 				Errors,
-				into.HasValue ? ( into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Into : Option.Empty ) : Into,
+				into.HasValue ? ( into.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Into : Option.Empty ) : Into,
 				intoName.HasValue ? intoName.Value : IntoName,
 				expr.HasValue ? expr.Value : Expr,
 				rejectLimit.HasValue ? rejectLimit.Value : RejectLimit			);

@@ -46,13 +46,13 @@ namespace Miberia.Ora.Sql.Ast
 		/// Unlike the other keyword nodes, the choice is the AnsiSql ErrorNullDefault and is passed
 		/// to the base without a Keyword cast.
 		/// </summary>
-		internal OraErrorNullDefaultKeyword(Miberia.AnsiSql.AST.ErrorNullDefault kind, ref EmitMetadata md) : base(kind, ref md) { }
-		internal OraErrorNullDefaultKeyword(string text, Miberia.AnsiSql.AST.ErrorNullDefault kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+		internal OraErrorNullDefaultKeyword(ErrorNullDefault kind, ref EmitMetadata md) : base((Keyword)kind, ref md) { }
+		internal OraErrorNullDefaultKeyword(string text, ErrorNullDefault kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// Builds the node from a bare choice through OraEmit with no comments attached.
 		/// </summary>
-		public static implicit operator OraErrorNullDefaultKeyword(Miberia.AnsiSql.AST.ErrorNullDefault kind)
+		public static implicit operator OraErrorNullDefaultKeyword(ErrorNullDefault kind)
 		{
 			return OraEmit.Instance.ErrorNullDefaultKeyword(kind, default(Comments));
 		}

@@ -1,4 +1,3 @@
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;

@@ -45,6 +45,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		
 		[ExcludeFromCodeCoverage]
+		internal OraExprAndAlias(Choice<SqlExpr, OraExprList> expression, Option<OraAsAlias> alias) : this(MemberValidation(expression) ? expression : default, alias, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraExprAndAlias(Choice<SqlExpr, OraExprList> expression, Option<OraAsAlias> alias, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expression) ? expression : default, alias) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraExprAndAlias( Choice<SqlExpr, OraExprList> expression, Option<OraAsAlias> alias, int __filler ) : base (0)
 		{
 			this.Expression = expression;

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utilities;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
@@ -28,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Treated as an operand, so the node is never wrapped in extra parentheses when emitted.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Operand;
+        protected override Precedence Precedence => Precedence.Primary;
     }
 
     [CompoundNode("Miberia.Ora.Sql.AST.OraWithInLevelParentAncestor")]

@@ -1,12 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Parser;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expression;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -50,6 +48,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// The trailing int only distinguishes this overload; it performs no validation, and the
 		/// serializer uses it to rebuild nodes.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraExternalDataProps(Option<OraDefaultDirectory> defaultDirectory, Option<OraAccessParameters> accessParameters, Option<OraDirectoryLocation> directoryLocation) : this(MemberValidation() ? defaultDirectory : default, accessParameters, directoryLocation, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraExternalDataProps(Option<OraDefaultDirectory> defaultDirectory, Option<OraAccessParameters> accessParameters, Option<OraDirectoryLocation> directoryLocation, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? defaultDirectory : default, accessParameters, directoryLocation) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraExternalDataProps(Option<OraDefaultDirectory> defaultDirectory, Option<OraAccessParameters> accessParameters, Option<OraDirectoryLocation> directoryLocation, int __filler): base(0)
 		{

@@ -186,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast
       // A null argument keeps the current member. For type, true puts in a fresh TYPE keyword and
       // false clears it. Lpar and Rpar always come from this node, since the caller cannot change
       // them.
-      OraExternalTableClause copy = OraEmit.Instance.CreateExternalTableClause(Lpar, type.HasValue ? type.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.TYPE : Option.Empty : Type, accessDriverKeyword.HasValue ? accessDriverKeyword.Value : AccessDriverKeyword, dataProps.HasValue ? dataProps.Value : DataProps, Rpar, reject.HasValue ? reject.Value : Reject, inmemory.HasValue ? inmemory.Value : Inmemory);
+      OraExternalTableClause copy = OraEmit.Instance.CreateExternalTableClause(Lpar, type.HasValue ? type.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Type : Option.Empty : Type, accessDriverKeyword.HasValue ? accessDriverKeyword.Value : AccessDriverKeyword, dataProps.HasValue ? dataProps.Value : DataProps, Rpar, reject.HasValue ? reject.Value : Reject, inmemory.HasValue ? inmemory.Value : Inmemory);
       TrackCopy(copy, trackerTokenSource);
       return copy;
     }

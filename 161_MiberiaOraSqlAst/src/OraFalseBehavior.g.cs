@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 namespace Miberia.Ora.Sql.Ast {
   public class OraFalseBehavior : SqlJsonTableBehaviorStart {
     public readonly SqlKeyword False;

@@ -34,6 +34,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraFieldDefinitionDateFormat(Option<OraKeyword> date_Format, Option<SqlDateTimeType> dateType, Option<OraKeyword> mask, Option<SqlExpr> value) : this(MemberValidation() ? date_Format : default, dateType, mask, value, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraFieldDefinitionDateFormat(Option<OraKeyword> date_Format, Option<SqlDateTimeType> dateType, Option<OraKeyword> mask, Option<SqlExpr> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? date_Format : default, dateType, mask, value) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraFieldDefinitionDateFormat(Option<OraKeyword> date_Format, Option<SqlDateTimeType> dateType, Option<OraKeyword> mask, Option<SqlExpr> value, int __filler)
             : base(0)
         {

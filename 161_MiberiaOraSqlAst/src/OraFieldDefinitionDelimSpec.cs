@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraFieldDefinitionDelimSpec(Option<OraTerminatedBy> terminatedBy, Option<OraKeyword> optionally, Option<OraEnclosedBy> enclosedBy) : this(MemberValidation() ? terminatedBy : default, optionally, enclosedBy, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraFieldDefinitionDelimSpec(Option<OraTerminatedBy> terminatedBy, Option<OraKeyword> optionally, Option<OraEnclosedBy> enclosedBy, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? terminatedBy : default, optionally, enclosedBy) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraFieldDefinitionDelimSpec(Option<OraTerminatedBy> terminatedBy, Option<OraKeyword> optionally, Option<OraEnclosedBy> enclosedBy, int __filler)
             : base(0)
         {

@@ -86,7 +86,7 @@ namespace Miberia.Ora.Sql.Ast
             // has no nullable wrapper, so its default Choice (Kind Default) means "keep". Comma is
             // a bool? rather than an Option: null keeps the existing punctuator, true always adds
             // a fresh comma punctuator, and false drops it.
-            var tree = OraEmit.Instance.CreateFieldListItem(fieldName.Kind == ChoiceKind.Default ? FieldName : fieldName, posSpec ?? PosSpec, dataTypeSpec ?? DataTypeSpec, initSpec ?? InitSpec, lLSClause ?? LLSClause, comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(Punctuator.Comma) : Option.Empty);
+            var tree = OraEmit.Instance.CreateFieldListItem(fieldName.Kind == default(ChoiceKind) ? FieldName : fieldName, posSpec ?? PosSpec, dataTypeSpec ?? DataTypeSpec, initSpec ?? InitSpec, lLSClause ?? LLSClause, comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(AnsiSql.AST.Punctuator.Comma) : Option.Empty);
             // Records that the new tree derives from this one, using the caller's token source
             // when one is given.
             TrackCopy(tree, trackerTokenSource);
@@ -456,6 +456,12 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Internal constructor that only performs assignments.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraFieldListItem(Choice<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlLiteral> fieldName, Option<OraFieldListPosSpec> posSpec, Option<OraDataTypeSpec> dataTypeSpec, Option<OraInitSpec> initSpec, Option<OraLLSClause> lLSClause, Option<SqlPunctuator> comma) : this(fieldName, posSpec, dataTypeSpec, initSpec, lLSClause, comma, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraFieldListItem(Choice<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlLiteral> fieldName, Option<OraFieldListPosSpec> posSpec, Option<OraDataTypeSpec> dataTypeSpec, Option<OraInitSpec> initSpec, Option<OraLLSClause> lLSClause, Option<SqlPunctuator> comma, ref LocationInfo locationInfo) : this(ref locationInfo, fieldName, posSpec, dataTypeSpec, initSpec, lLSClause, comma) { }
+
         [ExcludeFromCodeCoverage]
         protected OraFieldListItem(Choice<Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlLiteral> fieldName, Option<OraFieldListPosSpec> posSpec, Option<OraDataTypeSpec> dataTypeSpec, Option<OraInitSpec> initSpec, Option<OraLLSClause> lLSClause, Option<SqlPunctuator> comma, int __filler) : base(0) {
             // This constructor only assigns the values and runs no validation. The deserializer

@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
 			// In Copy, a null bool keeps the existing token, true makes a fresh keyword or
 			// punctuator, and false clears it to Option.Empty. A Choice of Kind 0 (default) means
 			// "keep Value". Lpar and Rpar are always reused from this node.
-			OraFieldListPosSpec copy = OraEmit.Instance.CreateFieldListPosSpec(position == null ? Position : (position.Value ? new Option<SqlKeyword>(Keyword.POSITION): Option.Empty), Lpar, value.Kind == 0 ? Value : value, colon == null ? Colon : (colon.Value ? new Option<SqlPunctuator>(Punctuator.Colon): Option.Empty), plus == null ? Plus : (plus.Value ? new Option<SqlOperator>(Operator.AdditionOrConcat): Option.Empty), endOrLength ?? EndOrLength, Rpar);
+			OraFieldListPosSpec copy = OraEmit.Instance.CreateFieldListPosSpec(position == null ? Position : (position.Value ? new Option<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Position): Option.Empty), Lpar, value.Kind == 0 ? Value : value, colon == null ? Colon : (colon.Value ? new Option<SqlPunctuator>(AnsiSql.AST.Punctuator.Colon): Option.Empty), plus == null ? Plus : (plus.Value ? new Option<SqlOperator>((SqlOperator)AnsiSql.AST.Operator.Plus): Option.Empty), endOrLength ?? EndOrLength, Rpar);
 			// The copy is registered with the tracker before it is returned, so trackers see the
 			// link to this node.
 			TrackCopy(copy, trackerTokenSource);
@@ -76,6 +76,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// Default constructor.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraFieldListPosSpec(Option<SqlKeyword> position, SqlPunctuator lpar, Choice<SqlLiteral, OraPosSpecIncrement> value, Option<SqlPunctuator> colon, Option<SqlOperator> plus, Option<SqlLiteral> endOrLength, SqlPunctuator rpar) : this(position, lpar, value, colon, plus, endOrLength, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraFieldListPosSpec(Option<SqlKeyword> position, SqlPunctuator lpar, Choice<SqlLiteral, OraPosSpecIncrement> value, Option<SqlPunctuator> colon, Option<SqlOperator> plus, Option<SqlLiteral> endOrLength, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, position, lpar, value, colon, plus, endOrLength, rpar) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraFieldListPosSpec(Option<SqlKeyword> position, SqlPunctuator lpar, Choice<SqlLiteral, OraPosSpecIncrement> value, Option<SqlPunctuator> colon, Option<SqlOperator> plus, Option<SqlLiteral> endOrLength, SqlPunctuator rpar, int __filler)
 			: base(0)

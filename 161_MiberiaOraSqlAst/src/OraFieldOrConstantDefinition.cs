@@ -60,6 +60,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// Default constructor.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraFieldOrConstantDefinition(Choice<SqlName, OraConstantDefinition> fieldNameOrConstant) : this(fieldNameOrConstant, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraFieldOrConstantDefinition(Choice<SqlName, OraConstantDefinition> fieldNameOrConstant, ref LocationInfo locationInfo) : this(ref locationInfo, fieldNameOrConstant) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraFieldOrConstantDefinition(Choice<SqlName, OraConstantDefinition> fieldNameOrConstant, int __filler)
 			: base(0)
 		{

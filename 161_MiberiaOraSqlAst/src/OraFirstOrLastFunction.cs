@@ -2,7 +2,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System;
@@ -102,7 +101,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Operation support
         #region Precedence
-        protected override Precedence Precedence => Precedence.High;
+        protected override Precedence Precedence => Precedence.Primary;
         #endregion
         #region Operators
 

@@ -40,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraFlashbackArchiveClause(Option<SqlKeyword> no, OraKeyword flashback, OraKeyword archive, Option<SqlName> name) : this(MemberValidation(flashback, archive) ? no : default, flashback, archive, name, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraFlashbackArchiveClause(Option<SqlKeyword> no, OraKeyword flashback, OraKeyword archive, Option<SqlName> name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(flashback, archive) ? no : default, flashback, archive, name) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraFlashbackArchiveClause(Option<SqlKeyword> no, OraKeyword flashback, OraKeyword archive, Option<SqlName> name, int __filler)
             : base(default(int))
         {
@@ -116,7 +122,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraFlashbackArchiveClause Copy(bool? no = default(bool?), Option<SqlName>? name = default(Option<SqlName>?), ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var temp = OraEmit.Instance.CreateFlashbackArchiveClause(
-                no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO : Option.Empty : No,
+                no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : Option.Empty : No,
                 Flashback,
                 Archive,
                 name.HasValue ? name.Value : Name);

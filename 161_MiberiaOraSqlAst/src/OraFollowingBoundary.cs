@@ -2,7 +2,6 @@
 using System.ComponentModel.Composition;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Grammar;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -34,6 +33,12 @@ namespace Miberia.Ora.Sql.Ast
             if(failed is not null) throw new ArgumentNullException(failed, "OraFollowingBoundary must not contain null members.");
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraFollowingBoundary(Choice<OraCurrentMember, SqlWindowFrameFollowing> followingValue, SqlKeyword and, Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing> precedingEnd) : this(MemberValidation(followingValue, and, precedingEnd) ? followingValue : default, and, precedingEnd, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraFollowingBoundary(Choice<OraCurrentMember, SqlWindowFrameFollowing> followingValue, SqlKeyword and, Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing> precedingEnd, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(followingValue, and, precedingEnd) ? followingValue : default, and, precedingEnd) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraFollowingBoundary(Choice<OraCurrentMember, SqlWindowFrameFollowing> followingValue, SqlKeyword and, Choice<SqlWindowFrameFollowing, SqlUnboundedFollowing> precedingEnd, int __filler) : base(0)

@@ -85,6 +85,12 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="item">An <see cref="Choice{OraAsSubquery,OraForExchange}"/>, specifying the Item member.</param>
         /// <param name="__filler">An <see langword="int"/> that will be ignored. This argument is required due to an issue in the c# compiler.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraForExchangeOrSubquery(Choice<OraAsSubquery, OraForExchange> item) : this(item, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraForExchangeOrSubquery(Choice<OraAsSubquery, OraForExchange> item, ref LocationInfo locationInfo) : this(ref locationInfo, item) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraForExchangeOrSubquery(
             Choice<OraAsSubquery, OraForExchange> item,
             int __filler)

@@ -127,7 +127,7 @@ namespace Miberia.Ora.Sql.Ast {
 			// Of is passed as a tri-state flag. null keeps the current keyword, true puts in a
 			// fresh OF keyword, and false removes it. For is always taken from this node and
 			// cannot be replaced here.
-			var node = OraEmit.Instance.CreateForUpdateClause(this .For,  lockStrength ?? LockStrength,  of == null ? Of : (of.Value ? (Option<SqlKeyword>)Keyword.OF : Option.Empty),  expr ?? Expr,  nameSequence ?? NameSequence,  nowaitWaitSkipLocked ?? NowaitWaitSkipLocked);
+			var node = OraEmit.Instance.CreateForUpdateClause(this .For,  lockStrength ?? LockStrength,  of == null ? Of : (of.Value ? (Option<SqlKeyword>)AnsiSql.AST.Keyword.Of : Option.Empty),  expr ?? Expr,  nameSequence ?? NameSequence,  nowaitWaitSkipLocked ?? NowaitWaitSkipLocked);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

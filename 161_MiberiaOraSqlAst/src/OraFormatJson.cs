@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.NewVisitor;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
 

@@ -3,10 +3,8 @@ namespace Miberia.Ora.Sql.Ast
     using System;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Mapping;
 
     using System.Diagnostics.CodeAnalysis;
-    using Exceptions = Zenletia.Common.Exceptions;
     using Tools = Zenletia.Common.Tools;
     using Serialization = Zenletia.Common.Serialization;
     using AST = Zenletia.Common.AST;

@@ -6,7 +6,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 
 #pragma warning disable 1591, 1573
 

@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Extensions;
 
 
 
@@ -189,7 +188,6 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// The FactoryHolder
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

@@ -213,6 +213,12 @@ namespace Miberia.Ora.Sql.Ast {
         /// <summary>
         /// __filler again bypasses validation and is the overload the deserializer uses.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraQueryRewriteGrant(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @global, Miberia.AnsiSql.AST.SqlKeyword query, OraKeyword rewrite) : this(MemberValidation(query, rewrite) ? @global : default, query, rewrite, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraQueryRewriteGrant(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @global, Miberia.AnsiSql.AST.SqlKeyword query, OraKeyword rewrite, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(query, rewrite) ? @global : default, query, rewrite) { }
+
         protected OraQueryRewriteGrant(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @global, Miberia.AnsiSql.AST.SqlKeyword query, OraKeyword rewrite, int __filler) : base(0) {
             Global = @global;
             Query = query;
@@ -282,7 +288,7 @@ namespace Miberia.Ora.Sql.Ast {
             // A null global keeps the current Global. True sets the GLOBAL keyword and false
             // clears it to an empty Option. For example, Copy(false) on "GLOBAL QUERY REWRITE"
             // yields "QUERY REWRITE".
-            var result = OraEmit.Instance.CreateQueryRewriteGrant((@global.HasValue ? (@global.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.GLOBAL) : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty)) : Global), Query, Rewrite);
+            var result = OraEmit.Instance.CreateQueryRewriteGrant((@global.HasValue ? (@global.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Global) : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Zenletia.Common.AST.Option.Empty)) : Global), Query, Rewrite);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

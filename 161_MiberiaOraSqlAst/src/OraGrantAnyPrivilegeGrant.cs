@@ -7,7 +7,6 @@
 // ------------------------------------------------------------------------------
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -18,7 +17,6 @@ using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Option = Zenletia.Common.AST.Option;
-using Visit = Zenletia.Common.Visitor.Visit<Zenletia.Common.AST.IAst, object>;
 
 namespace Miberia.Ora.Sql.Ast 
 {

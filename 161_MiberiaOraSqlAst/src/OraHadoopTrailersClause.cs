@@ -10,7 +10,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
-	using Miberia.Ora.Sql.Serialization;
 
 	/// <summary>
 	/// Tree node for a Hadoop trailers clause: a required keyword followed by an optional

@@ -1,8 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Framework;
-using Zenletia.Common.Framework.Runtime;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;

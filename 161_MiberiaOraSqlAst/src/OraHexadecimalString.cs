@@ -10,7 +10,7 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
-	using Miberia.Ora.Sql.Serialization;
+	using Zenletia.Common;
 
 	/// <summary>
 	/// Hexadecimal string expression with three optional parts: a literal, an identifier and a
@@ -40,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
 			// to initialize before any node of this type exists.
 			InitToken = OraLanguageServices.InitToken;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal OraHexadecimalString(Option<SqlLiteral> firstLiteral, Option<SqlIdent> ident, Option<SqlLiteral> secondLiteral) : this(MemberValidation() ? firstLiteral : default, ident, secondLiteral, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraHexadecimalString(Option<SqlLiteral> firstLiteral, Option<SqlIdent> ident, Option<SqlLiteral> secondLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? firstLiteral : default, ident, secondLiteral) { }
 
 		[ExcludeFromCodeCoverage]
 		protected OraHexadecimalString(Option<SqlLiteral> firstLiteral, Option<SqlIdent> ident, Option<SqlLiteral> secondLiteral, int __filler)

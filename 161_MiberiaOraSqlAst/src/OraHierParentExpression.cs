@@ -5,7 +5,6 @@ namespace Miberia.Ora.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using ArtSerializer = Zenletia.Common.Serialization;
     using ArtAST = Zenletia.Common.AST;
-    using ArtTKNS = Zenletia.Common.Tools.Node;
     using ArtTools = Zenletia.Common.Tools;
     using AstSql = AnsiSql.AST;
     

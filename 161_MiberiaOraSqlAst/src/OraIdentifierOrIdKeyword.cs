@@ -33,11 +33,11 @@ namespace Miberia.Ora.Sql.Ast
         /// The group value is cast to OraKeyword.Keyword unchecked, so each IdentifierOrId value
         /// must match the Keyword value of the same keyword.
         /// </summary>
-        internal OraIdentifierOrIdKeyword(OraKeyword.IdentifierOrId kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIdentifierOrIdKeyword(IdentifierOrId kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal OraIdentifierOrIdKeyword(string text, OraKeyword.IdentifierOrId kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIdentifierOrIdKeyword(string text, IdentifierOrId kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIdentifierOrIdKeyword (OraKeyword.IdentifierOrId kind)
+        public static implicit operator OraIdentifierOrIdKeyword (IdentifierOrId kind)
         {
             // Nodes are built through the shared emitter rather than a constructor, so metadata
             // setup stays in one place.

@@ -36,7 +36,7 @@ public class OraIdentityLimitValue : OraCompound {
 
 	[ExcludeFromCodeCoverage]
 	protected OraIdentityLimitValue(ref Zenletia.Common.AST.LocationInfo locationInfo, SqlKeyword limit, SqlKeyword value) :
-		base( ref locationInfo, set_IsResolved: false) {
+		base( ref locationInfo, false) {
 		this.Limit = limit;
 		this.Value = value;
 	}

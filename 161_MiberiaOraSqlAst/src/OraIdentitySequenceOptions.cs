@@ -26,6 +26,12 @@ public class OraIdentitySequenceOptions : OraCompound {
 	}
 
 	[ExcludeFromCodeCoverage]
+	internal OraIdentitySequenceOptions(Zenletia.Common.AST.Option<SqlPunctuator> lpar, Zenletia.Common.AST.Sequence<ISqlCommonSequenceGeneratorOption> commonSequenceOption, Zenletia.Common.AST.Option<SqlPunctuator> rpar) : this(MemberValidation(commonSequenceOption) ? lpar : default, commonSequenceOption, rpar, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal OraIdentitySequenceOptions(Zenletia.Common.AST.Option<SqlPunctuator> lpar, Zenletia.Common.AST.Sequence<ISqlCommonSequenceGeneratorOption> commonSequenceOption, Zenletia.Common.AST.Option<SqlPunctuator> rpar, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(commonSequenceOption) ? lpar : default, commonSequenceOption, rpar) { }
+
+	[ExcludeFromCodeCoverage]
 	protected OraIdentitySequenceOptions(Zenletia.Common.AST.Option<SqlPunctuator> lpar, Zenletia.Common.AST.Sequence<ISqlCommonSequenceGeneratorOption> commonSequenceOption, Zenletia.Common.AST.Option<SqlPunctuator> rpar, int __filler) : base(0) {
 		this.Lpar = lpar;
 		this.CommonSequenceOption = commonSequenceOption;
@@ -34,7 +40,7 @@ public class OraIdentitySequenceOptions : OraCompound {
 
 	[ExcludeFromCodeCoverage]
 	protected OraIdentitySequenceOptions(ref Zenletia.Common.AST.LocationInfo locationInfo, Zenletia.Common.AST.Option<SqlPunctuator> lpar, Zenletia.Common.AST.Sequence<ISqlCommonSequenceGeneratorOption> commonSequenceOption, Zenletia.Common.AST.Option<SqlPunctuator> rpar) :
-		base( ref locationInfo, set_IsResolved: false) {
+		base( ref locationInfo, false) {
 		this.Lpar = lpar;
 		this.CommonSequenceOption = commonSequenceOption;
 		this.Rpar = rpar;
@@ -79,9 +85,9 @@ public class OraIdentitySequenceOptions : OraCompound {
 	public OraIdentitySequenceOptions Copy(bool? lpar = null, Zenletia.Common.AST.Sequence<ISqlCommonSequenceGeneratorOption> commonSequenceOption = null, bool? rpar = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 	{
 		var copy = OraEmit.Instance.CreateIdentitySequenceOptions(
-			lpar is null ? this.Lpar : lpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>) (SqlPunctuator) Punctuator.LeftParenthesis : Zenletia.Common.AST.Option.Empty,
+			lpar is null ? this.Lpar : lpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>) (SqlPunctuator) AnsiSql.AST.Punctuator.Lpar : Zenletia.Common.AST.Option.Empty,
 			commonSequenceOption ?? this.CommonSequenceOption,
-			rpar is null ? this.Rpar : rpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>) (SqlPunctuator) Punctuator.RightParenthesis : Zenletia.Common.AST.Option.Empty
+			rpar is null ? this.Rpar : rpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>) (SqlPunctuator) AnsiSql.AST.Punctuator.Rpar : Zenletia.Common.AST.Option.Empty
 		);
 		this.TrackCopy( copy, trackerTokenSource);
 		return copy;

@@ -211,7 +211,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723778645459L;
 
 		[ExcludeFromCodeCoverage]

@@ -36,11 +36,11 @@ namespace Miberia.Ora.Sql.Ast
         /// The unchecked cast requires each IgnoreErrorNull value to equal the Keyword value of the
         /// same keyword.
         /// </summary>
-        internal OraIgnoreErrorNullKeyword(OraKeyword.IgnoreErrorNull kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIgnoreErrorNullKeyword(IgnoreErrorNull kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal OraIgnoreErrorNullKeyword(string text, OraKeyword.IgnoreErrorNull kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIgnoreErrorNullKeyword(string text, IgnoreErrorNull kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIgnoreErrorNullKeyword (OraKeyword.IgnoreErrorNull kind)
+        public static implicit operator OraIgnoreErrorNullKeyword (IgnoreErrorNull kind)
         {
             // Conversion goes through the shared emitter instead of calling a constructor here.
             return OraEmit.Instance.IgnoreErrorNullKeyword(kind);

@@ -36,11 +36,11 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast is unchecked, so IgnoreKeep values must line up with the Keyword values of the
         /// same keywords.
         /// </summary>
-        internal OraIgnoreKeepKeyword(OraKeyword.IgnoreKeep kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIgnoreKeepKeyword(IgnoreKeep kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal OraIgnoreKeepKeyword(string text, OraKeyword.IgnoreKeep kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIgnoreKeepKeyword(string text, IgnoreKeep kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIgnoreKeepKeyword (OraKeyword.IgnoreKeep kind)
+        public static implicit operator OraIgnoreKeepKeyword (IgnoreKeep kind)
         {
             // Conversion creates nodes through the shared emitter.
             return OraEmit.Instance.IgnoreKeepKeyword(kind);

@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// Each ImmediateOrDeffered value must equal the Keyword value of the same keyword, since
         /// the cast is unchecked.
         /// </summary>
-        internal OraImmediateOrDeferredKeyword(OraKeyword.ImmediateOrDeffered kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraImmediateOrDeferredKeyword(ImmediateOrDeffered kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// This overload passes the source text on, unlike the emit overload above.
         /// </summary>
-        internal OraImmediateOrDeferredKeyword(string text, OraKeyword.ImmediateOrDeffered kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraImmediateOrDeferredKeyword(string text, ImmediateOrDeffered kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraImmediateOrDeferredKeyword (OraKeyword.ImmediateOrDeffered kind)
+        public static implicit operator OraImmediateOrDeferredKeyword (ImmediateOrDeffered kind)
         {
             // Conversion returns a node built by the shared emitter.
             return OraEmit.Instance.ImmediateOrDeferredKeyword(kind);

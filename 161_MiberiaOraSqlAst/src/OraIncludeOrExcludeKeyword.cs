@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// The unchecked cast means each IncludeOrExclude value must equal its Keyword value.
         /// </summary>
-        internal OraIncludeOrExcludeKeyword(OraKeyword.IncludeOrExclude kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIncludeOrExcludeKeyword(IncludeOrExclude kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// Source-text overload. The text is kept by the base.
         /// </summary>
-        internal OraIncludeOrExcludeKeyword(string text, OraKeyword.IncludeOrExclude kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIncludeOrExcludeKeyword(string text, IncludeOrExclude kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIncludeOrExcludeKeyword (OraKeyword.IncludeOrExclude kind)
+        public static implicit operator OraIncludeOrExcludeKeyword (IncludeOrExclude kind)
         {
             // The shared emitter builds the node.
             return OraEmit.Instance.IncludeOrExcludeKeyword(kind);

@@ -33,11 +33,11 @@ namespace Miberia.Ora.Sql.Ast
         /// The cast is unchecked, so each IncrementDecrement value must equal the Keyword value of
         /// the same keyword.
         /// </summary>
-        internal OraIncrementDecrementKeyword(OraKeyword.IncrementDecrement kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIncrementDecrementKeyword(IncrementDecrement kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal OraIncrementDecrementKeyword(string text, OraKeyword.IncrementDecrement kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIncrementDecrementKeyword(string text, IncrementDecrement kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIncrementDecrementKeyword (OraKeyword.IncrementDecrement kind)
+        public static implicit operator OraIncrementDecrementKeyword (IncrementDecrement kind)
         {
             // Conversion returns an emitter-built node.
             return OraEmit.Instance.IncrementDecrementKeyword(kind);

@@ -10,7 +10,6 @@ using System.Linq.Expressions;
 
 namespace Miberia.Ora.Sql.Ast
 {
-using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMemberAttribute;
 
 	/// <summary>
 	/// Syntax-tree node for the online index attribute, holding one keyword child.
@@ -128,7 +127,6 @@ using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMe
 		/// <summary>
 		/// Serialization key for this node type; it must stay stable for stored trees to load.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723778350277L;
 		static OraIndexAttibuteOnline.NodeFactory factory;
 

@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected OraIndexAttributeVisibleInvisible(OraVisibleOrInvisibleKeyword visibleOrInvisible, int __filler)
-            : base(default)
+            : base(0)
         {
             this.VisibleOrInvisible = visibleOrInvisible;
         }

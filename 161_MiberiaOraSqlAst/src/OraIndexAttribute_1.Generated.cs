@@ -9,12 +9,11 @@ using System.Linq.Expressions;
 
 namespace Miberia.Ora.Sql.Ast
 {
-using GeneratorMemberAttribute = global::Zenletia.Common.Auto.Bridge.GeneratorMemberAttribute;
 
 	/// <summary>
 	/// Abstract base for index attribute nodes; it declares no children of its own.
 	/// </summary>
-	public abstract class OraIndexAttribute : OraClause
+	public abstract partial class OraIndexAttribute : OraClause
 	{
 		#region Members
 

@@ -47,6 +47,12 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         /// <param name="compression">Choice&lt;OraAdvancedIndexCompression, OraPrefixCompression&gt; value</param>
         [ExcludeFromCodeCoverage]
+        internal OraIndexCompression(Choice<OraAdvancedIndexCompression, OraPrefixCompression> compression) : this(MemberValidation(compression) ? compression : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraIndexCompression(Choice<OraAdvancedIndexCompression, OraPrefixCompression> compression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compression) ? compression : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraIndexCompression(Choice<OraAdvancedIndexCompression, OraPrefixCompression> compression, int __filler)
           : base(0)
         {

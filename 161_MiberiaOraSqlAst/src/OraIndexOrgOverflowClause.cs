@@ -4,7 +4,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast;
 using System.Diagnostics.CodeAnalysis;
 
 /// <summary>
@@ -24,6 +23,12 @@ public class OraIndexOrgOverflowClause : OraCompound
     /// Assigns the members without validation; the trailing int only tells this overload apart from
     /// the located one, and the serializer passes 0 for it.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal OraIndexOrgOverflowClause(Option<SqlKeyword> including, Option<SqlName> columnName, SqlKeyword overflow, Sequence<SqlClause> segmentAttributeClause) : this(MemberValidation(overflow, segmentAttributeClause) ? including : default, columnName, overflow, segmentAttributeClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraIndexOrgOverflowClause(Option<SqlKeyword> including, Option<SqlName> columnName, SqlKeyword overflow, Sequence<SqlClause> segmentAttributeClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(overflow, segmentAttributeClause) ? including : default, columnName, overflow, segmentAttributeClause) { }
+
     [ExcludeFromCodeCoverage]
     protected OraIndexOrgOverflowClause(Option<SqlKeyword> including, Option<SqlName> columnName, SqlKeyword overflow, Sequence<SqlClause> segmentAttributeClause, int __filler) : base(0)
     {
@@ -116,7 +121,7 @@ public class OraIndexOrgOverflowClause : OraCompound
     {
         // Nested conditional: a null including keeps this.Including, otherwise true yields
         // OraRTWords.INCLUDING and false yields an empty option.
-        OraIndexOrgOverflowClause result = OraEmit.Instance.CreateIndexOrgOverflowClause(including is not null ? including.Value ? OraRTWords.INCLUDING : Option.Empty : this.Including, columnName is not null ? columnName.Value : this.ColumnName, this.Overflow, segmentAttributeClause ?? this.SegmentAttributeClause);
+        OraIndexOrgOverflowClause result = OraEmit.Instance.CreateIndexOrgOverflowClause(including is not null ? including.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Including : Option.Empty : this.Including, columnName is not null ? columnName.Value : this.ColumnName, this.Overflow, segmentAttributeClause ?? this.SegmentAttributeClause);
         this.TrackCopy(result, trackerTokenSource);
         return result;
     }

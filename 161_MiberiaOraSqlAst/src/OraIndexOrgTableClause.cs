@@ -6,16 +6,10 @@ using System.Runtime.InteropServices;
 using System.Linq;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Flow;
-using Zenletia.Common.Reachability;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.TLib;
 using Zenletia.Common.Tools;
-using static Zenletia.Common.Serialization.ArrayTypeSerializer;
 using System.Numerics;
 using System.Diagnostics.Contracts;
-using Miberia.AnsiSql.Ast;
-using Zenletia.Common.Values;
 using System.Collections.Immutable;
 
 /// <summary>

@@ -225,7 +225,7 @@ namespace Miberia.Ora.Sql.Ast {
 						partitionName: partitionName.Builder?.Build() ?? partitionName.Value,
 						rangeValuesClause: rangeValuesClause.Builder?.Build() ?? rangeValuesClause.Value,
 						segmentAttributeClause: segmentAttributeClauseBuilder?.Build() ?? segmentAttributeClause,
-						text: Comments
+						comments: Comments
 					);
 				}
 				catch(ArgumentNullException e) {

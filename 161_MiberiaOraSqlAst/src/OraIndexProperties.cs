@@ -13,14 +13,14 @@ namespace Miberia.Ora.Sql.Ast
     /// Common base for the index property forms: a plain list of clauses, or an index type
     /// declaration.
     /// </summary>
-    public  abstract class OraIndexProperties : OraUsingIndexElement
+    public  abstract partial class OraIndexProperties : OraUsingIndexElement
     {
         public const string NodeName = "IndexProperties";
 
 
         [ExcludeFromCodeCoverage]
         protected OraIndexProperties(int __filler)
-            : base(default)
+            : base(0)
         {        }
 
         [ExcludeFromCodeCoverage]

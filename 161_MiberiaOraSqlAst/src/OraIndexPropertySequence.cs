@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         protected OraIndexPropertySequence(Sequence<SqlClause> items, int __filler)
-            : base(default)
+            : base(0)
         {
             this.Items = items;
         }

@@ -54,7 +54,7 @@ namespace Miberia.Ora.Sql.Ast
             , SqlKeyword @is
             , Choice<OraDomainIndexClause, OraXMLIndexClause> domainOrXmlClause
             , int __filler)
-            : base(default)
+            : base(0)
         {
             this.Indextype = indextype;
             this.Is = @is;

@@ -191,7 +191,7 @@ namespace Miberia.Ora.Sql.Ast
         {
           // The builder stores only the keyword kind; the cast takes the kind from the SqlKeyword
           // base.
-          onOrOff = ((SqlKeyword)origin.OnOrOff).Kind;
+          onOrOff = (OnOffKeyword)((SqlKeyword)origin.OnOrOff).Kind;
         }
       }
 

@@ -1,9 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Framework;
-using Zenletia.Common.Framework.Runtime;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;

@@ -3,10 +3,8 @@ namespace Miberia.Ora.Sql.Ast
   using System;
   using System.Diagnostics.CodeAnalysis;
   using System.ComponentModel.Composition;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.AST;
   using Zenletia.Common.Serialization;
-  using Zenletia.Common.Parsing;
   using Zenletia.Common.Tools;
   using Miberia.AnsiSql.AST;
   

@@ -1,4 +1,3 @@
-using Artinsoft.Aether.Script.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System;

@@ -27,6 +27,12 @@ public class OraInmemoryAttributesOptions : OraCompound
     }
 
     [ExcludeFromCodeCoverage]
+    internal OraInmemoryAttributesOptions(Option<OraInmemoryPriority> priority, Option<OraInmemoryMemcompress> memcompress, Option<OraInmemoryDistribute> distribute, Option<OraInmemoryDuplicate> duplicate) : this(MemberValidation() ? priority : default, memcompress, distribute, duplicate, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraInmemoryAttributesOptions(Option<OraInmemoryPriority> priority, Option<OraInmemoryMemcompress> memcompress, Option<OraInmemoryDistribute> distribute, Option<OraInmemoryDuplicate> duplicate, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? priority : default, memcompress, distribute, duplicate) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraInmemoryAttributesOptions(Option<OraInmemoryPriority> priority, Option<OraInmemoryMemcompress> memcompress, Option<OraInmemoryDistribute> distribute, Option<OraInmemoryDuplicate> duplicate
 , int __filler) : base(0)
     {

@@ -37,6 +37,14 @@ namespace Miberia.Ora.Sql.Ast {
      /// written.
      /// </summary>
      [ExcludeFromCodeCoverage]
+     internal OraInmemoryDistributeAutoOrBy(Choice<OraKeyword, OraInmemoryDistributeBy>
+         autoOrBy) : this(autoOrBy, 0) { }
+
+     [ExcludeFromCodeCoverage]
+     internal OraInmemoryDistributeAutoOrBy(Choice<OraKeyword, OraInmemoryDistributeBy>
+         autoOrBy, ref LocationInfo locationInfo) : this(ref locationInfo, autoOrBy) { }
+
+     [ExcludeFromCodeCoverage]
      protected OraInmemoryDistributeAutoOrBy(Choice<OraKeyword, OraInmemoryDistributeBy>
          autoOrBy, int __filler): base(0) {
        AutoOrBy = autoOrBy;

@@ -31,6 +31,12 @@ public class OraInmemoryDuplicate : OraCompound
     }
     return true;
   }
+  [ExcludeFromCodeCoverage]
+  internal OraInmemoryDuplicate(Choice<OraInmemoryDuplicateAll, OraInmemoryNoDuplicate> duplicateOrNoDuplicate) : this(duplicateOrNoDuplicate, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal OraInmemoryDuplicate(Choice<OraInmemoryDuplicateAll, OraInmemoryNoDuplicate> duplicateOrNoDuplicate, ref LocationInfo locationInfo) : this(ref locationInfo, duplicateOrNoDuplicate) { }
+
   [ExcludeFromCodeCoverage()]
   protected OraInmemoryDuplicate(Choice<OraInmemoryDuplicateAll, OraInmemoryNoDuplicate> duplicateOrNoDuplicate, System.Int32 __filler) : base(0)
   {

@@ -105,7 +105,7 @@ public class OraInmemoryDuplicateAll : OraCompound
   {
     // A null argument keeps the current ALL. True adds a fresh ALL keyword, so the original token
     // is not preserved. False removes it.
-    var result = OraEmit.Instance.CreateInmemoryDuplicateAll(Duplicate, all == null ? this.All : all.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.All : Option.Empty);
+    var result = OraEmit.Instance.CreateInmemoryDuplicateAll(Duplicate, all == null ? this.All : all.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.All : Option.Empty);
     this.TrackCopy(result, trackerTokenSource);
     return result;
   }

@@ -31,6 +31,12 @@ public class OraInmemoryMemcompress : OraCompound
     }
     return true;
   }
+  [ExcludeFromCodeCoverage]
+  internal OraInmemoryMemcompress(Choice<OraInmemoryMemcompressFor, OraInmemoryNoMemcompress, OraInmemoryMemcompressAuto> inmemoryMemcompressClause) : this(inmemoryMemcompressClause, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal OraInmemoryMemcompress(Choice<OraInmemoryMemcompressFor, OraInmemoryNoMemcompress, OraInmemoryMemcompressAuto> inmemoryMemcompressClause, ref LocationInfo locationInfo) : this(ref locationInfo, inmemoryMemcompressClause) { }
+
   [ExcludeFromCodeCoverage()]
   protected OraInmemoryMemcompress(Choice<OraInmemoryMemcompressFor, OraInmemoryNoMemcompress, OraInmemoryMemcompressAuto> inmemoryMemcompressClause, System.Int32 __filler) : base(0)
   {

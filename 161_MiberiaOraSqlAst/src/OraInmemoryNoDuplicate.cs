@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Persistence;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ErrorRecovery;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
@@ -143,6 +142,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// used by internal emmiter / serializer only.
 		/// </summary>
 		/// <param name="__filler">a filler argument to avoid collision with the public constructor.</param>
+		[ExcludeFromCodeCoverage]
+		internal OraInmemoryOrNoInmemory(Choice<OraInmemoryAttributes,OraNoInmemory> inmemoryOrNoInmemory) : this(MemberValidation(inmemoryOrNoInmemory) ? inmemoryOrNoInmemory : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraInmemoryOrNoInmemory(Choice<OraInmemoryAttributes,OraNoInmemory> inmemoryOrNoInmemory, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(inmemoryOrNoInmemory) ? inmemoryOrNoInmemory : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraInmemoryOrNoInmemory(Choice<OraInmemoryAttributes,OraNoInmemory> inmemoryOrNoInmemory, int __filler)
 		: base(0)

@@ -1,11 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Collections;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.Ora.Sql.Ast.OraCustomNode;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 
 namespace Miberia.Ora.Sql.Ast

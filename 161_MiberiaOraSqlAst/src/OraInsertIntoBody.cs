@@ -46,6 +46,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlName> alias, Option<SqlInsertIntoValues> insertBody, Option<OraErrorLoggingClause> errorLogging) : this(into, insertionTarget, alias, insertBody, errorLogging, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraInsertIntoBody(Option<SqlKeyword> into, SqlInsertionTarget insertionTarget, Option<SqlName> alias, Option<SqlInsertIntoValues> insertBody, Option<OraErrorLoggingClause> errorLogging, ref LocationInfo locationInfo) : this(ref locationInfo, into, insertionTarget, alias, insertBody, errorLogging) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraInsertIntoBody(
             Option<SqlKeyword> into,
             SqlInsertionTarget insertionTarget,
@@ -162,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The new node comes from OraEmit rather than a constructor, so any creation logic
             // there also applies to copies.
-            var result = OraEmit.Instance.CreateInsertIntoBody(into == null ? Into : (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO : Option.Empty), insertionTarget ?? InsertionTarget, alias == null ? Alias : alias.Value, insertBody == null ? InsertBody : insertBody.Value, errorLogging == null ? ErrorLogging : errorLogging.Value);
+            var result = OraEmit.Instance.CreateInsertIntoBody(into == null ? Into : (into.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Into : Option.Empty), insertionTarget ?? InsertionTarget, alias == null ? Alias : alias.Value, insertBody == null ? InsertBody : insertBody.Value, errorLogging == null ? ErrorLogging : errorLogging.Value);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 #pragma warning disable 0169 // Disable warning about private field not accessed
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SourceCode.Annotation;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;

@@ -2,7 +2,6 @@ using System;
 namespace Miberia.Ora.Sql.Ast {
   using System = global::System;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Diagnostics;
   using Zenletia.Common.Visitor;
   using Miberia.AnsiSql.AST;
 
@@ -37,6 +36,12 @@ namespace Miberia.Ora.Sql.Ast {
     }
   
     /// <summary>Create a 'InsertValuesConstructor' node.</summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal OraInsertValuesConstructor(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, SqlKeyword values, Option<SqlPunctuator> lpar, global::Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma> tableValueConstructor, Option<SqlPunctuator> rpar, Option<OraReturningClause> returningClause, Option<SqlUsing> usingClause) : this(MemberValidation(values, tableValueConstructor) ? columnList : default, overrideClause, values, lpar, tableValueConstructor, rpar, returningClause, usingClause, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal OraInsertValuesConstructor(Option<SqlInsertColumnList> columnList, Option<SqlOverrideClause> overrideClause, SqlKeyword values, Option<SqlPunctuator> lpar, global::Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma> tableValueConstructor, Option<SqlPunctuator> rpar, Option<OraReturningClause> returningClause, Option<SqlUsing> usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values, tableValueConstructor) ? columnList : default, overrideClause, values, lpar, tableValueConstructor, rpar, returningClause, usingClause) { }
+
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected OraInsertValuesConstructor(
       Option<SqlInsertColumnList> columnList,
@@ -161,9 +166,9 @@ namespace Miberia.Ora.Sql.Ast {
           columnList.HasValue ? columnList.Value : ColumnList,
           overrideClause.HasValue ? overrideClause.Value : OverrideClause,
           Values,
-          lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty : Lpar,
+          lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Option.Empty : Lpar,
           tableValueConstructor ?? TableValueConstructor,
-          rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty : Rpar,
+          rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Option.Empty : Rpar,
           returningClause.HasValue ? returningClause.Value : ReturningClause,
           usingClause.HasValue ? usingClause.Value : UsingClause);
 

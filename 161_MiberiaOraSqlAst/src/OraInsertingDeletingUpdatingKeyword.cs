@@ -33,14 +33,14 @@ namespace Miberia.Ora.Sql.Ast
         /// Each InsertingDeletingUpdating value must equal the Keyword value of the same keyword,
         /// because the cast is unchecked.
         /// </summary>
-        internal OraInsertingDeletingUpdatingKeyword(OraKeyword.InsertingDeletingUpdating kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraInsertingDeletingUpdatingKeyword(InsertingDeletingUpdating kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// This overload carries the original source text into the base.
         /// </summary>
-        internal OraInsertingDeletingUpdatingKeyword(string text, OraKeyword.InsertingDeletingUpdating kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraInsertingDeletingUpdatingKeyword(string text, InsertingDeletingUpdating kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -48,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraInsertingDeletingUpdatingKeyword (OraKeyword.InsertingDeletingUpdating kind)
+        public static implicit operator OraInsertingDeletingUpdatingKeyword (InsertingDeletingUpdating kind)
         {
             // The shared emitter creates the node for the conversion.
             return OraEmit.Instance.InsertingDeletingUpdatingKeyword(kind);

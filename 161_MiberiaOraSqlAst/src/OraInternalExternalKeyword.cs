@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// The unchecked cast requires InternalExternal values to match the Keyword values of the
         /// same keywords.
         /// </summary>
-        internal OraInternalExternalKeyword(OraKeyword.InternalExternal kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraInternalExternalKeyword(InternalExternal kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// Source-text overload; the text is passed through to the base.
         /// </summary>
-        internal OraInternalExternalKeyword(string text, OraKeyword.InternalExternal kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraInternalExternalKeyword(string text, InternalExternal kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraInternalExternalKeyword (OraKeyword.InternalExternal kind)
+        public static implicit operator OraInternalExternalKeyword (InternalExternal kind)
         {
             // Conversion goes through the shared emitter.
             return OraEmit.Instance.InternalExternalKeyword(kind);

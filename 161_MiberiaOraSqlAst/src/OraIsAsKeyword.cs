@@ -33,11 +33,11 @@ namespace Miberia.Ora.Sql.Ast
         /// Each IsAs value must equal the Keyword value of the same keyword, since the cast is
         /// unchecked.
         /// </summary>
-        internal OraIsAsKeyword(OraKeyword.IsAs kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraIsAsKeyword(IsAs kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
-        internal OraIsAsKeyword(string text, OraKeyword.IsAs kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraIsAsKeyword(string text, IsAs kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraIsAsKeyword (OraKeyword.IsAs kind)
+        public static implicit operator OraIsAsKeyword (IsAs kind)
         {
             // The node comes from the shared emitter.
             return OraEmit.Instance.IsAsKeyword(kind);

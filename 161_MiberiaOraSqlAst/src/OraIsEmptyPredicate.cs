@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		protected override Precedence Precedence
 		{
-			get { return Precedence.Predicate; }
+			get { return Precedence.RelationalAndTypeTesting; }
 		}
 
 		/// <summary>

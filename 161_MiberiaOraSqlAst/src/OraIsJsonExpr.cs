@@ -8,8 +8,6 @@ namespace Miberia.Ora.Sql.Ast
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.AnsiSql.AST.Attributes;
-    using Zenletia.Common.Resolution;
     /// <ast node="OraIsJsonExpr" >
     public class OraIsJsonExpr : SqlExpr, IOraAst
     {
@@ -18,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The precedence comes from the shared optional-group table entry for this construct. It
         /// controls parenthesization when the node is printed inside other expressions.
         /// </summary>
-        protected override Precedence Precedence { get; } = GetPrecedence(OptinalGroupParenthesis[OptionalGroup.isjsonexpr]);
+        protected override Precedence Precedence { get; } = Precedence.RelationalAndTypeTesting;
         private static readonly global::Zenletia.Common.Nil InitToken = OraLanguageServices.InitToken;
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal OraIsJsonExpr(
@@ -234,7 +232,7 @@ namespace Miberia.Ora.Sql.Ast
                 global::Miberia.Ora.Sql.Ast.OraEmit.Instance.CreateIsJsonExpr(
                 expr ?? this.Expr,
                 this.Is,
-                (!not.HasValue) ?  this.Not : (not.Value? (Option<SqlKeyword>)SqlKeyword.Not : Option.Empty)
+                (!not.HasValue) ?  this.Not : (not.Value? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : Option.Empty)
                 , this.Json,
                  (formatJson.HasValue ? formatJson.Value : this.FormatJson),
                  (strictOrLax.HasValue ? (OraStrictLaxKeyword)strictOrLax.Value : this.StrictOrLax),

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -76,6 +75,12 @@ namespace Miberia.Ora.Sql.Ast
         /// path does no null validation, so the serializer can rebuild a node exactly as it was
         /// stored.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraIsOfType(Option<SqlKeyword> element, SqlKeyword @is, SqlKeyword of, Option<SqlKeyword> type, SqlPunctuator lpar, SqlKeyword only, SqlDataType dataType, SqlPunctuator rpar) : this(MemberValidation(@is, of, lpar, only, dataType, rpar) ? element : default, @is, of, type, lpar, only, dataType, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraIsOfType(Option<SqlKeyword> element, SqlKeyword @is, SqlKeyword of, Option<SqlKeyword> type, SqlPunctuator lpar, SqlKeyword only, SqlDataType dataType, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@is, of, lpar, only, dataType, rpar) ? element : default, @is, of, type, lpar, only, dataType, rpar) { }
+
         [ExcludeFromCodeCoverage]
         protected OraIsOfType(
             Option<SqlKeyword> element,
@@ -239,14 +244,14 @@ namespace Miberia.Ora.Sql.Ast
             var newNode = OraEmit.Instance.CreateIsOfType(
                 element.HasValue
                     ? (element.Value
-                        ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ELEMENT
+                        ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Element
                         : Option.Empty)
                     : this.Element,
                 this.Is,
                 this.Of,
                 type.HasValue
                     ? (type.Value
-                        ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TYPE
+                        ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Type
                         : Option.Empty)
                     : this.Type,
                 this.Lpar,

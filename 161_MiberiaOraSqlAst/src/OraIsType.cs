@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Touching InitToken forces the static field initializer, so
             // OraLanguageServices.InitToken is evaluated before any node of this type is built.
-            InitToken.DummyUse();
+            _ = InitToken;
             this.ExprName = exprName;
             this.Is = @is;
             this.Type = type;
@@ -68,7 +68,7 @@ namespace Miberia.Ora.Sql.Ast
         OraIsType(ref LocationInfo locationInfo, SqlExprName exprName, SqlKeyword @is, SqlDataType type)
         : base(ref locationInfo, false)
         {
-            InitToken.DummyUse();
+            _ = InitToken;
             this.ExprName = exprName;
             this.Is = @is;
             this.Type = type;
@@ -79,7 +79,7 @@ namespace Miberia.Ora.Sql.Ast
         OraIsType(ref LocationInfo locationInfo, bool isError)
         : base(ref locationInfo, isError)
         {
-            InitToken.DummyUse();
+            _ = InitToken;
         }
 
         [ExcludeFromCodeCoverage]
@@ -87,7 +87,7 @@ namespace Miberia.Ora.Sql.Ast
         OraIsType(Sequence<PlainAtom> text)
         : base(text)
         {
-            InitToken.DummyUse();
+            _ = InitToken;
         }
 
         [ExcludeFromCodeCoverage]
@@ -95,7 +95,7 @@ namespace Miberia.Ora.Sql.Ast
         OraIsType(ref LocationInfo locationInfo)
         : base(ref locationInfo, true)
         {
-            InitToken.DummyUse();
+            _ = InitToken;
         }
 
         [ExcludeFromCodeCoverage]
@@ -103,7 +103,7 @@ namespace Miberia.Ora.Sql.Ast
         OraIsType(PlainAtom node)
         : base(node)
         {
-            InitToken.DummyUse();
+            _ = InitToken;
         }
 
         [ExcludeFromCodeCoverage]

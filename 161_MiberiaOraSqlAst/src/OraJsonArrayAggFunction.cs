@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.CodeGeneration;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
@@ -294,10 +293,10 @@ namespace Miberia.Ora.Sql.Ast
 			// Copy(format: false) on a node with FORMAT drops it and keeps Json and Strict as they
 			// were. The opening keyword and both parentheses are always reused from this node.
 			var result = OraEmit.Instance.CreateJsonArrayAggFunction(Json_Arrayagg, Lpar, expr ?? Expr,
-				format.HasValue ? (format.Value ? Option.New<SqlKeyword>(Keyword.Format) : Option.Empty) : Format,
-				json.HasValue ? (json.Value ? Option.New<SqlKeyword>(Keyword.Json) : Option.Empty) : Json,
+				format.HasValue ? (format.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Format) : Option.Empty) : Format,
+				json.HasValue ? (json.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Json) : Option.Empty) : Json,
 				orderBy ?? OrderBy, onNullClause ?? OnNullClause, returningClause ?? ReturningClause,
-				strict.HasValue ? (strict.Value ? Option.New<SqlKeyword>(Keyword.Strict) : Option.Empty) : Strict, Rpar);
+				strict.HasValue ? (strict.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Strict) : Option.Empty) : Strict, Rpar);
 			// Records the link between this node and its copy, using the token source when one is
 			// given.
 			TrackCopy(result, trackerTokenSource);

@@ -1,8 +1,7 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CodeDom;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -155,7 +154,7 @@ namespace Miberia.Ora.Sql.Ast
 				columnName?? ColumnName,
 				dataType.HasValue? dataType.Value: DataType,
 				Exists,
-				path.HasValue? path.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.Path: Option.Empty: Path,
+				path.HasValue? path.Value? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Path: Option.Empty: Path,
 				columnPathSpecification.HasValue? columnPathSpecification.Value: ColumnPathSpecification,
 				onEmptyError?? OnEmptyError);
 			// Registers the new node against this one through the optional tracker source.

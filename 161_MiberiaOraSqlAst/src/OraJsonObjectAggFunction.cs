@@ -178,7 +178,7 @@ Option<OraJsonOnNullClause> onNullClause, Option<OraJsonValueReturningClause> re
         /// </summary>
         protected override Precedence Precedence
         {
-            get { return Precedence.Function; }
+            get { return Precedence.Primary; }
         }
 
         [ExcludeFromCodeCoverage]
@@ -518,7 +518,7 @@ Option<OraJsonOnNullClause> onNullClause, Option<OraJsonValueReturningClause> re
                 entry: entry ?? Entry,
                 onNullClause: onNullClause != null ? onNullClause.Value : OnNullClause,
                 returningClause: returningClause != null ? returningClause.Value : ReturningClause,
-                strict: strict != null ? strict.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.STRICT : Option.Empty : Strict,
+                strict: strict != null ? strict.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Strict : Option.Empty : Strict,
                 withUniqueKeysClause: withUniqueKeysClause != null ? withUniqueKeysClause.Value : WithUniqueKeysClause,
                 rpar: Rpar);
             // This links the new node to this one through the optional token source before it is

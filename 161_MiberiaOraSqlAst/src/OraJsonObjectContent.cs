@@ -167,7 +167,7 @@ public class OraJsonObjectContent : OraCompound  // JsonObjectContent
       var copy = OraEmit.Instance.CreateJsonObjectContent(jsonObjectExpr: jsonObjectExpr ?? this.JsonObjectExpr
                                                                                           , jsonOnNullClause: jsonOnNullClause != null ? jsonOnNullClause.Value : this.JsonOnNullClause
                                                                                           , jsonReturningClause: jsonReturningClause != null ? jsonReturningClause.Value : this.JsonReturningClause
-                                                                                          , strict: strict != null ? (strict.Value == true ? Keyword.KeywordSTRICT : Option.Empty) : this.Strict
+                                                                                          , strict: strict != null ? (strict.Value == true ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Strict : Option.Empty) : this.Strict
                                                                                           , withUniqueKeysClause: withUniqueKeysClause != null ? withUniqueKeysClause.Value : this.WithUniqueKeysClause
                                                                                           );
       // Records the copy relation with the given token source before returning the copy.

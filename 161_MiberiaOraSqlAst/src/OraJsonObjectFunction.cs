@@ -4,15 +4,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Serialization;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Collections;
 using Miberia.AnsiSql.AST;
-using AtomType = Zenletia.Common.CoreAST.AtomType;
 
 namespace Miberia.Ora.Sql.Ast {
     /// <summary>

@@ -130,7 +130,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected internal OraJsonOnNullClause(Sequence<PlainAtom> text) : base(text) { }
         [ExcludeFromCodeCoverage]
-        protected internal OraJsonOnNullClause(ref LocationInfo locationInfo) : base(ref locationInfo, initErrorFlag:true){ }
+        protected internal OraJsonOnNullClause(ref LocationInfo locationInfo) : base(ref locationInfo, true){ }
         [ExcludeFromCodeCoverage]
         protected OraJsonOnNullClause(PlainAtom node) : base(node) {
         }

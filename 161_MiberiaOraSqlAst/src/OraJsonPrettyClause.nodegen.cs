@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast
 #pragma warning disable
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Exceptions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;

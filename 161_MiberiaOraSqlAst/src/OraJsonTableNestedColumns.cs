@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -398,7 +398,7 @@ namespace Miberia.Ora.Sql.Ast {
             // arrayStep and nestedPathName, the outer nullable tells "not given" apart from "set
             // to empty".
             var node = OraEmit.Instance.CreateJsonTableNestedColumns(Nested,
-                path.HasValue ? path.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.PATH : Option.Empty : Path,
+                path.HasValue ? path.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Path : Option.Empty : Path,
                 pathSpecification ?? PathSpecification,
                 arrayStep.HasValue ? arrayStep.Value : ArrayStep,
                 nestedPathName.HasValue ? nestedPathName.Value : NestedPathName,

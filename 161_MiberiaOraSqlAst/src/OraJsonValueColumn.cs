@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -44,7 +44,7 @@ public class OraJsonValueColumn : SqlJsonTableRegularColumnDefinition, IOraAst
         // Each bool? is three-way: true adds the keyword, false clears it, and null keeps this
         // node's current Truncate or Path. Every other null argument means "keep the current
         // member".
-        var result = OraEmit.Instance.CreateJsonValueColumn(columnName ?? ColumnName, dataType ?? DataType, truncate == true ? Keyword.TRUNCATE : truncate == false ? Option<SqlKeyword>.Empty : Truncate, path == true ? Keyword.PATH : path == false ? Option<SqlKeyword>.Empty : Path, columnPathSpecification ?? ColumnPathSpecification, onEmptyError ?? OnEmptyError);
+        var result = OraEmit.Instance.CreateJsonValueColumn(columnName ?? ColumnName, dataType ?? DataType, truncate == true ? Keyword.Truncate : truncate == false ? Option<SqlKeyword>.Empty : Truncate, path == true ? AnsiSql.AST.Keyword.Path : path == false ? Option<SqlKeyword>.Empty : Path, columnPathSpecification ?? ColumnPathSpecification, onEmptyError ?? OnEmptyError);
 
         // Links the new node to this one through the optional tracker token source.
         TrackCopy(result, trackerTokenSource);

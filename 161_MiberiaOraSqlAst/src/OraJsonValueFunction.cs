@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -27,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
         public readonly Sequence<OraJsonValueOnMismatchClause> OnMismatchClause;
         public readonly SqlPunctuator Rpar;
 
-		protected override Precedence Precedence => Precedence.Ord;
+		protected override Precedence Precedence => Precedence.Primary;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal OraJsonValueFunction(OraKeyword json_value, SqlPunctuator lpar, SqlExpr jsonExpr, Option<SqlKeyword> format, Option<SqlKeyword> json, SqlPunctuator comma, Option<SqlExpr> jsonPathExpr, Option<OraJsonValueReturningClause> returningClause, Option<OraJsonValueOnErrorEmptyClause> onErrorClause, Option<OraJsonValueOnErrorEmptyClause> onEmptyClause, Sequence<OraJsonValueOnMismatchClause> onMismatchClause, SqlPunctuator rpar)
@@ -71,19 +70,19 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal OraJsonValueFunction(OraKeyword json_value, SqlPunctuator lpar, SqlExpr jsonExpr, Option<SqlKeyword> format, Option<SqlKeyword> json, SqlPunctuator comma, Option<SqlExpr> jsonPathExpr, Option<OraJsonValueReturningClause> returningClause, Option<OraJsonValueOnErrorEmptyClause> onErrorClause, Option<OraJsonValueOnErrorEmptyClause> onEmptyClause, Sequence<OraJsonValueOnMismatchClause> onMismatchClause, SqlPunctuator rpar, ref LocationInfo locationInfo)
 			: this(
-                    locationInfo: ref locationInfo, 
-                    json_value: (MemberValidation(json_value, lpar, jsonExpr, comma, onMismatchClause, rpar)) ? json_value : null, 
-                    lpar: lpar, 
-                    jsonExpr: jsonExpr, 
-                    format: format, 
-                    json: json, 
-                    comma: comma, 
-                    jsonPathExpr: jsonPathExpr, 
-                    returningClause: returningClause, 
-                    onErrorClause: onErrorClause, 
-                    onEmptyClause: onEmptyClause, 
-                    onMismatchClause: onMismatchClause, 
-                    rpar: rpar    
+                    ref locationInfo, 
+                    (MemberValidation(json_value, lpar, jsonExpr, comma, onMismatchClause, rpar)) ? json_value : null, 
+                    lpar, 
+                    jsonExpr, 
+                    format, 
+                    json, 
+                    comma, 
+                    jsonPathExpr, 
+                    returningClause, 
+                    onErrorClause, 
+                    onEmptyClause, 
+                    onMismatchClause, 
+                    rpar    
                     )
 		{ }
 
@@ -202,8 +201,8 @@ namespace Miberia.Ora.Sql.Ast
 				json_value: this.Json_value,
 				lpar: this.Lpar,
 				jsonExpr: jsonExpr ?? this.JsonExpr,
-				format: format != null ? (format.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.FORMAT) : (Option<SqlKeyword>)Option.Empty) : this.Format ,
-				json: json != null ? (json.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword.JSON) : (Option<SqlKeyword>)Option.Empty) : this.Json ,
+				format: format != null ? (format.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.Format) : (Option<SqlKeyword>)Option.Empty) : this.Format ,
+				json: json != null ? (json.Value ? (Option<SqlKeyword>)(SqlKeyword)(AnsiSql.AST.Keyword.Json) : (Option<SqlKeyword>)Option.Empty) : this.Json ,
 				comma: this.Comma,
 				jsonPathExpr: jsonPathExpr != null ? jsonPathExpr.Value : this.JsonPathExpr,
 				returningClause: returningClause != null ? returningClause.Value : this.ReturningClause,
@@ -495,7 +494,7 @@ namespace Miberia.Ora.Sql.Ast
 						onErrorClause: this.onErrorClause.Builder?.Build() ?? this.onErrorClause.Value,
 						onEmptyClause: this.onEmptyClause.Builder?.Build() ?? this.onEmptyClause.Value,
 						onMismatchClause: this.onMismatchClauseBuilder?.Build() ?? this.onMismatchClause,
-						builderComments: Comments);
+						comments: Comments);
 				}
 				catch (ArgumentNullException ex)
 				{

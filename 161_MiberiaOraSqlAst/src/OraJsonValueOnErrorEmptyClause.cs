@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 
-using Zenletia.Common.Resources;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -126,7 +125,6 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>
@@ -181,7 +179,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723779765335L;
 
         /// <summary>
@@ -224,7 +221,7 @@ namespace Miberia.Ora.Sql.Ast
                     errorNullDefault = origin.ErrorNullDefault;
                     if (origin.Literal.HasValue)
                         this.literal = origin.Literal.Value;
-                    emptyErrorKeyword = ((Miberia.AnsiSql.AST.SqlKeyword)origin.EmptyErrorKeyword).Kind;
+                    emptyErrorKeyword = (EmptyErrorKeyword)((Miberia.AnsiSql.AST.SqlKeyword)origin.EmptyErrorKeyword).Kind;
                 }
             }
 

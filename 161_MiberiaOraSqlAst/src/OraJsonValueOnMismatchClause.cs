@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 
-using Zenletia.Common.Resources;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -117,7 +116,6 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>
@@ -170,7 +168,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723779767767L;
 
         /// <summary>

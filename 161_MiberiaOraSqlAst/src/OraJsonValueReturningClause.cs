@@ -157,7 +157,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A null ascii argument keeps the current Option; true builds a fresh ASCII keyword
 			// and false removes it, so a copy never reuses the original keyword token for ascii.
-			OraJsonValueReturningClause copy = OraEmit.Instance.CreateJsonValueReturningClause(Returning, returnType ?? ReturnType, ascii == null ? Ascii : ascii.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Ascii : (Option<SqlKeyword>)Option.Empty);
+			OraJsonValueReturningClause copy = OraEmit.Instance.CreateJsonValueReturningClause(Returning, returnType ?? ReturnType, ascii == null ? Ascii : ascii.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Ascii : (Option<SqlKeyword>)Option.Empty);
 			base.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// The unchecked cast means each KeepDrop value must equal the Keyword value of the same
         /// keyword.
         /// </summary>
-        internal OraKeepDropKeyword(OraKeyword.KeepDrop kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraKeepDropKeyword(KeepDrop kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// This overload keeps the source text through the base.
         /// </summary>
-        internal OraKeepDropKeyword(string text, OraKeyword.KeepDrop kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraKeepDropKeyword(string text, KeepDrop kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraKeepDropKeyword (OraKeyword.KeepDrop kind)
+        public static implicit operator OraKeepDropKeyword (KeepDrop kind)
         {
             // Conversion returns a node built by the shared emitter.
             return OraEmit.Instance.KeepDropKeyword(kind);

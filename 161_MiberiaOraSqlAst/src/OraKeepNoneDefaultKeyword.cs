@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// Each KeepNoneDefault value must match the Keyword value of the same keyword, since the
         /// cast is unchecked.
         /// </summary>
-        internal OraKeepNoneDefaultKeyword(OraKeyword.KeepNoneDefault kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraKeepNoneDefaultKeyword(KeepNoneDefault kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// Source-text overload; the text goes to the base.
         /// </summary>
-        internal OraKeepNoneDefaultKeyword(string text, OraKeyword.KeepNoneDefault kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraKeepNoneDefaultKeyword(string text, KeepNoneDefault kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraKeepNoneDefaultKeyword (OraKeyword.KeepNoneDefault kind)
+        public static implicit operator OraKeepNoneDefaultKeyword (KeepNoneDefault kind)
         {
             // The shared emitter creates the node.
             return OraEmit.Instance.KeepNoneDefaultKeyword(kind);

@@ -32,14 +32,14 @@ namespace Miberia.Ora.Sql.Ast
         /// The unchecked cast requires each KeepRecycleDefault value to equal the Keyword value of
         /// the same keyword.
         /// </summary>
-        internal OraKeepRecycleDefaultKeyword(OraKeyword.KeepRecycleDefault kind, ref EmitMetadata md) : base((OraKeyword.Keyword)kind, ref md)
+        internal OraKeepRecycleDefaultKeyword(KeepRecycleDefault kind, ref EmitMetadata md) : base((Keyword)kind, ref md)
         {
         }
 
         /// <summary>
         /// This overload passes the source text on to the base.
         /// </summary>
-        internal OraKeepRecycleDefaultKeyword(string text, OraKeyword.KeepRecycleDefault kind, ref AtomMetadata md) : base(text, (OraKeyword.Keyword)kind, ref md)
+        internal OraKeepRecycleDefaultKeyword(string text, KeepRecycleDefault kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Implicit cast operators
         /// <summary>Implicit cast from keyword kind to keyword node.</summary>
-        public static implicit operator OraKeepRecycleDefaultKeyword (OraKeyword.KeepRecycleDefault kind)
+        public static implicit operator OraKeepRecycleDefaultKeyword (KeepRecycleDefault kind)
         {
             // Conversion returns an emitter-built node.
             return OraEmit.Instance.KeepRecycleDefaultKeyword(kind);

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Storage;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using TypeId = System.Int32;

@@ -72,6 +72,12 @@ namespace Miberia.Ora.Sql.Ast
         /// validation, and the serializer depends on that.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraKeyValueRegularEntry(Zenletia.Common.AST.Option<SqlKeyword> key, SqlExpr keyExpr, OraValueOrIsKeyword value, SqlExpr valueExpr) : this(key, keyExpr, value, valueExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraKeyValueRegularEntry(Zenletia.Common.AST.Option<SqlKeyword> key, SqlExpr keyExpr, OraValueOrIsKeyword value, SqlExpr valueExpr, ref LocationInfo locationInfo) : this(ref locationInfo, key, keyExpr, value, valueExpr) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraKeyValueRegularEntry(Zenletia.Common.AST.Option<SqlKeyword> key,SqlExpr keyExpr,OraValueOrIsKeyword value,SqlExpr valueExpr,int __filler) : base(0) {
             
             this.Key = key;
@@ -105,7 +111,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected internal OraKeyValueRegularEntry(Sequence<PlainAtom> text) : base(text) { }
         [ExcludeFromCodeCoverage]
-        protected internal OraKeyValueRegularEntry(ref LocationInfo locationInfo) : base(ref locationInfo, initErrorFlag:true){ }
+        protected internal OraKeyValueRegularEntry(ref LocationInfo locationInfo) : base(ref locationInfo, true){ }
         [ExcludeFromCodeCoverage]
         protected OraKeyValueRegularEntry(PlainAtom node) : base(node) {
         }
@@ -316,7 +322,7 @@ namespace Miberia.Ora.Sql.Ast
             // If key is true, the Key keyword is inserted. If it is false, the slot is emptied. If
             // it is null, the existing Option is kept. For example, Copy(key: false) on "KEY 'a'
             // VALUE x" gives "'a' VALUE x".
-            var result = OraEmit.Instance.CreateKeyValueRegularEntry(key is bool _key ? _key ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.Key : Zenletia.Common.AST.Option.Empty : this.Key, keyExpr??this.KeyExpr,value??this.Value,valueExpr??this.ValueExpr);
+            var result = OraEmit.Instance.CreateKeyValueRegularEntry(key is bool _key ? _key ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Key : Zenletia.Common.AST.Option.Empty : this.Key, keyExpr??this.KeyExpr,value??this.Value,valueExpr??this.ValueExpr);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

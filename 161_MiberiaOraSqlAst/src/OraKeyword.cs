@@ -30,11 +30,11 @@ namespace Miberia.Ora.Sql.Ast
         /// The kind is widened to int for the base. It is narrowed back to ushort when stored
         /// through SetKind.
         /// </summary>
-        internal OraKeyword(OraKeyword.Keyword kind, ref EmitMetadata md) : base((int)kind, ref md)
+        internal OraKeyword(Keyword kind, ref EmitMetadata md) : base((int)kind, ref md)
         {
         }
 
-        internal OraKeyword(string text, OraKeyword.Keyword kind, ref AtomMetadata md) : base(text, (int)kind, ref md)
+        internal OraKeyword(string text, Keyword kind, ref AtomMetadata md) : base(text, (int)kind, ref md)
         {
         }
 
@@ -42,7 +42,7 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Explicit cast operators
         /// <summary>Explicit cast from keyword to keyword node.</summary>
-        public static explicit operator OraKeyword (OraKeyword.Keyword keyword)
+        public static explicit operator OraKeyword (Keyword keyword)
         {
             // This cast is explicit, while the group node types convert implicitly from their
             // narrower enums.
@@ -83,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast
             kind = (ushort)value;
             if (getText) {
                 // The text is derived only when asked for. Otherwise null is returned.
-                return OraKeywordExt.ToText((OraKeyword.Keyword)kind);
+                return OraKeywordExt.ToText((Keyword)kind);
             }
             return null;
         }

@@ -586,14 +586,16 @@ namespace Miberia.Ora.Sql.Ast
                                     "ZONED",
 
                                     //Added to check lateral keyword.
-                                    "LAST"
+                                    "LAST",
+
+                                    "NOENCRYPT"
                                     }).ToArray();
 
             // This guards against the table and the enum drifting apart. The total, the ANSI part
-            // plus this list, must be exactly 1198. Adding one keyword at the end needs both the
-            // enum member and this number raised to 1199. The check catches a wrong count but not
+            // plus this list, must be exactly 1199 (1198 before NOENCRYPT was added at the end). Adding
+            // one keyword at the end needs both the enum member and this number raised by one. The check catches a wrong count but not
             // two entries that have swapped places.
-            if (Values.Length != 1198)
+            if (Values.Length != 1199)
                 throw new InvalidOperationException("Keyword enumeration is out of sync.");
         }
 

@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast
 {
-    public class OraLanguageServices : LanguageServices
+    public partial class OraLanguageServices : LanguageServices
     {
         [ExcludeFromCodeCoverage]
         static Nil Init()
@@ -36,6 +36,9 @@ namespace Miberia.Ora.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => OraPrettyPrinter.Instance;
+
+        public static OraLanguageServices Instance;
+        internal static Nil InitToken;
 
         static OraLanguageServices()
         {

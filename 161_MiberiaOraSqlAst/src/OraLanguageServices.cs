@@ -7,7 +7,7 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// The language services for the Oracle SQL language.
     /// </summary>
-    public class OraLanguageServices : LanguageServices
+    public partial class OraLanguageServices : LanguageServices
     {
         /// <inheritdoc/>
         protected override string InitName
@@ -18,11 +18,11 @@ namespace Miberia.Ora.Sql.Ast
             => ImmutableArray.Create("--");
 
         /// <inheritdoc/>
-        protected override ImmutableArray<(string OpenMark, string CloseMark)> InitBlockCommentMarks()
+        protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
             => ImmutableArray.Create(("/*", "*/"));
 
         /// <inheritdoc/>
-        protected override (string OpenMark, string CloseMark, string? ContinuationOpenMark) InitCommentedAstMarks()
+        protected override (string, string, string?) InitCommentedAstMarks()
             => ("--", "--", null);
 
         /// <inheritdoc/>

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST.Language;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
@@ -9,7 +8,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Ora.Sql.Ast
 {
     //Based on https://docs.oracle.com/en/database/oracle/oracle-database/21/sqlrf/SELECT.html
-    public class OraLateralSubquery : SqlLateralTableFactor
+    public class OraLateralSubquery : SqlLateralTableFactor, ISqlUpdateTarget
     {
         /// <summary>
         /// Declared with AfterAttribute so each member's place follows its named predecessor:
@@ -60,6 +59,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The unused __filler parameter only gives this constructor a signature distinct from the
         /// others. The serializer passes 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraLateralSubquery(Option<SqlKeyword> lateral, SqlPunctuator lpar, ISqlDerivedTableItem derivedTable, Option<OraSubQueryRestrictionClause> restrictionClause, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options) : this(MemberValidation(lpar, derivedTable, rpar, options) ? lateral : default, lpar, derivedTable, restrictionClause, rpar, options, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraLateralSubquery(Option<SqlKeyword> lateral, SqlPunctuator lpar, ISqlDerivedTableItem derivedTable, Option<OraSubQueryRestrictionClause> restrictionClause, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, derivedTable, rpar, options) ? lateral : default, lpar, derivedTable, restrictionClause, rpar, options) { }
+
         [ExcludeFromCodeCoverage]
         protected OraLateralSubquery(Option<SqlKeyword> lateral, SqlPunctuator lpar, ISqlDerivedTableItem derivedTable, Option<OraSubQueryRestrictionClause> restrictionClause, SqlPunctuator rpar,
                         Sequence<ISqlTableFactorOption> options, int __filler)
@@ -159,6 +164,17 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			public override long Key => uniqueKey;
 
+			protected override void WriteChildren(OraLateralSubquery node, Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in slot order, the order CreateObject reads them back.
+				node.Lateral.Serialize(ctx);
+				ctx.Write<SqlPunctuator>(node.Lpar);
+				ctx.Write<ISqlDerivedTableItem>(node.DerivedTable);
+				node.RestrictionClause.Serialize(ctx);
+				ctx.Write<SqlPunctuator>(node.Rpar);
+				node.Options.Serialize(ctx);
+			}
+
 			protected override OraLateralSubquery CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// Reads must come in the same order the members are written, which is the slot
@@ -191,7 +207,7 @@ namespace Miberia.Ora.Sql.Ast
 			// For lateral, null keeps the current keyword, true sets LATERAL and false removes it.
 			// Lpar and Rpar are always taken from this node.
 			var copy = OraEmit.Instance.CreateLateralSubquery(
-								lateral.HasValue ? (lateral.Value ? (Option<SqlKeyword>)Keywords.LATERAL : Option.Empty) : this.Lateral,
+								lateral.HasValue ? (lateral.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Lateral : Option.Empty) : this.Lateral,
 								this.Lpar, derivedTable ?? this.DerivedTable,
 								restrictionClause ?? this.RestrictionClause, this.Rpar,
 								options ?? this.Options);
@@ -223,6 +239,18 @@ namespace Miberia.Ora.Sql.Ast
         public class Builder : CompoundBuilder<OraLateralSubquery>
         {
             public override int TypeId => OraConstants.LateralSubquery;
+
+            // Added: the constructor NodeFactory.CreateBuilder calls, which the first commit lacks; the
+            // builder starts from its origin's members (lateral stays unset: null keeps the origin's).
+            public Builder(OraLateralSubquery origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    derivedTable.Value = origin.DerivedTable;
+                    restrictionClause.Value = origin.RestrictionClause.GetValueOrDefault();
+                    options = origin.Options;
+                }
+            }
 
             private bool? lateral;
             public bool? Lateral

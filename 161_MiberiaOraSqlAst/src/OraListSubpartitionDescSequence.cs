@@ -86,7 +86,6 @@ public class OraListSubpartitionDescSequence : OraSubpartsSequence
     [ExcludeFromCodeCoverage]
     protected override int SlotCount { get { return 1; } }
 
-    [ExcludeFromCodeCoverage]
     private static OraListSubpartitionDescSequence.NodeFactory factory;
 
     [ExcludeFromCodeCoverage]

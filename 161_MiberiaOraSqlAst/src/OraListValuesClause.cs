@@ -126,9 +126,9 @@ namespace Miberia.Ora.Sql.Ast
         {
             var copy = OraEmit.Instance.CreateListValuesClause(
                 Values,
-                lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.LeftParenthesis : Option.Empty) : Lpar,
+                lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar,
                 listValue.Kind != default ? listValue : ListValue,
-                rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.RightParenthesis : Option.Empty) : Rpar
+                rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar
                 );
             TrackCopy(copy, trackerTokenSource);
             return copy;

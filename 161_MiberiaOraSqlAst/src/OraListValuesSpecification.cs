@@ -33,6 +33,12 @@ namespace Miberia.Ora.Sql.Ast
         /// reads through it.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraListValuesSpecification(Option<SqlPunctuator> lpar, Sequence<OraNullOrLiteral, SqlComma> values, Option<SqlPunctuator> rpar) : this(MemberValidation(values) ? lpar : default, values, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraListValuesSpecification(Option<SqlPunctuator> lpar, Sequence<OraNullOrLiteral, SqlComma> values, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values) ? lpar : default, values, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraListValuesSpecification(Option<SqlPunctuator> lpar, Sequence<OraNullOrLiteral, SqlComma> values, Option<SqlPunctuator> rpar, int _) : base(0)
         {
             Lpar = lpar;
@@ -101,9 +107,9 @@ namespace Miberia.Ora.Sql.Ast
         public OraListValuesSpecification Copy(bool? lpar = null, Sequence<OraNullOrLiteral, SqlComma> values = null, bool? rpar = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = OraEmit.Instance.CreateListValuesSpecification(
-                lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.LeftParenthesis : Option.Empty) : Lpar,
+                lpar != null ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar,
                 values ?? Values,
-                rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.RightParenthesis : Option.Empty) : Rpar
+                rpar != null ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar
                 );
             TrackCopy(copy, trackerTokenSource);
             return copy;

@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
 
 		/// <exclude/>
 		[ExcludeFromCodeCoverage]
+		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral) : this(maxvalueOrLiteral, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, maxvalueOrLiteral) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraLiteralOrMaxValue(Choice<SqlKeyword, SqlExpr> maxvalueOrLiteral, int __filler) : base(0)
 		{ 
 			this.MaxvalueOrLiteral = maxvalueOrLiteral;
@@ -180,7 +186,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 		/// <exclude/>
-		[ExcludeFromCodeCoverage]
 		private
 		const long uniqueKey = 639276723778867525;
 

@@ -23,6 +23,12 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraLobCompressionClause(Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress> keywordOrLobCompress) : this(MemberValidation(keywordOrLobCompress) ? keywordOrLobCompress : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraLobCompressionClause(Zenletia.Common.AST.Choice<OraKeyword, OraLobCompress> keywordOrLobCompress, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keywordOrLobCompress) ? keywordOrLobCompress : default) { }
+
         /// <summary>
         /// Non-validating constructor used by the serializer; __filler only distinguishes the
         /// signature.

@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using System;
 	using System.ComponentModel.Composition;
-	using Miberia.SnowConvert.AST;
 
 	/// <summary>
 	/// Leaf item of a storage parameter list that holds only one keyword. Lob must never be null on

@@ -44,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// only distinguishes the overload.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraLobParameterOrTablespace(Choice<OraTablespaceClause, OraLobParameters> property, Option<OraStorageClause> storage) : this(MemberValidation(property) ? property : default, storage, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraLobParameterOrTablespace(Choice<OraTablespaceClause, OraLobParameters> property, Option<OraStorageClause> storage, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(property) ? property : default, storage) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraLobParameterOrTablespace(Choice<OraTablespaceClause, OraLobParameters> property, Option<OraStorageClause> storage, int __filler):base(0)
 		{
 			this.Property = property;

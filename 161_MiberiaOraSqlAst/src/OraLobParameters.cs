@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using System;
 	using System.ComponentModel.Composition;
-	using Miberia.SnowConvert.AST;
 
 	/// <summary>
 	/// List of storage parameter items. Items must be non-null on a valid node. An empty sequence

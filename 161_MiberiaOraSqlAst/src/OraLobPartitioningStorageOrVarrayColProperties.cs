@@ -37,6 +37,12 @@ namespace Miberia.Ora.Sql.Ast
         /// the location-based constructors and skips validation.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraLobPartitioningStorageOrVarrayColProperties(Choice<OraVarrayColProperties, OraLobPartitioningStorage> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraLobPartitioningStorageOrVarrayColProperties(Choice<OraVarrayColProperties, OraLobPartitioningStorage> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraLobPartitioningStorageOrVarrayColProperties(Choice<OraVarrayColProperties, OraLobPartitioningStorage> item, int __filler) : base(0)
         {
             Item = item;

@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraLobPartitioningStoragePart(Option<SqlName> lobSegname, Option<SqlPunctuator> lpar, Option<OraTablespaceClause> tablespace, Option<SqlPunctuator> rpar) : this(MemberValidation() ? lobSegname : default, lpar, tablespace, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraLobPartitioningStoragePart(Option<SqlName> lobSegname, Option<SqlPunctuator> lpar, Option<OraTablespaceClause> tablespace, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? lobSegname : default, lpar, tablespace, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraLobPartitioningStoragePart(Option<SqlName> lobSegname, Option<SqlPunctuator> lpar, Option<OraTablespaceClause> tablespace, Option<SqlPunctuator> rpar, int __filler) : base(0)
         {
             LobSegname = lobSegname;
@@ -104,10 +110,10 @@ namespace Miberia.Ora.Sql.Ast
             // For the parentheses, null keeps the current token, true makes a fresh punctuator and
             // false removes it; e.g. Copy(lpar: false) drops "(" but leaves ")" as it was.
             Option<SqlPunctuator> lparValue = lpar.HasValue
-                ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty)
+                ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Option.Empty)
                 : Lpar;
             Option<SqlPunctuator> rparValue = rpar.HasValue
-                ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty)
+                ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Option.Empty)
                 : Rpar;
             // A null option argument keeps the current member; an empty option that is not null
             // clears it.

@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using System;
 	using System.ComponentModel.Composition;
-	using Miberia.SnowConvert.AST;
 
 	/// <summary>
 	/// Retention item. It holds a required Retention keyword and an optional retention setting.

@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// validation; the serializer depends on this.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraLobRetentionOption(Choice<OraAutoMaxNoneKeyword, OraLobRetentionMin> keywordOrMin) : this(MemberValidation(keywordOrMin) ? keywordOrMin : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraLobRetentionOption(Choice<OraAutoMaxNoneKeyword, OraLobRetentionMin> keywordOrMin, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keywordOrMin) ? keywordOrMin : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraLobRetentionOption(Choice<OraAutoMaxNoneKeyword, OraLobRetentionMin> keywordOrMin, int __filler):base(0)
 		{
 			this.KeywordOrMin = keywordOrMin;

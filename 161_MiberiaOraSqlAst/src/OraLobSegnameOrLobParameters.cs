@@ -44,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
         /// path skips validation by calling it directly.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraLobSegnameOrLobParameters(Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters> lobClause) : this(MemberValidation(lobClause) ? lobClause : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraLobSegnameOrLobParameters(Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters> lobClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lobClause) ? lobClause : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraLobSegnameOrLobParameters(Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters> lobClause, int __filler) : base(0)
         {
             LobClause = lobClause;
@@ -138,7 +144,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // No member is validated here; the emitter receives the resolved clause.
             OraLobSegnameOrLobParameters result = OraEmit.Instance.CreateLobSegnameOrLobParameters(
-                lobClause.Kind == default(Choice<OraLobSegnameWithLobParameters, OraLobStorageParameters>.ChoiceKind) ? LobClause : lobClause);
+                lobClause.Kind == default(ChoiceKind) ? LobClause : lobClause);
 
             TrackCopy(result, trackerTokenSource);
             return result;

@@ -45,6 +45,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal OraLobStorageClauseOrVarrayColProperties(Choice<OraLobStorageClause, OraVarrayColProperties> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraLobStorageClauseOrVarrayColProperties(Choice<OraLobStorageClause, OraVarrayColProperties> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraLobStorageClauseOrVarrayColProperties(Choice<OraLobStorageClause, OraVarrayColProperties> item, int __filler) : base(0)
 		{
 			Item = item;

@@ -134,7 +134,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// A new parenthesis token is built from the standard punctuator, so the original token
 			// of a kept parenthesis is only reused when the flag is null.
-			OraLocalXMLIndexClause _node = OraEmit.Instance.CreateLocalXMLIndexClause(this.Local, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : Option.Empty) : this.Lpar, paritionXMLIndexParametersClauseSeq.HasValue ? paritionXMLIndexParametersClauseSeq.Value : this.ParitionXMLIndexParametersClauseSeq, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : Option.Empty) : this.Rpar);
+			OraLocalXMLIndexClause _node = OraEmit.Instance.CreateLocalXMLIndexClause(this.Local, lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Option.Empty) : this.Lpar, paritionXMLIndexParametersClauseSeq.HasValue ? paritionXMLIndexParametersClauseSeq.Value : this.ParitionXMLIndexParametersClauseSeq, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Option.Empty) : this.Rpar);
 			TrackCopy(_node, trackerTokenSource);
 			return _node;
 		}

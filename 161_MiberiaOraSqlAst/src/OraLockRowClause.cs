@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Hash;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

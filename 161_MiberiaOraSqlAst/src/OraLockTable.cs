@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		public string CodeUnitCategory => "OTHER";
 
-		public RelationKind RelationKind => RelationKind.LineageToIdentity;
+		public RelationKind RelationKind => RelationKind.Lock;
 
 		public ElementKind GetElementKind()
 		{

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utilities;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
@@ -22,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// </para>
 	/// </summary>
 	public class OraLogfileNologfileClause
-		: OraCompound
+		: OraCompound, IOraOpaqueFormat
 	{
 		#region Members
 		/// <summary>

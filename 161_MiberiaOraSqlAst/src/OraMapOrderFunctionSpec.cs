@@ -11,7 +11,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
 {
-	public class OraMapOrderFunctionSpec: OraSubProgramSpec {
+	public class OraMapOrderFunctionSpec: OraSubProgramSpec, IOraTypeDeclElement {
 		
 		[FirstAttribute]
 		public readonly OraMapOrOrderKeyword MapOrOrder;

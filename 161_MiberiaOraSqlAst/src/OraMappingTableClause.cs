@@ -43,6 +43,12 @@ namespace Miberia.Ora.Sql.Ast
         #region Protected Constructors
 
         [ExcludeFromCodeCoverage]
+        internal OraMappingTableClause(Choice<OraMappingTable, OraKeyword> mappingNoMapping) : this(MemberValidation(mappingNoMapping) ? mappingNoMapping : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraMappingTableClause(Choice<OraMappingTable, OraKeyword> mappingNoMapping, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(mappingNoMapping) ? mappingNoMapping : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraMappingTableClause(Choice<OraMappingTable, OraKeyword> mappingNoMapping, int __filler)
             : base(0)
         {

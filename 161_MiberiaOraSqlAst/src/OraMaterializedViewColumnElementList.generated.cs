@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using ColumnType = Zenletia.Common.AST.SqlType.SqlColumnType;
 
 namespace Miberia.Ora.Sql.Ast {
     /// <summary>

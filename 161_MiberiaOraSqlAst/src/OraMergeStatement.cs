@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -28,7 +28,7 @@ namespace Miberia.Ora.Sql.Ast
     /// WHEN NOT MATCHED THEN INSERT VALUES (SNAPSHOT.EMPLOY_ID, SNAPSHOT.NAME)
     /// </example>
     [GrammarElement("MERGE")]
-    [Category("DML", visible: true, extended: false)]
+    [Category("DML", true, false)]
     public class OraMergeStatement : SqlMergeStatement
     {
         /// <summary>
@@ -207,7 +207,7 @@ namespace Miberia.Ora.Sql.Ast
             // members that carry content, never these keywords.
             var copy = OraEmit.Instance.CreateMergeStatement(
                 Merge,
-                into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO : Option.Empty) : Into,
+                into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Into : Option.Empty) : Into,
                 target ?? Target,
                 partitionClause ?? PartitionClause,
                 asCorrelationName ?? AsCorrelationName,

@@ -5,13 +5,9 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Lexer;
-using Zenletia.Common.Doubling;
-using Zenletia.Common.IO;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.Model.SeverityDefinition;
 
 
 namespace Miberia.Ora.Sql.Ast
@@ -250,7 +246,7 @@ namespace Miberia.Ora.Sql.Ast
 				Set,
 				setClauseList		?? this.SetClauseList,
 				whereClause.HasValue			? whereClause.Value																: this.WhereClause,
-				delete.HasValue					? delete.Value					? (Option<SqlKeyword>)(SqlKeyword)Keyword.Delete : Option.Empty : this.Delete,
+				delete.HasValue					? delete.Value					? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Delete : Option.Empty : this.Delete,
 				deleteWhereClause.HasValue		? deleteWhereClause.Value														: this.DeleteWhereClause
 			);
 			// Links the copy to this node through the given tracker token source.

@@ -41,6 +41,12 @@ namespace Miberia.Ora.Sql.Ast
     }      
     
     [ExcludeFromCodeCoverage]
+    internal OraModelColumnClauses(Option<OraPartitionByExpression> partitionByExpr, OraKeyword dimension, SqlKeyword @by, SqlExpr parenthesizedDimensionExpr, OraKeyword measures, SqlExpr parenthesizedMeasureExpr) : this(MemberValidation(dimension, @by, parenthesizedDimensionExpr, measures, parenthesizedMeasureExpr) ? partitionByExpr : default, dimension, @by, parenthesizedDimensionExpr, measures, parenthesizedMeasureExpr, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraModelColumnClauses(Option<OraPartitionByExpression> partitionByExpr, OraKeyword dimension, SqlKeyword @by, SqlExpr parenthesizedDimensionExpr, OraKeyword measures, SqlExpr parenthesizedMeasureExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dimension, @by, parenthesizedDimensionExpr, measures, parenthesizedMeasureExpr) ? partitionByExpr : default, dimension, @by, parenthesizedDimensionExpr, measures, parenthesizedMeasureExpr) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraModelColumnClauses(Option<OraPartitionByExpression> partitionByExpr, OraKeyword dimension, SqlKeyword @by, SqlExpr parenthesizedDimensionExpr, OraKeyword measures, SqlExpr parenthesizedMeasureExpr, int __filler)
       : base(0)
     {

@@ -30,6 +30,12 @@ namespace Miberia.Ora.Sql.Ast
         /// it.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraModelRulesClause(Option<OraModelRulesClauseRules> rules, SqlPunctuator lpar, Sequence<OraModelRulesElement, SqlComma> modelRulesElement, SqlPunctuator rpar) : this(MemberValidation(lpar, modelRulesElement, rpar) ? rules : default, lpar, modelRulesElement, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraModelRulesClause(Option<OraModelRulesClauseRules> rules, SqlPunctuator lpar, Sequence<OraModelRulesElement, SqlComma> modelRulesElement, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, modelRulesElement, rpar) ? rules : default, lpar, modelRulesElement, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraModelRulesClause(
             Option<OraModelRulesClauseRules> rules,
             SqlPunctuator lpar,

@@ -22,7 +22,13 @@ namespace Miberia.Ora.Sql.Ast
                     return true;
         }
         [ExcludeFromCodeCoverage]
-        protected OraModelRulesElement(Option<OraUpdateUpsertAll>  updateUpsert, OraCellAssignment  cellAssignment, Option<SqlOrderBy>  orderByClause, SqlOperator  assign, SqlExpr  expr, int __filler) : base(default )
+        internal OraModelRulesElement(Option<OraUpdateUpsertAll>  updateUpsert, OraCellAssignment  cellAssignment, Option<SqlOrderBy>  orderByClause, SqlOperator  assign, SqlExpr  expr) : this(MemberValidation(cellAssignment, assign, expr) ? updateUpsert : default, cellAssignment, orderByClause, assign, expr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraModelRulesElement(Option<OraUpdateUpsertAll>  updateUpsert, OraCellAssignment  cellAssignment, Option<SqlOrderBy>  orderByClause, SqlOperator  assign, SqlExpr  expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cellAssignment, assign, expr) ? updateUpsert : default, cellAssignment, orderByClause, assign, expr) { }
+
+        [ExcludeFromCodeCoverage]
+        protected OraModelRulesElement(Option<OraUpdateUpsertAll>  updateUpsert, OraCellAssignment  cellAssignment, Option<SqlOrderBy>  orderByClause, SqlOperator  assign, SqlExpr  expr, int __filler) : base(0)
         {
             this.UpdateUpsert = updateUpsert;
             this.CellAssignment = cellAssignment;

@@ -2,15 +2,12 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using P = Miberia.AnsiSql.AST.Punctuator;
 using O = Miberia.AnsiSql.AST.Operator;
-using DV = Miberia.AnsiSql.AST.DataValue;
-using I = Miberia.AnsiSql.AST.Into;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -270,7 +267,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Existing parenthesis tokens are reused only when lpar or rpar is null; true creates
             // a fresh token even if one was present.
-            OraModifiedExternalTable result = OraEmit.Instance.CreateModifiedExternalTable(this.External, this.Modify, lpar == null ? this.Lpar : ((bool)lpar ? (Option<SqlPunctuator>)(SqlPunctuator)P.LeftParenthesis : Option.Empty), (defaultDirectory == null ? this.DefaultDirectory : defaultDirectory.Value), (location == null ? this.Location : location.Value), (accessParameters == null ? this.AccessParameters : accessParameters.Value), (reject == null ? this.Reject : reject.Value), (rpar == null ? this.Rpar : ((bool)rpar ? (Option<SqlPunctuator>)(SqlPunctuator)P.RightParenthesis : Option.Empty)));
+            OraModifiedExternalTable result = OraEmit.Instance.CreateModifiedExternalTable(this.External, this.Modify, lpar == null ? this.Lpar : ((bool)lpar ? (Option<SqlPunctuator>)(SqlPunctuator)P.Lpar : Option.Empty), (defaultDirectory == null ? this.DefaultDirectory : defaultDirectory.Value), (location == null ? this.Location : location.Value), (accessParameters == null ? this.AccessParameters : accessParameters.Value), (reject == null ? this.Reject : reject.Value), (rpar == null ? this.Rpar : ((bool)rpar ? (Option<SqlPunctuator>)(SqlPunctuator)P.Rpar : Option.Empty)));
             // Records the link from this node to the copy so trackers can follow rewritten nodes.
             TrackCopy(result, trackerTokenSource);
             return result;

@@ -7,7 +7,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Base for MODIFY column clauses. It owns the leading MODIFY keyword, which subclasses give as
     /// their first slot.
     /// </summary>
-    public abstract class OraModifyColumnClauses : OraColumnClausesActionSequenceItem
+    public abstract partial class OraModifyColumnClauses : OraColumnClausesActionSequenceItem
     {
         [Zenletia.Common.AST.Compound.First]
         public readonly Miberia.AnsiSql.AST.SqlKeyword Modify;

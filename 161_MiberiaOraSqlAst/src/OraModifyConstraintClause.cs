@@ -314,7 +314,7 @@ namespace Miberia.Ora.Sql.Ast
             // A choice with Kind 0 stands for "not supplied", so the current target is kept. For
             // cascade, true adds a new CASCADE keyword, false removes it, and null keeps the
             // current option.
-            var __node = OraEmit.Instance.CreateModifyConstraintClause(this.Modify, (nameOrPrimaryOrUnique.Kind == 0) ? this.NameOrPrimaryOrUnique : nameOrPrimaryOrUnique, state ?? this.State, cascade.HasValue ? (cascade.Value ? (Option<SqlKeyword>)((SqlKeyword)Keyword.Cascade) : (Option<SqlKeyword>)Option.Empty) : this.Cascade);
+            var __node = OraEmit.Instance.CreateModifyConstraintClause(this.Modify, (nameOrPrimaryOrUnique.Kind == 0) ? this.NameOrPrimaryOrUnique : nameOrPrimaryOrUnique, state ?? this.State, cascade.HasValue ? (cascade.Value ? (Option<SqlKeyword>)((SqlKeyword)AnsiSql.AST.Keyword.Cascade) : (Option<SqlKeyword>)Option.Empty) : this.Cascade);
             this.TrackCopy(__node, trackerTokenSource);
             return __node;
         }

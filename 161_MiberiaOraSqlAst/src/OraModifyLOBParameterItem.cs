@@ -6,7 +6,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Base for a single item inside a parenthesised list of large-object storage parameters; the
     /// concrete item kinds derive from it.
     /// </summary>
-    public abstract class OraModifyLOBParameterItem : OraCompound
+    public abstract partial class OraModifyLOBParameterItem : OraCompound
     {
         public const string NodeName = "ModifyLOBParameterItem";
 

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;

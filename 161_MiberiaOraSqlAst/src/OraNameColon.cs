@@ -10,7 +10,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Text;
 	using Zenletia.Common.Serialization;
-	using Zenletia.Common.Aeons.Generation.AST.Tool;
 	using Miberia.AnsiSql.AST;
 
 	public class OraNameColon : OraCompound
@@ -20,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal OraNameColon(Choice<SqlName, SqlLiteralExpr> name, SqlPunctuator colon) : 
 			this(MemberValidation(
-									name, colon) ? name : null, colon, 0) { }
+									name, colon) ? name : default, colon, 0) { }
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static bool MemberValidation(
@@ -42,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal OraNameColon(Choice<SqlName, SqlLiteralExpr> name, SqlPunctuator colon, ref LocationInfo locationInfo) : 
 			this(ref locationInfo, MemberValidation(
-									name, colon) ? name : null, colon) { }
+									name, colon) ? name : default, colon) { }
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraNameColon(ref LocationInfo locationInfo, Choice<SqlName, SqlLiteralExpr> name, SqlPunctuator colon) : base(ref locationInfo, false)
@@ -114,7 +113,6 @@ namespace Miberia.Ora.Sql.Ast
 		#endregion
 
 		#region Serializer
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723778493928;
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -144,7 +142,7 @@ namespace Miberia.Ora.Sql.Ast
 			Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var result = OraEmit.Instance.CreateNameColon(
-				name.Kind == ValueKind.None ? Name : name, 
+				name.Kind == ChoiceKind.None ? Name : name, 
 				Colon);
 			TrackCopy(result, trackerTokenSource);
 			return result;

@@ -1,13 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using P = Miberia.AnsiSql.AST.Punctuator;
 using O = Miberia.AnsiSql.AST.Operator;
-using DV = Miberia.AnsiSql.AST.DataValue;
-using I = Miberia.AnsiSql.AST.Into;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -10,7 +10,7 @@ using Zenletia.Common.Serialization;
 
 namespace Miberia.Ora.Sql.Ast
 {
-    public class OraNameObjectReference : SqlTableFactor, ISqlSingleTableReference, ISqlNamedElement, ISqlReferencedElement
+    public class OraNameObjectReference : SqlTableFactor, ISqlSingleTableReference, ISqlNamedElement, ISqlReferencedElement, ISqlTableReference
 	{
 		[Compound.FirstAttribute]
         public readonly SqlName Name;

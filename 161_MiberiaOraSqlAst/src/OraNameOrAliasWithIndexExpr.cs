@@ -51,6 +51,12 @@ namespace Miberia.Ora.Sql.Ast
         /// arguments. It skips validation, so callers such as the deserializer must supply a
         /// non-null IndexExpr themselves.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraNameOrAliasWithIndexExpr(Option<SqlAsCorrelationName> nameOrAlias, SqlColumnNameElement indexExpr) : this(MemberValidation(indexExpr) ? nameOrAlias : default, indexExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraNameOrAliasWithIndexExpr(Option<SqlAsCorrelationName> nameOrAlias, SqlColumnNameElement indexExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indexExpr) ? nameOrAlias : default, indexExpr) { }
+
         [ExcludeFromCodeCoverage()]
         protected OraNameOrAliasWithIndexExpr(
             Option<SqlAsCorrelationName> nameOrAlias, SqlColumnNameElement indexExpr, int __filler)

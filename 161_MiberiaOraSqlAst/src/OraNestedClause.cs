@@ -238,7 +238,6 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public static Factory<OraNestedClause, Builder> Factory => factory ?? (factory = new NodeFactory());
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>
@@ -261,7 +260,7 @@ namespace Miberia.Ora.Sql.Ast
             var ret = OraEmit.Instance.CreateNestedClause(
             tableRefence ?? TableRefence,
             Nested,
-            path.HasValue ? path.Value ? (Option<AnsiSql.AST.SqlKeyword>)(AnsiSql.AST.SqlKeyword)AnsiSql.AST.Keyword.PATH : (Option<AnsiSql.AST.SqlKeyword>)Option.Empty : Path,
+            path.HasValue ? path.Value ? (Option<AnsiSql.AST.SqlKeyword>)(AnsiSql.AST.SqlKeyword)AnsiSql.AST.Keyword.Path : (Option<AnsiSql.AST.SqlKeyword>)Option.Empty : Path,
             identifier ?? Identifier,
             ext.HasValue ? ext.Value : Ext,
             emptyErrorClause ?? EmptyErrorClause,

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Metrics.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

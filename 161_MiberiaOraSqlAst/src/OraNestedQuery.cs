@@ -5,7 +5,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Metrics.Ast;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
@@ -32,6 +31,12 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal OraNestedTableOrLobStorageOrVarrayColProp(Choice<OraNestedTableColProperties, OraLobStorageClause, OraVarrayColProperties> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraNestedTableOrLobStorageOrVarrayColProp(Choice<OraNestedTableColProperties, OraLobStorageClause, OraVarrayColProperties> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
 
 		[ExcludeFromCodeCoverage]
 		protected OraNestedTableOrLobStorageOrVarrayColProp(Choice<OraNestedTableColProperties, OraLobStorageClause, OraVarrayColProperties> item, int __filler)

@@ -1,12 +1,10 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Exceptions;
 
 
 
@@ -50,6 +48,12 @@ namespace Miberia.Ora.Sql.Ast
 		#endregion Static members
 
 		#region Constructors
+		[ExcludeFromCodeCoverage]
+		internal OraNoForce(Option<SqlKeyword> no, SqlKeyword force) : this(MemberValidation(force) ? no : default, force, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraNoForce(Option<SqlKeyword> no, SqlKeyword force, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(force) ? no : default, force) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraNoForce(Option<SqlKeyword> no, SqlKeyword force, int __filler) : base(0) {
 			//This line is fundamental to make custom language services work
@@ -175,7 +179,7 @@ namespace Miberia.Ora.Sql.Ast
 			// empties it, so the original token is not reused after an explicit change.
 			var result = OraEmit.Instance.CreateNoForce(
 					no==null? No 
-						: (no.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO : (Option<SqlKeyword>)Option.Empty),
+						: (no.Value? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : (Option<SqlKeyword>)Option.Empty),
 					Force
 					);
 			TrackCopy (result, trackerTokenSource);

@@ -9,7 +9,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Visitors;
 
 /// <summary>
 /// Parallel clause made of a single required keyword.

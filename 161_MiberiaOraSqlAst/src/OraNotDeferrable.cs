@@ -3,10 +3,8 @@ namespace Miberia.Ora.Sql.Ast
   using System;
   using System.Diagnostics.CodeAnalysis;
   using System.ComponentModel.Composition;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.AST;
   using Zenletia.Common.Serialization;
-  using Zenletia.Common.Parsing;
   using Zenletia.Common.Tools;
   using Miberia.AnsiSql.AST;
   
@@ -41,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
     /// Non-validating constructor used by the serializer; the filler only separates it from other
     /// overloads.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal OraNotDeferrable(Option<SqlKeyword> not, SqlKeyword deferrable) : this(MemberValidation(deferrable) ? not : default, deferrable, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraNotDeferrable(Option<SqlKeyword> not, SqlKeyword deferrable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferrable) ? not : default, deferrable) { }
+
     [ExcludeFromCodeCoverage]
     protected OraNotDeferrable( Option<SqlKeyword> not, SqlKeyword deferrable, int __filler )
       : base( 0 )
@@ -126,7 +130,7 @@ namespace Miberia.Ora.Sql.Ast
       )
     {
       OraNotDeferrable result = OraEmit.Instance.CreateNotDeferrable(
-          not != null ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NOT : Option.Empty) : this.Not
+          not != null ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : Option.Empty) : this.Not
         , this.Deferrable
         );
       TrackCopy(result, trackerTokenSource);

@@ -1,10 +1,8 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Exceptions;
 
 
 
@@ -46,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
 		#endregion Static members
 
 		#region Constructors
+		[ExcludeFromCodeCoverage]
+		internal OraNowaitOrWaitOrSkipLocked(Choice<OraKeyword, OraWait, OraSkipLocked> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraNowaitOrWaitOrSkipLocked(Choice<OraKeyword, OraWait, OraSkipLocked> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraNowaitOrWaitOrSkipLocked(Choice<OraKeyword, OraWait, OraSkipLocked> item, int __filler) : base(0) {
 			this.Item = item;

@@ -1,11 +1,9 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Exceptions;
 
 
 

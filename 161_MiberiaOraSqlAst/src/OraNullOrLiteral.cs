@@ -50,6 +50,12 @@ namespace Miberia.Ora.Sql.Ast
         /// separates this overload from the validating path and is ignored.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraNullOrLiteral(Choice<SqlExpr, Miberia.AnsiSql.AST.SqlKeyword> nullOrLiteral) : this(MemberValidation(nullOrLiteral) ? nullOrLiteral : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraNullOrLiteral(Choice<SqlExpr, Miberia.AnsiSql.AST.SqlKeyword> nullOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(nullOrLiteral) ? nullOrLiteral : default) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraNullOrLiteral(Choice<SqlExpr, Miberia.AnsiSql.AST.SqlKeyword> nullOrLiteral, int __filler)
             : base(0)
         {

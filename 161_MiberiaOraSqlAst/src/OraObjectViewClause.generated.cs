@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SharedTokens;
 using Zenletia.Common.Tools;
 namespace Miberia.Ora.Sql.Ast;
 
@@ -70,7 +69,6 @@ public class OraObjectViewClause :
     /// internal constructor after its checks.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    [MemberNotNull(nameof(Of), nameof(TypeName), nameof(ObjViewClauseOptions))]
     protected OraObjectViewClause(
         Miberia.AnsiSql.AST.SqlKeyword of,
         Miberia.AnsiSql.AST.SqlName typeName,

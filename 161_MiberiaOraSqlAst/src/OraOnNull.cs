@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using static AstNode;
 
 using Miberia.AnsiSql.AST;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Exceptions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -41,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
 			return true;
 		}
 		#pragma warning restore CS8263
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraOnPartitionedTableItem(Option<SqlName> ident, OraOnPartitionedTableItemDescription partitionDescription) : this(MemberValidation(partitionDescription) ? ident : default, partitionDescription, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraOnPartitionedTableItem(Option<SqlName> ident, OraOnPartitionedTableItemDescription partitionDescription, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(partitionDescription) ? ident : default, partitionDescription) { }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraOnPartitionedTableItem(Option<SqlName> ident, OraOnPartitionedTableItemDescription partitionDescription, int __filler)

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -45,7 +45,7 @@ namespace Miberia.Ora.Sql.Ast
 
 
         [ExcludeFromCodeCoverage]
-        protected OraOnPlSqlFunctionName(SqlPunctuator lpar, SqlKeyword on, SqlName plSqlFunctionName, SqlPunctuator rpar, int __filler) :base(default)
+        protected OraOnPlSqlFunctionName(SqlPunctuator lpar, SqlKeyword on, SqlName plSqlFunctionName, SqlPunctuator rpar, int __filler) :base(0)
         {
             this.Lpar = lpar;
             this.On = on;

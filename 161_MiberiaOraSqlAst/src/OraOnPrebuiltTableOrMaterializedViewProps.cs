@@ -35,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal OraOnPrebuiltTableOrMaterializedViewProps(Choice<OraOnPrebuiltTableClause, OraPhysicalAndMaterializedViewProperties> onPrebuiltTableOrViewProps) : this(MemberValidation(onPrebuiltTableOrViewProps) ? onPrebuiltTableOrViewProps : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraOnPrebuiltTableOrMaterializedViewProps(Choice<OraOnPrebuiltTableClause, OraPhysicalAndMaterializedViewProperties> onPrebuiltTableOrViewProps, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(onPrebuiltTableOrViewProps) ? onPrebuiltTableOrViewProps : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraOnPrebuiltTableOrMaterializedViewProps(Choice<OraOnPrebuiltTableClause, OraPhysicalAndMaterializedViewProperties> onPrebuiltTableOrViewProps, int __filler)
 		  : base(0)
 		{

@@ -41,6 +41,12 @@ namespace Miberia.Ora.Sql.Ast
         #region Protected Constructors
 
         [ExcludeFromCodeCoverage]
+        internal OraOrganizationPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment, OraKeyword organization, OraPhysicalPropertyOrganizationBody organizationBody) : this(MemberValidation(organization, organizationBody) ? deferredSegment : default, organization, organizationBody, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraOrganizationPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment, OraKeyword organization, OraPhysicalPropertyOrganizationBody organizationBody, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(organization, organizationBody) ? deferredSegment : default, organization, organizationBody) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraOrganizationPhysicalPropertyStart(Option<OraDeferredSegmentCreation> deferredSegment, OraKeyword organization, OraPhysicalPropertyOrganizationBody organizationBody, int __filler)
             : base(deferredSegment, 0)
         {

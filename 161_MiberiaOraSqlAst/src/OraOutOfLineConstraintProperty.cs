@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Source;
 using Miberia.AnsiSql.AST;
 using static Zenletia.Common.AST.Option;
 

@@ -33,6 +33,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraOutofLineConstraintSequence(Option<SqlPunctuator> lpar, Sequence<OraColumnOutOfLineConstraint, SqlComma> constraints, Option<SqlPunctuator> rpar) : this(lpar, constraints, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraOutofLineConstraintSequence(Option<SqlPunctuator> lpar, Sequence<OraColumnOutOfLineConstraint, SqlComma> constraints, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, lpar, constraints, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraOutofLineConstraintSequence(Option<SqlPunctuator> lpar, Sequence<OraColumnOutOfLineConstraint, SqlComma> constraints, Option<SqlPunctuator> rpar, Int32 __filler)
             : base(0)
         {
@@ -275,7 +281,7 @@ namespace Miberia.Ora.Sql.Ast
             // Each bracket flag is tri-state: null keeps this node's current bracket, true puts in
             // a fresh punctuator, false leaves the slot empty. A null constraints argument
             // likewise keeps the current sequence.
-            var clone = OraEmit.Instance.CreateOutofLineConstraintSequence(lpar.HasValue ? (lpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPar : Zenletia.Common.AST.Option.Empty) : Lpar, constraints ?? Constraints, rpar.HasValue ? (rpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPar : Zenletia.Common.AST.Option.Empty) : Rpar);
+            var clone = OraEmit.Instance.CreateOutofLineConstraintSequence(lpar.HasValue ? (lpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Zenletia.Common.AST.Option.Empty) : Lpar, constraints ?? Constraints, rpar.HasValue ? (rpar.Value ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Zenletia.Common.AST.Option.Empty) : Rpar);
             TrackCopy(clone, trackerTokenSource);
             return clone;
         }

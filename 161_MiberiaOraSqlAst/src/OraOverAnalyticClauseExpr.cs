@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// Ad-Hoc: Overridden for fidelity.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.Other;
+		protected override Precedence Precedence => Precedence.Primary;
 		
 		/// <summary>Auto-Generated Code. Do not Remove!</summary>
 		[ExcludeFromCodeCoverage]

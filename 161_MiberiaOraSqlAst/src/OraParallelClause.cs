@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Ora.Sql.Ast
 {
 	/// <summary>Represent an OraParallelClause instance.</summary>
-	public abstract class OraParallelClause : OraClause, IOraOpaqueFormat
+	public abstract partial class OraParallelClause : OraClause, IOraOpaqueFormat
 	{
 		/// <summary>
 		/// Abstract base for the parallel-clause variants. It only forwards constructor forms, and

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Validators;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -36,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			return true;
 		}
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraPartitionDescOptions(Choice<OraSubpartitionSequenceOptions, OraHashSubpartsByQuantity> rangePartitionDescOptions) : this(MemberValidation(rangePartitionDescOptions) ? rangePartitionDescOptions : default, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraPartitionDescOptions(Choice<OraSubpartitionSequenceOptions, OraHashSubpartsByQuantity> rangePartitionDescOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(rangePartitionDescOptions) ? rangePartitionDescOptions : default) { }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraPartitionDescOptions(Choice<OraSubpartitionSequenceOptions, OraHashSubpartsByQuantity> rangePartitionDescOptions,  int __filler)

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.ExtensionMethods;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -27,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 		public const string NodeName = "PartitionExtensionClause";
 
 		// Helpers
-		public bool IsSubpartition => this.Partition.Kind == OraPartitionSubpartitionKeyword.Keyword.Subpartition;
+		public bool IsSubpartition => this.Partition.Kind == Keyword.Subpartition;
 
 		public bool IsPartitionFor => this.For.HasValue;
 
@@ -37,7 +36,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// </summary>
 		public string SinglePartitionName => this.Partitions.Names.Count == 1
 
-			? this.Partitions.Names.First.GetName(NameFormat.Unquote)
+			? this.Partitions.Names.First.GetName(NameFormat.Simple)
 
 			: null;
 
@@ -63,7 +62,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		[ExcludeFromCodeCoverage]
 		protected OraPartitionExtensionClause(OraPartitionSubpartitionKeyword partition, Option<SqlKeyword> @for, SqlPunctuator lpar, SqlNameList partitions, SqlPunctuator rpar, int __filler)
-		: base(default)
+		: base(0)
 		{
 			this.Partition = partition;
 			this.For = @for;
@@ -140,7 +139,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]
@@ -151,7 +149,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null @for keeps the current FOR token; true emits a fresh FOR keyword and false
 			// drops it. Lpar and Rpar are always taken from this node, so Copy cannot change the
 			// parentheses.
-			var replacement = OraEmit.Instance.CreatePartitionExtensionClause(partition ?? this.Partition, @for.HasValue ? @for.Value ? SqlKeyword.For : Option<SqlKeyword>.Empty : this.For, this.Lpar, partitions ?? this.Partitions, this.Rpar);
+			var replacement = OraEmit.Instance.CreatePartitionExtensionClause(partition ?? this.Partition, @for.HasValue ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.For : Option<SqlKeyword>.Empty : this.For, this.Lpar, partitions ?? this.Partitions, this.Rpar);
 			((Compound)this).TrackCopy(replacement, trackerTokenSource);
 			return replacement;
 		}

@@ -203,7 +203,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 		/// <exclude/>
-		[ExcludeFromCodeCoverage]
 		private
 		const long uniqueKey = 639276723778864838;
 

@@ -207,7 +207,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 		/// <exclude/>
-		[ExcludeFromCodeCoverage]
 		private
 		const long uniqueKey = 639276723778866251;
 

@@ -10,7 +10,6 @@ using OraNode = Miberia.Ora.Sql.Ast.OraCompound;
 namespace Miberia.Ora.Sql.Ast
 {
 	using Builder = OraPctthresholdInteger.Builder;
-	using CheckResult = AnsiNode.CheckResult;
 
 	/// <summary>
 	/// Represents a PCTTHRESHOLD * clause.

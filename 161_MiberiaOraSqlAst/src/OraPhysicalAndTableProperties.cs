@@ -98,6 +98,12 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="exchangeOrSubquery">An <see cref="Option{OraForExchangeOrSubquery}"/>, specifying the ExchangeOrSubquery member.</param>
         /// <param name="__filler">An <see langword="int"/> that will be ignored. This argument is required due to an issue in the c# compiler.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPhysicalAndTableProperties(Option<OraStartingPhysicalProperty> physicalPropertiesStart, Sequence<Miberia.AnsiSql.AST.SqlClause> properties, Option<OraForExchangeOrSubquery> exchangeOrSubquery) : this(physicalPropertiesStart, properties, exchangeOrSubquery, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPhysicalAndTableProperties(Option<OraStartingPhysicalProperty> physicalPropertiesStart, Sequence<Miberia.AnsiSql.AST.SqlClause> properties, Option<OraForExchangeOrSubquery> exchangeOrSubquery, ref LocationInfo locationInfo) : this(ref locationInfo, physicalPropertiesStart, properties, exchangeOrSubquery) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraPhysicalAndTableProperties(
             Option<OraStartingPhysicalProperty> physicalPropertiesStart,
             Sequence<Miberia.AnsiSql.AST.SqlClause> properties,

@@ -10,7 +10,6 @@ using OraNode = Miberia.Ora.Sql.Ast.OraCompound;
 namespace Miberia.Ora.Sql.Ast
 {
 	using Builder = OraPhysicalPropertiesCluster.Builder;
-	using CheckResult = AnsiNode.CheckResult;
 
 	/// <summary>
 	/// Represents a [DEFERRED]* STORAGE(*) TABLESPACE segment43 CLUSTER * clause.

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -207,6 +207,20 @@ namespace Miberia.Ora.Sql.Ast
             /// keyword. The read order must match whatever the base serializer writes, or every
             /// later member is misread.
             /// </summary>
+            protected override void WriteChildren(OraPivotOperation node, SerializerContext ctx)
+            {
+            	// Written in slot order, the order CreateObject reads them back.
+            	ctx.Write<SqlPivotUnpivotKeyword>(node.PivotUnpivot);
+            	node.Xml.Serialize(ctx);
+            	ctx.Write<SqlPunctuator>(node.Lpar);
+            	node.AggregateFunctionList.Serialize(ctx);
+            	ctx.Write<SqlPivotForClause>(node.For);
+            	node.WithAggregateFunctionList.Serialize(ctx);
+            	ctx.Write<SqlPunctuator>(node.Rpar);
+            	node.AsDerivedTableName.Serialize(ctx);
+            	node.DerivedColumnList.Serialize(ctx);
+            }
+
             protected override OraPivotOperation CreateObject(SerializerContext ctx)
                 => new OraPivotOperation((SqlPivotUnpivotKeyword)ctx.Read(), Option<OraKeyword>.Read(ctx), (SqlPunctuator)ctx.Read(), Sequence<SqlAggregateExpressionAs, SqlComma>.Read(ctx), (SqlPivotForClause)ctx.Read(), Option<SqlWithAggregateFunctionList>.Read(ctx), (SqlPunctuator)ctx.Read(), Option<SqlAsClause>.Read(ctx), Option<SqlColumnNameList>.Read(ctx), 0);
         }

@@ -87,15 +87,10 @@ public class OraPlAccessibleByClause : OraPlPropertyClause{
 
     [ExcludeFromCodeCoverage]
    protected override int AstType => OraConstants.PlAccessibleByClause;
-    [ExcludeFromCodeCoverage]
    public readonly OraKeyword Accessible;
-    [ExcludeFromCodeCoverage]
    public readonly SqlKeyword By;
-    [ExcludeFromCodeCoverage]
    public readonly SqlPunctuator Lpar;
-    [ExcludeFromCodeCoverage]
    public readonly Sequence<OraPlAccessor, SqlComma> Accessor;
-    [ExcludeFromCodeCoverage]
    public readonly SqlPunctuator Rpar;
 
     [ExcludeFromCodeCoverage]

@@ -51,6 +51,12 @@ namespace Miberia.Ora.Sql.Ast
    
 		/// <internalonly/>
 		[ExcludeFromCodeCoverage]
+		internal OraPlAccessor(Option<OraUnitKindKeyword> unitKind, SqlName unitName) : this(MemberValidation(unitName) ? unitKind : default, unitName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraPlAccessor(Option<OraUnitKindKeyword> unitKind, SqlName unitName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unitName) ? unitKind : default, unitName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraPlAccessor(Option<OraUnitKindKeyword> unitKind, SqlName unitName, int __filler)
 			: base(0)
 		{

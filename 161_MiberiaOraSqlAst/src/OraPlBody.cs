@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CustomCollections;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -46,7 +46,7 @@ namespace Miberia.Ora.Sql.Ast
 			{
 				// The item is treated as a standalone expression, so an expression placed here is
 				// not wrapped in extra parentheses for precedence.
-				return Precedence.EXPR_SOLO;
+				return Precedence.Primary;
 			}
 		}
 
@@ -77,6 +77,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// <param name="item">
 		/// The <see cref="Zenletia.Common.AST.Choice{Miberia.AnsiSql.AST.SqlHostParameterName, Miberia.AnsiSql.AST.SqlName, Miberia.AnsiSql.AST.SqlExpr}"/> item of this compound node.
 		/// </param>
+		[ExcludeFromCodeCoverage]
+		internal OraPlBulkCollectionItem(Choice<SqlHostParameterName, SqlName, SqlExpr> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraPlBulkCollectionItem(Choice<SqlHostParameterName, SqlName, SqlExpr> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected OraPlBulkCollectionItem(
 			Choice<SqlHostParameterName, SqlName, SqlExpr> item, 

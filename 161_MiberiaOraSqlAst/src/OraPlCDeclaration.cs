@@ -2,14 +2,11 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.FrameworkProxies;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
-using BaseNode = Zenletia.Common.CoreAST.BaseNode;
-using CoreNode = Zenletia.Common.CoreAST.CoreNode;
 
 
 namespace Miberia.Ora.Sql.Ast
@@ -51,6 +48,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The trailing int only separates this overload from the location-based one. Callers pass
         /// 0. This path assigns fields without running MemberValidation.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraPlCDeclaration(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlLanguageClause, global::Miberia.AnsiSql.AST.SqlKeyword> startClause, Zenletia.Common.AST.Option<OraNameClause> name1, global::Miberia.Ora.Sql.Ast.OraLibraryClause library, Zenletia.Common.AST.Option<OraNameClause> name2, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlLanguageClause> language, Zenletia.Common.AST.Option<OraPlCDeclarationAgentInClause> agentIn, Zenletia.Common.AST.Option<OraWithContext> withContext, Zenletia.Common.AST.Option<OraPlCDeclarationParametersClause> parametersClause) : this(MemberValidation(startClause, library) ? startClause : default, name1, library, name2, language, agentIn, withContext, parametersClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlCDeclaration(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlLanguageClause, global::Miberia.AnsiSql.AST.SqlKeyword> startClause, Zenletia.Common.AST.Option<OraNameClause> name1, global::Miberia.Ora.Sql.Ast.OraLibraryClause library, Zenletia.Common.AST.Option<OraNameClause> name2, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlLanguageClause> language, Zenletia.Common.AST.Option<OraPlCDeclarationAgentInClause> agentIn, Zenletia.Common.AST.Option<OraWithContext> withContext, Zenletia.Common.AST.Option<OraPlCDeclarationParametersClause> parametersClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(startClause, library) ? startClause : default, name1, library, name2, language, agentIn, withContext, parametersClause) { }
+
         [ExcludeFromCodeCoverage]
         protected OraPlCDeclaration(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlLanguageClause, global::Miberia.AnsiSql.AST.SqlKeyword> startClause, Zenletia.Common.AST.Option<OraNameClause> name1, global::Miberia.Ora.Sql.Ast.OraLibraryClause library, Zenletia.Common.AST.Option<OraNameClause> name2, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlLanguageClause> language, Zenletia.Common.AST.Option<OraPlCDeclarationAgentInClause> agentIn, Zenletia.Common.AST.Option<OraWithContext> withContext, Zenletia.Common.AST.Option<OraPlCDeclarationParametersClause> parametersClause, int __filler) : base(0)
         {

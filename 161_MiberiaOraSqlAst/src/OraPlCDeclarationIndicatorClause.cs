@@ -123,7 +123,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraPlCDeclarationIndicatorClause, OraPlCDeclarationIndicatorClause.Builder> Factory
@@ -154,7 +153,6 @@ namespace Miberia.Ora.Sql.Ast
                 return new OraPlCDeclarationIndicatorClause((SqlKeyword)(SqlKeyword)ctx.Read(), (Option<OraTdoStructKeyword>)Option<OraTdoStructKeyword>.Read(ctx), 0);
             }
         }
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723780303962;
 
         [ExcludeFromCodeCoverage]

@@ -138,7 +138,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraPlCDeclarationParametersClause, OraPlCDeclarationParametersClause.Builder> Factory
@@ -165,7 +164,6 @@ namespace Miberia.Ora.Sql.Ast
                 return new OraPlCDeclarationParametersClause((SqlKeyword)(SqlKeyword)ctx.Read(), (SqlPunctuator)(SqlPunctuator)ctx.Read(), Sequence<OraPlCDeclarationExternalParameter, SqlComma>.Read(ctx), (SqlPunctuator)(SqlPunctuator)ctx.Read(), 0);
             }
         }
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723780306868;
 
         [ExcludeFromCodeCoverage]

@@ -37,6 +37,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationProperty(Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause> propertyOption) : this(MemberValidation(propertyOption) ? propertyOption : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationProperty(Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause> propertyOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(propertyOption) ? propertyOption : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlCDeclarationProperty(Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause> propertyOption, int __filler)
             : base(0)
         {
@@ -104,7 +110,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraPlCDeclarationProperty, OraPlCDeclarationProperty.Builder> Factory
@@ -130,7 +135,6 @@ namespace Miberia.Ora.Sql.Ast
                 return new OraPlCDeclarationProperty((Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>)Choice<OraCDeclarationPropertyKeyword, OraPlCDeclarationIndicatorClause>.Read(ctx), 0);
             }
         }
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723780309208;
 
         [ExcludeFromCodeCoverage]

@@ -23,6 +23,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationSelfClauseArgument(Choice<OraKeyword, OraPlCDeclarationProperty> argumentOption) : this(MemberValidation(argumentOption) ? argumentOption : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPlCDeclarationSelfClauseArgument(Choice<OraKeyword, OraPlCDeclarationProperty> argumentOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(argumentOption) ? argumentOption : default) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraPlCDeclarationSelfClauseArgument (Choice<OraKeyword, OraPlCDeclarationProperty> argumentOption, int __filler) : base (0)
         {
             this.ArgumentOption = argumentOption;

@@ -428,7 +428,7 @@ public class OraPlCaseStatement : SqlCaseStatement
             whenCases ?? WhenCases,
             elseCase.HasValue ? elseCase.Value : ElseCase,
             End_,
-            case2.HasValue ? (case2.Value ? Option.New<SqlKeyword>(Keyword.Case) : Option.Empty) : Case2,
+            case2.HasValue ? (case2.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Case) : Option.Empty) : Case2,
             labelName.HasValue ? labelName.Value : LabelName);
         // Records the new node as a copy of this one through the optional token source.
         TrackCopy(newNode, trackerTokenSource);

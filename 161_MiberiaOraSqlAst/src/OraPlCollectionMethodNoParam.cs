@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -59,6 +58,12 @@ namespace Miberia.Ora.Sql.Ast
 			// expression.
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal OraPlCollectionMethodNoParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodNoParamKeyword keyword, Option<SqlPunctuator> lpar, Option<SqlPunctuator> rpar) : this(MemberValidation(collectionName, dot, keyword) ? collectionVariable : default, index, collectionName, outerElementIndex, elementIndex, dot, keyword, lpar, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraPlCollectionMethodNoParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodNoParamKeyword keyword, Option<SqlPunctuator> lpar, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(collectionName, dot, keyword) ? collectionVariable : default, index, collectionName, outerElementIndex, elementIndex, dot, keyword, lpar, rpar) { }
 
 		[ExcludeFromCodeCoverage]
 		protected OraPlCollectionMethodNoParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodNoParamKeyword keyword, Option<SqlPunctuator> lpar, Option<SqlPunctuator> rpar, int __filler)
@@ -166,7 +171,7 @@ namespace Miberia.Ora.Sql.Ast
 			// For lpar and rpar, null keeps the current parenthesis, false removes it, and true
 			// inserts a fresh LPAR or RPAR punctuator. For the other arguments, null keeps the
 			// current value. Dot is always carried over because Copy has no parameter for it.
-			OraPlCollectionMethodNoParam oraPlCollectionMethodNoParam = OraEmit.Instance.CreatePlCollectionMethodNoParam(collectionVariable ?? CollectionVariable, index ?? Index, collectionName ?? CollectionName, outerElementIndex ?? OuterElementIndex, elementIndex ?? ElementIndex, Dot, keyword ?? Keyword, lpar.HasValue ? ((!lpar.Value) ? Option.Empty : ((Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR)) : Lpar, rpar.HasValue ? ((!rpar.Value) ? Option.Empty : ((Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR)) : Rpar);
+			OraPlCollectionMethodNoParam oraPlCollectionMethodNoParam = OraEmit.Instance.CreatePlCollectionMethodNoParam(collectionVariable ?? CollectionVariable, index ?? Index, collectionName ?? CollectionName, outerElementIndex ?? OuterElementIndex, elementIndex ?? ElementIndex, Dot, keyword ?? Keyword, lpar.HasValue ? ((!lpar.Value) ? Option.Empty : ((Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar)) : Lpar, rpar.HasValue ? ((!rpar.Value) ? Option.Empty : ((Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar)) : Rpar);
 			TrackCopy(oraPlCollectionMethodNoParam, trackerTokenSource);
 			return oraPlCollectionMethodNoParam;
 		}

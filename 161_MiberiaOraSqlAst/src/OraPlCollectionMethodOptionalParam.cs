@@ -35,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
         /// deserializer calls it with 0 and passes 0 on to the matching base overload.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraPlCollectionMethodOptionalParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodOptionalParamKeyword keyword, Option<SqlArgumentList> argumentList) : this(MemberValidation(collectionName, dot, keyword) ? collectionVariable : default, index, collectionName, outerElementIndex, elementIndex, dot, keyword, argumentList, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlCollectionMethodOptionalParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodOptionalParamKeyword keyword, Option<SqlArgumentList> argumentList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(collectionName, dot, keyword) ? collectionVariable : default, index, collectionName, outerElementIndex, elementIndex, dot, keyword, argumentList) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlCollectionMethodOptionalParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodOptionalParamKeyword keyword, Option<SqlArgumentList> argumentList, int __filler) : base(collectionVariable, index, collectionName, outerElementIndex, elementIndex, dot, 0)
         {
             this.Keyword = keyword;

@@ -47,6 +47,12 @@ public partial class OraPlCollectionMethodParam : OraPlCollectionMethodCall
   /// Used by deserialization; the trailing int only tells this overload apart from the one that
   /// takes a location and is ignored.
   /// </summary>
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal OraPlCollectionMethodParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodParamKeyword keyword, SqlArgumentList argumentList) : this(collectionVariable, index, collectionName, outerElementIndex, elementIndex, dot, keyword, argumentList, 0) { }
+
+  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+  internal OraPlCollectionMethodParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodParamKeyword keyword, SqlArgumentList argumentList, ref LocationInfo locationInfo) : this(ref locationInfo, collectionVariable, index, collectionName, outerElementIndex, elementIndex, dot, keyword, argumentList) { }
+
   [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   protected
   OraPlCollectionMethodParam(Option<SqlName> collectionVariable, Option<OraPlCollectionMethodIndex> index, SqlName collectionName, Option<SqlParenthesizedExpr> outerElementIndex, Option<SqlParenthesizedExpr> elementIndex, SqlOperator dot, OraCollectionMethodParamKeyword keyword, SqlArgumentList argumentList, int __filler)

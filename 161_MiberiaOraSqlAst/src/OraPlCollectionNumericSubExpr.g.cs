@@ -1,14 +1,12 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
-using Zenletia.Common.Tools.ConstantFactory;
 using Miberia.AnsiSql.AST;
 using System;
 using DiagnosticsLib = System.Diagnostics;
-using Compounds = Zenletia.Common.AST.Compound.Compounds;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using TextCharacter = Zenletia.Common.Text.Character;
+using Zenletia.Common;
 namespace Miberia.Ora.Sql.Ast
 {
 	public class OraPlCollectionNumericSubExpr : SqlExpr, IOraAst
@@ -341,9 +339,9 @@ namespace Miberia.Ora.Sql.Ast
 			var result = OraEmit.Instance.CreatePlCollectionNumericSubExpr(collectionExpr ?? CollectionExpr,
 																			Dot,
 																			keyword ?? this.Keyword,
-																			(lpar) == null ? this.Lpar : (bool)lpar ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.LeftParentheses : Option.Empty,
+																			(lpar) == null ? this.Lpar : (bool)lpar ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty,
 																			index ?? Index,
-																			(rpar) == null ? this.Rpar : (bool)rpar ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.RightParentheses : Option.Empty);
+																			(rpar) == null ? this.Rpar : (bool)rpar ? (Option<Miberia.AnsiSql.AST.SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

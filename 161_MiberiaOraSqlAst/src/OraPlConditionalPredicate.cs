@@ -141,7 +141,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The cast to object makes the null test a reference comparison even if the keyword
             // type overloads ==.
-            var __r__ = OraEmit.Instance.CreatePlConditionalPredicate((object)keyword == null ? this.Keyword : keyword, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)SqlPunctuator.LeftParenthesis : (Option<SqlPunctuator>)Option.Empty : this.Lpar, literal.HasValue ? literal.Value : this.Literal, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)SqlPunctuator.RightParenthesis : (Option<SqlPunctuator>)Option.Empty : this.Rpar);
+            var __r__ = OraEmit.Instance.CreatePlConditionalPredicate((object)keyword == null ? this.Keyword : keyword, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : this.Lpar, literal.HasValue ? literal.Value : this.Literal, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : this.Rpar);
             // Records that the new node was derived from this one, so the tools can follow edits
             // across copies.
             this.TrackCopy(__r__, trackerTokenSource);

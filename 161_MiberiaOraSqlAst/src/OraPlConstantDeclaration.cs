@@ -52,7 +52,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.Constant;
+			return ElementKind.ConstantDeclare;
 		}
 
 		public ISqlName GetName()

@@ -49,6 +49,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// serializer relies on it.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraPlConstraint(Choice<OraNumberPrecisionWithoutParenthesis, OraPlRangeBoundsClauseLowerUpper> constraintChoice) : this(MemberValidation(constraintChoice) ? constraintChoice : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraPlConstraint(Choice<OraNumberPrecisionWithoutParenthesis, OraPlRangeBoundsClauseLowerUpper> constraintChoice, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraintChoice) ? constraintChoice : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraPlConstraint(Choice<OraNumberPrecisionWithoutParenthesis, OraPlRangeBoundsClauseLowerUpper> constraintChoice, int __filler)
 			: base(0)
 		{

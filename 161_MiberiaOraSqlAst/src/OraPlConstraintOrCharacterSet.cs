@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
         /// from the others, and the value is stored without the null check.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraPlConstraintOrCharacterSet(Choice<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> contraintOrCharacterSet) : this(MemberValidation(contraintOrCharacterSet) ? contraintOrCharacterSet : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlConstraintOrCharacterSet(Choice<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> contraintOrCharacterSet, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(contraintOrCharacterSet) ? contraintOrCharacterSet : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlConstraintOrCharacterSet(Choice<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> contraintOrCharacterSet, int __filler)
             : base(0)
         {
@@ -187,7 +193,7 @@ namespace Miberia.Ora.Sql.Ast
 
             public override int TypeId => OraConstants.PlConstraintOrCharacterSet;
 
-            public ChoiceBuilder<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> ContraintOrCharacterSetBuilder => contraintOrCharacterSetBuilder ?? (contraintOrCharacterSetBuilder = base.CreateChoiceBuilder(in contraintOrCharacterSet));
+            public ChoiceBuilder<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> ContraintOrCharacterSetBuilder => contraintOrCharacterSetBuilder ?? (contraintOrCharacterSetBuilder = base.CreateChoiceBuilder(contraintOrCharacterSet));
 
             public Choice<OraPlConstraint, Miberia.AnsiSql.AST.SqlCharacterSet> ContraintOrCharacterSet
             {

@@ -1,7 +1,6 @@
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -31,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
         /// and query are resolved in the enclosing scope, so any other child gets null.
         /// </summary>
         public (CoverageKind, ICompound)? GetScope(ICompound childBelow)
-        => ReferenceEquals(childBelow, Loop) ? (CoverageKind.Routine, this) : null;
+        => ReferenceEquals(childBelow, Loop) ? (CoverageKind.LOOP_BODY, this) : null;
 
         static OraPlCursorForLoop()
         {

@@ -116,7 +116,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             return OraEmit.Instance.CreatePlCursorIterationControl(
 
-                Value: ctx.Apply(Value)
+                value: ctx.Apply(Value)
                 );
         }
 

@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.MultiLang.FuzzyParser;
-using Zenletia.Common.FormatTools;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

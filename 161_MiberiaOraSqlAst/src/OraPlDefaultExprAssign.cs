@@ -47,6 +47,12 @@ namespace Miberia.Ora.Sql.Ast
         /// deserializer can build nodes from whatever it reads.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraPlDefaultExprAssign(Option<SqlKeyword> @not, Option<SqlKeyword> @null, Choice<SqlKeyword, SqlOperator> assingOrDefault, SqlExpr expression) : this(MemberValidation(assingOrDefault, expression) ? @not : default, @null, assingOrDefault, expression, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlDefaultExprAssign(Option<SqlKeyword> @not, Option<SqlKeyword> @null, Choice<SqlKeyword, SqlOperator> assingOrDefault, SqlExpr expression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(assingOrDefault, expression) ? @not : default, @null, assingOrDefault, expression) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlDefaultExprAssign(Option<SqlKeyword> @not, Option<SqlKeyword> @null, Choice<SqlKeyword, SqlOperator> assingOrDefault, SqlExpr expression, int __filler) : base(0)
         {
             Not = @not;
@@ -130,10 +136,10 @@ namespace Miberia.Ora.Sql.Ast
         public OraPlDefaultExprAssign Copy(bool? @not = null, bool? @null = null, Choice<SqlKeyword, SqlOperator> assingOrDefault = default, SqlExpr expression = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             Option<SqlKeyword> notOption = @not.HasValue
-                ? (@not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : (Option<SqlKeyword>)Option.Empty)
+                ? (@not.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty)
                 : Not;
             Option<SqlKeyword> nullOption = @null.HasValue
-                ? (@null.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Null : (Option<SqlKeyword>)Option.Empty)
+                ? (@null.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Null : (Option<SqlKeyword>)Option.Empty)
                 : Null;
             // A default Choice has Kind 0 and means "keep the current value", as does a null
             // expression; a copy can therefore never clear these two members.

@@ -44,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
         /// read. It skips MemberValidation, so a null name read from the stream is not rejected
         /// here.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraPlExternalParameterPropertyByReferenceClause(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName> returnOrParameterName, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraPlCDeclarationProperty> property, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraByReference> byReference, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlName> dataType) : this(MemberValidation(returnOrParameterName) ? returnOrParameterName : default, property, byReference, dataType, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlExternalParameterPropertyByReferenceClause(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName> returnOrParameterName, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraPlCDeclarationProperty> property, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraByReference> byReference, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlName> dataType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(returnOrParameterName) ? returnOrParameterName : default, property, byReference, dataType) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
         protected OraPlExternalParameterPropertyByReferenceClause(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlKeyword, global::Miberia.AnsiSql.AST.SqlName> returnOrParameterName, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraPlCDeclarationProperty> property, Zenletia.Common.AST.Option<global::Miberia.Ora.Sql.Ast.OraByReference> byReference, Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlName> dataType, int __filler) : base(0)
         {

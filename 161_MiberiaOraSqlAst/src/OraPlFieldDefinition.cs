@@ -406,7 +406,7 @@ namespace Miberia.Ora.Sql.Ast
                     // Option.New wraps whatever the member holds, and Copy treats the wrapped
                     // value as given, so a member cleared in the builder stays cleared instead of
                     // falling back to the origin's value.
-                    return this.Origin.Copy(this.field.GetValue(), this.dataType.GetValue(), Option.New(((IBuilder<SqlNotNullClause>)(this.notNull.Builder)?.Build() ?? this.notNull.Value)), Option.New(((IBuilder<OraPlDefaultExprAssign>)(this.defaultExpression.Builder)?.Build() ?? this.defaultExpression.Value)), this.CopyTrackerToken);
+                    return this.Origin.Copy(this.field.GetValue(), this.dataType.GetValue(), Option.New((((IBuilder<SqlNotNullClause>)this.notNull.Builder)?.Build() ?? this.notNull.Value)), Option.New((((IBuilder<OraPlDefaultExprAssign>)this.defaultExpression.Builder)?.Build() ?? this.defaultExpression.Value)), this.CopyTrackerToken);
                 }
                 // Without an origin, a fresh node is created through the emitter, which is where
                 // missing required members are detected.
@@ -415,7 +415,7 @@ namespace Miberia.Ora.Sql.Ast
                     // A missing required member surfaces here as ArgumentNullException. It is
                     // turned into the builder's missing-member exception so the caller sees which
                     // member was not set.
-                    return OraEmit.Instance.PlFieldDefinition(this.field.GetValue(), this.dataType.GetValue(), ((IBuilder<SqlNotNullClause>)(this.notNull.Builder)?.Build() ?? this.notNull.Value), ((IBuilder<OraPlDefaultExprAssign>)(this.defaultExpression.Builder)?.Build() ?? this.defaultExpression.Value));
+                    return OraEmit.Instance.PlFieldDefinition(this.field.GetValue(), this.dataType.GetValue(), (((IBuilder<SqlNotNullClause>)this.notNull.Builder)?.Build() ?? this.notNull.Value), (((IBuilder<OraPlDefaultExprAssign>)this.defaultExpression.Builder)?.Build() ?? this.defaultExpression.Value));
                 }
                 catch (ArgumentNullException anEx)
                 {

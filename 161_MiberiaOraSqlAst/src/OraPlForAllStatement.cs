@@ -3,13 +3,10 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.OpParser;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using static Zenletia.Common.AST.AstBase<OraLanguageServices>;
 
 namespace Miberia.Ora.Sql.Ast;
 

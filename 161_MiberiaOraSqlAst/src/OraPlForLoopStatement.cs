@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
             // the enclosing scope.
             if (!ReferenceEquals(childBelow, BasicLoop))
                 return null;
-            return (CoverageKind.Body, this);
+            return (CoverageKind.LOOP_BODY, this);
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     [GrammarElement("NESTED FUNCTION", true, false)]
     [Category("DDL Content", true, false)]
-    public class OraPlFunctionDefinition : OraPlRoutineElement, ISqlStatement, ISqlFunctionDefinition, ISqlEmbeddedObjectDefinition, ISqlCodeUnit
+    public class OraPlFunctionDefinition : OraPlRoutineElement, ISqlStatement, ISqlFunctionDefinition, ISqlEmbeddedObjectDefinition, ISqlCodeUnit, IOraTypeDeclElement
     {
         /// <summary>
         /// Names of the node.
@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
                 var validParentTypes = ImmutableHashSet.Create<ElementKind?>();
 
                 //For Oracle
-                validParentTypes = validParentTypes.Add(ElementKind.Package);
+                validParentTypes = validParentTypes.Add(ElementKind.CreatePackageBody);
 
                 return validParentTypes;
             }
@@ -70,7 +70,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <returns>Returns the element kind</returns>
         public ElementKind GetElementKind()
         {
-            return ElementKind.NestedFunction;
+            return ElementKind.CreatePackageBodyFunction;
         }
 
         /// <inheritdoc />
@@ -420,6 +420,12 @@ namespace Miberia.Ora.Sql.Ast
             }
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlFunctionDescriptionItem(Choice<OraPlFunctionDescriptionKeyword, OraPlResultCacheClause> keywordOrResultClause) : this(MemberValidation(keywordOrResultClause) ? keywordOrResultClause : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlFunctionDescriptionItem(Choice<OraPlFunctionDescriptionKeyword, OraPlResultCacheClause> keywordOrResultClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keywordOrResultClause) ? keywordOrResultClause : default) { }
 
         [ExcludeFromCodeCoverage]
         protected OraPlFunctionDescriptionItem(Choice<OraPlFunctionDescriptionKeyword, OraPlResultCacheClause> keywordOrResultClause, int __filler)

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -160,7 +160,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Identifies this node type in serialized data. Changing it leaves earlier serialized
         /// trees unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723780522213L;
 
         [ExcludeFromCodeCoverage]

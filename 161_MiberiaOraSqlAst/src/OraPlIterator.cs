@@ -172,7 +172,6 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Type key for serialized data. It must stay stable for stored trees to load.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723780525057L;
 
         [ExcludeFromCodeCoverage]
@@ -211,7 +210,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // The new node goes through CreatePlIterator rather than a constructor, so the usual
             // emit path applies.
-            OraPlIterator node_ = OraEmit.Instance.CreatePlIterator(iterandDecl ?? this.IterandDecl, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : this.Comma, iterandDecl2.HasValue ? iterandDecl2.Value : this.IterandDecl2, this.In, iterationCtlSeq ?? this.IterationCtlSeq);
+            OraPlIterator node_ = OraEmit.Instance.CreatePlIterator(iterandDecl ?? this.IterandDecl, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : this.Comma, iterandDecl2.HasValue ? iterandDecl2.Value : this.IterandDecl2, this.In, iterationCtlSeq ?? this.IterationCtlSeq);
             this.TrackCopy(node_, trackerTokenSource);
 
             return node_;

@@ -2,7 +2,6 @@ namespace Miberia.Ora.Sql.Ast;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using Zenletia.Common.All.Ast.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;

@@ -3,8 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Collections.Immutable;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.SharedInfra;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -183,8 +183,8 @@ namespace Miberia.Ora.Sql.Ast
       // Only NestedCall can be swapped; Dot is always carried over. A null argument keeps the
       // current NestedCall rather than clearing it.
       var res = OraEmit.Instance.CreatePlNestedCall(
-        Dot: Dot,
-        NestedCall: nestedCall ?? NestedCall);
+        dot: Dot,
+        nestedCall: nestedCall ?? NestedCall);
       // This records the copy against the source node, using the given tracker token source when
       // one is supplied.
       TrackCopy(copy: res, trackerTokenSource: trackerTokenSource);
@@ -193,8 +193,8 @@ namespace Miberia.Ora.Sql.Ast
 
     [ExcludeFromCodeCoverage]
     protected override Compound Replace(ReplacerContext ctx) => OraEmit.Instance.CreatePlNestedCall(
-        Dot: ctx.Apply(Dot),
-        NestedCall: ctx.Apply(NestedCall));
+        dot: ctx.Apply(Dot),
+        nestedCall: ctx.Apply(NestedCall));
 
     [ExcludeFromCodeCoverage]
     public override LanguageServices Services => OraLanguageServices.Instance;

@@ -10,8 +10,8 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Ora.Sql.Ast {
-    [Category("Statement", isTerminal: true, isSkippable: false)]
-    [GrammarElement("OPEN FOR", isTerminal: true, isSkippable: false)]
+    [Category("Statement", true, false)]
+    [GrammarElement("OPEN FOR", true, false)]
     public class OraPlOpenForStatement : SqlStat, ISqlDynamicSqlExecution {
         public readonly SqlKeyword Open;
         public readonly Choice<SqlHostParameterName, SqlName> CursorVariable;

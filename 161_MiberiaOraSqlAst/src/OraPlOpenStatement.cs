@@ -11,7 +11,7 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Ora.Sql.Ast
 {
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
 
     using static OraConstants;
 

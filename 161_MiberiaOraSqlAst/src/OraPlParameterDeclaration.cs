@@ -80,6 +80,12 @@ namespace Miberia.Ora.Sql.Ast
         
         /// <summary>Initializing Constructor</summary>
         [ExcludeFromCodeCoverage]
+        internal OraPlParameterDeclaration(Option<SqlName> name, Option<OraPlParameterDescription> parameterDescription) : this(name, parameterDescription, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlParameterDeclaration(Option<SqlName> name, Option<OraPlParameterDescription> parameterDescription, ref LocationInfo locationInfo) : this(ref locationInfo, name, parameterDescription) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlParameterDeclaration(Option<SqlName> name, Option<OraPlParameterDescription> parameterDescription, int __filler)
             : base(name, 0)
         {

@@ -12,6 +12,6 @@ namespace Miberia.Ora.Sql.Ast
         /// A keyword's presence, not its content, sets the mode: both present gives InOut, neither
         /// gives Default.
         /// </summary>
-        public ParameterModeKind Mode => Out.HasValue ? In.HasValue ? ParameterModeKind.InOut : ParameterModeKind.Out : In.HasValue ? ParameterModeKind.In : ParameterModeKind.Default;
+        public ParameterModeKind Mode => Out.HasValue ? In.HasValue ? ParameterModeKind.InOut : ParameterModeKind.Out : In.HasValue ? ParameterModeKind.In : ParameterModeKind.DefaultMode;
     }
 }

@@ -27,6 +27,12 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
 
+        [ExcludeFromCodeCoverage]
+        internal OraPlParameterDescription(Option<SqlKeyword> @in, Option<SqlKeyword> @out, Option<OraKeyword> nocopy, SqlTypeAttribute dataType, Option<OraPlDefaultExprAssign> defaultExpression) : this(MemberValidation(dataType) ? @in : default, @out, nocopy, dataType, defaultExpression, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlParameterDescription(Option<SqlKeyword> @in, Option<SqlKeyword> @out, Option<OraKeyword> nocopy, SqlTypeAttribute dataType, Option<OraPlDefaultExprAssign> defaultExpression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? @in : default, @out, nocopy, dataType, defaultExpression) { }
+
         [ExcludeFromCodeCoverage()]
         protected OraPlParameterDescription(Option<SqlKeyword> @in, Option<SqlKeyword> @out, Option<OraKeyword> nocopy, SqlTypeAttribute dataType, Option<OraPlDefaultExprAssign> defaultExpression, int __filler) : base(0)
         {

@@ -3,12 +3,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.ComponentModel;
-using Zenletia.Common.AST.Facts;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-using Zenletia.Common.AST.Tasking;
 
 using Miberia.Ora.Sql.Ast;
 

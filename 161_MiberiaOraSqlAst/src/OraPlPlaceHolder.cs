@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         public override IEnumerable<ISqlName> GetAssignedVariableNames()
         {
-            yield return HostVariable;
+            yield return (ISqlName)HostVariable;
         }
 
         [return: NotNull]
@@ -170,7 +170,7 @@ namespace Miberia.Ora.Sql.Ast
             // For indicator, null keeps the current one, true sets the INDICATOR keyword and false
             // clears it. An indicatorVariable argument of null keeps the current one, while a
             // non-null empty option clears it.
-            var result = OraEmit.Instance.CreatePlPlaceHolder(hostVariable ?? HostVariable, indicator is object ? indicator.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INDICATOR : Option.Empty : Indicator, indicatorVariable is object ? indicatorVariable.Value : IndicatorVariable);
+            var result = OraEmit.Instance.CreatePlPlaceHolder(hostVariable ?? HostVariable, indicator is object ? indicator.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Indicator : Option.Empty : Indicator, indicatorVariable is object ? indicatorVariable.Value : IndicatorVariable);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

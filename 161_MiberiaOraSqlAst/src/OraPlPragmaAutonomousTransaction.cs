@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Version = Miberia.Assessment.AssessmentMode.Attributes.VersionAttribute;
 
 
 namespace Miberia.Ora.Sql.Ast

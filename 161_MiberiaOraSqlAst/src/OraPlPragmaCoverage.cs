@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
-using Version = Miberia.Assessment.AssessmentMode.Attributes.VersionAttribute;
 
 
 namespace Miberia.Ora.Sql.Ast

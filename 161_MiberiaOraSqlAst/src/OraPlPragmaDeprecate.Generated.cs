@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -122,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast {
             Deprecate,
             Lpar,
             plsIdentifier ?? PlsIdentifier,
-            comma.HasValue ? comma.Value ?  (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.COMMA : (Option<SqlPunctuator>)Option.Empty : Comma,
+            comma.HasValue ? comma.Value ?  (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty : Comma,
             characterLiteral.HasValue ? characterLiteral.Value : CharacterLiteral,
             Rpar);
         // The copy is registered with the tracker so it can be related back to this node.

@@ -243,7 +243,6 @@ public class OraPlPragmaRestrictReferences : OraPlPragma
     // Serialization
     //*********************************************************************
 
-    [ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723780634092L;
 
     /// <summary>

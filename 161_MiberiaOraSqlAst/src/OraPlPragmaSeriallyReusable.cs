@@ -166,7 +166,6 @@ public class OraPlPragmaSeriallyReusable : OraPlPragma
     // Serialization
     //*********************************************************************
 
-    [ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723780635532L;
 
     /// <summary>

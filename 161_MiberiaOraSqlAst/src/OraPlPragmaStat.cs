@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -49,7 +48,7 @@ public class OraPlPragmaStat : SqlStat
 	}
 
 	[ExcludeFromCodeCoverage]
-	protected OraPlPragmaStat(OraPlPragma pragma, int __filler) : base(InitToken)
+	protected OraPlPragmaStat(OraPlPragma pragma, int __filler) : base(0)
 	{
 		Pragma = pragma;
 	}

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -103,7 +102,7 @@ public class OraPlProcedureCall : SqlStat, ISqlNodeWithSignatureCall, IScriptLin
 	[ExcludeFromCodeCoverage]
 	protected OraPlProcedureCall(SqlName name,
 		Option<SqlArgumentList> parameterList,
-		Sequence<OraPlNestedCall> nestedCall, int __filler) : base(InitToken)
+		Sequence<OraPlNestedCall> nestedCall, int __filler) : base(0)
 	{
 		Name = name;
 		ParameterList = parameterList;

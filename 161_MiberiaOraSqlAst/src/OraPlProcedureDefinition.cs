@@ -22,14 +22,14 @@ namespace Miberia.Ora.Sql.Ast;
 /// Returns a Compound
 /// </summary>
 [Category("DDL Content", true, false)]
-[GrammarElement(category: "NESTED PROCEDURE", primarySqlServer: true, isPrimarySybase: false)]
+[GrammarElement("NESTED PROCEDURE", true, false)]
 public class OraPlProcedureDefinition : OraPlRoutineElement, IOraTypeDeclElement{
    public const string NodeName = "PlProcedureDefinition";
 
    /// <summary>
    /// A fresh immutable set is built on every read; the only allowed parent kind is OraStatement.
    /// </summary>
-   public ISet<ElementKind?> ValidParentTypes { get { return ImmutableHashSet.Create<ElementKind?>().Add(ElementKind.OraStatement); } }
+   public ISet<ElementKind?> ValidParentTypes { get { return ImmutableHashSet.Create<ElementKind?>().Add(ElementKind.CreatePackageBody); } }
 
    /// <summary>
    /// Yields null rather than an empty sequence when the heading has no parameter list.
@@ -64,7 +64,7 @@ public class OraPlProcedureDefinition : OraPlRoutineElement, IOraTypeDeclElement
 
    public ElementKind GetElementKind()
    {
-      return ElementKind.OraPlProcedureDefinition;
+      return ElementKind.CreatePackageBodyProcedure;
    }
 
 

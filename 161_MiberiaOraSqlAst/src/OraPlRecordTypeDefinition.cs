@@ -7,9 +7,7 @@ using System.ComponentModel.Composition;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.Control;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SourceExtraction;
 using Zenletia.Common.Tools;
 
 
@@ -96,7 +94,7 @@ namespace Miberia.Ora.Sql.Ast
     /// </summary>
     #endregion
 
-	[Category("Statement", true, false)]
+	[Miberia.Assessment.AssessmentMode.Attributes.Category("Statement", true, false)]
     [GrammarElement("RECORD VARIABLE DECLARATION", true, false)]
 
     public class OraPlRecordTypeDefinition : OraPlTypeDefinition

@@ -209,7 +209,7 @@ namespace  Miberia.Ora.Sql.Ast
 			// `return_` is three-way. Null keeps the current Return, true adds a RETURN keyword,
 			// and false removes it. A non-null `returnType` replaces ReturnType even when it holds
 			// an empty option, while null keeps the current value.
-			var copy = OraEmit.Instance.CreatePlRefCursorTypeDefinition( Type, typeName ?? TypeName, Is, Ref, Cursor, return_.HasValue ? ( return_.Value ? (Option< SqlKeyword >) (SqlKeyword) Keyword.RETURN : Option.Empty ) : Return, returnType.HasValue ? returnType.Value : ReturnType );
+			var copy = OraEmit.Instance.CreatePlRefCursorTypeDefinition( Type, typeName ?? TypeName, Is, Ref, Cursor, return_.HasValue ? ( return_.Value ? (Option< SqlKeyword >) (SqlKeyword) AnsiSql.AST.Keyword.Return : Option.Empty ) : Return, returnType.HasValue ? returnType.Value : ReturnType );
 			TrackCopy( copy, trackerTokenSource );
 			return copy;
 		}

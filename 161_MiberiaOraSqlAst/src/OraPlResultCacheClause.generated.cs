@@ -5,9 +5,7 @@ namespace Miberia.Ora.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using System.Diagnostics.Contracts;
-    using Zenletia.Common.Analysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -98,7 +96,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         protected internal OraPlResultCacheClause(ref LocationInfo locationInfo)
-            : base(ref locationInfo, isInvalid: true)
+            : base(ref locationInfo, true)
         {
         }
 

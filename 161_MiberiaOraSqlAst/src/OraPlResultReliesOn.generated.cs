@@ -5,9 +5,7 @@ namespace Miberia.Ora.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using System.Diagnostics.Contracts;
-    using Zenletia.Common.Analysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -101,7 +99,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         protected internal OraPlResultReliesOn(ref LocationInfo locationInfo)
-            : base(ref locationInfo, isInvalid: true)
+            : base(ref locationInfo, true)
         {
         }
 

@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using NullReplacer = Zenletia.Common.Tools.IReplacer<Zenletia.Common.Nil>;
-using BoolReplacer = Zenletia.Common.Tools.IReplacer<bool>;
 using TypeDefinition = Zenletia.Common.Nil;
 using BooleanTypeDefinition = Zenletia.Common.Nil;
 using IntegerTypeDefinition = Zenletia.Common.Nil;

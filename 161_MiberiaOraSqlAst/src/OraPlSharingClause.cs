@@ -6,7 +6,6 @@ using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Interfaces;
-using SnowFlake.Common.Script.AssessmentMode;
 using SnowFlake.Common.Script.Ast;
 using System.ComponentModel.Composition;
 #nullable enable

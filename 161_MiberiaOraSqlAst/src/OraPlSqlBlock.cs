@@ -16,7 +16,7 @@ namespace Miberia.Ora.Sql.Ast
     /// Grammar element for an anonymous PL/SQL block: an optional declare section followed by a
     /// required body. The node is immutable; changes go through Copy, Replace or Builder.
     /// </summary>
-    [GrammarElement("BEGIN...END", acceptsVisitor: true, false)]
+    [GrammarElement("BEGIN...END", true, false)]
     public class OraPlSqlBlock : SqlStat, ISqlTopLevelStatement, ISqlCompound
     {
         /// <summary>
@@ -56,6 +56,12 @@ namespace Miberia.Ora.Sql.Ast
 /// The int parameter only tells this overload apart from the others. It skips validation and is
 /// used by the serializer, which trusts the stored children as they are.
 /// </summary>
+[ExcludeFromCodeCoverage]
+internal OraPlSqlBlock(Option<SqlDeclareStatement> declareSection, OraPlBody body) : this(MemberValidation(body) ? declareSection : default, body, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal OraPlSqlBlock(Option<SqlDeclareStatement> declareSection, OraPlBody body, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(body) ? declareSection : default, body) { }
+
 [ExcludeFromCodeCoverage]
         protected OraPlSqlBlock(Option<SqlDeclareStatement> declareSection, OraPlBody body, int __filler) : base(0)
         {
@@ -130,7 +136,6 @@ Option<SqlDeclareStatement>? declareSection = null, OraPlBody body = null, ICopy
             this.TrackCopy(node, trackerTokenSource);
             return node;
         }
-[ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723780486642L;
 
         [Export(typeof(ISerializerDelegate))]

@@ -37,7 +37,7 @@ namespace Miberia.Ora.Sql.Ast
         /// Lowest precedence, so the node counts as one whole unit wherever it is nested in a
         /// larger expression.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Lowest;
+        protected override Precedence Precedence => Precedence.Min;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal OraPlSqlBulkExceptions(SqlKeyword sql, SqlPunctuator percent, OraKeyword bulk_Exceptions, OraPlSqlBulkExceptionsFinal finalPart) :   
@@ -159,7 +159,6 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 4; } }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -112,7 +112,6 @@ namespace Miberia.Ora.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -115,7 +115,7 @@ namespace Miberia.Ora.Sql.Ast
       // For the parentheses, null keeps the current token, true creates a fresh parenthesis and
       // false removes it; a null index keeps the current index, and a wrapped empty option removes
       // it.
-      var newNode = OraEmit.Instance.CreatePlSqlPercentNumeric(Sql, Percent, keyword ?? this.Keyword, lpar.HasValue ? lpar.Value ? Punctuator.SqlLeftParenthesis : Option.Empty : this.Lpar, index.HasValue ? index.Value : this.Index, rpar.HasValue ? rpar.Value ? Punctuator.SqlRightParenthesis : Option.Empty : this.Rpar);
+      var newNode = OraEmit.Instance.CreatePlSqlPercentNumeric(Sql, Percent, keyword ?? this.Keyword, lpar.HasValue ? lpar.Value ? AnsiSql.AST.Punctuator.Lpar : Option.Empty : this.Lpar, index.HasValue ? index.Value : this.Index, rpar.HasValue ? rpar.Value ? AnsiSql.AST.Punctuator.Rpar : Option.Empty : this.Rpar);
 
       TrackCopy(newNode, trackerTokenSource);
       return newNode;

@@ -281,7 +281,7 @@ public class OraPlSubtypeDefinition:OraPlTypeDefinition
         // A null argument keeps the current child. For Not and Null, true creates a fresh keyword
         // token, false removes the keyword, and null keeps the current keyword. Type and Is are
         // always reused from this node.
-        OraPlSubtypeDefinition copiedNode = OraEmit.Instance.CreatePlSubtypeDefinition(this.Type, typeName ?? this.TypeName, this.Is, dataType ?? this.DataType, constraintOrCharacterSet.HasValue ? constraintOrCharacterSet.Value : this.ConstraintOrCharacterSet, not.HasValue ? ( not.Value ? Option.New<SqlKeyword>((SqlKeyword)Keyword.NOT	) : Option.Empty ) : this.Not, @null.HasValue ? ( @null.Value ? Option.New<SqlKeyword>((SqlKeyword)Keyword.NULL	) : Option.Empty ) : this.Null);
+        OraPlSubtypeDefinition copiedNode = OraEmit.Instance.CreatePlSubtypeDefinition(this.Type, typeName ?? this.TypeName, this.Is, dataType ?? this.DataType, constraintOrCharacterSet.HasValue ? constraintOrCharacterSet.Value : this.ConstraintOrCharacterSet, not.HasValue ? ( not.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Not	) : Option.Empty ) : this.Not, @null.HasValue ? ( @null.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Null	) : Option.Empty ) : this.Null);
         // Records the copy against the original, using the optional token source.
         this.TrackCopy(copiedNode, trackerTokenSource);
         return copiedNode;

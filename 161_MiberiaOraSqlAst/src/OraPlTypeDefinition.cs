@@ -48,7 +48,7 @@ public abstract class OraPlTypeDefinition:SqlCompound, ISqlDeclarationItem, ISql
 
     public ElementKind GetElementKind()
     {
-        return ElementKind.TypeDefinition;
+        return ElementKind.Declare;
     }
 
     /// <summary>

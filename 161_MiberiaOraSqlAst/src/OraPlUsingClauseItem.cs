@@ -42,6 +42,12 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal OraPlUsingClauseItem(Option<SqlKeyword> @in, Option<SqlKeyword> @out, SqlExpr argument) : this(MemberValidation(argument) ? @in : default, @out, argument, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPlUsingClauseItem(Option<SqlKeyword> @in, Option<SqlKeyword> @out, SqlExpr argument, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(argument) ? @in : default, @out, argument) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPlUsingClauseItem(Option<SqlKeyword> @in, Option<SqlKeyword> @out, SqlExpr argument, int __filler)
             : base(argument, 0)
         {

@@ -31,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast {
         }
         
         public global::Miberia.AnsiSql.AST.ElementKind GetElementKind() {
-            return global::Miberia.AnsiSql.AST.ElementKind.Variable;
+            return global::Miberia.AnsiSql.AST.ElementKind.VariableDeclare;
         }
         
         /// <summary>

@@ -5,10 +5,7 @@ using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.InputElement;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serializer;
 using Miberia.Assessment.AssessmentMode;
 using snow = SnowFlake.Common.Script.Ast;
 
@@ -43,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Used only by the serializer; the unused int parameter keeps this signature apart from
         /// the location-based constructor and skips location data.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraPolicyClause(Choice<OraOptimizeClause, OraTieringClause, OraConditionClause> policyClauseChoice) : this(MemberValidation(policyClauseChoice) ? policyClauseChoice : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPolicyClause(Choice<OraOptimizeClause, OraTieringClause, OraConditionClause> policyClauseChoice, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(policyClauseChoice) ? policyClauseChoice : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
         protected OraPolicyClause(Choice<OraOptimizeClause, OraTieringClause, OraConditionClause> policyClauseChoice, int __filler)
             : base(0)

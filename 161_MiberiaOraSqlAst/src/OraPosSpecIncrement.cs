@@ -79,6 +79,12 @@ namespace Miberia.Ora.Sql.Ast
         /// <param name="incrementValue">The incrementValue.</param>
         /// <param name="__filler"></param>
         [ExcludeFromCodeCoverage]
+        internal OraPosSpecIncrement(Option<SqlPunctuator> pointer, Option<SqlOperator> plus, Option<SqlOperator> minus, Option<SqlKeyword> increment, Option<SqlLiteral> incrementValue) : this(pointer, plus, minus, increment, incrementValue, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraPosSpecIncrement(Option<SqlPunctuator> pointer, Option<SqlOperator> plus, Option<SqlOperator> minus, Option<SqlKeyword> increment, Option<SqlLiteral> incrementValue, ref LocationInfo locationInfo) : this(ref locationInfo, pointer, plus, minus, increment, incrementValue) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraPosSpecIncrement(
             Option<SqlPunctuator> pointer,
             Option<SqlOperator> plus,
@@ -429,10 +435,10 @@ namespace Miberia.Ora.Sql.Ast
             // false clears it. For example Copy(minus: false) removes Minus and leaves the other
             // four options unchanged.
             var node = OraEmit.Instance.CreatePosSpecIncrement(
-                    pointer == null ? this.Pointer : pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Asterisk : Option.Empty,
-                    plus == null ? this.Plus : plus.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Plus : Option.Empty,
-                    minus == null ? this.Minus : minus.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Minus : Option.Empty,
-                    increment == null ? this.Increment : increment.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Increment : Option.Empty,
+                    pointer == null ? this.Pointer : pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Pointer : Option.Empty,
+                    plus == null ? this.Plus : plus.Value ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Plus : Option.Empty,
+                    minus == null ? this.Minus : minus.Value ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Minus : Option.Empty,
+                    increment == null ? this.Increment : increment.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Increment : Option.Empty,
                     incrementValue ?? this.IncrementValue
                 );
 

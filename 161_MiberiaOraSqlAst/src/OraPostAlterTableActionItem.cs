@@ -9,7 +9,7 @@ namespace Miberia.Ora.Sql.Ast
     /// This is the abstract base for the items that follow the alter actions in an ALTER TABLE
     /// statement, stored in OraAlterTableStatement.Items.
     /// </summary>
-    public abstract class OraPostAlterTableActionItem : OraCompound
+    public abstract partial class OraPostAlterTableActionItem : OraCompound
     { 
 		#region Constructors
 		public const string NodeName = "PostAlterTableActionItem";
@@ -19,7 +19,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected OraPostAlterTableActionItem(int __filler)
-            : base(default)
+            : base(0)
         {
         }  
         /// <summary>

@@ -2,7 +2,6 @@
 using System.ComponentModel.Composition;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Grammar;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -33,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
             if(failed is not null) throw new ArgumentNullException(failed, "OraPrecedingBoundary must not contain null members.");
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPrecedingBoundary(Choice<SqlUnboundedPreceding, SqlWindowFramePreceding> precedingValue, SqlKeyword and, OraPrecedingBoundaryEnd boundaryEnd) : this(MemberValidation(precedingValue, and, boundaryEnd) ? precedingValue : default, and, boundaryEnd, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraPrecedingBoundary(Choice<SqlUnboundedPreceding, SqlWindowFramePreceding> precedingValue, SqlKeyword and, OraPrecedingBoundaryEnd boundaryEnd, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(precedingValue, and, boundaryEnd) ? precedingValue : default, and, boundaryEnd) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraPrecedingBoundary(Choice<SqlUnboundedPreceding, SqlWindowFramePreceding> precedingValue, SqlKeyword and, OraPrecedingBoundaryEnd boundaryEnd, int __filler) : base(0)

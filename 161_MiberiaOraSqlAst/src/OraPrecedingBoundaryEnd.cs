@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Grammar;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -95,7 +95,6 @@ namespace Miberia.Ora.Sql.Ast
         public static Factory<OraPrefixCompressionNoCompress, Builder> Factory
             => factory ?? (factory = new NodeFactory());
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;			
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -150,10 +149,8 @@ namespace Miberia.Ora.Sql.Ast
 				
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public const string NodeName = "PrefixCompressionNoCompress";
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778780664L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

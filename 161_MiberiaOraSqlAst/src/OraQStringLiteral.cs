@@ -9,9 +9,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment;
-using Miberia.AnsiSql.Assessment;
-using Miberia.AnsiSql.Replacement;
-using Miberia.AnsiSql.Serialization;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Collections.Immutable;
 
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
@@ -201,8 +200,8 @@ namespace Miberia.Ora.Sql.Ast
     {
       // Partition and By are always carried over, since Copy offers no way to replace them.
       var node = OraEmit.Instance.CreateQueryPartitionClause(Partition, By,
-        lpar != null ? ( lpar.Value ? Option.New((SqlPunctuator)Punctuator.LPar) : (Option<SqlPunctuator>)Option.Empty ) : Lpar,
-        items != null ? items : Items, rpar != null ? ( rpar.Value ? Option.New((SqlPunctuator)Punctuator.RPar) : (Option<SqlPunctuator>)Option.Empty ) : Rpar);
+        lpar != null ? ( lpar.Value ? Option.New((SqlPunctuator)AnsiSql.AST.Punctuator.Lpar) : (Option<SqlPunctuator>)Option.Empty ) : Lpar,
+        items != null ? items : Items, rpar != null ? ( rpar.Value ? Option.New((SqlPunctuator)AnsiSql.AST.Punctuator.Rpar) : (Option<SqlPunctuator>)Option.Empty ) : Rpar);
       TrackCopy(node, trackerTokenSource);
       return node;
     }

@@ -23,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast
         /// The precedence value sets how this call binds when the tree is printed next to
         /// operators, which decides whether parentheses are needed.
         /// </summary>
-        protected override Precedence Precedence => Precedence._211;
+        protected override Precedence Precedence => Precedence.Primary;
 
         /// <summary>
         /// MemberValidation runs before the chained constructor; any null among the five members

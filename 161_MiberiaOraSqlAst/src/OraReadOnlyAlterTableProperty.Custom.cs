@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Ora.Sql.Ast

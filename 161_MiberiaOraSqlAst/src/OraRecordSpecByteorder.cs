@@ -10,7 +10,6 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Text;
 	using Zenletia.Common.Serialization;
-	using Zenletia.Common.Aeons.Generation.AST.Tool;
 	using Miberia.AnsiSql.AST;
 
 	public class OraRecordSpecByteorder : OraRecordSpecItem
@@ -114,7 +113,6 @@ namespace Miberia.Ora.Sql.Ast
 		#endregion
 
 		#region Serializer
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723778496567;
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

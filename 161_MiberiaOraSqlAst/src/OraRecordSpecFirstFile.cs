@@ -179,7 +179,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraRecordSpecFirstFile Copy(bool? ignore = default(bool?), ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // First and File are carried over unchanged; only IGNORE can differ in the copy.
-            OraRecordSpecFirstFile node = OraEmit.Instance.CreateRecordSpecFirstFile(First, File, ignore.HasValue? ignore.Value? (SqlKeyword)Keyword.IGNORE: Option.Empty: this.Ignore);
+            OraRecordSpecFirstFile node = OraEmit.Instance.CreateRecordSpecFirstFile(First, File, ignore.HasValue? ignore.Value? (SqlKeyword)AnsiSql.AST.Keyword.Ignore: Option.Empty: this.Ignore);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

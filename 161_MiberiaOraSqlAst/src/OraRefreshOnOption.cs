@@ -1,16 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Cql.V1_0_1;
-using Zenletia.Common.AST.Validation;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.V1_0_1;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Expression.Literal;
-using Miberia.AnsiSql.AST.ScriptDefinition;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast

@@ -5,7 +5,6 @@ using Zenletia.Common.Text;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using PlSql = Miberia.ANSISQL.Ast;
 namespace Miberia.Ora.Sql.Ast
 {
 	/// <summary>
@@ -25,12 +24,12 @@ public class  OraRefreshOnOptionKeyword : OraKeyword, IUnfixedAtom
 	[ExcludeFromCodeCoverage]
 	protected override int NodeIndex { get { return nodeIndex; } }
 	internal OraRefreshOnOptionKeyword(RefreshOnOption kind, ref EmitMetadata md)
-		: base(kind, ref md)
+		: base((Keyword)kind, ref md)
 	{
 	}
 
 	internal OraRefreshOnOptionKeyword(string text, RefreshOnOption kind, ref AtomMetadata md)
-		: base(text, kind, ref md)
+		: base(text, (Keyword)kind, ref md)
 	{
 	}
 

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -13,7 +12,6 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
     /// <summary>AST Node used to represent a <c>RefreshWithClause</c>.</summary>
-    [Target(typeof(OraAstKind))]
     [Target(typeof(OraRefreshElement))]
     public class OraRefreshWithClause : OraRefreshElement
     {

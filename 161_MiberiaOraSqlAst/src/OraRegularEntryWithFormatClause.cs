@@ -116,8 +116,8 @@ namespace Miberia.Ora.Sql.Ast;
             // and keeps Json as it is.
             var copyOfNode = OraEmit.Instance.CreateRegularEntryWithFormatClause(
                 regularEntry ?? RegularEntry,
-                format is null ? Format : format.Value ? Keyword.FORMAT : Option.Empty,
-                json is null ? Json : json.Value ? Keyword.JSON : Option.Empty
+                format is null ? Format : format.Value ? AnsiSql.AST.Keyword.Format : Option.Empty,
+                json is null ? Json : json.Value ? AnsiSql.AST.Keyword.Json : Option.Empty
             );
             // Records the copy against this node, so the tracker token source can relate the copy
             // to its source.

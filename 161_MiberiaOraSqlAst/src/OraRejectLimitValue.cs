@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
 using Zenletia.Common.Tools;
 namespace Miberia.Ora.Sql.Ast {
 	/// <summary>

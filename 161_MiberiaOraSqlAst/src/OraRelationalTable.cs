@@ -100,7 +100,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // Touches the shared init token so language-level static setup has run before the node
             // is used; every constructor does this.
-            InitToken.EnsureInitialized();
+            _ = InitToken;
             this.BlockchainClause = blockchainClause;
             this.DefaultCollation = defaultCollation;
             this.OnCommitDefinition = onCommitDefinition;
@@ -159,7 +159,7 @@ namespace Miberia.Ora.Sql.Ast
                 tableElements,
                 rpar)
         {
-            InitToken.EnsureInitialized();
+            _ = InitToken;
             this.BlockchainClause = blockchainClause;
             this.DefaultCollation = defaultCollation;
             this.OnCommitDefinition = onCommitDefinition;
@@ -180,7 +180,7 @@ namespace Miberia.Ora.Sql.Ast
                 ref locationInfo,
                 isError)
         {
-            InitToken.EnsureInitialized();
+            _ = InitToken;
         }
         /// <summary>
         /// Error node that keeps the raw atoms of text that could not be parsed.
@@ -190,7 +190,7 @@ namespace Miberia.Ora.Sql.Ast
         OraRelationalTable(Sequence<PlainAtom> text) :
             base(text)
         {
-            InitToken.EnsureInitialized();
+            _ = InitToken;
         }
         /// <summary>
         /// Always marks the node as an error; NodeFactory.CreateErrorNode uses this constructor.
@@ -203,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast
                 ref locationInfo,
                 isError: true)
         {
-            InitToken.EnsureInitialized();
+            _ = InitToken;
         }
         /// <summary>
         /// Wraps a single plain atom; no optional clause is set.
@@ -214,7 +214,7 @@ namespace Miberia.Ora.Sql.Ast
             base(
                 node)
         {
-            InitToken.EnsureInitialized();
+            _ = InitToken;
         }
 
         #endregion

@@ -2,7 +2,6 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Horizon;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 

@@ -1,7 +1,6 @@
 namespace Miberia.Ora.Sql.Ast
 {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Tools;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
@@ -267,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast
 
 			public TBuilder GetOldNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : Miberia.AnsiSql.AST.SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
-				return GetBuilder<Miberia.AnsiSql.AST.SqlName>(factory, ref oldName);
+				return GetBuilder<Miberia.AnsiSql.AST.SqlName, TNode, TBuilder>(factory, ref oldName);
 			}
 
 			public void SetOldNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : Miberia.AnsiSql.AST.SqlName
@@ -291,7 +290,7 @@ namespace Miberia.Ora.Sql.Ast
 
 			public TBuilder GetNewNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : Miberia.AnsiSql.AST.SqlName where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
-				return GetBuilder<Miberia.AnsiSql.AST.SqlName>(factory, ref newName);
+				return GetBuilder<Miberia.AnsiSql.AST.SqlName, TNode, TBuilder>(factory, ref newName);
 			}
 
 			public void SetNewNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : Miberia.AnsiSql.AST.SqlName

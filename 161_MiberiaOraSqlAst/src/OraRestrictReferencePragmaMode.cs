@@ -159,7 +159,7 @@ namespace Miberia.Ora.Sql.Ast
             OraRestrictReferencePragmaMode result
                 = OraEmit.Instance.CreateRestrictReferencePragmaMode
                     ( keyword ?? this.Keyword
-                    , comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty : this.Comma
+                    , comma.HasValue ? comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty : this.Comma
                     );
             // Records the link from this node to the copy for callers that track copies.
             TrackCopy(result, trackerTokenSource);

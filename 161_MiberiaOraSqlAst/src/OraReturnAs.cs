@@ -2,7 +2,6 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Horizon;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -134,7 +133,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraReturnAs Copy(bool? aas = default, OraLocatorOrValueKeyword locatorOrValue = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-            OraReturnAs result = OraEmit.Instance.CreateReturnAs(Return, aas.HasValue ? aas.Value ? Keyword.AAS : Option.Empty : Aas, locatorOrValue == null ? this.LocatorOrValue : locatorOrValue);
+            OraReturnAs result = OraEmit.Instance.CreateReturnAs(Return, aas.HasValue ? aas.Value ? AnsiSql.AST.Keyword.Aas : Option.Empty : Aas, locatorOrValue == null ? this.LocatorOrValue : locatorOrValue);
             base.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Writers.TreeWriting;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -147,7 +146,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			protected override OraReturnRowClause CreateObject(SerializerContext ctx)
 			{
-				return new OraReturnRowClause(ctx.Read(), ctx.Read(), ctx.Read(), 0);
+				return new OraReturnRowClause((SqlKeyword)ctx.Read(), (OraUpdatedAllKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), 0);
 			}
 		}
 		[ExcludeFromCodeCoverage]

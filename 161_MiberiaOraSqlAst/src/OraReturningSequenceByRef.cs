@@ -29,7 +29,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Read in every constructor so that OraLanguageServices is initialized before any node of
         /// this type exists.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static readonly Zenletia.Common.Nil InitToken;
 
         static OraReturningSequenceByRef()
@@ -56,6 +55,12 @@ namespace Miberia.Ora.Sql.Ast
         /// The __filler parameter only tells this overload apart from the others. This constructor
         /// is used by the serializer and does no null checks.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraReturningSequenceByRef(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> returning, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Miberia.AnsiSql.AST.SqlKeyword sequence_, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, Miberia.AnsiSql.AST.SqlKeyword by, Miberia.AnsiSql.AST.SqlKeyword @ref) : this(MemberValidation(sequence_, by, @ref) ? returning : default, lpar, sequence_, rpar, by, @ref, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraReturningSequenceByRef(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> returning, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Miberia.AnsiSql.AST.SqlKeyword sequence_, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, Miberia.AnsiSql.AST.SqlKeyword by, Miberia.AnsiSql.AST.SqlKeyword @ref, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sequence_, by, @ref) ? returning : default, lpar, sequence_, rpar, by, @ref) { }
+
         [ExcludeFromCodeCoverage]
         protected OraReturningSequenceByRef( Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> returning,  Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar,  Miberia.AnsiSql.AST.SqlKeyword sequence_,  Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar,  Miberia.AnsiSql.AST.SqlKeyword by,  Miberia.AnsiSql.AST.SqlKeyword @ref, int __filler)
             : base(0)
@@ -154,7 +159,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -175,7 +179,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // For example, Copy(lpar: false, rpar: false) drops both parentheses and leaves
             // everything else as it is.
-            var node = OraEmit.Instance.CreateReturningSequenceByRef((returning == null) ? this.Returning : returning == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Keyword.RETURNING : Zenletia.Common.AST.Option.Empty, (lpar == null) ? this.Lpar : lpar == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)Punctuator.LPAR : Zenletia.Common.AST.Option.Empty, this.Sequence_, (rpar == null) ? this.Rpar : rpar == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)Punctuator.RPAR : Zenletia.Common.AST.Option.Empty, this.By, this.Ref);
+            var node = OraEmit.Instance.CreateReturningSequenceByRef((returning == null) ? this.Returning : returning == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)AnsiSql.AST.Keyword.Returning : Zenletia.Common.AST.Option.Empty, (lpar == null) ? this.Lpar : lpar == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Zenletia.Common.AST.Option.Empty, this.Sequence_, (rpar == null) ? this.Rpar : rpar == true ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Zenletia.Common.AST.Option.Empty, this.By, this.Ref);
             this.TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -13,7 +12,6 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
     /// <summary>AST Node used to represent a <c>RollbackSegmentItem</c>.</summary>
-    [Target(typeof(OraAstKind))]
     [Target(typeof(OraCompound))]
     public class OraRollbackSegmentItem : OraCompound
     {
@@ -67,6 +65,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Non-validating constructor used by deserialization. The trailing int only distinguishes
         /// the overload.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraRollbackSegmentItem(Option<SqlKeyword> @default, Option<OraMasterLocalKeyword> masterOrLocalKeyword, SqlKeyword rollback, OraKeyword segment, Option<SqlName> rollbackSegmentName) : this(MemberValidation(rollback, segment) ? @default : default, masterOrLocalKeyword, rollback, segment, rollbackSegmentName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraRollbackSegmentItem(Option<SqlKeyword> @default, Option<OraMasterLocalKeyword> masterOrLocalKeyword, SqlKeyword rollback, OraKeyword segment, Option<SqlName> rollbackSegmentName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(rollback, segment) ? @default : default, masterOrLocalKeyword, rollback, segment, rollbackSegmentName) { }
+
         [ExcludeFromCodeCoverage]
         protected OraRollbackSegmentItem(Option<SqlKeyword> @default, Option<OraMasterLocalKeyword> masterOrLocalKeyword, SqlKeyword rollback, OraKeyword segment, Option<SqlName> rollbackSegmentName, int __filler) : base(0)
         {
@@ -149,7 +153,7 @@ namespace Miberia.Ora.Sql.Ast
             // For @default, null keeps the current value, true creates the DEFAULT keyword and
             // false removes it. For the nullable Option arguments, null keeps the member and any
             // given Option, even an empty one, replaces it.
-            var copy = @OraEmit.Instance.CreateRollbackSegmentItem(@default.HasValue ? @default.Value ? Option.New<SqlKeyword>(SqlKeyword.@default) : Option<SqlKeyword>.Empty : this.Default, masterOrLocalKeyword.HasValue ? masterOrLocalKeyword.Value : this.MasterOrLocalKeyword, this.Rollback, this.Segment, rollbackSegmentName.HasValue ? rollbackSegmentName.Value : this.RollbackSegmentName);
+            var copy = @OraEmit.Instance.CreateRollbackSegmentItem(@default.HasValue ? @default.Value ? Option.New<SqlKeyword>((SqlKeyword)AnsiSql.AST.Keyword.Default) : Option<SqlKeyword>.Empty : this.Default, masterOrLocalKeyword.HasValue ? masterOrLocalKeyword.Value : this.MasterOrLocalKeyword, this.Rollback, this.Segment, rollbackSegmentName.HasValue ? rollbackSegmentName.Value : this.RollbackSegmentName);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -3,11 +3,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Batching;
 
 namespace Miberia.Ora.Sql.Ast {
     /// <summary>
@@ -31,6 +29,12 @@ namespace Miberia.Ora.Sql.Ast {
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal OraRowArchivalAlterTable(Option<SqlKeyword> no, SqlKeyword row, OraKeyword archival) : this(no, row, archival, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraRowArchivalAlterTable(Option<SqlKeyword> no, SqlKeyword row, OraKeyword archival, ref LocationInfo locationInfo) : this(ref locationInfo, no, row, archival) { }
+
         [ExcludeFromCodeCoverage]
         protected OraRowArchivalAlterTable(Option<SqlKeyword> no, SqlKeyword row, OraKeyword archival, Int32 __filler)
                 : base(0) {

@@ -8,7 +8,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
@@ -58,6 +57,12 @@ namespace Miberia.Ora.Sql.Ast
     /// <summary>
     /// The unused trailing int sets this overload apart; the serializer uses it to rebuild nodes.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal OraRowLimitingClause(Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirst) : this(MemberValidation() ? resultOffset : default, fetchFirst, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraRowLimitingClause(Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirst, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? resultOffset : default, fetchFirst) { }
+
     [ExcludeFromCodeCoverage]
     protected OraRowLimitingClause(
       Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirst, int __filler

@@ -2,10 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Compound.Cursors;
-using Zenletia.Common.Helpers;
-using Zenletia.Common.Helpers.IO;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -284,7 +281,7 @@ namespace Miberia.Ora.Sql.Ast
                     plus == null 
                     ? this.Plus 
                     : plus.Value 
-                    ? (Option<SqlOperator>)(SqlOperator)Operator.PLUS
+                    ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Plus
                     : Option.Empty);
             TrackCopy(copy, trackerTokenSource);
             return copy;

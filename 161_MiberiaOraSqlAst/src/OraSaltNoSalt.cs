@@ -2,7 +2,6 @@ namespace Miberia.Ora.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Horizon;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -41,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast {
         /// The int parameter only separates this overload; it skips validation and is used by
         /// deserialization.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraSaltNoSalt(Option<SqlKeyword> no, OraKeyword salt) : this(MemberValidation(salt) ? no : default, salt, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraSaltNoSalt(Option<SqlKeyword> no, OraKeyword salt, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(salt) ? no : default, salt) { }
+
         [ExcludeFromCodeCoverage]
         protected OraSaltNoSalt(Option<SqlKeyword> no, OraKeyword salt, int __filler)
                 : base(0) {
@@ -121,7 +126,7 @@ namespace Miberia.Ora.Sql.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public OraSaltNoSalt Copy(bool? no = default, ICopyTrackerTokenSource trackerTokenSource = null) {
-            OraSaltNoSalt result = OraEmit.Instance.CreateSaltNoSalt(no.HasValue ? no.Value ? Keyword.NO : Option.Empty : No, this.Salt);
+            OraSaltNoSalt result = OraEmit.Instance.CreateSaltNoSalt(no.HasValue ? no.Value ? AnsiSql.AST.Keyword.No : Option.Empty : No, this.Salt);
             base.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -14,7 +14,6 @@ namespace Miberia.Ora.Sql.Ast {
   using SqlNode = Zenletia.Common.AST.IAst;
   
   using CommonAST = Zenletia.Common.AST;
-  using AnsiSql.AST;
 
 
   /// <summary>

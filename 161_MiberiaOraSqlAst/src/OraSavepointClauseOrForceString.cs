@@ -14,7 +14,6 @@ namespace Miberia.Ora.Sql.Ast {
   using SqlNode = Zenletia.Common.AST.IAst;
   
   using CommonAST = Zenletia.Common.AST;
-  using AnsiSql.AST;
 
 
   /// <summary>
@@ -46,6 +45,12 @@ namespace Miberia.Ora.Sql.Ast {
     /// </summary>
     private static readonly Zenletia.Common.Nil InitToken;
     
+    [ExcludeFromCodeCoverage]
+    internal OraSavepointClauseOrForceString(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlSavepointClause, OraForceString> savepointClauseOrForceString) : this(MemberValidation(savepointClauseOrForceString) ? savepointClauseOrForceString : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraSavepointClauseOrForceString(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlSavepointClause, OraForceString> savepointClauseOrForceString, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(savepointClauseOrForceString) ? savepointClauseOrForceString : default) { }
+
     [ExcludeFromCodeCoverage]
     protected OraSavepointClauseOrForceString(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlSavepointClause, OraForceString> savepointClauseOrForceString, int __filler): base(0) {
       var token = InitToken; // ensure static constructor is called

@@ -5,7 +5,6 @@ using Zenletia.Common.Text;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using PlSql = Miberia.ANSISQL.Ast;
 namespace Miberia.Ora.Sql.Ast
 {
 	/// <summary>
@@ -32,12 +31,12 @@ public class  OraScnOrTimestampKeyword : OraKeyword, IUnfixedAtom
 	}
 
 	internal OraScnOrTimestampKeyword(ScnTimestamp kind, ref EmitMetadata md)
-		: base(kind, ref md)
+		: base((Keyword)kind, ref md)
 	{
 	}
 
 	internal OraScnOrTimestampKeyword(string text, ScnTimestamp kind, ref AtomMetadata md)
-		: base(text, kind, ref md)
+		: base(text, (Keyword)kind, ref md)
 	{
 	}
 

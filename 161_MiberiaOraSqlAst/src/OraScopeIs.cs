@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -32,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
 			SqlKeyword @is,
 			SqlName scopeTableName,
 			int __filler)
-			: base(default)
+			: base(0)
 		{
 			// Unvalidated assignment, used by deserialization; null children are stored as given.
 			Scope = scope;
@@ -195,7 +194,6 @@ namespace Miberia.Ora.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<OraScopeIs, Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -5,10 +5,7 @@ using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.InputElement;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serializer;
 using Miberia.Assessment.AssessmentMode;
 using snow = SnowFlake.Common.Script.Ast;
 
@@ -43,6 +40,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Serializer-only constructor; the unused int parameter only separates its signature from
         /// the one taking a location.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraSegmentAttrOrIndexCompression(Choice<OraSegmentAttributesClause, OraIndexCompression> segmentAttrOrIndexCompression) : this(MemberValidation(segmentAttrOrIndexCompression) ? segmentAttrOrIndexCompression : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraSegmentAttrOrIndexCompression(Choice<OraSegmentAttributesClause, OraIndexCompression> segmentAttrOrIndexCompression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(segmentAttrOrIndexCompression) ? segmentAttrOrIndexCompression : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
         protected OraSegmentAttrOrIndexCompression(Choice<OraSegmentAttributesClause, OraIndexCompression> segmentAttrOrIndexCompression, int __filler)
             : base(0)

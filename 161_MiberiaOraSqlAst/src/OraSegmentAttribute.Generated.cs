@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -416,7 +415,7 @@ namespace Miberia.Ora.Sql.Ast
 	/// Abstract base with no members; it only passes construction and error-node state on to
 	/// OraCompound.
 	/// </summary>
-	public abstract class OraForClause : OraCompound
+	public abstract partial class OraForClause : OraCompound
 	{
 		public const string NodeName = "ForClause";
 

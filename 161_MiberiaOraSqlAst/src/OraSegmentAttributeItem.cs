@@ -1,9 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ParseTreeInterop;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Diagnostics;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -243,7 +242,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			OraMaxSizeClause copy = OraEmit.Instance.CreateMaxSizeClause(
 				Maxsize,
-				sizeOrKeyword.Kind == ChoiceKind.Unknown ? SizeOrKeyword : sizeOrKeyword
+				sizeOrKeyword.Kind == ChoiceKind.None ? SizeOrKeyword : sizeOrKeyword
 			);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

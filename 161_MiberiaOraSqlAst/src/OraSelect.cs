@@ -4,8 +4,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
@@ -230,6 +229,17 @@ namespace Miberia.Ora.Sql.Ast
 			/// under the old key from being matched to this type.
 			/// </summary>
 			private new const long uniqueKey = 639276723780747328L;
+
+			protected override void WriteChildren(OraSelect node, SerializerContext ctx)
+			{
+				// Written in slot order, the order CreateObject reads them back.
+				ctx.Write<SqlKeyword>(node.Select);
+				ctx.Write<SqlSelectBody>(node.SelectBody);
+				node.OrderBy.Serialize(ctx);
+				node.ResultOffset.Serialize(ctx);
+				node.FetchFirstClause.Serialize(ctx);
+				node.ForUpdateClause.Serialize(ctx);
+			}
 
 			protected override OraSelect CreateObject(SerializerContext ctx)
 			{

@@ -8,7 +8,6 @@ namespace Miberia.Ora.Sql.Ast
   using System.Linq;
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.Parser;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
@@ -143,7 +142,6 @@ namespace Miberia.Ora.Sql.Ast
 	    }
 	}
 
-    [ExcludeFromCodeCoverage]
 	private static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]
@@ -230,7 +228,6 @@ namespace Miberia.Ora.Sql.Ast
         }
 	}
 
-    [ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723780749007L;
 
 	[ExcludeFromCodeCoverage]

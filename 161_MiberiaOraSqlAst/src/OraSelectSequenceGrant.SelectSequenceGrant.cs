@@ -5,13 +5,7 @@ namespace Miberia.Ora.Sql.Ast
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode;
     using SnowFlake.Common.Script.Ast;
-    using Zenletia.Common.Lisp;
-    using Zenletia.Common.Collections;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Lexer;
-    using Zenletia.Common.Parsing;
-    using Zenletia.Common.Annotations;
-    using Zenletia.Common.Associations;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Grammars;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

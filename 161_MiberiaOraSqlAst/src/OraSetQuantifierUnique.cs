@@ -7,7 +7,6 @@ namespace Miberia.Ora.Sql.Ast
 {
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.Parser;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;
@@ -108,7 +107,6 @@ namespace Miberia.Ora.Sql.Ast
 	    }
 	}
 
-    [ExcludeFromCodeCoverage]
 	private static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]
@@ -153,7 +151,6 @@ namespace Miberia.Ora.Sql.Ast
         }
 	}
 
-    [ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723780750515L;
 
 	[ExcludeFromCodeCoverage]

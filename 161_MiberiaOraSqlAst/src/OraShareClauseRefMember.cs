@@ -6,6 +6,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
+using JetBrains.Annotations;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -62,7 +63,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected OraShareClauseRefMember(SqlKeyword member, OraMemberExpression memberExpr, int __filler)
-            : base(default)
+            : base(0)
         {
             Member = member;
                         MemberExpr = memberExpr;
@@ -142,7 +143,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Created lazily and without a lock, so two threads may each build a NodeFactory; the
         /// instances behave the same, so either one may be kept.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         static Factory<OraShareClauseRefMember, Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -6,6 +6,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
+using JetBrains.Annotations;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -54,7 +55,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected OraShareClauseRefParent(OraKeyword parent, int __filler)
-            : base(default)
+            : base(0)
         {
             Parent = parent;
         }
@@ -125,7 +126,6 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Lazily created without a lock; a race can only build an extra, equivalent factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         static Factory<OraShareClauseRefParent, Builder> factory;
 
         [ExcludeFromCodeCoverage]

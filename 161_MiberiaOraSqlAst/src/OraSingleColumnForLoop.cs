@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Writers.TreeWriting;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -142,7 +141,7 @@ namespace Miberia.Ora.Sql.Ast
 			}
 			protected override OraSingleColumnForLoop CreateObject(SerializerContext ctx)
 			{
-				return new OraSingleColumnForLoop(ctx.Read(), ctx.Read(), ctx.Read(), 0);
+				return new OraSingleColumnForLoop((SqlKeyword)ctx.Read(), (SqlName)ctx.Read(), (IOraSingleColumnValue)ctx.Read(), 0);
 			}
 		}
 		[ExcludeFromCodeCoverage]

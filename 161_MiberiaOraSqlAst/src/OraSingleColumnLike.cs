@@ -39,6 +39,12 @@ public class OraSingleColumnLike : OraCompound, IOraSingleColumnValue
     }
 
     [ExcludeFromCodeCoverage]
+    internal OraSingleColumnLike(Option<SqlKeyword> like, Option<SqlExpr> pattern, SqlKeyword from, SqlExpr literal1, SqlKeyword to, SqlExpr literal2, OraIncrementDecrementKeyword incDecKeyword, SqlExpr literal3) : this(MemberValidation(from, literal1, to, literal2, incDecKeyword, literal3) ? like : default, pattern, from, literal1, to, literal2, incDecKeyword, literal3, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraSingleColumnLike(Option<SqlKeyword> like, Option<SqlExpr> pattern, SqlKeyword from, SqlExpr literal1, SqlKeyword to, SqlExpr literal2, OraIncrementDecrementKeyword incDecKeyword, SqlExpr literal3, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(from, literal1, to, literal2, incDecKeyword, literal3) ? like : default, pattern, from, literal1, to, literal2, incDecKeyword, literal3) { }
+
+    [ExcludeFromCodeCoverage]
     protected OraSingleColumnLike(
         Option<SqlKeyword> like,
         Option<SqlExpr> pattern,
@@ -176,7 +182,7 @@ public class OraSingleColumnLike : OraCompound, IOraSingleColumnValue
         // For pattern, null keeps Pattern, while an empty option clears it. From and To are always
         // carried over unchanged because Copy has no parameters for them.
         var result = OraEmit.Instance.CreateSingleColumnLike(
-            like.HasValue ? ( like.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.LIKE : Option.Empty ) : Like,
+            like.HasValue ? ( like.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Like : Option.Empty ) : Like,
             pattern ?? Pattern,
             From,
             literal1 ?? Literal1,

@@ -133,8 +133,8 @@ namespace Miberia.Ora.Sql.Ast
             // A new node is always produced, even when every argument is left at its default.
             var r = OraEmit.Instance.CreateSqlMacroType(
                 Lpar,
-                type.HasValue? type.Value? Miberia.AnsiSql.AST.Keyword.TYPE : Option.Empty : Type,
-                namedAnnotation.HasValue? namedAnnotation.Value? Miberia.AnsiSql.AST.Operator.EQUAL_GREATERTHAN : Option.Empty : NamedAnnotation,
+                type.HasValue? type.Value? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Type : Option.Empty : Type,
+                namedAnnotation.HasValue? namedAnnotation.Value? (Option<Miberia.AnsiSql.AST.SqlOperator>)(Miberia.AnsiSql.AST.SqlOperator)Miberia.AnsiSql.AST.Operator.NamedAnnotation : Option.Empty : NamedAnnotation,
                 scalarTable ?? ScalarTable,
                 Rpar
                 );
@@ -151,11 +151,11 @@ namespace Miberia.Ora.Sql.Ast
             // this node in any slot.
             return OraEmit.Instance.CreateSqlMacroType(
 
-                Lpar: ctx.Apply(Lpar),
-                Type: ctx.Apply(Type),
-                NamedAnnotation: ctx.Apply(NamedAnnotation),
-                ScalarTable: ctx.Apply(ScalarTable),
-                Rpar: ctx.Apply(Rpar)
+                lpar: ctx.Apply(Lpar),
+                type: ctx.Apply(Type),
+                namedAnnotation: ctx.Apply(NamedAnnotation),
+                scalarTable: ctx.Apply(ScalarTable),
+                rpar: ctx.Apply(Rpar)
                 );
         }
 

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
     /// <summary>AST Node used to represent a <c>StartWithNextElement</c>.</summary>
-    [Target(typeof(OraAstKind))]
     [Target(typeof(OraCompound))]
     public abstract class OraStartWithNextElement : OraCompound
     {

@@ -35,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		public RelationKind RelationKind
 		{
-			get { return RelationKind.Statement; }
+			get { return RelationKind.SqlStatement; }
 		}
 
 		public ISqlStatement GetStatement()
@@ -152,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null semicolon keeps the current Option, true puts in a fresh semicolon
 			// punctuator, and false drops it. A null stat keeps the existing statement, so Copy
 			// cannot clear it.
-			var instance = OraEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Semicolon : (Option<SqlPunctuator>)Option.Empty) : Semicolon );
+			var instance = OraEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Semicolon : (Option<SqlPunctuator>)Option.Empty) : Semicolon );
 			TrackCopy(instance, trackerTokenSource);
 			return instance;
 		}

@@ -1,8 +1,5 @@
-using Zenletia.Common.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Metadata;
-using Zenletia.Common.Reporter;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;

@@ -22,7 +22,7 @@ public override SqlType Value => SqlType.Character;
     public override ITypeSize GetSize() => Size;
     public string GetGrammarElement(IElementsContext elementsContext)
     {
-        return GetName(NameFormat.Delimited);
+        return GetName(NameFormat.Simple);
     }
 
     public override string GetName(NameFormat format)

@@ -5,8 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.ImmutableCollections;
-using Zenletia.Common.AST.EnumerationTypes;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast
 {
@@ -143,7 +141,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

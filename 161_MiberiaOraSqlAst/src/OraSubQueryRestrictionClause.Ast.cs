@@ -104,7 +104,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // An Unset choice and a null constraint-name option mean "keep this node's value";
             // passing an Option that holds nothing clears the name instead of keeping it.
-            OraSubQueryRestrictionClause copy = OraEmit.Instance.CreateSubQueryRestrictionClause( this.With, readOnlyOrCheckOption.Kind == ChoiceKind.Unset ? this.ReadOnlyOrCheckOption : readOnlyOrCheckOption, constraintName != null ? constraintName.Value : this.ConstraintName);
+            OraSubQueryRestrictionClause copy = OraEmit.Instance.CreateSubQueryRestrictionClause( this.With, readOnlyOrCheckOption.Kind == ChoiceKind.None ? this.ReadOnlyOrCheckOption : readOnlyOrCheckOption, constraintName != null ? constraintName.Value : this.ConstraintName);
             this.TrackCopy( copy, trackerTokenSource );
             return copy;
         }

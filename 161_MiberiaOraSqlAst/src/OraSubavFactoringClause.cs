@@ -33,7 +33,7 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// The name is read in column format from SubavName.
         /// </summary>
-        public override string GetName() => SubavName.GetName(AnsiSql.AST.NameFormat.Column);
+        public override string GetName() => SubavName.GetName(AnsiSql.AST.NameFormat.Simple);
 
         static OraSubavFactoringClause()
         {

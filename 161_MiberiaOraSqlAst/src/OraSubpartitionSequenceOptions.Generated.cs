@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Conversion;
 
 using SqlCompound = Miberia.AnsiSql.AST.SqlCompound;
 
@@ -224,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast
                 set
                 {
                     // Null is rejected here, so a builder cannot clear a required member.
-                    subpartsSequence.SetValue(value ?? throw new ArgumentNullException("value", "SubpartsSequence value can't be null."), thisBuilder: this);
+                    subpartsSequence.SetValue(value ?? throw new ArgumentNullException("value", "SubpartsSequence value can't be null."), this);
                 }
             }
             
@@ -237,7 +236,7 @@ namespace Miberia.Ora.Sql.Ast
             public void SetSubpartsSequenceBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode: OraSubpartsSequence
             {
-                subpartsSequence.SetBuilder(builder, thisBuilder: this);
+                subpartsSequence.SetBuilder(builder, this);
             }
             public MemberProxy<OraSubpartsSequence> GetSubpartsSequenceSlot()
             {

@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast

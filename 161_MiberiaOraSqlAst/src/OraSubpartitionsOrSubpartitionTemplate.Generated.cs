@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Conversion;
 
 using SqlCompound = Miberia.AnsiSql.AST.SqlCompound;
 
@@ -48,6 +47,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Nothing here validates the choice. The int exists only to tell overloads apart, and the
         /// serializer uses this one to restore nodes exactly as written.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraSubpartitionsOrSubpartitionTemplate(Choice<OraSubpartitionByHashSubpartitions, OraSubpartitionTemplate> subpartitionByHashOptions) : this(MemberValidation(subpartitionByHashOptions) ? subpartitionByHashOptions : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraSubpartitionsOrSubpartitionTemplate(Choice<OraSubpartitionByHashSubpartitions, OraSubpartitionTemplate> subpartitionByHashOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(subpartitionByHashOptions) ? subpartitionByHashOptions : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraSubpartitionsOrSubpartitionTemplate(
                 Choice<OraSubpartitionByHashSubpartitions, OraSubpartitionTemplate> subpartitionByHashOptions, int __filler)

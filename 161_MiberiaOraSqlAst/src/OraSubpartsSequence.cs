@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Ora.Sql.Ast
 {

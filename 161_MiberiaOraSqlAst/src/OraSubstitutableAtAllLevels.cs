@@ -44,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		
 		[ExcludeFromCodeCoverage]
+		internal OraSubstitutableAtAllLevels(Option<SqlKeyword> not, OraKeyword substitutable, SqlKeyword at, SqlKeyword all, OraKeyword levels) : this(MemberValidation(substitutable, at, all, levels) ? not : default, substitutable, at, all, levels, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraSubstitutableAtAllLevels(Option<SqlKeyword> not, OraKeyword substitutable, SqlKeyword at, SqlKeyword all, OraKeyword levels, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(substitutable, at, all, levels) ? not : default, substitutable, at, all, levels) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraSubstitutableAtAllLevels(Option<SqlKeyword> not, OraKeyword substitutable, SqlKeyword at, SqlKeyword all, OraKeyword levels, int __filler)
 			: base((int)0)
 		{
@@ -125,7 +131,7 @@ namespace Miberia.Ora.Sql.Ast
 		{
 			// null keeps the current Not, true inserts the NOT keyword, false removes it; the
 			// other four keywords are always reused.
-			var instance = OraEmit.Instance.CreateSubstitutableAtAllLevels(not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : (Option<SqlKeyword>)Option.Empty) : Not, Substitutable, At, All, Levels );
+			var instance = OraEmit.Instance.CreateSubstitutableAtAllLevels(not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty) : Not, Substitutable, At, All, Levels );
 			TrackCopy(instance, trackerTokenSource);
 			return instance;
 		}

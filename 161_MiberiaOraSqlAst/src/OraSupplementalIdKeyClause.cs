@@ -5,8 +5,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.EmitSupport;
-using Zenletia.Common.SourceGeneratorAttributes;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -209,7 +207,6 @@ public class OraSupplementalIdKeyClause : Miberia.Ora.Sql.Ast.OraCompound
          }
       }
 
-   [ExcludeFromCodeCoverage]
       private static OraSupplementalIdKeyClause.NodeFactory factory;
 
 

@@ -154,9 +154,7 @@ namespace Miberia.Ora.Sql.Ast
 				return factory ?? (factory = new NodeFactory());
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "SupplementalLogGrpClause";
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -243,7 +241,6 @@ namespace Miberia.Ora.Sql.Ast
 		/// Key identifies this node type's serializer. Changing it stops the serializer from
 		/// matching data written under the old key.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723778677332L;
 
 		[ExcludeFromCodeCoverage]

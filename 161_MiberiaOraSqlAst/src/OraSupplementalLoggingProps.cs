@@ -6,9 +6,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.EmitSupport;
 using Zenletia.Common.Tools;
-using Zenletia.Common.SourceGeneratorAttributes;
 using Miberia.AnsiSql.AST;
 
 
@@ -220,7 +218,6 @@ public class OraSupplementalLoggingProps : Miberia.AnsiSql.AST.SqlTableElement
          }
       }
 
-   [ExcludeFromCodeCoverage]
       private static OraSupplementalLoggingProps.NodeFactory factory;
 
 

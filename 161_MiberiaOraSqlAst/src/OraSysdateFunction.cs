@@ -8,8 +8,6 @@ using System.ComponentModel.Composition;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.FunctionOperators;
-using Zenletia.Common.Nodes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -212,7 +210,7 @@ namespace Miberia.Ora.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services { get { return OraLanguageServices.Instance; } }
 
-        protected override Precedence Precedence { get { return Precedence.SimpleValue; } }
+        protected override Precedence Precedence { get { return Precedence.Primary; } }
 
 
         [ExcludeFromCodeCoverage]

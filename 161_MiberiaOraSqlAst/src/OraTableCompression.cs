@@ -35,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// uses it when rebuilding nodes.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions) : this(rowColumn, store, compressNoCompress, tableCompressionOptions, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions, ref LocationInfo locationInfo) : this(ref locationInfo, rowColumn, store, compressNoCompress, tableCompressionOptions) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraTableCompression(Zenletia.Common.AST.Option<OraRowColumnKeyword> rowColumn, Zenletia.Common.AST.Option<OraKeyword> store, OraCompressNoCompressKeyword compressNoCompress, Zenletia.Common.AST.Sequence<OraTableCompressionOption> tableCompressionOptions, int __filler)
 			: base(0)
 		{
@@ -127,9 +133,7 @@ namespace Miberia.Ora.Sql.Ast
 				return factory ?? (factory = new NodeFactory());
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "TableCompression";
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		/// <summary>
@@ -204,7 +208,6 @@ namespace Miberia.Ora.Sql.Ast
 		/// Key identifies this node type's serializer. Changing it stops the serializer from
 		/// matching data written under the old key.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723778679962L;
 
 		[ExcludeFromCodeCoverage]

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 
@@ -157,7 +157,7 @@ namespace Miberia.Ora.Sql.Ast {
 		public OraTableIndexClause Copy(SqlName tableName = null, Option<SqlAsCorrelationName>? alias = null, bool? lpar = null, Sequence<SqlIndexElement, SqlComma> elementList = null, bool? rpar = null, Option<OraIndexProperties>? properties = null, ICopyTrackerTokenSource trackerTokenSource = null) {
 			// Copying goes through the emitter, so the copy is built and validated like a freshly
 			// built node, not cloned field by field.
-			var result = OraEmit.Instance.CreateTableIndexClause(tableName ?? TableName, alias.HasValue ? alias.Value : Alias, lpar.HasValue ? (lpar.Value ? Punctuator.Lpar : Option.Empty) : Lpar, elementList ?? ElementList, rpar.HasValue ? (rpar.Value ? Punctuator.Rpar : Option.Empty) : Rpar, properties.HasValue ? properties.Value : Properties);
+			var result = OraEmit.Instance.CreateTableIndexClause(tableName ?? TableName, alias.HasValue ? alias.Value : Alias, lpar.HasValue ? (lpar.Value ? AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar, elementList ?? ElementList, rpar.HasValue ? (rpar.Value ? AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar, properties.HasValue ? properties.Value : Properties);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

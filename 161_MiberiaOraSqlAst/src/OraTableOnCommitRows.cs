@@ -1,10 +1,8 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Base;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using AssessmentMode = Miberia.Assessment.AssessmentMode.AssessmentMode;
 
 
 using System;
@@ -158,7 +156,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<OraTableOnCommitRows, Builder> factory;
 
         [ExcludeFromCodeCoverage]
@@ -235,7 +232,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Identifies this node type in serialized data; changing it leaves earlier serialized
         /// trees without a matching delegate.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723778689705;
 
         /// <summary>Creates a node equal to this with the given members substituted.</summary>

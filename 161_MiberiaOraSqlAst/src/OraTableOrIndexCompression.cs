@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -38,6 +37,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Used by deserialization; stores the choice as given, without the null check that builder
         /// construction applies.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraTableOrIndexCompression(Choice<OraTableCompression, OraIndexCompression> tableOrIndexCompression) : this(MemberValidation(tableOrIndexCompression) ? tableOrIndexCompression : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraTableOrIndexCompression(Choice<OraTableCompression, OraIndexCompression> tableOrIndexCompression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOrIndexCompression) ? tableOrIndexCompression : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraTableOrIndexCompression(Choice<OraTableCompression, OraIndexCompression> tableOrIndexCompression, int __filler)
             : base(__filler = 0) // this dummy parameter gets optimized away, and it's needed to distinguish from a wider constructor

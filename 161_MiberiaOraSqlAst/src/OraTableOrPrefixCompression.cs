@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -37,6 +36,12 @@ namespace Miberia.Ora.Sql.Ast
         /// <summary>
         /// Used by deserialization; stores the choice without the null check.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraTableOrPrefixCompression(Choice<OraTableCompression, OraPrefixCompression> tableOrPrefixCompression) : this(MemberValidation(tableOrPrefixCompression) ? tableOrPrefixCompression : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraTableOrPrefixCompression(Choice<OraTableCompression, OraPrefixCompression> tableOrPrefixCompression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOrPrefixCompression) ? tableOrPrefixCompression : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraTableOrPrefixCompression(Choice<OraTableCompression, OraPrefixCompression> tableOrPrefixCompression, int __filler)
             : base(__filler = 0) // this dummy parameter gets optimized away, and it's needed to distinguish from a wider constructor

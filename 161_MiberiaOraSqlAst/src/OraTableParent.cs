@@ -1,10 +1,8 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Base;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using AssessmentMode = Miberia.Assessment.AssessmentMode.AssessmentMode;
 
 
 using System;
@@ -137,7 +135,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<OraTableParent, Builder> factory;
 
         [ExcludeFromCodeCoverage]
@@ -208,7 +205,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Serialization key for this node type; it must stay unique among the exported delegates
         /// and stable across saved data.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723778692416;
 
         /// <summary>Creates a node equal to this with the given members substituted.</summary>
@@ -237,7 +233,6 @@ namespace Miberia.Ora.Sql.Ast
             get { return OraLanguageServices.Instance; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         /// <summary>

@@ -1,10 +1,8 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Base;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using AssessmentMode = Miberia.Assessment.AssessmentMode.AssessmentMode;
 
 
 using System;
@@ -125,7 +123,6 @@ namespace Miberia.Ora.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory<OraTableScope, Builder> factory;
 
         [ExcludeFromCodeCoverage]
@@ -192,7 +189,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Key that routes serialized data to this delegate; it must not change or clash with other
         /// node types.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723778694763;
 
         /// <summary>Creates a node equal to this with the given members substituted.</summary>
@@ -219,7 +215,6 @@ namespace Miberia.Ora.Sql.Ast
             get { return OraLanguageServices.Instance; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         [ExcludeFromCodeCoverage]

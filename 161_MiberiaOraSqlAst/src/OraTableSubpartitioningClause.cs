@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
@@ -266,13 +265,13 @@ namespace Miberia.Ora.Sql.Ast
 				{
 					// A pending column-list builder is built here; otherwise the stored value is
 					// passed, and null keeps the origin's list.
-					return Origin.Copy(keyword, columnsList.BuilderOrValue?.Build(), CopyTrackerToken);
+					return Origin.Copy(keyword, columnsList.GetValue(), CopyTrackerToken);
 				}
 
 				try
 				{
 					var node = OraEmit.Instance;
-					var builtColumnsList = columnsList.BuilderOrValue?.Build();
+					var builtColumnsList = columnsList.GetValue();
 					// The emitter supplies the keywords and parentheses; a missing keyword or list
 					// surfaces as a missing-member exception.
 					return node.TableSubpartitioningClause(

@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ParseTreeInterop;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Diagnostics;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast
@@ -157,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
 			 var copy = OraEmit.Instance.CreateTablespaceClause(Tablespace,
 				set.HasValue
 					? (set.Value
-						? (Option<SqlKeyword>) (SqlKeyword) Keyword.Set
+						? (Option<SqlKeyword>) (SqlKeyword) AnsiSql.AST.Keyword.Set
 						: (Option<SqlKeyword>) Option.Empty)
 					: Set,
 				tablespaceName ?? TablespaceName);

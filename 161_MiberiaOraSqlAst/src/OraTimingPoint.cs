@@ -2,9 +2,7 @@ using System;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.Translation;
 using Zenletia.Common.Visitor;
-using SnowFlake.Common.Script.Visit;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -59,7 +57,7 @@ namespace Miberia.Ora.Sql.Ast
         /// constructor, so callers like the serializer can assign members without the null check.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected OraTimingPoint(/*<<ctorTypes*/SqlActionTime actionTime, IOraTimingPointOption timingOption/*ctorTypes>>*/, int __filler)
+        protected OraTimingPoint(/*<<ctorTypes*/SqlActionTime actionTime, IOraTimingPointOption timingOption/*ctorTypes>>*/, int __filler) : base(0)
         {
             /*<<setters*/ActionTime/*setters>>*/ = /*<<setters*/actionTime/*setters>>*/;
             /*<<setters*/TimingOption/*setters>>*/ = /*<<setters*/timingOption/*setters>>*/;

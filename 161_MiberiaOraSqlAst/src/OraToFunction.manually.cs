@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
-using static Zenletia.Common.AST.PatternTools;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast 
@@ -94,7 +93,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		/* Constructors */
 		[ExcludeFromCodeCoverage]
-		[AstConstructor(OraConstants.ToFunctionDefault, NodeName,
+		[AstConstructor(OraConstants._ToFunctionDefault, NodeName,
 			new[] { typeof(SqlKeyword), typeof(SqlLiteral), typeof(SqlKeyword), typeof(OraKeyword), typeof(SqlKeyword) },
 			new String[] { "Default", "ReturnValue", "On", "Conversion", "Error" })]
 		internal OraToFunctionDefault(SqlKeyword @default, SqlLiteral returnValue, SqlKeyword on, OraKeyword conversion, SqlKeyword error)
@@ -345,7 +344,7 @@ namespace Miberia.Ora.Sql.Ast
 				Comma,
 				format ?? Format,
 				comma2.HasValue
-				   ? comma2.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma
+				   ? comma2.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma
 						: Option.Empty
 				   : this.Comma2,
 				nlsparam.HasValue ? nlsparam.Value : this.Nlsparam
@@ -374,7 +373,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		/* Constructors */
 		[ExcludeFromCodeCoverage]
-		[AstConstructor(OraConstants.ToFunctionFormatNLSParam, NodeName,
+		[AstConstructor(OraConstants._ToFunctionFormatNLSParam, NodeName,
 			new[] { typeof(SqlPunctuator), typeof(SqlExpr), typeof(Option<SqlPunctuator>), typeof(Option<SqlExpr>) },
 			new String[] { "Comma", "Format", "Comma2", "Nlsparam" })]
 		internal OraToFunctionFormatNLSParam(SqlPunctuator comma, SqlExpr format, Option<SqlPunctuator> comma2, Option<SqlExpr> nlsparam)

@@ -201,7 +201,7 @@ namespace Miberia.Ora.Sql.Ast
                 // the builder never held becomes null here, which makes Copy keep the origin's
                 // current Option.
                 if (Origin != null)
-                    return Origin.Copy(keyword, exprToConvert.GetValue(), defaultTimestamp.HasValue ? (Option.New(defaultTimestamp.Builder?.Build() ?? defaultTimestamp.Value)) : null, formatNlsparam.HasValue ? (Option.New(formatNlsparam.Builder?.Build() ?? formatNlsparam.Value)) : null, CopyTrackerToken);
+                    return Origin.Copy(keyword, exprToConvert.GetValue(), defaultTimestamp.HasValue ? (Option.New(defaultTimestamp.Builder?.Build() ?? defaultTimestamp.Value)) : (Option<OraToFunctionDefault>?)null, formatNlsparam.HasValue ? (Option.New(formatNlsparam.Builder?.Build() ?? formatNlsparam.Value)) : (Option<OraToFunctionFormatNLSParam>?)null, CopyTrackerToken);
 
                 // A pending child builder takes precedence over a stored value, so edits made
                 // through a Get...Builder call are included in the result.
@@ -225,7 +225,7 @@ namespace Miberia.Ora.Sql.Ast
         /// BINARY7 is the precedence level this call reports when deciding whether it needs
         /// parentheses as an operand.
         /// </summary>
-        protected override Precedence Precedence { get { return Precedence.BINARY7; } }
+        protected override Precedence Precedence { get { return Precedence.Additive; } }
 
         #region Constructors
 

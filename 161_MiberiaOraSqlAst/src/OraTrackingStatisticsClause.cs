@@ -181,7 +181,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A null argument keeps the current value. no true makes the keyword present, false
             // makes it empty, null keeps this.No. After and Of are always taken from this node.
-            var r = OraEmit.Instance.CreateTrackingStatisticsClause(this.After, timeInterval == null ? this.TimeInterval : timeInterval, keyw == null ? this.Keyw : keyw, this.Of, no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No : (Option<SqlKeyword>)Option.Empty) : this.No, keyw2 == null ? this.Keyw2 : keyw2);
+            var r = OraEmit.Instance.CreateTrackingStatisticsClause(this.After, timeInterval == null ? this.TimeInterval : timeInterval, keyw == null ? this.Keyw : keyw, this.Of, no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No : (Option<SqlKeyword>)Option.Empty) : this.No, keyw2 == null ? this.Keyw2 : keyw2);
 
             TrackCopy(r, trackerTokenSource);
             return r;

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -32,6 +32,12 @@ namespace Miberia.Ora.Sql.Ast
         {
             InitToken = OraLanguageServices.InitToken;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal OraTriggerAction(Option<SqlForEachTriggeredAction> forEach, Option<OraTriggerEditionClause> editionClause, Option<OraTriggerOrderingClause> orderingClause, Option<SqlEnableDisableKeyword> enableDisable, Option<SqlTriggeredWhen> whenClause, SqlTriggeredStatement triggeredStatement) : this(forEach, editionClause, orderingClause, enableDisable, whenClause, triggeredStatement, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraTriggerAction(Option<SqlForEachTriggeredAction> forEach, Option<OraTriggerEditionClause> editionClause, Option<OraTriggerOrderingClause> orderingClause, Option<SqlEnableDisableKeyword> enableDisable, Option<SqlTriggeredWhen> whenClause, SqlTriggeredStatement triggeredStatement, ref LocationInfo locationInfo) : this(ref locationInfo, forEach, editionClause, orderingClause, enableDisable, whenClause, triggeredStatement) { }
 
         [ExcludeFromCodeCoverage]
         protected OraTriggerAction(

@@ -11,9 +11,7 @@
 namespace Miberia.Ora.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.Comments;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.ScriptDom;
     using static Miberia.AnsiSql.AST.SqlAstConstants;
     using IEnumerable = System.Collections.IEnumerable;
     using IEnumerator = System.Collections.IEnumerator;

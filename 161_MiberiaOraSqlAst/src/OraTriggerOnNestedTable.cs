@@ -2,7 +2,7 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 
@@ -158,6 +158,14 @@ namespace Miberia.Ora.Sql.Ast
             {
                  get { return uniqueKey; }
             }
+            protected override void WriteChildren(OraTriggerOnNestedTable node, Zenletia.Common.Serialization.SerializerContext ctx)
+            {
+            	// Written in slot order, the order CreateObject reads them back.
+            	ctx.Write<SqlKeyword>(node.On);
+            	ctx.Write<OraNestedTableOfClause>(node.NestedTableClause);
+            	ctx.Write<SqlName>(node.TableOrViewName);
+            }
+
             protected override OraTriggerOnNestedTable CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// Fields are read in slot order, which must match the order the base serializer

@@ -2,7 +2,7 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 

@@ -127,7 +127,6 @@ namespace Miberia.Ora.Sql.Ast
             public override Builder CreateBuilder(OraTruncFunction node) => new Builder(node);
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraTruncFunction, Builder> Factory

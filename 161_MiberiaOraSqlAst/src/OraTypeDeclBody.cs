@@ -79,7 +79,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected internal OraTypeDeclBody(ref LocationInfo locationInfo) : base(ref locationInfo, isErrorNode: true)
+        protected internal OraTypeDeclBody(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
             if (InitToken != null) { }
         }

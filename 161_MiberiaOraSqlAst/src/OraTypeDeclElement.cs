@@ -78,7 +78,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected internal OraTypeDeclElement(ref LocationInfo locationInfo) : base(ref locationInfo, isErrorNode: true)
+        protected internal OraTypeDeclElement(ref LocationInfo locationInfo) : base(ref locationInfo, true)
         {
         }
         [ExcludeFromCodeCoverage]

@@ -119,7 +119,6 @@ namespace Miberia.Ora.Sql.Ast
             public override Builder CreateBuilder(OraUidFunction node) => new Builder(node);
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<OraUidFunction, Builder> Factory

@@ -79,6 +79,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// A required parameter.
 		/// </param>
 		[ExcludeFromCodeCoverage]
+		internal OraUnPivotInClauseItem(Choice<SqlColumnNameList, SqlName> columns, Option<OraUnPivotInAsLiteral> asLiteral) : this(MemberValidation(columns) ? columns : default, asLiteral, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraUnPivotInClauseItem(Choice<SqlColumnNameList, SqlName> columns, Option<OraUnPivotInAsLiteral> asLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columns) ? columns : default, asLiteral) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraUnPivotInClauseItem(Choice<SqlColumnNameList, SqlName> columns, Option<OraUnPivotInAsLiteral> asLiteral, int __filler) : base(0)
 		{
 			Columns = columns;

@@ -6,7 +6,6 @@ using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SymbolTable;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -48,7 +47,7 @@ namespace Miberia.Ora.Sql.Ast
         ///<summary>
         ///When overridden in a derived class this property provides information about the specific type of unique constraint.
         ///</summary>
-        public override SqlConstraintType ConstraintType => SqlConstraintType.OraUniqueIndex;
+        public override SqlConstraintType ConstraintType => SqlConstraintType.Unique;
 
         /// <summary>
         /// The name of the OraUniqueIndex SqlUnique.
@@ -251,7 +250,7 @@ namespace Miberia.Ora.Sql.Ast
             // Index.
             var node = OraEmit.Instance.CreateUniqueIndex(
                 Unique,
-                index is null ? Index : index.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Index : Option.Empty);
+                index is null ? Index : index.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Index : Option.Empty);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -3,7 +3,6 @@ using System.Buffers;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

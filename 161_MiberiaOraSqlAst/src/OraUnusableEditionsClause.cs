@@ -48,6 +48,12 @@ namespace Miberia.Ora.Sql.Ast {
     /// The trailing int only separates this constructor's signature from the others; the
     /// deserializer passes 0. No location is recorded, since base(0) is used.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal OraUnusableEditionsClause(Option<OraUnusableBefore> unusableBefore, Option<OraUnusableBeginningWith> unusableBeginningWith) : this(unusableBefore, unusableBeginningWith, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraUnusableEditionsClause(Option<OraUnusableBefore> unusableBefore, Option<OraUnusableBeginningWith> unusableBeginningWith, ref LocationInfo locationInfo) : this(ref locationInfo, unusableBefore, unusableBeginningWith) { }
+
     [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1118:ParameterMustNotSpanMultipleLines", Justification = "Reviewed.")]
     [ExcludeFromCodeCoverage]
     protected OraUnusableEditionsClause(Option<OraUnusableBefore> unusableBefore, Option<OraUnusableBeginningWith> unusableBeginningWith, int __filler)

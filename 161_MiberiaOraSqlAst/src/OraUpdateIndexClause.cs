@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// <summary>
 		/// The unused int marks the overload that skips validation, which the serializer uses.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal OraUpdateIndexClause(Option<Miberia.AnsiSql.AST.SqlKeyword> update, Option<OraKeyword> invalidate, Option<Miberia.AnsiSql.AST.SqlKeyword> @global, OraKeyword indexes) : this(MemberValidation(indexes) ? update : default, invalidate, @global, indexes, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraUpdateIndexClause(Option<Miberia.AnsiSql.AST.SqlKeyword> update, Option<OraKeyword> invalidate, Option<Miberia.AnsiSql.AST.SqlKeyword> @global, OraKeyword indexes, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indexes) ? update : default, invalidate, @global, indexes) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraUpdateIndexClause(Option<Miberia.AnsiSql.AST.SqlKeyword> update, Option<OraKeyword> invalidate, Option<Miberia.AnsiSql.AST.SqlKeyword> @global, OraKeyword indexes, int __filler)
 			: base(0)

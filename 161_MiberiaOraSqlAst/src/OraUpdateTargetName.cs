@@ -1,8 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.SyntacticalManagerPipeline;
-using Zenletia.Common.Reflection.Abstractions;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -228,6 +226,14 @@ namespace Miberia.Ora.Sql.Ast
             public override long Key => OraUpdateTargetName.uniqueKey;
 
             
+            protected override void WriteChildren(OraUpdateTargetName node, SerializerContext ctx)
+            {
+            	// Written in slot order, the order CreateObject reads them back.
+            	ctx.Write<SqlName>(node.NameTarget);
+            	node.PartitionOrDblink.Serialize(ctx);
+            	node.AsCorrelationName.Serialize(ctx);
+            }
+
             protected override OraUpdateTargetName CreateObject(SerializerContext ctx)
             {      
                 // Members are read in slot order: name, then the optional suffix, then the

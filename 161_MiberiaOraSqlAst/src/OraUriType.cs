@@ -21,12 +21,12 @@ public partial class OraUriType : SqlDataType, IDynamicGrammarElement
 /// The SQL type comes from the alias keyword, not a fixed value, so different aliases report
 /// different kinds.
 /// </summary>
-public override SqlType Value => TypeAlias.Kind;
+public override SqlType Value => (SqlType)TypeAlias.Kind;
 
     public string GetGrammarElement(IElementsContext elementsContext)
     {
         // Upper-cased so the grammar element does not depend on how the source was cased.
-        return GetName(NameFormat.Delimited).ToUpper();
+        return GetName(NameFormat.Simple).ToUpper();
     }
 
     public override string GetName(NameFormat format)
@@ -75,6 +75,12 @@ public partial class OraUriType
         if (arg != null) throw new ArgumentNullException(arg, "OraUriType must not contain null members.");
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal OraUriType(Option<OraSysPrefix> sys, OraTypeAliasKeyword typeAlias) : this(MemberValidation(typeAlias) ? sys : default, typeAlias, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraUriType(Option<OraSysPrefix> sys, OraTypeAliasKeyword typeAlias, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(typeAlias) ? sys : default, typeAlias) { }
 
     [ExcludeFromCodeCoverage]
     protected OraUriType(Option<OraSysPrefix> sys, OraTypeAliasKeyword typeAlias, int __filler) : base(0)

@@ -144,7 +144,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraUsageQueue Copy(Nullable<bool> queue = null, Nullable<Option<SqlName>> usageName = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // Example: Copy(queue: false) yields the same Usage and UsageName with Queue empty.
-            var result = OraEmit.Instance.CreateUsageQueue(Usage, queue.HasValue ? queue.Value ? (Option<SqlKeyword>)(SqlKeyword) Keyword.@true : (Option<SqlKeyword>)Option.Empty : Queue, usageName.HasValue ? usageName.Value : UsageName);
+            var result = OraEmit.Instance.CreateUsageQueue(Usage, queue.HasValue ? queue.Value ? (Option<SqlKeyword>)(SqlKeyword) AnsiSql.AST.Keyword.Queue : (Option<SqlKeyword>)Option.Empty : Queue, usageName.HasValue ? usageName.Value : UsageName);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

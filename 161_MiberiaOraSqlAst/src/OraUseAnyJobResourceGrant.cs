@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
-using t = Zenletia.Common.Tools.Validation;
 
 namespace Miberia.Ora.Sql.Ast
 {

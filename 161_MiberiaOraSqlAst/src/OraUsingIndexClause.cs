@@ -9,7 +9,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Visitors;
 
 /// <summary>
 /// Syntax node for a "using index" clause: two required keywords followed by an optional index

@@ -8,12 +8,11 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Visitors;
 
 /// <summary>
 /// Abstract base for whatever can follow "using index"; it adds no members of its own.
 /// </summary>
-public abstract class OraUsingIndexElement : OraCompound
+public abstract partial class OraUsingIndexElement : OraCompound
 {
     public const string NodeName = "UsingIndexElement";
 

@@ -50,6 +50,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// The trailing int only gives this constructor a signature apart from the others. The
 		/// serializer passes 0, and the value is never read.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraVarrayColProperties(Choice<OraKeyword, OraOpaqueType> varrayOrOpaqueType, Option<SqlPunctuator> lpar, SqlName varrayName, Option<SqlPunctuator> rpar, Choice<OraVarrayColumnPropertyDescription, OraSubstitutableColumnClause> varrayColumDescription) : this(MemberValidation(varrayOrOpaqueType, varrayName, varrayColumDescription) ? varrayOrOpaqueType : default, lpar, varrayName, rpar, varrayColumDescription, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal OraVarrayColProperties(Choice<OraKeyword, OraOpaqueType> varrayOrOpaqueType, Option<SqlPunctuator> lpar, SqlName varrayName, Option<SqlPunctuator> rpar, Choice<OraVarrayColumnPropertyDescription, OraSubstitutableColumnClause> varrayColumDescription, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(varrayOrOpaqueType, varrayName, varrayColumDescription) ? varrayOrOpaqueType : default, lpar, varrayName, rpar, varrayColumDescription) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected OraVarrayColProperties( Choice<OraKeyword, OraOpaqueType> varrayOrOpaqueType, Option<SqlPunctuator> lpar, SqlName varrayName, Option<SqlPunctuator> rpar, Choice<OraVarrayColumnPropertyDescription, OraSubstitutableColumnClause> varrayColumDescription, int __filler ) : base( 0 )
 		{
@@ -121,9 +127,9 @@ namespace Miberia.Ora.Sql.Ast
 			var copy = OraEmit.Instance.CreateVarrayColProperties
 			(
 				varrayOrOpaqueType.Kind == ChoiceKind.Empty ? this.VarrayOrOpaqueType : varrayOrOpaqueType,
-				lpar is bool lparValue ? lparValue ? new Option<SqlPunctuator>((Punctuator.LPAR)) : Option.Empty : this.Lpar,
+				lpar is bool lparValue ? lparValue ? new Option<SqlPunctuator>((AnsiSql.AST.Punctuator.Lpar)) : Option.Empty : this.Lpar,
 				(varrayName ?? this.VarrayName),
-				rpar is bool rparValue ? rparValue ? new Option<SqlPunctuator>((Punctuator.RPAR)) : Option.Empty : this.Rpar,
+				rpar is bool rparValue ? rparValue ? new Option<SqlPunctuator>((AnsiSql.AST.Punctuator.Rpar)) : Option.Empty : this.Rpar,
 				varrayColumDescription.Kind == ChoiceKind.Empty ? this.VarrayColumDescription : varrayColumDescription
 			);
 			TrackCopy(copy, trackerTokenSource);

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.FactoryHelpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -46,6 +45,12 @@ namespace Miberia.Ora.Sql.Ast
         /// Used only by the serializer. The unused int parameter keeps this signature apart from
         /// the public-facing ones; base(0) is passed instead of a location.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraVarrayColumnPropertyDescription(Option<OraSubstitutableColumnClause> substitutableColumn, OraVarrayStorageClause varrayStorageClause) : this(MemberValidation(varrayStorageClause) ? substitutableColumn : default, varrayStorageClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraVarrayColumnPropertyDescription(Option<OraSubstitutableColumnClause> substitutableColumn, OraVarrayStorageClause varrayStorageClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(varrayStorageClause) ? substitutableColumn : default, varrayStorageClause) { }
+
         [ExcludeFromCodeCoverage]        protected OraVarrayColumnPropertyDescription(Option<OraSubstitutableColumnClause> substitutableColumn, OraVarrayStorageClause varrayStorageClause, int __filler) : base(0)
         {
             this.SubstitutableColumn = substitutableColumn;

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.FactoryHelpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -51,6 +50,18 @@ namespace Miberia.Ora.Sql.Ast
         /// Used only by the serializer. The int parameter distinguishes this overload, and the node
         /// has no location.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraVarrayLobStorage(Choice<
+            Miberia.Ora.Sql.Ast.OraLobStorageClause
+            , Miberia.Ora.Sql.Ast.OraVarrayColProperties
+        > varrayOrLob, Option<OraLobPartitionStorage> partition) : this(MemberValidation(varrayOrLob) ? varrayOrLob : default, partition, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraVarrayLobStorage(Choice<
+            Miberia.Ora.Sql.Ast.OraLobStorageClause
+            , Miberia.Ora.Sql.Ast.OraVarrayColProperties
+        > varrayOrLob, Option<OraLobPartitionStorage> partition, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(varrayOrLob) ? varrayOrLob : default, partition) { }
+
         [ExcludeFromCodeCoverage]        protected OraVarrayLobStorage(Choice<
             Miberia.Ora.Sql.Ast.OraLobStorageClause
             , Miberia.Ora.Sql.Ast.OraVarrayColProperties

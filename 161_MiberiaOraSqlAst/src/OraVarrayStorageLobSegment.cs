@@ -47,6 +47,12 @@ namespace Miberia.Ora.Sql.Ast
         /// distinct. LobStorageParameters can be null here.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraVarrayStorageLobSegment(Option<Miberia.AnsiSql.AST.SqlName> segmentName, OraLobStorageParameters lobStorageParameters) : this(MemberValidation(lobStorageParameters) ? segmentName : default, lobStorageParameters, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraVarrayStorageLobSegment(Option<Miberia.AnsiSql.AST.SqlName> segmentName, OraLobStorageParameters lobStorageParameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lobStorageParameters) ? segmentName : default, lobStorageParameters) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraVarrayStorageLobSegment(Option<Miberia.AnsiSql.AST.SqlName> segmentName, OraLobStorageParameters lobStorageParameters, int __filler)
             : base(0)
         {

@@ -142,7 +142,6 @@ namespace Miberia.Ora.Sql.Ast
             get { return 6; }
         }
 
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "VersionsClause";
     }
 

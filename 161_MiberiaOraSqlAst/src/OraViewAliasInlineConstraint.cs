@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast
                     Option<OraColumnConstraintSequence> constraints, 
                     //Used to make this constructor different from the other its not likely to be used
                     int __filler) : 
-                base(Noop.Instance)
+                base(0)
         {
 			this.Alias = alias;
 			this.Attribute = attribute;

@@ -66,7 +66,7 @@ namespace Miberia.Ora.Sql.Ast
                     SqlPunctuator rpar, 
                     //Used to make this constructor different from the other its not likely to be used
                     int __filler) : 
-                base(Noop.Instance)
+                base(0)
         {
 			this.Lpar = lpar;
 			this.Constraints = constraints;

@@ -29,6 +29,12 @@ namespace Miberia.Ora.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal OraViewOptions(Option<OraSubQueryRestrictionClause> restriction, Option<OraContainerMapDefaultKeyword> containerOption) : this(MemberValidation() ? restriction : default, containerOption, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraViewOptions(Option<OraSubQueryRestrictionClause> restriction, Option<OraContainerMapDefaultKeyword> containerOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? restriction : default, containerOption) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 		protected OraViewOptions(Option<OraSubQueryRestrictionClause> restriction, Option<OraContainerMapDefaultKeyword> containerOption, int __filler)
 			: base(0)

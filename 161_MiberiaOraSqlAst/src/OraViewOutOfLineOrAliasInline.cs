@@ -26,6 +26,12 @@ namespace Miberia.Ora.Sql.Ast
 			return true;
 		}
 		
+		[ExcludeFromCodeCoverage]
+		internal OraViewOutOfLineOrAliasInline(Choice<OraColumnOutOfLineConstraint, OraViewAliasInlineConstraint> constraint) : this(MemberValidation(constraint) ? constraint : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraViewOutOfLineOrAliasInline(Choice<OraColumnOutOfLineConstraint, OraViewAliasInlineConstraint> constraint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraint) ? constraint : default) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 		protected OraViewOutOfLineOrAliasInline(Choice<OraColumnOutOfLineConstraint, OraViewAliasInlineConstraint> constraint, int __filler)
 			: base(0)

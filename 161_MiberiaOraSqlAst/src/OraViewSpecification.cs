@@ -54,6 +54,12 @@ using Zenletia.Common.Tools;
         /// apart from the other constructors; the node gets no location.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraViewSpecification(Zenletia.Common.AST.Option<OraTableSharing> @sharing, Zenletia.Common.AST.Option<OraViewXmlObjectOrConstraints> @viewContraintOrViewType, Zenletia.Common.AST.Option<OraDefaultCollationClause> @collation, Zenletia.Common.AST.Option<OraBequeath> @bequeath) : this(MemberValidation() ? @sharing : default, @viewContraintOrViewType, @collation, @bequeath, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraViewSpecification(Zenletia.Common.AST.Option<OraTableSharing> @sharing, Zenletia.Common.AST.Option<OraViewXmlObjectOrConstraints> @viewContraintOrViewType, Zenletia.Common.AST.Option<OraDefaultCollationClause> @collation, Zenletia.Common.AST.Option<OraBequeath> @bequeath, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? @sharing : default, @viewContraintOrViewType, @collation, @bequeath) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraViewSpecification(Zenletia.Common.AST.Option<OraTableSharing> @sharing, Zenletia.Common.AST.Option<OraViewXmlObjectOrConstraints> @viewContraintOrViewType, Zenletia.Common.AST.Option<OraDefaultCollationClause> @collation, Zenletia.Common.AST.Option<OraBequeath> @bequeath, int __filler)
 
             :

@@ -40,6 +40,12 @@ using Zenletia.Common.Tools;
         /// distinct, and no null check is done here.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraViewXmlObjectOrConstraints(Zenletia.Common.AST.Choice<OraViewXmlType, OraObjectViewClause, OraViewConstraintSequence> @xmlObjectOrConstraint) : this(MemberValidation(@xmlObjectOrConstraint) ? @xmlObjectOrConstraint : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraViewXmlObjectOrConstraints(Zenletia.Common.AST.Choice<OraViewXmlType, OraObjectViewClause, OraViewConstraintSequence> @xmlObjectOrConstraint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@xmlObjectOrConstraint) ? @xmlObjectOrConstraint : default) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraViewXmlObjectOrConstraints(Zenletia.Common.AST.Choice<OraViewXmlType, OraObjectViewClause, OraViewConstraintSequence> @xmlObjectOrConstraint, int __filler)
 
             :

@@ -64,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast {
 		}
 
 		[ExcludeFromCodeCoverage]
-		protected OraViewXmlType(Miberia.AnsiSql.AST.SqlKeyword of, OraKeyword xMLType, AST.Option<OraXMLSchemaSpec> xMLSchemaSpec, Miberia.AnsiSql.AST.SqlKeyword with, Miberia.AnsiSql.AST.SqlKeyword @object, OraIdentifierOrIdKeyword id, AST.Choice<SqlKeyword,SqlExpr> defaultOrExpr, int __filler) : base((uint)0)
+		protected OraViewXmlType(Miberia.AnsiSql.AST.SqlKeyword of, OraKeyword xMLType, AST.Option<OraXMLSchemaSpec> xMLSchemaSpec, Miberia.AnsiSql.AST.SqlKeyword with, Miberia.AnsiSql.AST.SqlKeyword @object, OraIdentifierOrIdKeyword id, AST.Choice<SqlKeyword,SqlExpr> defaultOrExpr, int __filler) : base(0)
 		{			
 			this.Of = of;
 			this.XMLType = xMLType;
@@ -282,7 +282,7 @@ namespace Miberia.Ora.Sql.Ast {
 					var origin = Origin;
 					// A pending child builder takes precedence over a stored value. When no schema
 					// spec value is set, null is passed and Copy keeps the origin's schema spec.
-					return (origin.Copy(xMLSchemaSpec.Value is null ? null : AST.Option.New(xMLSchemaSpec.Builder?.Build() ?? xMLSchemaSpec.Value), id, defaultOrExprBuilder?.Build() ?? defaultOrExpr, CopyTrackerToken));
+					return (origin.Copy(xMLSchemaSpec.Value is null ? (AST.Option<OraXMLSchemaSpec>?)null : AST.Option.New(xMLSchemaSpec.Builder?.Build() ?? xMLSchemaSpec.Value), id, defaultOrExprBuilder?.Build() ?? defaultOrExpr, CopyTrackerToken));
 				}
 				else
 				{

@@ -107,7 +107,6 @@ namespace Miberia.Ora.Sql.Ast
             get { return 2; }
         }
 
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "Wait";
     }
 

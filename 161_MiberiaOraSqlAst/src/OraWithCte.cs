@@ -2,7 +2,7 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -61,6 +61,12 @@ namespace Miberia.Ora.Sql.Ast
         }
         
         // For internal use only.See Copy().
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraWithCte(Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Miberia.AnsiSql.AST.SqlKeyword @with, Option<OraPlSqlDeclaration> declarations, Sequence<Miberia.AnsiSql.AST.SqlWithElement, Miberia.AnsiSql.AST.SqlComma> cTEs, Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, ISqlStatement statement) : this(MemberValidation(@with, cTEs, statement) ? lpar : default, @with, declarations, cTEs, rpar, statement, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal OraWithCte(Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Miberia.AnsiSql.AST.SqlKeyword @with, Option<OraPlSqlDeclaration> declarations, Sequence<Miberia.AnsiSql.AST.SqlWithElement, Miberia.AnsiSql.AST.SqlComma> cTEs, Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, ISqlStatement statement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@with, cTEs, statement) ? lpar : default, @with, declarations, cTEs, rpar, statement) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected OraWithCte(Option<Miberia.AnsiSql.AST.SqlPunctuator> lpar, Miberia.AnsiSql.AST.SqlKeyword @with, Option<OraPlSqlDeclaration> declarations, Sequence<Miberia.AnsiSql.AST.SqlWithElement, Miberia.AnsiSql.AST.SqlComma> cTEs, Option<Miberia.AnsiSql.AST.SqlPunctuator> rpar, ISqlStatement statement, int __filler) : 
                 base(lpar, @with, cTEs, rpar, statement, 0)

@@ -6,6 +6,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
+using JetBrains.Annotations;
 
 namespace Miberia.Ora.Sql.Ast
 {
@@ -55,7 +56,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected OraWithInLevelParentAcross(SqlKeyword within, Choice<OraLevelParentKeyword, OraAcrossAncestor> clause, int __filler)
-            : base(default)
+            : base(0)
         {
             Within = within;
                         Clause = clause;
@@ -123,7 +124,6 @@ namespace Miberia.Ora.Sql.Ast
 
         #region Factory
 
-        [ExcludeFromCodeCoverage]
         static Factory<OraWithInLevelParentAcross, Builder> factory;
 
         [ExcludeFromCodeCoverage]

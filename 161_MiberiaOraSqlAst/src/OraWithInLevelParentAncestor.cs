@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.SerializerDelegates;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utilities;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Immutable;

@@ -155,7 +155,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       OraWithLocalTimeZone instance = OraEmit.Instance.CreateWithLocalTimeZone(
         withOrWithoutKeyword ?? this.WithOrWithoutKeyword,
-        local.HasValue ? local.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.LOCAL : Option.Empty : this.Local,
+        local.HasValue ? local.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Local : Option.Empty : this.Local,
         timeZone ?? this.TimeZone
       );
       // Tracks the new node against this one so that later passes can follow it back to its

@@ -68,20 +68,20 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        internal OraWithRowID(SqlKeyword? with, OraKeyword? rowid, ref LocationInfo? locationInfo)
+        internal OraWithRowID(SqlKeyword? with, OraKeyword? rowid, ref LocationInfo locationInfo)
             : this(ref locationInfo, MemberValidation(with, rowid) ? with : null, rowid)
         {
         }
 
         [ExcludeFromCodeCoverage]
-        protected OraWithRowID(ref LocationInfo? locationInfo, SqlKeyword? with, OraKeyword? rowid)
+        protected OraWithRowID(ref LocationInfo locationInfo, SqlKeyword? with, OraKeyword? rowid)
             : base(ref locationInfo, false)
         {
             this.With = with;
             this.Rowid = rowid;
         }
         [ExcludeFromCodeCoverage]
-        protected OraWithRowID(ref LocationInfo? locationInfo, bool isError)
+        protected OraWithRowID(ref LocationInfo locationInfo, bool isError)
             : base(ref locationInfo, isError)
         {
         }
@@ -151,7 +151,7 @@ namespace Miberia.Ora.Sql.Ast
         class NodeFactory
             : Factory<OraWithRowID, OraWithRowID.Builder>
         {
-            protected override OraWithRowID CreateErrorNode(ref LocationInfo? location)
+            protected override OraWithRowID CreateErrorNode(ref LocationInfo location)
                 => new OraWithRowID(ref location);
 
             protected override OraWithRowID CreateErrorNode(Sequence<PlainAtom> text)
@@ -168,7 +168,6 @@ namespace Miberia.Ora.Sql.Ast
         /// Identifies this node type in serialized streams. Changing the value breaks reading data
         /// that was already written.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723778331568;
 
         [ExcludeFromCodeCoverage]

@@ -29,7 +29,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723780909010L;
 
-        public override Keyword GetKind()
+        public override Miberia.AnsiSql.AST.Keyword GetKind()
         {
             return Function.Kind;
         }
@@ -41,7 +41,7 @@ namespace Miberia.Ora.Sql.Ast
 
         public override ElementKind GetElementKind()
         {
-            return ElementKind.FunctionHeading;
+            return ElementKind.CreateFunction;
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -191,8 +191,8 @@ namespace Miberia.Ora.Sql.Ast
         {
             var result = OraEmit.Instance.CreateWrappedFunctionHeading(
                     this.Create,
-                    or != null ? (or == true ? (Option<SqlOperator>)(SqlOperator)Operator.OR : Option.Empty) : this.Or,
-                    rEPLACE != null ? (rEPLACE == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.REPLACE : Option.Empty) : this.REPLACE,
+                    or != null ? (or == true ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Or : Option.Empty) : this.Or,
+                    rEPLACE != null ? (rEPLACE == true ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.REPLACE : Option.Empty) : this.REPLACE,
                     editionableKeyword ?? this.EditionableKeyword, 
                     this.Function,
                     name ?? this.Name 

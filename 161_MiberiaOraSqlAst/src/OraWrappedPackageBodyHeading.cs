@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
 		}
 		
 		public override ElementKind GetElementKind() {
-			return ElementKind.PackageBody;
+			return ElementKind.CreatePackageBody;
 		}
 		
 		public const string NodeName = "WrappedPackageBodyHeading";
@@ -173,7 +173,7 @@ namespace Miberia.Ora.Sql.Ast
 			OraWrappedPackageBodyHeading copyNode;
 			Option<SqlOperator> @and;
 			if ((@or.HasValue && @or.Value)) {
-				@and = Operator.OR;
+				@and = AnsiSql.AST.Operator.Or;
 			}
 			else {
 				if ((@or.HasValue && @or.Value == false)) {

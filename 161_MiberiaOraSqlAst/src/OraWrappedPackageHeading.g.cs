@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST.Keywords;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Model;
@@ -22,7 +21,7 @@ namespace Miberia.Ora.Sql.Ast
 
     public override Miberia.AnsiSql.AST.Keyword GetKind()
     {
-      return this.Package.Kind;
+      return (Miberia.AnsiSql.AST.Keyword)this.Package.Kind;
     }
 
     public override string GetPartialGrammarElement(IElementsContext context)
@@ -32,7 +31,7 @@ namespace Miberia.Ora.Sql.Ast
 
     public override Miberia.AnsiSql.AST.ElementKind GetElementKind()
     {
-      return Miberia.AnsiSql.AST.ElementKind.Package;
+      return Miberia.AnsiSql.AST.ElementKind.CreatePackage;
     }
 
   protected override OraCreateWrappedElement CopyCreateWrappedElement(bool? or, bool? rEPLACE, Option<OraNonEditionableKeyword>? editionableKeyword, Miberia.AnsiSql.AST.SqlName? name, ICopyTrackerTokenSource trackerTokenSource)
@@ -49,7 +48,7 @@ namespace Miberia.Ora.Sql.Ast
     {
       OraWrappedPackageHeading copy = OraEmit.Instance.CreateWrappedPackageHeading(
         this.Create,
-        or.HasValue ? or.Value ? (SqlOperator)Operator.OR : Option.Empty : this.Or,
+        or.HasValue ? or.Value ? (SqlOperator)AnsiSql.AST.Operator.Or : Option.Empty : this.Or,
         rEPLACE.HasValue ? rEPLACE.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.REPLACE : Option.Empty : this.REPLACE,
         editionableKeyword.HasValue ? editionableKeyword.Value : this.EditionableKeyword,
         this.Package,

@@ -2,9 +2,8 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ValidationResults;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
@@ -27,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast
 		/// The kind reported for this node comes from its PROCEDURE keyword, not from the CREATE
 		/// keyword.
 		/// </summary>
-		public override Keyword GetKind()
+		public override Miberia.AnsiSql.AST.Keyword GetKind()
 		{
 			return Procedure.Kind;
 		}
@@ -39,7 +38,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		public override ElementKind GetElementKind()
 		{
-			return ElementKind.Procedure;
+			return ElementKind.CreateProcedure;
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -185,7 +184,7 @@ namespace Miberia.Ora.Sql.Ast
 			// A null flag keeps the existing Or/REPLACE member, true sets the fixed operator or
 			// keyword, and false clears it to Option.Empty; Create and Procedure are always
 			// carried over unchanged.
-			var result = OraEmit.Instance.CreateWrappedProcedureHeading(create: this.Create, or: or.HasValue ? (Option<SqlOperator>)(or == true ? Operator.OrReplace : Option.Empty) : this.Or, rEPLACE: rEPLACE.HasValue ? (Option<SqlKeyword>)(rEPLACE == true ? Keyword.REPLACE : Option.Empty) : this.REPLACE, editionableKeyword: editionableKeyword.HasValue ? editionableKeyword.Value : this.EditionableKeyword
+			var result = OraEmit.Instance.CreateWrappedProcedureHeading(create: this.Create, or: or.HasValue ? (Option<SqlOperator>)(or == true ? (Option<SqlOperator>)(SqlOperator)AnsiSql.AST.Operator.Or : Option.Empty) : this.Or, rEPLACE: rEPLACE.HasValue ? (Option<SqlKeyword>)(rEPLACE == true ? Keyword.REPLACE : Option.Empty) : this.REPLACE, editionableKeyword: editionableKeyword.HasValue ? editionableKeyword.Value : this.EditionableKeyword
 , procedure: this.Procedure, name: name ?? this.Name);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
@@ -19,14 +19,14 @@ namespace Miberia.Ora.Sql.Ast
         [After("EditionableKeyword")]
         public readonly OraKeyword Type;
 
-        public override Miberia.AnsiSql.AST.Keyword GetKind() => Type.Kind;
+        public override Miberia.AnsiSql.AST.Keyword GetKind() => (Miberia.AnsiSql.AST.Keyword)Type.Kind;
 
         public override string GetPartialGrammarElement(Miberia.Assessment.AssessmentMode.Model.IElementsContext context) => @"CREATE TYPE";
 
         public override Miberia.AnsiSql.AST.ElementKind GetElementKind() => Miberia.AnsiSql.AST.ElementKind.CreateType;
 
         [ExcludeFromCodeCoverage]
-        protected sealed override OraCreateWrappedElement CopyCreateWrappedElement(bool? or, bool? rEPLACE, Option<OraNonEditionableKeyword>? editionableKeyword, SqlName name, ICopyTrackerTokenSource trackerTokenSource)
+        protected override OraCreateWrappedElement CopyCreateWrappedElement(bool? or, bool? rEPLACE, Option<OraNonEditionableKeyword>? editionableKeyword, SqlName name, ICopyTrackerTokenSource trackerTokenSource)
         {
             return Copy(or, rEPLACE, editionableKeyword, name, trackerTokenSource);
         }
@@ -43,7 +43,7 @@ namespace Miberia.Ora.Sql.Ast
             // Each nullable argument left null keeps this node's current part. For or and rEPLACE,
             // true puts in the OR operator or REPLACE keyword and false removes it. Create and
             // Type are always carried over unchanged, because Copy takes no argument for them.
-            var result = OraEmit.Instance.CreateWrappedTypeHeading(this.Create, or.HasValue ? (or.Value ? (Option<SqlOperator>)Operator.Or : Option.Empty) : this.Or, rEPLACE.HasValue ? (rEPLACE.Value ? (Option<SqlKeyword>)Keyword.REPLACE : Option.Empty) : this.REPLACE, editionableKeyword.HasValue ? editionableKeyword.Value : this.EditionableKeyword, this.Type, name ?? this.Name);
+            var result = OraEmit.Instance.CreateWrappedTypeHeading(this.Create, or.HasValue ? (or.Value ? (Option<SqlOperator>)AnsiSql.AST.Operator.Or : Option.Empty) : this.Or, rEPLACE.HasValue ? (rEPLACE.Value ? (Option<SqlKeyword>)Keyword.REPLACE : Option.Empty) : this.REPLACE, editionableKeyword.HasValue ? editionableKeyword.Value : this.EditionableKeyword, this.Type, name ?? this.Name);
             // The copy is recorded against the token source so that later edits can relate the new
             // node to this one.
             TrackCopy(result, trackerTokenSource);
@@ -111,10 +111,10 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected sealed override int AstType => OraConstants.WrappedTypeHeading;
+        protected override int AstType => OraConstants.WrappedTypeHeading;
 
         [ExcludeFromCodeCoverage]
-        protected sealed override int GetSlot(int index, ref Slot slot)
+        protected override int GetSlot(int index, ref Slot slot)
         {
             // Slot indexes follow the statement's member order. SlotCount must equal the number of
             // cases here, or traversal will reach the exception.
@@ -132,7 +132,7 @@ namespace Miberia.Ora.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected sealed override int SlotCount => 6;
+        protected override int SlotCount => 6;
 
         static NodeFactory factory;
 
@@ -144,7 +144,7 @@ namespace Miberia.Ora.Sql.Ast
         /// subtree produces a new node built through the emitter.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected sealed override Compound Replace(ReplacerContext ctx) => OraEmit.Instance.CreateWrappedTypeHeading(ctx.Apply(this.Create), ctx.Apply(this.Or), ctx.Apply(this.REPLACE), ctx.Apply(this.EditionableKeyword), ctx.Apply(this.Type), ctx.Apply(this.Name));
+        protected override Compound Replace(ReplacerContext ctx) => OraEmit.Instance.CreateWrappedTypeHeading(ctx.Apply(this.Create), ctx.Apply(this.Or), ctx.Apply(this.REPLACE), ctx.Apply(this.EditionableKeyword), ctx.Apply(this.Type), ctx.Apply(this.Name));
 
         [ExcludeFromCodeCoverage]
         class NodeFactory : Factory<OraWrappedTypeHeading, Builder>

@@ -44,6 +44,12 @@ namespace Miberia.Ora.Sql.Ast
         /// constructor.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraXMLIndexClause(Option<OraKeyword> xdb, Option<SqlOperator> dot, OraKeyword xMLIndex, Option<OraLocalXMLIndexClause> localXMLIndexClause, Option<OraParallelClause> parallelClause, Option<OraXMLIndexParameterClause> xMLIndexParameterClause) : this(MemberValidation(xMLIndex) ? xdb : default, dot, xMLIndex, localXMLIndexClause, parallelClause, xMLIndexParameterClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraXMLIndexClause(Option<OraKeyword> xdb, Option<SqlOperator> dot, OraKeyword xMLIndex, Option<OraLocalXMLIndexClause> localXMLIndexClause, Option<OraParallelClause> parallelClause, Option<OraXMLIndexParameterClause> xMLIndexParameterClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(xMLIndex) ? xdb : default, dot, xMLIndex, localXMLIndexClause, parallelClause, xMLIndexParameterClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraXMLIndexClause(Option<OraKeyword> xdb, Option<SqlOperator> dot, OraKeyword xMLIndex, Option<OraLocalXMLIndexClause> localXMLIndexClause, Option<OraParallelClause> parallelClause, Option<OraXMLIndexParameterClause> xMLIndexParameterClause, int __filler) : base(0)
         {
             this.Xdb = xdb;

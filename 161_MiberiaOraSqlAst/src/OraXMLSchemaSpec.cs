@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Unparser;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
 
@@ -60,6 +59,12 @@ namespace Miberia.Ora.Sql.Ast
         /// uses, from the others with the same member types. Location information is not set here,
         /// because the base gets default(int).
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal OraXMLSchemaSpec(Option<OraXmlSchema> xMLSchema, Option<SqlKeyword> element, Option<OraXMLSchemaSpecElementItem> elementItem, Option<OraStoreAllVarrays> storeAll, Option<OraAllowDisallowNonSchema> nonSchema, Option<OraAllowDisallowAnySchema> anySchema, Option<OraXMLSchemaSpecId> id) : this(MemberValidation() ? xMLSchema : default, element, elementItem, storeAll, nonSchema, anySchema, id, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraXMLSchemaSpec(Option<OraXmlSchema> xMLSchema, Option<SqlKeyword> element, Option<OraXMLSchemaSpecElementItem> elementItem, Option<OraStoreAllVarrays> storeAll, Option<OraAllowDisallowNonSchema> nonSchema, Option<OraAllowDisallowAnySchema> anySchema, Option<OraXMLSchemaSpecId> id, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? xMLSchema : default, element, elementItem, storeAll, nonSchema, anySchema, id) { }
+
         [ExcludeFromCodeCoverage]
         protected OraXMLSchemaSpec(
             Option<OraXmlSchema> xMLSchema, 
@@ -233,7 +238,7 @@ namespace Miberia.Ora.Sql.Ast
             // child, which is not the same as passing null.
             var copyInstance = OraEmit.Instance.CreateXMLSchemaSpec(
                 xMLSchema.HasValue ? xMLSchema.Value : XMLSchema,
-                element.HasValue ? (element.Value ? Keyword.ELEMENT : Option.Empty) : Element,
+                element.HasValue ? (element.Value ? AnsiSql.AST.Keyword.Element : Option.Empty) : Element,
                 elementItem.HasValue ? elementItem.Value : ElementItem,
                 storeAll.HasValue ? storeAll.Value : StoreAll,
                 nonSchema.HasValue ? nonSchema.Value : NonSchema,

@@ -39,6 +39,12 @@ namespace Miberia.Ora.Sql.Ast
 		/// themselves; base(0) passes no location.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal OraXMLSchemaSpecElementItem(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItem) : this(MemberValidation(elementItem) ? elementItem : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal OraXMLSchemaSpecElementItem(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItem, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(elementItem) ? elementItem : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected OraXMLSchemaSpecElementItem(global::Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.Ora.Sql.Ast.OraXmlSchemaURLNumeralElement> elementItem, int __filler) : base(0)
 		{
 			ElementItem = elementItem;

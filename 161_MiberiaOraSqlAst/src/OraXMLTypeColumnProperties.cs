@@ -194,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             var result = OraEmit.Instance.CreateXMLTypeColumnProperties(
                      this.XMLType,
-                     column.HasValue ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.COLUMN : Option.Empty) : this.Column,
+                     column.HasValue ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Column : Option.Empty) : this.Column,
                      columnName ?? this.ColumnName,
                      xMLTypeStorage ?? this.XMLTypeStorage,
                      xMLSchemaSpec ?? this.XMLSchemaSpec);

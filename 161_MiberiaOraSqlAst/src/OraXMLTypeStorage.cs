@@ -46,6 +46,12 @@ namespace Miberia.Ora.Sql.Ast
         /// overload.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal OraXMLTypeStorage(Choice<OraStoreAsObjectOrFile, OraStoreAllVarrays>     storeOptions) : this(MemberValidation(storeOptions) ? storeOptions : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraXMLTypeStorage(Choice<OraStoreAsObjectOrFile, OraStoreAllVarrays>     storeOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(storeOptions) ? storeOptions : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected OraXMLTypeStorage(Choice<OraStoreAsObjectOrFile, OraStoreAllVarrays>     storeOptions, int __filler)
             : base(0)
         {

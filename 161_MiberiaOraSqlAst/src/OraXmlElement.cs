@@ -307,7 +307,6 @@ namespace Miberia.Ora.Sql.Ast
 
         // ---- node factory -------------------
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -105,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast
         {
             // A forced keyword is a new token, not the original one, so text attached to the old
             // token is not carried over.
-            var result = OraEmit.Instance.CreateXMLPassingClause(Passing, by != null ? (by == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.BY : Option.Empty) : By, value != null ? (value == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.VALUE : Option.Empty) : Value, expressionsSequence ?? ExpressionsSequence);
+            var result = OraEmit.Instance.CreateXMLPassingClause(Passing, by != null ? (by == true ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.By : Option.Empty) : By, value != null ? (value == true ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Value : Option.Empty) : Value, expressionsSequence ?? ExpressionsSequence);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -32,7 +32,7 @@ namespace Miberia.Ora.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723779855201L;
 
-        protected override Precedence Precedence => Precedence.Cast;
+        protected override Precedence Precedence => Precedence.Primary;
         [ExcludeFromCodeCoverage]
         internal OraXmlSerialize(OraKeyword xmlSerialize, SqlPunctuator lpar, OraXmlSerializeDocumentContentKeyword documentContent, SqlExpr valueExpr, Option<OraXmlSerializeAsType> asType, Option<OraXmlSerializeIndent> indent, SqlPunctuator rpar) :
           this(MemberValidation(xmlSerialize, lpar, documentContent, valueExpr, rpar) ? xmlSerialize : null, lpar, documentContent, valueExpr, asType, indent, rpar, 0)

@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Contracts;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Icu = Zenletia.Common.Icu;
 
 namespace Miberia.Ora.Sql.Ast;
 
@@ -75,7 +73,7 @@ public class OraXmlSerializeAsType : SqlCompound, IOraAst
 		SqlKeyword aas, SqlDataType dataType,
 		int __filler
 		)
-		: base(default)
+		: base(0)
 	{
 		// Touching InitToken forces the static constructor to run even when a derived type or the
 		// serializer creates the node.
@@ -149,7 +147,6 @@ public class OraXmlSerializeAsType : SqlCompound, IOraAst
 	[ExcludeFromCodeCoverage]
 	protected override int SlotCount => 2;
 	
-	[ExcludeFromCodeCoverage]
 	private static Factory<OraXmlSerializeAsType, Builder>? factory = default;
 	[ExcludeFromCodeCoverage]
 	private class NodeFactory : Factory<OraXmlSerializeAsType, Builder>
@@ -178,7 +175,6 @@ public class OraXmlSerializeAsType : SqlCompound, IOraAst
 		return copy;
 	}
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723779857264L;
 	[ExcludeFromCodeCoverage]
 	[Export(typeof(ISerializerDelegate))]
@@ -251,7 +247,6 @@ public class OraXmlSerializeAsType : SqlCompound, IOraAst
             where TNode : SqlDataType
             => this.dataType.SetBuilder(builder, this);
 
-        [ExcludeFromCodeCoverage]
         private static readonly BaseBuilder.MemberAccessor<SqlDataType, Builder> dataTypeAccessor = new BaseBuilder.MemberAccessor<SqlDataType, Builder>(builder => ref builder.dataType);
         /// <summary>
 		/// A <see cref="MemberProxy{TMember}"/> for the value `DataType`. Can be used

@@ -1,11 +1,9 @@
 using System;
-using Icu = Zenletia.Common.Icu;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Contracts;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast;
@@ -53,11 +51,17 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
 	/// deserialization depends on.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
+	internal OraXmlSerializeIndent(Option<SqlKeyword> no, OraKeyword indent, Option<OraXmlSerializeSizeAssign> sizeAssign) : this(MemberValidation(indent) ? no : default, indent, sizeAssign, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal OraXmlSerializeIndent(Option<SqlKeyword> no, OraKeyword indent, Option<OraXmlSerializeSizeAssign> sizeAssign, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indent) ? no : default, indent, sizeAssign) { }
+
+	[ExcludeFromCodeCoverage]
 	protected OraXmlSerializeIndent(
 		Option<SqlKeyword> no, OraKeyword indent, Option<OraXmlSerializeSizeAssign> sizeAssign,
 		int __filler
 		)
-		: base(default)
+		: base(0)
 	{
 		_ = InitToken;
 		this.No = no;
@@ -115,7 +119,6 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
 	[ExcludeFromCodeCoverage]
 	protected override int SlotCount => 3;
 	
-	[ExcludeFromCodeCoverage]
 	private static Factory<OraXmlSerializeIndent, Builder>? factory = default;
 	[ExcludeFromCodeCoverage]
 	private class NodeFactory : Factory<OraXmlSerializeIndent, Builder>
@@ -139,7 +142,7 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
 		var copy = OraEmit.Instance.CreateXmlSerializeIndent(
 			no.HasValue
 				? no.Value
-					 ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No
+					 ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.No
 					 : Option.Empty
 				: this.No,
 			this.Indent,
@@ -151,7 +154,6 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
 		return copy;
 	}
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723779859825L;
 	[ExcludeFromCodeCoverage]
 	[Export(typeof(ISerializerDelegate))]
@@ -232,7 +234,6 @@ public class OraXmlSerializeIndent : SqlCompound, IOraAst
             where TNode : OraXmlSerializeSizeAssign
             => this.sizeAssign.SetBuilder(builder, this);
 
-        [ExcludeFromCodeCoverage]
         private static readonly BaseBuilder.MemberAccessor<OraXmlSerializeSizeAssign, Builder> sizeAssignAccessor = new BaseBuilder.MemberAccessor<OraXmlSerializeSizeAssign, Builder>(builder => ref builder.sizeAssign);
         /// <summary>
 		/// A <see cref="MemberProxy{TMember}"/> for the value `SizeAssign`. Can be used

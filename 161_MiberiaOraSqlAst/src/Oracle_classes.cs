@@ -2,7 +2,6 @@
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode;
@@ -179,7 +178,7 @@ namespace Miberia.Ora.Sql.Ast
                 // The reported type depends only on whether the RAW keyword is present: LONG alone
                 // maps to SqlType.BIGINT, and LONG RAW maps to SqlType.Blob.
                 if (!this.Raw.HasValue)
-                    return SqlType.BIGINT;
+                    return SqlType.Bigint;
                 else
                     return SqlType.Blob;
             }
@@ -188,7 +187,7 @@ namespace Miberia.Ora.Sql.Ast
         public string GetGrammarElement(IElementsContext elementsContext)
         {
             // The grammar element is the full display name, for example "LONG RAW".
-            return GetName(NameFormat.Full);
+            return GetName(NameFormat.Fullname);
         }
 
         public override string GetName(NameFormat format)
@@ -609,12 +608,12 @@ namespace Miberia.Ora.Sql.Ast
             protected override OraNumberPrecisionWithoutParenthesis BuildImpl()
             {
                 if (Origin != null)
-                    return Origin.Copy(this.precision.GetValue(), Option.New(CheckBuilder(ref scale) ?? this.scale.Value), CopyTrackerToken);
+                    return Origin.Copy(this.precision.GetValue(), Option.New(this.scale.GetValue()), CopyTrackerToken);
                 try
                 {
                     // Without an origin, a missing Precision surfaces as ArgumentNullException,
                     // which is converted below into the builder's missing-member exception.
-                    return OraEmit.Instance.NumberPrecisionWithoutParenthesis(this.precision.GetValue(), CheckBuilder(ref scale) ?? this.scale.Value);
+                    return OraEmit.Instance.NumberPrecisionWithoutParenthesis(this.precision.GetValue(), this.scale.GetValue());
                 }
                 catch (ArgumentNullException ex)
                 {

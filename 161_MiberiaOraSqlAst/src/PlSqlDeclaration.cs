@@ -121,7 +121,6 @@ namespace Miberia.Ora.Sql.Ast
             this.TrackCopy(node, trackerTokenSource);
             return node;
         }
-[ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723780489148L;
 
         [Export(typeof(ISerializerDelegate))]

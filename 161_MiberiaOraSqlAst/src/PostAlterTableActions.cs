@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.ExtensionMethods;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
@@ -299,7 +298,7 @@ namespace Miberia.Ora.Sql.Ast{
                 try {
                     return OraEmit.Instance.PostAlterTableAllConstraints(
                         enableDisable: enableDisable,
-                        precedingComments: Comments);
+                        comments: Comments);
                 } catch (ArgumentNullException ex) {
                     throw GetMissingMemberException(ex);
                 }
@@ -578,7 +577,7 @@ namespace Miberia.Ora.Sql.Ast{
             protected override OraPostAlterTableEnableDisableClause BuildImpl() {
                 try {
                     return OraEmit.Instance.PostAlterTableEnableDisableClause(
-                        enableDisableClause: enableDisable.GetValue());
+                        enableDisable: enableDisable.GetValue());
                 } catch (ArgumentNullException ex) {
                     throw GetMissingMemberException(ex);
                 }

@@ -63,9 +63,9 @@ namespace Miberia.Ora.Sql.Ast
             (
                 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Add, comments),
                 Instance.Keyword(Ast.Keyword.Measures, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 calcMeasClause ?? Sequence<OraCalcMeasClause, SqlComma>.Empty,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
             );
         }
 

@@ -62,10 +62,10 @@ namespace Miberia.Ora.Sql.Ast
             return this.CreateCalcMeasClause
             (
                 measName,
-                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 expr,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
             );
         }
         #endregion // Core factory methods

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Ora.Sql.Ast
 {

@@ -52,10 +52,10 @@ namespace Miberia.Ora.Sql.Ast
                 name,
                 plus.HasValue
                     ? plus.Value
-                        ? SqlEmit.Instance.Operator(Operator.Plus, comments)
+                        ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Plus, comments)
                         : Option<SqlOperator>.Empty
                     : this.rowPatternTermPlusDefaultValue
-                        ? SqlEmit.Instance.Operator(Operator.Plus, comments)
+                        ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Plus, comments)
                         : Option<SqlOperator>.Empty
             );
         }

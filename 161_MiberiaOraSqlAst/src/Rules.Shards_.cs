@@ -63,9 +63,9 @@ namespace Miberia.Ora.Sql.Ast
             return CreateShardsClause
             (
                 Instance.Keyword(Ast.Keyword.Shards, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 name,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 options ?? Sequence<ISqlTableFactorOption>.Empty
             );
         }

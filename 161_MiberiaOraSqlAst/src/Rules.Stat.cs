@@ -53,10 +53,10 @@ namespace Miberia.Ora.Sql.Ast
                 stat,
                 semicolon.HasValue
                     ? semicolon.Value
-                        ? SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments)
+                        ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Semicolon, comments)
                         : Option<SqlPunctuator>.Empty
                     : this.statSemicolonDefaultValue
-                        ? SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments)
+                        ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Semicolon, comments)
                         : Option<SqlPunctuator>.Empty
             );
         }

@@ -51,7 +51,7 @@ namespace Miberia.Ora.Sql.Ast
             // single literal, and is passed through.
             return this.CreateUnPivotInAsLiteral
             (
-                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments),
+                SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments),
                 literals
             );
         }

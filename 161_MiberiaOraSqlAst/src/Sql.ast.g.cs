@@ -1,16 +1,6 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.HttpTaskBase;
-using Zenletia.Common.Tools.ForkBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.ModelValidation;
-using Zenletia.Common.Contracts.Modeling;
-using Zenletia.Common.Tools.StringifyNodes;
-using Zenletia.Common.Tools.NextRenameScope;
-using Zenletia.Common.Tools.BlockRenameScope;
-using Zenletia.Common.TreeFragmentBase;
 using Zenletia.Common.AST;
-using Zenletia.Common.BehaviorProvider;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 

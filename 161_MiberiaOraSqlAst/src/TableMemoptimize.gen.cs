@@ -7,6 +7,7 @@ namespace Miberia.Ora.Sql.Ast
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
 	using Miberia.AnsiSql.AST;
+	using Zenletia.Common;
 	
 	/// <summary>
 	/// Syntax node for the MEMOPTIMIZE FOR READ/WRITE table option, with its three keywords in

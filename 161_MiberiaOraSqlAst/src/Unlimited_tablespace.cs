@@ -89,7 +89,6 @@ internal OraUnlimitedTablespaceGrant(OraKeyword unlimited, SqlKeyword tablespace
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 2; } }
 
-				[ExcludeFromCodeCoverage]
 public const string NodeName = "UnlimitedTablespaceGrant";
 		private static NodeFactory factory;
 		[ExcludeFromCodeCoverage]

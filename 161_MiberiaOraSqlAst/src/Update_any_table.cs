@@ -84,7 +84,6 @@ internal OraUpdateAnyTableGrant(SqlKeyword update, SqlKeyword any, SqlKeyword ta
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; } }
 
-				[ExcludeFromCodeCoverage]
 public const string NodeName = "UpdateAnyTableGrant";
 		private static NodeFactory factory;
 		[ExcludeFromCodeCoverage]

@@ -92,7 +92,6 @@ internal OraUpdateCubeBuildProcessGrant(SqlKeyword update, SqlKeyword any, SqlKe
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 5; } }
 
-				[ExcludeFromCodeCoverage]
 public const string NodeName = "UpdateCubeBuildProcessGrant";
 		private static NodeFactory factory;
 		[ExcludeFromCodeCoverage]

@@ -5,7 +5,6 @@ using Sequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 using Serializer = Zenletia.Common.Serialization.SerializerContext;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Ora.Sql.Ast
@@ -31,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 
 		public override Miberia.AnsiSql.AST.ElementKind GetElementKind()
 		{
-            return Miberia.AnsiSql.AST.ElementKind.Method;
+            return Miberia.AnsiSql.AST.ElementKind.CreateTypeBody;
 		}
 
 		[ExcludeFromCodeCoverage]

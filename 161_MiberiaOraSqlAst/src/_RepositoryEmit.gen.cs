@@ -27,7 +27,7 @@ namespace Miberia.Ora.Sql.Ast
                 Option.New(updateUpsert),
                 cellAssignment,
                 Option.New(orderByClause),
-                SqlEmit.Instance.Operator(Operator.Equals, comments),
+                SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Equals, comments),
                 expr);
         }
         [ExcludeFromCodeCoverage]
@@ -117,9 +117,9 @@ namespace Miberia.Ora.Sql.Ast
                 Instance.Keyword(Miberia.Ora.Sql.Ast.Keyword.Reference, comments),
                 referenceModelName,
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 subQuery,
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 modelColumnClauses,
                 Option.New(cellReferenceOptions));
         }
@@ -277,9 +277,9 @@ namespace Miberia.Ora.Sql.Ast
             // The condition is always wrapped in parentheses after UNTIL.
             return CreateUntilCondition(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Until, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 condition,
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraUntilCondition CreateUntilCondition(
@@ -319,10 +319,11 @@ namespace Miberia.Ora.Sql.Ast
                 (windowClause.IsEmpty) &&
                 !(orderWindowingClauseStatement.HasValue))
             {
+                LocationInfo location = default(LocationInfo);
                 return new OraAnalyticClause(
                     windowClause,
                     orderWindowingClauseStatement,
-                default(LocationInfo));
+                ref location);
             }
             return new OraAnalyticClause(
                 windowClause,
@@ -372,9 +373,9 @@ namespace Miberia.Ora.Sql.Ast
             // The query is always parenthesized; the ordering, offset and fetch-first parts follow
             // the closing parenthesis and each is optional.
             return CreateNestedQuery(
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 select,
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments),
                 Option.New(orderBy),
                 Option.New(resultOffset),
                 Option.New(fetchFirstClause));
@@ -481,9 +482,9 @@ namespace Miberia.Ora.Sql.Ast
             // the parentheses are always emitted.
             return CreateOverAnalyticClause(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Over, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                 Option.New(analaytiClause),
-                SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+                SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraOverAnalyticClause CreateOverAnalyticClause(
@@ -529,9 +530,9 @@ namespace Miberia.Ora.Sql.Ast
             // it null gives OVER with nothing between them.
             return CreateOverWindowPartitionClause(
                             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Over, comments),
-                            SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments),
+                            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments),
                             Option.New(windowPartitionClause),
-                            SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments));
+                            SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
         }
         [ExcludeFromCodeCoverage]
         internal OraOverWindowPartitionClause CreateOverWindowPartitionClause(
@@ -563,13 +564,13 @@ namespace Miberia.Ora.Sql.Ast
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments),
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
                 ((lpar != null ? (bool)lpar : queryPartitionClauseLparDefaultValue)
-                    ? SqlEmit.Instance.Punctuator(Punctuator.LParenthesis, comments)
+                    ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments)
                     : Option<SqlPunctuator>.Empty),
                 (items == null)
                     ? Sequence<SqlExpr, SqlComma>.Empty
                     : items,
                 ((rpar != null ? (bool)rpar : queryPartitionClauseRparDefaultValue)
-                    ? SqlEmit.Instance.Punctuator(Punctuator.RParenthesis, comments)
+                    ? SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments)
                     : Option<SqlPunctuator>.Empty));
         }
         [ExcludeFromCodeCoverage]
@@ -612,10 +613,11 @@ namespace Miberia.Ora.Sql.Ast
             if ((!resultOffset.HasValue) &&
                 (!fetchFirst.HasValue))
             {
+                LocationInfo location = default(LocationInfo);
                 return new OraRowLimitingClause(
                     resultOffset,
                     fetchFirst,
-                default(LocationInfo));
+                ref location);
             }
             return new OraRowLimitingClause(
                 resultOffset,

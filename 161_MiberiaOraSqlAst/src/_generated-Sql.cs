@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
-using Zenletia.Common.Dynamic;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -139,7 +137,7 @@ namespace Miberia.Ora.Sql.Ast
         public OraTranslateSqlGrant Copy(bool? any = default, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var retVal = OraEmit.Instance.CreateTranslateSqlGrant(Translate,
-                any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ANY : Option.Empty : Any,
+                any.HasValue ? any.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any : Option.Empty : Any,
                 Sql)
             ;
             TrackCopy(retVal, trackerTokenSource);

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.SharedStructures;
 
 namespace Miberia.Ora.Sql.Ast;
 
@@ -61,6 +60,12 @@ public class OraMainModel : OraCompound
     /// The trailing int parameter only sets this overload apart from the others. The serializer
     /// passes 0, and the value is never read.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal OraMainModel(Option<OraKeyword> main, Option<SqlName> name, OraModelColumnClauses modelColumnClauses, Option<OraCellReferenceOptions> cellReferenceOptions, OraModelRulesClause modelRulesClause) : this(MemberValidation(modelColumnClauses, modelRulesClause) ? main : default, name, modelColumnClauses, cellReferenceOptions, modelRulesClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal OraMainModel(Option<OraKeyword> main, Option<SqlName> name, OraModelColumnClauses modelColumnClauses, Option<OraCellReferenceOptions> cellReferenceOptions, OraModelRulesClause modelRulesClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(modelColumnClauses, modelRulesClause) ? main : default, name, modelColumnClauses, cellReferenceOptions, modelRulesClause) { }
+
     [ExcludeFromCodeCoverage]
     protected OraMainModel(
         Option<OraKeyword> main,

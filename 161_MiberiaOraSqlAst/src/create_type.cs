@@ -51,6 +51,14 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
 
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeVarrayStart(Choice<OraKeyword,
+            OraCreateTypeVaryingArrayStart> varrayStart, SqlPunctuator lpar, SqlLiteral sizeLimit, SqlPunctuator rpar) : this(MemberValidation(varrayStart, lpar, sizeLimit, rpar) ? varrayStart : default, lpar, sizeLimit, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeVarrayStart(Choice<OraKeyword,
+            OraCreateTypeVaryingArrayStart> varrayStart, SqlPunctuator lpar, SqlLiteral sizeLimit, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(varrayStart, lpar, sizeLimit, rpar) ? varrayStart : default, lpar, sizeLimit, rpar) { }
+
         [ExcludeFromCodeCoverage()]
         protected OraCreateTypeVarrayStart(Choice<OraKeyword,
             OraCreateTypeVaryingArrayStart> varrayStart,    SqlPunctuator lpar,    SqlLiteral sizeLimit,    SqlPunctuator rpar, int __filler): base(0) {
@@ -280,6 +288,12 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
 
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeVaryingArrayStart(Zenletia.Common.AST.Option<SqlKeyword> varying, SqlKeyword array) : this(MemberValidation(array) ? varying : default, array, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraCreateTypeVaryingArrayStart(Zenletia.Common.AST.Option<SqlKeyword> varying, SqlKeyword array, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(array) ? varying : default, array) { }
+
         [ExcludeFromCodeCoverage()]
         protected OraCreateTypeVaryingArrayStart(Zenletia.Common.AST.Option<SqlKeyword> varying,    SqlKeyword array, int __filler): base(0) {
             this.Varying = varying;
@@ -339,7 +353,7 @@ namespace Miberia.Ora.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public OraCreateTypeVaryingArrayStart Copy(bool? varying = null,
             ICopyTrackerTokenSource? trackerTokenSource = null) {
-            var copy = OraEmit.Instance.CreateCreateTypeVaryingArrayStart(varying.HasValue ? (varying.Value ? (SqlKeyword)SqlKeyword.Varying : (Zenletia.Common.AST.Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : Varying, Array);
+            var copy = OraEmit.Instance.CreateCreateTypeVaryingArrayStart(varying.HasValue ? (varying.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Varying : (Zenletia.Common.AST.Option<SqlKeyword>)Zenletia.Common.AST.Option.Empty) : Varying, Array);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -160,7 +160,7 @@ namespace Miberia.Ora.Sql.Ast
 			// false clears it to an empty Option.
 			var newNode = OraEmit.Instance.CreateInheritPrivilegesGrant(                this.Inherit,                any.HasValue
 					? any.Value
-						? (CoreAST.Option<SqlKeyword>)(SqlKeyword)Keyword.Any
+						? (CoreAST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any
 						: CoreAST.Option.Empty
 					: this.Any,                this.Privileges            );
 			this.TrackCopy(newNode, trackerTokenSource);

@@ -172,7 +172,7 @@ namespace Miberia.Ora.Sql.Ast
 			// Option, and the other members are reused.
 			var newNode = OraEmit.Instance.CreateInheritRemotePrivilegesGrant(                this.Inherit,                any.HasValue
 					? any.Value
-						? (CoreAST.Option<SqlKeyword>)(SqlKeyword)Keyword.Any
+						? (CoreAST.Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Any
 						: CoreAST.Option.Empty
 					: this.Any,                this.Remote,                this.Privileges            );
 			this.TrackCopy(newNode, trackerTokenSource);

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -36,6 +35,12 @@ namespace Miberia.Ora.Sql.Ast
             return true;
         }
     
+        [ExcludeFromCodeCoverage]
+        internal OraOnConditionOrUsing(Choice<SqlOnCondition, SqlUsing> item) : this(MemberValidation(item) ? item : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal OraOnConditionOrUsing(Choice<SqlOnCondition, SqlUsing> item, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(item) ? item : default) { }
+
         [ExcludeFromCodeCoverage]
         protected OraOnConditionOrUsing(Choice<SqlOnCondition, SqlUsing> item, int __filler)
             : base(0)

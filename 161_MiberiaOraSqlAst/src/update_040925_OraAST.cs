@@ -5,7 +5,6 @@ namespace Miberia.Ora.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;

@@ -261,6 +261,9 @@ public abstract partial class BaseParser : ITokenMatcher
         return ref location;
     }
 
+    /// <summary>Names the source being parsed, for reading the locations of the nodes made from it.</summary>
+    protected AstLocatorToken GetLocatorToken() => new AstLocatorToken(Filename);
+
     /// <summary>What the source made from this parse is given: its name, root and the errors recorded.</summary>
     protected AstSourceMetadata CreateSourceMetadata(Compound root = null)
         => new AstSourceMetadata(Filename, root, errors.ToArray());

@@ -5,7 +5,6 @@ using System.Text;
 
 namespace Miberia.Ora.Script.Ast.AMG
 {
-	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 	public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 		public partial class OrasShowErrorOptionMatcher : BaseTypeMatcher

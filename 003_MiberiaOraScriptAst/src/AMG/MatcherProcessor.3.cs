@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 
-using Zenletia.Common.CoreAST;
 using SnowFlake.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;
 

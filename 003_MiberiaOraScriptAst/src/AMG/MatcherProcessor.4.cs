@@ -10,7 +10,6 @@ using
 Miberia.Ora.Script.Ast.AMG;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.Configuration;
 
 namespace Miberia.Ora.Script.Ast.AMG
 {
@@ -65,7 +64,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 					{
 						stepResult = StatTerminationPropMatcher.Matcher.MatchAtom((Atom)castCompound.StatTermination.Value);
 					}
-					else if(castCompound.StatTermination == null && !StatTerminationPropMatcher.Specified)
+					else if(!castCompound.StatTermination.HasValue && !StatTerminationPropMatcher.Specified)
 					{
 						stepResult = new MatchResult(true);
 					}
@@ -118,7 +117,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 						{
 							stepResults = StatTerminationPropMatcher.Matcher.MultiMatchAtom((Atom)castObj.StatTermination.Value, oldState, ctxt);
 						}
-						else if(castObj.StatTermination == null && !StatTerminationPropMatcher.Specified)
+						else if(!castObj.StatTermination.HasValue && !StatTerminationPropMatcher.Specified)
 						{
 							// When neither side has a termination, the state from the statement
 							// step passes through as exactly one result.

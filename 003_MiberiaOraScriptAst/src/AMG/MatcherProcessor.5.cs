@@ -7,8 +7,6 @@
 
 
 
-using Zenletia.Common.Tools.IO;
-using Zenletia.Common.Tools.Text;
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.Tools;
@@ -295,13 +293,13 @@ namespace Miberia.Ora.Script.Ast.AMG {
                     // Presence must agree on both sides. A present Skip matches only when the
                     // option matcher is Specified. An absent Skip matches only when it is not. Any
                     // mix of the two fails.
-                    if (TypedCompound.Skip != null && this.SkipPropMatcher.Specified)
+                    if (TypedCompound.Skip.HasValue && this.SkipPropMatcher.Specified)
                     {
                         // Skip is nullable, so the atom passed on is its unwrapped Value. The null
                         // test above makes this access sound.
                         B = this.SkipPropMatcher.Matcher.MatchAtom(((OrasSkipAction)TypedCompound).Skip.Value);
                     }
-                    else if (TypedCompound.Skip == null && !SkipPropMatcher.Specified)
+                    else if (!TypedCompound.Skip.HasValue && !SkipPropMatcher.Specified)
                     {
                         // When Skip and the option are both absent, the field adds no bindings and
                         // counts as a success.
@@ -353,11 +351,11 @@ namespace Miberia.Ora.Script.Ast.AMG {
                 System.Collections.Generic.IEnumerable<IMatchResult> M;
                 // This applies the same presence rule as Match. On a mismatch the sequence ends
                 // without yielding anything.
-                if (TypedCompound.Skip != null && this.SkipPropMatcher.Specified)
+                if (TypedCompound.Skip.HasValue && this.SkipPropMatcher.Specified)
                 {
                     M = this.SkipPropMatcher.Matcher.MultiMatchAtom(((OrasSkipAction)TypedCompound).Skip.Value, B, ctxt);
                 }
-                else if (TypedCompound.Skip == null && !SkipPropMatcher.Specified)
+                else if (!TypedCompound.Skip.HasValue && !SkipPropMatcher.Specified)
                 {
                     // An absent Skip passes the incoming bindings through as a one-element
                     // sequence, so the SkipValue loop below still runs once.

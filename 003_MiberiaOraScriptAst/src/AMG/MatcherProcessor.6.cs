@@ -3,13 +3,11 @@ using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using System.Linq;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.SymbolicAutomata;
 using System.Collections.Immutable;
 using System.Collections.Generic;
 #pragma warning restore 0108
 namespace Miberia.Ora.Script.Ast.AMG
 {
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor
         : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
@@ -152,10 +150,10 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // kind fails.
                     if (_.Report.Kind == ReportPropMatcher.Kind)
                     {
-                        if (_.Report.Kind == OrasComputeReportClause._report.ValueKind.Value1)
+                        if (_.Report.Kind == ChoiceKind.Value1)
                             rb = ReportPropMatcher.Matcher.MatchCompound(_.Report.Value1);
                         else
-                        if (_.Report.Kind == OrasComputeReportClause._report.ValueKind.Value2)
+                        if (_.Report.Kind == ChoiceKind.Value2)
                             rb = ReportPropMatcher.Matcher.MatchAtom(_.Report.Value2);
                         else
                             rb = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -183,7 +181,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // single-match path reports the same cases as Fail.
                     if (c.Report.Kind == ReportPropMatcher.Kind)
                     {
-                        if (c.Report.Kind == OrasComputeReportClause._report.ValueKind.Value1)
+                        if (c.Report.Kind == ChoiceKind.Value1)
                         {
                             foreach (var aux21 in ReportPropMatcher.Matcher.MultiMatchCompound(c.Report.Value1, result, ctxt))
                             {
@@ -192,7 +190,7 @@ namespace Miberia.Ora.Script.Ast.AMG
                             }
                         }
                         else
-                        if (c.Report.Kind == OrasComputeReportClause._report.ValueKind.Value2)
+                        if (c.Report.Kind == ChoiceKind.Value2)
                         {
                             foreach (var aux22 in ReportPropMatcher.Matcher.MultiMatchAtom(c.Report.Value2, result, ctxt))
                             {
@@ -494,9 +492,9 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // and must match the inner matcher, and an absent Assign needs Specified to be
                     // false. A present value against an unspecified matcher fails, and so does an
                     // absent value against a specified one.
-                    if (_.Assign != null && AssignPropMatcher.Specified)
+                    if (_.Assign.HasValue && AssignPropMatcher.Specified)
                         rb = AssignPropMatcher.Matcher.MatchAtom(_.Assign.Value);
-                    else if (_.Assign == null && !AssignPropMatcher.Specified)
+                    else if (!_.Assign.HasValue && !AssignPropMatcher.Specified)
                         rb = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     else
                         rb = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -535,9 +533,9 @@ namespace Miberia.Ora.Script.Ast.AMG
                         // matcher. Present and specified runs the inner matcher on the value.
                         // Absent and not specified passes the current bindings through unchanged
                         // as one result. Any other pairing yields nothing.
-                        if (c.Assign != null && AssignPropMatcher.Specified)
+                        if (c.Assign.HasValue && AssignPropMatcher.Specified)
                             aux28 = AssignPropMatcher.Matcher.MultiMatchAtom(c.Assign.Value, result, ctxt);
-                        else if (c.Assign == null && !AssignPropMatcher.Specified)
+                        else if (!c.Assign.HasValue && !AssignPropMatcher.Specified)
                             aux28 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
                         else
                             break;
@@ -598,9 +596,9 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // Same presence rule as the other optional properties: AttributeName matches
                     // only if its presence agrees with AttributeNamePropMatcher.Specified. When
                     // both are absent the step succeeds without adding bindings.
-                    if (_.AttributeName != null && AttributeNamePropMatcher.Specified)
+                    if (_.AttributeName.HasValue && AttributeNamePropMatcher.Specified)
                         rb = AttributeNamePropMatcher.Matcher.MatchCompound(_.AttributeName.Value);
-                    else if (_.AttributeName == null && !AttributeNamePropMatcher.Specified)
+                    else if (!_.AttributeName.HasValue && !AttributeNamePropMatcher.Specified)
                         rb = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     else
                         rb = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -630,9 +628,9 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // This optional property comes first, so a presence mismatch can end the whole
                     // enumeration with yield break before any Options alternative is tried.
                     var aux33 = default(IEnumerable<IMatchResult>);
-                    if (c.AttributeName != null && AttributeNamePropMatcher.Specified)
+                    if (c.AttributeName.HasValue && AttributeNamePropMatcher.Specified)
                         aux33 = AttributeNamePropMatcher.Matcher.MultiMatchCompound(c.AttributeName.Value, result, ctxt);
-                    else if (c.AttributeName == null && !AttributeNamePropMatcher.Specified)
+                    else if (!c.AttributeName.HasValue && !AttributeNamePropMatcher.Specified)
                         aux33 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
                     else
                         yield break;
@@ -757,10 +755,10 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // ReportElementPropMatcher.Kind.
                     if (_.ReportElement.Kind == ReportElementPropMatcher.Kind)
                     {
-                        if (_.ReportElement.Kind == OrasBreakAction._reportElement.ValueKind.Value1)
+                        if (_.ReportElement.Kind == ChoiceKind.Value1)
                             rb = ReportElementPropMatcher.Matcher.MatchCompound(_.ReportElement.Value1);
                         else
-                        if (_.ReportElement.Kind == OrasBreakAction._reportElement.ValueKind.Value2)
+                        if (_.ReportElement.Kind == ChoiceKind.Value2)
                             rb = ReportElementPropMatcher.Matcher.MatchAtom(_.ReportElement.Value2);
                         else
                             rb = Zenletia.Common.Tools.Matching.MatchResult.Fail;

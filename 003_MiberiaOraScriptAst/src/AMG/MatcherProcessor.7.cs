@@ -471,13 +471,13 @@ namespace Miberia.Ora.Script.Ast.AMG
                     // An optional property matches only when its presence agrees with the pattern.
                     // If both are present, the value is matched. If both are absent, the match
                     // succeeds. Any other combination fails.
-                    if (m.ComputeOption != null && ComputeOptionPropMatcher.Specified)
+                    if (m.ComputeOption.HasValue && ComputeOptionPropMatcher.Specified)
                     {
                         // ComputeOption holds a compound, so its Value is matched with
                         // MatchCompound.
                         bs1 = ComputeOptionPropMatcher.Matcher.MatchCompound(m.ComputeOption.Value);
                     }
-                    else if (m.ComputeOption == null && !ComputeOptionPropMatcher.Specified)
+                    else if (!m.ComputeOption.HasValue && !ComputeOptionPropMatcher.Specified)
                     {
                         bs1 = new MatchResult(true);
                     }
@@ -505,11 +505,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IEnumerable<IMatchResult> bss1;
                     // Same presence rule as in Match. Both absent passes the current bindings
                     // through once; a mismatch ends the sequence empty.
-                    if (m.ComputeOption != null && ComputeOptionPropMatcher.Specified)
+                    if (m.ComputeOption.HasValue && ComputeOptionPropMatcher.Specified)
                     {
                         bss1 = ComputeOptionPropMatcher.Matcher.MultiMatchCompound(m.ComputeOption.Value, rslt, ctxt);
                     }
-                    else if (m.ComputeOption == null && !ComputeOptionPropMatcher.Specified)
+                    else if (!m.ComputeOption.HasValue && !ComputeOptionPropMatcher.Specified)
                     {
                         // A one-element sequence keeps the loop below uniform with the present
                         // case.
@@ -566,11 +566,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                     rslt = new MatchResult(true);
                     // Presence must agree. If both are present, Value is matched as an atom. If
                     // both are absent, the match succeeds. Otherwise it fails.
-                    if (m.ContinueArgument != null && ContinueArgumentPropMatcher.Specified)
+                    if (m.ContinueArgument.HasValue && ContinueArgumentPropMatcher.Specified)
                     {
                         bs1 = ContinueArgumentPropMatcher.Matcher.MatchAtom(m.ContinueArgument.Value);
                     }
-                    else if (m.ContinueArgument == null && !ContinueArgumentPropMatcher.Specified)
+                    else if (!m.ContinueArgument.HasValue && !ContinueArgumentPropMatcher.Specified)
                     {
                         bs1 = new MatchResult(true);
                     }
@@ -598,11 +598,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                     IEnumerable<IMatchResult> bss1;
                     // Uses the same presence rule as Match. The atom matcher may yield several
                     // alternatives for one value.
-                    if (m.ContinueArgument != null && ContinueArgumentPropMatcher.Specified)
+                    if (m.ContinueArgument.HasValue && ContinueArgumentPropMatcher.Specified)
                     {
                         bss1 = ContinueArgumentPropMatcher.Matcher.MultiMatchAtom(m.ContinueArgument.Value, rslt, ctxt);
                     }
-                    else if (m.ContinueArgument == null && !ContinueArgumentPropMatcher.Specified)
+                    else if (!m.ContinueArgument.HasValue && !ContinueArgumentPropMatcher.Specified)
                     {
                         bss1 = MatchResult.SingleElementSequence(rslt);
                     }
@@ -731,11 +731,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                     rslt = rslt.Combine(bs1);
                     // Presence must agree for ExitArgument. If both are present, Value is matched.
                     // If both are absent, the match succeeds. Otherwise it fails.
-                    if (m.ExitArgument != null && ExitArgumentPropMatcher.Specified)
+                    if (m.ExitArgument.HasValue && ExitArgumentPropMatcher.Specified)
                     {
                         bs1 = ExitArgumentPropMatcher.Matcher.MatchCompound(m.ExitArgument.Value);
                     }
-                    else if (m.ExitArgument == null && !ExitArgumentPropMatcher.Specified)
+                    else if (!m.ExitArgument.HasValue && !ExitArgumentPropMatcher.Specified)
                     {
                         bs1 = new MatchResult(true);
                     }
@@ -747,11 +747,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                     rslt = rslt.Combine(bs1);
                     // CommitOrRollback follows the same presence rule, but its Value is matched as
                     // an atom.
-                    if (m.CommitOrRollback != null && CommitOrRollbackPropMatcher.Specified)
+                    if (m.CommitOrRollback.HasValue && CommitOrRollbackPropMatcher.Specified)
                     {
                         bs1 = CommitOrRollbackPropMatcher.Matcher.MatchAtom(m.CommitOrRollback.Value);
                     }
-                    else if (m.CommitOrRollback == null && !CommitOrRollbackPropMatcher.Specified)
+                    else if (!m.CommitOrRollback.HasValue && !CommitOrRollbackPropMatcher.Specified)
                     {
                         bs1 = new MatchResult(true);
                     }
@@ -787,11 +787,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                         // The presence test does not depend on the ExitQuit alternative. A
                         // mismatch would repeat for every alternative, so the break ends the outer
                         // loop and nothing is yielded.
-                        if (m.ExitArgument != null && ExitArgumentPropMatcher.Specified)
+                        if (m.ExitArgument.HasValue && ExitArgumentPropMatcher.Specified)
                         {
                             bss1 = ExitArgumentPropMatcher.Matcher.MultiMatchCompound(m.ExitArgument.Value, rslt, ctxt);
                         }
-                        else if (m.ExitArgument == null && !ExitArgumentPropMatcher.Specified)
+                        else if (!m.ExitArgument.HasValue && !ExitArgumentPropMatcher.Specified)
                         {
                             bss1 = MatchResult.SingleElementSequence(rslt);
                         }
@@ -806,11 +806,11 @@ namespace Miberia.Ora.Script.Ast.AMG
                             // This test is re-evaluated for each ExitArgument alternative even
                             // though its outcome never changes. On a mismatch, the yield break
                             // ends the whole sequence.
-                            if (m.CommitOrRollback != null && CommitOrRollbackPropMatcher.Specified)
+                            if (m.CommitOrRollback.HasValue && CommitOrRollbackPropMatcher.Specified)
                             {
                                 bss2 = CommitOrRollbackPropMatcher.Matcher.MultiMatchAtom(m.CommitOrRollback.Value, rslt, ctxt);
                             }
-                            else if (m.CommitOrRollback == null && !CommitOrRollbackPropMatcher.Specified)
+                            else if (!m.CommitOrRollback.HasValue && !CommitOrRollbackPropMatcher.Specified)
                             {
                                 bss2 = MatchResult.SingleElementSequence(rslt);
                             }

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Script.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 
@@ -41,7 +40,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// A missing termination passes null into PrepareOptionTypeMatcher instead of skipping
 			// the argument, so the factory always gets two arguments. The false flag goes with an
 			// atom child here, while the compound-child options below pass true.
-			return this.Factory.CreateOrasStatWithTerminationMatcher(this.PrepareTypeMatcher(ast.Stat, ctxt), this.PrepareOptionTypeMatcher(false, ((ast.StatTermination == null) ? null : this.PrepareAtomValueMatcher(ast.StatTermination.Value, ctxt))));
+			return this.Factory.CreateOrasStatWithTerminationMatcher(this.PrepareTypeMatcher(ast.Stat, ctxt), this.PrepareOptionTypeMatcher(false, ((!ast.StatTermination.HasValue) ? null : this.PrepareAtomValueMatcher(ast.StatTermination.Value, ctxt))));
 		}
 
 		public virtual IMatcher PrepareUnitMatcher(ICompound xP, IPrepareContext ctxt)
@@ -103,7 +102,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// for that kind is prepared. Option1 reads Value1 as a compound through
 			// PrepareTypeMatcher. Every other kind falls through to Value2 as an atom, so a new
 			// kind added to NoPromptChoiceType would also be read from Value2.
-			return this.Factory.CreateOrasPromptOptionMatcher(this.PrepareChoiceTypeMatcher((int)ast.Noprompt.Kind, ((ast.Noprompt.Kind == OrasPromptOption.NoPromptChoiceType.Option1) ? this.PrepareTypeMatcher(ast.Noprompt.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.Noprompt.Value2, ctxt))));
+			return this.Factory.CreateOrasPromptOptionMatcher(this.PrepareChoiceTypeMatcher((int)ast.Noprompt.Kind, ((ast.Noprompt.Kind == ChoiceKind.Value1) ? this.PrepareTypeMatcher(ast.Noprompt.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.Noprompt.Value2, ctxt))));
 		}
 
 		public virtual IMatcher PrepareAttributeAliasOptionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -148,7 +147,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// This builds two independent parts. The first is the optional Skip atom, which passes
 			// null to the option matcher when absent. The second is the SkipValue choice, where
 			// Option1 yields a compound matcher and any other kind yields an atom matcher.
-			return this.Factory.CreateOrasSkipActionMatcher(this.PrepareOptionTypeMatcher(false, ((ast.Skip == null) ? null : this.PrepareAtomValueMatcher(ast.Skip.Value, ctxt))), this.PrepareChoiceTypeMatcher((int)ast.SkipValue.Kind, ((ast.SkipValue.Kind == OrasSkipAction.SkipValueChoiceType.Option1) ? this.PrepareTypeMatcher(ast.SkipValue.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.SkipValue.Value2, ctxt))));
+			return this.Factory.CreateOrasSkipActionMatcher(this.PrepareOptionTypeMatcher(false, ((!ast.Skip.HasValue) ? null : this.PrepareAtomValueMatcher(ast.Skip.Value, ctxt))), this.PrepareChoiceTypeMatcher((int)ast.SkipValue.Kind, ((ast.SkipValue.Kind == ChoiceKind.Value1) ? this.PrepareTypeMatcher(ast.SkipValue.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.SkipValue.Value2, ctxt))));
 		}
 
 		public virtual IMatcher PrepareColumnAliasOptionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -255,7 +254,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// Function is always present and matched as an atom. Label is optional and compound,
 			// so it goes through PrepareTypeMatcher with the option flag set to true, and null is
 			// passed when it is absent.
-			return this.Factory.CreateOrasComputeFunctionOptionMatcher(this.PrepareAtomValueMatcher(ast.Function, ctxt), this.PrepareOptionTypeMatcher(true, ((ast.Label == null) ? null : this.PrepareTypeMatcher(ast.Label.Value, ctxt))));
+			return this.Factory.CreateOrasComputeFunctionOptionMatcher(this.PrepareAtomValueMatcher(ast.Function, ctxt), this.PrepareOptionTypeMatcher(true, ((!ast.Label.HasValue) ? null : this.PrepareTypeMatcher(ast.Label.Value, ctxt))));
 		}
 
 		public virtual IMatcher PrepareComputeLabelClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -288,7 +287,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			OrasComputeReportClause ast = ((OrasComputeReportClause)xP);
 			// As with the other choices, only Option1 is read through Value1 as a compound. Every
 			// other ReportChoiceType kind is read from Value2 as an atom.
-			return this.Factory.CreateOrasComputeReportClauseMatcher(this.PrepareChoiceTypeMatcher((int)ast.Report.Kind, ((ast.Report.Kind == OrasComputeReportClause.ReportChoiceType.Option1) ? this.PrepareTypeMatcher(ast.Report.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.Report.Value2, ctxt))));
+			return this.Factory.CreateOrasComputeReportClauseMatcher(this.PrepareChoiceTypeMatcher((int)ast.Report.Kind, ((ast.Report.Kind == ChoiceKind.Value1) ? this.PrepareTypeMatcher(ast.Report.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.Report.Value2, ctxt))));
 		}
 
 		public virtual IMatcher PrepareAcceptMatcher(ICompound xP, IPrepareContext ctxt)
@@ -322,7 +321,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// and the expression sequence. The assign token may be null and is then passed to the
 			// option matcher as null, so a matcher can still be built for the statement without
 			// it.
-			return this.Factory.CreateOrasAssignmentStatementMatcher(this.PrepareTypeMatcher(ast.AssigmentTarget, ctxt), this.PrepareOptionTypeMatcher(false, ((ast.Assign == null) ? null : this.PrepareAtomValueMatcher(ast.Assign.Value, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.Expression, ctxt));
+			return this.Factory.CreateOrasAssignmentStatementMatcher(this.PrepareTypeMatcher(ast.AssigmentTarget, ctxt), this.PrepareOptionTypeMatcher(false, ((!ast.Assign.HasValue) ? null : this.PrepareAtomValueMatcher(ast.Assign.Value, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.Expression, ctxt));
 		}
 
 		public virtual IMatcher PrepareAttributeMatcher(ICompound xP, IPrepareContext ctxt)
@@ -331,7 +330,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// The attribute name is optional and compound, so the flag is true and a missing name
 			// becomes a null option. Options is always matched as a sequence, even when it is
 			// empty.
-			return this.Factory.CreateOrasAttributeMatcher(this.PrepareOptionTypeMatcher(true, ((ast.AttributeName == null) ? null : this.PrepareTypeMatcher(ast.AttributeName.Value, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.Options, ctxt));
+			return this.Factory.CreateOrasAttributeMatcher(this.PrepareOptionTypeMatcher(true, ((!ast.AttributeName.HasValue) ? null : this.PrepareTypeMatcher(ast.AttributeName.Value, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.Options, ctxt));
 		}
 
 		public virtual IMatcher PrepareBreakMatcher(ICompound xP, IPrepareContext ctxt)
@@ -346,7 +345,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			// On is matched as an atom, ReportElement as a choice whose Option1 is compound and
 			// whose other kinds are atoms, and ReportElementAction as a sequence. All three are
 			// passed to the factory in that order.
-			return this.Factory.CreateOrasBreakActionMatcher(this.PrepareAtomValueMatcher(ast.On, ctxt), this.PrepareChoiceTypeMatcher((int)ast.ReportElement.Kind, ((ast.ReportElement.Kind == OrasBreakAction.ReportElementChoiceType.Option1) ? this.PrepareTypeMatcher(ast.ReportElement.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.ReportElement.Value2, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.ReportElementAction, ctxt));
+			return this.Factory.CreateOrasBreakActionMatcher(this.PrepareAtomValueMatcher(ast.On, ctxt), this.PrepareChoiceTypeMatcher((int)ast.ReportElement.Kind, ((ast.ReportElement.Kind == ChoiceKind.Value1) ? this.PrepareTypeMatcher(ast.ReportElement.Value1, ctxt) : this.PrepareAtomValueMatcher(ast.ReportElement.Value2, ctxt))), this.PrepareCompoundSequenceTypeMatcher(ast.ReportElementAction, ctxt));
 		}
 
 		public virtual IMatcher PrepareBtitleMatcher(ICompound xP, IPrepareContext ctxt)
@@ -386,7 +385,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			OrasCompute ast = ((OrasCompute)xP);
 			// The whole compute body is one optional compound, so a bare compute statement reaches
 			// the factory as a null option.
-			return this.Factory.CreateOrasComputeMatcher(this.PrepareOptionTypeMatcher(true, ((ast.ComputeOption == null) ? null : this.PrepareTypeMatcher(ast.ComputeOption.Value, ctxt))));
+			return this.Factory.CreateOrasComputeMatcher(this.PrepareOptionTypeMatcher(true, ((!ast.ComputeOption.HasValue) ? null : this.PrepareTypeMatcher(ast.ComputeOption.Value, ctxt))));
 		}
 
 		public virtual IMatcher PrepareContinueClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -394,7 +393,7 @@ namespace Miberia.Ora.Script.Ast.AMG
 			OrasContinueClause ast = ((OrasContinueClause)xP);
 			// The continue argument is an optional atom, so the flag is false and a null value is
 			// passed when it is absent.
-			return this.Factory.CreateOrasContinueClauseMatcher(this.PrepareOptionTypeMatcher(false, ((ast.ContinueArgument == null) ? null : this.PrepareAtomValueMatcher(ast.ContinueArgument.Value, ctxt))));
+			return this.Factory.CreateOrasContinueClauseMatcher(this.PrepareOptionTypeMatcher(false, ((!ast.ContinueArgument.HasValue) ? null : this.PrepareAtomValueMatcher(ast.ContinueArgument.Value, ctxt))));
 		}
 
 		public virtual IMatcher PrepareDefineMatcher(ICompound xP, IPrepareContext ctxt)

@@ -818,14 +818,6 @@ namespace Miberia.Ora.Script.Ast.AMG
 
         public partial class OrasComputeOptionMatcher : BaseTypeMatcher
         {
-            /// <summary>
-            /// Function is a list matched by a sequence matcher, while Of and On are single parts.
-            /// Each of Of and On takes a plain matcher, the kind built by the OF and ON option
-            /// matchers above.
-            /// </summary>
-            private ISeqMatcher<OrasComputeFunctionOption> FunctionPropMatcher;
-            private IMatcher OfPropMatcher;
-            private IMatcher OnPropMatcher;
         }
     }
 }

@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Patterns;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
@@ -26,7 +24,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				IMatchResult tempIMatchResult = currBs;
 				if (compound is OraConstructorSpecOutDefinition)
 				{
-					OraConstructorSpecOutDefinition c = (OraConstructorSpecOutDefinition)((CSTSnippet)compound);
+					OraConstructorSpecOutDefinition c = (OraConstructorSpecOutDefinition)(compound);
 
 					IEnumerable<IMatchResult> SelfPropRetVal;
 					// An optional property matches only when the node and the pattern agree on
@@ -177,7 +175,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				// A node of any other type never matches.
 				if (compound is OraCreateTypeElementSpec)
 				{
-					OraCreateTypeElementSpec c = (OraCreateTypeElementSpec)((CSTSnippet)compound);
+					OraCreateTypeElementSpec c = (OraCreateTypeElementSpec)(compound);
 
 					// Starts from an empty success, so a node whose properties all pass returns
 					// the combination of their results.
@@ -231,7 +229,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				var tempIMatchResult = currBs;
 				if (compound is OraCreateTypeElementSpec)
 				{
-					OraCreateTypeElementSpec c = (OraCreateTypeElementSpec)((CSTSnippet)compound);
+					OraCreateTypeElementSpec c = (OraCreateTypeElementSpec)(compound);
 
 					// The sequence matcher may give several results for one clause list, for
 					// example different splits between sequence wildcards. Each one is explored.
@@ -319,7 +317,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			{
 				if (compound is OraCreateTypeInheritanceClause)
 				{
-					OraCreateTypeInheritanceClause c = (OraCreateTypeInheritanceClause)((CSTSnippet)compound);
+					OraCreateTypeInheritanceClause c = (OraCreateTypeInheritanceClause)(compound);
 
 					IMatchResult retVal = new MatchResult(true);
 
@@ -356,7 +354,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				var tempIMatchResult = currBs;
 				if (compound is OraCreateTypeInheritanceClause)
 				{
-					OraCreateTypeInheritanceClause c = (OraCreateTypeInheritanceClause)((CSTSnippet)compound);
+					OraCreateTypeInheritanceClause c = (OraCreateTypeInheritanceClause)(compound);
 
 					IEnumerable<IMatchResult> NotMultiMatchRetVal;
 					if (c.Not.HasValue && this.NotPropMatcher.Specified)
@@ -423,7 +421,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			{
 				if (compound is OraMapOrderFunctionSpec)
 				{
-					OraMapOrderFunctionSpec c = (OraMapOrderFunctionSpec)((CSTSnippet)compound);
+					OraMapOrderFunctionSpec c = (OraMapOrderFunctionSpec)(compound);
 
 					IMatchResult retVal = new MatchResult(true);
 
@@ -481,7 +479,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				var tempIMatchResult = currBs;
 				if (compound is OraMapOrderFunctionSpec)
 				{
-					OraMapOrderFunctionSpec c = (OraMapOrderFunctionSpec)((CSTSnippet)compound);
+					OraMapOrderFunctionSpec c = (OraMapOrderFunctionSpec)(compound);
 
 					foreach (var MapOrOrderProp in this.MapOrOrderPropMatcher.MultiMatchAtom((Atom)c.MapOrOrder, tempIMatchResult, ctxt))
 					{
@@ -580,7 +578,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			{
 				if (compound is OraSubProgramSpec)
 				{
-					OraSubProgramSpec c = (OraSubProgramSpec)((CSTSnippet)compound);
+					OraSubProgramSpec c = (OraSubProgramSpec)(compound);
 
 					IMatchResult retVal = new MatchResult(true);
 
@@ -631,7 +629,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				var tempIMatchResult = currBs;
 				if (compound is OraSubProgramSpec)
 				{
-					OraSubProgramSpec c = (OraSubProgramSpec)((CSTSnippet)compound);
+					OraSubProgramSpec c = (OraSubProgramSpec)(compound);
 
 					foreach (var MemberOrStaticProp in this.MemberOrStaticPropMatcher.MultiMatchAtom((Atom)c.MemberOrStatic, tempIMatchResult, ctxt))
 					{

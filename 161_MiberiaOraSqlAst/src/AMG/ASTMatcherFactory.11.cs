@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Ast;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 

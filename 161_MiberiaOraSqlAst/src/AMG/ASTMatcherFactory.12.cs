@@ -1,4 +1,4 @@
-using Miberia.Ora.Sql.Ast.AMG.MatcherProcessor;
+using static Miberia.Ora.Sql.Ast.AMG.MatcherProcessor;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 

@@ -1,8 +1,6 @@
 namespace Miberia.Ora.Sql.Ast.AMG;
 
-using AMG.Extensions;
 using Ast;
-using Matchers;
 using AnsiSql=Miberia.AnsiSql.AST;
 using matching=Zenletia.Common.Tools.Matching;
 

@@ -1,7 +1,5 @@
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Extensions;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;

@@ -7,7 +7,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
   /// <summary>
   /// Instantiates matchers
   /// </summary>
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage] public class ASTMatcherFactory
+  public partial class ASTMatcherFactory
   {
     
     /// <summary>

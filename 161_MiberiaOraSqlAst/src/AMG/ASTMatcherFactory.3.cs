@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast.AMG
 {

@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools.Matching;
-using Miberia.Ora.Sql.Ast.AMG.MatcherProcessor;
+using static Miberia.Ora.Sql.Ast.AMG.MatcherProcessor;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast.AMG

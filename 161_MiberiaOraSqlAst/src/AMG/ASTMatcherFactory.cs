@@ -5,9 +5,8 @@ using Zenletia.Common.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	[System.ComponentModel.Composition.Export(typeof(ASTMatcherFactory))]
-	public partial class ASTMatcherFactory : BaseMatcherFactory
+	public partial class ASTMatcherFactory
 	{
        
 	}

@@ -6,11 +6,9 @@ using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Artinsoft.PatternMatching.Guards;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-  [ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
 

@@ -2,14 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-		/// <summary>
-		/// Must be assigned before any Prepare method runs, because every method below dereferences
-		/// it without a null check and would throw NullReferenceException.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 		
         /// <summary>
         /// Each Prepare method is virtual so that a derived processor can replace the matcher for a
@@ -24,7 +18,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // Optional-child pattern used throughout this class: when the child is absent
             // (HasValue false), null is passed as the inner matcher together with optional: true.
             // No child matcher is prepared for a missing value.
-            return Factory.CreateOraPartitionByIntervalMatcher(PrepareTypeMatcher(n.Expr, ctxt), PrepareOptionTypeMatcher(optional: true, n.Store.HasValue ? PrepareTypeMatcher(n.Store.Value, ctxt) : null));
+            return Factory.CreateOraPartitionByIntervalMatcher(PrepareTypeMatcher(n.Expr, ctxt), PrepareOptionTypeMatcher(true, n.Store.HasValue ? PrepareTypeMatcher(n.Store.Value, ctxt) : null));
         }
 
         public virtual IMatcher PreparePartitionByRangeMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -32,7 +26,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var n = (OraPartitionByRange)xP;
             // Columns is always required. Interval is optional and contributes only an optional
             // matcher wrapping null when it is absent.
-            return Factory.CreateOraPartitionByRangeMatcher(PrepareTypeMatcher(n.Columns, ctxt), PrepareOptionTypeMatcher(optional: true, n.Interval.HasValue ? PrepareTypeMatcher(n.Interval.Value, ctxt) : null));
+            return Factory.CreateOraPartitionByRangeMatcher(PrepareTypeMatcher(n.Columns, ctxt), PrepareOptionTypeMatcher(true, n.Interval.HasValue ? PrepareTypeMatcher(n.Interval.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareRangePartitionDescMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -41,7 +35,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // Arguments are positional and follow the node's field order: name, values clause,
             // description, options. The factory method takes them in that order, so reordering
             // would pair matchers with the wrong children.
-            return Factory.CreateOraRangePartitionDescMatcher(PrepareOptionTypeMatcher(optional: true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.TablePartitionDesc.HasValue ? PrepareTypeMatcher(n.TablePartitionDesc.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.RangePartitionDescOptions.HasValue ? PrepareTypeMatcher(n.RangePartitionDescOptions.Value, ctxt) : null));
+            return Factory.CreateOraRangePartitionDescMatcher(PrepareOptionTypeMatcher(true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(true, n.TablePartitionDesc.HasValue ? PrepareTypeMatcher(n.TablePartitionDesc.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.RangePartitionDescOptions.HasValue ? PrepareTypeMatcher(n.RangePartitionDescOptions.Value, ctxt) : null));
         }
 
         public virtual IMatcher PreparePartitionDescOptionsMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -65,7 +59,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
         public virtual IMatcher PrepareReferencePartitioningMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
         {
             var n = (OraReferencePartitioning)xP;
-            return Factory.CreateOraReferencePartitioningMatcher(PrepareTypeMatcher(n.ConstraintName, ctxt), PrepareOptionTypeMatcher(optional: true, n.ReferencePartitioningDescSequence.HasValue ? PrepareTypeMatcher(n.ReferencePartitioningDescSequence.Value, ctxt) : null));
+            return Factory.CreateOraReferencePartitioningMatcher(PrepareTypeMatcher(n.ConstraintName, ctxt), PrepareOptionTypeMatcher(true, n.ReferencePartitioningDescSequence.HasValue ? PrepareTypeMatcher(n.ReferencePartitioningDescSequence.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareReferencePartitioningDescMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -73,7 +67,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var n = (OraReferencePartitioningDesc)xP;
             // Both children are optional, so a node with neither present still yields a matcher
             // made of two optional slots that each wrap null.
-            return Factory.CreateOraReferencePartitioningDescMatcher(PrepareOptionTypeMatcher(optional: true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.TablePartitionDescription.HasValue ? PrepareTypeMatcher(n.TablePartitionDescription.Value, ctxt) : null));
+            return Factory.CreateOraReferencePartitioningDescMatcher(PrepareOptionTypeMatcher(true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.TablePartitionDescription.HasValue ? PrepareTypeMatcher(n.TablePartitionDescription.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareReferencePartitioningDescSequenceMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -127,7 +121,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var n = (OraPartitioningStorageOverFlow)xP;
             // The tablespace is the only child and it is optional, so a bare OVERFLOW produces one
             // optional slot wrapping null.
-            return Factory.CreateOraPartitioningStorageOverFlowMatcher(PrepareOptionTypeMatcher(optional: true, n.Tablespace.HasValue ? PrepareTypeMatcher(n.Tablespace.Value, ctxt) : null));
+            return Factory.CreateOraPartitioningStorageOverFlowMatcher(PrepareOptionTypeMatcher(true, n.Tablespace.HasValue ? PrepareTypeMatcher(n.Tablespace.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareLiteralOrMaxValueMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -154,7 +148,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // The optional children here are PartitionName, TablePartitionDescription and
             // ExternalParSubpartDataProps, with the RangeValuesClause mandatory between them. An
             // empty PartitionName still produces an optional matcher wrapping null.
-            return Factory.CreateOraRangePartitionsItemFromSequenceMatcher(PrepareOptionTypeMatcher(optional: true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.TablePartitionDescription.HasValue ? PrepareTypeMatcher(n.TablePartitionDescription.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.ExternalParSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalParSubpartDataProps.Value, ctxt) : null));
+            return Factory.CreateOraRangePartitionsItemFromSequenceMatcher(PrepareOptionTypeMatcher(true, n.PartitionName.HasValue ? PrepareTypeMatcher(n.PartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(true, n.TablePartitionDescription.HasValue ? PrepareTypeMatcher(n.TablePartitionDescription.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.ExternalParSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalParSubpartDataProps.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareRangeValuesClauseMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -188,7 +182,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // optional: false. A missing Lpar or Rpar still passes null, but the option matcher is
             // built as non-optional. Changing this flag changes how the pattern treats absent
             // parentheses.
-            return Factory.CreateOraDirectoryLocationMatcher(PrepareOptionTypeMatcher(optional: false, n.Lpar.HasValue ? PrepareAtomValueMatcher(n.Lpar.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(n.DirectoryLocationSequence, ctxt), PrepareOptionTypeMatcher(optional: false, n.Rpar.HasValue ? PrepareAtomValueMatcher(n.Rpar.Value, ctxt) : null));
+            return Factory.CreateOraDirectoryLocationMatcher(PrepareOptionTypeMatcher(false, n.Lpar.HasValue ? PrepareAtomValueMatcher(n.Lpar.Value, ctxt) : null), PrepareCompoundSequenceTypeMatcher(n.DirectoryLocationSequence, ctxt), PrepareOptionTypeMatcher(false, n.Rpar.HasValue ? PrepareAtomValueMatcher(n.Rpar.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareIndividualHashSubpartsSequenceMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -203,7 +197,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // Six positional slots. Only ListValuesClause is mandatory, and the other five are
             // optional children. The property spelled PartitoningStorageClause is used as it
             // stands on the node.
-            return Factory.CreateOraListSubpartitionDescMatcher(PrepareOptionTypeMatcher(optional: true, n.SubpartitionName.HasValue ? PrepareTypeMatcher(n.SubpartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.ListValuesClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.ReadOnlyClause.HasValue ? PrepareTypeMatcher(n.ReadOnlyClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.IndexingClause.HasValue ? PrepareTypeMatcher(n.IndexingClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.PartitoningStorageClause.HasValue ? PrepareTypeMatcher(n.PartitoningStorageClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.ExternalPartSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalPartSubpartDataProps.Value, ctxt) : null));
+            return Factory.CreateOraListSubpartitionDescMatcher(PrepareOptionTypeMatcher(true, n.SubpartitionName.HasValue ? PrepareTypeMatcher(n.SubpartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.ListValuesClause, ctxt), PrepareOptionTypeMatcher(true, n.ReadOnlyClause.HasValue ? PrepareTypeMatcher(n.ReadOnlyClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.IndexingClause.HasValue ? PrepareTypeMatcher(n.IndexingClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.PartitoningStorageClause.HasValue ? PrepareTypeMatcher(n.PartitoningStorageClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.ExternalPartSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalPartSubpartDataProps.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareListSubpartitionDescSequenceMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -218,7 +212,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // Same slot layout as the list subpartition description, except that the mandatory
             // child is a RangeValuesClause. Keep the two methods in step if the shared optional
             // children change.
-            return Factory.CreateOraRangeSubpartitionDescMatcher(PrepareOptionTypeMatcher(optional: true, n.SubpartitionName.HasValue ? PrepareTypeMatcher(n.SubpartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.ReadOnlyClause.HasValue ? PrepareTypeMatcher(n.ReadOnlyClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.IndexingClause.HasValue ? PrepareTypeMatcher(n.IndexingClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.PartitoningStorageClause.HasValue ? PrepareTypeMatcher(n.PartitoningStorageClause.Value, ctxt) : null), PrepareOptionTypeMatcher(optional: true, n.ExternalPartSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalPartSubpartDataProps.Value, ctxt) : null));
+            return Factory.CreateOraRangeSubpartitionDescMatcher(PrepareOptionTypeMatcher(true, n.SubpartitionName.HasValue ? PrepareTypeMatcher(n.SubpartitionName.Value, ctxt) : null), PrepareTypeMatcher(n.RangeValuesClause, ctxt), PrepareOptionTypeMatcher(true, n.ReadOnlyClause.HasValue ? PrepareTypeMatcher(n.ReadOnlyClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.IndexingClause.HasValue ? PrepareTypeMatcher(n.IndexingClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.PartitoningStorageClause.HasValue ? PrepareTypeMatcher(n.PartitoningStorageClause.Value, ctxt) : null), PrepareOptionTypeMatcher(true, n.ExternalPartSubpartDataProps.HasValue ? PrepareTypeMatcher(n.ExternalPartSubpartDataProps.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareRangeSubpartitionDescSequenceMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -232,7 +226,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var n = (OraSubpartitionByHash)xP;
             // SubpartitioningClause is required. The trailing subpartition clause is optional and
             // is wrapped even when absent.
-            return Factory.CreateOraSubpartitionByHashMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.SubpartitionClause.HasValue ? PrepareTypeMatcher(n.SubpartitionClause.Value, ctxt) : null));
+            return Factory.CreateOraSubpartitionByHashMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(true, n.SubpartitionClause.HasValue ? PrepareTypeMatcher(n.SubpartitionClause.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareSubpartitionByHashSubpartitionsMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
@@ -240,19 +234,19 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var n = (OraSubpartitionByHashSubpartitions)xP;
             // Integer is a leaf token, so it goes through PrepareAtomValueMatcher. Only the STORE
             // IN tablespace part is optional.
-            return Factory.CreateOraSubpartitionByHashSubpartitionsMatcher(PrepareAtomValueMatcher(n.Integer, ctxt), PrepareOptionTypeMatcher(optional: true, n.StoreInTablespace.HasValue ? PrepareTypeMatcher(n.StoreInTablespace.Value, ctxt) : null));
+            return Factory.CreateOraSubpartitionByHashSubpartitionsMatcher(PrepareAtomValueMatcher(n.Integer, ctxt), PrepareOptionTypeMatcher(true, n.StoreInTablespace.HasValue ? PrepareTypeMatcher(n.StoreInTablespace.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareSubpartitionByListMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
         {
             var n = (OraSubpartitionByList)xP;
-            return Factory.CreateOraSubpartitionByListMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.SubpartitionTemplate.HasValue ? PrepareTypeMatcher(n.SubpartitionTemplate.Value, ctxt) : null));
+            return Factory.CreateOraSubpartitionByListMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(true, n.SubpartitionTemplate.HasValue ? PrepareTypeMatcher(n.SubpartitionTemplate.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareSubpartitionByRangeMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)
         {
             var n = (OraSubpartitionByRange)xP;
-            return Factory.CreateOraSubpartitionByRangeMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(optional: true, n.SubpartitionTemplate.HasValue ? PrepareTypeMatcher(n.SubpartitionTemplate.Value, ctxt) : null));
+            return Factory.CreateOraSubpartitionByRangeMatcher(PrepareTypeMatcher(n.SubpartitioningClause, ctxt), PrepareOptionTypeMatcher(true, n.SubpartitionTemplate.HasValue ? PrepareTypeMatcher(n.SubpartitionTemplate.Value, ctxt) : null));
         }
 
         public virtual IMatcher PrepareSubPartitionOptionMatcher(Zenletia.Common.AST.ICompound xP, IPrepareContext ctxt)

@@ -6,16 +6,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using global::System.Text;
     using Zenletia.Common.Tools.Matching;
     using Zenletia.Common.AST;
-    using Miberia.ProQo.Common.Pattern;
 
-    using Miberia.Common.AST;
-    using Miberia.Assessment.Kernel.AST;
-    using Snowflake.Common.Script.AST;
-    using Miberia.Ora.Sql.Ast.Syntax.Projections.Structs;
-    using Miberia.Ora.Sql.Ast.Syntax.Projections.Core;
-    using Miberia.Ora.Sql.Ast.Syntax;
     using Miberia.Ora.Sql.Ast;
-    using Miberia.Ora.Sql.Ast.Syntax.Projections;
 
     public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {

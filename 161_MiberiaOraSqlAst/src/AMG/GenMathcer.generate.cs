@@ -3,8 +3,6 @@ using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using SnowFlake.Sql.Ast;
-using SnowFlake.Sql.Ast.Statements;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
@@ -52,34 +50,34 @@ namespace Miberia.Ora.Sql.Ast.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 // Any compound of another type fails at once; no property matcher is consulted.
-                if ((compound is OraReferenceModel _))
+                if ((compound is OraReferenceModel _n))
                 {
                     // match properties for OraReferenceModel
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match ReferenceModelName prop ModelReference
-                    cRes = ReferenceModelNamePropMatcher.MatchCompound(_.ReferenceModelName);
+                    cRes = ReferenceModelNamePropMatcher.MatchCompound(_n.ReferenceModelName);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop ReferenceModelName
                     res = res.Combine(cRes);
                     // match SubQuery prop OptionParenQuery
-                    cRes = SubQueryPropMatcher.MatchCompound(_.SubQuery);
+                    cRes = SubQueryPropMatcher.MatchCompound(_n.SubQuery);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop SubQuery
                     res = res.Combine(cRes);
                     // match ModelColumnClauses prop ModelColumnClausesText
-                    cRes = ModelColumnClausesPropMatcher.MatchCompound(_.ModelColumnClauses);
+                    cRes = ModelColumnClausesPropMatcher.MatchCompound(_n.ModelColumnClauses);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop ModelColumnClauses
                     res = res.Combine(cRes);
                     // match CellReferenceOptions prop None
-                    if (_.CellReferenceOptions != null && CellReferenceOptionsPropMatcher.Specified)
-                        cRes = CellReferenceOptionsPropMatcher.Matcher.MatchCompound((ModelCellReferenceOptionsText)_.CellReferenceOptions);
-                    else if (_.CellReferenceOptions == null && !CellReferenceOptionsPropMatcher.Specified)
+                    if (_n.CellReferenceOptions.HasValue && CellReferenceOptionsPropMatcher.Specified)
+                        cRes = CellReferenceOptionsPropMatcher.Matcher.MatchCompound(_n.CellReferenceOptions.Value);
+                    else if (!_n.CellReferenceOptions.HasValue && !CellReferenceOptionsPropMatcher.Specified)
                         cRes = new MatchResult(true);
                     else
                         cRes = MatchResult.Fail;
@@ -130,9 +128,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 // child needs an unspecified one. Any mismatch ends the whole
                                 // enumeration through yield break, so no bindings from earlier
                                 // levels are produced either.
-                                if (_c0.CellReferenceOptions != null && CellReferenceOptionsPropMatcher.Specified)
-                                    resIt0 = CellReferenceOptionsPropMatcher.Matcher.MultiMatchCompound((ModelCellReferenceOptionsText)_c0.CellReferenceOptions, bs0, ctxt);
-                                else if (_c0.CellReferenceOptions == null && !CellReferenceOptionsPropMatcher.Specified)
+                                if (_c0.CellReferenceOptions.HasValue && CellReferenceOptionsPropMatcher.Specified)
+                                    resIt0 = CellReferenceOptionsPropMatcher.Matcher.MultiMatchCompound(_c0.CellReferenceOptions.Value, bs0, ctxt);
+                                else if (!_c0.CellReferenceOptions.HasValue && !CellReferenceOptionsPropMatcher.Specified)
                                     resIt0 = MatchResult.SingleElementSequence(bs0);
                                 else
                                     yield break;
@@ -224,14 +222,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraReturnRowClause _))
+                if ((compound is OraReturnRowClause _n))
                 {
                     // match properties for OraReturnRowClause
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match UpdatedAll prop UpdatedAll
-                    cRes = UpdatedAllPropMatcher.MatchAtom(_.UpdatedAll);
+                    cRes = UpdatedAllPropMatcher.MatchAtom(_n.UpdatedAll);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop UpdatedAll
@@ -313,20 +311,20 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraSingleColumnForLoop _))
+                if ((compound is OraSingleColumnForLoop _n))
                 {
                     // match properties for OraSingleColumnForLoop
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match DimensionColumn prop None
-                    cRes = DimensionColumnPropMatcher.MatchCompound(_.DimensionColumn);
+                    cRes = DimensionColumnPropMatcher.MatchCompound(_n.DimensionColumn);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop DimensionColumn
                     res = res.Combine(cRes);
                     // match Value prop ForValue
-                    cRes = ValuePropMatcher.MatchCompound(_.Value);
+                    cRes = ValuePropMatcher.MatchCompound(_n.Value);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop Value
@@ -411,14 +409,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraSingleColumnIn _))
+                if ((compound is OraSingleColumnIn _n))
                 {
                     // match properties for OraSingleColumnIn
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match ExpressionValue prop None
-                    cRes = ExpressionValuePropMatcher.MatchCompound(_.ExpressionValue);
+                    cRes = ExpressionValuePropMatcher.MatchCompound(_n.ExpressionValue);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop ExpressionValue
@@ -516,16 +514,16 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraSingleColumnLike _))
+                if ((compound is OraSingleColumnLike _n))
                 {
                     // match properties for OraSingleColumnLike
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match Like prop Like
-                    if (_.Like != null && LikePropMatcher.Specified)
-                        cRes = LikePropMatcher.Matcher.MatchAtom((Like)_.Like);
-                    else if (_.Like == null && !LikePropMatcher.Specified)
+                    if (_n.Like.HasValue && LikePropMatcher.Specified)
+                        cRes = LikePropMatcher.Matcher.MatchAtom(_n.Like.Value);
+                    else if (!_n.Like.HasValue && !LikePropMatcher.Specified)
                         cRes = new MatchResult(true);
                     else
                         cRes = MatchResult.Fail;
@@ -534,9 +532,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // combine metavar matches  on prop Like
                     res = res.Combine(cRes);
                     // match Pattern prop None
-                    if (_.Pattern != null && PatternPropMatcher.Specified)
-                        cRes = PatternPropMatcher.Matcher.MatchCompound(_.Pattern);
-                    else if (_.Pattern == null && !PatternPropMatcher.Specified)
+                    if (_n.Pattern.HasValue && PatternPropMatcher.Specified)
+                        cRes = PatternPropMatcher.Matcher.MatchCompound(_n.Pattern.Value);
+                    else if (!_n.Pattern.HasValue && !PatternPropMatcher.Specified)
                         cRes = new MatchResult(true);
                     else
                         cRes = MatchResult.Fail;
@@ -545,25 +543,25 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // combine metavar matches  on prop Pattern
                     res = res.Combine(cRes);
                     // match Literal1 prop PreceededByList
-                    cRes = Literal1PropMatcher.MatchCompound(_.Literal1);
+                    cRes = Literal1PropMatcher.MatchCompound(_n.Literal1);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop Literal1
                     res = res.Combine(cRes);
                     // match Literal2 prop PreceededByList
-                    cRes = Literal2PropMatcher.MatchCompound(_.Literal2);
+                    cRes = Literal2PropMatcher.MatchCompound(_n.Literal2);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop Literal2
                     res = res.Combine(cRes);
                     // match IncDecKeyword prop None
-                    cRes = IncDecKeywordPropMatcher.MatchAtom(_.IncDecKeyword);
+                    cRes = IncDecKeywordPropMatcher.MatchAtom(_n.IncDecKeyword);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop IncDecKeyword
                     res = res.Combine(cRes);
                     // match Literal3 prop PostceededByList
-                    cRes = Literal3PropMatcher.MatchCompound(_.Literal3);
+                    cRes = Literal3PropMatcher.MatchCompound(_n.Literal3);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop Literal3
@@ -587,9 +585,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> resIt0;
                     // Like is checked before Pattern; a presence mismatch on Like stops the search
                     // before Pattern or any literal is tried.
-                    if (_c0.Like != null && LikePropMatcher.Specified)
-                        resIt0 = LikePropMatcher.Matcher.MultiMatchAtom((Like)_c0.Like, bs0, ctxt);
-                    else if (_c0.Like == null && !LikePropMatcher.Specified)
+                    if (_c0.Like.HasValue && LikePropMatcher.Specified)
+                        resIt0 = LikePropMatcher.Matcher.MultiMatchAtom(_c0.Like.Value, bs0, ctxt);
+                    else if (!_c0.Like.HasValue && !LikePropMatcher.Specified)
                         resIt0 = MatchResult.SingleElementSequence(bs0);
                     else
                         yield break;
@@ -601,9 +599,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // This check runs once per Like binding; a Pattern presence mismatch exits
                         // the whole iterator, not just this inner loop, since yield break ends the
                         // method.
-                        if (_c0.Pattern != null && PatternPropMatcher.Specified)
-                            resIt1 = PatternPropMatcher.Matcher.MultiMatchCompound(_c0.Pattern, bs0, ctxt);
-                        else if (_c0.Pattern == null && !PatternPropMatcher.Specified)
+                        if (_c0.Pattern.HasValue && PatternPropMatcher.Specified)
+                            resIt1 = PatternPropMatcher.Matcher.MultiMatchCompound(_c0.Pattern.Value, bs0, ctxt);
+                        else if (!_c0.Pattern.HasValue && !PatternPropMatcher.Specified)
                             resIt1 = MatchResult.SingleElementSequence(bs0);
                         else
                             yield break;
@@ -719,14 +717,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraUntilCondition _))
+                if ((compound is OraUntilCondition _n))
                 {
                     // match properties for OraUntilCondition
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match Condition prop None
-                    cRes = ConditionPropMatcher.MatchCompound(_.Condition);
+                    cRes = ConditionPropMatcher.MatchCompound(_n.Condition);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop Condition
@@ -804,22 +802,22 @@ namespace Miberia.Ora.Sql.Ast.AMG
             
             public override IMatchResult Match(ICompound compound)
             {
-                if ((compound is OraAnalyticClause _))
+                if ((compound is OraAnalyticClause _n))
                 {
                     // match properties for OraAnalyticClause
                     IMatchResult res = new MatchResult(true),
                         cRes;
                     
                     // match WindowClause prop WindowName
-                    cRes = WindowClausePropMatcher.Match(0, _.WindowClause);
+                    cRes = WindowClausePropMatcher.Match(0, _n.WindowClause);
                     if (!cRes.Success)
                         return cRes;
                     // combine metavar matches  on prop WindowClause
                     res = res.Combine(cRes);
                     // match OrderWindowingClauseStatement prop WindowingClauseStatement
-                    if (_.OrderWindowingClauseStatement != null && OrderWindowingClauseStatementPropMatcher.Specified)
-                        cRes = OrderWindowingClauseStatementPropMatcher.Matcher.MatchCompound((OraOrderBasedWindowing)_.OrderWindowingClauseStatement);
-                    else if (_.OrderWindowingClauseStatement == null && !OrderWindowingClauseStatementPropMatcher.Specified)
+                    if (_n.OrderWindowingClauseStatement.HasValue && OrderWindowingClauseStatementPropMatcher.Specified)
+                        cRes = OrderWindowingClauseStatementPropMatcher.Matcher.MatchCompound(_n.OrderWindowingClauseStatement.Value);
+                    else if (!_n.OrderWindowingClauseStatement.HasValue && !OrderWindowingClauseStatementPropMatcher.Specified)
                         cRes = new MatchResult(true);
                     else
                         cRes = MatchResult.Fail;
@@ -848,9 +846,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         bs0 = bs1;
                         // multi match OrderWindowingClauseStatement prop WindowingClauseStatement
                         IEnumerable<IMatchResult> resIt0;
-                        if (_c0.OrderWindowingClauseStatement != null && OrderWindowingClauseStatementPropMatcher.Specified)
-                            resIt0 = OrderWindowingClauseStatementPropMatcher.Matcher.MultiMatchCompound((OraOrderBasedWindowing)_c0.OrderWindowingClauseStatement, bs0, ctxt);
-                        else if (_c0.OrderWindowingClauseStatement == null && !OrderWindowingClauseStatementPropMatcher.Specified)
+                        if (_c0.OrderWindowingClauseStatement.HasValue && OrderWindowingClauseStatementPropMatcher.Specified)
+                            resIt0 = OrderWindowingClauseStatementPropMatcher.Matcher.MultiMatchCompound(_c0.OrderWindowingClauseStatement.Value, bs0, ctxt);
+                        else if (!_c0.OrderWindowingClauseStatement.HasValue && !OrderWindowingClauseStatementPropMatcher.Specified)
                             resIt0 = MatchResult.SingleElementSequence(bs0);
                         else
                             yield break;

@@ -25,11 +25,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // The FileOption choice mixes kinds: Value1 is matched as an atom and
                         // Value2 as a compound. Swapping MatchAtom and MatchCompound here would
                         // test the wrong shape.
-                        if ((_compound.FileOption.Kind == ChoiceProp_1Kind.Value1)) {
+                        if ((_compound.FileOption.Kind == ChoiceKind.Value1)) {
                             r = this.FileOptionPropMatcher.Matcher.MatchAtom(_compound.FileOption.Value1);
                         }
                         else {
-                            if ((_compound.FileOption.Kind == ChoiceProp_1Kind.Value2)) {
+                            if ((_compound.FileOption.Kind == ChoiceKind.Value2)) {
                                 r = this.FileOptionPropMatcher.Matcher.MatchCompound(_compound.FileOption.Value2);
                             }
                             else {
@@ -73,13 +73,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraEtOutputFiles _compound = ((OraEtOutputFiles)(compound));
                     if ((_compound.FileOption.Kind == this.FileOptionPropMatcher.Kind)) {
                         IEnumerable<IMatchResult> r;
-                        if ((_compound.FileOption.Kind == ChoiceProp_1Kind.Value1)) {
+                        if ((_compound.FileOption.Kind == ChoiceKind.Value1)) {
                             r = this.FileOptionPropMatcher.Matcher.MultiMatchAtom(_compound.FileOption.Value1, bs, ctxt);
                         }
                         else {
                             // Mirrors the Fail branch in Match. An unrecognised arm yields no
                             // alternatives at all.
-                            if ((_compound.FileOption.Kind != ChoiceProp_1Kind.Value2)) {
+                            if ((_compound.FileOption.Kind != ChoiceKind.Value2)) {
                                 yield break;
                             }
                             r = this.FileOptionPropMatcher.Matcher.MultiMatchCompound(_compound.FileOption.Value2, bs, ctxt);
@@ -368,11 +368,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The name must be in the same choice arm as the pattern. Both arms here are
                     // compounds, so only the arm, not the match method, differs.
                     if ((_compound.Name.Kind == this.NamePropMatcher.Kind)) {
-                        if ((_compound.Name.Kind == ChoiceProp_0Kind.Value1)) {
+                        if ((_compound.Name.Kind == ChoiceKind.Value1)) {
                             r = this.NamePropMatcher.Matcher.MatchCompound(_compound.Name.Value1);
                         }
                         else {
-                            if ((_compound.Name.Kind == ChoiceProp_0Kind.Value2)) {
+                            if ((_compound.Name.Kind == ChoiceKind.Value2)) {
                                 r = this.NamePropMatcher.Matcher.MatchCompound(_compound.Name.Value2);
                             }
                             else {
@@ -403,13 +403,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraNameColon _compound = ((OraNameColon)(compound));
                     if ((_compound.Name.Kind == this.NamePropMatcher.Kind)) {
                         IEnumerable<IMatchResult> r;
-                        if ((_compound.Name.Kind == ChoiceProp_0Kind.Value1)) {
+                        if ((_compound.Name.Kind == ChoiceKind.Value1)) {
                             r = this.NamePropMatcher.Matcher.MultiMatchCompound(_compound.Name.Value1, bs, ctxt);
                         }
                         else {
                             // Returning with no results keeps MultiMatchCompound in step with the
                             // Fail branch in Match.
-                            if ((_compound.Name.Kind != ChoiceProp_0Kind.Value2)) {
+                            if ((_compound.Name.Kind != ChoiceKind.Value2)) {
                                 yield break;
                             }
                             r = this.NamePropMatcher.Matcher.MultiMatchCompound(_compound.Name.Value2, bs, ctxt);
@@ -602,11 +602,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     _localBs = new MatchResult(true);
                     // The credential value must be in the pattern's arm. Both arms are compounds.
                     if ((_compound.Value.Kind == this.ValuePropMatcher.Kind)) {
-                        if ((_compound.Value.Kind == ChoiceProp_0Kind.Value1)) {
+                        if ((_compound.Value.Kind == ChoiceKind.Value1)) {
                             r = this.ValuePropMatcher.Matcher.MatchCompound(_compound.Value.Value1);
                         }
                         else {
-                            if ((_compound.Value.Kind == ChoiceProp_0Kind.Value2)) {
+                            if ((_compound.Value.Kind == ChoiceKind.Value2)) {
                                 r = this.ValuePropMatcher.Matcher.MatchCompound(_compound.Value.Value2);
                             }
                             else {
@@ -635,11 +635,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     OraRecordSpecCredential _compound = ((OraRecordSpecCredential)(compound));
                     if ((_compound.Value.Kind == this.ValuePropMatcher.Kind)) {
                         IEnumerable<IMatchResult> r;
-                        if ((_compound.Value.Kind == ChoiceProp_0Kind.Value1)) {
+                        if ((_compound.Value.Kind == ChoiceKind.Value1)) {
                             r = this.ValuePropMatcher.Matcher.MultiMatchCompound(_compound.Value.Value1, bs, ctxt);
                         }
                         else {
-                            if ((_compound.Value.Kind != ChoiceProp_0Kind.Value2)) {
+                            if ((_compound.Value.Kind != ChoiceKind.Value2)) {
                                 yield break;
                             }
                             r = this.ValuePropMatcher.Matcher.MultiMatchCompound(_compound.Value.Value2, bs, ctxt);
@@ -798,13 +798,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // In FieldNames, Value1 is an atom and Value2 a compound. The arm decides
                     // which match method applies.
                     if ((_compound.Value.Kind == this.ValuePropMatcher.Kind)) {
-                        if ((_compound.Value.Kind == ChoiceProp_0Kind.Value1)) {
+                        if ((_compound.Value.Kind == ChoiceKind.Value1)) {
                             // The atom arm must use MatchAtom. A compound matcher would not accept
                             // it.
                             r = this.ValuePropMatcher.Matcher.MatchAtom(_compound.Value.Value1);
                         }
                         else {
-                            if ((_compound.Value.Kind == ChoiceProp_0Kind.Value2)) {
+                            if ((_compound.Value.Kind == ChoiceKind.Value2)) {
                                 r = this.ValuePropMatcher.Matcher.MatchCompound(_compound.Value.Value2);
                             }
                             else {

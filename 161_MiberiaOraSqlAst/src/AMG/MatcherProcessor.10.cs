@@ -9,10 +9,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     /// </summary>
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// The AST Matcher Factory
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// Processes the Matcher for the alterLockdownProfileGrant

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 
@@ -149,7 +148,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     if ((c.No.HasValue && NoPropMatcher.Specified)) {
                         curr = NoPropMatcher.Matcher.MatchAtom(c.No.Value);
                     }
-                    else if (((!(c.No.HasValue) && !NoPropMatcher.Specified) 
+                    else if ((((!c.No.HasValue) && !NoPropMatcher.Specified) 
                                 && true)) {
                         curr = new MatchResult(true);
                     }
@@ -176,7 +175,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                     if ((c.No.HasValue && NoPropMatcher.Specified)) {
                         seq = NoPropMatcher.Matcher.MultiMatchAtom(c.No.Value, curr, ctxt);
                     }
-                    else if (((!(c.No.HasValue) && !NoPropMatcher.Specified) 
+                    else if ((((!c.No.HasValue) && !NoPropMatcher.Specified) 
                                 && true)) {
                         // An absent No with an unspecified option is one match that leaves the
                         // bindings unchanged, so currBs is yielded once.
@@ -688,7 +687,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                         curr = ODCIParametersPropMatcher.Matcher.MatchCompound(c.ODCIParameters.Value);
                     }
                     else if ((true 
-                                && (!(c.ODCIParameters.HasValue) && !ODCIParametersPropMatcher.Specified))) {
+                                && ((!c.ODCIParameters.HasValue) && !ODCIParametersPropMatcher.Specified))) {
                         curr = new MatchResult(true);
                     }
                     else {
@@ -721,7 +720,7 @@ namespace Miberia.Ora.Sql.Ast.AMG {
                             seq = ODCIParametersPropMatcher.Matcher.MultiMatchCompound(c.ODCIParameters.Value, curr, ctxt);
                         }
                         else if ((true 
-                                    && (!(c.ODCIParameters.HasValue) && !ODCIParametersPropMatcher.Specified))) {
+                                    && ((!c.ODCIParameters.HasValue) && !ODCIParametersPropMatcher.Specified))) {
                             // If both are absent, each PartitionName result passes through once
                             // and unchanged.
                             seq = MatchResult.SingleElementSequence(curr);

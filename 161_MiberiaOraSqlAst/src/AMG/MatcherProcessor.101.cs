@@ -4,7 +4,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using System.Collections.Generic;
     using System.Text;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Project.Component;
     using Zenletia.Common.AST;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
@@ -695,12 +694,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // for. A match on the wrong branch is never attempted.
                     if (compound_1.StartClause.Kind == StartClausePropMatcher.Kind)
                     {
-                        if (compound_1.StartClause.Kind == UnionKind.Option1)
+                        if (compound_1.StartClause.Kind == ChoiceKind.Value1)
                         {
                             // The first branch holds a child node, so it is matched as a compound.
                             StartClausePropRes = StartClausePropMatcher.Matcher.MatchCompound(compound_1.StartClause.Value1);
                         }
-                        else if (compound_1.StartClause.Kind == UnionKind.Option2)
+                        else if (compound_1.StartClause.Kind == ChoiceKind.Value2)
                         {
                             // The second branch holds a plain value, so it is matched as an atom.
                             StartClausePropRes = StartClausePropMatcher.Matcher.MatchAtom(compound_1.StartClause.Value2);

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Dependencies;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Navigation;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Sql.Ast.AMG

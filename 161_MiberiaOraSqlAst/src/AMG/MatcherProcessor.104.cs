@@ -174,11 +174,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
             // The value is then matched against that alternative alone.
             if(casted.AssingOrDefault.Kind == this.AssingOrDefaultPropMatcher.Kind)
             {
-                if(casted.AssingOrDefault.Kind == OraPlDefaultExprAssign.AssingOrDefaultProp.AssingChoices.OP1)
+                if(casted.AssingOrDefault.Kind == ChoiceKind.Value1)
                 {
                     m = this.AssingOrDefaultPropMatcher.Matcher.MatchAtom(casted.AssingOrDefault.Value1);
                 }
-                else if(casted.AssingOrDefault.Kind == OraPlDefaultExprAssign.AssingOrDefaultProp.AssingChoices.OP2)
+                else if(casted.AssingOrDefault.Kind == ChoiceKind.Value2)
                 {
                     m = this.AssingOrDefaultPropMatcher.Matcher.MatchAtom(casted.AssingOrDefault.Value2);
                 }
@@ -267,11 +267,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             // drops no results.
                             if (casted.AssingOrDefault.Kind == this.AssingOrDefaultPropMatcher.Kind)
                             {
-                                if (casted.AssingOrDefault.Kind == OraPlDefaultExprAssign.AssingOrDefaultProp.AssingChoices.OP1)
+                                if (casted.AssingOrDefault.Kind == ChoiceKind.Value1)
                                 {
                                     iterableNested = this.AssingOrDefaultPropMatcher.Matcher.MultiMatchAtom(casted.AssingOrDefault.Value1, nextBindings, ctxt);
                                 }
-                                else if (casted.AssingOrDefault.Kind == OraPlDefaultExprAssign.AssingOrDefaultProp.AssingChoices.OP2)
+                                else if (casted.AssingOrDefault.Kind == ChoiceKind.Value2)
                                 {
                                     iterableNested = this.AssingOrDefaultPropMatcher.Matcher.MultiMatchAtom(casted.AssingOrDefault.Value2, nextBindings, ctxt);
                                 }

@@ -37,11 +37,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // Either the token is present and the pattern specifies it, or it is
                         // absent and the pattern leaves it unspecified. Any other mix rejects the
                         // node.
-                        if (c.Lpar != null && LparPropMatcher.Specified)
+                        if (c.Lpar.HasValue && LparPropMatcher.Specified)
                         {
                             rbs1 = LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, bs, ctxt);
                         }
-                        else if (c.Lpar == null && !LparPropMatcher.Specified)
+                        else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
                             // When both sides omit Lpar, nothing is consumed. The current result
                             // passes through unchanged as a one-element sequence, so the loop
@@ -60,11 +60,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             bs = res2;
                             IEnumerable<IMatchResult> rbs2;
 
-                            if (c.Literal != null && LiteralPropMatcher.Specified)
+                            if (c.Literal.HasValue && LiteralPropMatcher.Specified)
                             {
                                 rbs2 = LiteralPropMatcher.Matcher.MultiMatchAtom(c.Literal.Value, bs, ctxt);
                             }
-                            else if (c.Literal == null && !LiteralPropMatcher.Specified)
+                            else if (!c.Literal.HasValue && !LiteralPropMatcher.Specified)
                             {
                                 rbs2 = MatchResult.SingleElementSequence(bs);
                             }
@@ -79,11 +79,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 bs = res3;
                                 IEnumerable<IMatchResult> rbs3;
 
-                                if (c.Rpar != null && RparPropMatcher.Specified)
+                                if (c.Rpar.HasValue && RparPropMatcher.Specified)
                                 {
                                     rbs3 = RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, bs, ctxt);
                                 }
-                                else if (c.Rpar == null && !RparPropMatcher.Specified)
+                                else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
                                 {
                                     rbs3 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -547,11 +547,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     res = res.Combine(nextRes);
                     // `.Value` is read only after the null check, so an absent token is never
                     // dereferenced.
-                    if (concreteCompound.Lpar != null && LparPropMatcher.Specified)
+                    if (concreteCompound.Lpar.HasValue && LparPropMatcher.Specified)
                     {
                         nextRes = LparPropMatcher.Matcher.MatchAtom(concreteCompound.Lpar.Value);
                     }
-                    else if (concreteCompound.Lpar == null && !LparPropMatcher.Specified)
+                    else if (!concreteCompound.Lpar.HasValue && !LparPropMatcher.Specified)
                     {
                         // Both sides omit Lpar, so this step counts as a success that adds no
                         // bindings.
@@ -566,11 +566,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     res = res.Combine(nextRes);
                     // Index is a compound, unlike the parentheses, so it goes through
                     // MatchCompound.
-                    if (concreteCompound.Index != null && IndexPropMatcher.Specified)
+                    if (concreteCompound.Index.HasValue && IndexPropMatcher.Specified)
                     {
                         nextRes = IndexPropMatcher.Matcher.MatchCompound(concreteCompound.Index.Value);
                     }
-                    else if (concreteCompound.Index == null && !IndexPropMatcher.Specified)
+                    else if (!concreteCompound.Index.HasValue && !IndexPropMatcher.Specified)
                     {
                         nextRes = new MatchResult(true);
                     }
@@ -580,11 +580,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     }
                     if (!nextRes.Success) { return nextRes; }
                     res = res.Combine(nextRes);
-                    if (concreteCompound.Rpar != null && RparPropMatcher.Specified)
+                    if (concreteCompound.Rpar.HasValue && RparPropMatcher.Specified)
                     {
                         nextRes = RparPropMatcher.Matcher.MatchAtom(concreteCompound.Rpar.Value);
                     }
-                    else if (concreteCompound.Rpar == null && !RparPropMatcher.Specified)
+                    else if (!concreteCompound.Rpar.HasValue && !RparPropMatcher.Specified)
                     {
                         nextRes = new MatchResult(true);
                     }
@@ -617,11 +617,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         bs = res1;
                         IEnumerable<IMatchResult> rbs1;
 
-                        if (c.Lpar != null && LparPropMatcher.Specified)
+                        if (c.Lpar.HasValue && LparPropMatcher.Specified)
                         {
                             rbs1 = LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, bs, ctxt);
                         }
-                        else if (c.Lpar == null && !LparPropMatcher.Specified)
+                        else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
                         {
                             rbs1 = MatchResult.SingleElementSequence(bs);
                         }
@@ -636,13 +636,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             bs = res2;
                             IEnumerable<IMatchResult> rbs2;
 
-                            if (c.Index != null && IndexPropMatcher.Specified)
+                            if (c.Index.HasValue && IndexPropMatcher.Specified)
                             {
                                 // Index results are produced from the bindings left by the Lpar
                                 // step.
                                 rbs2 = IndexPropMatcher.Matcher.MultiMatchCompound(c.Index.Value, bs, ctxt);
                             }
-                            else if (c.Index == null && !IndexPropMatcher.Specified)
+                            else if (!c.Index.HasValue && !IndexPropMatcher.Specified)
                             {
                                 rbs2 = MatchResult.SingleElementSequence(bs);
                             }
@@ -657,11 +657,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 bs = res3;
                                 IEnumerable<IMatchResult> rbs3;
 
-                                if (c.Rpar != null && RparPropMatcher.Specified)
+                                if (c.Rpar.HasValue && RparPropMatcher.Specified)
                                 {
                                     rbs3 = RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, bs, ctxt);
                                 }
-                                else if (c.Rpar == null && !RparPropMatcher.Specified)
+                                else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
                                 {
                                     rbs3 = MatchResult.SingleElementSequence(bs);
                                 }

@@ -1,11 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.Sql.Ast.OraDdl;
-using Miberia.Ora.Sql.Ast.OraDml;
-using Miberia.Ora.Sql.Ast.OraPl;
-using Miberia.Ora.Sql.Ast.OraSql;
-using Miberia.Ora.Sql.Ast.OraView;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;

@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +14,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public partial class OraPlInitializeSectionMatcher : BaseTypeMatcher

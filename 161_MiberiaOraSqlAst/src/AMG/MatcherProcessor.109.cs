@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.AST.CompoundFactory;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.Ora.Sql.Ast.Grammar.AMG;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

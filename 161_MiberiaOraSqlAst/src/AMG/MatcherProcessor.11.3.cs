@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AssessmentMode;
-using Miberia.SnowFlake.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
@@ -58,9 +56,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
 
                     // Dimension.Value is read only once the keyword is known to be present.
-                    if(ast.Dimension != null && DimensionPropMatcher.Specified)
+                    if(ast.Dimension.HasValue && DimensionPropMatcher.Specified)
                         currentResult = DimensionPropMatcher.Matcher.MatchAtom(ast.Dimension.Value);
-                    else if(ast.Dimension == null && !DimensionPropMatcher.Specified)                     
+                    else if(!ast.Dimension.HasValue && !DimensionPropMatcher.Specified)                     
                         currentResult = new MatchResult(true);
                     else
                         currentResult = MatchResult.Fail;
@@ -98,9 +96,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> DimensionPropResults;
 
                     // A presence mismatch produces an empty sequence, meaning no match.
-                    if(ast.Dimension != null && DimensionPropMatcher.Specified)
+                    if(ast.Dimension.HasValue && DimensionPropMatcher.Specified)
                         DimensionPropResults = DimensionPropMatcher.Matcher.MultiMatchAtom(ast.Dimension.Value, result, ctxt);
-                    else if(ast.Dimension == null && !DimensionPropMatcher.Specified)
+                    else if(!ast.Dimension.HasValue && !DimensionPropMatcher.Specified)
                         DimensionPropResults = MatchResult.SingleElementSequence(result);
                     else
                         yield break;

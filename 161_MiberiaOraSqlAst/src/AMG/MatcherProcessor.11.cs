@@ -5,12 +5,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare method runs. The null-forgiving initialiser only
-        /// silences the compiler, so an unset factory fails at the first call with a
-        /// NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory = null!;
 
         /// <summary>
         /// Every Prepare method in this class is virtual, so a derived processor can replace the

@@ -7,7 +7,6 @@ using System.Text;
 
 namespace Miberia.Ora.Sql.Ast.AMG;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
 	#region  BaseMatchers

@@ -99,9 +99,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // present Keyword needs a specified matcher, and an absent one needs an
                     // unspecified one. Either other pairing fails, so an unspecified option is a
                     // requirement that the child be absent, not a wildcard.
-                    if ((node.Keyword != null) && this.KeywordPropMatcher.Specified)
+                    if ((node.Keyword.HasValue) && this.KeywordPropMatcher.Specified)
                         newBs = this.KeywordPropMatcher.Matcher.MatchAtom((Atom)node.Keyword.Value);
-                    else if ((node.Keyword == null) && !this.KeywordPropMatcher.Specified)
+                    else if ((!node.Keyword.HasValue) && !this.KeywordPropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
                         newBs = MatchResult.Fail;
@@ -111,9 +111,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Same presence rule as Keyword. ConstrainedType is unwrapped through Value
                     // and matched as a compound, whereas Keyword is cast to Atom and matched as an
                     // atom.
-                    if ((node.ConstrainedType != null) && this.ConstrainedTypePropMatcher.Specified)
+                    if ((node.ConstrainedType.HasValue) && this.ConstrainedTypePropMatcher.Specified)
                         newBs = this.ConstrainedTypePropMatcher.Matcher.MatchCompound(node.ConstrainedType.Value);
-                    else if ((node.ConstrainedType == null) && !this.ConstrainedTypePropMatcher.Specified)
+                    else if ((!node.ConstrainedType.HasValue) && !this.ConstrainedTypePropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
                         newBs = MatchResult.Fail;
@@ -149,9 +149,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // The presence test does not depend on the current alternative, so a
                         // presence mismatch ends the whole enumeration on its first pass and the
                         // node yields no results at all. It does not just skip one alternative.
-                        if ((node.Keyword != null) && this.KeywordPropMatcher.Specified)
+                        if ((node.Keyword.HasValue) && this.KeywordPropMatcher.Specified)
                             phi2 = this.KeywordPropMatcher.Matcher.MultiMatchAtom((Atom)node.Keyword.Value, newBs, ctxt);
-                        else if ((node.Keyword == null) && !this.KeywordPropMatcher.Specified)
+                        else if ((!node.Keyword.HasValue) && !this.KeywordPropMatcher.Specified)
                             phi2 = MatchResult.SingleElementSequence(newBs);
                         else
                             yield break;
@@ -159,9 +159,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
                             IEnumerable<IMatchResult> phi4;
                             newBs = phi3;
-                            if ((node.ConstrainedType != null) && this.ConstrainedTypePropMatcher.Specified)
+                            if ((node.ConstrainedType.HasValue) && this.ConstrainedTypePropMatcher.Specified)
                                 phi4 = this.ConstrainedTypePropMatcher.Matcher.MultiMatchCompound(node.ConstrainedType.Value, newBs, ctxt);
-                            else if ((node.ConstrainedType == null) && !this.ConstrainedTypePropMatcher.Specified)
+                            else if ((!node.ConstrainedType.HasValue) && !this.ConstrainedTypePropMatcher.Specified)
                                 phi4 = MatchResult.SingleElementSequence(newBs);
                             else
                                 yield break;
@@ -658,18 +658,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Comma and IterandDecl2 follow the optional-child presence rule. Both must be
                     // absent together with unspecified options, or present with specified ones,
                     // for the match to continue.
-                    if ((node.Comma != null) && this.CommaPropMatcher.Specified)
+                    if ((node.Comma.HasValue) && this.CommaPropMatcher.Specified)
                         newBs = this.CommaPropMatcher.Matcher.MatchAtom((Atom)node.Comma.Value);
-                    else if ((node.Comma == null) && !this.CommaPropMatcher.Specified)
+                    else if ((!node.Comma.HasValue) && !this.CommaPropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
                         newBs = MatchResult.Fail;
                     if (!newBs.Success)
                         return newBs;
                     theBs = theBs.Combine(newBs);
-                    if ((node.IterandDecl2 != null) && this.IterandDecl2PropMatcher.Specified)
+                    if ((node.IterandDecl2.HasValue) && this.IterandDecl2PropMatcher.Specified)
                         newBs = this.IterandDecl2PropMatcher.Matcher.MatchCompound(node.IterandDecl2.Value);
-                    else if ((node.IterandDecl2 == null) && !this.IterandDecl2PropMatcher.Specified)
+                    else if ((!node.IterandDecl2.HasValue) && !this.IterandDecl2PropMatcher.Specified)
                         newBs = new MatchResult(true);
                     else
                         newBs = MatchResult.Fail;
@@ -702,9 +702,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // As in the iterand declarator, a presence mismatch on Comma or
                         // IterandDecl2 does not vary per alternative. It therefore stops the
                         // enumeration before anything is yielded.
-                        if ((node.Comma != null) && this.CommaPropMatcher.Specified)
+                        if ((node.Comma.HasValue) && this.CommaPropMatcher.Specified)
                             phi2 = this.CommaPropMatcher.Matcher.MultiMatchAtom((Atom)node.Comma.Value, newBs, ctxt);
-                        else if ((node.Comma == null) && !this.CommaPropMatcher.Specified)
+                        else if ((!node.Comma.HasValue) && !this.CommaPropMatcher.Specified)
                             phi2 = MatchResult.SingleElementSequence(newBs);
                         else
                             yield break;
@@ -712,9 +712,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         {
                             IEnumerable<IMatchResult> phi4;
                             newBs = phi3;
-                            if ((node.IterandDecl2 != null) && this.IterandDecl2PropMatcher.Specified)
+                            if ((node.IterandDecl2.HasValue) && this.IterandDecl2PropMatcher.Specified)
                                 phi4 = this.IterandDecl2PropMatcher.Matcher.MultiMatchCompound(node.IterandDecl2.Value, newBs, ctxt);
-                            else if ((node.IterandDecl2 == null) && !this.IterandDecl2PropMatcher.Specified)
+                            else if ((!node.IterandDecl2.HasValue) && !this.IterandDecl2PropMatcher.Specified)
                                 phi4 = MatchResult.SingleElementSequence(newBs);
                             else
                                 yield break;

@@ -11,9 +11,7 @@ namespace Miberia.Ora.Sql.Ast.AMG{
     using Miberia.AnsiSql.AST.AMG;
 	using Miberia.Ora.Sql.Ast;
 	using Miberia.Ora.Sql.Ast.AMG;
-	using Miberia.AnsiSql.AST.Common;
 	using Miberia.AnsiSql.AST;
-	using Snowflake.Common.Script.Ast;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor{
 
@@ -32,12 +30,12 @@ namespace Miberia.Ora.Sql.Ast.AMG{
                     // An optional Comma matches only when presence agrees with the pattern: a
                     // present value needs a specified sub-pattern, and an absent value needs the
                     // pattern to leave it unspecified.
-                    if (c.Comma != null && CommaPropMatcher.Specified) {
+                    if (c.Comma.HasValue && CommaPropMatcher.Specified) {
                         foreach (var bs1 in CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value,bs,ctxt)) {
                             bs=bs1;
                             yield return bs;
                         }
-                    }else if (c.Comma == null && !CommaPropMatcher.Specified){
+                    }else if (!c.Comma.HasValue && !CommaPropMatcher.Specified){
                         // An absent Comma that the pattern also leaves out adds no bindings, so
                         // the result from Keyword passes through once, unchanged.
                         foreach (var bs2 in MatchResult.SingleElementSequence(bs)) {
@@ -106,9 +104,9 @@ namespace Miberia.Ora.Sql.Ast.AMG{
             bs=bs.Combine(mr);
                 // The presence rule for KeywordLH is the same as in MultiMatchCompound, so Match
                 // and MultiMatchCompound accept the same nodes.
-                if (c.KeywordLH != null && KeywordLHPropMatcher.Specified) {
+                if (c.KeywordLH.HasValue && KeywordLHPropMatcher.Specified) {
                     mr = KeywordLHPropMatcher.Matcher.MatchAtom(c.KeywordLH.Value);
-                } else if(c.KeywordLH == null && !KeywordLHPropMatcher.Specified) {
+                } else if(!c.KeywordLH.HasValue && !KeywordLHPropMatcher.Specified) {
                     mr = new MatchResult(true);
                 } else {
                     mr = MatchResult.Fail;
@@ -132,12 +130,12 @@ namespace Miberia.Ora.Sql.Ast.AMG{
                 var c = (Miberia.Ora.Sql.Ast.OraQueryOrCapacityHighOrLowStatement)compound;
                 foreach (var bs0 in KeywordPropMatcher.MultiMatchAtom(c.Keyword,bs,ctxt)) {
                     bs=bs0;
-                    if (c.KeywordLH != null && KeywordLHPropMatcher.Specified) {
+                    if (c.KeywordLH.HasValue && KeywordLHPropMatcher.Specified) {
                         foreach (var bs1 in KeywordLHPropMatcher.Matcher.MultiMatchAtom(c.KeywordLH.Value,bs,ctxt)) {
                             bs=bs1;
                             yield return bs;
                         }
-                    }else if(c.KeywordLH == null && !KeywordLHPropMatcher.Specified) {
+                    }else if(!c.KeywordLH.HasValue && !KeywordLHPropMatcher.Specified) {
                         foreach (var bs2 in MatchResult.SingleElementSequence(bs)) {
                             bs=bs2;
                             yield return bs;
@@ -319,9 +317,9 @@ namespace Miberia.Ora.Sql.Ast.AMG{
             {var c = (Miberia.Ora.Sql.Ast.OraSampleClause)compound;
             bs=new MatchResult(true);
                 IMatchResult mr;
-                if (c.Block != null && BlockPropMatcher.Specified) {
+                if (c.Block.HasValue && BlockPropMatcher.Specified) {
                     mr = BlockPropMatcher.Matcher.MatchAtom(c.Block.Value);
-                } else if(c.Block == null && !BlockPropMatcher.Specified) {
+                } else if(!c.Block.HasValue && !BlockPropMatcher.Specified) {
                     mr = new MatchResult(true);
                 } else {
                     mr = MatchResult.Fail;
@@ -331,9 +329,9 @@ namespace Miberia.Ora.Sql.Ast.AMG{
             mr=SamplePercentPropMatcher.MatchCompound(c.SamplePercent);
             if (!mr.Success) return mr;
             bs=bs.Combine(mr);
-                if (c.Seed != null && SeedPropMatcher.Specified) {
+                if (c.Seed.HasValue && SeedPropMatcher.Specified) {
                     mr = SeedPropMatcher.Matcher.MatchCompound(c.Seed.Value);
-                } else if(c.Seed == null && !SeedPropMatcher.Specified) {
+                } else if(!c.Seed.HasValue && !SeedPropMatcher.Specified) {
                     mr = new MatchResult(true);
                 } else {
                     mr = MatchResult.Fail;
@@ -355,17 +353,17 @@ namespace Miberia.Ora.Sql.Ast.AMG{
             IMatchResult bs=currBs;
             if (compound is Miberia.Ora.Sql.Ast.OraSampleClause) {
                 var c = (Miberia.Ora.Sql.Ast.OraSampleClause)compound;
-                if (c.Block != null && BlockPropMatcher.Specified) {
+                if (c.Block.HasValue && BlockPropMatcher.Specified) {
                     foreach (var bs0 in BlockPropMatcher.Matcher.MultiMatchAtom(c.Block.Value,bs,ctxt)) {
                         bs=bs0;
                         foreach (var bs1 in SamplePercentPropMatcher.MultiMatchCompound(c.SamplePercent,bs,ctxt)) {
                             bs=bs1;
-                            if (c.Seed != null && SeedPropMatcher.Specified) {
+                            if (c.Seed.HasValue && SeedPropMatcher.Specified) {
                                 foreach (var bs2 in SeedPropMatcher.Matcher.MultiMatchCompound(c.Seed.Value,bs,ctxt)) {
                                     bs=bs2;
                                     yield return bs;
                                 }
-                            }else if(c.Seed == null && !SeedPropMatcher.Specified) {
+                            }else if(!c.Seed.HasValue && !SeedPropMatcher.Specified) {
                                 foreach (var bs3 in MatchResult.SingleElementSequence(bs)) {
                                     bs=bs3;
                                     yield return bs;
@@ -378,17 +376,17 @@ namespace Miberia.Ora.Sql.Ast.AMG{
                             }
                         }
                     }
-                }else if (c.Block == null && !BlockPropMatcher.Specified){
+                }else if (!c.Block.HasValue && !BlockPropMatcher.Specified){
                     foreach (var bs4 in MatchResult.SingleElementSequence(bs)) {
                         bs=bs4;
                         foreach (var bs5 in SamplePercentPropMatcher.MultiMatchCompound(c.SamplePercent,bs,ctxt)) {
                             bs=bs5;
-                            if (c.Seed != null && SeedPropMatcher.Specified) {
+                            if (c.Seed.HasValue && SeedPropMatcher.Specified) {
                                 foreach (var bs6 in SeedPropMatcher.Matcher.MultiMatchCompound(c.Seed.Value,bs,ctxt)) {
                                     bs=bs6;
                                     yield return bs;
                                 }
-                            }else if(c.Seed == null && !SeedPropMatcher.Specified) {
+                            }else if(!c.Seed.HasValue && !SeedPropMatcher.Specified) {
                                 foreach (var bs7 in MatchResult.SingleElementSequence(bs)) {
                                     bs=bs7;
                                     yield return bs;

@@ -11,7 +11,6 @@ using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		#region OraCellReferenceOptions

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverageAttribute]
 	public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 		public partial class OraConnectByMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher

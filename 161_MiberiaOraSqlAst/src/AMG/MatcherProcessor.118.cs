@@ -4,10 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Types;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG

@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
-using Miberia.Ora.Sql.Ast.AST;
 using Miberia.AnsiSql.AST;
 namespace Miberia.Ora.Sql.Ast.AMG {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor {

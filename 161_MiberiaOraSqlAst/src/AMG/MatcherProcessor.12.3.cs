@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AssessmentMode;
-using Miberia.SnowFlake.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

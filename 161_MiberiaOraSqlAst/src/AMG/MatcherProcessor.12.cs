@@ -4,14 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be set before any Prepare method runs; every method calls it without a null check,
-        /// so an unset factory throws on first use.
-        /// </summary>
-        public ASTMatcherFactory Factory;
         /// <summary>
         /// Each Prepare method casts the incoming compound to one concrete node type, so a node of
         /// any other type throws InvalidCastException; callers must route each node to the method

@@ -688,7 +688,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 
 
-		public partial class OraTrueBehaviorMatcher : BaseTypeMatcher
+		public partial class OraTrueBehaviorMatcher
 		{
 			public OraTrueBehaviorMatcher()
 			{

@@ -8,7 +8,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using System.Linq;
     using System.Text;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         #region OraTrueBehavior Matcher

@@ -9,7 +9,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor
     {
-        public partial class OraExprAndAliasMatcher : BaseTypeMatcher
+        public partial class OraExprAndAliasMatcher
         {
             // str: Methods
             public override IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, IMatchResult currBs, IMatchContext ctxt)

@@ -4,7 +4,6 @@ using System.Text;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Transformation.Traversal;
 
 namespace Miberia.Ora.Sql.Ast.AMG;
 

@@ -1,6 +1,6 @@
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	using System.Diagnostics.CodeAnalysis;	[ExcludeFromCodeCoverage]
+	using System.Diagnostics.CodeAnalysis; 
 	public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
         public partial class OraUpdateTargetNameMatcher : global::Zenletia.Common.Tools.Matching.BaseTypeMatcher

@@ -2,8 +2,6 @@
 
 using System;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transformation;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
@@ -25,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					IMatchResult partialResult;
 					var cast = (global::Miberia.Ora.Sql.Ast.OraLongRawType)compound;
 					result = new MatchResult(true);
-					int? Raw = cast.Raw;
+					var Raw = cast.Raw;
 					// An optional property matches only when presence agrees on both sides: a
 					// value with a specified sub-matcher goes to that matcher, and an absent value
 					// with an unspecified matcher succeeds. Either mismatch fails the whole match.
@@ -74,7 +72,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 					var cast = (global::Miberia.Ora.Sql.Ast.OraLongRawType)compound;
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> e1;
-					int? Raw = cast.Raw;
+					var Raw = cast.Raw;
 					if (Raw.HasValue && RawPropMatcher.Specified)
 					{
 						e1 = RawPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)Raw.Value, result, ctxt);
@@ -154,7 +152,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return partialResult;
 					}
 					result = result.Combine(partialResult);
-					global::Miberia.Ora.Sql.Ast.OraPrecisionDecimals? Scale = cast.Scale;
+					var Scale = cast.Scale;
 					if (Scale.HasValue && ScalePropMatcher.Specified)
 					{
 						partialResult = ScalePropMatcher.Matcher.MatchCompound(Scale.Value);
@@ -195,7 +193,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> e2;
 						// Scale is read from the same node on every pass. Its presence check
 						// therefore comes out the same for every Precision result.
-						global::Miberia.Ora.Sql.Ast.OraPrecisionDecimals? Scale = cast.Scale;
+						var Scale = cast.Scale;
 						if (Scale.HasValue && ScalePropMatcher.Specified)
 						{
 							e2 = ScalePropMatcher.Matcher.MultiMatchCompound(Scale.Value, result, ctxt);
@@ -569,7 +567,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cast = (global::Miberia.Ora.Sql.Ast.OraUriType)compound;
 					result = new MatchResult(true);
 					IMatchResult partialResult;
-					global::Miberia.Ora.Sql.Ast.OraSysPrefix? Sys = cast.Sys;
+					var Sys = cast.Sys;
 					if (Sys.HasValue && SysPropMatcher.Specified)
 					{
 						// Sys is nullable, so the wrapped value is handed to the matcher as a
@@ -613,7 +611,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				{
 					var cast = (global::Miberia.Ora.Sql.Ast.OraUriType)compound;
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> e1;
-					global::Miberia.Ora.Sql.Ast.OraSysPrefix? Sys = cast.Sys;
+					var Sys = cast.Sys;
 					if (Sys.HasValue && SysPropMatcher.Specified)
 					{
 						e1 = SysPropMatcher.Matcher.MultiMatchCompound(Sys.Value, result, ctxt);
@@ -698,7 +696,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return partialResult;
 					}
 					result = result.Combine(partialResult);
-					int? Local = cast.Local;
+					var Local = cast.Local;
 					if (Local.HasValue && LocalPropMatcher.Specified)
 					{
 						// Local is stored as a nullable int and is compared as an atom through the
@@ -745,7 +743,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					{
 						result = m1;
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> e2;
-						int? Local = cast.Local;
+						var Local = cast.Local;
 						if (Local.HasValue && LocalPropMatcher.Specified)
 						{
 							e2 = LocalPropMatcher.Matcher.MultiMatchAtom((Zenletia.Common.AST.Atom)Local.Value, result, ctxt);
@@ -832,7 +830,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					// Each keyword flag is a nullable int and follows the same presence rule on
 					// its own. For example, a heading with Or present fails whenever OrPropMatcher
 					// is unspecified, even if every other property matches.
-					int? Or = cast.Or;
+					var Or = cast.Or;
 					if (Or.HasValue && OrPropMatcher.Specified)
 					{
 						partialResult = OrPropMatcher.Matcher.MatchAtom((Atom)Or.Value);
@@ -850,7 +848,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return partialResult;
 					}
 					result = result.Combine(partialResult);
-					int? REPLACE = cast.REPLACE;
+					var REPLACE = cast.REPLACE;
 					if (REPLACE.HasValue && REPLACEPropMatcher.Specified)
 					{
 						partialResult = REPLACEPropMatcher.Matcher.MatchAtom((Atom)REPLACE.Value);
@@ -868,7 +866,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return partialResult;
 					}
 					result = result.Combine(partialResult);
-					int? EditionableKeyword = cast.EditionableKeyword;
+					var EditionableKeyword = cast.EditionableKeyword;
 					if (EditionableKeyword.HasValue && EditionableKeywordPropMatcher.Specified)
 					{
 						partialResult = EditionableKeywordPropMatcher.Matcher.MatchAtom((Atom)EditionableKeyword.Value);

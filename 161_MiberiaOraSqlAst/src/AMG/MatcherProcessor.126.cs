@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Text;
 using Miberia.Ora.Sql.Ast;
 

@@ -5,12 +5,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 
-		/// <summary>
-		/// Every method builds its result through this factory, so it must be assigned before the
-		/// first prepare call, or the call throws NullReferenceException. Derived classes can
-		/// replace the factory to change the matcher types produced without overriding each method.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareLocalXMLIndexClauseMatcher(
 			global::Zenletia.Common.AST.ICompound xP,
@@ -24,15 +18,15 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// that pairing. When the option has no value, the item is null and only the missed
 			// flag describes the absent part.
 			return this.Factory.CreateOraLocalXMLIndexClauseMatcher(
-				lpar: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.Lpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Lpar.Value, ctxt): null ),
-				paritionXMLIndexParametersClauseSeq: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.ParitionXMLIndexParametersClauseSeq.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ParitionXMLIndexParametersClauseSeq.Value, ctxt): null ),
-				rpar: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.Rpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Rpar.Value, ctxt): null )
+				LparPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.Lpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Lpar.Value, ctxt): null ),
+				ParitionXMLIndexParametersClauseSeqPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.ParitionXMLIndexParametersClauseSeq.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ParitionXMLIndexParametersClauseSeq.Value, ctxt): null ),
+				RparPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.Rpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Rpar.Value, ctxt): null )
 			);;
 		}
 
@@ -43,10 +37,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraNameOrAliasWithIndexExpr)xP;
 			// The name or alias is optional, and the index expression is always present.
 			return this.Factory.CreateOraNameOrAliasWithIndexExprMatcher(
-				nameOrAlias: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.NameOrAlias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.NameOrAlias.Value, ctxt): null ),
-				indexExpr: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.IndexExpr, ctxt)
+				NameOrAliasPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.NameOrAlias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.NameOrAlias.Value, ctxt): null ),
+				IndexExprPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.IndexExpr, ctxt)
 			);;
 		}
 
@@ -58,10 +52,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The table name is always prepared, while the alias may be absent and then gives a
 			// null item.
 			return this.Factory.CreateOraNameWithAliasMatcher(
-				tableName: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.TableName, ctxt),
-				alias: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Alias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias.Value, ctxt): null )
+				TableNamePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.TableName, ctxt),
+				AliasPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Alias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias.Value, ctxt): null )
 			);;
 		}
 
@@ -72,10 +66,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraOnCompPartitionedTable)xP;
 			// The STORE IN part is optional, and the partition sequence is required.
 			return this.Factory.CreateOraOnCompPartitionedTableMatcher(
-				storeIn: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.StoreIn.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.StoreIn.Value, ctxt): null ),
-				partitionSequence: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionSequence, ctxt)
+				StoreInPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.StoreIn.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.StoreIn.Value, ctxt): null ),
+				PartitionSequencePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionSequence, ctxt)
 			);;
 		}
 
@@ -89,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// passed on as well, so a matcher built from one alternative can tell it apart from
 			// the other even when both have the same node shape.
 			return this.Factory.CreateOraOnHashPartitionedTableMatcher(
-				listOrRangePartitionSequence: base.PrepareChoiceTypeMatcher(
+				ListOrRangePartitionSequencePropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.ListOrRangePartitionSequence.Kind,
 					x.ListOrRangePartitionSequence.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ListOrRangePartitionSequence.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ListOrRangePartitionSequence.Value2, ctxt) )
 			);;
@@ -103,10 +97,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The identifier is optional and the partition description is required. The
 			// subpartition and partition item methods below follow the same shape.
 			return this.Factory.CreateOraOnPartitionedTableItemMatcher(
-				ident: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
-				partitionDescription: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
+				IdentPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
+				PartitionDescriptionPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
 			);;
 		}
 
@@ -119,14 +113,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// keeps the attributes before and after the USABLE or UNUSABLE keyword as two separate
 			// lists, so their positions relative to that keyword take part in matching.
 			return this.Factory.CreateOraOnPartitionedTableItemDescriptionMatcher(
-				segmentAttrOrIndexCompressionSequence: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.SegmentAttrOrIndexCompressionSequence, ctxt),
-				usableOrUnsable: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.UsableOrUnsable.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.UsableOrUnsable.Value, ctxt): null ),
-				trailingSegmentAttrOrIndexCompressionSequence: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.TrailingSegmentAttrOrIndexCompressionSequence, ctxt),
-				indexSubpartitionClause: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.IndexSubpartitionClause.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.IndexSubpartitionClause.Value, ctxt): null )
+				SegmentAttrOrIndexCompressionSequencePropMatcher: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.SegmentAttrOrIndexCompressionSequence, ctxt),
+				UsableOrUnsablePropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.UsableOrUnsable.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.UsableOrUnsable.Value, ctxt): null ),
+				TrailingSegmentAttrOrIndexCompressionSequencePropMatcher: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.TrailingSegmentAttrOrIndexCompressionSequence, ctxt),
+				IndexSubpartitionClausePropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.IndexSubpartitionClause.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.IndexSubpartitionClause.Value, ctxt): null )
 			);;
 		}
 
@@ -136,10 +130,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraOnPartitionedTablePartitionItem)xP;
 			return this.Factory.CreateOraOnPartitionedTablePartitionItemMatcher(
-				ident: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
-				partitionDescription: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
+				IdentPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
+				PartitionDescriptionPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
 			);;
 		}
 
@@ -151,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The item sequence is handed over as a whole rather than item by item, so an empty
 			// sequence still produces a matcher.
 			return this.Factory.CreateOraOnPartitionedTableSequenceMatcher(
-				items: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.Items, ctxt)
+				ItemsPropMatcher: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.Items, ctxt)
 			);;
 		}
 
@@ -161,10 +155,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraOnPartitionedTableSubpartitionItem)xP;
 			return this.Factory.CreateOraOnPartitionedTableSubpartitionItemMatcher(
-				ident: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
-				partitionDescription: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
+				IdentPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Ident.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Ident.Value, ctxt): null ),
+				PartitionDescriptionPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PartitionDescription, ctxt)
 			);;
 		}
 
@@ -174,7 +168,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraOnPlSqlFunctionName)xP;
 			return this.Factory.CreateOraOnPlSqlFunctionNameMatcher(
-				plSqlFunctionName: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PlSqlFunctionName, ctxt)
+				PlSqlFunctionNamePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PlSqlFunctionName, ctxt)
 			);;
 		}
 
@@ -186,7 +180,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// This variant wraps a single required partition sequence, unlike the hash variant,
 			// which chooses between two.
 			return this.Factory.CreateOraOnRangeOrListPartitionedTableMatcher(
-				listOrRangePartitionSequence: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ListOrRangePartitionSequence, ctxt)
+				ListOrRangePartitionSequencePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ListOrRangePartitionSequence, ctxt)
 			);;
 		}
 
@@ -196,7 +190,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraOptimizeClause)xP;
 			return this.Factory.CreateOraOptimizeClauseMatcher(
-				conditionClause: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ConditionClause, ctxt)
+				ConditionClausePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ConditionClause, ctxt)
 			);;
 		}
 
@@ -208,7 +202,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The choice kind goes with the selected alternative, so both policy forms are matched
 			// only against the same alternative.
 			return this.Factory.CreateOraPolicyClauseMatcher(
-				policyClauseChoice: base.PrepareChoiceTypeMatcher(
+				PolicyClauseChoicePropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.PolicyClauseChoice.Kind,
 					x.PolicyClauseChoice.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PolicyClauseChoice.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.PolicyClauseChoice.Value2, ctxt) )
 			);;
@@ -222,7 +216,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Kind 1 picks Value1 and any other kind picks Value2. Only one of the two values is
 			// ever prepared.
 			return this.Factory.CreateOraSegmentAttrOrIndexCompressionMatcher(
-				segmentAttrOrIndexCompression: base.PrepareChoiceTypeMatcher(
+				SegmentAttrOrIndexCompressionPropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.SegmentAttrOrIndexCompression.Kind,
 					x.SegmentAttrOrIndexCompression.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.SegmentAttrOrIndexCompression.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.SegmentAttrOrIndexCompression.Value2, ctxt) )
 			);;
@@ -237,20 +231,20 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// parentheses around the element list, then optional properties. The parentheses are
 			// separate options, so a clause with only one of them still yields a matcher.
 			return this.Factory.CreateOraTableIndexClauseMatcher(
-				tableName: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.TableName, ctxt),
-				alias: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Alias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias.Value, ctxt): null ),
-				lpar: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.Lpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Lpar.Value, ctxt): null ),
-				elementList: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.ElementList, ctxt),
-				rpar: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.Rpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Rpar.Value, ctxt): null ),
-				properties: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Properties.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Properties.Value, ctxt): null )
+				TableNamePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.TableName, ctxt),
+				AliasPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Alias.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias.Value, ctxt): null ),
+				LparPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.Lpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Lpar.Value, ctxt): null ),
+				ElementListPropMatcher: base.PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)x.ElementList, ctxt),
+				RparPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.Rpar.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Rpar.Value, ctxt): null ),
+				PropertiesPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Properties.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Properties.Value, ctxt): null )
 			);;
 		}
 
@@ -272,12 +266,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// TimeInterval and both keywords are required atoms and are matched by value. Only the
 			// negating keyword is optional.
 			return this.Factory.CreateOraTrackingStatisticsClauseMatcher(
-				timeInterval: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.TimeInterval, ctxt),
-				keyw: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyw, ctxt),
-				no: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.No.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.No.Value, ctxt): null ),
-				keyw2: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyw2, ctxt)
+				TimeIntervalPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.TimeInterval, ctxt),
+				KeywPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyw, ctxt),
+				NoPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.No.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.No.Value, ctxt): null ),
+				Keyw2PropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyw2, ctxt)
 			);;
 		}
 
@@ -287,7 +281,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraUsableUnusableOption)xP;
 			return this.Factory.CreateOraUsableUnusableOptionMatcher(
-				keyword: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt)
+				KeywordPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt)
 			);;
 		}
 
@@ -297,7 +291,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraMergeInsertRecordBody)xP;
 			return this.Factory.CreateOraMergeInsertRecordBodyMatcher(
-				expr: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Expr, ctxt)
+				ExprPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Expr, ctxt)
 			);;
 		}
 
@@ -308,8 +302,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraAtDbLinkName)xP;
 			// Both sides are required compound nodes and are prepared in left-then-right order.
 			return this.Factory.CreateOraAtDbLinkNameMatcher(
-				left: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Left, ctxt),
-				right: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Right, ctxt)
+				LeftPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Left, ctxt),
+				RightPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Right, ctxt)
 			);;
 		}
 
@@ -319,7 +313,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraAggregateClause)xP;
 			return this.Factory.CreateOraAggregateClauseMatcher(
-				implementationType: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ImplementationType, ctxt)
+				ImplementationTypePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ImplementationType, ctxt)
 			);;
 		}
 
@@ -329,7 +323,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraArrobaDblink)xP;
 			return this.Factory.CreateOraArrobaDblinkMatcher(
-				dblink: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Dblink, ctxt)
+				DblinkPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Dblink, ctxt)
 			);;
 		}
 
@@ -341,7 +335,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Either the database link alternative or the partition alternative is prepared, never
 			// both, depending on whether the kind equals 1.
 			return this.Factory.CreateOraArrobaDblinkOrPartitionMatcher(
-				arrobaDblinkOrPartition: base.PrepareChoiceTypeMatcher(
+				ArrobaDblinkOrPartitionPropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.ArrobaDblinkOrPartition.Kind,
 					x.ArrobaDblinkOrPartition.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ArrobaDblinkOrPartition.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ArrobaDblinkOrPartition.Value2, ctxt) )
 			);;
@@ -354,10 +348,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraAsAlias)xP;
 			// The AS keyword is optional and matched as an atom, but the alias itself is required.
 			return this.Factory.CreateOraAsAliasMatcher(
-				aas: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.Aas.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Aas.Value, ctxt): null ),
-				alias: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias, ctxt)
+				AasPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.Aas.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Aas.Value, ctxt): null ),
+				AliasPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Alias, ctxt)
 			);;
 		}
 
@@ -368,9 +362,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraByDefault)xP;
 			// The ON NULL part is an optional compound node. A null item stands for its absence.
 			return this.Factory.CreateOraByDefaultMatcher(
-				onNull: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.OnNull.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.OnNull.Value, ctxt): null )
+				OnNullPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.OnNull.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.OnNull.Value, ctxt): null )
 			);;
 		}
 
@@ -400,7 +394,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraCollate)xP;
 			return this.Factory.CreateOraCollateMatcher(
-				collationName: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.CollationName, ctxt)
+				CollationNamePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.CollationName, ctxt)
 			);;
 		}
 
@@ -410,7 +404,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraCollation)xP;
 			return this.Factory.CreateOraCollationMatcher(
-				collationName: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.CollationName, ctxt)
+				CollationNamePropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.CollationName, ctxt)
 			);;
 		}
 
@@ -422,10 +416,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The leading keyword is required. The HIGH or LOW keyword is an optional atom and is
 			// null when absent.
 			return this.Factory.CreateOraColumnCompressForTypeMatcher(
-				forCompressKeywordCKeyword: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.ForCompressKeywordCKeyword, ctxt),
-				highOrLowKeyw: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.HighOrLowKeyw.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.HighOrLowKeyw.Value, ctxt): null )
+				ForCompressKeywordCKeywordPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.ForCompressKeywordCKeyword, ctxt),
+				HighOrLowKeywPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.HighOrLowKeyw.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.HighOrLowKeyw.Value, ctxt): null )
 			);;
 		}
 
@@ -437,9 +431,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// A missing negating keyword gives a null item with missed set to false, so the
 			// locking clause is matched with or without it.
 			return this.Factory.CreateOraColumnCompressRowLevelLockingMatcher(
-				no: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.No.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.No.Value, ctxt): null )
+				NoPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.No.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.No.Value, ctxt): null )
 			);;
 		}
 
@@ -449,7 +443,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraCommentClause)xP;
 			return this.Factory.CreateOraCommentClauseMatcher(
-				literal: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Literal, ctxt)
+				LiteralPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Literal, ctxt)
 			);;
 		}
 
@@ -462,15 +456,15 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// missed set to false, and the chain and body are compound nodes with missed set to
 			// true.
 			return this.Factory.CreateOraCommitMatcher(
-				workTransaction: base.PrepareOptionTypeMatcher(
-					missed: false,
-					item: x.WorkTransaction.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.WorkTransaction.Value, ctxt): null ),
-				andChain: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.AndChain.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.AndChain.Value, ctxt): null ),
-				body: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Body.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Body.Value, ctxt): null )
+				WorkTransactionPropMatcher: base.PrepareOptionTypeMatcher(
+					false,
+					x.WorkTransaction.HasValue? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.WorkTransaction.Value, ctxt): null ),
+				AndChainPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.AndChain.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.AndChain.Value, ctxt): null ),
+				BodyPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Body.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Body.Value, ctxt): null )
 			);;
 		}
 
@@ -482,7 +476,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The commit body holds exactly one of two clause forms. Kind 1 selects Value1, and
 			// every other kind selects Value2.
 			return this.Factory.CreateOraCommitBodyMatcher(
-				clause: base.PrepareChoiceTypeMatcher(
+				ClausePropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.Clause.Kind,
 					x.Clause.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Clause.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Clause.Value2, ctxt) )
 			);;
@@ -496,12 +490,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The comment and the write clause are each optional compound parts, so a matcher is
 			// built even when both are absent.
 			return this.Factory.CreateOraCommitCommentWriteClauseMatcher(
-				comment: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Comment.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Comment.Value, ctxt): null ),
-				write: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Write.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Write.Value, ctxt): null )
+				CommentPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Comment.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Comment.Value, ctxt): null ),
+				WritePropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Write.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Write.Value, ctxt): null )
 			);;
 		}
 
@@ -513,10 +507,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// The string is a required atom matched by value, while the integer is prepared as a
 			// compound node under an option and is not an atom.
 			return this.Factory.CreateOraCommitForceClauseMatcher(
-				String: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.String, ctxt),
-				integer: base.PrepareOptionTypeMatcher(
-					missed: true,
-					item: x.Integer.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Integer.Value, ctxt): null )
+				StringPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.String, ctxt),
+				IntegerPropMatcher: base.PrepareOptionTypeMatcher(
+					true,
+					x.Integer.HasValue? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Integer.Value, ctxt): null )
 			);;
 		}
 
@@ -526,7 +520,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraCommonSequence)xP;
 			return this.Factory.CreateOraCommonSequenceMatcher(
-				keyword: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt)
+				KeywordPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt)
 			);;
 		}
 
@@ -537,8 +531,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraCommonSequenceScaleShardOption)xP;
 			// Both keywords are required atoms and are matched by value in this order.
 			return this.Factory.CreateOraCommonSequenceScaleShardOptionMatcher(
-				keyword: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt),
-				extendKeyword: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.ExtendKeyword, ctxt)
+				KeywordPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.Keyword, ctxt),
+				ExtendKeywordPropMatcher: base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.ExtendKeyword, ctxt)
 			);;
 		}
 
@@ -548,7 +542,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraConditionalExpression)xP;
 			return this.Factory.CreateOraConditionalExpressionMatcher(
-				conditionalExpression: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ConditionalExpression, ctxt)
+				ConditionalExpressionPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.ConditionalExpression, ctxt)
 			);;
 		}
 
@@ -558,7 +552,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			var x = (OraConnectByRoot)xP;
 			return this.Factory.CreateOraConnectByRootMatcher(
-				expression: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Expression, ctxt)
+				ExpressionPropMatcher: base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Expression, ctxt)
 			);;
 		}
 
@@ -571,7 +565,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// by value, while alternative 2 is a compound node matched by structure. Swapping the
 			// two prepare calls would cast the wrong value and throw.
 			return this.Factory.CreateOraConnectToClauseMatcher(
-				user: base.PrepareChoiceTypeMatcher(
+				UserPropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.User.Kind,
 					x.User.Kind==1? base.PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)x.User.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.User.Value2, ctxt) )
 			);;
@@ -584,7 +578,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			var x = (OraConstraintsOptions)xP;
 			// Only the alternative chosen by the kind is prepared. The other value is not read.
 			return this.Factory.CreateOraConstraintsOptionsMatcher(
-				constraints: base.PrepareChoiceTypeMatcher(
+				ConstraintsPropMatcher: base.PrepareChoiceTypeMatcher(
 					(int)x.Constraints.Kind,
 					x.Constraints.Kind==1? base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Constraints.Value1, ctxt): base.PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)x.Constraints.Value2, ctxt) )
 			);;

@@ -5,11 +5,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare method runs. Every method calls through it without a
-        /// null check, so an unset factory throws NullReferenceException on the first node.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         public virtual IMatcher? PrepareCreateDatabaseLinkMatcher(ICompound xP, IPrepareContext ctxt)
         {
@@ -69,7 +64,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
         {
             var xPP = (OraDbLinkProperty)xP;
             return Factory.CreateOraDbLinkPropertyMatcher(
-            PrepareChoiceTypeMatcher((int)xPP.Property.Kind, xPP.Property.Kind == OraDbLinkProperty_PropertyOption.ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.Property.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.Property.Value2, ctxt))
+            PrepareChoiceTypeMatcher((int)xPP.Property.Kind, xPP.Property.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.Property.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.Property.Value2, ctxt))
             );
         }
 
@@ -162,7 +157,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
         {
             var xPP = (OraBoundaryPrecedingFollowing)xP;
             return Factory.CreateOraBoundaryPrecedingFollowingMatcher(
-            PrepareChoiceTypeMatcher((int)xPP.PrecedingValue.Kind, xPP.PrecedingValue.Kind == OraBoundaryPrecedingFollowing_Preceding_Value.ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom) xPP.PrecedingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value2, ctxt))
+            PrepareChoiceTypeMatcher((int)xPP.PrecedingValue.Kind, xPP.PrecedingValue.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom) xPP.PrecedingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value2, ctxt))
             );
         }
 
@@ -185,8 +180,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
         {
             var xPP = (OraFollowingBoundary)xP;
             return Factory.CreateOraFollowingBoundaryMatcher(
-            PrepareChoiceTypeMatcher((int)xPP.FollowingValue.Kind, xPP.FollowingValue.Kind == OraFollowingBoundary_Following_Value.ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.FollowingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.FollowingValue.Value2, ctxt)),
-            PrepareChoiceTypeMatcher((int)xPP.PrecedingEnd.Kind, xPP.PrecedingEnd.Kind == OraFollowingBoundary_PrecedingEnd.ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.PrecedingEnd.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingEnd.Value2, ctxt))
+            PrepareChoiceTypeMatcher((int)xPP.FollowingValue.Kind, xPP.FollowingValue.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.FollowingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.FollowingValue.Value2, ctxt)),
+            PrepareChoiceTypeMatcher((int)xPP.PrecedingEnd.Kind, xPP.PrecedingEnd.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.PrecedingEnd.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingEnd.Value2, ctxt))
             );
         }
 
@@ -194,7 +189,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
         {
             var xPP = (OraPrecedingBoundary)xP;
             return Factory.CreateOraPrecedingBoundaryMatcher(
-            PrepareChoiceTypeMatcher((int)xPP.PrecedingValue.Kind, xPP.PrecedingValue.Kind == OraPrecedingBoundary_Preceding_Value.ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value2, ctxt)),
+            PrepareChoiceTypeMatcher((int)xPP.PrecedingValue.Kind, xPP.PrecedingValue.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.PrecedingValue.Value2, ctxt)),
             PrepareTypeMatcher((ICompound) xPP.BoundaryEnd, ctxt)
             );
         }
@@ -222,7 +217,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             var xPP = (OraAvWindowClause)xP;
             return Factory.CreateOraAvWindowClauseMatcher(
             PrepareTypeMatcher((ICompound) xPP.HierarchyRef, ctxt),
-            PrepareChoiceTypeMatcher((int)xPP.Boundary.Kind, xPP.Boundary.Kind == OraAvWindowClause_Boundary.ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.Boundary.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.Boundary.Value2, ctxt)),
+            PrepareChoiceTypeMatcher((int)xPP.Boundary.Kind, xPP.Boundary.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound) xPP.Boundary.Value1, ctxt) : PrepareTypeMatcher((ICompound) xPP.Boundary.Value2, ctxt)),
             PrepareOptionTypeMatcher(true, xPP.WithInNode.HasValue ? PrepareTypeMatcher((ICompound) xPP.WithInNode.Value, ctxt) : null)
             );
         }

@@ -6,11 +6,6 @@ namespace Miberia.Ora.Sql.Ast.AMG;
 public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 {
     /// <summary>
-    /// Factory that builds the concrete matcher objects. It must be set before any Prepare method
-    /// runs, because every method here dereferences it.
-    /// </summary>
-    public ASTMatcherFactory Factory;
-    /// <summary>
     /// Each Prepare method casts the incoming compound to its concrete node type. The cast throws
     /// if the node is of another kind, so the caller must dispatch on the node's real type. The
     /// children are then turned into sub-matchers in declaration order.

@@ -1,9 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Extensions.Evaluation;
-using Zenletia.Common.Tools.Matching.Extensions;
-using Zenletia.Common.AST.Extensions;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 
@@ -12,11 +9,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     public abstract partial class MatcherProcessor
         : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Set before any Prepare method runs; each method ends by calling a Create method on it,
-        /// so a null factory fails only after every child matcher has been built.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         public virtual IMatcher PrepareMergeStatementMatcher(ICompound xP, IPrepareContext ctxt)
         {

@@ -7,11 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG;
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     /// <summary>
-    /// Set before any Prepare…Matcher method runs: every method here builds its result through this
-    /// factory and has no fallback when it is null.
-    /// </summary>
-    public ASTMatcherFactory Factory;
-    /// <summary>
     /// Builds a matcher for an OPEN cursor statement. Arguments follow the node's field order
     /// (cursor name, argument list, USING clause), and the factory call takes them positionally, so
     /// reordering them silently pairs matchers with the wrong parts.

@@ -6,11 +6,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare method runs; every method here calls through it with
-        /// no null check, so an unset factory throws NullReferenceException on first use.
-        /// </summary>
-        public ASTMatcherFactory Factory = null;
 
         /// <summary>
         /// Each Prepare method casts the node to its own concrete type, so passing a node of

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools.Matching;
 
 using ASTNodes = Miberia.Ora.Sql.Ast;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor
 {
     /// <summary>

@@ -9,11 +9,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	public abstract partial class MatcherProcessor
 		: BaseMatcherProcessor
 	{
-			/// <summary>
-			/// Builds every node matcher below; it must be set before any Prepare method runs, or
-			/// each call throws a null reference.
-			/// </summary>
-			public ASTMatcherFactory Factory;
 
 			/// <summary>
 			/// Every method below follows one rule: the incoming compound is cast to the node type
@@ -271,7 +266,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			return Factory.CreateOraAlterTypeDependentHandlingMatcher(
 				PrepareChoiceTypeMatcher((int)astNode.Handling.Kind, 
 					astNode.Handling.Kind == 
-					OraAlterTypeDependentHandling.DependentHandlingKind.DependentExceptionsClause ? 
+					ChoiceKind.Value1 ? 
 						PrepareAtomValueMatcher((Atom)astNode.Handling.Value1, ctxt) :
 						PrepareTypeMatcher(
 						(ICompound)astNode.Handling.Value2, ctxt)
@@ -399,7 +394,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			return Factory.CreateOraAlterTypeTableDataHandlingMatcher(
 				PrepareChoiceTypeMatcher((int)astNode.Handling.Kind, 
 					astNode.Handling.Kind == 
-					OraAlterTypeTableDataHandling.TableDataHandlingKind.ConvertToSubstitutableClause ? 
+					ChoiceKind.Value1 ? 
 						PrepareTypeMatcher(
 						(ICompound)astNode.Handling.Value1, ctxt) :
 						PrepareTypeMatcher(
@@ -702,7 +697,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			return Factory.CreateOraIndexAttributeTablespaceMatcher(
 				PrepareChoiceTypeMatcher((int)astNode.TablespaceNameOrDefault.Kind, 
 					astNode.TablespaceNameOrDefault.Kind == 
-					OraIndexAttributeTablespace.TablespaceNameOrDefaultKind.TablespaceName ? 
+					ChoiceKind.Value1 ? 
 						PrepareAtomValueMatcher((Atom)astNode.TablespaceNameOrDefault.Value1, ctxt) :
 						PrepareTypeMatcher(
 						(ICompound)astNode.TablespaceNameOrDefault.Value2, ctxt)

@@ -9,11 +9,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
-    /// <summary>
-    /// Every Prepare*Matcher method builds its result through this factory. It has to be assigned
-    /// before any of them runs.
-    /// </summary>
-    public ASTMatcherFactory Factory;
 
     /// <summary>
     /// Each Prepare*Matcher method casts the generic compound to its concrete node type, so an

@@ -1,18 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Enumerable;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.Sql.Ast.AST;
-using Miberia.AST.Common;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be set before any Prepare method runs; every method dereferences it without a null
-        /// check, so an unset factory throws NullReferenceException on the first call.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         #region Prepare methods
 

@@ -10,11 +10,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         /// <summary>
-        /// The factory that builds the matcher objects; every Prepare method below dereferences it,
-        /// so it must be assigned before the first call.
-        /// </summary>
-        public ASTMatcherFactory Factory;
-        /// <summary>
         /// Each Prepare method casts the incoming node to one concrete Oracle type, so it must only
         /// be dispatched for that type; any other node throws InvalidCastException before the
         /// factory is reached.

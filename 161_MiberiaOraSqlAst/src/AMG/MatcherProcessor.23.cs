@@ -7,11 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
-    /// <summary>
-    /// Must be assigned before any Prepare method runs; every method dereferences it without a null
-    /// check, so an unset factory throws NullReferenceException on the first node.
-    /// </summary>
-    public ASTMatcherFactory Factory;
     #region OraPrecisionIntegerDefined
 
     /// <summary>

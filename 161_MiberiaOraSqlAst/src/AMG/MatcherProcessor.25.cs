@@ -6,7 +6,6 @@ using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 	}

@@ -5,12 +5,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Model.Mapping;
-using Zenletia.Common.Tools.Ast;
-using Zenletia.Common.Model;
-using Zenletia.Common.Outputs;
-using Zenletia.Common.Emitters;
-using Zenletia.Common.Tools.Ast.Optimizations;
 
 
 

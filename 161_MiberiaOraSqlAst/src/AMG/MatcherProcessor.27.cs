@@ -17,7 +17,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     /// <summary>
     /// Contains all the metamatchers for the grammar
     /// </summary>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         
@@ -354,9 +353,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult m;
                     OraRowArchivalAlterTable context = (OraRowArchivalAlterTable)compound;
                     IMatchResult result = new MatchResult(true);
-                    if ((context.No != null) && NoPropMatcher.Specified) {
+                    if ((context.No.HasValue) && NoPropMatcher.Specified) {
                         m = NoPropMatcher.Matcher.MatchAtom((Atom)context.No.Value);
-                    } else if ((context.No == null) && !NoPropMatcher.Specified) {
+                    } else if ((!context.No.HasValue) && !NoPropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;
@@ -375,9 +374,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is OraRowArchivalAlterTable) {
                     OraRowArchivalAlterTable context = (OraRowArchivalAlterTable)compound;
                     IEnumerable<IMatchResult> _Noresult;
-                    if ((context.No != null) && NoPropMatcher.Specified) {
+                    if ((context.No.HasValue) && NoPropMatcher.Specified) {
                         _Noresult = NoPropMatcher.Matcher.MultiMatchAtom((Atom)context.No.Value, m, ctxt);
-                    } else if ((context.No == null) && !NoPropMatcher.Specified) {
+                    } else if ((!context.No.HasValue) && !NoPropMatcher.Specified) {
                         _Noresult = MatchResult.SingleElementSequence(m);
                     } else {
                         yield break;
@@ -419,9 +418,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult m;
                     OraShrinkClause context = (OraShrinkClause)compound;
                     IMatchResult result = new MatchResult(true);
-                    if ((context.Compact != null) && CompactPropMatcher.Specified) {
+                    if ((context.Compact.HasValue) && CompactPropMatcher.Specified) {
                         m = CompactPropMatcher.Matcher.MatchAtom((Atom)context.Compact.Value);
-                    } else if ((context.Compact == null) && !CompactPropMatcher.Specified) {
+                    } else if ((!context.Compact.HasValue) && !CompactPropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;
@@ -430,9 +429,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return m;
                     }
                     result = result.Combine(m);
-                    if ((context.Cascade != null) && CascadePropMatcher.Specified) {
+                    if ((context.Cascade.HasValue) && CascadePropMatcher.Specified) {
                         m = CascadePropMatcher.Matcher.MatchAtom((Atom)context.Cascade.Value);
-                    } else if ((context.Cascade == null) && !CascadePropMatcher.Specified) {
+                    } else if ((!context.Cascade.HasValue) && !CascadePropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;
@@ -451,9 +450,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 if (compound is OraShrinkClause) {
                     OraShrinkClause context = (OraShrinkClause)compound;
                     IEnumerable<IMatchResult> _Compactresult;
-                    if ((context.Compact != null) && CompactPropMatcher.Specified) {
+                    if ((context.Compact.HasValue) && CompactPropMatcher.Specified) {
                         _Compactresult = CompactPropMatcher.Matcher.MultiMatchAtom((Atom)context.Compact.Value, m, ctxt);
-                    } else if ((context.Compact == null) && !CompactPropMatcher.Specified) {
+                    } else if ((!context.Compact.HasValue) && !CompactPropMatcher.Specified) {
                         _Compactresult = MatchResult.SingleElementSequence(m);
                     } else {
                         yield break;
@@ -461,9 +460,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     foreach (var _Compactresult_ in _Compactresult) {
                         m = _Compactresult_;
                         IEnumerable<IMatchResult> _Cascaderesult;
-                        if ((context.Cascade != null) && CascadePropMatcher.Specified) {
+                        if ((context.Cascade.HasValue) && CascadePropMatcher.Specified) {
                             _Cascaderesult = CascadePropMatcher.Matcher.MultiMatchAtom((Atom)context.Cascade.Value, m, ctxt);
-                        } else if ((context.Cascade == null) && !CascadePropMatcher.Specified) {
+                        } else if ((!context.Cascade.HasValue) && !CascadePropMatcher.Specified) {
                             _Cascaderesult = MatchResult.SingleElementSequence(m);
                         } else {
                             break;
@@ -562,9 +561,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IMatchResult m;
                     OraUpdateIndexClause context = (OraUpdateIndexClause)compound;
                     IMatchResult result = new MatchResult(true);
-                    if ((context.Update != null) && UpdatePropMatcher.Specified) {
+                    if ((context.Update.HasValue) && UpdatePropMatcher.Specified) {
                         m = UpdatePropMatcher.Matcher.MatchAtom((Atom)context.Update.Value);
-                    } else if ((context.Update == null) && !UpdatePropMatcher.Specified) {
+                    } else if ((!context.Update.HasValue) && !UpdatePropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;
@@ -573,9 +572,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return m;
                     }
                     result = result.Combine(m);
-                    if ((context.Invalidate != null) && InvalidatePropMatcher.Specified) {
+                    if ((context.Invalidate.HasValue) && InvalidatePropMatcher.Specified) {
                         m = InvalidatePropMatcher.Matcher.MatchAtom((Atom)context.Invalidate.Value);
-                    } else if ((context.Invalidate == null) && !InvalidatePropMatcher.Specified) {
+                    } else if ((!context.Invalidate.HasValue) && !InvalidatePropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;
@@ -584,9 +583,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         return m;
                     }
                     result = result.Combine(m);
-                    if ((context.Global != null) && GlobalPropMatcher.Specified) {
+                    if ((context.Global.HasValue) && GlobalPropMatcher.Specified) {
                         m = GlobalPropMatcher.Matcher.MatchAtom((Atom)context.Global.Value);
-                    } else if ((context.Global == null) && !GlobalPropMatcher.Specified) {
+                    } else if ((!context.Global.HasValue) && !GlobalPropMatcher.Specified) {
                         m = new MatchResult(true);
                     } else {
                         return MatchResult.Fail;

@@ -23,8 +23,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
     /// This is excluded from coverage measurement. It holds one nested matcher per alter-type node,
     /// and each provides single matching, backtracking multi-matching and pattern text.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor : BaseMatcherProcessor
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 
         #region OraAlterTypeAddAttributeMatcher

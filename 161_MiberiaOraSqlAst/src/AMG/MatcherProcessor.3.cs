@@ -7,11 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
-        /// Factory must be assigned before any Prepare method runs, since every method below
-        /// dereferences it without a check and would throw NullReferenceException on a null field.
-        /// </summary>
-        public ASTMatcherFactory Factory;
-        /// <summary>
         /// Builds a matcher from the node's Items sequence. An empty sequence is still passed on
         /// whole, so how it matches is up to PrepareCompoundSequenceTypeMatcher.
         /// </summary>

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Services.Syntax;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG

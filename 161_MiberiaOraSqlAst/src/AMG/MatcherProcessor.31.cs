@@ -1,14 +1,12 @@
 namespace Miberia.Ora.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.In;
     using Zenletia.Common.Tools.Matching;
     using System.Collections.Generic;
     using System.Linq;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.AST.AMG;
-    using Miberia.AnsiSql.AMG;
     
     /// <summary>
     /// Encapsulates the matching primitives defined

@@ -5,7 +5,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.Tools.Matching;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 
@@ -85,11 +84,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // An optional child matches only when presence agrees: node has the value
                         // and the pattern specifies a matcher, or node lacks it and the pattern
                         // specifies none. Either mismatch fails the whole node.
-                        if (node.PhysicalPropertiesStart != null && this.PhysicalPropertiesStartPropMatcher.Specified)
+                        if (node.PhysicalPropertiesStart.HasValue && this.PhysicalPropertiesStartPropMatcher.Specified)
                         {
                             aux = this.PhysicalPropertiesStartPropMatcher.Matcher.MatchCompound(node.PhysicalPropertiesStart.Value);
                         }
-                        else if (node.PhysicalPropertiesStart == null && !this.PhysicalPropertiesStartPropMatcher.Specified)
+                        else if (!node.PhysicalPropertiesStart.HasValue && !this.PhysicalPropertiesStartPropMatcher.Specified)
                         {
                             aux = new MatchResult(true);
                         }
@@ -112,11 +111,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 
                     { IMatchResult aux;
-                        if (node.ExchangeOrSubquery != null && this.ExchangeOrSubqueryPropMatcher.Specified)
+                        if (node.ExchangeOrSubquery.HasValue && this.ExchangeOrSubqueryPropMatcher.Specified)
                         {
                             aux = this.ExchangeOrSubqueryPropMatcher.Matcher.MatchCompound(node.ExchangeOrSubquery.Value);
                         }
-                        else if (node.ExchangeOrSubquery == null && !this.ExchangeOrSubqueryPropMatcher.Specified)
+                        else if (!node.ExchangeOrSubquery.HasValue && !this.ExchangeOrSubqueryPropMatcher.Specified)
                         {
                             aux = new MatchResult(true);
                         }
@@ -152,11 +151,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Same presence rule as in Match, but a mismatch ends the sequence with no
                     // results at all, so the caller sees zero ways to match rather than a failed
                     // result.
-                    if (node.PhysicalPropertiesStart != null  && this.PhysicalPropertiesStartPropMatcher.Specified)
+                    if (node.PhysicalPropertiesStart.HasValue  && this.PhysicalPropertiesStartPropMatcher.Specified)
                     {
                         _PhysicalPropertiesStart = this.PhysicalPropertiesStartPropMatcher.Matcher.MultiMatchCompound(node.PhysicalPropertiesStart.Value, result, ctxt);
                     }
-                    else if (node.PhysicalPropertiesStart == null && !this.PhysicalPropertiesStartPropMatcher.Specified)
+                    else if (!node.PhysicalPropertiesStart.HasValue && !this.PhysicalPropertiesStartPropMatcher.Specified)
                     {
                         // An absent value matched by an absent pattern adds no bindings, so the
                         // incoming result passes through unchanged as the only alternative.
@@ -183,11 +182,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             result = _Properties;
 
                             IEnumerable<IMatchResult> _ExchangeOrSubquery;
-                            if (node.ExchangeOrSubquery != null  && this.ExchangeOrSubqueryPropMatcher.Specified)
+                            if (node.ExchangeOrSubquery.HasValue  && this.ExchangeOrSubqueryPropMatcher.Specified)
                             {
                                 _ExchangeOrSubquery = this.ExchangeOrSubqueryPropMatcher.Matcher.MultiMatchCompound(node.ExchangeOrSubquery.Value, result, ctxt);
                             }
-                            else if (node.ExchangeOrSubquery == null && !this.ExchangeOrSubqueryPropMatcher.Specified)
+                            else if (!node.ExchangeOrSubquery.HasValue && !this.ExchangeOrSubqueryPropMatcher.Specified)
                             {
                                 _ExchangeOrSubquery = MatchResult.SingleElementSequence(result);
                             }
@@ -721,11 +720,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     { IMatchResult aux;
                         // Else follows the presence rule: a block without an else matches only a
                         // pattern that specifies none, and the reverse.
-                        if (node.Else != null && this.ElsePropMatcher.Specified)
+                        if (node.Else.HasValue && this.ElsePropMatcher.Specified)
                         {
                             aux = this.ElsePropMatcher.Matcher.MatchCompound(node.Else.Value);
                         }
-                        else if (node.Else == null && !this.ElsePropMatcher.Specified)
+                        else if (!node.Else.HasValue && !this.ElsePropMatcher.Specified)
                         {
                             aux = new MatchResult(true);
                         }
@@ -769,11 +768,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 result = _ElsIf;
 
                                 IEnumerable<IMatchResult> _Else;
-                                if (node.Else != null  && this.ElsePropMatcher.Specified)
+                                if (node.Else.HasValue  && this.ElsePropMatcher.Specified)
                                 {
                                     _Else = this.ElsePropMatcher.Matcher.MultiMatchCompound(node.Else.Value, result, ctxt);
                                 }
-                                else if (node.Else == null && !this.ElsePropMatcher.Specified)
+                                else if (!node.Else.HasValue && !this.ElsePropMatcher.Specified)
                                 {
                                     _Else = MatchResult.SingleElementSequence(result);
                                 }

@@ -3,15 +3,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	using AnsiSql = global::Miberia.AnsiSql.AST;
 	using AnsiSqlAMG = global::Miberia.AnsiSql.AST.AMG;
 	using Ast = global::Zenletia.Common.AST;
-	using global::Zenletia.Common.PatternMatching;
 	using global::Zenletia.Common.Tools.Matching;
 	using global::System.Collections.Generic;
 	using global::System.Linq;
 	using global::System.Text;
 	using global::System.Diagnostics.CodeAnalysis;
 	using global::System;
+	using Zenletia.Common.AST;
 
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
 		#region Type Matchers

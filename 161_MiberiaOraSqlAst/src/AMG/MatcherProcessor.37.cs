@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.Collections;
@@ -10,7 +9,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage(Justification = "ANTLR generated")]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         #region MatcherGenerator

@@ -1,6 +1,4 @@
-using Zenletia.Common.AMG;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
@@ -13,7 +11,6 @@ using System.Text;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
 		public partial class OraQueryRewriteClauseMatcher: BaseTypeMatcher

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Config;
-using Zenletia.Common.Tools.MappingCombinators;
 using Zenletia.Common.Tools.Matching;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
 	public partial class OraCreatePackageBodyStartMatcher : BaseTypeMatcher

@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AssessmentMode;
-using Miberia.SnowFlake.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
@@ -60,9 +58,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // The keyword value is read only after the null check, so an absent keyword
                     // never reaches MatchAtom.
-                    if(ast.Administer != null && AdministerPropMatcher.Specified)
+                    if(ast.Administer.HasValue && AdministerPropMatcher.Specified)
                         currentResult = AdministerPropMatcher.Matcher.MatchAtom(ast.Administer.Value);
-                    else if(ast.Administer == null && !AdministerPropMatcher.Specified)                     
+                    else if(!ast.Administer.HasValue && !AdministerPropMatcher.Specified)                     
                         currentResult = new MatchResult(true);
                     else
                         currentResult = MatchResult.Fail;
@@ -104,9 +102,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // The same presence rule applies here, but a mismatch ends the sequence empty
                     // instead of yielding a failure.
-                    if(ast.Administer != null && AdministerPropMatcher.Specified)
+                    if(ast.Administer.HasValue && AdministerPropMatcher.Specified)
                         AdministerPropResults = AdministerPropMatcher.Matcher.MultiMatchAtom(ast.Administer.Value, result, ctxt);
-                    else if(ast.Administer == null && !AdministerPropMatcher.Specified)
+                    else if(!ast.Administer.HasValue && !AdministerPropMatcher.Specified)
                         AdministerPropResults = MatchResult.SingleElementSequence(result);
                     else
                         yield break;

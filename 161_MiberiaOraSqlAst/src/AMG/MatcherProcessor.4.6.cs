@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.Ora.Sql.Ast.AST;
 using System.Collections.Generic;
 using System.Text;
 

@@ -6,7 +6,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     public abstract partial class MatcherProcessor
          : BaseMatcherProcessor
     {
-        public ASTMatcherFactory Factory;
         /// <summary>
         /// Builds a matcher from a pattern node. Every child matcher is passed to the factory in
         /// the same order as the node's fields, and the factory takes them by position. Reordering

@@ -121,11 +121,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Ignore".
-				if(OraRecordSpecFirstFileinst1.Ignore != null && IgnorePropMatcher.Specified)
+				if(OraRecordSpecFirstFileinst1.Ignore.HasValue && IgnorePropMatcher.Specified)
 				{
-					subResult = IgnorePropMatcher.Matcher.MatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore);
+					subResult = IgnorePropMatcher.Matcher.MatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore.Value);
 				}
-				else if(OraRecordSpecFirstFileinst1.Ignore == null && !IgnorePropMatcher.Specified)
+				else if(!OraRecordSpecFirstFileinst1.Ignore.HasValue && !IgnorePropMatcher.Specified)
 				{
 					subResult = new MatchResult(true);
 				}
@@ -164,18 +164,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecFirstFileinst1 = (OraRecordSpecFirstFile)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				if(OraRecordSpecFirstFileinst1.Ignore != null && IgnorePropMatcher.Specified)
+				if(OraRecordSpecFirstFileinst1.Ignore.HasValue && IgnorePropMatcher.Specified)
 				{
 					// Each binding set the inner matcher produces becomes one alternative result
 					// of this node.
-					foreach(IMatchResult subResult in IgnorePropMatcher.Matcher.MultiMatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore, matchResult, ctxt))
+					foreach(IMatchResult subResult in IgnorePropMatcher.Matcher.MultiMatchAtom((Atom) OraRecordSpecFirstFileinst1.Ignore.Value, matchResult, ctxt))
 					{
         { 
 						matchResult = subResult;
 						yield return matchResult;}
 					}
 				}
-				else if(OraRecordSpecFirstFileinst1.Ignore == null && !IgnorePropMatcher.Specified)
+				else if(!OraRecordSpecFirstFileinst1.Ignore.HasValue && !IgnorePropMatcher.Specified)
 				{
 					// An absent and unspecified Ignore succeeds exactly once, passing the incoming
 					// bindings through unchanged.
@@ -512,11 +512,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				result = new MatchResult(true);
 				IMatchResult subResult;
 				// Property "Directory".
-				if(OraRecordSpecPreprocessorinst1.Directory!= null && DirectoryPropMatcher.Specified)
+				if(OraRecordSpecPreprocessorinst1.Directory.HasValue && DirectoryPropMatcher.Specified)
 				{
-					subResult = DirectoryPropMatcher.Matcher.MatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory);
+					subResult = DirectoryPropMatcher.Matcher.MatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory.Value);
 				}
-				else if(OraRecordSpecPreprocessorinst1.Directory== null && !DirectoryPropMatcher.Specified)
+				else if(!OraRecordSpecPreprocessorinst1.Directory.HasValue && !DirectoryPropMatcher.Specified)
 				{
 					subResult = new MatchResult(true);
 				}
@@ -558,12 +558,12 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
 				var OraRecordSpecPreprocessorinst1 = (OraRecordSpecPreprocessor)(compound);
    // Setting current bindings as local variable in order to update with bindings of the child properties of the object
-				if(OraRecordSpecPreprocessorinst1.Directory!= null && DirectoryPropMatcher.Specified)
+				if(OraRecordSpecPreprocessorinst1.Directory.HasValue && DirectoryPropMatcher.Specified)
 				{
 					// Matching is nested. For each Directory binding set, every Name binding set
 					// built on it is yielded. For example, 2 Directory results times 3 Name
 					// results give 6 results.
-					foreach(IMatchResult subResult in DirectoryPropMatcher.Matcher.MultiMatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory, matchResult, ctxt))
+					foreach(IMatchResult subResult in DirectoryPropMatcher.Matcher.MultiMatchCompound((ICompound) OraRecordSpecPreprocessorinst1.Directory.Value, matchResult, ctxt))
 					{
 						// matchResult is reset from the outer result on every outer pass. This
 						// way, Name bindings from an earlier pass never carry into the next
@@ -577,7 +577,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 					}
 				}
-				else if(OraRecordSpecPreprocessorinst1.Directory== null && !DirectoryPropMatcher.Specified)
+				else if(!OraRecordSpecPreprocessorinst1.Directory.HasValue && !DirectoryPropMatcher.Specified)
 				{
 					// With Directory absent and unspecified, the incoming bindings pass through
 					// once and only Name produces alternatives.

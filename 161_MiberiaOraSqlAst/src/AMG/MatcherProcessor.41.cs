@@ -12,7 +12,6 @@ using System.Diagnostics.CodeAnalysis;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG {
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 public partial class OraFieldListMatcher : BaseTypeMatcher {
 

@@ -7,8 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	using System.Collections.Generic;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Matching;
-	using Zenletia.Common.Tools.Matching.AtomMatchers;
-	using Miberia.AnsiSql.Ast;
 	using Miberia.Ora.Sql.Ast;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
@@ -25,9 +23,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cp = (OraEncryptionClause)compound;
 					IMatchResult res = new MatchResult(true);
 					IMatchResult temp;
-					if (cp.EnabledDisabled != null && EnabledDisabledPropMatcher.Specified) {
+					if (cp.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified) {
 						temp = EnabledDisabledPropMatcher.Matcher.MatchAtom(cp.EnabledDisabled.Value);
-					} else if (cp.EnabledDisabled == null && !EnabledDisabledPropMatcher.Specified) {
+					} else if (!cp.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -57,9 +55,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (compound is OraEncryptionClause) {
 					var cp = (OraEncryptionClause)compound;
 					IEnumerable<IMatchResult> temp;
-					if (cp.EnabledDisabled != null && EnabledDisabledPropMatcher.Specified) {
+					if (cp.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified) {
 						temp = EnabledDisabledPropMatcher.Matcher.MultiMatchAtom(cp.EnabledDisabled.Value, tmr, ctxt);
-					} else if (cp.EnabledDisabled == null && !EnabledDisabledPropMatcher.Specified) {
+					} else if (!cp.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified) {
 						temp = MatchResult.SingleElementSequence(tmr);
 					} else {
 						// Presence and option disagree, so the sequence ends empty, just as Match
@@ -118,9 +116,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cp = (OraExternalDataProps)compound;
 					IMatchResult res = new MatchResult(true);
 					IMatchResult temp;
-					if (cp.DefaultDirectory != null && DefaultDirectoryPropMatcher.Specified) {
+					if (cp.DefaultDirectory.HasValue && DefaultDirectoryPropMatcher.Specified) {
 						temp = DefaultDirectoryPropMatcher.Matcher.MatchCompound(cp.DefaultDirectory.Value);
-					} else if (cp.DefaultDirectory == null && !DefaultDirectoryPropMatcher.Specified) {
+					} else if (!cp.DefaultDirectory.HasValue && !DefaultDirectoryPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -129,9 +127,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.AccessParameters != null && AccessParametersPropMatcher.Specified) {
+					if (cp.AccessParameters.HasValue && AccessParametersPropMatcher.Specified) {
 						temp = AccessParametersPropMatcher.Matcher.MatchCompound(cp.AccessParameters.Value);
-					} else if (cp.AccessParameters == null && !AccessParametersPropMatcher.Specified) {
+					} else if (!cp.AccessParameters.HasValue && !AccessParametersPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -140,9 +138,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.DirectoryLocation != null && DirectoryLocationPropMatcher.Specified) {
+					if (cp.DirectoryLocation.HasValue && DirectoryLocationPropMatcher.Specified) {
 						temp = DirectoryLocationPropMatcher.Matcher.MatchCompound(cp.DirectoryLocation.Value);
-					} else if (cp.DirectoryLocation == null && !DirectoryLocationPropMatcher.Specified) {
+					} else if (!cp.DirectoryLocation.HasValue && !DirectoryLocationPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -167,9 +165,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (compound is OraExternalDataProps) {
 					var cp = (OraExternalDataProps)compound;
 					IEnumerable<IMatchResult> temp;
-					if (cp.DefaultDirectory != null && DefaultDirectoryPropMatcher.Specified) {
+					if (cp.DefaultDirectory.HasValue && DefaultDirectoryPropMatcher.Specified) {
 						temp = DefaultDirectoryPropMatcher.Matcher.MultiMatchCompound(cp.DefaultDirectory.Value, tmr, ctxt);
-					} else if (cp.DefaultDirectory == null && !DefaultDirectoryPropMatcher.Specified) {
+					} else if (!cp.DefaultDirectory.HasValue && !DefaultDirectoryPropMatcher.Specified) {
 						temp = MatchResult.SingleElementSequence(tmr);
 					} else {
 						yield break;
@@ -182,9 +180,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						// matcher call, so each later property is matched in the context of the
 						// earlier ones.
 						tmr = iMatchResult;
-						if (cp.AccessParameters != null && AccessParametersPropMatcher.Specified) {
+						if (cp.AccessParameters.HasValue && AccessParametersPropMatcher.Specified) {
 							temp = AccessParametersPropMatcher.Matcher.MultiMatchCompound(cp.AccessParameters.Value, tmr, ctxt);
-						} else if (cp.AccessParameters == null && !AccessParametersPropMatcher.Specified) {
+						} else if (!cp.AccessParameters.HasValue && !AccessParametersPropMatcher.Specified) {
 							temp = MatchResult.SingleElementSequence(tmr);
 						} else {
 							// Leaves the outer loop. Nothing follows that loop, so the sequence
@@ -193,9 +191,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 						foreach (var matchResult in temp) {
 							tmr = matchResult;
-							if (cp.DirectoryLocation != null && DirectoryLocationPropMatcher.Specified) {
+							if (cp.DirectoryLocation.HasValue && DirectoryLocationPropMatcher.Specified) {
 								temp = DirectoryLocationPropMatcher.Matcher.MultiMatchCompound(cp.DirectoryLocation.Value, tmr, ctxt);
-							} else if (cp.DirectoryLocation == null && !DirectoryLocationPropMatcher.Specified) {
+							} else if (!cp.DirectoryLocation.HasValue && !DirectoryLocationPropMatcher.Specified) {
 								temp = MatchResult.SingleElementSequence(tmr);
 							} else {
 								// Ends the whole sequence, including any remaining outer
@@ -270,9 +268,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cp = (OraExternalTableClause)compound;
 					IMatchResult res = new MatchResult(true);
 					IMatchResult temp;
-					if (cp.Type != null && TypePropMatcher.Specified) {
+					if (cp.Type.HasValue && TypePropMatcher.Specified) {
 						temp = TypePropMatcher.Matcher.MatchAtom(cp.Type.Value);
-					} else if (cp.Type == null && !TypePropMatcher.Specified) {
+					} else if (!cp.Type.HasValue && !TypePropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -281,9 +279,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.AccessDriverKeyword != null && AccessDriverKeywordPropMatcher.Specified) {
+					if (cp.AccessDriverKeyword.HasValue && AccessDriverKeywordPropMatcher.Specified) {
 						temp = AccessDriverKeywordPropMatcher.Matcher.MatchAtom(cp.AccessDriverKeyword.Value);
-					} else if (cp.AccessDriverKeyword == null && !AccessDriverKeywordPropMatcher.Specified) {
+					} else if (!cp.AccessDriverKeyword.HasValue && !AccessDriverKeywordPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -292,9 +290,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.DataProps != null && DataPropsPropMatcher.Specified) {
+					if (cp.DataProps.HasValue && DataPropsPropMatcher.Specified) {
 						temp = DataPropsPropMatcher.Matcher.MatchCompound(cp.DataProps.Value);
-					} else if (cp.DataProps == null && !DataPropsPropMatcher.Specified) {
+					} else if (!cp.DataProps.HasValue && !DataPropsPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -303,9 +301,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.Reject != null && RejectPropMatcher.Specified) {
+					if (cp.Reject.HasValue && RejectPropMatcher.Specified) {
 						temp = RejectPropMatcher.Matcher.MatchCompound(cp.Reject.Value);
-					} else if (cp.Reject == null && !RejectPropMatcher.Specified) {
+					} else if (!cp.Reject.HasValue && !RejectPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -314,9 +312,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.Inmemory != null && InmemoryPropMatcher.Specified) {
+					if (cp.Inmemory.HasValue && InmemoryPropMatcher.Specified) {
 						temp = InmemoryPropMatcher.Matcher.MatchCompound(cp.Inmemory.Value);
-					} else if (cp.Inmemory == null && !InmemoryPropMatcher.Specified) {
+					} else if (!cp.Inmemory.HasValue && !InmemoryPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -340,18 +338,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (compound is OraExternalTableClause) {
 					var cp = (OraExternalTableClause)compound;
 					IEnumerable<IMatchResult> temp;
-					if (cp.Type != null && TypePropMatcher.Specified) {
+					if (cp.Type.HasValue && TypePropMatcher.Specified) {
 						temp = TypePropMatcher.Matcher.MultiMatchAtom(cp.Type.Value, tmr, ctxt);
-					} else if (cp.Type == null && !TypePropMatcher.Specified) {
+					} else if (!cp.Type.HasValue && !TypePropMatcher.Specified) {
 						temp = MatchResult.SingleElementSequence(tmr);
 					} else {
 						yield break;
 					}
 					foreach (var iMatchResult in temp) {
 						tmr = iMatchResult;
-						if (cp.AccessDriverKeyword != null && AccessDriverKeywordPropMatcher.Specified) {
+						if (cp.AccessDriverKeyword.HasValue && AccessDriverKeywordPropMatcher.Specified) {
 							temp = AccessDriverKeywordPropMatcher.Matcher.MultiMatchAtom(cp.AccessDriverKeyword.Value, tmr, ctxt);
-						} else if (cp.AccessDriverKeyword == null && !AccessDriverKeywordPropMatcher.Specified) {
+						} else if (!cp.AccessDriverKeyword.HasValue && !AccessDriverKeywordPropMatcher.Specified) {
 							temp = MatchResult.SingleElementSequence(tmr);
 						} else {
 							// Exits the outermost loop, which ends the sequence.
@@ -359,9 +357,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 						foreach (var matchResult in temp) {
 							tmr = matchResult;
-							if (cp.DataProps != null && DataPropsPropMatcher.Specified) {
+							if (cp.DataProps.HasValue && DataPropsPropMatcher.Specified) {
 								temp = DataPropsPropMatcher.Matcher.MultiMatchCompound(cp.DataProps.Value, tmr, ctxt);
-							} else if (cp.DataProps == null && !DataPropsPropMatcher.Specified) {
+							} else if (!cp.DataProps.HasValue && !DataPropsPropMatcher.Specified) {
 								temp = MatchResult.SingleElementSequence(tmr);
 							} else {
 								// Presence and option do not depend on earlier matches, so ending
@@ -370,18 +368,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
 							}
 							foreach (var iMatchResult1 in temp) {
 								tmr = iMatchResult1;
-								if (cp.Reject != null && RejectPropMatcher.Specified) {
+								if (cp.Reject.HasValue && RejectPropMatcher.Specified) {
 									temp = RejectPropMatcher.Matcher.MultiMatchCompound(cp.Reject.Value, tmr, ctxt);
-								} else if (cp.Reject == null && !RejectPropMatcher.Specified) {
+								} else if (!cp.Reject.HasValue && !RejectPropMatcher.Specified) {
 									temp = MatchResult.SingleElementSequence(tmr);
 								} else {
 									yield break;
 								}
 								foreach (var result in temp) {
 									tmr = result;
-									if (cp.Inmemory != null && InmemoryPropMatcher.Specified) {
+									if (cp.Inmemory.HasValue && InmemoryPropMatcher.Specified) {
 										temp = InmemoryPropMatcher.Matcher.MultiMatchCompound(cp.Inmemory.Value, tmr, ctxt);
-									} else if (cp.Inmemory == null && !InmemoryPropMatcher.Specified) {
+									} else if (!cp.Inmemory.HasValue && !InmemoryPropMatcher.Specified) {
 										temp = MatchResult.SingleElementSequence(tmr);
 									} else {
 										yield break;
@@ -452,9 +450,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cp = (OraHadoopTrailersClause)compound;
 					IMatchResult res = new MatchResult(true);
 					IMatchResult temp;
-					if (cp.EnabledDisabled != null && EnabledDisabledPropMatcher.Specified) {
+					if (cp.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified) {
 						temp = EnabledDisabledPropMatcher.Matcher.MatchAtom(cp.EnabledDisabled.Value);
-					} else if (cp.EnabledDisabled == null && !EnabledDisabledPropMatcher.Specified) {
+					} else if (!cp.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -478,9 +476,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (compound is OraHadoopTrailersClause) {
 					var cp = (OraHadoopTrailersClause)compound;
 					IEnumerable<IMatchResult> temp;
-					if (cp.EnabledDisabled != null && EnabledDisabledPropMatcher.Specified) {
+					if (cp.EnabledDisabled.HasValue && EnabledDisabledPropMatcher.Specified) {
 						temp = EnabledDisabledPropMatcher.Matcher.MultiMatchAtom(cp.EnabledDisabled.Value, tmr, ctxt);
-					} else if (cp.EnabledDisabled == null && !EnabledDisabledPropMatcher.Specified) {
+					} else if (!cp.EnabledDisabled.HasValue && !EnabledDisabledPropMatcher.Specified) {
 						temp = MatchResult.SingleElementSequence(tmr);
 					} else {
 						yield break;
@@ -529,9 +527,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 					var cp = (OraHexadecimalString)compound;
 					IMatchResult res = new MatchResult(true);
 					IMatchResult temp;
-					if (cp.FirstLiteral != null && FirstLiteralPropMatcher.Specified) {
+					if (cp.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified) {
 						temp = FirstLiteralPropMatcher.Matcher.MatchAtom(cp.FirstLiteral.Value);
-					} else if (cp.FirstLiteral == null && !FirstLiteralPropMatcher.Specified) {
+					} else if (!cp.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -540,9 +538,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.Ident != null && IdentPropMatcher.Specified) {
+					if (cp.Ident.HasValue && IdentPropMatcher.Specified) {
 						temp = IdentPropMatcher.Matcher.MatchAtom(cp.Ident.Value);
-					} else if (cp.Ident == null && !IdentPropMatcher.Specified) {
+					} else if (!cp.Ident.HasValue && !IdentPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -551,9 +549,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						return temp;
 					}
 					res = res.Combine(temp);
-					if (cp.SecondLiteral != null && SecondLiteralPropMatcher.Specified) {
+					if (cp.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified) {
 						temp = SecondLiteralPropMatcher.Matcher.MatchAtom(cp.SecondLiteral.Value);
-					} else if (cp.SecondLiteral == null && !SecondLiteralPropMatcher.Specified) {
+					} else if (!cp.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified) {
 						temp = new MatchResult(true);
 					} else {
 						temp = MatchResult.Fail;
@@ -577,18 +575,18 @@ namespace Miberia.Ora.Sql.Ast.AMG
 				if (compound is OraHexadecimalString) {
 					var cp = (OraHexadecimalString)compound;
 					IEnumerable<IMatchResult> temp;
-					if (cp.FirstLiteral != null && FirstLiteralPropMatcher.Specified) {
+					if (cp.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified) {
 						temp = FirstLiteralPropMatcher.Matcher.MultiMatchAtom(cp.FirstLiteral.Value, tmr, ctxt);
-					} else if (cp.FirstLiteral == null && !FirstLiteralPropMatcher.Specified) {
+					} else if (!cp.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified) {
 						temp = MatchResult.SingleElementSequence(tmr);
 					} else {
 						yield break;
 					}
 					foreach (var iMatchResult in temp) {
 						tmr = iMatchResult;
-						if (cp.Ident != null && IdentPropMatcher.Specified) {
+						if (cp.Ident.HasValue && IdentPropMatcher.Specified) {
 							temp = IdentPropMatcher.Matcher.MultiMatchAtom(cp.Ident.Value, tmr, ctxt);
-						} else if (cp.Ident == null && !IdentPropMatcher.Specified) {
+						} else if (!cp.Ident.HasValue && !IdentPropMatcher.Specified) {
 							temp = MatchResult.SingleElementSequence(tmr);
 						} else {
 							// Leaves the outer loop, so no more results are produced.
@@ -596,9 +594,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 						}
 						foreach (var matchResult in temp) {
 							tmr = matchResult;
-							if (cp.SecondLiteral != null && SecondLiteralPropMatcher.Specified) {
+							if (cp.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified) {
 								temp = SecondLiteralPropMatcher.Matcher.MultiMatchAtom(cp.SecondLiteral.Value, tmr, ctxt);
-							} else if (cp.SecondLiteral == null && !SecondLiteralPropMatcher.Specified) {
+							} else if (!cp.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified) {
 								temp = MatchResult.SingleElementSequence(tmr);
 							} else {
 								yield break;

@@ -5,11 +5,6 @@ using System.Text;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.AST.CommonUtils;
-using Zenletia.Common.Operators;
-using Zenletia.Common.SourceCode.Projects.CodeBase;
-using Zenletia.Common.SourceCode.Projects.CodeBase.Exceptions;
 using System.Linq;
 
 namespace Miberia.Ora.Sql.Ast.AMG {

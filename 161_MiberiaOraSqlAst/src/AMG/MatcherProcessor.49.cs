@@ -1,14 +1,10 @@
-using Zenletia.Common.RepositoryAST.Partitions;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.BinderGenerator;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Query;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Zenletia.Common.CoreAST.Attributes;
-using Miberia.Ora.Utils;
+using Zenletia.Common.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

@@ -5,29 +5,17 @@ using System;
 using System.Reflection;
 using System.Xml.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.Source;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Immutable;
 using static System.Collections.Specialized.BitVector32;
-using Miberia.AnsiSql.Language.AST;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.Language.AMG;
-using Zenletia.Common.SourceUntils;
-using Zenletia.Common.CoreAST;
 using Microsoft.CSharp;
-using Zenletia.Common.AST.Dot;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage()]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
-		/// <summary>
-		/// Every Prepare method here calls this factory, so it has to be assigned before any
-		/// matcher is prepared; while it is null, each method throws on its first call.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 
 				
 		public virtual IMatcher PrepareLobfileDefinitionMatcher(ICompound xP, IPrepareContext ctxt)

@@ -6,11 +6,7 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Visualization;
-using Zenletia.Common.CoreAST;
-using Helper = Zenletia.Common.Tools.Matching.MatchingHelper;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.Script.Ast.AMG;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG

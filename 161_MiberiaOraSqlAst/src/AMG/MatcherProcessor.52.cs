@@ -10,7 +10,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraFileWithClobOrBinaryAndLobParameterMatcher : BaseTypeMatcher

@@ -5,18 +5,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.AMG;
-using Zenletia.Common.Trees.Nodes.Common.Array;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Pretty;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.Sql.Ast.AMG;
-using Miberia.Ora.Sql.Ast.DML;
-using Miberia.Ora.Sql.Ast.DDL;
-using SnowFlake.Common.Ast;
-using SnowFlake.Common.Ast.DML;
-using SnowFlake.Common.Ast.DDL;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

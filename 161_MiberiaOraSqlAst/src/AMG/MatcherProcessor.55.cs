@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.Ast.AMG;
 using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Ora.Sql.Ast.AMG

@@ -2,10 +2,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Miberia.AnsiSql.Ast;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Enumerables;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 

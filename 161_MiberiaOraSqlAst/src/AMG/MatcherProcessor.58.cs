@@ -6,7 +6,6 @@ using System.Text;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraListPartitionMatcher : BaseTypeMatcher
@@ -99,7 +98,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.NamePropMatcher.Matcher.MatchCompound(c.Name.Value);
                     }
-                    else if ((!(c.Name.HasValue)) && !(this.NamePropMatcher.Specified))
+                    else if (((!c.Name.HasValue)) && !(this.NamePropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -124,7 +123,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.DescriptionPropMatcher.Matcher.MatchCompound(c.Description.Value);
                     }
-                    else if ((!(c.Description.HasValue)) && !(this.DescriptionPropMatcher.Specified))
+                    else if (((!c.Description.HasValue)) && !(this.DescriptionPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -141,7 +140,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.RangePartitionDescOptionPropMatcher.Matcher.MatchCompound(c.RangePartitionDescOption.Value);
                     }
-                    else if ((!(c.RangePartitionDescOption.HasValue)) && !(this.RangePartitionDescOptionPropMatcher.Specified))
+                    else if (((!c.RangePartitionDescOption.HasValue)) && !(this.RangePartitionDescOptionPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -204,7 +203,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             {
                                 r1 = this.DescriptionPropMatcher.Matcher.MultiMatchCompound(c.Description.Value, bs, ctxt);
                             } 
-                            else if ((!(c.Description.HasValue)) && !(this.DescriptionPropMatcher.Specified))
+                            else if (((!c.Description.HasValue)) && !(this.DescriptionPropMatcher.Specified))
                             {
                                 r1 = MatchResult.SingleElementSequence(bs);
                             }
@@ -224,7 +223,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 {
                                     r2 = this.RangePartitionDescOptionPropMatcher.Matcher.MultiMatchCompound(c.RangePartitionDescOption.Value, bs, ctxt);
                                 } 
-                                else if ((!(c.RangePartitionDescOption.HasValue)) && !(this.RangePartitionDescOptionPropMatcher.Specified))
+                                else if (((!c.RangePartitionDescOption.HasValue)) && !(this.RangePartitionDescOptionPropMatcher.Specified))
                                 {
                                     r2 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -313,7 +312,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.PartitionNamePropMatcher.Matcher.MatchCompound(c.PartitionName.Value);
                     }
-                    else if ((!(c.PartitionName.HasValue)) && !(this.PartitionNamePropMatcher.Specified))
+                    else if (((!c.PartitionName.HasValue)) && !(this.PartitionNamePropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -338,7 +337,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.PartitionDescriptionPropMatcher.Matcher.MatchCompound(c.PartitionDescription.Value);
                     }
-                    else if ((!(c.PartitionDescription.HasValue)) && !(this.PartitionDescriptionPropMatcher.Specified))
+                    else if (((!c.PartitionDescription.HasValue)) && !(this.PartitionDescriptionPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -355,7 +354,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.DataPropsPropMatcher.Matcher.MatchCompound(c.DataProps.Value);
                     }
-                    else if ((!(c.DataProps.HasValue)) && !(this.DataPropsPropMatcher.Specified))
+                    else if (((!c.DataProps.HasValue)) && !(this.DataPropsPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -411,7 +410,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             {
                                 r1 = this.PartitionDescriptionPropMatcher.Matcher.MultiMatchCompound(c.PartitionDescription.Value, bs, ctxt);
                             } 
-                            else if ((!(c.PartitionDescription.HasValue)) && !(this.PartitionDescriptionPropMatcher.Specified))
+                            else if (((!c.PartitionDescription.HasValue)) && !(this.PartitionDescriptionPropMatcher.Specified))
                             {
                                 r1 = MatchResult.SingleElementSequence(bs);
                             }
@@ -430,7 +429,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                                 {
                                     r2 = this.DataPropsPropMatcher.Matcher.MultiMatchCompound(c.DataProps.Value, bs, ctxt);
                                 } 
-                                else if ((!(c.DataProps.HasValue)) && !(this.DataPropsPropMatcher.Specified))
+                                else if (((!c.DataProps.HasValue)) && !(this.DataPropsPropMatcher.Specified))
                                 {
                                     r2 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -578,7 +577,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
                     }
-                    else if ((!(c.Lpar.HasValue)) && !(this.LparPropMatcher.Specified))
+                    else if (((!c.Lpar.HasValue)) && !(this.LparPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -623,7 +622,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
                     }
-                    else if ((!(c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
+                    else if (((!c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -700,7 +699,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             {
                                 r2 = this.RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, bs, ctxt);
                             } 
-                            else if ((!(c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
+                            else if (((!c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
                             {
                                 r2 = MatchResult.SingleElementSequence(bs);
                             }
@@ -776,7 +775,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
                     }
-                    else if ((!(c.Lpar.HasValue)) && !(this.LparPropMatcher.Specified))
+                    else if (((!c.Lpar.HasValue)) && !(this.LparPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -801,7 +800,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         tmp_m = this.RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
                     }
-                    else if ((!(c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
+                    else if (((!c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
                     {
                         tmp_m = new MatchResult(true);
                     }
@@ -859,7 +858,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                             {
                                 r1 = this.RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, bs, ctxt);
                             } 
-                            else if ((!(c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
+                            else if (((!c.Rpar.HasValue)) && !(this.RparPropMatcher.Specified))
                             {
                                 r1 = MatchResult.SingleElementSequence(bs);
                             }

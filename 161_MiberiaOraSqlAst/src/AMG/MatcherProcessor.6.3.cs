@@ -6,8 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AssessmentMode;
-using Miberia.SnowFlake.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
@@ -59,9 +57,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult(true);
 
                     // Object.Value is read only after confirming the keyword is present.
-                    if(ast.Object != null && ObjectPropMatcher.Specified)
+                    if(ast.Object.HasValue && ObjectPropMatcher.Specified)
                         currentResult = ObjectPropMatcher.Matcher.MatchAtom(ast.Object.Value);
-                    else if(ast.Object == null && !ObjectPropMatcher.Specified)                     
+                    else if(!ast.Object.HasValue && !ObjectPropMatcher.Specified)                     
                         currentResult = new MatchResult(true);
                     else
                         currentResult = MatchResult.Fail;
@@ -102,9 +100,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> ObjectPropResults;
 
                     // A presence mismatch stops the sequence with no results, signalling no match.
-                    if(ast.Object != null && ObjectPropMatcher.Specified)
+                    if(ast.Object.HasValue && ObjectPropMatcher.Specified)
                         ObjectPropResults = ObjectPropMatcher.Matcher.MultiMatchAtom(ast.Object.Value, result, ctxt);
-                    else if(ast.Object == null && !ObjectPropMatcher.Specified)
+                    else if(!ast.Object.HasValue && !ObjectPropMatcher.Specified)
                         ObjectPropResults = MatchResult.SingleElementSequence(result);
                     else
                         yield break;

@@ -5,12 +5,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
-        /// <summary>
-        /// Must be assigned before any Prepare*Matcher method runs; every method here dereferences
-        /// it without a null check, so an unset factory fails with NullReferenceException on the
-        /// first call.
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// The first argument of PrepareOptionTypeMatcher follows the shape of the optional part:

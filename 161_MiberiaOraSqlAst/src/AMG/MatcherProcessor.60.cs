@@ -1,8 +1,8 @@
+using Zenletia.Common.AST;
 #pragma warning disable 109
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         public partial class OraReadOnlyClauseMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher
@@ -461,14 +461,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Depth Matching
                     if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Kind)
                     {
-                        if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == Miberia.Ora.Sql.Ast.IndividualHashPartitionsOrHashPartitionsByQuantityKind.IndividualHashPartitions)
+                        if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == ChoiceKind.Value1)
                         {
                             // Value1 holds the individual-partitions alternative and Value2 the
                             // by-quantity one; reading the field that does not match Kind would
                             // pass the wrong alternative to the sub-matcher.
                             partialResult = IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Matcher.MatchCompound(c.IndividualHashPartitionsOrHashPartitionsByQuantity.Value1);
                         }
-                        else if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == Miberia.Ora.Sql.Ast.IndividualHashPartitionsOrHashPartitionsByQuantityKind.HashPartitionsByQuantity)
+                        else if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == ChoiceKind.Value2)
                         {
                             partialResult = IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Matcher.MatchCompound(c.IndividualHashPartitionsOrHashPartitionsByQuantity.Value2);
                         }
@@ -505,11 +505,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Kind)
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsSeq0;
-                        if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == Miberia.Ora.Sql.Ast.IndividualHashPartitionsOrHashPartitionsByQuantityKind.IndividualHashPartitions)
+                        if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == ChoiceKind.Value1)
                         {
                             bsSeq0 = IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Matcher.MultiMatchCompound(c.IndividualHashPartitionsOrHashPartitionsByQuantity.Value1, r, ctxt);
                         }
-                        else if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == Miberia.Ora.Sql.Ast.IndividualHashPartitionsOrHashPartitionsByQuantityKind.HashPartitionsByQuantity)
+                        else if (c.IndividualHashPartitionsOrHashPartitionsByQuantity.Kind == ChoiceKind.Value2)
                         {
                             bsSeq0 = IndividualHashPartitionsOrHashPartitionsByQuantityPropMatcher.Matcher.MultiMatchCompound(c.IndividualHashPartitionsOrHashPartitionsByQuantity.Value2, r, ctxt);
                         }
@@ -564,11 +564,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Depth Matching
                     if (c.TableOrIndexCompression.Kind == TableOrIndexCompressionPropMatcher.Kind)
                     {
-                        if (c.TableOrIndexCompression.Kind == Miberia.Ora.Sql.Ast.TableOrIndexCompressionKind.BasicCompression)
+                        if (c.TableOrIndexCompression.Kind == ChoiceKind.Value1)
                         {
                             partialResult = TableOrIndexCompressionPropMatcher.Matcher.MatchCompound(c.TableOrIndexCompression.Value1);
                         }
-                        else if (c.TableOrIndexCompression.Kind == Miberia.Ora.Sql.Ast.TableOrIndexCompressionKind.AdvancedRowCompression)
+                        else if (c.TableOrIndexCompression.Kind == ChoiceKind.Value2)
                         {
                             partialResult = TableOrIndexCompressionPropMatcher.Matcher.MatchCompound(c.TableOrIndexCompression.Value2);
                         }
@@ -604,11 +604,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     if (c.TableOrIndexCompression.Kind == TableOrIndexCompressionPropMatcher.Kind)
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsSeq0;
-                        if (c.TableOrIndexCompression.Kind == Miberia.Ora.Sql.Ast.TableOrIndexCompressionKind.BasicCompression)
+                        if (c.TableOrIndexCompression.Kind == ChoiceKind.Value1)
                         {
                             bsSeq0 = TableOrIndexCompressionPropMatcher.Matcher.MultiMatchCompound(c.TableOrIndexCompression.Value1, r, ctxt);
                         }
-                        else if (c.TableOrIndexCompression.Kind == Miberia.Ora.Sql.Ast.TableOrIndexCompressionKind.AdvancedRowCompression)
+                        else if (c.TableOrIndexCompression.Kind == ChoiceKind.Value2)
                         {
                             bsSeq0 = TableOrIndexCompressionPropMatcher.Matcher.MultiMatchCompound(c.TableOrIndexCompression.Value2, r, ctxt);
                         }
@@ -661,11 +661,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Depth Matching
                     if (c.TableOrPrefixCompression.Kind == TableOrPrefixCompressionPropMatcher.Kind)
                     {
-                        if (c.TableOrPrefixCompression.Kind == Miberia.Ora.Sql.Ast.TableOrPrefixCompressionKind.TableCompress)
+                        if (c.TableOrPrefixCompression.Kind == ChoiceKind.Value1)
                         {
                             partialResult = TableOrPrefixCompressionPropMatcher.Matcher.MatchCompound(c.TableOrPrefixCompression.Value1);
                         }
-                        else if (c.TableOrPrefixCompression.Kind == Miberia.Ora.Sql.Ast.TableOrPrefixCompressionKind.PrefixCompression)
+                        else if (c.TableOrPrefixCompression.Kind == ChoiceKind.Value2)
                         {
                             partialResult = TableOrPrefixCompressionPropMatcher.Matcher.MatchCompound(c.TableOrPrefixCompression.Value2);
                         }
@@ -699,11 +699,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     if (c.TableOrPrefixCompression.Kind == TableOrPrefixCompressionPropMatcher.Kind)
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsSeq0;
-                        if (c.TableOrPrefixCompression.Kind == Miberia.Ora.Sql.Ast.TableOrPrefixCompressionKind.TableCompress)
+                        if (c.TableOrPrefixCompression.Kind == ChoiceKind.Value1)
                         {
                             bsSeq0 = TableOrPrefixCompressionPropMatcher.Matcher.MultiMatchCompound(c.TableOrPrefixCompression.Value1, r, ctxt);
                         }
-                        else if (c.TableOrPrefixCompression.Kind == Miberia.Ora.Sql.Ast.TableOrPrefixCompressionKind.PrefixCompression)
+                        else if (c.TableOrPrefixCompression.Kind == ChoiceKind.Value2)
                         {
                             bsSeq0 = TableOrPrefixCompressionPropMatcher.Matcher.MultiMatchCompound(c.TableOrPrefixCompression.Value2, r, ctxt);
                         }

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Constraints;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
 

@@ -1,7 +1,6 @@
 namespace Miberia.Ora.Sql.Ast.AMG
 {
     [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         public partial class OraTriggerEditionClauseMatcher : global::Zenletia.Common.Tools.Matching.BaseTypeMatcher
@@ -18,7 +17,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 global::Zenletia.Common.Tools.Matching.IMatchResult currBs1 = currBs;
                 // A type test on the node comes first. Only an OraTriggerEditionClause exposes
                 // ForwardReverse, so any other compound produces an empty sequence.
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerEditionClause q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerEditionClause q)
                 {
                     // ForwardReverse is an atom, so it is matched through MultiMatchAtom. Every
                     // binding set the property matcher produces is passed straight through
@@ -72,7 +71,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             public override global::Zenletia.Common.Tools.Matching.IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
                 // Any node of another type fails at once with MatchResult.Fail.
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOnNestedTable q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOnNestedTable q)
                 {
                     // Starts from an empty successful result. Each property's bindings are folded
                     // into it with Combine.
@@ -106,7 +105,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 // each of those, the ways TableOrViewName can match. For example, 2 ways × 3 ways
                 // gives 6 results, and 0 ways on either side gives none.
                 var match = currBs;
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOnNestedTable q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOnNestedTable q)
                 {
                     // The inner MultiMatchCompound is called again for every outer result. This
                     // lets the TableOrViewName matcher see, and stay consistent with, bindings
@@ -164,7 +163,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
             public override global::Zenletia.Common.Tools.Matching.IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOnPluggableDatabase q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOnPluggableDatabase q)
                 {
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The optional property has three cases. If the node has a value and the
@@ -187,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             {
                 var match = currBs;
                 // A node of another type yields nothing.
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOnPluggableDatabase q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOnPluggableDatabase q)
                 {
                     // This is the same three-way rule as Match, written as sequences. A real match
                     // gives the inner matcher's results. Absent on both sides gives exactly one
@@ -236,7 +235,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
             public override global::Zenletia.Common.Tools.Matching.IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOrderingClause q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOrderingClause q)
                 {
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The atom property uses MatchAtom and the list uses MatchCompound. Swapping
@@ -263,7 +262,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             public override global::System.Collections.Generic.IEnumerable<global::Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(global::Zenletia.Common.AST.ICompound compound, global::Zenletia.Common.Tools.Matching.IMatchResult currBs, global::Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var match = currBs;
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraTriggerOrderingClause q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraTriggerOrderingClause q)
                 {
                     // The results are the cross product of the FollowsPrecedes matches and the
                     // TriggerNameList matches. The bindings from the first are threaded into the
@@ -333,7 +332,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
             public override global::Zenletia.Common.Tools.Matching.IMatchResult Match(global::Zenletia.Common.AST.ICompound compound)
             {
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraConstructorSpec q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraConstructorSpec q)
                 {
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Each optional property follows the three-way rule. It matches when both
@@ -393,7 +392,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                 // of the counts at each level, so any level with no results makes the whole
                 // sequence empty.
                 var match = currBs;
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraConstructorSpec q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraConstructorSpec q)
                 {
                     // For an optional property, a mismatch in presence gives an empty sequence.
                     // That skips every deeper level for this branch.
@@ -521,7 +520,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
             {
                 // The properties are checked in declaration order, and the first failure returns
                 // that property's own result.
-                if (compound is global::Miberia.Ora.Sql.Ast.AMG.OraConstructorSpecOutDefinition q)
+                if (compound is global::Miberia.Ora.Sql.Ast.OraConstructorSpecOutDefinition q)
                 {
                     var result = new global::Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Each optional property follows the same three-way rule. Both present means

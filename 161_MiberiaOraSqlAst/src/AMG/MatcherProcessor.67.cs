@@ -7,8 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using global::Zenletia.Common.AST;
     using global::Zenletia.Common.Tools.Matching;
 
-    using Miberia.AnsiSql.Ast;
-    using Miberia.AnsiSql.Ast.AMG;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.CodeDom.Compiler;
 using System.Linq;
-using Zenletia.Common.Tools.Matching.Recursion;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
@@ -15,7 +14,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	/// <summary>
 	/// The abstract base class for all code matcher generated.
 	/// </summary>
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 

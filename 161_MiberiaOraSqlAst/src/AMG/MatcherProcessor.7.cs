@@ -6,11 +6,6 @@ using System;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
     
-    /// <summary>
-    /// Every Prepare method calls through this field without checking it. It must be assigned
-    /// before any matcher is prepared, or each call throws a NullReferenceException.
-    /// </summary>
-    public ASTMatcherFactory Factory;
     
     /// <summary>
     /// Choice nodes in this class pick their branch the same way: a Kind of exactly 1 selects

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.AST.AnsiSqlAST;
 
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Ora.Sql.Ast.AMG
@@ -217,8 +216,8 @@ public abstract partial class MatcherProcessor:BaseMatcherProcessor
 					// value with a specified matcher is matched, no value with an unspecified
 					// matcher passes, and either mismatch (value but no matcher, or matcher but no
 					// value) fails the whole node.
-					if (castNode.Dimension != null && DimensionPropMatcher.Specified) cmpMchR = DimensionPropMatcher.Matcher.MatchAtom( castNode.Dimension.Value );
-					else if (castNode.Dimension == null && !DimensionPropMatcher.Specified) cmpMchR = new MatchResult(true);
+					if (castNode.Dimension.HasValue && DimensionPropMatcher.Specified) cmpMchR = DimensionPropMatcher.Matcher.MatchAtom( castNode.Dimension.Value );
+					else if (!castNode.Dimension.HasValue && !DimensionPropMatcher.Specified) cmpMchR = new MatchResult(true);
 					else cmpMchR = MatchResult.Fail;
 					// A failed property result is returned as is, so the caller sees the
 					// property's own failure instead of one merged into the type match.
@@ -244,8 +243,8 @@ public abstract partial class MatcherProcessor:BaseMatcherProcessor
 					// Each result yielded by the atom matcher is a separate way the node can
 					// match, and each one starts from the incoming result, so bindings made
 					// earlier in the match are kept.
-					if (castNode.Dimension != null && DimensionPropMatcher.Specified) cmpMchRs = DimensionPropMatcher.Matcher.MultiMatchAtom( castNode.Dimension.Value, matchResult, ctxt );
-					else if (castNode.Dimension == null && !DimensionPropMatcher.Specified) cmpMchRs = MatchResult.SingleElementSequence( matchResult ) ;
+					if (castNode.Dimension.HasValue && DimensionPropMatcher.Specified) cmpMchRs = DimensionPropMatcher.Matcher.MultiMatchAtom( castNode.Dimension.Value, matchResult, ctxt );
+					else if (!castNode.Dimension.HasValue && !DimensionPropMatcher.Specified) cmpMchRs = MatchResult.SingleElementSequence( matchResult ) ;
 					else yield break;
 					// Results are yielded lazily, one per alternative, so the atom matcher does no
 					// work until the caller asks for the next alternative.
@@ -342,8 +341,8 @@ public abstract partial class MatcherProcessor:BaseMatcherProcessor
 					IMatchResult cmpMchR;
 					// Same presence rule as the cube matcher: Public must be present exactly when
 					// its option matcher is specified, or the match fails.
-					if (castNode.Public != null && PublicPropMatcher.Specified) cmpMchR = PublicPropMatcher.Matcher.MatchAtom( castNode.Public.Value );
-					else if (castNode.Public == null && !PublicPropMatcher.Specified) cmpMchR = new MatchResult(true);
+					if (castNode.Public.HasValue && PublicPropMatcher.Specified) cmpMchR = PublicPropMatcher.Matcher.MatchAtom( castNode.Public.Value );
+					else if (!castNode.Public.HasValue && !PublicPropMatcher.Specified) cmpMchR = new MatchResult(true);
 					else cmpMchR = MatchResult.Fail;
 					// The property failure is returned directly rather than combined.
 					if (!cmpMchR.Success) return cmpMchR;
@@ -365,8 +364,8 @@ public abstract partial class MatcherProcessor:BaseMatcherProcessor
 					IEnumerable<IMatchResult> cmpMchRs;
 					// Each alternative from the atom matcher extends the incoming result and is
 					// yielded as a separate match.
-					if (castNode.Public != null && PublicPropMatcher.Specified) cmpMchRs = PublicPropMatcher.Matcher.MultiMatchAtom( castNode.Public.Value, matchResult, ctxt );
-					else if (castNode.Public == null && !PublicPropMatcher.Specified) cmpMchRs = MatchResult.SingleElementSequence( matchResult ) ;
+					if (castNode.Public.HasValue && PublicPropMatcher.Specified) cmpMchRs = PublicPropMatcher.Matcher.MultiMatchAtom( castNode.Public.Value, matchResult, ctxt );
+					else if (!castNode.Public.HasValue && !PublicPropMatcher.Specified) cmpMchRs = MatchResult.SingleElementSequence( matchResult ) ;
 					else yield break;
 					foreach(var mr in cmpMchRs) {
 						matchResult = mr;

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Zenletia.Common.Tools.Emitter.Matcher;
-using Miberia.AnsiSql.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
         public partial class OraAlterRollbackSegmentGrantMatcher : BaseTypeMatcher

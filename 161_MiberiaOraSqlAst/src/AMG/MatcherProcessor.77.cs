@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Base;
-using Zenletia.Common.Processors;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
@@ -237,10 +235,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // Both the node property and the matcher option must agree: a present Any
                     // needs a specified sub-matcher, and an absent Any needs an unspecified one. A
                     // mismatch either way fails the match.
-                    if ((t.Any != null) && AnyPropMatcher.Specified) {
+                    if ((t.Any.HasValue) && AnyPropMatcher.Specified) {
                         currBs = AnyPropMatcher.Matcher.MatchAtom(t.Any.Value);
                     }
-                    else if ((t.Any == null) && !(AnyPropMatcher.Specified))
+                    else if ((!t.Any.HasValue) && !(AnyPropMatcher.Specified))
                     {
                         currBs = new MatchResult(true);
                     }
@@ -279,10 +277,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     // The multi-match version applies the same agreement rule as Match, but yields
                     // every alternative binding the sub-matcher produces instead of a single
                     // result.
-                    if ((t.Any != null) && AnyPropMatcher.Specified) {
+                    if ((t.Any.HasValue) && AnyPropMatcher.Specified) {
                         iter = AnyPropMatcher.Matcher.MultiMatchAtom(t.Any.Value, result, ctxt);
                     }
-                    else if ((t.Any != null) || AnyPropMatcher.Specified) {
+                    else if ((t.Any.HasValue) || AnyPropMatcher.Specified) {
                         yield break;
                     }
                     else
@@ -507,10 +505,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // Global follows the same rule as Any above: matching requires both a value on
                     // the node and a specified option, or neither.
-                    if ((t.Global != null) && GlobalPropMatcher.Specified) {
+                    if ((t.Global.HasValue) && GlobalPropMatcher.Specified) {
                         currBs = GlobalPropMatcher.Matcher.MatchAtom(t.Global.Value);
                     }
-                    else if ((t.Global == null) && !(GlobalPropMatcher.Specified))
+                    else if ((!t.Global.HasValue) && !(GlobalPropMatcher.Specified))
                     {
                         currBs = new MatchResult(true);
                     }
@@ -546,10 +544,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // Same presence agreement as Match. The sub-matcher is only consulted when
                     // both sides are present.
-                    if ((t.Global != null) && GlobalPropMatcher.Specified) {
+                    if ((t.Global.HasValue) && GlobalPropMatcher.Specified) {
                         iter = GlobalPropMatcher.Matcher.MultiMatchAtom(t.Global.Value, result, ctxt);
                     }
-                    else if ((t.Global != null) || GlobalPropMatcher.Specified) {
+                    else if ((t.Global.HasValue) || GlobalPropMatcher.Specified) {
                         yield break;
                     }
                     else
@@ -868,10 +866,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // The Dimension check uses the same both-or-neither presence rule, with
                     // t.Dimension.Value unwrapped only after the null test.
-                    if ((t.Dimension != null) && DimensionPropMatcher.Specified) {
+                    if ((t.Dimension.HasValue) && DimensionPropMatcher.Specified) {
                         currBs = DimensionPropMatcher.Matcher.MatchAtom(t.Dimension.Value);
                     }
-                    else if ((t.Dimension == null) && !(DimensionPropMatcher.Specified))
+                    else if ((!t.Dimension.HasValue) && !(DimensionPropMatcher.Specified))
                     {
                         currBs = new MatchResult(true);
                     }
@@ -907,10 +905,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // Bindings flow through the Dimension sub-matcher starting from currBs, so
                     // earlier bindings are kept in each alternative.
-                    if ((t.Dimension != null) && DimensionPropMatcher.Specified) {
+                    if ((t.Dimension.HasValue) && DimensionPropMatcher.Specified) {
                         iter = DimensionPropMatcher.Matcher.MultiMatchAtom(t.Dimension.Value, result, ctxt);
                     }
-                    else if ((t.Dimension != null) || DimensionPropMatcher.Specified) {
+                    else if ((t.Dimension.HasValue) || DimensionPropMatcher.Specified) {
                         yield break;
                     }
                     else

@@ -6,7 +6,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     using System.Collections.Immutable;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.CoreAST;
 
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

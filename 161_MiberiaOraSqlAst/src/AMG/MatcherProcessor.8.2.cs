@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.Ora.Sql.Ast.Grammar.AMG;
 
 namespace Miberia.Ora.Sql.Ast.AMG;
 

@@ -13,11 +13,6 @@ using Zenletia.Common.Tools.Matching;
 namespace Miberia.Ora.Sql.Ast.AMG;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
-	/// <summary>
-	/// This must be assigned before any Prepare method runs. Every method dereferences it, and a
-	/// null factory throws NullReferenceException.
-	/// </summary>
-	public ASTMatcherFactory Factory;
 
 	public virtual IMatcher PrepareInmemoryOrNoInmemoryMatcher(ICompound xP, IPrepareContext ctxt) {
 		var aS = (OraInmemoryOrNoInmemory) xP;

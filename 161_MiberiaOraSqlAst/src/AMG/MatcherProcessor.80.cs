@@ -5,10 +5,8 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using System.Collections;
-using Miberia.Assessment.AssessmentMode.Base;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor

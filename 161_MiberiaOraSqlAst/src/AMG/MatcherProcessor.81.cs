@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
-using Miberia.AnsiSql.Ast.AMG;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

@@ -9,7 +9,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	/// <summary>
     /// This class is for matching the AST with patterns based on     
     /// </summary>
-    [ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		/* PATTERNS DEFINITIONS */

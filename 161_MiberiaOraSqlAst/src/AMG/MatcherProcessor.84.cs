@@ -6,14 +6,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
   using Zenletia.Common.AST;
   using Zenletia.Common.Tools.Matching;
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Generator;
   using Miberia.AnsiSql.AST;
-  using Zenletia.Common.Tools.Analyze;
   using System.ComponentModel.Composition;
   using Miberia.AnsiSql.AST.AMG;
-  using Zenletia.Common.AST.AMG.Helpers;
-  using Zenletia.Common.Utils.ValueOptions;
-  using Miberia.AnsiSql.AST.GenericTransformers;
   
   public abstract partial class MatcherProcessor: BaseMatcherProcessor
   {

@@ -9,7 +9,6 @@ using System.Text;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG{
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		#region Differents strategies

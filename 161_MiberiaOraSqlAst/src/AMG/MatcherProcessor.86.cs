@@ -7,7 +7,6 @@ using System.Text;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         /// <summary>

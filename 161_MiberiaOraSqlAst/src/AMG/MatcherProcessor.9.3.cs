@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.AssessmentMode;
-using Miberia.SnowFlake.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
@@ -59,9 +57,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 
                     // Any.Value is read only after the null check, so a missing keyword never
                     // reaches MatchAtom.
-                    if(ast.Any != null && AnyPropMatcher.Specified)
+                    if(ast.Any.HasValue && AnyPropMatcher.Specified)
                         currentResult = AnyPropMatcher.Matcher.MatchAtom(ast.Any.Value);
-                    else if(ast.Any == null && !AnyPropMatcher.Specified)                     
+                    else if(!ast.Any.HasValue && !AnyPropMatcher.Specified)                     
                         currentResult = new MatchResult(true);
                     else
                         currentResult = MatchResult.Fail;
@@ -100,9 +98,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     IEnumerable<IMatchResult> AnyPropResults;
 
                     // A presence mismatch ends the sequence empty rather than yielding a failure.
-                    if(ast.Any != null && AnyPropMatcher.Specified)
+                    if(ast.Any.HasValue && AnyPropMatcher.Specified)
                         AnyPropResults = AnyPropMatcher.Matcher.MultiMatchAtom(ast.Any.Value, result, ctxt);
-                    else if(ast.Any == null && !AnyPropMatcher.Specified)
+                    else if(!ast.Any.HasValue && !AnyPropMatcher.Specified)
                         AnyPropResults = MatchResult.SingleElementSequence(result);
                     else
                         yield break;

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.AMG;
@@ -18,10 +17,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	/// </summary>
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
-		/// <summary>
-		/// Object to Matcher instance factory.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 		/// <summary>
 		/// Builds the matcher for a subtype definition from its subtype name and definition body.
 		/// The arguments are passed in the order the factory declares them, so swapping them would
@@ -52,7 +47,7 @@ OraCreateTypeVarrayStart  xT  =  (OraCreateTypeVarrayStart) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraCreateTypeVarrayStartMatcher(
-PrepareChoiceTypeMatcher((int)xT.VarrayStart.Kind, xT.VarrayStart.Kind==(int)OraCreateTypeVarrayStart.ChoiceOfVarrayStart.Choice.VARRAY ? PrepareAtomValueMatcher((Atom)xT.VarrayStart.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.VarrayStart.Value2, ctxt)), 
+PrepareChoiceTypeMatcher((int)xT.VarrayStart.Kind, xT.VarrayStart.Kind==(int)ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom)xT.VarrayStart.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.VarrayStart.Value2, ctxt)), 
 PrepareAtomValueMatcher((Atom)xT.SizeLimit, ctxt));
 		}
 		public virtual IMatcher PrepareCreateTypeVaryingArrayStartMatcher(
@@ -134,7 +129,7 @@ OraEditionOption  xT  =  (OraEditionOption) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraEditionOptionMatcher(
-PrepareChoiceTypeMatcher((int)xT.EditionOption.Kind, xT.EditionOption.Kind==(int)OraEditionOption.ChoiceOfEditionOption.Choice.ASTERISK ? PrepareAtomValueMatcher((Atom)xT.EditionOption.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.EditionOption.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.EditionOption.Kind, xT.EditionOption.Kind==(int)ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom)xT.EditionOption.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.EditionOption.Value2, ctxt)));
 		}
 		/// <summary>
 		/// The first argument is the required type name. The second is a choice whose two branches
@@ -150,7 +145,7 @@ OraObjectViewClause  xT  =  (OraObjectViewClause) xP;
 			// 1) Attributes
 			return Factory.CreateOraObjectViewClauseMatcher(
 PrepareTypeMatcher((ICompound)xT.TypeName, ctxt), 
-PrepareChoiceTypeMatcher((int)xT.ObjViewClauseOptions.Kind, xT.ObjViewClauseOptions.Kind==(int)OraObjectViewClause.ChoiceOfObjViewClauseOptions.Choice.DEFAULT ? PrepareTypeMatcher((ICompound)xT.ObjViewClauseOptions.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ObjViewClauseOptions.Value2, ctxt)), 
+PrepareChoiceTypeMatcher((int)xT.ObjViewClauseOptions.Kind, xT.ObjViewClauseOptions.Kind==(int)ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)xT.ObjViewClauseOptions.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ObjViewClauseOptions.Value2, ctxt)), 
 PrepareOptionTypeMatcher(true,xT.ObjViewClauseConstraintOptions.HasValue ? PrepareTypeMatcher((ICompound)xT.ObjViewClauseConstraintOptions.Value, ctxt) : null));
 		}
 		public virtual IMatcher PrepareObjViewClauseConstraintOptionsMatcher(
@@ -182,7 +177,7 @@ OraObjViewClauseWithObject  xT  =  (OraObjViewClauseWithObject) xP;
 			// 1) Attributes
 			return Factory.CreateOraObjViewClauseWithObjectMatcher(
 PrepareAtomValueMatcher((Atom)xT.Keyword, ctxt), 
-PrepareChoiceTypeMatcher((int)xT.Options.Kind, xT.Options.Kind==(int)OraObjViewClauseWithObject.ChoiceOfOptions.Choice.OID ? PrepareAtomValueMatcher((Atom)xT.Options.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.Options.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.Options.Kind, xT.Options.Kind==(int)ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom)xT.Options.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.Options.Value2, ctxt)));
 		}
 		public virtual IMatcher PrepareStoreAllVarraysMatcher(
 			ICompound xP,
@@ -202,7 +197,7 @@ OraSubQueryRestrictionClause  xT  =  (OraSubQueryRestrictionClause) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraSubQueryRestrictionClauseMatcher(
-PrepareChoiceTypeMatcher((int)xT.ReadOnlyOrCheckOption.Kind, xT.ReadOnlyOrCheckOption.Kind==(int)OraSubQueryRestrictionClause.ChoiceOfReadOnlyOrCheckOption.Choice.READ ? PrepareTypeMatcher((ICompound)xT.ReadOnlyOrCheckOption.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ReadOnlyOrCheckOption.Value2, ctxt)), 
+PrepareChoiceTypeMatcher((int)xT.ReadOnlyOrCheckOption.Kind, xT.ReadOnlyOrCheckOption.Kind==(int)ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)xT.ReadOnlyOrCheckOption.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ReadOnlyOrCheckOption.Value2, ctxt)), 
 PrepareOptionTypeMatcher(true,xT.ConstraintName.HasValue ? PrepareTypeMatcher((ICompound)xT.ConstraintName.Value, ctxt) : null));
 		}
 		public virtual IMatcher PrepareViewAliasInlineConstraintMatcher(
@@ -260,7 +255,7 @@ OraViewOutOfLineOrAliasInline  xT  =  (OraViewOutOfLineOrAliasInline) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraViewOutOfLineOrAliasInlineMatcher(
-PrepareChoiceTypeMatcher((int)xT.Constraint.Kind, xT.Constraint.Kind==(int)OraViewOutOfLineOrAliasInline.ChoiceOfConstraint.Choice.Constraint ? PrepareTypeMatcher((ICompound)xT.Constraint.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.Constraint.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.Constraint.Kind, xT.Constraint.Kind==(int)ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)xT.Constraint.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.Constraint.Value2, ctxt)));
 		}
 		/// <summary>
 		/// All four parts are optional compounds. A view specification with none of them present
@@ -291,7 +286,7 @@ OraViewXmlObjectOrConstraints  xT  =  (OraViewXmlObjectOrConstraints) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraViewXmlObjectOrConstraintsMatcher(
-PrepareChoiceTypeMatcher((int)xT.XmlObjectOrConstraint.Kind, xT.XmlObjectOrConstraint.Kind==(int)OraViewXmlObjectOrConstraints.ChoiceOfXmlObjectOrConstraint.Choice.XmlObject ? PrepareTypeMatcher((ICompound)xT.XmlObjectOrConstraint.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.XmlObjectOrConstraint.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.XmlObjectOrConstraint.Kind, xT.XmlObjectOrConstraint.Kind==(int)ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)xT.XmlObjectOrConstraint.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.XmlObjectOrConstraint.Value2, ctxt)));
 		}
 		public virtual IMatcher PrepareViewXmlTypeMatcher(
 			ICompound xP,
@@ -303,7 +298,7 @@ OraViewXmlType  xT  =  (OraViewXmlType) xP;
 			return Factory.CreateOraViewXmlTypeMatcher(
 PrepareOptionTypeMatcher(true,xT.XMLSchemaSpec.HasValue ? PrepareTypeMatcher((ICompound)xT.XMLSchemaSpec.Value, ctxt) : null), 
 PrepareAtomValueMatcher((Atom)xT.Id, ctxt), 
-PrepareChoiceTypeMatcher((int)xT.DefaultOrExpr.Kind, xT.DefaultOrExpr.Kind==(int)OraViewXmlType.ChoiceOfDefaultOrExpr.Choice.DEFAULT ? PrepareAtomValueMatcher((Atom)xT.DefaultOrExpr.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.DefaultOrExpr.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.DefaultOrExpr.Kind, xT.DefaultOrExpr.Kind==(int)ChoiceKind.Value1 ? PrepareAtomValueMatcher((Atom)xT.DefaultOrExpr.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.DefaultOrExpr.Value2, ctxt)));
 		}
 		/// <summary>
 		/// The first two options are atoms (flag false) and the last three are compounds (flag
@@ -364,7 +359,7 @@ OraXMLSchemaSpecElementItem  xT  =  (OraXMLSchemaSpecElementItem) xP;
 			// visit elements
 			// 1) Attributes
 			return Factory.CreateOraXMLSchemaSpecElementItemMatcher(
-PrepareChoiceTypeMatcher((int)xT.ElementItem.Kind, xT.ElementItem.Kind==(int)OraXMLSchemaSpecElementItem.ChoiceOfElementItem.Choice.ELEMENT ? PrepareTypeMatcher((ICompound)xT.ElementItem.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ElementItem.Value2, ctxt)));
+PrepareChoiceTypeMatcher((int)xT.ElementItem.Kind, xT.ElementItem.Kind==(int)ChoiceKind.Value1 ? PrepareTypeMatcher((ICompound)xT.ElementItem.Value1, ctxt) : PrepareTypeMatcher((ICompound)xT.ElementItem.Value2, ctxt)));
 		}
 		public virtual IMatcher PrepareXMLSchemaSpecIdMatcher(
 			ICompound xP,

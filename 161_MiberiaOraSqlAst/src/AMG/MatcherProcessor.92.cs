@@ -8,7 +8,6 @@ using Zenletia.Common.AST;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraCommitCommentWriteClauseMatcher :

@@ -7,8 +7,6 @@ using System.ComponentModel.Composition;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Constants;
-using Zenletia.Common.Formatting;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 
@@ -19,12 +17,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
         public partial class OraAvWindowExpressionMatcher : BaseTypeMatcher
         {
          
-            /// <summary>
-            /// Matches the aggregate function child first; the window clause is only tried against
-            /// bindings that already hold that match.
-            /// </summary>
-            private IMatcher AggregateFunctionPropMatcher;
-            private IMatcher WindowsClausePropMatcher;
    
             /// <summary>
             /// Enumerates every way the node can match, lazily, because this is an iterator. If the

@@ -52,7 +52,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         { this.XmlObjectOrConstraintPropMatcher = XmlObjectOrConstraintPropMatcher; }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is OraViewXmlObjectOrConstraints _)
+            if (compound is OraViewXmlObjectOrConstraints _n)
             {
                 // Matching starts from an empty success. Each property result is combined into it,
                 // and the first property that fails is returned at once without checking the rest.
@@ -60,11 +60,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // The XmlObjectOrConstraint choice must have the same kind on the node and in the
                 // pattern. Kind 1 matches Value1 and kind 2 matches Value2; every other kind
                 // fails.
-                if (_.XmlObjectOrConstraint.Kind == XmlObjectOrConstraintPropMatcher.Kind)
-                    if (_.XmlObjectOrConstraint.Kind == 1)
-                    { IMatchResult _matchResult = XmlObjectOrConstraintPropMatcher.Matcher.MatchCompound(_.XmlObjectOrConstraint.Value1); if (!_matchResult.Success) return _matchResult; matchResult = matchResult.Combine(_matchResult); }
-                    else if (_.XmlObjectOrConstraint.Kind == 2)
-                    { IMatchResult _matchResult = XmlObjectOrConstraintPropMatcher.Matcher.MatchCompound(_.XmlObjectOrConstraint.Value2); if (!_matchResult.Success) return _matchResult; matchResult = matchResult.Combine(_matchResult); }
+                if (_n.XmlObjectOrConstraint.Kind == XmlObjectOrConstraintPropMatcher.Kind)
+                    if (_n.XmlObjectOrConstraint.Kind == 1)
+                    { IMatchResult _matchResult = XmlObjectOrConstraintPropMatcher.Matcher.MatchCompound(_n.XmlObjectOrConstraint.Value1); if (!_matchResult.Success) return _matchResult; matchResult = matchResult.Combine(_matchResult); }
+                    else if (_n.XmlObjectOrConstraint.Kind == 2)
+                    { IMatchResult _matchResult = XmlObjectOrConstraintPropMatcher.Matcher.MatchCompound(_n.XmlObjectOrConstraint.Value2); if (!_matchResult.Success) return _matchResult; matchResult = matchResult.Combine(_matchResult); }
                     else return MatchResult.Fail;
                 else return MatchResult.Fail;
                 return matchResult;
@@ -82,13 +82,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             // No result is yielded when the node is a different type, when the choice kinds
             // differ, or when the kind is neither 1 nor 2. Callers see an empty sequence rather
             // than a failed result.
-            if (compound is OraViewXmlObjectOrConstraints _)
-                if (_.XmlObjectOrConstraint.Kind == XmlObjectOrConstraintPropMatcher.Kind)
-                    if (_.XmlObjectOrConstraint.Kind == 1)
-                        foreach (IMatchResult _bs in XmlObjectOrConstraintPropMatcher.Matcher.MultiMatchCompound(_.XmlObjectOrConstraint.Value1, bs, ctxt))
+            if (compound is OraViewXmlObjectOrConstraints _n)
+                if (_n.XmlObjectOrConstraint.Kind == XmlObjectOrConstraintPropMatcher.Kind)
+                    if (_n.XmlObjectOrConstraint.Kind == 1)
+                        foreach (IMatchResult _bs in XmlObjectOrConstraintPropMatcher.Matcher.MultiMatchCompound(_n.XmlObjectOrConstraint.Value1, bs, ctxt))
                         { bs = _bs; yield return bs; }
-                    else if (_.XmlObjectOrConstraint.Kind == 2)
-                        foreach (IMatchResult _bs in XmlObjectOrConstraintPropMatcher.Matcher.MultiMatchCompound(_.XmlObjectOrConstraint.Value2, bs, ctxt))
+                    else if (_n.XmlObjectOrConstraint.Kind == 2)
+                        foreach (IMatchResult _bs in XmlObjectOrConstraintPropMatcher.Matcher.MultiMatchCompound(_n.XmlObjectOrConstraint.Value2, bs, ctxt))
                         { bs = _bs; yield return bs; }
         }
         /// <summary>
@@ -127,16 +127,16 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         /// </summary>
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is OraViewXmlType _)
+            if (compound is OraViewXmlType _n)
             {
                 IMatchResult matchResult = new MatchResult(true);
                 IMatchResult _matchResult;
                 // An optional property matches in only two cases: the node has a value and the
                 // pattern specifies one, or neither does. A value on one side but not the other
                 // fails the whole node, so an unspecified option cannot match a present clause.
-                if(_.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
-                    _matchResult = XMLSchemaSpecPropMatcher.Matcher.MatchCompound(_.XMLSchemaSpec.Value);
-                else if (!_.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
+                if(_n.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
+                    _matchResult = XMLSchemaSpecPropMatcher.Matcher.MatchCompound(_n.XMLSchemaSpec.Value);
+                else if (!_n.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
@@ -147,17 +147,17 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
                 // Id is matched as an atom, while XMLSchemaSpec is matched as a compound. The
                 // pattern's matcher must support the form used for each property.
-                _matchResult = IdPropMatcher.MatchAtom(_.Id);
+                _matchResult = IdPropMatcher.MatchAtom(_n.Id);
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
                 // The node's choice and the pattern's choice must select the same alternative
                 // before either value is compared. Only kinds 1 and 2 are handled; any other kind,
                 // or differing kinds, fails.
-                if (_.DefaultOrExpr.Kind == DefaultOrExprPropMatcher.Kind)
-                if (_.DefaultOrExpr.Kind == 1)
-                        _matchResult = DefaultOrExprPropMatcher.Matcher.MatchAtom(_.DefaultOrExpr.Value1);
-                    else if (_.DefaultOrExpr.Kind == 2)
-                        _matchResult = DefaultOrExprPropMatcher.Matcher.MatchCompound(_.DefaultOrExpr.Value2);
+                if (_n.DefaultOrExpr.Kind == DefaultOrExprPropMatcher.Kind)
+                if (_n.DefaultOrExpr.Kind == 1)
+                        _matchResult = DefaultOrExprPropMatcher.Matcher.MatchAtom(_n.DefaultOrExpr.Value1);
+                    else if (_n.DefaultOrExpr.Kind == 2)
+                        _matchResult = DefaultOrExprPropMatcher.Matcher.MatchCompound(_n.DefaultOrExpr.Value2);
                     else return MatchResult.Fail;
                 else return MatchResult.Fail;
                 if (!_matchResult.Success)
@@ -173,15 +173,15 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             IMatchResult bs = currBs;
-            if (compound is OraViewXmlType _)
+            if (compound is OraViewXmlType _n)
             {
                 IEnumerable<IMatchResult> _e;
                 // Optional properties follow the same presence rule as Match. When both sides are
                 // absent, the current binding passes through unchanged as a one-element sequence.
                 // A presence mismatch ends the enumeration with no results.
-                if(_.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
-                	_e = XMLSchemaSpecPropMatcher.Matcher.MultiMatchCompound(_.XMLSchemaSpec.Value, bs, ctxt);
-				else if (!_.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
+                if(_n.XMLSchemaSpec.HasValue && XMLSchemaSpecPropMatcher.Specified)
+                	_e = XMLSchemaSpecPropMatcher.Matcher.MultiMatchCompound(_n.XMLSchemaSpec.Value, bs, ctxt);
+				else if (!_n.XMLSchemaSpec.HasValue && !XMLSchemaSpecPropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else
                 	yield break;
@@ -192,18 +192,18 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
                 // has just produced.
                 foreach(IMatchResult _bs in _e)
                 	{bs = _bs;
-                _e = IdPropMatcher.MultiMatchAtom(_.Id, bs, ctxt);
+                _e = IdPropMatcher.MultiMatchAtom(_n.Id, bs, ctxt);
                 
                     foreach(IMatchResult __bs in _e)
                 	{bs = __bs;
                 // The choice is resolved once for each binding that reaches this level. A kind
                 // mismatch ends the whole enumeration, including bindings the outer loops have not
                 // yet tried.
-                if (_.DefaultOrExpr.Kind == DefaultOrExprPropMatcher.Kind)
-                if (_.DefaultOrExpr.Kind == 1)
-                        _e = DefaultOrExprPropMatcher.Matcher.MultiMatchAtom(_.DefaultOrExpr.Value1, bs, ctxt);
-                    else if (_.DefaultOrExpr.Kind == 2)
-                        _e = DefaultOrExprPropMatcher.Matcher.MultiMatchCompound(_.DefaultOrExpr.Value2, bs, ctxt);
+                if (_n.DefaultOrExpr.Kind == DefaultOrExprPropMatcher.Kind)
+                if (_n.DefaultOrExpr.Kind == 1)
+                        _e = DefaultOrExprPropMatcher.Matcher.MultiMatchAtom(_n.DefaultOrExpr.Value1, bs, ctxt);
+                    else if (_n.DefaultOrExpr.Kind == 2)
+                        _e = DefaultOrExprPropMatcher.Matcher.MultiMatchCompound(_n.DefaultOrExpr.Value2, bs, ctxt);
                     else yield break;
                 else yield break;
                 foreach(IMatchResult ___bs in _e)
@@ -259,47 +259,47 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         /// </summary>
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is OraXMLIndexClause _)
+            if (compound is OraXMLIndexClause _n)
             {
                 IMatchResult matchResult = new MatchResult(true);
                 IMatchResult _matchResult;
                 // Xdb and Dot are atoms, while the three clause properties are compounds; this is
                 // reflected in MatchAtom versus MatchCompound below.
-                if(_.Xdb.HasValue && XdbPropMatcher.Specified)
-                    _matchResult = XdbPropMatcher.Matcher.MatchAtom(_.Xdb.Value);
-                else if (!_.Xdb.HasValue && !XdbPropMatcher.Specified)
+                if(_n.Xdb.HasValue && XdbPropMatcher.Specified)
+                    _matchResult = XdbPropMatcher.Matcher.MatchAtom(_n.Xdb.Value);
+                else if (!_n.Xdb.HasValue && !XdbPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.Dot.HasValue && DotPropMatcher.Specified)
-                    _matchResult = DotPropMatcher.Matcher.MatchAtom(_.Dot.Value);
-                else if (!_.Dot.HasValue && !DotPropMatcher.Specified)
+                if(_n.Dot.HasValue && DotPropMatcher.Specified)
+                    _matchResult = DotPropMatcher.Matcher.MatchAtom(_n.Dot.Value);
+                else if (!_n.Dot.HasValue && !DotPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.LocalXMLIndexClause.HasValue && LocalXMLIndexClausePropMatcher.Specified)
-                    _matchResult = LocalXMLIndexClausePropMatcher.Matcher.MatchCompound(_.LocalXMLIndexClause.Value);
-                else if (!_.LocalXMLIndexClause.HasValue && !LocalXMLIndexClausePropMatcher.Specified)
+                if(_n.LocalXMLIndexClause.HasValue && LocalXMLIndexClausePropMatcher.Specified)
+                    _matchResult = LocalXMLIndexClausePropMatcher.Matcher.MatchCompound(_n.LocalXMLIndexClause.Value);
+                else if (!_n.LocalXMLIndexClause.HasValue && !LocalXMLIndexClausePropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.ParallelClause.HasValue && ParallelClausePropMatcher.Specified)
-                    _matchResult = ParallelClausePropMatcher.Matcher.MatchCompound(_.ParallelClause.Value);
-                else if (!_.ParallelClause.HasValue && !ParallelClausePropMatcher.Specified)
+                if(_n.ParallelClause.HasValue && ParallelClausePropMatcher.Specified)
+                    _matchResult = ParallelClausePropMatcher.Matcher.MatchCompound(_n.ParallelClause.Value);
+                else if (!_n.ParallelClause.HasValue && !ParallelClausePropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.XMLIndexParameterClause.HasValue && XMLIndexParameterClausePropMatcher.Specified)
-                    _matchResult = XMLIndexParameterClausePropMatcher.Matcher.MatchCompound(_.XMLIndexParameterClause.Value);
-                else if (!_.XMLIndexParameterClause.HasValue && !XMLIndexParameterClausePropMatcher.Specified)
+                if(_n.XMLIndexParameterClause.HasValue && XMLIndexParameterClausePropMatcher.Specified)
+                    _matchResult = XMLIndexParameterClausePropMatcher.Matcher.MatchCompound(_n.XMLIndexParameterClause.Value);
+                else if (!_n.XMLIndexParameterClause.HasValue && !XMLIndexParameterClausePropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
@@ -316,12 +316,12 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             IMatchResult bs = currBs;
-            if (compound is OraXMLIndexClause _)
+            if (compound is OraXMLIndexClause _n)
             {
                 IEnumerable<IMatchResult> _e;
-                if(_.Xdb.HasValue && XdbPropMatcher.Specified)
-                	_e = XdbPropMatcher.Matcher.MultiMatchAtom(_.Xdb.Value, bs, ctxt);
-				else if (!_.Xdb.HasValue && !XdbPropMatcher.Specified)
+                if(_n.Xdb.HasValue && XdbPropMatcher.Specified)
+                	_e = XdbPropMatcher.Matcher.MultiMatchAtom(_n.Xdb.Value, bs, ctxt);
+				else if (!_n.Xdb.HasValue && !XdbPropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else
                 	yield break;
@@ -329,32 +329,32 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
                 // re-evaluated against that binding.
                 foreach(IMatchResult _bs in _e)
                 	{bs = _bs;
-                if(_.Dot.HasValue && DotPropMatcher.Specified)
-                	_e = DotPropMatcher.Matcher.MultiMatchAtom(_.Dot.Value, bs, ctxt);
-                else if (!_.Dot.HasValue && !DotPropMatcher.Specified)
+                if(_n.Dot.HasValue && DotPropMatcher.Specified)
+                	_e = DotPropMatcher.Matcher.MultiMatchAtom(_n.Dot.Value, bs, ctxt);
+                else if (!_n.Dot.HasValue && !DotPropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else break;
                 foreach(IMatchResult __bs in _e)
                 	{bs = __bs;
-                if(_.LocalXMLIndexClause.HasValue && LocalXMLIndexClausePropMatcher.Specified)
-                	_e = LocalXMLIndexClausePropMatcher.Matcher.MultiMatchCompound(_.LocalXMLIndexClause.Value, bs, ctxt);
-				else if (!_.LocalXMLIndexClause.HasValue && !LocalXMLIndexClausePropMatcher.Specified)
+                if(_n.LocalXMLIndexClause.HasValue && LocalXMLIndexClausePropMatcher.Specified)
+                	_e = LocalXMLIndexClausePropMatcher.Matcher.MultiMatchCompound(_n.LocalXMLIndexClause.Value, bs, ctxt);
+				else if (!_n.LocalXMLIndexClause.HasValue && !LocalXMLIndexClausePropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else
                 	yield break;
                 foreach(IMatchResult ___bs in _e)
                 	{bs = ___bs;
-                if(_.ParallelClause.HasValue && ParallelClausePropMatcher.Specified)
-                	_e = ParallelClausePropMatcher.Matcher.MultiMatchCompound(_.ParallelClause.Value, bs, ctxt);
-				else if (!_.ParallelClause.HasValue && !ParallelClausePropMatcher.Specified)
+                if(_n.ParallelClause.HasValue && ParallelClausePropMatcher.Specified)
+                	_e = ParallelClausePropMatcher.Matcher.MultiMatchCompound(_n.ParallelClause.Value, bs, ctxt);
+				else if (!_n.ParallelClause.HasValue && !ParallelClausePropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else
                 	yield break;
                 foreach(IMatchResult ____bs in _e)
                 	{bs = ____bs;
-                if(_.XMLIndexParameterClause.HasValue && XMLIndexParameterClausePropMatcher.Specified)
-                	_e = XMLIndexParameterClausePropMatcher.Matcher.MultiMatchCompound(_.XMLIndexParameterClause.Value, bs, ctxt);
-				else if (!_.XMLIndexParameterClause.HasValue && !XMLIndexParameterClausePropMatcher.Specified)
+                if(_n.XMLIndexParameterClause.HasValue && XMLIndexParameterClausePropMatcher.Specified)
+                	_e = XMLIndexParameterClausePropMatcher.Matcher.MultiMatchCompound(_n.XMLIndexParameterClause.Value, bs, ctxt);
+				else if (!_n.XMLIndexParameterClause.HasValue && !XMLIndexParameterClausePropMatcher.Specified)
                 	_e = MatchResult.SingleElementSequence(bs);
                 else
                 	yield break;
@@ -417,11 +417,11 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         /// </summary>
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is OraXmlSchema _)
+            if (compound is OraXmlSchema _n)
             {
                 IMatchResult matchResult = new MatchResult(true);
                 IMatchResult _matchResult;
-                _matchResult = XmlSchemaURLPropMatcher.MatchCompound(_.XmlSchemaURL);
+                _matchResult = XmlSchemaURLPropMatcher.MatchCompound(_n.XmlSchemaURL);
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
                 return matchResult;
@@ -435,9 +435,9 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             IMatchResult bs = currBs;
-            if (compound is OraXmlSchema _)
+            if (compound is OraXmlSchema _n)
             {
-                foreach(IMatchResult _bs in XmlSchemaURLPropMatcher.MultiMatchCompound(_.XmlSchemaURL, bs, ctxt))
+                foreach(IMatchResult _bs in XmlSchemaURLPropMatcher.MultiMatchCompound(_n.XmlSchemaURL, bs, ctxt))
                 	{bs = _bs;
                 yield return bs;
             }
@@ -480,53 +480,53 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
         /// </summary>
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is OraXMLSchemaSpec _)
+            if (compound is OraXMLSchemaSpec _n)
             {
                 IMatchResult matchResult = new MatchResult(true);
                 IMatchResult _matchResult;
-                if(_.XMLSchema.HasValue && XMLSchemaPropMatcher.Specified)
-                    _matchResult = XMLSchemaPropMatcher.Matcher.MatchCompound(_.XMLSchema.Value);
-                else if (!_.XMLSchema.HasValue && !XMLSchemaPropMatcher.Specified)
+                if(_n.XMLSchema.HasValue && XMLSchemaPropMatcher.Specified)
+                    _matchResult = XMLSchemaPropMatcher.Matcher.MatchCompound(_n.XMLSchema.Value);
+                else if (!_n.XMLSchema.HasValue && !XMLSchemaPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.Element.HasValue && ElementPropMatcher.Specified)
-                    _matchResult = ElementPropMatcher.Matcher.MatchAtom(_.Element.Value);
-                else if (!_.Element.HasValue && !ElementPropMatcher.Specified)
+                if(_n.Element.HasValue && ElementPropMatcher.Specified)
+                    _matchResult = ElementPropMatcher.Matcher.MatchAtom(_n.Element.Value);
+                else if (!_n.Element.HasValue && !ElementPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.ElementItem.HasValue && ElementItemPropMatcher.Specified)
-                    _matchResult = ElementItemPropMatcher.Matcher.MatchCompound(_.ElementItem.Value);
-                else if (!_.ElementItem.HasValue && !ElementItemPropMatcher.Specified)
+                if(_n.ElementItem.HasValue && ElementItemPropMatcher.Specified)
+                    _matchResult = ElementItemPropMatcher.Matcher.MatchCompound(_n.ElementItem.Value);
+                else if (!_n.ElementItem.HasValue && !ElementItemPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.StoreAll.HasValue && StoreAllPropMatcher.Specified)
-                    _matchResult = StoreAllPropMatcher.Matcher.MatchCompound(_.StoreAll.Value);
-                else if (!_.StoreAll.HasValue && !StoreAllPropMatcher.Specified)
+                if(_n.StoreAll.HasValue && StoreAllPropMatcher.Specified)
+                    _matchResult = StoreAllPropMatcher.Matcher.MatchCompound(_n.StoreAll.Value);
+                else if (!_n.StoreAll.HasValue && !StoreAllPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.NonSchema.HasValue && NonSchemaPropMatcher.Specified)
-                    _matchResult = NonSchemaPropMatcher.Matcher.MatchCompound(_.NonSchema.Value);
-                else if (!_.NonSchema.HasValue && !NonSchemaPropMatcher.Specified)
+                if(_n.NonSchema.HasValue && NonSchemaPropMatcher.Specified)
+                    _matchResult = NonSchemaPropMatcher.Matcher.MatchCompound(_n.NonSchema.Value);
+                else if (!_n.NonSchema.HasValue && !NonSchemaPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
                 if (!_matchResult.Success)
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
-                if(_.AnySchema.HasValue && AnySchemaPropMatcher.Specified)
-                    _matchResult = AnySchemaPropMatcher.Matcher.MatchCompound(_.AnySchema.Value);
-                else if (!_.AnySchema.HasValue && !AnySchemaPropMatcher.Specified)
+                if(_n.AnySchema.HasValue && AnySchemaPropMatcher.Specified)
+                    _matchResult = AnySchemaPropMatcher.Matcher.MatchCompound(_n.AnySchema.Value);
+                else if (!_n.AnySchema.HasValue && !AnySchemaPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;
@@ -534,9 +534,9 @@ public class OraViewXmlTypeMatcher: BaseTypeMatcher
                     return _matchResult; matchResult = matchResult.Combine(_matchResult);
                 // Id is optional here, unlike in OraViewXmlType, where Id is required and matched
                 // as an atom.
-                if(_.Id.HasValue && IdPropMatcher.Specified)
-                    _matchResult = IdPropMatcher.Matcher.MatchCompound(_.Id.Value);
-                else if (!_.Id.HasValue && !IdPropMatcher.Specified)
+                if(_n.Id.HasValue && IdPropMatcher.Specified)
+                    _matchResult = IdPropMatcher.Matcher.MatchCompound(_n.Id.Value);
+                else if (!_n.Id.HasValue && !IdPropMatcher.Specified)
                     _matchResult = new MatchResult(true);
                 else
                     _matchResult = MatchResult.Fail;

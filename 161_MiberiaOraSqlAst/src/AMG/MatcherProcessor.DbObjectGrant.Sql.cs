@@ -537,7 +537,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			if(compound is OraDropCubeGrant)
 			{
 				OraDropCubeGrant nOraDropCubeGrant = (OraDropCubeGrant)compound;
-                var bs_Dimension = new MatchResult(true);
+                IMatchResult bs_Dimension = new MatchResult(true);
 					// Kind: atom
 				if(nOraDropCubeGrant.Dimension.HasValue && DimensionPropMatcher.Specified)
 				{

@@ -5,12 +5,9 @@ using System.Text;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.AMG;
-using Zenletia.AMG.Tools;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

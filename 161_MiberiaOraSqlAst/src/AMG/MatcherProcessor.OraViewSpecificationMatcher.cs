@@ -3,12 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.AMG;
-using Zenletia.AMG.Tools;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraViewSpecificationMatcher : BaseTypeMatcher

@@ -8,16 +8,8 @@ using Miberia.AnsiSql.AST.AMG;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
-		/// <summary>
-		/// Each Prepare method casts the node to one concrete type, builds a sub-matcher for each
-		/// part in turn, and hands them to Factory in the parameter order of the matching Create
-		/// method. Factory must be assigned before any Prepare call; otherwise the Create call
-		/// throws NullReferenceException.
-		/// </summary>
-		public ASTMatcherFactory Factory;
 
 		public virtual IMatcher PrepareAlterSessionParallelMatcher(ICompound xP, IPrepareContext ctxt)
 		{

@@ -11,9 +11,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
     {
         public partial class OraMoveTablePartitionClauseMatcher: BaseTypeMatcher
         {
-            Zenletia.Common.Tools.Matching.IMatcher PartitionNamePropMatcher;
-            Zenletia.Common.Tools.Matching.ISeqMatcher<Miberia.AnsiSql.AST.SqlClause> OptionsPropMatcher;
-            Zenletia.Common.Tools.Matching.OptionMatcher OnlinePropMatcher;
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 // A node of any other type fails at once, so this matcher only ever looks at the

@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Ora.Sql.Ast.AMG;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.Ast;
-using Zenletia.Common.CoreAST;
-using Miberia.AnsiSql.Ast.AMG;
-using Miberia.AnsiSql.Ast.Expressions;
-using Miberia.AnsiSql.Ast.Queries;
-using Miberia.AnsiSql.Ast.Statements;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 

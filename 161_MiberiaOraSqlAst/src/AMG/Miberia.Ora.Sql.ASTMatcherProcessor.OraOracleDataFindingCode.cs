@@ -11,11 +11,6 @@ namespace Miberia.Ora.Sql.Ast.AMG;
 /// </summary>
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
-    /// <summary>
-    /// Every Prepare method dereferences this field. It must be assigned before the first call, or
-    /// each call fails with a NullReferenceException.
-    /// </summary>
-    public ASTMatcherFactory Factory;
 
     /// <summary>
     /// Each Prepare method casts xP to one concrete node type first. Passing a node of another type
@@ -53,7 +48,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraOidIndexClause)xP;
         // When IndexName is absent, null is handed to PrepareOptionTypeMatcher and no inner
         // matcher is built. The absent case is therefore decided by the option matcher, not here.
-        var IndexName_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.IndexName.HasValue ? this.PrepareTypeMatcher(o.IndexName.Value, ctxt) : null);
+        var IndexName_matcher = this.PrepareOptionTypeMatcher(true, o.IndexName.HasValue ? this.PrepareTypeMatcher(o.IndexName.Value, ctxt) : null);
         // A sequence of physical attribute items is prepared whole, so an empty sequence still
         // gives a matcher rather than null.
         var PhysicalAttributesItems_matcher = this.PrepareCompoundSequenceTypeMatcher(o.PhysicalAttributesItems, ctxt);
@@ -64,14 +59,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraXmlTypeTable)xP;
         // All eight table parts are optional and each is wrapped separately. A missing part still
         // takes its place in the argument list as an option matcher built from null.
-        var ObjectProperties_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.ObjectProperties.HasValue ? this.PrepareTypeMatcher(o.ObjectProperties.Value, ctxt) : null);
-        var XmlTypeWithStorage_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.XmlTypeWithStorage.HasValue ? this.PrepareTypeMatcher(o.XmlTypeWithStorage.Value, ctxt) : null);
-        var XmlSchemaSpec_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.XmlSchemaSpec.HasValue ? this.PrepareTypeMatcher(o.XmlSchemaSpec.Value, ctxt) : null);
-        var VirtualColumns_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.VirtualColumns.HasValue ? this.PrepareTypeMatcher(o.VirtualColumns.Value, ctxt) : null);
-        var CommitRows_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.CommitRows.HasValue ? this.PrepareTypeMatcher(o.CommitRows.Value, ctxt) : null);
-        var OidClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OidClause.HasValue ? this.PrepareTypeMatcher(o.OidClause.Value, ctxt) : null);
-        var OidIndexClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OidIndexClause.HasValue ? this.PrepareTypeMatcher(o.OidIndexClause.Value, ctxt) : null);
-        var PhysicalAndTableProperty_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.PhysicalAndTableProperty.HasValue ? this.PrepareTypeMatcher(o.PhysicalAndTableProperty.Value, ctxt) : null);
+        var ObjectProperties_matcher = this.PrepareOptionTypeMatcher(true, o.ObjectProperties.HasValue ? this.PrepareTypeMatcher(o.ObjectProperties.Value, ctxt) : null);
+        var XmlTypeWithStorage_matcher = this.PrepareOptionTypeMatcher(true, o.XmlTypeWithStorage.HasValue ? this.PrepareTypeMatcher(o.XmlTypeWithStorage.Value, ctxt) : null);
+        var XmlSchemaSpec_matcher = this.PrepareOptionTypeMatcher(true, o.XmlSchemaSpec.HasValue ? this.PrepareTypeMatcher(o.XmlSchemaSpec.Value, ctxt) : null);
+        var VirtualColumns_matcher = this.PrepareOptionTypeMatcher(true, o.VirtualColumns.HasValue ? this.PrepareTypeMatcher(o.VirtualColumns.Value, ctxt) : null);
+        var CommitRows_matcher = this.PrepareOptionTypeMatcher(true, o.CommitRows.HasValue ? this.PrepareTypeMatcher(o.CommitRows.Value, ctxt) : null);
+        var OidClause_matcher = this.PrepareOptionTypeMatcher(true, o.OidClause.HasValue ? this.PrepareTypeMatcher(o.OidClause.Value, ctxt) : null);
+        var OidIndexClause_matcher = this.PrepareOptionTypeMatcher(true, o.OidIndexClause.HasValue ? this.PrepareTypeMatcher(o.OidIndexClause.Value, ctxt) : null);
+        var PhysicalAndTableProperty_matcher = this.PrepareOptionTypeMatcher(true, o.PhysicalAndTableProperty.HasValue ? this.PrepareTypeMatcher(o.PhysicalAndTableProperty.Value, ctxt) : null);
         // Eight matchers are passed in the declared order of the clause. A new optional part must
         // be added both here and in the matching factory method, in the same position.
         return this.Factory.CreateOraXmlTypeTableMatcher(ObjectProperties_matcher, XmlTypeWithStorage_matcher, XmlSchemaSpec_matcher, VirtualColumns_matcher, CommitRows_matcher, OidClause_matcher, OidIndexClause_matcher, PhysicalAndTableProperty_matcher);
@@ -93,21 +88,21 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraCompoundTrigger)xP;
         // The declare section is optional, but the timing sections are always a sequence. A
         // trigger with no declare section still yields three matchers.
-        var DeclareSection_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.DeclareSection.HasValue ? this.PrepareTypeMatcher(o.DeclareSection.Value, ctxt) : null);
+        var DeclareSection_matcher = this.PrepareOptionTypeMatcher(true, o.DeclareSection.HasValue ? this.PrepareTypeMatcher(o.DeclareSection.Value, ctxt) : null);
         var TimingSection_matcher = this.PrepareCompoundSequenceTypeMatcher(o.TimingSection, ctxt);
         // The trailing trigger name is optional and is prepared separately from any name in the
         // trigger start.
-        var TriggerName_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.TriggerName.HasValue ? this.PrepareTypeMatcher(o.TriggerName.Value, ctxt) : null);
+        var TriggerName_matcher = this.PrepareOptionTypeMatcher(true, o.TriggerName.HasValue ? this.PrepareTypeMatcher(o.TriggerName.Value, ctxt) : null);
         return this.Factory.CreateOraCompoundTriggerMatcher(DeclareSection_matcher, TimingSection_matcher, TriggerName_matcher);
     }
     public virtual IMatcher PrepareCreateTriggerStartMatcher(ICompound xP, IPrepareContext ctxt)
     {
         var o = (OraCreateTriggerStart)xP;
-        var OrReplace_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OrReplace.HasValue ? this.PrepareTypeMatcher(o.OrReplace.Value, ctxt) : null);
+        var OrReplace_matcher = this.PrepareOptionTypeMatcher(true, o.OrReplace.HasValue ? this.PrepareTypeMatcher(o.OrReplace.Value, ctxt) : null);
         // An optional keyword uses keepWhenDone: false, while optional clauses in this file use
         // true. The flag always follows the inner kind: atom values get false and nested nodes get
         // true. Keep that pairing when changing a field from a keyword to a clause or back.
-        var EditionableKeyword_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.EditionableKeyword.HasValue ? this.PrepareAtomValueMatcher(o.EditionableKeyword.Value, ctxt) : null);
+        var EditionableKeyword_matcher = this.PrepareOptionTypeMatcher(false, o.EditionableKeyword.HasValue ? this.PrepareAtomValueMatcher(o.EditionableKeyword.Value, ctxt) : null);
         // Name is read through the SqlTriggerStart view of the node, not through
         // OraCreateTriggerStart. Removing the cast would change which member is bound if the
         // derived class declares its own Name.
@@ -169,7 +164,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var TimingPoint1_matcher = this.PrepareTypeMatcher(o.TimingPoint1, ctxt);
         var Statements_matcher = this.PrepareCompoundSequenceTypeMatcher(o.Statements, ctxt);
         // The exception part is optional. Statements form a sequence, which may be empty.
-        var Exception_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.Exception.HasValue ? this.PrepareTypeMatcher(o.Exception.Value, ctxt) : null);
+        var Exception_matcher = this.PrepareOptionTypeMatcher(true, o.Exception.HasValue ? this.PrepareTypeMatcher(o.Exception.Value, ctxt) : null);
         var TimingPoint2_matcher = this.PrepareTypeMatcher(o.TimingPoint2, ctxt);
         return this.Factory.CreateOraTimingPointSectionMatcher(TimingPoint1_matcher, Statements_matcher, Exception_matcher, TimingPoint2_matcher);
     }
@@ -187,13 +182,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraTriggerAction)xP;
         // Five optional parts come before the required triggered statement. Each absent part is
         // passed as an option matcher over null, which keeps the argument count fixed at six.
-        var ForEach_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.ForEach.HasValue ? this.PrepareTypeMatcher(o.ForEach.Value, ctxt) : null);
-        var EditionClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.EditionClause.HasValue ? this.PrepareTypeMatcher(o.EditionClause.Value, ctxt) : null);
-        var OrderingClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OrderingClause.HasValue ? this.PrepareTypeMatcher(o.OrderingClause.Value, ctxt) : null);
+        var ForEach_matcher = this.PrepareOptionTypeMatcher(true, o.ForEach.HasValue ? this.PrepareTypeMatcher(o.ForEach.Value, ctxt) : null);
+        var EditionClause_matcher = this.PrepareOptionTypeMatcher(true, o.EditionClause.HasValue ? this.PrepareTypeMatcher(o.EditionClause.Value, ctxt) : null);
+        var OrderingClause_matcher = this.PrepareOptionTypeMatcher(true, o.OrderingClause.HasValue ? this.PrepareTypeMatcher(o.OrderingClause.Value, ctxt) : null);
         // Enable or disable is a keyword, so it is built with keepWhenDone: false, unlike the
         // optional clauses around it.
-        var EnableDisable_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.EnableDisable.HasValue ? this.PrepareAtomValueMatcher(o.EnableDisable.Value, ctxt) : null);
-        var WhenClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.WhenClause.HasValue ? this.PrepareTypeMatcher(o.WhenClause.Value, ctxt) : null);
+        var EnableDisable_matcher = this.PrepareOptionTypeMatcher(false, o.EnableDisable.HasValue ? this.PrepareAtomValueMatcher(o.EnableDisable.Value, ctxt) : null);
+        var WhenClause_matcher = this.PrepareOptionTypeMatcher(true, o.WhenClause.HasValue ? this.PrepareTypeMatcher(o.WhenClause.Value, ctxt) : null);
         var TriggeredStatement_matcher = this.PrepareTypeMatcher(o.TriggeredStatement, ctxt);
         return this.Factory.CreateOraTriggerActionMatcher(ForEach_matcher, EditionClause_matcher, OrderingClause_matcher, EnableDisable_matcher, WhenClause_matcher, TriggeredStatement_matcher);
     }
@@ -223,7 +218,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraTriggerOnPluggableDatabase)xP;
         // The whole node is one optional keyword. When it is absent, the only argument is an
         // option matcher over null.
-        var Pluggable_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Pluggable.HasValue ? this.PrepareAtomValueMatcher(o.Pluggable.Value, ctxt) : null);
+        var Pluggable_matcher = this.PrepareOptionTypeMatcher(false, o.Pluggable.HasValue ? this.PrepareAtomValueMatcher(o.Pluggable.Value, ctxt) : null);
         return this.Factory.CreateOraTriggerOnPluggableDatabaseMatcher(Pluggable_matcher);
     }
     public virtual IMatcher PrepareTriggerOrderingClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -240,14 +235,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraConstructorSpec)xP;
         // Final and Instantiable are independent optional keywords. Either, both or neither may
         // appear, and each becomes its own option matcher.
-        var Final_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Final.HasValue ? this.PrepareAtomValueMatcher(o.Final.Value, ctxt) : null);
-        var Instantiable_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Instantiable.HasValue ? this.PrepareAtomValueMatcher(o.Instantiable.Value, ctxt) : null);
+        var Final_matcher = this.PrepareOptionTypeMatcher(false, o.Final.HasValue ? this.PrepareAtomValueMatcher(o.Final.Value, ctxt) : null);
+        var Instantiable_matcher = this.PrepareOptionTypeMatcher(false, o.Instantiable.HasValue ? this.PrepareAtomValueMatcher(o.Instantiable.Value, ctxt) : null);
         var DataType_matcher = this.PrepareTypeMatcher(o.DataType, ctxt);
         // The out definition and the body are optional nodes, and the data type is always
         // required.
-        var OutDefinition_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OutDefinition.HasValue ? this.PrepareTypeMatcher(o.OutDefinition.Value, ctxt) : null);
-        var IsAs_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
-        var Body_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
+        var OutDefinition_matcher = this.PrepareOptionTypeMatcher(true, o.OutDefinition.HasValue ? this.PrepareTypeMatcher(o.OutDefinition.Value, ctxt) : null);
+        var IsAs_matcher = this.PrepareOptionTypeMatcher(false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
+        var Body_matcher = this.PrepareOptionTypeMatcher(true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
         return this.Factory.CreateOraConstructorSpecMatcher(Final_matcher, Instantiable_matcher, DataType_matcher, OutDefinition_matcher, IsAs_matcher, Body_matcher);
     }
     public virtual IMatcher PrepareConstructorSpecOutDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -255,11 +250,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraConstructorSpecOutDefinition)xP;
         // Self, In, Out and Comma are separate optional keywords. A definition with none of them
         // still passes four option matchers built from null.
-        var Self_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Self.HasValue ? this.PrepareAtomValueMatcher(o.Self.Value, ctxt) : null);
-        var In_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.In.HasValue ? this.PrepareAtomValueMatcher(o.In.Value, ctxt) : null);
-        var Out_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Out.HasValue ? this.PrepareAtomValueMatcher(o.Out.Value, ctxt) : null);
-        var DataType_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.DataType.HasValue ? this.PrepareTypeMatcher(o.DataType.Value, ctxt) : null);
-        var Comma_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Comma.HasValue ? this.PrepareAtomValueMatcher(o.Comma.Value, ctxt) : null);
+        var Self_matcher = this.PrepareOptionTypeMatcher(false, o.Self.HasValue ? this.PrepareAtomValueMatcher(o.Self.Value, ctxt) : null);
+        var In_matcher = this.PrepareOptionTypeMatcher(false, o.In.HasValue ? this.PrepareAtomValueMatcher(o.In.Value, ctxt) : null);
+        var Out_matcher = this.PrepareOptionTypeMatcher(false, o.Out.HasValue ? this.PrepareAtomValueMatcher(o.Out.Value, ctxt) : null);
+        var DataType_matcher = this.PrepareOptionTypeMatcher(true, o.DataType.HasValue ? this.PrepareTypeMatcher(o.DataType.Value, ctxt) : null);
+        var Comma_matcher = this.PrepareOptionTypeMatcher(false, o.Comma.HasValue ? this.PrepareAtomValueMatcher(o.Comma.Value, ctxt) : null);
         // The parameter list is required even when every keyword before it is absent.
         var ParameterList_matcher = this.PrepareTypeMatcher(o.ParameterList, ctxt);
         return this.Factory.CreateOraConstructorSpecOutDefinitionMatcher(Self_matcher, In_matcher, Out_matcher, DataType_matcher, Comma_matcher, ParameterList_matcher);
@@ -271,8 +266,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // still produce matchers.
         var InheritanceClauses_matcher = this.PrepareCompoundSequenceTypeMatcher(o.InheritanceClauses, ctxt);
         var SpecItem_matcher = this.PrepareCompoundSequenceTypeMatcher(o.SpecItem, ctxt);
-        var Comma_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Comma.HasValue ? this.PrepareAtomValueMatcher(o.Comma.Value, ctxt) : null);
-        var RestrictReferences_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.RestrictReferences.HasValue ? this.PrepareTypeMatcher(o.RestrictReferences.Value, ctxt) : null);
+        var Comma_matcher = this.PrepareOptionTypeMatcher(false, o.Comma.HasValue ? this.PrepareAtomValueMatcher(o.Comma.Value, ctxt) : null);
+        var RestrictReferences_matcher = this.PrepareOptionTypeMatcher(true, o.RestrictReferences.HasValue ? this.PrepareTypeMatcher(o.RestrictReferences.Value, ctxt) : null);
         return this.Factory.CreateOraCreateTypeElementSpecMatcher(InheritanceClauses_matcher, SpecItem_matcher, Comma_matcher, RestrictReferences_matcher);
     }
     public virtual IMatcher PrepareCreateTypeInheritanceClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -280,7 +275,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraCreateTypeInheritanceClause)xP;
         // The optional NOT keyword and the required inheritance keyword are matched apart. With
         // NOT absent, only the second keyword constrains the match.
-        var Not_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
+        var Not_matcher = this.PrepareOptionTypeMatcher(false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
         var OverridingOrFinalOrInstantiable_matcher = this.PrepareAtomValueMatcher(o.OverridingOrFinalOrInstantiable, ctxt);
         return this.Factory.CreateOraCreateTypeInheritanceClauseMatcher(Not_matcher, OverridingOrFinalOrInstantiable_matcher);
     }
@@ -292,8 +287,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // optional.
         var MemberOrStatic_matcher = this.PrepareAtomValueMatcher(o.MemberOrStatic, ctxt);
         var Definition_matcher = this.PrepareTypeMatcher(o.Definition, ctxt);
-        var IsAs_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
-        var Body_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
+        var IsAs_matcher = this.PrepareOptionTypeMatcher(false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
+        var Body_matcher = this.PrepareOptionTypeMatcher(true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
         return this.Factory.CreateOraMapOrderFunctionSpecMatcher(MapOrOrder_matcher, MemberOrStatic_matcher, Definition_matcher, IsAs_matcher, Body_matcher);
     }
     public virtual IMatcher PrepareSubProgramSpecMatcher(ICompound xP, IPrepareContext ctxt)
@@ -303,8 +298,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // giving four arguments instead of five.
         var MemberOrStatic_matcher = this.PrepareAtomValueMatcher(o.MemberOrStatic, ctxt);
         var Definition_matcher = this.PrepareTypeMatcher(o.Definition, ctxt);
-        var IsAs_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
-        var Body_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
+        var IsAs_matcher = this.PrepareOptionTypeMatcher(false, o.IsAs.HasValue ? this.PrepareAtomValueMatcher(o.IsAs.Value, ctxt) : null);
+        var Body_matcher = this.PrepareOptionTypeMatcher(true, o.Body.HasValue ? this.PrepareTypeMatcher(o.Body.Value, ctxt) : null);
         return this.Factory.CreateOraSubProgramSpecMatcher(MemberOrStatic_matcher, Definition_matcher, IsAs_matcher, Body_matcher);
     }
     public virtual IMatcher PrepareCreateTypeArrayOrTableDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -317,12 +312,12 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var DefinitionStart_matcher = this.PrepareChoiceTypeMatcher((int)o.DefinitionStart.Kind, o.DefinitionStart.Kind == 1 ? PrepareAtomValueMatcher(o.DefinitionStart.Value1, ctxt) : this.PrepareTypeMatcher(o.DefinitionStart.Value2, ctxt));
         // The opening and closing parentheses are independent optional atoms. Nothing here ties
         // the presence of one to the other.
-        var Lpar_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Lpar.HasValue ? this.PrepareAtomValueMatcher(o.Lpar.Value, ctxt) : null);
+        var Lpar_matcher = this.PrepareOptionTypeMatcher(false, o.Lpar.HasValue ? this.PrepareAtomValueMatcher(o.Lpar.Value, ctxt) : null);
         var DefinitionDatatype_matcher = this.PrepareTypeMatcher(o.DefinitionDatatype, ctxt);
         // NOT and NULL are separate optional keywords, so NOT can be present while NULL is absent.
-        var Not_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
-        var Null_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Null.HasValue ? this.PrepareAtomValueMatcher(o.Null.Value, ctxt) : null);
-        var Rpar_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Rpar.HasValue ? this.PrepareAtomValueMatcher(o.Rpar.Value, ctxt) : null);
+        var Not_matcher = this.PrepareOptionTypeMatcher(false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
+        var Null_matcher = this.PrepareOptionTypeMatcher(false, o.Null.HasValue ? this.PrepareAtomValueMatcher(o.Null.Value, ctxt) : null);
+        var Rpar_matcher = this.PrepareOptionTypeMatcher(false, o.Rpar.HasValue ? this.PrepareAtomValueMatcher(o.Rpar.Value, ctxt) : null);
         return this.Factory.CreateOraCreateTypeArrayOrTableDefinitionMatcher(DefinitionStart_matcher, Lpar_matcher, DefinitionDatatype_matcher, Not_matcher, Null_matcher, Rpar_matcher);
     }
     public virtual IMatcher PrepareCreateTypeBodyMatcher(ICompound xP, IPrepareContext ctxt)
@@ -330,13 +325,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var o = (OraCreateTypeBody)xP;
         // Force is the only keyword among the seven parts. The other six are optional nodes and
         // use keepWhenDone: true.
-        var Force_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Force.HasValue ? this.PrepareAtomValueMatcher(o.Force.Value, ctxt) : null);
-        var OidClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OidClause.HasValue ? this.PrepareTypeMatcher(o.OidClause.Value, ctxt) : null);
-        var SharingClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.SharingClause.HasValue ? this.PrepareTypeMatcher(o.SharingClause.Value, ctxt) : null);
-        var DefaultCollationClause_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.DefaultCollationClause.HasValue ? this.PrepareTypeMatcher(o.DefaultCollationClause.Value, ctxt) : null);
-        var TypeProperty_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.TypeProperty.HasValue ? this.PrepareTypeMatcher(o.TypeProperty.Value, ctxt) : null);
-        var TypeDefinition_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.TypeDefinition.HasValue ? this.PrepareTypeMatcher(o.TypeDefinition.Value, ctxt) : null);
-        var OptionList_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: true, o.OptionList.HasValue ? this.PrepareTypeMatcher(o.OptionList.Value, ctxt) : null);
+        var Force_matcher = this.PrepareOptionTypeMatcher(false, o.Force.HasValue ? this.PrepareAtomValueMatcher(o.Force.Value, ctxt) : null);
+        var OidClause_matcher = this.PrepareOptionTypeMatcher(true, o.OidClause.HasValue ? this.PrepareTypeMatcher(o.OidClause.Value, ctxt) : null);
+        var SharingClause_matcher = this.PrepareOptionTypeMatcher(true, o.SharingClause.HasValue ? this.PrepareTypeMatcher(o.SharingClause.Value, ctxt) : null);
+        var DefaultCollationClause_matcher = this.PrepareOptionTypeMatcher(true, o.DefaultCollationClause.HasValue ? this.PrepareTypeMatcher(o.DefaultCollationClause.Value, ctxt) : null);
+        var TypeProperty_matcher = this.PrepareOptionTypeMatcher(true, o.TypeProperty.HasValue ? this.PrepareTypeMatcher(o.TypeProperty.Value, ctxt) : null);
+        var TypeDefinition_matcher = this.PrepareOptionTypeMatcher(true, o.TypeDefinition.HasValue ? this.PrepareTypeMatcher(o.TypeDefinition.Value, ctxt) : null);
+        var OptionList_matcher = this.PrepareOptionTypeMatcher(true, o.OptionList.HasValue ? this.PrepareTypeMatcher(o.OptionList.Value, ctxt) : null);
         return this.Factory.CreateOraCreateTypeBodyMatcher(Force_matcher, OidClause_matcher, SharingClause_matcher, DefaultCollationClause_matcher, TypeProperty_matcher, TypeDefinition_matcher, OptionList_matcher);
     }
     public virtual IMatcher PrepareCreateTypeObjectDefinitionMatcher(ICompound xP, IPrepareContext ctxt)
@@ -356,7 +351,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         var o = (OraCreateTypeOption)xP;
         // When NOT is absent, the type option keyword alone decides the match.
-        var Not_matcher = this.PrepareOptionTypeMatcher(keepWhenDone: false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
+        var Not_matcher = this.PrepareOptionTypeMatcher(false, o.Not.HasValue ? this.PrepareAtomValueMatcher(o.Not.Value, ctxt) : null);
         var TypeOption_matcher = this.PrepareAtomValueMatcher(o.TypeOption, ctxt);
         return this.Factory.CreateOraCreateTypeOptionMatcher(Not_matcher, TypeOption_matcher);
     }

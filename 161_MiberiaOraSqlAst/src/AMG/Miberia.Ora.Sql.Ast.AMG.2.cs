@@ -4,13 +4,8 @@ using System.Text;
 namespace Miberia.Ora.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
-    using ExtendedStatement=Zenletia.Common.AST.Statement;
-    using TypeAssert=Zenletia.Common.Tools.Matching.TypeAssert;
-    using ListBuilderTypeAssert=Zenletia.Common.Tools.Matching.ListBuilderTypeAssert;
     
     using System.ComponentModel.Composition;
-    using Zenletia.Common.Exceptions;
     using System.Linq;
     using Zenletia.Common.Tools.Matching;
     using System.Diagnostics.CodeAnalysis;

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
 using Miberia.Ora.Sql.Ast;
-using Zenletia.Common.AST.Xml;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {

@@ -9,7 +9,6 @@ using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraTablePartitionDescriptionVarrayColPropertiesMatcher : BaseTypeMatcher

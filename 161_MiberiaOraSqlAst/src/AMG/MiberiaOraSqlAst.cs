@@ -2,17 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using static Miberia.Ora.Sql.Ast.AMG.MatcherProcessor;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Composition;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Builtins;
-using Zenletia.Common.GrammarAnalysis;
-using Zenletia.Common.Transforming;
-using SnowFlake.Common.Script.AST;
 
 
 namespace Miberia.Ora.Sql.Ast.AMG {

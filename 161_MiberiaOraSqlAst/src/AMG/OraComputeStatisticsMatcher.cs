@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Transformers;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 

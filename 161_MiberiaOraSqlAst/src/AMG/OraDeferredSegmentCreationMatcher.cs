@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Transformers;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 

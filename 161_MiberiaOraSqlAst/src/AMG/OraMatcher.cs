@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
 using Miberia.Ora.Sql.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -9,7 +8,6 @@ using System.Text;
 
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraBoundaryPrecedingFollowingMatcher : BaseTypeMatcher
@@ -77,7 +75,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -159,7 +156,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -216,7 +212,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -388,7 +383,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -520,7 +514,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -596,7 +589,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -717,7 +709,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -897,7 +888,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 }
 namespace Miberia.Ora.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class OraAvWindowExpressionMatcher : BaseTypeMatcher

@@ -7,12 +7,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
 	public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 		/// <summary>
-		/// Must be assigned before any Prepare method runs. Every method calls Factory only after
-		/// all its arguments are evaluated, so a null Factory throws NullReferenceException only
-		/// after the child matchers have been prepared.
-		/// </summary>
-		public global::Miberia.Ora.Sql.Ast.AMG.ASTMatcherFactory Factory;
-		/// <summary>
 		/// Matches a collection method call that takes no argument list. Lpar and Rpar are kept as
 		/// optional tokens, so the call matches with or without empty parentheses. The keyword is
 		/// required and always matched by its atom value.
@@ -24,14 +18,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// order. collectionVariableWithDot takes CollectionVariable and hashNumberDot takes
 			// OuterElementIndex; the factory names differ from the node property names.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCollectionMethodNoParam)xP;return Factory.CreateOraPlCollectionMethodNoParamMatcher(
-				collectionVariableWithDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
-				index: PrepareOptionTypeMatcher(isPositional: true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
-				collectionName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
-				hashNumberDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
-				elementIndex: PrepareOptionTypeMatcher(isPositional: true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
-				dotCountOrDotCountOrDeleteOrExistsOrFirstOrLast: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				lpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
-				rpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
+				CollectionVariablePropMatcher: PrepareOptionTypeMatcher(true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
+				IndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
+				CollectionNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
+				OuterElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
+				ElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				LparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
+				RparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Same shape as the no-param variant, except the parenthesis tokens are replaced by one
@@ -44,13 +38,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// OraPlCollectionMethodOptionalParam. Every optional child uses isPositional true
 			// because each is a compound, not a token.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCollectionMethodOptionalParam)xP;return Factory.CreateOraPlCollectionMethodOptionalParamMatcher(
-				collectionVariableWithDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
-				index: PrepareOptionTypeMatcher(isPositional: true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
-				collectionName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
-				hashNumberDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
-				elementIndex: PrepareOptionTypeMatcher(isPositional: true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
-				dotCountOrDotCountOrDeleteOrExistsOrFirstOrLast: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				argumentList: PrepareOptionTypeMatcher(isPositional: true, uAlias.ArgumentList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList.Value, ctxt) : null));
+				CollectionVariablePropMatcher: PrepareOptionTypeMatcher(true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
+				IndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
+				CollectionNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
+				OuterElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
+				ElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				ArgumentListPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ArgumentList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Same shape again, but the argument list is required. It is prepared directly without an
@@ -62,13 +56,13 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// ArgumentList is read without a HasValue check here. The node type guarantees that it
 			// is present.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCollectionMethodParam)xP;return Factory.CreateOraPlCollectionMethodParamMatcher(
-				collectionVariableWithDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
-				index: PrepareOptionTypeMatcher(isPositional: true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
-				collectionName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
-				hashNumberDot: PrepareOptionTypeMatcher(isPositional: true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
-				elementIndex: PrepareOptionTypeMatcher(isPositional: true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
-				dotCountOrDotCountOrDeleteOrExistsOrFirstOrLast: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				argumentList: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList, ctxt));
+				CollectionVariablePropMatcher: PrepareOptionTypeMatcher(true, uAlias.CollectionVariable.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionVariable.Value, ctxt) : null),
+				IndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
+				CollectionNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionName, ctxt),
+				OuterElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.OuterElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.OuterElementIndex.Value, ctxt) : null),
+				ElementIndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ElementIndex.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ElementIndex.Value, ctxt) : null),
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				ArgumentListPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList, ctxt));
 		}
 		/// <summary>
 		/// All three parts are required. The default expression is always prepared, even though it
@@ -77,9 +71,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlConstantDeclarationMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlConstantDeclaration)xP;return Factory.CreateOraPlConstantDeclarationMatcher(
-				constantName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstantName, ctxt),
-				dataType: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.DataType, ctxt),
-				expressionDefault: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExpressionDefault, ctxt));
+				ConstantNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstantName, ctxt),
+				DataTypePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.DataType, ctxt),
+				ExpressionDefaultPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExpressionDefault, ctxt));
 		}
 		/// <summary>
 		/// A two-way choice. Kind 1 selects Value1, and any other Kind selects Value2. The Kind is
@@ -89,7 +83,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		{
 			// Only the selected branch is prepared. The other value is never read.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlConstraint)xP;return Factory.CreateOraPlConstraintMatcher(
-				constraintChoice: PrepareChoiceTypeMatcher(uAlias.ConstraintChoice.Kind, uAlias.ConstraintChoice.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstraintChoice.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstraintChoice.Value2, ctxt)));
+				ConstraintChoicePropMatcher: PrepareChoiceTypeMatcher(uAlias.ConstraintChoice.Kind, uAlias.ConstraintChoice.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstraintChoice.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ConstraintChoice.Value2, ctxt)));
 		}
 		/// <summary>
 		/// Same choice pattern as PreparePlConstraintMatcher. The property name
@@ -98,7 +92,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlConstraintOrCharacterSetMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlConstraintOrCharacterSet)xP;return Factory.CreateOraPlConstraintOrCharacterSetMatcher(
-				contraintOrCharacterSet: PrepareChoiceTypeMatcher(uAlias.ContraintOrCharacterSet.Kind, uAlias.ContraintOrCharacterSet.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ContraintOrCharacterSet.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ContraintOrCharacterSet.Value2, ctxt)));
+				ContraintOrCharacterSetPropMatcher: PrepareChoiceTypeMatcher(uAlias.ContraintOrCharacterSet.Kind, uAlias.ContraintOrCharacterSet.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ContraintOrCharacterSet.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ContraintOrCharacterSet.Value2, ctxt)));
 		}
 		/// <summary>
 		/// A cursor declaration has a required return type and no query. Compare this with the
@@ -107,8 +101,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCursorDeclarationMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorDeclaration)xP;return Factory.CreateOraPlCursorDeclarationMatcher(
-				cursorNameParameters: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorNameParameters, ctxt),
-				returnType: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType, ctxt));
+				CursorNameParametersPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorNameParameters, ctxt),
+				ReturnTypePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType, ctxt));
 		}
 		/// <summary>
 		/// A cursor definition has an optional return type and a required select query.
@@ -118,9 +112,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// A missing ReturnType becomes a null inner matcher inside a positional option, not an
 			// omitted argument.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorDefinition)xP;return Factory.CreateOraPlCursorDefinitionMatcher(
-				cursorNameParameters: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorNameParameters, ctxt),
-				returnType: PrepareOptionTypeMatcher(isPositional: true, uAlias.ReturnType.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType.Value, ctxt) : null),
-				selectQuery: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SelectQuery, ctxt));
+				CursorNameParametersPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorNameParameters, ctxt),
+				ReturnTypePropMatcher: PrepareOptionTypeMatcher(true, uAlias.ReturnType.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType.Value, ctxt) : null),
+				SelectQueryPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SelectQuery, ctxt));
 		}
 		/// <summary>
 		/// The cursor source is a choice. Kind 1 takes Value1, and every other Kind takes Value2.
@@ -129,9 +123,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCursorForLoopMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorForLoop)xP;return Factory.CreateOraPlCursorForLoopMatcher(
-				cursorName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
-				cursorOrSelect: PrepareChoiceTypeMatcher(uAlias.CursorOrSelect.Kind, uAlias.CursorOrSelect.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorOrSelect.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorOrSelect.Value2, ctxt)),
-				loop: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Loop, ctxt));
+				CursorNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
+				CursorOrSelectPropMatcher: PrepareChoiceTypeMatcher(uAlias.CursorOrSelect.Kind, uAlias.CursorOrSelect.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorOrSelect.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorOrSelect.Value2, ctxt)),
+				LoopPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Loop, ctxt));
 		}
 		/// <summary>
 		/// The parameter list is optional. A cursor named without parentheses still gets an option
@@ -140,8 +134,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCursorNameParametersMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorNameParameters)xP;return Factory.CreateOraPlCursorNameParametersMatcher(
-				cursorName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
-				cursorParameters: PrepareOptionTypeMatcher(isPositional: true, uAlias.CursorParameters.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorParameters.Value, ctxt) : null));
+				CursorNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
+				CursorParametersPropMatcher: PrepareOptionTypeMatcher(true, uAlias.CursorParameters.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorParameters.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// The parameters are prepared as one compound sequence. The cast to
@@ -151,7 +145,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCursorParameterSeqMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorParameterSeq)xP;return Factory.CreateOraPlCursorParameterSeqMatcher(
-				cursorParameters: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.CursorParameters, ctxt));
+				CursorParametersPropMatcher: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.CursorParameters, ctxt));
 		}
 		/// <summary>
 		/// Wraps a single required return type.
@@ -159,7 +153,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCursorReturnMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCursorReturn)xP;return Factory.CreateOraPlCursorReturnMatcher(
-				returnType: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType, ctxt));
+				ReturnTypePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnType, ctxt));
 		}
 		/// <summary>
 		/// Both the parameter list (optional) and the nested-call sequence are matched. An empty
@@ -168,9 +162,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlDbmsSqlParseCallMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlDbmsSqlParseCall)xP;return Factory.CreateOraPlDbmsSqlParseCallMatcher(
-				name: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Name, ctxt),
-				parameterList: PrepareOptionTypeMatcher(isPositional: true, uAlias.ParameterList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ParameterList.Value, ctxt) : null),
-				nestedCall: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.NestedCall, ctxt));
+				NamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Name, ctxt),
+				ParameterListPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ParameterList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ParameterList.Value, ctxt) : null),
+				NestedCallPropMatcher: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.NestedCall, ctxt));
 		}
 		/// <summary>
 		/// An assignment or DEFAULT clause with an optional NOT and NULL in front.
@@ -181,10 +175,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// because they are matched by value. The token options use isPositional false, as all
 			// optional atom tokens in this file do.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlDefaultExprAssign)xP;return Factory.CreateOraPlDefaultExprAssignMatcher(
-				not: PrepareOptionTypeMatcher(isPositional: false, uAlias.Not.HasValue ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.Not.Value, ctxt) : null),
-				null_: PrepareOptionTypeMatcher(isPositional: false, uAlias.Null.HasValue ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.Null.Value, ctxt) : null),
-				assingOrDefault: PrepareChoiceTypeMatcher(uAlias.AssingOrDefault.Kind, uAlias.AssingOrDefault.Kind == 1 ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.AssingOrDefault.Value1, ctxt) : PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.AssingOrDefault.Value2, ctxt)),
-				expression: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Expression, ctxt));
+				NotPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Not.HasValue ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.Not.Value, ctxt) : null),
+				NullPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Null.HasValue ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.Null.Value, ctxt) : null),
+				AssingOrDefaultPropMatcher: PrepareChoiceTypeMatcher(uAlias.AssingOrDefault.Kind, uAlias.AssingOrDefault.Kind == 1 ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.AssingOrDefault.Value1, ctxt) : PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.AssingOrDefault.Value2, ctxt)),
+				ExpressionPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Expression, ctxt));
 		}
 		/// <summary>
 		/// A single required exception name.
@@ -192,7 +186,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlExceptionDeclarationMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlExceptionDeclaration)xP;return Factory.CreateOraPlExceptionDeclarationMatcher(
-				exceptionName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExceptionName, ctxt));
+				ExceptionNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExceptionName, ctxt));
 		}
 		/// <summary>
 		/// A single required super type.
@@ -200,7 +194,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareGeneralizedInvocationTargetMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraGeneralizedInvocationTarget)xP;return Factory.CreateOraGeneralizedInvocationTargetMatcher(
-				superType: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SuperType, ctxt));
+				SuperTypePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SuperType, ctxt));
 		}
 		/// <summary>
 		/// Both the collection expression and the index are required.
@@ -208,8 +202,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCollectionExistsMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCollectionExists)xP;return Factory.CreateOraPlCollectionExistsMatcher(
-				collectionExpr: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionExpr, ctxt),
-				index: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index, ctxt));
+				CollectionExprPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionExpr, ctxt),
+				IndexPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index, ctxt));
 		}
 		/// <summary>
 		/// The keyword is required. The parentheses are optional tokens (non-positional), while the
@@ -219,11 +213,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlCollectionNumericSubExprMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlCollectionNumericSubExpr)xP;return Factory.CreateOraPlCollectionNumericSubExprMatcher(
-				collectionExpr: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionExpr, ctxt),
-				keyword: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				lpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
-				index: PrepareOptionTypeMatcher(isPositional: true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
-				rpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
+				CollectionExprPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CollectionExpr, ctxt),
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				LparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
+				IndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
+				RparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// A keyword followed by an optional parenthesised literal. The literal is an atom, so it
@@ -232,10 +226,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlConditionalPredicateMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlConditionalPredicate)xP;return Factory.CreateOraPlConditionalPredicateMatcher(
-				keyword: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				lpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
-				literal: PrepareOptionTypeMatcher(isPositional: false, uAlias.Literal.HasValue ? PrepareAtomValueMatcher(uAlias.Literal.Value, ctxt) : null),
-				rpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				LparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
+				LiteralPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Literal.HasValue ? PrepareAtomValueMatcher(uAlias.Literal.Value, ctxt) : null),
+				RparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Both operands are required and prepared in order: first, then second.
@@ -243,8 +237,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlExponentExprMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlExponentExpr)xP;return Factory.CreateOraPlExponentExprMatcher(
-				firstExpr: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.FirstExpr, ctxt),
-				secondExpr: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SecondExpr, ctxt));
+				FirstExprPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.FirstExpr, ctxt),
+				SecondExprPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.SecondExpr, ctxt));
 		}
 		/// <summary>
 		/// Matches a named cursor plus its attribute keyword. The keyword atom value takes part in
@@ -253,8 +247,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlNamedCursorPercentBooleanMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlNamedCursorPercentBoolean)xP;return Factory.CreateOraPlNamedCursorPercentBooleanMatcher(
-				namedCursor: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NamedCursor, ctxt),
-				keyword: PrepareAtomValueMatcher(uAlias.Keyword, ctxt));
+				NamedCursorPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NamedCursor, ctxt),
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt));
 		}
 		/// <summary>
 		/// Only the cursor is matched here. No keyword is passed to the factory, so the attribute
@@ -263,7 +257,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlNamedCursorPercentNumericMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlNamedCursorPercentNumeric)xP;return Factory.CreateOraPlNamedCursorPercentNumericMatcher(
-				namedCursor: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NamedCursor, ctxt));
+				NamedCursorPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NamedCursor, ctxt));
 		}
 		/// <summary>
 		/// A single required placeholder compound.
@@ -271,7 +265,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlPlaceHolderExprMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlPlaceHolderExpr)xP;return Factory.CreateOraPlPlaceHolderExprMatcher(
-				placeHolder: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.PlaceHolder, ctxt));
+				PlaceHolderPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.PlaceHolder, ctxt));
 		}
 		/// <summary>
 		/// Only the keyword atom is matched. No cursor name takes part.
@@ -279,7 +273,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlSqlPercentBooleanMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlSqlPercentBoolean)xP;return Factory.CreateOraPlSqlPercentBooleanMatcher(
-				keyword: PrepareAtomValueMatcher(uAlias.Keyword, ctxt));
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt));
 		}
 		/// <summary>
 		/// Same optional parenthesis and index layout as PreparePlCollectionNumericSubExprMatcher,
@@ -288,10 +282,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlSqlPercentNumericMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlSqlPercentNumeric)xP;return Factory.CreateOraPlSqlPercentNumericMatcher(
-				keyword: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
-				lpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
-				index: PrepareOptionTypeMatcher(isPositional: true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
-				rpar: PrepareOptionTypeMatcher(isPositional: false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
+				KeywordPropMatcher: PrepareAtomValueMatcher(uAlias.Keyword, ctxt),
+				LparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Lpar.HasValue ? PrepareAtomValueMatcher(uAlias.Lpar.Value, ctxt) : null),
+				IndexPropMatcher: PrepareOptionTypeMatcher(true, uAlias.Index.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index.Value, ctxt) : null),
+				RparPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Rpar.HasValue ? PrepareAtomValueMatcher(uAlias.Rpar.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Wraps a single required expression.
@@ -299,7 +293,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlExpressionTargetMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlExpressionTarget)xP;return Factory.CreateOraPlExpressionTargetMatcher(
-				expr: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Expr, ctxt));
+				ExprPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Expr, ctxt));
 		}
 		/// <summary>
 		/// The index, bounds clause and DML statement are required. Save and Exceptions are
@@ -310,11 +304,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Arguments are evaluated left to right, so the DML statement matcher is prepared
 			// last.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlForAllStatement)xP;return Factory.CreateOraPlForAllStatementMatcher(
-				index: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index, ctxt),
-				boundsClause: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.BoundsClause, ctxt),
-				save: PrepareOptionTypeMatcher(isPositional: false, uAlias.Save.HasValue ? PrepareAtomValueMatcher(uAlias.Save.Value, ctxt) : null),
-				exceptions: PrepareOptionTypeMatcher(isPositional: false, uAlias.Exceptions.HasValue ? PrepareAtomValueMatcher(uAlias.Exceptions.Value, ctxt) : null),
-				dmlStatement: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.DmlStatement, ctxt));
+				IndexPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Index, ctxt),
+				BoundsClausePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.BoundsClause, ctxt),
+				SavePropMatcher: PrepareOptionTypeMatcher(false, uAlias.Save.HasValue ? PrepareAtomValueMatcher(uAlias.Save.Value, ctxt) : null),
+				ExceptionsPropMatcher: PrepareOptionTypeMatcher(false, uAlias.Exceptions.HasValue ? PrepareAtomValueMatcher(uAlias.Exceptions.Value, ctxt) : null),
+				DmlStatementPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.DmlStatement, ctxt));
 		}
 		/// <summary>
 		/// An iterator plus a basic loop, both required.
@@ -322,8 +316,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlForLoopStatementMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlForLoopStatement)xP;return Factory.CreateOraPlForLoopStatementMatcher(
-				iterator: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Iterator, ctxt),
-				basicLoop: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.BasicLoop, ctxt));
+				IteratorPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Iterator, ctxt),
+				BasicLoopPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.BasicLoop, ctxt));
 		}
 		/// <summary>
 		/// The properties are always a sequence, possibly empty. The routine body is optional. This
@@ -332,9 +326,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlFunctionDeclarationMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlFunctionDeclaration)xP;return Factory.CreateOraPlFunctionDeclarationMatcher(
-				heading: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Heading, ctxt),
-				properties: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Properties, ctxt),
-				routineBody: PrepareOptionTypeMatcher(isPositional: true, uAlias.RoutineBody.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.RoutineBody.Value, ctxt) : null));
+				HeadingPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Heading, ctxt),
+				PropertiesPropMatcher: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Properties, ctxt),
+				RoutineBodyPropMatcher: PrepareOptionTypeMatcher(true, uAlias.RoutineBody.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.RoutineBody.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Identical in construction to PreparePlFunctionDeclarationMatcher. Only the node cast and
@@ -343,9 +337,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlFunctionDefinitionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlFunctionDefinition)xP;return Factory.CreateOraPlFunctionDefinitionMatcher(
-				heading: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Heading, ctxt),
-				properties: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Properties, ctxt),
-				routineBody: PrepareOptionTypeMatcher(isPositional: true, uAlias.RoutineBody.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.RoutineBody.Value, ctxt) : null));
+				HeadingPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Heading, ctxt),
+				PropertiesPropMatcher: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Properties, ctxt),
+				RoutineBodyPropMatcher: PrepareOptionTypeMatcher(true, uAlias.RoutineBody.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.RoutineBody.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// A choice between a keyword atom (Kind 1) and a result clause compound (any other Kind).
@@ -356,7 +350,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Value1 is cast to Atom and matched by value, and Value2 is cast to ICompound.
 			// Swapping the Kind test would apply the wrong cast.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlFunctionDescriptionItem)xP;return Factory.CreateOraPlFunctionDescriptionItemMatcher(
-				keywordOrResultClause: PrepareChoiceTypeMatcher(uAlias.KeywordOrResultClause.Kind, uAlias.KeywordOrResultClause.Kind == 1 ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.KeywordOrResultClause.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.KeywordOrResultClause.Value2, ctxt)));
+				KeywordOrResultClausePropMatcher: PrepareChoiceTypeMatcher(uAlias.KeywordOrResultClause.Kind, uAlias.KeywordOrResultClause.Kind == 1 ? PrepareAtomValueMatcher((global::Zenletia.Common.AST.Atom)uAlias.KeywordOrResultClause.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.KeywordOrResultClause.Value2, ctxt)));
 		}
 		/// <summary>
 		/// procedureOrFunction is a required atom, so the keyword text itself takes part in the
@@ -365,10 +359,10 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlFunctionHeadingMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlFunctionHeading)xP;return Factory.CreateOraPlFunctionHeadingMatcher(
-				procedureOrFunction: PrepareAtomValueMatcher(uAlias.ProcedureOrFunction, ctxt),
-				name: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Name, ctxt),
-				parametersList: PrepareOptionTypeMatcher(isPositional: true, uAlias.ParametersList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ParametersList.Value, ctxt) : null),
-				returnClause: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnClause, ctxt));
+				ProcedureOrFunctionPropMatcher: PrepareAtomValueMatcher(uAlias.ProcedureOrFunction, ctxt),
+				NamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.Name, ctxt),
+				ParametersListPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ParametersList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ParametersList.Value, ctxt) : null),
+				ReturnClausePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ReturnClause, ctxt));
 		}
 		/// <summary>
 		/// The statements form a compound sequence. The exception handler clause is optional.
@@ -376,8 +370,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlInitializeSectionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlInitializeSection)xP;return Factory.CreateOraPlInitializeSectionMatcher(
-				statement: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Statement, ctxt),
-				exceptionHandlerClause: PrepareOptionTypeMatcher(isPositional: true, uAlias.ExceptionHandlerClause.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExceptionHandlerClause.Value, ctxt) : null));
+				StatementPropMatcher: PrepareCompoundSequenceTypeMatcher((global::Zenletia.Common.AST.ISequence<global::Zenletia.Common.AST.ICompound>)uAlias.Statement, ctxt),
+				ExceptionHandlerClausePropMatcher: PrepareOptionTypeMatcher(true, uAlias.ExceptionHandlerClause.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ExceptionHandlerClause.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// The factory parameter is named cursorName, but the value comes from the node's
@@ -386,8 +380,8 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlNameParametersMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlNameParameters)xP;return Factory.CreateOraPlNameParametersMatcher(
-				cursorName: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
-				argumentList: PrepareOptionTypeMatcher(isPositional: true, uAlias.ArgumentList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList.Value, ctxt) : null));
+				CursorNamePropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorName, ctxt),
+				ArgumentListPropMatcher: PrepareOptionTypeMatcher(true, uAlias.ArgumentList.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ArgumentList.Value, ctxt) : null));
 		}
 		/// <summary>
 		/// Wraps a single required nested call.
@@ -395,7 +389,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
 		public virtual global::Zenletia.Common.Tools.Matching.IMatcher PreparePlNestedCallMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
 		{
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlNestedCall)xP;return Factory.CreateOraPlNestedCallMatcher(
-				nestedCall: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NestedCall, ctxt));
+				NestedCallPropMatcher: PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.NestedCall, ctxt));
 		}
 		/// <summary>
 		/// The cursor variable and the FOR source are both two-way choices, each with its own Kind.
@@ -406,9 +400,9 @@ namespace Miberia.Ora.Sql.Ast.AMG
 			// Each choice prepares only its selected branch. The two Kind values are independent
 			// of each other.
 			var uAlias = (global::Miberia.Ora.Sql.Ast.OraPlOpenForStatement)xP;return Factory.CreateOraPlOpenForStatementMatcher(
-				cursorVariable: PrepareChoiceTypeMatcher(uAlias.CursorVariable.Kind, uAlias.CursorVariable.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorVariable.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorVariable.Value2, ctxt)),
-				forValue: PrepareChoiceTypeMatcher(uAlias.ForValue.Kind, uAlias.ForValue.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ForValue.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ForValue.Value2, ctxt)),
-				usingClause: PrepareOptionTypeMatcher(isPositional: true, uAlias.UsingClause.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.UsingClause.Value, ctxt) : null));
+				CursorVariablePropMatcher: PrepareChoiceTypeMatcher(uAlias.CursorVariable.Kind, uAlias.CursorVariable.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorVariable.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.CursorVariable.Value2, ctxt)),
+				ForValuePropMatcher: PrepareChoiceTypeMatcher(uAlias.ForValue.Kind, uAlias.ForValue.Kind == 1 ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ForValue.Value1, ctxt) : PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.ForValue.Value2, ctxt)),
+				UsingClausePropMatcher: PrepareOptionTypeMatcher(true, uAlias.UsingClause.HasValue ? PrepareTypeMatcher((global::Zenletia.Common.AST.ICompound)uAlias.UsingClause.Value, ctxt) : null));
 		}
 	}
 }

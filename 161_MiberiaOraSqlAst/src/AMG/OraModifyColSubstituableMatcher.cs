@@ -2,7 +2,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.FP;
 using Zenletia.Common.AST;
 using SqlSeq = Zenletia.Common.AST.ISequence<Miberia.AnsiSql.AST.SqlClause>;
 

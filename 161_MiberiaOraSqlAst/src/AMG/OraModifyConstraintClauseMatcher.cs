@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.FP;
 using Zenletia.Common.AST;
 using SqlSeq = Zenletia.Common.AST.ISequence<Miberia.AnsiSql.AST.SqlClause>;
 
@@ -52,14 +51,14 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         // never matches a unique/primary one, or the other way round.
                         if (modifyConstraintClause.NameOrPrimaryOrUnique.Kind == this.NameOrPrimaryOrUniquePropMatcher.Kind)
                         {
-                            switch(modifyConstraintClause.NameOrPrimaryOrUnique.Kind) {
-                                case MatchNameOrPrimaryOrUniqueKind.Name:
+                            switch((int)modifyConstraintClause.NameOrPrimaryOrUnique.Kind) {
+                                case 1:
                                     // Kind Name reads Value1 and kind AstOraConstraintUniquePart
                                     // reads Value2. The switch must follow this pairing, or the
                                     // wrong branch value is matched.
                                     tmp = this.NameOrPrimaryOrUniquePropMatcher.Matcher.MatchCompound(modifyConstraintClause.NameOrPrimaryOrUnique.Value1);
                                     break;
-                                case MatchNameOrPrimaryOrUniqueKind.AstOraConstraintUniquePart:
+                                case 2:
                                     tmp = this.NameOrPrimaryOrUniquePropMatcher.Matcher.MatchCompound(modifyConstraintClause.NameOrPrimaryOrUnique.Value2);
                                     break;
                                 // Any other kind fails even when both kinds agree.
@@ -124,11 +123,11 @@ namespace Miberia.Ora.Sql.Ast.AMG
                         if (modifyConstraintClause.NameOrPrimaryOrUnique.Kind == this.NameOrPrimaryOrUniquePropMatcher.Kind)
                         {
                             IEnumerable<IMatchResult> nameOrPrimaryOrUniqueIterator;
-                            switch(modifyConstraintClause.NameOrPrimaryOrUnique.Kind) {
-                                case MatchNameOrPrimaryOrUniqueKind.Name:
+                            switch((int)modifyConstraintClause.NameOrPrimaryOrUnique.Kind) {
+                                case 1:
                                     nameOrPrimaryOrUniqueIterator = this.NameOrPrimaryOrUniquePropMatcher.Matcher.MultiMatchCompound(modifyConstraintClause.NameOrPrimaryOrUnique.Value1, currentBindings, ctxt);
                                     break;
-                                case MatchNameOrPrimaryOrUniqueKind.AstOraConstraintUniquePart:
+                                case 2:
                                     nameOrPrimaryOrUniqueIterator = this.NameOrPrimaryOrUniquePropMatcher.Matcher.MultiMatchCompound(modifyConstraintClause.NameOrPrimaryOrUnique.Value2, currentBindings, ctxt);
                                     break;
                                 default:

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.FP;
 using Zenletia.Common.AST;
 using SqlSeq = Zenletia.Common.AST.ISequence<Miberia.AnsiSql.AST.SqlClause>;
 

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Visitor;
 using Miberia.AnsiSql.AST.AMG;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +40,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "ExceptionName" with (type) "IMatcher"
 
@@ -184,7 +181,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "SubProgram" with (type) "IMatcher"
 
@@ -315,7 +311,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "NameOrDefault" with (type) "ChoiceMatcher"
 
@@ -328,7 +323,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     {
                         // The assert runs only in debug builds. In release an Unknown kind just
                         // takes the fallback branches.
-                        System.Diagnostics.Debug.Assert(typedCompound.NameOrDefault.Kind != (int)MiberiaBaseASTKind.Unknown, "Kind value of OneOrAnother type was 'Unknown' for property NameOrDefault in class OraPlPragmaRestrictReferences");
+                        System.Diagnostics.Debug.Assert(typedCompound.NameOrDefault.Kind != (int)ChoiceKind.None, "Kind value of OneOrAnother type was 'Unknown' for property NameOrDefault in class OraPlPragmaRestrictReferences");
 
                         // Kind 1 means the alternative is held as a compound in Value1; kind 2
                         // means it is held as an atom in Value2. The casts depend on this pairing,
@@ -400,7 +395,7 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     
                     if (typedCompound.NameOrDefault.Kind == NameOrDefaultPropMatcher.Kind)
                     {
-                        System.Diagnostics.Debug.Assert(typedCompound.NameOrDefault.Kind != (int)MiberiaBaseASTKind.Unknown, "Kind value of OneOrAnother type was 'Unknown' for property NameOrDefault in class OraPlPragmaRestrictReferences");
+                        System.Diagnostics.Debug.Assert(typedCompound.NameOrDefault.Kind != (int)ChoiceKind.None, "Kind value of OneOrAnother type was 'Unknown' for property NameOrDefault in class OraPlPragmaRestrictReferences");
 
                         // Kind 1 takes the compound branch and kind 2 takes the atom branch. Any
                         // other kind, even one equal to the matcher's kind, yields no results at
@@ -596,7 +591,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
 
 
@@ -669,7 +663,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "PragmaArgument" with (type) "IMatcher"
 
@@ -773,7 +766,6 @@ namespace Miberia.Ora.Sql.Ast.AMG
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "PlsIdentifier" with (type) "IMatcher"
 
@@ -978,7 +970,6 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
 
 
@@ -1042,7 +1033,6 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
 
 
@@ -1107,7 +1097,6 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "PlsIdentifier" with (type) "IMatcher"
 
@@ -1218,7 +1207,6 @@ public class OraPlPragmaSeriallyReusableMatcher : BaseTypeMatcher
                     result = new MatchResult();
                     //Initialize result as success and plug the subresults
 
-                    result.Success = true;
 
                     // Match property "Keyword" with (type) "IMatcher"
 

@@ -5,12 +5,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Merging;
-using Zenletia.Common.Tools.Rewriting;
 using Miberia.AnsiSql.AST;
 using System.Linq;
 using System.Text;
-using Token = Miberia.AnsiSql.AST.Token;
 using Opt = Zenletia.Common.AST.Option;
 namespace Miberia.Ora.Sql.Ast.AMG {
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor {

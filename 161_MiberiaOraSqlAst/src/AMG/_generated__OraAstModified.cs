@@ -3,7 +3,6 @@ using System.Text;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Conversion;
 using Zenletia.Common.Tools.Matching;
 namespace Miberia.Ora.Sql.Ast.AMG {
 public abstract partial class MatcherProcessor : BaseMatcherProcessor{
