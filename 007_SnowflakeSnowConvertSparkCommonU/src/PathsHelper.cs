@@ -53,7 +53,7 @@ public static class PathsHelper
     /// Resolves "." and ".." against the current directory and drops any trailing separator.
     /// Relative input stays relative unless calculateFullPath is set.
     /// </summary>
-    public static string NormalizePath(string path, char? normalizedDirectorySeparator = null, bool calculateFullPath = false)
+    public static string NormalizePath(this string path, char? normalizedDirectorySeparator = null, bool calculateFullPath = false)
     {
         if (string.IsNullOrWhiteSpace(path))
         {

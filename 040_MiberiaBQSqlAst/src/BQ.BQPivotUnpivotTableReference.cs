@@ -168,7 +168,7 @@ namespace Miberia.BQ.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        public BQPivotUnpivotTableReference Copy(SqlTableReference tableReference = default, BQPivotUnpivotClause pivotUnpivotClause = default, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public BQPivotUnpivotTableReference Copy(SqlTableReference tableReference = default, BQPivotUnpivotClause pivotUnpivotClause = default, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument keeps the current member, so Copy cannot be used to clear a member;
             // both members stay non-null.
@@ -178,7 +178,7 @@ namespace Miberia.BQ.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Each child goes through the replacer before a new node is emitted, so replacements
             // inside either subtree are carried into the result.

@@ -514,7 +514,7 @@ namespace Miberia.BQ.Sql.Ast {
         [ExcludeFromCodeCoverage()]
         public BQCastWithFormat CastWithFormat(SqlCastOperand castOperand, SqlCastTarget target, SqlLiteralExpr formatString, Comments comments = default(Comments))
         {
-            return CreateCastWithFormat(Keyword(Miberia.BQ.Sql.Ast.Keyword.Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), castOperand, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), target, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Format, comments), formatString, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return CreateCastWithFormat(Keyword(Miberia.BQ.Sql.Ast.Keyword.Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), castOperand, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), target, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Format, comments), formatString, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         /// <summary>Constructs new instances of BQCastWithFormat using subnode values.</summary>
         /// <param name="cast">
@@ -716,6 +716,14 @@ namespace Miberia.BQ.Sql.Ast {
         {
             return CreateOptions(Keyword(Miberia.BQ.Sql.Ast.Keyword.Options, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), optionsList ?? Sequence<ISqlDdlOption, SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
+        /// <summary>Constructs an error node of BQOptions, standing for an OPTIONS clause that is missing.</summary>
+        /// <remarks>Added: the builders of BQAlterViewSetOption and the CREATE VIEW statements call it.</remarks>
+        [ExcludeFromCodeCoverage()]
+        public BQOptions ErrorOptions()
+        {
+            LocationInfo location = default(LocationInfo);
+            return BQOptions.Factory.NewErrorNode(ref location);
+        }
         /// <summary>Constructs new instances of BQOptions using subnode values.</summary>
         /// <param name="options">
         /// This method creates its own instance of BQKeyword using its custom <see cref="BQEmit"/>
@@ -779,7 +787,7 @@ namespace Miberia.BQ.Sql.Ast {
         [ExcludeFromCodeCoverage()]
         public BQSafeCast SafeCast(SqlCastOperand castOperand, SqlCastTarget target, Comments comments = default(Comments))
         {
-            return CreateSafeCast(Keyword(Miberia.BQ.Sql.Ast.Keyword.Safe_Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), castOperand, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), target, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
+            return CreateSafeCast(Keyword(Miberia.BQ.Sql.Ast.Keyword.Safe_Cast, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), castOperand, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), target, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         /// <summary>Constructs new instances of BQSafeCast using subnode values.</summary>
         /// <param name="safe_Cast">
@@ -1269,7 +1277,7 @@ namespace Miberia.BQ.Sql.Ast {
         [ExcludeFromCodeCoverage()]
         public BQTableCopyClause TableCopyClause(SqlName sourceTable, Comments comments = default(Comments))
         {
-            return CreateTableCopyClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy, comments), sourceTable);
+            return CreateTableCopyClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy_, comments), sourceTable);
         }
         /// <summary>Constructs new instances of BQTableCopyClause using subnode values.</summary>
         /// <param name="copy_">
@@ -2495,7 +2503,7 @@ namespace Miberia.BQ.Sql.Ast {
         [ExcludeFromCodeCoverage()]
         public BQAsStructValue AsStructValue(BQStructValueKeyword structValue, Comments comments = default(Comments))
         {
-            return CreateAsStructValue(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), structValue);
+            return CreateAsStructValue(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), structValue);
         }
         /// <summary>Constructs new instances of BQAsStructValue using subnode values.</summary>
         /// <param name="aas">

@@ -3,8 +3,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using T = Zenletia.Common.AST.Token;
-using TC = Zenletia.Common.AST.TreeConstant;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -50,6 +48,12 @@ namespace Miberia.BQ.Sql.Ast
 			}
 			return true;
 		}
+
+        [ExcludeFromCodeCoverage]
+        internal BQAggregateParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, SqlKeyword not, BQKeyword aggregate) : this(MemberValidation(columnType, not, aggregate) ? parameterMode : default, name, columnType, not, aggregate, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal BQAggregateParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, SqlKeyword not, BQKeyword aggregate, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnType, not, aggregate) ? parameterMode : default, name, columnType, not, aggregate) { }
 
         [ExcludeFromCodeCoverage]
 		protected BQAggregateParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, SqlKeyword not, BQKeyword aggregate, int __filler)
@@ -237,6 +241,16 @@ namespace Miberia.BQ.Sql.Ast
 				get { return BQAggregateParameterDeclaration.uniqueKey; }
 			}
 
+			protected override void WriteChildren(BQAggregateParameterDeclaration node, SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				node.ParameterMode.Serialize(ctx);
+				node.Name.Serialize(ctx);
+				ctx.Write(node.ColumnType);
+				ctx.Write(node.Not);
+				ctx.Write(node.Aggregate);
+			}
+
 			/// <summary>
 			/// Reads fields back in the order mode, name, type, NOT, AGGREGATE; a writer must
 			/// produce them in that same order.
@@ -262,6 +276,22 @@ namespace Miberia.BQ.Sql.Ast
 			private Member<SqlBaseParameterMode> parameterMode;
 			private Member<SqlName> name;
 			private Member<SqlDataType> columnType;
+
+			public Builder(BQAggregateParameterDeclaration origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.ParameterMode.HasValue)
+					{
+						parameterMode.Value = origin.ParameterMode.Value;
+					}
+					if (origin.Name.HasValue)
+					{
+						name.Value = origin.Name.Value;
+					}
+					columnType.Value = origin.ColumnType;
+				}
+			}
 
 			public override int TypeId
 			{

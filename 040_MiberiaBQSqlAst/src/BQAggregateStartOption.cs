@@ -3,8 +3,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using T = Zenletia.Common.AST.Token;
-using TC = Zenletia.Common.AST.TreeConstant;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

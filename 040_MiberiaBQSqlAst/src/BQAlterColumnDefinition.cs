@@ -454,7 +454,7 @@ namespace Miberia.BQ.Sql.Ast
 			// For column, true yields the COLUMN keyword, false yields an empty option and null
 			// keeps the current option; for ifExists, a passed empty option clears the check while
 			// null keeps it.
-			var newNode = BQEmit.Instance.CreateAlterColumnDefinition((((alterModify == null ? this.AlterModify : alterModify))), (column.HasValue ? (column.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.COLUMN : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty) : Column), (ifExists.HasValue ? ifExists.Value : IfExists), (((columnName == null ? this.ColumnName : columnName))), (((alterColumnAction == null ? this.AlterColumnAction : alterColumnAction))));
+			var newNode = BQEmit.Instance.CreateAlterColumnDefinition((((alterModify == null ? this.AlterModify : alterModify))), (column.HasValue ? (column.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty) : Column), (ifExists.HasValue ? ifExists.Value : IfExists), (((columnName == null ? this.ColumnName : columnName))), (((alterColumnAction == null ? this.AlterColumnAction : alterColumnAction))));
 			this.TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

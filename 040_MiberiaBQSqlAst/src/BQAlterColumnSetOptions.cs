@@ -2,13 +2,10 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Miberia.BQ.Sql.Ast;
-using Zenletia.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Visitor;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.SnowScript;
 using Miberia.AnsiSql.AST;
 
 #nullable restore

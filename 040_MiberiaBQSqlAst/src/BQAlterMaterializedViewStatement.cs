@@ -2,14 +2,14 @@ using System;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 
 namespace Miberia.BQ.Sql.Ast
 {
-    [CategoryAttribute("DDL", moveSlot:true, wordForm:false)]
-    [GrammarElementAttribute("ALTER MATERIALIZED VIEW", moveSlot:true, wordForm:false)]
+    [CategoryAttribute("DDL", true, false)]
+    [GrammarElementAttribute("ALTER MATERIALIZED VIEW", true, false)]
     public class BQAlterMaterializedViewStatement : SqlAlterViewStatement
     {
         /// <summary>
@@ -280,7 +280,6 @@ namespace Miberia.BQ.Sql.Ast
         /// The serializer is looked up by this key, so changing it stops saved nodes of this type
         /// from loading.
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723730193626L;
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

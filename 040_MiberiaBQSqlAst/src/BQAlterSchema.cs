@@ -9,7 +9,7 @@ public class BQAlterSchema : Miberia.AnsiSql.AST.SqlAlterStatement, IBQAst
     public readonly Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlIfNotExists> IfExists;
     public readonly Miberia.AnsiSql.AST.SqlName SchemaName;
     public readonly IBQAlterSchemaAction Action;
-    public override Miberia.AnsiSql.AST.ElementKind GetElementKind() => Miberia.AnsiSql.AST.ElementKind.Schema;
+    public override Miberia.AnsiSql.AST.ElementKind GetElementKind() => Miberia.AnsiSql.AST.ElementKind.AlterSchema;
 
     public const string NodeName = "AlterSchema";
     private static readonly Zenletia.Common.Nil InitToken = BQLanguageServices.InitToken;
@@ -127,7 +127,6 @@ public class BQAlterSchema : Miberia.AnsiSql.AST.SqlAlterStatement, IBQAst
         public override Builder CreateBuilder(BQAlterSchema node) => new(node);
     }
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public static Zenletia.Common.AST.Factory<BQAlterSchema, Builder> Factory => factory ??= new NodeFactory();
@@ -190,7 +189,6 @@ public class BQAlterSchema : Miberia.AnsiSql.AST.SqlAlterStatement, IBQAst
     /// This key identifies the node type to the serializer. If it changes, data written under the
     /// old key no longer maps to this serializer.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723729898726L;
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public override Zenletia.Common.AST.LanguageServices Services => BQLanguageServices.Instance;

@@ -464,7 +464,7 @@ namespace Miberia.BQ.Sql.Ast
                     // an explicit Option, so Copy treats it as given and uses it, even when it is
                     // empty.
                     return this.Origin.Copy(
-                            ifNotExists: Option.New(this.ifNotExists.Buildable?.Build() ?? this.ifNotExists.Value),
+                            ifNotExists: Option.New(this.ifNotExists.Builder?.Build() ?? this.ifNotExists.Value),
                             trackerTokenSource: this.CopyTrackerToken);
                 }
                 // Without an origin, a new node is emitted with default keywords and the builder's
@@ -472,7 +472,7 @@ namespace Miberia.BQ.Sql.Ast
                 try
                 {
                     return BQEmit.Instance.AlterTableDropPrimaryKey(
-                            ifNotExists: this.ifNotExists.Buildable?.Build() ?? this.ifNotExists.Value,
+                            ifNotExists: this.ifNotExists.Builder?.Build() ?? this.ifNotExists.Value,
                             comments: this.Comments);
                 }
                 catch (ArgumentNullException anex)

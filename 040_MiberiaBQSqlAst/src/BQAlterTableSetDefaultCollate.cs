@@ -439,7 +439,7 @@ namespace Miberia.BQ.Sql.Ast
                     // If both the nested builder and the value are null, Copy falls back to the
                     // origin's DefaultCollate.
                     return this.Origin.Copy(
-                            defaultCollate: this.defaultCollate.Buildable?.Build() ?? this.defaultCollate.Value,
+                            defaultCollate: this.defaultCollate.Builder?.Build() ?? this.defaultCollate.Value,
                             trackerTokenSource: this.CopyTrackerToken);
                 }
                 // Without an origin, a new node is emitted with a default Set keyword and the
@@ -447,7 +447,7 @@ namespace Miberia.BQ.Sql.Ast
                 try
                 {
                     return BQEmit.Instance.AlterTableSetDefaultCollate(
-                            defaultCollate: this.defaultCollate.Buildable?.Build() ?? this.defaultCollate.Value,
+                            defaultCollate: this.defaultCollate.Builder?.Build() ?? this.defaultCollate.Value,
                             comments: this.Comments);
                 }
                 catch (ArgumentNullException anex)

@@ -33,7 +33,7 @@ namespace Miberia.BQ.Sql.Ast
 
         public override ElementKind GetElementKind()
         {
-            return ElementKind.Table;
+            return ElementKind.AlterTable;
         }
 
         public override ISqlName GetName()
@@ -47,7 +47,7 @@ namespace Miberia.BQ.Sql.Ast
             // Only a CreateTable relation keeps the current name, database, schema and full name,
             // re-kinded as CreateTable. Every other relation keeps just the kind and clears the
             // rest.
-            if (relationKind == RelationKind.CreateTable)
+            if (relationKind == RelationKind.Create)
             {
                 return new CallerElement(ElementKind.CreateTable, currentCallerElement.Name, currentCallerElement.Database, currentCallerElement.Schema, currentCallerElement.FullObjectName);
             }

@@ -39,7 +39,7 @@ namespace Miberia.BQ.Sql.Ast
     {
       get
       {
-        return Miberia.AnsiSql.AST.SqlType.Any;
+        return Miberia.AnsiSql.AST.SqlType.AnyType;
       }
     }
 

@@ -16,10 +16,10 @@ namespace Miberia.BQ.Sql.Ast
 	/// All four parts are children, exposed in that order as slots 0 to 3.
 	/// </summary>
 	[GrammarElement("ARRAY LITERAL", true, false)]
-	[Category("Functions & Expressions", undocumented : true)]
+	[Category("Functions & Expressions", true)]
 	public class BQArrayLiteralExpr : SqlExpr
 	{
-		protected override Precedence Precedence { get { return Precedence.Brackets; } }
+		protected override Precedence Precedence { get { return Precedence.Atomic; } }
 		public readonly Option<SqlArrayType> ArrayDefinition;
 		public readonly SqlPunctuator Lbracket;
 		public readonly Sequence<SqlExpr, SqlComma> Expressions;
@@ -52,6 +52,12 @@ namespace Miberia.BQ.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal BQArrayLiteralExpr(Option<SqlArrayType> arrayDefinition, SqlPunctuator lbracket, Sequence<SqlExpr, SqlComma> expressions, SqlPunctuator rbracket) : this(MemberValidation(lbracket, expressions, rbracket) ? arrayDefinition : default, lbracket, expressions, rbracket, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal BQArrayLiteralExpr(Option<SqlArrayType> arrayDefinition, SqlPunctuator lbracket, Sequence<SqlExpr, SqlComma> expressions, SqlPunctuator rbracket, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lbracket, expressions, rbracket) ? arrayDefinition : default, lbracket, expressions, rbracket) { }
 
 		[ExcludeFromCodeCoverage]
 		protected BQArrayLiteralExpr(Option<SqlArrayType> arrayDefinition, SqlPunctuator lbracket, Sequence<SqlExpr, SqlComma> expressions, SqlPunctuator rbracket, int __filler) : base(0)

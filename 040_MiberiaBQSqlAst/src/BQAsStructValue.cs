@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
-using Zenletia.Common.Output;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -15,10 +15,10 @@ namespace Miberia.BQ.Sql.Ast
 	/// Bit-string literal node with a single required child, the literal token, in slot 0.
 	/// </summary>
 	[GrammarElement("BIT STRING", true, false)]
-	[Category("Functions & Expressions", undocumented : true)]
+	[Category("Functions & Expressions", true)]
 	public class BQBitStringLiteralExpr : SqlExpr, IBQAst
 	{
-		protected override Precedence Precedence { get { return Precedence.Brackets; } }
+		protected override Precedence Precedence { get { return Precedence.Atomic; } }
 		[ExcludeFromCodeCoverage]
 		internal BQBitStringLiteralExpr(BQBitStringLiteral literalValue) : this(MemberValidation(literalValue) ? literalValue : null, 0) {}
 		public readonly BQBitStringLiteral LiteralValue;

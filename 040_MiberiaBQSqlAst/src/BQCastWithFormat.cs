@@ -204,7 +204,7 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        protected override Precedence Precedence => Precedence.CastOperators;
+        protected override Precedence Precedence => Precedence.Primary;
 
         public readonly BQKeyword Cast;
         public readonly SqlPunctuator Lpar;

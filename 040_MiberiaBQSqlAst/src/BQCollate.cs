@@ -2,7 +2,6 @@ using System;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Traversal;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 

@@ -3,12 +3,10 @@ using System;
 using Zenletia.Common;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder.AstBuilder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.Codegen;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace  Miberia.BQ.Sql.Ast
@@ -50,7 +48,7 @@ namespace  Miberia.BQ.Sql.Ast
 		// Constructors
 		//
 
-		protected override Precedence Precedence { get { return Precedence.None; } }
+		protected override Precedence Precedence { get { return Precedence.Atomic; } }
 
 		/// <summary>
 		/// Validation runs in the chained argument, so a null collate throws before base

@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Traversal;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 
 using Sequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
-using Zenletia.Common.Resources;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -90,7 +90,7 @@ namespace Miberia.BQ.Sql.Ast
           SqlKeyword constraint,
           Option<SqlIfNotExists> ifExists,
           SqlName name)
-          : base(ref locationInfo, (SqlToken)constraint, (SqlName)name)
+          : base(ref locationInfo, (SqlKeyword)constraint, (SqlName)name)
         {
             Nil initToken = BQConstraintNameDefinition.InitToken;
             this.IfExists = ifExists;
@@ -169,7 +169,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             get
             {
-                return BQConstraintNameDefinition.factory ?? (BQConstraintNameDefinition.factory = (Factory<BQConstraintNameDefinition, BQConstraintNameDefinition.Builder>)new BQConstraintNameDefinition.NodeFactory());
+                return BQConstraintNameDefinition.factory ?? (BQConstraintNameDefinition.factory = new BQConstraintNameDefinition.NodeFactory());
             }
         }
         /// <summary>

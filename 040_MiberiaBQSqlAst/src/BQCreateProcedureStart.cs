@@ -178,7 +178,6 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -251,7 +250,6 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723730182864L;
 
         #endregion

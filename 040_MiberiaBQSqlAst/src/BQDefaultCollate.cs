@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -132,7 +132,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             get
             {
-                return BQDefaultCollate.factory ?? (BQDefaultCollate.factory = (Factory<BQDefaultCollate, BQDefaultCollate.Builder>)new BQDefaultCollate.NodeFactory());
+                return BQDefaultCollate.factory ?? (BQDefaultCollate.factory = new BQDefaultCollate.NodeFactory());
             }
         }
         /// <summary>

@@ -1,11 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements;
-using SnowFlake.Common.Nodes.Statements;
 
 namespace Miberia.BQ.Sql.Ast
 {

@@ -2,10 +2,9 @@ namespace Miberia.BQ.Sql.Ast
 {
     using Zenletia.Common.Visitor;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Expressions;
 
     public abstract partial class BQDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
@@ -29,7 +28,7 @@ namespace Miberia.BQ.Sql.Ast
         /// between. To change every BQ literal at once, each literal kind's hook has to be
         /// overridden separately.
         /// </summary>
-        [DelegateRequest(1, 87, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 87, VisitorRequest.Visit)]
         protected virtual void VisitBytesLiteral(BQBytesLiteral node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 87, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBytesLiteral(BQBytesLiteral node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -45,7 +44,7 @@ namespace Miberia.BQ.Sql.Ast
         /// straight to Atom. An override of a BQ Keyword hook therefore also covers every keyword
         /// subkind that has not overridden its own hook.
         /// </summary>
-        [DelegateRequest(1, 88, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 88, VisitorRequest.Visit)]
         protected virtual void VisitExceptReplaceKeyword(BQExceptReplaceKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 88, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExceptReplaceKeyword(BQExceptReplaceKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -60,7 +59,7 @@ namespace Miberia.BQ.Sql.Ast
         /// The BQ Keyword hooks pass on to the Atom hooks. The resulting chain for a keyword
         /// subkind is subkind, then BQ Keyword, then Atom, with each step overridable on its own.
         /// </summary>
-        [DelegateRequest(1, 89, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 89, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(BQKeyword node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 89, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(BQKeyword node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -76,7 +75,7 @@ namespace Miberia.BQ.Sql.Ast
         /// all take the same route through the BQ Keyword hooks. Changing the BQ Keyword hooks
         /// affects all of these kinds together.
         /// </summary>
-        [DelegateRequest(1, 90, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 90, VisitorRequest.Visit)]
         protected virtual void VisitMaxMinKeyword(BQMaxMinKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 90, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMaxMinKeyword(BQMaxMinKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -87,7 +86,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 90, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaxMinKeyword(BQMaxMinKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
-        [DelegateRequest(1, 91, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 91, VisitorRequest.Visit)]
         protected virtual void VisitMultipleQuotesLiteral(BQMultipleQuotesLiteral node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 91, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMultipleQuotesLiteral(BQMultipleQuotesLiteral node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -102,7 +101,7 @@ namespace Miberia.BQ.Sql.Ast
         /// Operators and punctuators are leaf atoms and fall straight back to the Atom hooks, the
         /// same way literals do.
         /// </summary>
-        [DelegateRequest(1, 92, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 92, VisitorRequest.Visit)]
         protected virtual void VisitOperator(BQOperator node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 92, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(BQOperator node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -113,7 +112,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 92, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(BQOperator node, TContext ctx) => ExitNodeAtom(node, ctx);
 
-        [DelegateRequest(1, 93, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 93, VisitorRequest.Visit)]
         protected virtual void VisitPredicateKeyword(BQPredicateKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 93, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPredicateKeyword(BQPredicateKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -124,7 +123,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 93, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePredicateKeyword(BQPredicateKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
-        [DelegateRequest(1, 94, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 94, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(BQPunctuator node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 94, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(BQPunctuator node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -135,7 +134,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 94, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(BQPunctuator node, TContext ctx) => ExitNodeAtom(node, ctx);
 
-        [DelegateRequest(1, 95, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 95, VisitorRequest.Visit)]
         protected virtual void VisitRawBytesLiteral(BQRawBytesLiteral node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 95, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRawBytesLiteral(BQRawBytesLiteral node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -146,7 +145,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 95, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRawBytesLiteral(BQRawBytesLiteral node, TContext ctx) => ExitNodeAtom(node, ctx);
 
-        [DelegateRequest(1, 96, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 96, VisitorRequest.Visit)]
         protected virtual void VisitRawStringLiteral(BQRawStringLiteral node, TContext ctx) => VisitAtom(node, ctx);
         [DelegateRequest(1, 96, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRawStringLiteral(BQRawStringLiteral node, TContext ctx) => BeforeChildrenAtom(node, ctx);
@@ -157,7 +156,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 96, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRawStringLiteral(BQRawStringLiteral node, TContext ctx) => ExitNodeAtom(node, ctx);
 
-        [DelegateRequest(1, 97, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 97, VisitorRequest.Visit)]
         protected virtual void VisitStructValueKeyword(BQStructValueKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 97, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStructValueKeyword(BQStructValueKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -168,7 +167,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 97, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStructValueKeyword(BQStructValueKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
-        [DelegateRequest(1, 98, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 98, VisitorRequest.Visit)]
         protected virtual void VisitTimeKeyword(BQTimeKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 98, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeKeyword(BQTimeKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -179,7 +178,7 @@ namespace Miberia.BQ.Sql.Ast
         [DelegateRequest(1, 98, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeKeyword(BQTimeKeyword node, TContext ctx) => ExitNodeKeyword(node, ctx);
 
-        [DelegateRequest(1, 99, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 99, VisitorRequest.Visit)]
         protected virtual void VisitTruncOptionKeyword(BQTruncOptionKeyword node, TContext ctx) => VisitKeyword(node, ctx);
         [DelegateRequest(1, 99, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTruncOptionKeyword(BQTruncOptionKeyword node, TContext ctx) => BeforeChildrenKeyword(node, ctx);
@@ -196,7 +195,7 @@ namespace Miberia.BQ.Sql.Ast
         /// siblings therefore does not reach type alias keywords unless that base chain leads there
         /// as well.
         /// </summary>
-        [DelegateRequest(1, 100, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 100, VisitorRequest.Visit)]
         protected virtual void VisitTypeAliasKeyword(BQTypeAliasKeyword node, TContext ctx) => VisitTypeAliasKeywordBase(node, ctx);
         [DelegateRequest(1, 100, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeAliasKeyword(BQTypeAliasKeyword node, TContext ctx) => BeforeChildrenTypeAliasKeywordBase(node, ctx);
@@ -212,7 +211,7 @@ namespace Miberia.BQ.Sql.Ast
         /// follow its id. Each id must stay unique per node kind, because two groups with the same
         /// id and phase would compete for one delegate slot.
         /// </summary>
-        [DelegateRequest(1, 14, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 14, VisitorRequest.Visit)]
         protected virtual void VisitCastWithFormat(BQCastWithFormat node, TContext ctx) => VisitCast(node, ctx);
         [DelegateRequest(1, 14, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCastWithFormat(BQCastWithFormat node, TContext ctx) => BeforeChildrenCast(node, ctx);
@@ -228,7 +227,7 @@ namespace Miberia.BQ.Sql.Ast
         /// rather than the Atom ones. BeforeChildren and AfterChildren only have effect around a
         /// node that actually has children.
         /// </summary>
-        [DelegateRequest(1, 15, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 15, VisitorRequest.Visit)]
         protected virtual void VisitCollate(BQCollate node, TContext ctx) => VisitCompound(node, ctx);
         [DelegateRequest(1, 15, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollate(BQCollate node, TContext ctx) => BeforeChildrenCompound(node, ctx);
@@ -244,7 +243,7 @@ namespace Miberia.BQ.Sql.Ast
         /// EnterNode and ExitNode for id 16 are not claimed by this class, so a subclass that wants
         /// them for column lists has no virtual hook in this group to override.
         /// </summary>
-        [DelegateRequest(1, 16, VisitorRequest.DoVisit)]
+        [DelegateRequest(1, 16, VisitorRequest.Visit)]
         protected virtual void VisitColumnDefinitionList(BQColumnDefinitionList node, TContext ctx) => VisitCompound(node, ctx);
         [DelegateRequest(1, 16, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnDefinitionList(BQColumnDefinitionList node, TContext ctx) => BeforeChildrenCompound(node, ctx);

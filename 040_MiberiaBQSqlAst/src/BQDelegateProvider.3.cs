@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.BQ.Sql.Ast

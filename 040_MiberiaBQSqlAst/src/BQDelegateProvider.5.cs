@@ -1,5 +1,5 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
 
@@ -9,9 +9,8 @@ namespace Miberia.BQ.Sql.Ast
     /// Every hook here only forwards to a general handler, so the class carries no logic of its own
     /// to cover with tests.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 101)]
-    public abstract class BQDelegateProvider<TContext>
+    public abstract partial class BQDelegateProvider<TContext>
         : SqlDelegateProvider<TContext>
     {
         /// <summary>

@@ -1,11 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.BQ.Sql.Ast;
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderRootAttribute(1, 101)]
 public abstract partial class BQDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {

@@ -1,12 +1,11 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.BQ.Sql.Ast
 {
-[ExcludeFromCodeCoverage] 
 [DelegateProviderRoot( 1, 101 )]
 public abstract partial class BQDelegateProvider<TContext> : SqlDelegateProvider<TContext> 
 {

@@ -1,22 +1,12 @@
 #pragma warning disable CS8604
 #pragma warning disable CS8600
 using Zenletia.Common.Visitor;
-using SnowConvert.Ast;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Refactor;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.Helpers;
-using Zenletia.Common.Tools.PatternApplier;
-using Zenletia.Common.Traverse;
 
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.ResultTypes;
-using Miberia.AssessmentContext;
-using Miberia.AssessmentContext.AssessmentMode;
 using Miberia.BQ.Sql.Ast;
-using Miberia.ResponsibilityAssessment.AssessedNodes;
 
 
 namespace Miberia.BQ.Sql.Ast{

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderBase.DelegateProviderRoot(1, 101)]
 public abstract partial class BQDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -15,7 +15,7 @@ namespace Miberia.BQ.Sql.Ast;
 [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 101)]
 public abstract partial class BQDelegateProvider<TContext> 
-            : SqlDelegateProvider<TContext>
+            : SqlDelegateProvider<TContext> where TContext : class
 {
     /// <summary>
     /// Uses the shared BQ language services instance. This is the usual choice for a plain BQ

@@ -50,7 +50,7 @@ namespace Miberia.BQ.Sql.Ast
 		}
 		public override ElementKind GetElementKind()
 		{
-			return ElementKind.TableFunction;
+			return ElementKind.DropFunction;
 		}
 
 		public override bool HasIfExists => IfExists.HasValue;

@@ -5,7 +5,6 @@ namespace Miberia.BQ.Sql.Ast
     using Zenletia.Common;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Traversal;
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
     using Miberia.AnsiSql.AST;
@@ -44,7 +43,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             // Returns an empty string unless the caller asks for a case-insensitive form, since
             // only the keyword's text is available as a name.
-            if (((format & NameFormat.CaseInsensitive)) == 0)
+            if (((format & NameFormat.Simple)) == 0)
             {
                 return "";
             }

@@ -36,7 +36,7 @@ namespace Miberia.BQ.Sql.Ast
             {
                 // The function name is compared case-insensitively, so "except" and "Except" both
                 // count as EXCEPT.
-                if (!ExceptReplaceFunction.GetName().GetName(NameFormat.AnsiSql | NameFormat.IgnoreCase)
+                if (!ExceptReplaceFunction.GetName().GetName(NameFormat.Simple)
                     .Equals("EXCEPT", System.StringComparison.OrdinalIgnoreCase))
                 {
                     return System.Collections.Immutable.ImmutableHashSet<string>.Empty;
@@ -52,7 +52,7 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        protected override Precedence Precedence => Precedence.Qualifier;
+        protected override Precedence Precedence => Precedence.Primary;
     }
 
     public partial class BQExceptReplaceOperator

@@ -18,14 +18,14 @@ namespace Miberia.BQ.Sql.Ast
     public readonly SqlKeyword Interval;
     public readonly Option<SqlSign> Sign;
     public readonly SqlExpr Expr;
-    public const string NodeName = BQConstants.Names.IntervalExpr;
+    public const string NodeName = "IntervalExpr";
     static readonly Nil InitToken=BQLanguageServices.InitToken;
     
     /// <summary>
     /// Reports additive precedence, which decides where parentheses are needed when this node sits
     /// inside another expression.
     /// </summary>
-    protected override Precedence Precedence { get { return Precedence.AdditiveOp; } }
+    protected override Precedence Precedence { get { return Precedence.Additive; } }
     [ExcludeFromCodeCoverage]
     internal BQIntervalExpr(SqlKeyword interval, Option<SqlSign> sign, SqlExpr expr)
       : this(MemberValidation(interval, expr)?interval:null, sign, expr, 0)
@@ -75,7 +75,7 @@ namespace Miberia.BQ.Sql.Ast
 
     [ExcludeFromCodeCoverage]
     protected BQIntervalExpr(ref LocationInfo locationInfo, bool isError)
-      : base(ref locationInfo, value: isError)
+      : base(ref locationInfo, isError)
     {
       _ = InitToken;
     }
@@ -88,7 +88,7 @@ namespace Miberia.BQ.Sql.Ast
     }
     [ExcludeFromCodeCoverage]
     protected internal BQIntervalExpr(ref LocationInfo locationInfo)
-      : base(ref locationInfo, value: true)
+      : base(ref locationInfo, true)
     {
       _ = InitToken;
     }
@@ -252,12 +252,12 @@ namespace Miberia.BQ.Sql.Ast
         // With an origin, the sign is always wrapped in a present Option, so a builder can keep or
         // replace the sign but never remove it.
         if (Origin!=null)
-          return Origin.Copy(Option.New(Build(sign)??Sign), expr.GetValue(), CopyTrackerToken);
+          return Origin.Copy(Option.New(sign.GetValue()), expr.GetValue(), CopyTrackerToken);
         try
         {          
           // A missing required member surfaces as ArgumentNullException from the emitter and is
           // turned into the builder's missing-member error.
-          return BQEmit.Instance.IntervalExpr(expr.GetValue(), Build(sign)??Sign, Comments);
+          return BQEmit.Instance.IntervalExpr(expr.GetValue(), sign.GetValue(), Comments);
         }
         catch (System.ArgumentNullException e)
         {

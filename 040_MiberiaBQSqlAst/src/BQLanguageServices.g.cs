@@ -22,13 +22,13 @@ namespace Miberia.BQ.Sql.Ast
 	"#"
             );
         }
-        protected override ImmutableArray<(string open, string close)> InitBlockCommentMarks()
+        protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
         {
             return ImmutableArray.Create(
             	(open: @"/*", close: @"*/")
             );
         }
-        protected override (string mark, string innerEndMark, string outerEndMark) InitCommentedAstMarks()
+        protected override (string, string, string) InitCommentedAstMarks()
         {
             return (mark: @"--", innerEndMark: @"--", outerEndMark: null);
         }
@@ -598,6 +598,9 @@ Miberia.AnsiSql.AST.SqlTaggedConstants.Name, 1,
 
     partial class BQLanguageServices
     {
+    	public static BQLanguageServices Instance;
+    	internal static Nil InitToken;
+
     	static BQLanguageServices()
     	{
     		Instance = new BQLanguageServices();

@@ -1,6 +1,6 @@
+using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Exceptions;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -275,7 +275,7 @@ namespace Miberia.BQ.Sql.Ast
             return BQEmit.Instance.CreateLikeQuantified(
                 left: ctx.Apply(Left),
                 not: ctx.Apply(Not),
-                @operator: ctx.Apply(Operator),
+                like: ctx.Apply(Operator),
                 alias: ctx.Apply(Alias),
                 right: ctx.Apply(Right),
                 escapeSpecifier: ctx.Apply(EscapeSpecifier)
@@ -318,6 +318,18 @@ namespace Miberia.BQ.Sql.Ast
             /// serialized trees unreadable as this type.
             /// </summary>
             public override long Key => uniqueKey;
+
+            protected override void WriteChildren(BQLikeQuantified node, SerializerContext ctx)
+            {
+                // Written in the order CreateObject reads them back.
+                ctx.Write(node.Left);
+                node.Not.Serialize(ctx);
+                ctx.Write(node.Operator);
+                ctx.Write(node.Alias);
+                ctx.Write(node.Right);
+                node.EscapeSpecifier.Serialize(ctx);
+            }
+
             protected override BQLikeQuantified CreateObject(SerializerContext ctx)
             {
                 // Reads must follow the write order of the members: Left, Not, Operator, Alias,
@@ -347,6 +359,24 @@ namespace Miberia.BQ.Sql.Ast
             SqlQuantifierAlias alias;
             BaseBuilder.Member<SqlExpr> right;
             BaseBuilder.Member<SqlEscapeSpecifier> escapeSpecifier;
+
+            public Builder(BQLikeQuantified origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    left.Value = origin.Left;
+                    if (origin.Not.HasValue)
+                    {
+                        not.Value = origin.Not.Value;
+                    }
+                    alias = origin.Alias;
+                    right.Value = origin.Right;
+                    if (origin.EscapeSpecifier.HasValue)
+                    {
+                        escapeSpecifier.Value = origin.EscapeSpecifier.Value;
+                    }
+                }
+            }
 
             public override int TypeId
             {

@@ -20,7 +20,7 @@ namespace Miberia.BQ.Sql.Ast
     /// </summary>
     [Zenletia.Common.AST.Compound.First]
     public readonly SqlTypeAliasKeywordBase DataType;
-    public const string NodeName = BQConstants.Names.LiteralDataTypeExpression;
+    public const string NodeName = "LiteralDataTypeExpression";
     static readonly Nil InitToken=BQLanguageServices.InitToken;
     #region Factory Public Members
     [ExcludeFromCodeCoverage]
@@ -66,7 +66,7 @@ namespace Miberia.BQ.Sql.Ast
 
     [ExcludeFromCodeCoverage]
     protected BQLiteralDataTypeExpression(ref LocationInfo locationInfo, bool isError)
-      : base(ref locationInfo, value: isError)
+      : base(ref locationInfo, isError)
     {
       _ = InitToken;
     }
@@ -79,7 +79,7 @@ namespace Miberia.BQ.Sql.Ast
     }
     [ExcludeFromCodeCoverage]
     protected internal BQLiteralDataTypeExpression(ref LocationInfo locationInfo)
-      : base(ref locationInfo, value: true)
+      : base(ref locationInfo, true)
     {
       _ = InitToken;
     }

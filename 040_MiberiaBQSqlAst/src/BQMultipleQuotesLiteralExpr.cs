@@ -37,7 +37,7 @@ protected override Precedence Precedence
        {
             get
             {
-                return Precedence.FactorialPrec;
+                return Precedence.Unary;
             }
         }
         /// <summary>
@@ -215,7 +215,6 @@ private class NodeFactory : Factory<BQMultipleQuotesLiteralExpr, BQMultipleQuote
         /// Serialization key for this node type; changing it breaks reading of already serialized
         /// trees.
         /// </summary>
-        [ExcludeFromCodeCoverage]
 private const long uniqueKey = 639276723730117008L;
 
         [ExcludeFromCodeCoverage]

@@ -217,7 +217,6 @@ private class NodeFactory : Factory<BQNamedParameter, BQNamedParameter.Builder>
         /// Serialization key for this node type; changing it breaks reading of already serialized
         /// trees.
         /// </summary>
-        [ExcludeFromCodeCoverage]
 private const long uniqueKey = 639276723730119375L;
 
         [ExcludeFromCodeCoverage]

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Mapping;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -33,7 +32,7 @@ namespace Miberia.BQ.Sql.Ast
                 (OptionsList
                 .FirstOrDefault(x => x is SqlNameExprValue snev && snev.Key.Equals(key, System.StringComparison.OrdinalIgnoreCase))
                 as SqlNameExprValue)?.Value is Option<SqlExpr> value
-                ? (SqlExpr)value : null;
+                ? value.GetValueOrDefault() : null;
         }
         public const string NodeName = "Options";
         public Sequence<ISqlDdlOption, SqlComma> GetOptionsList()
@@ -179,7 +178,6 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

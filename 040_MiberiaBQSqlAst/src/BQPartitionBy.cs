@@ -16,7 +16,7 @@ namespace Miberia.BQ.Sql.Ast
 	/// Node for a table's PARTITION BY clause, usable as a create-table option, property and DDL
 	/// option.
 	/// </summary>
-	[Category("DDL Content", inDepth: true)]
+	[Category("DDL Content", true)]
 	[GrammarElement("TABLE PARTITION BY")]
 	
 	

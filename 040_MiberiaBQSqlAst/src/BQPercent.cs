@@ -11,7 +11,7 @@ namespace Miberia.BQ.Sql.Ast
         public readonly SqlKeyword Percent;
         public const string NodeName = "Percent";
 
-        protected override Precedence Precedence => Precedence.Qualifier;
+        protected override Precedence Precedence => Precedence.Primary;
     }
 
     public partial class BQPercent

@@ -36,7 +36,7 @@ namespace Miberia.BQ.Sql.Ast
         }
         
        // Precedence
-       protected override Precedence Precedence => Precedence.ALL_PREDICATES;
+       protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
        
        public string GetGrammarElement(IElementsContext elementsContext)
        {
@@ -56,13 +56,13 @@ namespace Miberia.BQ.Sql.Ast
        {
            switch (Predicate.Kind)
            {
-               case (int)BQPredicates.True:
+               case (Keyword)BQPredicates.True:
                    return "TRUE";
-               case (int)BQPredicates.False:
+               case (Keyword)BQPredicates.False:
                    return "FALSE";
-               case (int)BQPredicates.Null:
+               case (Keyword)BQPredicates.Null:
                    return "NULL";
-               case (int)BQPredicates.Unknown:
+               case (Keyword)BQPredicates.Unknown:
                    return "UNKNOWN";
                default:
                    return string.Empty;
@@ -232,7 +232,6 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -252,7 +251,7 @@ namespace Miberia.BQ.Sql.Ast
             var copy = BQEmit.Instance.CreatePredicate(
                 predicative ?? this.Predicative,
                 this.Is,
-                not.HasValue ? not.Value ? Keyword.NOT : Option.Empty : this.Not,
+                not.HasValue ? not.Value ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not) : Option.Empty : this.Not,
                 predicate ?? this.Predicate);
 
             // Records the copy against its source so tracking can map between the two nodes.
@@ -311,7 +310,6 @@ namespace Miberia.BQ.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723730179986L;
 
         #endregion

@@ -30,7 +30,7 @@ protected override Precedence Precedence
        {
             get
             {
-                return Precedence.FactorialPrec;
+                return Precedence.Unary;
             }
         }
         /// <summary>
@@ -206,7 +206,6 @@ private class NodeFactory : Factory<BQRawBytesLiteralExpr, BQRawBytesLiteralExpr
         /// Serialization key for this node type; changing it breaks reading of already serialized
         /// trees.
         /// </summary>
-        [ExcludeFromCodeCoverage]
 private const long uniqueKey = 639276723730121575L;
 
         [ExcludeFromCodeCoverage]

@@ -4,7 +4,6 @@ namespace Miberia.BQ.Sql.Ast
     using Zenletia.Common;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Traversal;
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
     using Miberia.AnsiSql.AST;
@@ -42,7 +41,7 @@ namespace Miberia.BQ.Sql.Ast
         /// <summary>
         /// Operator Precedence for the BQRawStringLiteralExpr
         /// </summary>
-        protected override Precedence Precedence => Precedence.Factor;
+        protected override Precedence Precedence => Precedence.Primary;
 
         [ExcludeFromCodeCoverage]
         internal BQRawStringLiteralExpr(BQRawStringLiteral literalValue)

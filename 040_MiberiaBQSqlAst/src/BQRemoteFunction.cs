@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -278,7 +277,7 @@ namespace Miberia.BQ.Sql.Ast
 				get { return path.Value; }
 				// A null value is rejected here, so a null path can reach BuildImpl only when Path
 				// was never set.
-				set { path.SetValue(value ?? throw new ArgumentNullException("value", "Path value can't be null."), builder: this); }
+				set { path.SetValue(value ?? throw new ArgumentNullException("value", "Path value can't be null."), this); }
 			}
 
 			/// <summary>

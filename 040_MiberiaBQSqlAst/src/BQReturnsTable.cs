@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -8,8 +8,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 namespace Miberia.BQ.Sql.Ast
 {
-	using AstFactory = Zenletia.Common.AST.Factory;
-	using IAstVisitor = Zenletia.Common.Visitor.IVisitor<Zenletia.Common.AST.IAst>;
 	
 	
 	public class BQSafeCast: Miberia.AnsiSql.AST.SqlCast, IBQAst

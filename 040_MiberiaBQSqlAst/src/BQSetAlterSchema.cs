@@ -102,7 +102,6 @@ public class BQSetAlterSchema : BQCompound, IBQAlterSchemaAction
         public override Builder CreateBuilder(BQSetAlterSchema node) => new(node);
     }
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public static Zenletia.Common.AST.Factory<BQSetAlterSchema, Builder> Factory => factory ??= new NodeFactory();
@@ -150,7 +149,6 @@ public class BQSetAlterSchema : BQCompound, IBQAlterSchemaAction
     /// This key identifies the node type to the serializer. If it changes, stored data no longer
     /// maps to this serializer.
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723729908160L;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

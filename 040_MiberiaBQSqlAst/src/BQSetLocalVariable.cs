@@ -5,8 +5,7 @@ using System.Collections.Generic;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -160,7 +159,7 @@ namespace Miberia.BQ.Sql.Ast {
         [ExcludeFromCodeCoverage]
 		public BQSetLocalVariable Copy(bool? lpar = null, Sequence<SqlName, SqlComma> variableName = null, bool? rpar = null, Option<SqlLocalVariableAssignExpression>? assignExpression = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var copy = BQEmit.Instance.CreateSetLocalVariable(Set, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : (Option<SqlPunctuator>)Option.Empty : Lpar, variableName ?? VariableName, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : (Option<SqlPunctuator>)Option.Empty : Rpar, assignExpression ?? AssignExpression);
+			var copy = BQEmit.Instance.CreateSetLocalVariable(Set, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : Lpar, variableName ?? VariableName, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : Rpar, assignExpression ?? AssignExpression);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

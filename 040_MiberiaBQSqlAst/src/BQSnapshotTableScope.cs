@@ -11,6 +11,6 @@ namespace Miberia.BQ.Sql.Ast
         /// Tags this scope for lineage reporting so snapshot tables are told apart from other table
         /// relations.
         /// </summary>
-        public RelationKind RelationKind => RelationKind.BQ_SNAPSHOT_TABLE;
+        public RelationKind RelationKind => RelationKind.Snapshot;
     }
 }

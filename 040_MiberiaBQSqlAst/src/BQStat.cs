@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Attributes;
 
 using Miberia.BQ.Sql.Ast;
 
@@ -31,7 +30,7 @@ namespace Miberia.BQ.Sql.Ast
     private static NodeFactory factory;
     private const long uniqueKey = 639276723729996501L;
 
-    public RelationKind RelationKind => RelationKind.TableToCte;
+    public RelationKind RelationKind => RelationKind.SqlStatement;
 
     [ExcludeFromCodeCoverage]
     public static Factory<BQStat, Builder> Factory => factory ?? (factory = new NodeFactory());

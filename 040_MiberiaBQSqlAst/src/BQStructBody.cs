@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -30,6 +30,12 @@ namespace Miberia.BQ.Sql.Ast
 			if (dataType == null) throw new System.ArgumentNullException("DataType", "BQStructBody must not contain null members.");
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal BQStructBody(Option<AnsiSql.AST.SqlName> fieldName, Option<AnsiSql.AST.SqlPunctuator> colon, AnsiSql.AST.SqlDataType dataType, Option<AnsiSql.AST.SqlNotNullClause> notNull, Option<BQOptions> options, Option<AnsiSql.AST.SqlCommentClause> comment) : this(MemberValidation(dataType) ? fieldName : default, colon, dataType, notNull, options, comment, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal BQStructBody(Option<AnsiSql.AST.SqlName> fieldName, Option<AnsiSql.AST.SqlPunctuator> colon, AnsiSql.AST.SqlDataType dataType, Option<AnsiSql.AST.SqlNotNullClause> notNull, Option<BQOptions> options, Option<AnsiSql.AST.SqlCommentClause> comment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dataType) ? fieldName : default, colon, dataType, notNull, options, comment) { }
 
 		[ExcludeFromCodeCoverage]
 		protected BQStructBody(Option<AnsiSql.AST.SqlName> fieldName, Option<AnsiSql.AST.SqlPunctuator> colon, AnsiSql.AST.SqlDataType dataType, Option<AnsiSql.AST.SqlNotNullClause> notNull, Option<BQOptions> options, Option<AnsiSql.AST.SqlCommentClause> comment, int __filler)

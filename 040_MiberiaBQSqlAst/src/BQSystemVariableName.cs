@@ -12,7 +12,6 @@ using Zenletia.Common.Visitor;
 
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 
 using Miberia.BQ.Sql.Ast;
@@ -45,7 +44,7 @@ namespace Miberia.BQ.Sql.Ast
     /// name "a", a dot and a right name "b" give "a.b", while any other format gives just "a".
     /// </summary>
     public override string GetName(NameFormat format) {
-      if(format.HasFlag(NameFormat.Value))
+      if(format.HasFlag(NameFormat.Qualified))
       {
         // Dot.Value is read whenever Right has a value, so a node with Right but no Dot will fail
         // here.
@@ -58,7 +57,7 @@ namespace Miberia.BQ.Sql.Ast
     public override IEnumerable<string> Names {
       get {
         // Names yields exactly one entry, the full dotted form.
-        yield return GetName(NameFormat.Identifier | NameFormat.WithClause | NameFormat.Value);
+        yield return GetName(NameFormat.SimpleQualified);
       }
     }
 
@@ -66,7 +65,7 @@ namespace Miberia.BQ.Sql.Ast
 
     public string GetGrammarElement(IElementsContext elementsContext)
     {
-        return GetName(NameFormat.Identifier | NameFormat.WithClause | NameFormat.Value);
+        return GetName(NameFormat.SimpleQualified);
     }
 
     #endregion
@@ -168,7 +167,7 @@ namespace Miberia.BQ.Sql.Ast
     [ExcludeFromCodeCoverage]
     public BQSystemVariableName Copy(SqlIdent name = null, bool? dot = null, Option<SqlName>? right = null,
       ICopyTrackerTokenSource trackerTokenSource = null) {
-      var clone = BQEmit.Instance.CreateSystemVariableName(name ?? Name, dot != null ? (dot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty) : Dot, right != null ? right.Value : Right);
+      var clone = BQEmit.Instance.CreateSystemVariableName(name ?? Name, dot != null ? (dot.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Dot : Option.Empty) : Dot, right != null ? right.Value : Right);
 
       TrackCopy(clone, trackerTokenSource);
       return clone;

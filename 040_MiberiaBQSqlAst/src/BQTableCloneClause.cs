@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Analysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -47,7 +46,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             get
             {
-                return SnowFlake.Common.Script.Ast.RelationKind.CloneAs;
+                return SnowFlake.Common.Script.Ast.RelationKind.Clone;
             }
         }
 
@@ -65,7 +64,7 @@ namespace Miberia.BQ.Sql.Ast
             get
             {
                 return ImmutableHashSet.Create<RelationKind>()
-                    .Add(RelationKind.CreateAs);
+                    .Add(RelationKind.Create);
             }
         }
 

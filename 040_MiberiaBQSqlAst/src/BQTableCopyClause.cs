@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Analysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -40,7 +39,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             get
             {
-                return SnowFlake.Common.Script.Ast.RelationKind.CopyAs;
+                return SnowFlake.Common.Script.Ast.RelationKind.Copy;
             }
         }
 

@@ -56,8 +56,8 @@ namespace Miberia.BQ.Sql.Ast
 		{
 			get
 			{
-				// A table type has no built-in SQL type, so it always reports Custom.
-				return SqlType.Custom;
+				// A table type reports Table.
+				return SqlType.Table;
 			}
 		}
 

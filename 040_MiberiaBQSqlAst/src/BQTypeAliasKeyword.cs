@@ -30,14 +30,14 @@ namespace Miberia.BQ.Sql.Ast
         /// Keyword as the other keyword nodes use.
         /// </summary>
         internal BQTypeAliasKeyword(BQTypeAlias kind, ref EmitMetadata md)
-           : base(kind, ref md)
+           : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
         /// <summary>
         /// Takes the text as given, so it may differ from the default text for the kind.
         /// </summary>
         internal BQTypeAliasKeyword(string text, BQTypeAlias kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
         /// <summary>
@@ -55,6 +55,16 @@ namespace Miberia.BQ.Sql.Ast
 
         #endregion
         #region Funtions and Properties
+
+        /// <summary>
+        /// The kinds are BigQuery keyword numbers, which extend the shared keyword numbering: their
+        /// text is read from the BigQuery keyword table (the base looks only at the shared one).
+        /// </summary>
+        protected override string SetKind(int value, bool getText)
+        {
+            base.SetKind(value, false);
+            return getText ? BQKeywordExt.ToText((Keyword)value) : null;
+        }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int AstType

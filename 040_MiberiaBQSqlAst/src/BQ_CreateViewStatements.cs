@@ -80,7 +80,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             get
             {
-                yield return Name.GetName(NameFormat.Unquoted);
+                yield return Name.GetName(NameFormat.Simple);
 
             }
         }
@@ -89,7 +89,7 @@ namespace Miberia.BQ.Sql.Ast
         {
             // Only unquoted formats are supported. Any format without the Unquoted flag returns an
             // empty string rather than the inner name.
-            if ((format & NameFormat.Unquoted) == 0) 
+            if ((format & NameFormat.Simple) == 0) 
                 return "";
             return Name.GetName(format);
         }
@@ -321,9 +321,8 @@ viewOptions: (viewOptions.Builder?.Build() ?? viewOptions.Value) ?? BQEmit.Insta
                 {
                     return BQEmit.Instance.NameOption(
  name: name.GetValue(),
-viewOptions: (viewOptions.Builder?.Build() ?? viewOptions.Value) ?? BQEmit.Instance.ErrorOptions(),
+viewOptions: (viewOptions.Builder?.Build() ?? viewOptions.Value) ?? BQEmit.Instance.ErrorOptions()
 
-                        comments: Comments
                     );
 
                 }

@@ -2,7 +2,6 @@ namespace Miberia.BQ.Sql.Ast
 {
     using System.Collections.Immutable;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Primitives;
     using Zenletia.Common.Tools.Matching;
     namespace AMG
     {

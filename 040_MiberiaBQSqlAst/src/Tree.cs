@@ -352,7 +352,7 @@ namespace Miberia.BQ.Sql.Ast
         /// </summary>
         protected override Atom.Flag Flags
         {
-            get { return Atom.Flag.Plain; }
+            get { return Atom.Flag.SimpleNode; }
         }
 
         [ExcludeFromCodeCoverage]
@@ -434,7 +434,7 @@ namespace Miberia.BQ.Sql.Ast
 
         protected override Atom.Flag Flags
         {
-            get { return Atom.Flag.Plain; }
+            get { return Atom.Flag.SimpleNode; }
         }
 
         [ExcludeFromCodeCoverage]
@@ -731,7 +731,7 @@ namespace Miberia.BQ.Sql.Ast
 
         protected override Atom.Flag Flags
         {
-            get { return Atom.Flag.Plain; }
+            get { return Atom.Flag.SimpleNode; }
         }
 
         [ExcludeFromCodeCoverage]

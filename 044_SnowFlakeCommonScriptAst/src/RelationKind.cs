@@ -42,5 +42,7 @@ public enum RelationKind
     TableColumn,
     Truncate,
     Unknown,
-    Update
+    Update,
+    // Creation of the related object (CREATE TABLE, CREATE TABLE AS / CLONE / COPY): 040 and 125 name it.
+    Create
 }

@@ -1,6 +1,4 @@
 using SyntaxTree=Zenletia.Parsers.Coco;
-using static Zenletia.Parsers.Coco.SqlBaseExtTokenType;
-using static Zenletia.Parsers.Coco.SqlExtTokenType;
 using Zenletia.Matchine.Runtime.Collections;
 
 namespace Miberia.T12Data.Sql.Parser
@@ -9,7 +7,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// <summary>
         /// Returns null instead of throwing when index is past the tokens the fragment holds.
         /// </summary>
-        public static SyntaxTree::Token Get(this in Fragment<SyntaxTree::Token> s, int index) {
+        public static SyntaxTree::Token Get(this Fragment<SyntaxTree::Token> s, int index) {
             // The count is asked for only up to index+1.
             if(index >= s.GetCount(index+1)) {
                 return null;

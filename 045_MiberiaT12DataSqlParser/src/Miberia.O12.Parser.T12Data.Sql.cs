@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.Components;
-using Zenletia.Matchine.Runtime.CompilationStrategies;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
@@ -19,7 +17,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Parser {
-	public class TdParser : SqlParser {
+	public partial class TdParser : SqlParser {
 		/// <summary>
 		/// Profile value: tries a name first, then the NULL keyword. Order matters if NULL could
 		/// also be read as a name, since the first alternative that matches wins. Returns null,

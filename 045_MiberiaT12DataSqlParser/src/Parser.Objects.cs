@@ -10,6 +10,7 @@ using Zenletia.Common.Tools.Parser;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser
 {

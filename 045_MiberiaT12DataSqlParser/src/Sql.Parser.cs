@@ -23,33 +23,33 @@ public partial class TdParser : SqlParser {
         {
             // The body statements are turned into a sequence in the order the parser supplied
             // them. An empty list yields an empty body, not a null one.
-            return new ast.TdCreateMacro(st, mn, mc, ToAtom(tkas, AnsiSql.AST.Keyword.AS), ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR), urm, sentence.ToSeq(), ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR));
+            return new ast.TdCreateMacro(st, mn, mc, ToAtom(tkas, AnsiSql.AST.Keyword.Aas), ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar), urm, sentence.ToSeq(), ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual ast.TdReplaceMacroStart CreateReplaceMacroStart(Token replace, Token tkmacro)
         {
            return new(
                 ToAtom(replace, AnsiSql.AST.Keyword.REPLACE), 
-                ToAtom(tkmacro, ast.Keyword.MACRO));     
+                ToAtom(tkmacro, ast.Keyword.Macro));     
         }
 
          protected virtual ast.TdCreateMacroStart CreateCreateMacroStart(Token create, Token tkmacro)
         {
            return new(
-                ToAtom(create, AnsiSql.AST.Keyword.CREATE), 
-                ToAtom(tkmacro, ast.Keyword.MACRO));     
+                ToAtom(create, AnsiSql.AST.Keyword.Create), 
+                ToAtom(tkmacro, ast.Keyword.Macro));     
         }
 
          protected virtual ast.TdCM CreateCMStart(Token tkcm)
         {
-           return new ast.TdCM(ToAtom(tkcm, ast.Keyword.CM));     
+           return new ast.TdCM(ToAtom(tkcm, ast.Keyword.Cm));     
         }
 
         protected virtual ast.TdRenameMacro CreateRenameMacro(Token tkr, Token tkmacro, AnsiSql.AST.SqlName oldName, Token tk, AnsiSql.AST.SqlName newName)
         {
             return new(
-                 ToAtom(tkr, AnsiSql.AST.Keyword.RENAME),
-                 ToAtom(tkmacro, ast.Keyword.MACRO),
+                 ToAtom(tkr, AnsiSql.AST.Keyword.Rename),
+                 ToAtom(tkmacro, ast.Keyword.Macro),
                  oldName, 
                  tk.kind == Tokens._TO_ ? CreateRenameToKeyword(tk) : CreateRenameAsKeyword(tk),
                  newName);
@@ -58,32 +58,32 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdDropMacro CreateDropMacro(Token drop, Token tkmacro, AnsiSql.AST.SqlName mn)
         {
             return new(
-                ToAtom(drop, AnsiSql.AST.Keyword.DROP), 
-                ToAtom(tkmacro, ast.Keyword.MACRO), 
+                ToAtom(drop, AnsiSql.AST.Keyword.Drop), 
+                ToAtom(tkmacro, ast.Keyword.Macro), 
                 ToReferencedName(mn));
         }
 
          protected virtual ast.TdHelpMacro CreateHelpMacro(Token help, Token tkmacro, AnsiSql.AST.SqlName mn)
         {
             return new(
-                ToAtom(help, ast.Keyword.HELP), 
-                ToAtom(tkmacro, ast.Keyword.MACRO), 
+                ToAtom(help, ast.Keyword.Help), 
+                ToAtom(tkmacro, ast.Keyword.Macro), 
                 mn);
         }
 
         protected virtual ast.TdDeferredByName CreateDeferredByName(Token tkd, Token tkb, Token tkn)
         {
             return new(
-                ToAtom(tkd, AnsiSql.AST.Keyword.DEFERRED),
-                ToAtom(tkb, AnsiSql.AST.Keyword.BY),
-                ToAtom(tkn, AnsiSql.AST.Keyword.NULL) );
+                ToAtom(tkd, AnsiSql.AST.Keyword.Deferred),
+                ToAtom(tkb, AnsiSql.AST.Keyword.By),
+                ToAtom(tkn, AnsiSql.AST.Keyword.Null) );
         }
 
         protected virtual ast.TdAsDeferredLocator CreateAsDeferredLocator(Token tkas, ast.TdDeferredByName dbn, Token tkl)
         {
             return new(
-                ToAtom(tkas, AnsiSql.AST.Keyword.AS),
-                dbn == null ? ToAtom(tkl, AnsiSql.AST.Keyword.LOCATOR) : dbn);
+                ToAtom(tkas, AnsiSql.AST.Keyword.Aas),
+                dbn == null ? ToAtom(tkl, AnsiSql.AST.Keyword.Locator) : dbn);
         }
 
         protected virtual ast.TdUsingRequestModifierColumn CreateUsingRequestModifierColumn(AnsiSql.AST.SqlName? name, Token lpar, AnsiSql.AST.SqlDataType dataType, Token rpar, IList<ast.TdDataTypeAttribute> attributes, ast.TdAsDeferredLocator adl )
@@ -92,9 +92,9 @@ public partial class TdParser : SqlParser {
             // source order.
             return new(
                 name, 
-                ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR), 
+                ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar), 
                 dataType, 
-                ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR),
+                ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar),
                 attributes.ToSeq(),
                 adl);
         }
@@ -106,10 +106,10 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdUsingRequestModifier CreateUsingRequestModifier(Token tkusing, Token lpar, IList<ast.TdUsingRequestModifierColumn> urmc, IList<Token> commas, Token rpar, IList<ISqlStatement> stats, IList<Token> semiColons  )
         {
              return new (
-                ToAtom(tkusing, AnsiSql.AST.Keyword.USING), 
-                ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR), 
+                ToAtom(tkusing, AnsiSql.AST.Keyword.Using), 
+                ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar), 
                 ToCommaSeq(urmc, commas), 
-                ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR),
+                ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar),
                 ToSeparatorSeq(stats,semiColons, ToSemiColon));
         }
 
@@ -119,10 +119,10 @@ public partial class TdParser : SqlParser {
             // inside the parentheses.
             return new(
                 id, 
-                ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR), 
+                ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar), 
                 tp, 
                 maa.ToSeq(), 
-                ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR));
+                ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual ast.TdLoggingErrors CreateLoggingErrors(Token tklogging, Token tkall, Token tkerrors, ast.TdLoggingWith? mlw)
@@ -130,9 +130,9 @@ public partial class TdParser : SqlParser {
             // Each keyword of LOGGING ALL ERRORS becomes its own atom, and the optional WITH
             // clause is stored as given.
             return new (
-                ToAtom(tklogging, ast.Keyword.LOGGING),
-                ToAtom(tkall, AnsiSql.AST.Keyword.ALL),
-                ToAtom(tkerrors, ast.Keyword.ERRORS),
+                ToAtom(tklogging, ast.Keyword.Logging),
+                ToAtom(tkall, AnsiSql.AST.Keyword.All),
+                ToAtom(tkerrors, ast.Keyword.Errors),
                 mlw
             );
         }
@@ -140,15 +140,15 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdLoggingWith CreateLoggingWith(Token tkw, ast.TdNoLimit nl, ast.TdLimitOfError loe)
         {
             return new(
-                ToAtom(tkw, AnsiSql.AST.Keyword.WITH),
+                ToAtom(tkw, AnsiSql.AST.Keyword.With),
                 nl == null ? loe : nl);
         }
 
         protected virtual ast.TdNoLimit CreateNoLimit(Token tkno, Token tklimit)
         {
             return new(
-                ToAtom(tkno, AnsiSql.AST.Keyword.NO),
-                ToAtom(tklimit, AnsiSql.AST.Keyword.LIMIT));
+                ToAtom(tkno, AnsiSql.AST.Keyword.No),
+                ToAtom(tklimit, AnsiSql.AST.Keyword.Limit));
         }
 
         /// <summary>
@@ -158,8 +158,8 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdLimitOfError CreateLimitOfError(Token tklimit, Token tkof, AnsiSql.AST.SqlOffsetWithinLimitClause? offset, AnsiSql.AST.SqlExpr errorLimit)
         {
             return new(
-                ToAtom(tklimit, AnsiSql.AST.Keyword.LIMIT),
-                ToAtom(tkof, AnsiSql.AST.Keyword.OF),
+                ToAtom(tklimit, AnsiSql.AST.Keyword.Limit),
+                ToAtom(tkof, AnsiSql.AST.Keyword.Of),
                 offset, 
                 errorLimit);
         }
@@ -167,18 +167,18 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdWithIsolatedLoading CreateWithIsolatedLoading(Token tkwith, Token tkno, Token tkconc, Token tkiso, Token tkload)
         {
             return new(
-                ToAtom(tkwith, AnsiSql.AST.Keyword.WITH),
-                ToAtom(tkno, AnsiSql.AST.Keyword.NO),
-                ToAtom(tkconc, ast.Keyword.CONCURRENCY),
-                ToAtom(tkiso, ast.Keyword.ISOLATED),
-                ToAtom(tkload, ast.Keyword.LOADING));
+                ToAtom(tkwith, AnsiSql.AST.Keyword.With),
+                ToAtom(tkno, AnsiSql.AST.Keyword.No),
+                ToAtom(tkconc, ast.Keyword.Concurrent),
+                ToAtom(tkiso, ast.Keyword.Isolated),
+                ToAtom(tkload, ast.Keyword.Loading));
         }
 
          protected virtual ast.TdMergeUsingValuesExpression CreateMergeUsingValuesExpression(Token tkvalues, AnsiSql.AST.SqlExpr expr, AnsiSql.AST.SqlAsCorrelationName? acn, AnsiSql.AST.SqlExpr? columnNames)
         {
             // The correlation name and column names are optional and are stored as null when
             // absent.
-            return new (ToAtom(tkvalues, AnsiSql.AST.Keyword.VALUES),
+            return new (ToAtom(tkvalues, AnsiSql.AST.Keyword.Values),
                          expr, acn, columnNames);
         }
 
@@ -191,14 +191,14 @@ public partial class TdParser : SqlParser {
         {
 
             return new (
-                ToAtom(tkmerge, AnsiSql.AST.Keyword.MERGE),
+                ToAtom(tkmerge, AnsiSql.AST.Keyword.Merge),
                 wil, 
-                ToAtom(tkinto, AnsiSql.AST.Keyword.INTO),
+                ToAtom(tkinto, AnsiSql.AST.Keyword.Into),
                 target, 
                 acn, 
-                ToAtom(tkusing, AnsiSql.AST.Keyword.USING),
+                ToAtom(tkusing, AnsiSql.AST.Keyword.Using),
                 mu, 
-                ToAtom(tkon, AnsiSql.AST.Keyword.ON), 
+                ToAtom(tkon, AnsiSql.AST.Keyword.On), 
                 mc, 
                 mwmc.ToSeq(),
                 le);
@@ -216,18 +216,18 @@ public partial class TdParser : SqlParser {
 
         protected virtual ast.TdBT CreateBT(Token btToken)
         {
-            return new(ToAtom(btToken, ast.Keyword.BT));
+            return new(ToAtom(btToken, ast.Keyword.Bt));
         }
 
         protected virtual ast.TdET CreateET(Token etToken)
         {
-            return new(ToAtom(etToken, ast.Keyword.ET));
+            return new(ToAtom(etToken, ast.Keyword.Et));
         }
 
         protected virtual ast.TdLongDataType CreateLongDataType(Token tklong, AnsiSql.AST.SqlDataType t)
        {
             return new(
-                ToAtom(tklong, AnsiSql.AST.Keyword.LONG), 
+                ToAtom(tklong, AnsiSql.AST.Keyword.Long), 
                 t);
         }
 
@@ -236,10 +236,10 @@ public partial class TdParser : SqlParser {
             // The interval is optional, and a null value means an EXPAND ON clause with no BY
             // part.
             return new(
-                ToAtom(expand, ast.Keyword.EXPAND), 
-                ToAtom(on, AnsiSql.AST.Keyword.ON),
+                ToAtom(expand, ast.Keyword.Expand), 
+                ToAtom(on, AnsiSql.AST.Keyword.On),
                 expr, 
-                ToAtom(ass, AnsiSql.AST.Keyword.AS),
+                ToAtom(ass, AnsiSql.AST.Keyword.Aas),
                 expr1, 
                 expandInterval);
         }
@@ -248,9 +248,9 @@ public partial class TdParser : SqlParser {
         {
             // The interval expression comes between BY and FOR, and the FOR expression is last.
             return new(
-                ToAtom(by, AnsiSql.AST.Keyword.BY), 
+                ToAtom(by, AnsiSql.AST.Keyword.By), 
                 expandIntervalExpression, 
-                ToAtom(forToken, AnsiSql.AST.Keyword.FOR), 
+                ToAtom(forToken, AnsiSql.AST.Keyword.For), 
                 expr);
         }
 
@@ -258,8 +258,8 @@ public partial class TdParser : SqlParser {
         {
             // ANCHOR PERIOD is followed by the anchor expression as a single child.
             return new(
-                ToAtom(anchor, ast.Keyword.ANCHOR),
-                ToAtom(period, AnsiSql.AST.Keyword.PERIOD),
+                ToAtom(anchor, ast.Keyword.Anchor),
+                ToAtom(period, AnsiSql.AST.Keyword.Period),
                 expr            );
         }
 
@@ -273,28 +273,28 @@ public partial class TdParser : SqlParser {
             // BEGIN REQUEST and END REQUEST each keep their own REQUEST atom. This gives the node
             // two separate source positions for the same keyword.
             return new(
-                ToAtom(tkbegin, AnsiSql.AST.Keyword.BEGIN),
-                ToAtom(tkrequest, ast.Keyword.REQUEST),
+                ToAtom(tkbegin, AnsiSql.AST.Keyword.Begin),
+                ToAtom(tkrequest, ast.Keyword.Request),
                 stats.ToSeq(),
-                ToAtom(tkend, AnsiSql.AST.Keyword.END),
-                ToAtom(tkrequest2, ast.Keyword.REQUEST));
+                ToAtom(tkend, AnsiSql.AST.Keyword.End_),
+                ToAtom(tkrequest2, ast.Keyword.Request));
         }
 
         protected virtual ast.TdPrintStatement CreatePrintStatement(Token tkprint, AnsiSql.AST.SqlName id)
         {
-            return new (ToAtom(tkprint, ast.Keyword.PRINT),
+            return new (ToAtom(tkprint, ast.Keyword.Print),
             id);
         }
 
         protected virtual ast.TdSetQuantifierUnique CreateSetQuantifierUnique(Token tkunique)
         {
-            return new(ToAtom(tkunique, AnsiSql.AST.Keyword.UNIQUE));
+            return new(ToAtom(tkunique, AnsiSql.AST.Keyword.Unique));
         }
 
         protected virtual ast.TdDataBaseName CreateDataBaseName(Token db, AnsiSql.AST.SqlName name)
         {
             return new(
-                ToAtom(db, AnsiSql.AST.Keyword.DATABASE),
+                ToAtom(db, AnsiSql.AST.Keyword.Database),
                 name);
         }
 
@@ -305,9 +305,9 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdExprCaseSpecific CreateExprCaseSpecific(AnsiSql.AST.SqlExpr left, Token lpar, ast.TdCaseSpecificPhrase cs, Token rpar)
         {
             return new(left,                        
-                ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR),
+                ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar),
                 cs, 
-                ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR));
+                ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual ast.TdFirstLastValueFunction CreateFirstLastValueFunction(AnsiSql.AST.SqlExpr fexpr, Token lpar, AnsiSql.AST.SqlExpr expr, AnsiSql.AST.SqlNullTreatment nul, Token rpar)
@@ -315,10 +315,10 @@ public partial class TdParser : SqlParser {
             // The null-treatment phrase sits between the argument expression and the closing
             // parenthesis, which matches the source order.
             return new(fexpr,                        
-                ToAtom(lpar, AnsiSql.AST.Punctuator.LPAR),
+                ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar),
                 expr,                       
                 nul,
-                ToAtom(rpar, AnsiSql.AST.Punctuator.RPAR));
+                ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -328,10 +328,10 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdSelectConsume CreateSelectConsume(Token select, Token tkand, Token tkconsume, Token tktop, AnsiSql.AST.SqlExpr valueOne, AnsiSql.AST.SqlSelectBody selectBody, AnsiSql.AST.SqlOrderBy? obc = null, AnsiSql.AST.SqlResultOffsetClause? rs=null, AnsiSql.AST.SqlFetchFirstClause? ft = null)
         {
             return new(
-                ToAtom(select, AnsiSql.AST.Keyword.SELECT),
-                ToAtom(tkand, AnsiSql.AST.Keyword.AND),
-                ToAtom(tkconsume, ast.Keyword.CONSUME),
-                ToAtom(tktop, ast.Keyword.TOP),
+                ToAtom(select, AnsiSql.AST.Keyword.Select),
+                ToAtom(tkand, AnsiSql.AST.Keyword.And),
+                ToAtom(tkconsume, ast.Keyword.Consume),
+                ToAtom(tktop, ast.Keyword.Top),
                 valueOne,
                 selectBody,
                 obc,
@@ -343,7 +343,7 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdEcho CreateEcho(Token tkecho, AnsiSql.AST.SqlLiteralExpr le)
         {
             return new(
-                ToAtom(tkecho, ast.Keyword.ECHO),
+                ToAtom(tkecho, ast.Keyword.Echo),
                 le);
         }
 
@@ -354,7 +354,7 @@ public partial class TdParser : SqlParser {
         protected virtual ast.TdAbort CreateAbort(Token tkabort, SqlLiteral? m, AnsiSql.AST.SqlFromClause? from, AnsiSql.AST.SqlWhereClause? wh)
         {
             return new(
-                ToAtom(tkabort, ast.Keyword.ABORT),
+                ToAtom(tkabort, ast.Keyword.Abort),
                 m,
                 from,
                 wh);
@@ -365,7 +365,7 @@ public partial class TdParser : SqlParser {
             // The leading token is built with the NOT punctuator kind, and the column option
             // follows it.
             return new(
-                ToAtom(tkc, AnsiSql.AST.Punctuator.NOT),
+                ToAtom(tkc, AnsiSql.AST.Punctuator.Comma),
                 ca);
         }
 }

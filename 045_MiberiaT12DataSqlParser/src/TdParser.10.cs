@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;
-using Miberia.T12Data.Sql.Ast.Utils;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Parsers;
 using Zenletia.Common.AST;
@@ -22,15 +21,15 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdPartitionByColumnExpr CreatePartitionByColumn(Token column, TdAutoCompress autoCompress, TdColumnPartition columnPartition, TdAddConstant addConstant)
         {
-            return new TdPartitionByColumnExpr(ToAtom(column, SqlKeyword.COLUMN), autoCompress, columnPartition, addConstant);  
+            return new TdPartitionByColumnExpr(ToAtom(column, SqlKeyword.Column), autoCompress, columnPartition, addConstant);  
         }
 
         protected TdAutoCompress CreateAutoCompress(Token no, Token auto, Token compress)
         {
             return new TdAutoCompress(
-                ToAtom(no, SqlKeyword.NO),
-                ToAtom(auto, TdKeyword.AUTO),
-                ToAtom(compress, TdKeyword.COMPRESS));
+                ToAtom(no, SqlKeyword.No),
+                ToAtom(auto, TdKeyword.Auto),
+                ToAtom(compress, TdKeyword.Compress));
         }
 
         /// <summary>
@@ -42,9 +41,9 @@ namespace Miberia.T12Data.Sql.Parser
         {
             return new TdColumnPartition(
                 allBut,
-                ToAtom(lpar, SqlPunctuator.LPAREN),
+                ToAtom(lpar, SqlPunctuator.Lpar),
                 ToCommaSeq(columnDefinitions, commas),
-                ToAtom(rpar, SqlPunctuator.RPAREN));
+                ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         TdPartitioningLevel CreatePartitioningLevelByExpression(SqlExpr partitionByExpr, TdAddConstant addConstant)
@@ -61,12 +60,12 @@ namespace Miberia.T12Data.Sql.Parser
 
         TdAddConstant CreateAddConstant(Token add, SqlLiteralExpr literalExpression)
         {
-            return new TdAddConstant(ToAtom(add, SqlKeyword.ADD), literalExpression);
+            return new TdAddConstant(ToAtom(add, SqlKeyword.Add), literalExpression);
         }
 
         TdAllBut CreateAllBut(Token all, Token but)
         {
-            return new TdAllBut(ToAtom(all, SqlKeyword.ALL), ToAtom(but, TdKeyword.BUT));
+            return new TdAllBut(ToAtom(all, SqlKeyword.All), ToAtom(but, TdKeyword.But));
         }
 
         TdColumnPartitionDefinition CreateColumnPartitionDefinition(TdColumnOrRowKeyword columnOrRow, TdColumnsPartitioning columns, TdAutoCompress autoCompress)
@@ -76,12 +75,12 @@ namespace Miberia.T12Data.Sql.Parser
 
         TdColumnOrRowKeyword CreateColumnKeyword(Token column)
         {
-            return new TdColumnKeyword(ToAtom(column, SqlKeyword.COLUMN));
+            return new TdColumnKeyword(ToAtom(column, SqlKeyword.Column));
         }
 
         TdColumnOrRowKeyword CreateRowKeyword(Token row)
         {
-            return new TdRowKeyword(ToAtom(row, SqlKeyword.ROW));
+            return new TdRowKeyword(ToAtom(row, SqlKeyword.Row));
         }
 
         TdSingleColumnPartitioning CreateSingleColumnPartitioning(SqlName name)
@@ -121,17 +120,17 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdColumnsDefinitionPath CreateColumnsDefinitionPath(Token tkp, SqlExpr expr)
         {
-            return new TdColumnsDefinitionPath(ToAtom(tkp, SqlKeyword.PATH), expr);
+            return new TdColumnsDefinitionPath(ToAtom(tkp, SqlKeyword.Path), expr);
         }
 
         protected virtual TdColumnsForOrdinality CreateColumnsForOrdinality(SqlName tki, Token tkf, Token tko)
         {
-            return new TdColumnsForOrdinality(tki, ToAtom(tkf, SqlKeyword.FOR), ToAtom(tko, SqlKeyword.ORDINALITY));
+            return new TdColumnsForOrdinality(tki, ToAtom(tkf, SqlKeyword.For), ToAtom(tko, SqlKeyword.Ordinality));
         }
 
         protected TdSetSessionDataBase CreateSetSessionDataBase(SqlSetSessionAbstract setSession, Token db, SqlName name)
         {
-            return new TdSetSessionDataBase(setSession, ToAtom(db, SqlKeyword.DATABASE), name);
+            return new TdSetSessionDataBase(setSession, ToAtom(db, SqlKeyword.Database), name);
         }
 
         protected TdSetSessionConstraint CreateSetSessionConstraint(SqlSetSessionAbstract setSession, IList<TdConstraint>
@@ -149,7 +148,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdConstraint CreateConstraint(Token constraint, Token equal, IList<SqlExpr> expr, IList<Token> commas)
         {
-            return new TdConstraint(ToAtom(constraint, SqlKeyword.CONSTRAINT), ToAtom(equal, SqlOperator.Equal),
+            return new TdConstraint(ToAtom(constraint, SqlKeyword.Constraint), ToAtom(equal, SqlOperator.Equal),
                 ToCommaSeq(expr, commas));
         }
 
@@ -160,7 +159,7 @@ namespace Miberia.T12Data.Sql.Parser
             // as a fixed keyword atom.
             return new TdSetSessionDebugFunction(
                 ssOrSetSession,
-                ToAtom(debug, SqlKeyword.DEBUG),
+                ToAtom(debug, SqlKeyword.Debug),
                 CreateTdSessionDebugType(debugType),
                 name,
                 onOff);
@@ -173,17 +172,17 @@ namespace Miberia.T12Data.Sql.Parser
             // several XML functions that share the same argument shape.
             return new TdXmlCommonFunctions(
                 CreateTdXmlCommonFunctionsKeywords(tkfunction),
-                ToAtom(lpar, SqlPunctuator.LPAREN),
-                ToAtom(tkname, SqlKeyword.NAME),
+                ToAtom(lpar, SqlPunctuator.Lpar),
+                ToAtom(tkname, SqlKeyword.Name),
                 ToCommaSeq(expr, commas), 
                 r,
-                ToAtom(rpar, SqlPunctuator.RPAREN));
+                ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdXmlAttributes CreateXmlAttributes(Token tkat, Token lpar, IList<SqlExpr> expr, IList<Token> commas, Token rpar)
         {
-            return new TdXmlAttributes(ToAtom(tkat, TdKeyword.XMLATTRIBUTES), ToAtom(lpar, SqlPunctuator.LPAREN),
-                 ToCommaSeq(expr, commas), ToAtom(rpar, SqlPunctuator.RPAREN));
+            return new TdXmlAttributes(ToAtom(tkat, TdKeyword.XmlAttributes), ToAtom(lpar, SqlPunctuator.Lpar),
+                 ToCommaSeq(expr, commas), ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         /// <summary>
@@ -192,13 +191,13 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdOptionNullOnNull CreateOptionNullOnNUll(Token tkop, Token tkn, Token tkon, Token tkn2)
         {
-            return new TdOptionNullOnNull(ToAtom(tkop, SqlKeyword.OPTION), ToAtom(tkn, SqlKeyword.NULL), ToAtom(tkon, SqlKeyword.ON), ToAtom(tkn2, SqlKeyword.NULL));
+            return new TdOptionNullOnNull(ToAtom(tkop, SqlKeyword.Option_), ToAtom(tkn, SqlKeyword.Null), ToAtom(tkon, SqlKeyword.On), ToAtom(tkn2, SqlKeyword.Null));
         }
 
         protected virtual TdOptionNilOnNull CreateOptionNilOnNull(Token tkop, Token tknil, Token tkon, Token tkn)
         {
-            return new TdOptionNilOnNull(ToAtom(tkop, SqlKeyword.OPTION), ToAtom(tknil, TdKeyword.NIL), 
-                ToAtom(tkon, SqlKeyword.ON), ToAtom(tkn, SqlKeyword.NULL)); ;
+            return new TdOptionNilOnNull(ToAtom(tkop, SqlKeyword.Option_), ToAtom(tknil, TdKeyword.Nil), 
+                ToAtom(tkon, SqlKeyword.On), ToAtom(tkn, SqlKeyword.Null)); ;
         }
 
         /// <summary>
@@ -206,8 +205,8 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdOptionNilOnNoContent CreateOptionNilOnNoContent(Token tkop, Token tknil, Token tkon, Token tkno, Token tkcont)
         {
-            return new TdOptionNilOnNoContent(ToAtom(tkop, SqlKeyword.OPTION), ToAtom(tknil, TdKeyword.NIL), 
-                ToAtom(tkon, SqlKeyword.ON), ToAtom(tkno, SqlKeyword.NO), ToAtom(tkcont, SqlKeyword.CONTENT));
+            return new TdOptionNilOnNoContent(ToAtom(tkop, SqlKeyword.Option_), ToAtom(tknil, TdKeyword.Nil), 
+                ToAtom(tkon, SqlKeyword.On), ToAtom(tkno, SqlKeyword.No), ToAtom(tkcont, SqlKeyword.Content));
         }
 
         protected virtual SqlTrimOperands CreateTdTrimOperands(SqlTrimOperandsSpec trimOperandsSpec, TdCharacterSetKeyword characterSetKeyword, SqlExpr expr)
@@ -217,14 +216,14 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdOptionEmptyOnNull CreateOptionEmptyOnNull(Token tkop, Token tkempty, Token tkon, Token tknull)
         {
-            return new TdOptionEmptyOnNull(ToAtom(tkop, SqlKeyword.OPTION), 
-                ToAtom(tkempty, TdKeyword.EMPTY), ToAtom(tkon, SqlKeyword.ON), ToAtom(tknull, SqlKeyword.NULL));
+            return new TdOptionEmptyOnNull(ToAtom(tkop, SqlKeyword.Option_), 
+                ToAtom(tkempty, TdKeyword.Empty), ToAtom(tkon, SqlKeyword.On), ToAtom(tknull, SqlKeyword.Null));
         }
 
         protected virtual TdOptionAbsentOnNull CreateOptionAbsentOnNull(Token tkop, Token tkabs, Token tkon, Token tknull)
         {
-            return new TdOptionAbsentOnNull(ToAtom(tkop, SqlKeyword.OPTION), 
-                ToAtom(tkabs, SqlKeyword.ABS), ToAtom(tkon, SqlKeyword.ON), ToAtom(tknull, SqlKeyword.NULL));
+            return new TdOptionAbsentOnNull(ToAtom(tkop, SqlKeyword.Option_), 
+                ToAtom(tkabs, SqlKeyword.Absent), ToAtom(tkon, SqlKeyword.On), ToAtom(tknull, SqlKeyword.Null));
         }
 
         protected virtual TdXmlElement CreateXmlElement(Token tkele, Token lpar, Token tkname, SqlName eleName, Token tkc0, SqlXmlNamespacesDeclaration
@@ -233,10 +232,10 @@ namespace Miberia.T12Data.Sql.Parser
             // The arguments follow source order. tkc0 is the comma before the namespace
             // declaration, tkc1 the one before XMLATTRIBUTES, and tkc2 the one before the value
             // expression, so each separator stays next to the part it introduces.
-            return new TdXmlElement(ToAtom(tkele, TdKeyword.XMLELEMENT), ToAtom(lpar, SqlPunctuator.LPAREN),
-                ToAtom(tkname, SqlKeyword.NAME), eleName, ToAtom(tkc0, SqlPunctuator.COMMA), 
-                nsd, ToAtom(tkc1, SqlPunctuator.COMMA), xmla, ToAtom(tkc2, SqlPunctuator.COMMA), xmlve,
-                opn, r, ToAtom(rpar, SqlPunctuator.RPAREN));
+            return new TdXmlElement(ToAtom(tkele, TdKeyword.XmlElement), ToAtom(lpar, SqlPunctuator.Lpar),
+                ToAtom(tkname, SqlKeyword.Name), eleName, ToAtom(tkc0, SqlPunctuator.Comma), 
+                nsd, ToAtom(tkc1, SqlPunctuator.Comma), xmla, ToAtom(tkc2, SqlPunctuator.Comma), xmlve,
+                opn, r, ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdXmlForest CreateXmlForest(Token tkforest, Token lpar, SqlXmlNamespacesDeclaration nsd, Token tkc, 
@@ -245,26 +244,26 @@ namespace Miberia.T12Data.Sql.Parser
             // tkc is the comma after the namespace declaration. The commas between forest items
             // are paired with the expressions separately, for example three expressions with two
             // commas.
-            return new TdXmlForest(ToAtom(tkforest, TdKeyword.XMLFOREST), 
-                ToAtom(lpar, SqlPunctuator.LPAREN), nsd, ToAtom(tkc, SqlPunctuator.COMMA), 
-                ToCommaSeq(expr, commas) , opn, r, ToAtom(rpar, SqlPunctuator.RPAREN));
+            return new TdXmlForest(ToAtom(tkforest, TdKeyword.XmlForest), 
+                ToAtom(lpar, SqlPunctuator.Lpar), nsd, ToAtom(tkc, SqlPunctuator.Comma), 
+                ToCommaSeq(expr, commas) , opn, r, ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdXmlParse CreateXmlParse(Token tkparse, Token lpar, Token tkdc, SqlExpr expr, TdPreserveOrStrip ps, Token tkw, Token rpar)
         {
             // The DOCUMENT/CONTENT/SEQUENCE keyword is resolved from tkdc by a helper rather than
             // tied to a single fixed keyword.
-            return new TdXmlParse(ToAtom(tkparse, TdKeyword.XMLPARSE), ToAtom(lpar, SqlPunctuator.LPAREN),
+            return new TdXmlParse(ToAtom(tkparse, TdKeyword.XmlParse), ToAtom(lpar, SqlPunctuator.Lpar),
                 CreateTdDocumentContentSequenceKeyword(tkdc), expr, ps, 
-                ToAtom(tkw, TdKeyword.WELLFORMED), ToAtom(rpar, SqlPunctuator.RPAREN));
+                ToAtom(tkw, TdKeyword.Whitespace), ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdPreserveOrStrip CreatePreserveOrStrip(Token tk)
         {
             // Only the token kind is checked. Every token that is not PRESERVE becomes a STRIP
             // node, so the grammar must call this with just those two keywords.
-            return (tk.kind == Tokens._PRESERVE)? new TdPreserveKeyword(ToAtom(tk, SqlKeyword.PRESERVE))
-                : new TdStripKeyword(ToAtom(tk, TdKeyword.STRIP));
+            return (tk.kind == Tokens._PRESERVE)? new TdPreserveKeyword(ToAtom(tk, SqlKeyword.Preserve))
+                : new TdStripKeyword(ToAtom(tk, TdKeyword.Strip));
         }
 
         /// <summary>
@@ -273,12 +272,12 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual SqlIsolationLevel CreateIsolationLevelReadUncommittedAcronym(Token ru)
         {
-            return new TdIsolationLevelReadUncommitedAcronym(ToAtom(ru, TdKeyword.RU));
+            return new TdIsolationLevelReadUncommitedAcronym(ToAtom(ru, TdKeyword.Ru));
         }
 
         protected virtual SqlIsolationLevel CreateIsolationLevelSerializableAcronym(Token sr)
         {
-            return new TdIsolationLevelReadUncommitedAcronym(ToAtom(sr, TdKeyword.SR));
+            return new TdIsolationLevelReadUncommitedAcronym(ToAtom(sr, TdKeyword.Sr));
         }
 
         /// <summary>
@@ -287,7 +286,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdNoNamespace CreateNoNamespace(Token tkno, Token tkn)
         {
-            return new TdNoNamespace(ToAtom(tkno, SqlKeyword.NO), ToAtom(tkn, TdKeyword.NAMESPACE));
+            return new TdNoNamespace(ToAtom(tkno, SqlKeyword.No), ToAtom(tkn, TdKeyword.Namespace));
         }
 
         /// <summary>
@@ -295,7 +294,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdNamespaceXML CreateNamespaceXml(Token tkn, SqlExpr expr)
         {
-            return new TdNamespaceXML(ToAtom(tkn, TdKeyword.NAMESPACE), expr);
+            return new TdNamespaceXML(ToAtom(tkn, TdKeyword.Namespace), expr);
         }
         #endregion
     }

@@ -6,11 +6,8 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.Models;
 using Miberia.AnsiSql.Parser;
 using SqlAst = Miberia.AnsiSql.AST;
-using SyntaxAst = Miberia.AnsiSql.AST.Syntax;
-using TdAst = Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Parser
 {

@@ -251,8 +251,8 @@ namespace Miberia.T12Data.Sql.Parser
                                ref columnsFragment,
                                new SequenceElementParser<SqlName, TdParser>((p, elementFragment) => p.Name(ref elementFragment)),
                                Miberia.AnsiSql.Parser.Tokens._COMMA,
-                               out columnNames,
-                               out commas,
+                               ref columnNames,
+                               ref commas,
                                false, 1, int.MaxValue).MλIsFail())
                         {
                             // Sync and Commit adopt the tokens consumed by the list. Save then

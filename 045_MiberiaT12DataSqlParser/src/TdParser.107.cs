@@ -1,14 +1,14 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
-using NullableFailTest = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using ReferenceFailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ReferenceFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Miberia.T12Data.Sql.Parser
 {

@@ -395,7 +395,7 @@ namespace Miberia.T12Data.Sql.Parser
 				cursor.c.Restore();
 			}
 
-			RObjectType[] alternatives =
+			int[] alternatives =
 			{
 				Tokens._CHARSET_COLL,
 				Tokens._EBCDIC,

@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Parser
   using System.Collections.Generic;
   using System.Runtime.CompilerServices;
   using Zenletia.Parsers.Coco;
-  using Zenletia.Parsers.Matchine;
   using Zenletia.Common.AST;
   using ASTs = Miberia.AnsiSql.AST;
   using ParserAST = Miberia.AnsiSql.Parser;
@@ -24,14 +23,14 @@ namespace Miberia.T12Data.Sql.Parser
       // The arguments follow the keyword order of CREATE ERROR TABLE name FOR table NO RELEASE;
       // RELEASE is a dialect keyword, and the rest are shared ANSI keywords.
       var result = new Miberia.T12Data.Sql.Ast.TdCreateErrorTable(
-      ToAtom(ct, ASTs.Keyword.CREATE),
-        ToAtom(tke, ASTs.Keyword.ERROR),
-        ToAtom(tkt, ASTs.Keyword.TABLE),
+      ToAtom(ct, ASTs.Keyword.Create),
+        ToAtom(tke, ASTs.Keyword.Error),
+        ToAtom(tkt, ASTs.Keyword.Table),
         etn,
-        ToAtom(tkf, ASTs.Keyword.FOR),
+        ToAtom(tkf, ASTs.Keyword.For),
         dtn,
-        ToAtom(tkn, ASTs.Keyword.NO),
-        ToAtom(tkrls, ASTt.Keyword.RELEASE)
+        ToAtom(tkn, ASTs.Keyword.No),
+        ToAtom(tkrls, ASTt.Keyword.Release)
         );
       return result;
     }
@@ -43,19 +42,19 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdXmlValidate CreateXmlValidate(Token tkval, Token lpar, Token tk, ASTs.SqlExpr xmlExpr, Token tkacc, Token tkto, Token tkxmls, Token tkvalue, ASTs.SqlExpr xmlExpr2, ASTt.TdNamespaceOrNo non, Token tkele, ASTs.SqlExpr xmlvn, Token rpar) {
       var result = new Miberia.T12Data.Sql.Ast.TdXmlValidate(
-        ToAtom(tkval, ASTt.Keyword.VALIDATE),
-        ToAtom(lpar, ASTs.Punctuator.LPAREN),
-        tk.kind == Miberia.AnsiSql.Parser.Tokens._SEQUENCE ? ToAtom(tk, ASTs.Keyword.SEQUENCE) : CreateTdDocumentContentSequenceKeyword(tk),
+        ToAtom(tkval, ASTt.Keyword.XmlValidate),
+        ToAtom(lpar, ASTs.Punctuator.Lpar),
+        tk.kind == Miberia.AnsiSql.Parser.Tokens._SEQUENCE ? ToAtom(tk, ASTs.Keyword.Sequence_) : CreateTdDocumentContentSequenceKeyword(tk),
         xmlExpr,
-        ToAtom(tkacc, ASTt.Keyword.ACCORDING),
-        ToAtom(tkto, ASTs.Keyword.TO),
-        ToAtom(tkxmls, ASTt.Keyword.XMLSCHEMA),
-        ToAtom(tkvalue, ASTs.Keyword.VALUE),
+        ToAtom(tkacc, ASTt.Keyword.According),
+        ToAtom(tkto, ASTs.Keyword.To),
+        ToAtom(tkxmls, ASTt.Keyword.XmlSchema),
+        ToAtom(tkvalue, ASTs.Keyword.Value),
         xmlExpr2,
         non,
-        ToAtom(tkele, ASTs.Keyword.ELEMENT),
+        ToAtom(tkele, ASTs.Keyword.Element),
         xmlvn,
-        ToAtom(rpar, ASTs.Punctuator.RPAREN)
+        ToAtom(rpar, ASTs.Punctuator.Rpar)
         );
       return result;
     }
@@ -67,10 +66,10 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdDropStatistics CreateDropStatistics(Token drop, ASTt.TdStatisticsStat statistics, IList<ASTt.TdCollectExpr> collectExpressions, IList<Token> commas, Token on, ASTt.TdTemporary onTemporary) {
       var result = new Miberia.T12Data.Sql.Ast.TdDropStatistics(
-        ToAtom(drop, ASTs.Keyword.DROP),
+        ToAtom(drop, ASTs.Keyword.Drop),
         statistics,
         ToCommaSeq(collectExpressions, commas),
-        ToAtom(on, ASTs.Keyword.ON),
+        ToAtom(on, ASTs.Keyword.On),
         onTemporary
         );
       return result;
@@ -82,9 +81,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdDropStatisticsIndexAtEnd CreateDropStatisticsIndexAtEnd(Token drop, ASTt.TdStatisticsStat statistics, Token on, ASTt.TdTemporary onTemporary, ASTt.TdCollectExpr collectExpression) {
       var result = new Miberia.T12Data.Sql.Ast.TdDropStatisticsIndexAtEnd(
-      ToAtom(drop, ASTs.Keyword.DROP),
+      ToAtom(drop, ASTs.Keyword.Drop),
       statistics,
-      ToAtom(on, ASTs.Keyword.ON),
+      ToAtom(on, ASTs.Keyword.On),
       onTemporary,
       collectExpression
       );
@@ -97,7 +96,7 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdDropStatisticsIndexAtEnd CreateDropStatisticsWithoutCollectExpr(Token drop, ASTt.TdStatisticsStat statistics, ASTt.TdTemporary onTemporary) {
       var result = new Miberia.T12Data.Sql.Ast.TdDropStatisticsIndexAtEnd(
-      ToAtom(drop, ASTs.Keyword.DROP),
+      ToAtom(drop, ASTs.Keyword.Drop),
       statistics,
       default(Option<ASTs.SqlKeyword>),
       onTemporary,
@@ -112,8 +111,8 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTs.SqlDataDefinitionLanguage CreateCreateZone(Token create, Token zone, ASTs.SqlName zoneName, ASTt.TdZoneRoot zoneRoot) {
       var result = new Miberia.T12Data.Sql.Ast.TdCreateZone(
-      ToAtom(create, ASTs.Keyword.CREATE),
-      ToAtom(zone, ASTs.Keyword.ZONE),
+      ToAtom(create, ASTs.Keyword.Create),
+      ToAtom(zone, ASTs.Keyword.Zone),
       zoneName,
       zoneRoot
       );
@@ -122,7 +121,7 @@ namespace Miberia.T12Data.Sql.Parser
 
     protected virtual ASTt.TdZoneRoot CreateZoneRoot(Token root, ASTs.SqlName zoneRootName) {
       var result = new Miberia.T12Data.Sql.Ast.TdZoneRoot(
-      ToAtom(root, Miberia.T12Data.Sql.Ast.Keyword.ROOT),
+      ToAtom(root, Miberia.T12Data.Sql.Ast.Keyword.Root),
       zoneRootName
       );
       return result;
@@ -134,8 +133,8 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdAlterZone CreateAlterZone(Token alter, Token zone, ASTs.SqlName zoneName, ASTt.TdAlterZoneAction alterZoneAction) {
       var result = new Miberia.T12Data.Sql.Ast.TdAlterZone(
-      ToAtom(alter, ASTs.Keyword.ALTER),
-      ToAtom(zone, ASTs.Keyword.ZONE),
+      ToAtom(alter, ASTs.Keyword.Alter),
+      ToAtom(zone, ASTs.Keyword.Zone),
       ToReferencedName(zoneName),
       alterZoneAction
       );
@@ -147,8 +146,8 @@ namespace Miberia.T12Data.Sql.Parser
       // than an error, so the node is still built and callers must tolerate a missing keyword. The
       // map is rebuilt on every call.
       var alterTokensMap = new Dictionary<int, ASTs.AlterActionKeyword>() {
-        { ParserAST.Tokens._ADD, ASTs.AlterActionKeyword.ADD },
-        { ParserAST.Tokens._DROP, ASTs.AlterActionKeyword.DROP },
+        { ParserAST.Tokens._ADD, ASTs.AlterActionKeyword.Add },
+        { ParserAST.Tokens._DROP, ASTs.AlterActionKeyword.Drop },
       };
       var result = new Miberia.T12Data.Sql.Ast.TdAlterZoneAction(
       alterTokensMap.ContainsKey(alterAction.kind) ? ToAtom(alterAction, alterTokensMap[alterAction.kind]) : null,
@@ -159,8 +158,8 @@ namespace Miberia.T12Data.Sql.Parser
 
     protected virtual ASTt.TdDropZone CreateDropZone(Token drop, Token zone, ASTs.SqlName zoneName) {
       var result = new Miberia.T12Data.Sql.Ast.TdDropZone(
-      ToAtom(drop, ASTs.Keyword.DROP),
-      ToAtom(zone, ASTs.Keyword.ZONE),
+      ToAtom(drop, ASTs.Keyword.Drop),
+      ToAtom(zone, ASTs.Keyword.Zone),
       zoneName
       );
       return result;
@@ -171,14 +170,14 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdShowStatistics CreatShowStatistics(Token show, ASTt.TdInXmlOption inXml, Token summary, Token current, ASTt.TdStatisticsStat statistics, ASTt.TdValuesSequence valuesSequence, ASTt.TdCollectExpr collectExpression, Token on, ASTt.TdTemporary onTemporary) {
       var result = new Miberia.T12Data.Sql.Ast.TdShowStatistics(
-      ToAtom(show, ASTs.Keyword.SHOW),
+      ToAtom(show, ASTs.Keyword.Show),
       inXml,
-      ToAtom(summary, ASTt.Keyword.SUMMARY),
-      ToAtom(current, ASTs.Keyword.CURRENT),
+      ToAtom(summary, ASTt.Keyword.Summary),
+      ToAtom(current, ASTs.Keyword.Current),
       statistics,
       valuesSequence,
       collectExpression,
-      ToAtom(on, ASTs.Keyword.ON),
+      ToAtom(on, ASTs.Keyword.On),
       onTemporary
       );
       return result;
@@ -189,14 +188,14 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdShowStatisticsQCD CreatShowStatisticsQCD(Token show, ASTt.TdInXmlOption inXml, ASTt.TdStatisticsStat statistics, ASTt.TdValuesSequence valuesSequence, ASTt.TdCollectExpr collectExpression, Token on, ASTt.TdTemporary onTemporary, Token tkfrom, ASTs.SqlName id, ASTt.TdForQuery forQuery, ASTt.TdSampleId sampleId, ASTt.TdUsingModified usingModified) {
       var result = new Miberia.T12Data.Sql.Ast.TdShowStatisticsQCD(
-      ToAtom(show, ASTs.Keyword.SHOW),
+      ToAtom(show, ASTs.Keyword.Show),
       inXml,
       statistics,
       valuesSequence,
       collectExpression,
-      ToAtom(on, ASTs.Keyword.ON),
+      ToAtom(on, ASTs.Keyword.On),
       onTemporary,
-      ToAtom(tkfrom, ASTs.Keyword.FROM),
+      ToAtom(tkfrom, ASTs.Keyword.From),
       id,
       forQuery,
       sampleId,
@@ -206,30 +205,30 @@ namespace Miberia.T12Data.Sql.Parser
     }
     protected virtual ASTt.TdSampleId CreateSampleId(Token sampleId, ASTs.SqlName id) {
       var result = new Miberia.T12Data.Sql.Ast.TdSampleId(
-      ToAtom(sampleId, Miberia.T12Data.Sql.Ast.Keyword.SAMPLEID),
+      ToAtom(sampleId, Miberia.T12Data.Sql.Ast.Keyword.SampleId),
       id
       );
       return result;
     }
     protected virtual ASTt.TdForQuery CreateForQuery(Token f, Token query, ASTs.SqlName id) {
       var result = new Miberia.T12Data.Sql.Ast.TdForQuery(
-      ToAtom(f, ASTs.Keyword.FOR),
-      ToAtom(query, ASTs.Keyword.QUERY),
+      ToAtom(f, ASTs.Keyword.For),
+      ToAtom(query, ASTs.Keyword.Query),
       id
       );
       return result;
     }
     protected virtual ASTt.TdUsingModified CreateUsingModified(Token us, Token modified) {
       var result = new Miberia.T12Data.Sql.Ast.TdUsingModified(
-      ToAtom(us, ASTs.Keyword.USING),
-      ToAtom(modified, Miberia.T12Data.Sql.Ast.Keyword.MODIFIED)
+      ToAtom(us, ASTs.Keyword.Using),
+      ToAtom(modified, Miberia.T12Data.Sql.Ast.Keyword.Modified)
       );
       return result;
     }
     protected virtual ASTt.TdValuesSequence CreateValuesSequence(Token values, Token sequenced) {
       var result = new Miberia.T12Data.Sql.Ast.TdValuesSequence(
-        ToAtom(values, ASTs.Keyword.VALUES),
-        ToAtom(sequenced, Miberia.T12Data.Sql.Ast.Keyword.SEQUENCED)
+        ToAtom(values, ASTs.Keyword.Values),
+        ToAtom(sequenced, Miberia.T12Data.Sql.Ast.Keyword.Sequenced)
       );
       return result;
     }
@@ -239,9 +238,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdNormalizeOption CreateNormalizeOption(Token tknor, ASTt.TdNormalizeAllBut nab, Token tkon, ASTs.SqlName nc, ASTt.TdOnOverlapsValues oovs) {
       var normalizeOption =  new Miberia.T12Data.Sql.Ast.TdNormalizeOption(
-        ToAtom(tknor, ASTs.Keyword.NORMALIZE),
+        ToAtom(tknor, ASTs.Keyword.Normalize),
         nab,
-        ToAtom(tkon, ASTs.Keyword.ON),
+        ToAtom(tkon, ASTs.Keyword.On),
         nc,
         oovs
       );
@@ -249,8 +248,8 @@ namespace Miberia.T12Data.Sql.Parser
     }
     protected virtual Miberia.T12Data.Sql.Ast.TdNormalizeAllBut CreateNormalizeAllBut(Token tkall, Token tkbut, ASTs.SqlArgumentList agl) {
       var normalizeAllBut = new Miberia.T12Data.Sql.Ast.TdNormalizeAllBut(
-        ToAtom(tkall, ASTs.Keyword.ALL),
-        ToAtom(tkbut, ASTt.Keyword.BUT),
+        ToAtom(tkall, ASTs.Keyword.All),
+        ToAtom(tkbut, ASTt.Keyword.But),
         agl
       );
       return normalizeAllBut;
@@ -262,26 +261,26 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdOnOverlaps CreateTdOnOverlaps(Token tkon, Token tkov) {
       var result = new Miberia.T12Data.Sql.Ast.TdOnOverlaps(
-        ToAtom(tkon, ASTs.Keyword.ON ),
-        ToAtom(tkov, ASTs.Keyword.OVERLAPS)
+        ToAtom(tkon, ASTs.Keyword.On ),
+        ToAtom(tkov, ASTs.Keyword.Overlaps)
       );
       return result;
     }
     protected virtual ASTt.TdOnMeetsOrOverlaps CreateTdOnMeetsOrOverlaps(Token tkon, Token tkm, Token tkor, Token tkov) {
       var result = new Miberia.T12Data.Sql.Ast.TdOnMeetsOrOverlaps(
-        ToAtom(tkon, ASTs.Keyword.ON ),
-        ToAtom(tkm, ASTt.Operator.MEETS),
-        ToAtom(tkor, ASTs.Keyword.OR),
-        ToAtom(tkov, ASTs.Keyword.OVERLAPS)
+        ToAtom(tkon, ASTs.Keyword.On ),
+        ToAtom(tkm, ASTt.Operator.Meets),
+        ToAtom(tkor, ASTs.Keyword.Or),
+        ToAtom(tkov, ASTs.Keyword.Overlaps)
       );
       return result;
     }
     protected virtual ASTt.TdOnOverlapsOrMeets CreateTdOnOverlapsOnMeets(Token tkon, Token tkov, Token tkor, Token tkm) {
       var result = new Miberia.T12Data.Sql.Ast.TdOnOverlapsOrMeets(
-        ToAtom(tkon, ASTs.Keyword.ON ),
-        ToAtom(tkov, ASTs.Keyword.OVERLAPS),
-        ToAtom(tkor, ASTs.Keyword.OR),
-        ToAtom(tkm, ASTt.Operator.MEETS)
+        ToAtom(tkon, ASTs.Keyword.On ),
+        ToAtom(tkov, ASTs.Keyword.Overlaps),
+        ToAtom(tkor, ASTs.Keyword.Or),
+        ToAtom(tkm, ASTt.Operator.Meets)
       );
       return result;
     }
@@ -292,10 +291,10 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual Miberia.T12Data.Sql.Ast.TdAlterConstraint CreateAlterConstraint(Token alter, Token constraint, ASTs.SqlName tableName, Token aas, ASTt.TdAlterOption alterOption) {
       var result = new Miberia.T12Data.Sql.Ast.TdAlterConstraint(
-        ToAtom(alter, ASTs.Keyword.ALTER),
-        ToAtom(constraint, ASTs.Keyword.CONSTRAINT),
+        ToAtom(alter, ASTs.Keyword.Alter),
+        ToAtom(constraint, ASTs.Keyword.Constraint),
         ToReferencedName(tableName),
-        ToAtom(aas, ASTs.Keyword.AS),
+        ToAtom(aas, ASTs.Keyword.Aas),
         alterOption
       );
       return result;
@@ -308,10 +307,10 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual Miberia.T12Data.Sql.Ast.TdAlterValues CreateAlterValues(Token values, Token lpar, IList<ASTt.TdAlterValuesExpression> valuesExpression, IList<Token> commas, Token rpar) {
       var result = new Miberia.T12Data.Sql.Ast.TdAlterValues(
-        ToAtom(values, ASTs.Keyword.VALUES),
-        ToAtom(lpar, ASTs.Punctuator.LPAREN),
+        ToAtom(values, ASTs.Keyword.Values),
+        ToAtom(lpar, ASTs.Punctuator.Lpar),
         ToCommaSeq(valuesExpression, commas),
-        ToAtom(rpar, ASTs.Punctuator.RPAREN)
+        ToAtom(rpar, ASTs.Punctuator.Rpar)
       );
       return result;
     }
@@ -319,7 +318,7 @@ namespace Miberia.T12Data.Sql.Parser
     protected virtual Miberia.T12Data.Sql.Ast.TdAlterValuesExpression CreateAlterValuesExpression(ASTs.SqlExpr name, Token colon, ASTs.SqlExpr value) {
       var result = new Miberia.T12Data.Sql.Ast.TdAlterValuesExpression(
           name,
-          ToAtom(colon, ASTs.Punctuator.COLON),
+          ToAtom(colon, ASTs.Punctuator.Colon),
           value
       );
       return result;
@@ -333,7 +332,7 @@ namespace Miberia.T12Data.Sql.Parser
     protected virtual Miberia.T12Data.Sql.Ast.TdAlterFunctionAction CreateAlterFunctionDrop(Token function, Token drop, ASTt.TdFunctionValuesKeyword functionValues) {
       var actionKeyword = CreateFunctionActionsKeyword(drop);
       var result = new Miberia.T12Data.Sql.Ast.TdAlterFunctionAction(
-        ToAtom(function, ASTs.Keyword.FUNCTION),
+        ToAtom(function, ASTs.Keyword.Function),
         actionKeyword,
         functionValues,
         Option.Empty
@@ -348,7 +347,7 @@ namespace Miberia.T12Data.Sql.Parser
     protected virtual Miberia.T12Data.Sql.Ast.TdAlterFunctionAction CreateAlterFunctionAddAndReplace(Token function, Token functionActions, ASTt.TdFunctionValuesKeyword functionValues, ASTs.SqlName tableName) {
       var actionKeyword = CreateFunctionActionsKeyword(functionActions);
       var result = new Miberia.T12Data.Sql.Ast.TdAlterFunctionAction(
-        ToAtom(function, ASTs.Keyword.FUNCTION),
+        ToAtom(function, ASTs.Keyword.Function),
         actionKeyword,
         functionValues,
         tableName
@@ -363,9 +362,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     private Miberia.T12Data.Sql.Ast.TdFunctionActionsKeyword CreateFunctionActionsKeyword(Token functionActions) {
       var tokenMap = new Dictionary<int, ASTt.FunctionActions>() {
-        { ParserAST.Tokens._ADD, ASTt.FunctionActions.ADD },
-        { ParserAST.Tokens._REPLACE, ASTt.FunctionActions.REPLACE },
-        { ParserAST.Tokens._DROP, ASTt.FunctionActions.DROP },
+        { ParserAST.Tokens._ADD, ASTt.FunctionActions.Add },
+        { ParserAST.Tokens._REPLACE, ASTt.FunctionActions.Replace },
+        { ParserAST.Tokens._DROP, ASTt.FunctionActions.Drop },
       };
       // Checked before the indexer because the dictionary indexer throws KeyNotFoundException for
       // an absent key.
@@ -381,8 +380,8 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual Miberia.T12Data.Sql.Ast.TdRenameTable CreateRenameTable(Token r, Token tkt, ASTs.SqlName on, Token tk, ASTs.SqlName nn) {
       var result = new Miberia.T12Data.Sql.Ast.TdRenameTable(
-        ToAtom(r, ASTs.Keyword.RENAME),
-        ToAtom(tkt, ASTs.Keyword.TABLE),
+        ToAtom(r, ASTs.Keyword.Rename),
+        ToAtom(tkt, ASTs.Keyword.Table),
         ToReferencedName(on),
         tk.kind == ParserAST.Tokens._TO_ ? CreateRenameToKeyword(tk) : CreateRenameAsKeyword(tk),
         nn
@@ -391,13 +390,13 @@ namespace Miberia.T12Data.Sql.Parser
     }
     protected virtual ASTt.TdRenameAsTo CreateRenameAsKeyword(Token tk) {
       var result = new Miberia.T12Data.Sql.Ast.TdRenameAsKeyword(
-        ToAtom(tk, ASTs.Keyword.AS)
+        ToAtom(tk, ASTs.Keyword.Aas)
       );
       return result;
     }
     protected virtual ASTt.TdRenameAsTo CreateRenameToKeyword(Token tk) {
       var result = new Miberia.T12Data.Sql.Ast.TdRenameToKeyword(
-        ToAtom(tk, ASTs.Keyword.TO)
+        ToAtom(tk, ASTs.Keyword.To)
       );
       return result;
     }
@@ -407,12 +406,12 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected virtual ASTt.TdHelpStatisticsQcd CreateHelpStatisticsQcd(Token help, Token current, Token statistics, Token on, ASTs.SqlName name, Token tkFrom, ASTs.SqlName id, ASTt.TdForQuery forQuery, ASTt.TdSampleId sampleId, ASTt.TdUsingModified usingModified) {
       var result = new Miberia.T12Data.Sql.Ast.TdHelpStatisticsQcd(
-        ToAtom(help, ASTt.Keyword.HELP),
-        ToAtom(current, ASTs.Keyword.CURRENT),
-        ToAtom(statistics, ASTt.Keyword.STATISTICS),
-        ToAtom(on, ASTs.Keyword.ON),
+        ToAtom(help, ASTt.Keyword.Help),
+        ToAtom(current, ASTs.Keyword.Current),
+        ToAtom(statistics, ASTt.Keyword.Statistics),
+        ToAtom(on, ASTs.Keyword.On),
         name,
-        ToAtom(tkFrom, ASTs.Keyword.FROM),
+        ToAtom(tkFrom, ASTs.Keyword.From),
         id,
         forQuery,
         sampleId,

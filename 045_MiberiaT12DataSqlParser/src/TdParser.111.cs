@@ -1,6 +1,6 @@
 namespace Miberia.T12Data.Sql.Parser
 {
-    public class TdParser : Miberia.AnsiSql.Parser.SqlParser
+    public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
     {
         /// <summary>
         /// Matches two or more adjacent concatenation elements. The Unicode form is tried first, so
@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Parser
             b.c.SyncParent();
             // SyncParent publishes the consumed position to the caller's fragment before the node
             // is returned.
-            return Miberia.T12Data.Sql.Parser.TdParser.CreateUnicodeConcatenation(i, m);
+            return this.CreateUnicodeConcatenation(i, m);
         Option2:
             Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token> q = default(Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token>);
             Miberia.AnsiSql.AST.SqlExpr r = (Miberia.AnsiSql.AST.SqlExpr)null;
@@ -157,7 +157,7 @@ namespace Miberia.T12Data.Sql.Parser
             goto __ConcRes1;
         Option3:
             b.c.SyncParent();
-            return Miberia.T12Data.Sql.Parser.TdParser.CreateImplicitConcatenation(t);
+            return this.CreateImplicitConcatenation(t);
         __ConcRes1:
             return (Miberia.T12Data.Sql.Ast.TdImplicitConcatenation)null;
         }
@@ -371,11 +371,11 @@ namespace Miberia.T12Data.Sql.Parser
             // temporal variant carries the qualifier.
             if (((Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null) == i)
             {
-                return Miberia.T12Data.Sql.Parser.TdParser.CreateTableConstraintDefinition(f, m, o);
+                return this.CreateTableConstraintDefinition(f, m, o);
             }
             else
             {
-                return Miberia.T12Data.Sql.Parser.TdParser.CreateTemporalTableConstraintDefinition(f, i, m, o);
+                return this.CreateTemporalTableConstraintDefinition(f, i, m, o);
             }
         Option5:
             return (Miberia.AnsiSql.AST.SqlTableConstraintDefinition)null;
@@ -473,7 +473,7 @@ namespace Miberia.T12Data.Sql.Parser
         Option2:
             b.c.SyncParent();
             // f is always set here. h and l are null unless an AND tail was fully matched.
-            return Miberia.T12Data.Sql.Parser.TdParser.CreateTimeOptionExpression(f, h, l, (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null);
+            return this.CreateTimeOptionExpression(f, h, l, (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null);
         Option3:
             Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf o = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
             Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf p = (Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf)null;
@@ -502,7 +502,7 @@ namespace Miberia.T12Data.Sql.Parser
         Option5:
             b.c.SyncParent();
             // The AS OF form carries no qualifiers; only p is set.
-            return Miberia.T12Data.Sql.Parser.TdParser.CreateTimeOptionExpression(null,null,null, p);
+            return this.CreateTimeOptionExpression(null,null,null, p);
         Option6:
         __ConcRes3:
             return (Miberia.T12Data.Sql.Ast.TdTimeOptionExpression)null;
@@ -755,7 +755,7 @@ namespace Miberia.T12Data.Sql.Parser
         Option11:
             b.c.SyncParent();
             // e is null when no prefix was used, and i is null when there was no AS OF clause.
-            return Miberia.T12Data.Sql.Parser.TdParser.CreateTimeOptionTransactionTime(e, f, i);
+            return this.CreateTimeOptionTransactionTime(e, f, i);
         Option12:
             return (Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime)null;
         }

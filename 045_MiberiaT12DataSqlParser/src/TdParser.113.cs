@@ -631,7 +631,7 @@ public partial class TdParser : SqlParser
             startId = cursor.c.RootIndex;
             cursor.c.Save();
             fragment = cursor.c.CreateFragment();
-            if (MλIsFail(stat = ((SqlParser)this).Statement(ref fragment, true)))
+            if (MλIsFail(stat = this.Statement(ref fragment, true)))
             {
                 cursor.c.Rollback();
             }
@@ -639,7 +639,7 @@ public partial class TdParser : SqlParser
             {
                 cursor.c.Sync();
                 cursor.c.Commit();
-                MatcherOps.AddBinding(ref stats, stat);
+                MatcherOps.AddBinding(ref stats, (ISqlStatement)stat);
                 while (true)
                 {
                     cursor.c.Save();
@@ -669,14 +669,14 @@ public partial class TdParser : SqlParser
                     MatcherOps.AddBinding(ref semiColons, currentSemiColon);
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
-                    if (MλIsFail(stat = ((SqlParser)this).Statement(ref fragment, true)))
+                    if (MλIsFail(stat = this.Statement(ref fragment, true)))
                     {
                         cursor.c.Rollback();
                         break;
                     }
                     cursor.c.Sync();
                     cursor.c.Commit();
-                    MatcherOps.AddBinding(ref stats, stat);
+                    MatcherOps.AddBinding(ref stats, (ISqlStatement)stat);
                     cursor.c.Commit();
                 }
                 // Trims the lists to the pairs that fully matched. Break paths always leave the

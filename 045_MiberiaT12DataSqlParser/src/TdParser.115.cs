@@ -5,15 +5,10 @@ namespace Miberia.T12Data.Sql.Parser
     using Zenletia.Parsers.Coco;
     using System.Collections.Generic;
     using Zenletia.Common.Tools.Parser;
-    using Zenletia.Common.Collections;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;
-    using Zenletia.Matchine.Runtime.Navigation;
-    using Zenletia.Matchine.Runtime.Exceptions;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using CalleeMatchSegment = Zenletia.Matchine.Runtime.Reference<Zenletia.Matchine.Runtime.Matcher.Grammar.Segment.IGrammarSegment<Zenletia.Parsers.Coco.Token, Zenletia.Common.Tools.Scanner.MλAutomataBuilder.TAuto>>;
-    using CallerMatchSegment = Zenletia.Matchine.Runtime.ReferenceCollection<Zenletia.Matchine.Runtime.Matcher.Grammar.Segment.IGrammarSegment<Zenletia.Parsers.Coco.Token, Zenletia.Common.Tools.Scanner.MλAutomataBuilder.TAuto>>;
     using Zenletia.Common.Tools.Parser;
     using Miberia.AnsiSql.Parser;
     public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser

@@ -7,7 +7,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Trampolines;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -782,7 +781,7 @@ namespace Miberia.T12Data.Sql.Parser
                 // Unlike DropMacro and HelpMacro, recovery here is tried on any failure, even when
                 // the first token was not MERGE. Null is returned only when MergeRecovery also
                 // yields nothing.
-                tmp11 = TryRecover(ref fragment, MergeRecovery, TdMergeStatement.Factory)
+                tmp11 = TryRecover(in fragment, MergeRecovery, TdMergeStatement.Factory)
             ;
                 if (!tmp11.MλIsFail())
                 {

@@ -1,29 +1,21 @@
 using System;
 using System.Collections.Generic;
 
-using Zenletia.Common.Reflection;
-using Zenletia.Common.Collections;
 using Zenletia.Common.AST;
 
-using Zenletia.Parsers.BackTracking;
 using Zenletia.Parsers.Coco;
 
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Lexer;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Cursors;
 
 using AnyMatch = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 using Zenletia.Common.Tools;
 
-using Miberia.AnsiSql.Exceptions;
-using Miberia.AnsiSql.Lexer;
 using Miberia.AnsiSql.Parser;
 
-using mframe = Miberia.AnsiSql.Frames;
 using ast = Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 
@@ -143,7 +135,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// optional.
 		/// </summary>
 		protected override ast.SqlMergeInsertValuesBody MergeInsertValuesBody(
-			ref global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
+			in global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 		{
 			global::Zenletia.Matchine.Runtime.CursorForFragment<Token> ruleFragment = default;
 			uint fail_label = 0;
@@ -204,7 +196,7 @@ namespace Miberia.T12Data.Sql.Parser
 						// ExpressionList reports success through its return value and fills the
 						// list and separator tokens through the ref arguments. Both the result and
 						// the list must pass the check before the closing parenthesis is read.
-						if (NullableFail.MλIsFail<bool>(ExpressionList(ref fragment, ref expressions, ref _colon_tokens)))
+						if (NullableFail.MλIsFail<bool>(ExpressionList(ref fragment, out expressions, out _colon_tokens)))
 						{
 							ruleFragment.c.Rollback();
 						}
@@ -259,7 +251,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// index, so the base rule starts from the same tokens it would have seen.
 		/// </summary>
 		protected override ast.SqlMergeQuerySpecification MergeQuerySpecification(
-			ref global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
+			in global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 		{
 			global::Zenletia.Matchine.Runtime.CursorForFragment<Token> ruleFragment = default;
 			int intial_index = 0;
@@ -283,7 +275,7 @@ namespace Miberia.T12Data.Sql.Parser
 				}
 			}
 			ruleFragment.c.Reset(intial_index);
-			return base.MergeQuerySpecification(ref s);
+			return base.MergeQuerySpecification(in s);
 		}
 
 		/// <summary>
@@ -342,7 +334,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// claim tokens that a later one should have matched.
 		/// </summary>
 		protected override ast.SqlSetQuantifier SetQuantifier(
-			ref global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
+			in global::Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
 		{
 			global::Zenletia.Matchine.Runtime.CursorForFragment<Token> ruleFragment = default;
 			int intial_index = 0;
@@ -411,7 +403,7 @@ namespace Miberia.T12Data.Sql.Parser
 				}
 			}
 			ruleFragment.c.Reset(intial_index);
-			return base.SetQuantifier(ref s);
+			return base.SetQuantifier(in s);
 		}
 
 		/// <summary>

@@ -66,7 +66,7 @@ namespace Miberia.T12Data.Sql.Parser
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
-                    return from;
+                    return (ISqlRollbackOption)from;
                 }
             }
             cursor.c.Reset(rootIndex);

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.c.Save();
                             fragment = cursor.c.CreateFragment();
                             TdTimeOptionAsOf value = TableFactorTimeOptionAsOf(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTimeOptionAsOf>(value)) {
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTimeOptionAsOf>(value)) {
                                 cursor.c.Rollback();
                                 cursor.c.Restore();
                             }
@@ -170,7 +170,7 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.c.Save();
                             fragment = cursor.c.CreateFragment();
                             TdPeriodLiteral period = PeriodLiteral(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdPeriodLiteral>(period)) {
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdPeriodLiteral>(period)) {
                                 cursor.c.Rollback();
                                 cursor.c.Restore();
                             }
@@ -187,7 +187,7 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.c.Save();
                             fragment = cursor.c.CreateFragment();
                             TdTimeOptionAsOf asOf = TableFactorTimeOptionAsOf(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTimeOptionAsOf>(asOf)) {
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTimeOptionAsOf>(asOf)) {
                                 cursor.c.Rollback();
                                 cursor.c.Restore();
                             }
@@ -276,7 +276,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 Fragment<Token> fragment = cursor.c.CreateFragment();
                 value = FromElementFirstStep(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlFromElement>(value)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlFromElement>(value)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -293,7 +293,7 @@ namespace Miberia.T12Data.Sql.Parser
                             // The loop stops at the first failed attempt. That attempt is rolled
                             // back, so its tokens stay unconsumed for the caller.
                             SqlTableReference value_ = AfterTableReference(_parent, ref fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlTableReference>(value_)) {
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlTableReference>(value_)) {
                                 cursor.c.Rollback();
                                 break;
                             }
@@ -330,7 +330,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdJsonKeysTableOperator sqlJsonKeysTableOperator = JsonKeysTableOperator(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdJsonKeysTableOperator>(sqlJsonKeysTableOperator)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdJsonKeysTableOperator>(sqlJsonKeysTableOperator)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdJsonPublishTableOperator sqlJsonPublishTableOperator = JsonPublishTableOperator(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdJsonPublishTableOperator>(sqlJsonPublishTableOperator)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdJsonPublishTableOperator>(sqlJsonPublishTableOperator)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -362,7 +362,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdTableFunction sqlTableFunction = TableFunction(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTableFunction>(sqlTableFunction)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTableFunction>(sqlTableFunction)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -378,7 +378,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdCalcMatrix sqlCalcMatrix = CalcMatrix(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdCalcMatrix>(sqlCalcMatrix)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdCalcMatrix>(sqlCalcMatrix)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -394,7 +394,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdTableOperator sqlTableOperator = TableOperator(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTableOperator>(sqlTableOperator)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdTableOperator>(sqlTableOperator)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -410,7 +410,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 TdConnector sqlConnector = TeradataConnector(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdConnector>(sqlConnector)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<TdConnector>(sqlConnector)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -438,7 +438,7 @@ namespace Miberia.T12Data.Sql.Parser
                 _rppstartpos = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
-                if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(T12QualifiedNameExprWithLiteralN(in fragment, out names, out dots))) {
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(T12QualifiedNameExprWithLiteralN(in fragment, out names, out dots))) {
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
@@ -452,7 +452,7 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 SqlExprName literalN = TdLiteralN(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlExprName>(literalN)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SqlExprName>(literalN)) {
                     cursor.c.Rollback();
                 }
                 else {
@@ -468,7 +468,7 @@ namespace Miberia.T12Data.Sql.Parser
                 _rppstartpos = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
-                if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(T12QualifiedNameExprSeq(in fragment, out seqNames, out seqDots))) {
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(T12QualifiedNameExprSeq(in fragment, out seqNames, out seqDots))) {
                     cursor.c.Sync();
                     cursor.c.Commit();
                     cursor.c.SyncParent();
@@ -500,13 +500,13 @@ namespace Miberia.T12Data.Sql.Parser
                 cursor.c.Save();
                 Fragment<Token> fragment = cursor.c.CreateFragment();
                 _t12Ident = T12Ident(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_t12Ident)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_t12Ident)) {
                     cursor.c.Rollback();
                 }
                 else {
                     cursor.c.Sync();
                     cursor.c.Commit();
-                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref names, _t12Ident);
+                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref names, _t12Ident);
                     bool truncate = false;
                     while (true) {
                         // Each iteration saves first. A step that stops without a full ".ident" is
@@ -528,26 +528,26 @@ namespace Miberia.T12Data.Sql.Parser
                         cursor.c.Save();
                         fragment = cursor.c.CreateFragment();
                         _t12Ident = T12Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_t12Ident)) {
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_t12Ident)) {
                             cursor.c.Rollback();
                             truncate = true;
                             break;
                         }
                         cursor.c.Sync();
                         cursor.c.Commit();
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref names, _t12Ident);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_dot)) {
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref names, _t12Ident);
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Token>(_dot)) {
                             truncate = true;
                             break;
                         }
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref dots, _dot);
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref dots, _dot);
                         // Commits the completed ".ident" step so the rollback after the loop
                         // cannot undo it.
                         cursor.c.Commit();
                     }
                     if (truncate) {
-                        Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(dots, _t12QualifiedNameExprSeq.dots);
-                        Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(names, _t12QualifiedNameExprSeq.names);
+                        Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(dots, _t12QualifiedNameExprSeq.dots);
+                        Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(names, _t12QualifiedNameExprSeq.names);
                     }
                     // Undoes only the final, incomplete step. Committed steps are kept.
                     cursor.c.Rollback();
@@ -555,7 +555,7 @@ namespace Miberia.T12Data.Sql.Parser
                     return true;
                 }
             }
-            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(names, namesCount);
+            Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(names, namesCount);
             cursor.c.Reset(_rppstartpos);
             return null;
         }

@@ -1,10 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Source;
-using Zenletia.Common.Utilities;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Fresco.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
@@ -43,10 +39,10 @@ public partial class TdParser : SqlParser
         // the ANSI set. Mixing up the two Keyword aliases would label the atoms with the wrong
         // enum.
         return new TdHelpStatistics(
-            ToAtom(help, TdKeywords.HELP),
-            ToAtom(current, Keyword.CURRENT),
-            ToAtom(statistics, TdKeywords.STATISTICS),
-            ToAtom(on, Keyword.ON),
+            ToAtom(help, TdKeywords.Help),
+            ToAtom(current, Keyword.Current),
+            ToAtom(statistics, TdKeywords.Statistics),
+            ToAtom(on, Keyword.On),
             onTemporary);
     }
 
@@ -59,8 +55,8 @@ public partial class TdParser : SqlParser
     protected virtual TdHelpSession CreateHelpSession(Token help, Token session)
     {
         return new TdHelpSession(
-            ToAtom(help, TdKeywords.HELP),
-            ToAtom(session, Keyword.SESSION));
+            ToAtom(help, TdKeywords.Help),
+            ToAtom(session, Keyword.Session));
     }
 
     /// <summary>
@@ -75,8 +71,8 @@ public partial class TdParser : SqlParser
         // The constraint name is stored as a referenced name, not a declared one, because the
         // statement points at an existing constraint.
         return new TdDropConstraint(
-            ToAtom(drop, Keyword.DROP),
-            ToAtom(constraint, Keyword.CONSTRAINT),
+            ToAtom(drop, Keyword.Drop),
+            ToAtom(constraint, Keyword.Constraint),
             ToReferencedName(id));
     }
 
@@ -96,8 +92,8 @@ public partial class TdParser : SqlParser
         var exprs = Sequence.Create<TdExprOrNameAsterisk, SqlComma>(CreateExpr(
             all));
         return new TdHelpColumn(
-            ToAtom(help, TdKeywords.HELP),
-            ToAtom(column, Keyword.COLUMN),
+            ToAtom(help, TdKeywords.Help),
+            ToAtom(column, Keyword.Column),
             exprs,
             from
             );
@@ -117,8 +113,8 @@ public partial class TdParser : SqlParser
         // Column targets and their separating commas are paired into one sequence, so commas
         // should number one fewer than the columns.
         return new TdHelpColumn(
-             ToAtom(help, TdKeywords.HELP),
-             ToAtom(column, Keyword.COLUMN),
+             ToAtom(help, TdKeywords.Help),
+             ToAtom(column, Keyword.Column),
              this.ToCommaSeq(columns, commas),
              from
              );
@@ -158,10 +154,10 @@ public partial class TdParser : SqlParser
         // The name is kept as given, not turned into a referenced name. It is the main table that
         // the error table belongs to.
         return new TdFromHelpErrorTable(
-             ToAtom(from, Keyword.FROM),
-             ToAtom(error, Keyword.ERROR),
-             ToAtom(table, Keyword.TABLE),
-             ToAtom(@for, Keyword.FOR),
+             ToAtom(from, Keyword.From),
+             ToAtom(error, Keyword.Error),
+             ToAtom(table, Keyword.Table),
+             ToAtom(@for, Keyword.For),
              name
              );
     }
@@ -177,7 +173,7 @@ public partial class TdParser : SqlParser
     {
         // Several tables can follow FROM and are kept with their commas in source order.
         return new TdFromHelpTableName(
-            ToAtom(from, Keyword.FROM),
+            ToAtom(from, Keyword.From),
             this.ToCommaSeq(names, commas)
             );
     }
@@ -201,14 +197,14 @@ public partial class TdParser : SqlParser
         // into one sequence, so commas should number one fewer than the names.
         return new TdBeginIsolatedLoading
             (
-            ToAtom(begin, Keyword.BEGIN),
-            ToAtom(concurrent, TdKeywords.CONCURRENT),
-            ToAtom(isolated, TdKeywords.ISOLATED),
-            ToAtom(loading, TdKeywords.LOADING),
-            ToAtom(on, Keyword.ON),
+            ToAtom(begin, Keyword.Begin),
+            ToAtom(concurrent, TdKeywords.Concurrent),
+            ToAtom(isolated, TdKeywords.Isolated),
+            ToAtom(loading, TdKeywords.Loading),
+            ToAtom(on, Keyword.On),
             this.ToCommaSeq(tableNames, commas),
-            ToAtom(@using, Keyword.USING),
-            ToAtom(queryBand, TdKeywords.QUERY_BAND),
+            ToAtom(@using, Keyword.Using),
+            ToAtom(queryBand, TdKeywords.Query_Band),
             queryBandValue,
             inSingleOrMultipleSession
             );
@@ -226,8 +222,8 @@ public partial class TdParser : SqlParser
         // rebuilt on every call.
         var optionMap = new Dictionary<int, SingleOrMultipleKeyword>
         {
-            { Tokens._SINGLE, SingleOrMultipleKeyword.SINGLE },
-            { Tokens._MULTIPLE, SingleOrMultipleKeyword.MULTIPLE }
+            { Tokens._SINGLE, SingleOrMultipleKeyword.Single },
+            { Tokens._MULTIPLE, SingleOrMultipleKeyword.Multiple }
         };
 
         // Only a SINGLE or MULTIPLE token gets a keyword atom, and any other token kind leaves the
@@ -237,9 +233,9 @@ public partial class TdParser : SqlParser
 
         return new TdIsolatedLoadingInSession
             (
-            ToAtom(inToken, Keyword.IN),
+            ToAtom(inToken, Keyword.In),
             opt,
-            ToAtom(session, Keyword.SESSION)
+            ToAtom(session, Keyword.Session)
             );
     }
 
@@ -250,12 +246,12 @@ public partial class TdParser : SqlParser
     protected virtual TdCheckpointIsolatedLoading CreateCheckpointIsolatedLoading(Token checkpoint, Token concurrent, Token isolated, Token loading, Token @for, Token queryBand, SqlLiteralExpr queryBandValue)
     {
         return new TdCheckpointIsolatedLoading(
-            ToAtom(checkpoint, TdKeywords.CHECKPOINT),
-            ToAtom(concurrent, TdKeywords.CONCURRENT),
-            ToAtom(isolated, TdKeywords.ISOLATED),
-            ToAtom(loading, TdKeywords.LOADING),
-            ToAtom(@for, Keyword.FOR),
-            ToAtom(queryBand, TdKeywords.QUERY_BAND),
+            ToAtom(checkpoint, TdKeywords.Checkpoint),
+            ToAtom(concurrent, TdKeywords.Concurrent),
+            ToAtom(isolated, TdKeywords.Isolated),
+            ToAtom(loading, TdKeywords.Loading),
+            ToAtom(@for, Keyword.For),
+            ToAtom(queryBand, TdKeywords.Query_Band),
             queryBandValue);
     }
     protected virtual TdAlterFunctionValuesOption CreateAlterFunctionValuesOption(TdFunctionValuesKeyword functionValue, SqlName name)
@@ -271,14 +267,14 @@ public partial class TdParser : SqlParser
     protected virtual TdCreateConstraint CreateCreateConstraint(Token create, Token constraint, SqlName tableName, SqlDataType dataType, Token comma, TdConstraintNotNull notNull, TdAlterOption alterOption, Token commaAfterValues, IList<TdAlterFunctionValuesOption> valuesOption, IList<Token> commas)
     {
         return new TdCreateConstraint(
-            ToAtom(create, Keyword.CREATE),
-            ToAtom(constraint, Keyword.CONSTRAINT),
+            ToAtom(create, Keyword.Create),
+            ToAtom(constraint, Keyword.Constraint),
             tableName,
             dataType,
-            ToAtom(comma, Punctuator.COMMA),
+            ToAtom(comma, Punctuator.Comma),
             notNull,
             alterOption,
-            ToAtom(commaAfterValues, Punctuator.COMMA),
+            ToAtom(commaAfterValues, Punctuator.Comma),
             this.ToCommaSeq(valuesOption, commas));
     }
     /// <summary>
@@ -288,12 +284,12 @@ public partial class TdParser : SqlParser
     protected virtual TdEndIsolatedLoading CreateEndIsolatedLoading(Token end, Token concurrent, Token isolated, Token loading, Token @for, Token queryBand, SqlLiteralExpr queryBandValue, TdOverrideSession overrideSession)
     {
         return new TdEndIsolatedLoading(
-            ToAtom(end, Keyword.END),
-            ToAtom(concurrent, TdKeywords.CONCURRENT),
-            ToAtom(isolated, TdKeywords.ISOLATED),
-            ToAtom(loading, TdKeywords.LOADING),
-            ToAtom(@for, Keyword.FOR),
-            ToAtom(queryBand, TdKeywords.QUERY_BAND),
+            ToAtom(end, Keyword.End_),
+            ToAtom(concurrent, TdKeywords.Concurrent),
+            ToAtom(isolated, TdKeywords.Isolated),
+            ToAtom(loading, TdKeywords.Loading),
+            ToAtom(@for, Keyword.For),
+            ToAtom(queryBand, TdKeywords.Query_Band),
             queryBandValue,
             overrideSession
             );
@@ -306,8 +302,8 @@ public partial class TdParser : SqlParser
     protected virtual TdOverrideSession CreateOverrideSession(Token @override, Token session)
     {
         return new TdOverrideSession(
-            ToAtom(@override, TdKeywords.OVERRIDE),
-            ToAtom(session, Keyword.SESSION)
+            ToAtom(@override, TdKeywords.Override),
+            ToAtom(session, Keyword.Session)
             );
     }
 
@@ -320,7 +316,7 @@ public partial class TdParser : SqlParser
         return new TdSetSessionAccount(
              setSession,
                 account,
-                ToAtom(@for, Keyword.FOR),
+                ToAtom(@for, Keyword.For),
                 sessionOrRequest)
                 ;
     }
@@ -329,12 +325,12 @@ public partial class TdParser : SqlParser
     /// Wraps SESSION so it can stand in the scope slot that CreateSetSessionAccount shares with
     /// REQUEST.
     /// </summary>
-    protected TdSessionKeyword CreateSessionKeyword(Token session) => new TdSessionKeyword(ToAtom(session, Keyword.SESSION));
+    protected TdSessionKeyword CreateSessionKeyword(Token session) => new TdSessionKeyword(ToAtom(session, Keyword.Session));
 
     /// <summary>
     /// REQUEST comes from the dialect keyword set, unlike SESSION, which comes from the ANSI set.
     /// </summary>
-    protected TdRequestKeyword CreateRequestKeyword(Token request) => new TdRequestKeyword(ToAtom(request, TdKeywords.REQUEST));
+    protected TdRequestKeyword CreateRequestKeyword(Token request) => new TdRequestKeyword(ToAtom(request, TdKeywords.Request));
 
     /// <summary>
     /// Builds ADD followed by a column, row or system keyword and a parenthesised column list. The
@@ -343,16 +339,16 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsAddColumnName CreateAlterOptionsAddColumnName(Token tkad, TdColumnRowSystemKeyword tk, Token lpar, IList<SqlTableElement> columns, IList<Token> commas, Token rpar, TdIntoOrAutoCompress ioac)
     {
         return new TdAlterOptionsAddColumnName(
-            ToAtom(tkad, Keyword.ADD),
+            ToAtom(tkad, Keyword.Add),
             tk,
-            ToAtom(lpar, Punctuator.OPEN_PAR),
+            ToAtom(lpar, Punctuator.Lpar),
             this.ToCommaSeq(columns, commas),
-            ToAtom(rpar, Punctuator.CLOSE_PAR),
+            ToAtom(rpar, Punctuator.Rpar),
             ioac
             );
     }
 
-    protected virtual TdSystemKeyword CreateSystemKeyword(Token tksys) => new TdSystemKeyword(ToAtom(tksys, Keyword.SYSTEM));
+    protected virtual TdSystemKeyword CreateSystemKeyword(Token tksys) => new TdSystemKeyword(ToAtom(tksys, Keyword.System));
 
     /// <summary>
     /// Here the name list comes before the CONSTRAINT keyword, matching the order of the source
@@ -361,9 +357,9 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsAddColumnNameConstraint CreateAlterOptionsAddColumnNameConstraint(Token tkad, IList<SqlName> cd, IList<Token> commas, Token tkc)
     {
         return new TdAlterOptionsAddColumnNameConstraint(
-            ToAtom(tkad, Keyword.ADD),
+            ToAtom(tkad, Keyword.Add),
             this.ToCommaSeq(cd, commas),
-            ToAtom(tkc, Keyword.CONSTRAINT)
+            ToAtom(tkc, Keyword.Constraint)
             );
     }
 
@@ -383,24 +379,24 @@ public partial class TdParser : SqlParser
 
     protected virtual TdAlterTableAddNormalize CreateAlterTableAddNormalize(Token tkad, TdNormalizeOption n)
     {
-        return new TdAlterTableAddNormalize(ToAtom(tkad, Keyword.ADD), n);
+        return new TdAlterTableAddNormalize(ToAtom(tkad, Keyword.Add), n);
     }
 
     protected virtual TdAlterTableDropNormalize CreateAlterTableDropNormalize(Token tkd, Token tkn)
     {
         // Unlike ADD NORMALIZE, which takes a full option, DROP NORMALIZE holds only its two
         // keywords.
-        return new TdAlterTableDropNormalize(ToAtom(tkd, Keyword.DROP), ToAtom(tkn, Keyword.NORMALIZE));
+        return new TdAlterTableDropNormalize(ToAtom(tkd, Keyword.Drop), ToAtom(tkn, Keyword.Normalize));
     }
 
     protected virtual TdAlterOptionsModify CreateAlterOptionsModify(Token tkm, Token tkc, SqlName name, SqlCheckConstraintDefinition ccd)
     {
-        return new TdAlterOptionsModify(ToAtom(tkm, Keyword.MODIFY), ToAtom(tkc, Keyword.CONSTRAINT), name, ccd);
+        return new TdAlterOptionsModify(ToAtom(tkm, Keyword.Modify), ToAtom(tkc, Keyword.Constraint), name, ccd);
     }
 
     protected virtual TdAlterOptionsRename CreateAlterOptionsRename(Token tkr, SqlName on, Token tk, SqlName nn)
     {
-        return new TdAlterOptionsRename(ToAtom(tkr, Keyword.RENAME),
+        return new TdAlterOptionsRename(ToAtom(tkr, Keyword.Rename),
             on,
             tk.kind == Miberia.AnsiSql.Parser.Tokens._TO_ ? CreateRenameToKeyword(tk) : CreateRenameAsKeyword(tk),
             nn);
@@ -414,7 +410,7 @@ public partial class TdParser : SqlParser
     {
         return new
             TdAlterOptionsDropPeriodFor(
-            ToAtom(tkd, Keyword.DROP),
+            ToAtom(tkd, Keyword.Drop),
             p
             );
     }
@@ -422,9 +418,9 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsDropIdentity CreateAlterOptionsDropIdentity(Token tkd, SqlName name, Token tkid)
     {
         return new TdAlterOptionsDropIdentity(
-            ToAtom(tkd, Keyword.DROP),
+            ToAtom(tkd, Keyword.Drop),
             name,
-            ToAtom(tkid, Keyword.IDENTITY)
+            ToAtom(tkid, Keyword.Identity)
             );
     }
 
@@ -434,8 +430,8 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsDropConstraintName CreateAlterOptionsDropConstraintName(Token tkd, Token tkc, SqlName tkid)
     {
         return new TdAlterOptionsDropConstraintName(
-            ToAtom(tkd, Keyword.DROP),
-            ToAtom(tkc, Keyword.CONSTRAINT),
+            ToAtom(tkd, Keyword.Drop),
+            ToAtom(tkc, Keyword.Constraint),
             tkid
             );
     }
@@ -447,8 +443,8 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsDropForeign CreateAlterOptionsDropForeign(Token tkd, Token tkc, SqlName tkn, SqlReferentialConstraintDefinition r)
     {
         return new TdAlterOptionsDropForeign(
-            ToAtom(tkd, Keyword.DROP),
-            ToAtom(tkc, Keyword.CONSTRAINT),
+            ToAtom(tkd, Keyword.Drop),
+            ToAtom(tkc, Keyword.Constraint),
             tkn,
             r
             );
@@ -461,18 +457,18 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsDropCheck CreateAlterOptionsDropCheck(Token tkd, Token tkc, SqlName name, Token tkch)
     {
         return new TdAlterOptionsDropCheck(
-            ToAtom(tkd, Keyword.DROP),
-            ToAtom(tkc, Keyword.CONSTRAINT),
+            ToAtom(tkd, Keyword.Drop),
+            ToAtom(tkc, Keyword.Constraint),
             name,
-            ToAtom(tkch, Keyword.CHECK));
+            ToAtom(tkch, Keyword.Check));
     }
 
     protected virtual TdAlterOptionsDropInconsistent CreateAlterOptionsDropInconsistent(Token tkd, Token tkinc, Token tkr)
     {
         return new TdAlterOptionsDropInconsistent(
-            ToAtom(tkd, Keyword.DROP),
-            ToAtom(tkinc, TdKeywords.INCONSISTENT),
-            ToAtom(tkr, Keyword.REFERENCES)
+            ToAtom(tkd, Keyword.Drop),
+            ToAtom(tkinc, TdKeywords.Inconsistent),
+            ToAtom(tkr, Keyword.References)
             );
     }
 
@@ -483,9 +479,9 @@ public partial class TdParser : SqlParser
     protected virtual TdAlterOptionsDropSequenceNameConstraint CreateAlterOptionsDropSequenceNameConstraint(Token tkd, IList<SqlName> ids, IList<Token> commas, Token tkc)
     {
         return new TdAlterOptionsDropSequenceNameConstraint(
-            ToAtom(tkd, Keyword.DROP),
+            ToAtom(tkd, Keyword.Drop),
             this.ToCommaSeq(ids, commas),
-            ToAtom(tkc, Keyword.CONSTRAINT));
+            ToAtom(tkc, Keyword.Constraint));
     }
     #endregion
 

@@ -1,15 +1,15 @@
 namespace Miberia.T12Data.Sql.Parser
 {
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.Parser;
     using Miberia.T12Data.Sql.Ast;
     using System.Collections.Generic;
-    using static Artinsoft.Matchine.Runtime.MatcherOps;
+    using static Zenletia.Matchine.Runtime.MatcherOps;
 
     public partial class TdParser : AnsiSql.Parser.SqlParser
     {

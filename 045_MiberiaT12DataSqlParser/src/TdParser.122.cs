@@ -1,24 +1,10 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.BinTree;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.FSM;
-using Zenletia.Matchine.Runtime.Grammars;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Reflection;
-using Zenletia.Matchine.Runtime.Visitors;
-using E = Zenletia.Parsers.Coco.Tokeniser;
-using S = Zenletia.Common.Statics.GlobalCache;
 using T = Zenletia.Common.Tools;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using static Zenletia.Common.AST.TupleOps<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>>;
-using static Zenletia.Matchine.Runtime.MatcherCheck;
-using static Zenletia.Matchine.Runtime.OffTree.Placeholder<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>>;
-using static Zenletia.Matchine.Runtime.OffTree.Placeholder<int>;
-using static Zenletia.Matchine.Runtime.OffTree.Placeholder<ulong>;
-using static Zenletia.Matchine.Runtime.OffTree.PlaceholderChar;
-using static Miberia.AnsiSql.Parser.SqlAstMapper;
 
 
 #pragma warning disable 0162
@@ -343,7 +329,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
             __p__ = __cursor__.c.RootIndex;
             __cursor__.c.Save();
             var v_type = (
-                Type(s: __cursor__.c.CreateFragment())) as SqlDataType;
+                Type(_s: __cursor__.c.CreateFragment())) as SqlDataType;
             if (FailOps.MλIsFail(v_type))
             {
                 __cursor__.c.Rollback();

@@ -7,6 +7,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser;
 

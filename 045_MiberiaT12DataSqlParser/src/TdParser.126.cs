@@ -3,10 +3,8 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
 using ParserBase = Miberia.AnsiSql.Parser.SqlParser;
-using Miberia.AnsiSql.Ast;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Handlebars;
-using Miberia.AnsiSql.Parser.Handlebars.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Parser;
@@ -393,14 +391,14 @@ public partial class TdParser : ParserBase
     /// Only six extended comparison tokens have an Operator here. CNEExt and NOTEQExt have an alias
     /// above but no entry in this map, so any lookup for them here finds no key.
     /// </summary>
-    static readonly System.Collections.Generic.Dictionary<int, Operator> operatorMap = new System.Collections.Generic.Dictionary<int, Operator>
+    static readonly System.Collections.Generic.Dictionary<int, global::Miberia.T12Data.Sql.Ast.Operator> operatorMap = new System.Collections.Generic.Dictionary<int, global::Miberia.T12Data.Sql.Ast.Operator>
     {
-        { Tokens._EQExt, Operator.EQ },
-        { Tokens._NEExt, Operator.NE },
-        { Tokens._GTExt, Operator.GT },
-        { Tokens._GEExt, Operator.GE },
-        { Tokens._LTExt, Operator.LT },
-        { Tokens._LEExt, Operator.LE },
+        { Tokens._EQExt, global::Miberia.T12Data.Sql.Ast.Operator.EQExt },
+        { Tokens._NEExt, global::Miberia.T12Data.Sql.Ast.Operator.NEExt },
+        { Tokens._GTExt, global::Miberia.T12Data.Sql.Ast.Operator.GTExt },
+        { Tokens._GEExt, global::Miberia.T12Data.Sql.Ast.Operator.GEExt },
+        { Tokens._LTExt, global::Miberia.T12Data.Sql.Ast.Operator.LTExt },
+        { Tokens._LEExt, global::Miberia.T12Data.Sql.Ast.Operator.LEExt },
     };
 
     /// <summary>

@@ -16,10 +16,10 @@ namespace Miberia.T12Data.Sql.Parser
             // Only NOT is optional in this clause; OVERRIDE, ON and ERROR are always wrapped as
             // required atoms.
             return new TdOverrideOnError(
-                ToAtom(@override, TdKeywords.OVERRIDE),
-                (Option<SqlKeyword>)ToAtom(@not, Keyword.NOT),
-                ToAtom(on, Keyword.ON),
-                ToAtom(error, Keyword.ERROR)
+                ToAtom(@override, TdKeywords.Override),
+                (Option<SqlKeyword>)ToAtom(@not, Keyword.Not),
+                ToAtom(on, Keyword.On),
+                ToAtom(error, Keyword.Error)
                 );
         }
 
@@ -31,28 +31,28 @@ namespace Miberia.T12Data.Sql.Parser
             TdOverrideOnError onError)
         {
             return new TdDefaultMap(
-                ToAtom(@default, Keyword.DEFAULT),
-                ToAtom(map, Keyword.MAP),
-                ToAtom(assign, Operator.ASSIGN),
+                ToAtom(@default, Keyword.Default),
+                ToAtom(map, Keyword.Map),
+                ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign),
                 name,
                 (Option<TdOverrideOnError>)onError
                 );
         }
         protected TdAccount CreateAccount(Token account, Token assign, SqlExpr name)
         {
-            return new TdAccount(ToAtom(account, TdKeywords.ACCOUNT), ToAtom(assign, Operator.ASSIGN), name);
+            return new TdAccount(ToAtom(account, TdKeywords.Account), ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign), name);
         }
         protected TdPermanent CreatePermanent(Token permanent, TdStorageOption storageOption)
         {
-            return new TdPermanent(ToAtom(permanent, TdKeywords.PERMANENT), storageOption);
+            return new TdPermanent(ToAtom(permanent, TdKeywords.Permanent), storageOption);
         }
         protected TdSpool CreateSpool(Token spool, TdStorageOption storageOption)
         {
-            return new TdSpool(ToAtom(spool, TdKeywords.SPOOL), storageOption);
+            return new TdSpool(ToAtom(spool, TdKeywords.Spool), storageOption);
         }
         protected TdDatabaseTemporary CreateDatabaseTemporary(Token temporary, TdStorageOption storageOption)
         {
-            return new TdDatabaseTemporary(ToAtom(temporary, Keyword.TEMPORARY), storageOption);
+            return new TdDatabaseTemporary(ToAtom(temporary, Keyword.Temporary), storageOption);
         }
         /// <summary>
         /// The size expression is required, while BYTES and the SKEW clause are optional and may
@@ -62,9 +62,9 @@ namespace Miberia.T12Data.Sql.Parser
             TdSkew skew)
         {
             return new TdStorageOption(
-                ToAtom(assign, Operator.ASSIGN),
+                ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign),
                 expression,
-                (Option<TdKeyword>)ToAtom(bytes, TdKeywords.BYTES),
+                (Option<TdKeyword>)ToAtom(bytes, TdKeywords.Bytes),
                 (Option<TdSkew>)skew
                 );
         }
@@ -76,15 +76,15 @@ namespace Miberia.T12Data.Sql.Parser
             Token percent)
         {
             return new TdSkew(
-                ToAtom(skew, TdKeywords.SKEW),
-                ToAtom(assign, Operator.ASSIGN),
+                ToAtom(skew, TdKeywords.Skew),
+                ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign),
                 expression,
-                (Option<SqlKeyword>)ToAtom(percent, Keyword.PERCENT));
+                (Option<SqlKeyword>)ToAtom(percent, Keyword.Percent));
         }
 
         protected virtual TdNotPartitioned CreateNotPartitioned(Token tknot, Token tkp)
         {
-            return new TdNotPartitioned(ToAtom(tknot, Keyword.NOT), ToAtom(tkp, TdKeywords.PARTITIONED));
+            return new TdNotPartitioned(ToAtom(tknot, Keyword.Not), ToAtom(tkp, TdKeywords.Partitioned));
         }
         /// <summary>
         /// The parentheses around the partitioning levels are optional, so lpar and rpar may both
@@ -93,13 +93,13 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdAlterPartitioningPartition CreateAlterPartitioningPartition(Token tkp, Token tkb, Token lpar, IList<TdPartitioningLevel> pl, IList<Token> commas,
             Token rpar, TdWithInsertDelete wid)
         {
-            return new TdAlterPartitioningPartition(ToAtom(tkp, Keyword.PARTITIONING), ToAtom(tkb, Keyword.BY),
-                (Option<SqlPunctuator>)ToAtom(lpar, Punctuator.OPAR), ToCommaSeq(pl, commas),
-                (Option<SqlPunctuator>)ToAtom(rpar, Punctuator.CPAR), (Option<TdWithInsertDelete>)wid);
+            return new TdAlterPartitioningPartition(ToAtom(tkp, Keyword.Partition), ToAtom(tkb, Keyword.By),
+                (Option<SqlPunctuator>)ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(pl, commas),
+                (Option<SqlPunctuator>)ToAtom(rpar, Punctuator.Rpar), (Option<TdWithInsertDelete>)wid);
         }
         protected virtual TdWithDelete CreateWithDelete(Token tkw, Token tkd)
         {
-            return new TdWithDelete(ToAtom(tkw, Keyword.WITH), ToAtom(tkd, Keyword.DELETE));
+            return new TdWithDelete(ToAtom(tkw, Keyword.With), ToAtom(tkd, Keyword.Delete));
         }
 
         /// <summary>
@@ -107,8 +107,8 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdWithInsertInto CreateWithInsertInto(Token tkw, Token tki, Token tkin, SqlName tkid)
         {
-            return new TdWithInsertInto(ToAtom(tkw, Keyword.WITH), ToAtom(tki, Keyword.INSERT),
-                (Option<SqlKeyword>)ToAtom(tkin, Keyword.INTO), tkid);
+            return new TdWithInsertInto(ToAtom(tkw, Keyword.With), ToAtom(tki, Keyword.Insert),
+                (Option<SqlKeyword>)ToAtom(tkin, Keyword.Into), tkid);
 
         }
 
@@ -128,14 +128,14 @@ namespace Miberia.T12Data.Sql.Parser
             IList<Token> commas, TdNoRangeUnknown nru)
         {
             return new TdRangeExpressionBetween(
-                ToAtom(tkb, Keyword.BETWEEN),
+                ToAtom(tkb, Keyword.Between),
                 ToCommaSeq(res, commas),
                 (Option<TdNoRangeUnknown>)nru);
         }
 
         protected virtual TdRangeExpression CreateRangeExpression(Token tkr, TdAbstractRangeExpression re)
         {
-            return new TdRangeExpression(ToAtom(tkr, Keyword.RANGE), re);
+            return new TdRangeExpression(ToAtom(tkr, Keyword.Range), re);
         }
 
         protected virtual TdRangeExpressionNoRange CreateRangeExpressionNoRange(TdNoRange nr)
@@ -144,7 +144,7 @@ namespace Miberia.T12Data.Sql.Parser
         }
         protected virtual TdRangeExpressionUnknown CreateRangeExpressionUnknown(Token tku)
         {
-            return new TdRangeExpressionUnknown(ToAtom(tku, Keyword.UNKNOWN));
+            return new TdRangeExpressionUnknown(ToAtom(tku, Keyword.Unknown));
         }
         protected virtual TdRangeExpressionWhere CreateRangeExpressionWhere(SqlWhereClause wc)
         {
@@ -153,7 +153,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdAddRangeExpression CreateAddRangeExpression(Token tka, TdRangeExpression re)
         {
-            return new TdAddRangeExpression(ToAtom(tka, Keyword.ADD), re);
+            return new TdAddRangeExpression(ToAtom(tka, Keyword.Add), re);
         }
 
         /// <summary>
@@ -163,7 +163,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdDropRangeExpression CreateDropRangeExpression(Token tkd, TdRangeExpression re, 
             TdAddRangeExpression are)
         {
-            return new TdDropRangeExpression(ToAtom(tkd, Keyword.DROP), re, (Option<TdAddRangeExpression>)are);
+            return new TdDropRangeExpression(ToAtom(tkd, Keyword.Drop), re, (Option<TdAddRangeExpression>)are);
         }
         protected virtual TdAddDropRangeExpressionWith CreateAddDropRangeExpressionWith(TdAddRangeExpression are,
             TdDropRangeExpression dre, TdWithInsertDelete wid)
@@ -186,17 +186,17 @@ namespace Miberia.T12Data.Sql.Parser
             TdAlterPartitioning ap)
         {
             return new TdAlterTableModify(
-                ToAtom(tkm, Keyword.MODIFY),
-                (Option<SqlKeyword>)ToAtom(tkno, Keyword.NO),
-                (Option<SqlKeyword>)ToAtom(tknot, Keyword.NOT),
-                (Option<SqlKeyword>)ToAtom(tku, Keyword.UNTIL),
-                (Option<SqlKeyword>)ToAtom(tkp, Keyword.PARTITION),
+                ToAtom(tkm, Keyword.Modify),
+                (Option<SqlKeyword>)ToAtom(tkno, Keyword.No),
+                (Option<SqlKeyword>)ToAtom(tknot, Keyword.Not),
+                (Option<SqlKeyword>)ToAtom(tku, Keyword.Until),
+                (Option<SqlKeyword>)ToAtom(tkp, Keyword.Partition),
                 (Option<TdKeyword>)ToAtom(tkamp, TdKeywords.AMP),
-                (Option<SqlKeyword>)ToAtom(tkind, Keyword.INDEX),
+                (Option<SqlKeyword>)ToAtom(tkind, Keyword.Index),
                 (Option<TdIdentOrNotNamed>)inn,
-                (Option<SqlPunctuator>)ToAtom(lpar, Punctuator.OPAR),
+                (Option<SqlPunctuator>)ToAtom(lpar, Punctuator.Lpar),
                 ids != null ? ToCommaSeq(ids, commas) : new List<SqlName>(), 
-                (Option<SqlPunctuator>)ToAtom(rpar, Punctuator.CPAR),
+                (Option<SqlPunctuator>)ToAtom(rpar, Punctuator.Rpar),
                 (Option<TdAlterPartitioning>)ap);
         }
         protected virtual TdIdentOrNotNamed CreateIdentOrNotNamed(SqlName id, TdNotNamed nn)
@@ -210,24 +210,24 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdNotNamed CreateNotNamed(Token tknot, Token tknamed)
         {
             return new TdNotNamed(
-                ToAtom(tknot, Keyword.NOT),
-                ToAtom(tknamed, TdKeywords.NAMED)
+                ToAtom(tknot, Keyword.Not),
+                ToAtom(tknamed, TdKeywords.Named)
                 );
         }
         protected TdHelpDatabase CreateHelpDatabase(Token help, Token database, SqlName name)
         {
-            return new TdHelpDatabase(ToAtom(help, TdKeywords.HELP), ToAtom(database, Keyword.DATABASE), name);
+            return new TdHelpDatabase(ToAtom(help, TdKeywords.Help), ToAtom(database, Keyword.Database), name);
         }
         protected TdDropDatabase CreateDropDatabase(Token drop, Token database, SqlName name)
         {
-            return new TdDropDatabase(ToAtom(drop, Keyword.DROP), ToAtom(database, Keyword.DATABASE), name);
+            return new TdDropDatabase(ToAtom(drop, Keyword.Drop), ToAtom(database, Keyword.Database), name);
         }
 
         protected virtual TdTimeDateWZControl CreateTimeDateWZControl(Token tk, Token eq, Token n)
         {
             return new TdTimeDateWZControl(
-                ToAtom(tk, TdKeywords.TIMEDATEWZCONTROL),
-                ToAtom(eq, Operator.ASSIGN),
+                ToAtom(tk, TdKeywords.TimeDateWZControl),
+                ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Assign),
                 ToAtom(n, ToLiteral(n))
                 );
         }
@@ -242,11 +242,11 @@ namespace Miberia.T12Data.Sql.Parser
             SqlWithWithoutTimeZone wtz)
         {
             return new TdAlterTableFromTimeZone(
-                ToAtom(tkf, Keyword.FROM), ToAtom(tkt, Keyword.TIME),
-                ToAtom(tkz, Keyword.ZONE), ToAtom(eq, Operator.ASSIGN),
+                ToAtom(tkf, Keyword.From), ToAtom(tkt, Keyword.Time),
+                ToAtom(tkz, Keyword.Zone), ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Assign),
                 (Option<SqlSign>)sign, qs,
-                (Option<SqlPunctuator>)(ToAtom(comma1, Punctuator.COMMA)), (Option<TdTimeDateWZControl>)tdc,
-                (Option<SqlPunctuator>)(ToAtom(comma2, Punctuator.COMMA)),
+                (Option<SqlPunctuator>)(ToAtom(comma1, Punctuator.Comma)), (Option<TdTimeDateWZControl>)tdc,
+                (Option<SqlPunctuator>)(ToAtom(comma2, Punctuator.Comma)),
                 (Option<SqlWithWithoutTimeZone>)wtz
                 );
         }
@@ -254,7 +254,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdAlterTableSetResetDown CreateAlterTableSetResetDown(Token tk, Token tkd)
         {
             return new TdAlterTableSetResetDown(
-                CreateTdSetResetKeyword(tk), ToAtom(tkd, TdKeywords.DOWN));
+                CreateTdSetResetKeyword(tk), ToAtom(tkd, TdKeywords.Down));
         }
 
         /// <summary>
@@ -265,27 +265,27 @@ namespace Miberia.T12Data.Sql.Parser
             Token rows, Token and, Token reset, Token load, Token identity)
         {
             return new TdAlterTableReleaseRows(
-                ToAtom(release, TdKeywords.RELEASE),
-                (Option<TdKeyword>)ToAtom(deleted, TdKeywords.DELETED),
-                ToAtom(rows, Keyword.ROWS),
-                (Option<SqlKeyword>)ToAtom(and, Keyword.AND),
-                (Option<TdKeyword>)ToAtom(reset, TdKeywords.RESET),
-                (Option<TdKeyword>)ToAtom(load, TdKeywords.LOAD),
-                (Option<SqlKeyword>)ToAtom(identity, Keyword.IDENTITY)
+                ToAtom(release, TdKeywords.Release),
+                (Option<TdKeyword>)ToAtom(deleted, TdKeywords.Deleted),
+                ToAtom(rows, Keyword.Rows),
+                (Option<SqlKeyword>)ToAtom(and, Keyword.And),
+                (Option<TdKeyword>)ToAtom(reset, TdKeywords.Reset),
+                (Option<TdKeyword>)ToAtom(load, TdKeywords.Load),
+                (Option<SqlKeyword>)ToAtom(identity, Keyword.Identity)
                 );
         }
         protected virtual TdCreateViewAsOf CreateCreateViewAsOf(Token tkas, Token tkof, SqlFunctionExpr fe)
         {
-            return new TdCreateViewAsOf(ToAtom(tkas, Keyword.AS), ToAtom(tkof, Keyword.OF), fe);
+            return new TdCreateViewAsOf(ToAtom(tkas, Keyword.Aas), ToAtom(tkof, Keyword.Of), fe);
         }
         protected virtual TdDateExpression CreateDateExpression(Token tkd, SqlExpr expr)
         {
-            return new TdDateExpression(ToAtom(tkd, Keyword.DATE), expr);
+            return new TdDateExpression(ToAtom(tkd, Keyword.Date), expr);
         }
         protected virtual TdTimestampExpression CreateTimestampExpression(Token tks, 
             SqlWithWithoutTimeZone wtz, SqlExpr expr)
         {
-            return new TdTimestampExpression(ToAtom(tks, Keyword.TIMESTAMP), 
+            return new TdTimestampExpression(ToAtom(tks, Keyword.Timestamp), 
                 (Option<SqlWithWithoutTimeZone>)wtz, expr);
         }
         /// <summary>
@@ -297,10 +297,10 @@ namespace Miberia.T12Data.Sql.Parser
          TdForConstraint forConstraint, TdOperations operations,
          TdByUsers byUsers, TdOnLogAccessObjects objectsLogAccess)
         {
-            return new TdBeginLogging(ToAtom(begin, Keyword.BEGIN), ToAtom(logging, TdKeywords.LOGGING),
-                (Option<TdKeyword>)ToAtom(denials, TdKeywords.DENIALS), 
-                (Option<SqlKeyword>)ToAtom(with, Keyword.WITH), (Option<SqlKeyword>)ToAtom(text, Keyword.TEXT),
-                ToAtom(on, Keyword.ON), 
+            return new TdBeginLogging(ToAtom(begin, Keyword.Begin), ToAtom(logging, TdKeywords.Logging),
+                (Option<TdKeyword>)ToAtom(denials, TdKeywords.Denials), 
+                (Option<SqlKeyword>)ToAtom(with, Keyword.With), (Option<SqlKeyword>)ToAtom(text, Keyword.Text),
+                ToAtom(on, Keyword.On), 
                 (Option<TdLoggingFrecuency>)loggingFrecuency, (Option<TdForConstraint>)forConstraint,
                 operations, (Option<TdByUsers>)byUsers, (Option<TdOnLogAccessObjects>)objectsLogAccess);
         }
@@ -312,17 +312,17 @@ namespace Miberia.T12Data.Sql.Parser
         protected TdLoggingFrecuencyFirstAndLast CreateLoggingFrecuencyFirstAndLast(Token first,
             Token and, Token last)
         {
-            return new TdLoggingFrecuencyFirstAndLast(ToAtom(first, Keyword.FIRST), 
-                ToAtom(and, Keyword.AND), ToAtom(last, Keyword.LAST));
+            return new TdLoggingFrecuencyFirstAndLast(ToAtom(first, Keyword.First), 
+                ToAtom(and, Keyword.And), ToAtom(last, Keyword.Last));
         }
         protected TdLoggingFrecuencyFirst CreateLoggingFrecuencyFirst(Token first)
         {
-            return new TdLoggingFrecuencyFirst(ToAtom(first, Keyword.FIRST));
+            return new TdLoggingFrecuencyFirst(ToAtom(first, Keyword.First));
         }
 
         protected TdLoggingFrecuencyLast CreateLoggingFrecuencyLast(Token last)
         {
-            return new TdLoggingFrecuencyLast(ToAtom(last, Keyword.LAST));
+            return new TdLoggingFrecuencyLast(ToAtom(last, Keyword.Last));
         }
     }
 }

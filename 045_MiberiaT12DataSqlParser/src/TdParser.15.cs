@@ -337,22 +337,22 @@ namespace Miberia.T12Data.Sql.Parser
 			{
 				switch (oper)
 				{
-					case Operator.Eql:
+					case Operator.EQExt:
 						return new TdEql(l, ToAtom(op, oper), quantified, r);
-					case Operator.Ne:
+					case Operator.NEExt:
 						return new TdNe(l, ToAtom(op, oper), quantified, r);
-					case Operator.Gt:
+					case Operator.GTExt:
 						return new TdGt(l, ToAtom(op, oper), quantified, r);
-					case Operator.GtEq:
-						return new TdGtEq(l, ToAtom(op, Operator.GtEq), quantified, r);
-					case Operator.Lt:
-						return new TdLt(l, ToAtom(op, Operator.Lt), quantified, r);
-					case Operator.LtEq:
-						return new TdLtEq(l, ToAtom(op, Operator.LtEq), quantified, r);
+					case Operator.GEExt:
+						return new TdGtEq(l, ToAtom(op, Operator.GEExt), quantified, r);
+					case Operator.LTExt:
+						return new TdLt(l, ToAtom(op, Operator.LTExt), quantified, r);
+					case Operator.LEExt:
+						return new TdLtEq(l, ToAtom(op, Operator.LEExt), quantified, r);
 				}
 			}
 
-			return new TdLtEq(l, ToAtom(op, Operator.LtEq), quantified, r);
+			return new TdLtEq(l, ToAtom(op, Operator.LEExt), quantified, r);
 		}
 
 		protected virtual Token CreateNotEQToken(Token @not, Token eq)
@@ -360,14 +360,14 @@ namespace Miberia.T12Data.Sql.Parser
 			// Merges the two source tokens into one token of kind _NOTEQExt. The comparison rule
 			// then sees a single operator token, so it can be mapped like any one-character
 			// operator.
-			return Scanner.Combine(@not, eq, Tokens._NOTEQExt);
+			return Miberia.T12Data.Sql.Parser.Scanner.Combine(@not, eq, Tokens._NOTEQExt);
 		}
 
 		protected virtual Token CreateCNEToken(Token carat, Token eq)
 		{
 			// Same merge as CreateNotEQToken, applied to the caret-and-equals pair and producing
 			// kind _CNEExt.
-			return Scanner.Combine(carat, eq, Tokens._CNEExt);
+			return Miberia.T12Data.Sql.Parser.Scanner.Combine(carat, eq, Tokens._CNEExt);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected Miberia.T12Data.Sql.Ast.TdFromDatabase CreateFromDatabase(Zenletia.Parsers.Coco.Token from, Miberia.AnsiSql.AST.SqlName database)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdFromDatabase(ToAtom(from, Miberia.AnsiSql.AST.Keyword.FROM), database);
+			return new Miberia.T12Data.Sql.Ast.TdFromDatabase(ToAtom(from, Miberia.AnsiSql.AST.Keyword.From), database);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdCreateUserFirstOptions CreateCreateUserFirstOptions(System.Collections.Generic.IList<Miberia.T12Data.Sql.Ast.TdOption> options, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas)
@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected virtual Miberia.T12Data.Sql.Ast.TdPrivilegeCreator CreatePrivilegeCreator(Zenletia.Parsers.Coco.Token tk)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdPrivilegeCreator(ToAtom(tk, Miberia.T12Data.Sql.Ast.Keyword.CREATOR));
+			return new Miberia.T12Data.Sql.Ast.TdPrivilegeCreator(ToAtom(tk, Miberia.T12Data.Sql.Ast.Keyword.Creator));
 		}
 
 		/// <summary>
@@ -47,14 +47,14 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected virtual Miberia.T12Data.Sql.Ast.TdPrivilegeOwner CreatePrivilegeOwner(Zenletia.Parsers.Coco.Token tk)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdPrivilegeOwner(ToAtom(tk, Miberia.AnsiSql.AST.Keyword.OWNER));
+			return new Miberia.T12Data.Sql.Ast.TdPrivilegeOwner(ToAtom(tk, Miberia.AnsiSql.AST.Keyword.Owner));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdCreateUser CreateCreateUser(Zenletia.Parsers.Coco.Token create, Zenletia.Parsers.Coco.Token user, Miberia.AnsiSql.AST.SqlName id, Miberia.T12Data.Sql.Ast.TdFromDatabase fromDatabase, Zenletia.Parsers.Coco.Token aas, Miberia.T12Data.Sql.Ast.TdPermanent permanent, Zenletia.Parsers.Coco.Token comma, Miberia.T12Data.Sql.Ast.TdPassword password, Zenletia.Parsers.Coco.Token comma1, Miberia.T12Data.Sql.Ast.TdCreateUserFirstOptions firstOptions, Zenletia.Parsers.Coco.Token comma2, Miberia.T12Data.Sql.Ast.TdCreateUserLastOptions lastOptions)
 		{
 			// The argument order mirrors the statement text. Each comma is a separate atom so that
 			// the block it precedes can be absent independently.
-			return new Miberia.T12Data.Sql.Ast.TdCreateUser(ToAtom(create, Miberia.AnsiSql.AST.Keyword.CREATE), ToAtom(user, Miberia.AnsiSql.AST.Keyword.USER), id, fromDatabase, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), permanent, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.COMMA), password, ToAtom(comma1, Miberia.AnsiSql.AST.Punctuator.COMMA), firstOptions, ToAtom(comma2, Miberia.AnsiSql.AST.Punctuator.COMMA), lastOptions);
+			return new Miberia.T12Data.Sql.Ast.TdCreateUser(ToAtom(create, Miberia.AnsiSql.AST.Keyword.Create), ToAtom(user, Miberia.AnsiSql.AST.Keyword.User), id, fromDatabase, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), permanent, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), password, ToAtom(comma1, Miberia.AnsiSql.AST.Punctuator.Comma), firstOptions, ToAtom(comma2, Miberia.AnsiSql.AST.Punctuator.Comma), lastOptions);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdModifyUserFirstOptions CreateModifyUserFirstOptions(System.Collections.Generic.IList<Miberia.T12Data.Sql.Ast.TdOption> options, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas)
@@ -76,24 +76,24 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			// The second slot of TdPassword is always left empty on this path, so the CREATE USER
 			// password form never fills it.
-			return new Miberia.T12Data.Sql.Ast.TdPassword(ToAtom(password, Miberia.T12Data.Sql.Ast.Keyword.PASSWORD), Option.Empty, ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), expression);
+			return new Miberia.T12Data.Sql.Ast.TdPassword(ToAtom(password, Miberia.T12Data.Sql.Ast.Keyword.Password), Option.Empty, ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), expression);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdStartup CreateStartup(Zenletia.Parsers.Coco.Token startup, Zenletia.Parsers.Coco.Token assign, Miberia.AnsiSql.AST.SqlExpr expr)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdStartup(ToAtom(startup, Miberia.T12Data.Sql.Ast.Keyword.STARTUP), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), expr);
+			return new Miberia.T12Data.Sql.Ast.TdStartup(ToAtom(startup, Miberia.T12Data.Sql.Ast.Keyword.Startup), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), expr);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdCollation CreateCollation(Zenletia.Parsers.Coco.Token collation, Zenletia.Parsers.Coco.Token assign, Zenletia.Parsers.Coco.Token collationKeyword)
 		{
 			// The collation value arrives as a raw token and is turned into a keyword node here,
 			// not by the caller.
-			return new Miberia.T12Data.Sql.Ast.TdCollation(ToAtom(collation, Miberia.AnsiSql.AST.Keyword.COLLATION), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), CreateTdCollationValueKeyword(collationKeyword));
+			return new Miberia.T12Data.Sql.Ast.TdCollation(ToAtom(collation, Miberia.AnsiSql.AST.Keyword.Collation), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), CreateTdCollationValueKeyword(collationKeyword));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdTimeZone CreateTimeZone(Zenletia.Parsers.Coco.Token time, Zenletia.Parsers.Coco.Token zone, Zenletia.Parsers.Coco.Token assign, Miberia.T12Data.Sql.Ast.TdTimeZoneValues timeZoneValue)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdTimeZone(ToAtom(time, Miberia.AnsiSql.AST.Keyword.TIME), ToAtom(zone, Miberia.AnsiSql.AST.Keyword.ZONE), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), timeZoneValue);
+			return new Miberia.T12Data.Sql.Ast.TdTimeZone(ToAtom(time, Miberia.AnsiSql.AST.Keyword.Time), ToAtom(zone, Miberia.AnsiSql.AST.Keyword.Zone), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), timeZoneValue);
 		}
 
 		/// <summary>
@@ -115,17 +115,17 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected Miberia.T12Data.Sql.Ast.TdDateform CreateDateform(Zenletia.Parsers.Coco.Token dateform, Zenletia.Parsers.Coco.Token assign, Miberia.T12Data.Sql.Ast.TdDateformKeyword dateformKeyword)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdDateform(ToAtom(dateform, Miberia.T12Data.Sql.Ast.Keyword.DATEFORM), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), dateformKeyword);
+			return new Miberia.T12Data.Sql.Ast.TdDateform(ToAtom(dateform, Miberia.T12Data.Sql.Ast.Keyword.Dateform), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), dateformKeyword);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdDefaultCharacterSet CreateDefaultCharacterSet(Zenletia.Parsers.Coco.Token @default, Miberia.T12Data.Sql.Ast.TdAbstractCharacterDataType charSetPhrase)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdDefaultCharacterSet(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.DEFAULT), charSetPhrase);
+			return new Miberia.T12Data.Sql.Ast.TdDefaultCharacterSet(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.Default), charSetPhrase);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdDefaultRole CreateDefaultRole(Zenletia.Parsers.Coco.Token @default, Zenletia.Parsers.Coco.Token role, Zenletia.Parsers.Coco.Token assign, Miberia.T12Data.Sql.Ast.TdDefaultRoleValue roleKeyword)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdDefaultRole(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.DEFAULT), ToAtom(role, Miberia.AnsiSql.AST.Keyword.ROLE), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), roleKeyword);
+			return new Miberia.T12Data.Sql.Ast.TdDefaultRole(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.Default), ToAtom(role, Miberia.AnsiSql.AST.Keyword.Role), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), roleKeyword);
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdDefaultRoleValue CreateDefaultRoleValue(Miberia.T12Data.Sql.Ast.TdSetRoleValuesKeyword keyword)
@@ -144,18 +144,18 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			// A plain DBA option leaves the NOT slot empty. Both DBA and NOT DBA share one node
 			// type, and only that slot tells them apart.
-			return new Miberia.T12Data.Sql.Ast.TdDba(Option.Empty, ToAtom(dba, Miberia.T12Data.Sql.Ast.Keyword.DBA));
+			return new Miberia.T12Data.Sql.Ast.TdDba(Option.Empty, ToAtom(dba, Miberia.T12Data.Sql.Ast.Keyword.Dba));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdDba CreateNotDbaOption(Zenletia.Parsers.Coco.Token @not, Zenletia.Parsers.Coco.Token dba)
 		{
 			// Fills the NOT slot that the plain DBA form leaves empty.
-			return new Miberia.T12Data.Sql.Ast.TdDba(ToAtom(@not, Miberia.AnsiSql.AST.Keyword.NOT), ToAtom(dba, Miberia.T12Data.Sql.Ast.Keyword.DBA));
+			return new Miberia.T12Data.Sql.Ast.TdDba(ToAtom(@not, Miberia.AnsiSql.AST.Keyword.Not), ToAtom(dba, Miberia.T12Data.Sql.Ast.Keyword.Dba));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdProfile CreateProfile(Zenletia.Parsers.Coco.Token profile, Zenletia.Parsers.Coco.Token assign, Miberia.T12Data.Sql.Ast.TdProfileValue profileValue)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdProfile(ToAtom(profile, Miberia.AnsiSql.AST.Keyword.PROFILE), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), profileValue);
+			return new Miberia.T12Data.Sql.Ast.TdProfile(ToAtom(profile, Miberia.AnsiSql.AST.Keyword.Profile), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), profileValue);
 		}
 
 		/// <summary>
@@ -168,12 +168,12 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected Miberia.T12Data.Sql.Ast.TdProfileValue CreateProfileNull(Zenletia.Parsers.Coco.Token @null)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdProfileNull(ToAtom(@null, Miberia.AnsiSql.AST.Keyword.NULL));
+			return new Miberia.T12Data.Sql.Ast.TdProfileNull(ToAtom(@null, Miberia.AnsiSql.AST.Keyword.Null));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdExportWidth CreateExportWidth(Zenletia.Parsers.Coco.Token exportWidth, Zenletia.Parsers.Coco.Token assign, Miberia.T12Data.Sql.Ast.TdExportWidthValue exportWidthValue)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdExportWidth(ToAtom(exportWidth, Miberia.T12Data.Sql.Ast.Keyword.EXPORTWIDTH), ToAtom(assign, Miberia.AnsiSql.AST.Operator.ASSIGN), exportWidthValue);
+			return new Miberia.T12Data.Sql.Ast.TdExportWidth(ToAtom(exportWidth, Miberia.T12Data.Sql.Ast.Keyword.ExportWidth), ToAtom(assign, Miberia.AnsiSql.AST.Operator.Assign), exportWidthValue);
 		}
 
 		/// <summary>
@@ -186,14 +186,14 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected Miberia.T12Data.Sql.Ast.TdExportWidthValue CreateExportWidthDefault(Zenletia.Parsers.Coco.Token @default)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdExportWidthDefault(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.DEFAULT));
+			return new Miberia.T12Data.Sql.Ast.TdExportWidthDefault(ToAtom(@default, Miberia.AnsiSql.AST.Keyword.Default));
 		}
 
 		protected Miberia.T12Data.Sql.Ast.TdModifyUser CreateModifyUser(Zenletia.Parsers.Coco.Token modify, Zenletia.Parsers.Coco.Token user, Miberia.AnsiSql.AST.SqlName id, Zenletia.Parsers.Coco.Token aas, Miberia.T12Data.Sql.Ast.TdModifyUserFirstOptions firstOptions, Zenletia.Parsers.Coco.Token comma, Miberia.T12Data.Sql.Ast.TdModifyUserLastOptions lastOptions)
 		{
 			// MODIFY USER has only one separating comma, placed between the first and the last
 			// option blocks.
-			return new Miberia.T12Data.Sql.Ast.TdModifyUser(ToAtom(modify, Miberia.AnsiSql.AST.Keyword.MODIFY), ToAtom(user, Miberia.AnsiSql.AST.Keyword.USER), id, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), firstOptions, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.COMMA), lastOptions);
+			return new Miberia.T12Data.Sql.Ast.TdModifyUser(ToAtom(modify, Miberia.AnsiSql.AST.Keyword.Modify), ToAtom(user, Miberia.AnsiSql.AST.Keyword.User), id, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), firstOptions, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), lastOptions);
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdLockingQuery CreateLockingQuery(System.Collections.Generic.IList<Miberia.T12Data.Sql.Ast.TdLocking> locking, Zenletia.Parsers.Coco.Token lpar, Miberia.AnsiSql.AST.ISqlStatement query, Zenletia.Parsers.Coco.Token rpar)
@@ -201,12 +201,12 @@ namespace Miberia.T12Data.Sql.Parser
 			// The `as` cast yields null for any statement that does not derive from SqlStat, so
 			// such a query is stored as null rather than raising an error here. The locking list
 			// is copied into a sequence in source order.
-			return new Miberia.T12Data.Sql.Ast.TdLockingQuery(locking.ToSeq(), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LPAR), query as Miberia.AnsiSql.AST.SqlStat, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RPAR));
+			return new Miberia.T12Data.Sql.Ast.TdLockingQuery(locking.ToSeq(), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), query as Miberia.AnsiSql.AST.SqlStat, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdAsClause CreateAsClause(Zenletia.Parsers.Coco.Token aas, Miberia.AnsiSql.AST.SqlName name, Miberia.AnsiSql.AST.SqlColumnNameList columnNameList)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdAsClause(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), name, columnNameList);
+			return new Miberia.T12Data.Sql.Ast.TdAsClause(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), name, columnNameList);
 		}
 
 		/// <summary>
@@ -215,7 +215,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected virtual Miberia.T12Data.Sql.Ast.TdEndFunction CreateEndFunction(Zenletia.Parsers.Coco.Token end, Zenletia.Parsers.Coco.Token lpar, Miberia.AnsiSql.AST.SqlExpr expr, Zenletia.Parsers.Coco.Token rpar, Miberia.T12Data.Sql.Ast.TdEndIsFunction isFunction)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdEndFunction(ToAtom(end, Miberia.AnsiSql.AST.Keyword.END), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LPAR), expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RPAR), isFunction);
+			return new Miberia.T12Data.Sql.Ast.TdEndFunction(ToAtom(end, Miberia.AnsiSql.AST.Keyword.End_), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), expr, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), isFunction);
 		}
 
 		/// <summary>
@@ -228,23 +228,23 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			if (tkFunction.kind==Tokens._UNTIL_CHANGED)
 			{
-			return new Miberia.T12Data.Sql.Ast.TdEndIsUntilChangedFunction(ToAtom(@is, Miberia.AnsiSql.AST.Keyword.IS), CreateNotKeyword(not), ToAtom(tkFunction, Miberia.T12Data.Sql.Ast.Keyword.UNTIL_CHANGED));
+			return new Miberia.T12Data.Sql.Ast.TdEndIsUntilChangedFunction(ToAtom(@is, Miberia.AnsiSql.AST.Keyword.Is), CreateNotKeyword(not), ToAtom(tkFunction, Miberia.T12Data.Sql.Ast.Keyword.Until_Changed));
 			}
-			return new Miberia.T12Data.Sql.Ast.TdEndIsUntilClosedFunction(ToAtom(@is, Miberia.AnsiSql.AST.Keyword.IS), CreateNotKeyword(not), ToAtom(tkFunction, Miberia.T12Data.Sql.Ast.Keyword.UNTIL_CLOSED));
+			return new Miberia.T12Data.Sql.Ast.TdEndIsUntilClosedFunction(ToAtom(@is, Miberia.AnsiSql.AST.Keyword.Is), CreateNotKeyword(not), ToAtom(tkFunction, Miberia.T12Data.Sql.Ast.Keyword.Until_Closed));
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdDerivedPeriodColumn CreateDerivedPeriodColumn(Zenletia.Parsers.Coco.Token tkp, Zenletia.Parsers.Coco.Token tkf, Miberia.AnsiSql.AST.SqlName pn, Miberia.AnsiSql.AST.SqlExpr bec, Zenletia.Parsers.Coco.Token tkas, Miberia.T12Data.Sql.Ast.TdValidOrTransactionTime vot)
 		{
 			// Builds PERIOD FOR name (begin/end columns) AS the valid or transaction time. The
 			// period name and the column expression are stored as given.
-			return new Miberia.T12Data.Sql.Ast.TdDerivedPeriodColumn(ToAtom(tkp, Miberia.AnsiSql.AST.Keyword.PERIOD), ToAtom(tkf, Miberia.AnsiSql.AST.Keyword.FOR), pn, bec, ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.AS), vot);
+			return new Miberia.T12Data.Sql.Ast.TdDerivedPeriodColumn(ToAtom(tkp, Miberia.AnsiSql.AST.Keyword.Period), ToAtom(tkf, Miberia.AnsiSql.AST.Keyword.For), pn, bec, ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas), vot);
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdValidOrTransactionTime CreateSystemTime(Zenletia.Parsers.Coco.Token tks)
 		{
 			// SYSTEM_TIME is one of the forms of TdValidOrTransactionTime, so it can fill the AS
 			// slot of a derived period column.
-			return new Miberia.T12Data.Sql.Ast.TdSystemTime(ToAtom(tks, Miberia.T12Data.Sql.Ast.Keyword.SYSTEM_TIME));
+			return new Miberia.T12Data.Sql.Ast.TdSystemTime(ToAtom(tks, Miberia.T12Data.Sql.Ast.Keyword.Systemtime));
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdCharacterStringLiteral CreateCharacterStringLiteral(Miberia.T12Data.Sql.Ast.TdCharacterSetKeyword characterSet, Miberia.AnsiSql.AST.SqlLiteral l)
@@ -275,7 +275,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdTimeOptionExpression CreateTimeOptionExpression(Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier timeOptionQualifier1, Zenletia.Parsers.Coco.Token and, Miberia.T12Data.Sql.Ast.TdTimeOptionQualifier timeOptionQualifier2, Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf timeOptionAsOf)
 		{
-			return new Miberia.T12Data.Sql.Ast.TdTimeOptionExpression(timeOptionQualifier1, ToAtom(and, Miberia.AnsiSql.AST.Keyword.AND), timeOptionQualifier2, timeOptionAsOf);
+			return new Miberia.T12Data.Sql.Ast.TdTimeOptionExpression(timeOptionQualifier1, ToAtom(and, Miberia.AnsiSql.AST.Keyword.And), timeOptionQualifier2, timeOptionAsOf);
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdTimeOptionTransactionTime CreateTimeOptionTransactionTime(Zenletia.Parsers.Coco.Token currentSequenceKeyword, Zenletia.Parsers.Coco.Token transactionTimeValidKeyword, Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf timeOptionAsOf)
@@ -292,14 +292,14 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected virtual Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime CreateTimeOptionValidTime(Zenletia.Parsers.Coco.Token currentSequence, Zenletia.Parsers.Coco.Token validTime, Miberia.T12Data.Sql.Ast.TdPeriodLiteral periodLiteral, Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf timeOptionAsOf, Miberia.AnsiSql.AST.SqlFunctionExpr periodConstructor = null )
 		{
-			return new Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime(CreateTdCurrentSequencedKeyword(currentSequence), ToAtom(validTime, Miberia.T12Data.Sql.Ast.Keyword.VALIDTIME), periodLiteral, periodConstructor, timeOptionAsOf);
+			return new Miberia.T12Data.Sql.Ast.TdTimeOptionValidTime(CreateTdCurrentSequencedKeyword(currentSequence), ToAtom(validTime, Miberia.T12Data.Sql.Ast.Keyword.ValidTime), periodLiteral, periodConstructor, timeOptionAsOf);
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf CreateTimeOptionAsOf(Zenletia.Parsers.Coco.Token aas, Zenletia.Parsers.Coco.Token ofToken, Miberia.AnsiSql.AST.SqlCompound timeExpression, Miberia.AnsiSql.AST.SqlSubQuery expr, Miberia.AnsiSql.AST.SqlName name)
 		{
 			// The AS OF target is carried in three separate slots: a compound time expression, a
 			// subquery and a name. They are all passed through as given.
-			return new Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), ToAtom(ofToken, Miberia.AnsiSql.AST.Keyword.OF), timeExpression, expr, name);
+			return new Miberia.T12Data.Sql.Ast.TdTimeOptionAsOf(ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(ofToken, Miberia.AnsiSql.AST.Keyword.Of), timeExpression, expr, name);
 		}
 
 		protected virtual Miberia.T12Data.Sql.Ast.TdTemporalTableConstraintDefinition CreateTemporalTableConstraintDefinition(Miberia.AnsiSql.AST.SqlConstraintNameDefinition constraintNameDefinition, Miberia.T12Data.Sql.Ast.TdTimeOptionExpression toe, Miberia.AnsiSql.AST.SqlTableConstraint tableConstraint, System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> constraintCharacteristics)
@@ -312,7 +312,7 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			// Macro arguments and their separating commas are zipped into one comma sequence
 			// between the parentheses.
-			return new Miberia.T12Data.Sql.Ast.TdMacroColumns(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LPAR), ToCommaSeq(ma, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RPAR));
+			return new Miberia.T12Data.Sql.Ast.TdMacroColumns(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(ma, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 	}
 }

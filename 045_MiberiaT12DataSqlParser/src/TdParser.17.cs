@@ -15,7 +15,6 @@ using Zenletia.Common.AST;
 using Seq = Zenletia.Common.AST.Sequence;
 using SeqExt = Zenletia.Common.AST.SequenceExt;
 using Option = Zenletia.Common.AST.Option;
-using Choice = Zenletia.Common.AST.Choice;
 using Miberia.AnsiSql.AST;
 using Zenletia.Parsers.Coco;
 
@@ -25,7 +24,7 @@ namespace Miberia.T12Data.Sql.Parser
     /// Builds syntax-tree nodes for this dialect's constructs on top of the ANSI SQL parser; each
     /// factory keeps the source tokens as atoms so the tree can reproduce the original text.
     /// </summary>
-    public class TdParser : Miberia.AnsiSql.Parser.SqlParser
+    public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
     {
         protected virtual Miberia.T12Data.Sql.Ast.TdCastArgumentByType 
             CreateCastArgumentByType(SqlDataType type, Token tkc, IList<TdDataTypeAttribute> dataAttribute, IList<Token> commas)
@@ -56,7 +55,7 @@ namespace Miberia.T12Data.Sql.Parser
             IList<Token> commas,
             Token rpar)
         {
-            return new Miberia.T12Data.Sql.Ast.TdCharacterFunction(ToAtom(tkc, Keyword.CHARACTERS), ToAtom(lpar, Punctuator.LeftParen), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.RightParen));
+            return new Miberia.T12Data.Sql.Ast.TdCharacterFunction(ToAtom(tkc, Keyword.Characters), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual TdComparisonOperation
@@ -65,8 +64,8 @@ namespace Miberia.T12Data.Sql.Parser
             // The negation token is either NOT or a circumflex; any kind other than NOT is wrapped
             // as the circumflex operator, so a caller must never pass some other token here.
             var op = tknot.kind == Tokens._NOT ? (Choice<SqlOperator, TdOperator>)ToAtom(tknot, Operator.Not) : 
-                (Choice<SqlOperator, TdOperator>)ToAtom(tknot, TdOperatorKind._CIRCUMFLEX);
-            return new TdNotEq(l, op, ToAtom(tkeq, TdOperatorKind._EQUAL), ToQuantified(qu), r);
+                (Choice<SqlOperator, TdOperator>)ToAtom(tknot, TdOperatorKind.Circumflex);
+            return new TdNotEq(l, op, ToAtom(tkeq, global::Miberia.T12Data.Sql.Ast.Operator.EQExt), ToQuantified(qu), r);
         }
 
         protected virtual SqlInPredicate CreateInPredicate(SqlExpr predicand, Token isKeyword, Token notKeyword, Token inKeyword, Token quantifierKeyword, SqlExpr predVal)
@@ -76,9 +75,9 @@ namespace Miberia.T12Data.Sql.Parser
             var qfa = quantifierKeyword == null ? null : ToQuantified(quantifierKeyword);
             return new TdInPredicate(
                 predicand,
-                ToAtom(isKeyword, Keyword.IS),
+                ToAtom(isKeyword, Keyword.Is),
                 notKeyword == null ? null : CreateNotKeyword(notKeyword),
-                ToAtom(inKeyword, Keyword.IN),
+                ToAtom(inKeyword, Keyword.In),
                 qfa,
                 predVal);
         }
@@ -96,16 +95,16 @@ namespace Miberia.T12Data.Sql.Parser
             Token tkvalue,
             SqlExpr xmlExpr)
         {
-            return new TdAccordingToXmlSchemaValuePostArgument(ToAtom(tkacc, TdKeyword.ACCORDING),
-                ToAtom(tkto, Keyword.TO),
-                ToAtom(tkxmls, TdKeyword.XMLSCHEMA),
-                ToAtom(tkvalue, Keyword.VALUE),
+            return new TdAccordingToXmlSchemaValuePostArgument(ToAtom(tkacc, TdKeyword.According),
+                ToAtom(tkto, Keyword.To),
+                ToAtom(tkxmls, TdKeyword.XmlSchema),
+                ToAtom(tkvalue, Keyword.Value),
                 xmlExpr);
         }
 
         protected TdElementExpressionPostArgument CreateElementExpressionPostArgument(Token el, SqlExpr expr)
         {
-            return new TdElementExpressionPostArgument(ToAtom(el, Keyword.ELEMENT), expr);
+            return new TdElementExpressionPostArgument(ToAtom(el, Keyword.Element), expr);
         }
 
         protected TdUsingNameValuesPostArgument CreateUsingNameValuesPostArgument(TdUsingNameValues unv, SqlExpr colExpr)
@@ -120,22 +119,22 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected TdWhitespacePostArgument CreateWhitespacePostArgument(Token wsp)
         {
-            return new TdWhitespacePostArgument(ToAtom(wsp, TdKeyword.WHITESPACE));
+            return new TdWhitespacePostArgument(ToAtom(wsp, TdKeyword.Whitespace));
         }
 
         protected  TdOnPreArgument CreateOnPreArgument(Token on)
         {
-            return new TdOnPreArgument(ToAtom(on, Keyword.ON));
+            return new TdOnPreArgument(ToAtom(on, Keyword.On));
         }
 
         protected virtual TdConditionHandler CreateConditionHandler(SqlName name, Token condition)
         {
-            return new TdConditionHandler(name, ToAtom(condition, Keyword.CONDITION));
+            return new TdConditionHandler(name, ToAtom(condition, Keyword.Condition));
         }
 
         protected TdNamePreArgument CreateNamePreArgument(Token nm, SqlName name)
         {
-            return new TdNamePreArgument(ToAtom(nm, Keyword.NAME), name);
+            return new TdNamePreArgument(ToAtom(nm, Keyword.Name), name);
         }
 
         protected override SqlNotKeywordBase CreateNotKeyword(Token not)
@@ -147,15 +146,15 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 // The circumflex is a NOT spelling in this dialect and gets its own node; every
                 // other kind falls back to the base parser's NOT handling.
-                case Tokens._CIRCUMFLEX:
-                    return new TdCircumflexOperator(ToAtom(not, TdOperatorKind._CIRCUMFLEX));
+                case int kind when kind == Tokens._CIRCUMFLEX:
+                    return new TdCircumflexOperator(ToAtom(not, TdOperatorKind.Circumflex));
             }
             return base.CreateNotKeyword(not);
         }
 
         protected virtual TdInsStartKeyword CreateInsStartKeyword(Token tkins)
         {
-            return new TdInsStartKeyword(ToAtom(tkins, TdKeyword.INS));
+            return new TdInsStartKeyword(ToAtom(tkins, TdKeyword.Ins));
         }
 
         protected virtual SqlInsertStatement CreateInsertStatement(
@@ -179,34 +178,34 @@ namespace Miberia.T12Data.Sql.Parser
             Token one)
         {
             return new TdCollationInvoker(
-                ToAtom(col, Keyword.COLLATION),
-                ToAtom(inv, Keyword.INVOKER),
-                ToAtom(inl, Keyword.INLINE),
-                ToAtom(typ, Keyword.TYPE),
+                ToAtom(col, Keyword.Collation),
+                ToAtom(inv, Keyword.Invoker),
+                ToAtom(inl, Keyword.Inline),
+                ToAtom(typ, Keyword.Type),
                 CreateLiteral(one));
         }
 
         protected virtual TdReturnExpr CreateReturnExpr(Token ret, SqlExpr expr)
         {
-            return new TdReturnExpr(ToAtom(ret, Keyword.RETURN), expr);
+            return new TdReturnExpr(ToAtom(ret, Keyword.Return), expr);
         }
 
         protected virtual SqlFunctionDefinitionStart CreateReplaceFunctionStart(Token replace, IList<SqlStartOption> options, Token Function)
         {
-            return new TdReplaceFunctionStart(ToAtom(replace, Keyword.REPLACE), SeqExt.ToSeq(options), ToAtom(Function, Keyword.FUNCTION));
+            return new TdReplaceFunctionStart(ToAtom(replace, Keyword.REPLACE), SeqExt.ToSeq(options), ToAtom(Function, Keyword.Function));
         }
 
         protected virtual TdExternalDataAccess CreateExternalDataAccess(Token tk, Token ext, Token dt)
         {
             return new TdExternalDataAccess(
                 CreateTdNoReadsModifiesKeyword(tk), 
-                ToAtom(ext, Keyword.EXTERNAL), 
-                ToAtom(dt, Keyword.DATA));
+                ToAtom(ext, Keyword.External), 
+                ToAtom(dt, Keyword.Data));
         }
 
         protected virtual TdReferencesClause CreateReferencesClause(Token rf, SqlName name)
         {
-            return new TdReferencesClause(ToAtom(rf, Keyword.REFERENCES), name);
+            return new TdReferencesClause(ToAtom(rf, Keyword.References), name);
         }
 
         protected virtual TdSpecificLanguage CreateTdSpecificLanguage(Token lng)
@@ -216,7 +215,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdExternalName CreateExternalName(Token exter, Token nm, Token lit)
         {
-            return new TdExternalName(ToAtom(exter, Keyword.EXTERNAL), ToAtom(nm, Keyword.NAME), CreateLiteral(lit));
+            return new TdExternalName(ToAtom(exter, Keyword.External), ToAtom(nm, Keyword.Name), CreateLiteral(lit));
         }
 
         protected virtual SqlReturnsDataType CreateReturnsDataType(SqlDataType tp, Token aas, Token loc, TdAbstractCharacterDataType abs)
@@ -245,7 +244,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected TdNamedParameter CreateTdNamedParameter(Token q, SqlExpr name)
         {
-            return new TdNamedParameter(ToAtom(q, Punctuator.Question), name);
+            return new TdNamedParameter(ToAtom(q, Punctuator.QuestionMark), name);
         }
 
         protected virtual TdForeignTableSubqueryOrName CreateForeignTableSubqueryOrName(
@@ -264,7 +263,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdForeignTable CreateForeignTable(Token frg, Token tb)
         {
-            return new TdForeignTable(ToAtom(frg, Keyword.FOREIGN), ToAtom(tb, Keyword.TABLE));
+            return new TdForeignTable(ToAtom(frg, Keyword.Foreign), ToAtom(tb, Keyword.Table));
         }
 
         protected virtual TdCompoundName CreateCompoundName(IList<Token> names)
@@ -276,7 +275,7 @@ namespace Miberia.T12Data.Sql.Parser
                 // list gives a compound name with no parts.
                 lst.Add((SqlName)CreateSimpleName(n));
             }
-            return new TdCompoundName(Seq.Create(lst));
+            return new TdCompoundName(Sequence.Create(lst));
         }
 
         protected virtual TdOption CreateIdentNameOption(SqlName identName)
@@ -309,12 +308,12 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdSetTimeZoneLocal CreateLocalSetTimeZone(Token local)
         {
-            return new TdSetTimeZoneLocal(ToAtom(local, Keyword.LOCAL));
+            return new TdSetTimeZoneLocal(ToAtom(local, Keyword.Local));
         }
 
         protected virtual TdSetTimeZoneUser CreateUserSetTimeZone(Token user)
         {
-            return new TdSetTimeZoneUser(ToAtom(user, Keyword.USER));
+            return new TdSetTimeZoneUser(ToAtom(user, Keyword.User));
 
         }
 
@@ -326,16 +325,16 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // SET TIME ZONE [USER | LOCAL | [-]string | [+]...]
             return new TdSetTimeZone(
-                ToAtom(set, Keyword.SET),
-                ToAtom(time, Keyword.TIME),
-                ToAtom(zone, Keyword.ZONE)
+                ToAtom(set, Keyword.Set),
+                ToAtom(time, Keyword.Time),
+                ToAtom(zone, Keyword.Zone)
                 , setTimeZoneValue);
         }
 
         protected virtual SqlUpdateOption CreateUpdateElseInsertOption(
             Token tkelse, ISqlDml insert)
         {
-            return new TdUpdateElseInsertOption(ToAtom(tkelse, Keyword.ELSE), insert);
+            return new TdUpdateElseInsertOption(ToAtom(tkelse, Keyword.Else), insert);
         }
 
         protected SqlUpdateOption CreateUpdateWhereOrAllOption(SqlWhereClause wh, Token tkall)
@@ -343,7 +342,7 @@ namespace Miberia.T12Data.Sql.Parser
             // A WHERE clause takes precedence; the ALL keyword is used only when no WHERE clause
             // was given, so one of the two must be present.
             return new TdUpdateWhereOrAllOption
-                (wh != null ? (Choice<SqlWhereClause, SqlKeyword>)wh : ToAtom(tkall, Keyword.ALL));
+                (wh != null ? (Choice<SqlWhereClause, SqlKeyword>)wh : ToAtom(tkall, Keyword.All));
         }
 
         protected virtual SqlUpdateStatement CreateUpdateStatement(
@@ -355,7 +354,7 @@ namespace Miberia.T12Data.Sql.Parser
             IList<SqlUpdateOption> updateOptions)
         {
             return new TdUpdateStatement(updateStart, withIsolatedLoading,
-                tableName != null ? Seq.Create(tableName) : Sequence<ISqlUpdateTarget>.Empty,
+                tableName != null ? Sequence.Create(tableName) : Sequence<ISqlUpdateTarget>.Empty,
                 fromClause, usc, SeqExt.ToSeq(updateOptions));
         }
 
@@ -369,7 +368,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdJsonAccess CreateJsonObjectMemberAccess(Token dtk, Token doudtk, Token ident)
         {
             // '.' '$.'
-            var dollarDot = ToAtom(doudtk, Operator.DollarDot);
+            var dollarDot = ToAtom(doudtk, Operator.DoubleDot);
             // Member access keeps both the '.' token and the '$.' token; the member name token is
             // kept as a plain atom.
             return new TdJsonObjectMemberAccess(ToAtom(dtk, Operator.Dot), dollarDot, ToAtom(ident));
@@ -378,17 +377,17 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdJsonAccess CreateJsonWildcardAccess(Token dtk, Token doudtk, Token tkt)
         {
             // '.' '$.' '*'
-            var dollarDot = ToAtom(doudtk, Operator.DollarDot);
+            var dollarDot = ToAtom(doudtk, Operator.DoubleDot);
             return new TdJsonWildcardAccess(
                 ToAtom(dtk, Operator.Dot),
                 dollarDot,
-                ToAtom(tkt, Punctuator.Asterisk));
+                ToAtom(tkt, Punctuator.Pointer));
         }
 
         protected virtual TdJsonAccess CreateJsonArrayAccess(Token doudtk, TdJsonArrayStep jas)
         {
             // '$.' jsonArrayStep+
-            var dollarDot = ToAtom(doudtk, Operator.DollarDot);
+            var dollarDot = ToAtom(doudtk, Operator.DoubleDot);
             // Array access starts at '$.' and wraps one array step node, which holds the index
             // list.
             return new TdJsonArrayAccess(dollarDot, jas);

@@ -20,7 +20,7 @@ public partial class TdParser : SqlParser {
 	/// text of the array step.
 	/// </summary>
 	protected virtual TdJsonArrayStep CreateJsonArrayStep(Token tklb, TdJsonArrayStepElement element, Token tkrb) {
-		return new TdJsonArrayStep(ToAtom(tklb, Punctuator.LeftBracket), element, ToAtom(tkrb, Punctuator.RightBracket));
+		return new TdJsonArrayStep(ToAtom(tklb, Punctuator.Lbracket), element, ToAtom(tkrb, Punctuator.Rbracket));
 	}
 	
 	protected virtual TdJsonArrayStepInteger CreateJsonArrayStepInteger(SqlLiteralExpr expr) {
@@ -28,7 +28,7 @@ public partial class TdParser : SqlParser {
 	}
 	
 	protected virtual TdJsonArrayStepPointer CreateJsonArrayStepPointer(Token tkt) {
-		return new TdJsonArrayStepPointer(ToAtom(tkt, Punctuator.Dot));
+		return new TdJsonArrayStepPointer(ToAtom(tkt, Punctuator.Pointer));
 	}
 	
 	/// <summary>
@@ -56,7 +56,7 @@ public partial class TdParser : SqlParser {
 	/// closing brace.
 	/// </summary>
 	protected virtual TdDateCastCurlyBraces CreateDateCastCurlyBraces(Token lbrace, Token d, SqlLiteral dateLiteral, Token rbrace) {
-		return new TdDateCastCurlyBraces(ToAtom(lbrace, Punctuator.LeftBrace), ToAtom(d, TdKeywords.D), dateLiteral, ToAtom(rbrace, Punctuator.RightBrace));
+		return new TdDateCastCurlyBraces(ToAtom(lbrace, Punctuator.Lbrace), ToAtom(d, TdKeywords.D), dateLiteral, ToAtom(rbrace, Punctuator.Rbrace));
 	}
 	
 	/// <summary>
@@ -80,7 +80,7 @@ public partial class TdParser : SqlParser {
 	/// virtual.
 	/// </summary>
 	protected SqlTriggerStart CreateReplaceTriggerStart(Token replace, Token trigger, SqlName name) {
-		return new TdReplaceTriggerStart(ToAtom(replace, TdKeywords.Replace), ToAtom(trigger, Keyword.Trigger), name);
+		return new TdReplaceTriggerStart(ToAtom(replace, TdKeywords.REPLACE), ToAtom(trigger, Keyword.Trigger), name);
 	}
 	
 	protected TdCaseSpecificAttribute CreateCaseSpecificAttribute(TdCaseSpecificPhrase phrase) {
@@ -188,7 +188,7 @@ public partial class TdParser : SqlParser {
 	/// than one format word is accepted here.
 	/// </summary>
 	protected virtual TdCreateDatasetSchema CreateCreateDatasetSchema(Token create, Token storageFormat, Token schema, SqlName schemaName, Token aas, SqlLiteral schemaValue) {
-		return new TdCreateDatasetSchema(ToAtom(create, Keyword.Create), CreateTdDatasetStorageFormatKeyword(storageFormat), ToAtom(schema, Keyword.Schema), schemaName, ToAtom(aas, Keyword.As), schemaValue);
+		return new TdCreateDatasetSchema(ToAtom(create, Keyword.Create), CreateTdDatasetStorageFormatKeyword(storageFormat), ToAtom(schema, Keyword.Schema), schemaName, ToAtom(aas, Keyword.Aas), schemaValue);
 	}
 	
 	protected virtual TdCreateMapGrant CreateMapGrant(Token create, Token map) {
@@ -273,7 +273,7 @@ public partial class TdParser : SqlParser {
 	/// commas. For two options the grammar supplies one comma.
 	/// </summary>
 	protected virtual TdPrimaryTimeIndex CreatePrimaryTimeIndex(Token pr, Token time, Token ind, SqlName name, Token lpar, IList<ITdOptionPrimaryTimeIndex> options, IList<Token> commas, Token rpar) {
-		return new TdPrimaryTimeIndex(ToAtom(pr, Keyword.Primary), ToAtom(time, Keyword.Time), ToAtom(ind, Keyword.Index), name, ToAtom(lpar, Punctuator.LeftParenthesis), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+		return new TdPrimaryTimeIndex(ToAtom(pr, Keyword.Primary), ToAtom(time, Keyword.Time), ToAtom(ind, Keyword.Index), name, ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(options, commas), ToAtom(rpar, Punctuator.Rpar));
 	}
 	
 	/// <summary>
@@ -298,7 +298,7 @@ public partial class TdParser : SqlParser {
 	/// The column names are enclosed in parentheses, and both parenthesis tokens are kept as atoms.
 	/// </summary>
 	protected virtual TdColumnsPrimaryTimeIndex CreateColumnsPrimaryTimeIndex(Token columns, Token tklpar, SqlNameList names, Token tkrpar) {
-		return new TdColumnsPrimaryTimeIndex(ToAtom(columns, Keyword.Columns), ToAtom(tklpar, Punctuator.LeftParenthesis), names, ToAtom(tkrpar, Punctuator.RightParenthesis));
+		return new TdColumnsPrimaryTimeIndex(ToAtom(columns, Keyword.Columns), ToAtom(tklpar, Punctuator.Lpar), names, ToAtom(tkrpar, Punctuator.Rpar));
 	}
 }
 

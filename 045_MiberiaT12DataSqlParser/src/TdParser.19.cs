@@ -7,11 +7,11 @@ using SqlName = Miberia.AnsiSql.AST.SqlName;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Collections.RegularExpressions;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using System.Diagnostics.CodeAnalysis;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser
 {
@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Sql.Parser
             SetRoleValues keyword = mapper.GetKeyword<SetRoleValues>(token, keyinfo);
             // The node keeps the token's original text next to the mapped keyword, along with its
             // source metadata.
-            return new TdSetRoleValuesKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdSetRoleValuesKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -49,7 +49,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "ShowObjectKeyword";
             ShowObjectKeyword keyword = mapper.GetKeyword<ShowObjectKeyword>(token, keyinfo);
-            return new TdShowObjectKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdShowObjectKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -64,7 +64,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "ObjectNameKeywords";
             ObjectNameKeywords keyword = mapper.GetKeyword<ObjectNameKeywords>(token, keyinfo);
-            return new TdObjectNameKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdObjectNameKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "FromForKeyword";
             FromForKeyword keyword = mapper.GetKeyword<FromForKeyword>(token, keyinfo);
-            return new TdSubstrFunctionSeparatorKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdSubstrFunctionSeparatorKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -96,7 +96,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "SubstrSubstring";
             SubstrSubstring keyword = mapper.GetKeyword<SubstrSubstring>(token, keyinfo);
-            return new TdSubstrSubstringKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdSubstrSubstringKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -112,7 +112,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "TemporaryVolatileKeyword";
             TemporaryVolatileKeyword keyword = mapper.GetKeyword<TemporaryVolatileKeyword>(token, keyinfo);
-            return new TdTemporaryVolatileKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdTemporaryVolatileKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -128,7 +128,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "DatasetStorageFormatKeyword";
             DatasetStorageFormatKeyword keyword = mapper.GetKeyword<DatasetStorageFormatKeyword>(token, keyinfo);
-            return new TdDatasetStorageFormatKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdDatasetStorageFormatKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -144,7 +144,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "XmlCommonFunctionsKeywords";
             XmlCommonFunctionsKeywords keyword = mapper.GetKeyword<XmlCommonFunctionsKeywords>(token, keyinfo);
-            return new TdXmlCommonFunctionsKeywords(token.val, keyword, CreateAtomMetadata(token));
+            return new TdXmlCommonFunctionsKeywords(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "TimeZoneKeyword";
             TimeZoneKeyword keyword = mapper.GetKeyword<TimeZoneKeyword>(token, keyinfo);
-            return new TdTimeZoneKeywordEnum(token.val, keyword, CreateAtomMetadata(token));
+            return new TdTimeZoneKeywordEnum(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -176,7 +176,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "TransactionTimeValidTime";
             TransactionTimeValidTime keyword = mapper.GetKeyword<TransactionTimeValidTime>(token, keyinfo);
-            return new TdTransactionTimeValidTimeKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdTransactionTimeValidTimeKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -191,7 +191,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "TriggerExecutionStatusKeyword";
             TriggerExecutionStatusKeyword keyword = mapper.GetKeyword<TriggerExecutionStatusKeyword>(token, keyinfo);
-            return new TdTriggerExecutionStatusKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdTriggerExecutionStatusKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
 
@@ -206,7 +206,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "XmlOrXmlType";
             XmlOrXmlType keyword = mapper.GetKeyword<XmlOrXmlType>(token, keyinfo);
-            return new TdXmlOrXmlTypeKeyword(token.val, keyword, CreateAtomMetadata(token));
+            return new TdXmlOrXmlTypeKeyword(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Miberia.T12Data.Sql.Parser
             }
             string keyinfo = "DotDoubleDotOperator";
             DotDoubleDotOperator keyword = mapper.GetKeyword<DotDoubleDotOperator>(token, keyinfo);
-            return new TdDotDoubleDotOperator(token.val, keyword, CreateAtomMetadata(token));
+            return new TdDotDoubleDotOperator(token.val, keyword, ref CreateAtomMetadata(token));
         }
 
         /// <summary>

@@ -7,24 +7,28 @@ using Miberia.T12Data.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SqlKeyword = Miberia.AnsiSql.AST.Keyword;
+using TdKeyword = Miberia.T12Data.Sql.Ast.Keyword;
+using SqlPunctuator = Miberia.AnsiSql.AST.Punctuator;
+using SqlOperator = Miberia.AnsiSql.AST.Operator;
 
 namespace Miberia.T12Data.Sql.Parser
 {
-    public class TdParser : SqlParser
+    public partial class TdParser : SqlParser
     {
         protected virtual TdXmlAgg CreateXmlAgg(Token xm, Token lpar, SqlExpr xmlv, SqlOrderBy orderBy, SqlReturning returning, Token rpar)
         {
-            return new TdXmlAgg(ToAtom(xm, TdKeyword.Xmlagg),
-                          ToAtom(lpar, SqlPunctuator.LParen),
+            return new TdXmlAgg(ToAtom(xm, TdKeyword.XmlAgg),
+                          ToAtom(lpar, SqlPunctuator.Lpar),
                           xmlv,
                           orderBy,
                           returning,
-                          ToAtom(rpar, SqlPunctuator.RParen));
+                          ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdSysubtlib CreateSysubtlib(Token tksys, Token tkdot)
         {
-            return new TdSysubtlib(ToAtom(tksys, TdKeyword.Sysubtlib),
+            return new TdSysubtlib(ToAtom(tksys, TdKeyword.Sysudtlib),
                                    ToAtom(tkdot, SqlOperator.Dot));
         }
 
@@ -34,7 +38,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual SqlExpr CreateEmptyExpression(Token comma)
         {
-            return new Ast.TdEmptyExpr(Option<SqlPunctuator>.Empty(), CreateLocationInfo(comma));
+            return new Ast.TdEmptyExpr(default(Option<Miberia.AnsiSql.AST.SqlPunctuator>), ref CreateLocationInfo(comma));
         }
 
         /// <summary>
@@ -42,7 +46,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdInLineLength CreateInLineLength(Token tkin, Token tklen, Token tkint)
         {
-            return new TdInLineLength(ToAtom(tkin, SqlKeyword.InKeyword),
+            return new TdInLineLength(ToAtom(tkin, SqlKeyword.Inline),
                                       ToAtom(tklen, SqlKeyword.Length),
                                       ToAtom(tkint, ToLiteral(tkint)));
         }
@@ -53,7 +57,7 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdSTGeometry CreateSTGeometry(TdSysubtlib sys, Token stg, SqlDataTypeSize gl, TdInLineLength ill)
         {
             return new TdSTGeometry(Comp.Opt(sys),
-                                    ToAtom(stg, TdKeyword.STGeometry),
+                                    ToAtom(stg, TdKeyword.St_geometry),
                                     Comp.Opt(gl),
                                     Comp.Opt(ill));
         }
@@ -111,7 +115,7 @@ namespace Miberia.T12Data.Sql.Parser
 		protected virtual TdReturningSequence CreateReturningSequence(Token r, Token s)
         {
             return new TdReturningSequence(ToAtom(r, SqlKeyword.Returning),
-                                           ToAtom(s, SqlKeyword.Sequence));
+                                           ToAtom(s, SqlKeyword.Sequence_));
         }
 
         /// <summary>
@@ -122,15 +126,15 @@ namespace Miberia.T12Data.Sql.Parser
         {
             var props = ToCommaSeq(properties, commas);
             return new TdSchemaWith(ToAtom(with, SqlKeyword.With),
-                                    ToAtom(lpar, SqlPunctuator.LParen),
+                                    ToAtom(lpar, SqlPunctuator.Lpar),
                                     props,
-                                    ToAtom(rpar, SqlPunctuator.RParen));
+                                    ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdSchemaProperty CreateSchemaProperty(SqlName propertyName, Token eq, SqlName propertyValue)
         {
             return new TdSchemaProperty(propertyName,
-                                        ToAtom(eq, SqlOperator.Eq),
+                                        ToAtom(eq, SqlOperator.Equal),
                                         propertyValue);
         }
 
@@ -152,9 +156,9 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdExpressionSequence CreateExpressionSequence(Token lpar, IList<SqlExpr> expressions, IList<Token> commas, Token rpar)
         {
-            return new TdExpressionSequence(ToAtom(lpar, SqlPunctuator.LParen),
+            return new TdExpressionSequence(ToAtom(lpar, SqlPunctuator.Lpar),
                                             ToCommaSeq(expressions, commas),
-                                            ToAtom(rpar, SqlPunctuator.RParen));
+                                            ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         /// <summary>
@@ -182,16 +186,16 @@ namespace Miberia.T12Data.Sql.Parser
                 expressions.Add(CreateEmptyExpression(commas.Last()));
             }
 
-            return new TdExpressionSequence(ToAtom(lpar, SqlPunctuator.LParen),
+            return new TdExpressionSequence(ToAtom(lpar, SqlPunctuator.Lpar),
                                             ToCommaSeq(expressions, commas),
-                                            ToAtom(rpar, SqlPunctuator.RParen));
+                                            ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         protected virtual TdColumnNamesSequence CreateColumnNamesSequence(Token lpar, IList<SqlExpr> names, IList<Token> commas, Token rpar)
         {
-            return new TdColumnNamesSequence(ToAtom(lpar, SqlPunctuator.LParen),
+            return new TdColumnNamesSequence(ToAtom(lpar, SqlPunctuator.Lpar),
                                              ToCommaSeq(names, commas),
-                                             ToAtom(rpar, SqlPunctuator.RParen));
+                                             ToAtom(rpar, SqlPunctuator.Rpar));
         }
 
         /// <summary>
@@ -203,10 +207,10 @@ namespace Miberia.T12Data.Sql.Parser
             return new TdCreateTableStart(ToAtom(create, SqlKeyword.Create),
                                           Comp.Opt(at),
                                           Comp.Opt(ToAtom(tr, TdKeyword.Trace)),
-                                          Option<SqlOrReplace>.Empty(),
-                                          Option<SqlTableScope>.Empty(),
+                                          Option<SqlOrReplace>.Empty,
+                                          Option<SqlTableScope>.Empty,
                                           ToAtom(tb, SqlKeyword.Table),
-                                          Option<SqlIfNotExists>.Empty());
+                                          Option<SqlIfNotExists>.Empty);
         }
 
 
@@ -229,7 +233,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdCT CreateCTStart(Token ct)
         {
-            return new TdCT(ToAtom(ct, TdKeyword.CT));
+            return new TdCT(ToAtom(ct, TdKeyword.Ct));
         }
 
         /// <summary>
@@ -239,16 +243,16 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdViewQuery CreateViewQuery(IList<TdLocking> locking, TdTimeOptionExpression timeOptionExpression, TdCreateViewAsOf createViewAsOf, Token lpar2, ISqlQuery queryExpression, Token lpar, SqlViewWith viewWith, SqlOrderBy orderBy, Token rpar, Token rpar2)
         {
-            return new TdViewQuery(ToAtom(lpar, SqlPunctuator.LParen),
+            return new TdViewQuery(ToAtom(lpar, SqlPunctuator.Lpar),
                                    locking.ToSeq(),
 								   timeOptionExpression,
                                    createViewAsOf,
-                                   ToAtom(lpar2, SqlPunctuator.LParen),
+                                   ToAtom(lpar2, SqlPunctuator.Lpar),
                                    queryExpression,
                                    viewWith,
                                    orderBy,
-                                   ToAtom(rpar, SqlPunctuator.RParen),
-                                   ToAtom(rpar2, SqlPunctuator.RParen));
+                                   ToAtom(rpar, SqlPunctuator.Rpar),
+                                   ToAtom(rpar2, SqlPunctuator.Rpar));
         }
 
         /// <summary>
@@ -272,7 +276,7 @@ namespace Miberia.T12Data.Sql.Parser
             return new TdDeclareStamentBody(new TdLocalConditionDeclaration(conditionName,
                                                                        Comp.Opt(ToAtom(fo, SqlKeyword.For)),
                                                                        Comp.Opt(reason)),
-                                            ToAtom(scolon, SqlPunctuator.SemiColon));
+                                            ToAtom(scolon, SqlPunctuator.Semicolon));
         }
 
         /// <summary>
@@ -305,14 +309,14 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdReplaceViewStart CreateReplaceView(Token tk, Token tkr, Token tkv)
         {
-            return new TdReplaceViewStart(ToAtom(tk, TdKeyword.Replace),
+            return new TdReplaceViewStart(ToAtom(tk, TdKeyword.REPLACE),
                                           Comp.Opt(ToAtom(tkr, SqlKeyword.Recursive)),
                                           ToAtom(tkv, SqlKeyword.View));
         }
 
         protected virtual TdCVStart CreateCV(Token cv)
         {
-            return new TdCVStart(ToAtom(cv, TdKeyword.CV));
+            return new TdCVStart(ToAtom(cv, TdKeyword.Cv));
         }
 
         /// <summary>
@@ -320,7 +324,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdAsTableOrViewReference CreateAsTableOrViewReference(Token tk, SqlName reference, SqlDataFillingOption wnd, TdAndStatistics andStats)
         {
-            return new TdAsTableOrViewReference(ToAtom(tk, SqlKeyword.As),
+            return new TdAsTableOrViewReference(ToAtom(tk, SqlKeyword.Aas),
                                                 reference,
                                                 wnd,
                                                 Comp.Opt(andStats));
@@ -342,7 +346,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         private TdStat CreateLanguageStatement(ISqlStatement stat, Token scolon)
         {
-            return new TdStat(stat, Comp.Opt(ToAtom(scolon, SqlPunctuator.SemiColon)));
+            return new TdStat(stat, Comp.Opt(ToAtom(scolon, SqlPunctuator.Semicolon)));
         }
 
         /// <summary>
@@ -368,7 +372,7 @@ namespace Miberia.T12Data.Sql.Parser
                                    ctgMapName,
                                    ToAtom(sparse, TdKeyword.Sparse),
                                    ToAtom(ampCount, TdKeyword.AmpCount),
-                                   ToAtom(equal, SqlOperator.Eq),
+                                   ToAtom(equal, SqlOperator.Equal),
                                    ampNumber);
         }
 
@@ -379,7 +383,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The parameter mode stays empty unless one was parsed. A null mode is thereby turned
             // into an empty option rather than passed on as null.
-            Option<SqlBaseParameterMode> pmode = Option<SqlBaseParameterMode>.Empty();
+            Option<SqlBaseParameterMode> pmode = Option<SqlBaseParameterMode>.Empty;
             if (md != null)
             {
                 pmode = md;

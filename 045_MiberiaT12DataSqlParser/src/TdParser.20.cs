@@ -3,22 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 
-using Zenletia.Matchine.Bootstrap;
 using Zenletia.Parsers;
 using Miberia.AnsiSql.Parser;
-using Zenletia.Grammars;
-using scanner = Zenletia.Parsers.Coco.Scanner;
 using token = Zenletia.Parsers.Coco.Token;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
-using Zenletia.Common.Tools.Grammars;
 using Zenletia.Common.Tools.Parser;
-using _stmt = Miberia.T12Data.Sql.Ast.Syntax.Stmt;
 using T = Miberia.AnsiSql.Parser.Tokens;
 
-using ___AST = Miberia.T12Data.Sql.Ast.NodeFactory;
 
 
 namespace Miberia.T12Data.Sql.Parser {

@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Sql.Parser
 	#region Namespaces
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.Tools.SymbolTable;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
@@ -14,7 +13,7 @@ using Miberia.AnsiSql.Parser;
 
 		
 		
-	public class TdParser : SqlParser
+	public partial class TdParser : SqlParser
 	{
 		/// <summary>
 		/// Tries each statement kind in the fixed order below and returns the first that parses.
@@ -23,7 +22,8 @@ using Miberia.AnsiSql.Parser;
 		/// </summary>
 		protected override ISqlTopLevelStatement Statement(in Fragment<Token> s, bool isNested) {
 			CursorForFragment<Token> sam;
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				// Every alternative uses the same pattern. Save marks the position and the
 				// sub-parser reads a fragment created from it. On failure Rollback undoes what it
@@ -47,12 +47,13 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				// Keyword-led branch. MoveAndTrySetValue leaves Value null when the next token is
 				// not CREATE. In that case Create is never called and the cursor is only reset.
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._CREATE, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._CREATE, this)) {
 					// The consumed keyword token goes to the sub-parser separately, and the
 					// fragment starts after it.
 					var beginOfCreateTable = cursor.Value;
@@ -71,10 +72,11 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._DELETE, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._DELETE, this)) {
 					var beginOfDeleteTable = cursor.Value;
 					cursor.Save();
 					var restOfDeleteExpr = cursor.CreateFragment();
@@ -93,10 +95,11 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._COLLECT, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COLLECT, this)) {
 					var beginOfCollect = cursor.Value;
 					cursor.Save();
 					var restOfCollect = cursor.CreateFragment();
@@ -113,12 +116,13 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				// HELP comes from the dialect's own token set, while the other keywords here come
 				// from the standard SQL token set.
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.T12Data.Sql.Parser.Tokens._HELP, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.T12Data.Sql.Parser.Tokens._HELP, this)) {
 					var beginOfHelp = cursor.Value;
 					cursor.Save();
 					var afterHelp = cursor.CreateFragment();
@@ -135,10 +139,11 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._SHOW, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SHOW, this)) {
 					var beginOfShow = cursor.Value;
 					cursor.Save();
 					var afterShow = cursor.CreateFragment();
@@ -155,10 +160,11 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._RENAME, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RENAME, this)) {
 					var beginOfRename = cursor.Value;
 					cursor.Save();
 					var restOfRename = cursor.CreateFragment();
@@ -175,10 +181,11 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._MODIFY, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._MODIFY, this)) {
 					var beginOfModify = cursor.Value;
 					cursor.Save();
 					var restOfModify = cursor.CreateFragment();
@@ -197,7 +204,8 @@ using Miberia.AnsiSql.Parser;
 			
 			// These alternatives have no keyword check, so each sub-parser inspects the first
 			// token itself.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -213,7 +221,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -229,7 +238,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -247,7 +257,8 @@ using Miberia.AnsiSql.Parser;
 			
 			// Manipulation queries are tried before the plain SELECT branch further down, so they
 			// parse ahead of it.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -263,7 +274,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -279,7 +291,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -295,11 +308,12 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
-				var symEchoStSM = Echo(rem2);
+				var symEchoStSM = Echo(ref rem2);
 				if (symEchoStSM.IsFail()) {
 					cursor.Rollback();
 				} else {
@@ -311,11 +325,12 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
-				var symAbortStSM = Abort(rem2);
+				var symAbortStSM = Abort(ref rem2);
 				if (symAbortStSM.IsFail()) {
 					cursor.Rollback();
 				} else {
@@ -329,14 +344,15 @@ using Miberia.AnsiSql.Parser;
 			
 			// The SELECT keyword is consumed before SelectConsume receives the rest. Input
 			// starting with "(" does not match here and is left to the parenthesized branch.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._SELECT, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SELECT, this)) {
 					var select = cursor.Value;
 					var restQuery = cursor.CreateFragment();
 					cursor.Save();
-					var symSelect = SelectConsume(select, restQuery);
+					var symSelect = SelectConsume(select, ref restQuery);
 					if (symSelect.IsFail()) {
 						cursor.Rollback();
 					} else {
@@ -349,7 +365,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -365,7 +382,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -381,7 +399,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -397,7 +416,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -413,7 +433,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -431,7 +452,8 @@ using Miberia.AnsiSql.Parser;
 			
 			// A using request modifier is tried only after all the statement kinds above have
 			// failed.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -450,13 +472,14 @@ using Miberia.AnsiSql.Parser;
 			// Parenthesized set query, for example "(SELECT a FROM t UNION SELECT b FROM u) EXCEPT
 			// SELECT c FROM v". The "(" and the leading SELECT are both consumed before the inner
 			// query is parsed.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
-				FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._LPAR, this);
-				if (null != cursor.Value) {
+				
+				if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this)) {
 					var beginOfParentesis = cursor.Value;
-					FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._SELECT, this);
-					if (null != cursor.Value) {
+					
+					if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SELECT, this)) {
 						var queryFirst = cursor.Value;
 						ISqlSetQuery setQuery = null;
 						cursor.Save();
@@ -501,8 +524,8 @@ using Miberia.AnsiSql.Parser;
 									// step 0 consumed before its ")" check failed.
 									cursor.Restore();
 								}
-								FragmentUtil<Token>.MoveAndTrySetValue(cursor, Miberia.AnsiSql.Parser.Tokens._RPAR, this);
-								if (null != cursor.Value) {
+								
+								if (cursor.MoveNext() && cursor.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this)) {
 									var endOfParentesis = cursor.Value;
 									cursor.Save();
 									var nested = CreateNestedQuery(beginOfParentesis
@@ -536,7 +559,8 @@ using Miberia.AnsiSql.Parser;
 			}
 			// Database, load isolation, logging and explain statements come after the
 			// parenthesized query, so they never take priority over it.
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -552,7 +576,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -568,7 +593,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();
@@ -584,7 +610,8 @@ using Miberia.AnsiSql.Parser;
 				cursor.Reset(index);
 			}
 			
-			using (var cursor = s.Allocate(out sam)) {
+			if (s.Allocate(out sam)) {
+				ref var cursor = ref sam;
 				var index = cursor.RootIndex;
 				cursor.Save();
 				var rem2 = cursor.CreateFragment();

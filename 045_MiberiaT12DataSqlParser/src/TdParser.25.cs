@@ -322,7 +322,7 @@ namespace Miberia.T12Data.Sql.Parser
                     TimeOpAbort = timeOption;
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
-                    TdAbort abort = this.Abort(in fragment);
+                    TdAbort abort = this.Abort(ref fragment);
                     if (FailOps.MλIsFail(abort))
                     {
                         cursor.c.Rollback();

@@ -1,9 +1,9 @@
 namespace Miberia.T12Data.Sql.Parser {
     using System.Collections.Immutable;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
     using Zenletia.Common.AST;
-    using Artinsoft.Matchine.Runtime;
-    using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+    using Zenletia.Matchine.Runtime;
+    using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
     
     
     public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
@@ -13,8 +13,8 @@ namespace Miberia.T12Data.Sql.Parser {
         /// sets precedence: a form that shares its leading tokens with a later one must come first.
         /// If none succeeds, the base SQL rule parses the same fragment.
         /// </summary>
-        protected override Miberia.AnsiSql.AST.SqlDataDefinitionLanguage DropStatement(Artinsoft.Parsers.Coco.Token drop, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected override Miberia.AnsiSql.AST.SqlDataDefinitionLanguage DropStatement(Zenletia.Parsers.Coco.Token drop, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var scStart = 0;
 
             if (s.MλAlloc(ref sc)) {
@@ -312,17 +312,17 @@ namespace Miberia.T12Data.Sql.Parser {
         /// bit 2 records that the TEMPORARY-absent branch is in use, and bit 1 records that ALL is
         /// absent.
         /// </summary>
-        protected Miberia.T12Data.Sql.Ast.TdDropTable DropTable(Artinsoft.Parsers.Coco.Token drop, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected Miberia.T12Data.Sql.Ast.TdDropTable DropTable(Zenletia.Parsers.Coco.Token drop, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint repls0 = 0u;
             var scStart = 0;
-            Artinsoft.Parsers.Coco.Token table2 = null;
-            Artinsoft.Parsers.Coco.Token tempopt1 = null;
+            Zenletia.Parsers.Coco.Token table2 = null;
+            Zenletia.Parsers.Coco.Token tempopt1 = null;
             // Keeps the TEMPORARY value from before the attempt so the retry can clear tempopt1
             // back to null.
             var tempopt1Start = tempopt1;
             Miberia.AnsiSql.AST.SqlName name2 = null;
-            Artinsoft.Parsers.Coco.Token alloptional2 = null;
+            Zenletia.Parsers.Coco.Token alloptional2 = null;
             var alloptional2Start = alloptional2;
 
             // With no cursor to allocate, the rule builds a node from the null tokens instead of
@@ -437,12 +437,12 @@ namespace Miberia.T12Data.Sql.Parser {
         /// Parses "ERROR TABLE FOR name". All four parts are required, and a mismatch at any point
         /// resets to scStart and returns null.
         /// </summary>
-        protected Miberia.T12Data.Sql.Ast.TdDropErrorTable DropErrorTable(Artinsoft.Parsers.Coco.Token drop, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected Miberia.T12Data.Sql.Ast.TdDropErrorTable DropErrorTable(Zenletia.Parsers.Coco.Token drop, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var scStart = 0;
-            Artinsoft.Parsers.Coco.Token error2 = null;
-            Artinsoft.Parsers.Coco.Token table3 = null;
-            Artinsoft.Parsers.Coco.Token for2 = null;
+            Zenletia.Parsers.Coco.Token error2 = null;
+            Zenletia.Parsers.Coco.Token table3 = null;
+            Zenletia.Parsers.Coco.Token for2 = null;
             Miberia.AnsiSql.AST.SqlName name3 = null;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
@@ -498,10 +498,10 @@ namespace Miberia.T12Data.Sql.Parser {
         /// Parses "PROCEDURE name". It is virtual so a derived dialect can replace it, and it is
         /// the first alternative DropStatement tries.
         /// </summary>
-        protected virtual Miberia.T12Data.Sql.Ast.TdDropProcedureStatement DropProcedureStatement(Artinsoft.Parsers.Coco.Token drop, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected virtual Miberia.T12Data.Sql.Ast.TdDropProcedureStatement DropProcedureStatement(Zenletia.Parsers.Coco.Token drop, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var scStart = 0;
-            Artinsoft.Parsers.Coco.Token procedure2 = null;
+            Zenletia.Parsers.Coco.Token procedure2 = null;
             Miberia.AnsiSql.AST.SqlName name4 = null;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
@@ -537,8 +537,8 @@ namespace Miberia.T12Data.Sql.Parser {
         /// statements. Next is SET followed by the dialect's SET statements. Last is the base SQL
         /// SET rule.
         /// </summary>
-        protected override Miberia.AnsiSql.AST.ISqlTopLevelStatement SetStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected override Miberia.AnsiSql.AST.ISqlTopLevelStatement SetStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var scStart = 0;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
@@ -574,7 +574,7 @@ namespace Miberia.T12Data.Sql.Parser {
             // of the fragment.
             sc.c.Reset(scStart);
 
-            Artinsoft.Parsers.Coco.Token set2 = null;
+            Zenletia.Parsers.Coco.Token set2 = null;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
                 if (sc.c.MoveNext()) {
@@ -611,8 +611,8 @@ namespace Miberia.T12Data.Sql.Parser {
         /// Returns either the node from SetSession or a node built from a single SS token.
         /// SetSession is tried first, so the longer form wins when both could apply.
         /// </summary>
-        protected Miberia.AnsiSql.AST.SqlSetSessionAbstract SSorSetSession(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            var sc = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        protected Miberia.AnsiSql.AST.SqlSetSessionAbstract SSorSetSession(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+            var sc = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             var scStart = 0;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
@@ -632,7 +632,7 @@ namespace Miberia.T12Data.Sql.Parser {
             // Reset so the SS check starts at the same token SetSession began at.
             sc.c.Reset(scStart);
 
-            Artinsoft.Parsers.Coco.Token ss2 = null;
+            Zenletia.Parsers.Coco.Token ss2 = null;
             if (s.MλAlloc(ref sc)) {
                 scStart = sc.c.RootIndex;
                 if (sc.c.MoveNext()) {

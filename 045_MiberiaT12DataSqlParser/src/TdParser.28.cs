@@ -113,10 +113,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
       return
       CreateSetSessionDebugFunction(
         ssOrSetSession,
-        debugOrHelport: o01,
-        functionOrProcedure: o02,
-        name: o04,
-        onOrOff: o06);
+        o01,
+        o02,
+        o04,
+        o06);
       LABEL_5:
       ;
     }
@@ -224,10 +224,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
         k.c.SyncParent();
         return
         CreateSetSessionFunctionTrace(
-          setSession: setSession,
-          function: o01,
-          trace: o02,
-          expr: o04);
+          setSession,
+          o01,
+          o02,
+          o04);
         LABEL_1:
         ;
       }
@@ -360,9 +360,9 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
         k.c.SyncParent();
         return
         CreateSetSessionDataBase(
-          setSession: setSession,
-          database: o01,
-          name: o03);
+          setSession,
+          o01,
+          o03);
         LABEL_1:
         ;
       }
@@ -422,10 +422,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
         k.c.SyncParent();
         return
         CreateSetSessionDateform(
-          setSession: setSession,
-          dateform: o01,
-          eq: o02,
-          dateformKeyword: o04);
+          setSession,
+          o01,
+          o02,
+          o04);
         LABEL_1:
         ;
       }

@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Sql.Parser
     /// clauses and EXPAND ON. Each rule takes a token fragment and either returns a node or returns
     /// default as its fail value, putting the cursor back where the rule started.
     /// </summary>
-    public class TdParser : SqlParser
+    public partial class TdParser : SqlParser
     {
         /// <summary>
         /// Parses, in order, any number of start options, then a select list that must succeed,
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Sql.Parser
                 var f0 = sl.c.CreateFragment();
                 // SelectList reports success through its bool result and fills sqlSL and ass by
                 // ref. Both checks must pass before the select list is committed.
-                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.SelectList(ref f0, ref sqlSL, ref ass)))
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.SelectList(ref f0, out sqlSL, out ass)))
                 {
                     sl.c.Sync();
                     if (!sqlSL.MλIsFail())
@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Sql.Parser
                         while (true)
                         {
                             sl.c.Save();
-                            if ((sb = this.SelectBodyOption(in sl.c.CreateFragment())).MλIsFail())
+                            if ((sb = this.SelectBodyOption(sl.c.CreateFragment())).MλIsFail())
                             {
                                 sl.c.Rollback();
                                 break;
@@ -182,7 +182,7 @@ namespace Miberia.T12Data.Sql.Parser
                 sl.c.Save();
                 // WithClauseForSelect is tried before WhereClause and the later clauses, so a WITH
                 // here is claimed as this dialect's clause.
-                if ((twc = this.WithClauseForSelect(in sl.c.CreateFragment())).MλIsFail())
+                if ((twc = this.WithClauseForSelect(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -235,7 +235,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((tsc = this.SampleClause(in sl.c.CreateFragment())).MλIsFail())
+                if ((tsc = this.SampleClause(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((ssbc = this.HavingOrQualify(in sl.c.CreateFragment())).MλIsFail())
+                if ((ssbc = this.HavingOrQualify(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -314,7 +314,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((te = this.ExpandOn(in sl.c.CreateFragment())).MλIsFail())
+                if ((te = this.ExpandOn(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -340,7 +340,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((ttott = this.TimeOptionTransactionTime(in sl.c.CreateFragment())).MλIsFail())
+                if ((ttott = this.TimeOptionTransactionTime(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -458,7 +458,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((twd = this.WithDeletedRows(in sl.c.CreateFragment())).MλIsFail())
+                if ((twd = this.WithDeletedRows(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }
@@ -484,7 +484,7 @@ namespace Miberia.T12Data.Sql.Parser
             {
                 bk = sl.c.RootIndex;
                 sl.c.Save();
-                if ((sac = this.AsClauseFull(in sl.c.CreateFragment())).MλIsFail())
+                if ((sac = this.AsClauseFull(sl.c.CreateFragment())).MλIsFail())
                 {
                     sl.c.Rollback();
                 }

@@ -361,7 +361,7 @@ namespace Miberia.T12Data.Sql.Parser {
                     fragment = cursor.c.CreateFragment();
                     // The BY list needs at least one order direction, separated by commas, with no
                     // upper limit.
-                    if (!base.Seq<SqlOrderDirection, TdParser>(this, in fragment, (TdParser parser, in Fragment<Token> part) => parser.OrderDirection(in part), AnsiTokens._COMMA, out directions, out directionCommas, false, 1, int.MaxValue)
+                    if (!base.Seq<SqlOrderDirection, TdParser>(this, in fragment, (TdParser parser, Fragment<Token> part) => parser.OrderDirection(in part), AnsiTokens._COMMA, ref directions, ref directionCommas, false, 1, int.MaxValue)
                                 .MλIsFail()) {
                         cursor.c.Sync();
                         cursor.c.Commit();

@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Sql.Parser
                 root0 = bkt.c.RootIndex;
                 bkt.c.Save();
                 var s0 = bkt.c.CreateFragment();
-                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out exp_s, out commas_s, false, 1, int.MaxValue)))
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref exp_s, ref commas_s, false, 1, int.MaxValue)))
                 {
                     bkt.c.Sync();
                     bkt.c.Commit();
@@ -112,7 +112,7 @@ namespace Miberia.T12Data.Sql.Parser
                 tkthen_0 = bkt.c.Value;
                 bkt.c.Save();
                 s0 = bkt.c.CreateFragment();
-                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out exp_s_1, out commas_s, false, 1, int.MaxValue)))
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref exp_s_1, ref commas_s, false, 1, int.MaxValue)))
                 {
                     bkt.c.Rollback();
                     bkt.c.Reset(root0);
@@ -172,7 +172,7 @@ namespace Miberia.T12Data.Sql.Parser
                         tkelse_ = bkt.c.Value;
                         bkt.c.Save();
                         s0 = bkt.c.CreateFragment();
-                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out exps__, out commas__, false, 1, int.MaxValue)))
+                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref exps__, ref commas__, false, 1, int.MaxValue)))
                         {
                             // A failed expression list after ELSE leaves tryEnd false, so the loop
                             // skips the END check and goes straight to the restore path.
@@ -276,7 +276,7 @@ namespace Miberia.T12Data.Sql.Parser
                                     tkthen_0 = bkt.c.Value;
                                     bkt.c.Save();
                                     s0 = bkt.c.CreateFragment();
-                                    if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out exp_s_1, out commas_s, false, 1, int.MaxValue)))
+                                    if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExpr, TdParser>(this, in s0, new BaseParser.SequenceElementParser<SqlExpr, TdParser>((p, s2) => p.Expression(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref exp_s_1, ref commas_s, false, 1, int.MaxValue)))
                                     {
                                         bkt.c.Sync();
                                         bkt.c.Commit();
@@ -374,8 +374,8 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected override SqlTimeZoneSpecifier TimezoneSpecifier(in Fragment<Token> s)
         {
-            var tktimezone = Ext.Get(in s, 0);
-            var tkzone = Ext.Get(in s, 1);
+            var tktimezone = Ext.Get(s, 0);
+            var tkzone = Ext.Get(s, 1);
             Token tktime_0 = null;
             SqlExpr exp_a = null;
             SqlExpr exp_s = null;

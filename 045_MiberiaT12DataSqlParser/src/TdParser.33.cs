@@ -9,76 +9,28 @@ using Zenletia.Matchine.Runtime.Matcher;
 
 using Avx = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
 using Bvx = Miberia.AnsiSql.AST.SqlAlterTableAction;
-using Cvx = Miberia.AnsiSql.AST.SqlQualifiedName;
 using Dvx = Miberia.AnsiSql.AST.SqlColumnDefinition;
-using Evx = Miberia.AnsiSql.AST.ISqlTableConstraint;
-using Fvx = Miberia.AnsiSql.AST.SqlColumnMutationAction;
-using Gvx = Miberia.AnsiSql.AST.SqlCreateTableClause;
 using Hvx = Miberia.AnsiSql.AST.ISqlDdl;
-using Ivx = Miberia.AnsiSql.AST.SqlAlterTableActionAdd;
-using Jvx = Miberia.AnsiSql.AST.SqlAlterTableActionDrop;
 using Kvx = Miberia.AnsiSql.AST.SqlCreateTypeSubtypeClause;
 using Lvx = Miberia.AnsiSql.AST.SqlCreateTypeOptionList;
 using Mvx = Miberia.AnsiSql.AST.SqlCreateTypeDefinitionBody;
-using Nvx = Miberia.AnsiSql.AST.SqlCreateCastEntry;
-using Ovx = Miberia.AnsiSql.AST.SqlCreateCastFromTypeClauseEntry;
-using Pvx = Miberia.AnsiSql.AST.SqlDropSchema;
-using Qvx = Miberia.AnsiSql.AST.ISqlDropSchemaOption;
-using Rvx = Miberia.AnsiSql.AST.SqlLexicographicalElement;
-using Svx = Miberia.AnsiSql.AST.SqlOrderByClause;
-using Tvx = Miberia.AnsiSql.AST.DeleteFromStatement;
 using Uvx = Miberia.AnsiSql.AST.SqlTableReference;
 using Vvx = Miberia.AnsiSql.AST.SqlTableFactor;
-using Wvx = Miberia.AnsiSql.AST.SqlExpressionBodyTerm;
 using Xvx = Miberia.AnsiSql.AST.SqlCreateSchema;
 using Yvx = Miberia.AnsiSql.AST.ISqlCreateSchemaOption;
 using Zvx = Miberia.AnsiSql.AST.SqlMemberExpression;
 using aAvx = Miberia.AnsiSql.AST.SqlIndexElement;
-using bAvx = Miberia.AnsiSql.AST.ISqlExpression;
-using cAvx = Miberia.AnsiSql.AST.SqlPosition;
-using dAvx = Miberia.AnsiSql.AST.SqlForeignReferentialAction;
 using eAvx = Miberia.AnsiSql.AST.SqlCreateView;
 using fAvx = Miberia.AnsiSql.AST.ISqlSetQuery;
-using gAvx = Miberia.AnsiSql.AST.ISqlTableOption;
-using hAvx = Miberia.AnsiSql.AST.SqlCreateTableDefinitionBody;
-using iAvx = Miberia.T12Data.Sql.Ast.TdAnsiDateTimeLiteral;
 using jAvx = Miberia.T12Data.Sql.Ast.TdCaseSpecificAttribute;
 using kAvx = Miberia.T12Data.Sql.Ast.TdCharacterSetDataTypeAttribute;
-using lAvx = Miberia.T12Data.Sql.Ast.TdCollateAndRoutineSpecDataTypeAttribute;
 using mAvx = Miberia.T12Data.Sql.Ast.TdCreateHashIndex;
 using nAvx = Miberia.T12Data.Sql.Ast.TdCreateIndex;
 using oAvx = Miberia.T12Data.Sql.Ast.TdCreateJoinIndex;
-using pAvx = Miberia.T12Data.Sql.Ast.TdDateTimeLocalZone;
-using qAvx = Miberia.T12Data.Sql.Ast.TdDateTimePointField;
-using rAvx = Miberia.T12Data.Sql.Ast.TdExtractDateTime;
-using sAvx = Miberia.T12Data.Sql.Ast.TdFormatSpecDataTypeAttribute;
-using tAvx = Miberia.T12Data.Sql.Ast.TdIndexFormat;
-using uAvx = Miberia.T12Data.Sql.Ast.TdJoinIndexElementExpression;
-using vAvx = Miberia.T12Data.Sql.Ast.TdJoinIndexFormat;
-using wAvx = Miberia.T12Data.Sql.Ast.TdJoinIndexList;
-using xAvx = Miberia.T12Data.Sql.Ast.TdJoinIndexOrValues;
-using yAvx = Miberia.T12Data.Sql.Ast.TdJoinIndexValues;
-using zAvx = Miberia.T12Data.Sql.Ast.TdLikeType;
-using aBvx = Miberia.T12Data.Sql.Ast.TdMultisetDataTypeAttribute;
-using bBvx = Miberia.T12Data.Sql.Ast.TdNormalize;
-using cBvx = Miberia.T12Data.Sql.Ast.TdPartitionByClause;
-using dBvx = Miberia.T12Data.Sql.Ast.TdQueryExpression;
 using eBvx = Miberia.T12Data.Sql.Ast.TdSchemaProperty;
 using fBvx = Miberia.T12Data.Sql.Ast.TdSchemaWith;
-using gBvx = Miberia.T12Data.Sql.Ast.TdSelect;
-using hBvx = Miberia.T12Data.Sql.Ast.TdSelectWithTies;
 using iBvx = Miberia.T12Data.Sql.Ast.TdSetTimeZone;
-using jBvx = Miberia.T12Data.Sql.Ast.TdStart;
-using kBvx = Miberia.T12Data.Sql.Ast.TdTemporalQualifier;
-using lBvx = Miberia.T12Data.Sql.Ast.TdTemporalTableConstraint;
-using mBvx = Miberia.T12Data.Sql.Ast.TdTentativeMultisetQualifier;
-using nBvx = Miberia.T12Data.Sql.Ast.TdTimeLocalZone;
-using oBvx = Miberia.T12Data.Sql.Ast.TdTimePointField;
-using pBvx = Miberia.T12Data.Sql.Ast.TdTypeConstraint;
-using qBvx = Miberia.T12Data.Sql.Ast.TdUpperLowerDataTypeAttribute;
 using rBvx = Miberia.T12Data.Sql.Ast.TdValues;
-using sBvx = Miberia.T12Data.Sql.Ast.TdValuesList;
-using tBvx = Miberia.T12Data.Sql.Ast.TdValuesRow;
 using uBvx = Miberia.T12Data.Sql.Ast.TdWithClause;
 
 namespace Miberia.T12Data.Sql.Parser
@@ -391,7 +343,7 @@ protected override Miberia.AnsiSql.AST.SqlCreateTypeBaseBody TypeBody(in Avx s)
 	if (s.MλAlloc(ref cursor)) {
 	cd = cursor.c.RootIndex;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._AS), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._AS, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cf = cursor.c.Value;
 	cursor.c.Save();
 	Avx remaining = cursor.c.CreateFragment();
@@ -430,9 +382,9 @@ protected override Miberia.AnsiSql.AST.SqlCreateTypeBaseBody TypeBody(in Avx s)
 	if (tryCast) {
 	bool typeParsed = false;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._CAST), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._CAST, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._FROM_), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._FROM_, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cursor.c.Save();
 	remaining = cursor.c.CreateFragment();
 	cj = Type(ref remaining);
@@ -600,11 +552,11 @@ protected virtual Miberia.T12Data.Sql.Ast.TdSchemaWith SchemaWith(in Avx s)
 	if (s.MλAlloc(ref cursor)) {
 	cd = cursor.c.RootIndex;
 	if (cursor.c.MoveNext()) {
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._WITH), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._WITH, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	ce = cursor.c.Value;
 	if (cursor.c.MoveNext()) {
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._LPAR), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._LPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	cf = cursor.c.Value;
 	cursor.c.Save();
 	Avx remaining = cursor.c.CreateFragment();
@@ -623,7 +575,7 @@ protected virtual Miberia.T12Data.Sql.Ast.TdSchemaWith SchemaWith(in Avx s)
 	cursor.c.Commit();
 	if (cursor.c.MoveNext()) {
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._RPAR), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._RPAR, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); } else { MλMatched(cursor.c.Value);
 	ci = cursor.c.Value;
 	cursor.c.SyncParent();
 	return CreateSchemaWith(ce, cf, cg, ch, ci);
@@ -684,7 +636,7 @@ protected virtual System.Nullable<bool> SchemaPropertyList(in Avx s, out System.
 	// the snapshot is {2, 1}, and trimming restores those lengths.
 	cg = new System.Collections.Generic.List<int> { ((prop == null) ? (0) : (prop.Count)), ((commas == null) ? (0) : (commas.Count)) };
 
-	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(((Zenletia.Matchine.Runtime.Matcher.RObjectType)Miberia.AnsiSql.Parser.Tokens._COMMA), (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); break; } else { MλMatched(cursor.c.Value);
+	if ((object)cursor.c.Value == null || !cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Miberia.AnsiSql.Parser.Tokens._COMMA, (Zenletia.Common.Tools.Parser.BaseParser)this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))) { MλFailed(cursor.c.Value); break; } else { MλMatched(cursor.c.Value);
 	MatcherOps.AddBinding<Token, Token>(ref commas, cursor.c.Value);
 	cursor.c.Save();
 	remaining = cursor.c.CreateFragment();

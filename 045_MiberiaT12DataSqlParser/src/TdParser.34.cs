@@ -29,7 +29,7 @@ SchemaProperty(in Fragment<Token> s)
   Token schemaEq = null;
   SqlName value = null;
   SqlName ruleVal = null;
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     cursor.c.Save();
@@ -84,7 +84,7 @@ InsertIntoValues(in Fragment<Token> s)
   CursorForFragment<Token> cursor = default;
   int root = 0;
   Fragment<Token> fragment;
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     cursor.c.Save();
@@ -103,7 +103,7 @@ InsertIntoValues(in Fragment<Token> s)
   // Each alternative starts from root so that tokens consumed by a failed attempt are not seen by
   // the next one.
   cursor.c.Reset(root);
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     cursor.c.Save();
@@ -120,7 +120,7 @@ InsertIntoValues(in Fragment<Token> s)
     }
   }
   cursor.c.Reset(root);
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     cursor.c.Save();
@@ -157,7 +157,7 @@ InsertColumnsSelect(in Fragment<Token> s)
   TdLoggingErrors savedInto = ruleInto;
   TdColumnNamesSequence savedName = ruleName;
   bool parsed = false;
-  if (!s.MλAlloc(in cursor))
+  if (!s.MλAlloc(ref cursor))
   {
     skipped |= 1u;
     cursor.c.Restore();
@@ -216,7 +216,7 @@ InsertColumnsSelect(in Fragment<Token> s)
       fragment = /*Fragment<Token>*/ cursor.c.CreateFragment();
       // The matched SELECT token goes to SelectConsume, so the query node is built starting from
       // that keyword and not from the token after it.
-      SqlQuery query = /*SqlQuery*/ SelectConsume(selectKeyword /*prod_Modifier*/, in fragment);
+      SqlQuery query = /*SqlQuery*/ SelectConsume(selectKeyword /*prod_Modifier*/, ref fragment);
       if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(/*SqlQuery*/ query))
       {
         cursor.c.Rollback();
@@ -264,7 +264,7 @@ InsertColumnsSelect(in Fragment<Token> s)
   TdColumnNamesSequence savedName_ = ruleName_;
   // If allocation fails here, parsed is set to true and CreateInsertColumnsSelect is called with
   // the saved values, which are all null at this point.
-  if (!s.MλAlloc(in cursor))
+  if (!s.MλAlloc(ref cursor))
   {
     skipped |= 4u;
     cursor.c.Restore();
@@ -361,7 +361,7 @@ InsertValuesSequence(in Fragment<Token> s)
   bool failed = false;
   // If allocation fails, failed is already true with the skip bit clear. The loop below then calls
   // Restore and tries the expressions anyway.
-  if (!s.MλAlloc(in cursor))
+  if (!s.MλAlloc(ref cursor))
   { failed = true; }
   else
   {
@@ -437,7 +437,7 @@ InsertColumnsValuesSequence(in Fragment<Token> s)
   Token valuesKeyword = null;
   TdExpressionSequence ruleA = null;
   TdExpressionSequence expressions = null;
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     cursor.c.Save();
@@ -491,7 +491,7 @@ ExpressionSequence(in Fragment<Token> s)
   IList<SqlExpr> ruleExpressionList = null;
   IList<Token> ruleCommaList = null;
   Token rparKeyword = null;
-  if (s.MλAlloc(in cursor))
+  if (s.MλAlloc(ref cursor))
   {
     root = cursor.c.RootIndex;
     if (cursor.c.MoveNext())
@@ -504,7 +504,7 @@ ExpressionSequence(in Fragment<Token> s)
         var fragment = /*Fragment<Token>*/ cursor.c.CreateFragment();
         // ExpressionList returns its results through the two ref lists. The call result is checked
         // with the Nullable fail test, and the lists are then checked separately.
-        if (FailTest.Nullable.MatcherOps.MλIsFail(/*nulledRule*/ ExpressionList(ref fragment, ref ruleExpressionList, ref ruleCommaList)))
+        if (FailTest.Nullable.MatcherOps.MλIsFail(/*nulledRule*/ ExpressionList(ref fragment, out ruleExpressionList, out ruleCommaList)))
         {
           cursor.c.Rollback();
           cursor.c.Reset(root);

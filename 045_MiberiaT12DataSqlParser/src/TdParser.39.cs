@@ -10,7 +10,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.AST.Dml;
 
 namespace Miberia.T12Data.Sql.Parser;
 
@@ -112,7 +111,7 @@ public partial class TdParser : SqlParser
             λCursor___0.Commit();
             λSqlTopLevelStatementResult___0 = λSqlTopLevelStatementReduction___0;
             λCursor___0.SyncParent();
-            return λSqlTopLevelStatementResult___0;
+            return (ISqlStatement)λSqlTopLevelStatementResult___0;
           }
         }
       }
@@ -222,7 +221,7 @@ public partial class TdParser : SqlParser
             λCursor___0.Commit();
             λSqlTopLevelStatementResult___1 = λSqlTopLevelStatementReduction___1;
             λCursor___0.SyncParent();
-            return λSqlTopLevelStatementResult___1;
+            return (ISqlStatement)λSqlTopLevelStatementResult___1;
           }
         }
       }
@@ -399,7 +398,7 @@ public partial class TdParser : SqlParser
         {
           TdParser λ___0 = this;
           Fragment<Token> λFragment___0 = λCursor___0.CreateFragment();
-          λTdPrintStatementReduction___0 = (λ___0.PrintStatement(λFragment___0));
+          λTdPrintStatementReduction___0 = (λ___0.PrintStatement(ref λFragment___0));
           if (λTdPrintStatementReduction___0.MλIsFail())
           {
             λCursor___0.Rollback();

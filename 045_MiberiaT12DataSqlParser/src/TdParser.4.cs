@@ -26,11 +26,11 @@ namespace Miberia.T12Data.Sql.Parser
         {
             return new TdTryCast(
                 ToAtom(tc, TdKeyword.TryCast),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 expr,
-                ToAtom(asTk, Keyword.As),
+                ToAtom(asTk, Keyword.Aas),
                 type,
-                ToAtom(rpar, Punctuator.RightParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected TdUserValueFunction CreateUserValueFunction(Zenletia.Parsers.Coco.Token usr)
@@ -43,10 +43,10 @@ namespace Miberia.T12Data.Sql.Parser
             // The leading token is mapped through CreateTdComputationalOperationAlias instead of a
             // fixed keyword, because the same rule accepts several function names.
             return new TdGeneralSetFunction(CreateTdComputationalOperationAlias(t),
-                ToAtom(lpar, Punctuator.LeftParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 sq,
                 expr,
-                ToAtom(rpar, Punctuator.RightParen));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected TdPeriodLiteral CreatePeriodLiteral(Zenletia.Parsers.Coco.Token p, SqlExpr l)
@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The handler body keeps BEGIN and END around the statement sequence, so the node can
             // reproduce the block.
-            return new TdHandlerMultipleStatements(ToAtom(bg, Keyword.Begin), st.ToSeq<ISqlStatement>(), ToAtom(nd, Keyword.End));
+            return new TdHandlerMultipleStatements(ToAtom(bg, Keyword.Begin), st.ToSeq<ISqlStatement>(), ToAtom(nd, Keyword.End_));
         }
 
         protected TdConditionHandlerStatement CreateHandlerSingleStatement(ISqlStatement st)
@@ -72,7 +72,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected TdAssignmentStat CreateAssignmentStat(Zenletia.Parsers.Coco.Token st, SqlName name, Zenletia.Parsers.Coco.Token eq, SqlExpr expr)
         {
-            return new TdAssignmentStat(ToAtom(st, Keyword.Set), name, ToAtom(eq, Operator.Equals), expr);
+            return new TdAssignmentStat(ToAtom(st, Keyword.Set), name, ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Equals), expr);
         }
 
         protected virtual ISqlDml CreateDelete(Zenletia.Parsers.Coco.Token delete, TdWithIsolatedLoading withIsolatedLoading, SqlName tableName, SqlFromClause fromClause, Zenletia.Parsers.Coco.Token all, SqlWhereClause whereClause, SqlUsing usingClause, Zenletia.Parsers.Coco.Token user, Zenletia.Parsers.Coco.Token database)
@@ -146,7 +146,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The same comma-last order applies here. AMP comes from the dialect keyword set, not
             // the ANSI one.
-            return new TdPrimaryAMP(ToAtom(primary, Keyword.Primary), ToAtom(amp, TdKeyword.Amp), ToAtom(index, Keyword.Index), name, multipleColumns, ToAtom(comma, Punctuator.Comma));
+            return new TdPrimaryAMP(ToAtom(primary, Keyword.Primary), ToAtom(amp, TdKeyword.AMP), ToAtom(index, Keyword.Index), name, multipleColumns, ToAtom(comma, Punctuator.Comma));
         }
 
         TdStatisticsKeyword CreateStatisticsKeyword(Zenletia.Parsers.Coco.Token statistics)
@@ -224,7 +224,7 @@ namespace Miberia.T12Data.Sql.Parser
 
         TdCollectColumnAsStatistics CreateCollectColumnAsStatistics(Zenletia.Parsers.Coco.Token aas, SqlName name)
         {
-            return new TdCollectColumnAsStatistics(ToAtom(aas, Keyword.As), name);
+            return new TdCollectColumnAsStatistics(ToAtom(aas, Keyword.Aas), name);
         }
 
         /// <summary>

@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 // something that is not a colon; a name followed by a colon is
                                 // treated as the start of something else and the label is dropped.
                                 SqlName _cr_Opt_cId = null;
-                                Token _cr_Opt_cColon;
+                                Token _cr_Opt_cColon = null;
                                 bool _keepName = false;
                                 _fragId.c.Save();
                                 // Clears bit 2, which records that the "no label" alternative has
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Parser
                                     _cr_Opt_cId = _tmpSqlName2_;
                                     // Looks one token ahead without consuming it to check for a
                                     // colon after the name.
-                                    if (MatcherOps.GetRelativeItem<Token>(ref _fragId.c, 1, out _cr_Opt_cColon))
+                                    if (MatcherOps.GetRelativeItem<Token>(ref _fragId.c, 1, ref _cr_Opt_cColon))
                                     {
                                         _altId &= ((System.UInt32)4294967294L);
                                         if (_cr_Opt_cColon is null || !_cr_Opt_cColon.MλMatch(Tokens._COLON, this, default(RObjectType)))
@@ -480,7 +480,7 @@ namespace Miberia.T12Data.Sql.Parser
                                         // Looks one token past ")" without consuming it. If no
                                         // token exists, nothing is returned here and the retry or
                                         // second alternative handles it.
-                                        if (MatcherOps.GetRelativeItem<Token>(ref _fragId.c, 1, out _cB))
+                                        if (MatcherOps.GetRelativeItem<Token>(ref _fragId.c, 1, ref _cB))
                                         {
                                             // Clears bits 1, 2, 4 and 8 so each set-operator check
                                             // below runs once for this lookahead token.
@@ -659,7 +659,9 @@ namespace Miberia.T12Data.Sql.Parser
                 _fragId.c.Save();
                 // The separators are returned in their own list alongside the conditions, so the
                 // tree keeps the comma tokens.
-                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExceptionCondition, TdParser>(this, _fragId.c.CreateFragment(), new BaseParser.SequenceElementParser<SqlExceptionCondition, TdParser>((TdParser p, Fragment<Token> s2) => p.ExceptionCondition(s2)), Tokens._COMMA, out IList<SqlExceptionCondition> _cr_sConditionId, out IList<Token> _cr_sCondition_Comma, false, 1, System.Int32.MaxValue)) == true)
+                IList<SqlExceptionCondition> _cr_sConditionId = null;
+                IList<Token> _cr_sCondition_Comma = null;
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<SqlExceptionCondition, TdParser>(this, _fragId.c.CreateFragment(), new BaseParser.SequenceElementParser<SqlExceptionCondition, TdParser>((TdParser p, Fragment<Token> s2) => p.ExceptionCondition(s2)), Tokens._COMMA, ref _cr_sConditionId, ref _cr_sCondition_Comma, false, 1, System.Int32.MaxValue)) == true)
                 {
                     _fragId.c.Rollback();
                 }

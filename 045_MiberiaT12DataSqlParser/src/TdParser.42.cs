@@ -76,7 +76,7 @@ namespace Miberia.T12Data.Sql.Parser
         label_0: ;
             c.SyncParent();
             // The terminator token is passed along so the statement keeps its semicolon.
-            return CreateLanguageStatement(statement, terminate);
+            return CreateLanguageStatement((ISqlStatement)statement, terminate);
         label_1: ;
             return null;
         }

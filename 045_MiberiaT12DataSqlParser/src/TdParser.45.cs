@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Parser;
@@ -46,7 +46,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (__rh_Cursor.MoveNext())
             {
                 if (__rh_Cursor.Value is not null &&
-                    Miberia.AnsiSql.Parser.Tokens._COLUMN.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                    Miberia.AnsiSql.Parser.Tokens._COLUMN.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                 {
                     this.Matched(__rh_Cursor.Value);
                     column_Token = __rh_Cursor.Value;
@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Sql.Parser
                 noSkipped = true;
             }
             else if (__rh_Cursor.Value is not null &&
-                Miberia.AnsiSql.Parser.Tokens._NO.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                Miberia.AnsiSql.Parser.Tokens._NO.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
             {
                 this.Matched(__rh_Cursor.Value);
                 no_Token = __rh_Cursor.Value;
@@ -233,14 +233,14 @@ namespace Miberia.T12Data.Sql.Parser
                 if (__rh_Cursor.MoveNext())
                 {
                     if (__rh_Cursor.Value is not null &&
-                        Tokens._AUTO.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                        Tokens._AUTO.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                     {
                         this.Matched(__rh_Cursor.Value);
                         auto_Token = __rh_Cursor.Value;
                         if (__rh_Cursor.MoveNext())
                         {
                             if (__rh_Cursor.Value is not null &&
-                                Tokens._COMPRESS.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                                Tokens._COMPRESS.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                             {
                                 this.Matched(__rh_Cursor.Value);
                                 compress_Token = __rh_Cursor.Value;
@@ -291,7 +291,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (__rh_Cursor.MoveNext())
             {
                 if (__rh_Cursor.Value is not null &&
-                    Miberia.AnsiSql.Parser.Tokens._ADD.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                    Miberia.AnsiSql.Parser.Tokens._ADD.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                 {
                     this.Matched(__rh_Cursor.Value);
                     add_Token = __rh_Cursor.Value;
@@ -376,7 +376,7 @@ namespace Miberia.T12Data.Sql.Parser
                 if (__rh_Cursor.MoveNext())
                 {
                     if (__rh_Cursor.Value is not null &&
-                        Miberia.AnsiSql.Parser.Tokens._LPAR.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                        Miberia.AnsiSql.Parser.Tokens._LPAR.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                     {
                         this.Matched(__rh_Cursor.Value);
                         lPar_Token = __rh_Cursor.Value;
@@ -408,7 +408,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 if (__rh_Cursor.MoveNext())
                                 {
                                     if (__rh_Cursor.Value is not null &&
-                                        Miberia.AnsiSql.Parser.Tokens._RPAR.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                                        Miberia.AnsiSql.Parser.Tokens._RPAR.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                                     {
                                         this.Matched(__rh_Cursor.Value);
                                         rPar_Token = __rh_Cursor.Value;
@@ -456,14 +456,14 @@ namespace Miberia.T12Data.Sql.Parser
             if (__rh_Cursor.MoveNext())
             {
                 if (__rh_Cursor.Value is not null &&
-                    Miberia.AnsiSql.Parser.Tokens._ALL.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                    Miberia.AnsiSql.Parser.Tokens._ALL.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                 {
                     this.Matched(__rh_Cursor.Value);
                     all_Token = __rh_Cursor.Value;
                     if (__rh_Cursor.MoveNext())
                     {
                         if (__rh_Cursor.Value is not null &&
-                            Tokens._BUT.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                            Tokens._BUT.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                         {
                             this.Matched(__rh_Cursor.Value);
                             but_Token = __rh_Cursor.Value;
@@ -589,7 +589,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (__rh_Cursor.MoveNext())
             {
                 if (__rh_Cursor.Value is not null &&
-                    Miberia.AnsiSql.Parser.Tokens._COLUMN.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                    Miberia.AnsiSql.Parser.Tokens._COLUMN.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                 {
                     this.Matched(__rh_Cursor.Value);
                     col_Token = __rh_Cursor.Value;
@@ -605,7 +605,7 @@ namespace Miberia.T12Data.Sql.Parser
             if (__rh_Cursor.MoveNext())
             {
                 if (__rh_Cursor.Value is not null &&
-                    Miberia.AnsiSql.Parser.Tokens._ROW.Match(__rh_Cursor.Value, this, new Artinsoft.Matchine.Runtime.Matcher.RObjectType()))
+                    Miberia.AnsiSql.Parser.Tokens._ROW.Match(__rh_Cursor.Value, this, new Zenletia.Matchine.Runtime.Matcher.RObjectType()))
                 {
                     this.Matched(__rh_Cursor.Value);
                     row_Token = __rh_Cursor.Value;

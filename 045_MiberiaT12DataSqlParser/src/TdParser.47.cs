@@ -2,14 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Text;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.Parser;
 using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.Collections;
 using Miberia.T12Data.Sql.Ast;
 using FailTestOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
@@ -106,7 +104,7 @@ public partial class TdParser : SqlParser
 				BindingOps.SetLength(lockings, lockingCount);
 				it.c.Save();
 				parameter = it.c.CreateFragment();
-				ISqlTopLevelStatement statement = ((SqlParser)this).Statement(parameter, request_semi: true);
+				ISqlTopLevelStatement statement = this.Statement(parameter, true);
 				if (FailTestOps.MλIsFail(statement))
 				{
 					it.c.Rollback();
@@ -116,7 +114,7 @@ public partial class TdParser : SqlParser
 					it.c.Sync();
 					it.c.Commit();
 					it.c.SyncParent();
-					return CreateLockingTransaction(lockings, statement);
+					return CreateLockingTransaction(lockings, (ISqlStatement)statement);
 				}
 			}
 		}

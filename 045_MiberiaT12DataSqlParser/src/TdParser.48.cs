@@ -1,6 +1,5 @@
 #pragma warning disable 162, 219, 414
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Internal;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -12,15 +11,9 @@ using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
 using unit = System.ValueTuple;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using static Zenletia.Common.Execution;
-using static Zenletia.Common.Checker;
 using
 IndexOf =
 int;
-using
-LocationType =
-Zenletia.Matchine.Runtime.Collections.SourceLocation;
-using static Zenletia.Common.TupleEquality;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
@@ -45,7 +38,7 @@ namespace Miberia.T12Data.Sql.Parser {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
           // A null token definition makes this alternative never match instead of throwing.
-          if (!(Miberia.AnsiSql.Parser.Tokens._ACCESS is null
+          if (!((object)Miberia.AnsiSql.Parser.Tokens._ACCESS is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._ACCESS, this, default))) {
             MλFailed(b.c.Value);
@@ -75,7 +68,7 @@ namespace Miberia.T12Data.Sql.Parser {
           goto s5;
         }
 
-        if (!(Miberia.AnsiSql.Parser.Tokens._READ is null
+        if (!((object)Miberia.AnsiSql.Parser.Tokens._READ is null
           ? false
           : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._READ, this, default))) {
           MλFailed(b.c.Value);
@@ -97,7 +90,7 @@ namespace Miberia.T12Data.Sql.Parser {
         // Snapshot of the OVERRIDE slot, so it can be put back if the optional token does not
         // match.
         vtos4 = s3;
-        if (!(Tokens._OVERRIDE is null
+        if (!((object)Tokens._OVERRIDE is null
           ? false
           : b.c.Value is { } && b.c.Value.MλMatch(Tokens._OVERRIDE, this,
             default))) {
@@ -132,7 +125,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Miberia.AnsiSql.Parser.Tokens._WRITE is null
+          if (!((object)Miberia.AnsiSql.Parser.Tokens._WRITE is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WRITE, this, default))) {
             MλFailed(b.c.Value);
@@ -156,7 +149,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Tokens._SHARE is null
+          if (!((object)Tokens._SHARE is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Tokens._SHARE, this, default))) {
             MλFailed(b.c.Value);
@@ -180,7 +173,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Tokens._EXCL is null
+          if (!((object)Tokens._EXCL is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Tokens._EXCL, this, default))) {
             MλFailed(b.c.Value);
@@ -205,7 +198,7 @@ namespace Miberia.T12Data.Sql.Parser {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
           // EXCL and EXCLUSIVE are separate alternatives and build different node kinds.
-          if (!(Tokens._EXCLUSIVE is null
+          if (!((object)Tokens._EXCLUSIVE is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Tokens._EXCLUSIVE, this,
               default))) {
@@ -231,7 +224,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Tokens._LOAD is null
+          if (!((object)Tokens._LOAD is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Tokens._LOAD, this, default))) {
             MλFailed(b.c.Value);
@@ -241,7 +234,7 @@ namespace Miberia.T12Data.Sql.Parser {
             // LOAD must be followed by COMMITTED. LOAD alone fails, and the cursor is reset before
             // the method returns default.
             if (b.c.MoveNext()) {
-              if (!(Miberia.AnsiSql.Parser.Tokens._COMMITTED is null
+              if (!((object)Miberia.AnsiSql.Parser.Tokens._COMMITTED is null
                 ? false
                 : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._COMMITTED, this,
                   default))) {
@@ -278,7 +271,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Miberia.AnsiSql.Parser.Tokens._SET is null
+          if (!((object)Miberia.AnsiSql.Parser.Tokens._SET is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default))) {
             MλFailed(b.c.Value);
@@ -302,7 +295,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Miberia.AnsiSql.Parser.Tokens._MULTISET is null
+          if (!((object)Miberia.AnsiSql.Parser.Tokens._MULTISET is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._MULTISET, this,
               default))) {
@@ -562,7 +555,7 @@ namespace Miberia.T12Data.Sql.Parser {
         index1 = b.c.RootIndex;
         if (!b.c.MoveNext()) {
           goto s11;
-        } else if ((Miberia.AnsiSql.Parser.Tokens._PERIOD is null
+        } else if (((object)Miberia.AnsiSql.Parser.Tokens._PERIOD is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._PERIOD, this,
               default))) {
@@ -576,7 +569,7 @@ namespace Miberia.T12Data.Sql.Parser {
         s1 = b.c.Value;
         if (!b.c.MoveNext()) {
           goto s11;
-        } else if ((Miberia.AnsiSql.Parser.Tokens._FOR is null
+        } else if (((object)Miberia.AnsiSql.Parser.Tokens._FOR is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._FOR, this, default))) {
           goto s13;
@@ -635,7 +628,7 @@ namespace Miberia.T12Data.Sql.Parser {
         // Snapshot of the optional clause's two results, taken before the clause is tried so that
         // a partial match can be undone.
         vtos10 = (s9, s7);
-        if (!(Miberia.AnsiSql.Parser.Tokens._AS is null
+        if (!((object)Miberia.AnsiSql.Parser.Tokens._AS is null
           ? false
           : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default))) {
           MλFailed(b.c.Value);
@@ -704,7 +697,7 @@ namespace Miberia.T12Data.Sql.Parser {
       if (s.MλAlloc(ref b)) {
         index1 = b.c.RootIndex;
         if (b.c.MoveNext()) {
-          if (!(Tokens._SYSTEMTIME is null
+          if (!((object)Tokens._SYSTEMTIME is null
             ? false
             : b.c.Value is { } && b.c.Value.MλMatch(Tokens._SYSTEMTIME, this,
               default))) {
@@ -829,7 +822,7 @@ namespace Miberia.T12Data.Sql.Parser {
           // clause is not optional.
           if (!b.c.MoveNext()) {
             goto s6;
-          } else if ((Miberia.AnsiSql.Parser.Tokens._AS is null
+          } else if (((object)Miberia.AnsiSql.Parser.Tokens._AS is null
               ? false
               : b.c.Value is { } && b.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._AS, this, default))) {
             goto s9;

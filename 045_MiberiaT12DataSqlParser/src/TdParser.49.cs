@@ -1,6 +1,5 @@
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.FailTest.StructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;

@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Sql.Parser {
             TdForCurrent forCurrent = null)
         {
             var result = new TdCollectUsingMaxIntervalsOption(
-                system: ToAtom(system, Keyword.SYSTEM),
+                system: ToAtom(system, Keyword.System),
                 maxIntervals: ToAtom(maxIntervals, TdKeyword.MaxIntervals),
                 number: ToAtom(number, ToLiteral(number)),
                 forCurrent: forCurrent);
@@ -109,7 +109,7 @@ namespace Miberia.T12Data.Sql.Parser {
             TdForCurrent forCurrent = null)
         {
             var result = new TdCollectUsingMaxValueLengthOption(
-                system: ToAtom(system, Keyword.SYSTEM),
+                system: ToAtom(system, Keyword.System),
                 maxValueLength: ToAtom(maxValueLength, TdKeyword.MaxIntervals),
                 number: number == null ? null : ToAtom(number, ToLiteral(number)),
                 forCurrent: forCurrent);
@@ -146,8 +146,8 @@ namespace Miberia.T12Data.Sql.Parser {
             // Maps a token kind to the node that wraps it. DAYS and PERCENT are the only accepted
             // kinds; the table is rebuilt on every call.
             var dictionary = new Dictionary<Int32, Func<Token, TdDaysOrPercent>>() {
-            { Miberia.AnsiSql.Parser.Tokens._DAYS, (days) => new TdDaysKeyword(ToAtom(days, TdKeyword.DAYS)) },
-            { Miberia.AnsiSql.Parser.Tokens._PERCENT, (percent) => new TdPercentKeyword(ToAtom(percent, Keyword.PERCENT))}
+            { Miberia.AnsiSql.Parser.Tokens._DAYS, (days) => new TdDaysKeyword(ToAtom(days, TdKeyword.Days)) },
+            { Miberia.AnsiSql.Parser.Tokens._PERCENT, (percent) => new TdPercentKeyword(ToAtom(percent, Keyword.Percent))}
         };
             // A missing DAYS or PERCENT token is allowed and gives null, so the option node is
             // built without a unit.
@@ -168,16 +168,16 @@ namespace Miberia.T12Data.Sql.Parser {
         /// </summary>
         private TdCollectColumnMultipleData CreateCollectColumnMultipleData(Token lp, IList<TdCollectColumnSequenceData> cd, IList<Token> commas, Token rp, TdCollectColumnAsStatistics cas) {
             return new TdCollectColumnMultipleData(
-                ToAtom(lp, Punctuator.LPAREN),
+                ToAtom(lp, Punctuator.Lpar),
                 ToCommaSeq(cd, commas),
-                ToAtom(rp, Punctuator.RPAREN),
+                ToAtom(rp, Punctuator.Rpar),
                 cas);
         }
 
         private TdCollectColumnSequenceData CreateCollectColumnSequenceData(TdCollectColumnSingleData csd, Token pt) {
             // Exactly one branch is stored. A non-null single-column item is preferred; only when
             // it is null is the PARTITION token used.
-            return new TdCollectColumnSequenceData(csd != null ? (Choice<TdCollectColumnSingleData, SqlKeyword>)csd : ToAtom(pt, Keyword.PARTITION));
+            return new TdCollectColumnSequenceData(csd != null ? (Choice<TdCollectColumnSingleData, SqlKeyword>)csd : ToAtom(pt, Keyword.Partition));
         }
 
         private TdCollectColumnSingleData CreateCollectColumnSingleData(SqlExpr expr, SqlName n, TdCollectColumnAsStatistics cas) {
@@ -186,7 +186,7 @@ namespace Miberia.T12Data.Sql.Parser {
         }
 
         private TdCollectColumnPartition CreateCollectColumnPartition(Token pt) {
-            return new TdCollectColumnPartition(ToAtom(pt, Keyword.PARTITION));
+            return new TdCollectColumnPartition(ToAtom(pt, Keyword.Partition));
         }
 
         private TdCollectColumnStatistics CreateCollectColumnStatistics(SqlName id) {
@@ -203,10 +203,10 @@ namespace Miberia.T12Data.Sql.Parser {
 
         private TdLoading CreateLoading(Token with, Token no, Token load, Token identity) {
             return new TdLoading(
-                ToAtom(with, Keyword.WITH),
-                ToAtom(no, Keyword.NO),
+                ToAtom(with, Keyword.With),
+                ToAtom(no, Keyword.No),
                 ToAtom(load, TdKeyword.Load),
-                ToAtom(identity, Keyword.IDENTITY));
+                ToAtom(identity, Keyword.Identity));
         }
 
         /// <summary>
@@ -214,15 +214,15 @@ namespace Miberia.T12Data.Sql.Parser {
         /// </summary>
         private TdMultipleColumns CreateMultipleColumns(Token lp, IList<SqlName> cid, IList<Token> comma, Token rp) {
             return new TdMultipleColumns(
-                ToAtom(lp, Punctuator.LPAREN),
+                ToAtom(lp, Punctuator.Lpar),
                 ToCommaSeq(cid, comma),
-                ToAtom(rp, Punctuator.RPAREN));
+                ToAtom(rp, Punctuator.Rpar));
         }
 
         private TdNoRangeUnknown CreateNoRangeUnknown(Token comma, TdNoRange nr, Token u) {
             return new TdNoRangeUnknown(
-                ToAtom(comma, Punctuator.COMMA),
-                nr != null ? (Choice<TdNoRange, SqlKeyword>)nr : ToAtom(u, Keyword.UNKNOWN));
+                ToAtom(comma, Punctuator.Comma),
+                nr != null ? (Choice<TdNoRange, SqlKeyword>)nr : ToAtom(u, Keyword.Unknown));
         }
 
         /// <summary>
@@ -239,13 +239,13 @@ namespace Miberia.T12Data.Sql.Parser {
             TdNoRangeUnknown nru,
             Token rp) {
             return new TdRangeN(
-                ToAtom(r, TdKeyword.RANGE_N),
-                ToAtom(lp, Punctuator.LPAREN),
+                ToAtom(r, TdKeyword.Range_N),
+                ToAtom(lp, Punctuator.Lpar),
                 te,
-                ToAtom(b, Keyword.BETWEEN),
+                ToAtom(b, Keyword.Between),
                 ToCommaSeq(rne, commas),
                 nru,
-                ToAtom(rp, Punctuator.RPAREN));
+                ToAtom(rp, Punctuator.Rpar));
         }
 
         protected TdAndEndExpression CreateAndEndExpression(
@@ -253,8 +253,8 @@ namespace Miberia.T12Data.Sql.Parser {
             Token tka,
             SqlExpr expr) {
             return new TdAndEndExpression(
-                ToAtom(tkand, Keyword.AND),
-                tka != null ? (Choice<SqlOperator, SqlExpr>)ToAtom(tka, Operator.STAR) : expr);
+                ToAtom(tkand, Keyword.And),
+                tka != null ? (Choice<SqlOperator, SqlExpr>)ToAtom(tka, global::Miberia.AnsiSql.AST.Operator.Multiply) : expr);
         }
 
         protected TdRangeNExpression CreateRangeNExpression(
@@ -263,7 +263,7 @@ namespace Miberia.T12Data.Sql.Parser {
             TdAndEndExpression aee,
             TdEachRangeSize ers) {
             return new TdRangeNExpression(
-                tka != null ? (Choice<SqlOperator, SqlExpr>)ToAtom(tka, Operator.STAR) : expr,
+                tka != null ? (Choice<SqlOperator, SqlExpr>)ToAtom(tka, global::Miberia.AnsiSql.AST.Operator.Multiply) : expr,
                 aee,
                 ers);
         }
@@ -280,11 +280,11 @@ namespace Miberia.T12Data.Sql.Parser {
             TdNoCaseUnknown ncu,
             Token rpar) {
             return new TdCaseN(
-                ToAtom(tkn, TdKeyword.N),
-                ToAtom(lpar, Punctuator.LPAREN),
+                ToAtom(tkn, TdKeyword.Case_N),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(ce, commas),
                 ncu,
-                ToAtom(rpar, Punctuator.RPAREN));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         private TdNoCaseUnknown CreateNoCaseUnknown(
@@ -292,12 +292,12 @@ namespace Miberia.T12Data.Sql.Parser {
             TdNoCase nc,
             Token u) {
             return new TdNoCaseUnknown(
-                ToAtom(comma, Punctuator.COMMA),
-                nc != null ? (Choice<TdNoCase, SqlKeyword>)nc : ToAtom(u, Keyword.UNKNOWN));
+                ToAtom(comma, Punctuator.Comma),
+                nc != null ? (Choice<TdNoCase, SqlKeyword>)nc : ToAtom(u, Keyword.Unknown));
         }
 
         private TdNoCase CreateNoCase(Token n, Token c, TdOrUnknownCommaUnknown o) {
-            return new TdNoCase(ToAtom(n, Keyword.NO), ToAtom(c, Keyword.CASE), o);
+            return new TdNoCase(ToAtom(n, Keyword.No), ToAtom(c, Keyword.Case), o);
         }
 
         /// <summary>
@@ -313,28 +313,28 @@ namespace Miberia.T12Data.Sql.Parser {
             IList<Token> commas,
             Token rpar) {
             return new TdPartitionBy(
-                ToAtom(partition, Keyword.PARTITION),
-                ToAtom(by, Keyword.BY),
-                ToAtom<SqlPunctuator>(lpar, Punctuator.LPAREN),
+                ToAtom(partition, Keyword.Partition),
+                ToAtom(by, Keyword.By),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(partitioningLevels, commas),
-                ToAtom<SqlPunctuator>(rpar, Punctuator.RPAREN),
-                ToAtom<SqlPunctuator>(comma, Punctuator.COMMA));
+                ToAtom(rpar, Punctuator.Rpar),
+                ToAtom(comma, Punctuator.Comma));
         }
 
         private TdOrUnknown CreateOrUnknown(Token r, Token uk) {
-            return new TdOrUnknown(ToAtom(r, Keyword.OR), ToAtom(uk, Keyword.UNKNOWN));
+            return new TdOrUnknown(ToAtom(r, Keyword.Or), ToAtom(uk, Keyword.Unknown));
         }
 
         private TdNoRange CreateNoRange(Token n, Token r, TdOrUnknownCommaUnknown o) {
-            return new TdNoRange(ToAtom(n, Keyword.NO), ToAtom(r, Keyword.RANGE), o);
+            return new TdNoRange(ToAtom(n, Keyword.No), ToAtom(r, Keyword.Range), o);
         }
 
         private TdEachRangeSize CreateEachRangeSize(Token e, SqlLiteralExpr l) {
-            return new TdEachRangeSize(ToAtom(e, Keyword.EACH), l);
+            return new TdEachRangeSize(ToAtom(e, Keyword.Each), l);
         }
 
         private TdCommaUnknown CreateCommaUnknown(Token comma, Token uk) {
-            return new TdCommaUnknown(ToAtom(comma, Punctuator.COMMA), ToAtom(uk, Keyword.UNKNOWN));
+            return new TdCommaUnknown(ToAtom(comma, Punctuator.Comma), ToAtom(uk, Keyword.Unknown));
         }
 
         /// <summary>
@@ -346,10 +346,10 @@ namespace Miberia.T12Data.Sql.Parser {
             SqlDateTimeType dateTime,
             Token rightParenthesis) {
             return new TdPeriodType(
-                ToAtom(period, Keyword.PERIOD),
-                ToAtom(leftParenthesis, Punctuator.LPAREN),
+                ToAtom(period, Keyword.Period),
+                ToAtom(leftParenthesis, Punctuator.Lpar),
                 dateTime,
-                ToAtom(rightParenthesis, Punctuator.RPAREN));
+                ToAtom(rightParenthesis, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -365,9 +365,9 @@ namespace Miberia.T12Data.Sql.Parser {
         /// </summary>
         private TdUppercasePhrase CreateUppercasePhrase(Token ucs, Token uc) {
             if (ucs != null) {
-                return new TdUppercasePhrase(new TdUppercaseKeyword(ToAtom(ucs, TdKeyword.UPPERCASE)));
+                return new TdUppercasePhrase(new TdUppercaseKeyword(ToAtom(ucs, TdKeyword.Uppercase)));
             } else if (uc != null) {
-                return new TdUppercasePhrase(new TdUcKeyword(ToAtom(uc, TdKeyword.UC)));
+                return new TdUppercasePhrase(new TdUcKeyword(ToAtom(uc, TdKeyword.Uc)));
             } else {
                 return null;
             }
@@ -399,7 +399,7 @@ namespace Miberia.T12Data.Sql.Parser {
         private TdCaseSpecificKeywordAbstract ToCaseSpecificKeyword(Token cs) {
             TdCaseSpecificKeywordAbstract result;
             if (cs.kind == Tokens._CS) {
-                result = new TdCSKeyword(ToAtom(cs, TdKeyword.CS));
+                result = new TdCSKeyword(ToAtom(cs, TdKeyword.Cs));
             } else {
                 result = new TdCaseSpecificKeyword(ToAtom(cs, TdKeyword.CaseSpecific));
             }
@@ -411,13 +411,13 @@ namespace Miberia.T12Data.Sql.Parser {
         /// </summary>
         private TdCompressConstantSequence CreateCompressConstantSequence(Token lpar, IList<TdCompressConstant> constants, IList<Token> commas, Token rpar) {
             return new TdCompressConstantSequence(
-                ToAtom(lpar, Punctuator.LPAREN),
+                ToAtom(lpar, Punctuator.Lpar),
                 ToCommaSeq(constants, commas),
-                ToAtom(rpar, Punctuator.RPAREN));
+                ToAtom(rpar, Punctuator.Rpar));
         }
 
         private TdCompressPhrase CreateCompressPhrase(Token compress, TdCompressBody body) {
-            return new TdCompressPhrase(ToAtom(compress, TdKeyword.COMPRESS), body);
+            return new TdCompressPhrase(ToAtom(compress, TdKeyword.Compress), body);
         }
 
         private TdCompressConstant CreateCompressConstant(
@@ -425,7 +425,7 @@ namespace Miberia.T12Data.Sql.Parser {
             SqlLiteralExpr le) {
             // A NULL keyword wins over a literal, so a compress list can mix NULL with constants,
             // as in (NULL, 'A', 'B').
-            return new TdCompressConstant(nullKeyword != null ? (Choice<SqlLiteralExpr, SqlKeyword>)ToAtom(nullKeyword, Keyword.NULL) : le);
+            return new TdCompressConstant(nullKeyword != null ? (Choice<SqlLiteralExpr, SqlKeyword>)ToAtom(nullKeyword, Keyword.Null) : le);
         }
     }
 }

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
-using Zenletia.Matchine.Runtime.FailTest.AnyStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Miberia.T12Data.Sql.Ast;
 using M_A = Zenletia.Common.AST;

@@ -196,12 +196,12 @@ public partial class TdParser : SqlParser
 		c.c.SyncParent();
 
 		return this.CreateBetweenColumnConstraint(
-			nameDef: nameDef,
-			notKeyword: notKeyword,
-			betweenKeyword: betweenKeyword,
-			lowerBound: lowerBound,
-			andKeyword: andKeyword,
-			upperBound: upperBound);
+			nameDef,
+			notKeyword,
+			betweenKeyword,
+			lowerBound,
+			andKeyword,
+			upperBound);
 	}
 
 	/// <summary>
@@ -236,8 +236,8 @@ public partial class TdParser : SqlParser
 				c.c.SyncParent();
 
 				return this.CreateCaseSpecificColumnConstraint(
-					nameDef: nameDef,
-					chars: caseSpecificPhrase);
+					nameDef,
+					caseSpecificPhrase);
 			}
 		}
 
@@ -390,8 +390,8 @@ public partial class TdParser : SqlParser
 		c.c.SyncParent();
 
 		return this.CreateCaseSpecificPhrase(
-			notKeyword: notKeyword,
-			termOrCs: termOrCs);
+			notKeyword,
+			termOrCs);
 	}
 
 	/// <summary>
@@ -451,9 +451,9 @@ public partial class TdParser : SqlParser
 		c.c.SyncParent();
 
 		return this.CreateCompressColumnConstraint(
-			nameDef: nameDef,
-			compressKeyword: compressKeyword,
-			compressBody: compressBody);
+			nameDef,
+			compressKeyword,
+			compressBody);
 	}
 
 	/// <summary>
@@ -489,8 +489,8 @@ public partial class TdParser : SqlParser
 				c.c.SyncParent();
 
 				return this.CreateCompressBody(
-					compressConstant: compressConstant,
-					optCompressConstantSequence: null);
+					compressConstant,
+					null);
 			}
 		}
 		// Resets the cursor before the list form is tried, so both alternatives start from the
@@ -530,10 +530,10 @@ public partial class TdParser : SqlParser
 							this.MλMatched(c.c.Value);
 							rParen_1_CompressBody = c.c.Value;
 							var sequence = this.CreateCompressConstantSequence(
-								lParen: lParen_1_CompressBody,
-								elements: elements_1_CompressBody,
-								separators: seps_1_CompressBody,
-								rParen: rParen_1_CompressBody);
+								lParen_1_CompressBody,
+								elements_1_CompressBody,
+								seps_1_CompressBody,
+								rParen_1_CompressBody);
 							// A failed sequence node falls through to the shared reset and null
 							// return, just like a missing closing parenthesis.
 							if (!sequence.MλIsFail())
@@ -542,8 +542,8 @@ public partial class TdParser : SqlParser
 								c.c.SyncParent();
 
 								return this.CreateCompressBody(
-									compressConstant: null,
-									optCompressConstantSequence: compressConstantSequence);
+									null,
+									compressConstantSequence);
 							}
 						}
 						else
@@ -722,7 +722,7 @@ public partial class TdParser : SqlParser
 				c.c.SyncParent();
 
 				return this.CreateDefaultOptionPeriod(
-					expr: periodExpr);
+					periodExpr);
 			}
 		}
 
@@ -774,10 +774,10 @@ public partial class TdParser : SqlParser
 						c.c.SyncParent();
 
 						return this.CreateFunctionExpr(
-							namePart: this.CreateQualifiedNameExpr(
-							parts: periodToken,
-							asStar: (IList<Token>?)null),
-							args: argsExpr);
+							this.CreateQualifiedNameExpr(
+							periodToken,
+							(IList<Token>?)null),
+							argsExpr);
 					}
 				}
 				else
@@ -828,8 +828,8 @@ public partial class TdParser : SqlParser
 				c.c.SyncParent();
 
 				return this.CreateDefaultOptionDate(
-					dateKeyword: null,
-					dateLiteral: dateLiteral);
+					null,
+					dateLiteral);
 			}
 		}
 		c.c.Reset(mCLevels);
@@ -848,8 +848,8 @@ public partial class TdParser : SqlParser
 					c.c.SyncParent();
 
 					return this.CreateDefaultOptionDate(
-						dateKeyword: dateKeyword,
-						dateLiteral: null);
+						dateKeyword,
+						null);
 				}
 				else
 				{

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser;
 

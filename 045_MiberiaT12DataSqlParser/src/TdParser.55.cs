@@ -1,14 +1,13 @@
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.FirstFail;
-using Artinsoft.Matchine.Runtime.FailTest.FirstFailLogging;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.T12Data.Sql.Parser {
     public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
         /// <summary>
@@ -16,22 +15,22 @@ namespace Miberia.T12Data.Sql.Parser {
         /// optional second keyword (AVRO or CSV); returns null when STORAGE FORMAT is missing.
         /// </summary>
         protected virtual Miberia.T12Data.Sql.Ast.TdStorageFormat
-        StorageFormat (in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft
+        StorageFormat (in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia
             .Parsers.Coco.Token> s)
         {
-            var fork0 = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft
+            var fork0 = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia
                 .Parsers.Coco.Token>);
             var mask = 0u;
             var idx = 0;
-            Artinsoft.Parsers.Coco.Token _STORAGE0 = null, _FORMAT0 = null, _BSON0 = null, _AVRO0 = null, temp0 = null;
+            Zenletia.Parsers.Coco.Token _STORAGE0 = null, _FORMAT0 = null, _BSON0 = null, _AVRO0 = null, temp0 = null;
             var temp1 = _AVRO0;
             if (!s.AcquireCursor(ref fork0))
                 goto nextAlternative;
             idx = fork0.RootIndex;
             if (!fork0.MoveNext())
                 goto returnNull;
-            if (!(fork0.Value is null ? Tokens._STORAGE
-                        is null : fork0.Value.Match(Tokens._STORAGE, this, default(Artinsoft
+            if (!(fork0.Value is null ? (object)Tokens._STORAGE
+                        is null : fork0.Value.Match(Tokens._STORAGE, this, default(Zenletia
                     .Matchine.Runtime.Matcher.RObjectType))))
                          {
                 this.Failed(fork0.Value);
@@ -41,9 +40,9 @@ namespace Miberia.T12Data.Sql.Parser {
             _STORAGE0 = fork0.Value;
             if (!fork0.MoveNext())
                 goto returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._FORMAT is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._FORMAT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType
+                        ._FORMAT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType
                     ))))
                          {
                 this.Failed(fork0.Value);
@@ -66,8 +65,8 @@ namespace Miberia.T12Data.Sql.Parser {
             mask &= 4294967287;
             temp0 = _BSON0;
             mask &= 4294967291;
-            if (!(fork0.Value is null ? Tokens._BSON
-                        is null : fork0.Value.Match(Tokens._BSON, this, default(Artinsoft
+            if (!(fork0.Value is null ? (object)Tokens._BSON
+                        is null : fork0.Value.Match(Tokens._BSON, this, default(Zenletia
                     .Matchine.Runtime.Matcher.RObjectType))))
                          {
                 this.Failed(fork0.Value);
@@ -92,9 +91,9 @@ namespace Miberia.T12Data.Sql.Parser {
             temp1 = _AVRO0;
             mask &= 4294967294;
             if (!(fork0.Value is null
-                        ? Miberia.AnsiSql.Parser.Tokens._AVRO
+                        ? (object)Miberia.AnsiSql.Parser.Tokens._AVRO
                         is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens._AVRO
-                        , this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+                        , this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))))
                          {
                 this.Failed(fork0.Value);
                 goto pchoice1;
@@ -108,9 +107,9 @@ namespace Miberia.T12Data.Sql.Parser {
                      {
                 mask |= 1u;
                 if (fork0.Value is null
-                            ? Miberia.AnsiSql.Parser.Tokens._CSV
+                            ? (object)Miberia.AnsiSql.Parser.Tokens._CSV
                             is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens._CSV, this
-                            , default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))
+                            , default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))
                              {
                     this.Matched(fork0.Value);
                     goto fchoice1;
@@ -139,8 +138,8 @@ namespace Miberia.T12Data.Sql.Parser {
             if ((mask & 4u) == 0u)
                      {
                 mask |= 4u;
-                if (fork0.Value is null ? Tokens._UBJSON
-                            is null : fork0.Value.Match(Tokens._UBJSON, this, default(Artinsoft
+                if (fork0.Value is null ? (object)Tokens._UBJSON
+                            is null : fork0.Value.Match(Tokens._UBJSON, this, default(Zenletia
                         .Matchine.Runtime.Matcher.RObjectType)))
                              {
                     this.Matched(fork0.Value);
@@ -188,15 +187,15 @@ namespace Miberia.T12Data.Sql.Parser {
         /// optional inline length, in that order; returns null if ST_GEOMETRY does not match.
         /// </summary>
         protected virtual Miberia.T12Data.Sql.Ast.TdSTGeometry STGeometry
-        (in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco
+        (in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco
             .Token> s)
         {
-            var fork0 = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft
+            var fork0 = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia
                 .Parsers.Coco.Token>);
             var mask = 0u;
             var idx = 0;
             Miberia.T12Data.Sql.Ast.TdSysubtlib temp0 = null;
-            Artinsoft.Parsers.Coco.Token _ST_GEOMETRY0 = null;
+            Zenletia.Parsers.Coco.Token _ST_GEOMETRY0 = null;
             Miberia.AnsiSql.AST.SqlDataTypeSize temp1 = null;
             Miberia.T12Data.Sql.Ast.TdInLineLength temp2 = null;
             var temp3 = temp2;
@@ -228,8 +227,8 @@ namespace Miberia.T12Data.Sql.Parser {
             @fchoice0:
             if (!fork0.MoveNext())
                 goto pchoice2;
-            if (!(fork0.Value is null ? Tokens._ST_GEOMETRY
-                        is null : fork0.Value.Match(Tokens._ST_GEOMETRY, this, default(Artinsoft
+            if (!(fork0.Value is null ? (object)Tokens._ST_GEOMETRY
+                        is null : fork0.Value.Match(Tokens._ST_GEOMETRY, this, default(Zenletia
                     .Matchine.Runtime.Matcher.RObjectType))))
                          {
                 this.Failed(fork0.Value);
@@ -318,21 +317,21 @@ namespace Miberia.T12Data.Sql.Parser {
         /// returns null with the cursor reset.
         /// </summary>
         protected virtual Miberia.T12Data.Sql.Ast.TdInLineLength InLineLength
-        (in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco
+        (in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco
             .Token> s)
         {
-            var fork0 = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft
+            var fork0 = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia
                 .Parsers.Coco.Token>);
             var idx = 0;
-            Artinsoft.Parsers.Coco.Token _INLINE0 = null, _LENGTH0 = null, _INTCON0 = null;
+            Zenletia.Parsers.Coco.Token _INLINE0 = null, _LENGTH0 = null, _INTCON0 = null;
             if (!s.AcquireCursor(ref fork0))
                 goto @returnNull;
             idx = fork0.RootIndex;
             if (!fork0.MoveNext())
                 goto @returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._INLINE is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._INLINE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType
+                        ._INLINE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType
                     ))))
                          {
                 this.Failed(fork0.Value);
@@ -342,9 +341,9 @@ namespace Miberia.T12Data.Sql.Parser {
             _INLINE0 = fork0.Value;
             if (!fork0.MoveNext())
                 goto @returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._LENGTH is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._LENGTH, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType
+                        ._LENGTH, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType
                     ))))
                          {
                 this.Failed(fork0.Value);
@@ -354,9 +353,9 @@ namespace Miberia.T12Data.Sql.Parser {
             _LENGTH0 = fork0.Value;
             if (!fork0.MoveNext())
                 goto @returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._INTCON is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._INTCON, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))
+                        ._INTCON, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))
                     ))
                          {
                 this.Failed(fork0.Value);
@@ -380,20 +379,20 @@ namespace Miberia.T12Data.Sql.Parser {
         /// a type name.
         /// </summary>
         protected virtual Miberia.T12Data.Sql.Ast.TdSysubtlib Sysubtlib
-        (in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco
+        (in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco
             .Token> s)
         {
-            var fork0 = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft
+            var fork0 = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia
                 .Parsers.Coco.Token>);
             var idx = 0;
-            Artinsoft.Parsers.Coco.Token _SYSUDTLIB0 = null, _DOT0 = null;
+            Zenletia.Parsers.Coco.Token _SYSUDTLIB0 = null, _DOT0 = null;
             if (!s.AcquireCursor(ref fork0))
                 goto @returnNull;
             idx = fork0.RootIndex;
             if (!fork0.MoveNext())
                 goto @returnNull;
-            if (!(fork0.Value is null ? Tokens._SYSUDTLIB
-                        is null : fork0.Value.Match(Tokens._SYSUDTLIB, this, default(Artinsoft
+            if (!(fork0.Value is null ? (object)Tokens._SYSUDTLIB
+                        is null : fork0.Value.Match(Tokens._SYSUDTLIB, this, default(Zenletia
                     .Matchine.Runtime.Matcher.RObjectType))))
                          {
                 this.Failed(fork0.Value);
@@ -403,9 +402,9 @@ namespace Miberia.T12Data.Sql.Parser {
             _SYSUDTLIB0 = fork0.Value;
             if (!fork0.MoveNext())
                 goto @returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._DOT is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._DOT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))
+                        ._DOT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))
                     ))
                          {
                 this.Failed(fork0.Value);
@@ -428,22 +427,22 @@ namespace Miberia.T12Data.Sql.Parser {
         /// failure fails the whole rule.
         /// </summary>
         private Miberia.T12Data.Sql.Ast.TdPeriodType PeriodType(in
-                         Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft
+                         Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia
             .Parsers.Coco.Token> s)
         {
-            var fork0 = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft
+            var fork0 = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia
                 .Parsers.Coco.Token>);
             var idx = 0;
-            Artinsoft.Parsers.Coco.Token _PERIOD0 = null, _LPAR0 = null, _RPAR0 = null;
+            Zenletia.Parsers.Coco.Token _PERIOD0 = null, _LPAR0 = null, _RPAR0 = null;
             Miberia.AnsiSql.AST.SqlDateTimeType temp0 = null;
             if (!s.AcquireCursor(ref fork0))
                 goto returnNull;
             idx = fork0.RootIndex;
             if (!fork0.MoveNext())
                 goto returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._PERIOD is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._PERIOD, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType
+                        ._PERIOD, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType
                     ))))
                          {
                 this.Failed(fork0.Value);
@@ -453,9 +452,9 @@ namespace Miberia.T12Data.Sql.Parser {
             _PERIOD0 = fork0.Value;
             if (!fork0.MoveNext())
                 goto returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._LPAR is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._LPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType))
+                        ._LPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType))
                     ))
                          {
                 this.Failed(fork0.Value);
@@ -479,9 +478,9 @@ namespace Miberia.T12Data.Sql.Parser {
             }
             if (!fork0.MoveNext())
                 goto returnNull;
-            if (!(fork0.Value is null ? Miberia.AnsiSql.Parser.Tokens
+            if (!(fork0.Value is null ? (object)Miberia.AnsiSql.Parser.Tokens
                         ._RPAR is null : fork0.Value.Match(Miberia.AnsiSql.Parser.Tokens
-                        ._RPAR, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType
+                        ._RPAR, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType
                     ))))
                          {
                 this.Failed(fork0.Value);

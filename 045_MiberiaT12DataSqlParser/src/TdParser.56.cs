@@ -5,11 +5,11 @@ namespace Miberia.T12Data.Sql.Parser
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Matchine.Runtime.Collections;
-    using Miberia.AnsiSql.Ast;
     using Miberia.AnsiSql.Parser;
     using Zenletia.Parsers.Coco;
     using Miberia.T12Data.Sql.Ast;
     using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
+    using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
     public partial class TdParser : SqlParser
     {

@@ -1,13 +1,9 @@
 using System.Collections.Immutable;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Collections.Hash;
-using Zenletia.Common.Collections.List;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Api.Log;
 using System.Xml;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;

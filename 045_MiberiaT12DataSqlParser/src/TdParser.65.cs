@@ -16,7 +16,7 @@ namespace Miberia.T12Data.Sql.Parser
 	/// Parser for this dialect; overrides parts of the shared SQL grammar and falls back to the
 	/// base rules where no dialect form matches.
 	/// </summary>
-	public class TdParser : SqlParser
+	public partial class TdParser : SqlParser
 	{
 		/// <summary>
 		/// Tries each pre-argument form in a fixed order and returns the first match: NAME followed
@@ -541,8 +541,11 @@ namespace Miberia.T12Data.Sql.Parser
 			c.c.Commit();
 			NAME_result_check = NAME;
 			if (!c.c.MoveNext()) goto L7;
-			if (c.c.Value != null? c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType)): false)
+			if (!(c.c.Value != null? c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType)): false))
 			{
+			this.MλFailed(c.c.Value);
+			goto L7;
+			}
 			this.MλMatched(c.c.Value);
 			PALM = c.c.Value;
 			// The count is taken before the loop so SetLength can trim the list back to the
@@ -610,8 +613,11 @@ namespace Miberia.T12Data.Sql.Parser
 			UsingNameValues_result_check = UsingNameValues;
 			L2: ;
 			if (!c.c.MoveNext()) goto L4;
-			if (c.c.Value != null? c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType)): false)
+			if (!(c.c.Value != null? c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(RObjectType)): false))
 			{
+			this.MλFailed(c.c.Value);
+			goto L4;
+			}
 			this.MλMatched(c.c.Value);
 			RPAR = c.c.Value;
 			c.c.Save();
@@ -641,18 +647,6 @@ namespace Miberia.T12Data.Sql.Parser
 			c.c.Commit();
 			ColumnNamesSequence_result_check = ColumnNamesSequence;
 			goto L8;
-			}
-			}
-			else
-			{
-			this.MλFailed(c.c.Value);
-			goto L4;
-			}
-			}
-			else
-			{
-			this.MλFailed(c.c.Value);
-			goto L7;
 			}
 			// Failure of the column list lands here, and it is dropped once so the call still
 			// succeeds with the alias alone.

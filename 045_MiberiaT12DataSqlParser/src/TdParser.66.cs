@@ -4,12 +4,12 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 
-using Artinsoft.Matchine.Runtime.Matcher;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using MatcherOpsNullable = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using Zenletia.Matchine.Runtime.Matcher;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatcherOpsNullable = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using B = Zenletia.Common.Tools.Parser.BaseParser;
 using global::System.Text;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 using System.Diagnostics.CodeAnalysis;
 
 
@@ -20,10 +20,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	/// expression. The subquery form goes first, so a parenthesised query is never parsed as a
 	/// plain expression. Returns null when neither fits.
 	/// </summary>
-	protected Miberia.T12Data.Sql.Ast.TdTableOperatorOnClause TableOperatorOnClause(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); var start = 0; Artinsoft.Parsers.Coco.Token i_tkON = null; Artinsoft.Parsers.Coco.Token i_tkLPAR = null; Miberia.AnsiSql.AST.ISqlQuery i_query = null; Miberia.AnsiSql.AST.ISqlQuery i_qe = null; Artinsoft.Parsers.Coco.Token i_tkRPAR = null; Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension i_v = null; Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension i_hpd = null; Miberia.AnsiSql.AST.SqlAsClause i_v__opt1 = null; Miberia.AnsiSql.AST.SqlAsClause i_ac = null; Miberia.T12Data.Sql.Ast.TdLocalOrderBy i_v__opt2 = null; Miberia.T12Data.Sql.Ast.TdLocalOrderBy i_lob = null;Miberia.T12Data.Sql.Ast.TdLocalOrderBy perm0__backtrk0 = i_v__opt2;Miberia.AnsiSql.AST.SqlAsClause perm0__backtrk1 = i_v__opt1;
-		Fragment<Artinsoft.Parsers.Coco.Token> fpart0;
+	protected Miberia.T12Data.Sql.Ast.TdTableOperatorOnClause TableOperatorOnClause(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); var start = 0; Zenletia.Parsers.Coco.Token i_tkON = null; Zenletia.Parsers.Coco.Token i_tkLPAR = null; Miberia.AnsiSql.AST.ISqlQuery i_query = null; Miberia.AnsiSql.AST.ISqlQuery i_qe = null; Zenletia.Parsers.Coco.Token i_tkRPAR = null; Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension i_v = null; Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension i_hpd = null; Miberia.AnsiSql.AST.SqlAsClause i_v__opt1 = null; Miberia.AnsiSql.AST.SqlAsClause i_ac = null; Miberia.T12Data.Sql.Ast.TdLocalOrderBy i_v__opt2 = null; Miberia.T12Data.Sql.Ast.TdLocalOrderBy i_lob = null;Miberia.T12Data.Sql.Ast.TdLocalOrderBy perm0__backtrk0 = i_v__opt2;Miberia.AnsiSql.AST.SqlAsClause perm0__backtrk1 = i_v__opt1;
+		Fragment<Zenletia.Parsers.Coco.Token> fpart0;
 		bool matched;
 
 		// apply alternative: ON ( query ) hash_or_partition_or_dimension [as_clause] [local_order_by]
@@ -296,10 +296,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	}
 
 
-	protected Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension HashOrPartitionOrDimension(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); var start = 0; Artinsoft.Parsers.Coco.Token i_v = null; Artinsoft.Parsers.Coco.Token i_v__1 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__2 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__3 = null;
-		Fragment<Artinsoft.Parsers.Coco.Token> fpart0;
+	protected Miberia.T12Data.Sql.Ast.TdHashOrPartitionOrDimension HashOrPartitionOrDimension(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); var start = 0; Zenletia.Parsers.Coco.Token i_v = null; Zenletia.Parsers.Coco.Token i_v__1 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__2 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__3 = null;
+		Fragment<Zenletia.Parsers.Coco.Token> fpart0;
 		bool matched;
 
 		// apply alternative: hash identifier followed by a by-expression sequence
@@ -355,7 +355,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 		}
 		c.c.Reset(start);
 
-		Artinsoft.Parsers.Coco.Token i_tkHashOrPartition = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__4 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__5 = null;
+		Zenletia.Parsers.Coco.Token i_tkHashOrPartition = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__4 = null; Miberia.T12Data.Sql.Ast.TdByExpressionSequence i_v__5 = null;
 
 		// apply alternative: HASH | PARTITION followed by a by-expression sequence
 		if (s.MλAlloc(ref c)) {
@@ -431,7 +431,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 		}
 		c.c.Reset(start);
 
-		Artinsoft.Parsers.Coco.Token i_tkDIMENSION = null;
+		Zenletia.Parsers.Coco.Token i_tkDIMENSION = null;
 
 		// apply alternative: DIMENSION
 		if (s.MλAlloc(ref c)) {
@@ -459,9 +459,9 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	}
 
 
-	protected Miberia.T12Data.Sql.Ast.TdByExpressionSequence ByExpressionSequence(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); var start = 0; Artinsoft.Parsers.Coco.Token i_tkBY = null; System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> i_e__ = null; System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> i_v_s = null;
+	protected Miberia.T12Data.Sql.Ast.TdByExpressionSequence ByExpressionSequence(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); var start = 0; Zenletia.Parsers.Coco.Token i_tkBY = null; System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> i_e__ = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> i_v_s = null;
 
 		// apply sequence start
 		if (s.MλAlloc(ref c)) {
@@ -477,7 +477,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 					c.c.Save();
 
 					// apply comma separated expression sequence
-					Fragment<Artinsoft.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
+					Fragment<Zenletia.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
 					// At least one expression is required, with no upper bound. The expressions
 					// are kept in one list and the commas in another, so the separators remain
 					// available to the node.
@@ -503,9 +503,9 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	}
 
 
-	protected Miberia.T12Data.Sql.Ast.TdExecuteMap ExecuteMap(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); var start = 0; Artinsoft.Parsers.Coco.Token i_tkEXECUTE = null; Miberia.T12Data.Sql.Ast.TdMapOption i_mo = null; Miberia.T12Data.Sql.Ast.TdMapOption i_v__opt = null;
+	protected Miberia.T12Data.Sql.Ast.TdExecuteMap ExecuteMap(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); var start = 0; Zenletia.Parsers.Coco.Token i_tkEXECUTE = null; Miberia.T12Data.Sql.Ast.TdMapOption i_mo = null; Miberia.T12Data.Sql.Ast.TdMapOption i_v__opt = null;
 
 		// apply sequence start
 		if (s.MλAlloc(ref c)) {
@@ -520,7 +520,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 					// backup variables substituted by the semantic actions
 					c.c.Save();
 
-					Fragment<Artinsoft.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
+					Fragment<Zenletia.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
 					i_mo = MapOption(in fpart0);
 
 					// The map option after EXECUTE is required even though its holder is named as
@@ -551,9 +551,9 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	}
 
 
-	protected Miberia.T12Data.Sql.Ast.TdOutTableSequence OutTableSequence(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); uint step = 0u; var start = 0; Miberia.T12Data.Sql.Ast.TdOutTable i_v_ot = null; System.Collections.Generic.IList<Miberia.T12Data.Sql.Ast.TdOutTable> i_v__1 = null;
+	protected Miberia.T12Data.Sql.Ast.TdOutTableSequence OutTableSequence(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); uint step = 0u; var start = 0; Miberia.T12Data.Sql.Ast.TdOutTable i_v_ot = null; System.Collections.Generic.IList<Miberia.T12Data.Sql.Ast.TdOutTable> i_v__1 = null;
 		int count_i_v__1 = 0;
 
 		// apply sequence start
@@ -570,7 +570,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				// backup variables substituted by the semantic actions
 				c.c.Save();
 
-				Fragment<Artinsoft.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
+				Fragment<Zenletia.Parsers.Coco.Token> fpart0;fpart0 = c.c.CreateFragment();
 				i_v_ot = OutTable(in fpart0);
 
 				if (MatcherOps.MλIsFail(i_v_ot)) {
@@ -588,7 +588,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 				c.c.Commit();
 
 				// apply operation: containingList add element
-				Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref i_v__1, i_v_ot);
+				Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref i_v__1, i_v_ot);
 
 				step |= 1u;
 
@@ -598,7 +598,7 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 			if ((step & 1u) != 0u) {
 				// Trims the list to the count recorded after the last successful add, so the
 				// result holds only the elements that were committed.
-				Artinsoft.Matchine.Runtime.MatcherOps.SetLength(i_v__1, count_i_v__1);
+				Zenletia.Matchine.Runtime.MatcherOps.SetLength(i_v__1, count_i_v__1);
 
 				// assert the character consumed into the parent cursor
 				c.c.SyncParent();
@@ -619,10 +619,10 @@ public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser {
 	/// Matches OUT TABLE name ( name ) with every part required. The name inside the parentheses is
 	/// stored as the error table name, and any missing part gives null.
 	/// </summary>
-	protected Miberia.T12Data.Sql.Ast.TdOutTable OutTable(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-		global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-		c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>); var start = 0; Artinsoft.Parsers.Coco.Token i_tkOUT = null; Artinsoft.Parsers.Coco.Token i_tkTABLE = null; Miberia.AnsiSql.AST.SqlName i_tableName = null; Miberia.AnsiSql.AST.SqlName i_tn = null; Artinsoft.Parsers.Coco.Token i_tkLPAR = null; Miberia.AnsiSql.AST.SqlName i_errorTableName = null; Miberia.AnsiSql.AST.SqlName i_em = null; Artinsoft.Parsers.Coco.Token i_tkRPAR = null;
-		Fragment<Artinsoft.Parsers.Coco.Token> fpart0;
+	protected Miberia.T12Data.Sql.Ast.TdOutTable OutTable(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+		global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+		c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); var start = 0; Zenletia.Parsers.Coco.Token i_tkOUT = null; Zenletia.Parsers.Coco.Token i_tkTABLE = null; Miberia.AnsiSql.AST.SqlName i_tableName = null; Miberia.AnsiSql.AST.SqlName i_tn = null; Zenletia.Parsers.Coco.Token i_tkLPAR = null; Miberia.AnsiSql.AST.SqlName i_errorTableName = null; Miberia.AnsiSql.AST.SqlName i_em = null; Zenletia.Parsers.Coco.Token i_tkRPAR = null;
+		Fragment<Zenletia.Parsers.Coco.Token> fpart0;
 		bool matched;
 
 		// apply sequence start

@@ -8,6 +8,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser;
 
@@ -339,8 +340,8 @@ public partial class TdParser : SqlParser
             ref t,
             new SequenceElementParser<TdParamFormatAsName, TdParser>((p, s2) => p.ParamFormatAsName(in s2)),
             Miberia.AnsiSql.Parser.Tokens._COMMA,
-            out args,
-            out deliaments,
+            ref args,
+            ref deliaments,
             false,
             1,
             int.MaxValue)))

@@ -133,7 +133,7 @@ namespace Miberia.T12Data.Sql.Parser
 		/// </summary>
 		protected SqlExpr CreateExponentiateExpression(SqlExpr l, Token exp1, Token exp2, SqlExpr r)
 		{
-			return new TdExponentiate(l, ToAtom(exp1, Operator.Asterisk), ToAtom(exp2, Operator.Asterisk), r);
+			return new TdExponentiate(l, ToAtom(exp1, global::Miberia.T12Data.Sql.Ast.Operator.Exponentiate), ToAtom(exp2, global::Miberia.T12Data.Sql.Ast.Operator.Exponentiate), r);
 		}
 		
 		/// <summary>
@@ -144,7 +144,7 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			if (oper.kind == Tokens._MOD)
 			{
-				return new TdMod(left, ToAtom(oper, Operator.Percent), right);
+				return new TdMod(left, ToAtom(oper, global::Miberia.T12Data.Sql.Ast.Operator.Mod), right);
 			}
 			return base.CreateMultiplicativeExpr(left, oper, right);
 		}
@@ -157,7 +157,7 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			if (oper.kind == Tokens._T12CONCAT)
 			{
-				var tdConcatenation = new TdConcatenation(left, ToAtom(oper, Operator.TwelvePlatformConcat), right);
+				var tdConcatenation = new TdConcatenation(left, ToAtom(oper, Operator.T12CONCAT), right);
 				// A concatenation operator the scanner produced by splitting an identifier is
 				// marked by its character position, so later stages can tell it from one written
 				// explicitly. The flag is only set when the scanner is this dialect's Scanner; any
@@ -170,14 +170,14 @@ namespace Miberia.T12Data.Sql.Parser
 			
 			if (oper.kind == Tokens._P_INTERSECT)
 			{
-				return new TdPIntersectExpr(left, ToAtom(oper, Operator.TwelvePlatformPIntersect), right);
+				return new TdPIntersectExpr(left, ToAtom(oper, Operator.PIntersect), right);
 			}
 			return base.CreateAdditiveExpr(left, oper, right);
 		}
 
 		protected virtual TdCastArgument CreateCastArgument(Token lpar, TdCastArgumentValue cav, Token rpar)
 		{
-			return new TdCastArgument(ToAtom(lpar, Punctuator.LeftParenthesis), cav, ToAtom(rpar, Punctuator.RightParenthesis));
+			return new TdCastArgument(ToAtom(lpar, Punctuator.Lpar), cav, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TdWithTimeZoneAttribute CreateWithTimeZoneAttribute(SqlWithWithoutTimeZone withTimeZone)
@@ -207,7 +207,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 		protected virtual TdFormatArgument CreateFormatArgument(Token lpar, TdDataAttributeFormatTarget attribute, Token rpar)
 		{
-			return new TdFormatArgument(ToAtom(lpar, Punctuator.LeftParenthesis), attribute, ToAtom(rpar, Punctuator.RightParenthesis));
+			return new TdFormatArgument(ToAtom(lpar, Punctuator.Lpar), attribute, ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TdCast CreateTdCast(SqlExpr expr, TdCastArgument castArgument)
@@ -290,7 +290,7 @@ namespace Miberia.T12Data.Sql.Parser
 			(
 				sysfnlibdot,
 				ToAtom(calcmatrix, T12Keyword.Calcmatrix),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToAtom(on, Keyword.On),
 				onOption,
 				hashBy,
@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Sql.Parser
 				calcType,
 				output,
 				nullHandling,
-				ToAtom(rpar, Punctuator.RightParenthesis),
+				ToAtom(rpar, Punctuator.Rpar),
 				asClause
 			);
 		}
@@ -335,10 +335,10 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			return new TdNullHandling
 			(
-				ToAtom(nh, T12Keyword.NullHandling),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(nh, T12Keyword.Null_handling),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToAtom(str, ToLiteral(str)),
-				ToAtom(rpar, Punctuator.RightParenthesis)
+				ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 		
@@ -347,9 +347,9 @@ namespace Miberia.T12Data.Sql.Parser
 			return new TdOutput
 			(
 				ToAtom(nh, Keyword.Output),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToAtom(str, ToLiteral(str)),
-				ToAtom(rpar, Punctuator.RightParenthesis)
+				ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 
@@ -358,9 +358,9 @@ namespace Miberia.T12Data.Sql.Parser
 			return new TdCalcType
 			(
 				ToAtom(nh, T12Keyword.Calctype),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToAtom(str, ToLiteral(str)),
-				ToAtom(rpar, Punctuator.RightParenthesis)
+				ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 		
@@ -388,9 +388,9 @@ namespace Miberia.T12Data.Sql.Parser
 			(
 				ToAtom(us, Keyword.Using),
 				ToAtom(phase, T12Keyword.Phase),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(lpar, Punctuator.Lpar),
 				ToAtom(str, ToLiteral(str)),
-				ToAtom(rpar, Punctuator.RightParenthesis)
+				ToAtom(rpar, Punctuator.Rpar)
 			);
 		}
 		

@@ -3,11 +3,11 @@ using System.Collections;
 using System.Collections.Generic; 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using anyType = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using opt = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using anyType = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using opt = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using Zenletia.Common.Tools.Parser;
 using Patterns = Miberia.AnsiSql.Parser.Tokens;
 
@@ -15,7 +15,7 @@ using Patterns = Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.T12Data.Sql.Parser
 {
-	using global::Artinsoft.Parsers.Coco;
+	using global::Zenletia.Parsers.Coco;
 	
 	public partial class TdParser : SqlParser
 	{
@@ -24,11 +24,11 @@ namespace Miberia.T12Data.Sql.Parser
 		/// <summary>
 		/// <para>Parses the "PostfixExpression" production.</para> 
 		/// </summary>
-		protected override Miberia.AnsiSql.AST.SqlExpr PostfixExpression(Miberia.AnsiSql.AST.SqlExpr left, in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected override Miberia.AnsiSql.AST.SqlExpr PostfixExpression(Miberia.AnsiSql.AST.SqlExpr left, in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> bm = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> bm = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int positionStart = 0;
-			Fragment<Artinsoft.Parsers.Coco.Token> __Tail;
+			Fragment<Zenletia.Parsers.Coco.Token> __Tail;
 
 			// Argument list after a name: either a cast or a function call
 			if (s.MλAlloc(ref bm))
@@ -102,8 +102,8 @@ namespace Miberia.T12Data.Sql.Parser
 			bm.c.Reset(positionStart);
 
 			// Exponentiation: left ** UnaryExpression
-			Artinsoft.Parsers.Coco.Token firstTimes = null;
-			Artinsoft.Parsers.Coco.Token secondTimes = null;
+			Zenletia.Parsers.Coco.Token firstTimes = null;
+			Zenletia.Parsers.Coco.Token secondTimes = null;
 			if (s.MλAlloc(ref bm))
 			{
 				positionStart = bm.c.RootIndex;
@@ -165,7 +165,7 @@ namespace Miberia.T12Data.Sql.Parser
 						else
 						{
 							this.MλMatched(bm.c.Value);
-							Artinsoft.Parsers.Coco.Token overToken = bm.c.Value;
+							Zenletia.Parsers.Coco.Token overToken = bm.c.Value;
 							bm.c.Save();
 							__Tail = bm.c.CreateFragment();
 							Miberia.AnsiSql.AST.SqlWindowNameOrSpecification window = WindowNameOrSpec(ref __Tail);
@@ -249,7 +249,7 @@ namespace Miberia.T12Data.Sql.Parser
 					else
 					{
 						this.MλMatched(bm.c.Value);
-						Artinsoft.Parsers.Coco.Token CaseSpecificExpression_LPAR_1 = bm.c.Value;
+						Zenletia.Parsers.Coco.Token CaseSpecificExpression_LPAR_1 = bm.c.Value;
 						bm.c.Save();
 						__Tail = bm.c.CreateFragment();
 						Miberia.T12Data.Sql.Ast.TdCaseSpecificPhrase _p0 = CaseSpecificPhrase(in __Tail);
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Sql.Parser
 								else
 								{
 									this.MλMatched(bm.c.Value);
-									Artinsoft.Parsers.Coco.Token CaseSpecificExpression_RPAR_1 = bm.c.Value;
+									Zenletia.Parsers.Coco.Token CaseSpecificExpression_RPAR_1 = bm.c.Value;
 									// Unlike the other alternatives there is no Sync before
 									// SyncParent, because the last step matched a single token
 									// rather than a nested production.
@@ -292,11 +292,11 @@ namespace Miberia.T12Data.Sql.Parser
 		}
         
 		/// <summary> Invalid Arguments for Cast Operator  </summary>
-		protected Zenletia.Common.AST.ICompound InvalidArguments(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected Zenletia.Common.AST.ICompound InvalidArguments(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> bm = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> bm = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int positionStart = 0;
-			Fragment<Artinsoft.Parsers.Coco.Token> __Tail;
+			Fragment<Zenletia.Parsers.Coco.Token> __Tail;
 
 			// ( BuiltInType )
 			if (s.MλAlloc(ref bm))
@@ -345,7 +345,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 			// ( BuiltInType , CastArgumentDataAttribute { , CastArgumentDataAttribute } )
 			IList<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute> _dataAttribute = null;
-			IList<Artinsoft.Parsers.Coco.Token> separator = null;
+			IList<Zenletia.Parsers.Coco.Token> separator = null;
 			if (s.MλAlloc(ref bm))
 			{
 				positionStart = bm.c.RootIndex;
@@ -383,7 +383,7 @@ namespace Miberia.T12Data.Sql.Parser
 									// At least one attribute must follow the first comma, as the
 									// minimum of 1 shows; further attributes are separated by
 									// COMMA with no upper limit.
-									if (opt.MλIsFail(base.Seq<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute, TdParser>(this, ref __Tail, new BaseParser.SequenceElementParser<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute, TdParser>((TdParser p, Fragment<Artinsoft.Parsers.Coco.Token> s2) => {
+									if (opt.MλIsFail(base.Seq<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute, TdParser>(this, ref __Tail, new BaseParser.SequenceElementParser<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute, TdParser>((TdParser p, Fragment<Zenletia.Parsers.Coco.Token> s2) => {
 										return p.CastArgumentDataAttribute(in s2);
 									}), Patterns._COMMA, ref _dataAttribute, ref separator, false, 1, int.MaxValue)))
 									{
@@ -420,7 +420,7 @@ namespace Miberia.T12Data.Sql.Parser
 
 			// ( CastArgumentDataAttribute { , CastArgumentDataAttribute } , CastArgumentByType )
 			IList<Miberia.T12Data.Sql.Ast.TdDataTypeAttribute> __loopVar1268 = null;
-			IList<Artinsoft.Parsers.Coco.Token> CastExpression_CastArgumentDataAttribute_removeByComma_separator = null;
+			IList<Zenletia.Parsers.Coco.Token> CastExpression_CastArgumentDataAttribute_removeByComma_separator = null;
 			int attributeCount = 0;
 			int separatorCount = 0;
 			if (s.MλAlloc(ref bm))
@@ -446,7 +446,7 @@ namespace Miberia.T12Data.Sql.Parser
 						{
 							bm.c.Sync();
 							bm.c.Commit();
-							Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref __loopVar1268, PrimaryExpression_CastArgumentDataAttribute_part1);
+							Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref __loopVar1268, PrimaryExpression_CastArgumentDataAttribute_part1);
 							bool trimBindings = true;
 							while (true)
 							{
@@ -468,7 +468,7 @@ namespace Miberia.T12Data.Sql.Parser
 									break;
 								}
 								this.MλMatched(bm.c.Value);
-								Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref CastExpression_CastArgumentDataAttribute_removeByComma_separator, bm.c.Value);
+								Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref CastExpression_CastArgumentDataAttribute_removeByComma_separator, bm.c.Value);
 								bm.c.Save();
 								__Tail = bm.c.CreateFragment();
 								Miberia.T12Data.Sql.Ast.TdDataTypeAttribute PrimaryExpression_CastArgumentDataAttribute_part2 = CastArgumentDataAttribute(in __Tail);
@@ -479,15 +479,15 @@ namespace Miberia.T12Data.Sql.Parser
 								}
 								bm.c.Sync();
 								bm.c.Commit();
-								Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref __loopVar1268, PrimaryExpression_CastArgumentDataAttribute_part2);
+								Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref __loopVar1268, PrimaryExpression_CastArgumentDataAttribute_part2);
 								// The second Commit balances the Save taken at the top of this
 								// iteration, so each successful pass leaves no save point open.
 								bm.c.Commit();
 							}
 							if (trimBindings)
 							{
-								Artinsoft.Matchine.Runtime.MatcherOps.SetLength(__loopVar1268, attributeCount);
-								Artinsoft.Matchine.Runtime.MatcherOps.SetLength(CastExpression_CastArgumentDataAttribute_removeByComma_separator, separatorCount);
+								Zenletia.Matchine.Runtime.MatcherOps.SetLength(__loopVar1268, attributeCount);
+								Zenletia.Matchine.Runtime.MatcherOps.SetLength(CastExpression_CastArgumentDataAttribute_removeByComma_separator, separatorCount);
 							}
 							// Rolls back to the Save at the top of the final iteration, giving
 							// back the COMMA that the trailing by-type argument needs.
@@ -582,16 +582,16 @@ namespace Miberia.T12Data.Sql.Parser
 		}
 		
 		/// <summary> Matches an argument list contained between <c>(</c> and <c>)</c> after a name, which may be either a cast or a function call</summary>
-		protected virtual Miberia.AnsiSql.AST.SqlFunctionExpr AmbiguousCastOrFunction(Miberia.AnsiSql.AST.SqlExpr expr, in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		protected virtual Miberia.AnsiSql.AST.SqlFunctionExpr AmbiguousCastOrFunction(Miberia.AnsiSql.AST.SqlExpr expr, in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> bm = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> bm = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int positionStart = 0;
 			Miberia.AnsiSql.AST.SqlArgumentList _p1 = null;
 			if (s.MλAlloc(ref bm))
 			{
 				positionStart = bm.c.RootIndex;
 				bm.c.Save();
-				Fragment<Artinsoft.Parsers.Coco.Token> __Tail = bm.c.CreateFragment();
+				Fragment<Zenletia.Parsers.Coco.Token> __Tail = bm.c.CreateFragment();
 				// The argument list is parsed before the left operand is checked, so for an
 				// operand that is not a name these tokens are consumed and then undone by the
 				// Reset.

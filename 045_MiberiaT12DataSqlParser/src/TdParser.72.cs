@@ -16,7 +16,7 @@ using Miberia.T12Data.Sql.Ast;
 /// zone clauses. Each rule returns null on failure and otherwise builds its node through a Create*
 /// factory, so subclasses can override either the parsing or the node construction.
 /// </summary>
-public class TdParser : SqlParser
+public partial class TdParser : SqlParser
 {
 
     // <ambiguous_cast_or_function_argument_list> ::= '(' ( DATE | TIME ) ')'

@@ -1,21 +1,13 @@
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools.Parser;
 using AnsiSql=Miberia.AnsiSql.AST;
 using AnsiTokens=Miberia.AnsiSql.Parser.Tokens;
-using Zenletia.Matchine.Runtime.AST;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
-using Zenletia.Matchine.Runtime.FailTest.BlockTest;
-using Zenletia.Matchine.Runtime.FailTest.BooleanTest;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
-using Zenletia.Matchine.Conceptors;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Tokens;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Tools;
-using Zenletia.Matchine.Runtime.Tools;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
 
@@ -26,9 +18,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// <summary>
     /// Parses RANK '(' ordering list ')'. On no match it returns null with the cursor reset.
     /// </summary>
-    protected virtual AnsiSql.SqlExpr RankFunction(in Fragment<Token> s)
+    protected virtual AnsiSql.AST.SqlExpr RankFunction(in Fragment<Token> s)
     {
-      if (_(s, out var cursor))
+      if (s.Alloc(out var cursor))
       {
         var rootIndex0 = cursor.RootIndex;
         if (cursor.MoveNext())
@@ -49,7 +41,7 @@ namespace Miberia.T12Data.Sql.Parser
 
                 // minLength 0 allows an empty ordering list, so RANK() parses. RANK(a DESC, b)
                 // yields two order items.
-                if (Seq<AnsiSql.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
+                if (Seq<AnsiSql.AST.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
                 {
                   cursor.Sync();
                   cursor.Commit();
@@ -66,11 +58,11 @@ namespace Miberia.T12Data.Sql.Parser
                       cursor.SyncParent();
 
                       return CreateRankFunction(
-                        rankToken: rankToken0,
-                        leftParToken: leftParToken1,
-                        orderDirection: orderDirection!,
-                        commaList: commaList!,
-                        rightParToken: rightParToken2);
+                        rankToken0,
+                        leftParToken1,
+                        orderDirection!,
+                        commaList!,
+                        rightParToken2);
                     }
 
                     this.Failed(cursor.Value);
@@ -106,9 +98,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// Parses QUANTILE '(' expression ',' ordering list ')'. The first argument is passed on as
     /// quantileExtrema.
     /// </summary>
-    protected virtual AnsiSql.SqlExpr QuantileFunction(in Fragment<Token> s)
+    protected virtual AnsiSql.AST.SqlExpr QuantileFunction(in Fragment<Token> s)
     {
-      if (_(s, out var cursor))
+      if (s.Alloc(out var cursor))
       {
         var rootIndex0 = cursor.RootIndex;
         if (cursor.MoveNext())
@@ -127,7 +119,7 @@ namespace Miberia.T12Data.Sql.Parser
                 // Saved so that a failed first argument can be rolled back to just after '('.
                 cursor.Save();
 
-                if (Expression(cursor.CreateFragment()) is { IsFail: false } quantileExtrema)
+                if (Expression(cursor.CreateFragment()) is { } quantileExtrema)
                 {
                   cursor.Sync();
                   cursor.Commit();
@@ -143,7 +135,7 @@ namespace Miberia.T12Data.Sql.Parser
                       // The comma after the first argument is required, even though the list after
                       // it may be empty. QUANTILE(10, a) and QUANTILE(10,) parse, but QUANTILE(10)
                       // does not.
-                      if (Seq<AnsiSql.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
+                      if (Seq<AnsiSql.AST.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
                       {
                         cursor.Sync();
                         cursor.Commit();
@@ -158,13 +150,13 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.SyncParent();
 
                             return CreateQuantileFunction(
-                              quantileToken: quantileToken0,
-                              leftParToken: leftParToken1,
-                              quantileExtrema: quantileExtrema!,
-                              firstCommaToken0: firstCommaToken0,
-                              orderDirection: orderDirection!,
-                              commaList: commaList!,
-                              rightParToken: rightParToken1);
+                              quantileToken0,
+                              leftParToken1,
+                              quantileExtrema!,
+                              firstCommaToken0,
+                              orderDirection!,
+                              commaList!,
+                              rightParToken1);
                           }
 
                           this.Failed(cursor.Value);
@@ -207,9 +199,9 @@ namespace Miberia.T12Data.Sql.Parser
     /// <summary>
     /// Parses CSUM '(' expression ',' ordering list ')'.
     /// </summary>
-    protected virtual AnsiSql.SqlExpr CSumFunction(in Fragment<Token> s)
+    protected virtual AnsiSql.AST.SqlExpr CSumFunction(in Fragment<Token> s)
     {
-      if (_(s, out var cursor))
+      if (s.Alloc(out var cursor))
       {
         var rootIndex0 = cursor.RootIndex;
         if (cursor.MoveNext())
@@ -227,7 +219,7 @@ namespace Miberia.T12Data.Sql.Parser
                 var leftParToken1 = cursor.Value;
                 cursor.Save();
 
-                if (Expression(cursor.CreateFragment()) is { IsFail: false } expression)
+                if (Expression(cursor.CreateFragment()) is { } expression)
                 {
                   cursor.Sync();
                   cursor.Commit();
@@ -242,7 +234,7 @@ namespace Miberia.T12Data.Sql.Parser
 
                       // Same rule as QUANTILE: CSUM(x) is rejected, while CSUM(x,) and CSUM(x, a
                       // DESC) are accepted.
-                      if (Seq<AnsiSql.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
+                      if (Seq<AnsiSql.AST.SqlOrderDirection, TdParser>(cursor.CreateFragment(), (p, s) => p.OrderDirection(s), AnsiTokens._COMMA, out var orderDirection, out var commaList, /*minLength:*/ 0) is { IsSuccess: true })
                       {
                         cursor.Sync();
                         cursor.Commit();
@@ -257,13 +249,13 @@ namespace Miberia.T12Data.Sql.Parser
                             cursor.SyncParent();
 
                             return CreateCSumFunction(
-                              cSumToken: cSumToken0,
-                              leftParToken: leftParToken1,
-                              expression: expression!,
-                              firstCommaToken0: firstCommaToken0,
-                              orderDirection: orderDirection!,
-                              commaList: commaList!,
-                              rightParToken: rightParToken1);
+                              cSumToken0,
+                              leftParToken1,
+                              expression!,
+                              firstCommaToken0,
+                              orderDirection!,
+                              commaList!,
+                              rightParToken1);
                           }
 
                           this.Failed(cursor.Value);
@@ -307,7 +299,7 @@ namespace Miberia.T12Data.Sql.Parser
     /// Parses HASHAMP or HASHBAKAMP in one of two argument forms. It returns null only after both
     /// forms have failed, each having reset its own cursor.
     /// </summary>
-    protected virtual AnsiSql.SqlExpr HashampFunction(in Fragment<Token> s)
+    protected virtual AnsiSql.AST.SqlExpr HashampFunction(in Fragment<Token> s)
     {
       // Both keywords share one argument grammar. Each form below tries them in this order against
       // the same token, so input that starts with HASHBAKAMP first records a failed match against
@@ -324,7 +316,7 @@ namespace Miberia.T12Data.Sql.Parser
         TdMapOption hashampOption2 = default;
         Token firstParenthesisToken1 = default;
 
-        if (_(s, out var cursor_2))
+        if (s.Alloc(out var cursor_2))
         {
           var rootIndex2 = cursor_2.RootIndex;
 
@@ -353,7 +345,7 @@ namespace Miberia.T12Data.Sql.Parser
                   // next keyword is tried.
                   cursor_2.Save();
 
-                  if (MapOption(cursor_2.CreateFragment()) is { IsFail: false } hashampOption0)
+                  if (MapOption(cursor_2.CreateFragment()) is { } hashampOption0)
                   {
                     cursor_2.Sync();
                     cursor_2.Commit();
@@ -371,11 +363,11 @@ namespace Miberia.T12Data.Sql.Parser
                         // mapOption is the slot for the expression. This form has none, so it is
                         // null.
                         return CreateHashampFunction(
-                          hashampToken: hashampToken0, 
-                          firstParenthesisToken: firstParenthesisToken0, 
-                          mapOption: null!, 
-                          hashampOption: hashampOption2, 
-                          secondParenthesisToken: firstParenthesisToken1);
+                          hashampToken0, 
+                          firstParenthesisToken0, 
+                          null!, 
+                          hashampOption2, 
+                          firstParenthesisToken1);
                       }
 
                       this.Failed(cursor_2.Value);
@@ -409,11 +401,11 @@ namespace Miberia.T12Data.Sql.Parser
       {
         Token hashampToken1 = default;
         Token firstParenthesisToken3 = default;
-        AnsiSql.SqlExpr mapExpression1 = default;
+        AnsiSql.AST.SqlExpr mapExpression1 = default;
         TdMapOption hashampOption5 = default;
         Token firstParenthesisToken4 = default;
         
-        if (_(s, out var cursor_4))
+        if (s.Alloc(out var cursor_4))
         {
           var rootIndex4 = cursor_4.RootIndex;
 
@@ -454,7 +446,7 @@ namespace Miberia.T12Data.Sql.Parser
                     {
                       cursor_4.Save();
 
-                      if (Expression(cursor_4.CreateFragment()) is { IsFail: false } mapExpression0)
+                      if (Expression(cursor_4.CreateFragment()) is { } mapExpression0)
                       {
                         cursor_4.Sync();
                         cursor_4.Commit();
@@ -485,7 +477,7 @@ namespace Miberia.T12Data.Sql.Parser
                       {
                         cursor_4.Save();
 
-                        if (MapOption(cursor_4.CreateFragment()) is { IsFail: false } hashampOption2)
+                        if (MapOption(cursor_4.CreateFragment()) is { } hashampOption2)
                         {
                           cursor_4.Sync();
                           cursor_4.Commit();
@@ -515,11 +507,11 @@ namespace Miberia.T12Data.Sql.Parser
                           cursor_4.SyncParent();
 
                           return CreateHashampFunction(
-                            hashampToken: hashampToken1, 
-                            firstParenthesisToken: firstParenthesisToken3, 
-                            mapOption: mapExpression1, 
-                            hashampOption: hashampOption5, 
-                            secondParenthesisToken: firstParenthesisToken4);
+                            hashampToken1, 
+                            firstParenthesisToken3, 
+                            mapExpression1, 
+                            hashampOption5, 
+                            firstParenthesisToken4);
                         }
 
                         this.Failed(cursor_4.Value);
@@ -557,7 +549,7 @@ namespace Miberia.T12Data.Sql.Parser
     /// </summary>
     protected TdDropMap DropMap(Token drop, in Fragment<Token> s)
     {
-      if (_(s, out var cursor))
+      if (s.Alloc(out var cursor))
       {
         var rootIndex0 = cursor.RootIndex;
         if (cursor.MoveNext())
@@ -568,7 +560,7 @@ namespace Miberia.T12Data.Sql.Parser
             var mapToken0 = cursor.Value;
             cursor.Save();
 
-            if (Name(cursor.CreateFragment()) is { IsFail: false } mapName)
+            if (Name(cursor.CreateFragment()) is { } mapName)
             {
               cursor.Sync();
               cursor.Commit();
@@ -576,9 +568,9 @@ namespace Miberia.T12Data.Sql.Parser
               cursor.SyncParent();
 
               return CreateDropMap(
-                drop: drop,
-                mapToken: mapToken0,
-                mapName: mapName!);
+                drop,
+                mapToken0,
+                mapName!);
             }
 
             // A missing name records no failure here, unlike a wrong token. The cursor still goes

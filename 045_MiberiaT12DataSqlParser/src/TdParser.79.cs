@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Zenletia.Parsers.Coco;
-using Zenletia.Common.Tools.Batch;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -11,10 +10,7 @@ using static Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Collections;
 using Miberia.AnsiSql.Parser;
-using AstFactory = Miberia.AnsiSql.AST.Factories.ASTFactory;
-using T12AstFactory = Miberia.T12Data.Sql.Ast.Factories.TdAstFactory;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Parser
@@ -144,7 +140,7 @@ namespace Miberia.T12Data.Sql.Parser
                                 // The bounds 1 and int.MaxValue require at least one name and put
                                 // no upper limit on the count. A bare FROM with no name therefore
                                 // fails here and the alternative is rolled back.
-                                if (!MλIsFail(Seq<SqlName, TdParser>(this, in sç2, (p, s2) => p.Name(in s2), Tokens._COMMA, out x140_Name, out x141_Semicolon, false, 1, int.MaxValue)))
+                                if (!MλIsFail(Seq<SqlName, TdParser>(this, in sç2, (p, s2) => p.Name(in s2), Tokens._COMMA, ref x140_Name, ref x141_Semicolon, false, 1, int.MaxValue)))
                                 {
                                     reader.c.Sync();
                                     reader.c.Commit();

@@ -16,7 +16,7 @@ namespace Miberia.T12Data.Sql.Parser;
 /// Builds Teradata-dialect syntax-tree nodes from the tokens and sub-nodes matched by the generated
 /// parser, pairing each token with its keyword, operator or punctuator.
 /// </summary>
-public class TdParser : SqlParser
+public partial class TdParser : SqlParser
 {
 
     /// <summary>
@@ -36,13 +36,13 @@ public class TdParser : SqlParser
         // base overload that takes no WITH TIES argument and builds the plain ANSI specification.
         return wt != null
                 ? new TdWindowSpecification(
-                    ToAtom(lpar, Punctuator.LParenthesis),
+                    ToAtom(lpar, Punctuator.Lpar),
                     id,
                     Option.New(wpc),
                     Option.New(ob),
                     wt,
                     wfc,
-                    ToAtom(rpar, Punctuator.RParenthesis))
+                    ToAtom(rpar, Punctuator.Rpar))
                 : CreateWindowSpecification(lpar, id, wpc, ob, wfc, rpar);
     }
 
@@ -64,7 +64,7 @@ public class TdParser : SqlParser
         Token over,
         SqlWindowNameOrSpecification nameOrSpec)
     {
-        return new TdWindowUDF(func, ToAtom(over, Keyword.OVER), nameOrSpec);
+        return new TdWindowUDF(func, ToAtom(over, Keyword.Over), nameOrSpec);
     }
 
     protected TdReturnsStyleClause CreateReturnsStyleClause(
@@ -73,8 +73,8 @@ public class TdParser : SqlParser
         SqlName name)
     {
 
-        return new TdReturnsStyleClause(ToAtom(ret, Keyword.RETURNS),
-            ToAtom(st, Keyword.STYLE), name);
+        return new TdReturnsStyleClause(ToAtom(ret, Keyword.Returns),
+            ToAtom(st, Keyword.Style), name);
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class TdParser : SqlParser
         Token aas,
         SqlLiteral le)
     {
-        return new TdUnPivotInAsLiteral(ToAtom(aas, Keyword.AS),
+        return new TdUnPivotInAsLiteral(ToAtom(aas, Keyword.Aas),
             le);
     }
     protected virtual SqlExpr CreateMeetsExpression(
@@ -150,7 +150,7 @@ public class TdParser : SqlParser
         return new TdMeetsExpression(
             expr1,
             CreateNotKeyword(not),
-            ToAtom(meets, TdOperator.MEETS),
+            ToAtom(meets, TdOperator.Meets),
             expr2);
     }
 
@@ -175,12 +175,12 @@ public class TdParser : SqlParser
     {
 
         return new TdSplitToTable(sysfn,
-            ToAtom(tkstr, TdKeyword.STRING),
+            ToAtom(tkstr, global::Miberia.T12Data.Sql.Ast.Keyword.Strtok_split_to_table),
             expr,
-            ToAtom(tkr, Keyword.RETURNS),
-            ToAtom(lpar, Punctuator.LParenthesis),
+            ToAtom(tkr, Keyword.Returns),
+            ToAtom(lpar, Punctuator.Lpar),
             ToCommaSeq(re, commas),
-            ToAtom(rpar, Punctuator.RParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual TdReturnsElements CreateReturnsElements(
@@ -193,16 +193,16 @@ public class TdParser : SqlParser
 
     protected virtual TdSysfnlib CreateSysfnlib(Token tkt, Token tkdot)
     {
-        return new TdSysfnlib(ToAtom(tkt, TdKeyword.SYSLIB),
-                        ToAtom(tkdot, Operator.DOT));
+        return new TdSysfnlib(ToAtom(tkt, TdKeyword.Td_sysfnlib),
+                        ToAtom(tkdot, Operator.Dot));
     }
 
     protected virtual TdWithError CreateWithError(
         Token tkw,
         Token tke)
     {
-        return new TdWithError(ToAtom(tkw, Keyword.WITH),
-            ToAtom(tke, Keyword.ERROR));
+        return new TdWithError(ToAtom(tkw, Keyword.With),
+            ToAtom(tke, Keyword.Error));
     }
 
     /// <summary>
@@ -224,14 +224,14 @@ public class TdParser : SqlParser
         // The name is taken as written rather than mapped to a fixed keyword, so one method serves
         // every moving function the grammar routes here.
         return new TdMovingFunction(SqlEmit.Instance.SimpleName(ToAtom(name)),
-            ToAtom(lpar, Punctuator.LParenthesis),
+            ToAtom(lpar, Punctuator.Lpar),
             value,
-            ToAtom(cm1, Punctuator.COMMA),
+            ToAtom(cm1, Punctuator.Comma),
             width,
-            ToAtom(cm2, Punctuator.COMMA),
+            ToAtom(cm2, Punctuator.Comma),
 
             ToCommaSeq<SqlOrderDirection>(sort, commas),
-            ToAtom(rpar, Punctuator.RParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected SqlExpr CreateExprWithNullTreatment(SqlExpr expr, SqlNullTreatment nullTreatment)
@@ -251,10 +251,10 @@ public class TdParser : SqlParser
         Token rpar)
     {
         return new TdRankFunction(
-            ToAtom(tkr, Keyword.RANK),
-            ToAtom(lpar, Punctuator.LParenthesis),
+            ToAtom(tkr, Keyword.Rank),
+            ToAtom(lpar, Punctuator.Lpar),
             ToCommaSeq(od, commas),
-            ToAtom(rpar, Punctuator.RParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
     }
 
     /// <summary>
@@ -270,12 +270,12 @@ public class TdParser : SqlParser
         IList<Token> commas,
         Token rpar)
     {
-        return new TdQuantileFunction(ToAtom(tkq, TdKeyword.QUANTILE),
-            ToAtom(lpar, Punctuator.LParenthesis),
+        return new TdQuantileFunction(ToAtom(tkq, TdKeyword.Quantile),
+            ToAtom(lpar, Punctuator.Lpar),
             ql,
-            ToAtom(tkc, Punctuator.COMMA),
+            ToAtom(tkc, Punctuator.Comma),
             ToCommaSeq(od, commas),
-            ToAtom(rpar, Punctuator.RParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual SqlExpr CreateCSumFunction(
@@ -289,12 +289,12 @@ public class TdParser : SqlParser
     {
         // CSUM is built as a TdQuantileFunction whose head keyword is CSUM, so it shares the node
         // shape of QUANTILE: a value, one comma, then the sort list.
-        return new TdQuantileFunction(ToAtom(tkc, TdKeyword.CSUM),
-            ToAtom(lpar, Punctuator.LParenthesis),
+        return new TdQuantileFunction(ToAtom(tkc, TdKeyword.Csum),
+            ToAtom(lpar, Punctuator.Lpar),
             ql,
-            ToAtom(comma1, Punctuator.COMMA),
+            ToAtom(comma1, Punctuator.Comma),
             ToCommaSeq(od, commas),
-            ToAtom(rpar, Punctuator.RParenthesis));
+            ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected virtual TdBaseHashFunction CreateHashampFunction(
@@ -306,22 +306,22 @@ public class TdParser : SqlParser
     {
         // The token kind picks the node: only HASHBAKAMP builds TdHashbakampFunction, and every
         // other kind is labelled HASHAMP, whatever text the token held.
-        return hashBakamp.kind == (int)TdKeyword.HASHBAKAMP ?
-            new TdHashbakampFunction(ToAtom(hashBakamp, TdKeyword.HASHBAKAMP),
-                ToAtom(lpar, Punctuator.LParenthesis),
+        return hashBakamp.kind == (int)TdKeyword.Hashbakamp ?
+            new TdHashbakampFunction(ToAtom(hashBakamp, TdKeyword.Hashbakamp),
+                ToAtom(lpar, Punctuator.Lpar),
                 expr,
                 mapOption,
-                ToAtom(rpar, Punctuator.RParenthesis)) :
-            new TdHashampFunction(ToAtom(hashBakamp, TdKeyword.HASHAMP),
-                ToAtom(lpar, Punctuator.LParenthesis),
+                ToAtom(rpar, Punctuator.Rpar)) :
+            new TdHashampFunction(ToAtom(hashBakamp, TdKeyword.Hashamp),
+                ToAtom(lpar, Punctuator.Lpar),
                 expr,
                 mapOption,
-                ToAtom(rpar, Punctuator.RParenthesis));
+                ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected TdDropMap CreateDropMap(Token init, Token mp, SqlName name)
     {
-        return new TdDropMap(ToAtom(init, Keyword.DROP), ToAtom(mp, Keyword.MAP), name);
+        return new TdDropMap(ToAtom(init, Keyword.Drop), ToAtom(mp, Keyword.Map), name);
     }
 
     protected TdDropErrorTable CreateDropErrorTable(
@@ -333,10 +333,10 @@ public class TdParser : SqlParser
         )
     {
         return new TdDropErrorTable(
-            ToAtom(drop, Keyword.DROP),
-            ToAtom(error, Keyword.ERROR),
-            ToAtom(table, Keyword.TABLE),
-            ToAtom(forToken, Keyword.FOR),
+            ToAtom(drop, Keyword.Drop),
+            ToAtom(error, Keyword.Error),
+            ToAtom(table, Keyword.Table),
+            ToAtom(forToken, Keyword.For),
             name
             );
     }
@@ -353,17 +353,17 @@ public class TdParser : SqlParser
         Token all)
     {
         return new TdDropTable(
-            ToAtom(drop, Keyword.DROP),
-            ToAtom(temporary, Keyword.TEMPORARY),
-            ToAtom(table, Keyword.TABLE),
+            ToAtom(drop, Keyword.Drop),
+            ToAtom(temporary, Keyword.Temporary),
+            ToAtom(table, Keyword.Table),
              ToReferencedName(name),
-             ToAtom(all, Keyword.ALL));
+             ToAtom(all, Keyword.All));
     }
 
     protected TdHelpTable CreateHelpTable(Token help, Token table, SqlName name)
     {
-        return new TdHelpTable(ToAtom(help, TdKeyword.HELP),
-            ToAtom(table, Keyword.TABLE),
+        return new TdHelpTable(ToAtom(help, TdKeyword.Help),
+            ToAtom(table, Keyword.Table),
             name);
     }
 
@@ -375,10 +375,10 @@ public class TdParser : SqlParser
         )
     {
         return new TdHelpErrorTable(
-            ToAtom(help, TdKeyword.HELP),
-            ToAtom(error, Keyword.ERROR),
-            ToAtom(table, Keyword.TABLE),
-             ToAtom(_for, Keyword.FOR),
+            ToAtom(help, TdKeyword.Help),
+            ToAtom(error, Keyword.Error),
+            ToAtom(table, Keyword.Table),
+             ToAtom(_for, Keyword.For),
              name);
     }
 
@@ -389,9 +389,9 @@ public class TdParser : SqlParser
         SqlName name)
     {
         return new TdHelpVolatileTable(
-            ToAtom(help, TdKeyword.HELP),
-            ToAtom(_volatile, Keyword.VOLATILE),
-            ToAtom(table, Keyword.TABLE),
+            ToAtom(help, TdKeyword.Help),
+            ToAtom(_volatile, Keyword.Volatile),
+            ToAtom(table, Keyword.Table),
             name);
     }
 
@@ -401,8 +401,8 @@ public class TdParser : SqlParser
         SqlName name)
     {
         return new TdHelpConstraint(
-            ToAtom(help, TdKeyword.HELP),
-            ToAtom(constraint, Keyword.CONSTRAINT),
+            ToAtom(help, TdKeyword.Help),
+            ToAtom(constraint, Keyword.Constraint),
             name
             );
     }
@@ -419,8 +419,8 @@ public class TdParser : SqlParser
         TdMultipleColumns columns)
     {
         return new TdHelpIndex(
-            ToAtom(help, TdKeyword.HELP),
-            ToAtom(index, Keyword.INDEX),
+            ToAtom(help, TdKeyword.Help),
+            ToAtom(index, Keyword.Index),
             temporary,
             name,
             columns);
@@ -433,9 +433,9 @@ public class TdParser : SqlParser
         SqlName name)
     {
         return new TdDropJoinIndex(
-            ToAtom(drop, Keyword.DROP),
-            ToAtom(join, Keyword.JOIN),
-            ToAtom(index, Keyword.INDEX),
+            ToAtom(drop, Keyword.Drop),
+            ToAtom(join, Keyword.Join),
+            ToAtom(index, Keyword.Index),
             ToReferencedName(name)
         );
     }
@@ -451,10 +451,10 @@ public class TdParser : SqlParser
         SqlName Name)
     {
         return new TdShowTable(
-            ToAtom(show, Keyword.SHOW),
+            ToAtom(show, Keyword.Show),
             Option.NewNullable(inXml),
-            ToAtom(temp, Keyword.TEMPORARY),
-            ToAtom(table, Keyword.TABLE),
+            ToAtom(temp, Keyword.Temporary),
+            ToAtom(table, Keyword.Table),
             Name);
     }
 
@@ -465,7 +465,7 @@ public class TdParser : SqlParser
     protected TdShowStatement CreateShowStatement(Token show, Token showObject, SqlName viewName)
     {
         return new TdShowStatement(
-            ToAtom(show, Keyword.SHOW),
+            ToAtom(show, Keyword.Show),
             CreateTdShowObjectKeyword(showObject),
             viewName);
     }
@@ -477,17 +477,17 @@ public class TdParser : SqlParser
         SqlName mapName)
     {
         return new TdShowMap(
-            ToAtom(show, Keyword.SHOW),
+            ToAtom(show, Keyword.Show),
             Option.NewNullable(inXml),
-            ToAtom(map, Keyword.MAP),
+            ToAtom(map, Keyword.Map),
             mapName
             );
     }
 
     protected TdInXmlOption CreateInXmlOption(Token @in, Token xml)
     {
-        return new TdInXmlOption(ToAtom(@in, Keyword.IN),
-            ToAtom(xml, Keyword.XML));
+        return new TdInXmlOption(ToAtom(@in, Keyword.In),
+            ToAtom(xml, Keyword.Xml));
     }
 
     /// <summary>
@@ -502,9 +502,9 @@ public class TdParser : SqlParser
         Token comma,
         TdMapOption mapOption)
     {
-        return new TdAlterJoinIndex(ToAtom(alter, Keyword.ALTER),
-            ToAtom(join, Keyword.JOIN),
-            ToAtom(index, Keyword.INDEX),
+        return new TdAlterJoinIndex(ToAtom(alter, Keyword.Alter),
+            ToAtom(join, Keyword.Join),
+            ToAtom(index, Keyword.Index),
             ToReferencedName(name),
             (SqlPunctuator)ToComma(comma),
             mapOption);
@@ -520,8 +520,8 @@ public class TdParser : SqlParser
         Token comma,
         TdMapOption mapOption)
     {
-        return new TdAlterTableMapColocation(ToAtom(alter, Keyword.ALTER),
-            ToAtom(table, Keyword.TABLE), ToReferencedName(name), (SqlPunctuator)ToComma(comma), mapOption);
+        return new TdAlterTableMapColocation(ToAtom(alter, Keyword.Alter),
+            ToAtom(table, Keyword.Table), ToReferencedName(name), (SqlPunctuator)ToComma(comma), mapOption);
     }
 
     /// <summary>
@@ -531,7 +531,7 @@ public class TdParser : SqlParser
     protected TdAlterTableToCurrentWithValue CreateToCurrentWithInsert(Token insert, Token into, SqlName name)
     {
         return new TdAlterTableWithInsert(
-            ToAtom(insert, Keyword.INSERT),
-            Option.NewNullable(ToAtom(into, Keyword.INTO)), name);
+            ToAtom(insert, Keyword.Insert),
+            Option.NewNullable(ToAtom(into, Keyword.Into)), name);
     }
 }

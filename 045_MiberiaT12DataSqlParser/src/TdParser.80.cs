@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Results;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;

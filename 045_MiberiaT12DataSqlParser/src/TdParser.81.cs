@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Queryable;
 using T = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
 using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Zenletia.Parsers.Coco;
@@ -10,7 +9,6 @@ using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Format;
 
 namespace Miberia.T12Data.Sql.Parser
 {

@@ -1,13 +1,13 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
-using NullableFailTest = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using ObjectFailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ObjectFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Sql.Parser;
 
@@ -135,7 +135,7 @@ public partial class TdParser : SqlParser
                     Token? explain = cursor.c.Value;
                     cursor.c.Save();
                     Fragment<Token?> fragment = cursor.c.CreateFragment();
-                    ISqlTopLevelStatement? statement = ((SqlParser)this).Statement(ref fragment, true);
+                    ISqlTopLevelStatement? statement = this.Statement(ref fragment, true);
                     if (ObjectFailTest.MλIsFail(statement))
                         cursor.c.Rollback();
                     else
@@ -143,7 +143,7 @@ public partial class TdParser : SqlParser
                         cursor.c.Sync();
                         cursor.c.Commit();
                         cursor.c.SyncParent();
-                        return CreateExplainClause(explain, statement);
+                        return CreateExplainClause(explain, (ISqlStatement)statement);
                     }
                 }
             }

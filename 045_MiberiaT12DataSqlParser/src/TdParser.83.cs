@@ -107,7 +107,7 @@ protected virtual SqlExpr XmlCommonFunctions(in Fragment<Token> s)
 						c.c.Save();
 						var _2 = c.c.CreateFragment();
 						// The minimum of 1 means an empty argument list fails this path.
-						if(Seq<SqlExpr, TdParser>(this,_2,(TdParser p,Fragment<Token> s2) => p.Expression(s2),Miberia.AnsiSql.Parser.Tokens._COMMA,out Args5,out Args5_sep,false,1,int.MaxValue).MλIsFail())
+						if(Seq<SqlExpr, TdParser>(this,_2,(TdParser p,Fragment<Token> s2) => p.Expression(s2),Miberia.AnsiSql.Parser.Tokens._COMMA,ref Args5,ref Args5_sep,false,1,int.MaxValue).MλIsFail())
 						{
 							c.c.Rollback();
 						}
@@ -252,7 +252,7 @@ protected virtual TdXmlAttributes XmlAttributes(in Fragment<Token> s)
 			c.c.Save();
 			var _ = c.c.CreateFragment();
 			// The false argument is passed on to ExpressionWithOptionalAsClause unchanged.
-			matched = !Seq<SqlExpr, TdParser>(this,_,(TdParser p,Fragment<Token> s2) => p.ExpressionWithOptionalAsClause(s2,false),Miberia.AnsiSql.Parser.Tokens._COMMA,out Args6,out Args6_sep,false,0,int.MaxValue).MλIsFail();
+			matched = !Seq<SqlExpr, TdParser>(this,_,(TdParser p,Fragment<Token> s2) => p.ExpressionWithOptionalAsClause(s2,false),Miberia.AnsiSql.Parser.Tokens._COMMA,ref Args6,ref Args6_sep,false,0,int.MaxValue).MλIsFail();
 			if(matched)
 			{
 				c.c.Sync(); c.c.Commit();

@@ -16,7 +16,7 @@ namespace Miberia.T12Data.Sql.Parser
     {
         protected TdAlterTableWithDelete CreateToCurrentWithDelete(Token del)
         {
-            return new TdAlterTableWithDelete(ToAtom(del, Keyword.DeleteToken));
+            return new TdAlterTableWithDelete(ToAtom(del, Keyword.Delete));
         }
 
 		/// <summary>
@@ -26,29 +26,29 @@ namespace Miberia.T12Data.Sql.Parser
 		protected TdAlterTableToCurrent CreateAlterTableToCurrent(Token alter, Token table, SqlName name, Token toToken, Token current, Token with, TdAlterTableToCurrentWithValue alterTableToCurrentWithValue)
 		{
 			return new TdAlterTableToCurrent(
-				ToAtom(alter, Keyword.AlterToken),
-				ToAtom(table, Keyword.TableToken),
+				ToAtom(alter, Keyword.Alter),
+				ToAtom(table, Keyword.Table),
 				ToReferencedName(name),
-				ToAtom(toToken, Keyword.ToToken),
-				ToAtom(current, Keyword.CurrentToken),
-				ToAtom(with, Keyword.WithToken),
+				ToAtom(toToken, Keyword.To),
+				ToAtom(current, Keyword.Current),
+				ToAtom(with, Keyword.With),
 				alterTableToCurrentWithValue);
 		}
 
 		protected TdHelpHashIndex CreateHelpHashIndex(Token help, Token hash, Token index, SqlName name)
 		{
 			return new TdHelpHashIndex(
-				ToAtom(help, TdSqlKeyword.HelpToken),
-				ToAtom(hash, Keyword.HashToken),
-				ToAtom(index, Keyword.IndexToken),
+				ToAtom(help, TdSqlKeyword.Help),
+				ToAtom(hash, Keyword.Hash),
+				ToAtom(index, Keyword.Index),
 				name);
 		}
 		protected TdHelpJoinIndex CreateHelpJoinIndex(Token help, Token join, Token index, SqlName name)
 		{
 			return new TdHelpJoinIndex(
-				ToAtom(help, TdSqlKeyword.HelpToken),
-				ToAtom(join, Keyword.JoinToken),
-				ToAtom(index, Keyword.IndexToken),
+				ToAtom(help, TdSqlKeyword.Help),
+				ToAtom(join, Keyword.Join),
+				ToAtom(index, Keyword.Index),
 				name);
 		}
 		protected TdAlterHashIndex CreateAlterHashIndex(	Token alter,
@@ -60,9 +60,9 @@ namespace Miberia.T12Data.Sql.Parser
 		{
 			// The comma before the map option is kept as a punctuator atom so the node can
 			// reproduce the original text.
-			return new TdAlterHashIndex(	ToAtom(alter, Keyword.AlterToken),
-											ToAtom(hash, Keyword.HashToken),
-											ToAtom(index, Keyword.IndexToken),
+			return new TdAlterHashIndex(	ToAtom(alter, Keyword.Alter),
+											ToAtom(hash, Keyword.Hash),
+											ToAtom(index, Keyword.Index),
 											ToReferencedName(indexName),
 											ToAtom(comma, Punctuator.Comma),
 											mapOption);
@@ -70,9 +70,9 @@ namespace Miberia.T12Data.Sql.Parser
         protected TdDropHashIndex CreateDropHashIndex(Token drop, Token hash, Token index, SqlName hashIndexName)
         {
             return new TdDropHashIndex(
-				ToAtom(drop, Keyword.DropToken),
-                ToAtom(hash, Keyword.HashToken),
-                ToAtom(index, Keyword.IndexToken),
+				ToAtom(drop, Keyword.Drop),
+                ToAtom(hash, Keyword.Hash),
+                ToAtom(index, Keyword.Index),
 				hashIndexName);
 		}
 
@@ -83,10 +83,10 @@ namespace Miberia.T12Data.Sql.Parser
 												Token on,
 												TdTemporary onTemporary)
 		{
-			return new TdDropIndex(	ToAtom(drop, Keyword.DropToken),
+			return new TdDropIndex(	ToAtom(drop, Keyword.Drop),
 									ToCommaSeq(indexDefinitions, indexDefinitoinCommas),
 									ord,
-									ToAtom(on, Keyword.OnToken),
+									ToAtom(on, Keyword.On),
 									onTemporary);
 		}
 
@@ -97,14 +97,14 @@ namespace Miberia.T12Data.Sql.Parser
 		protected TdDropIndexDefinition CreateDropIndexDefinition(	Token indexKeyword,
 																	TdColumnNamesSequence indexColumns)
 		{
-			return new TdDropIndexDefinition(	ToAtom(indexKeyword, Keyword.IndexToken),
+			return new TdDropIndexDefinition(	ToAtom(indexKeyword, Keyword.Index),
 												indexColumns);
 		}
 		protected TdDropIndexDefinition CreateDropIndexDefinition(Token indexKeyword, SqlName indexName)
 		{
 			// A named index is wrapped as a referenced name, the same as the table and hash index
 			// names in ALTER.
-			return new TdDropIndexDefinition(	ToAtom(indexKeyword, Keyword.IndexToken),
+			return new TdDropIndexDefinition(	ToAtom(indexKeyword, Keyword.Index),
 												ToReferencedName(indexName));
 		}
 
@@ -119,13 +119,13 @@ namespace Miberia.T12Data.Sql.Parser
 															SqlSelect selectQuery,
 															IList<TdIndexDefinitionOrPartition> indexes)
 		{
-			return new TdCreateJoinIndex(	ToAtom(create, Keyword.CreateToken),
-											ToAtom(systemDefined, TdSqlKeyword.SystemDefinedToken),
-											ToAtom(join, Keyword.JoinToken),
-											ToAtom(index, Keyword.IndexToken),
+			return new TdCreateJoinIndex(	ToAtom(create, Keyword.Create),
+											ToAtom(systemDefined, TdSqlKeyword.System_Defined),
+											ToAtom(join, Keyword.Join),
+											ToAtom(index, Keyword.Index),
 											indexName,
 											indexOptions,
-											ToAtom(aas, Keyword.AsToken),
+											ToAtom(aas, Keyword.Aas),
 											temporalQualifier,
 											selectQuery,
 											indexes?.ToArray());
@@ -144,13 +144,13 @@ namespace Miberia.T12Data.Sql.Parser
 													TdOnEmpty oe,
 													Token rpar)
 		{
-			return new TdXmlQuery(	ToAtom(tkf, Keyword.XmlQueryToken),
-									ToAtom(lpar, Punctuator.LeftParenthesis),
+			return new TdXmlQuery(	ToAtom(tkf, Keyword.XmlQuery),
+									ToAtom(lpar, Punctuator.Lpar),
 									expr,
 									xqa,
 									r,
 									oe,
-									ToAtom(rpar, Punctuator.RightParenthesis));
+									ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		/// <summary>
@@ -162,18 +162,18 @@ namespace Miberia.T12Data.Sql.Parser
 													Token tke)
 		{
 			return new TdOnEmpty(noe, 
-								 ToAtom(tkon, Keyword.OnToken),
-								 ToAtom(tke, TdSqlKeyword.EmptyToken));
+								 ToAtom(tkon, Keyword.On),
+								 ToAtom(tke, TdSqlKeyword.Empty));
 		}
 
 		protected virtual TdNullKeyword CreateNullKeyword(Token tkn)
 		{
-			return new TdNullKeyword(ToAtom(tkn, Keyword.NullToken));
+			return new TdNullKeyword(ToAtom(tkn, Keyword.Null));
 		}
 
 		protected virtual TdEmptyKeyword CreateEmptyKeyword(Token tke)
 		{
-			return new TdEmptyKeyword(ToAtom(tke, TdSqlKeyword.EmptyToken));
+			return new TdEmptyKeyword(ToAtom(tke, TdSqlKeyword.Empty));
 		}
 
 		protected virtual TdXmlSerialize CreateXmlSerialize(Token tkxs,
@@ -188,8 +188,8 @@ namespace Miberia.T12Data.Sql.Parser
 															TdIndent indent,
 															Token rpar)
 		{
-			return new TdXmlSerialize(	ToAtom(tkxs, TdSqlKeyword.XmlSerializeToken),
-										ToAtom(lpar, Punctuator.LeftParenthesis),
+			return new TdXmlSerialize(	ToAtom(tkxs, TdSqlKeyword.XmlSerialize),
+										ToAtom(lpar, Punctuator.Lpar),
 										CreateTdDocumentContentSequenceKeyword(tkdc),
 										expr,
 										adt,
@@ -198,20 +198,20 @@ namespace Miberia.T12Data.Sql.Parser
 										vc,
 										xmld,
 										indent,
-										ToAtom(rpar, Punctuator.RightParenthesis));
+										ToAtom(rpar, Punctuator.Rpar));
 		}
 
 		protected virtual TdAsDataType CreateAsDataType(Token tkas,
 														SqlDataType t,
 														TdDataTypeAttribute dta)
 		{
-			return new TdAsDataType(ToAtom(tkas, Keyword.AsToken), t, dta);
+			return new TdAsDataType(ToAtom(tkas, Keyword.Aas), t, dta);
 		}
 
 		protected virtual TdEncodingXml CreateEncodingXml(	Token tke,
 															SqlExpr expr)
 		{
-			return new TdEncodingXml(	ToAtom(tke, TdSqlKeyword.EncodingToken),
+			return new TdEncodingXml(	ToAtom(tke, TdSqlKeyword.Encoding),
 										expr);
 		}
 
@@ -219,14 +219,14 @@ namespace Miberia.T12Data.Sql.Parser
 													  Token tkn,
 													  Token tkb)
 		{
-			return new TdWithNoBom(ToAtom(tkw, Keyword.WithToken), ToAtom(tkn, Keyword.NoToken),
-									ToAtom(tkb, TdSqlKeyword.BomToken));
+			return new TdWithNoBom(ToAtom(tkw, Keyword.With), ToAtom(tkn, Keyword.No),
+									ToAtom(tkb, TdSqlKeyword.Bom));
 		}
 
 		protected virtual TdVersionChar CreateVersionChar(	Token tkv,
 															SqlExpr expr)
 		{
-			return new TdVersionChar(	ToAtom(tkv, Keyword.VersionToken),
+			return new TdVersionChar(	ToAtom(tkv, Keyword.Version),
 										expr);
 		}
 
@@ -236,15 +236,15 @@ namespace Miberia.T12Data.Sql.Parser
 			// The INCLUDING or EXCLUDING keyword comes as a raw token and is turned into its own
 			// keyword node before DECLARATION is attached.
 			return new TdXmlDeclaration(	CreateTdInExcludingKeyword(tkc),
-											ToAtom(tkd, TdSqlKeyword.DeclarationToken));
+											ToAtom(tkd, TdSqlKeyword.XmlDeclaration));
 		}
 
 		protected virtual TdIndent CreateIndent(Token tkn,
 												Token tki,
 												TdSizeAssign sa)
 		{
-			return new TdIndent(ToAtom(tkn, Keyword.NoToken),
-								ToAtom(tki, TdSqlKeyword.IndentToken),
+			return new TdIndent(ToAtom(tkn, Keyword.No),
+								ToAtom(tki, TdSqlKeyword.Indent),
 								sa);
 		}
 
@@ -252,8 +252,8 @@ namespace Miberia.T12Data.Sql.Parser
 														Token tke,
 														SqlExpr expr)
 		{
-			return new TdSizeAssign(	ToAtom(tks, Keyword.SizeToken),
-										ToAtom(tke, Operator.Equal),
+			return new TdSizeAssign(	ToAtom(tks, Keyword.Size),
+										ToAtom(tke, global::Miberia.AnsiSql.AST.Operator.Equal),
 										expr);
 		}
 		#endregion
@@ -261,7 +261,7 @@ namespace Miberia.T12Data.Sql.Parser
 		protected TdSetSessionCollation CreateSetSessionCollation(SqlSetSessionAbstract ssOrSetSession, Token collation, Token collationSeq)
         {
             return new TdSetSessionCollation(ssOrSetSession,
-                ToAtom(collation, Keyword.CollationToken),
+                ToAtom(collation, Keyword.Collation),
                 CreateTdCollationValueKeyword(collationSeq));
         }
 
@@ -269,7 +269,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The calendar name is a bare token converted into a calendar value node, so the node
             // never holds a free-form expression for it.
-            return new TdSetSessionCalendar(setSession, ToAtom(calendar, TdSqlKeyword.CalendarToken), ToAtom(assign, Operator.Equal), CreateTdCalendarValues(calendarName));
+            return new TdSetSessionCalendar(setSession, ToAtom(calendar, TdSqlKeyword.Calendar), ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal), CreateTdCalendarValues(calendarName));
         }
 
 		protected virtual SqlExpr CreateLikeQuantified(	SqlExpr expr1,
@@ -283,14 +283,14 @@ namespace Miberia.T12Data.Sql.Parser
             // parser, so only quantified forms produce a TdLikeQuantified node.
             return quantified is null ?
 				CreateLikeExpression(expr1, not, @like, expr2, escapeSpecifier) :
-				new TdLikeQuantified(expr1, CreateNotKeyword(not), ToAtom(like, Operator.Like), ToQuantified(quantified), expr2, escapeSpecifier);
+				new TdLikeQuantified(expr1, CreateNotKeyword(not), ToAtom(like, global::Miberia.AnsiSql.AST.Operator.Like), ToQuantified(quantified), expr2, escapeSpecifier);
 		}
 
         protected TdSetSessionDotNotation CreateSetSessionDotNotation(SqlSetSessionAbstract ssOrSetSession, Token dot, Token notation, Token notationType, Token on, Token error)
         {
-            return new TdSetSessionDotNotation(ssOrSetSession, ToAtom(dot, TdSqlKeyword.DotToken),
-                ToAtom(notation, TdSqlKeyword.NotationToken), CreateTdNotationValues(notationType),
-                ToAtom(on, Keyword.OnToken), ToAtom(error, Keyword.ErrorToken));
+            return new TdSetSessionDotNotation(ssOrSetSession, ToAtom(dot, TdSqlKeyword.DotKeyword),
+                ToAtom(notation, TdSqlKeyword.Notation), CreateTdNotationValues(notationType),
+                ToAtom(on, Keyword.On), ToAtom(error, Keyword.Error));
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdSetQueryBand CreateSetQueryBand(Token set, Token query_Band, Token assign, SqlExpr queryBandSpecification, Token update, TdForSetQueryBand forSetQueryBand)
         {
-            return new TdSetQueryBand(ToAtom(set, Keyword.SetToken), ToAtom(query_Band, TdSqlKeyword.QueryBandToken), ToAtom(assign, Operator.Equal), queryBandSpecification, ToAtom(update, Keyword.UpdateToken), forSetQueryBand);
+            return new TdSetQueryBand(ToAtom(set, Keyword.Set), ToAtom(query_Band, TdSqlKeyword.Query_Band), ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal), queryBandSpecification, ToAtom(update, Keyword.Update), forSetQueryBand);
         }
         /// <summary>
         /// Builds FOR SESSION VOLATILE; the return type is the shared base so both FOR variants can
@@ -307,11 +307,11 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdForSetQueryBand CreateForSessionSetQueryBand(Token forToken, Token session, Token volatileToken)
         {
-            return new TdForSessionSetQueryBand(ToAtom(forToken, Keyword.ForToken), ToAtom(session, Keyword.SessionToken), ToAtom(volatileToken, Keyword.VolatileToken));
+            return new TdForSessionSetQueryBand(ToAtom(forToken, Keyword.For), ToAtom(session, Keyword.Session), ToAtom(volatileToken, Keyword.Volatile));
         }
         protected TdForSetQueryBand CreateForTransactionSetQueryBand(Token @for, Token transaction)
         {
-            return new TdForTransactionSetQueryBand(ToAtom(@for, Keyword.ForToken), ToAtom(transaction, Keyword.TransactionToken));
+            return new TdForTransactionSetQueryBand(ToAtom(@for, Keyword.For), ToAtom(transaction, Keyword.Transaction));
         }
         /// <summary>
         /// Every keyword of FOR NO CONCURRENT ISOLATED LOADING is kept as its own atom, in source
@@ -319,12 +319,12 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdSetSessionForIsolatedLoading CreateSetSessionForIsolatedLoading(SqlSetSessionAbstract setSession, Token @for, Token no, Token concurrent, Token isolated, Token loading)
         {
-            return new TdSetSessionForIsolatedLoading(setSession, ToAtom(@for, Keyword.ForToken),
-                ToAtom(no, Keyword.NoToken), ToAtom(concurrent, TdSqlKeyword.ConcurrentToken), ToAtom(isolated, TdSqlKeyword.IsolatedToken), ToAtom(loading, TdSqlKeyword.LoadingToken));
+            return new TdSetSessionForIsolatedLoading(setSession, ToAtom(@for, Keyword.For),
+                ToAtom(no, Keyword.No), ToAtom(concurrent, TdSqlKeyword.Concurrent), ToAtom(isolated, TdSqlKeyword.Isolated), ToAtom(loading, TdSqlKeyword.Loading));
         }
         protected TdSetSessionFunctionTrace CreateSetSessionFunctionTrace(SqlSetSessionAbstract setSession, Token function, Token trace, TdFunctionTraceOption functionTraceOption)
         {
-            return new TdSetSessionFunctionTrace(setSession, ToAtom(function, Keyword.FunctionToken), ToAtom(trace, TdSqlKeyword.TraceToken), functionTraceOption);
+            return new TdSetSessionFunctionTrace(setSession, ToAtom(function, Keyword.Function), ToAtom(trace, TdSqlKeyword.Trace), functionTraceOption);
         }
         /// <summary>
         /// The trace mask is kept as the literal that was parsed; only the keywords around it
@@ -332,15 +332,15 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdFunctionTraceOption CreateFunctionTraceOptionEnabled(Token @using, SqlLiteralExpr mask, Token @for, Token trace, Token table, SqlName tableName)
         {
-            return new TdFunctionTraceOptionEnabled(ToAtom(@using, Keyword.UsingToken), mask, ToAtom(@for, Keyword.ForToken), ToAtom(trace, TdSqlKeyword.TraceToken), ToAtom(table, Keyword.TableToken), tableName);
+            return new TdFunctionTraceOptionEnabled(ToAtom(@using, Keyword.Using), mask, ToAtom(@for, Keyword.For), ToAtom(trace, TdSqlKeyword.Trace), ToAtom(table, Keyword.Table), tableName);
         }
         protected TdFunctionTraceOption CreateFunctionTraceOptionOff(Token off)
         {
-            return new TdFunctionTraceOptionOff(ToAtom(off, Keyword.OffToken));
+            return new TdFunctionTraceOptionOff(ToAtom(off, Keyword.Off));
         }
         protected TdSetSessionDateform CreateSetSessionDateform(SqlSetSessionAbstract setSession, Token dateform, Token assign, TdDateformKeyword dateformKeyword)
         {
-            return new TdSetSessionDateform(setSession, ToAtom(dateform, TdSqlKeyword.DateformToken), ToAtom(assign, Operator.Equal), dateformKeyword);
+            return new TdSetSessionDateform(setSession, ToAtom(dateform, TdSqlKeyword.Dateform), ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal), dateformKeyword);
         }
         /// <summary>
         /// Wraps the short SS keyword as a set-session node, so it can stand wherever a full SET
@@ -348,7 +348,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected SqlSetSessionAbstract CreateSS(Token ss)
         {
-            return new TdSSKeyword(ToAtom(ss, TdSqlKeyword.SSToken));
+            return new TdSSKeyword(ToAtom(ss, TdSqlKeyword.Ss));
         }
     }
 }

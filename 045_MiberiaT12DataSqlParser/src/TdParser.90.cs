@@ -6,8 +6,8 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Ast;
 using Miberia.AnsiSql.Parser;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Parser;
@@ -32,7 +32,7 @@ public partial class TdParser: SqlParser
         Token _CHECK_26db8155efb84064a262bb41abbc67b0 = default;
         Token temp_CONSTRAINT_8725559ee38c415ba374c453a3fe31d9 = _CONSTRAINT_8725559ee38c415ba374c453a3fe31d9;
         SqlName temptempname = tempname;
-        if (!s.Alloc(ref cur)) goto if_not_26a7d03408d54c9ea51e88b2e8b9ab71_0;
+        if (!s.Alloc(out cur)) goto if_not_26a7d03408d54c9ea51e88b2e8b9ab71_0;
 
         // Every failure path in this method resets the cursor to the root index taken here. Only
         // the success path reaches SyncParent.
@@ -133,7 +133,7 @@ matched_not_26a7d03408d54c9ea51e88b2e8b9ab71:
         SqlReferentialConstraintDefinition constraint = default;
         SqlReferentialConstraintDefinition fkdef = default;
         (SqlName, Token) temptempname = default;
-        if (!s.Alloc(ref cur)) goto alternative_add_4624ae633e9244699ca9c8aec32ca498_0;
+        if (!s.Alloc(out cur)) goto alternative_add_4624ae633e9244699ca9c8aec32ca498_0;
 
         rollback_09b87af2cb634c2f8a301bde066e6ae2 = cur.RootIndex;
         if (!cur.MoveNext()) goto if_not_09b87af2cb634c2f8a301bde066e6ae2_0;
@@ -210,7 +210,7 @@ matched_not_09b87af2cb634c2f8a301bde066e6ae2:
         Token _CONSTRAINT_d75b530acec5486c8cc3843f1b6b90a0 = default;
         SqlName name = default;
         SqlName temp_name_1 = default;
-        if (s.Alloc(ref cur))
+        if (s.Alloc(out cur))
         {
             rollback_c061bf971ed447b2bc96aa30aced10a6 = cur.RootIndex;
             if (cur.MoveNext ( ))
@@ -263,7 +263,7 @@ matched_not_c061bf971ed447b2bc96aa30aced10a6:
         SqlName tempname = default;
         Token _IDENTITY_ba3a43cc191a407a9e14fb7ebc18b452 = default;
         Token temp_IDENTITY_ba3a43cc191a407a9e14fb7ebc18b452 = _IDENTITY_ba3a43cc191a407a9e14fb7ebc18b452;
-        if (s.Alloc(ref cur))
+        if (s.Alloc(out cur))
         {
             rollback_22b52a0a9e084e2c9764fa30cd50cf47 = cur.RootIndex;
             if (!cur.MoveNext ( )) goto rollback_22b52a0a9e084e2c9764fa30cd50cf47_3;
@@ -327,7 +327,7 @@ matched_not_22b52a0a9e084e2c9764fa30cd50cf47:
         Token _DROP_cd83aa8e8c6344528c59f7951632c220 = default;
         SqlPeriodSpecification period = default;
         SqlPeriodSpecification temp_PeriodSpecification_2 = default;
-        if (s.Alloc(ref cur))
+        if (s.Alloc(out cur))
         {
             rollback_c78c18a6d8be4e2c9d9f639f6dce4996 = cur.RootIndex;
             if (cur.MoveNext ( ))
@@ -374,7 +374,7 @@ matched_not_c78c18a6d8be4e2c9d9f639f6dce4996:
         Token _AS_6bd3fe77af494c3e8c9611f491e1ad02 = default;
         SqlName name = default;
         SqlName temp_Name_6 = default;
-        if (!s.Alloc(ref cur)) goto if_not_34680ccc1e3042f696727fc988fe9fed_0;
+        if (!s.Alloc(out cur)) goto if_not_34680ccc1e3042f696727fc988fe9fed_0;
 
         rollback_34680ccc1e3042f696727fc988fe9fed = cur.RootIndex;
         if (!cur.MoveNext()) goto rollback_34680ccc1e3042f696727fc988fe9fed_7;
@@ -460,7 +460,7 @@ matched_not_34680ccc1e3042f696727fc988fe9fed:
         SqlCheckConstraintDefinition checkdef = default;
         Token temp_CONSTRAINT_5f525add22b44aa896a8d591c766d378 = _CONSTRAINT_5f525add22b44aa896a8d591c766d378;
         SqlName temptempname = tempname;
-        if (!s.Alloc(ref cur)) goto if_not_565d2e2cf1004b9597cfeafbd42134e5_0;
+        if (!s.Alloc(out cur)) goto if_not_565d2e2cf1004b9597cfeafbd42134e5_0;
 
         rollback_565d2e2cf1004b9597cfeafbd42134e5 = cur.RootIndex;
         if (!cur.MoveNext()) goto fail_565d2e2cf1004b9597cfeafbd42134e5_4;

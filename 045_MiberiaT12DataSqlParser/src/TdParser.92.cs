@@ -1,6 +1,4 @@
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.CocoParser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;

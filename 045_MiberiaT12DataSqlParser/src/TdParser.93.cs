@@ -5,22 +5,17 @@ using Miberia.T12Data.Sql.Ast;
 using SizeType = System.Int32;
 using PositionType = System.Int32;
 using Zenletia.Common.Tools;
-using LazySet = Miberia.AnsiSql.Parser.ParserLocal.LazySet;
-using FixedLazySet = Miberia.AnsiSql.Parser.ParserLocal.FixedLazySet;
 using Zenletia.Common.Tools.Parser;
 using CocoToken = Zenletia.Parsers.Coco.Token;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using EReM = Zenletia.Matchine.Runtime.ExpressionsReplacementManager<Zenletia.Parsers.Coco.Token>;
 using FailMatch = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using static Zenletia.Matchine.Runtime.ArrayOps;
-using static Miberia.T12Data.Sql.Ast.Factory;
 using static Miberia.T12Data.Sql.Parser.Tokens;
 
 namespace Miberia.T12Data.Sql.Parser
 {
-  public class TdParser : Miberia.AnsiSql.Parser.SqlParser
+  public partial class TdParser : Miberia.AnsiSql.Parser.SqlParser
   {
     /// <summary>
     /// Tries each option form in a fixed order and returns the first that parses. Every attempt
@@ -277,7 +272,7 @@ namespace Miberia.T12Data.Sql.Parser
             cursor.c.Commit();
             storageOption = parsedOption;
             cursor.c.SyncParent();
-            return Factory.CreatePermanent(keyword, storageOption);
+            return CreatePermanent(keyword, storageOption);
           }
           cursor.c.Rollback();
           // The storage option may have moved the cursor, so the retry has to restore before
@@ -338,7 +333,7 @@ namespace Miberia.T12Data.Sql.Parser
               cursor.c.Commit();
               storageOption = parsedOption;
               cursor.c.SyncParent();
-              return Factory.CreateSpool(keyword, storageOption);
+              return CreateSpool(keyword, storageOption);
             }
           }
         }
@@ -379,7 +374,7 @@ namespace Miberia.T12Data.Sql.Parser
               cursor.c.Commit();
               storageOption = parsedOption;
               cursor.c.SyncParent();
-              return Factory.CreateDatabaseTemporary(keyword, storageOption);
+              return CreateDatabaseTemporary(keyword, storageOption);
             }
           }
         }
@@ -429,7 +424,7 @@ namespace Miberia.T12Data.Sql.Parser
                   cursor.c.Commit();
                   expression = parsedExpression;
                   cursor.c.SyncParent();
-                  return Factory.CreateAccount(keyword, equalsToken, expression);
+                  return CreateAccount(keyword, equalsToken, expression);
                 }
               }
             }
@@ -465,7 +460,7 @@ namespace Miberia.T12Data.Sql.Parser
         cursor.c.Restore();
         overrideOnError = savedOverrideOnError;
         cursor.c.SyncParent();
-        return Factory.CreateDefaultMap(defaultToken, mapToken, equalsToken, expression, overrideOnError);
+        return CreateDefaultMap(defaultToken, mapToken, equalsToken, expression, overrideOnError);
       }
       rootIndex = cursor.c.RootIndex;
       if (!cursor.c.MoveNext())
@@ -541,7 +536,7 @@ namespace Miberia.T12Data.Sql.Parser
                 overrideOnError = parsedOverride;
               }
               cursor.c.SyncParent();
-              return Factory.CreateDefaultMap(defaultToken, mapToken, equalsToken, expression, overrideOnError);
+              return CreateDefaultMap(defaultToken, mapToken, equalsToken, expression, overrideOnError);
             }
             // The expression failed after '='. This drops the mark taken at '=' before falling
             // through to the MAP-less retry or to failure.
@@ -667,7 +662,7 @@ namespace Miberia.T12Data.Sql.Parser
                 this.MλMatched(cursor.c.Value);
                 journalToken = cursor.c.Value;
                 cursor.c.SyncParent();
-                return Factory.CreateJournal(leadingToken, beforeToken, journalToken);
+                return CreateJournal(leadingToken, beforeToken, journalToken);
               }
               this.MλFailed(cursor.c.Value);
             }
@@ -774,7 +769,7 @@ namespace Miberia.T12Data.Sql.Parser
                 this.MλMatched(cursor.c.Value);
                 journalToken = cursor.c.Value;
                 cursor.c.SyncParent();
-                return Factory.CreateAfterJournal(values, afterToken, journalToken);
+                return CreateAfterJournal(values, afterToken, journalToken);
               }
               this.MλFailed(cursor.c.Value);
             }

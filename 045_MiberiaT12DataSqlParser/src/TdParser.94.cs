@@ -3,7 +3,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.Extensions;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Parsers.Coco;

@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.Generic.Converters;
 using System.Collections.Immutable;
 using System.Linq.Expressions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Collections.Converters;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Matchine.Runtime.Matcher;
@@ -484,7 +482,7 @@ namespace Miberia.T12Data.Sql.Parser
        {TdQueryCaptureWith QueryCaptureWithOptionsλret = default;
         {
          Token _1;
-         IList<TdQueryCaptureWithOption> _2;
+         IList<TdQueryCaptureWithOption> _2 = null;
          IList<Token> ? _3 = null;
          {
            CursorForFragment<Token> λ;
@@ -506,7 +504,7 @@ namespace Miberia.T12Data.Sql.Parser
                      // Reached with an empty statement when the option list fails; control then
                      // goes on to the Rollback below and to the reset to λBegin.
                      if ((this.Seq<TdQueryCaptureWithOption, TdParser>(this, ref λ0,(TdParser p, Fragment<Token> s2)=>p.QueryCaptureWithOption(in s2),
-                           _COMMA, out _2, out _3, minrep: 1, useLastSeparatorAsTerminator: false)).MλIsFail());
+                           _COMMA, ref _2, ref _3, false, 1, int.MaxValue)).MλIsFail());
                      else
                         {
                          λ.c.Sync();

@@ -1,7 +1,7 @@
 using System.Linq;
+using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
-using Miberia.AnsiSql.Exceptions;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
@@ -18,7 +18,7 @@ namespace Miberia.T12Data.Sql.Parser
             Token tklpar, SqlSignedNumericLiteral literal, Token tkrpar)
         {
             return new TdTimeSeriesPrimaryTimeIndex(CreateTdCurrentSequencedKeyword(currentSequenceKeyword),
-                ToAtom(tklpar, Punctuator.LeftParen), literal, ToAtom(tkrpar, Punctuator.RightParen));
+                ToAtom(tklpar, Punctuator.Lpar), literal, ToAtom(tkrpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -30,21 +30,21 @@ namespace Miberia.T12Data.Sql.Parser
             SqlExpr rangeStart, Token to,
             SqlExpr rangeEnd, Token rpar)
         {
-            return new TdInRange(previousExpr, ToAtom(@is, Keyword.Is), ToAtom(@not, Keyword.Not), ToAtom(@in, Keyword.In),
-                ToAtom(lpar, Punctuator.LeftParen),
-                rangeStart, ToAtom(to, Keyword.To), rangeEnd, ToAtom(rpar, Punctuator.RightParen));
+            return new TdInRange(previousExpr, ToAtom(@is, global::Miberia.AnsiSql.AST.Keyword.Is), ToAtom(@not, global::Miberia.AnsiSql.AST.Keyword.Not), ToAtom(@in, global::Miberia.AnsiSql.AST.Keyword.In),
+                ToAtom(lpar, Punctuator.Lpar),
+                rangeStart, ToAtom(to, global::Miberia.AnsiSql.AST.Keyword.To), rangeEnd, ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
         /// Dialect string tokens are mapped before the base mapping: national strings count as
         /// plain strings, and character-set-suffixed strings as character-string concatenation.
         /// </summary>
-        protected override LiteralKind ToLiteral(Token tk)
+        protected override global::Miberia.AnsiSql.AST.LiteralKind ToLiteral(Token tk)
         {
             if (tk.kind == Tokens._STRINGN)
-                return LiteralKind.String;
+                return global::Miberia.AnsiSql.AST.LiteralKind.String;
             if (tk.kind == Tokens._CHARSETSUFFIXEDSTRING)
-                return LiteralKind.CharStringConcat;
+                return global::Miberia.AnsiSql.AST.LiteralKind.String;
             return base.ToLiteral(tk);
         }
 
@@ -56,17 +56,17 @@ namespace Miberia.T12Data.Sql.Parser
         {
             if (tk == null)
                 return null;
-            return new TdLiteralN(tk.val, kind, CreateAtomMetadata(tk));
+            return new TdLiteralN(tk.val, kind, ref CreateAtomMetadata(tk));
         }
 
         protected virtual TdLiteralNExpr CreateLiteralNExpr(Token tkIdent)
         {
-            return new TdLiteralNExpr(ToLiteralN(tkIdent, Ast.LiteralKind.N));
+            return new TdLiteralNExpr(ToLiteralN(tkIdent, Ast.LiteralKind.LiteralN));
         }
 
         protected virtual TdAsLiteral CreateAsLiteral(Token tkas, SqlExpr expr)
         {
-            return new TdAsLiteral(ToAtom(tkas, Keyword.As), expr);
+            return new TdAsLiteral(ToAtom(tkas, global::Miberia.AnsiSql.AST.Keyword.Aas), expr);
         }
 
         protected virtual TdExprAsLiteral CreateExprAsLiteral(SqlExpr expr, TdAsLiteral al)
@@ -85,7 +85,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdGeneratedAsTimeColumn CreateGeneratedAsTimeColumn(Token ts, Token ttc)
         {
-            return new TdGeneratedAsTimeColumn(ToAtom(ts, Keyword.Sets), ToAtom(ttc, Ast.Keyword.TransactiontimeColumn));
+            return new TdGeneratedAsTimeColumn(ToAtom(ts, global::Miberia.AnsiSql.AST.Keyword.Sets), ToAtom(ttc, Ast.Keyword.TimeColumn));
         }
 
         /// <summary>
@@ -109,8 +109,8 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdUsingExternalTable CreateUsingExternalTable(Token usToken, Token lpar,
             IList<TdUsingExternalTableOption> options, Token rpar)
         {
-            return new TdUsingExternalTable(ToAtom(usToken, Keyword.Using), ToAtom(lpar, Punctuator.LeftParen),
-                options.ToSeq(), ToAtom(rpar, Punctuator.RightParen));
+            return new TdUsingExternalTable(ToAtom(usToken, global::Miberia.AnsiSql.AST.Keyword.Using), ToAtom(lpar, Punctuator.Lpar),
+                options.ToSeq(), ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected virtual TdUsingExternalTableOption CreateUsingExternalTableOption(Token key, Token eq, SqlExpr value)
         {
-            return new TdUsingExternalTableOption(CreateSingleNameExpr(key), ToAtom(eq, Operator.Eq), value);
+            return new TdUsingExternalTableOption(CreateSingleNameExpr(key), ToAtom(eq, global::Miberia.AnsiSql.AST.Operator.Equal), value);
         }
 
         /// <summary>
@@ -129,8 +129,8 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual SqlCreateRole CreateRole(Token create, Token external, Token role, SqlName roleName,
             IList<ISqlCreateRoleOption> options)
         {
-            return new TdCreateRole(ToAtom(create, Keyword.Create), ToAtom(external, Keyword.External),
-                ToAtom(role, Keyword.Role), roleName, options.ToSeq());
+            return new TdCreateRole(ToAtom(create, global::Miberia.AnsiSql.AST.Keyword.Create), ToAtom(external, global::Miberia.AnsiSql.AST.Keyword.External),
+                ToAtom(role, global::Miberia.AnsiSql.AST.Keyword.Role), roleName, options.ToSeq());
         }
 
         /// <summary>
@@ -140,8 +140,8 @@ namespace Miberia.T12Data.Sql.Parser
         protected virtual TdOption CreateExternalSecurity(Token external, Token security, SqlSecurityPrivilege privilege,
             Token trusted, SqlName name)
         {
-            return new TdExternalSecurity(ToAtom(external, Keyword.External), ToAtom(security, Keyword.Security),
-                privilege, ToAtom(trusted, Keyword.Trusted), name);
+            return new TdExternalSecurity(ToAtom(external, global::Miberia.AnsiSql.AST.Keyword.External), ToAtom(security, global::Miberia.AnsiSql.AST.Keyword.Security),
+                privilege, ToAtom(trusted, global::Miberia.AnsiSql.AST.Keyword.Trusted), name);
         }
 
         /// <summary>
@@ -175,9 +175,9 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The null-conditional chain yields null when the invocation or its name is missing,
             // and ?? false turns that into a normal call.
-            if (ri?.RoutineName?.GetName(NameFormat.UnquotedValue).Equals("DBC.SysExecSQL", System.StringComparison.OrdinalIgnoreCase) ?? false)
+            if (ri?.RoutineName?.GetName(NameFormat.SimpleQualified).Equals("DBC.SysExecSQL", System.StringComparison.OrdinalIgnoreCase) ?? false)
             {
-                return new TdSysExecSqlCall(ToAtom(call,Keyword.Call),ri);
+                return new TdSysExecSqlCall(ToAtom(call,global::Miberia.AnsiSql.AST.Keyword.Call),ri);
             }
             return base.CreateCallStatement(call, ri);
         }
@@ -193,7 +193,7 @@ namespace Miberia.T12Data.Sql.Parser
             // line.
             var tokenName = "AfterJournalValues";
             var keyEnumType = mapper.GetKeyword<AfterJournalValues>(token, tokenName);
-            return new TdAfterJournalValuesKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdAfterJournalValuesKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdAsOrToKeyword CreateTdAsOrToKeyword(Token token)
@@ -203,7 +203,7 @@ namespace Miberia.T12Data.Sql.Parser
             // to what the mapper expects for this group.
             var tokenName = "AsOrToKeywordEnum";
             var keyEnumType = mapper.GetKeyword<AsOrToKeywordEnum>(token, tokenName);
-            return new TdAsOrToKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdAsOrToKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdBinaryJsonKeyword CreateTdBinaryJsonKeyword(Token token)
@@ -211,7 +211,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "BinaryJson";
             var keyEnumType = mapper.GetKeyword<BinaryJson>(token, tokenName);
-            return new TdBinaryJsonKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdBinaryJsonKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdBlockCompressionValueKeyword CreateTdBlockCompressionValueKeyword(Token token)
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "BlockCompressionValue";
             var keyEnumType = mapper.GetKeyword<BlockCompressionValue>(token, tokenName);
-            return new TdBlockCompressionValueKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdBlockCompressionValueKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdCalendarValueKeyword CreateTdCalendarValues(Token token)
@@ -227,7 +227,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "CalendarValues";
             var keyEnumType = mapper.GetKeyword<CalendarValues>(token, tokenName);
-            return new TdCalendarValueKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdCalendarValueKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdCharacterSetKeyword CreateCharacterSetKeyword(Token token)
@@ -235,7 +235,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "CharacterSetKeyword";
             var keyEnumType = mapper.GetKeyword<CharacterSetKeyword>(token, tokenName);
-            return new TdCharacterSetKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdCharacterSetKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdCollationValueKeyword CreateTdCollationValueKeyword(Token token)
@@ -243,7 +243,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "CollationValues";
             var keyEnumType = mapper.GetKeyword<CollationValues>(token, tokenName);
-            return new TdCollationValueKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdCollationValueKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdCommentOnAlias CreateTdCommentOnAlias(Token token)
@@ -251,7 +251,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "CommentOnKind";
             var keyEnumType = mapper.GetKeyword<CommentOnKind>(token, tokenName);
-            return new TdCommentOnAlias(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdCommentOnAlias(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdComputationalOperationAlias CreateTdComputationalOperationAlias(Token token)
@@ -261,7 +261,7 @@ namespace Miberia.T12Data.Sql.Parser
             // aggregate alias below.
             var tokenName = "T12ComputationalOperationAlias";
             var keyEnumType = mapper.GetKeyword<T12ComputationalOperationAlias>(token, tokenName);
-            return new TdComputationalOperationAlias(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdComputationalOperationAlias(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdCurrentSequencedKeyword CreateTdCurrentSequencedKeyword(Token token)
@@ -269,7 +269,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "CurrentSequencedKeyword";
             var keyEnumType = mapper.GetKeyword<CurrentSequencedKeyword>(token, tokenName);
-            return new TdCurrentSequencedKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdCurrentSequencedKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdDateformKeyword CreateTdDateformKeyword(Token token)
@@ -277,7 +277,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "DateformValues";
             var keyEnumType = mapper.GetKeyword<DateformValues>(token, tokenName);
-            return new TdDateformKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdDateformKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdDocumentContentSequenceKeyword CreateTdDocumentContentSequenceKeyword(Token token)
@@ -285,7 +285,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "DocumentContentSequenceKeyword";
             var keyEnumType = mapper.GetKeyword<DocumentContentSequenceKeyword>(token, tokenName);
-            return new TdDocumentContentSequenceKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdDocumentContentSequenceKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdFlushOptionsKeyword CreateTdFlushOptions(Token token)
@@ -293,7 +293,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "FlushOptions";
             var keyEnumType = mapper.GetKeyword<FlushOptions>(token, tokenName);
-            return new TdFlushOptionsKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdFlushOptionsKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdFunctionValuesKeyword CreateTdFunctionValuesKeyword(Token token)
@@ -301,7 +301,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "FunctionValues";
             var keyEnumType = mapper.GetKeyword<FunctionValues>(token, tokenName);
-            return new TdFunctionValuesKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdFunctionValuesKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdHexadecimalLiteralAlias CreateTdHexadecimalLiteralAlias(Token token)
@@ -309,7 +309,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "HexadecimalLiteralTypeKind";
             var keyEnumType = mapper.GetKeyword<HexadecimalLiteralTypeKind>(token, tokenName);
-            return new TdHexadecimalLiteralAlias(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdHexadecimalLiteralAlias(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdInExCludingKeyword CreateTdInExcludingKeyword(Token token)
@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "InExCludingKeyword";
             var keyEnumType = mapper.GetKeyword<InExCludingKeyword>(token, tokenName);
-            return new TdInExCludingKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdInExCludingKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdIOUnitsKeyword CreateTdIOUnitsKeyword(Token token)
@@ -325,7 +325,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "IOUnitsKeyword";
             var keyEnumType = mapper.GetKeyword<IOUnitsKeyword>(token, tokenName);
-            return new TdIOUnitsKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdIOUnitsKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdInsInsertKeyword CreateTdInsInsertKeyword(Token token)
@@ -333,7 +333,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "InsInsertKeyword";
             var keyEnumType = mapper.GetKeyword<InsInsertKeyword>(token, tokenName);
-            return new TdInsInsertKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdInsInsertKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdJsonAggOrComposeAlias CreateTdJsonAggOrComposeAlias(Token token)
@@ -341,7 +341,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "T12JsonAggOrComposeKind";
             var keyEnumType = mapper.GetKeyword<T12JsonAggOrComposeKind>(token, tokenName);
-            return new TdJsonAggOrComposeAlias(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdJsonAggOrComposeAlias(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdJsonShredBatchAlias CreateTdJsonShredBatchAlias(Token token)
@@ -349,7 +349,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "JsonShredBatchKind";
             var keyEnumType = mapper.GetKeyword<JsonShredBatchKind>(token, tokenName);
-            return new TdJsonShredBatchAlias(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdJsonShredBatchAlias(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdLanguageNameKeyword CreateTdLanguageNameKeyword(Token token)
@@ -357,7 +357,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "LanguageNameKeyword";
             var keyEnumType = mapper.GetKeyword<LanguageNameKeyword>(token, tokenName);
-            return new TdLanguageNameKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdLanguageNameKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdLoggingOptionKeyword CreateTdLoggingOptionKeyword(Token token)
@@ -365,7 +365,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "LoggingOptionKeyword";
             var keyEnumType = mapper.GetKeyword<LoggingOptionKeyword>(token, tokenName);
-            return new TdLoggingOptionKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdLoggingOptionKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdNoReadsModifiesKeyword CreateTdNoReadsModifiesKeyword(Token token)
@@ -373,7 +373,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "NoReadsModifiesKeyword";
             var keyEnumType = mapper.GetKeyword<NoReadsModifiesKeyword>(token, tokenName);
-            return new TdNoReadsModifiesKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdNoReadsModifiesKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdNotationValueKeyword CreateTdNotationValues(Token token)
@@ -381,7 +381,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "NotationValues";
             var keyEnumType = mapper.GetKeyword<NotationValues>(token, tokenName);
-            return new TdNotationValueKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdNotationValueKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdParameterStyleKeyword CreateTdParameterStyleKeyword(Token token)
@@ -389,7 +389,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "ParameterStyleKeyword";
             var keyEnumType = mapper.GetKeyword<ParameterStyleKeyword>(token, tokenName);
-            return new TdParameterStyleKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdParameterStyleKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdServerCharacterSetKeyword CreateTdServerCharacterSet(Token token)
@@ -397,7 +397,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "ServerCharacterSetValue";
             var keyEnumType = mapper.GetKeyword<ServerCharacterSetValue>(token, tokenName);
-            return new TdServerCharacterSetKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdServerCharacterSetKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdSessionDebugTypeKeyword CreateTdSessionDebugType(Token token)
@@ -405,7 +405,7 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "SessionDebugType";
             var keyEnumType = mapper.GetKeyword<SessionDebugType>(token, tokenName);
-            return new TdSessionDebugTypeKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdSessionDebugTypeKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
 
         private TdSetOrResetKeyword CreateTdSetResetKeyword(Token token)
@@ -413,18 +413,8 @@ namespace Miberia.T12Data.Sql.Parser
             if(token == null) return null;
             var tokenName = "SetOrResetKeyword";
             var keyEnumType = mapper.GetKeyword<SetOrResetKeyword>(token, tokenName);
-            return new TdSetOrResetKeyword(token.val, keyEnumType, CreateAtomMetadata(token).ToValueTypeRef());
+            return new TdSetOrResetKeyword(token.val, keyEnumType, ref CreateAtomMetadata(token));
         }
-
-        #endregion
-
-        #region private static field
-
-        /// <summary>
-        /// Static, so one mapper is shared by every parser instance; it is not assigned anywhere in
-        /// this code.
-        /// </summary>
-        private static TdKeywordMapper mapper;
 
         #endregion
     }

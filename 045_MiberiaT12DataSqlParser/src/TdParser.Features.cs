@@ -34,9 +34,9 @@ public partial class TdParser
         // Shared words are tagged with the ANSI keyword set and dialect-only words with
         // TdKeywords, so each atom keeps its token position and its keyword kind.
         return new TdBeginQueryLogging(
-            ToAtom(begin, Keyword.BEGIN),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(logging, TdKeywords.LOGGING),
+            ToAtom(begin, Keyword.Begin),
+            ToAtom(query, Keyword.Query),
+            ToAtom(logging, TdKeywords.Logging),
             withOptions,
             mode,
             limit,
@@ -59,8 +59,8 @@ public partial class TdParser
         // parts.
         return new TdReplaceQueryLogging(
             ToAtom(replace, Keyword.REPLACE),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(logging, TdKeywords.LOGGING),
+            ToAtom(query, Keyword.Query),
+            ToAtom(logging, TdKeywords.Logging),
             withOptions,
             mode,
             limit,
@@ -78,9 +78,9 @@ public partial class TdParser
     {
         // SHOW takes only the ON target; the WITH, MODE and LIMIT clauses do not apply.
         return new TdShowQueryLogging(
-            ToAtom(show, Keyword.SHOW),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(logging, TdKeywords.LOGGING),
+            ToAtom(show, Keyword.Show),
+            ToAtom(query, Keyword.Query),
+            ToAtom(logging, TdKeywords.Logging),
             on);
     }
 
@@ -95,9 +95,9 @@ public partial class TdParser
     {
         // END, like SHOW, takes only the ON target.
         return new TdEndQueryLogging(
-            ToAtom(end, Keyword.END),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(logging, TdKeywords.LOGGING),
+            ToAtom(end, Keyword.End_),
+            ToAtom(query, Keyword.Query),
+            ToAtom(logging, TdKeywords.Logging),
             on);
     }
 
@@ -111,9 +111,9 @@ public partial class TdParser
     {
         // END QUERY CAPTURE has no clauses, only its three keyword atoms.
         return new TdEndQueryCapture(
-            ToAtom(end, Keyword.END),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(capture, TdKeywords.CAPTURE));
+            ToAtom(end, Keyword.End_),
+            ToAtom(query, Keyword.Query),
+            ToAtom(capture, TdKeywords.Capture));
     }
 
     /// <summary>
@@ -127,7 +127,7 @@ public partial class TdParser
         // Options and their comma tokens are combined into one comma sequence, so the separators
         // survive in the tree.
         return new TdBegingQueryLoggingWithOptions(
-            ToAtom(with, Keyword.WITH),
+            ToAtom(with, Keyword.With),
             ToCommaSeq(options, commas));
     }
 
@@ -151,7 +151,7 @@ public partial class TdParser
         // NO COLUMNS is optional and precedes OBJECTS, and null means OBJECTS appeared on its own.
         return new TdLoggingObjectsOption(
             noColumns,
-            ToAtom(objects, TdKeywords.OBJECTS));
+            ToAtom(objects, TdKeywords.Objects));
     }
 
     /// <summary>
@@ -160,8 +160,8 @@ public partial class TdParser
     protected TdNoColumns CreateNoColumns(Token no, Token columns)
     {
         return new TdNoColumns(
-            ToAtom(no, Keyword.NO),
-            ToAtom(columns, Keyword.COLUMNS));
+            ToAtom(no, Keyword.No),
+            ToAtom(columns, Keyword.Columns));
     }
 
     /// <summary>
@@ -172,8 +172,8 @@ public partial class TdParser
         Token statUsage)
     {
         return new TdLoggingDetailedStatsUsageOption(
-            ToAtom(detailed, TdKeywords.DETAILED),
-            ToAtom(statUsage, TdKeywords.STATSUSAGE));
+            ToAtom(detailed, TdKeywords.Detailed),
+            ToAtom(statUsage, TdKeywords.StatsUsage));
     }
 
     /// <summary>
@@ -184,8 +184,8 @@ public partial class TdParser
         Token xmlPlan)
     {
         return new TdLoggingXmlPlanOption(
-            ToAtom(verbose, TdKeywords.VERBOSE),
-            ToAtom(xmlPlan, TdKeywords.XMLPLAN));
+            ToAtom(verbose, TdKeywords.Verbose),
+            ToAtom(xmlPlan, TdKeywords.XmlPlan));
     }
 
     /// <summary>
@@ -197,7 +197,7 @@ public partial class TdParser
     {
         // MODE may appear without a value, in which case the assignment node is null.
         return new TdQueryLoggingMode(
-            ToAtom(mode, TdKeywords.MODE),
+            ToAtom(mode, TdKeywords.Mode),
             assignNumber);
     }
 
@@ -209,7 +209,7 @@ public partial class TdParser
         // The number atom takes its literal value from the same token that supplies its position,
         // so the tree keeps the text exactly as written.
         return new TdAssignNumber(
-            ToAtom(assign, Operator.EQ),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal),
             ToAtom(number, ToLiteral(number)));
     }
 
@@ -223,7 +223,7 @@ public partial class TdParser
     {
         // The second limit condition is optional, and null means only one condition was written.
         return new TdQueryLoggingLimit(
-            ToAtom(limit, Keyword.LIMIT),
+            ToAtom(limit, Keyword.Limit),
             condition1,
             condition2);
     }
@@ -238,8 +238,8 @@ public partial class TdParser
     {
         // The SQLTEXT value is optional, and null means no '= number' followed SQLTEXT.
         return new TdLoggingLimitSqlText(
-            ToAtom(and, Keyword.AND),
-            ToAtom(sqlText, TdKeywords.SQLTEXT),
+            ToAtom(and, Keyword.And),
+            ToAtom(sqlText, TdKeywords.SqlText),
             assignNumber);
     }
 
@@ -261,13 +261,13 @@ public partial class TdParser
         // SUMMARY = 5, 10, 15, the atoms are 5, comma, 10, comma, 15, followed by the optional
         // units keyword.
         return new TdLoggingLimitSummary(
-            ToAtom(and, Keyword.AND),
-            ToAtom(summary, TdKeywords.SUMMARY),
-            ToAtom(assign, Operator.EQ),
+            ToAtom(and, Keyword.And),
+            ToAtom(summary, TdKeywords.Summary),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal),
             ToAtom(number1, ToLiteral(number1)),
-            ToAtom(comma1, Punctuator.COMMA),
+            ToAtom(comma1, Punctuator.Comma),
             ToAtom(number2, ToLiteral(number2)),
-            ToAtom(comma2, Punctuator.COMMA),
+            ToAtom(comma2, Punctuator.Comma),
             ToAtom(number3, ToLiteral(number3)),
             units);
     }
@@ -284,8 +284,8 @@ public partial class TdParser
         // The threshold value and the units keyword are each optional and independent of each
         // other.
         return new TdLoggingLimitThreshold(
-            ToAtom(and, Keyword.AND),
-            ToAtom(threshold, TdKeywords.THRESHOLD),
+            ToAtom(and, Keyword.And),
+            ToAtom(threshold, TdKeywords.Threshold),
             assignNumber,
             units);
     }
@@ -303,9 +303,9 @@ public partial class TdParser
         // absent. The cast gives both branches of the conditional the common type
         // Choice<SqlKeyword, SqlName>.
         return new TdQueryLoggingOnAllUser(
-            ToAtom(on, Keyword.ON),
+            ToAtom(on, Keyword.On),
             all != null
-            ? (Choice<SqlKeyword, SqlName>)ToAtom(all, Keyword.ALL)
+            ? (Choice<SqlKeyword, SqlName>)ToAtom(all, Keyword.All)
             : username,
             account);
     }
@@ -322,8 +322,8 @@ public partial class TdParser
         // A single account literal takes precedence over a parenthesised list. If both are null,
         // the Choice is built from a null sequence.
         return new TdQueryLoggingOnAllUserAccount(
-            ToAtom(account, TdKeywords.ACCOUNT),
-            ToAtom(assign, Operator.EQ),
+            ToAtom(account, TdKeywords.Account),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal),
             accountName != null
             ? (Choice<TdExpressionSequence, SqlLiteralExpr>)accountName
             : accountNames);
@@ -340,7 +340,7 @@ public partial class TdParser
         // User and database names share one list because the grammar does not tell them apart at
         // this point.
         return new TdQueryLoggingOnUserOrDatabase(
-            ToAtom(on, Keyword.ON),
+            ToAtom(on, Keyword.On),
             ToCommaSeq(userOrDatabases, commas));
     }
 
@@ -357,9 +357,9 @@ public partial class TdParser
         // Same rule as the account list: a single application-name literal takes precedence over a
         // sequence of names, and the sequence is used only when the literal is null.
         return new TdQueryLoggingOnApplName(
-            ToAtom(on, Keyword.ON),
-            ToAtom(applNameKeyword, TdKeywords.APPLNAME),
-            ToAtom(assign, Operator.EQ),
+            ToAtom(on, Keyword.On),
+            ToAtom(applNameKeyword, TdKeywords.ApplName),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Equal),
             appName != null
             ? (Choice<TdExpressionSequence, SqlLiteralExpr>)appName
             : appNames);
@@ -380,9 +380,9 @@ public partial class TdParser
         // All four capture clauses are optional, and each one that is absent stays null in the
         // node.
         return new TdBeginQueryCapture(
-            ToAtom(begin, Keyword.BEGIN),
-            ToAtom(query, Keyword.QUERY),
-            ToAtom(capture, TdKeywords.CAPTURE),
+            ToAtom(begin, Keyword.Begin),
+            ToAtom(query, Keyword.Query),
+            ToAtom(capture, TdKeywords.Capture),
             forIndezalnoTiais,
             with, into, asWorkload);
     }
@@ -395,8 +395,8 @@ public partial class TdParser
         Token indezalnoTiais)
     {
         return new TdQueryCaptureForIndezalnoTiais(
-            ToAtom(@for, Keyword.FOR),
-            ToAtom(indezalnoTiais, TdKeywords.INDEZALNOTIAIS));
+            ToAtom(@for, Keyword.For),
+            ToAtom(indezalnoTiais, TdKeywords.Index_Analysis));
     }
 
     /// <summary>
@@ -411,7 +411,7 @@ public partial class TdParser
         // The method shares its name with the logging overload and is chosen by the element type
         // of the list.
         return new TdQueryCaptureWith(
-            ToAtom(with, Keyword.WITH),
+            ToAtom(with, Keyword.With),
             ToCommaSeq(options, commas));
     }
 
@@ -434,7 +434,7 @@ public partial class TdParser
     protected TdQueryCaptureVerboseOption CreateQueryCaptureVerboseOption(Token verbose)
     {
         return new TdQueryCaptureVerboseOption(
-            ToAtom(verbose, TdKeywords.VERBOSE));
+            ToAtom(verbose, TdKeywords.Verbose));
     }
 
     /// <summary>
@@ -445,7 +445,7 @@ public partial class TdParser
         SqlName name)
     {
         return new TdQueryCaptureInto(
-            ToAtom(into, Keyword.INTO),
+            ToAtom(into, Keyword.Into),
             name);
     }
 
@@ -458,8 +458,8 @@ public partial class TdParser
         SqlName name)
     {
         return new TdQueryCaptureAsWorkload(
-            ToAtom(aas, Keyword.AS),
-            ToAtom(workload, TdKeywords.WORKLOAD),
+            ToAtom(aas, Keyword.Aas),
+            ToAtom(workload, TdKeywords.Workload),
             name);
     }
 
@@ -486,7 +486,7 @@ public partial class TdParser
             createDatabase,
             name,
             from,
-            ToAtom(aas, Keyword.AS),
+            ToAtom(aas, Keyword.Aas),
             ToCommaSeq(options, commas));
     }
 
@@ -504,10 +504,10 @@ public partial class TdParser
         // MODIFY DATABASE keeps the same name, AS and option-list layout as CREATE DATABASE; only
         // the leading keywords differ.
         return new TdModifyDatabase(
-            ToAtom(modify, Keyword.MODIFY),
-            ToAtom(database, Keyword.DATABASE),
+            ToAtom(modify, Keyword.Modify),
+            ToAtom(database, Keyword.Database),
             name,
-            ToAtom(aas, Keyword.AS),
+            ToAtom(aas, Keyword.Aas),
             ToCommaSeq(options, commas));
     }
 
@@ -518,7 +518,7 @@ public partial class TdParser
     {
         // CD is returned as the abstract keyword type so CreateCreateDatabaseStatement can accept
         // either CD or CREATE DATABASE through one parameter.
-        return new TdCDKeyword(ToAtom(cd, TdKeywords.CD));
+        return new TdCDKeyword(ToAtom(cd, TdKeywords.Cd));
     }
 
     /// <summary>
@@ -531,8 +531,8 @@ public partial class TdParser
         // The two-token CREATE DATABASE form shares the abstract return type with CD, so both
         // spellings produce the same TdCreateDatabase node.
         return new TdCreateDatabaseKeyword(
-            ToAtom(create, Keyword.CREATE),
-            ToAtom(database, Keyword.DATABASE));
+            ToAtom(create, Keyword.Create),
+            ToAtom(database, Keyword.Database));
     }
 
     /// <summary>
@@ -549,10 +549,10 @@ public partial class TdParser
         // Operator.EQ. Consumers that match on the operator kind see different values for the two
         // statement families.
         return new TdDefaultJournalTable(
-            ToAtom(@default, Keyword.DEFAULT),
-            ToAtom(journal, TdKeywords.JOURNAL),
-            ToAtom(table, Keyword.TABLE),
-            ToAtom(assign, Operator.ASGN),
+            ToAtom(@default, Keyword.Default),
+            ToAtom(journal, TdKeywords.Journal),
+            ToAtom(table, Keyword.Table),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign),
             name);
     }
 
@@ -570,11 +570,11 @@ public partial class TdParser
         // The DROP form repeats the DEFAULT JOURNAL TABLE atoms with DROP in front, so it keeps
         // the same '=' tagging as CreateDefaultJournalTable.
         return new TdDropDefaultJournalTable(
-            ToAtom(drop, Keyword.DROP),
-            ToAtom(@default, Keyword.DEFAULT),
-            ToAtom(journal, TdKeywords.JOURNAL),
-            ToAtom(table, Keyword.TABLE),
-            ToAtom(assign, Operator.ASGN),
+            ToAtom(drop, Keyword.Drop),
+            ToAtom(@default, Keyword.Default),
+            ToAtom(journal, TdKeywords.Journal),
+            ToAtom(table, Keyword.Table),
+            ToAtom(assign, global::Miberia.AnsiSql.AST.Operator.Assign),
             name);
     }
 
@@ -604,8 +604,8 @@ public partial class TdParser
         Token local)
     {
         return new TdAfterJournalValuesNotLocal(
-            ToAtom(not, Keyword.NOT),
-            ToAtom(local, Keyword.LOCAL));
+            ToAtom(not, Keyword.Not),
+            ToAtom(local, Keyword.Local));
     }
 
     /// <summary>
@@ -620,8 +620,8 @@ public partial class TdParser
         // follows that.
         return new TdAfterJournal(
             afterJournalValue,
-            ToAtom(after, Keyword.AFTER),
-            ToAtom(journal, TdKeywords.JOURNAL));
+            ToAtom(after, Keyword.After),
+            ToAtom(journal, TdKeywords.Journal));
     }
 
     /// <summary>
@@ -637,7 +637,7 @@ public partial class TdParser
         // TdAfterJournalValues subtype would make this cast throw InvalidCastException.
         return new TdJournal(
             (TdAfterJournalValuesEnums)CreateAfterJournalEnum(afterJournalValue!),
-            ToAtom(before!, Keyword.BEFORE),
-            ToAtom(journal, TdKeywords.JOURNAL));
+            ToAtom(before!, Keyword.Before),
+            ToAtom(journal, TdKeywords.Journal));
     }
 }

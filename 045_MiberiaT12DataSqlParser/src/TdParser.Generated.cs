@@ -11,9 +11,7 @@ namespace Miberia.T12Data.Sql.Parser
 	using Zenletia.Matchine.Runtime.Collections;
 	using Zenletia.Matchine.Runtime.Matcher;
 	using FailTest = Zenletia.Matchine.Runtime.FailTest;
-	using Zenletia.Matchine.Runtime.PrologToCSharp;
 	using Miberia.AnsiSql.AST;
-	using Miberia.AnsiSql.Visitor;
 	using Miberia.AnsiSql.Parser;
 	using Miberia.T12Data.Sql.Ast;
     using System.Collections.Immutable;
@@ -556,8 +554,8 @@ namespace Miberia.T12Data.Sql.Parser
 		
 			int oldEndIndex_X5;
 			oldEndIndex_X5 = 0;
-			IList<TdPrivilegeAction> v_X5_2;
-			IList<Token> v_X5_1;
+			IList<TdPrivilegeAction> v_X5_2 = null;
+			IList<Token> v_X5_1 = null;
 			if (s.MλAlloc(out cursorForFragment))
 			{
 				oldEndIndex_X5 = cursorForFragment.c.RootIndex;
@@ -568,7 +566,7 @@ namespace Miberia.T12Data.Sql.Parser
 					// The list has comma separators and between 1 and int.MaxValue elements, so it
 					// can never be empty. The separator tokens are kept and passed on with the
 					// actions.
-					if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TdPrivilegeAction, TdParser>(this, in s_offset_X30, new BaseParser.SequenceElementParser<TdPrivilegeAction, TdParser>((TdParser p, in Fragment<Token> s2) => p.PrivilegeAction(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out v_X5_2, out v_X5_1, false, 1, 2147483647)))
+					if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TdPrivilegeAction, TdParser>(this, in s_offset_X30, new BaseParser.SequenceElementParser<TdPrivilegeAction, TdParser>((TdParser p, Fragment<Token> s2) => p.PrivilegeAction(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref v_X5_2, ref v_X5_1, false, 1, 2147483647)))
 					{
 						cursorForFragment.c.Sync();
 						cursorForFragment.c.Commit();
@@ -595,8 +593,8 @@ namespace Miberia.T12Data.Sql.Parser
 			oldEndIndex_X6 = 0;
 			Token v_X6_2;
 			Token v_X6_4;
-			IList<TdPrivilegeAction> v_X6_3;
-			IList<Token> v_X6_1;
+			IList<TdPrivilegeAction> v_X6_3 = null;
+			IList<Token> v_X6_1 = null;
 			if (s.MλAlloc(out cursorForFragment))
 			{
 				oldEndIndex_X6 = cursorForFragment.c.RootIndex;
@@ -640,7 +638,7 @@ namespace Miberia.T12Data.Sql.Parser
 									s_offset_X31 = cursorForFragment.c.CreateFragment();
 									// Uses the same comma-separated list of one or more privilege
 									// actions as MonitorPrivilegesList, with the separators kept.
-									if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TdPrivilegeAction, TdParser>(this, in s_offset_X31, new BaseParser.SequenceElementParser<TdPrivilegeAction, TdParser>((TdParser p, in Fragment<Token> s2) => p.PrivilegeAction(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, out v_X6_3, out v_X6_1, false, 1, 2147483647)))
+									if (!FailTest.Nullable.MatcherOps.MλIsFail(Seq<TdPrivilegeAction, TdParser>(this, in s_offset_X31, new BaseParser.SequenceElementParser<TdPrivilegeAction, TdParser>((TdParser p, Fragment<Token> s2) => p.PrivilegeAction(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref v_X6_3, ref v_X6_1, false, 1, 2147483647)))
 									{
 										cursorForFragment.c.Sync();
 										cursorForFragment.c.Commit();

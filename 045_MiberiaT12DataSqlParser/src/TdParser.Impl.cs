@@ -1,7 +1,7 @@
-using Zenletia.Common.Tools.Parser; using Artinsoft.Matchine.Runtime; using Artinsoft.Matchine.Runtime.Collections; using Artinsoft.Matchine.Runtime.Matcher; using Artinsoft.Matchine.Runtime.Serialization; using Ast = Miberia.T12Data.Sql.Ast; using Zenletia.Common.AST; using Miberia.AnsiSql.AST; using Miberia.AnsiSql.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Common.Tools.Parser; using Zenletia.Matchine.Runtime; using Zenletia.Matchine.Runtime.Collections; using Zenletia.Matchine.Runtime.Matcher; using Ast = Miberia.T12Data.Sql.Ast; using Zenletia.Common.AST; using Miberia.AnsiSql.AST; using Miberia.AnsiSql.Parser;
+using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
-using FailMatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using FailMatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
     namespace Miberia.T12Data.Sql.Parser {
         public partial class TdParser {

@@ -384,7 +384,9 @@ namespace Miberia.T12Data.Sql.Parser
                 rootIndex = b.c.RootIndex;
                 b.c.Save();
                 Fragment<Zenletia.Parsers.Coco.Token> fragment = b.c.CreateFragment();
-                if (!base.Seq<TdConstraint, TdParser>(this, fragment, (p, s2) => p.Constraint(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, out IList<TdConstraint> constraints, out IList<Zenletia.Parsers.Coco.Token> commas, true, 1, int.MaxValue).MλIsFail())
+                IList<TdConstraint> constraints = null;
+                IList<Zenletia.Parsers.Coco.Token> commas = null;
+                if (!base.Seq<TdConstraint, TdParser>(this, fragment, (p, s2) => p.Constraint(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref constraints, ref commas, true, 1, int.MaxValue).MλIsFail())
                 {
                     b.c.Sync();
                     // Even when Seq does not report failure, the list it fills is checked on its
@@ -570,7 +572,9 @@ namespace Miberia.T12Data.Sql.Parser
                                 var equals = b.c.Value;
                                 b.c.Save();
                                 Fragment<Zenletia.Parsers.Coco.Token> fragment = b.c.CreateFragment();
-                                if (!base.Seq<SqlExpr, TdParser>(this, fragment, (p, s2) => p.Expression(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, out IList<SqlExpr> expressions, out IList<Zenletia.Parsers.Coco.Token> commas, false, 1, int.MaxValue).MλIsFail())
+                                IList<SqlExpr> expressions = null;
+                                IList<Zenletia.Parsers.Coco.Token> commas = null;
+                                if (!base.Seq<SqlExpr, TdParser>(this, fragment, (p, s2) => p.Expression(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue).MλIsFail())
                                 {
                                     b.c.Sync();
                                     b.c.Commit();

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.Immutable;
 
-using Zenletia.Common.Annotations;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Extensions.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;

@@ -1,4 +1,6 @@
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
+using static Miberia.AnsiSql.Parser.Tokens;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;

@@ -25,11 +25,11 @@ namespace Miberia.T12Data.Sql.Parser
         private TdOption CreateIsolatedLoading(Token with, Token no, Token concurrent, Token isolated, Token loading, TdIsolatedLoadingPurpose isolatedLoadingPurpose)
         {
             return new TdTableIsolatedLoadingOption(
-                ToAtom(with, AnsiKeyword.WITH),
-                ToAtom(no, AnsiKeyword.NO),
-                ToAtom(concurrent, Keyword.CONCURRENT),
-                ToAtom(isolated, Keyword.ISOLATED),
-                ToAtom(loading, Keyword.LOADING),
+                ToAtom(with, AnsiKeyword.With),
+                ToAtom(no, AnsiKeyword.No),
+                ToAtom(concurrent, Keyword.Concurrent),
+                ToAtom(isolated, Keyword.Isolated),
+                ToAtom(loading, Keyword.Loading),
                 isolatedLoadingPurpose);
         }
 
@@ -41,13 +41,13 @@ namespace Miberia.T12Data.Sql.Parser
         private TdIsolatedLoadingPurpose CreateIsolatedPurposeValue(Token f, Token value)
         {
             // A null FOR token gives a null atom here rather than an exception.
-            var _for = ToAtom(f, AnsiKeyword.FOR);
+            var _for = ToAtom(f, AnsiKeyword.For);
             // Kinds are compared against the ANSI token table, not the dialect one, so these three
             // keywords must keep their ANSI token kinds.
             var kind = value.kind;
-            if (kind == Miberia.AnsiSql.Parser.Tokens._ALL) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingAll(ToAtom(value, AnsiKeyword.ALL)));
-            if (kind == Miberia.AnsiSql.Parser.Tokens._INSERT) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingInsert(ToAtom(value, AnsiKeyword.INSERT)));
-            if (kind == Miberia.AnsiSql.Parser.Tokens._NONE) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingNone(ToAtom(value, AnsiKeyword.NONE)));
+            if (kind == Miberia.AnsiSql.Parser.Tokens._ALL) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingAll(ToAtom(value, AnsiKeyword.All)));
+            if (kind == Miberia.AnsiSql.Parser.Tokens._INSERT) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingInsert(ToAtom(value, AnsiKeyword.Insert)));
+            if (kind == Miberia.AnsiSql.Parser.Tokens._NONE) return new TdIsolatedLoadingPurpose(_for, new TdIsolatedLoadingNone(ToAtom(value, AnsiKeyword.None)));
             return null;
         }
 
@@ -234,10 +234,10 @@ namespace Miberia.T12Data.Sql.Parser
         /// hold either one, or null when neither keyword appears.
         /// </summary>
         private TdTableOptionMergeBlockRatioModifier CreateNoTableOptionModifier(Token tk) =>
-    new TdTableOptionNoModifier(ToAtom(tk, AnsiKeyword.NO));
+    new TdTableOptionNoModifier(ToAtom(tk, AnsiKeyword.No));
 
         private TdTableOptionMergeBlockRatioModifier CreateDefaultTableOptionModifier(Token tk) =>
-        new TdTableOptionDefaultModifier(ToAtom(tk, AnsiKeyword.DEFAULT));
+        new TdTableOptionDefaultModifier(ToAtom(tk, AnsiKeyword.Default));
 
         /// <summary>
         /// A missing percent value becomes Option.Empty instead of a null expression. The other
@@ -246,15 +246,15 @@ namespace Miberia.T12Data.Sql.Parser
         private TdTableOption TableMergeBlockRatioOption(TdTableOptionMergeBlockRatioModifier tableOptionMergeBlockRatioModifier, Token mergeBlockRatio, Token equal, Token percentValue, Token percent) =>
         new TdTableMergeBlockRatioOption(
             tableOptionMergeBlockRatioModifier,
-            ToAtom(mergeBlockRatio, Keyword.MERGEBLOCKRATIO),
-            ToAtom(equal, AnsiOperator.ASSIGN),
+            ToAtom(mergeBlockRatio, Keyword.MergeBlockRatio),
+            ToAtom(equal, AnsiOperator.Assign),
             percentValue == null ? Option.Empty : CreateLiteralExpression(ToAtom(percentValue, ToLiteral(percentValue))),
-            ToAtom(percent, AnsiKeyword.PERCENT));
+            ToAtom(percent, AnsiKeyword.Percent));
 
         private TdTableDataBlockSizeOption CreateTableDataBlockSizeOption(Token db, Token eq, Token intgr, TdDataBlockSizeMeasure msr) =>
             new TdTableDataBlockSizeOption(
-            ToAtom(db, Keyword.DATABLOCKSIZE),
-            ToAtom(eq, AnsiOperator.EQUAL),
+            ToAtom(db, Keyword.DataBlockSize),
+            ToAtom(eq, AnsiOperator.Equal),
             CreateLiteralExpression(ToAtom(intgr, ToLiteral(intgr))),
             msr
             );
@@ -268,18 +268,18 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // The DATABLOCKSIZE atom is built once and shared by all three branches. It is null
             // when that keyword is absent.
-            var dbs = ToAtom(datablocksize, Keyword.DATABLOCKSIZE);
-            if (token.kind == Tokens._MAXIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMaximum(ToAtom(token, Keyword.MAXIMUM)), dbs);
-            if (token.kind == Tokens._MINIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMinimum(ToAtom(token, Keyword.MINIMUM)), dbs);
-            return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitDefault(ToAtom(token, AnsiKeyword.DEFAULT)), dbs);
+            var dbs = ToAtom(datablocksize, Keyword.DataBlockSize);
+            if (token.kind == Tokens._MAXIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMaximum(ToAtom(token, Keyword.Maximum)), dbs);
+            if (token.kind == Tokens._MINIMUM) return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitMinimum(ToAtom(token, Keyword.Minimum)), dbs);
+            return new TdTableDataBlockSizeLimitOption(new TdDataBlockSizeLimitDefault(ToAtom(token, AnsiKeyword.Default)), dbs);
         }
 
         private TdTableFreeSpaceOption CreateTableFreeSpaceOption(Token fs, Token eq, Token intgr, Token prcnt) =>
             new TdTableFreeSpaceOption(
-            ToAtom(fs, Keyword.FREESPACE),
-            ToAtom(eq, AnsiOperator.EQUAL),
+            ToAtom(fs, Keyword.FreeSpace),
+            ToAtom(eq, AnsiOperator.Equal),
             CreateLiteralExpression(ToAtom(intgr, ToLiteral(intgr))),
-            ToAtom(prcnt, AnsiKeyword.PERCENT));
+            ToAtom(prcnt, AnsiKeyword.Percent));
 
         /// <summary>
         /// The first non-null token wins, checked in the order bytes, KBYTES, kilobytes, so the
@@ -288,9 +288,9 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         private TdDataBlockSizeMeasure CreateDataBlockSizeMeasure(Token b, Token kb, Token kilob)
         {
-            if (b is not null) return new TdDataBlockSizeBytes(ToAtom(b, Keyword.BYTES));
-            if (kb is not null) return new TdDataBlockSizeKBytes(ToAtom(kb, Keyword.KBYTES));
-            if (kilob is not null) return new TdDataBlockSizeKilobytes(ToAtom(kilob, Keyword.BYTES));
+            if (b is not null) return new TdDataBlockSizeBytes(ToAtom(b, Keyword.Bytes));
+            if (kb is not null) return new TdDataBlockSizeKBytes(ToAtom(kb, Keyword.KBytes));
+            if (kilob is not null) return new TdDataBlockSizeKilobytes(ToAtom(kilob, Keyword.Bytes));
             return null;
         }
 
@@ -303,7 +303,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             if (tk.kind == Miberia.AnsiSql.Parser.Tokens._TIMES)
             {
-                var nl = ToAtom(tk, AnsiOperator.MULTIPLY);
+                var nl = ToAtom(tk, AnsiOperator.Multiply);
                 return new TdPrecisionIntegerUndefined(nl);
             }
             return null;
@@ -335,23 +335,23 @@ namespace Miberia.T12Data.Sql.Parser
         /// Each locking factory wraps its keyword token with a fixed keyword kind. A null token
         /// gives a null atom, so optional words such as OVERRIDE or COMMITTED may be absent.
         /// </summary>
-        private TdLockingRowConfig CreateTdLockingRowConfig(Token rw) => new(ToAtom(rw, AnsiKeyword.ROW));
-        private TdLockingDbConfig CreateTdLockingDbConfig(Token db, SqlName dbname) => new(ToAtom(db, AnsiKeyword.DATABASE), dbname);
+        private TdLockingRowConfig CreateTdLockingRowConfig(Token rw) => new(ToAtom(rw, AnsiKeyword.Row));
+        private TdLockingDbConfig CreateTdLockingDbConfig(Token db, SqlName dbname) => new(ToAtom(db, AnsiKeyword.Database), dbname);
         /// <summary>
         /// The simple form has no object keyword, only the name.
         /// </summary>
         private TdLockingSimpleConfig CreateTdLockingSimpleConfig(SqlName name) => new(name);
-        private TdLockingTableConfig CreateTdLockingTableConfig(Token tb, SqlName tn) => new(ToAtom(tb, AnsiKeyword.TABLE), tn);
-        private TdLockingViewConfig CreateTdLockingViewConfig(Token view, SqlName identifier) => new(ToAtom(view, AnsiKeyword.VIEW), identifier);
-        private TdLockingForPreposition CreateLockingForPreposition(Token t) => new(ToAtom(t, AnsiKeyword.FOR));
-        private TdLockingInPreposition CreateLockingInPreposition(Token t) => new(ToAtom(t, AnsiKeyword.IN));
-        private TdLockingAccessType CreateTdLockingAccessType(Token token) => new(ToAtom(token, AnsiKeyword.ACCESS));
-        private TdLockingExclusiveType CreateTdLockingExclusiveType(Token token) => new(ToAtom(token, Keyword.EXCLUSIVE));
-        private TdLockingExclType CreateTdLockingExclType(Token token) => new(ToAtom(token, Keyword.EXCL));
-        private TdLockingShareType CreateTdLockingShareType(Token token) => new(ToAtom(token, Keyword.SHARE));
-        private TdLockingReadType CreateTdLockingReadType(Token read, Token overrideToken) => new(ToAtom(read, Keyword.READ), ToAtom(overrideToken, Keyword.OVERRIDE));
-        private TdLockingWriteType CreateTdLockingWriteType(Token token) => new(ToAtom(token, Keyword.WRITE));
-        private TdLockingLoadCommittedType CreateTdLockingLoadCommittedType(Token load, Token committed) => new(ToAtom(load, Keyword.LOAD), ToAtom(committed, AnsiKeyword.COMMITTED));
+        private TdLockingTableConfig CreateTdLockingTableConfig(Token tb, SqlName tn) => new(ToAtom(tb, AnsiKeyword.Table), tn);
+        private TdLockingViewConfig CreateTdLockingViewConfig(Token view, SqlName identifier) => new(ToAtom(view, AnsiKeyword.View), identifier);
+        private TdLockingForPreposition CreateLockingForPreposition(Token t) => new(ToAtom(t, AnsiKeyword.For));
+        private TdLockingInPreposition CreateLockingInPreposition(Token t) => new(ToAtom(t, AnsiKeyword.In));
+        private TdLockingAccessType CreateTdLockingAccessType(Token token) => new(ToAtom(token, AnsiKeyword.Access));
+        private TdLockingExclusiveType CreateTdLockingExclusiveType(Token token) => new(ToAtom(token, Keyword.Exclusive));
+        private TdLockingExclType CreateTdLockingExclType(Token token) => new(ToAtom(token, Keyword.Excl));
+        private TdLockingShareType CreateTdLockingShareType(Token token) => new(ToAtom(token, Keyword.Share));
+        private TdLockingReadType CreateTdLockingReadType(Token read, Token overrideToken) => new(ToAtom(read, Keyword.Read), ToAtom(overrideToken, Keyword.Override));
+        private TdLockingWriteType CreateTdLockingWriteType(Token token) => new(ToAtom(token, Keyword.Write));
+        private TdLockingLoadCommittedType CreateTdLockingLoadCommittedType(Token load, Token committed) => new(ToAtom(load, Keyword.Load), ToAtom(committed, AnsiKeyword.Committed));
         /// <summary>
         /// The locking clauses keep the order in which they were parsed, and they are attached to
         /// the single statement they precede.

@@ -1,8 +1,8 @@
 #nullable disable
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Enums;
 using Miberia.AnsiSql.Parser;
@@ -10,73 +10,13 @@ using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Threading;
+using static Miberia.AnsiSql.Parser.Tokens;
 using static Miberia.T12Data.Sql.Parser.Tokens;
 
 namespace Miberia.T12Data.Sql.Parser
 {
     public partial class TdParser : SqlParser
     {
-        #region variables
-
-        protected static readonly HashSet<string> SqlDataStartTokens;
-        protected static readonly HashSet<string> T12TemporalTableSupportTokens;
-        private static HashSet<int> idents;
-        private static Dictionary<int, int> aliases;
-        private static HashSet<int> NamesValidation;
-        private static TdKeywordMapper mapper;
-        private static Dictionary<int, Operator> operatorMap;
-
-        private static StartSet InsertStart;
-        private static StartSet AssignmentStart;
-        private static StartSet CallStart;
-        private static StartSet MergeStart;
-        private static StartSet DeleteStart;
-        private static StartSet SelectStart;
-        private static StartSet StatementStart;
-        private static StartSet UpdateStartSet;
-        private static FollowSet SColonFollow;
-        private static FollowSet StatementFollow;
-        private static FollowSet OptionPrimaryTimeFollow;
-        private static FollowSet ProcedureFollow;
-        private static FollowSet MacroFollow;
-        private static FollowSet StatementFollow2;
-        private static FollowSet DDLFollows;
-        private static FollowSet StatFollow;
-        private static FollowSet TableOptionsFollow;
-        private static FollowSet ParameterDeclarationFollow;
-        private static RecoverySetup RecoverUntilSColon;
-        private static RecoverySetup CreateTableRecovery;
-        private static RecoverySetup TableOptionsRecovery;
-        private static RecoverySetup CreateProcedureRecovery;
-        private static RecoverySetup RoutineBodyRecovery;
-        private static RecoverySetup ParameterDeclarationRecovery;
-        private static RecoverySetup CreateJoinIndexRecovery;
-        private static RecoverySetup MacroRecovery;
-        private static RecoverySetup CreateFunctionRecovery;
-        private static RecoverySetup TdInsertRecovery;
-        private static RecoverySetup TdSelectRecovery;
-        private static RecoverySetup AssigmentRecovery;
-        private static StartSet IfStart;
-        private static StartSet WhileStart;
-        private static StartSet LoopStart;
-        private static StartSet ForStart;
-        private static StartSet RepeatStart;
-        private static StartSet CaseStart;
-        private static RecoverySetup IfStatRecovery;
-        private static RecoverySetup WhileStatRecovery;
-        private static RecoverySetup LoopStatRecovery;
-        private static RecoverySetup ForStatRecovery;
-        private static RecoverySetup RepeatStatRecovery;
-        private static RecoverySetup CaseStatRecovery;
-        private static RecoverySetup CallRecovery;
-        private static RecoverySetup MergeRecovery;
-        private static RecoverySetup DeleteRecovery;
-        private static RecoverySetup UpdateRecovery;
-        private static RecoverySetup QueryRecovery2;
-        private static RecoverySetup OptionPrimaryTimeIndexRecovery;
-
-        #endregion
-
         #region constructor
 
         public TdParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer = null, bool isDynamicSqlContext = false)
@@ -282,7 +222,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             try
             {
-                return Type(ref tokens);
+                return Type(in tokens);
             }
             catch (System.Exception)
             {
@@ -305,7 +245,7 @@ namespace Miberia.T12Data.Sql.Parser
         /// A token also matches an expected kind when the aliases map sends its own kind to that
         /// kind; tokens with no alias get -1, which never equals a real kind.
         /// </summary>
-        protected override bool Match(Token tk, int kind) => base.Match(tk, kind) || kind == GetAliasKind(tk);
+        public override bool MatchToken(Token tk, int kind) => base.MatchToken(tk, kind) || kind == GetAliasKind(tk);
 
         private int GetAliasKind(Token tk) => aliases.TryGetValue(tk.kind, out var kind) ? kind : -1;
 
@@ -313,9 +253,9 @@ namespace Miberia.T12Data.Sql.Parser
         /// Both scanner factories return the dialect scanner, so whichever path the base classes
         /// use, the dialect's tokens are the ones scanned.
         /// </summary>
-        protected override Miberia.AnsiSql.Parser.Scanner GetScanner(Artinsoft.Parsers.Coco.Buffer buffer) => new Miberia.T12Data.Sql.Parser.Scanner(buffer);
+        protected override Miberia.AnsiSql.Parser.Scanner GetScanner(Zenletia.Parsers.Coco.Buffer buffer) => new Miberia.T12Data.Sql.Parser.Scanner(buffer);
 
-        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer) => new Miberia.T12Data.Sql.Parser.Scanner(buffer);
+        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer) => new Miberia.T12Data.Sql.Parser.Scanner(buffer);
 
         private bool IsDdlSentence(Token tk) => SqlDataStartTokens.Contains(tk.val);
 
@@ -325,7 +265,7 @@ namespace Miberia.T12Data.Sql.Parser
         {
             // Assumes stats is non-empty because it reads the last element. When that statement's
             // location cannot be resolved, the result is false, the same as "same line".
-            return stats[^1].GetLocation(GetLocatorToken(), out var loc) && loc.Line2 != semiColon.line;
+            return stats[^1].GetLocation(GetLocatorToken(), out FullLocation loc) && loc.Line2 != semiColon.line;
         }
 
         #region Fixed point
@@ -368,10 +308,10 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected TdTemporalColumn CreateTemporalColumn(SqlName name, TdPeriodType periodType, TdNotNullAttribute notNullAttribute, Token aas, TdValidOrTransactionTime validOrTransactionTime)
         {
-            return new TdTemporalColumn(name, periodType, notNullAttribute, ToAtom(aas, Keyword.AS), validOrTransactionTime);
+            return new TdTemporalColumn(name, periodType, notNullAttribute, ToAtom(aas, global::Miberia.AnsiSql.AST.Keyword.Aas), validOrTransactionTime);
         }
 
-        protected TdNotNullAttribute CreateNotNull(Token tknot, Token tknull) => new TdNotNullAttribute(ToAtom(tknot, Keyword.NOT), ToAtom(tknull, Keyword.NULL));
+        protected TdNotNullAttribute CreateNotNull(Token tknot, Token tknull) => new TdNotNullAttribute(ToAtom(tknot, global::Miberia.AnsiSql.AST.Keyword.Not), ToAtom(tknull, global::Miberia.AnsiSql.AST.Keyword.Null));
         protected virtual TdObjectName CreateTdObjectName(Token objectType, SqlName objectName)
         {
             return new TdObjectName(
@@ -386,7 +326,7 @@ namespace Miberia.T12Data.Sql.Parser
             );
         }
 
-        protected TdWithSchemaAttribute CreateWithSchemaAttribute(Token tkwith, Token tkschema, SqlName SchemaName) => new TdWithSchemaAttribute(ToAtom(tkwith, Keyword.WITH), ToAtom(tkschema, Keyword.SCHEMA), SchemaName);
+        protected TdWithSchemaAttribute CreateWithSchemaAttribute(Token tkwith, Token tkschema, SqlName SchemaName) => new TdWithSchemaAttribute(ToAtom(tkwith, global::Miberia.AnsiSql.AST.Keyword.With), ToAtom(tkschema, global::Miberia.AnsiSql.AST.Keyword.Schema), SchemaName);
 
         #endregion
 
@@ -394,19 +334,19 @@ namespace Miberia.T12Data.Sql.Parser
 
         protected virtual TdVaryingClause CreateVaryingClause(Token varying, ITdVaryingClauseOption varyingOption)
             => new TdVaryingClause(
-                ToAtom(varying, Keyword.VARYING),
+                ToAtom(varying, global::Miberia.AnsiSql.AST.Keyword.Varying),
                 varyingOption
             );
         protected virtual TdVaryingColumnsOption CreateVaryingColumnsOption(Token columns, SqlParenthesizedExpr columnsNumericParameter)
             => new TdVaryingColumnsOption(
-                ToAtom(columns, Keyword.COLUMNS),
+                ToAtom(columns, global::Miberia.AnsiSql.AST.Keyword.Columns),
                 columnsNumericParameter
             );
 
         protected virtual TdVaryingUsingFunctionOption CreateVaryingUsingFunctionOption(Token usingKeyword, Token functionKeyword, SqlName functionName)
             => new TdVaryingUsingFunctionOption(
-                ToAtom(usingKeyword, Keyword.USING),
-                ToAtom(functionKeyword, Keyword.FUNCTION),
+                ToAtom(usingKeyword, global::Miberia.AnsiSql.AST.Keyword.Using),
+                ToAtom(functionKeyword, global::Miberia.AnsiSql.AST.Keyword.Function),
                 functionName
             );
 
@@ -414,18 +354,18 @@ namespace Miberia.T12Data.Sql.Parser
 
         #region Constraints
 
-        protected TdConstraintNotNull CreateConstraintNotNull(TdNotNullAttribute tknull, Token comma) => new TdConstraintNotNull(tknull, ToAtom(comma, Punctuator.COMMA));
+        protected TdConstraintNotNull CreateConstraintNotNull(TdNotNullAttribute tknull, Token comma) => new TdConstraintNotNull(tknull, ToAtom(comma, Punctuator.Comma));
 
         #endregion
 
         #region Options
 
-        protected TdValidTime CreateValidTime(Token vt) => new TdValidTime(ToAtom(vt, Keyword.VALIDTIME));
+        protected TdValidTime CreateValidTime(Token vt) => new TdValidTime(ToAtom(vt, global::Miberia.T12Data.Sql.Ast.Keyword.ValidTime));
 
-        protected TdTransactionTime CreateTransactionTime(Token tt) => new TdTransactionTime(ToAtom(tt, Keyword.TRANSACTIONTIME));
+        protected TdTransactionTime CreateTransactionTime(Token tt) => new TdTransactionTime(ToAtom(tt, global::Miberia.T12Data.Sql.Ast.Keyword.Transactiontime));
 
-        private TdSet CreateSet(Token tk) => new TdSet(ToAtom(tk, Keyword.SET));
-        private TdMultiSet CreateMultiset(Token tk) => new TdMultiSet(ToAtom(tk, Keyword.MULTISET));
+        private TdSet CreateSet(Token tk) => new TdSet(ToAtom(tk, global::Miberia.AnsiSql.AST.Keyword.Set));
+        private TdMultiSet CreateMultiset(Token tk) => new TdMultiSet(ToAtom(tk, global::Miberia.AnsiSql.AST.Keyword.Multiset));
         #endregion
 
         #region Create Index
@@ -435,27 +375,27 @@ namespace Miberia.T12Data.Sql.Parser
         /// </summary>
         protected TdCreateIndex CreateIndex(Token create, IList<TdIndex> indexDefinitions, IList<Token> commas, Token on, TdTemporary onTemporary)
         {
-            TdCommaSeq<TdIndex> indexCommaSeq = ToCommaSeq(indexDefinitions, commas);
-            return new TdCreateIndex(ToAtom(create, Keyword.CREATE), indexCommaSeq, ToAtom(on, Keyword.ON), onTemporary);
+            var indexCommaSeq = ToCommaSeq(indexDefinitions, commas);
+            return new TdCreateIndex(ToAtom(create, global::Miberia.AnsiSql.AST.Keyword.Create), indexCommaSeq, ToAtom(on, global::Miberia.AnsiSql.AST.Keyword.On), onTemporary);
         }
 
         protected TdIndex CreateIndexCreateDefinition(Token unique, Token index, SqlName name, Token all, TdMultipleColumns multipleColumns, TdOrdering ordering, TdLoading loading)
-            => new TdIndex(ToAtom(unique, Keyword.UNIQUE), ToAtom(index, Keyword.INDEX), name, ToAtom(all, Keyword.ALL), multipleColumns, ordering, loading, null);
+            => new TdIndex(ToAtom(unique, global::Miberia.AnsiSql.AST.Keyword.Unique), ToAtom(index, global::Miberia.AnsiSql.AST.Keyword.Index), name, ToAtom(all, global::Miberia.AnsiSql.AST.Keyword.All), multipleColumns, ordering, loading, default);
         /// <summary>
         /// Used for a definition after the first one; it keeps the leading comma on the node, and
         /// UNIQUE is always absent.
         /// </summary>
         protected TdIndex CreateIndex(Token comma, Token index, SqlName name, Token all, TdMultipleColumns multipleColumns, TdOrdering ordering, TdLoading loading)
-            => new TdIndex(null, ToAtom(index, Keyword.INDEX), name, ToAtom(all, Keyword.ALL), multipleColumns, ordering, loading, ToAtom(comma, Punctuator.COMMA));
+            => new TdIndex(default, ToAtom(index, global::Miberia.AnsiSql.AST.Keyword.Index), name, ToAtom(all, global::Miberia.AnsiSql.AST.Keyword.All), multipleColumns, ordering, loading, ToAtom(comma, Punctuator.Comma));
 
         /// <summary>
         /// The comma argument is accepted but not stored, and ALL and ordering are always null in
         /// this form.
         /// </summary>
         private TdIndex CreateUniqueIndex(Token comma, Token unique, Token index, SqlName name, TdMultipleColumns multipleColumns, TdLoading loading)
-            => new TdIndex(ToAtom(unique, Keyword.UNIQUE), ToAtom(index, Keyword.INDEX), name, null, multipleColumns, null, loading, null);
+            => new TdIndex(ToAtom(unique, global::Miberia.AnsiSql.AST.Keyword.Unique), ToAtom(index, global::Miberia.AnsiSql.AST.Keyword.Index), name, default, multipleColumns, default, loading, default);
 
-        protected TdTemporary CreateTemporary(Token temporary, SqlName name) => new TdTemporary(ToAtom(temporary, Keyword.TEMPORARY), ToReferencedName(name));
+        protected TdTemporary CreateTemporary(Token temporary, SqlName name) => new TdTemporary(ToAtom(temporary, global::Miberia.AnsiSql.AST.Keyword.Temporary), ToReferencedName(name));
 
         #endregion
 
@@ -463,32 +403,32 @@ namespace Miberia.T12Data.Sql.Parser
         private TdCreateHashIndex CreateHashIndex(Token create, Token hash, Token index, SqlName indexName, TdOptions indexOptions, TdMultipleColumns indexColumns, Token on, SqlName tableName, TdByMultipleColumns byColumns, TdOrdering ordering)
         {
             return new TdCreateHashIndex(
-                ToAtom(create, Keyword.CREATE),
-                ToAtom(hash, Keyword.HASH),
-                ToAtom(index, Keyword.INDEX),
+                ToAtom(create, global::Miberia.AnsiSql.AST.Keyword.Create),
+                ToAtom(hash, global::Miberia.AnsiSql.AST.Keyword.Hash),
+                ToAtom(index, global::Miberia.AnsiSql.AST.Keyword.Index),
                 indexName,
                 indexOptions,
                 indexColumns,
-                ToAtom(on, Keyword.ON),
+                ToAtom(on, global::Miberia.AnsiSql.AST.Keyword.On),
                 tableName,
                 byColumns,
                 ordering
             );
         }
 
-        private TdByMultipleColumns CreateByMultipleColumns(Token by, TdMultipleColumns columns) => new TdByMultipleColumns(ToAtom(by, Keyword.BY), columns);
+        private TdByMultipleColumns CreateByMultipleColumns(Token by, TdMultipleColumns columns) => new TdByMultipleColumns(ToAtom(by, global::Miberia.AnsiSql.AST.Keyword.By), columns);
 
-        private TdOrdering CreateOrdering(Token o, Token b, TdValuesHash vh, TdOrderColumnName ocn) => new TdOrdering(ToAtom(o, Keyword.ORDER), ToAtom(b, Keyword.BY), vh, ocn);
+        private TdOrdering CreateOrdering(Token o, Token b, TdValuesHash vh, TdOrderColumnName ocn) => new TdOrdering(ToAtom(o, global::Miberia.AnsiSql.AST.Keyword.Order), ToAtom(b, global::Miberia.AnsiSql.AST.Keyword.By), vh, ocn);
 
         /// <summary>
         /// The parentheses around the ordering column are stored with the SQBRA and SQKET
         /// punctuator kinds.
         /// </summary>
-        private TdOrderColumnName CreateOrderColumnName(Token lp, SqlName id, Token rp) => new TdOrderColumnName(ToAtom(lp, Punctuator.SQBRA), id, ToAtom(rp, Punctuator.SQKET));
+        private TdOrderColumnName CreateOrderColumnName(Token lp, SqlName id, Token rp) => new TdOrderColumnName(ToAtom(lp, Punctuator.Lpar), id, ToAtom(rp, Punctuator.Rpar));
 
-        private TdValues CreateValues(Token v) => new TdValues(ToAtom(v, Keyword.VALUES));
+        private TdValues CreateValues(Token v) => new TdValues(ToAtom(v, global::Miberia.AnsiSql.AST.Keyword.Values));
 
-        private TdHash CreateHash(Token h) => new TdHash(ToAtom(h, Keyword.HASH));
+        private TdHash CreateHash(Token h) => new TdHash(ToAtom(h, global::Miberia.AnsiSql.AST.Keyword.Hash));
         #endregion
     }
 }

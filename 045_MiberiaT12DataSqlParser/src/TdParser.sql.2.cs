@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Automata;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
@@ -33,7 +32,7 @@ namespace Miberia.T12Data.Sql.Parser
             int /*-I-*/ start_index = 0;
             Token /*-t-*/ t0_2 = null;
             Token /*-t-*/ t1_1 = null;
-            Slice<Token> /*-F-*/ fragment_0;
+            Slice<Token> /*-F-*/ fragment_0 = default;
             SqlExpr /*-r-*/ r0 = null;
             SqlExpr /*-r-*/ r1 = null;
             SqlExpr /*-r-*/ prev_r0 = r1;
@@ -89,7 +88,7 @@ namespace Miberia.T12Data.Sql.Parser
             p_0.Commit();
             r1 = r0;
         loop_1_0: ; // (#3)* +restore-pos
-            p_0.CreateSlice(main_index, out fragment_0);
+            p_0.CreateSlice(main_index, ref fragment_0);
             // This check rejects the case where both optional parts came back empty. Reaching
             // fail_6 with 0x1 already set leads to fail_16 and then fail_30.
             if (t1_1 is null && r1 is null)
@@ -176,7 +175,7 @@ namespace Miberia.T12Data.Sql.Parser
             p_2.Save();
             // Seq and the le0 check both lead to fail_13, which rolls back the Save just above
             // before the rule fails.
-            if (Seq<SqlExpr, TdParser>(this, p_2.CreateFragment(), (p, f) => p.Expression(in f), global::Miberia.AnsiSql.Parser.Tokens._COMMA, out le0, out lt0_0, false, 1, int.MaxValue).MλIsFail())
+            if (Seq<SqlExpr, TdParser>(this, p_2.CreateFragment(), (p, f) => p.Expression(in f), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref le0, ref lt0_0, false, 1, int.MaxValue).MλIsFail())
                 goto fail_13;
             p_2.Sync();
             if (le0.MλIsFail())
@@ -254,7 +253,7 @@ namespace Miberia.T12Data.Sql.Parser
             TdNoCase /*-r-*/ r0_7 = null;
             TdNoCase /*-r-*/ r1_2 = null;
             Token /*-t-*/ t1_4 = null;
-            Slice<Token> /*-F-*/ fragment_3;
+            Slice<Token> /*-F-*/ fragment_3 = default;
             Token /*-t-*/ prev_t1_4 = t1_4;
             TdNoCase /*-r-*/ prev_r0_6 = r1_2;
             if (!s.MλAlloc(out p_6)) goto fail_17;
@@ -305,7 +304,7 @@ namespace Miberia.T12Data.Sql.Parser
                 t1_4 = p_6.Value;
             }
         loop_1_0: // (...)* +restore-pos
-            p_6.CreateSlice(main_index_0, out fragment_3);
+            p_6.CreateSlice(main_index_0, ref fragment_3);
             // A comma followed by neither part fails here. That leads to fail_29 and fail_36 and
             // finally to norm, which resets to the start.
             if (r1_2 is null && t1_4 is null)
@@ -438,7 +437,7 @@ namespace Miberia.T12Data.Sql.Parser
             TdNoRange /*-r-*/ r0_8 = null;
             TdNoRange /*-r-*/ r1_4 = null;
             Token /*-t-*/ t1_5 = null;
-            Slice<Token> /*-F-*/ fragment_7;
+            Slice<Token> /*-F-*/ fragment_7 = default;
             Token /*-t-*/ prev_t1_5 = t1_5;
             TdNoRange /*-r-*/ prev_r0_8 = r1_4;
             if (!s.MλAlloc(out p_10)) goto fail_35;
@@ -483,7 +482,7 @@ namespace Miberia.T12Data.Sql.Parser
                 t1_5 = p_10.Value;
             }
         loop_1_0: // (...)* +restore-pos
-            p_10.CreateSlice(main_index_1, out fragment_7);
+            p_10.CreateSlice(main_index_1, ref fragment_7);
             // A comma with neither NoRange nor UNKNOWN is rejected, and the cursor is reset to the
             // rule start.
             if (r1_4 is null && t1_5 is null)

@@ -1,14 +1,10 @@
 using global::Zenletia.Parsers.Coco;
 
 using global::Zenletia.Matchine.Runtime;
-using global::Zenletia.Matchine.Runtime.Configuration;
-using global::Zenletia.Matchine.Runtime.Caching;
 using global::Zenletia.Matchine.Runtime.Collections;
 using global::Zenletia.Matchine.Runtime.Matcher;
 
-using global::Zenletia.Common.Lexing;
 
-using global::Miberia.AnsiSql.Ast;
 
 using global::Zenletia.Common.Tools.Parser;
 using global::Miberia.T12Data.Sql.Ast;

@@ -1,4 +1,3 @@
-using Zenletia.Matchine.Runtime.Lexers;
 using Miberia.AnsiSql.Parser;
 
 namespace Miberia.T12Data.Sql.Parser

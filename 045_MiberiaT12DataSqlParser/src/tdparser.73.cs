@@ -7,6 +7,7 @@ using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 #pragma warning disable 1591
 namespace Miberia.T12Data.Sql.Parser

@@ -13,5 +13,10 @@ public enum NameFormat {
 	Simple = 0b0001, Qualified = 0b0010, TypeNameSuffix = 0b0100, TypeParams = 0b1000, 
 	OverrideSeparator = 0b10110, SimpleQualified = Simple|Qualified, Name = Simple|
 	TypeNameSuffix|TypeParams, Fullname = Simple|Qualified|TypeNameSuffix|TypeParams,
+	// The whole name with its qualifiers as written, under the names the dialect symbol tables and
+	// converters ask for it (181, 099, 032, 186, 187, 199, 211, 023, 087, 089, 125, 010): keys are
+	// normalized by the key factories and comparisons ignore case, so these read the same parts.
+	FullyQualified = SimpleQualified, Normalized = SimpleQualified, CaseInsensitive = SimpleQualified,
+	Complete = SimpleQualified,
 }
 } // namespace Miberia.AnsiSql.AST

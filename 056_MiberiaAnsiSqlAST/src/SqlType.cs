@@ -38,6 +38,14 @@ public enum SqlType {
 	// the Hive keyword (Miberia.Hv.Sql.Ast.Keyword.Uniontype).
 	Map = 314, Uniontype = 696,
 	// BigQuery RANGE<T> (040 BQRangeType) at its keyword ordinal.
-	Range = 447
+	Range = 447,
+	// SQL Server ROWVERSION (181 TSqlBinaryOperationTypeSolver, 099 data type replacers) at the ordinal of
+	// the T-SQL keyword (Miberia.Transact.Sql.Ast.Keyword.Rowversion, TSqlType.RowVersion).
+	RowVersion = 887,
+	// A type the solvers could not determine (181, 032 TdCoalesceFunctionReplacer, 211 PgToVariantReplacer).
+	UnknownType = 1024,
+	// SMALLDATETIME (101 VtSmallDateTime; 032, 186, 211 name it) at the ordinal of the T-SQL keyword
+	// (Miberia.Transact.Sql.Ast.Keyword.Smalldatetime), so it equals (SqlType)TSqlType.Smalldatetime (181).
+	SmallDateTime = 908
 }
 } // namespace Miberia.AnsiSql.AST

@@ -1,14 +1,12 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
-using Zenletia.Common.Assertion;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Spark.Sql.Ast
@@ -273,7 +271,7 @@ namespace Miberia.Spark.Sql.Ast
 		{
 			// Casting down through Keyword and SqlKeyword is what makes SparkKeyword.ALL usable as
 			// an Option<SqlKeyword>.
-			var res = SparkEmit.Instance.CreateForClause(For, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)(Keyword)SparkKeyword.ALL : Option.Empty : All, Columns, columnNames.HasValue ? columnNames.Value : ColumnNames)
+			var res = SparkEmit.Instance.CreateForClause(For, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.All : Option.Empty : All, Columns, columnNames.HasValue ? columnNames.Value : ColumnNames)
 			;
 			TrackCopy (res, trackerTokenSource);
 			return res;

@@ -1,6 +1,4 @@
-using Zenletia.Common.Assertion;
 using Zenletia.Common.AST;
-using Zenletia.Common.MetadataInfo;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Spark.Sql.Ast

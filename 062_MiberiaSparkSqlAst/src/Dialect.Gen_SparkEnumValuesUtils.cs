@@ -26,7 +26,7 @@ namespace Miberia.Spark.Sql.Ast
 			return txt;
 		}
 
-		public override string GetText(Keyword kw)
+		public override string GetText(Miberia.AnsiSql.AST.Keyword kw)
 		{
 			var txt = SparkKeywordExt.Values [(int)kw];
 			if (txt == null)

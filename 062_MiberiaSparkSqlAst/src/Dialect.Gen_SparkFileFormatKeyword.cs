@@ -3,7 +3,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.MetadataInfo;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;

@@ -5,11 +5,9 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.Diagnostics;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Miberia.Assessment.AssessmentMode.Diagnostics.helpMessage;
 
 namespace Miberia.Spark.Sql.Ast
 {

@@ -190,7 +190,7 @@ namespace Miberia.Spark.Sql.Ast
 	            alter==null?this.Alter:alter,
 	            column.HasValue?
 	                column.Value?
-	                    (Option<SqlKeyword>)(SqlKeyword)Keyword.Column:
+	                    (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column:
 	                    Option.Empty:
 	                this.Column,
 	            columnIdentifier??this.ColumnIdentifier,

@@ -15,7 +15,7 @@ namespace Miberia.Spark.Sql.Ast
 {
     [CategoryAttribute("DDL")]
     [GrammarElementAttribute("ANALYZE TABLE")]
-    public class SparkAnalyzeTable : SparkCompound
+    public class SparkAnalyzeTable : SparkCompound, ISqlTopLevelStatement
     {
         public const string NodeName = "AnalyzeTable";
         

@@ -2,12 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using static SnowFlake.Common.Script.Ast.ENUMs;
-using static Miberia.AnsiSql.AST.AnsiSqlAst;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.Spark.Sql.Ast
@@ -15,7 +12,7 @@ namespace Miberia.Spark.Sql.Ast
     /// <summary>
     /// <code>Using DataInfo</code>
     /// </summary>
-    [Category("Query", roadMapView: true)]
+    [Category("Query", true)]
     [GrammarElement("USING")]
     public class SparkUsing : SparkCompound, ISqlCreateTableOption
     {

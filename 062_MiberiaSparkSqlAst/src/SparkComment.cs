@@ -181,7 +181,6 @@ namespace Miberia.Spark.Sql.Ast {
 			public override Builder CreateBuilder(SparkComment node) { return new Builder(node); }
 		}
 		
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		
 		/// <summary>

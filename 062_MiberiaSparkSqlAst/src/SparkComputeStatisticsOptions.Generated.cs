@@ -41,6 +41,12 @@ namespace Miberia.Spark.Sql.Ast
     }
 
     [ExcludeFromCodeCoverage]
+    internal SparkComputeStatisticsOptions(Choice<SparkKeyword,SparkForClause> noscanForClause) : this(MemberValidation(noscanForClause) ? noscanForClause : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal SparkComputeStatisticsOptions(Choice<SparkKeyword,SparkForClause> noscanForClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(noscanForClause) ? noscanForClause : default) { }
+
+    [ExcludeFromCodeCoverage]
     protected SparkComputeStatisticsOptions ( Choice<SparkKeyword,SparkForClause> noscanForClause, int __filler )
 
     : base(0)

@@ -13,7 +13,7 @@ namespace Miberia.Spark.Sql.Ast {
     /// </summary>
 	[Category("DDL Content")]
 	[GrammarElement("CONCAT_STAT")]
-	public class SparkConcatStat : SparkCompound, ISqlTableContentsSource {
+	public class SparkConcatStat : SparkCompound, ISqlTableContentsSource, ISqlCreateTableOption {
 		/// <summary>Gets the concat</summary>
 		public readonly SqlIdent Concat;
 		
@@ -136,7 +136,6 @@ namespace Miberia.Spark.Sql.Ast {
 			public override Builder CreateBuilder(SparkConcatStat node) { return new Builder(node); }
 		}
 		
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		
 		/// <summary>

@@ -16,7 +16,7 @@ namespace Miberia.Spark.Sql.Ast;
 [Category("DDL")]
 [GrammarElement(
     SqlKeywords.CREATE + SqlKeywords.SPACE + SparkKeywords.DATABASE,
-    isHidden: true)]
+    true)]
 public partial class SparkCreateDatabaseSchema :
     SqlDataDefinitionLanguage,
     ISparkAst,

@@ -5,6 +5,7 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
+using Zenletia.Common;
 
 namespace Miberia.Spark.Sql.Ast
 {
@@ -159,7 +160,6 @@ namespace Miberia.Spark.Sql.Ast
             protected override SparkCreateDbSchemaComment CreateErrorNode(Sequence<PlainAtom> text) { return new SparkCreateDbSchemaComment(text); }
             public override Builder CreateBuilder(SparkCreateDbSchemaComment node) => new Builder(node);
         }
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static SparkCreateDbSchemaComment.NodeFactory factory;
         /// <summary>
         /// RESERVED 

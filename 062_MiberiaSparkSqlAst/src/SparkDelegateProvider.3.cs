@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Spark.Sql.Ast;
@@ -22,22 +22,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// other way round, changes which subclass hooks run.
 		base.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 31, VisitorRequest.Before)]
+	[DelegateRequest(2, 31, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
 	{
 		base.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 31, VisitorRequest.After)]
+	[DelegateRequest(2, 31, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
 	{
 		base.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 31, VisitorRequest.Enter)]
+	[DelegateRequest(2, 31, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
 	{
 		base.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 31, VisitorRequest.Exit)]
+	[DelegateRequest(2, 31, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
 	{
 		base.ExitNodeCompound(node, ctx);
@@ -49,22 +49,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// node. The schema-comment handlers above use base and bypass that override.
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 32, VisitorRequest.Before)]
+	[DelegateRequest(2, 32, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 32, VisitorRequest.After)]
+	[DelegateRequest(2, 32, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 32, VisitorRequest.Enter)]
+	[DelegateRequest(2, 32, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
 	{
 		this.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 32, VisitorRequest.Exit)]
+	[DelegateRequest(2, 32, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
 	{
 		this.ExitNodeCompound(node, ctx);
@@ -76,22 +76,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// of those handlers are not reached from here.
 		base.VisitDataDefinitionLanguage(node, ctx);
 	}
-	[DelegateRequest(2, 33, VisitorRequest.Before)]
+	[DelegateRequest(2, 33, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCreateDatabaseSchema(SparkCreateDatabaseSchema node, TContext ctx)
 	{
 		base.BeforeChildrenDataDefinitionLanguage(node, ctx);
 	}
-	[DelegateRequest(2, 33, VisitorRequest.After)]
+	[DelegateRequest(2, 33, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCreateDatabaseSchema(SparkCreateDatabaseSchema node, TContext ctx)
 	{
 		base.AfterChildrenDataDefinitionLanguage(node, ctx);
 	}
-	[DelegateRequest(2, 33, VisitorRequest.Enter)]
+	[DelegateRequest(2, 33, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCreateDatabaseSchema(SparkCreateDatabaseSchema node, TContext ctx)
 	{
 		base.EnterNodeDataDefinitionLanguage(node, ctx);
 	}
-	[DelegateRequest(2, 33, VisitorRequest.Exit)]
+	[DelegateRequest(2, 33, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCreateDatabaseSchema(SparkCreateDatabaseSchema node, TContext ctx)
 	{
 		base.ExitNodeDataDefinitionLanguage(node, ctx);
@@ -103,22 +103,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// through what VisitCompound does.
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 34, VisitorRequest.Before)]
+	[DelegateRequest(2, 34, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTableCloneClause(SparkTableCloneClause node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 34, VisitorRequest.After)]
+	[DelegateRequest(2, 34, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTableCloneClause(SparkTableCloneClause node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 34, VisitorRequest.Enter)]
+	[DelegateRequest(2, 34, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTableCloneClause(SparkTableCloneClause node, TContext ctx)
 	{
 		this.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 34, VisitorRequest.Exit)]
+	[DelegateRequest(2, 34, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTableCloneClause(SparkTableCloneClause node, TContext ctx)
 	{
 		this.ExitNodeCompound(node, ctx);
@@ -130,22 +130,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// through virtual dispatch.
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 35, VisitorRequest.Before)]
+	[DelegateRequest(2, 35, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTableContentsSourceOption(SparkTableContentsSourceOption node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 35, VisitorRequest.After)]
+	[DelegateRequest(2, 35, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTableContentsSourceOption(SparkTableContentsSourceOption node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 35, VisitorRequest.Enter)]
+	[DelegateRequest(2, 35, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTableContentsSourceOption(SparkTableContentsSourceOption node, TContext ctx)
 	{
 		this.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 35, VisitorRequest.Exit)]
+	[DelegateRequest(2, 35, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTableContentsSourceOption(SparkTableContentsSourceOption node, TContext ctx)
 	{
 		this.ExitNodeCompound(node, ctx);
@@ -157,22 +157,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// to each option container.
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 36, VisitorRequest.Before)]
+	[DelegateRequest(2, 36, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenDataSourceOptions(SparkDataSourceOptions node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 36, VisitorRequest.After)]
+	[DelegateRequest(2, 36, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenDataSourceOptions(SparkDataSourceOptions node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 36, VisitorRequest.Enter)]
+	[DelegateRequest(2, 36, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDataSourceOptions(SparkDataSourceOptions node, TContext ctx)
 	{
 		this.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 36, VisitorRequest.Exit)]
+	[DelegateRequest(2, 36, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDataSourceOptions(SparkDataSourceOptions node, TContext ctx)
 	{
 		this.ExitNodeCompound(node, ctx);
@@ -184,22 +184,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// the statement handlers are bypassed.
 		base.VisitStat(node, ctx);
 	}
-	[DelegateRequest(2, 37, VisitorRequest.Before)]
+	[DelegateRequest(2, 37, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenDescribeTable(SparkDescribeTable node, TContext ctx)
 	{
 		base.BeforeChildrenStat(node, ctx);
 	}
-	[DelegateRequest(2, 37, VisitorRequest.After)]
+	[DelegateRequest(2, 37, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenDescribeTable(SparkDescribeTable node, TContext ctx)
 	{
 		base.AfterChildrenStat(node, ctx);
 	}
-	[DelegateRequest(2, 37, VisitorRequest.Enter)]
+	[DelegateRequest(2, 37, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeDescribeTable(SparkDescribeTable node, TContext ctx)
 	{
 		base.EnterNodeStat(node, ctx);
 	}
-	[DelegateRequest(2, 37, VisitorRequest.Exit)]
+	[DelegateRequest(2, 37, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeDescribeTable(SparkDescribeTable node, TContext ctx)
 	{
 		base.ExitNodeStat(node, ctx);
@@ -216,22 +216,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// keyword handling apply to this node.
 		this.VisitKeyword(node, ctx);
 	}
-	[DelegateRequest(2, 100, VisitorRequest.Before)]
+	[DelegateRequest(2, 100, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFromOrInKeyword(SparkFromOrInKeyword node, TContext ctx)
 	{
 		this.BeforeChildrenKeyword(node, ctx);
 	}
-	[DelegateRequest(2, 100, VisitorRequest.After)]
+	[DelegateRequest(2, 100, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFromOrInKeyword(SparkFromOrInKeyword node, TContext ctx)
 	{
 		this.AfterChildrenKeyword(node, ctx);
 	}
-	[DelegateRequest(2, 100, VisitorRequest.Enter)]
+	[DelegateRequest(2, 100, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFromOrInKeyword(SparkFromOrInKeyword node, TContext ctx)
 	{
 		this.EnterNodeKeyword(node, ctx);
 	}
-	[DelegateRequest(2, 100, VisitorRequest.Exit)]
+	[DelegateRequest(2, 100, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFromOrInKeyword(SparkFromOrInKeyword node, TContext ctx)
 	{
 		this.ExitNodeKeyword(node, ctx);
@@ -243,22 +243,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// subclass argument overrides are bypassed.
 		base.VisitArgumentBase(node, ctx);
 	}
-	[DelegateRequest(2, 38, VisitorRequest.Before)]
+	[DelegateRequest(2, 38, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenBinaryArgumentExpr(SparkBinaryArgumentExpr node, TContext ctx)
 	{
 		base.BeforeChildrenArgumentBase(node, ctx);
 	}
-	[DelegateRequest(2, 38, VisitorRequest.After)]
+	[DelegateRequest(2, 38, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenBinaryArgumentExpr(SparkBinaryArgumentExpr node, TContext ctx)
 	{
 		base.AfterChildrenArgumentBase(node, ctx);
 	}
-	[DelegateRequest(2, 38, VisitorRequest.Enter)]
+	[DelegateRequest(2, 38, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeBinaryArgumentExpr(SparkBinaryArgumentExpr node, TContext ctx)
 	{
 		base.EnterNodeArgumentBase(node, ctx);
 	}
-	[DelegateRequest(2, 38, VisitorRequest.Exit)]
+	[DelegateRequest(2, 38, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeBinaryArgumentExpr(SparkBinaryArgumentExpr node, TContext ctx)
 	{
 		base.ExitNodeArgumentBase(node, ctx);
@@ -270,22 +270,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// through virtual dispatch.
 		this.VisitExpr(node, ctx);
 	}
-	[DelegateRequest(2, 39, VisitorRequest.Before)]
+	[DelegateRequest(2, 39, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenBinaryExpr(SparkBinaryExpr node, TContext ctx)
 	{
 		this.BeforeChildrenExpr(node, ctx);
 	}
-	[DelegateRequest(2, 39, VisitorRequest.After)]
+	[DelegateRequest(2, 39, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenBinaryExpr(SparkBinaryExpr node, TContext ctx)
 	{
 		this.AfterChildrenExpr(node, ctx);
 	}
-	[DelegateRequest(2, 39, VisitorRequest.Enter)]
+	[DelegateRequest(2, 39, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeBinaryExpr(SparkBinaryExpr node, TContext ctx)
 	{
 		this.EnterNodeExpr(node, ctx);
 	}
-	[DelegateRequest(2, 39, VisitorRequest.Exit)]
+	[DelegateRequest(2, 39, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeBinaryExpr(SparkBinaryExpr node, TContext ctx)
 	{
 		this.ExitNodeExpr(node, ctx);
@@ -297,22 +297,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// interval below is handled as an expression.
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(2, 40, VisitorRequest.Before)]
+	[DelegateRequest(2, 40, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIntervalUnitValue(SparkIntervalUnitValue node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 40, VisitorRequest.After)]
+	[DelegateRequest(2, 40, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIntervalUnitValue(SparkIntervalUnitValue node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(2, 40, VisitorRequest.Enter)]
+	[DelegateRequest(2, 40, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIntervalUnitValue(SparkIntervalUnitValue node, TContext ctx)
 	{
 		this.EnterNodeCompound(node, ctx);
 	}
-	[DelegateRequest(2, 40, VisitorRequest.Exit)]
+	[DelegateRequest(2, 40, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIntervalUnitValue(SparkIntervalUnitValue node, TContext ctx)
 	{
 		this.ExitNodeCompound(node, ctx);
@@ -324,22 +324,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// override of VisitExpr does not run for it.
 		base.VisitExpr(node, ctx);
 	}
-	[DelegateRequest(2, 41, VisitorRequest.Before)]
+	[DelegateRequest(2, 41, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMultiUnitsIntervalExpr(SparkMultiUnitsIntervalExpr node, TContext ctx)
 	{
 		base.BeforeChildrenExpr(node, ctx);
 	}
-	[DelegateRequest(2, 41, VisitorRequest.After)]
+	[DelegateRequest(2, 41, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMultiUnitsIntervalExpr(SparkMultiUnitsIntervalExpr node, TContext ctx)
 	{
 		base.AfterChildrenExpr(node, ctx);
 	}
-	[DelegateRequest(2, 41, VisitorRequest.Enter)]
+	[DelegateRequest(2, 41, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMultiUnitsIntervalExpr(SparkMultiUnitsIntervalExpr node, TContext ctx)
 	{
 		base.EnterNodeExpr(node, ctx);
 	}
-	[DelegateRequest(2, 41, VisitorRequest.Exit)]
+	[DelegateRequest(2, 41, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMultiUnitsIntervalExpr(SparkMultiUnitsIntervalExpr node, TContext ctx)
 	{
 		base.ExitNodeExpr(node, ctx);
@@ -351,22 +351,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// subclass FROM-element overrides are bypassed.
 		base.VisitFromElement(node, ctx);
 	}
-	[DelegateRequest(2, 42, VisitorRequest.Before)]
+	[DelegateRequest(2, 42, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenFileFromElement(SparkFileFromElement node, TContext ctx)
 	{
 		base.BeforeChildrenFromElement(node, ctx);
 	}
-	[DelegateRequest(2, 42, VisitorRequest.After)]
+	[DelegateRequest(2, 42, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenFileFromElement(SparkFileFromElement node, TContext ctx)
 	{
 		base.AfterChildrenFromElement(node, ctx);
 	}
-	[DelegateRequest(2, 42, VisitorRequest.Enter)]
+	[DelegateRequest(2, 42, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeFileFromElement(SparkFileFromElement node, TContext ctx)
 	{
 		base.EnterNodeFromElement(node, ctx);
 	}
-	[DelegateRequest(2, 42, VisitorRequest.Exit)]
+	[DelegateRequest(2, 42, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeFileFromElement(SparkFileFromElement node, TContext ctx)
 	{
 		base.ExitNodeFromElement(node, ctx);
@@ -378,22 +378,22 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// subclass table-factor overrides are bypassed.
 		base.VisitTableFactor(node, ctx);
 	}
-	[DelegateRequest(2, 43, VisitorRequest.Before)]
+	[DelegateRequest(2, 43, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLateralTableFactor(SparkLateralTableFactor node, TContext ctx)
 	{
 		base.BeforeChildrenTableFactor(node, ctx);
 	}
-	[DelegateRequest(2, 43, VisitorRequest.After)]
+	[DelegateRequest(2, 43, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLateralTableFactor(SparkLateralTableFactor node, TContext ctx)
 	{
 		base.AfterChildrenTableFactor(node, ctx);
 	}
-	[DelegateRequest(2, 43, VisitorRequest.Enter)]
+	[DelegateRequest(2, 43, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLateralTableFactor(SparkLateralTableFactor node, TContext ctx)
 	{
 		base.EnterNodeTableFactor(node, ctx);
 	}
-	[DelegateRequest(2, 43, VisitorRequest.Exit)]
+	[DelegateRequest(2, 43, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLateralTableFactor(SparkLateralTableFactor node, TContext ctx)
 	{
 		base.ExitNodeTableFactor(node, ctx);
@@ -407,28 +407,28 @@ public abstract partial class SparkDelegateProvider<TContext> : Miberia.Hv.Sql.A
 		// methods below.
 		base.VisitInsertIntoBody(node, ctx);
 	}
-	[DelegateRequest(2, 44, VisitorRequest.Before)]
+	[DelegateRequest(2, 44, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenInsertIntoBody(SparkInsertIntoBody node, TContext ctx)
 	{
 		// The base call is required here because the name matches the inherited method; a this
 		// call would recurse without end.
 		base.BeforeChildrenInsertIntoBody(node, ctx);
 	}
-	[DelegateRequest(2, 44, VisitorRequest.After)]
+	[DelegateRequest(2, 44, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenInsertIntoBody(SparkInsertIntoBody node, TContext ctx)
 	{
 		// The base call is required here because the name matches the inherited method; a this
 		// call would recurse without end.
 		base.AfterChildrenInsertIntoBody(node, ctx);
 	}
-	[DelegateRequest(2, 44, VisitorRequest.Enter)]
+	[DelegateRequest(2, 44, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeInsertIntoBody(SparkInsertIntoBody node, TContext ctx)
 	{
 		// The base call is required here because the name matches the inherited method; a this
 		// call would recurse without end.
 		base.EnterNodeInsertIntoBody(node, ctx);
 	}
-	[DelegateRequest(2, 44, VisitorRequest.Exit)]
+	[DelegateRequest(2, 44, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeInsertIntoBody(SparkInsertIntoBody node, TContext ctx)
 	{
 		// The base call is required here because the name matches the inherited method; a this

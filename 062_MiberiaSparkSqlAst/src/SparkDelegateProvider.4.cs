@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Hv.Sql.Ast;
@@ -17,7 +17,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkInsertStatementBody"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 45, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 45, VisitorRequest.Visit)]
 	protected virtual void VisitInsertStatementBody(SparkInsertStatementBody node, TContext ctx)
 	{
 		// The cast to SqlInsertStatementBody is what picks the general overload of the same name.
@@ -60,7 +60,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkReplaceWhereClause"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 46, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 46, VisitorRequest.Visit)]
 	protected virtual void VisitReplaceWhereClause(SparkReplaceWhereClause node, TContext ctx)
 	{
 		// VisitCompound has no Spark overload for this node type, so no cast is needed and the
@@ -99,7 +99,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkMergeInsertSpecification"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 47, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 47, VisitorRequest.Visit)]
 	protected virtual void VisitMergeInsertSpecification(SparkMergeInsertSpecification node, TContext ctx)
 	{
 		// The target type, SqlMergeQuerySpecification, does not share this method's name. The cast
@@ -138,7 +138,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkMergeUpdateSpecification"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 48, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 48, VisitorRequest.Visit)]
 	protected virtual void VisitMergeUpdateSpecification(SparkMergeUpdateSpecification node, TContext ctx)
 	{
 		// The cast is required. Without it, this call would bind to this method again and recurse
@@ -177,7 +177,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkSelectExceptClause"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 49, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 49, VisitorRequest.Visit)]
 	protected virtual void VisitSelectExceptClause(SparkSelectExceptClause node, TContext ctx)
 	{
 		// SparkSelectExceptClause is passed without a cast because no SelectBodyClause overload
@@ -215,7 +215,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkFromInSchema"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 50, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 50, VisitorRequest.Visit)]
 	protected virtual void VisitFromInSchema(SparkFromInSchema node, TContext ctx)
 	{
 		// The explicit cast to SqlStat selects the general statement overload. The same routing
@@ -254,7 +254,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkLikeSqlNameOrRegex"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 51, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 51, VisitorRequest.Visit)]
 	protected virtual void VisitLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
 	{
 		// Routed to the SqlStat hooks, like SparkFromInSchema, rather than to a dedicated general
@@ -292,7 +292,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkShowFunctions"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 52, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 52, VisitorRequest.Visit)]
 	protected virtual void VisitShowFunctions(SparkShowFunctions node, TContext ctx)
 	{
 		// Handled as a plain SqlStat by default. A subclass that needs SHOW FUNCTIONS specific
@@ -330,7 +330,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkShowTablesViews"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 53, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 53, VisitorRequest.Visit)]
 	protected virtual void VisitShowTablesViews(SparkShowTablesViews node, TContext ctx)
 	{
 		// Handled as a plain SqlStat by default, in the same way as SparkShowFunctions.
@@ -367,7 +367,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkAsColumnNameTypes"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 54, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 54, VisitorRequest.Visit)]
 	protected virtual void VisitAsColumnNameTypes(SparkAsColumnNameTypes node, TContext ctx)
 	{
 		// Forwarded to the Compound hooks. The node has no more specific general counterpart here.
@@ -404,7 +404,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkComment"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 55, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 55, VisitorRequest.Visit)]
 	protected virtual void VisitComment(SparkComment node, TContext ctx)
 	{
 		// SparkComment is treated as a column alteration action. The cast picks the
@@ -443,7 +443,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkConcatStat"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 56, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 56, VisitorRequest.Visit)]
 	protected virtual void VisitConcatStat(SparkConcatStat node, TContext ctx)
 	{
 		// Forwarded to Compound without a cast, because Compound has no overload for this node
@@ -481,7 +481,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
 	/// <summary>
 	/// Entry method to the <see cref="SparkDatabaseProperties"/> node delegation methods
 	/// </summary>
-	[DelegateRequestAttribute(2, 57, VisitorRequest.VisitChildren)]
+	[DelegateRequestAttribute(2, 57, VisitorRequest.Visit)]
 	protected virtual void VisitDatabaseProperties(SparkDatabaseProperties node, TContext ctx)
 	{
 		// Handled as a generic Compound by default.
@@ -518,7 +518,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkDeleteStatement"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 58, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 58, VisitorRequest.Visit)]
 	protected virtual void VisitDeleteStatement(SparkDeleteStatement node, TContext ctx)
 	{
 		// The cast is required here too. Without it, the call would resolve to this
@@ -556,7 +556,7 @@ public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvid
     /// <summary>
     /// Entry method to the <see cref="SparkLateralView"/> node delegation methods
     /// </summary>
-    [DelegateRequestAttribute(2, 59, VisitorRequest.VisitChildren)]
+    [DelegateRequestAttribute(2, 59, VisitorRequest.Visit)]
 	protected virtual void VisitLateralView(SparkLateralView node, TContext ctx)
 	{
 		// The cast routes the call to the Hive lateral view overload from the base provider, not

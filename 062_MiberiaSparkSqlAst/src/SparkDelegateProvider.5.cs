@@ -1,5 +1,5 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.Spark.Sql.Ast
 {
     using global::Miberia.AnsiSql.AST;
@@ -19,7 +19,7 @@ namespace Miberia.Spark.Sql.Ast
         /// The hooks forward to the more general node kind by default. An override that still wants
         /// the inherited behaviour has to call the base hook or the forwarded hook itself.
         /// </summary>
-        [DelegateRequest(VisitorRequest.EnterNode, 75)]
+        [DelegateRequest(2, 75, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowFilterStatement(SparkRowFilterStatement node, TContext ctx)
         {
             // The call has no cast, so overload resolution picks the most specific
@@ -32,7 +32,7 @@ namespace Miberia.Spark.Sql.Ast
         /// This pairs with EnterNodeRowFilterStatement. Overriding only one of the two can leave
         /// enter and exit work unbalanced for this kind.
         /// </summary>
-        [DelegateRequest(VisitorRequest.ExitNode, 75)]
+        [DelegateRequest(2, 75, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowFilterStatement(SparkRowFilterStatement node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -45,7 +45,7 @@ namespace Miberia.Spark.Sql.Ast
         /// Every hook of one node kind carries the same second attribute argument, here 76. A new
         /// node kind needs one value shared by all of its hooks.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit, 76)]
+        [DelegateRequest(2, 76, VisitorRequest.Visit)]
         protected virtual void VisitSetStatement(SparkSetStatement node, TContext ctx)
         {
             // This hands the node straight to the SqlStat hook and skips VisitStat(SparkStat). An
@@ -60,28 +60,28 @@ namespace Miberia.Spark.Sql.Ast
         /// The BeforeChildren and AfterChildren hooks of one kind run around the visit of that
         /// node's children. By default both forward to the matching SqlStat hook.
         /// </summary>
-        [DelegateRequest(VisitorRequest.BeforeChildren, 76)]
+        [DelegateRequest(2, 76, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetStatement(SparkSetStatement node, TContext ctx)
         {
             this.BeforeChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 76)]
+        [DelegateRequest(2, 76, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetStatement(SparkSetStatement node, TContext ctx)
         {
             this.AfterChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 76)]
+        [DelegateRequest(2, 76, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetStatement(SparkSetStatement node, TContext ctx)
         {
             this.EnterNodeStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 76)]
+        [DelegateRequest(2, 76, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetStatement(SparkSetStatement node, TContext ctx)
         {
             this.ExitNodeStat((SqlStat)node, ctx);
@@ -90,7 +90,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 77)]
+        [DelegateRequest(2, 77, VisitorRequest.Visit)]
         protected virtual void VisitStat(SparkStat node, TContext ctx)
         {
             // The cast to HvStat is what stops this from calling itself. Without it, overload
@@ -101,14 +101,14 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 77)]
+        [DelegateRequest(2, 77, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(SparkStat node, TContext ctx)
         {
             this.BeforeChildrenStat((HvStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 77)]
+        [DelegateRequest(2, 77, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(SparkStat node, TContext ctx)
         {
             this.AfterChildrenStat((HvStat)node, ctx);
@@ -118,7 +118,7 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// Without the cast to HvStat, this method would call itself.
         /// </summary>
-        [DelegateRequest(VisitorRequest.EnterNode, 77)]
+        [DelegateRequest(2, 77, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(SparkStat node, TContext ctx)
         {
             this.EnterNodeStat((HvStat)node, ctx);
@@ -128,7 +128,7 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// Without the cast to HvStat, this method would call itself.
         /// </summary>
-        [DelegateRequest(VisitorRequest.ExitNode, 77)]
+        [DelegateRequest(2, 77, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(SparkStat node, TContext ctx)
         {
             this.ExitNodeStat((HvStat)node, ctx);
@@ -140,7 +140,7 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// The hooks for this kind are grouped under the value 78.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit, 78)]
+        [DelegateRequest(2, 78, VisitorRequest.Visit)]
         protected virtual void VisitTransformFunctionExpr(SparkTransformFunctionExpr node, TContext ctx)
         {
             // The cast routes this to the SqlFunctionExpr hooks. Overload resolution is settled at
@@ -150,28 +150,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 78)]
+        [DelegateRequest(2, 78, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransformFunctionExpr(SparkTransformFunctionExpr node, TContext ctx)
         {
             this.BeforeChildrenFunctionExpr((SqlFunctionExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 78)]
+        [DelegateRequest(2, 78, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTransformFunctionExpr(SparkTransformFunctionExpr node, TContext ctx)
         {
             this.AfterChildrenFunctionExpr((SqlFunctionExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 78)]
+        [DelegateRequest(2, 78, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTransformFunctionExpr(SparkTransformFunctionExpr node, TContext ctx)
         {
             this.EnterNodeFunctionExpr((SqlFunctionExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 78)]
+        [DelegateRequest(2, 78, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTransformFunctionExpr(SparkTransformFunctionExpr node, TContext ctx)
         {
             this.ExitNodeFunctionExpr((SqlFunctionExpr)node, ctx);
@@ -180,7 +180,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 79)]
+        [DelegateRequest(2, 79, VisitorRequest.Visit)]
         protected virtual void VisitUsing(SparkUsing node, TContext ctx)
         {
             // There is no cast here. The target is whichever VisitCompound overload is most
@@ -190,28 +190,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 79)]
+        [DelegateRequest(2, 79, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUsing(SparkUsing node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 79)]
+        [DelegateRequest(2, 79, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsing(SparkUsing node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 79)]
+        [DelegateRequest(2, 79, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsing(SparkUsing node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 79)]
+        [DelegateRequest(2, 79, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsing(SparkUsing node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -220,7 +220,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 80)]
+        [DelegateRequest(2, 80, VisitorRequest.Visit)]
         protected virtual void VisitUsingColumns(SparkUsingColumns node, TContext ctx)
         {
             // Overload resolution chooses the target here in the same way as for SparkUsing.
@@ -228,28 +228,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 80)]
+        [DelegateRequest(2, 80, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUsingColumns(SparkUsingColumns node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 80)]
+        [DelegateRequest(2, 80, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsingColumns(SparkUsingColumns node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 80)]
+        [DelegateRequest(2, 80, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsingColumns(SparkUsingColumns node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 80)]
+        [DelegateRequest(2, 80, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsingColumns(SparkUsingColumns node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -258,7 +258,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 81)]
+        [DelegateRequest(2, 81, VisitorRequest.Visit)]
         protected virtual void VisitUsingCommandOrScript(SparkUsingCommandOrScript node, TContext ctx)
         {
             // Overload resolution chooses the target here in the same way as for SparkUsing.
@@ -266,28 +266,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 81)]
+        [DelegateRequest(2, 81, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUsingCommandOrScript(SparkUsingCommandOrScript node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 81)]
+        [DelegateRequest(2, 81, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsingCommandOrScript(SparkUsingCommandOrScript node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 81)]
+        [DelegateRequest(2, 81, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsingCommandOrScript(SparkUsingCommandOrScript node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 81)]
+        [DelegateRequest(2, 81, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsingCommandOrScript(SparkUsingCommandOrScript node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -296,7 +296,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 82)]
+        [DelegateRequest(2, 82, VisitorRequest.Visit)]
         protected virtual void VisitZOrderClause(SparkZOrderClause node, TContext ctx)
         {
             // Overload resolution chooses the target here in the same way as for SparkUsing.
@@ -304,28 +304,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 82)]
+        [DelegateRequest(2, 82, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenZOrderClause(SparkZOrderClause node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 82)]
+        [DelegateRequest(2, 82, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenZOrderClause(SparkZOrderClause node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 82)]
+        [DelegateRequest(2, 82, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeZOrderClause(SparkZOrderClause node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 82)]
+        [DelegateRequest(2, 82, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeZOrderClause(SparkZOrderClause node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -334,7 +334,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 83)]
+        [DelegateRequest(2, 83, VisitorRequest.Visit)]
         protected virtual void VisitCreateWidget(SparkCreateWidget node, TContext ctx)
         {
             // Like SparkSetStatement, this goes straight to the SqlStat hook and bypasses the
@@ -343,28 +343,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 83)]
+        [DelegateRequest(2, 83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateWidget(SparkCreateWidget node, TContext ctx)
         {
             this.BeforeChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 83)]
+        [DelegateRequest(2, 83, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateWidget(SparkCreateWidget node, TContext ctx)
         {
             this.AfterChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 83)]
+        [DelegateRequest(2, 83, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateWidget(SparkCreateWidget node, TContext ctx)
         {
             this.EnterNodeStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 83)]
+        [DelegateRequest(2, 83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateWidget(SparkCreateWidget node, TContext ctx)
         {
             this.ExitNodeStat((SqlStat)node, ctx);
@@ -373,7 +373,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 84)]
+        [DelegateRequest(2, 84, VisitorRequest.Visit)]
         protected virtual void VisitRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             // This also goes straight to the SqlStat hook and bypasses the SparkStat level.
@@ -381,28 +381,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 84)]
+        [DelegateRequest(2, 84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             this.BeforeChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 84)]
+        [DelegateRequest(2, 84, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             this.AfterChildrenStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 84)]
+        [DelegateRequest(2, 84, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             this.EnterNodeStat((SqlStat)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 84)]
+        [DelegateRequest(2, 84, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRemoveWidget(SparkRemoveWidget node, TContext ctx)
         {
             this.ExitNodeStat((SqlStat)node, ctx);
@@ -411,7 +411,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 101)]
+        [DelegateRequest(2, 101, VisitorRequest.Visit)]
         protected virtual void VisitDropAction(SparkDropAction node, TContext ctx)
         {
             // Overload resolution chooses the target here in the same way as for SparkUsing.
@@ -419,28 +419,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 101)]
+        [DelegateRequest(2, 101, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDropAction(SparkDropAction node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 101)]
+        [DelegateRequest(2, 101, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDropAction(SparkDropAction node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 101)]
+        [DelegateRequest(2, 101, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropAction(SparkDropAction node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 101)]
+        [DelegateRequest(2, 101, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropAction(SparkDropAction node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -452,7 +452,7 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// The hooks for this kind are grouped under the value 102.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit, 102)]
+        [DelegateRequest(2, 102, VisitorRequest.Visit)]
         protected virtual void VisitAtom(SparkAtom node, TContext ctx)
         {
             // The cast to HvAtom is needed to reach the inherited atom hook instead of calling
@@ -461,28 +461,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 102)]
+        [DelegateRequest(2, 102, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(SparkAtom node, TContext ctx)
         {
             this.BeforeChildrenAtom((HvAtom)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 102)]
+        [DelegateRequest(2, 102, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(SparkAtom node, TContext ctx)
         {
             this.AfterChildrenAtom((HvAtom)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 102)]
+        [DelegateRequest(2, 102, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(SparkAtom node, TContext ctx)
         {
             this.EnterNodeAtom((HvAtom)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 102)]
+        [DelegateRequest(2, 102, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(SparkAtom node, TContext ctx)
         {
             this.ExitNodeAtom((HvAtom)node, ctx);
@@ -491,7 +491,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 103)]
+        [DelegateRequest(2, 103, VisitorRequest.Visit)]
         protected virtual void VisitExpr(SparkExpr node, TContext ctx)
         {
             // The cast to SqlExpr is needed to reach the general expression hook instead of
@@ -500,28 +500,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 103)]
+        [DelegateRequest(2, 103, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExpr(SparkExpr node, TContext ctx)
         {
             this.BeforeChildrenExpr((SqlExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 103)]
+        [DelegateRequest(2, 103, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExpr(SparkExpr node, TContext ctx)
         {
             this.AfterChildrenExpr((SqlExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 103)]
+        [DelegateRequest(2, 103, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExpr(SparkExpr node, TContext ctx)
         {
             this.EnterNodeExpr((SqlExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 103)]
+        [DelegateRequest(2, 103, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExpr(SparkExpr node, TContext ctx)
         {
             this.ExitNodeExpr((SqlExpr)node, ctx);
@@ -530,7 +530,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 104)]
+        [DelegateRequest(2, 104, VisitorRequest.Visit)]
         protected virtual void VisitCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             // This call has no cast and forwards to the binary-operation level, so calculation
@@ -540,28 +540,28 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 104)]
+        [DelegateRequest(2, 104, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             this.BeforeChildrenBinaryOperationBase(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 104)]
+        [DelegateRequest(2, 104, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             this.AfterChildrenBinaryOperationBase(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 104)]
+        [DelegateRequest(2, 104, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             this.EnterNodeBinaryOperationBase(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 104)]
+        [DelegateRequest(2, 104, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             this.ExitNodeBinaryOperationBase(node, ctx);
@@ -570,7 +570,7 @@ namespace Miberia.Spark.Sql.Ast
 
         
         
-        [DelegateRequest(VisitorRequest.Visit, 105)]
+        [DelegateRequest(2, 105, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // Binary operations skip the SparkExpr hooks and go directly to SqlExpr. An override
@@ -579,7 +579,7 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 105)]
+        [DelegateRequest(2, 105, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // This skips SparkExpr in the same way as VisitBinaryOperationBase.
@@ -587,21 +587,21 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 105)]
+        [DelegateRequest(2, 105, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             this.AfterChildrenExpr((SqlExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 105)]
+        [DelegateRequest(2, 105, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             this.EnterNodeExpr((SqlExpr)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.ExitNode, 105)]
+        [DelegateRequest(2, 105, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             this.ExitNodeExpr((SqlExpr)node, ctx);
@@ -613,7 +613,7 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// The hooks for this kind are grouped under the value 106.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit, 106)]
+        [DelegateRequest(2, 106, VisitorRequest.Visit)]
         protected virtual void VisitSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // Without the cast to SqlSelectBodyClause, this method would call itself.
@@ -621,21 +621,21 @@ namespace Miberia.Spark.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, 106)]
+        [DelegateRequest(2, 106, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             this.BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.AfterChildren, 106)]
+        [DelegateRequest(2, 106, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             this.AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.EnterNode, 106)]
+        [DelegateRequest(2, 106, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // Without the cast to SqlSelectBodyClause, this method would call itself.

@@ -172,7 +172,7 @@ namespace Miberia.Spark.Sql.Ast
 		{
 			// Only the Spark language extent is resolved here. Requests for any other extent go
 			// straight to the Hive provider, which in turn falls back to ANSI SQL.
-			if (languageExtent == (int)DelegateProviderRootAttribute.LanguageExtents.TargetSpark)
+			if (languageExtent == 2)
 			{
 				// Each recognised node kind gets a fresh delegate bound to this provider and to
 				// the requested event. A kind not listed here falls out of the switch and is

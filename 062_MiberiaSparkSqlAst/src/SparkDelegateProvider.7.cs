@@ -6,8 +6,7 @@ namespace Miberia.Spark.Sql.Ast
     using Miberia.Hv.Sql.Ast;
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRoot((byte)2, 101)]
+    [DelegateProviderBase.DelegateProviderRoot(2, 101)]
     public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvider<TContext>
     {
         /// <summary>

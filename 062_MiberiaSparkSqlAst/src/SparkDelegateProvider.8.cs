@@ -496,7 +496,7 @@ namespace Miberia.Spark.Sql.Ast
         /// This handler overrides only Visit. Its other stages use AstDelegate's own behaviour, so
         /// no provider method is called for them.
         /// </summary>
-        private class MergeUpdateSpecificationDelegate(SparkDelegateProvider<TContext> owner,
+        private partial class MergeUpdateSpecificationDelegate(SparkDelegateProvider<TContext> owner,
             Zenletia.Common.Visitor.VisitorRequest request) : AstDelegate<SparkMergeUpdateSpecification, TContext>(request)
         {
             private readonly SparkDelegateProvider<TContext> owner = owner;

@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
@@ -15,7 +15,7 @@ namespace Miberia.Spark.Sql.Ast
 		/// VisitorRequest value. Here that is (2, 59) for every LateralView hook. A new hook for
 		/// this kind must reuse that pair, or it is registered under a different node kind.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 59, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 59, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLateralView(Miberia.Spark.Sql.Ast.SparkLateralView node, TContext ctx)
 		{
 			// The base qualifier is required here. An unqualified call with a SparkLateralView
@@ -28,7 +28,7 @@ namespace Miberia.Spark.Sql.Ast
 		/// After-children is the counterpart of before-children, so any state pushed in an override
 		/// of the before hook should be popped here.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 59, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 59, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLateralView(Miberia.Spark.Sql.Ast.SparkLateralView node, TContext ctx)
 		{
 			base.AfterChildrenLateralView(node, ctx);
@@ -55,37 +55,37 @@ namespace Miberia.Spark.Sql.Ast
 		/// handlers. Code that overrides only the SetItem hooks therefore sees both forms alike,
 		/// and only an override here can tell them apart.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLocalVariableSet(Miberia.Spark.Sql.Ast.SparkLocalVariableSet node, TContext ctx)
 		{
 			// The call is made through base, so it reaches the parent dialect's SetItem handler
 			// even if a derived class of this provider overrides VisitSetItem. Dropping the
 			// qualifier would change which override runs.
-			base.VisitSetItem(node, ctx);
+			this.VisitSetItem(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLocalVariableSet(Miberia.Spark.Sql.Ast.SparkLocalVariableSet node, TContext ctx)
 		{
-			base.BeforeChildrenSetItem(node, ctx);
+			this.BeforeChildrenSetItem(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLocalVariableSet(Miberia.Spark.Sql.Ast.SparkLocalVariableSet node, TContext ctx)
 		{
-			base.AfterChildrenSetItem(node, ctx);
+			this.AfterChildrenSetItem(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLocalVariableSet(Miberia.Spark.Sql.Ast.SparkLocalVariableSet node, TContext ctx)
 		{
-			base.EnterNodeSetItem(node, ctx);
+			this.EnterNodeSetItem(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 60, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLocalVariableSet(Miberia.Spark.Sql.Ast.SparkLocalVariableSet node, TContext ctx)
 		{
-			base.ExitNodeSetItem(node, ctx);
+			this.ExitNodeSetItem(node, ctx);
 		}
 
 		/// <summary>
@@ -93,34 +93,34 @@ namespace Miberia.Spark.Sql.Ast
 		/// though both share the same general handler. The number identifies the node kind, not the
 		/// handler it falls back to.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLocalVariableSetParen(Miberia.Spark.Sql.Ast.SparkLocalVariableSetParen node, TContext ctx)
 		{
-			base.VisitSetItem(node, ctx);
+			this.VisitSetItem(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLocalVariableSetParen(Miberia.Spark.Sql.Ast.SparkLocalVariableSetParen node, TContext ctx)
 		{
-			base.BeforeChildrenSetItem(node, ctx);
+			this.BeforeChildrenSetItem(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLocalVariableSetParen(Miberia.Spark.Sql.Ast.SparkLocalVariableSetParen node, TContext ctx)
 		{
-			base.AfterChildrenSetItem(node, ctx);
+			this.AfterChildrenSetItem(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLocalVariableSetParen(Miberia.Spark.Sql.Ast.SparkLocalVariableSetParen node, TContext ctx)
 		{
-			base.EnterNodeSetItem(node, ctx);
+			this.EnterNodeSetItem(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 61, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLocalVariableSetParen(Miberia.Spark.Sql.Ast.SparkLocalVariableSetParen node, TContext ctx)
 		{
-			base.ExitNodeSetItem(node, ctx);
+			this.ExitNodeSetItem(node, ctx);
 		}
 
 		/// <summary>
@@ -129,19 +129,19 @@ namespace Miberia.Spark.Sql.Ast
 		/// subclass does not intercept these calls, because the call goes through base rather than
 		/// through virtual dispatch on this instance.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitMaskClause(Miberia.Spark.Sql.Ast.SparkMaskClause node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMaskClause(Miberia.Spark.Sql.Ast.SparkMaskClause node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 62, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMaskClause(Miberia.Spark.Sql.Ast.SparkMaskClause node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);
@@ -164,7 +164,7 @@ namespace Miberia.Spark.Sql.Ast
 		/// an overload, not an override. The base qualifier keeps the call from resolving back to
 		/// this method.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitName(Miberia.Spark.Sql.Ast.SparkName node, TContext ctx)
 		{
 			// The argument converts to the parent's parameter type, which selects the general
@@ -172,13 +172,13 @@ namespace Miberia.Spark.Sql.Ast
 			base.VisitName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenName(Miberia.Spark.Sql.Ast.SparkName node, TContext ctx)
 		{
 			base.BeforeChildrenName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 63, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenName(Miberia.Spark.Sql.Ast.SparkName node, TContext ctx)
 		{
 			base.AfterChildrenName(node, ctx);
@@ -200,19 +200,19 @@ namespace Miberia.Spark.Sql.Ast
 		/// SparkOptimize is treated as a statement and forwards to the Stat handlers, not the
 		/// Compound ones. Overrides meant for all statements need to hook Stat.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitOptimize(Miberia.Spark.Sql.Ast.SparkOptimize node, TContext ctx)
 		{
 			base.VisitStat(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOptimize(Miberia.Spark.Sql.Ast.SparkOptimize node, TContext ctx)
 		{
 			base.BeforeChildrenStat(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 64, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOptimize(Miberia.Spark.Sql.Ast.SparkOptimize node, TContext ctx)
 		{
 			base.AfterChildrenStat(node, ctx);
@@ -230,19 +230,19 @@ namespace Miberia.Spark.Sql.Ast
 			base.ExitNodeStat(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitOptions(Miberia.Spark.Sql.Ast.SparkOptions node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOptions(Miberia.Spark.Sql.Ast.SparkOptions node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 65, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOptions(Miberia.Spark.Sql.Ast.SparkOptions node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);
@@ -264,19 +264,19 @@ namespace Miberia.Spark.Sql.Ast
 		/// This is one more same-name forward, like the Name and LateralView hooks. Removing the
 		/// base qualifier from any of these five hooks causes infinite recursion.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitParameterDeclarationValue(Miberia.Spark.Sql.Ast.SparkParameterDeclarationValue node, TContext ctx)
 		{
 			base.VisitParameterDeclarationValue(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParameterDeclarationValue(Miberia.Spark.Sql.Ast.SparkParameterDeclarationValue node, TContext ctx)
 		{
 			base.BeforeChildrenParameterDeclarationValue(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 66, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenParameterDeclarationValue(Miberia.Spark.Sql.Ast.SparkParameterDeclarationValue node, TContext ctx)
 		{
 			base.AfterChildrenParameterDeclarationValue(node, ctx);
@@ -294,19 +294,19 @@ namespace Miberia.Spark.Sql.Ast
 			base.ExitNodeParameterDeclarationValue(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitPartitionLocation(Miberia.Spark.Sql.Ast.SparkPartitionLocation node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPartitionLocation(Miberia.Spark.Sql.Ast.SparkPartitionLocation node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 67, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPartitionLocation(Miberia.Spark.Sql.Ast.SparkPartitionLocation node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);
@@ -329,83 +329,83 @@ namespace Miberia.Spark.Sql.Ast
 		/// to the PositionIdentifier hooks. A handler that must distinguish them has to override
 		/// the hooks here.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitPositionIdentifierAfter(Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter node, TContext ctx)
 		{
-			base.VisitPositionIdentifier(node, ctx);
+			this.VisitPositionIdentifier(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPositionIdentifierAfter(Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter node, TContext ctx)
 		{
-			base.BeforeChildrenPositionIdentifier(node, ctx);
+			this.BeforeChildrenPositionIdentifier(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPositionIdentifierAfter(Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter node, TContext ctx)
 		{
-			base.AfterChildrenPositionIdentifier(node, ctx);
+			this.AfterChildrenPositionIdentifier(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePositionIdentifierAfter(Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter node, TContext ctx)
 		{
-			base.EnterNodePositionIdentifier(node, ctx);
+			this.EnterNodePositionIdentifier(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 68, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePositionIdentifierAfter(Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter node, TContext ctx)
 		{
-			base.ExitNodePositionIdentifier(node, ctx);
+			this.ExitNodePositionIdentifier(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitPositionIdentifierFirst(Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst node, TContext ctx)
 		{
-			base.VisitPositionIdentifier(node, ctx);
+			this.VisitPositionIdentifier(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPositionIdentifierFirst(Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst node, TContext ctx)
 		{
-			base.BeforeChildrenPositionIdentifier(node, ctx);
+			this.BeforeChildrenPositionIdentifier(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPositionIdentifierFirst(Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst node, TContext ctx)
 		{
-			base.AfterChildrenPositionIdentifier(node, ctx);
+			this.AfterChildrenPositionIdentifier(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePositionIdentifierFirst(Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst node, TContext ctx)
 		{
-			base.EnterNodePositionIdentifier(node, ctx);
+			this.EnterNodePositionIdentifier(node, ctx);
 		}
 
 		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 69, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePositionIdentifierFirst(Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst node, TContext ctx)
 		{
-			base.ExitNodePositionIdentifier(node, ctx);
+			this.ExitNodePositionIdentifier(node, ctx);
 		}
 
 		/// <summary>
 		/// A query parameter is handled as a general expression by default, so expression rewrites
 		/// in the parent dialect also apply to it.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitQueryParameter(Miberia.Spark.Sql.Ast.SparkQueryParameter node, TContext ctx)
 		{
 			base.VisitExpr(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenQueryParameter(Miberia.Spark.Sql.Ast.SparkQueryParameter node, TContext ctx)
 		{
 			base.BeforeChildrenExpr(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 70, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenQueryParameter(Miberia.Spark.Sql.Ast.SparkQueryParameter node, TContext ctx)
 		{
 			base.AfterChildrenExpr(node, ctx);
@@ -428,19 +428,19 @@ namespace Miberia.Spark.Sql.Ast
 		/// for SparkName in this class. Overrides of the Spark-specific Name hooks therefore do not
 		/// see query parameter names.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitQueryParameterName(Miberia.Spark.Sql.Ast.SparkQueryParameterName node, TContext ctx)
 		{
 			base.VisitName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenQueryParameterName(Miberia.Spark.Sql.Ast.SparkQueryParameterName node, TContext ctx)
 		{
 			base.BeforeChildrenName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 71, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenQueryParameterName(Miberia.Spark.Sql.Ast.SparkQueryParameterName node, TContext ctx)
 		{
 			base.AfterChildrenName(node, ctx);
@@ -462,19 +462,19 @@ namespace Miberia.Spark.Sql.Ast
 		/// This forwards to ExprName, not to Name or QueryParameterName. The expression form and
 		/// the plain name form of a query parameter reach different general handlers.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitQueryParameterNameExpr(Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr node, TContext ctx)
 		{
 			base.VisitExprName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenQueryParameterNameExpr(Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr node, TContext ctx)
 		{
 			base.BeforeChildrenExprName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 72, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenQueryParameterNameExpr(Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr node, TContext ctx)
 		{
 			base.AfterChildrenExprName(node, ctx);
@@ -492,19 +492,19 @@ namespace Miberia.Spark.Sql.Ast
 			base.ExitNodeExprName(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitRefresh(Miberia.Spark.Sql.Ast.SparkRefresh node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRefresh(Miberia.Spark.Sql.Ast.SparkRefresh node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 73, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRefresh(Miberia.Spark.Sql.Ast.SparkRefresh node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);
@@ -522,19 +522,19 @@ namespace Miberia.Spark.Sql.Ast
 			base.ExitNodeCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitRowFilter(Miberia.Spark.Sql.Ast.SparkRowFilter node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRowFilter(Miberia.Spark.Sql.Ast.SparkRowFilter node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 74, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRowFilter(Miberia.Spark.Sql.Ast.SparkRowFilter node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);
@@ -556,13 +556,13 @@ namespace Miberia.Spark.Sql.Ast
 		/// The request numbers rise by one for each node kind in this file. A kind added in between
 		/// needs its own unused number, and the same number must be used for all five of its hooks.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitRowFilterStatement(Miberia.Spark.Sql.Ast.SparkRowFilterStatement node, TContext ctx)
 		{
 			base.VisitCompound(node, ctx);
 		}
 
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.BeforeChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRowFilterStatement(Miberia.Spark.Sql.Ast.SparkRowFilterStatement node, TContext ctx)
 		{
 			base.BeforeChildrenCompound(node, ctx);
@@ -572,7 +572,7 @@ namespace Miberia.Spark.Sql.Ast
 		/// SparkRowFilterStatement declares only Visit, before-children and after-children hooks in
 		/// this file. Its enter and exit events get whatever handling the inherited hooks give.
 		/// </summary>
-		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.AfterChildrenVisit)]
+		[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 75, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRowFilterStatement(Miberia.Spark.Sql.Ast.SparkRowFilterStatement node, TContext ctx)
 		{
 			base.AfterChildrenCompound(node, ctx);

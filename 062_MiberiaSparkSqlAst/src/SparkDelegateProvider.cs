@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Orm.Map;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Hv.Sql.Ast;
@@ -13,8 +12,8 @@ namespace Miberia.Spark.Sql.Ast;
 /// </summary>
 /// <typeparam name="TContext">The type of the context passed through AST visits.</typeparam>
 [ExcludeFromCodeCoverage]
-[DelegateProviderRoot((byte)SqlGlobalVisitorLevel.Dialect, 101)]
-public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TContext>
+[DelegateProviderRoot(2, 101)]
+public abstract partial class SparkDelegateProvider<TContext> : HvDelegateProvider<TContext> where TContext : class
 {
     /// <summary>
     /// Initializes a new instance of the <see cref="SparkDelegateProvider{TContext}"/> class with Spark language services.
@@ -36,7 +35,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The initially deferrable node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 0)]
+    [DelegateRequest(2, 0, VisitorRequest.Visit)]
     protected virtual void VisitInitiallyDeferrable(SparkInitiallyDeferrable node, TContext ctx)
     {
         // This forwards to the general deferrable handler, so an override of VisitDeferrable in a
@@ -50,7 +49,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The initially deferrable node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 0, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 0, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInitiallyDeferrable(SparkInitiallyDeferrable node, TContext ctx)
     {
         // This keeps the before-children step on the same parent kind as the Visit hook, so a
@@ -63,7 +62,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The initially deferrable node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 0, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 0, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInitiallyDeferrable(SparkInitiallyDeferrable node, TContext ctx)
     {
         // After-children goes to the deferrable parent and pairs with the before-children call
@@ -76,7 +75,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The initially deferrable node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 0, VisitorRequest.Enter)]
+    [DelegateRequest(2, 0, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInitiallyDeferrable(SparkInitiallyDeferrable node, TContext ctx)
     {
         // Enter forwards to the deferrable parent. Any scope a subclass opens in
@@ -89,7 +88,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The initially deferrable node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 0, VisitorRequest.Leave)]
+    [DelegateRequest(2, 0, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInitiallyDeferrable(SparkInitiallyDeferrable node, TContext ctx)
     {
         // Exit mirrors the enter call above, so the deferrable parent sees a balanced enter and
@@ -103,7 +102,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The no rely constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 1)]
+    [DelegateRequest(2, 1, VisitorRequest.Visit)]
     protected virtual void VisitNoRelyConstraint(SparkNoRelyConstraint node, TContext ctx)
     {
         // NO RELY has no handling of its own, so it goes to the general compound handler.
@@ -117,7 +116,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The no rely constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 1, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 1, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNoRelyConstraint(SparkNoRelyConstraint node, TContext ctx)
     {
         // This goes to the compound parent, the same as the Visit hook of this node.
@@ -130,7 +129,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The no rely constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 1, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 1, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenNoRelyConstraint(SparkNoRelyConstraint node, TContext ctx)
     {
         // This closes the before-children step at the compound parent.
@@ -143,7 +142,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The no rely constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 1, VisitorRequest.Enter)]
+    [DelegateRequest(2, 1, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNoRelyConstraint(SparkNoRelyConstraint node, TContext ctx)
     {
         // Enter forwards to the compound parent. It must stay paired with the exit forward below.
@@ -156,7 +155,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The no rely constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 1, VisitorRequest.Leave)]
+    [DelegateRequest(2, 1, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNoRelyConstraint(SparkNoRelyConstraint node, TContext ctx)
     {
         // Exit goes to the same compound parent as the enter, so enter and exit stay balanced.
@@ -168,7 +167,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The time series column item node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 2)]
+    [DelegateRequest(2, 2, VisitorRequest.Visit)]
     protected virtual void VisitTimeSeriesColumnItem(SparkTimeSeriesColumnItem node, TContext ctx)
     {
         // A time series column item is handled as a plain column name element. Any column name
@@ -181,7 +180,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The time series column item node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 2, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 2, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTimeSeriesColumnItem(SparkTimeSeriesColumnItem node, TContext ctx)
     {
         // This uses the column name element parent, the same as the Visit hook.
@@ -193,7 +192,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The time series column item node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 2, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 2, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeSeriesColumnItem(SparkTimeSeriesColumnItem node, TContext ctx)
     {
         // This pairs with the before-children column name element call.
@@ -205,7 +204,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The time series column item node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 2, VisitorRequest.Enter)]
+    [DelegateRequest(2, 2, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeSeriesColumnItem(SparkTimeSeriesColumnItem node, TContext ctx)
     {
         // Enter forwards to the column name element parent. It stays paired with the exit below.
@@ -217,7 +216,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The time series column item node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 2, VisitorRequest.Leave)]
+    [DelegateRequest(2, 2, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimeSeriesColumnItem(SparkTimeSeriesColumnItem node, TContext ctx)
     {
         // Exit matches the column name element enter above.
@@ -229,7 +228,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column comment node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 3)]
+    [DelegateRequest(2, 3, VisitorRequest.Visit)]
     protected virtual void VisitAlterColumnComment(SparkAlterColumnComment node, TContext ctx)
     {
         // The comment change is treated as an ordinary alter column action. Overrides of
@@ -242,7 +241,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column comment node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 3, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 3, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterColumnComment(SparkAlterColumnComment node, TContext ctx)
     {
         // This uses the alter column action parent, consistent with the Visit hook.
@@ -254,7 +253,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column comment node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 3, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 3, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterColumnComment(SparkAlterColumnComment node, TContext ctx)
     {
         // This pairs with the before-children alter column action call.
@@ -266,7 +265,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column comment node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 3, VisitorRequest.Enter)]
+    [DelegateRequest(2, 3, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterColumnComment(SparkAlterColumnComment node, TContext ctx)
     {
         // Enter forwards to the alter column action parent. It must match the exit below.
@@ -278,7 +277,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column comment node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 3, VisitorRequest.Leave)]
+    [DelegateRequest(2, 3, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterColumnComment(SparkAlterColumnComment node, TContext ctx)
     {
         // Exit matches the alter column action enter.
@@ -290,7 +289,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column definition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 4)]
+    [DelegateRequest(2, 4, VisitorRequest.Visit)]
     protected virtual void VisitAlterColumnDefinition(SparkAlterColumnDefinition node, TContext ctx)
     {
         // This forwards to the alter table action handler, not the alter column action handler
@@ -304,7 +303,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column definition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 4, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 4, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterColumnDefinition(SparkAlterColumnDefinition node, TContext ctx)
     {
         // This goes to the alter table action parent, matching the Visit hook above. If one hook
@@ -318,7 +317,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column definition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 4, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 4, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterColumnDefinition(SparkAlterColumnDefinition node, TContext ctx)
     {
         // This follows the same alter table action parent as the other hooks of this node. Any
@@ -331,7 +330,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column definition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 4, VisitorRequest.Enter)]
+    [DelegateRequest(2, 4, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterColumnDefinition(SparkAlterColumnDefinition node, TContext ctx)
     {
         // Enter uses the alter table action parent here. If this were changed alone, the matching
@@ -344,7 +343,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The alter column definition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 4, VisitorRequest.Leave)]
+    [DelegateRequest(2, 4, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterColumnDefinition(SparkAlterColumnDefinition node, TContext ctx)
     {
         // Exit pairs with the alter table action enter above. Both must name the same parent kind
@@ -357,7 +356,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask drop node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 5)]
+    [DelegateRequest(2, 5, VisitorRequest.Visit)]
     protected virtual void VisitMaskDrop(SparkMaskDrop node, TContext ctx)
     {
         // Dropping a mask is handled as a generic alter column action, the same parent as the mask
@@ -370,7 +369,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask drop node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 5, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 5, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMaskDrop(SparkMaskDrop node, TContext ctx)
     {
         // This uses the alter column action parent, as the Visit hook does.
@@ -382,7 +381,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask drop node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 5, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 5, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMaskDrop(SparkMaskDrop node, TContext ctx)
     {
         // This pairs with the before-children call of this node.
@@ -394,7 +393,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask drop node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 5, VisitorRequest.Enter)]
+    [DelegateRequest(2, 5, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMaskDrop(SparkMaskDrop node, TContext ctx)
     {
         // Enter forwards to the alter column action parent. It stays paired with the exit below.
@@ -406,7 +405,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask drop node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 5, VisitorRequest.Leave)]
+    [DelegateRequest(2, 5, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMaskDrop(SparkMaskDrop node, TContext ctx)
     {
         // Exit matches the alter column action enter.
@@ -418,7 +417,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask set node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 6)]
+    [DelegateRequest(2, 6, VisitorRequest.Visit)]
     protected virtual void VisitMaskSet(SparkMaskSet node, TContext ctx)
     {
         // Setting a mask goes to the same alter column action parent as dropping one. A shared
@@ -431,7 +430,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask set node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 6, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 6, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMaskSet(SparkMaskSet node, TContext ctx)
     {
         // This uses the alter column action parent, consistent with the Visit hook.
@@ -443,7 +442,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask set node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 6, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 6, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMaskSet(SparkMaskSet node, TContext ctx)
     {
         // This pairs with the before-children call of this node.
@@ -455,7 +454,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask set node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 6, VisitorRequest.Enter)]
+    [DelegateRequest(2, 6, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMaskSet(SparkMaskSet node, TContext ctx)
     {
         // Enter forwards to the alter column action parent, paired with the exit below.
@@ -467,7 +466,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The mask set node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 6, VisitorRequest.Leave)]
+    [DelegateRequest(2, 6, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMaskSet(SparkMaskSet node, TContext ctx)
     {
         // Exit matches the alter column action enter.
@@ -479,7 +478,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The set/drop not null node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 7)]
+    [DelegateRequest(2, 7, VisitorRequest.Visit)]
     protected virtual void VisitSetDropNotNull(SparkSetDropNotNull node, TContext ctx)
     {
         // One node covers both set and drop of NOT NULL. The parent handler receives it without
@@ -492,7 +491,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The set/drop not null node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 7, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 7, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSetDropNotNull(SparkSetDropNotNull node, TContext ctx)
     {
         // This uses the alter column action parent, consistent with the Visit hook.
@@ -504,7 +503,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The set/drop not null node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 7, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 7, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSetDropNotNull(SparkSetDropNotNull node, TContext ctx)
     {
         // This pairs with the before-children call of this node.
@@ -516,7 +515,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The set/drop not null node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 7, VisitorRequest.Enter)]
+    [DelegateRequest(2, 7, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSetDropNotNull(SparkSetDropNotNull node, TContext ctx)
     {
         // Enter forwards to the alter column action parent, paired with the exit below.
@@ -528,7 +527,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The set/drop not null node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 7, VisitorRequest.Leave)]
+    [DelegateRequest(2, 7, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSetDropNotNull(SparkSetDropNotNull node, TContext ctx)
     {
         // Exit matches the alter column action enter.
@@ -540,7 +539,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The sync identity node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 8)]
+    [DelegateRequest(2, 8, VisitorRequest.Visit)]
     protected virtual void VisitSyncIdentity(SparkSyncIdentity node, TContext ctx)
     {
         // Identity sync is handled as a generic alter column action, so overrides of
@@ -553,7 +552,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The sync identity node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 8, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 8, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSyncIdentity(SparkSyncIdentity node, TContext ctx)
     {
         // This uses the alter column action parent, consistent with the Visit hook.
@@ -565,7 +564,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The sync identity node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 8, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 8, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSyncIdentity(SparkSyncIdentity node, TContext ctx)
     {
         // This pairs with the before-children call of this node.
@@ -577,7 +576,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The sync identity node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 8, VisitorRequest.Enter)]
+    [DelegateRequest(2, 8, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSyncIdentity(SparkSyncIdentity node, TContext ctx)
     {
         // Enter forwards to the alter column action parent, paired with the exit below.
@@ -589,7 +588,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The sync identity node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 8, VisitorRequest.Leave)]
+    [DelegateRequest(2, 8, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSyncIdentity(SparkSyncIdentity node, TContext ctx)
     {
         // Exit matches the alter column action enter.
@@ -601,7 +600,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop alter table action node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 9)]
+    [DelegateRequest(2, 9, VisitorRequest.Visit)]
     protected virtual void VisitDropAlterTableAction(SparkDropAlterTableAction node, TContext ctx)
     {
         // This drop node forwards to the alter table action handler, while the constraint, key and
@@ -615,7 +614,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop alter table action node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 9, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 9, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropAlterTableAction(SparkDropAlterTableAction node, TContext ctx)
     {
         // This uses the alter table action parent, the same as the Visit hook of this node.
@@ -627,7 +626,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop alter table action node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 9, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 9, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropAlterTableAction(SparkDropAlterTableAction node, TContext ctx)
     {
         // This pairs with the before-children alter table action call.
@@ -639,7 +638,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop alter table action node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 9, VisitorRequest.Enter)]
+    [DelegateRequest(2, 9, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropAlterTableAction(SparkDropAlterTableAction node, TContext ctx)
     {
         // Enter forwards to the alter table action parent, paired with the exit below.
@@ -651,7 +650,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop alter table action node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 9, VisitorRequest.Leave)]
+    [DelegateRequest(2, 9, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropAlterTableAction(SparkDropAlterTableAction node, TContext ctx)
     {
         // Exit matches the alter table action enter.
@@ -663,7 +662,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 10)]
+    [DelegateRequest(2, 10, VisitorRequest.Visit)]
     protected virtual void VisitDropConstraint(SparkDropConstraint node, TContext ctx)
     {
         // This forwards to the general drop action handler shared by the foreign key, partition,
@@ -677,7 +676,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 10, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 10, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropConstraint(SparkDropConstraint node, TContext ctx)
     {
         // This uses the drop action parent, consistent with the Visit hook.
@@ -690,7 +689,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 10, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 10, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropConstraint(SparkDropConstraint node, TContext ctx)
     {
         // This pairs with the before-children drop action call.
@@ -703,7 +702,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 10, VisitorRequest.Enter)]
+    [DelegateRequest(2, 10, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropConstraint(SparkDropConstraint node, TContext ctx)
     {
         // Enter forwards to the drop action parent, paired with the exit below.
@@ -716,7 +715,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop constraint node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 10, VisitorRequest.Leave)]
+    [DelegateRequest(2, 10, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropConstraint(SparkDropConstraint node, TContext ctx)
     {
         // Exit matches the drop action enter.
@@ -728,7 +727,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop foreign key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 11)]
+    [DelegateRequest(2, 11, VisitorRequest.Visit)]
     protected virtual void VisitDropForeignKey(SparkDropForeignKey node, TContext ctx)
     {
         // A foreign key drop has no handling of its own and goes to the drop action handler.
@@ -741,7 +740,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop foreign key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 11, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 11, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropForeignKey(SparkDropForeignKey node, TContext ctx)
     {
         // This uses the drop action parent, consistent with the Visit hook.
@@ -754,7 +753,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop foreign key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 11, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 11, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropForeignKey(SparkDropForeignKey node, TContext ctx)
     {
         // This pairs with the before-children drop action call.
@@ -767,7 +766,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop foreign key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 11, VisitorRequest.Enter)]
+    [DelegateRequest(2, 11, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropForeignKey(SparkDropForeignKey node, TContext ctx)
     {
         // Enter forwards to the drop action parent, paired with the exit below.
@@ -780,7 +779,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop foreign key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 11, VisitorRequest.Leave)]
+    [DelegateRequest(2, 11, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropForeignKey(SparkDropForeignKey node, TContext ctx)
     {
         // Exit matches the drop action enter.
@@ -792,7 +791,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop partition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 12)]
+    [DelegateRequest(2, 12, VisitorRequest.Visit)]
     protected virtual void VisitDropPartition(SparkDropPartition node, TContext ctx)
     {
         // A partition drop is handled as a generic drop action.
@@ -805,7 +804,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop partition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 12, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 12, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropPartition(SparkDropPartition node, TContext ctx)
     {
         // This uses the drop action parent, consistent with the Visit hook.
@@ -818,7 +817,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop partition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 12, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 12, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropPartition(SparkDropPartition node, TContext ctx)
     {
         // This pairs with the before-children drop action call.
@@ -831,7 +830,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop partition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 12, VisitorRequest.Enter)]
+    [DelegateRequest(2, 12, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropPartition(SparkDropPartition node, TContext ctx)
     {
         // Enter forwards to the drop action parent, paired with the exit below.
@@ -844,7 +843,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop partition node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 12, VisitorRequest.Leave)]
+    [DelegateRequest(2, 12, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropPartition(SparkDropPartition node, TContext ctx)
     {
         // Exit matches the drop action enter.
@@ -856,7 +855,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop primary key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 13)]
+    [DelegateRequest(2, 13, VisitorRequest.Visit)]
     protected virtual void VisitDropPrimaryKey(SparkDropPrimaryKey node, TContext ctx)
     {
         // A primary key drop is handled as a generic drop action.
@@ -869,7 +868,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop primary key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 13, VisitorRequest.BeforeChildren)]
+    [DelegateRequest(2, 13, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDropPrimaryKey(SparkDropPrimaryKey node, TContext ctx)
     {
         // This uses the drop action parent, consistent with the Visit hook.
@@ -882,7 +881,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop primary key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 13, VisitorRequest.AfterChildren)]
+    [DelegateRequest(2, 13, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDropPrimaryKey(SparkDropPrimaryKey node, TContext ctx)
     {
         // This pairs with the before-children drop action call.
@@ -895,7 +894,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop primary key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 13, VisitorRequest.Enter)]
+    [DelegateRequest(2, 13, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDropPrimaryKey(SparkDropPrimaryKey node, TContext ctx)
     {
         // Enter forwards to the drop action parent, paired with the exit below.
@@ -908,7 +907,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop primary key node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 13, VisitorRequest.Leave)]
+    [DelegateRequest(2, 13, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDropPrimaryKey(SparkDropPrimaryKey node, TContext ctx)
     {
         // Exit matches the drop action enter.
@@ -920,7 +919,7 @@ public abstract class SparkDelegateProvider<TContext> : HvDelegateProvider<TCont
     /// </summary>
     /// <param name="node">The drop row filter node.</param>
     /// <param name="ctx">The visitor context.</param>
-    [DelegateRequest((byte)SqlGlobalVisitorLevel.Dialect, 14)]
+    [DelegateRequest(2, 14, VisitorRequest.Visit)]
     protected virtual void VisitDropRowFilter(SparkDropRowFilter node, TContext ctx)
     {
         // This node registers only a Visit handler and forwards it to the general drop action

@@ -7,7 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -139,6 +138,18 @@ namespace Miberia.Spark.Sql.Ast
 				get{ return uniqueKey; }
 			}
 		
+			// Added: the writing half the serializer lacked; it writes the members in the order
+			// CreateObject reads them.
+			[ExcludeFromCodeCoverage]
+			protected override void WriteChildren( SparkDeleteStatement node, SerializerContext ctx )
+			{
+				ctx.Write(node.Delete);
+				node.FromClause.Serialize(ctx);
+				node.Where.Serialize(ctx);
+				node.Using.Serialize(ctx);
+				node.Concat.Serialize(ctx);
+			}
+
 			[ExcludeFromCodeCoverage]
 			protected override SparkDeleteStatement CreateObject( SerializerContext ctx )
 			{
@@ -208,6 +219,19 @@ namespace Miberia.Spark.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder< SparkDeleteStatement>
 		{
+			// Added: the constructor the builder lacked (NodeFactory.CreateBuilder calls it); it
+			// starts from the origin's members.
+			public Builder( SparkDeleteStatement origin = null ) : base(origin)
+			{
+				if( origin != null )
+				{
+					if( origin.FromClause.HasValue ) fromClause.Value = origin.FromClause.Value;
+					if( origin.Where.HasValue ) @where.Value = origin.Where.Value;
+					if( origin.Using.HasValue ) @using.Value = origin.Using.Value;
+					if( origin.Concat.HasValue ) concat.Value = origin.Concat.Value;
+				}
+			}
+
 			public override int TypeId{
 				get { return SparkConstants.DeleteStatement; }
 			}

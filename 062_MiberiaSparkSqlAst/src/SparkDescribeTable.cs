@@ -386,7 +386,7 @@ namespace Miberia.Spark.Sql.Ast
                 // values and copy tracking applies.
                 if (Origin != null)
                     return Origin.Copy(descOrDescribeKeyword, table, extended, name.GetValue(),
-                                       partitionClause.GetOptionalValueReal(), colName.GetOptionalValueReal(),
+                                       Option.New(partitionClause.GetValue()), Option.New(colName.GetValue()),
                                        CopyTrackerToken);
 
                 // A fresh build has no defaults for required members. An ArgumentNullException
@@ -398,8 +398,8 @@ namespace Miberia.Spark.Sql.Ast
                      name.GetValue(),
                      table,
                      extended,
-                     partitionClause.GetValueReal(),
-                     colName.GetValueReal(),
+                     partitionClause.GetValue(),
+                     colName.GetValue(),
                      Comments);
                 }
                 catch (System.ArgumentNullException ex)

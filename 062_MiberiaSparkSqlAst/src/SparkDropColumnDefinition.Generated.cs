@@ -18,19 +18,15 @@ namespace Miberia.Spark.Sql.Ast
     
     using Miberia.AnsiSql.AST;
     
-    using Miberia.AnsiSql.AST.Errors;
     
-    using Miberia.AnsiSql.AST.SemanticAnalysis;
     
     using Miberia.Assessment.AssessmentMode.Attributes;
     
     using Miberia.Hv.Sql.Ast;
     
-    using Miberia.Hv.Sql.Ast.SemanticAnalysis;
     
     using Miberia.Spark.Sql.Ast;
     
-    using Miberia.Spark.Sql.Ast.SemanticAnalysis;
     
     
     [CategoryAttribute("DDL Content", true, false)]
@@ -66,6 +62,12 @@ namespace Miberia.Spark.Sql.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior) : this(MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior) { }
 
         [ExcludeFromCodeCoverage]
         protected SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, int __filler)
@@ -150,7 +152,7 @@ namespace Miberia.Spark.Sql.Ast
             // column is three-state: null keeps the existing COLUMN keyword as it is, true forces
             // the keyword in, and false removes it.
             Option<SqlKeyword> columnKeyword = column.HasValue
-                ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.COLUMN : (Option<SqlKeyword>)Option.Empty)
+                ? (column.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Option<SqlKeyword>)Option.Empty)
                 : this.Column;
 
             // Any argument left null keeps this node's current member, so null cannot clear a

@@ -11,8 +11,6 @@ namespace Miberia.Spark.Sql.Ast {
   using SqlChar = System.Char;
   using SqlStatement = Zenletia.Common.AST.Compound;
   using SqlString = Zenletia.Common.AST.Atom;
-  using SqlLogical = Zenletia.Common.AST.AbstractNode;
-  using SqlNumeric = Zenletia.Common.AST.AbstractNode;
 
   
   /// <summary>
@@ -61,6 +59,12 @@ namespace Miberia.Spark.Sql.Ast {
     /// The trailing int only tells this overload apart from other constructors; it skips
     /// validation, so the deserializer can rebuild nodes whose members were already checked.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<HvPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge) : this(MemberValidation(partitionClauses) ? ifExist : default, partitionClauses, purge, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<HvPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(partitionClauses) ? ifExist : default, partitionClauses, purge) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<HvPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge, int __filler) : base(ifExist, 0)
     {

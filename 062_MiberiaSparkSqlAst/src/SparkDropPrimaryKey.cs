@@ -10,8 +10,6 @@ namespace Miberia.Spark.Sql.Ast {
   using SqlChar = System.Char;
   using SqlStatement = Zenletia.Common.AST.Compound;
   using SqlString = Zenletia.Common.AST.Atom;
-  using SqlLogical = Zenletia.Common.AST.AbstractNode;
-  using SqlNumeric = Zenletia.Common.AST.AbstractNode;
 
   
   /// <summary>
@@ -256,7 +254,7 @@ namespace Miberia.Spark.Sql.Ast {
           if (origin.IfExist.HasValue) { ifExist.Value = origin.IfExist.Value; }
           // Casting to SqlKeyword gives access to Kind, which turns the parsed token into the enum
           // the builder stores.
-          if (origin.CascadeOrRestrict.HasValue) { cascadeOrRestrict = ((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;}
+          if (origin.CascadeOrRestrict.HasValue) { cascadeOrRestrict = (CascadeRestrictKeyword)((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;}
         }
       }
 

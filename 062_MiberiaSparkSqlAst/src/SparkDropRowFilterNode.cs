@@ -4,11 +4,9 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.Diagnostics;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Miberia.Assessment.AssessmentMode.Diagnostics.helpMessage;
 
 namespace Miberia.Spark.Sql.Ast
 {

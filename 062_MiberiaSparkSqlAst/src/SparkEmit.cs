@@ -742,7 +742,7 @@ namespace Miberia.Spark.Sql.Ast
     public SparkLateralTableFactor LateralTableFactor(SqlExpr derivedTable, Sequence<ISqlTableFactorOption> options = null, Comments comments = default)
     {
             return CreateLateralTableFactor(
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LATERAL, comments), 
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Lateral, comments), 
                 derivedTable, 
                 options ?? Sequence<ISqlTableFactorOption>.Empty);
     }
@@ -798,7 +798,7 @@ namespace Miberia.Spark.Sql.Ast
     public SparkReplaceWhereClause ReplaceWhereClause(SqlWhereClause whereClause, Comments comments = default)
     {
             return CreateReplaceWhereClause(
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace, comments), 
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments), 
                 whereClause);
     }
     
@@ -815,7 +815,7 @@ namespace Miberia.Spark.Sql.Ast
     {
             return CreateMergeInsertSpecification(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Insert, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Star, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Pointer, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -833,7 +833,7 @@ namespace Miberia.Spark.Sql.Ast
             return CreateMergeUpdateSpecification(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Update, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), 
-                (pointer ?? mergeUpdateSpecificationPointerDefaultValue) ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Star, comments) : Option<SqlPunctuator>.Empty, 
+                (pointer ?? mergeUpdateSpecificationPointerDefaultValue) ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Pointer, comments) : Option<SqlPunctuator>.Empty, 
                 setClauseList ?? Sequence<SqlExpr, SqlComma>.Empty);
     }
     
@@ -927,10 +927,10 @@ namespace Miberia.Spark.Sql.Ast
     public SparkAsColumnNameTypes AsColumnNameTypes(Sequence<SqlColumnNameDataType, SqlComma> columns = null, Comments comments = default)
     {
             return CreateAsColumnNameTypes(
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), 
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), 
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                 columns ?? Sequence<SqlColumnNameDataType, SqlComma>.Empty, 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -1002,7 +1002,7 @@ namespace Miberia.Spark.Sql.Ast
     public SparkLateralView LateralView(SqlExpr expr, SqlName tableAlias = null, Sequence<SqlAsClause, SqlComma> columns = null, Comments comments = default)
     {
             return CreateLateralView(
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LATERAL, comments), 
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Lateral, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.View, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Outer, comments), 
                 expr, 
@@ -1023,7 +1023,7 @@ namespace Miberia.Spark.Sql.Ast
     {
             return CreateLocalVariableSet(
                 variableName, 
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assignment, comments), 
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), 
                 expression);
     }
     
@@ -1041,13 +1041,13 @@ namespace Miberia.Spark.Sql.Ast
     public SparkLocalVariableSetParen LocalVariableSetParen(bool? lpar = null, SqlNameList variablesNames = null, bool? rpar = null, bool? lpar2 = null, Sequence<SqlExpr, SqlComma> variablesExpre = null, bool? rpar2 = null, Comments comments = default)
     {
             return CreateLocalVariableSetParen(
-                (lpar ?? localVariableSetParenLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty, 
+                (lpar ?? localVariableSetParenLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
                 variablesNames ?? Miberia.AnsiSql.AST.SqlEmit.Instance.NameList(), 
-                (rpar ?? localVariableSetParenRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty, 
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assignment, comments), 
-                (lpar2 ?? localVariableSetParenLpar2DefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty, 
+                (rpar ?? localVariableSetParenRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty, 
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), 
+                (lpar2 ?? localVariableSetParenLpar2DefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, 
                 variablesExpre ?? Sequence<SqlExpr, SqlComma>.Empty, 
-                (rpar2 ?? localVariableSetParenRpar2DefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty);
+                (rpar2 ?? localVariableSetParenRpar2DefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
     
     [ExcludeFromCodeCoverage]
@@ -1104,9 +1104,9 @@ namespace Miberia.Spark.Sql.Ast
     {
             return CreateOptions(
                 Instance.Keyword(Miberia.Spark.Sql.Ast.Keyword.Options, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), 
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                 optionsList ?? Sequence<ISqlDdlOption, SqlComma>.Empty, 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -1256,9 +1256,9 @@ namespace Miberia.Spark.Sql.Ast
                 rowFilter ?? Instance.RowFilter(), 
                 functionName, 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), 
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                 columnName ?? Sequence<SqlName, SqlComma>.Empty, 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -1339,9 +1339,9 @@ namespace Miberia.Spark.Sql.Ast
             return CreateUsingColumns(
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Columns, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), 
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                 columnNames ?? Sequence<SqlName, SqlComma>.Empty, 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -1372,9 +1372,9 @@ namespace Miberia.Spark.Sql.Ast
             return CreateZOrderClause(
                 Instance.Keyword(Miberia.Spark.Sql.Ast.Keyword.ZOrder, comments), 
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), 
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), 
                 columns ?? Sequence<SqlName, SqlComma>.Empty, 
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]

@@ -12,8 +12,8 @@ namespace Miberia.Spark.Sql.Ast
     public class SparkFromOrInKeyword : SparkKeyword, IUnfixedAtom
     {
         protected SparkFromOrInKeyword() { }
-        internal SparkFromOrInKeyword(string text, FromOrInKeyword kind, ref AtomMetadata md) : base(text, kind, ref md) { }
-        internal SparkFromOrInKeyword(FromOrInKeyword kind, ref EmitMetadata md) : base(kind, ref md) { }
+        internal SparkFromOrInKeyword(string text, FromOrInKeyword kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) { }
+        internal SparkFromOrInKeyword(FromOrInKeyword kind, ref EmitMetadata md) : base((Keyword)kind, ref md) { }
 
         /// <summary>
         /// Lets a FromOrInKeyword value be used wherever this token is expected, creating it

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Metadata;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -9,6 +9,7 @@ using Miberia.Hv.Sql.Ast;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 namespace Miberia.Spark.Sql.Ast
 {
     /// <summary>
@@ -45,6 +46,12 @@ namespace Miberia.Spark.Sql.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal SparkInitiallyDeferrable(Option<SqlKeyword> initially, Option<SqlNotKeywordBase> not, SqlKeyword deferrable) : this(MemberValidation(deferrable) ? initially : default, not, deferrable, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SparkInitiallyDeferrable(Option<SqlKeyword> initially, Option<SqlNotKeywordBase> not, SqlKeyword deferrable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferrable) ? initially : default, not, deferrable) { }
+
         [ExcludeFromCodeCoverage]
         protected SparkInitiallyDeferrable(Option<SqlKeyword> initially,Option<SqlNotKeywordBase> not, SqlKeyword deferrable, int __filler) : base(not, deferrable, 0)
         {
@@ -138,7 +145,7 @@ namespace Miberia.Spark.Sql.Ast
             // false drops it; Deferrable is always carried over.
             SparkInitiallyDeferrable result = SparkEmit.Instance.CreateInitiallyDeferrable
             (
-                initially == null ? Initially : initially.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Initially : Option.Empty,
+                initially == null ? Initially : initially.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Initially : Option.Empty,
                 not==null?Not:not.Value,
                 Deferrable
             );

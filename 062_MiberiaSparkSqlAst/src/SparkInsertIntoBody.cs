@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
@@ -157,7 +156,7 @@ namespace Miberia.Spark.Sql.Ast
 			// keyword and false removes it. The Option arguments are nullable so that an
 			// explicitly empty Option, meaning remove the clause, differs from null, meaning keep
 			// it.
-			var node = SparkEmit.Instance.CreateInsertIntoBody(overwriteInto ?? OverwriteInto, table.HasValue ? (table.Value? (Option<SqlKeyword>)Keyword.TABLE : Option.Empty) : Table, into.HasValue ? (into.Value? (Option<SqlKeyword>)Keyword.INTO : Option.Empty) : Into, insertionTarget ?? InsertionTarget, partitionClause.HasValue ? partitionClause.Value : PartitionClause, byExpr.HasValue ? byExpr.Value : ByExpr, replaceWhereClause.HasValue ? replaceWhereClause.Value : ReplaceWhereClause, insertBody.HasValue? insertBody.Value : InsertBody);
+			var node = SparkEmit.Instance.CreateInsertIntoBody(overwriteInto ?? OverwriteInto, table.HasValue ? (table.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : Option.Empty) : Table, into.HasValue ? (into.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into : Option.Empty) : Into, insertionTarget ?? InsertionTarget, partitionClause.HasValue ? partitionClause.Value : PartitionClause, byExpr.HasValue ? byExpr.Value : ByExpr, replaceWhereClause.HasValue ? replaceWhereClause.Value : ReplaceWhereClause, insertBody.HasValue? insertBody.Value : InsertBody);
 			// Links the new node to this one through the tracker token source.
 			TrackCopy(node, trackerTokenSource);
 			return node;

@@ -47,6 +47,12 @@ namespace Miberia.Spark.Sql.Ast
 		/// so nulls read from a stream are not rejected here.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal SparkIntervalUnitValue(Option<SqlSign> sign, SqlLiteral value, SqlDateTimeKeyword unit) : this(MemberValidation(value, unit) ? sign : default, value, unit, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SparkIntervalUnitValue(Option<SqlSign> sign, SqlLiteral value, SqlDateTimeKeyword unit, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value, unit) ? sign : default, value, unit) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SparkIntervalUnitValue(Option<SqlSign> sign, SqlLiteral value, SqlDateTimeKeyword unit, int __filler) : base(0)
 		{
 			this.Sign = sign;

@@ -45,7 +45,7 @@ public partial class SparkLanguageServices : LanguageServices
     /// Initializes commented AST marks.
     /// </summary>
     /// <returns>A tuple of `--`, `--`, and null.</returns>
-    protected override (string Base, string Start, string End) InitCommentedAstMarks() =>
+    protected override (string, string, string) InitCommentedAstMarks() =>
         new("--", "--", null);
 
     /// <summary>
@@ -663,6 +663,9 @@ public partial class SparkLanguageServices : LanguageServices
     [ExcludeFromCodeCoverage]
     public override IPrettyPrinter PrettyPrinter =>
         SparkPrettyPrinter.Instance;
+
+    public static SparkLanguageServices Instance;
+    internal static Nil InitToken;
 
     static SparkLanguageServices()
     {

@@ -33,7 +33,7 @@ namespace Miberia.Spark.Sql.Ast
         /// The table name comes from the AS correlation option if one is present. Without that
         /// option, the result is null.
         /// </summary>
-        public ISqlName GetTableName()
+        public ISqlName GetName()
         {
             var asRef = GetOption<SqlAsCorrelationName>();
             if (asRef == null)

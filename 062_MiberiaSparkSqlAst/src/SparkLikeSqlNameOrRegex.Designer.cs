@@ -25,7 +25,7 @@ namespace Miberia.Spark.Sql.Ast
         public SparkLikeSqlNameOrRegex(
             Option<SqlKeyword> like,
             Choice<SqlName, SqlLiteralExpr> name) : this(
-            MemberValidation(name) ? like : null, 
+            MemberValidation(name) ? like : default, 
             name, 
             0
           )
@@ -189,7 +189,7 @@ namespace Miberia.Spark.Sql.Ast
         {
             SparkLikeSqlNameOrRegex newNode = SparkEmit.Instance.CreateLikeSqlNameOrRegex(
                 like: like == null ? Like : 
-                      (bool)like ? (Option<SqlKeyword>)(SqlKeyword)Keyword.LIKE : 
+                      (bool)like ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Like : 
                       (Option<SqlKeyword>)Option.Empty, 
                 name: name.Kind == ChoiceKind.Empty ? Name : name);
             this.TrackCopy(newNode, trackerTokenSource);

@@ -276,6 +276,12 @@ namespace Miberia.Spark.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal SparkLocalVariableSetParen(Option<SqlPunctuator> lpar, SqlNameList variablesNames, Option<SqlPunctuator> rpar, SqlOperator equal, Option<SqlPunctuator> lpar2, Sequence<SqlExpr, SqlComma> variablesExpre, Option<SqlPunctuator> rpar2) : this(lpar, variablesNames, rpar, equal, lpar2, variablesExpre, rpar2, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SparkLocalVariableSetParen(Option<SqlPunctuator> lpar, SqlNameList variablesNames, Option<SqlPunctuator> rpar, SqlOperator equal, Option<SqlPunctuator> lpar2, Sequence<SqlExpr, SqlComma> variablesExpre, Option<SqlPunctuator> rpar2, ref LocationInfo locationInfo) : this(ref locationInfo, lpar, variablesNames, rpar, equal, lpar2, variablesExpre, rpar2) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SparkLocalVariableSetParen(Option<SqlPunctuator> lpar, SqlNameList variablesNames, Option<SqlPunctuator> rpar, SqlOperator equal, Option<SqlPunctuator> lpar2, Sequence<SqlExpr, SqlComma> variablesExpre, Option<SqlPunctuator> rpar2, int __filler)
 			: base(0)
 		{
@@ -368,7 +374,7 @@ namespace Miberia.Spark.Sql.Ast
 			// For each parenthesis flag, null keeps the current token, true inserts a new
 			// parenthesis and false removes it. Equal is always kept, as Copy has no parameter for
 			// it.
-			SparkLocalVariableSetParen sparkLocalVariableSetParen = SparkEmit.Instance.CreateLocalVariableSetParen(lpar.HasValue ? (lpar.Value ? (SqlPunctuator)Punctuator.LeftParent : Option<SqlPunctuator>.Empty) : Lpar, variablesNames ?? VariablesNames, rpar.HasValue ? (rpar.Value ? (SqlPunctuator)Punctuator.RightParent : Option<SqlPunctuator>.Empty) : Rpar, Equal, lpar2.HasValue ? (lpar2.Value ? (SqlPunctuator)Punctuator.LeftParent : Option<SqlPunctuator>.Empty) : Lpar2, variablesExpre ?? VariablesExpre, rpar2.HasValue ? (rpar2.Value ? (SqlPunctuator)Punctuator.RightParent : Option<SqlPunctuator>.Empty) : Rpar2);
+			SparkLocalVariableSetParen sparkLocalVariableSetParen = SparkEmit.Instance.CreateLocalVariableSetParen(lpar.HasValue ? (lpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option<SqlPunctuator>.Empty) : Lpar, variablesNames ?? VariablesNames, rpar.HasValue ? (rpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option<SqlPunctuator>.Empty) : Rpar, Equal, lpar2.HasValue ? (lpar2.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option<SqlPunctuator>.Empty) : Lpar2, variablesExpre ?? VariablesExpre, rpar2.HasValue ? (rpar2.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option<SqlPunctuator>.Empty) : Rpar2);
 			// Records the new node as a copy of this one, using the given token source.
 			TrackCopy(sparkLocalVariableSetParen, trackerTokenSource);
 			return sparkLocalVariableSetParen;

@@ -28,7 +28,7 @@ public class SparkMergeInsertSpecification : SqlMergeQuerySpecification {
   public readonly SqlPunctuator Pointer;
 
   public override MergeAction Type =>
-    MergeAction.Insert;
+    MergeAction.INSERT;
 
     [ExcludeFromCodeCoverage]
   internal SparkMergeInsertSpecification(Miberia.AnsiSql.AST.SqlKeyword insert, Miberia.AnsiSql.AST.SqlPunctuator pointer)
@@ -129,7 +129,6 @@ public class SparkMergeInsertSpecification : SqlMergeQuerySpecification {
   protected override int SlotCount =>
     2;
 
-  [ExcludeFromCodeCoverage]
   private static NodeFactory factory;
   /// <summary>
   /// Lazily created without locking; concurrent first calls may build two factories, which is

@@ -132,7 +132,6 @@ public class SparkMergeUpdateSpecification : SqlMergeUpdateSpecification {
   protected override int SlotCount =>
     4;
 
-  [ExcludeFromCodeCoverage]
   private static NodeFactory factory;
   [ExcludeFromCodeCoverage]
   public static new Zenletia.Common.AST.Factory<SparkMergeUpdateSpecification, Builder> Factory =>
@@ -247,7 +246,7 @@ public class SparkMergeUpdateSpecification : SqlMergeUpdateSpecification {
   public SparkMergeUpdateSpecification Copy(bool? pointer = default, Zenletia.Common.AST.Sequence<SqlExpr, SqlComma> setClauseList = null, ICopyTrackerTokenSource trackerTokenSource = null) {
     // Pointer: null keeps this node's pointer, true uses Punctuator.Asterisk, false uses an empty
     // Option; a null setClauseList keeps the current list.
-    var ret = SparkEmit.Instance.CreateMergeUpdateSpecification(this.Update, this.Set, pointer.HasValue ? pointer.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)Punctuator.Asterisk : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)Zenletia.Common.AST.Option.Empty : this.Pointer, setClauseList ?? this.SetClauseList);
+    var ret = SparkEmit.Instance.CreateMergeUpdateSpecification(this.Update, this.Set, pointer.HasValue ? pointer.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)(Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Pointer : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>)Zenletia.Common.AST.Option.Empty : this.Pointer, setClauseList ?? this.SetClauseList);
     this.TrackCopy(ret, trackerTokenSource);
     return ret;
   }

@@ -183,7 +183,7 @@ namespace Miberia.Spark.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override Precedence Precedence
 		{
-			get { return Precedence.Factor; }
+			get { return Precedence.Atomic; }
 		}
 		
 		static NodeFactory factory;

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -197,7 +197,7 @@ namespace Miberia.Spark.Sql.Ast
                 {
                     // Copies just the kind, so comments attached to the origin's keyword are not
                     // kept by the builder.
-                    relyNorely = origin.RelyNorely.Kind;
+                    relyNorely = (RelyNorelyKeyword)origin.RelyNorely.Kind;
                 }
             }
 

@@ -50,6 +50,11 @@ namespace Miberia.Spark.Sql.Ast
         /// serializer pass 0, and it is forwarded to the matching base overload.
         /// </summary>
         [ExcludeFromCodeCoverage] // Constructor
+        internal SparkParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Option<SqlDefaultClause> defaultClause) : this(MemberValidation(columnType) ? parameterMode : default, name, columnType, defaultClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SparkParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Option<SqlDefaultClause> defaultClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnType) ? parameterMode : default, name, columnType, defaultClause) { }
+
         protected SparkParameterDeclarationValue(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Option<SqlDefaultClause> defaultClause, int __filler)
             : base(parameterMode, name, columnType, 0)
         {
@@ -150,6 +155,15 @@ namespace Miberia.Spark.Sql.Ast
         internal class Serializer: CompoundSerializer<SparkParameterDeclarationValue>
         {
             public override long Key { get { return uniqueKey; } }
+            // Added: the writing half the serializer lacked; it writes the members in the order
+            // CreateObject reads them.
+            protected override void WriteChildren(SparkParameterDeclarationValue node, SerializerContext ctx)
+            {
+                node.ParameterMode.Serialize(ctx);
+                node.Name.Serialize(ctx);
+                ctx.Write(node.ColumnType);
+                node.DefaultClause.Serialize(ctx);
+            }
             protected override SparkParameterDeclarationValue CreateObject(SerializerContext ctx)
             {
                 // Members are read in the same order as the slots: mode, name, column type,
@@ -229,6 +243,18 @@ namespace Miberia.Spark.Sql.Ast
         public new class Builder: CompoundBuilder<SparkParameterDeclarationValue>
         {
             public override int TypeId { get { return SparkConstants.ParameterDeclarationValue; } }
+            // Added: the constructor the builder lacked (NodeFactory.CreateBuilder calls it); it
+            // starts from the origin's members.
+            public Builder(SparkParameterDeclarationValue origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    if (origin.ParameterMode.HasValue) parameterMode.Value = origin.ParameterMode.Value;
+                    if (origin.Name.HasValue) name.Value = origin.Name.Value;
+                    columnType.Value = origin.ColumnType;
+                    if (origin.DefaultClause.HasValue) defaultClause.Value = origin.DefaultClause.Value;
+                }
+            }
             private Member<SqlBaseParameterMode> parameterMode;
             public SqlBaseParameterMode ParameterMode
             {

@@ -33,7 +33,7 @@ namespace Miberia.Spark.Sql.Ast
 		{
 			get
 			{
-				return Precedence.SqlMemberForm;
+				return Precedence.Atomic;
 			}
 		}
 		

@@ -30,7 +30,7 @@ namespace Miberia.Spark.Sql.Ast
 		{
 			// With ShowName cleared the result is empty whatever the literal holds, e.g. a format
 			// with only other flags gives "".
-			if ((format & NameFormat.ShowName) == 0)
+			if ((format & NameFormat.Simple) == 0)
 			{
 				return string.Empty;
 			}

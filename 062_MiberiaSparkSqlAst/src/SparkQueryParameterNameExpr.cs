@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using System.Collections.Generic;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Extensions;
 using System.Collections.Immutable;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -16,7 +15,7 @@ namespace Miberia.Spark.Sql.Ast
         {
             // Without the case-insensitive flag no name is reported, so callers get an empty
             // string rather than the literal text.
-            if ((format & NameFormat.CaseInsensitive) == NameFormat.None)
+            if ((format & NameFormat.Simple) == 0)
                 return string.Empty;
 
             return Name.Literal.Text;

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
 using System;
 using System.Collections.Immutable;
@@ -128,7 +127,7 @@ namespace Miberia.Spark.Sql.Ast
             // drops it. For example, Copy(false) on "REFRESH TABLE t" gives "REFRESH t".
             SparkRefresh copy = SparkEmit.Instance.CreateRefresh(Refresh
                 , table.HasValue
-                    ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TABLE : (Option<SqlKeyword>)Option.Empty)
+                    ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : (Option<SqlKeyword>)Option.Empty)
                     : Table
                 , name ?? Name);
             this.TrackCopy(copy, trackerTokenSource);

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Transformations;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;

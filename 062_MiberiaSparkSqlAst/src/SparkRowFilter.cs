@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
 using System;
 using System.Collections.Immutable;

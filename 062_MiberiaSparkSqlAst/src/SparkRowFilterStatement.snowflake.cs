@@ -1,8 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Traits;
-using Zenletia.Common.Traits.Reader;
-using Zenletia.Common.Traits.Writer;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;

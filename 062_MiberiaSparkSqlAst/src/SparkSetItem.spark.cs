@@ -1,7 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Traits;
-using Zenletia.Common.Traits.Reader;
-using Zenletia.Common.Traits.Writer;
 using Zenletia.Common.Tools;
 using System.Collections.Immutable;
 using System.CodeDom.Compiler;

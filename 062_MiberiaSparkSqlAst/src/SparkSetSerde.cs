@@ -23,8 +23,8 @@ namespace Miberia.Spark.Sql.Ast
     /// optional WITH SERDEPROPERTIES. Set, Serde and SerdeClassName are never null on a node built
     /// through the validating constructors; only the properties clause may be absent.
     /// </summary>
-    [Category("DDL Content", shown: true)]
-    [GrammarElement("SET SERDE", terminalSymbol: true, canMerge: false)]
+    [Category("DDL Content", true)]
+    [GrammarElement("SET SERDE", true, false)]
     public class SparkSetSerde : SqlAlterTableAction, ISparkAst
     {
         public readonly SqlKeyword Set;

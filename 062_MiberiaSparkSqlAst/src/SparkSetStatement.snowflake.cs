@@ -1,8 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Traits;
-using Zenletia.Common.Traits.Reader;
-using Zenletia.Common.Traits.Writer;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -11,6 +8,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 namespace Miberia.Spark.Sql.Ast
 {

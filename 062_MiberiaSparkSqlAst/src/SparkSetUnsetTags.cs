@@ -25,7 +25,7 @@ namespace Miberia.Spark.Sql.Ast
     /// Node for a Spark column action that either sets or removes tags, decided by the SetUnset
     /// keyword. All three members are required on validated nodes.
     /// </summary>
-    [Category("DDL Content", shown: true)]
+    [Category("DDL Content", true)]
     public class SparkSetUnsetTags : SqlAlterColumnAction
     {
         public readonly HvSetUnsetKeyword SetUnset;

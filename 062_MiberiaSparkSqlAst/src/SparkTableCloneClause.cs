@@ -21,7 +21,6 @@ namespace Miberia.Spark.Sql.Ast
 		}
 		
 		/// <summary>Node name</summary>
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "TableCloneClause";
 
 		/// <summary>Field member</summary>
@@ -49,6 +48,12 @@ namespace Miberia.Spark.Sql.Ast
 		}
 		
 		/// <summary>Constructor</summary>
+		[ExcludeFromCodeCoverage]
+		internal SparkTableCloneClause(Zenletia.Common.AST.Option<SparkShallowDeepKeyword> cloneType, SqlKeyword clone, SqlName sourceTable) : this(MemberValidation(clone, sourceTable) ? cloneType : default, clone, sourceTable, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SparkTableCloneClause(Zenletia.Common.AST.Option<SparkShallowDeepKeyword> cloneType, SqlKeyword clone, SqlName sourceTable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(clone, sourceTable) ? cloneType : default, clone, sourceTable) { }
+
 		[ExcludeFromCodeCoverage]
 		protected SparkTableCloneClause(
 			Zenletia.Common.AST.Option<SparkShallowDeepKeyword> cloneType,

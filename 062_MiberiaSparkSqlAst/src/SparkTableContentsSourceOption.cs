@@ -11,7 +11,6 @@ namespace Miberia.Spark.Sql.Ast
 	public class SparkTableContentsSourceOption : SparkCompound, ISqlCreateTableOption
 	{
 		/// <summary>Node name</summary>
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "TableContentsSourceOption";
 
 		/// <summary>Field member</summary>

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Metadata;
 using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 
@@ -21,11 +20,11 @@ namespace Miberia.Spark.Sql.Ast
         /// <summary>
         /// RESERVED
         /// </summary>
-        internal SparkTypeAliasKeyword(string text, SparkTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal SparkTypeAliasKeyword(string text, SparkTypeAlias kind, ref AtomMetadata md) : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
         /// <summary>
         /// RESERVED
         /// </summary>
-        internal SparkTypeAliasKeyword(SparkTypeAlias kind, ref EmitMetadata md) : base(kind, ref md) { }
+        internal SparkTypeAliasKeyword(SparkTypeAlias kind, ref EmitMetadata md) : base((Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
 
         /// <summary/>
         public static implicit operator SparkTypeAliasKeyword(SparkTypeAlias kind) { return SparkEmit.Instance.TypeAliasKeyword(kind); }

@@ -9,13 +9,8 @@ using Zenletia.Common.Serialization;
 using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 using SqlLiteral = Miberia.AnsiSql.AST.SqlLiteral;
 using SqlComma = Miberia.AnsiSql.AST.SqlComma;
-using SqlStar = Miberia.AnsiSql.AST.SqlStar;
-using SqlSpatialType = Miberia.AnsiSql.AST.SqlSpatialType;
 using SqlPunctuator = Miberia.AnsiSql.AST.SqlPunctuator;
-using SqlRuleId = Miberia.AnsiSql.AST.SqlRuleId;
 using SqlName = Miberia.AnsiSql.AST.SqlName;
-using HqlKeyword = Miberia.Hv.Sql.AST.HqlKeyword;
-using Miberia.Hv.Sql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
 
@@ -168,7 +163,6 @@ Text constructors omitted by conditional build options
 
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723765334949L;
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<SparkUsingCommandOrScript>

@@ -9,19 +9,14 @@ using Zenletia.Common.Serialization;
 using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 using SqlLiteral = Miberia.AnsiSql.AST.SqlLiteral;
 using SqlComma = Miberia.AnsiSql.AST.SqlComma;
-using SqlStar = Miberia.AnsiSql.AST.SqlStar;
-using SqlSpatialType = Miberia.AnsiSql.AST.SqlSpatialType;
 using SqlPunctuator = Miberia.AnsiSql.AST.SqlPunctuator;
-using SqlRuleId = Miberia.AnsiSql.AST.SqlRuleId;
 using SqlName = Miberia.AnsiSql.AST.SqlName;
-using HqlKeyword = Miberia.Hv.Sql.AST.HqlKeyword;
-using Miberia.Hv.Sql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Spark.Sql.Ast
 {
-    [Category("Query", removeWhenNotUsed: true)]
+    [Category("Query", true)]
     [GrammarElement("ZORDER BY")]
     public class SparkZOrderClause : SparkCompound
     {
@@ -183,7 +178,6 @@ Text constructors omitted by conditional build options
 
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723765338954L;
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<SparkZOrderClause>

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -260,7 +259,7 @@ public class CalArrayDataType : SqlDataType
             where TNode : SqlDataType
         {
             this.dataType.SetBuilder(builder, this);
-            OnMemberSet();
+            SetModified();
         }
 
         public new MemberProxy<SqlDataType> GetDataTypeSlot()

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -12,7 +12,7 @@ namespace Miberia.Cal.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     [DelegateProviderRootAttribute(1, 7)]
-    public abstract class CalDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract class CalDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Routes each visitor request for a CalKeyword node to the owner's matching overridable

@@ -32,7 +32,7 @@ namespace Miberia.Cal.Sql.Ast
 		#region Language Constructors
 
 		[ExcludeFromCodeCoverage]
-		public CalArrayDataType ArrayDataType(SqlDataType dataType, Comments comments = new Comments())
+		public CalArrayDataType ArrayDataType(SqlDataType dataType, Comments comments = default)
 		=> CreateArrayDataType(dataType, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Array, comments));
 
 		[ExcludeFromCodeCoverage]
@@ -43,15 +43,15 @@ namespace Miberia.Cal.Sql.Ast
 		/// keyword, while EXPLAIN and FOR are ANSI keywords.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public CalExplain Explain(ISqlStatement statement, bool? plan = default, bool? @for = default, Comments comments = new Comments())
+		public CalExplain Explain(ISqlStatement statement, bool? plan = default, bool? @for = default, Comments comments = default)
 		=> CreateExplain(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Explain, comments), (plan ?? explainPlanDefaultValue) ? (Option<CalKeyword>)CalEmit.Instance.Keyword(Miberia.Cal.Sql.Ast.Keyword.Plan, comments) : Option<CalKeyword>.Empty, (@for ?? explainForDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments) : Option<SqlKeyword>.Empty, statement);
 
 		[ExcludeFromCodeCoverage]
 		internal CalExplain CreateExplain(SqlKeyword explain, Option<CalKeyword> plan, Option<SqlKeyword> @for, ISqlStatement statement)
 			=> new CalExplain(explain, plan, @for, statement);
 		[ExcludeFromCodeCoverage]
-		public CalJsonValueFunction JsonValueFunction(Miberia.AnsiSql.AST.SqlExpr jsonExpr, Miberia.AnsiSql.AST.SqlExpr jsonPathExpr, Miberia.AnsiSql.AST.SqlDataType returnType, Comments comments = new Comments())
-		=> CreateJsonValueFunction(CalEmit.Instance.Keyword(Miberia.Cal.Sql.Ast.Keyword.Json_value, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LParen, comments), jsonExpr, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), jsonPathExpr, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returning, comments), returnType, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RParen, comments));
+		public CalJsonValueFunction JsonValueFunction(Miberia.AnsiSql.AST.SqlExpr jsonExpr, Miberia.AnsiSql.AST.SqlExpr jsonPathExpr, Miberia.AnsiSql.AST.SqlDataType returnType, Comments comments = default)
+		=> CreateJsonValueFunction(CalEmit.Instance.Keyword(Miberia.Cal.Sql.Ast.Keyword.Json_value, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), jsonExpr, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments), jsonPathExpr, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returning, comments), returnType, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal CalJsonValueFunction CreateJsonValueFunction(CalKeyword json_value, SqlPunctuator lpar, Miberia.AnsiSql.AST.SqlExpr jsonExpr, SqlPunctuator comma, Miberia.AnsiSql.AST.SqlExpr jsonPathExpr, SqlKeyword returning, Miberia.AnsiSql.AST.SqlDataType returnType, SqlPunctuator rpar)
@@ -60,7 +60,7 @@ namespace Miberia.Cal.Sql.Ast
 		/// The comments are attached to the generated semicolon, not to the statement.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public CalStat Stat(ISqlStatement stat, Comments comments = new Comments())
+		public CalStat Stat(ISqlStatement stat, Comments comments = default)
 		=> CreateStat(stat, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments));
 
 		[ExcludeFromCodeCoverage]
@@ -96,16 +96,16 @@ namespace Miberia.Cal.Sql.Ast
 		/// tokens get them from SqlEmit instead.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public CalKeyword Keyword(Keyword kind, Comments comments = new Comments())
-		=> new CalKeyword(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments));
+		public CalKeyword Keyword(Keyword kind, Comments comments = default)
+		=> new CalKeyword(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments, out var emitMetadata));
 
 		[ExcludeFromCodeCoverage]
-		public CalOperator Operator(Operator kind, Comments comments = new Comments())
-		=> new CalOperator(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments));
+		public CalOperator Operator(Operator kind, Comments comments = default)
+		=> new CalOperator(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments, out var emitMetadata));
 
 		[ExcludeFromCodeCoverage]
-		public CalPunctuator Punctuator(Punctuator kind, Comments comments = new Comments())
-		=> new CalPunctuator(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments));
+		public CalPunctuator Punctuator(Punctuator kind, Comments comments = default)
+		=> new CalPunctuator(kind, ref CreateEmitMetadata(CalLanguageServices.Instance, comments, out var emitMetadata));
 
 		#endregion
 	}

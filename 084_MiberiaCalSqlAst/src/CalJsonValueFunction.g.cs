@@ -43,7 +43,7 @@ namespace Miberia.Cal.Sql.Ast
         {
             get
             {
-                return Precedence.FunctionCall;
+                return Precedence.Unary;
             }
         }
         

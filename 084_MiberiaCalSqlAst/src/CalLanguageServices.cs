@@ -177,6 +177,9 @@ namespace Miberia.Cal.Sql.Ast
       get { return CalPrettyPrinter.Instance; }
     }
 
+    public static CalLanguageServices Instance;
+    internal static Nil InitToken;
+
     static CalLanguageServices()
     {
       // Instance is assigned before Init runs. Init's result is stored so the registration happens

@@ -3,13 +3,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Collections.Immutable;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Cal.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     public partial class CalStat
     {
         #region Builder Base

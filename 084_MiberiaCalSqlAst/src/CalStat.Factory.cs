@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 
 namespace Miberia.Cal.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     public partial class CalStat
     {
         /// <summary>

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -33,7 +32,7 @@ namespace Miberia.Cal.Sql.Ast
         {
             get
             {
-                return RelationKind.BulkLoad;
+                return RelationKind.SqlStatement;
             }
         }
 

@@ -7,12 +7,10 @@ namespace Miberia.Hv.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Miberia.Hv.Sql.Ast.Visitor;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
-    using Miberia.Hv.Ast;
     using System.ComponentModel.Composition;
     using Miberia.Assessment.AssessmentMode;
+    using Zenletia.Common;
     
     public class HvSingleDateTimeFieldKeyword : HvKeyword
     {

@@ -1,8 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.ExternalData;
-using Zenletia.Common.Comments;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System;
 using System.CodeDom.Compiler;
@@ -12,7 +10,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Diff;
 namespace Miberia.Hv.Sql.Ast
 {
 	/// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 #pragma warning disable SYSLIB0046
@@ -15,7 +15,7 @@ namespace Miberia.Hv.Sql.Ast
         /// the VisitorRequest value tells the five steps apart. Copying a block for a new node type
         /// means changing the second number on all of its handlers together.
         /// </summary>
-        [DelegateRequest((byte)1, 50, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 50, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNotSymbolOperator(HvNotSymbolOperator node, TContext ctx)
 {
 // The node is passed to the generic unary-expression handler without a cast. It relies on an
@@ -23,17 +23,17 @@ namespace Miberia.Hv.Sql.Ast
 // unary-expression logic for this node unless the override calls base.
 this.BeforeChildrenUnaryExpr(node, ctx);
 }
-        [DelegateRequest((byte)1, 50, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 50, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNotSymbolOperator(HvNotSymbolOperator node, TContext ctx)
 {
 this.AfterChildrenUnaryExpr(node, ctx);
 }
-        [DelegateRequest((byte)1, 50, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNotSymbolOperator(HvNotSymbolOperator node, TContext ctx)
 {
 this.EnterNodeUnaryExpr(node, ctx);
 }
-        [DelegateRequest((byte)1, 50, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNotSymbolOperator(HvNotSymbolOperator node, TContext ctx)
 {
 this.ExitNodeUnaryExpr(node, ctx);
@@ -51,22 +51,22 @@ this.ExitNodeUnaryExpr(node, ctx);
 // changes which overload runs.
 this.VisitFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 51, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 51, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterFunctionStart(HvAlterFunctionStart node, TContext ctx)
 {
 this.BeforeChildrenFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 51, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 51, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterFunctionStart(HvAlterFunctionStart node, TContext ctx)
 {
 this.AfterChildrenFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 51, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 51, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterFunctionStart(HvAlterFunctionStart node, TContext ctx)
 {
 this.EnterNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 51, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 51, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterFunctionStart(HvAlterFunctionStart node, TContext ctx)
 {
 this.ExitNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
@@ -77,22 +77,22 @@ this.ExitNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 {
 this.VisitFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 52, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 52, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReplaceFunctionStart(HvReplaceFunctionStart node, TContext ctx)
 {
 this.BeforeChildrenFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 52, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 52, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReplaceFunctionStart(HvReplaceFunctionStart node, TContext ctx)
 {
 this.AfterChildrenFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 52, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 52, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReplaceFunctionStart(HvReplaceFunctionStart node, TContext ctx)
 {
 this.EnterNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 }
-        [DelegateRequest((byte)1, 52, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 52, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReplaceFunctionStart(HvReplaceFunctionStart node, TContext ctx)
 {
 this.ExitNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
@@ -108,22 +108,22 @@ this.ExitNodeFunctionDefinitionStart((SqlFunctionDefinitionStart)node, ctx);
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 53, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 53, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComputeStats(HvComputeStats node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 53, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 53, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComputeStats(HvComputeStats node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 53, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 53, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComputeStats(HvComputeStats node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 53, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 53, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComputeStats(HvComputeStats node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -138,22 +138,22 @@ this.ExitNodeCompound(node, ctx);
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 54, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 54, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 54, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 54, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 54, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInvalidateMetadata(HvInvalidateMetadata node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -164,22 +164,22 @@ this.ExitNodeCompound(node, ctx);
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLoadData(HvLoadData node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 55, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLoadData(HvLoadData node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoadData(HvLoadData node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 55, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoadData(HvLoadData node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -190,22 +190,22 @@ this.ExitNodeCompound(node, ctx);
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefresh(HvRefresh node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 56, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefresh(HvRefresh node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefresh(HvRefresh node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 56, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefresh(HvRefresh node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -220,22 +220,22 @@ this.ExitNodeCompound(node, ctx);
 {
 this.VisitStat((SqlStat)node, ctx);
 }
-        [DelegateRequest((byte)1, 57, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 57, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAssignmentStat(HvAssignmentStat node, TContext ctx)
 {
 this.BeforeChildrenStat((SqlStat)node, ctx);
 }
-        [DelegateRequest((byte)1, 57, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 57, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAssignmentStat(HvAssignmentStat node, TContext ctx)
 {
 this.AfterChildrenStat((SqlStat)node, ctx);
 }
-        [DelegateRequest((byte)1, 57, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAssignmentStat(HvAssignmentStat node, TContext ctx)
 {
 this.EnterNodeStat((SqlStat)node, ctx);
 }
-        [DelegateRequest((byte)1, 57, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAssignmentStat(HvAssignmentStat node, TContext ctx)
 {
 this.ExitNodeStat((SqlStat)node, ctx);
@@ -253,25 +253,25 @@ this.ExitNodeStat((SqlStat)node, ctx);
 // If the cast is removed here, this method calls itself endlessly.
 this.VisitColumnDefinition((SqlColumnDefinition)node, ctx);
 }
-        [DelegateRequest((byte)1, 58, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnDefinition(HvColumnDefinition node, TContext ctx)
 {
 // This cast, like the one above, stops the call from resolving to this same method.
 this.BeforeChildrenColumnDefinition((SqlColumnDefinition)node, ctx);
 }
-        [DelegateRequest((byte)1, 58, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 58, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnDefinition(HvColumnDefinition node, TContext ctx)
 {
 // The cast is needed for the same reason, to keep the call from binding back here.
 this.AfterChildrenColumnDefinition((SqlColumnDefinition)node, ctx);
 }
-        [DelegateRequest((byte)1, 58, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnDefinition(HvColumnDefinition node, TContext ctx)
 {
 // The cast is needed for the same reason, to keep the call from binding back here.
 this.EnterNodeColumnDefinition((SqlColumnDefinition)node, ctx);
 }
-        [DelegateRequest((byte)1, 58, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnDefinition(HvColumnDefinition node, TContext ctx)
 {
 // The cast is needed for the same reason, to keep the call from binding back here.
@@ -287,22 +287,22 @@ this.ExitNodeColumnDefinition((SqlColumnDefinition)node, ctx);
 {
 this.VisitCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComment(HvComment node, TContext ctx)
 {
 this.BeforeChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComment(HvComment node, TContext ctx)
 {
 this.AfterChildrenCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComment(HvComment node, TContext ctx)
 {
 this.EnterNodeCompound(node, ctx);
 }
-        [DelegateRequest((byte)1, 59, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComment(HvComment node, TContext ctx)
 {
 this.ExitNodeCompound(node, ctx);
@@ -317,22 +317,22 @@ this.ExitNodeCompound(node, ctx);
 {
 this.VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 60, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDistributeBy(HvDistributeBy node, TContext ctx)
 {
 this.BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 60, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 60, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDistributeBy(HvDistributeBy node, TContext ctx)
 {
 this.AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 60, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDistributeBy(HvDistributeBy node, TContext ctx)
 {
 this.EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 60, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDistributeBy(HvDistributeBy node, TContext ctx)
 {
 this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -347,22 +347,22 @@ this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
 {
 this.VisitExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
 }
-        [DelegateRequest((byte)1, 61, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExecuteBodyArgumentList(HvExecuteBodyArgumentList node, TContext ctx)
 {
 this.BeforeChildrenExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
 }
-        [DelegateRequest((byte)1, 61, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 61, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExecuteBodyArgumentList(HvExecuteBodyArgumentList node, TContext ctx)
 {
 this.AfterChildrenExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
 }
-        [DelegateRequest((byte)1, 61, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecuteBodyArgumentList(HvExecuteBodyArgumentList node, TContext ctx)
 {
 this.EnterNodeExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
 }
-        [DelegateRequest((byte)1, 61, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecuteBodyArgumentList(HvExecuteBodyArgumentList node, TContext ctx)
 {
 this.ExitNodeExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
@@ -377,22 +377,22 @@ this.ExitNodeExecuteBodyOption((SqlExecuteBodyOption)node, ctx);
 {
 this.VisitBaseParameterMode((SqlBaseParameterMode)node, ctx);
 }
-        [DelegateRequest((byte)1, 62, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInAndOutParameterMode(HvInAndOutParameterMode node, TContext ctx)
 {
 this.BeforeChildrenBaseParameterMode((SqlBaseParameterMode)node, ctx);
 }
-        [DelegateRequest((byte)1, 62, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 62, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInAndOutParameterMode(HvInAndOutParameterMode node, TContext ctx)
 {
 this.AfterChildrenBaseParameterMode((SqlBaseParameterMode)node, ctx);
 }
-        [DelegateRequest((byte)1, 62, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInAndOutParameterMode(HvInAndOutParameterMode node, TContext ctx)
 {
 this.EnterNodeBaseParameterMode((SqlBaseParameterMode)node, ctx);
 }
-        [DelegateRequest((byte)1, 62, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInAndOutParameterMode(HvInAndOutParameterMode node, TContext ctx)
 {
 this.ExitNodeBaseParameterMode((SqlBaseParameterMode)node, ctx);
@@ -406,22 +406,22 @@ this.ExitNodeBaseParameterMode((SqlBaseParameterMode)node, ctx);
 {
 this.VisitSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 63, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLateralView(HvLateralView node, TContext ctx)
 {
 this.BeforeChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 63, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 63, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLateralView(HvLateralView node, TContext ctx)
 {
 this.AfterChildrenSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 63, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLateralView(HvLateralView node, TContext ctx)
 {
 this.EnterNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
 }
-        [DelegateRequest((byte)1, 63, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLateralView(HvLateralView node, TContext ctx)
 {
 this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
@@ -436,22 +436,22 @@ this.ExitNodeSelectBodyClause((SqlSelectBodyClause)node, ctx);
 {
 this.VisitJoinType((SqlJoinType)node, ctx);
 }
-        [DelegateRequest((byte)1, 64, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLeftSemiOrAntiJoin(HvLeftSemiOrAntiJoin node, TContext ctx)
 {
 this.BeforeChildrenJoinType((SqlJoinType)node, ctx);
 }
-        [DelegateRequest((byte)1, 64, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 64, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLeftSemiOrAntiJoin(HvLeftSemiOrAntiJoin node, TContext ctx)
 {
 this.AfterChildrenJoinType((SqlJoinType)node, ctx);
 }
-        [DelegateRequest((byte)1, 64, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLeftSemiOrAntiJoin(HvLeftSemiOrAntiJoin node, TContext ctx)
 {
 this.EnterNodeJoinType((SqlJoinType)node, ctx);
 }
-        [DelegateRequest((byte)1, 64, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLeftSemiOrAntiJoin(HvLeftSemiOrAntiJoin node, TContext ctx)
 {
 this.ExitNodeJoinType((SqlJoinType)node, ctx);
@@ -468,25 +468,25 @@ this.ExitNodeJoinType((SqlJoinType)node, ctx);
 // Without the cast, this call would bind to this same method and recurse without end.
 this.VisitLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
 }
-        [DelegateRequest((byte)1, 65, VisitorRequest.Before)]
+        [DelegateRequest((byte)1, 65, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalVariableDeclare(HvLocalVariableDeclare node, TContext ctx)
 {
 // The cast is needed here for the same reason, to avoid calling this method again.
 this.BeforeChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
 }
-        [DelegateRequest((byte)1, 65, VisitorRequest.After)]
+        [DelegateRequest((byte)1, 65, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalVariableDeclare(HvLocalVariableDeclare node, TContext ctx)
 {
 // The cast is needed here for the same reason, to avoid calling this method again.
 this.AfterChildrenLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
 }
-        [DelegateRequest((byte)1, 65, VisitorRequest.Enter)]
+        [DelegateRequest((byte)1, 65, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalVariableDeclare(HvLocalVariableDeclare node, TContext ctx)
 {
 // The cast is needed here for the same reason, to avoid calling this method again.
 this.EnterNodeLocalVariableDeclare((SqlLocalVariableDeclare)node, ctx);
 }
-        [DelegateRequest((byte)1, 65, VisitorRequest.Exit)]
+        [DelegateRequest((byte)1, 65, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalVariableDeclare(HvLocalVariableDeclare node, TContext ctx)
 {
 // The cast is needed here for the same reason, to avoid calling this method again.

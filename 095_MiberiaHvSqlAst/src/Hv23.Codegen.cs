@@ -3,11 +3,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Utilities;
 using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Custom;
 namespace Miberia.Hv.Sql.Ast
 {
     /// <summary>Instances of this class represent nodes of type HvLateralView.</summary>
@@ -303,7 +301,7 @@ namespace Miberia.Hv.Sql.Ast
         {
             // left true makes a new LEFT keyword, false makes an empty Option, and null keeps
             // this.Left. So a copy drops the original keyword token when a flag is given.
-            HvLeftSemiOrAntiJoin result = HvEmit.Instance.CreateLeftSemiOrAntiJoin(left.HasValue ? left.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.LEFT : Option.Empty : this.Left, semiAnti ?? this.SemiAnti);
+            HvLeftSemiOrAntiJoin result = HvEmit.Instance.CreateLeftSemiOrAntiJoin(left.HasValue ? left.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Left : Option.Empty : this.Left, semiAnti ?? this.SemiAnti);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -6,11 +6,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.SymbolTable;
-using Zenletia.Common.Utilities;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Custom;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 
@@ -234,6 +231,12 @@ namespace Miberia.Hv.Sql.Ast
         /// __filler picks out the unvalidated path, which the serializer uses. SemiAnti is not
         /// checked here.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal HvLeftSemiOrAntiJoin(Option<SqlKeyword> left, HvSemiAntiKeyword semiAnti) : this(MemberValidation(semiAnti) ? left : default, semiAnti, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal HvLeftSemiOrAntiJoin(Option<SqlKeyword> left, HvSemiAntiKeyword semiAnti, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(semiAnti) ? left : default, semiAnti) { }
+
         [SuppressMessage("Microsoft.Performance", "CA1801:ReviewUnusedParameters",
             Justification="Signature defined to support call to base(0)")]
         protected HvLeftSemiOrAntiJoin(Option<SqlKeyword> left, HvSemiAntiKeyword semiAnti, int __filler) : base(0)

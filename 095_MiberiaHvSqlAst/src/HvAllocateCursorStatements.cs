@@ -16,7 +16,7 @@ namespace Miberia.Hv.Sql.Ast
     /// <summary>
     /// ALLOCATE CURSOR Statement
     /// </summary>
-    [GrammarElement(value: "ALLOCATE CURSOR", generateVisitMethod: true, isNonTerminal: false)]
+    [GrammarElement("ALLOCATE CURSOR", true, false)]
     [Category("Statement - Cursors", true, false)]
     public class HvAllocateCursor : SqlStat
     {

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.Hv.Sql.AST;
 using System;
 using Miberia.AnsiSql.AST;
 
@@ -220,7 +219,7 @@ namespace Miberia.Hv.Sql.Ast
             private HvProcedureProcKeyword procedure;
 
             public Builder(HvAlterProcedureStart origin = null)
-                : base((ICompound) origin)
+                : base(origin)
             {
                 if (origin == null)
                     return;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -62,7 +61,7 @@ namespace Miberia.Hv.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.AnalyzeTable;
+			return ElementKind.Analyze;
 		}
 
 		#region Constructors

@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Dependencies.Builtins;
 
 using Miberia.AnsiSql.AST;
 
@@ -58,7 +57,7 @@ namespace Miberia.Hv.Sql.Ast
         /// to the base.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected HvBinaryOperation(SqlExpr left, HvOperator @operator, SqlExpr right, int _) : base(0)
+        protected HvBinaryOperation(SqlExpr left, HvOperator @operator, SqlExpr right, int __filler) : base(0)
         {
             // Reading the static token forces the static constructor, and with it the language
             // services, to run before any node is built.

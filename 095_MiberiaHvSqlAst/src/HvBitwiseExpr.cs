@@ -10,7 +10,7 @@ using Zenletia.Common.Tools;
 
 namespace Miberia.Hv.Sql.Ast
 {
-    [Category("Operator", scope:false)]
+    [Category("Operator", false)]
     [GrammarElement("^")]
     public class HvBitwiseExpr : HvBinaryOperation
     {

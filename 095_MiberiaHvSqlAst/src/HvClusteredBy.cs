@@ -186,7 +186,7 @@ namespace Miberia.Hv.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public HvClusteredBy Copy(SqlClusterStart? Cluster = default, bool? Lpar = default, Sequence<SqlExpr, SqlComma>? ElementList = default, bool? Rpar = default, Option<HvSortedBy>? SortedBy = default, SqlLiteral? NumBuckets = default, ICopyTrackerTokenSource? trackerTokenSource = default)
         {
-            var copy = HvEmit.Instance.CreateClusteredBy(Cluster ?? this.Cluster, this.By, Lpar.HasValue ? Lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPar : Option.Empty : this.Lpar, ElementList ?? this.ElementList, Rpar.HasValue ? Rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPar : Option.Empty : this.Rpar, SortedBy.HasValue ? SortedBy.Value : this.SortedBy, this.Into, NumBuckets is null ? this.NumBuckets : NumBuckets, this.Buckets);
+            var copy = HvEmit.Instance.CreateClusteredBy(Cluster ?? this.Cluster, this.By, Lpar.HasValue ? Lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Lpar : Option.Empty : this.Lpar, ElementList ?? this.ElementList, Rpar.HasValue ? Rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Rpar : Option.Empty : this.Rpar, SortedBy.HasValue ? SortedBy.Value : this.SortedBy, this.Into, NumBuckets is null ? this.NumBuckets : NumBuckets, this.Buckets);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

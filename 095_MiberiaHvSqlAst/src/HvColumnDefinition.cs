@@ -6,8 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Dependencies.Builtins;
+using static Zenletia.Common.AST.Compound;
 using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
@@ -85,7 +84,7 @@ namespace Miberia.Hv.Sql.Ast
                  Option<SqlPunctuator> colon,
                  Option<SqlDataType> columnType,
                  Sequence<ISqlColumnDefinitionOption> columnOptions,
-                 int _)
+                 int __filler)
           : base(columnName, columnType, columnOptions, 0)
         {
             _ = InitToken;
@@ -226,7 +225,7 @@ namespace Miberia.Hv.Sql.Ast
         {
             var result = HvEmit.Instance.CreateColumnDefinition(
           columnName ?? this.ColumnName,
-          (colon != null ? (colon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Colon : Option.Empty) : this.Colon),
+          (colon != null ? (colon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Colon : Option.Empty) : this.Colon),
           columnType != null ? columnType.Value : this.ColumnType,
           columnOptions ?? this.ColumnOptions
           );

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 #pragma warning disable 1591
 
@@ -107,7 +108,7 @@ namespace Miberia.Hv.Sql.Ast {
 		/// </summary>
 		[ExcludeFromCodeCoverage, Obsolete("Do not call: reserved for reconstruction")]
 		protected internal HvColumnName(ref LocationInfo locationInfo)
-		: base(ref locationInfo, isMissing: true)
+		: base(ref locationInfo, isError: true)
 		{
 			GC.KeepAlive(InitToken);
 		}
@@ -187,7 +188,6 @@ namespace Miberia.Hv.Sql.Ast {
 				return new Builder(node);
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -41,6 +41,12 @@ public class HvCursorDeclare : SqlCursorDeclare
 
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal HvCursorDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlAsIsKeyword> asOrIs, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlExpr> expr, Option<SqlUpdatabilityClause> updatabilityClause) : this(MemberValidation(cursorName) ? declare : default, cursorName, cursorProperties, @for, asOrIs, setQueryOrName, expr, updatabilityClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal HvCursorDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlAsIsKeyword> asOrIs, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlExpr> expr, Option<SqlUpdatabilityClause> updatabilityClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursorName) ? declare : default, cursorName, cursorProperties, @for, asOrIs, setQueryOrName, expr, updatabilityClause) { }
 
     [ExcludeFromCodeCoverage]
     protected HvCursorDeclare
@@ -201,10 +207,10 @@ public class HvCursorDeclare : SqlCursorDeclare
         // text is not reused.
         var result = HvEmit.Instance.CreateCursorDeclare
         (
-            declare.HasValue ? declare.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DECLARE : Option.Empty : Declare,
+            declare.HasValue ? declare.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Declare : Option.Empty : Declare,
             cursorName ?? CursorName,
             cursorProperties.HasValue ? cursorProperties.Value : CursorProperties,
-            @for.HasValue ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.FOR : Option.Empty : For,
+            @for.HasValue ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.For : Option.Empty : For,
             asOrIs.HasValue ? asOrIs.Value : AsOrIs,
             setQueryOrName.HasValue ? setQueryOrName.Value : SetQueryOrName,
             expr.HasValue ? expr.Value : Expr,

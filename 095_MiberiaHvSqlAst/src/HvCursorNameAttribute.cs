@@ -11,7 +11,7 @@ using Zenletia.Common.Tools;
 
 namespace Miberia.Hv.Sql.Ast
 {
-    [Category("Statement", scope:false)]
+    [Category("Statement", false)]
     [GrammarElement("NAMED CURSOR ATTRIBUTE")]
     public class HvCursorNameAttribute : SqlExpr, IHvAst, IAst, IVisitable<IAst>, ILocatable
     {
@@ -31,7 +31,7 @@ namespace Miberia.Hv.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723729503422L;
         private static NodeFactory factory;
-        protected override Miberia.AnsiSql.AST.Precedence Precedence { get { return AnsiSql.AST.Precedence.RelationalOperator; } }
+        protected override Miberia.AnsiSql.AST.Precedence Precedence { get { return AnsiSql.AST.Precedence.RelationalAndTypeTesting; } }
         
         [ExcludeFromCodeCoverage]
         internal HvCursorNameAttribute(SqlName name, SqlPunctuator percent, HvCursorAttributeKeyword keyword) : this(MemberValidation(name, percent, keyword) ? name : null, percent, keyword, 0) { }

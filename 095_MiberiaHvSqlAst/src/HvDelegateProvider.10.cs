@@ -160,27 +160,27 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void Visit(HvColumnDefinition node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitColumnDefinition(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).VisitColumnDefinition((Miberia.AnsiSql.AST.SqlColumnDefinition)node, ctx);
             }
 
             protected override void BeforeChildren(HvColumnDefinition node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenColumnDefinition(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).BeforeChildrenColumnDefinition((Miberia.AnsiSql.AST.SqlColumnDefinition)node, ctx);
             }
 
             protected override void AfterChildren(HvColumnDefinition node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenColumnDefinition(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).AfterChildrenColumnDefinition((Miberia.AnsiSql.AST.SqlColumnDefinition)node, ctx);
             }
 
             protected override void EnterNode(HvColumnDefinition node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeColumnDefinition(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).EnterNodeColumnDefinition((Miberia.AnsiSql.AST.SqlColumnDefinition)node, ctx);
             }
 
             protected override void ExitNode(HvColumnDefinition node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeColumnDefinition(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).ExitNodeColumnDefinition((Miberia.AnsiSql.AST.SqlColumnDefinition)node, ctx);
             }
 
         }
@@ -433,7 +433,7 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void Visit(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitLocalVariableDeclare(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).VisitLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             /// <summary>
@@ -443,22 +443,22 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenLocalVariableDeclare(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).BeforeChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void AfterChildren(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenLocalVariableDeclare(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).AfterChildrenLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void EnterNode(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeLocalVariableDeclare(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).EnterNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
             protected override void ExitNode(HvLocalVariableDeclare node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeLocalVariableDeclare(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).ExitNodeLocalVariableDeclare((Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
             }
 
         }
@@ -1017,27 +1017,27 @@ namespace Miberia.Hv.Sql.Ast
             /// </summary>
             protected override void Visit(HvStat node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitStat(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void BeforeChildren(HvStat node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenStat(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void AfterChildren(HvStat node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenStat(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void EnterNode(HvStat node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeStat(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
             protected override void ExitNode(HvStat node, TContext ctx)
             {
-                ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeStat(node, ctx);
+                ((HvDelegateProvider<TContext>)owner).ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
             }
 
         }

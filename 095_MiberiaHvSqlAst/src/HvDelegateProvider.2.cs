@@ -1,14 +1,12 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Util;
 
 namespace Miberia.Hv.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(115)]
+    [DelegateProviderRoot(1, 115)]
     public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         /// <summary>

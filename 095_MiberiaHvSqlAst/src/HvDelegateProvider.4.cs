@@ -1,6 +1,6 @@
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;

@@ -1,13 +1,12 @@
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using AST = Miberia.Hv.Sql.Ast;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Hv.Sql.Ast
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-	[DelegateProviderRoot(DelegateProviderType.Pointcuts, 115)]
+	[DelegateProviderRoot(1, 115)]
 	public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 	{
 		/// <summary>
@@ -15,7 +14,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// overrides written for view specifications also run for this dialect node. The cast picks
 		/// that overload by type.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 98, VisitorRequest.Visit)]
+		[DelegateRequest(1, 98, VisitorRequest.Visit)]
 		protected virtual void VisitViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
 			// Each of the five hooks here forwards to the hook of the same stage, and a stage is
@@ -29,7 +28,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// Runs before the node's children are walked, and only forwards, so any work here belongs
 		/// to the general view specification hook unless overridden.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 98, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 98, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
 			this.BeforeChildrenViewSpecification((SqlViewSpecification)node, ctx);
@@ -39,7 +38,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// Runs after the children are walked. It forwards to the matching general hook, so order
 		/// relative to the children is kept.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 98, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 98, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
 			this.AfterChildrenViewSpecification((SqlViewSpecification)node, ctx);
@@ -49,13 +48,13 @@ namespace Miberia.Hv.Sql.Ast
 		/// Enter and exit hooks forward the same way. An override that needs the general behaviour
 		/// as well must call the base hook itself.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 98, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 98, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
 			this.EnterNodeViewSpecification((SqlViewSpecification)node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 98, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 98, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeViewTableProperties(AST.HvViewTableProperties node, TContext ctx)
 		{
 			this.ExitNodeViewSpecification((SqlViewSpecification)node, ctx);
@@ -65,7 +64,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for the dialect atom. Each one forwards to the general atom hook of the same
 		/// stage, so a stage that only cares about atoms in general needs no override here.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 115, VisitorRequest.Visit)]
+		[DelegateRequest(1, 115, VisitorRequest.Visit)]
 		protected virtual void VisitAtom(AST.HvAtom node, TContext ctx)
 		{
 			// The cast to SqlAtom is what keeps this from calling itself. Both overloads share the
@@ -74,25 +73,25 @@ namespace Miberia.Hv.Sql.Ast
 			this.VisitAtom((SqlAtom)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 115, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 115, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAtom(AST.HvAtom node, TContext ctx)
 		{
 			this.BeforeChildrenAtom((SqlAtom)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 115, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 115, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAtom(AST.HvAtom node, TContext ctx)
 		{
 			this.AfterChildrenAtom((SqlAtom)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 115, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 115, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAtom(AST.HvAtom node, TContext ctx)
 		{
 			this.EnterNodeAtom((SqlAtom)node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 115, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 115, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAtom(AST.HvAtom node, TContext ctx)
 		{
 			this.ExitNodeAtom((SqlAtom)node, ctx);
@@ -103,7 +102,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// general kind. The same pattern holds for each kind down to the set item hooks, apart
 		/// from the expression kinds.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 116, VisitorRequest.Visit)]
+		[DelegateRequest(1, 116, VisitorRequest.Visit)]
 		protected virtual void VisitEnableOrDisable(AST.HvEnableOrDisable node, TContext ctx)
 		{
 			// No cast here. The compiler picks the most specific VisitCompound overload the node
@@ -113,25 +112,25 @@ namespace Miberia.Hv.Sql.Ast
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 116, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 116, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenEnableOrDisable(AST.HvEnableOrDisable node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 116, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 116, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenEnableOrDisable(AST.HvEnableOrDisable node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 116, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 116, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEnableOrDisable(AST.HvEnableOrDisable node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 116, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 116, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEnableOrDisable(AST.HvEnableOrDisable node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -141,31 +140,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for stored options. They pass on through the compound hooks like the other option
 		/// nodes.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 117, VisitorRequest.Visit)]
+		[DelegateRequest(1, 117, VisitorRequest.Visit)]
 		protected virtual void VisitStoredOption(AST.HvStoredOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 117, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 117, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenStoredOption(AST.HvStoredOption node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 117, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 117, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenStoredOption(AST.HvStoredOption node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 117, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 117, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeStoredOption(AST.HvStoredOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 117, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 117, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeStoredOption(AST.HvStoredOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -175,31 +174,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for delimited row format options. These are separate from the plain row format
 		/// option hooks below, so overriding one does not affect the other.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 118, VisitorRequest.Visit)]
+		[DelegateRequest(1, 118, VisitorRequest.Visit)]
 		protected virtual void VisitRowFormatDelimitedOption(AST.HvRowFormatDelimitedOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 118, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 118, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRowFormatDelimitedOption(AST.HvRowFormatDelimitedOption node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 118, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 118, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRowFormatDelimitedOption(AST.HvRowFormatDelimitedOption node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 118, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 118, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRowFormatDelimitedOption(AST.HvRowFormatDelimitedOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 118, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 118, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRowFormatDelimitedOption(AST.HvRowFormatDelimitedOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -208,31 +207,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// <summary>
 		/// Hooks for the plain row format option, forwarding to the compound hooks.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 119, VisitorRequest.Visit)]
+		[DelegateRequest(1, 119, VisitorRequest.Visit)]
 		protected virtual void VisitRowFormatOption(AST.HvRowFormatOption node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 119, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 119, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRowFormatOption(AST.HvRowFormatOption node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 119, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 119, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRowFormatOption(AST.HvRowFormatOption node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 119, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 119, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRowFormatOption(AST.HvRowFormatOption node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 119, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 119, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRowFormatOption(AST.HvRowFormatOption node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -241,31 +240,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// <summary>
 		/// Hooks for this cursor allocation node, forwarding to the compound hooks.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 120, VisitorRequest.Visit)]
+		[DelegateRequest(1, 120, VisitorRequest.Visit)]
 		protected virtual void VisitAllocateCursorProcedureOrResult(AST.HvAllocateCursorProcedureOrResult node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 120, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 120, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAllocateCursorProcedureOrResult(AST.HvAllocateCursorProcedureOrResult node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 120, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 120, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAllocateCursorProcedureOrResult(AST.HvAllocateCursorProcedureOrResult node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 120, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 120, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAllocateCursorProcedureOrResult(AST.HvAllocateCursorProcedureOrResult node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 120, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 120, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAllocateCursorProcedureOrResult(AST.HvAllocateCursorProcedureOrResult node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -275,31 +274,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for the query-or-expression node. Although its name mentions expressions, it
 		/// forwards to the compound hooks, so expression overrides do not see it.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 121, VisitorRequest.Visit)]
+		[DelegateRequest(1, 121, VisitorRequest.Visit)]
 		protected virtual void VisitQueryOrExpression(AST.HvQueryOrExpression node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 121, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 121, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenQueryOrExpression(AST.HvQueryOrExpression node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 121, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 121, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenQueryOrExpression(AST.HvQueryOrExpression node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 121, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 121, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeQueryOrExpression(AST.HvQueryOrExpression node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 121, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 121, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeQueryOrExpression(AST.HvQueryOrExpression node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -308,31 +307,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// <summary>
 		/// Hooks for the describe node, forwarding to the compound hooks.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 122, VisitorRequest.Visit)]
+		[DelegateRequest(1, 122, VisitorRequest.Visit)]
 		protected virtual void VisitDescribe(AST.HvDescribe node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 122, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 122, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDescribe(AST.HvDescribe node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 122, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 122, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDescribe(AST.HvDescribe node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 122, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 122, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDescribe(AST.HvDescribe node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 122, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 122, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDescribe(AST.HvDescribe node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);
@@ -342,7 +341,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for the dialect unary expression, all forwarding to the general expression hook of
 		/// the same stage.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 123, VisitorRequest.Visit)]
+		[DelegateRequest(1, 123, VisitorRequest.Visit)]
 		protected virtual void VisitUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
 			// Unary expressions are handed to the general expression hook, not to the compound
@@ -351,25 +350,25 @@ namespace Miberia.Hv.Sql.Ast
 			this.VisitExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 123, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 123, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
 			this.BeforeChildrenExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 123, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 123, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
 			this.AfterChildrenExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 123, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 123, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
 			this.EnterNodeExpr((SqlExpr)node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 123, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 123, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUnaryExpr(AST.HvUnaryExpr node, TContext ctx)
 		{
 			this.ExitNodeExpr((SqlExpr)node, ctx);
@@ -379,7 +378,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// Hooks for the dialect binary operation. Like the unary hooks, they pass the node on as a
 		/// general expression, so stage-specific expression overrides cover it.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 124, VisitorRequest.Visit)]
+		[DelegateRequest(1, 124, VisitorRequest.Visit)]
 		protected virtual void VisitBinaryOperation(AST.HvBinaryOperation node, TContext ctx)
 		{
 			// The cast selects the general expression overload by type. The call would still
@@ -387,25 +386,25 @@ namespace Miberia.Hv.Sql.Ast
 			this.VisitExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 124, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 124, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBinaryOperation(AST.HvBinaryOperation node, TContext ctx)
 		{
 			this.BeforeChildrenExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 124, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 124, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBinaryOperation(AST.HvBinaryOperation node, TContext ctx)
 		{
 			this.AfterChildrenExpr((SqlExpr)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 124, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 124, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBinaryOperation(AST.HvBinaryOperation node, TContext ctx)
 		{
 			this.EnterNodeExpr((SqlExpr)node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 124, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 124, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBinaryOperation(AST.HvBinaryOperation node, TContext ctx)
 		{
 			this.ExitNodeExpr((SqlExpr)node, ctx);
@@ -416,7 +415,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// and its siblings without a cast can land here first. An override here sees all of those
 		/// kinds before the general compound handling runs.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 125, VisitorRequest.Visit)]
+		[DelegateRequest(1, 125, VisitorRequest.Visit)]
 		protected virtual void VisitCompound(AST.HvCompound node, TContext ctx)
 		{
 			// The cast makes this call bind to the general compound hook. Without it, overload
@@ -426,25 +425,25 @@ namespace Miberia.Hv.Sql.Ast
 			this.VisitCompound((SqlCompound)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 125, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 125, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompound(AST.HvCompound node, TContext ctx)
 		{
 			this.BeforeChildrenCompound((SqlCompound)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 125, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 125, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompound(AST.HvCompound node, TContext ctx)
 		{
 			this.AfterChildrenCompound((SqlCompound)node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 125, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 125, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompound(AST.HvCompound node, TContext ctx)
 		{
 			this.EnterNodeCompound((SqlCompound)node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 125, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 125, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompound(AST.HvCompound node, TContext ctx)
 		{
 			this.ExitNodeCompound((SqlCompound)node, ctx);
@@ -453,31 +452,31 @@ namespace Miberia.Hv.Sql.Ast
 		/// <summary>
 		/// Hooks for set items, forwarding to the compound hooks like the option nodes above.
 		/// </summary>
-		[DelegateRequest(DelegateProviderType.Pointcuts, 126, VisitorRequest.Visit)]
+		[DelegateRequest(1, 126, VisitorRequest.Visit)]
 		protected virtual void VisitSetItem(AST.HvSetItem node, TContext ctx)
 		{
 			this.VisitCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 126, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(1, 126, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSetItem(AST.HvSetItem node, TContext ctx)
 		{
 			this.BeforeChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 126, VisitorRequest.AfterChildren)]
+		[DelegateRequest(1, 126, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSetItem(AST.HvSetItem node, TContext ctx)
 		{
 			this.AfterChildrenCompound(node, ctx);
 		}
 	
-		[DelegateRequest(DelegateProviderType.Pointcuts, 126, VisitorRequest.EnterNode)]
+		[DelegateRequest(1, 126, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSetItem(AST.HvSetItem node, TContext ctx)
 		{
 			this.EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(DelegateProviderType.Pointcuts, 126, VisitorRequest.ExitNode)]
+		[DelegateRequest(1, 126, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSetItem(AST.HvSetItem node, TContext ctx)
 		{
 			this.ExitNodeCompound(node, ctx);

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;

@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Hv.Sql.Ast
 {
@@ -179,16 +179,16 @@ namespace Miberia.Hv.Sql.Ast
             /// SqlCursorDeclare; a node that cannot be cast throws InvalidCastException during the
             /// walk.
             /// </summary>
-            protected override void Visit(HvCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void Visit(HvCursorDeclare node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).VisitCursorDeclare((SqlCursorDeclare)node, ctx);
             /// <summary>
             /// Cast the owner to the base provider so the call binds to the SqlCursorDeclare
             /// overload rather than an Hv one. All five hooks here must stay consistent, or a pass
             /// could get Enter without Exit on the same handler family.
             /// </summary>
-            protected override void BeforeChildren(HvCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void AfterChildren(HvCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void EnterNode(HvCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeCursorDeclare((SqlCursorDeclare)node, ctx);
-            protected override void ExitNode(HvCursorDeclare node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void BeforeChildren(HvCursorDeclare node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).BeforeChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void AfterChildren(HvCursorDeclare node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).AfterChildrenCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void EnterNode(HvCursorDeclare node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).EnterNodeCursorDeclare((SqlCursorDeclare)node, ctx);
+            protected override void ExitNode(HvCursorDeclare node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).ExitNodeCursorDeclare((SqlCursorDeclare)node, ctx);
         }
 
         /// <summary>
@@ -219,15 +219,15 @@ namespace Miberia.Hv.Sql.Ast
             /// the five hooks assumes HvOpenStatement converts to SqlOpenStatement, or the walk
             /// fails at that node.
             /// </summary>
-            protected override void Visit(HvOpenStatement node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitOpenStatement((SqlOpenStatement)node, ctx);
+            protected override void Visit(HvOpenStatement node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).VisitOpenStatement((SqlOpenStatement)node, ctx);
             /// <summary>
             /// Like Visit above, each hook casts both owner and node, so before, after, enter and
             /// exit all reach the same base handler family.
             /// </summary>
-            protected override void BeforeChildren(HvOpenStatement node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
-            protected override void AfterChildren(HvOpenStatement node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
-            protected override void EnterNode(HvOpenStatement node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
-            protected override void ExitNode(HvOpenStatement node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
+            protected override void BeforeChildren(HvOpenStatement node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).BeforeChildrenOpenStatement((SqlOpenStatement)node, ctx);
+            protected override void AfterChildren(HvOpenStatement node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).AfterChildrenOpenStatement((SqlOpenStatement)node, ctx);
+            protected override void EnterNode(HvOpenStatement node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).EnterNodeOpenStatement((SqlOpenStatement)node, ctx);
+            protected override void ExitNode(HvOpenStatement node, TContext ctx) => ((HvDelegateProvider<TContext>)owner).ExitNodeOpenStatement((SqlOpenStatement)node, ctx);
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
@@ -8,8 +8,8 @@ using Zenletia.Common.AST;
 namespace Miberia.Hv.Sql.Ast
 {
     [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 115)]
-    public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    [DelegateProviderRoot(1, 115)]
+    public abstract partial class HvDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// The parameterless constructor binds this provider to HvLanguageServices.Instance.
@@ -32,7 +32,7 @@ namespace Miberia.Hv.Sql.Ast
         /// EnterNode and ExitNode. Each stage forwards only to the same stage of the more general
         /// handler. Overriding one stage leaves the other four on their defaults.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 0, VisitorRequest.Visit)]
+        [DelegateRequest(1, 0, VisitorRequest.Visit)]
         protected virtual void VisitDropPartition(HvDropPartition node, TContext ctx)
         {
             // Drop-partition nodes are treated as alter-table actions by default. Removing this
@@ -46,7 +46,7 @@ namespace Miberia.Hv.Sql.Ast
         /// example by calling the AfterChildren variant, would run base logic at the wrong point of
         /// the walk.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 0, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 0, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDropPartition(HvDropPartition node, TContext ctx)
         {
             BeforeChildrenAlterTableAction(node, ctx);
@@ -55,7 +55,7 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// AfterChildren mirrors BeforeChildren, with the same AlterTableAction target.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 0, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 0, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDropPartition(HvDropPartition node, TContext ctx)
         {
             AfterChildrenAlterTableAction(node, ctx);
@@ -64,7 +64,7 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// EnterNode forwards to the AlterTableAction enter stage.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 0, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 0, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropPartition(HvDropPartition node, TContext ctx)
         {
             EnterNodeAlterTableAction(node, ctx);
@@ -73,7 +73,7 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// ExitNode forwards to the AlterTableAction exit stage.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 0, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 0, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropPartition(HvDropPartition node, TContext ctx)
         {
             ExitNodeAlterTableAction(node, ctx);
@@ -83,7 +83,7 @@ namespace Miberia.Hv.Sql.Ast
         /// The second attribute argument is 1 on all five IgnoreProtection stages, matching the
         /// pattern of one number per node type.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 1, VisitorRequest.Visit)]
+        [DelegateRequest(1, 1, VisitorRequest.Visit)]
         protected virtual void VisitIgnoreProtection(HvIgnoreProtection node, TContext ctx)
         {
             // IgnoreProtection falls back to the generic Compound handlers, not to an alter-table
@@ -91,25 +91,25 @@ namespace Miberia.Hv.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 1, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 1, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIgnoreProtection(HvIgnoreProtection node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 1, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 1, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIgnoreProtection(HvIgnoreProtection node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 1, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 1, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIgnoreProtection(HvIgnoreProtection node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 1, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 1, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIgnoreProtection(HvIgnoreProtection node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -119,31 +119,31 @@ namespace Miberia.Hv.Sql.Ast
         /// SetTableProperties shares the AlterTableAction fallback with DropPartition. An override
         /// of the AlterTableAction handlers affects both node types.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 2, VisitorRequest.Visit)]
+        [DelegateRequest(1, 2, VisitorRequest.Visit)]
         protected virtual void VisitSetTableProperties(HvSetTableProperties node, TContext ctx)
         {
             VisitAlterTableAction(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 2, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 2, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetTableProperties(HvSetTableProperties node, TContext ctx)
         {
             BeforeChildrenAlterTableAction(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 2, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 2, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetTableProperties(HvSetTableProperties node, TContext ctx)
         {
             AfterChildrenAlterTableAction(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 2, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 2, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetTableProperties(HvSetTableProperties node, TContext ctx)
         {
             EnterNodeAlterTableAction(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 2, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 2, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetTableProperties(HvSetTableProperties node, TContext ctx)
         {
             ExitNodeAlterTableAction(node, ctx);
@@ -153,31 +153,31 @@ namespace Miberia.Hv.Sql.Ast
         /// AnalyzeTable, ComputeStatistics and ForClause all fall back to the Compound handlers,
         /// each under its own number (3, 4 and 5).
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 3, VisitorRequest.Visit)]
+        [DelegateRequest(1, 3, VisitorRequest.Visit)]
         protected virtual void VisitAnalyzeTable(HvAnalyzeTable node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 3, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 3, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnalyzeTable(HvAnalyzeTable node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 3, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 3, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnalyzeTable(HvAnalyzeTable node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 3, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 3, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnalyzeTable(HvAnalyzeTable node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 3, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 3, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnalyzeTable(HvAnalyzeTable node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -186,31 +186,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// ComputeStatistics uses its own number and also falls back to the Compound handlers.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 4, VisitorRequest.Visit)]
+        [DelegateRequest(1, 4, VisitorRequest.Visit)]
         protected virtual void VisitComputeStatistics(HvComputeStatistics node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 4, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 4, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComputeStatistics(HvComputeStatistics node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 4, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 4, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComputeStatistics(HvComputeStatistics node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 4, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 4, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComputeStatistics(HvComputeStatistics node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 4, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 4, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComputeStatistics(HvComputeStatistics node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -219,31 +219,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// ForClause uses number 5 and falls back to the Compound handlers.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 5, VisitorRequest.Visit)]
+        [DelegateRequest(1, 5, VisitorRequest.Visit)]
         protected virtual void VisitForClause(HvForClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 5, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 5, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForClause(HvForClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 5, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 5, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForClause(HvForClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 5, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 5, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForClause(HvForClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 5, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 5, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForClause(HvForClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -254,31 +254,31 @@ namespace Miberia.Hv.Sql.Ast
         /// node type and is repeated on all of that type's stages, so it must not be reused when
         /// another node type is added.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 99, VisitorRequest.Visit)]
+        [DelegateRequest(1, 99, VisitorRequest.Visit)]
         protected virtual void VisitAsByKeyword(HvAsByKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 99, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 99, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAsByKeyword(HvAsByKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 99, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 99, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAsByKeyword(HvAsByKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 99, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 99, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAsByKeyword(HvAsByKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 99, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 99, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAsByKeyword(HvAsByKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -288,31 +288,31 @@ namespace Miberia.Hv.Sql.Ast
         /// CursorAttribute keywords take the Keyword route, so any Keyword override applies to them
         /// too.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 100, VisitorRequest.Visit)]
+        [DelegateRequest(1, 100, VisitorRequest.Visit)]
         protected virtual void VisitCursorAttributeKeyword(HvCursorAttributeKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 100, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 100, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorAttributeKeyword(HvCursorAttributeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 100, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 100, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorAttributeKeyword(HvCursorAttributeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 100, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 100, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorAttributeKeyword(HvCursorAttributeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 100, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 100, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorAttributeKeyword(HvCursorAttributeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -321,31 +321,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// DbSchemaConnector keywords take the Keyword route, and through it the Atom handlers.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 101, VisitorRequest.Visit)]
+        [DelegateRequest(1, 101, VisitorRequest.Visit)]
         protected virtual void VisitDbSchemaConnectorKeyword(HvDbSchemaConnectorKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 101, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 101, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDbSchemaConnectorKeyword(HvDbSchemaConnectorKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 101, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 101, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDbSchemaConnectorKeyword(HvDbSchemaConnectorKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 101, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 101, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDbSchemaConnectorKeyword(HvDbSchemaConnectorKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 101, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 101, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDbSchemaConnectorKeyword(HvDbSchemaConnectorKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -354,31 +354,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// DefinedTerminated keywords take the Keyword route.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 102, VisitorRequest.Visit)]
+        [DelegateRequest(1, 102, VisitorRequest.Visit)]
         protected virtual void VisitDefinedTerminatedKeyword(HvDefinedTerminatedKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 102, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 102, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefinedTerminatedKeyword(HvDefinedTerminatedKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 102, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 102, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDefinedTerminatedKeyword(HvDefinedTerminatedKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 102, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 102, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDefinedTerminatedKeyword(HvDefinedTerminatedKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 102, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 102, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefinedTerminatedKeyword(HvDefinedTerminatedKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -387,31 +387,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// ExtendedFormatted keywords take the Keyword route.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 103, VisitorRequest.Visit)]
+        [DelegateRequest(1, 103, VisitorRequest.Visit)]
         protected virtual void VisitExtendedFormattedKeyword(HvExtendedFormattedKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 103, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 103, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExtendedFormattedKeyword(HvExtendedFormattedKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 103, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 103, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExtendedFormattedKeyword(HvExtendedFormattedKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 103, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 103, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExtendedFormattedKeyword(HvExtendedFormattedKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 103, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 103, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExtendedFormattedKeyword(HvExtendedFormattedKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -423,31 +423,31 @@ namespace Miberia.Hv.Sql.Ast
         /// subtype's own handler. That handler then replaces this one for that type, and it only
         /// reaches this one if it calls it.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 104, VisitorRequest.Visit)]
+        [DelegateRequest(1, 104, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(HvKeyword node, TContext ctx)
         {
             VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 104, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 104, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(HvKeyword node, TContext ctx)
         {
             BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 104, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 104, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(HvKeyword node, TContext ctx)
         {
             AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 104, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 104, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(HvKeyword node, TContext ctx)
         {
             EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 104, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 104, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(HvKeyword node, TContext ctx)
         {
             ExitNodeAtom(node, ctx);
@@ -457,31 +457,31 @@ namespace Miberia.Hv.Sql.Ast
         /// Operator is not a keyword. It forwards straight to the Atom handlers, so Keyword
         /// overrides do not reach it.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 105, VisitorRequest.Visit)]
+        [DelegateRequest(1, 105, VisitorRequest.Visit)]
         protected virtual void VisitOperator(HvOperator node, TContext ctx)
         {
             VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 105, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 105, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(HvOperator node, TContext ctx)
         {
             BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 105, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 105, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(HvOperator node, TContext ctx)
         {
             AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 105, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 105, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(HvOperator node, TContext ctx)
         {
             EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 105, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 105, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(HvOperator node, TContext ctx)
         {
             ExitNodeAtom(node, ctx);
@@ -490,31 +490,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// OverwriteInto keywords go through the Keyword handlers before reaching Atom.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 106, VisitorRequest.Visit)]
+        [DelegateRequest(1, 106, VisitorRequest.Visit)]
         protected virtual void VisitOverwriteIntoKeyword(HvOverwriteIntoKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 106, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 106, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOverwriteIntoKeyword(HvOverwriteIntoKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 106, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 106, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverwriteIntoKeyword(HvOverwriteIntoKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 106, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 106, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverwriteIntoKeyword(HvOverwriteIntoKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 106, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 106, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverwriteIntoKeyword(HvOverwriteIntoKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -523,31 +523,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// ProcedureProc keywords take the Keyword route.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 107, VisitorRequest.Visit)]
+        [DelegateRequest(1, 107, VisitorRequest.Visit)]
         protected virtual void VisitProcedureProcKeyword(HvProcedureProcKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 107, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 107, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProcedureProcKeyword(HvProcedureProcKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 107, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 107, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureProcKeyword(HvProcedureProcKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 107, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 107, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureProcKeyword(HvProcedureProcKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 107, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 107, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureProcKeyword(HvProcedureProcKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
@@ -556,31 +556,31 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// Punctuator, like Operator, forwards directly to Atom and bypasses the Keyword handlers.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 108, VisitorRequest.Visit)]
+        [DelegateRequest(1, 108, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(HvPunctuator node, TContext ctx)
         {
             VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 108, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 108, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(HvPunctuator node, TContext ctx)
         {
             BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 108, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 108, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(HvPunctuator node, TContext ctx)
         {
             AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 108, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 108, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(HvPunctuator node, TContext ctx)
         {
             EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 108, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 108, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(HvPunctuator node, TContext ctx)
         {
             ExitNodeAtom(node, ctx);
@@ -590,25 +590,25 @@ namespace Miberia.Hv.Sql.Ast
         /// RecordReaderOrWriter keywords forward each stage to the Keyword handler of the same
         /// stage.
         /// </summary>
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 109, VisitorRequest.Visit)]
+        [DelegateRequest(1, 109, VisitorRequest.Visit)]
         protected virtual void VisitRecordReaderOrWriterKeyword(HvRecordReaderOrWriterKeyword node, TContext ctx)
         {
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 109, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 109, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRecordReaderOrWriterKeyword(HvRecordReaderOrWriterKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 109, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 109, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRecordReaderOrWriterKeyword(HvRecordReaderOrWriterKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(DelegateProviderRoots.MiberiaHvSqlAst_HvDelegateProvider, 109, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 109, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRecordReaderOrWriterKeyword(HvRecordReaderOrWriterKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);

@@ -3,12 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Hv.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentModes;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CodeGeneration;
-using Zenletia.Common.Scheduling;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

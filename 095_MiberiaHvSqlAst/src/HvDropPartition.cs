@@ -4,9 +4,7 @@ using System.Linq.Expressions;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Generic;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.ProviderAttributes;
 using Zenletia.Common.Serialization;
 
 using IToken = global::Zenletia.Common.Nil;
@@ -162,7 +160,7 @@ namespace Miberia.Hv.Sql.Ast
 				ifExists ?? this.IfExists,
 				partitionClauses ?? this.PartitionClauses,
 				ignoreProtection ?? this.IgnoreProtection,
-				purge == null ? this.Purge : purge.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Purge : Option.Empty
+				purge == null ? this.Purge : purge.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Purge : Option.Empty
 				);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

@@ -387,7 +387,6 @@ namespace Miberia.Hv.Sql.Ast
             InitToken = HvLanguageServices.InitToken;
         }
 
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken;
 
         private static Factory876 factory;

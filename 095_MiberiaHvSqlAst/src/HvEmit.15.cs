@@ -42,15 +42,15 @@ namespace Miberia.Hv.Sql.Ast
         {
             return new HvClusteredBy
             (
-                cluster: cluster,
-                by: by,
-                lpar: lpar,
-                elementList: elementList,
-                rpar: rpar,
-                sortedBy: sortedBy,
-                into: into,
-                numBuckets: numBuckets,
-                buckets: buckets
+                cluster,
+                by,
+                lpar,
+                elementList,
+                rpar,
+                sortedBy,
+                into,
+                numBuckets,
+                buckets
             );
         }
     }

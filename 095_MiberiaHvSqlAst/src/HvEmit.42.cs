@@ -28,9 +28,9 @@ namespace Miberia.Hv.Sql.Ast
         {
             return new HvBitwiseExpr
             (
-                left: left,
-                caret: caret,
-                right: right
+                left,
+                caret,
+                right
             );
         }
     }

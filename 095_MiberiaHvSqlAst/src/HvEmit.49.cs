@@ -27,8 +27,8 @@ namespace Miberia.Hv.Sql.Ast
         {
             return new HvNotSymbolOperator
             (
-                notSymbol: notSymbol,
-                expr: expr
+                notSymbol,
+                expr
             );
         }
     }

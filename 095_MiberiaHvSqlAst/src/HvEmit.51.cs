@@ -18,7 +18,7 @@ namespace Miberia.Hv.Sql.Ast
             // A null options becomes an empty sequence.
             return CreateReplaceFunctionStart
             (
-                rEPLACE: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Replace, comments),
+                rEPLACE: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.REPLACE, comments),
                 function: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Function, comments),
                 options: options is null ? Sequence<SqlStartOption>.Empty : options
             );

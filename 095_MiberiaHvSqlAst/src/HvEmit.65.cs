@@ -18,7 +18,7 @@ namespace Miberia.Hv.Sql.Ast
             (
                 variablesNames: variablesNames ?? SqlEmit.Instance.NameList(),
                 aas: (aas ?? this.localVariableDeclareSingleLineAasDefaultValue)
-                    ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments)
+                    ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments)
                     : Option<SqlKeyword>.Empty,
                 dataType: Option.New(dataType),
                 assignExpression: Option.New(assignExpression)

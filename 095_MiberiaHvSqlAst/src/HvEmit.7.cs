@@ -20,7 +20,7 @@ namespace Miberia.Hv.Sql.Ast
                 columnNameList: Option.New(columnNameList),
                 tableOptions: tableOptions is null ? Sequence<ISqlCreateTableOption>.Empty : tableOptions,
                 aas: (aas ?? this.asSelectTableContentAasDefaultValue)
-                    ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.As, comments)
+                    ? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Aas, comments)
                     : Option<SqlKeyword>.Empty,
                 tableSubquery: tableSubquery,
                 withOrWithoutData: Option.New(withOrWithoutData)

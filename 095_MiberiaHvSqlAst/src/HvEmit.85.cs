@@ -61,7 +61,7 @@ namespace Miberia.Hv.Sql.Ast
         {
             return CreateReplaceProcedureStart
             (
-                rEPLACE: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Replace, comments),
+                rEPLACE: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.REPLACE, comments),
                 procedure: procedure
             );
         }

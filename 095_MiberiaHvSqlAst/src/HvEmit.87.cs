@@ -15,9 +15,9 @@ namespace Miberia.Hv.Sql.Ast
         {
             return CreateDataTypeArray
             (
-                ltype: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lt, comments),
+                ltype: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Ltype, comments),
                 types: types is null ? Sequence<SqlDataType, SqlComma>.Empty : types,
-                rtype: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Gt, comments)
+                rtype: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rtype, comments)
             );
         }
         

@@ -7,8 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.AST;
 
 using Miberia.AnsiSql.AST;
 
@@ -39,7 +37,7 @@ namespace Miberia.Hv.Sql.Ast
         
         [ExcludeFromCodeCoverage]
         protected HvEscaped(HvKeyword escaped, SqlKeyword by, SqlLiteralExpr @char, int __filler)
-            : base()
+            : base(0)
         {
             this.Escaped = escaped;
             this.By = by;

@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
 
 #pragma warning disable 1591
 
@@ -95,7 +96,7 @@ namespace Miberia.Hv.Sql.Ast {
 		/// </summary>
 		[ExcludeFromCodeCoverage, Obsolete("Do not call: reserved for reconstruction")]
 		protected internal HvGlobalStartOption(ref LocationInfo locationInfo)
-		: base(ref locationInfo, isMissing: true)
+		: base(ref locationInfo, isError: true)
 		{
 			GC.KeepAlive(InitToken);
 		}
@@ -154,7 +155,6 @@ namespace Miberia.Hv.Sql.Ast {
 				return new Builder(node);
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -28,7 +28,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// <summary>
 		/// This type always reports InAndOut, regardless of the keyword tokens it holds.
 		/// </summary>
-		public override ParameterModeKind Mode { get { return ParameterModeKind.InAndOut; } }
+		public override ParameterModeKind Mode { get { return ParameterModeKind.InOut; } }
 
 		static HvInAndOutParameterMode()
 		{

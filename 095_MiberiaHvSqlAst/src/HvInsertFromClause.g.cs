@@ -3,18 +3,13 @@
 
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Expressions;
-using Zenletia.Common.AST.Expressions.Values;
-using Zenletia.Common.AST.Statements;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Usage;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using RegexOptions = Zenletia.Common.AST.Expressions.RegexOptions;
 
 namespace Miberia.Hv.Sql.Ast 
 {

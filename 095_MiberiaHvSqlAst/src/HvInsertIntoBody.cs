@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -156,7 +156,7 @@ namespace Miberia.Hv.Sql.Ast
 			// INTO keyword, and false removes it. For example, Copy(into: false) drops INTO and
 			// leaves everything else as it is. The same null-means-keep rule applies to the other
 			// nullable arguments.
-			var node = HvEmit.Instance.CreateInsertIntoBody(keywordWriteInto ?? KeywordWriteInto, table.HasValue ? table.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TABLE : (Option<SqlKeyword>)Option.Empty : Table, into.HasValue ? into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO : (Option<SqlKeyword>)Option.Empty : Into, insertionTarget ?? InsertionTarget, partitionClause.HasValue ? partitionClause.Value : PartitionClause, insertBody.HasValue ? insertBody.Value : InsertBody);
+			var node = HvEmit.Instance.CreateInsertIntoBody(keywordWriteInto ?? KeywordWriteInto, table.HasValue ? table.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Table : (Option<SqlKeyword>)Option.Empty : Table, into.HasValue ? into.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.Into : (Option<SqlKeyword>)Option.Empty : Into, insertionTarget ?? InsertionTarget, partitionClause.HasValue ? partitionClause.Value : PartitionClause, insertBody.HasValue ? insertBody.Value : InsertBody);
 			// Records the copy with the tracker, so this node and the new one stay linked.
 			TrackCopy(node, trackerTokenSource);
 			return node;

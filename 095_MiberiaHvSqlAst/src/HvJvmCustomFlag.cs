@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.Hv.Sql.AST;
 using System;
 using Miberia.AnsiSql.AST;
 
@@ -185,7 +184,7 @@ namespace Miberia.Hv.Sql.Ast
             private Member<SqlName> name;
 
             public Builder(HvJvmCustomFlag origin = null)
-                : base((ICompound) origin)
+                : base(origin)
             {
                 if (origin == null)
                     return;

@@ -2,7 +2,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.Hv.Sql.AST;
 using System;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -196,7 +195,7 @@ namespace Miberia.Hv.Sql.Ast
             private SequenceBuilder<IHvJvmFlag> flagsBuilder;
 
             public Builder(HvJvmFlagListExpr origin = null)
-                : base((ICompound) origin)
+                : base(origin)
             {
                 if (origin == null)
                     return;

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Location;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;

@@ -7,6 +7,7 @@ using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.Text;
 using Miberia.Hv.Sql.Tools.PrettyPrinter;
+using Zenletia.Common;
 
 namespace Miberia.Hv.Sql.Ast;
 
@@ -21,14 +22,14 @@ public partial class HvLanguageServices : LanguageServices
 	protected override ImmutableArray<string> InitLineCommentMarks() =>
 		ImmutableArray.Create("--", "#");
 
-	protected override ImmutableArray<(string Start, string End)> InitBlockCommentMarks() =>
+	protected override ImmutableArray<(string, string)> InitBlockCommentMarks() =>
 		ImmutableArray.Create(("/*", "*/"));
 
 	/// <summary>
 	/// Commented-out AST lines all start with "--". There is no closing mark because line comments
 	/// end at the end of the line.
 	/// </summary>
-	protected override (string start, string line, string stop) InitCommentedAstMarks() =>
+	protected override (string, string, string) InitCommentedAstMarks() =>
 		("--", "--", null);
 
 	/// <summary>
@@ -36,7 +37,7 @@ public partial class HvLanguageServices : LanguageServices
 	/// line numbering consistent for Unicode input.
 	/// </summary>
 	protected override EolFinder CreateEolFinder() =>
-		new(hasUnicode: true, hasDotNetCr: true, new[] { '\r', '\n', '\u0085', '\u2028', '\u2029' });
+		new(true, true, new[] { '\r', '\n', '\u0085', '\u2028', '\u2029' });
 
 	[ExcludeFromCodeCoverage]
 	private static ref LanguageSetup CreateLanguageSetup([UnscopedRef] out LanguageSetup setup) {
@@ -481,6 +482,9 @@ public partial class HvLanguageServices : LanguageServices
 
     [ExcludeFromCodeCoverage]
 	public override IPrettyPrinter PrettyPrinter => HvPrettyPrinter.Instance;
+
+	public static HvLanguageServices Instance;
+	internal static Nil InitToken;
 
     // Ensure singleton initializations
     static HvLanguageServices() {

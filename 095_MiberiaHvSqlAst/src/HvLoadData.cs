@@ -1,15 +1,11 @@
 using System;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.HelperClasses;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Analysis;
-using Zenletia.Common.Tools.Arguments;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.Modification;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Hv.Sql.Ast
@@ -249,7 +245,7 @@ namespace Miberia.Hv.Sql.Ast
 			// For local and overwrite, null keeps the current keyword, true puts in a fresh
 			// keyword and false removes it; for sourcePath and destinationTable, null keeps the
 			// current node.
-			var copy = HvEmit.Instance.CreateLoadData(Load, Data, local.HasValue ? (local.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.LOCAL : Option.Empty) : Local, Inpath, sourcePath ?? SourcePath, overwrite.HasValue ? (overwrite.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.OVERWRITE : Option.Empty) : Overwrite, Into, Table, destinationTable ?? DestinationTable);
+			var copy = HvEmit.Instance.CreateLoadData(Load, Data, local.HasValue ? (local.Value ? (Option<SqlKeyword>) (SqlKeyword) AnsiSql.AST.Keyword.Local : Option.Empty) : Local, Inpath, sourcePath ?? SourcePath, overwrite.HasValue ? (overwrite.Value ? (Option<SqlKeyword>) (SqlKeyword) AnsiSql.AST.Keyword.Overwrite : Option.Empty) : Overwrite, Into, Table, destinationTable ?? DestinationTable);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -42,7 +42,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// </summary>
 		private const long uniqueKey = 639276723729571159L;
 
-		public override SqlType Value { get { return SqlType.MAP; } }
+		public override SqlType Value { get { return SqlType.Map; } }
 
 		public override IEnumerable<string> Names
 		{
@@ -346,7 +346,7 @@ namespace Miberia.Hv.Sql.Ast
 
 			public MemberProxy<HvDataTypeArray> GetDataTypeArraySlot()
 			{
-				return CreateMemberProxy(this, (builder, node)=> ref builder.dataTypeArray);
+				return CreateMemberProxy(this, builder => ref builder.dataTypeArray);
 			}
 
 		    #endregion

@@ -94,9 +94,24 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// Indexed by the Operator enum value, so the order must match the enum members exactly.
         /// </summary>
-        static readonly string[] Values = {
-            "DIV","==","<=>","REGEXP","!","^","%"    
-         };
+        static readonly string[] Values = CreateValues();
+
+        /// <summary>
+        /// The enum is sparse (0 to 5, then NotSymbol at 68), so each text is placed at its
+        /// member's value and the gaps stay null.
+        /// </summary>
+        static string[] CreateValues()
+        {
+            var values = new string[69];
+            values[(int)Operator.Div] = "DIV";
+            values[(int)Operator.DoubleEqual] = "==";
+            values[(int)Operator.Equals] = "<=>";
+            values[(int)Operator.Regexp] = "REGEXP";
+            values[(int)Operator.Caret] = "^";
+            values[(int)Operator.Remainder] = "%";
+            values[(int)Operator.NotSymbol] = "!";
+            return values;
+        }
         static OperatorExt()
         {
             // The table length is checked against the enum size once, when the type is first used.

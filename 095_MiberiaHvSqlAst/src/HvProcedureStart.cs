@@ -120,8 +120,8 @@ namespace Miberia.Hv.Sql.Ast
       {
         // The type id has to lie inside this dialect's reserved range so it does not clash with
         // the ids of other node types.
-        System.Diagnostics.Debug.Assert(HvConstants.CreateProcedureStart >= HvConstants.Begin &&
-                                        HvConstants.CreateProcedureStart < HvConstants.End);
+        System.Diagnostics.Debug.Assert(HvConstants.CreateProcedureStart >= 0 &&
+                                        HvConstants.CreateProcedureStart <= HvConstants._LastValue);
 
         return HvConstants.CreateProcedureStart;
       }
@@ -431,8 +431,8 @@ namespace Miberia.Hv.Sql.Ast
     {
       get
       {
-        System.Diagnostics.Debug.Assert(HvConstants.ReplaceProcedureStart >= HvConstants.Begin &&
-                                        HvConstants.ReplaceProcedureStart < HvConstants.End);
+        System.Diagnostics.Debug.Assert(HvConstants.ReplaceProcedureStart >= 0 &&
+                                        HvConstants.ReplaceProcedureStart <= HvConstants._LastValue);
 
         return HvConstants.ReplaceProcedureStart;
       }

@@ -133,7 +133,7 @@ namespace Miberia.Hv.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public HvReferentialConstraintDefinition Copy(SqlNameList referencingColumnList = null, Nullable<bool> comma = null, Nullable<Option<SqlReferencePeriodSpecification>> referencingPeriodSpecification = null, SqlReferencesSpecification referencesSpecification = null, Nullable<Option<HvDisableOption>> disableOption = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-            var root = HvEmit.Instance.CreateReferentialConstraintDefinition(Foreign, Key, Lpar, referencingColumnList ?? ReferencingColumnList, comma == true ? (Option<SqlPunctuator>)SqlPunctuator.COMMA : comma == false ? Option<SqlPunctuator>.Empty : Comma, referencingPeriodSpecification ?? ReferencingPeriodSpecification, Rpar, referencesSpecification ?? ReferencesSpecification, disableOption ?? DisableOption);
+            var root = HvEmit.Instance.CreateReferentialConstraintDefinition(Foreign, Key, Lpar, referencingColumnList ?? ReferencingColumnList, comma == true ? (Option<SqlPunctuator>)(SqlPunctuator)AnsiSql.AST.Punctuator.Comma : comma == false ? Option<SqlPunctuator>.Empty : Comma, referencingPeriodSpecification ?? ReferencingPeriodSpecification, Rpar, referencesSpecification ?? ReferencesSpecification, disableOption ?? DisableOption);
             // Records the copy against this node so a tracker can relate the copy to its source.
             TrackCopy(root, trackerTokenSource);
             return root;

@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.Emit;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -8,8 +8,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.AST;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -48,7 +46,7 @@ namespace Miberia.Hv.Sql.Ast
         
         [ExcludeFromCodeCoverage]
         protected HvRowFormat(SqlKeyword row, SqlKeyword format, HvRowFormatOption rowFormatOption, int __filler)
-            : base()
+            : base(0)
         {
             _ = InitToken;
             this.Row = row;

@@ -2,7 +2,6 @@ namespace Miberia.Hv.Sql.Ast
 {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Emit;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Text;
 	using Zenletia.Common.Tools;

@@ -7,6 +7,8 @@ using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common;
+using Zenletia.Common.Tools;
 using SnowflakeScript = SnowFlake.Common.Script.Ast;
 using AnsiSql = Miberia.AnsiSql.AST;
 

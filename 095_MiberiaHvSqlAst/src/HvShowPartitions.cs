@@ -72,14 +72,14 @@ namespace Miberia.Hv.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         #pragma warning disable CS3001
-        internal HvShowPartitions(SqlKeyword show, SqlKeyword partitions, SqlName name, Option<HvPartitionClause> partitionClause, Option<SqlWhereClause> whereClause, Option<SqlOrderBy> orderBy, Option<SqlLimitClause> limitClause, in LocationInfo locationInfo)
-            : this(locationInfo, MemberValidation(show, partitions, name) ? show : null, partitions, name, partitionClause, whereClause, orderBy, limitClause)
+        internal HvShowPartitions(SqlKeyword show, SqlKeyword partitions, SqlName name, Option<HvPartitionClause> partitionClause, Option<SqlWhereClause> whereClause, Option<SqlOrderBy> orderBy, Option<SqlLimitClause> limitClause, ref LocationInfo locationInfo)
+            : this(ref locationInfo, MemberValidation(show, partitions, name) ? show : null, partitions, name, partitionClause, whereClause, orderBy, limitClause)
         { } 
         #pragma warning restore CS3001
 
         [ExcludeFromCodeCoverage]
-        protected HvShowPartitions(in LocationInfo locationInfo, SqlKeyword show, SqlKeyword partitions, SqlName name, Option<HvPartitionClause> partitionClause, Option<SqlWhereClause> whereClause, Option<SqlOrderBy> orderBy, Option<SqlLimitClause> limitClause)
-            : base(locationInfo, false)
+        protected HvShowPartitions(ref LocationInfo locationInfo, SqlKeyword show, SqlKeyword partitions, SqlName name, Option<HvPartitionClause> partitionClause, Option<SqlWhereClause> whereClause, Option<SqlOrderBy> orderBy, Option<SqlLimitClause> limitClause)
+            : base(ref locationInfo, false)
         {
             Show = show;
             Partitions = partitions;
@@ -95,16 +95,16 @@ namespace Miberia.Hv.Sql.Ast
         /// therefore be null on such a node even though they are non-nullable.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected HvShowPartitions(in LocationInfo locationInfo, bool isError)
-            : base(locationInfo, isError) { }
+        protected HvShowPartitions(ref LocationInfo locationInfo, bool isError)
+            : base(ref locationInfo, isError) { }
 
         [ExcludeFromCodeCoverage]
         protected internal HvShowPartitions(Sequence<PlainAtom> text)
             : base(text) { }
 
         [ExcludeFromCodeCoverage]
-        protected internal HvShowPartitions(in LocationInfo locationInfo)
-            : base(locationInfo, true) { }
+        protected internal HvShowPartitions(ref LocationInfo locationInfo)
+            : base(ref locationInfo, true) { }
 
         [ExcludeFromCodeCoverage]
         protected HvShowPartitions(PlainAtom node)
@@ -186,7 +186,7 @@ namespace Miberia.Hv.Sql.Ast
         private sealed class NodeFactory : Factory<HvShowPartitions, HvShowPartitions.Builder>
         {
             [ExcludeFromCodeCoverage]
-            protected override HvShowPartitions CreateErrorNode(in LocationInfo location) => new HvShowPartitions(location);
+            protected override HvShowPartitions CreateErrorNode(ref LocationInfo location) => new HvShowPartitions(ref location);
 
             [ExcludeFromCodeCoverage]
             protected override HvShowPartitions CreateErrorNode(Sequence<PlainAtom> text) => new HvShowPartitions(text);

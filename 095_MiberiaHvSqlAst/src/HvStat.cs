@@ -19,7 +19,7 @@ public partial class HvStat : SqlStat, ISqlStatementWithTermination, IScriptLine
 	public RelationKind RelationKind
 	{
 		// Always reports NoCopyOneStep, whatever statement is wrapped.
-		get { return RelationKind.NoCopyOneStep; }
+		get { return RelationKind.SqlStatement; }
 	}
 
 	public ISqlStatement GetStatement()

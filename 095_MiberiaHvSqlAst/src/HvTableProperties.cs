@@ -18,7 +18,7 @@ namespace Miberia.Hv.Sql.Ast
     /// </summary>
     [GrammarElement("TBLPROPERTIES")]
     [Category("DDL Content")]
-    public class HvTableProperties : HvCompound,  ISqlExternalTableOption
+    public class HvTableProperties : HvCompound,  ISqlExternalTableOption, ISqlCreateTableOption
     {
         
         public readonly HvKeyword TblProperties;

@@ -22,8 +22,8 @@ namespace Miberia.Hv.Sql.Ast
         /// <summary>
         /// Keeps the alias text as written in the source.
         /// </summary>
-        internal HvTypeAliasKeyword(string text, HvTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md) { }
-        internal HvTypeAliasKeyword(HvTypeAlias kind, ref EmitMetadata md) : base(kind, ref md) { }
+        internal HvTypeAliasKeyword(string text, HvTypeAlias kind, ref AtomMetadata md) : base(text, (AnsiSql.AST.Keyword)kind, ref md) { }
+        internal HvTypeAliasKeyword(HvTypeAlias kind, ref EmitMetadata md) : base((AnsiSql.AST.Keyword)kind, ref md) { }
 
         [ExcludeFromCodeCoverage]
         protected override int NodeIndex { get { return nodeIndex; } }

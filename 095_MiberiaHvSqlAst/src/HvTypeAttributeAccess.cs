@@ -32,7 +32,7 @@ public class HvTypeAttributeAccess : SqlTypeAttribute
     /// </summary>
     public override string GetTypeName()
     {
-        return Name.GetName(NameFormat.Default | NameFormat.Qualified) + Percent.Text + Keyword.Text;
+        return Name.GetName(NameFormat.Simple | NameFormat.Qualified) + Percent.Text + Keyword.Text;
     }
 
     [ExcludeFromCodeCoverage]

@@ -42,7 +42,7 @@ namespace Miberia.Hv.Sql.Ast
 		/// </summary>
 		private const long uniqueKey = 639276723729572588L;
 
-		public override SqlType Value { get { return SqlType.UNIONTYPE; } }
+		public override SqlType Value { get { return SqlType.Uniontype; } }
 
 		public override IEnumerable<string> Names
 		{
@@ -347,7 +347,7 @@ namespace Miberia.Hv.Sql.Ast
 
 			public MemberProxy<HvDataTypeArray> GetDataTypeArraySlot()
 			{
-				return CreateMemberProxy(this, (builder, node)=> ref builder.dataTypeArray);
+				return CreateMemberProxy(this, builder => ref builder.dataTypeArray);
 			}
 
 		    #endregion

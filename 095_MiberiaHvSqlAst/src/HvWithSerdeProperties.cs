@@ -1,7 +1,6 @@
 namespace Miberia.Hv.Sql.Ast
 {
     using System.Diagnostics.CodeAnalysis;
-    using ZenleTia.VB6.Sql.Ast;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;

@@ -149,7 +149,6 @@ namespace Miberia.Hv.Sql.Ast
 				{ return new Builder(node); }
 		}
 		// HvArrayType factory will be a singleton
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 				
 		/// <summary>

@@ -129,7 +129,6 @@ namespace Miberia.Hv.Sql.Ast
 				{ return new Builder(node); }
 		}
 		// HvDataTypeArray factory will be a singleton
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 				
 		/// <summary>

@@ -2,10 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using CoreExpression = Zenletia.Common.AST.Expression;
-using InternalExpression = Zenletia.Common.AST.Expression;
-using SnowConvert.Etl.InfExpr.Data;
-using static Zenletia.Common.AST.Acu;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Testbed.Contracts;
@@ -149,9 +145,9 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 			// swapped, and null keeps the current one.
 			var node = InfExprEmit.Instance.CreateNestedExpr
 			(
-				Lpar: Lpar,
-				Expr: expr ?? Expr,
-				Rpar: Rpar
+				lpar: Lpar,
+				expr: expr ?? Expr,
+				rpar: Rpar
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;
@@ -163,9 +159,9 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 			// may change the parentheses as well as the content.
 			return InfExprEmit.Instance.CreateNestedExpr
 			(
-				Lpar: ctx.Apply(Lpar),
-				Expr: ctx.Apply(Expr),
-				Rpar: ctx.Apply(Rpar)
+				lpar: ctx.Apply(Lpar),
+				expr: ctx.Apply(Expr),
+				rpar: ctx.Apply(Rpar)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -269,7 +265,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 					{
 						return InfExprEmit.Instance.NestedExpr
 						(
-							Expr: expr.GetValue(),
+							expr: expr.GetValue(),
 							Comments
 						);
 					}
@@ -388,8 +384,8 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 			// keeps the current one.
 			var node = InfExprEmit.Instance.CreateNot
 			(
-				Not: Not,
-				Expr: expr ?? Expr
+				not: Not,
+				expr: expr ?? Expr
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;
@@ -399,8 +395,8 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		{
 			return InfExprEmit.Instance.CreateNot
 			(
-				Not: ctx.Apply(Not),
-				Expr: ctx.Apply(Expr)
+				not: ctx.Apply(Not),
+				expr: ctx.Apply(Expr)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -496,7 +492,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 					{
 						return InfExprEmit.Instance.Not
 						(
-							Expr: expr.GetValue(),
+							expr: expr.GetValue(),
 							Comments
 						);
 					}

@@ -442,7 +442,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
         public override EtlMiningValueKind GetMiningValueKind()
         {
-            return EtlMiningValueKind.Constant;
+            return EtlMiningValueKind.Literal;
         }
 
         public override string GetMiningValueName()
@@ -641,7 +641,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
         public override EtlMiningValueKind GetMiningValueKind()
         {
-            return EtlMiningValueKind.LookupCall;
+            return EtlMiningValueKind.Call;
         }
 
         public override string GetMiningValueName()

@@ -17,7 +17,7 @@ public abstract class InfExprBinaryOperation<TOperator> : InfExprExpression
     public readonly InfExprExpression Right;
 
     [ExcludeFromCodeCoverage]
-    protected abstract InfExprBinaryOperation<TOperator> CopyBinaryOperation(
+    protected abstract InfExprBinaryOperation<TOperator> CopyBinaryOperationʾ1(
         InfExprExpression? left,
         InfExprExpression? right,
         ICopyTrackerTokenSource? trackerTokenSource);
@@ -85,7 +85,7 @@ public abstract class InfExprBinaryOperation<TOperator> : InfExprExpression
         InfExprExpression? left = null,
         InfExprExpression? right = null,
         ICopyTrackerTokenSource? trackerTokenSource = null)
-    => CopyBinaryOperation(left, right, trackerTokenSource);
+    => CopyBinaryOperationʾ1(left, right, trackerTokenSource);
 }
 
 public abstract class InfExprBinaryOperation : InfExprBinaryOperation<InfExprOperator>
@@ -97,7 +97,7 @@ public abstract class InfExprBinaryOperation : InfExprBinaryOperation<InfExprOpe
     /// left and right through the operator.
     /// </summary>
     protected internal override PredicateNode DecomposePredicateNode(PredicateDecompositionContext context)
-        => context.Comparison(this, Left, Operator, Right);
+        => context.Comparison(this, Left, Operator, Right, false);
 
     [ExcludeFromCodeCoverage]
     protected abstract InfExprBinaryOperation CopyBinaryOperation(

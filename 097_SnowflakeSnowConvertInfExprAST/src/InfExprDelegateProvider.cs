@@ -36,29 +36,29 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// one number without the other sends the kind to the wrong dispatcher or to the exception
 		/// at the end of CreateDelegate.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.Visit)]
 		protected virtual void VisitComma(InfExprComma node, TContext ctx)
 		{
 			// A comma is handled as a punctuator by default, so its hooks run two levels deep:
 			// Comma, then Punctuator, then Atom.
 			VisitPunctuator(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenComma(InfExprComma node, TContext ctx)
 		{
 			BeforeChildrenPunctuator(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenComma(InfExprComma node, TContext ctx)
 		{
 			AfterChildrenPunctuator(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeComma(InfExprComma node, TContext ctx)
 		{
 			EnterNodePunctuator(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 31, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeComma(InfExprComma node, TContext ctx)
 		{
 			ExitNodePunctuator(node, ctx);
@@ -69,79 +69,79 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// straight to the Atom hooks. Overriding an Atom hook therefore reaches all of them, and
 		/// Comma too through Punctuator.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.Visit)]
 		protected virtual void VisitIdent(InfExprIdent node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIdent(InfExprIdent node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIdent(InfExprIdent node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIdent(InfExprIdent node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 32, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIdent(InfExprIdent node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.Visit)]
 		protected virtual void VisitKeyword(InfExprKeyword node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenKeyword(InfExprKeyword node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenKeyword(InfExprKeyword node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeKeyword(InfExprKeyword node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 33, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeKeyword(InfExprKeyword node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.Visit)]
 		protected virtual void VisitLiteralValue(InfExprLiteralValue node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLiteralValue(InfExprLiteralValue node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLiteralValue(InfExprLiteralValue node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLiteralValue(InfExprLiteralValue node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 34, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLiteralValue(InfExprLiteralValue node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
@@ -151,79 +151,79 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// Operator tokens are atoms here, not binary operations. Overriding the BinaryOperation
 		/// hooks does not reach them.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.Visit)]
 		protected virtual void VisitOperator(InfExprOperator node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOperator(InfExprOperator node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOperator(InfExprOperator node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOperator(InfExprOperator node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 35, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOperator(InfExprOperator node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.Visit)]
 		protected virtual void VisitPunctuator(InfExprPunctuator node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPunctuator(InfExprPunctuator node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPunctuator(InfExprPunctuator node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePunctuator(InfExprPunctuator node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 36, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePunctuator(InfExprPunctuator node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.Visit)]
 		protected virtual void VisitVariableRef(InfExprVariableRef node, TContext ctx)
 		{
 			VisitAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenVariableRef(InfExprVariableRef node, TContext ctx)
 		{
 			BeforeChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenVariableRef(InfExprVariableRef node, TContext ctx)
 		{
 			AfterChildrenAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVariableRef(InfExprVariableRef node, TContext ctx)
 		{
 			EnterNodeAtom(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 37, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVariableRef(InfExprVariableRef node, TContext ctx)
 		{
 			ExitNodeAtom(node, ctx);
@@ -235,417 +235,417 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// Compound. For example, a Plus node with only VisitExpression overridden still reaches
 		/// that override through three forwarding calls.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.Visit)]
 		protected virtual void VisitPlus(InfExprPlus node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPlus(InfExprPlus node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPlus(InfExprPlus node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePlus(InfExprPlus node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 0, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePlus(InfExprPlus node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.Visit)]
 		protected virtual void VisitMinus(InfExprMinus node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMinus(InfExprMinus node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMinus(InfExprMinus node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMinus(InfExprMinus node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 1, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMinus(InfExprMinus node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.Visit)]
 		protected virtual void VisitMultiply(InfExprMultiply node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMultiply(InfExprMultiply node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMultiply(InfExprMultiply node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMultiply(InfExprMultiply node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 2, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMultiply(InfExprMultiply node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.Visit)]
 		protected virtual void VisitDiv(InfExprDiv node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDiv(InfExprDiv node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDiv(InfExprDiv node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDiv(InfExprDiv node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 3, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDiv(InfExprDiv node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.Visit)]
 		protected virtual void VisitModulus(InfExprModulus node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenModulus(InfExprModulus node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenModulus(InfExprModulus node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeModulus(InfExprModulus node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 4, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeModulus(InfExprModulus node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.Visit)]
 		protected virtual void VisitConcatPipe(InfExprConcatPipe node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenConcatPipe(InfExprConcatPipe node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenConcatPipe(InfExprConcatPipe node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConcatPipe(InfExprConcatPipe node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 5, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeConcatPipe(InfExprConcatPipe node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.Visit)]
 		protected virtual void VisitOr(InfExprOr node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOr(InfExprOr node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOr(InfExprOr node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOr(InfExprOr node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 6, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOr(InfExprOr node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.Visit)]
 		protected virtual void VisitAnd(InfExprAnd node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAnd(InfExprAnd node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAnd(InfExprAnd node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAnd(InfExprAnd node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 7, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAnd(InfExprAnd node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.Visit)]
 		protected virtual void VisitGreaterThan(InfExprGreaterThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGreaterThan(InfExprGreaterThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGreaterThan(InfExprGreaterThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGreaterThan(InfExprGreaterThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 8, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGreaterThan(InfExprGreaterThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.Visit)]
 		protected virtual void VisitLessThan(InfExprLessThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLessThan(InfExprLessThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLessThan(InfExprLessThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLessThan(InfExprLessThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 9, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLessThan(InfExprLessThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.Visit)]
 		protected virtual void VisitGreaterEqualThan(InfExprGreaterEqualThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenGreaterEqualThan(InfExprGreaterEqualThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenGreaterEqualThan(InfExprGreaterEqualThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGreaterEqualThan(InfExprGreaterEqualThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 10, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGreaterEqualThan(InfExprGreaterEqualThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.Visit)]
 		protected virtual void VisitLessEqualThan(InfExprLessEqualThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLessEqualThan(InfExprLessEqualThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLessEqualThan(InfExprLessEqualThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLessEqualThan(InfExprLessEqualThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 11, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLessEqualThan(InfExprLessEqualThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.Visit)]
 		protected virtual void VisitEqualsThan(InfExprEqualsThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenEqualsThan(InfExprEqualsThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenEqualsThan(InfExprEqualsThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEqualsThan(InfExprEqualsThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 12, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEqualsThan(InfExprEqualsThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.Visit)]
 		protected virtual void VisitNotEqualToThan(InfExprNotEqualToThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNotEqualToThan(InfExprNotEqualToThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNotEqualToThan(InfExprNotEqualToThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNotEqualToThan(InfExprNotEqualToThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 13, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNotEqualToThan(InfExprNotEqualToThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.Visit)]
 		protected virtual void VisitCaretNotEqualToThan(InfExprCaretNotEqualToThan node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCaretNotEqualToThan(InfExprCaretNotEqualToThan node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCaretNotEqualToThan(InfExprCaretNotEqualToThan node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCaretNotEqualToThan(InfExprCaretNotEqualToThan node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 14, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCaretNotEqualToThan(InfExprCaretNotEqualToThan node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.Visit)]
 		protected virtual void VisitDifferent(InfExprDifferent node, TContext ctx)
 		{
 			VisitBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDifferent(InfExprDifferent node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDifferent(InfExprDifferent node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDifferent(InfExprDifferent node, TContext ctx)
 		{
 			EnterNodeBinaryOperation(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 15, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDifferent(InfExprDifferent node, TContext ctx)
 		{
 			ExitNodeBinaryOperation(node, ctx);
@@ -655,365 +655,365 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// Ids 16–29 are expression kinds other than binary operations. They forward straight to
 		/// the Expression hooks, skipping both BinaryOperation layers.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.Visit)]
 		protected virtual void VisitCall(InfExprCall node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCall(InfExprCall node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCall(InfExprCall node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCall(InfExprCall node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 16, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCall(InfExprCall node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.Visit)]
 		protected virtual void VisitIdAccess(InfExprIdAccess node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIdAccess(InfExprIdAccess node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIdAccess(InfExprIdAccess node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIdAccess(InfExprIdAccess node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 17, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIdAccess(InfExprIdAccess node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.Visit)]
 		protected virtual void VisitInstanceTableNameAccess(InfExprInstanceTableNameAccess node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenInstanceTableNameAccess(InfExprInstanceTableNameAccess node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenInstanceTableNameAccess(InfExprInstanceTableNameAccess node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInstanceTableNameAccess(InfExprInstanceTableNameAccess node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 18, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInstanceTableNameAccess(InfExprInstanceTableNameAccess node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.Visit)]
 		protected virtual void VisitLiteralExpr(InfExprLiteralExpr node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLiteralExpr(InfExprLiteralExpr node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLiteralExpr(InfExprLiteralExpr node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLiteralExpr(InfExprLiteralExpr node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 19, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLiteralExpr(InfExprLiteralExpr node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.Visit)]
 		protected virtual void VisitLookupCall(InfExprLookupCall node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLookupCall(InfExprLookupCall node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLookupCall(InfExprLookupCall node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLookupCall(InfExprLookupCall node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 20, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLookupCall(InfExprLookupCall node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.Visit)]
 		protected virtual void VisitNegative(InfExprNegative node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNegative(InfExprNegative node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNegative(InfExprNegative node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNegative(InfExprNegative node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 21, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNegative(InfExprNegative node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.Visit)]
 		protected virtual void VisitNestedExpr(InfExprNestedExpr node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNestedExpr(InfExprNestedExpr node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNestedExpr(InfExprNestedExpr node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNestedExpr(InfExprNestedExpr node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 22, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNestedExpr(InfExprNestedExpr node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.Visit)]
 		protected virtual void VisitNot(InfExprNot node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNot(InfExprNot node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNot(InfExprNot node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNot(InfExprNot node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 23, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNot(InfExprNot node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.Visit)]
 		protected virtual void VisitPositive(InfExprPositive node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPositive(InfExprPositive node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPositive(InfExprPositive node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePositive(InfExprPositive node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 24, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePositive(InfExprPositive node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.Visit)]
 		protected virtual void VisitSpCall(InfExprSpCall node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSpCall(InfExprSpCall node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSpCall(InfExprSpCall node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSpCall(InfExprSpCall node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 25, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSpCall(InfExprSpCall node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.Visit)]
 		protected virtual void VisitStar(InfExprStar node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenStar(InfExprStar node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenStar(InfExprStar node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeStar(InfExprStar node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 26, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeStar(InfExprStar node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.Visit)]
 		protected virtual void VisitTaskPropertyAccess(InfExprTaskPropertyAccess node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTaskPropertyAccess(InfExprTaskPropertyAccess node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTaskPropertyAccess(InfExprTaskPropertyAccess node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTaskPropertyAccess(InfExprTaskPropertyAccess node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 27, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTaskPropertyAccess(InfExprTaskPropertyAccess node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.Visit)]
 		protected virtual void VisitUdfCall(InfExprUdfCall node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUdfCall(InfExprUdfCall node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUdfCall(InfExprUdfCall node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUdfCall(InfExprUdfCall node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 28, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUdfCall(InfExprUdfCall node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
 		}
 
-		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.Visit)]
 		protected virtual void VisitVarRefAccess(InfExprVarRefAccess node, TContext ctx)
 		{
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenVarRefAccess(InfExprVarRefAccess node, TContext ctx)
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenVarRefAccess(InfExprVarRefAccess node, TContext ctx)
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeVarRefAccess(InfExprVarRefAccess node, TContext ctx)
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 29, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeVarRefAccess(InfExprVarRefAccess node, TContext ctx)
 		{
 			ExitNodeExpression(node, ctx);
@@ -1023,27 +1023,27 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// Prog forwards directly to Compound and skips Expression. Logic placed in the Expression
 		/// hooks does not run for the program root.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.Visit)]
 		protected virtual void VisitProg(InfExprProg node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenProg(InfExprProg node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenProg(InfExprProg node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeProg(InfExprProg node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 30, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeProg(InfExprProg node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -1055,29 +1055,29 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// is reached only by forwarding from the non-generic BinaryOperation hooks, never from a
 		/// dispatcher of its own.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.Visit)]
 		protected virtual void VisitBinaryOperation1<TOperator>(InfExprBinaryOperation<TOperator> node, TContext ctx) where TOperator: InfExprOperator
 		{
 			// Ends the binary-operation chain in the Expression hooks, so expression-wide
 			// overrides also see every operator node.
 			VisitExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBinaryOperation1<TOperator>(InfExprBinaryOperation<TOperator> node, TContext ctx) where TOperator: InfExprOperator
 		{
 			BeforeChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBinaryOperation1<TOperator>(InfExprBinaryOperation<TOperator> node, TContext ctx) where TOperator: InfExprOperator
 		{
 			AfterChildrenExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBinaryOperation1<TOperator>(InfExprBinaryOperation<TOperator> node, TContext ctx) where TOperator: InfExprOperator
 		{
 			EnterNodeExpression(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 38, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBinaryOperation1<TOperator>(InfExprBinaryOperation<TOperator> node, TContext ctx) where TOperator: InfExprOperator
 		{
 			ExitNodeExpression(node, ctx);
@@ -1088,29 +1088,29 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// with TOperator fixed to InfExprOperator, so an override of the generic method must cover
 		/// that instantiation to take effect.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.Visit)]
 		protected virtual void VisitBinaryOperation(InfExprBinaryOperation node, TContext ctx)
 		{
 			// The explicit type argument selects the generic layer's InfExprOperator
 			// instantiation.
 			VisitBinaryOperation1<InfExprOperator>(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBinaryOperation(InfExprBinaryOperation node, TContext ctx)
 		{
 			BeforeChildrenBinaryOperation1<InfExprOperator>(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBinaryOperation(InfExprBinaryOperation node, TContext ctx)
 		{
 			AfterChildrenBinaryOperation1<InfExprOperator>(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBinaryOperation(InfExprBinaryOperation node, TContext ctx)
 		{
 			EnterNodeBinaryOperation1<InfExprOperator>(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 39, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBinaryOperation(InfExprBinaryOperation node, TContext ctx)
 		{
 			ExitNodeBinaryOperation1<InfExprOperator>(node, ctx);
@@ -1120,27 +1120,27 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// Category hook for every expression kind, including all binary operations. Its default
 		/// continues to Compound, so overriding Compound alone still covers expressions and Prog.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.Visit)]
 		protected virtual void VisitExpression(InfExprExpression node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenExpression(InfExprExpression node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenExpression(InfExprExpression node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExpression(InfExprExpression node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 40, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExpression(InfExprExpression node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -1150,23 +1150,23 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// End of the atom chain. The empty body means token kinds do nothing unless some hook in
 		/// their chain is overridden.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.Visit)]
 		protected virtual void VisitAtom(InfExprAtom node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAtom(InfExprAtom node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAtom(InfExprAtom node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAtom(InfExprAtom node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 41, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAtom(InfExprAtom node, TContext ctx)
 		{
 		}
@@ -1175,23 +1175,23 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		/// End of the compound chain for expressions, binary operations and Prog. Atoms never reach
 		/// it.
 		/// </summary>
-		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.VisitRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.Visit)]
 		protected virtual void VisitCompound(InfExprCompound node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.BeforeChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompound(InfExprCompound node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.AfterChildrenRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompound(InfExprCompound node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.EnterNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompound(InfExprCompound node, TContext ctx)
 		{
 		}
-		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.ExitNodeRequest)]
+		[DelegateProviderBase.DelegateRequest(0, 42, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompound(InfExprCompound node, TContext ctx)
 		{
 		}

@@ -1,6 +1,5 @@
 namespace Snowflake.SnowConvert.InfExpr.AST;
 
-using Snowflake.InfExpr.Ast;
 
 /// <summary>
 /// A binary "not equal" node whose three children are Left, Operator and Right, in that fixed order

@@ -611,7 +611,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
         /// </summary>
         public override EtlMiningValueKind GetMiningValueKind()
         {
-            return EtlMiningValueKind.Variable;
+            return EtlMiningValueKind.Parameter;
         }
 
         public override string GetMiningValueName()

@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
         public virtual EtlMiningValueKind GetMiningValueKind()
         {
-            return EtlMiningValueKind.Unknown;
+            return EtlMiningValueKind.Opaque;
         }
 
         public virtual string GetMiningValueName()

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Asts;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

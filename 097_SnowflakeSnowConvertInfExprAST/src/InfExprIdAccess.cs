@@ -1,5 +1,5 @@
 using System;
-using Artinsoft;
+using Zenletia;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
@@ -43,7 +43,7 @@ public class InfExprIdAccess : InfExprExpression, INamedOperand
 
 	public override Snowflake.Etl.AST.Mining.EtlMiningValueKind GetMiningValueKind()
 	{
-		return Snowflake.Etl.AST.Mining.EtlMiningValueKind.Port;
+		return Snowflake.Etl.AST.Mining.EtlMiningValueKind.Column;
 	}
 
 	public override string GetMiningValueName()

@@ -2,8 +2,6 @@ namespace Snowflake.SnowConvert.InfExpr.AST;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using HashCode = Zenletia.Common.Serialization.Hash.AST.HashCode;
-using StringsCollection = System.Collections.Immutable.ImmutableArray<(HashCode, long, string)>;
 using System.ComponentModel.Composition;
 using System;
 using System.Diagnostics.CodeAnalysis;

@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
         /// <inheritDoc/>
 
-        protected override (string Open, string Close, string Empty) InitCommentedAstMarks()
+        protected override (string, string, string) InitCommentedAstMarks()
         {
             // Commented-out syntax nodes are wrapped between two hash marks. The third value is
             // null, so no separate mark is given for an empty commented node.
@@ -227,6 +227,12 @@ new int[] {InfExprTaggedConstants.Plus, InfExprTaggedConstants.Minus, InfExprTag
         /// <inheritdoc/>
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => SnowConvert.InfExpr.Tools.PrettyPrinter.InfExprPrettyPrinter.Instance;
+
+        /// <summary>The name of the language and the prefix of its node names.</summary>
+        public const string InfExpr = "InfExpr";
+
+        public static InfExprLanguageServices Instance;
+        internal static Nil InitToken;
 
         /// <summary>
         /// The static constructor creates the single instance first and then runs Init, so the

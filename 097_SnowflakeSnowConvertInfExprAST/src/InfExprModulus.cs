@@ -1,12 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Formatter;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Visitor;
-using Snowflake.SnowConvert.Testbed.BasicPattern;
 
 namespace Snowflake.SnowConvert.InfExpr.AST
 {

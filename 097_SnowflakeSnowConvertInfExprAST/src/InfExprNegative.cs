@@ -2,10 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using CoreExpression = Zenletia.Common.AST.Expression;
-using InternalExpression = Zenletia.Common.AST.Expression;
-using SnowConvert.Etl.InfExpr.Data;
-using static Zenletia.Common.AST.Acu;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Testbed.Contracts;
@@ -117,8 +113,8 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 			// replaced, and a null argument keeps the current one.
 			var node = InfExprEmit.Instance.CreateNegative
 			(
-				Minus: Minus,
-				Expr: expr ?? Expr
+				minus: Minus,
+				expr: expr ?? Expr
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;
@@ -128,8 +124,8 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 		{
 			return InfExprEmit.Instance.CreateNegative
 			(
-				Minus: ctx.Apply(Minus),
-				Expr: ctx.Apply(Expr)
+				minus: ctx.Apply(Minus),
+				expr: ctx.Apply(Expr)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -230,7 +226,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 					{
 						return InfExprEmit.Instance.Negative
 						(
-							Expr: expr.GetValue(),
+							expr: expr.GetValue(),
 							Comments
 						);
 					}

@@ -3,7 +3,6 @@ namespace Snowflake.SnowConvert.InfExpr.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Artinsoft.Visitor;
     using System;
     using System.Diagnostics.CodeAnalysis;
 

@@ -191,6 +191,12 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             return Copy(left, right, trackerTokenSource);
         }
 
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override global::Snowflake.SnowConvert.InfExpr.AST.InfExprBinaryOperation<global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator> CopyBinaryOperationʾ1(global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression left, global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
+        {
+            return Copy(left, right, trackerTokenSource);
+        }
+
         /// <summary>
         /// A null argument means "keep the current child", so Copy can never be used to clear Left
         /// or Right. The operator is always taken from this node and cannot be changed here.
@@ -585,6 +591,12 @@ namespace Snowflake.SnowConvert.InfExpr.AST
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override global::Snowflake.SnowConvert.InfExpr.AST.InfExprBinaryOperation CopyBinaryOperation(global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression left, global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
+        {
+            return Copy(left, right, trackerTokenSource);
+        }
+
+        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        protected override global::Snowflake.SnowConvert.InfExpr.AST.InfExprBinaryOperation<global::Snowflake.SnowConvert.InfExpr.AST.InfExprOperator> CopyBinaryOperationʾ1(global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression left, global::Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
         {
             return Copy(left, right, trackerTokenSource);
         }

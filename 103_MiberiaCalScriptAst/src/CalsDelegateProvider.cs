@@ -39,7 +39,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Comma and all of
         /// its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.Visit)]
         protected virtual void VisitComma(CalsComma node, TContext ctx)
         {
             // Comma falls back through Punctuator and then Atom. An override of VisitPunctuator or
@@ -52,7 +52,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Comma and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComma(CalsComma node, TContext ctx)
         {
             // This is the same Punctuator-then-Atom chain as VisitComma, here for the PreChildren
@@ -65,7 +65,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Comma and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComma(CalsComma node, TContext ctx)
         {
             // PostChildren counterpart of the Comma chain. Overriding only
@@ -78,7 +78,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Comma and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComma(CalsComma node, TContext ctx)
         {
             // Enter phase of the Comma chain, ending in EnterNodeAtom.
@@ -90,7 +90,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Comma and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comma, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComma(CalsComma node, TContext ctx)
         {
             // Exit phase of the Comma chain, ending in ExitNodeAtom.
@@ -103,7 +103,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Ident and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.Visit)]
         protected virtual void VisitIdent(CalsIdent node, TContext ctx)
         {
             // Ident, Keyword, Literal, Operator and Punctuator all end in the Atom hooks.
@@ -116,7 +116,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Ident and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdent(CalsIdent node, TContext ctx)
         {
             // PreChildren counterpart of the Ident-to-Atom fallback.
@@ -128,7 +128,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Ident and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdent(CalsIdent node, TContext ctx)
         {
             // PostChildren counterpart of the Ident-to-Atom fallback.
@@ -140,7 +140,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Ident and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdent(CalsIdent node, TContext ctx)
         {
             // Enter phase of the Ident-to-Atom fallback.
@@ -152,7 +152,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Ident and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Ident, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdent(CalsIdent node, TContext ctx)
         {
             // Exit phase of the Ident-to-Atom fallback.
@@ -165,7 +165,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Keyword and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(CalsKeyword node, TContext ctx)
         {
             // Keyword has no own behaviour by default and defers to the Atom hooks.
@@ -177,7 +177,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Keyword and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(CalsKeyword node, TContext ctx)
         {
             // PreChildren counterpart of the Keyword-to-Atom fallback.
@@ -189,7 +189,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Keyword and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(CalsKeyword node, TContext ctx)
         {
             // PostChildren counterpart of the Keyword-to-Atom fallback.
@@ -201,7 +201,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Keyword
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(CalsKeyword node, TContext ctx)
         {
             // Enter phase of the Keyword-to-Atom fallback.
@@ -213,7 +213,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Keyword and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Keyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(CalsKeyword node, TContext ctx)
         {
             // Exit phase of the Keyword-to-Atom fallback.
@@ -226,7 +226,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Literal and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.Visit)]
         protected virtual void VisitLiteral(CalsLiteral node, TContext ctx)
         {
             // Literal defers to the Atom hooks unless overridden.
@@ -238,7 +238,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Literal and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteral(CalsLiteral node, TContext ctx)
         {
             // PreChildren counterpart of the Literal-to-Atom fallback.
@@ -250,7 +250,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Literal and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteral(CalsLiteral node, TContext ctx)
         {
             // PostChildren counterpart of the Literal-to-Atom fallback.
@@ -262,7 +262,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Literal
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteral(CalsLiteral node, TContext ctx)
         {
             // Enter phase of the Literal-to-Atom fallback.
@@ -274,7 +274,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Literal and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Literal, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteral(CalsLiteral node, TContext ctx)
         {
             // Exit phase of the Literal-to-Atom fallback.
@@ -287,7 +287,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Operator and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.Visit)]
         protected virtual void VisitOperator(CalsOperator node, TContext ctx)
         {
             // Operator defers to the Atom hooks unless overridden.
@@ -299,7 +299,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Operator and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(CalsOperator node, TContext ctx)
         {
             // PreChildren counterpart of the Operator-to-Atom fallback.
@@ -311,7 +311,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Operator and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(CalsOperator node, TContext ctx)
         {
             // PostChildren counterpart of the Operator-to-Atom fallback.
@@ -323,7 +323,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Operator
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(CalsOperator node, TContext ctx)
         {
             // Enter phase of the Operator-to-Atom fallback.
@@ -335,7 +335,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Operator and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Operator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(CalsOperator node, TContext ctx)
         {
             // Exit phase of the Operator-to-Atom fallback.
@@ -348,7 +348,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Punctuator
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(CalsPunctuator node, TContext ctx)
         {
             // Punctuator is the middle step for Comma. A change here reaches comma nodes as well
@@ -361,7 +361,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Punctuator and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(CalsPunctuator node, TContext ctx)
         {
             // PreChildren step shared by Comma and Punctuator on the way to Atom.
@@ -373,7 +373,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Punctuator and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(CalsPunctuator node, TContext ctx)
         {
             // PostChildren step shared by Comma and Punctuator on the way to Atom.
@@ -385,7 +385,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Punctuator
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(CalsPunctuator node, TContext ctx)
         {
             // Enter step shared by Comma and Punctuator on the way to Atom.
@@ -397,7 +397,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Punctuator
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Punctuator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(CalsPunctuator node, TContext ctx)
         {
             // Exit step shared by Comma and Punctuator on the way to Atom.
@@ -410,7 +410,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type EmptyStat and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.Visit)]
         protected virtual void VisitEmptyStat(CalsEmptyStat node, TContext ctx)
         {
             // EmptyStat reaches Compound through Stat. Overrides at either level apply here, with
@@ -423,7 +423,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type EmptyStat and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEmptyStat(CalsEmptyStat node, TContext ctx)
         {
             // PreChildren counterpart of the EmptyStat-to-Stat fallback.
@@ -435,7 +435,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type EmptyStat and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEmptyStat(CalsEmptyStat node, TContext ctx)
         {
             // PostChildren counterpart of the EmptyStat-to-Stat fallback.
@@ -447,7 +447,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type EmptyStat
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEmptyStat(CalsEmptyStat node, TContext ctx)
         {
             // Enter phase of the EmptyStat-to-Stat fallback.
@@ -459,7 +459,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type EmptyStat
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.EmptyStat, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEmptyStat(CalsEmptyStat node, TContext ctx)
         {
             // Exit phase of the EmptyStat-to-Stat fallback.
@@ -472,7 +472,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type
         /// StatWithTermination and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.Visit)]
         protected virtual void VisitStatWithTermination(CalsStatWithTermination node, TContext ctx)
         {
             // StatWithTermination reaches Compound through Stat, the same way EmptyStat does.
@@ -484,7 +484,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type StatWithTermination and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatWithTermination(CalsStatWithTermination node, TContext ctx)
         {
             // PreChildren counterpart of the StatWithTermination-to-Stat fallback.
@@ -496,7 +496,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type StatWithTermination and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatWithTermination(CalsStatWithTermination node, TContext ctx)
         {
             // PostChildren counterpart of the StatWithTermination-to-Stat fallback.
@@ -508,7 +508,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type
         /// StatWithTermination and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatWithTermination(CalsStatWithTermination node, TContext ctx)
         {
             // Enter phase of the StatWithTermination-to-Stat fallback.
@@ -520,7 +520,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type
         /// StatWithTermination and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.StatWithTermination, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatWithTermination(CalsStatWithTermination node, TContext ctx)
         {
             // Exit phase of the StatWithTermination-to-Stat fallback.
@@ -533,7 +533,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Unit and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.Visit)]
         protected virtual void VisitUnit(CalsUnit node, TContext ctx)
         {
             // Unit falls back straight to Compound, skipping Stat. An override of VisitStat
@@ -546,7 +546,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Unit and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnit(CalsUnit node, TContext ctx)
         {
             // PreChildren counterpart of the direct Unit-to-Compound fallback. BeforeChildrenStat
@@ -559,7 +559,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Unit and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnit(CalsUnit node, TContext ctx)
         {
             // PostChildren counterpart of the direct Unit-to-Compound fallback.
@@ -571,7 +571,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Unit and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnit(CalsUnit node, TContext ctx)
         {
             // Enter phase of the direct Unit-to-Compound fallback.
@@ -583,7 +583,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Unit and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Unit, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnit(CalsUnit node, TContext ctx)
         {
             // Exit phase of the direct Unit-to-Compound fallback.
@@ -596,7 +596,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Whitespace
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.Visit)]
         protected virtual void VisitWhitespace(CalsWhitespace node, TContext ctx)
         { }
 
@@ -605,7 +605,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Whitespace and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWhitespace(CalsWhitespace node, TContext ctx)
         { }
 
@@ -614,7 +614,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Whitespace and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWhitespace(CalsWhitespace node, TContext ctx)
         { }
 
@@ -623,7 +623,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Whitespace
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhitespace(CalsWhitespace node, TContext ctx)
         { }
 
@@ -632,7 +632,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Whitespace
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Whitespace, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhitespace(CalsWhitespace node, TContext ctx)
         { }
         #endregion
@@ -644,7 +644,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Stat and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.Visit)]
         protected virtual void VisitStat(CalsStat node, TContext ctx)
         {
             // Stat is the shared fallback for EmptyStat and StatWithTermination. Overriding it
@@ -657,7 +657,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Stat and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(CalsStat node, TContext ctx)
         {
             // PreChildren step shared by both statement kinds on the way to Compound.
@@ -669,7 +669,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Stat and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(CalsStat node, TContext ctx)
         {
             // PostChildren step shared by both statement kinds on the way to Compound.
@@ -681,7 +681,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Stat and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(CalsStat node, TContext ctx)
         {
             // Enter step shared by both statement kinds on the way to Compound.
@@ -693,7 +693,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Stat and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Stat, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(CalsStat node, TContext ctx)
         {
             // Exit step shared by both statement kinds on the way to Compound.
@@ -706,7 +706,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type TextComment
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.Visit)]
         protected virtual void VisitTextComment(CalsTextComment node, TContext ctx)
         {
             // TextComment falls back to Comment, whose hooks are empty, so a text comment does
@@ -719,7 +719,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type TextComment and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTextComment(CalsTextComment node, TContext ctx)
         {
             // PreChildren counterpart of the TextComment-to-Comment fallback.
@@ -731,7 +731,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type TextComment and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTextComment(CalsTextComment node, TContext ctx)
         {
             // PostChildren counterpart of the TextComment-to-Comment fallback.
@@ -743,7 +743,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type
         /// TextComment and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTextComment(CalsTextComment node, TContext ctx)
         {
             // Enter phase of the TextComment-to-Comment fallback.
@@ -755,7 +755,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type TextComment
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.TextComment, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTextComment(CalsTextComment node, TContext ctx)
         {
             // Exit phase of the TextComment-to-Comment fallback.
@@ -768,7 +768,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Atom and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.Visit)]
         protected virtual void VisitAtom(CalsAtom node, TContext ctx)
         { }
 
@@ -777,7 +777,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Atom and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(CalsAtom node, TContext ctx)
         { }
 
@@ -786,7 +786,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Atom and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(CalsAtom node, TContext ctx)
         { }
 
@@ -795,7 +795,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Atom and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(CalsAtom node, TContext ctx)
         { }
 
@@ -804,7 +804,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Atom and all
         /// of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Atom, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(CalsAtom node, TContext ctx)
         { }
         #endregion
@@ -814,7 +814,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Comment and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.Visit)]
         protected virtual void VisitComment(CalsComment node, TContext ctx)
         { }
 
@@ -823,7 +823,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Comment and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComment(CalsComment node, TContext ctx)
         { }
 
@@ -832,7 +832,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Comment and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComment(CalsComment node, TContext ctx)
         { }
 
@@ -841,7 +841,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Comment
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComment(CalsComment node, TContext ctx)
         { }
 
@@ -850,7 +850,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Comment and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Comment, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComment(CalsComment node, TContext ctx)
         { }
         #endregion
@@ -860,7 +860,7 @@ namespace Miberia.Cal.Script.Ast
         /// visit in phase VisitorRequest.Main for visits of type Compound and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.Main)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.Visit)]
         protected virtual void VisitCompound(CalsCompound node, TContext ctx)
         { }
 
@@ -869,7 +869,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PreChildren for visits of
         /// type Compound and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.PreChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(CalsCompound node, TContext ctx)
         { }
 
@@ -878,7 +878,7 @@ namespace Miberia.Cal.Script.Ast
         /// children visit in phase VisitorRequest.PostChildren for visits of
         /// type Compound and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.PostChildren)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(CalsCompound node, TContext ctx)
         { }
 
@@ -887,7 +887,7 @@ namespace Miberia.Cal.Script.Ast
         /// enter node phase VisitorRequest.Enter for visits of type Compound
         /// and all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.Enter)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(CalsCompound node, TContext ctx)
         { }
 
@@ -896,7 +896,7 @@ namespace Miberia.Cal.Script.Ast
         /// exit node phase VisitorRequest.Exit for visits of type Compound and
         /// all of its super types.
         /// </summary>
-        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.Exit)]
+        [DelegateRequestAttribute((byte)CalsLanguageExtent.Cal, (short)CalsType.Compound, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(CalsCompound node, TContext ctx)
         { }
         #endregion

@@ -85,27 +85,27 @@ namespace Miberia.Cal.Script.Ast
     {
       // Every token factory below attaches metadata for CalsLanguageServices.Instance along with
       // the given comments.
-      return new CalsComma(CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsComma(ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
     public CalsIdent Ident(string text, Comments comments = null)
     {
-      return new CalsIdent(text, CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsIdent(text, ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
     public CalsKeyword Keyword(Keyword kind, Comments comments = null)
     {
-      return new CalsKeyword(kind, CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsKeyword(kind, ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
     public CalsLiteral Literal(string text, LiteralKind kind, Comments comments = null)
     {
-      return new CalsLiteral(text, kind, CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsLiteral(text, kind, ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
     public CalsOperator Operator(Operator kind, Comments comments = null)
     {
-      return new CalsOperator(kind, CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsOperator(kind, ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
     public CalsPunctuator Punctuator(Punctuator kind, Comments comments = null)
     {
-      return new CalsPunctuator(kind, CreateEmitMetadata(CalsLanguageServices.Instance, comments));
+      return new CalsPunctuator(kind, ref CreateEmitMetadata(CalsLanguageServices.Instance, comments, out EmitMetadata metadata));
     }
 
     /// <summary>

@@ -48,6 +48,12 @@ namespace Miberia.Cal.Script.Ast
 		#region Constructors generated code
 			/// <summary> Initializes a new <see cref="CalsEmptyStat"/> instance. </summary>
 			[ExcludeFromCodeCoverage]
+			internal CalsEmptyStat(Option<CalsPunctuator> semicolon) : this(MemberValidation() ? semicolon : default, 0) { }
+
+			[ExcludeFromCodeCoverage]
+			internal CalsEmptyStat(Option<CalsPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? semicolon : default) { }
+
+			[ExcludeFromCodeCoverage]
 			protected CalsEmptyStat(
 				Option<CalsPunctuator> semicolon, int __filler) 
 				: base(0)

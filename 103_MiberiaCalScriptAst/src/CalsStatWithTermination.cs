@@ -24,7 +24,7 @@ public class CalsStatWithTermination : CalsStat, IScriptStatWithTermination, ISc
   /// </summary>
   const long uniqueKey = 639276723835367929;
 
-  public RelationKind RelationKind => RelationKind.StatWithTermination;
+  public RelationKind RelationKind => RelationKind.SqlStatement;
 
   public IScriptTopLevelElement GetStat() => Stat;
 

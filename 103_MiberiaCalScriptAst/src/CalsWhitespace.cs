@@ -38,7 +38,7 @@ public class CalsWhitespace : CustomComment, ICalsComment {
   /// <summary>
   /// Takes its index from the shared comment index source, so each comment-like type gets its own.
   /// </summary>
-  static readonly int nodeIndex = Zenletia.Common.AST.Comment.GetNodeIndex();
+  static readonly int nodeIndex = Atom.GetNodeIndex();
   [ExcludeFromCodeCoverage]
   protected override int NodeIndex => nodeIndex;
 

@@ -92,14 +92,16 @@ namespace Miberia.Cal.Script.Ast
         }
     }
 }
+// Waiting: CommentsManagerExt forwards to the framework's CommentsManager (Zenletia.Common.Tools: ExtractOptions,
+// ForcedCommentOptions, Sequence.Builder<T>), which stubs/Zenletia.Common does not hold yet; nothing calls these
+// extensions on Cal script nodes. Define COMMENTS_MANAGER once the framework holds it.
+#if COMMENTS_MANAGER
 // AST extension code for Miberia.Cal
 
 namespace Miberia.Cal.Script.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Linq;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Matching.Linq;
     using Zenletia.Common.Visitor;
     using System.CodeDom.Compiler;
     using System.Diagnostics.CodeAnalysis;
@@ -168,6 +170,7 @@ namespace Miberia.Cal.Script.Ast
 	}
 	
 }
+#endif
 
 namespace Miberia.Cal.Script.Ast.AMG
 {
@@ -660,6 +663,9 @@ namespace Miberia.Cal.Script.Ast
         {
 			get => CalsPrettyPrinter.Instance;
         }
+
+        public static CalsLanguageServices Instance;
+        internal static Nil InitToken;
 
         static CalsLanguageServices()
         {

@@ -12,32 +12,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.Cal.Script.Ast
 {
-/// <summary>
-/// Operator kinds. A CalsOperator stores the value as an integer in a ushort field, so the
-/// declaration order decides the stored numbers and must match the order of the text table.
-/// </summary>
-public enum Operator
-{
-    Assign,    
-    PlusAssign,
-    MinusAssign,    
-    MulAssign,
-    DivAssign,
-    Plus,
-    Minus,
-    Bang,
-    ConcatOp,    
-    ModOp,        
-    LtOp,
-    GtOp,
-    LeqOp,    
-    GeqOp,     
-    EqOp,        
-    NeqOp,
-    AndOp,
-    OrOp
-
-}
 public static class OperatorExt
 {
     private static readonly string[] Values;

@@ -12,22 +12,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.Cal.Script.Ast
 {
-/// <summary>
-/// Each value is the character code of its symbol. For example, Comma is 44 and Lpar is 40. The
-/// values are not consecutive, so they can't be used as an index into an array.
-/// </summary>
-public enum Punctuator
-{
-    Comma = (int) ',',
-    Lpar = (int) '(',
-    Rpar = (int) ')',
-    Semicolon = (int) ';',
-    Slash = (int) '/',
-    Dollar = (int) '$',
-    Lbrack = (int) '[',
-    Rbrack = (int) ']',
-    Apostrophe = (int) '\''
-}
 public static class PunctuatorExt
 {
     /// <summary>

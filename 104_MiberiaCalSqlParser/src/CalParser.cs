@@ -138,14 +138,14 @@ namespace Miberia.Cal.Sql.Parser {
 			global::Miberia.AnsiSql.AST.SqlDataType returnType,
 			Token rpar
 		) => new global::Miberia.Cal.Sql.Ast.CalJsonValueFunction(
-				ToAtom(name, global::Miberia.Cal.Sql.Ast.Keyword.JsonValue),
-				ToAtom(lpar, Punctuator.LeftParenthesis),
+				ToAtom(name, global::Miberia.Cal.Sql.Ast.Keyword.Json_value),
+				ToAtom(lpar, Punctuator.Lpar),
 				jsonExpr,
 				ToAtom(comma, Punctuator.Comma),
 				jsonPathExpr,
 				ToAtom(returning, Keyword.Returning),
 				returnType,
-				ToAtom(rpar, Punctuator.RightParenthesis)
+				ToAtom(rpar, Punctuator.Rpar)
 			);
 
 		/// <summary>
@@ -155,7 +155,7 @@ namespace Miberia.Cal.Sql.Parser {
 		protected global::Miberia.Cal.Sql.Ast.CalKeyword ToAtom(Token tk, global::Miberia.Cal.Sql.Ast.Keyword kind) =>
 			tk is null ? null : new global::Miberia.Cal.Sql.Ast.CalKeyword(
 				tk.val, kind,
-				CreateAtomMetadata(tk)
+				ref CreateAtomMetadata(tk)
 			);
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace Miberia.Cal.Sql.Parser {
 				mark = cursor.c.RootIndex;
 				cursor.c.Save();
 				var fragment = cursor.c.CreateFragment();
-				var stat = Statement(in fragment, true);
+				var stat = Statement(in fragment, true) as global::Miberia.AnsiSql.AST.ISqlStatement;
 				if (AcceptMatch(ref cursor, stat)) {
 					cursor.c.SyncParent();
 					return stat;
@@ -360,7 +360,7 @@ namespace Miberia.Cal.Sql.Parser {
 				if (MatchToken(ref cursor, Tokens._PLAN, out var plan) && MatchToken(ref cursor, AnsiTokens._FOR, out var forToken)) {
 					cursor.c.Save();
 					var fragment = cursor.c.CreateFragment();
-					var statement = Statement(in fragment, true);
+					var statement = Statement(in fragment, true) as global::Miberia.AnsiSql.AST.ISqlStatement;
 					if (AcceptMatch(ref cursor, statement)) {
 						cursor.c.SyncParent();
 						return CreateExplain(explain, plan, forToken, statement);

@@ -276,6 +276,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 		
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTptFactor(Option<TdsOperator> @operator, TdsExpr expression) : this(MemberValidation(expression) ? @operator : default, expression, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTptFactor(Option<TdsOperator> @operator, TdsExpr expression, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expression) ? @operator : default, expression) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsTptFactor(Option<TdsOperator> @operator, TdsExpr expression, int __filler)
 			: base(0)
 		{

@@ -3,12 +3,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Ast;
-using Miberia.AnsiSql.Ast.Collections;
+using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using MSnowFlakeCommon = Miberia.Snowflake.Script.Ast;
-using MT12SqlAst = Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Script.Ast.Visitor;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -156,9 +152,7 @@ namespace Miberia.T12Data.Script.Ast
 			/// </summary>
 			protected override TdsTptSchemaElementList CreateObject(SerializerContext ctx) { return new TdsTptSchemaElementList(((TdsPunctuator)(ctx.Read())), Sequence<TdsTptSchemaColumnSpecification>.Read(ctx), ((TdsPunctuator)(ctx.Read())), 0); }
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey=639276723739264024;
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<TdsTptSchemaElementList>
@@ -236,6 +230,12 @@ namespace Miberia.T12Data.Script.Ast
 			}
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTptSchemaOrOperator(Choice<TdsTptDefineSchema, TdsTptDefineOperator> schemaOrOperator) : this(MemberValidation(schemaOrOperator) ? schemaOrOperator : default, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTptSchemaOrOperator(Choice<TdsTptDefineSchema, TdsTptDefineOperator> schemaOrOperator, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(schemaOrOperator) ? schemaOrOperator : default) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsTptSchemaOrOperator(Choice<TdsTptDefineSchema, TdsTptDefineOperator> schemaOrOperator, int __filler)
 			: base(0)
@@ -334,9 +334,7 @@ namespace Miberia.T12Data.Script.Ast
 			/// </summary>
 			protected override TdsTptSchemaOrOperator CreateObject(SerializerContext ctx) { return new TdsTptSchemaOrOperator(Choice<TdsTptDefineSchema, TdsTptDefineOperator>.Read(ctx), 0); }
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey=639276723739266033;
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<TdsTptSchemaOrOperator>
@@ -521,9 +519,7 @@ namespace Miberia.T12Data.Script.Ast
 			/// </summary>
 			protected override TdsTptSchemaSpecification CreateObject(SerializerContext ctx) { return new TdsTptSchemaSpecification(((TdsKeyword)(ctx.Read())), ((TdsSingleAccess)(ctx.Read())), 0); }
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey=639276723739268080;
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<TdsTptSchemaSpecification>

@@ -1,8 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeWriter;
 using Zenletia.Common.Tools;
-using Miberia.Assessment.AssessmentMode.AST;
 
 namespace Miberia.T12Data.Script.Ast
 {

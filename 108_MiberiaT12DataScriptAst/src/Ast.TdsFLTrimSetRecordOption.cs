@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Script.Ast
 	using System;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
-	using Zenletia.Common.Diagnostics;
 	using Zenletia.Common.Visitor;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;

@@ -11,8 +11,8 @@ namespace Miberia.T12Data.Script.Ast
     /// <summary>
     /// Node representing Record .
     /// </summary>
-    [GrammarElement("RECORD", monitored: true)]
-    [Category("Fast Load", monitored: true)]
+    [GrammarElement("RECORD", true)]
+    [Category("Fast Load", true)]
     public class TdsFLRecordStatement : TdsStat, IFLoadAst, ITdsScriptTopLevelStatement
     {
         /// <remarks>Node name.</remarks>

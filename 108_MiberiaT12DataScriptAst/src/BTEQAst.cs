@@ -53,6 +53,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The trailing int gives this overload a signature distinct from the others. The
         /// serializer passes 0, and the base call here also passes 0 whatever is supplied.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsDecimalDigits(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword decimalDigits, Option<TdsKeywordOrNumber> decimalDigitsParameter) : this(MemberValidation(decimalDigits) ? point : default, set, decimalDigits, decimalDigitsParameter, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsDecimalDigits(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword decimalDigits, Option<TdsKeywordOrNumber> decimalDigitsParameter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(decimalDigits) ? point : default, set, decimalDigits, decimalDigitsParameter) { }
+
         [SuppressMessage("Gendarme.Rules.Design", "ProtectedConstructorsInSealedClassesRule")]
         [ExcludeFromCodeCoverage]
         protected TdsDecimalDigits(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword decimalDigits, Option<TdsKeywordOrNumber> decimalDigitsParameter, int __filler)
@@ -348,6 +354,12 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// The trailing int only separates this overload's signature; the serializer passes 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsDefaults(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword defaults) : this(MemberValidation(defaults) ? point : default, set, defaults, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsDefaults(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword defaults, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(defaults) ? point : default, set, defaults) { }
+
         [SuppressMessage("Gendarme.Rules.Design", "ProtectedConstructorsInSealedClassesRule")]
         [ExcludeFromCodeCoverage]
         protected TdsDefaults(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword defaults, int __filler)

@@ -2,10 +2,8 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.BuilderParser;
-using Lozenge;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
 

@@ -14,7 +14,6 @@ namespace Miberia.T12Data.Script.Ast
     using Miberia.T12Data.Sql.Ast;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
-    using Lozenge;
 
     using static Miberia.T12Data.Script.Ast.TdsConstants;
 
@@ -58,7 +57,7 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Index obtained once per type, at type initialization, and returned by NodeIndex.
         /// </summary>
-        static readonly int nodeIndex = Comment.GetNodeIndex();
+        static readonly int nodeIndex = Zenletia.Common.AST.Atom.GetNodeIndex();
 
         /// <summary>
         /// Parameterless constructor used only by the serializer, which fills the text afterwards.

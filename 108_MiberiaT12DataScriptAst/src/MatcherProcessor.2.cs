@@ -5,8 +5,6 @@ using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Visiting;
-using Zenletia.Common.Tools.Traversing;
 using Zenletia.Common.Tools.Matching;
 using SnowFlake.Common.Script.Ast;
 namespace Miberia.T12Data.Script.Ast
@@ -28,8 +26,8 @@ namespace Miberia.T12Data.Script.Ast
 					// Matches one TdsRepeat node and stops at the first property that fails.
 					// Properties are checked in a fixed order: Point, LoopArg, PackConfiguration,
 					// ReqBufLenConfiguration, StatementRequest. Any other node type gives Fail.
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeat) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeat)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeat) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeat)compound);
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						// An optional property matches in only two cases. If the node has a value
@@ -100,8 +98,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// </summary>
 				public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt) {
 					var bs = currBs;
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeat) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeat)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeat) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeat)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
 							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
@@ -245,8 +243,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// failure uncombined. A node of another type gives Fail.
 				/// </summary>
 				public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound) {
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeatPrevious) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeatPrevious)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeatPrevious) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatPrevious)compound);
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
@@ -284,8 +282,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// </summary>
 				public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt) {
 					var bs = currBs;
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeatPrevious) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeatPrevious)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeatPrevious) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatPrevious)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
 							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
@@ -370,8 +368,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// failure uncombined. A node of another type gives Fail.
 				/// </summary>
 				public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound) {
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeatStop) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeatStop)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeatStop) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatStop)compound);
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
@@ -414,8 +412,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// </summary>
 				public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt) {
 					var bs = currBs;
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRepeatStop) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRepeatStop)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRepeatStop) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRepeatStop)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
 							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
@@ -509,8 +507,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// failure uncombined. A node of another type gives Fail.
 				/// </summary>
 				public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound) {
-					if (compound is Miberia.T12Data.Sql.Ast.TdsReportAlign) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsReportAlign)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsReportAlign) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsReportAlign)compound);
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
@@ -551,8 +549,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// </summary>
 				public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt) {
 					var bs = currBs;
-					if (compound is Miberia.T12Data.Sql.Ast.TdsReportAlign) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsReportAlign)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsReportAlign) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsReportAlign)compound);
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> pointResults;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {
 							pointResults = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)_.Point.Value), bs, ctxt);
@@ -643,8 +641,8 @@ namespace Miberia.T12Data.Script.Ast
 				/// node of another type gives Fail.
 				/// </summary>
 				public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound) {
-					if (compound is Miberia.T12Data.Sql.Ast.TdsRetCancel) {
-						var _ = ((Miberia.T12Data.Sql.Ast.TdsRetCancel)compound);
+					if (compound is Miberia.T12Data.Script.Ast.TdsRetCancel) {
+						var _ = ((Miberia.T12Data.Script.Ast.TdsRetCancel)compound);
 						Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult(true);
 						Zenletia.Common.Tools.Matching.IMatchResult b;
 						if (_.Point.HasValue && PointPropMatcher.Specified) {

@@ -1,14 +1,9 @@
-using System; using System.Diagnostics.CodeAnalysis; using System.Text; using System.Text.RegularExpressions; using System.Linq; using System.Collections; using System.Collections.Generic; using System.Collections.Immutable; using System.ComponentModel.Composition; using Zenletia.Common.AST; using Zenletia.Common.CoreAST; using Miberia.AnsiSql.AST; using Zenletia.Common.Tools.Matching; using Miberia.T12Data.Script.Ast; namespace Miberia.T12Data.Script.Ast.AMG {
+using System; using System.Diagnostics.CodeAnalysis; using System.Text; using System.Text.RegularExpressions; using System.Linq; using System.Collections; using System.Collections.Generic; using System.Collections.Immutable; using System.ComponentModel.Composition; using Zenletia.Common.AST; using Miberia.AnsiSql.AST; using Zenletia.Common.Tools.Matching; using Miberia.T12Data.Script.Ast; namespace Miberia.T12Data.Script.Ast.AMG {
     /// <summary>
     ///  A base implementation for the generated nodes Matcher builder
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor : BaseMatcherProcessor {
-        /// <summary>
-        /// Every Prepare method dereferences this field, so it has to be assigned before the first
-        /// call. If it is left null, each method throws NullReferenceException after the cast.
-        /// </summary>
-        public ASTMatcherFactory Factory;
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor {
         /// <summary>
         /// The flag passed to PrepareOptionTypeMatcher follows the child's kind: false where the
         /// present value is an atom, true where it is a compound. An absent option is passed as a

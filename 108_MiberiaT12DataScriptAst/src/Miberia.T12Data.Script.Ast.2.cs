@@ -75,7 +75,7 @@ public partial class TdsEmit
 	)
 	{
 		return CreateMLNotify(
-			Instance.Keyword(Keyword.Notify, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Notify, comments),
 			mode
 			);
 	}
@@ -119,7 +119,7 @@ public partial class TdsEmit
 		Comments comments = default
 	)
 	{
-		return CreateMLNotifyLow(Instance.Keyword(Keyword.Low,comments), exitOrMsgOrQueque);
+		return CreateMLNotifyLow(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Low,comments), exitOrMsgOrQueque);
 	}
 	
 	[ExcludeFromCodeCoverage]
@@ -139,7 +139,7 @@ public partial class TdsEmit
 	{
 		return 
 		CreateMLNullIfExpression(
-			Instance.Keyword(Keyword.NullIf, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.NullIf, comments),
 			condition
 		);
 	}
@@ -223,9 +223,9 @@ public partial class TdsEmit
 		// The same comments value goes to every token built here, so a caller's comments end up on
 		// each of them, not only the first.
 		return CreateMLPauseAcquisition(
-			(point2 ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty),
-			Instance.Keyword(Keyword.Pause, comments),
-			Instance.Keyword(Keyword.Acquisition, comments)
+			(point2 ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Pause, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Acquisition, comments)
 		);
 	}
 	
@@ -250,7 +250,7 @@ public partial class TdsEmit
 		// Option.New wraps the value, so the default argument yields an option built from the
 		// default value instead of a queue literal.
 		return CreateMLQueue(
-			Instance.Keyword(Keyword.Queue, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Queue, comments),
 			Option.New(value)
 		);
 	}
@@ -271,7 +271,7 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateMLQuit(
-			Instance.Keyword(Keyword.Quit, comments)
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Quit, comments)
 		);
 	}
 	
@@ -304,12 +304,12 @@ public partial class TdsEmit
 		// Arguments must follow the order of CreateMLReleaseMLoad: point, release, mload, table
 		// list, in, apply.
 		return CreateMLReleaseMLoad(
-			(point2 ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty),
-			Instance.Keyword(Keyword.Release, comments),
-			Instance.Keyword(Keyword.Mload, comments),
+			(point2 ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Release, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Mload, comments),
 			tableNames ?? Sequence<TdsTableName, TdsComma>.Empty,
-			(in2 ? Instance.Keyword(Keyword.In, comments) : Option<TdsKeyword>.Empty),
-			(apply2 ? Instance.Keyword(Keyword.Apply, comments) : Option<TdsKeyword>.Empty)
+			(in2 ? Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.In, comments) : Option<TdsKeyword>.Empty),
+			(apply2 ? Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Apply, comments) : Option<TdsKeyword>.Empty)
 		);
 	}
 	
@@ -341,9 +341,9 @@ public partial class TdsEmit
 	{
 		return
 		CreateMLRouteMessages(
-			(point ?? this.mLRouteMessagesPointDefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Route, comments),
-			Instance.Keyword(Keyword.Messages, comments),
+			(point ?? this.mLRouteMessagesPointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Route, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Messages, comments),
 			toFileOrEchoOptions
 		);
 	}
@@ -370,7 +370,7 @@ public partial class TdsEmit
 		// The minimum is wrapped with Option.New, so an omitted min is held as an option built
 		// from the default value, while max is required.
 		return CreateMLSessions(
-			Instance.Keyword(Keyword.Sessions, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Sessions, comments),
 			max,
 			Option.New(min)
 		);
@@ -450,8 +450,8 @@ public partial class TdsEmit
 	)
 	{
 		return CreateMLSystem(
-			(point ?? this.mLSystemPointDefaultValue) ? Instance.Operator(Operator.Point,comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.System, comments)
+			(point ?? this.mLSystemPointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point,comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.System, comments)
 		);
 	}
 	
@@ -473,8 +473,8 @@ public partial class TdsEmit
 	)
 	{
 		return (CreateMLTable(
-			(point ?? this.mLTablePointDefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Table, comments),
+			(point ?? this.mLTablePointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Table, comments),
 			tableRef
 		));
 	}
@@ -496,7 +496,7 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateMLTableWait(
-				Instance.Keyword(Keyword.Tablewait, comments),
+				Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Tablewait, comments),
 				hours
 			);
 	}
@@ -534,7 +534,7 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateMLText(
-			Instance.Keyword(Keyword.Text, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Text, comments),
 			value
 		);
 	}
@@ -558,8 +558,8 @@ public partial class TdsEmit
 		// A null `to` takes the instance's stored default; the file keyword is always present and
 		// the `to` keyword is optional.
 		return CreateMLToFile(
-				(to ?? this.mLToFileToDefaultValue) ? Instance.Keyword(Keyword.To, comments): Option<TdsKeyword>.Empty,
-				Instance.Keyword(Keyword.File, comments),
+				(to ?? this.mLToFileToDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.To, comments): Option<TdsKeyword>.Empty,
+				Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.File, comments),
 				fileId
 			);
 	}
@@ -615,7 +615,7 @@ public partial class TdsEmit
 	{
 		// A null point2 takes the instance's stored default, which decides whether the second
 		// point operator is added.
-		return CreateMLVariableConcatenation(Instance.Operator(Operator.Point, comments), (point2 ?? this.mLVariableConcatenationPoint2DefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty, variable);
+		return CreateMLVariableConcatenation(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), (point2 ?? this.mLVariableConcatenationPoint2DefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty, variable);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -635,8 +635,8 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateMLVersion(
-			(point ?? this.mLVersionPointDefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Version, comments)
+			(point ?? this.mLVersionPointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Version, comments)
 		);
 		
 	}
@@ -661,7 +661,7 @@ public partial class TdsEmit
 		// A null table list becomes the empty sequence, so the node always has one, possibly with
 		// no tables.
 		return CreateMLWorkTables(
-			Instance.Keyword(Keyword.WorkTables, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.WorkTables, comments),
 			tablesName ?? Sequence<TdsTableName, TdsComma>.Empty
 		);
 	}
@@ -697,7 +697,7 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateStar(
-			Instance.Operator(Operator.Star, comments)
+			Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Star, comments)
 		);
 	}
 	
@@ -756,7 +756,7 @@ public partial class TdsEmit
 		// A null point2 takes the instance's stored default; when it is false the second operator
 		// is left empty.
 		return CreateDBNameDot(dBName, 
-			Instance.Operator(Operator.Point, comments), (point2 ?? this.dBNameDotPoint2DefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty);
+			Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), (point2 ?? this.dBNameDotPoint2DefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty);
 	}
 	
 	[ExcludeFromCodeCoverage]
@@ -782,9 +782,9 @@ public partial class TdsEmit
 	)
 	{
 		return CreateExpressionList(
-			Instance.Punctuator(Punctuator.Lbrack, comments),
+			Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lbrack, comments),
 			literal ?? Sequence<TdsExpr, TdsComma>.Empty,
-			Instance.Punctuator(Punctuator.Rbrack, comments)
+			Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rbrack, comments)
 		);
 	}
 	
@@ -806,7 +806,7 @@ public partial class TdsEmit
 		Comments comments = default
 	)
 	{
-		return CreateIgnore(Instance.Keyword(Keyword.Ignore, comments), thru);
+		return CreateIgnore(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Ignore, comments), thru);
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -891,9 +891,9 @@ public partial class TdsEmit
 		Comments comments = default)
 	{
 		return CreateParenthesizedNameSequence(
-			Instance.Punctuator(Punctuator.Lpar, comments),
+			Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments),
 			names ?? Sequence<TdsSingleAccess, TdsComma>.Empty,
-			Instance.Punctuator(Punctuator.Rpar, comments)
+			Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments)
 		);
 	}
 

@@ -65,7 +65,7 @@ namespace Miberia.T12Data.Script.Ast
     /// </summary>
     public ElementKind GetElementKind()
     {
-      return ElementKind.FastLoadScript;
+      return ElementKind.Fload;
     }
 
     #region Constructors
@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Script.Ast
   /// <summary>
   /// Provides the definition of a Terdata Fast Load FLOAD 'OS' statement (a derivation from <see cref="TdsStat"/> )
   /// </summary>
-  [GrammarElement("OS", strict:true, deprecated: false)]
+  [GrammarElement("OS", true, false)]
   [Category("Fast Load", true, false)]
   public class TdsFLOs : TdsStat, IFLoadAst
   {

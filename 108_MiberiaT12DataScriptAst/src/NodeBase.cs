@@ -3,10 +3,9 @@ namespace Miberia.T12Data.Script.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Miberia.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     using SnowFlake.Common.Script.Ast;
 
     /// <summary>

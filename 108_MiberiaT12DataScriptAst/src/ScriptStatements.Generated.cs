@@ -341,6 +341,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		
+		[ExcludeFromCodeCoverage]
+		internal TdsAutoKeyRetrieve(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword autoKeyRetrieve, Option<TdsKeyword> autoKeyRetrieveParameter) : this(MemberValidation(autoKeyRetrieve) ? point : default, set, autoKeyRetrieve, autoKeyRetrieveParameter, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsAutoKeyRetrieve(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword autoKeyRetrieve, Option<TdsKeyword> autoKeyRetrieveParameter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(autoKeyRetrieve) ? point : default, set, autoKeyRetrieve, autoKeyRetrieveParameter) { }
+
 		[ExcludeFromCodeCoverageAttribute()]
 		protected TdsAutoKeyRetrieve(
 			Option<TdsOperator> point,
@@ -666,7 +672,7 @@ namespace Miberia.T12Data.Script.Ast
 	{
 		public const string NodeName = "BteqUnit";
 		public string CodeUnitCategory { get => "SCRIPT"; }
-		public ElementKind GetElementKind() { return ElementKind.BteqScript; }
+		public ElementKind GetElementKind() { return ElementKind.Bteq; }
 
 
 

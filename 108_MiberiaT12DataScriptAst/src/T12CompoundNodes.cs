@@ -600,6 +600,12 @@ public readonly Choice<TdsKeyword, TdsDeferLimit> DeferTransOrLimit;
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsDeferTransOrDeferLimit(Option<TdsKeyword> bomOrNoBom, Choice<TdsKeyword, TdsDeferLimit> deferTransOrLimit) : this(MemberValidation(deferTransOrLimit) ? bomOrNoBom : default, deferTransOrLimit, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsDeferTransOrDeferLimit(Option<TdsKeyword> bomOrNoBom, Choice<TdsKeyword, TdsDeferLimit> deferTransOrLimit, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferTransOrLimit) ? bomOrNoBom : default, deferTransOrLimit) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsDeferTransOrDeferLimit (Option<TdsKeyword> bomOrNoBom, Choice<TdsKeyword, TdsDeferLimit> deferTransOrLimit, int __filler)
 			: base(0)
 		{

@@ -34,6 +34,12 @@ public class TdsTPumpBeginLoad : TdsStatWithPoint, ITPump
 		return true;
 	}
 	[ExcludeFromCodeCoverage]
+	internal TdsTPumpBeginLoad(Option<TdsOperator> point, TdsKeyword begin, TdsKeyword load, TdsKeyword sessions, TdsLiteral number, Option<TdsLiteral> threshold, Sequence<TdsCompound> beginLoadOption) : this(MemberValidation(begin, load, sessions, number, beginLoadOption) ? point : default, begin, load, sessions, number, threshold, beginLoadOption, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TdsTPumpBeginLoad(Option<TdsOperator> point, TdsKeyword begin, TdsKeyword load, TdsKeyword sessions, TdsLiteral number, Option<TdsLiteral> threshold, Sequence<TdsCompound> beginLoadOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(begin, load, sessions, number, beginLoadOption) ? point : default, begin, load, sessions, number, threshold, beginLoadOption) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TdsTPumpBeginLoad(Option<TdsOperator> point, TdsKeyword begin, TdsKeyword load,
 		TdsKeyword sessions, TdsLiteral number, Option<TdsLiteral> threshold, Sequence<TdsCompound> beginLoadOption, int __filler): base(point, 0)
 	{

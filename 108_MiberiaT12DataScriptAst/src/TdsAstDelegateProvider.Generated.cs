@@ -1,10 +1,7 @@
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Ast.Grammar;
-using Miberia.T12Data.Sql.Ast.Grammar.Base;
 using System.Diagnostics.CodeAnalysis;
 
 

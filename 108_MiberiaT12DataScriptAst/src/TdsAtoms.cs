@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 
-using Snowflake.Common.Script.AST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Script.Ast
@@ -212,7 +211,7 @@ public class TdsNlString : TdsLiteral
     /// Flag.NeedsUpdate marks this node for the base class to refresh after creation or loading,
     /// unlike a plain literal.
     /// </summary>
-    protected override Flag Flags => Flag.NeedsUpdate;
+    protected override Flag Flags => Flag.MultiLineString;
 
     const long uniqueKey = 639276723739522583L;
 

@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.T12Data.Script.Ast.SequentialImplementation;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.T12Data.Script.Ast;

@@ -13,7 +13,6 @@ namespace Miberia.T12Data.Script.Ast
     using Miberia.T12Data.Sql.Ast;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
-    using Lozenge;
 
     using static Miberia.T12Data.Script.Ast.TdsConstants;
 
@@ -132,7 +131,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // A null value keeps the existing on/off node with its comments; otherwise a fresh one
             // is emitted without comments. The DataEncryption keyword is always reused.
-            var result = TdsEmit.Instance.CreateCommonDataEncryption(this.DataEncryption, onOffKeyword == null ? this.OnOffKeyword : TdsEmit.Instance.OnOffKeywords(value: onOffKeyword.Value, comments: default(Comments)));
+            var result = TdsEmit.Instance.CreateCommonDataEncryption(this.DataEncryption, onOffKeyword == null ? this.OnOffKeyword : TdsEmit.Instance.OnOffKeywords(kind: onOffKeyword.Value, comments: default(Comments)));
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Output;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -68,6 +67,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// it breaks reading scripts saved earlier.
 		/// </summary>
 		private const long uniqueKey = 639276723738830808L;
+
+		[ExcludeFromCodeCoverage]
+		internal TdsCommonFiller(Option<TdsOperator> point, TdsKeyword filler, TdsLiteral fieldName, TdsStartPosition startPosition, TdsDataType dataType) : this(MemberValidation(filler, fieldName, startPosition, dataType) ? point : default, filler, fieldName, startPosition, dataType, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsCommonFiller(Option<TdsOperator> point, TdsKeyword filler, TdsLiteral fieldName, TdsStartPosition startPosition, TdsDataType dataType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(filler, fieldName, startPosition, dataType) ? point : default, filler, fieldName, startPosition, dataType) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsCommonFiller(Option<TdsOperator> point, TdsKeyword filler, TdsLiteral fieldName, TdsStartPosition startPosition, TdsDataType dataType, int __filler)

@@ -76,6 +76,12 @@ public class TdsCommonImport : TdsStatWithPoint
     }
 
     [ExcludeFromCodeCoverage]
+    internal TdsCommonImport(Option<TdsOperator> point, TdsKeyword import, Option<TdsCommonImportInFile> inFileNode, Option<TdsCommonImportInModOrHoldFree> inModOrHoldFreeNode, Sequence<TdsCommonImportPart> parts, Sequence<TdsCommonImportApply> applyNode) : this(MemberValidation(import, parts, applyNode) ? point : default, import, inFileNode, inModOrHoldFreeNode, parts, applyNode, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsCommonImport(Option<TdsOperator> point, TdsKeyword import, Option<TdsCommonImportInFile> inFileNode, Option<TdsCommonImportInModOrHoldFree> inModOrHoldFreeNode, Sequence<TdsCommonImportPart> parts, Sequence<TdsCommonImportApply> applyNode, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(import, parts, applyNode) ? point : default, import, inFileNode, inModOrHoldFreeNode, parts, applyNode) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsCommonImport(Option<TdsOperator> point, TdsKeyword import, Option<TdsCommonImportInFile> inFileNode,
         Option<TdsCommonImportInModOrHoldFree> inModOrHoldFreeNode, Sequence<TdsCommonImportPart> parts,
         Sequence<TdsCommonImportApply> applyNode, int __filler)

@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
-using static Zenletia.Common.Tools.AstTools;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -115,7 +113,6 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         override protected int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static private NodeFactory factory;
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Miberia.T12Data.Script.Ast {
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
     
-    using Miberia.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     
     using Miberia.T12Data.Sql.Ast;
     

@@ -9,7 +9,7 @@ namespace Miberia.T12Data.Script.Ast {
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
     
-    using Miberia.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     
     using Miberia.T12Data.Sql.Ast;
     
@@ -47,7 +47,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// <summary>
         /// Reads Kind from ValueKeywords, so it throws a NullReferenceException on error nodes.
         /// </summary>
-        public Miberia.AnsiSql.Ast.Keyword FormatSpecKeyword{ 
+        public Keyword FormatSpecKeyword{ 
             get
             {
                 return this.ValueKeywords.Kind;

@@ -4,7 +4,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Miberia.T12Data.Script.Visitor;
 
 namespace Miberia.T12Data.Script.Ast
 {

@@ -3,13 +3,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
-using TdsStatement = Miberia.T12Data.Sql.Ast.TdsStatement;
 
 namespace Miberia.T12Data.Script.Ast;
 
@@ -33,6 +31,12 @@ public class TdsCommonLogOff : TdsStatWithPoint
 
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsCommonLogOff(Option<TdsOperator> point, TdsKeyword logOff, Option<TdsLiteralExpr> retcode) : this(MemberValidation(logOff) ? point : default, logOff, retcode, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsCommonLogOff(Option<TdsOperator> point, TdsKeyword logOff, Option<TdsLiteralExpr> retcode, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logOff) ? point : default, logOff, retcode) { }
 
     [ExcludeFromCodeCoverage]
     protected TdsCommonLogOff(Option<TdsOperator> point, TdsKeyword logOff, Option<TdsLiteralExpr> retcode, int __filler)

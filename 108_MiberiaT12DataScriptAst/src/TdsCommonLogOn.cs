@@ -75,6 +75,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsCommonLogOn(Option<TdsOperator> point, TdsKeyword logOn, Option<TdsTdpid> tdpid, Option<TdsLiteralExpr> userId, Option<TdsPunctuator> comma1, Option<TdsLiteralExpr> password, Option<TdsAcctid> acctId) : this(MemberValidation(logOn) ? point : default, logOn, tdpid, userId, comma1, password, acctId, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsCommonLogOn(Option<TdsOperator> point, TdsKeyword logOn, Option<TdsTdpid> tdpid, Option<TdsLiteralExpr> userId, Option<TdsPunctuator> comma1, Option<TdsLiteralExpr> password, Option<TdsAcctid> acctId, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logOn) ? point : default, logOn, tdpid, userId, comma1, password, acctId) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsCommonLogOn(Option<TdsOperator> point, TdsKeyword logOn, Option<TdsTdpid> tdpid, Option<TdsLiteralExpr> userId, Option<TdsPunctuator> comma1, Option<TdsLiteralExpr> password, Option<TdsAcctid> acctId, int __filler)
 			: base(point, 0)
 		{

@@ -3,15 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.CoreData;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.CommonExpressions;
-using Miberia.AnsiSql.AST.Keywords;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -46,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
         /// MemberValidation. The deserializer uses it, so the members are stored exactly as they
         /// were read back.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsCommonLogTable(Option<TdsOperator> point, TdsKeyword logTable, TdsTableName tableName) : this(MemberValidation(logTable, tableName) ? point : default, logTable, tableName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsCommonLogTable(Option<TdsOperator> point, TdsKeyword logTable, TdsTableName tableName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logTable, tableName) ? point : default, logTable, tableName) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsCommonLogTable(Option<TdsOperator> point, TdsKeyword logTable, TdsTableName tableName, int __filler)
             : base(point, 0)
@@ -146,7 +147,6 @@ namespace Miberia.T12Data.Script.Ast
             // concurrent first calls may each build an instance, and the last write wins.
             get { return factory ?? (factory = new NodeFactory()); }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         #endregion
 
@@ -220,7 +220,6 @@ namespace Miberia.T12Data.Script.Ast
         /// Identifies this node type in serialized data. Changing it makes earlier serialized data
         /// unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723738859222L;
         #endregion
 

@@ -3,15 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.CoreData;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.CommonExpressions;
-using Miberia.AnsiSql.AST.Keywords;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -162,7 +157,6 @@ namespace Miberia.T12Data.Script.Ast
             // factory.
             get { return factory ?? (factory = new NodeFactory()); }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         #endregion
 
@@ -227,7 +221,6 @@ namespace Miberia.T12Data.Script.Ast
         /// Serialization key for this type. It must stay unique and unchanged for stored data to
         /// load.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723738860678L;
         #endregion
 

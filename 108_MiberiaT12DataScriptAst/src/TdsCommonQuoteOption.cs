@@ -1,15 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.CoreData;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.CommonExpressions;
-using Miberia.AnsiSql.AST.Keywords;
 
 namespace Miberia.T12Data.Script.Ast
 {

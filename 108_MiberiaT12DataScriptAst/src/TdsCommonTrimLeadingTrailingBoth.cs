@@ -1,6 +1,5 @@
 namespace Miberia.T12Data.Script.Ast {
     using System;
-    using System.Tools;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using System.Collections.Immutable;

@@ -1,5 +1,4 @@
 namespace Miberia.T12Data.Script.Ast {
-    using System.Tools;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using System.Collections.Immutable;

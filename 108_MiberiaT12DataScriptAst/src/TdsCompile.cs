@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.T12Data.Script.Ast.SequentialImplementation;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.T12Data.Script.Ast;
@@ -43,6 +42,12 @@ public partial class TdsCompile : TdsStatWithPoint, IBteqAst, IAst, IVisitable<I
   /// <summary>
   /// Takes no location and does not validate; the serializer and the emitter rely on it.
   /// </summary>
+  [ExcludeFromCodeCoverage]
+  internal TdsCompile(Option<TdsOperator> point, TdsKeyword compile, TdsKeyword file, Option<TdsOperator> equals, TdsPath fileName, Option<TdsWithParameter> with) : this(MemberValidation(compile, file, fileName) ? point : default, compile, file, equals, fileName, with, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal TdsCompile(Option<TdsOperator> point, TdsKeyword compile, TdsKeyword file, Option<TdsOperator> equals, TdsPath fileName, Option<TdsWithParameter> with, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compile, file, fileName) ? point : default, compile, file, equals, fileName, with) { }
+
   [ExcludeFromCodeCoverage]
   protected TdsCompile(
     Option<TdsOperator> point,

@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsContinueIfOrIndicators(Choice<TdsKeyword, TdsContinueIf> continueOrIndicators) : this(MemberValidation(continueOrIndicators) ? continueOrIndicators : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsContinueIfOrIndicators(Choice<TdsKeyword, TdsContinueIf> continueOrIndicators, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(continueOrIndicators) ? continueOrIndicators : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsContinueIfOrIndicators(Choice<TdsKeyword, TdsContinueIf> continueOrIndicators, int __filler)
 			: base(0)
 		{

@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Miberia.T12Data.Script.Parsing;
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;

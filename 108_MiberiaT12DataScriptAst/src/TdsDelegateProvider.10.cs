@@ -1,7 +1,6 @@
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Util;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Sql.Ast;
 using static Zenletia.Common.Tools.DelegateProviderBase;
@@ -18,7 +17,7 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The quote keyword inside a set-record clause forwards to the generic Keyword hooks, not to
     /// any set-record hook. Overriding the set-record hooks does not reach it.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordKeyword), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLQuoteSetRecordKeyword(TdsFLQuoteSetRecordKeyword node, TContext ctx)
         => VisitKeyword(node, ctx);
 
@@ -26,11 +25,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// BeforeChildren and AfterChildren bracket the child walk of this keyword. Both forward to the
     /// matching Keyword hooks, so overriding only one of them leaves the other pair unchanged.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordKeyword), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLQuoteSetRecordKeyword(TdsFLQuoteSetRecordKeyword node, TContext ctx)
         => BeforeChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordKeyword), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLQuoteSetRecordKeyword(TdsFLQuoteSetRecordKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
@@ -38,11 +37,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// EnterNode and ExitNode pass to the Keyword hooks of the same request. If one side of a pair
     /// is overridden without the other, any state pushed on enter may be left unbalanced on exit.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordKeyword), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLQuoteSetRecordKeyword(TdsFLQuoteSetRecordKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordKeyword), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLQuoteSetRecordKeyword(TdsFLQuoteSetRecordKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -55,7 +54,7 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// kind. An override of VisitFLSetRecordOption therefore also runs for these nodes, unless this
     /// hook is overridden too. The same holds for each of the five requests below.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordOption), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLQuoteSetRecordOption(TdsFLQuoteSetRecordOption node, TContext ctx)
         => VisitFLSetRecordOption(node, ctx);
 
@@ -63,11 +62,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// BeforeChildren for a quote option goes through the set-record option hook. Any
     /// child-ordering logic placed there also applies to quote options.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordOption), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLQuoteSetRecordOption(TdsFLQuoteSetRecordOption node, TContext ctx)
         => BeforeChildrenFLSetRecordOption(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordOption), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLQuoteSetRecordOption(TdsFLQuoteSetRecordOption node, TContext ctx)
         => AfterChildrenFLSetRecordOption(node, ctx);
 
@@ -75,11 +74,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// EnterNode for a quote option also passes to the set-record option hook. Keep it paired with
     /// ExitNode below when overriding either one.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordOption), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLQuoteSetRecordOption(TdsFLQuoteSetRecordOption node, TContext ctx)
         => EnterNodeFLSetRecordOption(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLQuoteSetRecordOption), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLQuoteSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLQuoteSetRecordOption(TdsFLQuoteSetRecordOption node, TContext ctx)
         => ExitNodeFLSetRecordOption(node, ctx);
 
@@ -92,15 +91,15 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// FLSetRecordOption. A statement node and its option nodes therefore reach different general
     /// handlers.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLSetRecord), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecord, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLSetRecord(TdsFLSetRecord node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecord), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecord, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLSetRecord(TdsFLSetRecord node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecord), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecord, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLSetRecord(TdsFLSetRecord node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
@@ -108,11 +107,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// EnterNode and ExitNode of the set-record statement forward to the Stat pair. Overriding
     /// either one without calling the base skips the general statement handling for that step.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLSetRecord), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecord, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLSetRecord(TdsFLSetRecord node, TContext ctx)
         => EnterNodeStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecord), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecord, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLSetRecord(TdsFLSetRecord node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -124,23 +123,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The bare set-record keyword is handled as a plain keyword. It shares the Keyword hooks with
     /// the quote, trim, date form and define keywords in this region set.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLSetRecordKeyword), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLSetRecordKeyword(TdsFLSetRecordKeyword node, TContext ctx)
         => VisitKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecordKeyword), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLSetRecordKeyword(TdsFLSetRecordKeyword node, TContext ctx)
         => BeforeChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecordKeyword), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLSetRecordKeyword(TdsFLSetRecordKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecordKeyword), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLSetRecordKeyword(TdsFLSetRecordKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLSetRecordKeyword), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLSetRecordKeyword(TdsFLSetRecordKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -151,23 +150,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The trim keyword forwards to the generic Keyword hooks, just as the quote keyword does.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLTrimSetRecordKeyword), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLTrimSetRecordKeyword(TdsFLTrimSetRecordKeyword node, TContext ctx)
         => VisitKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordKeyword), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLTrimSetRecordKeyword(TdsFLTrimSetRecordKeyword node, TContext ctx)
         => BeforeChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordKeyword), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLTrimSetRecordKeyword(TdsFLTrimSetRecordKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordKeyword), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLTrimSetRecordKeyword(TdsFLTrimSetRecordKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordKeyword), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordKeyword, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLTrimSetRecordKeyword(TdsFLTrimSetRecordKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -180,7 +179,7 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// on the shared set-record option hook covers both option kinds at once. Override this hook
     /// only when trim needs to behave differently.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLTrimSetRecordOption), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLTrimSetRecordOption(TdsFLTrimSetRecordOption node, TContext ctx)
         => VisitFLSetRecordOption(node, ctx);
 
@@ -188,11 +187,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// BeforeChildren for a trim option goes through the shared set-record option hook, just as the
     /// quote option does.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLTrimSetRecordOption), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLTrimSetRecordOption(TdsFLTrimSetRecordOption node, TContext ctx)
         => BeforeChildrenFLSetRecordOption(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordOption), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLTrimSetRecordOption(TdsFLTrimSetRecordOption node, TContext ctx)
         => AfterChildrenFLSetRecordOption(node, ctx);
 
@@ -200,11 +199,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// EnterNode and ExitNode for a trim option both pass to the set-record option hooks.
     /// Overriding one without the other breaks their pairing.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLTrimSetRecordOption), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLTrimSetRecordOption(TdsFLTrimSetRecordOption node, TContext ctx)
         => EnterNodeFLSetRecordOption(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLTrimSetRecordOption), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLTrimSetRecordOption, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLTrimSetRecordOption(TdsFLTrimSetRecordOption node, TContext ctx)
         => ExitNodeFLSetRecordOption(node, ctx);
 
@@ -216,23 +215,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The account id node forwards to the Compound hooks rather than the Stat hooks.
     /// Statement-level handling in VisitStat does not run for it unless this hook is overridden.
     /// </summary>
-    [DelegateRequest(typeof(TdsAcctid), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Acctid, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitAcctid(TdsAcctid node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsAcctid), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Acctid, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAcctid(TdsAcctid node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsAcctid), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Acctid, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAcctid(TdsAcctid node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsAcctid), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Acctid, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAcctid(TdsAcctid node, TContext ctx)
         => EnterNodeCompound(node, ctx);
     
-    [DelegateRequest(typeof(TdsAcctid), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Acctid, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAcctid(TdsAcctid node, TContext ctx)
         => ExitNodeCompound(node, ctx);
 
@@ -243,23 +242,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The access module node forwards to the Stat hooks.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLAxsmod), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLAxsmod, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLAxsmod(TdsFLAxsmod node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLAxsmod), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLAxsmod, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLAxsmod(TdsFLAxsmod node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLAxsmod), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLAxsmod, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLAxsmod(TdsFLAxsmod node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLAxsmod), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLAxsmod, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLAxsmod(TdsFLAxsmod node, TContext ctx)
         => EnterNodeStat(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLAxsmod), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLAxsmod, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLAxsmod(TdsFLAxsmod node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -270,23 +269,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// Begin loading is a statement and forwards to the Stat hooks.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLBeginLoading), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLBeginLoading, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLBeginLoading(TdsFLBeginLoading node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLBeginLoading), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLBeginLoading, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLBeginLoading(TdsFLBeginLoading node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLBeginLoading), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLBeginLoading, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLBeginLoading(TdsFLBeginLoading node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLBeginLoading), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLBeginLoading, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLBeginLoading(TdsFLBeginLoading node, TContext ctx)
         => EnterNodeStat(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLBeginLoading), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLBeginLoading, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLBeginLoading(TdsFLBeginLoading node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -299,26 +298,26 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// with the checkpoint-or-indicators, comma null-if, data encryption and delimiter-or-literal
     /// nodes.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLCheckPoint), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPoint, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLCheckPoint(TdsFLCheckPoint node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCheckPoint), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPoint, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLCheckPoint(TdsFLCheckPoint node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCheckPoint), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPoint, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLCheckPoint(TdsFLCheckPoint node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
 
     /// <summary>
     /// EnterNode and ExitNode of a checkpoint forward to the Compound pair.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLCheckPoint), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPoint, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLCheckPoint(TdsFLCheckPoint node, TContext ctx)
         => EnterNodeCompound(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLCheckPoint), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPoint, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLCheckPoint(TdsFLCheckPoint node, TContext ctx)
         => ExitNodeCompound(node, ctx);
 
@@ -330,23 +329,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The checkpoint-or-indicators node forwards to the Compound hooks. Overriding
     /// VisitFLCheckPoint does not reach it, because the two hooks are independent.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLCheckPointOrIndicators), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPointOrIndicators, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLCheckPointOrIndicators(TdsFLCheckPointOrIndicators node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCheckPointOrIndicators), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPointOrIndicators, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLCheckPointOrIndicators(TdsFLCheckPointOrIndicators node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCheckPointOrIndicators), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPointOrIndicators, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLCheckPointOrIndicators(TdsFLCheckPointOrIndicators node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCheckPointOrIndicators), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPointOrIndicators, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLCheckPointOrIndicators(TdsFLCheckPointOrIndicators node, TContext ctx)
         => EnterNodeCompound(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLCheckPointOrIndicators), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCheckPointOrIndicators, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLCheckPointOrIndicators(TdsFLCheckPointOrIndicators node, TContext ctx)
         => ExitNodeCompound(node, ctx);
 
@@ -357,23 +356,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The clear node forwards to the Stat hooks.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLClear), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLClear, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLClear(TdsFLClear node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLClear), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLClear, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLClear(TdsFLClear node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLClear), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLClear, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLClear(TdsFLClear node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLClear), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLClear, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLClear(TdsFLClear node, TContext ctx)
         => EnterNodeStat(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLClear), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLClear, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLClear(TdsFLClear node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -384,23 +383,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The comma null-if node is a compound. Its hooks pass to the Compound hooks unchanged.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLCommaNullIf), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCommaNullIf, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLCommaNullIf(TdsFLCommaNullIf node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCommaNullIf), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCommaNullIf, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLCommaNullIf(TdsFLCommaNullIf node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCommaNullIf), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCommaNullIf, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLCommaNullIf(TdsFLCommaNullIf node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLCommaNullIf), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCommaNullIf, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLCommaNullIf(TdsFLCommaNullIf node, TContext ctx)
         => EnterNodeCompound(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLCommaNullIf), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLCommaNullIf, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLCommaNullIf(TdsFLCommaNullIf node, TContext ctx)
         => ExitNodeCompound(node, ctx);
 
@@ -411,23 +410,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The data encryption node forwards to the Compound hooks.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDataEncryption), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDataEncryption, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDataEncryption(TdsFLDataEncryption node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDataEncryption), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDataEncryption, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDataEncryption(TdsFLDataEncryption node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDataEncryption), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDataEncryption, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLDataEncryption(TdsFLDataEncryption node, TContext ctx)
         => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDataEncryption), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDataEncryption, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLDataEncryption(TdsFLDataEncryption node, TContext ctx)
         => EnterNodeCompound(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLDataEncryption), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDataEncryption, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLDataEncryption(TdsFLDataEncryption node, TContext ctx)
         => ExitNodeCompound(node, ctx);
 
@@ -439,23 +438,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The date form node is a statement and forwards to the Stat hooks. Its keyword below forwards
     /// to the Keyword hooks instead.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDateForm), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateForm, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDateForm(TdsFLDateForm node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateForm), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateForm, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDateForm(TdsFLDateForm node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateForm), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateForm, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLDateForm(TdsFLDateForm node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateForm), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateForm, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLDateForm(TdsFLDateForm node, TContext ctx)
         => EnterNodeStat(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLDateForm), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateForm, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLDateForm(TdsFLDateForm node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -467,23 +466,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The date form keyword goes to the Keyword hooks, separately from the date form statement
     /// that holds it.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDateFormKeyword), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateFormKeyword, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDateFormKeyword(TdsFLDateFormKeyword node, TContext ctx)
         => VisitKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateFormKeyword), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateFormKeyword, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDateFormKeyword(TdsFLDateFormKeyword node, TContext ctx)
         => BeforeChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateFormKeyword), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateFormKeyword, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLDateFormKeyword(TdsFLDateFormKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDateFormKeyword), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateFormKeyword, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLDateFormKeyword(TdsFLDateFormKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLDateFormKeyword), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDateFormKeyword, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLDateFormKeyword(TdsFLDateFormKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -495,23 +494,23 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The define keyword forwards to the Keyword hooks. The define statement below forwards to the
     /// Stat hooks, so the two are reached through different general handlers.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDefineKeyword), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineKeyword, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDefineKeyword(TdsFLDefineKeyword node, TContext ctx)
         => VisitKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDefineKeyword), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineKeyword, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDefineKeyword(TdsFLDefineKeyword node, TContext ctx)
         => BeforeChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDefineKeyword), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineKeyword, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLDefineKeyword(TdsFLDefineKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDefineKeyword), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineKeyword, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLDefineKeyword(TdsFLDefineKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLDefineKeyword), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineKeyword, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLDefineKeyword(TdsFLDefineKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -523,26 +522,26 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// The define statement is a Stat. An override of VisitStat runs for it unless this hook is
     /// overridden.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDefineStatement), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineStatement, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDefineStatement(TdsFLDefineStatement node, TContext ctx)
         => VisitStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDefineStatement), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineStatement, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDefineStatement(TdsFLDefineStatement node, TContext ctx)
         => BeforeChildrenStat(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDefineStatement), VisitorRequest.AfterChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineStatement, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFLDefineStatement(TdsFLDefineStatement node, TContext ctx)
         => AfterChildrenStat(node, ctx);
 
     /// <summary>
     /// EnterNode and ExitNode of a define statement forward to the Stat pair.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDefineStatement), VisitorRequest.EnterNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineStatement, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFLDefineStatement(TdsFLDefineStatement node, TContext ctx)
         => EnterNodeStat(node, ctx);
     
-    [DelegateRequest(typeof(TdsFLDefineStatement), VisitorRequest.ExitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDefineStatement, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFLDefineStatement(TdsFLDefineStatement node, TContext ctx)
         => ExitNodeStat(node, ctx);
 
@@ -553,11 +552,11 @@ public abstract partial class  TdsDelegateProvider<TContext>
     /// <summary>
     /// The delimiter-or-literal node forwards to the Compound hooks.
     /// </summary>
-    [DelegateRequest(typeof(TdsFLDelimiterOrLiteral), VisitorRequest.Visit)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDelimiterOrLiteral, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFLDelimiterOrLiteral(TdsFLDelimiterOrLiteral node, TContext ctx)
         => VisitCompound(node, ctx);
 
-    [DelegateRequest(typeof(TdsFLDelimiterOrLiteral), VisitorRequest.BeforeChildren)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._FLDelimiterOrLiteral, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFLDelimiterOrLiteral(TdsFLDelimiterOrLiteral node, TContext ctx)
         => BeforeChildrenCompound(node, ctx);
 

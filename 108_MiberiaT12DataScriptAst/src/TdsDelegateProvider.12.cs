@@ -1,8 +1,8 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
 using Miberia.T12Data.Sql.Ast;

@@ -1,7 +1,6 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Miberia.T12Data.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 

@@ -2,7 +2,7 @@ using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
 
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Script.Ast
         /// statement nodes in this file, so the number cannot be inferred from a node's
         /// alphabetical place; copy it from the existing attributes of the same node type.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 493, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 493, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLHighOrMediumKeyword(TdsMLHighOrMediumKeyword node, TContext ctx)
         {
             // Handing off to the general keyword hook means an override of ExitNodeKeyword also
@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Changing the number on one of them alone would attach that hook to a different node than
         /// its siblings.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 255, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 255, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLImport(TdsMLImport node, TContext ctx)
         {
             // An import is handled as a plain statement, so logic written once in VisitStat covers
@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Script.Ast
         /// matching close should be closed in AfterChildrenMLImport, and both should go through the
         /// same general hooks so that the pair stays balanced.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 255, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 255, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLImport(TdsMLImport node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
@@ -63,7 +63,7 @@ namespace Miberia.T12Data.Script.Ast
         /// This mirrors BeforeChildrenMLImport. If one of the pair is redirected to a different
         /// general hook, the Stat hooks see an open without a close.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 255, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 255, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLImport(TdsMLImport node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
@@ -73,7 +73,7 @@ namespace Miberia.T12Data.Script.Ast
         /// EnterNode and ExitNode form a second pair, separate from the BeforeChildren and
         /// AfterChildren pair, and are forwarded the same way to the Stat hooks.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 255, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 255, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLImport(TdsMLImport node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
@@ -82,7 +82,7 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// This closes the EnterNodeMLImport pair, with the same node number 255.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 255, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 255, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLImport(TdsMLImport node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -97,7 +97,7 @@ namespace Miberia.T12Data.Script.Ast
         /// gather every statement through the Stat hooks will not see layouts by that route unless
         /// the Layout hooks forward onward themselves.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 256, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 256, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLayout(TdsMLLayout node, TContext ctx)
         {
             // This is the only layout entry point in this file. All five TdsMLLayout hooks go to
@@ -106,25 +106,25 @@ namespace Miberia.T12Data.Script.Ast
             this.VisitLayout(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 256, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 256, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLayout(TdsMLLayout node, TContext ctx)
         {
             this.BeforeChildrenLayout(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 256, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 256, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLayout(TdsMLLayout node, TContext ctx)
         {
             this.AfterChildrenLayout(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 256, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 256, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLayout(TdsMLLayout node, TContext ctx)
         {
             this.EnterNodeLayout(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 256, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 256, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLayout(TdsMLLayout node, TContext ctx)
         {
             this.ExitNodeLayout(node, ctx);
@@ -134,31 +134,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLLeadingOrTrailing
 
-        [DelegateRequest((int)Level.TDS, 257, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 257, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLeadingOrTrailing(TdsMLLeadingOrTrailing node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 257, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 257, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLeadingOrTrailing(TdsMLLeadingOrTrailing node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 257, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 257, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLeadingOrTrailing(TdsMLLeadingOrTrailing node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 257, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 257, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLeadingOrTrailing(TdsMLLeadingOrTrailing node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 257, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 257, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLeadingOrTrailing(TdsMLLeadingOrTrailing node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Script.Ast
         /// analysis that hooks only the Stat methods will not reach these three node types unless
         /// the StatWithPoint hooks pass them on.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 258, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 258, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLogData(TdsMLLogData node, TContext ctx)
         {
             // The same StatWithPoint target is used for every phase of this node, so that the
@@ -181,25 +181,25 @@ namespace Miberia.T12Data.Script.Ast
             this.VisitStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 258, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 258, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLogData(TdsMLLogData node, TContext ctx)
         {
             this.BeforeChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 258, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 258, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLogData(TdsMLLogData node, TContext ctx)
         {
             this.AfterChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 258, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 258, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLogData(TdsMLLogData node, TContext ctx)
         {
             this.EnterNodeStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 258, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 258, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLogData(TdsMLLogData node, TContext ctx)
         {
             this.ExitNodeStatWithPoint(node, ctx);
@@ -209,31 +209,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLLogMech
 
-        [DelegateRequest((int)Level.TDS, 259, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 259, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLogMech(TdsMLLogMech node, TContext ctx)
         {
             this.VisitStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 259, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 259, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLogMech(TdsMLLogMech node, TContext ctx)
         {
             this.BeforeChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 259, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 259, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLogMech(TdsMLLogMech node, TContext ctx)
         {
             this.AfterChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 259, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 259, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLogMech(TdsMLLogMech node, TContext ctx)
         {
             this.EnterNodeStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 259, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 259, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLogMech(TdsMLLogMech node, TContext ctx)
         {
             this.ExitNodeStatWithPoint(node, ctx);
@@ -243,31 +243,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLLogOff
 
-        [DelegateRequest((int)Level.TDS, 260, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 260, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLogOff(TdsMLLogOff node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 260, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 260, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLogOff(TdsMLLogOff node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 260, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 260, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLogOff(TdsMLLogOff node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 260, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 260, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLogOff(TdsMLLogOff node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 260, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 260, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLogOff(TdsMLLogOff node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -277,31 +277,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLLogOn
 
-        [DelegateRequest((int)Level.TDS, 261, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 261, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLogOn(TdsMLLogOn node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 261, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 261, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLogOn(TdsMLLogOn node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 261, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 261, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLogOn(TdsMLLogOn node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 261, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 261, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLogOn(TdsMLLogOn node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 261, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 261, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLogOn(TdsMLLogOn node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -311,31 +311,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLLogTable
 
-        [DelegateRequest((int)Level.TDS, 262, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 262, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLLogTable(TdsMLLogTable node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 262, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 262, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLLogTable(TdsMLLogTable node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 262, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 262, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLLogTable(TdsMLLogTable node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 262, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 262, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLLogTable(TdsMLLogTable node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 262, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 262, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLLogTable(TdsMLLogTable node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -349,31 +349,31 @@ namespace Miberia.T12Data.Script.Ast
         /// Message and queue nodes are forwarded as compounds. Their statements are reached through
         /// the child walk, between BeforeChildrenCompound and AfterChildrenCompound.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 263, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 263, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLMsg(TdsMLMsg node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 263, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 263, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLMsg(TdsMLMsg node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 263, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 263, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLMsg(TdsMLMsg node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 263, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 263, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLMsg(TdsMLMsg node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 263, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 263, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLMsg(TdsMLMsg node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -387,31 +387,31 @@ namespace Miberia.T12Data.Script.Ast
         /// The message keyword uses number 494, next to 493 for the high-or-medium keyword. Both
         /// forward to the Keyword hooks, so one keyword override sees both of them.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 494, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 494, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLMsgKeyword(TdsMLMsgKeyword node, TContext ctx)
         {
             this.VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 494, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 494, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLMsgKeyword(TdsMLMsgKeyword node, TContext ctx)
         {
             this.BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 494, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 494, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLMsgKeyword(TdsMLMsgKeyword node, TContext ctx)
         {
             this.AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 494, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 494, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLMsgKeyword(TdsMLMsgKeyword node, TContext ctx)
         {
             this.EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 494, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 494, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLMsgKeyword(TdsMLMsgKeyword node, TContext ctx)
         {
             this.ExitNodeKeyword(node, ctx);
@@ -426,7 +426,7 @@ namespace Miberia.T12Data.Script.Ast
         /// MLBeginOption hooks, so a subclass that handles begin options also receives notify
         /// nodes.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 264, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 264, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLNotify(TdsMLNotify node, TContext ctx)
         {
             // Whatever MLBeginOption forwards to in turn decides the rest of the chain for notify.
@@ -434,25 +434,25 @@ namespace Miberia.T12Data.Script.Ast
             this.VisitMLBeginOption(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 264, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 264, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLNotify(TdsMLNotify node, TContext ctx)
         {
             this.BeforeChildrenMLBeginOption(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 264, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 264, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLNotify(TdsMLNotify node, TContext ctx)
         {
             this.AfterChildrenMLBeginOption(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 264, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 264, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLNotify(TdsMLNotify node, TContext ctx)
         {
             this.EnterNodeMLBeginOption(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 264, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 264, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLNotify(TdsMLNotify node, TContext ctx)
         {
             this.ExitNodeMLBeginOption(node, ctx);
@@ -467,31 +467,31 @@ namespace Miberia.T12Data.Script.Ast
         /// MLNotifyMode hooks. A mode-level override applies to both, and a variant-level override
         /// applies to one only.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 265, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 265, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLNotifyHighOrMedium(TdsMLNotifyHighOrMedium node, TContext ctx)
         {
             this.VisitMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 265, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 265, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLNotifyHighOrMedium(TdsMLNotifyHighOrMedium node, TContext ctx)
         {
             this.BeforeChildrenMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 265, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 265, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLNotifyHighOrMedium(TdsMLNotifyHighOrMedium node, TContext ctx)
         {
             this.AfterChildrenMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 265, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 265, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLNotifyHighOrMedium(TdsMLNotifyHighOrMedium node, TContext ctx)
         {
             this.EnterNodeMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 265, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 265, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLNotifyHighOrMedium(TdsMLNotifyHighOrMedium node, TContext ctx)
         {
             this.ExitNodeMLNotifyMode(node, ctx);
@@ -505,31 +505,31 @@ namespace Miberia.T12Data.Script.Ast
         /// This mirrors the high-or-medium variant. Keep the two forwarding to the same
         /// MLNotifyMode hooks so that both notify levels are treated alike.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 266, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 266, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLNotifyLow(TdsMLNotifyLow node, TContext ctx)
         {
             this.VisitMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 266, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 266, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLNotifyLow(TdsMLNotifyLow node, TContext ctx)
         {
             this.BeforeChildrenMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 266, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 266, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLNotifyLow(TdsMLNotifyLow node, TContext ctx)
         {
             this.AfterChildrenMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 266, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 266, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLNotifyLow(TdsMLNotifyLow node, TContext ctx)
         {
             this.EnterNodeMLNotifyMode(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 266, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 266, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLNotifyLow(TdsMLNotifyLow node, TContext ctx)
         {
             this.ExitNodeMLNotifyMode(node, ctx);
@@ -539,31 +539,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLNullIfExpression
 
-        [DelegateRequest((int)Level.TDS, 267, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 267, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLNullIfExpression(TdsMLNullIfExpression node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 267, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 267, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLNullIfExpression(TdsMLNullIfExpression node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 267, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 267, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLNullIfExpression(TdsMLNullIfExpression node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 267, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 267, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLNullIfExpression(TdsMLNullIfExpression node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 267, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 267, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLNullIfExpression(TdsMLNullIfExpression node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -573,31 +573,31 @@ namespace Miberia.T12Data.Script.Ast
 
         #region TdsMLNullsOrBlanks
 
-        [DelegateRequest((int)Level.TDS, 268, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 268, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLNullsOrBlanks(TdsMLNullsOrBlanks node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 268, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 268, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLNullsOrBlanks(TdsMLNullsOrBlanks node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 268, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 268, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLNullsOrBlanks(TdsMLNullsOrBlanks node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 268, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 268, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLNullsOrBlanks(TdsMLNullsOrBlanks node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 268, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 268, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLNullsOrBlanks(TdsMLNullsOrBlanks node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -612,7 +612,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Per-script setup and teardown placed in EnterNodeUnit and ExitNodeUnit will run for this
         /// unit type through these calls.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 269, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 269, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMloadUnit(TdsMloadUnit node, TContext ctx)
         {
             // Calling the general hook instead of doing work here keeps this class free of
@@ -621,25 +621,25 @@ namespace Miberia.T12Data.Script.Ast
             this.VisitUnit(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 269, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 269, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMloadUnit(TdsMloadUnit node, TContext ctx)
         {
             this.BeforeChildrenUnit(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 269, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 269, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMloadUnit(TdsMloadUnit node, TContext ctx)
         {
             this.AfterChildrenUnit(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 269, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 269, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMloadUnit(TdsMloadUnit node, TContext ctx)
         {
             this.EnterNodeUnit(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 269, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 269, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMloadUnit(TdsMloadUnit node, TContext ctx)
         {
             this.ExitNodeUnit(node, ctx);
@@ -653,31 +653,31 @@ namespace Miberia.T12Data.Script.Ast
         /// Pause acquisition shares the StatWithPoint route with log data and log mech, so
         /// overrides of those general hooks see all three.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 270, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 270, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLPauseAcquisition(TdsMLPauseAcquisition node, TContext ctx)
         {
             this.VisitStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 270, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 270, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLPauseAcquisition(TdsMLPauseAcquisition node, TContext ctx)
         {
             this.BeforeChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 270, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 270, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLPauseAcquisition(TdsMLPauseAcquisition node, TContext ctx)
         {
             this.AfterChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 270, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 270, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLPauseAcquisition(TdsMLPauseAcquisition node, TContext ctx)
         {
             this.EnterNodeStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 270, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 270, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLPauseAcquisition(TdsMLPauseAcquisition node, TContext ctx)
         {
             this.ExitNodeStatWithPoint(node, ctx);
@@ -691,31 +691,31 @@ namespace Miberia.T12Data.Script.Ast
         /// The queue node is treated like the message node, as a compound whose children are walked
         /// between the Compound before and after hooks.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 271, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 271, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLQueue(TdsMLQueue node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 271, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 271, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLQueue(TdsMLQueue node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 271, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 271, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLQueue(TdsMLQueue node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 271, VisitorRequest.EnterNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 271, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMLQueue(TdsMLQueue node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 271, VisitorRequest.ExitNode)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 271, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMLQueue(TdsMLQueue node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -729,19 +729,19 @@ namespace Miberia.T12Data.Script.Ast
         /// Quit is a plain statement, number 272, forwarded to the Stat hooks like logon, logoff
         /// and import.
         /// </summary>
-        [DelegateRequest((int)Level.TDS, 272, VisitorRequest.Visit)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 272, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitMLQuit(TdsMLQuit node, TContext ctx)
         {
             this.VisitStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 272, VisitorRequest.BeforeChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 272, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMLQuit(TdsMLQuit node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest((int)Level.TDS, 272, VisitorRequest.AfterChildren)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 272, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMLQuit(TdsMLQuit node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);

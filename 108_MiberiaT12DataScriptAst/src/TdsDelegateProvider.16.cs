@@ -1,11 +1,10 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(2, 498)]
     public abstract partial class TdsDelegateProvider<TContext> : TdDelegateProvider<TContext> {
         /// <summary>
@@ -14,7 +13,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// hook must reuse its node type's number with a distinct request, so no two methods claim
         /// the same slot.
         /// </summary>
-        [DelegateRequest(2, 308, VisitorRequest.Exit)]
+        [DelegateRequest(2, 308, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnit(TdsUnit node, TContext ctx)
         {
             // Exit forwards to the compound's exit hook, so logic placed in ExitNodeCompound runs
@@ -40,7 +39,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// Before-children runs ahead of the node's children. Forwarding here keeps the general
         /// before-hook paired with the general after-hook for the same node.
         /// </summary>
-        [DelegateRequest(2, 309, VisitorRequest.Before)]
+        [DelegateRequest(2, 309, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
@@ -51,7 +50,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// If the two ever forwarded to different types, state pushed in one hook would not be
         /// popped in the other.
         /// </summary>
-        [DelegateRequest(2, 309, VisitorRequest.After)]
+        [DelegateRequest(2, 309, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
@@ -61,13 +60,13 @@ namespace Miberia.T12Data.Script.Ast {
         /// Enter and exit are kept symmetric. Both forward to the compound, so setup done on enter
         /// can be undone on exit.
         /// </summary>
-        [DelegateRequest(2, 309, VisitorRequest.Enter)]
+        [DelegateRequest(2, 309, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 309, VisitorRequest.Exit)]
+        [DelegateRequest(2, 309, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAdjustUnicode(TdsTptAdjustUnicode node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -84,25 +83,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 310, VisitorRequest.Before)]
+        [DelegateRequest(2, 310, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
             this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 310, VisitorRequest.After)]
+        [DelegateRequest(2, 310, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
             this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 310, VisitorRequest.Enter)]
+        [DelegateRequest(2, 310, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
             this.EnterNodeExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 310, VisitorRequest.Exit)]
+        [DelegateRequest(2, 310, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyQuerySpec(TdsTptApplyQuerySpec node, TContext ctx)
         {
             this.ExitNodeExpr(((TdsExpr)(node)), ctx);
@@ -120,25 +119,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitStat(((TdsStat)(node)), ctx);
         }
         
-        [DelegateRequest(2, 311, VisitorRequest.Before)]
+        [DelegateRequest(2, 311, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
             this.BeforeChildrenStat(((TdsStat)(node)), ctx);
         }
         
-        [DelegateRequest(2, 311, VisitorRequest.After)]
+        [DelegateRequest(2, 311, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
             this.AfterChildrenStat(((TdsStat)(node)), ctx);
         }
         
-        [DelegateRequest(2, 311, VisitorRequest.Enter)]
+        [DelegateRequest(2, 311, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
             this.EnterNodeStat(((TdsStat)(node)), ctx);
         }
         
-        [DelegateRequest(2, 311, VisitorRequest.Exit)]
+        [DelegateRequest(2, 311, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyStatement(TdsTptApplyStatement node, TContext ctx)
         {
             this.ExitNodeStat(((TdsStat)(node)), ctx);
@@ -157,25 +156,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitTptValueExpression(((TdsTptValueExpression)(node)), ctx);
         }
         
-        [DelegateRequest(2, 312, VisitorRequest.Before)]
+        [DelegateRequest(2, 312, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
             this.BeforeChildrenTptValueExpression(((TdsTptValueExpression)(node)), ctx);
         }
         
-        [DelegateRequest(2, 312, VisitorRequest.After)]
+        [DelegateRequest(2, 312, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
             this.AfterChildrenTptValueExpression(((TdsTptValueExpression)(node)), ctx);
         }
         
-        [DelegateRequest(2, 312, VisitorRequest.Enter)]
+        [DelegateRequest(2, 312, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
             this.EnterNodeTptValueExpression(((TdsTptValueExpression)(node)), ctx);
         }
         
-        [DelegateRequest(2, 312, VisitorRequest.Exit)]
+        [DelegateRequest(2, 312, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptApplyToOperator(TdsTptApplyToOperator node, TContext ctx)
         {
             this.ExitNodeTptValueExpression(((TdsTptValueExpression)(node)), ctx);
@@ -187,25 +186,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 313, VisitorRequest.Before)]
+        [DelegateRequest(2, 313, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 313, VisitorRequest.After)]
+        [DelegateRequest(2, 313, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 313, VisitorRequest.Enter)]
+        [DelegateRequest(2, 313, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 313, VisitorRequest.Exit)]
+        [DelegateRequest(2, 313, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptArraySupport(TdsTptArraySupport node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -217,25 +216,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 314, VisitorRequest.Before)]
+        [DelegateRequest(2, 314, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 314, VisitorRequest.After)]
+        [DelegateRequest(2, 314, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 314, VisitorRequest.Enter)]
+        [DelegateRequest(2, 314, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 314, VisitorRequest.Exit)]
+        [DelegateRequest(2, 314, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAsDeferred(TdsTptAsDeferred node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -254,25 +253,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
         }
         
-        [DelegateRequest(2, 315, VisitorRequest.Before)]
+        [DelegateRequest(2, 315, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
             this.BeforeChildrenTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
         }
         
-        [DelegateRequest(2, 315, VisitorRequest.After)]
+        [DelegateRequest(2, 315, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
             this.AfterChildrenTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
         }
         
-        [DelegateRequest(2, 315, VisitorRequest.Enter)]
+        [DelegateRequest(2, 315, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
             this.EnterNodeTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
         }
         
-        [DelegateRequest(2, 315, VisitorRequest.Exit)]
+        [DelegateRequest(2, 315, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeAssignment(TdsTptAttributeAssignment node, TContext ctx)
         {
             this.ExitNodeTptAttributeDeclarationType(((TdsTptAttributeDeclarationType)(node)), ctx);
@@ -284,25 +283,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 316, VisitorRequest.Before)]
+        [DelegateRequest(2, 316, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 316, VisitorRequest.After)]
+        [DelegateRequest(2, 316, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 316, VisitorRequest.Enter)]
+        [DelegateRequest(2, 316, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 316, VisitorRequest.Exit)]
+        [DelegateRequest(2, 316, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeAssignmentList(TdsTptAttributeAssignmentList node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -314,25 +313,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 317, VisitorRequest.Before)]
+        [DelegateRequest(2, 317, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 317, VisitorRequest.After)]
+        [DelegateRequest(2, 317, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 317, VisitorRequest.Enter)]
+        [DelegateRequest(2, 317, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 317, VisitorRequest.Exit)]
+        [DelegateRequest(2, 317, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptAttributeDeclarationType(TdsTptAttributeDeclarationType node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -344,25 +343,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 318, VisitorRequest.Before)]
+        [DelegateRequest(2, 318, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 318, VisitorRequest.After)]
+        [DelegateRequest(2, 318, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 318, VisitorRequest.Enter)]
+        [DelegateRequest(2, 318, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 318, VisitorRequest.Exit)]
+        [DelegateRequest(2, 318, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptBracketCount(TdsTptBracketCount node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -379,25 +378,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 319, VisitorRequest.Before)]
+        [DelegateRequest(2, 319, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
             this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 319, VisitorRequest.After)]
+        [DelegateRequest(2, 319, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
             this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 319, VisitorRequest.Enter)]
+        [DelegateRequest(2, 319, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
             this.EnterNodeExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 319, VisitorRequest.Exit)]
+        [DelegateRequest(2, 319, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseDmlExpr(TdsTptCaseDmlExpr node, TContext ctx)
         {
             this.ExitNodeExpr(((TdsExpr)(node)), ctx);
@@ -409,25 +408,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 320, VisitorRequest.Before)]
+        [DelegateRequest(2, 320, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
             this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 320, VisitorRequest.After)]
+        [DelegateRequest(2, 320, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
             this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 320, VisitorRequest.Enter)]
+        [DelegateRequest(2, 320, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
             this.EnterNodeExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 320, VisitorRequest.Exit)]
+        [DelegateRequest(2, 320, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseValueExpr(TdsTptCaseValueExpr node, TContext ctx)
         {
             this.ExitNodeExpr(((TdsExpr)(node)), ctx);
@@ -443,25 +442,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 321, VisitorRequest.Before)]
+        [DelegateRequest(2, 321, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseWhenElse(TdsTptCaseWhenElse node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 321, VisitorRequest.After)]
+        [DelegateRequest(2, 321, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseWhenElse(TdsTptCaseWhenElse node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 321, VisitorRequest.Enter)]
+        [DelegateRequest(2, 321, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseWhenElse(TdsTptCaseWhenElse node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 321, VisitorRequest.Exit)]
+        [DelegateRequest(2, 321, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseWhenElse(TdsTptCaseWhenElse node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -473,25 +472,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 322, VisitorRequest.Before)]
+        [DelegateRequest(2, 322, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCaseWhenThen(TdsTptCaseWhenThen node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 322, VisitorRequest.After)]
+        [DelegateRequest(2, 322, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCaseWhenThen(TdsTptCaseWhenThen node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 322, VisitorRequest.Enter)]
+        [DelegateRequest(2, 322, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCaseWhenThen(TdsTptCaseWhenThen node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 322, VisitorRequest.Exit)]
+        [DelegateRequest(2, 322, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCaseWhenThen(TdsTptCaseWhenThen node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -506,25 +505,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 323, VisitorRequest.Before)]
+        [DelegateRequest(2, 323, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptCastNull(TdsTptCastNull node, TContext ctx)
         {
             this.BeforeChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 323, VisitorRequest.After)]
+        [DelegateRequest(2, 323, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptCastNull(TdsTptCastNull node, TContext ctx)
         {
             this.AfterChildrenExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 323, VisitorRequest.Enter)]
+        [DelegateRequest(2, 323, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptCastNull(TdsTptCastNull node, TContext ctx)
         {
             this.EnterNodeExpr(((TdsExpr)(node)), ctx);
         }
         
-        [DelegateRequest(2, 323, VisitorRequest.Exit)]
+        [DelegateRequest(2, 323, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptCastNull(TdsTptCastNull node, TContext ctx)
         {
             this.ExitNodeExpr(((TdsExpr)(node)), ctx);
@@ -541,25 +540,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 324, VisitorRequest.Before)]
+        [DelegateRequest(2, 324, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 324, VisitorRequest.After)]
+        [DelegateRequest(2, 324, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 324, VisitorRequest.Enter)]
+        [DelegateRequest(2, 324, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 324, VisitorRequest.Exit)]
+        [DelegateRequest(2, 324, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptColumnSpecification(TdsTptColumnSpecification node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -575,25 +574,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 325, VisitorRequest.Before)]
+        [DelegateRequest(2, 325, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 325, VisitorRequest.After)]
+        [DelegateRequest(2, 325, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 325, VisitorRequest.Enter)]
+        [DelegateRequest(2, 325, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 325, VisitorRequest.Exit)]
+        [DelegateRequest(2, 325, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptColumnSpecificationSequence(TdsTptColumnSpecificationSequence node, TContext ctx)
         {
             this.ExitNodeCompound(((TdsCompound)(node)), ctx);
@@ -610,25 +609,25 @@ namespace Miberia.T12Data.Script.Ast {
             this.VisitCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 326, VisitorRequest.Before)]
+        [DelegateRequest(2, 326, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
             this.BeforeChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 326, VisitorRequest.After)]
+        [DelegateRequest(2, 326, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
             this.AfterChildrenCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 326, VisitorRequest.Enter)]
+        [DelegateRequest(2, 326, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
             this.EnterNodeCompound(((TdsCompound)(node)), ctx);
         }
         
-        [DelegateRequest(2, 326, VisitorRequest.Exit)]
+        [DelegateRequest(2, 326, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTptConsumerOperatorSpec(TdsTptConsumerOperatorSpec node, TContext ctx)
         {
             // The last hook of a node type still forwards. Leaving it out of an override set keeps

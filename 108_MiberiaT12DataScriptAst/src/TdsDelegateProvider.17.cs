@@ -13,7 +13,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDataConnector"/> node.
 	/// </summary>
-	[DelegateRequest(2, 327, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 327, VisitorRequest.Visit)]
 	protected virtual void VisitTptDataConnector(TdsTptDataConnector node, TContext ctx) {
 		// Connector nodes fall through to the operator type option hook, not the compound hook. An
 		// override of VisitTptOperatorTypeOption therefore also sees every TdsTptDataConnector
@@ -73,7 +73,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDdl"/> node.
 	/// </summary>
-	[DelegateRequest(2, 328, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 328, VisitorRequest.Visit)]
 	protected virtual void VisitTptDdl(TdsTptDdl node, TContext ctx) {
 		// The DDL node is handled as an operator type option, like the data connector, and not as
 		// a statement. A statement-level override never sees it through this path.
@@ -130,7 +130,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDefaultMacrocharset"/> node.
 	/// </summary>
-	[DelegateRequest(2, 329, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 329, VisitorRequest.Visit)]
 	protected virtual void VisitTptDefaultMacrocharset(TdsTptDefaultMacrocharset node, TContext ctx) {
 		// This node falls through to the generic compound visit hook. An override of VisitCompound
 		// sees it unless this method is overridden without calling base.
@@ -182,7 +182,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDefineJob"/> node.
 	/// </summary>
-	[DelegateRequest(2, 330, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 330, VisitorRequest.Visit)]
 	protected virtual void VisitTptDefineJob(TdsTptDefineJob node, TContext ctx) {
 		// Defining a job is handled as a statement, so every statement-level hook sees it. An
 		// override here that does not call base hides it from VisitStat.
@@ -236,7 +236,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDefineOperator"/> node.
 	/// </summary>
-	[DelegateRequest(2, 331, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 331, VisitorRequest.Visit)]
 	protected virtual void VisitTptDefineOperator(TdsTptDefineOperator node, TContext ctx) {
 		// An operator definition is handled as a statement, like the job and schema definitions.
 		this.VisitStat(node, ctx);
@@ -287,7 +287,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDefineSchema"/> node.
 	/// </summary>
-	[DelegateRequest(2, 332, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 332, VisitorRequest.Visit)]
 	protected virtual void VisitTptDefineSchema(TdsTptDefineSchema node, TContext ctx) {
 		// A schema definition is handled as a statement, so VisitStat overrides also see it.
 		this.VisitStat(node, ctx);
@@ -338,7 +338,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDelimitedTableName"/> node.
 	/// </summary>
-	[DelegateRequest(2, 333, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 333, VisitorRequest.Visit)]
 	protected virtual void VisitTptDelimitedTableName(TdsTptDelimitedTableName node, TContext ctx) {
 		// A delimited table name is handled as a compound node, not as an expression.
 		this.VisitCompound(node, ctx);
@@ -389,7 +389,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDelimitedTableOrSingleAccess"/> node.
 	/// </summary>
-	[DelegateRequest(2, 334, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 334, VisitorRequest.Visit)]
 	protected virtual void VisitTptDelimitedTableOrSingleAccess(TdsTptDelimitedTableOrSingleAccess node, TContext ctx) {
 		// This node is handled as a compound node, like the delimited table name.
 		this.VisitCompound(node, ctx);
@@ -440,7 +440,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDescription"/> node.
 	/// </summary>
-	[DelegateRequest(2, 335, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 335, VisitorRequest.Visit)]
 	protected virtual void VisitTptDescription(TdsTptDescription node, TContext ctx) {
 		// A description node falls through to the compound visit hook.
 		this.VisitCompound(node, ctx);
@@ -491,7 +491,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlExpression"/> node.
 	/// </summary>
-	[DelegateRequest(2, 336, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 336, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlExpression(TdsTptDmlExpression node, TContext ctx) {
 		// A DML expression falls through to the general expression hooks. Of the DML nodes here it
 		// is the only one that does; the sequence, group and option nodes go to Compound. An
@@ -546,7 +546,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlExprSequence"/> node.
 	/// </summary>
-	[DelegateRequest(2, 337, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 337, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlExprSequence(TdsTptDmlExprSequence node, TContext ctx) {
 		// Unlike a single DML expression, the sequence that holds such expressions is handled as a
 		// compound node.
@@ -598,7 +598,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlGroup"/> node.
 	/// </summary>
-	[DelegateRequest(2, 338, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 338, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlGroup(TdsTptDmlGroup node, TContext ctx) {
 		// A DML group is handled as a compound node.
 		this.VisitCompound(node, ctx);
@@ -649,7 +649,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlMissingExtra"/> node.
 	/// </summary>
-	[DelegateRequest(2, 339, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 339, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlMissingExtra(TdsTptDmlMissingExtra node, TContext ctx) {
 		// This node is handled as a compound node.
 		this.VisitCompound(node, ctx);
@@ -700,7 +700,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlOptions"/> node.
 	/// </summary>
-	[DelegateRequest(2, 340, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 340, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlOptions(TdsTptDmlOptions node, TContext ctx) {
 		// DML options are handled as a compound node, not as an operator type option.
 		this.VisitCompound(node, ctx);
@@ -751,7 +751,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlOptionsChoice"/> node.
 	/// </summary>
-	[DelegateRequest(2, 341, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 341, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlOptionsChoice(TdsTptDmlOptionsChoice node, TContext ctx) {
 		// A single options choice is handled as a compound node, like its enclosing options node.
 		this.VisitCompound(node, ctx);
@@ -802,7 +802,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlSpecification"/> node.
 	/// </summary>
-	[DelegateRequest(2, 342, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 342, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlSpecification(TdsTptDmlSpecification node, TContext ctx) {
 		// A DML specification is handled as a compound node.
 		this.VisitCompound(node, ctx);
@@ -853,7 +853,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptDmlSpecSequence"/> node.
 	/// </summary>
-	[DelegateRequest(2, 343, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 343, VisitorRequest.Visit)]
 	protected virtual void VisitTptDmlSpecSequence(TdsTptDmlSpecSequence node, TContext ctx) {
 		// A sequence of DML specifications is handled as a compound node.
 		this.VisitCompound(node, ctx);
@@ -904,7 +904,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptExecuteStatement"/> node.
 	/// </summary>
-	[DelegateRequest(2, 344, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 344, VisitorRequest.Visit)]
 	protected virtual void VisitTptExecuteStatement(TdsTptExecuteStatement node, TContext ctx) {
 		// The execute statement node falls through to the compound hooks, not to the statement
 		// hooks. Code that overrides VisitStat to collect statements does not see it unless this
@@ -960,7 +960,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	/// <summary>
 	///		Delegate that handles all visits to the <see cref="TdsTptExpressionOrQuotedQuery"/> node.
 	/// </summary>
-	[DelegateRequest(2, 345, VisitorRequest.VisitModel)]
+	[DelegateRequest(2, 345, VisitorRequest.Visit)]
 	protected virtual void VisitTptExpressionOrQuotedQuery(TdsTptExpressionOrQuotedQuery node, TContext ctx) {
 		// This node falls through to the compound visit hook. Only the Visit and BeforeChildren
 		// hooks are declared for it here.

@@ -43,7 +43,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// Null datatype nodes are handled as plain expressions, not through any operator type option
   /// handler.
   /// </summary>
-  [DelegateRequest(2, 364, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 364, VisitorRequest.Visit)]
 
   protected virtual void VisitTptNullDatatype(TdsTptNullDatatype node, TContext ctx)
   {
@@ -84,7 +84,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// <summary>
   /// Null predicate nodes take the same expression route as the null datatype nodes above.
   /// </summary>
-  [DelegateRequest(2, 365, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 365, VisitorRequest.Visit)]
 
   protected virtual void VisitTptNullPredicate(TdsTptNullPredicate node, TContext ctx)
   {
@@ -123,7 +123,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// Numeric value expressions forward to the value expression handlers rather than straight to the
   /// expression handlers. Any behaviour on the value expression level therefore applies here first.
   /// </summary>
-  [DelegateRequest(2, 366, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 366, VisitorRequest.Visit)]
 
   protected virtual void VisitTptNumericValueExpression(TdsTptNumericValueExpression node, TContext ctx)
   {
@@ -162,7 +162,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// This is one of several kinds routed to the compound handlers, which treat the node only as a
   /// container of children.
   /// </summary>
-  [DelegateRequest(2, 367, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 367, VisitorRequest.Visit)]
 
   protected virtual void VisitTptOfOperator(TdsTptOfOperator node, TContext ctx)
   {
@@ -197,7 +197,7 @@ public abstract partial class TdsDelegateProvider<TContext>
     this.ExitNodeCompound(node, ctx);
   }
 
-  [DelegateRequest(2, 368, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 368, VisitorRequest.Visit)]
 
   protected virtual void VisitTptOperatorSpecification(TdsTptOperatorSpecification node, TContext ctx)
   {
@@ -236,7 +236,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// The with-schema form goes through the operator type option handlers, not the compound handlers
   /// used for the operator specification above. Moving it would change which overrides see it.
   /// </summary>
-  [DelegateRequest(2, 369, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 369, VisitorRequest.Visit)]
 
   protected virtual void VisitTptOperatorTypeWithSchema(TdsTptOperatorTypeWithSchema node, TContext ctx)
   {
@@ -275,7 +275,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// OS command nodes are handled as an operator type option, so they pass through the same
   /// overrides as the other operator types.
   /// </summary>
-  [DelegateRequest(2, 370, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 370, VisitorRequest.Visit)]
 
   protected virtual void VisitTptOsCommand(TdsTptOsCommand node, TContext ctx)
   {
@@ -313,7 +313,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// <summary>
   /// Output schema specs are walked as generic compounds.
   /// </summary>
-  [DelegateRequest(2, 371, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 371, VisitorRequest.Visit)]
 
   protected virtual void VisitTptOutputSchemaSpec(TdsTptOutputSchemaSpec node, TContext ctx)
   {
@@ -348,7 +348,7 @@ public abstract partial class TdsDelegateProvider<TContext>
     this.ExitNodeCompound(node, ctx);
   }
 
-  [DelegateRequest(2, 372, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 372, VisitorRequest.Visit)]
 
   protected virtual void VisitTptParenthesizedDelimitedTableName(TdsTptParenthesizedDelimitedTableName node, TContext ctx)
   {
@@ -387,7 +387,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// The parenthesized value expression goes to the expression handlers, not the value expression
   /// handlers used by the numeric kind. Code written on the value expression level will not see it.
   /// </summary>
-  [DelegateRequest(2, 373, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 373, VisitorRequest.Visit)]
 
   protected virtual void VisitTptParenthesizedValueExpression(TdsTptParenthesizedValueExpression node, TContext ctx)
   {
@@ -426,7 +426,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// The generic producer-consumer operator shares the operator type option path with the other
   /// operator kinds.
   /// </summary>
-  [DelegateRequest(2, 374, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 374, VisitorRequest.Visit)]
 
   protected virtual void VisitTptProducerConsumerGenericOperator(TdsTptProducerConsumerGenericOperator node, TContext ctx)
   {
@@ -465,7 +465,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// Producer names, specs and template specs below all forward to the compound handlers with no
   /// extra work. Override here if one of them needs its own handling.
   /// </summary>
-  [DelegateRequest(2, 375, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 375, VisitorRequest.Visit)]
 
   protected virtual void VisitTptProducerOperatorName(TdsTptProducerOperatorName node, TContext ctx)
   {
@@ -500,7 +500,7 @@ public abstract partial class TdsDelegateProvider<TContext>
     this.ExitNodeCompound(node, ctx);
   }
 
-  [DelegateRequest(2, 376, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 376, VisitorRequest.Visit)]
 
   protected virtual void VisitTptProducerOperatorSpec(TdsTptProducerOperatorSpec node, TContext ctx)
   {
@@ -535,7 +535,7 @@ public abstract partial class TdsDelegateProvider<TContext>
     this.ExitNodeCompound(node, ctx);
   }
 
-  [DelegateRequest(2, 377, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 377, VisitorRequest.Visit)]
 
   protected virtual void VisitTptProducerTemplateSpec(TdsTptProducerTemplateSpec node, TContext ctx)
   {
@@ -574,7 +574,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// Query specifications are walked as compounds here, so any query-specific handling has to be
   /// added in an override.
   /// </summary>
-  [DelegateRequest(2, 378, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 378, VisitorRequest.Visit)]
 
   protected virtual void VisitTptQuerySpecification(TdsTptQuerySpecification node, TContext ctx)
   {
@@ -612,7 +612,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// <summary>
   /// Quoted queries are walked as compounds, like the query specification above.
   /// </summary>
-  [DelegateRequest(2, 379, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 379, VisitorRequest.Visit)]
 
   protected virtual void VisitTptQuotedQuery(TdsTptQuotedQuery node, TContext ctx)
   {
@@ -650,7 +650,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// <summary>
   /// Schema column specifications are walked as compounds.
   /// </summary>
-  [DelegateRequest(2, 380, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 380, VisitorRequest.Visit)]
 
   protected virtual void VisitTptSchemaColumnSpecification(TdsTptSchemaColumnSpecification node, TContext ctx)
   {
@@ -688,7 +688,7 @@ public abstract partial class TdsDelegateProvider<TContext>
   /// <summary>
   /// Schema element lists forward their child visit to the compound handler.
   /// </summary>
-  [DelegateRequest(2, 381, VisitorRequest.VisitChildren)]
+  [DelegateRequest(2, 381, VisitorRequest.Visit)]
 
   protected virtual void VisitTptSchemaElementList(TdsTptSchemaElementList node, TContext ctx)
   {

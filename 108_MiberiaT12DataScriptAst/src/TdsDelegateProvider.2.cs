@@ -4,10 +4,9 @@ namespace Miberia.T12Data.Script.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Visitor;
     using Miberia.T12Data.Sql.Ast;
-    using Miberia.AnsiSql.Ast;
-    using Zenletia.Common.CoreAST;
+    using Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
     public abstract partial class TdsDelegateProvider<TContext>
         : TdDelegateProvider<TContext>
@@ -61,7 +60,7 @@ namespace Miberia.T12Data.Script.Ast
         /// The second DelegateRequest number, 469 here, has to stay the same on all hooks of one
         /// node kind and differ from every other kind's number.
         /// </summary>
-        [DelegateRequest(2, 469, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 469, VisitorRequest.Visit)]
         protected virtual void VisitOnOffKeywords( TdsOnOffKeywords node, TContext ctx )
         {
             // Keyword kinds forward to the keyword hooks, which are separate from the atom hooks
@@ -94,7 +93,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Operators forward to the atom hooks rather than the keyword hooks, so a keyword-level
         /// override never sees an operator node.
         /// </summary>
-        [DelegateRequest(2, 470, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 470, VisitorRequest.Visit)]
         protected virtual void VisitOperator( TdsOperator node, TContext ctx )
         {
             this.VisitAtom(node, ctx);
@@ -126,7 +125,7 @@ namespace Miberia.T12Data.Script.Ast
         /// A keyword kind such as this reaches the keyword hooks only through this forwarding, so
         /// an override that skips the call keeps keyword-level handlers from seeing it.
         /// </summary>
-        [DelegateRequest(2, 471, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 471, VisitorRequest.Visit)]
         protected virtual void VisitOperatorTypesKeyword( TdsOperatorTypesKeyword node, TContext ctx )
         {
             this.VisitKeyword(node, ctx);
@@ -154,7 +153,7 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region TdsOptionalYesKeyword
         
-        [DelegateRequest(2, 472, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 472, VisitorRequest.Visit)]
         protected virtual void VisitOptionalYesKeyword( TdsOptionalYesKeyword node, TContext ctx )
         {
             this.VisitKeyword(node, ctx);
@@ -185,7 +184,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Punctuators forward straight to the atom hooks; the semicolon hooks below pass through
         /// these first.
         /// </summary>
-        [DelegateRequest(2, 473, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 473, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator( TdsPunctuator node, TContext ctx )
         {
             this.VisitAtom(node, ctx);
@@ -217,7 +216,7 @@ namespace Miberia.T12Data.Script.Ast
         /// override of the punctuator hooks therefore also affects semicolons whose own hooks are
         /// not overridden.
         /// </summary>
-        [DelegateRequest(2, 474, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 474, VisitorRequest.Visit)]
         protected virtual void VisitSemiColon( TdsSemiColon node, TContext ctx )
         {
             // Calling VisitPunctuator instead of VisitAtom keeps punctuator-level overrides in the
@@ -251,7 +250,7 @@ namespace Miberia.T12Data.Script.Ast
         /// The numbering here is 475. The next region starts again at 0, so the second number is
         /// unique only together with the first, not as a counter over the whole class.
         /// </summary>
-        [DelegateRequest(2, 475, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 475, VisitorRequest.Visit)]
         protected virtual void VisitUpdateDeleteKeyword( TdsUpdateDeleteKeyword node, TContext ctx )
         {
             this.VisitKeyword(node, ctx);
@@ -283,7 +282,7 @@ namespace Miberia.T12Data.Script.Ast
         /// This statement kind forwards to the StatWithSet hooks, as the DecimalDigits, Defaults
         /// and Echoreq kinds below do, so one override there covers all of them.
         /// </summary>
-        [DelegateRequest(2, 0, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 0, VisitorRequest.Visit)]
         protected virtual void VisitAutoKeyRetrieve( TdsAutoKeyRetrieve node, TContext ctx )
         {
             this.VisitStatWithSet(node, ctx);
@@ -315,7 +314,7 @@ namespace Miberia.T12Data.Script.Ast
         /// A unit node forwards to the unit hooks, so an override of the unit hooks covers this
         /// kind unless its own hooks are overridden.
         /// </summary>
-        [DelegateRequest(2, 1, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 1, VisitorRequest.Visit)]
         protected virtual void VisitBteqUnit( TdsBteqUnit node, TContext ctx )
         {
             this.VisitUnit(node, ctx);
@@ -347,7 +346,7 @@ namespace Miberia.T12Data.Script.Ast
         /// This statement forwards to the plain statement hooks, not to a StatWithSet or
         /// StatWithPoint hook, so overrides of those narrower hooks do not reach it.
         /// </summary>
-        [DelegateRequest(2, 2, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 2, VisitorRequest.Visit)]
         protected virtual void VisitBTLogOn( TdsBTLogOn node, TContext ctx )
         {
             this.VisitStat(node, ctx);
@@ -378,7 +377,7 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Compile and EmptyStat both forward to the StatWithPoint hooks.
         /// </summary>
-        [DelegateRequest(2, 3, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 3, VisitorRequest.Visit)]
         protected virtual void VisitCompile( TdsCompile node, TContext ctx )
         {
             this.VisitStatWithPoint(node, ctx);
@@ -406,7 +405,7 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region TdsDecimalDigits
         
-        [DelegateRequest(2, 4, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 4, VisitorRequest.Visit)]
         protected virtual void VisitDecimalDigits( TdsDecimalDigits node, TContext ctx )
         {
             this.VisitStatWithSet(node, ctx);
@@ -434,7 +433,7 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region TdsDefaults
         
-        [DelegateRequest(2, 5, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 5, VisitorRequest.Visit)]
         protected virtual void VisitDefaults( TdsDefaults node, TContext ctx )
         {
             this.VisitStatWithSet(node, ctx);
@@ -466,7 +465,7 @@ namespace Miberia.T12Data.Script.Ast
         /// DeferCols, DeferLimit and DeferTransOrDeferLimit all forward to the compound hooks, so
         /// they share the compound-level handling.
         /// </summary>
-        [DelegateRequest(2, 6, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 6, VisitorRequest.Visit)]
         protected virtual void VisitDeferCols( TdsDeferCols node, TContext ctx )
         {
             this.VisitCompound(node, ctx);
@@ -494,7 +493,7 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region TdsDeferLimit
         
-        [DelegateRequest(2, 7, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 7, VisitorRequest.Visit)]
         protected virtual void VisitDeferLimit( TdsDeferLimit node, TContext ctx )
         {
             this.VisitCompound(node, ctx);
@@ -526,7 +525,7 @@ namespace Miberia.T12Data.Script.Ast
         /// This kind also forwards to the compound hooks rather than to the DeferLimit hooks, so
         /// overrides of the DeferLimit hooks do not apply to it.
         /// </summary>
-        [DelegateRequest(2, 8, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 8, VisitorRequest.Visit)]
         protected virtual void VisitDeferTransOrDeferLimit( TdsDeferTransOrDeferLimit node, TContext ctx )
         {
             this.VisitCompound(node, ctx);
@@ -554,7 +553,7 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region TdsEchoreq
         
-        [DelegateRequest(2, 9, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 9, VisitorRequest.Visit)]
         protected virtual void VisitEchoreq( TdsEchoreq node, TContext ctx )
         {
             this.VisitStatWithSet(node, ctx);
@@ -586,7 +585,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Even an empty statement passes through all stage hooks and reaches the StatWithPoint
         /// handlers, so those handlers must allow a node that has no children.
         /// </summary>
-        [DelegateRequest(2, 10, VisitorRequest.VisitNode)]
+        [DelegateRequest(2, 10, VisitorRequest.Visit)]
         protected virtual void VisitEmptyStat( TdsEmptyStat node, TContext ctx )
         {
             this.VisitStatWithPoint(node, ctx);

@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.T12Data.Script.Ast;
@@ -11,7 +11,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 /// attribute must take that node type and the context, so renaming the parameter type without
 /// updating the attribute breaks the pairing.
 /// </summary>
-[DelegateRequest(Node: typeof(TdsTptSchemaElementList), Visit: VisitorRequest.ChildrenBefore)]
+[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaElementList, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSchemaElementList(TdsTptSchemaElementList node, TContext ctx)
 	    {
@@ -25,7 +25,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// same broader family. Keep the two on matching fallbacks so that state opened before
 	        /// the children is closed after them.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSchemaElementList), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaElementList, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSchemaElementList(TdsTptSchemaElementList node, TContext ctx)
 	    {
@@ -35,13 +35,13 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// The enter and exit hooks come as a pair in the same way as the children hooks. Both
 	        /// forward to the compound family here.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSchemaElementList), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaElementList, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSchemaElementList(TdsTptSchemaElementList node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaElementList), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaElementList, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSchemaElementList(TdsTptSchemaElementList node, TContext ctx)
 	    {
@@ -52,7 +52,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// Every phase of one node kind forwards to the same broader family, and changing the
 	        /// family for one phase only would split how a pass sees that kind.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSchemaOrOperator), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaOrOperator, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptSchemaOrOperator(TdsTptSchemaOrOperator node, TContext ctx)
 	    {
@@ -61,7 +61,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // will see these nodes, and one that only overrides VisitCompound will not.
 	        VisitStat(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptSchemaOrOperator), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaOrOperator, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSchemaOrOperator(TdsTptSchemaOrOperator node, TContext ctx)
 	    {
@@ -69,19 +69,19 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // pass would visit the node as a statement but bracket its children as a compound.
 	        BeforeChildrenStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaOrOperator), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaOrOperator, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSchemaOrOperator(TdsTptSchemaOrOperator node, TContext ctx)
 	    {
 	        AfterChildrenStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaOrOperator), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaOrOperator, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSchemaOrOperator(TdsTptSchemaOrOperator node, TContext ctx)
 	    {
 	        EnterNodeStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaOrOperator), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaOrOperator, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSchemaOrOperator(TdsTptSchemaOrOperator node, TContext ctx)
 	    {
@@ -91,31 +91,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// A schema specification forwards every phase to the compound family, which is the
 	        /// default for most kinds in this provider.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSchemaSpecification), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaSpecification, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptSchemaSpecification(TdsTptSchemaSpecification node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptSchemaSpecification), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaSpecification, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSchemaSpecification(TdsTptSchemaSpecification node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaSpecification), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaSpecification, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSchemaSpecification(TdsTptSchemaSpecification node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaSpecification), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaSpecification, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSchemaSpecification(TdsTptSchemaSpecification node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSchemaSpecification), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSchemaSpecification, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSchemaSpecification(TdsTptSchemaSpecification node, TContext ctx)
 	    {
@@ -125,31 +125,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// Serialize-on nodes use the compound fallbacks. Only override these hooks when a pass
 	        /// needs behavior specific to this kind.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSerializeOn), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSerializeOn, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptSerializeOn(TdsTptSerializeOn node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptSerializeOn), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSerializeOn, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSerializeOn(TdsTptSerializeOn node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSerializeOn), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSerializeOn, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSerializeOn(TdsTptSerializeOn node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSerializeOn), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSerializeOn, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSerializeOn(TdsTptSerializeOn node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSerializeOn), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSerializeOn, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSerializeOn(TdsTptSerializeOn node, TContext ctx)
 	    {
@@ -159,31 +159,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// Setting a job variable is routed to the compound hooks, not the statement hooks, so
 	        /// passes that collect statements through VisitStat do not see it by default.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariable), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariable, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptSetJobVariable(TdsTptSetJobVariable node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptSetJobVariable), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariable, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSetJobVariable(TdsTptSetJobVariable node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariable), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariable, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSetJobVariable(TdsTptSetJobVariable node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariable), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariable, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSetJobVariable(TdsTptSetJobVariable node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariable), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariable, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSetJobVariable(TdsTptSetJobVariable node, TContext ctx)
 	    {
@@ -193,37 +193,37 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// A sequence of job-variable settings is compound, like each setting inside it. A
 	        /// compound-level pass therefore visits the sequence and its members alike.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariableSequence), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariableSequence, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptSetJobVariableSequence(TdsTptSetJobVariableSequence node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptSetJobVariableSequence), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariableSequence, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptSetJobVariableSequence(TdsTptSetJobVariableSequence node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariableSequence), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariableSequence, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptSetJobVariableSequence(TdsTptSetJobVariableSequence node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariableSequence), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariableSequence, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptSetJobVariableSequence(TdsTptSetJobVariableSequence node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptSetJobVariableSequence), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptSetJobVariableSequence, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptSetJobVariableSequence(TdsTptSetJobVariableSequence node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandalone), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandalone, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStandalone(TdsTptStandalone node, TContext ctx)
 	    {
@@ -233,25 +233,25 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // hooks are overridden too.
 	        VisitTptOperatorTypeOption(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStandalone), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandalone, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStandalone(TdsTptStandalone node, TContext ctx)
 	    {
 	        BeforeChildrenTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandalone), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandalone, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStandalone(TdsTptStandalone node, TContext ctx)
 	    {
 	        AfterChildrenTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandalone), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandalone, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStandalone(TdsTptStandalone node, TContext ctx)
 	    {
 	        EnterNodeTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandalone), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandalone, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStandalone(TdsTptStandalone node, TContext ctx)
 	    {
@@ -261,37 +261,37 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// Standard operator specifications are compound, although the operator types inside
 	        /// them fall back to the operator-type-option hooks.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorSpecification), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorSpecification, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStandardOperatorSpecification(TdsTptStandardOperatorSpecification node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStandardOperatorSpecification), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorSpecification, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStandardOperatorSpecification(TdsTptStandardOperatorSpecification node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorSpecification), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorSpecification, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStandardOperatorSpecification(TdsTptStandardOperatorSpecification node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorSpecification), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorSpecification, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStandardOperatorSpecification(TdsTptStandardOperatorSpecification node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorSpecification), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorSpecification, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStandardOperatorSpecification(TdsTptStandardOperatorSpecification node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorTypes), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorTypes, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStandardOperatorTypes(TdsTptStandardOperatorTypes node, TContext ctx)
 	    {
@@ -300,31 +300,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // separately.
 	        VisitTptOperatorTypeOption(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStandardOperatorTypes), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorTypes, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStandardOperatorTypes(TdsTptStandardOperatorTypes node, TContext ctx)
 	    {
 	        BeforeChildrenTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorTypes), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorTypes, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStandardOperatorTypes(TdsTptStandardOperatorTypes node, TContext ctx)
 	    {
 	        AfterChildrenTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorTypes), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorTypes, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStandardOperatorTypes(TdsTptStandardOperatorTypes node, TContext ctx)
 	    {
 	        EnterNodeTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStandardOperatorTypes), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStandardOperatorTypes, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStandardOperatorTypes(TdsTptStandardOperatorTypes node, TContext ctx)
 	    {
 	        ExitNodeTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStep), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStep, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStep(TdsTptStep node, TContext ctx)
 	    {
@@ -332,31 +332,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // that collect statements through VisitStat receive steps without any change here.
 	        VisitStat(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStep), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStep, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStep(TdsTptStep node, TContext ctx)
 	    {
 	        BeforeChildrenStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStep), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStep, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStep(TdsTptStep node, TContext ctx)
 	    {
 	        AfterChildrenStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStep), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStep, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStep(TdsTptStep node, TContext ctx)
 	    {
 	        EnterNodeStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStep), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStep, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStep(TdsTptStep node, TContext ctx)
 	    {
 	        ExitNodeStat(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStepSequence), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStepSequence, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStepSequence(TdsTptStepSequence node, TContext ctx)
 	    {
@@ -365,25 +365,25 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // as a compound and its steps as statements.
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStepSequence), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStepSequence, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStepSequence(TdsTptStepSequence node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStepSequence), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStepSequence, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStepSequence(TdsTptStepSequence node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStepSequence), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStepSequence, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStepSequence(TdsTptStepSequence node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStepSequence), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStepSequence, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStepSequence(TdsTptStepSequence node, TContext ctx)
 	    {
@@ -394,97 +394,97 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// below all use compound fallbacks. Only the plain string value expression goes
 	        /// through the value-expression family.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptStringConcatenation), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStringConcatenation(TdsTptStringConcatenation node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStringConcatenation), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStringConcatenation(TdsTptStringConcatenation node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringConcatenation), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStringConcatenation(TdsTptStringConcatenation node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringConcatenation), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStringConcatenation(TdsTptStringConcatenation node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringConcatenation), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStringConcatenation(TdsTptStringConcatenation node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringExpression), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringExpression, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStringExpression(TdsTptStringExpression node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStringExpression), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringExpression, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStringExpression(TdsTptStringExpression node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringExpression), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringExpression, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStringExpression(TdsTptStringExpression node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringExpression), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringExpression, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStringExpression(TdsTptStringExpression node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringExpression), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringExpression, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStringExpression(TdsTptStringExpression node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprConcatenation), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStringValueExprConcatenation(TdsTptStringValueExprConcatenation node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStringValueExprConcatenation), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStringValueExprConcatenation(TdsTptStringValueExprConcatenation node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprConcatenation), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStringValueExprConcatenation(TdsTptStringValueExprConcatenation node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprConcatenation), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStringValueExprConcatenation(TdsTptStringValueExprConcatenation node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprConcatenation), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprConcatenation, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStringValueExprConcatenation(TdsTptStringValueExprConcatenation node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExpression), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExpression, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStringValueExpression(TdsTptStringValueExpression node, TContext ctx)
 	    {
@@ -493,25 +493,25 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // value expressions by default.
 	        VisitTptValueExpression(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStringValueExpression), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExpression, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStringValueExpression(TdsTptStringValueExpression node, TContext ctx)
 	    {
 	        BeforeChildrenTptValueExpression(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExpression), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExpression, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStringValueExpression(TdsTptStringValueExpression node, TContext ctx)
 	    {
 	        AfterChildrenTptValueExpression(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExpression), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExpression, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStringValueExpression(TdsTptStringValueExpression node, TContext ctx)
 	    {
 	        EnterNodeTptValueExpression(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExpression), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExpression, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStringValueExpression(TdsTptStringValueExpression node, TContext ctx)
 	    {
@@ -521,37 +521,37 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// A signed string value expression is compound, not a value expression, so it does not
 	        /// reach VisitTptValueExpression by default.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprWithSign), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprWithSign, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptStringValueExprWithSign(TdsTptStringValueExprWithSign node, TContext ctx)
 	    {
 	        VisitCompound(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptStringValueExprWithSign), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprWithSign, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptStringValueExprWithSign(TdsTptStringValueExprWithSign node, TContext ctx)
 	    {
 	        BeforeChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprWithSign), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprWithSign, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptStringValueExprWithSign(TdsTptStringValueExprWithSign node, TContext ctx)
 	    {
 	        AfterChildrenCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprWithSign), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprWithSign, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptStringValueExprWithSign(TdsTptStringValueExprWithSign node, TContext ctx)
 	    {
 	        EnterNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptStringValueExprWithSign), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptStringValueExprWithSign, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptStringValueExprWithSign(TdsTptStringValueExprWithSign node, TContext ctx)
 	    {
 	        ExitNodeCompound(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnionAll), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnionAll, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptUnionAll(TdsTptUnionAll node, TContext ctx)
 	    {
@@ -560,13 +560,13 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // would hide it from those passes.
 	        VisitExpr(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptUnionAll), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnionAll, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptUnionAll(TdsTptUnionAll node, TContext ctx)
 	    {
 	        BeforeChildrenExpr(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnionAll), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnionAll, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptUnionAll(TdsTptUnionAll node, TContext ctx)
 	    {
@@ -576,19 +576,19 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// The enter and exit phases of a union-all node also follow the expression family, to
 	        /// stay consistent with its Visit hook.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptUnionAll), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnionAll, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptUnionAll(TdsTptUnionAll node, TContext ctx)
 	    {
 	        EnterNodeExpr(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnionAll), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnionAll, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptUnionAll(TdsTptUnionAll node, TContext ctx)
 	    {
 	        ExitNodeExpr(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnit), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnit, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptUnit(TdsTptUnit node, TContext ctx)
 	    {
@@ -597,13 +597,13 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // these scripts.
 	        VisitUnit(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptUnit), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnit, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptUnit(TdsTptUnit node, TContext ctx)
 	    {
 	        BeforeChildrenUnit(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnit), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnit, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptUnit(TdsTptUnit node, TContext ctx)
 	    {
@@ -613,13 +613,13 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// The enter and exit phases of a unit stay on the unit family. Mixing families here
 	        /// would run unit setup and teardown unevenly.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptUnit), Visit: VisitorRequest.EnterNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnit, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 
 	    protected virtual void EnterNodeTptUnit(TdsTptUnit node, TContext ctx)
 	    {
 	        EnterNodeUnit(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUnit), Visit: VisitorRequest.ExitNode)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUnit, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 
 	    protected virtual void ExitNodeTptUnit(TdsTptUnit node, TContext ctx)
 	    {
@@ -629,7 +629,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        /// An update-standalone node gets its Visit and children hooks from the
 	        /// operator-type-option family, like the other standalone kinds.
 	        /// </summary>
-	        [DelegateRequest(Node: typeof(TdsTptUpdateStandalone), Visit: VisitorRequest.VisitMethods)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUpdateStandalone, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 
 	    protected virtual void VisitTptUpdateStandalone(TdsTptUpdateStandalone node, TContext ctx)
 	    {
@@ -639,7 +639,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // differ.
 	        VisitTptOperatorTypeOption(node, ctx);
 	    }
-	    [DelegateRequest(Node: typeof(TdsTptUpdateStandalone), Visit: VisitorRequest.ChildrenBefore)]
+	    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUpdateStandalone, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 
 	    protected virtual void BeforeChildrenTptUpdateStandalone(TdsTptUpdateStandalone node, TContext ctx)
 	    {
@@ -648,7 +648,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
 	        // one hook may never be closed in the other.
 	        BeforeChildrenTptOperatorTypeOption(node, ctx);
 	    }
-	        [DelegateRequest(Node: typeof(TdsTptUpdateStandalone), Visit: VisitorRequest.ChildrenAfter)]
+	        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._TptUpdateStandalone, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 
 	    protected virtual void AfterChildrenTptUpdateStandalone(TdsTptUpdateStandalone node, TContext ctx)
 	    {

@@ -1,6 +1,5 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast

@@ -14,7 +14,7 @@ namespace Miberia.T12Data.Script.Ast
 	
 	[ExcludeFromCodeCoverage]
 		[DelegateProviderBase.DelegateProviderRoot(2, 498)]
-	public abstract partial class TdsDelegateProvider<TContext>: TdDelegateProvider<TContext>
+	public abstract partial class TdsDelegateProvider<TContext>: TdDelegateProvider<TContext> where TContext : class
 	{
 		#region Delegates for Sql.TdsActionsKeyword
 

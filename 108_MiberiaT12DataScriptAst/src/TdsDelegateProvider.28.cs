@@ -3,19 +3,14 @@ using System.Collections.Immutable;
 using System.Security.Permissions;
 using Microsoft.CSharp.RuntimeBinder;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Attribute = Zenletia.Common.AST.Attribute;
 
 namespace Miberia.T12Data.Script.Ast
 {
-using Dml.Ast;
-using Dcl.Ast;
 using Sql.Ast;
 using System.Diagnostics.CodeAnalysis;
 
-	using IX = Tds.Ast;
 	public abstract partial class TdsDelegateProvider<TContext>:TdDelegateProvider<TContext>
 	{
 		#region TdsMaxError

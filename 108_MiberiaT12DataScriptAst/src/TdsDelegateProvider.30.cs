@@ -1,9 +1,8 @@
 namespace Miberia.T12Data.Script.Ast
 {
     using System.Diagnostics.CodeAnalysis;
-    using Zenletia.Common.Preconditions;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     
     

@@ -1,15 +1,11 @@
 #pragma warning disable
 namespace Miberia.T12Data.Script.Ast {
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Tools.Collections;
   using Zenletia.Common.Visitor;
-	using Miberia.AnsiSql.Ast;
-	using AnsiSqlAst = Miberia.AnsiSql.Ast;
+	using Miberia.AnsiSql.AST;
 	using Miberia.Assessment.AssessmentMode;
-	using Miberia.Assessment.Mode;
 	using Miberia.T12Data.Sql.Ast;
 	using SnowFlake.Common.Script.Ast;
-	using static SnowFlake.Common.Script.Ast.TdsCommonDslApplyType;
 
   public abstract partial class TdsDelegateProvider<TContext> : TdDelegateProvider<TContext>  {
 

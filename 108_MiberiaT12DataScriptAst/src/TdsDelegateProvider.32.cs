@@ -1,8 +1,5 @@
-using Zenletia.Common.Log.Service;
-using Zenletia.Common.Log.Service.Vocabulary;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Samples;
 using Miberia.T12Data.Sql.Ast;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.T12Data.Script.Ast

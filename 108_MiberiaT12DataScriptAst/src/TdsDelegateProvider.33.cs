@@ -1,4 +1,3 @@
-using Zenletia.Common.Model;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Sql.Ast;

@@ -1063,10 +1063,5 @@ public abstract partial class TdsDelegateProvider<TContext> : TdDelegateProvider
     }
     private partial class MLDmlLabelDelegate : AstDelegate<TdsMLDmlLabel, TContext>
     {
-        /// <summary>
-        /// Readonly owner back reference for TdsMLDmlLabel, set once and used by this partial
-        /// class's hooks to reach the provider's handlers.
-        /// </summary>
-        private readonly TdsDelegateProvider<TContext> owner;
     }
 }

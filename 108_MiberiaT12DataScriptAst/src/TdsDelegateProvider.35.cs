@@ -1,4 +1,3 @@
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools;
     using Miberia.T12Data.Sql.Ast;
 
@@ -16,7 +15,7 @@
             /// EnterNode and ExitNode are called; these overrides only forward and add no ordering
             /// or filtering of their own.
             /// </summary>
-            private class MLDmlLabelDelegate
+            private partial class MLDmlLabelDelegate
                 : AstDelegate<TdsMLDmlLabel, TContext>
             {
                 /// <summary>

@@ -1,10 +1,10 @@
 namespace Miberia.T12Data.Script.Ast {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.Assessment.AssessmentMode;
-    using Miberia.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     using Miberia.T12Data.Sql.Ast;
 
     public abstract partial class TdsDelegateProvider<TContext> : TdDelegateProvider<TContext> {

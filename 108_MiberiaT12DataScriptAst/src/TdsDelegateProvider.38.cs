@@ -18,7 +18,7 @@ namespace Miberia.T12Data.Script.Ast
             /// into these overrides.
             /// </summary>
             public TptCaseWhenElseDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             /// <summary>
@@ -64,7 +64,7 @@ namespace Miberia.T12Data.Script.Ast
             /// this delegate only handles TdsTptCaseWhenThen nodes.
             /// </summary>
             public TptCaseWhenThenDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             /// <summary>
@@ -100,7 +100,7 @@ namespace Miberia.T12Data.Script.Ast
             /// straight to the base class.
             /// </summary>
             public TptCastNullDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptCastNull node, TContext ctx)
@@ -129,7 +129,7 @@ namespace Miberia.T12Data.Script.Ast
             /// below, so handlers for a list and for its items stay apart.
             /// </summary>
             public TptColumnSpecificationDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptColumnSpecification node, TContext ctx)
@@ -158,7 +158,7 @@ namespace Miberia.T12Data.Script.Ast
             /// itself, separate from the per-item column specification hooks.
             /// </summary>
             public TptColumnSpecificationSequenceDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptColumnSpecificationSequence node, TContext ctx)
@@ -186,7 +186,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds consumer operator specification nodes to their provider hooks.
             /// </summary>
             public TptConsumerOperatorSpecDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptConsumerOperatorSpec node, TContext ctx)
@@ -214,7 +214,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds data connector nodes to their provider hooks.
             /// </summary>
             public TptDataConnectorDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDataConnector node, TContext ctx)
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds the DDL node to its provider hooks.
             /// </summary>
             public TptDdlDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDdl node, TContext ctx)
@@ -270,7 +270,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds default macro charset nodes to their provider hooks.
             /// </summary>
             public TptDefaultMacrocharsetDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDefaultMacrocharset node, TContext ctx)
@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Script.Ast
             /// nested nodes, since all of them share the one owner.
             /// </summary>
             public TptDefineJobDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDefineJob node, TContext ctx)
@@ -327,7 +327,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds operator definition nodes to their provider hooks.
             /// </summary>
             public TptDefineOperatorDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDefineOperator node, TContext ctx)
@@ -355,7 +355,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds schema definition nodes to their provider hooks.
             /// </summary>
             public TptDefineSchemaDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDefineSchema node, TContext ctx)
@@ -384,7 +384,7 @@ namespace Miberia.T12Data.Script.Ast
             /// single access has its own delegate below.
             /// </summary>
             public TptDelimitedTableNameDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDelimitedTableName node, TContext ctx)
@@ -413,7 +413,7 @@ namespace Miberia.T12Data.Script.Ast
             /// table name delegate so each gets its own hooks.
             /// </summary>
             public TptDelimitedTableOrSingleAccessDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDelimitedTableOrSingleAccess node, TContext ctx)
@@ -441,7 +441,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds description nodes to their provider hooks.
             /// </summary>
             public TptDescriptionDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDescription node, TContext ctx)
@@ -470,7 +470,7 @@ namespace Miberia.T12Data.Script.Ast
             /// delegate.
             /// </summary>
             public TptDmlExpressionDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlExpression node, TContext ctx)
@@ -499,7 +499,7 @@ namespace Miberia.T12Data.Script.Ast
             /// from the per-expression hooks.
             /// </summary>
             public TptDmlExprSequenceDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlExprSequence node, TContext ctx)
@@ -527,7 +527,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds DML group nodes to their provider hooks.
             /// </summary>
             public TptDmlGroupDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlGroup node, TContext ctx)
@@ -555,7 +555,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds DmlMissingExtra nodes to their provider hooks.
             /// </summary>
             public TptDmlMissingExtraDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlMissingExtra node, TContext ctx)
@@ -583,7 +583,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds DML options nodes. The single option choice node has its own delegate.
             /// </summary>
             public TptDmlOptionsDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlOptions node, TContext ctx)
@@ -611,7 +611,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds the DML options choice node, separate from the options container.
             /// </summary>
             public TptDmlOptionsChoiceDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlOptionsChoice node, TContext ctx)
@@ -640,7 +640,7 @@ namespace Miberia.T12Data.Script.Ast
             /// delegate.
             /// </summary>
             public TptDmlSpecificationDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlSpecification node, TContext ctx)
@@ -668,7 +668,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds the DML specification sequence node, kept apart from the per-item hooks.
             /// </summary>
             public TptDmlSpecSequenceDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptDmlSpecSequence node, TContext ctx)
@@ -696,7 +696,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds execute statement nodes to their provider hooks.
             /// </summary>
             public TptExecuteStatementDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptExecuteStatement node, TContext ctx)
@@ -725,7 +725,7 @@ namespace Miberia.T12Data.Script.Ast
             /// tell the two forms apart themselves.
             /// </summary>
             public TptExpressionOrQuotedQueryDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptExpressionOrQuotedQuery node, TContext ctx)
@@ -753,7 +753,7 @@ namespace Miberia.T12Data.Script.Ast
             /// Binds external name nodes to their provider hooks.
             /// </summary>
             public TptExternalNameDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             protected override void Visit(TdsTptExternalName node, TContext ctx)
@@ -786,7 +786,7 @@ namespace Miberia.T12Data.Script.Ast
             /// class.
             /// </summary>
             public TptFactorDelegate
-                (TdsDelegateProvider<TContext> owner, Visitor.VisitorRequest request) : base(request) =>
+                (TdsDelegateProvider<TContext> owner, Zenletia.Common.Visitor.VisitorRequest request) : base(request) =>
                 this.owner = owner;
 
             /// <summary>

@@ -4,10 +4,9 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Script.Ast
 {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Visitor;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Tools.DelegateProviderBase;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 
 	using Miberia.T12Data.Sql.Ast;
 	

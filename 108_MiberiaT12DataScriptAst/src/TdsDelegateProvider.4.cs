@@ -8,7 +8,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsIndicData
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsIndicData, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._IndicData, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIndicData(TdsIndicData node, TContext ctx)
 		{
 			// TdsIndicData is handled here as a StatWithOnOrOFF statement, so an override of
@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsIndicData
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsIndicData, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._IndicData, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIndicData(TdsIndicData node, TContext ctx)
 		{
 			// Entry for TdsIndicData goes to the StatWithOnOrOFF entry hook, so shared handling
@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsIndicData have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsIndicData, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._IndicData, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIndicData(TdsIndicData node, TContext ctx)
 		{
 			// Leaving TdsIndicData runs the StatWithOnOrOFF exit hook. An override that does not
@@ -41,7 +41,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsKeywordOrNumber (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordOrNumber, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordOrNumber, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitKeywordOrNumber(TdsKeywordOrNumber node, TContext ctx)
 		{
 			// TdsKeywordOrNumber counts as a compound node here. An override that skips base keeps
@@ -51,7 +51,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsKeywordOrNumber
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordOrNumber, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordOrNumber, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenKeywordOrNumber(TdsKeywordOrNumber node, TContext ctx)
 		{
 			// Before the children of TdsKeywordOrNumber, the compound hook runs. Shared compound
@@ -61,7 +61,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsKeywordOrNumber
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordOrNumber, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordOrNumber, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenKeywordOrNumber(TdsKeywordOrNumber node, TContext ctx)
 		{
 			// After the children, the compound hook runs. Work paired with BeforeChildrenCompound
@@ -71,7 +71,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsKeywordOrNumber
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordOrNumber, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordOrNumber, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeKeywordOrNumber(TdsKeywordOrNumber node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook. This pairs with ExitNodeCompound in
@@ -81,7 +81,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsKeywordOrNumber have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordOrNumber, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordOrNumber, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeKeywordOrNumber(TdsKeywordOrNumber node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, which closes what EnterNodeCompound opened for
@@ -93,7 +93,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsKeywordWithNumericValue (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordWithNumericValue, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordWithNumericValue, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitKeywordWithNumericValue(TdsKeywordWithNumericValue node, TContext ctx)
 		{
 			// TdsKeywordWithNumericValue is visited as a compound node. Handling it differently
@@ -103,7 +103,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsKeywordWithNumericValue
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordWithNumericValue, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordWithNumericValue, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenKeywordWithNumericValue(TdsKeywordWithNumericValue node, TContext ctx)
 		{
 			// The compound before-children hook runs for this kind, the same one used for other
@@ -113,7 +113,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsKeywordWithNumericValue
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordWithNumericValue, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordWithNumericValue, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenKeywordWithNumericValue(TdsKeywordWithNumericValue node, TContext ctx)
 		{
 			// The compound after-children hook runs, and it matches the call in
@@ -123,7 +123,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsKeywordWithNumericValue
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordWithNumericValue, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordWithNumericValue, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeKeywordWithNumericValue(TdsKeywordWithNumericValue node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook. An override that does not call base drops any
@@ -133,7 +133,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsKeywordWithNumericValue have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsKeywordWithNumericValue, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._KeywordWithNumericValue, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeKeywordWithNumericValue(TdsKeywordWithNumericValue node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook. Keep this paired with the entry call so that
@@ -145,7 +145,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLabel (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLabel, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Label, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLabel(TdsLabel node, TContext ctx)
 		{
 			// TdsLabel is treated as a StatWithPoint statement, so shared handling for point
@@ -155,7 +155,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLabel
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLabel, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Label, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLabel(TdsLabel node, TContext ctx)
 		{
 			// Before the label's children, the StatWithPoint hook runs. Overriding this method
@@ -165,7 +165,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLabel
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLabel, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Label, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLabel(TdsLabel node, TContext ctx)
 		{
 			// After the label's children, the StatWithPoint hook runs. This mirrors
@@ -175,7 +175,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLabel
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLabel, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Label, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLabel(TdsLabel node, TContext ctx)
 		{
 			// Entry for TdsLabel goes to the StatWithPoint entry hook. That hook is the one shared
@@ -185,7 +185,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLabel have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLabel, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Label, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLabel(TdsLabel node, TContext ctx)
 		{
 			// Exit for TdsLabel goes to the StatWithPoint exit hook, closing what its entry hook
@@ -197,7 +197,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLargeDataMode (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLargeDataMode, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LargeDataMode, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLargeDataMode(TdsLargeDataMode node, TContext ctx)
 		{
 			// TdsLargeDataMode is handled as a StatWithOnOrOFF statement, together with
@@ -207,7 +207,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLargeDataMode
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLargeDataMode, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LargeDataMode, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLargeDataMode(TdsLargeDataMode node, TContext ctx)
 		{
 			// The on/off before-children hook runs. Handling that differs for this mode alone
@@ -217,7 +217,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLargeDataMode
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLargeDataMode, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LargeDataMode, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLargeDataMode(TdsLargeDataMode node, TContext ctx)
 		{
 			// The on/off after-children hook runs. It matches the before-children call for this
@@ -227,7 +227,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLargeDataMode
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLargeDataMode, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LargeDataMode, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLargeDataMode(TdsLargeDataMode node, TContext ctx)
 		{
 			// Entry goes to the StatWithOnOrOFF entry hook. Dropping it would hide this node from
@@ -237,7 +237,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLargeDataMode have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLargeDataMode, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LargeDataMode, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLargeDataMode(TdsLargeDataMode node, TContext ctx)
 		{
 			// Exit goes to the StatWithOnOrOFF exit hook. Keep it paired with the entry hook so
@@ -249,7 +249,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLimit (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLimit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Limit, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLimit(TdsLimit node, TContext ctx)
 		{
 			// TdsLimit is visited as a compound node and not as a statement kind. Statement-level
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLimit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLimit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Limit, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLimit(TdsLimit node, TContext ctx)
 		{
 			// The compound before-children hook runs for TdsLimit.
@@ -268,7 +268,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLimit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLimit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Limit, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLimit(TdsLimit node, TContext ctx)
 		{
 			// The compound after-children hook runs. It closes the step that
@@ -278,7 +278,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLimit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLimit, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Limit, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLimit(TdsLimit node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook. It pairs with ExitNodeCompound in
@@ -288,7 +288,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLimit have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLimit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Limit, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLimit(TdsLimit node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, which balances the entry call for TdsLimit.
@@ -299,7 +299,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLiteralPunctuatorSequence (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLiteralPunctuatorSequence, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LiteralPunctuatorSequence, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLiteralPunctuatorSequence(TdsLiteralPunctuatorSequence node, TContext ctx)
 		{
 			// TdsLiteralPunctuatorSequence is visited as a compound node, so compound-level
@@ -309,7 +309,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLiteralPunctuatorSequence
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLiteralPunctuatorSequence, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LiteralPunctuatorSequence, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLiteralPunctuatorSequence(TdsLiteralPunctuatorSequence node, TContext ctx)
 		{
 			// The compound before-children hook runs for this sequence node.
@@ -318,7 +318,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLiteralPunctuatorSequence
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLiteralPunctuatorSequence, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LiteralPunctuatorSequence, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLiteralPunctuatorSequence(TdsLiteralPunctuatorSequence node, TContext ctx)
 		{
 			// The compound after-children hook runs. It is the partner of the before-children call
@@ -328,7 +328,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLiteralPunctuatorSequence
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLiteralPunctuatorSequence, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LiteralPunctuatorSequence, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLiteralPunctuatorSequence(TdsLiteralPunctuatorSequence node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook. An override should call base unless compound
@@ -338,7 +338,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLiteralPunctuatorSequence have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLiteralPunctuatorSequence, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LiteralPunctuatorSequence, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLiteralPunctuatorSequence(TdsLiteralPunctuatorSequence node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, paired with the entry call for this node.
@@ -349,7 +349,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLogdata (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogdata, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logdata, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLogdata(TdsLogdata node, TContext ctx)
 		{
 			// TdsLogdata is treated as a StatWithPoint statement and shares handling with TdsLabel
@@ -359,7 +359,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogdata
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogdata, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logdata, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLogdata(TdsLogdata node, TContext ctx)
 		{
 			// The StatWithPoint before-children hook runs for TdsLogdata.
@@ -368,7 +368,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLogdata
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogdata, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logdata, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLogdata(TdsLogdata node, TContext ctx)
 		{
 			// The StatWithPoint after-children hook runs. It matches the before-children call.
@@ -377,7 +377,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogdata
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogdata, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logdata, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLogdata(TdsLogdata node, TContext ctx)
 		{
 			// Entry goes to the StatWithPoint entry hook. Without it, shared point-statement entry
@@ -387,7 +387,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLogdata have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogdata, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logdata, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLogdata(TdsLogdata node, TContext ctx)
 		{
 			// Exit goes to the StatWithPoint exit hook, balancing the entry call for TdsLogdata.
@@ -398,7 +398,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLogmech (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogmech, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logmech, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLogmech(TdsLogmech node, TContext ctx)
 		{
 			// TdsLogmech is visited as a StatWithPoint statement, so an override of
@@ -408,7 +408,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogmech
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogmech, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logmech, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLogmech(TdsLogmech node, TContext ctx)
 		{
 			// The StatWithPoint before-children hook runs for TdsLogmech.
@@ -417,7 +417,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLogmech
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogmech, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logmech, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLogmech(TdsLogmech node, TContext ctx)
 		{
 			// The StatWithPoint after-children hook runs, paired with the before-children call.
@@ -426,7 +426,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogmech
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogmech, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logmech, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLogmech(TdsLogmech node, TContext ctx)
 		{
 			// Entry goes to the StatWithPoint entry hook. Keep it paired with the exit call in
@@ -436,7 +436,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLogmech have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogmech, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Logmech, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLogmech(TdsLogmech node, TContext ctx)
 		{
 			// Exit goes to the StatWithPoint exit hook, closing the entry step for this node.
@@ -447,7 +447,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLogOff (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogOff, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogOff, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLogOff(TdsLogOff node, TContext ctx)
 		{
 			// TdsLogOff is a StatWithPoint statement here, grouped with TdsLogdata and TdsLogmech.
@@ -456,7 +456,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogOff
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogOff, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogOff, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLogOff(TdsLogOff node, TContext ctx)
 		{
 			// The StatWithPoint before-children hook runs for TdsLogOff.
@@ -465,7 +465,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLogOff
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogOff, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogOff, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLogOff(TdsLogOff node, TContext ctx)
 		{
 			// The StatWithPoint after-children hook runs. It mirrors the before-children call.
@@ -474,7 +474,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogOff
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogOff, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogOff, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLogOff(TdsLogOff node, TContext ctx)
 		{
 			// Entry goes to the StatWithPoint entry hook. An override that skips base removes
@@ -484,7 +484,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLogOff have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogOff, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogOff, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLogOff(TdsLogOff node, TContext ctx)
 		{
 			// Exit goes to the StatWithPoint exit hook, balancing the entry call.
@@ -495,7 +495,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsLogonPrompt (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogonPrompt, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogonPrompt, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitLogonPrompt(TdsLogonPrompt node, TContext ctx)
 		{
 			// TdsLogonPrompt is handled as a StatWithOnOrOFF statement, not as a point statement
@@ -505,7 +505,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogonPrompt
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogonPrompt, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogonPrompt, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLogonPrompt(TdsLogonPrompt node, TContext ctx)
 		{
 			// The on/off before-children hook runs for TdsLogonPrompt.
@@ -514,7 +514,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsLogonPrompt
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogonPrompt, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogonPrompt, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLogonPrompt(TdsLogonPrompt node, TContext ctx)
 		{
 			// The on/off after-children hook runs, paired with the before-children call.
@@ -523,7 +523,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsLogonPrompt
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogonPrompt, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogonPrompt, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLogonPrompt(TdsLogonPrompt node, TContext ctx)
 		{
 			// Entry goes to the StatWithOnOrOFF entry hook. Shared on/off handling relies on this
@@ -533,7 +533,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsLogonPrompt have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsLogonPrompt, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._LogonPrompt, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLogonPrompt(TdsLogonPrompt node, TContext ctx)
 		{
 			// Exit goes to the StatWithOnOrOFF exit hook, balancing the entry call.
@@ -544,7 +544,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsMaxError (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxError, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxError, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitMaxError(TdsMaxError node, TContext ctx)
 		{
 			// TdsMaxError is treated as a StatWithSet statement and shares handling with TdsNotify
@@ -554,7 +554,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMaxError
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxError, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxError, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMaxError(TdsMaxError node, TContext ctx)
 		{
 			// The StatWithSet before-children hook runs for TdsMaxError.
@@ -563,7 +563,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsMaxError
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxError, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxError, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMaxError(TdsMaxError node, TContext ctx)
 		{
 			// The StatWithSet after-children hook runs. It matches the before-children call.
@@ -572,7 +572,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMaxError
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxError, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxError, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMaxError(TdsMaxError node, TContext ctx)
 		{
 			// Entry goes to the StatWithSet entry hook. Keep it paired with ExitNodeStatWithSet in
@@ -582,7 +582,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsMaxError have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxError, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxError, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMaxError(TdsMaxError node, TContext ctx)
 		{
 			// Exit goes to the StatWithSet exit hook, closing the entry step.
@@ -593,7 +593,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsMaxReqTimeParameter (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxReqTimeParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxReqTimeParameter, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitMaxReqTimeParameter(TdsMaxReqTimeParameter node, TContext ctx)
 		{
 			// TdsMaxReqTimeParameter is visited as a compound node, like the other parameter nodes
@@ -603,7 +603,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMaxReqTimeParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxReqTimeParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxReqTimeParameter, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMaxReqTimeParameter(TdsMaxReqTimeParameter node, TContext ctx)
 		{
 			// The compound before-children hook runs for this parameter node.
@@ -612,7 +612,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsMaxReqTimeParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxReqTimeParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxReqTimeParameter, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMaxReqTimeParameter(TdsMaxReqTimeParameter node, TContext ctx)
 		{
 			// The compound after-children hook runs, paired with the before-children call.
@@ -621,7 +621,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMaxReqTimeParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxReqTimeParameter, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxReqTimeParameter, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMaxReqTimeParameter(TdsMaxReqTimeParameter node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook. It pairs with the exit call for this node.
@@ -630,7 +630,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsMaxReqTimeParameter have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMaxReqTimeParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MaxReqTimeParameter, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMaxReqTimeParameter(TdsMaxReqTimeParameter node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, balancing the entry call.
@@ -641,7 +641,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsMessageOut (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMessageOut, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MessageOut, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitMessageOut(TdsMessageOut node, TContext ctx)
 		{
 			// TdsMessageOut is a StatWithPoint statement here, so point-statement overrides also
@@ -651,7 +651,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMessageOut
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMessageOut, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MessageOut, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenMessageOut(TdsMessageOut node, TContext ctx)
 		{
 			// The StatWithPoint before-children hook runs for TdsMessageOut.
@@ -660,7 +660,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsMessageOut
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMessageOut, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MessageOut, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenMessageOut(TdsMessageOut node, TContext ctx)
 		{
 			// The StatWithPoint after-children hook runs. It mirrors the before-children call.
@@ -669,7 +669,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsMessageOut
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMessageOut, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MessageOut, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMessageOut(TdsMessageOut node, TContext ctx)
 		{
 			// Entry goes to the StatWithPoint entry hook. Skipping base would leave this node out
@@ -679,7 +679,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsMessageOut have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsMessageOut, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._MessageOut, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMessageOut(TdsMessageOut node, TContext ctx)
 		{
 			// Exit goes to the StatWithPoint exit hook, balancing the entry call.
@@ -690,7 +690,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsNotify (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotify, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Notify, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitNotify(TdsNotify node, TContext ctx)
 		{
 			// TdsNotify is handled as a StatWithSet statement, while its parameter node
@@ -700,7 +700,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNotify
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotify, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Notify, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNotify(TdsNotify node, TContext ctx)
 		{
 			// The StatWithSet before-children hook runs for TdsNotify.
@@ -709,7 +709,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsNotify
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotify, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Notify, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNotify(TdsNotify node, TContext ctx)
 		{
 			// The StatWithSet after-children hook runs, paired with the before-children call.
@@ -718,7 +718,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNotify
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotify, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Notify, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNotify(TdsNotify node, TContext ctx)
 		{
 			// Entry goes to the StatWithSet entry hook. Keep it paired with the exit call in
@@ -728,7 +728,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsNotify have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotify, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Notify, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNotify(TdsNotify node, TContext ctx)
 		{
 			// Exit goes to the StatWithSet exit hook, closing the entry step.
@@ -739,7 +739,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsNotifyParameter (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotifyParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._NotifyParameter, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitNotifyParameter(TdsNotifyParameter node, TContext ctx)
 		{
 			// TdsNotifyParameter is visited as a compound node, separately from the StatWithSet
@@ -749,7 +749,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNotifyParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotifyParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._NotifyParameter, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNotifyParameter(TdsNotifyParameter node, TContext ctx)
 		{
 			// The compound before-children hook runs for this parameter node.
@@ -758,7 +758,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsNotifyParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotifyParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._NotifyParameter, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNotifyParameter(TdsNotifyParameter node, TContext ctx)
 		{
 			// The compound after-children hook runs. It matches the before-children call.
@@ -767,7 +767,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNotifyParameter
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotifyParameter, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._NotifyParameter, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNotifyParameter(TdsNotifyParameter node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook, paired with the exit call for this node.
@@ -776,7 +776,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsNotifyParameter have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNotifyParameter, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._NotifyParameter, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNotifyParameter(TdsNotifyParameter node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, balancing the entry call.
@@ -787,7 +787,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsNull (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNull, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Null, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitNull(TdsNull node, TContext ctx)
 		{
 			// TdsNull is a StatWithSet statement node in the script tree, so shared set-statement
@@ -797,7 +797,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNull
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNull, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Null, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNull(TdsNull node, TContext ctx)
 		{
 			// The StatWithSet before-children hook runs for TdsNull.
@@ -806,7 +806,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsNull
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNull, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Null, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNull(TdsNull node, TContext ctx)
 		{
 			// The StatWithSet after-children hook runs, paired with the before-children call.
@@ -815,7 +815,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsNull
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNull, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Null, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNull(TdsNull node, TContext ctx)
 		{
 			// Entry goes to the StatWithSet entry hook. Without it, shared entry handling would
@@ -825,7 +825,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsNull have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsNull, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Null, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNull(TdsNull node, TContext ctx)
 		{
 			// Exit goes to the StatWithSet exit hook, balancing the entry call.
@@ -836,7 +836,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsOmit (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Omit, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitOmit(TdsOmit node, TContext ctx)
 		{
 			// TdsOmit is handled as a StatWithOnOrOFF statement, while TdsOmitParameters is
@@ -846,7 +846,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsOmit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Omit, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOmit(TdsOmit node, TContext ctx)
 		{
 			// The on/off before-children hook runs for TdsOmit.
@@ -855,7 +855,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsOmit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Omit, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOmit(TdsOmit node, TContext ctx)
 		{
 			// The on/off after-children hook runs. It mirrors the before-children call.
@@ -864,7 +864,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsOmit
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmit, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Omit, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOmit(TdsOmit node, TContext ctx)
 		{
 			// Entry goes to the StatWithOnOrOFF entry hook. Keep it paired with the exit call in
@@ -874,7 +874,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsOmit have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmit, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._Omit, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOmit(TdsOmit node, TContext ctx)
 		{
 			// Exit goes to the StatWithOnOrOFF exit hook, closing the entry step.
@@ -885,7 +885,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsOmitParameters (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmitParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OmitParameters, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitOmitParameters(TdsOmitParameters node, TContext ctx)
 		{
 			// TdsOmitParameters is visited as a compound node, so compound-level overrides apply
@@ -895,7 +895,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsOmitParameters
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmitParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OmitParameters, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOmitParameters(TdsOmitParameters node, TContext ctx)
 		{
 			// The compound before-children hook runs for this parameter node.
@@ -904,7 +904,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed after children of TdsOmitParameters
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmitParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Up)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OmitParameters, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOmitParameters(TdsOmitParameters node, TContext ctx)
 		{
 			// The compound after-children hook runs, paired with the before-children call.
@@ -913,7 +913,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsOmitParameters
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmitParameters, (global::Zenletia.Common.Visitor.VisitorRequest)8)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OmitParameters, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOmitParameters(TdsOmitParameters node, TContext ctx)
 		{
 			// Entry goes to the compound entry hook, paired with the exit call for this node.
@@ -922,7 +922,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when all children of TdsOmitParameters have been visited
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOmitParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Out)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OmitParameters, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOmitParameters(TdsOmitParameters node, TContext ctx)
 		{
 			// Exit goes to the compound exit hook, balancing the entry call.
@@ -933,7 +933,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed when visiting TdsOnParameters (non-container node)
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOnParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OnParameters, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
 		protected virtual void VisitOnParameters(TdsOnParameters node, TContext ctx)
 		{
 			// TdsOnParameters is visited as a compound node, the same way as TdsOmitParameters.
@@ -942,7 +942,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provide delegate with customized handling to be executed before children of TdsOnParameters
 		/// </summary>
-		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(global::Zenletia.Common.Visitor.CompositionLevel.Main, global::Zenletia.Common.Visitor.TreeWalker.NodeCode.TdsOnParameters, (global::Zenletia.Common.Visitor.VisitorRequest)global::Zenletia.Common.Visitor.VisitorRequest.In)]
+		[global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, TdsConstants._OnParameters, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOnParameters(TdsOnParameters node, TContext ctx)
 		{
 			// The compound before-children hook runs for TdsOnParameters, so shared compound setup

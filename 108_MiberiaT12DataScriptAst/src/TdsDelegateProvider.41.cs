@@ -6,15 +6,11 @@ using System.Reflection;
 using Attribute = System.Attribute;
 using FieldInfo = System.Reflection.FieldInfo;
 using Zenletia.Common.AST;
-using Zenletia.Common.Location;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Util;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Data.Ast;
-using SnowFlake.Common.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
 namespace Miberia.T12Data.Script.Ast
 {

@@ -8,7 +8,6 @@
 // -------------------------------------------------------------------------------------------------
 
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST.Annotations;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Visitor;

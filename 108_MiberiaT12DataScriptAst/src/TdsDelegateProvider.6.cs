@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Sql.Ast;
 
@@ -12,7 +12,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// statement hook. So the skip node is grouped with the parameter nodes, not with the
         /// skip-double and skip-line statements that follow it.
         /// </summary>
-        [DelegateRequest(2, 106, VisitorRequest.Enter)]
+        [DelegateRequest(2, 106, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkip(TdsSkip node, TContext ctx) {
             // Any handling added here should also be mirrored in ExitNodeSkip. The compound enter
             // and exit hooks are reached as a pair for this node.
@@ -22,7 +22,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// <summary>
         /// This is the counterpart of EnterNodeSkip, and it has the same compound fallback.
         /// </summary>
-        [DelegateRequest(2, 106, VisitorRequest.Exit)]
+        [DelegateRequest(2, 106, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkip(TdsSkip node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -43,22 +43,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 107, VisitorRequest.Before)]
+        [DelegateRequest(2, 107, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSkipDouble(TdsSkipDouble node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 107, VisitorRequest.After)]
+        [DelegateRequest(2, 107, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSkipDouble(TdsSkipDouble node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 107, VisitorRequest.Enter)]
+        [DelegateRequest(2, 107, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkipDouble(TdsSkipDouble node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 107, VisitorRequest.Exit)]
+        [DelegateRequest(2, 107, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkipDouble(TdsSkipDouble node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// This runs before the node's children are walked. It forwards to the compound hook, so
         /// that hook's pre-children handling applies here as well.
         /// </summary>
-        [DelegateRequest(2, 108, VisitorRequest.Before)]
+        [DelegateRequest(2, 108, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSkipDoubleParameters(TdsSkipDoubleParameters node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -89,17 +89,17 @@ namespace Miberia.T12Data.Script.Ast {
         /// This runs after the children are walked. It forwards to the compound hook, in the same
         /// way as the before-children hook.
         /// </summary>
-        [DelegateRequest(2, 108, VisitorRequest.After)]
+        [DelegateRequest(2, 108, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSkipDoubleParameters(TdsSkipDoubleParameters node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 108, VisitorRequest.Enter)]
+        [DelegateRequest(2, 108, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkipDoubleParameters(TdsSkipDoubleParameters node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 108, VisitorRequest.Exit)]
+        [DelegateRequest(2, 108, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkipDoubleParameters(TdsSkipDoubleParameters node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -116,22 +116,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 109, VisitorRequest.Before)]
+        [DelegateRequest(2, 109, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSkipLine(TdsSkipLine node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 109, VisitorRequest.After)]
+        [DelegateRequest(2, 109, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSkipLine(TdsSkipLine node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 109, VisitorRequest.Enter)]
+        [DelegateRequest(2, 109, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkipLine(TdsSkipLine node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 109, VisitorRequest.Exit)]
+        [DelegateRequest(2, 109, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkipLine(TdsSkipLine node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -148,22 +148,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 110, VisitorRequest.Before)]
+        [DelegateRequest(2, 110, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSkipLineParameters(TdsSkipLineParameters node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 110, VisitorRequest.After)]
+        [DelegateRequest(2, 110, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSkipLineParameters(TdsSkipLineParameters node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 110, VisitorRequest.Enter)]
+        [DelegateRequest(2, 110, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSkipLineParameters(TdsSkipLineParameters node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 110, VisitorRequest.Exit)]
+        [DelegateRequest(2, 110, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSkipLineParameters(TdsSkipLineParameters node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -180,22 +180,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 111, VisitorRequest.Before)]
+        [DelegateRequest(2, 111, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementIndependence(TdsStatementIndependence node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 111, VisitorRequest.After)]
+        [DelegateRequest(2, 111, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementIndependence(TdsStatementIndependence node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 111, VisitorRequest.Enter)]
+        [DelegateRequest(2, 111, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementIndependence(TdsStatementIndependence node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 111, VisitorRequest.Exit)]
+        [DelegateRequest(2, 111, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementIndependence(TdsStatementIndependence node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -215,22 +215,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStat(node, ctx);
         }
 
-        [DelegateRequest(2, 112, VisitorRequest.Before)]
+        [DelegateRequest(2, 112, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatementSColon(TdsStatementSColon node, TContext ctx) {
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(2, 112, VisitorRequest.After)]
+        [DelegateRequest(2, 112, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatementSColon(TdsStatementSColon node, TContext ctx) {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(2, 112, VisitorRequest.Enter)]
+        [DelegateRequest(2, 112, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatementSColon(TdsStatementSColon node, TContext ctx) {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(2, 112, VisitorRequest.Exit)]
+        [DelegateRequest(2, 112, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatementSColon(TdsStatementSColon node, TContext ctx) {
             ExitNodeStat(node, ctx);
         }
@@ -247,22 +247,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 113, VisitorRequest.Before)]
+        [DelegateRequest(2, 113, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSuppress(TdsSuppress node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 113, VisitorRequest.After)]
+        [DelegateRequest(2, 113, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSuppress(TdsSuppress node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 113, VisitorRequest.Enter)]
+        [DelegateRequest(2, 113, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSuppress(TdsSuppress node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 113, VisitorRequest.Exit)]
+        [DelegateRequest(2, 113, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSuppress(TdsSuppress node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -279,22 +279,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 114, VisitorRequest.Before)]
+        [DelegateRequest(2, 114, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSuppressParameters(TdsSuppressParameters node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 114, VisitorRequest.After)]
+        [DelegateRequest(2, 114, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSuppressParameters(TdsSuppressParameters node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 114, VisitorRequest.Enter)]
+        [DelegateRequest(2, 114, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSuppressParameters(TdsSuppressParameters node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 114, VisitorRequest.Exit)]
+        [DelegateRequest(2, 114, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSuppressParameters(TdsSuppressParameters node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -311,22 +311,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 115, VisitorRequest.Before)]
+        [DelegateRequest(2, 115, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTdp(TdsTdp node, TContext ctx) {
             BeforeChildrenStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 115, VisitorRequest.After)]
+        [DelegateRequest(2, 115, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTdp(TdsTdp node, TContext ctx) {
             AfterChildrenStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 115, VisitorRequest.Enter)]
+        [DelegateRequest(2, 115, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTdp(TdsTdp node, TContext ctx) {
             EnterNodeStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 115, VisitorRequest.Exit)]
+        [DelegateRequest(2, 115, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTdp(TdsTdp node, TContext ctx) {
             ExitNodeStatWithSet(node, ctx);
         }
@@ -343,22 +343,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 116, VisitorRequest.Before)]
+        [DelegateRequest(2, 116, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimemsg(TdsTimemsg node, TContext ctx) {
             BeforeChildrenStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 116, VisitorRequest.After)]
+        [DelegateRequest(2, 116, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimemsg(TdsTimemsg node, TContext ctx) {
             AfterChildrenStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 116, VisitorRequest.Enter)]
+        [DelegateRequest(2, 116, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimemsg(TdsTimemsg node, TContext ctx) {
             EnterNodeStatWithSet(node, ctx);
         }
 
-        [DelegateRequest(2, 116, VisitorRequest.Exit)]
+        [DelegateRequest(2, 116, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimemsg(TdsTimemsg node, TContext ctx) {
             ExitNodeStatWithSet(node, ctx);
         }
@@ -375,22 +375,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 117, VisitorRequest.Before)]
+        [DelegateRequest(2, 117, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTitleDashes(TdsTitleDashes node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 117, VisitorRequest.After)]
+        [DelegateRequest(2, 117, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTitleDashes(TdsTitleDashes node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 117, VisitorRequest.Enter)]
+        [DelegateRequest(2, 117, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTitleDashes(TdsTitleDashes node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 117, VisitorRequest.Exit)]
+        [DelegateRequest(2, 117, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTitleDashes(TdsTitleDashes node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -406,22 +406,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 118, VisitorRequest.Before)]
+        [DelegateRequest(2, 118, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTitleDashesParameters(TdsTitleDashesParameters node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 118, VisitorRequest.After)]
+        [DelegateRequest(2, 118, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTitleDashesParameters(TdsTitleDashesParameters node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 118, VisitorRequest.Enter)]
+        [DelegateRequest(2, 118, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTitleDashesParameters(TdsTitleDashesParameters node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 118, VisitorRequest.Exit)]
+        [DelegateRequest(2, 118, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTitleDashesParameters(TdsTitleDashesParameters node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -437,22 +437,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 119, VisitorRequest.Before)]
+        [DelegateRequest(2, 119, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTitles(TdsTitles node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 119, VisitorRequest.After)]
+        [DelegateRequest(2, 119, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTitles(TdsTitles node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 119, VisitorRequest.Enter)]
+        [DelegateRequest(2, 119, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTitles(TdsTitles node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 119, VisitorRequest.Exit)]
+        [DelegateRequest(2, 119, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTitles(TdsTitles node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -469,22 +469,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 120, VisitorRequest.Before)]
+        [DelegateRequest(2, 120, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTmsmmsg(TdsTmsmmsg node, TContext ctx) {
             BeforeChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 120, VisitorRequest.After)]
+        [DelegateRequest(2, 120, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTmsmmsg(TdsTmsmmsg node, TContext ctx) {
             AfterChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 120, VisitorRequest.Enter)]
+        [DelegateRequest(2, 120, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTmsmmsg(TdsTmsmmsg node, TContext ctx) {
             EnterNodeStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 120, VisitorRequest.Exit)]
+        [DelegateRequest(2, 120, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTmsmmsg(TdsTmsmmsg node, TContext ctx) {
             ExitNodeStatWithPoint(node, ctx);
         }
@@ -501,22 +501,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 121, VisitorRequest.Before)]
+        [DelegateRequest(2, 121, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTotCols(TdsTotCols node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 121, VisitorRequest.After)]
+        [DelegateRequest(2, 121, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTotCols(TdsTotCols node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 121, VisitorRequest.Enter)]
+        [DelegateRequest(2, 121, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTotCols(TdsTotCols node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(2, 121, VisitorRequest.Exit)]
+        [DelegateRequest(2, 121, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTotCols(TdsTotCols node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -533,22 +533,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 122, VisitorRequest.Before)]
+        [DelegateRequest(2, 122, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTrimTrailingSpaces(TdsTrimTrailingSpaces node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 122, VisitorRequest.After)]
+        [DelegateRequest(2, 122, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTrimTrailingSpaces(TdsTrimTrailingSpaces node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 122, VisitorRequest.Enter)]
+        [DelegateRequest(2, 122, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTrimTrailingSpaces(TdsTrimTrailingSpaces node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 122, VisitorRequest.Exit)]
+        [DelegateRequest(2, 122, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTrimTrailingSpaces(TdsTrimTrailingSpaces node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -564,22 +564,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 123, VisitorRequest.Before)]
+        [DelegateRequest(2, 123, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTso(TdsTso node, TContext ctx) {
             BeforeChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 123, VisitorRequest.After)]
+        [DelegateRequest(2, 123, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTso(TdsTso node, TContext ctx) {
             AfterChildrenStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 123, VisitorRequest.Enter)]
+        [DelegateRequest(2, 123, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTso(TdsTso node, TContext ctx) {
             EnterNodeStatWithPoint(node, ctx);
         }
 
-        [DelegateRequest(2, 123, VisitorRequest.Exit)]
+        [DelegateRequest(2, 123, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTso(TdsTso node, TContext ctx) {
             ExitNodeStatWithPoint(node, ctx);
         }
@@ -596,22 +596,22 @@ namespace Miberia.T12Data.Script.Ast {
             VisitStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 124, VisitorRequest.Before)]
+        [DelegateRequest(2, 124, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnderLine(TdsUnderLine node, TContext ctx) {
             BeforeChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 124, VisitorRequest.After)]
+        [DelegateRequest(2, 124, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnderLine(TdsUnderLine node, TContext ctx) {
             AfterChildrenStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 124, VisitorRequest.Enter)]
+        [DelegateRequest(2, 124, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnderLine(TdsUnderLine node, TContext ctx) {
             EnterNodeStatWithOnOrOFF(node, ctx);
         }
 
-        [DelegateRequest(2, 124, VisitorRequest.Exit)]
+        [DelegateRequest(2, 124, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnderLine(TdsUnderLine node, TContext ctx) {
             ExitNodeStatWithOnOrOFF(node, ctx);
         }
@@ -632,7 +632,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// This forwards to BeforeChildrenCompound, so any shared pre-children logic there runs for
         /// this node too.
         /// </summary>
-        [DelegateRequest(2, 125, VisitorRequest.Before)]
+        [DelegateRequest(2, 125, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnderLineParameters(TdsUnderLineParameters node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }

@@ -1,10 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.Upa.UdmExtensions;
-using Miberia.Udm.Data.Type;
 using SnowFlake.Common.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
@@ -17,7 +15,7 @@ namespace Miberia.T12Data.Script.Ast
         /// VisitorRequest kind, so each hook of a node type needs its own attribute. A sixth hook
         /// or a changed number here would no longer line up with the other four hooks of this type.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 161, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 161, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitUsingPipeParameter(TdsUsingPipeParameter node, TContext ctx)
         {
             // Forwarding to the compound hook lets an override of VisitCompound also cover this
@@ -31,7 +29,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Overriding one without the other can leave state in ctx that is opened and never closed,
         /// or closed without being opened.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 161, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 161, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUsingPipeParameter(TdsUsingPipeParameter node, TContext ctx)
         {
             // Forwards to the compound hook so that work done before the children on any compound
@@ -39,7 +37,7 @@ namespace Miberia.T12Data.Script.Ast
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 161, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 161, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsingPipeParameter(TdsUsingPipeParameter node, TContext ctx)
         {
             // Keep this forwarding if BeforeChildrenUsingPipeParameter still forwards, so the
@@ -51,13 +49,13 @@ namespace Miberia.T12Data.Script.Ast
         /// EnterNode and ExitNode are a second matched pair, separate from BeforeChildren and
         /// AfterChildren. Overrides must keep each pair balanced on its own.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 161, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 161, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsingPipeParameter(TdsUsingPipeParameter node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 161, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 161, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsingPipeParameter(TdsUsingPipeParameter node, TContext ctx)
         {
             // Skipping this call while EnterNodeUsingPipeParameter still forwards would leave the
@@ -69,7 +67,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Numbers 162 to 166 cover five status-code node types. All five fall back to the
         /// StatusCodeKeyWord hooks, so one override there reaches every one of them.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 162, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 162, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitActivityCountStatusCode(TdsActivityCountStatusCode node, TContext ctx)
         {
             // Overriding VisitStatusCodeKeyWord changes all five status-code types at once.
@@ -81,25 +79,25 @@ namespace Miberia.T12Data.Script.Ast
         /// Each status-code type repeats the same five forwards. A new status-code node type should
         /// copy this set with its own number so that it also reaches the shared hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 162, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 162, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenActivityCountStatusCode(TdsActivityCountStatusCode node, TContext ctx)
         {
             BeforeChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 162, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 162, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenActivityCountStatusCode(TdsActivityCountStatusCode node, TContext ctx)
         {
             AfterChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 162, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 162, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeActivityCountStatusCode(TdsActivityCountStatusCode node, TContext ctx)
         {
             EnterNodeStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 162, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 162, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeActivityCountStatusCode(TdsActivityCountStatusCode node, TContext ctx)
         {
             ExitNodeStatusCodeKeyWord(node, ctx);
@@ -108,7 +106,7 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Error-code status nodes use number 163 for all five of their hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 163, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 163, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitErrorCodeStatusCode(TdsErrorCodeStatusCode node, TContext ctx)
         {
             // Keeps error-code nodes on the common status-code path unless this hook is
@@ -116,25 +114,25 @@ namespace Miberia.T12Data.Script.Ast
             VisitStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 163, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 163, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenErrorCodeStatusCode(TdsErrorCodeStatusCode node, TContext ctx)
         {
             BeforeChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 163, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 163, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenErrorCodeStatusCode(TdsErrorCodeStatusCode node, TContext ctx)
         {
             AfterChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 163, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 163, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeErrorCodeStatusCode(TdsErrorCodeStatusCode node, TContext ctx)
         {
             EnterNodeStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 163, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 163, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeErrorCodeStatusCode(TdsErrorCodeStatusCode node, TContext ctx)
         {
             ExitNodeStatusCodeKeyWord(node, ctx);
@@ -143,31 +141,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Error-level status nodes use number 164 for all five of their hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 164, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 164, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitErrorLevelStatusCode(TdsErrorLevelStatusCode node, TContext ctx)
         {
             VisitStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 164, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 164, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenErrorLevelStatusCode(TdsErrorLevelStatusCode node, TContext ctx)
         {
             BeforeChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 164, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 164, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenErrorLevelStatusCode(TdsErrorLevelStatusCode node, TContext ctx)
         {
             AfterChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 164, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 164, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeErrorLevelStatusCode(TdsErrorLevelStatusCode node, TContext ctx)
         {
             EnterNodeStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 164, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 164, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeErrorLevelStatusCode(TdsErrorLevelStatusCode node, TContext ctx)
         {
             ExitNodeStatusCodeKeyWord(node, ctx);
@@ -176,31 +174,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// System-return status nodes use number 165 for all five of their hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 165, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 165, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSystemReturnStatusCode(TdsSystemReturnStatusCode node, TContext ctx)
         {
             VisitStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 165, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 165, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSystemReturnStatusCode(TdsSystemReturnStatusCode node, TContext ctx)
         {
             BeforeChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 165, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 165, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSystemReturnStatusCode(TdsSystemReturnStatusCode node, TContext ctx)
         {
             AfterChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 165, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 165, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSystemReturnStatusCode(TdsSystemReturnStatusCode node, TContext ctx)
         {
             EnterNodeStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 165, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 165, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSystemReturnStatusCode(TdsSystemReturnStatusCode node, TContext ctx)
         {
             ExitNodeStatusCodeKeyWord(node, ctx);
@@ -209,31 +207,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Warning status nodes use number 166, the last of the status-code group.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 166, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 166, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitWarningStatusCode(TdsWarningStatusCode node, TContext ctx)
         {
             VisitStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 166, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 166, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWarningStatusCode(TdsWarningStatusCode node, TContext ctx)
         {
             BeforeChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 166, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 166, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWarningStatusCode(TdsWarningStatusCode node, TContext ctx)
         {
             AfterChildrenStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 166, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 166, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWarningStatusCode(TdsWarningStatusCode node, TContext ctx)
         {
             EnterNodeStatusCodeKeyWord(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 166, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 166, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWarningStatusCode(TdsWarningStatusCode node, TContext ctx)
         {
             ExitNodeStatusCodeKeyWord(node, ctx);
@@ -244,7 +242,7 @@ namespace Miberia.T12Data.Script.Ast
         /// override of VisitExpr therefore also applies to binary, logical, literal, parenthesised,
         /// value-list and single-access nodes unless one of them is overridden here.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 167, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 167, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperation(TdsBinaryOperation node, TContext ctx)
         {
             // A subclass that handles binary operations by itself and still wants the generic
@@ -257,25 +255,25 @@ namespace Miberia.T12Data.Script.Ast
         /// handling that needs the results from the operands belongs in
         /// AfterChildrenBinaryOperation.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 167, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 167, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperation(TdsBinaryOperation node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 167, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 167, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperation(TdsBinaryOperation node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 167, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 167, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperation(TdsBinaryOperation node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 167, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 167, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperation(TdsBinaryOperation node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -284,31 +282,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Value-list expressions use number 168 and are treated as plain expressions by default.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 168, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 168, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitExpressionValues(TdsExpressionValues node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 168, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 168, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExpressionValues(TdsExpressionValues node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 168, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 168, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExpressionValues(TdsExpressionValues node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 168, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 168, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExpressionValues(TdsExpressionValues node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 168, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 168, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExpressionValues(TdsExpressionValues node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -319,31 +317,31 @@ namespace Miberia.T12Data.Script.Ast
         /// AfterChildrenExpr, so an override must not assume that those hooks only run on nodes
         /// with children.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 169, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 169, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLiteralExpr(TdsLiteralExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 169, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 169, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteralExpr(TdsLiteralExpr node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 169, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 169, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteralExpr(TdsLiteralExpr node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 169, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 169, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteralExpr(TdsLiteralExpr node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 169, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 169, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteralExpr(TdsLiteralExpr node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -353,31 +351,31 @@ namespace Miberia.T12Data.Script.Ast
         /// TdsLogicalOperation (170) and TdsLogicalOperationPart (171) are separate node types with
         /// separate hooks. Overriding one of them does not change how the other is handled.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 170, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 170, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLogicalOperation(TdsLogicalOperation node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 170, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 170, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLogicalOperation(TdsLogicalOperation node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 170, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 170, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLogicalOperation(TdsLogicalOperation node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 170, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 170, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLogicalOperation(TdsLogicalOperation node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 170, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 170, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLogicalOperation(TdsLogicalOperation node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -387,31 +385,31 @@ namespace Miberia.T12Data.Script.Ast
         /// The part node falls back directly to Expr and not to the LogicalOperation hooks.
         /// Handling added for whole logical operations is therefore not inherited by their parts.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 171, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 171, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLogicalOperationPart(TdsLogicalOperationPart node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 171, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 171, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLogicalOperationPart(TdsLogicalOperationPart node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 171, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 171, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLogicalOperationPart(TdsLogicalOperationPart node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 171, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 171, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLogicalOperationPart(TdsLogicalOperationPart node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 171, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 171, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLogicalOperationPart(TdsLogicalOperationPart node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -422,31 +420,31 @@ namespace Miberia.T12Data.Script.Ast
         /// the expression inside them does, so generic expression handling can run twice on one
         /// parenthesised expression, once for the outer node and once for the inner one.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 172, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 172, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitParentizedOperation(TdsParentizedOperation node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 172, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 172, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParentizedOperation(TdsParentizedOperation node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 172, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 172, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParentizedOperation(TdsParentizedOperation node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 172, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 172, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParentizedOperation(TdsParentizedOperation node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 172, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 172, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParentizedOperation(TdsParentizedOperation node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -455,31 +453,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Single-access expressions use number 173, the last of the expression group.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 173, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 173, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitSingleAccess(TdsSingleAccess node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 173, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 173, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSingleAccess(TdsSingleAccess node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 173, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 173, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSingleAccess(TdsSingleAccess node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 173, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 173, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSingleAccess(TdsSingleAccess node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 173, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 173, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSingleAccess(TdsSingleAccess node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -489,7 +487,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Numbers 174 and 175 are FastExport option types, and both fall back to the
         /// FEExportOption hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 174, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 174, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitFEExportFormatOption(TdsFEExportFormatOption node, TContext ctx)
         {
             // Lets shared FastExport option handling cover the format option. Override this method
@@ -497,25 +495,25 @@ namespace Miberia.T12Data.Script.Ast
             VisitFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 174, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 174, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFEExportFormatOption(TdsFEExportFormatOption node, TContext ctx)
         {
             BeforeChildrenFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 174, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 174, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFEExportFormatOption(TdsFEExportFormatOption node, TContext ctx)
         {
             AfterChildrenFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 174, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 174, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFEExportFormatOption(TdsFEExportFormatOption node, TContext ctx)
         {
             EnterNodeFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 174, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 174, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFEExportFormatOption(TdsFEExportFormatOption node, TContext ctx)
         {
             ExitNodeFEExportOption(node, ctx);
@@ -525,31 +523,31 @@ namespace Miberia.T12Data.Script.Ast
         /// The mode option uses number 175 and shares the FEExportOption fallback with the format
         /// option.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 175, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 175, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitFEExportModeOption(TdsFEExportModeOption node, TContext ctx)
         {
             VisitFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 175, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 175, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFEExportModeOption(TdsFEExportModeOption node, TContext ctx)
         {
             BeforeChildrenFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 175, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 175, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFEExportModeOption(TdsFEExportModeOption node, TContext ctx)
         {
             AfterChildrenFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 175, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 175, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFEExportModeOption(TdsFEExportModeOption node, TContext ctx)
         {
             EnterNodeFEExportOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 175, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 175, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFEExportModeOption(TdsFEExportModeOption node, TContext ctx)
         {
             ExitNodeFEExportOption(node, ctx);
@@ -559,32 +557,32 @@ namespace Miberia.T12Data.Script.Ast
         /// TdsFEExportOutfile falls back to the Export hooks and not to FEExportOption, because an
         /// outfile is handled like an export rather than like an option.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 176, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 176, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitFEExportOutfile(TdsFEExportOutfile node, TContext ctx)
         {
             // An override of VisitExport also reaches outfile nodes through this call.
             VisitExport(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 176, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 176, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFEExportOutfile(TdsFEExportOutfile node, TContext ctx)
         {
             BeforeChildrenExport(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 176, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 176, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFEExportOutfile(TdsFEExportOutfile node, TContext ctx)
         {
             AfterChildrenExport(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 176, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 176, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFEExportOutfile(TdsFEExportOutfile node, TContext ctx)
         {
             EnterNodeExport(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 176, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 176, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFEExportOutfile(TdsFEExportOutfile node, TContext ctx)
         {
             ExitNodeExport(node, ctx);
@@ -594,7 +592,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Numbers 177 and 178 are set-record options, and both fall back to the FLSetRecordOption
         /// hooks.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 177, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 177, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitFLDisplayErrorsSetRecordOption(TdsFLDisplayErrorsSetRecordOption node, TContext ctx)
         {
             // Leaves display-errors options on the shared set-record path. Override this method to
@@ -602,25 +600,25 @@ namespace Miberia.T12Data.Script.Ast
             VisitFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 177, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 177, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFLDisplayErrorsSetRecordOption(TdsFLDisplayErrorsSetRecordOption node, TContext ctx)
         {
             BeforeChildrenFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 177, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 177, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFLDisplayErrorsSetRecordOption(TdsFLDisplayErrorsSetRecordOption node, TContext ctx)
         {
             AfterChildrenFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 177, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 177, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFLDisplayErrorsSetRecordOption(TdsFLDisplayErrorsSetRecordOption node, TContext ctx)
         {
             EnterNodeFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 177, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 177, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFLDisplayErrorsSetRecordOption(TdsFLDisplayErrorsSetRecordOption node, TContext ctx)
         {
             ExitNodeFLSetRecordOption(node, ctx);
@@ -629,31 +627,31 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// The no-stop option uses number 178, the last number in this set of node types.
         /// </summary>
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 178, VisitorRequest.VisitMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 178, global::Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitFLNoStopSetRecordOption(TdsFLNoStopSetRecordOption node, TContext ctx)
         {
             VisitFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 178, VisitorRequest.BeforeChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 178, global::Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFLNoStopSetRecordOption(TdsFLNoStopSetRecordOption node, TContext ctx)
         {
             BeforeChildrenFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 178, VisitorRequest.AfterChildrenMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 178, global::Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFLNoStopSetRecordOption(TdsFLNoStopSetRecordOption node, TContext ctx)
         {
             AfterChildrenFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 178, VisitorRequest.EnterNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 178, global::Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFLNoStopSetRecordOption(TdsFLNoStopSetRecordOption node, TContext ctx)
         {
             EnterNodeFLSetRecordOption(node, ctx);
         }
 
-        [DelegateRequest((int)DelegateProviderKind.Visitor, 178, VisitorRequest.ExitNodeMethod)]
+        [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(2, 178, global::Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFLNoStopSetRecordOption(TdsFLNoStopSetRecordOption node, TContext ctx)
         {
             // As in every method here, removing the forwarding call drops this node type out of

@@ -1,11 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Script.Ast;
 
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(2, 498)]
 public abstract partial class TdsDelegateProvider<TContext> :
 	Sql.Ast.TdDelegateProvider<TContext>

@@ -5,11 +5,10 @@
 // the code is regenerated
 //------------------------------------------------------------------------------
 using System;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 namespace Miberia.T12Data.Script.Ast
 {
-    using Zenletia.Common.Tools.FieldAccess;
     using Zenletia.Common.AST;
     using System.ComponentModel.Composition;
 	/// <summary>
@@ -23,7 +22,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOnParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 68, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 68, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOnParameters(global::Miberia.T12Data.Script.Ast.TdsOnParameters node, TContext ctx)
 		{
 			// The After-children hook for a parameters node passes to the Compound handler for the
@@ -35,7 +34,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOnParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 68, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 68, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOnParameters(global::Miberia.T12Data.Script.Ast.TdsOnParameters node, TContext ctx)
 		{
 			// Enter forwards to Enter only. The chain never crosses into another phase, so a
@@ -46,7 +45,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOnParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 68, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 68, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOnParameters(global::Miberia.T12Data.Script.Ast.TdsOnParameters node, TContext ctx)
 		{
 			// Exit is the last hook in the chain for this kind. It passes the node unchanged to
@@ -57,7 +56,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOs for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 69, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 69, VisitorRequest.Visit)]
 		protected virtual void VisitOs(global::Miberia.T12Data.Script.Ast.TdsOs node, TContext ctx)
 		{
 			// Os visits fall back to the StatWithPoint handler, like Remark, Repeat and
@@ -69,7 +68,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOs for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 69, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 69, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenOs(global::Miberia.T12Data.Script.Ast.TdsOs node, TContext ctx)
 		{
 			// All five hooks of one kind carry the same second attribute number (69 here) and
@@ -81,7 +80,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOs for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 69, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 69, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenOs(global::Miberia.T12Data.Script.Ast.TdsOs node, TContext ctx)
 		{
 			// This forwards to the after-children handler of StatWithPoint, not to its
@@ -92,7 +91,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOs for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 69, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 69, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOs(global::Miberia.T12Data.Script.Ast.TdsOs node, TContext ctx)
 		{
 			// This is the Enter hook for Os. Overriding it without calling the base drops whatever
@@ -103,7 +102,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsOs for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 69, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 69, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOs(global::Miberia.T12Data.Script.Ast.TdsOs node, TContext ctx)
 		{
 			// The exit fallback mirrors the enter fallback above. An override that calls the base
@@ -115,7 +114,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPack for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 70, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 70, VisitorRequest.Visit)]
 		protected virtual void VisitPack(global::Miberia.T12Data.Script.Ast.TdsPack node, TContext ctx)
 		{
 			// Pack falls back to StatWithSet. So do PageLength, RecordLength, ReportAlign,
@@ -126,7 +125,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPack for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 70, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 70, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPack(global::Miberia.T12Data.Script.Ast.TdsPack node, TContext ctx)
 		{
 			// The before-children fallback for Pack goes to the StatWithSet handler of the same
@@ -137,7 +136,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPack for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 70, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 70, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPack(global::Miberia.T12Data.Script.Ast.TdsPack node, TContext ctx)
 		{
 			// The after-children fallback for Pack goes to StatWithSet, paired with the
@@ -148,7 +147,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPack for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 70, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 70, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePack(global::Miberia.T12Data.Script.Ast.TdsPack node, TContext ctx)
 		{
 			// The Enter hook for Pack forwards to EnterNodeStatWithSet.
@@ -158,7 +157,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPack for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 70, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 70, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePack(global::Miberia.T12Data.Script.Ast.TdsPack node, TContext ctx)
 		{
 			// The Exit hook for Pack forwards to ExitNodeStatWithSet. Drop the base call only
@@ -169,7 +168,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreak for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 71, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 71, VisitorRequest.Visit)]
 		protected virtual void VisitPageBreak(global::Miberia.T12Data.Script.Ast.TdsPageBreak node, TContext ctx)
 		{
 			// PageBreak visits go to the StatWithOnOrOFF handler. Quiet, RecordMode, RepeatStop,
@@ -180,7 +179,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreak for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 71, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 71, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPageBreak(global::Miberia.T12Data.Script.Ast.TdsPageBreak node, TContext ctx)
 		{
 			// The before-children hook for PageBreak defers to StatWithOnOrOFF.
@@ -190,7 +189,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreak for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 71, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 71, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPageBreak(global::Miberia.T12Data.Script.Ast.TdsPageBreak node, TContext ctx)
 		{
 			// The after-children hook for PageBreak defers to StatWithOnOrOFF.
@@ -200,7 +199,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreak for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 71, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 71, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePageBreak(global::Miberia.T12Data.Script.Ast.TdsPageBreak node, TContext ctx)
 		{
 			// The Enter hook for PageBreak defers to StatWithOnOrOFF.
@@ -210,7 +209,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreak for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 71, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 71, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePageBreak(global::Miberia.T12Data.Script.Ast.TdsPageBreak node, TContext ctx)
 		{
 			// The Exit hook for PageBreak defers to StatWithOnOrOFF.
@@ -220,7 +219,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreakParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 72, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 72, VisitorRequest.Visit)]
 		protected virtual void VisitPageBreakParameters(global::Miberia.T12Data.Script.Ast.TdsPageBreakParameters node, TContext ctx)
 		{
 			// Parameter-list kinds such as PageBreakParameters fall back straight to Compound, not
@@ -232,7 +231,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreakParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 72, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 72, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPageBreakParameters(global::Miberia.T12Data.Script.Ast.TdsPageBreakParameters node, TContext ctx)
 		{
 			// The before-children hook for PageBreakParameters forwards to BeforeChildrenCompound.
@@ -242,7 +241,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreakParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 72, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 72, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPageBreakParameters(global::Miberia.T12Data.Script.Ast.TdsPageBreakParameters node, TContext ctx)
 		{
 			// The after-children hook for PageBreakParameters forwards to AfterChildrenCompound.
@@ -252,7 +251,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreakParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 72, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 72, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePageBreakParameters(global::Miberia.T12Data.Script.Ast.TdsPageBreakParameters node, TContext ctx)
 		{
 			// The Enter hook for PageBreakParameters forwards to EnterNodeCompound.
@@ -262,7 +261,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageBreakParameters for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 72, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 72, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePageBreakParameters(global::Miberia.T12Data.Script.Ast.TdsPageBreakParameters node, TContext ctx)
 		{
 			// The Exit hook for PageBreakParameters forwards to ExitNodeCompound.
@@ -272,7 +271,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 73, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 73, VisitorRequest.Visit)]
 		protected virtual void VisitPageLength(global::Miberia.T12Data.Script.Ast.TdsPageLength node, TContext ctx)
 		{
 			// PageLength visits fall back to StatWithSet, the same as Pack.
@@ -282,7 +281,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 73, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 73, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenPageLength(global::Miberia.T12Data.Script.Ast.TdsPageLength node, TContext ctx)
 		{
 			// The before-children hook for PageLength forwards to StatWithSet.
@@ -292,7 +291,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 73, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 73, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenPageLength(global::Miberia.T12Data.Script.Ast.TdsPageLength node, TContext ctx)
 		{
 			// The after-children hook for PageLength forwards to StatWithSet.
@@ -302,7 +301,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 73, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 73, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePageLength(global::Miberia.T12Data.Script.Ast.TdsPageLength node, TContext ctx)
 		{
 			// The Enter hook for PageLength forwards to StatWithSet.
@@ -312,7 +311,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsPageLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 73, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 73, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePageLength(global::Miberia.T12Data.Script.Ast.TdsPageLength node, TContext ctx)
 		{
 			// The Exit hook for PageLength forwards to StatWithSet.
@@ -322,7 +321,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsQuiet for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 74, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 74, VisitorRequest.Visit)]
 		protected virtual void VisitQuiet(global::Miberia.T12Data.Script.Ast.TdsQuiet node, TContext ctx)
 		{
 			// Quiet visits fall back to StatWithOnOrOFF, the same as PageBreak.
@@ -332,7 +331,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsQuiet for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 74, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 74, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenQuiet(global::Miberia.T12Data.Script.Ast.TdsQuiet node, TContext ctx)
 		{
 			// The before-children hook for Quiet forwards to StatWithOnOrOFF.
@@ -342,7 +341,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsQuiet for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 74, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 74, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenQuiet(global::Miberia.T12Data.Script.Ast.TdsQuiet node, TContext ctx)
 		{
 			// The after-children hook for Quiet forwards to StatWithOnOrOFF.
@@ -352,7 +351,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsQuiet for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 74, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 74, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeQuiet(global::Miberia.T12Data.Script.Ast.TdsQuiet node, TContext ctx)
 		{
 			// The Enter hook for Quiet forwards to StatWithOnOrOFF.
@@ -362,7 +361,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsQuiet for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 74, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 74, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeQuiet(global::Miberia.T12Data.Script.Ast.TdsQuiet node, TContext ctx)
 		{
 			// The Exit hook for Quiet forwards to StatWithOnOrOFF.
@@ -372,7 +371,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRCParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 75, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 75, VisitorRequest.Visit)]
 		protected virtual void VisitRCParameter(global::Miberia.T12Data.Script.Ast.TdsRCParameter node, TContext ctx)
 		{
 			// RCParameter visits fall back to Compound, the same as the other parameter kinds.
@@ -382,7 +381,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRCParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 75, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 75, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRCParameter(global::Miberia.T12Data.Script.Ast.TdsRCParameter node, TContext ctx)
 		{
 			// The before-children hook for RCParameter forwards to Compound.
@@ -392,7 +391,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRCParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 75, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 75, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRCParameter(global::Miberia.T12Data.Script.Ast.TdsRCParameter node, TContext ctx)
 		{
 			// The after-children hook for RCParameter forwards to Compound.
@@ -402,7 +401,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRCParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 75, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 75, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRCParameter(global::Miberia.T12Data.Script.Ast.TdsRCParameter node, TContext ctx)
 		{
 			// The Enter hook for RCParameter forwards to Compound.
@@ -412,7 +411,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRCParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 75, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 75, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRCParameter(global::Miberia.T12Data.Script.Ast.TdsRCParameter node, TContext ctx)
 		{
 			// The Exit hook for RCParameter forwards to Compound.
@@ -422,7 +421,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 76, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 76, VisitorRequest.Visit)]
 		protected virtual void VisitRecordLength(global::Miberia.T12Data.Script.Ast.TdsRecordLength node, TContext ctx)
 		{
 			// RecordLength visits fall back to StatWithSet.
@@ -432,7 +431,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 76, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 76, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRecordLength(global::Miberia.T12Data.Script.Ast.TdsRecordLength node, TContext ctx)
 		{
 			// The before-children hook for RecordLength forwards to StatWithSet.
@@ -442,7 +441,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 76, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 76, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRecordLength(global::Miberia.T12Data.Script.Ast.TdsRecordLength node, TContext ctx)
 		{
 			// The after-children hook for RecordLength forwards to StatWithSet.
@@ -452,7 +451,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 76, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 76, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRecordLength(global::Miberia.T12Data.Script.Ast.TdsRecordLength node, TContext ctx)
 		{
 			// The Enter hook for RecordLength forwards to StatWithSet.
@@ -462,7 +461,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordLength for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 76, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 76, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRecordLength(global::Miberia.T12Data.Script.Ast.TdsRecordLength node, TContext ctx)
 		{
 			// The Exit hook for RecordLength forwards to StatWithSet.
@@ -472,7 +471,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordMode for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 77, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 77, VisitorRequest.Visit)]
 		protected virtual void VisitRecordMode(global::Miberia.T12Data.Script.Ast.TdsRecordMode node, TContext ctx)
 		{
 			// RecordMode visits fall back to StatWithOnOrOFF.
@@ -482,7 +481,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordMode for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 77, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 77, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRecordMode(global::Miberia.T12Data.Script.Ast.TdsRecordMode node, TContext ctx)
 		{
 			// The before-children hook for RecordMode forwards to StatWithOnOrOFF.
@@ -492,7 +491,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordMode for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 77, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 77, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRecordMode(global::Miberia.T12Data.Script.Ast.TdsRecordMode node, TContext ctx)
 		{
 			// The after-children hook for RecordMode forwards to StatWithOnOrOFF.
@@ -502,7 +501,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordMode for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 77, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 77, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRecordMode(global::Miberia.T12Data.Script.Ast.TdsRecordMode node, TContext ctx)
 		{
 			// The Enter hook for RecordMode forwards to StatWithOnOrOFF.
@@ -512,7 +511,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRecordMode for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 77, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 77, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRecordMode(global::Miberia.T12Data.Script.Ast.TdsRecordMode node, TContext ctx)
 		{
 			// The Exit hook for RecordMode forwards to StatWithOnOrOFF.
@@ -522,7 +521,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRemark for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 78, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 78, VisitorRequest.Visit)]
 		protected virtual void VisitRemark(global::Miberia.T12Data.Script.Ast.TdsRemark node, TContext ctx)
 		{
 			// Remark visits fall back to StatWithPoint, the same as Os.
@@ -532,7 +531,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRemark for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 78, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 78, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRemark(global::Miberia.T12Data.Script.Ast.TdsRemark node, TContext ctx)
 		{
 			// The before-children hook for Remark forwards to StatWithPoint.
@@ -542,7 +541,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRemark for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 78, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 78, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRemark(global::Miberia.T12Data.Script.Ast.TdsRemark node, TContext ctx)
 		{
 			// The after-children hook for Remark forwards to StatWithPoint.
@@ -552,7 +551,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRemark for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 78, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 78, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRemark(global::Miberia.T12Data.Script.Ast.TdsRemark node, TContext ctx)
 		{
 			// The Enter hook for Remark forwards to StatWithPoint.
@@ -562,7 +561,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRemark for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 78, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 78, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRemark(global::Miberia.T12Data.Script.Ast.TdsRemark node, TContext ctx)
 		{
 			// The Exit hook for Remark forwards to StatWithPoint.
@@ -572,7 +571,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeat for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 79, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 79, VisitorRequest.Visit)]
 		protected virtual void VisitRepeat(global::Miberia.T12Data.Script.Ast.TdsRepeat node, TContext ctx)
 		{
 			// Repeat visits fall back to StatWithPoint.
@@ -582,7 +581,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeat for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 79, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 79, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRepeat(global::Miberia.T12Data.Script.Ast.TdsRepeat node, TContext ctx)
 		{
 			// The before-children hook for Repeat forwards to StatWithPoint.
@@ -592,7 +591,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeat for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 79, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 79, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRepeat(global::Miberia.T12Data.Script.Ast.TdsRepeat node, TContext ctx)
 		{
 			// The after-children hook for Repeat forwards to StatWithPoint.
@@ -602,7 +601,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeat for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 79, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 79, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRepeat(global::Miberia.T12Data.Script.Ast.TdsRepeat node, TContext ctx)
 		{
 			// The Enter hook for Repeat forwards to StatWithPoint.
@@ -612,7 +611,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeat for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 79, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 79, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRepeat(global::Miberia.T12Data.Script.Ast.TdsRepeat node, TContext ctx)
 		{
 			// The Exit hook for Repeat forwards to StatWithPoint.
@@ -622,7 +621,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatPrevious for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 80, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 80, VisitorRequest.Visit)]
 		protected virtual void VisitRepeatPrevious(global::Miberia.T12Data.Script.Ast.TdsRepeatPrevious node, TContext ctx)
 		{
 			// RepeatPrevious has its own hooks even though they fall back to StatWithPoint just as
@@ -633,7 +632,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatPrevious for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 80, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 80, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRepeatPrevious(global::Miberia.T12Data.Script.Ast.TdsRepeatPrevious node, TContext ctx)
 		{
 			// The before-children hook for RepeatPrevious forwards to StatWithPoint.
@@ -643,7 +642,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatPrevious for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 80, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 80, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRepeatPrevious(global::Miberia.T12Data.Script.Ast.TdsRepeatPrevious node, TContext ctx)
 		{
 			// The after-children hook for RepeatPrevious forwards to StatWithPoint.
@@ -653,7 +652,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatPrevious for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 80, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 80, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRepeatPrevious(global::Miberia.T12Data.Script.Ast.TdsRepeatPrevious node, TContext ctx)
 		{
 			// The Enter hook for RepeatPrevious forwards to StatWithPoint.
@@ -663,7 +662,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatPrevious for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 80, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 80, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRepeatPrevious(global::Miberia.T12Data.Script.Ast.TdsRepeatPrevious node, TContext ctx)
 		{
 			// The Exit hook for RepeatPrevious forwards to StatWithPoint.
@@ -673,7 +672,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatStop for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 81, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 81, VisitorRequest.Visit)]
 		protected virtual void VisitRepeatStop(global::Miberia.T12Data.Script.Ast.TdsRepeatStop node, TContext ctx)
 		{
 			// RepeatStop falls back to StatWithOnOrOFF, not to StatWithPoint as Repeat does. A
@@ -684,7 +683,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatStop for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 81, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 81, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRepeatStop(global::Miberia.T12Data.Script.Ast.TdsRepeatStop node, TContext ctx)
 		{
 			// The before-children hook for RepeatStop forwards to StatWithOnOrOFF.
@@ -694,7 +693,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatStop for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 81, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 81, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRepeatStop(global::Miberia.T12Data.Script.Ast.TdsRepeatStop node, TContext ctx)
 		{
 			// The after-children hook for RepeatStop forwards to StatWithOnOrOFF.
@@ -704,7 +703,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatStop for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 81, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 81, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRepeatStop(global::Miberia.T12Data.Script.Ast.TdsRepeatStop node, TContext ctx)
 		{
 			// The Enter hook for RepeatStop forwards to StatWithOnOrOFF.
@@ -714,7 +713,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRepeatStop for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 81, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 81, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRepeatStop(global::Miberia.T12Data.Script.Ast.TdsRepeatStop node, TContext ctx)
 		{
 			// The Exit hook for RepeatStop forwards to StatWithOnOrOFF.
@@ -724,7 +723,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsReportAlign for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 82, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 82, VisitorRequest.Visit)]
 		protected virtual void VisitReportAlign(global::Miberia.T12Data.Script.Ast.TdsReportAlign node, TContext ctx)
 		{
 			// ReportAlign visits fall back to StatWithSet.
@@ -734,7 +733,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsReportAlign for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 82, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 82, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenReportAlign(global::Miberia.T12Data.Script.Ast.TdsReportAlign node, TContext ctx)
 		{
 			// The before-children hook for ReportAlign forwards to StatWithSet.
@@ -744,7 +743,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsReportAlign for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 82, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 82, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenReportAlign(global::Miberia.T12Data.Script.Ast.TdsReportAlign node, TContext ctx)
 		{
 			// The after-children hook for ReportAlign forwards to StatWithSet.
@@ -754,7 +753,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsReportAlign for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 82, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 82, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeReportAlign(global::Miberia.T12Data.Script.Ast.TdsReportAlign node, TContext ctx)
 		{
 			// The Enter hook for ReportAlign forwards to StatWithSet.
@@ -764,7 +763,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsReportAlign for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 82, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 82, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeReportAlign(global::Miberia.T12Data.Script.Ast.TdsReportAlign node, TContext ctx)
 		{
 			// The Exit hook for ReportAlign forwards to StatWithSet.
@@ -774,7 +773,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetCancel for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 83, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 83, VisitorRequest.Visit)]
 		protected virtual void VisitRetCancel(global::Miberia.T12Data.Script.Ast.TdsRetCancel node, TContext ctx)
 		{
 			// RetCancel visits fall back to StatWithOnOrOFF.
@@ -784,7 +783,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetCancel for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 83, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 83, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRetCancel(global::Miberia.T12Data.Script.Ast.TdsRetCancel node, TContext ctx)
 		{
 			// The before-children hook for RetCancel forwards to StatWithOnOrOFF.
@@ -794,7 +793,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetCancel for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 83, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 83, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRetCancel(global::Miberia.T12Data.Script.Ast.TdsRetCancel node, TContext ctx)
 		{
 			// The after-children hook for RetCancel forwards to StatWithOnOrOFF.
@@ -804,7 +803,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetCancel for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 83, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 83, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRetCancel(global::Miberia.T12Data.Script.Ast.TdsRetCancel node, TContext ctx)
 		{
 			// The Enter hook for RetCancel forwards to StatWithOnOrOFF.
@@ -814,7 +813,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetCancel for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 83, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 83, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRetCancel(global::Miberia.T12Data.Script.Ast.TdsRetCancel node, TContext ctx)
 		{
 			// The Exit hook for RetCancel forwards to StatWithOnOrOFF.
@@ -824,7 +823,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimit for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 84, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 84, VisitorRequest.Visit)]
 		protected virtual void VisitRetLimit(global::Miberia.T12Data.Script.Ast.TdsRetLimit node, TContext ctx)
 		{
 			// RetLimit falls back to StatWithSet, while its parameter node, RetLimitParameter,
@@ -836,7 +835,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimit for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 84, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 84, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRetLimit(global::Miberia.T12Data.Script.Ast.TdsRetLimit node, TContext ctx)
 		{
 			// The before-children hook for RetLimit forwards to StatWithSet.
@@ -846,7 +845,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimit for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 84, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 84, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRetLimit(global::Miberia.T12Data.Script.Ast.TdsRetLimit node, TContext ctx)
 		{
 			// The after-children hook for RetLimit forwards to StatWithSet.
@@ -856,7 +855,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimit for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 84, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 84, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRetLimit(global::Miberia.T12Data.Script.Ast.TdsRetLimit node, TContext ctx)
 		{
 			// The Enter hook for RetLimit forwards to StatWithSet.
@@ -866,7 +865,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimit for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 84, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 84, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRetLimit(global::Miberia.T12Data.Script.Ast.TdsRetLimit node, TContext ctx)
 		{
 			// The Exit hook for RetLimit forwards to StatWithSet.
@@ -876,7 +875,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimitParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 85, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 85, VisitorRequest.Visit)]
 		protected virtual void VisitRetLimitParameter(global::Miberia.T12Data.Script.Ast.TdsRetLimitParameter node, TContext ctx)
 		{
 			// RetLimitParameter visits fall back to Compound.
@@ -886,7 +885,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimitParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 85, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 85, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRetLimitParameter(global::Miberia.T12Data.Script.Ast.TdsRetLimitParameter node, TContext ctx)
 		{
 			// The before-children hook for RetLimitParameter forwards to Compound.
@@ -896,7 +895,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimitParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 85, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 85, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRetLimitParameter(global::Miberia.T12Data.Script.Ast.TdsRetLimitParameter node, TContext ctx)
 		{
 			// The after-children hook for RetLimitParameter forwards to Compound.
@@ -906,7 +905,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimitParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 85, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 85, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRetLimitParameter(global::Miberia.T12Data.Script.Ast.TdsRetLimitParameter node, TContext ctx)
 		{
 			// The Enter hook for RetLimitParameter forwards to Compound.
@@ -916,7 +915,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetLimitParameter for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 85, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 85, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRetLimitParameter(global::Miberia.T12Data.Script.Ast.TdsRetLimitParameter node, TContext ctx)
 		{
 			// The Exit hook for RetLimitParameter forwards to Compound.
@@ -926,7 +925,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetry for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 86, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 86, VisitorRequest.Visit)]
 		protected virtual void VisitRetry(global::Miberia.T12Data.Script.Ast.TdsRetry node, TContext ctx)
 		{
 			// Retry visits fall back to StatWithOnOrOFF.
@@ -936,7 +935,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetry for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 86, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 86, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRetry(global::Miberia.T12Data.Script.Ast.TdsRetry node, TContext ctx)
 		{
 			// The before-children hook for Retry forwards to StatWithOnOrOFF.
@@ -946,7 +945,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetry for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 86, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 86, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRetry(global::Miberia.T12Data.Script.Ast.TdsRetry node, TContext ctx)
 		{
 			// The after-children hook for Retry forwards to StatWithOnOrOFF.
@@ -956,7 +955,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetry for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER
 		/// </summary>
-		[DelegateRequest(2, 86, VisitorRequest.ENTER)]
+		[DelegateRequest(2, 86, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRetry(global::Miberia.T12Data.Script.Ast.TdsRetry node, TContext ctx)
 		{
 			// The Enter hook for Retry forwards to StatWithOnOrOFF.
@@ -966,7 +965,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRetry for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.EXIT
 		/// </summary>
-		[DelegateRequest(2, 86, VisitorRequest.EXIT)]
+		[DelegateRequest(2, 86, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRetry(global::Miberia.T12Data.Script.Ast.TdsRetry node, TContext ctx)
 		{
 			// The Exit hook for Retry forwards to StatWithOnOrOFF.
@@ -976,7 +975,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRTitle for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.VISIT
 		/// </summary>
-		[DelegateRequest(2, 87, VisitorRequest.VISIT)]
+		[DelegateRequest(2, 87, VisitorRequest.Visit)]
 		protected virtual void VisitRTitle(global::Miberia.T12Data.Script.Ast.TdsRTitle node, TContext ctx)
 		{
 			// RTitle visits fall back to StatWithSet.
@@ -986,7 +985,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRTitle for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_BEFORE_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 87, VisitorRequest.ENTER_BEFORE_CHILDREN)]
+		[DelegateRequest(2, 87, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenRTitle(global::Miberia.T12Data.Script.Ast.TdsRTitle node, TContext ctx)
 		{
 			// The before-children hook for RTitle forwards to StatWithSet.
@@ -996,7 +995,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Provides delegation for Miberia.T12Data.Script.Ast.TdsRTitle for processes which visit the corresponding branch using a request of type Zenletia.Common.Visitor.VisitorRequests.ENTER_AFTER_CHILDREN
 		/// </summary>
-		[DelegateRequest(2, 87, VisitorRequest.ENTER_AFTER_CHILDREN)]
+		[DelegateRequest(2, 87, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenRTitle(global::Miberia.T12Data.Script.Ast.TdsRTitle node, TContext ctx)
 		{
 			// The after-children hook for RTitle forwards to StatWithSet.

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
@@ -15,7 +15,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// needs its own number, used by all five of its hooks, and must not reuse one already taken
     /// here.
     /// </summary>
-    [DelegateRequest(2, 30, Visit)]
+    [DelegateRequest(2, 30, VisitorRequest.Visit)]
     protected virtual void VisitFileOrDdName(TdsFileOrDdName node, TContext ctx)
     {
         // By default a file-or-dd-name node is handled as a generic compound node. Overriding
@@ -29,13 +29,13 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// BeforeChildren is tagged but the body calls AfterChildrenCompound, the category hook runs at
     /// the wrong point of the walk.
     /// </summary>
-    [DelegateRequest(2, 30, BeforeChildren)]
+    [DelegateRequest(2, 30, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFileOrDdName(TdsFileOrDdName node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 30, AfterChildren)]
+    [DelegateRequest(2, 30, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFileOrDdName(TdsFileOrDdName node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
@@ -46,7 +46,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// derived pass can hook either pair independently. Each default still forwards to the matching
     /// phase of the broader category.
     /// </summary>
-    [DelegateRequest(2, 30, EnterNode)]
+    [DelegateRequest(2, 30, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFileOrDdName(TdsFileOrDdName node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
@@ -57,7 +57,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// state on enter should pop it in the same type's exit hook, or in the shared category hook,
     /// but not in both.
     /// </summary>
-    [DelegateRequest(2, 30, ExitNode)]
+    [DelegateRequest(2, 30, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFileOrDdName(TdsFileOrDdName node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -68,31 +68,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// also affects FoldLine, Format, Fullyear, IndicatorMode and IndicData, unless their own hooks
     /// are overridden.
     /// </summary>
-    [DelegateRequest(2, 31, Visit)]
+    [DelegateRequest(2, 31, VisitorRequest.Visit)]
     protected virtual void VisitFoldLine(TdsFoldLine node, TContext ctx)
     {
         VisitStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 31, BeforeChildren)]
+    [DelegateRequest(2, 31, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFoldLine(TdsFoldLine node, TContext ctx)
     {
         BeforeChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 31, AfterChildren)]
+    [DelegateRequest(2, 31, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFoldLine(TdsFoldLine node, TContext ctx)
     {
         AfterChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 31, EnterNode)]
+    [DelegateRequest(2, 31, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFoldLine(TdsFoldLine node, TContext ctx)
     {
         EnterNodeStatWithOnOrOFF(node, ctx);
     }
     
-    [DelegateRequest(2, 31, ExitNode)]
+    [DelegateRequest(2, 31, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFoldLine(TdsFoldLine node, TContext ctx)
     {
         ExitNodeStatWithOnOrOFF(node, ctx);
@@ -103,31 +103,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// overrides only the FoldLine or on-or-off hooks does not see the parameters node through
     /// those hooks.
     /// </summary>
-    [DelegateRequest(2, 32, Visit)]
+    [DelegateRequest(2, 32, VisitorRequest.Visit)]
     protected virtual void VisitFoldLineParameters(TdsFoldLineParameters node, TContext ctx)
     {
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 32, BeforeChildren)]
+    [DelegateRequest(2, 32, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFoldLineParameters(TdsFoldLineParameters node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 32, AfterChildren)]
+    [DelegateRequest(2, 32, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFoldLineParameters(TdsFoldLineParameters node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 32, EnterNode)]
+    [DelegateRequest(2, 32, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFoldLineParameters(TdsFoldLineParameters node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(2, 32, ExitNode)]
+    [DelegateRequest(2, 32, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFoldLineParameters(TdsFoldLineParameters node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -137,121 +137,121 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// Footing, Formchar and Heading share the StatWithSet category. One override of a StatWithSet
     /// hook covers all three.
     /// </summary>
-    [DelegateRequest(2, 33, Visit)]
+    [DelegateRequest(2, 33, VisitorRequest.Visit)]
     protected virtual void VisitFooting(TdsFooting node, TContext ctx)
     {
         VisitStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 33, BeforeChildren)]
+    [DelegateRequest(2, 33, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFooting(TdsFooting node, TContext ctx)
     {
         BeforeChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 33, AfterChildren)]
+    [DelegateRequest(2, 33, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFooting(TdsFooting node, TContext ctx)
     {
         AfterChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 33, EnterNode)]
+    [DelegateRequest(2, 33, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFooting(TdsFooting node, TContext ctx)
     {
         EnterNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 33, ExitNode)]
+    [DelegateRequest(2, 33, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFooting(TdsFooting node, TContext ctx)
     {
         ExitNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 34, Visit)]
+    [DelegateRequest(2, 34, VisitorRequest.Visit)]
     protected virtual void VisitFormat(TdsFormat node, TContext ctx)
     {
         VisitStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 34, BeforeChildren)]
+    [DelegateRequest(2, 34, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFormat(TdsFormat node, TContext ctx)
     {
         BeforeChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 34, AfterChildren)]
+    [DelegateRequest(2, 34, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFormat(TdsFormat node, TContext ctx)
     {
         AfterChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 34, EnterNode)]
+    [DelegateRequest(2, 34, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFormat(TdsFormat node, TContext ctx)
     {
         EnterNodeStatWithOnOrOFF(node, ctx);
     }
     
-    [DelegateRequest(2, 34, ExitNode)]
+    [DelegateRequest(2, 34, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFormat(TdsFormat node, TContext ctx)
     {
         ExitNodeStatWithOnOrOFF(node, ctx);
     }
     
-    [DelegateRequest(2, 35, Visit)]
+    [DelegateRequest(2, 35, VisitorRequest.Visit)]
     protected virtual void VisitFormchar(TdsFormchar node, TContext ctx)
     {
         VisitStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 35, BeforeChildren)]
+    [DelegateRequest(2, 35, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFormchar(TdsFormchar node, TContext ctx)
     {
         BeforeChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 35, AfterChildren)]
+    [DelegateRequest(2, 35, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFormchar(TdsFormchar node, TContext ctx)
     {
         AfterChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 35, EnterNode)]
+    [DelegateRequest(2, 35, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFormchar(TdsFormchar node, TContext ctx)
     {
         EnterNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 35, ExitNode)]
+    [DelegateRequest(2, 35, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFormchar(TdsFormchar node, TContext ctx)
     {
         ExitNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 36, Visit)]
+    [DelegateRequest(2, 36, VisitorRequest.Visit)]
     protected virtual void VisitFullyear(TdsFullyear node, TContext ctx)
     {
         VisitStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 36, BeforeChildren)]
+    [DelegateRequest(2, 36, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenFullyear(TdsFullyear node, TContext ctx)
     {
         BeforeChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 36, AfterChildren)]
+    [DelegateRequest(2, 36, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenFullyear(TdsFullyear node, TContext ctx)
     {
         AfterChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 36, EnterNode)]
+    [DelegateRequest(2, 36, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFullyear(TdsFullyear node, TContext ctx)
     {
         EnterNodeStatWithOnOrOFF(node, ctx);
     }
     
-    [DelegateRequest(2, 36, ExitNode)]
+    [DelegateRequest(2, 36, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFullyear(TdsFullyear node, TContext ctx)
     {
         ExitNodeStatWithOnOrOFF(node, ctx);
@@ -261,121 +261,121 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// Goto, Hang, Help and If all forward to the StatWithPoint category by default. To treat one
     /// of them differently, override its own hook so the others keep the shared behaviour.
     /// </summary>
-    [DelegateRequest(2, 37, Visit)]
+    [DelegateRequest(2, 37, VisitorRequest.Visit)]
     protected virtual void VisitGoto(TdsGoto node, TContext ctx)
     {
         VisitStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 37, BeforeChildren)]
+    [DelegateRequest(2, 37, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenGoto(TdsGoto node, TContext ctx)
     {
         BeforeChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 37, AfterChildren)]
+    [DelegateRequest(2, 37, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenGoto(TdsGoto node, TContext ctx)
     {
         AfterChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 37, EnterNode)]
+    [DelegateRequest(2, 37, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeGoto(TdsGoto node, TContext ctx)
     {
         EnterNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 37, ExitNode)]
+    [DelegateRequest(2, 37, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeGoto(TdsGoto node, TContext ctx)
     {
         ExitNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 38, Visit)]
+    [DelegateRequest(2, 38, VisitorRequest.Visit)]
     protected virtual void VisitHang(TdsHang node, TContext ctx)
     {
         VisitStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 38, BeforeChildren)]
+    [DelegateRequest(2, 38, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenHang(TdsHang node, TContext ctx)
     {
         BeforeChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 38, AfterChildren)]
+    [DelegateRequest(2, 38, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenHang(TdsHang node, TContext ctx)
     {
         AfterChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 38, EnterNode)]
+    [DelegateRequest(2, 38, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHang(TdsHang node, TContext ctx)
     {
         EnterNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 38, ExitNode)]
+    [DelegateRequest(2, 38, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHang(TdsHang node, TContext ctx)
     {
         ExitNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 39, Visit)]
+    [DelegateRequest(2, 39, VisitorRequest.Visit)]
     protected virtual void VisitHeading(TdsHeading node, TContext ctx)
     {
         VisitStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 39, BeforeChildren)]
+    [DelegateRequest(2, 39, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenHeading(TdsHeading node, TContext ctx)
     {
         BeforeChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 39, AfterChildren)]
+    [DelegateRequest(2, 39, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenHeading(TdsHeading node, TContext ctx)
     {
         AfterChildrenStatWithSet(node, ctx);
     }
 
-    [DelegateRequest(2, 39, EnterNode)]
+    [DelegateRequest(2, 39, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHeading(TdsHeading node, TContext ctx)
     {
         EnterNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 39, ExitNode)]
+    [DelegateRequest(2, 39, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHeading(TdsHeading node, TContext ctx)
     {
         ExitNodeStatWithSet(node, ctx);
     }
     
-    [DelegateRequest(2, 40, Visit)]
+    [DelegateRequest(2, 40, VisitorRequest.Visit)]
     protected virtual void VisitHelp(TdsHelp node, TContext ctx)
     {
         VisitStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 40, BeforeChildren)]
+    [DelegateRequest(2, 40, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenHelp(TdsHelp node, TContext ctx)
     {
         BeforeChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 40, AfterChildren)]
+    [DelegateRequest(2, 40, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenHelp(TdsHelp node, TContext ctx)
     {
         AfterChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 40, EnterNode)]
+    [DelegateRequest(2, 40, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHelp(TdsHelp node, TContext ctx)
     {
         EnterNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 40, ExitNode)]
+    [DelegateRequest(2, 40, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHelp(TdsHelp node, TContext ctx)
     {
         ExitNodeStatWithPoint(node, ctx);
@@ -385,31 +385,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// If is handled the same way as the other point statements. Its default hooks add no branching
     /// logic of their own; any condition handling must come from an override.
     /// </summary>
-    [DelegateRequest(2, 41, Visit)]
+    [DelegateRequest(2, 41, VisitorRequest.Visit)]
     protected virtual void VisitIf(TdsIf node, TContext ctx)
     {
         VisitStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 41, BeforeChildren)]
+    [DelegateRequest(2, 41, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIf(TdsIf node, TContext ctx)
     {
         BeforeChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 41, AfterChildren)]
+    [DelegateRequest(2, 41, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIf(TdsIf node, TContext ctx)
     {
         AfterChildrenStatWithPoint(node, ctx);
     }
 
-    [DelegateRequest(2, 41, EnterNode)]
+    [DelegateRequest(2, 41, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIf(TdsIf node, TContext ctx)
     {
         EnterNodeStatWithPoint(node, ctx);
     }
     
-    [DelegateRequest(2, 41, ExitNode)]
+    [DelegateRequest(2, 41, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIf(TdsIf node, TContext ctx)
     {
         ExitNodeStatWithPoint(node, ctx);
@@ -420,31 +420,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// forward to the Import category hooks. Overriding VisitImport and its phase partners handles
     /// every variant in one place.
     /// </summary>
-    [DelegateRequest(2, 42, Visit)]
+    [DelegateRequest(2, 42, VisitorRequest.Visit)]
     protected virtual void VisitImportData(TdsImportData node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 42, BeforeChildren)]
+    [DelegateRequest(2, 42, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportData(TdsImportData node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 42, AfterChildren)]
+    [DelegateRequest(2, 42, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportData(TdsImportData node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 42, EnterNode)]
+    [DelegateRequest(2, 42, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportData(TdsImportData node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 42, ExitNode)]
+    [DelegateRequest(2, 42, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportData(TdsImportData node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
@@ -454,91 +454,91 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// ImportFile differs from ImportData only in its node type and its request number 43. Its
     /// default behaviour is identical to ImportData's.
     /// </summary>
-    [DelegateRequest(2, 43, Visit)]
+    [DelegateRequest(2, 43, VisitorRequest.Visit)]
     protected virtual void VisitImportFile(TdsImportFile node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 43, BeforeChildren)]
+    [DelegateRequest(2, 43, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportFile(TdsImportFile node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 43, AfterChildren)]
+    [DelegateRequest(2, 43, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportFile(TdsImportFile node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 43, EnterNode)]
+    [DelegateRequest(2, 43, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportFile(TdsImportFile node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 43, ExitNode)]
+    [DelegateRequest(2, 43, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportFile(TdsImportFile node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 44, Visit)]
+    [DelegateRequest(2, 44, VisitorRequest.Visit)]
     protected virtual void VisitImportIndicData(TdsImportIndicData node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 44, BeforeChildren)]
+    [DelegateRequest(2, 44, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportIndicData(TdsImportIndicData node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 44, AfterChildren)]
+    [DelegateRequest(2, 44, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportIndicData(TdsImportIndicData node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 44, EnterNode)]
+    [DelegateRequest(2, 44, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportIndicData(TdsImportIndicData node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 44, ExitNode)]
+    [DelegateRequest(2, 44, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportIndicData(TdsImportIndicData node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 45, Visit)]
+    [DelegateRequest(2, 45, VisitorRequest.Visit)]
     protected virtual void VisitImportReport(TdsImportReport node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 45, BeforeChildren)]
+    [DelegateRequest(2, 45, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportReport(TdsImportReport node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 45, AfterChildren)]
+    [DelegateRequest(2, 45, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportReport(TdsImportReport node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 45, EnterNode)]
+    [DelegateRequest(2, 45, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportReport(TdsImportReport node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 45, ExitNode)]
+    [DelegateRequest(2, 45, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportReport(TdsImportReport node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
@@ -548,61 +548,61 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// ImportReset is also routed through the Import hooks. A pass that expects every import node
     /// to carry file details in VisitImport receives reset nodes too.
     /// </summary>
-    [DelegateRequest(2, 46, Visit)]
+    [DelegateRequest(2, 46, VisitorRequest.Visit)]
     protected virtual void VisitImportReset(TdsImportReset node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 46, BeforeChildren)]
+    [DelegateRequest(2, 46, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportReset(TdsImportReset node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 46, AfterChildren)]
+    [DelegateRequest(2, 46, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportReset(TdsImportReset node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 46, EnterNode)]
+    [DelegateRequest(2, 46, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportReset(TdsImportReset node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 46, ExitNode)]
+    [DelegateRequest(2, 46, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportReset(TdsImportReset node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 47, Visit)]
+    [DelegateRequest(2, 47, VisitorRequest.Visit)]
     protected virtual void VisitImportVartext(TdsImportVartext node, TContext ctx)
     {
         VisitImport(node, ctx);
     }
 
-    [DelegateRequest(2, 47, BeforeChildren)]
+    [DelegateRequest(2, 47, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenImportVartext(TdsImportVartext node, TContext ctx)
     {
         BeforeChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 47, AfterChildren)]
+    [DelegateRequest(2, 47, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenImportVartext(TdsImportVartext node, TContext ctx)
     {
         AfterChildrenImport(node, ctx);
     }
 
-    [DelegateRequest(2, 47, EnterNode)]
+    [DelegateRequest(2, 47, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImportVartext(TdsImportVartext node, TContext ctx)
     {
         EnterNodeImport(node, ctx);
     }
     
-    [DelegateRequest(2, 47, ExitNode)]
+    [DelegateRequest(2, 47, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImportVartext(TdsImportVartext node, TContext ctx)
     {
         ExitNodeImport(node, ctx);
@@ -611,31 +611,31 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// <summary>
     /// IndicatorMode is an on-or-off statement like FoldLine. Its five hooks use number 48.
     /// </summary>
-    [DelegateRequest(2, 48, Visit)]
+    [DelegateRequest(2, 48, VisitorRequest.Visit)]
     protected virtual void VisitIndicatorMode(TdsIndicatorMode node, TContext ctx)
     {
         VisitStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 48, BeforeChildren)]
+    [DelegateRequest(2, 48, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIndicatorMode(TdsIndicatorMode node, TContext ctx)
     {
         BeforeChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 48, AfterChildren)]
+    [DelegateRequest(2, 48, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIndicatorMode(TdsIndicatorMode node, TContext ctx)
     {
         AfterChildrenStatWithOnOrOFF(node, ctx);
     }
 
-    [DelegateRequest(2, 48, EnterNode)]
+    [DelegateRequest(2, 48, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIndicatorMode(TdsIndicatorMode node, TContext ctx)
     {
         EnterNodeStatWithOnOrOFF(node, ctx);
     }
     
-    [DelegateRequest(2, 48, ExitNode)]
+    [DelegateRequest(2, 48, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIndicatorMode(TdsIndicatorMode node, TContext ctx)
     {
         ExitNodeStatWithOnOrOFF(node, ctx);
@@ -646,7 +646,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// class. Its AfterChildren, EnterNode and ExitNode hooks must keep number 49 so that all
     /// phases resolve to the same node type.
     /// </summary>
-    [DelegateRequest(2, 49, Visit)]
+    [DelegateRequest(2, 49, VisitorRequest.Visit)]
     protected virtual void VisitIndicData(TdsIndicData node, TContext ctx)
     {
         VisitStatWithOnOrOFF(node, ctx);
@@ -656,7 +656,7 @@ public abstract partial class TdsDelegateProvider<TContext> : Miberia.T12Data.Sq
     /// As with every hook here, the forwarding target must be the same phase of the category. A
     /// mismatch breaks the pairing of before and after callbacks for the node.
     /// </summary>
-    [DelegateRequest(2, 49, BeforeChildren)]
+    [DelegateRequest(2, 49, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIndicData(TdsIndicData node, TContext ctx)
     {
         BeforeChildrenStatWithOnOrOFF(node, ctx);

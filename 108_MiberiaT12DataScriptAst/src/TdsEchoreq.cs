@@ -47,6 +47,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// use TdsEmit.CreateEchoreq();
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsEchoreq(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword echoreq, Option<TdsKeyword> echoreqParameters) : this(MemberValidation(echoreq) ? point : default, set, echoreq, echoreqParameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsEchoreq(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword echoreq, Option<TdsKeyword> echoreqParameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(echoreq) ? point : default, set, echoreq, echoreqParameters) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsEchoreq(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword echoreq, Option<TdsKeyword> echoreqParameters, int __filler):
 			base(point, set, 0)
 		{

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Sql.AST;
 namespace Miberia.T12Data.Script.Ast
 {
     public partial class TdsEmit : Emit

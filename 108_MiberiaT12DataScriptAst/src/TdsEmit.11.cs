@@ -36,13 +36,15 @@ namespace Miberia.T12Data.Script.Ast
             // metadata tied to TdsLanguageServices.Instance, so the node is attributed to this
             // script language. When comments is omitted, the default Comments value is passed
             // through unchanged.
-            return new TdsFLSetRecordKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLSetRecordKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLTrimSetRecordKeyword FLTrimSetRecordKeyword(TrimSetRecordKeyword kind, Comments comments = default)
         {
-            return new TdsFLTrimSetRecordKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLTrimSetRecordKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
@@ -51,13 +53,15 @@ namespace Miberia.T12Data.Script.Ast
             // The FL and ML date-form factories take the same DateFormKeyword kind but return
             // different node types, so the choice of factory, not the kind, decides which command
             // family the node belongs to.
-            return new TdsFLDateFormKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLDateFormKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLDefineKeyword FLDefineKeyword(DefineKeywords kind, Comments comments = default)
         {
-            return new TdsFLDefineKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLDefineKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
@@ -65,13 +69,15 @@ namespace Miberia.T12Data.Script.Ast
         {
             // ExitKeywords also feeds ExitKeyword below; the two differ only in the node type they
             // return.
-            return new TdsFLExitKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLExitKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLFileDDnameKeywords FLFileDDnameKeywords(FileDDnameKeywords kind, Comments comments = default)
         {
-            return new TdsFLFileDDnameKeywords(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLFileDDnameKeywords(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
@@ -79,86 +85,100 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Shares HighOrMediumKeywords with MLHighOrMediumKeyword; pick the factory matching
             // the surrounding command family.
-            return new TdsFLHighOrMediumKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLHighOrMediumKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLLogOffOrQuitKeyword FLLogOffOrQuitKeyword(LogOffOrQuitKeyword kind, Comments comments = default)
         {
-            return new TdsFLLogOffOrQuitKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLLogOffOrQuitKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLMsgKeyword FLMsgKeyword(MsgKeywords kind, Comments comments = default)
         {
             // MsgKeywords is likewise shared with MLMsgKeyword.
-            return new TdsFLMsgKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLMsgKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsFLShowVersionKeywords FLShowVersionKeywords(ShowVersionKeywords kind, Comments comments = default)
         {
-            return new TdsFLShowVersionKeywords(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsFLShowVersionKeywords(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsHeadingOrHeadKeywords HeadingOrHeadKeywords(HeadingOrHeadKeywords kind, Comments comments = default)
         {
-            return new TdsHeadingOrHeadKeywords(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsHeadingOrHeadKeywords(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsOutDirOrSSystemKeywords OutDirOrSSystemKeywords(OutDirOrSSystemKeywords kind, Comments comments = default)
         {
-            return new TdsOutDirOrSSystemKeywords(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsOutDirOrSSystemKeywords(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLAmpCheckKeyword MLAmpCheckKeyword(AmpCheckKeywords kind, Comments comments = default)
         {
-            return new TdsMLAmpCheckKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLAmpCheckKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLDateFormKeyword MLDateFormKeyword(DateFormKeyword kind, Comments comments = default)
         {
-            return new TdsMLDateFormKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLDateFormKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLEnvironmentKeyword MLEnvironmentKeyword(EnvironmentOrEnvKeyword kind, Comments comments = default)
         {
-            return new TdsMLEnvironmentKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLEnvironmentKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLHighOrMediumKeyword MLHighOrMediumKeyword(HighOrMediumKeywords kind, Comments comments = default)
         {
-            return new TdsMLHighOrMediumKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLHighOrMediumKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLMsgKeyword MLMsgKeyword(MsgKeywords kind, Comments comments = default)
         {
-            return new TdsMLMsgKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLMsgKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsMLVariableKeyword MLVariableKeyword(VarOrVariableKeyword kind, Comments comments = default)
         {
-            return new TdsMLVariableKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsMLVariableKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsExitKeyword ExitKeyword(ExitKeywords kind, Comments comments = default)
         {
-            return new TdsExitKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsExitKeyword(kind, ref md);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsTPumpNotifyKeyword TPumpNotifyKeyword(NotifyKeywords kind, Comments comments = default)
         {
-            return new TdsTPumpNotifyKeyword(kind, CreateEmitMetadata(TdsLanguageServices.Instance, comments));
+            EmitMetadata md = CreateEmitMetadata(TdsLanguageServices.Instance, comments);
+            return new TdsTPumpNotifyKeyword(kind, ref md);
         }
     }
 }

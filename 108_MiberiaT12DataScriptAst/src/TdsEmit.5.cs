@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The ERRLIMIT keyword is created here and carries the comments. maximum is required
             // and comes after the keyword.
-            return this.CreateFLErrLimit(Instance.Keyword(Keyword.ErrLimit, comments), maximum );
+            return this.CreateFLErrLimit(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.ErrLimit, comments), maximum );
         }
 
         [ExcludeFromCodeCoverage]
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Script.Ast
             // One comments object is passed to both the left and the right parenthesis, so each
             // punctuator carries the same comments. A null commaNullIf is wrapped with Option.New,
             // making the clause optional in the node. dataType is required.
-            return this.CreateFLFieldName(fieldName, Instance.Punctuator(Punctuator.Lpar, comments), dataType, Option.New<TdsFLCommaNullIf>(commaNullIf), Instance.Punctuator(Punctuator.Rpar, comments) );
+            return this.CreateFLFieldName(fieldName, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments), dataType, Option.New<TdsFLCommaNullIf>(commaNullIf), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -118,7 +118,7 @@ namespace Miberia.T12Data.Script.Ast
             // A null filedID becomes a new Instance.Path(), so the assignment always has a
             // right-hand path. The Equals operator is built here with the given comments. The
             // keyword node is passed in and gets none.
-            return this.CreateFLFileDDnameAssign(fileDDnameKeyword, Instance.Operator(Operator.Equals, comments), filedID ?? Instance.Path() );
+            return this.CreateFLFileDDnameAssign(fileDDnameKeyword, Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments), filedID ?? Instance.Path() );
         }
 
         [ExcludeFromCodeCoverage]
@@ -136,7 +136,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsFLHelp FLHelp(Comments comments = default)
         {
             // A node made of the HELP keyword alone. The comments go on that keyword.
-            return this.CreateFLHelp(Instance.Keyword(Keyword.Help, comments) );
+            return this.CreateFLHelp(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Help, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -156,7 +156,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // HELP and TABLE are separate keyword nodes that each receive the same comments
             // object. The table name itself takes no comments here.
-            return this.CreateFLHelpTable(Instance.Keyword(Keyword.Help, comments), Instance.Keyword(Keyword.Table, comments), tableName );
+            return this.CreateFLHelpTable(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Help, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Table, comments), tableName );
         }
 
         [ExcludeFromCodeCoverage]
@@ -176,7 +176,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The INMOD keyword and the Equals operator both receive the comments. name is
             // required and is placed after the operator.
-            return this.CreateFLINMODAssign(Instance.Keyword(Keyword.Inmod, comments), Instance.Operator(Operator.Equals, comments), name );
+            return this.CreateFLINMODAssign(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Inmod, comments), Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments), name );
         }
 
         [ExcludeFromCodeCoverage]
@@ -198,7 +198,7 @@ namespace Miberia.T12Data.Script.Ast
             // rather than to false. Only a resolved value of true adds the Point operator in front
             // of LOGDATA; false leaves the Option empty. Passing point explicitly always overrides
             // the instance default.
-            return this.CreateFLLogData(((point == null ? this.fLLogDataPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.Logdata, comments) );
+            return this.CreateFLLogData(((point == null ? this.fLLogDataPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Logdata, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Script.Ast
             // Resolves point the same way as FLLogData, but uses its own default field,
             // fLLogMechPointDefaultValue. The two statements can therefore default differently. A
             // resolved true puts a Point operator before LOGMECH; false omits it.
-            return this.CreateFLLogMech(((point == null ? this.fLLogMechPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.Logmech, comments) );
+            return this.CreateFLLogMech(((point == null ? this.fLLogMechPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Logmech, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -297,7 +297,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Only the NOTIFY keyword receives comments. mode is a choice between a bare keyword
             // and a TdsFLNotifyMode node, and it is passed through as given.
-            return this.CreateFLNotify(Instance.Keyword(Keyword.Notify, comments), mode );
+            return this.CreateFLNotify(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Notify, comments), mode );
         }
 
         [ExcludeFromCodeCoverage]
@@ -337,7 +337,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The LOW keyword is created here with the comments. The choice among exit, message
             // and queue is passed through as given.
-            return this.CreateFLNotifyLow(Instance.Keyword(Keyword.Low, comments), exitOrMsgOrQueque );
+            return this.CreateFLNotifyLow(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Low, comments), exitOrMsgOrQueque );
         }
 
         [ExcludeFromCodeCoverage]
@@ -383,7 +383,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsFLOs FLOs(Comments comments = default)
         {
             // A node made of the OS keyword alone, carrying the comments.
-            return this.CreateFLOs(Instance.Keyword(Keyword.Os, comments) );
+            return this.CreateFLOs(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Os, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -403,7 +403,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The value after QUEUE is optional. A null value is wrapped with Option.New, so only
             // the keyword is required.
-            return this.CreateFLQueue(Instance.Keyword(Keyword.Queue, comments), Option.New<TdsLiteralExpr>(value) );
+            return this.CreateFLQueue(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Queue, comments), Option.New<TdsLiteralExpr>(value) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -424,7 +424,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Both the start record number and the THRU part are optional, and each can be given
             // without the other. RECORD is always emitted.
-            return this.CreateFLRecordStatement(Instance.Keyword(Keyword.Record, comments), Option.New<TdsLiteralExpr>(starRecordNumber), Option.New<TdsFLRecordThruEndNumber>(endRecord) );
+            return this.CreateFLRecordStatement(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Record, comments), Option.New<TdsLiteralExpr>(starRecordNumber), Option.New<TdsFLRecordThruEndNumber>(endRecord) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -443,7 +443,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsFLRecordThruEndNumber FLRecordThruEndNumber(TdsLiteralExpr endRecordNumber, Comments comments = default)
         {
             // The THRU keyword is always emitted together with the required end number.
-            return this.CreateFLRecordThruEndNumber(Instance.Keyword(Keyword.Thru, comments), endRecordNumber );
+            return this.CreateFLRecordThruEndNumber(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Thru, comments), endRecordNumber );
         }
 
         [ExcludeFromCodeCoverage]
@@ -468,7 +468,7 @@ namespace Miberia.T12Data.Script.Ast
             // null with fLRunFileDefaultValue false gives Point, RUN and the path, with no FILE
             // keyword. A null fileId becomes a fresh Instance.Path(), so the node always holds a
             // path.
-            return this.CreateFLRun(((point == null ? this.fLRunPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.Run, comments), ((file == null ? this.fLRunFileDefaultValue : file.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(Keyword.File, comments), fileId ?? Instance.Path() );
+            return this.CreateFLRun(((point == null ? this.fLRunPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Run, comments), ((file == null ? this.fLRunFileDefaultValue : file.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.File, comments), fileId ?? Instance.Path() );
         }
 
         [ExcludeFromCodeCoverage]
@@ -489,7 +489,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // max is either a literal or an operator token, passed as given. A null min is wrapped
             // with Option.New, so the minimum part is optional.
-            return this.CreateFLSessions(Instance.Keyword(Keyword.Sessions, comments), max, Option.New<TdsFLSessionsMin>(min) );
+            return this.CreateFLSessions(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Sessions, comments), max, Option.New<TdsFLSessionsMin>(min) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -527,7 +527,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Three keywords are created in statement order: SET, SESSION, CHARSET. Each gets the
             // same comments. characterSet follows them and is required.
-            return this.CreateFLSetSessionCharset(Instance.Keyword(Keyword.Set, comments), Instance.Keyword(Keyword.Session, comments), Instance.Keyword(Keyword.Charset, comments), characterSet );
+            return this.CreateFLSetSessionCharset(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Charset, comments), characterSet );
         }
 
         [ExcludeFromCodeCoverage]
@@ -546,7 +546,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // SHOW with no version keyword. Compare FLShowVersionStatement, where the version
             // keyword is optional.
-            return this.CreateFLShowStatement(Instance.Keyword(Keyword.Show, comments) );
+            return this.CreateFLShowStatement(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Show, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -566,7 +566,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // SHOW is always emitted. The version keyword is optional, so the same SHOW keyword
             // serves both this node and FLShowStatement.
-            return this.CreateFLShowVersionStatement(Instance.Keyword(Keyword.Show, comments), Option.New<TdsFLShowVersionKeywords>(versionKeyword) );
+            return this.CreateFLShowVersionStatement(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Show, comments), Option.New<TdsFLShowVersionKeywords>(versionKeyword) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -621,7 +621,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsFLText FLText(TdsLiteral value, Comments comments = default)
         {
             // The TEXT keyword takes the comments. value is required.
-            return this.CreateFLText(Instance.Keyword(Keyword.Text, comments), value );
+            return this.CreateFLText(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Text, comments), value );
         }
 
         [ExcludeFromCodeCoverage]
@@ -663,7 +663,7 @@ namespace Miberia.T12Data.Script.Ast
             // A null point uses mLElseCommandPointDefaultValue. The ELSE keyword and the
             // terminating semicolon are always emitted. The Point operator, keyword and semicolon
             // all carry the same comments object.
-            return this.CreateMLElseCommand(((point == null ? this.mLElseCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.Else, comments), Instance.Punctuator(Punctuator.Semicolon, comments) );
+            return this.CreateMLElseCommand(((point == null ? this.mLElseCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Else, comments), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -684,7 +684,7 @@ namespace Miberia.T12Data.Script.Ast
             // Same shape as MLElseCommand: an optional Point operator, then the ENDIF keyword,
             // then a semicolon that is always present. A null point uses
             // mLEndIfCommandPointDefaultValue.
-            return this.CreateMLEndIfCommand(((point == null ? this.mLEndIfCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.EndIf, comments), Instance.Punctuator(Punctuator.Semicolon, comments) );
+            return this.CreateMLEndIfCommand(((point == null ? this.mLEndIfCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.EndIf, comments), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -731,7 +731,7 @@ namespace Miberia.T12Data.Script.Ast
             // when null. The IF keyword, conditionalExpression and semicolon are always present.
             // Only the leading Point operator and the THEN keyword can be omitted. Every token
             // built here receives the same comments.
-            return this.CreateMLIfCommand(((point == null ? this.mLIfCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.If, comments), conditionalExpression, ((then == null ? this.mLIfCommandThenDefaultValue : then.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(Keyword.Then, comments), Instance.Punctuator(Punctuator.Semicolon, comments) );
+            return this.CreateMLIfCommand(((point == null ? this.mLIfCommandPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.If, comments), conditionalExpression, ((then == null ? this.mLIfCommandThenDefaultValue : then.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Then, comments), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments) );
         }
 
         [ExcludeFromCodeCoverage]
@@ -781,7 +781,7 @@ namespace Miberia.T12Data.Script.Ast
             // order if parameters are added. A null variables becomes the empty comma-separated
             // sequence. A null point or from resolves through mLAcceptPointDefaultValue or
             // mLAcceptFromDefaultValue.
-            return this.CreateMLAccept(((point == null ? this.mLAcceptPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(Operator.Point, comments), Instance.Keyword(Keyword.Accept, comments), variables == null ? Sequence<TdsSingleAccess, TdsComma>.Empty :variables, ((from == null ? this.mLAcceptFromDefaultValue : from.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(Keyword.From, comments), fileOrEnvironment );
+            return this.CreateMLAccept(((point == null ? this.mLAcceptPointDefaultValue : point.Value) == false/*bool default value */) ? Option<TdsOperator>.Empty : Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Accept, comments), variables == null ? Sequence<TdsSingleAccess, TdsComma>.Empty :variables, ((from == null ? this.mLAcceptFromDefaultValue : from.Value) == false/*bool default value */) ? Option<TdsKeyword>.Empty : Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.From, comments), fileOrEnvironment );
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace Miberia.T12Data.Script.Ast
             // FILE. A null flag falls back to runWithIgnorePointDefaultValue rather than false, so
             // changing that field changes every call that omits it. A null fileId is replaced by a
             // fresh Instance.Path(), so the node always holds a path.
-            return CreateRunWithIgnore((point ?? runWithIgnorePointDefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty, Instance.Keyword(Keyword.Run, comments), Instance.Keyword(Keyword.File, comments), fileId ?? Instance.Path(), Option.New(ignore));
+            return CreateRunWithIgnore((point ?? runWithIgnorePointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty, Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Run, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.File, comments), fileId ?? Instance.Path(), Option.New(ignore));
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsTdpid Tdpid(Sequence<TdsTdpidValue> tdPidValue = default, Comments comments = default)
         {
             // The slash punctuator is always created, even when the value sequence is empty.
-            return CreateTdpid(tdPidValue ?? Sequence<TdsTdpidValue>.Empty, Instance.Punctuator(Punctuator.Slash, comments));
+            return CreateTdpid(tdPidValue ?? Sequence<TdsTdpidValue>.Empty, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Slash, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -68,7 +68,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The colon is always created, so a port node always prints as a colon followed by the
             // literal.
-            return CreateTdpidPort(Instance.Punctuator(Punctuator.Colon, comments), port);
+            return CreateTdpidPort(Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Colon, comments), port);
         }
 
         [ExcludeFromCodeCoverage]
@@ -82,7 +82,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // As in RunWithIgnore, a null point flag uses tdpidValuePointDefaultValue. The Point
             // operator sits between the literal and the optional port.
-            return CreateTdpidValue(tdPid, (point ?? tdpidValuePointDefaultValue) ? Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty, Option.New(port));
+            return CreateTdpidValue(tdPid, (point ?? tdpidValuePointDefaultValue) ? Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty, Option.New(port));
         }
 
         [ExcludeFromCodeCoverage]
@@ -95,7 +95,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsThru Thru(TdsLiteralExpr charpos = default, Comments comments = default)
         {
             // THRU is always emitted. The character position after it may be absent.
-            return CreateThru(Instance.Keyword(Keyword.Thru, comments), Option.New(charpos));
+            return CreateThru(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Thru, comments), Option.New(charpos));
         }
 
         [ExcludeFromCodeCoverage]
@@ -130,13 +130,14 @@ namespace Miberia.T12Data.Script.Ast
             // An empty statement list is built with an explicit new LocationInfo(). A non-empty
             // list uses the constructor overload without one. Keep this split when changing how
             // units are made.
-            return stats.IsEmpty ? new TdsUnit(stats, new LocationInfo()) : new TdsUnit(stats);
+            LocationInfo location = new LocationInfo();
+            return stats.IsEmpty ? new TdsUnit(stats, ref location) : new TdsUnit(stats);
         }
 
         [ExcludeFromCodeCoverage]
         public TdsTptAdjustUnicode TptAdjustUnicode(Comments comments = default)
         {
-            return CreateTptAdjustUnicode(Instance.Keyword(Keyword.Adjust, comments), Instance.Keyword(Keyword.Unicode, comments));
+            return CreateTptAdjustUnicode(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Adjust, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Unicode, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -152,7 +153,7 @@ namespace Miberia.T12Data.Script.Ast
             // resolves to false gives a node with a condition but no WHERE keyword. A null flag
             // resolves through tptApplyQuerySpecWhereDefaultValue. The optional via operator is
             // placed before the query specification, not in parameter order.
-            return CreateTptApplyQuerySpec(Option.New(viaOperator), querySpec, (where ?? tptApplyQuerySpecWhereDefaultValue) ? Instance.Keyword(Keyword.Where, comments) : Option<TdsKeyword>.Empty, Option.New(condition), Option.New(unionAll));
+            return CreateTptApplyQuerySpec(Option.New(viaOperator), querySpec, (where ?? tptApplyQuerySpecWhereDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Where, comments) : Option<TdsKeyword>.Empty, Option.New(condition), Option.New(unionAll));
         }
 
         [ExcludeFromCodeCoverage]
@@ -166,7 +167,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Both the APPLY list and the query specification may be missing. The closing
             // semicolon is still always added.
-            return CreateTptApplyStatement(applyToOperatorStatements ?? Sequence<TdsTptApplyToOperator, TdsComma>.Empty, Option.New(applyQuerySpecification), Instance.Punctuator(Punctuator.Semicolon, comments));
+            return CreateTptApplyStatement(applyToOperatorStatements ?? Sequence<TdsTptApplyToOperator, TdsComma>.Empty, Option.New(applyQuerySpecification), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -180,7 +181,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // APPLY, TO and OPERATOR are fixed tokens. The optional DML sequence goes between
             // APPLY and TO, and the operator spec comes last.
-            return CreateTptApplyToOperator(Instance.Keyword(Keyword.Apply, comments), Option.New(dmlExprSequence), Instance.Keyword(Keyword.To, comments), Instance.Keyword(Keyword.Operator, comments), operatorSpec);
+            return CreateTptApplyToOperator(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Apply, comments), Option.New(dmlExprSequence), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.To, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Operator, comments), operatorSpec);
         }
 
         [ExcludeFromCodeCoverage]
@@ -194,7 +195,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The plain OnOffKeywords value is turned into a token by Instance.OnOffKeywords, with
             // the same comments as ARRAY and SUPPORT.
-            return CreateTptArraySupport(Instance.Keyword(Keyword.Array, comments), Instance.Keyword(Keyword.Support, comments), Instance.OnOffKeywords(onOff, comments));
+            return CreateTptArraySupport(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Array, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Support, comments), Instance.OnOffKeywords(onOff, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -207,7 +208,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsTptAsDeferred TptAsDeferred(Comments comments = default)
         {
             // All four keywords are fixed, so the node always reads AS DEFERRED BY NAME.
-            return CreateTptAsDeferred(Instance.Keyword(Keyword.As, comments), Instance.Keyword(Keyword.Deferred, comments), Instance.Keyword(Keyword.By, comments), Instance.Keyword(Keyword.Name, comments));
+            return CreateTptAsDeferred(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.As, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Deferred, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.By, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Name, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -220,7 +221,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsTptAttributeAssignment TptAttributeAssignment(TdsSingleAccess attributeName, TdsTptExpressionOrQuotedQuery value, Comments comments = default)
         {
             // The Equals operator is always placed between the attribute name and its value.
-            return CreateTptAttributeAssignment(attributeName, Instance.Operator(Operator.Equals, comments), value);
+            return CreateTptAttributeAssignment(attributeName, Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -233,7 +234,7 @@ namespace Miberia.T12Data.Script.Ast
         public TdsTptAttributeAssignmentList TptAttributeAssignmentList(TdsAttrOrAttributesKeyword attribute, Sequence<TdsTptAttributeDeclarationType, TdsComma> attributesList = default, Comments comments = default)
         {
             // The parentheses are emitted even when the attribute list is null and so empty.
-            return CreateTptAttributeAssignmentList(attribute, Instance.Punctuator(Punctuator.Lpar, comments), attributesList ?? Sequence<TdsTptAttributeDeclarationType, TdsComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTptAttributeAssignmentList(attribute, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments), attributesList ?? Sequence<TdsTptAttributeDeclarationType, TdsComma>.Empty, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -259,7 +260,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The brackets always surround the count, which is either a literal or a single
             // access.
-            return CreateTptBracketCount(Instance.Punctuator(Punctuator.Lbrack, comments), instanceCount, Instance.Punctuator(Punctuator.Rbrack, comments));
+            return CreateTptBracketCount(Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lbrack, comments), instanceCount, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rbrack, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -274,7 +275,7 @@ namespace Miberia.T12Data.Script.Ast
             // The ELSE keyword depends only on the flag, or on tptCaseDmlExprElseDefaultValue when
             // the flag is null. It does not depend on whether elseExpression is given, so the two
             // can disagree. CASE, WHEN, THEN and END are always present.
-            return CreateTptCaseDmlExpr(Instance.Keyword(Keyword.Case, comments), Instance.Keyword(Keyword.When, comments), searchcondition, Instance.Keyword(Keyword.Then, comments), expression, (@else ?? tptCaseDmlExprElseDefaultValue) ? Instance.Keyword(Keyword.Else, comments) : Option<TdsKeyword>.Empty, Option.New(elseExpression), Instance.Keyword(Keyword.End_, comments));
+            return CreateTptCaseDmlExpr(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Case, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.When, comments), searchcondition, Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Then, comments), expression, (@else ?? tptCaseDmlExprElseDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Else, comments) : Option<TdsKeyword>.Empty, Option.New(elseExpression), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.End_, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -288,7 +289,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // An empty when-then sequence is allowed here. The node then holds only CASE, an
             // optional else branch and END.
-            return CreateTptCaseValueExpr(Instance.Keyword(Keyword.Case, comments), whenThen ?? Sequence<TdsTptCaseWhenThen>.Empty, Option.New(@else), Instance.Keyword(Keyword.End_, comments));
+            return CreateTptCaseValueExpr(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Case, comments), whenThen ?? Sequence<TdsTptCaseWhenThen>.Empty, Option.New(@else), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.End_, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -300,7 +301,7 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         public TdsTptCaseWhenElse TptCaseWhenElse(Choice<TdsTptValueExpression, TdsKeyword> nullOrValueExpr, Comments comments = default)
         {
-            return CreateTptCaseWhenElse(Instance.Keyword(Keyword.Else, comments), nullOrValueExpr);
+            return CreateTptCaseWhenElse(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Else, comments), nullOrValueExpr);
         }
 
         [ExcludeFromCodeCoverage]
@@ -312,7 +313,7 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         public TdsTptCaseWhenThen TptCaseWhenThen(TdsExpr searchcondition, Choice<TdsTptValueExpression, TdsKeyword> nullOrValueExpr, Comments comments = default)
         {
-            return CreateTptCaseWhenThen(Instance.Keyword(Keyword.When, comments), searchcondition, Instance.Keyword(Keyword.Then, comments), nullOrValueExpr);
+            return CreateTptCaseWhenThen(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.When, comments), searchcondition, Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Then, comments), nullOrValueExpr);
         }
 
         [ExcludeFromCodeCoverage]
@@ -326,7 +327,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Every token except the data type is fixed, so this always gives CAST ( NULL AS type
             // ).
-            return CreateTptCastNull(Instance.Keyword(Keyword.Cast, comments), Instance.Punctuator(Punctuator.Lpar, comments), Instance.Keyword(Keyword.Null, comments), Instance.Keyword(Keyword.As, comments), dataType, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTptCastNull(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Cast, comments), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Null, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.As, comments), dataType, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -360,7 +361,8 @@ namespace Miberia.T12Data.Script.Ast
         {
             // An empty column sequence is built with an explicit new LocationInfo(), the same as
             // an empty unit. A non-empty sequence uses the overload without one.
-            return columnSequence.IsEmpty && columnSequence.IsEmpty ? new TdsTptColumnSpecificationSequence(columnSequence, new LocationInfo()) : new TdsTptColumnSpecificationSequence(columnSequence);
+            LocationInfo location = new LocationInfo();
+            return columnSequence.IsEmpty && columnSequence.IsEmpty ? new TdsTptColumnSpecificationSequence(columnSequence, ref location) : new TdsTptColumnSpecificationSequence(columnSequence);
         }
 
         [ExcludeFromCodeCoverage]
@@ -368,7 +370,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The instance count and the attribute list are both optional. The parentheses around
             // the spec are always present.
-            return CreateTptConsumerOperatorSpec(Instance.Punctuator(Punctuator.Lpar, comments), literal, Option.New(instantCount), Option.New(assignmentList), Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTptConsumerOperatorSpec(Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments), literal, Option.New(instantCount), Option.New(assignmentList), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -382,7 +384,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Only DATACONNECTOR is fixed. The consumer or producer keyword is supplied by the
             // caller.
-            return CreateTptDataConnector(Instance.Keyword(Keyword.DataConnector, comments), consumerOrProducer);
+            return CreateTptDataConnector(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.DataConnector, comments), consumerOrProducer);
         }
 
         [ExcludeFromCodeCoverage]
@@ -394,7 +396,7 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         public TdsTptDdl TptDdl(Comments comments = default)
         {
-            return CreateTptDdl(Instance.Keyword(Keyword.DDL, comments));
+            return CreateTptDdl(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.DDL, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -406,7 +408,7 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         public TdsTptDefaultMacrocharset TptDefaultMacrocharset(TdsCommonMacrocharset macroCharSet, Comments comments = default)
         {
-            return CreateTptDefaultMacrocharset(Instance.Keyword(Keyword.Default, comments), macroCharSet);
+            return CreateTptDefaultMacrocharset(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Default, comments), macroCharSet);
         }
 
         [ExcludeFromCodeCoverage]
@@ -422,7 +424,7 @@ namespace Miberia.T12Data.Script.Ast
             // JOB, optional name and description, then a parenthesised body. The body holds the
             // schema and operator definitions, which may be empty, followed by either one apply
             // statement or a step sequence.
-            return CreateTptDefineJob(Option.New(setJobVariableSeq), Option.New(usingCharacter), Instance.Keyword(Keyword.Define, comments), Instance.Keyword(Keyword.Job, comments), Option.New(jobName), Option.New(description), Instance.Punctuator(Punctuator.Lpar, comments), schemaOperatorSeq ?? Sequence<TdsTptSchemaOrOperator>.Empty, applyOrStepSequence, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTptDefineJob(Option.New(setJobVariableSeq), Option.New(usingCharacter), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Define, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Job, comments), Option.New(jobName), Option.New(description), Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments), schemaOperatorSeq ?? Sequence<TdsTptSchemaOrOperator>.Empty, applyOrStepSequence, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -436,7 +438,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Unlike most parts here, the attribute list is required and is not wrapped in an
             // Option. The statement always ends with a semicolon.
-            return CreateTptDefineOperator(Instance.Keyword(Keyword.Define, comments), Instance.Keyword(Keyword.Operator, comments), operatorName, Option.New(description), operatorType, attributeList, Instance.Punctuator(Punctuator.Semicolon, comments));
+            return CreateTptDefineOperator(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Define, comments), Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Operator, comments), operatorName, Option.New(description), operatorType, attributeList, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments));
         }
     }
 }

@@ -27,8 +27,8 @@ public partial class TdsEmit : Emit
     {
         // The same comments value is passed to every token this method creates: DEFINE, SCHEMA and
         // the closing semicolon. A caller cannot attach comments to just one of them.
-        TdsKeyword define = Instance.Keyword(Keyword.Define, comments);
-        TdsKeyword schema = Instance.Keyword(Keyword.Schema, comments);
+        TdsKeyword define = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Define, comments);
+        TdsKeyword schema = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Schema, comments);
         // Each null optional clause turns into an empty option, so that clause is left out of the
         // schema node. The three options are built independently and in the order the node
         // expects.
@@ -39,7 +39,7 @@ public partial class TdsEmit : Emit
         // The semicolon is created here, so callers of the public method never supply it. The
         // arguments are passed in clause order: adjust-unicode, description, default macrocharset,
         // then columns or FROM.
-        return CreateTptDefineSchema(define, schema, name, opt, opt2, opt3, columnsOrFrom, Instance.Punctuator(Punctuator.Semicolon, comments));
+        return CreateTptDefineSchema(define, schema, name, opt, opt2, opt3, columnsOrFrom, Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments));
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ public partial class TdsEmit : Emit
         // A null flag falls back to the class-level default for this clause. When the result is
         // true, a DELIMITED keyword carrying the supplied comments is emitted; when false, the
         // option stays empty and no keyword token exists.
-        Option<TdsKeyword> delimited2 = ((delimited ?? tptDelimitedTableNameDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
+        Option<TdsKeyword> delimited2 = ((delimited ?? tptDelimitedTableNameDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
         return CreateTptDelimitedTableName(delimited2, tableName);
     }
 
@@ -99,7 +99,7 @@ public partial class TdsEmit : Emit
     public TdsTptDescription TptDescription(TdsLiteralExpr literalDescription, Comments comments = default(Comments))
     {
         // Only the keyword is created here; the literal text is used exactly as supplied.
-        TdsKeyword description = Instance.Keyword(Keyword.Description, comments);
+        TdsKeyword description = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Description, comments);
         return CreateTptDescription(description, literalDescription);
     }
 
@@ -167,12 +167,12 @@ public partial class TdsEmit : Emit
     {
         // Each parenthesis is decided on its own, from its own flag or default. With lpar true and
         // rpar false, the group carries only an opening parenthesis; nothing here pairs them.
-        Option<TdsPunctuator> lpar2 = ((lpar ?? tptDmlGroupLparDefaultValue) ? ((Option<TdsPunctuator>)Instance.Punctuator(Punctuator.Lpar, comments)) : Option<TdsPunctuator>.Empty);
+        Option<TdsPunctuator> lpar2 = ((lpar ?? tptDmlGroupLparDefaultValue) ? ((Option<TdsPunctuator>)Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments)) : Option<TdsPunctuator>.Empty);
         // A null specification list becomes the empty sequence. Whether the whole group counts as
         // empty is decided later, together with the parentheses and options.
         Sequence<TdsTptDmlSpecification, TdsComma> dmlSpecification2 = ((dmlSpecification == null) ? Sequence<TdsTptDmlSpecification, TdsComma>.Empty : dmlSpecification);
         // The closing parenthesis follows the rpar flag or its default, independently of lpar.
-        Option<TdsPunctuator> rpar2 = ((rpar ?? tptDmlGroupRparDefaultValue) ? ((Option<TdsPunctuator>)Instance.Punctuator(Punctuator.Rpar, comments)) : Option<TdsPunctuator>.Empty);
+        Option<TdsPunctuator> rpar2 = ((rpar ?? tptDmlGroupRparDefaultValue) ? ((Option<TdsPunctuator>)Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments)) : Option<TdsPunctuator>.Empty);
         Option<TdsTptDmlOptions> opt = Option.New<TdsTptDmlOptions>(dmlOption);
         return CreateTptDmlGroup(lpar2, dmlSpecification2, rpar2, opt);
     }
@@ -251,7 +251,7 @@ public partial class TdsEmit : Emit
     public TdsTptDmlOptionsChoice TptDmlOptionsChoice(Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor, Comments comments = default(Comments))
     {
         // The ROWS keyword is always emitted, whichever of the two choices is supplied.
-        TdsKeyword rows = Instance.Keyword(Keyword.Rows, comments);
+        TdsKeyword rows = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Rows, comments);
         return CreateTptDmlOptionsChoice(markIgnoreOrInsertFor, rows);
     }
 
@@ -319,7 +319,7 @@ public partial class TdsEmit : Emit
     {
         // The trailing semicolon is created here and carries the same comments as the rest of the
         // statement.
-        TdsPunctuator semicolon = Instance.Punctuator(Punctuator.Semicolon, comments);
+        TdsPunctuator semicolon = Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Semicolon, comments);
         return CreateTptExecuteStatement(execute, name, action, semicolon);
     }
 
@@ -357,8 +357,8 @@ public partial class TdsEmit : Emit
     public TdsTptExternalName TptExternalName(TdsLiteralExpr literalDescription, Comments comments = default(Comments))
     {
         // Both EXTERNAL and NAME receive the same comments value.
-        TdsKeyword external = Instance.Keyword(Keyword.External, comments);
-        TdsKeyword name = Instance.Keyword(Keyword.Name, comments);
+        TdsKeyword external = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.External, comments);
+        TdsKeyword name = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Name, comments);
         return CreateTptExternalName(external, name, literalDescription);
     }
 
@@ -419,8 +419,8 @@ public partial class TdsEmit : Emit
     public TdsTptFastExportOutmod TptFastExportOutmod(Comments comments = default(Comments))
     {
         // Both keywords always appear, in this order, and share the supplied comments.
-        TdsKeyword fastExport = Instance.Keyword(Keyword.FastExport, comments);
-        TdsKeyword outmod = Instance.Keyword(Keyword.Outmod, comments);
+        TdsKeyword fastExport = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.FastExport, comments);
+        TdsKeyword outmod = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Outmod, comments);
         return CreateTptFastExportOutmod(fastExport, outmod);
     }
 
@@ -440,8 +440,8 @@ public partial class TdsEmit : Emit
     public TdsTptFastloadInmod TptFastloadInmod(Comments comments = default(Comments))
     {
         // Both keywords always appear, in this order, and share the supplied comments.
-        TdsKeyword fastLoad = Instance.Keyword(Keyword.FastLoad, comments);
-        TdsKeyword inmod = Instance.Keyword(Keyword.Inmod, comments);
+        TdsKeyword fastLoad = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.FastLoad, comments);
+        TdsKeyword inmod = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Inmod, comments);
         return CreateTptFastloadInmod(fastLoad, inmod);
     }
 
@@ -462,9 +462,9 @@ public partial class TdsEmit : Emit
     {
         // The first schema reference follows INPUT and the second follows OUTPUT. Swapping the
         // arguments swaps the schemas in the emitted script.
-        TdsKeyword filter = Instance.Keyword(Keyword.Filter, comments);
-        TdsKeyword input = Instance.Keyword(Keyword.Input, comments);
-        TdsKeyword output = Instance.Keyword(Keyword.Output, comments);
+        TdsKeyword filter = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Filter, comments);
+        TdsKeyword input = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Input, comments);
+        TdsKeyword output = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Output, comments);
         // The arguments are passed in token order: FILTER, INPUT, input schema, OUTPUT, output
         // schema.
         return CreateTptFilterInputOutput(filter, input, schemaReference, output, schemaReference2);
@@ -485,10 +485,10 @@ public partial class TdsEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdsTptFromSelect TptFromSelect(IScriptTopLevelElement statement, bool? delimited = default(bool?), Comments comments = default(Comments))
     {
-        TdsKeyword select = Instance.Keyword(Keyword.Select, comments);
+        TdsKeyword select = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Select, comments);
         // A null flag uses the class-level default for FROM SELECT. DELIMITED is placed between
         // SELECT and the statement only when the flag resolves to true.
-        Option<TdsKeyword> delimited2 = ((delimited ?? tptFromSelectDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
+        Option<TdsKeyword> delimited2 = ((delimited ?? tptFromSelectDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
         return CreateTptFromSelect(select, delimited2, statement);
     }
 
@@ -507,10 +507,10 @@ public partial class TdsEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdsTptFromTable TptFromTable(TdsLiteralExpr tableName, bool? delimited = default(bool?), Comments comments = default(Comments))
     {
-        TdsKeyword table = Instance.Keyword(Keyword.Table, comments);
+        TdsKeyword table = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Table, comments);
         // A null flag uses the class-level default for FROM TABLE. When it resolves to true,
         // DELIMITED sits between TABLE and the table name.
-        Option<TdsKeyword> delimited2 = ((delimited ?? tptFromTableDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
+        Option<TdsKeyword> delimited2 = ((delimited ?? tptFromTableDelimitedDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Delimited, comments)) : Option<TdsKeyword>.Empty);
         return CreateTptFromTable(table, delimited2, tableName);
     }
 
@@ -530,7 +530,7 @@ public partial class TdsEmit : Emit
     public TdsTptFromTableOrSelect TptFromTableOrSelect(Choice<TdsTptFromTable, TdsTptFromSelect> tableOrSelect, Comments comments = default(Comments))
     {
         // FROM is always emitted before either a table or a select choice.
-        TdsKeyword from = Instance.Keyword(Keyword.From, comments);
+        TdsKeyword from = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.From, comments);
         return CreateTptFromTableOrSelect(from, tableOrSelect);
     }
 
@@ -550,7 +550,7 @@ public partial class TdsEmit : Emit
     public TdsTptGenericOperatorSpecification TptGenericOperatorSpecification(TdsTptOperatorTypeOption operatorType, TdsTptExternalName externalName, Comments comments = default(Comments))
     {
         // TYPE is always emitted ahead of the operator type and the external name.
-        TdsKeyword type = Instance.Keyword(Keyword.Type, comments);
+        TdsKeyword type = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Type, comments);
         return CreateTptGenericOperatorSpecification(type, operatorType, externalName);
     }
 
@@ -569,13 +569,13 @@ public partial class TdsEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdsTptInsertFor TptInsertFor(bool? missing = default(bool?), bool? update = default(bool?), Comments comments = default(Comments))
     {
-        TdsKeyword insert = Instance.Keyword(Keyword.Insert, comments);
-        TdsKeyword @for = Instance.Keyword(Keyword.For, comments);
+        TdsKeyword insert = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Insert, comments);
+        TdsKeyword @for = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.For, comments);
         // MISSING and UPDATE are decided independently, each from its own flag or its class-level
         // default. Any combination, including neither, is produced.
-        Option<TdsKeyword> missing2 = ((missing ?? tptInsertForMissingDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(Keyword.Missing, comments)) : Option<TdsKeyword>.Empty);
+        Option<TdsKeyword> missing2 = ((missing ?? tptInsertForMissingDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Missing, comments)) : Option<TdsKeyword>.Empty);
         // The UPDATE keyword follows its own flag or default, independently of MISSING.
-        Option<TdsKeyword> update2 = ((update ?? tptInsertForUpdateDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(Keyword.Update, comments)) : Option<TdsKeyword>.Empty);
+        Option<TdsKeyword> update2 = ((update ?? tptInsertForUpdateDefaultValue) ? ((Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Update, comments)) : Option<TdsKeyword>.Empty);
         return CreateTptInsertFor(insert, @for, missing2, update2);
     }
 
@@ -596,8 +596,8 @@ public partial class TdsEmit : Emit
     {
         // The dollar punctuator and the INSERT keyword are always created, whether or not a table
         // name is given.
-        TdsPunctuator dollar = Instance.Punctuator(Punctuator.Dollar, comments);
-        TdsKeyword insert = Instance.Keyword(Keyword.Insert, comments);
+        TdsPunctuator dollar = Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Dollar, comments);
+        TdsKeyword insert = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Insert, comments);
         // A null table name gives an empty option, so the node holds only the dollar and INSERT
         // tokens.
         Option<TdsLiteralExpr> opt = Option.New<TdsLiteralExpr>(tableName);
@@ -619,10 +619,10 @@ public partial class TdsEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdsTptIntegerAttributeDeclaration TptIntegerAttributeDeclaration(TdsSingleAccess attributeName, bool? equals = default(bool?), TdsExpr value = null, Comments comments = default(Comments))
     {
-        TdsKeyword integer = Instance.Keyword(Keyword.Integer, comments);
+        TdsKeyword integer = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Integer, comments);
         // The equals sign and the value are independent. A null value with equals resolving to
         // true yields an equals sign with nothing after it, and the reverse is also possible.
-        Option<TdsOperator> equals2 = ((equals ?? tptIntegerAttributeDeclarationEqualsDefaultValue) ? ((Option<TdsOperator>)Instance.Operator(Operator.Equals, comments)) : Option<TdsOperator>.Empty);
+        Option<TdsOperator> equals2 = ((equals ?? tptIntegerAttributeDeclarationEqualsDefaultValue) ? ((Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments)) : Option<TdsOperator>.Empty);
         // A null value becomes an empty option.
         Option<TdsExpr> opt = Option.New<TdsExpr>(value);
         return CreateTptIntegerAttributeDeclaration(integer, attributeName, equals2, opt);
@@ -679,11 +679,11 @@ public partial class TdsEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdsTptMetadata TptMetadata(TdsSingleAccess metadataType, Comments comments = default(Comments))
     {
-        TdsKeyword metadata = Instance.Keyword(Keyword.Metadata, comments);
+        TdsKeyword metadata = Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Metadata, comments);
         // The parentheses are always emitted around the metadata type. Both carry the same
         // comments as the METADATA keyword.
-        TdsPunctuator lpar = Instance.Punctuator(Punctuator.Lpar, comments);
-        TdsPunctuator rpar = Instance.Punctuator(Punctuator.Rpar, comments);
+        TdsPunctuator lpar = Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Lpar, comments);
+        TdsPunctuator rpar = Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Rpar, comments);
         return CreateTptMetadata(metadata, lpar, metadataType, rpar);
     }
 

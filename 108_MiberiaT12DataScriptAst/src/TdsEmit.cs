@@ -22,10 +22,10 @@ public partial class TdsEmit : Emit
 		// true; otherwise the slot is Option.Empty. The same comments object is attached to every
 		// token built here, the mandatory keyword included.
 		return this.CreateReportAlign(
-			(point != null ? point.Value : this.reportAlignPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.reportAlignSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.ReportAlign, comments),
-			(reportAlignParameter != null ? reportAlignParameter.Value : this.reportAlignReportAlignParameterDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.ReportAlignParameter, comments) : Option<TdsKeyword>.Empty
+			(point != null ? point.Value : this.reportAlignPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.reportAlignSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.ReportAlign, comments),
+			(reportAlignParameter != null ? reportAlignParameter.Value : this.reportAlignReportAlignParameterDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.ReportAlignParameter, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -56,10 +56,10 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateRetCancel(
-			(point != null ? point.Value : this.retCancelPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.retCancelSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.RetCancel, comments),
-			(onOrOff != null ? onOrOff.Value : this.retCancelOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
+			(point != null ? point.Value : this.retCancelPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.retCancelSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.RetCancel, comments),
+			(onOrOff != null ? onOrOff.Value : this.retCancelOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -93,9 +93,9 @@ public partial class TdsEmit : Emit
 		// The RetLimit keyword is always emitted. Only Point and Set depend on flags, so at least
 		// one token in the node carries comments.
 		return this.CreateRetLimit(
-			(point != null ? point.Value : this.retLimitPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.retLimitSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.RetLimit, comments),
+			(point != null ? point.Value : this.retLimitPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.retLimitSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.RetLimit, comments),
 			retLimitParameterN1,
 			Option.New<TdsRetLimitParameter>(retLimitParameterN2)
 		);
@@ -146,10 +146,10 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateRetry(
-			(point != null ? point.Value : this.retryPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.retrySetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Retry, comments),
-			(onOrOff != null ? onOrOff.Value : this.retryOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
+			(point != null ? point.Value : this.retryPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.retrySetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Retry, comments),
+			(onOrOff != null ? onOrOff.Value : this.retryOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -180,9 +180,9 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateRTitle(
-			(point != null ? point.Value : this.rTitlePointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.rTitleSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.RTitle, comments),
+			(point != null ? point.Value : this.rTitlePointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.rTitleSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.RTitle, comments),
 			rTitleParameters
 		);
 	}
@@ -219,10 +219,10 @@ public partial class TdsEmit : Emit
 		// filename, skip. Point and Equals are both Option of TdsOperator, so swapping them would
 		// compile without any error.
 		return this.CreateRun(
-			(point != null ? point.Value : this.runPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Run, comments),
-			(runCommand != null ? runCommand.Value : this.runRunCommandDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.RunCommand, comments) : Option<TdsKeyword>.Empty,
-			(equals != null ? equals.Value : this.runEqualsDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Equals, comments) : Option<TdsOperator>.Empty,
+			(point != null ? point.Value : this.runPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Run, comments),
+			(runCommand != null ? runCommand.Value : this.runRunCommandDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.RunCommand, comments) : Option<TdsKeyword>.Empty,
+			(equals != null ? equals.Value : this.runEqualsDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments) : Option<TdsOperator>.Empty,
 			Option.New<TdsPath>(filename),
 			Option.New<TdsSkip>(skip)
 		);
@@ -261,11 +261,11 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSeparator(
-			(point != null ? point.Value : this.separatorPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.separatorSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Separator, comments),
+			(point != null ? point.Value : this.separatorPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.separatorSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Separator, comments),
 			Option.New<TdsLiteral>(columSeparator),
-			(all != null ? all.Value : this.separatorAllDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.All, comments) : Option<TdsKeyword>.Empty
+			(all != null ? all.Value : this.separatorAllDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.All, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -298,10 +298,10 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessionCharset(
-			(point != null ? point.Value : this.sessionCharsetPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionCharsetSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Session, comments),
-			Instance.Keyword(Keyword.Charset, comments),
+			(point != null ? point.Value : this.sessionCharsetPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionCharsetSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Charset, comments),
 			Option.New<TdsLiteral>(value)
 		);
 	}
@@ -335,10 +335,10 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessionRespbuflen(
-			(point != null ? point.Value : this.sessionRespbuflenPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionRespbuflenSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Session, comments),
-			Instance.Keyword(Keyword.RespBufLen, comments),
+			(point != null ? point.Value : this.sessionRespbuflenPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionRespbuflenSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.RespBufLen, comments),
 			bufferLength
 		);
 	}
@@ -368,9 +368,9 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessions(
-			(point != null ? point.Value : this.sessionsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionsSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Sessions, comments),
+			(point != null ? point.Value : this.sessionsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionsSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Sessions, comments),
 			Option.New<TdsLiteral>(value)
 		);
 	}
@@ -401,11 +401,11 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessionSqlflag(
-			(point != null ? point.Value : this.sessionSqlflagPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionSqlflagSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Session, comments),
-			Instance.Keyword(Keyword.SqlFlag, comments),
-			Instance.Keyword(Keyword.Value, comments)
+			(point != null ? point.Value : this.sessionSqlflagPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionSqlflagSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.SqlFlag, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Value, comments)
 		);
 	}
 
@@ -437,11 +437,11 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessionTransaction(
-			(point != null ? point.Value : this.sessionTransactionPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionTransactionSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Session, comments),
-			Instance.Keyword(Keyword.Transaction, comments),
-			Instance.Keyword(Keyword.Value, comments)
+			(point != null ? point.Value : this.sessionTransactionPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionTransactionSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Transaction, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Value, comments)
 		);
 	}
 
@@ -470,11 +470,11 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSessionTworespbufs(
-			(point != null ? point.Value : this.sessionTworespbufsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.sessionTworespbufsSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
-			Instance.Keyword(Keyword.Session, comments),
-			Instance.Keyword(Keyword.Tworespbufs, comments),
-			(onOrOff != null ? onOrOff.Value : this.sessionTworespbufsOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
+			(point != null ? point.Value : this.sessionTworespbufsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.sessionTworespbufsSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Session, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Tworespbufs, comments),
+			(onOrOff != null ? onOrOff.Value : this.sessionTworespbufsOnOrOffDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -509,10 +509,10 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateSetVariable(
-			(point != null ? point.Value : this.setVariablePointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			(set != null ? set.Value : this.setVariableSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.Set, comments) : Option<TdsKeyword>.Empty,
+			(point != null ? point.Value : this.setVariablePointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			(set != null ? set.Value : this.setVariableSetDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments) : Option<TdsKeyword>.Empty,
 			name,
-			(to != null ? to.Value : this.setVariableToDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.To, comments) : Option<TdsKeyword>.Empty,
+			(to != null ? to.Value : this.setVariableToDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.To, comments) : Option<TdsKeyword>.Empty,
 			value
 		);
 	}
@@ -546,7 +546,7 @@ public partial class TdsEmit : Emit
 	{
 		return this.CreateSeverity(
 			Option.New<TdsSeverityParameter>(severityParameter),
-			Instance.Keyword(Keyword.Severity, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Severity, comments),
 			Option.New<TdsLiteral>(n)
 		);
 	}
@@ -624,8 +624,8 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateShow(
-			(point != null ? point.Value : this.showPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Show, comments)
+			(point != null ? point.Value : this.showPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Show, comments)
 		);
 	}
 
@@ -652,11 +652,11 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateShowControls(
-			(point != null ? point.Value : this.showControlsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Show, comments),
-			Instance.Keyword(Keyword.Controls, comments),
-			(optionalCMD != null ? optionalCMD.Value : this.showControlsOptionalCMDDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.OptionalCMD, comments) : Option<TdsKeyword>.Empty,
-			(cMD != null ? cMD.Value : this.showControlsCMDDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(Keyword.CMD, comments) : Option<TdsKeyword>.Empty
+			(point != null ? point.Value : this.showControlsPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Show, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Controls, comments),
+			(optionalCMD != null ? optionalCMD.Value : this.showControlsOptionalCMDDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OptionalCMD, comments) : Option<TdsKeyword>.Empty,
+			(cMD != null ? cMD.Value : this.showControlsCMDDefaultValue) ? (Option<TdsKeyword>)Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.CMD, comments) : Option<TdsKeyword>.Empty
 		);
 	}
 
@@ -686,9 +686,9 @@ public partial class TdsEmit : Emit
 		Comments comments = null)
 	{
 		return this.CreateShowErrorMap(
-			(point != null ? point.Value : this.showErrorMapPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(Operator.Point, comments) : Option<TdsOperator>.Empty,
-			Instance.Keyword(Keyword.Show, comments),
-			Instance.Keyword(Keyword.ErrorMap, comments)
+			(point != null ? point.Value : this.showErrorMapPointDefaultValue) ? (Option<TdsOperator>)Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments) : Option<TdsOperator>.Empty,
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Show, comments),
+			Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.ErrorMap, comments)
 		);
 	}
 

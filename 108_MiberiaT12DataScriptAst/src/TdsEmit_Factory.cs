@@ -14,9 +14,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsFormchar Formchar(bool? point = default,  bool? set = default,  TdsKeywordOrNumber value = default,  Comments comments = default) => CreateFormchar(
-            point ?? formcharPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? formcharSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.Formchar, comments),
+            point ?? formcharPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? formcharSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Formchar, comments),
             Option.New(value));
         /// <summary>
         /// Internal Create methods take parts that are already built and pass them through in node
@@ -32,10 +32,10 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsFullyear Fullyear(bool? point = default,  bool? set = default,  bool? onOrOff = default,  Comments comments = default) => CreateFullyear(
-            point ?? fullyearPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? fullyearSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.Fullyear, comments),
-            @onOrOff ?? fullyearOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
+            point ?? fullyearPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? fullyearSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Fullyear, comments),
+            @onOrOff ?? fullyearOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
         [ExcludeFromCodeCoverage]
         internal TdsFullyear CreateFullyear(Option<TdsOperator> point,  Option<TdsKeyword> @set,  TdsKeyword fullyear,  Option<TdsKeyword> onOrOff) => new TdsFullyear(point,@set,@fullyear,onOrOff);
 
@@ -45,8 +45,8 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsGoto Goto(bool? point = default,  TdsIdent labelName = default,  TdsLabel label = default,  Comments comments = default) => CreateGoto(
-            point ?? gotoPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Goto, comments),
+            point ?? gotoPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Goto, comments),
             Option.New(labelName),
             Option.New(label));
         [ExcludeFromCodeCoverage]
@@ -54,8 +54,8 @@ namespace Miberia.T12Data.Script.Ast {
 
         [ExcludeFromCodeCoverage]
         public TdsHang Hang(bool? point = default,  TdsLiteral n = default,  Comments comments = default) => CreateHang(
-            point ?? hangPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Hang, comments),
+            point ?? hangPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Hang, comments),
             Option.New(n));
         [ExcludeFromCodeCoverage]
         internal TdsHang CreateHang(Option<TdsOperator> point,  TdsKeyword hang,  Option<TdsLiteral> n) => new TdsHang(point,@hang,@n);
@@ -66,8 +66,8 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsHeading Heading(HeadingOrHeadKeywords headingOrHead,  bool? point = default,  bool? set = default,  ITdsHeadingArgument argument = default,  Comments comments = default) => CreateHeading(
-            point ?? headingPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? headingSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            point ?? headingPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? headingSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
             Instance.HeadingOrHeadKeywords(headingOrHead, comments),
             Option.New(argument));
         [ExcludeFromCodeCoverage]
@@ -79,9 +79,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsHelp Help(bool? point = default,  Comments comments = default) => CreateHelp(
-            point ?? helpPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Help, comments),
-            Instance.Keyword(Keyword.Bteq, comments));
+            point ?? helpPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Help, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Bteq, comments));
         [ExcludeFromCodeCoverage]
         internal TdsHelp CreateHelp(Option<TdsOperator> point,  TdsKeyword help,  TdsKeyword bteq) => new TdsHelp(point,@help,@bteq);
 
@@ -92,10 +92,10 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsIf If(TdsExpr conditions,  ITdsScriptStatement instruction,  bool? point = default,  Comments comments = default) => CreateIf(
-            point ?? ifPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.If, comments),
+            point ?? ifPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.If, comments),
             conditions,
-            Instance.Keyword(Keyword.Then, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Then, comments),
             instruction);
         [ExcludeFromCodeCoverage]
         internal TdsIf CreateIf(Option<TdsOperator> point,  TdsKeyword @if,  TdsExpr conditions,  TdsKeyword then,  ITdsScriptStatement instruction) => new TdsIf(point,@if,@conditions,@then,@instruction);
@@ -107,9 +107,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsImportData ImportData(TdsFileOrDdName file,  bool? point = default,  TdsDeferCols deferCols = default,  TdsDeferLimit deferLimit = default,  Comments comments = default) => CreateImportData(
-            point ?? importDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
-            Instance.Keyword(Keyword.Data, comments),
+            point ?? importDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Data, comments),
             Option.New(deferCols),
             Option.New(deferLimit),
             file);
@@ -118,8 +118,8 @@ namespace Miberia.T12Data.Script.Ast {
 
         [ExcludeFromCodeCoverage]
         public TdsImportFile ImportFile(TdsFileOrDdName file,  bool? point = default,  Comments comments = default) => CreateImportFile(
-            point ?? importFilePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
+            point ?? importFilePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
             file);
         [ExcludeFromCodeCoverage]
         internal TdsImportFile CreateImportFile(Option<TdsOperator> point,  TdsKeyword import,  TdsFileOrDdName file) => new TdsImportFile(point,@import,@file);
@@ -130,9 +130,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsImportIndicData ImportIndicData(TdsFileOrDdName file,  bool? point = default,  TdsDeferCols deferCols = default,  TdsTotCols totCols = default,  TdsDeferLimit deferLimit = default,  Comments comments = default) => CreateImportIndicData(
-            point ?? importIndicDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
-            Instance.Keyword(Keyword.IndicData, comments),
+            point ?? importIndicDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.IndicData, comments),
             Option.New(deferCols),
             Option.New(totCols),
             Option.New(deferLimit),
@@ -142,18 +142,18 @@ namespace Miberia.T12Data.Script.Ast {
 
         [ExcludeFromCodeCoverage]
         public TdsImportReport ImportReport(TdsFileOrDdName file,  bool? point = default,  Comments comments = default) => CreateImportReport(
-            point ?? importReportPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
-            Instance.Keyword(Keyword.Report, comments),
+            point ?? importReportPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Report, comments),
             file);
         [ExcludeFromCodeCoverage]
         internal TdsImportReport CreateImportReport(Option<TdsOperator> point,  TdsKeyword import,  TdsKeyword report,  TdsFileOrDdName file) => new TdsImportReport(point,@import,@report,@file);
 
         [ExcludeFromCodeCoverage]
         public TdsImportReset ImportReset(bool? point = default,  Comments comments = default) => CreateImportReset(
-            point ?? importResetPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
-            Instance.Keyword(Keyword.Reset, comments));
+            point ?? importResetPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Reset, comments));
         [ExcludeFromCodeCoverage]
         internal TdsImportReset CreateImportReset(Option<TdsOperator> point,  TdsKeyword import,  TdsKeyword reset) => new TdsImportReset(point,@import,@reset);
 
@@ -163,9 +163,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsImportVartext ImportVartext(TdsLiteral separator,  TdsFileOrDdName file,  bool? point = default,  TdsDeferCols deferCols = default,  TdsDeferLimit deferLimit = default,  Comments comments = default) => CreateImportVartext(
-            point ?? importVartextPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Import, comments),
-            Instance.Keyword(Keyword.Vartext, comments),
+            point ?? importVartextPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Import, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Vartext, comments),
             separator,
             Option.New(deferCols),
             Option.New(deferLimit),
@@ -175,19 +175,19 @@ namespace Miberia.T12Data.Script.Ast {
 
         [ExcludeFromCodeCoverage]
         public TdsIndicatorMode IndicatorMode(bool? point = default,  bool? set = default,  bool? onOrOff = default,  Comments comments = default) => CreateIndicatorMode(
-            point ?? indicatorModePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? indicatorModeSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.IndicatorMode, comments),
-            @onOrOff ?? indicatorModeOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
+            point ?? indicatorModePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? indicatorModeSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.IndicatorMode, comments),
+            @onOrOff ?? indicatorModeOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
         [ExcludeFromCodeCoverage]
         internal TdsIndicatorMode CreateIndicatorMode(Option<TdsOperator> point,  Option<TdsKeyword> @set,  TdsKeyword indicatorMode,  Option<TdsKeyword> onOrOff) => new TdsIndicatorMode(point,@set,@indicatorMode,@onOrOff);
 
         [ExcludeFromCodeCoverage]
         public TdsIndicData IndicData(bool? point = default,  bool? set = default,  bool? onOrOff = default,  Comments comments = default) => CreateIndicData(
-            point ?? indicDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? indicDataSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.IndicData, comments),
-            @onOrOff ?? indicDataOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
+            point ?? indicDataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? indicDataSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.IndicData, comments),
+            @onOrOff ?? indicDataOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
         [ExcludeFromCodeCoverage]
         internal TdsIndicData CreateIndicData(Option<TdsOperator> point,  Option<TdsKeyword> @set,  TdsKeyword indicData,  Option<TdsKeyword> onOrOff) => new TdsIndicData(point,@set,@indicData,@onOrOff);
 
@@ -206,7 +206,7 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsKeywordWithNumericValue KeywordWithNumericValue(TdsLiteral integer,  Comments comments = default) => CreateKeywordWithNumericValue(
-            Instance.Keyword(Keyword.ConfigurationKeyword, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.ConfigurationKeyword, comments),
             integer);
         [ExcludeFromCodeCoverage]
         internal TdsKeywordWithNumericValue CreateKeywordWithNumericValue(TdsKeyword configurationKeyword,  TdsLiteral integer) => new TdsKeywordWithNumericValue(configurationKeyword,@integer);
@@ -217,18 +217,18 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsLabel Label(bool? point = default,  TdsIdent labelName = default,  Comments comments = default) => CreateLabel(
-            point ?? labelPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Label, comments),
+            point ?? labelPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Label, comments),
             Option.New(labelName));
         [ExcludeFromCodeCoverage]
         internal TdsLabel CreateLabel(Option<TdsOperator> point,  TdsKeyword label,  Option<TdsIdent> labelName) => new TdsLabel(point,@label,@labelName);
 
         [ExcludeFromCodeCoverage]
         public TdsLargeDataMode LargeDataMode(bool? point = default,  bool? set = default,  bool? onOrOff = default,  Comments comments = default) => CreateLargeDataMode(
-            point ?? largeDataModePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? largeDataModeSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.LargeDataMode, comments),
-            @onOrOff ?? largeDataModeOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
+            point ?? largeDataModePointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? largeDataModeSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.LargeDataMode, comments),
+            @onOrOff ?? largeDataModeOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
         [ExcludeFromCodeCoverage]
         internal TdsLargeDataMode CreateLargeDataMode(Option<TdsOperator> point,  Option<TdsKeyword> @set,  TdsKeyword largeDataMode,  Option<TdsKeyword> onOrOff) => new TdsLargeDataMode(point,@set,@largeDataMode,@onOrOff);
 
@@ -239,9 +239,9 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsLimit Limit(TdsLiteralExpr maxLimit,  TdsLiteralExpr maxLimitOpc = default,  Comments comments = default) => CreateLimit(
-            Instance.Punctuator(Punctuator.Comma, comments),
-            Instance.Keyword(Keyword.Limit, comments),
-            Instance.Operator(Operator.Equals, comments),
+            Instance.Punctuator(global::Miberia.T12Data.Script.Ast.Punctuator.Comma, comments),
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Limit, comments),
+            Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Equals, comments),
             maxLimit,
             Option.New(maxLimitOpc));
         [ExcludeFromCodeCoverage]
@@ -273,22 +273,22 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsLogdata Logdata(bool? point = default,  Comments comments = default) => CreateLogdata(
-            point ?? logdataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Logdata, comments));
+            point ?? logdataPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Logdata, comments));
         [ExcludeFromCodeCoverage]
         internal TdsLogdata CreateLogdata(Option<TdsOperator> point,  TdsKeyword logdata) => new TdsLogdata(point,@logdata);
 
         [ExcludeFromCodeCoverage]
         public TdsLogmech Logmech(bool? point = default,  Comments comments = default) => CreateLogmech(
-            point ?? logmechPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.Logmech, comments));
+            point ?? logmechPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Logmech, comments));
         [ExcludeFromCodeCoverage]
         internal TdsLogmech CreateLogmech(Option<TdsOperator> point,  TdsKeyword logmech) => new TdsLogmech(point,@logmech);
 
         [ExcludeFromCodeCoverage]
         public TdsLogOff LogOff(bool? point = default,  Comments comments = default) => CreateLogOff(
-            point ?? logOffPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            Instance.Keyword(Keyword.LogOff, comments));
+            point ?? logOffPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.LogOff, comments));
         [ExcludeFromCodeCoverage]
         internal TdsLogOff CreateLogOff(Option<TdsOperator> point,  TdsKeyword logOff) => new TdsLogOff(point,@logOff);
 
@@ -298,10 +298,10 @@ namespace Miberia.T12Data.Script.Ast {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public TdsLogonPrompt LogonPrompt(bool? point = default,  bool? set = default,  bool? onOrOff = default,  Comments comments = default) => CreateLogonPrompt(
-            point ?? logonPromptPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(Operator.Point, comments)) : Option<TdsOperator>.Empty,
-            @set ?? logonPromptSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
-            Instance.Keyword(Keyword.LogonPrompt, comments),
-            @onOrOff ?? logonPromptOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
+            point ?? logonPromptPointDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Operator(global::Miberia.T12Data.Script.Ast.Operator.Point, comments)) : Option<TdsOperator>.Empty,
+            @set ?? logonPromptSetDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.Set, comments)) : Option<TdsKeyword>.Empty,
+            Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.LogonPrompt, comments),
+            @onOrOff ?? logonPromptOnOrOffDefaultValue ? Zenletia.Common.AST.Option.New(Instance.Keyword(global::Miberia.T12Data.Script.Ast.Keyword.OnOrOff, comments)) : Option<TdsKeyword>.Empty);
         [ExcludeFromCodeCoverage]
         internal TdsLogonPrompt CreateLogonPrompt(Option<TdsOperator> point,  Option<TdsKeyword> @set,  TdsKeyword logonPrompt,  Option<TdsKeyword> onOrOff) => new TdsLogonPrompt(point,@set,@logonPrompt,@onOrOff);
     }

@@ -36,6 +36,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// use TdsEmit.CreateEmptyStat();
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsEmptyStat(Option<TdsOperator> point, TdsPunctuator semicolon) : this(MemberValidation(semicolon) ? point : default, semicolon, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsEmptyStat(Option<TdsOperator> point, TdsPunctuator semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(semicolon) ? point : default, semicolon) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsEmptyStat(Option<TdsOperator> point, TdsPunctuator semicolon, int __filler):
 			base(point, 0)
 		{

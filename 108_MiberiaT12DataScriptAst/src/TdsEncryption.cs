@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// use TdsEmit.CreateEncryption();
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsEncryption(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword encryption, Option<TdsKeyword> onOrOff) : this(MemberValidation(encryption) ? point : default, set, encryption, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsEncryption(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword encryption, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(encryption) ? point : default, set, encryption, onOrOff) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsEncryption(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword encryption, Option<TdsKeyword> onOrOff, int __filler):
 			base(point, set, onOrOff, 0)
 		{

@@ -7,8 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Plainatom = Zenletia.Common.AST.PlainAtom;
 using Plainseq = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
-using Sourcetoken = Zenletia.Common.AST.SourceToken;
-using Trackertoken = Zenletia.Common.AST.TrackerToken;
 #endregion
 
 namespace Miberia.T12Data.Script.Ast

@@ -40,6 +40,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsErrorLevel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorLevel, Choice<TdsKeyword, TdsSeveritySequence> parameters) : this(MemberValidation(errorLevel, parameters) ? point : default, set, errorLevel, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsErrorLevel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorLevel, Choice<TdsKeyword, TdsSeveritySequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(errorLevel, parameters) ? point : default, set, errorLevel, parameters) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsErrorLevel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorLevel, Choice<TdsKeyword, TdsSeveritySequence> parameters, int __filler)
 			: base(point, set, 0)
 		{

@@ -41,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsErrorOnDBSWarning(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOnDBSWarning, Option<TdsKeyword> onOrOff) : this(MemberValidation(errorOnDBSWarning) ? point : default, set, errorOnDBSWarning, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsErrorOnDBSWarning(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOnDBSWarning, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(errorOnDBSWarning) ? point : default, set, errorOnDBSWarning, onOrOff) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsErrorOnDBSWarning(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOnDBSWarning, Option<TdsKeyword> onOrOff, int __filler)
 			: base(point, set, onOrOff, 0)
 		{

@@ -53,6 +53,12 @@ namespace Miberia.T12Data.Script.Ast
         /// without any null check, so the caller must supply a non-null ERROROUT.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsErrorOut(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOut, Option<TdsKeyword> errorOutParameter) : this(MemberValidation(errorOut) ? point : default, set, errorOut, errorOutParameter, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsErrorOut(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOut, Option<TdsKeyword> errorOutParameter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(errorOut) ? point : default, set, errorOut, errorOutParameter) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsErrorOut(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword errorOut, Option<TdsKeyword> errorOutParameter, int __filler) : 
             base(point, set, 0)
         {
@@ -120,7 +126,6 @@ namespace Miberia.T12Data.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

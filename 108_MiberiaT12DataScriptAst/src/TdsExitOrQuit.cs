@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using SnowFlake.Common.Script.Ast.BaseNodes;
 
 
 namespace Miberia.T12Data.Script.Ast
@@ -47,6 +46,12 @@ namespace Miberia.T12Data.Script.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TdsExitOrQuit(Option<TdsOperator> point, TdsKeyword exitOrQuit, Option<TdsExitOrQuitArguments> argument) : this(MemberValidation(exitOrQuit) ? point : default, exitOrQuit, argument, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsExitOrQuit(Option<TdsOperator> point, TdsKeyword exitOrQuit, Option<TdsExitOrQuitArguments> argument, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(exitOrQuit) ? point : default, exitOrQuit, argument) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsExitOrQuit(Option<TdsOperator> point, TdsKeyword exitOrQuit, Option<TdsExitOrQuitArguments> argument, int __filler)
             : base(point, 0)

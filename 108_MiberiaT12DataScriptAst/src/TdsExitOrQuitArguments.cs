@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast
         }
         
         [ExcludeFromCodeCoverage]
+        internal TdsExitOrQuitArguments(Choice<TdsStatusCodeKeyWord, TdsLiteral> arguments) : this(MemberValidation(arguments) ? arguments : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsExitOrQuitArguments(Choice<TdsStatusCodeKeyWord, TdsLiteral> arguments, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(arguments) ? arguments : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsExitOrQuitArguments(Choice<TdsStatusCodeKeyWord, TdsLiteral> arguments, int __filler)
             : base(0)
         {
@@ -163,7 +169,7 @@ namespace Miberia.T12Data.Script.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var __compound = TdsEmit.Instance.CreateExitOrQuitArguments(
-                arguments.Kind == Choices.None ? this.Arguments : arguments);
+                arguments.Kind == ChoiceKind.None ? this.Arguments : arguments);
             TrackCopy(__compound, trackerTokenSource);
             return __compound;
         }

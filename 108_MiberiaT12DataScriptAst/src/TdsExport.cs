@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.BaseNodes;
 
 
 namespace Miberia.T12Data.Script.Ast

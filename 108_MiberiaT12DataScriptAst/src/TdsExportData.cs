@@ -8,7 +8,7 @@ namespace Miberia.T12Data.Script.Ast
   using Zenletia.Common;
   using Zenletia.Common.Tools;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Compound;
+  using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
 
@@ -57,6 +57,12 @@ using SnowFlake.Common.Script.Ast;
     /// The trailing int only sets this overload apart from the LocationInfo one. The serializer
     /// passes 0 to it.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsExportData(Option<TdsOperator> point, TdsKeyword export, TdsKeyword data, TdsFileOrDdName file) : this(MemberValidation(export, data, file) ? point : default, export, data, file, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsExportData(Option<TdsOperator> point, TdsKeyword export, TdsKeyword data, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, data, file) ? point : default, export, data, file) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsExportData(Option<TdsOperator> point, TdsKeyword export, TdsKeyword data , TdsFileOrDdName file, int __filler)
       : base(point, export, file, 0)
@@ -325,7 +331,7 @@ using SnowFlake.Common.Script.Ast;
       /// </remarks>
       public void SetFileBuilder<TNode>(IAstBuilder<TNode> builder)
         where TNode: TdsFileOrDdName => 
-        SetBuilder(ref file, builder);
+        file.SetBuilder(builder, this);
 
       /// <summary>Returns an slot accessor for the File-member that builds recursively by finding the root builder.</summary>
       /// <remarks>

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -22,10 +22,10 @@ using Zenletia.Common.Tools;
     /// </summary>
     [AfterAttribute("Dif")]
     readonly public Option<TdsKeyword>
-      BomOrNoBom = null;
+      BomOrNoBom = default;
     [AfterAttribute("BomOrNoBom")]
     readonly public Option<TdsKeyword>
-      Datalabels = null;
+      Datalabels = default;
     
     #region Helper code
     public const string 
@@ -61,6 +61,12 @@ using Zenletia.Common.Tools;
     /// The trailing int only sets this overload apart from the LocationInfo one. The serializer
     /// passes 0 to it.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsExportDif(Option<TdsOperator> point, TdsKeyword export, TdsKeyword dif, Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> datalabels, TdsFileOrDdName file) : this(MemberValidation(export, dif, file) ? point : default, export, dif, bomOrNoBom, datalabels, file, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsExportDif(Option<TdsOperator> point, TdsKeyword export, TdsKeyword dif, Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> datalabels, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, dif, file) ? point : default, export, dif, bomOrNoBom, datalabels, file) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsExportDif(Option<TdsOperator> point, TdsKeyword export, TdsKeyword dif , Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> datalabels , TdsFileOrDdName file, int __filler)
       : base(point, export, file, 0)
@@ -378,7 +384,7 @@ using Zenletia.Common.Tools;
       /// </remarks>
       public void SetFileBuilder<TNode>(IAstBuilder<TNode> builder)
         where TNode: TdsFileOrDdName => 
-        SetBuilder(ref file, builder);
+        file.SetBuilder(builder, this);
 
       /// <summary>Returns an slot accessor for the File-member that builds recursively by finding the root builder.</summary>
       /// <remarks>

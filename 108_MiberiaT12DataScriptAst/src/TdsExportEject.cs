@@ -44,6 +44,12 @@ public class TdsExportEject : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsExportEject(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword exportEject, Option<TdsKeyword> onOrOff) : this(MemberValidation(exportEject) ? point : default, set, exportEject, onOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsExportEject(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword exportEject, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(exportEject) ? point : default, set, exportEject, onOrOff) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsExportEject(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword exportEject, Option<TdsKeyword> onOrOff, int __filler)
             : base(point, set, onOrOff, 0)
         {

@@ -114,6 +114,12 @@ public class TdsExportFile : TdsExport, ITdsScriptTopLevelStatement, Miberia.T12
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsExportFile(Option<TdsOperator> point, TdsKeyword export, TdsFileOrDdName file) : this(MemberValidation(export, file) ? point : default, export, file, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsExportFile(Option<TdsOperator> point, TdsKeyword export, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, file) ? point : default, export, file) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsExportFile(Option<TdsOperator> point, TdsKeyword export, TdsFileOrDdName file, int __filler)
             : base(point, export, 0)
         {

@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Script.Ast
@@ -60,6 +60,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The unused __filler argument keeps this signature apart from the other constructors. The
         /// base receives 0 in the same position.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsExportIndicData(Option<TdsOperator> point, TdsKeyword export, TdsKeyword indicData, Option<TdsDeferTransOrDeferLimit> deferTransOrLimit, TdsFileOrDdName file) : this(MemberValidation(export, indicData, file) ? point : default, export, indicData, deferTransOrLimit, file, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsExportIndicData(Option<TdsOperator> point, TdsKeyword export, TdsKeyword indicData, Option<TdsDeferTransOrDeferLimit> deferTransOrLimit, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, indicData, file) ? point : default, export, indicData, deferTransOrLimit, file) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsExportIndicData(Option<TdsOperator> point, TdsKeyword export,
             TdsKeyword indicData, Option<TdsDeferTransOrDeferLimit> deferTransOrLimit,
@@ -303,7 +309,7 @@ namespace Miberia.T12Data.Script.Ast
                         // A pending child builder takes precedence over a directly set value. A
                         // missing required member shows up as ArgumentNullException.
                         return manager.ExportIndicData(file.GetValue(), point,
-                            (deferTransOrLimit.Builder as IBuilder)?.Build() as TdsDeferTransOrDeferLimit ??
+                            deferTransOrLimit.Builder?.Build() ??
                                 deferTransOrLimit.Value,
                                 Comments);
                     }
@@ -315,7 +321,7 @@ namespace Miberia.T12Data.Script.Ast
                     }
                 else
                     return Origin.Copy(point,
-                        deferTransOrLimit: Option.New((deferTransOrLimit.Builder as IBuilder)?.Build() as TdsDeferTransOrDeferLimit ??
+                        deferTransOrLimit: Option.New(deferTransOrLimit.Builder?.Build() ??
                             deferTransOrLimit.Value),
                         file: file.GetValue(),
                         trackerTokenSource: CopyTrackerToken);

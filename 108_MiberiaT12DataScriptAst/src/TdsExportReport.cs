@@ -40,6 +40,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Trailing int only tells this overload apart from the located constructor; the serializer
 		/// passes 0.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsExportReport(Option<TdsOperator> point, TdsKeyword export, TdsKeyword report, Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> ejectOrNoEject, TdsFileOrDdName file) : this(MemberValidation(export, report, file) ? point : default, export, report, bomOrNoBom, ejectOrNoEject, file, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsExportReport(Option<TdsOperator> point, TdsKeyword export, TdsKeyword report, Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> ejectOrNoEject, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, report, file) ? point : default, export, report, bomOrNoBom, ejectOrNoEject, file) { }
+
 		protected TdsExportReport(Option<TdsOperator> point, TdsKeyword export, TdsKeyword report, Option<TdsKeyword> bomOrNoBom, Option<TdsKeyword> ejectOrNoEject, TdsFileOrDdName file, int __filler) : base(point, export, file, 0)
 		{
 			Report = report;

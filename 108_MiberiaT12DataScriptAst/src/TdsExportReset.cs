@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Trailing int only tells this overload apart from the others; the serializer passes 0.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsExportReset(Option<TdsOperator> point, TdsKeyword export, TdsKeyword reset) : this(MemberValidation(export, reset) ? point : default, export, reset, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsExportReset(Option<TdsOperator> point, TdsKeyword export, TdsKeyword reset, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, reset) ? point : default, export, reset) { }
+
 		protected TdsExportReset(Option<TdsOperator> point, TdsKeyword export, TdsKeyword reset, int __filler) : base(point, export, 0)
 		{
 			Reset = reset;

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
@@ -49,6 +49,12 @@ namespace Miberia.T12Data.Script.Ast
             }
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsExportWithUserDefineName(Option<TdsOperator> point, TdsKeyword export, TdsOutDirOrSSystemKeywords name, Option<TdsOperator> equals, TdsPath filename) : this(MemberValidation(export, name, filename) ? point : default, export, name, equals, filename, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsExportWithUserDefineName(Option<TdsOperator> point, TdsKeyword export, TdsOutDirOrSSystemKeywords name, Option<TdsOperator> equals, TdsPath filename, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(export, name, filename) ? point : default, export, name, equals, filename) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsExportWithUserDefineName(

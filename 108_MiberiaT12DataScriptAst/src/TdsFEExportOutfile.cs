@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsFEExportOutfile(Option<TdsOperator> point, TdsKeyword export, TdsKeyword outfile, TdsPath fileId, Sequence<TdsFEExportOption> options) : this(point, export, outfile, fileId, options, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFEExportOutfile(Option<TdsOperator> point, TdsKeyword export, TdsKeyword outfile, TdsPath fileId, Sequence<TdsFEExportOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, point, export, outfile, fileId, options) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFEExportOutfile(Option<TdsOperator> point, TdsKeyword export, TdsKeyword outfile, TdsPath fileId, Sequence<TdsFEExportOption> options, int __filler) : base(point, export, default(int))
         {
             this.Outfile = outfile;

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Writer;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System;
 

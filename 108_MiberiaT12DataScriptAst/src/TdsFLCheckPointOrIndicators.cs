@@ -39,6 +39,18 @@ namespace Miberia.T12Data.Script.Ast
         /// apart.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsFLCheckPointOrIndicators(Choice<
+                TdsFLCheckPoint,
+                TdsKeyword
+                > checkpointOrIndicators) : this(MemberValidation(checkpointOrIndicators) ? checkpointOrIndicators : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFLCheckPointOrIndicators(Choice<
+                TdsFLCheckPoint,
+                TdsKeyword
+                > checkpointOrIndicators, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(checkpointOrIndicators) ? checkpointOrIndicators : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFLCheckPointOrIndicators(Choice<
                 TdsFLCheckPoint,
                 TdsKeyword

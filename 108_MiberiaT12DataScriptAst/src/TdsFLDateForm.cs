@@ -9,8 +9,8 @@ namespace Miberia.T12Data.Script.Ast
     /// <summary>
     /// Marks DATEFORM as a supported, non-partial element of the Fast Load category.
     /// </summary>
-    [Category("Fast Load", supported: true, partial: false)]
-    [GrammarElementAttribute("DATEFORM", supported: true, partial: false)]
+    [Category("Fast Load", true, false)]
+    [GrammarElementAttribute("DATEFORM", true, false)]
     public class TdsFLDateForm : TdsStat, IFLoadAst, ITdsScriptTopLevelStatement
     {
         public readonly TdsKeyword DateForm;

@@ -18,8 +18,8 @@ namespace Miberia.T12Data.Script.Ast
 		/// </summary>
 		private TdsFLDefineKeyword() {}
 
-		internal TdsFLDefineKeyword(DefineKeywords kind, ref EmitMetadata md) : base(kind, ref md) {}		
-		internal TdsFLDefineKeyword(string text, DefineKeywords kind, ref AtomMetadata md) : base(text, kind, ref md) {}
+		internal TdsFLDefineKeyword(DefineKeywords kind, ref EmitMetadata md) : base((Keyword)kind, ref md) {}		
+		internal TdsFLDefineKeyword(string text, DefineKeywords kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) {}
 		
 		/// <summary>
 		/// The implicit conversion lets a DefineKeywords value stand wherever this keyword node is

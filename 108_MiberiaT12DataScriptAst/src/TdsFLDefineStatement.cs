@@ -5,6 +5,7 @@ using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using SnowFlake.Common.Script.Ast;

@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsFLDelimiterOrLiteral(Choice<TdsKeyword, TdsLiteralExpr> delimiterOrL) : this(MemberValidation(delimiterOrL) ? delimiterOrL : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsFLDelimiterOrLiteral(Choice<TdsKeyword, TdsLiteralExpr> delimiterOrL, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delimiterOrL) ? delimiterOrL : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsFLDelimiterOrLiteral(Choice<TdsKeyword, TdsLiteralExpr> delimiterOrL, int __filler) : base(0)
 		{
 			this.DelimiterOrL = delimiterOrL;

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.Serialization;
     using SnowFlake.Common.Script.Ast;
     using System.Collections.Immutable;
-    using Zenletia.Common.Tools.Unparsing;
 	using Miberia.T12Data.Sql.Ast;
 	using System;
     using System.Diagnostics.CodeAnalysis;

@@ -4,7 +4,6 @@ namespace Miberia.T12Data.Script.Ast
 	using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Tools.Unparsing;
 	using Miberia.T12Data.Sql.Ast;
 	using System;
     using System.Diagnostics.CodeAnalysis;

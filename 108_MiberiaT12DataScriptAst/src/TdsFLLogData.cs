@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.Serialization;
     using SnowFlake.Common.Script.Ast;
     using System.Collections.Immutable;
-    using Zenletia.Common.Tools.Unparsing;
 	using Miberia.T12Data.Sql.Ast;
 	using System;
     using System.Diagnostics.CodeAnalysis;
@@ -45,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdsFLLogData(Option<TdsOperator> point, TdsKeyword logdata) : this(MemberValidation(logdata) ? point : default, logdata, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsFLLogData(Option<TdsOperator> point, TdsKeyword logdata, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logdata) ? point : default, logdata) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsFLLogData(Option<TdsOperator> point, TdsKeyword logdata, int __filler) : base(point, 0)

@@ -5,11 +5,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using ArtAstBuilder = Zenletia.Common.AST.BaseBuilder;
-using SnowFlakeSerializer = SnowFlake.Common.Serialization;
 using AtomList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.Atom>;
-using NodeList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.Node>;
 using DescendentList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.IAst>;
-using AncestorList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.CompoundAst>;
 
 
 
@@ -46,6 +43,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Trusted path used by the serializer: skips MemberValidation, and the unused int only
 		/// separates this overload from the validating ones.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsFLLogMech(Option<TdsOperator> point, TdsKeyword logmech) : this(MemberValidation(logmech) ? point : default, logmech, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsFLLogMech(Option<TdsOperator> point, TdsKeyword logmech, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logmech) ? point : default, logmech) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsFLLogMech(Option<TdsOperator> point, TdsKeyword logmech, int __filler)
 			: base(point, 0)

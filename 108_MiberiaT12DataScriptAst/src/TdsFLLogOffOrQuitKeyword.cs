@@ -1,8 +1,7 @@
 using Zenletia.Common.AST;
+using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using NodeList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.Node>;
 using DescendentList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.IAst> ;
-using AncestorList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.CompoundAst> ;
 
 
 

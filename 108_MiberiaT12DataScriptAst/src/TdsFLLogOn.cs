@@ -5,11 +5,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using ArtAstBuilder = Zenletia.Common.AST.BaseBuilder;
-using SnowFlakeSerializer = SnowFlake.Common.Serialization;
 using AtomList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.Atom>;
-using NodeList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.Node>;
 using DescendentList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.IAst>;
-using AncestorList = System.Collections.Generic.IEnumerable<Zenletia.Common.AST.CompoundAst>;
 
 
 

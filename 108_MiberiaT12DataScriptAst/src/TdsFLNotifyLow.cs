@@ -108,7 +108,7 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		public TdsFLNotifyLow Copy(Choice<TdsFLExit, TdsFLMsg, TdsFLQueue> exitOrMsgOrQueque = default, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var node = TdsEmit.Instance.CreateFLNotifyLow(Low, exitOrMsgOrQueque.Kind == SlotKind.None ? ExitOrMsgOrQueque : exitOrMsgOrQueque);
+			var node = TdsEmit.Instance.CreateFLNotifyLow(Low, exitOrMsgOrQueque.Kind == ChoiceKind.None ? ExitOrMsgOrQueque : exitOrMsgOrQueque);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

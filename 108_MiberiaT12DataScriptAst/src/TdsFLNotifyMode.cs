@@ -145,7 +145,7 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		public TdsFLNotifyHighOrMedium Copy(TdsFLHighOrMediumKeyword highOrMediumKeyword = null, Choice<TdsFLExit, TdsFLMsg> exitOrMsg = default, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var node = TdsEmit.Instance.CreateFLNotifyHighOrMedium(highOrMediumKeyword ?? HighOrMediumKeyword, exitOrMsg.Kind == SlotKind.None ? ExitOrMsg : exitOrMsg);
+			var node = TdsEmit.Instance.CreateFLNotifyHighOrMedium(highOrMediumKeyword ?? HighOrMediumKeyword, exitOrMsg.Kind == ChoiceKind.None ? ExitOrMsg : exitOrMsg);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast
         /// validation and is called by the deserializer, which trusts the stream order.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsFLRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> file, TdsPath fileId) : this(MemberValidation(run, fileId) ? point : default, run, file, fileId, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFLRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> file, TdsPath fileId, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(run, fileId) ? point : default, run, file, fileId) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFLRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> file, TdsPath fileId, int __filler) : base(point, 0)
         {
             Run = run;

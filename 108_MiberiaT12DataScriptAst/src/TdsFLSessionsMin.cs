@@ -41,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsFLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min) : this(MemberValidation(min) ? min : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(min) ? min : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min, int __filler) : base(0)
         {
             this.Min = min;

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -12,8 +12,8 @@ namespace Miberia.T12Data.Script.Ast
     /// <summary>
     /// Grammar element &quot;FOLDLINE&quot;
     /// </summary>
-    [CategoryAttribute("BTEQ", isPublic: true, filter: false)]
-    [GrammarElementAttribute("FOLDLINE", hspi: true, filter: false)]
+    [CategoryAttribute("BTEQ", true, false)]
+    [GrammarElementAttribute("FOLDLINE", true, false)]
     public class TdsFoldLine : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement
     {
         /// <summary>Slot &quot;FoldLine&quot;</summary>
@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFoldLine(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword foldLine, Option<TdsKeyword> onOrOff, Option<TdsFoldLineParameters> parameters) : this(MemberValidation(foldLine) ? point : default, @set, foldLine, onOrOff, parameters, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFoldLine(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword foldLine, Option<TdsKeyword> onOrOff, Option<TdsFoldLineParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(foldLine) ? point : default, @set, foldLine, onOrOff, parameters) { }
 
         [ExcludeFromCodeCoverage()]
         protected TdsFoldLine(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword foldLine, Option<TdsKeyword> onOrOff, Option<TdsFoldLineParameters> parameters, Int32 __filler)

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.T12Data.Sql.Ast;
@@ -33,6 +33,12 @@ namespace Miberia.T12Data.Script.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFoldLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFoldLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
 
         [ExcludeFromCodeCoverage()]
         protected TdsFoldLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, Int32 __filler)

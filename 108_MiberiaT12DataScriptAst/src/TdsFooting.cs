@@ -50,6 +50,12 @@ namespace Miberia.T12Data.Script.Ast
         /// one and is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsFooting(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword footing, TdsLiteral value) : this(MemberValidation(footing, value) ? point : default, set, footing, value, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFooting(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword footing, TdsLiteral value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(footing, value) ? point : default, set, footing, value) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFooting(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword footing, TdsLiteral value, int __filler)
               : base(point, set, 0)
         {

@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
         /// one and is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsFormat(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword format, Option<TdsKeyword> onOrOff) : this(MemberValidation(format) ? point : default, set, format, onOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsFormat(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword format, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(format) ? point : default, set, format, onOrOff) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsFormat(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword format, Option<TdsKeyword> onOrOff, int __filler)
               : base(point, set, onOrOff, 0)
         {

@@ -4,8 +4,7 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using Miberia.AnsiSql.Ast;
-    using Miberia.T12Data.Script.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
     using SnowFlake.Common.Script.Ast;
     using System;
@@ -48,6 +47,12 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFormchar"/> class.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsFormchar(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword formchar, Option<TdsKeywordOrNumber> value) : this(MemberValidation(formchar) ? point : default, set, formchar, value, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsFormchar(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword formchar, Option<TdsKeywordOrNumber> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(formchar) ? point : default, set, formchar, value) { }
+
     protected TdsFormchar(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword formchar, Option<TdsKeywordOrNumber> value, int __filler)
         : base(point, set, 0)
     {
@@ -60,7 +65,7 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFormchar"/> class.
     /// </summary>
-    protected TdsFormchar(ref LocationInfo? locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword formchar, Option<TdsKeywordOrNumber> value)
+    protected TdsFormchar(ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword formchar, Option<TdsKeywordOrNumber> value)
         : base(ref locationInfo, point, set)
     {
         this.Formchar = formchar;
@@ -70,7 +75,7 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFormchar"/> class, that represents a syntax error.
     /// </summary>
-    protected TdsFormchar(ref LocationInfo? locationInfo, bool isError) : base(ref locationInfo, isError)
+    protected TdsFormchar(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
     {
     }
 
@@ -85,7 +90,7 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     /// Initializes a new instance of the <see cref="TdsFormchar"/> class that represents a syntax error with only the location info.
     /// This should only be used internally by Mapper.
     /// </summary>
-    protected internal TdsFormchar(ref LocationInfo? locationInfo) : base(ref locationInfo, true)
+    protected internal TdsFormchar(ref LocationInfo locationInfo) : base(ref locationInfo, true)
     {
     }
 
@@ -178,7 +183,7 @@ public class TdsFormchar : TdsStatWithSet, IBteqAst
     /// </summary>
     private class NodeFactory : Factory<TdsFormchar, Builder>
     {
-        protected override TdsFormchar CreateErrorNode(ref LocationInfo? location)
+        protected override TdsFormchar CreateErrorNode(ref LocationInfo location)
         {
             return new TdsFormchar(ref location);
         }

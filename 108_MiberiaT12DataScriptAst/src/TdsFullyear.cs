@@ -4,8 +4,7 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using Miberia.AnsiSql.Ast;
-    using Miberia.T12Data.Script.AnsiSql.Ast;
+    using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
     using SnowFlake.Common.Script.Ast;
     using System;
@@ -48,6 +47,12 @@ public class TdsFullyear : TdsStatWithOnOrOFF
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFullyear"/> class.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsFullyear(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword fullyear, Option<TdsKeyword> onOrOff) : this(MemberValidation(fullyear) ? point : default, set, fullyear, onOrOff, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsFullyear(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword fullyear, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(fullyear) ? point : default, set, fullyear, onOrOff) { }
+
     protected TdsFullyear(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword fullyear, Option<TdsKeyword> onOrOff, int __filler)
         : base(point, set, onOrOff, 0)
     {
@@ -59,7 +64,7 @@ public class TdsFullyear : TdsStatWithOnOrOFF
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFullyear"/> class.
     /// </summary>
-    protected TdsFullyear(ref LocationInfo? locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword fullyear, Option<TdsKeyword> onOrOff)
+    protected TdsFullyear(ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword fullyear, Option<TdsKeyword> onOrOff)
         : base(ref locationInfo, point, set, onOrOff)
     {
         this.Fullyear = fullyear;
@@ -68,7 +73,7 @@ public class TdsFullyear : TdsStatWithOnOrOFF
     /// <summary>
     /// Initializes a new instance of the <see cref="TdsFullyear"/> class, that represents a syntax error.
     /// </summary>
-    protected TdsFullyear(ref LocationInfo? locationInfo, bool isError) : base(ref locationInfo, isError)
+    protected TdsFullyear(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
     {
     }
 
@@ -83,7 +88,7 @@ public class TdsFullyear : TdsStatWithOnOrOFF
     /// Initializes a new instance of the <see cref="TdsFullyear"/> class that represents a syntax error with only the location info.
     /// This should only be used internally by Mapper.
     /// </summary>
-    protected internal TdsFullyear(ref LocationInfo? locationInfo) : base(ref locationInfo, true)
+    protected internal TdsFullyear(ref LocationInfo locationInfo) : base(ref locationInfo, true)
     {
     }
 
@@ -177,7 +182,7 @@ public class TdsFullyear : TdsStatWithOnOrOFF
 
     private class NodeFactory : Factory<TdsFullyear, Builder>
     {
-        protected override TdsFullyear CreateErrorNode(ref LocationInfo? location)
+        protected override TdsFullyear CreateErrorNode(ref LocationInfo location)
         {
             return new TdsFullyear(ref location);
         }

@@ -1,6 +1,5 @@
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -15,8 +14,8 @@ namespace Miberia.T12Data.Script.Ast {
   /// Node for a GOTO command that jumps to a label. The leading dot is held as an optional Point
   /// operator. Goto is the only required child; the label name and label are optional.
   /// </summary>
-  [Category("BTEQ", hidden: true, experimental: false)]
-  [GrammarElement("GOTO", hidden: true, experimental: false)]
+  [Category("BTEQ", true, false)]
+  [GrammarElement("GOTO", true, false)]
   public class TdsGoto : TdsStatWithPoint, IBteqAst {
     /**
      *  Child Properties 
@@ -42,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast {
     /// The trailing int only separates this overload from the location-based one. It is always 0
     /// (see the Serializer and Copy callers), and the 0 is passed to the base constructor as well.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsGoto(Option<TdsOperator> point, TdsKeyword goto_, Option<TdsIdent> labelName, Option<TdsLabel> label) : this(MemberValidation(goto_) ? point : default, goto_, labelName, label, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsGoto(Option<TdsOperator> point, TdsKeyword goto_, Option<TdsIdent> labelName, Option<TdsLabel> label, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(goto_) ? point : default, goto_, labelName, label) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsGoto(
                   Option<TdsOperator> point,

@@ -2,7 +2,6 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -15,8 +14,8 @@ namespace Miberia.T12Data.Script.Ast {
   /// Node for a HANG command that pauses. It has an optional leading dot, a required keyword and an
   /// optional literal N for the time.
   /// </summary>
-  [Category("BTEQ", hidden: true, experimental: false)]
-  [GrammarElement("HANG", hidden: true, experimental: false)]
+  [Category("BTEQ", true, false)]
+  [GrammarElement("HANG", true, false)]
   public class TdsHang : TdsStatWithPoint, IBteqAst {
     /**
      *  Child Properties 
@@ -39,6 +38,12 @@ namespace Miberia.T12Data.Script.Ast {
     /// <summary>
     /// The trailing int only distinguishes this overload and is always passed as 0.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsHang(Option<TdsOperator> point, TdsKeyword hang, Option<TdsLiteral> n) : this(MemberValidation(hang) ? point : default, hang, n, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsHang(Option<TdsOperator> point, TdsKeyword hang, Option<TdsLiteral> n, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(hang) ? point : default, hang, n) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsHang(
                   Option<TdsOperator> point,

@@ -58,6 +58,12 @@ namespace Miberia.T12Data.Script.Ast
         /// location-based one.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsHeading(Option<TdsOperator> point, Option<TdsKeyword> set, TdsHeadingOrHeadKeywords headingOrHead, Option<ITdsHeadingArgument> argument) : this(MemberValidation(headingOrHead) ? point : default, set, headingOrHead, argument, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsHeading(Option<TdsOperator> point, Option<TdsKeyword> set, TdsHeadingOrHeadKeywords headingOrHead, Option<ITdsHeadingArgument> argument, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(headingOrHead) ? point : default, set, headingOrHead, argument) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsHeading(Option<TdsOperator> point, Option<TdsKeyword> set, TdsHeadingOrHeadKeywords headingOrHead, Option<ITdsHeadingArgument> argument, int __filler) : base(point, set, 0)
         {
             HeadingOrHead = headingOrHead;

@@ -60,6 +60,12 @@ namespace Miberia.T12Data.Script.Ast
         /// one.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsHelp(Option<TdsOperator> point, TdsKeyword help, TdsKeyword bteq) : this(MemberValidation(help, bteq) ? point : default, help, bteq, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsHelp(Option<TdsOperator> point, TdsKeyword help, TdsKeyword bteq, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(help, bteq) ? point : default, help, bteq) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsHelp(Option<TdsOperator> point, TdsKeyword help, TdsKeyword bteq
             , int __filler) : base(point, 0)
         {

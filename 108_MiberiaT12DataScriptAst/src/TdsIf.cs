@@ -1,4 +1,5 @@
 using Zenletia.Common.AST;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -31,6 +32,12 @@ namespace Miberia.T12Data.Script.Ast
         /// <param name="conditions"> The <see cref="Conditions"/> expression. </param>
         /// <param name="then"> The <see cref="Then"/> keyword. </param>
         /// <param name="instruction"> The <see cref="Instruction"/> statement. </param>
+        [ExcludeFromCodeCoverage]
+        internal TdsIf(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditions, TdsKeyword then, ITdsScriptStatement instruction) : this(MemberValidation(@if, conditions, then, instruction) ? point : default, @if, conditions, then, instruction, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsIf(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditions, TdsKeyword then, ITdsScriptStatement instruction, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@if, conditions, then, instruction) ? point : default, @if, conditions, then, instruction) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsIf(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditions, TdsKeyword then, ITdsScriptStatement instruction, int __filler)
             : base(point, 0)
@@ -117,7 +124,7 @@ namespace Miberia.T12Data.Script.Ast
         /// first calls may each create one.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public static AST.Factory<TdsIf, Builder> Factory => factory ?? (factory = new NodeFactory());
+        public static Zenletia.Common.AST.Factory<TdsIf, Builder> Factory => factory ?? (factory = new NodeFactory());
 
         [ExcludeFromCodeCoverage]
         protected override TdsStatWithPoint CopyStatWithPoint(bool? point, ICopyTrackerTokenSource trackerTokenSource) => Copy(point, trackerTokenSource: trackerTokenSource);
@@ -141,7 +148,7 @@ namespace Miberia.T12Data.Script.Ast
 
 
         [ExcludeFromCodeCoverage]
-        protected override AST.Compound Replace(ReplacerContext ctx)
+        protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
             // Every child, the keywords included, goes through the replacer context, so a
             // replacement can swap any of the five slots.
@@ -169,7 +176,7 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        private class NodeFactory : AST.Factory<TdsIf, TdsIf.Builder>
+        private class NodeFactory : Zenletia.Common.AST.Factory<TdsIf, TdsIf.Builder>
         {
             protected override TdsIf CreateErrorNode(ref LocationInfo location) => new TdsIf(ref location);
             protected override TdsIf CreateErrorNode(Sequence<PlainAtom> text) => new TdsIf(text);
@@ -178,7 +185,7 @@ namespace Miberia.T12Data.Script.Ast
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
-        internal class Serializer : AST.Compound.CompoundSerializer<TdsIf>
+        internal class Serializer : Zenletia.Common.AST.Compound.CompoundSerializer<TdsIf>
         {
             /// <summary>
             /// The key identifies this serializer to MEF lookups, so it must stay unique and stable
@@ -206,7 +213,7 @@ namespace Miberia.T12Data.Script.Ast
         }
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
-        public class Builder : AST.CompoundBuilder<TdsIf>
+        public class Builder : Zenletia.Common.AST.CompoundBuilder<TdsIf>
         {
             /// <summary> Creates a new <see cref="TdsIf.Builder"/> with the default initial setup. </summary>
             public Builder(TdsIf origin = null) : base(origin)
@@ -249,7 +256,7 @@ namespace Miberia.T12Data.Script.Ast
             public TBuilder GetConditionsBuilder<TNode, TBuilder>(
                 IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : TdsExpr
-                where TBuilder : AST.BaseBuilder, IAstBuilder<TNode> =>
+                where TBuilder : Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode> =>
                 ((IBaseBuilder)this).GetBuilder(factory, ref conditions);
 
             /// <summary> Replaces the node at <see cref="Conditions"/> with the <see cref="IAstBuilder{TNode}.Build"/>'s product of <paramref name="builder"/>. </summary>
@@ -273,7 +280,7 @@ namespace Miberia.T12Data.Script.Ast
             public TBuilder GetInstructionBuilder<TNode, TBuilder>(
                 IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : class, ITdsScriptStatement
-                where TBuilder : AST.BaseBuilder, IAstBuilder<TNode> =>
+                where TBuilder : Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode> =>
                 ((IBaseBuilder)this).GetBuilder(factory, ref instruction);
 
             /// <summary> Replaces the node at <see cref="Instruction"/> with the <see cref="IAstBuilder{TNode}.Build"/>'s product of <paramref name="builder"/>. </summary>

@@ -323,6 +323,12 @@ namespace Miberia.T12Data.Script.Ast
       /// is not used.
       /// </summary>
       [ExcludeFromCodeCoverage]
+      internal TdsImportData(Option<TdsOperator> point, TdsKeyword import, TdsKeyword data, Option<TdsDeferCols> deferCols, Option<TdsDeferLimit> deferLimit, TdsFileOrDdName file) : this(point, import, data, deferCols, deferLimit, file, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal TdsImportData(Option<TdsOperator> point, TdsKeyword import, TdsKeyword data, Option<TdsDeferCols> deferCols, Option<TdsDeferLimit> deferLimit, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, point, import, data, deferCols, deferLimit, file) { }
+
+      [ExcludeFromCodeCoverage]
       protected TdsImportData(Option<TdsOperator> point, TdsKeyword import, TdsKeyword data, Option<TdsDeferCols> deferCols, Option<TdsDeferLimit> deferLimit, TdsFileOrDdName file, int __filler) :
          base(point, import, 0)
       {

@@ -221,6 +221,12 @@ namespace Miberia.T12Data.Script.Ast
       /// The __filler argument exists only to pick this overload; its value is unused.
       /// </summary>
       [ExcludeFromCodeCoverage]
+      internal TdsImportFile(Option<TdsOperator> point, TdsKeyword import, TdsFileOrDdName file) : this(point, import, file, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal TdsImportFile(Option<TdsOperator> point, TdsKeyword import, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, point, import, file) { }
+
+      [ExcludeFromCodeCoverage]
       protected TdsImportFile(Option<TdsOperator> point, TdsKeyword import, TdsFileOrDdName file, int __filler) :
          base(point, import, 0)
       {

@@ -10,7 +10,6 @@ using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.T12Data.Script.Ast
 {
-    using ExcludeFromCodeCoverage = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
     
     /// <summary>Represents the grammar element <c>ImportReport</c></summary>
     public partial class TdsImportReport: TdsImport, ITdsScriptTopLevelStatement
@@ -42,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TdsImportReport(Option<TdsOperator> point, TdsKeyword import, TdsKeyword report, TdsFileOrDdName file) : this(MemberValidation(import, report, file) ? point : default, import, report, file, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsImportReport(Option<TdsOperator> point, TdsKeyword import, TdsKeyword report, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(import, report, file) ? point : default, import, report, file) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsImportReport(Option<TdsOperator> point, TdsKeyword import, TdsKeyword report, TdsFileOrDdName file, int __filler): base(point, import, 0)
         {

@@ -10,7 +10,6 @@ using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast
 {
-    using ExcludeFromCodeCoverage = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
     
     /// <summary>Represents the grammar element <c>ImportReset</c></summary>
     public partial class TdsImportReset: TdsImport, ITdsScriptTopLevelStatement
@@ -37,6 +36,12 @@ namespace Miberia.T12Data.Script.Ast
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TdsImportReset(Option<TdsOperator> point, TdsKeyword import, TdsKeyword reset) : this(MemberValidation(import, reset) ? point : default, import, reset, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsImportReset(Option<TdsOperator> point, TdsKeyword import, TdsKeyword reset, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(import, reset) ? point : default, import, reset) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsImportReset(Option<TdsOperator> point, TdsKeyword import, TdsKeyword reset, int __filler): base(point, import, 0)
         {

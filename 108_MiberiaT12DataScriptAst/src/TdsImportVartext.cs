@@ -56,6 +56,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// is used by deserialization, and no location is attached.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsImportVartext(Option<TdsOperator> point, TdsKeyword import, TdsKeyword vartext, TdsLiteral separator, Option<TdsDeferCols> deferCols, Option<TdsDeferLimit> deferLimit, TdsFileOrDdName file) : this(point, import, vartext, separator, deferCols, deferLimit, file, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsImportVartext(Option<TdsOperator> point, TdsKeyword import, TdsKeyword vartext, TdsLiteral separator, Option<TdsDeferCols> deferCols, Option<TdsDeferLimit> deferLimit, TdsFileOrDdName file, ref LocationInfo locationInfo) : this(ref locationInfo, point, import, vartext, separator, deferCols, deferLimit, file) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsImportVartext(
 			Option<TdsOperator> point,
 			TdsKeyword import,
@@ -165,7 +171,7 @@ namespace Miberia.T12Data.Script.Ast
 		protected override TdsImport CopyImport(bool? point, ICopyTrackerTokenSource trackerTokenSource)
 		{
 			var copy = TdsEmit.Instance.CreateImportVartext(
-				point.HasValue ? (point.Value ? TdsOperator.Point : Option.Empty) : Point,
+				point.HasValue ? (point.Value ? TdsEmit.Instance.Operator(Operator.Point) : Option.Empty) : Point,
 				Import,
 				Vartext,
 				Separator,
@@ -180,7 +186,7 @@ namespace Miberia.T12Data.Script.Ast
 		protected override TdsStatWithPoint CopyStatWithPoint(bool? point, ICopyTrackerTokenSource trackerTokenSource)
 		{
 			var copy = TdsEmit.Instance.CreateImportVartext(
-				point.HasValue ? (point.Value ? TdsOperator.Point : Option.Empty) : Point,
+				point.HasValue ? (point.Value ? TdsEmit.Instance.Operator(Operator.Point) : Option.Empty) : Point,
 				Import,
 				Vartext,
 				Separator,
@@ -198,7 +204,7 @@ namespace Miberia.T12Data.Script.Ast
 		public TdsImportVartext Copy(bool? point = null, TdsLiteral separator = null, Option<TdsDeferCols>? deferCols = null, Option<TdsDeferLimit>? deferLimit = null, TdsFileOrDdName file = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var copy = TdsEmit.Instance.CreateImportVartext(
-				point.HasValue ? (point.Value ? TdsOperator.Point : Option.Empty) : Point,
+				point.HasValue ? (point.Value ? TdsEmit.Instance.Operator(Operator.Point) : Option.Empty) : Point,
 				Import,
 				Vartext,
 				separator == null ? Separator : separator,
@@ -385,7 +391,7 @@ namespace Miberia.T12Data.Script.Ast
 							point: point,
 							deferCols: deferCols.Builder?.Build() ?? deferCols.Value,
 							deferLimit: deferLimit.Builder?.Build() ?? deferLimit.Value,
-							options: Comments);
+							comments: Comments);
 					}
 					catch (System.ArgumentNullException exception)
 					{

@@ -46,6 +46,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Compound constructor.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsIndicData(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicData, Option<TdsKeyword> onOrOff) : this(MemberValidation(indicData) ? point : default, set, indicData, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsIndicData(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicData, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indicData) ? point : default, set, indicData, onOrOff) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsIndicData(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicData, Option<TdsKeyword> onOrOff, int __filler)
 			:  base(point, set, onOrOff, 0)
 		{

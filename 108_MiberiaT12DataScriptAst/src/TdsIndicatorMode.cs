@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Compound constructor.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsIndicatorMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicatorMode, Option<TdsKeyword> onOrOff) : this(MemberValidation(indicatorMode) ? point : default, set, indicatorMode, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsIndicatorMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicatorMode, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indicatorMode) ? point : default, set, indicatorMode, onOrOff) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsIndicatorMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword indicatorMode, Option<TdsKeyword> onOrOff, int __filler)
 			:  base(point, set, onOrOff, 0)
 		{

@@ -43,6 +43,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Compound constructor.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsKeywordOrNumber(Choice<TdsKeyword, TdsLiteral> keywordOrLiteral) : this(MemberValidation(keywordOrLiteral) ? keywordOrLiteral : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsKeywordOrNumber(Choice<TdsKeyword, TdsLiteral> keywordOrLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keywordOrLiteral) ? keywordOrLiteral : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsKeywordOrNumber(Choice<TdsKeyword, TdsLiteral> keywordOrLiteral, int __filler)
 			:  base(0)
 		{

@@ -52,6 +52,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsLabel(Option<TdsOperator> point, TdsKeyword label, Option<TdsIdent> labelName) : this(MemberValidation(label) ? point : default, label, labelName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLabel(Option<TdsOperator> point, TdsKeyword label, Option<TdsIdent> labelName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(label) ? point : default, label, labelName) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLabel(Option<TdsOperator> point, TdsKeyword label, Option<TdsIdent> labelName, int __filler)
             : base(point, 0)
         {
@@ -141,9 +147,9 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The Label keyword is always reused from this node; it can't be changed through Copy.
             var copy = TdsEmit.Instance.CreateLabel(
-                Point: point == null ? Point : point == true ? Operator.Point : Option.Empty,
+                point: point == null ? Point : point == true ? Operator.Point : Option.Empty,
                 Label,
-                LabelName: labelName == null ? LabelName : labelName.Value);
+                labelName: labelName == null ? LabelName : labelName.Value);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -275,9 +281,9 @@ namespace Miberia.T12Data.Script.Ast
                     // A fresh build passes no keyword; only the point flag and the name are
                     // supplied.
                     return TdsEmit.Instance.Label(
-                        Point: point,
-                        LabelName: labelName,
-                        Comments: Comments
+                        point: point,
+                        labelName: labelName,
+                        comments: Comments
                         );
                 }
                 catch (ArgumentNullException e)

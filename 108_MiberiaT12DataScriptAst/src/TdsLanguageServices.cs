@@ -29,7 +29,7 @@ public class TdsLanguageServices : Zenletia.Common.AST.LanguageServices
     }
 
     /// <inheritdoc/>
-    protected override ImmutableArray<(string Start, string End)> InitBlockCommentMarks()
+    protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
     {
         // Only one block-comment pair is registered, given as (Start, End). Another block style
         // would be one more tuple in this list.
@@ -37,7 +37,7 @@ public class TdsLanguageServices : Zenletia.Common.AST.LanguageServices
     }
 
     /// <inheritdoc/>
-    protected override (string NotEndBefore, string Separator, string? EndAfterEol) InitCommentedAstMarks() =>
+    protected override (string, string, string) InitCommentedAstMarks() =>
         ("--", "--", null);
 
     /// <inheritdoc/>
@@ -47,8 +47,8 @@ public class TdsLanguageServices : Zenletia.Common.AST.LanguageServices
         // SEPARATOR (U+2028) and PARAGRAPH SEPARATOR (U+2029). Form feed and vertical tab are not
         // listed, so they stay part of the line they appear on.
         return new(
-             preferBackLookingImpl: true,
-             trackColumn: true,
+             true,
+             true,
              '\r', '\n', '\u0085', '\u2028', '\u2029');
     }
 
@@ -1143,6 +1143,5 @@ public class TdsLanguageServices : Zenletia.Common.AST.LanguageServices
     /// only guarantees both initializers have run before the first access to a static field, such
     /// as the backing field behind Instance.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    private static readonly Nil InitToken = Init();
+    internal static readonly Nil InitToken = Init();
 }

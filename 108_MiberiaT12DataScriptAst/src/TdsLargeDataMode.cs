@@ -42,6 +42,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsLargeDataMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword largeDataMode, Option<TdsKeyword> onOrOff) : this(MemberValidation(largeDataMode) ? point : default, set, largeDataMode, onOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLargeDataMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword largeDataMode, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(largeDataMode) ? point : default, set, largeDataMode, onOrOff) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLargeDataMode(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword largeDataMode, Option<TdsKeyword> onOrOff, int __filler)
             : base(point, set, onOrOff, 0)
         {
@@ -141,10 +147,10 @@ namespace Miberia.T12Data.Script.Ast
         public TdsLargeDataMode Copy(bool? point = null, bool? set = null, bool? onOrOff = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = TdsEmit.Instance.CreateLargeDataMode(
-                Point: point == null ? Point : point == true ? Operator.Point : Option.Empty,
-                Set: set == null ? Set : set == true ? Keyword.Set : Option.Empty,
+                point: point == null ? Point : point == true ? Operator.Point : Option.Empty,
+                set: set == null ? Set : set == true ? Keyword.Set : Option.Empty,
                 LargeDataMode,
-                OnOrOff: onOrOff == null ? OnOrOff : onOrOff == true ? Keyword.OnOrOff : Option.Empty);
+                onOrOff: onOrOff == null ? OnOrOff : onOrOff == true ? Keyword.OnOrOff : Option.Empty);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -286,10 +292,10 @@ namespace Miberia.T12Data.Script.Ast
                     // With no origin, the emitter gets only the three flags and the comments, and
                     // supplies the LargeDataMode keyword itself.
                     return TdsEmit.Instance.LargeDataMode(
-                        Point: point,
-                        Set: set,
-                        OnOrOff: onOrOff,
-                        Comments: Comments
+                        point: point,
+                        set: set,
+                        onOrOff: onOrOff,
+                        comments: Comments
                         );
                 }
                 catch (ArgumentNullException e)

@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
         #region Factory method
 
         [ExcludeFromCodeCoverage]
+        internal TdsLogOff(Option<TdsOperator> point, TdsKeyword logOff) : this(MemberValidation(logOff) ? point : default, logOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLogOff(Option<TdsOperator> point, TdsKeyword logOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logOff) ? point : default, logOff) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLogOff(Option<TdsOperator> point, TdsKeyword logOff, int __filler)
             : base(point, 0)
         {

@@ -45,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
         #region Factory method
 
         [ExcludeFromCodeCoverage]
+        internal TdsLogdata(Option<TdsOperator> point, TdsKeyword logdata) : this(MemberValidation(logdata) ? point : default, logdata, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLogdata(Option<TdsOperator> point, TdsKeyword logdata, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logdata) ? point : default, logdata) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLogdata(Option<TdsOperator> point, TdsKeyword logdata, int __filler)
             : base(point, 0)
         {

@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
         #region Factory method
 
         [ExcludeFromCodeCoverage]
+        internal TdsLogmech(Option<TdsOperator> point, TdsKeyword logmech) : this(MemberValidation(logmech) ? point : default, logmech, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLogmech(Option<TdsOperator> point, TdsKeyword logmech, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logmech) ? point : default, logmech) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLogmech(Option<TdsOperator> point, TdsKeyword logmech, int __filler)
             : base(point, 0)
         {

@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
         /// serializer passes 0, and the value is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsLogonPrompt(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword logonPrompt, Option<TdsKeyword> onOrOff) : this(MemberValidation(logonPrompt) ? point : default, set, logonPrompt, onOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsLogonPrompt(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword logonPrompt, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logonPrompt) ? point : default, set, logonPrompt, onOrOff) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsLogonPrompt(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword logonPrompt, Option<TdsKeyword> onOrOff, int __filler)
             : base(point, set, onOrOff, 0)
         {

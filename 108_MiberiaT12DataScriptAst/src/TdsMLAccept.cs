@@ -105,6 +105,12 @@ public class TdsMLAccept : TdsStatWithPoint, IMLoadAst, ITdsScriptTopLevelStatem
     }
 
     [ExcludeFromCodeCoverage]
+    internal TdsMLAccept(Option<TdsOperator> point, TdsKeyword accept, Sequence<TdsSingleAccess, TdsComma> variables, Option<TdsKeyword> from, Choice<TdsMLAcceptFile, TdsMLAcceptEnvironment> fileOrEnvironment) : this(point, accept, variables, from, fileOrEnvironment, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsMLAccept(Option<TdsOperator> point, TdsKeyword accept, Sequence<TdsSingleAccess, TdsComma> variables, Option<TdsKeyword> from, Choice<TdsMLAcceptFile, TdsMLAcceptEnvironment> fileOrEnvironment, ref LocationInfo locationInfo) : this(ref locationInfo, point, accept, variables, from, fileOrEnvironment) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsMLAccept(
         Option<TdsOperator> point,
         TdsKeyword accept,

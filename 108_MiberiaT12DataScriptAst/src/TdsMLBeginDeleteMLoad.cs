@@ -105,6 +105,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Alternative MLoad initialization settings for this not neccesary table global origin.
         /// </param>
         [ExcludeFromCodeCoverage]
+        internal TdsMLBeginDeleteMLoad(Option<TdsOperator> point, TdsKeyword begin, TdsKeyword delete, TdsKeyword mload, TdsKeyword tables, TdsTableName tableName, Option<TdsMLBeginOption> beginOption) : this(MemberValidation(begin, delete, mload, tables, tableName) ? point : default, begin, delete, mload, tables, tableName, beginOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLBeginDeleteMLoad(Option<TdsOperator> point, TdsKeyword begin, TdsKeyword delete, TdsKeyword mload, TdsKeyword tables, TdsTableName tableName, Option<TdsMLBeginOption> beginOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(begin, delete, mload, tables, tableName) ? point : default, begin, delete, mload, tables, tableName, beginOption) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsMLBeginDeleteMLoad(
                                                         Option<TdsOperator> point, 
                                                         TdsKeyword begin,

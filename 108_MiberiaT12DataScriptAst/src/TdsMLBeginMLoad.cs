@@ -1,8 +1,6 @@
 using System;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Intervals;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -57,6 +55,12 @@ namespace Miberia.T12Data.Script.Ast
 				throw new ArgumentNullException(nullName, "TdsMLBeginMLoad must not contain null members.");
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLBeginMLoad(Option<TdsOperator> point, TdsKeyword begin, Option<TdsKeyword> import, TdsKeyword mload, Option<TdsKeyword> noDrop, TdsKeyword tables, Sequence<TdsTableName,TdsComma> tableNames, Sequence<TdsMLBeginOption> beginOption) : this(MemberValidation(begin, mload, tables, tableNames, beginOption) ? point : default, begin, import, mload, noDrop, tables, tableNames, beginOption, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLBeginMLoad(Option<TdsOperator> point, TdsKeyword begin, Option<TdsKeyword> import, TdsKeyword mload, Option<TdsKeyword> noDrop, TdsKeyword tables, Sequence<TdsTableName,TdsComma> tableNames, Sequence<TdsMLBeginOption> beginOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(begin, mload, tables, tableNames, beginOption) ? point : default, begin, import, mload, noDrop, tables, tableNames, beginOption) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsMLBeginMLoad(Option<TdsOperator> point, TdsKeyword begin,
 		   Option<TdsKeyword> import, TdsKeyword mload, Option<TdsKeyword> noDrop,
@@ -366,7 +370,6 @@ namespace Miberia.T12Data.Script.Ast
 					0);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723738986813L;
 		#endregion
 		public const string NodeName = "MLBeginMLoad";

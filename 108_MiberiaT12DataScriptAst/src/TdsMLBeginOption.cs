@@ -1,7 +1,5 @@
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Intervals;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 

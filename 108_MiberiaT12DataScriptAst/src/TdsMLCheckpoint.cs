@@ -1,8 +1,6 @@
 using System;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Intervals;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -239,7 +237,6 @@ namespace Miberia.T12Data.Script.Ast
 					0);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723738988815L;
 		#endregion
 		public const string NodeName = "MLCheckpoint";

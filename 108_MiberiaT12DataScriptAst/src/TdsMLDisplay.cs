@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Artinsoft.MultiLoadConverter.Core;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.T12Data.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
@@ -43,6 +42,12 @@ namespace Miberia.T12Data.Script.Ast {
     public readonly Option<TdsKeyword> To;
     public readonly TdsKeyword File;
     public readonly TdsPath FileId;
+
+    [ExcludeFromCodeCoverage]
+    internal TdsMLDisplay(Option<TdsOperator> point, TdsKeyword display, TdsLiteral text, Option<TdsKeyword> to, TdsKeyword file, TdsPath fileId) : this(MemberValidation(display, text, file, fileId) ? point : default, display, text, to, file, fileId, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsMLDisplay(Option<TdsOperator> point, TdsKeyword display, TdsLiteral text, Option<TdsKeyword> to, TdsKeyword file, TdsPath fileId, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(display, text, file, fileId) ? point : default, display, text, to, file, fileId) { }
 
     [ExcludeFromCodeCoverage]
     protected TdsMLDisplay(Option<TdsOperator> point, TdsKeyword display, TdsLiteral text, Option<TdsKeyword> to, TdsKeyword file, TdsPath fileId, int __filler)

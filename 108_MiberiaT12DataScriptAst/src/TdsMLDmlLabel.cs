@@ -318,6 +318,12 @@ namespace Miberia.T12Data.Script.Ast
         /// base(point, 0) marks the node as having no location.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsMLDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsMLDmlLabelDoInsert> doInsertClause, Option<TdsMLDmlLabelMarkIgnore> markIgnoreClause) : this(point, dML, label, labelName, doInsertClause, markIgnoreClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsMLDmlLabelDoInsert> doInsertClause, Option<TdsMLDmlLabelMarkIgnore> markIgnoreClause, ref LocationInfo locationInfo) : this(ref locationInfo, point, dML, label, labelName, doInsertClause, markIgnoreClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsMLDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsMLDmlLabelDoInsert> doInsertClause, Option<TdsMLDmlLabelMarkIgnore> markIgnoreClause, int __filler) : base(point, 0)
         {
             this.DML = dML;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Script.Ast
@@ -51,6 +50,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Unchecked constructor, used by the serializer. The int parameter only distinguishes this
         /// overload.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsMLEchoOptions(Option<TdsKeyword> with, TdsKeyword echo, Choice<TdsMLToFile, TdsKeyword> toFileOrOff) : this(MemberValidation(echo, toFileOrOff) ? with : default, echo, toFileOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLEchoOptions(Option<TdsKeyword> with, TdsKeyword echo, Choice<TdsMLToFile, TdsKeyword> toFileOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(echo, toFileOrOff) ? with : default, echo, toFileOrOff) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsMLEchoOptions(
             Option<TdsKeyword> with,

@@ -55,6 +55,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// located one below.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLElseCommand(Option<TdsOperator> point, TdsKeyword @else, TdsPunctuator semicolon) : this(point, @else, semicolon, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLElseCommand(Option<TdsOperator> point, TdsKeyword @else, TdsPunctuator semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, point, @else, semicolon) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsMLElseCommand(Option<TdsOperator> point, TdsKeyword @else, TdsPunctuator semicolon, int __filler) : base(point, 0 /* Empty */)
 		{
 			Else = @else;

@@ -56,6 +56,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// located one below.
 		/// </summary>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLEndIfCommand(Option<TdsOperator> point, TdsKeyword endIf, TdsPunctuator semicolon) : this(point, endIf, semicolon, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsMLEndIfCommand(Option<TdsOperator> point, TdsKeyword endIf, TdsPunctuator semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, point, endIf, semicolon) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsMLEndIfCommand(Option<TdsOperator> point, TdsKeyword endIf, TdsPunctuator semicolon, int __filler) : base(point, 0 /* Empty */)
 		{
 			EndIf = endIf;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Script.Ast
@@ -51,6 +50,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Unchecked constructor used by the serializer. The point operator is handed to the base
         /// class.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsMLEndMload(Option<TdsOperator> point, TdsKeyword end_, TdsKeyword mload) : this(MemberValidation(end_, mload) ? point : default, end_, mload, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLEndMload(Option<TdsOperator> point, TdsKeyword end_, TdsKeyword mload, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(end_, mload) ? point : default, end_, mload) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsMLEndMload(
             Option<TdsOperator> point, 

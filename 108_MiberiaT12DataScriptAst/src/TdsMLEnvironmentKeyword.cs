@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Script.Ast

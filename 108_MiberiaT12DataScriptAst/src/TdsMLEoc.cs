@@ -6,9 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using SnowFlake.Common.Resources;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Runtime;
 using Miberia.Assessment.AssessmentMode.Attributes;
 namespace Miberia.T12Data.Script.Ast
 {
@@ -67,6 +65,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Used by deserialization; it skips validation, so it trusts the stream to hold a non-null
 		/// keyword.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsMLEoc(Option<TdsOperator> point, TdsKeyword eoc) : this(MemberValidation(eoc) ? point : default, eoc, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsMLEoc(Option<TdsOperator> point, TdsKeyword eoc, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(eoc) ? point : default, eoc) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsMLEoc(Option<TdsOperator> point, TdsKeyword eoc, int __filler)
 			: base(point, 0)

@@ -6,9 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using SnowFlake.Common.Resources;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Runtime;
 namespace Miberia.T12Data.Script.Ast
 {
 	/// <summary>
@@ -94,7 +92,7 @@ namespace Miberia.T12Data.Script.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdsMLErrLimit(TdsKeyword errLimit, TdsLiteralExpr errCount, Option<TdsLiteralExpr> errPercent, ref LocationInfo locationInfo)
-			: this(locationInfo: ref locationInfo, errLimit: MemberValidation(errLimit, errCount) ? errLimit : null, errCount: errCount, errPercent: errPercent)
+			: this(ref locationInfo, MemberValidation(errLimit, errCount) ? errLimit : null, errCount, errPercent)
 		{
 		}
 

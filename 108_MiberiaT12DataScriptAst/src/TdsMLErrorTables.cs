@@ -6,9 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using SnowFlake.Common.Resources;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Runtime;
 namespace Miberia.T12Data.Script.Ast
 {
 	/// <summary>
@@ -84,7 +82,7 @@ namespace Miberia.T12Data.Script.Ast
 
 		[ExcludeFromCodeCoverage]
 		internal TdsMLErrorTables(TdsKeyword errorTables, Sequence<TdsMLErrorTablesNames, TdsComma> tablesNames, ref LocationInfo locationInfo)
-			: this(locationInfo: ref locationInfo, errorTables: MemberValidation(errorTables, tablesNames) ? errorTables : null, tablesNames: tablesNames)
+			: this(ref locationInfo, MemberValidation(errorTables, tablesNames) ? errorTables : null, tablesNames)
 		{
 		}
 

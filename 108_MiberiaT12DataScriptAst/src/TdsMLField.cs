@@ -54,6 +54,12 @@ namespace Miberia.T12Data.Script.Ast
         /// the unused int only tells this overload apart from the public-shape ones.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsMLField(Option<TdsOperator> point, TdsKeyword @field, TdsLiteral fieldName, TdsMLFieldStatement fieldStatement, Option<TdsMLNullIfExpression> nullIfExpr, Option<TdsFieldDrop> dropStatement) : this(MemberValidation(@field, fieldName, fieldStatement) ? point : default, @field, fieldName, fieldStatement, nullIfExpr, dropStatement, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsMLField(Option<TdsOperator> point, TdsKeyword @field, TdsLiteral fieldName, TdsMLFieldStatement fieldStatement, Option<TdsMLNullIfExpression> nullIfExpr, Option<TdsFieldDrop> dropStatement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@field, fieldName, fieldStatement) ? point : default, @field, fieldName, fieldStatement, nullIfExpr, dropStatement) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsMLField(
             Option<TdsOperator> point,
             TdsKeyword @field,

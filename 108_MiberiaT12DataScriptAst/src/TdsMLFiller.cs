@@ -10,7 +10,6 @@ namespace Miberia.T12Data.Script.Ast
 
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
-    using Zenletia.Common.ParserAST;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
     /// <summary>
@@ -121,7 +120,6 @@ namespace Miberia.T12Data.Script.Ast
 		protected override int SlotCount => 1;
 
 
-        [ExcludeFromCodeCoverage]
         static Factory<TdsMLFiller, Builder> factory;
         /// <summary>
         /// Lazy creation without locking. Two threads racing may each build a NodeFactory, and the
@@ -230,7 +228,7 @@ namespace Miberia.T12Data.Script.Ast
             }
             public MemberProxy<TdsCommonFiller> GetFillerSlot()
             {
-                return CreateMemberProxy(this, ref filler, static (builder) => ref builder.filler);
+                return CreateMemberProxy(this, static (builder) => ref builder.filler);
             }
             /// <summary>
             /// The null check in the emit path is turned into a missing-member error from the

@@ -1,7 +1,6 @@
 namespace Miberia.T12Data.Script.Ast
 {
     using Zenletia.Common.AST;
-    using Tools = Zenletia.Common.ParserAST.Tools;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Serialization;

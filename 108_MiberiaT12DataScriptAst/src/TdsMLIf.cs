@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Script.Ast;
 
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Mapping;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -138,7 +137,6 @@ public class TdsMLIf : TdsStat, IMLoadAst, IAst, IVisitable<IAst>, ILocatable, I
 		// and the last one stored wins. This is harmless because NodeFactory holds no state.
 		get { return factory ?? (factory = new NodeFactory()); }
 	}
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static NodeFactory factory;
 	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public TdsMLIf Copy(TdsMLIfCommand ifCommand = null, Sequence<ITdsScriptStatement> statements = null, Option<TdsMLElse>? @else = default(Option<TdsMLElse>?), TdsMLEndIfCommand endIf = null, ICopyTrackerTokenSource trackerTokenSource = null)

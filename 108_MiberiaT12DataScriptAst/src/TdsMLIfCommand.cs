@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Script.Ast;
 
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Mapping;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -32,6 +31,12 @@ public class TdsMLIfCommand : TdsStatWithPoint, IMLoadAst, IAst, IVisitable<IAst
 		if(nullMember != null) throw new ArgumentNullException(nullMember, "TdsMLIfCommand must not contain null members.");
 		return true;
 	}
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TdsMLIfCommand(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditionalExpression, Option<TdsKeyword> then, TdsPunctuator semicolon) : this(MemberValidation(@if, conditionalExpression, semicolon) ? point : default, @if, conditionalExpression, then, semicolon, 0) { }
+
+	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+	internal TdsMLIfCommand(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditionalExpression, Option<TdsKeyword> then, TdsPunctuator semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@if, conditionalExpression, semicolon) ? point : default, @if, conditionalExpression, then, semicolon) { }
+
 	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	protected TdsMLIfCommand(Option<TdsOperator> point, TdsKeyword @if, TdsExpr conditionalExpression, Option<TdsKeyword> then, TdsPunctuator semicolon, int __filler)
 	: base(point, 0)
@@ -96,7 +101,6 @@ public class TdsMLIfCommand : TdsStatWithPoint, IMLoadAst, IAst, IVisitable<IAst
 	{
 		get { return factory ?? (factory = new NodeFactory()); }
 	}
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	private static NodeFactory factory;
 	/// <summary>
 	/// Lets base-class code toggle the point without knowing this concrete type. All other members

@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.Serialization;
     using SnowFlake.Common.Script.Ast;
     using Miberia.T12Data.Sql.Ast;
-    using Zenletia.Common.ParserAST;
     using System.Diagnostics.CodeAnalysis;
     using Miberia.Assessment.AssessmentMode.Attributes;
     using System;
@@ -108,7 +107,6 @@ namespace Miberia.T12Data.Script.Ast
         protected override int SlotCount => 1;
 
 
-        [ExcludeFromCodeCoverage]
         static Factory<TdsMLImport, Builder> factory;
         /// <summary>
         /// Lazy creation without a lock, so concurrent first use may build more than one factory.
@@ -205,7 +203,7 @@ namespace Miberia.T12Data.Script.Ast
             }
             public MemberProxy<TdsCommonImport> GetCommonImportSlot()
             {
-                return CreateMemberProxy(this, ref commonImport, static (builder) => ref builder.commonImport);
+                return CreateMemberProxy(this, static (builder) => ref builder.commonImport);
             }
             protected override TdsMLImport BuildImpl()
             {

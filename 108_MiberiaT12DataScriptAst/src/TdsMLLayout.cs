@@ -14,8 +14,8 @@ namespace Miberia.T12Data.Script.Ast
     /// LAYOUT keyword, the layout name and optional continue-if or indicators clause, exposed as
     /// four slots in that order.
     /// </summary>
-    [Category("Multi Load", isConfigurable: true, isSelected: false)]
-    [GrammarElement("LAYOUT", isConfigurable: true, isSelected: false)]
+    [Category("Multi Load", true, false)]
+    [GrammarElement("LAYOUT", true, false)]
     public class TdsMLLayout : TdsLayout, IMLoadAst
     {
         public const string NodeName = "MLLayout";

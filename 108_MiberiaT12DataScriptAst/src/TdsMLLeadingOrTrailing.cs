@@ -87,7 +87,7 @@ namespace Miberia.T12Data.Script.Ast
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
-            get { return global::Miberia.T12Data.Sql.Ast.TdsConstants.MLLeadingOrTrailing; }
+            get { return global::Miberia.T12Data.Script.Ast.TdsConstants.MLLeadingOrTrailing; }
         }
         [ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -136,7 +136,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // A null argument reuses the existing keyword node; a value builds a fresh keyword
             // node with no comments, so comments on the old keyword are not carried over.
-            TdsMLLeadingOrTrailing copy = TdsEmit.Instance.CreateMLLeadingOrTrailing(!leadingOrTrailingKeyword.HasValue ? LeadingOrTrailingKeyword : TdsEmit.Instance.LeadingOrTrailingKeyword(value: leadingOrTrailingKeyword.Value, default(Comments)));
+            TdsMLLeadingOrTrailing copy = TdsEmit.Instance.CreateMLLeadingOrTrailing(!leadingOrTrailingKeyword.HasValue ? LeadingOrTrailingKeyword : TdsEmit.Instance.LeadingOrTrailingKeyword(kind: leadingOrTrailingKeyword.Value, default(Comments)));
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -187,7 +187,7 @@ namespace Miberia.T12Data.Script.Ast
 
             public override int TypeId
             {
-                get { return global::Miberia.T12Data.Sql.Ast.TdsConstants.MLLeadingOrTrailing; }
+                get { return global::Miberia.T12Data.Script.Ast.TdsConstants.MLLeadingOrTrailing; }
             }
 
             public Miberia.T12Data.Script.Ast.LeadingOrTrailingKeyword LeadingOrTrailingKeyword

@@ -13,8 +13,8 @@ namespace Miberia.T12Data.Script.Ast
     /// Syntax-tree node for a multi-load LOGDATA statement: an optional leading point operator and
     /// the LOGDATA keyword, in two slots.
     /// </summary>
-    [GrammarElement("LOGDATA", isConfigurable: true, isSelected: false)]
-    [Category("Multi Load", isConfigurable: true, isSelected: false)]
+    [GrammarElement("LOGDATA", true, false)]
+    [Category("Multi Load", true, false)]
     public class TdsMLLogData : TdsStatWithPoint, IMLoadAst
     {
         public const string NodeName = "MLLogData";
@@ -201,7 +201,7 @@ namespace Miberia.T12Data.Script.Ast
 
             public override int TypeId
             {
-                get { return global::Miberia.T12Data.Sql.Ast.TdsConstants.MLLogData; }
+                get { return global::Miberia.T12Data.Script.Ast.TdsConstants.MLLogData; }
             }
 
             public bool? Point

@@ -31,6 +31,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The unused int only tells this overload apart from the others. Deserialization calls it,
         /// and it skips MemberValidation.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsMLLogMech(Option<TdsOperator> point, TdsKeyword logmech) : this(MemberValidation(logmech) ? point : default, logmech, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLLogMech(Option<TdsOperator> point, TdsKeyword logmech, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(logmech) ? point : default, logmech) { }
+
         protected TdsMLLogMech(Option<TdsOperator> point,
                                TdsKeyword logmech,
                                int __filler) : base(point, 0)

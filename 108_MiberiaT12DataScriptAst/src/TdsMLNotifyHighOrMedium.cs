@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Script.Ast
     {
       // A null keyword or a default choice (Kind 0) keeps the current value, so Copy cannot clear
       // a member. Passing nothing gives a plain clone.
-      var clone8 = TdsEmit.Instance.CreateMLNotifyHighOrMedium(highOrMediumKeyword is null ? HighOrMediumKeyword : highOrMediumKeyword, exitOrMsg.Kind is 0 ? ExitOrMsg : exitOrMsg);
+      var clone8 = TdsEmit.Instance.CreateMLNotifyHighOrMedium(highOrMediumKeyword is null ? HighOrMediumKeyword : highOrMediumKeyword, exitOrMsg.Kind == ChoiceKind.None ? ExitOrMsg : exitOrMsg);
       this.TrackCopy(clone8, trackerTokenSource);
       return clone8;
     }

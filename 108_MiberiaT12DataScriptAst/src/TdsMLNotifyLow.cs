@@ -128,7 +128,7 @@ namespace Miberia.T12Data.Script.Ast
     {
       // The Low keyword is always carried over unchanged. A default choice (Kind 0) keeps the
       // current one.
-      var clone8 = TdsEmit.Instance.CreateMLNotifyLow(Low, exitOrMsgOrQueque.Kind is 0 ? ExitOrMsgOrQueque : exitOrMsgOrQueque);
+      var clone8 = TdsEmit.Instance.CreateMLNotifyLow(Low, exitOrMsgOrQueque.Kind == ChoiceKind.None ? ExitOrMsgOrQueque : exitOrMsgOrQueque);
       this.TrackCopy(clone8, trackerTokenSource);
       return clone8;
     }

@@ -1,12 +1,8 @@
 using System;
 using System.Linq;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Factory;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Factory;
-using Zenletia.Common.Assessment;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.T12Data.Script.Visitor;
 using SnowFlake.Common.Script.Ast;
 using System;
 using System.Collections.Immutable;
@@ -47,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The unused int only sets this overload apart from the others. The deserializer calls it,
         /// and it assigns members without any null check.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsMLPauseAcquisition(Option<TdsOperator> point, TdsKeyword pause, TdsKeyword acquisition) : this(MemberValidation(pause, acquisition) ? point : default, pause, acquisition, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLPauseAcquisition(Option<TdsOperator> point, TdsKeyword pause, TdsKeyword acquisition, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pause, acquisition) ? point : default, pause, acquisition) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsMLPauseAcquisition(Option<TdsOperator> point, TdsKeyword pause, TdsKeyword acquisition, int __filler)
         : base(point, 0)

@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.T12Data.Script.Visitor;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Bcl;
  using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 
@@ -56,6 +55,12 @@ public class TdsMLReleaseMLoad
 /// The unused int parameter only sets this overload apart from the others; the deserializer passes
 /// 0.
 /// </summary>
+[ExcludeFromCodeCoverage]
+internal TdsMLReleaseMLoad(Option<TdsOperator> point, TdsKeyword release, TdsKeyword mload, Sequence<TdsTableName, TdsComma> tableNames, Option<TdsKeyword> @in, Option<TdsKeyword> apply) : this(MemberValidation(release, mload, tableNames) ? point : default, release, mload, tableNames, @in, apply, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal TdsMLReleaseMLoad(Option<TdsOperator> point, TdsKeyword release, TdsKeyword mload, Sequence<TdsTableName, TdsComma> tableNames, Option<TdsKeyword> @in, Option<TdsKeyword> apply, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(release, mload, tableNames) ? point : default, release, mload, tableNames, @in, apply) { }
+
 [ExcludeFromCodeCoverage]
 	protected TdsMLReleaseMLoad(Option<TdsOperator> point,
 		TdsKeyword release,
@@ -256,7 +261,6 @@ public TdsMLReleaseMLoad Copy
 		}
 	}
 
-[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723739046653;
 	#endregion
 #endregion Serialization
@@ -339,7 +343,7 @@ public TdsMLReleaseMLoad Copy
 					tableNames: tableNamesBuilder?.Build() ?? tableNames,
 					@in: @in,
 					apply: apply,
-					surroundingComments: Comments);
+					comments: Comments);
 			} catch(System.ArgumentNullException nullArg) {
 				throw GetMissingMemberException(nullArg);
 			}

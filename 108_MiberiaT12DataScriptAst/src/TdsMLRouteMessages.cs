@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Bcl;
  using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 
@@ -50,6 +49,12 @@ public class TdsMLRouteMessages
 /// <summary>
 /// The int parameter only tells this overload apart; the deserializer passes 0.
 /// </summary>
+[ExcludeFromCodeCoverage]
+internal TdsMLRouteMessages(Option<TdsOperator> point, TdsKeyword route, TdsKeyword messages, Choice<TdsMLToFileEchoOptions, TdsMLEchoOptions> toFileOrEchoOptions) : this(MemberValidation(route, messages, toFileOrEchoOptions) ? point : default, route, messages, toFileOrEchoOptions, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal TdsMLRouteMessages(Option<TdsOperator> point, TdsKeyword route, TdsKeyword messages, Choice<TdsMLToFileEchoOptions, TdsMLEchoOptions> toFileOrEchoOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(route, messages, toFileOrEchoOptions) ? point : default, route, messages, toFileOrEchoOptions) { }
+
 [ExcludeFromCodeCoverage]
 	protected TdsMLRouteMessages(Option<TdsOperator> point,
 		TdsKeyword route,
@@ -165,7 +170,7 @@ public TdsMLRouteMessages Copy
 	// are kept; any other kind replaces them.
 	var newNode = TdsEmit.Instance.CreateMLRouteMessages((point == true? Operator.Point :
 		point == false? Option.Empty : Point), Route, Messages,
-		toFileOrEchoOptions.Kind == Choice.Kind.None? ToFileOrEchoOptions : toFileOrEchoOptions);
+		toFileOrEchoOptions.Kind == ChoiceKind.None? ToFileOrEchoOptions : toFileOrEchoOptions);
 	TrackCopy(newNode, trackerTokenSource);
 	return newNode;
 }
@@ -218,7 +223,6 @@ public TdsMLRouteMessages Copy
 		}
 	}
 
-[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723739048816;
 	#endregion
 #endregion Serialization
@@ -280,7 +284,7 @@ public TdsMLRouteMessages Copy
 				return TdsEmit.Instance.MLRouteMessages(
 					toFileOrEchoOptions: toFileOrEchoOptionsBuilder == null? toFileOrEchoOptions : (toFileOrEchoOptions = toFileOrEchoOptionsBuilder.Build()),
 					point: point,
-					surroundingComments: Comments);
+					comments: Comments);
 			} catch(System.ArgumentNullException nullArg) {
 				throw GetMissingMemberException(nullArg);
 			}

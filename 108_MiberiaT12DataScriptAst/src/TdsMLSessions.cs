@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeDom;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -58,7 +57,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// <param name="max">The initializer of the readonly Max field.</param>
 		/// <param name="min">The initializer of the readonly Min field.</param>
 		protected TdsMLSessions(TdsKeyword sessions, Choice<TdsLiteralExpr, TdsOperator> max, Option<TdsMLSessionsMin> min, int __filler)
-			: base(TdsToken.DefaultLocation)
+			: base(0)
 		{
 			this.Sessions = sessions;
 			this.Max = max;

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeDom;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -37,8 +36,14 @@ namespace Miberia.T12Data.Script.Ast
 		}
 		/// <summary>Creates a new TdsMLSessionsMin node instance. </summary>
 		/// <param name="min">The initializer of the readonly Min field.</param>
+		[ExcludeFromCodeCoverage]
+		internal TdsMLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min) : this(MemberValidation(min) ? min : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsMLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(min) ? min : default) { }
+
 		protected TdsMLSessionsMin(Choice<TdsLiteralExpr, TdsOperator> min, int __filler)
-			: base(TdsToken.DefaultLocation)
+			: base(0)
 		{
 			this.Min = min;
 		}

@@ -31,6 +31,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsMLSystem(Option<TdsOperator> point, TdsKeyword system) : this(MemberValidation(system) ? point : default, system, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLSystem(Option<TdsOperator> point, TdsKeyword system, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(system) ? point : default, system) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsMLSystem(Option<TdsOperator> point, TdsKeyword system, int __filler)
             : base(point, 0)
         {

@@ -110,6 +110,12 @@ namespace Miberia.T12Data.Script.Ast
         /// <param name="tableRef">The table reference.</param>
         /// <param name="__filler">Argument filler.</param>
         [ExcludeFromCodeCoverage]
+        internal TdsMLTable(Option<TdsOperator> point, TdsKeyword table, TdsSingleAccess tableRef) : this(MemberValidation(table, tableRef) ? point : default, table, tableRef, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLTable(Option<TdsOperator> point, TdsKeyword table, TdsSingleAccess tableRef, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(table, tableRef) ? point : default, table, tableRef) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsMLTable(Option<TdsOperator> point, TdsKeyword table, TdsSingleAccess tableRef, int __filler)
             : base(point, 0)
         {
@@ -444,7 +450,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 // The proxy reads and writes the field by reference, so edits through it act on
                 // this builder's member directly.
-                return CreateMemberProxy(this, member: delegate
+                return CreateMemberProxy(this, delegate
 (Builder builder) { return ref builder.tableRef; });
             }
 

@@ -398,7 +398,7 @@ namespace Miberia.T12Data.Script.Ast
             public MemberProxy<TdsLiteralExpr> GetHoursSlot()
             {
                 // The proxy works on this builder's field by reference.
-                return CreateMemberProxy(this, member: delegate
+                return CreateMemberProxy(this, delegate
 (Builder builder) { return ref builder.hours; });
             }
 

@@ -375,7 +375,7 @@ namespace Miberia.T12Data.Script.Ast
             public MemberProxy<TdsCommonTenacity> GetTenacitySlot()
             {
                 // The proxy reads and writes this builder's field by reference.
-                return CreateMemberProxy(this, member: delegate
+                return CreateMemberProxy(this, delegate
 (Builder builder) { return ref builder.tenacity; });
             }
 

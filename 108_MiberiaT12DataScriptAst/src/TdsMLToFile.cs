@@ -40,6 +40,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// the signature.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsMLToFile(Option<TdsKeyword> to, TdsKeyword file, Choice<TdsLiteralExpr, TdsIdent> fileId) : this(MemberValidation(file, fileId) ? to : default, file, fileId, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsMLToFile(Option<TdsKeyword> to, TdsKeyword file, Choice<TdsLiteralExpr, TdsIdent> fileId, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(file, fileId) ? to : default, file, fileId) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsMLToFile(Option<TdsKeyword> to, TdsKeyword file, Choice<TdsLiteralExpr, TdsIdent> fileId, int __filler)
 			: base(0)
 		{
@@ -108,7 +114,7 @@ namespace Miberia.T12Data.Script.Ast
 		{
 			// A null to keeps the current To, true forces the To keyword and false removes it. A
 			// FileId with no chosen kind keeps the current FileId.
-			TdsMLToFile tdsMLToFile = TdsEmit.Instance.CreateMLToFile(to.HasValue ? (to.Value ? (Option<TdsKeyword>)(TdsKeyword)Keyword.To : (Option<TdsKeyword>)Option.Empty) : To, File, (fileId.Kind == ChoiceKind.NONE) ? FileId : fileId);
+			TdsMLToFile tdsMLToFile = TdsEmit.Instance.CreateMLToFile(to.HasValue ? (to.Value ? (Option<TdsKeyword>)(TdsKeyword)Keyword.To : (Option<TdsKeyword>)Option.Empty) : To, File, (fileId.Kind == ChoiceKind.None) ? FileId : fileId);
 			TrackCopy(tdsMLToFile, trackerTokenSource);
 			return tdsMLToFile;
 		}

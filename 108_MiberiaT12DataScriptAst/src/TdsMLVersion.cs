@@ -50,6 +50,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Protected constructor, that includes an extra parameter to differenciate the signature of previous one.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsMLVersion(Option<TdsOperator> point, TdsKeyword version) : this(MemberValidation(version) ? point : default, version, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsMLVersion(Option<TdsOperator> point, TdsKeyword version, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(version) ? point : default, version) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsMLVersion(Option<TdsOperator> point, TdsKeyword version, int __filler): base(point, 0)
 		{
 			// Called by the serializer with values read straight from the stream, with no null

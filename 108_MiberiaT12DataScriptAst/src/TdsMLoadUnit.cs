@@ -1,11 +1,7 @@
 using System;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.Factory;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Factory;
-using Zenletia.Common.Assessment;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -27,7 +23,7 @@ namespace Miberia.T12Data.Script.Ast
 		/// The unit reports itself as a script code unit whose element kind is a table.
 		/// </summary>
 		public string CodeUnitCategory => "SCRIPT";
-		public ElementKind GetElementKind() => ElementKind.Table;
+		public ElementKind GetElementKind() => ElementKind.Mload;
 		/// <summary>
 		/// The name of the node.
 		/// </summary>

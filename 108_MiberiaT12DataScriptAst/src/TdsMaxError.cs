@@ -43,6 +43,12 @@ namespace Miberia.T12Data.Script.Ast
         /// serializer passes 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsMaxError(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword maxError, Option<TdsLiteral> value) : this(MemberValidation(maxError) ? point : default, set, maxError, value, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMaxError(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword maxError, Option<TdsLiteral> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(maxError) ? point : default, set, maxError, value) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsMaxError(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword maxError, Option<TdsLiteral> value, int __filler)
             : base(point, set, 0)
         {

@@ -29,7 +29,6 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Name of the node. 
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "MaxReqTimeParameter";
 
 		/// <summary>
@@ -256,7 +255,6 @@ namespace Miberia.T12Data.Script.Ast
 		/// The serializer key identifies this node type in serialized data and must stay stable and
 		/// unique.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723738657649;
 	}
 }

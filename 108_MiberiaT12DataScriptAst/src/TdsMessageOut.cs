@@ -22,7 +22,6 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// Name of the node. 
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		public const string NodeName = "MessageOut";
 
 		/// <summary>
@@ -46,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// <summary>
 		/// The filler parameter picks this unvalidated overload, which the serializer uses.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsMessageOut(Option<TdsOperator> point, TdsKeyword messageOut, Option<TdsKeyword> bOM, TdsKeyword fileKeyword, TdsOperator equals, TdsPath file) : this(MemberValidation(messageOut, fileKeyword, equals, file) ? point : default, messageOut, bOM, fileKeyword, equals, file, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsMessageOut(Option<TdsOperator> point, TdsKeyword messageOut, Option<TdsKeyword> bOM, TdsKeyword fileKeyword, TdsOperator equals, TdsPath file, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(messageOut, fileKeyword, equals, file) ? point : default, messageOut, bOM, fileKeyword, equals, file) { }
+
 		[ExcludeFromCodeCoverage]
 		
 		protected TdsMessageOut(Option<TdsOperator> point, TdsKeyword messageOut, Option<TdsKeyword> bOM, TdsKeyword fileKeyword, TdsOperator equals, TdsPath file, int __filler)
@@ -273,7 +278,6 @@ namespace Miberia.T12Data.Script.Ast
 		/// The serializer key identifies this node type in serialized data and must stay stable and
 		/// unique.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723738660366;
 	}
 }

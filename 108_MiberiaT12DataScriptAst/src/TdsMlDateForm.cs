@@ -1,12 +1,10 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Interfaces;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Vector = Zenletia.Common.AST.DataStructures.Vector;
 namespace Miberia.T12Data.Script.Ast
 {
 
@@ -46,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The int parameter marks the unchecked overload that the serializer uses; it performs no
         /// null checks.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsMLDateForm(Option<TdsOperator> point, TdsKeyword dateForm, TdsMLDateFormKeyword integerDateOrAnsidate) : this(MemberValidation(dateForm, integerDateOrAnsidate) ? point : default, dateForm, integerDateOrAnsidate, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsMLDateForm(Option<TdsOperator> point, TdsKeyword dateForm, TdsMLDateFormKeyword integerDateOrAnsidate, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dateForm, integerDateOrAnsidate) ? point : default, dateForm, integerDateOrAnsidate) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsMLDateForm(Option<TdsOperator> point, TdsKeyword dateForm
             , TdsMLDateFormKeyword integerDateOrAnsidate, int __filler)

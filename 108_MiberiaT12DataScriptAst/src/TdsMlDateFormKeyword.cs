@@ -1,11 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Interfaces;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Vector = Zenletia.Common.AST.DataStructures.Vector;
 namespace Miberia.T12Data.Script.Ast
 {
     /// <summary>

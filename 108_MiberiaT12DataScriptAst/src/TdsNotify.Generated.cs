@@ -8,8 +8,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Diagnostics;
-    using Zenletia.Common.Diagnostics.Reporting;
     using SnowFlake.Common.Script.Ast;
     #pragma warning disable CS0108, CS0114, CS0169, CS1998, CS0660, CS0661, CS0618
 
@@ -36,6 +34,12 @@ namespace Miberia.T12Data.Script.Ast
             // The category depends on the elements context rather than on this node's contents.
             return ScriptLanguageCategoryResolver.GetLanguageCategory(elementsContext);
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsNotify(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword notify, Option<TdsKeyword> notifyFirstParameter, Option<TdsNotifyParameter> notifySecondParameter) : this(point, set, notify, notifyFirstParameter, notifySecondParameter, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsNotify(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword notify, Option<TdsKeyword> notifyFirstParameter, Option<TdsNotifyParameter> notifySecondParameter, ref LocationInfo locationInfo) : this(ref locationInfo, point, set, notify, notifyFirstParameter, notifySecondParameter) { }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsNotify(

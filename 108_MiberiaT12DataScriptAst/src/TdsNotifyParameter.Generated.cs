@@ -7,8 +7,6 @@ namespace Miberia.T12Data.Script.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Diagnostics;
-    using Zenletia.Common.Diagnostics.Reporting;
     using SnowFlake.Common.Script.Ast;
     #pragma warning disable CS0108, CS0114, CS0169, CS1998, CS0660, CS0661, CS0618
 

@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsNull(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @null, Option<TdsKeyword>   @as, Option<TdsLiteral>   argument) : this(MemberValidation(@null) ? @point : default, @set, @null, @as, argument, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsNull(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @null, Option<TdsKeyword>   @as, Option<TdsLiteral>   argument, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@null) ? @point : default, @set, @null, @as, argument) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsNull(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @null, Option<TdsKeyword>   @as, Option<TdsLiteral>   argument, int __filler)
 			: base(@point, @set, 0)
 		{

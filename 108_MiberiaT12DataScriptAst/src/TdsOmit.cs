@@ -41,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsOmit(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @omit, Option<TdsKeyword>   onOrOff, Option<TdsOmitParameters>   parameters) : this(MemberValidation(@omit) ? @point : default, @set, @omit, onOrOff, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsOmit(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @omit, Option<TdsKeyword>   onOrOff, Option<TdsOmitParameters>   parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@omit) ? @point : default, @set, @omit, onOrOff, parameters) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsOmit(Option<TdsOperator>   @point, Option<TdsKeyword>   @set, TdsKeyword/*!*/  @omit, Option<TdsKeyword>   onOrOff, Option<TdsOmitParameters>   parameters, int __filler)
 			: base(@point, @set, onOrOff, 0)
 		{

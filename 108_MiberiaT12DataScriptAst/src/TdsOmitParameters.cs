@@ -32,6 +32,12 @@ namespace Miberia.T12Data.Script.Ast {
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsOmitParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsOmitParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
+        [ExcludeFromCodeCoverage]
         
         protected TdsOmitParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, int __filler) : base(0) {
             this.Parameters = parameters;

@@ -32,6 +32,12 @@ namespace Miberia.T12Data.Script.Ast {
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsOnParameters(Choice<TdsMaxReqTimeParameter, TdsRCParameter> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsOnParameters(Choice<TdsMaxReqTimeParameter, TdsRCParameter> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
+        [ExcludeFromCodeCoverage]
         
         protected TdsOnParameters(Choice<TdsMaxReqTimeParameter, TdsRCParameter> parameters, int __filler) : base(0) {
             this.Parameters = parameters;

@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast {
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsOs(Option<TdsOperator> point, TdsKeyword os) : this(MemberValidation(os) ? point : default, os, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsOs(Option<TdsOperator> point, TdsKeyword os, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(os) ? point : default, os) { }
+
+        [ExcludeFromCodeCoverage]
         
         protected TdsOs(Option<TdsOperator> point, TdsKeyword os, int __filler) : base(point, 0) {
             this.Os = os;

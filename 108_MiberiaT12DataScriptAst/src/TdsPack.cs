@@ -62,6 +62,12 @@ namespace Miberia.T12Data.Script.Ast
         /// serializer passes 0 and the value is never read.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsPack(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pack, Option<TdsLiteral> packFactor, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration) : this(MemberValidation(pack) ? point : default, set, pack, packFactor, reqBufLenConfiguration, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsPack(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pack, Option<TdsLiteral> packFactor, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pack) ? point : default, set, pack, packFactor, reqBufLenConfiguration) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsPack(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pack, Option<TdsLiteral> packFactor, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration, int __filler)
             : base(point, set, 0)
         {

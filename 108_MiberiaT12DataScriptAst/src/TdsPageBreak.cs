@@ -59,6 +59,12 @@ namespace Miberia.T12Data.Script.Ast
         /// pass 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsPageBreak(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageBreak, Option<TdsKeyword> onOrOff, Option<TdsPageBreakParameters> parameters) : this(MemberValidation(pageBreak) ? point : default, set, pageBreak, onOrOff, parameters, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsPageBreak(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageBreak, Option<TdsKeyword> onOrOff, Option<TdsPageBreakParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pageBreak) ? point : default, set, pageBreak, onOrOff, parameters) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsPageBreak(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageBreak, Option<TdsKeyword> onOrOff, Option<TdsPageBreakParameters> parameters, int __filler)
             : base(point, set, onOrOff, 0)
         {

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
@@ -39,6 +38,12 @@ namespace Miberia.T12Data.Script.Ast
       return true;
     }
   
+    [ExcludeFromCodeCoverage]
+    internal TdsPageBreakParameters(Zenletia.Common.AST.Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsPageBreakParameters(Zenletia.Common.AST.Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsPageBreakParameters(Zenletia.Common.AST.Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters,  int __filler):
       base(0)

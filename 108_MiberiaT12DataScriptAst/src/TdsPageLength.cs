@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
@@ -43,6 +42,12 @@ namespace Miberia.T12Data.Script.Ast
       return true;
     }
   
+    [ExcludeFromCodeCoverage]
+    internal TdsPageLength(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageLength, Option<TdsLiteral> value) : this(MemberValidation(pageLength) ? point : default, set, pageLength, value, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsPageLength(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageLength, Option<TdsLiteral> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pageLength) ? point : default, set, pageLength, value) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsPageLength(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword pageLength, Option<TdsLiteral> value,  int __filler):
       base(point, set, 0)

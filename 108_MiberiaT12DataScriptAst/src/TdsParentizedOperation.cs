@@ -55,6 +55,12 @@ namespace Miberia.T12Data.Script.Ast
         /// themselves.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsParentizedOperation(Option<TdsOperator> notOperator, TdsPunctuator lpar, TdsExpr expression, TdsPunctuator rpar) : this(MemberValidation(lpar, expression, rpar) ? notOperator : default, lpar, expression, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsParentizedOperation(Option<TdsOperator> notOperator, TdsPunctuator lpar, TdsExpr expression, TdsPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, expression, rpar) ? notOperator : default, lpar, expression, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsParentizedOperation(Option<TdsOperator> notOperator, TdsPunctuator lpar, TdsExpr expression, TdsPunctuator rpar, int __filler) : base(0)
         {
             this.NotOperator = notOperator;

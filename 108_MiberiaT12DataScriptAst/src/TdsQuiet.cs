@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
@@ -37,6 +37,12 @@ public partial class TdsQuiet : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement
 
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsQuiet(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword quiet, Option<TdsKeyword> onOrOff, Option<TdsKeyword> all) : this(MemberValidation(quiet) ? point : default, set, quiet, onOrOff, all, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsQuiet(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword quiet, Option<TdsKeyword> onOrOff, Option<TdsKeyword> all, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(quiet) ? point : default, set, quiet, onOrOff, all) { }
 
     [ExcludeFromCodeCoverage]
     protected TdsQuiet

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.T12Data.Sql.Ast;
@@ -171,7 +171,7 @@ public class TdsRCParameter : TdsCompound, IBteqAst
         (Choice<TdsLiteral, TdsStatusCodeKeyWord> parameters = default, ICopyTrackerTokenSource trackerTokenSource = null)
     {
         var node = TdsEmit.Instance.CreateRCParameter
-            (RC, parameters.Kind == Choice<TdsLiteral, TdsStatusCodeKeyWord>.Kinds.Empty ? Parameters : parameters);
+            (RC, parameters.Kind == ChoiceKind.None ? Parameters : parameters);
         TrackCopy(node, trackerTokenSource);
         return node;
     }

@@ -19,9 +19,7 @@ using SnowFlake.Common.Script.Ast;
 
 namespace  Miberia.T12Data.Script.Ast {
 	using  T = TdsRTitle;
-	using  B = T.Builder;
 	using  I = IBteqAst;
-	using  N = T.NodeFactory;
 	[GrammarElement("RTITLE")]
 	[Category("BTEQ")]
 	public class TdsRTitle : TdsStatWithSet, ITdsScriptTopLevelStatement, ITdsScriptStatement, IScriptTopLevelElement, IScriptStat, I {
@@ -37,6 +35,12 @@ namespace  Miberia.T12Data.Script.Ast {
 			}
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdsRTitle(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword rTitle, TdsLiteral rTitleParameters) : this(MemberValidation(rTitle, rTitleParameters) ? point : default, set, rTitle, rTitleParameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsRTitle(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword rTitle, TdsLiteral rTitleParameters, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(rTitle, rTitleParameters) ? point : default, set, rTitle, rTitleParameters) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsRTitle(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword rTitle, TdsLiteral rTitleParameters, int __filler)
 			 :

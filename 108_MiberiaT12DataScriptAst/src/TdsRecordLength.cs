@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Primitives;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -46,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// The trailing int only gives this overload a distinct signature; the serializer passes 0
 		/// and it carries no data.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsRecordLength(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordLength, Option<TdsOperator> equalsSign, Option<TdsKeyword> defaults) : this(MemberValidation(recordLength) ? point : default, @set, recordLength, equalsSign, defaults, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsRecordLength(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordLength, Option<TdsOperator> equalsSign, Option<TdsKeyword> defaults, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(recordLength) ? point : default, @set, recordLength, equalsSign, defaults) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsRecordLength(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordLength, Option<TdsOperator> equalsSign, Option<TdsKeyword> defaults, int __filler)						: base(point, @set, 0)		{
 			RecordLength = recordLength;

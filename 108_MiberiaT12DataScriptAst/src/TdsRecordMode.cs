@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Primitives;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -47,6 +46,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// The trailing int only separates this overload from the others; the serializer always
 		/// passes 0.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsRecordMode(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordMode, Option<TdsKeyword> onOrOff) : this(MemberValidation(recordMode) ? point : default, @set, recordMode, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsRecordMode(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordMode, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(recordMode) ? point : default, @set, recordMode, onOrOff) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsRecordMode(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword recordMode, Option<TdsKeyword> onOrOff, int __filler)						: base(point, @set, onOrOff, 0)		{
 			RecordMode = recordMode;

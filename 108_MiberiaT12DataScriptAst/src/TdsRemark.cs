@@ -74,6 +74,12 @@ namespace Miberia.T12Data.Script.Ast
         /// <para>If <paramref name="remarkParameters"/> is <c>null</c>.</para></exception>
         #endregion Documentation
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRemark(Option<TdsOperator> point, TdsKeyword remark, TdsLiteral remarkParameters) : this(MemberValidation(remark, remarkParameters) ? point : default, remark, remarkParameters, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRemark(Option<TdsOperator> point, TdsKeyword remark, TdsLiteral remarkParameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(remark, remarkParameters) ? point : default, remark, remarkParameters) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsRemark(Option<TdsOperator> point, TdsKeyword remark, TdsLiteral remarkParameters, int __filler)
             : base(point, 0)
         {

@@ -3,7 +3,7 @@ namespace Miberia.T12Data.Script.Ast
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.AST;
 	using SnowFlake.Common.Script.Ast;
-	using Miberia.AnsiSql.Ast;
+	using Miberia.AnsiSql.AST;
 	using Miberia.T12Data.Sql.Ast;
 
     public partial class TdsEmit : Emit

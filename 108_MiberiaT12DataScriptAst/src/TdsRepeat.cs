@@ -97,6 +97,12 @@ namespace Miberia.T12Data.Script.Ast
         /// <para>If <paramref name="statementRequest"/> is <c>null</c>.</para></exception>
         #endregion Documentation
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRepeat(Option<TdsOperator> point, TdsKeyword repeat, Choice<TdsLiteral, TdsOperator, TdsKeywordWithNumericValue> loopArg, Option<TdsKeywordWithNumericValue> packConfiguration, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration, Sequence<IScriptTopLevelElement, TdsSemiColon> statementRequest) : this(MemberValidation(repeat, loopArg, statementRequest) ? point : default, repeat, loopArg, packConfiguration, reqBufLenConfiguration, statementRequest, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRepeat(Option<TdsOperator> point, TdsKeyword repeat, Choice<TdsLiteral, TdsOperator, TdsKeywordWithNumericValue> loopArg, Option<TdsKeywordWithNumericValue> packConfiguration, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration, Sequence<IScriptTopLevelElement, TdsSemiColon> statementRequest, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(repeat, loopArg, statementRequest) ? point : default, repeat, loopArg, packConfiguration, reqBufLenConfiguration, statementRequest) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsRepeat(Option<TdsOperator> point, TdsKeyword repeat, Choice<TdsLiteral, TdsOperator, TdsKeywordWithNumericValue> loopArg, Option<TdsKeywordWithNumericValue> packConfiguration, Option<TdsKeywordWithNumericValue> reqBufLenConfiguration, Sequence<IScriptTopLevelElement, TdsSemiColon> statementRequest, int __filler)
             : base(point, 0)
         {

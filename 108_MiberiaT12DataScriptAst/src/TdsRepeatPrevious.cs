@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Visitor;
 using ExcludeFromCodeCoverageAttribute = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
 
@@ -49,6 +48,12 @@ namespace Miberia.T12Data.Script.Ast
     	/// overload from the located one, and 0 is passed through to the base constructor
     	/// unchanged.
     	/// </summary>
+    	[ExcludeFromCodeCoverage]
+    	internal TdsRepeatPrevious(Option<TdsOperator> point, TdsOperator equals, Option<TdsLiteral> times) : this(MemberValidation(equals) ? point : default, equals, times, 0) { }
+
+    	[ExcludeFromCodeCoverage]
+    	internal TdsRepeatPrevious(Option<TdsOperator> point, TdsOperator equals, Option<TdsLiteral> times, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(equals) ? point : default, equals, times) { }
+
     	[ExcludeFromCodeCoverage]
     	protected TdsRepeatPrevious(Option<TdsOperator> point, TdsOperator equals, Option<TdsLiteral> times, int __filler) : base(point, 0)
     	{

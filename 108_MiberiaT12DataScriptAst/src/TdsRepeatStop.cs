@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Visitor;
 using ExcludeFromCodeCoverageAttribute = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
 using System.Collections.Immutable;
@@ -48,6 +47,12 @@ namespace Miberia.T12Data.Script.Ast
     	/// Used by the serializer. The filler argument only separates this overload from the
     	/// located one, and 0 is passed to the base constructor.
     	/// </summary>
+    	[ExcludeFromCodeCoverage]
+    	internal TdsRepeatStop(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword repeatStop, Option<TdsKeyword> onOrOff) : this(MemberValidation(repeatStop) ? point : default, set, repeatStop, onOrOff, 0) { }
+
+    	[ExcludeFromCodeCoverage]
+    	internal TdsRepeatStop(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword repeatStop, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(repeatStop) ? point : default, set, repeatStop, onOrOff) { }
+
     	[ExcludeFromCodeCoverage]
     	protected TdsRepeatStop(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword repeatStop, Option<TdsKeyword> onOrOff, int __filler) : base(point, set, onOrOff, 0)
     	{

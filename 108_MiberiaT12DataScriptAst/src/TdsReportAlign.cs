@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Visitor;
 using ExcludeFromCodeCoverageAttribute = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
 using System.Collections.Immutable;
@@ -51,6 +50,12 @@ namespace Miberia.T12Data.Script.Ast
     	/// Used by the serializer. The filler argument separates this overload from the located
     	/// one, and 0 is passed to the base constructor.
     	/// </summary>
+    	[ExcludeFromCodeCoverage]
+    	internal TdsReportAlign(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword reportAlign, Option<TdsKeyword> reportAlignParameter) : this(MemberValidation(reportAlign) ? point : default, set, reportAlign, reportAlignParameter, 0) { }
+
+    	[ExcludeFromCodeCoverage]
+    	internal TdsReportAlign(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword reportAlign, Option<TdsKeyword> reportAlignParameter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(reportAlign) ? point : default, set, reportAlign, reportAlignParameter) { }
+
     	[ExcludeFromCodeCoverage]
     	protected TdsReportAlign(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword reportAlign, Option<TdsKeyword> reportAlignParameter, int __filler) : base(point, set, 0)
     	{

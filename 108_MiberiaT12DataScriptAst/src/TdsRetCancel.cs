@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Errors;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using CategoryAttribute = Miberia.Assessment.AssessmentMode.Attributes.CategoryAttribute;
@@ -13,7 +12,7 @@ namespace Miberia.T12Data.Script.Ast
     /// Syntax node for the RETCANCEL script command, which is an optional point operator, an
     /// optional SET keyword, the RETCANCEL keyword and an optional ON or OFF keyword.
     /// </summary>
-    [CategoryAttribute("BTEQ", supported: true)]
+    [CategoryAttribute("BTEQ", true)]
     [GrammarElement("RETCANCEL")]
     public class TdsRetCancel : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement
     {
@@ -37,6 +36,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Used by deserialization. It takes members as read and runs no null check. The trailing
         /// int only keeps this signature apart from the other constructors.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRetCancel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retCancel, Option<TdsKeyword> onOrOff) : this(MemberValidation(retCancel) ? point : default, set, retCancel, onOrOff, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRetCancel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retCancel, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(retCancel) ? point : default, set, retCancel, onOrOff) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsRetCancel(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retCancel, Option<TdsKeyword> onOrOff, [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060")] int __filler)
             : base(point, set, onOrOff, 0)

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Errors;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using CategoryAttribute = Miberia.Assessment.AssessmentMode.Attributes.CategoryAttribute;
@@ -14,7 +13,7 @@ namespace Miberia.T12Data.Script.Ast
     /// keyword, the RETLIMIT keyword, a required first parameter (an atom or a literal) and an
     /// optional second parameter.
     /// </summary>
-    [CategoryAttribute("BTEQ", supported: true)]
+    [CategoryAttribute("BTEQ", true)]
     [GrammarElement("RETLIMIT")]
     public class TdsRetLimit : TdsStatWithSet, IBteqAst
     {
@@ -44,6 +43,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Used by deserialization, with no validation. The trailing int only keeps this signature
         /// apart from the other constructors.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRetLimit(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retLimit, Choice<TdsAtom, TdsLiteral> retLimitParameterN1, Option<TdsRetLimitParameter> retLimitParameterN2) : this(MemberValidation(retLimit, retLimitParameterN1) ? point : default, set, retLimit, retLimitParameterN1, retLimitParameterN2, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsRetLimit(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retLimit, Choice<TdsAtom, TdsLiteral> retLimitParameterN1, Option<TdsRetLimitParameter> retLimitParameterN2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(retLimit, retLimitParameterN1) ? point : default, set, retLimit, retLimitParameterN1, retLimitParameterN2) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsRetLimit(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword retLimit, Choice<TdsAtom, TdsLiteral> retLimitParameterN1, Option<TdsRetLimitParameter> retLimitParameterN2, [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060")] int __filler)
             : base(point, set, 0)
@@ -321,7 +326,7 @@ namespace Miberia.T12Data.Script.Ast
             // An empty-kind choice (the default) keeps the current first parameter. A null second
             // argument keeps the current second parameter, while an empty Option clears it. The
             // RETLIMIT keyword is always carried over.
-            var newNode = TdsEmit.Instance.CreateRetLimit(point.HasValue ? point.Value ? (TdsOperator)Operator.Point : Option.Empty : this.Point, set.HasValue ? set.Value ? (TdsKeyword)Keyword.Set : Option.Empty : this.Set, this.RetLimit, retLimitParameterN1.Kind == ChoiceKind.__empty ? this.RetLimitParameterN1 : retLimitParameterN1, retLimitParameterN2.HasValue ? retLimitParameterN2.Value : RetLimitParameterN2);
+            var newNode = TdsEmit.Instance.CreateRetLimit(point.HasValue ? point.Value ? (TdsOperator)Operator.Point : Option.Empty : this.Point, set.HasValue ? set.Value ? (TdsKeyword)Keyword.Set : Option.Empty : this.Set, this.RetLimit, retLimitParameterN1.Kind == ChoiceKind.None ? this.RetLimitParameterN1 : retLimitParameterN1, retLimitParameterN2.HasValue ? retLimitParameterN2.Value : RetLimitParameterN2);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -19,9 +19,7 @@ using SnowFlake.Common.Script.Ast;
 
 namespace  Miberia.T12Data.Script.Ast {
 	using  T = TdsRetLimitParameter;
-	using  B = T.Builder;
 	using  I = IBteqAst;
-	using  N = T.NodeFactory;
 	/// <summary>
 	/// Node holding one child, N2, which is either an operator or a literal. The slot order,
 	/// serializer order and constructor order must stay in step.
@@ -39,6 +37,12 @@ namespace  Miberia.T12Data.Script.Ast {
 			}
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdsRetLimitParameter(Zenletia.Common.AST.Choice<TdsOperator, TdsLiteral> n2) : this(MemberValidation(n2) ? n2 : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsRetLimitParameter(Zenletia.Common.AST.Choice<TdsOperator, TdsLiteral> n2, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(n2) ? n2 : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsRetLimitParameter(Zenletia.Common.AST.Choice<TdsOperator, TdsLiteral> n2, int __filler)
 			 :

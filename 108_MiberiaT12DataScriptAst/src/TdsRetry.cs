@@ -19,9 +19,6 @@ using SnowFlake.Common.Script.Ast;
 
 namespace  Miberia.T12Data.Script.Ast {
 	using  T = TdsRetry;
-	using  B = T.Builder;
-	using  I = IBteqAst;
-	using  N = T.NodeFactory;
 	[GrammarElement("RETRY")]
 	[Category("BTEQ")]
 	public class TdsRetry : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement, ITdsScriptStatement, IScriptTopLevelElement, IScriptStat {
@@ -39,6 +36,12 @@ namespace  Miberia.T12Data.Script.Ast {
 			}
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdsRetry(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword retry, Zenletia.Common.AST.Option<TdsKeyword> onOrOff) : this(MemberValidation(retry) ? point : default, set, retry, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsRetry(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword retry, Zenletia.Common.AST.Option<TdsKeyword> onOrOff, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(retry) ? point : default, set, retry, onOrOff) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsRetry(Zenletia.Common.AST.Option<TdsOperator> point, Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword retry, Zenletia.Common.AST.Option<TdsKeyword> onOrOff, int __filler)
 			 :

@@ -40,6 +40,12 @@ public class TdsRun
         return true;
     }
     [ExcludeFromCodeCoverage]
+    internal TdsRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> runCommand, Option<TdsOperator> equals, Option<TdsPath> filename, Option<TdsSkip> skip) : this(MemberValidation(run) ? point : default, run, runCommand, equals, filename, skip, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> runCommand, Option<TdsOperator> equals, Option<TdsPath> filename, Option<TdsSkip> skip, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(run) ? point : default, run, runCommand, equals, filename, skip) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsRun(Option<TdsOperator> point, TdsKeyword run, Option<TdsKeyword> runCommand, Option<TdsOperator> equals, Option<TdsPath> filename, Option<TdsSkip> skip, int __filler)
         : base(point, 0) {
         this.Run = run;

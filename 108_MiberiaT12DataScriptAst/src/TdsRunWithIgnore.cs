@@ -92,6 +92,12 @@ namespace Miberia.T12Data.Script.Ast
         /// located one, and no member validation runs here.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsRunWithIgnore(Option<TdsOperator> point, TdsKeyword run, TdsKeyword file, TdsPath fileId, Option<TdsIgnore> ignore) : this(MemberValidation(run, file, fileId) ? point : default, run, file, fileId, ignore, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsRunWithIgnore(Option<TdsOperator> point, TdsKeyword run, TdsKeyword file, TdsPath fileId, Option<TdsIgnore> ignore, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(run, file, fileId) ? point : default, run, file, fileId, ignore) { }
+
+        [ExcludeFromCodeCoverage]
         
         protected TdsRunWithIgnore (
     Option<TdsOperator> point, 

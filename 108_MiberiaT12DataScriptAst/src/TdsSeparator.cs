@@ -34,6 +34,12 @@ public class TdsSeparator
         return true;
     }
     [ExcludeFromCodeCoverage]
+    internal TdsSeparator(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword separator, Option<TdsLiteral> columSeparator, Option<TdsKeyword> all) : this(MemberValidation(separator) ? point : default, set, separator, columSeparator, all, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsSeparator(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword separator, Option<TdsLiteral> columSeparator, Option<TdsKeyword> all, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(separator) ? point : default, set, separator, columSeparator, all) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsSeparator(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword separator, Option<TdsLiteral> columSeparator, Option<TdsKeyword> all, int __filler)
         : base(point, set, 0) {
         this.Separator = separator;

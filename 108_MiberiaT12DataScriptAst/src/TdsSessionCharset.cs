@@ -28,6 +28,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsSessionCharset(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword charset, Option<TdsLiteral> value) : this(MemberValidation(session, charset) ? point : default, set, session, charset, value, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSessionCharset(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword charset, Option<TdsLiteral> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(session, charset) ? point : default, set, session, charset, value) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsSessionCharset(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword charset, Option<TdsLiteral> value, int __filler) : base(point, set, 0)
 		{
 			Session = session;
@@ -84,7 +90,6 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 5;
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

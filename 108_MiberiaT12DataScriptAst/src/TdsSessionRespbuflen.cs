@@ -33,6 +33,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsSessionRespbuflen(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword respBufLen, Choice<TdsKeyword, TdsLiteral> bufferLength) : this(MemberValidation(session, respBufLen, bufferLength) ? point : default, set, session, respBufLen, bufferLength, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSessionRespbuflen(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword respBufLen, Choice<TdsKeyword, TdsLiteral> bufferLength, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(session, respBufLen, bufferLength) ? point : default, set, session, respBufLen, bufferLength) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsSessionRespbuflen(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword respBufLen, Choice<TdsKeyword, TdsLiteral> bufferLength, int __filler) : base(point, set, 0)
 		{
 			Session = session;
@@ -87,7 +93,6 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 5;
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 using SnowFlake.Common.Script.Ast;
@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The trailing int only keeps this overload apart from the located constructor; callers
         /// pass 0 and it is never read.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsSessionSqlflag(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword sqlFlag, TdsKeyword value) : this(MemberValidation(session, sqlFlag, value) ? point : default, set, session, sqlFlag, value, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsSessionSqlflag(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword sqlFlag, TdsKeyword value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(session, sqlFlag, value) ? point : default, set, session, sqlFlag, value) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsSessionSqlflag(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword session, TdsKeyword sqlFlag, TdsKeyword value, int __filler) : base(point, set, default(int))
         {

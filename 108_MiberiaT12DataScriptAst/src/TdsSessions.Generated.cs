@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 using SnowFlake.Common.Script.Ast;
@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The trailing int only keeps this overload apart from the located constructor; callers
         /// pass 0 and it is never read.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsSessions(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sessions, Option<TdsLiteral> value) : this(MemberValidation(sessions) ? point : default, set, sessions, value, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsSessions(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sessions, Option<TdsLiteral> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sessions) ? point : default, set, sessions, value) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsSessions(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sessions, Option<TdsLiteral> value, int __filler) : base(point, set, default(int))
         {

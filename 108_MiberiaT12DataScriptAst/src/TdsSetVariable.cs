@@ -72,6 +72,12 @@ public class TdsSetVariable :
     /// Name or Value.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdsSetVariable(Option<TdsOperator> point, Option<TdsKeyword> set, TdsIdent name, Option<TdsKeyword> to, TdsExpr value) : this(MemberValidation(name, value) ? point : default, set, name, to, value, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsSetVariable(Option<TdsOperator> point, Option<TdsKeyword> set, TdsIdent name, Option<TdsKeyword> to, TdsExpr value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name, value) ? point : default, set, name, to, value) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsSetVariable(
         Option<TdsOperator> point,
         Option<TdsKeyword> set,

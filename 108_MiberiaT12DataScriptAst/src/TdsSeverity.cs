@@ -53,6 +53,12 @@ public class TdsSeverity :
     /// no member validation runs here.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdsSeverity(Option<TdsSeverityParameter> severityParameter, TdsKeyword severity, Option<TdsLiteral> n) : this(MemberValidation(severity) ? severityParameter : default, severity, n, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsSeverity(Option<TdsSeverityParameter> severityParameter, TdsKeyword severity, Option<TdsLiteral> n, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(severity) ? severityParameter : default, severity, n) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsSeverity(
         Option<TdsSeverityParameter> severityParameter,
         TdsKeyword severity,

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using TA.Miberia.Beteq.Interfaces;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -53,6 +52,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// The __filler argument only tells this overload apart; it stores the child without
 		/// validation and is what deserialization uses.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsSeverityParameter(Choice<TdsLiteral, TdsErroNoParameters, TdsKeyword> errorCode) : this(errorCode, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSeverityParameter(Choice<TdsLiteral, TdsErroNoParameters, TdsKeyword> errorCode, ref LocationInfo locationInfo) : this(ref locationInfo, errorCode) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsSeverityParameter(Choice<TdsLiteral, TdsErroNoParameters, TdsKeyword> errorCode, int __filler)
 			: base(0)

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using TA.Miberia.Beteq.Interfaces;
 
 namespace Miberia.T12Data.Script.Ast
 {

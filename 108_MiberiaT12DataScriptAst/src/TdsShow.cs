@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
 using SnowFlake.Common.Script.Ast;
-using TA.Miberia.Beteq.Interfaces;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -57,6 +56,12 @@ namespace Miberia.T12Data.Script.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdsShow(Option<TdsOperator> point, TdsKeyword show) : this(MemberValidation(show) ? point : default, show, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsShow(Option<TdsOperator> point, TdsKeyword show, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(show) ? point : default, show) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsShow(Option<TdsOperator> point, TdsKeyword show, int __filler)

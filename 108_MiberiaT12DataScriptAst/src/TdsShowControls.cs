@@ -49,6 +49,12 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region Constructors
         [ExcludeFromCodeCoverage]
+        internal TdsShowControls(Option<TdsOperator> point, TdsKeyword show, TdsKeyword controls, Option<TdsKeyword> optionalCMD, Option<TdsKeyword> cMD) : this(MemberValidation(show, controls) ? point : default, show, controls, optionalCMD, cMD, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsShowControls(Option<TdsOperator> point, TdsKeyword show, TdsKeyword controls, Option<TdsKeyword> optionalCMD, Option<TdsKeyword> cMD, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(show, controls) ? point : default, show, controls, optionalCMD, cMD) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsShowControls(Option<TdsOperator> point, TdsKeyword show, TdsKeyword controls, Option<TdsKeyword> optionalCMD, Option<TdsKeyword> cMD, int __filler)
             : base(point, 0)
 	    {

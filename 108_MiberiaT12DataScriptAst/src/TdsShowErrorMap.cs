@@ -47,6 +47,12 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region Constructors
         [ExcludeFromCodeCoverage]
+        internal TdsShowErrorMap(Option<TdsOperator> point, TdsKeyword show, TdsKeyword errorMap) : this(MemberValidation(show, errorMap) ? point : default, show, errorMap, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsShowErrorMap(Option<TdsOperator> point, TdsKeyword show, TdsKeyword errorMap, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(show, errorMap) ? point : default, show, errorMap) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsShowErrorMap(Option<TdsOperator> point, TdsKeyword show, TdsKeyword errorMap, int __filler)
             : base(point, 0)
 	    {

@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Script.Ast
         #endregion
         #region Constructors
         [ExcludeFromCodeCoverage]
+        internal TdsShowVersions(Option<TdsOperator> point, TdsKeyword show, TdsKeyword versions) : this(MemberValidation(show, versions) ? point : default, show, versions, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsShowVersions(Option<TdsOperator> point, TdsKeyword show, TdsKeyword versions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(show, versions) ? point : default, show, versions) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsShowVersions(Option<TdsOperator> point, TdsKeyword show, TdsKeyword versions, int __filler)
             : base(point, 0)
 	    {

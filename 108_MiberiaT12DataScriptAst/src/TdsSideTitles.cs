@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSideTitles(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sideTitles, Option<TdsKeyword> onOrOff, Option<TdsSideTitlesParameters> parameters) : this(MemberValidation(sideTitles) ? point : default, set, sideTitles, onOrOff, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSideTitles(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sideTitles, Option<TdsKeyword> onOrOff, Option<TdsSideTitlesParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sideTitles) ? point : default, set, sideTitles, onOrOff, parameters) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsSideTitles (Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword sideTitles, Option<TdsKeyword> onOrOff, Option<TdsSideTitlesParameters> parameters, int __filler): base (point, set, onOrOff, 0)

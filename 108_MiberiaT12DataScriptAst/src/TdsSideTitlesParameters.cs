@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using BaseBuilder = Zenletia.Common.AST.BaseBuilder;
@@ -32,6 +32,12 @@ namespace Miberia.T12Data.Script.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSideTitlesParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSideTitlesParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsSideTitlesParameters (Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, int __filler): base (0)

@@ -8,7 +8,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.T12Data.Sql.Ast.Serialization;
 using SnowFlake.Common.Script.Ast;
 using System.Linq;
 

@@ -9,7 +9,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.T12Data.Sql.Ast.Serialization;
 using SnowFlake.Common.Script.Ast;
 using System.Linq;
 
@@ -52,6 +51,12 @@ public class TdsSkipDouble : TdsStatWithOnOrOFF, ITdsScriptTopLevelStatement, IT
     /// The int parameter only distinguishes this non-validating constructor; the serializer relies
     /// on it.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsSkipDouble(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword skipDouble, Option<TdsKeyword> onOrOff, Option<TdsSkipDoubleParameters> parameters) : this(MemberValidation(skipDouble) ? point : default, set, skipDouble, onOrOff, parameters, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsSkipDouble(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword skipDouble, Option<TdsKeyword> onOrOff, Option<TdsSkipDoubleParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(skipDouble) ? point : default, set, skipDouble, onOrOff, parameters) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdsSkipDouble(
         Option<TdsOperator> point,

@@ -2,12 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.StringKeyMap;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Graph;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.Extensions;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -32,6 +29,12 @@ namespace Miberia.T12Data.Script.Ast{
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal TdsSkipDoubleParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence>  parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsSkipDoubleParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence>  parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsSkipDoubleParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence>  parameters, int __filler):base(0) {
             this.Parameters = parameters;
@@ -89,7 +92,7 @@ namespace Miberia.T12Data.Script.Ast{
         public TdsSkipDoubleParameters Copy(Choice<TdsKeyword, TdsLiteralPunctuatorSequence>  parameters = default, ICopyTrackerTokenSource trackerTokenSource = null){
             // A Choice left at default has Kind __, which means "keep the current Parameters"; any
             // other kind replaces it.
-            var __result =  TdsEmit.Instance.CreateSkipDoubleParameters((parameters.Kind==ChoiceKind.__)?Parameters: parameters);
+            var __result =  TdsEmit.Instance.CreateSkipDoubleParameters((parameters.Kind==ChoiceKind.None)?Parameters: parameters);
             TrackCopy(__result, trackerTokenSource);
             return __result;
         }

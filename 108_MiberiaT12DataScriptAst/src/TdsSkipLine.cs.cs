@@ -2,12 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.StringKeyMap;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Graph;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.Extensions;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
@@ -38,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast{
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal TdsSkipLine(Option<TdsOperator > point, Option<TdsKeyword > set, TdsKeyword  skipLine, Option<TdsKeyword > onOrOff, Option<TdsSkipLineParameters>  parameters) : this(MemberValidation(skipLine) ? point : default, set, skipLine, onOrOff, parameters, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsSkipLine(Option<TdsOperator > point, Option<TdsKeyword > set, TdsKeyword  skipLine, Option<TdsKeyword > onOrOff, Option<TdsSkipLineParameters>  parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(skipLine) ? point : default, set, skipLine, onOrOff, parameters) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsSkipLine(Option<TdsOperator > point, Option<TdsKeyword > set, TdsKeyword  skipLine, Option<TdsKeyword > onOrOff, Option<TdsSkipLineParameters>  parameters, int __filler):base(point, set, onOrOff , 0) {
             this.SkipLine = skipLine;

@@ -45,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
         /// calls it with 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsSkipLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsSkipLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsSkipLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, int __filler) : base(0)
         {
             this.Parameters = parameters;

@@ -13,7 +13,7 @@ namespace Miberia.T12Data.Script.Ast
     /// to TdsCompound.
     /// </summary>
     public abstract class TdsStat : TdsCompound
-        , ITdsScriptStatement
+        , ITdsScriptStatement, ITdsScriptTopLevelStatement
     {
         
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Sql;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -42,6 +41,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The unused int parameter only keeps this signature apart from the others; the serializer
         /// passes 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsStatementIndependence(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword statementIndependence, Option<TdsKeyword> onOrOff) : this(MemberValidation(statementIndependence) ? point : default, set, statementIndependence, onOrOff, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsStatementIndependence(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword statementIndependence, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statementIndependence) ? point : default, set, statementIndependence, onOrOff) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsStatementIndependence(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword statementIndependence, Option<TdsKeyword> onOrOff, int __filler) : base(point, set, onOrOff, 0)
         {

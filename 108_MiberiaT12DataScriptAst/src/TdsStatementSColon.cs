@@ -5,7 +5,6 @@ namespace Miberia.T12Data.Script.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -35,7 +34,7 @@ namespace Miberia.T12Data.Script.Ast
         public new const string NodeName = "StatementSColon";
 
         public RelationKind RelationKind
-            => RelationKind.Compound;
+            => RelationKind.SqlStatement;
 
         public IScriptTopLevelElement GetStat()
             => Statement;

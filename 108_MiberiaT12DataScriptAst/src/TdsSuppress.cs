@@ -127,6 +127,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Low level constructor. For internal use only.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsSuppress(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword suppress, Option<TdsKeyword> onOrOff, Option<TdsSuppressParameters> parameters) : this(MemberValidation(suppress) ? point : default, @set, suppress, onOrOff, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSuppress(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword suppress, Option<TdsKeyword> onOrOff, Option<TdsSuppressParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(suppress) ? point : default, @set, suppress, onOrOff, parameters) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsSuppress(Option<TdsOperator> point, Option<TdsKeyword> @set, TdsKeyword suppress, Option<TdsKeyword> onOrOff, Option<TdsSuppressParameters> parameters, int __filler) : base(point, @set, onOrOff, 0)
 		{
 			Suppress = suppress;

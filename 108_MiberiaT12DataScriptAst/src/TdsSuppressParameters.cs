@@ -7,12 +7,9 @@ namespace Miberia.T12Data.Script.Ast
 
 	
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Emit;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Visitor;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Tools.Queries;
-using Zenletia.Common.CoreAST;
 
 	public class TdsSuppressParameters : TdsCompound, IBteqAst
 	{
@@ -114,6 +111,12 @@ using Zenletia.Common.CoreAST;
 		/// Initializes a new instance of type TdsSuppressParameters.
 		/// Low level constructor. For internal use only.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsSuppressParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsSuppressParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsSuppressParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, int __filler) : base(0)
 		{

@@ -58,6 +58,12 @@ namespace Miberia.T12Data.Script.Ast
     /// the others.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsTPumpDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsTPumpDmlLabelAction> action) : this(MemberValidation(dML, label, labelName) ? point : default, dML, label, labelName, action, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdsTPumpDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsTPumpDmlLabelAction> action, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dML, label, labelName) ? point : default, dML, label, labelName, action) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdsTPumpDmlLabel(Option<TdsOperator> point, TdsKeyword dML, TdsKeyword label, TdsIdent labelName, Option<TdsTPumpDmlLabelAction> action, int __filler) 
       : base(point, 0)
     {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Attributes;
 
 namespace Miberia.T12Data.Script.Ast
 {

@@ -5,10 +5,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Artinsoft.Utils.ImmutableCollections;
 using ICopyTracker = Zenletia.Common.Tools.ICopyTrackerTokenSource;
 using System.ComponentModel.Composition;
-using ErrorMessageList = System.Collections.Generic.List<Zenletia.Common.Error.ErrorMessage>;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast
@@ -217,7 +215,6 @@ namespace Miberia.T12Data.Script.Ast
         /// This key identifies the node type in serialized data; changing it makes previously
         /// serialized trees unreadable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723739345452L;
 
         #endregion

@@ -5,10 +5,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Artinsoft.Utils.ImmutableCollections;
 using ICopyTracker = Zenletia.Common.Tools.ICopyTrackerTokenSource;
 using System.ComponentModel.Composition;
-using ErrorMessageList = System.Collections.Generic.List<Zenletia.Common.Error.ErrorMessage>;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast
@@ -219,7 +217,6 @@ namespace Miberia.T12Data.Script.Ast
         /// The serializer uses this key to match stored data to the type; altering it breaks
         /// reading existing streams.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723739347447L;
 
         #endregion

@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast
@@ -182,8 +182,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             TdsTPumpDmlLabelMarkIgnore result = TdsEmit.Instance.CreateTPumpDmlLabelMarkIgnore(
                 markIgnoreKeyword ?? this.MarkIgnoreKeyword,
-                duplicateMissingExtra.Kind == Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing,
-                    TdsTPumpDmlLabelExtra>.Kinds.Nothing
+                duplicateMissingExtra.Kind == ChoiceKind.None
                     ? this.DuplicateMissingExtra
                     : duplicateMissingExtra, this.Rows);
             this.TrackCopy(result, trackerTokenSource);

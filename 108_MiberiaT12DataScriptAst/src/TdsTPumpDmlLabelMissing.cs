@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Script.Ast

@@ -8,8 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
 using SnowFlake.Common.Script.Ast;
-using Miberia.T12Data.Script.Ast.Model;
-using Miberia.T12Data.Script.Emit;
 using Miberia.T12Data.Script.Ast;
 
 namespace Miberia.T12Data.Script.Ast

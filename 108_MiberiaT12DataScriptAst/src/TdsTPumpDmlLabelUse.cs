@@ -92,7 +92,7 @@ namespace Miberia.T12Data.Script.Ast {
 				case 1: return slot.Fill(this.Lpar);
 				// The field list fills its own slot because it is a sequence rather than a single
 				// node.
-				case 2: return this.UseField.Fill(out slot);
+				case 2: return this.UseField.Fill(ref slot);
 				case 3: return slot.Fill(this.Rpar);
 			}
 			throw new ArgumentException("Index out of bounds");

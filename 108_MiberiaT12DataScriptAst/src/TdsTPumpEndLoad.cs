@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Script.Ast {
 				throw new ArgumentNullException(nullMember, "TdsTPumpEndLoad must not contain null members.");
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdsTPumpEndLoad(Option<TdsOperator> point, TdsKeyword end_, TdsKeyword load) : this(MemberValidation(end_, load) ? point : default, end_, load, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTPumpEndLoad(Option<TdsOperator> point, TdsKeyword end_, TdsKeyword load, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(end_, load) ? point : default, end_, load) { }
+
 		[ExcludeFromCodeCoverage()]
 		protected TdsTPumpEndLoad(Option<TdsOperator> point, TdsKeyword end_, TdsKeyword load, int __filler) // filler ignored
 			: base(point, 0)
@@ -69,7 +75,7 @@ namespace Miberia.T12Data.Script.Ast {
 			{
 				// Slot 0 is the optional point; its Option fills the slot itself, which may hold
 				// nothing.
-				case 0: return this.Point.Fill(out slot);
+				case 0: return this.Point.Fill(ref slot);
 				case 1: return slot.Fill(this.End_);
 				case 2: return slot.Fill(this.Load);
 			}

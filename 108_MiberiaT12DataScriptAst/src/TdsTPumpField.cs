@@ -63,6 +63,12 @@ namespace Miberia.T12Data.Script.Ast
 
 		#region Constructor and Factory methods
 		[ExcludeFromCodeCoverage]
+		internal TdsTPumpField(Option<TdsOperator> point, TdsKeyword field, TdsLiteral fieldName, TdsTPumpFieldStatement fieldStatement, Option<TdsCommonMacrocharset> servername, Option<TdsTPumpNullIf> nullIfExpr, Option<TdsFieldDrop> dropStatement, Option<TdsKeyword> key) : this(MemberValidation(field, fieldName, fieldStatement) ? point : default, field, fieldName, fieldStatement, servername, nullIfExpr, dropStatement, key, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTPumpField(Option<TdsOperator> point, TdsKeyword field, TdsLiteral fieldName, TdsTPumpFieldStatement fieldStatement, Option<TdsCommonMacrocharset> servername, Option<TdsTPumpNullIf> nullIfExpr, Option<TdsFieldDrop> dropStatement, Option<TdsKeyword> key, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(field, fieldName, fieldStatement) ? point : default, field, fieldName, fieldStatement, servername, nullIfExpr, dropStatement, key) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTPumpField(Option<TdsOperator> point, TdsKeyword field,  TdsLiteral fieldName, TdsTPumpFieldStatement fieldStatement, Option<TdsCommonMacrocharset> servername, Option<TdsTPumpNullIf> nullIfExpr, Option<TdsFieldDrop> dropStatement, Option<TdsKeyword> key, int __filler)
 			: base(point, 0)
 		{

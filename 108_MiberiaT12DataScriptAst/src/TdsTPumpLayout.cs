@@ -1,8 +1,7 @@
 namespace Miberia.T12Data.Script.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.Diagnostics;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -229,6 +228,12 @@ namespace Miberia.T12Data.Script.Ast
         /// on them, and the trailing int only tells it apart from the other overloads.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsTPumpLayout(Option<TdsOperator> point, TdsKeyword layout, TdsIdent layoutname, Option<TdsCommonMacrocharset> macrocharset, Option<TdsContinueIfOrIndicators> indicators) : this(point, layout, layoutname, macrocharset, indicators, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsTPumpLayout(Option<TdsOperator> point, TdsKeyword layout, TdsIdent layoutname, Option<TdsCommonMacrocharset> macrocharset, Option<TdsContinueIfOrIndicators> indicators, ref LocationInfo locationInfo) : this(ref locationInfo, point, layout, layoutname, macrocharset, indicators) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsTPumpLayout
             (
                 Option<TdsOperator> point,
@@ -394,7 +399,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The layout keyword is never replaced by a copy.
             var result = TdsEmit.Instance.CreateTPumpLayout(
-                point.HasValue ? point.Value ? (Option<TdsOperator>)TdsOperator.Point : global::Zenletia.Common.AST.Option.Empty : this.Point,
+                point.HasValue ? point.Value ? (Option<TdsOperator>)TdsEmit.Instance.Operator(Operator.Point) : global::Zenletia.Common.AST.Option.Empty : this.Point,
                 this.Layout,
                 layoutname == null ? this.Layoutname : layoutname,
                 macrocharset.HasValue ? macrocharset.Value : this.Macrocharset,

@@ -1,11 +1,9 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
-using CustomizationSupportSourceGenerator.Annotations;
 
 namespace Miberia.T12Data.Script.Ast
 {

@@ -1,11 +1,9 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
-using CustomizationSupportSourceGenerator.Annotations;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -27,6 +25,12 @@ namespace Miberia.T12Data.Script.Ast
 				throw new ArgumentNullException("JobName", "TdsTPumpName must not contain null members.");
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdsTPumpName(Option<TdsOperator> point, TdsKeyword name, TdsSingleAccess jobName) : this(MemberValidation(name, jobName) ? point : default, name, jobName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTPumpName(Option<TdsOperator> point, TdsKeyword name, TdsSingleAccess jobName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name, jobName) ? point : default, name, jobName) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTPumpName(Option<TdsOperator> point, TdsKeyword name, TdsSingleAccess jobName, int __filler) : base(point, 0)
 		{

@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using TdsSql.Script.AST;
 
 using TdsSql = Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Script.Ast

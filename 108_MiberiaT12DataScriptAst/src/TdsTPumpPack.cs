@@ -4,12 +4,9 @@ namespace Miberia.T12Data.Script.Ast
     using System.Diagnostics.CodeAnalysis;
     
     using Zenletia.Common.AST;
-    using Zenletia.Common.Analysis;
-    using Zenletia.Common.Emit;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Queries;
     using Miberia.Assessment.AssessmentMode;
 
     /// <summary>

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.AST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Script.Ast

@@ -77,7 +77,6 @@ namespace Miberia.T12Data.Script.Ast {
     protected override int SlotCount => 1;
 
 
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
 
     [ExcludeFromCodeCoverage]

@@ -58,6 +58,12 @@ namespace Miberia.T12Data.Script.Ast
         /// runs.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdsTableName(Option<TdsDBNameDot> dBName, TdsIdent tableName) : this(MemberValidation(tableName) ? dBName : default, tableName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsTableName(Option<TdsDBNameDot> dBName, TdsIdent tableName, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableName) ? dBName : default, tableName) { }
+
+        [ExcludeFromCodeCoverage]
         
         protected TdsTableName (
     Option<TdsDBNameDot> dBName, 

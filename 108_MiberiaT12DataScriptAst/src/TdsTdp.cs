@@ -14,6 +14,12 @@ namespace Miberia.T12Data.Script.Ast {
 			return true;
 		}
 
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTdp(global::Zenletia.Common.AST.Option<TdsOperator> point, global::Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword tdp, global::Zenletia.Common.AST.Option<TdsPath> tdpid) : this(MemberValidation(tdp) ? point : default, set, tdp, tdpid, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTdp(global::Zenletia.Common.AST.Option<TdsOperator> point, global::Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword tdp, global::Zenletia.Common.AST.Option<TdsPath> tdpid, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tdp) ? point : default, set, tdp, tdpid) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsTdp( global::Zenletia.Common.AST.Option<TdsOperator> point, 
 			global::Zenletia.Common.AST.Option<TdsKeyword> set, 

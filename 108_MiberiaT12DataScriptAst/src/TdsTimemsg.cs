@@ -14,6 +14,12 @@ namespace Miberia.T12Data.Script.Ast {
 			return true;
 		}
 
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTimemsg(global::Zenletia.Common.AST.Option<TdsOperator> point, global::Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword timemsg, global::Zenletia.Common.AST.Option<TdsKeyword> timemsgParameter) : this(MemberValidation(timemsg) ? point : default, set, timemsg, timemsgParameter, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdsTimemsg(global::Zenletia.Common.AST.Option<TdsOperator> point, global::Zenletia.Common.AST.Option<TdsKeyword> set, TdsKeyword timemsg, global::Zenletia.Common.AST.Option<TdsKeyword> timemsgParameter, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(timemsg) ? point : default, set, timemsg, timemsgParameter) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdsTimemsg( global::Zenletia.Common.AST.Option<TdsOperator> point, 
 			global::Zenletia.Common.AST.Option<TdsKeyword> set, 

@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsTitleDashes(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titleDashes, Option<TdsKeyword> onOrOff, Option<TdsTitleDashesParameters> parameters) : this(MemberValidation(titleDashes) ? point : default, set, titleDashes, onOrOff, parameters, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTitleDashes(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titleDashes, Option<TdsKeyword> onOrOff, Option<TdsTitleDashesParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(titleDashes) ? point : default, set, titleDashes, onOrOff, parameters) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTitleDashes(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titleDashes, Option<TdsKeyword> onOrOff, Option<TdsTitleDashesParameters> parameters, int __filler)
 			: base(point, set, onOrOff, 0)
 		{

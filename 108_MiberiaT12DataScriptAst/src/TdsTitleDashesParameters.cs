@@ -30,6 +30,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsTitleDashesParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTitleDashesParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTitleDashesParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, int __filler)
 			: base(0)
 		{

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -31,6 +31,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Serializer entry point: the trailing int only tells this overload apart from the
 		/// location-info one, and no null check runs here.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsTitles(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titles, Option<TdsKeyword> onOrOff) : this(MemberValidation(titles) ? point : default, set, titles, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTitles(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titles, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(titles) ? point : default, set, titles, onOrOff) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTitles(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword titles, Option<TdsKeyword> onOrOff, int __filler)
 			: base(point, set, onOrOff, 0)

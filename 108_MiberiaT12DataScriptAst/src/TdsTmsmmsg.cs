@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// Serializer entry point: the trailing int only tells this overload apart, and no null
 		/// check runs here.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdsTmsmmsg(Option<TdsOperator> point, TdsKeyword tmsmmsg, Option<TdsKeyword> onOrOff) : this(MemberValidation(tmsmmsg) ? point : default, tmsmmsg, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTmsmmsg(Option<TdsOperator> point, TdsKeyword tmsmmsg, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tmsmmsg) ? point : default, tmsmmsg, onOrOff) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTmsmmsg(Option<TdsOperator> point, TdsKeyword tmsmmsg, Option<TdsKeyword> onOrOff, int __filler)
 			: base(point, 0)

@@ -7,6 +7,11 @@ namespace Miberia.T12Data.Script.Ast
         Real,
         Null,
         NlString,
+        // The kinds the script parser gives literals that are not strings: Number for integer and
+        // hexadecimal constants, Ident for names, Other for the rest.
+        Number,
+        Ident,
+        Other,
     }
 
     /// <summary>
@@ -15,6 +20,9 @@ namespace Miberia.T12Data.Script.Ast
     /// </summary>
     public enum Operator
     {
+        // Added: the script parser gives this to an operator token its map does not hold; -1 keeps
+        // Deference at zero and every other member where it was.
+        _IDENTITY = -1,
         Deference,
         Concatenation,
         Equals,

@@ -32,6 +32,12 @@ namespace Miberia.T12Data.Script.Ast {
 		
 		// Constructor for generating the default AST
 		[ExcludeFromCodeCoverage]
+		internal TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll) : this(MemberValidation(querySpec) ? viaOperator : default, querySpec, @where, condition, unionAll, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(querySpec) ? viaOperator : default, querySpec, @where, condition, unionAll) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTptApplyQuerySpec(Option<TdsTptViaOperator> viaOperator, TdsTptQuerySpecification querySpec, Option<TdsKeyword> @where, Option<TdsExpr> condition, Option<TdsTptUnionAll> unionAll, int __filler) : base(((int)(0))) {
 			this.ViaOperator = viaOperator;
 			this.QuerySpec = querySpec;

@@ -9,7 +9,6 @@ using ArgumentNullException = System.ArgumentNullException;
 using CultureInfo = System.Globalization.CultureInfo;
 using Miberia.T12Data.Sql.Ast;
 
-using AtomizedString = Zenletia.Common.AST.Atom<string>;
 
 namespace Miberia.T12Data.Script.Ast
 {

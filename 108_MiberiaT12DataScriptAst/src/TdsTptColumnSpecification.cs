@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.AST;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.T12Data.Script.Ast
@@ -39,6 +38,11 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage] // Built-in tests for code-generation only.
+		internal TdsTptColumnSpecification(Option<TdsTptValueExpressionAs> expression, TdsExpr columnName) : this(MemberValidation(columnName) ? expression : default, columnName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptColumnSpecification(Option<TdsTptValueExpressionAs> expression, TdsExpr columnName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName) ? expression : default, columnName) { }
+
 		protected TdsTptColumnSpecification(Option<TdsTptValueExpressionAs> expression, TdsExpr columnName, int __filler)
 			: base(__filler)
 		{

@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Script.Ast {
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected TdsTptDataConnector(TdsKeyword dataConnector, TdsConsumerOrProducerKeyword consumerOrProducer, int __filler = default) : base() {
+		protected TdsTptDataConnector(TdsKeyword dataConnector, TdsConsumerOrProducerKeyword consumerOrProducer, int __filler = default) : base(0) {
 			DataConnector = dataConnector;
 			ConsumerOrProducer = consumerOrProducer;
 		}
@@ -156,7 +156,7 @@ namespace Miberia.T12Data.Script.Ast {
 				}
 				// Without an origin, a null ConsumerOrProducer reaches the emitter, and the
 				// resulting ArgumentNullException is reported as a missing-member error.
-				try { return TdsEmit.Instance.TptDataConnector(consumerOrProducer, leadingComments: Comments); } catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
+				try { return TdsEmit.Instance.TptDataConnector(consumerOrProducer, comments: Comments); } catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
 			}
 		}
 	}

@@ -2,14 +2,12 @@ namespace Miberia.T12Data.Script.Ast
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Visitor;
-    using Zenletia.Common.CodeAnalysis.VisitorGenerator;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using SnowFlake.Common.Script.Ast;
     using System.ComponentModel.Composition;
-    using Zenletia.Common.AST.Emit;
+    using static Zenletia.Common.AST.Emit;
     using System.Diagnostics.CodeAnalysis;
     
     
@@ -140,6 +138,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The <see cref="TdsTptApplyStatement" /> or <see cref="TdsTptStepSequence" /> child choice.
         /// </param>
         /// <param name="rpar">The ')' %PunctuatorProduction.</param>
+        [ExcludeFromCodeCoverage]
+        internal TdsTptDefineJob(Zenletia.Common.AST.Option<TdsTptSetJobVariableSequence> setJobVariableSeq, Zenletia.Common.AST.Option<TdsTptUsingCharacter> usingCharacter, TdsKeyword define, TdsKeyword job, Zenletia.Common.AST.Option<TdsSingleAccess> jobName, Zenletia.Common.AST.Option<TdsTptDescription> description, TdsPunctuator lpar, Zenletia.Common.AST.Sequence<TdsTptSchemaOrOperator> schemaOperatorSeq, Zenletia.Common.AST.Choice<TdsTptApplyStatement, TdsTptStepSequence> applyOrStepSequence, TdsPunctuator rpar) : this(MemberValidation(define, job, lpar, schemaOperatorSeq, applyOrStepSequence, rpar) ? setJobVariableSeq : default, usingCharacter, define, job, jobName, description, lpar, schemaOperatorSeq, applyOrStepSequence, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsTptDefineJob(Zenletia.Common.AST.Option<TdsTptSetJobVariableSequence> setJobVariableSeq, Zenletia.Common.AST.Option<TdsTptUsingCharacter> usingCharacter, TdsKeyword define, TdsKeyword job, Zenletia.Common.AST.Option<TdsSingleAccess> jobName, Zenletia.Common.AST.Option<TdsTptDescription> description, TdsPunctuator lpar, Zenletia.Common.AST.Sequence<TdsTptSchemaOrOperator> schemaOperatorSeq, Zenletia.Common.AST.Choice<TdsTptApplyStatement, TdsTptStepSequence> applyOrStepSequence, TdsPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(define, job, lpar, schemaOperatorSeq, applyOrStepSequence, rpar) ? setJobVariableSeq : default, usingCharacter, define, job, jobName, description, lpar, schemaOperatorSeq, applyOrStepSequence, rpar) { }
+
         [ExcludeFromCodeCoverage()]
         protected TdsTptDefineJob(Zenletia.Common.AST.Option<TdsTptSetJobVariableSequence> setJobVariableSeq, Zenletia.Common.AST.Option<TdsTptUsingCharacter> usingCharacter, TdsKeyword define, TdsKeyword job, Zenletia.Common.AST.Option<TdsSingleAccess> jobName, Zenletia.Common.AST.Option<TdsTptDescription> description, TdsPunctuator lpar, Zenletia.Common.AST.Sequence<TdsTptSchemaOrOperator> schemaOperatorSeq, Zenletia.Common.AST.Choice<TdsTptApplyStatement, TdsTptStepSequence> applyOrStepSequence, TdsPunctuator rpar, int __filler)
                 : 

@@ -1,10 +1,7 @@
 namespace Miberia.T12Data.Script.Ast {
   using Zenletia.Common.AST;
-  using Zenletia.Common.Errors;
-  using Zenletia.Common.Printer;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Tracker;
   using Zenletia.Common.Visitor;
   using SnowFlake.Common.Script.Ast;
   using System;

@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// deserializer uses, so members are stored as read.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdsTptDelimitedTableName(Option<TdsKeyword> delimited, TdsLiteralExpr tableName) : this(MemberValidation(tableName) ? delimited : default, tableName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDelimitedTableName(Option<TdsKeyword> delimited, TdsLiteralExpr tableName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableName) ? delimited : default, tableName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTptDelimitedTableName(Option<TdsKeyword> delimited, TdsLiteralExpr tableName, int __filler)
 		: base(0)
 		{
@@ -284,6 +290,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDelimitedTableOrSingleAccess(Choice<TdsTptDelimitedTableName, TdsSingleAccess> schemaOrDelimitedTableName) : this(MemberValidation(schemaOrDelimitedTableName) ? schemaOrDelimitedTableName : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDelimitedTableOrSingleAccess(Choice<TdsTptDelimitedTableName, TdsSingleAccess> schemaOrDelimitedTableName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(schemaOrDelimitedTableName) ? schemaOrDelimitedTableName : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTptDelimitedTableOrSingleAccess(Choice<TdsTptDelimitedTableName, TdsSingleAccess> schemaOrDelimitedTableName, int __filler)
 		: base(0)

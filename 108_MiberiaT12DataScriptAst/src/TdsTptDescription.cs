@@ -61,9 +61,9 @@ namespace Miberia.T12Data.Script.Ast
 		[ExcludeFromCodeCoverage]
 		internal TdsTptDescription(TdsKeyword description, TdsLiteralExpr literalDescription, ref LocationInfo locationInfo)
 		: this(
-			locationInfo: ref locationInfo,
-			description: MemberValidation(description, literalDescription)?description: default,
-			literalDescription: literalDescription) {}
+			ref locationInfo,
+			MemberValidation(description, literalDescription)?description: default,
+			literalDescription) {}
 
 		[ExcludeFromCodeCoverage]
 		protected TdsTptDescription(ref LocationInfo locationInfo, TdsKeyword description, TdsLiteralExpr literalDescription)

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -25,7 +24,6 @@ namespace Miberia.T12Data.Script.Ast
         /// </summary>
         private const long uniqueKey = 639276723739176625L;
         
-        [ExcludeFromCodeCoverage]
         private static TdsTptDmlExprSequence.NodeFactory factory;
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -26,7 +25,6 @@ namespace Miberia.T12Data.Script.Ast
         /// </summary>
         private const long uniqueKey = 639276723739175014L;
         
-        [ExcludeFromCodeCoverage]
         private static TdsTptDmlExpression.NodeFactory factory;
 
         /// <summary>
@@ -79,6 +77,12 @@ namespace Miberia.T12Data.Script.Ast
         /// The int parameter only separates this overload from the validating ones. It skips
         /// MemberValidation, so the serializer can rebuild nodes without the null check.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdsTptDmlExpression(Choice<TdsKeyword,TdsTptDmlGroup,TdsTptCaseDmlExpr> dmlExpression) : this(dmlExpression, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsTptDmlExpression(Choice<TdsKeyword,TdsTptDmlGroup,TdsTptCaseDmlExpr> dmlExpression, ref LocationInfo locationInfo) : this(ref locationInfo, dmlExpression) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsTptDmlExpression(Choice<TdsKeyword,TdsTptDmlGroup,TdsTptCaseDmlExpr> dmlExpression, int __filler)
             : base(0)

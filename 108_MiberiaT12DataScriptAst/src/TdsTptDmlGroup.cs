@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlGroup(Option<TdsPunctuator> lpar, Sequence<TdsTptDmlSpecification, TdsComma> dmlSpecification, Option<TdsPunctuator> rpar, Option<TdsTptDmlOptions> dmlOption) : this(MemberValidation(dmlSpecification) ? lpar : default, dmlSpecification, rpar, dmlOption, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlGroup(Option<TdsPunctuator> lpar, Sequence<TdsTptDmlSpecification, TdsComma> dmlSpecification, Option<TdsPunctuator> rpar, Option<TdsTptDmlOptions> dmlOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dmlSpecification) ? lpar : default, dmlSpecification, rpar, dmlOption) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTptDmlGroup(Option<TdsPunctuator> lpar, Sequence<TdsTptDmlSpecification, TdsComma> dmlSpecification, Option<TdsPunctuator> rpar, Option<TdsTptDmlOptions> dmlOption, int __filler)
 			: base(0)
 		{

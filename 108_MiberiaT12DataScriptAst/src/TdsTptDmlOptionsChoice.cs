@@ -33,6 +33,12 @@ namespace Miberia.T12Data.Script.Ast
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlOptionsChoice(Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor, TdsKeyword rows) : this(MemberValidation(markIgnoreOrInsertFor, rows) ? markIgnoreOrInsertFor : default, rows, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlOptionsChoice(Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor, TdsKeyword rows, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(markIgnoreOrInsertFor, rows) ? markIgnoreOrInsertFor : default, rows) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTptDmlOptionsChoice(Choice<TdsTptMarkIgnore, TdsTptInsertFor> markIgnoreOrInsertFor, TdsKeyword rows, int __filler)
 				: base(0)
 		{

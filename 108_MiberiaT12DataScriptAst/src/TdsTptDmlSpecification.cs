@@ -30,6 +30,12 @@ namespace Miberia.T12Data.Script.Ast
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlSpecification(Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement) : this(MemberValidation(statement) ? statement : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptDmlSpecification(Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statement) ? statement : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdsTptDmlSpecification(Choice<TdsTptExpressionOrQuotedQuery, TdsTptInsertTableName, TdsTptExecuteStatement> statement, int __filler)
 				: base(0)
 		{

@@ -1,10 +1,8 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using ReplacerContext = Zenletia.Common.Tools.ReplacerContext;
 using ICopyTrackerTokenSource = Zenletia.Common.Tools.ICopyTrackerTokenSource;
-using IReadOnlySource = Zenletia.Common.Tools.IReadOnlySource;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -172,7 +170,6 @@ namespace Miberia.T12Data.Script.Ast
             get { return 4; }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>
@@ -337,7 +334,6 @@ namespace Miberia.T12Data.Script.Ast
         /// This key identifies the node type in serialized data. Changing it would break reading
         /// data that was already stored.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723739188736;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

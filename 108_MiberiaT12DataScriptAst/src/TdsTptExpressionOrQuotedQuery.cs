@@ -1,10 +1,8 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using ReplacerContext = Zenletia.Common.Tools.ReplacerContext;
 using ICopyTrackerTokenSource = Zenletia.Common.Tools.ICopyTrackerTokenSource;
-using IReadOnlySource = Zenletia.Common.Tools.IReadOnlySource;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -38,6 +36,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Performs no null check. The int parameter only separates this overload, and the
         /// serializer uses it to rebuild a node from stored data.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsTptExpressionOrQuotedQuery(Choice<TdsTptStringExpression, TdsTptQuotedQuery> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsTptExpressionOrQuotedQuery(Choice<TdsTptStringExpression, TdsTptQuotedQuery> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsTptExpressionOrQuotedQuery(Choice<TdsTptStringExpression, TdsTptQuotedQuery> value
             , int __filler)
@@ -101,7 +105,6 @@ namespace Miberia.T12Data.Script.Ast
             get { return 1; }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -206,7 +209,6 @@ namespace Miberia.T12Data.Script.Ast
         /// This key identifies the node type in serialized data and must remain stable for stored
         /// data to stay readable.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723739189752;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -87,7 +87,7 @@ namespace Miberia.T12Data.Script.Ast
         /// null.
         /// </summary>
         protected internal TdsTptInsertFor(ref LocationInfo locationInfo)
-        : base(ref locationInfo, errorExpected: true)
+        : base(ref locationInfo, isError: true)
         {
         }
 

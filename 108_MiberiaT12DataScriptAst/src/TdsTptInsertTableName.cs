@@ -83,7 +83,7 @@ namespace Miberia.T12Data.Script.Ast
         /// Error-node constructor for a failed parse at a location; the members stay null.
         /// </summary>
         protected internal TdsTptInsertTableName(ref LocationInfo locationInfo)
-        : base(ref locationInfo, errorExpected: true)
+        : base(ref locationInfo, isError: true)
         {
         }
 

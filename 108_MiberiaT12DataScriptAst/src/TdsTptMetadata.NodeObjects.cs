@@ -1,7 +1,6 @@
 #pragma warning disable
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

@@ -58,6 +58,12 @@ namespace Miberia.T12Data.Script.Ast
         /// Initializes a new instance of the <see cref="TdsTptMetadataOrUsingExtension" /> class.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsTptMetadataOrUsingExtension(Choice<TdsTptMetadata, TdsTptUsingExtension> columnOption) : this(MemberValidation(columnOption) ? columnOption : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdsTptMetadataOrUsingExtension(Choice<TdsTptMetadata, TdsTptUsingExtension> columnOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnOption) ? columnOption : default) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdsTptMetadataOrUsingExtension(Choice<TdsTptMetadata, TdsTptUsingExtension> columnOption, int __filler)
             : base(0)
         {
@@ -189,7 +195,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // A default choice has Kind NotPresent, so omitting the argument keeps the current
             // ColumnOption rather than clearing it.
-            var result = TdsEmit.Instance.CreateTptMetadataOrUsingExtension(columnOption: columnOption.Kind == ChoiceKind.NotPresent ? this.ColumnOption : columnOption);
+            var result = TdsEmit.Instance.CreateTptMetadataOrUsingExtension(columnOption: columnOption.Kind == ChoiceKind.None ? this.ColumnOption : columnOption);
             // Copy tracking is recorded after creation so the tracker sees the finished node.
             this.TrackCopy(result, trackerTokenSource);
             return result;

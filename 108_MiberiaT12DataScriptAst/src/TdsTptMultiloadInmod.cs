@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // Copy can replace only OutputOrFilter; both keywords are always carried over from
             // this node. A default choice has Kind NotPresent and keeps the current value.
-            var result = TdsEmit.Instance.CreateTptMultiloadInmod(multiLoad: this.MultiLoad, inmod: this.Inmod, outputOrFilter: outputOrFilter.Kind == ChoiceKind.NotPresent ? this.OutputOrFilter : outputOrFilter);
+            var result = TdsEmit.Instance.CreateTptMultiloadInmod(multiLoad: this.MultiLoad, inmod: this.Inmod, outputOrFilter: outputOrFilter.Kind == ChoiceKind.None ? this.OutputOrFilter : outputOrFilter);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -2,12 +2,10 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CommentsAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.T12Data.Sql.Ast;
-using Case = Zenletia.Common.TextComponent.TextComponentNode;
 
 
 namespace Miberia.T12Data.Script.Ast

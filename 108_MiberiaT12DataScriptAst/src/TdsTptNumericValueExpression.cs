@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Comparator;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
 
@@ -46,6 +45,12 @@ namespace Miberia.T12Data.Script.Ast
 		/// trees.
 		/// </summary>
 		private const long uniqueKey=639276723739230416;
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptNumericValueExpression(Option<TdsTptStringValueExprWithSign> stringValueExpr, Option<TdsTptFactorWithSign> factorWithSign, TdsTptFactor factor) : this(MemberValidation(factor) ? stringValueExpr : default, factorWithSign, factor, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptNumericValueExpression(Option<TdsTptStringValueExprWithSign> stringValueExpr, Option<TdsTptFactorWithSign> factorWithSign, TdsTptFactor factor, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(factor) ? stringValueExpr : default, factorWithSign, factor) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsTptNumericValueExpression(Option<TdsTptStringValueExprWithSign> stringValueExpr, Option<TdsTptFactorWithSign> factorWithSign, TdsTptFactor factor, int __filler) : base(0) {

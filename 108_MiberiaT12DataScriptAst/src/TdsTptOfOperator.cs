@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Comparator;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
 
@@ -11,7 +10,7 @@ using SnowFlake.Common.Script.Ast;
 namespace Miberia.T12Data.Script.Ast
 {
     #region Node Declaration
-	public class TdsTptOfOperator : TdsCompound, ITptAst {
+	public class TdsTptOfOperator : TdsCompound, ITptAst, IScriptTopLevelElement {
 		#region Children
 
 		public readonly TdsKeyword Of; //atom

@@ -42,6 +42,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdsTptOutputSchemaSpec(Option<TdsKeyword> output, TdsTptSchemaSpecification schemaReference) : this(MemberValidation(schemaReference) ? output : default, schemaReference, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsTptOutputSchemaSpec(Option<TdsKeyword> output, TdsTptSchemaSpecification schemaReference, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(schemaReference) ? output : default, schemaReference) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdsTptOutputSchemaSpec(Option<TdsKeyword> output, TdsTptSchemaSpecification schemaReference, int __filler)
             : base(0)
         {

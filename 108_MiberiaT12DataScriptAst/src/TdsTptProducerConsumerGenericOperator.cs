@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;

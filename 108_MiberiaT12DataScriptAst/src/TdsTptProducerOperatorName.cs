@@ -1,14 +1,12 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Tools;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.AST.Comments;
+using static Zenletia.Common.AST.Comments;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.TransformationContext;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.T12Data.Script.Ast

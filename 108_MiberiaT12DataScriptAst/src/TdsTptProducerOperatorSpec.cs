@@ -3,12 +3,10 @@ namespace Miberia.T12Data.Script.Ast
 	using System;
 	using System.Diagnostics.CodeAnalysis;
 	using System.ComponentModel.Composition;
-	using Zenletia.Common.Collections;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Visitor;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
-	using Config = Miberia.T12Data.Script.Ast.TdsConfiguration;
 	using Constants = Miberia.T12Data.Script.Ast.TdsConstants;
 
 	/// <summary>

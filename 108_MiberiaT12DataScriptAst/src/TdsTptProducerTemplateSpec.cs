@@ -114,10 +114,8 @@ namespace Miberia.T12Data.Script.Ast
 		#endregion
 
 		#region Members
-		[ExcludeFromCodeCoverage]
 		public readonly TdsSingleAccess ProducerOption;
 
-		[ExcludeFromCodeCoverage]
 		public readonly Option<TdsTptParenthesizedDelimitedTableName> ProucerName;
 		#endregion
 
@@ -292,7 +290,6 @@ namespace Miberia.T12Data.Script.Ast
 		#endregion
 
 		#region Serialization
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723739254155L;
 
 		[ExcludeFromCodeCoverage]

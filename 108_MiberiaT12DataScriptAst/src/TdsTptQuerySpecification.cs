@@ -129,19 +129,14 @@ namespace Miberia.T12Data.Script.Ast
 		#endregion
 
 		#region Members
-		[ExcludeFromCodeCoverage]
 		public readonly TdsKeyword Select;
 
-		[ExcludeFromCodeCoverage]
 		public readonly Choice<TdsSingleAccess, TdsTptColumnSpecificationSequence> Columns;
 
-		[ExcludeFromCodeCoverage]
 		public readonly TdsKeyword From;
 
-		[ExcludeFromCodeCoverage]
 		public readonly TdsKeyword Operator;
 
-		[ExcludeFromCodeCoverage]
 		public readonly TdsTptProducerOperatorSpec ProducerOperatorSpecification;
 		#endregion
 
@@ -327,7 +322,6 @@ namespace Miberia.T12Data.Script.Ast
 		#endregion
 
 		#region Serialization
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723739256810L;
 
 		[ExcludeFromCodeCoverage]

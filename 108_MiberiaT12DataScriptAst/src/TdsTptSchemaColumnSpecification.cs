@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Services.Configuration;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
@@ -45,6 +44,12 @@ namespace Miberia.T12Data.Script.Ast
 
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptSchemaColumnSpecification(Option<TdsComma> comma, TdsExpr columnName, SqlDataType columnType, Option<TdsTptMacroCharsetOrDeffered> dataTypeOption, Option<TdsTptMetadataOrUsingExtension> columnOption) : this(MemberValidation(columnName, columnType) ? comma : default, columnName, columnType, dataTypeOption, columnOption, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptSchemaColumnSpecification(Option<TdsComma> comma, TdsExpr columnName, SqlDataType columnType, Option<TdsTptMacroCharsetOrDeffered> dataTypeOption, Option<TdsTptMetadataOrUsingExtension> columnOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName, columnType) ? comma : default, columnName, columnType, dataTypeOption, columnOption) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdsTptSchemaColumnSpecification(Option<TdsComma> comma, TdsExpr columnName, SqlDataType columnType, Option<TdsTptMacroCharsetOrDeffered> dataTypeOption, Option<TdsTptMetadataOrUsingExtension> columnOption, int __filler)
@@ -354,9 +359,9 @@ namespace Miberia.T12Data.Script.Ast
 					return TdsEmit.Instance.TptSchemaColumnSpecification(
 						columnName: this.columnName.GetValue(),
 						columnType: this.columnType.GetValue(),
-						Comma: comma,
-						DataTypeOption: this.dataTypeOption.Builder?.Build() ?? this.dataTypeOption.Value,
-						ColumnOption: this.columnOption.Builder?.Build() ?? this.columnOption.Value,
+						comma: comma,
+						dataTypeOption: this.dataTypeOption.Builder?.Build() ?? this.dataTypeOption.Value,
+						columnOption: this.columnOption.Builder?.Build() ?? this.columnOption.Value,
 						comments: Comments);
 				}
 				catch (ArgumentNullException ex)

@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Cloning;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using SnowConvert.Common.Script.Ast;
 using System;
 using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;

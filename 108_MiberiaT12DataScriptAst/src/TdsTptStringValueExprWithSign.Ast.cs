@@ -3,12 +3,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Beautification;
 using System.ComponentModel.Composition;
-using TdsAst;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Script.SemanticAnalyzer;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -215,7 +212,7 @@ namespace Miberia.T12Data.Script.Ast
 
         public Zenletia.Common.AST.MemberProxy<TdsTptStringValueExpression> GetStringValueExprSlot()
         {
-            return CreateMemberProxy(this, ( builder ) => builder.stringValueExpr);
+            return CreateMemberProxy(this, static ( builder ) => ref builder.stringValueExpr);
         }
 
         public Operator Operator

@@ -4,12 +4,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Beautification;
 using System.ComponentModel.Composition;
-using TdsAst;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Script.SemanticAnalyzer;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -220,7 +217,7 @@ namespace Miberia.T12Data.Script.Ast
 
         public Zenletia.Common.AST.MemberProxy<TdsTptApplyQuerySpec> GetApplyqueryspecSlot()
         {
-            return CreateMemberProxy(this, ( builder ) => builder.applyqueryspec);
+            return CreateMemberProxy(this, static ( builder ) => ref builder.applyqueryspec);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Script.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.TptScript;
+            return ElementKind.Tpt;
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Ast
         /// </summary>
         public string CodeUnitCategory => "SCRIPT";
 
-        public ElementKind GetElementKind() => ElementKind.Unit;
+        public ElementKind GetElementKind() => ElementKind.Tpump;
 
         [ExcludeFromCodeCoverage]
         internal TdsTpumpUnit(Sequence<IScriptStat> stats)
@@ -98,7 +98,6 @@ namespace Miberia.T12Data.Script.Ast
         protected override int SlotCount => 1;
 
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

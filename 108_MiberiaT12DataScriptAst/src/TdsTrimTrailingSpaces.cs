@@ -2,16 +2,13 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Types;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.GenericVisitor;
-using Zenletia.Common.AST.Factories;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -42,6 +39,12 @@ namespace Miberia.T12Data.Script.Ast
 		public TdsKeyword TrimTrailingSpaces;
 
 		// This should be used by the Node Creation Methods only
+		[ExcludeFromCodeCoverage]
+		internal TdsTrimTrailingSpaces(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword trimTrailingSpaces, Option<TdsKeyword> onOrOff) : this(MemberValidation(trimTrailingSpaces) ? point : default, set, trimTrailingSpaces, onOrOff, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTrimTrailingSpaces(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword trimTrailingSpaces, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(trimTrailingSpaces) ? point : default, set, trimTrailingSpaces, onOrOff) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTrimTrailingSpaces(Option<TdsOperator> point,
 Option<TdsKeyword> set,

@@ -2,16 +2,13 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Types;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Diagnostics.CodeAnalysis;
 using SnowFlake.Common.Script.Ast;
-using Zenletia.Common.GenericVisitor;
-using Zenletia.Common.AST.Factories;
 
 namespace Miberia.T12Data.Script.Ast
 {
@@ -41,6 +38,12 @@ namespace Miberia.T12Data.Script.Ast
 		public readonly TdsKeyword Tso;
 
 		// This should be used by the Node Creation Methods only
+		[ExcludeFromCodeCoverage]
+		internal TdsTso(Option<TdsOperator> point, TdsKeyword tso) : this(MemberValidation(tso) ? point : default, tso, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTso(Option<TdsOperator> point, TdsKeyword tso, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tso) ? point : default, tso) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTso(Option<TdsOperator> point,
 TdsKeyword tso,

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -58,6 +58,12 @@ using SnowFlake.Common.Script.Ast;
     /// The unused __filler argument only keeps this signature apart from the location-based
     /// constructor; the serializer uses it.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsUnderLine(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword underLine, Option<TdsKeyword> onOrOff, Option<TdsUnderLineParameters> parameters) : this(MemberValidation(underLine) ? point : default, set, underLine, onOrOff, parameters, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsUnderLine(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword underLine, Option<TdsKeyword> onOrOff, Option<TdsUnderLineParameters> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(underLine) ? point : default, set, underLine, onOrOff, parameters) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsUnderLine(
       Option<TdsOperator> point,

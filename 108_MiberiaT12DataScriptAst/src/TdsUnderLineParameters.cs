@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Script.Ast {
     /// The unused __filler argument only keeps this signature apart from the location-based
     /// constructor; the serializer uses it.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdsUnderLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters) : this(MemberValidation(parameters) ? parameters : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsUnderLineParameters(Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(parameters) ? parameters : default) { }
+
     [ExcludeFromCodeCoverage]
     protected TdsUnderLineParameters(
       Choice<TdsKeyword, TdsLiteralPunctuatorSequence> parameters,

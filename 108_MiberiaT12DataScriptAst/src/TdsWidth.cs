@@ -13,7 +13,6 @@ namespace Miberia.T12Data.Script.Ast
     using Miberia.T12Data.Sql.Ast;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
-    using Lozenge;
 
     using static Miberia.T12Data.Script.Ast.TdsConstants;
 
@@ -52,6 +51,12 @@ namespace Miberia.T12Data.Script.Ast
         }
 
         // Initializing constructor
+        [ExcludeFromCodeCoverage]
+        internal TdsWidth(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword width, TdsLiteral n) : this(MemberValidation(width, n) ? point : default, set, width, n, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdsWidth(Option<TdsOperator> point, Option<TdsKeyword> set, TdsKeyword width, TdsLiteral n, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(width, n) ? point : default, set, width, n) { }
+
         [ExcludeFromCodeCoverage]
         protected TdsWidth(
             Option<TdsOperator> point

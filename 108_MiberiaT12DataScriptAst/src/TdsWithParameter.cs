@@ -13,7 +13,6 @@ namespace Miberia.T12Data.Script.Ast
     using Miberia.T12Data.Sql.Ast;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
-    using Lozenge;
 
     using static Miberia.T12Data.Script.Ast.TdsConstants;
 

@@ -142,7 +142,6 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Created lazily on first access to Factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory<TdsTptAttributeAssignmentList, TdsTptAttributeAssignmentList.Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdsTptAttributeAssignmentList, TdsTptAttributeAssignmentList.Builder> Factory
@@ -476,7 +475,6 @@ namespace Miberia.T12Data.Script.Ast
         /// <summary>
         /// Lazily created, unlocked, in the same way as the list node's factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory<TdsTptAttributeDeclarationType, TdsTptAttributeDeclarationType.Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdsTptAttributeDeclarationType, TdsTptAttributeDeclarationType.Builder> Factory

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Helpers;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST.Helpers;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
@@ -356,6 +354,12 @@ namespace Miberia.T12Data.Script.Ast
 		}
 		
 		
+		[ExcludeFromCodeCoverage]
+		internal TdsTptMacroCharsetOrDeffered(Choice<TdsCommonMacrocharset, TdsTptAsDeferred> macroCharsetOrDeffered) : this(MemberValidation(macroCharsetOrDeffered) ? macroCharsetOrDeffered : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdsTptMacroCharsetOrDeffered(Choice<TdsCommonMacrocharset, TdsTptAsDeferred> macroCharsetOrDeffered, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(macroCharsetOrDeffered) ? macroCharsetOrDeffered : default) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdsTptMacroCharsetOrDeffered(Choice<TdsCommonMacrocharset, TdsTptAsDeferred> macroCharsetOrDeffered, int __filler)
 			: 

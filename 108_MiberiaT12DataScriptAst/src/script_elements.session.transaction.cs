@@ -20,14 +20,14 @@ namespace Miberia.T12Data.Script.Ast
   public class TdsSessionTransaction : Miberia.T12Data.Script.Ast.TdsStatWithSet,
       ITdsScriptTopLevelStatement, Miberia.T12Data.Script.Ast.IBteqAst
   {
-    public readonly Miberia.T12Data.Sql.Ast.TdsKeyword Session;
-    public readonly Miberia.T12Data.Sql.Ast.TdsKeyword Transaction;
-    public readonly Miberia.T12Data.Sql.Ast.TdsKeyword Value;
+    public readonly Miberia.T12Data.Script.Ast.TdsKeyword Session;
+    public readonly Miberia.T12Data.Script.Ast.TdsKeyword Transaction;
+    public readonly Miberia.T12Data.Script.Ast.TdsKeyword Value;
 
     public const string NodeName = "SessionTransaction";
 
     [ExcludeFromCodeCoverage]
-    static bool MemberValidation(Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword transaction, Miberia.T12Data.Sql.Ast.TdsKeyword value)
+    static bool MemberValidation(Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword transaction, Miberia.T12Data.Script.Ast.TdsKeyword value)
     { 
       string n;
       
@@ -48,8 +48,14 @@ namespace Miberia.T12Data.Script.Ast
     /// <see cref="TdsSessionTransaction"/> class.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdsSessionTransaction(Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword transaction, Miberia.T12Data.Script.Ast.TdsKeyword value) : this(MemberValidation(session, transaction, value) ? point : default, set, session, transaction, value, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsSessionTransaction(Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword transaction, Miberia.T12Data.Script.Ast.TdsKeyword value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(session, transaction, value) ? point : default, set, session, transaction, value) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsSessionTransaction(
-      Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword transaction, Miberia.T12Data.Sql.Ast.TdsKeyword value, int __filler)
+      Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword transaction, Miberia.T12Data.Script.Ast.TdsKeyword value, int __filler)
       : 
         base(point, set, 0)
     {
@@ -60,7 +66,7 @@ namespace Miberia.T12Data.Script.Ast
 
     [ExcludeFromCodeCoverage]
     protected TdsSessionTransaction(
-      ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword transaction, Miberia.T12Data.Sql.Ast.TdsKeyword value)
+      ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword transaction, Miberia.T12Data.Script.Ast.TdsKeyword value)
       : 
         base(ref locationInfo, point, set)
     {
@@ -284,9 +290,9 @@ namespace Miberia.T12Data.Script.Ast
 				return new TdsSessionTransaction(
 					Option<TdsOperator>.Read(ctx),
 					Option<TdsKeyword>.Read(ctx),
-					(Miberia.T12Data.Sql.Ast.TdsKeyword)ctx.Read(),
-					(Miberia.T12Data.Sql.Ast.TdsKeyword)ctx.Read(),
-					(Miberia.T12Data.Sql.Ast.TdsKeyword)ctx.Read(),
+					(Miberia.T12Data.Script.Ast.TdsKeyword)ctx.Read(),
+					(Miberia.T12Data.Script.Ast.TdsKeyword)ctx.Read(),
+					(Miberia.T12Data.Script.Ast.TdsKeyword)ctx.Read(),
 				0);
 			}
 		}

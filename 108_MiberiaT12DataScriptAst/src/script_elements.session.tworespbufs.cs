@@ -25,14 +25,14 @@ namespace Miberia.T12Data.Script.Ast
 		/// ordering the base machinery sees.
 		/// </summary>
 		[Compound.After("Set")]
-    public Miberia.T12Data.Sql.Ast.TdsKeyword Session;
+    public Miberia.T12Data.Script.Ast.TdsKeyword Session;
 		[Compound.After("Session")]
-    public Miberia.T12Data.Sql.Ast.TdsKeyword Tworespbufs;
+    public Miberia.T12Data.Script.Ast.TdsKeyword Tworespbufs;
 
     public const string NodeName = "SessionTworespbufs";
 
     [ExcludeFromCodeCoverage]
-    static bool MemberValidation(Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword tworespbufs)
+    static bool MemberValidation(Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword tworespbufs)
     { 
       string n;
       
@@ -53,8 +53,14 @@ namespace Miberia.T12Data.Script.Ast
     /// <see cref="TdsSessionTworespbufs"/> class.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdsSessionTworespbufs(Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff) : this(MemberValidation(session, tworespbufs) ? point : default, set, session, tworespbufs, onOrOff, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdsSessionTworespbufs(Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(session, tworespbufs) ? point : default, set, session, tworespbufs, onOrOff) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdsSessionTworespbufs(
-      Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff, int __filler)
+      Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff, int __filler)
       : 
         base(point, set, onOrOff, 0)
     {
@@ -64,7 +70,7 @@ namespace Miberia.T12Data.Script.Ast
 
     [ExcludeFromCodeCoverage]
     protected TdsSessionTworespbufs(
-      ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Sql.Ast.TdsKeyword session, Miberia.T12Data.Sql.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff)
+      ref LocationInfo locationInfo, Option<TdsOperator> point, Option<TdsKeyword> set, Miberia.T12Data.Script.Ast.TdsKeyword session, Miberia.T12Data.Script.Ast.TdsKeyword tworespbufs, Option<TdsKeyword> onOrOff)
       : 
         base(ref locationInfo, point, set, onOrOff)
     {
@@ -304,8 +310,8 @@ namespace Miberia.T12Data.Script.Ast
 				return new TdsSessionTworespbufs(
 					Option<TdsOperator>.Read(ctx),
 					Option<TdsKeyword>.Read(ctx),
-					(Miberia.T12Data.Sql.Ast.TdsKeyword)ctx.Read(),
-					(Miberia.T12Data.Sql.Ast.TdsKeyword)ctx.Read(),
+					(Miberia.T12Data.Script.Ast.TdsKeyword)ctx.Read(),
+					(Miberia.T12Data.Script.Ast.TdsKeyword)ctx.Read(),
 					Option<TdsKeyword>.Read(ctx),
 				0);
 			}

@@ -227,7 +227,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // Marks this node as a structural wrapper, so lineage passes through it to the
                 // statement returned by GetStatement.
-                return RelationKind.StructuralWrapper;
+                return RelationKind.SqlStatement;
             }
         }
         /// <summary>

@@ -6,10 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using ICompletion = Zenletia.Common.AST.ICompletion;
-using ImperativeCompletion = Zenletia.Common.AST.ImperativeCompletion;
-using ISet = Zenletia.Common.AST.ISet;
-using Version = Zenletia.Common.AST.Version;
 
 namespace Miberia.T12Data.Sql.Ast;
 

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Constants;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -78,6 +77,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// The unused int only tells this overload apart from the others. It sets the members
         /// without validation.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdAfterJournal(Option<TdAfterJournalValues> afterJournalKeyword, SqlKeyword after, TdKeyword journal) : this(MemberValidation(after, journal) ? afterJournalKeyword : default, after, journal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdAfterJournal(Option<TdAfterJournalValues> afterJournalKeyword, SqlKeyword after, TdKeyword journal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(after, journal) ? afterJournalKeyword : default, after, journal) { }
+
         [ExcludeFromCodeCoverage]
         protected TdAfterJournal(Option<TdAfterJournalValues> afterJournalKeyword, SqlKeyword after, TdKeyword journal, int __filler)
             :base(0)

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Sql.Ast {
@@ -150,7 +150,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			// it, even an empty Option. For example, Copy(withTies: Option.New<SqlWithTies>(null))
 			// would drop WithTies and keep everything else. Lpar and Rpar are always taken from
 			// this node.
-			TdWindowSpecification copy = TdEmit.Instance.CreateWindowSpecification(Lpar: Lpar, ExistingWindowName: existingWindowName == null ? ExistingWindowName: existingWindowName.Value, PartitionClause: partitionClause == null ? PartitionClause: partitionClause.Value, OrderByClause: orderByClause == null ? OrderByClause: orderByClause.Value, WithTies: withTies == null ? WithTies: withTies.Value, FrameClause: frameClause == null ? FrameClause: frameClause.Value, Rpar: Rpar);
+			TdWindowSpecification copy = TdEmit.Instance.CreateWindowSpecification(lpar: Lpar, existingWindowName: existingWindowName == null ? ExistingWindowName: existingWindowName.Value, partitionClause: partitionClause == null ? PartitionClause: partitionClause.Value, orderByClause: orderByClause == null ? OrderByClause: orderByClause.Value, withTies: withTies == null ? WithTies: withTies.Value, frameClause: frameClause == null ? FrameClause: frameClause.Value, rpar: Rpar);
 			
 			// The copy is registered through TrackCopy, using the given token source when one is
 			// supplied.
@@ -333,7 +333,7 @@ namespace Miberia.T12Data.Sql.Ast {
 					// Without an origin, the node comes from the emitter along with the builder's
 					// Comments. An ArgumentNullException thrown there is turned into the builder's
 					// missing-member exception.
-					return TdEmit.Instance.WindowSpecification(ExistingWindowName: ((IBuilder<Miberia.AnsiSql.AST.SqlName>)existingWindowName.Builder)?.Build() ?? existingWindowName.Value, PartitionClause: ((IBuilder<Miberia.AnsiSql.AST.ISqlWindowPartitioning>)partitionClause.Builder)?.Build() ?? partitionClause.Value, OrderByClause: ((IBuilder<Miberia.AnsiSql.AST.ISqlWindowOrdering>)orderByClause.Builder)?.Build() ?? orderByClause.Value, WithTies: ((IBuilder<Miberia.AnsiSql.AST.SqlWithTies>)withTies.Builder)?.Build() ?? withTies.Value, FrameClause: ((IBuilder<Miberia.AnsiSql.AST.SqlWindowFrameClause>)frameClause.Builder)?.Build() ?? frameClause.Value, comments: Comments);
+					return TdEmit.Instance.WindowSpecification(existingWindowName: ((IBuilder<Miberia.AnsiSql.AST.SqlName>)existingWindowName.Builder)?.Build() ?? existingWindowName.Value, partitionClause: ((IBuilder<Miberia.AnsiSql.AST.ISqlWindowPartitioning>)partitionClause.Builder)?.Build() ?? partitionClause.Value, orderByClause: ((IBuilder<Miberia.AnsiSql.AST.ISqlWindowOrdering>)orderByClause.Builder)?.Build() ?? orderByClause.Value, withTies: ((IBuilder<Miberia.AnsiSql.AST.SqlWithTies>)withTies.Builder)?.Build() ?? withTies.Value, frameClause: ((IBuilder<Miberia.AnsiSql.AST.SqlWindowFrameClause>)frameClause.Builder)?.Build() ?? frameClause.Value, comments: Comments);
 				} catch (System.ArgumentNullException e) {
 					throw GetMissingMemberException(e);
 				}

@@ -33,6 +33,12 @@ namespace Miberia.T12Data.Sql.Ast {
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdTimeZoneValue(Option<SqlKeyword> time, Option<SqlKeyword> zone, SqlExpr expr) : this(MemberValidation(expr) ? time : default, zone, expr, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdTimeZoneValue(Option<SqlKeyword> time, Option<SqlKeyword> zone, SqlExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expr) ? time : default, zone, expr) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdTimeZoneValue(Option<SqlKeyword> time, Option<SqlKeyword> zone, SqlExpr expr, int __filler) : base(0)
 		{
 			Time = time; Zone = zone; Expr = expr;
@@ -91,8 +97,8 @@ namespace Miberia.T12Data.Sql.Ast {
       // A null flag keeps the current keyword, true inserts a fresh TIME or ZONE keyword, and
       // false drops it. For example, Copy(zone: false) keeps Time and Expr and removes ZONE.
       var copy = TdEmit.Instance.CreateTimeZoneValue(
-				time.HasValue? (time.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.TIME : Option.Empty) : Time, 
-				zone.HasValue? (zone.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.ZONE : Option.Empty) : Zone, 
+				time.HasValue? (time.Value? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Time : Option.Empty) : Time, 
+				zone.HasValue? (zone.Value? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Zone : Option.Empty) : Zone, 
 				expr ?? Expr
 			);
 			TrackCopy(copy, trackerTokenSource);

@@ -35,6 +35,12 @@ public class TdColumnPartition : TdCompound
     }
 
     [ExcludeFromCodeCoverage]
+    internal TdColumnPartition(Option<TdAllBut> allBut, SqlPunctuator lpar, Sequence<TdColumnPartitionDefinition, SqlComma> tColumnPartitionDefinitions, SqlPunctuator rpar) : this(MemberValidation(lpar, tColumnPartitionDefinitions, rpar) ? allBut : default, lpar, tColumnPartitionDefinitions, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdColumnPartition(Option<TdAllBut> allBut, SqlPunctuator lpar, Sequence<TdColumnPartitionDefinition, SqlComma> tColumnPartitionDefinitions, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, tColumnPartitionDefinitions, rpar) ? allBut : default, lpar, tColumnPartitionDefinitions, rpar) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdColumnPartition(Option<TdAllBut> allBut, SqlPunctuator lpar, Sequence<TdColumnPartitionDefinition, SqlComma> tColumnPartitionDefinitions, SqlPunctuator rpar, int __filler)
         : base(0)
     {
@@ -99,7 +105,6 @@ public class TdColumnPartition : TdCompound
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 4;
 
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
     [ExcludeFromCodeCoverage]
     public static Factory<TdColumnPartition, TdColumnPartition.Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -266,6 +271,12 @@ public class TdColumnPartitionDefinition : TdCompound
     }
 
     [ExcludeFromCodeCoverage]
+    internal TdColumnPartitionDefinition(Option<TdColumnOrRowKeyword> columnOrRow, TdColumnsPartitioning multipleColumns, Option<TdAutoCompress> autoCompress) : this(MemberValidation(multipleColumns) ? columnOrRow : default, multipleColumns, autoCompress, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdColumnPartitionDefinition(Option<TdColumnOrRowKeyword> columnOrRow, TdColumnsPartitioning multipleColumns, Option<TdAutoCompress> autoCompress, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(multipleColumns) ? columnOrRow : default, multipleColumns, autoCompress) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdColumnPartitionDefinition(Option<TdColumnOrRowKeyword> columnOrRow, TdColumnsPartitioning multipleColumns, Option<TdAutoCompress> autoCompress, int __filler)
         : base(0)
     {
@@ -326,7 +337,6 @@ public class TdColumnPartitionDefinition : TdCompound
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 3;
 
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
     [ExcludeFromCodeCoverage]
     public static Factory<TdColumnPartitionDefinition, TdColumnPartitionDefinition.Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Sql.Ast

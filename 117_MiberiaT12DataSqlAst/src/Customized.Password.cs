@@ -166,7 +166,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null attributes argument keeps the current Attributes; true forces the keyword and
             // false removes it. A null expression keeps the current Expression. Password and Equal
             // are always carried over.
-            var ret = TdEmit.Instance.CreatePassword(Password, attributes.HasValue ? (attributes.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Attributes : (Option<SqlKeyword>)Option.Empty) : Attributes, Equal, expression ?? Expression);
+            var ret = TdEmit.Instance.CreatePassword(Password, attributes.HasValue ? (attributes.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Attributes : (Option<SqlKeyword>)Option.Empty) : Attributes, Equal, expression ?? Expression);
             TrackCopy(ret, trackerTokenSource);
             return ret;
         }

@@ -116,6 +116,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// from the located constructor with the same members.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdLoggingLimitSqlText(Option<SqlKeyword> and, TdKeyword sqlText, Zenletia.Common.AST.Option<TdAssignNumber> assignNumber) : this(and, sqlText, assignNumber, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdLoggingLimitSqlText(Option<SqlKeyword> and, TdKeyword sqlText, Zenletia.Common.AST.Option<TdAssignNumber> assignNumber, ref LocationInfo locationInfo) : this(ref locationInfo, and, sqlText, assignNumber) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdLoggingLimitSqlText(Option<SqlKeyword> and, TdKeyword sqlText, Zenletia.Common.AST.Option<TdAssignNumber> assignNumber, int __filler): 
             base(and, 0)
         {
@@ -191,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null and keeps the current And token, true forces the AND keyword, and false drops
             // it. The same null-means-keep rule applies to assignNumber. SqlText is always carried
             // over unchanged.
-            var newNode = TdEmit.Instance.CreateLoggingLimitSqlText(and.HasValue ? (and.Value ? Keyword.And : Option<SqlKeyword>.Empty) : this.And, this.SqlText, assignNumber.HasValue ? assignNumber.Value : this.AssignNumber);
+            var newNode = TdEmit.Instance.CreateLoggingLimitSqlText(and.HasValue ? (and.Value ? global::Miberia.AnsiSql.AST.Keyword.And : Option<SqlKeyword>.Empty) : this.And, this.SqlText, assignNumber.HasValue ? assignNumber.Value : this.AssignNumber);
             // Records the link from this node to its copy so that copy tracking can follow the
             // rewrite.
             this.TrackCopy(newNode, trackerTokenSource);
@@ -394,6 +400,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// constructor.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdLoggingLimitSummary(Option<SqlKeyword> and, TdKeyword summary, SqlOperator assign, SqlLiteral number1, SqlPunctuator comma1, SqlLiteral number2, SqlPunctuator comma2, SqlLiteral number3, Zenletia.Common.AST.Option<TdIOUnitsKeyword> units) : this(and, summary, assign, number1, comma1, number2, comma2, number3, units, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdLoggingLimitSummary(Option<SqlKeyword> and, TdKeyword summary, SqlOperator assign, SqlLiteral number1, SqlPunctuator comma1, SqlLiteral number2, SqlPunctuator comma2, SqlLiteral number3, Zenletia.Common.AST.Option<TdIOUnitsKeyword> units, ref LocationInfo locationInfo) : this(ref locationInfo, and, summary, assign, number1, comma1, number2, comma2, number3, units) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdLoggingLimitSummary(Option<SqlKeyword> and, TdKeyword summary, SqlOperator assign, SqlLiteral number1, SqlPunctuator comma1, SqlLiteral number2, SqlPunctuator comma2, SqlLiteral number3, Zenletia.Common.AST.Option<TdIOUnitsKeyword> units, int __filler): 
             base(and, 0)
         {
@@ -487,7 +499,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Each of number1, number2 and number3 is replaced only when non-null, and units only
             // when it has a value. The units enum is converted back to the node type by explicit
             // cast. Summary, Assign and both commas are always kept from this node.
-            var newNode = TdEmit.Instance.CreateLoggingLimitSummary(and.HasValue ? (and.Value ? Keyword.And : Option<SqlKeyword>.Empty) : this.And, this.Summary, this.Assign, number1 == null ? this.Number1 : number1, this.Comma1, number2 == null ? this.Number2 : number2, this.Comma2, number3 == null ? this.Number3 : number3, units.HasValue ? (TdIOUnitsKeyword)units.Value : this.Units);
+            var newNode = TdEmit.Instance.CreateLoggingLimitSummary(and.HasValue ? (and.Value ? global::Miberia.AnsiSql.AST.Keyword.And : Option<SqlKeyword>.Empty) : this.And, this.Summary, this.Assign, number1 == null ? this.Number1 : number1, this.Comma1, number2 == null ? this.Number2 : number2, this.Comma2, number3 == null ? this.Number3 : number3, units.HasValue ? (TdIOUnitsKeyword)units.Value : this.Units);
             this.TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Decorators;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;

@@ -36,6 +36,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// overload the serializer uses, and it passes 0 to the base.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdTimeOptionValidTime(Option<TdCurrentSequencedKeyword> keyword, Option<TdKeyword> validTime, Option<TdPeriodLiteral> periodLiteral, Option<SqlFunctionExpr> periodConstructor, Option<TdTimeOptionAsOf> asOf) : this(MemberValidation() ? keyword : default, validTime, periodLiteral, periodConstructor, asOf, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTimeOptionValidTime(Option<TdCurrentSequencedKeyword> keyword, Option<TdKeyword> validTime, Option<TdPeriodLiteral> periodLiteral, Option<SqlFunctionExpr> periodConstructor, Option<TdTimeOptionAsOf> asOf, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? keyword : default, validTime, periodLiteral, periodConstructor, asOf) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdTimeOptionValidTime(Option<TdCurrentSequencedKeyword> keyword, Option<TdKeyword> validTime, Option<TdPeriodLiteral> periodLiteral, Option<SqlFunctionExpr> periodConstructor, Option<TdTimeOptionAsOf> asOf, Int32 __filler)
             :
               base(0)

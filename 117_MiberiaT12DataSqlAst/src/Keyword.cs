@@ -1,12 +1,10 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.DataStructures;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parsers;
 
 namespace Miberia.T12Data.Sql.Ast
 {

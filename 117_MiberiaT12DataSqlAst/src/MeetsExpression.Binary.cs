@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using SC.Common.Ast.AnsiSqlAst;
-using System;
 using System.Diagnostics.CodeAnalysis;
 using Precedence = Miberia.AnsiSql.AST.Precedence;
 
@@ -32,7 +30,7 @@ public partial class TdMeetsExpression : SqlExpr, IT12DataAst
     ///</summary>
     public readonly SqlExpr Right;
 
-    protected override Precedence Precedence => Precedence.RelationalComparasion;
+    protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
     [ExcludeFromCodeCoverage]
     internal TdMeetsExpression(SqlExpr left, Option<SqlNotKeywordBase> not, TdOperator meets, SqlExpr right)

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
@@ -325,6 +325,12 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdInsertValuesSequence(Option<SqlKeyword> values, TdExpressionSequence valuesSequence) : this(MemberValidation(valuesSequence) ? values : default, valuesSequence, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdInsertValuesSequence(Option<SqlKeyword> values, TdExpressionSequence valuesSequence, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(valuesSequence) ? values : default, valuesSequence) { }
+
+		[ExcludeFromCodeCoverage]
         protected TdInsertValuesSequence(Option<SqlKeyword> values, TdExpressionSequence valuesSequence, int __filler)
 			: base(0)
 		{
@@ -409,7 +415,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// A null flag keeps this node's own Values, true forces the VALUES keyword, and false
 			// drops it. A null argument can therefore never remove the keyword; pass false to do
 			// that.
-			var copy = TdEmit.Instance.CreateInsertValuesSequence(values.HasValue ? (values.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.VALUES : Option.Empty) : this.Values, valuesSequence ?? this.ValuesSequence); 
+			var copy = TdEmit.Instance.CreateInsertValuesSequence(values.HasValue ? (values.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Values : Option.Empty) : this.Values, valuesSequence ?? this.ValuesSequence); 
             TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -44,6 +44,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// attribute.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdMacroArgumentAttributes(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.AnsiSql.AST.ISqlColumnDefinitionOption attribute) : this(MemberValidation(attribute) ? comma : default, attribute, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdMacroArgumentAttributes(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.AnsiSql.AST.ISqlColumnDefinitionOption attribute, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(attribute) ? comma : default, attribute) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdMacroArgumentAttributes(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, Miberia.AnsiSql.AST.ISqlColumnDefinitionOption attribute, int __filler) : 
                 base(0)
         {

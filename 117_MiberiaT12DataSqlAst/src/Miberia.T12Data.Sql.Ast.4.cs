@@ -181,7 +181,7 @@ namespace Miberia.T12Data.Sql.Ast {
 				SqlEmit.Instance.Keyword(SqlKeywordKind.Modify, comments),
 				SqlEmit.Instance.Keyword(SqlKeywordKind.User, comments),
 				userName,
-				SqlEmit.Instance.Keyword(SqlKeywordKind.As, comments),
+				SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments),
 				Option.New(firstOptions),
 				(comma ?? modifyUserCommaDefaultValue)
 					? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Comma, comments)
@@ -270,12 +270,12 @@ namespace Miberia.T12Data.Sql.Ast {
 			bool? not = default(bool?),
 			Comments comments = default)
 			=> CreateNotDefault(
-				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LeftParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments),
 				(not ?? notDefaultNotDefaultValue)
 					? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(SqlKeywordKind.Not, comments)
 					: Option<SqlKeyword>.Empty,
 				SqlEmit.Instance.Keyword(SqlKeywordKind.Default, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RightParenthesis, comments));
+				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal TdNotDefault CreateNotDefault(
@@ -533,11 +533,11 @@ namespace Miberia.T12Data.Sql.Ast {
 			Comments comments = default)
 			=> CreateTransform(
 				SqlEmit.Instance.Keyword(SqlKeywordKind.Transform, comments),
-				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LeftParenthesis, comments),
+				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments),
 				(object)expression == null 
 					? Sequence<SqlExpr, SqlComma>.Empty 
 					: expression,
-				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RightParenthesis, comments));
+				SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments));
 
 		[ExcludeFromCodeCoverage]
 		internal TdTransform CreateTransform(

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -235,7 +235,7 @@ namespace Miberia.T12Data.Sql.Ast
 			public SqlReturnsClause ReturnsClause
 			{
 				get => returnsClause.Value;
-				set => returnsClause.SetValue(value, builder: this);
+				set => returnsClause.SetValue(value, owner: this);
 			}
 			public TBuilder GetReturnsClauseBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlReturnsClause where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
@@ -243,7 +243,7 @@ namespace Miberia.T12Data.Sql.Ast
 			}
 			public void SetReturnsClauseBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlReturnsClause
 			{
-				returnsClause.SetBuilder(builder, builder: this);
+				returnsClause.SetBuilder(builder, this);
 			}
 			public MemberProxy<SqlReturnsClause> GetReturnsClauseSlot()
 			{

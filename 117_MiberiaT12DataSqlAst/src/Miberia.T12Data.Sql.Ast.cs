@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeGenUtils;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using global::Miberia.AnsiSql.AST;
@@ -516,7 +515,6 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeGenUtils;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using global::Miberia.AnsiSql.AST;

@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
         public readonly Option<TdNoRangeUnknown> NoRangeUnknown;
         public readonly SqlPunctuator Rpar;
 
-        protected override Precedence Precedence => Precedence.LeftAssociative;
+        protected override Precedence Precedence => Precedence.Primary;
 
         /// <summary>
         /// Public method to extract the boundary values of the range to create partitioning.
@@ -288,7 +288,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623854980L;
 
         [ExcludeFromCodeCoverage]

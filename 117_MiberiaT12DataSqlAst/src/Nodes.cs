@@ -131,7 +131,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return T12Data.TdConstants.IsolationLevelReadUncommitedAcronym; } }
+        protected override int AstType { get { return TdConstants.IsolationLevelReadUncommitedAcronym; } }
 
         /// <summary>
         /// Slot 0 is the only child. Adding a member means adding a case here and raising SlotCount
@@ -174,7 +174,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdIsolationLevelReadUncommitedAcronym Copy(ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            TdIsolationLevelReadUncommitedAcronym copy = T12Data.TdEmit.Instance.CreateIsolationLevelReadUncommitedAcronym(Ru);
+            TdIsolationLevelReadUncommitedAcronym copy = TdEmit.Instance.CreateIsolationLevelReadUncommitedAcronym(Ru);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -186,7 +186,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return T12Data.TdEmit.Instance.CreateIsolationLevelReadUncommitedAcronym(ctx.Apply(Ru));
+            return TdEmit.Instance.CreateIsolationLevelReadUncommitedAcronym(ctx.Apply(Ru));
         }
 
         [ExcludeFromCodeCoverage]
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
             /// <inheritdoc/>
-            public override int TypeId { get { return T12Data.TdConstants.IsolationLevelReadUncommitedAcronym; } }
+            public override int TypeId { get { return TdConstants.IsolationLevelReadUncommitedAcronym; } }
 
             /// <summary>
             /// With an origin, the build is a tracked copy of it. Without one, the node is emitted
@@ -276,7 +276,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     try
                     {
-                        return T12Data.TdEmit.Instance.IsolationLevelReadUncommitedAcronym(Comments);
+                        return TdEmit.Instance.IsolationLevelReadUncommitedAcronym(Comments);
                     }
                     catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
                 }
@@ -376,7 +376,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return T12Data.TdConstants.IsolationLevelSerializableAcronym; } }
+        protected override int AstType { get { return TdConstants.IsolationLevelSerializableAcronym; } }
 
         /// <summary>
         /// One child at slot 0. Keep this in step with SlotCount.
@@ -412,7 +412,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdIsolationLevelSerializableAcronym Copy(ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            TdIsolationLevelSerializableAcronym copy = T12Data.TdEmit.Instance.CreateIsolationLevelSerializableAcronym(Sr);
+            TdIsolationLevelSerializableAcronym copy = TdEmit.Instance.CreateIsolationLevelSerializableAcronym(Sr);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -421,7 +421,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return T12Data.TdEmit.Instance.CreateIsolationLevelSerializableAcronym(ctx.Apply(Sr));
+            return TdEmit.Instance.CreateIsolationLevelSerializableAcronym(ctx.Apply(Sr));
         }
 
         [ExcludeFromCodeCoverage]
@@ -480,7 +480,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
             /// <inheritdoc/>
-            public override int TypeId { get { return T12Data.TdConstants.IsolationLevelSerializableAcronym; } }
+            public override int TypeId { get { return TdConstants.IsolationLevelSerializableAcronym; } }
 
             /// <summary>
             /// Copies the origin when one is set; otherwise emits from the comments, turning
@@ -497,7 +497,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     try
                     {
-                        return T12Data.TdEmit.Instance.IsolationLevelSerializableAcronym(Comments);
+                        return TdEmit.Instance.IsolationLevelSerializableAcronym(Comments);
                     }
                     catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
                 }
@@ -587,7 +587,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return T12Data.TdConstants.RequestKeyword; } }
+        protected override int AstType { get { return TdConstants.RequestKeyword; } }
 
         /// <summary>
         /// Request is the only slot. SlotCount must match the cases handled here.
@@ -622,7 +622,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdRequestKeyword Copy(ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            TdRequestKeyword copy = T12Data.TdEmit.Instance.CreateRequestKeyword(Request);
+            TdRequestKeyword copy = TdEmit.Instance.CreateRequestKeyword(Request);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -631,7 +631,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return T12Data.TdEmit.Instance.CreateRequestKeyword(ctx.Apply(Request));
+            return TdEmit.Instance.CreateRequestKeyword(ctx.Apply(Request));
         }
 
         [ExcludeFromCodeCoverage]
@@ -687,7 +687,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
             /// <inheritdoc/>
-            public override int TypeId { get { return T12Data.TdConstants.RequestKeyword; } }
+            public override int TypeId { get { return TdConstants.RequestKeyword; } }
 
             /// <summary>
             /// Either copies the origin or emits from comments. A missing member becomes the
@@ -704,7 +704,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     try
                     {
-                        return T12Data.TdEmit.Instance.RequestKeyword(Comments);
+                        return TdEmit.Instance.RequestKeyword(Comments);
                     }
                     catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
                 }
@@ -802,7 +802,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected override int AstType { get { return T12Data.TdConstants.SessionKeyword; } }
+        protected override int AstType { get { return TdConstants.SessionKeyword; } }
 
         /// <summary>
         /// Session is the single slot, index 0.
@@ -837,7 +837,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdSessionKeyword Copy(ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            TdSessionKeyword copy = T12Data.TdEmit.Instance.CreateSessionKeyword(Session);
+            TdSessionKeyword copy = TdEmit.Instance.CreateSessionKeyword(Session);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -846,7 +846,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return T12Data.TdEmit.Instance.CreateSessionKeyword(ctx.Apply(Session));
+            return TdEmit.Instance.CreateSessionKeyword(ctx.Apply(Session));
         }
 
         [ExcludeFromCodeCoverage]
@@ -903,7 +903,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
             /// <inheritdoc/>
-            public override int TypeId { get { return T12Data.TdConstants.SessionKeyword; } }
+            public override int TypeId { get { return TdConstants.SessionKeyword; } }
 
             /// <summary>
             /// Either copies the origin or emits from comments. A missing member becomes the
@@ -920,7 +920,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     try
                     {
-                        return T12Data.TdEmit.Instance.SessionKeyword(Comments);
+                        return TdEmit.Instance.SessionKeyword(Comments);
                     }
                     catch (System.ArgumentNullException e) { throw GetMissingMemberException(e); }
                 }

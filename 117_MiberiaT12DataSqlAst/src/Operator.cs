@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parsers;
 
 namespace Miberia.T12Data.Sql.Ast
 {

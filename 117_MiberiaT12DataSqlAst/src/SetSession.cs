@@ -89,7 +89,7 @@ public class TdSetSessionCalendar : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSql
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected override int AstType { get { return global::Miberia.T12Data.Sql.TdConstants.SetSessionCalendar; } }
+    protected override int AstType { get { return global::Miberia.T12Data.Sql.Ast.TdConstants.SetSessionCalendar; } }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected override int GetSlot(int index, ref global::Zenletia.Common.AST.Slot slot)
@@ -122,7 +122,7 @@ public class TdSetSessionCalendar : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSql
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public TdSetSessionCalendar Copy(global::Miberia.AnsiSql.AST.SqlSetSessionAbstract setSession = null, TdCalendarValueKeyword calendarName = null, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        var copy = global::Miberia.T12Data.Sql.TdEmit.Instance.CreateSetSessionCalendar(setSession ?? SetSession, this.Calendar, this.Assign, calendarName ?? CalendarName);
+        var copy = global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.CreateSetSessionCalendar(setSession ?? SetSession, this.Calendar, this.Assign, calendarName ?? CalendarName);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
@@ -138,7 +138,7 @@ public class TdSetSessionCalendar : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSql
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public override global::Zenletia.Common.AST.LanguageServices Services { get { return TdLanguageServices.Instance; } }
 
-    private static readonly global::Zenletia.Common.Nil InitToken = Miberia.T12Data.Sql.TdLanguageServices.InitToken;
+    private static readonly global::Zenletia.Common.Nil InitToken = Miberia.T12Data.Sql.Ast.TdLanguageServices.InitToken;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private class NodeFactory : global::Zenletia.Common.AST.Factory<TdSetSessionCalendar, Builder>
@@ -260,7 +260,7 @@ public class TdSetSessionCalendar : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSql
             {
                 // Without an origin, TdEmit supplies the Calendar and Assign tokens and attaches
                 // Comments; a missing member surfaces as ArgumentNullException.
-                return global::Miberia.T12Data.Sql.TdEmit.Instance.SetSessionCalendar(setSession.GetValue(), calendarName, Comments);
+                return global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.SetSessionCalendar(setSession.GetValue(), calendarName, Comments);
             }
             catch (global::System.ArgumentNullException e)
             {
@@ -356,7 +356,7 @@ public class TdSetSessionCollation : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSq
     }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected override int AstType { get { return global::Miberia.T12Data.Sql.TdConstants.SetSessionCollation; } }
+    protected override int AstType { get { return global::Miberia.T12Data.Sql.Ast.TdConstants.SetSessionCollation; } }
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected override int GetSlot(int index, ref global::Zenletia.Common.AST.Slot slot)
@@ -387,7 +387,7 @@ public class TdSetSessionCollation : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSq
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public TdSetSessionCollation Copy(global::Miberia.AnsiSql.AST.SqlSetSessionAbstract setSession = null, TdCollationValueKeyword collationSequence = null, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        var copy = global::Miberia.T12Data.Sql.TdEmit.Instance.CreateSetSessionCollation(setSession ?? SetSession, this.Collation, collationSequence ?? CollationSequence);
+        var copy = global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.CreateSetSessionCollation(setSession ?? SetSession, this.Collation, collationSequence ?? CollationSequence);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }
@@ -401,7 +401,7 @@ public class TdSetSessionCollation : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSq
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public override global::Zenletia.Common.AST.LanguageServices Services { get { return TdLanguageServices.Instance; } }
 
-    private static readonly global::Zenletia.Common.Nil InitToken = Miberia.T12Data.Sql.TdLanguageServices.InitToken;
+    private static readonly global::Zenletia.Common.Nil InitToken = Miberia.T12Data.Sql.Ast.TdLanguageServices.InitToken;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private class NodeFactory : global::Zenletia.Common.AST.Factory<TdSetSessionCollation, Builder>
@@ -513,7 +513,7 @@ public class TdSetSessionCollation : Miberia.AnsiSql.AST.SqlStat, Miberia.AnsiSq
             try
             {
                 // Without an origin, TdEmit supplies the Collation keyword and attaches Comments.
-                return global::Miberia.T12Data.Sql.TdEmit.Instance.SetSessionCollation(setSession.GetValue(), collationSequence, Comments);
+                return global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.SetSessionCollation(setSession.GetValue(), collationSequence, Comments);
             }
             catch (global::System.ArgumentNullException e)
             {

@@ -414,6 +414,12 @@ public class TdSetTimeZoneString : TdSetTimeZoneValue
 	/// without validation.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
+	internal TdSetTimeZoneString(Option<ISy.SqlSign> sign, ISy.SqlLiteral timeZoneString) : this(MemberValidation(timeZoneString) ? sign : default, timeZoneString, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TdSetTimeZoneString(Option<ISy.SqlSign> sign, ISy.SqlLiteral timeZoneString, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(timeZoneString) ? sign : default, timeZoneString) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TdSetTimeZoneString(Option<ISy.SqlSign> sign, ISy.SqlLiteral timeZoneString, int __filler)
 		: base(0)
 	{

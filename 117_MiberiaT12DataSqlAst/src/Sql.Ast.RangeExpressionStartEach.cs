@@ -6,7 +6,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serialization;
 using TdNode = Zenletia.Common.AST.ICompound;
 using TdBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.T12Data.Sql.Ast.TdRangeExpressionStartEach>;
 

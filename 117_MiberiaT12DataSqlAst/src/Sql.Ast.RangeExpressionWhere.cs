@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serialization;
 using TdNode = Miberia.T12Data.Sql.Ast.TdRangeExpressionWhere;
 using TdBuilder = Zenletia.Common.AST.IAstBuilder<Miberia.T12Data.Sql.Ast.TdRangeExpressionWhere>;
 

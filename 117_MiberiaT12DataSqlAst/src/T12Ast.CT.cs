@@ -3,12 +3,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
-using Zenletia.Common.Metadata;
-using Zenletia.Common.Model;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
@@ -259,6 +255,12 @@ namespace Miberia.T12Data.Sql.Ast
             if(message != null) throw new global::System.ArgumentNullException(message, "TdGeneratedAsTimeColumn must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TdGeneratedAsTimeColumn(Zenletia.Common.AST.Option<SqlKeyword> system, TdKeyword timeColumn) : this(MemberValidation(timeColumn) ? system : default, timeColumn, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdGeneratedAsTimeColumn(Zenletia.Common.AST.Option<SqlKeyword> system, TdKeyword timeColumn, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(timeColumn) ? system : default, timeColumn) { }
 
         [ExcludeFromCodeCoverage]
         protected TdGeneratedAsTimeColumn(Zenletia.Common.AST.Option<SqlKeyword> system, TdKeyword timeColumn, global::System.Int32 __filler)

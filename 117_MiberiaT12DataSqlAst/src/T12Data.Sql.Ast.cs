@@ -50,34 +50,34 @@ public abstract partial class TdColumnRowSystemKeyword : SqlCompound {
 	protected TdColumnRowSystemKeyword(SqlKeyword keyword, int __filler) : base(0) {
 		// Touching InitToken forces the static constructor to have run before any instance is
 		// built.
-		InitToken.Ignore();
+		_ = InitToken;
 		Keyword = keyword;
 	}
 
 	[ExcludeFromCodeCoverage]
 	protected TdColumnRowSystemKeyword(ref LocationInfo locationInfo, SqlKeyword keyword) : base(ref locationInfo, false) {
-		InitToken.Ignore();
+		_ = InitToken;
 		Keyword = keyword;
 	}
 
 	[ExcludeFromCodeCoverage]
 	protected TdColumnRowSystemKeyword(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError) {
-		InitToken.Ignore();
+		_ = InitToken;
 	}
 
 	[ExcludeFromCodeCoverage]
 	protected TdColumnRowSystemKeyword(Sequence<PlainAtom> text) : base(text) {
-		InitToken.Ignore();
+		_ = InitToken;
 	}
 
 	[ExcludeFromCodeCoverage]
 	protected TdColumnRowSystemKeyword(ref LocationInfo locationInfo) : base(ref locationInfo, true) {
-		InitToken.Ignore();
+		_ = InitToken;
 	}
 
 	[ExcludeFromCodeCoverage]
 	protected TdColumnRowSystemKeyword(PlainAtom node) : base(node) {
-		InitToken.Ignore();
+		_ = InitToken;
 	}
 
 	[ExcludeFromCodeCoverage]
@@ -98,10 +98,8 @@ public partial class TdSystemKeyword : TdColumnRowSystemKeyword {
 	/// </summary>
 	public new const string NodeName = "SystemKeyword";
 
-	[ExcludeFromCodeCoverage]
 	private static NodeFactory factory = default;
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723623980466L;
 
 	/// <summary>
@@ -276,10 +274,8 @@ public partial class TdColumnsDefinitionPath : TdRegularColumnDefinitionElement 
 	/// </summary>
 	public new const string NodeName = "ColumnsDefinitionPath";
 
-	[ExcludeFromCodeCoverage]
 	private static NodeFactory factory = default;
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723623981485L;
 
 	[ExcludeFromCodeCoverage]

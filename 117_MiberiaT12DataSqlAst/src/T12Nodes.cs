@@ -5,36 +5,10 @@ using System.ComponentModel.Composition;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Vb;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Helpers;
-using Zenletia.Common.Symbols;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Ctrl;
-using Miberia.AnsiSql.AST.Dcl;
-using Miberia.AnsiSql.AST.Ddl;
-using Miberia.AnsiSql.AST.Dml;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Functions;
-using Miberia.AnsiSql.AST.Functions.Method;
-using Miberia.AnsiSql.AST.Functions.Static;
-using Miberia.AnsiSql.AST.Functions.UdtMethods;
-using Miberia.AnsiSql.AST.Functions.UdtMethods.Aggregate;
-using Miberia.AnsiSql.AST.Functions.UdtMethods.Periods;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.AnsiSql.AST.Statements.Definitions;
-using Miberia.AnsiSql.AST.Statements.Definitions.Datatype;
-using Miberia.AnsiSql.AST.Statements.Definitions.Datatype.Udt;
-using Miberia.AnsiSql.AST.Statements.Dml.Path.In;
-using Miberia.AnsiSql.AST.Statements.Dml.Select;
-using Miberia.AnsiSql.AST.Statements.Interfaces;
-using Miberia.AnsiSql.AST.Tools.Matching;
-using SnowConvert.Ast.Core;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.AnsiSql.AST.Ddl.CreateProcedureBase;
-using static Miberia.AnsiSql.AST.Dml.SqlCreateTableBase;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -829,6 +803,19 @@ namespace Miberia.T12Data.Sql.Ast
         FilePath = 1,
         Credential = 2,
         QualifiedName = 3,
+        // Added: the positions the script nodes (108) and the binding collector (032) name, which this
+        // enum of the first commit does not hold.
+        DbObject = 4,
+        RightHandSide = 5,
+        IfCondition = 6,
+        Argument = 7,
+        Bare = 8,
+        FileSource = 9,
+        Literal = 10,
+        ParamToken = 11,
+        RedirectEmbedded = 12,
+        SegmentValue = 13,
+        Start = 14,
     }
 
     public enum ShowObjectKeyword

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Util;
 namespace Miberia.T12Data.Sql.Ast {
 /// <summary>
 /// Node for the DEFAULT checksum choice of a table definition. It has a single child, the keyword,

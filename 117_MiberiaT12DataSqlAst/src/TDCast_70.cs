@@ -13,6 +13,7 @@ namespace Miberia.T12Data.Sql.Ast
     using global::Miberia.AnsiSql.AST;
 
     using global::Zenletia.Common.Serialization;
+    using Zenletia.Common;
     
     
     public partial class TdCast : SqlCast, IT12DataAst

@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// current value, true inserts a fresh parenthesis punctuator, and false removes it.
 			// The firstWith argument uses a nested Nullable so that an explicit empty option can
 			// be told apart from "not given".
-			var copy = TdEmit.Instance.CreateAlterPartitioningPartition(Partition, By, (lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Miberia.AnsiSql.AST.Punctuator.LPar)) : Option.Empty) : this.Lpar), (partitioningLevel ?? this.PartitioningLevel), (rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Miberia.AnsiSql.AST.Punctuator.RPar)) : Option.Empty) : this.Rpar), (firstWith.HasValue ? (firstWith.Value) : this.FirstWith));
+			var copy = TdEmit.Instance.CreateAlterPartitioningPartition(Partition, By, (lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Miberia.AnsiSql.AST.Punctuator.Lpar)) : Option.Empty) : this.Lpar), (partitioningLevel ?? this.PartitioningLevel), (rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Miberia.AnsiSql.AST.Punctuator.Rpar)) : Option.Empty) : this.Rpar), (firstWith.HasValue ? (firstWith.Value) : this.FirstWith));
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -1,8 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Meta;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utilities;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Serialization = Zenletia.Common.Serialization;
@@ -30,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
                 value == null ? "Value" :
                 xmlValueExpr == null ? "XmlValueExpr" : null;
 
-            if (!ArgumentNullName.IsNull())
+            if (ArgumentNullName != null)
             {
                 throw new System.ArgumentNullException(ArgumentNullName, "TdAccordingToXmlSchemaValuePostArgument must not contain null members.");
             }

@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
     /// no member checks.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdAddDropRangeExpressionWith(Choice<TdAddRangeExpression,TdDropRangeExpression> action, Option<TdWithInsertDelete> with) : this(MemberValidation(action) ? action : default, with, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdAddDropRangeExpressionWith(Choice<TdAddRangeExpression,TdDropRangeExpression> action, Option<TdWithInsertDelete> with, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(action) ? action : default, with) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdAddDropRangeExpressionWith(Choice<TdAddRangeExpression,TdDropRangeExpression> action, Option<TdWithInsertDelete> with, int __filler):
       base(0)
 

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdAfterJournalValuesKeyword(): base() { }
 
-		internal TdAfterJournalValuesKeyword(AfterJournalValues kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdAfterJournalValuesKeyword(AfterJournalValues kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdAfterJournalValuesKeyword(string text, AfterJournalValues kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdAfterJournalValuesKeyword(string text, AfterJournalValues kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdAfterJournalValuesKeyword(AfterJournalValues kind) 
 			=> TdEmit.Instance.AfterJournalValuesKeyword(kind);

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.T12Data.Sql.Ast.Internal;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -4,10 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Metrics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Transparency;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 

@@ -120,7 +120,6 @@ namespace Miberia.T12Data.Sql.Ast
             get { return 2; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

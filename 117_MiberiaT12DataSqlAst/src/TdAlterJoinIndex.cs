@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Ast
     using System.Linq;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Validation;
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Serialization;
     using Miberia.AnsiSql.AST;
@@ -31,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
         public string CodeUnitCategory => "JOIN INDEX";
         public override ElementKind GetElementKind()
         {
-            return ElementKind.AlterStatement;
+            return ElementKind.AlterJoinIndex;
         }
 
         [ExcludeFromCodeCoverage]

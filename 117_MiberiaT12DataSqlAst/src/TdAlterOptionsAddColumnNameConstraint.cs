@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.View;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 

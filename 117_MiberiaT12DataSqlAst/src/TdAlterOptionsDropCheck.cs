@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.View;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 
@@ -124,7 +123,7 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		public TdAlterOptionsDropCheck Copy(bool? constraint = null, Option<SqlName>? name = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var res = TdEmit.Instance.CreateAlterOptionsDropCheck(Drop, constraint.HasValue? constraint.Value? (SqlKeyword)Keyword.CONSTRAINT : Option.Empty : Constraint, name.HasValue? name.Value : Name, Check);
+			var res = TdEmit.Instance.CreateAlterOptionsDropCheck(Drop, constraint.HasValue? constraint.Value? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint : Option.Empty : Constraint, name.HasValue? name.Value : Name, Check);
 			TrackCopy(res, trackerTokenSource);
 			return res;
 		}

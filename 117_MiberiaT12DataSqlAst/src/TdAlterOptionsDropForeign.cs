@@ -194,7 +194,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The nested conditional resolves the constraint argument. It yields the existing
             // option, a new CONSTRAINT keyword, or Option.Empty.
             var result =
-                TdEmit.Instance.CreateAlterOptionsDropForeign(this.Drop, constraint.HasValue ? constraint.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Constraint : Option.Empty : this.Constraint, name.HasValue ? name.Value : this.Name, foreignNode ?? this.ForeignNode);
+                TdEmit.Instance.CreateAlterOptionsDropForeign(this.Drop, constraint.HasValue ? constraint.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Constraint : Option.Empty : this.Constraint, name.HasValue ? name.Value : this.Name, foreignNode ?? this.ForeignNode);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -198,7 +198,7 @@ namespace Miberia.T12Data.Sql.Ast
                 name ?? Name,
                 identity != null ? 
                     identity.Value ? 
-                        (Option<SqlKeyword>)(SqlKeyword)Keyword.IDENTITY :
+                        (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Identity :
                         Option.Empty :
                     Identity);
             // The copy is registered with the tracker source so that later passes can map it back

@@ -146,7 +146,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// Modify is always taken from this node, since Copy has no parameter for it.
 			var copy = TdEmit.Instance.CreateAlterOptionsModify(
 				Modify,
-				constraint == null? Constraint : constraint.Value? Keyword.CONSTRAINT: Option.Empty,
+				constraint == null? Constraint : constraint.Value? global::Miberia.AnsiSql.AST.Keyword.Constraint: Option.Empty,
 				name == null? Name : name.Value,
 				checkNode ?? CheckNode
 				);

@@ -10,5 +10,5 @@ using Zenletia.Common.Visitor;
 public partial class TdAlterTableMapColocation
 {
     /// <summary>Returns the element kind of this node.</summary>
-    public override ElementKind GetElementKind() => (ElementKind)KindAstTsqlNode.AlterTableMapColocation;
+    public override ElementKind GetElementKind() => ElementKind.AlterTable;
 }

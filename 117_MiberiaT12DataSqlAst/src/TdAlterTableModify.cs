@@ -177,7 +177,7 @@ namespace Miberia.T12Data.Sql.Ast
             // token, false clears it. For example, Copy(unique: false) yields the same clause with
             // UNIQUE removed and every other part kept. The keyword always comes from Modify,
             // which Copy cannot change.
-            var copy = TdEmit.Instance.CreateAlterTableModify(this.Modify, no.HasValue? no.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.NO: Option<SqlKeyword>.Empty : this.No, not.HasValue? not.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.NOT: Option<SqlKeyword>.Empty : this.Not, unique.HasValue? unique.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.UNIQUE: Option<SqlKeyword>.Empty : this.Unique, primary.HasValue? primary.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.PRIMARY: Option<SqlKeyword>.Empty : this.Primary, aMP.HasValue? aMP.Value? (Option<TdKeyword>)(TdKeyword) Keyword.AMP: Option<TdKeyword>.Empty : this.AMP, index.HasValue? index.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.INDEX: Option<SqlKeyword>.Empty : this.Index, indexOrNotNamed.HasValue? indexOrNotNamed.Value : this.IndexOrNotNamed, lpar.HasValue? lpar.Value? (Option<SqlPunctuator>)(SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.LPAR: Option<SqlPunctuator>.Empty : this.Lpar, sequenceIdents ?? this.SequenceIdents, rpar.HasValue? rpar.Value? (Option<SqlPunctuator>)(SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.RPAR: Option<SqlPunctuator>.Empty : this.Rpar, alterPartitioning.HasValue? alterPartitioning.Value : this.AlterPartitioning);
+            var copy = TdEmit.Instance.CreateAlterTableModify(this.Modify, no.HasValue? no.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.No: Option<SqlKeyword>.Empty : this.No, not.HasValue? not.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not: Option<SqlKeyword>.Empty : this.Not, unique.HasValue? unique.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Unique: Option<SqlKeyword>.Empty : this.Unique, primary.HasValue? primary.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Primary: Option<SqlKeyword>.Empty : this.Primary, aMP.HasValue? aMP.Value? (Option<TdKeyword>)(TdKeyword) Keyword.AMP: Option<TdKeyword>.Empty : this.AMP, index.HasValue? index.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Index: Option<SqlKeyword>.Empty : this.Index, indexOrNotNamed.HasValue? indexOrNotNamed.Value : this.IndexOrNotNamed, lpar.HasValue? lpar.Value? (Option<SqlPunctuator>)(SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Lpar: Option<SqlPunctuator>.Empty : this.Lpar, sequenceIdents ?? this.SequenceIdents, rpar.HasValue? rpar.Value? (Option<SqlPunctuator>)(SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Rpar: Option<SqlPunctuator>.Empty : this.Rpar, alterPartitioning.HasValue? alterPartitioning.Value : this.AlterPartitioning);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -519,7 +519,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723623410019L;
     }
 }

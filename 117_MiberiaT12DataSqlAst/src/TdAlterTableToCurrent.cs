@@ -31,7 +31,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		public override ElementKind GetElementKind()
 		{
-			return ElementKind.AlterStatement;
+			return ElementKind.AlterTable;
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -180,7 +180,7 @@ namespace Miberia.T12Data.Sql.Ast
 				name ?? Name,
 				To,
 				Current,
-				with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.WITH : Option.Empty) : With,
+				with.HasValue ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.With : Option.Empty) : With,
 				withValue.HasValue ? withValue.Value : WithValue);
 			// Records that the new node was copied from this one, so tracking can follow it across
 			// rewrites.

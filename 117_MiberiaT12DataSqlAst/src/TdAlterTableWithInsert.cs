@@ -169,7 +169,7 @@ public class TdAlterTableWithInsert : TdAlterTableToCurrentWithValue
       // Insert keyword is always reused from this node.
       var result = TdEmit.Instance.CreateAlterTableWithInsert(
           this.Insert,
-          into.HasValue ? (into.Value ? Keyword.INTO : Option.Empty) : this.Into, saveTableName ?? this.SaveTableName);
+          into.HasValue ? (into.Value ? global::Miberia.AnsiSql.AST.Keyword.Into : Option.Empty) : this.Into, saveTableName ?? this.SaveTableName);
 
       // Records that the result came from this node so copy tracking can relate the two.
       this.TrackCopy(result, trackerTokenSource);

@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast
         private static TdAlterTrigger.NodeFactory factory;
         private const long uniqueKey = 639276723624360635;
 
-        public override ElementKind GetElementKind() => ElementKind.Trigger;
+        public override ElementKind GetElementKind() => ElementKind.AlterTrigger;
 
         /// <summary>
         /// MemberValidation runs inside the constructor chain, so any null member throws before a

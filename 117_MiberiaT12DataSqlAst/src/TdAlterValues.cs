@@ -119,7 +119,6 @@ namespace Miberia.T12Data.Sql.Ast
             get { return 4; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

@@ -25,7 +25,7 @@ public class TdAlterZone : SqlAlterStatement, IT12DataAst
     /// </summary>
     public override ElementKind GetElementKind()
     {
-        return MiberiaElementKind.SecureZone;
+        return ElementKind.AlterZone;
     }
         
     /// <summary>

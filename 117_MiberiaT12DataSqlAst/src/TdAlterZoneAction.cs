@@ -219,7 +219,7 @@ ctx.Apply(ZoneRoot));
 				                {
 					                    // Seeding from an existing node makes an unchanged build
 					                    // reproduce it through Copy.
-					                    action = origin.Action.Kind;
+					                    action = (AlterActionKeyword)origin.Action.Kind;
 					                    zoneRoot.Value = origin.ZoneRoot;
 
 				                }

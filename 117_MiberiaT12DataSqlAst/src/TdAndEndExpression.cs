@@ -11,8 +11,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Attributes;
-using static Miberia.AnsiSql.AST.Attributes.CastMethodKind;
 using static Miberia.T12Data.Sql.Ast.TdConstants;
 
 namespace Miberia.T12Data.Sql.Ast
@@ -112,7 +110,6 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount => 2;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory<TdAndEndExpression, TdAndEndExpression.Builder>? factory = null;
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static new Factory<TdAndEndExpression, TdAndEndExpression.Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -170,7 +170,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public TdAndStatistics Copy(bool? no = default(bool?), TdStatisticsStat stat = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = TdEmit.Instance.CreateAndStatistics(this.And, no.HasValue ? (no.Value ? ((Option<SqlKeyword>)((SqlKeyword)Keyword.NO)) : ((Option<SqlKeyword>)Option.Empty)) : this.No, stat ?? this.Stat);
+            var copy = TdEmit.Instance.CreateAndStatistics(this.And, no.HasValue ? (no.Value ? ((Option<SqlKeyword>)((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No)) : ((Option<SqlKeyword>)Option.Empty)) : this.No, stat ?? this.Stat);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using lir = Zenletia.Common.AST.LocationInfo.Reference;
     using System.Linq;
 	public class TdApproximateNumericLiteral : SqlLiteralExpr, IT12DataAst
 	{
@@ -46,6 +45,12 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 		
 		
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdApproximateNumericLiteral(Option<SqlSign> sign, SqlLiteral literal, TdKeyword e, SqlLiteralExpr exponent) : this(MemberValidation(literal, e, exponent) ? sign : default, literal, e, exponent, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdApproximateNumericLiteral(Option<SqlSign> sign, SqlLiteral literal, TdKeyword e, SqlLiteralExpr exponent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal, e, exponent) ? sign : default, literal, e, exponent) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdApproximateNumericLiteral(Option<SqlSign> sign, SqlLiteral literal, TdKeyword e, SqlLiteralExpr exponent, int __filler)
 		:base(literal,0)

@@ -2,6 +2,7 @@ using System;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -33,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
             if (name == null) throw new System.ArgumentNullException("Name", "TdAsClause must not contain null members.");
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdAsClause(Option<SqlKeyword> aas, SqlName name, Option<SqlColumnNameList> columnNameList) : this(MemberValidation(name) ? aas : default, name, columnNameList, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdAsClause(Option<SqlKeyword> aas, SqlName name, Option<SqlColumnNameList> columnNameList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? aas : default, name, columnNameList) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdAsClause(Option<SqlKeyword> aas, SqlName name, Option<SqlColumnNameList> columnNameList, int __filler) : base(aas, name, 0)
@@ -166,7 +173,7 @@ namespace Miberia.T12Data.Sql.Ast
               )
 				        {
 					            var instance = TdEmit.Instance.CreateAsClause(
-				              aas.HasValue? aas.Value?SqlKeyword.As:Option.Empty : Aas,
+				              aas.HasValue? aas.Value?(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas:Option.Empty : Aas,
               name ?? Name,
   columnNameList ?? ColumnNameList				              );
 					            TrackCopy(instance, trackerTokenSource);

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeAnalysis;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -117,7 +115,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// A default Choice (Kind None) means "keep the current value", so Copy cannot set an
 			// empty choice. Aas is always taken from this node.
-			TdAsDeferredLocator copy = TdEmit.Instance.CreateAsDeferredLocator(Aas, deferredOrLocator.Kind == Choice.Kind.None ? this.DeferredOrLocator : deferredOrLocator);
+			TdAsDeferredLocator copy = TdEmit.Instance.CreateAsDeferredLocator(Aas, deferredOrLocator.Kind == ChoiceKind.None ? this.DeferredOrLocator : deferredOrLocator);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

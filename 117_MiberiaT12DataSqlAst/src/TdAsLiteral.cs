@@ -11,7 +11,7 @@ namespace Miberia.T12Data.Sql.Ast;
 /// </summary>
 public class TdAsLiteral : SqlCompound, IT12DataAst
 {
-    public const string NodeName = TdConstants.AsLiteralName;
+    public const string NodeName = "AsLiteral";
 
     /// <summary>
     /// Empty when the source omitted the AS keyword; an empty option still occupies slot 0.
@@ -45,6 +45,12 @@ public class TdAsLiteral : SqlCompound, IT12DataAst
     /// The unused int parameter only sets this overload apart from the others; it skips validation
     /// and is used by deserialization.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdAsLiteral(Option<SqlKeyword> aas, SqlExpr literalValue) : this(MemberValidation(literalValue) ? aas : default, literalValue, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdAsLiteral(Option<SqlKeyword> aas, SqlExpr literalValue, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literalValue) ? aas : default, literalValue) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdAsLiteral(Option<SqlKeyword> aas, SqlExpr literalValue, int __filler)
         : base(0)
@@ -123,7 +129,7 @@ public class TdAsLiteral : SqlCompound, IT12DataAst
         SqlExpr? literalValue = default,
         Zenletia.Common.Tools.ICopyTrackerTokenSource? trackerTokenSource = default)
     {
-        TdAsLiteral result = TdEmit.Instance.CreateAsLiteral(aas.HasValue? (aas.Value? TD.AS: Option<SqlKeyword>.Empty): this.Aas, literalValue ?? this.LiteralValue);
+        TdAsLiteral result = TdEmit.Instance.CreateAsLiteral(aas.HasValue? (aas.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas: Option<SqlKeyword>.Empty): this.Aas, literalValue ?? this.LiteralValue);
 
         this.TrackCopy(result, trackerTokenSource);
 

@@ -8,7 +8,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools; 
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes; 
-    using Zenletia.Common.AST.Yield; 
 	
     partial class TdAsProfileOptions 
     { 

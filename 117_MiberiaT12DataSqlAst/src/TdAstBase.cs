@@ -37,6 +37,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdJsonArrayAccess(Option<SqlOperator> doubleDot, TdJsonArrayStep array) : this(MemberValidation(array) ? doubleDot : default, array, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdJsonArrayAccess(Option<SqlOperator> doubleDot, TdJsonArrayStep array, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(array) ? doubleDot : default, array) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdJsonArrayAccess(Option<SqlOperator> doubleDot, TdJsonArrayStep array, int __filler) : base(0)
         {
             DoubleDot = doubleDot;
@@ -103,7 +109,7 @@ namespace Miberia.T12Data.Sql.Ast
             // fresh double-dot operator, and false clears it to empty. So a copy can add or drop
             // the operator but cannot keep a specific existing token by passing a value.
             Option<SqlOperator> newDoubleDot = doubleDot.HasValue
-                ? (doubleDot.Value ? (Option<SqlOperator>)(SqlOperator)Operator.DoubleDot : (Option<SqlOperator>)Option.Empty)
+                ? (doubleDot.Value ? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.DoubleDot : (Option<SqlOperator>)Option.Empty)
                 : DoubleDot;
             TdJsonArrayAccess copy = TdEmit.Instance.CreateJsonArrayAccess(newDoubleDot, array ?? Array);
             TrackCopy(copy, trackerTokenSource);

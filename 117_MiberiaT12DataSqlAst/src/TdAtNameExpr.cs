@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -12,7 +13,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
         public readonly SqlPunctuator At;
         public readonly SqlExpr Identifier;
-        protected override Miberia.AnsiSql.AST.Precedence Precedence => (Miberia.AnsiSql.AST.Precedence)(TdPrecedence.ATNAMEEXPR);
+        protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Atomic;
 
         public const string NodeName = "AtNameExpr";
         private static readonly Nil InitToken;

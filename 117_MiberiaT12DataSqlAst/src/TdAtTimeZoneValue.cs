@@ -2,24 +2,16 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.ExceptionHandling;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Language;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
-using app = Zenletia.Common.AST.App;
-using App = Zenletia.Common.AST.App;
-using Id = Zenletia.Common.AST.Id;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 using Sequence = Zenletia.Common.AST.Sequence;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-	using Miberia.T12Data.Sql.Ast.Visitor;
 	
 	/// <summary>
 	/// Base type for the values after AT; it has no members of its own, and concrete kinds derive

@@ -527,6 +527,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// only to tell it apart from the validating overloads.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdNotNullAttribute(Option<SqlKeyword> @not, SqlKeyword @null) : this(MemberValidation(@null) ? @not : default, @null, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdNotNullAttribute(Option<SqlKeyword> @not, SqlKeyword @null, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@null) ? @not : default, @null) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdNotNullAttribute(Option<SqlKeyword> @not, SqlKeyword @null, int __filler)
             : base(0)
         {
@@ -607,7 +613,7 @@ namespace Miberia.T12Data.Sql.Ast
             // false removes it. Any trivia on an existing NOT is lost whenever the argument is
             // given.
             Option<SqlKeyword> notKeyword = @not.HasValue
-                ? (@not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : (Option<SqlKeyword>)Option.Empty)
+                ? (@not.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty)
                 : Not;
             TdNotNullAttribute copy = TdEmit.Instance.CreateNotNullAttribute(notKeyword, Null);
             ((Compound)this).TrackCopy(copy, trackerTokenSource);

@@ -30,6 +30,12 @@ namespace Miberia.T12Data.Sql.Ast
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal TdAutoCompress(Option<SqlKeyword> no, TdKeyword auto, TdKeyword compress) : this(MemberValidation(auto, compress) ? no : default, auto, compress, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdAutoCompress(Option<SqlKeyword> no, TdKeyword auto, TdKeyword compress, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(auto, compress) ? no : default, auto, compress) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdAutoCompress(Option<SqlKeyword> no, TdKeyword auto, TdKeyword compress, int __filler)
             : base(0)
         {
@@ -114,7 +120,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdAutoCompress Copy(bool? no = default, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var result = TdEmit.Instance.CreateAutoCompress(
-                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)((Miberia.AnsiSql.AST.Keyword)(Miberia.AnsiSql.AST.ArtificialKeyword.No)) : Option<SqlKeyword>.Empty) : this.No
+                no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)(Miberia.AnsiSql.AST.Keyword.No) : Option<SqlKeyword>.Empty) : this.No
 , this.Auto
 , this.Compress
 );

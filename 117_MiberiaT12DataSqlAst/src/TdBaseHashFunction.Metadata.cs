@@ -31,7 +31,7 @@ namespace Miberia.T12Data.Sql.Ast
         protected abstract TdBaseHashFunction CopyBaseHashFunction(Option<SqlExpr>? value, Option<TdMapOption>? mapOption, ICopyTrackerTokenSource trackerTokenSource);
         protected override Miberia.AnsiSql.AST.Precedence Precedence {
             get {
-                return Miberia.AnsiSql.AST.Precedence.PrimaryExpr;
+                return Miberia.AnsiSql.AST.Precedence.Primary;
             }
         }
 

@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {

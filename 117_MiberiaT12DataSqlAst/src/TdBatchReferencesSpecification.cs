@@ -1,18 +1,11 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Compound.Nil;
-using Zenletia.Common.AST.Compound.Collection;
-using Zenletia.Common.AST.Verification;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.AST.Binding;
-using Zenletia.Common.AST.Verification.Assessment;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Verification.Properties;
-using Zenletia.Common.Visitor.Framework;
 using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -69,7 +62,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Each keyword flag is three-state. Null keeps this node's current keyword, true puts
             // in the fixed keyword, and false drops it. For example, Copy(check: false) yields the
             // same clause with only CHECK removed.
-            var copy = TdEmit.Instance.CreateBatchReferencesSpecification(this.References, with == null ? this.With : (with.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.WITH) : Option<SqlKeyword>.Empty), no == null ? this.No : (no.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.NO) : Option<SqlKeyword>.Empty), check == null ? this.Check : (check.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.CHECK) : Option<SqlKeyword>.Empty), option_ == null ? this.Option_ : (option_.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.OPTION) : Option<SqlKeyword>.Empty), referencedTableAndColumns ?? ReferencedTableAndColumns, options ?? Options);
+            var copy = TdEmit.Instance.CreateBatchReferencesSpecification(this.References, with == null ? this.With : (with.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.With) : Option<SqlKeyword>.Empty), no == null ? this.No : (no.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.No) : Option<SqlKeyword>.Empty), check == null ? this.Check : (check.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Check) : Option<SqlKeyword>.Empty), option_ == null ? this.Option_ : (option_.Value ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Option_) : Option<SqlKeyword>.Empty), referencedTableAndColumns ?? ReferencedTableAndColumns, options ?? Options);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -5,12 +5,9 @@ using System;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Zenletia.Common.AST.Support;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using static Miberia.AnsiSql.AST.SqlAstBuilders;
-using static Miberia.AnsiSql.AST.SqlBreakingChanges;
-using Range = Zenletia.Common.AST.Range;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {

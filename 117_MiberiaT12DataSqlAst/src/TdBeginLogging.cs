@@ -6,8 +6,7 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Atoms;
+using static Zenletia.Common.AST.Compound;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -382,7 +381,19 @@ namespace Miberia.T12Data.Sql.Ast
             /// is emitted from the builder state alone. In both cases a nested builder, when
             /// present, takes precedence over a plain value.
             /// </summary>
-            protected override TdBeginLogging BuildImpl() => Origin != null ? CopyTracked(Origin.Copy(denials: denials, with: with, text: text, loggingFrecuency: Option.New(loggingFrecuency.Builder?.Build() ?? loggingFrecuency.Value), forConstraint: Option.New(forConstraint.Builder?.Build() ?? forConstraint.Value), operations: operations.GetValue(), byUsers: Option.New(byUsers.Builder?.Build() ?? byUsers.Value), objectsLogAccess: Option.New(objectsLogAccess.Builder?.Build() ?? objectsLogAccess.Value))) : Wrap(() => TdEmit.Instance.BeginLogging(denials: denials, with: with, text: text, operations: operations.GetValue(), loggingFrecuency: loggingFrecuency.Builder?.Build() ?? loggingFrecuency.Value, forConstraint: forConstraint.Builder?.Build() ?? forConstraint.Value, byUsers: byUsers.Builder?.Build() ?? byUsers.Value, objectsLogAccess: objectsLogAccess.Builder?.Build() ?? objectsLogAccess.Value, comments: Comments));
+            protected override TdBeginLogging BuildImpl()
+            {
+                if (Origin != null)
+                    return Origin.Copy(denials: denials, with: with, text: text, loggingFrecuency: Option.New(loggingFrecuency.Builder?.Build() ?? loggingFrecuency.Value), forConstraint: Option.New(forConstraint.Builder?.Build() ?? forConstraint.Value), operations: operations.GetValue(), byUsers: Option.New(byUsers.Builder?.Build() ?? byUsers.Value), objectsLogAccess: Option.New(objectsLogAccess.Builder?.Build() ?? objectsLogAccess.Value), trackerTokenSource: CopyTrackerToken);
+                try
+                {
+                    return TdEmit.Instance.BeginLogging(denials: denials, with: with, text: text, operations: operations.GetValue(), loggingFrecuency: loggingFrecuency.Builder?.Build() ?? loggingFrecuency.Value, forConstraint: forConstraint.Builder?.Build() ?? forConstraint.Value, byUsers: byUsers.Builder?.Build() ?? byUsers.Value, objectsLogAccess: objectsLogAccess.Builder?.Build() ?? objectsLogAccess.Value, comments: Comments);
+                }
+                catch (System.ArgumentNullException e)
+                {
+                    throw GetMissingMemberException(e);
+                }
+            }
 
         }
 

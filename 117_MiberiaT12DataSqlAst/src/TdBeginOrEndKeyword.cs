@@ -19,9 +19,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdBeginOrEndKeyword(): base() { }
 
-		internal TdBeginOrEndKeyword(BeginOrEndKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdBeginOrEndKeyword(BeginOrEndKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdBeginOrEndKeyword(string text, BeginOrEndKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdBeginOrEndKeyword(string text, BeginOrEndKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// The conversion builds the node through the shared emitter rather than calling a

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Metadata;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
@@ -190,7 +189,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     try
                     {
-                        return TdEmit.Instance.BegingQueryLoggingWithOptions(options: (Sequence<TdBeginQueryLoggingOption, SqlComma>)this.optionsBuilder?.Build() ?? options, comment: Comments);
+                        return TdEmit.Instance.BegingQueryLoggingWithOptions(options: (Sequence<TdBeginQueryLoggingOption, SqlComma>)this.optionsBuilder?.Build() ?? options, comments: Comments);
                     }
                     catch (ArgumentNullException e)
                     {

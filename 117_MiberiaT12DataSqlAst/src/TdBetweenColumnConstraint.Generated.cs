@@ -3,14 +3,14 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Extensions;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -75,6 +75,12 @@ namespace Miberia.T12Data.Sql.Ast
 
       return true;
     }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdBetweenColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr1, SqlKeyword and, SqlExpr expr2) : this(MemberValidation(between, expr1, and, expr2) ? nameDefinition : default, not, between, expr1, and, expr2, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdBetweenColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, Option<SqlNotKeywordBase> not, SqlKeyword between, SqlExpr expr1, SqlKeyword and, SqlExpr expr2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(between, expr1, and, expr2) ? nameDefinition : default, not, between, expr1, and, expr2) { }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdBetweenColumnConstraint(

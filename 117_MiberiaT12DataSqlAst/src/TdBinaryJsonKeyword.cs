@@ -19,9 +19,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdBinaryJsonKeyword(): base() { }
 
-		internal TdBinaryJsonKeyword(BinaryJson kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdBinaryJsonKeyword(BinaryJson kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdBinaryJsonKeyword(string text, BinaryJson kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdBinaryJsonKeyword(string text, BinaryJson kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdBinaryJsonKeyword(BinaryJson kind) 
 			=> TdEmit.Instance.BinaryJsonKeyword(kind);

@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Zenletia.Common.AST;
-using Zenletia.Common.LanguageTransformers.Sql.Tree;
-using Zenletia.Common.PredefinedLists;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

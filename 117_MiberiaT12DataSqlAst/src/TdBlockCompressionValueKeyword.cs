@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdBlockCompressionValueKeyword(): base() { }
 
-		internal TdBlockCompressionValueKeyword(BlockCompressionValue kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdBlockCompressionValueKeyword(BlockCompressionValue kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdBlockCompressionValueKeyword(string text, BlockCompressionValue kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdBlockCompressionValueKeyword(string text, BlockCompressionValue kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// Assigning a kind value makes the node through the shared emitter instance.

@@ -5,7 +5,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.T12Data.Sql.Ast.Internal;
 
 namespace Miberia.T12Data.Sql.Ast
 {

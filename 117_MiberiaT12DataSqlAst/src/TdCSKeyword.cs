@@ -63,8 +63,8 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdCSKeyword(TdKeyword cs, ref LocationInfo locationInfo) : this(
-            locationInfo: ref locationInfo,
-            cs: MemberValidation(cs) ? cs : null)
+            ref locationInfo,
+            MemberValidation(cs) ? cs : null)
         {
         }
 

@@ -7,12 +7,8 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Util;
-using Miberia.SnowConvert.Common.Core.Ast;
-using Miberia.T12Data.Common.Ast;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Identifier = Miberia.AnsiSql.AST.SqlIdentifier;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -21,7 +17,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// option and the USING phase are required, and the rest are Option-wrapped and may be absent.
     /// </summary>
     [GrammarElement("CALCMATRIX")]
-    [Category("Functions & Expressions", inTree: true, inGlossary: false)]
+    [Category("Functions & Expressions", true, false)]
     public class TdCalcMatrix : SqlTableReference, IT12DataAst
     {
         public readonly Option<TdSysFnLibDot> SysfnlibDot;
@@ -81,6 +77,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// The unused __filler parameter only gives this overload a distinct signature for the
         /// serializer. It assigns members without validating them.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdCalcMatrix(Option<TdSysFnLibDot> sysfnlibDot, TdKeyword calcmatrix, SqlPunctuator lpar, SqlKeyword on, TdOnOption onOption, Option<TdHashBy> hashBy, Option<TdLocalOrderBy> localOrder, TdUsingPhase usingPhase, Option<TdCalcType> calcType, Option<TdOutput> output, Option<TdNullHandling> nullHandling, SqlPunctuator rpar, Option<SqlAsClause> asClause) : this(MemberValidation(calcmatrix, lpar, on, onOption, usingPhase, rpar) ? sysfnlibDot : default, calcmatrix, lpar, on, onOption, hashBy, localOrder, usingPhase, calcType, output, nullHandling, rpar, asClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCalcMatrix(Option<TdSysFnLibDot> sysfnlibDot, TdKeyword calcmatrix, SqlPunctuator lpar, SqlKeyword on, TdOnOption onOption, Option<TdHashBy> hashBy, Option<TdLocalOrderBy> localOrder, TdUsingPhase usingPhase, Option<TdCalcType> calcType, Option<TdOutput> output, Option<TdNullHandling> nullHandling, SqlPunctuator rpar, Option<SqlAsClause> asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(calcmatrix, lpar, on, onOption, usingPhase, rpar) ? sysfnlibDot : default, calcmatrix, lpar, on, onOption, hashBy, localOrder, usingPhase, calcType, output, nullHandling, rpar, asClause) { }
+
         [ExcludeFromCodeCoverage]
         protected TdCalcMatrix(Option<TdSysFnLibDot> sysfnlibDot, TdKeyword calcmatrix, SqlPunctuator lpar, SqlKeyword on, TdOnOption onOption, Option<TdHashBy> hashBy, Option<TdLocalOrderBy> localOrder, TdUsingPhase usingPhase, Option<TdCalcType> calcType, Option<TdOutput> output, Option<TdNullHandling> nullHandling, SqlPunctuator rpar, Option<SqlAsClause> asClause, int __filler)
             : base(0)

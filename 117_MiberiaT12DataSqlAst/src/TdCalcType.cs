@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
@@ -15,7 +14,6 @@ namespace Miberia.T12Data.Sql.Ast {
     /// </summary>
     public class TdCalcType : TdCompound {
         public const string NodeName = "CalcType";
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Identifies this node type in serialized streams; changing it stops earlier serialized
@@ -170,7 +168,7 @@ namespace Miberia.T12Data.Sql.Ast {
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<TdCalcType, Builder> {
             protected override TdCalcType CreateErrorNode(ref LocationInfo location) {
-                return new TdCalcType(location: ref location);
+                return new TdCalcType(locationInfo: ref location);
             }
 
             protected override TdCalcType CreateErrorNode(Sequence<PlainAtom> text) {

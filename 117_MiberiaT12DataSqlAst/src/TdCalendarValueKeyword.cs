@@ -19,9 +19,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdCalendarValueKeyword(): base() { }
 
-		internal TdCalendarValueKeyword(CalendarValues kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdCalendarValueKeyword(CalendarValues kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdCalendarValueKeyword(string text, CalendarValues kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdCalendarValueKeyword(string text, CalendarValues kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdCalendarValueKeyword(CalendarValues kind) 
 			=> TdEmit.Instance.CalendarValueKeyword(kind);

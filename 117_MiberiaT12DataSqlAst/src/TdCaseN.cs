@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services { get { return TdLanguageServices.Instance; } }
 
-        protected override Precedence Precedence => Precedence.Case;
+        protected override Precedence Precedence => Precedence.Primary;
 
 
         /// <summary>

@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast {
             }
 
             [ExcludeFromCodeCoverage]
+            internal TdCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCaseSpecificPhrase caseSpecificPhrase) : this(MemberValidation(caseSpecificPhrase) ? nameDefinition : default, caseSpecificPhrase, 0) { }
+
+            [ExcludeFromCodeCoverage]
+            internal TdCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCaseSpecificPhrase caseSpecificPhrase, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(caseSpecificPhrase) ? nameDefinition : default, caseSpecificPhrase) { }
+
+            [ExcludeFromCodeCoverage]
             protected TdCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCaseSpecificPhrase caseSpecificPhrase, int __filler) : base(nameDefinition, 0) {
                 CaseSpecificPhrase = caseSpecificPhrase;
             }

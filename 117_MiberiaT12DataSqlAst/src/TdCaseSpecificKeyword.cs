@@ -4,8 +4,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.PrettyPrinting;
-    using Zenletia.Common.Action.Replacer;
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;

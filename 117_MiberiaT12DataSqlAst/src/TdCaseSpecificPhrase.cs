@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// non-null Keyword.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdCaseSpecificPhrase(Option<SqlNotKeywordBase> not, TdCaseSpecificKeywordAbstract keyword) : this(MemberValidation(keyword) ? not : default, keyword, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdCaseSpecificPhrase(Option<SqlNotKeywordBase> not, TdCaseSpecificKeywordAbstract keyword, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keyword) ? not : default, keyword) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdCaseSpecificPhrase(Option<SqlNotKeywordBase> not, TdCaseSpecificKeywordAbstract keyword, int __filler): base(0)
         {
             this.Not = not;

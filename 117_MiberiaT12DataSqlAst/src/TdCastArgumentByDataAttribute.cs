@@ -154,7 +154,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null argument keeps this node's member. For comma, null keeps the existing
             // punctuator, true makes a fresh COMMA and false removes it. Because of this,
             // dataAttributes cannot be cleared to null through Copy.
-            var newNode = TdEmit.Instance.CreateCastArgumentByDataAttribute(dataAttributes ?? this.DataAttributes, comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Punctuator.COMMA)) : ((Option<SqlPunctuator>)(Option.Empty))), castArgumentByType == null ? this.CastArgumentByType : castArgumentByType.Value);
+            var newNode = TdEmit.Instance.CreateCastArgumentByDataAttribute(dataAttributes ?? this.DataAttributes, comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Punctuator.Comma)) : ((Option<SqlPunctuator>)(Option.Empty))), castArgumentByType == null ? this.CastArgumentByType : castArgumentByType.Value);
             // Records the new node as a copy of this one, so tracking links the two.
             base.TrackCopy(newNode, trackerTokenSource);
             return newNode;

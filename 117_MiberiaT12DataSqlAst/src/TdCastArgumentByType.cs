@@ -150,7 +150,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Null arguments keep the current members. For comma, true adds a fresh COMMA, false
             // removes it and null keeps the existing one.
-            var newNode = TdEmit.Instance.CreateCastArgumentByType(dataType ?? this.DataType, comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Punctuator.COMMA)) : ((Option<SqlPunctuator>)(Option.Empty))), dataAttributes ?? this.DataAttributes);
+            var newNode = TdEmit.Instance.CreateCastArgumentByType(dataType ?? this.DataType, comma == null ? this.Comma : (comma.Value ? (Option<SqlPunctuator>)((SqlPunctuator)(Punctuator.Comma)) : ((Option<SqlPunctuator>)(Option.Empty))), dataAttributes ?? this.DataAttributes);
             base.TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

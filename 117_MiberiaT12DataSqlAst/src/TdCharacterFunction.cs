@@ -3,10 +3,10 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast {
     /// <summary>
@@ -20,7 +20,6 @@ namespace Miberia.T12Data.Sql.Ast {
         /// TdLanguageServices has initialized before any instance exists.
         /// </summary>
         readonly static Nil InitToken;
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// Serialization key for this node type; it must stay unique and unchanged for stored trees
@@ -37,7 +36,7 @@ namespace Miberia.T12Data.Sql.Ast {
         /// expressions.
         /// </summary>
         protected override Precedence Precedence => 
-            global::Miberia.AnsiSql.AST.Precedence.Const;
+            global::Miberia.AnsiSql.AST.Precedence.Atomic;
 
         /// <summary>
         /// Creates a TdCharacterFunction node.
@@ -197,7 +196,7 @@ namespace Miberia.T12Data.Sql.Ast {
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<TdCharacterFunction, Builder> {
             protected override TdCharacterFunction CreateErrorNode(ref LocationInfo location) {
-                return new TdCharacterFunction(location: ref location);
+                return new TdCharacterFunction(locationInfo: ref location);
             }
 
             protected override TdCharacterFunction CreateErrorNode(Sequence<PlainAtom> text) {

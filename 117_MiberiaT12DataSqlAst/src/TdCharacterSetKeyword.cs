@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdCharacterSetKeyword(): base() { }
 
-		internal TdCharacterSetKeyword(CharacterSetKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdCharacterSetKeyword(CharacterSetKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdCharacterSetKeyword(string text, CharacterSetKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdCharacterSetKeyword(string text, CharacterSetKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// The implicit conversion builds the node through the shared emitter.

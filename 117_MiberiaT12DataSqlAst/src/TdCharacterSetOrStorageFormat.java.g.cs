@@ -2,12 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Metadata;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -30,6 +29,12 @@ namespace Miberia.T12Data.Sql.Ast
 			}
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal TdCharacterSetOrStorageFormat(Choice<TdAbstractCharacterDataType , TdStorageFormat> value) : this(value, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdCharacterSetOrStorageFormat(Choice<TdAbstractCharacterDataType , TdStorageFormat> value, ref LocationInfo locationInfo) : this(ref locationInfo, value) { }
 
 		[ExcludeFromCodeCoverage]
 		protected  TdCharacterSetOrStorageFormat(Choice<TdAbstractCharacterDataType , TdStorageFormat> value, int __filler)
@@ -152,7 +157,6 @@ namespace Miberia.T12Data.Sql.Ast
 						0);
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723624380691;
 
 		//+++Builder+++

@@ -8,7 +8,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using TdSymbols;
 
 
 namespace Miberia.T12Data.Sql.Ast

@@ -2,14 +2,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.Chars;
-using Zenletia.Common.Factories;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Errors;
 namespace Miberia.T12Data.Sql.Ast
 {
     /// <summary>
@@ -83,6 +80,12 @@ namespace Miberia.T12Data.Sql.Ast
                     message: "TdCharacterStringLiteral must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCharacterStringLiteral(Option<TdCharacterSetKeyword> characterSet, global::Miberia.AnsiSql.AST.SqlLiteral literal) : this(MemberValidation(literal) ? characterSet : default, literal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCharacterStringLiteral(Option<TdCharacterSetKeyword> characterSet, global::Miberia.AnsiSql.AST.SqlLiteral literal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal) ? characterSet : default, literal) { }
 
         [ExcludeFromCodeCoverage]
         protected TdCharacterStringLiteral(

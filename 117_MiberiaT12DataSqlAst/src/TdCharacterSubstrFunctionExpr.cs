@@ -41,7 +41,7 @@ public class TdCharacterSubstrFunctionExpr : SqlStringValueFunctionExpr, IT12Dat
 
 	protected override Precedence Precedence
 	{
-		get { return Precedence.refer; }
+		get { return Precedence.Primary; }
 	}
 
 	static TdCharacterSubstrFunctionExpr()

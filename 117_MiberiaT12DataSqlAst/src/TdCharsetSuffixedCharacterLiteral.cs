@@ -113,6 +113,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// with the same member types.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdCharsetSuffixedCharacterLiteral(Option<TdCharacterSetKeyword> characterSet, SqlLiteral literal) : this(characterSet, literal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCharsetSuffixedCharacterLiteral(Option<TdCharacterSetKeyword> characterSet, SqlLiteral literal, ref LocationInfo locationInfo) : this(ref locationInfo, characterSet, literal) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCharsetSuffixedCharacterLiteral(
              Option<TdCharacterSetKeyword> characterSet,
              SqlLiteral literal,

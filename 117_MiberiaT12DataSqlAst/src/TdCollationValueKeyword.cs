@@ -19,9 +19,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdCollationValueKeyword(): base() { }
 
-		internal TdCollationValueKeyword(CollationValues kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdCollationValueKeyword(CollationValues kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdCollationValueKeyword(string text, CollationValues kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdCollationValueKeyword(string text, CollationValues kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdCollationValueKeyword(CollationValues kind) 
 			=> TdEmit.Instance.CollationValueKeyword(kind);

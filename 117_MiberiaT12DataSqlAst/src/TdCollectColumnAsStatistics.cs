@@ -48,6 +48,12 @@ public class TdCollectColumnAsStatistics : TdCompound
     /// The int parameter sets this overload apart from the others. No validation runs here, so the
     /// serializer can rebuild the node directly.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdCollectColumnAsStatistics(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Miberia.AnsiSql.AST.SqlName statiticsName) : this(MemberValidation(statiticsName) ? aas : default, statiticsName, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdCollectColumnAsStatistics(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Miberia.AnsiSql.AST.SqlName statiticsName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statiticsName) ? aas : default, statiticsName) { }
+
     protected TdCollectColumnAsStatistics(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Miberia.AnsiSql.AST.SqlName statiticsName, int __filler) : base(0)
     {
         this.Aas = aas;
@@ -138,7 +144,7 @@ public class TdCollectColumnAsStatistics : TdCompound
     {
         var node = TdEmit.Instance.CreateCollectColumnAsStatistics(
             aas.HasValue
-                ? (aas.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.AS : Zenletia.Common.AST.Option.Empty)
+                ? (aas.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Zenletia.Common.AST.Option.Empty)
                 : Aas, statiticsName ?? StatiticsName);
         TrackCopy(node, trackerTokenSource);
         return node;

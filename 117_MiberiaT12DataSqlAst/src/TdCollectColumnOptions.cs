@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Visitors;
-using Zenletia.Common.Context;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using System.Runtime.CompilerServices;

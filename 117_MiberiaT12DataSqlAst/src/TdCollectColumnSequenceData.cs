@@ -21,6 +21,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdCollectColumnSequenceData(Zenletia.Common.AST.Choice<TdCollectColumnSingleData, Miberia.AnsiSql.AST.SqlKeyword> sequenceData) : this(MemberValidation(sequenceData) ? sequenceData : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCollectColumnSequenceData(Zenletia.Common.AST.Choice<TdCollectColumnSingleData, Miberia.AnsiSql.AST.SqlKeyword> sequenceData, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sequenceData) ? sequenceData : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCollectColumnSequenceData(Zenletia.Common.AST.Choice<TdCollectColumnSingleData, Miberia.AnsiSql.AST.SqlKeyword> sequenceData, int __filler)
                 : base(0)
         {
@@ -79,7 +85,6 @@ namespace Miberia.T12Data.Sql.Ast
             } }
         }
 
-        [ExcludeFromCodeCoverage]
         public readonly Zenletia.Common.AST.Choice<TdCollectColumnSingleData, Miberia.AnsiSql.AST.SqlKeyword> SequenceData;
 
         [ExcludeFromCodeCoverage]

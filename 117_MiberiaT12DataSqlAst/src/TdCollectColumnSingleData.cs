@@ -20,6 +20,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdCollectColumnSingleData(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlName> singleData, Zenletia.Common.AST.Option<TdCollectColumnAsStatistics> asStatistic) : this(MemberValidation(singleData) ? singleData : default, asStatistic, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCollectColumnSingleData(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlName> singleData, Zenletia.Common.AST.Option<TdCollectColumnAsStatistics> asStatistic, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(singleData) ? singleData : default, asStatistic) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCollectColumnSingleData(Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlName> singleData, Zenletia.Common.AST.Option<TdCollectColumnAsStatistics> asStatistic, int __filler)
                 : base(0)
         {
@@ -78,10 +84,8 @@ namespace Miberia.T12Data.Sql.Ast
             } }
         }
 
-        [ExcludeFromCodeCoverage]
         public readonly Zenletia.Common.AST.Choice<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlName> SingleData;
 
-        [ExcludeFromCodeCoverage]
         public readonly Zenletia.Common.AST.Option<TdCollectColumnAsStatistics> AsStatistic;
 
         [ExcludeFromCodeCoverage]

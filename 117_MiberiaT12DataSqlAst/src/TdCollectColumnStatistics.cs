@@ -214,7 +214,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public TdCollectColumnStatistics Copy(SqlName satisticsName = default, ICopyTrackerTokenSource trackerTokenSource = default)
         {
-            TdCollectColumnStatistics copy = TdEmit.Instance.CreateCollectColumnStatistics(SatisticsName: satisticsName ?? SatisticsName);
+            TdCollectColumnStatistics copy = TdEmit.Instance.CreateCollectColumnStatistics(satisticsName: satisticsName ?? SatisticsName);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -222,7 +222,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
-            return TdEmit.Instance.CreateCollectColumnStatistics(SatisticsName: ctx.Apply(this.SatisticsName));
+            return TdEmit.Instance.CreateCollectColumnStatistics(satisticsName: ctx.Apply(this.SatisticsName));
         }
 
 

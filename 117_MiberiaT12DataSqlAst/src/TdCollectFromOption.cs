@@ -258,7 +258,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdCollectFromOption Copy(TdTemporary tableOrIndex = default, Option<TdCollectColumn>? column = default, ICopyTrackerTokenSource trackerTokenSource = default)
         {
             // From is always taken from this node, because Copy has no parameter for it.
-            TdCollectFromOption copy = TdEmit.Instance.CreateCollectFromOption(From: From, TableOrIndex: tableOrIndex ?? TableOrIndex, Column: column.HasValue ? column.Value : Column);
+            TdCollectFromOption copy = TdEmit.Instance.CreateCollectFromOption(from: From, tableOrIndex: tableOrIndex ?? TableOrIndex, column: column.HasValue ? column.Value : Column);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -266,7 +266,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
         {
-            return TdEmit.Instance.CreateCollectFromOption(From: ctx.Apply(this.From), TableOrIndex: ctx.Apply(this.TableOrIndex), Column: ctx.Apply(this.Column));
+            return TdEmit.Instance.CreateCollectFromOption(from: ctx.Apply(this.From), tableOrIndex: ctx.Apply(this.TableOrIndex), column: ctx.Apply(this.Column));
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -57,6 +56,12 @@ namespace Miberia.T12Data.Sql.Ast
 		/// Used only by deserialization. It skips member validation and takes no location. The int
 		/// parameter only distinguishes this overload from the others.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdCollectIndex(Option<SqlKeyword> unique, SqlKeyword index, SqlName indexName) : this(MemberValidation(index, indexName) ? unique : default, index, indexName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdCollectIndex(Option<SqlKeyword> unique, SqlKeyword index, SqlName indexName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(index, indexName) ? unique : default, index, indexName) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
 		protected TdCollectIndex(Option<SqlKeyword> unique, SqlKeyword index, SqlName indexName, int __filler) : base(0)
 		{
@@ -166,7 +171,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// The casts let both branches of the conditional share the Option<SqlKeyword> type. A
 			// new Keyword.Unique token is created rather than reusing this node's token.
-			TdCollectIndex copy = TdEmit.Instance.CreateCollectIndex(unique == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Unique : unique == false ? (Option<SqlKeyword>)Option.Empty : this.Unique, this.Index, indexName ?? this.IndexName);
+			TdCollectIndex copy = TdEmit.Instance.CreateCollectIndex(unique == true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Unique : unique == false ? (Option<SqlKeyword>)Option.Empty : this.Unique, this.Index, indexName ?? this.IndexName);
 			// Links the copy to this node through the tracker source so its origin can be
 			// followed. A null source is passed straight through.
 			TrackCopy(copy, trackerTokenSource);

@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdCollectUsingMaxIntervalsOption(Option<SqlKeyword> system, TdKeyword maxIntervals, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent) : this(MemberValidation(maxIntervals) ? system : default, maxIntervals, number, forCurrent, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCollectUsingMaxIntervalsOption(Option<SqlKeyword> system, TdKeyword maxIntervals, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(maxIntervals) ? system : default, maxIntervals, number, forCurrent) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCollectUsingMaxIntervalsOption(Option<SqlKeyword> system, TdKeyword maxIntervals, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent, int __filler)
             : base(forCurrent, 0)
         {
@@ -121,7 +127,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdCollectUsingMaxIntervalsOption Copy(bool? system = null, Option<SqlLiteral>? number = null, Option<TdForCurrent>? forCurrent = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = TdEmit.Instance.CreateCollectUsingMaxIntervalsOption(system != null ? (bool)system ? (Option<SqlKeyword>)(SqlKeyword)Keyword.System : (Option<SqlKeyword>)Option.Empty : this.System, maxIntervals: MaxIntervals, number != null ? number.Value : this.Number, forCurrent != null ? forCurrent.Value : this.ForCurrent);
+            var copy = TdEmit.Instance.CreateCollectUsingMaxIntervalsOption(system != null ? (bool)system ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.System : (Option<SqlKeyword>)Option.Empty : this.System, maxIntervals: MaxIntervals, number != null ? number.Value : this.Number, forCurrent != null ? forCurrent.Value : this.ForCurrent);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -52,6 +52,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// serializer passes 0.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdCollectUsingMaxValueLengthOption(Option<SqlKeyword> system, TdKeyword maxValueLength, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent) : this(MemberValidation(maxValueLength) ? system : default, maxValueLength, number, forCurrent, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCollectUsingMaxValueLengthOption(Option<SqlKeyword> system, TdKeyword maxValueLength, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(maxValueLength) ? system : default, maxValueLength, number, forCurrent) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCollectUsingMaxValueLengthOption( Option<SqlKeyword> system,TdKeyword maxValueLength,Option<SqlLiteral> number,Option<TdForCurrent> forCurrent,int __filler):
             base(forCurrent, 0)
         {
@@ -207,7 +213,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdCollectUsingMaxValueLengthOption Copy(System.Nullable<bool> system = null,System.Nullable<Option<SqlLiteral>> number = null,System.Nullable<Option<TdForCurrent>> forCurrent = null,ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = TdEmit.Instance.CreateCollectUsingMaxValueLengthOption(system: system.HasValue?(system.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.SYSTEM : Option.Empty):this.System,maxValueLength: MaxValueLength,number: number.HasValue?number.Value:Number,forCurrent: forCurrent.HasValue?forCurrent.Value:ForCurrent);
+            var copy = TdEmit.Instance.CreateCollectUsingMaxValueLengthOption(system: system.HasValue?(system.Value ? (Option<SqlKeyword>)(SqlKeyword)AnsiSql.AST.Keyword.System : Option.Empty):this.System,maxValueLength: MaxValueLength,number: number.HasValue?number.Value:Number,forCurrent: forCurrent.HasValue?forCurrent.Value:ForCurrent);
             // Records the copy against the source node for the given tracker token.
             TrackCopy(copy, trackerTokenSource);
             return copy;

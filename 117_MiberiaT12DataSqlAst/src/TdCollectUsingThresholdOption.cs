@@ -5,11 +5,9 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Utils;
-using Zenletia.Common.Resources;
 using Zenletia.Common.Tools;
 
 namespace Miberia.T12Data.Sql.Ast
@@ -63,6 +61,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Used by the serializer. The unused int parameter only keeps this signature apart from
         /// the other overloads, and no null check is made here.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdCollectUsingThresholdOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword threshold, Option<SqlLiteral> number, Option<TdDaysOrPercent> daysOrPercent, Option<TdForCurrent> forCurrent) : this(MemberValidation(threshold) ? system : default, no, threshold, number, daysOrPercent, forCurrent, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCollectUsingThresholdOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword threshold, Option<SqlLiteral> number, Option<TdDaysOrPercent> daysOrPercent, Option<TdForCurrent> forCurrent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(threshold) ? system : default, no, threshold, number, daysOrPercent, forCurrent) { }
+
         [ExcludeFromCodeCoverage]
         protected TdCollectUsingThresholdOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword threshold, Option<SqlLiteral> number, Option<TdDaysOrPercent> daysOrPercent, Option<TdForCurrent> forCurrent, int __filler) : base (forCurrent, 0)
         {
@@ -195,7 +199,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // The nested conditionals read as: if a value was given, true maps to the keyword
                 // and false to empty; otherwise the existing option is kept.
-                var result = TdEmit.Instance.CreateCollectUsingThresholdOption(system.HasValue ? system.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.System : (Option<SqlKeyword>)Option.Empty : this.System, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No : (Option<SqlKeyword>)Option.Empty : this.No, this.Threshold, number.HasValue ? number.Value : this.Number, daysOrPercent.HasValue ? daysOrPercent.Value : this.DaysOrPercent, forCurrent.HasValue ? forCurrent.Value : this.ForCurrent);
+                var result = TdEmit.Instance.CreateCollectUsingThresholdOption(system.HasValue ? system.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.System : (Option<SqlKeyword>)Option.Empty : this.System, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No : (Option<SqlKeyword>)Option.Empty : this.No, this.Threshold, number.HasValue ? number.Value : this.Number, daysOrPercent.HasValue ? daysOrPercent.Value : this.DaysOrPercent, forCurrent.HasValue ? forCurrent.Value : this.ForCurrent);
                 TrackCopy(result, trackerTokenSource);
                 return result;
             }

@@ -1,20 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
-using Zenletia.Common.AST.Templates;
-using Zenletia.Common.Metadata;
-using Zenletia.Common.Presentation.Text;
-using Zenletia.Common.Presentation.Text.Delimiters;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Miberia.T12Data.AST.v1.V17_20;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.v2003;
-using Miberia.AnsiSql.AST.v2008;
-using Miberia.AnsiSql.AST.v2011;
-using Miberia.AnsiSql.AST.v2018;
-using Miberia.AnsiSql.AST.v2023;
-using Miberia.Assessment.AssessmentMode.Ast;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Data;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -39,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		protected override Precedence Precedence
 		{
-			get { return Precedence.Relational; }
+			get { return Precedence.RelationalAndTypeTesting; }
 		}
 
 		/// <summary>

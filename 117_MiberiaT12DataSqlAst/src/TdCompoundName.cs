@@ -49,7 +49,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // for the whole name.
                 foreach (SqlName nameElement in this.NameSequence)
                 {
-                    yield return nameElement.GetName(NameFormat.QualifierName);
+                    yield return nameElement.GetName(NameFormat.Qualified);
                 }
             }
         }
@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Sql.Ast
             StringBuilder result = new StringBuilder(string.Empty);
             // Without the QualifierName flag the result is always empty; with it, parts are joined
             // with no separator, so a and b give "ab".
-            if ((format & NameFormat.QualifierName) != 0)
+            if ((format & NameFormat.Qualified) != 0)
             {
                 foreach (SqlName nameElement in this.NameSequence)
                 {

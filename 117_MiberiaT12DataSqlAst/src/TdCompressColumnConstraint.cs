@@ -7,12 +7,11 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Walkers.AnalysisWalkers.ScopeAnalyzer;
 namespace Miberia.T12Data.Sql.Ast
 {
 	[Category("DDL Content", true, false)]
@@ -77,6 +76,12 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 
 		static readonly Nil InitToken = TdLanguageServices.InitToken;
+
+		[ExcludeFromCodeCoverage]
+		internal TdCompressColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressPhrase compressPhrase) : this(MemberValidation(compressPhrase) ? nameDefinition : default, compressPhrase, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdCompressColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressPhrase compressPhrase, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compressPhrase) ? nameDefinition : default, compressPhrase) { }
 
 		[ExcludeFromCodeCoverage]
 		protected TdCompressColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressPhrase compressPhrase, int __filler) : base(nameDefinition, 0)
@@ -332,14 +337,14 @@ namespace Miberia.T12Data.Sql.Ast
 				{
 					// When the builder started from an existing node, it builds by copying so the
 					// copy stays tracked; a slot with its own builder overrides the stored value.
-					return this.Origin.Copy(Option.New((SqlConstraintNameDefinition?)this.nameDefinition.Builder.ConditionalBuild() ?? this.nameDefinition.Value), (TdCompressPhrase)this.compressPhrase.Builder.ConditionalBuild() ?? this.compressPhrase.Value, CopyTrackerToken);
+					return this.Origin.Copy(Option.New((SqlConstraintNameDefinition?)this.nameDefinition.Builder?.Build() ?? this.nameDefinition.Value), (TdCompressPhrase)this.compressPhrase.Builder?.Build() ?? this.compressPhrase.Value, CopyTrackerToken);
 				}
 				try
 				{
 					// Without an origin the node is built from scratch; a missing required member
 					// comes back as ArgumentNullException and is turned into the builder's
 					// missing-member error.
-					return TdEmit.Instance.CompressColumnConstraint((SqlConstraintNameDefinition?)this.nameDefinition.Builder.ConditionalBuild() ?? this.nameDefinition.Value, (TdCompressPhrase)this.compressPhrase.Builder.ConditionalBuild() ?? this.compressPhrase.Value);
+					return TdEmit.Instance.CompressColumnConstraint((SqlConstraintNameDefinition?)this.nameDefinition.Builder?.Build() ?? this.nameDefinition.Value, (TdCompressPhrase)this.compressPhrase.Builder?.Build() ?? this.compressPhrase.Value);
 				}
 				catch(ArgumentNullException exception)
 				{

@@ -1,9 +1,7 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Exceptions;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.Ast;
 using Zenletia.Common.Tools;
 
 namespace Miberia.T12Data.Sql.Ast
@@ -30,6 +28,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Used by deserialization: the trailing int only separates this overload from the others
         /// and skips member validation.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdCompressConstant(Choice<SqlLiteralExpr,SqlKeyword> constant) : this(MemberValidation(constant) ? constant : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdCompressConstant(Choice<SqlLiteralExpr,SqlKeyword> constant, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constant) ? constant : default) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdCompressConstant(Choice<SqlLiteralExpr,SqlKeyword> constant, int __filler)
             : base(0)

@@ -1,9 +1,7 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Exceptions;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.Ast;
 using Zenletia.Common.Tools;
 
 namespace Miberia.T12Data.Sql.Ast

@@ -58,6 +58,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Constructor used by the serializer to recreate an element of type TdCompressUsingColumnConstraint.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdCompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressUsing compressUsing, TdDecompressUsing decompressUsing) : this(MemberValidation(compressUsing, decompressUsing) ? nameDefinition : default, compressUsing, decompressUsing, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressUsing compressUsing, TdDecompressUsing decompressUsing, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(compressUsing, decompressUsing) ? nameDefinition : default, compressUsing, decompressUsing) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdCompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCompressUsing compressUsing, TdDecompressUsing decompressUsing, int __filler) : base(nameDefinition, 0)
         {
             // Same live-token as the other constructors, so deserialized nodes also trigger the

@@ -52,7 +52,7 @@ public partial class TdConcatenation : TdCalculationOperation
     /// <summary>
     /// Gets the precedence of the operation.
     /// </summary>
-    protected override Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Concatenation;
+    protected override Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Additive;
 
     /// <summary>
     /// Indicates whether this concatenation was created from identifier splitting.

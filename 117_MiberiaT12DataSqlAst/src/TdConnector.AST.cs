@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using static TokenType;
 
 namespace Miberia.T12Data.Sql.Ast {
     public class TdConnector : SqlTableReference, IT12DataAst {

@@ -306,7 +306,7 @@ public class TdCostProfile : TdOption
 
         public MemberProxy<SqlExpr> GetExpressionSlot()
         {
-            return CreateMemberProxy(this, ref this.expression);
+            return CreateMemberProxy(this, static b => ref b.expression);
         }
 
         protected override TdCostProfile BuildImpl()

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using System;
 using System.CodeDom.Compiler;
@@ -26,7 +25,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// ElementKind
         /// </summary>
-        public override ElementKind GetElementKind() => ElementKind.TdCreateConstraint;
+        public override ElementKind GetElementKind() => ElementKind.CreateConstraint;
         public readonly SqlKeyword Create;
 
         public readonly SqlKeyword Constraint;

@@ -15,7 +15,7 @@ namespace Miberia.T12Data.Sql.Ast {
     public class TdCreateDatasetSchema : SqlDataDefinitionLanguage, ISqlReferencingElement, IT12DataAst {
         public string CodeUnitCategory => "OTHER";
         public ISqlName GetName() => SchemaName;
-        public ElementKind GetElementKind() => TdElement.CreateSchema;
+        public ElementKind GetElementKind() => ElementKind.CreateDatasetSchema;
 
         public readonly SqlKeyword Create;
         public readonly TdDatasetStorageFormatKeyword StorageFormat;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 namespace Miberia.T12Data.Sql.Ast
@@ -161,7 +160,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
             // A null multiset keeps the current Multiset. true puts in a new MULTISET keyword, and
             // false drops it, even if the node already had one.
-            var result = TdEmit.Instance.CreateCreateForeignTableStart(Create, (multiset.HasValue ? (multiset.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.MULTISET : (Option<SqlKeyword>)Option.Empty) : Multiset), Foreign, Table);
+            var result = TdEmit.Instance.CreateCreateForeignTableStart(Create, (multiset.HasValue ? (multiset.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Multiset : (Option<SqlKeyword>)Option.Empty) : Multiset), Foreign, Table);
             TrackCopy(result, trackerTokenSource);
             return result;
 		}

@@ -1,12 +1,9 @@
 using System;
-using Zenletia.Common.AST.Structures;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using SnowFlake.Common.Script.Api;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.DataModel.Semantics;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using System.Linq;
@@ -37,7 +34,7 @@ namespace Miberia.T12Data.Sql.Ast
         => IndexDefinitions.Where(definition => definition.IndexName.HasValue).Select(definition => definition.IndexName.Value);
 
     public Miberia.AnsiSql.AST.ElementKind GetElementKind()
-    => Miberia.AnsiSql.AST.ElementKind.IndexName;
+    => Miberia.AnsiSql.AST.ElementKind.CreateIndex;
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal TdCreateIndex(Miberia.AnsiSql.AST.SqlKeyword create, Zenletia.Common.AST.Sequence<TdIndex, Miberia.AnsiSql.AST.SqlComma> indexDefinitions, Miberia.AnsiSql.AST.SqlKeyword on, TdTemporary onTemporary) : this(MemberValidation(create, indexDefinitions, on, onTemporary) ? create : default, indexDefinitions, on, onTemporary, 0)
     {
@@ -275,7 +272,6 @@ namespace Miberia.T12Data.Sql.Ast
       }
     }
 
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static NodeFactory factory;
   }
 }

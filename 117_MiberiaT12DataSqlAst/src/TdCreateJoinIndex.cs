@@ -14,6 +14,7 @@ namespace Miberia.T12Data.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
+	using Zenletia.Common;
 
     [Assessment.AssessmentMode.Attributes.CategoryAttribute("DDL", true, false)]
 	[Assessment.AssessmentMode.Attributes.GrammarElementAttribute("CREATE JOIN INDEX", true, false)]
@@ -34,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		public ISqlName GetName() => JoinIndexName;
 
-		public ElementKind GetElementKind() => ElementKind.CREATE_JOIN_INDEX;
+		public ElementKind GetElementKind() => ElementKind.CreateJoinIndex;
 
 		public const string NodeName = "CreateJoinIndex";
 

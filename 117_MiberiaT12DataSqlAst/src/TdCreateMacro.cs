@@ -66,7 +66,7 @@ public class TdCreateMacro : SqlDataDefinitionLanguage, IT12DataAst, IDynamicGra
 
     public ElementKind GetElementKind()
     {
-        return ElementKind.Macro;
+        return ElementKind.CreateMacro;
     }
 
     [ExcludeFromCodeCoverage]

@@ -2,11 +2,9 @@ using System;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Rendering.ANSI;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode;
-using Zenletia.Common.Rendering.Docs;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.T12Data.Sql.Ast
 {

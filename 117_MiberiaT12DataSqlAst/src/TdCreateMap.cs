@@ -3,14 +3,10 @@ using System.Linq;
 
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Rendering.Konverter;
-using Zenletia.Common.Rendering;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Rendering.ANSI;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode;
-using Zenletia.Common.Rendering.Docs;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Sql.Ast

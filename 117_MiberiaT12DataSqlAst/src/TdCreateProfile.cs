@@ -390,7 +390,7 @@ public class TdCreateProfile : SqlDataDefinitionLanguage, IT12DataAst
 
         public MemberProxy<SqlName> GetNameSlot()
         {
-            return CreateMemberProxy(this, ref this.name);
+            return CreateMemberProxy(this, static b => ref b.name);
         }
 
         public TdAsProfileOptions? CreateProfileAs
@@ -422,7 +422,7 @@ public class TdCreateProfile : SqlDataDefinitionLanguage, IT12DataAst
 
         public MemberProxy<TdAsProfileOptions> GetCreateProfileAsSlot()
         {
-            return CreateMemberProxy(this, ref this.createProfileAs);
+            return CreateMemberProxy(this, static b => ref b.createProfileAs);
         }
 
         protected override TdCreateProfile BuildImpl()

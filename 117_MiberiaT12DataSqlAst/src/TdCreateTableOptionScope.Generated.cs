@@ -3,9 +3,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -36,6 +35,12 @@ namespace Miberia.T12Data.Sql.Ast
 		/// The int parameter only keeps this signature apart from the located constructor; the
 		/// serializer uses it when rebuilding a node from stored children.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdCreateTableOptionScope(Option<TdCreateSetOption> multisetOrSet, Option<SqlTableScope> tableScope) : this(MemberValidation() ? multisetOrSet : default, tableScope, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdCreateTableOptionScope(Option<TdCreateSetOption> multisetOrSet, Option<SqlTableScope> tableScope, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? multisetOrSet : default, tableScope) { }
+
 		protected TdCreateTableOptionScope(Option<TdCreateSetOption> multisetOrSet, Option<SqlTableScope> tableScope, int __filler): base(0)
 		{
 			this.MultisetOrSet = multisetOrSet;

@@ -3,13 +3,13 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 namespace Miberia.T12Data.Sql.Ast
 {
   /// <summary>
@@ -43,6 +43,12 @@ namespace Miberia.T12Data.Sql.Ast
 				throw new ArgumentNullException(missingMember, "TdCreateTableProperty must not contain null members.");
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal TdCreateTableProperty(Option<SqlPunctuator> comma, TdOption tableOption) : this(MemberValidation(tableOption) ? comma : default, tableOption, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdCreateTableProperty(Option<SqlPunctuator> comma, TdOption tableOption, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOption) ? comma : default, tableOption) { }
+
 		protected TdCreateTableProperty(Option<SqlPunctuator> comma, TdOption tableOption, int __filler): base(0)
 		{
 			this.Comma = comma;
@@ -126,7 +132,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public TdCreateTableProperty Copy(bool? comma = null, TdOption tableOption = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var copy = TdEmit.Instance.CreateCreateTableProperty((comma == null) ? Comma : (comma.Value ? (Option<SqlPunctuator>)SqlPunctuator.Comma : Option.Empty), tableOption ?? this.TableOption);
+			var copy = TdEmit.Instance.CreateCreateTableProperty((comma == null) ? Comma : (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty), tableOption ?? this.TableOption);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

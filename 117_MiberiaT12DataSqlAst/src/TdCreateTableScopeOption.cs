@@ -5,10 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Helpers;
-using Miberia.AnsiSql.AST.Interval;
-using Miberia.AnsiSql.AST.Literals;
-using Miberia.AnsiSql.AST.Ddl;
 
 
 namespace Miberia.T12Data.Sql.Ast
@@ -52,6 +48,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Used by deserialization. The unused int parameter keeps this signature apart from the
         /// other constructors.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdCreateTableScopeOption(Option<SqlTableScope> tableScope, Option<TdCreateSetOption> multisetOrSet) : this(tableScope, multisetOrSet, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdCreateTableScopeOption(Option<SqlTableScope> tableScope, Option<TdCreateSetOption> multisetOrSet, ref LocationInfo locationInfo) : this(ref locationInfo, tableScope, multisetOrSet) { }
+
         [ExcludeFromCodeCoverage]
         protected TdCreateTableScopeOption(Option<SqlTableScope> tableScope,Option<TdCreateSetOption> multisetOrSet,int __filler)
         : base(0)

@@ -2,7 +2,6 @@ using System;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Linq;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdCurrentSequencedKeyword(): base() { }
 
-		internal TdCurrentSequencedKeyword(CurrentSequencedKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdCurrentSequencedKeyword(CurrentSequencedKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdCurrentSequencedKeyword(string text, CurrentSequencedKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdCurrentSequencedKeyword(string text, CurrentSequencedKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// Converting a kind value creates the node through the shared emitter instance.

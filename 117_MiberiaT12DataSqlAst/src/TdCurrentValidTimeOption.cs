@@ -8,7 +8,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Language;
 
     /// <summary>
     /// TdCurrentValidTimeOption class.

@@ -1,7 +1,6 @@
 using System;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Linq;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

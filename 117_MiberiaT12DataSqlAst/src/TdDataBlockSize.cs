@@ -162,7 +162,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Changing this value breaks reading data that was saved with the old key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624177201L;
 
 
@@ -318,7 +317,6 @@ ctx.Apply(Keyword));
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624178193L;
 
 
@@ -477,7 +475,6 @@ ctx.Apply(Keyword));
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624179381L;
 
         /// <summary>
@@ -631,7 +628,6 @@ ctx.Apply(Maximum));
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624180228L;
 
         [ExcludeFromCodeCoverage]
@@ -658,7 +654,6 @@ ctx.Apply(Minimum));
     #region Extensions
 
     #region Builder classes
-    [ExcludeFromCodeCoverage]
     public partial class TdDataBlockSizeKBytes
     {
         [ExcludeFromCodeCoverage]
@@ -687,7 +682,6 @@ ctx.Apply(Minimum));
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class TdDataBlockSizeKilobytes
     {
         [ExcludeFromCodeCoverage]
@@ -713,7 +707,6 @@ ctx.Apply(Minimum));
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class TdDataBlockSizeLimitMaximum
     {
         [ExcludeFromCodeCoverage]
@@ -739,7 +732,6 @@ ctx.Apply(Minimum));
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class TdDataBlockSizeLimitMinimum
     {
         [ExcludeFromCodeCoverage]

@@ -4,7 +4,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.AST;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Helpers;
 
     public abstract partial class TdDataTypeAttribute : TdCompound, ISqlColumnDefinitionOption
     {

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdDatasetStorageFormatKeyword(): base() { }
 
-		internal TdDatasetStorageFormatKeyword(DatasetStorageFormatKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdDatasetStorageFormatKeyword(DatasetStorageFormatKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdDatasetStorageFormatKeyword(string text, DatasetStorageFormatKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdDatasetStorageFormatKeyword(string text, DatasetStorageFormatKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdDatasetStorageFormatKeyword(DatasetStorageFormatKeyword kind) 
 			=> TdEmit.Instance.DatasetStorageFormatKeyword(kind);

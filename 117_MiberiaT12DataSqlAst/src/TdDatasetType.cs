@@ -29,14 +29,14 @@ namespace Miberia.T12Data.Sql.Ast
         public readonly TdStorageFormat StorageFormat;
         public readonly Option<TdAbstractCharacterDataType> CharacterSet;
 
-        public override SqlType Value => SqlType.TdDataset;
+        public override SqlType Value => (SqlType)TdType.Dataset;
 
         /// <summary>
         /// Yields one name, the text of the Dataset keyword.
         /// </summary>
         public override IEnumerable<string> Names{ get
         {
-            yield return GetName(NameFormat.Text);
+            yield return GetName(NameFormat.Name);
         }}
 
         public override string GetName(NameFormat format)

@@ -7,12 +7,9 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Diagnostics;
-using Zenletia.Common.Java;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Xml;
 
 using Miberia.AnsiSql.AST;
 

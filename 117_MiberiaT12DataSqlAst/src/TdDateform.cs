@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 
 using System;

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdDateformKeyword(): base() { }
 
-		internal TdDateformKeyword(DateformValues kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdDateformKeyword(DateformValues kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdDateformKeyword(string text, DateformValues kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdDateformKeyword(string text, DateformValues kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// The conversion makes the node through the shared emitter instance.

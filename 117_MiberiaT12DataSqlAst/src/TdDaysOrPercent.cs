@@ -3,11 +3,9 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Utils;
-using Zenletia.Common.Resources;
 using Zenletia.Common.Tools;
 
 namespace Miberia.T12Data.Sql.Ast

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
@@ -54,6 +53,12 @@ namespace Miberia.T12Data.Sql.Ast
 		/// <param name="not">[Not]</param>
 		/// <param name="dba">Dba</param>
 		/// <param name="__filler">Ignore</param>
+		[ExcludeFromCodeCoverage]
+		internal TdDba(Option<SqlKeyword> not, TdKeyword dba) : this(MemberValidation(dba) ? not : default, dba, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdDba(Option<SqlKeyword> not, TdKeyword dba, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dba) ? not : default, dba) { }
+
 		protected TdDba(Option<SqlKeyword> not, TdKeyword dba, int __filler)
 		: base(0)
 		{	Not = not;
@@ -159,7 +164,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// A null argument keeps the current Not; true forces the NOT keyword and false removes
 			// it. Dba is always carried over unchanged.
-			var result = TdEmit.Instance.CreateDba(not.HasValue ? not.Value ? (Option<SqlKeyword>)SqlKeyword.Not : Option.Empty : this.Not, Dba);
+			var result = TdEmit.Instance.CreateDba(not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : Option.Empty : this.Not, Dba);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -2,14 +2,10 @@ using Zenletia.Common;
 using System;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Writer;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Analysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
@@ -100,6 +96,12 @@ namespace Miberia.T12Data.Sql.Ast
 
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services => TdLanguageServices.Instance;
+
+        [ExcludeFromCodeCoverage]
+        internal TdDecompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdDecompressUsing decompressUsing, TdCompressUsing compressUsing) : this(MemberValidation(decompressUsing, compressUsing) ? nameDefinition : default, decompressUsing, compressUsing, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdDecompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdDecompressUsing decompressUsing, TdCompressUsing compressUsing, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(decompressUsing, compressUsing) ? nameDefinition : default, decompressUsing, compressUsing) { }
 
         [ExcludeFromCodeCoverage]
         protected TdDecompressUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdDecompressUsing decompressUsing, TdCompressUsing compressUsing, int __filler)

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast

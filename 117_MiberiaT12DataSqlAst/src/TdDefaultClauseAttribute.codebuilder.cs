@@ -5,7 +5,6 @@ using System;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Helpers;
 
 public partial class TdDefaultClauseAttribute
 {

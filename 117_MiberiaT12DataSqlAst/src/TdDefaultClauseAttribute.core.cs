@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Serialization;
 
 public partial class TdDefaultClauseAttribute : TdDataTypeAttribute, ISqlDefaultValueColumnOption

@@ -338,6 +338,12 @@ public MemberProxy < AnsiSql.AST.SqlExpr > GetPeriodExprSlot ()
         return true ; }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdDefaultOptionTime(Choice < AnsiSql.AST.SqlTimeLiteral , SqlKeyword > time) : this(MemberValidation(time) ? time : default, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdDefaultOptionTime(Choice < AnsiSql.AST.SqlTimeLiteral , SqlKeyword > time, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(time) ? time : default) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdDefaultOptionTime ( Choice < AnsiSql.AST.SqlTimeLiteral , SqlKeyword > time, int __filler )
     
     : base ( 0 )

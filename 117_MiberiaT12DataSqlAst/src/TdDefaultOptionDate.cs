@@ -41,6 +41,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdDefaultOptionDate(Choice<SqlKeyword, SqlDateLiteral> date) : this(MemberValidation(date) ? date : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdDefaultOptionDate(Choice<SqlKeyword, SqlDateLiteral> date, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(date) ? date : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdDefaultOptionDate(Choice<SqlKeyword, SqlDateLiteral> date, int __filler) : base(0) {
             _ = InitToken;
             Date = date;

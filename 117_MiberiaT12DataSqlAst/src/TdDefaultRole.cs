@@ -3,7 +3,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Microsoft.VisualBasic;
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Emit;
+    using static Zenletia.Common.AST.Emit;
     using Zenletia.Common.Serialization;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
@@ -168,7 +168,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Zenletia.Common.AST.Factory<TdDefaultRole, TdDefaultRole.Builder> Factory => factory
@@ -199,7 +198,6 @@ namespace Miberia.T12Data.Sql.Ast
             );
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723624412055L;
 
         [ExcludeFromCodeCoverage]
@@ -403,7 +401,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Zenletia.Common.AST.Factory<TdDefaultRoleKeywordValue, TdDefaultRoleKeywordValue.Builder> Factory => factory
@@ -428,7 +425,6 @@ namespace Miberia.T12Data.Sql.Ast
             );
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723624413132L;
 
         [ExcludeFromCodeCoverage]

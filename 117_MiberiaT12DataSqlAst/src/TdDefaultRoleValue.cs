@@ -2,7 +2,7 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using Microsoft.VisualBasic;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Emit;
+    using static Zenletia.Common.AST.Emit;
     using Zenletia.Common.Serialization;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;

@@ -129,8 +129,8 @@ namespace Miberia.T12Data.Sql.Ast
         // new BY or NAME keyword, and false empties the option.
         var result = TdEmit.Instance.CreateDeferredByName(
                 Deferred,by:
-                         by.HasValue?(by.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Keyword.BY : Option.Empty):By,name:
-                         name.HasValue?(name.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Keyword.NAME : Option.Empty):Name);
+                         by.HasValue?(by.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.By : Option.Empty):By,name:
+                         name.HasValue?(name.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Name : Option.Empty):Name);
         TrackCopy(result, trackerTokenSource);
         return result;
     }

@@ -10,13 +10,13 @@ using Miberia.AnsiSql.AST;
 /// <typeparam name="TContext"> Custom Context </typeparam>
 public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
-    [DelegateRequest(15, VisitorRequest.Enter)]
+    [DelegateRequest(15, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropConstraintName(TdAlterOptionsDropConstraintName node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(15, VisitorRequest.Exit)]
+    [DelegateRequest(15, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropConstraintName(TdAlterOptionsDropConstraintName node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -28,25 +28,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(16, VisitorRequest.Before)]
+    [DelegateRequest(16, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsDropForeign(TdAlterOptionsDropForeign node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(16, VisitorRequest.After)]
+    [DelegateRequest(16, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsDropForeign(TdAlterOptionsDropForeign node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(16, VisitorRequest.Enter)]
+    [DelegateRequest(16, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropForeign(TdAlterOptionsDropForeign node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(16, VisitorRequest.Exit)]
+    [DelegateRequest(16, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropForeign(TdAlterOptionsDropForeign node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -58,25 +58,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(17, VisitorRequest.Before)]
+    [DelegateRequest(17, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsDropIdentity(TdAlterOptionsDropIdentity node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(17, VisitorRequest.After)]
+    [DelegateRequest(17, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsDropIdentity(TdAlterOptionsDropIdentity node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(17, VisitorRequest.Enter)]
+    [DelegateRequest(17, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropIdentity(TdAlterOptionsDropIdentity node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(17, VisitorRequest.Exit)]
+    [DelegateRequest(17, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropIdentity(TdAlterOptionsDropIdentity node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -88,25 +88,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(18, VisitorRequest.Before)]
+    [DelegateRequest(18, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsDropInconsistent(TdAlterOptionsDropInconsistent node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(18, VisitorRequest.After)]
+    [DelegateRequest(18, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsDropInconsistent(TdAlterOptionsDropInconsistent node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(18, VisitorRequest.Enter)]
+    [DelegateRequest(18, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropInconsistent(TdAlterOptionsDropInconsistent node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(18, VisitorRequest.Exit)]
+    [DelegateRequest(18, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropInconsistent(TdAlterOptionsDropInconsistent node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -118,25 +118,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(19, VisitorRequest.Before)]
+    [DelegateRequest(19, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsDropPeriodFor(TdAlterOptionsDropPeriodFor node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(19, VisitorRequest.After)]
+    [DelegateRequest(19, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsDropPeriodFor(TdAlterOptionsDropPeriodFor node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(19, VisitorRequest.Enter)]
+    [DelegateRequest(19, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropPeriodFor(TdAlterOptionsDropPeriodFor node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(19, VisitorRequest.Exit)]
+    [DelegateRequest(19, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropPeriodFor(TdAlterOptionsDropPeriodFor node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -150,7 +150,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(20, VisitorRequest.Before)]
+    [DelegateRequest(20, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsDropSequenceNameConstraint(
         TdAlterOptionsDropSequenceNameConstraint node,
         TContext ctx)
@@ -158,7 +158,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(20, VisitorRequest.After)]
+    [DelegateRequest(20, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsDropSequenceNameConstraint(
         TdAlterOptionsDropSequenceNameConstraint node,
         TContext ctx)
@@ -166,7 +166,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(20, VisitorRequest.Enter)]
+    [DelegateRequest(20, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsDropSequenceNameConstraint(
         TdAlterOptionsDropSequenceNameConstraint node,
         TContext ctx)
@@ -174,7 +174,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(20, VisitorRequest.Exit)]
+    [DelegateRequest(20, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsDropSequenceNameConstraint(
         TdAlterOptionsDropSequenceNameConstraint node,
         TContext ctx)
@@ -188,25 +188,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(21, VisitorRequest.Before)]
+    [DelegateRequest(21, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsModify(TdAlterOptionsModify node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(21, VisitorRequest.After)]
+    [DelegateRequest(21, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsModify(TdAlterOptionsModify node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(21, VisitorRequest.Enter)]
+    [DelegateRequest(21, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsModify(TdAlterOptionsModify node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(21, VisitorRequest.Exit)]
+    [DelegateRequest(21, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsModify(TdAlterOptionsModify node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -218,25 +218,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(22, VisitorRequest.Before)]
+    [DelegateRequest(22, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterOptionsRename(TdAlterOptionsRename node, TContext ctx)
     {
         BeforeChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(22, VisitorRequest.After)]
+    [DelegateRequest(22, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterOptionsRename(TdAlterOptionsRename node, TContext ctx)
     {
         AfterChildrenAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(22, VisitorRequest.Enter)]
+    [DelegateRequest(22, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterOptionsRename(TdAlterOptionsRename node, TContext ctx)
     {
         EnterNodeAlterTableAlterOptions(node, ctx);
     }
 
-    [DelegateRequest(22, VisitorRequest.Exit)]
+    [DelegateRequest(22, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterOptionsRename(TdAlterOptionsRename node, TContext ctx)
     {
         ExitNodeAlterTableAlterOptions(node, ctx);
@@ -248,25 +248,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(23, VisitorRequest.Before)]
+    [DelegateRequest(23, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableDropNormalize(TdAlterTableDropNormalize node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(23, VisitorRequest.After)]
+    [DelegateRequest(23, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableDropNormalize(TdAlterTableDropNormalize node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(23, VisitorRequest.Enter)]
+    [DelegateRequest(23, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDropNormalize(TdAlterTableDropNormalize node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(23, VisitorRequest.Exit)]
+    [DelegateRequest(23, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDropNormalize(TdAlterTableDropNormalize node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -278,25 +278,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(24, VisitorRequest.Before)]
+    [DelegateRequest(24, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableFromTimeZone(TdAlterTableFromTimeZone node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(24, VisitorRequest.After)]
+    [DelegateRequest(24, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableFromTimeZone(TdAlterTableFromTimeZone node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(24, VisitorRequest.Enter)]
+    [DelegateRequest(24, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableFromTimeZone(TdAlterTableFromTimeZone node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(24, VisitorRequest.Exit)]
+    [DelegateRequest(24, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableFromTimeZone(TdAlterTableFromTimeZone node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -308,25 +308,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(25, VisitorRequest.Before)]
+    [DelegateRequest(25, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableModify(TdAlterTableModify node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(25, VisitorRequest.After)]
+    [DelegateRequest(25, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableModify(TdAlterTableModify node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(25, VisitorRequest.Enter)]
+    [DelegateRequest(25, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableModify(TdAlterTableModify node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(25, VisitorRequest.Exit)]
+    [DelegateRequest(25, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableModify(TdAlterTableModify node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -338,25 +338,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(26, VisitorRequest.Before)]
+    [DelegateRequest(26, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableReleaseRows(TdAlterTableReleaseRows node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(26, VisitorRequest.After)]
+    [DelegateRequest(26, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableReleaseRows(TdAlterTableReleaseRows node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(26, VisitorRequest.Enter)]
+    [DelegateRequest(26, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableReleaseRows(TdAlterTableReleaseRows node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(26, VisitorRequest.Exit)]
+    [DelegateRequest(26, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableReleaseRows(TdAlterTableReleaseRows node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -370,7 +370,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(27, VisitorRequest.Before)]
+    [DelegateRequest(27, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableSequenceAlterOptions(
         TdAlterTableSequenceAlterOptions node,
         TContext ctx)
@@ -378,7 +378,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(27, VisitorRequest.After)]
+    [DelegateRequest(27, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableSequenceAlterOptions(
         TdAlterTableSequenceAlterOptions node,
         TContext ctx)
@@ -386,7 +386,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(27, VisitorRequest.Enter)]
+    [DelegateRequest(27, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableSequenceAlterOptions(
         TdAlterTableSequenceAlterOptions node,
         TContext ctx)
@@ -394,7 +394,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(27, VisitorRequest.Exit)]
+    [DelegateRequest(27, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableSequenceAlterOptions(
         TdAlterTableSequenceAlterOptions node,
         TContext ctx)
@@ -408,25 +408,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(28, VisitorRequest.Before)]
+    [DelegateRequest(28, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableSetResetDown(TdAlterTableSetResetDown node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(28, VisitorRequest.After)]
+    [DelegateRequest(28, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableSetResetDown(TdAlterTableSetResetDown node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(28, VisitorRequest.Enter)]
+    [DelegateRequest(28, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableSetResetDown(TdAlterTableSetResetDown node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(28, VisitorRequest.Exit)]
+    [DelegateRequest(28, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableSetResetDown(TdAlterTableSetResetDown node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -438,25 +438,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(29, VisitorRequest.Before)]
+    [DelegateRequest(29, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAlterTableTableAlterOptions(TdAlterTableTableAlterOptions node, TContext ctx)
     {
         BeforeChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(29, VisitorRequest.After)]
+    [DelegateRequest(29, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAlterTableTableAlterOptions(TdAlterTableTableAlterOptions node, TContext ctx)
     {
         AfterChildrenAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(29, VisitorRequest.Enter)]
+    [DelegateRequest(29, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableTableAlterOptions(TdAlterTableTableAlterOptions node, TContext ctx)
     {
         EnterNodeAlterTableAction(node, ctx);
     }
 
-    [DelegateRequest(29, VisitorRequest.Exit)]
+    [DelegateRequest(29, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableTableAlterOptions(TdAlterTableTableAlterOptions node, TContext ctx)
     {
         ExitNodeAlterTableAction(node, ctx);
@@ -468,25 +468,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitKeyword(node, ctx);
     }
 
-    [DelegateRequest(820, VisitorRequest.Before)]
+    [DelegateRequest(820, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAfterJournalValuesKeyword(TdAfterJournalValuesKeyword node, TContext ctx)
     {
         BeforeChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(820, VisitorRequest.After)]
+    [DelegateRequest(820, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAfterJournalValuesKeyword(TdAfterJournalValuesKeyword node, TContext ctx)
     {
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(820, VisitorRequest.Enter)]
+    [DelegateRequest(820, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAfterJournalValuesKeyword(TdAfterJournalValuesKeyword node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(820, VisitorRequest.Exit)]
+    [DelegateRequest(820, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAfterJournalValuesKeyword(TdAfterJournalValuesKeyword node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -498,13 +498,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         VisitKeyword(node, ctx);
     }
 
-    [DelegateRequest(821, VisitorRequest.Before)]
+    [DelegateRequest(821, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenBeginOrEndKeyword(TdBeginOrEndKeyword node, TContext ctx)
     {
         BeforeChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(821, VisitorRequest.After)]
+    [DelegateRequest(821, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenBeginOrEndKeyword(TdBeginOrEndKeyword node, TContext ctx)
     {
         AfterChildrenKeyword(node, ctx);

@@ -2,7 +2,7 @@ namespace Miberia.T12Data.Sql.Ast;
 
 #pragma warning disable CS0105
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;

@@ -1,12 +1,12 @@
 namespace Miberia.T12Data.Sql.Ast;
 
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 [ExcludeFromCodeCoverage]
-[DelegateProviderRoot(ExpectedDelegateCount = 871)]
+[DelegateProviderRoot(1, 871)]
 public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     /// <summary>
@@ -15,13 +15,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// number, 167, is shared with the Enter/Exit pair below. When adding a node kind, give its
     /// hooks a new shared number and keep each Requests value matched to its hook.
     /// </summary>
-    [DelegateRequest(Delegates = 167, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(167, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeJsonShredBatchFunction(TdJsonShredBatchFunction node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
     /// <summary>
     /// Shares number 167 with the OnEnter hook above. Its Requests value is OnExit.
     /// </summary>
-    [DelegateRequest(Delegates = 167, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(167, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeJsonShredBatchFunction(TdJsonShredBatchFunction node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
@@ -29,216 +29,216 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// overrides only the Compound hooks therefore still sees TdLocalOrderBy. Overriding this
     /// method takes it out of that generic handling.
     /// </summary>
-    [DelegateRequest(Delegates = 168, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(168, VisitorRequest.Visit)]
     protected virtual void VisitLocalOrderBy(TdLocalOrderBy node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 168, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(168, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenLocalOrderBy(TdLocalOrderBy node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 168, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(168, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenLocalOrderBy(TdLocalOrderBy node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 168, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(168, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLocalOrderBy(TdLocalOrderBy node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 168, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(168, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLocalOrderBy(TdLocalOrderBy node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
     /// Null-handling clauses are routed to the Compound handlers, the same as the ordering and
     /// output clauses around them.
     /// </summary>
-    [DelegateRequest(Delegates = 169, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(169, VisitorRequest.Visit)]
     protected virtual void VisitNullHandling(TdNullHandling node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 169, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(169, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNullHandling(TdNullHandling node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 169, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(169, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenNullHandling(TdNullHandling node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 169, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(169, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNullHandling(TdNullHandling node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 169, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(169, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNullHandling(TdNullHandling node, TContext ctx) => ExitNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 170, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(170, VisitorRequest.Visit)]
     protected virtual void VisitOutput(TdOutput node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 170, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(170, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOutput(TdOutput node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 170, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(170, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOutput(TdOutput node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 170, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(170, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOutput(TdOutput node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 170, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(170, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOutput(TdOutput node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
     /// Function and cast nodes forward to the Expr handlers instead of the Compound ones. That way
     /// a pass that reacts to expressions sees them without listing each dialect function.
     /// </summary>
-    [DelegateRequest(Delegates = 171, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(171, VisitorRequest.Visit)]
     protected virtual void VisitQuantileFunction(TdQuantileFunction node, TContext ctx) => this.VisitExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 171, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(171, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenQuantileFunction(TdQuantileFunction node, TContext ctx) => this.BeforeChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 171, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(171, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenQuantileFunction(TdQuantileFunction node, TContext ctx) => this.AfterChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 171, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(171, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeQuantileFunction(TdQuantileFunction node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 171, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(171, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQuantileFunction(TdQuantileFunction node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
     /// Ranking and quantile functions forward to Expr and share no handler with each other. A pass
     /// treating them alike must override both groups.
     /// </summary>
-    [DelegateRequest(Delegates = 172, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(172, VisitorRequest.Visit)]
     protected virtual void VisitRankFunction(TdRankFunction node, TContext ctx) => this.VisitExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 172, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(172, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRankFunction(TdRankFunction node, TContext ctx) => this.BeforeChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 172, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(172, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRankFunction(TdRankFunction node, TContext ctx) => this.AfterChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 172, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(172, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRankFunction(TdRankFunction node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 172, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(172, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRankFunction(TdRankFunction node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
     /// These hooks call through "this." while some neighbouring groups do not. Both forms bind to
     /// the same virtual member, so overrides in a derived pass still take effect either way.
     /// </summary>
-    [DelegateRequest(Delegates = 173, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(173, VisitorRequest.Visit)]
     protected virtual void VisitReturnsElements(TdReturnsElements node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 173, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(173, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReturnsElements(TdReturnsElements node, TContext ctx) => this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 173, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(173, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturnsElements(TdReturnsElements node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 173, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(173, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnsElements(TdReturnsElements node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 173, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(173, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnsElements(TdReturnsElements node, TContext ctx) => this.ExitNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 174, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(174, VisitorRequest.Visit)]
     protected virtual void VisitReturnsNameOrList(TdReturnsNameOrList node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 174, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(174, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReturnsNameOrList(TdReturnsNameOrList node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 174, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(174, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturnsNameOrList(TdReturnsNameOrList node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 174, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(174, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnsNameOrList(TdReturnsNameOrList node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 174, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(174, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnsNameOrList(TdReturnsNameOrList node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
     /// TdSplitToTable forwards to the Expr handlers, not to the TableReference ones. A pass that
     /// overrides only the table-reference hooks will not see it.
     /// </summary>
-    [DelegateRequest(Delegates = 175, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(175, VisitorRequest.Visit)]
     protected virtual void VisitSplitToTable(TdSplitToTable node, TContext ctx) => this.VisitExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 175, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(175, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSplitToTable(TdSplitToTable node, TContext ctx) => this.BeforeChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 175, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(175, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSplitToTable(TdSplitToTable node, TContext ctx) => this.AfterChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 175, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(175, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSplitToTable(TdSplitToTable node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 175, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(175, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSplitToTable(TdSplitToTable node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
     /// TdSysfnlib and TdSysFnLibDot are separate node types, each with its own Delegates number.
     /// Overriding one does not affect the other.
     /// </summary>
-    [DelegateRequest(Delegates = 176, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(176, VisitorRequest.Visit)]
     protected virtual void VisitSysfnlib(TdSysfnlib node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 176, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(176, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSysfnlib(TdSysfnlib node, TContext ctx) => this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 176, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(176, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSysfnlib(TdSysfnlib node, TContext ctx) => this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 176, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(176, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSysfnlib(TdSysfnlib node, TContext ctx) => this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 176, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(176, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSysfnlib(TdSysfnlib node, TContext ctx) => this.ExitNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 177, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(177, VisitorRequest.Visit)]
     protected virtual void VisitSysFnLibDot(TdSysFnLibDot node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 177, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(177, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSysFnLibDot(TdSysFnLibDot node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 177, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(177, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSysFnLibDot(TdSysFnLibDot node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 177, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(177, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSysFnLibDot(TdSysFnLibDot node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 177, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(177, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSysFnLibDot(TdSysFnLibDot node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
     /// TdSysLibDot has its own hooks as well, so handling one of these qualified-name forms does
     /// not cover the others.
     /// </summary>
-    [DelegateRequest(Delegates = 178, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(178, VisitorRequest.Visit)]
     protected virtual void VisitSysLibDot(TdSysLibDot node, TContext ctx) => VisitCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 178, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(178, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSysLibDot(TdSysLibDot node, TContext ctx) => BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 178, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(178, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSysLibDot(TdSysLibDot node, TContext ctx) => AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 178, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(178, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSysLibDot(TdSysLibDot node, TContext ctx) => EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(Delegates = 178, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(178, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSysLibDot(TdSysLibDot node, TContext ctx) => ExitNodeCompound(node, ctx);
 
     /// <summary>
     /// TdTableFunction is the one node kind here that forwards to the TableReference handlers.
     /// Passes that collect table sources see it there rather than among expressions.
     /// </summary>
-    [DelegateRequest(Delegates = 179, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(179, VisitorRequest.Visit)]
     protected virtual void VisitTableFunction(TdTableFunction node, TContext ctx) => VisitTableReference(node, ctx);
 
-    [DelegateRequest(Delegates = 179, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(179, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableFunction(TdTableFunction node, TContext ctx) => BeforeChildrenTableReference(node, ctx);
 
-    [DelegateRequest(Delegates = 179, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(179, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableFunction(TdTableFunction node, TContext ctx) => AfterChildrenTableReference(node, ctx);
 
-    [DelegateRequest(Delegates = 179, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(179, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTableFunction(TdTableFunction node, TContext ctx) => EnterNodeTableReference(node, ctx);
 
-    [DelegateRequest(Delegates = 179, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(179, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTableFunction(TdTableFunction node, TContext ctx) => ExitNodeTableReference(node, ctx);
 
     /// <summary>
@@ -246,19 +246,19 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// must override these five hooks itself, because no cast-level handler sits between them and
     /// Expr.
     /// </summary>
-    [DelegateRequest(Delegates = 180, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(180, VisitorRequest.Visit)]
     protected virtual void VisitTryCast(TdTryCast node, TContext ctx) => this.VisitExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 180, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(180, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTryCast(TdTryCast node, TContext ctx) => this.BeforeChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 180, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(180, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTryCast(TdTryCast node, TContext ctx) => this.AfterChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 180, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(180, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTryCast(TdTryCast node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 180, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(180, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTryCast(TdTryCast node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
@@ -266,19 +266,19 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// five hooks leaves the rest forwarding to Expr, so the Enter/Exit and Before/After pairs can
     /// fall out of step for this node.
     /// </summary>
-    [DelegateRequest(Delegates = 181, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(181, VisitorRequest.Visit)]
     protected virtual void VisitUDF(TdUDF node, TContext ctx) => this.VisitExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 181, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(181, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUDF(TdUDF node, TContext ctx) => this.BeforeChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 181, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(181, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUDF(TdUDF node, TContext ctx) => this.AfterChildrenExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 181, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(181, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUDF(TdUDF node, TContext ctx) => this.EnterNodeExpr(node, ctx);
 
-    [DelegateRequest(Delegates = 181, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(181, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUDF(TdUDF node, TContext ctx) => this.ExitNodeExpr(node, ctx);
 
     /// <summary>
@@ -287,37 +287,37 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// itself until the stack overflows. The same applies to the four hooks below, so keep each
     /// cast if you edit any of them.
     /// </summary>
-    [DelegateRequest(Delegates = 182, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(182, VisitorRequest.Visit)]
     protected virtual void VisitUnnestFunction(TdUnnestFunction node, TContext ctx) => this.VisitUnnestFunction((SqlUnnestFunction)node, ctx);
 
     /// <summary>
     /// The cast selects the SqlUnnestFunction overload. Without it this hook would call itself.
     /// </summary>
-    [DelegateRequest(Delegates = 182, Requests = VisitorRequest.BeforeChildren)]
+    [DelegateRequest(182, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUnnestFunction(TdUnnestFunction node, TContext ctx) => this.BeforeChildrenUnnestFunction((SqlUnnestFunction)node, ctx);
 
     /// <summary>
     /// The cast selects the SqlUnnestFunction overload. Without it this hook would call itself.
     /// </summary>
-    [DelegateRequest(Delegates = 182, Requests = VisitorRequest.AfterChildren)]
+    [DelegateRequest(182, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUnnestFunction(TdUnnestFunction node, TContext ctx) => this.AfterChildrenUnnestFunction((SqlUnnestFunction)node, ctx);
 
     /// <summary>
     /// The cast selects the SqlUnnestFunction overload. Without it this hook would call itself.
     /// </summary>
-    [DelegateRequest(Delegates = 182, Requests = VisitorRequest.OnEnter)]
+    [DelegateRequest(182, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUnnestFunction(TdUnnestFunction node, TContext ctx) => this.EnterNodeUnnestFunction((SqlUnnestFunction)node, ctx);
 
     /// <summary>
     /// The cast selects the SqlUnnestFunction overload. Without it this hook would call itself.
     /// </summary>
-    [DelegateRequest(Delegates = 182, Requests = VisitorRequest.OnExit)]
+    [DelegateRequest(182, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUnnestFunction(TdUnnestFunction node, TContext ctx) => this.ExitNodeUnnestFunction((SqlUnnestFunction)node, ctx);
 
     /// <summary>
     /// TdUsingPhase forwards to the Compound handler like the other clause nodes. It takes the next
     /// Delegates number, 183, in sequence.
     /// </summary>
-    [DelegateRequest(Delegates = 183, Requests = VisitorRequest.Visit)]
+    [DelegateRequest(183, VisitorRequest.Visit)]
     protected virtual void VisitUsingPhase(TdUsingPhase node, TContext ctx) => VisitCompound(node, ctx);
 }

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -15,13 +15,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// 1 in every attribute here. These Enter and Exit hooks for TdDropZoneGrant pass the node
         /// and context unchanged to the compound handlers.
         /// </summary>
-        [DelegateRequest(1, 217, VisitorRequest.Enter)]
+        [DelegateRequest(1, 217, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropZoneGrant(TdDropZoneGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
         /// <summary>
         /// The request kind in each attribute matches the prefix of the method name it sits on,
         /// such as Exit on ExitNode. Keep the two aligned when a hook is added or renamed.
         /// </summary>
-        [DelegateRequest(1, 217, VisitorRequest.Exit)]
+        [DelegateRequest(1, 217, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropZoneGrant(TdDropZoneGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -49,9 +49,9 @@ namespace Miberia.T12Data.Sql.Ast
         /// Enter and Exit also forward to separate compound handlers, so overriding only one keeps
         /// the default for the other.
         /// </summary>
-        [DelegateRequest(1, 218, VisitorRequest.Enter)]
+        [DelegateRequest(1, 218, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDumpGrant(TdDumpGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 218, VisitorRequest.Exit)]
+        [DelegateRequest(1, 218, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDumpGrant(TdDumpGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -64,9 +64,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenGlopMemberGrant(TdGlopMemberGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 219, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGlopMemberGrant(TdGlopMemberGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 219, VisitorRequest.Enter)]
+        [DelegateRequest(1, 219, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGlopMemberGrant(TdGlopMemberGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 219, VisitorRequest.Exit)]
+        [DelegateRequest(1, 219, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGlopMemberGrant(TdGlopMemberGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 220, VisitorRequest.Visit)]
@@ -75,9 +75,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenMacroGrant(TdMacroGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 220, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMacroGrant(TdMacroGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 220, VisitorRequest.Enter)]
+        [DelegateRequest(1, 220, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMacroGrant(TdMacroGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 220, VisitorRequest.Exit)]
+        [DelegateRequest(1, 220, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMacroGrant(TdMacroGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -91,9 +91,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenMonitorResourceGrant(TdMonitorResourceGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 221, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMonitorResourceGrant(TdMonitorResourceGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 221, VisitorRequest.Enter)]
+        [DelegateRequest(1, 221, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMonitorResourceGrant(TdMonitorResourceGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 221, VisitorRequest.Exit)]
+        [DelegateRequest(1, 221, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMonitorResourceGrant(TdMonitorResourceGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 222, VisitorRequest.Visit)]
@@ -102,9 +102,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenMonitorSessionGrant(TdMonitorSessionGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 222, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMonitorSessionGrant(TdMonitorSessionGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 222, VisitorRequest.Enter)]
+        [DelegateRequest(1, 222, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMonitorSessionGrant(TdMonitorSessionGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 222, VisitorRequest.Exit)]
+        [DelegateRequest(1, 222, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMonitorSessionGrant(TdMonitorSessionGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -118,9 +118,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideDeleteGrant(TdOverrideDeleteGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 223, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideDeleteGrant(TdOverrideDeleteGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 223, VisitorRequest.Enter)]
+        [DelegateRequest(1, 223, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideDeleteGrant(TdOverrideDeleteGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 223, VisitorRequest.Exit)]
+        [DelegateRequest(1, 223, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideDeleteGrant(TdOverrideDeleteGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 224, VisitorRequest.Visit)]
@@ -129,9 +129,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideDumpGrant(TdOverrideDumpGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 224, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideDumpGrant(TdOverrideDumpGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 224, VisitorRequest.Enter)]
+        [DelegateRequest(1, 224, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideDumpGrant(TdOverrideDumpGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 224, VisitorRequest.Exit)]
+        [DelegateRequest(1, 224, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideDumpGrant(TdOverrideDumpGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 225, VisitorRequest.Visit)]
@@ -140,9 +140,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideInsertGrant(TdOverrideInsertGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 225, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideInsertGrant(TdOverrideInsertGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 225, VisitorRequest.Enter)]
+        [DelegateRequest(1, 225, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideInsertGrant(TdOverrideInsertGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 225, VisitorRequest.Exit)]
+        [DelegateRequest(1, 225, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideInsertGrant(TdOverrideInsertGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 226, VisitorRequest.Visit)]
@@ -151,9 +151,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideRestoreGrant(TdOverrideRestoreGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 226, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideRestoreGrant(TdOverrideRestoreGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 226, VisitorRequest.Enter)]
+        [DelegateRequest(1, 226, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideRestoreGrant(TdOverrideRestoreGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 226, VisitorRequest.Exit)]
+        [DelegateRequest(1, 226, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideRestoreGrant(TdOverrideRestoreGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 227, VisitorRequest.Visit)]
@@ -162,9 +162,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideSelectGrant(TdOverrideSelectGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 227, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideSelectGrant(TdOverrideSelectGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 227, VisitorRequest.Enter)]
+        [DelegateRequest(1, 227, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideSelectGrant(TdOverrideSelectGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 227, VisitorRequest.Exit)]
+        [DelegateRequest(1, 227, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideSelectGrant(TdOverrideSelectGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 228, VisitorRequest.Visit)]
@@ -173,9 +173,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOverrideUpdateGrant(TdOverrideUpdateGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 228, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverrideUpdateGrant(TdOverrideUpdateGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 228, VisitorRequest.Enter)]
+        [DelegateRequest(1, 228, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverrideUpdateGrant(TdOverrideUpdateGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 228, VisitorRequest.Exit)]
+        [DelegateRequest(1, 228, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverrideUpdateGrant(TdOverrideUpdateGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -188,9 +188,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenRestoreGrant(TdRestoreGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 229, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRestoreGrant(TdRestoreGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 229, VisitorRequest.Enter)]
+        [DelegateRequest(1, 229, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRestoreGrant(TdRestoreGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 229, VisitorRequest.Exit)]
+        [DelegateRequest(1, 229, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRestoreGrant(TdRestoreGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -203,9 +203,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenRollbackDatabaseGrant(TdRollbackDatabaseGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 230, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRollbackDatabaseGrant(TdRollbackDatabaseGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 230, VisitorRequest.Enter)]
+        [DelegateRequest(1, 230, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRollbackDatabaseGrant(TdRollbackDatabaseGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 230, VisitorRequest.Exit)]
+        [DelegateRequest(1, 230, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRollbackDatabaseGrant(TdRollbackDatabaseGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 231, VisitorRequest.Visit)]
@@ -214,9 +214,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenRollforwardDatabaseGrant(TdRollforwardDatabaseGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 231, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRollforwardDatabaseGrant(TdRollforwardDatabaseGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 231, VisitorRequest.Enter)]
+        [DelegateRequest(1, 231, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRollforwardDatabaseGrant(TdRollforwardDatabaseGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 231, VisitorRequest.Exit)]
+        [DelegateRequest(1, 231, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRollforwardDatabaseGrant(TdRollforwardDatabaseGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -229,9 +229,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenSetResourceRateGrant(TdSetResourceRateGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 232, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetResourceRateGrant(TdSetResourceRateGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 232, VisitorRequest.Enter)]
+        [DelegateRequest(1, 232, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetResourceRateGrant(TdSetResourceRateGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 232, VisitorRequest.Exit)]
+        [DelegateRequest(1, 232, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetResourceRateGrant(TdSetResourceRateGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 233, VisitorRequest.Visit)]
@@ -240,9 +240,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenSetSessionRateGrant(TdSetSessionRateGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 233, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetSessionRateGrant(TdSetSessionRateGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 233, VisitorRequest.Enter)]
+        [DelegateRequest(1, 233, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetSessionRateGrant(TdSetSessionRateGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 233, VisitorRequest.Exit)]
+        [DelegateRequest(1, 233, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetSessionRateGrant(TdSetSessionRateGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>
@@ -256,9 +256,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenUdtGrant(TdUdtGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 234, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUdtGrant(TdUdtGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 234, VisitorRequest.Enter)]
+        [DelegateRequest(1, 234, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUdtGrant(TdUdtGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 234, VisitorRequest.Exit)]
+        [DelegateRequest(1, 234, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUdtGrant(TdUdtGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         [DelegateRequest(1, 235, VisitorRequest.Visit)]
@@ -267,9 +267,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenUdtmethodGrant(TdUdtmethodGrant node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         [DelegateRequest(1, 235, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUdtmethodGrant(TdUdtmethodGrant node, TContext ctx) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 235, VisitorRequest.Enter)]
+        [DelegateRequest(1, 235, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUdtmethodGrant(TdUdtmethodGrant node, TContext ctx) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 235, VisitorRequest.Exit)]
+        [DelegateRequest(1, 235, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUdtmethodGrant(TdUdtmethodGrant node, TContext ctx) => ExitNodeCompound(node, ctx);
 
         /// <summary>

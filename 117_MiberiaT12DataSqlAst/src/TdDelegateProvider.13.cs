@@ -1,12 +1,11 @@
 using System.Diagnostics.CodeAnalysis;
 
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 871)]
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {

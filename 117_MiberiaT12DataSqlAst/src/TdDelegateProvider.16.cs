@@ -1,7 +1,6 @@
 namespace Miberia.T12Data.Sql.Ast;
 
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +11,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// a pair. If only one of them is overridden, the general handler still runs for the other, so
     /// any work begun on enter and undone on exit must be changed on both sides.
     /// </summary>
-    [DelegateRequest(285, VisitorRequest.Enter)]
+    [DelegateRequest(285, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLoggingObjectsOption(TdLoggingObjectsOption node, TContext ctx)
     {
         // Forwarding to the more general option's handler keeps its behaviour for this node. An
@@ -24,7 +23,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// Exit mirrors the Enter step above and forwards to the same general kind, so the paired steps
     /// stay consistent.
     /// </summary>
-    [DelegateRequest(285, VisitorRequest.Exit)]
+    [DelegateRequest(285, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLoggingObjectsOption(TdLoggingObjectsOption node, TContext ctx)
     {
         this.ExitNodeBeginQueryLoggingOption(node, ctx);
@@ -55,13 +54,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenBeginQueryLoggingOption(node, ctx);
     }
 
-    [DelegateRequest(286, VisitorRequest.Enter)]
+    [DelegateRequest(286, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLoggingXmlPlanOption(TdLoggingXmlPlanOption node, TContext ctx)
     {
         this.EnterNodeBeginQueryLoggingOption(node, ctx);
     }
 
-    [DelegateRequest(286, VisitorRequest.Exit)]
+    [DelegateRequest(286, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLoggingXmlPlanOption(TdLoggingXmlPlanOption node, TContext ctx)
     {
         this.ExitNodeBeginQueryLoggingOption(node, ctx);
@@ -89,13 +88,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(287, VisitorRequest.Enter)]
+    [DelegateRequest(287, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNoColumns(TdNoColumns node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(287, VisitorRequest.Exit)]
+    [DelegateRequest(287, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNoColumns(TdNoColumns node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -125,13 +124,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenQueryCaptureWithOption(node, ctx);
     }
 
-    [DelegateRequest(288, VisitorRequest.Enter)]
+    [DelegateRequest(288, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeQueryCaptureDetailedStatUsageOption(TdQueryCaptureDetailedStatUsageOption node, TContext ctx)
     {
         this.EnterNodeQueryCaptureWithOption(node, ctx);
     }
 
-    [DelegateRequest(288, VisitorRequest.Exit)]
+    [DelegateRequest(288, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQueryCaptureDetailedStatUsageOption(TdQueryCaptureDetailedStatUsageOption node, TContext ctx)
     {
         this.ExitNodeQueryCaptureWithOption(node, ctx);
@@ -159,13 +158,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenQueryCaptureWithOption(node, ctx);
     }
 
-    [DelegateRequest(289, VisitorRequest.Enter)]
+    [DelegateRequest(289, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeQueryCaptureVerboseOption(TdQueryCaptureVerboseOption node, TContext ctx)
     {
         this.EnterNodeQueryCaptureWithOption(node, ctx);
     }
 
-    [DelegateRequest(289, VisitorRequest.Exit)]
+    [DelegateRequest(289, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeQueryCaptureVerboseOption(TdQueryCaptureVerboseOption node, TContext ctx)
     {
         this.ExitNodeQueryCaptureWithOption(node, ctx);
@@ -193,13 +192,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(290, VisitorRequest.Enter)]
+    [DelegateRequest(290, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBegingQueryLoggingWithOptions(TdBegingQueryLoggingWithOptions node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(290, VisitorRequest.Exit)]
+    [DelegateRequest(290, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBegingQueryLoggingWithOptions(TdBegingQueryLoggingWithOptions node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -228,13 +227,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenLoggingBase(node, ctx);
     }
 
-    [DelegateRequest(291, VisitorRequest.Enter)]
+    [DelegateRequest(291, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginLogging(TdBeginLogging node, TContext ctx)
     {
         this.EnterNodeLoggingBase(node, ctx);
     }
 
-    [DelegateRequest(291, VisitorRequest.Exit)]
+    [DelegateRequest(291, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginLogging(TdBeginLogging node, TContext ctx)
     {
         this.ExitNodeLoggingBase(node, ctx);
@@ -264,13 +263,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(292, VisitorRequest.Enter)]
+    [DelegateRequest(292, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginQueryCapture(TdBeginQueryCapture node, TContext ctx)
     {
         this.EnterNodeStat(node, ctx);
     }
 
-    [DelegateRequest(292, VisitorRequest.Exit)]
+    [DelegateRequest(292, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginQueryCapture(TdBeginQueryCapture node, TContext ctx)
     {
         this.ExitNodeStat(node, ctx);
@@ -298,13 +297,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenBaseQueryLogging(node, ctx);
     }
 
-    [DelegateRequest(293, VisitorRequest.Enter)]
+    [DelegateRequest(293, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginQueryLogging(TdBeginQueryLogging node, TContext ctx)
     {
         this.EnterNodeBaseQueryLogging(node, ctx);
     }
 
-    [DelegateRequest(293, VisitorRequest.Exit)]
+    [DelegateRequest(293, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginQueryLogging(TdBeginQueryLogging node, TContext ctx)
     {
         this.ExitNodeBaseQueryLogging(node, ctx);
@@ -332,13 +331,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(294, VisitorRequest.Enter)]
+    [DelegateRequest(294, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeByUsers(TdByUsers node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(294, VisitorRequest.Exit)]
+    [DelegateRequest(294, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeByUsers(TdByUsers node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -366,13 +365,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenLoggingBase(node, ctx);
     }
 
-    [DelegateRequest(295, VisitorRequest.Enter)]
+    [DelegateRequest(295, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeEndLogging(TdEndLogging node, TContext ctx)
     {
         this.EnterNodeLoggingBase(node, ctx);
     }
 
-    [DelegateRequest(295, VisitorRequest.Exit)]
+    [DelegateRequest(295, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeEndLogging(TdEndLogging node, TContext ctx)
     {
         this.ExitNodeLoggingBase(node, ctx);
@@ -400,13 +399,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(296, VisitorRequest.Enter)]
+    [DelegateRequest(296, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeEndQueryCapture(TdEndQueryCapture node, TContext ctx)
     {
         this.EnterNodeStat(node, ctx);
     }
 
-    [DelegateRequest(296, VisitorRequest.Exit)]
+    [DelegateRequest(296, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeEndQueryCapture(TdEndQueryCapture node, TContext ctx)
     {
         this.ExitNodeStat(node, ctx);
@@ -433,13 +432,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenBaseQueryLogging(node, ctx);
     }
 
-    [DelegateRequest(297, VisitorRequest.Enter)]
+    [DelegateRequest(297, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeEndQueryLogging(TdEndQueryLogging node, TContext ctx)
     {
         this.EnterNodeBaseQueryLogging(node, ctx);
     }
 
-    [DelegateRequest(297, VisitorRequest.Exit)]
+    [DelegateRequest(297, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeEndQueryLogging(TdEndQueryLogging node, TContext ctx)
     {
         this.ExitNodeBaseQueryLogging(node, ctx);
@@ -469,13 +468,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(866, VisitorRequest.Enter)]
+    [DelegateRequest(866, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFlushOptionsKeyword(TdFlushOptionsKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(866, VisitorRequest.Exit)]
+    [DelegateRequest(866, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFlushOptionsKeyword(TdFlushOptionsKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -504,13 +503,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(298, VisitorRequest.Enter)]
+    [DelegateRequest(298, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFlushQueryLogging(TdFlushQueryLogging node, TContext ctx)
     {
         this.EnterNodeStat(node, ctx);
     }
 
-    [DelegateRequest(298, VisitorRequest.Exit)]
+    [DelegateRequest(298, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFlushQueryLogging(TdFlushQueryLogging node, TContext ctx)
     {
         this.ExitNodeStat(node, ctx);
@@ -537,13 +536,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(299, VisitorRequest.Enter)]
+    [DelegateRequest(299, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeForConstraint(TdForConstraint node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(299, VisitorRequest.Exit)]
+    [DelegateRequest(299, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeForConstraint(TdForConstraint node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -570,13 +569,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         this.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(300, VisitorRequest.Enter)]
+    [DelegateRequest(300, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOnLogAccessObjects(TdOnLogAccessObjects node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(300, VisitorRequest.Exit)]
+    [DelegateRequest(300, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOnLogAccessObjects(TdOnLogAccessObjects node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);

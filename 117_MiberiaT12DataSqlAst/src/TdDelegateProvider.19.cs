@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -9,9 +9,8 @@ namespace Miberia.T12Data.Sql.Ast;
 /// <summary>
 /// AST Processing delegate provider.
 /// </summary>
-[ExcludeFromCodeCoverage()]
-[DelegateProviderRoot(871)]
-public abstract class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+[DelegateProviderRoot(1, 871)]
+public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
 	/// <summary>
 	/// Each DelegateRequest pairs a node-kind number with one of the five visitor requests. All

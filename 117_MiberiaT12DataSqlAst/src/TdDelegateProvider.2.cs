@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ public abstract partial class TdDelegateProvider<TContext>
     /// Giving two kinds the same number, or changing a number here, would attach these hooks to a
     /// different node kind.
     /// </summary>
-    [DelegateRequest(821, VisitorRequest.Enter)]
+    [DelegateRequest(821, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBeginOrEndKeyword(TdBeginOrEndKeyword? node, TContext ctx)
     {
         // Enter and Exit are forwarded separately from BeforeChildren and AfterChildren, so
@@ -20,7 +20,7 @@ public abstract partial class TdDelegateProvider<TContext>
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(821, VisitorRequest.Exit)]
+    [DelegateRequest(821, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBeginOrEndKeyword(TdBeginOrEndKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -51,13 +51,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(822, VisitorRequest.Enter)]
+    [DelegateRequest(822, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBinaryJsonKeyword(TdBinaryJsonKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(822, VisitorRequest.Exit)]
+    [DelegateRequest(822, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBinaryJsonKeyword(TdBinaryJsonKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -81,13 +81,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(823, VisitorRequest.Enter)]
+    [DelegateRequest(823, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBlockCompressionValueKeyword(TdBlockCompressionValueKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(823, VisitorRequest.Exit)]
+    [DelegateRequest(823, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBlockCompressionValueKeyword(TdBlockCompressionValueKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -115,13 +115,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(824, VisitorRequest.Enter)]
+    [DelegateRequest(824, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCalendarValueKeyword(TdCalendarValueKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(824, VisitorRequest.Exit)]
+    [DelegateRequest(824, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCalendarValueKeyword(TdCalendarValueKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -145,13 +145,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(825, VisitorRequest.Enter)]
+    [DelegateRequest(825, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCharacterSetKeyword(TdCharacterSetKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(825, VisitorRequest.Exit)]
+    [DelegateRequest(825, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCharacterSetKeyword(TdCharacterSetKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -175,13 +175,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(826, VisitorRequest.Enter)]
+    [DelegateRequest(826, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCollationValueKeyword(TdCollationValueKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(826, VisitorRequest.Exit)]
+    [DelegateRequest(826, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCollationValueKeyword(TdCollationValueKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -205,13 +205,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(827, VisitorRequest.Enter)]
+    [DelegateRequest(827, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCurrentSequencedKeyword(TdCurrentSequencedKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(827, VisitorRequest.Exit)]
+    [DelegateRequest(827, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCurrentSequencedKeyword(TdCurrentSequencedKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -235,13 +235,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(828, VisitorRequest.Enter)]
+    [DelegateRequest(828, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDatasetStorageFormatKeyword(TdDatasetStorageFormatKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(828, VisitorRequest.Exit)]
+    [DelegateRequest(828, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDatasetStorageFormatKeyword(TdDatasetStorageFormatKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -265,13 +265,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(829, VisitorRequest.Enter)]
+    [DelegateRequest(829, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDateformKeyword(TdDateformKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(829, VisitorRequest.Exit)]
+    [DelegateRequest(829, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDateformKeyword(TdDateformKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -295,13 +295,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(830, VisitorRequest.Enter)]
+    [DelegateRequest(830, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDocumentContentKeyword(TdDocumentContentKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(830, VisitorRequest.Exit)]
+    [DelegateRequest(830, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDocumentContentKeyword(TdDocumentContentKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -325,13 +325,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(831, VisitorRequest.Enter)]
+    [DelegateRequest(831, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDocumentContentSequenceKeyword(TdDocumentContentSequenceKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(831, VisitorRequest.Exit)]
+    [DelegateRequest(831, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDocumentContentSequenceKeyword(TdDocumentContentSequenceKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -361,13 +361,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenOperator(node, ctx);
     }
 
-    [DelegateRequest(832, VisitorRequest.Enter)]
+    [DelegateRequest(832, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDotDoubleDotOperator(TdDotDoubleDotOperator? node, TContext ctx)
     {
         EnterNodeOperator(node, ctx);
     }
 
-    [DelegateRequest(832, VisitorRequest.Exit)]
+    [DelegateRequest(832, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDotDoubleDotOperator(TdDotDoubleDotOperator? node, TContext ctx)
     {
         ExitNodeOperator(node, ctx);
@@ -391,13 +391,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(833, VisitorRequest.Enter)]
+    [DelegateRequest(833, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFunctionActionsKeyword(TdFunctionActionsKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(833, VisitorRequest.Exit)]
+    [DelegateRequest(833, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFunctionActionsKeyword(TdFunctionActionsKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -421,13 +421,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(834, VisitorRequest.Enter)]
+    [DelegateRequest(834, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFunctionValuesKeyword(TdFunctionValuesKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(834, VisitorRequest.Exit)]
+    [DelegateRequest(834, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFunctionValuesKeyword(TdFunctionValuesKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -455,13 +455,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(835, VisitorRequest.Enter)]
+    [DelegateRequest(835, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInExCludingKeyword(TdInExCludingKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(835, VisitorRequest.Exit)]
+    [DelegateRequest(835, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInExCludingKeyword(TdInExCludingKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -489,13 +489,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(836, VisitorRequest.Enter)]
+    [DelegateRequest(836, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInsInsertKeyword(TdInsInsertKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(836, VisitorRequest.Exit)]
+    [DelegateRequest(836, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInsInsertKeyword(TdInsInsertKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -519,13 +519,13 @@ public abstract partial class TdDelegateProvider<TContext>
         AfterChildrenKeyword(node, ctx);
     }
 
-    [DelegateRequest(837, VisitorRequest.Enter)]
+    [DelegateRequest(837, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIOUnitsKeyword(TdIOUnitsKeyword? node, TContext ctx)
     {
         EnterNodeKeyword(node, ctx);
     }
 
-    [DelegateRequest(837, VisitorRequest.Exit)]
+    [DelegateRequest(837, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIOUnitsKeyword(TdIOUnitsKeyword? node, TContext ctx)
     {
         ExitNodeKeyword(node, ctx);
@@ -565,13 +565,13 @@ public abstract partial class TdDelegateProvider<TContext>
     /// The enter and exit stages reach the atom handler in the same way, so the atom handler sees
     /// keyword nodes at every stage.
     /// </summary>
-    [DelegateRequest(838, VisitorRequest.Enter)]
+    [DelegateRequest(838, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeKeyword(TdKeyword? node, TContext ctx)
     {
         EnterNodeAtom(node, ctx);
     }
 
-    [DelegateRequest(838, VisitorRequest.Exit)]
+    [DelegateRequest(838, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeKeyword(TdKeyword? node, TContext ctx)
     {
         ExitNodeAtom(node, ctx);

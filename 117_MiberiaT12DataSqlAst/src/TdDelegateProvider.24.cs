@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -11,7 +11,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// of numbers in their attributes and differ only in the VisitorRequest value. A new or
         /// moved hook should keep that pairing so it lands with its siblings.
         /// </summary>
-        [DelegateRequest(1, 432, VisitorRequest.Enter)]
+        [DelegateRequest(1, 432, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectIndex(TdCollectIndex node, TContext ctx)
         {
             // An override of this hook that does not call base skips the CollectExpr handler for
@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Sql.Ast
             EnterNodeCollectExpr(node, ctx);
         }
 
-        [DelegateRequest(1, 432, VisitorRequest.Exit)]
+        [DelegateRequest(1, 432, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectIndex(TdCollectIndex node, TContext ctx)
         {
             // Exit mirrors Enter, and both forward to CollectExpr so that the base kind sees
@@ -38,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCollectExpr(node, ctx);
         }
 
-        [DelegateRequest(1, 433, VisitorRequest.Before)]
+        [DelegateRequest(1, 433, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectIndexDefinition(TdCollectIndexDefinition node, TContext ctx)
         {
             // This runs before the node's children are walked, and the After hook runs once they
@@ -46,7 +46,7 @@ namespace Miberia.T12Data.Sql.Ast
             BeforeChildrenCollectExpr(node, ctx);
         }
 
-        [DelegateRequest(1, 433, VisitorRequest.After)]
+        [DelegateRequest(1, 433, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectIndexDefinition(TdCollectIndexDefinition node, TContext ctx)
         {
             // The matching After call keeps the base kind's Before and After handlers paired for
@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Sql.Ast
             AfterChildrenCollectExpr(node, ctx);
         }
 
-        [DelegateRequest(1, 433, VisitorRequest.Enter)]
+        [DelegateRequest(1, 433, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectIndexDefinition(TdCollectIndexDefinition node, TContext ctx)
         {
             // The collect index and its definition both forward to CollectExpr. An override at the
@@ -62,7 +62,7 @@ namespace Miberia.T12Data.Sql.Ast
             EnterNodeCollectExpr(node, ctx);
         }
 
-        [DelegateRequest(1, 433, VisitorRequest.Exit)]
+        [DelegateRequest(1, 433, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectIndexDefinition(TdCollectIndexDefinition node, TContext ctx)
         {
             ExitNodeCollectExpr(node, ctx);
@@ -77,26 +77,26 @@ namespace Miberia.T12Data.Sql.Ast
             VisitStat(node, ctx);
         }
 
-        [DelegateRequest(1, 434, VisitorRequest.Before)]
+        [DelegateRequest(1, 434, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectStatisticsAlternateOptimizerForm(TdCollectStatisticsAlternateOptimizerForm node, TContext ctx)
         {
             BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(1, 434, VisitorRequest.After)]
+        [DelegateRequest(1, 434, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectStatisticsAlternateOptimizerForm(TdCollectStatisticsAlternateOptimizerForm node, TContext ctx)
         {
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(1, 434, VisitorRequest.Enter)]
+        [DelegateRequest(1, 434, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectStatisticsAlternateOptimizerForm(TdCollectStatisticsAlternateOptimizerForm node, TContext ctx)
         {
             // Enter and Exit both target the Stat level, matching the Visit routing for this node.
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(1, 434, VisitorRequest.Exit)]
+        [DelegateRequest(1, 434, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectStatisticsAlternateOptimizerForm(TdCollectStatisticsAlternateOptimizerForm node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -110,25 +110,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 435, VisitorRequest.Before)]
+        [DelegateRequest(1, 435, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectUsing(TdCollectUsing node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 435, VisitorRequest.After)]
+        [DelegateRequest(1, 435, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectUsing(TdCollectUsing node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 435, VisitorRequest.Enter)]
+        [DelegateRequest(1, 435, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectUsing(TdCollectUsing node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 435, VisitorRequest.Exit)]
+        [DelegateRequest(1, 435, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectUsing(TdCollectUsing node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -143,19 +143,19 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 436, VisitorRequest.Before)]
+        [DelegateRequest(1, 436, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectUsingMaxIntervalsOption(TdCollectUsingMaxIntervalsOption node, TContext ctx)
         {
             BeforeChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 436, VisitorRequest.After)]
+        [DelegateRequest(1, 436, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectUsingMaxIntervalsOption(TdCollectUsingMaxIntervalsOption node, TContext ctx)
         {
             AfterChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 436, VisitorRequest.Enter)]
+        [DelegateRequest(1, 436, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectUsingMaxIntervalsOption(TdCollectUsingMaxIntervalsOption node, TContext ctx)
         {
             // This forwards to the shared options handler in the same way as the other option
@@ -163,7 +163,7 @@ namespace Miberia.T12Data.Sql.Ast
             EnterNodeCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 436, VisitorRequest.Exit)]
+        [DelegateRequest(1, 436, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectUsingMaxIntervalsOption(TdCollectUsingMaxIntervalsOption node, TContext ctx)
         {
             ExitNodeCollectUsingOptions(node, ctx);
@@ -175,25 +175,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 437, VisitorRequest.Before)]
+        [DelegateRequest(1, 437, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectUsingMaxValueLengthOption(TdCollectUsingMaxValueLengthOption node, TContext ctx)
         {
             BeforeChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 437, VisitorRequest.After)]
+        [DelegateRequest(1, 437, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectUsingMaxValueLengthOption(TdCollectUsingMaxValueLengthOption node, TContext ctx)
         {
             AfterChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 437, VisitorRequest.Enter)]
+        [DelegateRequest(1, 437, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectUsingMaxValueLengthOption(TdCollectUsingMaxValueLengthOption node, TContext ctx)
         {
             EnterNodeCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 437, VisitorRequest.Exit)]
+        [DelegateRequest(1, 437, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectUsingMaxValueLengthOption(TdCollectUsingMaxValueLengthOption node, TContext ctx)
         {
             ExitNodeCollectUsingOptions(node, ctx);
@@ -205,19 +205,19 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 438, VisitorRequest.Before)]
+        [DelegateRequest(1, 438, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectUsingSampleOption(TdCollectUsingSampleOption node, TContext ctx)
         {
             BeforeChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 438, VisitorRequest.After)]
+        [DelegateRequest(1, 438, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectUsingSampleOption(TdCollectUsingSampleOption node, TContext ctx)
         {
             AfterChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 438, VisitorRequest.Enter)]
+        [DelegateRequest(1, 438, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectUsingSampleOption(TdCollectUsingSampleOption node, TContext ctx)
         {
             // The sample option is handled like the other collect-using options unless this method
@@ -225,7 +225,7 @@ namespace Miberia.T12Data.Sql.Ast
             EnterNodeCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 438, VisitorRequest.Exit)]
+        [DelegateRequest(1, 438, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectUsingSampleOption(TdCollectUsingSampleOption node, TContext ctx)
         {
             ExitNodeCollectUsingOptions(node, ctx);
@@ -237,19 +237,19 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 439, VisitorRequest.Before)]
+        [DelegateRequest(1, 439, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCollectUsingThresholdOption(TdCollectUsingThresholdOption node, TContext ctx)
         {
             BeforeChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 439, VisitorRequest.After)]
+        [DelegateRequest(1, 439, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCollectUsingThresholdOption(TdCollectUsingThresholdOption node, TContext ctx)
         {
             AfterChildrenCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 439, VisitorRequest.Enter)]
+        [DelegateRequest(1, 439, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCollectUsingThresholdOption(TdCollectUsingThresholdOption node, TContext ctx)
         {
             // The threshold option is handled like the other collect-using options unless this
@@ -257,7 +257,7 @@ namespace Miberia.T12Data.Sql.Ast
             EnterNodeCollectUsingOptions(node, ctx);
         }
 
-        [DelegateRequest(1, 439, VisitorRequest.Exit)]
+        [DelegateRequest(1, 439, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCollectUsingThresholdOption(TdCollectUsingThresholdOption node, TContext ctx)
         {
             ExitNodeCollectUsingOptions(node, ctx);
@@ -271,25 +271,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 440, VisitorRequest.Before)]
+        [DelegateRequest(1, 440, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDaysKeyword(TdDaysKeyword node, TContext ctx)
         {
             BeforeChildrenDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 440, VisitorRequest.After)]
+        [DelegateRequest(1, 440, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDaysKeyword(TdDaysKeyword node, TContext ctx)
         {
             AfterChildrenDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 440, VisitorRequest.Enter)]
+        [DelegateRequest(1, 440, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDaysKeyword(TdDaysKeyword node, TContext ctx)
         {
             EnterNodeDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 440, VisitorRequest.Exit)]
+        [DelegateRequest(1, 440, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDaysKeyword(TdDaysKeyword node, TContext ctx)
         {
             ExitNodeDaysOrPercent(node, ctx);
@@ -303,25 +303,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 441, VisitorRequest.Before)]
+        [DelegateRequest(1, 441, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPercentKeyword(TdPercentKeyword node, TContext ctx)
         {
             BeforeChildrenDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 441, VisitorRequest.After)]
+        [DelegateRequest(1, 441, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPercentKeyword(TdPercentKeyword node, TContext ctx)
         {
             AfterChildrenDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 441, VisitorRequest.Enter)]
+        [DelegateRequest(1, 441, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePercentKeyword(TdPercentKeyword node, TContext ctx)
         {
             EnterNodeDaysOrPercent(node, ctx);
         }
 
-        [DelegateRequest(1, 441, VisitorRequest.Exit)]
+        [DelegateRequest(1, 441, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePercentKeyword(TdPercentKeyword node, TContext ctx)
         {
             ExitNodeDaysOrPercent(node, ctx);
@@ -335,26 +335,26 @@ namespace Miberia.T12Data.Sql.Ast
             VisitRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 442, VisitorRequest.Before)]
+        [DelegateRequest(1, 442, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnDefinitionDefault(TdColumnDefinitionDefault node, TContext ctx)
         {
             BeforeChildrenRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 442, VisitorRequest.After)]
+        [DelegateRequest(1, 442, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnDefinitionDefault(TdColumnDefinitionDefault node, TContext ctx)
         {
             AfterChildrenRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 442, VisitorRequest.Enter)]
+        [DelegateRequest(1, 442, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnDefinitionDefault(TdColumnDefinitionDefault node, TContext ctx)
         {
             // The same routing as Visit keeps every hook for this node at one base level.
             EnterNodeRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 442, VisitorRequest.Exit)]
+        [DelegateRequest(1, 442, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnDefinitionDefault(TdColumnDefinitionDefault node, TContext ctx)
         {
             ExitNodeRegularColumnDefinitionElement(node, ctx);
@@ -369,25 +369,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitColumnOrRowKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 443, VisitorRequest.Before)]
+        [DelegateRequest(1, 443, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnKeyword(TdColumnKeyword node, TContext ctx)
         {
             BeforeChildrenColumnOrRowKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 443, VisitorRequest.After)]
+        [DelegateRequest(1, 443, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnKeyword(TdColumnKeyword node, TContext ctx)
         {
             AfterChildrenColumnOrRowKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 443, VisitorRequest.Enter)]
+        [DelegateRequest(1, 443, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnKeyword(TdColumnKeyword node, TContext ctx)
         {
             EnterNodeColumnOrRowKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 443, VisitorRequest.Exit)]
+        [DelegateRequest(1, 443, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnKeyword(TdColumnKeyword node, TContext ctx)
         {
             ExitNodeColumnOrRowKeyword(node, ctx);
@@ -401,25 +401,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 444, VisitorRequest.Before)]
+        [DelegateRequest(1, 444, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnPartition(TdColumnPartition node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 444, VisitorRequest.After)]
+        [DelegateRequest(1, 444, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnPartition(TdColumnPartition node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 444, VisitorRequest.Enter)]
+        [DelegateRequest(1, 444, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnPartition(TdColumnPartition node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 444, VisitorRequest.Exit)]
+        [DelegateRequest(1, 444, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnPartition(TdColumnPartition node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -431,26 +431,26 @@ namespace Miberia.T12Data.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 445, VisitorRequest.Before)]
+        [DelegateRequest(1, 445, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnPartitionDefinition(TdColumnPartitionDefinition node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 445, VisitorRequest.After)]
+        [DelegateRequest(1, 445, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnPartitionDefinition(TdColumnPartitionDefinition node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 445, VisitorRequest.Enter)]
+        [DelegateRequest(1, 445, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnPartitionDefinition(TdColumnPartitionDefinition node, TContext ctx)
         {
             // The same routing as Visit keeps every hook for this node at one base level.
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, 445, VisitorRequest.Exit)]
+        [DelegateRequest(1, 445, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnPartitionDefinition(TdColumnPartitionDefinition node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -464,25 +464,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitColumnRowSystemKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 446, VisitorRequest.Before)]
+        [DelegateRequest(1, 446, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSystemKeyword(TdSystemKeyword node, TContext ctx)
         {
             BeforeChildrenColumnRowSystemKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 446, VisitorRequest.After)]
+        [DelegateRequest(1, 446, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSystemKeyword(TdSystemKeyword node, TContext ctx)
         {
             AfterChildrenColumnRowSystemKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 446, VisitorRequest.Enter)]
+        [DelegateRequest(1, 446, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSystemKeyword(TdSystemKeyword node, TContext ctx)
         {
             EnterNodeColumnRowSystemKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 446, VisitorRequest.Exit)]
+        [DelegateRequest(1, 446, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSystemKeyword(TdSystemKeyword node, TContext ctx)
         {
             ExitNodeColumnRowSystemKeyword(node, ctx);
@@ -494,25 +494,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 447, VisitorRequest.Before)]
+        [DelegateRequest(1, 447, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnsDefinitionPath(TdColumnsDefinitionPath node, TContext ctx)
         {
             BeforeChildrenRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 447, VisitorRequest.After)]
+        [DelegateRequest(1, 447, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnsDefinitionPath(TdColumnsDefinitionPath node, TContext ctx)
         {
             AfterChildrenRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 447, VisitorRequest.Enter)]
+        [DelegateRequest(1, 447, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnsDefinitionPath(TdColumnsDefinitionPath node, TContext ctx)
         {
             EnterNodeRegularColumnDefinitionElement(node, ctx);
         }
 
-        [DelegateRequest(1, 447, VisitorRequest.Exit)]
+        [DelegateRequest(1, 447, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnsDefinitionPath(TdColumnsDefinitionPath node, TContext ctx)
         {
             ExitNodeRegularColumnDefinitionElement(node, ctx);
@@ -526,25 +526,25 @@ namespace Miberia.T12Data.Sql.Ast
             VisitXmlColumnsElement(node, ctx);
         }
 
-        [DelegateRequest(1, 448, VisitorRequest.Before)]
+        [DelegateRequest(1, 448, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnsForOrdinality(TdColumnsForOrdinality node, TContext ctx)
         {
             BeforeChildrenXmlColumnsElement(node, ctx);
         }
 
-        [DelegateRequest(1, 448, VisitorRequest.After)]
+        [DelegateRequest(1, 448, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnsForOrdinality(TdColumnsForOrdinality node, TContext ctx)
         {
             AfterChildrenXmlColumnsElement(node, ctx);
         }
 
-        [DelegateRequest(1, 448, VisitorRequest.Enter)]
+        [DelegateRequest(1, 448, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnsForOrdinality(TdColumnsForOrdinality node, TContext ctx)
         {
             EnterNodeXmlColumnsElement(node, ctx);
         }
 
-        [DelegateRequest(1, 448, VisitorRequest.Exit)]
+        [DelegateRequest(1, 448, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnsForOrdinality(TdColumnsForOrdinality node, TContext ctx)
         {
             ExitNodeXmlColumnsElement(node, ctx);
@@ -564,26 +564,26 @@ namespace Miberia.T12Data.Sql.Ast
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 867, VisitorRequest.Before)]
+        [DelegateRequest(1, 867, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCommentOnAlias(TdCommentOnAlias node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 867, VisitorRequest.After)]
+        [DelegateRequest(1, 867, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCommentOnAlias(TdCommentOnAlias node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 867, VisitorRequest.Enter)]
+        [DelegateRequest(1, 867, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCommentOnAlias(TdCommentOnAlias node, TContext ctx)
         {
             // Enter and Exit go to the keyword level, consistent with Visit for this node.
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(1, 867, VisitorRequest.Exit)]
+        [DelegateRequest(1, 867, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCommentOnAlias(TdCommentOnAlias node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);

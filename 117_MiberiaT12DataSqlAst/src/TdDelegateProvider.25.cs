@@ -13,7 +13,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCompoundName(TdCompoundName node, TContext ctx)
     {
         // A compound name is handled as a plain name unless this is overridden. The attribute's
@@ -28,7 +28,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCompoundName(TdCompoundName node, TContext ctx)
     {
         // Forwarding to the name hook lets a subclass that handles names before children also
@@ -42,7 +42,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCompoundName(TdCompoundName node, TContext ctx)
     {
         // AfterChildren for a compound name falls through to the general name hook, so
@@ -55,7 +55,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCompoundName(TdCompoundName node, TContext ctx)
     {
         // Entry for a compound name is routed to EnterNodeName. If this is overridden without
@@ -68,7 +68,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 449, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCompoundName(TdCompoundName node, TContext ctx)
     {
         // Keep this paired with EnterNodeCompoundName. If one is overridden to stop forwarding,
@@ -84,7 +84,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitConnector(TdConnector node, TContext ctx)
     {
         // A connector is treated as a table reference by default, so table-reference handling in a
@@ -97,7 +97,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenConnector(TdConnector node, TContext ctx)
     {
         // Forwarding to the table-reference hook keeps the before-children step for connectors the
@@ -110,7 +110,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenConnector(TdConnector node, TContext ctx)
     {
         // Post-children handling for connectors defaults to the table-reference hook.
@@ -122,7 +122,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConnector(TdConnector node, TContext ctx)
     {
         // Entry for a connector goes to the table-reference entry hook. Pair any override with
@@ -135,7 +135,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 450, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConnector(TdConnector node, TContext ctx)
     {
         // Exit mirrors EnterNodeConnector, so both reach the same parent kind.
@@ -150,7 +150,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateDatasetSchema(TdCreateDatasetSchema node, TContext ctx)
     {
         // Many DDL statements in this file default to the general data-definition hook. One
@@ -164,7 +164,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateDatasetSchema(TdCreateDatasetSchema node, TContext ctx)
     {
         // Routed to the generic DDL hook, like the other create statements here.
@@ -176,7 +176,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateDatasetSchema(TdCreateDatasetSchema node, TContext ctx)
     {
         // Post-children handling falls back to the generic DDL hook.
@@ -188,7 +188,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateDatasetSchema(TdCreateDatasetSchema node, TContext ctx)
     {
         // Entry for this statement shares the generic DDL entry hook. Keep it paired with the exit
@@ -201,7 +201,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 451, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateDatasetSchema(TdCreateDatasetSchema node, TContext ctx)
     {
         // Exit mirrors the entry hook and reaches the same DDL parent kind.
@@ -216,7 +216,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateErrorTable(TdCreateErrorTable node, TContext ctx)
     {
         // An error-table creation is treated as generic DDL unless overridden here.
@@ -228,7 +228,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateErrorTable(TdCreateErrorTable node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -240,7 +240,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateErrorTable(TdCreateErrorTable node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -252,7 +252,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateErrorTable(TdCreateErrorTable node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with ExitNodeCreateErrorTable.
@@ -264,7 +264,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 452, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateErrorTable(TdCreateErrorTable node, TContext ctx)
     {
         // Exit reaches the same parent kind as entry.
@@ -279,7 +279,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateHashIndex(TdCreateHashIndex node, TContext ctx)
     {
         // A hash-index creation defaults to the generic DDL handling.
@@ -291,7 +291,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateHashIndex(TdCreateHashIndex node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -303,7 +303,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateHashIndex(TdCreateHashIndex node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -315,7 +315,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateHashIndex(TdCreateHashIndex node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -327,7 +327,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 453, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateHashIndex(TdCreateHashIndex node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateHashIndex.
@@ -342,7 +342,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateIndex(TdCreateIndex node, TContext ctx)
     {
         // This dialect's index creation is routed to generic DDL here, not to any index-specific
@@ -355,7 +355,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateIndex(TdCreateIndex node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -367,7 +367,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateIndex(TdCreateIndex node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -379,7 +379,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateIndex(TdCreateIndex node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -391,7 +391,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 454, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateIndex(TdCreateIndex node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateIndex.
@@ -406,7 +406,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateJoinIndex(TdCreateJoinIndex node, TContext ctx)
     {
         // A join-index creation defaults to the generic DDL handling.
@@ -418,7 +418,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateJoinIndex(TdCreateJoinIndex node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -430,7 +430,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateJoinIndex(TdCreateJoinIndex node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -442,7 +442,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateJoinIndex(TdCreateJoinIndex node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -454,7 +454,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 455, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateJoinIndex(TdCreateJoinIndex node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateJoinIndex.
@@ -469,7 +469,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateMacro(TdCreateMacro node, TContext ctx)
     {
         // The macro creation statement itself is DDL, while its start node below forwards to the
@@ -482,7 +482,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateMacro(TdCreateMacro node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -494,7 +494,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateMacro(TdCreateMacro node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -506,7 +506,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateMacro(TdCreateMacro node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -518,7 +518,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 456, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateMacro(TdCreateMacro node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateMacro.
@@ -533,7 +533,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateMacroStart(TdCreateMacroStart node, TContext ctx)
     {
         // Unlike CreateMacro, this node forwards to the macro-start hooks, not to DDL. Overriding
@@ -546,7 +546,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateMacroStart(TdCreateMacroStart node, TContext ctx)
     {
         // Falls back to the macro-start before-children hook.
@@ -558,7 +558,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateMacroStart(TdCreateMacroStart node, TContext ctx)
     {
         // Falls back to the macro-start after-children hook.
@@ -570,7 +570,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateMacroStart(TdCreateMacroStart node, TContext ctx)
     {
         // Entry shares the macro-start hook. Keep it paired with exit.
@@ -582,7 +582,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 457, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateMacroStart(TdCreateMacroStart node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateMacroStart.
@@ -597,7 +597,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateMap(TdCreateMap node, TContext ctx)
     {
         // A map creation defaults to the generic DDL handling.
@@ -609,7 +609,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateMap(TdCreateMap node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -621,7 +621,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateMap(TdCreateMap node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -633,7 +633,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateMap(TdCreateMap node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -645,7 +645,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 458, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateMap(TdCreateMap node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateMap.
@@ -660,7 +660,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateViewAsOf(TdCreateViewAsOf node, TContext ctx)
     {
         // The explicit cast to SqlCompound fixes which VisitCompound overload binds. Without it,
@@ -675,7 +675,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateViewAsOf(TdCreateViewAsOf node, TContext ctx)
     {
         // The cast pins the call to the SqlCompound overload of BeforeChildrenCompound, for the
@@ -689,7 +689,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateViewAsOf(TdCreateViewAsOf node, TContext ctx)
     {
         // The cast selects the SqlCompound overload so AfterChildren work for this node matches
@@ -702,7 +702,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateViewAsOf(TdCreateViewAsOf node, TContext ctx)
     {
         // The cast keeps EnterNode on the SqlCompound overload. If Enter and Exit resolved to
@@ -715,7 +715,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 459, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateViewAsOf(TdCreateViewAsOf node, TContext ctx)
     {
         // The cast must pick the same SqlCompound overload as EnterNodeCreateViewAsOf, so entry
@@ -731,7 +731,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCreateZone(TdCreateZone node, TContext ctx)
     {
         // A zone creation defaults to the generic DDL handling.
@@ -743,7 +743,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCreateZone(TdCreateZone node, TContext ctx)
     {
         // Falls back to the generic DDL before-children hook.
@@ -755,7 +755,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCreateZone(TdCreateZone node, TContext ctx)
     {
         // Falls back to the generic DDL after-children hook.
@@ -767,7 +767,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateZone(TdCreateZone node, TContext ctx)
     {
         // Entry shares the generic DDL hook. Keep it paired with exit.
@@ -779,7 +779,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 460, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateZone(TdCreateZone node, TContext ctx)
     {
         // Exit mirrors EnterNodeCreateZone.
@@ -794,7 +794,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCursorToClientDestination(TdCursorToClientDestination node, TContext ctx)
     {
         // Both the to-client and to-caller destinations default to the same
@@ -807,7 +807,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCursorToClientDestination(TdCursorToClientDestination node, TContext ctx)
     {
         // Falls back to the cursor-return-destination before-children hook.
@@ -819,7 +819,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCursorToClientDestination(TdCursorToClientDestination node, TContext ctx)
     {
         // Falls back to the cursor-return-destination after-children hook.
@@ -831,7 +831,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCursorToClientDestination(TdCursorToClientDestination node, TContext ctx)
     {
         // Entry shares the parent hook. Keep it paired with exit.
@@ -843,7 +843,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 461, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCursorToClientDestination(TdCursorToClientDestination node, TContext ctx)
     {
         // Exit mirrors EnterNodeCursorToClientDestination.
@@ -858,7 +858,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCursorToCallerDestination(TdCursorToCallerDestination node, TContext ctx)
     {
         // Shares the parent hook with the to-client destination, so by default the two are handled
@@ -871,7 +871,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCursorToCallerDestination(TdCursorToCallerDestination node, TContext ctx)
     {
         // Falls back to the cursor-return-destination before-children hook.
@@ -883,7 +883,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCursorToCallerDestination(TdCursorToCallerDestination node, TContext ctx)
     {
         // Falls back to the cursor-return-destination after-children hook.
@@ -895,7 +895,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCursorToCallerDestination(TdCursorToCallerDestination node, TContext ctx)
     {
         // Entry shares the parent hook. Keep it paired with exit.
@@ -907,7 +907,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 462, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCursorToCallerDestination(TdCursorToCallerDestination node, TContext ctx)
     {
         // Exit mirrors EnterNodeCursorToCallerDestination.
@@ -922,7 +922,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCursorWithReturn(TdCursorWithReturn node, TContext ctx)
     {
         // A with-return cursor clause is treated as a general cursor-returnability node by
@@ -935,7 +935,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCursorWithReturn(TdCursorWithReturn node, TContext ctx)
     {
         // Falls back to the cursor-returnability before-children hook.
@@ -947,7 +947,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, 4)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCursorWithReturn(TdCursorWithReturn node, TContext ctx)
     {
         // Falls back to the cursor-returnability after-children hook.
@@ -959,7 +959,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, 8)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCursorWithReturn(TdCursorWithReturn node, TContext ctx)
     {
         // Entry shares the parent hook. Keep it paired with exit.
@@ -971,7 +971,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, 16)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 463, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCursorWithReturn(TdCursorWithReturn node, TContext ctx)
     {
         // Exit mirrors EnterNodeCursorWithReturn.
@@ -986,7 +986,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 464, 2)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 464, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitDateCastCurlyBraces(TdDateCastCurlyBraces node, TContext ctx)
     {
         // The curly-brace date cast is handled as a plain expression, so general expression
@@ -999,7 +999,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
     /// </summary>
     /// <param name="node">The current node.</param>
     /// <param name="ctx">User context.</param>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 464, 1)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, 464, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDateCastCurlyBraces(TdDateCastCurlyBraces node, TContext ctx)
     {
         // Falls back to the general expression before-children hook. Overriding this does not

@@ -14,7 +14,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// parts checked. Only Enter and Exit appear for 495, so the kind's other hooks, if any,
         /// come from elsewhere.
         /// </summary>
-        [DelegateRequest(495, VisitorRequest.Enter)]
+        [DelegateRequest(495, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNameAsterisk(TdNameAsterisk node, TContext ctx)
         {
             // A name-asterisk node is treated as the more general expression-or-name-asterisk kind
@@ -27,7 +27,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// Exit mirrors Enter, so both hooks should forward to the same general kind. Otherwise
         /// per-node state pushed on enter may never be popped on exit.
         /// </summary>
-        [DelegateRequest(495, VisitorRequest.Exit)]
+        [DelegateRequest(495, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNameAsterisk(TdNameAsterisk node, TContext ctx)
         {
             ExitNodeExprOrNameAsterisk(node, ctx);
@@ -63,13 +63,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// Enter and Exit forward separately from Visit and the child hooks. Overriding Visit alone
         /// leaves these on their default Expr path.
         /// </summary>
-        [DelegateRequest(496, VisitorRequest.Enter)]
+        [DelegateRequest(496, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExprWithNullTreatment(TdExprWithNullTreatment node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(496, VisitorRequest.Exit)]
+        [DelegateRequest(496, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExprWithNullTreatment(TdExprWithNullTreatment node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -102,13 +102,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(497, VisitorRequest.Enter)]
+        [DelegateRequest(497, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForCurrent(TdForCurrent node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(497, VisitorRequest.Exit)]
+        [DelegateRequest(497, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForCurrent(TdForCurrent node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -136,13 +136,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(498, VisitorRequest.Enter)]
+        [DelegateRequest(498, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForeignTable(TdForeignTable node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(498, VisitorRequest.Exit)]
+        [DelegateRequest(498, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForeignTable(TdForeignTable node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -170,13 +170,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(499, VisitorRequest.Enter)]
+        [DelegateRequest(499, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForeignTableSubquery(TdForeignTableSubquery node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(499, VisitorRequest.Exit)]
+        [DelegateRequest(499, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForeignTableSubquery(TdForeignTableSubquery node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -200,13 +200,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(500, VisitorRequest.Enter)]
+        [DelegateRequest(500, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForeignTableSubqueryOrName(TdForeignTableSubqueryOrName node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(500, VisitorRequest.Exit)]
+        [DelegateRequest(500, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForeignTableSubqueryOrName(TdForeignTableSubqueryOrName node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -238,13 +238,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// Enter and Exit here go to the FromHelpTable hooks as well, keeping the whole lifecycle
         /// on one general kind.
         /// </summary>
-        [DelegateRequest(501, VisitorRequest.Enter)]
+        [DelegateRequest(501, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromHelpTableName(TdFromHelpTableName node, TContext ctx)
         {
             EnterNodeFromHelpTable(node, ctx);
         }
 
-        [DelegateRequest(501, VisitorRequest.Exit)]
+        [DelegateRequest(501, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromHelpTableName(TdFromHelpTableName node, TContext ctx)
         {
             ExitNodeFromHelpTable(node, ctx);
@@ -272,13 +272,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenFromHelpTable(node, ctx);
         }
 
-        [DelegateRequest(502, VisitorRequest.Enter)]
+        [DelegateRequest(502, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromHelpErrorTable(TdFromHelpErrorTable node, TContext ctx)
         {
             EnterNodeFromHelpTable(node, ctx);
         }
 
-        [DelegateRequest(502, VisitorRequest.Exit)]
+        [DelegateRequest(502, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromHelpErrorTable(TdFromHelpErrorTable node, TContext ctx)
         {
             ExitNodeFromHelpTable(node, ctx);
@@ -302,13 +302,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(503, VisitorRequest.Enter)]
+        [DelegateRequest(503, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpColumn(TdHelpColumn node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(503, VisitorRequest.Exit)]
+        [DelegateRequest(503, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpColumn(TdHelpColumn node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -336,13 +336,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(504, VisitorRequest.Enter)]
+        [DelegateRequest(504, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpConstraint(TdHelpConstraint node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(504, VisitorRequest.Exit)]
+        [DelegateRequest(504, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpConstraint(TdHelpConstraint node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -370,13 +370,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(505, VisitorRequest.Enter)]
+        [DelegateRequest(505, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpErrorTable(TdHelpErrorTable node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(505, VisitorRequest.Exit)]
+        [DelegateRequest(505, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpErrorTable(TdHelpErrorTable node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -405,13 +405,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenBaseHelpIndex(node, ctx);
         }
 
-        [DelegateRequest(506, VisitorRequest.Enter)]
+        [DelegateRequest(506, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpHashIndex(TdHelpHashIndex node, TContext ctx)
         {
             EnterNodeBaseHelpIndex(node, ctx);
         }
 
-        [DelegateRequest(506, VisitorRequest.Exit)]
+        [DelegateRequest(506, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpHashIndex(TdHelpHashIndex node, TContext ctx)
         {
             ExitNodeBaseHelpIndex(node, ctx);
@@ -440,13 +440,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(507, VisitorRequest.Enter)]
+        [DelegateRequest(507, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpIndex(TdHelpIndex node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(507, VisitorRequest.Exit)]
+        [DelegateRequest(507, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpIndex(TdHelpIndex node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -474,13 +474,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenBaseHelpIndex(node, ctx);
         }
 
-        [DelegateRequest(508, VisitorRequest.Enter)]
+        [DelegateRequest(508, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpJoinIndex(TdHelpJoinIndex node, TContext ctx)
         {
             EnterNodeBaseHelpIndex(node, ctx);
         }
 
-        [DelegateRequest(508, VisitorRequest.Exit)]
+        [DelegateRequest(508, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpJoinIndex(TdHelpJoinIndex node, TContext ctx)
         {
             ExitNodeBaseHelpIndex(node, ctx);
@@ -507,13 +507,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(509, VisitorRequest.Enter)]
+        [DelegateRequest(509, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpMacro(TdHelpMacro node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(509, VisitorRequest.Exit)]
+        [DelegateRequest(509, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpMacro(TdHelpMacro node, TContext ctx)
         {
             ExitNodeStat(node, ctx);
@@ -537,13 +537,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
             AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(510, VisitorRequest.Enter)]
+        [DelegateRequest(510, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpSession(TdHelpSession node, TContext ctx)
         {
             EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(510, VisitorRequest.Exit)]
+        [DelegateRequest(510, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpSession(TdHelpSession node, TContext ctx)
         {
             ExitNodeStat(node, ctx);

@@ -1,14 +1,7 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Miberia.Assessment.AssessmentMode.Analysis;
-using Miberia.Assessment.AssessmentMode.Analysis.ThirdParties;
-using Miberia.AnsiSql.Analysis.ThirdParties;
-using Miberia.T12Data.Sql.Analysis;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Analysis.ThirdParties;
-using static Miberia.T12Data.Sql.Ast.AstNodeUtility;
 namespace Miberia.T12Data.Sql.Ast
 {
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
@@ -19,7 +12,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// a handler is added, moved or renamed, keep the number equal to its siblings' and
         /// distinct from the other kinds' numbers.
         /// </summary>
-        [DelegateRequest(511, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(511, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenHelpTable(TdHelpTable node, TContext ctx)
         {
            // Each Td handler passes the node and ctx straight on, unchanged, to the general
@@ -33,7 +26,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// around its children. Each step forwards to the matching step only, never to a different
         /// one.
         /// </summary>
-        [DelegateRequest(511, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(511, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpTable(TdHelpTable node, TContext ctx)
         {
            // No null check is done here. Whatever EnterNodeStat does with a null node or ctx
@@ -45,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// The exit step mirrors the enter step above. Keep both forwarding to the same general
         /// kind, Stat, so that paired bookkeeping in ctx stays balanced.
         /// </summary>
-        [DelegateRequest(511, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(511, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpTable(TdHelpTable node, TContext ctx)
         {
            ExitNodeStat(node, ctx);
@@ -56,7 +49,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// handler below carries VisitorActionRequestsWithBefore. Keep that pairing when adding a
         /// node kind, so that each step goes to the one handler written for it.
         /// </summary>
-        [DelegateRequest(512, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(512, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitHelpVolatileTable(TdHelpVolatileTable node, TContext ctx)
         {
            // Volatile-table help uses the same Stat handlers as TdHelpTable. An override of a Stat
@@ -64,31 +57,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitStat(node, ctx);
         }
 
-        [DelegateRequest(512, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(512, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenHelpVolatileTable(TdHelpVolatileTable node, TContext ctx)
         {
            BeforeChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(512, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(512, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenHelpVolatileTable(TdHelpVolatileTable node, TContext ctx)
         {
            AfterChildrenStat(node, ctx);
         }
 
-        [DelegateRequest(512, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(512, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeHelpVolatileTable(TdHelpVolatileTable node, TContext ctx)
         {
            EnterNodeStat(node, ctx);
         }
 
-        [DelegateRequest(512, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(512, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeHelpVolatileTable(TdHelpVolatileTable node, TContext ctx)
         {
            ExitNodeStat(node, ctx);
         }
 
-        [DelegateRequest(513, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(513, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIdentOrNotNamed(TdIdentOrNotNamed node, TContext ctx)
         {
            // TdIdentOrNotNamed forwards to the Compound handlers, the same as TdIndent and the
@@ -96,31 +89,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(513, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(513, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdentOrNotNamed(TdIdentOrNotNamed node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(513, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(513, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdentOrNotNamed(TdIdentOrNotNamed node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(513, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(513, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdentOrNotNamed(TdIdentOrNotNamed node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(513, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(513, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdentOrNotNamed(TdIdentOrNotNamed node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(514, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(514, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitImplicitConcatenation(TdImplicitConcatenation node, TContext ctx)
         {
            // Implicit concatenation is routed as a general expression. Expression-level overrides
@@ -128,31 +121,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(514, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(514, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImplicitConcatenation(TdImplicitConcatenation node, TContext ctx)
         {
            BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(514, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(514, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImplicitConcatenation(TdImplicitConcatenation node, TContext ctx)
         {
            AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(514, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(514, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImplicitConcatenation(TdImplicitConcatenation node, TContext ctx)
         {
            EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(514, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(514, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImplicitConcatenation(TdImplicitConcatenation node, TContext ctx)
         {
            ExitNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(515, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(515, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIncludeKeyword(TdIncludeKeyword node, TContext ctx)
         {
            // Include keywords share IncludeOrExcludeKeyword with their exclude counterpart. Code
@@ -160,31 +153,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitIncludeOrExcludeKeyword(node, ctx);
         }
 
-        [DelegateRequest(515, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(515, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIncludeKeyword(TdIncludeKeyword node, TContext ctx)
         {
            BeforeChildrenIncludeOrExcludeKeyword(node, ctx);
         }
 
-        [DelegateRequest(515, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(515, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIncludeKeyword(TdIncludeKeyword node, TContext ctx)
         {
            AfterChildrenIncludeOrExcludeKeyword(node, ctx);
         }
 
-        [DelegateRequest(515, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(515, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIncludeKeyword(TdIncludeKeyword node, TContext ctx)
         {
            EnterNodeIncludeOrExcludeKeyword(node, ctx);
         }
 
-        [DelegateRequest(515, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(515, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIncludeKeyword(TdIncludeKeyword node, TContext ctx)
         {
            ExitNodeIncludeOrExcludeKeyword(node, ctx);
         }
 
-        [DelegateRequest(516, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(516, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIndent(TdIndent node, TContext ctx)
         {
            // TdIndent forwards to the Compound handlers. Overriding a Compound step changes this
@@ -192,31 +185,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(516, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(516, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIndent(TdIndent node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(516, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(516, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndent(TdIndent node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(516, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(516, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndent(TdIndent node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(516, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(516, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndent(TdIndent node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(517, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(517, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitColumnsPrimaryTimeIndex(TdColumnsPrimaryTimeIndex node, TContext ctx)
         {
            // The column list of a primary time index is routed as a compound, not as an index
@@ -224,31 +217,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(517, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(517, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColumnsPrimaryTimeIndex(TdColumnsPrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(517, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(517, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColumnsPrimaryTimeIndex(TdColumnsPrimaryTimeIndex node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(517, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(517, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColumnsPrimaryTimeIndex(TdColumnsPrimaryTimeIndex node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(517, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(517, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColumnsPrimaryTimeIndex(TdColumnsPrimaryTimeIndex node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(518, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(518, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitDropIndexDefinition(TdDropIndexDefinition node, TContext ctx)
         {
            // A drop-index definition reuses the index-definition handlers, the same as a created
@@ -256,31 +249,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(518, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(518, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDropIndexDefinition(TdDropIndexDefinition node, TContext ctx)
         {
            BeforeChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(518, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(518, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDropIndexDefinition(TdDropIndexDefinition node, TContext ctx)
         {
            AfterChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(518, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(518, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDropIndexDefinition(TdDropIndexDefinition node, TContext ctx)
         {
            EnterNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(518, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(518, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropIndexDefinition(TdDropIndexDefinition node, TContext ctx)
         {
            ExitNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(519, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(519, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitIndex(TdIndex node, TContext ctx)
         {
            // TdIndex, TdPrimaryAMP and TdPrimaryIndex go to the BaseOrPrimaryIndex handlers, not
@@ -289,31 +282,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(519, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(519, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIndex(TdIndex node, TContext ctx)
         {
            BeforeChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(519, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(519, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIndex(TdIndex node, TContext ctx)
         {
            AfterChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(519, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(519, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIndex(TdIndex node, TContext ctx)
         {
            EnterNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(519, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(519, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIndex(TdIndex node, TContext ctx)
         {
            ExitNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(520, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(520, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitNoPrimaryIndex(TdNoPrimaryIndex node, TContext ctx)
         {
            // TdNoPrimaryIndex, TdPrimaryTimeIndex and TdDropIndexDefinition go to the
@@ -322,31 +315,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(520, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(520, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoPrimaryIndex(TdNoPrimaryIndex node, TContext ctx)
         {
            BeforeChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(520, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(520, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoPrimaryIndex(TdNoPrimaryIndex node, TContext ctx)
         {
            AfterChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(520, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(520, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoPrimaryIndex(TdNoPrimaryIndex node, TContext ctx)
         {
            EnterNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(520, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(520, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoPrimaryIndex(TdNoPrimaryIndex node, TContext ctx)
         {
            ExitNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(521, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(521, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrimaryAMP(TdPrimaryAMP node, TContext ctx)
         {
            // The primary AMP clause is handled as a base-or-primary index, the same as
@@ -354,61 +347,61 @@ namespace Miberia.T12Data.Sql.Ast
            VisitBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(521, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(521, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrimaryAMP(TdPrimaryAMP node, TContext ctx)
         {
            BeforeChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(521, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(521, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrimaryAMP(TdPrimaryAMP node, TContext ctx)
         {
            AfterChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(521, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(521, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrimaryAMP(TdPrimaryAMP node, TContext ctx)
         {
            EnterNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(521, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(521, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrimaryAMP(TdPrimaryAMP node, TContext ctx)
         {
            ExitNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(522, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(522, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrimaryIndex(TdPrimaryIndex node, TContext ctx)
         {
            VisitBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(522, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(522, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrimaryIndex(TdPrimaryIndex node, TContext ctx)
         {
            BeforeChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(522, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(522, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrimaryIndex(TdPrimaryIndex node, TContext ctx)
         {
            AfterChildrenBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(522, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(522, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrimaryIndex(TdPrimaryIndex node, TContext ctx)
         {
            EnterNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(522, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(522, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrimaryIndex(TdPrimaryIndex node, TContext ctx)
         {
            ExitNodeBaseOrPrimaryIndex(node, ctx);
         }
 
-        [DelegateRequest(523, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(523, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrimaryTimeIndex(TdPrimaryTimeIndex node, TContext ctx)
         {
            // The primary time index itself is treated as an index definition. Its sub-parts
@@ -417,31 +410,31 @@ namespace Miberia.T12Data.Sql.Ast
            VisitIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(523, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(523, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrimaryTimeIndex(TdPrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(523, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(523, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrimaryTimeIndex(TdPrimaryTimeIndex node, TContext ctx)
         {
            AfterChildrenIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(523, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(523, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrimaryTimeIndex(TdPrimaryTimeIndex node, TContext ctx)
         {
            EnterNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(523, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(523, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrimaryTimeIndex(TdPrimaryTimeIndex node, TContext ctx)
         {
            ExitNodeIndexDefinition(node, ctx);
         }
 
-        [DelegateRequest(524, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(524, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTimeBucketPrimaryTimeIndex(TdTimeBucketPrimaryTimeIndex node, TContext ctx)
         {
            // Time-bucket parts forward to the Compound handlers, so index-specific overrides never
@@ -449,100 +442,100 @@ namespace Miberia.T12Data.Sql.Ast
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(524, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(524, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeBucketPrimaryTimeIndex(TdTimeBucketPrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(524, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(524, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeBucketPrimaryTimeIndex(TdTimeBucketPrimaryTimeIndex node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(524, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(524, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeBucketPrimaryTimeIndex(TdTimeBucketPrimaryTimeIndex node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(524, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(524, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeBucketPrimaryTimeIndex(TdTimeBucketPrimaryTimeIndex node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(525, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(525, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTimeCodePrimaryTimeIndex(TdTimeCodePrimaryTimeIndex node, TContext ctx)
         {
            // Time-code parts forward to the Compound handlers.
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(525, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(525, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeCodePrimaryTimeIndex(TdTimeCodePrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(525, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(525, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeCodePrimaryTimeIndex(TdTimeCodePrimaryTimeIndex node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(525, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(525, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeCodePrimaryTimeIndex(TdTimeCodePrimaryTimeIndex node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(525, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(525, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeCodePrimaryTimeIndex(TdTimeCodePrimaryTimeIndex node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(526, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(526, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTimeSeriesPrimaryTimeIndex(TdTimeSeriesPrimaryTimeIndex node, TContext ctx)
         {
            // Time-series parts forward to the Compound handlers.
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(526, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(526, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeSeriesPrimaryTimeIndex(TdTimeSeriesPrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(526, AstNodeUtility.VisitorActionRequestsWithAfterChildren)]
+        [DelegateRequest(526, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeSeriesPrimaryTimeIndex(TdTimeSeriesPrimaryTimeIndex node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(526, AstNodeUtility.VisitorActionRequestsWithEnterNode)]
+        [DelegateRequest(526, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeSeriesPrimaryTimeIndex(TdTimeSeriesPrimaryTimeIndex node, TContext ctx)
         {
            EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(526, AstNodeUtility.VisitorActionRequestsWithExitNode)]
+        [DelegateRequest(526, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeSeriesPrimaryTimeIndex(TdTimeSeriesPrimaryTimeIndex node, TContext ctx)
         {
            ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(527, AstNodeUtility.VisitorActionRequestsMinusBefore)]
+        [DelegateRequest(527, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitTimeZeroDatePrimaryTimeIndex(TdTimeZeroDatePrimaryTimeIndex node, TContext ctx)
         {
            // Time-zero-date parts forward to the Compound handlers.
            VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(527, AstNodeUtility.VisitorActionRequestsWithBefore)]
+        [DelegateRequest(527, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeZeroDatePrimaryTimeIndex(TdTimeZeroDatePrimaryTimeIndex node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);

@@ -1,14 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST.Declaration;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.V2.Common;
-using Zenletia.Common.Visitor.V2.Core;
-using Zenletia.Common.Visitor.V2.DelegateComponents;
-using Zenletia.Common.Visitor.V2.DelegateComponents.Retrieve;
-using Zenletia.Common.Visitor.V2.DelegateComponents.Transform;
-using Zenletia.Common.Visitor.VisitorExitCodes;
-using Zenletia.Common.Visitor.VisitorTypes;
 using Miberia.AnsiSql.AST;
 using System.Collections.Immutable;
 
@@ -23,7 +15,7 @@ namespace Miberia.T12Data.Sql.Ast
 		/// kind appears once per number. Keep that pairing when adding or renaming hooks, or a hook
 		/// ends up registered against the wrong node type or twice for the same request.
 		/// </summary>
-		[DelegateRequest(1, 857, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 857, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTypeAliasKeyword(TdTypeAliasKeyword node, TContext ctx)
         {
 			// The type alias keyword hooks forward to their own *Base methods rather than to the
@@ -32,19 +24,19 @@ namespace Miberia.T12Data.Sql.Ast
 			BeforeChildrenTypeAliasKeywordBase(node, ctx);
         }
 
-		[DelegateRequest(1, 857, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 857, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTypeAliasKeyword(TdTypeAliasKeyword node, TContext ctx)
         {
 			AfterChildrenTypeAliasKeywordBase(node, ctx);
         }
 
-		[DelegateRequest(1, 857, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 857, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTypeAliasKeyword(TdTypeAliasKeyword node, TContext ctx)
         {
 			EnterNodeTypeAliasKeywordBase(node, ctx);
         }
 
-		[DelegateRequest(1, 857, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 857, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTypeAliasKeyword(TdTypeAliasKeyword node, TContext ctx)
         {
 			ExitNodeTypeAliasKeywordBase(node, ctx);
@@ -58,25 +50,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 858, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 858, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenUdtGrantKeyword(TdUdtGrantKeyword node, TContext ctx)
         {
 			BeforeChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 858, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 858, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenUdtGrantKeyword(TdUdtGrantKeyword node, TContext ctx)
         {
 			AfterChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 858, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 858, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUdtGrantKeyword(TdUdtGrantKeyword node, TContext ctx)
         {
 			EnterNodeKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 858, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 858, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUdtGrantKeyword(TdUdtGrantKeyword node, TContext ctx)
         {
 			ExitNodeKeyword(node, ctx);
@@ -88,25 +80,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 859, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 859, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenXmlCommonFunctionsKeywords(TdXmlCommonFunctionsKeywords node, TContext ctx)
         {
 			BeforeChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 859, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 859, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenXmlCommonFunctionsKeywords(TdXmlCommonFunctionsKeywords node, TContext ctx)
         {
 			AfterChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 859, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 859, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeXmlCommonFunctionsKeywords(TdXmlCommonFunctionsKeywords node, TContext ctx)
         {
 			EnterNodeKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 859, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 859, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeXmlCommonFunctionsKeywords(TdXmlCommonFunctionsKeywords node, TContext ctx)
         {
 			ExitNodeKeyword(node, ctx);
@@ -118,25 +110,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 860, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 860, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenXmlOrXmlTypeKeyword(TdXmlOrXmlTypeKeyword node, TContext ctx)
         {
 			BeforeChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 860, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 860, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenXmlOrXmlTypeKeyword(TdXmlOrXmlTypeKeyword node, TContext ctx)
         {
 			AfterChildrenKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 860, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 860, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeXmlOrXmlTypeKeyword(TdXmlOrXmlTypeKeyword node, TContext ctx)
         {
 			EnterNodeKeyword(node, ctx);
         }
 
-		[DelegateRequest(1, 860, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 860, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeXmlOrXmlTypeKeyword(TdXmlOrXmlTypeKeyword node, TContext ctx)
         {
 			ExitNodeKeyword(node, ctx);
@@ -152,25 +144,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitFunctionExpr(node, ctx);
         }
 
-		[DelegateRequest(1, 30, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 30, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAmbiguousCastOrFunction(TdAmbiguousCastOrFunction node, TContext ctx)
         {
 			BeforeChildrenFunctionExpr(node, ctx);
         }
 
-		[DelegateRequest(1, 30, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 30, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAmbiguousCastOrFunction(TdAmbiguousCastOrFunction node, TContext ctx)
         {
 			AfterChildrenFunctionExpr(node, ctx);
         }
 
-		[DelegateRequest(1, 30, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 30, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAmbiguousCastOrFunction(TdAmbiguousCastOrFunction node, TContext ctx)
         {
 			EnterNodeFunctionExpr(node, ctx);
         }
 
-		[DelegateRequest(1, 30, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 30, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAmbiguousCastOrFunction(TdAmbiguousCastOrFunction node, TContext ctx)
         {
 			ExitNodeFunctionExpr(node, ctx);
@@ -184,25 +176,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node, ctx);
         }
 
-		[DelegateRequest(1, 31, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 31, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAtTimeZone(TdAtTimeZone node, TContext ctx)
         {
 			BeforeChildrenCompound(node, ctx);
         }
 
-		[DelegateRequest(1, 31, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 31, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAtTimeZone(TdAtTimeZone node, TContext ctx)
         {
 			AfterChildrenCompound(node, ctx);
         }
 
-		[DelegateRequest(1, 31, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 31, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAtTimeZone(TdAtTimeZone node, TContext ctx)
         {
 			EnterNodeCompound(node, ctx);
         }
 
-		[DelegateRequest(1, 31, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 31, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAtTimeZone(TdAtTimeZone node, TContext ctx)
         {
 			ExitNodeCompound(node, ctx);
@@ -217,7 +209,7 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCast(node as SqlCast, ctx);
         }
 
-		[DelegateRequest(1, 32, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 32, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCast(TdCast node, TContext ctx)
         {
 			// Same reason as in VisitCast: without the upcast to SqlCast, overload resolution
@@ -225,7 +217,7 @@ namespace Miberia.T12Data.Sql.Ast
 			BeforeChildrenCast(node as SqlCast, ctx);
         }
 
-		[DelegateRequest(1, 32, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 32, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCast(TdCast node, TContext ctx)
         {
 			// The upcast to SqlCast selects the general handler. Dropping it makes this method
@@ -233,7 +225,7 @@ namespace Miberia.T12Data.Sql.Ast
 			AfterChildrenCast(node as SqlCast, ctx);
         }
 
-		[DelegateRequest(1, 32, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 32, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCast(TdCast node, TContext ctx)
         {
 			// The upcast to SqlCast is required here too. A TdCast argument binds back to this
@@ -241,7 +233,7 @@ namespace Miberia.T12Data.Sql.Ast
 			EnterNodeCast(node as SqlCast, ctx);
         }
 
-		[DelegateRequest(1, 32, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 32, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCast(TdCast node, TContext ctx)
         {
 			// The upcast to SqlCast routes to the general leave handler instead of back into this
@@ -258,7 +250,7 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 33, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCastArgument(TdCastArgument node, TContext ctx)
         {
 			// The upcast pins overload resolution to the SqlCompound handler, as in
@@ -266,19 +258,19 @@ namespace Miberia.T12Data.Sql.Ast
 			BeforeChildrenCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 33, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCastArgument(TdCastArgument node, TContext ctx)
         {
 			AfterChildrenCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 33, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 33, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCastArgument(TdCastArgument node, TContext ctx)
         {
 			EnterNodeCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 33, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 33, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCastArgument(TdCastArgument node, TContext ctx)
         {
 			ExitNodeCompound(node as SqlCompound, ctx);
@@ -292,25 +284,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 34, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCastArgumentByDataAttribute(TdCastArgumentByDataAttribute node, TContext ctx)
         {
 			BeforeChildrenCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 34, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCastArgumentByDataAttribute(TdCastArgumentByDataAttribute node, TContext ctx)
         {
 			AfterChildrenCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 34, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 34, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCastArgumentByDataAttribute(TdCastArgumentByDataAttribute node, TContext ctx)
         {
 			EnterNodeCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 34, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 34, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCastArgumentByDataAttribute(TdCastArgumentByDataAttribute node, TContext ctx)
         {
 			ExitNodeCastArgumentValue(node, ctx);
@@ -322,25 +314,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 35, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 35, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCastArgumentByType(TdCastArgumentByType node, TContext ctx)
         {
 			BeforeChildrenCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 35, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 35, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCastArgumentByType(TdCastArgumentByType node, TContext ctx)
         {
 			AfterChildrenCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 35, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 35, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCastArgumentByType(TdCastArgumentByType node, TContext ctx)
         {
 			EnterNodeCastArgumentValue(node, ctx);
         }
 
-		[DelegateRequest(1, 35, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 35, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCastArgumentByType(TdCastArgumentByType node, TContext ctx)
         {
 			ExitNodeCastArgumentValue(node, ctx);
@@ -355,25 +347,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 36, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 36, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDataAttributeCastTarget(TdDataAttributeCastTarget node, TContext ctx)
         {
 			BeforeChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 36, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 36, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDataAttributeCastTarget(TdDataAttributeCastTarget node, TContext ctx)
         {
 			AfterChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 36, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 36, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataAttributeCastTarget(TdDataAttributeCastTarget node, TContext ctx)
         {
 			EnterNodeCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 36, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 36, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataAttributeCastTarget(TdDataAttributeCastTarget node, TContext ctx)
         {
 			ExitNodeCastTarget(node, ctx);
@@ -385,25 +377,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 37, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 37, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDataAttributeFormatTarget(TdDataAttributeFormatTarget node, TContext ctx)
         {
 			BeforeChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 37, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 37, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDataAttributeFormatTarget(TdDataAttributeFormatTarget node, TContext ctx)
         {
 			AfterChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 37, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 37, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataAttributeFormatTarget(TdDataAttributeFormatTarget node, TContext ctx)
         {
 			EnterNodeCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 37, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 37, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataAttributeFormatTarget(TdDataAttributeFormatTarget node, TContext ctx)
         {
 			ExitNodeCastTarget(node, ctx);
@@ -415,25 +407,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 38, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 38, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDateCastTarget(TdDateCastTarget node, TContext ctx)
         {
 			BeforeChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 38, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 38, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDateCastTarget(TdDateCastTarget node, TContext ctx)
         {
 			AfterChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 38, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 38, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateCastTarget(TdDateCastTarget node, TContext ctx)
         {
 			EnterNodeCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 38, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 38, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateCastTarget(TdDateCastTarget node, TContext ctx)
         {
 			ExitNodeCastTarget(node, ctx);
@@ -445,25 +437,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 39, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 39, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenExpressionCastTarget(TdExpressionCastTarget node, TContext ctx)
         {
 			BeforeChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 39, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 39, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenExpressionCastTarget(TdExpressionCastTarget node, TContext ctx)
         {
 			AfterChildrenCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 39, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 39, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExpressionCastTarget(TdExpressionCastTarget node, TContext ctx)
         {
 			EnterNodeCastTarget(node, ctx);
         }
 
-		[DelegateRequest(1, 39, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 39, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExpressionCastTarget(TdExpressionCastTarget node, TContext ctx)
         {
 			ExitNodeCastTarget(node, ctx);
@@ -477,25 +469,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 40, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 40, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFormatArgument(TdFormatArgument node, TContext ctx)
         {
 			BeforeChildrenCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 40, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 40, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFormatArgument(TdFormatArgument node, TContext ctx)
         {
 			AfterChildrenCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 40, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 40, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeFormatArgument(TdFormatArgument node, TContext ctx)
         {
 			EnterNodeCompound(node as SqlCompound, ctx);
         }
 
-		[DelegateRequest(1, 40, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 40, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeFormatArgument(TdFormatArgument node, TContext ctx)
         {
 			ExitNodeCompound(node as SqlCompound, ctx);
@@ -509,25 +501,25 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitAtTimeZoneValue(node, ctx);
         }
 
-		[DelegateRequest(1, 41, VisitorRequest.VisitChildren)]
+		[DelegateRequest(1, 41, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenLocalValue(TdLocalValue node, TContext ctx)
         {
 			BeforeChildrenAtTimeZoneValue(node, ctx);
         }
 
-		[DelegateRequest(1, 41, VisitorRequest.VisitReturn)]
+		[DelegateRequest(1, 41, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenLocalValue(TdLocalValue node, TContext ctx)
         {
 			AfterChildrenAtTimeZoneValue(node, ctx);
         }
 
-		[DelegateRequest(1, 41, VisitorRequest.VisitEnter)]
+		[DelegateRequest(1, 41, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLocalValue(TdLocalValue node, TContext ctx)
         {
 			EnterNodeAtTimeZoneValue(node, ctx);
         }
 
-		[DelegateRequest(1, 41, VisitorRequest.VisitLeave)]
+		[DelegateRequest(1, 41, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLocalValue(TdLocalValue node, TContext ctx)
         {
 			ExitNodeAtTimeZoneValue(node, ctx);

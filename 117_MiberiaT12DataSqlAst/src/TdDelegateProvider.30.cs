@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -15,7 +15,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// stages has to register them itself.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdTimeZeroDatePrimaryTimeIndex),
+		1, TdConstants._TimeZeroDatePrimaryTimeIndex,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTimeZeroDatePrimaryTimeIndex(TdTimeZeroDatePrimaryTimeIndex node, TContext ctx)
 	{
@@ -26,7 +26,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdTimeZeroDatePrimaryTimeIndex),
+		1, TdConstants._TimeZeroDatePrimaryTimeIndex,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTimeZeroDatePrimaryTimeIndex(TdTimeZeroDatePrimaryTimeIndex node, TContext ctx)
 	{
@@ -34,7 +34,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdTimeZeroDatePrimaryTimeIndex),
+		1, TdConstants._TimeZeroDatePrimaryTimeIndex,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTimeZeroDatePrimaryTimeIndex(TdTimeZeroDatePrimaryTimeIndex node, TContext ctx)
 	{
@@ -50,7 +50,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// is keyed by the attribute's type while the method receives that node.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdInPredicate),
+		1, TdConstants._InPredicate,
 		VisitorRequest.Visit)]
 	protected virtual void VisitInPredicate(TdInPredicate node, TContext ctx)
 	{
@@ -61,7 +61,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInPredicate),
+		1, TdConstants._InPredicate,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenInPredicate(TdInPredicate node, TContext ctx)
 	{
@@ -70,7 +70,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInPredicate),
+		1, TdConstants._InPredicate,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenInPredicate(TdInPredicate node, TContext ctx)
 	{
@@ -79,7 +79,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInPredicate),
+		1, TdConstants._InPredicate,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeInPredicate(TdInPredicate node, TContext ctx)
 	{
@@ -88,7 +88,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInPredicate),
+		1, TdConstants._InPredicate,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeInPredicate(TdInPredicate node, TContext ctx)
 	{
@@ -105,7 +105,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// of the SqlInPredicate stages therefore never see TdInRange nodes.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdInRange),
+		1, TdConstants._InRange,
 		VisitorRequest.Visit)]
 	protected virtual void VisitInRange(TdInRange node, TContext ctx)
 	{
@@ -115,7 +115,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInRange),
+		1, TdConstants._InRange,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenInRange(TdInRange node, TContext ctx)
 	{
@@ -123,7 +123,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInRange),
+		1, TdConstants._InRange,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenInRange(TdInRange node, TContext ctx)
 	{
@@ -131,7 +131,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInRange),
+		1, TdConstants._InRange,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeInRange(TdInRange node, TContext ctx)
 	{
@@ -139,7 +139,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInRange),
+		1, TdConstants._InRange,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeInRange(TdInRange node, TContext ctx)
 	{
@@ -156,7 +156,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// methods are overridden too.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdInsStartKeyword),
+		1, TdConstants._InsStartKeyword,
 		VisitorRequest.Visit)]
 	protected virtual void VisitInsStartKeyword(TdInsStartKeyword node, TContext ctx)
 	{
@@ -164,7 +164,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInsStartKeyword),
+		1, TdConstants._InsStartKeyword,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenInsStartKeyword(TdInsStartKeyword node, TContext ctx)
 	{
@@ -172,7 +172,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInsStartKeyword),
+		1, TdConstants._InsStartKeyword,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenInsStartKeyword(TdInsStartKeyword node, TContext ctx)
 	{
@@ -180,7 +180,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInsStartKeyword),
+		1, TdConstants._InsStartKeyword,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeInsStartKeyword(TdInsStartKeyword node, TContext ctx)
 	{
@@ -188,7 +188,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInsStartKeyword),
+		1, TdConstants._InsStartKeyword,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeInsStartKeyword(TdInsStartKeyword node, TContext ctx)
 	{
@@ -204,7 +204,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// compound-mapped node in this class.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdIntoOrAutoCompress),
+		1, TdConstants._IntoOrAutoCompress,
 		VisitorRequest.Visit)]
 	protected virtual void VisitIntoOrAutoCompress(TdIntoOrAutoCompress node, TContext ctx)
 	{
@@ -212,7 +212,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdIntoOrAutoCompress),
+		1, TdConstants._IntoOrAutoCompress,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenIntoOrAutoCompress(TdIntoOrAutoCompress node, TContext ctx)
 	{
@@ -220,7 +220,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdIntoOrAutoCompress),
+		1, TdConstants._IntoOrAutoCompress,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenIntoOrAutoCompress(TdIntoOrAutoCompress node, TContext ctx)
 	{
@@ -228,7 +228,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdIntoOrAutoCompress),
+		1, TdConstants._IntoOrAutoCompress,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeIntoOrAutoCompress(TdIntoOrAutoCompress node, TContext ctx)
 	{
@@ -236,7 +236,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdIntoOrAutoCompress),
+		1, TdConstants._IntoOrAutoCompress,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeIntoOrAutoCompress(TdIntoOrAutoCompress node, TContext ctx)
 	{
@@ -248,7 +248,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region InXmlOption Methods
 
 	[DelegateRequest(
-		typeof(TdInXmlOption),
+		1, TdConstants._InXmlOption,
 		VisitorRequest.Visit)]
 	protected virtual void VisitInXmlOption(TdInXmlOption node, TContext ctx)
 	{
@@ -258,7 +258,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInXmlOption),
+		1, TdConstants._InXmlOption,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenInXmlOption(TdInXmlOption node, TContext ctx)
 	{
@@ -266,7 +266,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInXmlOption),
+		1, TdConstants._InXmlOption,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenInXmlOption(TdInXmlOption node, TContext ctx)
 	{
@@ -274,7 +274,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInXmlOption),
+		1, TdConstants._InXmlOption,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeInXmlOption(TdInXmlOption node, TContext ctx)
 	{
@@ -282,7 +282,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdInXmlOption),
+		1, TdConstants._InXmlOption,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeInXmlOption(TdInXmlOption node, TContext ctx)
 	{
@@ -298,7 +298,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// expression. Any override of the SqlLikeExpression stages must tolerate this node.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLikeQuantified),
+		1, TdConstants._LikeQuantified,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLikeQuantified(TdLikeQuantified node, TContext ctx)
 	{
@@ -306,7 +306,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLikeQuantified),
+		1, TdConstants._LikeQuantified,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLikeQuantified(TdLikeQuantified node, TContext ctx)
 	{
@@ -314,7 +314,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLikeQuantified),
+		1, TdConstants._LikeQuantified,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLikeQuantified(TdLikeQuantified node, TContext ctx)
 	{
@@ -322,7 +322,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLikeQuantified),
+		1, TdConstants._LikeQuantified,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLikeQuantified(TdLikeQuantified node, TContext ctx)
 	{
@@ -330,7 +330,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLikeQuantified),
+		1, TdConstants._LikeQuantified,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLikeQuantified(TdLikeQuantified node, TContext ctx)
 	{
@@ -346,7 +346,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// rewrites LIMIT clauses will also receive these nodes unless it overrides them here.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLimitOfError),
+		1, TdConstants._LimitOfError,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLimitOfError(TdLimitOfError node, TContext ctx)
 	{
@@ -354,7 +354,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLimitOfError),
+		1, TdConstants._LimitOfError,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLimitOfError(TdLimitOfError node, TContext ctx)
 	{
@@ -362,7 +362,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLimitOfError),
+		1, TdConstants._LimitOfError,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLimitOfError(TdLimitOfError node, TContext ctx)
 	{
@@ -370,7 +370,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLimitOfError),
+		1, TdConstants._LimitOfError,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLimitOfError(TdLimitOfError node, TContext ctx)
 	{
@@ -378,7 +378,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLimitOfError),
+		1, TdConstants._LimitOfError,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLimitOfError(TdLimitOfError node, TContext ctx)
 	{
@@ -390,7 +390,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region Loading Methods
 
 	[DelegateRequest(
-		typeof(TdLoading),
+		1, TdConstants._Loading,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLoading(TdLoading node, TContext ctx)
 	{
@@ -398,7 +398,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLoading),
+		1, TdConstants._Loading,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLoading(TdLoading node, TContext ctx)
 	{
@@ -406,7 +406,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLoading),
+		1, TdConstants._Loading,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLoading(TdLoading node, TContext ctx)
 	{
@@ -414,7 +414,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLoading),
+		1, TdConstants._Loading,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLoading(TdLoading node, TContext ctx)
 	{
@@ -422,7 +422,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLoading),
+		1, TdConstants._Loading,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLoading(TdLoading node, TContext ctx)
 	{
@@ -438,7 +438,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// children reach the LockingConfig and LockingPreposition handlers on their own.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLocking),
+		1, TdConstants._Locking,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLocking(TdLocking node, TContext ctx)
 	{
@@ -446,7 +446,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLocking),
+		1, TdConstants._Locking,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLocking(TdLocking node, TContext ctx)
 	{
@@ -454,7 +454,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLocking),
+		1, TdConstants._Locking,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLocking(TdLocking node, TContext ctx)
 	{
@@ -462,7 +462,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLocking),
+		1, TdConstants._Locking,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLocking(TdLocking node, TContext ctx)
 	{
@@ -470,7 +470,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLocking),
+		1, TdConstants._Locking,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLocking(TdLocking node, TContext ctx)
 	{
@@ -487,7 +487,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// output.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLockingSimpleConfig),
+		1, TdConstants._LockingSimpleConfig,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingSimpleConfig(TdLockingSimpleConfig node, TContext ctx)
 	{
@@ -497,7 +497,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingSimpleConfig),
+		1, TdConstants._LockingSimpleConfig,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingSimpleConfig(TdLockingSimpleConfig node, TContext ctx)
 	{
@@ -505,7 +505,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingSimpleConfig),
+		1, TdConstants._LockingSimpleConfig,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingSimpleConfig(TdLockingSimpleConfig node, TContext ctx)
 	{
@@ -513,7 +513,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingSimpleConfig),
+		1, TdConstants._LockingSimpleConfig,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingSimpleConfig(TdLockingSimpleConfig node, TContext ctx)
 	{
@@ -521,7 +521,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingSimpleConfig),
+		1, TdConstants._LockingSimpleConfig,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingSimpleConfig(TdLockingSimpleConfig node, TContext ctx)
 	{
@@ -533,7 +533,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region LockingRowConfig Methods
 
 	[DelegateRequest(
-		typeof(TdLockingRowConfig),
+		1, TdConstants._LockingRowConfig,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingRowConfig(TdLockingRowConfig node, TContext ctx)
 	{
@@ -541,7 +541,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingRowConfig),
+		1, TdConstants._LockingRowConfig,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingRowConfig(TdLockingRowConfig node, TContext ctx)
 	{
@@ -549,7 +549,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingRowConfig),
+		1, TdConstants._LockingRowConfig,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingRowConfig(TdLockingRowConfig node, TContext ctx)
 	{
@@ -557,7 +557,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingRowConfig),
+		1, TdConstants._LockingRowConfig,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingRowConfig(TdLockingRowConfig node, TContext ctx)
 	{
@@ -565,7 +565,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingRowConfig),
+		1, TdConstants._LockingRowConfig,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingRowConfig(TdLockingRowConfig node, TContext ctx)
 	{
@@ -577,7 +577,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region LockingTableConfig Methods
 
 	[DelegateRequest(
-		typeof(TdLockingTableConfig),
+		1, TdConstants._LockingTableConfig,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingTableConfig(TdLockingTableConfig node, TContext ctx)
 	{
@@ -585,7 +585,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingTableConfig),
+		1, TdConstants._LockingTableConfig,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingTableConfig(TdLockingTableConfig node, TContext ctx)
 	{
@@ -593,7 +593,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingTableConfig),
+		1, TdConstants._LockingTableConfig,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingTableConfig(TdLockingTableConfig node, TContext ctx)
 	{
@@ -601,7 +601,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingTableConfig),
+		1, TdConstants._LockingTableConfig,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingTableConfig(TdLockingTableConfig node, TContext ctx)
 	{
@@ -609,7 +609,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingTableConfig),
+		1, TdConstants._LockingTableConfig,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingTableConfig(TdLockingTableConfig node, TContext ctx)
 	{
@@ -621,7 +621,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region LockingViewConfig Methods
 
 	[DelegateRequest(
-		typeof(TdLockingViewConfig),
+		1, TdConstants._LockingViewConfig,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingViewConfig(TdLockingViewConfig node, TContext ctx)
 	{
@@ -629,7 +629,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingViewConfig),
+		1, TdConstants._LockingViewConfig,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingViewConfig(TdLockingViewConfig node, TContext ctx)
 	{
@@ -637,7 +637,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingViewConfig),
+		1, TdConstants._LockingViewConfig,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingViewConfig(TdLockingViewConfig node, TContext ctx)
 	{
@@ -645,7 +645,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingViewConfig),
+		1, TdConstants._LockingViewConfig,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingViewConfig(TdLockingViewConfig node, TContext ctx)
 	{
@@ -653,7 +653,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingViewConfig),
+		1, TdConstants._LockingViewConfig,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingViewConfig(TdLockingViewConfig node, TContext ctx)
 	{
@@ -665,7 +665,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region LockingDbConfig Methods
 
 	[DelegateRequest(
-		typeof(TdLockingDbConfig),
+		1, TdConstants._LockingDbConfig,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingDbConfig(TdLockingDbConfig node, TContext ctx)
 	{
@@ -673,7 +673,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingDbConfig),
+		1, TdConstants._LockingDbConfig,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingDbConfig(TdLockingDbConfig node, TContext ctx)
 	{
@@ -681,7 +681,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingDbConfig),
+		1, TdConstants._LockingDbConfig,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingDbConfig(TdLockingDbConfig node, TContext ctx)
 	{
@@ -689,7 +689,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingDbConfig),
+		1, TdConstants._LockingDbConfig,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingDbConfig(TdLockingDbConfig node, TContext ctx)
 	{
@@ -697,7 +697,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingDbConfig),
+		1, TdConstants._LockingDbConfig,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingDbConfig(TdLockingDbConfig node, TContext ctx)
 	{
@@ -713,7 +713,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// told apart unless one of these methods is overridden.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLockingForPreposition),
+		1, TdConstants._LockingForPreposition,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingForPreposition(TdLockingForPreposition node, TContext ctx)
 	{
@@ -721,7 +721,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingForPreposition),
+		1, TdConstants._LockingForPreposition,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingForPreposition(TdLockingForPreposition node, TContext ctx)
 	{
@@ -729,7 +729,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingForPreposition),
+		1, TdConstants._LockingForPreposition,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingForPreposition(TdLockingForPreposition node, TContext ctx)
 	{
@@ -737,7 +737,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingForPreposition),
+		1, TdConstants._LockingForPreposition,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingForPreposition(TdLockingForPreposition node, TContext ctx)
 	{
@@ -745,7 +745,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingForPreposition),
+		1, TdConstants._LockingForPreposition,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingForPreposition(TdLockingForPreposition node, TContext ctx)
 	{
@@ -757,7 +757,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	#region LockingInPreposition Methods
 
 	[DelegateRequest(
-		typeof(TdLockingInPreposition),
+		1, TdConstants._LockingInPreposition,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingInPreposition(TdLockingInPreposition node, TContext ctx)
 	{
@@ -765,7 +765,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingInPreposition),
+		1, TdConstants._LockingInPreposition,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingInPreposition(TdLockingInPreposition node, TContext ctx)
 	{
@@ -773,7 +773,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingInPreposition),
+		1, TdConstants._LockingInPreposition,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingInPreposition(TdLockingInPreposition node, TContext ctx)
 	{
@@ -781,7 +781,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingInPreposition),
+		1, TdConstants._LockingInPreposition,
 		VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeLockingInPreposition(TdLockingInPreposition node, TContext ctx)
 	{
@@ -789,7 +789,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingInPreposition),
+		1, TdConstants._LockingInPreposition,
 		VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeLockingInPreposition(TdLockingInPreposition node, TContext ctx)
 	{
@@ -805,7 +805,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	/// ExitNode are not mapped to the query handlers in this region.
 	/// </summary>
 	[DelegateRequest(
-		typeof(TdLockingQuery),
+		1, TdConstants._LockingQuery,
 		VisitorRequest.Visit)]
 	protected virtual void VisitLockingQuery(TdLockingQuery node, TContext ctx)
 	{
@@ -815,7 +815,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingQuery),
+		1, TdConstants._LockingQuery,
 		VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLockingQuery(TdLockingQuery node, TContext ctx)
 	{
@@ -823,7 +823,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 	}
 
 	[DelegateRequest(
-		typeof(TdLockingQuery),
+		1, TdConstants._LockingQuery,
 		VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLockingQuery(TdLockingQuery node, TContext ctx)
 	{

@@ -1,6 +1,6 @@
 #if TSQL_AST
 #else
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.T12Data.Sql.Ast

@@ -1,6 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Tools;
 
 namespace Miberia.T12Data.Sql.Ast

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common;
-using Zenletia.Common.Visitors;
 using Zenletia.Common.Visitor;
 using static Zenletia.Common.Visitor.VisitorRequest;
 using System.ComponentModel.Composition;
@@ -8,7 +7,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-  using Zenletia.Common.Tools.DelegateProviderBase;
+  using static Zenletia.Common.Tools.DelegateProviderBase;
   public abstract partial class TdDelegateProvider<TContext> : global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
   {
     /// <summary>

@@ -1,6 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Sql.Ast
@@ -11,16 +11,15 @@ namespace Miberia.T12Data.Sql.Ast
   /// therefore override the general hook once and still receive every more specific node. The
   /// attribute arguments are read as shown; none of the method bodies depend on them.
   /// </summary>
-  [ExcludeFromCodeCoverage]
   [DelegateProviderRootAttribute(1, 871)]
-  public abstract class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+  public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
   {
     /// <summary>
     /// The Dual and LocalOrNotLocal journal modifiers (628 and 629) both forward to the
     /// TableJournalModifierOption hooks. Overriding one of those general hooks therefore also
     /// catches both modifier types, unless the specific hook is overridden as well.
     /// </summary>
-    [DelegateRequestAttribute(1, 628, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 628, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableJournalDualModifierOption(TdTableJournalDualModifierOption node, TContext ctx)
     {
       // An override that does not call base stops the forward here, so the
@@ -32,7 +31,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// The after-children hook forwards to the after-children hook of the general type, never to
     /// Exit or Visit. Each request kind stays in its own chain.
     /// </summary>
-    [DelegateRequestAttribute(1, 628, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 628, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableJournalDualModifierOption(TdTableJournalDualModifierOption node, TContext ctx)
     {
       this.AfterChildrenTableJournalModifierOption(node, ctx);
@@ -64,13 +63,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableJournalModifierOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 629, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 629, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableJournalLocalOrNotLocalModifierOption(TdTableJournalLocalOrNotLocalModifierOption node, TContext ctx)
     {
       this.BeforeChildrenTableJournalModifierOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 629, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 629, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableJournalLocalOrNotLocalModifierOption(TdTableJournalLocalOrNotLocalModifierOption node, TContext ctx)
     {
       this.AfterChildrenTableJournalModifierOption(node, ctx);
@@ -99,13 +98,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 630, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 630, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableJournalOption(TdTableJournalOption node, TContext ctx)
     {
       this.BeforeChildrenTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 630, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 630, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableJournalOption(TdTableJournalOption node, TContext ctx)
     {
       this.AfterChildrenTableOption(node, ctx);
@@ -129,13 +128,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 631, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 631, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableJournalTableOption(TdTableJournalTableOption node, TContext ctx)
     {
       this.BeforeChildrenTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 631, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 631, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableJournalTableOption(TdTableJournalTableOption node, TContext ctx)
     {
       this.AfterChildrenTableOption(node, ctx);
@@ -159,13 +158,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 632, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 632, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableLogOption(TdTableLogOption node, TContext ctx)
     {
       this.BeforeChildrenTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 632, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 632, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableLogOption(TdTableLogOption node, TContext ctx)
     {
       this.AfterChildrenTableOption(node, ctx);
@@ -194,13 +193,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableBaseMergeBlockRatioOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 633, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 633, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableMergeBlockRatioOption(TdTableMergeBlockRatioOption node, TContext ctx)
     {
       this.BeforeChildrenTableBaseMergeBlockRatioOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 633, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 633, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableMergeBlockRatioOption(TdTableMergeBlockRatioOption node, TContext ctx)
     {
       this.AfterChildrenTableBaseMergeBlockRatioOption(node, ctx);
@@ -229,13 +228,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOptionMergeBlockRatioModifier(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 634, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 634, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableOptionNoModifier(TdTableOptionNoModifier node, TContext ctx)
     {
       this.BeforeChildrenTableOptionMergeBlockRatioModifier(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 634, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 634, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableOptionNoModifier(TdTableOptionNoModifier node, TContext ctx)
     {
       this.AfterChildrenTableOptionMergeBlockRatioModifier(node, ctx);
@@ -259,13 +258,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOptionMergeBlockRatioModifier(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 635, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 635, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableOptionDefaultModifier(TdTableOptionDefaultModifier node, TContext ctx)
     {
       this.BeforeChildrenTableOptionMergeBlockRatioModifier(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 635, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 635, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableOptionDefaultModifier(TdTableOptionDefaultModifier node, TContext ctx)
     {
       this.AfterChildrenTableOptionMergeBlockRatioModifier(node, ctx);
@@ -289,13 +288,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 636, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 636, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTableQueueOption(TdTableQueueOption node, TContext ctx)
     {
       this.BeforeChildrenTableOption(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 636, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 636, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTableQueueOption(TdTableQueueOption node, TContext ctx)
     {
       this.AfterChildrenTableOption(node, ctx);
@@ -324,13 +323,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 637, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 637, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOrderColumnName(TdOrderColumnName node, TContext ctx)
     {
       this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 637, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 637, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOrderColumnName(TdOrderColumnName node, TContext ctx)
     {
       this.AfterChildrenCompound(node, ctx);
@@ -354,13 +353,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 638, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 638, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOrdering(TdOrdering node, TContext ctx)
     {
       this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 638, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 638, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOrdering(TdOrdering node, TContext ctx)
     {
       this.AfterChildrenCompound(node, ctx);
@@ -389,13 +388,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitOrUnknownCommaUnknown(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 639, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 639, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOrUnknown(TdOrUnknown node, TContext ctx)
     {
       this.BeforeChildrenOrUnknownCommaUnknown(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 639, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 639, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOrUnknown(TdOrUnknown node, TContext ctx)
     {
       this.AfterChildrenOrUnknownCommaUnknown(node, ctx);
@@ -419,13 +418,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitOrUnknownCommaUnknown(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 640, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 640, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommaUnknown(TdCommaUnknown node, TContext ctx)
     {
       this.BeforeChildrenOrUnknownCommaUnknown(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 640, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 640, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommaUnknown(TdCommaUnknown node, TContext ctx)
     {
       this.AfterChildrenOrUnknownCommaUnknown(node, ctx);
@@ -456,13 +455,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 641, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 641, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenParameterDeclaration(TdParameterDeclaration node, TContext ctx)
     {
       this.BeforeChildrenParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 641, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 641, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterDeclaration(TdParameterDeclaration node, TContext ctx)
     {
       this.AfterChildrenParameterDeclarationValue((SqlParameterDeclarationValue)node, ctx);
@@ -491,13 +490,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitCompound((SqlCompound)node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 642, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 642, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
       this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 642, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 642, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParamFormatAsName(TdParamFormatAsName node, TContext ctx)
     {
       this.AfterChildrenCompound((SqlCompound)node, ctx);
@@ -521,13 +520,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 643, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 643, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenParenthesizedLiteral(TdParenthesizedLiteral node, TContext ctx)
     {
       this.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 643, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 643, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParenthesizedLiteral(TdParenthesizedLiteral node, TContext ctx)
     {
       this.AfterChildrenCompound(node, ctx);
@@ -555,13 +554,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitIndexDefinitionOrPartition(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 644, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 644, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPartitionBy(TdPartitionBy node, TContext ctx)
     {
       this.BeforeChildrenIndexDefinitionOrPartition(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 644, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 644, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPartitionBy(TdPartitionBy node, TContext ctx)
     {
       this.AfterChildrenIndexDefinitionOrPartition(node, ctx);
@@ -589,13 +588,13 @@ namespace Miberia.T12Data.Sql.Ast
       this.VisitPartitioningLevel(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 645, VisitorRequest.BeforeChildrenVisit)]
+    [DelegateRequestAttribute(1, 645, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPartitionByColumnExpr(TdPartitionByColumnExpr node, TContext ctx)
     {
       this.BeforeChildrenPartitioningLevel(node, ctx);
     }
 
-    [DelegateRequestAttribute(1, 645, VisitorRequest.AfterChildrenVisit)]
+    [DelegateRequestAttribute(1, 645, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPartitionByColumnExpr(TdPartitionByColumnExpr node, TContext ctx)
     {
       this.AfterChildrenPartitioningLevel(node, ctx);

@@ -1,15 +1,14 @@
-using System.CodeDom.Compiler;using System.ComponentModel.Composition;using Zenletia.Common.Tools.DelegateProviderBase;using Zenletia.Common.Visitor;using Miberia.AnsiSql.AST;using System.Collections.Generic;using System.Collections.Immutable;using System.Diagnostics.CodeAnalysis;using System.Threading;using Zenletia.Common.AST;using Zenletia.Common.CoreAST;
+using System.CodeDom.Compiler;using System.ComponentModel.Composition;using static Zenletia.Common.Tools.DelegateProviderBase;using Zenletia.Common.Visitor;using Miberia.AnsiSql.AST;using System.Collections.Generic;using System.Collections.Immutable;using System.Diagnostics.CodeAnalysis;using System.Threading;using Zenletia.Common.AST;
 namespace Miberia.T12Data.Sql.Ast
 {    [DelegateProviderRoot(1, 871)]
-    [ExcludeFromCodeCoverage]
-    public abstract class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
-    {        [DelegateRequest(1, 645, VisitorRequest.OnEnter)]
+    public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    {        [DelegateRequest(1, 645, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionByColumnExpr(TdPartitionByColumnExpr node, TContext ctx)
         {            EnterNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 645, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 645, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionByColumnExpr(TdPartitionByColumnExpr node, TContext ctx)
         {            ExitNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 646, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 646, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPartitionByDerivedColumnLevel(TdPartitionByDerivedColumnLevel node, TContext ctx)
         {            VisitPartitioningLevel(node, ctx);
 }        [DelegateRequest(1, 646, VisitorRequest.BeforeChildren)]
@@ -18,13 +17,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 646, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionByDerivedColumnLevel(TdPartitionByDerivedColumnLevel node, TContext ctx)
         {            AfterChildrenPartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 646, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 646, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionByDerivedColumnLevel(TdPartitionByDerivedColumnLevel node, TContext ctx)
         {            EnterNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 646, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 646, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionByDerivedColumnLevel(TdPartitionByDerivedColumnLevel node, TContext ctx)
         {            ExitNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 647, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 647, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPartitionByExpr(TdPartitionByExpr node, TContext ctx)
         {            VisitPartitioningLevel(node, ctx);
 }        [DelegateRequest(1, 647, VisitorRequest.BeforeChildren)]
@@ -33,43 +32,43 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 647, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionByExpr(TdPartitionByExpr node, TContext ctx)
         {            AfterChildrenPartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 647, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 647, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionByExpr(TdPartitionByExpr node, TContext ctx)
         {            EnterNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 647, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 647, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionByExpr(TdPartitionByExpr node, TContext ctx)
         {            ExitNodePartitioningLevel(node, ctx);
-}        [DelegateRequest(1, 648, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).VisitExpr(node, ctx);
+        {            this.VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
 }        [DelegateRequest(1, 648, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).BeforeChildrenExpr(node, ctx);
+        {            this.BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
 }        [DelegateRequest(1, 648, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).AfterChildrenExpr(node, ctx);
-}        [DelegateRequest(1, 648, VisitorRequest.OnEnter)]
+        {            this.AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).EnterNodeExpr(node, ctx);
-}        [DelegateRequest(1, 648, VisitorRequest.OnExit)]
+        {            this.EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 648, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodDiffFunctionExpr(TdPeriodDiffFunctionExpr node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).ExitNodeExpr(node, ctx);
-}        [DelegateRequest(1, 649, VisitorRequest.OnVisit)]
+        {            this.ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).VisitExpr(node, ctx);
+        {            this.VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
 }        [DelegateRequest(1, 649, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).BeforeChildrenExpr(node, ctx);
+        {            this.BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
 }        [DelegateRequest(1, 649, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).AfterChildrenExpr(node, ctx);
-}        [DelegateRequest(1, 649, VisitorRequest.OnEnter)]
+        {            this.AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).EnterNodeExpr(node, ctx);
-}        [DelegateRequest(1, 649, VisitorRequest.OnExit)]
+        {            this.EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 649, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePeriodLiteral(TdPeriodLiteral node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).ExitNodeExpr(node, ctx);
-}        [DelegateRequest(1, 650, VisitorRequest.OnVisit)]
+        {            this.ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)node), ctx);
+}        [DelegateRequest(1, 650, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPivotInItem(TdPivotInItem node, TContext ctx)
         {            VisitCompound(node, ctx);
 }        [DelegateRequest(1, 650, VisitorRequest.BeforeChildren)]
@@ -78,28 +77,28 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 650, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPivotInItem(TdPivotInItem node, TContext ctx)
         {            AfterChildrenCompound(node, ctx);
-}        [DelegateRequest(1, 650, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 650, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePivotInItem(TdPivotInItem node, TContext ctx)
         {            EnterNodeCompound(node, ctx);
-}        [DelegateRequest(1, 650, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 650, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivotInItem(TdPivotInItem node, TContext ctx)
         {            ExitNodeCompound(node, ctx);
-}        [DelegateRequest(1, 651, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrintStatement(TdPrintStatement node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).VisitStat(node, ctx);
+        {            this.VisitStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
 }        [DelegateRequest(1, 651, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPrintStatement(TdPrintStatement node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat(node, ctx);
+        {            this.BeforeChildrenStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
 }        [DelegateRequest(1, 651, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrintStatement(TdPrintStatement node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).AfterChildrenStat(node, ctx);
-}        [DelegateRequest(1, 651, VisitorRequest.OnEnter)]
+        {            this.AfterChildrenStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+}        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrintStatement(TdPrintStatement node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).EnterNodeStat(node, ctx);
-}        [DelegateRequest(1, 651, VisitorRequest.OnExit)]
+        {            this.EnterNodeStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+}        [DelegateRequest(1, 651, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrintStatement(TdPrintStatement node, TContext ctx)
-        {            ((SqlDelegateProvider<TContext>)this).ExitNodeStat(node, ctx);
-}        [DelegateRequest(1, 652, VisitorRequest.OnVisit)]
+        {            this.ExitNodeStat(((global::Miberia.AnsiSql.AST.SqlStat)node), ctx);
+}        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
         {            VisitSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
 }        [DelegateRequest(1, 652, VisitorRequest.BeforeChildren)]
@@ -108,13 +107,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 652, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
         {            AfterChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 652, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
         {            EnterNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 652, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 652, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrivilegeCreator(TdPrivilegeCreator node, TContext ctx)
         {            ExitNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 653, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitPrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
         {            VisitSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
 }        [DelegateRequest(1, 653, VisitorRequest.BeforeChildren)]
@@ -123,13 +122,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 653, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
         {            AfterChildrenSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 653, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodePrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
         {            EnterNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 653, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 653, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodePrivilegeOwner(TdPrivilegeOwner node, TContext ctx)
         {            ExitNodeSecurityPrivilege((SqlSecurityPrivilege)node, ctx);
-}        [DelegateRequest(1, 654, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitProcedureBody(TdProcedureBody node, TContext ctx)
         {            VisitRoutineBody((SqlRoutineBody)node, ctx);
 }        [DelegateRequest(1, 654, VisitorRequest.BeforeChildren)]
@@ -138,13 +137,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 654, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureBody(TdProcedureBody node, TContext ctx)
         {            AfterChildrenRoutineBody((SqlRoutineBody)node, ctx);
-}        [DelegateRequest(1, 654, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureBody(TdProcedureBody node, TContext ctx)
         {            EnterNodeRoutineBody((SqlRoutineBody)node, ctx);
-}        [DelegateRequest(1, 654, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 654, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureBody(TdProcedureBody node, TContext ctx)
         {            ExitNodeRoutineBody((SqlRoutineBody)node, ctx);
-}        [DelegateRequest(1, 655, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
         {            VisitQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
 }        [DelegateRequest(1, 655, VisitorRequest.BeforeChildren)]
@@ -153,13 +152,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 655, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
         {            AfterChildrenQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
-}        [DelegateRequest(1, 655, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
         {            EnterNodeQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
-}        [DelegateRequest(1, 655, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 655, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQualifiedAsteriskAll(TdQualifiedAsteriskAll node, TContext ctx)
         {            ExitNodeQualifiedAsterisk((SqlQualifiedAsterisk)node, ctx);
-}        [DelegateRequest(1, 656, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 656, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRdiffKeyword(TdRdiffKeyword node, TContext ctx)
         {            VisitRdiffLdiffKeyword(node, ctx);
 }        [DelegateRequest(1, 656, VisitorRequest.BeforeChildren)]
@@ -168,13 +167,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 656, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRdiffKeyword(TdRdiffKeyword node, TContext ctx)
         {            AfterChildrenRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 656, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 656, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRdiffKeyword(TdRdiffKeyword node, TContext ctx)
         {            EnterNodeRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 656, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 656, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRdiffKeyword(TdRdiffKeyword node, TContext ctx)
         {            ExitNodeRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 657, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 657, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitLdiffKeyword(TdLdiffKeyword node, TContext ctx)
         {            VisitRdiffLdiffKeyword(node, ctx);
 }        [DelegateRequest(1, 657, VisitorRequest.BeforeChildren)]
@@ -183,13 +182,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 657, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLdiffKeyword(TdLdiffKeyword node, TContext ctx)
         {            AfterChildrenRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 657, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 657, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLdiffKeyword(TdLdiffKeyword node, TContext ctx)
         {            EnterNodeRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 657, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 657, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLdiffKeyword(TdLdiffKeyword node, TContext ctx)
         {            ExitNodeRdiffLdiffKeyword(node, ctx);
-}        [DelegateRequest(1, 658, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 658, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameAsKeyword(TdRenameAsKeyword node, TContext ctx)
         {            VisitRenameAsTo(node, ctx);
 }        [DelegateRequest(1, 658, VisitorRequest.BeforeChildren)]
@@ -198,13 +197,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 658, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRenameAsKeyword(TdRenameAsKeyword node, TContext ctx)
         {            AfterChildrenRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 658, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 658, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRenameAsKeyword(TdRenameAsKeyword node, TContext ctx)
         {            EnterNodeRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 658, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 658, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRenameAsKeyword(TdRenameAsKeyword node, TContext ctx)
         {            ExitNodeRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 659, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 659, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameToKeyword(TdRenameToKeyword node, TContext ctx)
         {            VisitRenameAsTo(node, ctx);
 }        [DelegateRequest(1, 659, VisitorRequest.BeforeChildren)]
@@ -213,13 +212,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 659, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRenameToKeyword(TdRenameToKeyword node, TContext ctx)
         {            AfterChildrenRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 659, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 659, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRenameToKeyword(TdRenameToKeyword node, TContext ctx)
         {            EnterNodeRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 659, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 659, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRenameToKeyword(TdRenameToKeyword node, TContext ctx)
         {            ExitNodeRenameAsTo(node, ctx);
-}        [DelegateRequest(1, 660, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameMacro(TdRenameMacro node, TContext ctx)
         {            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
 }        [DelegateRequest(1, 660, VisitorRequest.BeforeChildren)]
@@ -228,13 +227,13 @@ namespace Miberia.T12Data.Sql.Ast
 }        [DelegateRequest(1, 660, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRenameMacro(TdRenameMacro node, TContext ctx)
         {            AfterChildrenDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
-}        [DelegateRequest(1, 660, VisitorRequest.OnEnter)]
+}        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRenameMacro(TdRenameMacro node, TContext ctx)
         {            EnterNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
-}        [DelegateRequest(1, 660, VisitorRequest.OnExit)]
+}        [DelegateRequest(1, 660, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRenameMacro(TdRenameMacro node, TContext ctx)
         {            ExitNodeDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
-}        [DelegateRequest(1, 661, VisitorRequest.OnVisit)]
+}        [DelegateRequest(1, 661, Zenletia.Common.Visitor.VisitorRequest.Visit)]
         protected virtual void VisitRenameTable(TdRenameTable node, TContext ctx)
         {            VisitDataDefinitionLanguage((SqlDataDefinitionLanguage)node, ctx);
 }        [DelegateRequest(1, 661, VisitorRequest.BeforeChildren)]

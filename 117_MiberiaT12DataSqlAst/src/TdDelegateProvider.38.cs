@@ -1,8 +1,7 @@
 namespace Miberia.T12Data.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -226,7 +225,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 698, VisitorRequest.Visit)]
     protected virtual void VisitTemporalAbort(TdTemporalAbort node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -236,25 +235,25 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 698, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalAbort(TdTemporalAbort node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 698, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalAbort(TdTemporalAbort node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 698, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalAbort(TdTemporalAbort node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 698, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalAbort(TdTemporalAbort node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -299,31 +298,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 700, VisitorRequest.Visit)]
     protected virtual void VisitTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 700, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalDelete(TdTemporalDelete node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -333,31 +332,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 701, VisitorRequest.Visit)]
     protected virtual void VisitTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 701, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalInsert(TdTemporalInsert node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -367,31 +366,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 702, VisitorRequest.Visit)]
     protected virtual void VisitTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 702, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalMerge(TdTemporalMerge node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -470,31 +469,31 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 705, VisitorRequest.Visit)]
     protected virtual void VisitTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+        this.VisitStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+        this.BeforeChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+        this.AfterChildrenStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+        this.EnterNodeStat((SqlStat)node, ctx);
     }
 
     [DelegateRequest(1, 705, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalUpdate(TdTemporalUpdate node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+        this.ExitNodeStat((SqlStat)node, ctx);
     }
 
     /// <summary>
@@ -537,7 +536,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 707, VisitorRequest.Visit)]
     protected virtual void VisitTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+        this.VisitCompound((SqlCompound)node, ctx);
     }
 
     /// <summary>
@@ -547,18 +546,18 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     [DelegateRequest(1, 707, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+        this.BeforeChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 707, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+        this.AfterChildrenCompound((SqlCompound)node, ctx);
     }
 
     [DelegateRequest(1, 707, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeDateWZControl(TdTimeDateWZControl node, TContext ctx)
     {
-        ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+        this.EnterNodeCompound((SqlCompound)node, ctx);
     }
 }

@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -10,7 +10,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// that overrides ExitNodeCompound therefore does not see this node on exit, unlike the
         /// unqualified forwards further down.
         /// </summary>
-        [DelegateRequest(1, 707, VisitorRequest.Exit)]
+        [DelegateRequest(1, 707, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeDateWZControl(TdTimeDateWZControl node, TContext ctx) { base.ExitNodeCompound(node, ctx);}
         /// <summary>
         /// The five hooks of one node type share the second DelegateRequest number, here 708, and
@@ -31,10 +31,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 708, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeOptionAsOf(TdTimeOptionAsOf node, TContext ctx){AfterChildrenTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 708, VisitorRequest.Enter)]
+        [DelegateRequest(1, 708, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeOptionAsOf(TdTimeOptionAsOf node, TContext ctx){EnterNodeTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 708, VisitorRequest.Exit)]
+        [DelegateRequest(1, 708, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeOptionAsOf(TdTimeOptionAsOf node, TContext ctx) { ExitNodeTimeOptionQualifier(node, ctx);}
         /// <summary>
         /// This forwards to the general compound handlers without base, so subclass overrides of
@@ -50,10 +50,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 709, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeOptionExpression(TdTimeOptionExpression node, TContext ctx){AfterChildrenCompound(node, ctx);}
 
-        [DelegateRequest(1, 709, VisitorRequest.Enter)]
+        [DelegateRequest(1, 709, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeOptionExpression(TdTimeOptionExpression node, TContext ctx){EnterNodeCompound(node, ctx);}
 
-        [DelegateRequest(1, 709, VisitorRequest.Exit)]
+        [DelegateRequest(1, 709, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeOptionExpression(TdTimeOptionExpression node, TContext ctx) { ExitNodeCompound(node, ctx);}
         /// <summary>
         /// Transaction time, valid time and AS OF all route to the TimeOptionQualifier hooks.
@@ -69,10 +69,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 710, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeOptionTransactionTime(TdTimeOptionTransactionTime node, TContext ctx){AfterChildrenTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 710, VisitorRequest.Enter)]
+        [DelegateRequest(1, 710, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeOptionTransactionTime(TdTimeOptionTransactionTime node, TContext ctx){EnterNodeTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 710, VisitorRequest.Exit)]
+        [DelegateRequest(1, 710, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeOptionTransactionTime(TdTimeOptionTransactionTime node, TContext ctx) { ExitNodeTimeOptionQualifier(node, ctx);}
         [DelegateRequest(1, 711, VisitorRequest.Visit)]
         protected virtual void VisitTimeOptionValidTime(TdTimeOptionValidTime node, TContext ctx){VisitTimeOptionQualifier(node, ctx);}
@@ -83,10 +83,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 711, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeOptionValidTime(TdTimeOptionValidTime node, TContext ctx){AfterChildrenTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 711, VisitorRequest.Enter)]
+        [DelegateRequest(1, 711, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeOptionValidTime(TdTimeOptionValidTime node, TContext ctx){EnterNodeTimeOptionQualifier(node, ctx);}
 
-        [DelegateRequest(1, 711, VisitorRequest.Exit)]
+        [DelegateRequest(1, 711, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeOptionValidTime(TdTimeOptionValidTime node, TContext ctx) { ExitNodeTimeOptionQualifier(node, ctx);}
         /// <summary>
         /// These hooks call base.*Compound. Handling this node in the compound hooks of a subclass
@@ -101,10 +101,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 712, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimestampExpression(TdTimestampExpression node, TContext ctx){base.AfterChildrenCompound(node, ctx);}
 
-        [DelegateRequest(1, 712, VisitorRequest.Enter)]
+        [DelegateRequest(1, 712, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimestampExpression(TdTimestampExpression node, TContext ctx){base.EnterNodeCompound(node, ctx);}
 
-        [DelegateRequest(1, 712, VisitorRequest.Exit)]
+        [DelegateRequest(1, 712, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimestampExpression(TdTimestampExpression node, TContext ctx) { base.ExitNodeCompound(node, ctx);}
         /// <summary>
         /// This routes to the TimeZoneSpecifier hooks by virtual dispatch, so a subclass override
@@ -119,10 +119,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 713, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeZoneExpression(TdTimeZoneExpression node, TContext ctx){AfterChildrenTimeZoneSpecifier(node, ctx);}
 
-        [DelegateRequest(1, 713, VisitorRequest.Enter)]
+        [DelegateRequest(1, 713, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeZoneExpression(TdTimeZoneExpression node, TContext ctx){EnterNodeTimeZoneSpecifier(node, ctx);}
 
-        [DelegateRequest(1, 713, VisitorRequest.Exit)]
+        [DelegateRequest(1, 713, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeZoneExpression(TdTimeZoneExpression node, TContext ctx) { ExitNodeTimeZoneSpecifier(node, ctx);}
         /// <summary>
         /// The TOP quantifier is handled as a general set quantifier. Logic specific to TOP belongs
@@ -138,10 +138,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 714, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTopSetQuantifier(TdTopSetQuantifier node, TContext ctx){AfterChildrenSetQuantifier(node, ctx);}
 
-        [DelegateRequest(1, 714, VisitorRequest.Enter)]
+        [DelegateRequest(1, 714, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTopSetQuantifier(TdTopSetQuantifier node, TContext ctx){EnterNodeSetQuantifier(node, ctx);}
 
-        [DelegateRequest(1, 714, VisitorRequest.Exit)]
+        [DelegateRequest(1, 714, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTopSetQuantifier(TdTopSetQuantifier node, TContext ctx) { ExitNodeSetQuantifier(node, ctx);}
         /// <summary>
         /// The host parameter and literal forms of the TOP value both forward to the TopSetValue
@@ -156,10 +156,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 715, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTopSetValueHostParameter(TdTopSetValueHostParameter node, TContext ctx){AfterChildrenTopSetValue(node, ctx);}
 
-        [DelegateRequest(1, 715, VisitorRequest.Enter)]
+        [DelegateRequest(1, 715, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTopSetValueHostParameter(TdTopSetValueHostParameter node, TContext ctx){EnterNodeTopSetValue(node, ctx);}
 
-        [DelegateRequest(1, 715, VisitorRequest.Exit)]
+        [DelegateRequest(1, 715, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTopSetValueHostParameter(TdTopSetValueHostParameter node, TContext ctx) { ExitNodeTopSetValue(node, ctx);}
         [DelegateRequest(1, 716, VisitorRequest.Visit)]
         protected virtual void VisitTopSetValueLiteralExpr(TdTopSetValueLiteralExpr node, TContext ctx){VisitTopSetValue(node, ctx);}
@@ -170,10 +170,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 716, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTopSetValueLiteralExpr(TdTopSetValueLiteralExpr node, TContext ctx){AfterChildrenTopSetValue(node, ctx);}
 
-        [DelegateRequest(1, 716, VisitorRequest.Enter)]
+        [DelegateRequest(1, 716, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTopSetValueLiteralExpr(TdTopSetValueLiteralExpr node, TContext ctx){EnterNodeTopSetValue(node, ctx);}
 
-        [DelegateRequest(1, 716, VisitorRequest.Exit)]
+        [DelegateRequest(1, 716, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTopSetValueLiteralExpr(TdTopSetValueLiteralExpr node, TContext ctx) { ExitNodeTopSetValue(node, ctx);}
         /// <summary>
         /// The base qualifier is required here because the method has the same name as the base
@@ -193,10 +193,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 717, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTrimOperands(TdTrimOperands node, TContext ctx){base.AfterChildrenTrimOperands(node, ctx);}
 
-        [DelegateRequest(1, 717, VisitorRequest.Enter)]
+        [DelegateRequest(1, 717, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTrimOperands(TdTrimOperands node, TContext ctx){base.EnterNodeTrimOperands(node, ctx);}
 
-        [DelegateRequest(1, 717, VisitorRequest.Exit)]
+        [DelegateRequest(1, 717, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTrimOperands(TdTrimOperands node, TContext ctx) { base.ExitNodeTrimOperands(node, ctx);}
         /// <summary>
         /// Unicode character names are treated as ordinary names, so overrides of the Name hooks in
@@ -211,10 +211,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 718, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnicodeCharacterName(TdUnicodeCharacterName node, TContext ctx){AfterChildrenName(node, ctx);}
 
-        [DelegateRequest(1, 718, VisitorRequest.Enter)]
+        [DelegateRequest(1, 718, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnicodeCharacterName(TdUnicodeCharacterName node, TContext ctx){EnterNodeName(node, ctx);}
 
-        [DelegateRequest(1, 718, VisitorRequest.Exit)]
+        [DelegateRequest(1, 718, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnicodeCharacterName(TdUnicodeCharacterName node, TContext ctx) { ExitNodeName(node, ctx);}
         /// <summary>
         /// The Unicode concatenation forwards to the implicit concatenation hooks by virtual
@@ -229,10 +229,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 719, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnicodeConcatenation(TdUnicodeConcatenation node, TContext ctx){AfterChildrenImplicitConcatenation(node, ctx);}
 
-        [DelegateRequest(1, 719, VisitorRequest.Enter)]
+        [DelegateRequest(1, 719, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnicodeConcatenation(TdUnicodeConcatenation node, TContext ctx){EnterNodeImplicitConcatenation(node, ctx);}
 
-        [DelegateRequest(1, 719, VisitorRequest.Exit)]
+        [DelegateRequest(1, 719, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnicodeConcatenation(TdUnicodeConcatenation node, TContext ctx) { ExitNodeImplicitConcatenation(node, ctx);}
         /// <summary>
         /// Like the timestamp hooks, these hooks bind to the base compound handlers, so subclass
@@ -247,10 +247,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 720, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnPivotInAsLiteral(TdUnPivotInAsLiteral node, TContext ctx){base.AfterChildrenCompound(node, ctx);}
 
-        [DelegateRequest(1, 720, VisitorRequest.Enter)]
+        [DelegateRequest(1, 720, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnPivotInAsLiteral(TdUnPivotInAsLiteral node, TContext ctx){base.EnterNodeCompound(node, ctx);}
 
-        [DelegateRequest(1, 720, VisitorRequest.Exit)]
+        [DelegateRequest(1, 720, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnPivotInAsLiteral(TdUnPivotInAsLiteral node, TContext ctx) { base.ExitNodeCompound(node, ctx);}
         /// <summary>
         /// Unlike the UnPivotInAsLiteral hooks above, these use unqualified calls, so subclass
@@ -265,10 +265,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 721, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnpivotInItem(TdUnpivotInItem node, TContext ctx){AfterChildrenCompound(node, ctx);}
 
-        [DelegateRequest(1, 721, VisitorRequest.Enter)]
+        [DelegateRequest(1, 721, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnpivotInItem(TdUnpivotInItem node, TContext ctx){EnterNodeCompound(node, ctx);}
 
-        [DelegateRequest(1, 721, VisitorRequest.Exit)]
+        [DelegateRequest(1, 721, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnpivotInItem(TdUnpivotInItem node, TContext ctx) { ExitNodeCompound(node, ctx);}
         /// <summary>
         /// The USING name values node forwards to the base expression hooks with base
@@ -283,10 +283,10 @@ namespace Miberia.T12Data.Sql.Ast
         [DelegateRequest(1, 722, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUsingNameValues(TdUsingNameValues node, TContext ctx){base.AfterChildrenExpr(node, ctx);}
 
-        [DelegateRequest(1, 722, VisitorRequest.Enter)]
+        [DelegateRequest(1, 722, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUsingNameValues(TdUsingNameValues node, TContext ctx){base.EnterNodeExpr(node, ctx);}
 
-        [DelegateRequest(1, 722, VisitorRequest.Exit)]
+        [DelegateRequest(1, 722, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUsingNameValues(TdUsingNameValues node, TContext ctx) { base.ExitNodeExpr(node, ctx);}
         /// <summary>
         /// The request modifier routes to the base statement hooks with base qualification, so

@@ -1,13 +1,11 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.Tools.ToolsBase.DefaultToolsFactory;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-	[ExcludeFromCodeCoverage]
-	[DelegateProviderRoot(871)]
+	[DelegateProviderRoot(1, 871)]
 	public abstract partial class TdDelegateProvider<TContext>:SqlDelegateProvider<TContext>
 		
 	{	
@@ -17,7 +15,7 @@ namespace Miberia.T12Data.Sql.Ast
 		/// time zone value handlers. These four hooks share request id 42. Each node kind keeps one
 		/// id across all of its hooks, so a new hook for this kind should reuse 42.
 		/// </summary>
-		[DelegateRequest(42, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(42, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenSourceValue(TdSourceValue node, TContext ctx){
 			
 			// The pre-order hook runs before the node's children are visited. Work that children
@@ -25,19 +23,19 @@ namespace Miberia.T12Data.Sql.Ast
 			BeforeChildrenAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(42, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(42, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenSourceValue(TdSourceValue node, TContext ctx){
 			// The post-order hook runs after all children are done, so results gathered from the
 			// children are available here.
 			AfterChildrenAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(42, VisitorRequest.NodeEnter)]
+		[DelegateRequest(42, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSourceValue(TdSourceValue node, TContext ctx){
 			EnterNodeAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(42, VisitorRequest.NodeExit)]
+		[DelegateRequest(42, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSourceValue(TdSourceValue node, TContext ctx){
 			ExitNodeAtTimeZoneValue(node, ctx);
 		}
@@ -55,23 +53,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(43, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(43, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTimeZoneValue(TdTimeZoneValue node, TContext ctx){
 			
 			BeforeChildrenAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(43, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(43, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTimeZoneValue(TdTimeZoneValue node, TContext ctx){
 			AfterChildrenAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(43, VisitorRequest.NodeEnter)]
+		[DelegateRequest(43, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTimeZoneValue(TdTimeZoneValue node, TContext ctx){
 			EnterNodeAtTimeZoneValue(node, ctx);
 		}
 		
-		[DelegateRequest(43, VisitorRequest.NodeExit)]
+		[DelegateRequest(43, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTimeZoneValue(TdTimeZoneValue node, TContext ctx){
 			ExitNodeAtTimeZoneValue(node, ctx);
 		}
@@ -88,23 +86,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitDataTypeAttribute(node, ctx);
 		}
 		
-		[DelegateRequest(44, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(44, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithTimeZoneAttribute(TdWithTimeZoneAttribute node, TContext ctx){
 			
 			BeforeChildrenDataTypeAttribute(node, ctx);
 		}
 		
-		[DelegateRequest(44, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(44, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithTimeZoneAttribute(TdWithTimeZoneAttribute node, TContext ctx){
 			AfterChildrenDataTypeAttribute(node, ctx);
 		}
 		
-		[DelegateRequest(44, VisitorRequest.NodeEnter)]
+		[DelegateRequest(44, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithTimeZoneAttribute(TdWithTimeZoneAttribute node, TContext ctx){
 			EnterNodeDataTypeAttribute(node, ctx);
 		}
 		
-		[DelegateRequest(44, VisitorRequest.NodeExit)]
+		[DelegateRequest(44, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithTimeZoneAttribute(TdWithTimeZoneAttribute node, TContext ctx){
 			ExitNodeDataTypeAttribute(node, ctx);
 		}
@@ -124,23 +122,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(45, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(45, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(45, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(45, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(45, VisitorRequest.NodeEnter)]
+		[DelegateRequest(45, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(45, VisitorRequest.NodeExit)]
+		[DelegateRequest(45, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBetweenColumnConstraint(TdBetweenColumnConstraint node, TContext ctx){
 			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
@@ -158,23 +156,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(46, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(46, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCaseSpecificColumnConstraint(TdCaseSpecificColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(46, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(46, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCaseSpecificColumnConstraint(TdCaseSpecificColumnConstraint node, TContext ctx){
 			AfterChildrenCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(46, VisitorRequest.NodeEnter)]
+		[DelegateRequest(46, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCaseSpecificColumnConstraint(TdCaseSpecificColumnConstraint node, TContext ctx){
 			EnterNodeCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(46, VisitorRequest.NodeExit)]
+		[DelegateRequest(46, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCaseSpecificColumnConstraint(TdCaseSpecificColumnConstraint node, TContext ctx){
 			ExitNodeCaseSpecificColumnConstraintBase(node, ctx);
 		}
@@ -192,23 +190,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(47, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(47, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(47, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(47, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(47, VisitorRequest.NodeEnter)]
+		[DelegateRequest(47, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(47, VisitorRequest.NodeExit)]
+		[DelegateRequest(47, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressColumnConstraint(TdCompressColumnConstraint node, TContext ctx){
 			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
@@ -221,23 +219,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(48, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(48, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(48, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(48, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(48, VisitorRequest.NodeEnter)]
+		[DelegateRequest(48, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(48, VisitorRequest.NodeExit)]
+		[DelegateRequest(48, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressUsingColumnConstraint(TdCompressUsingColumnConstraint node, TContext ctx){
 			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
@@ -250,23 +248,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(49, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(49, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(49, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(49, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(49, VisitorRequest.NodeEnter)]
+		[DelegateRequest(49, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(49, VisitorRequest.NodeExit)]
+		[DelegateRequest(49, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDecompressUsingColumnConstraint(TdDecompressUsingColumnConstraint node, TContext ctx){
 			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
@@ -279,23 +277,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(50, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(50, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenNotCaseSpecificColumnConstraint(TdNotCaseSpecificColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(50, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(50, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenNotCaseSpecificColumnConstraint(TdNotCaseSpecificColumnConstraint node, TContext ctx){
 			AfterChildrenCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(50, VisitorRequest.NodeEnter)]
+		[DelegateRequest(50, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNotCaseSpecificColumnConstraint(TdNotCaseSpecificColumnConstraint node, TContext ctx){
 			EnterNodeCaseSpecificColumnConstraintBase(node, ctx);
 		}
 		
-		[DelegateRequest(50, VisitorRequest.NodeExit)]
+		[DelegateRequest(50, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNotCaseSpecificColumnConstraint(TdNotCaseSpecificColumnConstraint node, TContext ctx){
 			ExitNodeCaseSpecificColumnConstraintBase(node, ctx);
 		}
@@ -308,23 +306,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(51, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(51, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			
 			BeforeChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(51, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(51, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			AfterChildrenColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(51, VisitorRequest.NodeEnter)]
+		[DelegateRequest(51, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			EnterNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
 		
-		[DelegateRequest(51, VisitorRequest.NodeExit)]
+		[DelegateRequest(51, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTemporalColumnConstraint(TdTemporalColumnConstraint node, TContext ctx){
 			ExitNodeColumnConstraint((SqlColumnConstraint)node, ctx);
 		}
@@ -345,22 +343,22 @@ namespace Miberia.T12Data.Sql.Ast
 			base.VisitColumnDefinition(node, ctx);
 		}
 		
-		[DelegateRequest(52, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(52, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenColumnDefinition(TdColumnDefinition node, TContext ctx){
 			base.BeforeChildrenColumnDefinition(node, ctx);
 		}
 		
-		[DelegateRequest(52, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(52, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenColumnDefinition(TdColumnDefinition node, TContext ctx){
 			base.AfterChildrenColumnDefinition(node, ctx);
 		}
 		
-		[DelegateRequest(52, VisitorRequest.NodeEnter)]
+		[DelegateRequest(52, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeColumnDefinition(TdColumnDefinition node, TContext ctx){
 			base.EnterNodeColumnDefinition(node, ctx);
 		}
 		
-		[DelegateRequest(52, VisitorRequest.NodeExit)]
+		[DelegateRequest(52, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumnDefinition(TdColumnDefinition node, TContext ctx){
 			base.ExitNodeColumnDefinition(node, ctx);
 		}
@@ -378,23 +376,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node, ctx);
 		}
 		
-		[DelegateRequest(53, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(53, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCommentOnObjectNameOnly(TdCommentOnObjectNameOnly node, TContext ctx){
 			
 			BeforeChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(53, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(53, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCommentOnObjectNameOnly(TdCommentOnObjectNameOnly node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(53, VisitorRequest.NodeEnter)]
+		[DelegateRequest(53, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCommentOnObjectNameOnly(TdCommentOnObjectNameOnly node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(53, VisitorRequest.NodeExit)]
+		[DelegateRequest(53, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCommentOnObjectNameOnly(TdCommentOnObjectNameOnly node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -407,23 +405,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node, ctx);
 		}
 		
-		[DelegateRequest(54, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(54, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenObjectName(TdObjectName node, TContext ctx){
 			
 			BeforeChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(54, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(54, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenObjectName(TdObjectName node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(54, VisitorRequest.NodeEnter)]
+		[DelegateRequest(54, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeObjectName(TdObjectName node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(54, VisitorRequest.NodeExit)]
+		[DelegateRequest(54, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeObjectName(TdObjectName node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -440,23 +438,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(55, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(55, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressConstant(TdCompressConstant node, TContext ctx){
 			
 			BeforeChildrenCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(55, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(55, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressConstant(TdCompressConstant node, TContext ctx){
 			AfterChildrenCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(55, VisitorRequest.NodeEnter)]
+		[DelegateRequest(55, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressConstant(TdCompressConstant node, TContext ctx){
 			EnterNodeCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(55, VisitorRequest.NodeExit)]
+		[DelegateRequest(55, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressConstant(TdCompressConstant node, TContext ctx){
 			ExitNodeCompressBody(node, ctx);
 		}
@@ -469,23 +467,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(56, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(56, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressConstantSequence(TdCompressConstantSequence node, TContext ctx){
 			
 			BeforeChildrenCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(56, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(56, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressConstantSequence(TdCompressConstantSequence node, TContext ctx){
 			AfterChildrenCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(56, VisitorRequest.NodeEnter)]
+		[DelegateRequest(56, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressConstantSequence(TdCompressConstantSequence node, TContext ctx){
 			EnterNodeCompressBody(node, ctx);
 		}
 		
-		[DelegateRequest(56, VisitorRequest.NodeExit)]
+		[DelegateRequest(56, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressConstantSequence(TdCompressConstantSequence node, TContext ctx){
 			ExitNodeCompressBody(node, ctx);
 		}
@@ -498,23 +496,23 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node, ctx);
 		}
 		
-		[DelegateRequest(57, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(57, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressPhrase(TdCompressPhrase node, TContext ctx){
 			
 			BeforeChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(57, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(57, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressPhrase(TdCompressPhrase node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(57, VisitorRequest.NodeEnter)]
+		[DelegateRequest(57, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressPhrase(TdCompressPhrase node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}
 		
-		[DelegateRequest(57, VisitorRequest.NodeExit)]
+		[DelegateRequest(57, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressPhrase(TdCompressPhrase node, TContext ctx){
 			ExitNodeCompound(node, ctx);
 		}
@@ -531,18 +529,18 @@ namespace Miberia.T12Data.Sql.Ast
 			VisitCompound(node, ctx);
 		}
 		
-		[DelegateRequest(58, VisitorRequest.VisitorPreOrder)]
+		[DelegateRequest(58, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenCompressUsing(TdCompressUsing node, TContext ctx){
 			
 			BeforeChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(58, VisitorRequest.VisitorPostOrder)]
+		[DelegateRequest(58, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenCompressUsing(TdCompressUsing node, TContext ctx){
 			AfterChildrenCompound(node, ctx);
 		}
 		
-		[DelegateRequest(58, VisitorRequest.NodeEnter)]
+		[DelegateRequest(58, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressUsing(TdCompressUsing node, TContext ctx){
 			EnterNodeCompound(node, ctx);
 		}

@@ -2,7 +2,7 @@ using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.T12Data.Sql.Ast
 {
   public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext> {

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Sql.Ast
@@ -13,14 +13,14 @@ namespace Miberia.T12Data.Sql.Ast
         /// kind. A subclass that overrides nothing gets exactly the general behaviour, and
         /// overriding one phase leaves the other four on the general path.
         /// </summary>
-        [DelegateRequest(753, VisitorRequest.EnterMethod)]
+        [DelegateRequest(753, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProceduresTriggeredStatement(TdProceduresTriggeredStatement node, TContext ctx) { this.EnterNodeTriggeredStatement(node, ctx); }
         /// <summary>
         /// Enter and Exit must forward to the same general kind. If a subclass overrides one phase
         /// of a pair to stop forwarding, it should do the same for its partner. Otherwise any state
         /// the general Enter sets up never gets the matching Exit call on this node.
         /// </summary>
-        [DelegateRequest(753, VisitorRequest.ExitMethod)]
+        [DelegateRequest(753, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProceduresTriggeredStatement(TdProceduresTriggeredStatement node, TContext ctx) { this.ExitNodeTriggeredStatement(node, ctx); }
         /// <summary>
         /// Renaming a trigger routes to the DataDefinitionLanguage handlers, not to any trigger
@@ -41,9 +41,9 @@ namespace Miberia.T12Data.Sql.Ast
         /// The node is passed through unchanged, with its specific type, to a parameter of the more
         /// general type. Type tests in the general handler can still see the derived kind.
         /// </summary>
-        [DelegateRequest(754, VisitorRequest.EnterMethod)]
+        [DelegateRequest(754, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRenameTrigger(TdRenameTrigger node, TContext ctx) { this.EnterNodeDataDefinitionLanguage(node, ctx); }
-        [DelegateRequest(754, VisitorRequest.ExitMethod)]
+        [DelegateRequest(754, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRenameTrigger(TdRenameTrigger node, TContext ctx) { this.ExitNodeDataDefinitionLanguage(node, ctx); }
         /// <summary>
         /// The REPLACE form of a trigger header forwards to the TriggerStart handlers. Out of the
@@ -55,9 +55,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenReplaceTriggerStart(TdReplaceTriggerStart node, TContext ctx) { this.BeforeChildrenTriggerStart(node, ctx); }
         [DelegateRequest(755, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenReplaceTriggerStart(TdReplaceTriggerStart node, TContext ctx) { this.AfterChildrenTriggerStart(node, ctx); }
-        [DelegateRequest(755, VisitorRequest.EnterMethod)]
+        [DelegateRequest(755, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeReplaceTriggerStart(TdReplaceTriggerStart node, TContext ctx) { this.EnterNodeTriggerStart(node, ctx); }
-        [DelegateRequest(755, VisitorRequest.ExitMethod)]
+        [DelegateRequest(755, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReplaceTriggerStart(TdReplaceTriggerStart node, TContext ctx) { this.ExitNodeTriggerStart(node, ctx); }
         /// <summary>
         /// Both triggered-statement variants, the SET form here and the procedures form under 753,
@@ -70,9 +70,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenSetTriggeredStatement(TdSetTriggeredStatement node, TContext ctx) { this.BeforeChildrenTriggeredStatement(node, ctx); }
         [DelegateRequest(756, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetTriggeredStatement(TdSetTriggeredStatement node, TContext ctx) { this.AfterChildrenTriggeredStatement(node, ctx); }
-        [DelegateRequest(756, VisitorRequest.EnterMethod)]
+        [DelegateRequest(756, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetTriggeredStatement(TdSetTriggeredStatement node, TContext ctx) { this.EnterNodeTriggeredStatement(node, ctx); }
-        [DelegateRequest(756, VisitorRequest.ExitMethod)]
+        [DelegateRequest(756, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetTriggeredStatement(TdSetTriggeredStatement node, TContext ctx) { this.ExitNodeTriggeredStatement(node, ctx); }
         /// <summary>
         /// This tag number is out of step with its neighbours, which run 753 to 768 in file order.
@@ -89,9 +89,9 @@ namespace Miberia.T12Data.Sql.Ast
         /// A trigger's execution-status keyword is treated as an ordinary Keyword. Keyword-level
         /// handling, such as how keywords are emitted, applies to it unchanged by default.
         /// </summary>
-        [DelegateRequest(870, VisitorRequest.EnterMethod)]
+        [DelegateRequest(870, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerExecutionStatusKeyword(TdTriggerExecutionStatusKeyword node, TContext ctx) { this.EnterNodeKeyword(node, ctx); }
-        [DelegateRequest(870, VisitorRequest.ExitMethod)]
+        [DelegateRequest(870, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerExecutionStatusKeyword(TdTriggerExecutionStatusKeyword node, TContext ctx) { this.ExitNodeKeyword(node, ctx); }
         /// <summary>
         /// Trigger ordering has no general counterpart of its own, so it falls back to the Compound
@@ -103,9 +103,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenTriggerOrder(TdTriggerOrder node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
         [DelegateRequest(757, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTriggerOrder(TdTriggerOrder node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(757, VisitorRequest.EnterMethod)]
+        [DelegateRequest(757, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTriggerOrder(TdTriggerOrder node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest(757, VisitorRequest.ExitMethod)]
+        [DelegateRequest(757, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTriggerOrder(TdTriggerOrder node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The four temporal option kinds (758 to 761) all share the TemporalOption handlers. To
@@ -118,9 +118,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenCurrentValidTimeOption(TdCurrentValidTimeOption node, TContext ctx) { this.BeforeChildrenTemporalOption(node, ctx); }
         [DelegateRequest(758, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentValidTimeOption(TdCurrentValidTimeOption node, TContext ctx) { this.AfterChildrenTemporalOption(node, ctx); }
-        [DelegateRequest(758, VisitorRequest.EnterMethod)]
+        [DelegateRequest(758, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentValidTimeOption(TdCurrentValidTimeOption node, TContext ctx) { this.EnterNodeTemporalOption(node, ctx); }
-        [DelegateRequest(758, VisitorRequest.ExitMethod)]
+        [DelegateRequest(758, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentValidTimeOption(TdCurrentValidTimeOption node, TContext ctx) { this.ExitNodeTemporalOption(node, ctx); }
         /// <summary>
         /// The non-sequenced valid-time option forwards like the other temporal options. Only its
@@ -132,9 +132,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenNonSequencedValidTimeOption(TdNonSequencedValidTimeOption node, TContext ctx) { this.BeforeChildrenTemporalOption(node, ctx); }
         [DelegateRequest(759, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNonSequencedValidTimeOption(TdNonSequencedValidTimeOption node, TContext ctx) { this.AfterChildrenTemporalOption(node, ctx); }
-        [DelegateRequest(759, VisitorRequest.EnterMethod)]
+        [DelegateRequest(759, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNonSequencedValidTimeOption(TdNonSequencedValidTimeOption node, TContext ctx) { this.EnterNodeTemporalOption(node, ctx); }
-        [DelegateRequest(759, VisitorRequest.ExitMethod)]
+        [DelegateRequest(759, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNonSequencedValidTimeOption(TdNonSequencedValidTimeOption node, TContext ctx) { this.ExitNodeTemporalOption(node, ctx); }
         /// <summary>
         /// The non-temporal option also uses the shared TemporalOption handlers, even though its
@@ -146,9 +146,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenNonTemporalOption(TdNonTemporalOption node, TContext ctx) { this.BeforeChildrenTemporalOption(node, ctx); }
         [DelegateRequest(760, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNonTemporalOption(TdNonTemporalOption node, TContext ctx) { this.AfterChildrenTemporalOption(node, ctx); }
-        [DelegateRequest(760, VisitorRequest.EnterMethod)]
+        [DelegateRequest(760, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNonTemporalOption(TdNonTemporalOption node, TContext ctx) { this.EnterNodeTemporalOption(node, ctx); }
-        [DelegateRequest(760, VisitorRequest.ExitMethod)]
+        [DelegateRequest(760, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNonTemporalOption(TdNonTemporalOption node, TContext ctx) { this.ExitNodeTemporalOption(node, ctx); }
         /// <summary>
         /// The sequenced valid-time option closes out the group of temporal kinds that share one
@@ -160,9 +160,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenSequencedValidTimeOption(TdSequencedValidTimeOption node, TContext ctx) { this.BeforeChildrenTemporalOption(node, ctx); }
         [DelegateRequest(761, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSequencedValidTimeOption(TdSequencedValidTimeOption node, TContext ctx) { this.AfterChildrenTemporalOption(node, ctx); }
-        [DelegateRequest(761, VisitorRequest.EnterMethod)]
+        [DelegateRequest(761, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSequencedValidTimeOption(TdSequencedValidTimeOption node, TContext ctx) { this.EnterNodeTemporalOption(node, ctx); }
-        [DelegateRequest(761, VisitorRequest.ExitMethod)]
+        [DelegateRequest(761, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSequencedValidTimeOption(TdSequencedValidTimeOption node, TContext ctx) { this.ExitNodeTemporalOption(node, ctx); }
         /// <summary>
         /// The new, old-new and old transition-table kinds (762 to 764) all forward to the
@@ -175,9 +175,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenNewTableTransition(TdNewTableTransition node, TContext ctx) { this.BeforeChildrenTransitionTableOrVariable(node, ctx); }
         [DelegateRequest(762, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNewTableTransition(TdNewTableTransition node, TContext ctx) { this.AfterChildrenTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(762, VisitorRequest.EnterMethod)]
+        [DelegateRequest(762, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNewTableTransition(TdNewTableTransition node, TContext ctx) { this.EnterNodeTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(762, VisitorRequest.ExitMethod)]
+        [DelegateRequest(762, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNewTableTransition(TdNewTableTransition node, TContext ctx) { this.ExitNodeTransitionTableOrVariable(node, ctx); }
         /// <summary>
         /// The old-new transition kind forwards to the same general handlers as the separate old
@@ -189,9 +189,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOldNewTableTransition(TdOldNewTableTransition node, TContext ctx) { this.BeforeChildrenTransitionTableOrVariable(node, ctx); }
         [DelegateRequest(763, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOldNewTableTransition(TdOldNewTableTransition node, TContext ctx) { this.AfterChildrenTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(763, VisitorRequest.EnterMethod)]
+        [DelegateRequest(763, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOldNewTableTransition(TdOldNewTableTransition node, TContext ctx) { this.EnterNodeTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(763, VisitorRequest.ExitMethod)]
+        [DelegateRequest(763, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOldNewTableTransition(TdOldNewTableTransition node, TContext ctx) { this.ExitNodeTransitionTableOrVariable(node, ctx); }
         /// <summary>
         /// The old-table transition kind is the last of the three that share the
@@ -203,9 +203,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenOldTableTransition(TdOldTableTransition node, TContext ctx) { this.BeforeChildrenTransitionTableOrVariable(node, ctx); }
         [DelegateRequest(764, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOldTableTransition(TdOldTableTransition node, TContext ctx) { this.AfterChildrenTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(764, VisitorRequest.EnterMethod)]
+        [DelegateRequest(764, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOldTableTransition(TdOldTableTransition node, TContext ctx) { this.EnterNodeTransitionTableOrVariable(node, ctx); }
-        [DelegateRequest(764, VisitorRequest.ExitMethod)]
+        [DelegateRequest(764, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOldTableTransition(TdOldTableTransition node, TContext ctx) { this.ExitNodeTransitionTableOrVariable(node, ctx); }
         /// <summary>
         /// Character-set-or-storage-format is handled as a plain Compound node by default, just
@@ -217,9 +217,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenCharacterSetOrStorageFormat(TdCharacterSetOrStorageFormat node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
         [DelegateRequest(765, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCharacterSetOrStorageFormat(TdCharacterSetOrStorageFormat node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(765, VisitorRequest.EnterMethod)]
+        [DelegateRequest(765, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCharacterSetOrStorageFormat(TdCharacterSetOrStorageFormat node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest(765, VisitorRequest.ExitMethod)]
+        [DelegateRequest(765, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCharacterSetOrStorageFormat(TdCharacterSetOrStorageFormat node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The dataset type is passed to the DataType handlers, as the JSON type is. General type
@@ -231,9 +231,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenDatasetType(TdDatasetType node, TContext ctx) { this.BeforeChildrenDataType(node, ctx); }
         [DelegateRequest(766, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatasetType(TdDatasetType node, TContext ctx) { this.AfterChildrenDataType(node, ctx); }
-        [DelegateRequest(766, VisitorRequest.EnterMethod)]
+        [DelegateRequest(766, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatasetType(TdDatasetType node, TContext ctx) { this.EnterNodeDataType(node, ctx); }
-        [DelegateRequest(766, VisitorRequest.ExitMethod)]
+        [DelegateRequest(766, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatasetType(TdDatasetType node, TContext ctx) { this.ExitNodeDataType(node, ctx); }
         /// <summary>
         /// The in-line length clause goes to the Compound handlers rather than the DataType
@@ -245,9 +245,9 @@ namespace Miberia.T12Data.Sql.Ast
         protected virtual void BeforeChildrenInLineLength(TdInLineLength node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
         [DelegateRequest(767, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInLineLength(TdInLineLength node, TContext ctx) { this.AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(767, VisitorRequest.EnterMethod)]
+        [DelegateRequest(767, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInLineLength(TdInLineLength node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
-        [DelegateRequest(767, VisitorRequest.ExitMethod)]
+        [DelegateRequest(767, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInLineLength(TdInLineLength node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The JSON type forwards its phases to the DataType handlers, the same way the dataset
@@ -263,7 +263,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// The context object is passed along untouched, so any state the general handler stores in
         /// it is shared with the caller.
         /// </summary>
-        [DelegateRequest(768, VisitorRequest.EnterMethod)]
+        [DelegateRequest(768, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeJsonType(TdJsonType node, TContext ctx) { this.EnterNodeDataType(node, ctx); }
     }
 }

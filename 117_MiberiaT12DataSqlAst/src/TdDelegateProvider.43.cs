@@ -1,7 +1,7 @@
 using Miberia.AnsiSql.AST;
 
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.T12Data.Sql.Ast
 {
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>

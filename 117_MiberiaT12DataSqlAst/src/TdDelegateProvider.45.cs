@@ -15,7 +15,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// forwards to the expression hook for the same stage. When overriding one stage, keep the
     /// others consistent with it, or call the base method to keep the expression handling.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 888, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 888, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitXmlFunction(Miberia.T12Data.Sql.Ast.TdXmlFunction node, TContext ctx)
     { this.VisitExpr(node, ctx); }
     /// <summary>
@@ -50,7 +50,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// JSON access nodes default to the compound hooks, stage by stage. All five hooks for this
     /// node kind carry the same first two attribute values and differ only in the visitor request.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 889, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 889, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitJsonAccess(Miberia.T12Data.Sql.Ast.TdJsonAccess node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 889, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -70,7 +70,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// to the JSON access hooks, so an override on the JSON access hooks does not reach these
     /// nodes.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 890, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 890, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitJsonArrayStepElement(Miberia.T12Data.Sql.Ast.TdJsonArrayStepElement node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 890, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -89,7 +89,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Isolated-loading nodes are statements. Each stage forwards to the matching statement hook,
     /// not to the compound hook.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 891, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 891, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitBaseIsolatedLoading(Miberia.T12Data.Sql.Ast.TdBaseIsolatedLoading node, TContext ctx)
     { this.VisitStat(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 891, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -109,7 +109,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// pairs the method with its node kind and stage, so the node parameter type and the request
     /// value must stay in step.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 892, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 892, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitQueryLoggingLimitCondition(Miberia.T12Data.Sql.Ast.TdQueryLoggingLimitCondition node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 892, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -127,7 +127,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// <summary>
     /// Log access object nodes default to the compound hooks for every stage.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 893, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 893, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitLogAccessObject(Miberia.T12Data.Sql.Ast.TdLogAccessObject node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 893, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -146,7 +146,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Logging frequency nodes default to the compound hooks for every stage. The type name is used
     /// as it stands; renaming it means renaming these hooks as well.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 894, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 894, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitLoggingFrecuency(Miberia.T12Data.Sql.Ast.TdLoggingFrecuency node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 894, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -164,7 +164,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// <summary>
     /// Begin query logging option nodes default to the compound hooks for every stage.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 895, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 895, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitBeginQueryLoggingOption(Miberia.T12Data.Sql.Ast.TdBeginQueryLoggingOption node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 895, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -182,7 +182,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// <summary>
     /// Query capture WITH-option nodes default to the compound hooks for every stage.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 896, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 896, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitQueryCaptureWithOption(Miberia.T12Data.Sql.Ast.TdQueryCaptureWithOption node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 896, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -201,7 +201,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Base query logging nodes are statements and forward each stage to the statement hooks. The
     /// option and condition nodes above forward to the compound hooks instead.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 897, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 897, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitBaseQueryLogging(Miberia.T12Data.Sql.Ast.TdBaseQueryLogging node, TContext ctx)
     { this.VisitStat(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 897, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -220,7 +220,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Logging base nodes forward each stage to the statement hooks. They do not forward to the
     /// base query logging hooks, so overrides there do not reach these nodes.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 898, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 898, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitLoggingBase(Miberia.T12Data.Sql.Ast.TdLoggingBase node, TContext ctx)
     { this.VisitStat(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 898, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -239,7 +239,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Query logging ON nodes default to the compound hooks for every stage. They do not forward to
     /// either statement-level logging hook.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 899, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 899, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitQueryLoggingOn(Miberia.T12Data.Sql.Ast.TdQueryLoggingOn node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 899, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -259,7 +259,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// binary-operation hooks, so overrides on the arithmetic and comparison hooks do not reach
     /// them.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 900, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 900, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitOperations(Miberia.T12Data.Sql.Ast.TdOperations node, TContext ctx)
     { this.VisitCompound(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 900, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -280,7 +280,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// these levels changes what comparison nodes get by default. Overriding only the comparison
     /// hook stops the chain for comparison nodes alone.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 901, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 901, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitComparisonOperation(Miberia.T12Data.Sql.Ast.TdComparisonOperation node, TContext ctx)
     { this.VisitEvaluationOperation(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 901, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -300,7 +300,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// calculation, evaluation and comparison nodes. Changing the forward target here moves all
     /// three at once.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 902, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 902, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitBinaryOperation(Miberia.T12Data.Sql.Ast.TdBinaryOperation node, TContext ctx)
     { this.VisitExpr(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 902, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -320,7 +320,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// expression hooks. An override of a binary-operation hook therefore also runs for calculation
     /// nodes, unless the matching calculation hook is overridden too.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 903, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 903, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitCalculationOperation(Miberia.T12Data.Sql.Ast.TdCalculationOperation node, TContext ctx)
     { this.VisitBinaryOperation(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 903, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
@@ -339,7 +339,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Evaluation hooks forward to the binary-operation hooks. Comparison nodes reach these hooks
     /// first, so an override here applies to both evaluation and comparison nodes.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 904, Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 904, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitEvaluationOperation(Miberia.T12Data.Sql.Ast.TdEvaluationOperation node, TContext ctx)
     { this.VisitBinaryOperation(node, ctx); }
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 904, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -47,7 +47,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.Visit)]
     protected virtual void VisitOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        => this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -57,7 +57,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        => this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -67,7 +67,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        => this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -77,7 +77,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        => this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -87,7 +87,7 @@ public abstract partial class
     [DelegateRequest(1, 905, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOptionOnNull(TdOptionOnNull node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        => this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -338,7 +338,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.Visit)]
     protected virtual void VisitSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).VisitCompound(node, ctx);
+        => this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -347,7 +347,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(node, ctx);
+        => this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -356,7 +356,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(node, ctx);
+        => this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -365,7 +365,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(node, ctx);
+        => this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -374,7 +374,7 @@ public abstract partial class
     [DelegateRequest(1, 913, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSessionOrRequestKeyword(TdSessionOrRequestKeyword node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(node, ctx);
+        => this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -418,7 +418,7 @@ public abstract partial class
     [DelegateRequest(1, 915, VisitorRequest.Visit)]
     protected virtual void VisitInsertIntoValues(TdInsertIntoValues node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).VisitInsertIntoValues(node, ctx);
+        => this.VisitInsertIntoValues(((global::Miberia.AnsiSql.AST.SqlInsertIntoValues)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -427,7 +427,7 @@ public abstract partial class
     [DelegateRequest(1, 915, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInsertIntoValues(TdInsertIntoValues node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).BeforeChildrenInsertIntoValues(node, ctx);
+        => this.BeforeChildrenInsertIntoValues(((global::Miberia.AnsiSql.AST.SqlInsertIntoValues)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -436,7 +436,7 @@ public abstract partial class
     [DelegateRequest(1, 915, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInsertIntoValues(TdInsertIntoValues node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).AfterChildrenInsertIntoValues(node, ctx);
+        => this.AfterChildrenInsertIntoValues(((global::Miberia.AnsiSql.AST.SqlInsertIntoValues)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -445,7 +445,7 @@ public abstract partial class
     [DelegateRequest(1, 915, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInsertIntoValues(TdInsertIntoValues node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).EnterNodeInsertIntoValues(node, ctx);
+        => this.EnterNodeInsertIntoValues(((global::Miberia.AnsiSql.AST.SqlInsertIntoValues)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>
@@ -454,7 +454,7 @@ public abstract partial class
     [DelegateRequest(1, 915, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInsertIntoValues(TdInsertIntoValues node, TContext ctx)
 #pragma warning restore SA1600 // Document methods.
-        => ((SqlDelegateProvider<TContext>)this).ExitNodeInsertIntoValues(node, ctx);
+        => this.ExitNodeInsertIntoValues(((global::Miberia.AnsiSql.AST.SqlInsertIntoValues)node), ctx);
 
 #pragma warning disable SA1600 // Document methods.
     /// <summary>

@@ -1,14 +1,12 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
-using SelveDorDelegateProvider = Miberia.AnsiSql.AST.SqlDelegateProvider;
 
 
 namespace Miberia.T12Data.Sql.Ast;
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 871)]
 public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
 {

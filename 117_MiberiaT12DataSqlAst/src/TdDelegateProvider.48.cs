@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,9 +12,9 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// the number on every other handler for TdPartitioningLevel. That number appears to be how the
     /// delegate request is tied to the node kind.
     /// </summary>
-    [DelegateRequest(1, 953, VisitorRequest.Enter)]
+    [DelegateRequest(1, 953, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePartitioningLevel(TdPartitioningLevel node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 953, VisitorRequest.Exit)]
+    [DelegateRequest(1, 953, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePartitioningLevel(TdPartitioningLevel node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// Visit, BeforeChildren, AfterChildren, EnterNode and ExitNode each forward to the matching
@@ -24,13 +24,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 954, VisitorRequest.Visit)]
     protected virtual void VisitRdiffLdiffKeyword(TdRdiffLdiffKeyword node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 954, VisitorRequest.Before)]
+    [DelegateRequest(1, 954, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRdiffLdiffKeyword(TdRdiffLdiffKeyword node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 954, VisitorRequest.After)]
+    [DelegateRequest(1, 954, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRdiffLdiffKeyword(TdRdiffLdiffKeyword node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 954, VisitorRequest.Enter)]
+    [DelegateRequest(1, 954, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRdiffLdiffKeyword(TdRdiffLdiffKeyword node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 954, VisitorRequest.Exit)]
+    [DelegateRequest(1, 954, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRdiffLdiffKeyword(TdRdiffLdiffKeyword node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// Each method forwards the node and the context unchanged, with no work before or after the
@@ -38,13 +38,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 955, VisitorRequest.Visit)]
     protected virtual void VisitRegularColumnDefinitionElement(TdRegularColumnDefinitionElement node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 955, VisitorRequest.Before)]
+    [DelegateRequest(1, 955, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRegularColumnDefinitionElement(TdRegularColumnDefinitionElement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 955, VisitorRequest.After)]
+    [DelegateRequest(1, 955, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRegularColumnDefinitionElement(TdRegularColumnDefinitionElement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 955, VisitorRequest.Enter)]
+    [DelegateRequest(1, 955, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRegularColumnDefinitionElement(TdRegularColumnDefinitionElement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 955, VisitorRequest.Exit)]
+    [DelegateRequest(1, 955, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRegularColumnDefinitionElement(TdRegularColumnDefinitionElement node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// The rename, column definition, keyword and value nodes in this part all use the compound
@@ -53,13 +53,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 956, VisitorRequest.Visit)]
     protected virtual void VisitRenameAsTo(TdRenameAsTo node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 956, VisitorRequest.Before)]
+    [DelegateRequest(1, 956, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRenameAsTo(TdRenameAsTo node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 956, VisitorRequest.After)]
+    [DelegateRequest(1, 956, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRenameAsTo(TdRenameAsTo node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 956, VisitorRequest.Enter)]
+    [DelegateRequest(1, 956, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRenameAsTo(TdRenameAsTo node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 956, VisitorRequest.Exit)]
+    [DelegateRequest(1, 956, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRenameAsTo(TdRenameAsTo node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// HELP STATISTICS nodes go to the generic statement handlers (VisitStat and the rest), not the
@@ -69,13 +69,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 957, VisitorRequest.Visit)]
     protected virtual void VisitHelpStatisticsBase(TdHelpStatisticsBase node, TContext ctx) { VisitStat(node, ctx); }
-    [DelegateRequest(1, 957, VisitorRequest.Before)]
+    [DelegateRequest(1, 957, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenHelpStatisticsBase(TdHelpStatisticsBase node, TContext ctx) { BeforeChildrenStat(node, ctx); }
-    [DelegateRequest(1, 957, VisitorRequest.After)]
+    [DelegateRequest(1, 957, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenHelpStatisticsBase(TdHelpStatisticsBase node, TContext ctx) { AfterChildrenStat(node, ctx); }
-    [DelegateRequest(1, 957, VisitorRequest.Enter)]
+    [DelegateRequest(1, 957, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHelpStatisticsBase(TdHelpStatisticsBase node, TContext ctx) { EnterNodeStat(node, ctx); }
-    [DelegateRequest(1, 957, VisitorRequest.Exit)]
+    [DelegateRequest(1, 957, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHelpStatisticsBase(TdHelpStatisticsBase node, TContext ctx) { ExitNodeStat(node, ctx); }
     /// <summary>
     /// SHOW STATISTICS follows the same route as HELP STATISTICS and falls back to the statement
@@ -84,13 +84,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 958, VisitorRequest.Visit)]
     protected virtual void VisitShowStatisticsBase(TdShowStatisticsBase node, TContext ctx) { VisitStat(node, ctx); }
-    [DelegateRequest(1, 958, VisitorRequest.Before)]
+    [DelegateRequest(1, 958, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenShowStatisticsBase(TdShowStatisticsBase node, TContext ctx) { BeforeChildrenStat(node, ctx); }
-    [DelegateRequest(1, 958, VisitorRequest.After)]
+    [DelegateRequest(1, 958, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenShowStatisticsBase(TdShowStatisticsBase node, TContext ctx) { AfterChildrenStat(node, ctx); }
-    [DelegateRequest(1, 958, VisitorRequest.Enter)]
+    [DelegateRequest(1, 958, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeShowStatisticsBase(TdShowStatisticsBase node, TContext ctx) { EnterNodeStat(node, ctx); }
-    [DelegateRequest(1, 958, VisitorRequest.Exit)]
+    [DelegateRequest(1, 958, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeShowStatisticsBase(TdShowStatisticsBase node, TContext ctx) { ExitNodeStat(node, ctx); }
     /// <summary>
     /// The name ends in Stat, but this kind falls back to the compound handlers and not to the
@@ -99,13 +99,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 959, VisitorRequest.Visit)]
     protected virtual void VisitStatisticsStat(TdStatisticsStat node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 959, VisitorRequest.Before)]
+    [DelegateRequest(1, 959, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStatisticsStat(TdStatisticsStat node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 959, VisitorRequest.After)]
+    [DelegateRequest(1, 959, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStatisticsStat(TdStatisticsStat node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 959, VisitorRequest.Enter)]
+    [DelegateRequest(1, 959, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStatisticsStat(TdStatisticsStat node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 959, VisitorRequest.Exit)]
+    [DelegateRequest(1, 959, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStatisticsStat(TdStatisticsStat node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// The time option qualifier is handled as a select body clause. Whatever a derived provider
@@ -113,33 +113,33 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 960, VisitorRequest.Visit)]
     protected virtual void VisitTimeOptionQualifier(TdTimeOptionQualifier node, TContext ctx) { VisitSelectBodyClause(node, ctx); }
-    [DelegateRequest(1, 960, VisitorRequest.Before)]
+    [DelegateRequest(1, 960, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTimeOptionQualifier(TdTimeOptionQualifier node, TContext ctx) { BeforeChildrenSelectBodyClause(node, ctx); }
-    [DelegateRequest(1, 960, VisitorRequest.After)]
+    [DelegateRequest(1, 960, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTimeOptionQualifier(TdTimeOptionQualifier node, TContext ctx) { AfterChildrenSelectBodyClause(node, ctx); }
-    [DelegateRequest(1, 960, VisitorRequest.Enter)]
+    [DelegateRequest(1, 960, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeOptionQualifier(TdTimeOptionQualifier node, TContext ctx) { EnterNodeSelectBodyClause(node, ctx); }
-    [DelegateRequest(1, 960, VisitorRequest.Exit)]
+    [DelegateRequest(1, 960, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimeOptionQualifier(TdTimeOptionQualifier node, TContext ctx) { ExitNodeSelectBodyClause(node, ctx); }
     [DelegateRequest(1, 961, VisitorRequest.Visit)]
     protected virtual void VisitTopSetValue(TdTopSetValue node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 961, VisitorRequest.Before)]
+    [DelegateRequest(1, 961, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTopSetValue(TdTopSetValue node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 961, VisitorRequest.After)]
+    [DelegateRequest(1, 961, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTopSetValue(TdTopSetValue node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 961, VisitorRequest.Enter)]
+    [DelegateRequest(1, 961, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTopSetValue(TdTopSetValue node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 961, VisitorRequest.Exit)]
+    [DelegateRequest(1, 961, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTopSetValue(TdTopSetValue node, TContext ctx) { ExitNodeCompound(node, ctx); }
     [DelegateRequest(1, 962, VisitorRequest.Visit)]
     protected virtual void VisitValidOrTransactionTime(TdValidOrTransactionTime node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 962, VisitorRequest.Before)]
+    [DelegateRequest(1, 962, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenValidOrTransactionTime(TdValidOrTransactionTime node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 962, VisitorRequest.After)]
+    [DelegateRequest(1, 962, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenValidOrTransactionTime(TdValidOrTransactionTime node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 962, VisitorRequest.Enter)]
+    [DelegateRequest(1, 962, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeValidOrTransactionTime(TdValidOrTransactionTime node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 962, VisitorRequest.Exit)]
+    [DelegateRequest(1, 962, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeValidOrTransactionTime(TdValidOrTransactionTime node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// Calls are resolved virtually, so an override in a converter that derives from this provider
@@ -148,53 +148,53 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 963, VisitorRequest.Visit)]
     protected virtual void VisitValuesHash(TdValuesHash node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 963, VisitorRequest.Before)]
+    [DelegateRequest(1, 963, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenValuesHash(TdValuesHash node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 963, VisitorRequest.After)]
+    [DelegateRequest(1, 963, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenValuesHash(TdValuesHash node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 963, VisitorRequest.Enter)]
+    [DelegateRequest(1, 963, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeValuesHash(TdValuesHash node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 963, VisitorRequest.Exit)]
+    [DelegateRequest(1, 963, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeValuesHash(TdValuesHash node, TContext ctx) { ExitNodeCompound(node, ctx); }
     [DelegateRequest(1, 964, VisitorRequest.Visit)]
     protected virtual void VisitWithInsertDelete(TdWithInsertDelete node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 964, VisitorRequest.Before)]
+    [DelegateRequest(1, 964, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenWithInsertDelete(TdWithInsertDelete node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 964, VisitorRequest.After)]
+    [DelegateRequest(1, 964, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenWithInsertDelete(TdWithInsertDelete node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 964, VisitorRequest.Enter)]
+    [DelegateRequest(1, 964, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithInsertDelete(TdWithInsertDelete node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 964, VisitorRequest.Exit)]
+    [DelegateRequest(1, 964, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithInsertDelete(TdWithInsertDelete node, TContext ctx) { ExitNodeCompound(node, ctx); }
     [DelegateRequest(1, 965, VisitorRequest.Visit)]
     protected virtual void VisitXmlColumnsElement(TdXmlColumnsElement node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 965, VisitorRequest.Before)]
+    [DelegateRequest(1, 965, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenXmlColumnsElement(TdXmlColumnsElement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 965, VisitorRequest.After)]
+    [DelegateRequest(1, 965, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenXmlColumnsElement(TdXmlColumnsElement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 965, VisitorRequest.Enter)]
+    [DelegateRequest(1, 965, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeXmlColumnsElement(TdXmlColumnsElement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 965, VisitorRequest.Exit)]
+    [DelegateRequest(1, 965, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeXmlColumnsElement(TdXmlColumnsElement node, TContext ctx) { ExitNodeCompound(node, ctx); }
     [DelegateRequest(1, 966, VisitorRequest.Visit)]
     protected virtual void VisitTemporalOption(TdTemporalOption node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 966, VisitorRequest.Before)]
+    [DelegateRequest(1, 966, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTemporalOption(TdTemporalOption node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 966, VisitorRequest.After)]
+    [DelegateRequest(1, 966, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTemporalOption(TdTemporalOption node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 966, VisitorRequest.Enter)]
+    [DelegateRequest(1, 966, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTemporalOption(TdTemporalOption node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 966, VisitorRequest.Exit)]
+    [DelegateRequest(1, 966, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTemporalOption(TdTemporalOption node, TContext ctx) { ExitNodeCompound(node, ctx); }
     [DelegateRequest(1, 967, VisitorRequest.Visit)]
     protected virtual void VisitDefaultRoleValue(TdDefaultRoleValue node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 967, VisitorRequest.Before)]
+    [DelegateRequest(1, 967, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDefaultRoleValue(TdDefaultRoleValue node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 967, VisitorRequest.After)]
+    [DelegateRequest(1, 967, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDefaultRoleValue(TdDefaultRoleValue node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-    [DelegateRequest(1, 967, VisitorRequest.Enter)]
+    [DelegateRequest(1, 967, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDefaultRoleValue(TdDefaultRoleValue node, TContext ctx) { EnterNodeCompound(node, ctx); }
-    [DelegateRequest(1, 967, VisitorRequest.Exit)]
+    [DelegateRequest(1, 967, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDefaultRoleValue(TdDefaultRoleValue node, TContext ctx) { ExitNodeCompound(node, ctx); }
     /// <summary>
     /// Only the Visit and BeforeChildren handlers are declared here for 968. The After, Enter and
@@ -204,6 +204,6 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// </summary>
     [DelegateRequest(1, 968, VisitorRequest.Visit)]
     protected virtual void VisitExportWidthValue(TdExportWidthValue node, TContext ctx) { VisitCompound(node, ctx); }
-    [DelegateRequest(1, 968, VisitorRequest.Before)]
+    [DelegateRequest(1, 968, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExportWidthValue(TdExportWidthValue node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
 }

@@ -13,7 +13,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// kind is set by VisitorRequest, so a new kind needs its own order number and all five
         /// hooks.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 968, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(968, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExportWidthValue(TdExportWidthValue node, [NotNull] TContext ctx)
         {
             // By default the hook forwards to the Compound hook of the same kind, so an override
@@ -22,7 +22,7 @@ namespace Miberia.T12Data.Sql.Ast
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 968, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(968, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExportWidthValue(TdExportWidthValue node, [NotNull] TContext ctx)
         {
             // The context parameter is marked NotNull for the analyzer only, so the hook checks
@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 968, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(968, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExportWidthValue(TdExportWidthValue node, [NotNull] TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// ProfileValue and TimeZoneValues follow the same pattern: each of the five hooks forwards
         /// to the Compound hook of the same kind.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 969, VisitorRequest = VisitorRequest.Visit)]
+        [DelegateRequest(969, VisitorRequest.Visit)]
         protected virtual void VisitProfileValue(TdProfileValue node, [NotNull] TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -50,13 +50,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// BeforeChildren runs before the node's children are walked and AfterChildren after them,
         /// so state pushed here can be popped in the matching AfterChildren hook.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 969, VisitorRequest = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(969, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProfileValue(TdProfileValue node, [NotNull] TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 969, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(969, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProfileValue(TdProfileValue node, [NotNull] TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -66,13 +66,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// EnteringNode and ExitingNode form a pair as well; an override of one normally needs a
         /// matching override of the other to keep any context stack balanced.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 969, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(969, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProfileValue(TdProfileValue node, [NotNull] TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 969, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(969, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProfileValue(TdProfileValue node, [NotNull] TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -82,7 +82,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// QueryBandBase forwards to the Option hooks and not to Compound, so overrides of the
         /// Compound hooks never see query band nodes.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 970, VisitorRequest = VisitorRequest.Visit)]
+        [DelegateRequest(970, VisitorRequest.Visit)]
         protected virtual void VisitQueryBandBase(TdQueryBandBase node, [NotNull] TContext ctx)
         {
             // Forwarding by the same hook kind keeps the order intact: Visit stays Visit and never
@@ -90,25 +90,25 @@ namespace Miberia.T12Data.Sql.Ast
             this.VisitOption(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 970, VisitorRequest = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(970, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQueryBandBase(TdQueryBandBase node, [NotNull] TContext ctx)
         {
             this.BeforeChildrenOption(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 970, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(970, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQueryBandBase(TdQueryBandBase node, [NotNull] TContext ctx)
         {
             this.AfterChildrenOption(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 970, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(970, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQueryBandBase(TdQueryBandBase node, [NotNull] TContext ctx)
         {
             this.EnterNodeOption(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 970, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(970, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQueryBandBase(TdQueryBandBase node, [NotNull] TContext ctx)
         {
             this.ExitNodeOption(node, ctx);
@@ -118,31 +118,31 @@ namespace Miberia.T12Data.Sql.Ast
         /// RoleBase nodes are routed as data definition statements, so a handler on the
         /// DataDefinitionLanguage hooks also receives every role node unless these are overridden.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 971, VisitorRequest = VisitorRequest.Visit)]
+        [DelegateRequest(971, VisitorRequest.Visit)]
         protected virtual void VisitRoleBase(TdRoleBase node, [NotNull] TContext ctx)
         {
             this.VisitDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 971, VisitorRequest = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(971, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRoleBase(TdRoleBase node, [NotNull] TContext ctx)
         {
             this.BeforeChildrenDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 971, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(971, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRoleBase(TdRoleBase node, [NotNull] TContext ctx)
         {
             this.AfterChildrenDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 971, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(971, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRoleBase(TdRoleBase node, [NotNull] TContext ctx)
         {
             this.EnterNodeDataDefinitionLanguage(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 971, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(971, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRoleBase(TdRoleBase node, [NotNull] TContext ctx)
         {
             this.ExitNodeDataDefinitionLanguage(node, ctx);
@@ -152,61 +152,61 @@ namespace Miberia.T12Data.Sql.Ast
         /// SetRoleOption goes through the Compound hooks even though its name reads as an option,
         /// so it never reaches the Option hooks the way QueryBandBase does.
         /// </summary>
-        [DelegateRequest(DefaultOrder = 972, VisitorRequest = VisitorRequest.Visit)]
+        [DelegateRequest(972, VisitorRequest.Visit)]
         protected virtual void VisitSetRoleOption(TdSetRoleOption node, [NotNull] TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 972, VisitorRequest = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(972, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetRoleOption(TdSetRoleOption node, [NotNull] TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 972, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(972, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetRoleOption(TdSetRoleOption node, [NotNull] TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 972, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(972, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetRoleOption(TdSetRoleOption node, [NotNull] TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 972, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(972, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetRoleOption(TdSetRoleOption node, [NotNull] TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 973, VisitorRequest = VisitorRequest.Visit)]
+        [DelegateRequest(973, VisitorRequest.Visit)]
         protected virtual void VisitTimeZoneValues(TdTimeZoneValues node, [NotNull] TContext ctx)
         {
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 973, VisitorRequest = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(973, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeZoneValues(TdTimeZoneValues node, [NotNull] TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 973, VisitorRequest = VisitorRequest.AfterChildren)]
+        [DelegateRequest(973, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeZoneValues(TdTimeZoneValues node, [NotNull] TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 973, VisitorRequest = VisitorRequest.EnteringNode)]
+        [DelegateRequest(973, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeZoneValues(TdTimeZoneValues node, [NotNull] TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DefaultOrder = 973, VisitorRequest = VisitorRequest.ExitingNode)]
+        [DelegateRequest(973, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimeZoneValues(TdTimeZoneValues node, [NotNull] TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);

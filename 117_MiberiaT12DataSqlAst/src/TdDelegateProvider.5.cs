@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -12,7 +12,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// unless a subclass overrides the specific hook. An override that does not call the general
     /// handler skips it for that node only.
     /// </summary>
-    [DelegateRequest(1, 58, VisitorRequest.Exit)]
+    [DelegateRequest(1, 58, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCompressUsing(TdCompressUsing node,TContext ctx) 
     { 
         ExitNodeCompound(node, ctx);
@@ -50,13 +50,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
     /// Enter and Exit bracket the whole node, including the child phases. The two overrides should
     /// be kept symmetric.
     /// </summary>
-    [DelegateRequest(1, 59, VisitorRequest.Enter)]
+    [DelegateRequest(1, 59, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDecompressUsing(TdDecompressUsing node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 59, VisitorRequest.Exit)]
+    [DelegateRequest(1, 59, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDecompressUsing(TdDecompressUsing node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -85,13 +85,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 60, VisitorRequest.Enter)]
+    [DelegateRequest(1, 60, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeConditionHandler(TdConditionHandler node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 60, VisitorRequest.Exit)]
+    [DelegateRequest(1, 60, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeConditionHandler(TdConditionHandler node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -121,13 +121,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenConditionHandlerStatement(node, ctx);
     }
     
-    [DelegateRequest(1, 61, VisitorRequest.Enter)]
+    [DelegateRequest(1, 61, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHandlerMultipleStatements(TdHandlerMultipleStatements node, TContext ctx)
     {
         EnterNodeConditionHandlerStatement(node, ctx);
     }
     
-    [DelegateRequest(1, 61, VisitorRequest.Exit)]
+    [DelegateRequest(1, 61, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHandlerMultipleStatements(TdHandlerMultipleStatements node, TContext ctx)
     {
         ExitNodeConditionHandlerStatement(node, ctx);
@@ -155,13 +155,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenConditionHandlerStatement(node, ctx);
     }
     
-    [DelegateRequest(1, 62, VisitorRequest.Enter)]
+    [DelegateRequest(1, 62, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeHandlerSingleStatement(TdHandlerSingleStatement node, TContext ctx)
     {
         EnterNodeConditionHandlerStatement(node, ctx);
     }
     
-    [DelegateRequest(1, 62, VisitorRequest.Exit)]
+    [DelegateRequest(1, 62, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeHandlerSingleStatement(TdHandlerSingleStatement node, TContext ctx)
     {
         ExitNodeConditionHandlerStatement(node, ctx);
@@ -188,13 +188,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 63, VisitorRequest.Enter)]
+    [DelegateRequest(1, 63, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCollationInvoker(TdCollationInvoker node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 63, VisitorRequest.Exit)]
+    [DelegateRequest(1, 63, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCollationInvoker(TdCollationInvoker node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -221,13 +221,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 64, VisitorRequest.Enter)]
+    [DelegateRequest(1, 64, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExternalDataAccess(TdExternalDataAccess node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 64, VisitorRequest.Exit)]
+    [DelegateRequest(1, 64, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExternalDataAccess(TdExternalDataAccess node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -255,13 +255,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenRoutineBody(node, ctx);
     }
     
-    [DelegateRequest(1, 65, VisitorRequest.Enter)]
+    [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExternalName(TdExternalName node, TContext ctx)
     {
         EnterNodeRoutineBody(node, ctx);
     }
     
-    [DelegateRequest(1, 65, VisitorRequest.Exit)]
+    [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExternalName(TdExternalName node, TContext ctx)
     {
         ExitNodeRoutineBody(node, ctx);
@@ -289,13 +289,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenStyleKeyword(node, ctx);
     }
     
-    [DelegateRequest(1, 66, VisitorRequest.Enter)]
+    [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterStyleKeywords(TdParameterStyleKeywords node, TContext ctx)
     {
         EnterNodeStyleKeyword(node, ctx);
     }
     
-    [DelegateRequest(1, 66, VisitorRequest.Exit)]
+    [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterStyleKeywords(TdParameterStyleKeywords node, TContext ctx)
     {
         ExitNodeStyleKeyword(node, ctx);
@@ -322,13 +322,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 67, VisitorRequest.Enter)]
+    [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReferencesClause(TdReferencesClause node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 67, VisitorRequest.Exit)]
+    [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReferencesClause(TdReferencesClause node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -357,13 +357,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenFunctionDefinitionStart(node, ctx);
     }
     
-    [DelegateRequest(1, 68, VisitorRequest.Enter)]
+    [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReplaceFunctionStart(TdReplaceFunctionStart node, TContext ctx)
     {
         EnterNodeFunctionDefinitionStart(node, ctx);
     }
     
-    [DelegateRequest(1, 68, VisitorRequest.Exit)]
+    [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReplaceFunctionStart(TdReplaceFunctionStart node, TContext ctx)
     {
         ExitNodeFunctionDefinitionStart(node, ctx);
@@ -391,13 +391,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenRoutineBody(node, ctx);
     }
     
-    [DelegateRequest(1, 69, VisitorRequest.Enter)]
+    [DelegateRequest(1, 69, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnExpr(TdReturnExpr node, TContext ctx)
     {
         EnterNodeRoutineBody(node, ctx);
     }
     
-    [DelegateRequest(1, 69, VisitorRequest.Exit)]
+    [DelegateRequest(1, 69, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnExpr(TdReturnExpr node, TContext ctx)
     {
         ExitNodeRoutineBody(node, ctx);
@@ -425,13 +425,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenLanguageName(node, ctx);
     }
     
-    [DelegateRequest(1, 70, VisitorRequest.Enter)]
+    [DelegateRequest(1, 70, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSpecificLanguage(TdSpecificLanguage node, TContext ctx)
     {
         EnterNodeLanguageName(node, ctx);
     }
     
-    [DelegateRequest(1, 70, VisitorRequest.Exit)]
+    [DelegateRequest(1, 70, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSpecificLanguage(TdSpecificLanguage node, TContext ctx)
     {
         ExitNodeLanguageName(node, ctx);
@@ -459,13 +459,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 71, VisitorRequest.Enter)]
+    [DelegateRequest(1, 71, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVaryingClause(TdVaryingClause node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 71, VisitorRequest.Exit)]
+    [DelegateRequest(1, 71, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVaryingClause(TdVaryingClause node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -492,13 +492,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 72, VisitorRequest.Enter)]
+    [DelegateRequest(1, 72, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVaryingColumnsOption(TdVaryingColumnsOption node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 72, VisitorRequest.Exit)]
+    [DelegateRequest(1, 72, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVaryingColumnsOption(TdVaryingColumnsOption node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -525,13 +525,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 73, VisitorRequest.Enter)]
+    [DelegateRequest(1, 73, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVaryingUsingFunctionOption(TdVaryingUsingFunctionOption node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 73, VisitorRequest.Exit)]
+    [DelegateRequest(1, 73, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVaryingUsingFunctionOption(TdVaryingUsingFunctionOption node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -559,13 +559,13 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         AfterChildrenCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 74, VisitorRequest.Enter)]
+    [DelegateRequest(1, 74, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCreateForeignTableStart(TdCreateForeignTableStart node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
     
-    [DelegateRequest(1, 74, VisitorRequest.Exit)]
+    [DelegateRequest(1, 74, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCreateForeignTableStart(TdCreateForeignTableStart node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);

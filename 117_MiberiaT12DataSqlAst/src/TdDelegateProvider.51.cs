@@ -4,7 +4,6 @@ namespace Miberia.T12Data.Sql.Ast
     using global::Zenletia.Common.Tools;
     using global::Zenletia.Common.Visitor;
     using System.Diagnostics.CodeAnalysis;
-    using AstExpression = Zenletia.Common.AST.Expression;
     using AstSqlQuery = Miberia.AnsiSql.AST.SqlQuery;
 
     /// <summary>

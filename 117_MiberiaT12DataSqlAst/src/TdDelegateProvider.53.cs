@@ -5,8 +5,7 @@ using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.T12Data.Sql.Ast
 {
-  [ExcludeFromCodeCoverage]
-  [DelegateProviderBase.DelegateProviderRootAttribute(ProcessingPriority.Normal, 871)]
+  [DelegateProviderBase.DelegateProviderRootAttribute(1, 871)]
   public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
   {
     private partial class DataAttributeCastTargetDelegate:AstDelegate<TdDataAttributeCastTarget, TContext>
@@ -207,26 +206,26 @@ namespace Miberia.T12Data.Sql.Ast
         /// a derived provider still runs, but a same-named member that hides it with new is
         /// skipped. The other four steps below repeat this cast and must keep it if this one does.
         /// </summary>
-        protected override void Visit(TdColumnDefinition node, TContext ctx) =>((SqlDelegateProvider<TContext>)owner).VisitColumnDefinition(node, ctx);
+        protected override void Visit(TdColumnDefinition node, TContext ctx) =>owner.VisitColumnDefinition(((global::Miberia.AnsiSql.AST.SqlColumnDefinition)node), ctx);
         /// <summary>
         /// Cast for the same reason as Visit. Keep all five steps bound to one declaring type so a
         /// node is never entered through one handler set and left through another.
         /// </summary>
-        protected override void BeforeChildren(TdColumnDefinition node, TContext ctx)=>((SqlDelegateProvider<TContext>)owner).BeforeChildrenColumnDefinition(node, ctx);
+        protected override void BeforeChildren(TdColumnDefinition node, TContext ctx)=>owner.BeforeChildrenColumnDefinition(((global::Miberia.AnsiSql.AST.SqlColumnDefinition)node), ctx);
         /// <summary>
         /// Same base-typed binding as Visit. Removing the cast here alone could route AfterChildren
         /// to a hiding member while BeforeChildren still goes to the base one.
         /// </summary>
-        protected override void AfterChildren(TdColumnDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenColumnDefinition(node, ctx);
+        protected override void AfterChildren(TdColumnDefinition node, TContext ctx) => owner.AfterChildrenColumnDefinition(((global::Miberia.AnsiSql.AST.SqlColumnDefinition)node), ctx);
         /// <summary>
         /// Same base-typed binding as Visit. EnterNode and ExitNode must stay paired on the same
         /// declaring type.
         /// </summary>
-        protected override void EnterNode(TdColumnDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).EnterNodeColumnDefinition(node, ctx);
+        protected override void EnterNode(TdColumnDefinition node, TContext ctx) => owner.EnterNodeColumnDefinition(((global::Miberia.AnsiSql.AST.SqlColumnDefinition)node), ctx);
         /// <summary>
         /// Same base-typed binding as Visit, paired with EnterNode above.
         /// </summary>
-        protected override void ExitNode(TdColumnDefinition node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).ExitNodeColumnDefinition(node, ctx);
+        protected override void ExitNode(TdColumnDefinition node, TContext ctx) => owner.ExitNodeColumnDefinition(((global::Miberia.AnsiSql.AST.SqlColumnDefinition)node), ctx);
       }
       private class CommentOnObjectNameOnlyDelegate:AstDelegate<TdCommentOnObjectNameOnly, TContext>
       {

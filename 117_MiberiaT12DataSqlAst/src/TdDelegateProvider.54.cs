@@ -3,7 +3,6 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast{
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(1, 871)]
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
@@ -868,7 +867,7 @@ namespace Miberia.T12Data.Sql.Ast{
             /// </summary>
             protected override void Visit(TdCreateTableStart node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitCreateTableStart((SqlCreateTableStart)node, ctx);
+                owner.VisitCreateTableStart((SqlCreateTableStart)node, ctx);
             }
 
             /// <summary>
@@ -877,7 +876,7 @@ namespace Miberia.T12Data.Sql.Ast{
             /// </summary>
             protected override void BeforeChildren(TdCreateTableStart node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateTableStart((SqlCreateTableStart)node, ctx);
+                owner.BeforeChildrenCreateTableStart((SqlCreateTableStart)node, ctx);
             }
 
             /// <summary>
@@ -887,7 +886,7 @@ namespace Miberia.T12Data.Sql.Ast{
             /// </summary>
             protected override void AfterChildren(TdCreateTableStart node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateTableStart((SqlCreateTableStart)node, ctx);
+                owner.AfterChildrenCreateTableStart((SqlCreateTableStart)node, ctx);
             }
 
             /// <summary>
@@ -896,7 +895,7 @@ namespace Miberia.T12Data.Sql.Ast{
             /// </summary>
             protected override void EnterNode(TdCreateTableStart node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateTableStart((SqlCreateTableStart)node, ctx);
+                owner.EnterNodeCreateTableStart((SqlCreateTableStart)node, ctx);
             }
 
             /// <summary>
@@ -904,7 +903,7 @@ namespace Miberia.T12Data.Sql.Ast{
             /// </summary>
             protected override void ExitNode(TdCreateTableStart node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateTableStart((SqlCreateTableStart)node, ctx);
+                owner.ExitNodeCreateTableStart((SqlCreateTableStart)node, ctx);
             }
         }        
 

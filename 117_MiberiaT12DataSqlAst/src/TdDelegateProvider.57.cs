@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
@@ -404,7 +404,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
             protected override void Visit(TdColumnNameDataType node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitColumnNameDataType((SqlColumnNameDataType)node, ctx);
+                this.owner.VisitColumnNameDataType((SqlColumnNameDataType)node, ctx);
             }
             /// <summary>
             /// Same routing as Visit. Because all five events use the cast, a subclass sees one
@@ -412,19 +412,19 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TdColumnNameDataType node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenColumnNameDataType((SqlColumnNameDataType)node, ctx);
+                this.owner.BeforeChildrenColumnNameDataType((SqlColumnNameDataType)node, ctx);
             }
             protected override void AfterChildren(TdColumnNameDataType node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenColumnNameDataType((SqlColumnNameDataType)node, ctx);
+                this.owner.AfterChildrenColumnNameDataType((SqlColumnNameDataType)node, ctx);
             }
             protected override void EnterNode(TdColumnNameDataType node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeColumnNameDataType((SqlColumnNameDataType)node, ctx);
+                this.owner.EnterNodeColumnNameDataType((SqlColumnNameDataType)node, ctx);
             }
             protected override void ExitNode(TdColumnNameDataType node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeColumnNameDataType((SqlColumnNameDataType)node, ctx);
+                this.owner.ExitNodeColumnNameDataType((SqlColumnNameDataType)node, ctx);
             }
         }
         /// <summary>

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST.CLangTypes;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System;

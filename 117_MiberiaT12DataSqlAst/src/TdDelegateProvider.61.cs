@@ -581,7 +581,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
         /// </summary>
         protected override void Visit(TdLocalVariableDeclare node, TContext ctx)
         {
-            ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+            owner.VisitLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
         /// </summary>
         protected override void BeforeChildren(TdLocalVariableDeclare node, TContext ctx)
         {
-            ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+            owner.BeforeChildrenLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
         /// </summary>
         protected override void AfterChildren(TdLocalVariableDeclare node, TContext ctx)
         {
-            ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+            owner.AfterChildrenLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -605,7 +605,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
         /// </summary>
         protected override void EnterNode(TdLocalVariableDeclare node, TContext ctx)
         {
-            ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+            owner.EnterNodeLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
         }
 
         /// <summary>
@@ -613,7 +613,7 @@ public abstract partial class TdDelegateProvider<TContext> : global::Miberia.Ans
         /// </summary>
         protected override void ExitNode(TdLocalVariableDeclare node, TContext ctx)
         {
-            ((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
+            owner.ExitNodeLocalVariableDeclare((global::Miberia.AnsiSql.AST.SqlLocalVariableDeclare)node, ctx);
         }
     }
 

@@ -2,7 +2,6 @@ using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast

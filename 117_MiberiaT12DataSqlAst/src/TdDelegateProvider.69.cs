@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(1, 871)]
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {

@@ -449,34 +449,34 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
 		/// would bind to any hiding member here instead.
 		/// </summary>
 		protected override void Visit(TdMergeStatement node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).VisitMergeStatement(node, ctx);
+            owner.VisitMergeStatement(((global::Miberia.AnsiSql.AST.SqlMergeStatement)node), ctx);
 
 		/// <summary>
 		/// The cast is needed for the same reason as in Visit: without it, a hiding member on this
 		/// class would receive the event rather than the shared-dialect handler.
 		/// </summary>
 		protected override void BeforeChildren(TdMergeStatement node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenMergeStatement(node, ctx);
+            owner.BeforeChildrenMergeStatement(((global::Miberia.AnsiSql.AST.SqlMergeStatement)node), ctx);
 
 		/// <summary>
 		/// The cast keeps this event on the shared-dialect handler, so the five events for a merge
 		/// statement stay paired on one handler set.
 		/// </summary>
 		protected override void AfterChildren(TdMergeStatement node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenMergeStatement(node, ctx);
+            owner.AfterChildrenMergeStatement(((global::Miberia.AnsiSql.AST.SqlMergeStatement)node), ctx);
 
 		/// <summary>
 		/// EnterNode goes to the shared-dialect handler so that it pairs with the ExitNode below.
 		/// </summary>
 		protected override void EnterNode(TdMergeStatement node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeMergeStatement(node, ctx);
+            owner.EnterNodeMergeStatement(((global::Miberia.AnsiSql.AST.SqlMergeStatement)node), ctx);
 
 		/// <summary>
 		/// ExitNode goes to the same handler set as EnterNode. Changing only one of the pair would
 		/// send enter and exit to different implementations.
 		/// </summary>
 		protected override void ExitNode(TdMergeStatement node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeMergeStatement(node, ctx);
+            owner.ExitNodeMergeStatement(((global::Miberia.AnsiSql.AST.SqlMergeStatement)node), ctx);
     }
 
     /// <summary>

@@ -1,12 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot((byte)1, 871)]
     public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {

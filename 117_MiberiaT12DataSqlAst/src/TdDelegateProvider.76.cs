@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void Visit(TdTrimOperands node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitTrimOperands(node, ctx);
+                this.owner.VisitTrimOperands(((global::Miberia.AnsiSql.AST.SqlTrimOperands)node), ctx);
             }
       
             /// <summary>
@@ -268,7 +268,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TdTrimOperands node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenTrimOperands(node, ctx);
+                this.owner.BeforeChildrenTrimOperands(((global::Miberia.AnsiSql.AST.SqlTrimOperands)node), ctx);
             }
       
             /// <summary>
@@ -277,7 +277,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void AfterChildren(TdTrimOperands node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenTrimOperands(node, ctx);
+                this.owner.AfterChildrenTrimOperands(((global::Miberia.AnsiSql.AST.SqlTrimOperands)node), ctx);
             }
       
             /// <summary>
@@ -286,7 +286,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void EnterNode(TdTrimOperands node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeTrimOperands(node, ctx);
+                this.owner.EnterNodeTrimOperands(((global::Miberia.AnsiSql.AST.SqlTrimOperands)node), ctx);
             }
       
             /// <summary>
@@ -295,7 +295,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void ExitNode(TdTrimOperands node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeTrimOperands(node, ctx);
+                this.owner.ExitNodeTrimOperands(((global::Miberia.AnsiSql.AST.SqlTrimOperands)node), ctx);
             }
          }
 
@@ -1026,7 +1026,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void Visit(TdWindowSpecification node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).VisitWindowSpecification(node, ctx);
+                this.owner.VisitWindowSpecification(((global::Miberia.AnsiSql.AST.SqlWindowSpecification)node), ctx);
             }
       
             /// <summary>
@@ -1035,7 +1035,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TdWindowSpecification node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenWindowSpecification(node, ctx);
+                this.owner.BeforeChildrenWindowSpecification(((global::Miberia.AnsiSql.AST.SqlWindowSpecification)node), ctx);
             }
       
             /// <summary>
@@ -1043,7 +1043,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void AfterChildren(TdWindowSpecification node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenWindowSpecification(node, ctx);
+                this.owner.AfterChildrenWindowSpecification(((global::Miberia.AnsiSql.AST.SqlWindowSpecification)node), ctx);
             }
       
             /// <summary>
@@ -1051,7 +1051,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void EnterNode(TdWindowSpecification node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeWindowSpecification(node, ctx);
+                this.owner.EnterNodeWindowSpecification(((global::Miberia.AnsiSql.AST.SqlWindowSpecification)node), ctx);
             }
       
             /// <summary>
@@ -1059,7 +1059,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void ExitNode(TdWindowSpecification node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeWindowSpecification(node, ctx);
+                this.owner.ExitNodeWindowSpecification(((global::Miberia.AnsiSql.AST.SqlWindowSpecification)node), ctx);
             }
          }
 

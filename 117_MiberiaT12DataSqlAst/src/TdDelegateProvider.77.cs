@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void Visit(TdWithTies node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitWithTies((SqlWithTies)node, ctx);
+                owner.VisitWithTies((SqlWithTies)node, ctx);
             }
 
             /// <summary>
@@ -251,7 +251,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TdWithTies node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenWithTies((SqlWithTies)node, ctx);
+                owner.BeforeChildrenWithTies((SqlWithTies)node, ctx);
             }
 
             /// <summary>
@@ -260,7 +260,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void AfterChildren(TdWithTies node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenWithTies((SqlWithTies)node, ctx);
+                owner.AfterChildrenWithTies((SqlWithTies)node, ctx);
             }
 
             /// <summary>
@@ -269,7 +269,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void EnterNode(TdWithTies node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeWithTies((SqlWithTies)node, ctx);
+                owner.EnterNodeWithTies((SqlWithTies)node, ctx);
             }
 
             /// <summary>
@@ -278,7 +278,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void ExitNode(TdWithTies node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeWithTies((SqlWithTies)node, ctx);
+                owner.ExitNodeWithTies((SqlWithTies)node, ctx);
             }
         }
         /// <summary>
@@ -529,7 +529,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void Visit(TdBeginAtomicTriggeredStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
+                owner.VisitBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
             }
 
             /// <summary>
@@ -538,7 +538,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void BeforeChildren(TdBeginAtomicTriggeredStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
+                owner.BeforeChildrenBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
             }
 
             /// <summary>
@@ -547,7 +547,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void AfterChildren(TdBeginAtomicTriggeredStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
+                owner.AfterChildrenBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
             }
 
             /// <summary>
@@ -556,7 +556,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void EnterNode(TdBeginAtomicTriggeredStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
+                owner.EnterNodeBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
             }
 
             /// <summary>
@@ -565,7 +565,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// </summary>
             protected override void ExitNode(TdBeginAtomicTriggeredStatement node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
+                owner.ExitNodeBeginAtomicTriggeredStatement((SqlBeginAtomicTriggeredStatement)node, ctx);
             }
         }
         /// <summary>

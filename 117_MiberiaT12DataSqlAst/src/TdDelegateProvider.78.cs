@@ -734,7 +734,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void Visit(TdCreateRole node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).VisitCreateRole(node, ctx);
+            owner.VisitCreateRole(((global::Miberia.AnsiSql.AST.SqlCreateRole)node), ctx);
         }
         /// <summary>
         /// Casts to the base provider type, matching Visit, so the before-children step reaches the
@@ -742,7 +742,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void BeforeChildren(TdCreateRole node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateRole(node, ctx);
+            owner.BeforeChildrenCreateRole(((global::Miberia.AnsiSql.AST.SqlCreateRole)node), ctx);
         }
 
         /// <summary>
@@ -751,7 +751,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void AfterChildren(TdCreateRole node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateRole(node, ctx);
+            owner.AfterChildrenCreateRole(((global::Miberia.AnsiSql.AST.SqlCreateRole)node), ctx);
         }
 
         /// <summary>
@@ -760,7 +760,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void EnterNode(TdCreateRole node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateRole(node, ctx);
+            owner.EnterNodeCreateRole(((global::Miberia.AnsiSql.AST.SqlCreateRole)node), ctx);
         }
 
         /// <summary>
@@ -769,7 +769,7 @@ public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider
         /// </summary>
         protected override void ExitNode(TdCreateRole node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateRole(node, ctx);
+            owner.ExitNodeCreateRole(((global::Miberia.AnsiSql.AST.SqlCreateRole)node), ctx);
         }
     }
 

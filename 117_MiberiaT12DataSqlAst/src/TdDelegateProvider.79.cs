@@ -4,8 +4,7 @@ namespace Miberia.T12Data.Sql.Ast
 	using System.Collections.Immutable;
 	using Zenletia.Common.Visitor;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Tools.DelegateProviderBase;
-	using Zenletia.Common.Tools.CodeGenerator;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Miberia.AnsiSql.AST;
 
 	public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>

@@ -7,7 +7,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// VisitorRequest value tells the phases apart. A hook whose id or phase does not match its
     /// node type would be dispatched for the wrong node or the wrong phase.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(108, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(108, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDefaultClauseAttribute(TdDefaultClauseAttribute node, TContext ctx ) 
     {
        // The default forwards to the matching data type attribute hook for the same phase. An
@@ -16,7 +16,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(108, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(108, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDefaultClauseAttribute(TdDefaultClauseAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
@@ -26,7 +26,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// The Type hook forwards to VisitDataTypeAttribute, so a node is handled the same way as any
     /// data type attribute unless this hook is overridden.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitFormatDataTypeAttribute(TdFormatDataTypeAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -49,19 +49,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeFormatDataTypeAttribute(TdFormatDataTypeAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(109, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeFormatDataTypeAttribute(TdFormatDataTypeAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitNamedAttribute(TdNamedAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -79,19 +79,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNamedAttribute(TdNamedAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(110, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNamedAttribute(TdNamedAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitNoCompressAttribute(TdNoCompressAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -109,19 +109,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNoCompressAttribute(TdNoCompressAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(111, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNoCompressAttribute(TdNoCompressAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitNotNullAttribute(TdNotNullAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -139,19 +139,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNotNullAttribute(TdNotNullAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(112, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNotNullAttribute(TdNotNullAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitTitleDataTypeAttribute(TdTitleDataTypeAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -169,19 +169,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTitleDataTypeAttribute(TdTitleDataTypeAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(113, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTitleDataTypeAttribute(TdTitleDataTypeAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitUpperCaseAttribute(TdUpperCaseAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -199,19 +199,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUpperCaseAttribute(TdUpperCaseAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(114, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUpperCaseAttribute(TdUpperCaseAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitWithDefaultAttribute(TdWithDefaultAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -229,19 +229,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithDefaultAttribute(TdWithDefaultAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(115, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithDefaultAttribute(TdWithDefaultAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitWithSchemaAttribute(TdWithSchemaAttribute node, TContext ctx ) 
     {
        this.VisitDataTypeAttribute(node, ctx);
@@ -259,13 +259,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithSchemaAttribute(TdWithSchemaAttribute node, TContext ctx ) 
     {
        this.EnterNodeDataTypeAttribute(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(116, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithSchemaAttribute(TdWithSchemaAttribute node, TContext ctx ) 
     {
        this.ExitNodeDataTypeAttribute(node, ctx);
@@ -276,7 +276,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// handlers. Overrides of the list hooks therefore also see exclude lists, and reach Compound
     /// only through the list hooks.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitMonitorExcludePrivileges(TdMonitorExcludePrivileges node, TContext ctx ) 
     {
        // This call ends up in VisitCompound through VisitMonitorPrivilegesList. An override of the
@@ -296,13 +296,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenMonitorPrivilegesList(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMonitorExcludePrivileges(TdMonitorExcludePrivileges node, TContext ctx ) 
     {
        this.EnterNodeMonitorPrivilegesList(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(117, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMonitorExcludePrivileges(TdMonitorExcludePrivileges node, TContext ctx ) 
     {
        this.ExitNodeMonitorPrivilegesList(node, ctx);
@@ -312,7 +312,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// A single privilege goes straight to the Compound handlers and not through the privileges
     /// list hooks. Logic placed in the list hooks does not run for individual privileges.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitMonitorPrivilege(TdMonitorPrivilege node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -330,13 +330,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMonitorPrivilege(TdMonitorPrivilege node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(118, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMonitorPrivilege(TdMonitorPrivilege node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
@@ -346,7 +346,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// This is the shared parent for exclude privileges as well. Changes here affect both node
     /// types.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitMonitorPrivilegesList(TdMonitorPrivilegesList node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -364,13 +364,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMonitorPrivilegesList(TdMonitorPrivilegesList node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(119, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMonitorPrivilegesList(TdMonitorPrivilegesList node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
@@ -380,7 +380,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// This and the following privilege, profile and role list nodes all fall back to the Compound
     /// hooks for each phase.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitPermanentUsers(TdPermanentUsers node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -398,19 +398,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodePermanentUsers(TdPermanentUsers node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(120, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodePermanentUsers(TdPermanentUsers node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitPrivilegeAction(TdPrivilegeAction node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -428,19 +428,19 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodePrivilegeAction(TdPrivilegeAction node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(121, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodePrivilegeAction(TdPrivilegeAction node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitPrivilegeOption(TdPrivilegeOption node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -458,13 +458,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodePrivilegeOption(TdPrivilegeOption node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(122, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodePrivilegeOption(TdPrivilegeOption node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
@@ -474,7 +474,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Role names fall back to the general SQL role name hooks, not to Compound. That is why these
     /// hooks call an overload of the same name.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitRoleName(TdRoleName node, TContext ctx ) 
     {
        // The cast to SqlRoleName is what makes this call reach the base handler. Without it, C#
@@ -499,7 +499,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRoleName(TdRoleName node, TContext ctx ) 
     {
        // The cast keeps the call on the SqlRoleName overload; without it, this Enter hook would
@@ -507,7 +507,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.EnterNodeRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(123, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRoleName(TdRoleName node, TContext ctx ) 
     {
        // The cast keeps the call on the SqlRoleName overload; without it, this Exit hook would
@@ -519,7 +519,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Profile clauses are treated as plain compounds by default, so overrides for Compound also
     /// apply here unless this hook is overridden.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitWithProfile(TdWithProfile node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -537,13 +537,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithProfile(TdWithProfile node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(124, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithProfile(TdWithProfile node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
@@ -553,7 +553,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Role name lists fall back to Compound and not to the role name hooks. Logic in VisitRoleName
     /// does not run for the list node itself, only for any role name children it holds.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitWithRoleNames(TdWithRoleNames node, TContext ctx ) 
     {
        this.VisitCompound(node, ctx);
@@ -571,13 +571,13 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
        this.AfterChildrenCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWithRoleNames(TdWithRoleNames node, TContext ctx ) 
     {
        this.EnterNodeCompound(node, ctx);
     }
     
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(125, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWithRoleNames(TdWithRoleNames node, TContext ctx ) 
     {
        this.ExitNodeCompound(node, ctx);
@@ -587,7 +587,7 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
     /// Database default options fall back to the general SQL default option hooks, and the casts
     /// below choose that overload explicitly.
     /// </summary>
-    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(126, Zenletia.Common.Visitor.VisitorRequest.Type)]
+    [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(126, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitDefaultOptionDatabase(TdDefaultOptionDatabase node, TContext ctx ) 
     {
        // The cast selects the SqlDefaultOption overload. Without it, the call would bind back to

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -9,9 +9,8 @@ namespace Miberia.T12Data.Sql.Ast;
 /// <summary>
 /// Base class of the delegate provider defined for the <c>Td</c> tree
 /// </summary>
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(1, 871)]
-public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
 {
 	/// <summary>
 	/// Binds the walker to the Td language services singleton, so derived walkers that need no

@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Miberia.T12Data.Sql.Ast {
 public abstract partial class TdDelegateProvider<TContext> : global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext> {
     /// <summary>
@@ -16,11 +16,11 @@ protected virtual void AfterChildrenDefaultOptionDatabase(global::Miberia.T12Dat
 // options lives in one place.
 AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
 EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 126, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionDatabase(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDatabase node, TContext ctx) {
 ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
@@ -43,11 +43,11 @@ BeforeChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node
 protected virtual void AfterChildrenDefaultOptionDate(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDate node, TContext ctx) {
 AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 127, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 127, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionDate(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDate node, TContext ctx) {
 EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 127, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 127, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionDate(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionDate node, TContext ctx) {
 ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
@@ -65,11 +65,11 @@ BeforeChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node
 protected virtual void AfterChildrenDefaultOptionPeriod(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionPeriod node, TContext ctx) {
 AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 128, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 128, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionPeriod(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionPeriod node, TContext ctx) {
 EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 128, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 128, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionPeriod(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionPeriod node, TContext ctx) {
 ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
@@ -87,11 +87,11 @@ BeforeChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node
 protected virtual void AfterChildrenDefaultOptionSession(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionSession node, TContext ctx) {
 AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 129, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 129, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionSession(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionSession node, TContext ctx) {
 EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 129, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 129, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionSession(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionSession node, TContext ctx) {
 ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
@@ -109,11 +109,11 @@ BeforeChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node
 protected virtual void AfterChildrenDefaultOptionTime(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionTime node, TContext ctx) {
 AfterChildrenDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 130, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 130, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDefaultOptionTime(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionTime node, TContext ctx) {
 EnterNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
-[ DelegateRequest(1, 130, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 130, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDefaultOptionTime(global::Miberia.T12Data.Sql.Ast.TdDefaultOptionTime node, TContext ctx) {
 ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ctx);
     }
@@ -125,23 +125,23 @@ ExitNodeDefaultOption(((global::Miberia.AnsiSql.AST.SqlDefaultOption)(node)), ct
 /// </summary>
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 131, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeAsLiteral(global::Miberia.T12Data.Sql.Ast.TdAsLiteral node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// TdExprAsLiteral is handled as an alias expression, so it reaches the SqlExprAliasBase hooks
@@ -161,11 +161,11 @@ BeforeChildrenExprAliasBase(((global::Miberia.AnsiSql.AST.SqlExprAliasBase)(node
 protected virtual void AfterChildrenExprAsLiteral(global::Miberia.T12Data.Sql.Ast.TdExprAsLiteral node, TContext ctx) {
 AfterChildrenExprAliasBase(((global::Miberia.AnsiSql.AST.SqlExprAliasBase)(node)), ctx);
     }
-[ DelegateRequest(1, 132, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 132, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeExprAsLiteral(global::Miberia.T12Data.Sql.Ast.TdExprAsLiteral node, TContext ctx) {
 EnterNodeExprAliasBase(((global::Miberia.AnsiSql.AST.SqlExprAliasBase)(node)), ctx);
     }
-[ DelegateRequest(1, 132, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 132, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeExprAsLiteral(global::Miberia.T12Data.Sql.Ast.TdExprAsLiteral node, TContext ctx) {
 ExitNodeExprAliasBase(((global::Miberia.AnsiSql.AST.SqlExprAliasBase)(node)), ctx);
     }
@@ -187,11 +187,11 @@ BeforeChildrenAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
 protected virtual void AfterChildrenLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
 AfterChildrenAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
     }
-[ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
 EnterNodeAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
     }
-[ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 861, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLiteralN(global::Miberia.T12Data.Sql.Ast.TdLiteralN node, TContext ctx) {
 ExitNodeAtom(((global::Miberia.AnsiSql.AST.SqlAtom)(node)), ctx);
     }
@@ -214,11 +214,11 @@ BeforeChildrenExprName(((global::Miberia.AnsiSql.AST.SqlExprName)(node)), ctx);
 protected virtual void AfterChildrenLiteralNameNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNameNExpr node, TContext ctx) {
 AfterChildrenExprName(((global::Miberia.AnsiSql.AST.SqlExprName)(node)), ctx);
     }
-[ DelegateRequest(1, 133, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 133, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLiteralNameNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNameNExpr node, TContext ctx) {
 EnterNodeExprName(((global::Miberia.AnsiSql.AST.SqlExprName)(node)), ctx);
     }
-[ DelegateRequest(1, 133, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 133, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLiteralNameNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNameNExpr node, TContext ctx) {
 ExitNodeExprName(((global::Miberia.AnsiSql.AST.SqlExprName)(node)), ctx);
     }
@@ -229,7 +229,7 @@ ExitNodeExprName(((global::Miberia.AnsiSql.AST.SqlExprName)(node)), ctx);
 /// </summary>
 [ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNExpr node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
+this.VisitExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
     }
 /// <summary>
 /// BeforeChildren runs after Enter and before the node's children are walked. Forwarding to
@@ -237,7 +237,7 @@ protected virtual void VisitLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiter
 /// </summary>
 [ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNExpr node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
+this.BeforeChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
     }
 /// <summary>
 /// AfterChildren is forwarded in the same way, so any work the Expr hook does after the children
@@ -245,20 +245,20 @@ protected virtual void BeforeChildrenLiteralNExpr(global::Miberia.T12Data.Sql.As
 /// </summary>
 [ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNExpr node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
+this.AfterChildrenExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
     }
 /// <summary>
 /// Enter and Exit must stay paired with the same base type as the other hooks of this node.
 /// Otherwise a derived visitor that tracks state on EnterNodeExpr and ExitNodeExpr would see an
 /// unbalanced sequence.
 /// </summary>
-[ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNExpr node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
+this.EnterNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
     }
-[ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 134, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLiteralNExpr node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
+this.ExitNodeExpr(((global::Miberia.AnsiSql.AST.SqlExpr)(node)), ctx);
     }
 /// <summary>
 /// The post-argument nodes forward to the Compound hooks through the base-typed this, the same way
@@ -267,23 +267,23 @@ protected virtual void ExitNodeLiteralNExpr(global::Miberia.T12Data.Sql.Ast.TdLi
 /// </summary>
 [ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitAccordingToXmlSchemaValuePostArgument(global::Miberia.T12Data.Sql.Ast.TdAccordingToXmlSchemaValuePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenAccordingToXmlSchemaValuePostArgument(global::Miberia.T12Data.Sql.Ast.TdAccordingToXmlSchemaValuePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenAccordingToXmlSchemaValuePostArgument(global::Miberia.T12Data.Sql.Ast.TdAccordingToXmlSchemaValuePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeAccordingToXmlSchemaValuePostArgument(global::Miberia.T12Data.Sql.Ast.TdAccordingToXmlSchemaValuePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 135, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeAccordingToXmlSchemaValuePostArgument(global::Miberia.T12Data.Sql.Ast.TdAccordingToXmlSchemaValuePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// TdDirectionPostArgument shares its base hooks with the other post-argument nodes. The id 136
@@ -291,23 +291,23 @@ protected virtual void ExitNodeAccordingToXmlSchemaValuePostArgument(global::Mib
 /// </summary>
 [ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitDirectionPostArgument(global::Miberia.T12Data.Sql.Ast.TdDirectionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenDirectionPostArgument(global::Miberia.T12Data.Sql.Ast.TdDirectionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenDirectionPostArgument(global::Miberia.T12Data.Sql.Ast.TdDirectionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeDirectionPostArgument(global::Miberia.T12Data.Sql.Ast.TdDirectionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 136, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeDirectionPostArgument(global::Miberia.T12Data.Sql.Ast.TdDirectionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// Element-expression post-arguments are visited as plain compounds, so their children are walked
@@ -315,23 +315,23 @@ protected virtual void ExitNodeDirectionPostArgument(global::Miberia.T12Data.Sql
 /// </summary>
 [ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitElementExpressionPostArgument(global::Miberia.T12Data.Sql.Ast.TdElementExpressionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenElementExpressionPostArgument(global::Miberia.T12Data.Sql.Ast.TdElementExpressionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenElementExpressionPostArgument(global::Miberia.T12Data.Sql.Ast.TdElementExpressionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeElementExpressionPostArgument(global::Miberia.T12Data.Sql.Ast.TdElementExpressionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 137, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeElementExpressionPostArgument(global::Miberia.T12Data.Sql.Ast.TdElementExpressionPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// Using-name-values post-arguments forward to the Compound hooks just like the other post-argument
@@ -339,23 +339,23 @@ protected virtual void ExitNodeElementExpressionPostArgument(global::Miberia.T12
 /// </summary>
 [ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitUsingNameValuesPostArgument(global::Miberia.T12Data.Sql.Ast.TdUsingNameValuesPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenUsingNameValuesPostArgument(global::Miberia.T12Data.Sql.Ast.TdUsingNameValuesPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenUsingNameValuesPostArgument(global::Miberia.T12Data.Sql.Ast.TdUsingNameValuesPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+[ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 protected virtual void EnterNodeUsingNameValuesPostArgument(global::Miberia.T12Data.Sql.Ast.TdUsingNameValuesPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.EnterNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
-[ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+[ DelegateRequest(1, 138, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 protected virtual void ExitNodeUsingNameValuesPostArgument(global::Miberia.T12Data.Sql.Ast.TdUsingNameValuesPostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.ExitNodeCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// TdWhitespacePostArgument forwards to the Compound hooks through the base-typed this, the same
@@ -363,7 +363,7 @@ protected virtual void ExitNodeUsingNameValuesPostArgument(global::Miberia.T12Da
 /// </summary>
 [ DelegateRequest(1, 139, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 protected virtual void VisitWhitespacePostArgument(global::Miberia.T12Data.Sql.Ast.TdWhitespacePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.VisitCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 /// <summary>
 /// The context object passes through by reference semantics for reference types, so changes made by
@@ -371,11 +371,11 @@ protected virtual void VisitWhitespacePostArgument(global::Miberia.T12Data.Sql.A
 /// </summary>
 [ DelegateRequest(1, 139, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 protected virtual void BeforeChildrenWhitespacePostArgument(global::Miberia.T12Data.Sql.Ast.TdWhitespacePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.BeforeChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 [ DelegateRequest(1, 139, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 protected virtual void AfterChildrenWhitespacePostArgument(global::Miberia.T12Data.Sql.Ast.TdWhitespacePostArgument node, TContext ctx) {
-((global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)(this)).AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
+this.AfterChildrenCompound(((global::Miberia.AnsiSql.AST.SqlCompound)(node)), ctx);
     }
 }
 }

@@ -187,13 +187,13 @@ namespace Miberia.T12Data.Sql.Ast
       // DELETE and its category from DDL into DML.
       var copy = TdEmit.Instance.CreateDelete(delete: Delete
         ,withIsolatedLoading: withIsolatedLoading ?? WithIsolatedLoading
-        ,database: database.HasValue ? database.Value ? (SqlKeyword)Keyword.Database : (Option<SqlKeyword>)Option.Empty : Database
-        ,user: user.HasValue ? user.Value ? (SqlKeyword)Keyword.User : (Option<SqlKeyword>)Option.Empty : User
+        ,database: database.HasValue ? database.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Database : (Option<SqlKeyword>)Option.Empty : Database
+        ,user: user.HasValue ? user.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.User : (Option<SqlKeyword>)Option.Empty : User
         ,tableName: tableName ?? TableName
         ,from: from ?? From
         ,where: where ?? Where
         ,@using: @using ?? Using
-        ,all: all.HasValue ? all.Value ? (SqlKeyword)Keyword.All : (Option<SqlKeyword>)Option.Empty : All
+        ,all: all.HasValue ? all.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.All : (Option<SqlKeyword>)Option.Empty : All
       );
       TrackCopy(copy, trackerTokenSource);
       return copy;

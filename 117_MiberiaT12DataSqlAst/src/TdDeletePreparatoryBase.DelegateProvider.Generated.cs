@@ -1,10 +1,9 @@
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
   [DelegateProviderRoot(1, 0x0367)]
   public abstract partial class TdDelegateProvider<TContext> : SqlDelegateProvider<TContext>
   {
@@ -13,7 +12,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// VisitorRequest value. A new hook for this kind has to reuse the id, or it is tied to a
     /// different node kind.
     /// </summary>
-    [DelegateRequest(1, 0x02B5, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02B5, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRenameTable(
       TdRenameTable node,
       TContext ctx)
@@ -25,7 +24,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B5, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02B5, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRenameTable(
       TdRenameTable node,
       TContext ctx)
@@ -35,7 +34,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B5, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02B5, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRenameTable(
       TdRenameTable node,
       TContext ctx)
@@ -59,7 +58,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B6, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02B6, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRenameView(
       TdRenameView node,
       TContext ctx)
@@ -69,7 +68,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B6, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02B6, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRenameView(
       TdRenameView node,
       TContext ctx)
@@ -79,7 +78,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B6, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02B6, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRenameView(
       TdRenameView node,
       TContext ctx)
@@ -89,7 +88,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B6, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02B6, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRenameView(
       TdRenameView node,
       TContext ctx)
@@ -114,7 +113,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B7, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02B7, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReplaceMacroStart(
       TdReplaceMacroStart node,
       TContext ctx)
@@ -124,7 +123,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B7, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02B7, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReplaceMacroStart(
       TdReplaceMacroStart node,
       TContext ctx)
@@ -134,7 +133,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B7, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02B7, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReplaceMacroStart(
       TdReplaceMacroStart node,
       TContext ctx)
@@ -144,7 +143,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B7, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02B7, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReplaceMacroStart(
       TdReplaceMacroStart node,
       TContext ctx)
@@ -168,7 +167,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B8, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02B8, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReplaceProcedureStart(
       TdReplaceProcedureStart node,
       TContext ctx)
@@ -178,7 +177,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B8, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02B8, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReplaceProcedureStart(
       TdReplaceProcedureStart node,
       TContext ctx)
@@ -188,7 +187,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B8, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02B8, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReplaceProcedureStart(
       TdReplaceProcedureStart node,
       TContext ctx)
@@ -198,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B8, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02B8, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReplaceProcedureStart(
       TdReplaceProcedureStart node,
       TContext ctx)
@@ -222,7 +221,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B9, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02B9, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReturningSequence(
       TdReturningSequence node,
       TContext ctx)
@@ -232,7 +231,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B9, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02B9, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturningSequence(
       TdReturningSequence node,
       TContext ctx)
@@ -242,7 +241,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B9, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02B9, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturningSequence(
       TdReturningSequence node,
       TContext ctx)
@@ -252,7 +251,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02B9, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02B9, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturningSequence(
       TdReturningSequence node,
       TContext ctx)
@@ -273,7 +272,7 @@ namespace Miberia.T12Data.Sql.Ast
       TdReturnsDataType node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitReturnsDataType(
+      this.VisitReturnsDataType(
         (SqlReturnsDataType)node,
         ctx);
     }
@@ -282,42 +281,42 @@ namespace Miberia.T12Data.Sql.Ast
     /// Same name as the base hook, so the explicit cast to the base provider keeps the call pointed
     /// at the SqlReturnsDataType overload and not back at this method.
     /// </summary>
-    [DelegateRequest(1, 0x02BA, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BA, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReturnsDataType(
       TdReturnsDataType node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenReturnsDataType(
+      this.BeforeChildrenReturnsDataType(
         (SqlReturnsDataType)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BA, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BA, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturnsDataType(
       TdReturnsDataType node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenReturnsDataType(
+      this.AfterChildrenReturnsDataType(
         (SqlReturnsDataType)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BA, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BA, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnsDataType(
       TdReturnsDataType node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeReturnsDataType(
+      this.EnterNodeReturnsDataType(
         (SqlReturnsDataType)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BA, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BA, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnsDataType(
       TdReturnsDataType node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeReturnsDataType(
+      this.ExitNodeReturnsDataType(
         (SqlReturnsDataType)node,
         ctx);
     }
@@ -336,7 +335,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BB, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BB, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReturnsStyleClause(
       TdReturnsStyleClause node,
       TContext ctx)
@@ -346,7 +345,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BB, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BB, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReturnsStyleClause(
       TdReturnsStyleClause node,
       TContext ctx)
@@ -356,7 +355,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BB, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BB, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReturnsStyleClause(
       TdReturnsStyleClause node,
       TContext ctx)
@@ -366,7 +365,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BB, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BB, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReturnsStyleClause(
       TdReturnsStyleClause node,
       TContext ctx)
@@ -390,7 +389,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BC, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BC, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRollBackLiteral(
       TdRollBackLiteral node,
       TContext ctx)
@@ -400,7 +399,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BC, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BC, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRollBackLiteral(
       TdRollBackLiteral node,
       TContext ctx)
@@ -410,7 +409,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BC, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BC, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRollBackLiteral(
       TdRollBackLiteral node,
       TContext ctx)
@@ -420,7 +419,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BC, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BC, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRollBackLiteral(
       TdRollBackLiteral node,
       TContext ctx)
@@ -444,7 +443,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BD, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BD, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenRowKeyword(
       TdRowKeyword node,
       TContext ctx)
@@ -454,7 +453,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BD, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BD, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenRowKeyword(
       TdRowKeyword node,
       TContext ctx)
@@ -464,7 +463,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BD, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BD, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRowKeyword(
       TdRowKeyword node,
       TContext ctx)
@@ -474,7 +473,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BD, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BD, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRowKeyword(
       TdRowKeyword node,
       TContext ctx)
@@ -498,7 +497,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BE, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BE, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSampleClause(
       TdSampleClause node,
       TContext ctx)
@@ -508,7 +507,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BE, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BE, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSampleClause(
       TdSampleClause node,
       TContext ctx)
@@ -518,7 +517,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BE, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BE, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSampleClause(
       TdSampleClause node,
       TContext ctx)
@@ -528,7 +527,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BE, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BE, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSampleClause(
       TdSampleClause node,
       TContext ctx)
@@ -548,47 +547,47 @@ namespace Miberia.T12Data.Sql.Ast
       TdSampleSequence node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitCompound(
+      this.VisitCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BF, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02BF, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSampleSequence(
       TdSampleSequence node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(
+      this.BeforeChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BF, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02BF, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSampleSequence(
       TdSampleSequence node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(
+      this.AfterChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BF, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02BF, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSampleSequence(
       TdSampleSequence node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(
+      this.EnterNodeCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02BF, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02BF, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSampleSequence(
       TdSampleSequence node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(
+      this.ExitNodeCompound(
         (SqlCompound)node,
         ctx);
     }
@@ -603,47 +602,47 @@ namespace Miberia.T12Data.Sql.Ast
       TdSampleWhen node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitCompound(
+      this.VisitCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C0, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02C0, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSampleWhen(
       TdSampleWhen node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(
+      this.BeforeChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C0, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02C0, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSampleWhen(
       TdSampleWhen node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(
+      this.AfterChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C0, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02C0, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSampleWhen(
       TdSampleWhen node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(
+      this.EnterNodeCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C0, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02C0, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSampleWhen(
       TdSampleWhen node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(
+      this.ExitNodeCompound(
         (SqlCompound)node,
         ctx);
     }
@@ -656,47 +655,47 @@ namespace Miberia.T12Data.Sql.Ast
       TdSchemaProperty node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitCompound(
+      this.VisitCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C1, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02C1, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSchemaProperty(
       TdSchemaProperty node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(
+      this.BeforeChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C1, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02C1, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSchemaProperty(
       TdSchemaProperty node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(
+      this.AfterChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C1, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02C1, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSchemaProperty(
       TdSchemaProperty node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(
+      this.EnterNodeCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C1, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02C1, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSchemaProperty(
       TdSchemaProperty node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(
+      this.ExitNodeCompound(
         (SqlCompound)node,
         ctx);
     }
@@ -709,47 +708,47 @@ namespace Miberia.T12Data.Sql.Ast
       TdSchemaWith node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitCompound(
+      this.VisitCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C2, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02C2, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSchemaWith(
       TdSchemaWith node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound(
+      this.BeforeChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C2, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02C2, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSchemaWith(
       TdSchemaWith node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound(
+      this.AfterChildrenCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C2, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02C2, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSchemaWith(
       TdSchemaWith node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeCompound(
+      this.EnterNodeCompound(
         (SqlCompound)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C2, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02C2, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSchemaWith(
       TdSchemaWith node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeCompound(
+      this.ExitNodeCompound(
         (SqlCompound)node,
         ctx);
     }
@@ -763,47 +762,47 @@ namespace Miberia.T12Data.Sql.Ast
       TdSelectBody node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).VisitSelectBody(
+      this.VisitSelectBody(
         (SqlSelectBody)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C3, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02C3, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSelectBody(
       TdSelectBody node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).BeforeChildrenSelectBody(
+      this.BeforeChildrenSelectBody(
         (SqlSelectBody)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C3, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02C3, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSelectBody(
       TdSelectBody node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).AfterChildrenSelectBody(
+      this.AfterChildrenSelectBody(
         (SqlSelectBody)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C3, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02C3, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSelectBody(
       TdSelectBody node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).EnterNodeSelectBody(
+      this.EnterNodeSelectBody(
         (SqlSelectBody)node,
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C3, VisitorRequest.Leave)]
+    [DelegateRequest(1, 0x02C3, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSelectBody(
       TdSelectBody node,
       TContext ctx)
     {
-      ((SqlDelegateProvider<TContext>)this).ExitNodeSelectBody(
+      this.ExitNodeSelectBody(
         (SqlSelectBody)node,
         ctx);
     }
@@ -822,7 +821,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C4, VisitorRequest.Before)]
+    [DelegateRequest(1, 0x02C4, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSelectConsume(
       TdSelectConsume node,
       TContext ctx)
@@ -832,7 +831,7 @@ namespace Miberia.T12Data.Sql.Ast
         ctx);
     }
     
-    [DelegateRequest(1, 0x02C4, VisitorRequest.After)]
+    [DelegateRequest(1, 0x02C4, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSelectConsume(
       TdSelectConsume node,
       TContext ctx)
@@ -846,7 +845,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// Enter and leave hooks bracket the before-children and after-children hooks of a node. State
     /// pushed on enter should be popped on the matching leave.
     /// </summary>
-    [DelegateRequest(1, 0x02C4, VisitorRequest.Enter)]
+    [DelegateRequest(1, 0x02C4, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSelectConsume(
       TdSelectConsume node,
       TContext ctx)

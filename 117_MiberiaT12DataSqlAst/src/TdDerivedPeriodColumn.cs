@@ -144,7 +144,7 @@ public class TdDerivedPeriodColumn : Miberia.AnsiSql.AST.SqlTableElement
         // Period and For are always carried over from this node; only the name, columns, AS
         // presence and time marker can change. For aas, null keeps the current Aas, true inserts
         // the AS keyword, false drops it.
-        TdDerivedPeriodColumn tdDerivedPeriodColumn = TdEmit.Instance.CreateDerivedPeriodColumn(Period, For, periodName ?? PeriodName, beginEndColumns ?? BeginEndColumns, aas.HasValue ? (aas.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.AS) : Option.Empty) : Aas, validOrTransaction ?? ValidOrTransaction);
+        TdDerivedPeriodColumn tdDerivedPeriodColumn = TdEmit.Instance.CreateDerivedPeriodColumn(Period, For, periodName ?? PeriodName, beginEndColumns ?? BeginEndColumns, aas.HasValue ? (aas.Value ? ((Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Aas) : Option.Empty) : Aas, validOrTransaction ?? ValidOrTransaction);
         TrackCopy(tdDerivedPeriodColumn, trackerTokenSource);
         return tdDerivedPeriodColumn;
     }

@@ -1,8 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Meta;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utilities;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Serialization = Zenletia.Common.Serialization;
@@ -23,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
             var ArgumentNullName = 
                 direction == null ? "Direction" : null;
 
-            if (!ArgumentNullName.IsNull())
+            if (ArgumentNullName != null)
             {
                 throw new System.ArgumentNullException(ArgumentNullName, "TdDirectionPostArgument must not contain null members.");
             }

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdDocumentContentKeyword(): base() { }
 
-		internal TdDocumentContentKeyword(DocumentContentKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdDocumentContentKeyword(DocumentContentKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdDocumentContentKeyword(string text, DocumentContentKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdDocumentContentKeyword(string text, DocumentContentKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		public static implicit operator TdDocumentContentKeyword(DocumentContentKeyword kind) 
 			=> TdEmit.Instance.DocumentContentKeyword(kind);

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdDocumentContentSequenceKeyword(): base() { }
 
-		internal TdDocumentContentSequenceKeyword(DocumentContentSequenceKeyword kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdDocumentContentSequenceKeyword(DocumentContentSequenceKeyword kind, ref EmitMetadata md): base((Keyword)kind, ref md) { }
 
-		internal TdDocumentContentSequenceKeyword(string text, DocumentContentSequenceKeyword kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdDocumentContentSequenceKeyword(string text, DocumentContentSequenceKeyword kind, ref AtomMetadata md): base(text, (Keyword)kind, ref md) { }
 
 		/// <summary>
 		/// Converting a kind value builds the node through the shared emitter.

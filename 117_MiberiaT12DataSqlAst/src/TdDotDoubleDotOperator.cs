@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private TdDotDoubleDotOperator(): base() { }
 
-		internal TdDotDoubleDotOperator(DotDoubleDotOperator kind, ref EmitMetadata md): base(kind, ref md) { }
+		internal TdDotDoubleDotOperator(DotDoubleDotOperator kind, ref EmitMetadata md): base((Operator)kind, ref md) { }
 
-		internal TdDotDoubleDotOperator(string text, DotDoubleDotOperator kind, ref AtomMetadata md): base(text, kind, ref md) { }
+		internal TdDotDoubleDotOperator(string text, DotDoubleDotOperator kind, ref AtomMetadata md): base(text, (Operator)kind, ref md) { }
 
 		public static implicit operator TdDotDoubleDotOperator(DotDoubleDotOperator kind) 
 			=> TdEmit.Instance.DotDoubleDotOperator(kind);

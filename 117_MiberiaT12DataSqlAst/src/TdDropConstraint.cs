@@ -4,14 +4,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Properties;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Tdl;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Text;
-using Zenletia.Common.Traversers;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -39,7 +34,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		public Miberia.AnsiSql.AST.ElementKind GetElementKind()
 		{
-			return ElementKind.CONSTRAINT;
+			return ElementKind.DropConstraint;
 		}
 
 		static TdDropConstraint()

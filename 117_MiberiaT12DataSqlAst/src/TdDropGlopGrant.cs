@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
@@ -198,7 +197,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null flag keeps the current Set; true forces a fresh SET keyword; false removes
             // it. Drop and Glop are reused as they are.
-            var dest = TdEmit.Instance.CreateDropGlopGrant(Drop, Glop , (@set.HasValue ? (@set.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.SET : (Option<SqlKeyword>)Option.Empty) : Set));
+            var dest = TdEmit.Instance.CreateDropGlopGrant(Drop, Glop , (@set.HasValue ? (@set.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Set : (Option<SqlKeyword>)Option.Empty) : Set));
             // Records the copy against the tracker token source so later passes can relate the
             // copy back to this node.
             TrackCopy(dest, trackerTokenSource);

@@ -11,7 +11,6 @@ namespace Miberia.T12Data.Sql.Ast
 
     using SnowFlake.Common.Script.Ast;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
     using Miberia.Assessment.AssessmentMode.Attributes;
 
     /// <summary>
@@ -45,7 +44,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Get the element kind.
         /// </summary>
         /// <returns>The element kind</returns>
-        public ElementKind GetElementKind () => ElementKind.IndexElement;
+        public ElementKind GetElementKind () => ElementKind.DropIndex;
 
         /// <inheritdoc />
         public String CodeUnitCategory { get => "INDEX"; }

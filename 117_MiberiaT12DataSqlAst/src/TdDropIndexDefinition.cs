@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Json;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serialization;
-using Miberia.AnsiSql.AST.Visitors;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.T12Data.Sql.Ast
 {

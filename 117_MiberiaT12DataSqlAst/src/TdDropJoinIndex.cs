@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast
          public override IEnumerable<ISqlName> GetObjectNames(){ yield return Name ;}
          public const string NodeName = "DropJoinIndex";
          private static readonly Nil InitToken;
-         public override ElementKind GetElementKind() { return ElementKind.TdDropJoinIndex; }
+         public override ElementKind GetElementKind() { return ElementKind.DropJoinIndex; }
           public string CodeUnitCategory { get { return "JOIN INDEX"; } }
 
          static TdDropJoinIndex()
@@ -126,7 +126,6 @@ namespace Miberia.T12Data.Sql.Ast
          [ExcludeFromCodeCoverage]
          protected override int SlotCount => 4;
      
-         [ExcludeFromCodeCoverage]
          static NodeFactory factory;
          
          /// <summary>
@@ -152,7 +151,6 @@ namespace Miberia.T12Data.Sql.Ast
          protected override Compound Replace(ReplacerContext ctx)
          { return TdEmit.Instance.CreateDropJoinIndex(ctx.Apply<SqlKeyword>(Drop), ctx.Apply<SqlKeyword>(Join), ctx.Apply<SqlKeyword>(Index), ctx.Apply<SqlName>(Name)); }
          
-         [ExcludeFromCodeCoverage]
          const long uniqueKey = 639276723624017710L;
          
          [ExcludeFromCodeCoverage]

@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
          public override IEnumerable<ISqlName> GetObjectNames(){ yield return MacroName ;}
          public const string NodeName = "DropMacro";
          private static readonly Nil InitToken;
-         public override ElementKind GetElementKind() { return ElementKind.TdDropMacro; }
+         public override ElementKind GetElementKind() { return ElementKind.DropMacro; }
           public string CodeUnitCategory { get { return "MACRO"; } }
 
          static TdDropMacro()
@@ -118,7 +118,6 @@ namespace Miberia.T12Data.Sql.Ast
          [ExcludeFromCodeCoverage]
          protected override int SlotCount => 3;
      
-         [ExcludeFromCodeCoverage]
          static NodeFactory factory;
          
          /// <summary>
@@ -143,7 +142,6 @@ namespace Miberia.T12Data.Sql.Ast
          protected override Compound Replace(ReplacerContext ctx)
          { return TdEmit.Instance.CreateDropMacro(ctx.Apply<SqlKeyword>(Drop), ctx.Apply<TdKeyword>(Macro), ctx.Apply<SqlName>(MacroName)); }
          
-         [ExcludeFromCodeCoverage]
          const long uniqueKey = 639276723624018849L;
          
          [ExcludeFromCodeCoverage]

@@ -5,7 +5,7 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         public override ElementKind GetElementKind()
         {
-            return ElementKind.StoredProcedure;
+            return ElementKind.DropProcedure;
         }
 
         [ExcludeFromCodeCoverage]

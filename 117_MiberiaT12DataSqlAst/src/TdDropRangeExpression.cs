@@ -3,6 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
+using Miberia.AnsiSql.AST;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.T12Data.Sql.Ast
 {

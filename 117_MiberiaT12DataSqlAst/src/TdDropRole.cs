@@ -10,7 +10,6 @@ namespace Miberia.T12Data.Sql.Ast
 {
 	using SqlName = Miberia.AnsiSql.AST.SqlName;
 	using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
-	using Keyword = Miberia.AnsiSql.AST.Keyword;
 	/// <summary>
 	/// Syntax node for DROP ROLE with an optional EXTERNAL keyword. Role, Name and External live in
 	/// TdRoleBase; this class adds only the leading Drop keyword.
@@ -179,7 +178,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// false drops it. For name, null keeps the current name.
 			var result = TdEmit.Instance.CreateDropRole(
 				this.Drop,
-				external.HasValue ? external.Value ? (SqlKeyword)Keyword.EXTERNAL : Option.Empty : this.External,
+				external.HasValue ? external.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.External : Option.Empty : this.External,
 				this.Role,
 				name ?? this.Name);
 			TrackCopy(result, trackerTokenSource);

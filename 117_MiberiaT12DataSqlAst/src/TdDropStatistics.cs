@@ -347,7 +347,7 @@ namespace Miberia.T12Data.Sql.Ast
             // on is three-state. null keeps this.On, true inserts Keyword.ON, and false yields an
             // empty option. For example, Copy(on: false) on "DROP STATISTICS ON t" drops the ON
             // keyword, and every other member falls back to the current node.
-            TdDropStatistics tdDropStatistics = TdEmit.Instance.CreateDropStatistics(this.Drop, statistics ?? this.Statistics, indexAll ?? this.IndexAll, (!on.HasValue) ? this.On : (on.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ON : (Option<SqlKeyword>)Option.Empty), collectOnTemporary ?? this.CollectOnTemporary);
+            TdDropStatistics tdDropStatistics = TdEmit.Instance.CreateDropStatistics(this.Drop, statistics ?? this.Statistics, indexAll ?? this.IndexAll, (!on.HasValue) ? this.On : (on.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.On : (Option<SqlKeyword>)Option.Empty), collectOnTemporary ?? this.CollectOnTemporary);
             // The copy is registered with the tracker so it can be related back to this node. The
             // token source may be null.
             base.TrackCopy(tdDropStatistics, trackerTokenSource);

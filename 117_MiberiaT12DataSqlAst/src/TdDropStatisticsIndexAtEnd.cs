@@ -156,7 +156,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public TdDropStatisticsIndexAtEnd Copy(TdStatisticsStat statistics = null, bool? on = null, TdTemporary collectOnTemporary = null, Option<TdCollectExpr>? indexAll = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			TdDropStatisticsIndexAtEnd @new = TdEmit.Instance.CreateDropStatisticsIndexAtEnd(this.Drop, statistics ?? this.Statistics, (on != null) ? (on.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.On : (Option<SqlKeyword>)Option.Empty) : this.On, collectOnTemporary ?? this.CollectOnTemporary, (indexAll != null) ? indexAll.Value : this.IndexAll);
+			TdDropStatisticsIndexAtEnd @new = TdEmit.Instance.CreateDropStatisticsIndexAtEnd(this.Drop, statistics ?? this.Statistics, (on != null) ? (on.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.On : (Option<SqlKeyword>)Option.Empty) : this.On, collectOnTemporary ?? this.CollectOnTemporary, (indexAll != null) ? indexAll.Value : this.IndexAll);
 			base.TrackCopy(@new, trackerTokenSource);
 			return @new;
 		}

@@ -56,7 +56,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		public override ElementKind GetElementKind()
 		{
-			return ElementKind.Table;
+			return ElementKind.DropTable;
 		}
 
 		/// <summary>
@@ -257,10 +257,10 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			TdDropTable copy = TdEmit.Instance.CreateDropTable(
 				this.Drop,
-				temporary != null ? (temporary.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TEMPORARY : Option.Empty) : this.Temporary,
+				temporary != null ? (temporary.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Temporary : Option.Empty) : this.Temporary,
 				this.Table,
 				(object) name != null ? name : this.Name,
-				all != null ? (all.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ALL : Option.Empty) : this.All);
+				all != null ? (all.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.All : Option.Empty) : this.All);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

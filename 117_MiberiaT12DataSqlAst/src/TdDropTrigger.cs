@@ -5,13 +5,10 @@ using System;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Zenletia.Common.AST.Support;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using static Miberia.AnsiSql.AST.SqlAstBuilders;
-using static Miberia.AnsiSql.AST.SqlBreakingChanges;
-using Range = Zenletia.Common.AST.Range;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -37,7 +34,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Hides the base method rather than overriding it, so a call through a base-typed
         /// reference does not reach this one.
         /// </summary>
-        public new ElementKind GetElementKind() => ElementKind.Trigger;
+        public new ElementKind GetElementKind() => ElementKind.DropTrigger;
 
         static readonly Nil InitToken = TdLanguageServices.InitToken;
 

@@ -1,14 +1,9 @@
 using System;
-using Miberia.AnsiSql.AST.Expr;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.Common;
-using Zenletia.Common.AST.Sequences.Exactly;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Exactly;
-using Zenletia.Common.AST.Builders;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -2,8 +2,7 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.AST.Errors;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -169,7 +168,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         
         /// <summary>Create a new node of type 'TdET'.</summary>
@@ -206,7 +204,6 @@ namespace Miberia.T12Data.Sql.Ast
             return ret;
         }
 
-        [ExcludeFromCodeCoverage]
         private static readonly Nil InitToken = TdLanguageServices.InitToken;
         
         [ExcludeFromCodeCoverage]
@@ -245,7 +242,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624032175L;
         
         [ExcludeFromCodeCoverage]

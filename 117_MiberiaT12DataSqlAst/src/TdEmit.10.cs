@@ -35,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
                  ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary,comments)
                  : Option<SqlKeyword>.Empty,
                 (aMP == null ? alterTableModifyAMPDefaultValue : aMP.Value)
-                 ? Instance.Keyword(Keyword.AMP,comments)
+                 ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.AMP,comments)
                  : Option<TdKeyword>.Empty,
                 (index == null ? alterTableModifyIndexDefaultValue : index.Value)
                  ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index,comments)

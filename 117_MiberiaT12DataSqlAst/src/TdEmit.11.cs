@@ -16,19 +16,19 @@ namespace Miberia.T12Data.Sql.Ast
             // RELEASE and ROWS are always present; DELETED, AND, RESET, LOAD and IDENTITY each
             // depend on their own flag, falling back to the default field when null.
             return CreateAlterTableReleaseRows(
-                 Instance.Keyword(Keyword.Release,comments),
+                 Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Release,comments),
                 (deleted == null ? alterTableReleaseRowsDeletedDefaultValue : deleted.Value)
-                 ? Instance.Keyword(Keyword.Deleted,comments)
+                 ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Deleted,comments)
                  : Option<TdKeyword>.Empty,
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows,comments),
                 (and == null ? alterTableReleaseRowsAndDefaultValue : and.Value)
                  ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.And,comments)
                  : Option<SqlKeyword>.Empty,
                 (reset == null ? alterTableReleaseRowsResetDefaultValue : reset.Value)
-                 ? Instance.Keyword(Keyword.Reset,comments)
+                 ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Reset,comments)
                  : Option<TdKeyword>.Empty,
                 (load == null ? alterTableReleaseRowsLoadDefaultValue : load.Value)
-                 ? Instance.Keyword(Keyword.Load,comments)
+                 ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Load,comments)
                  : Option<TdKeyword>.Empty,
                 (identity == null ? alterTableReleaseRowsIdentityDefaultValue : identity.Value)
                  ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Identity,comments)

@@ -16,7 +16,7 @@ namespace Miberia.T12Data.Sql.Ast
             // SET or RESET is chosen by the caller's enum value; DOWN is always appended.
             return CreateAlterTableSetResetDown(
                 Instance.SetOrResetKeyword(keyword,comments),
-                Instance.Keyword(Keyword.Down,comments)
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Down,comments)
             );
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

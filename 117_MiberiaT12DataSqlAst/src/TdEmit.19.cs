@@ -55,7 +55,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null options list becomes the empty sequence, so the node never holds null and
             // REPLACE FUNCTION is written with nothing in between.
-            return this.CreateReplaceFunctionStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace, comments), options ?? Sequence<SqlStartOption>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function, comments));
+            return this.CreateReplaceFunctionStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments), options ?? Sequence<SqlStartOption>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Function, comments));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdReplaceFunctionStart CreateReplaceFunctionStart(SqlKeyword rEPLACE, Sequence<SqlStartOption> options, SqlKeyword function)
@@ -173,7 +173,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The "=" between key and value is optional in this syntax. A null equal uses
             // usingExternalTableOptionEqualDefaultValue, and the operator emitted is
             // Operator.Assign.
-            return this.CreateUsingExternalTableOption(key, (equal ?? usingExternalTableOptionEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.Assign, comments) : Option<SqlOperator>.Empty, value);
+            return this.CreateUsingExternalTableOption(key, (equal ?? usingExternalTableOptionEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty, value);
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdUsingExternalTableOption CreateUsingExternalTableOption(SqlSingleNameExpr key, Option<SqlOperator> equal, SqlExpr value)
@@ -229,7 +229,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // An omitted andStatistics is stored as an absent option, so the clause ends after the
             // WITH or WITHOUT DATA part.
-            return this.CreateAsTableOrViewReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), reference, withOrWithoutData, Option.New(andStatistics));
+            return this.CreateAsTableOrViewReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), reference, withOrWithoutData, Option.New(andStatistics));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdAsTableOrViewReference CreateAsTableOrViewReference(SqlKeyword aas, SqlName reference, SqlDataFillingOption withOrWithoutData, Option<TdAndStatistics> andStatistics)
@@ -307,7 +307,7 @@ namespace Miberia.T12Data.Sql.Ast
             // at their defaults, assuming Option.New treats a default reference as absent. TRACE
             // is the only boolean part and falls back to createTableStartTraceDefaultValue. CREATE
             // and TABLE are always emitted.
-            return this.CreateCreateTableStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Option.New(attributes), (trace ?? createTableStartTraceDefaultValue) ? (Option<TdKeyword>)TdEmit.Instance.Keyword(Keyword.Trace, comments) : Option<TdKeyword>.Empty, Option.New(orReplace), Option.New(tableScope), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), Option.New(ifNotExists));
+            return this.CreateCreateTableStart(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), Option.New(attributes), (trace ?? createTableStartTraceDefaultValue) ? (Option<TdKeyword>)TdEmit.Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Trace, comments) : Option<TdKeyword>.Empty, Option.New(orReplace), Option.New(tableScope), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), Option.New(ifNotExists));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdCreateTableStart CreateCreateTableStart(SqlKeyword create, Option<TdCreateTableAttributes> attributes, Option<TdKeyword> trace, Option<SqlOrReplace> orReplace, Option<SqlTableScope> tableScope, SqlKeyword table, Option<SqlIfNotExists> ifNotExists)
@@ -321,7 +321,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdCT CT(Comments comments = default(Comments))
         {
             // This node holds only a single keyword from this dialect.
-            return this.CreateCT(TdEmit.Instance.Keyword(Keyword.Ct, comments));
+            return this.CreateCT(TdEmit.Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Ct, comments));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdCT CreateCT(TdKeyword ct)
@@ -336,7 +336,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // TIME COLUMN is one keyword of this dialect; only SYSTEM is optional, controlled by
             // the flag or by generatedAsTimeColumnSystemDefaultValue when it is null.
-            return this.CreateGeneratedAsTimeColumn((system ?? generatedAsTimeColumnSystemDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System, comments) : Option<SqlKeyword>.Empty, TdEmit.Instance.Keyword(Keyword.TimeColumn, comments));
+            return this.CreateGeneratedAsTimeColumn((system ?? generatedAsTimeColumnSystemDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System, comments) : Option<SqlKeyword>.Empty, TdEmit.Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.TimeColumn, comments));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdGeneratedAsTimeColumn CreateGeneratedAsTimeColumn(Option<SqlKeyword> system, TdKeyword timeColumn)
@@ -376,7 +376,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdCVStart CVStart(Comments comments = default(Comments))
         {
             // This node holds only a single keyword from this dialect.
-            return this.CreateCVStart(TdEmit.Instance.Keyword(Keyword.Cv, comments));
+            return this.CreateCVStart(TdEmit.Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Cv, comments));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdCVStart CreateCVStart(TdKeyword cv)
@@ -392,7 +392,7 @@ namespace Miberia.T12Data.Sql.Ast
             // REPLACE comes from this dialect's keyword set, while RECURSIVE and VIEW come from
             // the shared ANSI set. RECURSIVE is included only when the flag, or its default field,
             // is true.
-            return this.CreateReplaceViewStart(TdEmit.Instance.Keyword(Keyword.REPLACE, comments), (recursive ?? replaceViewStartRecursiveDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.View, comments));
+            return this.CreateReplaceViewStart(TdEmit.Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.REPLACE, comments), (recursive ?? replaceViewStartRecursiveDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Recursive, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.View, comments));
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdReplaceViewStart CreateReplaceViewStart(TdKeyword rEPLACE, Option<SqlKeyword> recursive, SqlKeyword view)

@@ -9,26 +9,10 @@ namespace Miberia.T12Data.Sql.Ast
   /// with default values (such as "AS" keyword, "JOIN" for "INNER",
   /// commas for lists, etc).
   /// </summary>
-  public class TdEmit
+  public partial class TdEmit
     : Emit
   {
-    /// <summary>
-    /// Fallbacks for the nullable-bool flags of the public builders. Each is read only when the
-    /// caller passes null, and all start false, so an optional keyword is left out unless it is
-    /// asked for.
-    /// </summary>
-    private bool overrideOnErrorNotDefaultValue = false;
-    private bool skewPercentDefaultValue = false;
-    private bool storageOptionBytesDefaultValue = false;
-    private bool notNullAttributeNotDefaultValue = false;
     
-    /// <summary>
-    /// Singleton to access this class
-    /// </summary>
-    /// <returns>
-    /// An instance created with default values and comments.
-    /// </returns>
-    public static readonly TdEmit Instance = new TdEmit();
 
     /// <summary>
     /// Creates a new <see cref="TdAfterJournalValuesNotLocal"/> instance.
@@ -111,7 +95,7 @@ namespace Miberia.T12Data.Sql.Ast
           createDatabase,
           name,
           Zenletia.Common.AST.Option.New(from),
-          Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+          Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
           createOptions == null ? Zenletia.Common.AST.Sequence<TdOption, Miberia.AnsiSql.AST.SqlComma>.Empty : createOptions);
     }
     /// <summary>
@@ -278,7 +262,7 @@ namespace Miberia.T12Data.Sql.Ast
           Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Modify, comments),
           Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments),
           name,
-          Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+          Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
           modifyOptions == null ? Zenletia.Common.AST.Sequence<TdOption, Miberia.AnsiSql.AST.SqlComma>.Empty : modifyOptions);
     }
     /// <summary>

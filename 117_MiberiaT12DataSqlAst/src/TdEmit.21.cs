@@ -62,7 +62,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdAsLiteral AsLiteral(SqlExpr literalValue, bool? aas = null, Comments comments = null) =>
             CreateAsLiteral(
                 (aas ?? asLiteralAasDefaultValue) ?
-                    SqlEmit.Instance.Keyword(AnsiKeyword.As, comments) :
+                    SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments) :
                     Option<SqlKeyword>.Empty
                 , literalValue
             );
@@ -106,9 +106,9 @@ namespace Miberia.T12Data.Sql.Ast
             Comments comments = null
         ) =>
             CreateAccordingToXmlSchemaValuePostArgument(
-                Instance.Keyword(Keyword.According, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.According, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.To, comments),
-                Instance.Keyword(Keyword.XmlSchema, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.XmlSchema, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Value, comments),
                 xmlValueExpr
             );
@@ -170,7 +170,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdWhitespacePostArgument WhitespacePostArgument(Comments comments = null) =>
             CreateWhitespacePostArgument(
-                Instance.Keyword(Keyword.Whitespace, comments)
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Whitespace, comments)
             );
 
         [ExcludeFromCodeCoverage]
@@ -221,13 +221,13 @@ namespace Miberia.T12Data.Sql.Ast
         ) =>
             CreateCharacterSubstrFunctionExpr(
                 keyword,
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 stringExpression,
                 firstSeparator,
                 n1,
                 Option.New(secondSeparator),
                 Option.New(n2),
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments)
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
             );
 
         [ExcludeFromCodeCoverage]
@@ -335,9 +335,9 @@ namespace Miberia.T12Data.Sql.Ast
                 SqlEmit.Instance.Keyword(AnsiKeyword.Out, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
                 name,
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 outputTable,
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments)
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
             );
 
         [ExcludeFromCodeCoverage]
@@ -398,12 +398,12 @@ namespace Miberia.T12Data.Sql.Ast
         ) =>
             CreateTableOperator(
                 name,
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 (object)tableOperatorOnClauseSequence == null ? Sequence<TdTableOperatorOnClause>.Empty : tableOperatorOnClauseSequence,
                 Option.New(executeMap),
                 Option.New(outTableSequence),
                 Option.New(usingNameValues),
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments),
                 asCorrelationName,
                 Option.New(columnNamesSequence)
             );
@@ -485,8 +485,8 @@ namespace Miberia.T12Data.Sql.Ast
         ) =>
             CreateCalcMatrix(
                 Option.New(sysfnlibDot),
-                Instance.Keyword(Keyword.Calcmatrix, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Calcmatrix, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
                 onOption,
                 Option.New(hashBy),
@@ -495,7 +495,7 @@ namespace Miberia.T12Data.Sql.Ast
                 Option.New(calcType),
                 Option.New(output),
                 Option.New(nullHandling),
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments),
                 Option.New(asClause)
             );
 
@@ -541,10 +541,10 @@ namespace Miberia.T12Data.Sql.Ast
             Comments comments = null
         ) =>
             CreateCalcType(
-                Instance.Keyword(Keyword.Calctype, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Calctype, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 quotedString,
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments)
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
             );
 
         [ExcludeFromCodeCoverage]
@@ -567,9 +567,9 @@ namespace Miberia.T12Data.Sql.Ast
         ) =>
             CreateCharacterFunction(
                 SqlEmit.Instance.Keyword(AnsiKeyword.Character, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 (object)arguments == null ? Sequence<SqlExpr, SqlComma>.Empty : arguments,
-                SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments)
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
             );
 
         [ExcludeFromCodeCoverage]

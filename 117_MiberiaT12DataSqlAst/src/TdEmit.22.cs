@@ -31,7 +31,7 @@ public partial class TdEmit : Emit
         // The comma after the value is always emitted, even when no sort expression is given, so
         // an empty sequence yields the value followed by a comma and an empty list inside the
         // parentheses.
-        return CreateCSumFunction(Instance.Keyword(Keyword.Csum, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), value, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), sortExpression ?? Sequence<SqlOrderDirection, SqlComma> .Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateCSumFunction(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Csum, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), value, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), sortExpression ?? Sequence<SqlOrderDirection, SqlComma> .Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdCSumFunction CreateCSumFunction(TdKeyword csum, SqlPunctuator lpar, SqlExpr value, SqlPunctuator comma, Sequence<SqlOrderDirection, SqlComma> sortExpression, SqlPunctuator rpar)
@@ -72,7 +72,7 @@ public partial class TdEmit : Emit
         // The AS clause is required and is placed after the closing parenthesis, while the ON and
         // USING parts stay inside the parentheses. Either inner part may be left null and becomes
         // an empty option.
-        return CreateGeometryToRows(Instance.Keyword(Keyword.GeometryToRows, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<TdOnExpression>(onExpression), Option.New<TdUsingNameValues>(usingNameValues), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), asClause, Option.New<SqlColumnNameList>(columnNameList));
+        return CreateGeometryToRows(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.GeometryToRows, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<TdOnExpression>(onExpression), Option.New<TdUsingNameValues>(usingNameValues), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), asClause, Option.New<SqlColumnNameList>(columnNameList));
     }
     [ExcludeFromCodeCoverage]
     internal TdGeometryToRows CreateGeometryToRows(TdKeyword geometryToRows, SqlPunctuator lpar, Option<TdOnExpression> onExpression, Option<TdUsingNameValues> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause, Option<SqlColumnNameList> columnNameList)
@@ -85,7 +85,7 @@ public partial class TdEmit : Emit
     {
         // Both the value and the map option may be null, so the function can be built with nothing
         // between its parentheses.
-        return CreateHashampFunction(Instance.Keyword(Keyword.Hashamp, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<SqlExpr>(value), Option.New<TdMapOption>(mapOption), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateHashampFunction(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Hashamp, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<SqlExpr>(value), Option.New<TdMapOption>(mapOption), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdHashampFunction CreateHashampFunction(TdKeyword hashamp, SqlPunctuator lpar, Option<SqlExpr> value, Option<TdMapOption> mapOption, SqlPunctuator rpar)
@@ -96,7 +96,7 @@ public partial class TdEmit : Emit
     [ExcludeFromCodeCoverage]
     public TdHashbakampFunction HashbakampFunction(SqlExpr value = null, TdMapOption mapOption = null, Comments comments = default)
     {
-        return CreateHashbakampFunction(Instance.Keyword(Keyword.Hashbakamp, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<SqlExpr>(value), Option.New<TdMapOption>(mapOption), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateHashbakampFunction(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Hashbakamp, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<SqlExpr>(value), Option.New<TdMapOption>(mapOption), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdHashbakampFunction CreateHashbakampFunction(TdKeyword hashbakamp, SqlPunctuator lpar, Option<SqlExpr> value, Option<TdMapOption> mapOption, SqlPunctuator rpar)
@@ -136,7 +136,7 @@ public partial class TdEmit : Emit
     {
         // The data-type clause sits inside the parentheses after the path and has no separating
         // comma before it; only the object and the path are separated.
-        return CreateJsonGetValueFunction(Instance.Keyword(Keyword.JsonGetValue, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), jsonObject, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), jsonPath, asDataType, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateJsonGetValueFunction(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.JsonGetValue, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), jsonObject, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), jsonPath, asDataType, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdJsonGetValueFunction CreateJsonGetValueFunction(TdKeyword jsonGetValue, SqlPunctuator lpar, SqlExpr jsonObject, SqlPunctuator comma, SqlLiteralExpr jsonPath, TdAsDataType asDataType, SqlPunctuator rpar)
@@ -149,7 +149,7 @@ public partial class TdEmit : Emit
     {
         // This builder follows the same layout as the geometry-to-rows form, with a required AS
         // clause after the parentheses and optional ON, USING and column-name parts.
-        return CreateJsonPublish(Instance.Keyword(Keyword.Json_Publish, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<TdOnExpression>(onExpression), Option.New<TdUsingNameValues>(usingNameValues), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), asClause, Option.New<SqlColumnNameList>(columnNameList));
+        return CreateJsonPublish(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Json_Publish, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), Option.New<TdOnExpression>(onExpression), Option.New<TdUsingNameValues>(usingNameValues), SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), asClause, Option.New<SqlColumnNameList>(columnNameList));
     }
     [ExcludeFromCodeCoverage]
     internal TdJsonPublish CreateJsonPublish(TdKeyword json_Publish, SqlPunctuator lpar, Option<TdOnExpression> onExpression, Option<TdUsingNameValues> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause, Option<SqlColumnNameList> columnNameList)
@@ -191,7 +191,7 @@ public partial class TdEmit : Emit
     {
         // The quoted string is the only argument, and the keyword comes from the dialect set,
         // unlike OUTPUT below, which uses the ANSI keyword.
-        return CreateNullHandling(Instance.Keyword(Keyword.Null_handling, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), quotedString, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateNullHandling(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Null_handling, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), quotedString, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdNullHandling CreateNullHandling(TdKeyword null_handling, SqlPunctuator lpar, SqlLiteral quotedString, SqlPunctuator rpar)
@@ -215,7 +215,7 @@ public partial class TdEmit : Emit
     {
         // As with the cumulative sum, the separating comma is always present, so a missing sort
         // expression becomes an empty sequence after the comma rather than dropping the comma.
-        return CreateQuantileFunction(Instance.Keyword(Keyword.Quantile, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), quantileLiteral, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), sortExpression ?? Sequence<SqlOrderDirection , SqlComma> .Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateQuantileFunction(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Quantile, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), quantileLiteral, SqlEmit.Instance.Punctuator(Punctuator.Comma, comments), sortExpression ?? Sequence<SqlOrderDirection , SqlComma> .Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdQuantileFunction CreateQuantileFunction(TdKeyword quantile, SqlPunctuator lpar, SqlExpr quantileLiteral, SqlPunctuator comma, Sequence<SqlOrderDirection, SqlComma> sortExpression, SqlPunctuator rpar)
@@ -269,7 +269,7 @@ public partial class TdEmit : Emit
         // CreateSplitToTable must accept the library prefix, the keyword, the values, RETURNS and
         // the parenthesized element list in exactly this order. An empty element list still emits
         // RETURNS with empty parentheses.
-        return CreateSplitToTable(Option.New<TdSysfnlib>(sysfnlib), Instance.Keyword(Keyword.Strtok_split_to_table, comments), values, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returns, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), returnsElements ?? Sequence<TdReturnsElements, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
+        return CreateSplitToTable(Option.New<TdSysfnlib>(sysfnlib), Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Strtok_split_to_table, comments), values, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returns, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), returnsElements ?? Sequence<TdReturnsElements, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
 
     #endregion

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Sql.Ast
                 .Keyword(Miberia.T12Data.Sql.Ast.Keyword.Td_sysfnlib
                     , comments),
                 SqlEmit.Instance
-                .Operator(Operator.Period
+                .Operator(global::Miberia.AnsiSql.AST.Operator.Dot
                     , comments));
         }
         /// <summary>Creates a new <see cref="TdSysfnlib"/> node from the given symbols</summary>
@@ -49,7 +49,7 @@ namespace Miberia.T12Data.Sql.Ast
             return CreateSysFnLibDot(Instance.Keyword(
                     Miberia.T12Data.Sql.Ast.Keyword.Td_sysfnlib
                     , comments),
-                SqlEmit.Instance.Operator(Operator.Period
+                SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot
                     , comments));
         }
         /// <summary>Creates a new <see cref="TdSysFnLibDot"/> node from the given symbols</summary>
@@ -69,7 +69,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The SYSLIB keyword is followed by a period, and both tokens carry the same comments.
             return CreateSysLibDot(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.TdSyslib, comments),
-                SqlEmit.Instance.Operator(Operator.Period, comments));
+                SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments));
         }
         /// <summary>Creates a new <see cref="TdSysLibDot"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -89,12 +89,12 @@ namespace Miberia.T12Data.Sql.Ast
                 Miberia.AnsiSql.AST.Keyword.Table
                 , comments),
             SqlEmit.Instance.Punctuator(
-                Punctuator.LeftParenthesis
+                Punctuator.Lpar
                 , comments),
             function,
             options ?? Sequence<ITdTableFunctionOption>.Empty,
             SqlEmit.Instance.Punctuator(
-                Punctuator.RightParenthesis
+                Punctuator.Rpar
                 , comments),
             Option.New(asClause),
             Option.New(columnNamesSequence));
@@ -128,11 +128,11 @@ namespace Miberia.T12Data.Sql.Ast
             // dialect keyword from this library, while AS and the parentheses come from the ANSI
             // emitter.
             return CreateTryCast(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.TryCast, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 instring,
-                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
                 type,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdTryCast"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -189,9 +189,9 @@ namespace Miberia.T12Data.Sql.Ast
             // keyword and PHASE is a dialect keyword.
             return CreateUsingPhase(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
                 Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Phase, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 quotedString,
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdUsingPhase"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -299,11 +299,11 @@ namespace Miberia.T12Data.Sql.Ast
             // ORDER BY and RETURNING are optional and are placed after the value expression, in
             // that order, inside the parentheses.
             return CreateXmlAgg(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.XmlAgg, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 xmlValueExpr,
                 Option.New(orderBy),
                 Option.New(returning),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlAgg"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -322,11 +322,11 @@ namespace Miberia.T12Data.Sql.Ast
             // The keyword is chosen from functionName, and every token built here receives the
             // same comments value, so a comment passed in is attached to each token of the call.
             return CreateXmlCommonFunctions(Instance.XmlCommonFunctionsKeywords(functionName, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 name ?? xmlCommonFunctionsNameDefaultValue == true ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Name, comments) : Option<SqlKeyword>.Empty
                 , expr ?? Sequence<SqlExpr, SqlComma>.Empty,
                 Option.New(returning),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlCommonFunctions"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Sql.Ast
             TdOptionOnNull optionOnNull = null, SqlReturning returning = null, Comments comments = default)
         {
             return CreateXmlElement(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.XmlElement, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Name, comments),
                 elementName,
                 comma ?? xmlElementCommaDefaultValue == true ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty,
@@ -357,7 +357,7 @@ namespace Miberia.T12Data.Sql.Ast
                 Option.New(xmlValueExpr),
                 Option.New(optionOnNull),
                 Option.New(returning),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlElement"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -387,13 +387,13 @@ namespace Miberia.T12Data.Sql.Ast
             SqlReturning returning = null, Comments comments = default)
         {
             return CreateXmlForest(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.XmlForest, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 Option.New(namespaces),
                 comma ?? xmlForestCommaDefaultValue == true ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty,
                 forestElementValue ?? Sequence<SqlExpr, SqlComma>.Empty,
                 Option.New(optionOnNull),
                 Option.New(returning),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlForest"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -418,12 +418,12 @@ namespace Miberia.T12Data.Sql.Ast
             // WHITESPACE is always emitted after the preserve-or-strip choice, so callers pass
             // only that choice and the keyword comes from here.
             return CreateXmlParse(Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.XmlParse, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 Instance.DocumentContentSequenceKeyword(documentContent, comments),
                 expr,
                 preserveOrStrip,
                 Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Whitespace, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlParse"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -442,12 +442,12 @@ namespace Miberia.T12Data.Sql.Ast
             // XMLQUERY is taken from the ANSI keyword set, whereas the other XML functions in this
             // file use dialect keywords.
             return CreateXmlQuery(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.XmlQuery, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
                 xQueryExpression,
                 Option.New(passingClause),
                 Option.New(returning),
                 Option.New(onEmpty),
-                SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+                SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlQuery"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -474,7 +474,7 @@ namespace Miberia.T12Data.Sql.Ast
             // of the generated SQL.
             return CreateXmlSerialize(Instance
                 .Keyword(Miberia.T12Data.Sql.Ast.Keyword.XmlSerialize, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
             Instance.DocumentContentSequenceKeyword(documentContent, comments),
             expr,
             Option.New(asDataType),
@@ -483,7 +483,7 @@ namespace Miberia.T12Data.Sql.Ast
             Option.New(versionChar),
             Option.New(xmlDeclaration),
             Option.New(indent),
-            SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         /// <summary>Creates a new <see cref="TdXmlSerialize"/> node from the given symbols</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -20,19 +20,19 @@ namespace Miberia.T12Data.Sql.Ast
             // so reordering these arguments reorders the output. The same comments value is passed
             // to every token built here, not only to the first one.
             return this.CreateXmlValidate(
-                Instance.Keyword(Keyword.XmlValidate, comments),
-                SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LeftParent, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.XmlValidate, comments),
+                SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments),
                 keyword,
                 xmlValueExpr,
-                Instance.Keyword(Keyword.According, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.According, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.To, comments),
-                Instance.Keyword(Keyword.XmlSchema, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.XmlSchema, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Using, comments),
                 xmlValueExpr2,
                 Option.New(namespaceValue),
                 element ?? this.xmlValidateElementDefaultValue ? SqlEmit.Instance.Keyword(SqlKeywordKind.Element, comments) : Option<SqlKeyword>.Empty,
                 Option.New(xmlValidName),
-                SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RightParent, comments));
+                SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments));
         }
 
         /// <summary><para>Factory method for creating a 'XmlValidate' instance.</para></summary>
@@ -67,7 +67,7 @@ namespace Miberia.T12Data.Sql.Ast
             // ABORT is a dialect keyword and SESSION an ANSI keyword, so the two come from
             // different factories. Both receive the same comments.
             return this.CreateAbortSession(
-                Instance.Keyword(Keyword.Abort, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Abort, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Session, comments));
         }
 
@@ -89,7 +89,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // CHECKPOINT is a single dialect keyword. The node holds only this token.
             return this.CreateCheckpointGrant(
-                Instance.Keyword(Keyword.Checkpoint, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Checkpoint, comments));
         }
 
         /// <summary><para>Factory method for creating a 'CheckpointGrant' instance.</para></summary>
@@ -109,7 +109,7 @@ namespace Miberia.T12Data.Sql.Ast
             // SqlKeyword then TdKeyword parameter types of CreateConnectThrough.
             return this.CreateConnectThrough(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Connect, comments),
-                Instance.Keyword(Keyword.Through, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Through, comments));
         }
 
         /// <summary><para>Factory method for creating a 'ConnectThrough' instance.</para></summary>
@@ -130,7 +130,7 @@ namespace Miberia.T12Data.Sql.Ast
             // order and those types are required by CreateConstraintAssignment.
             return this.CreateConstraintAssignment(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Constraint, comments),
-                Instance.Keyword(Keyword.Assignment, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Assignment, comments));
         }
 
         /// <summary><para>Factory method for creating a 'ConstraintAssignment' instance.</para></summary>
@@ -193,7 +193,7 @@ namespace Miberia.T12Data.Sql.Ast
             // CreateCreateDatasetSchemaGrant is TdKeyword for this reason.
             return this.CreateCreateDatasetSchemaGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments),
-                Instance.Keyword(Keyword.Dataset, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dataset, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Schema, comments));
         }
 
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Ast
             // the combined value.
             return this.CreateCreateGlopGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments),
-                Instance.Keyword(Keyword.Glop, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Glop, comments),
                 (set ?? this.createGlopGrantSetDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments) : Option<SqlKeyword>.Empty);
         }
 
@@ -243,7 +243,7 @@ namespace Miberia.T12Data.Sql.Ast
             // MACRO exists only in the dialect set; CREATE comes from the ANSI set.
             return this.CreateCreateMacroGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments),
-                Instance.Keyword(Keyword.Macro, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments));
         }
 
         /// <summary><para>Factory method for creating a 'CreateMacroGrant' instance.</para></summary>
@@ -389,7 +389,7 @@ namespace Miberia.T12Data.Sql.Ast
             // SCHEMA, matching CreateDropDatasetSchemaGrant.
             return this.CreateDropDatasetSchemaGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Drop, comments),
-                Instance.Keyword(Keyword.Dataset, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dataset, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Schema, comments));
         }
 
@@ -413,7 +413,7 @@ namespace Miberia.T12Data.Sql.Ast
             // dropGlopGrantSetDefaultValue. The two grants can therefore default differently.
             return this.CreateDropGlopGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Drop, comments),
-                Instance.Keyword(Keyword.Glop, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Glop, comments),
                 (set ?? this.dropGlopGrantSetDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments) : Option<SqlKeyword>.Empty);
         }
 
@@ -435,7 +435,7 @@ namespace Miberia.T12Data.Sql.Ast
             // MACRO is a dialect keyword; DROP is an ANSI keyword.
             return this.CreateDropMacroGrant(
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Drop, comments),
-                Instance.Keyword(Keyword.Macro, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments));
         }
 
         /// <summary><para>Factory method for creating a 'DropMacroGrant' instance.</para></summary>
@@ -514,7 +514,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // DUMP is a single dialect keyword.
             return this.CreateDumpGrant(
-                Instance.Keyword(Keyword.Dump, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dump, comments));
         }
 
         /// <summary><para>Factory method for creating a 'DumpGrant' instance.</para></summary>
@@ -532,7 +532,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // GLOP comes from the dialect set and MEMBER from the ANSI set, in that order.
             return this.CreateGlopMemberGrant(
-                Instance.Keyword(Keyword.Glop, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Glop, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Member, comments));
         }
 
@@ -553,7 +553,7 @@ namespace Miberia.T12Data.Sql.Ast
             // MACRO alone is a dialect keyword. The same keyword kind also appears as the second
             // token of CreateMacroGrant and DropMacroGrant.
             return this.CreateMacroGrant(
-                Instance.Keyword(Keyword.Macro, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments));
         }
 
         /// <summary><para>Factory method for creating a 'MacroGrant' instance.</para></summary>
@@ -571,7 +571,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // MONITOR is a dialect keyword and RESOURCE an ANSI keyword.
             return this.CreateMonitorResourceGrant(
-                Instance.Keyword(Keyword.Monitor, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Monitor, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Resource, comments));
         }
 
@@ -591,7 +591,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // MONITOR SESSION reuses the ANSI SESSION keyword that AbortSession also uses.
             return this.CreateMonitorSessionGrant(
-                Instance.Keyword(Keyword.Monitor, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Monitor, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Session, comments));
         }
 
@@ -611,7 +611,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // OVERRIDE is a dialect keyword and DELETE an ANSI keyword.
             return this.CreateOverrideDeleteGrant(
-                Instance.Keyword(Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Delete, comments));
         }
 
@@ -633,8 +633,8 @@ namespace Miberia.T12Data.Sql.Ast
             // Both OVERRIDE and DUMP are dialect keywords, so both parameters of
             // CreateOverrideDumpGrant are TdKeyword.
             return this.CreateOverrideDumpGrant(
-                Instance.Keyword(Keyword.Override, comments),
-                Instance.Keyword(Keyword.Dump, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dump, comments));
         }
 
         /// <summary><para>Factory method for creating a 'OverrideDumpGrant' instance.</para></summary>
@@ -653,7 +653,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // OVERRIDE is a dialect keyword and INSERT an ANSI keyword.
             return this.CreateOverrideInsertGrant(
-                Instance.Keyword(Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Insert, comments));
         }
 
@@ -673,8 +673,8 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Both OVERRIDE and RESTORE are dialect keywords.
             return this.CreateOverrideRestoreGrant(
-                Instance.Keyword(Keyword.Override, comments),
-                Instance.Keyword(Keyword.Restore, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Restore, comments));
         }
 
         /// <summary><para>Factory method for creating a 'OverrideRestoreGrant' instance.</para></summary>
@@ -693,7 +693,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // OVERRIDE is a dialect keyword and SELECT an ANSI keyword.
             return this.CreateOverrideSelectGrant(
-                Instance.Keyword(Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Select, comments));
         }
 
@@ -713,7 +713,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // OVERRIDE is a dialect keyword and UPDATE an ANSI keyword.
             return this.CreateOverrideUpdateGrant(
-                Instance.Keyword(Keyword.Override, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments),
                 SqlEmit.Instance.Keyword(SqlKeywordKind.Update, comments));
         }
 
@@ -733,7 +733,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // RESTORE is a single dialect keyword.
             return this.CreateRestoreGrant(
-                Instance.Keyword(Keyword.Restore, comments));
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Restore, comments));
         }
 
         /// <summary><para>Factory method for creating a 'RestoreGrant' instance.</para></summary>

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Add = Miberia.AnsiSql.AST.Add;
 using Zenletia.Common.AST;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast;
 
@@ -13,7 +13,7 @@ public partial class TdEmit : Emit
         // ROLLFORWARD comes from this dialect's keyword set and DATABASE from the ANSI set; the
         // two keyword node types differ, so the internal twin takes one of each.
         return this.CreateRollforwardDatabaseGrant(
-            rollforward: Instance.Keyword(Keyword.Rollforward, comments), 
+            rollforward: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Rollforward, comments), 
             database: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Database, comments));
     }
     
@@ -36,7 +36,7 @@ public partial class TdEmit : Emit
         return this.CreateSetResourceRateGrant(
             @set: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Set, comments), 
             resource: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Resource, comments), 
-            rate: Instance.Keyword(Keyword.Rate, comments));
+            rate: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Rate, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -59,7 +59,7 @@ public partial class TdEmit : Emit
         return this.CreateSetSessionRateGrant(
             @set: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Set, comments), 
             session: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Session, comments), 
-            rate: Instance.Keyword(Keyword.Rate, comments));
+            rate: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Rate, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -82,7 +82,7 @@ public partial class TdEmit : Emit
         // Only the UDT keyword is filled in here; the grant keyword node is supplied by the
         // caller.
         return this.CreateUdtGrant(
-            udt: Instance.Keyword(Keyword.Udt, comments), 
+            udt: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Udt, comments), 
             grant: grant);
     }
     
@@ -100,7 +100,7 @@ public partial class TdEmit : Emit
     public TdUdtmethodGrant UdtmethodGrant(
         Comments comments = null)
     {
-        return this.CreateUdtmethodGrant(udtmethod: Instance.Keyword(Keyword.Udtmethod, comments));
+        return this.CreateUdtmethodGrant(udtmethod: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Udtmethod, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -113,7 +113,7 @@ public partial class TdEmit : Emit
     public TdUdttypeGrant UdttypeGrant(
         Comments comments = null)
     {
-        return this.CreateUdttypeGrant(udttype: Instance.Keyword(Keyword.Udttype, comments));
+        return this.CreateUdttypeGrant(udttype: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Udttype, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -126,7 +126,7 @@ public partial class TdEmit : Emit
     public TdUdtusageGrant UdtusageGrant(
         Comments comments = null)
     {
-        return this.CreateUdtusageGrant(udtusage: Instance.Keyword(Keyword.Udtusage, comments));
+        return this.CreateUdtusageGrant(udtusage: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Udtusage, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -143,7 +143,7 @@ public partial class TdEmit : Emit
         // order.
         return this.CreateWithDatasetSchemaGrant(
             @with: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments), 
-            dataset: Instance.Keyword(Keyword.Dataset, comments), 
+            dataset: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dataset, comments), 
             @schema: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Schema, comments));
     }
     
@@ -166,7 +166,7 @@ public partial class TdEmit : Emit
         // ZONE is an ANSI keyword and OVERRIDE a dialect keyword.
         return this.CreateZoneOverrideGrant(
             zone: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Zone, comments), 
-            @override: Instance.Keyword(Keyword.Override, comments));
+            @override: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Override, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -186,7 +186,7 @@ public partial class TdEmit : Emit
     {
         // HELP is a dialect keyword and VIEW an ANSI keyword; the view name is taken as given.
         return this.CreateHelpView(
-            help: Instance.Keyword(Keyword.Help, comments), 
+            help: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Help, comments), 
             view: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.View, comments), 
             name: name);
     }
@@ -213,7 +213,7 @@ public partial class TdEmit : Emit
         // emitted; passing false leaves the option empty rather than null, so the node always
         // holds an Option.
         return this.CreateJsonArrayAccess(
-            doubleDot: (doubleDot ?? jsonArrayAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoublePeriod, comments) : Option<SqlOperator>.Empty, 
+            doubleDot: (doubleDot ?? jsonArrayAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoubleDot, comments) : Option<SqlOperator>.Empty, 
             array: array);
     }
     
@@ -233,9 +233,9 @@ public partial class TdEmit : Emit
         Comments comments = null)
     {
         return this.CreateJsonArrayStep(
-            lbracket: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LBRACKET, comments), 
+            lbracket: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lbracket, comments), 
             stepElement: stepElement, 
-            rbracket: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RBRACKET, comments));
+            rbracket: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rbracket, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -266,7 +266,8 @@ public partial class TdEmit : Emit
         // When the sequence is empty the node is built with a default location, so an empty index
         // list carries no source position; a non-empty one goes through the constructor that takes
         // none. The condition tests IsEmpty twice, which is the same as testing it once.
-        return indexList.IsEmpty && indexList.IsEmpty ? new TdJsonArrayStepIndexList(indexList: indexList, location: default(LocationInfo)) : new TdJsonArrayStepIndexList(indexList: indexList);
+        LocationInfo location = default;
+        return indexList.IsEmpty && indexList.IsEmpty ? new TdJsonArrayStepIndexList(indexList: indexList, locationInfo: ref location) : new TdJsonArrayStepIndexList(indexList: indexList);
     }
     
     [ExcludeFromCodeCoverage]
@@ -372,8 +373,8 @@ public partial class TdEmit : Emit
         // and a ".." operator can be present at once; nothing here prevents that combination. Each
         // operator receives the same comments object.
         return this.CreateJsonObjectMemberAccess(
-            dot: (dot ?? jsonObjectMemberAccessDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Period, comments) : Option<SqlOperator>.Empty, 
-            doubleDot: (doubleDot ?? jsonObjectMemberAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoublePeriod, comments) : Option<SqlOperator>.Empty, 
+            dot: (dot ?? jsonObjectMemberAccessDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Dot, comments) : Option<SqlOperator>.Empty, 
+            doubleDot: (doubleDot ?? jsonObjectMemberAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoubleDot, comments) : Option<SqlOperator>.Empty, 
             name: name);
     }
     
@@ -396,8 +397,8 @@ public partial class TdEmit : Emit
         Comments comments = null)
     {
         return this.CreateJsonWildcardAccess(
-            dot: (dot ?? jsonWildcardAccessDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Period, comments) : Option<SqlOperator>.Empty, 
-            doubleDot: (doubleDot ?? jsonWildcardAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoublePeriod, comments) : Option<SqlOperator>.Empty, 
+            dot: (dot ?? jsonWildcardAccessDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.Dot, comments) : Option<SqlOperator>.Empty, 
+            doubleDot: (doubleDot ?? jsonWildcardAccessDoubleDotDefaultValue) ? SqlEmit.Instance.Operator(AnsiSql.AST.Operator.DoubleDot, comments) : Option<SqlOperator>.Empty, 
             pointer: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Pointer, comments));
     }
     
@@ -423,7 +424,7 @@ public partial class TdEmit : Emit
         return this.CreateApproximateNumericLiteral(
             sign: Option.New(sign), 
             literal: literal, 
-            e: Instance.Keyword(Keyword.E, comments), 
+            e: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.E, comments), 
             exponent: exponent);
     }
     
@@ -471,9 +472,9 @@ public partial class TdEmit : Emit
         // source order, so the parentheses are always present.
         return this.CreateCurrentTimestampLiteral(
             current_Timestamp: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Current_Timestamp, comments), 
-            lpar: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.LPAR, comments), 
+            lpar: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Lpar, comments), 
             literal: literal, 
-            rpar: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.RPAR, comments));
+            rpar: SqlEmit.Instance.Punctuator(AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [ExcludeFromCodeCoverage]
@@ -567,13 +568,13 @@ public partial class TdEmit : Emit
         // so the same comments are attached to each token built here.
         return this.CreateBeginIsolatedLoading(
             begin: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Begin, comments), 
-            concurrent: (concurrent ?? beginIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
-            isolated: Instance.Keyword(Keyword.Isolated, comments), 
-            loading: Instance.Keyword(Keyword.Loading, comments), 
+            concurrent: (concurrent ?? beginIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
+            isolated: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Isolated, comments), 
+            loading: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Loading, comments), 
             on: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.On, comments), 
             tables: tables ?? Sequence<SqlName, SqlComma>.Empty, 
             @using: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Using, comments), 
-            query_Band: Instance.Keyword(Keyword.Query_Band, comments), 
+            query_Band: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Query_Band, comments), 
             queryBandValue: queryBandValue, 
             inSession: Option.New(inSession));
     }
@@ -611,12 +612,12 @@ public partial class TdEmit : Emit
         Comments comments = null)
     {
         return this.CreateCheckpointIsolatedLoading(
-            checkpoint: Instance.Keyword(Keyword.Checkpoint, comments), 
-            concurrent: (concurrent ?? checkpointIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
-            isolated: Instance.Keyword(Keyword.Isolated, comments), 
-            loading: Instance.Keyword(Keyword.Loading, comments), 
+            checkpoint: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Checkpoint, comments), 
+            concurrent: (concurrent ?? checkpointIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
+            isolated: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Isolated, comments), 
+            loading: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Loading, comments), 
             @for: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.For, comments), 
-            query_Band: Instance.Keyword(Keyword.Query_Band, comments), 
+            query_Band: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Query_Band, comments), 
             queryBandValue: queryBandValue);
     }
     
@@ -648,12 +649,12 @@ public partial class TdEmit : Emit
         Comments comments = null)
     {
         return this.CreateEndIsolatedLoading(
-            end: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End, comments), 
-            concurrent: (concurrent ?? endIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
-            isolated: Instance.Keyword(Keyword.Isolated, comments), 
-            loading: Instance.Keyword(Keyword.Loading, comments), 
+            end_: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.End_, comments), 
+            concurrent: (concurrent ?? endIsolatedLoadingConcurrentDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Concurrent, comments) : Option<TdKeyword>.Empty, 
+            isolated: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Isolated, comments), 
+            loading: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Loading, comments), 
             @for: SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.For, comments), 
-            query_Band: Instance.Keyword(Keyword.Query_Band, comments), 
+            query_Band: Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Query_Band, comments), 
             queryBandValue: queryBandValue, 
             overrideSession: Option.New(overrideSession));
     }

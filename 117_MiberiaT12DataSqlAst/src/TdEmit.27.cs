@@ -15,7 +15,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		{
 			// The same comments value is attached to every keyword this builder creates.
 			return CreateBegingQueryLoggingWithOptions(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
 				options is null ? Zenletia.Common.AST.Sequence<TdBeginQueryLoggingOption, SqlComma>.Empty : options);
 		}
 		
@@ -32,12 +32,12 @@ namespace Miberia.T12Data.Sql.Ast {
 			// object clauses after them. CreateBeginLogging takes them positionally, so changing
 			// this order changes the node's layout.
 			return CreateBeginLogging(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BEGIN, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				(denials.HasValue ? denials.Value : beginLoggingDenialsDefaultValue) ? Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Denials, comments) : Zenletia.Common.AST.Option<TdKeyword>.Empty,
-				(with.HasValue ? with.Value : beginLoggingWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
-				(text.HasValue ? text.Value : beginLoggingTextDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TEXT, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				(with.HasValue ? with.Value : beginLoggingWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
+				(text.HasValue ? text.Value : beginLoggingTextDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Text, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				Zenletia.Common.AST.Option.New(loggingFrecuency),
 				Zenletia.Common.AST.Option.New(forConstraint),
 				operations,
@@ -57,8 +57,8 @@ namespace Miberia.T12Data.Sql.Ast {
 			// index-analysis, WITH and INTO clauses in the statement. Each optional clause is null
 			// when absent and is wrapped by Option.New.
 			return CreateBeginQueryCapture(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BEGIN, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Capture, comments),
 				Zenletia.Common.AST.Option.New(forIndezalnoTiais),
 				Zenletia.Common.AST.Option.New(@with),
@@ -77,8 +77,8 @@ namespace Miberia.T12Data.Sql.Ast {
 			// The required ON target comes last, after the optional WITH options, MODE and LIMIT
 			// clauses, matching the order in the statement.
 			return CreateBeginQueryLogging(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BEGIN, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				Zenletia.Common.AST.Option.New(withOptions),
 				Zenletia.Common.AST.Option.New(mode),
@@ -95,7 +95,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdByUsers ByUsers(Zenletia.Common.AST.Sequence<SqlName, SqlComma> userNames = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateByUsers(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
 				userNames is null ? Zenletia.Common.AST.Sequence<SqlName, SqlComma>.Empty : userNames);
 		}
 		
@@ -110,12 +110,12 @@ namespace Miberia.T12Data.Sql.Ast {
 			// Unlike BeginLogging, this statement has no logging-frequency slot, and operations
 			// come right after ON, before the constraint clause.
 			return CreateEndLogging(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.END, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				(denials.HasValue ? denials.Value : endLoggingDenialsDefaultValue) ? Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Denials, comments) : Zenletia.Common.AST.Option<TdKeyword>.Empty,
-				(with.HasValue ? with.Value : endLoggingWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
-				(text.HasValue ? text.Value : endLoggingTextDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TEXT, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				(with.HasValue ? with.Value : endLoggingWithDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
+				(text.HasValue ? text.Value : endLoggingTextDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Text, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty,
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				operations,
 				Zenletia.Common.AST.Option.New(forConstraint),
 				Zenletia.Common.AST.Option.New(byUsers),
@@ -131,8 +131,8 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdEndQueryCapture EndQueryCapture(Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateEndQueryCapture(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.END, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Capture, comments));
 		}
 		
@@ -145,8 +145,8 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdEndQueryLogging EndQueryLogging(TdQueryLoggingOn on, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateEndQueryLogging(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.END, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				on);
 		}
@@ -163,9 +163,9 @@ namespace Miberia.T12Data.Sql.Ast {
 			// it.
 			return CreateFlushQueryLogging(
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Flush, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
 				flushOptions);
 		}
 		
@@ -178,8 +178,8 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdForConstraint ForConstraint(SqlName name, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateForConstraint(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CONSTRAINT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Constraint, comments),
 				name);
 		}
 		
@@ -192,7 +192,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdOnLogAccessObjects OnLogAccessObjects(Zenletia.Common.AST.Sequence<TdLogAccessObject, SqlComma> logAccessObject = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateOnLogAccessObjects(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				logAccessObject is null ? Zenletia.Common.AST.Sequence<TdLogAccessObject, SqlComma>.Empty : logAccessObject);
 		}
 		
@@ -205,7 +205,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdQueryCaptureAsWorkload QueryCaptureAsWorkload(SqlName name, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateQueryCaptureAsWorkload(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Workload, comments),
 				name);
 		}
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdQueryCaptureForIndezalnoTiais QueryCaptureForIndezalnoTiais(Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateQueryCaptureForIndezalnoTiais(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Index_Analysis, comments));
 		}
 		
@@ -232,7 +232,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdQueryCaptureInto QueryCaptureInto(SqlName qcdName, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateQueryCaptureInto(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INTO, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments),
 				qcdName);
 		}
 		
@@ -245,7 +245,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdQueryCaptureWith QueryCaptureWith(Zenletia.Common.AST.Sequence<TdQueryCaptureWithOption, SqlComma> options = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateQueryCaptureWith(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
 				options is null ? Zenletia.Common.AST.Sequence<TdQueryCaptureWithOption, SqlComma>.Empty : options);
 		}
 		
@@ -260,7 +260,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			// The first condition is required and the second is optional, so a LIMIT clause holds
 			// one or two conditions and never none.
 			return CreateQueryLoggingLimit(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LIMIT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Limit, comments),
 				condition1,
 				Zenletia.Common.AST.Option.New(condition2));
 		}
@@ -289,7 +289,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			// This takes either the keyword or a single user name as one choice, plus an optional
 			// ACCOUNT clause.
 			return CreateQueryLoggingOnAllUser(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				allOrUserName,
 				Zenletia.Common.AST.Option.New(account));
 		}
@@ -306,7 +306,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			// expression sequence or a single literal.
 			return CreateQueryLoggingOnAllUserAccount(
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Account, comments),
-				SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.EQ, comments),
+				SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
 				userAccounts);
 		}
 		
@@ -321,9 +321,9 @@ namespace Miberia.T12Data.Sql.Ast {
 			// ON, APPLNAME and the EQ operator are fixed; only the list of application names
 			// varies.
 			return CreateQueryLoggingOnApplName(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.ApplName, comments),
-				SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.EQ, comments),
+				SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments),
 				applicationNames);
 		}
 		
@@ -336,7 +336,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdQueryLoggingOnUserOrDatabase QueryLoggingOnUserOrDatabase(Zenletia.Common.AST.Sequence<SqlName, SqlComma> userOrDabataseNames = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateQueryLoggingOnUserOrDatabase(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
 				userOrDabataseNames is null ? Zenletia.Common.AST.Sequence<SqlName, SqlComma>.Empty : userOrDabataseNames);
 		}
 		
@@ -352,7 +352,7 @@ namespace Miberia.T12Data.Sql.Ast {
 			// keyword, so the two can share option builders such as BegingQueryLoggingWithOptions.
 			return CreateReplaceQueryLogging(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				Zenletia.Common.AST.Option.New(withOptions),
 				Zenletia.Common.AST.Option.New(mode),
@@ -369,8 +369,8 @@ namespace Miberia.T12Data.Sql.Ast {
 		public TdShowQueryLogging ShowQueryLogging(TdQueryLoggingOn on, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments)) 
 		{
 			return CreateShowQueryLogging(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SHOW, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Show, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Logging, comments),
 				on);
 		}

@@ -159,7 +159,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// comments, and a default alias is wrapped by Option.New so the node never holds a
 			// bare null.
 			return CreateEql(
-				left,Instance.Operator(Operator.EQExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.EQExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -179,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateGt(
-				left,Instance.Operator(Operator.GTExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.GTExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -199,7 +199,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateGtEq(
-				left,Instance.Operator(Operator.GEExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.GEExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateLt(
-				left,Instance.Operator(Operator.LTExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.LTExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -239,7 +239,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateLtEq(
-				left,Instance.Operator(Operator.LEExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.LEExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -259,7 +259,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateNe(
-				left,Instance.Operator(Operator.NEExt, comments),Option.New(alias),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.NEExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -282,7 +282,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// from NEExt; Ne produces the single-operator form, so the two nodes print
 			// differently.
 			return CreateNotEq(
-				left,not,Instance.Operator(Operator.EQExt, comments),Option.New(alias),right
+				left,not,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.EQExt, comments),Option.New(alias),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -302,7 +302,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateConcatenation(
-				left,Instance.Operator(Operator.T12CONCAT, comments),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.T12CONCAT, comments),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -322,7 +322,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreatePIntersectExpr(
-				left,Instance.Operator(Operator.PIntersect, comments),right
+				left,Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.PIntersect, comments),right
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -343,7 +343,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// Tokens are listed in the order they are printed, OPTION ABSENT ON NULL; every
 			// keyword shares the caller's comments.
 			return CreateOptionAbsentOnNull(
-				SqlEmit.Instance.Keyword(AnsiKeyword.Option, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Option_, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Absent, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments)
@@ -368,7 +368,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// words come from the ANSI set through SqlEmit; the Create methods therefore take a
 			// TdKeyword in that position.
 			return CreateOptionEmptyOnNull(
-				SqlEmit.Instance.Keyword(AnsiKeyword.Option, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Option_, comments),
 				Instance.Keyword(KeywordType.Empty, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments)
@@ -390,7 +390,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateOptionNilOnNoContent(
-				SqlEmit.Instance.Keyword(AnsiKeyword.Option, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Option_, comments),
 				Instance.Keyword(KeywordType.Nil, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.No, comments),
@@ -413,7 +413,7 @@ namespace Miberia.T12Data.Sql.Ast
 		)
 		{
 			return CreateOptionNilOnNull(
-				SqlEmit.Instance.Keyword(AnsiKeyword.Option, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Option_, comments),
 				Instance.Keyword(KeywordType.Nil, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments)
@@ -437,7 +437,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// NULL appears twice, once as the option value and once after ON, so two separate
 			// keyword tokens are created.
 			return CreateOptionNullOnNull(
-				SqlEmit.Instance.Keyword(AnsiKeyword.Option, comments),
+				SqlEmit.Instance.Keyword(AnsiKeyword.Option_, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
 				SqlEmit.Instance.Keyword(AnsiKeyword.Null, comments)
@@ -734,12 +734,12 @@ namespace Miberia.T12Data.Sql.Ast
 			// and the closing parenthesis. Reordering the arguments would reorder the printed
 			// text.
 			return CreateRangeN(
-				Instance.Keyword(KeywordType.Range_N, comments), 	SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments),
+				Instance.Keyword(KeywordType.Range_N, comments), 	SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
 				testExpr,
 				SqlEmit.Instance.Keyword(AnsiKeyword.Between, comments),
 				expression is null ? Sequence<TdRangeNExpression, SqlComma>.Empty : expression,
 				Option.New(noRangeUnknown),
-				SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments)
+				SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
 			);
 		}
 	}

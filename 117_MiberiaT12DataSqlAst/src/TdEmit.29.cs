@@ -35,7 +35,7 @@ public partial class TdEmit : Emit
     {
         // The single comments value is attached to ALTER, CONSTRAINT and AS alike. A null
         // alterOption becomes an empty option, leaving the node ending at AS.
-        return CreateAlterConstraint(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Constraint, comments), name, SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), Option.New(alterOption));
+        return CreateAlterConstraint(SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Constraint, comments), name, SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), Option.New(alterOption));
     }
     [ExcludeFromCodeCoverage]
     internal TdAlterConstraint CreateAlterConstraint(SqlKeyword alter, SqlKeyword constraint, SqlName name, SqlKeyword aas, Option<TdAlterOption> alterOption)
@@ -69,7 +69,7 @@ public partial class TdEmit : Emit
     {
         // A null expressionValues yields an empty sequence, so the parentheses are still emitted
         // and the result reads as VALUES with an empty list rather than omitting the clause.
-        return CreateAlterValues(SqlEmit.Instance.Keyword(AnsiKeyword.Values, comments), SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), expressionValues ?? Sequence<TdAlterValuesExpression, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+        return CreateAlterValues(SqlEmit.Instance.Keyword(AnsiKeyword.Values, comments), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), expressionValues ?? Sequence<TdAlterValuesExpression, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal TdAlterValues CreateAlterValues(SqlKeyword values, SqlPunctuator lpar, Sequence<TdAlterValuesExpression, SqlComma> expressionValues, SqlPunctuator rpar)
@@ -209,7 +209,7 @@ public partial class TdEmit : Emit
         // The UPDATE keyword is emitted only when update is true, or when update is null and
         // setQueryBandUpdateDefaultValue is true; passing false suppresses it even if the default
         // is true. The assign operator always sits between QUERY_BAND and the specification.
-        return CreateSetQueryBand(SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments), Instance.Keyword(TdSql.Ast.Keyword.Query_Band, comments), SqlEmit.Instance.Operator(Operator.Assign, comments), queryBandSpecification, (update ?? setQueryBandUpdateDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Update, comments) : Option<SqlKeyword>.Empty, forSetQueryBand);
+        return CreateSetQueryBand(SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments), Instance.Keyword(TdSql.Ast.Keyword.Query_Band, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), queryBandSpecification, (update ?? setQueryBandUpdateDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Update, comments) : Option<SqlKeyword>.Empty, forSetQueryBand);
     }
     [ExcludeFromCodeCoverage]
     internal TdSetQueryBand CreateSetQueryBand(SqlKeyword @set, TdKeyword query_Band, SqlOperator assign, SqlExpr queryBandSpecification, Option<SqlKeyword> update, TdForSetQueryBand forSetQueryBand)
@@ -232,7 +232,7 @@ public partial class TdEmit : Emit
     public TdSetSessionCalendar SetSessionCalendar(SqlSetSessionAbstract setSession, TdCalendarValueKeyword calendarName, Comments comments = default)
     {
         // The assign operator is always emitted between CALENDAR and the calendar name.
-        return CreateSetSessionCalendar(setSession, Instance.Keyword(TdSql.Ast.Keyword.Calendar, comments), SqlEmit.Instance.Operator(Operator.Assign, comments), calendarName);
+        return CreateSetSessionCalendar(setSession, Instance.Keyword(TdSql.Ast.Keyword.Calendar, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), calendarName);
     }
     [ExcludeFromCodeCoverage]
     internal TdSetSessionCalendar CreateSetSessionCalendar(SqlSetSessionAbstract setSession, TdKeyword calendar, SqlOperator assign, TdCalendarValueKeyword calendarName)
@@ -276,7 +276,7 @@ public partial class TdEmit : Emit
     public TdSetSessionDateform SetSessionDateform(SqlSetSessionAbstract setSession, TdDateformKeyword dateformValue, Comments comments = default)
     {
         // The assign operator is always emitted between DATEFORM and its value.
-        return CreateSetSessionDateform(setSession, Instance.Keyword(TdSql.Ast.Keyword.Dateform, comments), SqlEmit.Instance.Operator(Operator.Assign, comments), dateformValue);
+        return CreateSetSessionDateform(setSession, Instance.Keyword(TdSql.Ast.Keyword.Dateform, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), dateformValue);
     }
     [ExcludeFromCodeCoverage]
     internal TdSetSessionDateform CreateSetSessionDateform(SqlSetSessionAbstract setSession, TdKeyword dateform, SqlOperator assign, TdDateformKeyword dateformValue)

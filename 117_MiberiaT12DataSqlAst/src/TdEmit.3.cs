@@ -17,7 +17,7 @@ namespace Miberia.T12Data.Sql.Ast
             // the ANSI set.
             return CreateAlterOptionsDropInconsistent(
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop,comments),
-                 Instance.Keyword(Keyword.Inconsistent,comments),
+                 Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Inconsistent,comments),
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.References,comments)
             );
         }

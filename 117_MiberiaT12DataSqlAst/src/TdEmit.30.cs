@@ -154,9 +154,9 @@ namespace Miberia.T12Data.Sql.Ast
             // sequence, so the node always has a list and renders as an empty pair of parentheses
             // rather than holding null.
             return CreateColumnNamesSequence(
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 (columnNames is null ? Sequence<SqlExpr, SqlComma>.Empty : columnNames),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
     
         [ExcludeFromCodeCoverage]
@@ -179,9 +179,9 @@ namespace Miberia.T12Data.Sql.Ast
             // As with column names, a null expression list is replaced by the empty sequence and
             // both parentheses share the comments.
             return CreateExpressionSequence(
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 (expressions is null ? Sequence<SqlExpr, SqlComma>.Empty : expressions),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
     
         [ExcludeFromCodeCoverage]
@@ -453,7 +453,7 @@ namespace Miberia.T12Data.Sql.Ast
                 ((!@with.HasValue ? batchReferencesSpecificationWithDefaultValue : @with.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments) : Option<SqlKeyword>.Empty),
                 ((!no.HasValue ? batchReferencesSpecificationNoDefaultValue : no.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments) : Option<SqlKeyword>.Empty),
                 ((!check.HasValue ? batchReferencesSpecificationCheckDefaultValue : check.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments) : Option<SqlKeyword>.Empty),
-                ((!option_.HasValue ? batchReferencesSpecificationOption_DefaultValue : option_.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Option, comments) : Option<SqlKeyword>.Empty),
+                ((!option_.HasValue ? batchReferencesSpecificationOption_DefaultValue : option_.Value) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Option_, comments) : Option<SqlKeyword>.Empty),
                 referencedTableAndColumns,
                 (options is null ? Sequence<ISqlColumnDefinitionOption>.Empty : options));
         }
@@ -492,10 +492,10 @@ namespace Miberia.T12Data.Sql.Ast
             return CreateJsonKeysTableOperator(
                 Option.New<TdSysFnLibDot>(tdSysfnlibDot),
                 Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.JsonKeys, comments),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 onExpression,
                 Option.New<TdJsonKeysUsingClause>(usingNameValues),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 asClause);
         }
     
@@ -551,9 +551,9 @@ namespace Miberia.T12Data.Sql.Ast
             // comments.
             return CreateNameValuePair(
                 name,
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 value,
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
     
         [ExcludeFromCodeCoverage]
@@ -583,10 +583,10 @@ namespace Miberia.T12Data.Sql.Ast
             return CreateJsonPublishTableOperator(
                 Option.New<TdSysFnLibDot>(tdSysfnlibDot),
                 Instance.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Json_Publish, comments),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 onClause,
                 Option.New<TdUsingNameValues>(usingNameValues),
-                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 asClause);
         }
     

@@ -51,7 +51,7 @@ public partial class TdEmit : Emit
             hash: SqlEmit.Instance.Keyword(AnsiKeyword.Hash, comments),
             index: SqlEmit.Instance.Keyword(AnsiKeyword.Index, comments),
             indexName: indexName,
-            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Coma, comments),
+            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Comma, comments),
             mapOption: mapOption
         );
     }
@@ -85,7 +85,7 @@ public partial class TdEmit : Emit
             join: SqlEmit.Instance.Keyword(AnsiKeyword.Join, comments),
             index: SqlEmit.Instance.Keyword(AnsiKeyword.Index, comments),
             name: name,
-            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Coma, comments),
+            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Comma, comments),
             mapOption: mapOption
         );
     }
@@ -117,7 +117,7 @@ public partial class TdEmit : Emit
             alter: SqlEmit.Instance.Keyword(AnsiKeyword.Alter, comments),
             table: SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
             name: name,
-            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Coma, comments),
+            comma: SqlEmit.Instance.Punctuator(AnsiPunctuator.Comma, comments),
             mapOption: mapOption
         );
     }
@@ -292,7 +292,7 @@ public partial class TdEmit : Emit
     {
         return CreateAsClause(
             aas: (aas ?? asClauseAasDefaultValue)
-                ? SqlEmit.Instance.Keyword(AnsiKeyword.As, comments)
+                ? SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments)
                 : Option<SqlKeyword>.Empty,
             name: name,
             columnNameList: Option.New(columnNameList)
@@ -320,7 +320,7 @@ public partial class TdEmit : Emit
     )
     {
         return CreateAsDataType(
-            aas: SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+            aas: SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
             dataType: dataType,
             dataTypeAttribute: Option.New(dataTypeAttribute)
         );
@@ -347,7 +347,7 @@ public partial class TdEmit : Emit
     )
     {
         return CreateAsDeferredLocator(
-            aas: SqlEmit.Instance.Keyword(AnsiKeyword.As, comments),
+            aas: SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments),
             deferredOrLocator: deferredOrLocator
         );
     }
@@ -371,7 +371,7 @@ public partial class TdEmit : Emit
         return CreateAssignmentStat(
             set: SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments),
             left: left,
-            equal: SqlEmit.Instance.Operator(AnsiOperator.Eq, comments),
+            equal: SqlEmit.Instance.Operator(AnsiOperator.Equal, comments),
             right: right
         );
     }
@@ -394,7 +394,7 @@ public partial class TdEmit : Emit
     public TdAssignNumber AssignNumber(SqlLiteral number, Comments comments = default)
     {
         return CreateAssignNumber(
-            assign: SqlEmit.Instance.Operator(AnsiOperator.Tilde, comments),
+            assign: SqlEmit.Instance.Operator(AnsiOperator.BitwiseNot, comments),
             number: number
         );
     }
@@ -462,7 +462,7 @@ public partial class TdEmit : Emit
             begin: SqlEmit.Instance.Keyword(AnsiKeyword.Begin, comments),
             request: Instance.Keyword(Ast.Keyword.Request, comments),
             statements: statements ?? Sequence<ISqlStatement>.Empty,
-            end_: SqlEmit.Instance.Keyword(AnsiKeyword.End, comments),
+            end_: SqlEmit.Instance.Keyword(AnsiKeyword.End_, comments),
             request2: Instance.Keyword(Ast.Keyword.Request, comments)
         );
     }
@@ -530,10 +530,10 @@ public partial class TdEmit : Emit
     {
         return CreateCaseN(
             case_N: Instance.Keyword(Ast.Keyword.Case_N, comments),
-            lpar: SqlEmit.Instance.Punctuator(AnsiPunctuator.LeftParenthesis, comments),
+            lpar: SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments),
             conditionalExpressions: conditionalExpressions ?? Sequence<SqlExpr, SqlComma>.Empty,
             noCaseUnknown: Option.New(noCaseUnknown),
-            rpar: SqlEmit.Instance.Punctuator(AnsiPunctuator.RightParenthesis, comments)
+            rpar: SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments)
         );
     }
 
@@ -729,7 +729,7 @@ public partial class TdEmit : Emit
     {
         return CreateCollectColumnAsStatistics(
             aas: (aas ?? collectColumnAsStatisticsAasDefaultValue)
-                ? SqlEmit.Instance.Keyword(AnsiKeyword.As, comments)
+                ? SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments)
                 : Option<SqlKeyword>.Empty,
             statiticsName: statiticsName
         );

@@ -2,12 +2,7 @@ using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.AST;
 using System;
 using Miberia.AnsiSql.AST;
-using Abstract = Zenletia.Common.AST.Abstract;
-using Kind = Zenletia.Common.AST.Kind;
-using KindAttribute = Zenletia.Common.AST.KindAttribute;
 using ChildAttribute = Zenletia.Common.AST.ChildAttribute;
-using ChildrenAttribute = Zenletia.Common.AST.ChildrenAttribute;
-using LongListAttribute = Zenletia.Common.AST.LongListAttribute;
 using __Keyword=Miberia.AnsiSql.AST.Keyword;
 using __Operator=Miberia.AnsiSql.AST.Operator;
 using __Punctuator=Miberia.AnsiSql.AST.Punctuator;
@@ -33,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// explicit false leaves the keyword out when the default is true.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateErrorTable CreateErrorTable(SqlName dataTableName, SqlName errorTableName = null, bool? no = null, bool? rls = null, Comments comments = new Comments())
+        public TdCreateErrorTable CreateErrorTable(SqlName dataTableName, SqlName errorTableName = null, bool? no = null, bool? rls = null, Comments comments = default)
         {
             // Every keyword shares the same comments value, so one set of comments is attached to
             // each token of the statement.
@@ -45,7 +40,7 @@ namespace Miberia.T12Data.Sql.Ast
                         SqlEmit.Instance.Keyword(__Keyword.For, comments),
                         dataTableName,
                         (no ?? createErrorTableNoDefaultValue) ? SqlEmit.Instance.Keyword(__Keyword.No, comments) : Option<SqlKeyword>.Empty,
-                        (rls ?? createErrorTableRlsDefaultValue) ? Instance.Keyword(Keyword.Rls, comments) : Option<TdKeyword>.Empty);
+                        (rls ?? createErrorTableRlsDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Rls, comments) : Option<TdKeyword>.Empty);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -61,7 +56,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// when null.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateHashIndex CreateHashIndex(SqlName hashIndexName, SqlName tableName, TdOptions hashIndexOptions = null, TdMultipleColumns indexColumns = null, TdByMultipleColumns byColumns = null, TdOrdering ordering = null, Comments comments = new Comments())
+        public TdCreateHashIndex CreateHashIndex(SqlName hashIndexName, SqlName tableName, TdOptions hashIndexOptions = null, TdMultipleColumns indexColumns = null, TdByMultipleColumns byColumns = null, TdOrdering ordering = null, Comments comments = default)
         {
             return CreateCreateHashIndex(
             SqlEmit.Instance.Keyword(__Keyword.Create, comments),
@@ -88,7 +83,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// required.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateIndex CreateIndex(TdTemporary onTemporary, Sequence<TdIndex, SqlComma> indexDefinitions = null, Comments comments = new Comments())
+        public TdCreateIndex CreateIndex(TdTemporary onTemporary, Sequence<TdIndex, SqlComma> indexDefinitions = null, Comments comments = default)
         {
             return CreateCreateIndex(
                         SqlEmit.Instance.Keyword(__Keyword.Create, comments),
@@ -110,16 +105,16 @@ namespace Miberia.T12Data.Sql.Ast
         /// unlike the shared ANSI keywords.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateJoinIndex CreateJoinIndex(SqlName joinIndexName, bool? system_Defined = null, TdOptions joinIndexOptions = null, TdTimeOptionExpression temporalQualifier = null, SqlSelect selectQuery = null, Sequence<TdIndexDefinitionOrPartition> indexes = null, Comments comments = new Comments())
+        public TdCreateJoinIndex CreateJoinIndex(SqlName joinIndexName, bool? system_Defined = null, TdOptions joinIndexOptions = null, TdTimeOptionExpression temporalQualifier = null, SqlSelect selectQuery = null, Sequence<TdIndexDefinitionOrPartition> indexes = null, Comments comments = default)
         {
             return CreateCreateJoinIndex(
                         SqlEmit.Instance.Keyword(__Keyword.Create, comments),
-                        (system_Defined ?? createJoinIndexSystem_DefinedDefaultValue) ? Instance.Keyword(Keyword.System_Defined, comments) : Option<TdKeyword>.Empty,
+                        (system_Defined ?? createJoinIndexSystem_DefinedDefaultValue) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.System_Defined, comments) : Option<TdKeyword>.Empty,
                         SqlEmit.Instance.Keyword(__Keyword.Join, comments),
                         SqlEmit.Instance.Keyword(__Keyword.Index, comments),
                         joinIndexName,
                         Option.New(joinIndexOptions),
-                        SqlEmit.Instance.Keyword(__Keyword.As, comments),
+                        SqlEmit.Instance.Keyword(__Keyword.Aas, comments),
                         Option.New(temporalQualifier),
                         selectQuery ?? SqlEmit.Instance.Select(),
                         indexes ?? Sequence<TdIndexDefinitionOrPartition>.Empty);
@@ -137,17 +132,17 @@ namespace Miberia.T12Data.Sql.Ast
         /// sequence. The caller supplies the opening, for example from CreateMacroStart.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateMacro CreateMacro(TdMacroStart macroStart, SqlName macroName, TdMacroColumns macroColumns = null, TdUsingRequestModifier usingRequestModifier = null, Sequence<ISqlStatement> sqlStatement = null, Comments comments = new Comments())
+        public TdCreateMacro CreateMacro(TdMacroStart macroStart, SqlName macroName, TdMacroColumns macroColumns = null, TdUsingRequestModifier usingRequestModifier = null, Sequence<ISqlStatement> sqlStatement = null, Comments comments = default)
         {
             return CreateCreateMacro(
                         macroStart,
                         macroName,
                         Option.New(macroColumns),
-                        SqlEmit.Instance.Keyword(__Keyword.As, comments),
-                        SqlEmit.Instance.Punctuator(__Punctuator.LeftParen, comments),
+                        SqlEmit.Instance.Keyword(__Keyword.Aas, comments),
+                        SqlEmit.Instance.Punctuator(__Punctuator.Lpar, comments),
                         Option.New(usingRequestModifier),
                         sqlStatement ?? Sequence<ISqlStatement>.Empty,
-                        SqlEmit.Instance.Punctuator(__Punctuator.RightParen, comments));
+                        SqlEmit.Instance.Punctuator(__Punctuator.Rpar, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -161,11 +156,11 @@ namespace Miberia.T12Data.Sql.Ast
         /// keywords, while CREATE is a shared keyword.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateMacroStart CreateMacroStart(Comments comments = new Comments())
+        public TdCreateMacroStart CreateMacroStart(Comments comments = default)
         {
             return CreateCreateMacroStart(
                         SqlEmit.Instance.Keyword(__Keyword.Create, comments),
-                        Instance.Keyword(Keyword.Macro, comments));
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -179,7 +174,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// required, and the equals sign is the Eq operator token.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateMap CreateMap(SqlName sparseMapName, SqlName contiguousMapName, SqlExpr ampMap, Comments comments = new Comments())
+        public TdCreateMap CreateMap(SqlName sparseMapName, SqlName contiguousMapName, SqlExpr ampMap, Comments comments = default)
         {
             return CreateCreateMap(
                         SqlEmit.Instance.Keyword(__Keyword.Create, comments),
@@ -187,9 +182,9 @@ namespace Miberia.T12Data.Sql.Ast
                         sparseMapName,
                         SqlEmit.Instance.Keyword(__Keyword.From, comments),
                         contiguousMapName,
-                        Instance.Keyword(Keyword.Sparse, comments),
-                        Instance.Keyword(Keyword.AmpCount, comments),
-                        SqlEmit.Instance.Operator(__Operator.Eq, comments),
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Sparse, comments),
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.AmpCount, comments),
+                        SqlEmit.Instance.Operator(__Operator.Equal, comments),
                         ampMap);
         }
 
@@ -203,10 +198,10 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds the AS OF clause around a function expression, used in a view definition.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateViewAsOf CreateViewAsOf(SqlFunctionExpr expression, Comments comments = new Comments())
+        public TdCreateViewAsOf CreateViewAsOf(SqlFunctionExpr expression, Comments comments = default)
         {
             return CreateCreateViewAsOf(
-                        SqlEmit.Instance.Keyword(__Keyword.As, comments),
+                        SqlEmit.Instance.Keyword(__Keyword.Aas, comments),
                         SqlEmit.Instance.Keyword(__Keyword.Of, comments),
                         expression);
         }
@@ -221,7 +216,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds CREATE ZONE name [root]. A null root is left out.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCreateZone CreateZone(SqlName name, TdZoneRoot zoneRoot = null, Comments comments = new Comments())
+        public TdCreateZone CreateZone(SqlName name, TdZoneRoot zoneRoot = null, Comments comments = default)
         {
             return CreateCreateZone(
                         SqlEmit.Instance.Keyword(__Keyword.Create, comments),
@@ -240,11 +235,11 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds the TO CLIENT destination for a cursor WITH RETURN clause.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCursorToClientDestination CursorToClientDestination(Comments comments = new Comments())
+        public TdCursorToClientDestination CursorToClientDestination(Comments comments = default)
         {
             return CreateCursorToClientDestination(
                         SqlEmit.Instance.Keyword(__Keyword.To, comments),
-                        Instance.Keyword(Keyword.Client, comments));
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Client, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -257,11 +252,11 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds the TO CALLER destination for a cursor WITH RETURN clause.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCursorToCallerDestination CursorToCallerDestination(Comments comments = new Comments())
+        public TdCursorToCallerDestination CursorToCallerDestination(Comments comments = default)
         {
             return CreateCursorToCallerDestination(
                         SqlEmit.Instance.Keyword(__Keyword.To, comments),
-                        Instance.Keyword(Keyword.Caller, comments));
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Caller, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -275,7 +270,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// a null destination is left out.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdCursorWithReturn CursorWithReturn(bool? only = null, TdCursorReturnDestination destination = null, Comments comments = new Comments())
+        public TdCursorWithReturn CursorWithReturn(bool? only = null, TdCursorReturnDestination destination = null, Comments comments = default)
         {
             return CreateCursorWithReturn(
                         SqlEmit.Instance.Keyword(__Keyword.With, comments),
@@ -295,13 +290,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// vendor keyword.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDateCastCurlyBraces DateCastCurlyBraces(SqlLiteral dateLiteral, Comments comments = new Comments())
+        public TdDateCastCurlyBraces DateCastCurlyBraces(SqlLiteral dateLiteral, Comments comments = default)
         {
             return CreateDateCastCurlyBraces(
-                        SqlEmit.Instance.Punctuator(__Punctuator.LeftBrace, comments),
-                        Instance.Keyword(Keyword.D, comments),
+                        SqlEmit.Instance.Punctuator(__Punctuator.Lbrace, comments),
+                        Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.D, comments),
                         dateLiteral,
-                        SqlEmit.Instance.Punctuator(__Punctuator.RightBrace, comments));
+                        SqlEmit.Instance.Punctuator(__Punctuator.Rbrace, comments));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -314,7 +309,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds DATE followed by the given expression.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDateExpression DateExpression(SqlExpr expr, Comments comments = new Comments())
+        public TdDateExpression DateExpression(SqlExpr expr, Comments comments = default)
         {
             return CreateDateExpression(SqlEmit.Instance.Keyword(__Keyword.Date, comments), expr);
         }
@@ -330,7 +325,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// can appear separately depending on the flags and their defaults.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDeferredByName DeferredByName(bool? by = null, bool? name = null, Comments comments = new Comments())
+        public TdDeferredByName DeferredByName(bool? by = null, bool? name = null, Comments comments = default)
         {
             return CreateDeferredByName(
                         SqlEmit.Instance.Keyword(__Keyword.Deferred, comments),
@@ -351,7 +346,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// is true.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDelete Delete(TdWithIsolatedLoading withIsolatedLoading = null, bool? database = null, bool? user = null, SqlName tableName = null, SqlFromClause from = null, SqlWhereClause @where = null, SqlUsing @using = null, bool? all = null, Comments comments = new Comments())
+        public TdDelete Delete(TdWithIsolatedLoading withIsolatedLoading = null, bool? database = null, bool? user = null, SqlName tableName = null, SqlFromClause from = null, SqlWhereClause @where = null, SqlUsing @using = null, bool? all = null, Comments comments = default)
         {
             return CreateDelete(
                         SqlEmit.Instance.Keyword(__Keyword.Delete, comments),
@@ -377,14 +372,14 @@ namespace Miberia.T12Data.Sql.Ast
         /// qualifier is left out.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDerivedPeriodColumn DerivedPeriodColumn(SqlName periodName, SqlExpr beginEndColumns, bool? aas = null, TdValidOrTransactionTime validOrTransaction = null, Comments comments = new Comments())
+        public TdDerivedPeriodColumn DerivedPeriodColumn(SqlName periodName, SqlExpr beginEndColumns, bool? aas = null, TdValidOrTransactionTime validOrTransaction = null, Comments comments = default)
         {
             return CreateDerivedPeriodColumn(
                         SqlEmit.Instance.Keyword(__Keyword.Period, comments),
                         SqlEmit.Instance.Keyword(__Keyword.For, comments),
                         periodName,
                         beginEndColumns,
-                        (aas ?? derivedPeriodColumnAasDefaultValue) ? SqlEmit.Instance.Keyword(__Keyword.As, comments) : Option<SqlKeyword>.Empty,
+                        (aas ?? derivedPeriodColumnAasDefaultValue) ? SqlEmit.Instance.Keyword(__Keyword.Aas, comments) : Option<SqlKeyword>.Empty,
                         Option.New(validOrTransaction));
         }
 
@@ -398,7 +393,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Builds DROP CONSTRAINT name. The name is required.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public TdDropConstraint DropConstraint(SqlName ident, Comments comments = new Comments())
+        public TdDropConstraint DropConstraint(SqlName ident, Comments comments = default)
         {
             return CreateDropConstraint(
                         SqlEmit.Instance.Keyword(__Keyword.Drop, comments),

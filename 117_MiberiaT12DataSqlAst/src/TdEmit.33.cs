@@ -22,7 +22,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The same comments value is attached to each of the four keywords, so a comment
             // passed here is repeated on every token in DROP ERROR TABLE FOR.
-            return this.CreateDropErrorTable(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), SqlEmit.Instance.Keyword(AnsiKeyword.ERROR, comments), SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments), SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments), dataTableName);
+            return this.CreateDropErrorTable(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Error, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), SqlEmit.Instance.Keyword(AnsiKeyword.For, comments), dataTableName);
         }
 
         /// <summary>Creates a DropErrorTable.</summary>
@@ -37,7 +37,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropHashIndex DropHashIndex(SqlName indexName, Comments comments = default)
         {
             // DROP, HASH and INDEX each receive the same comments value.
-            return this.CreateDropHashIndex(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), SqlEmit.Instance.Keyword(AnsiKeyword.HASH, comments), SqlEmit.Instance.Keyword(AnsiKeyword.INDEX, comments), indexName);
+            return this.CreateDropHashIndex(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Hash, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Index, comments), indexName);
         }
 
         /// <summary>Creates a DropHashIndex.</summary>
@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null definition list becomes an empty sequence, so the node never holds a null
             // list. The output order is DROP, definitions, optional ordering, ON, then the target,
             // which differs from the order of the method's parameters.
-            return this.CreateDropIndex(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), indexDefinitions is null ? Sequence<TdDropIndexDefinition, SqlComma>.Empty : indexDefinitions, Option.New(ordering), SqlEmit.Instance.Keyword(AnsiKeyword.ON, comments), onTemporary);
+            return this.CreateDropIndex(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), indexDefinitions is null ? Sequence<TdDropIndexDefinition, SqlComma>.Empty : indexDefinitions, Option.New(ordering), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), onTemporary);
         }
 
         /// <summary>Creates a DropIndex.</summary>
@@ -69,7 +69,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropJoinIndex DropJoinIndex(SqlName name, Comments comments = default)
         {
             // DROP, JOIN and INDEX each receive the same comments value.
-            return this.CreateDropJoinIndex(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), SqlEmit.Instance.Keyword(AnsiKeyword.JOIN, comments), SqlEmit.Instance.Keyword(AnsiKeyword.INDEX, comments), name);
+            return this.CreateDropJoinIndex(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Join, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Index, comments), name);
         }
 
         /// <summary>Creates a DropJoinIndex.</summary>
@@ -85,7 +85,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // DROP comes from the ANSI keyword set, while the macro keyword comes from this
             // dialect's own keyword set through Instance.
-            return this.CreateDropMacro(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), Instance.Keyword(Keyword.Macro, comments), macroName);
+            return this.CreateDropMacro(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments), macroName);
         }
 
         /// <summary>Creates a DropMacro.</summary>
@@ -100,7 +100,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropMap DropMap(SqlName name, Comments comments = default)
         {
             // DROP and MAP both receive the same comments value.
-            return this.CreateDropMap(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), SqlEmit.Instance.Keyword(AnsiKeyword.MAP, comments), name);
+            return this.CreateDropMap(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Map, comments), name);
         }
 
         /// <summary>Creates a DropMap.</summary>
@@ -117,7 +117,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Each null flag falls back to its own class-level default. TEMPORARY goes between
             // DROP and TABLE, and ALL goes after the name. A false flag leaves that slot empty,
             // and the comments are then not emitted for it.
-            return this.CreateDropTable(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), (temporary ?? dropTableTemporaryDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.TEMPORARY, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments), name, (all ?? dropTableAllDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.ALL, comments) : Option<SqlKeyword>.Empty);
+            return this.CreateDropTable(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), (temporary ?? dropTableTemporaryDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Temporary, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), name, (all ?? dropTableAllDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.All, comments) : Option<SqlKeyword>.Empty);
         }
 
         /// <summary>Creates a DropTable.</summary>
@@ -132,7 +132,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropZone DropZone(SqlName name, Comments comments = default)
         {
             // DROP and ZONE both receive the same comments value.
-            return this.CreateDropZone(SqlEmit.Instance.Keyword(AnsiKeyword.DROP, comments), SqlEmit.Instance.Keyword(AnsiKeyword.ZONE, comments), name);
+            return this.CreateDropZone(SqlEmit.Instance.Keyword(AnsiKeyword.Drop, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Zone, comments), name);
         }
 
         /// <summary>Creates a DropZone.</summary>
@@ -148,7 +148,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Only the EACH keyword is built here; the range size literal is used exactly as the
             // caller passed it.
-            return this.CreateEachRangeSize(SqlEmit.Instance.Keyword(AnsiKeyword.EACH, comments), rangeSize);
+            return this.CreateEachRangeSize(SqlEmit.Instance.Keyword(AnsiKeyword.Each, comments), rangeSize);
         }
 
         /// <summary>Creates a EachRangeSize.</summary>
@@ -163,7 +163,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdEcho Echo(SqlLiteralExpr literal, Comments comments = default)
         {
             // The echo keyword comes from the dialect keyword set, not the ANSI set.
-            return this.CreateEcho(Instance.Keyword(Keyword.Echo, comments), literal);
+            return this.CreateEcho(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Echo, comments), literal);
         }
 
         /// <summary>Creates a Echo.</summary>
@@ -180,7 +180,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null comma argument falls back to the class-level default. When the result is
             // true, the node is a lone comma token carrying the comments; when false, it is
             // completely empty and the comments are dropped.
-            return this.CreateEmptyExpr((comma ?? emptyExprCommaDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.COMMA, comments) : Option<SqlPunctuator>.Empty);
+            return this.CreateEmptyExpr((comma ?? emptyExprCommaDefaultValue) ? SqlEmit.Instance.Punctuator(AnsiPunctuator.Comma, comments) : Option<SqlPunctuator>.Empty);
         }
 
         /// <summary>Creates a EmptyExpr.</summary>
@@ -205,7 +205,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The encoding keyword is a dialect keyword. The name is any expression, not
             // restricted to a literal.
-            return this.CreateEncodingXml(Instance.Keyword(Keyword.Encoding, comments), encodingName);
+            return this.CreateEncodingXml(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Encoding, comments), encodingName);
         }
 
         /// <summary>Creates a EncodingXml.</summary>
@@ -222,7 +222,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The parentheses are always emitted around the period expression. The optional
             // IS-function part goes after the closing parenthesis, even though isFunction comes
             // before comments in the parameter list.
-            return this.CreateEndFunction(SqlEmit.Instance.Keyword(AnsiKeyword.END, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.LPAR, comments), periodExpression, SqlEmit.Instance.Punctuator(AnsiPunctuator.RPAR, comments), Option.New(isFunction));
+            return this.CreateEndFunction(SqlEmit.Instance.Keyword(AnsiKeyword.End_, comments), SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), periodExpression, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments), Option.New(isFunction));
         }
 
         /// <summary>Creates a EndFunction.</summary>
@@ -238,7 +238,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The output order is IS, an optional NOT, then the dialect keyword for until-changed.
             // A null not leaves the negation out.
-            return this.CreateEndIsUntilChangedFunction(SqlEmit.Instance.Keyword(AnsiKeyword.IS, comments), Option.New(not), Instance.Keyword(Keyword.Until_Changed, comments));
+            return this.CreateEndIsUntilChangedFunction(SqlEmit.Instance.Keyword(AnsiKeyword.Is, comments), Option.New(not), Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Until_Changed, comments));
         }
 
         /// <summary>Creates a EndIsUntilChangedFunction.</summary>
@@ -254,7 +254,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // This uses the same layout as the until-changed form, with the until-closed keyword
             // in the last slot.
-            return this.CreateEndIsUntilClosedFunction(SqlEmit.Instance.Keyword(AnsiKeyword.IS, comments), Option.New(not), Instance.Keyword(Keyword.Until_Closed, comments));
+            return this.CreateEndIsUntilClosedFunction(SqlEmit.Instance.Keyword(AnsiKeyword.Is, comments), Option.New(not), Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Until_Closed, comments));
         }
 
         /// <summary>Creates a EndIsUntilClosedFunction.</summary>
@@ -269,7 +269,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdET ET(Comments comments = default)
         {
             // This is a single dialect keyword with no further parts.
-            return this.CreateET(Instance.Keyword(Keyword.Et, comments));
+            return this.CreateET(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Et, comments));
         }
 
         /// <summary>Creates a ET.</summary>
@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdExcludeKeyword ExcludeKeyword(Comments comments = default)
         {
             // This is a single ANSI keyword with no further parts.
-            return this.CreateExcludeKeyword(SqlEmit.Instance.Keyword(AnsiKeyword.EXCLUDE, comments));
+            return this.CreateExcludeKeyword(SqlEmit.Instance.Keyword(AnsiKeyword.Exclude, comments));
         }
 
         /// <summary>Creates a ExcludeKeyword.</summary>
@@ -301,7 +301,7 @@ namespace Miberia.T12Data.Sql.Ast
             // BY is always emitted before the interval expression. FOR falls back to the
             // class-level default and, when true, comes before the optional period expression.
             // Nothing here stops FOR from being emitted without a period expression.
-            return this.CreateExpandInterval(SqlEmit.Instance.Keyword(AnsiKeyword.BY, comments), expandIntervalExpression, (@for ?? expandIntervalForDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments) : Option<SqlKeyword>.Empty, Option.New(periodExpr));
+            return this.CreateExpandInterval(SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), expandIntervalExpression, (@for ?? expandIntervalForDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.For, comments) : Option<SqlKeyword>.Empty, Option.New(periodExpr));
         }
 
         /// <summary>Creates a ExpandInterval.</summary>
@@ -317,7 +317,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The output order is ANCHOR, an optional PERIOD, then the expression. A null period
             // flag falls back to the class-level default.
-            return this.CreateExpandIntervalAnchor(Instance.Keyword(Keyword.Anchor, comments), (period ?? expandIntervalAnchorPeriodDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.PERIOD, comments) : Option<SqlKeyword>.Empty, expression);
+            return this.CreateExpandIntervalAnchor(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Anchor, comments), (period ?? expandIntervalAnchorPeriodDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Period, comments) : Option<SqlKeyword>.Empty, expression);
         }
 
         /// <summary>Creates a ExpandIntervalAnchor.</summary>
@@ -349,7 +349,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The output order is EXPAND ON, the expression, an optional AS, the column alias,
             // then an optional interval. A null aas falls back to the class-level default. A false
             // flag leaves the alias right after the expression with no keyword between them.
-            return this.CreateExpandOn(Instance.Keyword(Keyword.Expand, comments), SqlEmit.Instance.Keyword(AnsiKeyword.ON, comments), expression, (aas ?? expandOnAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.AS, comments) : Option<SqlKeyword>.Empty, columnAlias, Option.New(interval));
+            return this.CreateExpandOn(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Expand, comments), SqlEmit.Instance.Keyword(AnsiKeyword.On, comments), expression, (aas ?? expandOnAasDefaultValue) ? SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments) : Option<SqlKeyword>.Empty, columnAlias, Option.New(interval));
         }
 
         /// <summary>Creates a ExpandOn.</summary>
@@ -364,7 +364,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdExplainClause ExplainClause(ISqlStatement statement, Comments comments = default)
         {
             // EXPLAIN is placed before a statement of any kind; the statement is not checked here.
-            return this.CreateExplainClause(SqlEmit.Instance.Keyword(AnsiKeyword.EXPLAIN, comments), statement);
+            return this.CreateExplainClause(SqlEmit.Instance.Keyword(AnsiKeyword.Explain, comments), statement);
         }
 
         /// <summary>Creates a ExplainClause.</summary>
@@ -380,7 +380,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Exponentiation is written as two operator tokens. Each slot gets its own token built
             // from the same operator, so both tokens carry the same comments.
-            return this.CreateExponentiate(left, Instance.Operator(Operator.Exponentiate, comments), Instance.Operator(Operator.Exponentiate, comments), right);
+            return this.CreateExponentiate(left, Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.Exponentiate, comments), Instance.Operator(global::Miberia.T12Data.Sql.Ast.Operator.Exponentiate, comments), right);
         }
 
         /// <summary>Creates a Exponentiate.</summary>
@@ -396,7 +396,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The parentheses wrap only the case-specific phrase and follow the expression. The
             // expression itself is not enclosed.
-            return this.CreateExprCaseSpecific(expr, SqlEmit.Instance.Punctuator(AnsiPunctuator.LPAR, comments), caseSpecific, SqlEmit.Instance.Punctuator(AnsiPunctuator.RPAR, comments));
+            return this.CreateExprCaseSpecific(expr, SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments), caseSpecific, SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments));
         }
 
         /// <summary>Creates a ExprCaseSpecific.</summary>
@@ -457,7 +457,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdForCurrent ForCurrent(Comments comments = default)
         {
             // FOR and CURRENT both receive the same comments value.
-            return this.CreateForCurrent(SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments), SqlEmit.Instance.Keyword(AnsiKeyword.CURRENT, comments));
+            return this.CreateForCurrent(SqlEmit.Instance.Keyword(AnsiKeyword.For, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Current, comments));
         }
 
         /// <summary>Creates a ForCurrent.</summary>
@@ -472,7 +472,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdForeignTable ForeignTable(Comments comments = default)
         {
             // FOREIGN and TABLE both receive the same comments value.
-            return this.CreateForeignTable(SqlEmit.Instance.Keyword(AnsiKeyword.FOREIGN, comments), SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments));
+            return this.CreateForeignTable(SqlEmit.Instance.Keyword(AnsiKeyword.Foreign, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments));
         }
 
         /// <summary>Creates a ForeignTable.</summary>

@@ -38,7 +38,7 @@ public partial class TdEmit : Emit
     )
   => CreateTimeBucketPrimaryTimeIndex(
     hours: Instance.Keyword(
-      Keyword.Hours
+      global::Miberia.T12Data.Sql.Ast.Keyword.Hours
       ,comments)
     , precision: (
       precision ??
@@ -108,7 +108,7 @@ public partial class TdEmit : Emit
     , lpar: (
       (lpar ?? timeSeriesPrimaryTimeIndexLparDefaultValue)  ?
       SqlEmit.Instance.Punctuator(
-          Punctuator.LeftParenthesis
+          Punctuator.Lpar
           ,comments) :
       Option<SqlPunctuator>.Empty
       )
@@ -116,7 +116,7 @@ public partial class TdEmit : Emit
     , rpar: (
       (rpar ?? timeSeriesPrimaryTimeIndexRparDefaultValue)  ?
       SqlEmit.Instance.Punctuator(
-          Punctuator.RightParenthesis
+          Punctuator.Rpar
           ,comments) :
       Option<SqlPunctuator>.Empty
       )
@@ -226,13 +226,13 @@ public partial class TdEmit : Emit
       )
     , @in: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments)
     , lpar: SqlEmit.Instance.Punctuator(
-        Punctuator.LeftParenthesis
+        Punctuator.Lpar
         ,comments)
     , rangeStart: rangeStart
     , to: SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.To, comments)
     , rangeEnd: rangeEnd
     , rpar: SqlEmit.Instance.Punctuator(
-        Punctuator.RightParenthesis
+        Punctuator.Rpar
         ,comments)
         )
   ;
@@ -260,7 +260,7 @@ public partial class TdEmit : Emit
     )
   => CreateInsStartKeyword(
     ins: Instance.Keyword(
-      Keyword.Ins
+      global::Miberia.T12Data.Sql.Ast.Keyword.Ins
       ,comments)
     )
   ;
@@ -336,7 +336,7 @@ public partial class TdEmit : Emit
   => CreateLikeQuantified(
     left: left
     , not: Zenletia.Common.AST.Option.New(not)
-    , like: SqlEmit.Instance.Operator(Operator.Like, comments)
+    , like: SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Like, comments)
     , alias: alias
     , right: right
     , escapeSpecifier: Zenletia.Common.AST.Option.New(escapeSpecifier)
@@ -414,7 +414,7 @@ public partial class TdEmit : Emit
       Option<SqlKeyword>.Empty
       )
     , load: Instance.Keyword(
-      Keyword.Load
+      global::Miberia.T12Data.Sql.Ast.Keyword.Load
       , comments)
     , identity: SqlEmit.Instance.Keyword(
       Miberia.AnsiSql.AST.Keyword.Identity
@@ -466,14 +466,14 @@ public partial class TdEmit : Emit
     mode: (
       (mode ?? lockingModeDefaultValue)  ?
       Instance.Keyword(
-          Keyword.Mode
+          global::Miberia.T12Data.Sql.Ast.Keyword.Mode
           , comments) :
       Option<TdKeyword>.Empty
       ),
     noWait: (
       (noWait ?? lockingNoWaitDefaultValue)  ?
       Instance.Keyword(
-          Keyword.NoWait
+          global::Miberia.T12Data.Sql.Ast.Keyword.NoWait
           , comments) :
       Option<TdKeyword>.Empty
       )
@@ -673,7 +673,7 @@ public partial class TdEmit : Emit
     lpar: (
       (lpar ?? lockingQueryLparDefaultValue)  ? 
       SqlEmit.Instance.Punctuator(
-          Punctuator.LeftParenthesis
+          Punctuator.Lpar
           ,comments) :
       Option<SqlPunctuator>.Empty
       )
@@ -681,7 +681,7 @@ public partial class TdEmit : Emit
     , rpar: (
       (rpar ?? lockingQueryRparDefaultValue)  ? 
       SqlEmit.Instance.Punctuator(
-          Punctuator.RightParenthesis
+          Punctuator.Rpar
           ,comments) :
       Option<SqlPunctuator>.Empty
       )
@@ -700,8 +700,9 @@ public partial class TdEmit : Emit
     // built with a default LocationInfo, so an empty locking query gets no source position. Any
     // other combination takes the constructor that does not receive one. Keep all four checks
     // together: if even one optional part is present, the node must not be treated as empty.
+    LocationInfo location = default;
     if (locking.IsEmpty && !lpar.HasValue && !query.HasValue && !rpar.HasValue)
-      return new TdLockingQuery(locking, lpar, query, rpar, default(LocationInfo) );
+      return new TdLockingQuery(locking, lpar, query, rpar, ref location);
     return new TdLockingQuery(locking, lpar, query, rpar );
   }
   #endregion
@@ -762,12 +763,12 @@ public partial class TdEmit : Emit
     )
   => CreateLockingReadType(
     read: Instance.Keyword(
-      Keyword.Read
+      global::Miberia.T12Data.Sql.Ast.Keyword.Read
       ,comments)
     , @override: (
       (@override ?? lockingReadTypeOverrideDefaultValue)  ?
       Instance.Keyword(
-          Keyword.Override
+          global::Miberia.T12Data.Sql.Ast.Keyword.Override
           ,comments) :
       Option<TdKeyword>.Empty
       )
@@ -790,7 +791,7 @@ public partial class TdEmit : Emit
     )
   => CreateLockingWriteType(
     write: Instance.Keyword(
-      Keyword.Write
+      global::Miberia.T12Data.Sql.Ast.Keyword.Write
       , comments)
     )
   ;
@@ -810,7 +811,7 @@ public partial class TdEmit : Emit
     )
   => CreateLockingExclusiveType(
     exclusive: Instance.Keyword(
-      Keyword.Exclusive
+      global::Miberia.T12Data.Sql.Ast.Keyword.Exclusive
       ,comments)
     )
   ;
@@ -833,7 +834,7 @@ public partial class TdEmit : Emit
     )
   => CreateLockingExclType(
     excl: Instance.Keyword(
-      Keyword.Excl
+      global::Miberia.T12Data.Sql.Ast.Keyword.Excl
       ,comments)
     )
   ;

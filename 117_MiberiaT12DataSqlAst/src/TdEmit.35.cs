@@ -142,9 +142,9 @@ namespace Miberia.T12Data.Sql.Ast
     {
       // The parentheses are controlled independently: a null lpar or rpar takes its own default
       // field, so passing only one flag can yield an unbalanced pair such as "(" with no ")".
-      var lpar_3 = (lpar ?? macroArgumentLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<SqlPunctuator>.Empty;
+      var lpar_3 = (lpar ?? macroArgumentLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty;
       var argumentAttributes_4 = argumentAttributes ?? Sequence<TdMacroArgumentAttributes>.Empty;
-      var rpar_5 = (rpar ?? macroArgumentRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<SqlPunctuator>.Empty;
+      var rpar_5 = (rpar ?? macroArgumentRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty;
       return CreateMacroArgument(columnName, lpar_3, columnType, argumentAttributes_4, rpar_5);
     }
 
@@ -189,10 +189,10 @@ namespace Miberia.T12Data.Sql.Ast
       Zenletia.Common.AST.Sequence<TdMacroArgument, SqlComma> columnSequence = default(Zenletia.Common.AST.Sequence<TdMacroArgument, SqlComma>),
       Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
     {
-      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.LPar, comments);
+      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
       // As with the column list, the parentheses are mandatory and a null sequence yields "()".
       var columnSequence_3 = columnSequence ?? Sequence<TdMacroArgument, SqlComma>.Empty;
-      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.RPar, comments);
+      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
       return CreateMacroColumns(lpar, columnSequence_3, rpar);
     }
 
@@ -380,7 +380,7 @@ namespace Miberia.T12Data.Sql.Ast
       // Tokens are built in output order: name, "(", value, ",", width, ",", sort, ")"; each
       // punctuator receives the same comments object.
       var name_3 = name;
-      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.LPar, comments);
+      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
       var value_3 = value;
       var comma1 = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Comma, comments);
       var width_3 = width;
@@ -388,7 +388,7 @@ namespace Miberia.T12Data.Sql.Ast
       // Both commas are always created, even when sort is null and becomes empty, so the output
       // keeps a trailing comma before ")".
       var sort_3 = sort ?? Sequence<SqlOrderDirection, SqlComma>.Empty;
-      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.RPar, comments);
+      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
       return CreateMovingFunction(name_3, lpar, value_3, comma1, width_3, comma2, sort_3, rpar);
     }
 
@@ -419,11 +419,11 @@ namespace Miberia.T12Data.Sql.Ast
       Zenletia.Common.AST.Sequence<SqlName, SqlComma> columnNames = default(Zenletia.Common.AST.Sequence<SqlName, SqlComma>),
       Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
     {
-      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.LPar, comments);
+      var lpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Lpar, comments);
       // A null list becomes empty; the parentheses are always emitted, so the empty case still
       // renders as "()".
       var columnNames_3 = columnNames ?? Sequence<SqlName, SqlComma>.Empty;
-      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.RPar, comments);
+      var rpar = SqlEmit.Instance.Punctuator( Miberia.AnsiSql.AST.Punctuator.Rpar, comments);
       return CreateMultipleColumns(lpar, columnNames_3, rpar);
     }
 

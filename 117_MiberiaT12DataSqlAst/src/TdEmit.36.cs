@@ -17,7 +17,7 @@ public partial class TdEmit : global::Zenletia.Common.AST.Emit
 /// here are attached to each of them.
 /// </summary>
 [ExcludeFromCodeCoverage]
-public global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut NormalizeAllBut(global::Miberia.AnsiSql.AST.SqlArgumentList normalizeList = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeAllBut(all : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.All, comments : comments), but : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.But, comments : comments), normalizeList : normalizeList ?? global::Miberia.AnsiSql.AST.SqlEmit.Instance.ArgumentList());
+public global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut NormalizeAllBut(global::Miberia.AnsiSql.AST.SqlArgumentList normalizeList = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeAllBut(all : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.All, comments : comments), but : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.But, comments : comments), normalizeList : normalizeList ?? global::Miberia.AnsiSql.AST.SqlEmit.Instance.ArgumentList());
         
 /// <summary>
 /// The Create methods do no checking and no defaulting. They pass every token straight to the node
@@ -43,7 +43,7 @@ internal TdNormalizeAllBut CreateNormalizeAllBut(
 		/// when adding parts, because the node stores them positionally by name.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdNormalizeOption NormalizeOption(global::Miberia.AnsiSql.AST.SqlName normalizeColumn, global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut allBut = null, global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues onOverlaps = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeOption(normalize : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Normalize, comments : comments), allBut : Option.New<global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut>(allBut), on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), normalizeColumn : normalizeColumn, onOverlaps : Option.New<global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues>(onOverlaps));
+		public global::Miberia.T12Data.Sql.Ast.TdNormalizeOption NormalizeOption(global::Miberia.AnsiSql.AST.SqlName normalizeColumn, global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut allBut = null, global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues onOverlaps = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeOption(normalize : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Normalize, comments : comments), allBut : Option.New<global::Miberia.T12Data.Sql.Ast.TdNormalizeAllBut>(allBut), on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), normalizeColumn : normalizeColumn, onOverlaps : Option.New<global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues>(onOverlaps));
         
 /// <summary>
 /// Both optional parts arrive already wrapped in Option. Passing an unwrapped null is not possible
@@ -69,7 +69,7 @@ internal TdNormalizeOption CreateNormalizeOption(
 		/// NormalizeOption handles the form with ON column.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdNormalizeSetQuantifier NormalizeSetQuantifier(global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues onOverlaps = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeSetQuantifier(normalize : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Normalize, comments : comments), onOverlaps : Option.New<global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues>(onOverlaps));
+		public global::Miberia.T12Data.Sql.Ast.TdNormalizeSetQuantifier NormalizeSetQuantifier(global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues onOverlaps = null, global::Zenletia.Common.AST.Comments comments = default) => CreateNormalizeSetQuantifier(normalize : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Normalize, comments : comments), onOverlaps : Option.New<global::Miberia.T12Data.Sql.Ast.TdOnOverlapsValues>(onOverlaps));
         
 [ExcludeFromCodeCoverage]
 internal TdNormalizeSetQuantifier CreateNormalizeSetQuantifier(
@@ -85,7 +85,7 @@ internal TdNormalizeSetQuantifier CreateNormalizeSetQuantifier(
 		/// the same comments.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdNotNamed NotNamed(global::Zenletia.Common.AST.Comments comments = default) => CreateNotNamed(not : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Not, comments : comments), named : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.Named, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdNotNamed NotNamed(global::Zenletia.Common.AST.Comments comments = default) => CreateNotNamed(not : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Not, comments : comments), named : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.Named, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdNotNamed CreateNotNamed(
@@ -101,7 +101,7 @@ internal TdNotNamed CreateNotNamed(
 		/// OnEmpty can share one node type.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdNullKeyword NullKeyword(global::Zenletia.Common.AST.Comments comments = default) => CreateNullKeyword(@null : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Null, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdNullKeyword NullKeyword(global::Zenletia.Common.AST.Comments comments = default) => CreateNullKeyword(@null : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Null, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdNullKeyword CreateNullKeyword(
@@ -114,7 +114,7 @@ internal TdNullKeyword CreateNullKeyword(
 		/// EMPTY is a dialect keyword, unlike NULL, which comes from the shared SQL keywords.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdEmptyKeyword EmptyKeyword(global::Zenletia.Common.AST.Comments comments = default) => CreateEmptyKeyword(empty : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Empty, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdEmptyKeyword EmptyKeyword(global::Zenletia.Common.AST.Comments comments = default) => CreateEmptyKeyword(empty : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Empty, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdEmptyKeyword CreateEmptyKeyword(
@@ -128,7 +128,7 @@ internal TdEmptyKeyword CreateEmptyKeyword(
 		/// appended after it. The node always has exactly three parts.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOnEmpty OnEmpty(global::Miberia.T12Data.Sql.Ast.TdNullOrEmptyKeyword keyword, global::Zenletia.Common.AST.Comments comments = default) => CreateOnEmpty(keyword : keyword, on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), empty : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.Empty, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdOnEmpty OnEmpty(global::Miberia.T12Data.Sql.Ast.TdNullOrEmptyKeyword keyword, global::Zenletia.Common.AST.Comments comments = default) => CreateOnEmpty(keyword : keyword, on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), empty : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.Empty, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdOnEmpty CreateOnEmpty(
@@ -145,7 +145,7 @@ internal TdOnEmpty CreateOnEmpty(
 		/// ON is always built here, and the caller supplies only the expression that follows it.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOnExpression OnExpression(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateOnExpression(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), expression : expression);
+		public global::Miberia.T12Data.Sql.Ast.TdOnExpression OnExpression(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateOnExpression(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), expression : expression);
         
 [ExcludeFromCodeCoverage]
 internal TdOnExpression CreateOnExpression(
@@ -161,7 +161,7 @@ internal TdOnExpression CreateOnExpression(
 		/// MEETS is a dialect operator.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOnOverlaps OnOverlaps(global::Zenletia.Common.AST.Comments comments = default) => CreateOnOverlaps(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdOnOverlaps OnOverlaps(global::Zenletia.Common.AST.Comments comments = default) => CreateOnOverlaps(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdOnOverlaps CreateOnOverlaps(
@@ -178,7 +178,7 @@ internal TdOnOverlaps CreateOnOverlaps(
 		/// position.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOnMeetsOrOverlaps OnMeetsOrOverlaps(global::Zenletia.Common.AST.Comments comments = default) => CreateOnMeetsOrOverlaps(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), meets : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Operator(op : global::Miberia.T12Data.Sql.Ast.Operator.Meets, comments : comments), or : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Or, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdOnMeetsOrOverlaps OnMeetsOrOverlaps(global::Zenletia.Common.AST.Comments comments = default) => CreateOnMeetsOrOverlaps(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), meets : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Operator(kind : global::Miberia.T12Data.Sql.Ast.Operator.Meets, comments : comments), or : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Or, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdOnMeetsOrOverlaps CreateOnMeetsOrOverlaps(
@@ -199,7 +199,7 @@ internal TdOnMeetsOrOverlaps CreateOnMeetsOrOverlaps(
 		/// rewrite.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOnOverlapsOrMeets OnOverlapsOrMeets(global::Zenletia.Common.AST.Comments comments = default) => CreateOnOverlapsOrMeets(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments), or : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Or, comments : comments), meets : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Operator(op : global::Miberia.T12Data.Sql.Ast.Operator.Meets, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdOnOverlapsOrMeets OnOverlapsOrMeets(global::Zenletia.Common.AST.Comments comments = default) => CreateOnOverlapsOrMeets(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments), overlaps : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Overlaps, comments : comments), or : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Or, comments : comments), meets : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Operator(kind : global::Miberia.T12Data.Sql.Ast.Operator.Meets, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdOnOverlapsOrMeets CreateOnOverlapsOrMeets(
@@ -221,7 +221,7 @@ internal TdOnOverlapsOrMeets CreateOnOverlapsOrMeets(
 		/// change the other.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdOptions Options(Sequence<global::Miberia.T12Data.Sql.Ast.TdOption, global::Miberia.AnsiSql.AST.SqlComma> options = null, Comments comments = default) => CreateOptions(comma : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(punctuation : global::Miberia.AnsiSql.AST.Punctuator.Comma, comments : comments), options : (options == null ? Sequence<global::Miberia.T12Data.Sql.Ast.TdOption, global::Miberia.AnsiSql.AST.SqlComma>.Empty : options));
+		public global::Miberia.T12Data.Sql.Ast.TdOptions Options(Sequence<global::Miberia.T12Data.Sql.Ast.TdOption, global::Miberia.AnsiSql.AST.SqlComma> options = null, Comments comments = default) => CreateOptions(comma : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(kind : global::Miberia.AnsiSql.AST.Punctuator.Comma, comments : comments), options : (options == null ? Sequence<global::Miberia.T12Data.Sql.Ast.TdOption, global::Miberia.AnsiSql.AST.SqlComma>.Empty : options));
         
 [ExcludeFromCodeCoverage]
 internal TdOptions CreateOptions(
@@ -237,7 +237,7 @@ internal TdOptions CreateOptions(
 		/// accepted after ACCOUNT =.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdAccount Account(global::Miberia.AnsiSql.AST.SqlExpr accountName, global::Zenletia.Common.AST.Comments comments = default) => CreateAccount(account : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Account, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), accountName : accountName);
+		public global::Miberia.T12Data.Sql.Ast.TdAccount Account(global::Miberia.AnsiSql.AST.SqlExpr accountName, global::Zenletia.Common.AST.Comments comments = default) => CreateAccount(account : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Account, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), accountName : accountName);
         
 [ExcludeFromCodeCoverage]
 internal TdAccount CreateAccount(
@@ -256,7 +256,7 @@ internal TdAccount CreateAccount(
 		/// is built from null rather than omitted.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdAfterJournal AfterJournal(global::Miberia.T12Data.Sql.Ast.TdAfterJournalValues afterJournalKeyword = null, global::Zenletia.Common.AST.Comments comments = default) => CreateAfterJournal(afterJournalKeyword : Option.New<global::Miberia.T12Data.Sql.Ast.TdAfterJournalValues>(afterJournalKeyword), after : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.After, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdAfterJournal AfterJournal(global::Miberia.T12Data.Sql.Ast.TdAfterJournalValues afterJournalKeyword = null, global::Zenletia.Common.AST.Comments comments = default) => CreateAfterJournal(afterJournalKeyword : Option.New<global::Miberia.T12Data.Sql.Ast.TdAfterJournalValues>(afterJournalKeyword), after : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.After, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdAfterJournal CreateAfterJournal(
@@ -275,7 +275,7 @@ internal TdAfterJournal CreateAfterJournal(
 		/// the option is printed.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionAlgorithmOption BlockCompressionAlgorithmOption(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionAlgorithmOption(blockCompressionAlgorithm : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompressionAlgorithm, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), expression : expression);
+		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionAlgorithmOption BlockCompressionAlgorithmOption(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionAlgorithmOption(blockCompressionAlgorithm : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompressionAlgorithm, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), expression : expression);
         
 [ExcludeFromCodeCoverage]
 internal TdBlockCompressionAlgorithmOption CreateBlockCompressionAlgorithmOption(
@@ -289,7 +289,7 @@ internal TdBlockCompressionAlgorithmOption CreateBlockCompressionAlgorithmOption
 			expression : expression);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionLevelOption BlockCompressionLevelOption(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionLevelOption(blockCompressionLevel : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompressionLevel, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), expression : expression);
+		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionLevelOption BlockCompressionLevelOption(global::Miberia.AnsiSql.AST.SqlExpr expression, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionLevelOption(blockCompressionLevel : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompressionLevel, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), expression : expression);
         
 [ExcludeFromCodeCoverage]
 internal TdBlockCompressionLevelOption CreateBlockCompressionLevelOption(
@@ -307,7 +307,7 @@ internal TdBlockCompressionLevelOption CreateBlockCompressionLevelOption(
 		/// keywords that type allows can follow BLOCKCOMPRESSION.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionOption BlockCompressionOption(global::Miberia.T12Data.Sql.Ast.TdBlockCompressionValueKeyword blockCompressionOption, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionOption(blockCompression : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompression, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), blockCompressionOption : blockCompressionOption);
+		public global::Miberia.T12Data.Sql.Ast.TdBlockCompressionOption BlockCompressionOption(global::Miberia.T12Data.Sql.Ast.TdBlockCompressionValueKeyword blockCompressionOption, global::Zenletia.Common.AST.Comments comments = default) => CreateBlockCompressionOption(blockCompression : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.BlockCompression, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), blockCompressionOption : blockCompressionOption);
         
 [ExcludeFromCodeCoverage]
 internal TdBlockCompressionOption CreateBlockCompressionOption(
@@ -325,7 +325,7 @@ internal TdBlockCompressionOption CreateBlockCompressionOption(
 		/// operator are added once, by ChecksumOption, around whichever value is passed in.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumOnIntegrityCheckingOption ChecksumOnIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOnIntegrityCheckingOption(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumOnIntegrityCheckingOption ChecksumOnIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOnIntegrityCheckingOption(on : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.On, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumOnIntegrityCheckingOption CreateChecksumOnIntegrityCheckingOption(
@@ -335,7 +335,7 @@ internal TdChecksumOnIntegrityCheckingOption CreateChecksumOnIntegrityCheckingOp
 			on : on);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumOffIntegrityCheckingOption ChecksumOffIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOffIntegrityCheckingOption(off : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Off, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumOffIntegrityCheckingOption ChecksumOffIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOffIntegrityCheckingOption(off : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Off, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumOffIntegrityCheckingOption CreateChecksumOffIntegrityCheckingOption(
@@ -345,7 +345,7 @@ internal TdChecksumOffIntegrityCheckingOption CreateChecksumOffIntegrityChecking
 			off : off);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumDefaultIntegrityCheckingOption ChecksumDefaultIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumDefaultIntegrityCheckingOption(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumDefaultIntegrityCheckingOption ChecksumDefaultIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumDefaultIntegrityCheckingOption(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumDefaultIntegrityCheckingOption CreateChecksumDefaultIntegrityCheckingOption(
@@ -355,7 +355,7 @@ internal TdChecksumDefaultIntegrityCheckingOption CreateChecksumDefaultIntegrity
 			@default : @default);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumNoneIntegrityCheckingOption ChecksumNoneIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumNoneIntegrityCheckingOption(none : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.None, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumNoneIntegrityCheckingOption ChecksumNoneIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumNoneIntegrityCheckingOption(none : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.None, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumNoneIntegrityCheckingOption CreateChecksumNoneIntegrityCheckingOption(
@@ -365,7 +365,7 @@ internal TdChecksumNoneIntegrityCheckingOption CreateChecksumNoneIntegrityChecki
 			none : none);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumAllIntegrityCheckingOption ChecksumAllIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumAllIntegrityCheckingOption(all : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.All, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumAllIntegrityCheckingOption ChecksumAllIntegrityCheckingOption(global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumAllIntegrityCheckingOption(all : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.All, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumAllIntegrityCheckingOption CreateChecksumAllIntegrityCheckingOption(
@@ -379,7 +379,7 @@ internal TdChecksumAllIntegrityCheckingOption CreateChecksumAllIntegrityChecking
 		/// always carries one of the ON, OFF, DEFAULT, NONE or ALL value nodes.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdChecksumOption ChecksumOption(global::Miberia.T12Data.Sql.Ast.TdChecksumIntegrityCheckingOption integrityChecking, global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOption(checksum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Checksum, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), integrityChecking : integrityChecking);
+		public global::Miberia.T12Data.Sql.Ast.TdChecksumOption ChecksumOption(global::Miberia.T12Data.Sql.Ast.TdChecksumIntegrityCheckingOption integrityChecking, global::Zenletia.Common.AST.Comments comments = default) => CreateChecksumOption(checksum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Checksum, comments : comments), assign : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Assign, comments : comments), integrityChecking : integrityChecking);
         
 [ExcludeFromCodeCoverage]
 internal TdChecksumOption CreateChecksumOption(
@@ -396,7 +396,7 @@ internal TdChecksumOption CreateChecksumOption(
 		/// TEMPORARY is always emitted, and a storage option is required after it.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDatabaseTemporary DatabaseTemporary(global::Miberia.T12Data.Sql.Ast.TdStorageOption storageOption, global::Zenletia.Common.AST.Comments comments = default) => CreateDatabaseTemporary(temporary : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Temporary, comments : comments), storageOption : storageOption);
+		public global::Miberia.T12Data.Sql.Ast.TdDatabaseTemporary DatabaseTemporary(global::Miberia.T12Data.Sql.Ast.TdStorageOption storageOption, global::Zenletia.Common.AST.Comments comments = default) => CreateDatabaseTemporary(temporary : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Temporary, comments : comments), storageOption : storageOption);
         
 [ExcludeFromCodeCoverage]
 internal TdDatabaseTemporary CreateDatabaseTemporary(
@@ -413,41 +413,41 @@ internal TdDatabaseTemporary CreateDatabaseTemporary(
 		/// unit.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeBytes DataBlockSizeBytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeBytes(bytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Bytes, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeBytes DataBlockSizeBytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeBytes(bytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Bytes, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeBytes CreateDataBlockSizeBytes(
 			TdKeyword bytes)
 		{
 			return new TdDataBlockSizeBytes(
-			bytes : bytes);
+			keyword : bytes);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeKBytes DataBlockSizeKBytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeKBytes(kBytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.KBytes, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeKBytes DataBlockSizeKBytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeKBytes(kBytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.KBytes, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeKBytes CreateDataBlockSizeKBytes(
 			TdKeyword kBytes)
 		{
 			return new TdDataBlockSizeKBytes(
-			kBytes : kBytes);
+			keyword : kBytes);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeKilobytes DataBlockSizeKilobytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeKilobytes(kilobytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Kilobytes, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeKilobytes DataBlockSizeKilobytes(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeKilobytes(kilobytes : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Kilobytes, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeKilobytes CreateDataBlockSizeKilobytes(
 			TdKeyword kilobytes)
 		{
 			return new TdDataBlockSizeKilobytes(
-			kilobytes : kilobytes);
+			keyword : kilobytes);
 		}
 		/// <summary>
 		/// MAXIMUM, MINIMUM and DEFAULT limits are separate node types. DEFAULT reuses the shared
 		/// SQL keyword while the other two use dialect keywords.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitMaximum DataBlockSizeLimitMaximum(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitMaximum(maximum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Maximum, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitMaximum DataBlockSizeLimitMaximum(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitMaximum(maximum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Maximum, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeLimitMaximum CreateDataBlockSizeLimitMaximum(
@@ -457,7 +457,7 @@ internal TdDataBlockSizeLimitMaximum CreateDataBlockSizeLimitMaximum(
 			maximum : maximum);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitMinimum DataBlockSizeLimitMinimum(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitMinimum(minimum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord: global::Miberia.T12Data.Sql.Ast.Keyword.Minimum, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitMinimum DataBlockSizeLimitMinimum(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitMinimum(minimum : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind: global::Miberia.T12Data.Sql.Ast.Keyword.Minimum, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeLimitMinimum CreateDataBlockSizeLimitMinimum(
@@ -467,21 +467,21 @@ internal TdDataBlockSizeLimitMinimum CreateDataBlockSizeLimitMinimum(
 			minimum : minimum);
 		}
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitDefault DataBlockSizeLimitDefault(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitDefault(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments));
+		public global::Miberia.T12Data.Sql.Ast.TdDataBlockSizeLimitDefault DataBlockSizeLimitDefault(global::Zenletia.Common.AST.Comments comments = default) => CreateDataBlockSizeLimitDefault(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments));
         
 [ExcludeFromCodeCoverage]
 internal TdDataBlockSizeLimitDefault CreateDataBlockSizeLimitDefault(
 			SqlKeyword @default)
 		{
 			return new TdDataBlockSizeLimitDefault(
-			@default : @default);
+			Default : @default);
 		}
 		/// <summary>
 		/// All five tokens of DEFAULT JOURNAL TABLE = name are built here with the same comments.
 		/// Only the table name comes from the caller.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDefaultJournalTable DefaultJournalTable(global::Miberia.AnsiSql.AST.SqlName name, global::Zenletia.Common.AST.Comments comments = default) => CreateDefaultJournalTable(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments), table : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Table, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name);
+		public global::Miberia.T12Data.Sql.Ast.TdDefaultJournalTable DefaultJournalTable(global::Miberia.AnsiSql.AST.SqlName name, global::Zenletia.Common.AST.Comments comments = default) => CreateDefaultJournalTable(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments), table : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Table, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name);
         
 [ExcludeFromCodeCoverage]
 internal TdDefaultJournalTable CreateDefaultJournalTable(
@@ -492,18 +492,18 @@ internal TdDefaultJournalTable CreateDefaultJournalTable(
 			SqlName name)
 		{
 			return new TdDefaultJournalTable(
-			@default : @default, 
-			journal : journal, 
-			table : table, 
-			equal : equal, 
-			name : name);
+			Default : @default, 
+			Journal : journal, 
+			Table : table, 
+			Equal : equal, 
+			Name : name);
 		}
 		/// <summary>
 		/// overrideOnError is optional and wrapped with Option.New. The map name is any expression,
 		/// not just a SqlName, so quoted or computed names fit here.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDefaultMap DefaultMap(global::Miberia.AnsiSql.AST.SqlExpr name, global::Miberia.T12Data.Sql.Ast.TdOverrideOnError overrideOnError = null, global::Zenletia.Common.AST.Comments comments = default) => CreateDefaultMap(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), map : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Map, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name, overrideOnError : Option.New<global::Miberia.T12Data.Sql.Ast.TdOverrideOnError>(overrideOnError));
+		public global::Miberia.T12Data.Sql.Ast.TdDefaultMap DefaultMap(global::Miberia.AnsiSql.AST.SqlExpr name, global::Miberia.T12Data.Sql.Ast.TdOverrideOnError overrideOnError = null, global::Zenletia.Common.AST.Comments comments = default) => CreateDefaultMap(@default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), map : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Map, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name, overrideOnError : Option.New<global::Miberia.T12Data.Sql.Ast.TdOverrideOnError>(overrideOnError));
         
 [ExcludeFromCodeCoverage]
 internal TdDefaultMap CreateDefaultMap(
@@ -525,7 +525,7 @@ internal TdDefaultMap CreateDefaultMap(
 		/// separate type, not a wrapper around DefaultJournalTable.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdDropDefaultJournalTable DropDefaultJournalTable(global::Miberia.AnsiSql.AST.SqlName name, global::Zenletia.Common.AST.Comments comments = default) => CreateDropDefaultJournalTable(drop : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.Drop, comments : comments), @default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(keyWord : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments), table : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Table, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(op : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name);
+		public global::Miberia.T12Data.Sql.Ast.TdDropDefaultJournalTable DropDefaultJournalTable(global::Miberia.AnsiSql.AST.SqlName name, global::Zenletia.Common.AST.Comments comments = default) => CreateDropDefaultJournalTable(drop : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.Drop, comments : comments), @default : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Default, comments : comments), journal : global::Miberia.T12Data.Sql.Ast.TdEmit.Instance.Keyword(kind : global::Miberia.T12Data.Sql.Ast.Keyword.Journal, comments : comments), table : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Table, comments : comments), equal : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(kind : global::Miberia.AnsiSql.AST.Operator.Equal, comments : comments), name : name);
         
 [ExcludeFromCodeCoverage]
 internal TdDropDefaultJournalTable CreateDropDefaultJournalTable(
@@ -552,5 +552,5 @@ internal TdDropDefaultJournalTable CreateDropDefaultJournalTable(
 		/// whatever the default is.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		public global::Miberia.T12Data.Sql.Ast.TdExternalSecurity ExternalSecurity(global::Miberia.AnsiSql.AST.SqlName name, global::Miberia.AnsiSql.AST.SqlSecurityPrivilege privilege = null, Boolean? trusted = default, global::Zenletia.Common.AST.Comments comments = default) => CreateExternalSecurity(external : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord: global::Miberia.AnsiSql.AST.Keyword.External, comments : comments), security : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Security, comments : comments), privilege : Option.New<global::Miberia.AnsiSql.AST.SqlSecurityPrivilege>(privilege), trusted : (trusted ?? externalSecurityTrustedDefaultValue) ? Option.New(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(keyWord : global::Miberia.AnsiSql.AST.Keyword.Trusted, comments : comments)) : global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty, name : name);
+		public global::Miberia.T12Data.Sql.Ast.TdExternalSecurity ExternalSecurity(global::Miberia.AnsiSql.AST.SqlName name, global::Miberia.AnsiSql.AST.SqlSecurityPrivilege privilege = null, Boolean? trusted = default, global::Zenletia.Common.AST.Comments comments = default) => CreateExternalSecurity(external : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind: global::Miberia.AnsiSql.AST.Keyword.External, comments : comments), security : global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Security, comments : comments), privilege : Option.New<global::Miberia.AnsiSql.AST.SqlSecurityPrivilege>(privilege), trusted : (trusted ?? externalSecurityTrustedDefaultValue) ? Option.New(global::Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(kind : global::Miberia.AnsiSql.AST.Keyword.Trusted, comments : comments)) : global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Empty, name : name);
 }

@@ -28,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
             // adds the NO or PROTECTION keyword, and a false one leaves that slot as an empty
             // Option.
             return CreateFallbackOption(
-                (no ?? fallbackOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.NO, comments) : Option<SqlKeyword>.Empty,
+                (no ?? fallbackOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty,
                 Instance.Keyword(T12Keyword.Fallback, comments),
                 (protection ?? fallbackOptionProtectionDefaultValue) ? (Option<TdKeyword>)Instance.Keyword(T12Keyword.Protection, comments) : Option<TdKeyword>.Empty);
         }
@@ -57,7 +57,7 @@ namespace Miberia.T12Data.Sql.Ast
             // FOR is taken from the ANSI keyword set through SqlEmit.Instance, while dialect-only
             // words come from Instance. Swapping the two would give keywords of the wrong node
             // type.
-            return CreateIsolatedLoadingPurpose(SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments), value);
+            return CreateIsolatedLoadingPurpose(SqlEmit.Instance.Keyword(AnsiKeyword.For, comments), value);
         }
 
         [ExcludeFromCodeCoverage]
@@ -69,7 +69,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdIsolatedLoadingAll IsolatedLoadingAll(Comments comments = null)
         {
-            return CreateIsolatedLoadingAll(SqlEmit.Instance.Keyword(AnsiKeyword.ALL, comments));
+            return CreateIsolatedLoadingAll(SqlEmit.Instance.Keyword(AnsiKeyword.All, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -81,7 +81,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdIsolatedLoadingInsert IsolatedLoadingInsert(Comments comments = null)
         {
-            return CreateIsolatedLoadingInsert(SqlEmit.Instance.Keyword(AnsiKeyword.INSERT, comments));
+            return CreateIsolatedLoadingInsert(SqlEmit.Instance.Keyword(AnsiKeyword.Insert, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -93,7 +93,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdIsolatedLoadingNone IsolatedLoadingNone(Comments comments = null)
         {
-            return CreateIsolatedLoadingNone(SqlEmit.Instance.Keyword(AnsiKeyword.NONE, comments));
+            return CreateIsolatedLoadingNone(SqlEmit.Instance.Keyword(AnsiKeyword.None, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Ast
             // optional BEFORE, then JOURNAL.
             return CreateJournal(
                 Option.New(journalKeyword),
-                (before ?? journalBeforeDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.BEFORE, comments) : Option<SqlKeyword>.Empty,
+                (before ?? journalBeforeDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Before, comments) : Option<SqlKeyword>.Empty,
                 Instance.Keyword(T12Keyword.Journal, comments));
         }
 
@@ -127,8 +127,8 @@ namespace Miberia.T12Data.Sql.Ast
             // equal flag or its default. COLOCATE and USING are always emitted.
             return CreateMapColocation(
                 Instance.Keyword(T12Keyword.Colocate, comments),
-                SqlEmit.Instance.Keyword(AnsiKeyword.USING, comments),
-                (equal ?? mapColocationEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.EQ, comments) : Option<SqlOperator>.Empty,
+                SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments),
+                (equal ?? mapColocationEqualDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Equal, comments) : Option<SqlOperator>.Empty,
                 colocationName);
         }
 
@@ -143,7 +143,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The ASSIGN operator is always present here. Only the colocation part is optional,
             // and it is absent when colocation is null.
-            return CreateMapOption(SqlEmit.Instance.Keyword(AnsiKeyword.MAP, comments), SqlEmit.Instance.Operator(Operator.ASSIGN, comments), mapName, Option.New(colocation));
+            return CreateMapOption(SqlEmit.Instance.Keyword(AnsiKeyword.Map, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), mapName, Option.New(colocation));
         }
 
         [ExcludeFromCodeCoverage]
@@ -185,7 +185,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // AFTER comes from the ANSI set and JOURNAL from the dialect set. The modifier comes
             // first and is absent when noDualLocalNotLocal is null.
-            return CreateTableAfterJournalOption(Option.New(noDualLocalNotLocal), SqlEmit.Instance.Keyword(AnsiKeyword.AFTER, comments), Instance.Keyword(T12Keyword.Journal, comments));
+            return CreateTableAfterJournalOption(Option.New(noDualLocalNotLocal), SqlEmit.Instance.Keyword(AnsiKeyword.After, comments), Instance.Keyword(T12Keyword.Journal, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -213,7 +213,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The measure suffix is optional and is absent when sizeMeasure is null. DATABLOCKSIZE
             // and the '=' operator are always emitted.
-            return CreateTableDataBlockSizeOption(Instance.Keyword(T12Keyword.DataBlockSize, comments), SqlEmit.Instance.Operator(Operator.ASSIGN, comments), blockSize, Option.New(sizeMeasure));
+            return CreateTableDataBlockSizeOption(Instance.Keyword(T12Keyword.DataBlockSize, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), blockSize, Option.New(sizeMeasure));
         }
 
         [ExcludeFromCodeCoverage]
@@ -229,9 +229,9 @@ namespace Miberia.T12Data.Sql.Ast
             // given, with no range check.
             return CreateTableFreeSpaceOption(
                 Instance.Keyword(T12Keyword.FreeSpace, comments),
-                SqlEmit.Instance.Operator(Operator.ASSIGN, comments),
+                SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments),
                 integer,
-                (percent ?? tableFreeSpaceOptionPercentDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.PERCENT, comments) : Option<SqlKeyword>.Empty);
+                (percent ?? tableFreeSpaceOptionPercentDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Percent, comments) : Option<SqlKeyword>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -247,8 +247,8 @@ namespace Miberia.T12Data.Sql.Ast
             // their own flag or default, so any mix of the two can occur. A null purpose leaves
             // the trailing FOR part absent.
             return CreateTableIsolatedLoadingOption(
-                SqlEmit.Instance.Keyword(AnsiKeyword.WITH, comments),
-                (no ?? tableIsolatedLoadingOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.NO, comments) : Option<SqlKeyword>.Empty,
+                SqlEmit.Instance.Keyword(AnsiKeyword.With, comments),
+                (no ?? tableIsolatedLoadingOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty,
                 (concurrent ?? tableIsolatedLoadingOptionConcurrentDefaultValue) ? (Option<TdKeyword>)Instance.Keyword(T12Keyword.Concurrent, comments) : Option<TdKeyword>.Empty,
                 Instance.Keyword(T12Keyword.Isolated, comments),
                 Instance.Keyword(T12Keyword.Loading, comments),
@@ -264,7 +264,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdTableJournalNoModifierOption TableJournalNoModifierOption(Comments comments = null)
         {
-            return CreateTableJournalNoModifierOption(SqlEmit.Instance.Keyword(AnsiKeyword.NO, comments));
+            return CreateTableJournalNoModifierOption(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -291,8 +291,8 @@ namespace Miberia.T12Data.Sql.Ast
             // NOT depends on the flag or its default, while LOCAL is always present. When NOT is
             // included, it precedes LOCAL.
             return CreateTableJournalLocalOrNotLocalModifierOption(
-                (not ?? tableJournalLocalOrNotLocalModifierOptionNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.NOT, comments) : Option<SqlKeyword>.Empty,
-                SqlEmit.Instance.Keyword(AnsiKeyword.LOCAL, comments));
+                (not ?? tableJournalLocalOrNotLocalModifierOptionNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Not, comments) : Option<SqlKeyword>.Empty,
+                SqlEmit.Instance.Keyword(AnsiKeyword.Local, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -308,7 +308,7 @@ namespace Miberia.T12Data.Sql.Ast
             // and JOURNAL is always emitted last.
             return CreateTableJournalOption(
                 Option.New(noOrDual),
-                (before ?? tableJournalOptionBeforeDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.BEFORE, comments) : Option<SqlKeyword>.Empty,
+                (before ?? tableJournalOptionBeforeDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Before, comments) : Option<SqlKeyword>.Empty,
                 Instance.Keyword(T12Keyword.Journal, comments));
         }
 
@@ -323,7 +323,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // All five tokens are always present, and the name is the only caller-supplied part.
             // Both WITH and TABLE come from the ANSI set, and JOURNAL comes from the dialect set.
-            return CreateTableJournalTableOption(SqlEmit.Instance.Keyword(AnsiKeyword.WITH, comments), Instance.Keyword(T12Keyword.Journal, comments), SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments), SqlEmit.Instance.Operator(Operator.ASSIGN, comments), name);
+            return CreateTableJournalTableOption(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), Instance.Keyword(T12Keyword.Journal, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments), name);
         }
 
         [ExcludeFromCodeCoverage]
@@ -337,8 +337,8 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // NO depends on the flag or its default, and LOG is always emitted.
             return CreateTableLogOption(
-                (no ?? tableLogOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.NO, comments) : Option<SqlKeyword>.Empty,
-                SqlEmit.Instance.Keyword(AnsiKeyword.LOG, comments));
+                (no ?? tableLogOptionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.No, comments) : Option<SqlKeyword>.Empty,
+                SqlEmit.Instance.Keyword(AnsiKeyword.Log, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -355,9 +355,9 @@ namespace Miberia.T12Data.Sql.Ast
             return CreateTableMergeBlockRatioOption(
                 Option.New(modifier),
                 Instance.Keyword(T12Keyword.MergeBlockRatio, comments),
-                (assign ?? tableMergeBlockRatioOptionAssignDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(Operator.ASSIGN, comments) : Option<SqlOperator>.Empty,
+                (assign ?? tableMergeBlockRatioOptionAssignDefaultValue) ? (Option<SqlOperator>)SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Assign, comments) : Option<SqlOperator>.Empty,
                 Option.New(percentValue),
-                (percent ?? tableMergeBlockRatioOptionPercentDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.PERCENT, comments) : Option<SqlKeyword>.Empty);
+                (percent ?? tableMergeBlockRatioOptionPercentDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Percent, comments) : Option<SqlKeyword>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -369,7 +369,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdTableOptionNoModifier TableOptionNoModifier(Comments comments = null)
         {
-            return CreateTableOptionNoModifier(SqlEmit.Instance.Keyword(AnsiKeyword.NO, comments));
+            return CreateTableOptionNoModifier(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -381,7 +381,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdTableOptionDefaultModifier TableOptionDefaultModifier(Comments comments = null)
         {
-            return CreateTableOptionDefaultModifier(SqlEmit.Instance.Keyword(AnsiKeyword.DEFAULT, comments));
+            return CreateTableOptionDefaultModifier(SqlEmit.Instance.Keyword(AnsiKeyword.Default, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -393,7 +393,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdTableQueueOption TableQueueOption(Comments comments = null)
         {
-            return CreateTableQueueOption(SqlEmit.Instance.Keyword(AnsiKeyword.QUEUE, comments));
+            return CreateTableQueueOption(SqlEmit.Instance.Keyword(AnsiKeyword.Queue, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -407,7 +407,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The column name is wrapped in a new pair of parenthesis punctuators, and both of
             // them get the same comments.
-            return CreateOrderColumnName(SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments), orderColumnName, SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments));
+            return CreateOrderColumnName(SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), orderColumnName, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -421,7 +421,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // ORDER and BY are always emitted. The values-hash part and the column-name part are
             // each absent when null, so both may be absent together.
-            return CreateOrdering(SqlEmit.Instance.Keyword(AnsiKeyword.ORDER, comments), SqlEmit.Instance.Keyword(AnsiKeyword.BY, comments), Option.New(valuesHash), Option.New(orderColumnName));
+            return CreateOrdering(SqlEmit.Instance.Keyword(AnsiKeyword.Order, comments), SqlEmit.Instance.Keyword(AnsiKeyword.By, comments), Option.New(valuesHash), Option.New(orderColumnName));
         }
 
         [ExcludeFromCodeCoverage]
@@ -435,7 +435,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Builds the two-keyword sequence OR UNKNOWN, with both keywords taken from the ANSI
             // set.
-            return CreateOrUnknown(SqlEmit.Instance.Keyword(AnsiKeyword.OR, comments), SqlEmit.Instance.Keyword(AnsiKeyword.UNKNOWN, comments));
+            return CreateOrUnknown(SqlEmit.Instance.Keyword(AnsiKeyword.Or, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Unknown, comments));
         }
 
         [ExcludeFromCodeCoverage]

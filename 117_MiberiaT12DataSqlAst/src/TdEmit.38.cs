@@ -82,9 +82,9 @@ public partial class TdEmit : Emit
         // Both parentheses get the same comments value as each other.
         return CreateParamFormatAsName(
             param,
-            (lpar == null ? paramFormatAsNameLparDefaultValue : lpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
+            (lpar == null ? paramFormatAsNameLparDefaultValue : lpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
             Zenletia.Common.AST.Option.New(format),
-            (rpar == null ? paramFormatAsNameRparDefaultValue : rpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
+            (rpar == null ? paramFormatAsNameRparDefaultValue : rpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
             Zenletia.Common.AST.Option.New(asClause));
     }
 
@@ -114,9 +114,9 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateParenthesizedLiteral(
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+            SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments),
             literal,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -149,9 +149,9 @@ public partial class TdEmit : Emit
         return CreatePartitionBy(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments),
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
-            (lpar == null ? partitionByLparDefaultValue : lpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
+            (lpar == null ? partitionByLparDefaultValue : lpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
             partitioningLevel is null ? Sequence<TdPartitioningLevel, SqlComma>.Empty : partitioningLevel,
-            (rpar == null ? partitionByRparDefaultValue : rpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
+            (rpar == null ? partitionByRparDefaultValue : rpar.Value) ? SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty,
             (comma == null ? partitionByCommaDefaultValue : comma.Value) ? SqlEmit.Instance.Punctuator(Punctuator.Comma, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty);
     }
 
@@ -342,7 +342,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreatePrintStatement(
-            Instance.Keyword(Keyword.Print, comments),
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Print, comments),
             ident);
     }
 
@@ -364,7 +364,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreatePrivilegeCreator(
-            Instance.Keyword(Keyword.Creator, comments));
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Creator, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -424,7 +424,7 @@ public partial class TdEmit : Emit
     {
         return CreateQualifiedAsteriskAll(
             qualifiedAsterisk,
-            SqlEmit.Instance.Operator(Operator.Dot, comments),
+            SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments),
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.All, comments));
     }
 
@@ -448,7 +448,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateRdiffKeyword(
-            Instance.Keyword(Keyword.Rdiff, comments));
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Rdiff, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -464,7 +464,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateLdiffKeyword(
-            Instance.Keyword(Keyword.Ldiff, comments));
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Ldiff, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -484,7 +484,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateRenameAsKeyword(
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -525,7 +525,7 @@ public partial class TdEmit : Emit
     {
         return CreateRenameMacro(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rename, comments),
-            Instance.Keyword(Keyword.Macro, comments),
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments),
             oldName,
             renameAsTo,
             newName
@@ -628,8 +628,8 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateReplaceMacroStart(
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace, comments),
-            Instance.Keyword(Keyword.Macro, comments)
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments),
+            Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Macro, comments)
 );
     }
 
@@ -651,7 +651,7 @@ public partial class TdEmit : Emit
         Zenletia.Common.AST.Comments comments = default)
     {
         return CreateReplaceProcedureStart(
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments),
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Procedure, comments)
 );
     }
@@ -675,7 +675,7 @@ public partial class TdEmit : Emit
     {
         return CreateReturningSequence(
             SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Returning, comments),
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments)
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments)
 );
     }
 

@@ -59,7 +59,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// yields the parenthesised WITH form with nothing between the parentheses.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public TdSchemaWith SchemaWith(Sequence<TdSchemaProperty, SqlComma>? properties = null, Comments comments = default) => CreateSchemaWith(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), properties ?? Sequence<TdSchemaProperty, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+        public TdSchemaWith SchemaWith(Sequence<TdSchemaProperty, SqlComma>? properties = null, Comments comments = default) => CreateSchemaWith(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), properties ?? Sequence<TdSchemaProperty, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         [ExcludeFromCodeCoverage]
         internal TdSchemaWith CreateSchemaWith(SqlKeyword with, SqlPunctuator lpar, Sequence<TdSchemaProperty, SqlComma> properties, SqlPunctuator rpar) => new TdSchemaWith(with, lpar, properties, rpar);
         /// <summary>
@@ -127,7 +127,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         internal TdSingleColumnPartitioning CreateSingleColumnPartitioning(SqlName name) => new TdSingleColumnPartitioning(name);
         [ExcludeFromCodeCoverage]
-        public TdSizeAssign SizeAssign(SqlExpr sizeValue, Comments comments = default) => CreateSizeAssign(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Size, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assignment, comments), sizeValue);
+        public TdSizeAssign SizeAssign(SqlExpr sizeValue, Comments comments = default) => CreateSizeAssign(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Size, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Assign, comments), sizeValue);
         [ExcludeFromCodeCoverage]
         internal TdSizeAssign CreateSizeAssign(SqlKeyword size, SqlOperator assign, SqlExpr sizeValue) => new TdSizeAssign(size, assign, sizeValue);
         /// <summary>

@@ -177,7 +177,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null aas falls back to temporalColumnAasDefaultValue. When the result is true, an
             // AS keyword is emitted between the column definition and the time part.
-            return CreateTemporalColumn(columnIdent, periodType, Zenletia.Common.AST.Option.New(notNull), (aas.HasValue ? aas.Value : temporalColumnAasDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, time);
+            return CreateTemporalColumn(columnIdent, periodType, Zenletia.Common.AST.Option.New(notNull), (aas.HasValue ? aas.Value : temporalColumnAasDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, time);
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -356,7 +356,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // AS and OF are controlled independently, each falling back to its own default. As a
             // result, a node can carry AS without OF, or the reverse.
-            return CreateTimeOptionAsOf((aas.HasValue ? aas.Value : timeOptionAsOfAasDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, (of.HasValue ? of.Value : timeOptionAsOfOfDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, Zenletia.Common.AST.Option.New(timeExpression), Zenletia.Common.AST.Option.New(queryExpression), Zenletia.Common.AST.Option.New(aliasName));
+            return CreateTimeOptionAsOf((aas.HasValue ? aas.Value : timeOptionAsOfAasDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, (of.HasValue ? of.Value : timeOptionAsOfOfDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, Zenletia.Common.AST.Option.New(timeExpression), Zenletia.Common.AST.Option.New(queryExpression), Zenletia.Common.AST.Option.New(aliasName));
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]

@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast
             // keyword is emitted; passing false always leaves the option empty, even if the
             // default is true.
             return CreateTopSetQuantifier(
-                Instance.Keyword(Keyword.Top, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Top, comments),
                 value,
                 (percent == null ? topSetQuantifierPercentDefaultValue : percent.Value) ? SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Percent, comments)
                 : Option<SqlKeyword>.Empty
@@ -170,7 +170,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdUnPivotInAsLiteral UnPivotInAsLiteral(SqlLiteral literal, Comments comments = null)
         {
             return CreateUnPivotInAsLiteral(
-                SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments),
+                SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
                 literal
             );
         }
@@ -243,10 +243,10 @@ namespace Miberia.T12Data.Sql.Ast
         {
             return CreateUsingRequestModifier(
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
-                (lpar == null ? usingRequestModifierLparDefaultValue : lpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.LeftParenthesis, comments)
+                (lpar == null ? usingRequestModifierLparDefaultValue : lpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.Lpar, comments)
                 : Option<SqlPunctuator>.Empty,
                 columnElements == null ? Sequence<TdUsingRequestModifierColumn, Miberia.AnsiSql.AST.SqlComma>.Empty : columnElements,
-                (rpar == null ? usingRequestModifierRparDefaultValue : rpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                (rpar == null ? usingRequestModifierRparDefaultValue : rpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.Rpar, comments)
                 : Option<SqlPunctuator>.Empty,
                 statementRequest == null ? Sequence<ISqlStatement, Miberia.AnsiSql.AST.SqlSemiColon>.Empty : statementRequest
             );
@@ -279,10 +279,10 @@ namespace Miberia.T12Data.Sql.Ast
         {
             return CreateUsingRequestModifierColumn(
                 name,
-                (lpar == null ? usingRequestModifierColumnLparDefaultValue : lpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.LeftParenthesis, comments)
+                (lpar == null ? usingRequestModifierColumnLparDefaultValue : lpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.Lpar, comments)
                 : Option<SqlPunctuator>.Empty,
                 dataType,
-                (rpar == null ? usingRequestModifierColumnRparDefaultValue : rpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                (rpar == null ? usingRequestModifierColumnRparDefaultValue : rpar.Value) ? SqlFactory.Instance.Punctuator(Punctuator.Rpar, comments)
                 : Option<SqlPunctuator>.Empty,
                 attributes == null ? Sequence<TdDataTypeAttribute>.Empty : attributes,
                 Option.New(asDefferredLocator)
@@ -313,9 +313,9 @@ namespace Miberia.T12Data.Sql.Ast
         {
             return CreateUsingSpec(
                 name,
-                SqlFactory.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlFactory.Instance.Punctuator(Punctuator.Lpar, comments),
                 expressionList == null ? Sequence<SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty : expressionList,
-                SqlFactory.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                SqlFactory.Instance.Punctuator(Punctuator.Rpar, comments)
             );
         }
 
@@ -338,7 +338,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdValidTime ValidTime(Comments comments = null)
         {
             return CreateValidTime(
-                Instance.Keyword(Keyword.ValidTime, comments)
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.ValidTime, comments)
             );
         }
 
@@ -358,7 +358,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdTransactionTime TransactionTime(Comments comments = null)
         {
             return CreateTransactionTime(
-                Instance.Keyword(Keyword.Transactiontime, comments)
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Transactiontime, comments)
             );
         }
 
@@ -378,7 +378,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdSystemTime SystemTime(Comments comments = null)
         {
             return CreateSystemTime(
-                Instance.Keyword(Keyword.Systemtime, comments)
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Systemtime, comments)
             );
         }
 
@@ -442,7 +442,7 @@ namespace Miberia.T12Data.Sql.Ast
             // dialect's own keywords.
             return CreateValuesSequence(
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments),
-                (sequenced == null ? valuesSequenceSequencedDefaultValue : sequenced.Value) ? Instance.Keyword(Keyword.Sequenced, comments)
+                (sequenced == null ? valuesSequenceSequencedDefaultValue : sequenced.Value) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Sequenced, comments)
                 : Option<TdKeyword>.Empty
             );
         }
@@ -520,7 +520,7 @@ namespace Miberia.T12Data.Sql.Ast
                 (@else == null ? whenElseElseDefaultValue : @else.Value) ? SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Else, comments)
                 : Option<SqlKeyword>.Empty,
                 elseList == null ? Sequence<SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty : elseList,
-                SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments)
+                SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments)
             );
         }
 
@@ -554,7 +554,7 @@ namespace Miberia.T12Data.Sql.Ast
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Order, comments),
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
                 columns == null ? Sequence<SqlOrderByValue, Miberia.AnsiSql.AST.SqlComma>.Empty : columns,
-                (reset == null ? windowOrderByResetDefaultValue : reset.Value) ? Instance.Keyword(Keyword.Reset, comments)
+                (reset == null ? windowOrderByResetDefaultValue : reset.Value) ? Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Reset, comments)
                 : Option<TdKeyword>.Empty,
                 (when == null ? windowOrderByWhenDefaultValue : when.Value) ? SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments)
                 : Option<SqlKeyword>.Empty,
@@ -588,13 +588,13 @@ namespace Miberia.T12Data.Sql.Ast
         public TdWindowSpecification WindowSpecification(SqlName existingWindowName = null, ISqlWindowPartitioning partitionClause = null, ISqlWindowOrdering orderByClause = null, SqlWithTies withTies = null, SqlWindowFrameClause frameClause = null, Comments comments = null)
         {
             return CreateWindowSpecification(
-                SqlFactory.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+                SqlFactory.Instance.Punctuator(Punctuator.Lpar, comments),
                 Option.New(existingWindowName),
                 Option.New(partitionClause),
                 Option.New(orderByClause),
                 Option.New(withTies),
                 Option.New(frameClause),
-                SqlFactory.Instance.Punctuator(Punctuator.RightParenthesis, comments)
+                SqlFactory.Instance.Punctuator(Punctuator.Rpar, comments)
             );
         }
 
@@ -651,7 +651,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             return CreateWithDeletedRows(
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
-                Instance.Keyword(Keyword.Deleted, comments),
+                Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Deleted, comments),
                 SqlFactory.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Rows, comments)
             );
         }

@@ -6,7 +6,6 @@ using Miberia.T12Data.Sql.Ast;
 
 using System.Diagnostics.CodeAnalysis;
 
-using static Miberia.AnsiSql.AST.SqlKeywords;
 namespace Miberia.T12Data.Sql.Ast
 {
 
@@ -19,7 +18,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdWithError WithError(Comments comments = default)
         {
-            return CreateWithError(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(ERROR_, comments));
+            return CreateWithError(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Error, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -36,10 +35,10 @@ namespace Miberia.T12Data.Sql.Ast
             // INTO is optional. A null flag uses the class default, and false leaves an empty
             // option rather than omitting the argument, so the node shape never changes.
             return CreateWithInsertInto(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments),
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(INSERT, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Insert, comments),
                 (into ?? withInsertIntoIntoDefaultValue)
-                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(INTO, comments)
+                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Into, comments)
                     : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
                 saveTable);
         }
@@ -53,7 +52,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdWithDelete WithDelete(Comments comments = default)
         {
-            return CreateWithDelete(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(DELETE_, comments));
+            return CreateWithDelete(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Delete, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -70,9 +69,9 @@ namespace Miberia.T12Data.Sql.Ast
             // keyword set, while CONCURRENT, ISOLATED and LOADING come from this dialect's keyword
             // table.
             return CreateWithIsolatedLoading(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments),
                 (no ?? withIsolatedLoadingNoDefaultValue)
-                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(NO, comments)
+                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.No, comments)
                     : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
                 (concurrent ?? withIsolatedLoadingConcurrentDefaultValue)
                     ? Instance.Keyword(T12Data.Sql.Ast.Keyword.Concurrent, comments)
@@ -93,9 +92,9 @@ namespace Miberia.T12Data.Sql.Ast
             // Only NO is optional, and a null flag uses the class default. WITH and BOM are always
             // emitted.
             return CreateWithNoBom(
-                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments),
+                Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments),
                 (no ?? withNoBomNoDefaultValue)
-                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(NO, comments)
+                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.No, comments)
                     : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
                 Instance.Keyword(T12Data.Sql.Ast.Keyword.Bom, comments));
         }
@@ -111,7 +110,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // All three keywords are always emitted, in the order they are passed to
             // CreateWithTies.
-            return CreateWithTies(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(_WITH, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TIES, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(AVG, comments));
+            return CreateWithTies(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.With, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Ties, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Avg, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -125,7 +124,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null element list becomes an empty sequence, so the parentheses are still emitted
             // around nothing.
-            return CreateXmlAttributes(Instance.Keyword(T12Data.Sql.Ast.Keyword.XmlAttributes, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParLeft, comments), attributesElement ?? Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParRight, comments));
+            return CreateXmlAttributes(Instance.Keyword(T12Data.Sql.Ast.Keyword.XmlAttributes, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), attributesElement ?? Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -180,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The execution status keyword is built from the enum value and placed after the
             // trigger name.
-            return CreateAlterTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(ALTER, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TRIGGER, comments), name, Instance.TriggerExecutionStatusKeyword(alterTriggerKeyword, comments));
+            return CreateAlterTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Alter, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Trigger, comments), name, Instance.TriggerExecutionStatusKeyword(alterTriggerKeyword, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -194,7 +193,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Token order is BEGIN ATOMIC ( statements ) END. A null statement list gives an empty
             // body with both parentheses still present.
-            return CreateBeginAtomicTriggeredStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(BEGIN, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(ATOMIC, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParLeft, comments), procedureStatements ?? Sequence<Miberia.AnsiSql.AST.SqlStatementWithTermination>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParRight, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(END, comments));
+            return CreateBeginAtomicTriggeredStatement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Begin, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Atomic, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), procedureStatements ?? Sequence<Miberia.AnsiSql.AST.SqlStatementWithTermination>.Empty, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.End_, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -207,7 +206,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDropTrigger DropTrigger(SqlName name, Comments comments = default)
         {
             // DROP TRIGGER followed by the name as given, with no optional parts.
-            return CreateDropTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(DROP, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TRIGGER, comments), name);
+            return CreateDropTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Drop, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Trigger, comments), name);
         }
         
         [ExcludeFromCodeCoverage]
@@ -220,7 +219,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdHelpTrigger HelpTrigger(Miberia.AnsiSql.AST.SqlName name, Zenletia.Common.AST.Comments comments = default)
         {
             // HELP comes from the dialect keyword table, while TRIGGER comes from the ANSI one.
-            return CreateHelpTrigger(Instance.Keyword(T12Data.Sql.Ast.Keyword.Help, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TRIGGER, comments), name);
+            return CreateHelpTrigger(Instance.Keyword(T12Data.Sql.Ast.Keyword.Help, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Trigger, comments), name);
         }
         
         [ExcludeFromCodeCoverage]
@@ -235,9 +234,9 @@ namespace Miberia.T12Data.Sql.Ast
             // A null lpar or rpar falls back to the class-level default flag, not to false. Each
             // parenthesis is decided on its own, so a caller can emit one without the other.
             return CreateProceduresTriggeredStatement((lpar ?? proceduresTriggeredStatementLparDefaultValue)
-                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParLeft, comments)
+                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments)
                     : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty, procedureStatements ?? Sequence<Miberia.AnsiSql.AST.ISqlTopLevelStatement, Miberia.AnsiSql.AST.SqlSemiColon>.Empty, (rpar ?? proceduresTriggeredStatementRparDefaultValue)
-                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.ParRight, comments)
+                    ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments)
                     : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty);
         }
         
@@ -261,7 +260,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The AS-or-TO keyword node is passed through unchanged, so the caller decides which
             // word appears between the two names.
-            return CreateRenameTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(RENAME, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TRIGGER, comments), oldName, aas, newName);
+            return CreateRenameTrigger(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Rename, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Trigger, comments), oldName, aas, newName);
         }
         
         [ExcludeFromCodeCoverage]
@@ -274,7 +273,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdReplaceTriggerStart ReplaceTriggerStart(Miberia.AnsiSql.AST.SqlName name, Zenletia.Common.AST.Comments comments = default)
         {
             // REPLACE is taken from the dialect keyword table, not the ANSI one.
-            return CreateReplaceTriggerStart(Instance.Keyword(T12Data.Sql.Ast.Keyword.REPLACE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(TRIGGER, comments), name);
+            return CreateReplaceTriggerStart(Instance.Keyword(T12Data.Sql.Ast.Keyword.REPLACE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Trigger, comments), name);
         }
         
         [ExcludeFromCodeCoverage]
@@ -308,7 +307,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdTriggerOrder TriggerOrder(SqlLiteral number, Comments comments = default)
         {
             // The order number literal is stored as given, with no range check here.
-            return CreateTriggerOrder(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(ORDER, comments), number);
+            return CreateTriggerOrder(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Order, comments), number);
         }
         
         [ExcludeFromCodeCoverage]
@@ -321,7 +320,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdCurrentValidTimeOption CurrentValidTimeOption(Zenletia.Common.AST.Comments comments = default)
         {
             // CURRENT is an ANSI keyword and VALIDTIME a dialect keyword. Both are always emitted.
-            return CreateCurrentValidTimeOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(CURRENT, comments), Instance.Keyword(T12Data.Sql.Ast.Keyword.ValidTime, comments));
+            return CreateCurrentValidTimeOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Current, comments), Instance.Keyword(T12Data.Sql.Ast.Keyword.ValidTime, comments));
         }
         
         [ExcludeFromCodeCoverage]
@@ -447,7 +446,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdInLineLength InLineLength(Miberia.AnsiSql.AST.SqlLiteral lengthValue, Zenletia.Common.AST.Comments comments = default)
         {
             // INLINE and LENGTH are both always emitted ahead of the literal value.
-            return CreateInLineLength(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(INLINE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(LENGTH, comments), lengthValue);
+            return CreateInLineLength(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Inline, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Length, comments), lengthValue);
         }
         
         [ExcludeFromCodeCoverage]

@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The same comments instance goes to the PERIOD keyword and to both parentheses. The
             // date-time type is required and sits between the parentheses.
-            return this.CreatePeriodType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments), dateTime, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments));
+            return this.CreatePeriodType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), dateTime, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -54,7 +54,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // An undefined integer precision is written as the multiplication operator, that is
             // the '*' token.
-            return this.CreatePrecisionIntegerUndefined(SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Multiplication, comments));
+            return this.CreatePrecisionIntegerUndefined(SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Multiply, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -81,7 +81,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The SYSUDTLIB prefix comes before the ST_GEOMETRY keyword and is optional, as are
             // the length and inline length. Both keywords come from this class's own Instance, not
             // SqlEmit.
-            return this.CreateSTGeometry(Option.New<TdSysubtlib>(syssubtlib), Instance.Keyword(Keyword.St_geometry, comments), Option.New<SqlDataTypeSize>(geometryLength), Option.New<TdInLineLength>(inLineLength));
+            return this.CreateSTGeometry(Option.New<TdSysubtlib>(syssubtlib), Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.St_geometry, comments), Option.New<SqlDataTypeSize>(geometryLength), Option.New<TdInLineLength>(inLineLength));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -96,7 +96,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The keyword used is Sysudtlib, spelled differently from the method and type name
             // Sysubtlib. A Dot operator follows it, giving the qualified form that the geometry
             // type uses as a prefix.
-            return this.CreateSysubtlib(Instance.Keyword(Keyword.Sysudtlib, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments));
+            return this.CreateSysubtlib(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Sysudtlib, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Dot, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -110,7 +110,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // The VARDATE keyword is stored in a local named @as even though it is not the AS
             // keyword.
-            TdKeyword @as = Instance.Keyword(Keyword.Vardate, comments);
+            TdKeyword @as = Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Vardate, comments);
             SqlDataTypeSize by = length;
             // A null length is swapped for a default DataTypeSize from SqlEmit rather than an
             // empty Option, because this node takes a plain size and always has one.
@@ -120,7 +120,7 @@ namespace Miberia.T12Data.Sql.Ast
             }
             // Both FORMAT IN and FORMAT OUT values are required, and their keywords are always
             // emitted in that order.
-            return this.CreateVarDateType(@as, by, Instance.Keyword(Keyword.FormatIn, comments), formatInValue, Instance.Keyword(Keyword.FormatOut, comments), formatOutValue);
+            return this.CreateVarDateType(@as, by, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.FormatIn, comments), formatInValue, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.FormatOut, comments), formatOutValue);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -148,7 +148,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // AS is always emitted even when the option list is empty. A null list becomes
             // Sequence.Empty.
-            return this.CreateAsProfileOptions(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), ((createOptions is null) 
+            return this.CreateAsProfileOptions(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), ((createOptions is null) 
                         ? Sequence<TdOption, SqlComma>.Empty
                         : createOptions));
         }
@@ -272,7 +272,7 @@ namespace Miberia.T12Data.Sql.Ast
             // The arguments go in statement order: CREATE USER, name, optional FROM database, AS,
             // PERMANENT, comma, PASSWORD, comma, first options, comma, last options. permanent and
             // password are required, and every other part may be empty.
-            return this.CreateCreateUser(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.User, comments), userName, Option.New<TdFromDatabase>(fromDatabase), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), permanent, tempVar_comma, password, tempVar_comma1, Option.New<TdCreateUserFirstOptions>(firstOptions), tempVar_comma2, Option.New<TdCreateUserLastOptions>(lastOptions));
+            return this.CreateCreateUser(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.User, comments), userName, Option.New<TdFromDatabase>(fromDatabase), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), permanent, tempVar_comma, password, tempVar_comma1, Option.New<TdCreateUserFirstOptions>(firstOptions), tempVar_comma2, Option.New<TdCreateUserLastOptions>(lastOptions));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -333,7 +333,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdDateform Dateform(TdDateformKeyword dateformKeyword, Comments comments = default(Comments))
         {
             // DATEFORM is a keyword from this class's Instance, while '=' comes from SqlEmit.
-            return this.CreateDateform(Instance.Keyword(Keyword.Dateform, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), dateformKeyword);
+            return this.CreateDateform(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dateform, comments), SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), dateformKeyword);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -356,7 +356,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 tempVar_not = Option<SqlKeyword>.Empty;
             }
-            return this.CreateDba(tempVar_not, Instance.Keyword(Keyword.Dba, comments));
+            return this.CreateDba(tempVar_not, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Dba, comments));
         }
         
         [ExcludeFromCodeCoverage()]

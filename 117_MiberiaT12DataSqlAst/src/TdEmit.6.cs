@@ -21,7 +21,7 @@ namespace Miberia.T12Data.Sql.Ast
                  ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Constraint,comments)
                  : Option<SqlKeyword>.Empty,
                 Option.New(name),
-                 checkNode is null ? SqlEmit.Instance.CheckConstraintDefinition(checkExpr:default) : checkNode
+                 checkNode is null ? SqlEmit.Instance.CheckConstraintDefinition(searchCondition:default) : checkNode
             );
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

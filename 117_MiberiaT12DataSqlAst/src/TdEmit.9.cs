@@ -20,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From,comments),
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Time,comments),
                  SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Zone,comments),
-                 SqlEmit.Instance.Operator(Operator.Equal,comments),
+                 SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Equal,comments),
                  Option.New(sign),
                  quoteString,
                 (comma == null ? alterTableFromTimeZoneCommaDefaultValue : comma.Value)

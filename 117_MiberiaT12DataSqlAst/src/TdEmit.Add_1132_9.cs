@@ -2,11 +2,9 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using System.Collections.Concurrent;
-using static Miberia.AnsiSql.AST.SqlSymbols;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    using Atom = SqlPrimaryExpr;
 
     partial class TdEmit
     {

@@ -62,7 +62,7 @@ namespace Miberia.T12Data.Sql.Ast
 		public TdFormatArgument FormatArgument(TdDataAttributeFormatTarget formatAttribute, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
         {
 			// Both parentheses receive the same comments value.
-			return CreateFormatArgument(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), formatAttribute, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreateFormatArgument(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), formatAttribute, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal TdFormatArgument CreateFormatArgument(Miberia.AnsiSql.AST.SqlPunctuator lpar, TdDataAttributeFormatTarget formatAttribute, Miberia.AnsiSql.AST.SqlPunctuator rpar)
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
 			// The parentheses are always emitted, even when the value list is null and falls back
 			// to Sequence.Empty, so an empty list prints as an empty pair of parentheses.
-			return CreateCompressConstantSequence(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), values == null ? Zenletia.Common.AST.Sequence<TdCompressConstant, Miberia.AnsiSql.AST.SqlComma>.Empty : values, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return CreateCompressConstantSequence(Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), values == null ? Zenletia.Common.AST.Sequence<TdCompressConstant, Miberia.AnsiSql.AST.SqlComma>.Empty : values, Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal TdCompressConstantSequence CreateCompressConstantSequence(Miberia.AnsiSql.AST.SqlPunctuator lpar, Zenletia.Common.AST.Sequence<TdCompressConstant, Miberia.AnsiSql.AST.SqlComma> values, Miberia.AnsiSql.AST.SqlPunctuator rpar)
@@ -302,7 +302,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// default, so a caller can produce a handler with only one of the two keywords. An
 			// empty statement list is normalized to Sequence.Empty rather than left null, which
 			// the create method relies on when it reads IsEmpty.
-			return CreateHandlerMultipleStatements((begin == null ? handlerMultipleStatementsBeginDefaultValue : begin.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, handlerStatements == null ? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : handlerStatements, (end_ == null ? handlerMultipleStatementsEnd_DefaultValue : end_.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty);
+			return CreateHandlerMultipleStatements((begin == null ? handlerMultipleStatementsBeginDefaultValue : begin.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Begin, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty, handlerStatements == null ? Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement>.Empty : handlerStatements, (end_ == null ? handlerMultipleStatementsEnd_DefaultValue : end_.Value) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.End_, comments) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty);
         }
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal TdHandlerMultipleStatements CreateHandlerMultipleStatements(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> begin, Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.ISqlStatement> handlerStatements, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> end_)

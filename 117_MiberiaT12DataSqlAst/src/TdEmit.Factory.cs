@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.T12Data.Sql.Ast;
 using static Miberia.AnsiSql.AST.SqlEmit;
 
@@ -222,10 +221,6 @@ namespace Miberia.T12Data.Sql.Ast {
 		private bool notDefaultNotDefaultValue;
 		private bool passwordAttributesDefaultValue;
 
-		/// <summary>
-		/// This provides an instance for this Emiter to be using. 
-		/// </summary>
-		public static readonly TdEmit Instance = new TdEmit();
 
 		#region Create Methods
 
@@ -448,9 +443,9 @@ namespace Miberia.T12Data.Sql.Ast {
 			return this.CreateAlterPartitioningPartition(
 				partition: SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Partition, comments),
 				by: SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.By, comments),
-				lpar: ((lpar ?? this.alterPartitioningPartitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+				lpar: ((lpar ?? this.alterPartitioningPartitionLparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
 				partitioningLevel: partitioningLevel ?? global::Zenletia.Common.AST.Sequence<TdPartitioningLevel, SqlComma>.Empty,
-				rpar: ((rpar ?? this.alterPartitioningPartitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+				rpar: ((rpar ?? this.alterPartitioningPartitionRparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
 				firstWith: Option.New(firstWith)
 			);
 		}
@@ -565,9 +560,9 @@ namespace Miberia.T12Data.Sql.Ast {
 			return this.CreateAlterOptionsAddColumnName(
 				add: SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Add, comments),
 				keyword: Option.New(keyword),
-				lpar: ((lpar ?? this.alterOptionsAddColumnNameLparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.LeftParenthesis, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+				lpar: ((lpar ?? this.alterOptionsAddColumnNameLparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
 				columnValue: columnValue ?? global::Zenletia.Common.AST.Sequence<SqlTableElement, SqlComma>.Empty,
-				rpar: ((rpar ?? this.alterOptionsAddColumnNameRparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.RightParenthesis, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
+				rpar: ((rpar ?? this.alterOptionsAddColumnNameRparDefaultValue) ? SqlEmit.Instance.Punctuator(global::Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : global::Zenletia.Common.AST.Option<SqlPunctuator>.Empty),
 				nodeValue: Option.New(nodeValue)
 			);
 		}

@@ -13,7 +13,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Both parentheses share the same comments value, so any comment passed is attached to
 			// the opening and the closing token alike.
-			return CreateCollectColumnMultipleData(SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), null == sequenceData ? Sequence<TdCollectColumnSequenceData, SqlComma>.Empty : sequenceData, SqlEmit.Instance.Punctuator(Punctuator.RPar, comments), Option.New(asStatistic));
+			return CreateCollectColumnMultipleData(SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), null == sequenceData ? Sequence<TdCollectColumnSequenceData, SqlComma>.Empty : sequenceData, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments), Option.New(asStatistic));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectColumnMultipleData CreateCollectColumnMultipleData(SqlPunctuator lpar, Sequence<TdCollectColumnSequenceData, SqlComma> sequenceData, SqlPunctuator rpar, Option<TdCollectColumnAsStatistics> asStatistic)
@@ -117,7 +117,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// Each nullable flag here resolves against its own class-level default when null:
 			// summary and on become optional keywords, while a null temporaryOrVolatile always
 			// yields no keyword because it has no default.
-			return CreateCollectStatisticsAlternateOptimizerForm(SqlEmit.Instance.Keyword(AnsiKeyword.Collect, comments), (summary.HasValue ? summary.Value : collectStatisticsAlternateOptimizerFormSummaryDefaultValue) ? Option.New(Instance.Keyword(Keyword.Summary, comments)) : Option<TdKeyword>.Empty, statistics, Option.New(collectUsing), (on.HasValue ? on.Value : collectStatisticsAlternateOptimizerFormOnDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.On, comments)) : Option<SqlKeyword>.Empty, temporaryOrVolatile.HasValue ? Option.New(Instance.TemporaryVolatileKeyword(temporaryOrVolatile.Value, comments)) : Option<TdTemporaryVolatileKeyword>.Empty, tableOrIndexName, Option.New(columnOrIndex), Option.New(fromOption));
+			return CreateCollectStatisticsAlternateOptimizerForm(SqlEmit.Instance.Keyword(AnsiKeyword.Collect, comments), (summary.HasValue ? summary.Value : collectStatisticsAlternateOptimizerFormSummaryDefaultValue) ? Option.New(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Summary, comments)) : Option<TdKeyword>.Empty, statistics, Option.New(collectUsing), (on.HasValue ? on.Value : collectStatisticsAlternateOptimizerFormOnDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.On, comments)) : Option<SqlKeyword>.Empty, temporaryOrVolatile.HasValue ? Option.New(Instance.TemporaryVolatileKeyword(temporaryOrVolatile.Value, comments)) : Option<TdTemporaryVolatileKeyword>.Empty, tableOrIndexName, Option.New(columnOrIndex), Option.New(fromOption));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectStatisticsAlternateOptimizerForm CreateCollectStatisticsAlternateOptimizerForm(SqlKeyword collect, Option<TdKeyword> summary, TdStatisticsStat statistics, Option<TdCollectUsing> collectUsing, Option<SqlKeyword> on, Option<TdTemporaryVolatileKeyword> temporaryOrVolatile, SqlName tableOrIndexName, Option<TdCollectExpr> columnOrIndex, Option<TdCollectFromOption> fromOption)
@@ -146,7 +146,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// A null system flag uses collectUsingMaxIntervalsOptionSystemDefaultValue; the
 			// MAXINTERVALS keyword is always present while the number and FOR CURRENT are
 			// optional.
-			return CreateCollectUsingMaxIntervalsOption((system.HasValue ? system.Value : collectUsingMaxIntervalsOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.MaxIntervals, comments), Option.New(number), Option.New(forCurrent));
+			return CreateCollectUsingMaxIntervalsOption((system.HasValue ? system.Value : collectUsingMaxIntervalsOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.MaxIntervals, comments), Option.New(number), Option.New(forCurrent));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectUsingMaxIntervalsOption CreateCollectUsingMaxIntervalsOption(Option<SqlKeyword> system, TdKeyword maxIntervals, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent)
@@ -160,7 +160,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Same shape as the max-intervals option, with its own default field for SYSTEM;
 			// changing one default does not affect the other.
-			return CreateCollectUsingMaxValueLengthOption((system.HasValue ? system.Value : collectUsingMaxValueLengthOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.MaxValueLength, comments), Option.New(number), Option.New(forCurrent));
+			return CreateCollectUsingMaxValueLengthOption((system.HasValue ? system.Value : collectUsingMaxValueLengthOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.MaxValueLength, comments), Option.New(number), Option.New(forCurrent));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectUsingMaxValueLengthOption CreateCollectUsingMaxValueLengthOption(Option<SqlKeyword> system, TdKeyword maxValueLength, Option<SqlLiteral> number, Option<TdForCurrent> forCurrent)
@@ -175,7 +175,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// SYSTEM, NO and PERCENT each resolve a null flag against their own default field;
 			// SAMPLE is always emitted, and the number stays optional, so "NO SAMPLE" with no
 			// value is a valid result.
-			return CreateCollectUsingSampleOption((system.HasValue ? system.Value : collectUsingSampleOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, (no.HasValue ? no.Value : collectUsingSampleOptionNoDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Sample, comments), Option.New(number), (percent.HasValue ? percent.Value : collectUsingSampleOptionPercentDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.Percent, comments)) : Option<SqlKeyword>.Empty, Option.New(forCurrent));
+			return CreateCollectUsingSampleOption((system.HasValue ? system.Value : collectUsingSampleOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, (no.HasValue ? no.Value : collectUsingSampleOptionNoDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Sample, comments), Option.New(number), (percent.HasValue ? percent.Value : collectUsingSampleOptionPercentDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.Percent, comments)) : Option<SqlKeyword>.Empty, Option.New(forCurrent));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectUsingSampleOption CreateCollectUsingSampleOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword sample, Option<SqlLiteral> number, Option<SqlKeyword> percent, Option<TdForCurrent> forCurrent)
@@ -189,7 +189,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// Unlike the sample option, the unit after the number is a TdDaysOrPercent node rather
 			// than a PERCENT flag, so days or percent is chosen by the caller building that node.
-			return CreateCollectUsingThresholdOption((system.HasValue ? system.Value : collectUsingThresholdOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, (no.HasValue ? no.Value : collectUsingThresholdOptionNoDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(Keyword.Threshold, comments), Option.New(number), Option.New(daysOrPercent), Option.New(forCurrent));
+			return CreateCollectUsingThresholdOption((system.HasValue ? system.Value : collectUsingThresholdOptionSystemDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.System, comments)) : Option<SqlKeyword>.Empty, (no.HasValue ? no.Value : collectUsingThresholdOptionNoDefaultValue) ? Option.New(SqlEmit.Instance.Keyword(AnsiKeyword.No, comments)) : Option<SqlKeyword>.Empty, Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Threshold, comments), Option.New(number), Option.New(daysOrPercent), Option.New(forCurrent));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdCollectUsingThresholdOption CreateCollectUsingThresholdOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword threshold, Option<SqlLiteral> number, Option<TdDaysOrPercent> daysOrPercent, Option<TdForCurrent> forCurrent)
@@ -201,7 +201,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public TdDaysKeyword DaysKeyword(Comments comments = default(Comments))
 		{
-			return CreateDaysKeyword(Instance.Keyword(Keyword.Days, comments));
+			return CreateDaysKeyword(Instance.Keyword(global::Miberia.T12Data.Sql.Ast.Keyword.Days, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdDaysKeyword CreateDaysKeyword(TdKeyword days)
@@ -252,7 +252,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// A null definition list still yields "()", and the optional ALL BUT part is placed
 			// before the opening parenthesis.
-			return CreateColumnPartition(Option.New(allBut), SqlEmit.Instance.Punctuator(Punctuator.LPar, comments), null == tColumnPartitionDefinitions ? Sequence<TdColumnPartitionDefinition, SqlComma>.Empty : tColumnPartitionDefinitions, SqlEmit.Instance.Punctuator(Punctuator.RPar, comments));
+			return CreateColumnPartition(Option.New(allBut), SqlEmit.Instance.Punctuator(Punctuator.Lpar, comments), null == tColumnPartitionDefinitions ? Sequence<TdColumnPartitionDefinition, SqlComma>.Empty : tColumnPartitionDefinitions, SqlEmit.Instance.Punctuator(Punctuator.Rpar, comments));
 		}
 		[ExcludeFromCodeCoverage]
 		internal TdColumnPartition CreateColumnPartition(Option<TdAllBut> allBut, SqlPunctuator lpar, Sequence<TdColumnPartitionDefinition, SqlComma> tColumnPartitionDefinitions, SqlPunctuator rpar)
@@ -346,7 +346,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// The keywords come out in the order CREATE, storage format, SCHEMA, name, AS, value,
 			// and every keyword receives the same comments value.
-			return CreateCreateDatasetSchema(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.DatasetStorageFormatKeyword(storageFormat, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), schemaName, SqlEmit.Instance.Keyword(AnsiKeyword.As, comments), schemaValue);
+			return CreateCreateDatasetSchema(SqlEmit.Instance.Keyword(AnsiKeyword.Create, comments), Instance.DatasetStorageFormatKeyword(storageFormat, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Schema, comments), schemaName, SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), schemaValue);
 		}
 	}
 }

@@ -36,7 +36,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             get
             {
-                return Precedence.NonReserved;
+                return Precedence.Atomic;
             }
         }
 
@@ -82,6 +82,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Called from contracts to set the Null Object with no nulls
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdEmptyExpr(Option<SqlPunctuator> comma) : this(comma, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdEmptyExpr(Option<SqlPunctuator> comma, ref LocationInfo locationInfo) : this(ref locationInfo, comma) { }
+
         [ExcludeFromCodeCoverage]
         protected TdEmptyExpr(Option<SqlPunctuator> comma, int __filler)
             : base(0)

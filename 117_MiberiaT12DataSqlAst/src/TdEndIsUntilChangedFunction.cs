@@ -261,7 +261,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null @not means "keep the current Not". An Option that is present but empty still
             // replaces it, which drops the NOT. Is and Keyword are always carried over unchanged,
             // and the copy is built through TdEmit, so it goes through that factory's checks.
-            var copy = TdEmit.Instance.CreateEndIsUntilChangedFunction(@is: Is, @not: @not ?? Not, @keyword: this.Keyword);
+            var copy = TdEmit.Instance.CreateEndIsUntilChangedFunction(is_: Is, @not: @not ?? Not, until_Changed: this.Keyword);
             // Records the link between the copy and this node, using the caller's token source
             // when one is given.
             TrackCopy(copy, trackerTokenSource);
@@ -281,9 +281,9 @@ namespace Miberia.T12Data.Sql.Ast
             // Every child goes through the replacer context, so one rewrite can swap any of them.
             // Is and Keyword can be replaced here even though Copy cannot change them.
             return TdEmit.Instance.CreateEndIsUntilChangedFunction(
-                @is: ctx.Apply(Is),
+                is_: ctx.Apply(Is),
                 @not: ctx.Apply(Not),
-                @keyword: ctx.Apply(this.Keyword)
+                until_Changed: ctx.Apply(this.Keyword)
                 );
         }
         #endregion

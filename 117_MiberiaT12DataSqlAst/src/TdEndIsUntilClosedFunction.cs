@@ -257,7 +257,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A null @not keeps the current Not. A present but empty Option removes the NOT. Is
             // and Keyword are never changed by Copy, and the copy is built through TdEmit.
-            var copy = TdEmit.Instance.CreateEndIsUntilClosedFunction(@is: Is, @not: @not ?? Not, @keyword: this.Keyword);
+            var copy = TdEmit.Instance.CreateEndIsUntilClosedFunction(is_: Is, @not: @not ?? Not, until_Closed: this.Keyword);
             // Links the copy to this node for tracking, using the caller's token source when one
             // is supplied.
             TrackCopy(copy, trackerTokenSource);
@@ -277,9 +277,9 @@ namespace Miberia.T12Data.Sql.Ast
             // Applies the replacer to all three children, so a rewrite may replace Is or Keyword,
             // which Copy cannot change.
             return TdEmit.Instance.CreateEndIsUntilClosedFunction(
-                @is: ctx.Apply(Is),
+                is_: ctx.Apply(Is),
                 @not: ctx.Apply(Not),
-                @keyword: ctx.Apply(this.Keyword)
+                until_Closed: ctx.Apply(this.Keyword)
                 );
         }
         #endregion

@@ -2,11 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.CodeAnalysis;
-using Miberia.T12Data.Sql.Ast.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast

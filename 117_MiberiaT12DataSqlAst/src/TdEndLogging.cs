@@ -2,13 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using First = Zenletia.Common.AST.Compound.FirstAttribute;
-using After = Zenletia.Common.AST.Compound.AfterAttribute;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -4,6 +4,7 @@ namespace Miberia.T12Data.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
     
     /// <summary>
     /// Statement node with three fixed keyword children in this order: End_, Query, Capture. Slot
@@ -49,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         protected TdEndQueryCapture(Miberia.AnsiSql.AST.SqlKeyword end_, Miberia.AnsiSql.AST.SqlKeyword query, Miberia.T12Data.Sql.Ast.TdKeyword capture, int __filler)
-            : base(default)
+            : base(0)
         {
             // Reading InitToken forces the language-services initialization to run before any node
             // of this type exists.

@@ -1,8 +1,7 @@
 namespace Miberia.T12Data.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.AST.Errors;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -150,7 +149,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         
         /// <summary>Create a new node of type 'TdExcludeKeyword'.</summary>
@@ -211,7 +209,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624033460L;
         
         [ExcludeFromCodeCoverage]

@@ -1,8 +1,7 @@
 namespace Miberia.T12Data.Sql.Ast
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.AST.Errors;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -162,7 +161,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         
         /// <summary>Create a new node of type 'TdExpandInterval'.</summary>
@@ -188,7 +186,7 @@ namespace Miberia.T12Data.Sql.Ast
                     this.By, 
                     expandIntervalExpression ?? this.ExpandIntervalExpression, 
                     @for is not null 
-                        ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.For : Option.Empty 
+                        ? @for.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.For : Option.Empty 
                         : this.For, 
                     periodExpr is not null ? periodExpr.Value : this.PeriodExpr);
             this.TrackCopy(ret, trackerTokenSource);
@@ -234,7 +232,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624034856L;
         
         [ExcludeFromCodeCoverage]

@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.AST;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
@@ -237,7 +236,7 @@ namespace Miberia.T12Data.Sql.Ast
             // keyword, and false clears it. Anchor is always carried over unchanged.
             var result = TdEmit.Instance.CreateExpandIntervalAnchor(
                 Anchor,
-                period != null ? (bool)period ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Period : (Option<SqlKeyword>)Option.Empty : Period,
+                period != null ? (bool)period ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Period : (Option<SqlKeyword>)Option.Empty : Period,
                 expression ?? Expression
                 );
             TrackCopy(result, trackerTokenSource);

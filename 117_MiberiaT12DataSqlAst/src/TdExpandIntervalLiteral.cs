@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.AST;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

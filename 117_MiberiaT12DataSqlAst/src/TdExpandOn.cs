@@ -5,15 +5,14 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [Category("Query", shouldBeVisited: true)]
-    [GrammarElement("EXPAND ON", shouldBeVisited: true)]
+    [Category("Query", true)]
+    [GrammarElement("EXPAND ON", true)]
     public class TdExpandOn : SqlSelectBodyClause, IT12DataAst
     {
         public readonly TdKeyword Expand;
@@ -205,7 +204,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Only Expression, the AS keyword, ColumnAlias and Interval can be overridden here;
             // Expand and On are always carried over from this node. A null expression or column
             // alias keeps the current value, so neither can be cleared through Copy.
-            T12Data.Sql.Ast.TdExpandOn result = TdEmit.Instance.CreateExpandOn(expand: Expand, on: On, expression: expression ?? Expression, aas: (aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)SqlKeyword.As : Option.Empty) : Aas, columnAlias: columnAlias ?? ColumnAlias, interval: interval.HasValue ? interval.Value : Interval);
+            T12Data.Sql.Ast.TdExpandOn result = TdEmit.Instance.CreateExpandOn(expand: Expand, on: On, expression: expression ?? Expression, aas: (aas.HasValue) ? ((aas.Value) ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty) : Aas, columnAlias: columnAlias ?? ColumnAlias, interval: interval.HasValue ? interval.Value : Interval);
             TrackCopy(result, trackerTokenSource);
             return result;
         }
@@ -413,7 +412,7 @@ namespace Miberia.T12Data.Sql.Ast
                     {
                         // Passing aas as null leaves the choice of AS to ExpandOn; only an
                         // explicit true or false forces it.
-                        return TdEmit.Instance.ExpandOn(expression: expression.GetValue(), aas: IfUndefExtensions.ToNullable(aas), columnAlias: columnAlias.GetValue(), interval: (((IBuilder<Ast.TdExpandInterval>)interval.Builder)?.Build() ?? interval.Value), comments: Comments);
+                        return TdEmit.Instance.ExpandOn(expression: expression.GetValue(), aas: aas, columnAlias: columnAlias.GetValue(), interval: (((IBuilder<Ast.TdExpandInterval>)interval.Builder)?.Build() ?? interval.Value), comments: Comments);
                     }
                     catch (ArgumentNullException e)
                     {

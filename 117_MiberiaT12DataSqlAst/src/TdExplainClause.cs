@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 

@@ -6,16 +6,10 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using AnsiSqlAST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Unit;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Routine;
-using Miberia.AnsiSql.AST.Statement;
-using Miberia.AnsiSql.AST.Spatial;
-using Miberia.AnsiSql.AST.Xml;
-using Miberia.AnsiSql.AST.Script;
 using Miberia.Assessment.AssessmentMode.Attributes;
+using Zenletia.Common;
 
 /// <summary>
 /// Node for the exponentiation operator, held as Left, two operator tokens and Right; all four are
@@ -48,7 +42,7 @@ public class TdExponentiate : SqlExpr, IT12DataAst
     {
         get
         {
-            return Precedence.V;
+            return Precedence.Unary;
         }
     }
     

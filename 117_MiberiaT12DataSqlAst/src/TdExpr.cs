@@ -93,7 +93,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Identifies this node type in serialized data; changing it stops existing serialized
         /// TdExpr nodes from matching this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624043929L;
 
         [ExcludeFromCodeCoverage]
@@ -216,7 +215,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public void SetExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr
             {
-                expr.SetBuilder(builder: builder, parent: this);
+                expr.SetBuilder(builder: builder, owner: this);
             }
 
             public MemberProxy<SqlExpr> GetExprSlot()

@@ -11,14 +11,14 @@ namespace Miberia.T12Data.Sql.Ast;
 /// </summary>
 public class TdExprAsLiteral : SqlExprAliasBase, IT12DataAst
 {
-    public const string NodeName = TdConstants.ExprAsLiteralName;
+    public const string NodeName = "ExprAsLiteral";
 
     /// <summary>
     /// Serialized type key; it must stay stable and distinct from other node keys.
     /// </summary>
     private const long uniqueKey = 639276723623584058L;
 
-    protected override Precedence Precedence => Precedence.ExprAlias;
+    protected override Precedence Precedence => Precedence.Assignment;
     /// <summary>
     /// Returns the raw token text of the alias literal, including any quotes or prefix it was
     /// written with. Returns an empty string when the literal is neither a national nor a plain SQL

@@ -6,15 +6,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using AnsiSqlAST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Unit;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Routine;
-using Miberia.AnsiSql.AST.Statement;
-using Miberia.AnsiSql.AST.Spatial;
-using Miberia.AnsiSql.AST.Xml;
-using Miberia.AnsiSql.AST.Script;
+using Zenletia.Common;
 
 /// <summary>
 /// Node for an expression followed by a parenthesised case-sensitivity phrase; all four members are
@@ -42,7 +36,7 @@ public class TdExprCaseSpecific : SqlExpr, IT12DataAst, INonTopLevelUnit, ISqlBi
     {
         get
         {
-            return Precedence.X;
+            return Precedence.Primary;
         }
     }
     

@@ -5,6 +5,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {

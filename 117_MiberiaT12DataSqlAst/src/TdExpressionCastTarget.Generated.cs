@@ -7,6 +7,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
+using Zenletia.Common;
 using BaseBuilder = Zenletia.Common.AST.BaseBuilder;
 
 namespace Miberia.T12Data.Sql.Ast

@@ -37,6 +37,12 @@ public class TdFallbackOption: TdOption
 		return true;
 	}
 	[ExcludeFromCodeCoverage]
+	internal TdFallbackOption(Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> no, TdKeyword fallback, Zenletia.Common.AST.Option<TdKeyword> protection) : this(MemberValidation(fallback) ? no : default, fallback, protection, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TdFallbackOption(Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> no, TdKeyword fallback, Zenletia.Common.AST.Option<TdKeyword> protection, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(fallback) ? no : default, fallback, protection) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TdFallbackOption(Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> no,TdKeyword fallback,Zenletia.Common.AST.Option<TdKeyword> protection,int __filler):base(0)
 	{
 		this.No = no;

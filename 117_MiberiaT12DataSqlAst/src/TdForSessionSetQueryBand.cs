@@ -3,10 +3,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using static Zenletia.Common.AST.Error;
 using AmbiguousError = System.Object;
 using FactoryError = System.Object;
 using Miberia.AnsiSql.AST;
@@ -160,7 +159,7 @@ public class TdForSessionSetQueryBand : TdForSetQueryBand {
             For, 
             Session, 
             @volatile.HasValue 
-                ? (@volatile.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.VOLATILE : (Option<SqlKeyword>)Option.Empty) 
+                ? (@volatile.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Volatile : (Option<SqlKeyword>)Option.Empty) 
                 : Volatile);
         TrackCopy(copy, trackerTokenSource);
         return copy;
@@ -232,7 +231,7 @@ public class TdForSessionSetQueryBand : TdForSetQueryBand {
         protected override TdForSessionSetQueryBand BuildImpl() {
             // With an origin the node is copied and only the VOLATILE flag can change; without one
             // a fresh node is emitted and a missing member surfaces as a builder error.
-            if (Origin != null) return Origin.Copy(@volatile: @volatile, trackerTokenSource: CopyTrackerToken);
+            if (Origin != null) return Origin.Copy(@volatile: @volatile.HasValue ? Option.New(@volatile.Value) : Option<bool>.Empty, trackerTokenSource: CopyTrackerToken);
             try {
                 return TdEmit.Instance.ForSessionSetQueryBand(@volatile: @volatile, comments: Comments);
             } catch (System.ArgumentNullException e) {

@@ -40,6 +40,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The int parameter only distinguishes this overload; no validation happens here.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdForeignTableSubqueryOrName(Choice<TdForeignTableSubquery, SqlExprName> foreignTableSubqueryOrName) : this(MemberValidation(foreignTableSubqueryOrName) ? foreignTableSubqueryOrName : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdForeignTableSubqueryOrName(Choice<TdForeignTableSubquery, SqlExprName> foreignTableSubqueryOrName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(foreignTableSubqueryOrName) ? foreignTableSubqueryOrName : default) { }
+
         protected TdForeignTableSubqueryOrName(Choice<TdForeignTableSubquery, SqlExprName> foreignTableSubqueryOrName, int __filler) : base(0)
         {
             this.ForeignTableSubqueryOrName = foreignTableSubqueryOrName;

@@ -207,9 +207,7 @@ namespace Miberia.T12Data.Sql.Ast {
         return TdLanguageServices.Instance;
       }
     }
-    [ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723623428355L;
-		[ExcludeFromCodeCoverage]
     static readonly Nil InitToken = TdLanguageServices.InitToken;
     
     #endregion

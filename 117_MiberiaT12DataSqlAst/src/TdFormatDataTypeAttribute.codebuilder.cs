@@ -5,7 +5,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.AST;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Helpers;
 
     public partial class TdFormatDataTypeAttribute
     {

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.AST;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Helpers;
     using Zenletia.Common.Serialization;
 
     public partial class TdFormatDataTypeAttribute : TdDataTypeAttribute, ISqlColumnFormatOption

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

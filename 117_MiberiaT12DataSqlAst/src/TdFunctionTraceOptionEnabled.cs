@@ -301,7 +301,6 @@ namespace Miberia.T12Data.Sql.Ast
       }
   }
 
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "FunctionTraceOptionEnabled";
     private static NodeFactory factory = null;
     /// <summary>

@@ -166,7 +166,6 @@ namespace Miberia.T12Data.Sql.Ast
       }
   }
 
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "FunctionTraceOptionOff";
     private static NodeFactory factory = null;
     /// <summary>

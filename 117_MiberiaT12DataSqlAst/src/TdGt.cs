@@ -2,8 +2,6 @@ using Miberia.Assessment.AssessmentMode.Model;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
-using Zenletia.Common.AST.Visitors;
 using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.ComponentModel.Composition;

@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Zenletia.Common.Annotations;
 namespace Miberia.T12Data.Sql.Ast
 {
     /// <summary>

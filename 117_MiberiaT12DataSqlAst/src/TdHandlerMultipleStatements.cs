@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Unvalidated path used by the serializer; the int parameter only separates this overload.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdHandlerMultipleStatements(Option<SqlKeyword> begin, Sequence<ISqlStatement> handlerStatements, Option<SqlKeyword> end_) : this(MemberValidation(handlerStatements) ? begin : default, handlerStatements, end_, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdHandlerMultipleStatements(Option<SqlKeyword> begin, Sequence<ISqlStatement> handlerStatements, Option<SqlKeyword> end_, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(handlerStatements) ? begin : default, handlerStatements, end_) { }
+
         protected TdHandlerMultipleStatements(Option<SqlKeyword> begin, Sequence<ISqlStatement> handlerStatements, Option<SqlKeyword> end_, int __filler)
             : base(0)
         {
@@ -120,7 +126,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         public TdHandlerMultipleStatements Copy(bool? begin = default(bool?), Sequence<ISqlStatement> handlerStatements = null, bool? end_ = default(bool?), Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var node = TdEmit.Instance.CreateHandlerMultipleStatements(begin.HasValue ? (begin.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Begin) : Option.Empty) : Begin, handlerStatements ?? HandlerStatements, end_.HasValue ? (end_.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.End) : Option.Empty) : End_);
+            var node = TdEmit.Instance.CreateHandlerMultipleStatements(begin.HasValue ? (begin.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Begin) : Option.Empty) : Begin, handlerStatements ?? HandlerStatements, end_.HasValue ? (end_.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.End_) : Option.Empty) : End_);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

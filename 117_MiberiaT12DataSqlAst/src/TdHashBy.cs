@@ -6,6 +6,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;
+    using Miberia.AnsiSql.AST;
     
     /// <summary>
     /// HashBy

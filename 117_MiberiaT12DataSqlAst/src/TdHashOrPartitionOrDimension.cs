@@ -17,6 +17,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// validated here, and the serializer uses this path.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdHashOrPartitionOrDimension(Choice<SqlKeyword, TdKeyword> keyword, Option<TdByExpressionSequence> byExpressionSequence) : this(MemberValidation(keyword) ? keyword : default, byExpressionSequence, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdHashOrPartitionOrDimension(Choice<SqlKeyword, TdKeyword> keyword, Option<TdByExpressionSequence> byExpressionSequence, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(keyword) ? keyword : default, byExpressionSequence) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdHashOrPartitionOrDimension(Choice<SqlKeyword, TdKeyword> keyword, Option<TdByExpressionSequence> byExpressionSequence, int __filler) : base(0)
         {
             this.Keyword = keyword;

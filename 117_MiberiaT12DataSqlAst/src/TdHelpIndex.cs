@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -414,9 +415,9 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 if (Origin != null)
                     return Origin.Copy(
-                        Option.New(GetBuilderValue(temporary)),
-                        Option.New(GetBuilderValue(name)),
-                        Option.New(GetBuilderValue(column)),
+                        Option.New(temporary.GetValue()),
+                        Option.New(name.GetValue()),
+                        Option.New(column.GetValue()),
                         CopyTrackerToken
                         );
                 // Without an origin, the emitter supplies the keywords and attaches the builder's
@@ -424,9 +425,9 @@ namespace Miberia.T12Data.Sql.Ast
                 try
                 {
                     return TdEmit.Instance.HelpIndex(
-                        GetBuilderValue(temporary),
-                        GetBuilderValue(name),
-                        GetBuilderValue(column),
+                        temporary.GetValue(),
+                        name.GetValue(),
+                        column.GetValue(),
                         Comments
                         );
                 }

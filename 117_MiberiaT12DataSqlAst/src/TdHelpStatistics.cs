@@ -157,8 +157,8 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdHelpStatistics Copy(bool? current = default(bool?), bool? on = default(bool?), TdTemporary collectOnTemporary = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var node = TdEmit.Instance.CreateHelpStatistics(Help, (current.HasValue ? (current.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Current : Option.Empty) : Current),
-            Statistics, (on.HasValue ? (on.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.On : Option.Empty) : On),
+            var node = TdEmit.Instance.CreateHelpStatistics(Help, (current.HasValue ? (current.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Current : Option.Empty) : Current),
+            Statistics, (on.HasValue ? (on.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.On : Option.Empty) : On),
             (collectOnTemporary ?? CollectOnTemporary));
             // Registers the copy with the tracker, if one is given, so the source node and its
             // copy can be linked.

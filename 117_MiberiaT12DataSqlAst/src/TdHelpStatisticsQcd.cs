@@ -345,9 +345,9 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			var copy = TdEmit.Instance.CreateHelpStatisticsQcd(
 				this.Help, 
-				current == null ? this.Current : current.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.CURRENT : Zenletia.Common.AST.Option.Empty, 
+				current == null ? this.Current : current.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Current : Zenletia.Common.AST.Option.Empty, 
 				this.Statistics, 
-				on == null ? this.On : on.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.ON : Zenletia.Common.AST.Option.Empty, 
+				on == null ? this.On : on.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.On : Zenletia.Common.AST.Option.Empty, 
 				name != null ? name.Value : this.Name, 
 				this.From, 
 				id ?? this.Id, 

@@ -1,12 +1,9 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Contracts.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.Contracts;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

@@ -6,12 +6,12 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Visitor;
 
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
 
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common;
     
     /// <summary>
     /// Represents a Teradata HELP VIEW statement.
@@ -151,7 +151,6 @@ namespace Miberia.T12Data.Sql.Ast
             
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
@@ -180,7 +179,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Must match the number of GetSlot cases.
         /// </summary>
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int SlotCount
         {
@@ -199,7 +197,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723623716807L;
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public static new Factory<TdHelpView, Builder> Factory
         {
@@ -231,7 +228,6 @@ namespace Miberia.T12Data.Sql.Ast
             return TdEmit.Instance.CreateHelpView(ctx.Apply(Help), ctx.Apply(View), ctx.Apply(Name));
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services
         {

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Output;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 namespace Miberia.T12Data.Sql.Ast

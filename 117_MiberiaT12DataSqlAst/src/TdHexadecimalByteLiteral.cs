@@ -5,16 +5,10 @@ using System;
 using System.Collections.Generic;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Messaging;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.AST.AstContracts;
-using ErrorNode = Zenletia.Common.AST.ErrorNode;
-using IntValue = Zenletia.Common.AST.IntValue;
-using Node = Zenletia.Common.AST.Node;
-using StringValue = Zenletia.Common.AST.StringValue;
 using Ast = Miberia.T12Data.Sql.Ast.TdEmit;
 
 namespace Miberia.T12Data.Sql.Ast;

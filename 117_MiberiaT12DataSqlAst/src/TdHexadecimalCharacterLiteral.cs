@@ -5,16 +5,10 @@ using System;
 using System.Collections.Generic;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Messaging;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.AST.AstContracts;
-using ErrorNode = Zenletia.Common.AST.ErrorNode;
-using IntValue = Zenletia.Common.AST.IntValue;
-using Node = Zenletia.Common.AST.Node;
-using StringValue = Zenletia.Common.AST.StringValue;
 using Ast = Miberia.T12Data.Sql.Ast.TdEmit;
 
 namespace Miberia.T12Data.Sql.Ast;
@@ -48,6 +42,12 @@ private static bool MemberValidation(SqlLiteral literal, TdHexadecimalLiteralAli
     if (nullMember != null) throw new System.ArgumentNullException(nullMember, "TdHexadecimalCharacterLiteral must not contain null members.");
     return true;
 }
+
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+internal TdHexadecimalCharacterLiteral(Option<TdCharacterSetKeyword> characterSet, SqlLiteral literal, TdHexadecimalLiteralAlias literalType) : this(MemberValidation(literal, literalType) ? characterSet : default, literal, literalType, 0) { }
+
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+internal TdHexadecimalCharacterLiteral(Option<TdCharacterSetKeyword> characterSet, SqlLiteral literal, TdHexadecimalLiteralAlias literalType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal, literalType) ? characterSet : default, literal, literalType) { }
 
 [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 protected TdHexadecimalCharacterLiteral(Option<TdCharacterSetKeyword> characterSet, SqlLiteral literal, TdHexadecimalLiteralAlias literalType, int __filler) : base(characterSet, literal, 0)

@@ -4,7 +4,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Tools;
 
     using Miberia.AnsiSql.AST;

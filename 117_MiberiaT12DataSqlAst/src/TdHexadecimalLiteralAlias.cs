@@ -5,7 +5,7 @@ namespace Miberia.T12Data.Sql.Ast
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
 
     #region HexadecimalLiteralAlias Node
 

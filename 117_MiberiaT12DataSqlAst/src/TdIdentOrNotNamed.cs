@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Output;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 namespace Miberia.T12Data.Sql.Ast
@@ -60,6 +58,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// No validation runs here. The int parameter only separates this constructor's signature
         /// from the others.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdIdentOrNotNamed(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.T12Data.Sql.Ast.TdNotNamed> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdIdentOrNotNamed(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.T12Data.Sql.Ast.TdNotNamed> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
         [ExcludeFromCodeCoverage]
         protected TdIdentOrNotNamed(Zenletia.Common.AST.Choice<global::Miberia.AnsiSql.AST.SqlName, global::Miberia.T12Data.Sql.Ast.TdNotNamed> value, int __filler)
           : base(0)

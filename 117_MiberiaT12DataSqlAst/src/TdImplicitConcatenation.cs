@@ -42,7 +42,7 @@ public class TdImplicitConcatenation : SqlExpr
 	private const long uniqueKey = 639276723624068106L;
 
 	/// <inherit />
-	protected override Precedence Precedence => Precedence.Presuffix;
+	protected override Precedence Precedence => Precedence.Additive;
 
 	/// <summary>
 	/// Initializes a new instance of the <see cref="TdImplicitConcatenation" /> class.

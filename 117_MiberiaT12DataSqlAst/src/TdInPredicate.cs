@@ -178,7 +178,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null flag keeps the current IS; true puts in a fresh IS keyword, and false drops
             // it. The original IS token is therefore not reused when true is passed.
             if (@is.HasValue)
-                isKeyword = @is.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Keyword.Is : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty;
+                isKeyword = @is.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Is : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty;
             else
                 isKeyword = this.Is;
 
@@ -242,7 +242,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // Without an explicit quantifier, an ANY or SOME set function on the left side
                 // supplies the quantifier shown in the name, so "x IN ANY" and the set-function
                 // form are reported alike; any other operation adds nothing.
-                quantifierPart = setFunc.ComputationalOperation.As<SqlKeyword>().Kind switch
+                quantifierPart = (ComputationalOperationKeyword)setFunc.ComputationalOperation.Kind switch
                 {
                     ComputationalOperationKeyword.Any => " ANY",
                     ComputationalOperationKeyword.Some => " SOME",

@@ -1,7 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 namespace Miberia.T12Data.Sql.Ast;
-[Annotations(typeof(TdLanguageServices), typeof(TdTokenServices), typeof(TdConstants))]
+[Annotations(typeof(TdLanguageServices), typeof(TdConstants))]
 [ExhaustiveBuilder]
 [Syntax("InRange", AstType = "InRange", Services = typeof(TdLanguageServices))]
 public partial class TdInRange : SqlPredicate, IT12DataAst
@@ -30,5 +30,5 @@ public partial class TdInRange : SqlPredicate, IT12DataAst
     public readonly SqlExpr RangeEnd;
     [Child(")")]
     public readonly SqlPunctuator Rpar;
-    protected override Precedence Precedence => Precedence.Predicate;
+    protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 }

@@ -72,6 +72,12 @@ public class TdIndent : SqlCompound, IT12DataAst, ISqlPostArgument
 	/// <param name="__filler">A dummy parameter to avoid overload clash.</param>
 	/// <exception cref="ArgumentNullException">If <paramref name="indent" /> is null.</exception>
 	[ExcludeFromCodeCoverage]
+	internal TdIndent(Option<SqlKeyword> no, TdKeyword indent, Option<TdSizeAssign> sizeAssign) : this(MemberValidation(indent) ? no : default, indent, sizeAssign, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TdIndent(Option<SqlKeyword> no, TdKeyword indent, Option<TdSizeAssign> sizeAssign, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(indent) ? no : default, indent, sizeAssign) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TdIndent(Option<SqlKeyword> no, TdKeyword indent, Option<TdSizeAssign> sizeAssign, int __filler)
 	: base(0)
 	{
@@ -211,7 +217,7 @@ public class TdIndent : SqlCompound, IT12DataAst, ISqlPostArgument
 		// The no argument has three states: null keeps the current No, true puts in a fresh NO
 		// keyword, and false drops it. A null sizeAssign keeps the current SizeAssign, while a
 		// supplied empty Option removes it.
-		var result = TdEmit.Instance.CreateIndent((no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO : Zenletia.Common.AST.Option.Empty) : No), Indent, (sizeAssign is not null ? sizeAssign.Value : SizeAssign));
+		var result = TdEmit.Instance.CreateIndent((no.HasValue ? (no.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No : Zenletia.Common.AST.Option.Empty) : No), Indent, (sizeAssign is not null ? sizeAssign.Value : SizeAssign));
 		this.TrackCopy(result, trackerTokenSource);
 		return result;
 	}

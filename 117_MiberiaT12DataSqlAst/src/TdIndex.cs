@@ -70,6 +70,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// passes 0 and its value is ignored.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdIndex(Option<SqlKeyword> unique, SqlKeyword index, Option<SqlName> indexName, Option<SqlKeyword> all, TdMultipleColumns indexColumns, Option<TdOrdering> ordering, Option<TdLoading> loading, Option<SqlPunctuator> comma) : this(MemberValidation(index, indexColumns) ? unique : default, index, indexName, all, indexColumns, ordering, loading, comma, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdIndex(Option<SqlKeyword> unique, SqlKeyword index, Option<SqlName> indexName, Option<SqlKeyword> all, TdMultipleColumns indexColumns, Option<TdOrdering> ordering, Option<TdLoading> loading, Option<SqlPunctuator> comma, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(index, indexColumns) ? unique : default, index, indexName, all, indexColumns, ordering, loading, comma) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdIndex(Option<SqlKeyword> unique, SqlKeyword index, Option<SqlName> indexName, Option<SqlKeyword> all, TdMultipleColumns indexColumns, Option<TdOrdering> ordering, Option<TdLoading> loading, Option<SqlPunctuator> comma, int __filler) : base(indexName, indexColumns, 0)
         {
             Unique = unique;
@@ -192,7 +198,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // Nested conditional per flag: unique = null keeps this.Unique, true gives UNIQUE,
             // false gives empty. The Index keyword itself is never replaced.
-            TdIndex copy = TdEmit.Instance.CreateIndex(unique: unique.HasValue ? unique.Value ? (SqlKeyword)Keyword.UNIQUE : Option.Empty : this.Unique, index: Index, indexName: indexName.HasValue ? indexName.Value : this.IndexName, all: all.HasValue ? all.Value ? (SqlKeyword)Keyword.ALL : Option.Empty : this.All, indexColumns: indexColumns ?? this.IndexColumns, ordering: ordering.HasValue ? ordering.Value : this.Ordering, loading: loading.HasValue ? loading.Value : this.Loading, comma: comma.HasValue ? comma.Value ? (SqlPunctuator)Punctuator.COMMA : Option.Empty : this.Comma);
+            TdIndex copy = TdEmit.Instance.CreateIndex(unique: unique.HasValue ? unique.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Unique : Option.Empty : this.Unique, index: Index, indexName: indexName.HasValue ? indexName.Value : this.IndexName, all: all.HasValue ? all.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.All : Option.Empty : this.All, indexColumns: indexColumns ?? this.IndexColumns, ordering: ordering.HasValue ? ordering.Value : this.Ordering, loading: loading.HasValue ? loading.Value : this.Loading, comma: comma.HasValue ? comma.Value ? (SqlPunctuator)Punctuator.Comma : Option.Empty : this.Comma);
             // Records the copy against its source so trackers can follow nodes through rewrites.
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
@@ -409,13 +415,13 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 if (this.Origin != null)
                 {
-                    return this.Origin.Copy(unique: this.unique, indexName: GetMemberValue(ref this.indexName, n => n.IndexName), all: this.all, indexColumns: GetMemberValue(ref this.indexColumns, n => n.IndexColumns), ordering: GetMemberValue(ref this.ordering, n => n.Ordering), loading: GetMemberValue(ref this.loading, n => n.Loading), comma: this.comma, trackerTokenSource: this.CopyTrackerToken);
+                    return this.Origin.Copy(unique: this.unique, indexName: this.indexName.GetValue(), all: this.all, indexColumns: this.indexColumns.GetValue(), ordering: this.ordering.GetValue(), loading: this.loading.GetValue(), comma: this.comma, trackerTokenSource: this.CopyTrackerToken);
                 }
                 else
                 {
                     try
                     {
-                        return TdEmit.Instance.Index(unique: unique, indexName: GetMemberValue(ref this.indexName), all: all, indexColumns: GetMemberValue(ref this.indexColumns), ordering: GetMemberValue(ref this.ordering), loading: GetMemberValue(ref this.loading), comma: comma, comments:this.Comments);
+                        return TdEmit.Instance.Index(unique: unique, indexName: this.indexName.GetValue(), all: all, indexColumns: this.indexColumns.GetValue(), ordering: this.ordering.GetValue(), loading: this.loading.GetValue(), comma: comma, comments:this.Comments);
                     }
                       catch (System.ArgumentNullException e)
                       {

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
 namespace Miberia.T12Data.Sql.Ast
 {
-	[Annotations(typeof(TdLanguageServices), typeof(TdTokenServices), typeof(TdConstants))]
+	[Annotations(typeof(TdLanguageServices), typeof(TdConstants))]
 	[ExhaustiveBuilder]
 	[Syntax("InsStartKeyword", AstType = "InsStartKeyword", Services = typeof(TdLanguageServices))]
 	public partial class TdInsStartKeyword : SqlInsertStatementStart, IT12DataAst

@@ -49,6 +49,12 @@ namespace Miberia.T12Data.Sql.Ast
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal TdInsertColumnsSelect(Option<TdColumnNamesSequence> columnNamesSequence, ISqlQuery select, Option<TdLoggingErrors> loggingErrors) : this(MemberValidation(select) ? columnNamesSequence : default, select, loggingErrors, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdInsertColumnsSelect(Option<TdColumnNamesSequence> columnNamesSequence, ISqlQuery select, Option<TdLoggingErrors> loggingErrors, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(select) ? columnNamesSequence : default, select, loggingErrors) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdInsertColumnsSelect(Option<TdColumnNamesSequence> columnNamesSequence, ISqlQuery select, Option<TdLoggingErrors> loggingErrors, int __filler) : base(0)
 		{
 			this.ColumnNamesSequence = columnNamesSequence;

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.CustomAtom;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -157,7 +156,6 @@ namespace Miberia.T12Data.Sql.Ast
             return this.ValuesSequence.Expressions;
         }
 
-        [ExcludeFromCodeCoverage]
         static Factory<TdInsertColumnsValuesSequence, TdInsertColumnsValuesSequence.Builder> factory = null;
 
         [ExcludeFromCodeCoverage]

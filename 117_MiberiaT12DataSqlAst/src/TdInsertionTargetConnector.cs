@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.CustomAtom;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -107,7 +106,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static Factory<TdInsertionTargetConnector, TdInsertionTargetConnector.Builder> factory = null;
 
         [ExcludeFromCodeCoverage]

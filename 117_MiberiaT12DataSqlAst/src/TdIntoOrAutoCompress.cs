@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -35,6 +35,12 @@ namespace Miberia.T12Data.Sql.Ast
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal TdIntoOrAutoCompress(Choice<SqlInto, TdAutoCompress> nodeValue) : this(MemberValidation(nodeValue) ? nodeValue : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdIntoOrAutoCompress(Choice<SqlInto, TdAutoCompress> nodeValue, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(nodeValue) ? nodeValue : default) { }
+
         [ExcludeFromCodeCoverage]
         protected TdIntoOrAutoCompress(
             Choice<SqlInto, TdAutoCompress> nodeValue,

@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.CodeAnalysis;
-using Miberia.T12Data.Sql.Ast.CodeAnalysis;
-using Zenletia.Common.Tools.Transformations;
 using System;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -40,7 +37,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// The trailing int only selects this unvalidated overload, which the serializer uses.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected TdIsolatedLoadingInSession(Option<SqlKeyword> @in, TdSingleOrMultipleKeyword singleOrMultiple, SqlKeyword session, int __filler) : base(default)
+        internal TdIsolatedLoadingInSession(Option<SqlKeyword> @in, TdSingleOrMultipleKeyword singleOrMultiple, SqlKeyword session) : this(MemberValidation(singleOrMultiple, session) ? @in : default, singleOrMultiple, session, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdIsolatedLoadingInSession(Option<SqlKeyword> @in, TdSingleOrMultipleKeyword singleOrMultiple, SqlKeyword session, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(singleOrMultiple, session) ? @in : default, singleOrMultiple, session) { }
+
+        [ExcludeFromCodeCoverage]
+        protected TdIsolatedLoadingInSession(Option<SqlKeyword> @in, TdSingleOrMultipleKeyword singleOrMultiple, SqlKeyword session, int __filler) : base(0)
         {
             this.In = @in;
 

@@ -109,7 +109,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdIsolatedLoadingInsert, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -215,7 +214,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The stored serialization key; changing it makes earlier serialized data unreadable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624192323L;
     }
 }

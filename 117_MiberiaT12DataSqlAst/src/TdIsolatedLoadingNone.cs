@@ -102,7 +102,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdIsolatedLoadingNone, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -205,7 +204,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The stored serialization key; changing it makes earlier serialized data unreadable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624193170L;
     }
 }

@@ -34,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Skips validation; a null Journal is accepted here, for example from the serializer.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdJournal(Option<TdAfterJournalValuesEnums> journalKeyword, Option<SqlKeyword> before, TdKeyword journal) : this(MemberValidation(journal) ? journalKeyword : default, before, journal, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdJournal(Option<TdAfterJournalValuesEnums> journalKeyword, Option<SqlKeyword> before, TdKeyword journal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(journal) ? journalKeyword : default, before, journal) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdJournal(Option<TdAfterJournalValuesEnums> journalKeyword, Option<SqlKeyword> before, TdKeyword journal, int __filler) : base(0)
         {
             JournalKeyword = journalKeyword;
@@ -93,7 +99,6 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdJournal, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -125,7 +130,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             var node = TdEmit.Instance.CreateJournal(
                 journalKeyword.HasValue? journalKeyword.Value : this.JournalKeyword, 
-                before.HasValue? (before.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.Before : (Option<SqlKeyword>)Option.Empty) : this.Before, 
+                before.HasValue? (before.Value? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Before : (Option<SqlKeyword>)Option.Empty) : this.Before, 
                 this.Journal);
             TrackCopy(node, trackerTokenSource);
             return node;
@@ -248,7 +253,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The stored serialization key; changing it makes earlier serialized data unreadable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624194410L;
     }
 }

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Visitor;
 
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
 
     using System.ComponentModel.Composition;
     using System.Diagnostics;

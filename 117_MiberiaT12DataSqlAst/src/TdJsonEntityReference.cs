@@ -23,7 +23,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 		static NodeFactory factory;
 
-		protected override Precedence Precedence => Precedence.LikePrecedence;
+		protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

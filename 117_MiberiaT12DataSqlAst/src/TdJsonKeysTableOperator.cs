@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// location.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdJsonKeysTableOperator(Option<TdSysFnLibDot> tdSysfnlibDot, TdKeyword jsonKeys, SqlPunctuator lpar, TdOnExpression onExpression, Option<TdJsonKeysUsingClause> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause) : this(MemberValidation(jsonKeys, lpar, onExpression, rpar, asClause) ? tdSysfnlibDot : default, jsonKeys, lpar, onExpression, usingNameValues, rpar, asClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdJsonKeysTableOperator(Option<TdSysFnLibDot> tdSysfnlibDot, TdKeyword jsonKeys, SqlPunctuator lpar, TdOnExpression onExpression, Option<TdJsonKeysUsingClause> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(jsonKeys, lpar, onExpression, rpar, asClause) ? tdSysfnlibDot : default, jsonKeys, lpar, onExpression, usingNameValues, rpar, asClause) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdJsonKeysTableOperator(
             Option<TdSysFnLibDot> tdSysfnlibDot, TdKeyword jsonKeys, SqlPunctuator lpar, TdOnExpression onExpression, Option<TdJsonKeysUsingClause> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause, int __filler)
             : base(0)

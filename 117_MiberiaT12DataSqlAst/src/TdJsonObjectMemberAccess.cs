@@ -39,6 +39,12 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonObjectMemberAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlIdent name) : this(MemberValidation(name) ? dot : default, doubleDot, name, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonObjectMemberAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlIdent name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? dot : default, doubleDot, name) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdJsonObjectMemberAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlIdent name, int _filler)
 			: base(default(int))
 		{
@@ -104,8 +110,8 @@ namespace Miberia.T12Data.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdJsonObjectMemberAccess Copy(bool? dot = null, bool? doubleDot = null, SqlIdent name = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var newNode = TdEmit.Instance.CreateJsonObjectMemberAccess(dot: dot.HasValue? (dot.Value? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty) : this.Dot, 
-				doubleDot: doubleDot.HasValue? (doubleDot.Value? (Option<SqlOperator>)(SqlOperator)Operator.DotDot : Option.Empty) : this.DoubleDot, 
+			var newNode = TdEmit.Instance.CreateJsonObjectMemberAccess(dot: dot.HasValue? (dot.Value? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Option.Empty) : this.Dot, 
+				doubleDot: doubleDot.HasValue? (doubleDot.Value? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.DoubleDot : Option.Empty) : this.DoubleDot, 
 				name: name?? this.Name);
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using static Miberia.AnsiSql.AST.SqlSymbols;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -112,7 +111,7 @@ namespace Miberia.T12Data.Sql.Ast
             SqlPunctuator rpar,
             SqlAsClause asClause,
             Option<SqlColumnNameList> columnNameList,
-            int __filler) : base(default)
+            int __filler) : base(0)
         {
             // If not already initialized, will initialize current node and all language nodes
             _ = InitToken;
@@ -173,7 +172,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Controls parenthesization when this node is nested inside other expressions; changing it
         /// alters the emitted SQL.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Relational;
+        protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 
         [ExcludeFromCodeCoverage]
         protected override int AstType => TdConstants.JsonPublish;

@@ -48,6 +48,12 @@ namespace Miberia.T12Data.Sql.Ast
 
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonPublishTableOperator(Option<TdSysFnLibDot> tdSysfnlibDot, TdKeyword json_Publish, SqlPunctuator lpar, TdTableOperatorOnClause onClause, Option<TdUsingNameValues> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause) : this(MemberValidation(json_Publish, lpar, onClause, rpar, asClause) ? tdSysfnlibDot : default, json_Publish, lpar, onClause, usingNameValues, rpar, asClause, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonPublishTableOperator(Option<TdSysFnLibDot> tdSysfnlibDot, TdKeyword json_Publish, SqlPunctuator lpar, TdTableOperatorOnClause onClause, Option<TdUsingNameValues> usingNameValues, SqlPunctuator rpar, SqlAsClause asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(json_Publish, lpar, onClause, rpar, asClause) ? tdSysfnlibDot : default, json_Publish, lpar, onClause, usingNameValues, rpar, asClause) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdJsonPublishTableOperator(
 			Option<TdSysFnLibDot> tdSysfnlibDot,
 			TdKeyword json_Publish,

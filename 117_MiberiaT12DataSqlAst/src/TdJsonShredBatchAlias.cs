@@ -20,13 +20,13 @@ namespace Miberia.T12Data.Sql.Ast
         internal TdJsonShredBatchAlias(
             JsonShredBatchKind kind,
             ref EmitMetadata md)
-            : base(kind, ref md) { }
+            : base((Keyword)kind, ref md) { }
 
         internal TdJsonShredBatchAlias(
             string text,
             JsonShredBatchKind kind,
             ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         { }
 
         /// <summary>

@@ -84,6 +84,12 @@ namespace Miberia.T12Data.Sql.Ast
     /// constructors. Members are stored without the null checks that MemberValidation performs.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal TdJsonShredBatchFunction(Option<TdSysLibDot> tdSyslibDot, TdJsonShredBatchAlias jsonShredBatchAlias, SqlPunctuator lpar, SqlLiteralExpr inputQuery, SqlPunctuator comma1, SqlLiteralExpr shredStatement, SqlPunctuator comma2, SqlHostParameterName resultCode, SqlPunctuator rpar) : this(MemberValidation(jsonShredBatchAlias, lpar, inputQuery, comma1, shredStatement, comma2, resultCode, rpar) ? tdSyslibDot : default, jsonShredBatchAlias, lpar, inputQuery, comma1, shredStatement, comma2, resultCode, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdJsonShredBatchFunction(Option<TdSysLibDot> tdSyslibDot, TdJsonShredBatchAlias jsonShredBatchAlias, SqlPunctuator lpar, SqlLiteralExpr inputQuery, SqlPunctuator comma1, SqlLiteralExpr shredStatement, SqlPunctuator comma2, SqlHostParameterName resultCode, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(jsonShredBatchAlias, lpar, inputQuery, comma1, shredStatement, comma2, resultCode, rpar) ? tdSyslibDot : default, jsonShredBatchAlias, lpar, inputQuery, comma1, shredStatement, comma2, resultCode, rpar) { }
+
+    [ExcludeFromCodeCoverage]
     protected TdJsonShredBatchFunction(Option<TdSysLibDot> tdSyslibDot, TdJsonShredBatchAlias jsonShredBatchAlias, SqlPunctuator lpar, SqlLiteralExpr inputQuery, SqlPunctuator comma1, SqlLiteralExpr shredStatement, SqlPunctuator comma2, SqlHostParameterName resultCode, SqlPunctuator rpar, int __filler): base (0)
     {
       // Reading InitToken forces the static constructor to run. That makes sure TdLanguageServices
@@ -289,7 +295,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
           // Origin is set, so untouched members fall back to the origin's values through Copy. A
           // prefix builder, if one is attached, takes priority over the plain prefix value.
-          return Origin.Copy(Option.New(tdSyslibDot.GetBuilder(this)?.Build() ?? tdSyslibDot.Value), jsonShredBatchAlias, inputQuery.GetValue(), shredStatement.GetValue(), resultCode.GetValue(), CopyTrackerToken);
+          return Origin.Copy(Option.New(tdSyslibDot.Builder?.Build() ?? tdSyslibDot.Value), jsonShredBatchAlias, inputQuery.GetValue(), shredStatement.GetValue(), resultCode.GetValue(), CopyTrackerToken);
         }
         else
         {
@@ -297,7 +303,7 @@ namespace Miberia.T12Data.Sql.Ast
           {
             // A fresh node has no origin to fall back on. Punctuation is not passed here, so
             // TdEmit must supply the parentheses and commas itself.
-            return TdEmit.Instance.JsonShredBatchFunction(jsonShredBatchAlias, inputQuery.GetValue(), shredStatement.GetValue(), resultCode.GetValue(), tdSyslibDot.GetBuilder(this)?.Build() ?? tdSyslibDot.Value, Comments);
+            return TdEmit.Instance.JsonShredBatchFunction(jsonShredBatchAlias, inputQuery.GetValue(), shredStatement.GetValue(), resultCode.GetValue(), tdSyslibDot.Builder?.Build() ?? tdSyslibDot.Value, Comments);
           }
           catch (ArgumentNullException e)
           {

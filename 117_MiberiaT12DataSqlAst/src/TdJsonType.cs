@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
             get {
                 // Only the uppercase form is listed, but GetName ignores the format, so the name
                 // always comes from the keyword's kind.
-                yield return GetName(NameFormat.Uppercase);
+                yield return GetName(NameFormat.Name);
             }
         }
 

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using lir = Zenletia.Common.AST.LocationInfo.Reference;
 	public class TdJsonWildcardAccess : TdJsonAccess
 	{
 		
@@ -32,6 +31,12 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 		
 		
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonWildcardAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlPunctuator pointer) : this(MemberValidation(pointer) ? dot : default, doubleDot, pointer, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdJsonWildcardAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlPunctuator pointer, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pointer) ? dot : default, doubleDot, pointer) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected TdJsonWildcardAccess(Option<SqlOperator> dot, Option<SqlOperator> doubleDot, SqlPunctuator pointer, int __filler)
 		:base(0)
@@ -109,8 +114,8 @@ namespace Miberia.T12Data.Sql.Ast
 		public TdJsonWildcardAccess Copy(bool? dot = null, bool? doubleDot = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var node = TdEmit.Instance.CreateJsonWildcardAccess(
-				dot: dot.HasValue?(dot.Value? (Option<SqlOperator>)(SqlOperator)Operator.Dot : Option.Empty) : Dot
-				, doubleDot: doubleDot.HasValue?(doubleDot.Value? (Option<SqlOperator>)(SqlOperator)Operator.DoubleDot : Option.Empty) : DoubleDot
+				dot: dot.HasValue?(dot.Value? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.Dot : Option.Empty) : Dot
+				, doubleDot: doubleDot.HasValue?(doubleDot.Value? (Option<SqlOperator>)(SqlOperator)global::Miberia.AnsiSql.AST.Operator.DoubleDot : Option.Empty) : DoubleDot
 				, pointer: Pointer
 				);
 

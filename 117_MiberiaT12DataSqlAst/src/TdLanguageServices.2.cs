@@ -9,7 +9,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// <summary>
     /// Language services implementation for TD sql programs.
     /// </summary>
-    public class TdLanguageServices : LanguageServices
+    public partial class TdLanguageServices : LanguageServices
     {
         /// <summary>
         /// Initializes the language.
@@ -55,6 +55,9 @@ namespace Miberia.T12Data.Sql.Ast
             // Every caller gets the one shared printer, not a new one.
             get { return TdPrettyPrinter.Instance; }
         }
+
+        public static TdLanguageServices Instance;
+        internal static Nil InitToken;
 
         /// <summary>
         /// Static constructor.

@@ -4,7 +4,7 @@ using Miberia.Common.Text;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-	public class TdLanguageServices : LanguageServices
+	public partial class TdLanguageServices : LanguageServices
 	{
 		protected override string InitName {
 			get {
@@ -17,12 +17,12 @@ namespace Miberia.T12Data.Sql.Ast
 			return ImmutableArray.Create(new string[]{"--"});
 		}
 		
-		protected override ImmutableArray<(string open, string close)> InitBlockCommentMarks ()
+		protected override ImmutableArray<(string, string)> InitBlockCommentMarks ()
 		{
 			return ImmutableArray.Create(new (string, string)[]{ ("/*", "*/")});
 		}
 		
-		protected override (string eolComment, string openMark, string closeMark) InitCommentedAstMarks ()
+		protected override (string, string, string) InitCommentedAstMarks ()
 		{
 			// The null close mark means commented-out code needs no closing marker, since each
 			// line is commented with "--".

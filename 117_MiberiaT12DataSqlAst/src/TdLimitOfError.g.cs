@@ -3,7 +3,7 @@ namespace Miberia.T12Data.Sql.Ast;
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;

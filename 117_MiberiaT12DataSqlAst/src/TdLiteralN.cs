@@ -32,7 +32,7 @@ public class TdLiteralN : SqlAtom, ISqlSynAtom, IUnfixedAtom, IAtomWithKind<Lite
     public static implicit operator TdLiteralN(TdLiteralValue value)
     => TdEmit.Instance.LiteralN(value);
 
-    protected override Flag Flags => Flag.CanBeCased;
+    protected override Flag Flags => Flag.AllowConversion;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected override int AstType => TdConstants.LiteralN;

@@ -26,7 +26,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // This precedence decides where parentheses are needed when the literal is
                 // rendered next to operators.
-                return global::Miberia.AnsiSql.AST.Precedence.IntervalLiteral;
+                return global::Miberia.AnsiSql.AST.Precedence.Atomic;
             }
         }
 
@@ -125,7 +125,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -160,7 +159,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Serialization key for this type; it must differ from every other node's key and stay
         /// stable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623586006L;
 
         [ExcludeFromCodeCoverage]

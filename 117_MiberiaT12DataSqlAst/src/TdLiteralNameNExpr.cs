@@ -42,7 +42,7 @@ namespace Miberia.T12Data.Sql.Ast
             get
             {
                 // Exactly one name is produced, the same text GetName returns.
-                yield return GetName(NameFormat.FullObjectName);
+                yield return GetName(NameFormat.Fullname);
             }
         }
 
@@ -137,7 +137,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -172,7 +171,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Serialization key for this node type; changing it breaks reading previously serialized
         /// trees.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623585082L;
 
         [ExcludeFromCodeCoverage]

@@ -2,7 +2,7 @@ namespace Miberia.T12Data.Sql.Ast;
 
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
@@ -170,7 +170,7 @@ public  class TdLoading : TdCompound
   {
     var result = TdEmit.Instance.CreateLoading(
       With,
-      (no.HasValue && no.Value) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.No : (no.HasValue && !no.Value) ? (Option<SqlKeyword>)Option.Empty : No,
+      (no.HasValue && no.Value) ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No : (no.HasValue && !no.Value) ? (Option<SqlKeyword>)Option.Empty : No,
       Load,
       Identity);
     TrackCopy(result, trackerTokenSource);

@@ -172,7 +172,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -235,7 +234,7 @@ namespace Miberia.T12Data.Sql.Ast
                 conditionName ?? this.ConditionName, 
                 @for == null
                     ? this.For
-                    : (@for.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.For : Option.Empty), 
+                    : (@for.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.For : Option.Empty), 
                 forValue ?? this.ForValue);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;

@@ -45,6 +45,12 @@ public readonly Sequence<SqlOrderDirection, SqlComma> Columns;
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal TdLocalOrderBy(Option<SqlKeyword> local, SqlKeyword order, SqlKeyword by, Sequence<SqlOrderDirection, SqlComma> columns) : this(MemberValidation(order, by, columns) ? local : default, order, by, columns, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdLocalOrderBy(Option<SqlKeyword> local, SqlKeyword order, SqlKeyword by, Sequence<SqlOrderDirection, SqlComma> columns, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(order, by, columns) ? local : default, order, by, columns) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdLocalOrderBy(Option<SqlKeyword> local, SqlKeyword order, SqlKeyword by, Sequence<SqlOrderDirection, SqlComma> columns, int __filler)
 			: base(0)
 		{
@@ -53,9 +59,6 @@ public readonly Sequence<SqlOrderDirection, SqlComma> Columns;
 			this.By = by;
 			this.Columns = columns;
 
-#if DEBUG
-			this.PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -66,18 +69,12 @@ public readonly Sequence<SqlOrderDirection, SqlComma> Columns;
 			this.Order = order;
 			this.By = by;
 			this.Columns = columns;
-#if DEBUG
-			this.PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]
 		protected TdLocalOrderBy(ref LocationInfo locationInfo, bool isError)
 			: base(ref locationInfo, isError)
 		{
-#if DEBUG
-			PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -152,7 +149,7 @@ public readonly Sequence<SqlOrderDirection, SqlComma> Columns;
 									ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var result = TdEmit.Instance.CreateLocalOrderBy(
-				local != null ? (local.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.LOCAL : Option.Empty) : this.Local,
+				local != null ? (local.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Local : Option.Empty) : this.Local,
 				this.Order,
 				this.By,
 				columns ?? this.Columns);

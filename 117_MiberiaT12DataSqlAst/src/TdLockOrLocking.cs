@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Microsoft.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;

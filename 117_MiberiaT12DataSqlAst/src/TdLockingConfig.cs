@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SwitchBox;
 
 namespace Miberia.T12Data.Sql.Ast
 {

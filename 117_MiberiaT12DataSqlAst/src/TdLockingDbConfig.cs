@@ -274,7 +274,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public void SetDbNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
             {
-                builder.CheckBuilderValue();
+                ArgumentNullException.ThrowIfNull(builder);
                 this.dbName.SetBuilder(builder, this);
             }
 

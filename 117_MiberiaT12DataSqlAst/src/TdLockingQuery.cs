@@ -142,7 +142,7 @@ namespace Miberia.T12Data.Sql.Ast
         [ExcludeFromCodeCoverage]
         public TdLockingQuery Copy(Sequence<TdLocking> locking = null, bool? lpar = null, Option<SqlStat>? query = null, bool? rpar = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var node = TdEmit.Instance.CreateLockingQuery(locking ?? Locking, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPar : Option.Empty : Lpar, query ?? Query, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPar : Option.Empty : Rpar);
+            var node = TdEmit.Instance.CreateLockingQuery(locking ?? Locking, lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty : Lpar, query ?? Query, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty : Rpar);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -281,7 +281,7 @@ namespace Miberia.T12Data.Sql.Ast
             public void SetViewIdentifierBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlName
             {
                 // Checks the nested builder before it is attached.
-                builder.CheckBuilderValue();
+                ArgumentNullException.ThrowIfNull(builder);
                 this.viewIdentifier.SetBuilder(builder, this);
             }
 

@@ -1,13 +1,11 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Settings;
 using Miberia.AnsiSql.AST;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Visitors;
 
 namespace Miberia.T12Data.Sql.Ast
 {

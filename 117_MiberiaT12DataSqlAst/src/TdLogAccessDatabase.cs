@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.TdCommon;
 using Miberia.AnsiSql.AST;
 using System;
 using System.CodeDom.Compiler;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Configuration;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

@@ -34,6 +34,12 @@ public class TdLoggingDetailedStatsUsageOption : TdBeginQueryLoggingOption
     /// The int parameter only selects this overload. It skips member validation, so the
     /// deserializer can rebuild from data that was already checked when written.
     /// </summary>
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdLoggingDetailedStatsUsageOption(Option<TdKeyword> detailed, TdKeyword statsUsage) : this(MemberValidation(statsUsage) ? detailed : default, statsUsage, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdLoggingDetailedStatsUsageOption(Option<TdKeyword> detailed, TdKeyword statsUsage, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statsUsage) ? detailed : default, statsUsage) { }
+
     protected TdLoggingDetailedStatsUsageOption(
         Option<TdKeyword> detailed,
         TdKeyword statsUsage,

@@ -152,7 +152,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// The Logging and Errors keywords are always carried over unchanged, because Copy has
 			// no parameters for them.
-			TdLoggingErrors obj = TdEmit.Instance.CreateLoggingErrors(Logging, all.HasValue ? (all.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.All) : Option.Empty) : All, Errors, withNode ?? WithNode);
+			TdLoggingErrors obj = TdEmit.Instance.CreateLoggingErrors(Logging, all.HasValue ? (all.Value ? ((Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.All) : Option.Empty) : All, Errors, withNode ?? WithNode);
 			TrackCopy(obj, trackerTokenSource);
 			return obj;
 		}

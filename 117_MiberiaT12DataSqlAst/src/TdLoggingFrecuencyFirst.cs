@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
-    using Printer = Zenletia.Common.AST.Printer;
 
     /// <summary>
     /// Syntax node for a logging frequency written with the FIRST keyword only; its one child slot

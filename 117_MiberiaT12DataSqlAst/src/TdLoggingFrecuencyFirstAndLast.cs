@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Ast
     using global::Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
-    using Printer = Zenletia.Common.AST.Printer;
 
     /// <summary>
     /// Syntax node for a logging frequency written as FIRST AND LAST; it holds the three keywords

@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Ast
     using global::Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
-    using Printer = Zenletia.Common.AST.Printer;
 
     /// <summary>
     /// Syntax node for a logging frequency written with the LAST keyword only; its one child slot

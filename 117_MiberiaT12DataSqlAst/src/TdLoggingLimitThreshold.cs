@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Settings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System;
@@ -32,6 +31,12 @@ namespace Miberia.T12Data.Sql.Ast
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal TdLoggingLimitThreshold(Option<SqlKeyword> and, TdKeyword threshold, Option<TdAssignNumber> assignNumber, Option<TdIOUnitsKeyword> units) : this(MemberValidation(threshold) ? and : default, threshold, assignNumber, units, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdLoggingLimitThreshold(Option<SqlKeyword> and, TdKeyword threshold, Option<TdAssignNumber> assignNumber, Option<TdIOUnitsKeyword> units, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(threshold) ? and : default, threshold, assignNumber, units) { }
+
         [ExcludeFromCodeCoverage]
         protected TdLoggingLimitThreshold(
             Option<SqlKeyword> and,
@@ -158,7 +163,7 @@ namespace Miberia.T12Data.Sql.Ast
             // A null argument keeps the current member. For and, true sets a fresh AND keyword and
             // false removes it. A units value replaces the current units keyword, and Threshold is
             // always reused.
-            var retVal = TdEmit.Instance.CreateLoggingLimitThreshold(and == null ? And : (and == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AND : Option.Empty), Threshold, assignNumber == null ? AssignNumber : assignNumber.Value, units == null ? Units : (Option<TdIOUnitsKeyword>)(TdIOUnitsKeyword)units.Value);
+            var retVal = TdEmit.Instance.CreateLoggingLimitThreshold(and == null ? And : (and == true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.And : Option.Empty), Threshold, assignNumber == null ? AssignNumber : assignNumber.Value, units == null ? Units : (Option<TdIOUnitsKeyword>)(TdIOUnitsKeyword)units.Value);
             this.TrackCopy(retVal, trackerTokenSource);
             return retVal;
         }

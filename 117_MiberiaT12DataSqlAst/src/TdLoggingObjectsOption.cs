@@ -36,6 +36,12 @@ namespace Miberia.T12Data.Sql.Ast
         public const string NodeName = "LoggingObjectsOption";
         static NodeFactory factory;
         [ExcludeFromCodeCoverage]
+        internal TdLoggingObjectsOption(Option< TdNoColumns> noColumns, TdKeyword objects) : this(MemberValidation(objects) ? noColumns : default, objects, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdLoggingObjectsOption(Option< TdNoColumns> noColumns, TdKeyword objects, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(objects) ? noColumns : default, objects) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdLoggingObjectsOption(Option< TdNoColumns> noColumns, TdKeyword objects, int __filler ): base(0)
         {
             this.NoColumns = noColumns;

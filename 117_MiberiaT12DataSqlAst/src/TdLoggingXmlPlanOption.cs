@@ -33,6 +33,12 @@ namespace Miberia.T12Data.Sql.Ast
         public const string NodeName = "LoggingXmlPlanOption";
         static NodeFactory factory;
         [ExcludeFromCodeCoverage]
+        internal TdLoggingXmlPlanOption(Option< TdKeyword> verbose, TdKeyword xmlPlan) : this(MemberValidation(xmlPlan) ? verbose : default, xmlPlan, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdLoggingXmlPlanOption(Option< TdKeyword> verbose, TdKeyword xmlPlan, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(xmlPlan) ? verbose : default, xmlPlan) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdLoggingXmlPlanOption(Option< TdKeyword> verbose, TdKeyword xmlPlan, int __filler ): base(0)
         {
             this.Verbose = verbose;

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Errors;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using System;

@@ -16,13 +16,13 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         public readonly SqlKeyword Long;
         public readonly SqlDataType DataType;
-        public override SqlType Value => TdSqlType.LongDataType;
+        public override SqlType Value => (SqlType)TdType.Long;
         public const string NodeName = "LongDataType";
         public override System.Collections.Generic.IEnumerable<string> Names
         {
             get
             {
-                yield return this.GetName(NameFormat.NonArray);
+                yield return this.GetName(NameFormat.Name);
             }
         }
         /// <summary>
@@ -31,7 +31,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         public override string GetName(NameFormat format)
         {
-            return EnumValues.ToText(this.Long.Kind) + " " + this.DataType.GetName(NameFormat.Locator);
+            return EnumValues.ToText(this.Long.Kind) + " " + this.DataType.GetName(NameFormat.Name);
         }
     }
 }

@@ -6,23 +6,16 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
-using Zenletia.Common.Interfaces;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.TSql;
-using Miberia.AnsiSql.AST.MySql;
-using Miberia.AnsiSql.ExpressionEvaluation;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.Tools;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-    [Category("Operator", preferAsParent:true, considerAsNameSpace:false)]
+    [Category("Operator", true, false)]
     public class TdLtEq : TdComparisonOperation, IDynamicGrammarElement
     {
         public const string NodeName = "LtEq";

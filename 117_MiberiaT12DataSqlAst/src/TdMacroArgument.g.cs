@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         public string GetParameterName()
         {
-            return this.ColumnName.GetName(NameFormat.Original);
+            return this.ColumnName.GetName(NameFormat.Simple);
         }
 
         public bool IsDefaultValue()
@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         public string GetName()
         {
-            return this.ColumnName.GetName(NameFormat.Original);
+            return this.ColumnName.GetName(NameFormat.Simple);
         }
 
         public SqlExpr GetExpression()

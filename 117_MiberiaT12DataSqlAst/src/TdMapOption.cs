@@ -11,11 +11,11 @@ namespace Miberia.T12Data.Sql.Ast
     /// co-location clause.
     /// </summary>
     [Category("DDL Content",
-        isTopCategory: true,
-        isSubcategory: false)]
+        true,
+        false)]
     [GrammarElement("[Create Table] MAP = TD_MAP1",
-        isAbstract: true,
-        isPartial: false)]
+        true,
+        false)]
     public class TdMapOption : TdOption, ISqlPostArgument, ISqlPreArgument
     {
         /// <summary>

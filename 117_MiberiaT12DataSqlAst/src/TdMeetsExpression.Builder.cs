@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using System;
 using Miberia.AnsiSql.AST;
-using SC.Common.Ast.AnsiSqlAst;
 
 namespace Miberia.T12Data.Sql.Ast;
 

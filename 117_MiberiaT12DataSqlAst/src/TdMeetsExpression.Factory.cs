@@ -1,9 +1,7 @@
-using static SC.Common.Ast.SmartFactory;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using SC.Common.Ast.AnsiSqlAst;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -13,7 +11,6 @@ namespace Miberia.T12Data.Sql.Ast;
 /// <remarks>TdMeetsExpression</remarks>
 public partial class TdMeetsExpression
 {
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "MeetsExpression";
 
     [ExcludeFromCodeCoverage]
@@ -42,10 +39,8 @@ public partial class TdMeetsExpression
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 4;
 
-    [ExcludeFromCodeCoverage]
     private static readonly Nil InitToken = TdLanguageServices.InitToken;
 
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
 
     /// <summary>

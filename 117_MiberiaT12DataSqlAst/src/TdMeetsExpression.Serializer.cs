@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using SC.Common.Ast.AnsiSqlAst;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
@@ -14,7 +13,6 @@ public partial class TdMeetsExpression
     /// Identifies this node type in serialized data; changing it makes previously written data
     /// unreadable.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723624127081L;
 
     /// <summary>

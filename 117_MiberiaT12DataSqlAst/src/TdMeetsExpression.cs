@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using SC.Common.Ast.AnsiSqlAst;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Sql.Ast;

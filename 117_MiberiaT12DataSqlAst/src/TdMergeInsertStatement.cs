@@ -5,13 +5,10 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.TreeSitters;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Util;
 // EndUsing
 
 namespace Miberia.T12Data.Sql.Ast
@@ -38,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// A merge insert branch always reports the Insert action, whatever its members are.
         /// </summary>
-        public override MergeAction Type { get { return MergeAction.Insert; } }
+        public override MergeAction Type { get { return MergeAction.INSERT; } }
 
         #region Constructors
 

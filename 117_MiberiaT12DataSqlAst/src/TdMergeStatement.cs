@@ -1,7 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Lists;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
@@ -197,7 +196,7 @@ namespace Miberia.T12Data.Sql.Ast
             // Into. The Merge, Using and On keywords are always reused from this node, and the
             // result goes through CreateMergeStatement, so the required members are validated
             // again.
-            var node = TdEmit.Instance.CreateMergeStatement(Merge, withIsolatedLoading.HasValue ? withIsolatedLoading.Value : WithIsolatedLoading, into.HasValue ? into.Value ? Keyword.INTO : Option<SqlKeyword>.Empty : Into, target ?? Target, asCorrelationName.HasValue ? asCorrelationName.Value : AsCorrelationName, Using, mergeUsing ?? MergeUsing, On, searchCondition ?? SearchCondition, mergeOperation ?? MergeOperation, mergeLogging.HasValue ? mergeLogging.Value : MergeLogging);
+            var node = TdEmit.Instance.CreateMergeStatement(Merge, withIsolatedLoading.HasValue ? withIsolatedLoading.Value : WithIsolatedLoading, into.HasValue ? into.Value ? global::Miberia.AnsiSql.AST.Keyword.Into : Option<SqlKeyword>.Empty : Into, target ?? Target, asCorrelationName.HasValue ? asCorrelationName.Value : AsCorrelationName, Using, mergeUsing ?? MergeUsing, On, searchCondition ?? SearchCondition, mergeOperation ?? MergeOperation, mergeLogging.HasValue ? mergeLogging.Value : MergeLogging);
             // This records the new node as a copy of this one, using the tracker token source if
             // one is given.
             TrackCopy(node, trackerTokenSource);

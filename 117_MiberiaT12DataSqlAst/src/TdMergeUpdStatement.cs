@@ -157,7 +157,6 @@ namespace Miberia.T12Data.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		class NodeFactory : Factory<TdMergeUpdStatement, Builder>
 		{
 			protected override TdMergeUpdStatement CreateErrorNode(ref LocationInfo location)
@@ -200,7 +199,7 @@ namespace Miberia.T12Data.Sql.Ast
 			get { return TdLanguageServices.Instance; }
 		}
 		public const string NodeName = "MergeUpdStatement";
-		public override MergeAction Type { get => (MergeAction)TdMergeAction.Upd; }
+		public override MergeAction Type { get => MergeAction.UPDATE; }
 
 
 
@@ -211,7 +210,6 @@ namespace Miberia.T12Data.Sql.Ast
 		/// </summary>
 		private const long uniqueKey = 639276723624132278L;
 
-		[ExcludeFromCodeCoverage]
 		[Export(typeof(ISerializerDelegate))]
 		internal class Serializer : CompoundSerializer<TdMergeUpdStatement>
 		{
@@ -239,7 +237,6 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 
 		#endregion
-		[ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<TdMergeUpdStatement>
 		{
 			public override int TypeId

@@ -61,6 +61,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdMergeUsingValuesExpression(Option<SqlKeyword> values, SqlExpr expression, Option<SqlAsCorrelationName> asName, Option<SqlExpr> columNames) : this(MemberValidation(expression) ? values : default, expression, asName, columNames, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdMergeUsingValuesExpression(Option<SqlKeyword> values, SqlExpr expression, Option<SqlAsCorrelationName> asName, Option<SqlExpr> columNames, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(expression) ? values : default, expression, asName, columNames) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdMergeUsingValuesExpression(Option<SqlKeyword> values, SqlExpr expression, Option<SqlAsCorrelationName> asName, Option<SqlExpr> columNames, int __filler)
             : base(0)
         {
@@ -154,7 +160,7 @@ namespace Miberia.T12Data.Sql.Ast
                 // A null argument keeps the current keyword. True puts in a fresh VALUES keyword,
                 // and false removes it.
                 newValues = values.Value
-                    ? (Option<SqlKeyword>)(SqlKeyword)Keyword.VALUES
+                    ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Values
                     : (Option<SqlKeyword>)Option.Empty;
             }
             else

@@ -206,7 +206,6 @@ partial class TdModifyProfile
         }
     }
 
-    [ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723624425637L;
 
     #endregion

@@ -396,7 +396,7 @@ namespace Miberia.T12Data.Sql.Ast
                       ,firstOptions: firstOptions.Builder?.Build() ?? firstOptions.Value
                       ,comma: comma
                       ,lastOptions: lastOptions.Builder?.Build() ?? lastOptions.Value
-                      , attachedComments: Comments
+                      , comments: Comments
                     );
                 }
                 catch (ArgumentNullException e)

@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Sql.Ast {
         protected override P.Precedence Precedence {
             // The call is wrapped in parentheses, so it binds like a parenthesised expression when
             // nested in other expressions.
-            get { return P.Precedence.Paren; }
+            get { return P.Precedence.Atomic; }
         }
         static readonly Nil InitToken;
         static TdMovingFunction() {

@@ -96,7 +96,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Identifies this node type in serialized data and must stay distinct from the other node
         /// keys, such as the one used for TdExpr.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624044888L;
 
         [ExcludeFromCodeCoverage]
@@ -224,7 +223,7 @@ namespace Miberia.T12Data.Sql.Ast
 
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlIdentifierPeriodAsterisk
             {
-                name.SetBuilder(builder: builder, parent: this);
+                name.SetBuilder(builder: builder, owner: this);
             }
 
             public MemberProxy<SqlIdentifierPeriodAsterisk> GetNameSlot()

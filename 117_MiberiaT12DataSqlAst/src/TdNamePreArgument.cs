@@ -113,7 +113,7 @@ namespace Miberia.T12Data.Sql.Ast {
 		}
 
 		[ExcludeFromCodeCoverage]
-		protected internal override Compound Replace(ReplacerContext ctx) {
+		protected override Compound Replace(ReplacerContext ctx) {
 			return TdEmit.Instance.CreateNamePreArgument(ctx.Apply(Name), ctx.Apply(OptionalName));
 		}
 

@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
       get
       {
-        return Precedence.PostfixOperators;
+        return Precedence.Primary;
       }
     }
 

@@ -8,7 +8,7 @@ namespace Miberia.T12Data.Sql.Ast
   /// <summary>
   /// Abstract base for the namespace clause variants; sets language services for all of them.
   /// </summary>
-  public abstract class TdNamespaceOrNo : SqlCompound, IT12DataAst
+  public abstract class TdNamespaceOrNo : SqlCompound, IT12DataAst, ISqlPostArgument
   {
     public const string NodeName = "NamespaceOrNo";
     private static readonly Nil InitToken;

@@ -132,10 +132,10 @@ namespace Miberia.T12Data.Sql.Ast
         )
         {
             var result = TdEmit.Instance.CreateNoPrimaryIndex(
-                No: No,
-                Primary: Primary,
-                Index: Index,
-                Comma: comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(Punctuator.Comma) : Option.Empty
+                no: No,
+                primary: Primary,
+                index: Index,
+                comma: comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(Punctuator.Comma) : Option.Empty
             );
             this.TrackCopy(result, trackerTokenSource);
             return result;
@@ -145,20 +145,20 @@ namespace Miberia.T12Data.Sql.Ast
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return TdEmit.Instance.CreateNoPrimaryIndex(
-                No:      ctx.Apply<SqlKeyword>(this.No),
-                Primary: ctx.Apply<SqlKeyword>(this.Primary),
-                Index:   ctx.Apply<SqlKeyword>(this.Index),
-                Comma:   ctx.Apply<SqlPunctuator>(this.Comma)
+                no:      ctx.Apply<SqlKeyword>(this.No),
+                primary: ctx.Apply<SqlKeyword>(this.Primary),
+                index:   ctx.Apply<SqlKeyword>(this.Index),
+                comma:   ctx.Apply<SqlPunctuator>(this.Comma)
             );
         }
         #endregion
 
         #region Private members
         [ExcludeFromCodeCoverage]
-        private class NodeFactory : AST.Factory<TdNoPrimaryIndex, Builder>
+        private class NodeFactory : Zenletia.Common.AST.Factory<TdNoPrimaryIndex, Builder>
         {
-            protected override TdNoPrimaryIndex CreateErrorNode(ref AST.LocationInfo location) { return new TdNoPrimaryIndex(ref location); }
-            protected override TdNoPrimaryIndex CreateErrorNode(Sequence<AST.PlainAtom> text) { return new TdNoPrimaryIndex(text); }
+            protected override TdNoPrimaryIndex CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location) { return new TdNoPrimaryIndex(ref location); }
+            protected override TdNoPrimaryIndex CreateErrorNode(Sequence<Zenletia.Common.AST.PlainAtom> text) { return new TdNoPrimaryIndex(text); }
 
             public override Builder CreateBuilder(TdNoPrimaryIndex node) { return new Builder(node); }
         }
@@ -227,7 +227,7 @@ namespace Miberia.T12Data.Sql.Ast
                 try
                 {
                     return TdEmit.Instance.NoPrimaryIndex(
-                        Comma : comma,
+                        comma : comma,
                         comments: Comments
                     );
                 }

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Ast.Document;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 

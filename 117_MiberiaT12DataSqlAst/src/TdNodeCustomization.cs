@@ -3,12 +3,9 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Collections.Immutable;
-using Zenletia.Common.Scripting;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -158,7 +157,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623450466L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -181,7 +179,6 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<TdCompressUsing>
         {
-            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             Member<SqlName> compressUdf;
 
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -397,7 +394,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623452043L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -417,7 +413,6 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<TdDecompressUsing>
         {
-            [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             Member<SqlName> decompressUdf;
 
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -62,6 +62,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// The unused filler argument only tells this overload apart from others; it passes the
         /// name straight to the base and runs no null check.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdNotCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCaseSpecificPhrase notCaseSpecificPhrase) : this(MemberValidation(notCaseSpecificPhrase) ? nameDefinition : default, notCaseSpecificPhrase, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdNotCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdCaseSpecificPhrase notCaseSpecificPhrase, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(notCaseSpecificPhrase) ? nameDefinition : default, notCaseSpecificPhrase) { }
+
         protected TdNotCaseSpecificColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition , TdCaseSpecificPhrase notCaseSpecificPhrase, int __filler) : base(nameDefinition , 0) 
         {
             this.NotCaseSpecificPhrase = notCaseSpecificPhrase;

@@ -156,7 +156,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			// A null flag keeps the existing Not; true installs the NOT keyword, and false removes
 			// it.
-			TdNotDefault __Copy = TdEmit.Instance.CreateNotDefault(this.Lpar, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.NOT : (Option<SqlKeyword>)Option.Empty : this.Not, this.Default, this.Rpar);
+			TdNotDefault __Copy = TdEmit.Instance.CreateNotDefault(this.Lpar, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty : this.Not, this.Default, this.Rpar);
 			this.TrackCopy(__Copy, trackerTokenSource);
 			return __Copy;
 		}

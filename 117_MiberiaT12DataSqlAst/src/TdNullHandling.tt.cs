@@ -53,9 +53,6 @@ public readonly SqlPunctuator Rpar;
 			this.QuotedString = quotedString;
 			this.Rpar = rpar;
 
-#if DEBUG
-			this.PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -72,18 +69,12 @@ public readonly SqlPunctuator Rpar;
 			this.Lpar = lpar;
 			this.QuotedString = quotedString;
 			this.Rpar = rpar;
-#if DEBUG
-			this.PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]
 		protected TdNullHandling(ref LocationInfo locationInfo, bool isError)
 			: base(ref locationInfo, isError)
 		{
-#if DEBUG
-			PublicFactory = factory;
-#endif
 		}
 
 		[ExcludeFromCodeCoverage]

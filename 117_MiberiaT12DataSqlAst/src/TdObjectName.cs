@@ -11,7 +11,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// <summary>
     /// Node for an object name with its type keyword. Keyword is slot 0 and ObjectName is slot 1.
     /// </summary>
-    public class TdObjectName : TdCompound, ISqlPrivilegedObjectType
+    public class TdObjectName : TdCompound, ISqlPrivilegedObjectType, ISqlCommentType
     {
         public readonly TdObjectNameKeyword Keyword;
         public readonly SqlName ObjectName;

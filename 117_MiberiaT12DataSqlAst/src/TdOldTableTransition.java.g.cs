@@ -2,12 +2,12 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Metadata;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -200,7 +200,6 @@ namespace Miberia.T12Data.Sql.Ast
 						0);
 			}
 		}
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723624379551;
 
 		//+++Builder+++

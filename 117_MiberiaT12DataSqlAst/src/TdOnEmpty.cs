@@ -4,48 +4,21 @@ using System.Diagnostics.CodeAnalysis;
 using System;
 
 using Miberia.T12Data.Sql;
-using Miberia.T12Data.Sql.Visitor;
 
 using Zenletia.Common;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Visitor;
 
-using SqlIdentifier = Miberia.AnsiSql.AST.SqlIdentifier;
-using SqlTextLiteral = Miberia.AnsiSql.AST.SqlTextLiteral;
-using SqlNationalTextLiteral = Miberia.AnsiSql.AST.SqlNationalTextLiteral;
-using SqlBinaryTextLiteral = Miberia.AnsiSql.AST.SqlBinaryTextLiteral;
-using SqlNumericLiteral = Miberia.AnsiSql.AST.SqlNumericLiteral;
 using SqlDataType = Miberia.AnsiSql.AST.SqlDataType;
-using SqlDomainName = Miberia.AnsiSql.AST.SqlDomainName;
-using SqlConstraintName = Miberia.AnsiSql.AST.SqlConstraintName;
-using SqlTableName = Miberia.AnsiSql.AST.SqlTableName;
-using SqlViewName = Miberia.AnsiSql.AST.SqlViewName;
 using SqlViewOption = Miberia.AnsiSql.AST.SqlViewOption;
-using SqlTemporaryOption = Miberia.AnsiSql.AST.SqlTemporaryOption;
 using SqlDropBehavior = Miberia.AnsiSql.AST.SqlDropBehavior;
-using SqlSchemaName = Miberia.AnsiSql.AST.SqlSchemaName;
-using SqlGrantPrivilege = Miberia.AnsiSql.AST.SqlGrantPrivilege;
-using SqlGrantRestricted = Miberia.AnsiSql.AST.SqlGrantRestricted;
-using SqlCascadeOption = Miberia.AnsiSql.AST.SqlCascadeOption;
 using SqlSetOperator = Miberia.AnsiSql.AST.SqlSetOperator;
 using SqlJoinType = Miberia.AnsiSql.AST.SqlJoinType;
-using SqlCharacterringTypeKeyword = Miberia.AnsiSql.AST.SqlCharacterringTypeKeyword;
-using SqlUpdateEvent = Miberia.AnsiSql.AST.SqlUpdateEvent;
-using SqlTriggerRowType = Miberia.AnsiSql.AST.SqlTriggerRowType;
 using SqlConstraintType = Miberia.AnsiSql.AST.SqlConstraintType;
-using SqlNullPredicateType = Miberia.AnsiSql.AST.SqlNullPredicateType;
-using SqlDatetimeType = Miberia.AnsiSql.AST.SqlDatetimeType;
-using HostIdentifier = Miberia.AnsiSql.AST.HostIdentifier;
-using SqlIntervalQualifiers = Miberia.AnsiSql.AST.SqlIntervalQualifiers;
-using SqlGender = Miberia.AnsiSql.AST.SqlGender;
-using SqlModeEnum = Miberia.AnsiSql.AST.SqlModeEnum;
-using AnsiConstants = Miberia.AnsiSql.AST.AnsiConstants;
 using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 
 /// <summary>

@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.PrettyPrinting;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using System.Collections.Immutable;

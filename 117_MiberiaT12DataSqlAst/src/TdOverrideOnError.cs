@@ -180,7 +180,7 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			var newNode = TdEmit.Instance.CreateOverrideOnError (
 				Override,
-				not.HasValue ? (not.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.Not : Zenletia.Common.AST.Option.Empty) : Not,
+				not.HasValue ? (not.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : Zenletia.Common.AST.Option.Empty) : Not,
 				On,
 				Error);
 			TrackCopy (newNode, trackerTokenSource);

@@ -53,7 +53,7 @@ public partial class TdPIntersectExpr : TdCalculationOperation
     /// <summary>
     /// Gets the precedence of the operation.
     /// </summary>
-    protected override Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Concatenation;
+    protected override Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Additive;
 
     #endregion
 

@@ -51,6 +51,12 @@ namespace Miberia.T12Data.Sql.Ast
 		/// no null check, so callers must pass a Param that already holds a value.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal TdParamFormatAsName(Choice<SqlDataType, SqlExpr> param, Option<SqlPunctuator> lpar, Option<TdFormatDataTypeAttribute> format, Option<SqlPunctuator> rpar, Option<SqlAsClause> asClause) : this(MemberValidation(param) ? param : default, lpar, format, rpar, asClause, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdParamFormatAsName(Choice<SqlDataType, SqlExpr> param, Option<SqlPunctuator> lpar, Option<TdFormatDataTypeAttribute> format, Option<SqlPunctuator> rpar, Option<SqlAsClause> asClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(param) ? param : default, lpar, format, rpar, asClause) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdParamFormatAsName(Choice<SqlDataType, SqlExpr> param, Option<SqlPunctuator> lpar, Option<TdFormatDataTypeAttribute> format, Option<SqlPunctuator> rpar, Option<SqlAsClause> asClause, int __filler)
 			: base(0)
 		{
@@ -172,7 +178,7 @@ namespace Miberia.T12Data.Sql.Ast
 			// Each argument left at its default keeps the current child: a Choice whose Kind is 0,
 			// or a null bool or Option. For the bool parentheses, true makes a fresh parenthesis
 			// token and false removes it, so a copy can never carry a custom token.
-			var result = TdEmit.Instance.CreateParamFormatAsName(param.Kind == 0 ? Param : param, lpar.HasValue ? lpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Punctuator.LeftParen) : Option.Empty : Lpar, format.HasValue ? format.Value : Format, rpar.HasValue ? rpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Punctuator.RightParen) : Option.Empty : Rpar, asClause.HasValue ? asClause.Value : AsClause);
+			var result = TdEmit.Instance.CreateParamFormatAsName(param.Kind == 0 ? Param : param, lpar.HasValue ? lpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Punctuator.Lpar) : Option.Empty : Lpar, format.HasValue ? format.Value : Format, rpar.HasValue ? rpar.Value ? Option.New<SqlPunctuator>((SqlPunctuator)Punctuator.Rpar) : Option.Empty : Rpar, asClause.HasValue ? asClause.Value : AsClause);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

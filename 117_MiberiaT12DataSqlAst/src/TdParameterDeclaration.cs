@@ -1,10 +1,11 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -47,6 +48,12 @@ namespace Miberia.T12Data.Sql.Ast
 		/// The int parameter only keeps this overload apart from the location-based ones. The
 		/// serializer passes 0, and 0 is forwarded to the base.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Sequence<TdProcedureParameterAttribute> parameterAttribute) : this(MemberValidation(columnType, parameterAttribute) ? parameterMode : default, name, columnType, parameterAttribute, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal TdParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Sequence<TdProcedureParameterAttribute> parameterAttribute, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnType, parameterAttribute) ? parameterMode : default, name, columnType, parameterAttribute) { }
+
 		protected TdParameterDeclaration(Option<SqlBaseParameterMode> parameterMode, Option<SqlName> name, SqlDataType columnType, Sequence<TdProcedureParameterAttribute> parameterAttribute, int __filler)
 			: base(parameterMode, name, columnType, 0)
 		{
@@ -145,6 +152,15 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			public override long Key { get { return uniqueKey; } }
 
+			// Added: the first commit's serializer lacks WriteChildren; it writes in the order CreateObject reads.
+			protected override void WriteChildren(TdParameterDeclaration node, SerializerContext ctx)
+			{
+				node.ParameterMode.Serialize(ctx);
+				node.Name.Serialize(ctx);
+				ctx.Write(node.ColumnType);
+				node.ParameterAttribute.Serialize(ctx);
+			}
+
 			protected override TdParameterDeclaration CreateObject(SerializerContext ctx) {
 				// Members are read in slot order: mode, name, column type, attributes. This order
 				// must match GetSlot, or deserialized fields land in the wrong members.
@@ -191,6 +207,21 @@ namespace Miberia.T12Data.Sql.Ast
 			Member<SqlDataType> columnType;
 			Sequence<TdProcedureParameterAttribute> parameterAttribute;
 			SequenceBuilder<TdProcedureParameterAttribute> parameterAttributeBuilder;
+
+			// Added: the first commit's builder lacks its constructor; it loads the origin's members like the
+			// other builders of this part.
+			public Builder(TdParameterDeclaration origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.ParameterMode.HasValue)
+						parameterMode.Value = origin.ParameterMode.Value;
+					if (origin.Name.HasValue)
+						name.Value = origin.Name.Value;
+					columnType.Value = origin.ColumnType;
+					parameterAttribute = origin.ParameterAttribute;
+				}
+			}
 
 			public override int TypeId { get { return TdConstants.ParameterDeclaration; } }
 

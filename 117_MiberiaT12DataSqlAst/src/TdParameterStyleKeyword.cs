@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.DataStructures;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parsers;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -26,7 +26,7 @@ public class TdPeriodDiffFunctionExpr : AnsiSql.AST.SqlExpr, IT12DataAst, IAst, 
         // element each whatever their source casing.
         return Keyword.Keyword.Text.ToUpper();
     }
-    protected override AnsiSql.AST.Precedence Precedence => Precedence.DateTimeIntervalExpression;
+    protected override AnsiSql.AST.Precedence Precedence => Precedence.Additive;
     /// <summary>
     /// MemberValidation runs inside the chained argument, so a null member throws before any field
     /// is assigned.

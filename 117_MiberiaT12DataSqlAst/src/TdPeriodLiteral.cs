@@ -4,7 +4,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using TdBases = Miberia.T12Data.BaseConstructions;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -20,7 +19,7 @@ namespace Miberia.T12Data.Sql.Ast
             InitToken = TdLanguageServices.InitToken;
         }
 
-        protected override Precedence Precedence => Precedence.Array;
+        protected override Precedence Precedence => Precedence.Primary;
 #region constructors
 
         /// <summary>

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
@@ -21,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast
         public readonly SqlPunctuator Lpar;
         public readonly SqlDateTimeType DateTime;
         public readonly SqlPunctuator Rpar;
-        public override SqlType Value => TdSqlType.PeriodType;
+        public override SqlType Value => (SqlType)TdType.Period;
         public const string NodeName = "PeriodType";
         /// <summary>
         /// Only the keyword text is used; the inner date-time type is not part of the name.

@@ -6,8 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using MigrationTest;
-    using Zenletia.Common.Testing;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     

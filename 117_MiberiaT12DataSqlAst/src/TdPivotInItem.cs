@@ -4,7 +4,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using TdBases = Miberia.T12Data.BaseConstructions;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -3,13 +3,11 @@ using System.Collections.Immutable;
 
 using System.ComponentModel.Composition;
 
-using Antlr4.Runtime;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Errors;
 using Miberia.AnsiSql.AST;
 
 

@@ -161,12 +161,12 @@ namespace Miberia.T12Data.Sql.Ast
         )
         {
             var result = TdEmit.Instance.CreatePrimaryAMP(
-                Primary: Primary,
-                AMP: AMP,
-                Index: index == null ? Index : index.Value ? new Option<SqlKeyword>(Keyword.Index) : Option.Empty,
-                IndexName: indexName == null ? IndexName : indexName.Value,
-                IndexColumns: indexColumns == default ? IndexColumns : indexColumns,
-                Comma: comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(Punctuator.Comma) : Option.Empty
+                primary: Primary,
+                aMP: AMP,
+                index: index == null ? Index : index.Value ? new Option<SqlKeyword>((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Index) : Option.Empty,
+                indexName: indexName == null ? IndexName : indexName.Value,
+                indexColumns: indexColumns == default ? IndexColumns : indexColumns,
+                comma: comma == null ? Comma : comma.Value ? new Option<SqlPunctuator>(Punctuator.Comma) : Option.Empty
             );
             this.TrackCopy(result, trackerTokenSource);
             return result;
@@ -176,22 +176,22 @@ namespace Miberia.T12Data.Sql.Ast
         protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return TdEmit.Instance.CreatePrimaryAMP(
-                Primary:      ctx.Apply<SqlKeyword>(this.Primary),
-                AMP:          ctx.Apply<TdKeyword>(this.AMP),
-                Index:        ctx.Apply<SqlKeyword>(this.Index),
-                IndexName:    ctx.Apply<SqlName>(this.IndexName),
-                IndexColumns: ctx.Apply<TdMultipleColumns>(this.IndexColumns),
-                Comma:        ctx.Apply<SqlPunctuator>(this.Comma)
+                primary:      ctx.Apply<SqlKeyword>(this.Primary),
+                aMP:          ctx.Apply<TdKeyword>(this.AMP),
+                index:        ctx.Apply<SqlKeyword>(this.Index),
+                indexName:    ctx.Apply<SqlName>(this.IndexName),
+                indexColumns: ctx.Apply<TdMultipleColumns>(this.IndexColumns),
+                comma:        ctx.Apply<SqlPunctuator>(this.Comma)
             );
         }
         #endregion
 
         #region Private members
         [ExcludeFromCodeCoverage]
-        private class NodeFactory : AST.Factory<TdPrimaryAMP, Builder>
+        private class NodeFactory : Zenletia.Common.AST.Factory<TdPrimaryAMP, Builder>
         {
-            protected override TdPrimaryAMP CreateErrorNode(ref AST.LocationInfo location) { return new TdPrimaryAMP(ref location); }
-            protected override TdPrimaryAMP CreateErrorNode(Sequence<AST.PlainAtom> text) { return new TdPrimaryAMP(text); }
+            protected override TdPrimaryAMP CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location) { return new TdPrimaryAMP(ref location); }
+            protected override TdPrimaryAMP CreateErrorNode(Sequence<Zenletia.Common.AST.PlainAtom> text) { return new TdPrimaryAMP(text); }
 
             public override Builder CreateBuilder(TdPrimaryAMP node) { return new Builder(node); }
         }
@@ -307,7 +307,7 @@ namespace Miberia.T12Data.Sql.Ast
                     // replaced by whatever the builder holds.
                     return Origin.Copy(
                         index, 
-                        new Option<SqlName>(Option.New<SqlName>(indexName.Builder?.Build() ?? indexName.Value)), 
+                        Option.New<SqlName>(indexName.Builder?.Build() ?? indexName.Value), 
                         indexColumns.Builder?.Build() ?? indexColumns.Value, 
                         comma,
                         this.CopyTrackerToken
@@ -318,10 +318,10 @@ namespace Miberia.T12Data.Sql.Ast
                     // Without an origin, the null flags and null name are passed straight through,
                     // so their meaning is up to the emitter.
                     return TdEmit.Instance.PrimaryAMP(
-                        Index: index,
-                        IndexName: indexName.Builder?.Build() ?? indexName.Value,
-                        IndexColumns: indexColumns.Builder?.Build() ?? indexColumns.Value,
-                        Comma : comma,
+                        index: index,
+                        indexName: indexName.Builder?.Build() ?? indexName.Value,
+                        indexColumns: indexColumns.Builder?.Build() ?? indexColumns.Value,
+                        comma : comma,
                         comments: Comments
                     );
                 }

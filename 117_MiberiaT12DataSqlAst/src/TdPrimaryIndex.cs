@@ -6,10 +6,9 @@ namespace Miberia.T12Data.Sql.Ast
     using System;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.AST.Filters;
     using System.Linq;
     using System.Diagnostics.CodeAnalysis;
     /// <summary>
@@ -19,7 +18,7 @@ namespace Miberia.T12Data.Sql.Ast
     /// </summary>
     /// <seealso cref="Miberia.T12Data.Sql.Ast.TdBaseOrPrimaryIndex" />
     /// <seealso cref="Miberia.Assessment.AssessmentMode.Attributes.IDynamicGrammarElement" />
-    [Category("DDL Content", hideInAST: true, matchCount: false)]
+    [Category("DDL Content", true, false)]
     public class TdPrimaryIndex : TdBaseOrPrimaryIndex, IDynamicGrammarElement
     {
         /// <summary>
@@ -454,12 +453,12 @@ namespace Miberia.T12Data.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = default)
         {
             var node = TdEmit.Instance.CreatePrimaryIndex(
-                unique: unique.HasValue ? unique.Value ? Keyword.UNIQUE : Option<SqlKeyword>.Empty : this.Unique,
+                unique: unique.HasValue ? unique.Value ? global::Miberia.AnsiSql.AST.Keyword.Unique : Option<SqlKeyword>.Empty : this.Unique,
                 primary: this.Primary,
                 index: this.Index,
                 indexName: indexName.HasValue ? indexName.Value : this.IndexName,
                 indexColumns: indexColumns ?? this.IndexColumns,
-                comma: comma.HasValue ? comma.Value ? Punctuator.COMMA : Option<SqlPunctuator>.Empty : this.Comma);
+                comma: comma.HasValue ? comma.Value ? Punctuator.Comma : Option<SqlPunctuator>.Empty : this.Comma);
             // This registers the copy with the tracker token source so origin-to-copy links
             // survive rewriting.
             TrackCopy(node, trackerTokenSource);
@@ -492,6 +491,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// <param name="indexColumns">The index columns.</param>
         /// <param name="comma">The comma.</param>
         /// <param name="__filler">The filler.</param>
+        [ExcludeFromCodeCoverage]
+        internal TdPrimaryIndex(Option<SqlKeyword> unique, SqlKeyword primary, SqlKeyword index, Option<SqlName> indexName, TdMultipleColumns indexColumns, Option<SqlPunctuator> comma) : this(unique, primary, index, indexName, indexColumns, comma, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdPrimaryIndex(Option<SqlKeyword> unique, SqlKeyword primary, SqlKeyword index, Option<SqlName> indexName, TdMultipleColumns indexColumns, Option<SqlPunctuator> comma, ref LocationInfo locationInfo) : this(ref locationInfo, unique, primary, index, indexName, indexColumns, comma) { }
+
         [ExcludeFromCodeCoverage]
         protected TdPrimaryIndex(Option<SqlKeyword> unique, SqlKeyword primary, SqlKeyword index, Option<SqlName> indexName, TdMultipleColumns indexColumns, Option<SqlPunctuator> comma, int __filler)
             :

@@ -22,7 +22,7 @@ public static class TdPrimaryIndexExtensions
             foreach (SqlName name in primaryIndex.IndexColumns.ColumnNames)
             {
                 // Column order follows the clause, which matters for the index.
-                columns.Add(name.GetName(NameFormat.FullObjectName));
+                columns.Add(name.GetName(NameFormat.Fullname));
             }
             // A unique marker being present makes the index unique; its absence means non-unique.
             return (columns, primaryIndex.Unique.HasValue);

@@ -1,6 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -144,11 +144,11 @@ public class TdPrimaryTimeIndex : TdIndexDefinition
             case 3:
                 // An absent Name still takes slot 3, so later slot indexes do not shift when no
                 // index name is written.
-                return this.Name.Fill<Option<SqlName>, SqlName>(ref slot);
+                return this.Name.Fill(ref slot);
             case 4:
                 return slot.Fill(this.Lpar);
             case 5:
-                return this.Options.Fill<Sequence<ITdOptionPrimaryTimeIndex, SqlComma>, ITdOptionPrimaryTimeIndex, SqlComma>(ref slot);
+                return this.Options.Fill(ref slot);
             case 6:
                 return slot.Fill(this.Rpar);
             default:

@@ -3,7 +3,6 @@
 // *****************************************************************
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Attributes;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

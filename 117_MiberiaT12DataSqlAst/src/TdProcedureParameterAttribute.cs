@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitation;
 
 namespace Miberia.T12Data.Sql.Ast;
 
@@ -35,6 +34,5 @@ public abstract class TdProcedureParameterAttribute : TdCompound
     [ExcludeFromCodeCoverage]
     protected TdProcedureParameterAttribute(PlainAtom node) : base(node) { }
 
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "ProcedureParameterAttribute";
 }

@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitation;
 
 namespace Miberia.T12Data.Sql.Ast;
 
@@ -72,7 +71,6 @@ public class TdProcedureParameterCaseSpecificAttribute : TdProcedureParameterAtt
     [ExcludeFromCodeCoverage]
     protected override int SlotCount { get { return 1; } }
 
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "ProcedureParameterCaseSpecificAttribute";
 
     private static NodeFactory factory;

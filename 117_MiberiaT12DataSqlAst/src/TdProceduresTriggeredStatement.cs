@@ -1,12 +1,9 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Contracts.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.Contracts;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
@@ -37,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
             if (nullArgument is not null) throw new ArgumentNullException(nullArgument, $"{nameof(TdProceduresTriggeredStatement)} must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal TdProceduresTriggeredStatement(Option<SqlPunctuator> lpar, Sequence<ISqlTopLevelStatement, SqlSemiColon> procedureStatements, Option<SqlPunctuator> rpar) : this(MemberValidation(procedureStatements) ? lpar : default, procedureStatements, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdProceduresTriggeredStatement(Option<SqlPunctuator> lpar, Sequence<ISqlTopLevelStatement, SqlSemiColon> procedureStatements, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(procedureStatements) ? lpar : default, procedureStatements, rpar) { }
 
         [ExcludeFromCodeCoverage]
         protected TdProceduresTriggeredStatement(Option<SqlPunctuator> lpar, Sequence<ISqlTopLevelStatement, SqlSemiColon> procedureStatements, Option<SqlPunctuator> rpar, int __filler)
@@ -93,7 +96,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdProceduresTriggeredStatement Copy(bool? lpar = null, Sequence<ISqlTopLevelStatement, SqlSemiColon> procedureStatements = null, bool? rpar = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A new token holds no source location, unlike the one kept when the argument is null.
-            var result = TdEmit.Instance.CreateProceduresTriggeredStatement((lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.LPar) : Option.Empty : this.Lpar), procedureStatements ?? this.ProcedureStatements, (rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.RPar) : Option.Empty : this.Rpar));
+            var result = TdEmit.Instance.CreateProceduresTriggeredStatement((lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.Lpar) : Option.Empty : this.Lpar), procedureStatements ?? this.ProcedureStatements, (rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)(Punctuator.Rpar) : Option.Empty : this.Rpar));
             TrackCopy(result, trackerTokenSource);
             return result;
         }

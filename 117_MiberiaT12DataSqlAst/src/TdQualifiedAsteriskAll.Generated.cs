@@ -11,8 +11,8 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-[Category("Query", generic: true)]
-[GrammarElement(".ALL", generic: true)]
+[Category("Query", true)]
+[GrammarElement(".ALL", true)]
 public class TdQualifiedAsteriskAll:Miberia.AnsiSql.AST.SqlQualifiedAsterisk,IT12DataAst,Zenletia.Common.AST.IAst,Zenletia.Common.Visitor.IVisitable<Zenletia.Common.AST.IAst>,Zenletia.Common.AST.ILocatable
 {
 /// <summary>Node for "Dot"</summary>
@@ -40,6 +40,12 @@ if (__discard != null) throw new ArgumentNullException(__discard, "TdQualifiedAs
 
 return true;
 }
+
+[ExcludeFromCodeCoverage]
+internal TdQualifiedAsteriskAll(Choice<Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk, Miberia.AnsiSql.AST.SqlAllFieldsReference> qualifiedAsterisk, Miberia.AnsiSql.AST.SqlOperator dot, Miberia.AnsiSql.AST.SqlKeyword all) : this(MemberValidation(qualifiedAsterisk, dot, all) ? qualifiedAsterisk : default, dot, all, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal TdQualifiedAsteriskAll(Choice<Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk, Miberia.AnsiSql.AST.SqlAllFieldsReference> qualifiedAsterisk, Miberia.AnsiSql.AST.SqlOperator dot, Miberia.AnsiSql.AST.SqlKeyword all, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(qualifiedAsterisk, dot, all) ? qualifiedAsterisk : default, dot, all) { }
 
 [ExcludeFromCodeCoverage]
 protected TdQualifiedAsteriskAll(Choice<Miberia.AnsiSql.AST.SqlIdentifierPeriodAsterisk, Miberia.AnsiSql.AST.SqlAllFieldsReference> qualifiedAsterisk, Miberia.AnsiSql.AST.SqlOperator dot, Miberia.AnsiSql.AST.SqlKeyword all, int __filler)

@@ -29,7 +29,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         protected override Precedence Precedence
         {
-            get { return Precedence.FunctionPrimary; }
+            get { return Precedence.Primary; }
         }
 
         const long uniqueKey = 639276723623634752L;

@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Sql.Ast
 {
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.Services;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Zenletia.Common.Visitor;

@@ -1,11 +1,8 @@
 using System;
 using System.CodeDom.Compiler;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Properties;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tracking;
-using Zenletia.Common.Tracking.Position;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast

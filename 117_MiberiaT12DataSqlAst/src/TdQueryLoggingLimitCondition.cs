@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Settings;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Visitors;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 

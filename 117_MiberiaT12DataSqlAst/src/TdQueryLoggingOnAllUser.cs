@@ -143,7 +143,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
         }
-        [ExcludeFromCodeCoverage]
         static Factory<TdQueryLoggingOnAllUser, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdQueryLoggingOnAllUser, Builder> Factory

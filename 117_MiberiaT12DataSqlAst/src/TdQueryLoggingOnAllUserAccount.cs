@@ -134,7 +134,6 @@ namespace Miberia.T12Data.Sql.Ast
             }
 
         }
-        [ExcludeFromCodeCoverage]
         static Factory<TdQueryLoggingOnAllUserAccount, Builder> factory;
         [ExcludeFromCodeCoverage]
         public static Factory<TdQueryLoggingOnAllUserAccount, Builder> Factory

@@ -7,12 +7,10 @@ namespace Miberia.T12Data.Sql.Ast
   using System.Diagnostics.CodeAnalysis;
   using Zenletia.Common.Tools;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Errors;
   using Zenletia.Common.Serialization;
 
   // compile-time only
   using Zenletia.Common;
-  using Zenletia.Common.Emit;
   using Miberia.AnsiSql.AST;
 
 

@@ -174,7 +174,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Identifies this node type in serialized data; changing it makes previously serialized
         /// trees unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723623379170L;
 
         [ExcludeFromCodeCoverage]
@@ -292,7 +291,7 @@ namespace Miberia.T12Data.Sql.Ast
             ///<summary> Makes a <see cref="MemberProxy{T}"/> for indirect editing of the <see cref="UnknownValue"/> slot. </summary>
             [ExcludeFromCodeCoverage]
             public MemberProxy<TdNoRangeUnknown> GetUnknownValueSlot()
-                => CreateMemberProxy(static builder => ref builder.unknownValue);
+                => CreateMemberProxy(this, static builder => ref builder.unknownValue);
             /// <summary>
             /// A pending child builder takes precedence over a plain value for each member.
             /// </summary>
@@ -446,7 +445,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// Serialized type identity for this node; it must stay stable and distinct from the other
         /// node's key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723623380321L;
 
         [ExcludeFromCodeCoverage]
@@ -525,7 +523,7 @@ namespace Miberia.T12Data.Sql.Ast
             ///<summary> Makes a <see cref="MemberProxy{T}"/> for indirect editing of the <see cref="NoRange"/> slot. </summary>
             [ExcludeFromCodeCoverage]
             public MemberProxy<TdNoRange> GetNoRangeSlot()
-                => CreateMemberProxy(static builder => ref builder.noRange);
+                => CreateMemberProxy(this, static builder => ref builder.noRange);
             /// <summary>
             /// There is no origin-copy branch here, so a build always emits a fresh node even when
             /// nothing changed.

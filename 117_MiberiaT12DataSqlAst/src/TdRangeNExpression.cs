@@ -4,16 +4,14 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using static Zenletia.Common.AST.Choice;
 using static Zenletia.Common.AST.LocationInfo;
 using static Zenletia.Common.AST.Option;
 using static Zenletia.Common.AST.Sequence;
-using static Zenletia.Common.AST.Trivia;
 using static Miberia.AnsiSql.AST.SqlCompound;
 using Zenletia.Common.AST;
-using Zenletia.Common.Matching;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
+using Zenletia.Common;
 
 
 namespace Miberia.T12Data.Sql.Ast
@@ -39,7 +37,6 @@ namespace Miberia.T12Data.Sql.Ast
 		// THE FOLLOWING ARE CONSIDERED INTERNAL METHODS
 		
 		#region Public Constructors
-		[ExcludeFromCodeCoverage]
 		private static readonly Nil InitToken = TdLanguageServices.InitToken;
 		
 		
@@ -57,10 +54,22 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 		
 		[ExcludeFromCodeCoverage]
+		internal TdRangeNExpression(Choice<SqlOperator, SqlExpr>
+			startExpression, Option<TdAndEndExpression>
+			andEndExpression, Option<TdEachRangeSize>
+			eachRangeSize) : this(MemberValidation(startExpression) ? startExpression : default, andEndExpression, eachRangeSize, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdRangeNExpression(Choice<SqlOperator, SqlExpr>
+			startExpression, Option<TdAndEndExpression>
+			andEndExpression, Option<TdEachRangeSize>
+			eachRangeSize, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(startExpression) ? startExpression : default, andEndExpression, eachRangeSize) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdRangeNExpression(Choice<SqlOperator, SqlExpr>
 			startExpression, Option<TdAndEndExpression>
 			andEndExpression, Option<TdEachRangeSize>
-			eachRangeSize, int __filler) : base(Zenletia.Common.AST.Trivia.Missing)
+			eachRangeSize, int __filler) : base(0)
 		{
 			// Reading InitToken forces the static field to initialize before any node exists.
 			// Every constructor does this.

@@ -4,6 +4,8 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
+    using Zenletia.Common.Tools;
     /// <summary>
     ///  TdReferencesClause
     /// </summary>
@@ -233,10 +235,8 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public readonly global::Miberia.AnsiSql.AST.SqlKeyword References;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public readonly global::Miberia.AnsiSql.AST.SqlName ReferenceName;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -256,16 +256,13 @@ namespace Miberia.T12Data.Sql.Ast
         protected override Compound Replace(ReplacerContext ctx) =>
             TdEmit.Instance.CreateReferencesClause(ctx.Apply(this.References), ctx.Apply(this.ReferenceName));
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static readonly Nil InitToken = TdLanguageServices.InitToken;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public override LanguageServices Services => TdLanguageServices.Instance;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623466533L;
     }
 }

@@ -4,6 +4,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.Visitor;
     using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common;
 
     /// <summary>
     /// T12Data ANSI TXT

@@ -3,14 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Validations;
-using Zenletia.Common.Pattern;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Injection;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.Logging;
 
 namespace Miberia.T12Data.Sql.Ast
 {

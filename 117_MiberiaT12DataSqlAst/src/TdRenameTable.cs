@@ -103,7 +103,7 @@ public class TdRenameTable : SqlDataDefinitionLanguage, IT12DataAst
 
     // Constructor for parser error handling
   [ExcludeFromCodeCoverage]
-  protected internal TdRenameTable(ref LocationInfo locationInfo) : base(ref locationInfo, error: true)
+  protected internal TdRenameTable(ref LocationInfo locationInfo) : base(ref locationInfo, isError: true)
   {
     _ = InitToken;
   }

@@ -27,7 +27,7 @@ namespace Miberia.T12Data.Sql.Ast {
         private static readonly global::Zenletia.Common.Nil InitToken;
 
         
-        public ElementKind GetElementKind() { return ElementKind.SqlRenameTrigger; }
+        public ElementKind GetElementKind() { return ElementKind.RenameTrigger; }
 
         
         public readonly SqlKeyword Rename;

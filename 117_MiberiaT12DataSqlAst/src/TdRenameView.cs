@@ -10,11 +10,8 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Miberia.Assessment.TranslationCatalog;
 
-    using static Miberia.AnsiSql.AST.AnsiSqlConstants;
     
-    using static T12Data.Sql.Ast.T12DataConstants;
     using SnowFlake.Common.Script.Ast;
     
     /// <summary>
@@ -29,7 +26,7 @@ namespace Miberia.T12Data.Sql.Ast
     {
         /// <summary>
         /// Code unit category for this node; views are also reported through GetElementKind as
-        /// ElementKind.View.
+        /// ElementKind.RenameView.
         /// </summary>
         public string CodeUnitCategory => "VIEW";
         
@@ -38,7 +35,7 @@ namespace Miberia.T12Data.Sql.Ast
         public readonly SqlName OldName;
         public readonly TdAsOrToKeyword RenameAsTo;
         public readonly SqlName NewName; 
-        public ElementKind GetElementKind() => ElementKind.View;
+        public ElementKind GetElementKind() => ElementKind.RenameView;
 
         /// <summary>
         /// Shared language initialization token; each constructor reads it so the language services

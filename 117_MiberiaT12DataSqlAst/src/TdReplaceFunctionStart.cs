@@ -4,6 +4,8 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
+    using Zenletia.Common.Tools;
     /// <summary>
     ///  TdReplaceFunctionStart
     /// </summary>
@@ -253,19 +255,16 @@ namespace Miberia.T12Data.Sql.Ast
         protected override Compound Replace(ReplacerContext ctx) =>
             TdEmit.Instance.CreateReplaceFunctionStart(ctx.Apply(this.REPLACE), ctx.Apply(this.Options), ctx.Apply(this.Function));
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static readonly Nil InitToken = TdLanguageServices.InitToken;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public override LanguageServices Services => TdLanguageServices.Instance;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>
         /// Serialization key for this node type; it must stay stable and unique.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723623468668L;
     }
 }

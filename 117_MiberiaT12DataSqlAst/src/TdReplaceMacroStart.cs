@@ -9,11 +9,8 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Miberia.Assessment.TranslationCatalog;
 
-    using static Miberia.AnsiSql.AST.AnsiSqlConstants;
     
-    using static T12Data.Sql.Ast.T12DataConstants;
     using SnowFlake.Common.Script.Ast;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Checks;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
@@ -144,7 +143,7 @@ namespace Miberia.T12Data.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public TdReplaceViewStart Copy(bool? recursive = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            TdReplaceViewStart c = TdEmit.Instance.CreateReplaceViewStart(this.REPLACE, recursive.HasValue ? (recursive.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.RECURSIVE : Option.Empty) : this.Recursive, this.View);
+            TdReplaceViewStart c = TdEmit.Instance.CreateReplaceViewStart(this.REPLACE, recursive.HasValue ? (recursive.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Recursive : Option.Empty) : this.Recursive, this.View);
             TrackCopy(c, trackerTokenSource);
             return c;
         }

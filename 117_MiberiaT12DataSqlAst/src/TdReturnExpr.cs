@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Interfaces;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.AST.LexicalInfo;
 
 namespace Miberia.T12Data.Sql.Ast
 {

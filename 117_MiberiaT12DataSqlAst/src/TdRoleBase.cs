@@ -4,6 +4,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
 
     public abstract partial class TdRoleBase : SqlDataDefinitionLanguage, IT12DataAst
     {

@@ -40,7 +40,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         private static readonly Nil InitToken;
         #endregion
-        public override SqlType Value => SqlType.TdST_GEOMETRY;
+        public override SqlType Value => (SqlType)TdType.STGeometry;
         /// <summary>
         /// Yields a single empty string rather than the prefixed name. GetName is where the
         /// displayed type name is built.
@@ -75,6 +75,12 @@ namespace Miberia.T12Data.Sql.Ast
             return true;
         }
         /// <summary> Creates a child element of the TdSTGeometry syntax node. </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdSTGeometry(Option<TdSysubtlib> syssubtlib, TdKeyword st_geometry, Option<SqlDataTypeSize> geometryLength, Option<TdInLineLength> inLineLength) : this(MemberValidation(st_geometry) ? syssubtlib : default, st_geometry, geometryLength, inLineLength, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdSTGeometry(Option<TdSysubtlib> syssubtlib, TdKeyword st_geometry, Option<SqlDataTypeSize> geometryLength, Option<TdInLineLength> inLineLength, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(st_geometry) ? syssubtlib : default, st_geometry, geometryLength, inLineLength) { }
+
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         [ExcludeFromCodeCoverage]
         protected TdSTGeometry(Option<TdSysubtlib> syssubtlib, TdKeyword st_geometry, Option<SqlDataTypeSize> geometryLength, Option<TdInLineLength> inLineLength, int __filler)

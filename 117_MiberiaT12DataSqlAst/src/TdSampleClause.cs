@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;

@@ -33,6 +33,12 @@ public partial class TdSampleId : TdCompound
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdSampleId(Option<TdKeyword> sampleId, SqlName statisticsId) : this(MemberValidation(statisticsId) ? sampleId : default, statisticsId, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdSampleId(Option<TdKeyword> sampleId, SqlName statisticsId, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(statisticsId) ? sampleId : default, statisticsId) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdSampleId(Option<TdKeyword> sampleId, SqlName statisticsId, int __filler)
         : base(0)
     {

@@ -6,10 +6,8 @@ namespace Miberia.T12Data.Sql.Ast
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extras;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;

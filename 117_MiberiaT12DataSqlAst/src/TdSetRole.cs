@@ -6,6 +6,7 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common;
     
     public partial class TdSetRole : SqlStat, IT12DataAst
     {

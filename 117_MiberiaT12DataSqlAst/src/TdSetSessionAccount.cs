@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Output.Pretty;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
@@ -164,7 +163,7 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 	
 		[ExcludeFromCodeCoverage]
-		public new  TdSetSessionAccount Copy( SqlSetSessionAbstract setSession = null,  TdAccount account = null,   TdSessionOrRequestKeyword sessionOrRequest = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+		public new  TdSetSessionAccount Copy( SqlSetSessionAbstract setSession = null,  TdAccount account = null,   TdSessionOrRequestKeyword sessionOrRequest = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 		    // The FOR keyword is not a Copy parameter, so a copy always keeps this node's For. A
 		    // null argument means "keep the current value", so Copy can never clear a part.
@@ -179,7 +178,7 @@ namespace Miberia.T12Data.Sql.Ast
 		}
 	
 		[ExcludeFromCodeCoverage]
-		protected override Compound Replace(Tools.ReplacerContext ctx)
+		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 		{
 			// Each part is passed through the replacer, including For. Because of that, Replace
 			// can change For even though Copy cannot.

@@ -219,7 +219,7 @@ namespace Miberia.T12Data.Sql.Ast {
           name.Value = origin.Name;
           // The builder keeps only the keyword kind, so the original token's comments are dropped
           // unless Copy keeps OnOrOff.
-          onOrOff = ((SqlKeyword)origin.OnOrOff).Kind;
+          onOrOff = (OnOffKeyword)((SqlKeyword)origin.OnOrOff).Kind;
         }
       }
 

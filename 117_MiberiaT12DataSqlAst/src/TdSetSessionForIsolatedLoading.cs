@@ -284,7 +284,7 @@ namespace Miberia.T12Data.Sql.Ast
             /// empty child builder.
             /// </summary>
             [ExcludeFromCodeCoverage]		
-            public TBuilder GetSetSessionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode: SqlSetSessionAbstract where TBuilder: BaseBuilder, IAstBuilder<TNode> { return SetSession != null ? this.GetBuilder(factory, ref this.setSession) : factory.NullBuilder; }
+            public TBuilder GetSetSessionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode: SqlSetSessionAbstract where TBuilder: BaseBuilder, IAstBuilder<TNode> { return SetSession != null ? this.GetBuilder(factory, ref this.setSession) : default; }
             [ExcludeFromCodeCoverage]
 			public void SetSetSessionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSetSessionAbstract { this.setSession.SetBuilder(builder, this); }
 			[ExcludeFromCodeCoverage]

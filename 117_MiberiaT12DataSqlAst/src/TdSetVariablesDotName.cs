@@ -169,7 +169,7 @@ public class TdSetVariablesDotName: SqlName
 			}
 			// Right always contributes exactly one normalized part, whatever format the caller
 			// wants elsewhere.
-			yield return Right.GetName(NameFormat.Normalized);
+			yield return Right.GetName(NameFormat.Simple);
 		}
 	}
 

@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -9,6 +9,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Reflection;
 using Miberia.Assessment.AssessmentMode.Model;
+using Zenletia.Common;
 
 [Category("DDL", true, false)]
 
@@ -16,7 +17,6 @@ public partial class TdShowStatement:SqlDataDefinitionLanguage, IT12DataAst, IDy
 {
 
     /// <summary>The node name.</summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public const string NodeName = "ShowStatement";
 
 #pragma warning disable 1591 // Missing XML comment for publicly visible type or member

@@ -8,6 +8,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using System.Reflection;
 using Miberia.Assessment.AssessmentMode.Model;
+using Zenletia.Common;
 
 [Category("DDL", true, false)]
 
@@ -15,7 +16,6 @@ public partial class TdShowTable:SqlDataDefinitionLanguage, IT12DataAst, IDynami
 {
 
     /// <summary>The node name.</summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public const string NodeName = "ShowTable";
 
 #pragma warning disable 1591 // Missing XML comment for publicly visible type or member
@@ -201,7 +201,7 @@ public partial class TdShowTable:SqlDataDefinitionLanguage, IT12DataAst, IDynami
     {
         // For temporary, null keeps the current keyword, true adds a fresh TEMPORARY keyword and
         // false removes it. For inXml and name, null keeps the current value.
-        var result = TdEmit.Instance.CreateShowTable(Show, inXml is Option<TdInXmlOption> inXmlValue ? inXmlValue : InXml, temporary is bool temporaryValue ? (temporaryValue ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.TEMPORARY) : Zenletia.Common.AST.Option.Empty) : Temporary, Table, name ?? Name);
+        var result = TdEmit.Instance.CreateShowTable(Show, inXml is Option<TdInXmlOption> inXmlValue ? inXmlValue : InXml, temporary is bool temporaryValue ? (temporaryValue ? ((Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Temporary) : Zenletia.Common.AST.Option.Empty) : Temporary, Table, name ?? Name);
         TrackCopy(result, trackerTokenSource);
         return result;
     }

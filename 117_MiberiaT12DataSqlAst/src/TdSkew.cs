@@ -178,7 +178,7 @@ namespace Miberia.T12Data.Sql.Ast
 				Skew,
 				Equal,
 				expression ?? Expression,
-				percent.HasValue ? (percent.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Keyword.Percent : Zenletia.Common.AST.Option.Empty) : Percent);
+				percent.HasValue ? (percent.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Percent : Zenletia.Common.AST.Option.Empty) : Percent);
 			TrackCopy (newNode, trackerTokenSource);
 			return newNode;
 		}

@@ -147,7 +147,7 @@ namespace Miberia.T12Data.Sql.Ast {
     public TdSourceValue Copy(bool? time = null, bool? zone = null, ICopyTrackerTokenSource trackerTokenSource = null) {
       // Each bool? has three states: null keeps the current option, true puts in the TIME or ZONE
       // keyword, and false empties it.
-      var result = TdEmit.Instance.CreateSourceValue(Source, time.HasValue ? time.Value ? (Option<SqlKeyword>) Keyword.TIME : Option.Empty : Time, zone.HasValue ? zone.Value ? (Option<SqlKeyword>) Keyword.ZONE : Option.Empty : Zone);
+      var result = TdEmit.Instance.CreateSourceValue(Source, time.HasValue ? time.Value ? (Option<SqlKeyword>) global::Miberia.AnsiSql.AST.Keyword.Time : Option.Empty : Time, zone.HasValue ? zone.Value ? (Option<SqlKeyword>) global::Miberia.AnsiSql.AST.Keyword.Zone : Option.Empty : Zone);
       TrackCopy(result, trackerTokenSource);
       return result;
     }

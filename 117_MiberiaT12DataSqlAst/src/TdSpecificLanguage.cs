@@ -6,9 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Interfaces;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.AST.LexicalInfo;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Keywords;
 
 namespace Miberia.T12Data.Sql.Ast
 {

@@ -8,8 +8,8 @@ namespace Miberia.T12Data.Sql.Ast
     /// Expression node for a string-split call: an optional library qualifier, the keyword, the
     /// value expression, then RETURNS with a parenthesized, comma-separated element list.
     /// </summary>
-    [Category("Functions & Expressions", usedInSchemaAssessment: true)]
-    [GrammarElement("STRTOK SPLIT TO TABLE", usedInSchemaAssessment: true)]
+    [Category("Functions & Expressions", true)]
+    [GrammarElement("STRTOK SPLIT TO TABLE", true)]
     public class TdSplitToTable : SqlExpr, IT12DataAst
     {
 
@@ -58,7 +58,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// Reports the greater precedence, so the call is treated as binding tighter than the
         /// operators around it.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Greater;
+        protected override Precedence Precedence => Precedence.Primary;
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(TdKeyword strtok_split_to_table, SqlExpr values, SqlKeyword returns, SqlPunctuator lpar, 
@@ -85,6 +85,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Non-validating constructor, told apart by the unused int; both the serializer and the
         /// validated paths end here.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdSplitToTable(Zenletia.Common.AST.Option<TdSysfnlib> sysfnlib, TdKeyword strtok_split_to_table, SqlExpr values, SqlKeyword returns, SqlPunctuator lpar, Zenletia.Common.AST.Sequence<TdReturnsElements, SqlComma> returnsElements, SqlPunctuator rpar) : this(MemberValidation(strtok_split_to_table, values, returns, lpar, returnsElements, rpar) ? sysfnlib : default, strtok_split_to_table, values, returns, lpar, returnsElements, rpar, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdSplitToTable(Zenletia.Common.AST.Option<TdSysfnlib> sysfnlib, TdKeyword strtok_split_to_table, SqlExpr values, SqlKeyword returns, SqlPunctuator lpar, Zenletia.Common.AST.Sequence<TdReturnsElements, SqlComma> returnsElements, SqlPunctuator rpar, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(strtok_split_to_table, values, returns, lpar, returnsElements, rpar) ? sysfnlib : default, strtok_split_to_table, values, returns, lpar, returnsElements, rpar) { }
+
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdSplitToTable(Zenletia.Common.AST.Option<TdSysfnlib> sysfnlib, TdKeyword strtok_split_to_table, SqlExpr values, SqlKeyword returns, SqlPunctuator lpar, 
             Zenletia.Common.AST.Sequence<TdReturnsElements, SqlComma> returnsElements, SqlPunctuator rpar, int __filler)

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Platform;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -190,12 +189,12 @@ protected override int GetSlot(int index, ref Slot slot)
     // cases.
     switch (index)
     {
-        case TdConstants.StorageFormatStorage: return slot.Fill(this.Storage);
-        case TdConstants.StorageFormatFormat: return slot.Fill(this.Format);
+        case 0: return slot.Fill(this.Storage);
+        case 1: return slot.Fill(this.Format);
         // Optional members fill the slot through Option, so an absent value yields whatever
         // Option.Fill reports instead of a null child.
-        case TdConstants.StorageFormatBinaryOption: return this.BinaryOption.Fill(ref slot);
-        case TdConstants.StorageFormatDatasetStorageFormat: return this.DatasetStorageFormat.Fill(ref slot);
+        case 2: return this.BinaryOption.Fill(ref slot);
+        case 3: return this.DatasetStorageFormat.Fill(ref slot);
         default: throw new System.ArgumentException("Index out of bounds");
     }
 }
@@ -207,7 +206,6 @@ protected override int GetSlot(int index, ref Slot slot)
 protected override int SlotCount { get { return 4; } }
 
 #region Factory Registration
-[ExcludeFromCodeCoverage]
 private static NodeFactory? factory;
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Scanners;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
@@ -40,6 +39,12 @@ private static bool MemberValidation(Choice<SqlPunctuator, TdSubstrFunctionSepar
 		throw new ArgumentNullException(param, "TdSubstrFunctionSeparator must not contain null members." );
 	}	return true;
 }
+
+[ExcludeFromCodeCoverage]
+internal TdSubstrFunctionSeparator(Choice<SqlPunctuator, TdSubstrFunctionSeparatorKeyword> separator) : this(MemberValidation(separator) ? separator : default, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal TdSubstrFunctionSeparator(Choice<SqlPunctuator, TdSubstrFunctionSeparatorKeyword> separator, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(separator) ? separator : default) { }
 
 [ExcludeFromCodeCoverage]
 protected TdSubstrFunctionSeparator(Choice<SqlPunctuator, TdSubstrFunctionSeparatorKeyword> separator, int __filler)
@@ -149,7 +154,7 @@ public TdSubstrFunctionSeparator Copy(Choice<SqlPunctuator, TdSubstrFunctionSepa
 {
 	// An unset Choice means "keep the current separator", so passing default copies the node
 	// unchanged rather than clearing the member.
-	TdSubstrFunctionSeparator node = TdEmit.Instance.CreateSubstrFunctionSeparator(separator.Kind == ChoiceKind.Unset ? Separator : separator);
+	TdSubstrFunctionSeparator node = TdEmit.Instance.CreateSubstrFunctionSeparator(separator.Kind == ChoiceKind.None ? Separator : separator);
     // Records the copy against the tracker token so later passes can relate the new node to this
     // one.
     TrackCopy(node, trackerTokenSource);

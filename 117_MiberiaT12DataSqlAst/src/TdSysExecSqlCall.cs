@@ -5,7 +5,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Platform;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 
@@ -216,7 +215,6 @@ public class TdSysExecSqlCall : Miberia.AnsiSql.AST.SqlCall, Miberia.T12Data.Sql
     }
 
     #region Factory Registration
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static NodeFactory? factory;
 
     /// <summary>

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using System;
 

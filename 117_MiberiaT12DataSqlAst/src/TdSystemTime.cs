@@ -2,10 +2,8 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using AnsiSql = Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Json;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Mapping;
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
@@ -169,14 +167,12 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
     
-        [ExcludeFromCodeCoverage]
         private static Factory<TdSystemTime, Builder> factory = null;
     
         /// <summary>
         /// Identifies this node type in serialized data; changing it stops earlier output from
         /// reading back.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624334691;
     
         /// <summary>

@@ -64,7 +64,7 @@ namespace Miberia.T12Data.Sql.Ast
         [SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
         [ExcludeFromCodeCoverage]
         protected TdSysubtlib(TdKeyword sysudtlib, SqlOperator dot, int __filler)
-        : base(default(SqlType))
+        : base(0)
         {
             _ = InitToken;
             Sysudtlib = sysudtlib;

@@ -50,6 +50,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Assigns members without validation. The serializer uses it. The int parameter only
         /// distinguishes the overload.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTableAfterJournalOption(Zenletia.Common.AST.Option<TdTableJournalModifierOption> noDualLocalNotLocal, Miberia.AnsiSql.AST.SqlKeyword after, TdKeyword journal) : this(MemberValidation(after, journal) ? noDualLocalNotLocal : default, after, journal, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTableAfterJournalOption(Zenletia.Common.AST.Option<TdTableJournalModifierOption> noDualLocalNotLocal, Miberia.AnsiSql.AST.SqlKeyword after, TdKeyword journal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(after, journal) ? noDualLocalNotLocal : default, after, journal) { }
+
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdTableAfterJournalOption(Zenletia.Common.AST.Option<TdTableJournalModifierOption> noDualLocalNotLocal, Miberia.AnsiSql.AST.SqlKeyword after, TdKeyword journal, int __filler)
         : base(0)

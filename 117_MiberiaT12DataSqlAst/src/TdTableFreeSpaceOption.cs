@@ -257,7 +257,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			public TBuilder GetIntegerBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlLiteralExpr where TBuilder : Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
 			{
-				return this.BuildMember(ref integer, factory);
+				return GetBuilder(factory, ref integer);
 			}
 
 			public void SetIntegerBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlLiteralExpr

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -286,7 +286,7 @@ namespace Miberia.T12Data.Sql.Ast
 
 			public TBuilder GetPurposeBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : TdIsolatedLoadingPurpose where TBuilder : Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
 			{
-				return this.BuildMember(ref purpose, factory);
+				return GetBuilder(factory, ref purpose);
 			}
 
 			public void SetPurposeBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : TdIsolatedLoadingPurpose

@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Primitives;
 using Miberia.AnsiSql.AST;
 using AnsiSqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 
@@ -35,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal TdTableJournalLocalOrNotLocalModifierOption(Option<AnsiSqlKeyword> not, AnsiSqlKeyword local) : this(MemberValidation(local) ? not : default, local, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTableJournalLocalOrNotLocalModifierOption(Option<AnsiSqlKeyword> not, AnsiSqlKeyword local, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(local) ? not : default, local) { }
+
         [ExcludeFromCodeCoverage]
         protected TdTableJournalLocalOrNotLocalModifierOption(Option<AnsiSqlKeyword> not, AnsiSqlKeyword local, int __filler) : base(0) {
             Not = not;
@@ -87,7 +92,7 @@ namespace Miberia.T12Data.Sql.Ast
         private const long uniqueKey = 639276723624208672L;
         [ExcludeFromCodeCoverage]
         public TdTableJournalLocalOrNotLocalModifierOption Copy(bool? not = default, ICopyTrackerTokenSource trackerTokenSource = null) {
-            var rootCopy = TdEmit.Instance.CreateTableJournalLocalOrNotLocalModifierOption(not.HasValue ? not.Value ? (Option<AnsiSqlKeyword>)(AnsiSqlKeyword)Keyword.Not : (Option<AnsiSqlKeyword>)Option.Empty : Not, Local);
+            var rootCopy = TdEmit.Instance.CreateTableJournalLocalOrNotLocalModifierOption(not.HasValue ? not.Value ? (Option<AnsiSqlKeyword>)(AnsiSqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : (Option<AnsiSqlKeyword>)Option.Empty : Not, Local);
             TrackCopy(rootCopy, trackerTokenSource);
             return rootCopy;
         }

@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Primitives;
 using Miberia.AnsiSql.AST;
 using AnsiSqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 

@@ -80,7 +80,7 @@ namespace Miberia.T12Data.Sql.Ast
 			):
 			this(
 				  MemberValidation(journal)
-				? noOrDual : null
+				? noOrDual : default
 				, before, journal, 0)		
 		{}
 
@@ -92,7 +92,7 @@ namespace Miberia.T12Data.Sql.Ast
 			 , ref LocationInfo locationInfo
 			):
 			this(ref locationInfo, MemberValidation(journal)
-				? noOrDual : null
+				? noOrDual : default
 				, before, journal)
 		{}
 

@@ -1,13 +1,12 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Serialization.Recycling;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Generation;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -52,6 +51,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Used when reading the binary form; the unused int only sets this overload apart from the
         /// others, and no location is given.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdTableLogOption(Option<SqlKeyword> no, SqlKeyword log) : this(MemberValidation(log) ? no : default, log, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTableLogOption(Option<SqlKeyword> no, SqlKeyword log, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(log) ? no : default, log) { }
+
         [ExcludeFromCodeCoverage]
         protected TdTableLogOption(Option<SqlKeyword> no, SqlKeyword log, int __filler)
             : base(0)
@@ -130,7 +135,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
                 // A null no keeps the current No; true puts in a new NO keyword and false drops
                 // it. Log is always reused.
-                TdTableLogOption copy = TdEmit.Instance.CreateTableLogOption(no.HasValue ? (no.Value ? ((Option<SqlKeyword>)((SqlKeyword)Keyword.NO)) : (Option<SqlKeyword>)Option.Empty) : No, Log);
+                TdTableLogOption copy = TdEmit.Instance.CreateTableLogOption(no.HasValue ? (no.Value ? ((Option<SqlKeyword>)((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No)) : (Option<SqlKeyword>)Option.Empty) : No, Log);
                 TrackCopy(copy, trackerTokenSource);
                 return copy;
         }

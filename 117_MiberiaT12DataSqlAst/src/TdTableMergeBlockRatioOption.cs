@@ -1,13 +1,12 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Serialization.Recycling;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Generation;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.Serialization;
 
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -51,6 +50,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Used when reading the binary form; the int argument only sets this overload apart.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal TdTableMergeBlockRatioOption(Option<TdTableOptionMergeBlockRatioModifier> modifier, TdKeyword mergeBlockRatio, Option<SqlOperator> assign, Option<SqlLiteralExpr> percentValue, Option<SqlKeyword> percent) : this(MemberValidation(mergeBlockRatio) ? modifier : default, mergeBlockRatio, assign, percentValue, percent, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTableMergeBlockRatioOption(Option<TdTableOptionMergeBlockRatioModifier> modifier, TdKeyword mergeBlockRatio, Option<SqlOperator> assign, Option<SqlLiteralExpr> percentValue, Option<SqlKeyword> percent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(mergeBlockRatio) ? modifier : default, mergeBlockRatio, assign, percentValue, percent) { }
+
         [ExcludeFromCodeCoverage]
         protected TdTableMergeBlockRatioOption(Option<TdTableOptionMergeBlockRatioModifier> modifier, TdKeyword mergeBlockRatio, Option<SqlOperator> assign, Option<SqlLiteralExpr> percentValue, Option<SqlKeyword> percent, int __filler)
             : base(0)
@@ -140,7 +145,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdTableMergeBlockRatioOption Copy(Option<TdTableOptionMergeBlockRatioModifier>? modifier = null, bool? assign = null, Option<SqlLiteralExpr>? percentValue = null, bool? percent = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
                 // MergeBlockRatio is always reused; it cannot be changed through Copy.
-                TdTableMergeBlockRatioOption copy = TdEmit.Instance.CreateTableMergeBlockRatioOption(modifier.HasValue ? modifier.Value : Modifier, MergeBlockRatio, assign.HasValue ? (assign.Value ? ((Option<SqlOperator>)((SqlOperator)Operator.EQUAL)) : (Option<SqlOperator>)Option.Empty) : Assign, percentValue.HasValue ? percentValue.Value : PercentValue, percent.HasValue ? (percent.Value ? ((Option<SqlKeyword>)((SqlKeyword)Keyword.PERCENT)) : (Option<SqlKeyword>)Option.Empty) : Percent);
+                TdTableMergeBlockRatioOption copy = TdEmit.Instance.CreateTableMergeBlockRatioOption(modifier.HasValue ? modifier.Value : Modifier, MergeBlockRatio, assign.HasValue ? (assign.Value ? ((Option<SqlOperator>)((SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal)) : (Option<SqlOperator>)Option.Empty) : Assign, percentValue.HasValue ? percentValue.Value : PercentValue, percent.HasValue ? (percent.Value ? ((Option<SqlKeyword>)((SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Percent)) : (Option<SqlKeyword>)Option.Empty) : Percent);
                 TrackCopy(copy, trackerTokenSource);
                 return copy;
         }

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Serialization.Recycling;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Generation;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

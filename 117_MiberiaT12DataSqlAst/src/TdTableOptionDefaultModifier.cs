@@ -131,7 +131,6 @@ namespace Miberia.T12Data.Sql.Ast
          }
       }
 
-      [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       private static NodeFactory factory;
       /// <summary>
       /// Initialized lazily with no lock; a race can only create an extra, equivalent factory.

@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Serialization.Recycling;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;

@@ -129,7 +129,6 @@ namespace Miberia.T12Data.Sql.Ast
          }
       }
 
-      [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       private static NodeFactory factory;
       /// <summary>
       /// Created lazily on first use; without a lock, two threads may each create a factory, and

@@ -129,7 +129,6 @@ namespace Miberia.T12Data.Sql.Ast
          }
       }
 
-      [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       private static NodeFactory factory;
       /// <summary>
       /// Lazy, unsynchronized creation; a race yields an extra, equivalent factory.

@@ -22,7 +22,6 @@ namespace Miberia.T12Data.Sql.Ast
         public const string NodeName = "TemporalAbort";
 
 #pragma warning disable
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static readonly Zenletia.Common.Nil InitToken = TdLanguageServices.InitToken;
 
         private static NodeFactory factory;
@@ -35,6 +34,12 @@ namespace Miberia.T12Data.Sql.Ast
             if (@abort == null) throw new System.ArgumentNullException("Abort", "TdTemporalAbort must not contain null members.");
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTemporalAbort(Option<TdTimeOptionExpression> timeOptionExpression, TdAbort abort) : this(MemberValidation(abort) ? timeOptionExpression : default, abort, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTemporalAbort(Option<TdTimeOptionExpression> timeOptionExpression, TdAbort abort, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(abort) ? timeOptionExpression : default, abort) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdTemporalAbort(Option<TdTimeOptionExpression> timeOptionExpression, TdAbort abort, int __filler)

@@ -203,7 +203,7 @@ public class TdTemporalColumn
 			notNull.HasValue ? notNull.Value : NotNull,
 			aas.HasValue
 				? aas.Value
-					? (Option<SqlKeyword>)(SqlKeyword)Keyword.As
+					? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Aas
 					: (Option<SqlKeyword>)Option.Empty
 				: Aas,
 			time ?? Time);

@@ -47,6 +47,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// ignored, and 0 is passed to the base in the same way.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal TdTemporalColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdTemporalOption temporalConstraint) : this(MemberValidation(temporalConstraint) ? nameDefinition : default, temporalConstraint, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, TdTemporalOption temporalConstraint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(temporalConstraint) ? nameDefinition : default, temporalConstraint) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdTemporalColumnConstraint(
             Option<SqlConstraintNameDefinition> nameDefinition,
             TdTemporalOption temporalConstraint,

@@ -38,6 +38,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdTemporalDelete(Option<TdTimeOptionValidTime> validTime, SqlDelete delete) : this(MemberValidation(delete) ? validTime : default, delete, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalDelete(Option<TdTimeOptionValidTime> validTime, SqlDelete delete, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(delete) ? validTime : default, delete) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdTemporalDelete(Option<TdTimeOptionValidTime> validTime, SqlDelete delete, int __filler) : base(0)
         {
             // Reading InitToken forces the static constructor to run, so the language services are

@@ -38,6 +38,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdTemporalInsert(Option<TdTimeOptionValidTime> validTime, SqlInsertStatement insert) : this(MemberValidation(insert) ? validTime : default, insert, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalInsert(Option<TdTimeOptionValidTime> validTime, SqlInsertStatement insert, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(insert) ? validTime : default, insert) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdTemporalInsert(Option<TdTimeOptionValidTime> validTime, SqlInsertStatement insert, int __filler) : base(0)
         {
             // Touching InitToken makes the static constructor run first, so the language services

@@ -5,12 +5,10 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Debug;
 using AST = Zenletia.Common.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.Environment;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
@@ -51,6 +49,12 @@ namespace Miberia.T12Data.Sql.Ast
             return true;
         }
 
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalMerge(Option<TdTimeOptionValidTime> validTime, TdMergeStatement merge) : this(MemberValidation(merge) ? validTime : default, merge, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalMerge(Option<TdTimeOptionValidTime> validTime, TdMergeStatement merge, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(merge) ? validTime : default, merge) { }
 
         [
             ExcludeFromCodeCoverage

@@ -4,13 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Ddl;
-using Miberia.AnsiSql.AST.Dml;
 
 namespace Miberia.T12Data.Sql.Ast
 {   
@@ -45,6 +43,12 @@ namespace Miberia.T12Data.Sql.Ast
         /* <doc:generate>
         * See <see cref="TdEmitter.TemporalSelect(Option{TdTimeOptionExpression}, SqlSelect)"/> docs for more information.
         </doc:generate> */
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalSelect(Option<TdTimeOptionExpression> timeOptionExpression, SqlSelect select, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause) : this(MemberValidation(select) ? timeOptionExpression : default, select, orderBy, resultOffset, fetchFirstClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalSelect(Option<TdTimeOptionExpression> timeOptionExpression, SqlSelect select, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(select) ? timeOptionExpression : default, select, orderBy, resultOffset, fetchFirstClause) { }
+
         [ExcludeFromCodeCoverage]
         protected TdTemporalSelect(Option<TdTimeOptionExpression> timeOptionExpression, SqlSelect select, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause, int __filler) : base(orderBy, resultOffset, fetchFirstClause, 0)
         {

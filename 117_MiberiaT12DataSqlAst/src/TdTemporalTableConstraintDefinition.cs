@@ -1,12 +1,10 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Script;
 using SnowFlake.Common.Script.Ast;
 namespace Miberia.T12Data.Sql.Ast
 {
@@ -44,6 +42,12 @@ public class TdTemporalTableConstraintDefinition : Miberia.AnsiSql.AST.SqlTableC
             return true;
         }
         
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalTableConstraintDefinition(Option<global::Miberia.AnsiSql.AST.SqlConstraintNameDefinition> constraintNameDefinition, Option<global::Miberia.T12Data.Sql.Ast.TdTimeOptionExpression> timeOptionExpression, global::Miberia.AnsiSql.AST.SqlTableConstraint tableConstraint, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> constraintCharacteristics) : this(MemberValidation(tableConstraint, constraintCharacteristics) ? constraintNameDefinition : default, timeOptionExpression, tableConstraint, constraintCharacteristics, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdTemporalTableConstraintDefinition(Option<global::Miberia.AnsiSql.AST.SqlConstraintNameDefinition> constraintNameDefinition, Option<global::Miberia.T12Data.Sql.Ast.TdTimeOptionExpression> timeOptionExpression, global::Miberia.AnsiSql.AST.SqlTableConstraint tableConstraint, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> constraintCharacteristics, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableConstraint, constraintCharacteristics) ? constraintNameDefinition : default, timeOptionExpression, tableConstraint, constraintCharacteristics) { }
+
         [ExcludeFromCodeCoverage]
         protected TdTemporalTableConstraintDefinition(Option<global::Miberia.AnsiSql.AST.SqlConstraintNameDefinition> constraintNameDefinition, Option<global::Miberia.T12Data.Sql.Ast.TdTimeOptionExpression> timeOptionExpression, global::Miberia.AnsiSql.AST.SqlTableConstraint tableConstraint, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlConstraintCharacteristics> constraintCharacteristics, int __filler)
             : base(constraintNameDefinition, tableConstraint, constraintCharacteristics, 0)

@@ -66,6 +66,12 @@ namespace Miberia.T12Data.Sql.Ast
     /// Constructor for "zero" length node.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdTemporalUpdate(Option<TdTimeOptionValidTime> validTime, SqlDataManipulationLanguage update) : this(MemberValidation(update) ? validTime : default, update, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdTemporalUpdate(Option<TdTimeOptionValidTime> validTime, SqlDataManipulationLanguage update, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(update) ? validTime : default, update) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdTemporalUpdate(
         Option<TdTimeOptionValidTime> validTime, SqlDataManipulationLanguage update, int __filler)
       : base(0)

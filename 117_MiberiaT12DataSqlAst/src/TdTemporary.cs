@@ -60,6 +60,12 @@ namespace Miberia.T12Data.Sql.Ast
     /// Constructor for "zero" length node.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdTemporary(Option<SqlKeyword> temporary, SqlName tableOrIndexName) : this(MemberValidation(tableOrIndexName) ? temporary : default, tableOrIndexName, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal TdTemporary(Option<SqlKeyword> temporary, SqlName tableOrIndexName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOrIndexName) ? temporary : default, tableOrIndexName) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected TdTemporary(
         Option<SqlKeyword> temporary, SqlName tableOrIndexName, int __filler)
       : base(0)
@@ -225,7 +231,7 @@ namespace Miberia.T12Data.Sql.Ast
       // no keyword.
       var res = TdEmit.Instance.CreateTemporary(
         temporary.HasValue ? (
-          temporary.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.Temporary : (Option<SqlKeyword>)Option.Empty
+          temporary.Value? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Temporary : (Option<SqlKeyword>)Option.Empty
           ) : Temporary,
         tableOrIndexName ?? TableOrIndexName
         );

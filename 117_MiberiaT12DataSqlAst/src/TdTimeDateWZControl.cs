@@ -183,7 +183,6 @@ namespace Miberia.T12Data.Sql.Ast
 		protected override int SlotCount => 3;
 		#endregion
 
-		[ExcludeFromCodeCoverage]
 		private static readonly Nil InitToken = TdLanguageServices.InitToken;
 
 		[ExcludeFromCodeCoverage]
@@ -209,7 +208,6 @@ namespace Miberia.T12Data.Sql.Ast
 
 		#region Singleton creator and uniqueness
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]

@@ -61,6 +61,12 @@ namespace Miberia.T12Data.Sql.Ast
 		//The extra argument is to avoid calling this version from default ctor
 		//unintentionally.
 		[ExcludeFromCodeCoverage]
+		internal TdTimeOptionAsOf(Option<SqlKeyword> aas, Option<SqlKeyword> of, Option<SqlCompound> timeExpression, Option<SqlSubQuery> queryExpression, Option<SqlName> aliasName) : this(MemberValidation() ? aas : default, of, timeExpression, queryExpression, aliasName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdTimeOptionAsOf(Option<SqlKeyword> aas, Option<SqlKeyword> of, Option<SqlCompound> timeExpression, Option<SqlSubQuery> queryExpression, Option<SqlName> aliasName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? aas : default, of, timeExpression, queryExpression, aliasName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected TdTimeOptionAsOf
 			(Option<SqlKeyword> aas, Option<SqlKeyword> of, Option<SqlCompound> timeExpression, Option<SqlSubQuery> queryExpression, Option<SqlName> aliasName, int __filler)
 			: base(0)
@@ -183,7 +189,6 @@ namespace Miberia.T12Data.Sql.Ast
 
 		#region Singleton creator and uniqueness
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]
@@ -197,8 +202,8 @@ namespace Miberia.T12Data.Sql.Ast
 		{
 			TdTimeOptionAsOf copy =  TdEmit.Instance.CreateTimeOptionAsOf
 				(
-				aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AAS : Option.Empty : this.Aas,
-				of.HasValue ? of.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OF : Option.Empty : this.Of,
+				aas.HasValue ? aas.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty : this.Aas,
+				of.HasValue ? of.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Of : Option.Empty : this.Of,
 				timeExpression == null ? this.TimeExpression : timeExpression.Value,
 				queryExpression == null ? this.QueryExpression : queryExpression.Value,
 				aliasName == null ? this.AliasName : aliasName.Value);

@@ -11,7 +11,7 @@ namespace Miberia.T12Data.Sql.Ast {
 	/// <summary>
 	/// Represents Teradata's SQL dialect time options.
 	/// </summary>
-	public class TdTimeOptionExpression : TdCompound {
+	public class TdTimeOptionExpression : TdCompound, ISqlTableFactorOption {
 		/// <summary>
 		/// Node name used to identify this node type.
 		/// </summary>
@@ -42,6 +42,12 @@ namespace Miberia.T12Data.Sql.Ast {
 		/// <summary>
 		/// Initializes a new instance of the <see cref="TdTimeOptionExpression"/> class.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal TdTimeOptionExpression(Option<TdTimeOptionQualifier> tdTimeOption1, Option<SqlKeyword> and, Option<TdTimeOptionQualifier> tdTimeOption2, Option<TdTimeOptionAsOf> asOf) : this(tdTimeOption1, and, tdTimeOption2, asOf, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal TdTimeOptionExpression(Option<TdTimeOptionQualifier> tdTimeOption1, Option<SqlKeyword> and, Option<TdTimeOptionQualifier> tdTimeOption2, Option<TdTimeOptionAsOf> asOf, ref LocationInfo locationInfo) : this(ref locationInfo, tdTimeOption1, and, tdTimeOption2, asOf) { }
+
 		[ExcludeFromCodeCoverage]
 		protected TdTimeOptionExpression(Option<TdTimeOptionQualifier> tdTimeOption1, Option<SqlKeyword> and, Option<TdTimeOptionQualifier> tdTimeOption2, Option<TdTimeOptionAsOf> asOf, int __filler) : base(0) {
 			this.TdTimeOption1 = tdTimeOption1;
@@ -132,7 +138,7 @@ namespace Miberia.T12Data.Sql.Ast {
             // A non-null and replaces the keyword: true stores a fresh AND keyword, false stores
             // an empty option, so the original keyword token is not reused; null keeps this.And
             // unchanged.
-            var copy = TdEmit.Instance.CreateTimeOptionExpression((tdTimeOption1.HasValue ? tdTimeOption1.Value : this.TdTimeOption1), (and.HasValue ? and.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.And : (Option<SqlKeyword>)Option.Empty : this.And), (tdTimeOption2.HasValue ? tdTimeOption2.Value : this.TdTimeOption2), (asOf.HasValue ? asOf.Value : this.AsOf));
+            var copy = TdEmit.Instance.CreateTimeOptionExpression((tdTimeOption1.HasValue ? tdTimeOption1.Value : this.TdTimeOption1), (and.HasValue ? and.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.And : (Option<SqlKeyword>)Option.Empty : this.And), (tdTimeOption2.HasValue ? tdTimeOption2.Value : this.TdTimeOption2), (asOf.HasValue ? asOf.Value : this.AsOf));
             base.TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -196,7 +202,6 @@ namespace Miberia.T12Data.Sql.Ast {
 		/// The serializer is looked up by this key; changing it stops already serialized trees from
 		/// being read.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723624311825L;
 
 		/// <summary>
@@ -301,13 +306,9 @@ namespace Miberia.T12Data.Sql.Ast {
 			}
 
 			#region Implementation Details
-            [ExcludeFromCodeCoverage]
             private BaseBuilder.Member<TdTimeOptionQualifier> tdTimeOption1;
-            [ExcludeFromCodeCoverage]
             private bool? and;
-            [ExcludeFromCodeCoverage]
             private BaseBuilder.Member<TdTimeOptionQualifier> tdTimeOption2;
-            [ExcludeFromCodeCoverage]
             private BaseBuilder.Member<TdTimeOptionAsOf> asOf;
 			#endregion
 		}

@@ -42,6 +42,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// Main constructor.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTimeOptionTransactionTime(Zenletia.Common.AST.Option<TdCurrentSequencedKeyword> keyword, TdTransactionTimeValidTimeKeyword transactiontime, Zenletia.Common.AST.Option<TdTimeOptionAsOf> asOf) : this(MemberValidation(transactiontime) ? keyword : default, transactiontime, asOf, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdTimeOptionTransactionTime(Zenletia.Common.AST.Option<TdCurrentSequencedKeyword> keyword, TdTransactionTimeValidTimeKeyword transactiontime, Zenletia.Common.AST.Option<TdTimeOptionAsOf> asOf, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(transactiontime) ? keyword : default, transactiontime, asOf) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdTimeOptionTransactionTime(
             Zenletia.Common.AST.Option<TdCurrentSequencedKeyword> keyword,
             TdTransactionTimeValidTimeKeyword transactiontime,

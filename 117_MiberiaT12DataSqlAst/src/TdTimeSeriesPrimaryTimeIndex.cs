@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.T12Data.Sql.Ast.Builders;
 
 
 namespace Miberia.T12Data.Sql.Ast
@@ -141,9 +139,9 @@ namespace Miberia.T12Data.Sql.Ast
 			// enum kind.
 			var other = TdEmit.Instance.CreateTimeSeriesPrimaryTimeIndex(
 					keyword is CurrentSequencedKeyword keyword_ ? TdEmit.Instance.CurrentSequencedKeyword(keyword_) : Keyword,
-					lpar is bool lpar_ ? lpar_ ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.OpenParen : (Option<SqlPunctuator>)Option.Empty : Lpar,
+					lpar is bool lpar_ ? lpar_ ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : Lpar,
 					seqMaximum is Option<SqlSignedNumericLiteral> seqMaximum_ ? seqMaximum_ : SeqMaximum,
-					rpar is bool rpar_ ? rpar_ ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.CloseParen : (Option<SqlPunctuator>)Option.Empty : Rpar);
+					rpar is bool rpar_ ? rpar_ ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : Rpar);
 			TrackCopy(other, trackerTokenSource);
 			return other;
 		}

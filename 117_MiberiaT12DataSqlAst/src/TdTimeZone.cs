@@ -249,7 +249,6 @@ public class TdTimeZone : TdOption {
 		return TdEmit.Instance.CreateTimeZone(ctx.Apply(Time), ctx.Apply(Zone), ctx.Apply(Equal), ctx.Apply(TimeZoneValues));
 	}
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723624443337;
 	}
 }

@@ -33,6 +33,12 @@ public class TdTimeZoneString : TdTimeZoneValues {
 	}
 	
 	[ExcludeFromCodeCoverage]
+	internal TdTimeZoneString(Option<SqlSign> sign, SqlExpr timeZoneString) : this(MemberValidation(timeZoneString) ? sign : default, timeZoneString, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal TdTimeZoneString(Option<SqlSign> sign, SqlExpr timeZoneString, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(timeZoneString) ? sign : default, timeZoneString) { }
+
+	[ExcludeFromCodeCoverage]
 	protected TdTimeZoneString(Option<SqlSign> sign, SqlExpr timeZoneString, int __filler)
 			: base(0) {
 		this.Sign = sign;
@@ -224,7 +230,6 @@ public class TdTimeZoneString : TdTimeZoneValues {
 		return TdEmit.Instance.CreateTimeZoneString(ctx.Apply(Sign), ctx.Apply(TimeZoneString));
 	}
 
-	[ExcludeFromCodeCoverage]
 	private const long uniqueKey = 639276723624444402;
 	}
 }

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using CONTEXT = Zenletia.Common.Serialization.SerializerContext;
-using IWRITER = Zenletia.Common.Serialization.IAstWriter;
 using SERIALIZER_DELEGATE = Zenletia.Common.Serialization.ISerializerDelegate;
 
 // This file is auto-generated.
@@ -265,7 +264,7 @@ namespace Miberia.T12Data.Sql.Ast
                 {
                     // Null is refused only for a builder with no origin; with an origin, null
                     // falls back to the origin's keyword when building.
-                    if (this.Origin == actualNull && value == actualNull)
+                    if (this.Origin == null && value == null)
                         throw new System.ArgumentNullException("value", "TimeZoneEnums value can't be null.");
                     timeZoneEnums = value;
                     SetModified();
@@ -275,7 +274,7 @@ namespace Miberia.T12Data.Sql.Ast
             protected override TdTimeZoneValuesEnums BuildImpl()
             {
                 // With an origin, building copies it, so a null field keeps the original keyword.
-                if (this.Origin != actualNull)
+                if (this.Origin != null)
                     return Origin.Copy(timeZoneEnums, this.CopyTrackerToken);
                 try
                 {

@@ -5,16 +5,15 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.SourceCode;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Programming;
 
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 
 namespace Miberia.T12Data.Sql.Ast {
   /// <summary>

@@ -10,12 +10,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Data;
-using Miberia.AnsiSql.AST.DdlStatement;
-using Miberia.AnsiSql.AST.DmlStatement;
-using Miberia.AnsiSql.AST.PrivilegeStatement;
-using Miberia.AnsiSql.AST.StatementMultiVersion;
-using Miberia.AnsiSql.Core;
 
 namespace Miberia.T12Data.Sql.Ast
 {

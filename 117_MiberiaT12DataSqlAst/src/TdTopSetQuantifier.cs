@@ -19,7 +19,7 @@ namespace Miberia.T12Data.Sql.Ast;
 /// <parameter name="Percent">
 /// Percent OPTIONAL
 /// </parameter>
-[Category(Category.Query)]
+[Category("Query")]
 [GrammarElement("TOP")]
 public class TdTopSetQuantifier : SqlSetQuantifier, IT12DataAst
 {
@@ -157,7 +157,7 @@ public class TdTopSetQuantifier : SqlSetQuantifier, IT12DataAst
         // Null keeps the current Percent, true forces a fresh PERCENT keyword, and false removes
         // it.
         Option<SqlKeyword> newPercent = percent.HasValue
-            ? (percent.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.PERCENT : Option.Empty)
+            ? (percent.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Percent : Option.Empty)
             : Percent;
         // Top is always reused from this node; only Value and Percent can be replaced through
         // Copy.

@@ -15,7 +15,7 @@ namespace Miberia.T12Data.Sql.Ast;
 /// <parameter name="Value">
 /// A host parameter name .
 /// </parameter>
-[Category(Category.Expression)]
+[Category("Expression")]
 public class TdTopSetValueHostParameter : TdTopSetValue
 {
     public readonly SqlHostParameterName Value;

@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Sql.Ast
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

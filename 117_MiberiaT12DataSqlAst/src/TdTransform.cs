@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 using CONTEXT = Zenletia.Common.Serialization.SerializerContext;
-using IWRITER = Zenletia.Common.Serialization.IAstWriter;
 using SERIALIZER_DELEGATE = Zenletia.Common.Serialization.ISerializerDelegate;
 
 // This file is auto-generated.
@@ -309,7 +308,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // A pending sequence builder wins over the field; if both are null and there is an
                 // origin, the origin's list is kept.
-                if (this.Origin != actualNull)
+                if (this.Origin != null)
                     return Origin.Copy(this.expressionBuilder?.Build() ?? (expression), this.CopyTrackerToken);
                 try
                 {

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Language;
     using Zenletia.Common.Visitor;
 
     /// <summary>
@@ -25,11 +24,11 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         internal TdTriggerExecutionStatusKeyword(TriggerExecutionStatusKeyword kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 
-        internal TdTriggerExecutionStatusKeyword(string text, TriggerExecutionStatusKeyword kind, ref AtomMetadata md) : base(text, kind, ref md)
+        internal TdTriggerExecutionStatusKeyword(string text, TriggerExecutionStatusKeyword kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md)
         {
         }
 

@@ -3,7 +3,6 @@ namespace Miberia.T12Data.Sql.Ast
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -40,6 +39,12 @@ public class TdTrimOperands : Miberia.AnsiSql.AST.SqlTrimOperands, IT12DataAst
     return true;
   }
   
+  [ExcludeFromCodeCoverage]
+  internal TdTrimOperands(Option<Miberia.AnsiSql.AST.SqlTrimOperandsSpec> specification, Option<TdCharacterSetKeyword> charset, Miberia.AnsiSql.AST.SqlExpr source) : this(MemberValidation(source) ? specification : default, charset, source, 0) { }
+
+  [ExcludeFromCodeCoverage]
+  internal TdTrimOperands(Option<Miberia.AnsiSql.AST.SqlTrimOperandsSpec> specification, Option<TdCharacterSetKeyword> charset, Miberia.AnsiSql.AST.SqlExpr source, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(source) ? specification : default, charset, source) { }
+
   [ExcludeFromCodeCoverage]
   protected TdTrimOperands(Option<Miberia.AnsiSql.AST.SqlTrimOperandsSpec> specification, 
       Option<TdCharacterSetKeyword> charset, 

@@ -25,11 +25,11 @@ namespace Miberia.T12Data.Sql.Ast
         protected TdTypeAliasKeyword() : base() { }
 
         internal TdTypeAliasKeyword(TdTypeAlias kind, ref EmitMetadata md)
-          : base(kind, ref md)
+          : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         { }
 
         internal TdTypeAliasKeyword(string text, TdTypeAlias kind, ref AtomMetadata md)
-          : base(text, kind, ref md) { }
+          : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
 
 
         /// <summary>

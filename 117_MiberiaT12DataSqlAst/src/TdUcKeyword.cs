@@ -1,8 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Queries.Core;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;

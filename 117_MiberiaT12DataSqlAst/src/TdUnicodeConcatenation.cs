@@ -156,7 +156,7 @@ public class TdUnicodeConcatenation : TdImplicitConcatenation
 	{
 		get
 		{
-			return Precedence.AdditionSubtraction;
+			return Precedence.Additive;
 		}
 	}
 	#region Properties

@@ -66,6 +66,12 @@ namespace Miberia.T12Data.Sql.Ast
         /// keeps its signature apart from the validating overloads.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdUnnestFunction(Option<TdSysFnLibDot> sysfnlibDot, SqlKeyword unnest, SqlArgumentList argList, Option<SqlWithOrdinality> withOrdinality) : this(MemberValidation(unnest, argList) ? sysfnlibDot : default, unnest, argList, withOrdinality, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal TdUnnestFunction(Option<TdSysFnLibDot> sysfnlibDot, SqlKeyword unnest, SqlArgumentList argList, Option<SqlWithOrdinality> withOrdinality, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(unnest, argList) ? sysfnlibDot : default, unnest, argList, withOrdinality) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected TdUnnestFunction(
             Option<TdSysFnLibDot> sysfnlibDot,
             SqlKeyword unnest,

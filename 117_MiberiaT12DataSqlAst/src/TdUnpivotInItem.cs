@@ -37,6 +37,12 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal TdUnpivotInItem(Choice<SqlName, SqlColumnNameList> columns, Option<TdUnPivotInAsLiteral> asLiteral) : this(MemberValidation(columns) ? columns : default, asLiteral, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal TdUnpivotInItem(Choice<SqlName, SqlColumnNameList> columns, Option<TdUnPivotInAsLiteral> asLiteral, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columns) ? columns : default, asLiteral) { }
+
+        [ExcludeFromCodeCoverage]
         protected TdUnpivotInItem(Choice<SqlName, SqlColumnNameList> columns, Option<TdUnPivotInAsLiteral> asLiteral, int __filler) : base(0)
         {
             this.Columns = columns;

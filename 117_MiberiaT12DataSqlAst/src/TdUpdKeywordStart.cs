@@ -1,4 +1,3 @@
-using static Zenletia.Common.Tools.Formatting;
 
 namespace Miberia.T12Data.Sql.Ast;
 

@@ -1,4 +1,3 @@
-using static Zenletia.Common.Tools.Formatting;
 
 namespace Miberia.T12Data.Sql.Ast;
 
@@ -54,6 +53,12 @@ public class TdUpdateWhereOrAllOption : SqlUpdateOption, IT12DataAst, IAst, Zenl
 
         return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal TdUpdateWhereOrAllOption(UpdateWhereOrAll whereOrAll) : this(MemberValidation(whereOrAll) ? whereOrAll : default, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdUpdateWhereOrAllOption(UpdateWhereOrAll whereOrAll, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(whereOrAll) ? whereOrAll : default) { }
 
     [ExcludeFromCodeCoverage]
     protected TdUpdateWhereOrAllOption(UpdateWhereOrAll whereOrAll, int __filler)

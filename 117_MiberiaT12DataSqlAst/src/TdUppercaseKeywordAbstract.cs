@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Queries.Core;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 namespace Miberia.T12Data.Sql.Ast;
 

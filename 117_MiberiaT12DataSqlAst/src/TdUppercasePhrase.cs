@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitation;
 
 namespace Miberia.T12Data.Sql.Ast;
 
@@ -73,7 +72,6 @@ public class TdUppercasePhrase : TdCompound
     [ExcludeFromCodeCoverage]
     protected override int SlotCount { get { return 1; } }
 
-    [ExcludeFromCodeCoverage]
     public const string NodeName = "UppercasePhrase";
 
     private static NodeFactory factory;

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 namespace Miberia.T12Data.Sql.Ast

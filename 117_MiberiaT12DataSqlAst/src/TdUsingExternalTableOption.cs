@@ -172,7 +172,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             // A fresh EQUAL operator is created instead of reusing this.Equal, so an existing sign
             // is not carried over when equal is true.
-            var copy = TdEmit.Instance.CreateUsingExternalTableOption(key ?? this.Key, equal.HasValue ? (equal.Value ? ((Option<SqlOperator>)((SqlOperator)Operator.EQUAL)) : ((Option<SqlOperator>)Option.Empty)) : this.Equal, value ?? this.Value);
+            var copy = TdEmit.Instance.CreateUsingExternalTableOption(key ?? this.Key, equal.HasValue ? (equal.Value ? ((Option<SqlOperator>)((SqlOperator)global::Miberia.AnsiSql.AST.Operator.Equal)) : ((Option<SqlOperator>)Option.Empty)) : this.Equal, value ?? this.Value);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -6,8 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Converter;
-using Zenletia.Common.Patterns;
 using Zenletia.Common.Serialization;
 
 using Zenletia.Common.Tools;

@@ -6,8 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Converter;
-using Zenletia.Common.Patterns;
 using Zenletia.Common.Serialization;
 
 using Zenletia.Common.Tools;
@@ -139,9 +137,9 @@ public partial class TdUsingRequestModifier: SqlStat, ISqlTopLevelStatement
       // false removes it, so Copy(lpar: false) drops the opening parenthesis.
       var result = TdEmit.Instance.CreateUsingRequestModifier(
       	Using
-      	, lpar != null? lpar.Value? (Option<SqlPunctuator>)Punctuator.LPAR: (Option<SqlPunctuator>)Option.Empty: Lpar
+      	, lpar != null? lpar.Value? (Option<SqlPunctuator>)Punctuator.Lpar: (Option<SqlPunctuator>)Option.Empty: Lpar
       	, columnElements ?? ColumnElements
-      	, rpar != null? rpar.Value? (Option<SqlPunctuator>)Punctuator.RPAR: (Option<SqlPunctuator>)Option.Empty: Rpar
+      	, rpar != null? rpar.Value? (Option<SqlPunctuator>)Punctuator.Rpar: (Option<SqlPunctuator>)Option.Empty: Rpar
       	, statementRequest ?? StatementRequest
       );
       TrackCopy(result, trackerTokenSource);

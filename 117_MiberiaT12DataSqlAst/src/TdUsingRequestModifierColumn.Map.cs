@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
@@ -159,7 +158,7 @@ namespace Miberia.T12Data.Sql.Ast {
             // For the bool? parentheses, null keeps the current token, true puts in the standard
             // parenthesis and false removes it. A null Option? for the locator keeps the current
             // one, while a present but empty Option clears it.
-            TdUsingRequestModifierColumn copiedNode = TdEmit.Instance.CreateUsingRequestModifierColumn(name ?? Name, lpar.HasValue ? lpar.Value ? Punctuator.LPAREN : Option.Empty : Lpar, dataType ?? DataType, rpar.HasValue ? rpar.Value ? Punctuator.RPAREN : Option.Empty : Rpar, attributes ?? Attributes, asDefferredLocator.HasValue ? asDefferredLocator.Value : AsDefferredLocator);
+            TdUsingRequestModifierColumn copiedNode = TdEmit.Instance.CreateUsingRequestModifierColumn(name ?? Name, lpar.HasValue ? lpar.Value ? Punctuator.Lpar : Option.Empty : Lpar, dataType ?? DataType, rpar.HasValue ? rpar.Value ? Punctuator.Rpar : Option.Empty : Rpar, attributes ?? Attributes, asDefferredLocator.HasValue ? asDefferredLocator.Value : AsDefferredLocator);
             // Records the copy with the tracker so the copy can be related back to its source
             // node.
             TrackCopy(copiedNode, trackerTokenSource);

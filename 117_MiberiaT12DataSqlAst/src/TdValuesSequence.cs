@@ -2,10 +2,8 @@ namespace Miberia.T12Data.Sql.Ast
 {
     using AnsiSql = Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Json;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Mapping;
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
@@ -168,14 +166,12 @@ namespace Miberia.T12Data.Sql.Ast
             }
         }
     
-        [ExcludeFromCodeCoverage]
         private static Factory<TdValuesSequence, Builder> factory = null;
     
         /// <summary>
         /// Identifies this node type in serialized data; changing it stops earlier output from
         /// reading back.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723624337838;
     
         /// <summary>
@@ -195,7 +191,7 @@ namespace Miberia.T12Data.Sql.Ast
             // instead of reusing it.
             result = TdEmit.Instance.CreateValuesSequence(
                 this.Values,
-                sequenced != null ? sequenced.Value ? (Option<TdKeyword>)(TdKeyword)Keyword.Sequenced : (Option<TdKeyword>)Option.Empty : this.Sequenced
+                sequenced != null ? sequenced.Value ? (Option<TdKeyword>)(TdKeyword)Keyword.Sequenced : (Option<TdKeyword>)Zenletia.Common.AST.Option.Empty : this.Sequenced
             );
             this.TrackCopy(result, trackerTokenSource);
             return result;

@@ -48,7 +48,7 @@ namespace Miberia.T12Data.Sql.Ast
 	    public readonly TdParenthesizedLiteral FormatOutValue;
 
 	    public override SqlType Value
-	        => SqlType.DateTime;
+	        => SqlType.Datetime;
 
         public const string NodeName = "VarDateType";
 

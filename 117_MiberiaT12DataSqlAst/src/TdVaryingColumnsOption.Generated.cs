@@ -279,7 +279,7 @@ namespace Miberia.T12Data.Sql.Ast
                 where TNode : Miberia.AnsiSql.AST.SqlParenthesizedExpr
                 where TBuilder : BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as ISettableBuilder).GetBuilder(factory, ref this.numericParameter);
+                return GetBuilder(factory, ref this.numericParameter);
             }
 
             public Miberia.AnsiSql.AST.SqlParenthesizedExpr.Builder GetNumericParameterBuilder()

@@ -271,7 +271,7 @@ namespace Miberia.T12Data.Sql.Ast
                 where TNode : Miberia.AnsiSql.AST.SqlName
                 where TBuilder : BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as ISettableBuilder).GetBuilder(factory, ref this.functionName);
+                return GetBuilder(factory, ref this.functionName);
             }
 
             public void SetFunctionNameBuilder<TNode>(IAstBuilder<TNode> builder)

@@ -1,32 +1,19 @@
 namespace Miberia.T12Data.Sql.Ast
 {
     using System;
-    using Antlr4.Runtime;
-    using Antlr4.Runtime.Tree;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using System.ComponentModel.Composition.Hosting;
     using System.Xml.Serialization;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Collections;
-    using Zenletia.Common.Equality;
-    using Zenletia.Common.Error;
-    using Zenletia.Common.Extensions;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
-    using BinaryBase = Zenletia.Common.AST.BinaryBase;
-    using BuilderBase = Zenletia.Common.AST.BuilderBase;
-    using CompoundBase = Zenletia.Common.AST.CompoundBase;
     using LanguageServices = Zenletia.Common.AST.LanguageServices;
-    using ClosedUnaryBase = Zenletia.Common.AST.ClosedUnaryBase;
-    using EmitVisitor = Zenletia.Common.AST.EmitVisitor;
-    using DataType = Zenletia.Common.AST.DataType;
     using ErrorAstType = Miberia.T12Data.Sql.Ast.TdConstants;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Zenletia.Common.Extensions.CollectionExtensions;
 
     /// <summary>
     /// Describes the specification of a VOLATILE TABLE scope table.

@@ -3,13 +3,8 @@ using System.Linq;
 using Zenletia.Common.AST;
 
 using SqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
-using SqlIdentifier = Miberia.AnsiSql.AST.SqlIdentifier;
-using SqlToken = Miberia.AnsiSql.AST.SqlToken;
 using SqlAtom = Miberia.AnsiSql.AST.SqlAtom;
-using SqlValue = Miberia.AnsiSql.AST.SqlValue;
 using SqlExpr = Miberia.AnsiSql.AST.SqlExpr;
-using SqlVariable = Miberia.AnsiSql.AST.SqlVariable;
-using SqlLabel = Miberia.AnsiSql.AST.SqlLabel;
 using SqlComma = Miberia.AnsiSql.AST.SqlComma;
 using SqlOrderByValue = Miberia.AnsiSql.AST.SqlOrderByValue;
 

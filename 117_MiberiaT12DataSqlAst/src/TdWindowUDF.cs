@@ -44,7 +44,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         protected override Precedence Precedence
         {
-            get { return Precedence.Over; }
+            get { return Precedence.Primary; }
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ public class TdWithClause : SqlSelectBodyClause, IT12DataAst
 	[ExcludeFromCodeCoverage]
 	public TdWithClause Copy(Sequence<SqlExpr, SqlComma> expr1 = null, bool? by = default, Sequence<SqlOrderDirection, SqlComma> columns = null, ICopyTrackerTokenSource trackerTokenSource = null)
 	{
-		TdWithClause copy = TdEmit.Instance.CreateWithClause(With, expr1 ?? Expr1, by != null ? by.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.By : Option.Empty : By, columns ?? Columns);
+		TdWithClause copy = TdEmit.Instance.CreateWithClause(With, expr1 ?? Expr1, by != null ? by.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.By : Option.Empty : By, columns ?? Columns);
 		TrackCopy(copy, trackerTokenSource);
 		return copy;
 	}

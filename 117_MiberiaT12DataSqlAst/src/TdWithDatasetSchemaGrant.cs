@@ -6,12 +6,12 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Visitor;
 
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
 
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common;
     
     /// <summary>
     /// Represents a Teradata WITH DATASET SCHEMA grant.
@@ -152,7 +152,6 @@ namespace Miberia.T12Data.Sql.Ast
             
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
@@ -181,7 +180,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Must equal the number of cases in GetSlot.
         /// </summary>
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int SlotCount
         {
@@ -200,7 +198,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723623714631L;
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public static new Factory<TdWithDatasetSchemaGrant, Builder> Factory
         {
@@ -235,7 +232,6 @@ namespace Miberia.T12Data.Sql.Ast
             return TdEmit.Instance.CreateWithDatasetSchemaGrant(ctx.Apply(With), ctx.Apply(Dataset), ctx.Apply(Schema));
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services
         {

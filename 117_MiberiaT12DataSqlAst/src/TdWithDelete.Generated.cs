@@ -1,8 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
-using Zenletia.Common.AST.Comments;
-using Zenletia.Common.AST.Serialization;
-using Zenletia.Common.AST.Traits;
+using static Zenletia.Common.AST.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

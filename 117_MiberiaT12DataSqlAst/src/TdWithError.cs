@@ -46,7 +46,7 @@ namespace Miberia.T12Data.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected TdWithError(SqlKeyword with, SqlKeyword error, int _) :
+        protected TdWithError(SqlKeyword with, SqlKeyword error, int __filler) :
             base(0)
         {
             // Discarding InitToken forces the static constructor to run before the node exists.

@@ -33,7 +33,7 @@ namespace Miberia.T12Data.Sql.Ast
 
         #region Constructor
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected TdWithInsertDelete(SqlKeyword @with, int _) :
+        protected TdWithInsertDelete(SqlKeyword @with, int __filler) :
             base(0)
         {
             _ = InitToken;

@@ -132,7 +132,7 @@ namespace Miberia.T12Data.Sql.Ast
         public TdWithInsertInto Copy(bool? into = default, SqlName saveTable = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // TrackCopy then links the new node to this one for the optional tracker source.
-            var newObject = TdEmit.Instance.CreateWithInsertInto(With, Insert, into.HasValue ? (into.Value ? Keyword.Into : Option.Empty) : this.Into, saveTable ?? this.SaveTable);
+            var newObject = TdEmit.Instance.CreateWithInsertInto(With, Insert, into.HasValue ? (into.Value ? global::Miberia.AnsiSql.AST.Keyword.Into : Option.Empty) : this.Into, saveTable ?? this.SaveTable);
             TrackCopy(newObject, trackerTokenSource);
             return newObject;
         }

@@ -1,18 +1,13 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
-using Zenletia.Common.AST.Comments;
-using Zenletia.Common.AST.Serialization;
-using Zenletia.Common.AST.Traits;
+using static Zenletia.Common.AST.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Target;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Miberia.AnsiSql.AST.CreateExtension;
 
 #region Warning disables
 // "new" keyword hide inherited member

@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// The call carries its own parentheses, so it never needs extra brackets when it is
         /// printed inside a larger expression.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Parenthesized;
+        protected override Precedence Precedence => Precedence.Atomic;
         public new const string NodeName = "XmlAgg";
 
         private static NodeFactory factory;

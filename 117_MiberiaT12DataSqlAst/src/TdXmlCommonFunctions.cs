@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Walkers;
 
 using ComponentModel = System.ComponentModel;
 using Diagnostics = System.Diagnostics;
@@ -14,10 +13,10 @@ using Linq = System.Linq;
 using Text = System.Text;
 using Threading = System.Threading;
 
-using AnsiSql = Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast
 {
+    using AnsiSql = Miberia.AnsiSql.AST;
     public class TdXmlCommonFunctions: AnsiSql.SqlExpr, IT12DataAst
     {
         new public const string NodeName = "XmlCommonFunctions";
@@ -39,7 +38,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// The construct is treated as postfix when the printer decides whether to add parentheses.
         /// </summary>
-        override protected AnsiSql.Precedence Precedence { get { return AnsiSql.Precedence.POSTFIX; } }
+        override protected AnsiSql.Precedence Precedence { get { return AnsiSql.Precedence.Primary; } }
 
         [Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal TdXmlCommonFunctions(TdXmlCommonFunctionsKeywords functionName, AnsiSql.SqlPunctuator lpar, Option<AnsiSql.SqlKeyword> name, Sequence<AnsiSql.SqlExpr, AnsiSql.SqlComma> expr, Option<AnsiSql.SqlReturning> returning, AnsiSql.SqlPunctuator rpar): this((MemberValidation(functionName, lpar, expr, rpar)) ? functionName : null, lpar, name, expr, returning, rpar, 0)
@@ -180,7 +179,7 @@ namespace Miberia.T12Data.Sql.Ast
             TdXmlCommonFunctions result = TdEmit.Instance.CreateXmlCommonFunctions(
                 !functionName.HasValue ? this.FunctionName : TdEmit.Instance.XmlCommonFunctionsKeywords(functionName.Value, default(Comments)),
                 this.Lpar,
-                name.HasValue ? (name.Value ? (Option<AnsiSql.SqlKeyword>)(AnsiSql.SqlKeyword)AnsiSql.Keyword.NAME : (Option<AnsiSql.SqlKeyword>)Option.Empty) : this.Name,
+                name.HasValue ? (name.Value ? (Option<AnsiSql.SqlKeyword>)(AnsiSql.SqlKeyword)AnsiSql.Keyword.Name : (Option<AnsiSql.SqlKeyword>)Option.Empty) : this.Name,
                 expr ?? this.Expr,
                 returning.HasValue ? returning.Value : this.Returning,
                 this.Rpar);

@@ -16,7 +16,7 @@ namespace Miberia.T12Data.Sql.Ast
 [SuppressMessage("Microsoft.Design", "CA1034:NestedTypesShouldNotBeVisible")]
 [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1600:ElementsMustBeDocumented")]
 [SuppressMessage("StyleCop.CSharp.OrderingRules", "SA1202:ElementsMustBeOrderedByAccess")]
-public class TdXmlDeclaration : SqlCompound, IT12DataAst {
+public class TdXmlDeclaration : SqlCompound, IT12DataAst, ISqlPostArgument {
     /// <summary>
     /// Builder class for TdXmlDeclaration.
     /// </summary>

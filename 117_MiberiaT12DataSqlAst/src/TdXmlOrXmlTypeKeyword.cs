@@ -2,24 +2,16 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.ExceptionHandling;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Language;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
-using app = Zenletia.Common.AST.App;
-using App = Zenletia.Common.AST.App;
-using Id = Zenletia.Common.AST.Id;
 using PlainAtom = Zenletia.Common.AST.PlainAtom;
 using Sequence = Zenletia.Common.AST.Sequence;
 
 namespace Miberia.T12Data.Sql.Ast
 {
-	using Miberia.T12Data.Sql.Ast.Visitor;
 	
 	/// <summary>
 	/// Keyword atom for the XML or XML-type kinds; instances come from the TdEmit singleton, not
@@ -40,9 +32,9 @@ namespace Miberia.T12Data.Sql.Ast
 		private TdXmlOrXmlTypeKeyword()
         { }
 
-		internal TdXmlOrXmlTypeKeyword(XmlOrXmlType kind, ref EmitMetadata md) : base(kind, ref md) { } 
+		internal TdXmlOrXmlTypeKeyword(XmlOrXmlType kind, ref EmitMetadata md) : base((Keyword)kind, ref md) { } 
 
-		internal TdXmlOrXmlTypeKeyword(string text, XmlOrXmlType kind, ref AtomMetadata md) : base(text, kind, ref md) { }  
+		internal TdXmlOrXmlTypeKeyword(string text, XmlOrXmlType kind, ref AtomMetadata md) : base(text, (Keyword)kind, ref md) { }  
 
 
 		/// <summary>

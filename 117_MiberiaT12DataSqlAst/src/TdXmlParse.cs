@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Services;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
@@ -339,7 +338,7 @@ public class TdXmlParse : SqlExpr, IT12DataAst
         }
 
         [ExcludeFromCodeCoverage]
-        [@Export(typeof(ISerializerDelegate))]
+        [Export(typeof(ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<TdXmlParse>
         {
             public override long Key

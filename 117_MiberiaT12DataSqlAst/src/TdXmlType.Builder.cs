@@ -5,7 +5,6 @@ namespace Miberia.T12Data.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.AST.Yield;
     using Miberia.AnsiSql.AST;
     using System.Linq;
 

@@ -12,7 +12,6 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
     using Miberia.Assessment.AssessmentMode.Attributes;
-    using Zenletia.Common.AST.Yield;
 
     [CategoryAttribute("Data Type", true, false),
     GrammarElementAttribute("XML", true, false)]
@@ -29,7 +28,7 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         public readonly Option<SqlDataTypeSize> Length;
         public readonly Option<TdInLineLength> InLineLength;
-        public override SqlType Value { get { return SqlType.TdXmlType; } }
+        public override SqlType Value { get { return (SqlType)TdType.Xml; } }
         
         public new const string NodeName = "XmlType";
 
@@ -43,7 +42,7 @@ namespace Miberia.T12Data.Sql.Ast
         {
             get
             {
-                yield return GetName(NameFormat.NoFormat);
+                yield return GetName(NameFormat.Name);
             }
         }
 

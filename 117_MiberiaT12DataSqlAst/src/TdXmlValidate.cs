@@ -377,7 +377,7 @@ namespace Miberia.T12Data.Sql.Ast {
           value: this.Value,
           xmlValueExpr2: xmlValueExpr2 == null ? this.XmlValueExpr2 : xmlValueExpr2,
           namespaceValue: namespaceValue.HasValue ? namespaceValue.Value : this.NamespaceValue,
-          element: element == null ? this.Element : element.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.ELEMENT : (Option<SqlKeyword>)Option.Empty,
+          element: element == null ? this.Element : element.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Element : (Option<SqlKeyword>)Option.Empty,
           xmlValidName: xmlValidName.HasValue ? xmlValidName.Value : this.XmlValidName,
           rpar: this.Rpar);
 
@@ -501,7 +501,7 @@ namespace Miberia.T12Data.Sql.Ast {
     protected override Precedence Precedence {
       get {
         // The node reports UNARY precedence.
-        return Precedence.UNARY;
+        return Precedence.Unary;
       }
     }
 
@@ -683,7 +683,7 @@ namespace Miberia.T12Data.Sql.Ast {
               namespaceValue: ((IBuilder<TdNamespaceOrNo>)this.namespaceValue.Builder)?.Build() ?? namespaceValue.Value, 
               element: this.element, 
               xmlValidName: ((IBuilder<SqlExpr>)this.xmlValidName.Builder)?.Build() ?? xmlValidName.Value, 
-              locationInfo: Comments);
+              comments: Comments);
         } catch (ArgumentNullException e) {
           throw GetMissingMemberException(e);
         }

@@ -6,12 +6,12 @@ namespace Miberia.T12Data.Sql.Ast
     using Zenletia.Common.Visitor;
 
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.AST.Visitor;
 
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
+    using Zenletia.Common;
     
     /// <summary>
     /// Represents a Teradata Zone Override grant in object creation.
@@ -140,7 +140,6 @@ namespace Miberia.T12Data.Sql.Ast
             
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int AstType
         {
@@ -168,7 +167,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// <summary>
         /// Must match the number of GetSlot cases.
         /// </summary>
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         protected override int SlotCount
         {
@@ -187,7 +185,6 @@ namespace Miberia.T12Data.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723623715665L;
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public static new Factory<TdZoneOverrideGrant, Builder> Factory
         {
@@ -216,7 +213,6 @@ namespace Miberia.T12Data.Sql.Ast
             return TdEmit.Instance.CreateZoneOverrideGrant(ctx.Apply(Zone), ctx.Apply(Override));
         }
 
-        [DebuggerStepThrough]
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services
         {

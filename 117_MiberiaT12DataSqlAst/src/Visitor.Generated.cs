@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using static Zenletia.Common.Collections.CollectionExtensions;
 
 
 namespace Miberia.T12Data.Sql.Ast
@@ -174,26 +173,26 @@ public abstract partial class TdDelegateProvider<TContext> : Miberia.AnsiSql.AST
         /// node runs through the same hooks as the ANSI IN predicate and has no dialect-specific
         /// InPredicate hooks of its own.
         /// </summary>
-        protected override void Visit(TdInPredicate node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
+        protected override void Visit(TdInPredicate node, TContext ctx) => owner.VisitInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
         /// <summary>
         /// As with Visit, the before-children step reaches the base provider's InPredicate hook
         /// with the node seen as an SqlInPredicate.
         /// </summary>
-        protected override void BeforeChildren(TdInPredicate node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
+        protected override void BeforeChildren(TdInPredicate node, TContext ctx) => owner.BeforeChildrenInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
         /// <summary>
         /// As with Visit, the after-children step goes to the base provider's hook.
         /// </summary>
-        protected override void AfterChildren(TdInPredicate node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
+        protected override void AfterChildren(TdInPredicate node, TContext ctx) => owner.AfterChildrenInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
         /// <summary>
         /// As with Visit, entering the node goes to the base provider's hook.
         /// </summary>
-        protected override void EnterNode(TdInPredicate node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
+        protected override void EnterNode(TdInPredicate node, TContext ctx) => owner.EnterNodeInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
         /// <summary>
         /// As with Visit, exiting the node goes to the base provider's hook. All five InPredicate
         /// steps must keep the same routing, or one walk would mix ANSI and dialect hooks for a
         /// single node.
         /// </summary>
-        protected override void ExitNode(TdInPredicate node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).ExitNodeInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
+        protected override void ExitNode(TdInPredicate node, TContext ctx) => owner.ExitNodeInPredicate((Miberia.AnsiSql.AST.SqlInPredicate)node, ctx);
     }
     
     /// <summary>

@@ -20,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdColumnsPrimaryTimeIndex ColumnsPrimaryTimeIndex(SqlNameList columnsList = default, Comments comments = default)
 		{
-			return this.CreateColumnsPrimaryTimeIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Columns, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), columnsList ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return this.CreateColumnsPrimaryTimeIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Columns, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), columnsList ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdDropIndexDefinition DropIndexDefinition(Choice<SqlName, TdColumnNamesSequence> indexDefintion, Comments comments = default)
@@ -50,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdPrimaryTimeIndex PrimaryTimeIndex(SqlName name = default, Sequence<ITdOptionPrimaryTimeIndex, SqlComma> options = default, Comments comments = default)
 		{
-			return this.CreatePrimaryTimeIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Time, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), Option.New(name), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), options ?? Sequence<ITdOptionPrimaryTimeIndex, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+			return this.CreatePrimaryTimeIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Time, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), Option.New(name), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), options ?? Sequence<ITdOptionPrimaryTimeIndex, SqlComma>.Empty, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdIdentOrNotNamed IdentOrNotNamed(Choice<SqlName, TdNotNamed> value)
@@ -86,11 +86,6 @@ namespace Miberia.T12Data.Sql.Ast
 		public TdHelpVolatileTable HelpVolatileTable(SqlName name, Comments comments = default)
 		{
 			return this.CreateHelpVolatileTable(this.Keyword(Miberia.T12Data.Sql.Ast.Keyword.Help, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Volatile, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), name);
-		}
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		public TdColumnsPrimaryIndex ColumnsPrimaryIndex(SqlNameList nameList = default, Comments comments = default)
-		{
-			return this.CreateColumnsPrimaryIndex(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), nameList ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
 		}
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		public TdHelpErrorTable HelpErrorTable(SqlName name, Comments comments = default)
@@ -223,11 +218,6 @@ namespace Miberia.T12Data.Sql.Ast
 			return new TdPrimaryIndex(unique, primary, index, indexName, indexColumns, comma);
 		}
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal TdColumnsPrimaryIndex CreateColumnsPrimaryIndex(SqlKeyword primary, SqlKeyword index, SqlPunctuator lpar, SqlNameList nameList, SqlPunctuator rpar)
-		{
-			return new TdColumnsPrimaryIndex(primary, index, lpar, nameList, rpar);
-		}
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal TdDropIndexDefinition CreateDropIndexDefinition(SqlKeyword index, Choice<SqlName, TdColumnNamesSequence> indexDefintion)
 		{
 			return new TdDropIndexDefinition(index, indexDefintion);
@@ -241,11 +231,6 @@ namespace Miberia.T12Data.Sql.Ast
 		internal TdNoPrimaryIndex CreateNoPrimaryIndex(SqlKeyword no, SqlKeyword primary, SqlKeyword index, Option<SqlPunctuator> comma)
 		{
 			return new TdNoPrimaryIndex(no, primary, index, comma);
-		}
-		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		internal TdPrimaryTimeIndex CreatePrimaryTimeIndex(SqlKeyword primary, SqlKeyword time, SqlKeyword index, Option<SqlName> name, SqlPunctuator lpar, Sequence<ITdOptionPrimaryTimeIndex, SqlComma> options, SqlPunctuator rpar)
-		{
-			return new TdPrimaryTimeIndex(primary, time, index, name, lpar, options, rpar);
 		}
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		internal TdPrimaryAMP CreatePrimaryAMP(SqlKeyword primary, TdKeyword aMP, Option<SqlKeyword> index, Option<SqlName> indexName, TdMultipleColumns indexColumns, Option<SqlPunctuator> comma)

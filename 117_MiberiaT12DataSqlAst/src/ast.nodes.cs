@@ -14,12 +14,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.AST.Text;
-using Zenletia.Common.Analysis;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Text;
-using Zenletia.Common.Tools.Text.Regular;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 
@@ -63,6 +59,12 @@ namespace Miberia.T12Data.Sql.Ast
     /// The unused int only separates this overload from the others. Serialization calls it with 0
     /// and no location info.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal TdCollectUsingSampleOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword sample, Option<SqlLiteral> number, Option<SqlKeyword> percent, Option<TdForCurrent> forCurrent) : this(MemberValidation(sample) ? system : default, no, sample, number, percent, forCurrent, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal TdCollectUsingSampleOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword sample, Option<SqlLiteral> number, Option<SqlKeyword> percent, Option<TdForCurrent> forCurrent, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(sample) ? system : default, no, sample, number, percent, forCurrent) { }
+
     [ExcludeFromCodeCoverage]
     protected TdCollectUsingSampleOption(Option<SqlKeyword> system, Option<SqlKeyword> no, TdKeyword sample, Option<SqlLiteral> number, Option<SqlKeyword> percent, Option<TdForCurrent> forCurrent,  int __filler) : base(forCurrent,0) {
       this.System = system;
@@ -145,11 +147,11 @@ namespace Miberia.T12Data.Sql.Ast
       // keyword, and false removes it. Sample is always carried over unchanged, because it is
       // required and has no flag.
       var rewritedTarget = TdEmit.Instance.CreateCollectUsingSampleOption(
-        system.HasValue ? (system.Value ? SqlKeyword.Keyword(TD.SYSTEM) : Option.Empty) : this.System,
-      no.HasValue ? (no.Value ? SqlKeyword.Keyword(TD.NO) : Option.Empty) : this.No,
+        system.HasValue ? (system.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.System : Option.Empty) : this.System,
+      no.HasValue ? (no.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.No : Option.Empty) : this.No,
         this.Sample,
         number.HasValue ? number.Value : this.Number,
-      percent.HasValue ? (percent.Value ? SqlKeyword.Keyword(TD.PERCENT) : Option.Empty) : this.Percent,
+      percent.HasValue ? (percent.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Percent : Option.Empty) : this.Percent,
         forCurrent.HasValue ? forCurrent.Value : this.ForCurrent
       );
       TrackCopy(rewritedTarget, trackerTokenSource);

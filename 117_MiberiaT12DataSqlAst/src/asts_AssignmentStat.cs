@@ -8,7 +8,7 @@ using Miberia.Assessment.AssessmentMode.Model;
 
 namespace Miberia.T12Data.Sql.Ast {
 
-    [GrammarElement("SET", group: true)]
+    [GrammarElement("SET", true)]
     public partial class TdAssignmentStat : SqlStat, IT12DataAst, IDynamicCategory, ISqlVariableAssignment {
         /// <summary>
         /// Node for a SET assignment; all four parts are required and kept in source order.

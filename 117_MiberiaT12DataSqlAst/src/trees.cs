@@ -155,7 +155,7 @@ namespace Miberia.T12Data.Sql.Ast
             {
                 // A null set keeps the current Set. True rebuilds it as the SET keyword and false
                 // leaves it empty, so a copy can add or drop SET without touching Create or Glop.
-                TdCreateGlopGrant newObject = TdEmit.Instance.CreateCreateGlopGrant(Create, Glop, set == null ? Set : (set.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.SET : Option.Empty));
+                TdCreateGlopGrant newObject = TdEmit.Instance.CreateCreateGlopGrant(Create, Glop, set == null ? Set : (set.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Set : Option.Empty));
     			TrackCopy(newObject, trackerTokenSource);
                 return newObject;
             }

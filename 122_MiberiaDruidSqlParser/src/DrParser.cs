@@ -12,7 +12,6 @@ using Zenletia.Parsers.Coco;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.Exceptions;
 using Miberia.AnsiSql.Parser.KeywordMapping;
 using Miberia.Druid.Sql.Ast;
 using static Miberia.AnsiSql.Parser.Tokens;
@@ -23,6 +22,7 @@ using DruidKeyword = Miberia.Druid.Sql.Ast.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
 using ReferenceFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.Druid.Sql.Parser
 {
@@ -103,25 +103,25 @@ namespace Miberia.Druid.Sql.Parser
             }
 
             AtomMetadata metadata = default;
-            return new DrKeyword(tk.val, kind, CreateAtomMetadata(tk, ref metadata));
+            return new DrKeyword(tk.val, kind, ref CreateAtomMetadata(tk, ref metadata));
         }
 
         protected virtual DrInsertIntoBody CreateDrInsertIntoBody(Token into, SqlInsertionTarget insertionTarget, SqlInsertIntoValues intoValues, DrPartitionedBy partitionedBy, DrClusteredBy clusteredBy)
         {
 
-            return new DrInsertIntoBody(ToAtom(into, Keyword.INTO), insertionTarget, intoValues, partitionedBy, clusteredBy);
+            return new DrInsertIntoBody(ToAtom(into, Keyword.Into), insertionTarget, intoValues, partitionedBy, clusteredBy);
         }
 
         protected virtual DrPartitionedBy CreatePartitionedByAll(Token partitioned, Token by, Token all, Token time)
         {
-            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.PARTITIONED), ToAtom(by, Keyword.BY), ToAtom(all, Keyword.ALL), ToAtom(time, Keyword.TIME), Option<SqlKeyword>.Empty, Option<SqlExpr>.Empty);
+            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.Partitioned), ToAtom(by, Keyword.By), ToAtom(all, Keyword.All), ToAtom(time, Keyword.Time), Option<SqlKeyword>.Empty, Option<SqlExpr>.Empty);
         }
 
         protected virtual DrPartitionedBy CreatePartitionedByGranularity(Token partitioned, Token by, Token granularity)
         {
             // The granularity word is mapped to its DatetimeKeyword by the keyword mapper. ALL and
             // TIME are left empty in this form.
-            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.PARTITIONED), ToAtom(by, Keyword.BY), Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, ToAtom(granularity, mapper.GetKeyword<DatetimeKeyword>(granularity, nameof(DatetimeKeyword))), Option<SqlExpr>.Empty);
+            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.Partitioned), ToAtom(by, Keyword.By), Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, CreateDateTimeKeyword(granularity), Option<SqlExpr>.Empty);
 
         }
 
@@ -129,12 +129,12 @@ namespace Miberia.Druid.Sql.Parser
         {
             // In this form the only content after PARTITIONED BY is the expression; all keyword
             // slots stay empty.
-            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.PARTITIONED), ToAtom(by, Keyword.BY), Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, expr);
+            return new DrPartitionedBy(ToAtom(partitioned, DruidKeyword.Partitioned), ToAtom(by, Keyword.By), Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, Option<SqlKeyword>.Empty, expr);
         }
 
         protected virtual DrClusteredBy CreateClusteredBy(Token clustered, Token by, IList<SqlExpr> exprs, IList<Token> commas)
         {
-            return new DrClusteredBy(ToAtom(clustered, DruidKeyword.CLUSTERED), ToAtom(by, Keyword.BY), ToCommaSeq(exprs, commas));
+            return new DrClusteredBy(ToAtom(clustered, DruidKeyword.Clustered), ToAtom(by, Keyword.By), ToCommaSeq(exprs, commas));
         }
 
         /// <summary>
@@ -396,24 +396,24 @@ namespace Miberia.Druid.Sql.Parser
         }
         protected virtual DrSetVariableStatement CreateDrSetVariableStatement(Token @set, SqlName key, Token equals, SqlLiteralExpr value)
         {
-            return new DrSetVariableStatement(ToAtom(@set, Keyword.SET), key, ToAtom(equals, Operator.EQ), value);
+            return new DrSetVariableStatement(ToAtom(@set, Keyword.Set), key, ToAtom(equals, Operator.Equal), value);
         }
 
         protected virtual DrReplaceStatement CreateDrReplaceStatement(Token replace, Token into, SqlInsertionTarget insertionTarget, DrOverwriteClause overwrite, SqlInsertIntoValues values, DrPartitionedBy partitionedBy, DrClusteredBy clusteredBy)
         {
-            return new DrReplaceStatement(ToAtom(replace, Keyword.REPLACE), ToAtom(into, Keyword.INTO), insertionTarget, overwrite, values, partitionedBy, clusteredBy);
+            return new DrReplaceStatement(ToAtom(replace, Keyword.REPLACE), ToAtom(into, Keyword.Into), insertionTarget, overwrite, values, partitionedBy, clusteredBy);
         }
 
         protected virtual DrOverwriteClause CreateOverwriteAll(Token overwrite, Token all)
         {
             // OVERWRITE ALL carries no predicate, so the WHERE and expression slots stay empty.
-            return new DrOverwriteClause(ToAtom(overwrite, Keyword.OVERWRITE), ToAtom(all, Keyword.ALL), Option<SqlKeyword>.Empty, Option<SqlExpr>.Empty);
+            return new DrOverwriteClause(ToAtom(overwrite, Keyword.Overwrite), ToAtom(all, Keyword.All), Option<SqlKeyword>.Empty, Option<SqlExpr>.Empty);
         }
 
         protected virtual DrOverwriteClause CreateOverwriteWhere(Token overwrite, Token where, SqlExpr predicate)
         {
             // OVERWRITE WHERE needs a predicate. The ALL slot stays empty.
-            return new DrOverwriteClause(ToAtom(overwrite, Keyword.OVERWRITE), Option<SqlKeyword>.Empty, ToAtom(where, Keyword.WHERE), predicate);
+            return new DrOverwriteClause(ToAtom(overwrite, Keyword.Overwrite), Option<SqlKeyword>.Empty, ToAtom(where, Keyword.Where), predicate);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Miberia.Hv.Sql.Parser
                 {
                     global::Miberia.AnsiSql.Parser.Tokens._NUMERIC, global::Miberia.AnsiSql.Parser.Tokens._DATE, global::Miberia.AnsiSql.Parser.Tokens._INTERVAL, global::Miberia.AnsiSql.Parser.Tokens._TIME, global::Miberia.AnsiSql.Parser.Tokens._TIMESTAMP, global::Miberia.AnsiSql.Parser.Tokens._USER
                 };
-        private static HvKeywordMapper mapper;
+        private static HvKeywordMapper mapper = HvKeywordMapper.Instance;
         private static global::Zenletia.Common.Tools.Parser.StartSet StatementStart;
         private static readonly global::Zenletia.Common.Tools.Parser.ExpectedTokenSetup EndExpect;
         private static readonly global::Zenletia.Common.Tools.Parser.ExpectedTokenSetup SemicolonExpect;
@@ -114,12 +114,12 @@ namespace Miberia.Hv.Sql.Parser
         }
         //END OF TEMPLATE PARSER STANDARD METHODS -- DO NOT DELETE.
 
-        protected override global::Miberia.AnsiSql.Parser.Scanner GetScanner(Buffer buffer)
+        protected override global::Miberia.AnsiSql.Parser.Scanner GetScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
 
-        protected override global::Zenletia.Common.Tools.Parser.Scanner CreateScanner(Buffer buffer)
+        protected override global::Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
@@ -133,13 +133,13 @@ namespace Miberia.Hv.Sql.Parser
         protected global::Miberia.Hv.Sql.Ast.HvKeyword ToAtom(Token alias, Ast.Keyword kind)
         {
             if (alias == null) return null;
-            return new global::Miberia.Hv.Sql.Ast.HvKeyword(alias.val, kind, CreateAtomMetadata(alias));
+            return new global::Miberia.Hv.Sql.Ast.HvKeyword(alias.val, kind, ref CreateAtomMetadata(alias));
         }
 
         protected virtual global::Miberia.Hv.Sql.Ast.HvOperator ToAtom(Token tk, Ast.Operator kind)
         {
             if (tk == null) return null;
-            return new global::Miberia.Hv.Sql.Ast.HvOperator(tk.val, kind, CreateAtomMetadata(tk));
+            return new global::Miberia.Hv.Sql.Ast.HvOperator(tk.val, kind, ref CreateAtomMetadata(tk));
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvStat CreateLanguageStatement(Miberia.AnsiSql.AST.ISqlStatement stat, global::Zenletia.Parsers.Coco.Token semicolon)
@@ -161,7 +161,7 @@ namespace Miberia.Hv.Sql.Parser
         // <statement_list> ::= <statement_list> TBLPROPERTIES '(' <sql_dd_option_list> <extra_commas>')'
         protected virtual Ast.HvTableProperties CreateTableProperties(Token tk, global::Zenletia.Parsers.Coco.Token lpar, global::System.Collections.Generic.IList<Miberia.AnsiSql.AST.ISqlDdlOption> options, global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas, global::Zenletia.Parsers.Coco.Token rpar)
         {
-            return new Ast.HvTableProperties(ToAtom(tk, Ast.Keyword.HvTableProperties), this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.LeftParen), this.ToCommaSeq(options, commas), this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.RightParen));
+            return new Ast.HvTableProperties(ToAtom(tk, Ast.Keyword.TblProperties), this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq(options, commas), this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Ast.HvColumnName CreateColumnName(global::Miberia.AnsiSql.AST.SqlName name, Miberia.AnsiSql.AST.SqlCommentClause comment)
@@ -185,7 +185,7 @@ namespace Miberia.Hv.Sql.Parser
             if (token != null)
             {
                 var name = typeof(global::Miberia.Hv.Sql.Ast.OverwriteInto).Name;
-                return new global::Miberia.Hv.Sql.Ast.HvOverwriteIntoKeyword(token.val, mapper.GetKeyword<Ast.OverwriteInto>(token, name), CreateAtomMetadata(token));
+                return new global::Miberia.Hv.Sql.Ast.HvOverwriteIntoKeyword(token.val, mapper.GetKeyword<Ast.OverwriteInto>(token, name), ref CreateAtomMetadata(token));
             }
             return null;
         }
@@ -195,7 +195,7 @@ namespace Miberia.Hv.Sql.Parser
         /// </summary>
         protected virtual Ast.HvPartitionClause CreatePartitionClause(global::Zenletia.Parsers.Coco.Token partition, global::Zenletia.Parsers.Coco.Token lpar, global::System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> expr, global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas, global::Zenletia.Parsers.Coco.Token rpar, Miberia.AnsiSql.AST.SqlIfNotExists ifNotExists)
         {
-            return new Ast.HvPartitionClause(this.ToAtom(partition, global::Miberia.AnsiSql.AST.Keyword.Partition), this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.LeftParen), this.ToCommaSeq(expr, commas), this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.RightParen), ifNotExists);
+            return new Ast.HvPartitionClause(this.ToAtom(partition, global::Miberia.AnsiSql.AST.Keyword.Partition), this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq(expr, commas), this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar), ifNotExists);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace Miberia.Hv.Sql.Parser
         // <from_join> | ::= <joined_table> * LEFT SEMI JOIN
         protected virtual Ast.HvSemiAntiKeyword CreateSemiAntiKeyword(Token keyword)
         {
-            return new global::Miberia.Hv.Sql.Ast.HvSemiAntiKeyword(keyword.val, mapper.GetKeyword<Ast.HvSemiAnti>(keyword, "HvSemiAnti"), CreateAtomMetadata(keyword));
+            return new global::Miberia.Hv.Sql.Ast.HvSemiAntiKeyword(keyword.val, mapper.GetKeyword<Ast.HvSemiAnti>(keyword, "HvSemiAnti"), ref CreateAtomMetadata(keyword));
         }
 
         // <from_clause> ::= <from_clause> * <HV_CLUSTER> BY <hv_sorting_specification_list>
@@ -244,14 +244,14 @@ namespace Miberia.Hv.Sql.Parser
         // <from_clause> ::= <from_clause> * <HV_CLUSTERED>
         protected virtual Ast.HvClustered CreateClusteredOption(Token clustered)
         {
-            return new Ast.HvClustered(this.ToAtom(clustered, Ast.Keyword.HvClustered));
+            return new Ast.HvClustered(this.ToAtom(clustered, Ast.Keyword.Clustered));
         }
 
         // <from_clause> ::= <from_clause> * <HV_DISTRIBUTE> BY <hv_sorting_specification_list>
         protected virtual Ast.HvDistributeBy CreateDistributeBy(Token tko, Token tkb, global::System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlOrderByValue> values, global::System.Collections.Generic.IList<Token> commas0)
         {
             return new Ast.HvDistributeBy(
-                this.ToAtom(tko, Ast.Keyword.HvDistribute),
+                this.ToAtom(tko, Ast.Keyword.Distribute),
                 this.ToAtom(tkb, Miberia.AnsiSql.AST.Keyword.By),
                 this.ToCommaSeq(values, commas0));
         }
@@ -260,7 +260,7 @@ namespace Miberia.Hv.Sql.Parser
         protected virtual Ast.HvSortBy CreateSortBy(Token sort, Token by, global::System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlOrderByValue> values, global::System.Collections.Generic.IList<Token> commas0)
         {
             return new global::Miberia.Hv.Sql.Ast.HvSortBy(
-                this.ToAtom(sort, Ast.Keyword.HvSort),
+                this.ToAtom(sort, Ast.Keyword.Sort),
                 this.ToAtom(by, Miberia.AnsiSql.AST.Keyword.By),
                 this.ToCommaSeq(values, commas0));
         }
@@ -290,7 +290,7 @@ namespace Miberia.Hv.Sql.Parser
         // *DISABLE NOVALIDATE RELY
         protected virtual Ast.HvDisableOption CreateDisableOption(global::Zenletia.Parsers.Coco.Token disable, global::Zenletia.Parsers.Coco.Token novalidate, Token relyOrNorely)
         {
-            return new Ast.HvDisableOption(this.ToAtom(disable, Ast.Keyword.Disable), this.ToAtom(novalidate, Ast.Keyword.HvNovalidate), base.CreateRelyOrNorelyKeyword(relyOrNorely));
+            return new Ast.HvDisableOption(this.ToAtom(disable, Ast.Keyword.Disable), this.ToAtom(novalidate, Ast.Keyword.Novalidate), base.CreateRelyOrNorelyKeyword(relyOrNorely));
         }
 
         //<hv_unique_constraint_clause> ::= <hv_constraint_specification> *
@@ -301,7 +301,7 @@ namespace Miberia.Hv.Sql.Parser
                 return this.CreateUniqueConstraintDefinition(unique, lpar, ele, commas, withoutOverlap, rpar);
             }
 
-            return new Ast.HvUniqueConstraintDefinition(unique, this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.LeftParen), this.ToCommaSeq(ele, commas), withoutOverlap, this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.RightParen), disableOption);
+            return new Ast.HvUniqueConstraintDefinition(unique, this.ToAtom(lpar, global::Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq(ele, commas), withoutOverlap, this.ToAtom(rpar, global::Miberia.AnsiSql.AST.Punctuator.Rpar), disableOption);
         }
 
         // <hv_references_constraint_clause> ::= <sql_referential_constraint_definition> *
@@ -314,7 +314,7 @@ namespace Miberia.Hv.Sql.Parser
                 return base.CreateReferentialConstraintDefinition(foreign, key, lpar, columns, comma, referencesPeriod, rpar, referencesSpecification);
             }
 
-            return new Ast.HvReferentialConstraintDefinition(this.ToAtom(foreign, Miberia.AnsiSql.AST.Keyword.Foreign), this.ToAtom(key, Miberia.AnsiSql.AST.Keyword.Key), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LeftParen), columns, this.ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), referencesPeriod, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RightParen), referencesSpecification, disableOption);
+            return new Ast.HvReferentialConstraintDefinition(this.ToAtom(foreign, Miberia.AnsiSql.AST.Keyword.Foreign), this.ToAtom(key, Miberia.AnsiSql.AST.Keyword.Key), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), columns, this.ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma), referencesPeriod, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), referencesSpecification, disableOption);
         }
 
         
@@ -330,7 +330,7 @@ namespace Miberia.Hv.Sql.Parser
                 return base.CreateCheckConstraintDefinition(check, lpar, searchCond, rpar);
             }
 
-            return new Ast.HvCheckConstraintDefinition(this.ToAtom(check, Miberia.AnsiSql.AST.Keyword.Check), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.LeftParen), searchCond, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.RightParen), enableOrDisable);
+            return new Ast.HvCheckConstraintDefinition(this.ToAtom(check, Miberia.AnsiSql.AST.Keyword.Check), this.ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), searchCond, this.ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), enableOrDisable);
         }
 
         //<table_element>      ::=  <table_element> COMMENT <string>
@@ -342,7 +342,7 @@ namespace Miberia.Hv.Sql.Parser
         //<table_element>      ::=  <table_element> PARTITIONED BY '(' <table_element_list> ')'
         protected virtual global::Miberia.Hv.Sql.Ast.HvPartitionedBy CreatePartitionedBy(global::Zenletia.Parsers.Coco.Token partitionedToken, global::Zenletia.Parsers.Coco.Token byToken, global::Zenletia.Parsers.Coco.Token lparToken, global::System.Collections.Generic.IList<global::Miberia.AnsiSql.AST.SqlColumnDefinition> columns, global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> commas, global::Zenletia.Parsers.Coco.Token rparToken)
         {
-            return new Ast.HvPartitionedBy(this.ToAtom(partitionedToken, Ast.Keyword.HvPartitioned), this.ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By), this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.LeftParen), this.ToCommaSeq(columns, commas), this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.RightParen));
+            return new Ast.HvPartitionedBy(this.ToAtom(partitionedToken, Ast.Keyword.Partitioned), this.ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By), this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq(columns, commas), this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
     }
 }

@@ -4,7 +4,6 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using static Miberia.Hv.Sql.Ast.HvFactory;
 using Miberia.Hv.Sql.Ast;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -676,11 +675,13 @@ public partial class HvParser : SqlParser
                         Fragment<Token> fragment = c.c.CreateFragment();
                         // Partition clauses separated by commas, at least one and at most
                         // int.MaxValue; the separators are kept for the node.
+                        IList<HvPartitionClause> partitions = null;
+                        IList<Token> separators = null;
                         bool? partitionsParsed = base.Seq<HvPartitionClause, HvParser>(this, ref fragment, new SequenceElementParser<HvPartitionClause, HvParser>((p, s2) =>
                         {
                             return p.PartitionClause(s2);
                         }),
-                        Miberia.AnsiSql.Parser.Tokens._COMMA, out IList<HvPartitionClause> partitions, out IList<Token> separators, false, 1, int.MaxValue);
+                        Miberia.AnsiSql.Parser.Tokens._COMMA, ref partitions, ref separators, false, 1, int.MaxValue);
                         // Seq reports its result as a nullable bool, so the nullable fail test
                         // applies here rather than the one used for node results.
                         if (!NullableFailOps.MλIsFail<bool>(partitionsParsed))

@@ -2,7 +2,6 @@ using Zenletia.Matchine.Runtime;
 using System;
 using Zenletia.Parsers.Coco;
 using System.Collections.Immutable;
-using Gaudi.Commons;
 using Miberia.Hv.Sql.Ast;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;

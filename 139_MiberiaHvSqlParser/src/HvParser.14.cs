@@ -9,7 +9,6 @@ using Miberia.AnsiSql.Parser.KeywordMapping;
 using Miberia.Hv.Sql.Ast;
 using static Miberia.AnsiSql.Parser.SqlParser;
 using static Miberia.AnsiSql.Parser.Tokens;
-using Tokens = Miberia.Hv.Sql.Parser.Tokens;
 using SqlParser = Miberia.AnsiSql.Parser.SqlParser;
 
 public partial class HvParser : SqlParser
@@ -18,7 +17,7 @@ public partial class HvParser : SqlParser
     {
         // Only a leading GLOBAL keyword is handled here. Any other start falls through to the base
         // rule with the original fragment.
-        if (s is { c: var c } && c.MoveNext() && c.Value is { } globalToken && globalToken.Match(Miberia.AnsiSql.Parser.Tokens._GLOBAL, this, default(RObjectType)))
+        if (s is { c: var c } && c.MoveNext() && c.Value is { } globalToken && globalToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._GLOBAL, this, default(RObjectType)))
         {
             return CreateGlobalStartOption(globalToken);
         }
@@ -38,40 +37,40 @@ public partial class HvParser : SqlParser
         // The operand result counts only if it did not fail. Sync and Commit then take the parsed
         // operand and move this cursor past it, so the node holds the committed operand and not
         // the raw result.
-        if (s is { c: var c } && c.MoveNext() && c.Value is { } divToken && divToken.Match(Tokens._DIV, this, default(RObjectType)) && c.Save() && Expression(in c.CreateFragment()) is var divResult && !divResult.IsFail() && c.Sync() && c.Commit() is var divOperand)
+        if (s is { c: var c } && c.MoveNext() && c.Value is { } divToken && divToken.MλMatch(Tokens._DIV, this, default(RObjectType)) && c.Save() && Expression(c.CreateFragment()) is var divResult && !divResult.IsFail() && c.Sync() && c.Commit())
         {
-            return CreateIntegerDivision(l, divToken, divOperand);
+            return CreateIntegerDivision(l, divToken, divResult);
         }
 
         // The caret token comes from the base SQL token set, not the Hive one, and builds a
         // bitwise expression node.
-        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } circumflexToken && circumflexToken.Match(Miberia.AnsiSql.Parser.Tokens._CIRCUMFLEX, this, default(RObjectType)) && c2.Save() && Expression(in c2.CreateFragment()) is var circumflexResult && !circumflexResult.IsFail() && c2.Sync() && c2.Commit() is var circumflexOperand)
+        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } circumflexToken && circumflexToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._CIRCUMFLEX, this, default(RObjectType)) && c2.Save() && Expression(c2.CreateFragment()) is var circumflexResult && !circumflexResult.IsFail() && c2.Sync() && c2.Commit())
         {
-            return CreateBitwiseExpr(l, circumflexToken, circumflexOperand);
+            return CreateBitwiseExpr(l, circumflexToken, circumflexResult);
         }
 
-        if (s is { c: var c3 } && c3.MoveNext() && c3.Value is { } doubleEqualToken && doubleEqualToken.Match(Tokens._DOUBLEEQUAL, this, default(RObjectType)) && c3.Save() && Expression(in c3.CreateFragment()) is var doubleEqualResult && !doubleEqualResult.IsFail() && c3.Sync() && c3.Commit() is var doubleEqualOperand)
+        if (s is { c: var c3 } && c3.MoveNext() && c3.Value is { } doubleEqualToken && doubleEqualToken.MλMatch(Tokens._DOUBLEEQUAL, this, default(RObjectType)) && c3.Save() && Expression(c3.CreateFragment()) is var doubleEqualResult && !doubleEqualResult.IsFail() && c3.Sync() && c3.Commit())
         {
-            return CreateDoubleEqualExpr(l, doubleEqualToken, doubleEqualOperand);
+            return CreateDoubleEqualExpr(l, doubleEqualToken, doubleEqualResult);
         }
 
         // HVEQUAL is a Hive-only token, kept apart from DOUBLEEQUAL, and it gets its own node
         // through CreateHvEquals.
-        if (s is { c: var c4 } && c4.MoveNext() && c4.Value is { } hvEqualToken && hvEqualToken.Match(Tokens._HVEQUAL, this, default(RObjectType)) && c4.Save() && Expression(in c4.CreateFragment()) is var hvEqualResult && !hvEqualResult.IsFail() && c4.Sync() && c4.Commit() is var hvEqualOperand)
+        if (s is { c: var c4 } && c4.MoveNext() && c4.Value is { } hvEqualToken && hvEqualToken.MλMatch(Tokens._HVEQUAL, this, default(RObjectType)) && c4.Save() && Expression(c4.CreateFragment()) is var hvEqualResult && !hvEqualResult.IsFail() && c4.Sync() && c4.Commit())
         {
-            return CreateHvEquals(l, hvEqualToken, hvEqualOperand);
+            return CreateHvEquals(l, hvEqualToken, hvEqualResult);
         }
 
-        if (s is { c: var c5 } && c5.MoveNext() && c5.Value is { } regexpToken && regexpToken.Match(Tokens._REGEXP, this, default(RObjectType)) && c5.Save() && Expression(in c5.CreateFragment()) is var regexpResult && !regexpResult.IsFail() && c5.Sync() && c5.Commit() is var regexpOperand)
+        if (s is { c: var c5 } && c5.MoveNext() && c5.Value is { } regexpToken && regexpToken.MλMatch(Tokens._REGEXP, this, default(RObjectType)) && c5.Save() && Expression(c5.CreateFragment()) is var regexpResult && !regexpResult.IsFail() && c5.Sync() && c5.Commit())
         {
-            return CreateRegexpExpr(l, regexpToken, regexpOperand);
+            return CreateRegexpExpr(l, regexpToken, regexpResult);
         }
 
         // The percent token comes from the base token set, yet it is handled here before the base
         // rules run, so in this parser it always builds a remainder node.
-        if (s is { c: var c6 } && c6.MoveNext() && c6.Value is { } percToken && percToken.Match(Miberia.AnsiSql.Parser.Tokens._PERC, this, default(RObjectType)) && c6.Save() && Expression(in c6.CreateFragment()) is var percResult && !percResult.IsFail() && c6.Sync() && c6.Commit() is var percOperand)
+        if (s is { c: var c6 } && c6.MoveNext() && c6.Value is { } percToken && percToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._PERC, this, default(RObjectType)) && c6.Save() && Expression(c6.CreateFragment()) is var percResult && !percResult.IsFail() && c6.Sync() && c6.Commit())
         {
-            return CreateRemainderExpr(l, percToken, percOperand);
+            return CreateRemainderExpr(l, percToken, percResult);
         }
 
         return base.MultiplicativeExpression(l, in s);
@@ -94,17 +93,17 @@ public partial class HvParser : SqlParser
         // null.
         if (s is { c: var c }
         && c.Save()
-        && SetUnsetKeyword(in c.CreateFragment()) is var keywordResult
+        && SetUnsetKeyword(c.CreateFragment()) is var keywordResult
         && !keywordResult.IsFail()
         && c.Sync()
-        && c.Commit() is var keyword
+        && c.Commit()
         && c.Save()
-        && TableProperties(in c.CreateFragment()) is var propertiesResult
+        && TableProperties(c.CreateFragment()) is var propertiesResult
         && !propertiesResult.IsFail()
         && c.Sync()
-        && c.Commit() is var properties)
+        && c.Commit())
         {
-            return CreateSetTableProperties(keyword, properties);
+            return CreateSetTableProperties(keywordResult, propertiesResult);
         }
 
         return null;
@@ -123,14 +122,14 @@ public partial class HvParser : SqlParser
     {
         // SET comes from the base SQL token set and UNSET from the Hive token set. Both become the
         // same node type, and the node keeps the token it matched.
-        if (s is { c: var c } && c.MoveNext() && c.Value is { } setToken && setToken.Match(Miberia.AnsiSql.Parser.Tokens._SET, this, default(RObjectType)))
+        if (s is { c: var c } && c.MoveNext() && c.Value is { } setToken && setToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default(RObjectType)))
         {
             return ToSetUnsetKeyword(setToken);
         }
 
         // A fresh cursor is taken from s, so this check starts again at the token that failed as
         // SET.
-        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } unsetToken && unsetToken.Match(Tokens._UNSET, this, default(RObjectType)))
+        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } unsetToken && unsetToken.MλMatch(Tokens._UNSET, this, default(RObjectType)))
         {
             return ToSetUnsetKeyword(unsetToken);
         }
@@ -153,59 +152,59 @@ public partial class HvParser : SqlParser
         // neither. A missing keyword goes to CreateLoadData as null. Each alternative starts again
         // from the fragment with a new cursor, so a partial match in one does not move the others.
         if (s is { c: var c }
-        && c.MoveNext() && c.Value is { } load && load.Match(Tokens._LOAD, this, default(RObjectType))
-        && c.MoveNext() && c.Value is { } data && data.Match(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
-        && c.MoveNext() && c.Value is { } local && local.Match(Miberia.AnsiSql.Parser.Tokens._LOCAL, this, default(RObjectType))
-        && c.MoveNext() && c.Value is { } inpath && inpath.Match(Tokens._INPATH, this, default(RObjectType))
-        && c.Save() && Expression(in c.CreateFragment()) is var pathResult && !pathResult.IsFail() && c.Sync() && c.Commit() is var path
-        && c.MoveNext() && c.Value is { } overwrite && overwrite.Match(Miberia.AnsiSql.Parser.Tokens._OVERWRITE, this, default(RObjectType))
-        && c.MoveNext() && c.Value is { } into && into.Match(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
-        && c.MoveNext() && c.Value is { } table && table.Match(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
-        && c.Save() && Name(in c.CreateFragment()) is var nameResult && !nameResult.IsFail() && c.Sync() && c.Commit() is var tableName)
+        && c.MoveNext() && c.Value is { } load && load.MλMatch(Tokens._LOAD, this, default(RObjectType))
+        && c.MoveNext() && c.Value is { } data && data.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
+        && c.MoveNext() && c.Value is { } local && local.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOCAL, this, default(RObjectType))
+        && c.MoveNext() && c.Value is { } inpath && inpath.MλMatch(Tokens._INPATH, this, default(RObjectType))
+        && c.Save() && Expression(c.CreateFragment()) is var pathResult && !pathResult.IsFail() && c.Sync() && c.Commit()
+        && c.MoveNext() && c.Value is { } overwrite && overwrite.MλMatch(Miberia.AnsiSql.Parser.Tokens._OVERWRITE, this, default(RObjectType))
+        && c.MoveNext() && c.Value is { } into && into.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
+        && c.MoveNext() && c.Value is { } table && table.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
+        && c.Save() && Name(c.CreateFragment()) is var nameResult && !nameResult.IsFail() && c.Sync() && c.Commit())
         {
-            return CreateLoadData(load, data, local, inpath, path, overwrite, into, table, tableName);
+            return CreateLoadData(load, data, local, inpath, pathResult, overwrite, into, table, nameResult);
         }
 
         // This form has LOCAL but no OVERWRITE, so null goes in the overwrite slot.
         if (s is { c: var c2 }
-        && c2.MoveNext() && c2.Value is { } load2 && load2.Match(Tokens._LOAD, this, default(RObjectType))
-        && c2.MoveNext() && c2.Value is { } data2 && data2.Match(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
-        && c2.MoveNext() && c2.Value is { } local2 && local2.Match(Miberia.AnsiSql.Parser.Tokens._LOCAL, this, default(RObjectType))
-        && c2.MoveNext() && c2.Value is { } inpath2 && inpath2.Match(Tokens._INPATH, this, default(RObjectType))
-        && c2.Save() && Expression(in c2.CreateFragment()) is var pathResult2 && !pathResult2.IsFail() && c2.Sync() && c2.Commit() is var path2
-        && c2.MoveNext() && c2.Value is { } into2 && into2.Match(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
-        && c2.MoveNext() && c2.Value is { } table2 && table2.Match(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
-        && c2.Save() && Name(in c2.CreateFragment()) is var nameResult2 && !nameResult2.IsFail() && c2.Sync() && c2.Commit() is var tableName2)
+        && c2.MoveNext() && c2.Value is { } load2 && load2.MλMatch(Tokens._LOAD, this, default(RObjectType))
+        && c2.MoveNext() && c2.Value is { } data2 && data2.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
+        && c2.MoveNext() && c2.Value is { } local2 && local2.MλMatch(Miberia.AnsiSql.Parser.Tokens._LOCAL, this, default(RObjectType))
+        && c2.MoveNext() && c2.Value is { } inpath2 && inpath2.MλMatch(Tokens._INPATH, this, default(RObjectType))
+        && c2.Save() && Expression(c2.CreateFragment()) is var pathResult2 && !pathResult2.IsFail() && c2.Sync() && c2.Commit()
+        && c2.MoveNext() && c2.Value is { } into2 && into2.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
+        && c2.MoveNext() && c2.Value is { } table2 && table2.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
+        && c2.Save() && Name(c2.CreateFragment()) is var nameResult2 && !nameResult2.IsFail() && c2.Sync() && c2.Commit())
         {
-            return CreateLoadData(load2, data2, local2, inpath2, path2, null, into2, table2, tableName2);
+            return CreateLoadData(load2, data2, local2, inpath2, pathResult2, null, into2, table2, nameResult2);
         }
 
         // This form has OVERWRITE but no LOCAL, so null goes in the local slot.
         if (s is { c: var c3 }
-        && c3.MoveNext() && c3.Value is { } load3 && load3.Match(Tokens._LOAD, this, default(RObjectType))
-        && c3.MoveNext() && c3.Value is { } data3 && data3.Match(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
-        && c3.MoveNext() && c3.Value is { } inpath3 && inpath3.Match(Tokens._INPATH, this, default(RObjectType))
-        && c3.Save() && Expression(in c3.CreateFragment()) is var pathResult3 && !pathResult3.IsFail() && c3.Sync() && c3.Commit() is var path3
-        && c3.MoveNext() && c3.Value is { } overwrite3 && overwrite3.Match(Miberia.AnsiSql.Parser.Tokens._OVERWRITE, this, default(RObjectType))
-        && c3.MoveNext() && c3.Value is { } into3 && into3.Match(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
-        && c3.MoveNext() && c3.Value is { } table3 && table3.Match(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
-        && c3.Save() && Name(in c3.CreateFragment()) is var nameResult3 && !nameResult3.IsFail() && c3.Sync() && c3.Commit() is var tableName3)
+        && c3.MoveNext() && c3.Value is { } load3 && load3.MλMatch(Tokens._LOAD, this, default(RObjectType))
+        && c3.MoveNext() && c3.Value is { } data3 && data3.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
+        && c3.MoveNext() && c3.Value is { } inpath3 && inpath3.MλMatch(Tokens._INPATH, this, default(RObjectType))
+        && c3.Save() && Expression(c3.CreateFragment()) is var pathResult3 && !pathResult3.IsFail() && c3.Sync() && c3.Commit()
+        && c3.MoveNext() && c3.Value is { } overwrite3 && overwrite3.MλMatch(Miberia.AnsiSql.Parser.Tokens._OVERWRITE, this, default(RObjectType))
+        && c3.MoveNext() && c3.Value is { } into3 && into3.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
+        && c3.MoveNext() && c3.Value is { } table3 && table3.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
+        && c3.Save() && Name(c3.CreateFragment()) is var nameResult3 && !nameResult3.IsFail() && c3.Sync() && c3.Commit())
         {
-            return CreateLoadData(load3, data3, null, inpath3, path3, overwrite3, into3, table3, tableName3);
+            return CreateLoadData(load3, data3, null, inpath3, pathResult3, overwrite3, into3, table3, nameResult3);
         }
 
         // This is the bare form, LOAD DATA INPATH path INTO TABLE name, with both optional
         // keywords passed as null.
         if (s is { c: var c4 }
-        && c4.MoveNext() && c4.Value is { } load4 && load4.Match(Tokens._LOAD, this, default(RObjectType))
-        && c4.MoveNext() && c4.Value is { } data4 && data4.Match(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
-        && c4.MoveNext() && c4.Value is { } inpath4 && inpath4.Match(Tokens._INPATH, this, default(RObjectType))
-        && c4.Save() && Expression(in c4.CreateFragment()) is var pathResult4 && !pathResult4.IsFail() && c4.Sync() && c4.Commit() is var path4
-        && c4.MoveNext() && c4.Value is { } into4 && into4.Match(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
-        && c4.MoveNext() && c4.Value is { } table4 && table4.Match(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
-        && c4.Save() && Name(in c4.CreateFragment()) is var nameResult4 && !nameResult4.IsFail() && c4.Sync() && c4.Commit() is var tableName4)
+        && c4.MoveNext() && c4.Value is { } load4 && load4.MλMatch(Tokens._LOAD, this, default(RObjectType))
+        && c4.MoveNext() && c4.Value is { } data4 && data4.MλMatch(Miberia.AnsiSql.Parser.Tokens._DATA, this, default(RObjectType))
+        && c4.MoveNext() && c4.Value is { } inpath4 && inpath4.MλMatch(Tokens._INPATH, this, default(RObjectType))
+        && c4.Save() && Expression(c4.CreateFragment()) is var pathResult4 && !pathResult4.IsFail() && c4.Sync() && c4.Commit()
+        && c4.MoveNext() && c4.Value is { } into4 && into4.MλMatch(Miberia.AnsiSql.Parser.Tokens._INTO, this, default(RObjectType))
+        && c4.MoveNext() && c4.Value is { } table4 && table4.MλMatch(Miberia.AnsiSql.Parser.Tokens._TABLE, this, default(RObjectType))
+        && c4.Save() && Name(c4.CreateFragment()) is var nameResult4 && !nameResult4.IsFail() && c4.Sync() && c4.Commit())
         {
-            return CreateLoadData(load4, data4, null, inpath4, path4, null, into4, table4, tableName4);
+            return CreateLoadData(load4, data4, null, inpath4, pathResult4, null, into4, table4, nameResult4);
         }
 
         // No form matched, so the caller gets null rather than a failure result.

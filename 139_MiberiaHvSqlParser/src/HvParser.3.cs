@@ -42,11 +42,11 @@ namespace Miberia.Hv.Sql.Parser
 
 				// A missing PARTITION or "(" resets the cursor to the entry index and returns
 				// null, which callers treat as a failed optional clause.
-				if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._PARTITION, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
+				if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._PARTITION, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
 				Matched( c.Value ); __P_c_PARTITION = c.Value;
 				if ( !c.MoveNext() ) { c.Reset( __P_c_Index ); return null; }
 
-				if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._LPAR, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
+				if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._LPAR, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
 				Matched( c.Value ); __P_c_LPAR = c.Value;
 
 				c.Save();
@@ -59,7 +59,7 @@ namespace Miberia.Hv.Sql.Parser
 				c.Sync(); c.Commit();
 				if ( !c.MoveNext() ) { c.Reset( __P_c_Index ); return null; }
 
-				if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._RPAR, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
+				if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._RPAR, this, default( Matcher.RObjectType ) ))) { Failed( c.Value ); c.Reset( __P_c_Index ); return null; }
 				Matched( c.Value ); __P_c_RPAR = c.Value;
 
 				// Optional IF NOT EXISTS
@@ -137,7 +137,7 @@ namespace Miberia.Hv.Sql.Parser
 				else
 				{
 					c.Save();
-					if ( c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._OVERWRITE, this, default( Matcher.RObjectType ) ))
+					if ( c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._OVERWRITE, this, default( Matcher.RObjectType ) ))
 					{ Matched( c.Value ); __step = ModeMatched; }
 					else
 					{ Failed( c.Value ); __step = RetryWithInto; }
@@ -161,7 +161,7 @@ namespace Miberia.Hv.Sql.Parser
 						{
 							__LDFlag &= ~2u;
 							__pOpt_TABLE = __P_c_Table;
-							if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._TABLE, this, default( Matcher.RObjectType ) )))
+							if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._TABLE, this, default( Matcher.RObjectType ) )))
 							{ Failed( c.Value ); __step = RetryWithoutTable; break; }
 							Matched( c.Value );
 							__P_c_Table = c.Value;
@@ -252,7 +252,7 @@ namespace Miberia.Hv.Sql.Parser
 							// The INTO test reuses the token already under the cursor that failed
 							// to match OVERWRITE, with no MoveNext, so both modes compete for the
 							// same first token.
-							if ( c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._INTO, this, default( Matcher.RObjectType ) ))
+							if ( c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._INTO, this, default( Matcher.RObjectType ) ))
 							{ Matched( c.Value ); __step = ModeMatched; break; }
 							Failed( c.Value );
 						}
@@ -455,7 +455,7 @@ namespace Miberia.Hv.Sql.Parser
 				__P_c_Index = c.RootIndex;
 				if ( c.MoveNext() )
 				{
-					if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._USE, this, default( Matcher.RObjectType ) )))
+					if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._USE, this, default( Matcher.RObjectType ) )))
 					{
 						Failed( c.Value );
 					}
@@ -557,7 +557,7 @@ namespace Miberia.Hv.Sql.Parser
 				{
 					// "!" is accepted as a prefix operator ahead of the base prefixes; when it
 					// matches, the token becomes the operator and no base prefix is tried.
-					if (!(c.Value != null &&  c.Value.Match( AnsiSql.Parser.Tokens._EXCLAMATIONMARK, this, default( Matcher.RObjectType ) )))
+					if (!(c.Value != null &&  c.Value.MλMatch( AnsiSql.Parser.Tokens._EXCLAMATIONMARK, this, default( Matcher.RObjectType ) )))
 					{
 						Failed( c.Value );
 					}

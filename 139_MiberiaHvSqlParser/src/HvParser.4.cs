@@ -415,7 +415,7 @@ public partial class HvParser : SqlParser
 			start = c.c.RootIndex;
 			c.c.Save();
 			Fragment<Zenletia.Parsers.Coco.Token> fragment = c.c.CreateFragment();
-			if (!NullableFailTest.MλIsFail<bool>(ArgsListNoParenthesis(ref fragment, ref args, ref commas)))
+			if (!NullableFailTest.MλIsFail<bool>(ArgsListNoParenthesis(in fragment, out args, out commas)))
 			{
 				c.c.Sync();
 				if (!ReferenceFailTest.MλIsFail<IList<SqlArgumentBase>>(args))

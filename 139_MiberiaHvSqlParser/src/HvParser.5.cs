@@ -5,7 +5,7 @@ using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Hv.Sql.Ast;
-using static Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Matcher;
 using System.Collections.Generic;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;

@@ -10,18 +10,12 @@ using System;
 namespace Miberia.Hv.Sql.Parser {
     public partial class HvParser : SqlParser {
         /// <summary>
-        /// Shared by every parser instance; the To...Keyword helpers and ToSqlTypeAlias read it and
-        /// have no null check, so it must be assigned before any of them runs.
-        /// </summary>
-        static HvKeywordMapper mapper;
-
-        /// <summary>
         /// The node keeps every punctuation and keyword token of CLUSTERED BY (...) [SORTED BY
         /// (...)] INTO n BUCKETS. This lets the clause be rebuilt from the tree with its original
         /// layout. sortedBy may be null when no SORTED BY was written.
         /// </summary>
         protected virtual Miberia.Hv.Sql.Ast.HvClusteredBy CreateClusteredBy(Miberia.AnsiSql.AST.SqlClusterStart clusterStart, Token by, Token lpar, IList<Miberia.AnsiSql.AST.SqlExpr> elements, IList<Token> commas, Token rpar, Miberia.Hv.Sql.Ast.HvSortedBy sortedBy, Token into, Miberia.AnsiSql.AST.SqlLiteral numBuckets, Token buckets) {
-            return new Miberia.Hv.Sql.Ast.HvClusteredBy(clusterStart, ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lparen), ToCommaSeq(elements, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rparen), sortedBy, ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into), numBuckets, ToAtom(buckets, Miberia.Hv.Sql.Ast.Keyword.Buckets));
+            return new Miberia.Hv.Sql.Ast.HvClusteredBy(clusterStart, ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(elements, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), sortedBy, ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into), numBuckets, ToAtom(buckets, Miberia.Hv.Sql.Ast.Keyword.Buckets));
         }
 
         /// <summary>
@@ -29,7 +23,7 @@ namespace Miberia.Hv.Sql.Parser {
         /// columns, n-1 commas are expected, for example three columns and two commas.
         /// </summary>
         protected virtual Miberia.Hv.Sql.Ast.HvSortedBy CreateSortedBy(Token sorted, Token byToken, Token lparToken, IList<Miberia.AnsiSql.AST.SqlColumnNameElement> columns, IList<Token> commas, Token rparToken) {
-            return new Miberia.Hv.Sql.Ast.HvSortedBy(ToAtom(sorted, Miberia.Hv.Sql.Ast.Keyword.Sorted), ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lparen), ToCommaSeq(columns, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rparen));
+            return new Miberia.Hv.Sql.Ast.HvSortedBy(ToAtom(sorted, Miberia.Hv.Sql.Ast.Keyword.Sorted), ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By), ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -148,7 +142,7 @@ namespace Miberia.Hv.Sql.Parser {
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvWithSerdeProperties CreateWithSerdeProperties(Token with, Token serdeProperties, Miberia.AnsiSql.AST.SqlParenthesizedExpr properties) {
-            return new Miberia.Hv.Sql.Ast.HvWithSerdeProperties(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(serdeProperties, Miberia.Hv.Sql.Ast.Keyword.SerdeProperties), properties);
+            return new Miberia.Hv.Sql.Ast.HvWithSerdeProperties(ToAtom(with, Miberia.AnsiSql.AST.Keyword.With), ToAtom(serdeProperties, Miberia.Hv.Sql.Ast.Keyword.Serdeproperties), properties);
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvStoredAsFileType CreateStoredAsOption(Token storedAsOption) {
@@ -156,7 +150,7 @@ namespace Miberia.Hv.Sql.Parser {
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvInputFormat CreateInputFormat(Token inputFormat, Miberia.AnsiSql.AST.SqlLiteral inputClassName, Token outputFormat, Miberia.AnsiSql.AST.SqlLiteral outputClassName) {
-            return new Miberia.Hv.Sql.Ast.HvInputFormat(ToAtom(inputFormat, Miberia.Hv.Sql.Ast.Keyword.InputFormat), inputClassName, ToAtom(outputFormat, Miberia.Hv.Sql.Ast.Keyword.OutputFormat), outputClassName);
+            return new Miberia.Hv.Sql.Ast.HvInputFormat(ToAtom(inputFormat, Miberia.Hv.Sql.Ast.Keyword.Inputformat), inputClassName, ToAtom(outputFormat, Miberia.Hv.Sql.Ast.Keyword.Outputformat), outputClassName);
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvStoredByBody CreateStoredByBody(Miberia.AnsiSql.AST.SqlLiteral className, Miberia.Hv.Sql.Ast.HvWithSerdeProperties withSerdeProperties) {
@@ -176,7 +170,7 @@ namespace Miberia.Hv.Sql.Parser {
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvSetUnsetSerdeProperties CreateSetUnsetSerdeproperties(Token setunset, Token serdeproperties, Miberia.AnsiSql.AST.SqlParenthesizedExpr props) {
-            return new Miberia.Hv.Sql.Ast.HvSetUnsetSerdeProperties(ToSetUnsetKeyword(setunset), ToAtom(serdeproperties, Miberia.Hv.Sql.Ast.Keyword.SerdeProperties), props);
+            return new Miberia.Hv.Sql.Ast.HvSetUnsetSerdeProperties(ToSetUnsetKeyword(setunset), ToAtom(serdeproperties, Miberia.Hv.Sql.Ast.Keyword.Serdeproperties), props);
         }
 
         /// <summary>
@@ -189,7 +183,7 @@ namespace Miberia.Hv.Sql.Parser {
                 return CreateAsSubqueryClause(columnList, ass, subQuery, dataFilling);
             }
             // Options are kept in parse order because ToSeq receives the list unchanged.
-            return new HvAsSelectTableContent(columnList, tableOptions.ToSeq(), ToAtom(ass, Miberia.AnsiSql.AST.Keyword.As), subQuery, dataFilling);
+            return new HvAsSelectTableContent(columnList, tableOptions.ToSeq(), ToAtom(ass, Miberia.AnsiSql.AST.Keyword.Aas), subQuery, dataFilling);
         }
 
         /// <summary>
@@ -228,7 +222,7 @@ namespace Miberia.Hv.Sql.Parser {
         /// ARRAY&lt;MAP&lt;...&gt;&gt; therefore each carry their own bracket pair.
         /// </summary>
         protected virtual Miberia.Hv.Sql.Ast.HvDataTypeArray CreateDataTypeArray(Token ltype, IList<Miberia.AnsiSql.AST.SqlDataType> types, IList<Token> commas, Token rtype) {
-            return new Miberia.Hv.Sql.Ast.HvDataTypeArray(ToAtom(ltype, Miberia.AnsiSql.AST.Punctuator.Less), ToCommaSeq(types, commas), ToAtom(rtype, Miberia.AnsiSql.AST.Punctuator.Greater));
+            return new Miberia.Hv.Sql.Ast.HvDataTypeArray(ToAtom(ltype, Miberia.AnsiSql.AST.Punctuator.Ltype), ToCommaSeq(types, commas), ToAtom(rtype, Miberia.AnsiSql.AST.Punctuator.Rtype));
         }
 
         /// <summary>
@@ -258,7 +252,7 @@ namespace Miberia.Hv.Sql.Parser {
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvReplaceProcedureStart CreateReplaceProcedureStart(Token replace, Token procedure) {
-            return new Miberia.Hv.Sql.Ast.HvReplaceProcedureStart(ToAtom(replace, Miberia.AnsiSql.AST.Keyword.Replace), ToProcedureProcKeyword(procedure));
+            return new Miberia.Hv.Sql.Ast.HvReplaceProcedureStart(ToAtom(replace, Miberia.AnsiSql.AST.Keyword.REPLACE), ToProcedureProcKeyword(procedure));
         }
 
         /// <summary>
@@ -285,7 +279,7 @@ namespace Miberia.Hv.Sql.Parser {
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvReplaceFunctionStart CreateReplaceFunctionStart(Token replace, Token function, IList<Miberia.AnsiSql.AST.SqlStartOption> options) {
-            return new Miberia.Hv.Sql.Ast.HvReplaceFunctionStart(ToAtom(replace, Miberia.AnsiSql.AST.Keyword.Replace), ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function), options.ToSeq());
+            return new Miberia.Hv.Sql.Ast.HvReplaceFunctionStart(ToAtom(replace, Miberia.AnsiSql.AST.Keyword.REPLACE), ToAtom(function, Miberia.AnsiSql.AST.Keyword.Function), options.ToSeq());
         }
 
         /// <summary>
@@ -301,7 +295,7 @@ namespace Miberia.Hv.Sql.Parser {
         /// as the As keyword.
         /// </summary>
         protected virtual Miberia.Hv.Sql.Ast.HvLocalVariableDeclareSingleLine CreateLocalVariableDeclareSingleLine(Miberia.AnsiSql.AST.SqlNameList names, Token ass, Miberia.AnsiSql.AST.SqlTypeAttribute type, Miberia.AnsiSql.AST.SqlLocalVariableAssignExpression localVariableAssignExpression) {
-            return new Miberia.Hv.Sql.Ast.HvLocalVariableDeclareSingleLine(names, ToAtom(ass, Miberia.AnsiSql.AST.Keyword.As), type, localVariableAssignExpression);
+            return new Miberia.Hv.Sql.Ast.HvLocalVariableDeclareSingleLine(names, ToAtom(ass, Miberia.AnsiSql.AST.Keyword.Aas), type, localVariableAssignExpression);
         }
 
         protected virtual Miberia.Hv.Sql.Ast.HvSetStatement CreateSetStatement(Token set, IList<Miberia.Hv.Sql.Ast.HvSetItem> items, IList<Token> commas) {

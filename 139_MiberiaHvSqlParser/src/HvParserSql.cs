@@ -23,13 +23,13 @@ namespace Miberia.Hv.Sql.Parser
 		CreateLocalVariableSetParen(Token lpar, SqlNameList names, Token rpar, Token assi, Token lpar2, IList<SqlExpr> items, IList<Token> commas, Token rpar2)
 		{
             return new HvLocalVariableSetParen(
-						ToAtom(lpar, Punctuator.OpenParen), 
+						ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), 
 						names,
-                        ToAtom(rpar, Punctuator.CloseParen), 
+                        ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), 
                         ToAtom(assi, Operator.Equals), 
-	                    ToAtom(lpar2, Punctuator.OpenParen), 
+	                    ToAtom(lpar2, Miberia.AnsiSql.AST.Punctuator.Lpar), 
 						ToCommaSeq(items, commas),
-                        ToAtom(rpar2, Punctuator.CloseParen)
+                        ToAtom(rpar2, Miberia.AnsiSql.AST.Punctuator.Rpar)
 						);
 		}
 
@@ -43,10 +43,10 @@ namespace Miberia.Hv.Sql.Parser
 		CreateAllocateCursorDB2(Token allocate, SqlName cursorname, Token cursor, Token _for, HvAllocateCursorProcedureOrResult pr, SqlName locatername)
 		{
 			return new HvAllocateCursor(
-				ToAtom(allocate, HvKeyword.ALLOCATE),
+				ToAtom(allocate, Ast.Keyword.Allocate),
                 cursorname,
-				ToAtom(cursor, HvKeyword.CURSOR),
-				ToAtom(_for, HvKeyword.FOR),
+				ToAtom(cursor, Ast.Keyword.Cursor),
+				ToAtom(_for, Ast.Keyword.For),
 				pr,
 				locatername
 				);
@@ -55,13 +55,13 @@ namespace Miberia.Hv.Sql.Parser
 		protected virtual HvAllocateCursorProcedure 
 		CreateAllocateCursorProcedure(Token procedure)
 		{
-			return new HvAllocateCursorProcedure(ToAtom(procedure, HvKeyword.PROCEDURE));
+			return new HvAllocateCursorProcedure(ToAtom(procedure, Ast.Keyword.Procedure));
 		}
 
 		protected virtual HvAllocateCursorResult 
 		CreateAllocateCursorResult(Token result, Token set)
 		{
-			return new HvAllocateCursorResult(ToAtom(result, HvKeyword.RESULT), ToAtom(set, HvKeyword.SET));
+			return new HvAllocateCursorResult(ToAtom(result, Ast.Keyword.Result), ToAtom(set, Ast.Keyword.Set));
 		}
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Miberia.Hv.Sql.Parser
         protected virtual ISqlTopLevelStatement
         CreateCursorDeclare(Token tkDeclare, SqlName name, SqlCursorProperties cp, Token tkFor, Token asoris, SqlCursorSetQueryOrName setQueryOrName, SqlExpr expr)
         {
-            return new Miberia.Hv.Sql.Ast.HvCursorDeclare(ToAtom(tkDeclare, SqlKeyword.DECLARE), name, cp, ToAtom(tkFor, SqlKeyword.FOR), ToAsOrIsKeyword(asoris), setQueryOrName, expr, Option.Empty);
+            return new Miberia.Hv.Sql.Ast.HvCursorDeclare(ToAtom(tkDeclare, Miberia.AnsiSql.AST.Keyword.Declare), name, cp, ToAtom(tkFor, Miberia.AnsiSql.AST.Keyword.For), ToAsOrIsKeyword(asoris), setQueryOrName, expr, Option.Empty);
         }
 
 	    protected virtual ISqlTopLevelStatement
@@ -79,7 +79,7 @@ namespace Miberia.Hv.Sql.Parser
 	    {
 	        // The cursor name goes through ToReferencedName because OPEN refers to a cursor that
 	        // already exists rather than declaring one.
-	        return new HvOpenStatement(ToAtom(tkOpen, SqlKeyword.OPEN), ToReferencedName(name), ToAtom(tkf, HvKeyword.FOR), queryorexpr, Option.Empty);
+	        return new HvOpenStatement(ToAtom(tkOpen, Miberia.AnsiSql.AST.Keyword.Open), ToReferencedName(name), ToAtom(tkf, Ast.Keyword.For), queryorexpr, Option.Empty);
 	    }
 	    protected virtual HvQuery
 	    CreateCursorQuery(ISqlQuery query)
@@ -101,7 +101,7 @@ namespace Miberia.Hv.Sql.Parser
             // unchanged.
             if (op.kind == Miberia.AnsiSql.Parser.Tokens._EXCLAMATIONMARK)
             {
-                return new Ast.HvNotSymbolOperator(ToAtom(op, HvOperator.NOTSYMBOL), expr);
+                return new Ast.HvNotSymbolOperator(ToAtom(op, Ast.Operator.NotSymbol), expr);
             }
             return base.ToUnaryOperation(op, expr);
         }
@@ -115,7 +115,7 @@ namespace Miberia.Hv.Sql.Parser
 		{
 			return new Ast.HvTypeAttributeAccess(
 				name, 
-				ToAtom(perc, Punctuator.Period),
+				ToAtom(perc, Miberia.AnsiSql.AST.Punctuator.Percent),
 				ToRowTypeTypeKeyword(rowTypeType)
 				);
 		}
@@ -142,7 +142,7 @@ namespace Miberia.Hv.Sql.Parser
 		{
 			return new Ast.HvCursorNameAttribute(
 				name, 
-				ToAtom(perc, Punctuator.Period),
+				ToAtom(perc, Miberia.AnsiSql.AST.Punctuator.Percent),
 				ToCursorAttributeKeyword(attribute)
 				);
 		}
@@ -166,15 +166,15 @@ namespace Miberia.Hv.Sql.Parser
 
         protected virtual Ast.HvUseDatabase CreateUseDatabase(Token tkuse, SqlName name)
         {
-            return new Ast.HvUseDatabase(ToAtom(tkuse, SqlKeyword.USE), name);
+            return new Ast.HvUseDatabase(ToAtom(tkuse, Miberia.AnsiSql.AST.Keyword.Use), name);
         }
 
 		protected virtual Ast.HvForClause CreateForClause(Token tkfor, Token tkall, Token tkcolumns, SqlNameList nameList)
 		{
 			return new Ast.HvForClause(
-				ToAtom(tkfor, SqlKeyword.FOR), 
-				ToAtom(tkall, SqlKeyword.ALL), 
-				ToAtom(tkcolumns, SqlKeyword.COLUMNS), 
+				ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), 
+				ToAtom(tkall, Miberia.AnsiSql.AST.Keyword.All), 
+				ToAtom(tkcolumns, Miberia.AnsiSql.AST.Keyword.Columns), 
 				nameList
 			);
 		}
@@ -183,8 +183,8 @@ namespace Miberia.Hv.Sql.Parser
 		{
 			return new Ast.HvComputeStatistics
 				(
-					ToAtom(tkcompute, SqlKeyword.COMPUTE), 
-					ToAtom(tkstatistics, SqlKeyword.STATISTICS), 
+					ToAtom(tkcompute, Miberia.AnsiSql.AST.Keyword.Compute), 
+					ToAtom(tkstatistics, Miberia.AnsiSql.AST.Keyword.Statistics), 
 					forClause
 				);
 		}
@@ -193,8 +193,8 @@ namespace Miberia.Hv.Sql.Parser
 		{
 			return new Ast.HvComputeStats
 				(
-					ToAtom(tkcompute, SqlKeyword.COMPUTE), 
-					ToAtom(tkstats, HvKeyword.STATS), 
+					ToAtom(tkcompute, Miberia.AnsiSql.AST.Keyword.Compute), 
+					ToAtom(tkstats, Ast.Keyword.Stats), 
 					name, 
 					columnNameList, 
 					tableSampleClause
@@ -203,21 +203,21 @@ namespace Miberia.Hv.Sql.Parser
 
 		protected virtual Ast.HvAnalyzeTable CreateAnalyzeTable(Token tkanalyze, Token tktable, SqlName name, Ast.HvPartitionClause partitionClause, Ast.HvComputeStatistics computeStatistics)
 		{
-            return new Ast.HvAnalyzeTable(ToAtom(tkanalyze, SqlKeyword.ANALYZE),
-                                      ToAtom(tktable, SqlKeyword.TABLE),
+            return new Ast.HvAnalyzeTable(ToAtom(tkanalyze, Miberia.AnsiSql.AST.Keyword.Analyze),
+                                      ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.Table),
                                       name, partitionClause, computeStatistics);
 		}
 
 		protected virtual HvRefresh CreateRefresh(Token tkRefresh, SqlName name, HvPartitionClause partitionClause)
 		{
-			return new HvRefresh(ToAtom(tkRefresh, SqlKeyword.REFRESH),
+			return new HvRefresh(ToAtom(tkRefresh, Miberia.AnsiSql.AST.Keyword.Refresh),
 				name, partitionClause);
 		}
 
 		protected virtual HvInvalidateMetadata CreateInvalidateMetadata(Token tkinvalidate, Token tkmetadata, SqlName name)
 		{
-			return new HvInvalidateMetadata(ToAtom(tkinvalidate, HvKeyword.INVALIDATE),
-				ToAtom(tkmetadata, HvKeyword.METADATA),
+			return new HvInvalidateMetadata(ToAtom(tkinvalidate, Ast.Keyword.Invalidate),
+				ToAtom(tkmetadata, Ast.Keyword.Metadata),
 				name);
 		}
 
@@ -226,8 +226,8 @@ namespace Miberia.Hv.Sql.Parser
 			SqlLimitClause limitClause)
 		{
 			// The PARTITIONS token is recorded with the PARTITION keyword kind.
-			return new HvShowPartitions(ToAtom(tkshow, SqlKeyword.SHOW),
-				ToAtom(tkpartitions, SqlKeyword.PARTITION), 
+			return new HvShowPartitions(ToAtom(tkshow, Miberia.AnsiSql.AST.Keyword.Show),
+				ToAtom(tkpartitions, Miberia.AnsiSql.AST.Keyword.Partition), 
 				name, 
 				partitionClause, 
 				whereClause, 
@@ -241,8 +241,8 @@ namespace Miberia.Hv.Sql.Parser
 		/// </summary>
 		protected virtual HvLateralView CreateLateralView(Token tklateral, Token tkview, SqlExpr expr, SqlName name, IList<SqlAsClause> asClauses, IList<Token> commas)
 		{
-			return new HvLateralView(ToAtom(tklateral, SqlKeyword.LATERAL), 
-				ToAtom(tkview, SqlKeyword.VIEW),
+			return new HvLateralView(ToAtom(tklateral, Miberia.AnsiSql.AST.Keyword.Lateral), 
+				ToAtom(tkview, Miberia.AnsiSql.AST.Keyword.View),
 				expr,
 				name,
 				ToCommaSeq(asClauses, commas)
@@ -283,9 +283,9 @@ namespace Miberia.Hv.Sql.Parser
 		CreateDescribeDatabase(Token tkDescribe, Token keyword, Token tkExtended, SqlName name)
 		{
 			return new HvDescribeDatabase(
-				ToAtom(tkDescribe, SqlKeyword.DESCRIBE),
+				ToAtom(tkDescribe, Miberia.AnsiSql.AST.Keyword.Describe),
 				ToDatabaseSchemaKeyword(keyword),
-				ToAtom(tkExtended, HvKeyword.EXTENDED),
+				ToAtom(tkExtended, Ast.Keyword.Extended),
 				name
 				);
 		}
@@ -294,7 +294,7 @@ namespace Miberia.Hv.Sql.Parser
 		CreateDescribeTable(Token tkDescribe, Token keyword, SqlName tableName, HvPartitionClause partitionClause, SqlName columnName)
 		{
 			return new HvDescribeTable(
-				ToAtom(tkDescribe, SqlKeyword.DESCRIBE),
+				ToAtom(tkDescribe, Miberia.AnsiSql.AST.Keyword.Describe),
 				ToExtendedFormattedKeyword(keyword), 
 				tableName, 
 				partitionClause, 
@@ -311,8 +311,8 @@ namespace Miberia.Hv.Sql.Parser
 		{
 			return new HvJvmBooleanFlag(
 				sign,
-				ToAtom(doubleX, HvKeyword.AUX),
-				ToAtom(colon, Punctuator.Colon),
+				ToAtom(doubleX, Ast.Keyword.DoubleX),
+				ToAtom(colon, Miberia.AnsiSql.AST.Punctuator.Colon),
 				booleanStatus,
 				flagName
 				);
@@ -333,8 +333,8 @@ namespace Miberia.Hv.Sql.Parser
 		CreateIgnoreProtection(Token tkIgnore, Token tkProtection)
 		{
 			return new HvIgnoreProtection(
-				ToAtom(tkIgnore, SqlKeyword.IGNORE),
-				ToAtom(tkProtection, HvKeyword.PROTECTION)
+				ToAtom(tkIgnore, Miberia.AnsiSql.AST.Keyword.Ignore),
+				ToAtom(tkProtection, Ast.Keyword.Protection)
 				);
 		}
 
@@ -346,11 +346,11 @@ namespace Miberia.Hv.Sql.Parser
 		CreateDropPartition(Token tkDrop, SqlIfNotExists ifNotExists, IList<HvPartitionClause> values, IList<Token> commas0, HvIgnoreProtection ignoreProtection, Token tkPurge)
 		{
 			return new HvDropPartition(
-				ToAtom(tkDrop, SqlKeyword.DROP),
+				ToAtom(tkDrop, Miberia.AnsiSql.AST.Keyword.Drop),
 				ifNotExists,
 				ToCommaSeq(values, commas0),
 				ignoreProtection,
-				ToAtom(tkPurge, SqlKeyword.PURGE)
+				ToAtom(tkPurge, Miberia.AnsiSql.AST.Keyword.Purge)
 				);
 		}
 		
@@ -374,7 +374,7 @@ namespace Miberia.Hv.Sql.Parser
 
 		protected HvGlobalStartOption CreateGlobalStartOption(Token globalKeyword)
 		{
-			return new HvGlobalStartOption(ToAtom(globalKeyword, SqlKeyword.GLOBAL));
+			return new HvGlobalStartOption(ToAtom(globalKeyword, Miberia.AnsiSql.AST.Keyword.Global));
 		}
 
         /// <summary>
@@ -435,14 +435,14 @@ namespace Miberia.Hv.Sql.Parser
 		CreateLoadData(Token load, Token data, Token local, Token inpath, SqlExpr filePath, Token overwrite, Token into, Token table, SqlName tableName)
 		{
 			return new HvLoadData(
-				ToAtom(load, HvKeyword.LOAD),
-				ToAtom(data, SqlKeyword.DATA),
-				ToAtom(local, SqlKeyword.LOCAL),
-				ToAtom(inpath, HvKeyword.INPATH),
+				ToAtom(load, Ast.Keyword.Load),
+				ToAtom(data, Miberia.AnsiSql.AST.Keyword.Data),
+				ToAtom(local, Miberia.AnsiSql.AST.Keyword.Local),
+				ToAtom(inpath, Ast.Keyword.Inpath),
 				filePath,
-				ToAtom(overwrite, SqlKeyword.OVERWRITE),
-				ToAtom(into, SqlKeyword.INTO),
-				ToAtom(table, SqlKeyword.TABLE),
+				ToAtom(overwrite, Miberia.AnsiSql.AST.Keyword.Overwrite),
+				ToAtom(into, Miberia.AnsiSql.AST.Keyword.Into),
+				ToAtom(table, Miberia.AnsiSql.AST.Keyword.Table),
 				ToReferencedName(tableName)
 				);
 		}
@@ -452,9 +452,14 @@ namespace Miberia.Hv.Sql.Parser
         /// the token text is. The bitwise helper always tags the operator as BITWISEAND, so its
         /// caller must pass only that operator.
         /// </summary>
-        protected SqlExpr CreateIntegerDivision(SqlExpr left, Token oper, SqlExpr right) { return new HvDivExpr(left, this.ToAtom(oper, HvOperator.Divide), right); }
-        protected SqlExpr CreateBitwiseExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvBitwiseExpr(left, this.ToAtom(oper, HvOperator.BITWISEAND), right); }
-        protected SqlExpr CreateDoubleEqualExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvDoubleEqlExpr(left, this.ToAtom(oper, HvOperator.DOUBLEEQUAL), right); }
-        protected SqlExpr CreateHvEquals(SqlExpr left, Token oper, SqlExpr right) { return new HvEqualExpr(left, this.ToAtom(oper, HvOperator.HVEQUAL), right); }
+        protected SqlExpr CreateIntegerDivision(SqlExpr left, Token oper, SqlExpr right) { return new HvDivExpr(left, this.ToAtom(oper, Ast.Operator.Div), right); }
+        protected SqlExpr CreateBitwiseExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvBitwiseExpr(left, this.ToAtom(oper, Ast.Operator.Caret), right); }
+        protected SqlExpr CreateDoubleEqualExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvDoubleEqlExpr(left, this.ToAtom(oper, Ast.Operator.DoubleEqual), right); }
+        protected SqlExpr CreateHvEquals(SqlExpr left, Token oper, SqlExpr right) { return new HvEqualExpr(left, this.ToAtom(oper, Ast.Operator.Equals), right); }
+        // Added: the two builders HvParser.MultiplicativeExpression (HvParser.14.cs) calls but the first
+        // commit does not hold; REGEXP builds its Hive node, and % the remainder node the base parser
+        // builds for it.
+        protected SqlExpr CreateRegexpExpr(SqlExpr left, Token oper, SqlExpr right) { return new HvRegexp(left, this.ToAtom(oper, Ast.Operator.Regexp), right); }
+        protected SqlExpr CreateRemainderExpr(SqlExpr left, Token oper, SqlExpr right) { return CreateMultiplicativeExpr(left, oper, right); }
 	}
 }

@@ -1,25 +1,17 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Reflection;
 using Zenletia.Matchine.Runtime.Matcher;   
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Storage;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common;
-using Zenletia.Common.Catalog;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Reflection;
-using Zenletia.Common.Tools.Matcher;
-using Zenletia.Common.Tools.Matcher.Member;
 using Miberia.AnsiSql.Parser;
 using Miberia.Hv.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using AstTools = Zenletia.Common.Tools.AbstractAst;
 
 namespace Miberia.Hv.Sql.Parser
 {

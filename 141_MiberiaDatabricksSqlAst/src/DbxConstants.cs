@@ -75,6 +75,9 @@ namespace Miberia.Databricks.Sql.Ast
     /// </summary>
     public class DbxLanguageServices : LanguageServices
     {
+        public static DbxLanguageServices Instance;
+        internal static Nil InitToken;
+
         static DbxLanguageServices()
         {
             // Instance is set before Init runs, so anything Init reaches through Instance already

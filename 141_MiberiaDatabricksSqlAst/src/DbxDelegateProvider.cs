@@ -11,7 +11,7 @@ using Zenletia.Common.Visitor;
 /// </summary>
 [DelegateProviderBase.DelegateProviderRootAttribute(3, 7)]
 [ExcludeFromCodeCoverage]
-public abstract class DbxDelegateProvider<TContext> : Spark.Sql.Ast.SparkDelegateProvider<TContext>
+public abstract class DbxDelegateProvider<TContext> : Spark.Sql.Ast.SparkDelegateProvider<TContext> where TContext : class
 {
 		protected DbxDelegateProvider() : base(DbxLanguageServices.Instance) { }
 

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -355,6 +355,18 @@ namespace Miberia.Databricks.Sql.Ast
                 get { return uniqueKey; }
             }
 
+            // Added: the writing half the serializer lacked; it writes the members in the slot
+            // order CreateObject reads them.
+            protected override void WriteChildren(DbxDeltaTableReference node, SerializerContext ctx)
+            {
+                ctx.Write(node.TableOrQuery);
+                ctx.Write(node.VersionOrTimestamp);
+                ctx.Write(node.Aas);
+                ctx.Write(node.Of);
+                ctx.Write(node.VersionExpression);
+                node.Options.Serialize(ctx);
+            }
+
             /// <summary>
             /// Members are read in slot order and cast to their member types. A stream written in
             /// another order fails these casts or builds a wrong node.
@@ -375,6 +387,19 @@ namespace Miberia.Databricks.Sql.Ast
         [ExcludeFromCodeCoverage]
         public partial class Builder : CompoundBuilder<DbxDeltaTableReference>
         {
+            // Added: the constructor the builder lacked (NodeFactory.CreateBuilder calls it); it
+            // starts from the origin's members.
+            public Builder(DbxDeltaTableReference origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    this.tableOrQuery.Value = origin.TableOrQuery;
+                    this.versionOrTimestamp = origin.VersionOrTimestamp;
+                    this.versionExpression.Value = origin.VersionExpression;
+                    this.options = origin.Options;
+                }
+            }
+
             public override int TypeId
             {
                 get { return DbxConstants.DeltaTableReference; }

@@ -39,7 +39,7 @@ namespace Miberia.Databricks.Sql.Ast {
         [ExcludeFromCodeCoverage]
         public DbxDeltaTableReference DeltaTableReference(SqlName tableOrQuery, DbxVersionOrTimestampKeyword versionOrTimestamp,
             SqlExpr versionExpression, Sequence<ISqlTableFactorOption> options = null, Comments comments = default) =>
-            CreateDeltaTableReference(tableOrQuery, versionOrTimestamp, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments), versionExpression, options ?? Sequence<ISqlTableFactorOption>.Empty);
+            CreateDeltaTableReference(tableOrQuery, versionOrTimestamp, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments), versionExpression, options ?? Sequence<ISqlTableFactorOption>.Empty);
 
         [ExcludeFromCodeCoverage]
         internal DbxDeltaTableReference CreateDeltaTableReference(SqlName tableOrQuery, DbxVersionOrTimestampKeyword versionOrTimestamp,
@@ -58,18 +58,18 @@ namespace Miberia.Databricks.Sql.Ast {
         /// CreateEmitMetadata.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        public DbxOperator Operator(Operator kind, Comments comments = default) => new(kind, CreateEmitMetadata(DbxLanguageServices.Instance, comments));
+        public DbxOperator Operator(Operator kind, Comments comments = default) => new(kind, ref CreateEmitMetadata(DbxLanguageServices.Instance, comments, out EmitMetadata md));
 
         [ExcludeFromCodeCoverage]
-        public DbxPunctuator Punctuator(Punctuator kind, Comments comments = default) => new(kind, CreateEmitMetadata(DbxLanguageServices.Instance, comments));
+        public DbxPunctuator Punctuator(Punctuator kind, Comments comments = default) => new(kind, ref CreateEmitMetadata(DbxLanguageServices.Instance, comments, out EmitMetadata md));
 
         [ExcludeFromCodeCoverage]
-        public DbxTypeAliasKeyword TypeAliasKeyword(DbxTypeAlias kind, Comments comments = default) => new(kind, CreateEmitMetadata(DbxLanguageServices.Instance, comments));
+        public DbxTypeAliasKeyword TypeAliasKeyword(DbxTypeAlias kind, Comments comments = default) => new(kind, ref CreateEmitMetadata(DbxLanguageServices.Instance, comments, out EmitMetadata md));
 
         [ExcludeFromCodeCoverage]
-        public DbxVersionOrTimestampKeyword VersionOrTimestampKeyword(VersionOrTimestamp kind, Comments comments = default) => new(kind, CreateEmitMetadata(DbxLanguageServices.Instance, comments));
+        public DbxVersionOrTimestampKeyword VersionOrTimestampKeyword(VersionOrTimestamp kind, Comments comments = default) => new(kind, ref CreateEmitMetadata(DbxLanguageServices.Instance, comments, out EmitMetadata md));
 
         [ExcludeFromCodeCoverage]
-        public DbxKeyword Keyword(Keyword kind, Comments comments = default) => new(kind, CreateEmitMetadata(DbxLanguageServices.Instance, comments));
+        public DbxKeyword Keyword(Keyword kind, Comments comments = default) => new(kind, ref CreateEmitMetadata(DbxLanguageServices.Instance, comments, out EmitMetadata md));
     }
 }

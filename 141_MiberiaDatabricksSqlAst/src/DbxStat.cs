@@ -146,7 +146,7 @@ namespace Miberia.Databricks.Sql.Ast
             // A null flag keeps the current semicolon, true adds a fresh one and false removes it.
             // For example, Copy(semicolon: false) on "SELECT 1;" gives "SELECT 1".
             Option<SqlPunctuator> newSemicolon = semicolon.HasValue
-                ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Semicolon : (Option<SqlPunctuator>)Option.Empty)
+                ? (semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Semicolon : (Option<SqlPunctuator>)Option.Empty)
                 : Semicolon;
             // A null statement argument keeps the existing one.
             DbxStat copy = DbxEmit.Instance.CreateStat(stat ?? Stat, newSemicolon);

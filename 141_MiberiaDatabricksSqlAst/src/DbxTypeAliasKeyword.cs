@@ -13,12 +13,12 @@ namespace Miberia.Databricks.Sql.Ast
     {
         private static readonly int nodeIndex = Atom.GetNodeIndex();
         internal DbxTypeAliasKeyword(string text, DbxTypeAlias kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
 
         internal DbxTypeAliasKeyword(DbxTypeAlias kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
 

@@ -4,10 +4,11 @@ using Zenletia.Parsers.Coco;
 using Zenletia.Parsers.Coco.Buffers;
 using Miberia.Hv.Script.Ast;
 using System.Collections.Generic;
+using Miberia.Common.Collections;
 
 namespace Miberia.Hv.Script.Parser;
 
-internal class CommentsFilter(HvsParser parser) : Zenletia.Common.Tools.Parser.CommentsFilter(parser, enterAsUpper: false)
+internal class CommentsFilter(HvsParser parser) : Zenletia.Common.Tools.Parser.CommentsFilter(parser, false)
 {
     private const int BlockCommentPart = 20001;
     private const int BlockCommentEnd = 20000;
@@ -41,25 +42,25 @@ internal class CommentsFilter(HvsParser parser) : Zenletia.Common.Tools.Parser.C
                     // token.
                     if (blockParts == null || blockParts.Count == 0)
                     {
-                        Comments().Add(CreateBlockComment(new[] { (tk.val, CreateLocationInfo(tk, out _)) }, 0u));
+                        Comments().Add(CreateBlockComment(new[] { (tk.val, CreateLocationInfo(tk, out _)) }));
                     }
                     else
                     {
                         blockParts.Add((tk.val, CreateLocationInfo(tk, out _)));
-                        Comments().Add(CreateBlockComment(blockParts.ToArray(), 0u));
+                        Comments().Add(CreateBlockComment(blockParts.ToArray()));
                         // Cleared rather than set to null so the list can be reused for the next
                         // block comment within the same run of comment tokens.
                         blockParts.Clear();
                     }
                     break;
-                case Tokens._COMMENT_LINE:
+                case Tokens.LINECOMMENT:
                     {
                         LocationInfo value3;
                         LocationInfo locationInfo3 = CreateLocationInfo(tk, out value3);
-                        Comments().Add(CreateLineComment(tk.val, in locationInfo3));
+                        Comments().Add(CreateLineComment(tk.val, locationInfo3));
                         break;
                     }
-                case Tokens._COMMENT_LINE_IF:
+                case Tokens.SPECIALWHITESPACECOMMENT:
                     // Conditional line comments are kept as whitespace nodes instead of comments,
                     // with their text normalized to ASCII.
                     Comments().Add(new HvsWhitespace(SpecialWhitespace.NormalizeToAscii(tk.val), CreateLocationInfo(tk, out _)));
@@ -70,7 +71,7 @@ internal class CommentsFilter(HvsParser parser) : Zenletia.Common.Tools.Parser.C
                     return true;
             }
         }
-        while (scanner.Next(out tk));
+        while (scanner.Next(ref tk));
         // Reached only when the scanner runs out while still reading comments.
         return false;
         Miberia.Common.Collections.ArrayList<IComment> Comments() => comments ??= new Miberia.Common.Collections.ArrayList<IComment>();
@@ -88,10 +89,10 @@ internal class CommentsFilter(HvsParser parser) : Zenletia.Common.Tools.Parser.C
         int i = 0;
         int count = comments.Count;
         AstLocatorToken locatorToken = GetLocatorToken();
-        Location location = default(Location);
+        FullLocation location = default(FullLocation);
         // Keeps the leading comments that start before the offset; the first comment at or past
         // it, or one with no resolvable location, starts the tail that is dropped.
-        while (i < count && comments[i].GetLocation(locatorToken, ref location) && !(location.Offset1 >= offset))
+        while (i < count && comments[i].GetLocation(locatorToken, out location) && !(location.Offset1 >= offset))
         {
             i++;
         }

@@ -139,7 +139,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
 
     protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
     {
-        return new Scanner(buffer);
+        return new Miberia.Hv.Script.Parser.Scanner(buffer);
     }
 
     protected override HvsSource ParseSource()
@@ -151,9 +151,9 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
     {
         AstSourceMetadata metadata;
 		if(unit == null)
-			return new HvsSource(CreateSourceMetadata(null, out metadata), CreateCommentedRoot());
+			return new HvsSource(CreateSourceMetadata(null), CreateCommentedRoot());
 		AstSourceMetadata metadata2;
-		return new HvsSource(CreateSourceMetadata(unit, out metadata2), unit);
+		return new HvsSource(CreateSourceMetadata(unit), unit);
 	}
 
     protected override bool IsIdent(Token tk)
@@ -182,7 +182,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
                     return InitializeNestedParser(in tokens);
                 },
                 static (nested, in tokens, version) =>
-                    nested.Parse(in tokens)) as
+                    nested.Parse(in tokens, default)) as
                 IScriptTopLevelElement;
         }
         catch (Exception)
@@ -196,18 +196,18 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
     }
     protected virtual HvsStat CreateStatWithTermination(IScriptTopLevelElement stat, Token terminator)
     {
-        return new HvsStatWithTermination(stat, ToPunctuator(terminator, Punctuator.Semi));
+        return new HvsStatWithTermination(stat, ToPunctuator(terminator, Punctuator.Semicolon));
     }
     protected virtual HvsStat CreateEmptyStat(Token terminator)
     {
-        return new HvsEmtpyStat(ToPunctuator(terminator, Punctuator.Semi));
+        return new HvsEmtpyStat(ToPunctuator(terminator, Punctuator.Semicolon));
     }
 
     private HvsKeyword ToKeyword(Token tk, Keyword kind)
     {
         if (!(tk == null))
         {
-            return new HvsKeyword(tk.val, kind, CreateAtomMetadata(tk, out var metadata));
+            return new HvsKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out var metadata));
         }
         return null;
     }
@@ -216,7 +216,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
     {
         if (!(tk == null))
         {
-            return new HvsPunctuator(tk.val, kind, CreateAtomMetadata(tk, out var metadata));
+            return new HvsPunctuator(tk.val, kind, ref CreateAtomMetadata(tk, out var metadata));
         }
         return null;
     }
@@ -228,7 +228,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
     {
         if (!(tk == null))
         {
-            return new HvsLiteral(tk.val, kind, CreateAtomMetadata(tk, out var metadata));
+            return new HvsLiteral(tk.val, kind, ref CreateAtomMetadata(tk, out var metadata));
         }
         return null;
     }
@@ -391,7 +391,7 @@ public class HvsParser : BaseParser<HvsSource>, IScriptParser
         // semicolon inside them does not end the statement; with leaveEaten false the semicolon is
         // not consumed and can still serve as the terminator. Code 70 equals
         // RecoveryErrorCodes._STATEMENT_RECOVERY.
-        StatRecovery = new RecoverySetup(70, "STATEMENT", default(StartSet), SemiColonFollow, StandardNesting, leaveEaten: false);
+        StatRecovery = new RecoverySetup(70, "STATEMENT", default(StartSet), SemiColonFollow, StandardNesting, false);
     }
 
     protected virtual IScriptTopLevelElement Statement(in Fragment<Token> s)

@@ -30,7 +30,7 @@ namespace Miberia.Ora.Sql.Ast
 ///   Name: OptionallyQualifiedSqlName, ParameterList: SqlArgumentList?, NestedCall: OraNodeType.PlNestedCall* ;
 /// </code>
 /// </remarks>
-public class OraPlProcedureCall : SqlStat, ISqlNodeWithSignatureCall, IScriptLineageRelation
+public class OraPlProcedureCall : SqlStat, ISqlNodeWithSignatureCall, ISqlNamedElement, IScriptLineageRelation
 {
 	public RelationKind RelationKind => RelationKind.Call;
 	/// <summary>

@@ -1,12 +1,12 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Debug;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Assessment.AssessmentMode.Attributes;
+using Miberia.AnsiSql.AST;
 
 
 namespace Miberia.Hv.Script.Ast
@@ -35,7 +35,7 @@ namespace Miberia.Hv.Script.Ast
         /// </summary>
         public ElementKind GetElementKind()
         {
-             return ElementKind.CommandOption; 
+             return ElementKind.PgsqlCommandOption; 
         }
 
         [ExcludeFromCodeCoverage]

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Debug;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
@@ -29,6 +28,12 @@ namespace Miberia.Hv.Script.Ast
                 throw new ArgumentNullException(name, "HvsEmtpyStat must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal HvsEmtpyStat(Option<HvsPunctuator> semicolon) : this(MemberValidation() ? semicolon : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal HvsEmtpyStat(Option<HvsPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? semicolon : default) { }
 
         [ExcludeFromCodeCoverage]
         protected HvsEmtpyStat(Option<HvsPunctuator> semicolon, int __filler)

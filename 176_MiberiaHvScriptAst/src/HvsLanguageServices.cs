@@ -32,7 +32,7 @@ namespace Miberia.Hv.Script.Ast
         /// <summary>
         /// These are the block comment marks in this languaje.
         /// </summary>
-        protected override ImmutableArray<(string Open, string Close)> InitBlockCommentMarks()
+        protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
         {
             return ImmutableArray.Create(("/*", "*/"));
         }
@@ -40,7 +40,7 @@ namespace Miberia.Hv.Script.Ast
         /// <summary>
         /// These are the commented-ast marks in this languaje.
         /// </summary>
-        protected override (string LineCommentedExpr, string LineCommentedStat, string BlockCommentedAny) InitCommentedAstMarks()
+        protected override (string, string, string) InitCommentedAstMarks()
         {
             // No block marker is given for commenting out a whole AST node, so commented-out nodes
             // use line comments only.
@@ -79,6 +79,7 @@ namespace Miberia.Hv.Script.Ast
   new int[]{HvsTaggedConstants.ShellCommand},
   new int[]{HvsTaggedConstants.StatWithTermination},
   new int[]{HvsTaggedConstants.Unit},
+  new int[]{HvsTaggedConstants.CommandOption},
   new int[]{HvsTaggedConstants.Comma},
   new int[]{HvsTaggedConstants.Ident},
   new int[]{HvsTaggedConstants.Keyword},
@@ -91,7 +92,7 @@ namespace Miberia.Hv.Script.Ast
   new int[]{HvsTaggedConstants.EmtpyStat,HvsTaggedConstants.StatWithTermination},
   new int[]{HvsTaggedConstants.Punctuator,HvsTaggedConstants.Comma,HvsTaggedConstants.Ident,HvsTaggedConstants.Keyword,HvsTaggedConstants.Literal,HvsTaggedConstants.Operator,HvsTaggedConstants.ShellCommandKeyword},
   EmptyArray,
-  new int[]{HvsTaggedConstants.EmtpyStat,HvsTaggedConstants.ShellCommand,HvsTaggedConstants.StatWithTermination,HvsTaggedConstants.Unit}
+  new int[]{HvsTaggedConstants.EmtpyStat,HvsTaggedConstants.ShellCommand,HvsTaggedConstants.StatWithTermination,HvsTaggedConstants.Unit,HvsTaggedConstants.CommandOption}
                            };
             int[] descendantsInfo = null;
             // Names and map indices must agree with each other and with the node-type constants;
@@ -100,13 +101,15 @@ namespace Miberia.Hv.Script.Ast
            "EmtpyStat",
   "ShellCommand",
   "StatWithTermination",
-  "Unit"
+  "Unit",
+  "CommandOption"
                                };
             var compoundMap = new Dictionary<string, int> {
   { "EmtpyStat", 0 },
   { "ShellCommand", 1 },
   { "StatWithTermination", 2 },
-  { "Unit", 3 }
+  { "Unit", 3 },
+  { "CommandOption", 4 }
                                               };
             // Inherits from the ANSI SQL language services and adds this dialect's node types on
             // top.
@@ -114,7 +117,7 @@ namespace Miberia.Hv.Script.Ast
             {
                 Parent = HvsInfo.Instance,
                 Extent = 1,
-                LastNodeType = 11,
+                LastNodeType = 12,
                 CompoundSets = compoundSets,
                 DescendantsInfo = descendantsInfo,
                 CompoundNames = compoundNames,

@@ -27,6 +27,12 @@ namespace Snowflake.Ds.DsBasicExpr.AST {
 	Lpar, Rpar, Lbrack, Rbrack, Langle, Rangle, Comma, Semicolon, Colon
 	}
 	public partial class DsBasicExprLanguageServices : LanguageServices {
+		/// <summary>The name of the language and the prefix of its node names.</summary>
+		public const string DsBasicExpr = "DsBasicExpr";
+
+		public static DsBasicExprLanguageServices Instance;
+		internal static Nil InitToken;
+
 		/// <summary>
 		/// Instance has to be set before Init runs, so that registration inside Init sees this
 		/// language.
@@ -44,12 +50,12 @@ namespace Snowflake.Ds.DsBasicExpr.AST {
 			return ImmutableArray.Create("*", "!", "REM", "$*");
 		}
 
-		protected override ImmutableArray<(string Begin, string End)> InitBlockCommentMarks () {
+		protected override ImmutableArray<(string, string)> InitBlockCommentMarks () {
 			// The language has no block comments, so the list is empty rather than null.
 			return ImmutableArray<(string, string)>.Empty;
 		}
 
-		protected override (string Start, string End, string AuxPrefix) InitCommentedAstMarks () {
+		protected override (string, string, string) InitCommentedAstMarks () {
 			// Commented-out AST fragments are wrapped as #...#. A null AuxPrefix means no extra
 			// prefix is used.
 			return (Start: "#", End: "#", AuxPrefix: null);

@@ -1,14 +1,10 @@
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.AST.Interfaces;
-using Zenletia.Common.Streams;
-using Zenletia.Common.Modules;
 using Zenletia.Common.Store;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Reconstruction;
 using static Snowflake.Ds.DsBasicExpr.AST.DsBasicExprConstants;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;

@@ -1,11 +1,9 @@
 using System;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.AST.Interfaces;
-using Zenletia.Common.Reconstruction;
 using ReplacerFunc = System.Func<Zenletia.Common.Tools.ReplacerContext, Zenletia.Common.AST.Compound>;
 using System.ComponentModel.Composition;
 using static Snowflake.Ds.DsBasicExpr.AST.DsBasicExprConstants;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Modules;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -19,7 +18,7 @@ public class DsBasicExprSource : AstSource
     internal DsBasicExprSource(DsBasicExprSourceBuilder builder) : base(builder) {}
     
     
-    internal DsBasicExprSource(string name,  Compound root) : base(name, root: root) {}
+    internal DsBasicExprSource(string name,  Compound root) : base(name, null, null, root) {}
     
     /// <summary>
     /// The program argument is not passed to the base class, so only the metadata is used.

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Modules;
 using System.Text;
 
 namespace Snowflake.Ds.DsBasicExpr.AST;

@@ -3,14 +3,9 @@ namespace Miberia.Druid.Sql.Ast {
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeGen;
-    using Zenletia.Common.Collections;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Miberia.AssessmentMode;
-    using Miberia.Converter.Common;
-    using Miberia.Snowflake.Sql.Ast;
     /// <summary>
     /// Filter node that joins its sub-filters with AND. The sequence itself must be non-null, but
     /// an empty sequence passes validation.

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 namespace Miberia.Druid.Sql.Ast
 {
 	/// <summary>

@@ -6,7 +6,7 @@ namespace Miberia.Druid.Sql.Ast
     using Zenletia.Common.Visitor;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
     /// <summary>
     /// Registers this provider as the root for the dialect's language extent. Concrete subclasses
@@ -16,7 +16,7 @@ namespace Miberia.Druid.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(DrDelegateProviderIdentifiers.RootDelegateProviderId, (int)DrExtent.DrCompound)]
-    public abstract class DrDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract class DrDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         #region Constructors
 
@@ -908,7 +908,7 @@ namespace Miberia.Druid.Sql.Ast
         /// Keywords are leaf nodes, so they fall back to the standard atom handlers rather than to
         /// any compound handler.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(DrKeyword node, TContext ctx) { this.VisitAtom(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(DrKeyword node, TContext ctx) { this.BeforeChildrenAtom(node, ctx); }
@@ -926,7 +926,7 @@ namespace Miberia.Druid.Sql.Ast
         /// forwards to the same phase of the node's category. Overriding only one phase leaves the
         /// other four on their default chain.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.Visit)]
         protected virtual void VisitClusteredBy(DrClusteredBy node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrClusteredBy, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClusteredBy(DrClusteredBy node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -944,7 +944,7 @@ namespace Miberia.Druid.Sql.Ast
         /// recurse endlessly. Unlike the other dialect kinds, this one goes straight to its SQL
         /// counterpart with no dialect category in between.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.Visit)]
         protected virtual void VisitInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.VisitInsertIntoBody((SqlInsertIntoBody)node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsertIntoBody, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.BeforeChildrenInsertIntoBody((SqlInsertIntoBody)node, ctx); }
@@ -956,7 +956,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeInsertIntoBody(DrInsertIntoBody node, TContext ctx) { this.ExitNodeInsertIntoBody((SqlInsertIntoBody)node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.Visit)]
         protected virtual void VisitPartitionedBy(DrPartitionedBy node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPartitionedBy, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionedBy(DrPartitionedBy node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -968,7 +968,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodePartitionedBy(DrPartitionedBy node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.Visit)]
         protected virtual void VisitAndFilter(DrAndFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAndFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAndFilter(DrAndFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -980,7 +980,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeAndFilter(DrAndFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.Visit)]
         protected virtual void VisitAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAnyValueAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -992,7 +992,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeAnyValueAggregation(DrAnyValueAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.Visit)]
         protected virtual void VisitApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrApproxCountDistinctAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1004,7 +1004,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeApproxCountDistinctAggregation(DrApproxCountDistinctAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.Visit)]
         protected virtual void VisitContainsFilter(DrContainsFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrContainsFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainsFilter(DrContainsFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1016,7 +1016,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeContainsFilter(DrContainsFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.Visit)]
         protected virtual void VisitCountAggregation(DrCountAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCountAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCountAggregation(DrCountAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1028,7 +1028,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeCountAggregation(DrCountAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.Visit)]
         protected virtual void VisitDimension(DrDimension node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrDimension, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDimension(DrDimension node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1040,7 +1040,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeDimension(DrDimension node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.Visit)]
         protected virtual void VisitEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrEarliestAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1052,7 +1052,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeEarliestAggregation(DrEarliestAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.Visit)]
         protected virtual void VisitFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilteredAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1064,7 +1064,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeFilteredAggregation(DrFilteredAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.Visit)]
         protected virtual void VisitGranularity(DrGranularity node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGranularity, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGranularity(DrGranularity node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1076,7 +1076,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeGranularity(DrGranularity node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.Visit)]
         protected virtual void VisitGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrGreaterThanFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1088,7 +1088,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeGreaterThanFilter(DrGreaterThanFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.Visit)]
         protected virtual void VisitInFilter(DrInFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInFilter(DrInFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1100,7 +1100,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeInFilter(DrInFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.Visit)]
         protected virtual void VisitInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInsensitiveContainsFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1112,7 +1112,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeInsensitiveContainsFilter(DrInsensitiveContainsFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.Visit)]
         protected virtual void VisitInterval(DrInterval node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrInterval, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInterval(DrInterval node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1124,7 +1124,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeInterval(DrInterval node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.Visit)]
         protected virtual void VisitJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrJavascriptAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1136,7 +1136,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeJavascriptAggregation(DrJavascriptAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.Visit)]
         protected virtual void VisitLatestAggregation(DrLatestAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLatestAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLatestAggregation(DrLatestAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1148,7 +1148,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeLatestAggregation(DrLatestAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.Visit)]
         protected virtual void VisitLessThanFilter(DrLessThanFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLessThanFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLessThanFilter(DrLessThanFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1160,7 +1160,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeLessThanFilter(DrLessThanFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.Visit)]
         protected virtual void VisitLikeFilter(DrLikeFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLikeFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLikeFilter(DrLikeFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1172,7 +1172,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeLikeFilter(DrLikeFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.Visit)]
         protected virtual void VisitLimitSpec(DrLimitSpec node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrLimitSpec, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLimitSpec(DrLimitSpec node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1184,7 +1184,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeLimitSpec(DrLimitSpec node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.Visit)]
         protected virtual void VisitMaxAggregation(DrMaxAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMaxAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMaxAggregation(DrMaxAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1196,7 +1196,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeMaxAggregation(DrMaxAggregation node, TContext ctx) { this.ExitNodeAggregation(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.Visit)]
         protected virtual void VisitMinAggregation(DrMinAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrMinAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMinAggregation(DrMinAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1212,7 +1212,7 @@ namespace Miberia.Druid.Sql.Ast
         /// All four native query kinds share the statement fallback below. An override of one of
         /// them does not affect the other three.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.VisitStat(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeAggregationQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
@@ -1224,7 +1224,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeNativeAggregationQuery(DrNativeAggregationQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.VisitStat(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeScanQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
@@ -1236,7 +1236,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeNativeScanQuery(DrNativeScanQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.VisitStat(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeSearchQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
@@ -1248,7 +1248,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeNativeSearchQuery(DrNativeSearchQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.Visit)]
         protected virtual void VisitNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.VisitStat(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNativeUnsupportedQuery, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.BeforeChildrenStat(node, ctx); }
@@ -1260,7 +1260,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeNativeUnsupportedQuery(DrNativeUnsupportedQuery node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.Visit)]
         protected virtual void VisitNotFilter(DrNotFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrNotFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNotFilter(DrNotFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1276,7 +1276,7 @@ namespace Miberia.Druid.Sql.Ast
         /// Ascending and descending items share one category fallback. Override the kind-specific
         /// method only when the sort direction matters.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.Visit)]
         protected virtual void VisitOrderByAsc(DrOrderByAsc node, TContext ctx) { this.VisitOrderByColumn(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByAsc, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByAsc(DrOrderByAsc node, TContext ctx) { this.BeforeChildrenOrderByColumn(node, ctx); }
@@ -1288,7 +1288,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeOrderByAsc(DrOrderByAsc node, TContext ctx) { this.ExitNodeOrderByColumn(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.Visit)]
         protected virtual void VisitOrderByDesc(DrOrderByDesc node, TContext ctx) { this.VisitOrderByColumn(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByDesc, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByDesc(DrOrderByDesc node, TContext ctx) { this.BeforeChildrenOrderByColumn(node, ctx); }
@@ -1300,7 +1300,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeOrderByDesc(DrOrderByDesc node, TContext ctx) { this.ExitNodeOrderByColumn(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.Visit)]
         protected virtual void VisitOrFilter(DrOrFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrFilter(DrOrFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1312,7 +1312,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeOrFilter(DrOrFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.Visit)]
         protected virtual void VisitPostAggregation(DrPostAggregation node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrPostAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPostAggregation(DrPostAggregation node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1324,7 +1324,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodePostAggregation(DrPostAggregation node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.Visit)]
         protected virtual void VisitRegexFilter(DrRegexFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrRegexFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRegexFilter(DrRegexFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1336,7 +1336,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeRegexFilter(DrRegexFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.Visit)]
         protected virtual void VisitSelectorFilter(DrSelectorFilter node, TContext ctx) { this.VisitFilter(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSelectorFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectorFilter(DrSelectorFilter node, TContext ctx) { this.BeforeChildrenFilter(node, ctx); }
@@ -1348,7 +1348,7 @@ namespace Miberia.Druid.Sql.Ast
         protected virtual void ExitNodeSelectorFilter(DrSelectorFilter node, TContext ctx) { this.ExitNodeFilter(node, ctx); }
 
 
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.Visit)]
         protected virtual void VisitSumAggregation(DrSumAggregation node, TContext ctx) { this.VisitAggregation(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSumAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSumAggregation(DrSumAggregation node, TContext ctx) { this.BeforeChildrenAggregation(node, ctx); }
@@ -1365,7 +1365,7 @@ namespace Miberia.Druid.Sql.Ast
         /// interval, dimension, limit and post-aggregation have no intermediate category. They fall
         /// back directly to the dialect compound handlers.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.Visit)]
         protected virtual void VisitOverwriteClause(DrOverwriteClause node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOverwriteClause, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOverwriteClause(DrOverwriteClause node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1382,7 +1382,7 @@ namespace Miberia.Druid.Sql.Ast
         /// dialect DrStat chain. This lets shared logic written for SQL DML statements apply to
         /// them too.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.Visit)]
         protected virtual void VisitReplaceStatement(DrReplaceStatement node, TContext ctx) { this.VisitDataManipulationLanguage(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrReplaceStatement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenReplaceStatement(DrReplaceStatement node, TContext ctx) { this.BeforeChildrenDataManipulationLanguage(node, ctx); }
@@ -1399,7 +1399,7 @@ namespace Miberia.Druid.Sql.Ast
         /// the DrStat or DrCompound chain. Overrides at those dialect levels do not see this node
         /// kind.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.Visit)]
         protected virtual void VisitSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.VisitTransactionControlLanguage(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrSetVariableStatement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariableStatement(DrSetVariableStatement node, TContext ctx) { this.BeforeChildrenTransactionControlLanguage(node, ctx); }
@@ -1417,7 +1417,7 @@ namespace Miberia.Druid.Sql.Ast
         /// call would resolve back to this same DrCompound overload and recurse until the stack
         /// overflows.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCompound, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCompound, VisitorRequest.Visit)]
         protected virtual void VisitCompound(DrCompound node, TContext ctx) { this.VisitCompound((SqlCompound)node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrCompound, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(DrCompound node, TContext ctx) { this.BeforeChildrenCompound((SqlCompound)node, ctx); }
@@ -1434,7 +1434,7 @@ namespace Miberia.Druid.Sql.Ast
         /// cast to SqlStat so that overload resolution reaches the base SQL handler instead of
         /// calling this method again.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrStat, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrStat, VisitorRequest.Visit)]
         protected virtual void VisitStat(DrStat node, TContext ctx) { this.VisitStat((SqlStat)node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrStat, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(DrStat node, TContext ctx) { this.BeforeChildrenStat((SqlStat)node, ctx); }
@@ -1452,7 +1452,7 @@ namespace Miberia.Druid.Sql.Ast
         /// dialect compound handler rather than straight to SQL, and overrides of the compound
         /// handlers still apply.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.Visit)]
         protected virtual void VisitAggregation(DrAggregation node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrAggregation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAggregation(DrAggregation node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1469,7 +1469,7 @@ namespace Miberia.Druid.Sql.Ast
         /// handlers, so an override at the compound level also affects filters that have no
         /// override of their own.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.Visit)]
         protected virtual void VisitFilter(DrFilter node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrFilter, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFilter(DrFilter node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }
@@ -1485,7 +1485,7 @@ namespace Miberia.Druid.Sql.Ast
         /// Shared fallback for ascending and descending ORDER BY items. It continues to the dialect
         /// compound handlers.
         /// </summary>
-        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.Default)]
+        [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.Visit)]
         protected virtual void VisitOrderByColumn(DrOrderByColumn node, TContext ctx) { this.VisitCompound(node, ctx); }
         [DelegateRequest((byte)DrDelegateProviderIdentifiers.Language, (int)DrExtent.DrOrderByColumn, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderByColumn(DrOrderByColumn node, TContext ctx) { this.BeforeChildrenCompound(node, ctx); }

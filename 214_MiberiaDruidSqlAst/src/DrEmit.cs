@@ -501,7 +501,7 @@ public class DrEmit : Emit
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public DrReplaceStatement ReplaceStatement(SqlInsertionTarget insertionTarget, SqlInsertIntoValues values, DrOverwriteClause overwrite = null, DrPartitionedBy partitionedBy = null, DrClusteredBy clusteredBy = null, Comments comments = default)
-        => CreateReplaceStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Replace, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments), insertionTarget, overwrite ?? Instance.OverwriteClause(), values, partitionedBy ?? Instance.PartitionedBy(), Option.New(clusteredBy));
+        => CreateReplaceStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REPLACE, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments), insertionTarget, overwrite ?? Instance.OverwriteClause(), values, partitionedBy ?? Instance.PartitionedBy(), Option.New(clusteredBy));
 
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

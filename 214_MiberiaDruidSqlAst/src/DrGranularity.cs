@@ -64,7 +64,7 @@ namespace Miberia.Druid.Sql.Ast
             SqlExpr period,
             Option<SqlExpr> timeZone,
             int __filler)
-        : base(default)
+        : base(0)
         {
             this.Period = period;
             this.TimeZone = timeZone;
@@ -109,7 +109,6 @@ namespace Miberia.Druid.Sql.Ast
         /// Identifies this node type in serialized data. Changing it breaks reading data written
         /// with the old key, and it must not clash with another serializer's key.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723716740915L;
         public const string NodeName = "Granularity";
 
@@ -153,7 +152,6 @@ namespace Miberia.Druid.Sql.Ast
 
 
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory
             ;
         /// <summary>

@@ -60,7 +60,7 @@ namespace Miberia.Druid.Sql.Ast
             SqlExpr aggregation,
             SqlExpr value,
             int __filler)
-        : base(default)
+        : base(0)
         {
             this.Aggregation = aggregation;
             this.Value = value;
@@ -101,7 +101,6 @@ namespace Miberia.Druid.Sql.Ast
         /// Serialized type key; it has to stay stable and unique across serializers so existing
         /// streams still read.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723716742790L;
         public const string NodeName = "GreaterThanFilter";
 
@@ -142,7 +141,6 @@ namespace Miberia.Druid.Sql.Ast
 
 
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory
             ;
         /// <summary>

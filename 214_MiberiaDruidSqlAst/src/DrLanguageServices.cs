@@ -2,7 +2,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.SnowFlakeScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Text;
@@ -20,6 +19,9 @@ public partial class DrLanguageServices : LanguageServices
     /// Instance must exist before Init runs, because Init registers against the language that is
     /// already set up.
     /// </summary>
+    public static DrLanguageServices Instance;
+    internal static Nil InitToken;
+
     static DrLanguageServices()
     {
         Instance = new DrLanguageServices();
@@ -32,15 +34,15 @@ public partial class DrLanguageServices : LanguageServices
 
     protected override ImmutableArray<string> InitLineCommentMarks() => ImmutableArray.Create("--");
 
-    protected override ImmutableArray<(string Start, string End)> InitBlockCommentMarks() => [("/*", "*/")];
+    protected override ImmutableArray<(string, string)> InitBlockCommentMarks() => [("/*", "*/")];
 
     /// <summary>
     /// Commented-out syntax is wrapped in line comment markers with no trailing mark, so it stays
     /// inert when the output is parsed again.
     /// </summary>
-    protected override (string Start, string End, string Trail) InitCommentedAstMarks() => ("--", "--", null);
+    protected override (string, string, string) InitCommentedAstMarks() => ("--", "--", null);
 
-    protected override EolFinder CreateEolFinder() => new();
+    protected override EolFinder CreateEolFinder() => new(true, true, ['\r', '\n', '\u0085', '\u2028', '\u2029']);
 
     [ExcludeFromCodeCoverage]
     static ref LanguageSetup CreateLanguageSetup([UnscopedRef] out LanguageSetup setup)
@@ -100,7 +102,7 @@ public partial class DrLanguageServices : LanguageServices
         // SetVariableStatement, Compound and Stat under the standard SQL Compound kind. Adding or
         // removing a child without changing its count shifts every later group.
         int[]? descendantsInfo = [
-            Atom,
+            SqlTaggedConstants.Atom,
             1,
             DrTaggedConstants.Keyword,
             InsertIntoBody,
@@ -109,7 +111,7 @@ public partial class DrLanguageServices : LanguageServices
             InsertStatementBody,
             1,
             DrTaggedConstants.InsertIntoBody,
-            Compound,
+            SqlTaggedConstants.Compound,
             5,
             DrTaggedConstants.InsertIntoBody,
             DrTaggedConstants.ReplaceStatement,

@@ -67,7 +67,7 @@ namespace Miberia.Druid.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.Query;
+            return ElementKind.DruidNativeQuery;
         }
 
         #region Generated

@@ -37,7 +37,7 @@ namespace Miberia.Druid.Sql.Ast
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.Query;
+            return ElementKind.DruidNativeQuery;
         }
 
         [ExcludeFromCodeCoverage]

@@ -18,7 +18,7 @@ namespace Miberia.Druid.Sql.Ast
     private const long uniqueKey = 639276723716777706L;
 
     public string CodeUnitCategory => "DQL";
-    public ElementKind GetElementKind() => ElementKind.Query;
+    public ElementKind GetElementKind() => ElementKind.DruidNativeQuery;
     public readonly SqlExpr DataSource;
     public readonly Sequence<DrInterval> Intervals;
     public readonly Sequence<SqlExpr, SqlComma> Dimensions;
@@ -221,7 +221,7 @@ namespace Miberia.Druid.Sql.Ast
         set => dataSource.SetValue(value ?? throw new ArgumentNullException(nameof(value), $"{nameof(DataSource)} value can't be null."), this);
       }
       public TBuilder GetDataSourceBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder<SqlExpr, TNode, TBuilder>(factory, ref dataSource); }
-      public void SetDataSourceBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { dataSource.SetBuilder(builder, builder => builder.DataSource, (any, value) => any.DataSource = value, this);}
+      public void SetDataSourceBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { dataSource.SetBuilder(builder, this);}
       public MemberProxy<SqlExpr> GetDataSourceSlot() => CreateMemberProxy(this, builder => ref builder.dataSource);
 
       /// <summary>
@@ -261,7 +261,7 @@ namespace Miberia.Druid.Sql.Ast
         set => searchPredicate.SetValue(value, this);
       }
       public TBuilder GetSearchPredicateBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder<SqlExpr, TNode, TBuilder>(factory, ref searchPredicate); }
-      public void SetSearchPredicateBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { searchPredicate.SetBuilder(builder, builder => builder.SearchPredicate, (any, value) => any.SearchPredicate = value, this);}
+      public void SetSearchPredicateBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { searchPredicate.SetBuilder(builder, this);}
       public MemberProxy<SqlExpr> GetSearchPredicateSlot() => CreateMemberProxy(this, builder => ref builder.searchPredicate);
       public SqlExpr Limit
       {
@@ -269,7 +269,7 @@ namespace Miberia.Druid.Sql.Ast
         set => limit.SetValue(value, this);
       }
       public TBuilder GetLimitBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SqlExpr where TBuilder : BaseBuilder, IAstBuilder<TNode> { return GetBuilder<SqlExpr, TNode, TBuilder>(factory, ref limit); }
-      public void SetLimitBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { limit.SetBuilder(builder, builder => builder.Limit, (any, value) => any.Limit = value, this);}
+      public void SetLimitBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlExpr { limit.SetBuilder(builder, this);}
       public MemberProxy<SqlExpr> GetLimitSlot() => CreateMemberProxy(this, builder => ref builder.limit);
       /// <summary>
       /// For each member, a pending sub-builder takes priority over the stored value.

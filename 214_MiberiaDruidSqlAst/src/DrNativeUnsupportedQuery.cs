@@ -38,7 +38,7 @@ namespace Miberia.Druid.Sql.Ast
         /// Reported as Noop so this node does not count as an executable element of the translated
         /// output.
         /// </summary>
-        public ElementKind GetElementKind() { return ElementKind.Noop; }
+        public ElementKind GetElementKind() { return ElementKind.UnknownObject; }
 
         [ExcludeFromCodeCoverage]
         private static bool MemberValidation()
@@ -58,6 +58,12 @@ namespace Miberia.Druid.Sql.Ast
         /// Raw constructor used by deserialization and the emitter. The unused int only keeps this
         /// signature apart from the other overloads.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal DrNativeUnsupportedQuery(Option<SqlExpr> queryType) : this(MemberValidation() ? queryType : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal DrNativeUnsupportedQuery(Option<SqlExpr> queryType, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? queryType : default) { }
+
         [ExcludeFromCodeCoverage]
         protected DrNativeUnsupportedQuery(Option<SqlExpr> queryType, int __filler)
             : base(0)

@@ -240,12 +240,12 @@ namespace Miberia.Druid.Sql.Ast
             {
                 get
                 {
-                    return field.Value;
+                    return this.field.Value;
                 }
                 set
                 {
                     // Null is rejected when it is set, not later when Build runs.
-                    field.SetValue(value ?? throw new ArgumentNullException("value", "Field value can't be null."), this);
+                    this.field.SetValue(value ?? throw new ArgumentNullException("value", "Field value can't be null."), this);
                 }
             }
 

@@ -129,7 +129,7 @@ public class DrOverwriteClause : DrCompound
 		// A null flag keeps the existing keyword, true substitutes the standard keyword, and false
 		// drops it. For example, Copy(all: false) yields a clause with no "all", even if the
 		// source had one.
-		DrOverwriteClause drOverwriteClause = DrEmit.Instance.CreateOverwriteClause(Overwrite, all.HasValue ? ((all == true) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.All : (Option<SqlKeyword>)Option.Empty) : All, where.HasValue ? ((where == true) ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Where : (Option<SqlKeyword>)Option.Empty) : Where, predicate ?? Predicate);
+		DrOverwriteClause drOverwriteClause = DrEmit.Instance.CreateOverwriteClause(Overwrite, all.HasValue ? ((all == true) ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.All : (Option<SqlKeyword>)Option.Empty) : All, where.HasValue ? ((where == true) ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Where : (Option<SqlKeyword>)Option.Empty) : Where, predicate ?? Predicate);
 		TrackCopy(drOverwriteClause, trackerTokenSource);
 		return drOverwriteClause;
 	}

@@ -4,14 +4,9 @@ namespace Miberia.Druid.Sql.Ast {
     using System.ComponentModel.Composition;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CodeGen;
-    using Zenletia.Common.Collections;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Miberia.AssessmentMode;
-    using Miberia.Converter.Common;
-    using Miberia.Snowflake.Sql.Ast;
     public class DrPartitionedBy : DrCompound  {
         // Constructors
         [ExcludeFromCodeCoverage]

@@ -39,11 +39,11 @@ namespace Miberia.Druid.Sql.Ast
             get { return "DML"; }
         }
 
-        public RelationKind RelationKind => RelationKind.Standard;
+        public RelationKind RelationKind => RelationKind.Insert;
 
         public ElementKind GetElementKind()
         {
-            return ElementKind.InsertStatement;
+            return ElementKind.Insert;
         }
 
         [ExcludeFromCodeCoverage]

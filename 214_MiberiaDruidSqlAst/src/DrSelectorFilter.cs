@@ -3,12 +3,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
-using BinOp = SnowFlake.Common.Script.Ast.SF_BinOp.BinaryOperator;
-using UnOp = SnowFlake.Common.Script.Ast.SF_UnOp.UnaryOperator;
 using Miberia.AnsiSql.AST;
 
 

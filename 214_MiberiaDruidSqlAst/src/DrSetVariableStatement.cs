@@ -8,9 +8,7 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.Tools;
 
 namespace Miberia.Druid.Sql.Ast
 {

@@ -5,20 +5,11 @@ namespace Miberia.Druid.Sql.Ast {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
-    using Zenletia.Common.Tools.Matching.xUnit;
-    using Zenletia.Common.Utility;
     using System.Linq;
-    using Zenletia.Common.Assertion;
-    using Zenletia.Common.Utility.xUnit;
     using System.Collections.Immutable;
     using System.Collections;
     using System.Text;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.AstTransforms.xUnit;
-    using Zenletia.Common.Utility.Converters;
-    using Zenletia.Common.Tools.TransformsToCS;
-    using Zenletia.Common.Tools.Visualization;
-    using Zenletia.Common.AST.xUnit;
     
     
 namespace AMG {

@@ -27,37 +27,37 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
         #region Constructors
 
         protected SsisExprAtom()
-            : base(SsisExprLanguageServices.Instance, "%%SsisExprAst:Atom%%")
+            : base()
         {
         }
 
         protected SsisExprAtom(string text, ref EmitMetadata md)
-            : base(text, SsisExprLanguageServices.Instance, new AtomMetadata(md))
+            : base(text, ref md)
         {
         }
 
         protected SsisExprAtom(string text, ref AtomMetadata md)
-            : base(text, SsisExprLanguageServices.Instance, md)
+            : base(text, ref md)
         {
         }
 
         protected SsisExprAtom(int kind, ref EmitMetadata md)
-            : base(kind, SsisExprLanguageServices.Instance, new AtomMetadata(md))
+            : base(kind, ref md)
         {
         }
 
         protected SsisExprAtom(int kind, ref AtomMetadata md)
-            : base(kind, SsisExprLanguageServices.Instance, md)
+            : base(kind, ref md)
         {
         }
 
         protected SsisExprAtom(string text, int kind, ref EmitMetadata md)
-            : base(text, kind, SsisExprLanguageServices.Instance, new AtomMetadata(md))
+            : base(text, kind, ref md)
         {
         }
 
         protected SsisExprAtom(string text, int kind, ref AtomMetadata md)
-            : base(text, kind, SsisExprLanguageServices.Instance, md)
+            : base(text, kind, ref md)
         {
         }
 

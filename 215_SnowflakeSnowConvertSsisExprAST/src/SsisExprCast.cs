@@ -35,7 +35,6 @@ public partial class SsisExprCast : SsisExprExpression
 }
 
 
-[ExcludeFromCodeCoverage]
 public partial class SsisExprCast : SsisExprExpression
 {
     /// <summary>

@@ -33,7 +33,6 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
         public override Snowflake.SnowConvert.Testbed.Contracts.ValueNode Accept(Snowflake.SnowConvert.Testbed.Contracts.IValueExpressionVisitor visitor) => visitor.Conditional(Condition,ThenExpr,ElseExpr);
     }
 
-	[ExcludeFromCodeCoverage]
     public partial class SsisExprConditionalExpr : SsisExprExpression
     {
         /// <summary>

@@ -2,7 +2,6 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
     using System.Diagnostics.CodeAnalysis;
     
     using Zenletia.Common.AST;
-    using TreeVisitor = Snowflake.SnowConvert.SsisExpr.AST.Visitors.TreeVisitor;
     
     using T = SsisExprExpression;
     using TChild = SsisExprCompound;
@@ -38,7 +37,7 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
         public string RenderSource() {
             // Renders the node back to expression text with the spaced pretty-printer settings.
             using (var writer = new System.IO.StringWriter()) {
-                Snowflake.SnowConvert.SsisExpr.AST.Services.PrettyPrinter.Print(this, writer, Zenletia.Common.Tools.PrettyPrinter.PrettyPrinterOptions.Spaced(2, 2, null, false, null, -1, null, null));
+                Services.PrettyPrinter.Print(this, writer, Zenletia.Common.Tools.PrettyPrinter.PrettyPrinterOptions.Spaced(2, 2, null, false, null, -1, null, null));
                 writer.Flush();
                 // Surrounding whitespace is trimmed so callers get bare text.
                 var text = writer.ToString()

@@ -4,7 +4,6 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
     
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
-    using TreeVisitor = Snowflake.SnowConvert.SsisExpr.AST.Visitors.TreeVisitor;
     
     using T = SsisExprIdAccess;
     using TChild = SsisExprIdentifierAccess;

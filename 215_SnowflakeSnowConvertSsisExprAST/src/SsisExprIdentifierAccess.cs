@@ -2,7 +2,6 @@ namespace Snowflake.SnowConvert.SsisExpr.AST {
     using System.Diagnostics.CodeAnalysis;
     
     using Zenletia.Common.AST;
-    using TreeVisitor = Snowflake.SnowConvert.SsisExpr.AST.Visitors.TreeVisitor;
     
     using T = SsisExprIdentifierAccess;
     using TChild = SsisExprExpression;

@@ -1,3 +1,4 @@
+using Zenletia.Common;
 using Zenletia.Common.AST;
 using Miberia.Common.Text;
 using System.Collections.Generic;
@@ -323,6 +324,12 @@ namespace Snowflake.SnowConvert.SsisExpr.AST
         /// Instance is created before Init runs, so registering the token count happens once, on
         /// first use of the type.
         /// </summary>
+        /// <summary>The name of the language and the prefix of its node names.</summary>
+        public const string SsisExpr = "SsisExpr";
+
+        public static SsisExprLanguageServices Instance;
+        internal static Nil InitToken;
+
         static SsisExprLanguageServices()
         {
             Instance = new SsisExprLanguageServices();

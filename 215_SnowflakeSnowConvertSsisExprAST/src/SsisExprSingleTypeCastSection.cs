@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Helper = Zenletia.Common.AST.ASTSerializerHelper;
 
 namespace Snowflake.SnowConvert.SsisExpr.AST
 {

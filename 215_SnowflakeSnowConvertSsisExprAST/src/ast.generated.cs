@@ -42,20 +42,20 @@ public class SsisExprProg : SsisExprCompound, Zenletia.Common.AST.Interfaces.ICo
     }
 
     [ExcludeFromCodeCoverage]
-    internal SsisExprProg(Sequence<SsisExprExpression> exprs, out Zenletia.Common.AST.LocationInfo locationInfo) : this(out locationInfo, MemberValidation(exprs) ? exprs : null) {}
+    internal SsisExprProg(Sequence<SsisExprExpression> exprs, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(exprs) ? exprs : null) {}
 
     /// <summary>
     /// Location-tracking variant; passes isError false to the base because the members were
     /// validated by the caller.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected SsisExprProg(out Zenletia.Common.AST.LocationInfo locationInfo, Sequence<SsisExprExpression> exprs) : base(out locationInfo, false)
+    protected SsisExprProg(ref Zenletia.Common.AST.LocationInfo locationInfo, Sequence<SsisExprExpression> exprs) : base(ref locationInfo, false)
     {
         {Exprs = exprs;};
     }
 
     [ExcludeFromCodeCoverage]
-    protected SsisExprProg(out Zenletia.Common.AST.LocationInfo locationInfo, bool isError) : base(out locationInfo, isError)
+    protected SsisExprProg(ref Zenletia.Common.AST.LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError)
     {
     }
 
@@ -68,7 +68,7 @@ public class SsisExprProg : SsisExprCompound, Zenletia.Common.AST.Interfaces.ICo
     /// Error-node constructor: flags the base as an error node and leaves Exprs unset (null).
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected internal SsisExprProg(out Zenletia.Common.AST.LocationInfo locationInfo) : base(out locationInfo, true)
+    protected internal SsisExprProg(ref Zenletia.Common.AST.LocationInfo locationInfo) : base(ref locationInfo, true)
     {
     }
 
@@ -83,11 +83,11 @@ public class SsisExprProg : SsisExprCompound, Zenletia.Common.AST.Interfaces.ICo
     /// Slot 0 is the only slot, matching SlotCount of 1; any other index throws ArgumentException.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    protected override Int32 GetSlot(Int32 index, out Slot slot)
+    protected override Int32 GetSlot(Int32 index, ref Slot slot)
     {
         {if (index == 0)
         {
-            return Exprs.Fill(out slot);
+            return Exprs.Fill(ref slot);
         }
         throw new System.ArgumentException("Index out of bounds");};
     }
@@ -101,9 +101,9 @@ public class SsisExprProg : SsisExprCompound, Zenletia.Common.AST.Interfaces.ICo
     [ExcludeFromCodeCoverage]
     private class NodeFactory: Factory<SsisExprProg, Builder>
     {
-        protected override SsisExprProg CreateErrorNode(out Zenletia.Common.AST.LocationInfo location)
+        protected override SsisExprProg CreateErrorNode(ref Zenletia.Common.AST.LocationInfo location)
         {
-            return new SsisExprProg(out location);
+            return new SsisExprProg(ref location);
         }
 
         protected override SsisExprProg CreateErrorNode(Sequence<PlainAtom> text)

@@ -85,6 +85,8 @@ public abstract partial class BaseParser
     {
         public sealed class RObjectType : Zenletia.Matchine.Runtime.Matcher.RObjectType
         {
+            /// <summary>A tag for one token test (hand-written rules pass <c>Matcher.RObjectType.Create()</c>).</summary>
+            public static RObjectType Create() => new RObjectType();
         }
 
         public static class AllocOps

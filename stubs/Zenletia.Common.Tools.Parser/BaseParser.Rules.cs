@@ -112,6 +112,15 @@ public abstract partial class BaseParser
         => SeqCore((TParser)this, fragment, element, separator, Recovering<TItem, TError>(recovery, factory), ref items, ref separators, emptyAllowed, min, max);
 
     /// <summary>
+    /// As Seq, for a list of single tokens of kind <paramref name="element"/> (a list of names): the tokens
+    /// themselves are bound to <paramref name="items"/>.
+    /// </summary>
+    protected bool? Seq(ref readonly Fragment<Token> fragment, int element, int separator,
+        ref IList<Token> items, ref IList<Token> separators, bool emptyAllowed, int min, int max)
+        => SeqCore(this, fragment, (BaseParser p, Fragment<Token> f) => p.Match(f, element), separator, null,
+            ref items, ref separators, emptyAllowed, min, max);
+
+    /// <summary>
     /// The separated list of hand-written rules: at least <paramref name="minLength"/> elements separated by
     /// tokens of kind <paramref name="separator"/> from the start of <paramref name="fragment"/> (the fragment
     /// records how far the list went); the outcome is read as a pattern (<c>is { IsSuccess: true }</c>).

@@ -21,4 +21,19 @@ public static class CommentLocationExtensions
         location = new FullLocation(in info);
         return location.IsValid;
     }
+
+    /// <summary>
+    /// The start of <paramref name="comment"/> into <paramref name="location"/> (made when null); false when
+    /// the comment has no position (the form of 005's comment filter: <c>GetLocation(locator, ref position)</c>).
+    /// </summary>
+    public static bool GetLocation(this IComment comment, AstLocatorToken locator, ref Location location)
+    {
+        location ??= new Location();
+        if (!comment.GetLocation(locator, out FullLocation full))
+            return false;
+        location.Line = full.Line;
+        location.Column = full.Column;
+        location.Offset1 = full.Offset1;
+        return true;
+    }
 }

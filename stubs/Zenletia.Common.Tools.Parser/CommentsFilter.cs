@@ -192,6 +192,14 @@ public abstract class CommentsFilter
 
     protected IComment CreateLineComment(string text, ref LocationInfo location) => CreateLineComment(text, location);
 
+    /// <summary>
+    /// A line comment of kind <paramref name="kind"/>: 0 is the "--" form (as <see cref="CreateLineComment(string, LocationInfo)"/>);
+    /// another kind is a comment line of the script language's own form (a BTEQ line starting with "*"),
+    /// kept as scanned.
+    /// </summary>
+    protected IComment CreateLineComment(string text, ref LocationInfo location, int kind)
+        => kind == 0 ? CreateLineComment(text, location) : new LineComment(text, location);
+
     /// <summary>A block comment ("/* ... */") from its pieces (one per line when the scanner splits it).</summary>
     protected IComment CreateBlockComment((string text, LocationInfo location)[] parts)
     {

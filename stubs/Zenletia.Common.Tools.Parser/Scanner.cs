@@ -99,6 +99,42 @@ public abstract class Scanner
         };
     }
 
+    /// <summary>
+    /// The two tokens <paramref name="token"/> is made of when it is cut before the character at
+    /// <paramref name="index"/> (a name scanned with its trailing dot): the first of kind
+    /// <paramref name="firstKind"/>, the second of kind <paramref name="secondKind"/>. The counterpart of
+    /// <see cref="Combine(Token, Token, int)"/>; a token on one line is assumed (names and dots are).
+    /// </summary>
+    public static (Token, Token) SplitToken(Token token, int index, int firstKind, int secondKind)
+    {
+        var first = new Token
+        {
+            kind = firstKind,
+            pos = token.pos,
+            charPos = token.charPos,
+            line = token.line,
+            col = token.col,
+            val = token.val.Substring(0, index),
+            pos2 = token.pos + index,
+            line2 = token.line,
+            col2 = token.col + index,
+            VSpacing = token.VSpacing,
+        };
+        var second = new Token
+        {
+            kind = secondKind,
+            pos = token.pos + index,
+            charPos = token.charPos + index,
+            line = token.line,
+            col = token.col + index,
+            val = token.val.Substring(index),
+            pos2 = token.pos2,
+            line2 = token.line2,
+            col2 = token.col2,
+        };
+        return (first, second);
+    }
+
     /// <summary>Reads the next character into <see cref="ch"/>.</summary>
     protected abstract void NextCh();
 

@@ -26,6 +26,7 @@ public struct CursorForFragment<T>
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> __ => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> _ => ref c;
     [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> Cursor => ref c;
+    [System.Diagnostics.CodeAnalysis.UnscopedRef] public ref Cursor<T> cursor => ref c;
 
     public readonly int RootIndex => c.RootIndex;
     public readonly T Value => c.Value;
@@ -62,6 +63,8 @@ public struct CursorForFragment<T>
     public Fragment<T> MλCreateFragment() => c.CreateFragment();
     public void MλSync() => c.Sync();
     public readonly void MλSyncParent() => c.SyncParent();
+    public void MλSaveState() => c.Save();
+    public void MλRestoreState() => c.Restore();
 }
 
 /// <summary>

@@ -106,6 +106,10 @@ public static class TokenKindExtensions
 
     public static bool Match<TR>(this int kind, Token token, ITokenMatcher parser, TR type = default)
         => token != null && parser.MatchToken(token, kind);
+
+    /// <summary>The token test of hand-written rules, read as a count: 1 when <paramref name="token"/> matches the kind, else 0.</summary>
+    public static int LiteralMatch(this int kind, ITokenMatcher parser, Token token)
+        => token != null && parser.MatchToken(token, kind) ? 1 : 0;
 }
 
 /// <summary>The outcome of <see cref="Token.Match{TR}(int, ITokenMatcher)"/>.</summary>

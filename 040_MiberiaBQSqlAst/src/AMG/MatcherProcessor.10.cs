@@ -11,7 +11,6 @@ using Miberia.BQ.Sql.Ast;
 
 namespace Miberia.BQ.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class BQNamedParameterMatcher : BaseTypeMatcher

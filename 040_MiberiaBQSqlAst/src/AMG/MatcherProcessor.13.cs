@@ -3,20 +3,10 @@ using System.ComponentModel.Design;
 using System.Linq;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.FileSystems;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.AST.TypeSystem;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Logging;
-using Zenletia.Common.Tools.StringUtils;
 using TSqlAst = Miberia.BQ.Sql.Ast;
-using Miberia.AnsiSql.Ast;
-using Miberia.Assessment.AssessmentMode.Ast;
 using SnowFlake.Common.Script.Ast;
-using SnowConvert.Common.Conventions;
-using Miberia.AnsiSql.Ast.AMG;
-using SnowFlake.Common.Script.Ast.TypeSystem;
-using TSqlExternal = Miberia.BQ.ExternalTools;
 using Miberia.BQ.Sql.Ast;
 namespace Miberia.BQ.Sql.Ast.AMG
 {

@@ -5,7 +5,6 @@ using System.Collections;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Caching;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.BQ.Sql.Ast.AMG

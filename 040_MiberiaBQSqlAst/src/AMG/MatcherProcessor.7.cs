@@ -9,7 +9,6 @@ using static Zenletia.Common.Tools.Matching.BaseMatcherProcessor;
 
 namespace Miberia.BQ.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
 		public partial class BQCreateFunctionMatcher: BaseTypeMatcher {

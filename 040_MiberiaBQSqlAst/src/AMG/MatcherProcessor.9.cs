@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
 

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.BQ.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A routine defined inside another code unit (a function or procedure body nested in a block or package).</summary>
 public interface ISqlEmbeddedObjectDefinition : ISqlCompound
 {
+    /// <summary>The kinds of code unit it may stand in (161's routines hold it; 010's lineage reads it).</summary>
+    ISet<ElementKind?> ValidParentTypes { get; }
 }

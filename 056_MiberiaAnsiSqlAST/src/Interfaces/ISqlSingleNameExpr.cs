@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlSingleNameExpr : ISqlCompound
 {
+    /// <summary>The name in the given format (its implementers, SqlExprName subclasses, hold it; 181, 099, 023 call it).</summary>
+    string GetName(NameFormat format);
 }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.InstanceMapping.ConstFilters;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Spark.Sql.Ast.AMG

@@ -1,11 +1,8 @@
 #pragma warning disable CS0108, CS0219, CS8019
 using System.Collections.Generic;
-using ZenleTia.Text;
-using Zenletia.Common.Algorithms;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Interaction;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
@@ -98,11 +95,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					// Lpar needs a specified pattern and an absent one needs an unspecified
 					// pattern. A present token against an unspecified pattern fails rather than
 					// being ignored.
-					if (c.Lpar != null && LparPropMatcher.Specified)
+					if (c.Lpar.HasValue && LparPropMatcher.Specified)
 					{
 						ra = LparPropMatcher.Matcher.MatchAtom(c.Lpar.Value);
 					}
-					else if (c.Lpar==null && !LparPropMatcher.Specified)
+					else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -123,11 +120,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						return ra;
 					}
 					rb = rb.Combine(ra);
-					if (c.Rpar != null && RparPropMatcher.Specified)
+					if (c.Rpar.HasValue && RparPropMatcher.Specified)
 					{
 						ra = RparPropMatcher.Matcher.MatchAtom(c.Rpar.Value);
 					}
-					else if (c.Rpar==null && !RparPropMatcher.Specified)
+					else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -140,11 +137,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						return ra;
 					}
 					rb = rb.Combine(ra);
-					if (c.Lpar2 != null && Lpar2PropMatcher.Specified)
+					if (c.Lpar2.HasValue && Lpar2PropMatcher.Specified)
 					{
 						ra = Lpar2PropMatcher.Matcher.MatchAtom(c.Lpar2.Value);
 					}
-					else if (c.Lpar2==null && !Lpar2PropMatcher.Specified)
+					else if (!c.Lpar2.HasValue && !Lpar2PropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -165,11 +162,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						return ra;
 					}
 					rb = rb.Combine(ra);
-					if (c.Rpar2 != null && Rpar2PropMatcher.Specified)
+					if (c.Rpar2.HasValue && Rpar2PropMatcher.Specified)
 					{
 						ra = Rpar2PropMatcher.Matcher.MatchAtom(c.Rpar2.Value);
 					}
-					else if (c.Rpar2==null && !Rpar2PropMatcher.Specified)
+					else if (!c.Rpar2.HasValue && !Rpar2PropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -198,11 +195,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				{
 					var c = (SparkLocalVariableSetParen)compound;
 					IEnumerable<IMatchResult> iter1;
-					if (c.Lpar != null && LparPropMatcher.Specified)
+					if (c.Lpar.HasValue && LparPropMatcher.Specified)
 					{
 						iter1 = LparPropMatcher.Matcher.MultiMatchAtom(c.Lpar.Value, bs, ctxt);
 					}
-					else if (c.Lpar==null && !LparPropMatcher.Specified)
+					else if (!c.Lpar.HasValue && !LparPropMatcher.Specified)
 					{
 						// An absent field matching an unspecified pattern passes the current
 						// bindings through unchanged as a single result, so the nesting below runs
@@ -224,11 +221,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						{
 							IEnumerable<IMatchResult> iter3;
 							bs = bca;
-							if (c.Rpar != null && RparPropMatcher.Specified)
+							if (c.Rpar.HasValue && RparPropMatcher.Specified)
 							{
 								iterVar1 = RparPropMatcher.Matcher.MultiMatchAtom(c.Rpar.Value, bs, ctxt);
 							}
-							else if (c.Rpar==null && !RparPropMatcher.Specified)
+							else if (!c.Rpar.HasValue && !RparPropMatcher.Specified)
 							{
 								iterVar1 = MatchResult.SingleElementSequence(bs);
 							}
@@ -243,11 +240,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 							{
 								IEnumerable<IMatchResult> iter2;
 								bs = bbz;
-								if (c.Lpar2 != null && Lpar2PropMatcher.Specified)
+								if (c.Lpar2.HasValue && Lpar2PropMatcher.Specified)
 								{
 									iter3 = Lpar2PropMatcher.Matcher.MultiMatchAtom(c.Lpar2.Value, bs, ctxt);
 								}
-								else if (c.Lpar2==null && !Lpar2PropMatcher.Specified)
+								else if (!c.Lpar2.HasValue && !Lpar2PropMatcher.Specified)
 								{
 									iter3 = MatchResult.SingleElementSequence(bs);
 								}
@@ -265,11 +262,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 									foreach (var bd in VariablesExprePropMatcher.MultiMatch(0, c.VariablesExpre, bs, ctxt))
 									{
 										bs = bd;
-										if (c.Rpar2 != null && Rpar2PropMatcher.Specified)
+										if (c.Rpar2.HasValue && Rpar2PropMatcher.Specified)
 										{
 											iter2 = Rpar2PropMatcher.Matcher.MultiMatchAtom(c.Rpar2.Value, bs, ctxt);
 										}
-										else if (c.Rpar2==null && !Rpar2PropMatcher.Specified)
+										else if (!c.Rpar2.HasValue && !Rpar2PropMatcher.Specified)
 										{
 											iter2 = MatchResult.SingleElementSequence(bs);
 										}
@@ -361,11 +358,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					rb = rb.Combine(ra);
 					// SparkUsingColumns is matched as a compound through its Value, unlike the
 					// token fields of SparkLocalVariableSetParen, which are matched as atoms.
-					if (c.SparkUsingColumns != null && SparkUsingColumnsPropMatcher.Specified)
+					if (c.SparkUsingColumns.HasValue && SparkUsingColumnsPropMatcher.Specified)
 					{
 						ra = SparkUsingColumnsPropMatcher.Matcher.MatchCompound(c.SparkUsingColumns.Value);
 					}
-					else if (c.SparkUsingColumns==null && !SparkUsingColumnsPropMatcher.Specified)
+					else if (!c.SparkUsingColumns.HasValue && !SparkUsingColumnsPropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -392,11 +389,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					{
 						IEnumerable<IMatchResult> iter1;
 						bs = bf;
-						if (c.SparkUsingColumns != null && SparkUsingColumnsPropMatcher.Specified)
+						if (c.SparkUsingColumns.HasValue && SparkUsingColumnsPropMatcher.Specified)
 						{
 							iter1 = SparkUsingColumnsPropMatcher.Matcher.MultiMatchCompound(c.SparkUsingColumns.Value, bs, ctxt);
 						}
-						else if (c.SparkUsingColumns==null && !SparkUsingColumnsPropMatcher.Specified)
+						else if (!c.SparkUsingColumns.HasValue && !SparkUsingColumnsPropMatcher.Specified)
 						{
 							iter1 = MatchResult.SingleElementSequence(bs);
 						}
@@ -514,11 +511,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						return ra;
 					}
 					rb = rb.Combine(ra);
-					if (c.WhereClause != null && WhereClausePropMatcher.Specified)
+					if (c.WhereClause.HasValue && WhereClausePropMatcher.Specified)
 					{
 						ra = WhereClausePropMatcher.Matcher.MatchCompound(c.WhereClause.Value);
 					}
-					else if (c.WhereClause==null && !WhereClausePropMatcher.Specified)
+					else if (!c.WhereClause.HasValue && !WhereClausePropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -531,11 +528,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						return ra;
 					}
 					rb = rb.Combine(ra);
-					if (c.ZOrder != null && ZOrderPropMatcher.Specified)
+					if (c.ZOrder.HasValue && ZOrderPropMatcher.Specified)
 					{
 						ra = ZOrderPropMatcher.Matcher.MatchCompound(c.ZOrder.Value);
 					}
-					else if (c.ZOrder==null && !ZOrderPropMatcher.Specified)
+					else if (!c.ZOrder.HasValue && !ZOrderPropMatcher.Specified)
 					{
 						ra = new MatchResult(true);
 					}
@@ -562,11 +559,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					{
 						IEnumerable<IMatchResult> iterVar3;
 						bs = be;
-						if (c.WhereClause != null && WhereClausePropMatcher.Specified)
+						if (c.WhereClause.HasValue && WhereClausePropMatcher.Specified)
 						{
 							iterVar3 = WhereClausePropMatcher.Matcher.MultiMatchCompound(c.WhereClause.Value, bs, ctxt);
 						}
-						else if (c.WhereClause==null && !WhereClausePropMatcher.Specified)
+						else if (!c.WhereClause.HasValue && !WhereClausePropMatcher.Specified)
 						{
 							iterVar3 = MatchResult.SingleElementSequence(bs);
 						}
@@ -580,11 +577,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						{
 							IEnumerable<IMatchResult> iterVar2;
 							bs = bb;
-							if (c.ZOrder != null && ZOrderPropMatcher.Specified)
+							if (c.ZOrder.HasValue && ZOrderPropMatcher.Specified)
 							{
 								iterVar2 = ZOrderPropMatcher.Matcher.MultiMatchCompound(c.ZOrder.Value, bs, ctxt);
 							}
-							else if (c.ZOrder==null && !ZOrderPropMatcher.Specified)
+							else if (!c.ZOrder.HasValue && !ZOrderPropMatcher.Specified)
 							{
 								iterVar2 = MatchResult.SingleElementSequence(bs);
 							}

@@ -16,7 +16,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkParameterDeclarationValue))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkParameterDeclarationValue @_ = (Miberia.Spark.Sql.Ast.AMG.SparkParameterDeclarationValue)@compound;
+                SparkParameterDeclarationValue @_ = (Miberia.Spark.Sql.Ast.SparkParameterDeclarationValue)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Rule for optional properties: if the node has a value and the pattern specifies
                 // one, the sub-matcher decides. If neither has one, the property matches. If only
@@ -122,7 +122,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkParameterDeclarationValue))
             {
-                SparkParameterDeclarationValue @c = (Miberia.Spark.Sql.Ast.AMG.SparkParameterDeclarationValue)@compound;
+                SparkParameterDeclarationValue @c = (Miberia.Spark.Sql.Ast.SparkParameterDeclarationValue)@compound;
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                 if ((@c.@ParameterMode.HasValue && this.@ParameterModePropMatcher.Specified))
                 {
@@ -266,7 +266,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkPartitionLocation))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkPartitionLocation @_ = (Miberia.Spark.Sql.Ast.AMG.SparkPartitionLocation)@compound;
+                SparkPartitionLocation @_ = (Miberia.Spark.Sql.Ast.SparkPartitionLocation)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // The required PartitionClause is checked before the optional Location. A failure
                 // on either returns that property's own result.
@@ -317,7 +317,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkPartitionLocation))
             {
-                SparkPartitionLocation @c = (Miberia.Spark.Sql.Ast.AMG.SparkPartitionLocation)@compound;
+                SparkPartitionLocation @c = (Miberia.Spark.Sql.Ast.SparkPartitionLocation)@compound;
                 foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@PartitionClausePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@PartitionClause)), @_, @ctxt))
                 {
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
@@ -392,7 +392,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkPositionIdentifierAfter))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkPositionIdentifierAfter @_ = (Miberia.Spark.Sql.Ast.AMG.SparkPositionIdentifierAfter)@compound;
+                SparkPositionIdentifierAfter @_ = (Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Follows the optional-property rule: a pattern that leaves Identifier unspecified
                 // matches only nodes without an Identifier.
@@ -435,7 +435,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkPositionIdentifierAfter))
             {
-                SparkPositionIdentifierAfter @c = (Miberia.Spark.Sql.Ast.AMG.SparkPositionIdentifierAfter)@compound;
+                SparkPositionIdentifierAfter @c = (Miberia.Spark.Sql.Ast.SparkPositionIdentifierAfter)@compound;
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                 if ((@c.@Identifier.HasValue && this.@IdentifierPropMatcher.Specified))
                 {
@@ -496,7 +496,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @result__;
             if ((@compound is SparkPositionIdentifierFirst))
             {
-                SparkPositionIdentifierFirst @_ = (Miberia.Spark.Sql.Ast.AMG.SparkPositionIdentifierFirst)@compound;
+                SparkPositionIdentifierFirst @_ = (Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
             }
             else
@@ -516,7 +516,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkPositionIdentifierFirst))
             {
-                SparkPositionIdentifierFirst @_0 = (Miberia.Spark.Sql.Ast.AMG.SparkPositionIdentifierFirst)@compound;
+                SparkPositionIdentifierFirst @_0 = (Miberia.Spark.Sql.Ast.SparkPositionIdentifierFirst)@compound;
                 yield return @_;
             }
         }
@@ -552,7 +552,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkQueryParameter))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkQueryParameter @_ = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameter)@compound;
+                SparkQueryParameter @_ = (Miberia.Spark.Sql.Ast.SparkQueryParameter)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // MatchAtom is used instead of MatchCompound because Literal is an atomic value,
                 // not a tree node.
@@ -580,7 +580,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkQueryParameter))
             {
-                SparkQueryParameter @c = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameter)@compound;
+                SparkQueryParameter @c = (Miberia.Spark.Sql.Ast.SparkQueryParameter)@compound;
                 foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@LiteralPropMatcher.@MultiMatchAtom(@c.@Literal, @_, @ctxt))
                 {
                     @_ = @_0;
@@ -624,7 +624,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkQueryParameterName))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkQueryParameterName @_ = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameterName)@compound;
+                SparkQueryParameterName @_ = (Miberia.Spark.Sql.Ast.SparkQueryParameterName)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Name is not optional, so it always goes to the sub-matcher and its failing
                 // result is returned unchanged.
@@ -652,7 +652,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkQueryParameterName))
             {
-                SparkQueryParameterName @c = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameterName)@compound;
+                SparkQueryParameterName @c = (Miberia.Spark.Sql.Ast.SparkQueryParameterName)@compound;
                 foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Name)), @_, @ctxt))
                 {
                     @_ = @_0;
@@ -695,7 +695,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkQueryParameterNameExpr))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkQueryParameterNameExpr @_ = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameterNameExpr)@compound;
+                SparkQueryParameterNameExpr @_ = (Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Name is required here too. A failure returns the sub-matcher's own result.
                 @result_ = this.@NamePropMatcher.@MatchCompound(((Zenletia.Common.AST.ICompound)(@_.@Name)));
@@ -721,7 +721,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkQueryParameterNameExpr))
             {
-                SparkQueryParameterNameExpr @c = (Miberia.Spark.Sql.Ast.AMG.SparkQueryParameterNameExpr)@compound;
+                SparkQueryParameterNameExpr @c = (Miberia.Spark.Sql.Ast.SparkQueryParameterNameExpr)@compound;
                 foreach (Zenletia.Common.Tools.Matching.IMatchResult @_0 in this.@NamePropMatcher.@MultiMatchCompound(((Zenletia.Common.AST.ICompound)(@c.@Name)), @_, @ctxt))
                 {
                     @_ = @_0;
@@ -766,7 +766,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             if ((@compound is SparkRefresh))
             {
                 Zenletia.Common.Tools.Matching.IMatchResult @result_;
-                SparkRefresh @_ = (Miberia.Spark.Sql.Ast.AMG.SparkRefresh)@compound;
+                SparkRefresh @_ = (Miberia.Spark.Sql.Ast.SparkRefresh)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 // Follows the optional-property rule, but through MatchAtom, because Table holds
                 // an atomic value.
@@ -817,7 +817,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkRefresh))
             {
-                SparkRefresh @c = (Miberia.Spark.Sql.Ast.AMG.SparkRefresh)@compound;
+                SparkRefresh @c = (Miberia.Spark.Sql.Ast.SparkRefresh)@compound;
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> @result_;
                 if ((@c.@Table.HasValue && this.@TablePropMatcher.Specified))
                 {
@@ -886,7 +886,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @result__;
             if ((@compound is SparkRowFilter))
             {
-                SparkRowFilter @_ = (Miberia.Spark.Sql.Ast.AMG.SparkRowFilter)@compound;
+                SparkRowFilter @_ = (Miberia.Spark.Sql.Ast.SparkRowFilter)@compound;
                 @result__ = new Zenletia.Common.Tools.Matching.MatchResult(true);
             }
             else
@@ -906,7 +906,7 @@ public abstract partial class MatcherProcessor: Zenletia.Common.Tools.Matching.B
             Zenletia.Common.Tools.Matching.IMatchResult @_ = @currBs;
             if ((@compound is SparkRowFilter))
             {
-                SparkRowFilter @_0 = (Miberia.Spark.Sql.Ast.AMG.SparkRowFilter)@compound;
+                SparkRowFilter @_0 = (Miberia.Spark.Sql.Ast.SparkRowFilter)@compound;
                 yield return @_;
             }
         }

@@ -7,11 +7,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Text.RegularExpressions;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Extensions;
 
-using static Zenletia.Common.Tools.Matching.MatcherFactory;
-using static Zenletia.Common.Tools.Matching.Bindables;
-using static Zenletia.Common.Tools.Matching.SingleValueBag;
 
 using Miberia.AnsiSql.AST;
 using SparkCompat = Miberia.Spark.Sql.Ast;

@@ -52,7 +52,7 @@ var xxP = (SparkLikeSqlNameOrRegex)xP;
 // The choice kind is passed as its integer value together with a matcher for only the branch that
 // is filled, so a pattern written with one alternative never matches the other. Anything other
 // than Value1 is treated as the second branch.
-return this.Factory.CreateSparkLikeSqlNameOrRegexMatcher(PrepareOptionTypeMatcher(false,  xxP.Like.HasValue ? PrepareAtomValueMatcher(xxP.Like.Value, ctxt) : null), PrepareChoiceTypeMatcher((int)xxP.Name.Kind, xxP.Name.Kind == Zenletia.Common.AST.Choice2Kind.Value1 ? PrepareTypeMatcher(xxP.Name.Value1, ctxt) : 
+return this.Factory.CreateSparkLikeSqlNameOrRegexMatcher(PrepareOptionTypeMatcher(false,  xxP.Like.HasValue ? PrepareAtomValueMatcher(xxP.Like.Value, ctxt) : null), PrepareChoiceTypeMatcher((int)xxP.Name.Kind, xxP.Name.Kind == Zenletia.Common.AST.ChoiceKind.Value1 ? PrepareTypeMatcher(xxP.Name.Value1, ctxt) : 
 	PrepareTypeMatcher(xxP.Name.Value2, ctxt)));}
 
 public virtual IMatcher PrepareShowFunctionsMatcher(ICompound xP, IPrepareContext ctxt) {

@@ -3,13 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AMG;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Replacing;
 using System.ComponentModel.Design;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Processors;
-using Miberia.SnowFlake.Script.Ast;
 using Miberia.Hv.Sql.Ast;
 
 namespace Miberia.Spark.Sql.Ast.AMG
@@ -37,11 +33,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				// agree on presence. If both are present, the value is handed to the inner
 				// matcher. If both are absent, the incoming bindings pass through unchanged. If
 				// only one is present, nothing is yielded.
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					multipleMatchList = IfExistPropMatcher.Matcher.MultiMatchCompound(c.IfExist.Value, finalB, ctxt);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					multipleMatchList = MatchResult.SingleElementSequence(finalB);
 				}
@@ -61,11 +57,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						// produced by Name. Its result replaces multipleMatchList, which is safe
 						// only because the outer IfExist loop already holds its own enumerator
 						// over the earlier sequence.
-						if (c.CascadeOrRestrict != null && CascadeOrRestrictPropMatcher.Specified)
+						if (c.CascadeOrRestrict.HasValue && CascadeOrRestrictPropMatcher.Specified)
 						{
 							multipleMatchList = CascadeOrRestrictPropMatcher.Matcher.MultiMatchAtom(c.CascadeOrRestrict.Value, finalB, ctxt);
 						}
-						else if (!(c.CascadeOrRestrict != null || CascadeOrRestrictPropMatcher.Specified))
+						else if (!(c.CascadeOrRestrict.HasValue || CascadeOrRestrictPropMatcher.Specified))
 						{
 							multipleMatchList = MatchResult.SingleElementSequence(finalB);
 						}
@@ -148,11 +144,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				// succeeds.
 				result = new MatchResult(true);
 				IMatchResult thisResult;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					thisResult = IfExistPropMatcher.Matcher.MatchCompound(c.IfExist.Value);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -193,11 +189,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 			{
 				SparkDropForeignKey c = (SparkDropForeignKey)compound;
 				IEnumerable<IMatchResult> multipleMatchList;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					multipleMatchList = IfExistPropMatcher.Matcher.MultiMatchCompound(c.IfExist.Value, finalB, ctxt);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					multipleMatchList = MatchResult.SingleElementSequence(finalB);
 				}
@@ -264,11 +260,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				SparkDropPartition c = (SparkDropPartition)compound;
 				result = new MatchResult(true);
 				IMatchResult thisResult;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					thisResult = IfExistPropMatcher.Matcher.MatchCompound(c.IfExist.Value);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -289,12 +285,12 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					return thisResult;
 				}
 				result = result.Combine(thisResult);
-				if (c.Purge != null && PurgePropMatcher.Specified)
+				if (c.Purge.HasValue && PurgePropMatcher.Specified)
 				{
 					// Purge is matched as an atom, unlike IfExist, which is matched as a compound.
 					thisResult = PurgePropMatcher.Matcher.MatchAtom(c.Purge.Value);
 				}
-				else if (!(c.Purge != null || PurgePropMatcher.Specified))
+				else if (!(c.Purge.HasValue || PurgePropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -327,11 +323,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 			{
 				SparkDropPartition c = (SparkDropPartition)compound;
 				IEnumerable<IMatchResult> multipleMatchList;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					multipleMatchList = IfExistPropMatcher.Matcher.MultiMatchCompound(c.IfExist.Value, finalB, ctxt);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					multipleMatchList = MatchResult.SingleElementSequence(finalB);
 				}
@@ -347,11 +343,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 						finalB = b2;
 						// Reuses multipleMatchList. The IfExist loop above already holds its own
 						// enumerator over the earlier sequence, so that loop is not disturbed.
-						if (c.Purge != null && PurgePropMatcher.Specified)
+						if (c.Purge.HasValue && PurgePropMatcher.Specified)
 						{
 							multipleMatchList = PurgePropMatcher.Matcher.MultiMatchAtom(c.Purge.Value, finalB, ctxt);
 						}
-						else if (!(c.Purge != null || PurgePropMatcher.Specified))
+						else if (!(c.Purge.HasValue || PurgePropMatcher.Specified))
 						{
 							multipleMatchList = MatchResult.SingleElementSequence(finalB);
 						}
@@ -422,11 +418,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				SparkDropPrimaryKey c = (SparkDropPrimaryKey)compound;
 				result = new MatchResult(true);
 				IMatchResult thisResult;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					thisResult = IfExistPropMatcher.Matcher.MatchCompound(c.IfExist.Value);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -439,11 +435,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					return thisResult;
 				}
 				result = result.Combine(thisResult);
-				if (c.CascadeOrRestrict != null && CascadeOrRestrictPropMatcher.Specified)
+				if (c.CascadeOrRestrict.HasValue && CascadeOrRestrictPropMatcher.Specified)
 				{
 					thisResult = CascadeOrRestrictPropMatcher.Matcher.MatchAtom(c.CascadeOrRestrict.Value);
 				}
-				else if (!(c.CascadeOrRestrict != null || CascadeOrRestrictPropMatcher.Specified))
+				else if (!(c.CascadeOrRestrict.HasValue || CascadeOrRestrictPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -476,11 +472,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 			{
 				SparkDropPrimaryKey c = (SparkDropPrimaryKey)compound;
 				IEnumerable<IMatchResult> multipleMatchList;
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					multipleMatchList = IfExistPropMatcher.Matcher.MultiMatchCompound(c.IfExist.Value, finalB, ctxt);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					multipleMatchList = MatchResult.SingleElementSequence(finalB);
 				}
@@ -494,11 +490,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					// Assigning to multipleMatchList here does not affect the foreach above it,
 					// because that loop is already enumerating the sequence it captured at its
 					// start.
-					if (c.CascadeOrRestrict != null && CascadeOrRestrictPropMatcher.Specified)
+					if (c.CascadeOrRestrict.HasValue && CascadeOrRestrictPropMatcher.Specified)
 					{
 						multipleMatchList = CascadeOrRestrictPropMatcher.Matcher.MultiMatchAtom(c.CascadeOrRestrict.Value, finalB, ctxt);
 					}
-					else if (!(c.CascadeOrRestrict != null || CascadeOrRestrictPropMatcher.Specified))
+					else if (!(c.CascadeOrRestrict.HasValue || CascadeOrRestrictPropMatcher.Specified))
 					{
 						multipleMatchList = MatchResult.SingleElementSequence(finalB);
 					}
@@ -568,11 +564,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 					return thisResult;
 				}
 				result = result.Combine(thisResult);
-				if (c.IfExist != null && IfExistPropMatcher.Specified)
+				if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 				{
 					thisResult = IfExistPropMatcher.Matcher.MatchCompound(c.IfExist.Value);
 				}
-				else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+				else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -606,11 +602,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				{
 					finalB = b1;
 					IEnumerable<IMatchResult> multipleMatchList;
-					if (c.IfExist != null && IfExistPropMatcher.Specified)
+					if (c.IfExist.HasValue && IfExistPropMatcher.Specified)
 					{
 						multipleMatchList = IfExistPropMatcher.Matcher.MultiMatchCompound(c.IfExist.Value, finalB, ctxt);
 					}
-					else if (!(c.IfExist != null || IfExistPropMatcher.Specified))
+					else if (!(c.IfExist.HasValue || IfExistPropMatcher.Specified))
 					{
 						multipleMatchList = MatchResult.SingleElementSequence(finalB);
 					}
@@ -672,11 +668,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 				SparkAddPartition c = (SparkAddPartition)compound;
 				result = new MatchResult(true);
 				IMatchResult thisResult;
-				if (c.IfExists != null && IfExistsPropMatcher.Specified)
+				if (c.IfExists.HasValue && IfExistsPropMatcher.Specified)
 				{
 					thisResult = IfExistsPropMatcher.Matcher.MatchCompound(c.IfExists.Value);
 				}
-				else if (!(c.IfExists != null || IfExistsPropMatcher.Specified))
+				else if (!(c.IfExists.HasValue || IfExistsPropMatcher.Specified))
 				{
 					thisResult = new MatchResult(true);
 				}
@@ -716,11 +712,11 @@ namespace Miberia.Spark.Sql.Ast.AMG
 			{
 				SparkAddPartition c = (SparkAddPartition)compound;
 				IEnumerable<IMatchResult> multipleMatchList;
-				if (c.IfExists != null && IfExistsPropMatcher.Specified)
+				if (c.IfExists.HasValue && IfExistsPropMatcher.Specified)
 				{
 					multipleMatchList = IfExistsPropMatcher.Matcher.MultiMatchCompound(c.IfExists.Value, finalB, ctxt);
 				}
-				else if (!(c.IfExists != null || IfExistsPropMatcher.Specified))
+				else if (!(c.IfExists.HasValue || IfExistsPropMatcher.Specified))
 				{
 					multipleMatchList = MatchResult.SingleElementSequence(finalB);
 				}

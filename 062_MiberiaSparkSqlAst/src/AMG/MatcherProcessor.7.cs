@@ -8,7 +8,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Spark.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

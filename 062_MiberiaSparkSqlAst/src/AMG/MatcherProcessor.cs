@@ -1,10 +1,7 @@
-using Miberia.Assessment.AssessmentMode.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST; 
 using Zenletia.Common.Tools.Matching; 
 using Miberia.AnsiSql.AST; 
-using Miberia.Hv.Sql.AST; 
-using SnowFlake.Common.Script.AST; 
 namespace Miberia.Spark.Sql.Ast.AMG
 {
     [ExcludeFromCodeCoverage]
@@ -267,7 +264,7 @@ namespace Miberia.Spark.Sql.Ast.AMG
         {
             var tt = (SparkComputeStatisticsOptions)xP;
             return  Factory.CreateSparkComputeStatisticsOptionsMatcher(
-                PrepareChoiceTypeMatcher((int)tt.NoscanForClause.Kind, tt.NoscanForClause.Kind == SparkComputeStatisticsOptions.Noscan.ChoiceKind.Value1 ? PrepareAtomValueMatcher(tt.NoscanForClause.Value1, ctxt) : PrepareTypeMatcher(tt.NoscanForClause.Value2, ctxt)));
+                PrepareChoiceTypeMatcher((int)tt.NoscanForClause.Kind, tt.NoscanForClause.Kind == Zenletia.Common.AST.ChoiceKind.Value1 ? PrepareAtomValueMatcher(tt.NoscanForClause.Value1, ctxt) : PrepareTypeMatcher(tt.NoscanForClause.Value2, ctxt)));
         }
 
         public virtual IMatcher PrepareForClauseMatcher(ICompound xP, IPrepareContext ctxt)

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {

@@ -9,29 +9,10 @@ namespace Miberia.Hv.Sql.Ast.AMG {
     using System.Xml.Serialization;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Config;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.Reporting;
-    using Zenletia.Common.Tools.Transformations;
-    using Zenletia.Common.Tools.Utils;
-    using Zenletia.Common.Tools.Visitors;
-    using Zenletia.Common.Tools.Xml;
-    using Zenletia.Logging;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.AST.AMG;
-    using Miberia.AnsiSql.AST.AstUtils;
-    using Miberia.AnsiSql.AST.Literals;
-    using Miberia.AnsiSql.AST.Statements.Queries;
-    using Miberia.Assessment.AssessmentMode.Common.Constants;
-    using Miberia.Common.Assessment.Interfaces;
-    using Miberia.Common.Assessment.Services.Common;
     using Miberia.Hv.Sql.Ast;
-    using Miberia.Hv.Sql.Ast.Statements.Queries;
-    using Miberia.SnowFlake.Common.SqlScript.Ast;
-    using Miberia.SnowFlake.Common.SqlScript.Ast.Datatypes;
-    using Miberia.SnowFlake.Common.SqlScript.Ast.Expressions;
-    using Miberia.SnowFlake.Common.SqlScript.Ast.Statements.Procedural;
-    using Miberia.SnowFlake.Common.SqlScript.Ast.Utils;
     
     
     ///  

@@ -1,7 +1,6 @@
 #pragma warning disable
 #nullable enable
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
@@ -12,7 +11,7 @@ namespace Miberia.Hv.Sql.Ast.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
-		 public partial class HvShowPartitionsMatcher : BaseTypeMatcher<HvShowPartitions>
+		 public partial class HvShowPartitionsMatcher
 		 {
 			/// <summary>
 			/// Enumerates every way this node can match, walking Name, PartitionClause,

@@ -5,7 +5,6 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;

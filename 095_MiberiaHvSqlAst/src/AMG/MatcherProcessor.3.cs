@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Hv.Sql.Ast.AMG
 {

@@ -10,7 +10,6 @@ using Zenletia.Common.Tools.Matching;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 	#region HvDropPartitionMatcher
 	public partial class HvDropPartitionMatcher : BaseTypeMatcher {

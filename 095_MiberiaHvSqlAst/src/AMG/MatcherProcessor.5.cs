@@ -8,17 +8,10 @@ namespace Miberia.Hv.Sql.Ast.AMG;
 /// <summary>
 /// A matching generator for the AST provided by the Miberia Snow Common Ast NuGet.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     public partial class HvAsSelectTableContentMatcher : BaseTypeMatcher
     {
-        private OptionMatcher ColumnNameListPropMatcher;
-        private ISeqMatcher<Miberia.AnsiSql.AST.ISqlCreateTableOption> TableOptionsPropMatcher;
-        private OptionMatcher AasPropMatcher;
-        private IMatcher TableSubqueryPropMatcher;
-        private OptionMatcher WithOrWithoutDataPropMatcher;
-
         /// <summary>
         /// Yields every binding set under which the node matches, trying properties in a fixed
         /// order: ColumnNameList, TableOptions, Aas, TableSubquery, WithOrWithoutData. Each later

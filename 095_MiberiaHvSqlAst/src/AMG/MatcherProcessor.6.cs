@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Hv.Sql.Ast.AMG
 {
@@ -28,9 +27,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 					// pattern specifies one, the value is matched. When both are absent, the match
 					// succeeds with no bindings. Any mismatch (a value with no pattern, or a
 					// pattern with no value) fails.
-					if (typedYaccCompound.Specified != null && SpecifiedPropMatcher.Specified)
+					if (typedYaccCompound.Specified.HasValue && SpecifiedPropMatcher.Specified)
 					 	auxResult = SpecifiedPropMatcher.Matcher.MatchAtom(typedYaccCompound.Specified.Value);
-					else if (typedYaccCompound.Specified == null && !SpecifiedPropMatcher.Specified)
+					else if (!typedYaccCompound.Specified.HasValue && !SpecifiedPropMatcher.Specified)
 						auxResult = new MatchResult(true);
 					else
 						auxResult = MatchResult.Fail;
@@ -47,9 +46,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 					result = result.Combine(auxResult);
 					// PartitionClause follows the same present/absent rule as Specified, but it is
 					// matched as a compound rather than as an atom.
-					if (typedYaccCompound.PartitionClause != null && PartitionClausePropMatcher.Specified)
+					if (typedYaccCompound.PartitionClause.HasValue && PartitionClausePropMatcher.Specified)
 					 	auxResult = PartitionClausePropMatcher.Matcher.MatchCompound(typedYaccCompound.PartitionClause.Value);
-					else if (typedYaccCompound.PartitionClause == null && !PartitionClausePropMatcher.Specified)
+					else if (!typedYaccCompound.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified)
 						auxResult = new MatchResult(true);
 					else
 						auxResult = MatchResult.Fail;
@@ -58,9 +57,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 					result = result.Combine(auxResult);
 					// ColumnName follows the same present/absent rule. A node with no column only
 					// matches a pattern that leaves ColumnName unspecified.
-					if (typedYaccCompound.ColumnName != null && ColumnNamePropMatcher.Specified)
+					if (typedYaccCompound.ColumnName.HasValue && ColumnNamePropMatcher.Specified)
 					 	auxResult = ColumnNamePropMatcher.Matcher.MatchCompound(typedYaccCompound.ColumnName.Value);
-					else if (typedYaccCompound.ColumnName == null && !ColumnNamePropMatcher.Specified)
+					else if (!typedYaccCompound.ColumnName.HasValue && !ColumnNamePropMatcher.Specified)
 						auxResult = new MatchResult(true);
 					else
 						auxResult = MatchResult.Fail;
@@ -89,9 +88,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 					HvDescribeTable typedYaccCompound = (HvDescribeTable)compound;
 					 IEnumerable<IMatchResult> results;
 					// A presence mismatch ends the whole sequence with no results.
-					if (typedYaccCompound.Specified != null && this.SpecifiedPropMatcher.Specified)
+					if (typedYaccCompound.Specified.HasValue && this.SpecifiedPropMatcher.Specified)
 					 	results = this.SpecifiedPropMatcher.Matcher.MultiMatchAtom(typedYaccCompound.Specified.Value, res, ctxt);
-					else if (typedYaccCompound.Specified == null && !SpecifiedPropMatcher.Specified)
+					else if (!typedYaccCompound.Specified.HasValue && !SpecifiedPropMatcher.Specified)
 						results = MatchResult.SingleElementSequence(res);
 					else
 						yield break;
@@ -107,9 +106,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 							// it does so on the first pass, before anything has been yielded, so
 							// the yield break still produces an empty sequence rather than a
 							// partial one.
-							if (typedYaccCompound.PartitionClause != null && this.PartitionClausePropMatcher.Specified)
+							if (typedYaccCompound.PartitionClause.HasValue && this.PartitionClausePropMatcher.Specified)
 							 	results = this.PartitionClausePropMatcher.Matcher.MultiMatchCompound(typedYaccCompound.PartitionClause.Value, res, ctxt);
-							else if (typedYaccCompound.PartitionClause == null && !PartitionClausePropMatcher.Specified)
+							else if (!typedYaccCompound.PartitionClause.HasValue && !PartitionClausePropMatcher.Specified)
 								results = MatchResult.SingleElementSequence(res);
 							else
 								yield break;
@@ -118,9 +117,9 @@ namespace Miberia.Hv.Sql.Ast.AMG
 								res = partitionClauseResult;
 								// Like the PartitionClause check, this is decided on the first
 								// pass, so a mismatch yields nothing at all.
-								if (typedYaccCompound.ColumnName != null && this.ColumnNamePropMatcher.Specified)
+								if (typedYaccCompound.ColumnName.HasValue && this.ColumnNamePropMatcher.Specified)
 								 	results = this.ColumnNamePropMatcher.Matcher.MultiMatchCompound(typedYaccCompound.ColumnName.Value, res, ctxt);
-								else if (typedYaccCompound.ColumnName == null && !ColumnNamePropMatcher.Specified)
+								else if (!typedYaccCompound.ColumnName.HasValue && !ColumnNamePropMatcher.Specified)
 									results = MatchResult.SingleElementSequence(res);
 								else
 									yield break;

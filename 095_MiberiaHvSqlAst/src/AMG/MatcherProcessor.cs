@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 
 using Miberia.AnsiSql.AST;
@@ -12,7 +11,6 @@ using Miberia.Hv.Sql.Ast;
 
 namespace Miberia.Hv.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

@@ -3,12 +3,8 @@ using System.Linq;
 using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.ReferenceAST;
-using Zenletia.Common.Tools.IO;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.AContext;
-using Zenletia.Common.Walking;
 namespace Miberia.Hv.Sql.Ast.AMG{
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor{
 		//------------------------
@@ -48,11 +44,11 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 					// An optional part matches only when presence agrees: the node has StoredAs
 					// and the pattern specifies it, or neither has it. If only one side has it,
 					// the whole match fails.
-					if((castedelem.StoredAs != null) && StoredAsPropMatcher.Specified)
+					if((castedelem.StoredAs.HasValue) && StoredAsPropMatcher.Specified)
 					{
 						tr = StoredAsPropMatcher.Matcher.MatchCompound(castedelem.StoredAs.Value);
 					}
-					else if((castedelem.StoredAs == null) && !StoredAsPropMatcher.Specified)
+					else if((!castedelem.StoredAs.HasValue) && !StoredAsPropMatcher.Specified)
 					{
 						tr = new MatchResult(true);
 					}
@@ -99,7 +95,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 									// Each result from the OnValues matcher is checked against the
 									// StoredAs option on its own, so a single result can fan out
 									// into several results or into none.
-									if((castedelem.StoredAs != null) && StoredAsPropMatcher.Specified)
+									if((castedelem.StoredAs.HasValue) && StoredAsPropMatcher.Specified)
 									{
 										foreach (var res in StoredAsPropMatcher.Matcher.MultiMatchCompound(castedelem.StoredAs.Value, Step0Bs, ctxt))
 										{
@@ -107,7 +103,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 											yield return Step0Bs;
 										}
 									}
-									else if((castedelem.StoredAs == null) && !StoredAsPropMatcher.Specified)
+									else if((!castedelem.StoredAs.HasValue) && !StoredAsPropMatcher.Specified)
 									{
 										yield return Step0Bs;
 									}
@@ -361,11 +357,11 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 					Step0Bs = Step0Bs.Combine(tr);
 					// The node's optional value is unwrapped with .Value only after the null
 					// check, so the matcher never sees an absent value.
-					if((castedelem.WithSerdeProperties != null) && WithSerdePropertiesPropMatcher.Specified)
+					if((castedelem.WithSerdeProperties.HasValue) && WithSerdePropertiesPropMatcher.Specified)
 					{
 						tr = WithSerdePropertiesPropMatcher.Matcher.MatchCompound(castedelem.WithSerdeProperties.Value);
 					}
-					else if((castedelem.WithSerdeProperties == null) && !WithSerdePropertiesPropMatcher.Specified)
+					else if((!castedelem.WithSerdeProperties.HasValue) && !WithSerdePropertiesPropMatcher.Specified)
 					{
 						tr = new MatchResult(true);
 					}
@@ -390,7 +386,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 						foreach (var current0 in MultiResultNum0)
 						{
 							Step0Bs = current0;
-							if((castedelem.WithSerdeProperties != null) && WithSerdePropertiesPropMatcher.Specified)
+							if((castedelem.WithSerdeProperties.HasValue) && WithSerdePropertiesPropMatcher.Specified)
 							{
 								foreach (var res in WithSerdePropertiesPropMatcher.Matcher.MultiMatchCompound(castedelem.WithSerdeProperties.Value, Step0Bs, ctxt))
 								{
@@ -398,7 +394,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 									yield return Step0Bs;
 								}
 							}
-							else if((castedelem.WithSerdeProperties == null) && !WithSerdePropertiesPropMatcher.Specified)
+							else if((!castedelem.WithSerdeProperties.HasValue) && !WithSerdePropertiesPropMatcher.Specified)
 							{
 								yield return Step0Bs;
 							}
@@ -564,11 +560,11 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 					tr = this.BodyPropMatcher.MatchCompound(castedelem.Body);
 					if(!tr.Success){ return tr;}
 					Step0Bs = Step0Bs.Combine(tr);
-					if((castedelem.Escaped != null) && EscapedPropMatcher.Specified)
+					if((castedelem.Escaped.HasValue) && EscapedPropMatcher.Specified)
 					{
 						tr = EscapedPropMatcher.Matcher.MatchCompound(castedelem.Escaped.Value);
 					}
-					else if((castedelem.Escaped == null) && !EscapedPropMatcher.Specified)
+					else if((!castedelem.Escaped.HasValue) && !EscapedPropMatcher.Specified)
 					{
 						tr = new MatchResult(true);
 					}
@@ -595,7 +591,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 							Step0Bs = current0;
 							// Each Body alternative is checked against Escaped in turn, so every
 							// yielded result includes both the Body and the Escaped bindings.
-							if((castedelem.Escaped != null) && EscapedPropMatcher.Specified)
+							if((castedelem.Escaped.HasValue) && EscapedPropMatcher.Specified)
 							{
 								foreach (var res in EscapedPropMatcher.Matcher.MultiMatchCompound(castedelem.Escaped.Value, Step0Bs, ctxt))
 								{
@@ -603,7 +599,7 @@ namespace Miberia.Hv.Sql.Ast.AMG{
 									yield return Step0Bs;
 								}
 							}
-							else if((castedelem.Escaped == null) && !EscapedPropMatcher.Specified)
+							else if((!castedelem.Escaped.HasValue) && !EscapedPropMatcher.Specified)
 							{
 								yield return Step0Bs;
 							}

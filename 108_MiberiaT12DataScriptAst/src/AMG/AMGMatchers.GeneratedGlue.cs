@@ -2,15 +2,11 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
-using SystemSlim;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using SnowFlake.Common.Script.Ast;
-using Sql = Zenletia.Common.SqlAST;
-using Zenletia.Common.SqlAST;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script;
-using SnowFlake.Common.Script.SqlAST;
 namespace Miberia.T12Data.Script.Ast.AMG {
 	using Miberia.T12Data.Script.Ast;
 	using Miberia.T12Data.Sql.Ast;

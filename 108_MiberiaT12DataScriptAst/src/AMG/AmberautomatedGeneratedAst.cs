@@ -8,8 +8,6 @@ using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.AST;
-using SnowFlake.Common.Script.Ast.AMG;
 using Miberia.T12Data.Sql.Ast.AMG;
 using Miberia.AnsiSql.AST.AMG;
     public /**

@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using Zenletia.Common;
-using Zenletia.Common.Exceptions;
 using System.Diagnostics.CodeAnalysis;
 
 #pragma warning disable CS8002

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using AMGtdseries = Miberia.T12Data.Script.Ast.AMG.Serialization;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Script.Ast.AMG 
@@ -35,7 +33,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // An optional property matches only when presence agrees on both sides: a
                     // value with a specified sub-matcher, or no value with none specified. A value
                     // with no sub-matcher, or a sub-matcher with no value, fails.
-                    if (cmp.Comma != null && CommaPropMatcher.Specified)
+                    if (cmp.Comma.HasValue && CommaPropMatcher.Specified)
                     {
                         var currResult = CommaPropMatcher.Matcher.MatchAtom(cmp.Comma.Value);
                         if (currResult.Success)
@@ -43,7 +41,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         else
                             return currResult;
                     }
-                    else if (cmp.Comma == null && !CommaPropMatcher.Specified)
+                    else if (!cmp.Comma.HasValue && !CommaPropMatcher.Specified)
                     {
                         // An absent property matched by an absent pattern adds an
                         // always-successful, empty result, so the bindings stay as they were.
@@ -76,7 +74,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     // DataTypeOption and ColumnOption follow the same presence rule as Comma, but
                     // are matched as compounds rather than atoms.
-                    if (cmp.DataTypeOption != null && DataTypeOptionPropMatcher.Specified) 
+                    if (cmp.DataTypeOption.HasValue && DataTypeOptionPropMatcher.Specified) 
                     {
                         var currResult = DataTypeOptionPropMatcher.Matcher.MatchCompound(cmp.DataTypeOption.Value);
                         if (currResult.Success)
@@ -84,7 +82,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         else
                             return currResult;
                     }
-                    else if (cmp.DataTypeOption == null && !DataTypeOptionPropMatcher.Specified)
+                    else if (!cmp.DataTypeOption.HasValue && !DataTypeOptionPropMatcher.Specified)
                     {
                         var currResult = new MatchResult(true);
                         if (currResult.Success)
@@ -95,7 +93,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     else
                         return MatchResult.Fail; 
 
-                    if (cmp.ColumnOption != null && ColumnOptionPropMatcher.Specified) 
+                    if (cmp.ColumnOption.HasValue && ColumnOptionPropMatcher.Specified) 
                     {
                         var currResult = ColumnOptionPropMatcher.Matcher.MatchCompound(cmp.ColumnOption.Value);
                         if (currResult.Success)
@@ -103,7 +101,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         else
                             return currResult;
                     }
-                    else if (cmp.ColumnOption == null && !ColumnOptionPropMatcher.Specified)
+                    else if (!cmp.ColumnOption.HasValue && !ColumnOptionPropMatcher.Specified)
                     {
                         var currResult = new MatchResult(true);
                         if (currResult.Success)
@@ -141,11 +139,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // product. For example, 2 Comma alternatives times 3 ColumnName alternatives
                     // times 1 for each remaining property gives 6 yielded bindings.
                     IEnumerable<IMatchResult> rs0;
-                    if (cmp.Comma != null && CommaPropMatcher.Specified) 
+                    if (cmp.Comma.HasValue && CommaPropMatcher.Specified) 
                     {
                         rs0 = CommaPropMatcher.Matcher.MultiMatchAtom(cmp.Comma.Value, bs, ctxt);
                     }
-                    else if (cmp.Comma == null && !CommaPropMatcher.Specified)
+                    else if (!cmp.Comma.HasValue && !CommaPropMatcher.Specified)
                     {
                         // When the property is absent on both sides, the current bindings are
                         // passed on as the only alternative.
@@ -169,11 +167,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 IEnumerable<IMatchResult> rs3;
                                 IEnumerable<IMatchResult> rs4;
                                 bs = b2;
-                                if (cmp.DataTypeOption != null && DataTypeOptionPropMatcher.Specified) 
+                                if (cmp.DataTypeOption.HasValue && DataTypeOptionPropMatcher.Specified) 
                                 {
                                     rs3 = DataTypeOptionPropMatcher.Matcher.MultiMatchCompound(cmp.DataTypeOption.Value, bs, ctxt);
                                 }
-                                else if (cmp.DataTypeOption == null && !DataTypeOptionPropMatcher.Specified)
+                                else if (!cmp.DataTypeOption.HasValue && !DataTypeOptionPropMatcher.Specified)
                                 {
                                     rs3 = MatchResult.SingleElementSequence(bs);
                                 }
@@ -184,11 +182,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 {
                                     bs = b3;
 
-                                    if (cmp.ColumnOption != null && ColumnOptionPropMatcher.Specified) 
+                                    if (cmp.ColumnOption.HasValue && ColumnOptionPropMatcher.Specified) 
                                     {
                                         rs4 = ColumnOptionPropMatcher.Matcher.MultiMatchCompound(cmp.ColumnOption.Value, bs, ctxt);
                                     }
-                                    else if (cmp.ColumnOption == null && !ColumnOptionPropMatcher.Specified)
+                                    else if (!cmp.ColumnOption.HasValue && !ColumnOptionPropMatcher.Specified)
                                     {
                                         rs4 = MatchResult.SingleElementSequence(bs);
                                     }

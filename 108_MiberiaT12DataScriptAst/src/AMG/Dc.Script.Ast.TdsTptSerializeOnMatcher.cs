@@ -5,8 +5,6 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using AMGtdseries = Miberia.T12Data.Script.Ast.AMG.Serialization;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Script.Ast.AMG 

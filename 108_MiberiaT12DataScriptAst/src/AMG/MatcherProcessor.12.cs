@@ -1,12 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.ABGT;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Transformations;
 
 
 namespace Miberia.T12Data.Script.Ast.AMG {
@@ -31,14 +28,14 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				// outcome in turn.
 				Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
-				if (((casted.Point != null) 
+				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
 					// Point is matched as an atom through its Value. A present property with a
 					// specified matcher always reaches this call.
 					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
 				}
 				else {
-					if (((casted.Point == null) 
+					if ((!(casted.Point.HasValue) 
 								&& !PointPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -54,12 +51,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				// Combine only runs on successful sub-results, so result holds the merged bindings
 				// of every property checked so far.
 				result = result.Combine(subResult);
-				if (((casted.Set != null) 
+				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
 					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
 				}
 				else {
-					if (((casted.Set == null) 
+					if ((!(casted.Set.HasValue) 
 								&& !SetPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -71,12 +68,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.OnOrOff != null) 
+				if (((casted.OnOrOff.HasValue) 
 							&& OnOrOffPropMatcher.Specified)) {
 					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.OnOrOff.Value)));
 				}
 				else {
-					if (((casted.OnOrOff == null) 
+					if ((!(casted.OnOrOff.HasValue) 
 								&& !OnOrOffPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -102,7 +99,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				if (compound is TdsFormat) {
 					var insance = ((TdsFormat)(compound));
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
-					if (((insance.Point != null) 
+					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
 						// Each candidate from the Point matcher becomes the starting state for the
 						// Set check below. One compound can therefore yield several results, one
@@ -113,7 +110,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						// Reaching this line means the matcher and the property disagree: one is
 						// present and the other absent. That can never match, so the sequence ends
 						// before yielding anything.
-						if (((insance.Point != null) 
+						if (((insance.Point.HasValue) 
 									|| PointPropMatcher.Specified)) {
 							yield break;
 						}
@@ -127,12 +124,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr in subM) {
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM1;
 						currM = subMr;
-						if (((insance.Set != null) 
+						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
 							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
 						}
 						else {
-							if (((insance.Set == null) 
+							if ((!(insance.Set.HasValue) 
 										&& !SetPropMatcher.Specified)) {
 								subM1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 							}
@@ -143,12 +140,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr1 in subM1) {
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM2;
 							currM = subMr1;
-							if (((insance.OnOrOff != null) 
+							if (((insance.OnOrOff.HasValue) 
 										&& OnOrOffPropMatcher.Specified)) {
 								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.OnOrOff.Value)), currM, ctxt);
 							}
 							else {
-								if (((insance.OnOrOff == null) 
+								if ((!(insance.OnOrOff.HasValue) 
 											&& !OnOrOffPropMatcher.Specified)) {
 									subM2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 								}
@@ -220,12 +217,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				TdsFormchar casted = ((TdsFormchar)(compound));
 				Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
-				if (((casted.Point != null) 
+				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
 					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
 				}
 				else {
-					if (((casted.Point == null) 
+					if ((!(casted.Point.HasValue) 
 								&& !PointPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -237,12 +234,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.Set != null) 
+				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
 					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
 				}
 				else {
-					if (((casted.Set == null) 
+					if ((!(casted.Set.HasValue) 
 								&& !SetPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -254,14 +251,14 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.Value != null) 
+				if (((casted.Value.HasValue) 
 							&& ValuePropMatcher.Specified)) {
 					// Value holds a compound rather than an atom, so it goes through MatchCompound
 					// and can descend into a nested subtree.
 					subResult = ValuePropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(casted.Value.Value)));
 				}
 				else {
-					if (((casted.Value == null) 
+					if ((!(casted.Value.HasValue) 
 								&& !ValuePropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -285,14 +282,14 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				if (compound is TdsFormchar) {
 					var insance = ((TdsFormchar)(compound));
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
-					if (((insance.Point != null) 
+					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
 						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
 					}
 					else {
 						// A present Point with no matcher, or a specified matcher with no Point,
 						// ends the sequence with no results.
-						if (((insance.Point != null) 
+						if (((insance.Point.HasValue) 
 									|| PointPropMatcher.Specified)) {
 							yield break;
 						}
@@ -301,12 +298,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr in subM) {
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM1;
 						currM = subMr;
-						if (((insance.Set != null) 
+						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
 							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
 						}
 						else {
-							if (((insance.Set == null) 
+							if ((!(insance.Set.HasValue) 
 										&& !SetPropMatcher.Specified)) {
 								subM1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 							}
@@ -317,7 +314,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr1 in subM1) {
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM2;
 							currM = subMr1;
-							if (((insance.Value != null) 
+							if (((insance.Value.HasValue) 
 										&& ValuePropMatcher.Specified)) {
 								// The current partial result is passed down so that the nested
 								// compound's matches extend the bindings already gathered from
@@ -325,7 +322,7 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 								subM2 = ValuePropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(insance.Value.Value)), currM, ctxt);
 							}
 							else {
-								if (((insance.Value == null) 
+								if ((!(insance.Value.HasValue) 
 											&& !ValuePropMatcher.Specified)) {
 									subM2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 								}
@@ -394,12 +391,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				TdsFullyear casted = ((TdsFullyear)(compound));
 				Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
-				if (((casted.Point != null) 
+				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
 					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
 				}
 				else {
-					if (((casted.Point == null) 
+					if ((!(casted.Point.HasValue) 
 								&& !PointPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -411,12 +408,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.Set != null) 
+				if (((casted.Set.HasValue) 
 							&& SetPropMatcher.Specified)) {
 					subResult = SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Set.Value)));
 				}
 				else {
-					if (((casted.Set == null) 
+					if ((!(casted.Set.HasValue) 
 								&& !SetPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -428,12 +425,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.OnOrOff != null) 
+				if (((casted.OnOrOff.HasValue) 
 							&& OnOrOffPropMatcher.Specified)) {
 					subResult = OnOrOffPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.OnOrOff.Value)));
 				}
 				else {
-					if (((casted.OnOrOff == null) 
+					if ((!(casted.OnOrOff.HasValue) 
 								&& !OnOrOffPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -457,12 +454,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				if (compound is TdsFullyear) {
 					var insance = ((TdsFullyear)(compound));
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
-					if (((insance.Point != null) 
+					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
 						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
 					}
 					else {
-						if (((insance.Point != null) 
+						if (((insance.Point.HasValue) 
 									|| PointPropMatcher.Specified)) {
 							yield break;
 						}
@@ -471,12 +468,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr in subM) {
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM1;
 						currM = subMr;
-						if (((insance.Set != null) 
+						if (((insance.Set.HasValue) 
 									&& SetPropMatcher.Specified)) {
 							subM1 = SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Set.Value)), currM, ctxt);
 						}
 						else {
-							if (((insance.Set == null) 
+							if ((!(insance.Set.HasValue) 
 										&& !SetPropMatcher.Specified)) {
 								subM1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 							}
@@ -487,12 +484,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr1 in subM1) {
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM2;
 							currM = subMr1;
-							if (((insance.OnOrOff != null) 
+							if (((insance.OnOrOff.HasValue) 
 										&& OnOrOffPropMatcher.Specified)) {
 								subM2 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.OnOrOff.Value)), currM, ctxt);
 							}
 							else {
-								if (((insance.OnOrOff == null) 
+								if ((!(insance.OnOrOff.HasValue) 
 											&& !OnOrOffPropMatcher.Specified)) {
 									subM2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 								}
@@ -559,12 +556,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				TdsGoto casted = ((TdsGoto)(compound));
 				Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
-				if (((casted.Point != null) 
+				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
 					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
 				}
 				else {
-					if (((casted.Point == null) 
+					if ((!(casted.Point.HasValue) 
 								&& !PointPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -576,12 +573,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.LabelName != null) 
+				if (((casted.LabelName.HasValue) 
 							&& LabelNamePropMatcher.Specified)) {
 					subResult = LabelNamePropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.LabelName.Value)));
 				}
 				else {
-					if (((casted.LabelName == null) 
+					if ((!(casted.LabelName.HasValue) 
 								&& !LabelNamePropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -593,14 +590,14 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.Label != null) 
+				if (((casted.Label.HasValue) 
 							&& LabelPropMatcher.Specified)) {
 					// Label is treated as a compound, so its matcher may inspect the node's own
 					// properties rather than a single token.
 					subResult = LabelPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(casted.Label.Value)));
 				}
 				else {
-					if (((casted.Label == null) 
+					if ((!(casted.Label.HasValue) 
 								&& !LabelPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -624,12 +621,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				if (compound is TdsGoto) {
 					var insance = ((TdsGoto)(compound));
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
-					if (((insance.Point != null) 
+					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
 						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
 					}
 					else {
-						if (((insance.Point != null) 
+						if (((insance.Point.HasValue) 
 									|| PointPropMatcher.Specified)) {
 							yield break;
 						}
@@ -638,12 +635,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr in subM) {
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM1;
 						currM = subMr;
-						if (((insance.LabelName != null) 
+						if (((insance.LabelName.HasValue) 
 									&& LabelNamePropMatcher.Specified)) {
 							subM1 = LabelNamePropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.LabelName.Value)), currM, ctxt);
 						}
 						else {
-							if (((insance.LabelName == null) 
+							if ((!(insance.LabelName.HasValue) 
 										&& !LabelNamePropMatcher.Specified)) {
 								subM1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 							}
@@ -654,12 +651,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 						foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr1 in subM1) {
 							System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM2;
 							currM = subMr1;
-							if (((insance.Label != null) 
+							if (((insance.Label.HasValue) 
 										&& LabelPropMatcher.Specified)) {
 								subM2 = LabelPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(insance.Label.Value)), currM, ctxt);
 							}
 							else {
-								if (((insance.Label == null) 
+								if ((!(insance.Label.HasValue) 
 											&& !LabelPropMatcher.Specified)) {
 									subM2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 								}
@@ -724,12 +721,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				TdsHang casted = ((TdsHang)(compound));
 				Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
 				Zenletia.Common.Tools.Matching.IMatchResult subResult;
-				if (((casted.Point != null) 
+				if (((casted.Point.HasValue) 
 							&& PointPropMatcher.Specified)) {
 					subResult = PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.Point.Value)));
 				}
 				else {
-					if (((casted.Point == null) 
+					if ((!(casted.Point.HasValue) 
 								&& !PointPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -741,12 +738,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					return subResult;
 				}
 				result = result.Combine(subResult);
-				if (((casted.N != null) 
+				if (((casted.N.HasValue) 
 							&& NPropMatcher.Specified)) {
 					subResult = NPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(casted.N.Value)));
 				}
 				else {
-					if (((casted.N == null) 
+					if ((!(casted.N.HasValue) 
 								&& !NPropMatcher.Specified)) {
 						subResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
 					}
@@ -770,12 +767,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 				if (compound is TdsHang) {
 					var insance = ((TdsHang)(compound));
 					System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM;
-					if (((insance.Point != null) 
+					if (((insance.Point.HasValue) 
 								&& PointPropMatcher.Specified)) {
 						subM = PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.Point.Value)), currM, ctxt);
 					}
 					else {
-						if (((insance.Point != null) 
+						if (((insance.Point.HasValue) 
 									|| PointPropMatcher.Specified)) {
 							yield break;
 						}
@@ -784,12 +781,12 @@ namespace Miberia.T12Data.Script.Ast.AMG {
 					foreach (Zenletia.Common.Tools.Matching.IMatchResult subMr in subM) {
 						System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> subM1;
 						currM = subMr;
-						if (((insance.N != null) 
+						if (((insance.N.HasValue) 
 									&& NPropMatcher.Specified)) {
 							subM1 = NPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(insance.N.Value)), currM, ctxt);
 						}
 						else {
-							if (((insance.N == null) 
+							if ((!(insance.N.HasValue) 
 										&& !NPropMatcher.Specified)) {
 								subM1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currM);
 							}

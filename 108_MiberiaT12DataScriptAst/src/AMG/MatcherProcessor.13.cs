@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // OptionMatcher is Specified, or when both are absent. If one is present and
                     // the other is not, the whole node fails.
                     if (((TdsHeadingCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsHeadingCompound.Point == null) 
+                                || (!(TdsHeadingCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsHeadingCompound.Point.HasValue && this.PointPropMatcher.Specified))
@@ -34,7 +34,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             // rests on the inner matcher applied to the unwrapped value.
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Point.Value)));
                         }
-                        else if (((TdsHeadingCompound.Point == null) 
+                        else if ((!(TdsHeadingCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             // The part is absent and no sub-pattern was given. This counts as a
@@ -64,14 +64,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Set follows the same present-with-Specified or absent-without-Specified rule
                     // as Point.
                     if (((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified) 
-                                || ((TdsHeadingCompound.Set == null) 
+                                || (!(TdsHeadingCompound.Set.HasValue) 
                                 && (this.SetPropMatcher.Specified == false))))
                     {
                         if ((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified))
                         {
                             rest = this.SetPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Set.Value)));
                         }
-                        else if (((TdsHeadingCompound.Set == null) 
+                        else if ((!(TdsHeadingCompound.Set.HasValue) 
                                     && (this.SetPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -101,14 +101,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Argument is optional, and unlike Point and Set it is matched as a compound,
                     // not an atom.
                     if (((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified) 
-                                || ((TdsHeadingCompound.Argument == null) 
+                                || (!(TdsHeadingCompound.Argument.HasValue) 
                                 && (this.ArgumentPropMatcher.Specified == false))))
                     {
                         if ((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified))
                         {
                             rest = this.ArgumentPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsHeadingCompound.Argument.Value)));
                         }
-                        else if (((TdsHeadingCompound.Argument == null) 
+                        else if ((!(TdsHeadingCompound.Argument.HasValue) 
                                     && (this.ArgumentPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -155,14 +155,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // The same presence rule as in Match applies. A mismatch here ends the
                     // sequence before anything is yielded.
                     if (((TdsHeadingCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsHeadingCompound.Point == null) 
+                                || (!(TdsHeadingCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsHeadingCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Point.Value)), bs, ctxt);
                         }
-                        else if (((TdsHeadingCompound.Point == null) 
+                        else if ((!(TdsHeadingCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             // With no Point and no sub-pattern, the incoming result passes through
@@ -186,14 +186,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // the original currBs.
                         bs = rest1;
                         if (((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified) 
-                                    || ((TdsHeadingCompound.Set == null) 
+                                    || (!(TdsHeadingCompound.Set.HasValue) 
                                     && (this.SetPropMatcher.Specified == false))))
                         {
                             if ((TdsHeadingCompound.Set.HasValue && this.SetPropMatcher.Specified))
                             {
                                 rest2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHeadingCompound.Set.Value)), bs, ctxt);
                             }
-                            else if (((TdsHeadingCompound.Set == null) 
+                            else if ((!(TdsHeadingCompound.Set.HasValue) 
                                         && (this.SetPropMatcher.Specified == false)))
                             {
                                 rest2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -220,14 +220,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 // This presence test runs again for every alternative, but the
                                 // values it checks don't change between iterations.
                                 if (((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified) 
-                                            || ((TdsHeadingCompound.Argument == null) 
+                                            || (!(TdsHeadingCompound.Argument.HasValue) 
                                             && (this.ArgumentPropMatcher.Specified == false))))
                                 {
                                     if ((TdsHeadingCompound.Argument.HasValue && this.ArgumentPropMatcher.Specified))
                                     {
                                         rest4 = this.ArgumentPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsHeadingCompound.Argument.Value)), bs, ctxt);
                                     }
-                                    else if (((TdsHeadingCompound.Argument == null) 
+                                    else if ((!(TdsHeadingCompound.Argument.HasValue) 
                                                 && (this.ArgumentPropMatcher.Specified == false)))
                                     {
                                         rest4 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -322,14 +322,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Point matches when it is present with a Specified sub-pattern, or absent
                     // with none. Any other pairing fails.
                     if (((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsHelpCompound.Point == null) 
+                                || (!(TdsHelpCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsHelpCompound.Point.Value)));
                         }
-                        else if (((TdsHelpCompound.Point == null) 
+                        else if ((!(TdsHelpCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -370,14 +370,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsHelp TdsHelpCompound = ((TdsHelp)(compound));
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> rest;
                     if (((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsHelpCompound.Point == null) 
+                                || (!(TdsHelpCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsHelpCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsHelpCompound.Point.Value)), bs, ctxt);
                         }
-                        else if (((TdsHelpCompound.Point == null) 
+                        else if ((!(TdsHelpCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             // Absent on both sides leaves the incoming bindings unchanged as the
@@ -457,14 +457,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Point uses the rule that presence must agree with Specified. A Point that is
                     // present with no sub-pattern, or absent with one, fails the node.
                     if (((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsIfCompound.Point == null) 
+                                || (!(TdsIfCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsIfCompound.Point.Value)));
                         }
-                        else if (((TdsIfCompound.Point == null) 
+                        else if ((!(TdsIfCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -518,14 +518,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsIf TdsIfCompound = ((TdsIf)(compound));
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> rest;
                     if (((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsIfCompound.Point == null) 
+                                || (!(TdsIfCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsIfCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsIfCompound.Point.Value)), bs, ctxt);
                         }
-                        else if (((TdsIfCompound.Point == null) 
+                        else if ((!(TdsIfCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -627,14 +627,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Point is optional and matched as an atom.
                     if (((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsImportDataCompound.Point == null) 
+                                || (!(TdsImportDataCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportDataCompound.Point.Value)));
                         }
-                        else if (((TdsImportDataCompound.Point == null) 
+                        else if ((!(TdsImportDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -656,14 +656,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // DeferCols is optional but matched as a compound. It must be present exactly
                     // when its OptionMatcher is Specified.
                     if (((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified) 
-                                || ((TdsImportDataCompound.DeferCols == null) 
+                                || (!(TdsImportDataCompound.DeferCols.HasValue) 
                                 && (this.DeferColsPropMatcher.Specified == false))))
                     {
                         if ((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                         {
                             rest = this.DeferColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferCols.Value)));
                         }
-                        else if (((TdsImportDataCompound.DeferCols == null) 
+                        else if ((!(TdsImportDataCompound.DeferCols.HasValue) 
                                     && (this.DeferColsPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -686,14 +686,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // unspecified means the node must have no DeferLimit at all, not that any
                     // value will do.
                     if (((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified) 
-                                || ((TdsImportDataCompound.DeferLimit == null) 
+                                || (!(TdsImportDataCompound.DeferLimit.HasValue) 
                                 && (this.DeferLimitPropMatcher.Specified == false))))
                     {
                         if ((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                         {
                             rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferLimit.Value)));
                         }
-                        else if (((TdsImportDataCompound.DeferLimit == null) 
+                        else if ((!(TdsImportDataCompound.DeferLimit.HasValue) 
                                     && (this.DeferLimitPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -740,14 +740,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsImportData TdsImportDataCompound = ((TdsImportData)(compound));
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> rest;
                     if (((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsImportDataCompound.Point == null) 
+                                || (!(TdsImportDataCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsImportDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsImportDataCompound.Point.Value)), bs, ctxt);
                         }
-                        else if (((TdsImportDataCompound.Point == null) 
+                        else if ((!(TdsImportDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -768,14 +768,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // DeferCols is checked again for each Point alternative. Its presence test
                         // gives the same answer every time.
                         if (((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified) 
-                                    || ((TdsImportDataCompound.DeferCols == null) 
+                                    || (!(TdsImportDataCompound.DeferCols.HasValue) 
                                     && (this.DeferColsPropMatcher.Specified == false))))
                         {
                             if ((TdsImportDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                             {
                                 rest2 = this.DeferColsPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferCols.Value)), bs, ctxt);
                             }
-                            else if (((TdsImportDataCompound.DeferCols == null) 
+                            else if ((!(TdsImportDataCompound.DeferCols.HasValue) 
                                         && (this.DeferColsPropMatcher.Specified == false)))
                             {
                                 rest2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -796,14 +796,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             // The presence rule for DeferLimit is tested once for each DeferCols
                             // alternative.
                             if (((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified) 
-                                        || ((TdsImportDataCompound.DeferLimit == null) 
+                                        || (!(TdsImportDataCompound.DeferLimit.HasValue) 
                                         && (this.DeferLimitPropMatcher.Specified == false))))
                             {
                                 if ((TdsImportDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                                 {
                                     rest4 = this.DeferLimitPropMatcher.Matcher.MultiMatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportDataCompound.DeferLimit.Value)), bs, ctxt);
                                 }
-                                else if (((TdsImportDataCompound.DeferLimit == null) 
+                                else if ((!(TdsImportDataCompound.DeferLimit.HasValue) 
                                             && (this.DeferLimitPropMatcher.Specified == false)))
                                 {
                                     rest4 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -895,14 +895,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Point passes only when its presence agrees with the OptionMatcher's
                     // Specified flag.
                     if (((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsImportFileCompound.Point == null) 
+                                || (!(TdsImportFileCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportFileCompound.Point.Value)));
                         }
-                        else if (((TdsImportFileCompound.Point == null) 
+                        else if ((!(TdsImportFileCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -948,14 +948,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsImportFile TdsImportFileCompound = ((TdsImportFile)(compound));
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> rest;
                     if (((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsImportFileCompound.Point == null) 
+                                || (!(TdsImportFileCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsImportFileCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MultiMatchAtom(((Zenletia.Common.AST.Atom)(TdsImportFileCompound.Point.Value)), bs, ctxt);
                         }
-                        else if (((TdsImportFileCompound.Point == null) 
+                        else if ((!(TdsImportFileCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(bs);
@@ -1044,14 +1044,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Point matches when it is present with a Specified pattern, or absent with
                     // none.
                     if (((TdsImportIndicDataCompound.Point.HasValue && this.PointPropMatcher.Specified) 
-                                || ((TdsImportIndicDataCompound.Point == null) 
+                                || (!(TdsImportIndicDataCompound.Point.HasValue) 
                                 && (this.PointPropMatcher.Specified == false))))
                     {
                         if ((TdsImportIndicDataCompound.Point.HasValue && this.PointPropMatcher.Specified))
                         {
                             rest = this.PointPropMatcher.Matcher.MatchAtom(((Zenletia.Common.AST.Atom)(TdsImportIndicDataCompound.Point.Value)));
                         }
-                        else if (((TdsImportIndicDataCompound.Point == null) 
+                        else if ((!(TdsImportIndicDataCompound.Point.HasValue) 
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -1073,14 +1073,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // DeferCols is optional and matched as a compound under the same presence
                     // rule.
                     if (((TdsImportIndicDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified) 
-                                || ((TdsImportIndicDataCompound.DeferCols == null) 
+                                || (!(TdsImportIndicDataCompound.DeferCols.HasValue) 
                                 && (this.DeferColsPropMatcher.Specified == false))))
                     {
                         if ((TdsImportIndicDataCompound.DeferCols.HasValue && this.DeferColsPropMatcher.Specified))
                         {
                             rest = this.DeferColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.DeferCols.Value)));
                         }
-                        else if (((TdsImportIndicDataCompound.DeferCols == null) 
+                        else if ((!(TdsImportIndicDataCompound.DeferCols.HasValue) 
                                     && (this.DeferColsPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -1102,14 +1102,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // TotCols must be absent when its OptionMatcher is not Specified. A value that
                     // is present with no pattern makes the node fail.
                     if (((TdsImportIndicDataCompound.TotCols.HasValue && this.TotColsPropMatcher.Specified) 
-                                || ((TdsImportIndicDataCompound.TotCols == null) 
+                                || (!(TdsImportIndicDataCompound.TotCols.HasValue) 
                                 && (this.TotColsPropMatcher.Specified == false))))
                     {
                         if ((TdsImportIndicDataCompound.TotCols.HasValue && this.TotColsPropMatcher.Specified))
                         {
                             rest = this.TotColsPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.TotCols.Value)));
                         }
-                        else if (((TdsImportIndicDataCompound.TotCols == null) 
+                        else if ((!(TdsImportIndicDataCompound.TotCols.HasValue) 
                                     && (this.TotColsPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -1130,14 +1130,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(rest);
                     // DeferLimit is checked only after TotCols has passed.
                     if (((TdsImportIndicDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified) 
-                                || ((TdsImportIndicDataCompound.DeferLimit == null) 
+                                || (!(TdsImportIndicDataCompound.DeferLimit.HasValue) 
                                 && (this.DeferLimitPropMatcher.Specified == false))))
                     {
                         if ((TdsImportIndicDataCompound.DeferLimit.HasValue && this.DeferLimitPropMatcher.Specified))
                         {
                             rest = this.DeferLimitPropMatcher.Matcher.MatchCompound(((Zenletia.Common.AST.ICompound)(TdsImportIndicDataCompound.DeferLimit.Value)));
                         }
-                        else if (((TdsImportIndicDataCompound.DeferLimit == null) 
+                        else if ((!(TdsImportIndicDataCompound.DeferLimit.HasValue) 
                                     && (this.DeferLimitPropMatcher.Specified == false)))
                         {
                             rest = new Zenletia.Common.Tools.Matching.MatchResult(true);

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.ObjectsProcessors;
 using Miberia.AnsiSql.AST.AMG;
 using System.Collections.Generic;
 using System.Text;
@@ -210,12 +209,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
+                IMatchResult r;
                 if (compound is TdsImportReport)
                 {
                     TdsImportReport c = (TdsImportReport)compound;
                     // Starts from a successful empty result. Each successful property result is
                     // folded in through Combine.
-                    var r = new MatchResult(true);
+                    r = new MatchResult(true);
                     IMatchResult pr;
                     if (c.Point.HasValue && PointPropMatcher.Specified)
                     {
@@ -350,10 +350,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
+                IMatchResult r;
                 if (compound is TdsImportReset)
                 {
                     TdsImportReset c = (TdsImportReset)compound;
-                    var r = new MatchResult(true);
+                    r = new MatchResult(true);
                     IMatchResult pr;
                     if (c.Point.HasValue && PointPropMatcher.Specified)
                     {
@@ -480,10 +481,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
+                IMatchResult r;
                 if (compound is TdsImportVartext)
                 {
                     TdsImportVartext c = (TdsImportVartext)compound;
-                    var r = new MatchResult(true);
+                    r = new MatchResult(true);
                     IMatchResult pr;
                     if (c.Point.HasValue && PointPropMatcher.Specified)
                     {
@@ -751,10 +753,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
+                IMatchResult r;
                 if (compound is TdsIndicatorMode)
                 {
                     TdsIndicatorMode c = (TdsIndicatorMode)compound;
-                    var r = new MatchResult(true);
+                    r = new MatchResult(true);
                     IMatchResult pr;
                     if (c.Point.HasValue && PointPropMatcher.Specified)
                     {
@@ -972,10 +975,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
             /// </summary>
             public override IMatchResult Match(ICompound compound)
             {
+                IMatchResult r;
                 if (compound is TdsIndicData)
                 {
                     TdsIndicData c = (TdsIndicData)compound;
-                    var r = new MatchResult(true);
+                    r = new MatchResult(true);
                     IMatchResult pr;
                     if (c.Point.HasValue && PointPropMatcher.Specified)
                     {

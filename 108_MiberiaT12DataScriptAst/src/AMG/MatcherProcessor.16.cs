@@ -32,11 +32,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsLogdata)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -96,11 +96,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				result = new MatchResult(true);
 				
 				IMatchResult childResult;
-				if (tdsLogmech.Point != null && PointPropMatcher.Specified)
+				if (tdsLogmech.Point.HasValue && PointPropMatcher.Specified)
 				{
 					childResult = PointPropMatcher.Matcher.MatchAtom(tdsLogmech.Point.Value);
 				}
-				else if (tdsLogmech.Point == null && !PointPropMatcher.Specified)
+				else if (!tdsLogmech.Point.HasValue && !PointPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -129,11 +129,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsLogmech)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -193,11 +193,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				result = new MatchResult(true);
 				
 				IMatchResult childResult;
-				if (tdsLogOff.Point != null && PointPropMatcher.Specified)
+				if (tdsLogOff.Point.HasValue && PointPropMatcher.Specified)
 				{
 					childResult = PointPropMatcher.Matcher.MatchAtom(tdsLogOff.Point.Value);
 				}
-				else if (tdsLogOff.Point == null && !PointPropMatcher.Specified)
+				else if (!tdsLogOff.Point.HasValue && !PointPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -226,11 +226,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsLogOff)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -294,11 +294,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				result = new MatchResult(true);
 				
 				IMatchResult childResult;
-				if (tdsLogonPrompt.Point != null && PointPropMatcher.Specified)
+				if (tdsLogonPrompt.Point.HasValue && PointPropMatcher.Specified)
 				{
 					childResult = PointPropMatcher.Matcher.MatchAtom(tdsLogonPrompt.Point.Value);
 				}
-				else if (tdsLogonPrompt.Point == null && !PointPropMatcher.Specified)
+				else if (!tdsLogonPrompt.Point.HasValue && !PointPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -310,11 +310,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsLogonPrompt.Set != null && SetPropMatcher.Specified)
+				if (tdsLogonPrompt.Set.HasValue && SetPropMatcher.Specified)
 				{
 					childResult = SetPropMatcher.Matcher.MatchAtom(tdsLogonPrompt.Set.Value);
 				}
-				else if (tdsLogonPrompt.Set == null && !SetPropMatcher.Specified)
+				else if (!tdsLogonPrompt.Set.HasValue && !SetPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -326,11 +326,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsLogonPrompt.OnOrOff != null && OnOrOffPropMatcher.Specified)
+				if (tdsLogonPrompt.OnOrOff.HasValue && OnOrOffPropMatcher.Specified)
 				{
 					childResult = OnOrOffPropMatcher.Matcher.MatchAtom(tdsLogonPrompt.OnOrOff.Value);
 				}
-				else if (tdsLogonPrompt.OnOrOff == null && !OnOrOffPropMatcher.Specified)
+				else if (!tdsLogonPrompt.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -359,11 +359,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsLogonPrompt)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -373,11 +373,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							result = r1;
 							IEnumerable<IMatchResult> r2;
-							if (r.Set != null && SetPropMatcher.Specified)
+							if (r.Set.HasValue && SetPropMatcher.Specified)
 							{
 								r2 = SetPropMatcher.Matcher.MultiMatchAtom(r.Set.Value, result, ctxt);
 							}
-							else if (!(r.Set != null || SetPropMatcher.Specified))
+							else if (!(r.Set.HasValue || SetPropMatcher.Specified))
 							{
 								r2 = MatchResult.SingleElementSequence(result);
 							}
@@ -387,11 +387,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							{
 								result = r3;
 								IEnumerable<IMatchResult> r4;
-								if (r.OnOrOff != null && OnOrOffPropMatcher.Specified)
+								if (r.OnOrOff.HasValue && OnOrOffPropMatcher.Specified)
 								{
 									r4 = OnOrOffPropMatcher.Matcher.MultiMatchAtom(r.OnOrOff.Value, result, ctxt);
 								}
-								else if (!(r.OnOrOff != null || OnOrOffPropMatcher.Specified))
+								else if (!(r.OnOrOff.HasValue || OnOrOffPropMatcher.Specified))
 								{
 									r4 = MatchResult.SingleElementSequence(result);
 								}
@@ -473,11 +473,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				result = new MatchResult(true);
 				
 				IMatchResult childResult;
-				if (tdsMaxError.Point != null && PointPropMatcher.Specified)
+				if (tdsMaxError.Point.HasValue && PointPropMatcher.Specified)
 				{
 					childResult = PointPropMatcher.Matcher.MatchAtom(tdsMaxError.Point.Value);
 				}
-				else if (tdsMaxError.Point == null && !PointPropMatcher.Specified)
+				else if (!tdsMaxError.Point.HasValue && !PointPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -489,11 +489,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsMaxError.Set != null && SetPropMatcher.Specified)
+				if (tdsMaxError.Set.HasValue && SetPropMatcher.Specified)
 				{
 					childResult = SetPropMatcher.Matcher.MatchAtom(tdsMaxError.Set.Value);
 				}
-				else if (tdsMaxError.Set == null && !SetPropMatcher.Specified)
+				else if (!tdsMaxError.Set.HasValue && !SetPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -505,11 +505,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsMaxError.Value != null && ValuePropMatcher.Specified)
+				if (tdsMaxError.Value.HasValue && ValuePropMatcher.Specified)
 				{
 					childResult = ValuePropMatcher.Matcher.MatchAtom(tdsMaxError.Value.Value);
 				}
-				else if (tdsMaxError.Value == null && !ValuePropMatcher.Specified)
+				else if (!tdsMaxError.Value.HasValue && !ValuePropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -538,11 +538,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsMaxError)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -552,11 +552,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							result = r1;
 							IEnumerable<IMatchResult> r2;
-							if (r.Set != null && SetPropMatcher.Specified)
+							if (r.Set.HasValue && SetPropMatcher.Specified)
 							{
 								r2 = SetPropMatcher.Matcher.MultiMatchAtom(r.Set.Value, result, ctxt);
 							}
-							else if (!(r.Set != null || SetPropMatcher.Specified))
+							else if (!(r.Set.HasValue || SetPropMatcher.Specified))
 							{
 								r2 = MatchResult.SingleElementSequence(result);
 							}
@@ -566,11 +566,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							{
 								result = r3;
 								IEnumerable<IMatchResult> r4;
-								if (r.Value != null && ValuePropMatcher.Specified)
+								if (r.Value.HasValue && ValuePropMatcher.Specified)
 								{
 									r4 = ValuePropMatcher.Matcher.MultiMatchAtom(r.Value.Value, result, ctxt);
 								}
-								else if (!(r.Value != null || ValuePropMatcher.Specified))
+								else if (!(r.Value.HasValue || ValuePropMatcher.Specified))
 								{
 									r4 = MatchResult.SingleElementSequence(result);
 								}
@@ -655,11 +655,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsMaxReqTimeParameter.RCParameter != null && RCParameterPropMatcher.Specified)
+				if (tdsMaxReqTimeParameter.RCParameter.HasValue && RCParameterPropMatcher.Specified)
 				{
 					childResult = RCParameterPropMatcher.Matcher.MatchCompound(tdsMaxReqTimeParameter.RCParameter.Value);
 				}
-				else if (tdsMaxReqTimeParameter.RCParameter == null && !RCParameterPropMatcher.Specified)
+				else if (!tdsMaxReqTimeParameter.RCParameter.HasValue && !RCParameterPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -691,11 +691,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							result = r0;
 							IEnumerable<IMatchResult> r1;
-							if (r.RCParameter != null && RCParameterPropMatcher.Specified)
+							if (r.RCParameter.HasValue && RCParameterPropMatcher.Specified)
 							{
 								r1 = RCParameterPropMatcher.Matcher.MultiMatchCompound(r.RCParameter.Value, result, ctxt);
 							}
-							else if (!(r.RCParameter != null || RCParameterPropMatcher.Specified))
+							else if (!(r.RCParameter.HasValue || RCParameterPropMatcher.Specified))
 							{
 								r1 = MatchResult.SingleElementSequence(result);
 							}
@@ -770,11 +770,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				result = new MatchResult(true);
 				
 				IMatchResult childResult;
-				if (tdsMessageOut.Point != null && PointPropMatcher.Specified)
+				if (tdsMessageOut.Point.HasValue && PointPropMatcher.Specified)
 				{
 					childResult = PointPropMatcher.Matcher.MatchAtom(tdsMessageOut.Point.Value);
 				}
-				else if (tdsMessageOut.Point == null && !PointPropMatcher.Specified)
+				else if (!tdsMessageOut.Point.HasValue && !PointPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -786,11 +786,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (!childResult.Success) { return childResult; }
 				result = result.Combine(childResult);
 				
-				if (tdsMessageOut.BOM != null && BOMPropMatcher.Specified)
+				if (tdsMessageOut.BOM.HasValue && BOMPropMatcher.Specified)
 				{
 					childResult = BOMPropMatcher.Matcher.MatchAtom(tdsMessageOut.BOM.Value);
 				}
-				else if (tdsMessageOut.BOM == null && !BOMPropMatcher.Specified)
+				else if (!tdsMessageOut.BOM.HasValue && !BOMPropMatcher.Specified)
 				{
 					childResult = new MatchResult(true);
 				}
@@ -829,11 +829,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						var r = (TdsMessageOut)compound;
 						
 						IEnumerable<IMatchResult> r0;
-						if (r.Point != null && PointPropMatcher.Specified)
+						if (r.Point.HasValue && PointPropMatcher.Specified)
 						{
 							r0 = PointPropMatcher.Matcher.MultiMatchAtom(r.Point.Value, result, ctxt);
 						}
-						else if (!(r.Point != null || PointPropMatcher.Specified))
+						else if (!(r.Point.HasValue || PointPropMatcher.Specified))
 						{
 							r0 = MatchResult.SingleElementSequence(result);
 						}
@@ -843,11 +843,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							result = r1;
 							IEnumerable<IMatchResult> r2;
-							if (r.BOM != null && BOMPropMatcher.Specified)
+							if (r.BOM.HasValue && BOMPropMatcher.Specified)
 							{
 								r2 = BOMPropMatcher.Matcher.MultiMatchAtom(r.BOM.Value, result, ctxt);
 							}
-							else if (!(r.BOM != null || BOMPropMatcher.Specified))
+							else if (!(r.BOM.HasValue || BOMPropMatcher.Specified))
 							{
 								r2 = MatchResult.SingleElementSequence(result);
 							}

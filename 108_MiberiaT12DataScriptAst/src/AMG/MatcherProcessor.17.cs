@@ -56,11 +56,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // pattern specifies a matcher, the value is matched. If both are absent, the
                     // step succeeds with no bindings. If only one side is present, the match
                     // fails.
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItem = PointPropMatcher.Matcher.MatchAtom(termTyped.Point.Value);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -74,11 +74,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Combine gathers the bindings of each successful property into one result.
                     // With four properties, one success result carries the captures of all four.
                     result = result.Combine(resItem);
-                    if (termTyped.Set != null && SetPropMatcher.Specified)
+                    if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                     {
                         resItem = SetPropMatcher.Matcher.MatchAtom(termTyped.Set.Value);
                     }
-                    else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                    else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -88,11 +88,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.NotifyFirstParameter != null && NotifyFirstParameterPropMatcher.Specified)
+                    if (termTyped.NotifyFirstParameter.HasValue && NotifyFirstParameterPropMatcher.Specified)
                     {
                         resItem = NotifyFirstParameterPropMatcher.Matcher.MatchAtom(termTyped.NotifyFirstParameter.Value);
                     }
-                    else if (termTyped.NotifyFirstParameter == null && !NotifyFirstParameterPropMatcher.Specified)
+                    else if (!termTyped.NotifyFirstParameter.HasValue && !NotifyFirstParameterPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -102,14 +102,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.NotifySecondParameter != null && NotifySecondParameterPropMatcher.Specified)
+                    if (termTyped.NotifySecondParameter.HasValue && NotifySecondParameterPropMatcher.Specified)
                     {
                         // NotifySecondParameter is matched as a compound, not as an atom like the
                         // other three properties, so its matcher can descend into a subtree such
                         // as a TdsNotifyParameter.
                         resItem = NotifySecondParameterPropMatcher.Matcher.MatchCompound(termTyped.NotifySecondParameter.Value);
                     }
-                    else if (termTyped.NotifySecondParameter == null && !NotifySecondParameterPropMatcher.Specified)
+                    else if (!termTyped.NotifySecondParameter.HasValue && !NotifySecondParameterPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -150,11 +150,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // MultiMatchCompound is an iterator, so none of these checks run until a
                     // caller enumerates the sequence. A compound that is not a TdsNotify yields an
                     // empty sequence rather than a Fail result.
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItems = PointPropMatcher.Matcher.MultiMatchAtom(termTyped.Point.Value, currBsPlus, ctxt);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItems = MatchResult.SingleElementSequence(currBsPlus);
                     }
@@ -169,11 +169,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // becomes the starting bindings for the Set step, so every later step
                         // extends exactly one earlier alternative.
                         currBsPlus = resItemW;
-                        if (termTyped.Set != null && SetPropMatcher.Specified)
+                        if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                         {
                             resItems = SetPropMatcher.Matcher.MultiMatchAtom(termTyped.Set.Value, currBsPlus, ctxt);
                         }
-                        else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                        else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                         {
                             resItems = MatchResult.SingleElementSequence(currBsPlus);
                         }
@@ -188,11 +188,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         foreach (var resItemX in resItems)
                         {
                             currBsPlus = resItemX;
-                            if (termTyped.NotifyFirstParameter != null && NotifyFirstParameterPropMatcher.Specified)
+                            if (termTyped.NotifyFirstParameter.HasValue && NotifyFirstParameterPropMatcher.Specified)
                             {
                                 resItems = NotifyFirstParameterPropMatcher.Matcher.MultiMatchAtom(termTyped.NotifyFirstParameter.Value, currBsPlus, ctxt);
                             }
-                            else if (termTyped.NotifyFirstParameter == null && !NotifyFirstParameterPropMatcher.Specified)
+                            else if (!termTyped.NotifyFirstParameter.HasValue && !NotifyFirstParameterPropMatcher.Specified)
                             {
                                 resItems = MatchResult.SingleElementSequence(currBsPlus);
                             }
@@ -203,7 +203,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             foreach (var resItemY in resItems)
                             {
                                 currBsPlus = resItemY;
-                                if (termTyped.NotifySecondParameter != null && NotifySecondParameterPropMatcher.Specified)
+                                if (termTyped.NotifySecondParameter.HasValue && NotifySecondParameterPropMatcher.Specified)
                                 {
                                     // This step uses MultiMatchCompound because
                                     // NotifySecondParameter holds a subtree. Its nested matcher
@@ -211,7 +211,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                     // unchanged.
                                     resItems = NotifySecondParameterPropMatcher.Matcher.MultiMatchCompound(termTyped.NotifySecondParameter.Value, currBsPlus, ctxt);
                                 }
-                                else if (termTyped.NotifySecondParameter == null && !NotifySecondParameterPropMatcher.Specified)
+                                else if (!termTyped.NotifySecondParameter.HasValue && !NotifySecondParameterPropMatcher.Specified)
                                 {
                                     resItems = MatchResult.SingleElementSequence(currBsPlus);
                                 }
@@ -302,11 +302,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Same presence rule as the other matchers. A literal parameter that is
                     // present needs a specified matcher, and a missing one needs an unspecified
                     // matcher.
-                    if (termTyped.LiteralParameter != null && LiteralParameterPropMatcher.Specified)
+                    if (termTyped.LiteralParameter.HasValue && LiteralParameterPropMatcher.Specified)
                     {
                         resItem = LiteralParameterPropMatcher.Matcher.MatchAtom(termTyped.LiteralParameter.Value);
                     }
-                    else if (termTyped.LiteralParameter == null && !LiteralParameterPropMatcher.Specified)
+                    else if (!termTyped.LiteralParameter.HasValue && !LiteralParameterPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -345,11 +345,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IEnumerable<IMatchResult> resItems;
                     // A presence mismatch yields nothing. A compound of any other type also yields
                     // nothing, because the outer type test has no else branch.
-                    if (termTyped.LiteralParameter != null && LiteralParameterPropMatcher.Specified)
+                    if (termTyped.LiteralParameter.HasValue && LiteralParameterPropMatcher.Specified)
                     {
                         resItems = LiteralParameterPropMatcher.Matcher.MultiMatchAtom(termTyped.LiteralParameter.Value, currBsPlus, ctxt);
                     }
-                    else if (termTyped.LiteralParameter == null && !LiteralParameterPropMatcher.Specified)
+                    else if (!termTyped.LiteralParameter.HasValue && !LiteralParameterPropMatcher.Specified)
                     {
                         resItems = MatchResult.SingleElementSequence(currBsPlus);
                     }
@@ -420,11 +420,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = new MatchResult(true);
                     // Same four-step presence rule as TdsNotifyMatcher. All four properties of
                     // TdsNull are matched as atoms.
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItem = PointPropMatcher.Matcher.MatchAtom(termTyped.Point.Value);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -436,11 +436,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // mismatch is reported without looking at the others.
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.Set != null && SetPropMatcher.Specified)
+                    if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                     {
                         resItem = SetPropMatcher.Matcher.MatchAtom(termTyped.Set.Value);
                     }
-                    else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                    else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -450,11 +450,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.As != null && AsPropMatcher.Specified)
+                    if (termTyped.As.HasValue && AsPropMatcher.Specified)
                     {
                         resItem = AsPropMatcher.Matcher.MatchAtom(termTyped.As.Value);
                     }
-                    else if (termTyped.As == null && !AsPropMatcher.Specified)
+                    else if (!termTyped.As.HasValue && !AsPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -464,11 +464,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.Argument != null && ArgumentPropMatcher.Specified)
+                    if (termTyped.Argument.HasValue && ArgumentPropMatcher.Specified)
                     {
                         resItem = ArgumentPropMatcher.Matcher.MatchAtom(termTyped.Argument.Value);
                     }
-                    else if (termTyped.Argument == null && !ArgumentPropMatcher.Specified)
+                    else if (!termTyped.Argument.HasValue && !ArgumentPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -503,11 +503,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     var termTyped = (TdsNull)compound;
                     IEnumerable<IMatchResult> resItems;
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItems = PointPropMatcher.Matcher.MultiMatchAtom(termTyped.Point.Value, currBsPlus, ctxt);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItems = MatchResult.SingleElementSequence(currBsPlus);
                     }
@@ -520,11 +520,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // The Point alternative being extended. Reassigning resItems below does
                         // not change the sequence this loop is already enumerating.
                         currBsPlus = resItemW;
-                        if (termTyped.Set != null && SetPropMatcher.Specified)
+                        if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                         {
                             resItems = SetPropMatcher.Matcher.MultiMatchAtom(termTyped.Set.Value, currBsPlus, ctxt);
                         }
-                        else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                        else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                         {
                             resItems = MatchResult.SingleElementSequence(currBsPlus);
                         }
@@ -537,11 +537,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         foreach (var resItemX in resItems)
                         {
                             currBsPlus = resItemX;
-                            if (termTyped.As != null && AsPropMatcher.Specified)
+                            if (termTyped.As.HasValue && AsPropMatcher.Specified)
                             {
                                 resItems = AsPropMatcher.Matcher.MultiMatchAtom(termTyped.As.Value, currBsPlus, ctxt);
                             }
-                            else if (termTyped.As == null && !AsPropMatcher.Specified)
+                            else if (!termTyped.As.HasValue && !AsPropMatcher.Specified)
                             {
                                 resItems = MatchResult.SingleElementSequence(currBsPlus);
                             }
@@ -552,11 +552,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             foreach (var resItemY in resItems)
                             {
                                 currBsPlus = resItemY;
-                                if (termTyped.Argument != null && ArgumentPropMatcher.Specified)
+                                if (termTyped.Argument.HasValue && ArgumentPropMatcher.Specified)
                                 {
                                     resItems = ArgumentPropMatcher.Matcher.MultiMatchAtom(termTyped.Argument.Value, currBsPlus, ctxt);
                                 }
-                                else if (termTyped.Argument == null && !ArgumentPropMatcher.Specified)
+                                else if (!termTyped.Argument.HasValue && !ArgumentPropMatcher.Specified)
                                 {
                                     resItems = MatchResult.SingleElementSequence(currBsPlus);
                                 }
@@ -645,11 +645,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     IMatchResult resItem;
                     var termTyped = (TdsOmit)compound;
                     result = new MatchResult(true);
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItem = PointPropMatcher.Matcher.MatchAtom(termTyped.Point.Value);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -659,11 +659,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.Set != null && SetPropMatcher.Specified)
+                    if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                     {
                         resItem = SetPropMatcher.Matcher.MatchAtom(termTyped.Set.Value);
                     }
-                    else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                    else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -675,11 +675,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(resItem);
                     // OnOrOff is matched as an atom under the same presence rule. An absent
                     // OnOrOff succeeds only when the pattern leaves it unspecified.
-                    if (termTyped.OnOrOff != null && OnOrOffPropMatcher.Specified)
+                    if (termTyped.OnOrOff.HasValue && OnOrOffPropMatcher.Specified)
                     {
                         resItem = OnOrOffPropMatcher.Matcher.MatchAtom(termTyped.OnOrOff.Value);
                     }
-                    else if (termTyped.OnOrOff == null && !OnOrOffPropMatcher.Specified)
+                    else if (!termTyped.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -689,13 +689,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     if (!resItem.Success) return resItem;
                     result = result.Combine(resItem);
-                    if (termTyped.Parameters != null && ParametersPropMatcher.Specified)
+                    if (termTyped.Parameters.HasValue && ParametersPropMatcher.Specified)
                     {
                         // Parameters holds a subtree, so it goes through MatchCompound. That lets
                         // a TdsOmitParametersMatcher, or any other compound matcher, check it.
                         resItem = ParametersPropMatcher.Matcher.MatchCompound(termTyped.Parameters.Value);
                     }
-                    else if (termTyped.Parameters == null && !ParametersPropMatcher.Specified)
+                    else if (!termTyped.Parameters.HasValue && !ParametersPropMatcher.Specified)
                     {
                         resItem = new MatchResult(true);
                     }
@@ -730,11 +730,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     var termTyped = (TdsOmit)compound;
                     IEnumerable<IMatchResult> resItems;
-                    if (termTyped.Point != null && PointPropMatcher.Specified)
+                    if (termTyped.Point.HasValue && PointPropMatcher.Specified)
                     {
                         resItems = PointPropMatcher.Matcher.MultiMatchAtom(termTyped.Point.Value, currBsPlus, ctxt);
                     }
-                    else if (termTyped.Point == null && !PointPropMatcher.Specified)
+                    else if (!termTyped.Point.HasValue && !PointPropMatcher.Specified)
                     {
                         resItems = MatchResult.SingleElementSequence(currBsPlus);
                     }
@@ -745,11 +745,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     foreach (var resItemW in resItems)
                     {
                         currBsPlus = resItemW;
-                        if (termTyped.Set != null && SetPropMatcher.Specified)
+                        if (termTyped.Set.HasValue && SetPropMatcher.Specified)
                         {
                             resItems = SetPropMatcher.Matcher.MultiMatchAtom(termTyped.Set.Value, currBsPlus, ctxt);
                         }
-                        else if (termTyped.Set == null && !SetPropMatcher.Specified)
+                        else if (!termTyped.Set.HasValue && !SetPropMatcher.Specified)
                         {
                             resItems = MatchResult.SingleElementSequence(currBsPlus);
                         }
@@ -762,11 +762,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         foreach (var resItemX in resItems)
                         {
                             currBsPlus = resItemX;
-                            if (termTyped.OnOrOff != null && OnOrOffPropMatcher.Specified)
+                            if (termTyped.OnOrOff.HasValue && OnOrOffPropMatcher.Specified)
                             {
                                 resItems = OnOrOffPropMatcher.Matcher.MultiMatchAtom(termTyped.OnOrOff.Value, currBsPlus, ctxt);
                             }
-                            else if (termTyped.OnOrOff == null && !OnOrOffPropMatcher.Specified)
+                            else if (!termTyped.OnOrOff.HasValue && !OnOrOffPropMatcher.Specified)
                             {
                                 resItems = MatchResult.SingleElementSequence(currBsPlus);
                             }
@@ -777,13 +777,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             foreach (var resItemY in resItems)
                             {
                                 currBsPlus = resItemY;
-                                if (termTyped.Parameters != null && ParametersPropMatcher.Specified)
+                                if (termTyped.Parameters.HasValue && ParametersPropMatcher.Specified)
                                 {
                                     // Alternatives from the Parameters subtree extend the bindings
                                     // built from Point, Set and OnOrOff.
                                     resItems = ParametersPropMatcher.Matcher.MultiMatchCompound(termTyped.Parameters.Value, currBsPlus, ctxt);
                                 }
-                                else if (termTyped.Parameters == null && !ParametersPropMatcher.Specified)
+                                else if (!termTyped.Parameters.HasValue && !ParametersPropMatcher.Specified)
                                 {
                                     resItems = MatchResult.SingleElementSequence(currBsPlus);
                                 }

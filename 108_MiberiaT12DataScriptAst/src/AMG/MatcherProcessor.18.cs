@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 
 
 namespace Miberia.T12Data.Script.Ast.AMG{
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
     /// <summary>
     /// Matches a TdsPack node by its four optional properties. There is one OptionMatcher for each

@@ -27,11 +27,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				IMatchResult pres;
 				// Each optional property follows one rule: present and specified goes to the
 				// sub-matcher, absent and unspecified passes, and any other pairing fails.
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -48,11 +48,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				// Combine adds this property's result to the result built so far, so the returned
 				// result holds the results of all five properties.
 				res = res.Combine(pres);
-				if (csnd.RunCommand != null && this.RunCommandPropMatcher.Specified)
+				if (csnd.RunCommand.HasValue && this.RunCommandPropMatcher.Specified)
 				{
 					pres = this.RunCommandPropMatcher.Matcher.MatchAtom((Atom)csnd.RunCommand.Value);
 				}
-				else if (csnd.RunCommand == null && !this.RunCommandPropMatcher.Specified)
+				else if (!csnd.RunCommand.HasValue && !this.RunCommandPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -65,11 +65,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Equals != null && this.EqualsPropMatcher.Specified)
+				if (csnd.Equals.HasValue && this.EqualsPropMatcher.Specified)
 				{
 					pres = this.EqualsPropMatcher.Matcher.MatchAtom((Atom)csnd.Equals.Value);
 				}
-				else if (csnd.Equals == null && !this.EqualsPropMatcher.Specified)
+				else if (!csnd.Equals.HasValue && !this.EqualsPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -82,13 +82,13 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Filename != null && this.FilenamePropMatcher.Specified)
+				if (csnd.Filename.HasValue && this.FilenamePropMatcher.Specified)
 				{
 					// Filename and Skip are compounds and use MatchCompound; the first three
 					// properties are atoms and use MatchAtom.
 					pres = this.FilenamePropMatcher.Matcher.MatchCompound((ICompound)csnd.Filename.Value);
 				}
-				else if (csnd.Filename == null && !this.FilenamePropMatcher.Specified)
+				else if (!csnd.Filename.HasValue && !this.FilenamePropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -101,11 +101,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Skip != null && this.SkipPropMatcher.Specified)
+				if (csnd.Skip.HasValue && this.SkipPropMatcher.Specified)
 				{
 					pres = this.SkipPropMatcher.Matcher.MatchCompound((ICompound)csnd.Skip.Value);
 				}
-				else if (csnd.Skip == null && !this.SkipPropMatcher.Specified)
+				else if (!csnd.Skip.HasValue && !this.SkipPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -141,11 +141,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				var csnd = (TdsRun)compound;
 				IEnumerable<IMatchResult> seqRes;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					seqRes = MatchResult.SingleElementSequence(bs);
 				}
@@ -159,11 +159,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> seqRes0;
 					bs = item;
-					if (csnd.RunCommand != null && this.RunCommandPropMatcher.Specified)
+					if (csnd.RunCommand.HasValue && this.RunCommandPropMatcher.Specified)
 					{
 						seqRes0 = this.RunCommandPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.RunCommand.Value, bs, ctxt);
 					}
-					else if (csnd.RunCommand == null && !this.RunCommandPropMatcher.Specified)
+					else if (!csnd.RunCommand.HasValue && !this.RunCommandPropMatcher.Specified)
 					{
 						seqRes0 = MatchResult.SingleElementSequence(bs);
 					}
@@ -177,11 +177,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						IEnumerable<IMatchResult> seqRes1;
 						bs = item0;
-						if (csnd.Equals != null && this.EqualsPropMatcher.Specified)
+						if (csnd.Equals.HasValue && this.EqualsPropMatcher.Specified)
 						{
 							seqRes1 = this.EqualsPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Equals.Value, bs, ctxt);
 						}
-						else if (csnd.Equals == null && !this.EqualsPropMatcher.Specified)
+						else if (!csnd.Equals.HasValue && !this.EqualsPropMatcher.Specified)
 						{
 							seqRes1 = MatchResult.SingleElementSequence(bs);
 						}
@@ -194,11 +194,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							IEnumerable<IMatchResult> seqRes2;
 							IEnumerable<IMatchResult> seqRes3;
 							bs = item1;
-							if (csnd.Filename != null && this.FilenamePropMatcher.Specified)
+							if (csnd.Filename.HasValue && this.FilenamePropMatcher.Specified)
 							{
 								seqRes2 = this.FilenamePropMatcher.Matcher.MultiMatchCompound((ICompound)csnd.Filename.Value, bs, ctxt);
 							}
-							else if (csnd.Filename == null && !this.FilenamePropMatcher.Specified)
+							else if (!csnd.Filename.HasValue && !this.FilenamePropMatcher.Specified)
 							{
 								seqRes2 = MatchResult.SingleElementSequence(bs);
 							}
@@ -209,11 +209,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							foreach (var item2 in seqRes2)
 							{
 								bs = item2;
-								if (csnd.Skip != null && this.SkipPropMatcher.Specified)
+								if (csnd.Skip.HasValue && this.SkipPropMatcher.Specified)
 								{
 									seqRes3 = this.SkipPropMatcher.Matcher.MultiMatchCompound((ICompound)csnd.Skip.Value, bs, ctxt);
 								}
-								else if (csnd.Skip == null && !this.SkipPropMatcher.Specified)
+								else if (!csnd.Skip.HasValue && !this.SkipPropMatcher.Specified)
 								{
 									seqRes3 = MatchResult.SingleElementSequence(bs);
 								}
@@ -310,11 +310,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				var csnd = (TdsSeparator)compound;
 				res = new MatchResult(true);
 				IMatchResult pres;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -327,11 +327,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Set != null && this.SetPropMatcher.Specified)
+				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
 					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
 				}
-				else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -344,11 +344,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.ColumSeparator != null && this.ColumSeparatorPropMatcher.Specified)
+				if (csnd.ColumSeparator.HasValue && this.ColumSeparatorPropMatcher.Specified)
 				{
 					pres = this.ColumSeparatorPropMatcher.Matcher.MatchAtom((Atom)csnd.ColumSeparator.Value);
 				}
-				else if (csnd.ColumSeparator == null && !this.ColumSeparatorPropMatcher.Specified)
+				else if (!csnd.ColumSeparator.HasValue && !this.ColumSeparatorPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -361,11 +361,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.All != null && this.AllPropMatcher.Specified)
+				if (csnd.All.HasValue && this.AllPropMatcher.Specified)
 				{
 					pres = this.AllPropMatcher.Matcher.MatchAtom((Atom)csnd.All.Value);
 				}
-				else if (csnd.All == null && !this.AllPropMatcher.Specified)
+				else if (!csnd.All.HasValue && !this.AllPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -398,11 +398,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				var csnd = (TdsSeparator)compound;
 				IEnumerable<IMatchResult> seqRes;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					seqRes = MatchResult.SingleElementSequence(bs);
 				}
@@ -414,11 +414,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> seqRes0;
 					bs = item;
-					if (csnd.Set != null && this.SetPropMatcher.Specified)
+					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
 						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
 					}
-					else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
 						seqRes0 = MatchResult.SingleElementSequence(bs);
 					}
@@ -432,11 +432,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						IEnumerable<IMatchResult> seqRes1;
 						bs = item0;
-						if (csnd.ColumSeparator != null && this.ColumSeparatorPropMatcher.Specified)
+						if (csnd.ColumSeparator.HasValue && this.ColumSeparatorPropMatcher.Specified)
 						{
 							seqRes1 = this.ColumSeparatorPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.ColumSeparator.Value, bs, ctxt);
 						}
-						else if (csnd.ColumSeparator == null && !this.ColumSeparatorPropMatcher.Specified)
+						else if (!csnd.ColumSeparator.HasValue && !this.ColumSeparatorPropMatcher.Specified)
 						{
 							seqRes1 = MatchResult.SingleElementSequence(bs);
 						}
@@ -448,11 +448,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 							IEnumerable<IMatchResult> seqRes2;
 							bs = item1;
-							if (csnd.All != null && this.AllPropMatcher.Specified)
+							if (csnd.All.HasValue && this.AllPropMatcher.Specified)
 							{
 								seqRes2 = this.AllPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.All.Value, bs, ctxt);
 							}
-							else if (csnd.All == null && !this.AllPropMatcher.Specified)
+							else if (!csnd.All.HasValue && !this.AllPropMatcher.Specified)
 							{
 								seqRes2 = MatchResult.SingleElementSequence(bs);
 							}
@@ -528,11 +528,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				var csnd = (TdsSessionCharset)compound;
 				res = new MatchResult(true);
 				IMatchResult pres;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -545,11 +545,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Set != null && this.SetPropMatcher.Specified)
+				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
 					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
 				}
-				else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -562,12 +562,12 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Value != null && this.ValuePropMatcher.Specified)
+				if (csnd.Value.HasValue && this.ValuePropMatcher.Specified)
 				{
 					// Value is the node's property and Value.Value is the atom it holds.
 					pres = this.ValuePropMatcher.Matcher.MatchAtom((Atom)csnd.Value.Value);
 				}
-				else if (csnd.Value == null && !this.ValuePropMatcher.Specified)
+				else if (!csnd.Value.HasValue && !this.ValuePropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -600,11 +600,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				var csnd = (TdsSessionCharset)compound;
 				IEnumerable<IMatchResult> seqRes;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					seqRes = MatchResult.SingleElementSequence(bs);
 				}
@@ -616,11 +616,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> seqRes0;
 					bs = item;
-					if (csnd.Set != null && this.SetPropMatcher.Specified)
+					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
 						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
 					}
-					else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
 						seqRes0 = MatchResult.SingleElementSequence(bs);
 					}
@@ -632,11 +632,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						IEnumerable<IMatchResult> seqRes1;
 						bs = item0;
-						if (csnd.Value != null && this.ValuePropMatcher.Specified)
+						if (csnd.Value.HasValue && this.ValuePropMatcher.Specified)
 						{
 							seqRes1 = this.ValuePropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Value.Value, bs, ctxt);
 						}
-						else if (csnd.Value == null && !this.ValuePropMatcher.Specified)
+						else if (!csnd.Value.HasValue && !this.ValuePropMatcher.Specified)
 						{
 							seqRes1 = MatchResult.SingleElementSequence(bs);
 						}
@@ -706,11 +706,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				var csnd = (TdsSessionRespbuflen)compound;
 				res = new MatchResult(true);
 				IMatchResult pres;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					pres = this.PointPropMatcher.Matcher.MatchAtom((Atom)csnd.Point.Value);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -723,11 +723,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					return pres;
 				}
 				res = res.Combine(pres);
-				if (csnd.Set != null && this.SetPropMatcher.Specified)
+				if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 				{
 					pres = this.SetPropMatcher.Matcher.MatchAtom((Atom)csnd.Set.Value);
 				}
-				else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+				else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 				{
 					pres = new MatchResult(true);
 				}
@@ -784,11 +784,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				var csnd = (TdsSessionRespbuflen)compound;
 				IEnumerable<IMatchResult> seqRes;
-				if (csnd.Point != null && this.PointPropMatcher.Specified)
+				if (csnd.Point.HasValue && this.PointPropMatcher.Specified)
 				{
 					seqRes = this.PointPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Point.Value, bs, ctxt);
 				}
-				else if (csnd.Point == null && !this.PointPropMatcher.Specified)
+				else if (!csnd.Point.HasValue && !this.PointPropMatcher.Specified)
 				{
 					seqRes = MatchResult.SingleElementSequence(bs);
 				}
@@ -800,11 +800,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				{
 					IEnumerable<IMatchResult> seqRes0;
 					bs = item;
-					if (csnd.Set != null && this.SetPropMatcher.Specified)
+					if (csnd.Set.HasValue && this.SetPropMatcher.Specified)
 					{
 						seqRes0 = this.SetPropMatcher.Matcher.MultiMatchAtom((Atom)csnd.Set.Value, bs, ctxt);
 					}
-					else if (csnd.Set == null && !this.SetPropMatcher.Specified)
+					else if (!csnd.Set.HasValue && !this.SetPropMatcher.Specified)
 					{
 						seqRes0 = MatchResult.SingleElementSequence(bs);
 					}

@@ -23,11 +23,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 // are read from Value1 and node values from Value2, and any other kind fails.
                 if (t.Parameters.Kind == ParametersPropMatcher.Kind)
                 {
-                    if (t.Parameters.Kind == ChoiceOrParser.Atom)
+                    if (t.Parameters.Kind == ChoiceKind.Value1)
                     {
                         prop = ParametersPropMatcher.Matcher.MatchAtom(t.Parameters.Value1);
                     }
-                    else if (t.Parameters.Kind == ChoiceOrParser.Node)
+                    else if (t.Parameters.Kind == ChoiceKind.Value2)
                     {
                         prop = ParametersPropMatcher.Matcher.MatchCompound(t.Parameters.Value2);
                     }
@@ -59,11 +59,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 }
 
                 IEnumerable<IMatchResult> matches;
-                if (t.Parameters.Kind == ChoiceOrParser.Atom)
+                if (t.Parameters.Kind == ChoiceKind.Value1)
                 {
                     matches = ParametersPropMatcher.Matcher.MultiMatchAtom(t.Parameters.Value1, comp, ctxt);
                 }
-                else if (t.Parameters.Kind == ChoiceOrParser.Node)
+                else if (t.Parameters.Kind == ChoiceKind.Value2)
                 {
                     matches = ParametersPropMatcher.Matcher.MultiMatchCompound(t.Parameters.Value2, comp, ctxt);
                 }
@@ -668,11 +668,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     // Atom choices carry their value in Value1 and node choices carry it in
                     // Value2. Reading the wrong one would hand the inner matcher the unused slot.
-                    if (t.Parameters.Kind == ChoiceOrParser.Atom)
+                    if (t.Parameters.Kind == ChoiceKind.Value1)
                     {
                         prop = ParametersPropMatcher.Matcher.MatchAtom(t.Parameters.Value1);
                     }
-                    else if (t.Parameters.Kind == ChoiceOrParser.Node)
+                    else if (t.Parameters.Kind == ChoiceKind.Value2)
                     {
                         prop = ParametersPropMatcher.Matcher.MatchCompound(t.Parameters.Value2);
                     }
@@ -707,11 +707,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 }
 
                 IEnumerable<IMatchResult> matches;
-                if (t.Parameters.Kind == ChoiceOrParser.Atom)
+                if (t.Parameters.Kind == ChoiceKind.Value1)
                 {
                     matches = ParametersPropMatcher.Matcher.MultiMatchAtom(t.Parameters.Value1, comp, ctxt);
                 }
-                else if (t.Parameters.Kind == ChoiceOrParser.Node)
+                else if (t.Parameters.Kind == ChoiceKind.Value2)
                 {
                     matches = ParametersPropMatcher.Matcher.MultiMatchCompound(t.Parameters.Value2, comp, ctxt);
                 }

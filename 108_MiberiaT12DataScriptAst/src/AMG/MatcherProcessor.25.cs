@@ -840,11 +840,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					{
 						// An atom is held in Value1 and a compound in Value2. Reading the wrong
 						// one would hand the inner matcher the wrong value.
-						if ((expression.Parameters.Kind == DsqlOptionType.DsqlAtom))
+						if ((expression.Parameters.Kind == ChoiceKind.Value1))
 						{
 							propResult = this.ParametersPropMatcher.Matcher.MatchAtom(expression.Parameters.Value1);
 						}
-						else if ((expression.Parameters.Kind == DsqlOptionType.DsqlCompound))
+						else if ((expression.Parameters.Kind == ChoiceKind.Value2))
 						{
 							propResult = this.ParametersPropMatcher.Matcher.MatchCompound(expression.Parameters.Value2);
 						}
@@ -886,11 +886,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					if ((expression.Parameters.Kind == ParametersPropMatcher.Kind))
 					{
 						IEnumerable<IMatchResult> enumerable;
-						if ((expression.Parameters.Kind == DsqlOptionType.DsqlAtom))
+						if ((expression.Parameters.Kind == ChoiceKind.Value1))
 						{
 							enumerable = this.ParametersPropMatcher.Matcher.MultiMatchAtom(expression.Parameters.Value1, bs, ctxt);
 						}
-						else if ((expression.Parameters.Kind == DsqlOptionType.DsqlCompound))
+						else if ((expression.Parameters.Kind == ChoiceKind.Value2))
 						{
 							enumerable = this.ParametersPropMatcher.Matcher.MultiMatchCompound(expression.Parameters.Value2, bs, ctxt);
 						}

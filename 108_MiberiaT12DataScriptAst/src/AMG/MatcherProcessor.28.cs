@@ -9,7 +9,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.T12Data.Script.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public partial class TdsCommonLogTableMatcher : BaseTypeMatcher
@@ -42,9 +41,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// The optional rule: a present value needs a Specified pattern, and an absent
 					// value needs an unspecified one. Both absent is a plain success that binds
 					// nothing. A value with no pattern, or a pattern with no value, fails.
-					if (val.Point != null && PointPropMatcher.Specified)
+					if (val.Point.HasValue && PointPropMatcher.Specified)
 						pointMatches = PointPropMatcher.Matcher.MatchAtom((Atom)(val.Point.Value));
-					else if (val.Point == null && !PointPropMatcher.Specified)
+					else if (!val.Point.HasValue && !PointPropMatcher.Specified)
 						pointMatches = new MatchResult(true);
 					else
 						pointMatches = MatchResult.Fail;
@@ -80,9 +79,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (compound is TdsCommonLogTable val)
 				{
 					IEnumerable<IMatchResult> pointMatches;
-					if (val.Point != null && PointPropMatcher.Specified)
+					if (val.Point.HasValue && PointPropMatcher.Specified)
 						pointMatches = PointPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Point.Value), currResult, ctxt);
-					else if (val.Point == null && !PointPropMatcher.Specified)
+					else if (!val.Point.HasValue && !PointPropMatcher.Specified)
 						pointMatches = MatchResult.SingleElementSequence(currResult);
 					else
 						yield break;
@@ -154,9 +153,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					IMatchResult matches = new MatchResult(true);
 					IMatchResult lparMatches;
 
-					if (val.Lpar != null && LparPropMatcher.Specified)
+					if (val.Lpar.HasValue && LparPropMatcher.Specified)
 						lparMatches = LparPropMatcher.Matcher.MatchAtom((Atom)(val.Lpar.Value));
-					else if (val.Lpar == null && !LparPropMatcher.Specified)
+					else if (!val.Lpar.HasValue && !LparPropMatcher.Specified)
 						lparMatches = new MatchResult(true);
 					else
 						lparMatches = MatchResult.Fail;
@@ -176,9 +175,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
 					// Rpar is checked only after Lpar and ServerCharsetName have succeeded, which
 					// keeps the order of the pattern text.
-					if (val.Rpar != null && RparPropMatcher.Specified)
+					if (val.Rpar.HasValue && RparPropMatcher.Specified)
 						rparMatches = RparPropMatcher.Matcher.MatchAtom((Atom)(val.Rpar.Value));
-					else if (val.Rpar == null && !RparPropMatcher.Specified)
+					else if (!val.Rpar.HasValue && !RparPropMatcher.Specified)
 						rparMatches = new MatchResult(true);
 					else
 						rparMatches = MatchResult.Fail;
@@ -200,9 +199,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				if (compound is TdsCommonMacrocharset val)
 				{
 					IEnumerable<IMatchResult> lparMatches;
-					if (val.Lpar != null && LparPropMatcher.Specified)
+					if (val.Lpar.HasValue && LparPropMatcher.Specified)
 						lparMatches = LparPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Lpar.Value), currResult, ctxt);
-					else if (val.Lpar == null && !LparPropMatcher.Specified)
+					else if (!val.Lpar.HasValue && !LparPropMatcher.Specified)
 						lparMatches = MatchResult.SingleElementSequence(currResult);
 					else
 						yield break;
@@ -218,9 +217,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							// The Rpar check does not depend on the current candidate. A mismatch
 							// here therefore ends the iterator at the first ServerCharsetName
 							// candidate, before anything is yielded.
-							if (val.Rpar != null && RparPropMatcher.Specified)
+							if (val.Rpar.HasValue && RparPropMatcher.Specified)
 								rparMatches = RparPropMatcher.Matcher.MultiMatchAtom((Atom)(val.Rpar.Value), currResult, ctxt);
-							else if (val.Rpar == null && !RparPropMatcher.Specified)
+							else if (!val.Rpar.HasValue && !RparPropMatcher.Specified)
 								rparMatches = MatchResult.SingleElementSequence(currResult);
 							else
 								yield break;
@@ -337,9 +336,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					matches = matches.Combine(keywordMatches);
 					IMatchResult firstLiteralMatches;
 
-					if (val.FirstLiteral != null && FirstLiteralPropMatcher.Specified)
+					if (val.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified)
 						firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MatchCompound((ICompound)(val.FirstLiteral.Value));
-					else if (val.FirstLiteral == null && !FirstLiteralPropMatcher.Specified)
+					else if (!val.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified)
 						firstLiteralMatches = new MatchResult(true);
 					else
 						firstLiteralMatches = MatchResult.Fail;
@@ -350,9 +349,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					matches = matches.Combine(firstLiteralMatches);
 					IMatchResult secondLiteralMatches;
 
-					if (val.SecondLiteral != null && SecondLiteralPropMatcher.Specified)
+					if (val.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified)
 						secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MatchCompound((ICompound)(val.SecondLiteral.Value));
-					else if (val.SecondLiteral == null && !SecondLiteralPropMatcher.Specified)
+					else if (!val.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified)
 						secondLiteralMatches = new MatchResult(true);
 					else
 						secondLiteralMatches = MatchResult.Fail;
@@ -380,9 +379,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						IEnumerable<IMatchResult> firstLiteralMatches;
 						// Checked once per Keyword candidate. A presence mismatch leaves the
 						// Keyword loop, and the method ends without yielding.
-						if (val.FirstLiteral != null && FirstLiteralPropMatcher.Specified)
+						if (val.FirstLiteral.HasValue && FirstLiteralPropMatcher.Specified)
 							firstLiteralMatches = FirstLiteralPropMatcher.Matcher.MultiMatchCompound((ICompound)(val.FirstLiteral.Value), currResult, ctxt);
-						else if (val.FirstLiteral == null && !FirstLiteralPropMatcher.Specified)
+						else if (!val.FirstLiteral.HasValue && !FirstLiteralPropMatcher.Specified)
 							firstLiteralMatches = MatchResult.SingleElementSequence(currResult);
 						else
 							break;
@@ -393,9 +392,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 							IEnumerable<IMatchResult> secondLiteralMatches;
 							// SecondLiteral is matched against the bindings from both Keyword and
 							// FirstLiteral, so a name bound in both must agree.
-							if (val.SecondLiteral != null && SecondLiteralPropMatcher.Specified)
+							if (val.SecondLiteral.HasValue && SecondLiteralPropMatcher.Specified)
 								secondLiteralMatches = SecondLiteralPropMatcher.Matcher.MultiMatchCompound((ICompound)(val.SecondLiteral.Value), currResult, ctxt);
-							else if (val.SecondLiteral == null && !SecondLiteralPropMatcher.Specified)
+							else if (!val.SecondLiteral.HasValue && !SecondLiteralPropMatcher.Specified)
 								secondLiteralMatches = MatchResult.SingleElementSequence(currResult);
 							else
 								yield break;
@@ -590,9 +589,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					matches = matches.Combine(keywordMatches);
 					IMatchResult literalValueMatches;
 
-					if (val.LiteralValue != null && LiteralValuePropMatcher.Specified)
+					if (val.LiteralValue.HasValue && LiteralValuePropMatcher.Specified)
 						literalValueMatches = LiteralValuePropMatcher.Matcher.MatchCompound((ICompound)(val.LiteralValue.Value));
-					else if (val.LiteralValue == null && !LiteralValuePropMatcher.Specified)
+					else if (!val.LiteralValue.HasValue && !LiteralValuePropMatcher.Specified)
 						literalValueMatches = new MatchResult(true);
 					else
 						literalValueMatches = MatchResult.Fail;
@@ -620,9 +619,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						IEnumerable<IMatchResult> literalValueMatches;
 						// Evaluated per Keyword candidate. A mismatch leaves the loop, so no
 						// result is yielded.
-						if (val.LiteralValue != null && LiteralValuePropMatcher.Specified)
+						if (val.LiteralValue.HasValue && LiteralValuePropMatcher.Specified)
 							literalValueMatches = LiteralValuePropMatcher.Matcher.MultiMatchCompound((ICompound)(val.LiteralValue.Value), currResult, ctxt);
-						else if (val.LiteralValue == null && !LiteralValuePropMatcher.Specified)
+						else if (!val.LiteralValue.HasValue && !LiteralValuePropMatcher.Specified)
 							literalValueMatches = MatchResult.SingleElementSequence(currResult);
 						else
 							break;

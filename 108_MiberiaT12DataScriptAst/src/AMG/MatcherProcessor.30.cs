@@ -2,8 +2,6 @@
 #pragma warning disable CS8019
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Diagnostics;
-using Zenletia.Common.Tools.WalkTools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.AMG;
 using Miberia.Assessment.AssessmentMode;
@@ -11,7 +9,6 @@ using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Ast.AMG;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.AMG;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,17 +20,11 @@ namespace Miberia.T12Data.Script.Ast.AMG
 	///   it is visible, because of that, AST matchers can be extended with this, supporting the 
 	///   creation of extension function sets in separated files.
 	/// </summary>
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 	public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 		
 		public partial class TdsFLDelimiterOrLiteralMatcher : Zenletia.Common.Tools.Matching.BaseTypeMatcher
 		{
-			/// <summary>
-			/// Holds the nested matcher together with the branch it expects, so a node only matches
-			/// when its DelimiterOrL value is of that same branch.
-			/// </summary>
-			private Zenletia.Common.Tools.Matching.ChoiceMatcher DelimiterOrLPropMatcher;
 			/// <summary>
 			/// Yields one result per way the node can match, each built on the beliefs passed in;
 			/// yields nothing when the node is of another type.

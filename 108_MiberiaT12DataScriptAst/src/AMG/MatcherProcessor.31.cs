@@ -2,13 +2,12 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using SnowFlake.Common.Script.Ast;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 
 #pragma warning disable format
 namespace Miberia.T12Data.Script.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
         // TdsFLLogData

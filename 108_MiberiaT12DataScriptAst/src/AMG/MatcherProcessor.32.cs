@@ -3,11 +3,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
   using System.Collections.Generic;
   using Zenletia.Common.AST;
   using Zenletia.Common.Tools.Matching;
-  using Zenletia.Common.Tools.Replacing;
-  using Miberia.T12Data.Script.Ast.CST;
 	
-  using Miberia.AnsiSql.Ast.CST;
-    using SnowFlake.Common.Script.Ast.CST;
 
   using SnowFlake.Common.Script.Ast;
 	
@@ -87,7 +83,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLRecordStatement){
 					var cp = ((TdsFLRecordStatement)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					// Optional properties follow the same rule in Match. The value and the
@@ -209,7 +205,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLRecordThruEndNumber){
 					var cp = ((TdsFLRecordThruEndNumber)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					// The single required property is delegated directly with no presence check.
@@ -270,7 +266,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLRun){
 					var cp = ((TdsFLRun)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					// Point and File are atoms, so they go through MatchAtom. FileId is a required
@@ -415,7 +411,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLSessions){
 					var cp = ((TdsFLSessions)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					// A choice property matches only when the node holds the same alternative the
@@ -549,7 +545,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLSessionsMin){
 					var cp = ((TdsFLSessionsMin)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					if(cp.Min.Kind == MinPropMatcher.Kind){
@@ -637,7 +633,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLSetSessionCharset){
 					var cp = ((TdsFLSetSessionCharset)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					partialRes = CharacterSetPropMatcher.MatchCompound((ICompound)cp.CharacterSet);
@@ -685,7 +681,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLShowStatement){
 					var cp = ((TdsFLShowStatement)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
     			} else { res = MatchResult.Fail; }
@@ -728,7 +724,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
     		if(compound is TdsFLShowVersionStatement){
 					var cp = ((TdsFLShowVersionStatement)compound);
 
-					var partialRes = new MatchResult(true);
+					IMatchResult partialRes = new MatchResult(true);
 					res = partialRes;
 					
 					// VersionKeyword is an atom, so it is checked with MatchAtom. Presence must

@@ -32,9 +32,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // present value needs a specified matcher, and an absent value needs an
                     // unspecified one. Absent and unspecified succeeds without binding anything.
                     // Either mismatch fails the whole statement.
-                    if (src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         prMatch = this.PointPropMatcher.Matcher.MatchAtom(src.Point.Value);
-                    else if (src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -45,9 +45,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return prMatch;
 
                     mr = mr.Combine(prMatch);
-                    if (src.Import != null && ImportPropMatcher.Specified)
+                    if (src.Import.HasValue && ImportPropMatcher.Specified)
                         prMatch = this.ImportPropMatcher.Matcher.MatchAtom(src.Import.Value);
-                    else if (src.Import == null && !ImportPropMatcher.Specified)
+                    else if (!src.Import.HasValue && !ImportPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -56,9 +56,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return prMatch;
 
                     mr = mr.Combine(prMatch);
-                    if (src.NoDrop != null && NoDropPropMatcher.Specified)
+                    if (src.NoDrop.HasValue && NoDropPropMatcher.Specified)
                         prMatch = this.NoDropPropMatcher.Matcher.MatchAtom(src.NoDrop.Value);
-                    else if (src.NoDrop == null && !NoDropPropMatcher.Specified)
+                    else if (!src.NoDrop.HasValue && !NoDropPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -101,9 +101,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     // If an optional part's presence disagrees with its sub-pattern, no
                     // combination can succeed, so the sequence ends with no results.
-                    if(src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         multrPointProp = this.PointPropMatcher.Matcher.MultiMatchAtom(src.Point.Value, sr, ctxt);
-                    else if(src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         multrPointProp = MatchResult.SingleElementSequence(sr);
                     else
                         yield break;
@@ -121,9 +121,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // alternative.
                         sr = srPointProp;
 
-                        if(src.Import != null && ImportPropMatcher.Specified)
+                        if (src.Import.HasValue && ImportPropMatcher.Specified)
                             multrImportProp = this.ImportPropMatcher.Matcher.MultiMatchAtom(src.Import.Value, sr, ctxt);
-                        else if(src.Import == null && !ImportPropMatcher.Specified)
+                        else if (!src.Import.HasValue && !ImportPropMatcher.Specified)
                             multrImportProp = MatchResult.SingleElementSequence(sr);
                         else
                             break;
@@ -133,9 +133,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             IEnumerable<IMatchResult> multrNoDropProp;
                             sr = srImportProp;
 
-                            if(src.NoDrop != null && NoDropPropMatcher.Specified)
+                            if (src.NoDrop.HasValue && NoDropPropMatcher.Specified)
                                 multrNoDropProp = this.NoDropPropMatcher.Matcher.MultiMatchAtom(src.NoDrop.Value, sr, ctxt);
-                            else if(src.NoDrop == null && !NoDropPropMatcher.Specified)
+                            else if (!src.NoDrop.HasValue && !NoDropPropMatcher.Specified)
                                 multrNoDropProp = MatchResult.SingleElementSequence(sr);
                             else
                                 yield break;
@@ -383,9 +383,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     // Point follows the same presence rule as the other optional parts. Only its
                     // Value is passed on, as an atom.
-                    if (src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         prMatch = this.PointPropMatcher.Matcher.MatchAtom(src.Point.Value);
-                    else if (src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -416,9 +416,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsMLDateForm src = (TdsMLDateForm)compound;
                     IEnumerable<IMatchResult> multrPointProp;
 
-                    if(src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         multrPointProp = this.PointPropMatcher.Matcher.MultiMatchAtom(src.Point.Value, sr, ctxt);
-                    else if(src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         multrPointProp = MatchResult.SingleElementSequence(sr);
                     else
                         yield break;
@@ -493,9 +493,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     IMatchResult prMatch;
 
-                    if (src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         prMatch = this.PointPropMatcher.Matcher.MatchAtom(src.Point.Value);
-                    else if (src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -511,9 +511,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return prMatch;
                     mr = mr.Combine(prMatch);
 
-                    if (src.To != null && ToPropMatcher.Specified)
+                    if (src.To.HasValue && ToPropMatcher.Specified)
                         prMatch = this.ToPropMatcher.Matcher.MatchAtom(src.To.Value);
-                    else if (src.To == null && !ToPropMatcher.Specified)
+                    else if (!src.To.HasValue && !ToPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -544,9 +544,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsMLDisplay src = (TdsMLDisplay)compound;
                     IEnumerable<IMatchResult> multrPointProp;
 
-                    if(src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         multrPointProp = this.PointPropMatcher.Matcher.MultiMatchAtom(src.Point.Value, sr, ctxt);
-                    else if(src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         multrPointProp = MatchResult.SingleElementSequence(sr);
                     else
                         yield break;
@@ -561,9 +561,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                             // The To presence check runs again for every Text alternative. A
                             // mismatch ends the whole sequence, not only the current branch.
-                            if(src.To != null && ToPropMatcher.Specified)
+                            if (src.To.HasValue && ToPropMatcher.Specified)
                                 multrToProp = this.ToPropMatcher.Matcher.MultiMatchAtom(src.To.Value, sr, ctxt);
-                            else if(src.To == null && !ToPropMatcher.Specified)
+                            else if (!src.To.HasValue && !ToPropMatcher.Specified)
                                 multrToProp = MatchResult.SingleElementSequence(sr);
                             else
                                 yield break;
@@ -646,9 +646,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     IMatchResult prMatch;
 
-                    if (src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         prMatch = this.PointPropMatcher.Matcher.MatchAtom(src.Point.Value);
-                    else if (src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -664,9 +664,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                     // The clause value is passed to MatchCompound, so the sub-pattern is applied
                     // to the clause node itself. A specified matcher with no clause fails.
-                    if (src.DoInsertClause != null && DoInsertClausePropMatcher.Specified)
+                    if (src.DoInsertClause.HasValue && DoInsertClausePropMatcher.Specified)
                         prMatch = this.DoInsertClausePropMatcher.Matcher.MatchCompound(src.DoInsertClause.Value);
-                    else if (src.DoInsertClause == null && !DoInsertClausePropMatcher.Specified)
+                    else if (!src.DoInsertClause.HasValue && !DoInsertClausePropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -679,9 +679,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // MarkIgnoreClause is checked after DoInsertClause, and a statement must agree
                     // on both to match. Having one of them present does not excuse a mismatch on
                     // the other.
-                    if (src.MarkIgnoreClause != null && MarkIgnoreClausePropMatcher.Specified)
+                    if (src.MarkIgnoreClause.HasValue && MarkIgnoreClausePropMatcher.Specified)
                         prMatch = this.MarkIgnoreClausePropMatcher.Matcher.MatchCompound(src.MarkIgnoreClause.Value);
-                    else if (src.MarkIgnoreClause == null && !MarkIgnoreClausePropMatcher.Specified)
+                    else if (!src.MarkIgnoreClause.HasValue && !MarkIgnoreClausePropMatcher.Specified)
                         prMatch = new MatchResult(true);
                     else
                         prMatch = MatchResult.Fail;
@@ -706,9 +706,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsMLDmlLabel src = (TdsMLDmlLabel)compound;
                     IEnumerable<IMatchResult> multrPointProp;
 
-                    if(src.Point != null && PointPropMatcher.Specified)
+                    if (src.Point.HasValue && PointPropMatcher.Specified)
                         multrPointProp = this.PointPropMatcher.Matcher.MultiMatchAtom(src.Point.Value, sr, ctxt);
-                    else if(src.Point == null && !PointPropMatcher.Specified)
+                    else if (!src.Point.HasValue && !PointPropMatcher.Specified)
                         multrPointProp = MatchResult.SingleElementSequence(sr);
                     else
                         yield break;
@@ -723,9 +723,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
                             // A presence mismatch here ends the sequence, even after LabelName
                             // alternatives have already been explored.
-                            if(src.DoInsertClause != null && DoInsertClausePropMatcher.Specified)
+                            if (src.DoInsertClause.HasValue && DoInsertClausePropMatcher.Specified)
                                 multrDoInsertClauseProp = this.DoInsertClausePropMatcher.Matcher.MultiMatchCompound(src.DoInsertClause.Value, sr, ctxt);
-                            else if(src.DoInsertClause == null && !DoInsertClausePropMatcher.Specified)
+                            else if (!src.DoInsertClause.HasValue && !DoInsertClausePropMatcher.Specified)
                                 multrDoInsertClauseProp = MatchResult.SingleElementSequence(sr);
                             else
                                 yield break;
@@ -735,9 +735,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 IEnumerable<IMatchResult> multrMarkIgnoreClauseProp;
                                 sr = srDoInsertClauseProp;
 
-                                if(src.MarkIgnoreClause != null && MarkIgnoreClausePropMatcher.Specified)
+                                if (src.MarkIgnoreClause.HasValue && MarkIgnoreClausePropMatcher.Specified)
                                     multrMarkIgnoreClauseProp = this.MarkIgnoreClausePropMatcher.Matcher.MultiMatchCompound(src.MarkIgnoreClause.Value, sr, ctxt);
-                                else if(src.MarkIgnoreClause == null && !MarkIgnoreClausePropMatcher.Specified)
+                                else if (!src.MarkIgnoreClause.HasValue && !MarkIgnoreClausePropMatcher.Specified)
                                     multrMarkIgnoreClauseProp = MatchResult.SingleElementSequence(sr);
                                 else
                                     yield break;

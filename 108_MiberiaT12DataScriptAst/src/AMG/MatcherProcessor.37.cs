@@ -1,8 +1,6 @@
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Collections.Immutable;
 using Zenletia.Common.AST;
 using System.Linq;
-using SnowFlake.Common.Script.Ast.AMG;
 
 namespace Miberia.T12Data.Script.Ast.AMG
 {
@@ -47,7 +45,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// matcher. An absent value succeeds only when the pattern leaves it
 					// unspecified, and then it adds no bindings. Any other pairing fails.
 					if ((typedCompound.EchoOptions.HasValue && EchoOptionsPropMatcher.Specified))			{
-						propResult = EchoOptionsPropMatcher.Matcher.MatchCompound(((TdsMLToFileOptionECHO)(typedCompound.EchoOptions.Value)));			}			
+						propResult = EchoOptionsPropMatcher.Matcher.MatchCompound(((TdsMLEchoOptions)(typedCompound.EchoOptions.Value)));			}			
 					else 			if (((!typedCompound.EchoOptions.HasValue && !EchoOptionsPropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -83,7 +81,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 											currentBindings = ToFilebindings;
 						System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 						if ((typedCompound.EchoOptions.HasValue && EchoOptionsPropMatcher.Specified))				{
-							enumerable = EchoOptionsPropMatcher.Matcher.MultiMatchCompound(((TdsMLToFileOptionECHO)(typedCompound.EchoOptions.Value)), currentBindings, ctxt);			}			
+							enumerable = EchoOptionsPropMatcher.Matcher.MultiMatchCompound(((TdsMLEchoOptions)(typedCompound.EchoOptions.Value)), currentBindings, ctxt);			}			
 						else 				if (((!typedCompound.EchoOptions.HasValue && !EchoOptionsPropMatcher.Specified)))				{
 							enumerable = MatchResult.SingleElementSequence(currentBindings);			}			
 						else 				{
@@ -163,7 +161,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// present and specified. When it is absent and unspecified it succeeds with no
 					// bindings, and otherwise it fails.
 					if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))			{
-						propResult = Point2PropMatcher.Matcher.MatchAtom(((ML_tokens)(typedCompound.Point2.Value)));			}			
+						propResult = Point2PropMatcher.Matcher.MatchAtom(((TdsOperator)(typedCompound.Point2.Value)));			}			
 					else 			if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -198,7 +196,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 											currentBindings = Pointbindings;
 						System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 						if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))				{
-							enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((ML_tokens)(typedCompound.Point2.Value)), currentBindings, ctxt);			}			
+							enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((TdsOperator)(typedCompound.Point2.Value)), currentBindings, ctxt);			}			
 						else 				if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))				{
 							enumerable = MatchResult.SingleElementSequence(currentBindings);			}			
 						else 				{
@@ -671,7 +669,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 					// Point2 is checked last, after DBName and Point, so its failure is returned
 					// only once both required parts have matched.
 					if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))			{
-						propResult = Point2PropMatcher.Matcher.MatchAtom(((ML_tokens)(typedCompound.Point2.Value)));			}			
+						propResult = Point2PropMatcher.Matcher.MatchAtom(((TdsOperator)(typedCompound.Point2.Value)));			}			
 					else 			if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))			{
 						propResult = new MatchResult(true);			}			
 					else			{
@@ -702,7 +700,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 						{
 															currentBindings = Pointbindings;							System.Collections.Generic.IEnumerable<IMatchResult> enumerable;
 							if ((typedCompound.Point2.HasValue && Point2PropMatcher.Specified))					{
-								enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((ML_tokens)(typedCompound.Point2.Value)), currentBindings, ctxt);				}				
+								enumerable = Point2PropMatcher.Matcher.MultiMatchAtom(((TdsOperator)(typedCompound.Point2.Value)), currentBindings, ctxt);				}				
 							else 					if (((!typedCompound.Point2.HasValue && !Point2PropMatcher.Specified)))					{
 								enumerable = MatchResult.SingleElementSequence(currentBindings);				}				
 							else 					{

@@ -5,8 +5,6 @@ using System.Linq;
 using Zenletia.Common.Tools;
 using System.Text;
 using Zenletia.Common.AST;
-using Object = Zenletia.Common.AST.Object;
-using File = Zenletia.Common.AST.File;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 

@@ -20,9 +20,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel)compound;
 					IMatchResult unification = new MatchResult(true);
 					IMatchResult imatchResult;
 					// An optional property matches in only two cases: the node has a value and the
@@ -109,9 +109,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IEnumerable<IMatchResult> imatchResults;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabel)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabel)compound;
 					if (c.Point.HasValue && PointPropMatcher.Specified)
 					{
 						imatchResults = PointPropMatcher.Matcher.MultiMatchAtom(c.Point.Value, currBs, ctxt);
@@ -209,9 +209,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert)compound;
 					IMatchResult unification = new MatchResult(true);
 					IMatchResult imatchResult;
 					// Missing is checked before Update, and a failure here returns before Update
@@ -273,9 +273,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 				// current carries the bindings forward. Each Update match starts from the bindings
 				// of one Missing result, never from the original currBs.
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDoInsert)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDoInsert)compound;
 					if (c.Missing.HasValue && MissingPropMatcher.Specified)
 					{
 						imatchResults = MissingPropMatcher.Matcher.MultiMatchAtom(c.Missing.Value, current, ctxt);
@@ -350,9 +350,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate)compound;
 					IMatchResult unification = new MatchResult(true);
 					IMatchResult imatchResult;
 					// This is the same presence rule as the other optional properties. A node with
@@ -391,9 +391,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				IEnumerable<IMatchResult> imatchResults;
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelDuplicate)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelDuplicate)compound;
 					if (c.InsertUpdate.HasValue && InsertUpdatePropMatcher.Specified)
 					{
 						imatchResults = InsertUpdatePropMatcher.Matcher.MultiMatchAtom(c.InsertUpdate.Value, current, ctxt);
@@ -444,9 +444,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra)compound;
 					IMatchResult unification = new MatchResult(true);
 					IMatchResult imatchResult;
 					// Present on one side only fails. This includes a pattern that specifies
@@ -485,9 +485,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				IEnumerable<IMatchResult> imatchResults;
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelExtra)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelExtra)compound;
 					if (c.UpdateDelete.HasValue && UpdateDeletePropMatcher.Specified)
 					{
 						imatchResults = UpdateDeletePropMatcher.Matcher.MultiMatchAtom(c.UpdateDelete.Value, current, ctxt);
@@ -539,9 +539,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore)compound;
 					IMatchResult unification = new MatchResult(true);
 					// The keyword is matched as an atom and goes first. Its failure returns before
 					// the alternative is examined.
@@ -592,9 +592,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMarkIgnore)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMarkIgnore)compound;
 					// Every keyword result is paired with every match of the chosen alternative
 					// branch, so the number of results is their product.
 					foreach (IMatchResult matchResult in MarkIgnoreKeywordPropMatcher.MultiMatchAtom(c.MarkIgnoreKeyword, current, ctxt))
@@ -662,9 +662,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing)compound;
 					IMatchResult unification = new MatchResult(true);
 					IMatchResult imatchResult;
 					if (c.UpdateDelete.HasValue && UpdateDeletePropMatcher.Specified)
@@ -701,9 +701,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			{
 				IEnumerable<IMatchResult> imatchResults;
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelMissing)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelMissing)compound;
 					if (c.UpdateDelete.HasValue && UpdateDeletePropMatcher.Specified)
 					{
 						imatchResults = UpdateDeletePropMatcher.Matcher.MultiMatchAtom(c.UpdateDelete.Value, current, ctxt);
@@ -753,9 +753,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition)compound;
 					IMatchResult unification = new MatchResult(true);
 					// There is no presence check, so ParitionName is passed to the sub-matcher as
 					// is.
@@ -781,9 +781,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelPartition)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelPartition)compound;
 					// Yields exactly the results of the name matcher, so zero name matches give
 					// zero results.
 					foreach (IMatchResult matchResult in ParitionNamePropMatcher.MultiMatchCompound(c.ParitionName, current, ctxt))
@@ -823,9 +823,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				IMatchResult result;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn)compound;
 					IMatchResult unification = new MatchResult(true);
 					// The sequence matcher starts at position 0 of the list, so the pattern is
 					// applied from the first field. How an empty list is handled is left to the
@@ -852,9 +852,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
 			{
 				IMatchResult current = currBs;
-				if (compound is Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn)
+				if (compound is Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn)
 				{
-					Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn c = (Miberia.T12Data.Script.Ast.AMG.TdsTPumpDmlLabelSerializeOn)compound;
+					Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn c = (Miberia.T12Data.Script.Ast.TdsTPumpDmlLabelSerializeOn)compound;
 					// Multiple results can come from how the sequence pattern splits the list.
 					// Each split is yielded with its own bindings.
 					foreach (IMatchResult matchResult in SerizalizeOnFieldPropMatcher.MultiMatch(0, c.SerizalizeOnField, current, ctxt))

@@ -15,7 +15,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
             // The argument name must match the factory parameter for this node's part.
             return Factory.CreateTdsTPumpRateMatcher(
-                statementRate: PrepareAtomValueMatcher(xTree.StatementRate, ctxt)
+                PrepareAtomValueMatcher(xTree.StatementRate, ctxt)
                 );
         }
         public virtual IMatcher PrepareTPumpRetryTimesMatcher(ICompound xP, IPrepareContext ctxt)
@@ -23,7 +23,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTPumpRetryTimes)xP;
 
             return Factory.CreateTdsTPumpRetryTimesMatcher(
-                times: PrepareAtomValueMatcher(xTree.Times, ctxt)
+                PrepareAtomValueMatcher(xTree.Times, ctxt)
                 );
         }
         public virtual IMatcher PrepareTPumpRobustMatcher(ICompound xP, IPrepareContext ctxt)
@@ -31,7 +31,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTPumpRobust)xP;
 
             return Factory.CreateTdsTPumpRobustMatcher(
-                onOff: PrepareAtomValueMatcher(xTree.OnOff, ctxt)
+                PrepareAtomValueMatcher(xTree.OnOff, ctxt)
                 );
         }
         public virtual IMatcher PrepareTPumpSerializeMatcher(ICompound xP, IPrepareContext ctxt)
@@ -39,7 +39,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTPumpSerialize)xP;
 
             return Factory.CreateTdsTPumpSerializeMatcher(
-                onOrOff: PrepareAtomValueMatcher(xTree.OnOrOff, ctxt)
+                PrepareAtomValueMatcher(xTree.OnOrOff, ctxt)
                 );
         }
         /// <summary>
@@ -52,7 +52,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTPumpSleep)xP;
 
             return Factory.CreateTdsTPumpSleepMatcher(
-                sleep: PrepareTypeMatcher(xTree.Sleep, ctxt)
+                PrepareTypeMatcher(xTree.Sleep, ctxt)
                 );
         }
         public virtual IMatcher PrepareTPumpTenacityMatcher(ICompound xP, IPrepareContext ctxt)
@@ -60,7 +60,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTPumpTenacity)xP;
 
             return Factory.CreateTdsTPumpTenacityMatcher(
-                tenacity: PrepareTypeMatcher(xTree.Tenacity, ctxt)
+                PrepareTypeMatcher(xTree.Tenacity, ctxt)
                 );
         }
         /// <summary>
@@ -72,7 +72,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             var xTree = (TdsTpumpUnit)xP;
 
             return Factory.CreateTdsTpumpUnitMatcher(
-                stats: PrepareCompoundSequenceTypeMatcher(xTree.Stats, ctxt)
+                PrepareCompoundSequenceTypeMatcher(xTree.Stats, ctxt)
                 );
         }
     }

@@ -5,13 +5,10 @@ namespace Miberia.T12Data.Script.Ast.AMG
 
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Data;
-    using Zenletia.Common.Tools.Graph;
     using Zenletia.Common.Tools.Matching;
     using global::System.Diagnostics.CodeAnalysis;
     using global::System.Text;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class TdsEncryptionMatcher : BaseTypeMatcher
@@ -214,7 +211,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // An optional property is matched only when the node has it and the pattern
                     // specifies it. Both absent and unspecified counts as a success. Any other
                     // combination, either side present without the other, fails the whole match.
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         // Value is cast to Atom, so a present Point whose value is not an Atom
@@ -223,7 +220,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     else
                     {
-                        if (((concreteCompound.Point == null)
+                        if ((!(concreteCompound.Point.HasValue)
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -238,14 +235,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return propResult;
                     }
                     result = result.Combine(propResult);
-                    if (((concreteCompound.Set != null)
+                    if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
                         propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
                     }
                     else
                     {
-                        if (((concreteCompound.Set == null)
+                        if ((!(concreteCompound.Set.HasValue)
                                     && (this.SetPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -312,7 +309,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     TdsErrorLevel concreteCompound = ((TdsErrorLevel)(compound));
                     IEnumerable<IMatchResult> propResults;
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
@@ -322,7 +319,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // This is the exact negation of "both absent and unspecified" once the
                         // first test has failed, so a one-sided optional property yields nothing
                         // at all.
-                        if (((concreteCompound.Point != null)
+                        if (((concreteCompound.Point.HasValue)
                                     || (this.PointPropMatcher.Specified == true)))
                         {
                             yield break;
@@ -341,14 +338,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         // previous iteration.
                         aux = i0;
                         IEnumerable<IMatchResult> propResults2;
-                        if (((concreteCompound.Set != null)
+                        if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
                             propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
                         }
                         else
                         {
-                            if (((concreteCompound.Set == null)
+                            if ((!(concreteCompound.Set.HasValue)
                                         && (this.SetPropMatcher.Specified == false)))
                             {
                                 propResults2 = MatchResult.SingleElementSequence(aux);
@@ -452,7 +449,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsErrorOnDBSWarning concreteCompound = ((TdsErrorOnDBSWarning)(compound));
                     IMatchResult result = new MatchResult(true);
                     IMatchResult propResult;
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         // The cast to Atom throws if a present Point holds something that is not
@@ -461,7 +458,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     else
                     {
-                        if (((concreteCompound.Point == null)
+                        if ((!(concreteCompound.Point.HasValue)
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -478,14 +475,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return propResult;
                     }
                     result = result.Combine(propResult);
-                    if (((concreteCompound.Set != null)
+                    if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
                         propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
                     }
                     else
                     {
-                        if (((concreteCompound.Set == null)
+                        if ((!(concreteCompound.Set.HasValue)
                                     && (this.SetPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -502,14 +499,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     result = result.Combine(propResult);
                     // OnOrOff follows the same presence rule as Point and Set. It is checked last,
                     // so it is never reached when an earlier property fails.
-                    if (((concreteCompound.OnOrOff != null)
+                    if (((concreteCompound.OnOrOff.HasValue)
                                 && this.OnOrOffPropMatcher.Specified))
                     {
                         propResult = this.OnOrOffPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.OnOrOff.Value)));
                     }
                     else
                     {
-                        if (((concreteCompound.OnOrOff == null)
+                        if ((!(concreteCompound.OnOrOff.HasValue)
                                     && (this.OnOrOffPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -541,7 +538,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     TdsErrorOnDBSWarning concreteCompound = ((TdsErrorOnDBSWarning)(compound));
                     IEnumerable<IMatchResult> propResults;
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
@@ -550,7 +547,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         // This is the negation of "absent and unspecified". Reaching it means
                         // presence disagrees, so the sequence ends empty.
-                        if (((concreteCompound.Point != null)
+                        if (((concreteCompound.Point.HasValue)
                                     || (this.PointPropMatcher.Specified == true)))
                         {
                             yield break;
@@ -564,14 +561,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         aux = i0;
                         IEnumerable<IMatchResult> propResults2;
-                        if (((concreteCompound.Set != null)
+                        if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
                             propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
                         }
                         else
                         {
-                            if (((concreteCompound.Set == null)
+                            if ((!(concreteCompound.Set.HasValue)
                                         && (this.SetPropMatcher.Specified == false)))
                             {
                                 propResults2 = MatchResult.SingleElementSequence(aux);
@@ -585,14 +582,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             aux = i1;
                             IEnumerable<IMatchResult> propResults3;
-                            if (((concreteCompound.OnOrOff != null)
+                            if (((concreteCompound.OnOrOff.HasValue)
                                         && this.OnOrOffPropMatcher.Specified))
                             {
                                 propResults3 = this.OnOrOffPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.OnOrOff.Value)), aux, ctxt);
                             }
                             else
                             {
-                                if (((concreteCompound.OnOrOff == null)
+                                if ((!(concreteCompound.OnOrOff.HasValue)
                                             && (this.OnOrOffPropMatcher.Specified == false)))
                                 {
                                     propResults3 = MatchResult.SingleElementSequence(aux);
@@ -667,14 +664,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsErrorOut concreteCompound = ((TdsErrorOut)(compound));
                     IMatchResult result = new MatchResult(true);
                     IMatchResult propResult;
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         propResult = this.PointPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Point.Value)));
                     }
                     else
                     {
-                        if (((concreteCompound.Point == null)
+                        if ((!(concreteCompound.Point.HasValue)
                                     && (this.PointPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -689,14 +686,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return propResult;
                     }
                     result = result.Combine(propResult);
-                    if (((concreteCompound.Set != null)
+                    if (((concreteCompound.Set.HasValue)
                                 && this.SetPropMatcher.Specified))
                     {
                         propResult = this.SetPropMatcher.Matcher.MatchAtom(((Atom)(concreteCompound.Set.Value)));
                     }
                     else
                     {
-                        if (((concreteCompound.Set == null)
+                        if ((!(concreteCompound.Set.HasValue)
                                     && (this.SetPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -711,7 +708,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         return propResult;
                     }
                     result = result.Combine(propResult);
-                    if (((concreteCompound.ErrorOutParameter != null)
+                    if (((concreteCompound.ErrorOutParameter.HasValue)
                                 && this.ErrorOutParameterPropMatcher.Specified))
                     {
                         // ErrorOutParameter.Value is cast to Atom, so a present non-atom value
@@ -720,7 +717,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     }
                     else
                     {
-                        if (((concreteCompound.ErrorOutParameter == null)
+                        if ((!(concreteCompound.ErrorOutParameter.HasValue)
                                     && (this.ErrorOutParameterPropMatcher.Specified == false)))
                         {
                             propResult = new MatchResult(true);
@@ -751,14 +748,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                 {
                     TdsErrorOut concreteCompound = ((TdsErrorOut)(compound));
                     IEnumerable<IMatchResult> propResults;
-                    if (((concreteCompound.Point != null)
+                    if (((concreteCompound.Point.HasValue)
                                 && this.PointPropMatcher.Specified))
                     {
                         propResults = this.PointPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Point.Value)), aux, ctxt);
                     }
                     else
                     {
-                        if (((concreteCompound.Point != null)
+                        if (((concreteCompound.Point.HasValue)
                                     || (this.PointPropMatcher.Specified == true)))
                         {
                             yield break;
@@ -772,14 +769,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         aux = i0;
                         IEnumerable<IMatchResult> propResults2;
-                        if (((concreteCompound.Set != null)
+                        if (((concreteCompound.Set.HasValue)
                                     && this.SetPropMatcher.Specified))
                         {
                             propResults2 = this.SetPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.Set.Value)), aux, ctxt);
                         }
                         else
                         {
-                            if (((concreteCompound.Set == null)
+                            if ((!(concreteCompound.Set.HasValue)
                                         && (this.SetPropMatcher.Specified == false)))
                             {
                                 propResults2 = MatchResult.SingleElementSequence(aux);
@@ -793,14 +790,14 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             aux = i1;
                             IEnumerable<IMatchResult> propResults3;
-                            if (((concreteCompound.ErrorOutParameter != null)
+                            if (((concreteCompound.ErrorOutParameter.HasValue)
                                         && this.ErrorOutParameterPropMatcher.Specified))
                             {
                                 propResults3 = this.ErrorOutParameterPropMatcher.Matcher.MultiMatchAtom(((Atom)(concreteCompound.ErrorOutParameter.Value)), aux, ctxt);
                             }
                             else
                             {
-                                if (((concreteCompound.ErrorOutParameter == null)
+                                if ((!(concreteCompound.ErrorOutParameter.HasValue)
                                             && (this.ErrorOutParameterPropMatcher.Specified == false)))
                                 {
                                     propResults3 = MatchResult.SingleElementSequence(aux);

@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Script.Ast.AMG
 {
     using System.Collections.Immutable;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Matching;
     using System.Diagnostics.CodeAnalysis;

@@ -39,11 +39,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                         // IgnoreDuplicateInsertRowChoice reads Value1 and MarkForDeleteChoice
                         // reads Value2, so the pairing must track the order of the kind enum's
                         // members.
-                        if (self.MarkIgnoreOrInsertFor.Kind == TdsTptDmlOptionsChoiceKind.IgnoreDuplicateInsertRowChoice)
+                        if (self.MarkIgnoreOrInsertFor.Kind == ChoiceKind.Value1)
                         {
                             localResult = MarkIgnoreOrInsertForPropMatcher.Matcher.MatchCompound(self.MarkIgnoreOrInsertFor.Value1);
                         }
-                        else if (self.MarkIgnoreOrInsertFor.Kind == TdsTptDmlOptionsChoiceKind.MarkForDeleteChoice)
+                        else if (self.MarkIgnoreOrInsertFor.Kind == ChoiceKind.Value2)
                         {
                             localResult = MarkIgnoreOrInsertForPropMatcher.Matcher.MatchCompound(self.MarkIgnoreOrInsertFor.Value2);
                         }
@@ -90,11 +90,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                         IEnumerable<IMatchResult> localResult;
                         // The slot choice must stay in step with Match: Value1 for
                         // IgnoreDuplicateInsertRowChoice and Value2 for MarkForDeleteChoice.
-                        if (self.MarkIgnoreOrInsertFor.Kind == TdsTptDmlOptionsChoiceKind.IgnoreDuplicateInsertRowChoice)
+                        if (self.MarkIgnoreOrInsertFor.Kind == ChoiceKind.Value1)
                         {
                             localResult = MarkIgnoreOrInsertForPropMatcher.Matcher.MultiMatchCompound(self.MarkIgnoreOrInsertFor.Value1, result, ctxt);
                         }
-                        else if (self.MarkIgnoreOrInsertFor.Kind == TdsTptDmlOptionsChoiceKind.MarkForDeleteChoice)
+                        else if (self.MarkIgnoreOrInsertFor.Kind == ChoiceKind.Value2)
                         {
                             localResult = MarkIgnoreOrInsertForPropMatcher.Matcher.MultiMatchCompound(self.MarkIgnoreOrInsertFor.Value2, result, ctxt);
                         }
@@ -151,11 +151,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     // touched.
                     if (self.Statement.Kind == StatementPropMatcher.Kind)
                     {
-                        if (self.Statement.Kind == TdsTptDmlSpecificationKind.TdsTptInsertStatement)
+                        if (self.Statement.Kind == ChoiceKind.Value1)
                         {
                             localResult = StatementPropMatcher.Matcher.MatchCompound(self.Statement.Value1);
                         }
-                        else if (self.Statement.Kind == TdsTptDmlSpecificationKind.TdsTptDeleteStatement)
+                        else if (self.Statement.Kind == ChoiceKind.Value2)
                         {
                             localResult = StatementPropMatcher.Matcher.MatchCompound(self.Statement.Value2);
                         }
@@ -194,11 +194,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                         IEnumerable<IMatchResult> localResult;
                         // Keep this in step with Match: insert reads Value1 and delete reads
                         // Value2.
-                        if (self.Statement.Kind == TdsTptDmlSpecificationKind.TdsTptInsertStatement)
+                        if (self.Statement.Kind == ChoiceKind.Value1)
                         {
                             localResult = StatementPropMatcher.Matcher.MultiMatchCompound(self.Statement.Value1, result, ctxt);
                         }
-                        else if (self.Statement.Kind == TdsTptDmlSpecificationKind.TdsTptDeleteStatement)
+                        else if (self.Statement.Kind == ChoiceKind.Value2)
                         {
                             localResult = StatementPropMatcher.Matcher.MultiMatchCompound(self.Statement.Value2, result, ctxt);
                         }
@@ -249,11 +249,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     // The node's kind must equal the matcher's kind, or the match fails.
                     if (self.Value.Kind == ValuePropMatcher.Kind)
                     {
-                        if (self.Value.Kind == TdsTptExpressionOrQuotedQueryKind.ExpressionChoice)
+                        if (self.Value.Kind == ChoiceKind.Value1)
                         {
                             localResult = ValuePropMatcher.Matcher.MatchCompound(self.Value.Value1);
                         }
-                        else if (self.Value.Kind == TdsTptExpressionOrQuotedQueryKind.QuotedQueryChoice)
+                        else if (self.Value.Kind == ChoiceKind.Value2)
                         {
                             localResult = ValuePropMatcher.Matcher.MatchCompound(self.Value.Value2);
                         }
@@ -292,11 +292,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                         IEnumerable<IMatchResult> localResult;
                         // The slot mapping must match Match: ExpressionChoice reads Value1 and
                         // QuotedQueryChoice reads Value2.
-                        if (self.Value.Kind == TdsTptExpressionOrQuotedQueryKind.ExpressionChoice)
+                        if (self.Value.Kind == ChoiceKind.Value1)
                         {
                             localResult = ValuePropMatcher.Matcher.MultiMatchCompound(self.Value.Value1, result, ctxt);
                         }
-                        else if (self.Value.Kind == TdsTptExpressionOrQuotedQueryKind.QuotedQueryChoice)
+                        else if (self.Value.Kind == ChoiceKind.Value2)
                         {
                             localResult = ValuePropMatcher.Matcher.MultiMatchCompound(self.Value.Value2, result, ctxt);
                         }
@@ -354,11 +354,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     // a pattern specified, or a value absent with no pattern. A present value
                     // against an unspecified pattern fails, and so does an absent value against a
                     // specified pattern.
-                    if (self.ArraySupport != null && ArraySupportPropMatcher.Specified)
+                    if (self.ArraySupport.HasValue && ArraySupportPropMatcher.Specified)
                     {
-                        localResult = ArraySupportPropMatcher.Matcher.MatchCompound(self.ArraySupport);
+                        localResult = ArraySupportPropMatcher.Matcher.MatchCompound(self.ArraySupport.Value);
                     }
-                    else if (self.ArraySupport == null && !ArraySupportPropMatcher.Specified)
+                    else if (!self.ArraySupport.HasValue && !ArraySupportPropMatcher.Specified)
                     {
                         // A field that is absent on both sides counts as a match that adds no
                         // bindings.
@@ -371,11 +371,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     if (!localResult.Success)
                         return localResult;
                     result = result.Combine(localResult);
-                    if (self.SerializeOn != null && SerializeOnPropMatcher.Specified)
+                    if (self.SerializeOn.HasValue && SerializeOnPropMatcher.Specified)
                     {
-                        localResult = SerializeOnPropMatcher.Matcher.MatchCompound(self.SerializeOn);
+                        localResult = SerializeOnPropMatcher.Matcher.MatchCompound(self.SerializeOn.Value);
                     }
-                    else if (self.SerializeOn == null && !SerializeOnPropMatcher.Specified)
+                    else if (!self.SerializeOn.HasValue && !SerializeOnPropMatcher.Specified)
                     {
                         localResult = new MatchResult(true);
                     }
@@ -386,11 +386,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     if (!localResult.Success)
                         return localResult;
                     result = result.Combine(localResult);
-                    if (self.UseColumnNames != null && UseColumnNamesPropMatcher.Specified)
+                    if (self.UseColumnNames.HasValue && UseColumnNamesPropMatcher.Specified)
                     {
-                        localResult = UseColumnNamesPropMatcher.Matcher.MatchCompound(self.UseColumnNames);
+                        localResult = UseColumnNamesPropMatcher.Matcher.MatchCompound(self.UseColumnNames.Value);
                     }
-                    else if (self.UseColumnNames == null && !UseColumnNamesPropMatcher.Specified)
+                    else if (!self.UseColumnNames.HasValue && !UseColumnNamesPropMatcher.Specified)
                     {
                         localResult = new MatchResult(true);
                     }
@@ -425,11 +425,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     {
                         result = r_1;
                         IEnumerable<IMatchResult> r_2;
-                        if (self.ArraySupport != null && ArraySupportPropMatcher.Specified)
+                        if (self.ArraySupport.HasValue && ArraySupportPropMatcher.Specified)
                         {
-                            r_2 = ArraySupportPropMatcher.Matcher.MultiMatchCompound(self.ArraySupport, result, ctxt);
+                            r_2 = ArraySupportPropMatcher.Matcher.MultiMatchCompound(self.ArraySupport.Value, result, ctxt);
                         }
-                        else if (self.ArraySupport == null && !ArraySupportPropMatcher.Specified)
+                        else if (!self.ArraySupport.HasValue && !ArraySupportPropMatcher.Specified)
                         {
                             // An absent field with no pattern passes the current state through as
                             // a single-element sequence, so the nesting continues unchanged.
@@ -446,11 +446,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                         {
                             result = r_3;
                             IEnumerable<IMatchResult> r_4;
-                            if (self.SerializeOn != null && SerializeOnPropMatcher.Specified)
+                            if (self.SerializeOn.HasValue && SerializeOnPropMatcher.Specified)
                             {
-                                r_4 = SerializeOnPropMatcher.Matcher.MultiMatchCompound(self.SerializeOn, result, ctxt);
+                                r_4 = SerializeOnPropMatcher.Matcher.MultiMatchCompound(self.SerializeOn.Value, result, ctxt);
                             }
-                            else if (self.SerializeOn == null && !SerializeOnPropMatcher.Specified)
+                            else if (!self.SerializeOn.HasValue && !SerializeOnPropMatcher.Specified)
                             {
                                 r_4 = MatchResult.SingleElementSequence(result);
                             }
@@ -464,11 +464,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                             {
                                 result = r_5;
                                 IEnumerable<IMatchResult> r_6;
-                                if (self.UseColumnNames != null && UseColumnNamesPropMatcher.Specified)
+                                if (self.UseColumnNames.HasValue && UseColumnNamesPropMatcher.Specified)
                                 {
-                                    r_6 = UseColumnNamesPropMatcher.Matcher.MultiMatchCompound(self.UseColumnNames, result, ctxt);
+                                    r_6 = UseColumnNamesPropMatcher.Matcher.MultiMatchCompound(self.UseColumnNames.Value, result, ctxt);
                                 }
-                                else if (self.UseColumnNames == null && !UseColumnNamesPropMatcher.Specified)
+                                else if (!self.UseColumnNames.HasValue && !UseColumnNamesPropMatcher.Specified)
                                 {
                                     r_6 = MatchResult.SingleElementSequence(result);
                                 }
@@ -743,11 +743,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     // Operator is checked by presence: present with a pattern specified is
                     // matched; absent with no pattern is accepted. So a factor without an operator
                     // fails against a pattern that specifies one.
-                    if (self.Operator != null && OperatorPropMatcher.Specified)
+                    if (self.Operator.HasValue && OperatorPropMatcher.Specified)
                     {
-                        localResult = OperatorPropMatcher.Matcher.MatchAtom(self.Operator);
+                        localResult = OperatorPropMatcher.Matcher.MatchAtom(self.Operator.Value);
                     }
-                    else if (self.Operator == null && !OperatorPropMatcher.Specified)
+                    else if (!self.Operator.HasValue && !OperatorPropMatcher.Specified)
                     {
                         localResult = new MatchResult(true);
                     }
@@ -780,11 +780,11 @@ namespace Miberia.T12Data.Script.Ast.AMG {
                     IEnumerable<IMatchResult> r_1;
                     // The multi-match form uses the same presence rule. On a mismatch it yields
                     // nothing at all.
-                    if (self.Operator != null && OperatorPropMatcher.Specified)
+                    if (self.Operator.HasValue && OperatorPropMatcher.Specified)
                     {
-                        r_1 = OperatorPropMatcher.Matcher.MultiMatchAtom(self.Operator, result, ctxt);
+                        r_1 = OperatorPropMatcher.Matcher.MultiMatchAtom(self.Operator.Value, result, ctxt);
                     }
-                    else if (self.Operator == null && !OperatorPropMatcher.Specified)
+                    else if (!self.Operator.HasValue && !OperatorPropMatcher.Specified)
                     {
                         // With no operator on either side, the current state passes to the
                         // Expression match as its only seed.

@@ -24,7 +24,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
             TdsSuppressParameters src = (TdsSuppressParameters)xP;
             // Only the discriminator is read here; the factory receives it and a single branch
             // matcher, so the other branch of the choice is never prepared.
-            short kind = src.Parameters.Kind;
+            short kind = (short)src.Parameters.Kind;
             // Kind 1 selects the atom branch (Value1); every other kind, not just 2, falls through
             // to the compound branch (Value2), so a new kind added to the choice would silently be
             // treated as Value2.
@@ -53,7 +53,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
         {
             TdsTitleDashesParameters src = (TdsTitleDashesParameters)xP;
             // Kind 1 means an atom in Value1; any other kind is read as a compound in Value2.
-            short kind = src.Parameters.Kind;
+            short kind = (short)src.Parameters.Kind;
             return this.Factory.CreateTdsTitleDashesParametersMatcher(this.PrepareChoiceTypeMatcher(kind, (short) 1 == src.Parameters.Kind ? (IMatcher) this.PrepareAtomValueMatcher((Atom) src.Parameters.Value1, ctxt) : (IMatcher) this.PrepareTypeMatcher((ICompound) src.Parameters.Value2, ctxt)));
         }
 
@@ -99,7 +99,7 @@ namespace Miberia.T12Data.Script.Ast.AMG
         {
             TdsUnderLineParameters src = (TdsUnderLineParameters)xP;
             // Kind 1 means an atom in Value1; any other kind is read as a compound in Value2.
-            short kind = src.Parameters.Kind;
+            short kind = (short)src.Parameters.Kind;
             return this.Factory.CreateTdsUnderLineParametersMatcher(this.PrepareChoiceTypeMatcher(kind, (short) 1 == src.Parameters.Kind ? (IMatcher) this.PrepareAtomValueMatcher((Atom) src.Parameters.Value1, ctxt) : (IMatcher) this.PrepareTypeMatcher((ICompound) src.Parameters.Value2, ctxt)));
         }
 

@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Script.Ast.AMG
 	using System.Text;
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Services;
 	using Zenletia.Common.Tools.Matching;
 	
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor

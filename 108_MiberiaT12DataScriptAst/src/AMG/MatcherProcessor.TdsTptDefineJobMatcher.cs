@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Script.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Microsoft.CodeAnalysis;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
@@ -12,7 +11,6 @@ namespace Miberia.T12Data.Script.Ast.AMG
     /// <summary>
     /// Generated type
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         

@@ -5,10 +5,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using static Zenletia.Common.Tools.Matching.BaseMatcherProcessor;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 

@@ -9,18 +9,6 @@ using Zenletia.Common.Tools.Matching;
 using SnowFlake.Common.Script.Ast;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Script.Ast.Expr;
-using Miberia.T12Data.Script.Ast.Targets;
-using Miberia.T12Data.Script.Ast.DML;
-using Miberia.T12Data.Script.Ast.DDL;
-using Miberia.T12Data.Script.Ast.SubExp;
-using Miberia.T12Data.Script.Ast.Targets.Expr;
-using Miberia.T12Data.Script.Ast.Targets.VariableClause;
-using Miberia.T12Data.Script.Ast.Targets.Header;
-using Miberia.T12Data.Script.Ast.Targets.Footer;
-using Miberia.T12Data.Script.Ast.Targets.Context;
-using Miberia.T12Data.Script.Ast.CommandStatement;
-using Miberia.T12Data.Script.Ast.StatementTools;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 	public partial class TdsPageLengthMatcher : BaseTypeMatcher {
@@ -72,9 +60,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 				// is present. If both have it, the inner matcher decides. If both lack it, the
 				// property matches trivially. If only one has it, the match fails.
 				var r = 
-						c.Point != null && this.PointPropMatcher.Specified ? 
+c.Point.HasValue && this.PointPropMatcher.Specified ? 
 							this.PointPropMatcher.Matcher.MatchAtom(c.Point.Value) :
-							c.Point == null && !this.PointPropMatcher.Specified ? 
+!c.Point.HasValue && !this.PointPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
@@ -83,26 +71,26 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.Set != null && this.SetPropMatcher.Specified ? 
+c.Set.HasValue && this.SetPropMatcher.Specified ? 
 							this.SetPropMatcher.Matcher.MatchAtom(c.Set.Value) :
-							c.Set == null && !this.SetPropMatcher.Specified ? 
+!c.Set.HasValue && !this.SetPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.OnOrOff != null && this.OnOrOffPropMatcher.Specified ? 
+c.OnOrOff.HasValue && this.OnOrOffPropMatcher.Specified ? 
 							this.OnOrOffPropMatcher.Matcher.MatchAtom(c.OnOrOff.Value) :
-							c.OnOrOff == null && !this.OnOrOffPropMatcher.Specified ? 
+!c.OnOrOff.HasValue && !this.OnOrOffPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.All != null && this.AllPropMatcher.Specified ? 
+c.All.HasValue && this.AllPropMatcher.Specified ? 
 							this.AllPropMatcher.Matcher.MatchAtom(c.All.Value) :
-							c.All == null && !this.AllPropMatcher.Specified ? 
+!c.All.HasValue && !this.AllPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
@@ -124,10 +112,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 			if (compound is TdsQuiet){
 				TdsQuiet c = (TdsQuiet) compound;
 				IEnumerable<IMatchResult> results1 = null;
-				if (c.Point != null && this.PointPropMatcher.Specified){
+				if (c.Point.HasValue && this.PointPropMatcher.Specified){
 					results1 = this.PointPropMatcher.Matcher.MultiMatchAtom(c.Point.Value, oldbs, ctxt);
 				}
-				else if (c.Point == null && !this.PointPropMatcher.Specified)
+				else if (!c.Point.HasValue && !this.PointPropMatcher.Specified)
 					results1 = MatchResult.SingleElementSequence(oldbs);
 				else yield break;
 				foreach (var bs1 in results1) {
@@ -137,30 +125,30 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 					oldbs = bs1;
 					
 					IEnumerable<IMatchResult> results2 = null;
-					if (c.Set != null && this.SetPropMatcher.Specified){
+					if (c.Set.HasValue && this.SetPropMatcher.Specified){
 						results2 = this.SetPropMatcher.Matcher.MultiMatchAtom(c.Set.Value, oldbs, ctxt);
 					}
-					else if (c.Set == null && !this.SetPropMatcher.Specified)
+					else if (!c.Set.HasValue && !this.SetPropMatcher.Specified)
 						results2 = MatchResult.SingleElementSequence(oldbs);
 					else break;
 					foreach (var bs2 in results2) {
 						oldbs = bs2;
 						
 						IEnumerable<IMatchResult> results3 = null;
-						if (c.OnOrOff != null && this.OnOrOffPropMatcher.Specified){
+						if (c.OnOrOff.HasValue && this.OnOrOffPropMatcher.Specified){
 							results3 = this.OnOrOffPropMatcher.Matcher.MultiMatchAtom(c.OnOrOff.Value, oldbs, ctxt);
 						}
-						else if (c.OnOrOff == null && !this.OnOrOffPropMatcher.Specified)
+						else if (!c.OnOrOff.HasValue && !this.OnOrOffPropMatcher.Specified)
 							results3 = MatchResult.SingleElementSequence(oldbs);
 						else yield break;
 						foreach (var bs3 in results3) {
 							oldbs = bs3;
 							
 							IEnumerable<IMatchResult> results4 = null;
-							if (c.All != null && this.AllPropMatcher.Specified){
+							if (c.All.HasValue && this.AllPropMatcher.Specified){
 								results4 = this.AllPropMatcher.Matcher.MultiMatchAtom(c.All.Value, oldbs, ctxt);
 							}
-							else if (c.All == null && !this.AllPropMatcher.Specified)
+							else if (!c.All.HasValue && !this.AllPropMatcher.Specified)
 								results4 = MatchResult.SingleElementSequence(oldbs);
 							else yield break;
 							foreach (var bs4 in results4) {
@@ -286,36 +274,36 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 				TdsRecordLength c = (TdsRecordLength) compound;
 				var result = new MatchResult(true);
 				var r = 
-						c.Point != null && this.PointPropMatcher.Specified ? 
+c.Point.HasValue && this.PointPropMatcher.Specified ? 
 							this.PointPropMatcher.Matcher.MatchAtom(c.Point.Value) :
-							c.Point == null && !this.PointPropMatcher.Specified ? 
+!c.Point.HasValue && !this.PointPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.Set != null && this.SetPropMatcher.Specified ? 
+c.Set.HasValue && this.SetPropMatcher.Specified ? 
 							this.SetPropMatcher.Matcher.MatchAtom(c.Set.Value) :
-							c.Set == null && !this.SetPropMatcher.Specified ? 
+!c.Set.HasValue && !this.SetPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.EqualsSign != null && this.EqualsSignPropMatcher.Specified ? 
+c.EqualsSign.HasValue && this.EqualsSignPropMatcher.Specified ? 
 							this.EqualsSignPropMatcher.Matcher.MatchAtom(c.EqualsSign.Value) :
-							c.EqualsSign == null && !this.EqualsSignPropMatcher.Specified ? 
+!c.EqualsSign.HasValue && !this.EqualsSignPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.Defaults != null && this.DefaultsPropMatcher.Specified ? 
+c.Defaults.HasValue && this.DefaultsPropMatcher.Specified ? 
 							this.DefaultsPropMatcher.Matcher.MatchAtom(c.Defaults.Value) :
-							c.Defaults == null && !this.DefaultsPropMatcher.Specified ? 
+!c.Defaults.HasValue && !this.DefaultsPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
@@ -334,40 +322,40 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 			if (compound is TdsRecordLength){
 				TdsRecordLength c = (TdsRecordLength) compound;
 				IEnumerable<IMatchResult> results1 = null;
-				if (c.Point != null && this.PointPropMatcher.Specified){
+				if (c.Point.HasValue && this.PointPropMatcher.Specified){
 					results1 = this.PointPropMatcher.Matcher.MultiMatchAtom(c.Point.Value, oldbs, ctxt);
 				}
-				else if (c.Point == null && !this.PointPropMatcher.Specified)
+				else if (!c.Point.HasValue && !this.PointPropMatcher.Specified)
 					results1 = MatchResult.SingleElementSequence(oldbs);
 				else yield break;
 				foreach (var bs1 in results1) {
 					oldbs = bs1;
 					
 					IEnumerable<IMatchResult> results2 = null;
-					if (c.Set != null && this.SetPropMatcher.Specified){
+					if (c.Set.HasValue && this.SetPropMatcher.Specified){
 						results2 = this.SetPropMatcher.Matcher.MultiMatchAtom(c.Set.Value, oldbs, ctxt);
 					}
-					else if (c.Set == null && !this.SetPropMatcher.Specified)
+					else if (!c.Set.HasValue && !this.SetPropMatcher.Specified)
 						results2 = MatchResult.SingleElementSequence(oldbs);
 					else break;
 					foreach (var bs2 in results2) {
 						oldbs = bs2;
 						
 						IEnumerable<IMatchResult> results3 = null;
-						if (c.EqualsSign != null && this.EqualsSignPropMatcher.Specified){
+						if (c.EqualsSign.HasValue && this.EqualsSignPropMatcher.Specified){
 							results3 = this.EqualsSignPropMatcher.Matcher.MultiMatchAtom(c.EqualsSign.Value, oldbs, ctxt);
 						}
-						else if (c.EqualsSign == null && !this.EqualsSignPropMatcher.Specified)
+						else if (!c.EqualsSign.HasValue && !this.EqualsSignPropMatcher.Specified)
 							results3 = MatchResult.SingleElementSequence(oldbs);
 						else yield break;
 						foreach (var bs3 in results3) {
 							oldbs = bs3;
 							
 							IEnumerable<IMatchResult> results4 = null;
-							if (c.Defaults != null && this.DefaultsPropMatcher.Specified){
+							if (c.Defaults.HasValue && this.DefaultsPropMatcher.Specified){
 								results4 = this.DefaultsPropMatcher.Matcher.MultiMatchAtom(c.Defaults.Value, oldbs, ctxt);
 							}
-							else if (c.Defaults == null && !this.DefaultsPropMatcher.Specified)
+							else if (!c.Defaults.HasValue && !this.DefaultsPropMatcher.Specified)
 								results4 = MatchResult.SingleElementSequence(oldbs);
 							else yield break;
 							foreach (var bs4 in results4) {
@@ -424,27 +412,27 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 				TdsRecordMode c = (TdsRecordMode) compound;
 				var result = new MatchResult(true);
 				var r = 
-						c.Point != null && this.PointPropMatcher.Specified ? 
+c.Point.HasValue && this.PointPropMatcher.Specified ? 
 							this.PointPropMatcher.Matcher.MatchAtom(c.Point.Value) :
-							c.Point == null && !this.PointPropMatcher.Specified ? 
+!c.Point.HasValue && !this.PointPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.Set != null && this.SetPropMatcher.Specified ? 
+c.Set.HasValue && this.SetPropMatcher.Specified ? 
 							this.SetPropMatcher.Matcher.MatchAtom(c.Set.Value) :
-							c.Set == null && !this.SetPropMatcher.Specified ? 
+!c.Set.HasValue && !this.SetPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
 				if (!r.Success) return r;
 				result = result.Combine(r);
 				r = 
-						c.OnOrOff != null && this.OnOrOffPropMatcher.Specified ? 
+c.OnOrOff.HasValue && this.OnOrOffPropMatcher.Specified ? 
 							this.OnOrOffPropMatcher.Matcher.MatchAtom(c.OnOrOff.Value) :
-							c.OnOrOff == null && !this.OnOrOffPropMatcher.Specified ? 
+!c.OnOrOff.HasValue && !this.OnOrOffPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				if (!r.Success) return r;
@@ -458,30 +446,30 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 			if (compound is TdsRecordMode){
 				TdsRecordMode c = (TdsRecordMode) compound;
 				IEnumerable<IMatchResult> results1 = null;
-				if (c.Point != null && this.PointPropMatcher.Specified){
+				if (c.Point.HasValue && this.PointPropMatcher.Specified){
 					results1 = this.PointPropMatcher.Matcher.MultiMatchAtom(c.Point.Value, oldbs, ctxt);
 				}
-				else if (c.Point == null && !this.PointPropMatcher.Specified)
+				else if (!c.Point.HasValue && !this.PointPropMatcher.Specified)
 					results1 = MatchResult.SingleElementSequence(oldbs);
 				else yield break;
 				foreach (var bs1 in results1) {
 					oldbs = bs1;
 					
 					IEnumerable<IMatchResult> results2 = null;
-					if (c.Set != null && this.SetPropMatcher.Specified){
+					if (c.Set.HasValue && this.SetPropMatcher.Specified){
 						results2 = this.SetPropMatcher.Matcher.MultiMatchAtom(c.Set.Value, oldbs, ctxt);
 					}
-					else if (c.Set == null && !this.SetPropMatcher.Specified)
+					else if (!c.Set.HasValue && !this.SetPropMatcher.Specified)
 						results2 = MatchResult.SingleElementSequence(oldbs);
 					else break;
 					foreach (var bs2 in results2) {
 						oldbs = bs2;
 						
 						IEnumerable<IMatchResult> results3 = null;
-						if (c.OnOrOff != null && this.OnOrOffPropMatcher.Specified){
+						if (c.OnOrOff.HasValue && this.OnOrOffPropMatcher.Specified){
 							results3 = this.OnOrOffPropMatcher.Matcher.MultiMatchAtom(c.OnOrOff.Value, oldbs, ctxt);
 						}
-						else if (c.OnOrOff == null && !this.OnOrOffPropMatcher.Specified)
+						else if (!c.OnOrOff.HasValue && !this.OnOrOffPropMatcher.Specified)
 							results3 = MatchResult.SingleElementSequence(oldbs);
 						else yield break;
 						foreach (var bs3 in results3) {
@@ -531,9 +519,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 				TdsRemark c = (TdsRemark) compound;
 				var result = new MatchResult(true);
 				var r = 
-						c.Point != null && this.PointPropMatcher.Specified ? 
+c.Point.HasValue && this.PointPropMatcher.Specified ? 
 							this.PointPropMatcher.Matcher.MatchAtom(c.Point.Value) :
-							c.Point == null && !this.PointPropMatcher.Specified ? 
+!c.Point.HasValue && !this.PointPropMatcher.Specified ? 
 								new MatchResult(true) : 
 								MatchResult.Fail;
 				
@@ -551,10 +539,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 			if (compound is TdsRemark){
 				TdsRemark c = (TdsRemark) compound;
 				IEnumerable<IMatchResult> results1 = null;
-				if (c.Point != null && this.PointPropMatcher.Specified){
+				if (c.Point.HasValue && this.PointPropMatcher.Specified){
 					results1 = this.PointPropMatcher.Matcher.MultiMatchAtom(c.Point.Value, oldbs, ctxt);
 				}
-				else if (c.Point == null && !this.PointPropMatcher.Specified)
+				else if (!c.Point.HasValue && !this.PointPropMatcher.Specified)
 					results1 = MatchResult.SingleElementSequence(oldbs);
 				else yield break;
 				foreach (var bs1 in results1) {

@@ -38,9 +38,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Present and specified runs the inner matcher. Absent and unspecified
                     // succeeds with no bindings. Any mismatch fails, so a pattern that leaves the
                     // option unspecified rejects a node that has it.
-                    if (_.Point != null && PointPropMatcher.Specified)
+                    if (_.Point.HasValue && PointPropMatcher.Specified)
                         bs2 = PointPropMatcher.Matcher.MatchAtom (_.Point.Value);
-                    else if (_.Point == null && !PointPropMatcher.Specified)
+                    else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -48,17 +48,17 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     // Combine merges this property's bindings into the result built so far, so the
                     // final result carries the bindings of all three properties.
                     bs = bs.Combine (bs2);
-                    if (_.Set != null && SetPropMatcher.Specified)
+                    if (_.Set.HasValue && SetPropMatcher.Specified)
                         bs2 = SetPropMatcher.Matcher.MatchAtom (_.Set.Value);
-                    else if (_.Set == null && !SetPropMatcher.Specified)
+                    else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!bs2.Success) return bs2;
                     bs = bs.Combine (bs2);
-                    if (_.AutoKeyRetrieveParameter != null && AutoKeyRetrieveParameterPropMatcher.Specified)
+                    if (_.AutoKeyRetrieveParameter.HasValue && AutoKeyRetrieveParameterPropMatcher.Specified)
                         bs2 = AutoKeyRetrieveParameterPropMatcher.Matcher.MatchAtom (_.AutoKeyRetrieveParameter.Value);
-                    else if (_.AutoKeyRetrieveParameter == null && !AutoKeyRetrieveParameterPropMatcher.Specified)
+                    else if (!_.AutoKeyRetrieveParameter.HasValue && !AutoKeyRetrieveParameterPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -88,9 +88,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi1;
                         // If Point's presence disagrees with the pattern, no combination can
                         // succeed, so the sequence ends empty before anything is yielded.
-                        if (_.Point != null && PointPropMatcher.Specified)
+                        if (_.Point.HasValue && PointPropMatcher.Specified)
                             bsi1 = PointPropMatcher.Matcher.MultiMatchAtom (_.Point.Value, bs, ctxt);
-                        else if (_.Point == null && !PointPropMatcher.Specified)
+                        else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                             bsi1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                         else
                             yield break;
@@ -100,9 +100,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             bs = bs1;
                             // Here break leaves the loop over Point results. No code follows that
                             // loop, so this ends the sequence exactly as yield break does.
-                            if (_.Set != null && SetPropMatcher.Specified)
+                            if (_.Set.HasValue && SetPropMatcher.Specified)
                                 bsi2 = SetPropMatcher.Matcher.MultiMatchAtom (_.Set.Value, bs, ctxt);
-                            else if (_.Set == null && !SetPropMatcher.Specified)
+                            else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                                 bsi2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                             else
                                 break;
@@ -112,9 +112,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                 // bs is reassigned at every level so the innermost matcher starts
                                 // from the bindings gathered by all the outer properties.
                                 bs = bs2;
-                                if (_.AutoKeyRetrieveParameter != null && AutoKeyRetrieveParameterPropMatcher.Specified)
+                                if (_.AutoKeyRetrieveParameter.HasValue && AutoKeyRetrieveParameterPropMatcher.Specified)
                                     bsi3 = AutoKeyRetrieveParameterPropMatcher.Matcher.MultiMatchAtom (_.AutoKeyRetrieveParameter.Value, bs, ctxt);
-                                else if (_.AutoKeyRetrieveParameter == null && !AutoKeyRetrieveParameterPropMatcher.Specified)
+                                else if (!_.AutoKeyRetrieveParameter.HasValue && !AutoKeyRetrieveParameterPropMatcher.Specified)
                                     bsi3 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                                 else
                                     yield break;
@@ -325,17 +325,17 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsCompile _ = (TdsCompile) compound;
                     Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     Zenletia.Common.Tools.Matching.IMatchResult bs2;
-                    if (_.Point != null && PointPropMatcher.Specified)
+                    if (_.Point.HasValue && PointPropMatcher.Specified)
                         bs2 = PointPropMatcher.Matcher.MatchAtom (_.Point.Value);
-                    else if (_.Point == null && !PointPropMatcher.Specified)
+                    else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!bs2.Success) return bs2;
                     bs = bs.Combine (bs2);
-                    if (_.Equals != null && EqualsPropMatcher.Specified)
+                    if (_.Equals.HasValue && EqualsPropMatcher.Specified)
                         bs2 = EqualsPropMatcher.Matcher.MatchAtom (_.Equals.Value);
-                    else if (_.Equals == null && !EqualsPropMatcher.Specified)
+                    else if (!_.Equals.HasValue && !EqualsPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -346,9 +346,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     bs2 = FileNamePropMatcher.MatchCompound (_.FileName);
                     if (!bs2.Success) return bs2;
                     bs = bs.Combine (bs2);
-                    if (_.With != null && WithPropMatcher.Specified)
+                    if (_.With.HasValue && WithPropMatcher.Specified)
                         bs2 = WithPropMatcher.Matcher.MatchCompound (_.With.Value);
-                    else if (_.With == null && !WithPropMatcher.Specified)
+                    else if (!_.With.HasValue && !WithPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -373,9 +373,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         TdsCompile _ = (TdsCompile) compound;
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi1;
-                        if (_.Point != null && PointPropMatcher.Specified)
+                        if (_.Point.HasValue && PointPropMatcher.Specified)
                             bsi1 = PointPropMatcher.Matcher.MultiMatchAtom (_.Point.Value, bs, ctxt);
-                        else if (_.Point == null && !PointPropMatcher.Specified)
+                        else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                             bsi1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                         else
                             yield break;
@@ -385,9 +385,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             bs = bs1;
                             // Break here ends the Point loop, and with it the sequence, because
                             // nothing follows that loop.
-                            if (_.Equals != null && EqualsPropMatcher.Specified)
+                            if (_.Equals.HasValue && EqualsPropMatcher.Specified)
                                 bsi2 = EqualsPropMatcher.Matcher.MultiMatchAtom (_.Equals.Value, bs, ctxt);
-                            else if (_.Equals == null && !EqualsPropMatcher.Specified)
+                            else if (!_.Equals.HasValue && !EqualsPropMatcher.Specified)
                                 bsi2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                             else
                                 break;
@@ -401,9 +401,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                                     // The With presence check runs again for each FileName
                                     // alternative. A mismatch ends the whole sequence, including
                                     // any FileName alternatives not yet tried.
-                                    if (_.With != null && WithPropMatcher.Specified)
+                                    if (_.With.HasValue && WithPropMatcher.Specified)
                                         bsi3 = WithPropMatcher.Matcher.MultiMatchCompound (_.With.Value, bs, ctxt);
-                                    else if (_.With == null && !WithPropMatcher.Specified)
+                                    else if (!_.With.HasValue && !WithPropMatcher.Specified)
                                         bsi3 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                                     else
                                         yield break;
@@ -482,17 +482,17 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     TdsDecimalDigits _ = (TdsDecimalDigits) compound;
                     Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     Zenletia.Common.Tools.Matching.IMatchResult bs2;
-                    if (_.Point != null && PointPropMatcher.Specified)
+                    if (_.Point.HasValue && PointPropMatcher.Specified)
                         bs2 = PointPropMatcher.Matcher.MatchAtom (_.Point.Value);
-                    else if (_.Point == null && !PointPropMatcher.Specified)
+                    else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!bs2.Success) return bs2;
                     bs = bs.Combine (bs2);
-                    if (_.Set != null && SetPropMatcher.Specified)
+                    if (_.Set.HasValue && SetPropMatcher.Specified)
                         bs2 = SetPropMatcher.Matcher.MatchAtom (_.Set.Value);
-                    else if (_.Set == null && !SetPropMatcher.Specified)
+                    else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -500,9 +500,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     bs = bs.Combine (bs2);
                     // The parameter's presence must agree with whether the pattern specifies it. A
                     // present parameter against an unspecified pattern fails.
-                    if (_.DecimalDigitsParameter != null && DecimalDigitsParameterPropMatcher.Specified)
+                    if (_.DecimalDigitsParameter.HasValue && DecimalDigitsParameterPropMatcher.Specified)
                         bs2 = DecimalDigitsParameterPropMatcher.Matcher.MatchCompound (_.DecimalDigitsParameter.Value);
-                    else if (_.DecimalDigitsParameter == null && !DecimalDigitsParameterPropMatcher.Specified)
+                    else if (!_.DecimalDigitsParameter.HasValue && !DecimalDigitsParameterPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -527,9 +527,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         TdsDecimalDigits _ = (TdsDecimalDigits) compound;
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi1;
-                        if (_.Point != null && PointPropMatcher.Specified)
+                        if (_.Point.HasValue && PointPropMatcher.Specified)
                             bsi1 = PointPropMatcher.Matcher.MultiMatchAtom (_.Point.Value, bs, ctxt);
-                        else if (_.Point == null && !PointPropMatcher.Specified)
+                        else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                             bsi1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                         else
                             yield break;
@@ -539,9 +539,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             bs = bs1;
                             // Break ends the outer loop, and since nothing follows it, the
                             // sequence ends as well.
-                            if (_.Set != null && SetPropMatcher.Specified)
+                            if (_.Set.HasValue && SetPropMatcher.Specified)
                                 bsi2 = SetPropMatcher.Matcher.MultiMatchAtom (_.Set.Value, bs, ctxt);
-                            else if (_.Set == null && !SetPropMatcher.Specified)
+                            else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                                 bsi2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                             else
                                 break;
@@ -549,9 +549,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                             {
                                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi3;
                                 bs = bs2;
-                                if (_.DecimalDigitsParameter != null && DecimalDigitsParameterPropMatcher.Specified)
+                                if (_.DecimalDigitsParameter.HasValue && DecimalDigitsParameterPropMatcher.Specified)
                                     bsi3 = DecimalDigitsParameterPropMatcher.Matcher.MultiMatchCompound (_.DecimalDigitsParameter.Value, bs, ctxt);
-                                else if (_.DecimalDigitsParameter == null && !DecimalDigitsParameterPropMatcher.Specified)
+                                else if (!_.DecimalDigitsParameter.HasValue && !DecimalDigitsParameterPropMatcher.Specified)
                                     bsi3 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                                 else
                                     yield break;
@@ -620,17 +620,17 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     Miberia.T12Data.Script.Ast.TdsDefaults _ = (Miberia.T12Data.Script.Ast.TdsDefaults) compound;
                     Zenletia.Common.Tools.Matching.IMatchResult bs = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     Zenletia.Common.Tools.Matching.IMatchResult bs2;
-                    if (_.Point != null && PointPropMatcher.Specified)
+                    if (_.Point.HasValue && PointPropMatcher.Specified)
                         bs2 = PointPropMatcher.Matcher.MatchAtom (_.Point.Value);
-                    else if (_.Point == null && !PointPropMatcher.Specified)
+                    else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
                     if (!bs2.Success) return bs2;
                     bs = bs.Combine (bs2);
-                    if (_.Set != null && SetPropMatcher.Specified)
+                    if (_.Set.HasValue && SetPropMatcher.Specified)
                         bs2 = SetPropMatcher.Matcher.MatchAtom (_.Set.Value);
-                    else if (_.Set == null && !SetPropMatcher.Specified)
+                    else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                         bs2 = new Zenletia.Common.Tools.Matching.MatchResult (true);
                     else
                         bs2 = Zenletia.Common.Tools.Matching.MatchResult.Fail;
@@ -655,9 +655,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                     {
                         Miberia.T12Data.Script.Ast.TdsDefaults _ = (Miberia.T12Data.Script.Ast.TdsDefaults) compound;
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi1;
-                        if (_.Point != null && PointPropMatcher.Specified)
+                        if (_.Point.HasValue && PointPropMatcher.Specified)
                             bsi1 = PointPropMatcher.Matcher.MultiMatchAtom (_.Point.Value, bs, ctxt);
-                        else if (_.Point == null && !PointPropMatcher.Specified)
+                        else if (!_.Point.HasValue && !PointPropMatcher.Specified)
                             bsi1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                         else
                             yield break;
@@ -665,9 +665,9 @@ namespace Miberia.T12Data.Script.Ast.AMG
                         {
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> bsi2;
                             bs = bs1;
-                            if (_.Set != null && SetPropMatcher.Specified)
+                            if (_.Set.HasValue && SetPropMatcher.Specified)
                                 bsi2 = SetPropMatcher.Matcher.MultiMatchAtom (_.Set.Value, bs, ctxt);
-                            else if (_.Set == null && !SetPropMatcher.Specified)
+                            else if (!_.Set.HasValue && !SetPropMatcher.Specified)
                                 bsi2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence (bs);
                             else
                                 break;

@@ -27,7 +27,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFactorWithSign tdsTptFactorWithSign)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				// Factor is checked first; on failure its own result is returned, so Operator is
 				// never examined.

@@ -20,7 +20,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFastloadInmod tdsTptFastloadInmod)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 				return result;
 			}
 

@@ -27,7 +27,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFilterInputOutput tdsTptFilterInputOutput)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				// SchemaReference is matched first and a failure is returned as it stands, so
 				// SchemaReference2 is only tried after it succeeds.

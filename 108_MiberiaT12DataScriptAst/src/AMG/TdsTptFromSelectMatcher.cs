@@ -27,7 +27,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFromSelect tdsTptFromSelect)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				IMatchResult matchResult;
 				// Presence must agree: the atom matcher runs only when the value is present and
@@ -38,7 +38,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				else if (!tdsTptFromSelect.Delimited.HasValue && !this.DelimitedPropMatcher.Specified)
 				{
-					matchResult = new MatchResult(v: true);
+					matchResult = new MatchResult(success: true);
 				}
 				else
 				{

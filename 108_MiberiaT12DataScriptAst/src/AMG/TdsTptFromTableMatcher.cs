@@ -26,7 +26,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFromTable tdsTptFromTable)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				IMatchResult matchResult;
 				// The option must be specified exactly when Delimited has a value; both absent
@@ -37,7 +37,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				else if (!tdsTptFromTable.Delimited.HasValue && !this.DelimitedPropMatcher.Specified)
 				{
-					matchResult = new MatchResult(v: true);
+					matchResult = new MatchResult(success: true);
 				}
 				else
 				{

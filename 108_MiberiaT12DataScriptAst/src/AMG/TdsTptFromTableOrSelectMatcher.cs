@@ -24,18 +24,18 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptFromTableOrSelect tdsTptFromTableOrSelect)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				IMatchResult matchResult;
 				// The union kind must equal the choice matcher's Kind before the value is looked
 				// at; a different case fails at once.
 				if (tdsTptFromTableOrSelect.TableOrSelect.Kind == TableOrSelectPropMatcher.Kind)
 				{
-					if (tdsTptFromTableOrSelect.TableOrSelect.Kind == TdsTptFromTableOrSelect.TableOrSelectUnionKind.Value1)
+					if (tdsTptFromTableOrSelect.TableOrSelect.Kind == ChoiceKind.Value1)
 					{
 						matchResult = TableOrSelectPropMatcher.Matcher.MatchCompound(tdsTptFromTableOrSelect.TableOrSelect.Value1);
 					}
-					else if (tdsTptFromTableOrSelect.TableOrSelect.Kind == TdsTptFromTableOrSelect.TableOrSelectUnionKind.Value2)
+					else if (tdsTptFromTableOrSelect.TableOrSelect.Kind == ChoiceKind.Value2)
 					{
 						matchResult = TableOrSelectPropMatcher.Matcher.MatchCompound(tdsTptFromTableOrSelect.TableOrSelect.Value2);
 					}
@@ -76,11 +76,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				&& tdsTptFromTableOrSelect.TableOrSelect.Kind == TableOrSelectPropMatcher.Kind)
 			{
 				IEnumerable<IMatchResult> multiMatchResult;
-				if (tdsTptFromTableOrSelect.TableOrSelect.Kind == TdsTptFromTableOrSelect.TableOrSelectUnionKind.Value1)
+				if (tdsTptFromTableOrSelect.TableOrSelect.Kind == ChoiceKind.Value1)
 				{
 					multiMatchResult = TableOrSelectPropMatcher.Matcher.MultiMatchCompound(tdsTptFromTableOrSelect.TableOrSelect.Value1, result, ctxt);
 				}
-				else if (tdsTptFromTableOrSelect.TableOrSelect.Kind == TdsTptFromTableOrSelect.TableOrSelectUnionKind.Value2)
+				else if (tdsTptFromTableOrSelect.TableOrSelect.Kind == ChoiceKind.Value2)
 				{
 					multiMatchResult = TableOrSelectPropMatcher.Matcher.MultiMatchCompound(tdsTptFromTableOrSelect.TableOrSelect.Value2, result, ctxt);
 				}

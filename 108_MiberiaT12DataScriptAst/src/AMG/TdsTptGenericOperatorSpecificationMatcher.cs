@@ -27,7 +27,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptGenericOperatorSpecification tdsTptGenericOperatorSpecification)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				// OperatorType is checked first; its failing result is returned as it stands and
 				// ExternalName is skipped.

@@ -27,7 +27,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptInsertFor tdsTptInsertFor)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				IMatchResult matchResult;
 				// Present with a specified option runs the matcher; both absent succeeds; any
@@ -38,7 +38,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				else if (!tdsTptInsertFor.Missing.HasValue && !this.MissingPropMatcher.Specified)
 				{
-					matchResult = new MatchResult(v: true);
+					matchResult = new MatchResult(success: true);
 				}
 				else
 				{
@@ -60,7 +60,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				else if (!tdsTptInsertFor.Update.HasValue && !this.UpdatePropMatcher.Specified)
 				{
-					matchResult = new MatchResult(v: true);
+					matchResult = new MatchResult(success: true);
 				}
 				else
 				{

@@ -22,7 +22,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 		{
 			if (compound is TdsTptInsertTableName tdsTptInsertTableName)
 			{
-				IMatchResult result = new MatchResult(v: true);
+				IMatchResult result = new MatchResult(success: true);
 
 				IMatchResult matchResult;
 				// TableName must be present exactly when the option is specified; both absent
@@ -33,7 +33,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				else if (!tdsTptInsertTableName.TableName.HasValue && !this.TableNamePropMatcher.Specified)
 				{
-					matchResult = new MatchResult(v: true);
+					matchResult = new MatchResult(success: true);
 				}
 				else
 				{

@@ -1,7 +1,6 @@
 using System.Text;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using System.Linq;

@@ -1,15 +1,11 @@
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
-using Zenletia.Common.AST.Base;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Script.Ast;
 
 using Miberia.AnsiSql.AST;
-using Miberia.T12Data.Sql.ScriptAst;
 using Miberia.T12Data.Sql.Ast;
 
 

@@ -4,9 +4,6 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Snowflake.SnowConvert.Testbed.Contracts;
-using Miberia.AssessmentMode.AST.Matching;
-using Miberia.AssessmentMode.AST;
-using Zenletia.Common.CompilerTools;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG {

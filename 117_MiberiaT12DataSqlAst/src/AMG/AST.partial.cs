@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Linq;
-using Zenletia.Common.AST.Syntax;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Error;
 using Miberia.AnsiSql.AST;
 
 namespace  Miberia.T12Data.Sql.Ast.AMG

@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.AnsiSql.AST.Tools.Matching;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

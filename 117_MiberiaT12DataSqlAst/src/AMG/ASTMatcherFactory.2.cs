@@ -1,7 +1,6 @@
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
   using Zenletia.Common.Tools.Matching;
-  using MatcherProcessor = Miberia.T12Data.Sql.Ast;
   using System.Diagnostics.CodeAnalysis;
   using Miberia.AnsiSql.AST;
   public partial class ASTMatcherFactory

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
-using MatcherProcessor;
+using static Miberia.T12Data.Sql.Ast.AMG.MatcherProcessor;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Ast.AMG;

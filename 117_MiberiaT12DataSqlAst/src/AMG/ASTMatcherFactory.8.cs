@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.T12Data.Sql.Ast.AMG.MatcherProcessor;
+using static Miberia.T12Data.Sql.Ast.AMG.MatcherProcessor;
 
 namespace Miberia.T12Data.Sql.Ast.AMG;
 

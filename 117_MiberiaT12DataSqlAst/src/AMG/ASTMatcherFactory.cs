@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 {
 	using Zenletia.Common.Tools.Matching;
 
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public partial class ASTMatcherFactory
 	{
 		/// <summary>

@@ -1,7 +1,7 @@
 using Zenletia.Common.AST;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

@@ -1,10 +1,8 @@
-using static Miberia.T12Data.Sql.Ast.YYGen;
 using System;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using T = Zenletia.Common.Tools.Annotations.Transformation;
 using System.Collections.Immutable;
 namespace Miberia.T12Data.Sql.Ast.AMG {
 public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
@@ -18,7 +16,7 @@ TdDatasetType t=(TdDatasetType) xP;
 // Optional parts are tested for null and passed as null instead of a prepared matcher, so
 // PrepareTypeMatcher only ever sees a present value. StorageFormat is required and never tested.
 // Every optional part here is a subtree, so the flag passed to PrepareOptionTypeMatcher is true.
-return Factory.CreateTdDatasetTypeMatcher( PrepareOptionTypeMatcher(true, t.Length == null ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, t.InLineLength == null ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)), PrepareTypeMatcher(t.StorageFormat, ctxt), PrepareOptionTypeMatcher(true, t.CharacterSet == null ? null : PrepareTypeMatcher(t.CharacterSet.Value, ctxt)));
+return Factory.CreateTdDatasetTypeMatcher( PrepareOptionTypeMatcher(true, !t.Length.HasValue ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.InLineLength.HasValue ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)), PrepareTypeMatcher(t.StorageFormat, ctxt), PrepareOptionTypeMatcher(true, !t.CharacterSet.HasValue ? null : PrepareTypeMatcher(t.CharacterSet.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -36,7 +34,7 @@ return Factory.CreateTdInLineLengthMatcher( PrepareAtomValueMatcher(t.LengthValu
 public virtual IMatcher PrepareJsonTypeMatcher(ICompound xP, IPrepareContext ctxt)
      {
 TdJsonType t=(TdJsonType) xP;
-return Factory.CreateTdJsonTypeMatcher( PrepareOptionTypeMatcher(true, t.Length == null ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, t.InLineLength == null ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)), PrepareOptionTypeMatcher(true, t.CharacterSetOrStorage == null ? null : PrepareTypeMatcher(t.CharacterSetOrStorage.Value, ctxt)));
+return Factory.CreateTdJsonTypeMatcher( PrepareOptionTypeMatcher(true, !t.Length.HasValue ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.InLineLength.HasValue ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.CharacterSetOrStorage.HasValue ? null : PrepareTypeMatcher(t.CharacterSetOrStorage.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -78,7 +76,7 @@ return Factory.CreateTdPrecisionNonNumericLiteralMatcher( PrepareTypeMatcher(t.V
 public virtual IMatcher PrepareSTGeometryMatcher(ICompound xP, IPrepareContext ctxt)
      {
 TdSTGeometry t=(TdSTGeometry) xP;
-return Factory.CreateTdSTGeometryMatcher( PrepareOptionTypeMatcher(true, t.Syssubtlib == null ? null : PrepareTypeMatcher(t.Syssubtlib.Value, ctxt)), PrepareOptionTypeMatcher(true, t.GeometryLength == null ? null : PrepareTypeMatcher(t.GeometryLength.Value, ctxt)), PrepareOptionTypeMatcher(true, t.InLineLength == null ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)));
+return Factory.CreateTdSTGeometryMatcher( PrepareOptionTypeMatcher(true, !t.Syssubtlib.HasValue ? null : PrepareTypeMatcher(t.Syssubtlib.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.GeometryLength.HasValue ? null : PrepareTypeMatcher(t.GeometryLength.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.InLineLength.HasValue ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -108,7 +106,7 @@ public virtual IMatcher PrepareXmlTypeMatcher(ICompound xP, IPrepareContext ctxt
 TdXmlType t=(TdXmlType) xP;
 // Xml is a required atom matched by value. Length and InLineLength are optional subtrees that fall
 // back to null when absent.
-return Factory.CreateTdXmlTypeMatcher( PrepareAtomValueMatcher(t.Xml, ctxt), PrepareOptionTypeMatcher(true, t.Length == null ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, t.InLineLength == null ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)));
+return Factory.CreateTdXmlTypeMatcher( PrepareAtomValueMatcher(t.Xml, ctxt), PrepareOptionTypeMatcher(true, !t.Length.HasValue ? null : PrepareTypeMatcher(t.Length.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.InLineLength.HasValue ? null : PrepareTypeMatcher(t.InLineLength.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -155,7 +153,7 @@ public virtual IMatcher PrepareCreateProfileMatcher(ICompound xP, IPrepareContex
 TdCreateProfile t=(TdCreateProfile) xP;
 // CreateProfileAs is optional. When it is absent the option slot gets null, which stays a
 // different case from a present but empty options node.
-return Factory.CreateTdCreateProfileMatcher( PrepareTypeMatcher(t.Name, ctxt), PrepareOptionTypeMatcher(true, t.CreateProfileAs == null ? null : PrepareTypeMatcher(t.CreateProfileAs.Value, ctxt)));
+return Factory.CreateTdCreateProfileMatcher( PrepareTypeMatcher(t.Name, ctxt), PrepareOptionTypeMatcher(true, !t.CreateProfileAs.HasValue ? null : PrepareTypeMatcher(t.CreateProfileAs.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -177,7 +175,7 @@ TdCreateUser t=(TdCreateUser) xP;
 // permanent, comma, password, comma, first options, comma, last options. Keep that order when
 // adding a part. The three commas are atoms, not subtrees, so their option flag is false and they
 // go through PrepareAtomValueMatcher. Named parts and options use true and PrepareTypeMatcher.
-return Factory.CreateTdCreateUserMatcher( PrepareTypeMatcher(t.UserName, ctxt), PrepareOptionTypeMatcher(true, t.FromDatabase == null ? null : PrepareTypeMatcher(t.FromDatabase.Value, ctxt)), PrepareTypeMatcher(t.Permanent, ctxt), PrepareOptionTypeMatcher(false, t.Comma == null ? null : PrepareAtomValueMatcher(t.Comma.Value, ctxt)), PrepareTypeMatcher(t.Password, ctxt), PrepareOptionTypeMatcher(false, t.Comma1 == null ? null : PrepareAtomValueMatcher(t.Comma1.Value, ctxt)), PrepareOptionTypeMatcher(true, t.FirstOptions == null ? null : PrepareTypeMatcher(t.FirstOptions.Value, ctxt)), PrepareOptionTypeMatcher(false, t.Comma2 == null ? null : PrepareAtomValueMatcher(t.Comma2.Value, ctxt)), PrepareOptionTypeMatcher(true, t.LastOptions == null ? null : PrepareTypeMatcher(t.LastOptions.Value, ctxt)));
+return Factory.CreateTdCreateUserMatcher( PrepareTypeMatcher(t.UserName, ctxt), PrepareOptionTypeMatcher(true, !t.FromDatabase.HasValue ? null : PrepareTypeMatcher(t.FromDatabase.Value, ctxt)), PrepareTypeMatcher(t.Permanent, ctxt), PrepareOptionTypeMatcher(false, !t.Comma.HasValue ? null : PrepareAtomValueMatcher(t.Comma.Value, ctxt)), PrepareTypeMatcher(t.Password, ctxt), PrepareOptionTypeMatcher(false, !t.Comma1.HasValue ? null : PrepareAtomValueMatcher(t.Comma1.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.FirstOptions.HasValue ? null : PrepareTypeMatcher(t.FirstOptions.Value, ctxt)), PrepareOptionTypeMatcher(false, !t.Comma2.HasValue ? null : PrepareAtomValueMatcher(t.Comma2.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.LastOptions.HasValue ? null : PrepareTypeMatcher(t.LastOptions.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -211,7 +209,7 @@ public virtual IMatcher PrepareDbaMatcher(ICompound xP, IPrepareContext ctxt)
 TdDba t=(TdDba) xP;
 // Not is an optional atom, so the flag is false. When Not is absent the factory still gets one
 // argument, a null in the option slot, and never an empty call.
-return Factory.CreateTdDbaMatcher( PrepareOptionTypeMatcher(false, t.Not == null ? null : PrepareAtomValueMatcher(t.Not.Value, ctxt)));
+return Factory.CreateTdDbaMatcher( PrepareOptionTypeMatcher(false, !t.Not.HasValue ? null : PrepareAtomValueMatcher(t.Not.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -261,7 +259,7 @@ public virtual IMatcher PrepareDropRoleMatcher(ICompound xP, IPrepareContext ctx
 TdDropRole t=(TdDropRole) xP;
 // The optional atom External comes before the required Name, in the same order as in the node, so
 // the factory's argument order follows the syntax and not whether a part is required.
-return Factory.CreateTdDropRoleMatcher( PrepareOptionTypeMatcher(false, t.External == null ? null : PrepareAtomValueMatcher(t.External.Value, ctxt)), PrepareTypeMatcher(t.Name, ctxt));
+return Factory.CreateTdDropRoleMatcher( PrepareOptionTypeMatcher(false, !t.External.HasValue ? null : PrepareAtomValueMatcher(t.External.Value, ctxt)), PrepareTypeMatcher(t.Name, ctxt));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -326,7 +324,7 @@ return Factory.CreateTdIgnoreQueryBandMatcher( PrepareAtomValueMatcher(t.NameVal
 public virtual IMatcher PrepareModifyProfileMatcher(ICompound xP, IPrepareContext ctxt)
      {
 TdModifyProfile t=(TdModifyProfile) xP;
-return Factory.CreateTdModifyProfileMatcher( PrepareTypeMatcher(t.Name, ctxt), PrepareOptionTypeMatcher(true, t.AsProfileOptions == null ? null : PrepareTypeMatcher(t.AsProfileOptions.Value, ctxt)));
+return Factory.CreateTdModifyProfileMatcher( PrepareTypeMatcher(t.Name, ctxt), PrepareOptionTypeMatcher(true, !t.AsProfileOptions.HasValue ? null : PrepareTypeMatcher(t.AsProfileOptions.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -336,7 +334,7 @@ public virtual IMatcher PrepareModifyUserMatcher(ICompound xP, IPrepareContext c
 TdModifyUser t=(TdModifyUser) xP;
 // Same layout as the create-user node without the password and the other commas: the single comma
 // atom between first and last options uses the false flag.
-return Factory.CreateTdModifyUserMatcher( PrepareTypeMatcher(t.UserName, ctxt), PrepareOptionTypeMatcher(true, t.FirstOptions == null ? null : PrepareTypeMatcher(t.FirstOptions.Value, ctxt)), PrepareOptionTypeMatcher(false, t.Comma == null ? null : PrepareAtomValueMatcher(t.Comma.Value, ctxt)), PrepareOptionTypeMatcher(true, t.LastOptions == null ? null : PrepareTypeMatcher(t.LastOptions.Value, ctxt)));
+return Factory.CreateTdModifyUserMatcher( PrepareTypeMatcher(t.UserName, ctxt), PrepareOptionTypeMatcher(true, !t.FirstOptions.HasValue ? null : PrepareTypeMatcher(t.FirstOptions.Value, ctxt)), PrepareOptionTypeMatcher(false, !t.Comma.HasValue ? null : PrepareAtomValueMatcher(t.Comma.Value, ctxt)), PrepareOptionTypeMatcher(true, !t.LastOptions.HasValue ? null : PrepareTypeMatcher(t.LastOptions.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -360,7 +358,7 @@ return Factory.CreateTdModifyUserLastOptionsMatcher( PrepareCompoundSequenceType
 public virtual IMatcher PrepareNotDefaultMatcher(ICompound xP, IPrepareContext ctxt)
      {
 TdNotDefault t=(TdNotDefault) xP;
-return Factory.CreateTdNotDefaultMatcher( PrepareOptionTypeMatcher(false, t.Not == null ? null : PrepareAtomValueMatcher(t.Not.Value, ctxt)));
+return Factory.CreateTdNotDefaultMatcher( PrepareOptionTypeMatcher(false, !t.Not.HasValue ? null : PrepareAtomValueMatcher(t.Not.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -370,7 +368,7 @@ public virtual IMatcher PreparePasswordMatcher(ICompound xP, IPrepareContext ctx
 TdPassword t=(TdPassword) xP;
 // Attributes is an optional atom, so its flag is false. Expression is required and prepared with
 // no null test.
-return Factory.CreateTdPasswordMatcher( PrepareOptionTypeMatcher(false, t.Attributes == null ? null : PrepareAtomValueMatcher(t.Attributes.Value, ctxt)), PrepareTypeMatcher(t.Expression, ctxt));
+return Factory.CreateTdPasswordMatcher( PrepareOptionTypeMatcher(false, !t.Attributes.HasValue ? null : PrepareAtomValueMatcher(t.Attributes.Value, ctxt)), PrepareTypeMatcher(t.Expression, ctxt));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -405,7 +403,7 @@ public virtual IMatcher PrepareQueryBandMatcher(ICompound xP, IPrepareContext ct
 TdQueryBand t=(TdQueryBand) xP;
 // NameValuePairs is matched as an atom value. The optional NotDefault is a subtree, so its flag is
 // true, unlike the Not atom inside that node.
-return Factory.CreateTdQueryBandMatcher( PrepareAtomValueMatcher(t.NameValuePairs, ctxt), PrepareOptionTypeMatcher(true, t.NotDefault == null ? null : PrepareTypeMatcher(t.NotDefault.Value, ctxt)));
+return Factory.CreateTdQueryBandMatcher( PrepareAtomValueMatcher(t.NameValuePairs, ctxt), PrepareOptionTypeMatcher(true, !t.NotDefault.HasValue ? null : PrepareTypeMatcher(t.NotDefault.Value, ctxt)));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.
@@ -463,7 +461,7 @@ public virtual IMatcher PrepareTimeZoneStringMatcher(ICompound xP, IPrepareConte
 TdTimeZoneString t=(TdTimeZoneString) xP;
 // Sign is an optional subtree placed before the required string, in the order these parts appear
 // in the node.
-return Factory.CreateTdTimeZoneStringMatcher( PrepareOptionTypeMatcher(true, t.Sign == null ? null : PrepareTypeMatcher(t.Sign.Value, ctxt)), PrepareTypeMatcher(t.TimeZoneString, ctxt));
+return Factory.CreateTdTimeZoneStringMatcher( PrepareOptionTypeMatcher(true, !t.Sign.HasValue ? null : PrepareTypeMatcher(t.Sign.Value, ctxt)), PrepareTypeMatcher(t.TimeZoneString, ctxt));
 }
 /**
  *  Prepares a given tree for Matching against an unknown.

@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visitors;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.AnsiSql.Ast.Matcher;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

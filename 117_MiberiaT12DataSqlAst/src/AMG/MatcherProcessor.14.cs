@@ -4,15 +4,11 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Antlr4.Runtime;
-using Zenletia.Common.AST.AnsiSql;
-using System.ComponentModel.Composition;
-using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
+using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class TdAlterOptionsDropCheckMatcher : BaseTypeMatcher

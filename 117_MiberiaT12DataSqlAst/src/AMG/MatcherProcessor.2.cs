@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.MetaData;
-using Zenletia.Common.Visitors;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
@@ -413,7 +411,7 @@ TdDefaultOptionDate xTdDefaultOptionDate = (TdDefaultOptionDate)xP;
             // handed to PrepareChoiceTypeMatcher, so the selector and the branch picked here must
             // always agree. Adding a third alternative needs a new arm here, or it will silently
             // be prepared as Value2.
-            return Factory.CreateTdDefaultOptionDateMatcher((PrepareChoiceTypeMatcher(xTdDefaultOptionDate.Date.Kind, xTdDefaultOptionDate.Date.Kind switch { 1=>PrepareAtomValueMatcher(xTdDefaultOptionDate.Date.Value1, ctxt), _=>PrepareTypeMatcher(xTdDefaultOptionDate.Date.Value2, ctxt)})));
+            return Factory.CreateTdDefaultOptionDateMatcher((PrepareChoiceTypeMatcher(xTdDefaultOptionDate.Date.Kind, (int)xTdDefaultOptionDate.Date.Kind switch { 1=>PrepareAtomValueMatcher(xTdDefaultOptionDate.Date.Value1, ctxt), _=>PrepareTypeMatcher(xTdDefaultOptionDate.Date.Value2, ctxt)})));
         }
         /// <summary>Prepares a matcher for node type TdDefaultOptionPeriod</summary>
         /// <param name="xP">The node to match</param>
@@ -442,7 +440,7 @@ TdDefaultOptionTime xTdDefaultOptionTime = (TdDefaultOptionTime)xP;
             // and every other Kind falls through to Value2 as an atom value. Copying the switch
             // from the date option would swap atom and type preparation and pick the wrong member.
             // As there, the Kind passed first and the branch taken must match.
-            return Factory.CreateTdDefaultOptionTimeMatcher((PrepareChoiceTypeMatcher(xTdDefaultOptionTime.Time.Kind, xTdDefaultOptionTime.Time.Kind switch { 1=>PrepareTypeMatcher(xTdDefaultOptionTime.Time.Value1, ctxt), _=>PrepareAtomValueMatcher(xTdDefaultOptionTime.Time.Value2, ctxt)})));
+            return Factory.CreateTdDefaultOptionTimeMatcher((PrepareChoiceTypeMatcher(xTdDefaultOptionTime.Time.Kind, (int)xTdDefaultOptionTime.Time.Kind switch { 1=>PrepareTypeMatcher(xTdDefaultOptionTime.Time.Value1, ctxt), _=>PrepareAtomValueMatcher(xTdDefaultOptionTime.Time.Value2, ctxt)})));
         }
         /// <summary>Prepares a matcher for node type TdAsLiteral</summary>
         /// <param name="xP">The node to match</param>

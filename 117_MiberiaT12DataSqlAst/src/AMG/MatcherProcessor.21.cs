@@ -2,15 +2,8 @@ using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-using Miberia.AnsiSql.Ast;
-using Miberia.AnsiSql.Ast.Expressions;
-using Miberia.AnsiSql.Ast.Statements;
+using Miberia.AnsiSql.AST;
 
-using SnowFlake.Common.Script.Ast.Queries;
-using SnowFlake.Common.Script.Ast.Queries.Select;
-using SnowFlake.Common.Script.Ast.Statements;
-using SnowFlake.Common.Script.Ast.Expressions;
-using SnowFlake.Common.Script.Ast.Expressions.Literals;
 
 namespace Miberia.T12Data.Sql.Ast.AMG 
 {

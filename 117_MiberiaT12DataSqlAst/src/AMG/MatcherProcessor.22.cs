@@ -6,17 +6,12 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
-using Zenletia.Common.Tools.PatternMatching;
-using Zenletia.Common.SystemUtils;
 
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Pattern;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Tools.PatternMatching.Containers;
-using Zenletia.Common.Forms.Services;
 
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;

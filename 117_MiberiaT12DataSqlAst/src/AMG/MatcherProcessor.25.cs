@@ -4,29 +4,9 @@ using System.Text;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.AST.ControlFlow;
-using Miberia.AnsiSql.AST.Collections;
-using Miberia.AnsiSql.AST.DML;
-using Miberia.AnsiSql.AST.DynamicSql;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery.XPath;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery.XQueryExpr;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery.XQueryExpr.XPathFilter;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery.XQueryExpr.XQueryFunction;
-using Miberia.AnsiSql.AST.DynamicSql.XQuery.XQueryExpr.XQueryFunction.XQueryFunctionReturn;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Expressions.Predicates;
-using Miberia.AnsiSql.AST.OLAP;
-using Miberia.AnsiSql.AST.OLAP.CursorExpression;
-using Miberia.AnsiSql.AST.Temporal;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Ast.DML;
-using Miberia.T12Data.Sql.Ast.Extras;
-using Miberia.T12Data.Sql.Ast.Expressions;
-using Compound = Zenletia.Common.Tools.Matching.Compound;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor:BaseMatcherProcessor
 {
 

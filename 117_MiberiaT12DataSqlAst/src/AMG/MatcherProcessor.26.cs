@@ -5,8 +5,6 @@ using Zenletia.Common.Tools;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Xaml;
-using System.Resources;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor: BaseMatcherProcessor
     {
         public partial class TdTableOperatorMatcher : BaseTypeMatcher

@@ -35,11 +35,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 // Properties are checked in declaration order and the first failure is returned as
                 // is, so later properties are never examined once one fails.
                 IMatchResult ret;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdJsonPublish)
+                if (compound is Miberia.T12Data.Sql.Ast.TdJsonPublish)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdJsonPublish)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdJsonPublish)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match OnExpression
@@ -105,10 +105,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 // bindings chosen for the previous property, so later properties see and must
                 // agree with earlier ones.
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdJsonPublish)
+                if (compound is Miberia.T12Data.Sql.Ast.TdJsonPublish)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdJsonPublish)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdJsonPublish)compound;
                     // Generate the alternatives for OnExpression
                     System.Collections.Generic.IEnumerable<IMatchResult> OnExpressionMatches;
                     // An optional property matches only when presence agrees: value present with a
@@ -272,11 +272,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 // InputQuery, ShredStatement, ResultCode, and the first failure is returned
                 // directly.
                 IMatchResult ret;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdJsonShredBatchFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdJsonShredBatchFunction)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdJsonShredBatchFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdJsonShredBatchFunction)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match TdSyslibDot
@@ -337,10 +337,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 // example two TdSyslibDot alternatives each with three alias alternatives lead to
                 // up to six paths into InputQuery.
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdJsonShredBatchFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdJsonShredBatchFunction)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdJsonShredBatchFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdJsonShredBatchFunction)compound;
                     // Generate the alternatives for TdSyslibDot
                     System.Collections.Generic.IEnumerable<IMatchResult> TdSyslibDotMatches;
                     // TdSyslibDot is optional: a present value with no specified matcher, or a
@@ -481,11 +481,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             {
                 IMatchResult ret;
                 // Local must agree in presence with its option matcher before Columns is tried.
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdLocalOrderBy)
+                if (compound is Miberia.T12Data.Sql.Ast.TdLocalOrderBy)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdLocalOrderBy)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdLocalOrderBy)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match Local
@@ -522,10 +522,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdLocalOrderBy)
+                if (compound is Miberia.T12Data.Sql.Ast.TdLocalOrderBy)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdLocalOrderBy)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdLocalOrderBy)compound;
                     // Generate the alternatives for Local
                     System.Collections.Generic.IEnumerable<IMatchResult> LocalMatches;
                     // A presence mismatch on Local ends the sequence before the Columns matcher is
@@ -611,11 +611,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             {
                 IMatchResult ret;
                 // QuotedString is matched as an atom; a node of another type fails outright.
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdNullHandling)
+                if (compound is Miberia.T12Data.Sql.Ast.TdNullHandling)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdNullHandling)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdNullHandling)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuotedString
@@ -640,10 +640,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdNullHandling)
+                if (compound is Miberia.T12Data.Sql.Ast.TdNullHandling)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdNullHandling)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdNullHandling)compound;
                     // Generate the alternatives for QuotedString
                     System.Collections.Generic.IEnumerable<IMatchResult> QuotedStringMatches;
                     // Each QuotedString alternative becomes one result, so the count of results
@@ -707,11 +707,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             {
                 IMatchResult ret;
                 // QuotedString is matched as an atom; a node of another type fails outright.
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdOutput)
+                if (compound is Miberia.T12Data.Sql.Ast.TdOutput)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdOutput)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdOutput)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuotedString
@@ -736,10 +736,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdOutput)
+                if (compound is Miberia.T12Data.Sql.Ast.TdOutput)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdOutput)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdOutput)compound;
                     // Generate the alternatives for QuotedString
                     System.Collections.Generic.IEnumerable<IMatchResult> QuotedStringMatches;
                     // Each QuotedString alternative becomes one result, so the count of results
@@ -810,11 +810,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 IMatchResult ret;
                 // QuantileLiteral is checked before SortExpression, and its failure skips the
                 // sequence match.
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdQuantileFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdQuantileFunction)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdQuantileFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdQuantileFunction)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match QuantileLiteral
@@ -846,10 +846,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdQuantileFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdQuantileFunction)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdQuantileFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdQuantileFunction)compound;
                     // Generate the alternatives for QuantileLiteral
                     System.Collections.Generic.IEnumerable<IMatchResult> QuantileLiteralMatches;
                     // Each QuantileLiteral alternative seeds a separate SortExpression search.
@@ -928,11 +928,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             {
                 IMatchResult ret;
                 // A node of another type fails outright without touching the sequence.
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdRankFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdRankFunction)
                 {
                     IMatchResult aux;
                     // Cast compound
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdRankFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdRankFunction)compound;
                     // Initialize Builder
                     ret = new MatchResult(true);
                     // Match SortExpression
@@ -957,10 +957,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override System.Collections.Generic.IEnumerable<IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult ret = currBs;
-                if (compound is Miberia.T12Data.Sql.Ast.AMG.TdRankFunction)
+                if (compound is Miberia.T12Data.Sql.Ast.TdRankFunction)
                 {
                     // Save as typed
-                    var compound_ = (Miberia.T12Data.Sql.Ast.AMG.TdRankFunction)compound;
+                    var compound_ = (Miberia.T12Data.Sql.Ast.TdRankFunction)compound;
                     // Generate the alternatives for SortExpression
                     System.Collections.Generic.IEnumerable<IMatchResult> SortExpressionMatches;
                     // Results are exactly the sequence matcher's alternatives, each starting from

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

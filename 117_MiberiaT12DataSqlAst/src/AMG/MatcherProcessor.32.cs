@@ -6,7 +6,6 @@ using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Sql.Ast.AMG{
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor:BaseMatcherProcessor
 {
 public partial class TdXmlCommonFunctionsMatcher: BaseTypeMatcher

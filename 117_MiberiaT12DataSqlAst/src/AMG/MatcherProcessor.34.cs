@@ -7,7 +7,6 @@ namespace Miberia.T12Data.Sql.Ast.AMG
     using System.Linq;
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class TdXmlValidateMatcher : BaseTypeMatcher

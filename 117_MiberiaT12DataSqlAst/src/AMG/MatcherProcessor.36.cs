@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Query;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG

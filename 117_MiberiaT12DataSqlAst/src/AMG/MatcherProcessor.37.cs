@@ -138,14 +138,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             // with a specified matcher runs that matcher. Absent with an unspecified matcher
             // passes as an empty success. Any mismatch, such as present but unspecified, fails
             // outright.
-            if (l.Dot != null && DotPropMatcher.Specified) { matchResult = DotPropMatcher.Matcher.MatchAtom(l.Dot.Value); }
-            else if (l.Dot == null && !DotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.Dot.HasValue && DotPropMatcher.Specified) { matchResult = DotPropMatcher.Matcher.MatchAtom(l.Dot.Value); }
+            else if (!l.Dot.HasValue && !DotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
             // DoubleDot follows the same presence rule as Dot. Both are checked independently, so
             // the pattern decides on its own which of the two markers may appear.
-            if (l.DoubleDot != null && DoubleDotPropMatcher.Specified) { matchResult = DoubleDotPropMatcher.Matcher.MatchAtom(l.DoubleDot.Value); }
-            else if (l.DoubleDot == null && !DoubleDotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.DoubleDot.HasValue && DoubleDotPropMatcher.Specified) { matchResult = DoubleDotPropMatcher.Matcher.MatchAtom(l.DoubleDot.Value); }
+            else if (!l.DoubleDot.HasValue && !DoubleDotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
             matchResult = NamePropMatcher.MatchAtom(l.Name);
@@ -160,13 +160,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             IEnumerable<IMatchResult> matchEnumerable1;
             // When an optional property is absent and unspecified, the incoming result is passed
             // through as a single element, so the loop below still runs exactly once.
-            if (l.Dot != null && DotPropMatcher.Specified) { matchEnumerable1 = DotPropMatcher.Matcher.MultiMatchAtom(l.Dot.Value, currResult, ctxt); }
-            else if (l.Dot == null && !DotPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
+            if (l.Dot.HasValue && DotPropMatcher.Specified) { matchEnumerable1 = DotPropMatcher.Matcher.MultiMatchAtom(l.Dot.Value, currResult, ctxt); }
+            else if (!l.Dot.HasValue && !DotPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
             foreach (var enumResult2 in matchEnumerable1) {
                 currResult = enumResult2;
                 IEnumerable<IMatchResult> matchEnumerable3;
-                if (l.DoubleDot != null && DoubleDotPropMatcher.Specified) { matchEnumerable3 = DoubleDotPropMatcher.Matcher.MultiMatchAtom(l.DoubleDot.Value, currResult, ctxt); }
-                else if (l.DoubleDot == null && !DoubleDotPropMatcher.Specified) { matchEnumerable3 = MatchResult.SingleElementSequence(currResult); } else { break; }
+                if (l.DoubleDot.HasValue && DoubleDotPropMatcher.Specified) { matchEnumerable3 = DoubleDotPropMatcher.Matcher.MultiMatchAtom(l.DoubleDot.Value, currResult, ctxt); }
+                else if (!l.DoubleDot.HasValue && !DoubleDotPropMatcher.Specified) { matchEnumerable3 = MatchResult.SingleElementSequence(currResult); } else { break; }
                 foreach (var enumResult4 in matchEnumerable3) {
                     currResult = enumResult4;
                     // Name is matched last. It only sees bindings that have already been narrowed
@@ -222,12 +222,12 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             var bs = new MatchResult(true) as IMatchResult;
             // The same presence rule applies: the node's property and the pattern have to agree on
             // whether the value is there.
-            if (l.Dot != null && DotPropMatcher.Specified) { matchResult = DotPropMatcher.Matcher.MatchAtom(l.Dot.Value); }
-            else if (l.Dot == null && !DotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.Dot.HasValue && DotPropMatcher.Specified) { matchResult = DotPropMatcher.Matcher.MatchAtom(l.Dot.Value); }
+            else if (!l.Dot.HasValue && !DotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
-            if (l.DoubleDot != null && DoubleDotPropMatcher.Specified) { matchResult = DoubleDotPropMatcher.Matcher.MatchAtom(l.DoubleDot.Value); }
-            else if (l.DoubleDot == null && !DoubleDotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.DoubleDot.HasValue && DoubleDotPropMatcher.Specified) { matchResult = DoubleDotPropMatcher.Matcher.MatchAtom(l.DoubleDot.Value); }
+            else if (!l.DoubleDot.HasValue && !DoubleDotPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
             return bs;
@@ -237,13 +237,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             if (!(compound is TdJsonWildcardAccess)) { yield break; }
             var l = (TdJsonWildcardAccess)compound;
             IEnumerable<IMatchResult> matchEnumerable1;
-            if (l.Dot != null && DotPropMatcher.Specified) { matchEnumerable1 = DotPropMatcher.Matcher.MultiMatchAtom(l.Dot.Value, currResult, ctxt); }
-            else if (l.Dot == null && !DotPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
+            if (l.Dot.HasValue && DotPropMatcher.Specified) { matchEnumerable1 = DotPropMatcher.Matcher.MultiMatchAtom(l.Dot.Value, currResult, ctxt); }
+            else if (!l.Dot.HasValue && !DotPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
             foreach (var enumResult2 in matchEnumerable1) {
                 currResult = enumResult2;
                 IEnumerable<IMatchResult> matchEnumerable3;
-                if (l.DoubleDot != null && DoubleDotPropMatcher.Specified) { matchEnumerable3 = DoubleDotPropMatcher.Matcher.MultiMatchAtom(l.DoubleDot.Value, currResult, ctxt); }
-                else if (l.DoubleDot == null && !DoubleDotPropMatcher.Specified) { matchEnumerable3 = MatchResult.SingleElementSequence(currResult); } else { break; }
+                if (l.DoubleDot.HasValue && DoubleDotPropMatcher.Specified) { matchEnumerable3 = DoubleDotPropMatcher.Matcher.MultiMatchAtom(l.DoubleDot.Value, currResult, ctxt); }
+                else if (!l.DoubleDot.HasValue && !DoubleDotPropMatcher.Specified) { matchEnumerable3 = MatchResult.SingleElementSequence(currResult); } else { break; }
                 foreach (var enumResult4 in matchEnumerable3) {
                     currResult = enumResult4;
                     yield return currResult;
@@ -288,8 +288,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             var bs = new MatchResult(true) as IMatchResult;
             // Sign is matched as a compound value and not as an atom, unlike the optional markers
             // in the JSON access matchers.
-            if (l.Sign != null && SignPropMatcher.Specified) { matchResult = SignPropMatcher.Matcher.MatchCompound(l.Sign.Value); }
-            else if (l.Sign == null && !SignPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.Sign.HasValue && SignPropMatcher.Specified) { matchResult = SignPropMatcher.Matcher.MatchCompound(l.Sign.Value); }
+            else if (!l.Sign.HasValue && !SignPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
             matchResult = LiteralPropMatcher.MatchAtom(l.Literal);
@@ -310,8 +310,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             // The multi-match keeps the order Sign, Literal, Exponent, which is also the order
             // Match uses. Each later property is matched against the bindings from the earlier
             // ones.
-            if (l.Sign != null && SignPropMatcher.Specified) { matchEnumerable1 = SignPropMatcher.Matcher.MultiMatchCompound(l.Sign.Value, currResult, ctxt); }
-            else if (l.Sign == null && !SignPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
+            if (l.Sign.HasValue && SignPropMatcher.Specified) { matchEnumerable1 = SignPropMatcher.Matcher.MultiMatchCompound(l.Sign.Value, currResult, ctxt); }
+            else if (!l.Sign.HasValue && !SignPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
             foreach (var enumResult2 in matchEnumerable1) {
                 currResult = enumResult2;
                 foreach (var enumResult3 in LiteralPropMatcher.MultiMatchAtom(l.Literal, currResult, ctxt)) {
@@ -363,8 +363,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             var bs = new MatchResult(true) as IMatchResult;
             // A literal without a character set matches only a pattern that leaves CharacterSet
             // unspecified. Specifying one rejects such literals.
-            if (l.CharacterSet != null && CharacterSetPropMatcher.Specified) { matchResult = CharacterSetPropMatcher.Matcher.MatchAtom(l.CharacterSet.Value); }
-            else if (l.CharacterSet == null && !CharacterSetPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
+            if (l.CharacterSet.HasValue && CharacterSetPropMatcher.Specified) { matchResult = CharacterSetPropMatcher.Matcher.MatchAtom(l.CharacterSet.Value); }
+            else if (!l.CharacterSet.HasValue && !CharacterSetPropMatcher.Specified) { matchResult = new MatchResult(true); } else { return MatchResult.Fail; }
             if (!matchResult.Success) { return matchResult; }
             bs = bs.Combine(matchResult);
             matchResult = LiteralPropMatcher.MatchAtom(l.Literal);
@@ -377,8 +377,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor {
             if (!(compound is TdCharsetSuffixedCharacterLiteral)) { yield break; }
             var l = (TdCharsetSuffixedCharacterLiteral)compound;
             IEnumerable<IMatchResult> matchEnumerable1;
-            if (l.CharacterSet != null && CharacterSetPropMatcher.Specified) { matchEnumerable1 = CharacterSetPropMatcher.Matcher.MultiMatchAtom(l.CharacterSet.Value, currResult, ctxt); }
-            else if (l.CharacterSet == null && !CharacterSetPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
+            if (l.CharacterSet.HasValue && CharacterSetPropMatcher.Specified) { matchEnumerable1 = CharacterSetPropMatcher.Matcher.MultiMatchAtom(l.CharacterSet.Value, currResult, ctxt); }
+            else if (!l.CharacterSet.HasValue && !CharacterSetPropMatcher.Specified) { matchEnumerable1 = MatchResult.SingleElementSequence(currResult); } else { yield break; }
             foreach (var enumResult2 in matchEnumerable1) {
                 currResult = enumResult2;
                 foreach (var enumResult3 in LiteralPropMatcher.MultiMatchAtom(l.Literal, currResult, ctxt)) {

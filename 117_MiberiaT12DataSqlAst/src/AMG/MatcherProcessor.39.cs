@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.Sequences;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Linq;

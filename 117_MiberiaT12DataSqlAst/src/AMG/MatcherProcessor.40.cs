@@ -5,19 +5,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Miberia.SQLCommon.AST;
-using Zenletia.Common.Tools.Parsing;
-using Zenletia.Common.Tools.ABS;
-using Zenletia.Common.Tools.AT;
 using Miberia.AnsiSql.AST.AMG;
-using Zenletia.Miberia.SQLCommon.AST.AMG;
 using Miberia.T12Data.Sql.Ast;
-using T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage()]
-    public abstract class MatcherProcessor: BaseMatcherProcessor
+    public abstract partial class MatcherProcessor: BaseMatcherProcessor
     {
         /// <summary>
         /// Matches a TdLoggingLimitThreshold node against three optional-property matchers, And,

@@ -4,10 +4,8 @@ using System.Dynamic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tools;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.AST;
 
 
 namespace Miberia.T12Data.Sql.Ast.AMG

@@ -45,14 +45,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				var node = (TdEndLogging)compound;
 				result = new MatchResult(true);
 				// Denials
-				if (node.Denials != null && DenialsPropMatcher.Specified)
+				if (node.Denials.HasValue && DenialsPropMatcher.Specified)
 				{
 					// An optional property matches only when presence agrees: a value on the node
 					// needs a specified matcher, and an absent value needs an unspecified one. A
 					// value on either side alone fails.
 					subresult = DenialsPropMatcher.Matcher.MatchAtom(node.Denials.Value);
 				}
-				else if (node.Denials == null && !DenialsPropMatcher.Specified)
+				else if (!node.Denials.HasValue && !DenialsPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -70,11 +70,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// Operations, ForConstraint, ByUsers, ObjectsLogAccess.
 				result = result.Combine(subresult);
 				// With
-				if (node.With != null && WithPropMatcher.Specified)
+				if (node.With.HasValue && WithPropMatcher.Specified)
 				{
 					subresult = WithPropMatcher.Matcher.MatchAtom(node.With.Value);
 				}
-				else if (node.With == null && !WithPropMatcher.Specified)
+				else if (!node.With.HasValue && !WithPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -88,11 +88,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				result = result.Combine(subresult);
 				// Text
-				if (node.Text != null && TextPropMatcher.Specified)
+				if (node.Text.HasValue && TextPropMatcher.Specified)
 				{
 					subresult = TextPropMatcher.Matcher.MatchAtom(node.Text.Value);
 				}
-				else if (node.Text == null && !TextPropMatcher.Specified)
+				else if (!node.Text.HasValue && !TextPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -113,13 +113,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				result = result.Combine(subresult);
 				// ForConstraint
-				if (node.ForConstraint != null && ForConstraintPropMatcher.Specified)
+				if (node.ForConstraint.HasValue && ForConstraintPropMatcher.Specified)
 				{
 					// ForConstraint, ByUsers and ObjectsLogAccess hold compound values, so they go
 					// through MatchCompound rather than MatchAtom.
 					subresult = ForConstraintPropMatcher.Matcher.MatchCompound(node.ForConstraint.Value);
 				}
-				else if (node.ForConstraint == null && !ForConstraintPropMatcher.Specified)
+				else if (!node.ForConstraint.HasValue && !ForConstraintPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -133,11 +133,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				result = result.Combine(subresult);
 				// ByUsers
-				if (node.ByUsers != null && ByUsersPropMatcher.Specified)
+				if (node.ByUsers.HasValue && ByUsersPropMatcher.Specified)
 				{
 					subresult = ByUsersPropMatcher.Matcher.MatchCompound(node.ByUsers.Value);
 				}
-				else if (node.ByUsers == null && !ByUsersPropMatcher.Specified)
+				else if (!node.ByUsers.HasValue && !ByUsersPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -151,11 +151,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				}
 				result = result.Combine(subresult);
 				// ObjectsLogAccess
-				if (node.ObjectsLogAccess != null && ObjectsLogAccessPropMatcher.Specified)
+				if (node.ObjectsLogAccess.HasValue && ObjectsLogAccessPropMatcher.Specified)
 				{
 					subresult = ObjectsLogAccessPropMatcher.Matcher.MatchCompound(node.ObjectsLogAccess.Value);
 				}
-				else if (node.ObjectsLogAccess == null && !ObjectsLogAccessPropMatcher.Specified)
+				else if (!node.ObjectsLogAccess.HasValue && !ObjectsLogAccessPropMatcher.Specified)
 				{
 					subresult = new MatchResult(true);
 				}
@@ -191,28 +191,28 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// yields whatever the sub-matcher yields, both absent passes the current bindings
 				// through once, and a mismatch yields an empty sequence, which stops every deeper
 				// loop, so the whole node produces no results.
-				foreach (var state0 in ((node.Denials != null) && DenialsPropMatcher.Specified) ? DenialsPropMatcher.Matcher.MultiMatchAtom(node.Denials.Value, currentBindings, ctxt) : ((node.Denials != null) || DenialsPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+				foreach (var state0 in ((node.Denials.HasValue) && DenialsPropMatcher.Specified) ? DenialsPropMatcher.Matcher.MultiMatchAtom(node.Denials.Value, currentBindings, ctxt) : ((node.Denials.HasValue) || DenialsPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 				{
 					// Reassigning here matters because the inner expression reads currentBindings
 					// when it is evaluated. Each inner loop therefore starts from the bindings its
 					// own outer state produced.
 					currentBindings = state0;
-					foreach (var state1 in ((node.With != null) && WithPropMatcher.Specified) ? WithPropMatcher.Matcher.MultiMatchAtom(node.With.Value, currentBindings, ctxt) : ((node.With != null) || WithPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+					foreach (var state1 in ((node.With.HasValue) && WithPropMatcher.Specified) ? WithPropMatcher.Matcher.MultiMatchAtom(node.With.Value, currentBindings, ctxt) : ((node.With.HasValue) || WithPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 					{
 						currentBindings = state1;
-						foreach (var state2 in ((node.Text != null) && TextPropMatcher.Specified) ? TextPropMatcher.Matcher.MultiMatchAtom(node.Text.Value, currentBindings, ctxt) : ((node.Text != null) || TextPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+						foreach (var state2 in ((node.Text.HasValue) && TextPropMatcher.Specified) ? TextPropMatcher.Matcher.MultiMatchAtom(node.Text.Value, currentBindings, ctxt) : ((node.Text.HasValue) || TextPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 						{
 							currentBindings = state2;
 							foreach (var state3 in OperationsPropMatcher.MultiMatchCompound(node.Operations, currentBindings, ctxt))
 							{
 								currentBindings = state3;
-								foreach (var state4 in ((node.ForConstraint != null) && ForConstraintPropMatcher.Specified) ? ForConstraintPropMatcher.Matcher.MultiMatchCompound(node.ForConstraint.Value, currentBindings, ctxt) : ((node.ForConstraint != null) || ForConstraintPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+								foreach (var state4 in ((node.ForConstraint.HasValue) && ForConstraintPropMatcher.Specified) ? ForConstraintPropMatcher.Matcher.MultiMatchCompound(node.ForConstraint.Value, currentBindings, ctxt) : ((node.ForConstraint.HasValue) || ForConstraintPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 								{
 									currentBindings = state4;
-									foreach (var state5 in ((node.ByUsers != null) && ByUsersPropMatcher.Specified) ? ByUsersPropMatcher.Matcher.MultiMatchCompound(node.ByUsers.Value, currentBindings, ctxt) : ((node.ByUsers != null) || ByUsersPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+									foreach (var state5 in ((node.ByUsers.HasValue) && ByUsersPropMatcher.Specified) ? ByUsersPropMatcher.Matcher.MultiMatchCompound(node.ByUsers.Value, currentBindings, ctxt) : ((node.ByUsers.HasValue) || ByUsersPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 									{
 										currentBindings = state5;
-										foreach (var state6 in ((node.ObjectsLogAccess != null) && ObjectsLogAccessPropMatcher.Specified) ? ObjectsLogAccessPropMatcher.Matcher.MultiMatchCompound(node.ObjectsLogAccess.Value, currentBindings, ctxt) : ((node.ObjectsLogAccess != null) || ObjectsLogAccessPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
+										foreach (var state6 in ((node.ObjectsLogAccess.HasValue) && ObjectsLogAccessPropMatcher.Specified) ? ObjectsLogAccessPropMatcher.Matcher.MultiMatchCompound(node.ObjectsLogAccess.Value, currentBindings, ctxt) : ((node.ObjectsLogAccess.HasValue) || ObjectsLogAccessPropMatcher.Specified) ? [] : MatchResult.SingleElementSequence(currentBindings))
 										{
 											currentBindings = state6;
 											// A yielded result holds the bindings of every

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
@@ -25,10 +24,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r1 = currBs;
-            if (compound is TdQueryCaptureWith _)
+            if (compound is TdQueryCaptureWith __)
             {
                // Index 0 means the options list is matched from its first element.
-               foreach (IMatchResult r2 in OptionsPropMatcher.MultiMatch(0, _.Options, r1, ctxt))
+               foreach (IMatchResult r2 in OptionsPropMatcher.MultiMatch(0, __.Options, r1, ctxt))
                {
                   r1 = r2;
                   yield return r1;
@@ -37,7 +36,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
          }
          /// <summary>
-         /// Writes a readable pattern of the form (TdQueryCaptureWith _: ((@`_.Options`
+         /// Writes a readable pattern of the form (TdQueryCaptureWith _: ((@`__.Options`
          /// :&lt;options pattern&gt;))). The nested matcher writes its own text in place.
          /// </summary>
          public override void GenerateMatchinePattern(StringBuilder builder)
@@ -46,7 +45,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryCaptureWith _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.Options` :");
+            builder.Append("@`__.Options` :");
             OptionsPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -73,12 +72,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingLimit _)
+            if (compound is TdQueryLoggingLimit __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
                // Condition1 is required, so it is always matched and never checked for presence.
-               r = Condition1PropMatcher.MatchCompound((ICompound)_.Condition1);
+               r = Condition1PropMatcher.MatchCompound((ICompound)__.Condition1);
                if (!r.Success)
                {
                   return r;
@@ -86,11 +85,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                _ret = _ret.Combine(r);
                // Same presence rule as in MultiMatchCompound. A present Condition2 against an
                // unspecified pattern fails, and so does the reverse.
-               if (_.Condition2.HasValue && Condition2PropMatcher.Specified)
+               if (__.Condition2.HasValue && Condition2PropMatcher.Specified)
                {
-                  r = Condition2PropMatcher.Matcher.MatchCompound((ICompound)_.Condition2.Value);
+                  r = Condition2PropMatcher.Matcher.MatchCompound((ICompound)__.Condition2.Value);
                }
-               else if (!_.Condition2.HasValue && !Condition2PropMatcher.Specified)
+               else if (!__.Condition2.HasValue && !Condition2PropMatcher.Specified)
                {
                   r = new MatchResult(true);
                }
@@ -120,20 +119,20 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingLimit _)
+            if (compound is TdQueryLoggingLimit __)
             {
-               foreach (IMatchResult r2 in Condition1PropMatcher.MultiMatchCompound((ICompound)_.Condition1, r, ctxt))
+               foreach (IMatchResult r2 in Condition1PropMatcher.MultiMatchCompound((ICompound)__.Condition1, r, ctxt))
                {
                   IEnumerable<IMatchResult> _match;
                   r = r2;
                   // Optional property rule, also used for Match: a present value matches only a
                   // specified pattern, and an absent value matches only an unspecified one. Any
                   // other pairing fails.
-                  if (_.Condition2.HasValue && Condition2PropMatcher.Specified)
+                  if (__.Condition2.HasValue && Condition2PropMatcher.Specified)
                   {
-                     _match = Condition2PropMatcher.Matcher.MultiMatchCompound((ICompound)_.Condition2.Value, r, ctxt);
+                     _match = Condition2PropMatcher.Matcher.MultiMatchCompound((ICompound)__.Condition2.Value, r, ctxt);
                   }
-                  else if (!_.Condition2.HasValue && !Condition2PropMatcher.Specified)
+                  else if (!__.Condition2.HasValue && !Condition2PropMatcher.Specified)
                   {
                      // An absent value that is expected to be absent adds no bindings, so the
                      // incoming result passes through unchanged as the only alternative.
@@ -158,9 +157,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
          }
          /// <summary>
-         /// Each property becomes (@`_.Name` :&lt;sub-pattern&gt;), and properties are joined with
-         /// "&amp;". For example, the result is (TdQueryLoggingLimit _: ((@`_.Condition1`
-         /// :A)&amp;(@`_.Condition2` :B))).
+         /// Each property becomes (@`__.Name` :&lt;sub-pattern&gt;), and properties are joined with
+         /// "&amp;". For example, the result is (TdQueryLoggingLimit _: ((@`__.Condition1`
+         /// :A)&amp;(@`__.Condition2` :B))).
          /// </summary>
          public override void GenerateMatchinePattern(StringBuilder builder)
          {
@@ -168,12 +167,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingLimit _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.Condition1` :");
+            builder.Append("@`__.Condition1` :");
             Condition1PropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append("&");
             builder.Append("(");
-            builder.Append("@`_.Condition2` :");
+            builder.Append("@`__.Condition2` :");
             Condition2PropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -194,11 +193,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingMode _)
+            if (compound is TdQueryLoggingMode __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
-               r = AssignNumberPropMatcher.MatchCompound((ICompound)_.AssignNumber);
+               r = AssignNumberPropMatcher.MatchCompound((ICompound)__.AssignNumber);
                if (!r.Success)
                {
                   return r;
@@ -219,9 +218,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingMode _)
+            if (compound is TdQueryLoggingMode __)
             {
-               foreach (IMatchResult r2 in AssignNumberPropMatcher.MultiMatchCompound((ICompound)_.AssignNumber, r, ctxt))
+               foreach (IMatchResult r2 in AssignNumberPropMatcher.MultiMatchCompound((ICompound)__.AssignNumber, r, ctxt))
                {
                   r = r2;
                   yield return r;
@@ -235,7 +234,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingMode _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.AssignNumber` :");
+            builder.Append("@`__.AssignNumber` :");
             AssignNumberPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -258,23 +257,23 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingOnAllUser _)
+            if (compound is TdQueryLoggingOnAllUser __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
                // A choice matches only when the node holds the same alternative the pattern was
                // built for. A kind mismatch fails before any value is inspected.
-               if (_.AllOrUserName.Kind == AllOrUserNamePropMatcher.Kind)
+               if (__.AllOrUserName.Kind == AllOrUserNamePropMatcher.Kind)
                {
                   // Kind 1 holds an atom and kind 2 a compound, so each is sent to the matching
                   // entry point. Any other kind fails.
-                  if (_.AllOrUserName.Kind == 1)
+                  if (__.AllOrUserName.Kind == 1)
                   {
-                     r = AllOrUserNamePropMatcher.Matcher.MatchAtom(_.AllOrUserName.Value1);
+                     r = AllOrUserNamePropMatcher.Matcher.MatchAtom(__.AllOrUserName.Value1);
                   }
-                  else if (_.AllOrUserName.Kind == 2)
+                  else if (__.AllOrUserName.Kind == 2)
                   {
-                     r = AllOrUserNamePropMatcher.Matcher.MatchCompound((ICompound)_.AllOrUserName.Value2);
+                     r = AllOrUserNamePropMatcher.Matcher.MatchCompound((ICompound)__.AllOrUserName.Value2);
                   }
                   else
                   {
@@ -291,11 +290,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                }
                _ret = _ret.Combine(r);
                // Account follows the optional rule: both present, or both absent, or fail.
-               if (_.Account.HasValue && AccountPropMatcher.Specified)
+               if (__.Account.HasValue && AccountPropMatcher.Specified)
                {
-                  r = AccountPropMatcher.Matcher.MatchCompound((ICompound)_.Account.Value);
+                  r = AccountPropMatcher.Matcher.MatchCompound((ICompound)__.Account.Value);
                }
-               else if (!_.Account.HasValue && !AccountPropMatcher.Specified)
+               else if (!__.Account.HasValue && !AccountPropMatcher.Specified)
                {
                   r = new MatchResult(true);
                }
@@ -319,36 +318,36 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingOnAllUser _)
+            if (compound is TdQueryLoggingOnAllUser __)
             {
-               if (_.AllOrUserName.Kind == AllOrUserNamePropMatcher.Kind)
+               if (__.AllOrUserName.Kind == AllOrUserNamePropMatcher.Kind)
                {
                   IEnumerable<IMatchResult> _match;
-                  if (_.AllOrUserName.Kind == 1)
+                  if (__.AllOrUserName.Kind == 1)
                   {
-                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchAtom(_.AllOrUserName.Value1, r, ctxt);
+                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchAtom(__.AllOrUserName.Value1, r, ctxt);
                   }
                   else
                   {
                      // A kind other than 1 or 2 produces no alternatives at all. It is not treated
                      // as an error.
-                     if (_.AllOrUserName.Kind != 2)
+                     if (__.AllOrUserName.Kind != 2)
                      {
                         yield break;
                      }
 
-                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchCompound((ICompound)_.AllOrUserName.Value2, r, ctxt);
+                     _match = AllOrUserNamePropMatcher.Matcher.MultiMatchCompound((ICompound)__.AllOrUserName.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
                   {
                      r = r2;
                      IEnumerable<IMatchResult> _match_1;
-                     if (_.Account.HasValue && AccountPropMatcher.Specified)
+                     if (__.Account.HasValue && AccountPropMatcher.Specified)
                      {
-                        _match_1 = AccountPropMatcher.Matcher.MultiMatchCompound((ICompound)_.Account.Value, r, ctxt);
+                        _match_1 = AccountPropMatcher.Matcher.MultiMatchCompound((ICompound)__.Account.Value, r, ctxt);
                      }
-                     else if (!_.Account.HasValue && !AccountPropMatcher.Specified)
+                     else if (!__.Account.HasValue && !AccountPropMatcher.Specified)
                      {
                         _match_1 = (MatchResult.SingleElementSequence(r));
                      }
@@ -380,12 +379,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingOnAllUser _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.AllOrUserName` :");
+            builder.Append("@`__.AllOrUserName` :");
             AllOrUserNamePropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append("&");
             builder.Append("(");
-            builder.Append("@`_.Account` :");
+            builder.Append("@`__.Account` :");
             AccountPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -406,21 +405,21 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingOnAllUserAccount _)
+            if (compound is TdQueryLoggingOnAllUserAccount __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
-               if (_.UserAccounts.Kind == UserAccountsPropMatcher.Kind)
+               if (__.UserAccounts.Kind == UserAccountsPropMatcher.Kind)
                {
                   // Unlike AllOrUserName, both alternatives of UserAccounts are compounds. Only
                   // the value slot read differs by kind.
-                  if (_.UserAccounts.Kind == 1)
+                  if (__.UserAccounts.Kind == 1)
                   {
-                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)_.UserAccounts.Value1);
+                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)__.UserAccounts.Value1);
                   }
-                  else if (_.UserAccounts.Kind == 2)
+                  else if (__.UserAccounts.Kind == 2)
                   {
-                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)_.UserAccounts.Value2);
+                     r = UserAccountsPropMatcher.Matcher.MatchCompound((ICompound)__.UserAccounts.Value2);
                   }
                   else
                   {
@@ -447,24 +446,24 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingOnAllUserAccount _)
+            if (compound is TdQueryLoggingOnAllUserAccount __)
             {
-               if (_.UserAccounts.Kind == UserAccountsPropMatcher.Kind)
+               if (__.UserAccounts.Kind == UserAccountsPropMatcher.Kind)
                {
                   IEnumerable<IMatchResult> _match;
-                  if (_.UserAccounts.Kind == 1)
+                  if (__.UserAccounts.Kind == 1)
                   {
-                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)_.UserAccounts.Value1, r, ctxt);
+                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.UserAccounts.Value1, r, ctxt);
                   }
                   else
                   {
                      // Unknown kinds end the sequence empty, mirroring the failure in Match.
-                     if (_.UserAccounts.Kind != 2)
+                     if (__.UserAccounts.Kind != 2)
                      {
                         yield break;
                      }
 
-                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)_.UserAccounts.Value2, r, ctxt);
+                     _match = UserAccountsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.UserAccounts.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
@@ -483,7 +482,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingOnAllUserAccount _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.UserAccounts` :");
+            builder.Append("@`__.UserAccounts` :");
             UserAccountsPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -504,21 +503,21 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingOnApplName _)
+            if (compound is TdQueryLoggingOnApplName __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
-               if (_.ApplicationNames.Kind == ApplicationNamesPropMatcher.Kind)
+               if (__.ApplicationNames.Kind == ApplicationNamesPropMatcher.Kind)
                {
                   // Both kinds are compound values. The pattern's Kind decides which slot must be
                   // populated.
-                  if (_.ApplicationNames.Kind == 1)
+                  if (__.ApplicationNames.Kind == 1)
                   {
-                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)_.ApplicationNames.Value1);
+                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)__.ApplicationNames.Value1);
                   }
-                  else if (_.ApplicationNames.Kind == 2)
+                  else if (__.ApplicationNames.Kind == 2)
                   {
-                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)_.ApplicationNames.Value2);
+                     r = ApplicationNamesPropMatcher.Matcher.MatchCompound((ICompound)__.ApplicationNames.Value2);
                   }
                   else
                   {
@@ -545,23 +544,23 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingOnApplName _)
+            if (compound is TdQueryLoggingOnApplName __)
             {
-               if (_.ApplicationNames.Kind == ApplicationNamesPropMatcher.Kind)
+               if (__.ApplicationNames.Kind == ApplicationNamesPropMatcher.Kind)
                {
                   IEnumerable<IMatchResult> _match;
-                  if (_.ApplicationNames.Kind == 1)
+                  if (__.ApplicationNames.Kind == 1)
                   {
-                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)_.ApplicationNames.Value1, r, ctxt);
+                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)__.ApplicationNames.Value1, r, ctxt);
                   }
                   else
                   {
-                     if (_.ApplicationNames.Kind != 2)
+                     if (__.ApplicationNames.Kind != 2)
                      {
                         yield break;
                      }
 
-                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)_.ApplicationNames.Value2, r, ctxt);
+                     _match = ApplicationNamesPropMatcher.Matcher.MultiMatchCompound((ICompound)__.ApplicationNames.Value2, r, ctxt);
                   }
 
                   foreach (IMatchResult r2 in _match)
@@ -580,7 +579,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingOnApplName _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.ApplicationNames` :");
+            builder.Append("@`__.ApplicationNames` :");
             ApplicationNamesPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -601,13 +600,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdQueryLoggingOnUserOrDatabase _)
+            if (compound is TdQueryLoggingOnUserOrDatabase __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
                // The sequence matcher starts at index 0, so the pattern is applied to the whole
                // name list.
-               r = UserOrDabataseNamesPropMatcher.Match(0, _.UserOrDabataseNames);
+               r = UserOrDabataseNamesPropMatcher.Match(0, __.UserOrDabataseNames);
                if (!r.Success)
                {
                   return r;
@@ -624,11 +623,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r = currBs;
-            if (compound is TdQueryLoggingOnUserOrDatabase _)
+            if (compound is TdQueryLoggingOnUserOrDatabase __)
             {
                // The sequence matcher may yield several alternatives for one list, for example
                // when the pattern contains variable-length parts. Each one is passed on as is.
-               foreach (IMatchResult r2 in UserOrDabataseNamesPropMatcher.MultiMatch(0, _.UserOrDabataseNames, r, ctxt))
+               foreach (IMatchResult r2 in UserOrDabataseNamesPropMatcher.MultiMatch(0, __.UserOrDabataseNames, r, ctxt))
                {
                   r = r2;
                   yield return r;
@@ -642,7 +641,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdQueryLoggingOnUserOrDatabase _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.UserOrDabataseNames` :");
+            builder.Append("@`__.UserOrDabataseNames` :");
             UserOrDabataseNamesPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");
@@ -672,32 +671,15 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IMatchResult Match(ICompound compound)
          {
             IMatchResult _ret;
-            if (compound is TdReplaceQueryLogging _)
+            if (compound is TdReplaceQueryLogging __)
             {
                IMatchResult r;
                _ret = new MatchResult(true);
-               if (_.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
+               if (__.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
                {
-                  r = WithOptionsPropMatcher.Matcher.MatchCompound((ICompound)_.WithOptions.Value);
+                  r = WithOptionsPropMatcher.Matcher.MatchCompound((ICompound)__.WithOptions.Value);
                }
-               else if (!_.WithOptions.HasValue && !WithOptionsPropMatcher.Specified)
-               {
-                  r = new MatchResult(true);
-               }
-               else
-               {
-                  r = MatchResult.Fail;
-               }
-               if (!r.Success)
-               {
-                  return r;
-               }
-               _ret = _ret.Combine(r);
-               if (_.Mode.HasValue && ModePropMatcher.Specified)
-               {
-                  r = ModePropMatcher.Matcher.MatchCompound((ICompound)_.Mode.Value);
-               }
-               else if (!_.Mode.HasValue && !ModePropMatcher.Specified)
+               else if (!__.WithOptions.HasValue && !WithOptionsPropMatcher.Specified)
                {
                   r = new MatchResult(true);
                }
@@ -710,11 +692,28 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   return r;
                }
                _ret = _ret.Combine(r);
-               if (_.Limit.HasValue && LimitPropMatcher.Specified)
+               if (__.Mode.HasValue && ModePropMatcher.Specified)
                {
-                  r = LimitPropMatcher.Matcher.MatchCompound((ICompound)_.Limit.Value);
+                  r = ModePropMatcher.Matcher.MatchCompound((ICompound)__.Mode.Value);
                }
-               else if (!_.Limit.HasValue && !LimitPropMatcher.Specified)
+               else if (!__.Mode.HasValue && !ModePropMatcher.Specified)
+               {
+                  r = new MatchResult(true);
+               }
+               else
+               {
+                  r = MatchResult.Fail;
+               }
+               if (!r.Success)
+               {
+                  return r;
+               }
+               _ret = _ret.Combine(r);
+               if (__.Limit.HasValue && LimitPropMatcher.Specified)
+               {
+                  r = LimitPropMatcher.Matcher.MatchCompound((ICompound)__.Limit.Value);
+               }
+               else if (!__.Limit.HasValue && !LimitPropMatcher.Specified)
                {
                   r = new MatchResult(true);
                }
@@ -728,7 +727,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                }
                _ret = _ret.Combine(r);
                // On is not optional, so no presence check applies.
-               r = OnPropMatcher.MatchCompound((ICompound)_.On);
+               r = OnPropMatcher.MatchCompound((ICompound)__.On);
                if (!r.Success)
                {
                   return r;
@@ -750,18 +749,18 @@ namespace Miberia.T12Data.Sql.Ast.AMG
          public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
          {
             IMatchResult r2 = currBs;
-            if (compound is TdReplaceQueryLogging _)
+            if (compound is TdReplaceQueryLogging __)
             {
                IEnumerable<IMatchResult> _match;
-               if (_.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
+               if (__.WithOptions.HasValue && WithOptionsPropMatcher.Specified)
                {
-                  _match = WithOptionsPropMatcher.Matcher.MultiMatchCompound((ICompound)_.WithOptions.Value, r2, ctxt);
+                  _match = WithOptionsPropMatcher.Matcher.MultiMatchCompound((ICompound)__.WithOptions.Value, r2, ctxt);
                }
                else
                {
                   // Reached when at least one side is absent. It fails unless both are absent,
                   // which is the same rule as elsewhere written in a different form.
-                  if (_.WithOptions.HasValue || WithOptionsPropMatcher.Specified)
+                  if (__.WithOptions.HasValue || WithOptionsPropMatcher.Specified)
                   {
                      yield break;
                   }
@@ -773,11 +772,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                {
                   r2 = r3;
                   IEnumerable<IMatchResult> _match_1;
-                  if (_.Mode.HasValue && ModePropMatcher.Specified)
+                  if (__.Mode.HasValue && ModePropMatcher.Specified)
                   {
-                     _match_1 = ModePropMatcher.Matcher.MultiMatchCompound((ICompound)_.Mode.Value, r2, ctxt);
+                     _match_1 = ModePropMatcher.Matcher.MultiMatchCompound((ICompound)__.Mode.Value, r2, ctxt);
                   }
-                  else if (!_.Mode.HasValue && !ModePropMatcher.Specified)
+                  else if (!__.Mode.HasValue && !ModePropMatcher.Specified)
                   {
                      _match_1 = (MatchResult.SingleElementSequence(r2));
                   }
@@ -792,11 +791,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                   {
                      r2 = r4;
                      IEnumerable<IMatchResult> _match_2;
-                     if (_.Limit.HasValue && LimitPropMatcher.Specified)
+                     if (__.Limit.HasValue && LimitPropMatcher.Specified)
                      {
-                        _match_2 = LimitPropMatcher.Matcher.MultiMatchCompound((ICompound)_.Limit.Value, r2, ctxt);
+                        _match_2 = LimitPropMatcher.Matcher.MultiMatchCompound((ICompound)__.Limit.Value, r2, ctxt);
                      }
-                     else if (!_.Limit.HasValue && !LimitPropMatcher.Specified)
+                     else if (!__.Limit.HasValue && !LimitPropMatcher.Specified)
                      {
                         _match_2 = (MatchResult.SingleElementSequence(r2));
                      }
@@ -813,7 +812,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                         r2 = r5;
                         // On is required and is always matched last. Any bindings it adds sit on
                         // top of those from the optional properties.
-                        foreach (IMatchResult r3_2 in OnPropMatcher.MultiMatchCompound((ICompound)_.On, r2, ctxt))
+                        foreach (IMatchResult r3_2 in OnPropMatcher.MultiMatchCompound((ICompound)__.On, r2, ctxt))
                         {
                            r2 = r3_2;
                            yield return r2;
@@ -834,22 +833,22 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             builder.Append("TdReplaceQueryLogging _");
             builder.Append(": (");
             builder.Append("(");
-            builder.Append("@`_.WithOptions` :");
+            builder.Append("@`__.WithOptions` :");
             WithOptionsPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append("&");
             builder.Append("(");
-            builder.Append("@`_.Mode` :");
+            builder.Append("@`__.Mode` :");
             ModePropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append("&");
             builder.Append("(");
-            builder.Append("@`_.Limit` :");
+            builder.Append("@`__.Limit` :");
             LimitPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append("&");
             builder.Append("(");
-            builder.Append("@`_.On` :");
+            builder.Append("@`__.On` :");
             OnPropMatcher.GenerateMatchinePattern(builder);
             builder.Append(")");
             builder.Append(")");

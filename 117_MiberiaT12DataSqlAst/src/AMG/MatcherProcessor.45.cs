@@ -3,9 +3,7 @@ using Zenletia.Common.AST;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Miberia.AnsiSql.AST.SqlDdl.DatabaseObjects;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SqlDdl.DatabaseState;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

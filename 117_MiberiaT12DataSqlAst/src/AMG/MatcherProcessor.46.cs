@@ -379,9 +379,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG{
 		// The Not choice is checked before the alias, following the order of the machine pattern.
 		// The first failing step returns its own failed result, not a combined one.
 		if (c.Not.Kind==this.NotPropMatcher.Kind) {
-			if (c.Not.Kind == TdNotEqNotKind.Value1) {
+			if (c.Not.Kind == ChoiceKind.Value1) {
 				aux = NotPropMatcher.Matcher.MatchAtom(c.Not.Value1);
-			} else if (c.Not.Kind == TdNotEqNotKind.Value2) {
+			} else if (c.Not.Kind == ChoiceKind.Value2) {
 				aux = NotPropMatcher.Matcher.MatchAtom(c.Not.Value2);
 			} else {
 				aux = MatchResult.Fail;
@@ -431,9 +431,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG{
 				// not depend on which left result is current, so leaving the loop ends the whole
 				// sequence with no results.
 				if (c.Not.Kind==this.NotPropMatcher.Kind) {
-					if (c.Not.Kind == TdNotEqNotKind.Value1) {
+					if (c.Not.Kind == ChoiceKind.Value1) {
 						o = NotPropMatcher.Matcher.MultiMatchAtom(c.Not.Value1, bs, ctxt);
-					} else if (c.Not.Kind == TdNotEqNotKind.Value2) {
+					} else if (c.Not.Kind == ChoiceKind.Value2) {
 						o = NotPropMatcher.Matcher.MultiMatchAtom(c.Not.Value2, bs, ctxt);
 					} else {
 						// A kind other than Value1 or Value2 has no atom to match. Leaving the

@@ -8,16 +8,6 @@ using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-    using SnowFlake.Common.Script.Ast.Statements;
-    using SnowFlake.Common.Script.Ast.Expressions.Terminals;	
-	using SnowFlake.Common.Script.Ast.Names;
-	using SnowFlake.Common.Script.Ast.Expressions;
-	using SnowFlake.Common.Script.Ast.Expressions.Arithmetic;
-	using SnowFlake.Common.Script.Ast.Expressions.Booleans;
-	using SnowFlake.Common.Script.Ast.Statements.DDL;
-	using SnowFlake.Common.Script.Ast.Statements.DML;
-	using SnowFlake.Common.Script.Ast.Statements.DML.Exec;
-	using SnowFlake.Common.Script.Ast.Expressions.Literals;
 
     using Miberia.Assessment.AssessmentMode;
     using Miberia.AnsiSql.AST.AMG;

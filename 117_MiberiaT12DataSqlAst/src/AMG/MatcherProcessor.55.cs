@@ -8,7 +8,6 @@ namespace Miberia.T12Data.Sql.Ast.AMG
     /// <summary>
     /// Represents a pattern-based AST matcher processor
     /// </summary>
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

@@ -5,10 +5,10 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
                 public partial class TdCharacterStringLiteralMatcher : BaseTypeMatcher
@@ -35,12 +35,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 // present, so the inner pattern decides; both absent, which
                                 // succeeds with nothing bound; or present on one side only, which
                                 // fails.
-                                if ((matchingValue.CharacterSet != null) && (CharacterSetPropMatcher.Specified))
+                                if ((matchingValue.CharacterSet.HasValue) && (CharacterSetPropMatcher.Specified))
                                 {
                                     matchResult = CharacterSetPropMatcher.Matcher.MatchAtom(
-                                       ((TdCharacterType)(matchingValue.CharacterSet.Value)));
+                                       ((TdCharacterSetKeyword)(matchingValue.CharacterSet.Value)));
                                 }
-                                else if ((matchingValue.CharacterSet == null) && (!CharacterSetPropMatcher.Specified))
+                                else if (!(matchingValue.CharacterSet.HasValue) && (!CharacterSetPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -96,13 +96,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 IEnumerable<IMatchResult> mrs;
-                                if ((matchingValue.CharacterSet != null) && (CharacterSetPropMatcher.Specified))
+                                if ((matchingValue.CharacterSet.HasValue) && (CharacterSetPropMatcher.Specified))
                                 {
                                     mrs = CharacterSetPropMatcher.Matcher.MultiMatchAtom(
-                                        ((TdCharacterType)(matchingValue.CharacterSet.Value)),
+                                        ((TdCharacterSetKeyword)(matchingValue.CharacterSet.Value)),
                                          result, ctxt);
                                 }
-                                else if ((matchingValue.CharacterSet == null) && (!CharacterSetPropMatcher.Specified))
+                                else if (!(matchingValue.CharacterSet.HasValue) && (!CharacterSetPropMatcher.Specified))
                                 {
                                     mrs = MatchResult.SingleElementSequence(result);
                                 }
@@ -321,12 +321,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 IMatchResult matchResult;
                                 // Summary is a boolean option: it is matched as an atom only when
                                 // both node and pattern have it.
-                                if ((matchingValue.Summary != null) && (SummaryPropMatcher.Specified))
+                                if ((matchingValue.Summary.HasValue) && (SummaryPropMatcher.Specified))
                                 {
                                     matchResult = SummaryPropMatcher.Matcher.MatchAtom(
-                                       ((bool)(matchingValue.Summary.Value)));
+                                       ((TdKeyword)(matchingValue.Summary.Value)));
                                 }
-                                else if ((matchingValue.Summary == null) && (!SummaryPropMatcher.Specified))
+                                else if (!(matchingValue.Summary.HasValue) && (!SummaryPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -352,12 +352,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                                 result = result.Combine(matchResult);
 
-                                if ((matchingValue.CollectUsing != null) && (CollectUsingPropMatcher.Specified))
+                                if ((matchingValue.CollectUsing.HasValue) && (CollectUsingPropMatcher.Specified))
                                 {
                                     matchResult = CollectUsingPropMatcher.Matcher.MatchCompound(
                                        ((Zenletia.Common.AST.ICompound)(matchingValue.CollectUsing.Value)));
                                 }
-                                else if ((matchingValue.CollectUsing == null) && (!CollectUsingPropMatcher.Specified))
+                                else if (!(matchingValue.CollectUsing.HasValue) && (!CollectUsingPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -407,12 +407,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                                 result = result.Combine(matchResult);
 
-                                if ((matchingValue.FromOption != null) && (FromOptionPropMatcher.Specified))
+                                if ((matchingValue.FromOption.HasValue) && (FromOptionPropMatcher.Specified))
                                 {
                                     matchResult = FromOptionPropMatcher.Matcher.MatchCompound(
                                        ((Zenletia.Common.AST.ICompound)(matchingValue.FromOption.Value)));
                                 }
-                                else if ((matchingValue.FromOption == null) && (!FromOptionPropMatcher.Specified))
+                                else if (!(matchingValue.FromOption.HasValue) && (!FromOptionPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -452,13 +452,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 IEnumerable<IMatchResult> mrs;
-                                if ((matchingValue.Summary != null) && (SummaryPropMatcher.Specified))
+                                if ((matchingValue.Summary.HasValue) && (SummaryPropMatcher.Specified))
                                 {
                                     mrs = SummaryPropMatcher.Matcher.MultiMatchAtom(
-                                        ((bool)(matchingValue.Summary.Value)),
+                                        ((TdKeyword)(matchingValue.Summary.Value)),
                                          result, ctxt);
                                 }
-                                else if ((matchingValue.Summary == null) && (!SummaryPropMatcher.Specified))
+                                else if (!(matchingValue.Summary.HasValue) && (!SummaryPropMatcher.Specified))
                                 {
                                     mrs = MatchResult.SingleElementSequence(result);
                                 }
@@ -477,13 +477,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                     {
                                         result = mr1;
                                         IEnumerable<IMatchResult> mrs2;
-                                        if ((matchingValue.CollectUsing != null) && (CollectUsingPropMatcher.Specified))
+                                        if ((matchingValue.CollectUsing.HasValue) && (CollectUsingPropMatcher.Specified))
                                         {
                                             mrs2 = CollectUsingPropMatcher.Matcher.MultiMatchCompound(
                                                ((Zenletia.Common.AST.ICompound)(matchingValue.CollectUsing.Value)),
                                                 result, ctxt);
                                         }
-                                        else if ((matchingValue.CollectUsing == null) && (!CollectUsingPropMatcher.Specified))
+                                        else if (!(matchingValue.CollectUsing.HasValue) && (!CollectUsingPropMatcher.Specified))
                                         {
                                             mrs2 = MatchResult.SingleElementSequence(result);
                                         }
@@ -516,13 +516,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                                     {
                                                         result = mr6;
                                                         IEnumerable<IMatchResult> mrs7;
-                                                        if ((matchingValue.FromOption != null) && (FromOptionPropMatcher.Specified))
+                                                        if ((matchingValue.FromOption.HasValue) && (FromOptionPropMatcher.Specified))
                                                         {
                                                             mrs7 = FromOptionPropMatcher.Matcher.MultiMatchCompound(
                                                                ((Zenletia.Common.AST.ICompound)(matchingValue.FromOption.Value)),
                                                                 result, ctxt);
                                                         }
-                                                        else if ((matchingValue.FromOption == null) && (!FromOptionPropMatcher.Specified))
+                                                        else if (!(matchingValue.FromOption.HasValue) && (!FromOptionPropMatcher.Specified))
                                                         {
                                                             mrs7 = MatchResult.SingleElementSequence(result);
                                                         }
@@ -707,12 +707,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                                 result = new MatchResult(true);
                                 IMatchResult matchResult;
-                                if ((matchingValue.Aas != null) && (AasPropMatcher.Specified))
+                                if ((matchingValue.Aas.HasValue) && (AasPropMatcher.Specified))
                                 {
                                     matchResult = AasPropMatcher.Matcher.MatchAtom(
-                                       ((bool)(matchingValue.Aas.Value)));
+                                       ((SqlKeyword)(matchingValue.Aas.Value)));
                                 }
-                                else if ((matchingValue.Aas == null) && (!AasPropMatcher.Specified))
+                                else if (!(matchingValue.Aas.HasValue) && (!AasPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -761,13 +761,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
 
                                 IEnumerable<IMatchResult> mrs;
-                                if ((matchingValue.Aas != null) && (AasPropMatcher.Specified))
+                                if ((matchingValue.Aas.HasValue) && (AasPropMatcher.Specified))
                                 {
                                     mrs = AasPropMatcher.Matcher.MultiMatchAtom(
-                                        ((bool)(matchingValue.Aas.Value)),
+                                        ((SqlKeyword)(matchingValue.Aas.Value)),
                                          result, ctxt);
                                 }
-                                else if ((matchingValue.Aas == null) && (!AasPropMatcher.Specified))
+                                else if (!(matchingValue.Aas.HasValue) && (!AasPropMatcher.Specified))
                                 {
                                     mrs = MatchResult.SingleElementSequence(result);
                                 }
@@ -848,12 +848,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 
                                 // AsStatistic uses the same presence rule as other options: both
                                 // present, both absent, or fail.
-                                if ((matchingValue.AsStatistic != null) && (AsStatisticPropMatcher.Specified))
+                                if ((matchingValue.AsStatistic.HasValue) && (AsStatisticPropMatcher.Specified))
                                 {
                                     matchResult = AsStatisticPropMatcher.Matcher.MatchCompound(
                                        ((Zenletia.Common.AST.ICompound)(matchingValue.AsStatistic.Value)));
                                 }
-                                else if ((matchingValue.AsStatistic == null) && (!AsStatisticPropMatcher.Specified))
+                                else if (!(matchingValue.AsStatistic.HasValue) && (!AsStatisticPropMatcher.Specified))
                                 {
                                     matchResult = new MatchResult(true);
                                 }
@@ -896,13 +896,13 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                                 {
                                     result = mr0;
                                     IEnumerable<IMatchResult> mrs1;
-                                    if ((matchingValue.AsStatistic != null) && (AsStatisticPropMatcher.Specified))
+                                    if ((matchingValue.AsStatistic.HasValue) && (AsStatisticPropMatcher.Specified))
                                     {
                                         mrs1 = AsStatisticPropMatcher.Matcher.MultiMatchCompound(
                                            ((Zenletia.Common.AST.ICompound)(matchingValue.AsStatistic.Value)),
                                             result, ctxt);
                                     }
-                                    else if ((matchingValue.AsStatistic == null) && (!AsStatisticPropMatcher.Specified))
+                                    else if (!(matchingValue.AsStatistic.HasValue) && (!AsStatisticPropMatcher.Specified))
                                     {
                                         mrs1 = MatchResult.SingleElementSequence(result);
                                     }

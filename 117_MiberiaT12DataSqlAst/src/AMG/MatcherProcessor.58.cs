@@ -1,6 +1,5 @@
 using System.CodeDom;
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Transformations;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
@@ -21,7 +20,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 				// so the inner matcher extends the alternative currently being explored, not the
 				// caller's starting state.
 				IMatchResult bt = currBs;
-				if (compound is Miberia.T12Data.Sql.Ast.AMG.TdCollectUsingSampleOption)
+				if (compound is Miberia.T12Data.Sql.Ast.TdCollectUsingSampleOption)
 				{
 					TdCollectUsingSampleOption c = (TdCollectUsingSampleOption)compound;
 					IEnumerable<IMatchResult> by;
@@ -621,8 +620,8 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 		public class  TdColumnPartitionMatcher : BaseTypeMatcher 
 		{
 			OptionMatcher AllButPropMatcher;
-			ISeqMatcher<Miberia.T12Data.Sql.Ast.AMG.TdColumnPartitionDefinition> TColumnPartitionDefinitionsPropMatcher;
-			public TdColumnPartitionMatcher(OptionMatcher AllButPropMatcher,ISeqMatcher<Miberia.T12Data.Sql.Ast.AMG.TdColumnPartitionDefinition> TColumnPartitionDefinitionsPropMatcher) 
+			ISeqMatcher<Miberia.T12Data.Sql.Ast.TdColumnPartitionDefinition> TColumnPartitionDefinitionsPropMatcher;
+			public TdColumnPartitionMatcher(OptionMatcher AllButPropMatcher,ISeqMatcher<Miberia.T12Data.Sql.Ast.TdColumnPartitionDefinition> TColumnPartitionDefinitionsPropMatcher) 
 			{
 				this.AllButPropMatcher = AllButPropMatcher;
 				this.TColumnPartitionDefinitionsPropMatcher = TColumnPartitionDefinitionsPropMatcher;

@@ -1,11 +1,8 @@
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.MatchingExtensions;
     using System.Diagnostics.CodeAnalysis;
-    using System.Collections.Immutable;
     using System.Linq;
     using System.Text;
     using System.Collections.Generic;

@@ -24,12 +24,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 // has the value and the pattern specifies it, the inner matcher decides. If both
                 // are absent, the property matches. If only one side has it, the property fails.
                 // So an unspecified pattern never matches a node that carries the token.
-                if (((@object.Index != null) 
+                if (((@object.Index.HasValue) 
                             && this.IndexPropMatcher.Specified))
                 {
                     localResult = this.IndexPropMatcher.Matcher.MatchAtom(@object.Index.Value);
                 }
-                else if (((@object.Index == null) 
+                else if ((!(@object.Index.HasValue) 
                             && (this.IndexPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -47,12 +47,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 // Combine folds this property's result into the running one. Results from earlier
                 // properties are kept, and every property adds to the same result.
                 result = result.Combine(localResult);
-                if (((@object.IndexName != null) 
+                if (((@object.IndexName.HasValue) 
                             && this.IndexNamePropMatcher.Specified))
                 {
                     localResult = this.IndexNamePropMatcher.Matcher.MatchCompound(@object.IndexName.Value);
                 }
-                else if (((@object.IndexName == null) 
+                else if ((!(@object.IndexName.HasValue) 
                             && (this.IndexNamePropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -74,12 +74,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     return localResult;
                 }
                 result = result.Combine(localResult);
-                if (((@object.Comma != null) 
+                if (((@object.Comma.HasValue) 
                             && this.CommaPropMatcher.Specified))
                 {
                     localResult = this.CommaPropMatcher.Matcher.MatchAtom(@object.Comma.Value);
                 }
-                else if (((@object.Comma == null) 
+                else if ((!(@object.Comma.HasValue) 
                             && (this.CommaPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -113,14 +113,14 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
             {
                 TdPrimaryAMP @object = ((TdPrimaryAMP)(compound));
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults;
-                if (((@object.Index != null) 
+                if (((@object.Index.HasValue) 
                             && this.IndexPropMatcher.Specified))
                 {
                     // The index property's alternatives are produced lazily. Later properties see
                     // only the bindings carried by the current alternative.
                     localResults = this.IndexPropMatcher.Matcher.MultiMatchAtom(@object.Index.Value, result, ctxt);
                 }
-                else if ((@object.Index == null) 
+                else if (!(@object.Index.HasValue) 
                             && (this.IndexPropMatcher.Specified == false))
                 {
                     // Both absent: pass the incoming result through unchanged as one alternative,
@@ -136,12 +136,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 {
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults1;
                     result = iterator;
-                    if (((@object.IndexName != null) 
+                    if (((@object.IndexName.HasValue) 
                                 && this.IndexNamePropMatcher.Specified))
                     {
                         localResults1 = this.IndexNamePropMatcher.Matcher.MultiMatchCompound(@object.IndexName.Value, result, ctxt);
                     }
-                    else if ((@object.IndexName == null) 
+                    else if (!(@object.IndexName.HasValue) 
                                 && (this.IndexNamePropMatcher.Specified == false))
                     {
                         localResults1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -161,12 +161,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                         foreach (Zenletia.Common.Tools.Matching.IMatchResult iterator2 in this.IndexColumnsPropMatcher.MultiMatchCompound(@object.IndexColumns, result, ctxt))
                         {
                             result = iterator2;
-                            if (((@object.Comma != null) 
+                            if (((@object.Comma.HasValue) 
                                         && this.CommaPropMatcher.Specified))
                             {
                                 localResults2 = this.CommaPropMatcher.Matcher.MultiMatchAtom(@object.Comma.Value, result, ctxt);
                             }
-                            else if ((@object.Comma == null) 
+                            else if (!(@object.Comma.HasValue) 
                                         && (this.CommaPropMatcher.Specified == false))
                             {
                                 localResults2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -265,12 +265,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 Zenletia.Common.Tools.Matching.IMatchResult localResult;
                 // Unique is optional: a node with Unique set matches only a pattern that specifies
                 // it, and the other way round.
-                if (((@object.Unique != null) 
+                if (((@object.Unique.HasValue) 
                             && this.UniquePropMatcher.Specified))
                 {
                     localResult = this.UniquePropMatcher.Matcher.MatchAtom(@object.Unique.Value);
                 }
-                else if (((@object.Unique == null) 
+                else if ((!(@object.Unique.HasValue) 
                             && (this.UniquePropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -284,12 +284,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     return localResult;
                 }
                 result = result.Combine(localResult);
-                if (((@object.IndexName != null) 
+                if (((@object.IndexName.HasValue) 
                             && this.IndexNamePropMatcher.Specified))
                 {
                     localResult = this.IndexNamePropMatcher.Matcher.MatchCompound(@object.IndexName.Value);
                 }
-                else if (((@object.IndexName == null) 
+                else if ((!(@object.IndexName.HasValue) 
                             && (this.IndexNamePropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -309,12 +309,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     return localResult;
                 }
                 result = result.Combine(localResult);
-                if (((@object.Comma != null) 
+                if (((@object.Comma.HasValue) 
                             && this.CommaPropMatcher.Specified))
                 {
                     localResult = this.CommaPropMatcher.Matcher.MatchAtom(@object.Comma.Value);
                 }
-                else if (((@object.Comma == null) 
+                else if ((!(@object.Comma.HasValue) 
                             && (this.CommaPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -344,12 +344,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
             {
                 TdPrimaryIndex @object = ((TdPrimaryIndex)(compound));
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults;
-                if (((@object.Unique != null) 
+                if (((@object.Unique.HasValue) 
                             && this.UniquePropMatcher.Specified))
                 {
                     localResults = this.UniquePropMatcher.Matcher.MultiMatchAtom(@object.Unique.Value, result, ctxt);
                 }
-                else if ((@object.Unique == null) 
+                else if (!(@object.Unique.HasValue) 
                             && (this.UniquePropMatcher.Specified == false))
                 {
                     localResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -363,12 +363,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 {
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults1;
                     result = iterator;
-                    if (((@object.IndexName != null) 
+                    if (((@object.IndexName.HasValue) 
                                 && this.IndexNamePropMatcher.Specified))
                     {
                         localResults1 = this.IndexNamePropMatcher.Matcher.MultiMatchCompound(@object.IndexName.Value, result, ctxt);
                     }
-                    else if ((@object.IndexName == null) 
+                    else if (!(@object.IndexName.HasValue) 
                                 && (this.IndexNamePropMatcher.Specified == false))
                     {
                         localResults1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -386,12 +386,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                         foreach (Zenletia.Common.Tools.Matching.IMatchResult iterator2 in this.IndexColumnsPropMatcher.MultiMatchCompound(@object.IndexColumns, result, ctxt))
                         {
                             result = iterator2;
-                            if (((@object.Comma != null) 
+                            if (((@object.Comma.HasValue) 
                                         && this.CommaPropMatcher.Specified))
                             {
                                 localResults2 = this.CommaPropMatcher.Matcher.MultiMatchAtom(@object.Comma.Value, result, ctxt);
                             }
-                            else if ((@object.Comma == null) 
+                            else if (!(@object.Comma.HasValue) 
                                         && (this.CommaPropMatcher.Specified == false))
                             {
                                 localResults2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -469,12 +469,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 TdPrimaryTimeIndex @object = ((TdPrimaryTimeIndex)(compound));
                 Zenletia.Common.Tools.Matching.IMatchResult result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                 Zenletia.Common.Tools.Matching.IMatchResult localResult;
-                if (((@object.Name != null) 
+                if (((@object.Name.HasValue) 
                             && this.NamePropMatcher.Specified))
                 {
                     localResult = this.NamePropMatcher.Matcher.MatchCompound(@object.Name.Value);
                 }
-                else if (((@object.Name == null) 
+                else if ((!(@object.Name.HasValue) 
                             && (this.NamePropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -512,12 +512,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
             {
                 TdPrimaryTimeIndex @object = ((TdPrimaryTimeIndex)(compound));
                 System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults;
-                if (((@object.Name != null) 
+                if (((@object.Name.HasValue) 
                             && this.NamePropMatcher.Specified))
                 {
                     localResults = this.NamePropMatcher.Matcher.MultiMatchCompound(@object.Name.Value, result, ctxt);
                 }
-                else if ((@object.Name == null) 
+                else if (!(@object.Name.HasValue) 
                             && (this.NamePropMatcher.Specified == false))
                 {
                     localResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -728,12 +728,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 result = result.Combine(localResult);
                 // Lpar, SeqMaximum and Rpar each follow the present-and-specified, both-absent or
                 // fail rule.
-                if (((@object.Lpar != null) 
+                if (((@object.Lpar.HasValue) 
                             && this.LparPropMatcher.Specified))
                 {
                     localResult = this.LparPropMatcher.Matcher.MatchAtom(@object.Lpar.Value);
                 }
-                else if (((@object.Lpar == null) 
+                else if ((!(@object.Lpar.HasValue) 
                             && (this.LparPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -747,12 +747,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     return localResult;
                 }
                 result = result.Combine(localResult);
-                if (((@object.SeqMaximum != null) 
+                if (((@object.SeqMaximum.HasValue) 
                             && this.SeqMaximumPropMatcher.Specified))
                 {
                     localResult = this.SeqMaximumPropMatcher.Matcher.MatchCompound(@object.SeqMaximum.Value);
                 }
-                else if (((@object.SeqMaximum == null) 
+                else if ((!(@object.SeqMaximum.HasValue) 
                             && (this.SeqMaximumPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -766,12 +766,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     return localResult;
                 }
                 result = result.Combine(localResult);
-                if (((@object.Rpar != null) 
+                if (((@object.Rpar.HasValue) 
                             && this.RparPropMatcher.Specified))
                 {
                     localResult = this.RparPropMatcher.Matcher.MatchAtom(@object.Rpar.Value);
                 }
-                else if (((@object.Rpar == null) 
+                else if ((!(@object.Rpar.HasValue) 
                             && (this.RparPropMatcher.Specified == false)))
                 {
                     localResult = new Zenletia.Common.Tools.Matching.MatchResult(true);
@@ -804,12 +804,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                 {
                     System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults;
                     result = iterator;
-                    if (((@object.Lpar != null) 
+                    if (((@object.Lpar.HasValue) 
                                 && this.LparPropMatcher.Specified))
                     {
                         localResults = this.LparPropMatcher.Matcher.MultiMatchAtom(@object.Lpar.Value, result, ctxt);
                     }
-                    else if ((@object.Lpar == null) 
+                    else if (!(@object.Lpar.HasValue) 
                                 && (this.LparPropMatcher.Specified == false))
                     {
                         localResults = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -824,12 +824,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults1;
                         result = iterator1;
-                        if (((@object.SeqMaximum != null) 
+                        if (((@object.SeqMaximum.HasValue) 
                                     && this.SeqMaximumPropMatcher.Specified))
                         {
                             localResults1 = this.SeqMaximumPropMatcher.Matcher.MultiMatchCompound(@object.SeqMaximum.Value, result, ctxt);
                         }
-                        else if ((@object.SeqMaximum == null) 
+                        else if (!(@object.SeqMaximum.HasValue) 
                                     && (this.SeqMaximumPropMatcher.Specified == false))
                         {
                             localResults1 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);
@@ -843,12 +843,12 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
                         {
                             System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> localResults2;
                             result = iterator2;
-                            if (((@object.Rpar != null) 
+                            if (((@object.Rpar.HasValue) 
                                         && this.RparPropMatcher.Specified))
                             {
                                 localResults2 = this.RparPropMatcher.Matcher.MultiMatchAtom(@object.Rpar.Value, result, ctxt);
                             }
-                            else if ((@object.Rpar == null) 
+                            else if (!(@object.Rpar.HasValue) 
                                         && (this.RparPropMatcher.Specified == false))
                             {
                                 localResults2 = Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(result);

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.T12Data.Sql.Ast;
-using static Zenletia.Common.Tools.Matching.CustomMatcher;
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

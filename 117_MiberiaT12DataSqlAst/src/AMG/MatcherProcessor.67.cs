@@ -4,11 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using AnsiSql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public partial class TdLockingKeywordMatcher : BaseTypeMatcher

@@ -4,12 +4,7 @@ using System.Text;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Rewriting;
 using Zenletia.Common.AST;
-using Parser = Zenletia.Common.Parser;
-using ParserConstants = Zenletia.Common.ParserConstants;
-using static Zenletia.Common.Tools.Matching.MatchingUtils;
-using Zenletia.Common.Grammars;
 using Miberia.AnsiSql.AST;
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

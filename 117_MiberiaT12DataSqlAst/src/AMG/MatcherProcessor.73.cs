@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.T12Data.Sql.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.T12Data.Sql.Ast.AMG {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor {
 		public class TdPeriodDiffFunctionExprMatcher: BaseTypeMatcher {
 			private IMatcher LeftPeriodVariableExprPropMatcher;
@@ -165,9 +164,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
 					// An Aas value matches only when the pattern specifies one. A missing value
 					// matches only when the pattern leaves it unspecified. A present value with no
 					// pattern, or a pattern with no value, fails.
-					if (TdPivotInItem.Aas is not null && this.AasPropMatcher.Specified)
+					if (TdPivotInItem.Aas.HasValue && this.AasPropMatcher.Specified)
 						res = this.AasPropMatcher.Matcher.MatchCompound(TdPivotInItem.Aas.Value);
-					else if (TdPivotInItem.Aas is null && !this.AasPropMatcher.Specified)
+					else if (!TdPivotInItem.Aas.HasValue && !this.AasPropMatcher.Specified)
 						res = new MatchResult(true);
 					else
 						res = MatchResult.Fail;
@@ -188,9 +187,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG {
 						// Applies the same presence rule as Match. The mismatch case does not
 						// depend on res1, so break ends the outer loop and the method yields
 						// nothing at all, not just for this Exprs result.
-						if (TdPivotInItem.Aas is not null && this.AasPropMatcher.Specified)
+						if (TdPivotInItem.Aas.HasValue && this.AasPropMatcher.Specified)
 							resopAas = this.AasPropMatcher.Matcher.MultiMatchCompound(TdPivotInItem.Aas.Value, newBs, ctxt);
-						else if (TdPivotInItem.Aas is null && !this.AasPropMatcher.Specified)
+						else if (!TdPivotInItem.Aas.HasValue && !this.AasPropMatcher.Specified)
 							resopAas = MatchResult.SingleElementSequence(newBs);
 						else break;
 						foreach (IMatchResult res2 in resopAas) {

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
-using static Miberia.T12Data.Sql.Ast.T12DataAst;
 using System.Text;
 using System.Linq;
 

@@ -4,10 +4,6 @@ namespace Miberia.T12Data.Sql.Ast.AMG
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Matching;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.Common;
-    using Zenletia.Common.Tools.Matching.Extractor;
-    using global::System.Diagnostics.CodeAnalysis;
-    using global::System.Linq.Expressions;
     using global::System.Linq;
     using global::System.Collections.Immutable;
     using global::System.Reflection;
@@ -29,9 +25,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 // cd holds the bindings built up so far. It is overwritten at each level before
                 // that level is used, so each branch starts from the result of its parent loop.
                 IMatchResult cd = currBs;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdHelpStatisticsQcd))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdHelpStatisticsQcd))
                 {
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdHelpStatisticsQcd c = ((global::Miberia.T12Data.Sql.Ast.AMG.TdHelpStatisticsQcd)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdHelpStatisticsQcd c = ((global::Miberia.T12Data.Sql.Ast.TdHelpStatisticsQcd)(compound));
                     IEnumerable<IMatchResult> cm;
                     // An optional part matches in two cases: the node has the value and the
                     // pattern specifies it, or neither has it. If only one side has it, the match
@@ -238,10 +234,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult d;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdSampleId))
                 {
                     IMatchResult e;
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId l = ((global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdSampleId l = ((global::Miberia.T12Data.Sql.Ast.TdSampleId)(compound));
                     // The match starts from an empty success, so a node whose parts add no
                     // bindings still matches.
                     d = new MatchResult(true);
@@ -290,9 +286,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult l = currBs;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdSampleId))
                 {
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId c = ((global::Miberia.T12Data.Sql.Ast.AMG.TdSampleId)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdSampleId c = ((global::Miberia.T12Data.Sql.Ast.TdSampleId)(compound));
                     IEnumerable<IMatchResult> @as;
                     if ((c.SampleId.HasValue && SampleIdPropMatcher.Specified))
                     {
@@ -379,10 +375,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult d;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdShowStatistics))
                 {
                     IMatchResult e;
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics l = ((global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdShowStatistics l = ((global::Miberia.T12Data.Sql.Ast.TdShowStatistics)(compound));
                     d = new MatchResult(true);
                     if ((l.InXmlOption.HasValue && InXmlOptionPropMatcher.Specified))
                     {
@@ -502,9 +498,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 IMatchResult cd = currBs;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdShowStatistics))
                 {
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics c = ((global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatistics)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdShowStatistics c = ((global::Miberia.T12Data.Sql.Ast.TdShowStatistics)(compound));
                     IEnumerable<IMatchResult> cm;
                     if ((c.InXmlOption.HasValue && InXmlOptionPropMatcher.Specified))
                     {
@@ -701,10 +697,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult d;
-                if ((compound is global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatisticsQCD))
+                if ((compound is global::Miberia.T12Data.Sql.Ast.TdShowStatisticsQCD))
                 {
                     IMatchResult e;
-                    global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatisticsQCD l = ((global::Miberia.T12Data.Sql.Ast.AMG.TdShowStatisticsQCD)(compound));
+                    global::Miberia.T12Data.Sql.Ast.TdShowStatisticsQCD l = ((global::Miberia.T12Data.Sql.Ast.TdShowStatisticsQCD)(compound));
                     // The match starts from an empty success, so parts that both sides omit add no
                     // bindings.
                     d = new MatchResult(true);

@@ -7,12 +7,10 @@ using System.Text;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Parsing;
 using AST = Zenletia.Common.AST;
 
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public class TdTemporalColumnMatcher : BaseTypeMatcher

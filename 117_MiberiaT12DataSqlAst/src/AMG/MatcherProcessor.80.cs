@@ -3,18 +3,11 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Contexts;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.ExpressionsCompound;
-using Miberia.AnsiSql.AST.QueryExpression;
-using Miberia.AnsiSql.AST.QueryExpressionsCompound;
 using BuildData = Zenletia.Common.Tools.Matching.IMatchResult;
 using MatcherContext = Zenletia.Common.Tools.Matching.IMatchContext;
 using Zenletia.Common.Tools;
 #pragma warning disable IDE0005 // Using directive is unnecessary.
-using Zenletia.Common.Tools.Transforming;
-using System.Diagnostics.CodeAnalysis;
 using System.Data;
 #pragma warning restore IDE0005 // Using directive is unnecessary.
 

@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Visitor;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Miberia.AnsiSql.AST;

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.AST.Patterns;
-using Zenletia.Common.Tools.Serialization;
-using System.Diagnostics.CodeAnalysis;
 
 
 

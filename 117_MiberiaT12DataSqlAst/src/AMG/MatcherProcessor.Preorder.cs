@@ -2,9 +2,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG;
 
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Data;
 
-using Zenletia.Common.Tools.Matching.Data;
 using System.Diagnostics.CodeAnalysis;
 
 public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
@@ -155,7 +153,7 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
         // expression means widening this test, or Value2 is read for it.
         var f1 = PrepareChoiceTypeMatcher(
           (int)t.Constant.Kind,
-          t.Constant.Kind == Miberia.AnsiSql.AST.SqlCompressConstant.Kinds.Expr ? PrepareTypeMatcher(t.Constant.Value1, ctxt)!/**/ : PrepareAtomValueMatcher(t.Constant.Value2, ctxt)!/**/);
+          t.Constant.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(t.Constant.Value1, ctxt)!/**/ : PrepareAtomValueMatcher(t.Constant.Value2, ctxt)!/**/);
         var m = /**/Factory!/**/.CreateTdCompressConstantMatcher(
           /**/f1/**/);
         return m;

@@ -3,11 +3,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Semantic = Zenletia.Common.RootSemantic;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor
 {
 public partial class TdNoRangeUnknownMatcher : BaseTypeMatcher

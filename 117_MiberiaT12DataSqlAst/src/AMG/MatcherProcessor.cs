@@ -10,14 +10,8 @@ namespace Miberia.T12Data.Sql.Ast.AMG
     /// <summary>
     /// This class is excluded from code coverage measurement.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor : BaseMatcherProcessor
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        /// <summary>
-        /// Every Prepare method dereferences this field, so it must be assigned before any of them
-        /// is called. A null value makes each call throw NullReferenceException.
-        /// </summary>
-        public ASTMatcherFactory Factory;
     
         /// <summary>
         /// Each Prepare method casts its argument to one concrete node type, so passing another
@@ -37,11 +31,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // Sequence children go through PrepareCompoundSequenceTypeMatcher instead of
             // PrepareTypeMatcher. They are never wrapped in an option matcher, so an empty
             // sequence still yields a matcher.
-            IMatcher expressionSequence_m = this.PrepareCompoundSequenceTypeMatcher(x.ExpressionSequence, ctxt);
+            var expressionSequence_m = this.PrepareCompoundSequenceTypeMatcher(x.ExpressionSequence, ctxt);
             // When UnknownValue is absent, null is passed as the inner matcher. The flag true goes
             // with an inner matcher built by PrepareTypeMatcher, as in every optional compound
             // child in this class.
-            IMatcher unknownValue_m = this.PrepareOptionTypeMatcher(true, x.UnknownValue.HasValue ? this.PrepareTypeMatcher(x.UnknownValue.Value, ctxt) : null);
+            var unknownValue_m = this.PrepareOptionTypeMatcher(true, x.UnknownValue.HasValue ? this.PrepareTypeMatcher(x.UnknownValue.Value, ctxt) : null);
             return Factory.CreateTdRangeExpressionBetweenMatcher(expressionSequence_m, unknownValue_m);
         }
     
@@ -56,7 +50,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdRangeExpressionStartEach x = (TdRangeExpressionStartEach)xP;
             IMatcher expression_m = this.PrepareTypeMatcher(x.Expression, ctxt);
-            IMatcher each_m = this.PrepareOptionTypeMatcher(true, x.Each.HasValue ? this.PrepareTypeMatcher(x.Each.Value, ctxt) : null);
+            var each_m = this.PrepareOptionTypeMatcher(true, x.Each.HasValue ? this.PrepareTypeMatcher(x.Each.Value, ctxt) : null);
             return Factory.CreateTdRangeExpressionStartEachMatcher(expression_m, each_m);
         }
     
@@ -81,8 +75,8 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // The choice index passed on is the node's own Kind. Only Kind 1 reads Value1, and
             // every other Kind reads Value2. If a third alternative is added to this choice, this
             // ternary must gain a branch, or that alternative would be matched as Value2.
-            IMatcher action_m = this.PrepareChoiceTypeMatcher((int)x.Action.Kind, x.Action.Kind == 1 ? this.PrepareTypeMatcher(x.Action.Value1, ctxt) : this.PrepareTypeMatcher(x.Action.Value2, ctxt));
-            IMatcher with_m = this.PrepareOptionTypeMatcher(true, x.With.HasValue ? this.PrepareTypeMatcher(x.With.Value, ctxt) : null);
+            var action_m = this.PrepareChoiceTypeMatcher((int)x.Action.Kind, x.Action.Kind == 1 ? this.PrepareTypeMatcher(x.Action.Value1, ctxt) : this.PrepareTypeMatcher(x.Action.Value2, ctxt));
+            var with_m = this.PrepareOptionTypeMatcher(true, x.With.HasValue ? this.PrepareTypeMatcher(x.With.Value, ctxt) : null);
             return Factory.CreateTdAddDropRangeExpressionWithMatcher(action_m, with_m);
         }
     
@@ -100,12 +94,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             // PrepareAtomValueMatcher, while optional compound children use true with
             // PrepareTypeMatcher. Keep the flag paired with the preparer that builds the inner
             // matcher.
-            IMatcher lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
+            var lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
             // PartitioningLevel is a sequence that sits between the two optional parentheses. All
             // three matchers are passed in that left-to-right order.
-            IMatcher partitioningLevel_m = this.PrepareCompoundSequenceTypeMatcher(x.PartitioningLevel, ctxt);
-            IMatcher rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
-            IMatcher firstWith_m = this.PrepareOptionTypeMatcher(true, x.FirstWith.HasValue ? this.PrepareTypeMatcher(x.FirstWith.Value, ctxt) : null);
+            var partitioningLevel_m = this.PrepareCompoundSequenceTypeMatcher(x.PartitioningLevel, ctxt);
+            var rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
+            var firstWith_m = this.PrepareOptionTypeMatcher(true, x.FirstWith.HasValue ? this.PrepareTypeMatcher(x.FirstWith.Value, ctxt) : null);
             return Factory.CreateTdAlterPartitioningPartitionMatcher(lpar_m, partitioningLevel_m, rpar_m, firstWith_m);
         }
     
@@ -114,7 +108,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdDropRangeExpression x = (TdDropRangeExpression)xP;
             IMatcher rangeExpression_m = this.PrepareTypeMatcher(x.RangeExpression, ctxt);
             // The drop part is required, and a following add part is optional.
-            IMatcher addRangeExpression_m = this.PrepareOptionTypeMatcher(true, x.AddRangeExpression.HasValue ? this.PrepareTypeMatcher(x.AddRangeExpression.Value, ctxt) : null);
+            var addRangeExpression_m = this.PrepareOptionTypeMatcher(true, x.AddRangeExpression.HasValue ? this.PrepareTypeMatcher(x.AddRangeExpression.Value, ctxt) : null);
             return Factory.CreateTdDropRangeExpressionMatcher(rangeExpression_m, addRangeExpression_m);
         }
     
@@ -135,28 +129,28 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterOptionsAddColumnNameMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsAddColumnName x = (TdAlterOptionsAddColumnName)xP;
-            IMatcher keyword_m = this.PrepareOptionTypeMatcher(true, x.Keyword.HasValue ? this.PrepareTypeMatcher(x.Keyword.Value, ctxt) : null);
-            IMatcher lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
+            var keyword_m = this.PrepareOptionTypeMatcher(true, x.Keyword.HasValue ? this.PrepareTypeMatcher(x.Keyword.Value, ctxt) : null);
+            var lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
             // The optional keyword and parentheses surround a required column sequence. Only
             // ColumnValue is always present.
-            IMatcher columnValue_m = this.PrepareCompoundSequenceTypeMatcher(x.ColumnValue, ctxt);
-            IMatcher rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
-            IMatcher nodeValue_m = this.PrepareOptionTypeMatcher(true, x.NodeValue.HasValue ? this.PrepareTypeMatcher(x.NodeValue.Value, ctxt) : null);
+            var columnValue_m = this.PrepareCompoundSequenceTypeMatcher(x.ColumnValue, ctxt);
+            var rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
+            var nodeValue_m = this.PrepareOptionTypeMatcher(true, x.NodeValue.HasValue ? this.PrepareTypeMatcher(x.NodeValue.Value, ctxt) : null);
             return Factory.CreateTdAlterOptionsAddColumnNameMatcher(keyword_m, lpar_m, columnValue_m, rpar_m, nodeValue_m);
         }
     
         public virtual IMatcher PrepareAlterOptionsAddColumnNameConstraintMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsAddColumnNameConstraint x = (TdAlterOptionsAddColumnNameConstraint)xP;
-            IMatcher columnNames_m = this.PrepareCompoundSequenceTypeMatcher(x.ColumnNames, ctxt);
+            var columnNames_m = this.PrepareCompoundSequenceTypeMatcher(x.ColumnNames, ctxt);
             return Factory.CreateTdAlterOptionsAddColumnNameConstraintMatcher(columnNames_m);
         }
     
         public virtual IMatcher PrepareAlterOptionsDropCheckMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsDropCheck x = (TdAlterOptionsDropCheck)xP;
-            IMatcher constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
-            IMatcher name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
+            var constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
+            var name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
             return Factory.CreateTdAlterOptionsDropCheckMatcher(constraint_m, name_m);
         }
     
@@ -170,8 +164,8 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterOptionsDropForeignMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsDropForeign x = (TdAlterOptionsDropForeign)xP;
-            IMatcher constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
-            IMatcher name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
+            var constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
+            var name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
             IMatcher foreignNode_m = this.PrepareTypeMatcher(x.ForeignNode, ctxt);
             // The optional constraint token and name come before the required ForeignNode,
             // matching the factory's parameter order.
@@ -183,7 +177,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdAlterOptionsDropIdentity x = (TdAlterOptionsDropIdentity)xP;
             IMatcher name_m = this.PrepareTypeMatcher(x.Name, ctxt);
             // Name is required, and the trailing Identity token is optional.
-            IMatcher identity_m = this.PrepareOptionTypeMatcher(false, x.Identity.HasValue ? this.PrepareAtomValueMatcher(x.Identity.Value, ctxt) : null);
+            var identity_m = this.PrepareOptionTypeMatcher(false, x.Identity.HasValue ? this.PrepareAtomValueMatcher(x.Identity.Value, ctxt) : null);
             return Factory.CreateTdAlterOptionsDropIdentityMatcher(name_m, identity_m);
         }
     
@@ -204,15 +198,15 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterOptionsDropSequenceNameConstraintMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsDropSequenceNameConstraint x = (TdAlterOptionsDropSequenceNameConstraint)xP;
-            IMatcher sequenceName_m = this.PrepareCompoundSequenceTypeMatcher(x.SequenceName, ctxt);
+            var sequenceName_m = this.PrepareCompoundSequenceTypeMatcher(x.SequenceName, ctxt);
             return Factory.CreateTdAlterOptionsDropSequenceNameConstraintMatcher(sequenceName_m);
         }
     
         public virtual IMatcher PrepareAlterOptionsModifyMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterOptionsModify x = (TdAlterOptionsModify)xP;
-            IMatcher constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
-            IMatcher name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
+            var constraint_m = this.PrepareOptionTypeMatcher(false, x.Constraint.HasValue ? this.PrepareAtomValueMatcher(x.Constraint.Value, ctxt) : null);
+            var name_m = this.PrepareOptionTypeMatcher(true, x.Name.HasValue ? this.PrepareTypeMatcher(x.Name.Value, ctxt) : null);
             IMatcher checkNode_m = this.PrepareTypeMatcher(x.CheckNode, ctxt);
             // The optional constraint token and name come before the required CheckNode.
             return Factory.CreateTdAlterOptionsModifyMatcher(constraint_m, name_m, checkNode_m);
@@ -239,12 +233,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterTableFromTimeZoneMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterTableFromTimeZone x = (TdAlterTableFromTimeZone)xP;
-            IMatcher sign_m = this.PrepareOptionTypeMatcher(true, x.Sign.HasValue ? this.PrepareTypeMatcher(x.Sign.Value, ctxt) : null);
+            var sign_m = this.PrepareOptionTypeMatcher(true, x.Sign.HasValue ? this.PrepareTypeMatcher(x.Sign.Value, ctxt) : null);
             IMatcher quoteString_m = this.PrepareTypeMatcher(x.QuoteString, ctxt);
-            IMatcher comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
-            IMatcher timeDateWZ_m = this.PrepareOptionTypeMatcher(true, x.TimeDateWZ.HasValue ? this.PrepareTypeMatcher(x.TimeDateWZ.Value, ctxt) : null);
-            IMatcher comma2_m = this.PrepareOptionTypeMatcher(false, x.Comma2.HasValue ? this.PrepareAtomValueMatcher(x.Comma2.Value, ctxt) : null);
-            IMatcher withTimeZone_m = this.PrepareOptionTypeMatcher(true, x.WithTimeZone.HasValue ? this.PrepareTypeMatcher(x.WithTimeZone.Value, ctxt) : null);
+            var comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
+            var timeDateWZ_m = this.PrepareOptionTypeMatcher(true, x.TimeDateWZ.HasValue ? this.PrepareTypeMatcher(x.TimeDateWZ.Value, ctxt) : null);
+            var comma2_m = this.PrepareOptionTypeMatcher(false, x.Comma2.HasValue ? this.PrepareAtomValueMatcher(x.Comma2.Value, ctxt) : null);
+            var withTimeZone_m = this.PrepareOptionTypeMatcher(true, x.WithTimeZone.HasValue ? this.PrepareTypeMatcher(x.WithTimeZone.Value, ctxt) : null);
             // The argument order follows the clause's field order. Both commas are optional
             // tokens, and Sign, TimeDateWZ and WithTimeZone are optional compound parts.
             return Factory.CreateTdAlterTableFromTimeZoneMatcher(sign_m, quoteString_m, comma_m, timeDateWZ_m, comma2_m, withTimeZone_m);
@@ -253,18 +247,18 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterTableModifyMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterTableModify x = (TdAlterTableModify)xP;
-            IMatcher no_m = this.PrepareOptionTypeMatcher(false, x.No.HasValue ? this.PrepareAtomValueMatcher(x.No.Value, ctxt) : null);
-            IMatcher not_m = this.PrepareOptionTypeMatcher(false, x.Not.HasValue ? this.PrepareAtomValueMatcher(x.Not.Value, ctxt) : null);
-            IMatcher unique_m = this.PrepareOptionTypeMatcher(false, x.Unique.HasValue ? this.PrepareAtomValueMatcher(x.Unique.Value, ctxt) : null);
-            IMatcher primary_m = this.PrepareOptionTypeMatcher(false, x.Primary.HasValue ? this.PrepareAtomValueMatcher(x.Primary.Value, ctxt) : null);
-            IMatcher aMP_m = this.PrepareOptionTypeMatcher(false, x.AMP.HasValue ? this.PrepareAtomValueMatcher(x.AMP.Value, ctxt) : null);
-            IMatcher index_m = this.PrepareOptionTypeMatcher(false, x.Index.HasValue ? this.PrepareAtomValueMatcher(x.Index.Value, ctxt) : null);
-            IMatcher indexOrNotNamed_m = this.PrepareOptionTypeMatcher(true, x.IndexOrNotNamed.HasValue ? this.PrepareTypeMatcher(x.IndexOrNotNamed.Value, ctxt) : null);
-            IMatcher lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
+            var no_m = this.PrepareOptionTypeMatcher(false, x.No.HasValue ? this.PrepareAtomValueMatcher(x.No.Value, ctxt) : null);
+            var not_m = this.PrepareOptionTypeMatcher(false, x.Not.HasValue ? this.PrepareAtomValueMatcher(x.Not.Value, ctxt) : null);
+            var unique_m = this.PrepareOptionTypeMatcher(false, x.Unique.HasValue ? this.PrepareAtomValueMatcher(x.Unique.Value, ctxt) : null);
+            var primary_m = this.PrepareOptionTypeMatcher(false, x.Primary.HasValue ? this.PrepareAtomValueMatcher(x.Primary.Value, ctxt) : null);
+            var aMP_m = this.PrepareOptionTypeMatcher(false, x.AMP.HasValue ? this.PrepareAtomValueMatcher(x.AMP.Value, ctxt) : null);
+            var index_m = this.PrepareOptionTypeMatcher(false, x.Index.HasValue ? this.PrepareAtomValueMatcher(x.Index.Value, ctxt) : null);
+            var indexOrNotNamed_m = this.PrepareOptionTypeMatcher(true, x.IndexOrNotNamed.HasValue ? this.PrepareTypeMatcher(x.IndexOrNotNamed.Value, ctxt) : null);
+            var lpar_m = this.PrepareOptionTypeMatcher(false, x.Lpar.HasValue ? this.PrepareAtomValueMatcher(x.Lpar.Value, ctxt) : null);
             // SequenceIdents is required even though the parentheses around it are optional.
-            IMatcher sequenceIdents_m = this.PrepareCompoundSequenceTypeMatcher(x.SequenceIdents, ctxt);
-            IMatcher rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
-            IMatcher alterPartitioning_m = this.PrepareOptionTypeMatcher(true, x.AlterPartitioning.HasValue ? this.PrepareTypeMatcher(x.AlterPartitioning.Value, ctxt) : null);
+            var sequenceIdents_m = this.PrepareCompoundSequenceTypeMatcher(x.SequenceIdents, ctxt);
+            var rpar_m = this.PrepareOptionTypeMatcher(false, x.Rpar.HasValue ? this.PrepareAtomValueMatcher(x.Rpar.Value, ctxt) : null);
+            var alterPartitioning_m = this.PrepareOptionTypeMatcher(true, x.AlterPartitioning.HasValue ? this.PrepareTypeMatcher(x.AlterPartitioning.Value, ctxt) : null);
             // The eleven child matchers are passed in the node's field order, from No through
             // AlterPartitioning. Reordering them would bind each matcher to the wrong position in
             // the factory call.
@@ -274,11 +268,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterTableReleaseRowsMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterTableReleaseRows x = (TdAlterTableReleaseRows)xP;
-            IMatcher deleted_m = this.PrepareOptionTypeMatcher(false, x.Deleted.HasValue ? this.PrepareAtomValueMatcher(x.Deleted.Value, ctxt) : null);
-            IMatcher and_m = this.PrepareOptionTypeMatcher(false, x.And.HasValue ? this.PrepareAtomValueMatcher(x.And.Value, ctxt) : null);
-            IMatcher reset_m = this.PrepareOptionTypeMatcher(false, x.Reset.HasValue ? this.PrepareAtomValueMatcher(x.Reset.Value, ctxt) : null);
-            IMatcher load_m = this.PrepareOptionTypeMatcher(false, x.Load.HasValue ? this.PrepareAtomValueMatcher(x.Load.Value, ctxt) : null);
-            IMatcher identity_m = this.PrepareOptionTypeMatcher(false, x.Identity.HasValue ? this.PrepareAtomValueMatcher(x.Identity.Value, ctxt) : null);
+            var deleted_m = this.PrepareOptionTypeMatcher(false, x.Deleted.HasValue ? this.PrepareAtomValueMatcher(x.Deleted.Value, ctxt) : null);
+            var and_m = this.PrepareOptionTypeMatcher(false, x.And.HasValue ? this.PrepareAtomValueMatcher(x.And.Value, ctxt) : null);
+            var reset_m = this.PrepareOptionTypeMatcher(false, x.Reset.HasValue ? this.PrepareAtomValueMatcher(x.Reset.Value, ctxt) : null);
+            var load_m = this.PrepareOptionTypeMatcher(false, x.Load.HasValue ? this.PrepareAtomValueMatcher(x.Load.Value, ctxt) : null);
+            var identity_m = this.PrepareOptionTypeMatcher(false, x.Identity.HasValue ? this.PrepareAtomValueMatcher(x.Identity.Value, ctxt) : null);
             // Every part of this clause is an optional token, so a node with none of them set
             // yields five option matchers that are all empty.
             return Factory.CreateTdAlterTableReleaseRowsMatcher(deleted_m, and_m, reset_m, load_m, identity_m);
@@ -287,7 +281,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareAlterTableSequenceAlterOptionsMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdAlterTableSequenceAlterOptions x = (TdAlterTableSequenceAlterOptions)xP;
-            IMatcher alterOptions_m = this.PrepareCompoundSequenceTypeMatcher(x.AlterOptions, ctxt);
+            var alterOptions_m = this.PrepareCompoundSequenceTypeMatcher(x.AlterOptions, ctxt);
             return Factory.CreateTdAlterTableSequenceAlterOptionsMatcher(alterOptions_m);
         }
     
@@ -305,7 +299,7 @@ namespace Miberia.T12Data.Sql.Ast.AMG
             TdAlterTableTableAlterOptions x = (TdAlterTableTableAlterOptions)xP;
             IMatcher tableOptions_m = this.PrepareTypeMatcher(x.TableOptions, ctxt);
             // TableOptions is required, and AlterOptions is an optional compound part.
-            IMatcher alterOptions_m = this.PrepareOptionTypeMatcher(true, x.AlterOptions.HasValue ? this.PrepareTypeMatcher(x.AlterOptions.Value, ctxt) : null);
+            var alterOptions_m = this.PrepareOptionTypeMatcher(true, x.AlterOptions.HasValue ? this.PrepareTypeMatcher(x.AlterOptions.Value, ctxt) : null);
             return Factory.CreateTdAlterTableTableAlterOptionsMatcher(tableOptions_m, alterOptions_m);
         }
     
@@ -343,11 +337,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         public virtual IMatcher PrepareCastArgumentByDataAttributeMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdCastArgumentByDataAttribute x = (TdCastArgumentByDataAttribute)xP;
-            IMatcher dataAttributes_m = this.PrepareCompoundSequenceTypeMatcher(x.DataAttributes, ctxt);
-            IMatcher comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
+            var dataAttributes_m = this.PrepareCompoundSequenceTypeMatcher(x.DataAttributes, ctxt);
+            var comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
             // The optional comma precedes an optional by-type argument. The two are passed
             // separately, so they are matched independently.
-            IMatcher castArgumentByType_m = this.PrepareOptionTypeMatcher(true, x.CastArgumentByType.HasValue ? this.PrepareTypeMatcher(x.CastArgumentByType.Value, ctxt) : null);
+            var castArgumentByType_m = this.PrepareOptionTypeMatcher(true, x.CastArgumentByType.HasValue ? this.PrepareTypeMatcher(x.CastArgumentByType.Value, ctxt) : null);
             return Factory.CreateTdCastArgumentByDataAttributeMatcher(dataAttributes_m, comma_m, castArgumentByType_m);
         }
     
@@ -355,9 +349,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdCastArgumentByType x = (TdCastArgumentByType)xP;
             IMatcher dataType_m = this.PrepareTypeMatcher(x.DataType, ctxt);
-            IMatcher comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
+            var comma_m = this.PrepareOptionTypeMatcher(false, x.Comma.HasValue ? this.PrepareAtomValueMatcher(x.Comma.Value, ctxt) : null);
             // The comma here is optional, but DataAttributes is always matched as a sequence.
-            IMatcher dataAttributes_m = this.PrepareCompoundSequenceTypeMatcher(x.DataAttributes, ctxt);
+            var dataAttributes_m = this.PrepareCompoundSequenceTypeMatcher(x.DataAttributes, ctxt);
             return Factory.CreateTdCastArgumentByTypeMatcher(dataType_m, comma_m, dataAttributes_m);
         }
     
@@ -379,10 +373,10 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdDateCastTarget x = (TdDateCastTarget)xP;
             IMatcher dateTime_m = this.PrepareTypeMatcher(x.DateTime, ctxt);
-            IMatcher timezone_m = this.PrepareOptionTypeMatcher(true, x.Timezone.HasValue ? this.PrepareTypeMatcher(x.Timezone.Value, ctxt) : null);
+            var timezone_m = this.PrepareOptionTypeMatcher(true, x.Timezone.HasValue ? this.PrepareTypeMatcher(x.Timezone.Value, ctxt) : null);
             // Timezone and DataAttribute are independent optional parts after the required
             // DateTime.
-            IMatcher dataAttribute_m = this.PrepareOptionTypeMatcher(true, x.DataAttribute.HasValue ? this.PrepareTypeMatcher(x.DataAttribute.Value, ctxt) : null);
+            var dataAttribute_m = this.PrepareOptionTypeMatcher(true, x.DataAttribute.HasValue ? this.PrepareTypeMatcher(x.DataAttribute.Value, ctxt) : null);
             return Factory.CreateTdDateCastTargetMatcher(dateTime_m, timezone_m, dataAttribute_m);
         }
     
@@ -411,16 +405,16 @@ namespace Miberia.T12Data.Sql.Ast.AMG
         {
             TdSourceValue x = (TdSourceValue)xP;
             // Time and Zone are optional tokens, and either may be present without the other.
-            IMatcher time_m = this.PrepareOptionTypeMatcher(false, x.Time.HasValue ? this.PrepareAtomValueMatcher(x.Time.Value, ctxt) : null);
-            IMatcher zone_m = this.PrepareOptionTypeMatcher(false, x.Zone.HasValue ? this.PrepareAtomValueMatcher(x.Zone.Value, ctxt) : null);
+            var time_m = this.PrepareOptionTypeMatcher(false, x.Time.HasValue ? this.PrepareAtomValueMatcher(x.Time.Value, ctxt) : null);
+            var zone_m = this.PrepareOptionTypeMatcher(false, x.Zone.HasValue ? this.PrepareAtomValueMatcher(x.Zone.Value, ctxt) : null);
             return Factory.CreateTdSourceValueMatcher(time_m, zone_m);
         }
     
         public virtual IMatcher PrepareTimeZoneValueMatcher(ICompound xP, IPrepareContext ctxt)
         {
             TdTimeZoneValue x = (TdTimeZoneValue)xP;
-            IMatcher time_m = this.PrepareOptionTypeMatcher(false, x.Time.HasValue ? this.PrepareAtomValueMatcher(x.Time.Value, ctxt) : null);
-            IMatcher zone_m = this.PrepareOptionTypeMatcher(false, x.Zone.HasValue ? this.PrepareAtomValueMatcher(x.Zone.Value, ctxt) : null);
+            var time_m = this.PrepareOptionTypeMatcher(false, x.Time.HasValue ? this.PrepareAtomValueMatcher(x.Time.Value, ctxt) : null);
+            var zone_m = this.PrepareOptionTypeMatcher(false, x.Zone.HasValue ? this.PrepareAtomValueMatcher(x.Zone.Value, ctxt) : null);
             // Unlike TdSourceValue, this node adds a required Expr after the optional Time and
             // Zone tokens.
             IMatcher expr_m = this.PrepareTypeMatcher(x.Expr, ctxt);

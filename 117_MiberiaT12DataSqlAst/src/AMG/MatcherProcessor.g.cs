@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.Tools.Matching;

@@ -1,5 +1,3 @@
-using Zenletia.Common.AST.Attributes;
-using Zenletia.Common.AST.PreConditions;
 using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.T12Data.Sql.Ast.AMG

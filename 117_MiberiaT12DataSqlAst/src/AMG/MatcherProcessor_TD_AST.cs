@@ -27,9 +27,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // it, match the inner atom. If neither has it, succeed without binding
                     // anything. If only one side has it, fail. Both operands of & are evaluated,
                     // but they only read values, so the outcome is the same as with &&.
-                    if ((auxCompObj.External != null & ExternalPropMatcher.Specified))
+                    if ((auxCompObj.External.HasValue & ExternalPropMatcher.Specified))
                         tempRes1 = ExternalPropMatcher.Matcher.MatchAtom((Atom)(auxCompObj.External.Value));
-                    else if (auxCompObj.External == null && !ExternalPropMatcher.Specified)
+                    else if (!auxCompObj.External.HasValue && !ExternalPropMatcher.Specified)
                         tempRes1 = new MatchResult(true);
                     else
                         tempRes1 = MatchResult.Fail;
@@ -59,9 +59,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 {
                     TdDropRole auxCompObj = (TdDropRole)(compound);
                     System.Collections.Generic.IEnumerable<IMatchResult> __temp_it1;
-                    if ((auxCompObj.External != null & ExternalPropMatcher.Specified))
+                    if ((auxCompObj.External.HasValue & ExternalPropMatcher.Specified))
                         __temp_it1 = ExternalPropMatcher.Matcher.MultiMatchAtom((Atom)(auxCompObj.External.Value), cbs, ctxt);
-                    else if (auxCompObj.External == null && !ExternalPropMatcher.Specified)
+                    else if (!auxCompObj.External.HasValue && !ExternalPropMatcher.Specified)
                         __temp_it1 = MatchResult.SingleElementSequence(cbs);
                     else
                         yield break;
@@ -601,9 +601,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					matchRes = matchRes.Combine(tempRes1);
 					// Uses the same presence rule as any optional property: it matches only when
 					// the node and the pattern both have AsProfileOptions or both lack it.
-					if ((auxCompObj.AsProfileOptions != null & AsProfileOptionsPropMatcher.Specified))
+					if ((auxCompObj.AsProfileOptions.HasValue & AsProfileOptionsPropMatcher.Specified))
 						tempRes1 = AsProfileOptionsPropMatcher.Matcher.MatchCompound(auxCompObj.AsProfileOptions.Value);
-					else if (auxCompObj.AsProfileOptions == null && !AsProfileOptionsPropMatcher.Specified)
+					else if (!auxCompObj.AsProfileOptions.HasValue && !AsProfileOptionsPropMatcher.Specified)
 						tempRes1 = new MatchResult(true);
 					else
 						tempRes1 = MatchResult.Fail;
@@ -629,9 +629,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						// This runs once for each Name result, so a presence mismatch ends the
 						// whole sequence on the first Name result, and no later Name result is
 						// tried.
-						if ((auxCompObj.AsProfileOptions != null & AsProfileOptionsPropMatcher.Specified))
+						if ((auxCompObj.AsProfileOptions.HasValue & AsProfileOptionsPropMatcher.Specified))
 						__temp_it2 = AsProfileOptionsPropMatcher.Matcher.MultiMatchCompound(auxCompObj.AsProfileOptions.Value, cbs, ctxt);
-						else if (auxCompObj.AsProfileOptions == null && !AsProfileOptionsPropMatcher.Specified)
+						else if (!auxCompObj.AsProfileOptions.HasValue && !AsProfileOptionsPropMatcher.Specified)
 						__temp_it2 = MatchResult.SingleElementSequence(cbs);
 						else
 						yield break;
@@ -703,9 +703,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					tempRes1 = UserNamePropMatcher.MatchCompound(auxCompObj.UserName);
 					if (!tempRes1.Success) return tempRes1;
 					matchRes = matchRes.Combine(tempRes1);
-					if ((auxCompObj.FirstOptions != null & FirstOptionsPropMatcher.Specified))
+					if ((auxCompObj.FirstOptions.HasValue & FirstOptionsPropMatcher.Specified))
 						tempRes1 = FirstOptionsPropMatcher.Matcher.MatchCompound(auxCompObj.FirstOptions.Value);
-					else if (auxCompObj.FirstOptions == null && !FirstOptionsPropMatcher.Specified)
+					else if (!auxCompObj.FirstOptions.HasValue && !FirstOptionsPropMatcher.Specified)
 						tempRes1 = new MatchResult(true);
 					else
 						tempRes1 = MatchResult.Fail;
@@ -713,17 +713,17 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					matchRes = matchRes.Combine(tempRes1);
 					// Comma is matched as an atom, unlike the two option lists, which are
 					// compounds.
-					if ((auxCompObj.Comma != null & CommaPropMatcher.Specified))
+					if ((auxCompObj.Comma.HasValue & CommaPropMatcher.Specified))
 						tempRes1 = CommaPropMatcher.Matcher.MatchAtom((Atom)(auxCompObj.Comma.Value));
-					else if (auxCompObj.Comma == null && !CommaPropMatcher.Specified)
+					else if (!auxCompObj.Comma.HasValue && !CommaPropMatcher.Specified)
 						tempRes1 = new MatchResult(true);
 					else
 						tempRes1 = MatchResult.Fail;
 					if (!tempRes1.Success) return tempRes1;
 					matchRes = matchRes.Combine(tempRes1);
-					if ((auxCompObj.LastOptions != null & LastOptionsPropMatcher.Specified))
+					if ((auxCompObj.LastOptions.HasValue & LastOptionsPropMatcher.Specified))
 						tempRes1 = LastOptionsPropMatcher.Matcher.MatchCompound(auxCompObj.LastOptions.Value);
-					else if (auxCompObj.LastOptions == null && !LastOptionsPropMatcher.Specified)
+					else if (!auxCompObj.LastOptions.HasValue && !LastOptionsPropMatcher.Specified)
 						tempRes1 = new MatchResult(true);
 					else
 						tempRes1 = MatchResult.Fail;
@@ -751,9 +751,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 					{
 						cbs = itres1;
 					System.Collections.Generic.IEnumerable<IMatchResult> __temp_it2;
-						if ((auxCompObj.FirstOptions != null & FirstOptionsPropMatcher.Specified))
+						if ((auxCompObj.FirstOptions.HasValue & FirstOptionsPropMatcher.Specified))
 						__temp_it2 = FirstOptionsPropMatcher.Matcher.MultiMatchCompound(auxCompObj.FirstOptions.Value, cbs, ctxt);
-						else if (auxCompObj.FirstOptions == null && !FirstOptionsPropMatcher.Specified)
+						else if (!auxCompObj.FirstOptions.HasValue && !FirstOptionsPropMatcher.Specified)
 						__temp_it2 = MatchResult.SingleElementSequence(cbs);
 						else
 						yield break;
@@ -761,9 +761,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 						{
 							cbs = itres2;
 					System.Collections.Generic.IEnumerable<IMatchResult> __temp_it3;
-							if ((auxCompObj.Comma != null & CommaPropMatcher.Specified))
+							if ((auxCompObj.Comma.HasValue & CommaPropMatcher.Specified))
 							__temp_it3 = CommaPropMatcher.Matcher.MultiMatchAtom((Atom)(auxCompObj.Comma.Value), cbs, ctxt);
-							else if (auxCompObj.Comma == null && !CommaPropMatcher.Specified)
+							else if (!auxCompObj.Comma.HasValue && !CommaPropMatcher.Specified)
 							__temp_it3 = MatchResult.SingleElementSequence(cbs);
 							else
 							yield break;
@@ -771,9 +771,9 @@ namespace Miberia.T12Data.Sql.Ast.AMG
 							{
 								cbs = itres3;
 					System.Collections.Generic.IEnumerable<IMatchResult> __temp_it4;
-								if ((auxCompObj.LastOptions != null & LastOptionsPropMatcher.Specified))
+								if ((auxCompObj.LastOptions.HasValue & LastOptionsPropMatcher.Specified))
 								__temp_it4 = LastOptionsPropMatcher.Matcher.MultiMatchCompound(auxCompObj.LastOptions.Value, cbs, ctxt);
-								else if (auxCompObj.LastOptions == null && !LastOptionsPropMatcher.Specified)
+								else if (!auxCompObj.LastOptions.HasValue && !LastOptionsPropMatcher.Specified)
 								__temp_it4 = MatchResult.SingleElementSequence(cbs);
 								else
 								yield break;

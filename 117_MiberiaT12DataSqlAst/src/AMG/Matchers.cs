@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Miberia.Assessment.AST.Nodes.Core.Expressions.Operators;
-using Miberia.Assessment.AST.Nodes.Core.Expressions.Predicates;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 namespace Miberia.T12Data.Sql.Ast.AMG

@@ -24,8 +24,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 Result = Result.Combine(CurrResult);
                 // OverrideOnError is optional on both sides: it matches only when the node value
                 // and the option are both present, or both absent; one without the other fails.
-                if (l.OverrideOnError != null && this.OverrideOnErrorPropMatcher.Specified) { CurrResult = this.OverrideOnErrorPropMatcher.Matcher.MatchCompound(l.OverrideOnError.Value); }
-                else if (l.OverrideOnError == null && !this.OverrideOnErrorPropMatcher.Specified) { CurrResult = new MatchResult(true); }
+                if (l.OverrideOnError.HasValue && this.OverrideOnErrorPropMatcher.Specified) { CurrResult = this.OverrideOnErrorPropMatcher.Matcher.MatchCompound(l.OverrideOnError.Value); }
+                else if (!l.OverrideOnError.HasValue && !this.OverrideOnErrorPropMatcher.Specified) { CurrResult = new MatchResult(true); }
                 else { CurrResult = MatchResult.Fail; }
                 if (!CurrResult.Success)
                     return CurrResult;
@@ -51,8 +51,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 {
                     ResultBs = AuxBs;
                     IEnumerable<IMatchResult> AuxBs1;
-                    if (l.OverrideOnError != null && this.OverrideOnErrorPropMatcher.Specified) { AuxBs1 = this.OverrideOnErrorPropMatcher.Matcher.MultiMatchCompound(l.OverrideOnError.Value, ResultBs, ctxt); }
-                    else if (l.OverrideOnError == null && !this.OverrideOnErrorPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
+                    if (l.OverrideOnError.HasValue && this.OverrideOnErrorPropMatcher.Specified) { AuxBs1 = this.OverrideOnErrorPropMatcher.Matcher.MultiMatchCompound(l.OverrideOnError.Value, ResultBs, ctxt); }
+                    else if (!l.OverrideOnError.HasValue && !this.OverrideOnErrorPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
                     else { break; }
                     foreach (var AuxBs2 in AuxBs1)
                     {

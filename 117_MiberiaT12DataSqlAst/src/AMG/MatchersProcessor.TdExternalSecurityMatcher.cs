@@ -25,14 +25,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var l = (TdExternalSecurity)compound;
                 IMatchResult Result = new MatchResult(true);
                 IMatchResult CurrResult;
-                if (l.Privilege != null && this.PrivilegePropMatcher.Specified) { CurrResult = this.PrivilegePropMatcher.Matcher.MatchCompound(l.Privilege.Value); }
-                else if (l.Privilege == null && !this.PrivilegePropMatcher.Specified) { CurrResult = new MatchResult(true); }
+                if (l.Privilege.HasValue && this.PrivilegePropMatcher.Specified) { CurrResult = this.PrivilegePropMatcher.Matcher.MatchCompound(l.Privilege.Value); }
+                else if (!l.Privilege.HasValue && !this.PrivilegePropMatcher.Specified) { CurrResult = new MatchResult(true); }
                 else { CurrResult = MatchResult.Fail; }
                 if (!CurrResult.Success)
                     return CurrResult;
                 Result = Result.Combine(CurrResult);
-                if (l.Trusted != null && this.TrustedPropMatcher.Specified) { CurrResult = this.TrustedPropMatcher.Matcher.MatchAtom(l.Trusted.Value); }
-                else if (l.Trusted == null && !this.TrustedPropMatcher.Specified) { CurrResult = new MatchResult(true); }
+                if (l.Trusted.HasValue && this.TrustedPropMatcher.Specified) { CurrResult = this.TrustedPropMatcher.Matcher.MatchAtom(l.Trusted.Value); }
+                else if (!l.Trusted.HasValue && !this.TrustedPropMatcher.Specified) { CurrResult = new MatchResult(true); }
                 else { CurrResult = MatchResult.Fail; }
                 if (!CurrResult.Success)
                     return CurrResult;
@@ -55,8 +55,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             {
                 var l = (TdExternalSecurity)compound;
                 IEnumerable<IMatchResult> AuxBs3;
-                if (l.Privilege != null && this.PrivilegePropMatcher.Specified) { AuxBs3 = this.PrivilegePropMatcher.Matcher.MultiMatchCompound(l.Privilege.Value, ResultBs, ctxt); }
-                else if (l.Privilege == null && !this.PrivilegePropMatcher.Specified) { AuxBs3 = MatchResult.SingleElementSequence(ResultBs); }
+                if (l.Privilege.HasValue && this.PrivilegePropMatcher.Specified) { AuxBs3 = this.PrivilegePropMatcher.Matcher.MultiMatchCompound(l.Privilege.Value, ResultBs, ctxt); }
+                else if (!l.Privilege.HasValue && !this.PrivilegePropMatcher.Specified) { AuxBs3 = MatchResult.SingleElementSequence(ResultBs); }
                 else { yield break; }
                 foreach (var AuxBs in AuxBs3)
                 {
@@ -64,8 +64,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IEnumerable<IMatchResult> AuxBs1;
                     // Trusted goes through MultiMatchAtom, unlike Privilege and Name, which are
                     // compounds.
-                    if (l.Trusted != null && this.TrustedPropMatcher.Specified) { AuxBs1 = this.TrustedPropMatcher.Matcher.MultiMatchAtom(l.Trusted.Value, ResultBs, ctxt); }
-                    else if (l.Trusted == null && !this.TrustedPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
+                    if (l.Trusted.HasValue && this.TrustedPropMatcher.Specified) { AuxBs1 = this.TrustedPropMatcher.Matcher.MultiMatchAtom(l.Trusted.Value, ResultBs, ctxt); }
+                    else if (!l.Trusted.HasValue && !this.TrustedPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
                     else { break; }
                     foreach (var AuxBs2 in AuxBs1)
                     {

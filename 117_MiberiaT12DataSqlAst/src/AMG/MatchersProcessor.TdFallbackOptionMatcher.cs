@@ -23,14 +23,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var l = (TdFallbackOption)compound;
                 IMatchResult Result = new MatchResult(true);
                 IMatchResult CurrResult;
-                if (l.No != null && this.NoPropMatcher.Specified) { CurrResult = this.NoPropMatcher.Matcher.MatchAtom(l.No.Value); }
-                else if (l.No == null && !this.NoPropMatcher.Specified) { CurrResult = new MatchResult(true); }
+                if (l.No.HasValue && this.NoPropMatcher.Specified) { CurrResult = this.NoPropMatcher.Matcher.MatchAtom(l.No.Value); }
+                else if (!l.No.HasValue && !this.NoPropMatcher.Specified) { CurrResult = new MatchResult(true); }
                 else { CurrResult = MatchResult.Fail; }
                 if (!CurrResult.Success)
                     return CurrResult;
                 Result = Result.Combine(CurrResult);
-                if (l.Protection != null && this.ProtectionPropMatcher.Specified) { CurrResult = this.ProtectionPropMatcher.Matcher.MatchAtom(l.Protection.Value); }
-                else if (l.Protection == null && !this.ProtectionPropMatcher.Specified) { CurrResult = new MatchResult(true); }
+                if (l.Protection.HasValue && this.ProtectionPropMatcher.Specified) { CurrResult = this.ProtectionPropMatcher.Matcher.MatchAtom(l.Protection.Value); }
+                else if (!l.Protection.HasValue && !this.ProtectionPropMatcher.Specified) { CurrResult = new MatchResult(true); }
                 else { CurrResult = MatchResult.Fail; }
                 if (!CurrResult.Success)
                     return CurrResult;
@@ -50,8 +50,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var l = (TdFallbackOption)compound;
                 IEnumerable<IMatchResult> AuxBs3;
                 // A No presence mismatch ends the sequence empty before Protection is looked at.
-                if (l.No != null && this.NoPropMatcher.Specified) { AuxBs3 = this.NoPropMatcher.Matcher.MultiMatchAtom(l.No.Value, ResultBs, ctxt); }
-                else if (l.No == null && !this.NoPropMatcher.Specified) { AuxBs3 = MatchResult.SingleElementSequence(ResultBs); }
+                if (l.No.HasValue && this.NoPropMatcher.Specified) { AuxBs3 = this.NoPropMatcher.Matcher.MultiMatchAtom(l.No.Value, ResultBs, ctxt); }
+                else if (!l.No.HasValue && !this.NoPropMatcher.Specified) { AuxBs3 = MatchResult.SingleElementSequence(ResultBs); }
                 else { yield break; }
                 foreach (var AuxBs in AuxBs3)
                 {
@@ -59,8 +59,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                     IEnumerable<IMatchResult> AuxBs1;
                     // Protection is tried once for every No binding, extending it, so results are
                     // the cross product of both.
-                    if (l.Protection != null && this.ProtectionPropMatcher.Specified) { AuxBs1 = this.ProtectionPropMatcher.Matcher.MultiMatchAtom(l.Protection.Value, ResultBs, ctxt); }
-                    else if (l.Protection == null && !this.ProtectionPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
+                    if (l.Protection.HasValue && this.ProtectionPropMatcher.Specified) { AuxBs1 = this.ProtectionPropMatcher.Matcher.MultiMatchAtom(l.Protection.Value, ResultBs, ctxt); }
+                    else if (!l.Protection.HasValue && !this.ProtectionPropMatcher.Specified) { AuxBs1 = MatchResult.SingleElementSequence(ResultBs); }
                     else { break; }
                     foreach (var AuxBs2 in AuxBs1)
                     {

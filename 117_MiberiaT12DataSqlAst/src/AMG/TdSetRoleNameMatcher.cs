@@ -2,9 +2,8 @@ using System.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Extensions;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast.AMG;
+using Miberia.AnsiSql.AST.AMG;
 using Miberia.T12Data.Sql.Ast;
 namespace Miberia.T12Data.Sql.Ast.AMG
 {

@@ -2,9 +2,8 @@ using System.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Extensions;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast.AMG;
+using Miberia.AnsiSql.AST.AMG;
 using Miberia.T12Data.Sql.Ast;
 namespace Miberia.T12Data.Sql.Ast.AMG
 {
@@ -43,12 +42,12 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                     // with a specified matcher is checked, and a missing Sign with an unspecified
                     // matcher succeeds. A Sign present without a matcher, or a matcher without a
                     // Sign, fails.
-                    if ((compound_.Sign != null) && (SignPropMatcher.Specified))
+                    if ((compound_.Sign.HasValue) && (SignPropMatcher.Specified))
                     {
                         // Sign is nullable, so its Value is read only after the null check.
                         propValRes = SignPropMatcher.Matcher.MatchCompound(compound_.Sign.Value);
                     }
-                    else if ((compound_.Sign == null) && (!SignPropMatcher.Specified))
+                    else if (!(compound_.Sign.HasValue) && (!SignPropMatcher.Specified))
                     {
                         propValRes = new MatchResult(true);
                     }
@@ -92,11 +91,11 @@ namespace Miberia.T12Data.Sql.Ast.AMG
                 if (compound_ != null)
                 {
                     IEnumerable<IMatchResult> firstPropEnum;
-                    if ((compound_.Sign != null) && (SignPropMatcher.Specified))
+                    if ((compound_.Sign.HasValue) && (SignPropMatcher.Specified))
                     {
                         firstPropEnum = SignPropMatcher.Matcher.MultiMatchCompound(compound_.Sign.Value, nxt_, ctxt);
                     }
-                    else if ((compound_.Sign == null) && (!SignPropMatcher.Specified))
+                    else if (!(compound_.Sign.HasValue) && (!SignPropMatcher.Specified))
                     {
                         // When both Sign and its matcher are absent, the incoming state passes
                         // through as the single Sign alternative.

@@ -156,7 +156,7 @@ namespace Miberia.Databricks.Sql.Ast.AMG
                         // The semicolon yields the same three-way outcome as Match, but as
                         // sequences: absent on both sides yields the current bindings once, and a
                         // mismatch yields nothing, which drops that Stat alternative.
-                        foreach(var enm in ((HvStat)typedNode).Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MultiMatchAtom(((HvStat)typedNode).Semicolon.Value, currBsRes, ctxt) : (!((HvStat)typedNode).Semicolon.HasValue && !SemicolonPropMatcher.Specified ? MatchResult.SingleElementSequence(currBsRes) : MatchResult.EmptySequence))
+                        foreach(var enm in ((HvStat)typedNode).Semicolon.HasValue && SemicolonPropMatcher.Specified ? SemicolonPropMatcher.Matcher.MultiMatchAtom(((HvStat)typedNode).Semicolon.Value, currBsRes, ctxt) : (!((HvStat)typedNode).Semicolon.HasValue && !SemicolonPropMatcher.Specified ? MatchResult.SingleElementSequence(currBsRes) : MatchResult.EmptyEnumerable))
                         {
                             yield return enm;
                         }

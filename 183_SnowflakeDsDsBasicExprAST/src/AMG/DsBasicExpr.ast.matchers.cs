@@ -2,7 +2,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.Common.Tools.Matching.MatcherExtenders;
 
 namespace Snowflake.Ds.DsBasicExpr.AST.AMG {
 	/// <summary>

@@ -5,13 +5,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
   using global::System.Linq;
   using global::System.Text;
   using global::Zenletia.Common.AST;
-  using global::Zenletia.Common.Languages.AST;
-  using Kind = Zenletia.Common.AST.Kind;
-  using global::Zenletia.Common.Languages.AST.Expressions;
-  using global::Zenletia.Common.Languages.AST.Statements;
-  using global::Zenletia.Common.Tools.Printing;
   using global::Zenletia.Common.Tools.Matching;
-  using global::Zenletia.Common.Tools.Diagnostics;
   using global::Miberia.Druid.Sql.Ast;
   public abstract partial class MatcherProcessor : global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor {
     public partial class DrAndFilterMatcher : global::Zenletia.Common.Tools.Matching.BaseTypeMatcher {

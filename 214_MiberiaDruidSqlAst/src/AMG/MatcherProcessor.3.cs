@@ -2,7 +2,6 @@ namespace Miberia.Druid.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Miberia.AnsiSql.Ast;
     using SnowFlake.Common.Script.Ast;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;

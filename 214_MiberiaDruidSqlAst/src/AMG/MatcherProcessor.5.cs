@@ -2,21 +2,13 @@ namespace Miberia.Druid.Sql.Ast.AMG {
     using Zenletia.Common.Tools.Matching;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST.AMG;
-    using Miberia.AnsiSql.AST.CommonInterfaces;
     using System.Collections;
     using System;
     using System.Collections.Generic;
     using System.Text;
     using System.Diagnostics.CodeAnalysis;
-    using Zenletia.Common.CoreAST.Transform;
-    using Zenletia.Common.CoreAST.Builder;
-    using Zenletia.Common.CoreAST.Navigation;
-    using Zenletia.Common.AST.Processing;
-    using Zenletia.Common.AST.Processing.Passes.Transform;
-    using Zenletia.Common.AST.Processing.Passes.Matching;
     using System.Text.RegularExpressions;
     using System.Collections.Immutable;
-    using Zenletia.Common.CoreAST.Utils;
     
     
     /// <summary>
@@ -29,7 +21,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrNotFilter _) {
+                    if(compound is DrNotFilter @_) {
                         // Each binding set produced by the Field sub-matcher is yielded as one
                         // alternative. If the node is not a DrNotFilter, or Field has no match,
                         // the sequence is empty rather than a failure result.
@@ -92,7 +84,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrOrderByAsc _) {
+                    if(compound is DrOrderByAsc @_) {
                         foreach(var bs2 in DimensionPropMatcher.MultiMatchCompound(_.Dimension, curr, ctxt)) {
                         curr = bs2;
                                         yield return curr;
@@ -140,7 +132,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrOrderByDesc _) {
+                    if(compound is DrOrderByDesc @_) {
                         foreach(var bs2 in DimensionPropMatcher.MultiMatchCompound(_.Dimension, curr, ctxt)) {
                         curr = bs2;
                                         yield return curr;
@@ -194,7 +186,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrOrFilter _) {
+                    if(compound is DrOrFilter @_) {
                         // The sequence matcher is given curr so that bindings made earlier in the
                         // enclosing pattern constrain how Fields may match. Every way the sequence
                         // can match is yielded.
@@ -252,7 +244,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrPostAggregation _) {
+                    if(compound is DrPostAggregation @_) {
                         // Expression is matched once for every OutputName binding, with curr
                         // already holding that binding. The yielded results therefore form the
                         // cross product of consistent alternatives, with OutputName first.
@@ -319,7 +311,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrRegexFilter _) {
+                    if(compound is DrRegexFilter @_) {
                         foreach(var bs2 in DimensionPropMatcher.MultiMatchCompound(_.Dimension, curr, ctxt)) {
                         curr = bs2;
                             // Pattern is matched under each Dimension binding, so a variable bound
@@ -383,7 +375,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrSelectorFilter _) {
+                    if(compound is DrSelectorFilter @_) {
                         foreach(var bs2 in DimensionPropMatcher.MultiMatchCompound(_.Dimension, curr, ctxt)) {
                         curr = bs2;
                             // Value is matched under each Dimension binding. Swapping the loops
@@ -461,7 +453,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrSumAggregation _) {
+                    if(compound is DrSumAggregation @_) {
                         foreach(var bs2 in OutputNamePropMatcher.MultiMatchCompound(_.OutputName, curr, ctxt)) {
                         curr = bs2;
                             // This uses the same presence rule as Match, applied to each
@@ -566,7 +558,7 @@ namespace Miberia.Druid.Sql.Ast.AMG {
                     IMatchResult curr  =  currBs;
                     
                     //Following figures out if we are an instance of the right compound type, then we pull the compound's corresponding property component into this
-                    if(compound is DrOverwriteClause _) {
+                    if(compound is DrOverwriteClause @_) {
                         // The nesting mirrors the order All, Where, Predicate. Each binding
                         // produced for an earlier option is threaded as curr into the next
                         // option's matcher, so every yielded result carries bindings from all

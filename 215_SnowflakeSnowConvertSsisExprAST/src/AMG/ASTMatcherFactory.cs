@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
-using MatcherProcessor;
 using System.Diagnostics.CodeAnalysis;
+using static Snowflake.SnowConvert.SsisExpr.AST.AMG.MatcherProcessor;
 
 namespace Snowflake.SnowConvert.SsisExpr.AST.AMG
 {

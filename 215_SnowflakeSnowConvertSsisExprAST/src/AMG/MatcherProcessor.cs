@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Extensions.MostCommon;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

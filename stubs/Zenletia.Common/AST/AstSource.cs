@@ -94,6 +94,9 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
     /// <summary>Counts the source's nodes, characters and lines by the categories <paramref name="categorizer"/> gives them.</summary>
     public Summary ComputeSummary(INodeCategorizer categorizer) => new SummaryBuilder(categorizer).Build(Root);
 
+    /// <summary>A builder that starts from this source (the builder of an AST source is an <see cref="AstSourceBuilder"/>).</summary>
+    public new AstSourceBuilder ToBuilder() => (AstSourceBuilder)CreateBuilder();
+
     /// <summary>The source language's name.</summary>
     public abstract string Language { get; }
 

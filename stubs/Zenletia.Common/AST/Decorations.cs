@@ -61,6 +61,9 @@ public class WritableDecoration<T> : Decoration<T>
 
     /// <summary>Removes the value attached to <paramref name="node"/>.</summary>
     public bool Remove(ICompound node) => node != null && values.Remove(node);
+
+    /// <summary>Removes the values attached to all nodes.</summary>
+    public void Clear() => values.Clear();
 }
 
 /// <summary>The decorations of one decorable object, by key.</summary>

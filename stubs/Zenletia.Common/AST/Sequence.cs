@@ -249,6 +249,29 @@ public static class SeparatorFactory<T>
 /// <summary>Creates sequences.</summary>
 public static class Sequence
 {
+    /// <summary>A list being built, e.g. the comments of a token handed to a change (see CommentsManager.ApplyToComments).</summary>
+    public sealed class Builder<T> : List<T>
+    {
+        public Builder()
+        {
+        }
+
+        public Builder(IEnumerable<T> items)
+            : base(items ?? Enumerable.Empty<T>())
+        {
+        }
+
+        /// <summary>Adds the items at the end.</summary>
+        public void Add(IEnumerable<T> items)
+        {
+            if (items != null)
+                AddRange(items);
+        }
+
+        /// <summary>The items as a sequence.</summary>
+        public Sequence<T> ToSequence() => new Sequence<T>(this);
+    }
+
     public static Sequence<T> Create<T>(IEnumerable<T> items) => new Sequence<T>(items);
 
     public static Sequence<T> Create<T>(params T[] items) => new Sequence<T>(items);

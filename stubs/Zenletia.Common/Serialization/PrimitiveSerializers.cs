@@ -13,5 +13,6 @@ internal static class PrimitiveSerializers
         new ValueSerializer<long>(0x5072696d49363420L, (v, ctx) => ctx.Writer.Write(v), ctx => ctx.Reader.ReadInt64()),
         new ValueSerializer<double>(0x5072696d44626c20L, (v, ctx) => ctx.Writer.Write(v), ctx => ctx.Reader.ReadDouble()),
         new ObjectSerializer<string>(0x5072696d53747220L, (v, ctx) => ctx.Writer.Write(v), ctx => ctx.Reader.ReadString()),
+        new ListSerializer(),
     };
 }

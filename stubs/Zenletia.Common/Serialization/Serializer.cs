@@ -118,7 +118,10 @@ public class Serializer
     }
 
     internal ISerializerDelegate ForType(Type type)
-        => byType.TryGetValue(type, out var d) ? d : throw new SerializerException($"No serializer delegate for {type.FullName}.");
+        => byType.TryGetValue(type, out var d) ? d
+            // One delegate may serve every closed type of a generic class (CompoundRef<T>): it names its open type.
+            : type.IsConstructedGenericType && byType.TryGetValue(type.GetGenericTypeDefinition(), out d) ? d
+            : throw new SerializerException($"No serializer delegate for {type.FullName}.");
 
     internal ISerializerDelegate ForKey(long key)
         => byKey.TryGetValue(key, out var d) ? d : throw new SerializerException($"No serializer delegate for key {key}.");
@@ -176,6 +179,9 @@ public class SerializerContext
     public string SerializationIndex { get; private set; }
 
     public void SetSerializationIndex(string name) => SerializationIndex = name;
+
+    /// <summary>The repository that writes or reads the item (null outside a repository).</summary>
+    public Zenletia.Common.Store.Repository Repository { get; internal set; }
 
     /// <summary>
     /// Marks an object (of a reference type other than string) written earlier in the same stream: its

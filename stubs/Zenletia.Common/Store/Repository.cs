@@ -103,7 +103,11 @@ public partial class Repository : IDisposable
     /// <summary>Raised with every serializer context after an item was written or read.</summary>
     public event Action<SerializerContext> ContextDone;
 
-    internal void RaiseInitContext(SerializerContext ctx) => ContextInitializing?.Invoke(ctx);
+    internal void RaiseInitContext(SerializerContext ctx)
+    {
+        ctx.Repository = this;
+        ContextInitializing?.Invoke(ctx);
+    }
 
     internal void RaiseDoneContext(SerializerContext ctx) => ContextDone?.Invoke(ctx);
 

@@ -27,7 +27,7 @@ public interface IReplaceState : ISearchState
 /// The state of a walk: the visitor walking (to skip children), the ancestors of the node being visited,
 /// the source being processed and the handler exceptions go to.
 /// </summary>
-public class SearchState : ISearchState
+public class SearchState : ISearchState, Zenletia.Common.Tools.Composition.IExtensibleAstDelegateContext
 {
     private bool parentTracking;
 
@@ -100,7 +100,7 @@ public class SearchState : ISearchState
 }
 
 /// <summary>The state of a replace walk: adds the original form of the node being replaced.</summary>
-public class ReplaceState : SearchState, IReplaceState
+public class ReplaceState : SearchState, IReplaceState, ICopyTrackerTokenSource
 {
     public ReplaceState()
     {
@@ -122,4 +122,7 @@ public class ReplaceState : SearchState, IReplaceState
 
     /// <summary>This state (reached through the interface).</summary>
     ReplaceState IReplaceState.ReplaceState => this;
+
+    /// <summary>A replace context is the copy tracker token source of the copies its delegates make: it tells <see cref="CopyTracker"/>.</summary>
+    void ICopyTrackerTokenSource.OnCopy(Compound original, Compound copy) => CopyTracker?.OnCopy(original, copy);
 }

@@ -119,6 +119,12 @@ public class Fragment<T> : IReadOnlyList<T>
     /// <summary>A new cursor on this fragment.</summary>
     public Cursor<T> CreateCursor() => new Cursor<T>(this);
 
+    /// <summary>
+    /// A new cursor on this fragment for a hand-written rule that holds it in a using declaration
+    /// (<c>using var matcher = s.Cursor;</c>): disposing it records its position as how far the parse got.
+    /// </summary>
+    public FragmentCursor<T> Cursor => new FragmentCursor<T>(this);
+
     public Cursor<T> GetCursor() => new Cursor<T>(this);
 
     /// <summary>Records that a parse of this fragment consumed up to index <paramref name="index"/>.</summary>
@@ -196,8 +202,11 @@ public sealed class FragmentRoot<T>
     }
 }
 
-/// <summary>A cursor a fragment hands out as its own (<see cref="Fragment{T}.Match"/>); members as <see cref="Cursor{T}"/>.</summary>
-public sealed class FragmentCursor<T>
+/// <summary>
+/// A cursor a fragment hands out as its own (<see cref="Fragment{T}.Match"/>, <see cref="Fragment{T}.Cursor"/>);
+/// members as <see cref="Cursor{T}"/>. Disposing it records its position in the fragment (as SyncParent).
+/// </summary>
+public sealed class FragmentCursor<T> : IDisposable
 {
     private Cursor<T> c;
 
@@ -208,6 +217,7 @@ public sealed class FragmentCursor<T>
 
     public int RootIndex => c.RootIndex;
     public T Value => c.Value;
+    public T Current => c.Value;
     public bool MoveNext() => c.MoveNext();
     public void Reset(int index) => c.Reset(index);
     public void Save() => c.Save();
@@ -217,6 +227,11 @@ public sealed class FragmentCursor<T>
     public Fragment<T> CreateFragment() => c.CreateFragment();
     public void Sync() => c.Sync();
     public void SyncParent() => c.SyncParent();
+
+    /// <summary>A fragment of the items after the current one for a sub-rule (<paramref name="name"/> names the grammar block).</summary>
+    public void Fragment(string name, out Fragment<T> fragment) => fragment = c.CreateFragment();
+
+    public void Dispose() => c.SyncParent();
 }
 
 /// <summary>

@@ -61,6 +61,12 @@ public static class FragmentExtensions
     /// <summary>True when a rule result stands for a failed match (null, or a nullable without value).</summary>
     public static bool λIsFail<T>(this T value) => value is null;
 
+    /// <summary>True when a rule result stands for a successful match (not null): the negation of IsFail.</summary>
+    public static bool IsNotFail<T>(this T value) => value is not null;
+
+    /// <summary>True when a rule result stands for a failed match (the short spelling of hand-written rules: <c>r.φ()</c>).</summary>
+    public static bool φ<T>(this T value) => value is null;
+
     /// <summary>Cuts <paramref name="list"/> back to <paramref name="length"/> items (null is left alone).</summary>
     public static void SetLength<T>(this IList<T> list, int length) => Bindings.SetLength(list, length);
 

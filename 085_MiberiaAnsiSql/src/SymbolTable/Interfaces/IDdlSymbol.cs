@@ -10,7 +10,7 @@ namespace Miberia.AnsiSql.SymbolTable.Interfaces;
 /// <summary>
 /// A symbol created by a DDL statement.
 /// </summary>
-public interface IDdlSymbol : ISqlQualifiedSymbol
+public interface IDdlSymbol : ISqlQualifiedSymbol, IReferenceSymbol
 {
   /// <summary>
   /// The name of the database where the definition was found.

@@ -98,6 +98,26 @@ public class PrettyPrinterOptions
             MaxLineLength = maxLineLength,
         };
 
+    /// <summary>Tab width, for layouts that count tabs (4 by default).</summary>
+    public int TabSize { get; private set; } = 4;
+
+    /// <summary>Whether printing to a file drops the lines that hold only white space.</summary>
+    public bool EliminateEmptyLines { get; private set; }
+
+    /// <summary>A line written first when printing to a file (null: none).</summary>
+    public string WaterMarkMessage { get; private set; }
+
+    /// <summary>Indents with spaces; the form the output writers call (file printing, see <see cref="PrettyPrinterFileExtensions"/>).</summary>
+    public static PrettyPrinterOptions Spaced(int indentSizeTab, int tabSize, string waterMarkMessage, bool eliminateEmptyLines)
+        => new PrettyPrinterOptions
+        {
+            IndentSize = indentSizeTab,
+            ContinuationIndentSize = indentSizeTab,
+            TabSize = tabSize,
+            WaterMarkMessage = waterMarkMessage,
+            EliminateEmptyLines = eliminateEmptyLines,
+        };
+
     /// <summary>Indents with tabs.</summary>
     public static PrettyPrinterOptions Tabbed(int tabSize = 4, object eol = null, bool forcePrettying = false)
         => new PrettyPrinterOptions { IndentSize = tabSize, UseTabs = true, ForcePrettying = forcePrettying };

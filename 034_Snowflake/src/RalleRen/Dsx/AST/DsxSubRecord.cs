@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Dsx.AST
+namespace Snowflake.SnowConvert.Dsx.AST
 {
     /// <summary>
     /// Node for a sub-record block: the two opening keywords, a sequence of properties, then the

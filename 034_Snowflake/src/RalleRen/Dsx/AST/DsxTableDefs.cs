@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Dsx.AST
+namespace Snowflake.SnowConvert.Dsx.AST
 {
     /// <summary>
     /// Node for a table-definitions block, a top-level element holding a sequence of records

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Dsx.AST
+namespace Snowflake.SnowConvert.Dsx.AST
 {
     /// <summary>
     /// Node for a terminator block: a required start and end punctuator around optional literal

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Dsx.AST
+namespace Snowflake.SnowConvert.Dsx.AST
 {
     /// <summary>
     /// Shared base for top-level block nodes. It only forwards constructors to DsxCompound.

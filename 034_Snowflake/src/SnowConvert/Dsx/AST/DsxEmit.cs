@@ -600,7 +600,8 @@ public class DsxEmit : Emit
 		Sequence<DsxTopLevelElement> topLevelElements)
 	{
 		// Construct and return AST node
-		return topLevelElements.IsEmpty ? new DsxUnit(topLevelElements, new LocationInfo()) : new DsxUnit(topLevelElements);
+		LocationInfo location = new LocationInfo();
+		return topLevelElements.IsEmpty ? new DsxUnit(topLevelElements, ref location) : new DsxUnit(topLevelElements);
 	}
 
 	/// <summary> Factory Method for <see cref="Comments"/>. </summary>
@@ -625,22 +626,22 @@ public class DsxEmit : Emit
 	/// <summary> Factory Method for <see cref="DsxIdent"/>. </summary>
 	[ExcludeFromCodeCoverage]
 	public DsxIdent Ident(string value, Comments comments = default)
-		=> new DsxIdent (value, CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, default(EmitMetadata)));
+		=> new DsxIdent(value, ref CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, out EmitMetadata metadata));
 
 	/// <summary> Factory Method for <see cref="DsxKeyword"/>. </summary>
 	[ExcludeFromCodeCoverage]
 	public DsxKeyword Keyword(Keyword kind, Comments comments = default)
-		=> new DsxKeyword(kind, CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, default(EmitMetadata)));
+		=> new DsxKeyword(kind, ref CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, out EmitMetadata metadata));
 
 	/// <summary> Factory Method for <see cref="DsxLiteral"/>. </summary>
 	[ExcludeFromCodeCoverage]
 	public DsxLiteral Literal(string value, Comments comments = default)
-		=> new DsxLiteral(value, CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, default(EmitMetadata)));
+		=> new DsxLiteral(value, ref CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, out EmitMetadata metadata));
 
 	/// <summary> Factory Method for <see cref="DsxPunctuator"/>. </summary>
 	[ExcludeFromCodeCoverage]
 	public DsxPunctuator Punctuator(Punctuator kind, Comments comments = default)
-		=> new DsxPunctuator(kind, CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, default(EmitMetadata)));
+		=> new DsxPunctuator(kind, ref CreateEmitMetadata((LanguageServices)DsxLanguageServices.Instance, comments, out EmitMetadata metadata));
 
 	/// <summary>
 	/// The constructor is private, so code outside this class cannot create its own emitter and

@@ -3,11 +3,8 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.Tools.AST.Tools;
 using Miberia.Common.Text;
-using Zenletia.Common.Tools.OrderedTree.Tools;
 using Snowflake.SnowConvert.Dsx.Tools.PrettyPrinter;
 namespace Snowflake.SnowConvert.Dsx.AST;
 
@@ -65,12 +62,12 @@ public class DsxLanguageServices : LanguageServices  {
   /// The format has no block or line comment syntax, so both lists are empty; comments are parsed
   /// as Comment nodes instead.
   /// </summary>
-  protected override ImmutableArray<(string s1, string s2)> InitBlockCommentMarks() { return ImmutableArray< (string s1, string s2) >.Empty; }
+  protected override ImmutableArray<(string, string)> InitBlockCommentMarks() { return ImmutableArray< (string, string) >.Empty; }
   protected override ImmutableArray<string> InitLineCommentMarks() { return ImmutableArray< string >.Empty; }
   /// <summary>
   /// All three are null because no node, keyword or token type marks commented-out code.
   /// </summary>
-  protected override (string NodeType, string KeywordType, string TokenType) InitCommentedAstMarks() { return (null, null, null); }
+  protected override (string, string, string) InitCommentedAstMarks() { return (null, null, null); }
 
   /// <summary>
   /// Carriage return and line feed both count as line ends.
@@ -148,6 +145,9 @@ public class DsxLanguageServices : LanguageServices  {
   /// Instance is assigned before Init runs, so the instance exists by the time the non-compound
   /// count is registered.
   /// </summary>
+  public static DsxLanguageServices Instance;
+  internal static Nil InitToken;
+
   static DsxLanguageServices() {
     Instance = new DsxLanguageServices();
     InitToken = Init();

@@ -21,7 +21,7 @@ namespace Snowflake.SnowConvert.Dsx.AST {
     /// <category>Dsx AST.IAtom Abstraction</category>
     public class DsxLiteral : DsxAtom, IUnfixedAtom {
         /// <inheritdoc/>
-        protected override Flag Flags => Flag.MultiLine;
+        protected override Flag Flags => Flag.MultiLineString;
 
         /// <summary>
         /// <para>

@@ -4,9 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using SelfWriteDelegate = Zenletia.Common.AST.Atom.SelfWriteDelegate;
-using CreateDelegate = Zenletia.Common.AST.Atom.CreateDelegate;
-using Annotation = Zenletia.Common.AST.Atom.Annotation;
 
 namespace Snowflake.SnowConvert.Dsx.AST
 {

@@ -139,7 +139,6 @@ namespace Snowflake.SnowConvert.Dsx.AST {
     protected override int SlotCount => 5;
     #endregion
     #region Factory
-    [ExcludeFromCodeCoverage]
     static Factory<DsxRecord, Builder> factory;
     [ExcludeFromCodeCoverage]
     class NodeFactory : Factory<DsxRecord, Builder> {
@@ -370,7 +369,6 @@ namespace Snowflake.SnowConvert.Dsx.AST {
     protected override int SlotCount => 3;
     #endregion
     #region Factory
-    [ExcludeFromCodeCoverage]
     static Factory<DsxProperty, Builder> factory;
     [ExcludeFromCodeCoverage]
     class NodeFactory : Factory<DsxProperty, Builder> {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Support;
 using Zenletia.Common.Serialization;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;

@@ -1,4 +1,4 @@
-namespace Miberia.Assessment.AssessmentMode
+namespace Miberia.T12Data.Sql.Ast
 {
     /// <summary>
     /// Holds where a shell variable sits; values are stored as given, with no null or range checks

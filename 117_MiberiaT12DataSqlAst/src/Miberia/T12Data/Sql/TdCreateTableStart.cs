@@ -241,6 +241,17 @@ namespace Miberia.T12Data.Sql
             return TdCreateTableStart.uniqueKey;
           }
         }
+        // Added: the first commit's serializer lacks WriteChildren; it writes in the order CreateObject reads.
+        protected override void WriteChildren(TdCreateTableStart node, Zenletia.Common.Serialization.SerializerContext ctx)
+        {
+          ctx.Write(node.Create);
+          node.Attributes.Serialize(ctx);
+          node.Trace.Serialize(ctx);
+          node.OrReplace.Serialize(ctx);
+          node.TableScope.Serialize(ctx);
+          ctx.Write(node.Table);
+          node.IfNotExists.Serialize(ctx);
+        }
         protected override TdCreateTableStart CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
         {
           // The read order must match the slot order in GetSlot: Create, Attributes, Trace,
@@ -262,6 +273,22 @@ namespace Miberia.T12Data.Sql
         private Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlOrReplace> orReplace;
         private Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlTableScope> tableScope;
         private Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlIfNotExists> ifNotExists;
+        // Added: the first commit's builder lacks its constructor; it loads the origin's members like the
+        // other builders of this part (Trace stays null, which keeps the origin's keyword).
+        public Builder(TdCreateTableStart origin = null) : base(origin)
+        {
+          if (origin != null)
+          {
+            if (origin.Attributes.HasValue)
+              this.attributes.Value = origin.Attributes.Value;
+            if (origin.OrReplace.HasValue)
+              this.orReplace.Value = origin.OrReplace.Value;
+            if (origin.TableScope.HasValue)
+              this.tableScope.Value = origin.TableScope.Value;
+            if (origin.IfNotExists.HasValue)
+              this.ifNotExists.Value = origin.IfNotExists.Value;
+          }
+        }
         public override int TypeId
         {
           get

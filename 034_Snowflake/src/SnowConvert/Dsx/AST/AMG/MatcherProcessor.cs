@@ -6,9 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Code;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Code;
 
 
 namespace Snowflake.SnowConvert.Dsx.AST.AMG

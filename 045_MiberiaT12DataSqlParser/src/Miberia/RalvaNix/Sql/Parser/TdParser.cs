@@ -6,7 +6,7 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.RalvaNix.Sql.Ast;
+using Miberia.T12Data.Sql.Ast;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,10 +15,10 @@ using System.Linq;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
-namespace Miberia.RalvaNix.Sql.Parser
+namespace Miberia.T12Data.Sql.Parser
 {
     #region Parser
-    public class TdParser : SqlParser
+    public partial class TdParser : SqlParser
     {
         /// <summary>
         /// Matches the VERSION keyword followed by an expression. If either part is missing, the

@@ -1,17 +1,17 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.RalvaNix.Sql.Ast;
+using Miberia.T12Data.Sql.Ast;
 using AnsiTokens = Miberia.AnsiSql.Parser.Tokens;
-using NullableFailTest = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using ObjectFailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ObjectFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
-namespace Miberia.RalvaNix.Sql.Parser;
+namespace Miberia.T12Data.Sql.Parser;
 
 public partial class TdParser : SqlParser
 {
@@ -518,7 +518,7 @@ public partial class TdParser : SqlParser
 						fragment = cursor.c.CreateFragment();
 						// A failure can show up in two ways: the list call reports it, or the
 						// expression list it produced is a failure value. Both lead to a rollback.
-						bool listFailed = NullableFailTest.MλIsFail<bool>(ExpressionList(ref fragment, ref listExpr, ref listToken));
+						bool listFailed = NullableFailTest.MλIsFail<bool>(ExpressionList(ref fragment, out listExpr, out listToken));
 						if (!listFailed)
 						{
 							cursor.c.Sync();
@@ -586,7 +586,7 @@ public partial class TdParser : SqlParser
 							lpar_1 = cursor.c.Value;
 							cursor.c.Save();
 							fragment = cursor.c.CreateFragment();
-							bool listFailed = NullableFailTest.MλIsFail<bool>(ExpressionList(ref fragment, ref listExpr_1, ref listToken_1));
+							bool listFailed = NullableFailTest.MλIsFail<bool>(ExpressionList(ref fragment, out listExpr_1, out listToken_1));
 							if (!listFailed)
 							{
 								cursor.c.Sync();

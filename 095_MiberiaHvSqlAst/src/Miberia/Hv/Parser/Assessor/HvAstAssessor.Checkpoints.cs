@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.CheckpointBase;
 
 using Miberia.Hv.Sql.Ast;
 

@@ -1,4 +1,3 @@
-using Miberia.Assessment.Model.Ast;
 
 namespace Miberia.Hv.Parser.Assessor
 {

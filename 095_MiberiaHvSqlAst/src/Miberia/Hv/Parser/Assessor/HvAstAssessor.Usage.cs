@@ -1,7 +1,3 @@
-using Miberia.Assessment.Model.Ast;
-using Miberia.Assessment.Model.Structures;
-using Miberia.Assessment.Model.Unstructured;
-using Miberia.Assessment.Infrastructure.Templates;
 
 using Miberia.Hv.Sql.Ast;
 

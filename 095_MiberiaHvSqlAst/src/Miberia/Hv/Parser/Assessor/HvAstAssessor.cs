@@ -1,4 +1,3 @@
-using Miberia.Assessment.Model.Ast;
 using Miberia.Hv.Sql.Ast;
 using Zenletia.Common.AST;
 

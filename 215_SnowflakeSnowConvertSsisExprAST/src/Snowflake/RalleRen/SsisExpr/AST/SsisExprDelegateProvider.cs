@@ -1,15 +1,9 @@
 #nullable enable
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Snowflake.RalleRen.AstBase;
-using Snowflake.RalleRen.Core;
 using Zenletia.Common.Visitor;
-using Antlr4.Runtime.Tree;
-using Zenletia.Common.Tools.ErrorQueuer;
-using Antlr4.Runtime.Misc;
-using Antlr4.Runtime;
 
-namespace Snowflake.RalleRen.SsisExpr.AST
+namespace Snowflake.SnowConvert.SsisExpr.AST
 {
  [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
  [DelegateProviderBase.DelegateProviderRoot(0, 37)]

@@ -20,26 +20,14 @@ namespace Miberia.BQ.Sql.Tools.PrettyPrinter;
     /// Comments above a node get an optional newline after each comment and after the whole group,
     /// so the node starts on its own line.
     /// </summary>
-    private static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(
-            comments: OptNewLineOp,
-            afterComments: OptNewLineOp
-        );
-    private static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(
-        beforeComments: OptNewLineOp,
-        comments: OptNewLineOp
-        );
+    private static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, null, null, OptNewLineOp, null);
+    private static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(null, OptNewLineOp, null, null, null, OptNewLineOp, null);
     /// <summary>
     /// Comments left of a node stay on the same line, separated by optional spaces instead of
     /// newlines.
     /// </summary>
-    private static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(
-        comments: new[] { PrintOp.OptSpace },
-        afterComments: new[] { PrintOp.OptSpace }
-        );
-    private static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(
-        beforeComments: new[] { PrintOp.OptSpace },
-        comments: new[] { PrintOp.OptSpace }
-        );
+    private static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, new[] { PrintOp.OptSpace }, null, null, new[] { PrintOp.OptSpace }, null);
+    private static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(null, new[] { PrintOp.OptSpace }, null, null, null, new[] { PrintOp.OptSpace }, null);
 
     private static readonly Nil InitToken = BQLanguageServices.InitToken;
 

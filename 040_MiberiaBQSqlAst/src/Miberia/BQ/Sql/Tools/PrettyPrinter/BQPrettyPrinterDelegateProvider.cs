@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.PrettyPrinter;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Miberia.BQ.Sql.Ast;
 
 namespace Miberia.BQ.Sql.Tools.PrettyPrinter;

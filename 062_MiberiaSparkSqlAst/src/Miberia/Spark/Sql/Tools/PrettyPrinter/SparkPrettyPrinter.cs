@@ -15,11 +15,10 @@ namespace Miberia.Spark.Sql.Tools.PrettyPrinter
     public class SparkPrettyPrinter : Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter
     {
         [ExcludeFromCodeCoverage]
-        private SparkPrettyPrinter() : base(setup: null)
+        private SparkPrettyPrinter() : base(null)
         {
         }
 
-        [ExcludeFromCodeCoverage]
         private static SparkPrettyPrinter instance;
 
         /// <summary>
@@ -53,20 +52,20 @@ namespace Miberia.Spark.Sql.Tools.PrettyPrinter
         /// inner and the outer front.
         /// </summary>
         private static readonly AstTemplate aboveCommentsTemplate =
-            Template.NewSlot(aboveOps: null, belowOps: null, innerFrontOps: OptNewLineOp, innerBackOps: null, insideOps: null, outerFrontOps: OptNewLineOp, outerBackOps: null);
+            Template.NewSlot(null, null, OptNewLineOp, null, null, OptNewLineOp, null);
 
         private static readonly AstTemplate belowCommentsTemplate =
-            Template.NewSlot(aboveOps: null, belowOps: OptNewLineOp, innerFrontOps: null, innerBackOps: null, insideOps: null, outerFrontOps: OptNewLineOp, outerBackOps: null);
+            Template.NewSlot(null, OptNewLineOp, null, null, null, OptNewLineOp, null);
 
         /// <summary>
         /// Left and right comments are separated by optional spaces instead of line breaks, so they
         /// stay on the same line as the code.
         /// </summary>
         private static readonly AstTemplate leftCommentsTemplate =
-            Template.NewSlot(aboveOps: null, belowOps: null, innerFrontOps: new[] { PrintOp.OptSpace }, innerBackOps: null, insideOps: null, outerFrontOps: new[] { PrintOp.OptSpace }, outerBackOps: null);
+            Template.NewSlot(null, null, new[] { PrintOp.OptSpace }, null, null, new[] { PrintOp.OptSpace }, null);
 
         private static readonly AstTemplate rightCommentsTemplate =
-            Template.NewSlot(aboveOps: null, belowOps: new[] { PrintOp.OptSpace }, innerFrontOps: null, innerBackOps: null, insideOps: null, outerFrontOps: new[] { PrintOp.OptSpace }, outerBackOps: null);
+            Template.NewSlot(null, new[] { PrintOp.OptSpace }, null, null, null, new[] { PrintOp.OptSpace }, null);
 
         #endregion
 

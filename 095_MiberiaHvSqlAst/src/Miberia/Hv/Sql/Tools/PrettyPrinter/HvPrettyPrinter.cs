@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Generic;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Hv.Sql.Ast;
@@ -32,44 +31,44 @@ namespace Miberia.Hv.Sql.Tools.PrettyPrinter
 		/// on their own lines.
 		/// </summary>
 		private static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(
-			surroundBefore: null,
-			surroundAfter: null,
-			before: OptNewLineOp,
-			after: null,
-			above: null,
-			below: OptNewLineOp,
-			inner: null);
+			null,
+			null,
+			OptNewLineOp,
+			null,
+			null,
+			OptNewLineOp,
+			null);
 
 		private static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(
-			surroundBefore: null,
-			surroundAfter: OptNewLineOp,
-			before: null,
-			after: null,
-			above: null,
-			below: OptNewLineOp,
-			inner: null);
+			null,
+			OptNewLineOp,
+			null,
+			null,
+			null,
+			OptNewLineOp,
+			null);
 
 		/// <summary>
 		/// Comments on the left stay on the same line and are kept apart from the node by optional
 		/// spaces only.
 		/// </summary>
 		private static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(
-			surroundBefore: null,
-			surroundAfter: null,
-			before: new[] { PrintOp.OptSpace },
-			after: null,
-			above: null,
-			below: new[] { PrintOp.OptSpace },
-			inner: null);
+			null,
+			null,
+			new[] { PrintOp.OptSpace },
+			null,
+			null,
+			new[] { PrintOp.OptSpace },
+			null);
 
 		private static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(
-			surroundBefore: null,
-			surroundAfter: new[] { PrintOp.OptSpace },
-			before: null,
-			after: null,
-			above: null,
-			below: new[] { PrintOp.OptSpace },
-			inner: null);
+			null,
+			new[] { PrintOp.OptSpace },
+			null,
+			null,
+			null,
+			new[] { PrintOp.OptSpace },
+			null);
 
 		private static readonly IToken InitToken = HvLanguageServices.InitToken;
 

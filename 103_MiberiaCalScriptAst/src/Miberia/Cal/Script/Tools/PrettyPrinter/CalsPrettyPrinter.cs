@@ -1,8 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.SearchAlgorithms;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.TwoLevelSolver;
 using Zenletia.Common.Visitor;
 using Miberia.Cal.Script.Ast;
 using System.ComponentModel.Composition;
@@ -24,14 +22,14 @@ namespace Miberia.Cal.Script.Tools.PrettyPrinter
         /// Comments above a node each get an optional newline before and after, so they sit on
         /// their own lines.
         /// </summary>
-        private static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, optAfter: OptNewLineOp);
-        private static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(optBefore: OptNewLineOp, optAfter: OptNewLineOp);
+        private static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, null, null, OptNewLineOp, null);
+        private static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(null, OptNewLineOp, null, null, null, OptNewLineOp, null);
         /// <summary>
         /// Comments on the left of a node are set apart only by optional spaces, so they stay on
         /// the same line.
         /// </summary>
-        private static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, new PrintOp[] { PrintOp.OptSpace }, optAfter: new PrintOp[] { PrintOp.OptSpace });
-        private static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(optBefore: new PrintOp[] { PrintOp.OptSpace }, optAfter: new PrintOp[] { PrintOp.OptSpace });
+        private static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, new PrintOp[] { PrintOp.OptSpace }, null, null, new PrintOp[] { PrintOp.OptSpace }, null);
+        private static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(null, new PrintOp[] { PrintOp.OptSpace }, null, null, null, new PrintOp[] { PrintOp.OptSpace }, null);
         #endregion
 
         /// <summary>

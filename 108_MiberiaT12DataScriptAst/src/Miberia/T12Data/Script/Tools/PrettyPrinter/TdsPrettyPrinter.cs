@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.T12Data.Script.Ast;
-using Zenletia.Common.CommonTemplates;
 
 namespace Miberia.T12Data.Script.Tools.PrettyPrinter
 {
@@ -23,18 +22,18 @@ namespace Miberia.T12Data.Script.Tools.PrettyPrinter
         /// <summary>
         /// Comments above a node end each line with an optional newline.
         /// </summary>
-        static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(lines: OptNewLineOp);
-        static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(between: OptNewLineOp, lines: OptNewLineOp);
-        static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(between: new[] { PrintOp.OptSpace }, lines: OptNewLineOp);
+        static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, null, null, null, null);
+        static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, OptNewLineOp, null, null, null);
+        static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, new[] { PrintOp.OptSpace }, null, null, null);
         /// <summary>
         /// Trailing comments get an optional space before the first comment and between comments,
         /// so they sit on the same line as the code.
         /// </summary>
-        static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(left: new[] { PrintOp.OptSpace }, between: new[] { PrintOp.OptSpace }, lines: OptNewLineOp);
-        static readonly AstTemplate newLineInComments = Template.NewSlot(lines: OptNewLineOp);        
+        static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(new[] { PrintOp.OptSpace }, null, OptNewLineOp, new[] { PrintOp.OptSpace }, null, null, null);
+        static readonly AstTemplate newLineInComments = Template.NewSlot(null, null, OptNewLineOp, null, null, null, null);        
         #endregion
             
-        public override string Language { get { return TdsCommon.Language; } }
+        public override string Language { get { return TdsLanguageServices.Instance.Name; } }
 
         /// <summary>
         /// Installs the comment layout templates on every context. Without this, the context keeps

@@ -23,14 +23,14 @@ namespace Miberia.T12Data.Sql.Tools.PrettyPrinter
 
         #region Templates
         // templates for comments
-        static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, belowOps: OptNewLineOp);
-        static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(AheadOps: OptNewLineOp, belowOps: OptNewLineOp);
+        static readonly AstTemplate aboveCommentsTemplate = Template.NewSlot(null, null, OptNewLineOp, null, null, OptNewLineOp, null);
+        static readonly AstTemplate belowCommentsTemplate = Template.NewSlot(null, OptNewLineOp, null, null, null, OptNewLineOp, null);
         /// <summary>
         /// Comments beside a node stay on the same line and are set apart by optional spaces only.
         /// </summary>
-        static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, new PrintOp[1] { PrintOp.OptSpace }, belowOps: new PrintOp[1] { PrintOp.OptSpace });
-        static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(AheadOps: new PrintOp[1] { PrintOp.OptSpace }, belowOps: new PrintOp[1] { PrintOp.OptSpace });
-        static readonly AstTemplate newLineInComments = Template.NewSlot(belowOps: OptNewLineOp);
+        static readonly AstTemplate leftCommentsTemplate = Template.NewSlot(null, null, new PrintOp[1] { PrintOp.OptSpace }, null, null, new PrintOp[1] { PrintOp.OptSpace }, null);
+        static readonly AstTemplate rightCommentsTemplate = Template.NewSlot(null, new PrintOp[1] { PrintOp.OptSpace }, null, null, null, new PrintOp[1] { PrintOp.OptSpace }, null);
+        static readonly AstTemplate newLineInComments = Template.NewSlot(null, null, null, null, null, OptNewLineOp, null);
         #endregion
 
         /// <summary>

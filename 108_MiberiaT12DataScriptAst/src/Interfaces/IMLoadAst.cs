@@ -1,0 +1,8 @@
+// Added: the first commit uses this interface (the MultiLoad command nodes implement it) but does not hold it; written from its callers.
+using Zenletia.Common.AST;
+namespace Miberia.T12Data.Script.Ast;
+
+/// <summary>A node of the MultiLoad script language.</summary>
+public interface IMLoadAst : IAst
+{
+}

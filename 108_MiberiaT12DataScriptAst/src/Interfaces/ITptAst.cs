@@ -1,0 +1,8 @@
+// Added: the first commit uses this interface (the TPT nodes implement it) but does not hold it; written from its callers.
+using Zenletia.Common.AST;
+namespace Miberia.T12Data.Script.Ast;
+
+/// <summary>A node of the Teradata Parallel Transporter (TPT) script language.</summary>
+public interface ITptAst : IAst
+{
+}
