@@ -1,5 +1,6 @@
 using Miberia.AnsiSql.Loader;
 using Miberia.Ora.SymbolTable;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.Loader
 {

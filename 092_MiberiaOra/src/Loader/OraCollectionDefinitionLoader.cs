@@ -7,10 +7,11 @@ using Miberia.Ora.Loader;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using System.ComponentModel.Composition;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.Loader
 {
-	[Export(SymbolAnalisysDelegateTag.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+	[Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
 	public class OraCollectionDefinitionLoader : BaseScopeLoader<OraPlCollectionTypeDefinition, OraSymbolLoaderContext>
 	{
 
@@ -18,7 +19,7 @@ namespace Miberia.Ora.Loader
 
 		protected override IEnumerable<ScopeData> CreateScopeData(OraPlCollectionTypeDefinition node, OraSymbolLoaderContext ctx)
 		{
-			string typeName = node.TypeName.GetName();
+			string typeName = node.TypeName.GetName(NameFormat.SimpleQualified);
 			yield return new ScopeData(typeName, false);
 		}
 

@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Interfaces.Types;
 using Miberia.Ora.Loader;
 using Miberia.Ora.Sql.Ast;
 using System.ComponentModel.Composition;
@@ -14,7 +13,7 @@ namespace Miberia.Ora.Loader
 	/// Each CONNECT BY clause declares the LEVEL pseudo-column as a numeric local variable, so
 	/// references to it resolve inside that query.
 	/// </summary>
-	[Export(SymbolAnalisysDelegateTag.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+	[Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
 	public class OraConnectByLevelLoader : SymbolLoaderDelegate<OraConnectBy, OraSymbolLoaderContext>
 	{
 

@@ -12,7 +12,7 @@ using System.Linq;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraDbLinkLoader : BaseScopeLoader<OraCreateDatabaseLink, OraSymbolLoaderContext>
     {
         public override int Priority => 1;
@@ -23,7 +23,7 @@ namespace Miberia.Ora.Loader
         /// </summary>
         protected override IEnumerable<ScopeData> CreateScopeData(OraCreateDatabaseLink node, OraSymbolLoaderContext ctx)
         {
-            var name = node.DbLink.GetName(NameFormat.Full);
+            var name = node.DbLink.GetName(NameFormat.SimpleQualified);
             yield return new ScopeData(name, true);
         }
 
@@ -57,7 +57,7 @@ namespace Miberia.Ora.Loader
             switch (expression)
             {
                 case SqlExprName sqlExprName:
-                    return sqlExprName.GetName(NameFormat.Full);
+                    return sqlExprName.GetName(NameFormat.SimpleQualified);
                 case SqlLiteralExpr sqlLiteralExpr:
                     return sqlLiteralExpr.Literal.Text;
                 // Arguments are unwrapped recursively until a name or literal is reached.

@@ -11,7 +11,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraFieldDefinitionLoader : SymbolLoaderDelegate<OraPlFieldDefinition, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -21,7 +21,7 @@ namespace Miberia.Ora.Loader
         /// </summary>
         protected override IEnumerable<SymbolData> CreateSymbolData(OraPlFieldDefinition node, OraSymbolLoaderContext ctx)
         {
-            yield return new SymbolData(node.Field.GetName(NameFormat.Full));
+            yield return new SymbolData(node.Field.GetName(NameFormat.SimpleQualified));
         }
 
         /// <summary>

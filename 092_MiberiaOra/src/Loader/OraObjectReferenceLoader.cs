@@ -7,7 +7,7 @@ using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraObjectReferenceLoader : FromTableLoader<OraNameObjectReference, OraSymbolLoaderContext>
     {
         public override int Priority => 0;

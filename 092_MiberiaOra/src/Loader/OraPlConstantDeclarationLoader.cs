@@ -10,7 +10,7 @@ using Miberia.Ora.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlConstantDeclarationLoader : SymbolLoaderDelegate<OraPlConstantDeclaration, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -20,7 +20,7 @@ namespace Miberia.Ora.Loader
         /// </summary>
         protected override IEnumerable<SymbolData> CreateSymbolData(OraPlConstantDeclaration node, OraSymbolLoaderContext ctx)
         {
-            yield return new SymbolData(node.ConstantName.GetName(NameFormat.Full));
+            yield return new SymbolData(node.ConstantName.GetName(NameFormat.SimpleQualified));
         }
 
         protected override ISymbol CreateSymbol(OraPlConstantDeclaration node, OraSymbolLoaderContext ctx, ref SymbolData data)

@@ -9,7 +9,7 @@ using Miberia.Ora.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlCursorForLoopLoader : AnonymousStatementScopeLoader<OraPlCursorForLoop, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -20,10 +20,10 @@ namespace Miberia.Ora.Loader
         /// </summary>
         protected override void AddInnerScopeSymbol(OraPlCursorForLoop node, OraSymbolLoaderContext ctx, ref IScopeBuilder scope)
         {
-            var recordTypeName = node.CursorName.GetName(NameFormat.Full);
+            var recordTypeName = node.CursorName.GetName(NameFormat.SimpleQualified);
             // When the loop iterates over an inline SELECT rather than a named cursor, the cursor
             // name is empty.
-            var cursorName = node.CursorOrSelect.Value1?.CursorName.GetName(NameFormat.Full) ?? string.Empty;
+            var cursorName = node.CursorOrSelect.Value1?.CursorName.GetName(NameFormat.SimpleQualified) ?? string.Empty;
 
             // One key is shared by the row-type access and the reference symbol that wraps it.
             var key = ctx.Factory.KeyFactory.CreateKey(recordTypeName);

@@ -10,7 +10,7 @@ using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlCursorLoader : BaseScopeLoader<OraPlCursorDefinition, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -19,7 +19,7 @@ namespace Miberia.Ora.Loader
         {
             // Unlike most loaders here, the cursor is registered under its short name, not its
             // full name.
-            var objectName = node.CursorNameParameters.CursorName.GetName(NameFormat.Short);
+            var objectName = node.CursorNameParameters.CursorName.GetName(NameFormat.Simple);
             return new[]{ new ScopeData( objectName) };
         }
 

@@ -9,7 +9,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlForLoopLoader : SymbolLoaderDelegate<OraPlForLoopStatement, OraSymbolLoaderContext>
     {
         public override int Priority => 1;
@@ -20,7 +20,7 @@ namespace Miberia.Ora.Loader
             // symbol, so CreateSymbol is not reached for them.
             if (node.Iterator.IterationCtlSeq.First.IterationControl is OraPlSteppedControl)
             {
-                yield return new SymbolData(node.Iterator.IterandDecl.PlsIdentifier.GetName(NameFormat.Full));
+                yield return new SymbolData(node.Iterator.IterandDecl.PlsIdentifier.GetName(NameFormat.SimpleQualified));
             }
         }
 

@@ -10,7 +10,7 @@ using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlParameterLoader : SymbolLoaderDelegate<OraPlParameterDeclaration, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -19,7 +19,7 @@ namespace Miberia.Ora.Loader
         {
             // Name.Value is read without a check, so every parameter declaration is expected to
             // carry a name.
-            yield return new SymbolData(node.Name.Value.GetName(NameFormat.Full));
+            yield return new SymbolData(node.Name.Value.GetName(NameFormat.SimpleQualified));
         }
 
         protected override ISymbol CreateSymbol(OraPlParameterDeclaration node, OraSymbolLoaderContext ctx, ref SymbolData data)

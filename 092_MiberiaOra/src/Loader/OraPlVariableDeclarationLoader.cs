@@ -12,7 +12,7 @@ using Miberia.Ora.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlVariableDeclarationLoader : SymbolLoaderDelegate<OraPlVariableDeclaration, OraSymbolLoaderContext>
     {
         public override int Priority => 1;
@@ -21,7 +21,7 @@ namespace Miberia.Ora.Loader
         {
             // A declaration listing several names yields one symbol per name, all of the same
             // type.
-            return node.VariablesNames.Names.Select(name => new SymbolData(name.GetName(NameFormat.Full)));
+            return node.VariablesNames.Names.Select(name => new SymbolData(name.GetName(NameFormat.SimpleQualified)));
         }
 
         protected override ISymbol CreateSymbol(OraPlVariableDeclaration node, OraSymbolLoaderContext ctx, ref SymbolData data)
@@ -46,14 +46,14 @@ namespace Miberia.Ora.Loader
                     return ctx.TypeAnalyzer.CreateType(attributeRef.DataType);
 
                 case OraPlTypeAttributeAccess attributeAccess:
-                    var name = attributeAccess.Name.GetName(NameFormat.Full);
+                    var name = attributeAccess.Name.GetName(NameFormat.SimpleQualified);
                     // The identifier keeps the keyword text, for example "emp%ROWTYPE" for name
                     // "emp" with keyword "ROWTYPE".
                     var identifier = $"{name}%{attributeAccess.Keyword.Text}";
                     var key = ctx.Factory.KeyFactory.CreateKey(identifier);
                     // Any keyword other than TYPE_ATTR is treated as a row-type access.
                     ISqlSymbolType aliasedType =
-                        ((OraKeyword)attributeAccess.Keyword).Kind != TokenType.TYPE_ATTR
+                        ((OraKeyword)attributeAccess.Keyword).Kind != Miberia.Ora.Sql.Ast.Keyword.Type
                         ? new OraRowTypeAccessSymbol(key, identifier, name)
                         : new OraTypeAccessSymbol(key, identifier, name);
 

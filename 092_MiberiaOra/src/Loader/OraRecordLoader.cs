@@ -12,7 +12,7 @@ using Miberia.Ora.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraRecordLoader : BaseScopeLoader<OraPlRecordTypeDefinition, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -22,14 +22,14 @@ namespace Miberia.Ora.Loader
         /// </summary>
         protected override IEnumerable<ScopeData> CreateScopeData(OraPlRecordTypeDefinition node, OraSymbolLoaderContext ctx)
         {
-            return new[] { new ScopeData(node.TypeName.GetName(NameFormat.Full)) };
+            return new[] { new ScopeData(node.TypeName.GetName(NameFormat.SimpleQualified)) };
         }
 
         protected override IScopeSymbol CreateScope(OraPlRecordTypeDefinition node, OraSymbolLoaderContext ctx, ref ScopeData data)
         {
             // Field names are captured in declaration order; the field symbols themselves come
             // from OraFieldDefinitionLoader.
-            var fields = node.FieldDefinition.Select(field => field.Field.GetName(NameFormat.Full)).ToImmutableList();
+            var fields = node.FieldDefinition.Select(field => field.Field.GetName(NameFormat.SimpleQualified)).ToImmutableList();
             var sqlType = new OraRecordCustomTypeSymbol(data.Name, fields);
 
             return new SqlEmbeddedCustomTypeSymbol(data.Key, data.Name, sqlType);

@@ -8,6 +8,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using System.ComponentModel.Composition;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.Loader
 {

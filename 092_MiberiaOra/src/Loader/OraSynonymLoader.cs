@@ -8,7 +8,7 @@ using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.PartialSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.PartialSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraSynonymLoader : SqlSynonymLoader
     {
         protected override IScopeSymbol CreateScope(SqlCreateSynonym node, SqlSymbolLoaderContext ctx, ref ScopeData data)
@@ -18,7 +18,7 @@ namespace Miberia.Ora.Loader
                 ? atDbLinkName.Left
                 : node.ObjectName.ObjectName;
 
-            var fromSchemaName = objectName.GetName(NameFormat.Full);
+            var fromSchemaName = objectName.GetName(NameFormat.SimpleQualified);
             // The synonym is placed in the current top-level schema and points at the object named
             // in the statement.
             var toSchemaName = ctx.CurrentTopLevelName;

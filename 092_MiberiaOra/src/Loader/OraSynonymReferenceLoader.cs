@@ -5,7 +5,7 @@ using Miberia.AnsiSql.Loader;
 
 namespace Miberia.Ora.Loader
 {
-    [Export(PartialAnalysisNames.PartialSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.PartialSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraSynonymReferenceLoader : FromTableLoader<SqlSynonymObjectName, OraSymbolLoaderContext>
     {
         public override int Priority => 1;

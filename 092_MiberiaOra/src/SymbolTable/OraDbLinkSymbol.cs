@@ -107,7 +107,7 @@ namespace Miberia.Ora.SymbolTable
             }
         }
 
-        public override ElementKind ReferencedElementKind => ElementKind.DatabaseLink;
+        public override ElementKind ReferencedElementKind => ElementKind.CreateDatabaseLink;
 
         public override string SymbolTypeName => "DBLINK";
 

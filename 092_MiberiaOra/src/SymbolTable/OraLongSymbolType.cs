@@ -53,7 +53,7 @@ namespace Miberia.Ora.SymbolTable
 		}
 		private static SqlType GetType(bool hasRaw)
 		{
-			return (SqlType)(hasRaw ? OraType.LongRaw : OraType.Long);
+			return (SqlType)(hasRaw ? OraType.Raw : OraType.Long);
 		}
 
 		[Export(typeof(ISerializerDelegate))]

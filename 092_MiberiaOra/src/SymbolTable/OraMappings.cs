@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using System;
+using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -24,8 +25,8 @@ namespace Miberia.Ora.SymbolTable
             // use different idioms, SUBSTR as a plain function and INSTR as a search function.
             SliceFunctions = new Dictionary<string, SliceFunction>(StringComparer.OrdinalIgnoreCase)
             {
-                ["SUBSTR"] = new SliceFunction(SliceIdiom.SqlFunction, 0, 3, null, 1, 2),
-                ["INSTR"] = new SliceFunction(SliceIdiom.SqlSearchFunction, 0, 3, 1, 2, null)
+                ["SUBSTR"] = new SliceFunction(SliceIdiom.SubstrComma, 0, 3, null, 1, 2),
+                ["INSTR"] = new SliceFunction(SliceIdiom.None, 0, 3, 1, 2, null)
             };
 
             // Format codes are matched ignoring case, so "yyyy" and "YYYY" are the same code; a
@@ -52,7 +53,7 @@ namespace Miberia.Ora.SymbolTable
             UpdateAproxNumericTypes();
 
             // XMLTYPE is added to the XML types the base class already holds.
-            XmlTypes.Add(SqlType.XMLTYPE);
+            XmlTypes.Add((SqlType)OraType.Xmltype);
         }
 
         /// <summary>
@@ -66,8 +67,8 @@ namespace Miberia.Ora.SymbolTable
         {
             var stds = new HashSet<SqlType>
             {
-                SqlType.VARCHAR2,
-                SqlType.NVARCHAR2
+                SqlType.Varchar2,
+                SqlType.NVarChar2
             };
 
             // Adds to the base string types; VARCHAR2 and NVARCHAR2 then also take part in the
@@ -78,17 +79,17 @@ namespace Miberia.Ora.SymbolTable
         protected override void UpdateDateTimeTypes()
         {
             // Only TIMESTAMP is added here; any other date or time type comes from the base class.
-            TimestampFamilyTypes.Add(SqlType.TIMESTAMP);
+            TimestampFamilyTypes.Add(SqlType.Timestamp);
         }
 
         protected override void UpdateNumericTypes()
         {
-            NumericTypes.Add(SqlType.INTEGER);
-            NumericTypes.Add(SqlType.FLOAT);
-            NumericTypes.Add(SqlType.BINARY_FLOAT);
-            NumericTypes.Add(SqlType.BINARY_DOUBLE);
-            NumericTypes.Add(SqlType.NUMBER);
-            NumericTypes.Add(SqlType.SMALLINT);
+            NumericTypes.Add(SqlType.Integer);
+            NumericTypes.Add(SqlType.Float);
+            NumericTypes.Add((SqlType)OraType.BinaryFloat);
+            NumericTypes.Add((SqlType)OraType.BinaryDouble);
+            NumericTypes.Add(SqlType.Number);
+            NumericTypes.Add(SqlType.Smallint);
         }
 
         /// <summary>
@@ -101,7 +102,7 @@ namespace Miberia.Ora.SymbolTable
             // A fresh set per key, so changing one type's targets leaves the others untouched; any
             // earlier entry for the key is overwritten.
             foreach (var numType in NumericTypes)
-                typeCoercionMapping[numType] = new HashSet<SqlType>(StringTypes.Concat(NumericTypes.Concat(BooleanTypes.Concat(new[] { SqlType.UNKNOWN }))));
+                typeCoercionMapping[numType] = new HashSet<SqlType>(StringTypes.Concat(NumericTypes.Concat(BooleanTypes.Concat(new[] { SqlType.DefaultType }))));
         }
 
         /// <summary>
@@ -241,8 +242,8 @@ namespace Miberia.Ora.SymbolTable
         /// </summary>
         private void UpdateAproxNumericTypes()
         {
-            AproxNumericTypes.Add(SqlType.BINARY_DOUBLE);
-            AproxNumericTypes.Add(SqlType.BINARY_FLOAT);
+            AproxNumericTypes.Add((SqlType)OraType.BinaryDouble);
+            AproxNumericTypes.Add((SqlType)OraType.BinaryFloat);
         }
     }
 }

@@ -120,12 +120,12 @@ namespace Miberia.Ora.SymbolTable
                         // but all references are checked at the end, so a name is accepted
                         // wherever it is declared in the body.
                         allowedNames.UnionWith(variableDeclaration.VariablesNames.Names.Select(
-                            name => keyFactory.CreateKey(name.GetName())));
+                            name => keyFactory.CreateKey(name.GetName(NameFormat.SimpleQualified))));
                         break;
 
                     case OraPlConstantDeclaration constantDeclaration:
                         allowedNames.Add(keyFactory.CreateKey(
-                            constantDeclaration.ConstantName.GetName()));
+                            constantDeclaration.ConstantName.GetName(NameFormat.SimpleQualified)));
                         break;
 
                     case SqlSingleNameExpr singleNameExpr:
@@ -163,12 +163,12 @@ namespace Miberia.Ora.SymbolTable
             // A qualified name such as pkg.proc is never taken as the routine itself, even if its
             // last part matches.
             return System.Linq.Enumerable.Count(name.Names) == 1
-                && routineKey.Equals(OraSymbolKeyFactory.Instance.CreateKey(name.GetName()));
+                && routineKey.Equals(OraSymbolKeyFactory.Instance.CreateKey(name.GetName(NameFormat.SimpleQualified)));
         }
 
         private static bool IsNoDataFound(SqlName name)
         {
-            return OraSymbolKeyFactory.Instance.CreateKey(name.GetName())
+            return OraSymbolKeyFactory.Instance.CreateKey(name.GetName(NameFormat.SimpleQualified))
                 .Equals(OraSymbolKeyFactory.Instance.CreateKey(NoDataFoundName));
         }
 

@@ -232,12 +232,12 @@ public static class OraPackageSpecDefaultResolution
 
     private static SqlType GetDeclaredType(OraPlParameterDeclaration parameter, SqlSymbolKeyFactory keyFactory)
     {
-        return keyFactory.TypeAnalyzer.CreateType(parameter.GetParameterType())?.Value ?? SqlType.UnkonownType;
+        return keyFactory.TypeAnalyzer.CreateType(parameter.GetParameterType())?.Value ?? SqlType.DefaultType;
     }
 
     private static SqlType GetSuppliedType(IParameterExpression argument, SqlSymbolKeyFactory keyFactory, Func<ISymbolKey, ISymbol> getSymbol)
     {
-        return keyFactory.TypeSolver.GetType(argument.GetExpr(), getSymbol, null, false)?.Value ?? SqlType.UnkonownType;
+        return keyFactory.TypeSolver.GetType(argument.GetExpr(), getSymbol, null, false)?.Value ?? SqlType.DefaultType;
     }
 
     private static string GetDeclaredName(OraPlParameterDeclaration parameter)

@@ -60,7 +60,7 @@ public class OraPackageSymbol : DdlSymbol, IOraPackageSymbol
     /// Gets the kind of the Referenced element
     /// </summary>
     /// <value>The kind of the Referenced element</value>
-    public override ElementKind ReferencedElementKind => ElementKind.Package;
+    public override ElementKind ReferencedElementKind => ElementKind.CreatePackage;
 
     /// <summary>
     /// Gets the name of the symbol type.

@@ -82,11 +82,11 @@ public static class OraPackageSynonymResolution
         var argumentNames = new List<string>(arguments.Count);
         foreach (var argument in arguments)
         {
-            argumentTypes.Add(SqlType.UnkonownType);
+            argumentTypes.Add(SqlType.DefaultType);
             argumentNames.Add(argument.GetParameterName());
         }
 
-        var functionName = functionExpr.GetName()?.GetName(NameFormat.Stripped) ?? string.Empty;
+        var functionName = functionExpr.GetName()?.GetName(NameFormat.Simple) ?? string.Empty;
         var argumentOnlyKey = keyFactory.CreateKey(
             functionName,
             argumentTypes,
@@ -105,7 +105,7 @@ public static class OraPackageSynonymResolution
 
     private static bool TryResolveOwner(ISqlName ownerName, Func<string, SqlSynonymSymbol?> findSynonym, out SqlName? realOwnerName)
     {
-        var success = TryResolveOwner(ownerName.GetName(Miberia.AnsiSql.AST.NameFormat.Stripped), findSynonym, out var resolvedOwnerName);
+        var success = TryResolveOwner(ownerName.GetName(Miberia.AnsiSql.AST.NameFormat.Simple), findSynonym, out var resolvedOwnerName);
         if (!success)
         {
             realOwnerName = null;

@@ -156,14 +156,14 @@ namespace Miberia.Ora.SymbolTable
                 return null;
             }
 
-            return columns.Names.First.GetName(Miberia.AnsiSql.AST.NameFormat.FullyQualifiedAndUnquoted);
+            return columns.Names.First.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified);
         }
 
         /// <summary>
         /// An unnamed partition yields an empty name, so names need not be unique or present.
         /// </summary>
         private static string PartitionName(Zenletia.Common.AST.Option<SqlName> name)
-            => name.HasValue ? name.Value.GetName(Miberia.AnsiSql.AST.NameFormat.FullyQualifiedAndUnquoted) : string.Empty;
+            => name.HasValue ? name.Value.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified) : string.Empty;
 
         private static PartitionValue RangeBoundValue(OraLiteralOrMaxValue bound)
         {

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.SymbolTable
 {

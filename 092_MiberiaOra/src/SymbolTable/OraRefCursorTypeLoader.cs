@@ -10,7 +10,7 @@ using Miberia.Ora.Loader;
 
 namespace Miberia.Ora.SymbolTable
 {
-    [Export(PartialAnalysisNames.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraRefCursorTypeLoader : BaseScopeLoader<OraPlRefCursorTypeDefinition, OraSymbolLoaderContext>
     {
         public override int Priority => 0;
@@ -20,7 +20,7 @@ namespace Miberia.Ora.SymbolTable
         /// </summary>
         protected override IEnumerable<ScopeData> CreateScopeData(OraPlRefCursorTypeDefinition node, OraSymbolLoaderContext ctx)
         {
-            var typeName = node.TypeName.GetName(NameFormat.Full);
+            var typeName = node.TypeName.GetName(NameFormat.SimpleQualified);
             return new[] { new ScopeData(typeName) };
         }
 

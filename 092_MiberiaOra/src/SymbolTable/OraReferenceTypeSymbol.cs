@@ -8,8 +8,8 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.SymbolTable
 {

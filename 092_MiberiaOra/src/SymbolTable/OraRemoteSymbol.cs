@@ -48,7 +48,7 @@ namespace Miberia.Ora.SymbolTable
 
     public override ElementKind ReferencedElementKind
     {
-      get { return ElementKind.Any; }
+      get { return ElementKind.UnknownObject; }
     }
 
     public IOraDbLinkSymbol DatabaseLink { get; }

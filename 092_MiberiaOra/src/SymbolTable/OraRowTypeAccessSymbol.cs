@@ -6,11 +6,11 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using System.Diagnostics.CodeAnalysis;
+using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -21,7 +21,7 @@ namespace Miberia.Ora.SymbolTable
   public class OraRowTypeAccessSymbol : IOraAccessSymbol
   {
     /// <summary>
-    /// Value is always SqlType.Row for symbols built here; serialization keeps whatever value is
+    /// Value is always (SqlType)OraType.Record for symbols built here; serialization keeps whatever value is
     /// held.
     /// </summary>
     public OraRowTypeAccessSymbol(ISymbolKey key, string name, string referenceName)
@@ -29,7 +29,7 @@ namespace Miberia.Ora.SymbolTable
       this.Name = name;
       this.Key = key;
       this.ReferenceElement = referenceName;
-      this.Value = SqlType.Row;
+      this.Value = (SqlType)OraType.Record;
     }
     private OraRowTypeAccessSymbol() { }
 

@@ -3,6 +3,7 @@ using Zenletia.Common.Store;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.SymbolTable
 {

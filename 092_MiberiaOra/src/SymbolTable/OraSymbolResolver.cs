@@ -1,6 +1,5 @@
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -12,6 +11,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Miberia.Ora.SymbolTable.Interfaces;
+using Microsoft.Extensions.Logging;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -324,7 +325,7 @@ namespace Miberia.Ora.SymbolTable
         {
             string fqn = string.Join(
                 '.',
-                ddl.Names.Where(part => !string.IsNullOrEmpty(part)));
+                new[] { ddl.DatabaseName, ddl.SchemaName, ddl.ObjectName }.Where(part => !string.IsNullOrEmpty(part)));
             return CanonName(fqn);
         }
 
@@ -549,7 +550,7 @@ namespace Miberia.Ora.SymbolTable
         {
             // The unit separator joins the name parts, so parts that contain dots cannot merge
             // into another procedure's identity. Null parts count as empty.
-            return string.Join('\u001F', procedureSymbol.Names.Select(name => name ?? string.Empty));
+            return string.Join('\u001F', new[] { procedureSymbol.DatabaseName, procedureSymbol.SchemaName, procedureSymbol.ObjectName }.Select(name => name ?? string.Empty));
         }
 
         private static bool SameCandidate(OwnerLookupInOutEntry left, OwnerLookupInOutEntry right)

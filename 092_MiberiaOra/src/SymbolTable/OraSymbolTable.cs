@@ -1,11 +1,8 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SqlParser;
 using Miberia.AnsiSql.SymbolTable;
 using Zenletia.Common.Store;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Utility;
-using Miberia.Dms.SymbolTable;
 using System.ComponentModel.Composition;
 using System.Threading;
 using Miberia.Ora.SymbolTable.BuiltInSymbols;
@@ -13,7 +10,6 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 
-using Miberia.Dms.SymbolTable.Exceptions;
 
 namespace Miberia.Ora.SymbolTable
 {

@@ -6,11 +6,11 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using System.Diagnostics.CodeAnalysis;
+using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -24,7 +24,7 @@ namespace Miberia.Ora.SymbolTable
       this.Name = name;
       this.Key = key;
       this.ReferenceElement = referenceName;
-      this.Value = SqlType.Row;
+      this.Value = (SqlType)OraType.Record;
     }
     private OraTypeAccessSymbol() { }
 

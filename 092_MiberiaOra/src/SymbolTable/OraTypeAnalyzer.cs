@@ -5,6 +5,7 @@ using Miberia.Ora.Sql.Ast;
 using System.CodeDom;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -23,7 +24,7 @@ namespace Miberia.Ora.SymbolTable
 				case OraPlTypeAttributeAccess typeAttributeAccess:
 					// An OraPlTypeAttributeAccess always yields the OraNumericType.DateTime type,
 					// named after the accessed name, whatever that name is.
-					return CreateType((SqlType)OraNumericType.DateTime, typeAttributeAccess.Name.GetName());
+					return CreateType(SqlType.Datetime, typeAttributeAccess.Name.GetName(NameFormat.SimpleQualified));
 				default:
 					return base.CreateType(attribute);
 			}

@@ -4,10 +4,9 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Errors;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SymbolTable.Symbols;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -74,7 +73,7 @@ namespace Miberia.Ora.SymbolTable
             // DATE columns are widened to Timestamp so their time part is kept; only column
             // symbols are affected, other DATE sources keep their type here.
             if (!DisableDateAsTimestamp && symbol is ColumnSymbol && type is not null
-                && type.Value == SqlType.TsDate)
+                && type.Value == SqlType.Date)
             {
                 return SqlPredefinedTypes.Timestamp;
             }
@@ -154,7 +153,7 @@ namespace Miberia.Ora.SymbolTable
 
         public bool IsSQLBuiltInVariable(ISqlName node)
         {
-            return Mappings.ResultCodeVariables.ContainsKey(node.GetName(NameFormat.UpperCase));
+            return Mappings.ResultCodeVariables.ContainsKey(node.GetName(NameFormat.SimpleQualified).ToUpperInvariant());
         }
 
         public override SqlSymbolType? GetTypeSafe(SqlExpr expr, LazySymbolSolverRecursionContext recursionContext,
@@ -296,7 +295,7 @@ namespace Miberia.Ora.SymbolTable
         protected virtual SqlSymbolType GetCastToDateType(OraCastFunction cast, Func<ISymbolKey, ISymbol>? getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)
         {
             var type = GetCastSpecificationType(cast, getSymbol, recursionContext, forceOriginalType);
-            if (type != null && type.Value == SqlType.TsDate)
+            if (type != null && type.Value == SqlType.Date)
             {
                 return type;
             }
@@ -316,7 +315,7 @@ namespace Miberia.Ora.SymbolTable
                 // else, including an unknown type, becomes Number.
                 var firstType = GetTypeSafe((oraTruncFunction.Arguments.Arguments.First as SqlArgument).Expr, recursionContext, getSymbol);
 
-                if (firstType == SqlType.TsDate)
+                if (firstType == SqlType.Date)
                 {
                     return firstType;
                 }
@@ -343,7 +342,7 @@ namespace Miberia.Ora.SymbolTable
         {
             if (expr.Name is SqlExprName exprName)
             {
-                string name = exprName.GetName(NameFormat.UpperCase);
+                string name = exprName.GetName(NameFormat.SimpleQualified).ToUpperInvariant();
                 // A name bound to a non-lazy custom type symbol is a type constructor call, so the
                 // call takes that type's kind instead of a function's return type.
                 var exprNameSymbol = getSymbol?.Invoke(SymbolKeyFactory.CreateKey(name));
@@ -407,7 +406,7 @@ namespace Miberia.Ora.SymbolTable
             {
                 return funcArgType;
             }
-            else if (funcArgType.Value == SqlType.TypeString)
+            else if (funcArgType.Value == SqlType.String)
             {
                 if (argument is SqlLiteralExpr sqlLiteralExpr)
                 {
@@ -454,7 +453,7 @@ namespace Miberia.Ora.SymbolTable
 
                 // Date and Time3 inputs become Timestamp unless DisableDateAsTimestamp is set,
                 // matching how DATE columns are widened.
-                if (firstArgType != null && (firstArgType.Value == SqlType.TsDate || firstArgType.Value == SqlType.Time3))
+                if (firstArgType != null && (firstArgType.Value == SqlType.Date || firstArgType.Value == SqlType.Time))
                 {
                     if (!DisableDateAsTimestamp)
                     {
@@ -485,7 +484,7 @@ namespace Miberia.Ora.SymbolTable
         {
             var secondFuncArgType = GetTypeSafe(argument, recursionContext, getSymbol);
 
-            if (secondFuncArgType != null && secondFuncArgType.Value == SqlType.TypeString)
+            if (secondFuncArgType != null && secondFuncArgType.Value == SqlType.String)
             {
                 if (argument is SqlLiteralExpr sqlLiteralExpr)
                 {
@@ -537,9 +536,9 @@ namespace Miberia.Ora.SymbolTable
         {
             return expr.Literal.Kind switch
             {
-                OraLiteralKind.Numeric => SqlPredefinedTypes.Number,
-                OraLiteralKind.String => SqlPredefinedTypes.String,
-                OraLiteralKind.Real => AnalizeRealType(expr),
+                Miberia.AnsiSql.AST.LiteralKind.Number => SqlPredefinedTypes.Number,
+                Miberia.AnsiSql.AST.LiteralKind.String => SqlPredefinedTypes.String,
+                Miberia.AnsiSql.AST.LiteralKind.Real => AnalizeRealType(expr),
                 _ => base.GetLiteralExprType(expr, getSymbol, recursionContext)
             };
         }
@@ -549,11 +548,11 @@ namespace Miberia.Ora.SymbolTable
             var literalText = expr.Literal.Text;
             // A trailing binary double or binary float suffix, in any case, picks the Oracle
             // binary types; other real literals are Float.
-            if (literalText.EndsWith(OraType.BINARY_DOUBLE_SUFFIX.ToString(), StringComparison.OrdinalIgnoreCase))
+            if (literalText.EndsWith(OraType.D.ToString(), StringComparison.OrdinalIgnoreCase))
             {
                 return OraPredefinedTypes.BinaryDouble;
             }
-            if (literalText.EndsWith(OraType.BINARY_FLOAT_SUFFIX.ToString(), StringComparison.OrdinalIgnoreCase))
+            if (literalText.EndsWith(OraType.F.ToString(), StringComparison.OrdinalIgnoreCase))
             {
                 return OraPredefinedTypes.BinaryFloat;
             }
@@ -621,7 +620,7 @@ namespace Miberia.Ora.SymbolTable
             ISqlName name,
             Func<ISymbolKey, ISymbol?>? getSymbol)
         {
-            string nameToCompare = name.GetName(NameFormat.UpperCase);
+            string nameToCompare = name.GetName(NameFormat.SimpleQualified).ToUpperInvariant();
 
             // First checks the owner part alone as a parameterless function; when it is a symbol,
             // the whole qualified name is looked up instead.
@@ -629,7 +628,7 @@ namespace Miberia.Ora.SymbolTable
 
             if (symbol != null)
             {
-                nameToCompare = memberAccess.GetName(NameFormat.UpperCase);
+                nameToCompare = memberAccess.GetName(NameFormat.SimpleQualified).ToUpperInvariant();
                 symbol = SearchNoParametersFunctionCall(getSymbol, nameToCompare);
             }
 
@@ -652,7 +651,7 @@ namespace Miberia.Ora.SymbolTable
             SqlExprName exprName,
             Func<ISymbolKey, ISymbol?>? getSymbol)
         {
-            string nameToCompare = exprName.GetName(NameFormat.UpperCase);
+            string nameToCompare = exprName.GetName(NameFormat.SimpleQualified).ToUpperInvariant();
 
             var symbol = SearchNoParametersFunctionCall(getSymbol, nameToCompare);
 

@@ -59,7 +59,7 @@ public class PlFunctionSymbol : ScalarFunction, IEmbeddedObjectSymbol
             if (!string.IsNullOrEmpty(ParentObjectName))
             {
                 // Nested inside a parent, the function is referenced as a method.
-                return ElementKind.MethodScalar;
+                return ElementKind.CreatePackageBodyFunction;
             }
 
             // Without a parent, the function is referenced as a standalone function.

@@ -62,11 +62,11 @@ public class PlProcedureSymbol : ProcedureSymbol, IEmbeddedObjectSymbol
             if (!string.IsNullOrEmpty(ParentObjectName))
             {
                 // Nested inside a parent, the procedure is referenced as a stored method.
-                return ElementKind.MethodStored;
+                return ElementKind.CreatePackageBodyProcedure;
             }
 
             // Without a parent, the procedure is referenced as a standalone stored procedure.
-            return ElementKind.StoredProcedure;
+            return ElementKind.CreateProcedure;
         }
     }
 

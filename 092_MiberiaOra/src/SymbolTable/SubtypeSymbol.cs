@@ -8,9 +8,10 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
+using Miberia.Ora.Sql.Ast;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Ora.SymbolTable
 {
@@ -24,7 +25,7 @@ namespace Miberia.Ora.SymbolTable
     {
       this.Key = key;
       this.Name = name;
-      this.Value = SqlType.Row;
+      this.Value = (SqlType)OraType.Record;
 
       this.Type = type;
     }
@@ -36,7 +37,7 @@ namespace Miberia.Ora.SymbolTable
     {
       this.Key = key;
       this.Name = name;
-      this.Value = SqlType.Row;
+      this.Value = (SqlType)OraType.Record;
 
       this.AccessKind = accessKind;
     }

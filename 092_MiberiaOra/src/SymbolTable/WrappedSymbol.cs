@@ -23,7 +23,7 @@ public class WrappedSymbol : DdlSymbol, IWrappedSymbol
     /// <param name="name">Name of the wrapper</param>
     /// <param name="schema">Schema of the wrapper</param>
     internal WrappedSymbol(ElementKind kind, ISymbolKey key, string name, string schema = "")
-        : base(key, name, schema)
+        : base(key, name, schema, false)
     {
         // The wrapped kind is fixed per instance, so one class can stand in for any element kind;
         // callers outside this assembly cannot create one.

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
-using Miberia.AnsiSql.SymbolTable.Providers;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable.BuiltInSymbols.Providers;
 using System.Collections.Generic;
@@ -17,7 +16,7 @@ namespace Miberia.Ora.SymbolTable.BuiltInSymbols
   {
     #region implemented abstract members of SqlBuiltInSymbolFactory
 
-    public override SqlSymbolKeyFactory KeyFactory { get; } = Providers.OraSymbolKeyFactory.Instance;
+    public override SqlSymbolKeyFactory KeyFactory { get; } = OraSymbolKeyFactory.Instance;
 
     /// <summary>
     /// All providers exported under the "Oracle" contract are gathered here. Recomposition lets

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
-using Miberia.AnsiSql.SymbolTable.Providers;
 using Miberia.Ora.Sql.Ast;
 
 using Miberia.Ora.SymbolTable.BuiltInSymbols.Providers;
@@ -19,7 +18,7 @@ namespace Miberia.Ora.SymbolTable.BuiltInSymbols
   {
     #region implemented abstract members of UserProvidedSymbolLoader
 
-    public override SqlSymbolKeyFactory KeyFactory { get; } = Providers.OraSymbolKeyFactory.Instance;
+    public override SqlSymbolKeyFactory KeyFactory { get; } = OraSymbolKeyFactory.Instance;
 
     /// <summary>
     /// Uses the same "Oracle" provider contract, so both factories share one provider set.

@@ -10,7 +10,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Loader;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Factory;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 
@@ -30,7 +29,7 @@ namespace Miberia.Ora.SymbolTable.Loader
     /// </summary>
     protected override IEnumerable<ScopeData> CreateScopeData(OraPlFunctionDefinition node, OraSymbolLoaderContext ctx)
     {
-      var name = node.Heading.Name.GetName(NameFormat.Description);
+      var name = node.Heading.Name.GetName(NameFormat.SimpleQualified);
       yield return new OraScopeData(name, ctx.CurrentTopLevelSchema, ctx.CurrentTopLevelName);
     }
 
@@ -45,7 +44,7 @@ namespace Miberia.Ora.SymbolTable.Loader
           return true;
         return false;
       }) as ISqlReferencingElement;
-      var parentKind = parentCtx?.GetElementKind() ?? ElementKind.UNKNOWN;
+      var parentKind = parentCtx?.GetElementKind() ?? ElementKind.UnknownObject;
 
       // Parents are fetched again because the earlier sequence has already been consumed by
       // FirstOrDefault.
@@ -55,7 +54,7 @@ namespace Miberia.Ora.SymbolTable.Loader
 
       // Only a plain data-type return clause gives a type. Any other return form passes null to
       // CreateType.
-      var returnType = (node.Heading.ReturnClause.ReturnsType as SqlReturnsDataType)?.DataType;
+      var returnType = (node.GetHeading().ReturnClause.ReturnsType as SqlReturnsDataType)?.DataType;
       return new PlFunctionSymbol(data.Key,
                                     data.Name,
                                     ctx.CurrentTopLevelSchema,
@@ -63,8 +62,8 @@ namespace Miberia.Ora.SymbolTable.Loader
                                     false,
                                     null,
                                     isEmbedded ? string.Empty : ctx.CurrentTopLevelName,
-                                    isBuiltIn: isBuiltIn, 
-                                    parentElementKind: parentKind);
+                                    hasOnlyOneNestingLevel: isBuiltIn, 
+                                    parentKind: parentKind);
     }
   }
 }

@@ -10,11 +10,9 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 
 using Miberia.Ora.Loader;
-using Miberia.Ora.Source.Oracle;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 
@@ -30,19 +28,19 @@ namespace Miberia.Ora.SymbolTable.Loader
 
     protected override IEnumerable<SymbolData> CreateSymbolData(OraPlSubtypeDefinition node, OraSymbolLoaderContext ctx)
     {
-      yield return new SymbolData(node.TypeName.GetName(NameFormat.Default));
+      yield return new SymbolData(node.TypeName.GetName(NameFormat.SimpleQualified));
     }
 
     protected override ISymbol CreateSymbol(OraPlSubtypeDefinition node, OraSymbolLoaderContext ctx, ref SymbolData data)
     {
       if (node.DataType is OraPlTypeAttributeAccess typeAccess)
       {
-        var className = typeAccess.Name.GetName(NameFormat.Default);
+        var className = typeAccess.Name.GetName(NameFormat.SimpleQualified);
         // The symbol name keeps the attribute keyword, for example "EMP%ROWTYPE" or "EMP.ID%TYPE".
         var symbolName = className + "%" + typeAccess.Keyword.Text;
         var key = ctx.Factory.KeyFactory.CreateKey(symbolName);
         // Any keyword other than TYPE is treated as ROWTYPE.
-        var accessKind = typeAccess.Keyword.Kind != OraKeywordKind.TYPE
+        var accessKind = typeAccess.Keyword.Kind != Miberia.Ora.Sql.Ast.Keyword.Type
                         ? (IOraAccessSymbol)new OraRowTypeAccessSymbol(key, symbolName, className) : new OraTypeAccessSymbol(key, symbolName, className);
         return new SubtypeSymbol(data.Key, data.Name, accessKind);
       }

@@ -4,12 +4,12 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Loader;
 using Miberia.Ora.Sql.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Ora.SymbolTable.Loader
 {
@@ -44,16 +44,16 @@ namespace Miberia.Ora.SymbolTable.Loader
     {
       switch (node.GetKind())
       {
-        case Keyword.PACKAGE:
-          return ElementKind.Package;
-        case Keyword.PROCEDURE:
-          return ElementKind.Procedure;
-        case Keyword.FUNCTION:
-          return ElementKind.Function;
-        case Keyword.TYPE:
-          return ElementKind.UserDefinedType;
+        case (Keyword)Miberia.Ora.Sql.Ast.Keyword.Package:
+          return ElementKind.CreatePackage;
+        case Keyword.Procedure:
+          return ElementKind.CreateProcedure;
+        case Keyword.Function:
+          return ElementKind.CreateFunction;
+        case (Keyword)Miberia.Ora.Sql.Ast.Keyword.Type:
+          return ElementKind.CreateType;
       }
-      return ElementKind.UNKNOWN;
+      return ElementKind.UnknownObject;
     }
   }
 }

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Interfaces.Types;
 using Miberia.Ora.Loader;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;

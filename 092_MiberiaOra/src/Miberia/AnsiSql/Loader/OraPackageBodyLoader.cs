@@ -9,7 +9,7 @@ namespace Miberia.AnsiSql.Loader
 	/// <summary>
 	/// Loads package bodies. The base class pairs each body with its specification.
 	/// </summary>
-	[Export(SymbolAnalisysDelegateTag.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+	[Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
 	public class OraPackageBodyLoader : OraBasePackageLoader<OraCreatePackageBody>
 	{
 

@@ -8,7 +8,7 @@ namespace Miberia.AnsiSql.Loader
 	/// <summary>
 	/// Loads package specifications. The base class merges them with an already loaded body.
 	/// </summary>
-	[Export(SymbolAnalisysDelegateTag.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+	[Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
 	public class OraPackageLoader : OraBasePackageLoader<OraCreatePackage>
 	{
 

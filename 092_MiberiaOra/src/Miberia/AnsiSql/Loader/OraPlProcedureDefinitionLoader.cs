@@ -12,7 +12,7 @@ using System.ComponentModel.Composition;
 
 namespace Miberia.AnsiSql.Loader
 {
-    [Export(SymbolAnalisysDelegateTag.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
+    [Export(NamedDelegateClassification.FullSemanticAnalysis, typeof(IExtensibleAstDelegate))]
     public class OraPlProcedureDefinitionLoader : BaseScopeLoader<OraPlProcedureDefinition, OraSymbolLoaderContext>
     {
 
@@ -21,7 +21,7 @@ namespace Miberia.AnsiSql.Loader
         protected override IEnumerable<ScopeData> CreateScopeData(OraPlProcedureDefinition node, OraSymbolLoaderContext ctx)
         {
             //name
-            string procedureName = node.Heading.Name.GetName();
+            string procedureName = node.Heading.Name.GetName(NameFormat.SimpleQualified);
             // Carries the top-level schema and name, so the procedure is keyed under its enclosing
             // object.
             yield return new OraScopeData(procedureName, ctx.CurrentTopLevelSchema, ctx.CurrentTopLevelName);
@@ -32,15 +32,15 @@ namespace Miberia.AnsiSql.Loader
             var scopes = ctx.GetParents();
             // The element kind comes from the first enclosing DDL code unit. It is Unknown when
             // there is none.
-            ElementKind sqlCodeKind = (scopes.FirstOrDefault(ctx, (_, parent) => (parent is ISqlCodeUnit unit) && (unit is ISqlDdl)) as ISqlCodeUnit)?.GetElementKind()
-                ?? ElementKind.Unknown;
+            ElementKind sqlCodeKind = (scopes.FirstOrDefault(ctx, (_, parent) => (parent is ISqlCodeUnit unit) && (unit is ISqlDdl)) as ISqlReferencingElement)?.GetElementKind()
+                ?? ElementKind.UnknownObject;
             // Procedures inside an embedded object definition get an empty owner name and are not
             // logged. All others keep the top-level name and are logged.
             bool isParentNamed = ctx.GetParents().Any(ctx, (_, parent) => parent is ISqlEmbeddedObjectDefinition);
             bool mustLog = !isParentNamed;
             OraPlRoutineHeading heading = node.Heading;
             ImmutableList<string>  parameterList = GetParametersNameList(heading.ParametersList);
-            return new PlProcedureSymbol(data.Key, data.Name, ctx.CurrentTopLevelSchema, parameterList, false, null, isParentNamed ? string.Empty : ctx.CurrentTopLevelName, mustLog, sqlCodeKind, noDataFoundSafe: OraNoDataFoundSourceAnalysis.RaisesOnlyFromOwnStatements(node.Body, null, parameterList));
+            return new PlProcedureSymbol(data.Key, data.Name, ctx.CurrentTopLevelSchema, parameterList, false, null, isParentNamed ? string.Empty : ctx.CurrentTopLevelName, mustLog, sqlCodeKind, raisesNoDataFoundOnlyFromOwnStatements: OraNoDataFoundSourceAnalysis.RaisesOnlyFromOwnStatements(node.Body, null, parameterList));
         }
 
         private ImmutableList<string> GetParametersNameList(Option<SqlParameterList> parameterList)
@@ -58,7 +58,7 @@ namespace Miberia.AnsiSql.Loader
 	        foreach(var name in parameterList.Value.ParametersDeclarionList.Select(parameter =>
 	        {
 		        var parameterName = parameter.Name;
-		        return parameterName.Value?.GetName() ?? $"${counter}";
+		        return parameterName.Value?.GetName(NameFormat.SimpleQualified) ?? $"${counter}";
 	        }) )
 	        {
 		        paramNames.Add(name);

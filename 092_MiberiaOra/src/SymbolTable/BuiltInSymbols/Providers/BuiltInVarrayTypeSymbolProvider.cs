@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using System;
 using System.ComponentModel.Composition;

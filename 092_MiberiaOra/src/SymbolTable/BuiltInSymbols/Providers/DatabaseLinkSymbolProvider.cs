@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 

@@ -2,6 +2,7 @@ using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
+using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Ora.SymbolTable.BuiltInSymbols.Providers
 {

@@ -1,7 +1,6 @@
 using System;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols.Providers;
-using Miberia.Common.SymbolTable.Factory;
 using Miberia.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 
