@@ -113,9 +113,7 @@ public static class ApplicationCoreServiceCollectionExtensions
         services.AddSingleton<IDialectArrangerSelector, DialectArrangerSelector>();
         services.AddSingleton<IConversionReportsArchive, ConversionReportsArchive>();
         services.AddSingleton<IConversionSummaryWriter, ConversionSummaryWriter>();
-        // Until the test coverage part (029) builds, its ICoverageArtifactCoordinator is
-        // CoverageArtifactsNotBuilt (see there); then CoverageArtifactCoordinator.
-        services.AddSingleton<ICoverageArtifactCoordinator, CoverageArtifactsNotBuilt>();
+        services.AddSingleton<ICoverageArtifactCoordinator, CoverageArtifactCoordinator>();
         services.AddSingleton<ICodeWorkflowService, CodeWorkflowService>();
 
         // Doctor and source queries.

@@ -86,14 +86,10 @@ internal static class AstTargetExtractor
 
     private static bool HasTargetTable(ElementKind kind) => kind switch
     {
-        ElementKind.TSql_InsertStatement
-            or ElementKind.TSql_MergeStatement
-            or ElementKind.TSql_UpdateStatement
-            or ElementKind.TSql_DeleteStatement
-            or ElementKind.Ansi_InsertStatement
-            or ElementKind.Ansi_MergeStatement
-            or ElementKind.Ansi_UpdateStatement
-            or ElementKind.Ansi_DeleteStatement => true,
+        ElementKind.Insert
+            or ElementKind.Merge
+            or ElementKind.Update
+            or ElementKind.Delete => true,
         _ => false
     };
 

@@ -152,7 +152,7 @@ internal static class CanonicalSignature
         // A compound's descendant atoms are contiguous source spans (bare
         // compound objects carry no offsets), so an atom's structural ordinal
         // orders it exactly as source would.
-        var atoms = node.DescendentAtoms(includeCompoundAndIncompleteAtoms: false);
+        var atoms = node.DescendentAtoms();
         // Reference equality keeps two atoms with equal text distinct; value equality would merge
         // repeated identifiers into one ordinal.
         var ordinal = new Dictionary<IAst, int>(ReferenceEqualityComparer.Instance);

@@ -25,7 +25,7 @@ internal static class ConvertedFileIndexer
             {
                 // Entity identifiers are removed for converted output, so fingerprints compare by
                 // structure rather than by the names the converter emits.
-                fingerprints.Add(StatementFingerprint.From(scanned, removesEntityIdentifier: true));
+                fingerprints.Add(StatementFingerprint.From(scanned, withCanonicalKey: true));
             }
         }
 

@@ -7,7 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Script.Parser;
-using ParsersCoco = Artinsoft.Parsers.Coco;
+using ParsersCoco = Zenletia.Parsers.Coco;
 using ToolsSearch = Zenletia.Common.Tools.Search;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using Snowflake.SnowConvert.Testing.Coverage.Models;
@@ -113,7 +113,7 @@ namespace Snowflake.SnowConvert.Testing.Coverage.Alignment
                 Spec = spec
             };
 
-            searcher.Execute(ast.Root, Zenletia.Common.Visitor.Traversal.Forward, state);
+            searcher.Execute(ast.Root, Zenletia.Common.Visitor.Traversal.PreOrder, state);
             return results;
 
             void Emit(string kind, ICompound spanNode, ICompound targetNode, SearchState state)

@@ -67,7 +67,7 @@ internal static class AlterAddExpansion
         _ = new Searcher<SearchState>
         {
             Spec = spec,
-        }.Execute(alterTable, Traversal.AllPaths, new SearchState());
+        }.Execute(alterTable, Traversal.Default, new SearchState());
 
         // A mixed statement yields nothing at all; partial expansion would drop the rejected
         // groups silently.

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Testing.Coverage.ObjectReferences;
 using MappingFile = Snowflake.SnowConvert.Testing.Coverage.Models.MappingFile;
 
 namespace Snowflake.SnowConvert.Testing.Coverage.History;

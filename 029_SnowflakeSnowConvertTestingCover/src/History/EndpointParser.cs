@@ -170,11 +170,11 @@ internal static class EndpointParser
         {
             // Elements with no inherent kind, or marked abstract or exact, are not listed.
             if (element.CoverageKind is not CoverageKind inherent ||
-                (element.CoverageTraits & (CoverageTraits.Abstract | CoverageTraits.Exact)) != 0)
+                (element.CoverageTraits & (CoverageTraits.ContextOnly | CoverageTraits.Opaque)) != 0)
             {
                 return null;
             }
-            return inherent == CoverageKind.QUERY ? "DQL_SELECT" : inherent.ToString();
+            return inherent == CoverageKind.DQL_SELECT ? "DQL_SELECT" : inherent.ToString();
         }
     }
 

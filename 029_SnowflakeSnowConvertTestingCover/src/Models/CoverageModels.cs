@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Testing.Coverage.Serialization;
 
 #nullable enable
 

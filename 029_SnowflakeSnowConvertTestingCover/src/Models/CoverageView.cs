@@ -186,7 +186,7 @@ internal static class LeafKindMap
         ElementKind.CreateTable => "DDL_CREATE_TABLE",
         ElementKind.CreateIndex => "DDL_CREATE_INDEX",
         ElementKind.AlterTable => "DDL_ALTER_TABLE",
-        ElementKind.Truncate => "DDL_TRUNCATE",
+        ElementKind.TruncateTable => "DDL_TRUNCATE",
         _ => null,
     };
 

@@ -45,21 +45,21 @@ public sealed class CoverageCollector
         var report = new RunReport
         {
             RunId = payload.RunId,
-            GeneratedAt = generatedAt.UtcDateTime.ToString("yyyy-MM-ddTHH:mm:ssZ")
-        };
+            GeneratedAt = generatedAt.UtcDateTime.ToString("yyyy-MM-ddTHH:mm:ssZ"),
         // The run is complete only when the payload says so and every tagged procedure had an
         // inventory. A skipped procedure also appends "missing_inventory" to the payload's
         // reasons.
-        report.Complete = payload.Complete && procedures.Count == payload.Procedures.Count;
-        report.IncompleteReasons = procedures.Count == payload.Procedures.Count
+        Complete = payload.Complete && procedures.Count == payload.Procedures.Count,
+        IncompleteReasons = procedures.Count == payload.Procedures.Count
             ? payload.IncompleteReasons
-            : [.. payload.IncompleteReasons, "missing_inventory"];
+            : [.. payload.IncompleteReasons, "missing_inventory"],
         // The tagged count is passed separately because skipped procedures are still reported in
         // TotalProcedures, while CountedProcedures covers only those that were reported.
-        report.Summary = Aggregate(procedures, payload.Procedures.Count);
-        report.Procedures = procedures;
-        report.ConvertedUncoveredBranches = convertedBranches;
-        report.SourceUncoveredBranches = sourceBranches;
+        Summary = Aggregate(procedures, payload.Procedures.Count),
+        Procedures = procedures,
+        ConvertedUncoveredBranches = convertedBranches,
+        SourceUncoveredBranches = sourceBranches,
+        };
         return new CollectResult { Report = report, DebugRows = debugRows };
     }
 

@@ -147,7 +147,7 @@ internal sealed class ScaiRegistryReader : IRegistryReader
         SourceChecksum: codeUnit.Files.Source.Checksum,
         ConvertedFilePath: codeUnit.Files.Converted?.Path,
         ArtifactsPath: codeUnit.Files.Artifacts?.Path,
-        Target: codeUnit.Target?.CanonicalName,
+        TargetCanonicalName: codeUnit.Target?.CanonicalName,
         CalleeIds: CalleeIdsOf(codeUnit));
 
     /// <summary>

@@ -67,7 +67,7 @@ internal sealed class InventoryWalker : ISourceWalker
         searcher.Spec = BuildSpec(context);
         // The specs run top-down in one pass, so a spec that skips children keeps later specs from
         // seeing anything in that subtree.
-        searcher.Execute<ICompound>(parsed.Root, Traversal.TopDown | Traversal.WithParents, state);
+        searcher.Execute<ICompound>(parsed.Root, Traversal.TopDown, state);
 
         return new WalkResult(context.Nodes.AsReadOnly(), context.NestedCallTargets.AsReadOnly());
     }
@@ -242,16 +242,16 @@ internal sealed class InventoryWalker : ISourceWalker
             TargetTables = targets,
             SourceText = span.Text,
             TranspiledPattern = null,
-            AlignmentConfidence = null
-        };
+            AlignmentConfidence = null,
         // The wrapper leaf passes a null keyNode, so it never gets a match key even when keys are
         // requested.
-        node.MatchKey = keyNode is null
+        MatchKey = keyNode is null
             ? null
-            : MatchKeyOf(nodeType, keyNode);
-        node.ParseFailed = anchor is null
+            : MatchKeyOf(nodeType, keyNode),
+        ParseFailed = anchor is null
             ? null
-            : ParseErrors.Within(anchor);
+            : ParseErrors.Within(anchor),
+        };
         return node;
     }
 

@@ -2,10 +2,8 @@ using Zenletia.Common.Tools.Composition;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Extensions;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using System.ComponentModel.Composition;
 
@@ -29,7 +30,7 @@ public class TSqlDropTableRedefinedTableLoader : SearchAstDelegate<SqlDropTableS
 
         foreach (var tableName in node.TableNames)
         {
-            var table = TSqlAlteredTableResolver.Resolve(tableName, ctx, this.configuration);
+            var table = SqlAlteredTableResolver.Resolve(tableName, ctx, this.configuration);
             // Unresolved names yield null and are skipped.
             if (table is { HasAlteredColumns: false })
             {

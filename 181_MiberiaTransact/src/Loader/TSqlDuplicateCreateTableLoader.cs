@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using System.ComponentModel.Composition;
 
@@ -29,7 +30,7 @@ public class TSqlDuplicateCreateTableLoader : SearchAstDelegate<SqlCreateTable, 
         if (create is null)
             return;
 
-        var table = TSqlAlteredTableResolver.Resolve(create, ctx, this.configuration);
+        var table = SqlAlteredTableResolver.Resolve(create, ctx, this.configuration);
         // Continues only for a resolved table not yet marked, so repeated redefinitions persist a
         // single revision.
         if (table is not { HasAlteredColumns: false })

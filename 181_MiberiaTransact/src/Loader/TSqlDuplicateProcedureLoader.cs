@@ -55,6 +55,6 @@ public class TSqlDuplicateProcedureLoader : SearchAstDelegate<SqlCreateProcedure
             ctx.SymbolResolver.GetAnyOverload<TSqlProcedureSymbol>(fullName) is { } symbol)
             return symbol;
 
-        return ctx.SymbolResolver.GetAnyOverload<TSqlProcedureSymbol>(procedureName.GetName(NameFormat.ForSymbolName));
+        return ctx.SymbolResolver.GetAnyOverload<TSqlProcedureSymbol>(procedureName.GetName(NameFormat.SimpleQualified));
     }
 }

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using System.ComponentModel.Composition;
@@ -31,7 +32,7 @@ public class TSqlDuplicateSelectIntoTableLoader : SearchAstDelegate<SqlSelect, T
         if (target is null)
             return;
 
-        var table = TSqlAlteredTableResolver.Resolve(target, ctx, this.configuration);
+        var table = SqlAlteredTableResolver.Resolve(target, ctx, this.configuration);
         // Tables already marked are left as they are, so a revision is persisted at most once.
         if (table is not { HasAlteredColumns: false })
             return;

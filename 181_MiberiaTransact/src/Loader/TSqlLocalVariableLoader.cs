@@ -5,10 +5,9 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Types;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.Transact.Loader
 {
@@ -29,7 +28,7 @@ namespace Miberia.Transact.Loader
             TSqlSymbolLoaderContext ctx)
         {
             return node.VariablesNames.Names
-                .Select(variablesName => new SymbolData(variablesName.GetName(NameFormat.ForSymbolName)));
+                .Select(variablesName => new SymbolData(variablesName.GetName(NameFormat.SimpleQualified)));
         }
 
         protected override ISymbol CreateSymbol(TSqlLocalVariableDeclare node, TSqlSymbolLoaderContext ctx, ref SymbolData data)

@@ -29,7 +29,7 @@ public class TSqlOutputCursorColumnsLoader : SearchAstDelegate<TSqlSetCursor, TS
         // whatever it returns.
         TSqlOutputCursorShape.TryGetReplayableOrder(select, out var replayableOrder);
         storedProcedure.SetOutputCursorShape(
-            node.CursorName.GetName(NameFormat.ForSymbolName),
+            node.CursorName.GetName(NameFormat.SimpleQualified),
             projectionNames,
             replayableOrder,
             TSqlOutputCursorShape.MaterializesPrivateOrderColumn(select, node, storedProcedure.HasSimpleName));

@@ -4,11 +4,10 @@ using Miberia.AnsiSql.SymbolTable;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Types;
 using Miberia.Transact.Parser;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.Transact.Loader
 {
@@ -23,7 +22,7 @@ namespace Miberia.Transact.Loader
         {
             var name = node.Name;
             // A parameter always produces exactly one symbol.
-            yield return new SymbolData(name.Value.GetName(NameFormat.ForSymbolName));
+            yield return new SymbolData(name.Value.GetName(NameFormat.SimpleQualified));
         }
 
         protected override ISymbol CreateSymbol(TSqlProcedureParameter node, TSqlSymbolLoaderContext ctx, ref SymbolData data)

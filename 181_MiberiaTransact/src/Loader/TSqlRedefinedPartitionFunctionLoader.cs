@@ -24,7 +24,7 @@ public class TSqlRedefinedPartitionFunctionLoader : SearchAstDelegate<TSqlCreate
 
         // Uses the comparison form of the name, so the lookup key matches how
         // TSqlCreatePartitionFunctionLoader derives it through GetKeyName.
-        var name = node.Name?.GetName(NameFormat.ForComparing);
+        var name = node.Name?.GetName(NameFormat.Simple);
         // Skips unnamed functions, functions not yet registered, ones already marked, and
         // redefinitions identical to the stored definition. Only a real boundary change is
         // recorded, and only once.

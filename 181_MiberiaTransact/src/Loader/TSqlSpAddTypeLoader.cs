@@ -43,7 +43,7 @@ public class TSqlSpAddTypeLoader : SearchAstDelegate<SqlExecute, TSqlSymbolLoade
         ctx.SymbolTableLoader.AddScopeSymbol<SqlExecute, TSqlSymbolLoaderContext>(node, ctx, ref scopeData,
             (SqlExecute _, TSqlSymbolLoaderContext _, ref ScopeData scopeData) =>
                 new SqlTopLevelCustomTypeSymbol(scopeData.Key, scopeData.Name, scopeData.Schema, kind),
-            ref created);
+            out created);
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class TSqlSpAddTypeLoader : SearchAstDelegate<SqlExecute, TSqlSymbolLoade
         typeName = string.Empty;
         baseType = null;
         if (node.ExecuteBody is not TSqlExecuteBody body ||
-            !TSqlQualifiedName.Unqualify(body.ModuleName.Name.GetName(NameFormat.ForSymbolName)).Equals(SpAddType, StringComparison.OrdinalIgnoreCase))
+            !TSqlQualifiedName.Unqualify(body.ModuleName.Name.GetName(NameFormat.SimpleQualified)).Equals(SpAddType, StringComparison.OrdinalIgnoreCase))
             return false;
 
         var positional = new List<SqlExpr>();
@@ -73,7 +73,7 @@ public class TSqlSpAddTypeLoader : SearchAstDelegate<SqlExecute, TSqlSymbolLoade
         typeName = positional[0] switch
         {
             SqlLiteralExpr literal => Unquote(literal.Literal.Text),
-            SqlExprName literal => literal.GetName(NameFormat.ForSymbolName),
+            SqlExprName literal => literal.GetName(NameFormat.SimpleQualified),
             _ => string.Empty
         };
         // Qualified names with a dot are rejected, so the alias is always registered unqualified.

@@ -1,4 +1,5 @@
 using Miberia.AnsiSql.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Transact.Sql.Ast;
@@ -51,14 +52,14 @@ namespace Miberia.Transact.Loader
         private static ITableSymbol?[] GetRedefinedTables(SqlExecute node, TSqlSymbolLoaderContext ctx)
         {
             if (node.ExecuteBody is not TSqlExecuteBody executeBody ||
-                !TSqlQualifiedName.Unqualify(executeBody.ModuleName.Name.GetName(NameFormat.OriginalText)).Equals(SpRename, StringComparison.OrdinalIgnoreCase) ||
+                !TSqlQualifiedName.Unqualify(executeBody.ModuleName.Name.GetName(NameFormat.SimpleQualified)).Equals(SpRename, StringComparison.OrdinalIgnoreCase) ||
                 !TryGetArguments(executeBody, out var arguments) ||
                 arguments[0] is not ISqlLiteral oldNameLiteral)
             {
                 return [];
             }
 
-            var oldName = oldNameLiteral.GetLiteral(LiteralFormat.OriginalText);
+            var oldName = oldNameLiteral.GetLiteral(LiteralFormat.Unquoted);
             // A missing or literal NULL type argument behaves like a table rename, matching the
             // procedure's own default.
             if (arguments[2] is null or SqlLiteralExpr { Literal.Kind: LiteralKind.Null })
@@ -71,7 +72,7 @@ namespace Miberia.Transact.Loader
                 return [];
             }
 
-            var objectType = objectTypeLiteral.GetLiteral(LiteralFormat.OriginalText);
+            var objectType = objectTypeLiteral.GetLiteral(LiteralFormat.Unquoted);
             // A column rename keeps the table but changes its shape, so only the owning table, the
             // part before the last dot, is marked.
             if (objectType.Equals(ColumnType, StringComparison.OrdinalIgnoreCase))
@@ -105,7 +106,7 @@ namespace Miberia.Transact.Loader
                 return null;
             }
 
-            var newObjectName = TSqlQualifiedName.Unqualify(newNameLiteral.GetLiteral(LiteralFormat.OriginalText));
+            var newObjectName = TSqlQualifiedName.Unqualify(newNameLiteral.GetLiteral(LiteralFormat.Unquoted));
             if (string.IsNullOrEmpty(newObjectName))
             {
                 return null;

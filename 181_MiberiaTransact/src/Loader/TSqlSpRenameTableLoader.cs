@@ -62,7 +62,7 @@ namespace Miberia.Transact.Loader
                     false,
                     false,
                     false),
-                ref added);
+                out added);
         }
 
         private static bool TryGetTableRename(SqlExecute node, TSqlSymbolLoaderContext ctx, out ITableSymbol? oldTable, out string newName)
@@ -74,7 +74,7 @@ namespace Miberia.Transact.Loader
                 return false;
             }
 
-            var moduleName = TSqlQualifiedName.Unqualify(executeBody.ModuleName.Name.GetName(NameFormat.OriginalText));
+            var moduleName = TSqlQualifiedName.Unqualify(executeBody.ModuleName.Name.GetName(NameFormat.SimpleQualified));
             if (!moduleName.Equals("SP_RENAME", StringComparison.OrdinalIgnoreCase))
             {
                 return false;

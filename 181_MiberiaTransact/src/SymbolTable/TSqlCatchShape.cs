@@ -1,6 +1,7 @@
 using System;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.SymbolTable;

@@ -105,7 +105,7 @@ public static class TSqlOutputCursorShape
         // When an output cursor clause is not supported, no private order column is materialized,
         // whatever the order needs.
         if (TSqlCursorClauseSupport.HasUnsupportedOutputCursorClause(cursor.CursorProperties,
-                (SqlUpdatabilityClause)cursor.UpdatabilityClause))
+                cursor.UpdatabilityClause.Value))
         {
             return false;
         }

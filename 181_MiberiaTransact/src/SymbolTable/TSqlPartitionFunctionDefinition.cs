@@ -29,7 +29,7 @@ public sealed record TSqlPartitionFunctionDefinition(
     {
         // RIGHT must be given explicitly; LEFT or no keyword both give false.
         var isRangeRight = node.LeftRight.HasValue
-            && node.LeftRight.Value!.Kind == Miberia.AnsiSql.AST.SqlKeywordKind.RIGHT;
+            && node.LeftRight.Value!.Kind == Miberia.AnsiSql.AST.Keyword.Right;
         var kind = GetParameterKind(node.ParameterType);
         var boundaryValues = node.BoundaryValues.ToList();
         var nullBoundaryCount = boundaryValues.Count(IsNullLiteral);
@@ -53,7 +53,7 @@ public sealed record TSqlPartitionFunctionDefinition(
 
     private static bool IsNullLiteral(SqlExpr value)
     {
-        return value is SqlLiteralExpr { Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.NULL };
+        return value is SqlLiteralExpr { Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.Null };
     }
 
     /// <summary>
@@ -63,9 +63,9 @@ public sealed record TSqlPartitionFunctionDefinition(
     {
         return parameterType switch
         {
-            SqlSimpleDataType { Value: SqlType.INT or SqlType.BIGINT } =>
+            SqlSimpleDataType { Value: SqlType.Int or SqlType.Bigint } =>
                 TSqlPartitionFunctionParameterKind.Integer,
-            SqlDateTimeType { DateTime.Value: TSqlDateTime.DATE } =>
+            SqlDateTimeType { DateTime.Value: SqlType.Date } =>
                 TSqlPartitionFunctionParameterKind.Date,
             _ => TSqlPartitionFunctionParameterKind.Unsupported
         };

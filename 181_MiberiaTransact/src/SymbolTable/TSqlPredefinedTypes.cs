@@ -50,11 +50,11 @@ public static class TSqlPredefinedTypes
 
     /// <summary>The <c>SQL_VARIANT</c> type, token 913.</summary>
     public static readonly Miberia.AnsiSql.SymbolTable.SqlSymbolType SqlVariant =
-        new((Miberia.AnsiSql.AST.SqlType)TSqlType.SqlVariant, TSqlType.SqlVariant.ToString(), null);
+        new((Miberia.AnsiSql.AST.SqlType)TSqlType.Sql_variant, TSqlType.Sql_variant.ToString(), null);
 
     /// <summary>The bare <c>NVARCHAR</c> type, token 381.</summary>
     public static readonly Miberia.AnsiSql.SymbolTable.SqlSymbolType NVarchar =
-        new(Miberia.AnsiSql.AST.SqlType.Nvarchar, Miberia.AnsiSql.AST.SqlType.Nvarchar.ToString(), null);
+        new(Miberia.AnsiSql.AST.SqlType.NVarchar, Miberia.AnsiSql.AST.SqlType.NVarchar.ToString(), null);
 
     /// <summary>The <c>UNIQUEIDENTIFIER</c> type, token 948.</summary>
     public static readonly Miberia.AnsiSql.SymbolTable.SqlSymbolType UniqueIdentifier =

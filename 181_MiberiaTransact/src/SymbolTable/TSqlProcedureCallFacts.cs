@@ -119,7 +119,7 @@ public sealed class TSqlProcedureCallFacts
                 ExecuteBody: TSqlExecuteBody executeBody
             }:
                 executedProcedureNames.Add(
-                    executeBody.ModuleName.Name.GetName());
+                    executeBody.ModuleName.Name.GetName(NameFormat.SimpleQualified));
                 break;
         }
 
@@ -149,5 +149,5 @@ public sealed class TSqlProcedureCallFacts
     }
 
     private static bool IsTranCount(TSqlAtNameExpr name)
-        => name.GetName().Equals(TranCountName, StringComparison.OrdinalIgnoreCase);
+        => name.GetName(NameFormat.Simple).Equals(TranCountName, StringComparison.OrdinalIgnoreCase);
 }

@@ -103,7 +103,7 @@ public static class TSqlProcedureRowDeliveryCensus
         return node.ParameterList.HasValue &&
             node.ParameterList.Value.Descendants()
                 .OfType<ISqlParameterMode>()
-                .Any(parameter => parameter.Mode != SqlParameterMode.None);
+                .Any(parameter => parameter.Mode is ParameterModeKind.Out or ParameterModeKind.InOut);
     }
 
     /// <summary>
@@ -277,7 +277,7 @@ public static class TSqlProcedureRowDeliveryCensus
         {
             if (execute.ExecuteBody is TSqlExecuteBody body)
             {
-                var name = body.ModuleName.Name.GetName(NameFormat.FriendlyUnquotedName);
+                var name = body.ModuleName.Name.GetName(NameFormat.SimpleQualified);
                 // A procedure named through a variable (EXEC @p) or with no usable name cannot be
                 // followed, so it marks the body unproven.
                 if (body.ModuleName.Name is TSqlAtName || string.IsNullOrWhiteSpace(name))

@@ -400,7 +400,7 @@ public class TSqlProcedureSymbol : ProcedureSymbol, ITSqlProcedureSymbol
             ctx.Write(node.TableUsage.UserDefinedTypeVariables, (item, innerContext) =>
             {
                 innerContext.Writer.Write(item.VariableName);
-                innerContext.Writer.Write(item.TypeName);
+                innerContext.Writer.Write(item.Type);
             });
             // Stored as an int, so renumbering enum members changes what previously written
             // entries mean when read back.

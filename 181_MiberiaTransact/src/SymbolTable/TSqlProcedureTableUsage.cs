@@ -4,6 +4,7 @@ using System.Collections.Immutable;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Transact.SymbolTable;
@@ -67,7 +68,7 @@ public sealed class TSqlProcedureTableUsage
         bool unresolved = TSqlUnreadStatementListDetector
             .HoldsUnreadList(routineBody);
 
-        foreach (var descendant in routineBody.Descendants(followTrivia: false))
+        foreach (var descendant in routineBody.Descendants())
         {
             bool unknownContext = TSqlUnreadStatementListDetector
                 .HoldsUnreadList(descendant);
@@ -93,7 +94,7 @@ public sealed class TSqlProcedureTableUsage
                     {
                         AddSigilName(
                             tableVariables,
-                            variable.GetName(NameFormat.WithUnknownSchema),
+                            variable.GetName(NameFormat.SimpleQualified),
                             VariableSigil);
                     }
                     break;
@@ -108,11 +109,11 @@ public sealed class TSqlProcedureTableUsage
                              in ((SqlLocalVariableDeclare)descendant).VariablesNames.Names)
                     {
                         var variableName =
-                            ReadSessionTableName(variable.GetName(NameFormat.WithUnknownSchema), VariableSigil);
+                            ReadSessionTableName(variable.GetName(NameFormat.SimpleQualified), VariableSigil);
                         if (variableName is not null)
                         {
                             userDefinedTypeVariables.Add(
-                                (variableName, typeName.GetName(NameFormat.WithUnknownSchema)));
+                                (variableName, typeName.GetName(NameFormat.SimpleQualified)));
                         }
                     }
                     break;
@@ -130,7 +131,7 @@ public sealed class TSqlProcedureTableUsage
                     // expected here because the variable-name case above already took the other
                     // shape.
                     unknownVariables.Add(
-                        execute.ModuleName!.Name.GetName(NameFormat.WithUnknownSchema));
+                        execute.ModuleName!.Name.GetName(NameFormat.SimpleQualified));
                     break;
                 case SqlExecute { ExecuteBody: TSqlExecuteStringBody }:
                     unresolved = true;
@@ -270,7 +271,7 @@ public sealed class TSqlProcedureTableUsage
         // Each compound statement is included along with its descendants, so a CREATE that is
         // itself the arm statement is found.
         return statements.OfType<ICompound>()
-            .SelectMany(statement => statement.Descendants(followTrivia: false)
+            .SelectMany(statement => statement.Descendants()
                 .Prepend((IAst)statement))
             .SelectMany(ReadCreations);
     }
@@ -367,7 +368,7 @@ public sealed class TSqlProcedureTableUsage
 
     private static string ReadStringLiteral(ISqlLiteral literal)
     {
-        var token = literal.GetLiteral(LiteralFormat.Normal).Trim();
+        var token = literal.GetLiteral(LiteralFormat.Raw).Trim();
         // An N prefix is removed, so N'#t' and '#t' read the same.
         if (token.Length >= 2 &&
             (token[0] == 'N' || token[0] == 'n') && token[1] == '\'')

@@ -79,8 +79,8 @@ public static class TSqlProjectedColumnSource
                 // Without an alias the table name itself acts as the qualifier, so "dbo.T" with no
                 // alias is matched by "T".
                 var alias = tableReference.GetTableAlias()?.GetName(NameFormat.Normalized)
-                    ?? tableName.GetName(NameFormat.Normalized);
-                tables.Add((alias, tableName.GetName(NameFormat.NormalizedQualified)));
+                    ?? tableName.GetName(NameFormat.Simple);
+                tables.Add((alias, tableName.GetName(NameFormat.SimpleQualified)));
             }
         }
 

@@ -107,7 +107,7 @@ public class TSqlSymbolFactory : SqlSymbolFactory
             if (descendant is SqlExecute execute
                 && execute.ExecuteBody is TSqlExecuteBody { ModuleName.Name: TSqlAtName variableName })
             {
-                dynamicVariableNames.Add(variableName.GetName(NameFormat.NormalizedQualified));
+                dynamicVariableNames.Add(variableName.GetName(NameFormat.SimpleQualified));
                 // An EXEC @var found anywhere but directly in the top-level statement list counts
                 // as nested.
                 hasNestedLiteralDynamicProcedureExecute |= !topLevelDynamicExecutes.Contains(execute);
@@ -132,9 +132,9 @@ public class TSqlSymbolFactory : SqlSymbolFactory
                 {
                     foreach (SqlName name in declare.VariablesNames.Names)
                     {
-                        if (dynamicVariableNames.Contains(name.GetName(NameFormat.NormalizedQualified)))
+                        if (dynamicVariableNames.Contains(name.GetName(NameFormat.SimpleQualified)))
                         {
-                            calleeNames.Add(declaredValue.GetLiteral(LiteralFormat.Default));
+                            calleeNames.Add(declaredValue.GetLiteral(LiteralFormat.Unquoted));
                         }
                     }
                 }
@@ -144,17 +144,17 @@ public class TSqlSymbolFactory : SqlSymbolFactory
                 var expression = setStatement.Expr;
                 if (expression.HasValue
                     && expression.Value is ISqlLiteral setValue
-                    && dynamicVariableNames.Contains(setStatement.VariableName.GetName(NameFormat.NormalizedQualified)))
+                    && dynamicVariableNames.Contains(setStatement.VariableName.GetName(NameFormat.SimpleQualified)))
                 {
-                    calleeNames.Add(setValue.GetLiteral(LiteralFormat.Default));
+                    calleeNames.Add(setValue.GetLiteral(LiteralFormat.Unquoted));
                 }
             }
             else if (descendant is TSqlLocalVariableAssignExpression assignExpression
                 && assignExpression.Variable is TSqlAtNameExpr variable
                 && assignExpression.Expression is ISqlLiteral assignedValue
-                && dynamicVariableNames.Contains(variable.GetName(NameFormat.NormalizedQualified)))
+                && dynamicVariableNames.Contains(variable.GetName(NameFormat.SimpleQualified)))
             {
-                calleeNames.Add(assignedValue.GetLiteral(LiteralFormat.Default));
+                calleeNames.Add(assignedValue.GetLiteral(LiteralFormat.Unquoted));
             }
         }
 
@@ -220,7 +220,7 @@ public class TSqlSymbolFactory : SqlSymbolFactory
         return TSqlProcedureRowDeliveryCensus.IsResultSetQuery(query, out _);
     }
 
-    protected override SqlSymbolType GetCustomTypeKind(ICompound node)
+    protected override ISqlSymbolType GetCustomTypeKind(SqlCreateType node)
     {
         if (node is SqlCreateType createType && createType.CreateTypeBody.Value is TSqlCreateTypeFromBody fromBody)
         {

@@ -243,8 +243,8 @@ namespace Miberia.Transact.SymbolTable
             // in.
             var tempDbSymbol = new DatabaseSymbol(KeyFactory.CreateKey(TempDb), TempDb);
             var dboSymbol = new DbSchemaSymbol(KeyFactory.CreateKey(DefaultSchema), DefaultSchema, TempDb);
-            tempDbSymbol.SetRepository(Repository);
-            dboSymbol.SetRepository(Repository);
+            ((IRepositoryAwareObject)tempDbSymbol).SetRepository(Repository);
+            ((IRepositoryAwareObject)dboSymbol).SetRepository(Repository);
 
             tempDbSymbol.ToBuilder(false)
                 .AddSymbol(dboSymbol);

@@ -22,7 +22,7 @@ namespace Miberia.Transact.SymbolTable
             return node switch
             {
                 SqlUserDefinedType userDefinedType => new SqlUserDefinedSymbolType(TSqlSemanticNameTransformer.Instance
-                    .GetName(userDefinedType.TypeName.GetName(NameFormat.UseSingleQuotes))),
+                    .GetName(userDefinedType.TypeName.GetName(NameFormat.SimpleQualified))),
                 _ => base.CreateType(node)
             };
         }
@@ -42,14 +42,14 @@ namespace Miberia.Transact.SymbolTable
         /// kind gives null.
         /// </summary>
         SqlSymbolType CreateType(TSqlDateTimeKeyword node, SqlDataTypeSize precision) =>
-            node.Kind switch
+            (TSqlDateTime)node.Kind switch
             {
-                TSqlDateTime.DATE => CreateType(SqlType.DATE, nameof(SqlType.DATE), precision),
-                TSqlDateTime.DATETIME => CreateType(SqlType.DATETIME, nameof(SqlType.DATETIME), precision),
-                TSqlDateTime.SMALLDATETIME => CreateType((SqlType)TSqlType.SMALLDATETIME, nameof(TSqlType.SMALLDATETIME), precision),
-                TSqlDateTime.TIME => CreateType(SqlType.TIME, nameof(SqlType.TIME), precision),
-                TSqlDateTime.DATETIME2 => CreateType((SqlType)TSqlType.DATETIME2, nameof(TSqlType.DATETIME2), precision),
-                TSqlDateTime.DATETIMEOFFSET => CreateType((SqlType)TSqlType.DATETIMEOFFSET, nameof(TSqlType.DATETIMEOFFSET), precision),
+                TSqlDateTime.Date => CreateType(SqlType.Date, nameof(SqlType.Date), precision),
+                TSqlDateTime.Datetime => CreateType(SqlType.Datetime, nameof(SqlType.Datetime), precision),
+                TSqlDateTime.Smalldatetime => CreateType((SqlType)TSqlType.Smalldatetime, nameof(TSqlType.Smalldatetime), precision),
+                TSqlDateTime.Time => CreateType(SqlType.Time, nameof(SqlType.Time), precision),
+                TSqlDateTime.Datetime2 => CreateType((SqlType)TSqlType.Datetime2, nameof(TSqlType.Datetime2), precision),
+                TSqlDateTime.Datetimeoffset => CreateType((SqlType)TSqlType.Datetimeoffset, nameof(TSqlType.Datetimeoffset), precision),
                 _ => null
             };
     }

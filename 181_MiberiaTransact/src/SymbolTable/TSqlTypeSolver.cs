@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -37,30 +38,26 @@ public class TSqlTypeSolver : AnsiTypeSolver
     /// </summary>
     public static IReadOnlySet<SqlType> AliasBaseTypes { get; } = new HashSet<SqlType>
     {
-        SqlType.MONEY,
-        SqlType.SMALLMONEY,
-        SqlType.VARCHAR,
-        SqlType.VARYING,
-        SqlType.TYPE_INT,
-        SqlType.BIGINT,
-        SqlType.TYPE_BIGINT,
-        SqlType.CHARACTER_VARYING,
-        SqlType.VARCHAR2,
-        SqlType.TYPE_DECIMAL,
-        SqlType.SMALLDECIMAL,
-        SqlType.DECIMAL,
-        SqlType.FLOAT,
-        SqlType.INT,
-        SqlType.TYPE_SMALLINT,
-        SqlType.TYPE_NUMERIC,
-        SqlType.NVARCHAR,
-        SqlType.TEXT,
-        SqlType.TYPE_REAL,
-        SqlType.SMALLINT,
-        SqlType.TYPE_TEXTA,
-        SqlType.TINYINT,
-        SqlType.TYPE_TEXTB,
-        SqlType.TYPE_TEXTC,
+        (SqlType)TSqlType.Money,
+        (SqlType)TSqlType.Smallmoney,
+        SqlType.Varchar,
+        SqlType.CharVarying,
+        SqlType.Int,
+        SqlType.Bigint,
+        SqlType.Bigint,
+        SqlType.CharacterVarying,
+        SqlType.Varchar2,
+        SqlType.Decimal,
+        SqlType.Decimal,
+        SqlType.Float,
+        SqlType.Int,
+        SqlType.Smallint,
+        SqlType.Numeric,
+        SqlType.NVarchar,
+        (SqlType)TSqlType.Text,
+        SqlType.Real,
+        SqlType.Smallint,
+        SqlType.Tinyint,
     };
 
     public override SqlSymbolKeyFactory KeyFactory => TSqlSymbolKeyFactory.Instance;
@@ -334,12 +331,10 @@ public class TSqlTypeSolver : AnsiTypeSolver
     {
         return expr.Literal.Kind switch
         {
-            LiteralKind.IntegerLiteral => GetIntegerLiteralType(expr),
-            LiteralKind.BinaryLiteral => SqlPredefinedTypes.Varchar,
-            LiteralKind.CharacterLiteral => SqlPredefinedTypes.Varchar,
-            LiteralKind.ApproximateLiteral => SqlPredefinedTypes.AproxNumeric,
-            LiteralKind.BooleanLiteral => SqlPredefinedTypes.Boolean,
-            LiteralKind.hexLiteral => SqlPredefinedTypes.Char,
+            LiteralKind.Integer => GetIntegerLiteralType(expr),
+            LiteralKind.String => SqlPredefinedTypes.Varchar,
+            LiteralKind.Real => SqlPredefinedTypes.AproxNumeric,
+            LiteralKind.Boolean => SqlPredefinedTypes.Boolean,
             _ => base.GetLiteralExprType(expr, getSymbol, recursionContext),
         };
     }
@@ -584,7 +579,7 @@ public class TSqlTypeSolver : AnsiTypeSolver
         }
 
         return current is SqlLiteralExpr { Literal: { } literal }
-            && literal.Kind == LiteralKind.NullLiteral;
+            && literal.Kind == LiteralKind.Null;
     }
 
     private SqlSymbolType? ProcessDateaddFunction(
@@ -719,12 +714,12 @@ public class TSqlTypeSolver : AnsiTypeSolver
         // itself, fall back to the generic string type.
         return type.Value switch
         {
-            SqlType.TINYINT or SqlType.SMALLINT or SqlType.TYPE_TINYINT or SqlType.TYPE_SMALLINT =>
+            SqlType.Tinyint or SqlType.Smallint or SqlType.Tinyint or SqlType.Smallint =>
                 SqlPredefinedTypes.Integer,
-            SqlType.BIGINT => SqlPredefinedTypes.Bigint,
-            SqlType.DECIMAL => SqlPredefinedTypes.Decimal,
-            SqlType.FLOAT or SqlType.TYPE_REAL => SqlPredefinedTypes.Float,
-            SqlType.MONEY or SqlType.SMALLMONEY => TSqlPredefinedTypes.Money,
+            SqlType.Bigint => SqlPredefinedTypes.Bigint,
+            SqlType.Decimal => SqlPredefinedTypes.Decimal,
+            SqlType.Float or SqlType.Real => SqlPredefinedTypes.Float,
+            (SqlType)TSqlType.Money or (SqlType)TSqlType.Smallmoney => TSqlPredefinedTypes.Money,
             _ => SqlPredefinedTypes.String,
         };
     }
@@ -847,7 +842,7 @@ public class TSqlTypeSolver : AnsiTypeSolver
         foreach (var arg in arguments)
         {
             var type = GetTypeSafe(arg, recursionContext, getSymbol, forceOriginalType);
-            if (type == SqlType.NCHAR)
+            if (type == SqlType.NChar)
             {
                 hasNCharArgument = TSqlPredefinedTypes.NVarchar;
                 continue;
@@ -857,7 +852,7 @@ public class TSqlTypeSolver : AnsiTypeSolver
             // result to VARCHAR unless NVARCHAR was already reached. For example, CONCAT(N'a', 1)
             // gives NVARCHAR, and CONCAT(1, 'a') gives VARCHAR.
             hasNCharArgument =
-                type != SqlType.NVARCHAR && hasNCharArgument != SqlType.NVARCHAR
+                type != SqlType.NVarchar && hasNCharArgument != SqlType.NVarchar
                     ? SqlPredefinedTypes.Varchar
                     : TSqlPredefinedTypes.NVarchar;
         }

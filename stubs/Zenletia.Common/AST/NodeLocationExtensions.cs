@@ -19,4 +19,30 @@ public static class NodeLocationExtensions
         };
         return location.IsValid;
     }
+
+    /// <summary>
+    /// The same query in the form 029 (InventoryWalker, SnowflakeSqlScanner) calls it on a locatable node:
+    /// <c>node.GetLocation(locator, ref fullLocation)</c>; false when the node has no position.
+    /// </summary>
+    public static bool GetLocation(this ILocatable node, AstLocatorToken locator, ref FullLocation location)
+    {
+        location = node switch
+        {
+            Compound compound => compound.GetFullLocation(),
+            Atom atom => atom.GetFullLocation(),
+            _ => default,
+        };
+        return location.IsValid;
+    }
+
+    /// <summary>
+    /// Where <paramref name="node"/> starts in the source named by <paramref name="locator"/> (line and column);
+    /// false when the node has no position.
+    /// </summary>
+    public static bool GetLocation(this IAst node, AstLocatorToken locator, out Location location)
+    {
+        location = new Location();
+        node?.GetLocation(locator, ref location);
+        return location != null && location.Line > 0;
+    }
 }

@@ -138,7 +138,7 @@ public sealed class CoverageArtifactCoordinator(ICodeUnitRegistryProvider regist
             if (write is not { Ok: true, Data.Failed.Count: 0 })
                 warnings.Add($"Coverage summary was not recorded in the registry: {write?.Error?.Message ?? "partial write"}.");
         }
-        return new CoveragePreparation(candidates, rejected, warnings, MapRequested: false);
+        return new CoveragePreparation(candidates, rejected, warnings);
     }
 
     private CoverageResult<CoverageAnalysis> PrepareUnit(string projectRoot,

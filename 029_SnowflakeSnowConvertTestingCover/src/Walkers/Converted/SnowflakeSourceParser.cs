@@ -1,4 +1,4 @@
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Parsers.Coco.Buffers;
 using Miberia.AnsiSql.Parser;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Script.Parser;
@@ -44,7 +44,7 @@ internal sealed class SnowflakeSourceParser : ISourceParser
 
     private static SfsSource ParseInternal(string sourceText, string fileName)
     {
-        var parser = new SfsParser(sqlParsingErrorMessageCustomizer: null, sourceIsAFile: false);
+        var parser = new SfsParser(parsingErrorMessageCustomizer: null);
         return parser.Parse(fileName, new StringBuffer(sourceText), CancellationToken.None);
     }
 

@@ -14,6 +14,6 @@ public sealed class SnowflakeWalkerFactory : IDialectWalkerFactory
     {
         // Embedded SQL normalization is on because this parser can return decoded procedure bodies
         // with offset maps.
-        return new InventoryWalker(new SnowflakeSourceParser(), normalizeEmbeddedSql: true);
+        return new InventoryWalker(new SnowflakeSourceParser());
     }
 }

@@ -17,7 +17,7 @@ public interface ITSqlProcedureSymbol : IProcedureSymbol
     /// <summary>
     /// Each entry pairs a declared table with the source columns behind it.
     /// </summary>
-    ImmutableList<(string DeclaredTable, ImmutableList<string> SourceColumns)> ResultSetColumnSources { get; }
+    ImmutableList<(string ParameterName, ImmutableList<string> ColumnNames)> ResultSetColumnSources { get; }
     bool IsKnownToSendNoResultSet { get; }
     TSqlProcedureTableUsage TableUsage { get; }
     /// <summary>

@@ -25,7 +25,7 @@ public class TSqlLocalVariableFactorLoader : BaseScopeLoader<TSqlVariableFactor,
     protected override IEnumerable<ScopeData> CreateScopeData(TSqlVariableFactor node, TSqlSymbolLoaderContext ctx)
         => new[]
         {
-            new ScopeData(node.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value.GetName(SqlNodeFormats.ExpandedCorrelationName))
+            new ScopeData(node.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value.GetName(NameFormat.SimpleQualified))
         };
 
     protected override IScopeSymbol? CreateScope(TSqlVariableFactor node, TSqlSymbolLoaderContext ctx, ref ScopeData data)
@@ -38,11 +38,11 @@ public class TSqlLocalVariableFactorLoader : BaseScopeLoader<TSqlVariableFactor,
             return null;
         }
 
-        var variableName = node.Variable.GetName(SqlNodeFormats.ExpandedCorrelationName);
+        var variableName = node.Variable.GetName(NameFormat.SimpleQualified);
         var variableSymbol = ctx.SymbolTableLoader.GetSymbol(variableName);
         // A declared table variable keeps the alias scope itself; its columns come from the alias
         // column list in VisitScope.
-        if (variableSymbol is ISqlTypeSymbol typeSymbol && typeSymbol.Type == SqlType.TableVariable)
+        if (variableSymbol is ISqlTypeSymbol typeSymbol && typeSymbol.Type == SqlType.Table)
         {
             return new SqlTableSymbol(data.Key, data.Name, false, String.Empty);
         }
@@ -63,10 +63,10 @@ public class TSqlLocalVariableFactorLoader : BaseScopeLoader<TSqlVariableFactor,
 
     protected override void VisitScope(TSqlVariableFactor node, TSqlSymbolLoaderContext ctx)
     {
-        var variableName = node.Variable.GetName(SqlNodeFormats.ExpandedCorrelationName);
+        var variableName = node.Variable.GetName(NameFormat.SimpleQualified);
         // Only table variables get columns from the alias list; every other variable returns here.
         if (ctx.SymbolTableLoader.GetSymbol(variableName) is not ISqlTypeSymbol variableSymbol
-            || variableSymbol.Type != SqlType.TableVariable)
+            || variableSymbol.Type != SqlType.Table)
         {
             return;
         }
@@ -83,7 +83,7 @@ public class TSqlLocalVariableFactorLoader : BaseScopeLoader<TSqlVariableFactor,
             // scope opened by CreateScope.
             ctx.SymbolTableLoader.AddColumn(
                 columnName.GetEnd().Text,
-                new SqlSymbolType(SqlType.TableVariable, variableSymbol.Type.Name),
+                new SqlSymbolType(SqlType.Table, variableSymbol.Type.Name),
                 null,
                 null,
                 ctx.SymbolTableLoader.CurrentScope.ToScope());
@@ -112,7 +112,7 @@ public class TSqlLocalVariableFactorLoader : BaseScopeLoader<TSqlVariableFactor,
         {
             // Each content item becomes a column keyed and named by its item name, keeping that
             // item's symbol type.
-            var columnSymbol = new ColumnSymbol(keyFactory.CreateKey(contentInfo.ItemName), contentInfo.ItemName, contentInfo.SymbolType);
+            var columnSymbol = new ColumnSymbol(keyFactory.CreateKey(contentInfo.ItemName), contentInfo.ItemName, contentInfo.SymbolType, [], contentInfo.ItemName);
             builder.AddSymbol(columnSymbol);
         }
     }

@@ -28,7 +28,7 @@ public class TSqlReturnsTableVariableLoader : SymbolLoaderDelegate<TSqlReturnsTa
             yield break;
         }
 
-        yield return new SymbolData(node.VariableName.Value.GetName(SqlNodeFormats.ExpandedName));
+        yield return new SymbolData(node.VariableName.Value.GetName(NameFormat.SimpleQualified));
     }
 
     protected override ISymbol CreateSymbol(TSqlReturnsTableType node, TSqlSymbolLoaderContext ctx, ref SymbolData data)

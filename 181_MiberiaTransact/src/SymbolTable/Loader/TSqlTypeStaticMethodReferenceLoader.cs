@@ -1,4 +1,5 @@
 using System;
+using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -29,7 +30,7 @@ public class TSqlTypeStaticMethodReferenceLoader : BaseScopeLoader<TSqlScopeReso
             return Array.Empty<ScopeData>();
         }
 
-        var text = name.GetName(SqlNodeFormats.ExpandedName);
+        var text = name.GetName(NameFormat.SimpleQualified);
         var type = ctx.SymbolResolver.GetSymbol<SqlTopLevelCustomTypeSymbol>(text);
         // When the name is not a known top-level custom type, no scope is opened, so CreateScope
         // is never reached with a missing copy.

@@ -54,7 +54,7 @@ public class TSqlXmlNodesRowsetLoader : BaseScopeLoader<SqlTableValuedFunctionCa
         {
             // XML column types are used because each nodes() column holds an XML node.
             ctx.SymbolTableLoader.AddColumn(
-                columnName.GetName(SqlNodeFormats.ExpandedCorrelationName),
+                columnName.GetName(NameFormat.SimpleQualified),
                 TSqlPredefinedTypes.Xml,
                 null,
                 null,
@@ -67,7 +67,7 @@ public class TSqlXmlNodesRowsetLoader : BaseScopeLoader<SqlTableValuedFunctionCa
         // Only a dotted name whose last part is nodes, in any letter case, counts; nodes and NODES
         // both match.
         if (node.Name is not SqlDotName dotName
-            || !dotName.Right.GetName(SqlNodeFormats.Expanded)
+            || !dotName.Right.GetName(NameFormat.SimpleQualified)
                 .Equals(NodesMethodName, StringComparison.OrdinalIgnoreCase))
         {
             return null;
@@ -75,7 +75,7 @@ public class TSqlXmlNodesRowsetLoader : BaseScopeLoader<SqlTableValuedFunctionCa
 
         // A correlation name is returned only when the AS option is present and carries a value.
         return node.GetOption<SqlAsCorrelationName>() is { CorrelationName: { HasValue: true, Value: { } correlationName } }
-            ? correlationName.GetName(SqlNodeFormats.ExpandedCorrelationName)
+            ? correlationName.GetName(NameFormat.SimpleQualified)
             : null;
     }
 
@@ -94,6 +94,6 @@ public class TSqlXmlNodesRowsetLoader : BaseScopeLoader<SqlTableValuedFunctionCa
         return statement.Descendants().OfType<ISqlSingleTableReference>()
             .Any(reference => reference.GetBaseTableName() is { } tableName
                 && correlationKey.Equals(ctx.Factory.KeyFactory.CreateKey(
-                    tableName.GetName(SqlNodeFormats.ExpandedName))));
+                    tableName.GetName(NameFormat.SimpleQualified))));
     }
 }

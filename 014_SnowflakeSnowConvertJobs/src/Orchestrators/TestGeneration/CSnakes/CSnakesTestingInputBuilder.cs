@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
-using Snowflake.SnowConvert.Jobs.Services.TestGeneration.Configuration;
 using Snowflake.SnowConvert.Results;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes;

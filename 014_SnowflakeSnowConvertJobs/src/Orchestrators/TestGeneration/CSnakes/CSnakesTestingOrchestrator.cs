@@ -16,7 +16,6 @@ using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CSnakes;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Coverage;
-using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Coverage.Payload;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Results;

@@ -218,7 +218,7 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
 
     /// <summary>
     /// Reads the project's source dialect for the coverage report's view selection. A dialect the coverage
-    /// package does not know falls back to <see cref="SourceDialect.SQLServer"/>, and the warning points at
+    /// package does not know falls back to <see cref="SourceDialect.SqlServer"/>, and the warning points at
     /// the mismatch.
     /// </summary>
     private SourceDialect ResolveSourceDialect(string projectRoot)
@@ -232,14 +232,14 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
             _logger?.LogWarning(
                 "COVERAGE: could not read the project source dialect ({Error}); reporting the converted view only.",
                 metadata.Error?.Message ?? "unknown error");
-            return SourceDialect.SQLServer;
+            return SourceDialect.SqlServer;
         }
 
         var projectDialect = metadata.Data.SourceDialect;
         var resolved = ToCoverageDialect(projectDialect);
         // A fallback to SQL Server is only warned about when the project dialect is not SQL Server
         // itself, since SQL Server maps to itself.
-        if (resolved == SourceDialect.SQLServer && projectDialect != Databases.Abstractions.SourceDialect.SQLServer)
+        if (resolved == SourceDialect.SqlServer && projectDialect != Databases.Abstractions.SourceDialect.SqlServer)
         {
             _logger?.LogWarning(
                 "COVERAGE: source dialect {Dialect} is not known to the coverage package; reporting the converted view only.",
@@ -251,12 +251,12 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
 
     /// <summary>
     /// Maps the project's source dialect onto the coverage package's view selection. Dialects without a mapping
-    /// collapse to <see cref="SourceDialect.SQLServer"/>.
+    /// collapse to <see cref="SourceDialect.SqlServer"/>.
     /// </summary>
     internal static SourceDialect ToCoverageDialect(Databases.Abstractions.SourceDialect dialect) => dialect switch
     {
-        Databases.Abstractions.SourceDialect.SQLServer => SourceDialect.SQLServer,
-        Databases.Abstractions.SourceDialect.Bigquery => SourceDialect.Bigquery,
+        Databases.Abstractions.SourceDialect.SqlServer => SourceDialect.SqlServer,
+        Databases.Abstractions.SourceDialect.BigQuery => SourceDialect.BigQuery,
         Databases.Abstractions.SourceDialect.Hive => SourceDialect.Hive,
         Databases.Abstractions.SourceDialect.Netezza => SourceDialect.Netezza,
         Databases.Abstractions.SourceDialect.Oracle => SourceDialect.Oracle,
@@ -264,15 +264,11 @@ internal sealed class CoverageReportOrchestrator : ICoverageReportOrchestrator
         Databases.Abstractions.SourceDialect.Spark => SourceDialect.Spark,
         Databases.Abstractions.SourceDialect.Teradata => SourceDialect.Teradata,
         Databases.Abstractions.SourceDialect.Snowflake => SourceDialect.Snowflake,
-        Databases.Abstractions.SourceDialect.Synapse => SourceDialect.Synapse,
-        Databases.Abstractions.SourceDialect.Fabric => SourceDialect.MsFabric,
+        Databases.Abstractions.SourceDialect.AzureSynapse => SourceDialect.AzureSynapse,
         Databases.Abstractions.SourceDialect.Db2 => SourceDialect.Db2,
         Databases.Abstractions.SourceDialect.Greenplum => SourceDialect.Greenplum,
-        Databases.Abstractions.SourceDialect.PowerBI => SourceDialect.PowerBI,
-        Databases.Abstractions.SourceDialect.Postgres => SourceDialect.Postgres,
-        Databases.Abstractions.SourceDialect.SsIs => SourceDialect.SsIs,
-        Databases.Abstractions.SourceDialect.Ssrs => SourceDialect.Ssrs,
+        Databases.Abstractions.SourceDialect.Postgresql => SourceDialect.Postgresql,
         Databases.Abstractions.SourceDialect.Sybase => SourceDialect.Sybase,
-        _ => SourceDialect.SQLServer
+        _ => SourceDialect.SqlServer
     };
 }

@@ -1,8 +1,6 @@
 using System.Text.Json.Serialization;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Attributes;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Interfaces;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common.Models;
-using Snowflake.SnowConvert.Jobs.Infrastructure.Stages;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
 using Snowflake.SnowConvert.Results;
@@ -96,7 +94,7 @@ public sealed class CoverageOutcome
             Succeeded = false,
             UnavailableReason = error.Message,
             Code = error.Code,
-            Suggestion = error.GetSuggestion(SuggestionContext.Desktop) ?? error.GetSuggestion(SuggestionContext.Cli)
+            Suggestion = error.GetSuggestion(SuggestionContext.Ui) ?? error.GetSuggestion(SuggestionContext.Cli)
         };
     }
 }

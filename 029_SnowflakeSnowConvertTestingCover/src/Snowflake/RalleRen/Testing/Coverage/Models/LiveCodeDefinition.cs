@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Snowflake.RalleRen.Testing.Coverage.History;
+using Snowflake.SnowConvert.Testing.Coverage.History;
 
-namespace Snowflake.RalleRen.Testing.Coverage.Models;
+namespace Snowflake.SnowConvert.Testing.Coverage.Models;
 
 // Rows hold checksums and resolve the SQL at read time (WithBodies); a body is
 // only accepted when its hash matches the checksum.

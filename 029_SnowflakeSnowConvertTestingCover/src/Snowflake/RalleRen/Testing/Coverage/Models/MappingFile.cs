@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
-namespace Snowflake.RalleRen.Testing.Coverage.Models
+namespace Snowflake.SnowConvert.Testing.Coverage.Models
 {
     /// <summary>
     /// Represents the mapping file that links source files to their

@@ -2,7 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace Snowflake.RalleRen.Testing.Coverage.Models
+namespace Snowflake.SnowConvert.Testing.Coverage.Models
 {
     /// <summary>
     /// Generates deterministic UUID v5 identifiers for source-coverable nodes.

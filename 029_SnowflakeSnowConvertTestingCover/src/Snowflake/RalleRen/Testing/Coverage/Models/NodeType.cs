@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Snowflake.RalleRen.Testing.Coverage.Models
+namespace Snowflake.SnowConvert.Testing.Coverage.Models
 {
     /// <summary>
     /// Constants for node type discriminators (open string, not enum,
