@@ -57,12 +57,12 @@ namespace Miberia.T12Data.Script.Parser
                         {
                             Comments().Add(
                             CreateBlockComment(
-                                new[] { (tk.val, base.CreateLocationInfo(tk, ref getLI2, false)) }, 0));
+                                new[] { (tk.val, base.CreateLocationInfo(tk, ref getLI2, false)) }));
                         }
                         else
                         {
                             multilineComment.Add((tk.val, base.CreateLocationInfo(tk, ref getLI3, false)));
-                            Comments().Add(CreateBlockComment(multilineComment.ToArray(), 0));
+                            Comments().Add(CreateBlockComment(multilineComment.ToArray()));
                             // The buffer is cleared rather than set to null, so the list is reused
                             // for the next block comment in the same call.
                             multilineComment.Clear();

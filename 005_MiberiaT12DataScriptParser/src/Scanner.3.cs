@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Immutable;
 using System.Threading;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.T12Data.Script.Parser
 {

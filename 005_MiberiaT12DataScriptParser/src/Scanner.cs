@@ -23,59 +23,7 @@ namespace Miberia.T12Data.Script.Parser
         private const int eofSym = 0;
         private static readonly int maxT;
         private static readonly int noSym;
-        protected static ImmutableDictionary<String, int> literalKinds0 = ImmutableDictionary.CreateRange<String, int>(new[]
-        {
-            
-            KeyValuePair.Create("ON", 25),
-            KeyValuePair.Create("SET", 28),
-            KeyValuePair.Create("USE", 32),
-            KeyValuePair.Create("PUT", 35),
-            KeyValuePair.Create("FORMAT", 44),
-            KeyValuePair.Create("RECORD", 45),
-            KeyValuePair.Create("BY", 52),
-            KeyValuePair.Create("FROM", 53),
-            KeyValuePair.Create("TO", 54),
-            KeyValuePair.Create("USING", 55),
-            KeyValuePair.Create("JSON", 56),
-            KeyValuePair.Create("TEXT", 57),
-            KeyValuePair.Create("CSV", 58),
-            KeyValuePair.Create("PARQUET", 59),
-            KeyValuePair.Create("AVRO", 60),
-            KeyValuePair.Create("XML", 61),
-            KeyValuePair.Create("ORC", 62),
-            KeyValuePair.Create("THEN", 82),
-            KeyValuePair.Create("ELSE", 85),
-            KeyValuePair.Create("WITH", 100),
-            KeyValuePair.Create("COMPACT", 136),
-            KeyValuePair.Create("INDENT", 137),
-            KeyValuePair.Create("CRLF", 138),
-            KeyValuePair.Create("LF", 139),
-            KeyValuePair.Create("NO", 140),
-            KeyValuePair.Create("REPLACE", 141),
-            KeyValuePair.Create("OVERWRITE", 142),
-            KeyValuePair.Create("APPEND", 143),
-            KeyValuePair.Create("TARGET", 145),
-            KeyValuePair.Create("NAME", 146),
-            KeyValuePair.Create("MAX", 147),
-            KeyValuePair.Create("MEMORY", 148),
-            KeyValuePair.Create("CHUNKS", 149),
-            KeyValuePair.Create("FILESIZE", 150),
-            KeyValuePair.Create("LIMIT", 151),
-            KeyValuePair.Create("TIMEZONE", 152),
-            KeyValuePair.Create("EXTERNAL", 162),
-            KeyValuePair.Create("CONFIG", 163),
-            KeyValuePair.Create("IF", 175),
-            KeyValuePair.Create("FOR", 178),
-            KeyValuePair.Create("DO", 179),
-            KeyValuePair.Create("LET", 180),
-            KeyValuePair.Create("CASE", 183),
-            KeyValuePair.Create("WHEN", 184),
-            KeyValuePair.Create("END", 196),
-            KeyValuePair.Create("NONE", 203),
-            KeyValuePair.Create("MALFORMED", 206),
-            KeyValuePair.Create("FALSE", 207),
-            KeyValuePair.Create("ERROR", 208)
-        });
+        protected static ImmutableDictionary<String, int> literalKinds0;
 
         protected ImmutableDictionary<String, int> literalKinds;
         private char valCh;

@@ -16,7 +16,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected virtual TdsCommonImportFormatTrim CreateCommonImportFormatTrim(Token tktrim, TdsCommonTrimOption to)
     {
         return new TdsCommonImportFormatTrim(
-            ToKeyword(tktrim, Keyword.TRIM),
+            ToKeyword(tktrim, Keyword.Trim),
             to
             );
     }
@@ -30,11 +30,11 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         OptionalYes oy;
         if (tk.kind == Tokens._OPTIONAL)
         {
-            oy = OptionalYes.OPTIONAL;
+            oy = OptionalYes.Optional;
         }
         else if (tk.kind == Tokens._YES)
         {
-            oy = OptionalYes.YES;
+            oy = OptionalYes.Yes;
         }
         else
         {
@@ -55,35 +55,35 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected TdsCommonQuoteNo CreateCommonQuoteNo(Token tkno)
     {
         return new TdsCommonQuoteNo(
-            ToKeyword(tkno, Keyword.NO)
+            ToKeyword(tkno, Keyword.No)
             );
     }
     protected TdsCommonImportFormatQuote CreateCommonImportFormatQuote(Token tkquote, TdsCommonQuoteOption qo)
     {
         return new TdsCommonImportFormatQuote(
-            ToKeyword(tkquote, Keyword.QUOTE),
+            ToKeyword(tkquote, Keyword.Quote),
             qo
             );
     }
     protected TdsCommonImportFormatNoStop CreateCommonImportFormatNoStop(Token tk)
     {
         return new TdsCommonImportFormatNoStop(
-            ToKeyword(tk, Keyword.NOSTOP)
+            ToKeyword(tk, Keyword.Nostop)
             );
     }
     protected TdsCommonImportFormat CreateCommonImportFormat(Token tkformat, ITdsFormatSpecification fs)
     {
         return new TdsCommonImportFormat(
-            ToKeyword(tkformat, Keyword.FORMAT),
+            ToKeyword(tkformat, Keyword.Format),
             fs
             );
     }
     protected TdsCommonImportApply CreateCommonImportApply(Token tkapply, Token label, Token tkwhere, TdsExpr condition)
     {
         return new TdsCommonImportApply(
-            ToKeyword(tkapply, Keyword.APPLY),
+            ToKeyword(tkapply, Keyword.Apply),
             ToIdent(label),
-            ToKeyword(tkwhere, Keyword.WHERE),
+            ToKeyword(tkwhere, Keyword.Where),
             condition
             );
     }
@@ -111,7 +111,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         ValidateImportParts(parts);
         return new TdsCommonImport(
             ToOperator(point),
-           ToKeyword(tkimport, Keyword.IMPORT),
+           ToKeyword(tkimport, Keyword.Import),
            infile,
            inModHoldFree,
            parts.ToSeq(),
@@ -147,7 +147,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected TdsCommonImportFrom CreateCommonImportFrom(Token tkfrom, Token fromValue)
     {
         return new TdsCommonImportFrom(
-            ToKeyword(tkfrom, Keyword.FROM),
+            ToKeyword(tkfrom, Keyword.From),
             ToLiteral(fromValue)
             );
     }
@@ -161,7 +161,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected TdsCommonImportLayoutName CreateCommonImportLayoutName(Token tklayout, Token layoutName)
     {
         return new TdsCommonImportLayoutName(
-            ToKeyword(tklayout, Keyword.LAYOUT), ToIdent(layoutName));
+            ToKeyword(tklayout, Keyword.Layout), ToIdent(layoutName));
     }
     protected virtual TdsFormatValuesKeywords ToFormatValuesKeywords(Token tk)
     {
@@ -189,7 +189,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     }
     protected virtual TdsCommonImportFormatText CreateCommonImportFormatText(Token tt)
     {
-        return new TdsCommonImportFormatText(ToKeyword(tt, Keyword.TEXT));
+        return new TdsCommonImportFormatText(ToKeyword(tt, Keyword.Text));
     }
 
     #endregion
@@ -209,7 +209,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected virtual TdsCommonLogOff CreateCommonLogOffStatement(Token point, Token logoff, Token retcode)
     {
         return new TdsCommonLogOff(
-            ToOperator(point), ToKeyword(logoff, Keyword.LOGOFF), CreateLiteralExpr(retcode));
+            ToOperator(point), ToKeyword(logoff, Keyword.LogOff), CreateLiteralExpr(retcode));
     }
     /// <summary>
     /// TP and ML log-on share one common node; only the outer wrapper type differs.
@@ -230,9 +230,9 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected virtual TdsFLSetSessionCharset CreateFLSetSessionCharset(Token st, Token ss, Token cs, Token chs)
     {
         return new TdsFLSetSessionCharset(
-            ToKeyword(st, Keyword.SET),
-            ToKeyword(ss, Keyword.SESSION),
-            ToKeyword(cs, Keyword.CHARSET),
+            ToKeyword(st, Keyword.Set),
+            ToKeyword(ss, Keyword.Session),
+            ToKeyword(cs, Keyword.Charset),
             ToLiteralExpr(chs)
             );
     }
@@ -245,7 +245,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         {
             if (dl.kind == Tokens._DELIMITER)
             {
-                dolit = new TdsFLDelimiterOrLiteral(ToKeyword(dl, Keyword.DELIMITER));
+                dolit = new TdsFLDelimiterOrLiteral(ToKeyword(dl, Keyword.Delimiter));
             }
             else
             {
@@ -253,8 +253,8 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
             }
         }
         return new TdsFLSetRecord(
-            ToKeyword(st, Keyword.SET),
-            ToKeyword(rc, Keyword.RECORD),
+            ToKeyword(st, Keyword.Set),
+            ToKeyword(rc, Keyword.Record),
             ToSetRecordKeyword(srk),
             dolit,
             ToLiteralExpr(c),
@@ -264,15 +264,15 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected virtual TdsFLDisplayErrorsSetRecordOption CreateFLDisplayErrorsSetRecordOption(Token ds, Token er, Token efn)
     {
         return new TdsFLDisplayErrorsSetRecordOption(
-            ToKeyword(ds, Keyword.DISPLAY),
-            ToKeyword(er, Keyword.ERRORS),
+            ToKeyword(ds, Keyword.Display),
+            ToKeyword(er, Keyword.Errors),
             ToLiteralExpr(efn)
             );
     }
     protected virtual TdsFLNoStopSetRecordOption CreateFLNoStopSetRecordOption(Token ns)
     {
         return new TdsFLNoStopSetRecordOption(
-            ToKeyword(ns, Keyword.NOSTOP)
+            ToKeyword(ns, Keyword.Nostop)
             );
     }
     protected virtual TdsFLTrimSetRecordOption CreateFLTrimSetRecordOption(Token tr, Token nn, Token tsrk, Token p)
@@ -291,8 +291,8 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
             nn = null;
         }
         return new TdsFLTrimSetRecordOption(
-            ToKeyword(tr, Keyword.TRIM),
-            ToKeyword(nn, Keyword.NONE),
+            ToKeyword(tr, Keyword.Trim),
+            ToKeyword(nn, Keyword.None),
             ToFLTrimSetRecordKeyword(tsrk),
             ToLiteralExpr(p)
             );
@@ -313,8 +313,8 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
             no = null;
         }
         return new TdsFLQuoteSetRecordOption(
-            ToKeyword(qt, Keyword.QUOTE),
-            ToKeyword(no, Keyword.NO),
+            ToKeyword(qt, Keyword.Quote),
+            ToKeyword(no, Keyword.No),
             ToFLQuoteSetRecordKeyword(qsrk),
             ToLiteralExpr(str)
             );
@@ -331,14 +331,14 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         QuoteSetRecordKeyword qsrk;
         switch (tk.kind)
         {
-            case (Tokens._NO):
-                qsrk = QuoteSetRecordKeyword.NO;
+            case (Tokens.NO):
+                qsrk = QuoteSetRecordKeyword.No;
                 break;
-            case (Tokens._OPTIONAL):
-                qsrk = QuoteSetRecordKeyword.OPTIONAL;
+            case (Tokens.OPTIONAL):
+                qsrk = QuoteSetRecordKeyword.Optional;
                 break;
-            case (Tokens._YES):
-                qsrk = QuoteSetRecordKeyword.YES;
+            case (Tokens.YES):
+                qsrk = QuoteSetRecordKeyword.Yes;
                 break;
             default:
                 throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -358,17 +358,17 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         TrimSetRecordKeyword tsrk;
         switch (tk.kind)
         {
-            case (Tokens._BOTH):
-                tsrk = TrimSetRecordKeyword.BOTH;
+            case (Tokens.BOTH):
+                tsrk = TrimSetRecordKeyword.Both;
                 break;
-            case (Tokens._LEADING):
-                tsrk = TrimSetRecordKeyword.LEADING;
+            case (Tokens.LEADING):
+                tsrk = TrimSetRecordKeyword.Leading;
                 break;
-            case (Tokens._NONE):
-                tsrk = TrimSetRecordKeyword.NONE;
+            case (Tokens.NONE):
+                tsrk = TrimSetRecordKeyword.None;
                 break;
-            case (Tokens._TRAILING):
-                tsrk = TrimSetRecordKeyword.TRAILING;
+            case (Tokens.TRAILING):
+                tsrk = TrimSetRecordKeyword.Trailing;
                 break;
             default:
                 throw new InvalidOperationException("Invalid Token " + tk.val);
@@ -377,23 +377,6 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         return new TdsFLTrimSetRecordKeyword(tk.val, tsrk, ref base.CreateAtomMetadata(tk, ref atomMetadata, false));
     }
     
-    /// <summary>
-    /// This maps token kinds to format value keywords. A token kind that is not listed here makes
-    /// ToFormatValuesKeywords throw, so each new format keyword in the grammar needs an entry.
-    /// </summary>
-    static Dictionary<int,FormatValuesKeywords> formatValuesKeywordsMap = new Dictionary<int, FormatValuesKeywords>
-    {
-      {Tokens._BIG_ENDIAN, FormatValuesKeywords.BIG_ENDIAN },
-      {Tokens._INDICDATA, FormatValuesKeywords.INDICDATA},
-      {Tokens._INTEGER, FormatValuesKeywords.INTEGER},
-      {Tokens._LITTLE_ENDIAN, FormatValuesKeywords.LITTLE_ENDIAN},
-      {Tokens._NOSEP, FormatValuesKeywords.NOSEP},
-      {Tokens._VARCHAR, FormatValuesKeywords.VARCHAR},
-      {Tokens._VARCHAR_02, FormatValuesKeywords.VARCHAR_02},
-      {Tokens._VARCHAR_04, FormatValuesKeywords.VARCHAR_04},
-      {Tokens._VARCHAR_42, FormatValuesKeywords.VARCHAR_42},
-      {Tokens._ZONEDDATA, FormatValuesKeywords.ZONEDDATA}
-    };
     
     protected virtual TdsFLSetRecordKeyword ToSetRecordKeyword(Token tk)
     {
@@ -409,26 +392,6 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
         AtomMetadata atomMetadata = default(AtomMetadata);
         return new TdsFLSetRecordKeyword(tk.val, nr, ref base.CreateAtomMetadata(tk, ref atomMetadata, false));
     }
-    /// <summary>
-    /// This maps token kinds to SET RECORD keywords. INDICDATA appears both here and in the format
-    /// map, so the same token kind is valid in both places.
-    /// </summary>
-    static Dictionary<int,SetRecordKeyword> setRecordKeywordMap = new Dictionary<int, SetRecordKeyword>
-    {
-      {Tokens._FASTLOAD, SetRecordKeyword.FASTLOAD},
-      {Tokens._INDICDATA, SetRecordKeyword.INDICDATA},
-      {Tokens._MULTILOAD, SetRecordKeyword.MULTILOAD},
-      {Tokens._TERADATA, SetRecordKeyword.TERADATA},
-      {Tokens._TPT, SetRecordKeyword.TPT},
-      {Tokens._TSO, SetRecordKeyword.TSO},
-      {Tokens._VARTEXT, SetRecordKeyword.VARTEXT},
-      {Tokens._VARTEXTPIPE, SetRecordKeyword.VARTEXTPIPE},
-      {Tokens._VARTEXTPIPEV, SetRecordKeyword.VARTEXTPIPEV},
-      {Tokens._VARTEXTV, SetRecordKeyword.VARTEXTV},
-      {Tokens._VARTEXTV_02, SetRecordKeyword.VARTEXTV_02},
-      {Tokens._VARTEXTV_04, SetRecordKeyword.VARTEXTV_04},
-      {Tokens._VARTEXTV_42, SetRecordKeyword.VARTEXTV_42}
-    };
 
     #endregion
 
@@ -438,13 +401,13 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     {
         return new TdsMLVersion(
             ToOperator(point),
-            ToKeyword(vr, Keyword.VERSION));
+            ToKeyword(vr, Keyword.Version));
     }
     protected TdsMLTable CreateMLTable(Token tb, TdsSingleAccess tid, Token point)
     {
         return new TdsMLTable(
             ToOperator(point),
-            ToKeyword(tb, Keyword.TABLE),
+            ToKeyword(tb, Keyword.Table),
              tid);
     }
     /// <summary>
@@ -454,8 +417,8 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     {
         return new TdsMLRouteMessages(
             ToOperator(point),
-            ToKeyword(rt, Keyword.ROUTE),
-            ToKeyword(msgs, Keyword.MESSAGES),
+            ToKeyword(rt, Keyword.Route),
+            ToKeyword(msgs, Keyword.Messages),
             tfeo);
     }
     /// <summary>
@@ -465,22 +428,22 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     {
         return new TdsMLRouteMessages(
             ToOperator(point),
-            ToKeyword(rt, Keyword.ROUTE),
-            ToKeyword(msgs, Keyword.MESSAGES),
+            ToKeyword(rt, Keyword.Route),
+            ToKeyword(msgs, Keyword.Messages),
             eo);
     }
     protected TdsMLEchoOptions CreateMLEchoOptions(Token wt, Token ec, Token off)
     {
         return new TdsMLEchoOptions(
-            ToKeyword(wt, Keyword.WITH),
-            ToKeyword(ec, Keyword.ECHO),
-            ToKeyword(off, Keyword.OFF));
+            ToKeyword(wt, Keyword.With),
+            ToKeyword(ec, Keyword.Echo),
+            ToKeyword(off, Keyword.Off));
     }
     protected TdsMLEchoOptions CreateMLEchoOptions(Token wt, Token ec, TdsMLToFile tf)
     {
         return new TdsMLEchoOptions(
-            ToKeyword(wt, Keyword.WITH),
-            ToKeyword(ec, Keyword.ECHO),
+            ToKeyword(wt, Keyword.With),
+            ToKeyword(ec, Keyword.Echo),
             tf);
     }
     protected TdsMLToFileEchoOptions CreateMLToFileEchoOptions(TdsMLToFile tf, TdsMLEchoOptions eo)
@@ -494,15 +457,15 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     protected TdsMLToFile CreateMLToFile(Token t, Token fl, Token fid)
     {
         return new TdsMLToFile(
-            ToKeyword(t, Keyword.TO),
-            ToKeyword(fl, Keyword.FILE),
+            ToKeyword(t, Keyword.To),
+            ToKeyword(fl, Keyword.File),
             ToIdent(fid));
     }
     protected TdsMLToFile CreateMLToFile(Token t, Token fl, TdsLiteralExpr fid)
     {
         return new TdsMLToFile(
-            ToKeyword(t, Keyword.TO),
-            ToKeyword(fl, Keyword.FILE),
+            ToKeyword(t, Keyword.To),
+            ToKeyword(fl, Keyword.File),
             fid);
     }
     protected TdsMLIf CreateMLIf(TdsMLIfCommand ic, IList<ITdsScriptStatement> stats, TdsMLElse el, TdsMLEndIfCommand ei)
@@ -515,7 +478,7 @@ public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<TdsSour
     }
     protected TdsMLIfCommand CreateMLIfCommand(Token pt, Token i, TdsExpr cond, Token thn, Token sc)
     {
-        return new TdsMLIfCommand(ToOperator(pt), ToKeyword(i, Keyword.IF), cond, ToKeyword(thn, Keyword.THEN), ToPunctuator(sc));
+        return new TdsMLIfCommand(ToOperator(pt), ToKeyword(i, Keyword.If), cond, ToKeyword(thn, Keyword.Then), ToPunctuator(sc));
     }
     protected TdsMLElse CreateMLElse(TdsMLElseCommand ec, IList<ITdsScriptStatement> stats)
     {

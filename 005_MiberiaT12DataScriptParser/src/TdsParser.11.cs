@@ -2,10 +2,11 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.AST;
+using static Zenletia.Common.AST.Comp;
 using Zenletia.Common.Tools.Parser;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
@@ -22,8 +23,8 @@ namespace Miberia.T12Data.Script.Parser
         /// The leading point is optional, so the command node accepts both the dotted and the bare
         /// spelling.
         /// </summary>
-        protected TdsMLElseCommand CreateMLElseCommand(Token pt, Token el, Token sc){ return  new TdsMLElseCommand( Opt( ToOperator( pt)), ToKeyword( el, Miberia.T12Data.Script.Ast.Keyword.ELSE), ToPunctuator( sc ) ); }
-        protected TdsMLEndIfCommand CreateMLEndIfCommand(Token pt, Token ei, Token sc){ return  new TdsMLEndIfCommand( Opt( ToOperator( pt)), ToKeyword( ei, Miberia.T12Data.Script.Ast.Keyword.ENDIF), ToPunctuator( sc ) ); }
+        protected TdsMLElseCommand CreateMLElseCommand(Token pt, Token el, Token sc){ return  new TdsMLElseCommand( Opt( ToOperator( pt)), ToKeyword( el, Miberia.T12Data.Script.Ast.Keyword.Else), ToPunctuator( sc ) ); }
+        protected TdsMLEndIfCommand CreateMLEndIfCommand(Token pt, Token ei, Token sc){ return  new TdsMLEndIfCommand( Opt( ToOperator( pt)), ToKeyword( ei, Miberia.T12Data.Script.Ast.Keyword.EndIf), ToPunctuator( sc ) ); }
         protected TdsEnvVariableCall CreateEnvVariableCall(Token envCall){ return  new TdsEnvVariableCall( CreateLiteralExpr( envCall)); }
         /// <summary>
         /// The tokens are stored in source order, from the leading token through the closing
@@ -60,15 +61,15 @@ namespace Miberia.T12Data.Script.Parser
         /// semicolon. It returns null unless at least one statement matched and every token was
         /// consumed, so empty input and trailing unparsable input both give null.
         /// </summary>
-        private TdsUnit Unit(IEnumerable<global::Artinsoft.Parsers.Coco.Token> s)
+        private TdsUnit Unit(IEnumerable<global::Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForEnum<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForEnum<global::Zenletia.Parsers.Coco.Token> __ = default;
             int __s=0;
             int __x=0;
             Miberia.T12Data.Script.Ast.ITdsScriptStatement e = default(global::Miberia.T12Data.Script.Ast.ITdsScriptStatement);
             IList<SnowFlake.Common.Script.Ast.IScriptStat> l = default(IList<SnowFlake.Common.Script.Ast.IScriptStat>);
             int p = 0;
-            if(global::Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc<global::Artinsoft.Parsers.Coco.Token>( s, out __))
+            if(global::Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc<global::Zenletia.Parsers.Coco.Token>( s, ref __))
             {
                 __x= __.c.RootIndex;
                 __s&= ~1;
@@ -78,9 +79,9 @@ namespace Miberia.T12Data.Script.Parser
                 {
                     __.c.Save();
                     SnowFlake.Common.Script.Ast.IScriptStat o = default(SnowFlake.Common.Script.Ast.IScriptStat);
-                    global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> q = global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                    global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> q = __.c.CreateFragment();
                     e = SemiColonStatement( in q);
-                    if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
+                    if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
                     {
                         __.c.Rollback();
                         break;
@@ -93,7 +94,7 @@ namespace Miberia.T12Data.Script.Parser
                     {
                         break;
                     }
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
                     // Bit 0 of __s records that at least one statement matched. Without it, the
                     // unit is rejected.
                     __s|= 1;
@@ -102,7 +103,7 @@ namespace Miberia.T12Data.Script.Parser
                 if( (__s &1) != 0)
                 {
                     // Trims l back to p, the count recorded after the last successful add.
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.SetLength( l, p);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.SetLength( l, p);
                     // The unit is only accepted when no token is left after the last statement.
                     if( __.c.MoveNext() == false)
                     {
@@ -118,15 +119,15 @@ namespace Miberia.T12Data.Script.Parser
         /// This has the same rules as Unit, and differs only in building the result with
         /// CreateBTeqUnit.
         /// </summary>
-        private TdsUnit BteqUnit(IEnumerable<global::Artinsoft.Parsers.Coco.Token> s)
+        private TdsUnit BteqUnit(IEnumerable<global::Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForEnum<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForEnum<global::Zenletia.Parsers.Coco.Token> __ = default;
             int __s=0;
             int __x=0;
             Miberia.T12Data.Script.Ast.ITdsScriptStatement e = default(global::Miberia.T12Data.Script.Ast.ITdsScriptStatement);
             IList<SnowFlake.Common.Script.Ast.IScriptStat> l = default(IList<SnowFlake.Common.Script.Ast.IScriptStat>);
             int p = 0;
-            if(global::Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc<global::Artinsoft.Parsers.Coco.Token>( s, out __))
+            if(global::Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc<global::Zenletia.Parsers.Coco.Token>( s, ref __))
             {
                 __x= __.c.RootIndex;
                 __s&= ~1;
@@ -135,9 +136,9 @@ namespace Miberia.T12Data.Script.Parser
                 {
                     __.c.Save();
                     SnowFlake.Common.Script.Ast.IScriptStat o = default(SnowFlake.Common.Script.Ast.IScriptStat);
-                    global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> q = global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                    global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> q = __.c.CreateFragment();
                     e = SemiColonStatement( in q);
-                    if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
+                    if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
                     {
                         __.c.Rollback();
                         break;
@@ -149,13 +150,13 @@ namespace Miberia.T12Data.Script.Parser
                     {
                         break;
                     }
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
                     __s|= 1;
                     p = (l == null ? 0 : l.Count);
                 }
                 if( (__s &1) != 0)
                 {
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.SetLength( l, p);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.SetLength( l, p);
                     // As in Unit, any leftover token makes the whole unit fail.
                     if( __.c.MoveNext() == false)
                     {
@@ -173,9 +174,9 @@ namespace Miberia.T12Data.Script.Parser
         /// the enumerable form, it does not require the fragment to be fully consumed, so a unit
         /// may cover only part of the input.
         /// </summary>
-        private TdsUnit Unit(in Fragment<global::Artinsoft.Parsers.Coco.Token> s, ref PartitionInfo partition)
+        private TdsUnit Unit(in Fragment<global::Zenletia.Parsers.Coco.Token> s, ref PartitionInfo partition)
         {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __;
             int __s=0;
             int __x=0;
             Miberia.T12Data.Script.Ast.ITdsScriptStatement e = default(global::Miberia.T12Data.Script.Ast.ITdsScriptStatement);
@@ -190,12 +191,12 @@ namespace Miberia.T12Data.Script.Parser
                 {
                     __.c.Save();
                     SnowFlake.Common.Script.Ast.IScriptStat o = default(SnowFlake.Common.Script.Ast.IScriptStat);
-                    global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> q = global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                    global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> q = __.c.CreateFragment();
                     // Statement returns null once the partition reports that its part is complete.
                     // That null ends the loop below, and the unit is built from what was read so
                     // far.
                     e = Statement( in q, ref partition);
-                    if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
+                    if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptStatement>( e))
                     {
                         __.c.Rollback();
                         break;
@@ -207,7 +208,7 @@ namespace Miberia.T12Data.Script.Parser
                     {
                         break;
                     }
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SnowFlake.Common.Script.Ast.IScriptStat, SnowFlake.Common.Script.Ast.IScriptStat>( ref l, o);
                     __s|= 1;
                     p = (l == null ? 0 : l.Count);
                 }
@@ -215,7 +216,7 @@ namespace Miberia.T12Data.Script.Parser
                 {
                     // This still needs at least one statement. A partition that is already
                     // complete on entry gives null.
-                    global::Artinsoft.Matchine.Runtime.MatcherOps.SetLength( l, p);
+                    global::Zenletia.Matchine.Runtime.MatcherOps.SetLength( l, p);
                     __.c.SyncParent();
                     return  CreateUnit(l);
                 }
@@ -228,7 +229,7 @@ namespace Miberia.T12Data.Script.Parser
         /// Reads one statement only while the current part is not complete. Both a completed part
         /// and a failed parse return null, and the caller treats either one as the end of the unit.
         /// </summary>
-        protected ITdsScriptStatement Statement(in Fragment<global::Artinsoft.Parsers.Coco.Token> s, ref PartitionInfo partition)
+        protected ITdsScriptStatement Statement(in Fragment<global::Zenletia.Parsers.Coco.Token> s, ref PartitionInfo partition)
         {
             ITdsScriptStatement ssc;
             ITdsScriptStatement _;
@@ -249,16 +250,16 @@ namespace Miberia.T12Data.Script.Parser
         /// empty statement. It tries the statement form first, so a semicolon is only taken as an
         /// empty statement when no statement starts at this position.
         /// </summary>
-        protected ITdsScriptStatement SemiColonStatement(in Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected ITdsScriptStatement SemiColonStatement(in Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __;
             int __s=0;
             int __x=0;
             IScriptTopLevelElement e = default(IScriptTopLevelElement);
             IScriptTopLevelElement g = default(IScriptTopLevelElement);
             Token j=default(Token);
             Token l=j;
-            Fragment<global::Artinsoft.Parsers.Coco.Token> p;
+            Fragment<global::Zenletia.Parsers.Coco.Token> p;
             bool statementFound = true;
             if(s.MλAlloc( out __))
             {
@@ -266,9 +267,9 @@ namespace Miberia.T12Data.Script.Parser
                 // Saves the position before the statement so that a failed attempt can roll back
                 // and leave the cursor where it was for the empty-statement alternative.
                 __.c.Save();
-                p=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                p=__.c.CreateFragment();
                 e = Statement( in p);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>( e))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>( e))
                 {
                     __.c.Rollback();
                     statementFound = false;
@@ -294,7 +295,7 @@ namespace Miberia.T12Data.Script.Parser
                     l=j;
                     // Only an actual semicolon token is taken as the terminator. Any other token
                     // is left for the next statement.
-                    if((object)__.c.Value != null && __.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>( Tokens._SEMICOLON, this, default(Matcher.RObjectType)))
+                    if((object)__.c.Value != null && __.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._SEMICOLON, this, default(Matcher.RObjectType)))
                     {
                         this.MλMatched( __.c.Value);
                         j = __.c.Value;
@@ -332,7 +333,7 @@ namespace Miberia.T12Data.Script.Parser
                 __x= __.c.RootIndex;
                 if( __.c.MoveNext())
                 {
-                    if((object)__.c.Value != null && __.c.Value.MλMatch<global::Artinsoft.Matchine.Runtime.Matcher.RObjectType>( Tokens._SEMICOLON, this, default(Matcher.RObjectType)))
+                    if((object)__.c.Value != null && __.c.Value.MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._SEMICOLON, this, default(Matcher.RObjectType)))
                     {
                         this.MλMatched( __.c.Value);
                         __b = __.c.Value;
@@ -356,9 +357,9 @@ namespace Miberia.T12Data.Script.Parser
         /// must stay last, because its recovery can accept tokens that none of the more specific
         /// forms recognise. Moving it earlier would hide those forms.
         /// </summary>
-        protected IScriptTopLevelElement Statement(in Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected IScriptTopLevelElement Statement(in Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __;
             int __x=0;
             Token __b = default(Token);
             global::Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement r = null;
@@ -375,7 +376,7 @@ namespace Miberia.T12Data.Script.Parser
                         this.MλMatched( __.c.Value);
                         __b = __.c.Value ;
                         __.c.Save();
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> p=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                        Fragment<global::Zenletia.Parsers.Coco.Token> p=__.c.CreateFragment();
                         r = BTeqStatement(in p, __b);
                         if( FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( r))
                         {
@@ -406,11 +407,11 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 // In this attempt, the flow-control commands are tried without a leading point, so
                 // point is null.
                 u = SequenceControlsStatement( in q, null);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( u))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( u))
                 {
                     __.c.Rollback();
                 }
@@ -430,9 +431,9 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 w = ExecuteFile( in q);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( w))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( w))
                 {
                     __.c.Rollback();
                 }
@@ -452,9 +453,9 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 y = EnvVariableCall( in q);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( y))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( y))
                 {
                     __.c.Rollback();
                 }
@@ -474,11 +475,11 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 // This attempt is also given null for the point. The point-prefixed case has
                 // already been handled by the first alternative.
                 bb = BTeqStatementWithPoint( in q, null);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( bb))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( bb))
                 {
                     __.c.Rollback();
                 }
@@ -498,11 +499,11 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 // This is the last resort. A null result here means no statement form matched at
                 // this position.
                 bd = SqlStatement( in q);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>( bd))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<SnowFlake.Common.Script.Ast.IScriptTopLevelElement>( bd))
                 {
                     __.c.Rollback();
                 }
@@ -523,9 +524,9 @@ namespace Miberia.T12Data.Script.Parser
         /// Tries the repeat, goto, exit/quit and error-limit commands in that order. The same point
         /// token, which may be null, is passed to each one. The first command that matches wins.
         /// </summary>
-        protected ITdsScriptTopLevelStatement SequenceControlsStatement(in Fragment<global::Artinsoft.Parsers.Coco.Token> s, Token point)
+        protected ITdsScriptTopLevelStatement SequenceControlsStatement(in Fragment<global::Zenletia.Parsers.Coco.Token> s, Token point)
         {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __;
             int __x=0;
             global::Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement r = default(global::Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement);
             global::Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement t = default(global::Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement);
@@ -533,9 +534,9 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 r = RepeatPreviousStatement( in q, point);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( r))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( r))
                 {
                     __.c.Rollback();
                 }
@@ -555,9 +556,9 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 u = GotoStatement( in q, point);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( u))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( u))
                 {
                     __.c.Rollback();
                 }
@@ -577,9 +578,9 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 w = ExitOrQuitStatement( in q, point);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( w))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( w))
                 {
                     __.c.Rollback();
                 }
@@ -599,10 +600,10 @@ namespace Miberia.T12Data.Script.Parser
             {
                 __x= __.c.RootIndex;
                 __.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> q=global::Artinsoft.Matchine.Runtime.Collections.ListOps.SliceFragment(__.c);
+                Fragment<global::Zenletia.Parsers.Coco.Token> q=__.c.CreateFragment();
                 // The last argument is passed as null for the error-limit form.
                 y = MaxErrorStatement( in q, point, null);
-                if(global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( y))
+                if(global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement>( y))
                 {
                     __.c.Rollback();
                 }
@@ -624,9 +625,9 @@ namespace Miberia.T12Data.Script.Parser
         /// StatRecovery, which builds a TdsStatementSColon from the tokens it can skip over, so a
         /// statement that cannot be parsed still produces a node.
         /// </summary>
-        protected IScriptTopLevelElement SqlStatement(in Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected IScriptTopLevelElement SqlStatement(in Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __;
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __;
             int __x=0;
             IScriptTopLevelElement r = default(IScriptTopLevelElement);
             IScriptTopLevelElement t = default(IScriptTopLevelElement);
@@ -649,7 +650,7 @@ namespace Miberia.T12Data.Script.Parser
             global::Miberia.T12Data.Script.Ast.TdsStatementSColon v = null;
             // Recovery works on the original fragment s, not on the cursor, so it starts from the
             // beginning of the statement.
-            u = TryRecover<Miberia.T12Data.Script.Ast.TdsStatementSColon>(ref s,StatRecovery, global::Miberia.T12Data.Script.Ast.TdsStatementSColon.Factory);
+            u = TryRecover<Miberia.T12Data.Script.Ast.TdsStatementSColon>(in s,StatRecovery, global::Miberia.T12Data.Script.Ast.TdsStatementSColon.Factory);
             if( FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Miberia.T12Data.Script.Ast.TdsStatementSColon>( u) == false)
             {
                 v = u;

@@ -1,13 +1,13 @@
 namespace Miberia.T12Data.Script.Parser
 {
     using System.Collections.Generic;
-    using Artinsoft.Parsers.Coco;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-    using Artinsoft.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Matchine.Runtime.FailTest.Nullable;
+    using Zenletia.Matchine.Runtime.Matcher;
     using Miberia.T12Data.Script.Ast;
-    using Artinsoft.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime;
     using Zenletia.Common.Tools.Parser;
 
     using SCAst = SnowFlake.Common.Script.Ast;

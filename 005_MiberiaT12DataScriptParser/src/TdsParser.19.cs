@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using SnowFlake.Common.Script.Ast;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Miberia.T12Data.Script.Ast;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
 
 namespace Miberia.T12Data.Script.Parser;
 
@@ -108,7 +108,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
                         cursor.c.Save();
                         Fragment<Token> fragment = cursor.c.CreateFragment();
                         TdsSeverity? severity = SeverityStatement(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(severity))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(severity))
                         {
                             cursor.c.Rollback();
                             break;

@@ -25,7 +25,7 @@ namespace Miberia.T12Data.Script.Parser {
 		    // ISTAT
 		    IList<IScriptStat> ISTAT26 = null;
 		
-		    if (s.MλAlloc(ref s0)) {
+		    if (AllocOps.MλAlloc(s, ref s0)) {
 		      anyMatch = s0.c.RootIndex;
 		      stateVars &= ~1u;
 		      // stat_1Count follows the list length after each accepted statement and is used to

@@ -13,17 +13,17 @@ namespace Miberia.T12Data.Script.Parser {
             => new TdsCommonFiller(ToOperator(point), ToKeyword(tk), ToLiteral(ident), pos, new TdsDataType(dataType));
 
         protected TdsMLField CreateMLField(Token point, Token field, Token id, TdsMLFieldStatement stat, TdsMLNullIfExpression ni, TdsFieldDrop dr)
-            => new TdsMLField(ToOperator(point), ToKeyword(field, Keyword.Field), ToLiteral(id), stat, ni, dr);
+            => new TdsMLField(ToOperator(point), ToKeyword(field, global::Miberia.T12Data.Script.Ast.Keyword.Field), ToLiteral(id), stat, ni, dr);
 
         protected TdsMLNullIfExpression CreateMLNullIfExpression(Token ni, TdsExpr cond)
-            => new TdsMLNullIfExpression(ToKeyword(ni, Keyword.NullIf), cond);
+            => new TdsMLNullIfExpression(ToKeyword(ni, global::Miberia.T12Data.Script.Ast.Keyword.NullIf), cond);
 
         /// <summary>
         /// Builds the DROP clause from up to two LEADING/TRAILING and NULLS/BLANKS pairs joined by
         /// AND. The typed helpers turn a null token into null, so the second pair can be absent.
         /// </summary>
         protected TdsFieldDrop CreateFieldDrop(Token dr, Token lt, Token nb, Token and, Token ltopt, Token nbopt)
-            => new TdsFieldDrop(ToKeyword(dr, Keyword.Drop), ToLeadingOrTrailingKeyword(lt), ToNullsOrBlanksKeyword(nb), ToKeyword(and, Keyword.And), ToLeadingOrTrailingKeyword(ltopt), ToNullsOrBlanksKeyword(nbopt));
+            => new TdsFieldDrop(ToKeyword(dr, global::Miberia.T12Data.Script.Ast.Keyword.Drop), ToLeadingOrTrailingKeyword(lt), ToNullsOrBlanksKeyword(nb), ToKeyword(and, global::Miberia.T12Data.Script.Ast.Keyword.And), ToLeadingOrTrailingKeyword(ltopt), ToNullsOrBlanksKeyword(nbopt));
 
         /// <summary>
         /// Turns a LEADING or TRAILING token into a typed keyword node. A null token returns null,
@@ -72,10 +72,10 @@ namespace Miberia.T12Data.Script.Parser {
             => new TdsMLFieldStatement(pos, new TdsDataType(td));
 
         protected TdsTPumpField CreateTPField(Token point, Token field, Token id, TdsTPumpFieldStatement stat, TdsCommonMacrocharset mc, TdsTPumpNullIf ni, TdsFieldDrop dr, Token ky)
-            => new TdsTPumpField(ToOperator(point), ToKeyword(field, Keyword.Field), ToLiteral(id), stat, mc, ni, dr, ToKeyword(ky, Keyword.Key));
+            => new TdsTPumpField(ToOperator(point), ToKeyword(field, global::Miberia.T12Data.Script.Ast.Keyword.Field), ToLiteral(id), stat, mc, ni, dr, ToKeyword(ky, global::Miberia.T12Data.Script.Ast.Keyword.Key));
 
         protected TdsTPumpNullIf CreateTPNullIf(Token ni, TdsExpr cond)
-            => new TdsTPumpNullIf(ToKeyword(ni, Keyword.NullIf), cond);
+            => new TdsTPumpNullIf(ToKeyword(ni, global::Miberia.T12Data.Script.Ast.Keyword.NullIf), cond);
 
         protected TdsTPumpFieldStatement CreateTPFieldStatement(TdsStartPosition pos, SqlDataType td)
             => new TdsTPumpFieldStatement(pos, new TdsDataType(td));
@@ -140,13 +140,13 @@ namespace Miberia.T12Data.Script.Parser {
 
             MsgKeywords key;
             switch (tk.kind) {
-                case Tokens._MSG:
+                case Tokens.MSG:
                     key = MsgKeywords.Msg;
                     break;
-                case Tokens._MSG64:
+                case Tokens.MSG64:
                     key = MsgKeywords.Msg64;
                     break;
-                case Tokens._MSGEON:
+                case Tokens.MSGEON:
                     key = MsgKeywords.Msgeon;
                     break;
                 default:
@@ -170,13 +170,13 @@ namespace Miberia.T12Data.Script.Parser {
 
             ExitKeywords key;
             switch (tk.kind) {
-                case Tokens._EXIT:
+                case Tokens.EXIT:
                     key = ExitKeywords.Exit;
                     break;
-                case Tokens._EXIT64:
+                case Tokens.EXIT64:
                     key = ExitKeywords.Exit64;
                     break;
-                case Tokens._EXITEON:
+                case Tokens.EXITEON:
                     key = ExitKeywords.Exiteon;
                     break;
                 default:
@@ -205,13 +205,13 @@ namespace Miberia.T12Data.Script.Parser {
 
             AmpCheckKeywords key;
             switch (tk.kind) {
-                case Tokens._NONE:
+                case Tokens.NONE:
                     key = AmpCheckKeywords.None;
                     break;
-                case Tokens._APPLY:
+                case Tokens.APPLY:
                     key = AmpCheckKeywords.Apply;
                     break;
-                case Tokens._ALL:
+                case Tokens.ALL:
                     key = AmpCheckKeywords.All;
                     break;
                 default:
@@ -302,7 +302,7 @@ namespace Miberia.T12Data.Script.Parser {
             => new TdsCommonSleep(ToKeyword(sleep), ex);
 
         TdsCommonLogTable CreateCommonLogTable(Token point, Token lt, TdsTableName tableName) {
-            return new TdsCommonLogTable(ToOperator(point), ToKeyword(lt, Keyword.LogTable), tableName);
+            return new TdsCommonLogTable(ToOperator(point), ToKeyword(lt, global::Miberia.T12Data.Script.Ast.Keyword.LogTable), tableName);
         }
 
         /// <summary>
@@ -344,7 +344,7 @@ namespace Miberia.T12Data.Script.Parser {
         }
 
         TdsContinueIf CreateContinueIf(Token ci, TdsExpr expr) {
-            return new TdsContinueIf(ToKeyword(ci, Keyword.ContinueIf), expr);
+            return new TdsContinueIf(ToKeyword(ci, global::Miberia.T12Data.Script.Ast.Keyword.ContinueIf), expr);
         }
     }
 }

@@ -1,23 +1,22 @@
 namespace Miberia.T12Data.Script.Parser {
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.LRkTrees;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools;
-using ListOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using StructFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ListOps = Zenletia.Matchine.Runtime.MatcherOps;
+using StructFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
     public partial class TdsParser : Zenletia.Common.Tools.Parser.BaseParser<Miberia.T12Data.Script.Ast.TdsSource>, SnowFlake.Common.Script.Ast.IScriptParser
     {
         
 #nullable disable
-        private Miberia.T12Data.Script.Ast.TdsFileOrDdName File(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        private Miberia.T12Data.Script.Ast.TdsFileOrDdName File(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             var mask=0u;
             var m=0;
-            Artinsoft.Parsers.Coco.Token ddnameTk=null;
-            Artinsoft.Parsers.Coco.Token eqTk=null;
+            Zenletia.Parsers.Coco.Token ddnameTk=null;
+            Zenletia.Parsers.Coco.Token eqTk=null;
             Miberia.T12Data.Script.Ast.TdsPath filepath=null;
             Miberia.T12Data.Script.Ast.TdsPath theFilepath=null;
             Miberia.T12Data.Script.Ast.TdsSkip skip=null;
@@ -124,12 +123,12 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
         }
         
 #nullable disable
-        protected virtual Miberia.T12Data.Script.Ast.TdsPath FilePath(in Fragment<Artinsoft.Parsers.Coco.Token> s, System.Boolean isInCompileStatement, System.Boolean isInRunStatement) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        protected virtual Miberia.T12Data.Script.Ast.TdsPath FilePath(in Fragment<Zenletia.Parsers.Coco.Token> s, System.Boolean isInCompileStatement, System.Boolean isInRunStatement) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             int m=0;
             uint mask=0u;
             int first=0;
-            Slice<Artinsoft.Parsers.Coco.Token> fragmentOfList=default;
+            Slice<Zenletia.Parsers.Coco.Token> fragmentOfList=default;
             Miberia.T12Data.Script.Ast.TdsLiteral fileName=null;
             System.Collections.Generic.IList<Miberia.T12Data.Script.Ast.TdsLiteral> list=null;
             var mλFailed=list==null?0:list.Count;
@@ -163,10 +162,10 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
             mλL1: ;
             return null;
         }
-        protected virtual Miberia.T12Data.Script.Ast.TdsLiteral FilePathPart(in Fragment<Artinsoft.Parsers.Coco.Token> s, System.Boolean isInCompileStatement, System.Boolean isInRunStatement) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        protected virtual Miberia.T12Data.Script.Ast.TdsLiteral FilePathPart(in Fragment<Zenletia.Parsers.Coco.Token> s, System.Boolean isInCompileStatement, System.Boolean isInRunStatement) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             int m=0;
-            Artinsoft.Parsers.Coco.Token withQuotesTk=null;
+            Zenletia.Parsers.Coco.Token withQuotesTk=null;
             if (s.MλAlloc(ref cursor)) { m=cursor.c.RootIndex;
             if (cursor.c.MoveNext()) {
             if (!(cursor.c.Value?.MλMatch(Tokens._STRINGCON,this,default(RObjectType))??false)) {
@@ -184,9 +183,9 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
             cursor.c.SyncParent();
             return ToLiteral(withQuotesTk);
             mλL1: ;
-            Artinsoft.Parsers.Coco.Token nxToken=null;
-            Artinsoft.Parsers.Coco.Token dotTk=null;
-            Artinsoft.Parsers.Coco.Token withoutQuotesTk=null;
+            Zenletia.Parsers.Coco.Token nxToken=null;
+            Zenletia.Parsers.Coco.Token dotTk=null;
+            Zenletia.Parsers.Coco.Token withoutQuotesTk=null;
             if (s.MλAlloc(ref cursor)) { m=cursor.c.RootIndex;
             if (cursor.c.MoveNext()&&ListOps.GetRelativeItem(ref cursor.c,-1,ref nxToken)&&!StructFail.MλIsFail(nxToken)) {
             dotTk=nxToken;
@@ -207,16 +206,16 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
         }
         
 #nullable disable
-        private Miberia.T12Data.Script.Ast.TdsLimit Limit(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        private Miberia.T12Data.Script.Ast.TdsLimit Limit(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             uint mask=0u;
             var m=0;
-            Artinsoft.Parsers.Coco.Token commaTk=null;
-            Artinsoft.Parsers.Coco.Token limitTk=null;
-            Artinsoft.Parsers.Coco.Token eqTk=null;
-            Artinsoft.Parsers.Coco.Token initolEx=null;
-            Artinsoft.Parsers.Coco.Token to=null;
-            Artinsoft.Parsers.Coco.Token theTo=to;
+            Zenletia.Parsers.Coco.Token commaTk=null;
+            Zenletia.Parsers.Coco.Token limitTk=null;
+            Zenletia.Parsers.Coco.Token eqTk=null;
+            Zenletia.Parsers.Coco.Token initolEx=null;
+            Zenletia.Parsers.Coco.Token to=null;
+            Zenletia.Parsers.Coco.Token theTo=to;
             if (!s.MλAlloc(ref cursor)) { goto mλL3; };
             m=cursor.c.RootIndex;
             if (!cursor.c.MoveNext()) { goto mλL2; };
@@ -299,11 +298,11 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
         }
         
 #nullable disable
-        private System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> RelativePath(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        private System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> RelativePath(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             uint mask=0u;
             var m=0;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> pathTokens=null;
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> pathTokens=null;
             var mλFailed=0;
             if (!s.MλAlloc(ref cursor)) { goto mλL1; };
             m=cursor.c.RootIndex;
@@ -355,13 +354,13 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
         }
         
 #nullable disable
-        private Miberia.T12Data.Script.Ast.TdsSkip Skip(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        private Miberia.T12Data.Script.Ast.TdsSkip Skip(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             var m=0;
-            Artinsoft.Parsers.Coco.Token commaTk=null;
-            Artinsoft.Parsers.Coco.Token skipTk=null;
-            Artinsoft.Parsers.Coco.Token eqTk=null;
-            Artinsoft.Parsers.Coco.Token volume=null;
+            Zenletia.Parsers.Coco.Token commaTk=null;
+            Zenletia.Parsers.Coco.Token skipTk=null;
+            Zenletia.Parsers.Coco.Token eqTk=null;
+            Zenletia.Parsers.Coco.Token volume=null;
             if (!s.MλAlloc(ref cursor)) { goto mλL2; };
             m=cursor.c.RootIndex;
             if (!cursor.c.MoveNext()) { goto mλL2; };
@@ -405,21 +404,21 @@ using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
         }
         
 #nullable disable
-        private Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement RepeatStatement(in Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor=default;
+        private Miberia.T12Data.Script.Ast.ITdsScriptTopLevelStatement RepeatStatement(in Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor=default;
             uint mask=0u;
             var m=0;
-            Artinsoft.Parsers.Coco.Token repeatTk=null;
+            Zenletia.Parsers.Coco.Token repeatTk=null;
             System.Nullable<Zenletia.Common.AST.Choice<Miberia.T12Data.Script.Ast.TdsLiteral, Miberia.T12Data.Script.Ast.TdsOperator, Miberia.T12Data.Script.Ast.TdsKeywordWithNumericValue>> repeatLoop=default;
             System.Nullable<Zenletia.Common.AST.Choice<Miberia.T12Data.Script.Ast.TdsLiteral, Miberia.T12Data.Script.Ast.TdsOperator, Miberia.T12Data.Script.Ast.TdsKeywordWithNumericValue>> theRepeatLoop=default;
-            Artinsoft.Parsers.Coco.Token packTk=null;
-            Artinsoft.Parsers.Coco.Token packValue=null;
-            Artinsoft.Parsers.Coco.Token reqBufLenTk=null;
-            Artinsoft.Parsers.Coco.Token reqBufLenValue=null;
+            Zenletia.Parsers.Coco.Token packTk=null;
+            Zenletia.Parsers.Coco.Token packValue=null;
+            Zenletia.Parsers.Coco.Token reqBufLenTk=null;
+            Zenletia.Parsers.Coco.Token reqBufLenValue=null;
             System.Collections.Generic.IList<SnowFlake.Common.Script.Ast.IScriptTopLevelElement> embeddedStatements=null;
-            System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> compileCommands=null;
-            var saveReqBufLen=default((Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token));
-            var savePack=default((Artinsoft.Parsers.Coco.Token, Artinsoft.Parsers.Coco.Token));
+            System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> compileCommands=null;
+            var saveReqBufLen=default((Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token));
+            var savePack=default((Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token));
             if (!s.MλAlloc(ref cursor)) { goto mλL2; };
             m=cursor.c.RootIndex;
             if (!cursor.c.MoveNext()) { goto mλL4; };

@@ -1,7 +1,6 @@
 namespace Miberia.T12Data.Script.Parser {
     using Zenletia.Common.Tools.Parser;
     using Miberia.T12Data.Script.Ast;
-    using Miberia.T12Data.Script.Parser.Symbols;
     using SnowFlake.Common.Script.Ast;
     
     

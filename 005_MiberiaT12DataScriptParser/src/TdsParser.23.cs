@@ -2,7 +2,6 @@ namespace Miberia.T12Data.Script.Parser;
 
 using System.Collections.Generic;
 using Zenletia.Common;
-using Zenletia.Common.Parser;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
@@ -12,7 +11,6 @@ using Miberia.T12Data.Sql.Parser;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Contexts;
 
 public partial class TdsParser 
 {

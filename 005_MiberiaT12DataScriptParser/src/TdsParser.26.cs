@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using Miberia.AnsiSql.Parser;
 using SnowFlake.Common.Script.Ast;
@@ -19,10 +19,10 @@ namespace Miberia.T12Data.Script.Parser
 		/// and the sync and commit run only when it succeeds; otherwise the cursor is reset to
 		/// origin and the default node is returned.
 		/// </summary>
-		TdsTdp TdpStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point, Artinsoft.Parsers.Coco.Token set)
+		TdsTdp TdpStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point, Zenletia.Parsers.Coco.Token set)
 		{
-			Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-			cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+			cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int origin;
 			origin = 0;
 			Token _TDP;
@@ -45,7 +45,7 @@ namespace Miberia.T12Data.Script.Parser
 						MλMatched(cursor.Value);
 						_TDP = cursor.Value;
 						cursor.Save();
-						pathAttempt = FilePath( ((Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>)(cursor.CreateFragment())), false, false );
+						pathAttempt = FilePath( ((Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>)(cursor.CreateFragment())), false, false );
 						if (pathAttempt.MλIsFail())
 						{
 							cursor.Rollback();
@@ -72,10 +72,10 @@ namespace Miberia.T12Data.Script.Parser
 			return default(Miberia.T12Data.Script.Ast.TdsTdp);
 		}
 
-		TdsSkipLine SkipLineStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point, Artinsoft.Parsers.Coco.Token set)
+		TdsSkipLine SkipLineStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point, Zenletia.Parsers.Coco.Token set)
 		{
-			Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-			cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+			cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint state;
 			state = 0U;
 			int origin;
@@ -151,7 +151,7 @@ namespace Miberia.T12Data.Script.Parser
 				else
 				{
 					MλMatched(cursor.Value);
-					Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref lineNumbers, cursor.Value);
+					Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref lineNumbers, cursor.Value);
 					cursor.Save();
 					if (!cursor.MoveNext())
 					{
@@ -169,7 +169,7 @@ namespace Miberia.T12Data.Script.Parser
 							goto L3;
 						}
 						MλMatched(cursor.Value);
-						Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref commas, cursor.Value);
+						Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref commas, cursor.Value);
 					}
 					L2: ;
 					// Bit 2 records that at least one number was accepted; without it the
@@ -185,7 +185,7 @@ namespace Miberia.T12Data.Script.Parser
 					{
 						cursor.Restore();
 						state|=1U;
-						Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(commas, commaCount);
+						Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(commas, commaCount);
 						goto L2;
 					}
 					{
@@ -196,7 +196,7 @@ namespace Miberia.T12Data.Script.Parser
 			}
 			cursor.Rollback();
 			// Undoes only the pass that broke the loop; numbers from committed passes remain.
-			Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(lineNumbers, lineNumberCount);
+			Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(lineNumbers, lineNumberCount);
 			if ((state&2U)!=0U)
 			{
 				goto L8;
@@ -360,10 +360,10 @@ namespace Miberia.T12Data.Script.Parser
 		/// Same grammar and backtracking as SkipLineStatement with the SUPPRESS keyword: a list of
 		/// numbers first, then the ALL form.
 		/// </summary>
-		TdsSuppress SuppressStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point, Artinsoft.Parsers.Coco.Token set)
+		TdsSuppress SuppressStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point, Zenletia.Parsers.Coco.Token set)
 		{
-			Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-			cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+			cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint state;
 			state = 0U;
 			int origin;
@@ -427,7 +427,7 @@ namespace Miberia.T12Data.Script.Parser
 				else
 				{
 					MλMatched(cursor.Value);
-					Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref lineNumbers, cursor.Value);
+					Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref lineNumbers, cursor.Value);
 					cursor.Save();
 					if (!cursor.MoveNext())
 					{
@@ -443,7 +443,7 @@ namespace Miberia.T12Data.Script.Parser
 							goto L3;
 						}
 						MλMatched(cursor.Value);
-						Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref commas, cursor.Value);
+						Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref commas, cursor.Value);
 					}
 					L2: ;
 					state|=2U;
@@ -454,7 +454,7 @@ namespace Miberia.T12Data.Script.Parser
 					{
 						cursor.Restore();
 						state|=1U;
-						Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(commas, commaCount);
+						Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(commas, commaCount);
 						goto L2;
 					}
 					{
@@ -464,7 +464,7 @@ namespace Miberia.T12Data.Script.Parser
 				break;
 			}
 			cursor.Rollback();
-			Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(lineNumbers, lineNumberCount);
+			Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(lineNumbers, lineNumberCount);
 			if ((state&2U)!=0U)
 			{
 				goto L8;
@@ -619,10 +619,10 @@ namespace Miberia.T12Data.Script.Parser
 		/// Matches the keyword and an optional ON or OFF. A token other than ON or OFF is left
 		/// unread and onOff stays null, so only a missing keyword fails.
 		/// </summary>
-		TdsTrimTrailingSpaces TrimTrailingSpacesStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point, Artinsoft.Parsers.Coco.Token set)
+		TdsTrimTrailingSpaces TrimTrailingSpacesStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point, Zenletia.Parsers.Coco.Token set)
 		{
-			Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-			cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+			cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint state;
 			state = 0U;
 			int origin;
@@ -714,10 +714,10 @@ namespace Miberia.T12Data.Script.Parser
 		/// field, so the node cannot tell them apart by field alone. Any other token is left unread
 		/// and digits stays null.
 		/// </summary>
-		TdsDecimalDigits DecimalDigitsStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token point, Artinsoft.Parsers.Coco.Token set)
+		TdsDecimalDigits DecimalDigitsStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token point, Zenletia.Parsers.Coco.Token set)
 		{
-			Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor;
-			cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor;
+			cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint state;
 			state = 0U;
 			int origin;

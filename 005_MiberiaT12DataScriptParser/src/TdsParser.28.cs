@@ -1,8 +1,4 @@
 using System;
-using Zenletia.Common.Error.Ast;
-using Zenletia.Common.Location.Ast;
-using Zenletia.Common.SourceFile;
-using Zenletia.Common.Tools.Error;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -10,7 +6,6 @@ using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
-using SnowFlake.Common.Config.Configuration;
 using SnowFlake.Common.Script.Ast;
 
 #nullable disable

@@ -204,7 +204,6 @@ namespace Miberia.T12Data.Script.Parser {
 		    return null;
 		  }
 
-		    private delegate TResult SequenceElementDelegate<TResult>(in Fragment<Token> fragment);
 
 
 			  /// <summary>

@@ -15,11 +15,11 @@ namespace Miberia.T12Data.Script.Parser
 
         private TdsMLEndMload CreateMLEndMload(Token point, Token end, Token ml)
         {
-            return new TdsMLEndMload(ToOperator(point), ToKeyword(end, Keyword.End), ToKeyword(ml, Keyword.Mload));
+            return new TdsMLEndMload(ToOperator(point), ToKeyword(end, global::Miberia.T12Data.Script.Ast.Keyword.End_), ToKeyword(ml, global::Miberia.T12Data.Script.Ast.Keyword.Mload));
         }
         private TdsMLQuit CreateMLQuit(Token quit)
         {
-            return new TdsMLQuit(ToKeyword(quit, Keyword.Quit));
+            return new TdsMLQuit(ToKeyword(quit, global::Miberia.T12Data.Script.Ast.Keyword.Quit));
         }
 
         private TdsBTLogOn CreateBTLogOn(TdsCommonLogOn logon)
@@ -49,7 +49,7 @@ namespace Miberia.T12Data.Script.Parser
             // mapping disagree, so it fails loudly instead of building a node with a wrong
             // keyword.
             if (tk.kind == Tokens._LOGOFF)
-                lKeyword = LogOffOrQuitKeyword.Logoff;
+                lKeyword = LogOffOrQuitKeyword.LogOff;
             else if (tk.kind == Tokens._QUIT)
                 lKeyword = LogOffOrQuitKeyword.Quit;
             else
@@ -105,7 +105,7 @@ namespace Miberia.T12Data.Script.Parser
         /// </summary>
         protected TdsFLBeginLoading CreateFLoadBeginLoading(Token bg, Token ld, TdsTableName tableName, Token ef, TdsTableName e1, Token comma, TdsTableName e2, Token nd, TdsFLCheckPointOrIndicators coi, TdsFLDataEncryption de)
         {
-            return new TdsFLBeginLoading(ToKeyword(bg, Keyword.Begin), ToKeyword(ld, Keyword.Loading), tableName, ToKeyword(ef, Keyword.Errorfiles), e1, ToComma(comma), e2, ToKeyword(nd, Keyword.And), coi, de);
+            return new TdsFLBeginLoading(ToKeyword(bg, global::Miberia.T12Data.Script.Ast.Keyword.Begin), ToKeyword(ld, global::Miberia.T12Data.Script.Ast.Keyword.Loading), tableName, ToKeyword(ef, global::Miberia.T12Data.Script.Ast.Keyword.ErrorFiles), e1, ToComma(comma), e2, ToKeyword(nd, global::Miberia.T12Data.Script.Ast.Keyword.And), coi, de);
         }
 
         protected TdsTPumpDataEncryption CreateTPDataEncryption(TdsCommonDataEncryption d)
@@ -192,17 +192,17 @@ namespace Miberia.T12Data.Script.Parser
             {
                 return new TdsFLCheckPointOrIndicators(cp);
             }
-            return new TdsFLCheckPointOrIndicators(ToKeyword(ind, Keyword.Indicators));
+            return new TdsFLCheckPointOrIndicators(ToKeyword(ind, global::Miberia.T12Data.Script.Ast.Keyword.Indicators));
         }
 
         protected TdsFLCheckPoint CreateFLoadCheckPoint(Token cp, Token intg)
         {
-            return new TdsFLCheckPoint(ToKeyword(cp, Keyword.Checkpoint), CreateLiteralExpr(intg));
+            return new TdsFLCheckPoint(ToKeyword(cp, global::Miberia.T12Data.Script.Ast.Keyword.Checkpoint), CreateLiteralExpr(intg));
         }
 
         protected TdsFLEndLoading CreateFLoadEndLoading(Token nd, Token ld)
         {
-            return new TdsFLEndLoading(ToKeyword(nd, Keyword.End), ToKeyword(ld, Keyword.Loading));
+            return new TdsFLEndLoading(ToKeyword(nd, global::Miberia.T12Data.Script.Ast.Keyword.End_), ToKeyword(ld, global::Miberia.T12Data.Script.Ast.Keyword.Loading));
         }
 
         protected TdsFLDefineStatement CreateFLoadDefineStatement(Token df, TdsFLFieldNameSequence sq, TdsFLDefineAssign da)
@@ -226,7 +226,7 @@ namespace Miberia.T12Data.Script.Parser
 
         protected TdsFLCommaNullIf CreateFLoadCommaNullIf(Token cm, Token ni, Token eq, Token val)
         {
-            return new TdsFLCommaNullIf(ToComma(cm), ToKeyword(ni, Keyword.Nullif), ToOperator(eq), ToIdent(val));
+            return new TdsFLCommaNullIf(ToComma(cm), ToKeyword(ni, global::Miberia.T12Data.Script.Ast.Keyword.NullIf), ToOperator(eq), ToIdent(val));
         }
 
         protected TdsFLFileDDnameAssign CreateFLoadFileDDnameAssign(Token kw, Token eq, TdsPath fileName)
@@ -236,7 +236,7 @@ namespace Miberia.T12Data.Script.Parser
 
         protected TdsFLINMODAssign CreateFLoadINMODAssign(Token im, Token eq, Token nm)
         {
-            return new TdsFLINMODAssign(ToKeyword(im, Keyword.Inmod), ToOperator(eq), ToIdent(nm));
+            return new TdsFLINMODAssign(ToKeyword(im, global::Miberia.T12Data.Script.Ast.Keyword.Inmod), ToOperator(eq), ToIdent(nm));
         }
         private TdsFLFileDDnameKeywords ToFileDDNameKeyword(Token tk)
         {
@@ -249,7 +249,7 @@ namespace Miberia.T12Data.Script.Parser
             if (tk.kind == Tokens._FILE)
                 keyWord = FileDDnameKeywords.File;
             else if (tk.kind == Tokens._DDNAME)
-                keyWord = FileDDnameKeywords.Ddname;
+                keyWord = FileDDnameKeywords.DDname;
             else
                 throw new InvalidOperationException($"Unknown FileDDnameKeyword with kind {tk.kind}.");
 

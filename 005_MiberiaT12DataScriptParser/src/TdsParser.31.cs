@@ -4,16 +4,15 @@ namespace Miberia.T12Data.Script.Parser
 {
     using System.Collections.Generic;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.Parser;
-    using Artinsoft.Matchine.Runtime.Input;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
     using Miberia.T12Data.Script.Ast;
     using SnowFlake.Common.Script.Ast;
-    using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
 {

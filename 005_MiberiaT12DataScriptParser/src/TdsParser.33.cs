@@ -2,10 +2,10 @@ using System;
 using SnowFlake.Common.Script.Ast;
 using Miberia.T12Data.Script.Ast;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 
 
 namespace Miberia.T12Data.Script.Parser

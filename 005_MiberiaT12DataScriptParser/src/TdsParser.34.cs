@@ -30,7 +30,7 @@ namespace Miberia.T12Data.Script.Parser
             m &= ~(1U<<0);
             m &= ~(1U<<1);
             m &= ~(1U<<2);
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._NONE, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._NONE, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
            L0: t1 = s3.c.Value;
             goto Ok;
@@ -39,19 +39,19 @@ namespace Miberia.T12Data.Script.Parser
            F0: if ((m & (1U<<0)) == 0)
             {
                 m |= 1U<<0;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._LEADING, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._LEADING, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             if ((m & (1U<<1)) == 0)
             {
                 m |= 1U<<1;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._TRAILING, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._TRAILING, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             if ((m & (1U<<2)) == 0)
             {
                 m |= 1U<<2;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._BOTH, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._BOTH, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             s3.c.Rollback ();
@@ -77,20 +77,20 @@ namespace Miberia.T12Data.Script.Parser
             s3.c.Save ();
             m &= ~(1U<<0);
             m &= ~(1U<<1);
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._NO, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._NO, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
            L0: t1 = s3.c.Value;
             goto Ok;
            F0: if ((m & (1U<<0)) == 0)
             {
                 m |= 1U<<0;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._OPTIONAL, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._OPTIONAL, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             if ((m & (1U<<1)) == 0)
             {
                 m |= 1U<<1;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._YES, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._YES, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             s3.c.Rollback ();
@@ -119,7 +119,7 @@ namespace Miberia.T12Data.Script.Parser
             if (!s3.c.MoveNext ()) { m |= 1U<<0; goto YesP; }
             m &= ~(1U<<0);
             tSyncPoint = t1;
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._POINT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto NoP; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._POINT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto NoP; }
             MλMatched(s3.c.Value);
             t1 = s3.c.Value;
            YesP: s3.c.Save ();
@@ -154,14 +154,14 @@ namespace Miberia.T12Data.Script.Parser
             s3.c.Save ();
             m &= ~(1U<<0);
             m &= ~(1U<<1);
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._EXIT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._EXIT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
            L0: tPoint = s3.c.Value;
             // A missing or non-IDENT token after the keyword jumps to R0, which restores the
             // cursor to the keyword position so the next keyword alternative is tested on the same
             // token.
             if (!s3.c.MoveNext ()) { goto R0; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._IDENT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto R0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._IDENT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto R0; }
             MλMatched(s3.c.Value);
             tIdent = s3.c.Value;
             s3.c.Save ();
@@ -188,13 +188,13 @@ namespace Miberia.T12Data.Script.Parser
            F0: if ((m & (1U<<0)) == 0)
             {
                 m |= 1U<<0;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._EXIT64, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._EXIT64, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             if ((m & (1U<<1)) == 0)
             {
                 m |= 1U<<1;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._EXITEON, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._EXITEON, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             s3.c.Rollback ();
@@ -213,11 +213,11 @@ namespace Miberia.T12Data.Script.Parser
             if (!s.MλAlloc(ref s3)) { goto Fail; }
             sX = s3.c.RootIndex;
             if (!s3.c.MoveNext ()) { goto Fail; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._TEXT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto Fail; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._TEXT, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto Fail; }
             MλMatched(s3.c.Value);
             tText = s3.c.Value;
             if (!s3.c.MoveNext ()) { goto Fail; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._STRINGCON, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto Fail; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto Fail; }
             MλMatched(s3.c.Value);
             tStringCon = s3.c.Value;
             goto Ok;
@@ -240,24 +240,24 @@ namespace Miberia.T12Data.Script.Parser
             s3.c.Save ();
             m &= ~(1U<<0);
             m &= ~(1U<<1);
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._MSG, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._MSG, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
            L0: tMsg = s3.c.Value;
             if (!s3.c.MoveNext ()) { goto R0; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._STRINGCON, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto R0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._STRINGCON, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto R0; }
             MλMatched(s3.c.Value);
             tStringCon64 = s3.c.Value; goto Ok;
            R0: s3.c.Restore();
            F0: if ((m & (1U<<0)) == 0)
             {
                 m |= 1U<<0;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._MSG64, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._MSG64, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             if ((m & (1U<<1)) == 0)
             {
                 m |= 1U<<1;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._MSGEON, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._MSGEON, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L0; }
                 MλFailed(s3.c.Value);
             }
             s3.c.Rollback ();
@@ -276,11 +276,11 @@ namespace Miberia.T12Data.Script.Parser
             if (!s.MλAlloc(ref s3)) { goto F0; }
             sX = s3.c.RootIndex;
             if (!s3.c.MoveNext ()) { goto F0; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._NOTIFY, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._NOTIFY, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
             tNotify = s3.c.Value;
             if (!s3.c.MoveNext ()) { goto F0; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._OFF, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._OFF, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
             tOff = s3.c.Value;
             goto Ok;
@@ -292,7 +292,7 @@ namespace Miberia.T12Data.Script.Parser
             if (!s.MλAlloc(ref s3)) { goto F1; }
             sX = s3.c.RootIndex;
             if (!s3.c.MoveNext ()) { goto F1; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._NOTIFY, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F1; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._NOTIFY, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F1; }
             MλMatched(s3.c.Value);
             tNotify1 = s3.c.Value;
             s3.c.Save ();
@@ -319,7 +319,7 @@ namespace Miberia.T12Data.Script.Parser
             if (!s.MλAlloc(ref s3)) { goto F0; }
             sX = s3.c.RootIndex;
             if (!s3.c.MoveNext ()) { goto F0; }
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._LOW, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._LOW, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F0; }
             MλMatched(s3.c.Value);
             tLow = s3.c.Value;
             s3.c.Save ();
@@ -335,7 +335,7 @@ namespace Miberia.T12Data.Script.Parser
             if (!s3.c.MoveNext ()) { goto Fail; }
             s3.c.Save ();
             m &= ~(1U<<0);
-            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._MEDIUM, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F2; }
+            if (!(s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._MEDIUM, this, default(RObjectType)))) { MλFailed(s3.c.Value); goto F2; }
             MλMatched(s3.c.Value);
            // tMedium holds whichever of MEDIUM or HIGH matched; HIGH reaches here through F2, so
            // the built node cannot tell them apart except by that token.
@@ -350,7 +350,7 @@ namespace Miberia.T12Data.Script.Parser
            F2: if ((m & (1U<<0)) == 0)
             {
                 m |= 1U<<0;
-                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>((RObjectType) Tokens._HIGH, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L2; }
+                if (s3.c.Value != null && s3.c.Value.MλMatch<RObjectType>(Tokens._HIGH, this, default(RObjectType))) { MλMatched(s3.c.Value); goto L2; }
                 MλFailed(s3.c.Value);
             }
             s3.c.Rollback ();

@@ -1,5 +1,5 @@
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.Ast;
+using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
@@ -11,6 +11,7 @@ using Miberia.T12Data.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
 using Miberia.T12Data.Script.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.T12Data.Script.Parser
 {
     public partial class TdsParser : BaseParser<TdsSource>, IScriptParser

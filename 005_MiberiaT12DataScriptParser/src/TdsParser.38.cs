@@ -4,7 +4,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
-using Miberia.T12Data.Sql.Lexer;
 using Miberia.T12Data.Sql.Parser;
 using SnowFlake.Common.Script.Ast;
 using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

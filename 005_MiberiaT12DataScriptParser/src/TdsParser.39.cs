@@ -6,6 +6,7 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.T12Data.Script.Parser
 {
     public partial class TdsParser : BaseParser<TdsSource>, IScriptParser

@@ -1,5 +1,5 @@
 namespace Miberia.T12Data.Script.Parser {
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Common.AST;
     using ArtinAst = Zenletia.Common.AST;
@@ -17,19 +17,19 @@ namespace Miberia.T12Data.Script.Parser {
             TdsKeyword atom = this.ToKeyword(tk);
             TdsStatusCodeKeyWord result = null;
             switch (atom.Kind) {
-                case Keyword.ACTIVITYCOUNT:
+                case Keyword.ActivityCount:
                     result = new TdsActivityCountStatusCode(atom);
                     break;
-                case Keyword.ERRORCODE:
+                case Keyword.ErrorCode:
                     result = new TdsErrorCodeStatusCode(atom);
                     break;
-                case Keyword.ERRORLEVEL:
+                case Keyword.ErrorLevel:
                     result = new TdsErrorLevelStatusCode(atom);
                     break;
-                case Keyword.WARNING:
+                case Keyword.WarningCode:
                     result = new TdsWarningStatusCode(atom);
                     break;
-                case Keyword.SYSTEMRETURN:
+                case Keyword.SystemReturnCode:
                     result = new TdsSystemReturnStatusCode(atom);
                     break;
                 default:

@@ -9,7 +9,6 @@ using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.ErrorManagement;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime;
 using Matcher = Zenletia.Matchine.Runtime.Matcher;

@@ -300,10 +300,10 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
                 cur.c.Reset(ruleRoot);
                 // Two recovery sets are tried in order, and the first non-failing result wins; if
                 // both fail, the rule returns null, which the caller treats as failure.
-                TdsTptSchemaColumnSpecification columnSpecification = TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery, new Factory<TdsTptSchemaColumnSpecification>(TdsTptSchemaColumnSpecification.Factory));
+                TdsTptSchemaColumnSpecification columnSpecification = TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery, TdsTptSchemaColumnSpecification.Factory);
                 if (!FailOps.MλIsFail(columnSpecification))
                     return columnSpecification;
-                columnSpecification = TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery2, new Factory<TdsTptSchemaColumnSpecification>(TdsTptSchemaColumnSpecification.Factory));
+                columnSpecification = TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery2, TdsTptSchemaColumnSpecification.Factory);
                 if (!FailOps.MλIsFail(columnSpecification))
                     return columnSpecification;
                 return null;
@@ -465,7 +465,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
         // Recovery uses only TptSchemaRecovery, unlike SchemaColumnSpecification, which also tries
         // TptSchemaRecovery2.
         cur.c.Reset(ruleRoot);
-        TdsTptSchemaColumnSpecification columnSpecification1 = this.TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery, new Factory<TdsTptSchemaColumnSpecification>(TdsTptSchemaColumnSpecification.Factory));
+        TdsTptSchemaColumnSpecification columnSpecification1 = this.TryRecover<TdsTptSchemaColumnSpecification>(in s, TptSchemaRecovery, TdsTptSchemaColumnSpecification.Factory);
         if (FailOps.MλIsFail(columnSpecification1))
             return null;
         TdsTptSchemaColumnSpecification tdsTptSchemaColumnSpecification = columnSpecification1;

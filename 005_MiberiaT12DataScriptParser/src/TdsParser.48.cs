@@ -7,6 +7,7 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.T12Data.Script.Parser
 {

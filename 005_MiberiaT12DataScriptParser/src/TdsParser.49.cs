@@ -594,7 +594,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
   /// A null token counts as a mismatch and is still reported through MλFailed. Every comparison
   /// therefore records either a match or a failure.
   /// </summary>
-  private bool MatchTptToken(Token value, RObjectType expected)
+  private bool MatchTptToken(Token value, int expected)
   {
     bool matched = value is not null && value.MλMatch<RObjectType>(expected, this, default(RObjectType));
     if (matched)
@@ -609,22 +609,4 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
   }
   
 
-  /// <summary>
-  /// Error recovery inside the declaration list resynchronises on ')', the token that closes the
-  /// list.
-  /// </summary>
-  private static RecoverySetup TptAttributeDeclarationTypeRecovery = new RecoverySetup 
-  {
-    recoverFollow = new(
-      new RObjectType[]
-      {
-        Tokens._RPAR,
-      }),
-   
-    rethrowFollow = new(
-      new RObjectType[]
-      {
-        Tokens._RPAR,
-      }),
-  };
 }

@@ -1,21 +1,16 @@
 using System.Numerics;
 #pragma warning disable 108
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Smells;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Parser.AST;
-using Artinsoft.Matchine;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Parsers.Coco;
-using Exp = Artinsoft.Matchine.Runtime.Collections.Expression<Artinsoft.Parsers.Coco.Token>;
-using Artinsoft.Matchine.Runtime.Collections.Expression;
+using Zenletia.Matchine;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
-using FrameworkCodeGeneration;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.Parser;
 using Miberia.T12Data.Sql.Parser;
@@ -103,7 +98,7 @@ if (s.MλAlloc(out cursor)) {
 			f2 = cursor.Value;
 			// SqlStat reads from the same cursor, so the semicolon check that follows starts at
 			// the token after the statement.
-			core = SqlStat(cursor);
+			core = SqlStat(ref cursor.c);
 			if (!core.MλIsFail()) {
 				core1 = core;
 				if (cursor.MoveNext()) {
@@ -224,7 +219,7 @@ if (s.MλAlloc(out cursor)) {
 cursor.Reset(reset);
 goto L16;
 L15: ;cursor.SyncParent();
-TdsTptStandardOperator alt = CreateTptStandardOperator(f2, core1);
+TdsTptStandardOperatorSpecification alt = CreateTptStandardOperator(f2, core1);
 return alt;
 L16: ;
 return null;
@@ -277,7 +272,7 @@ if (s.MλAlloc(out cursor)) {
 cursor.Reset(reset);
 goto L18;
 L17: ;cursor.SyncParent();
-TdsTptGenericOperator alt = CreateTptGenericOperator(f2, core1, core3);
+TdsTptGenericOperatorSpecification alt = CreateTptGenericOperator(f2, core1, core3);
 return alt;
 L18: ;
 return null;

@@ -3,10 +3,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Sets;
-using Zenletia.Matchine.Runtime.Sinks;
-using Zenletia.Matchine.Runtime.Tools;
-using Zenletia.Matchine.Runtime.Transactions.Stacks;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
@@ -15,6 +11,7 @@ using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
 using Miberia.AnsiSql.Parser;
 using SnowFlake.Common.Script.Ast;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Miberia.T12Data.Script.Parser
 {
     public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
@@ -40,7 +37,7 @@ namespace Miberia.T12Data.Script.Parser
                         MλMatched(cursorfragments.Cursor.Value);
                         mNull = cursorfragments.Cursor.Value;
                         cursorfragments.Cursor.SyncParent();
-                        return (Choice<TdsTptValueExpression, TdsKeyword>)ToKeyword(mNull, Keyword.NULL);
+                        return (Choice<TdsTptValueExpression, TdsKeyword>)ToKeyword(mNull, global::Miberia.T12Data.Script.Ast.Keyword.Null);
                     }
                     MλFailed(cursorfragments.Cursor.Value);
                 }

@@ -5,7 +5,6 @@ using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Extensions;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Script.Ast;
 using Token = Zenletia.Parsers.Coco.Token;
@@ -15,7 +14,6 @@ namespace Miberia.T12Data.Script.Parser
 {
 	public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
 	{
-		private static RecoverySetup DmlExpressionRecovery;
 
 		protected TdsTptApplyToOperator ApplyToOperator(in Fragment<Token> s)
 		{

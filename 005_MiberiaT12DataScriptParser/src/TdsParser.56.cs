@@ -9,12 +9,10 @@ namespace Miberia.T12Data.Script.Parser
     using System.Collections.Immutable;
     using System.ComponentModel.Composition;
 
-    using Zenletia.Common.AST.Code;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Parser;
 
     using Zenletia.Parsers.Coco;
-    using Zenletia.Matchine.Runtime.Operations;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;

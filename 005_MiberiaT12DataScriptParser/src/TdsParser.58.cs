@@ -4,12 +4,9 @@ namespace Miberia.T12Data.Script.Parser
     using System.Collections.Generic;
     using Zenletia.Parsers.Coco;
     using Zenletia.Matchine.Runtime;
-    using Zenletia.Matchine.Runtime.Cursors;
     using FailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.FailTest;
-    using Zenletia.Matchine.Runtime.Dots;
-    using Zenletia.Matchine.Runtime.Decoration;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Common.Tools.Parser;
     using Miberia.AnsiSql.Parser;
@@ -144,7 +141,7 @@ namespace Miberia.T12Data.Script.Parser
         LABEL1:;
             cursorBlock.SyncParent();
             return CreateCommonImportApply(tkapply: tkapply,
-                in_file: in_file,
+                label: in_file,
                 tkwhere: tkwhere,
                 condition: condition);
 
@@ -532,7 +529,7 @@ namespace Miberia.T12Data.Script.Parser
 
         LABEL1:;
             cursorBlock.SyncParent();
-            return CreateCommonImportLayoutName(tklayout: tklayout, name: name);
+            return CreateCommonImportLayoutName(tklayout: tklayout, layoutName: name);
 
         LABEL2:;
             return null;
@@ -595,7 +592,7 @@ namespace Miberia.T12Data.Script.Parser
 
         LABEL1:;
             cursorBlock.SyncParent();
-            return CreateCommonImportFrom(tkfrom: tkfrom, number_literal: number_literal);
+            return CreateCommonImportFrom(tkfrom: tkfrom, fromValue: number_literal);
 
         LABEL2:;
             return null;
@@ -689,7 +686,7 @@ namespace Miberia.T12Data.Script.Parser
 
         LABEL4:;
             cursorBlock.SyncParent();
-            return CreateCommonImportForThru(point: point, number_literal: number_literal);
+            return CreateCommonImportForThru(tkft: point, forThruValue: number_literal);
 
         LABEL5:;
             return null;
@@ -820,7 +817,7 @@ namespace Miberia.T12Data.Script.Parser
 
         LABEL1:;
             cursorBlock.SyncParent();
-            return CreateUsingPipeParameter(tkpipe: tkpipe);
+            return CreateUsingPipeParameter(pi: tkpipe);
 
         LABEL2:;
             return null;

@@ -4,7 +4,7 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
-using static Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Matcher;
 
 namespace Miberia.T12Data.Script.Parser
 {

@@ -235,7 +235,7 @@ namespace Miberia.T12Data.Script.Parser
         {
             Choice<TdsAtom, TdsLiteral> first;
             // Stays null when no second argument was parsed.
-            Option<TdsRetLimitParameter> second = null;
+            Option<TdsRetLimitParameter> second = Option.Empty;
             
             // For example, an integer constant in n1 becomes a literal, and a non-integer token
             // there becomes an operator atom.

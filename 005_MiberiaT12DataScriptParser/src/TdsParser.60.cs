@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections.Generic;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 
@@ -37,7 +35,7 @@ namespace Miberia.T12Data.Script.Parser
     /// be initialised before them too.
     /// </summary>
     public static RecoverySetup StatRecovery = new RecoverySetup(
-    91, "STATEMENT", follow: SemiColonFollow, nesting: StandardNesting);
+    91, "STATEMENT", null, SemiColonFollow, StandardNesting);
     private static StartSet TptSchemaRecoveryStart = new StartSet.Builder()
         .Add(Tokens._COMMA);
     /// <summary>
@@ -45,32 +43,32 @@ namespace Miberia.T12Data.Script.Parser
     /// it during static initialisation.
     /// </summary>
     private static FollowSet TptAttributeDeclarationTypeFollow = new FollowSet.Builder()
-        .Add(Tokens._COMMA, kind: FollowKind.In)
-        .Add(Tokens._RPAR, kind: FollowKind.In);
+        .Add(Tokens._COMMA, FollowKind.In)
+        .Add(Tokens._RPAR, FollowKind.In);
     public static RecoverySetup TptAttributeDeclarationTypeRecovery = new RecoverySetup(
-    96, "Tpt Attribute Declaration Type", follow: TptAttributeDeclarationTypeFollow, nesting: StandardNesting);
+    96, "Tpt Attribute Declaration Type", null, TptAttributeDeclarationTypeFollow, StandardNesting);
     private static FollowSet TptSchemaRecoveryFollow = new FollowSet.Builder()
-        .Add(Tokens._COMMA, kind: FollowKind.In)
-        .Add(Tokens._RPAR, kind: FollowKind.In);
+        .Add(Tokens._COMMA, FollowKind.In)
+        .Add(Tokens._RPAR, FollowKind.In);
     public static RecoverySetup TptSchemaRecovery = new RecoverySetup(
-    94, "Schema Element", follow: TptSchemaRecoveryFollow, nesting: StandardNesting);
+    94, "Schema Element", null, TptSchemaRecoveryFollow, StandardNesting);
     /// <summary>
     /// Shares the "Schema Element" label with TptSchemaRecovery but adds a comma start set. It
     /// takes its follow set from the attribute declaration type, which lists the same tokens as
     /// TptSchemaRecoveryFollow, so changing one of the two sets can make these setups diverge.
     /// </summary>
     public static RecoverySetup TptSchemaRecovery2 = new RecoverySetup(
-    95, "Schema Element", start: TptSchemaRecoveryStart, follow: TptAttributeDeclarationTypeFollow, nesting: StandardNesting);
+    95, "Schema Element", TptSchemaRecoveryStart, TptAttributeDeclarationTypeFollow, StandardNesting);
     /// <summary>
     /// A DML item may end at a semicolon, like a whole statement, or at a comma or closing
     /// parenthesis inside a list. The two list tokens carry FollowKind.In, while the semicolon
     /// keeps the kind from SemiColonFollow.
     /// </summary>
     public static FollowSet DmlFollow = SemiColonFollow + new FollowSet.Builder()
-        .Add(Tokens._COMMA, kind: FollowKind.In)
-        .Add(Tokens._RPAR, kind: FollowKind.In);
+        .Add(Tokens._COMMA, FollowKind.In)
+        .Add(Tokens._RPAR, FollowKind.In);
     public static RecoverySetup DmlRecovery = new RecoverySetup(
-    92, "DML ITEM", follow: DmlFollow, nesting: StandardNesting);
+    92, "DML ITEM", null, DmlFollow, StandardNesting);
     private static StartSet StepStart = new StartSet.Builder()
         .Add(Tokens._STEP);
     /// <summary>
@@ -78,18 +76,18 @@ namespace Miberia.T12Data.Script.Parser
     /// stop at the next STEP keyword. A closing parenthesis with FollowKind.In also bounds it.
     /// </summary>
     private static FollowSet StepFollow = new FollowSet.Builder()
-        .Add(Tokens._RPAR, kind: FollowKind.In)
+        .Add(Tokens._RPAR, FollowKind.In)
         .Add(Tokens._STEP);
     public static RecoverySetup StepRecovery = new RecoverySetup(
-    93, "STEP ITEM", start: StepStart, follow: StepFollow, nesting: StandardNesting);
+    93, "STEP ITEM", StepStart, StepFollow, StandardNesting);
     /// <summary>
     /// A DML expression ends at a comma in the list or at the TO keyword.
     /// </summary>
     private static FollowSet DmlExpressionFollow = new FollowSet.Builder()
-        .Add(Tokens._COMMA, kind: FollowKind.In)
+        .Add(Tokens._COMMA, FollowKind.In)
         .Add(Tokens._TO_);
     public static RecoverySetup DmlExpressionRecovery = new RecoverySetup(
-    97, "Dml Expression", follow: DmlExpressionFollow, nesting: StandardNesting);
+    97, "Dml Expression", null, DmlExpressionFollow, StandardNesting);
     /// <summary>
     /// The equals sign opens a repeated value and is also in the follow set with FollowKind.In,
     /// next to the semicolon follow.
@@ -97,9 +95,9 @@ namespace Miberia.T12Data.Script.Parser
     private static StartSet RepeatPreviousStart = new StartSet.Builder()
         .Add(Tokens._EQ);
     private static FollowSet RepeatPreviousFollow = SemiColonFollow + new FollowSet.Builder()
-        .Add(Tokens._EQ, kind: FollowKind.In);
+        .Add(Tokens._EQ, FollowKind.In);
     public static RecoverySetup RepeatPreviousRecovery = new RecoverySetup(
-    98, "Repeat Previous", start: RepeatPreviousStart, follow: RepeatPreviousFollow, nesting: StandardNesting);
+    98, "Repeat Previous", RepeatPreviousStart, RepeatPreviousFollow, StandardNesting);
 
     /// <summary>
     /// Each map is built by a collection initializer, which calls Add. A duplicate token key in one
@@ -108,10 +106,10 @@ namespace Miberia.T12Data.Script.Parser
     /// </summary>
     static Dictionary<int, NotifyKeywords> notifyKeywordsMap = new Dictionary<int, NotifyKeywords>
       {
-          {Tokens._LOW, NotifyKeywords.LowKeyword},
-          {Tokens._MEDIUM, NotifyKeywords.MediumKeyword},
-          {Tokens._HIGH, NotifyKeywords.HighKeyword},
-          {Tokens._ULTRA, NotifyKeywords.UltraKeyword},
+          {Tokens._LOW, NotifyKeywords.Low},
+          {Tokens._MEDIUM, NotifyKeywords.Medium},
+          {Tokens._HIGH, NotifyKeywords.High},
+          {Tokens._ULTRA, NotifyKeywords.Ultra},
       };
     /// <summary>
     /// The same token may appear in several maps. For example, EXPORT is also in keywordMap, UPDATE
@@ -120,14 +118,14 @@ namespace Miberia.T12Data.Script.Parser
     /// </summary>
     static Dictionary<int, OperatorTypes> operatorTypesMap = new Dictionary<int, OperatorTypes>
       {
-          {Tokens._EXPORT, OperatorTypes.ExportValue},
-          {Tokens._INSERTER, OperatorTypes.InserterValue},
-          {Tokens._LOAD, OperatorTypes.LoadValue},
-          {Tokens._ODBC, OperatorTypes.OdbcValue},
-          {Tokens._SCHEMAMAPPER, OperatorTypes.SchemamapperValue},
-          {Tokens._SELECTOR, OperatorTypes.SelectorValue},
-          {Tokens._STREAM, OperatorTypes.StreamValue},
-          {Tokens._UPDATE, OperatorTypes.UpdateValue},
+          {Tokens._EXPORT, OperatorTypes.Export},
+          {Tokens._INSERTER, OperatorTypes.Inserter},
+          {Tokens._LOAD, OperatorTypes.Load},
+          {Tokens._ODBC, OperatorTypes.ODBC},
+          {Tokens._SCHEMAMAPPER, OperatorTypes.SchemaMapper},
+          {Tokens._SELECTOR, OperatorTypes.Selector},
+          {Tokens._STREAM, OperatorTypes.Stream},
+          {Tokens._UPDATE, OperatorTypes.Update},
       };
     /// <summary>
     /// Several tokens here also appear in notifyKeywordsMap, operatorTypesMap or punctuatorMap, and
@@ -135,137 +133,137 @@ namespace Miberia.T12Data.Script.Parser
     /// </summary>
     static Dictionary<int, Keyword> keywordMap = new Dictionary<int, Keyword>
       {
-          {Tokens._AUTOKEYRETRIEVE, Keyword.AutokeyretrieveKeyword},
-          {Tokens._IF_, Keyword.IfKeyword},
-          {Tokens._THEN, Keyword.ThenKeyword},
-          {Tokens._GOTO, Keyword.GotoKeyword},
-          {Tokens._QUIT, Keyword.QuitKeyword},
-          {Tokens._EXIT, Keyword.ExitKeyword},
-          {Tokens._LOGOFF, Keyword.LogoffKeyword},
-          {Tokens._LABEL, Keyword.LabelKeyword},
-          {Tokens._SET, Keyword.SetKeyword},
-          {Tokens._ERRORLEVEL, Keyword.ErrorlevelKeyword},
-          {Tokens._RECORDMODE, Keyword.RecordmodeKeyword},
-          {Tokens._ON, Keyword.OnKeyword},
-          {Tokens._OFF, Keyword.OffKeyword},
-          {Tokens._COLUMN, Keyword.ColumnKeyword},
-          {Tokens._UNKNOWN, Keyword.UnknownKeyword},
-          {Tokens._SEVERITY, Keyword.SeverityKeyword},
-          {Tokens._OS, Keyword.OsKeyword},
-          {Tokens._LOGON, Keyword.LogonKeyword},
-          {Tokens._SKIP, Keyword.SkipKeyword},
-          {Tokens._RUN, Keyword.RunKeyword},
-          {Tokens._DD, Keyword.DdKeyword},
+          {Tokens._AUTOKEYRETRIEVE, Keyword.AutoKeyRetrieve},
+          {Tokens._IF_, Keyword.If},
+          {Tokens._THEN, Keyword.Then},
+          {Tokens._GOTO, Keyword.Goto},
+          {Tokens._QUIT, Keyword.Quit},
+          {Tokens._EXIT, Keyword.Exit},
+          {Tokens._LOGOFF, Keyword.LogOff},
+          {Tokens._LABEL, Keyword.Label},
+          {Tokens._SET, Keyword.Set},
+          {Tokens._ERRORLEVEL, Keyword.ErrorLevel},
+          {Tokens._RECORDMODE, Keyword.RecordMode},
+          {Tokens._ON, Keyword.On},
+          {Tokens._OFF, Keyword.Off},
+          {Tokens._COLUMN, Keyword.Column},
+          {Tokens._UNKNOWN, Keyword.Unknown},
+          {Tokens._SEVERITY, Keyword.Severity},
+          {Tokens._OS, Keyword.Os},
+          {Tokens._LOGON, Keyword.LogOn},
+          {Tokens._SKIP, Keyword.Skip},
+          {Tokens._RUN, Keyword.Run},
+          {Tokens._DD, Keyword.DD},
           {Tokens._FILE, Keyword.FileKeyword},
-          {Tokens._DDNAME, Keyword.DdnameKeyword},
-          {Tokens._WIDTH, Keyword.WidthKeyword},
-          {Tokens._TMSMMSG, Keyword.TmsmmsgKeyword},
-          {Tokens._ECHOREQ, Keyword.EchoreqKeyword},
-          {Tokens._ERRORONLY, Keyword.ErroronlyKeyword},
-          {Tokens._ERRORONDBSWARNING, Keyword.ErrorondbswarningKeyword},
-          {Tokens._FOLDLINE, Keyword.FoldlineKeyword},
-          {Tokens._ALL, Keyword.AllKeyword},
-          {Tokens._SHOW, Keyword.ShowKeyword},
-          {Tokens._ERRORMAP, Keyword.ErrormapKeyword},
-          {Tokens._VERSION, Keyword.VersionKeyword},
-          {Tokens._VERSIONS, Keyword.VersionsKeyword},
-          {Tokens._FORMAT, Keyword.FormatKeyword},
-          {Tokens._FULLYEAR, Keyword.FullyearKeyword},
-          {Tokens._INDICATORMODE, Keyword.IndicatormodeKeyword},
-          {Tokens._INDICDATA, Keyword.IndicdataKeyword},
-          {Tokens._ENCRYPTION, Keyword.EncryptionKeyword},
-          {Tokens._EXPORTEJECT, Keyword.ExportejectKeyword},
-          {Tokens._LARGEDATAMODE, Keyword.ExportejectKeyword},
-          {Tokens._LOGONPROMPT, Keyword.LogonpromptKeyword},
-          {Tokens._OMIT, Keyword.OmitKeyword},
-          {Tokens._PAGEBREAK, Keyword.PagebreakKeyword},
-          {Tokens._QUIET, Keyword.QuietKeyword},
-          {Tokens._TWORESPBUFS, Keyword.TworespbufsKeyword},
-          {Tokens._SESSION, Keyword.SessionKeyword},
-          {Tokens._SESSIONS, Keyword.SessionsKeyword},
-          {Tokens._CHARSET, Keyword.CharsetKeyword},
-          {Tokens._RESPBUFLEN, Keyword.RespbuflenKeyword},
-          {Tokens._DEFAULT, Keyword.DefaultKeyword},
-          {Tokens._MAX32, Keyword.Max32Keyword},
-          {Tokens._MAX64, Keyword.Max64Keyword},
-          {Tokens._MAX1MB, Keyword.Max1mbKeyword},
-          {Tokens._MAX16MB, Keyword.Max16mbKeyword},
-          {Tokens._TRANSACTION, Keyword.TransactionKeyword},
-          {Tokens._TRANS, Keyword.TransKeyword},
-          {Tokens._BTET, Keyword.BtetKeyword},
-          {Tokens._ANSI, Keyword.AnsiKeyword},
-          {Tokens._SQLFLAG, Keyword.SqlflagKeyword},
-          {Tokens._ENTRY, Keyword.EntryKeyword},
-          {Tokens._INTERMEDIATE, Keyword.IntermediateKeyword},
-          {Tokens._SIDETITLES, Keyword.SidetitlesKeyword},
-          {Tokens._SKIPLINE, Keyword.SkiplineKeyword},
-          {Tokens._SUPPRESS, Keyword.SuppressKeyword},
-          {Tokens._TRIMTRAILINGSPACES, Keyword.TrimtrailingspacesKeyword},
-          {Tokens._REPEAT, Keyword.RepeatKeyword},
-          {Tokens._RECS, Keyword.RecsKeyword},
-          {Tokens._PACK, Keyword.PackKeyword},
-          {Tokens._REQBUFLEN, Keyword.ReqbuflenKeyword},
-          {Tokens._RETCANCEL, Keyword.RetcancelKeyword},
-          {Tokens._STATEMENTINDEPENDENCE, Keyword.StatementindependenceKeyword},
-          {Tokens._RETRY, Keyword.RetryKeyword},
-          {Tokens._REPEATSTOP, Keyword.RepeatstopKeyword},
-          {Tokens._TITLEDASHES, Keyword.RepeatstopKeyword},
-          {Tokens._SKIPDOUBLE, Keyword.SkipdoubleKeyword},
-          {Tokens._UNDERLINE, Keyword.UnderlineKeyword},
-          {Tokens._HANG, Keyword.HangKeyword},
-          {Tokens._LOGMECH, Keyword.LogmechKeyword},
-          {Tokens._LOGDATA, Keyword.LogdataKeyword},
-          {Tokens._REMARK, Keyword.RemarkKeyword},
-          {Tokens._DECIMALDIGITS, Keyword.DecimaldigitsKeyword},
-          {Tokens._REPORTALIGN, Keyword.ReportalignKeyword},
-          {Tokens._COMPATIBLE, Keyword.CompatibleKeyword},
-          {Tokens._EQUALWIDTH, Keyword.EqualwidthKeyword},
-          {Tokens._COLUMNS, Keyword.ColumnsKeyword},
-          {Tokens._RETLIMIT, Keyword.RetlimitKeyword},
-          {Tokens._RTITLE, Keyword.RtitleKeyword},
-          {Tokens._TIMEMSG, Keyword.TimemsgKeyword},
-          {Tokens._QUERY, Keyword.QueryKeyword},
-          {Tokens._NONE, Keyword.NoneKeyword},
-          {Tokens._NOTIFY, Keyword.NotifyKeyword},
-          {Tokens._LOW, Keyword.LowKeyword},
-          {Tokens._MEDIUM, Keyword.MediumKeyword},
-          {Tokens._HIGH, Keyword.HighKeyword},
-          {Tokens._EXIT64, Keyword.Exit64Keyword},
-          {Tokens._MSG, Keyword.MsgKeyword},
-          {Tokens._QUEUE, Keyword.QueueKeyword},
-          {Tokens._EXITONDELAY, Keyword.ExitondelayKeyword},
-          {Tokens._ERRORCODE, Keyword.ErrorcodeKeyword},
-          {Tokens._RC, Keyword.RcKeyword},
-          {Tokens._MAXREQTIME, Keyword.MaxreqtimeKeyword},
-          {Tokens._ACTIVITYCOUNT, Keyword.ActivitycountKeyword},
-          {Tokens._WARNINGCODE, Keyword.WarningcodeKeyword},
-          {Tokens._SYSTEMRETURNCODE, Keyword.SystemreturncodeKeyword},
-          {Tokens._SEPARATOR, Keyword.SeparatorKeyword},
-          {Tokens._TSO, Keyword.TsoKeyword},
-          {Tokens._ERROROUT, Keyword.ErrorOutKeyword},
-          {Tokens._STDOUT, Keyword.StdoutKeyword},
-          {Tokens._STDERR, Keyword.StderrKeyword},
-          {Tokens._MAXERROR, Keyword.MaxerrorKeyword},
-          {Tokens._PAGELENGTH, Keyword.PagelengthKeyword},
-          {Tokens._HELP, Keyword.HelpKeyword},
-          {Tokens._BTEQ, Keyword.BteqKeyword},
-          {Tokens._NULL, Keyword.NullKeyword},
-          {Tokens._AS_, Keyword.AsKeyword},
-          {Tokens._DEFAULTS, Keyword.DefaultsKeyword},
-          {Tokens._TDP, Keyword.TDPKeyword},
-          {Tokens._RECORDLENGTH, Keyword.RecordLengthKeyword},
-          {Tokens._HEADING, Keyword.HeadingKeyword},
-          {Tokens._COMPILE, Keyword.CompileKeyword},
-          {Tokens._WITH, Keyword.WithKeyword},
-          {Tokens._SPL, Keyword.SplKeyword},
-          {Tokens._NOSPL, Keyword.NoSplKeyword},
-          {Tokens._CONTROL, Keyword.ControlKeyword},
-          {Tokens._CONTROLS, Keyword.ControlsKeyword},
-          {Tokens._EXPORT, Keyword.ExportKeyword},
-          {Tokens._IMPORT, Keyword.ImportKeyword},
-          {Tokens._LIMITS, Keyword.LimitsKeyword},
-          {Tokens._PREPAREMODE, Keyword.PreparemodeKeyword},
-          {Tokens._RESET, Keyword.ResetKeyword},
+          {Tokens._DDNAME, Keyword.DDName},
+          {Tokens._WIDTH, Keyword.Width},
+          {Tokens._TMSMMSG, Keyword.Tmsmmsg},
+          {Tokens._ECHOREQ, Keyword.Echoreq},
+          {Tokens._ERRORONLY, Keyword.ErrorOnly},
+          {Tokens._ERRORONDBSWARNING, Keyword.ErrorOnDBSWarning},
+          {Tokens._FOLDLINE, Keyword.FoldLine},
+          {Tokens._ALL, Keyword.All},
+          {Tokens._SHOW, Keyword.Show},
+          {Tokens._ERRORMAP, Keyword.ErrorMap},
+          {Tokens._VERSION, Keyword.Version},
+          {Tokens._VERSIONS, Keyword.Versions},
+          {Tokens._FORMAT, Keyword.Format},
+          {Tokens._FULLYEAR, Keyword.Fullyear},
+          {Tokens._INDICATORMODE, Keyword.IndicatorMode},
+          {Tokens._INDICDATA, Keyword.IndicData},
+          {Tokens._ENCRYPTION, Keyword.Encryption},
+          {Tokens._EXPORTEJECT, Keyword.ExportEject},
+          {Tokens._LARGEDATAMODE, Keyword.ExportEject},
+          {Tokens._LOGONPROMPT, Keyword.LogonPrompt},
+          {Tokens._OMIT, Keyword.Omit},
+          {Tokens._PAGEBREAK, Keyword.PageBreak},
+          {Tokens._QUIET, Keyword.Quiet},
+          {Tokens._TWORESPBUFS, Keyword.Tworespbufs},
+          {Tokens._SESSION, Keyword.Session},
+          {Tokens._SESSIONS, Keyword.Sessions},
+          {Tokens._CHARSET, Keyword.Charset},
+          {Tokens._RESPBUFLEN, Keyword.RespBufLen},
+          {Tokens._DEFAULT, Keyword.Default},
+          {Tokens._MAX32, Keyword.Max32},
+          {Tokens._MAX64, Keyword.Max64},
+          {Tokens._MAX1MB, Keyword.Max1Mb},
+          {Tokens._MAX16MB, Keyword.Max16Mb},
+          {Tokens._TRANSACTION, Keyword.Transaction},
+          {Tokens._TRANS, Keyword.Trans},
+          {Tokens._BTET, Keyword.Btet},
+          {Tokens._ANSI, Keyword.Ansi},
+          {Tokens._SQLFLAG, Keyword.SqlFlag},
+          {Tokens._ENTRY, Keyword.Entry},
+          {Tokens._INTERMEDIATE, Keyword.Intermediate},
+          {Tokens._SIDETITLES, Keyword.SideTitles},
+          {Tokens._SKIPLINE, Keyword.SkipLine},
+          {Tokens._SUPPRESS, Keyword.Suppress},
+          {Tokens._TRIMTRAILINGSPACES, Keyword.TrimTrailingSpaces},
+          {Tokens._REPEAT, Keyword.Repeat},
+          {Tokens._RECS, Keyword.Recs},
+          {Tokens._PACK, Keyword.Pack},
+          {Tokens._REQBUFLEN, Keyword.ReqBufLen},
+          {Tokens._RETCANCEL, Keyword.RetCancel},
+          {Tokens._STATEMENTINDEPENDENCE, Keyword.StatementIndependence},
+          {Tokens._RETRY, Keyword.Retry},
+          {Tokens._REPEATSTOP, Keyword.RepeatStop},
+          {Tokens._TITLEDASHES, Keyword.RepeatStop},
+          {Tokens._SKIPDOUBLE, Keyword.SkipDouble},
+          {Tokens._UNDERLINE, Keyword.UnderLine},
+          {Tokens._HANG, Keyword.Hang},
+          {Tokens._LOGMECH, Keyword.Logmech},
+          {Tokens._LOGDATA, Keyword.Logdata},
+          {Tokens._REMARK, Keyword.Remark},
+          {Tokens._DECIMALDIGITS, Keyword.DecimalDigits},
+          {Tokens._REPORTALIGN, Keyword.ReportAlign},
+          {Tokens._COMPATIBLE, Keyword.Compatible},
+          {Tokens._EQUALWIDTH, Keyword.EqualWidth},
+          {Tokens._COLUMNS, Keyword.Columns},
+          {Tokens._RETLIMIT, Keyword.RetLimit},
+          {Tokens._RTITLE, Keyword.RTitle},
+          {Tokens._TIMEMSG, Keyword.Timemsg},
+          {Tokens._QUERY, Keyword.Query},
+          {Tokens._NONE, Keyword.None},
+          {Tokens._NOTIFY, Keyword.Notify},
+          {Tokens._LOW, Keyword.Low},
+          {Tokens._MEDIUM, Keyword.Medium},
+          {Tokens._HIGH, Keyword.High},
+          {Tokens._EXIT64, Keyword.Exit64},
+          {Tokens._MSG, Keyword.Msg},
+          {Tokens._QUEUE, Keyword.Queue},
+          {Tokens._EXITONDELAY, Keyword.ExitOnDelay},
+          {Tokens._ERRORCODE, Keyword.ErrorCode},
+          {Tokens._RC, Keyword.RC},
+          {Tokens._MAXREQTIME, Keyword.MaxReqTime},
+          {Tokens._ACTIVITYCOUNT, Keyword.ActivityCount},
+          {Tokens._WARNINGCODE, Keyword.WarningCode},
+          {Tokens._SYSTEMRETURNCODE, Keyword.SystemReturnCode},
+          {Tokens._SEPARATOR, Keyword.Separator},
+          {Tokens._TSO, Keyword.Tso},
+          {Tokens._ERROROUT, Keyword.ErrorOut},
+          {Tokens._STDOUT, Keyword.StdOut},
+          {Tokens._STDERR, Keyword.StdErr},
+          {Tokens._MAXERROR, Keyword.MaxError},
+          {Tokens._PAGELENGTH, Keyword.PageLength},
+          {Tokens._HELP, Keyword.Help},
+          {Tokens._BTEQ, Keyword.Bteq},
+          {Tokens._NULL, Keyword.Null},
+          {Tokens._AS_, Keyword.As},
+          {Tokens._DEFAULTS, Keyword.Defaults},
+          {Tokens._TDP, Keyword.Tdp},
+          {Tokens._RECORDLENGTH, Keyword.RecordLength},
+          {Tokens._HEADING, Keyword.Heading},
+          {Tokens._COMPILE, Keyword.Compile},
+          {Tokens._WITH, Keyword.With},
+          {Tokens._SPL, Keyword.SPL},
+          {Tokens._NOSPL, Keyword.NOSPL},
+          {Tokens._CONTROL, Keyword.Control},
+          {Tokens._CONTROLS, Keyword.Controls},
+          {Tokens._EXPORT, Keyword.Export},
+          {Tokens._IMPORT, Keyword.Import},
+          {Tokens._LIMITS, Keyword.Limits},
+          {Tokens._PREPAREMODE, Keyword.PrepareMode},
+          {Tokens._RESET, Keyword.Reset},
       };
     /// <summary>
     /// SLASH and POINT also appear in operatorMap, so the same token can be read as a punctuator or
@@ -275,26 +273,26 @@ namespace Miberia.T12Data.Script.Parser
       {
           {Tokens._COMMA, Punctuator.Comma},
           {Tokens._SLASH, Punctuator.Slash},
-          {Tokens._LPAR, Punctuator.LeftParenthesis},
-          {Tokens._RPAR, Punctuator.RightParenthesis},
+          {Tokens._LPAR, Punctuator.Lpar},
+          {Tokens._RPAR, Punctuator.Rpar},
           {Tokens._SEMICOLON, Punctuator.Semicolon},
           {Tokens._DOLLAR, Punctuator.Dollar},
-          {Tokens._LBRACK, Punctuator.LeftBracket},
-          {Tokens._RBRACK, Punctuator.RightBracket},
+          {Tokens._LBRACK, Punctuator.Lbrack},
+          {Tokens._RBRACK, Punctuator.Rbrack},
           {Tokens._APOSTROPHE, Punctuator.Apostrophe},
-          {Tokens._POINT, Punctuator.Point},
-          {Tokens._PIPE, Punctuator.BarBar},
+          {Tokens._POINT, Punctuator.Dot},
+          {Tokens._PIPE, Punctuator.Pipe},
           {Tokens._COLON, Punctuator.Colon},
       };
     static Dictionary<int, Operator> operatorMap = new Dictionary<int, Operator>
       {
-          {Tokens._EQ, Operator.Equal},
-          {Tokens._NEQ, Operator.NotEqual},
-          {Tokens._NOTEQ, Operator.NotEq},
+          {Tokens._EQ, Operator.Equals},
+          {Tokens._NEQ, Operator.NonEquals},
+          {Tokens._NOTEQ, Operator.NonEquals},
           {Tokens._GT, Operator.GreaterThan},
-          {Tokens._GTEQ, Operator.GreaterThanOrEqual},
+          {Tokens._GTEQ, Operator.GtEquals},
           {Tokens._LT, Operator.LessThan},
-          {Tokens._LTEQ, Operator.LessThanOrEqual},
+          {Tokens._LTEQ, Operator.LtEquals},
           {Tokens._STAR, Operator.Star},
           {Tokens._POINT, Operator.Point},
           {Tokens._AND, Operator.And},
@@ -302,18 +300,18 @@ namespace Miberia.T12Data.Script.Parser
           {Tokens._NOT, Operator.Not},
           {Tokens._MINUS, Operator.Minus},
           {Tokens._PLUS, Operator.Plus},
-          {Tokens._SLASH, Operator.Slash},
-          {Tokens._CONCAT, Operator.Concat},
+          {Tokens._SLASH, Operator.Divide},
+          {Tokens._CONCAT, Operator.Concatenation},
           {Tokens._IN, Operator.In},
       };
     static Dictionary<int, ActionsKeywords> actionsKeywordsMap = new Dictionary<int, ActionsKeywords>
       {
-          {Tokens._UPDATE, ActionsKeywords.UpdateKeyword},
-          {Tokens._UPD, ActionsKeywords.UpdKeyword},
-          {Tokens._INSERT, ActionsKeywords.InsertKeyword},
-          {Tokens._INS, ActionsKeywords.InsKeyword},
-          {Tokens._UPSERT, ActionsKeywords.UpsertKeyword},
-          {Tokens._UPS, ActionsKeywords.UpsKeyword},
+          {Tokens._UPDATE, ActionsKeywords.Update},
+          {Tokens._UPD, ActionsKeywords.Upd},
+          {Tokens._INSERT, ActionsKeywords.Insert},
+          {Tokens._INS, ActionsKeywords.Ins},
+          {Tokens._UPSERT, ActionsKeywords.Upsert},
+          {Tokens._UPS, ActionsKeywords.Ups},
       };
     /// <summary>
     /// BINARY, TEXT and VARTEXT are also keys in setRecordKeywordMap and map to that map's own
@@ -321,22 +319,22 @@ namespace Miberia.T12Data.Script.Parser
     /// </summary>
     static Dictionary<int, FormatValuesKeywords> formatValuesKeywordsMap = new Dictionary<int, FormatValuesKeywords>
       {
-          {Tokens._FASTLOAD, FormatValuesKeywords.FastloadKeyword},
-          {Tokens._BINARY, FormatValuesKeywords.BinaryKeyword},
-          {Tokens._TEXT, FormatValuesKeywords.TextKeyword},
-          {Tokens._UNFORMAT, FormatValuesKeywords.UnformatKeyword},
-          {Tokens._VARTEXT, FormatValuesKeywords.VartextKeyword},
+          {Tokens._FASTLOAD, FormatValuesKeywords.FastLoad},
+          {Tokens._BINARY, FormatValuesKeywords.Binary},
+          {Tokens._TEXT, FormatValuesKeywords.Text},
+          {Tokens._UNFORMAT, FormatValuesKeywords.Unformat},
+          {Tokens._VARTEXT, FormatValuesKeywords.Vartext},
       };
     /// <summary>
     /// Maps record format tokens to SetRecordKeyword. The five keys must remain distinct.
     /// </summary>
     static Dictionary<int, SetRecordKeyword> setRecordKeywordMap = new Dictionary<int, SetRecordKeyword>
       {
-          {Tokens._FORMATTED, SetRecordKeyword.FormattedKeyword},
-          {Tokens._UNFORMATTED, SetRecordKeyword.UnformattedKeyword},
-          {Tokens._BINARY, SetRecordKeyword.BinaryKeyword},
-          {Tokens._TEXT, SetRecordKeyword.TextKeyword},
-          {Tokens._VARTEXT, SetRecordKeyword.VartextKeyword},
+          {Tokens._FORMATTED, SetRecordKeyword.Formatted},
+          {Tokens._UNFORMATTED, SetRecordKeyword.Unformatted},
+          {Tokens._BINARY, SetRecordKeyword.Binary},
+          {Tokens._TEXT, SetRecordKeyword.Text},
+          {Tokens._VARTEXT, SetRecordKeyword.Vartext},
       };
   }
 }

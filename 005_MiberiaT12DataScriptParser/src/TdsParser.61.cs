@@ -2,22 +2,16 @@ using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
 
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Util;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Builders;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Contracts;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Exceptions;
 using Miberia.AnsiSql.Parser;
-using Zenletia.Common.Tools.Exceptions;
 
 
 namespace Miberia.T12Data.Script.Parser

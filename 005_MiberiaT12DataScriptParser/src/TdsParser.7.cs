@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
-using Tokens = Miberia.T12Data.Script.Parser.Generated.Tds.TokenKind;
+using Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 using TdsToken = Miberia.T12Data.Script.Ast.Keyword;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Resources;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Producer;
 
 namespace Miberia.T12Data.Script.Parser
 {
@@ -238,7 +235,7 @@ namespace Miberia.T12Data.Script.Parser
         /// </summary>
         private TdsTptDefineOperator CreateTptDefineOperator(Token def, Token op, TdsTptProducerOperatorName sa, TdsTptDescription desc, Choice<TdsTptStandardOperatorSpecification,TdsTptGenericOperatorSpecification> operatorType, TdsTptAttributeAssignmentList attrlist, Token sm)
         {
-            return new TdsTptDefineOperator(ToKeyword(def, TdsToken.DEFINE), ToKeyword(op, TdsToken.OPERATOR), sa, desc, operatorType,attrlist, ToPunctuator(sm));
+            return new TdsTptDefineOperator(ToKeyword(def, TdsToken.Define), ToKeyword(op, TdsToken.Operator), sa, desc, operatorType,attrlist, ToPunctuator(sm));
         }
 
         /// <summary>
@@ -262,12 +259,12 @@ namespace Miberia.T12Data.Script.Parser
         /// </summary>
         private TdsTptIntegerAttributeDeclaration CreateTptIntegerAttribute(Token integ, TdsSingleAccess sa, Token eq, TdsExpr lit)
         {
-            return new TdsTptIntegerAttributeDeclaration(ToKeyword(integ,TdsToken.INTEGER),sa,ToOperator(eq),lit);
+            return new TdsTptIntegerAttributeDeclaration(ToKeyword(integ,TdsToken.Integer),sa,ToOperator(eq),lit);
         }
 
         private TdsTptVarcharAttributeDeclaration CreateTptVarcharAttribute(Token varc, TdsSingleAccess sa, Token eq, TdsTptExpressionOrQuotedQuery lit)
         {
-            return new TdsTptVarcharAttributeDeclaration(ToKeyword(varc, TdsToken.VARCHAR), sa, ToOperator(eq), lit);
+            return new TdsTptVarcharAttributeDeclaration(ToKeyword(varc, TdsToken.Varchar), sa, ToOperator(eq), lit);
         }
 
         private TdsTptExpressionOrQuotedQuery CreateTptExpressionOrQuotedQuery(Choice<TdsTptStringExpression,TdsTptQuotedQuery> opt)
@@ -286,12 +283,12 @@ namespace Miberia.T12Data.Script.Parser
 
         private TdsTptStandardOperatorSpecification CreateTptStandardOperator(Token tp, TdsTptOperatorTypeOption sa)
         {
-            return new TdsTptStandardOperatorSpecification(ToKeyword(tp, TdsToken.TYPE),sa);
+            return new TdsTptStandardOperatorSpecification(ToKeyword(tp, TdsToken.Type),sa);
         }
 
         private TdsTptGenericOperatorSpecification CreateTptGenericOperator(Token tp, TdsTptOperatorTypeOption sa, TdsTptExternalName en)
         {
-            return new TdsTptGenericOperatorSpecification(ToKeyword(tp, TdsToken.TYPE), sa, en);
+            return new TdsTptGenericOperatorSpecification(ToKeyword(tp, TdsToken.Type), sa, en);
         }
 
         private TdsTptOperatorTypeWithSchema CreateTptStandardOperatorWithSchema(TdsTptOperatorTypeOption tp, TdsTptSchemaSpecification sa)

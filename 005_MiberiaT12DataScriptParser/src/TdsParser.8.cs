@@ -1,16 +1,17 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Positions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Ast;
-using Miberia.AnsiSql.Parser.Handling;
+using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
 using SnowFlake.Common.Script.Ast;
 using System;
 using System.Collections.Generic;
+using Keyword = Miberia.T12Data.Script.Ast.Keyword;
+using Punctuator = Miberia.T12Data.Script.Ast.Punctuator;
+using LiteralKind = Miberia.T12Data.Script.Ast.LiteralKind;
 
 namespace Miberia.T12Data.Script.Parser
 {
@@ -20,7 +21,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptProducerOperatorSpec CreateTptProducerOperatorSpec(Token lpar, Choice<TdsTptProducerOperatorName, TdsTptProducerTemplateSpec> ch, TdsTptBracketCount nl, TdsTptAttributeAssignmentList asl, Token rpar)
         {
-            return new TdsTptProducerOperatorSpec(ToPunctuator(lpar), (TdsTptProducerTemplateSpec)ch, nl, asl, ToPunctuator(rpar));
+            return new TdsTptProducerOperatorSpec(ToPunctuator(lpar), ch.Value2, nl, asl, ToPunctuator(rpar));
         }
 
         #endregion
@@ -33,7 +34,7 @@ namespace Miberia.T12Data.Script.Parser
             // Both parentheses are optional here. Each one present becomes a filled Option and
             // each absent one becomes Option.Empty, so the node tells a bare name apart from one
             // with a parameter list.
-            return new TdsTptProducerOperatorName(sa, lpar != null ? ToPunctuator(lpar).New() : Option.Empty, rpar != null ? ToPunctuator(rpar).New() : Option.Empty);
+            return new TdsTptProducerOperatorName(sa, lpar != null ? Option.New(ToPunctuator(lpar)) : Option.Empty, rpar != null ? Option.New(ToPunctuator(rpar)) : Option.Empty);
         }
 
         #endregion
@@ -70,7 +71,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptDelimitedTableName CreateTptDelimitedTableName(Token dl, TdsLiteralExpr le)
         {
-            return new TdsTptDelimitedTableName(ToKeyword(dl, Keyword.DELIMITED), le);
+            return new TdsTptDelimitedTableName(ToKeyword(dl, global::Miberia.T12Data.Script.Ast.Keyword.Delimited), le);
         }
 
         #endregion
@@ -80,7 +81,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptApplyToOperator CreateTptApplyToOperator(Token ap, TdsTptDmlExprSequence es, Token to, Token op, Choice<TdsTptOperatorSpecification, TdsTptConsumerOperatorSpec> ospec)
         {
-            return new TdsTptApplyToOperator(ToKeyword(ap, Keyword.APPLY), es, ToKeyword(to, Keyword.TO), ToKeyword(op, Keyword.OPERATOR), ospec);
+            return new TdsTptApplyToOperator(ToKeyword(ap, global::Miberia.T12Data.Script.Ast.Keyword.Apply), es, ToKeyword(to, global::Miberia.T12Data.Script.Ast.Keyword.To), ToKeyword(op, global::Miberia.T12Data.Script.Ast.Keyword.Operator), ospec);
         }
 
         #endregion
@@ -150,7 +151,7 @@ namespace Miberia.T12Data.Script.Parser
         {
             // A CASE here has exactly one WHEN and one ELSE, and each branch is itself a DML
             // expression.
-            return new TdsTptCaseDmlExpr(ToKeyword(cs, Keyword.CASE), ToKeyword(wh, Keyword.WHEN), es, ToKeyword(th, Keyword.THEN), expr, ToKeyword(el, Keyword.ELSE), expr2, ToKeyword(nd, Keyword.END));
+            return new TdsTptCaseDmlExpr(ToKeyword(cs, global::Miberia.T12Data.Script.Ast.Keyword.Case), ToKeyword(wh, global::Miberia.T12Data.Script.Ast.Keyword.When), es, ToKeyword(th, global::Miberia.T12Data.Script.Ast.Keyword.Then), expr, ToKeyword(el, global::Miberia.T12Data.Script.Ast.Keyword.Else), expr2, ToKeyword(nd, global::Miberia.T12Data.Script.Ast.Keyword.End_));
         }
         #endregion  
         
@@ -179,7 +180,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptInsertTableName CreateTptInsertTableName(Token dl, Token ins, TdsLiteralExpr expr)
         {
-            return new TdsTptInsertTableName(ToPunctuator(dl), ToKeyword(ins, Keyword.INSERT),  expr);
+            return new TdsTptInsertTableName(ToPunctuator(dl), ToKeyword(ins, global::Miberia.T12Data.Script.Ast.Keyword.Insert),  expr);
         }
 
         #endregion
@@ -208,7 +209,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptDmlOptionsChoice CreateTptDmlOptionsChoice(Choice<TdsTptMarkIgnore, TdsTptInsertFor> ch, Token rs)
         {
-            return new TdsTptDmlOptionsChoice(ch, ToKeyword(rs, Keyword.RS));
+            return new TdsTptDmlOptionsChoice(ch, ToKeyword(rs, Keyword.Rows));
         }
 
         #endregion
@@ -238,7 +239,7 @@ namespace Miberia.T12Data.Script.Parser
         {
             // MISSING and UPDATE are optional words after INSERT FOR. They are stored as Options
             // so that each absent word stays distinct from a present one.
-            return new TdsTptInsertFor(ToKeyword(ins, Keyword.INSERT), ToKeyword(fr, Keyword.FOR), ms!=null ? ToKeyword(ms, Keyword.MISSING).New() : Option.Empty, up != null ? ToKeyword(up, Keyword.UPDATE).New() : Option.Empty);
+            return new TdsTptInsertFor(ToKeyword(ins, global::Miberia.T12Data.Script.Ast.Keyword.Insert), ToKeyword(fr, global::Miberia.T12Data.Script.Ast.Keyword.For), ms!=null ? Option.New(ToKeyword(ms, global::Miberia.T12Data.Script.Ast.Keyword.Missing)) : Option.Empty, up != null ? Option.New(ToKeyword(up, global::Miberia.T12Data.Script.Ast.Keyword.Update)) : Option.Empty);
         }
 
         #endregion
@@ -247,7 +248,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptUseColumnNames CreateTptUseColumnNames(Token us, Choice<TdsSingleAccess, TdsParenthesizedNameSequence> ch)
         {
-            return new TdsTptUseColumnNames(ToKeyword(us, Keyword.USE), ch);
+            return new TdsTptUseColumnNames(ToKeyword(us, global::Miberia.T12Data.Script.Ast.Keyword.Use), ch);
         }
 
         #endregion
@@ -257,7 +258,7 @@ namespace Miberia.T12Data.Script.Parser
         private TdsTptArraySupport CreateTptArraySupport(Token ar, Token ch, Token tk)
         {
             // The last word of ARRAY SUPPORT must be ON or OFF. ToOnOffKeywords decides which one.
-            return new TdsTptArraySupport(ToKeyword(ar, Keyword.ARRAY), ToKeyword(ch, Keyword.SUPPORT), ToOnOffKeywords(tk));
+            return new TdsTptArraySupport(ToKeyword(ar, global::Miberia.T12Data.Script.Ast.Keyword.Array), ToKeyword(ch, global::Miberia.T12Data.Script.Ast.Keyword.Support), ToOnOffKeywords(tk));
         }
 
         #endregion
@@ -265,7 +266,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptSerializeOn CreateTptArraySupport(Token ser, Token on, Choice<TdsSingleAccess, TdsParenthesizedNameSequence> ch)
         {
-            return new TdsTptSerializeOn(ToKeyword(ser, Keyword.SERIALIZE), ToKeyword(on, Keyword.ON), ch);
+            return new TdsTptSerializeOn(ToKeyword(ser, global::Miberia.T12Data.Script.Ast.Keyword.Serialize), ToKeyword(on, global::Miberia.T12Data.Script.Ast.Keyword.On), ch);
         }
 
         #endregion
@@ -277,7 +278,7 @@ namespace Miberia.T12Data.Script.Parser
             // The job keeps the optional SET variable sequence and USING CHARACTER SET clause that
             // come before DEFINE JOB. It also keeps the zero or more schema or operator
             // definitions, then either a single APPLY or a sequence of steps.
-            return new TdsTptDefineJob(js, uc, ToKeyword(def, Keyword.DEFINE), ToKeyword(jb, Keyword.JOB), sa, desc, ToPunctuator(lpar), Sequence.Create(ds), ch, ToPunctuator(rpar));
+            return new TdsTptDefineJob(js, uc, ToKeyword(def, global::Miberia.T12Data.Script.Ast.Keyword.Define), ToKeyword(jb, global::Miberia.T12Data.Script.Ast.Keyword.Job), sa, desc, ToPunctuator(lpar), Sequence.Create(ds), ch, ToPunctuator(rpar));
         }
 
         #endregion
@@ -295,7 +296,7 @@ namespace Miberia.T12Data.Script.Parser
         {
             // Each SET assignment keeps its equals operator and closing semicolon, so the source
             // form can be rebuilt.
-            return new TdsTptSetJobVariable(ToKeyword(set, Keyword.SET), sa, ToOperator(eq), le, ToPunctuator(sm));
+            return new TdsTptSetJobVariable(ToKeyword(set, global::Miberia.T12Data.Script.Ast.Keyword.Set), sa, ToOperator(eq), le, ToPunctuator(sm));
         }
 
         #endregion
@@ -305,7 +306,7 @@ namespace Miberia.T12Data.Script.Parser
         {
             // CHAR and CHARACTER are both accepted, and the character set may be given as a
             // literal or as a name.
-            return new TdsTptUsingCharacter(ToKeyword(us, Keyword.USING), ToCharOrCharacterKeyword(cr), ToKeyword(set, Keyword.SET), le);
+            return new TdsTptUsingCharacter(ToKeyword(us, global::Miberia.T12Data.Script.Ast.Keyword.Using), ToCharOrCharacterKeyword(cr), ToKeyword(set, global::Miberia.T12Data.Script.Ast.Keyword.Set), le);
         }
 
         #endregion
@@ -332,7 +333,7 @@ namespace Miberia.T12Data.Script.Parser
         
         private TdsTptStep CreateTptStep(Token st, TdsSingleAccess sa, Token lpar, TdsTptApplyStatement ap, Token rpar, Token sm)
         {
-            return new TdsTptStep(ToKeyword(st, Keyword.STEP), sa, ToPunctuator(lpar), ap, ToPunctuator(rpar), ToPunctuator(sm));
+            return new TdsTptStep(ToKeyword(st, global::Miberia.T12Data.Script.Ast.Keyword.Step), sa, ToPunctuator(lpar), ap, ToPunctuator(rpar), ToPunctuator(sm));
         }
 
         #endregion
@@ -412,12 +413,11 @@ namespace Miberia.T12Data.Script.Parser
         {
             switch (kind)
             {
-                case Tokens._IDENT:
-                case Tokens._INTCON:
-                case Tokens._TPTVARIABLE:
-                case Tokens._PERIOD:
-                case Tokens._STRINGCON:
-                case Tokens._SCOLON:
+                case Tokens.IDENT:
+                case Tokens.INTCON:
+                case Tokens.POINT:
+                case Tokens.STRINGCON:
+                case Tokens.SEMICOLON:
                     return true;
                 default: return false;
             }
@@ -470,18 +470,18 @@ namespace Miberia.T12Data.Script.Parser
             // kinds share the generic literal built below.
             switch (tk.kind)
             {
-                case Tokens._STRINGCON:
+                case Tokens.STRINGCON:
                     return ToNlString(tk);
-                case Tokens._IDENT:
+                case Tokens.IDENT:
                     kind = LiteralKind.Ident;
                     break;
-                case Tokens._INTCON:
-                case Tokens._HEXCON:
+                case Tokens.INTCON:
+                case Tokens.HEXCON:
                     kind = LiteralKind.Number;
                     break;
                 // Hex tokens of this kind are treated as numbers, the same as integer and hex
                 // constants.
-                case Tokens._HEXDELI:
+                case Tokens.HEXDELI:
                     kind = LiteralKind.Number;
                     break;
                 // Unlisted token kinds keep LiteralKind.Other instead of failing.
@@ -528,7 +528,7 @@ namespace Miberia.T12Data.Script.Parser
             // produce a keyword node.
             if (!keywordMap.TryGetValue(tk.kind, out tordKind))
             {
-                tordKind = Keyword.Other;
+                tordKind = Keyword.Unknown;
             }
             AtomMetadata Metadata = new AtomMetadata();
             return new TdsKeyword(tk.val, tordKind, ref CreateAtomMetadata(tk, ref Metadata, false));

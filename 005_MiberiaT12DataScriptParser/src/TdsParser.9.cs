@@ -7,14 +7,11 @@ using Zenletia.Parsers.Coco;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Common.AST;
-using Zenletia.Common.Messages;
 using Zenletia.Common.Tools.Parser;
 
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
 
-using Miberia.AnsiSql.Parser.Atoms;
-using Miberia.AnsiSql.AST.Atoms;
 
 public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 	/// <summary>
@@ -25,14 +22,14 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		if (tk == null) {
 			return null;
 		}
-		return new TdsComma(base.CreateAtomMetadata(tk));
+		return new TdsComma(ref base.CreateAtomMetadata(tk));
 	}
 
     private TdsSemiColon ToSemiColon(Token tk) {
         if (tk == null) {
             return null;
         }
-        return new TdsSemiColon(base.CreateAtomMetadata(tk));
+        return new TdsSemiColon(ref base.CreateAtomMetadata(tk));
     }
 
     private TdsOperator ToOperator(Token op) {
@@ -44,7 +41,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 	    if (TdsParser.operatorMap.TryGetValue(op.kind, out var operatorValue)==false) {
 		    operatorValue = Operator._IDENTITY;
 	    }
-	    return new TdsOperator(operatorValue, base.CreateAtomMetadata(op));
+	    return new TdsOperator(operatorValue, ref base.CreateAtomMetadata(op));
     }
     
     /// <summary>
@@ -92,29 +89,29 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 
 	protected ITdsScriptTopLevelStatement CreateMLDmlLabel(Token point, Token tkdml, Token tklabel, Token id, TdsMLDmlLabelDoInsert insertClause, TdsMLDmlLabelMarkIgnore markIgnoreClause)
 	{
-		return new TdsMLDmlLabel(ToOperator(point), ToKeyword(tkdml, Keyword._DML), ToKeyword(tklabel, Keyword._LABEL), ToIdent(id), insertClause, markIgnoreClause);
+		return new TdsMLDmlLabel(ToOperator(point), ToKeyword(tkdml, Keyword.DML), ToKeyword(tklabel, Keyword.Label), ToIdent(id), insertClause, markIgnoreClause);
 	}
 
 	protected TdsMLDmlLabelDoInsert CreateMLDmlLabelDoInsert(Token tkdo, Token tkinsert, Token tkfor, Token tkmissing, Token tkupdate, Token tkrows)
 	{
-		return new TdsMLDmlLabelDoInsert(ToKeyword(tkdo, Keyword._DO), ToKeyword(tkinsert, Keyword._INSERT), ToKeyword(tkfor, Keyword._FOR), ToKeyword(tkmissing, Keyword._MISSING), ToKeyword(tkupdate, Keyword._UPDATE), ToKeyword(tkrows, Keyword._ROWS));
+		return new TdsMLDmlLabelDoInsert(ToKeyword(tkdo, Keyword.Do), ToKeyword(tkinsert, Keyword.Insert), ToKeyword(tkfor, Keyword.For), ToKeyword(tkmissing, Keyword.Missing), ToKeyword(tkupdate, Keyword.Update), ToKeyword(tkrows, Keyword.Rows));
 	}
 
 	protected TdsMLDmlLabelMarkIgnore CreateMLDmlLabelMarkIgnore(Token tkmi, TdsMLDmlLabelMissing lm, TdsDmlDuplicate ld, Token tkrows)
 	{
 		// Exactly one of lm and ld is expected; lm wins when both are given, and when both are
 		// null the choice is built from a null ld.
-		return new TdsMLDmlLabelMarkIgnore(ToMarkIgnoreKeyword(tkmi), lm == null ? ld : (Choice<TdsDmlDuplicate, TdsMLDmlLabelMissing>)lm, ToKeyword(tkrows, Keyword._ROWS));
+		return new TdsMLDmlLabelMarkIgnore(ToMarkIgnoreKeyword(tkmi), lm == null ? ld : (Choice<TdsDmlDuplicate, TdsMLDmlLabelMissing>)lm, ToKeyword(tkrows, Keyword.Rows));
 	}
 
 	protected TdsDmlDuplicate CreateDmlDuplicate(Token tkduplicate, Token tkiu)
 	{
-		return new TdsDmlDuplicate(ToKeyword(tkduplicate, Keyword._DUPLICATE), ToInsertUpdateKeyword(tkiu));
+		return new TdsDmlDuplicate(ToKeyword(tkduplicate, Keyword.Duplicate), ToInsertUpdateKeyword(tkiu));
 	}
 
 	protected TdsMLDmlLabelMissing CreateMLDmlLabelMissing(Token tkmissing, Token tkud)
 	{
-		return new TdsMLDmlLabelMissing(ToKeyword(tkmissing, Keyword._MISSING), ToUpdateDeleteKeyword(tkud));
+		return new TdsMLDmlLabelMissing(ToKeyword(tkmissing, Keyword.Missing), ToUpdateDeleteKeyword(tkud));
 	}
 
 	/// <summary>
@@ -123,34 +120,34 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 	/// </summary>
 	protected ITdsScriptTopLevelStatement CreateTPDmlLabel(Token point, Token tkdml, Token tklabel, Token id, TdsTPumpDmlLabelAction action)
 	{
-		return new TdsTPumpDmlLabel(ToOperator(point), ToKeyword(tkdml, Keyword._DML), ToKeyword(tklabel, Keyword._LABEL), ToIdent(id), action);
+		return new TdsTPumpDmlLabel(ToOperator(point), ToKeyword(tkdml, Keyword.DML), ToKeyword(tklabel, Keyword.Label), ToIdent(id), action);
 	}
 
 	protected TdsTPumpDmlLabelDoInsert CreateTPDmlLabelDoInsert(Token tkdo, Token tkinsert, Token tkfor, Token tkmissing, Token tkupdate, Token tkrows)
 	{
-		return new TdsTPumpDmlLabelDoInsert(ToKeyword(tkdo, Keyword._DO), ToKeyword(tkinsert, Keyword._INSERT), ToKeyword(tkfor, Keyword._FOR), ToKeyword(tkmissing, Keyword._MISSING), ToKeyword(tkupdate, Keyword._UPDATE), ToKeyword(tkrows, Keyword._ROWS));
+		return new TdsTPumpDmlLabelDoInsert(ToKeyword(tkdo, Keyword.Do), ToKeyword(tkinsert, Keyword.Insert), ToKeyword(tkfor, Keyword.For), ToKeyword(tkmissing, Keyword.Missing), ToKeyword(tkupdate, Keyword.Update), ToKeyword(tkrows, Keyword.Rows));
 	}
 
 	protected TdsTPumpDmlLabelMarkIgnore CreateTPDmlLabelMarkIgnore(Token tkmi, TdsTPumpDmlLabelMissing lm, TdsTPumpDmlLabelDuplicate ld, TdsTPumpDmlLabelExtra le, Token tkrows)
 	{
 		// Precedence is missing, then duplicate, then extra: the first non-null of lm, ld and le
 		// is wrapped, and le is used as is when the other two are null.
-		return new TdsTPumpDmlLabelMarkIgnore(ToMarkIgnoreKeyword(tkmi), (lm != null) ? ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)lm) : ((ld != null) ? ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)ld) : ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)le)), ToKeyword(tkrows, Keyword._ROWS));
+		return new TdsTPumpDmlLabelMarkIgnore(ToMarkIgnoreKeyword(tkmi), (lm != null) ? ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)lm) : ((ld != null) ? ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)ld) : ((Choice<TdsTPumpDmlLabelDuplicate, TdsTPumpDmlLabelMissing, TdsTPumpDmlLabelExtra>)le)), ToKeyword(tkrows, Keyword.Rows));
 	}
 
 	protected TdsTPumpDmlLabelDuplicate CreateTPDmlLabelDuplicate(Token tkduplicate, Token tkiu)
 	{
-		return new TdsTPumpDmlLabelDuplicate(ToKeyword(tkduplicate, Keyword._DUPLICATE), ToInsertUpdateKeyword(tkiu));
+		return new TdsTPumpDmlLabelDuplicate(ToKeyword(tkduplicate, Keyword.Duplicate), ToInsertUpdateKeyword(tkiu));
 	}
 
 	protected TdsTPumpDmlLabelMissing CreateTPDmlLabelMissing(Token tkmissing, Token tkud)
 	{
-		return new TdsTPumpDmlLabelMissing(ToKeyword(tkmissing, Keyword._MISSING), ToUpdateDeleteKeyword(tkud));
+		return new TdsTPumpDmlLabelMissing(ToKeyword(tkmissing, Keyword.Missing), ToUpdateDeleteKeyword(tkud));
 	}
 
 	protected TdsTPumpDmlLabelExtra CreateTPDmlLabelExtra(Token tkextra, Token tkud)
 	{
-		return new TdsTPumpDmlLabelExtra(ToKeyword(tkextra, Keyword._EXTRA), ToUpdateDeleteKeyword(tkud));
+		return new TdsTPumpDmlLabelExtra(ToKeyword(tkextra, Keyword.Extra), ToUpdateDeleteKeyword(tkud));
 	}
 
 	protected TdsTPumpDmlLabelSerializeOn CreateTPDmlLabelSerializeOn(Token so, Token lp, IList<Token> fields, IList<Token> commas, Token rp)
@@ -158,7 +155,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		// Assumes fields and commas are both non-null, unlike ToCommaSeq, which treats a null list
 		// as empty through Count; a null list here throws before any node is built.
 		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, commas.Count, ToIdent, ToComma);
-		return new TdsTPumpDmlLabelSerializeOn(ToKeyword(so, Keyword._SERIALIZE), ToPunctuator(lp), seq, ToPunctuator(rp));
+		return new TdsTPumpDmlLabelSerializeOn(ToKeyword(so, Keyword.Serialize), ToPunctuator(lp), seq, ToPunctuator(rp));
 	}
 
 	protected TdsTPumpDmlLabelUse CreateTPDmlLabelUse(Token us, Token lp, IList<Token> fields, IList<Token> commas, Token rp)
@@ -166,12 +163,12 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		Sequence<TdsIdent, TdsComma> seq = fields.ToSeq(0, fields.Count, commas, 0, commas.Count, ToIdent, ToComma);
 		// This clause takes Keyword._SERIALIZE for its first token, the same keyword the SERIALIZE
 		// ON clause uses.
-		return new TdsTPumpDmlLabelUse(ToKeyword(us, Keyword._SERIALIZE), ToPunctuator(lp), seq, ToPunctuator(rp));
+		return new TdsTPumpDmlLabelUse(ToKeyword(us, Keyword.Serialize), ToPunctuator(lp), seq, ToPunctuator(rp));
 	}
 
 	protected TdsTPumpDmlLabelPartition CreateTPDmlLabelPartition(Token tp, TdsSingleAccess pname)
 	{
-		return new TdsTPumpDmlLabelPartition(ToKeyword(tp, Keyword._PARTITION), pname);
+		return new TdsTPumpDmlLabelPartition(ToKeyword(tp, Keyword.Partition), pname);
 	}
 
 	/// <summary>
@@ -188,7 +185,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		MissingExtra keyWordEnum;
 		if (tk.kind == (int)Tokens._MISSING)
 		{
-			keyWordEnum = MissingExtra._MISSING;
+			keyWordEnum = MissingExtra.Missing;
 		}
 		else
 		{
@@ -198,9 +195,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 				// for; failing here stops a wrong keyword variant from entering the tree.
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = MissingExtra._EXTRA;
+			keyWordEnum = MissingExtra.Extra;
 		}
-		return new TdsMissingExtraKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsMissingExtraKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsActionsKeyword ToUpdateInsertOrDeleteKeyword(Token tk)
@@ -215,7 +212,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		{
 			throw new InvalidOperationException("Invalid Token " + tk.val);
 		}
-		return new TdsActionsKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsActionsKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsExecExecuteKeyword ToExecOrExecuteKeyword(Token tk)
@@ -227,7 +224,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		ExecOrExecute keyWordEnum;
 		if (tk.kind == (int)Tokens._EXEC)
 		{
-			keyWordEnum = ExecOrExecute._EXEC;
+			keyWordEnum = ExecOrExecute.Exec;
 		}
 		else
 		{
@@ -235,9 +232,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = ExecOrExecute._EXECUTE;
+			keyWordEnum = ExecOrExecute.Execute;
 		}
-		return new TdsExecExecuteKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsExecExecuteKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsMarkIgnoreKeyword ToMarkIgnoreKeyword(Token tk)
@@ -249,7 +246,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		MarkIgnore keyWordEnum;
 		if (tk.kind == (int)Tokens._MARK)
 		{
-			keyWordEnum = MarkIgnore._MARK;
+			keyWordEnum = MarkIgnore.Mark;
 		}
 		else
 		{
@@ -258,9 +255,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = MarkIgnore._IGNORE;
+			keyWordEnum = MarkIgnore.Ignore;
 		}
-		return new TdsMarkIgnoreKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsMarkIgnoreKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsUpdateDeleteKeyword ToUpdateDeleteKeyword(Token tk)
@@ -272,7 +269,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		UpdateDelete keyWordEnum;
 		if (tk.kind == (int)Tokens._UPDATE)
 		{
-			keyWordEnum = UpdateDelete._UPDATE;
+			keyWordEnum = UpdateDelete.Update;
 		}
 		else
 		{
@@ -280,9 +277,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = UpdateDelete._DELETE;
+			keyWordEnum = UpdateDelete.Delete;
 		}
-		return new TdsUpdateDeleteKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsUpdateDeleteKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 	protected virtual TdsInsertUpdateKeyword ToInsertUpdateKeyword(Token tk)
 	{
@@ -293,7 +290,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		InsertUpdate keyWordEnum;
 		if (tk.kind == (int)Tokens._INSERT)
 		{
-			keyWordEnum = InsertUpdate._INSERT;
+			keyWordEnum = InsertUpdate.Insert;
 		}
 		else
 		{
@@ -301,9 +298,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = InsertUpdate._UPDATE;
+			keyWordEnum = InsertUpdate.Update;
 		}
-		return new TdsInsertUpdateKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsInsertUpdateKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsCharOrCharacterKeyword ToCharOrCharacterKeyword(Token tk)
@@ -317,7 +314,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		CharacterOrChar keyWordEnum;
 		if (tk.kind == (int)Tokens._CHAR)
 		{
-			keyWordEnum = CharacterOrChar._CHAR;
+			keyWordEnum = CharacterOrChar.Char;
 		}
 		else
 		{
@@ -325,14 +322,14 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = CharacterOrChar._CHARACTER;
+			keyWordEnum = CharacterOrChar.Character;
 		}
-		return new TdsCharOrCharacterKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsCharOrCharacterKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsCommonImportInFile CreateCommonImportInFile(Token tkinfile, TdsPath filePath, Token tkaxsmod, Token axsmodName, TdsLiteralExpr initString)
 	{
-		return new TdsCommonImportInFile(ToKeyword(tkinfile, Keyword._INFILE), filePath, ToKeyword(tkaxsmod, Keyword._AXSMOD), ToIdent(axsmodName), initString);
+		return new TdsCommonImportInFile(ToKeyword(tkinfile, Keyword.Infile), filePath, ToKeyword(tkaxsmod, Keyword.Axsmod), ToIdent(axsmodName), initString);
 	}
 
 	protected virtual TdsHoldFreeKeyword ToHoldFreeKeyword(Token tk)
@@ -346,7 +343,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		FreeHold keyWordEnum;
 		if (tk.kind == (int)Tokens._HOLD)
 		{
-			keyWordEnum = FreeHold._HOLD;
+			keyWordEnum = FreeHold.Hold;
 		}
 		else
 		{
@@ -354,9 +351,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = FreeHold._FREE;
+			keyWordEnum = FreeHold.Free;
 		}
-		return new TdsHoldFreeKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsHoldFreeKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	/// <summary>
@@ -372,7 +369,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 	{
 		// param is converted with no separator tokens, so the sequence records only the
 		// parameters.
-		return new TdsCommonImportInMod(ToKeyword(tkinmod, Keyword._INMOD), ToIdent(moduleName), ToKeyword(tkusing, Keyword._USING), ToPunctuator(lpar), param.ToSeq(), ToPunctuator(rpar));
+		return new TdsCommonImportInMod(ToKeyword(tkinmod, Keyword.Inmod), ToIdent(moduleName), ToKeyword(tkusing, Keyword.Using), ToPunctuator(lpar), param.ToSeq(), ToPunctuator(rpar));
 	}
 
 	protected virtual TdsForThruKeyword ToForThruKeyword(Token tk)
@@ -384,7 +381,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		ForThru keyWordEnum;
 		if (tk.kind == (int)Tokens._FOR)
 		{
-			keyWordEnum = ForThru._FOR;
+			keyWordEnum = ForThru.For;
 		}
 		else
 		{
@@ -392,9 +389,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 			{
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 			}
-			keyWordEnum = ForThru._THRU;
+			keyWordEnum = ForThru.Thru;
 		}
-		return new TdsForThruKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsForThruKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsCommonImportFormatExpr CreateCommonImportFormatExpr(TdsLiteralExpr expr)
@@ -404,7 +401,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 
 	protected virtual TdsCommonImportFormatDisplay CreateCommonImportFormatDisplay(Token tkdisplay, Token tkerrors, Token tkefile, Token ddname)
 	{
-		return new TdsCommonImportFormatDisplay(ToKeyword(tkdisplay, Keyword._DISPLAY), ToKeyword(tkerrors, Keyword._ERRORS), ToKeyword(tkefile, Keyword._EFILE), ToIdent(ddname));
+		return new TdsCommonImportFormatDisplay(ToKeyword(tkdisplay, Keyword.Display), ToKeyword(tkerrors, Keyword.Errors), ToKeyword(tkefile, Keyword.Efile), ToIdent(ddname));
 	}
 
 	protected virtual TdsLeadingTrailingBothKeyword ToLeadingTrailingBothKeyword(Token tk)
@@ -418,24 +415,24 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser {
 		// CreateCommonTrimNone.
 		switch (tk.kind)
 		{
-			case (int)Tokens._LEADING:
-				keyWordEnum = LeadingTrailingBoth._LEADING;
+			case (int)Tokens.LEADING:
+				keyWordEnum = LeadingTrailingBoth.Leading;
 				break;
-			case (int)Tokens._TRAILING:
-				keyWordEnum = LeadingTrailingBoth._TRAILING;
+			case (int)Tokens.TRAILING:
+				keyWordEnum = LeadingTrailingBoth.Trailing;
 				break;
-			case (int)Tokens._BOTH:
-				keyWordEnum = LeadingTrailingBoth._BOTH;
+			case (int)Tokens.BOTH:
+				keyWordEnum = LeadingTrailingBoth.Both;
 				break;
 			default:
 				throw new InvalidOperationException("Invalid Token " + tk.val);
 		}
-		return new TdsLeadingTrailingBothKeyword(tk.val, keyWordEnum, CreateAtomMetadata(tk));
+		return new TdsLeadingTrailingBothKeyword(tk.val, keyWordEnum, ref CreateAtomMetadata(tk));
 	}
 
 	protected virtual TdsCommonTrimNone CreateCommonTrimNone(Token tk)
 	{
-		return new TdsCommonTrimNone(ToKeyword(tk, Keyword._NONE));
+		return new TdsCommonTrimNone(ToKeyword(tk, Keyword.None));
 	}
 
 	/// <summary>

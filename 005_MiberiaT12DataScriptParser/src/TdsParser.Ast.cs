@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Extensions.Matchine.Runtime.ExpressionTest;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;

@@ -7,7 +7,6 @@ using SnowFlake.Common.Script.Ast;
 
 using Zenletia.Common.AST;
 using Miberia.T12Data.Script.Parser;
-using Miberia.T12Data.Sql.Lexer;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -64,7 +63,7 @@ namespace Miberia.T12Data.Script.Parser
             Fragment<Token> fragment;
             int step;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 // A null current token counts as a mismatch, so running past the end of the
                 // fragment fails the match without throwing.
@@ -283,7 +282,7 @@ namespace Miberia.T12Data.Script.Parser
             Token savedAction = action;
             bool actionMatched = false;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)
@@ -354,7 +353,7 @@ namespace Miberia.T12Data.Script.Parser
             Token savedAction = action;
             bool actionMatched = false;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)
@@ -421,7 +420,7 @@ namespace Miberia.T12Data.Script.Parser
             Token savedAction = action;
             bool actionMatched = false;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)
@@ -489,7 +488,7 @@ namespace Miberia.T12Data.Script.Parser
             IList<Token> commas = null;
             Token closeParen = null;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)
@@ -555,7 +554,7 @@ namespace Miberia.T12Data.Script.Parser
             IList<Token> commas = null;
             Token closeParen = null;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)
@@ -617,7 +616,7 @@ namespace Miberia.T12Data.Script.Parser
             TdsSingleAccess found = null;
             TdsSingleAccess access = null;
 
-            bool MatchToken(RObjectType kind)
+            bool MatchToken(int kind)
             {
                 bool matched = cursor.c.Value is not null && cursor.c.Value.MλMatch(kind, this, default(RObjectType));
                 if (matched)

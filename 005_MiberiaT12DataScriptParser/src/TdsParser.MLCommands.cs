@@ -1,6 +1,7 @@
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;

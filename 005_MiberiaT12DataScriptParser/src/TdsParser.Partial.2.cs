@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Script.Parser
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Parsers.Coco;
-    using Miberia.AnsiSql.Ast.Expr;
     using Miberia.AnsiSql.Parser;
     using Miberia.T12Data.Script.Ast;
     using SnowFlake.Common.Script.Ast;

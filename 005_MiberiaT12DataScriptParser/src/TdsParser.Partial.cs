@@ -6,19 +6,18 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Zenletia.Parsers.Coco.Buffers;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using static Miberia.AnsiSql.Parser.AnsiSqlParsingUtils;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Parser;
-using static Miberia.T12Data.Sql.Parser.TeradataParsingUtils;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.T12Data.Script.Parser.ScriptParsingUtils;
 
 namespace Miberia.T12Data.Script.Parser;
 using static Tokens;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 /// <summary>
 /// Represents a parser for TDScript.
@@ -39,34 +38,6 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     private readonly bool isDynamicSqlContext;
     private Sql.Parser.TdParser nested;
 
-    private static Dictionary<int, NotifyKeywords> notifyKeywordsMap;
-    private static Dictionary<int, Miberia.T12Data.Script.Ast.OperatorTypes> operatorTypesMap;
-    private static Dictionary<int, Miberia.T12Data.Script.Ast.Keyword> keywordMap;
-    private static Dictionary<int, Miberia.T12Data.Script.Ast.Punctuator> punctuatorMap;
-    private static Dictionary<int, Miberia.T12Data.Script.Ast.Operator> operatorMap;
-    private static Dictionary<int, ActionsKeywords> actionsKeywordsMap;
-    private static Dictionary<int, FormatValuesKeywords> formatValuesKeywordsMap;
-    private static Dictionary<int, SetRecordKeyword> setRecordKeywordMap;
-
-    private static FollowSet SemiColonFollow;
-    private static NestingPairs StandardNesting;
-    private static RecoverySetup StatRecovery;
-    private static FollowSet TptSchemaRecoveryFollow;
-    private static RecoverySetup TptSchemaRecovery;
-    private static FollowSet TptAttributeDeclarationTypeFollow;
-    private static RecoverySetup TptAttributeDeclarationTypeRecovery;
-    private static StartSet TptSchemaRecoveryStart;
-    private static RecoverySetup TptSchemaRecovery2;
-    private static FollowSet DmlFollow;
-    private static RecoverySetup DmlRecovery;
-    private static StartSet StepStart;
-    private static FollowSet StepFollow;
-    private static RecoverySetup StepRecovery;
-    private static FollowSet DmlExpressionFollow;
-    private static RecoverySetup DmlExpressionRecovery;
-    private static StartSet RepeatPreviousStart;
-    private static FollowSet RepeatPreviousFollow;
-    private static RecoverySetup RepeatPreviousRecovery;
 
     /// <summary>
     /// Indicates if the current Token is starting the first token of a valid path
@@ -215,7 +186,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     protected override Scanner CreateScanner(Buffer buffer) =>
         new Scanner(StripReplacementChars(buffer));
 
-    protected override CommentsFilter CreateCommentsFilter(Scanner scanner) =>
+    protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner) =>
         new CommentsFilter(this);
 
     protected override TdsSource ParseSource() =>
@@ -225,8 +196,8 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     {
         // An empty parse still yields a source, holding a commented root instead of a unit.
         return unit is null
-            ? new TdsSource(TeradataParsingUtils.CreateSourceMetadata(this, null), CreateCommentedRoot())
-            : new TdsSource(TeradataParsingUtils.CreateSourceMetadata(this, unit), unit);
+            ? new TdsSource(CreateSourceMetadata(null), CreateCommentedRoot())
+            : new TdsSource(CreateSourceMetadata(unit), unit);
     }
 
     protected override bool IsIdent(Token tk)
@@ -235,10 +206,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
         // only while IsIdentValid is set by the grammar.
         return tk.kind switch
         {
-            _IDENT or _OS or _IF or _META or _VALUE or _TYPE or _GROUP or _LAYOUT or _SCHEMA or _DEFINE or _APPEND or
-                _START or _SEGMENT or _TABLE or _DEFAULT or _SOURCE or _OUTMOD or _NFILE or _INDICATORS or _QUALIFY or
-                _OPERATOR or _UPDATE or _APPLY or _EXPORT or _SELECT or _FDISK or _WRIL or _ROB or _DEFERRED or
-                _MFILE => true,
+            IDENT or OS or IF_ or METADATA or TYPE or LAYOUT or SCHEMA or DEFINE or APPEND or
+                TABLE or DEFAULT or OUTMOD or INDICATORS or
+                OPERATOR or UPDATE or APPLY or EXPORT or SELECT or ROBUST or DEFERRED => true,
             _ => this.IsIdentValid
         };
     }
@@ -338,8 +308,12 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
         {
             return Nest(
                 ref cursor, this, string.Empty,
-                static (TdsParser p, Token tk, string _ ) => p.nested.IsSqlSentenceStart(tk),
-                static (Sql.Parser.TdParser p, ref Cursor<Token> c, string _ ) => (Compound)p.Root(ref c)) as IScriptTopLevelElement;
+                static (in Fragment<Token> tokens, TdsParser p, out Sql.Parser.TdParser nested) =>
+                {
+                    nested = p.nested ??= new Sql.Parser.TdParser(p.parsingErrorMessageCustomizer, p.isDynamicSqlContext);
+                    return InitializeNestedParser(tokens, nested, validateStart: true);
+                },
+                static (Sql.Parser.TdParser p, in Fragment<Token> tokens, string _ ) => p.Parse(in tokens, p.CancellationToken)) as IScriptTopLevelElement;
         }
         catch
         {
@@ -355,8 +329,12 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
             // another type gives null.
             return Nest(
                 ref cursor, this, string.Empty,
-                static (TdsParser p, Token tk, string _ ) => p.nested.IsSqlSentenceStart(tk),
-                static (Sql.Parser.TdParser p, ref Cursor<Token> c, string _ ) => p.SqlDataTypeP(ref c)) as SqlDataType;
+                static (in Fragment<Token> tokens, TdsParser p, out Sql.Parser.TdParser nested) =>
+                {
+                    nested = p.nested ??= new Sql.Parser.TdParser(p.parsingErrorMessageCustomizer, p.isDynamicSqlContext);
+                    return InitializeNestedParser(tokens, nested, validateStart: true);
+                },
+                static (Sql.Parser.TdParser p, in Fragment<Token> tokens, string _ ) => p.ParseSqlDataType(in tokens, p.CancellationToken)) as SqlDataType;
         }
         catch
         {
@@ -551,7 +529,7 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
             throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
         }
 
-        return new TdsTPumpNotifyKeyword(tk.val, val, CreateAtomMetadata(tk));
+        return new TdsTPumpNotifyKeyword(tk.val, val, ref CreateAtomMetadata(tk));
     }
 
     protected TdsTPumpExit CreateTPExit(

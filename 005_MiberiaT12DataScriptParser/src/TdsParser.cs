@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Script.Ast;
-using Miberia.T12Data.Sql.Lexers;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.T12Data.Script.Parser
@@ -156,9 +155,9 @@ namespace Miberia.T12Data.Script.Parser
             // InvalidOperationException naming that kind, so a grammar change that lets a new
             // token reach this call must add a branch here.
             if (tk.kind == Tokens._VAR)
-                type = VarOrVariableKeyword.VAR;
+                type = VarOrVariableKeyword.Var;
             else if (tk.kind == Tokens._VARIABLE)
-                type = VarOrVariableKeyword.VARIABLE;
+                type = VarOrVariableKeyword.Variable;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             // The metadata starts as the default value and is filled from the token by
@@ -179,9 +178,9 @@ namespace Miberia.T12Data.Script.Parser
             // ENV and ENVIRONMENT map to separate enum values even though they are alternative
             // spellings, so the original spelling survives translation.
             if (tk.kind == Tokens._ENV)
-                type = EnvironmentOrEnvKeyword.ENV;
+                type = EnvironmentOrEnvKeyword.Env;
             else if (tk.kind == Tokens._ENVIRONMENT)
-                type = EnvironmentOrEnvKeyword.ENVIRONMENT;
+                type = EnvironmentOrEnvKeyword.Environment;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);
@@ -270,9 +269,9 @@ namespace Miberia.T12Data.Script.Parser
                 return null;
             DateFormKeyword type;
             if (tk.kind == Tokens._INTEGERDATE)
-                type = DateFormKeyword.INTEGERDATE;
+                type = DateFormKeyword.IntegerDate;
             else if (tk.kind == Tokens._ANSIDATE)
-                type = DateFormKeyword.ANSIDATE;
+                type = DateFormKeyword.Ansidate;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);
@@ -294,9 +293,9 @@ namespace Miberia.T12Data.Script.Parser
                 return null;
             DateFormKeyword type;
             if (tk.kind == Tokens._INTEGERDATE)
-                type = DateFormKeyword.INTEGERDATE;
+                type = DateFormKeyword.IntegerDate;
             else if (tk.kind == Tokens._ANSIDATE)
-                type = DateFormKeyword.ANSIDATE;
+                type = DateFormKeyword.Ansidate;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);
@@ -417,9 +416,9 @@ namespace Miberia.T12Data.Script.Parser
                 return null;
             HighOrMediumKeywords type;
             if (tk.kind == Tokens._HIGH)
-                type = HighOrMediumKeywords.HIGH;
+                type = HighOrMediumKeywords.High;
             else if (tk.kind == Tokens._MEDIUM)
-                type = HighOrMediumKeywords.MEDIUM;
+                type = HighOrMediumKeywords.Medium;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);
@@ -438,11 +437,11 @@ namespace Miberia.T12Data.Script.Parser
                 return null;
             MsgKeywords type;
             if (tk.kind == Tokens._MSG)
-                type = MsgKeywords.MSG;
+                type = MsgKeywords.Msg;
             else if (tk.kind == Tokens._MSG64)
-                type = MsgKeywords.MSG64;
+                type = MsgKeywords.Msg64;
             else if (tk.kind == Tokens._MSGEON)
-                type = MsgKeywords.MSGEON;
+                type = MsgKeywords.Msgeon;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);
@@ -461,11 +460,11 @@ namespace Miberia.T12Data.Script.Parser
                 return null;
             ExitKeywords type;
             if (tk.kind == Tokens._EXIT)
-                type = ExitKeywords.EXIT;
+                type = ExitKeywords.Exit;
             else if (tk.kind == Tokens._EXIT64)
-                type = ExitKeywords.EXIT64;
+                type = ExitKeywords.Exit64;
             else if (tk.kind == Tokens._EXITEON)
-                type = ExitKeywords.EXITEON;
+                type = ExitKeywords.Exiteon;
             else
                 throw new InvalidOperationException($"Unknown OnOffKeyword with kind {tk.kind}.");
             AtomMetadata metadata = default(AtomMetadata);

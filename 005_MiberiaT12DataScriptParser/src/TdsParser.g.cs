@@ -6,7 +6,6 @@ namespace Miberia.T12Data.Script.Parser
     
     using Zenletia.Common;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Text;
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Matcher;

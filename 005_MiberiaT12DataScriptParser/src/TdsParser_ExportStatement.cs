@@ -1,7 +1,6 @@
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Tools;
 using Miberia.T12Data.Script.Ast;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;

@@ -5,11 +5,11 @@ using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.T12Data.Script.Ast;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Miberia.T12Data.Script.Parser {
     public partial class TdsParser : BaseParser<global::Miberia.T12Data.Script.Ast.TdsSource>, global::SnowFlake.Common.Script.Ast.IScriptParser {
@@ -18,13 +18,13 @@ namespace Miberia.T12Data.Script.Parser {
         /// order decides which node is built when more than one form could match. Returns null when
         /// no form matches.
         /// </summary>
-        private global::Miberia.T12Data.Script.Ast.TdsExpr TptFactorOption(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        private global::Miberia.T12Data.Script.Ast.TdsExpr TptFactorOption(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             global::Miberia.T12Data.Script.Ast.TdsTptNullDatatype nullDatatype = null;
             global::Miberia.T12Data.Script.Ast.TdsTptNullDatatype nullDatatypeResult = null;
-            Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+            Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
             // Each alternative parses in its own fragment under a Save. A failed attempt is rolled
             // back and the cursor is reset to rootIndex, so the next alternative starts from the
             // same token.
@@ -177,15 +177,15 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches NULL ( data-type ) and builds a typed-null node. All four parts are required; if
         /// any is missing, the cursor is reset and null is returned.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptNullDatatype NullDataType(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptNullDatatype NullDataType(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token nullToken = null;
-            global::Artinsoft.Parsers.Coco.Token lparToken = null;
+            global::Zenletia.Parsers.Coco.Token nullToken = null;
+            global::Zenletia.Parsers.Coco.Token lparToken = null;
             global::Miberia.AnsiSql.AST.SqlDataType dataType = null;
             global::Miberia.AnsiSql.AST.SqlDataType dataTypeResult = null;
-            global::Artinsoft.Parsers.Coco.Token rparToken = null;
+            global::Zenletia.Parsers.Coco.Token rparToken = null;
             if (s.MλAlloc(ref __cursor)) {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
@@ -261,9 +261,9 @@ namespace Miberia.T12Data.Script.Parser {
         /// Parses one operand and an optional concatenation tail. The tail is right-recursive: a ||
         /// b || c becomes a with tail (|| (b with tail (|| c))).
         /// </summary>
-        private global::Miberia.T12Data.Script.Ast.TdsTptStringValueExpression StringValueExpression(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        private global::Miberia.T12Data.Script.Ast.TdsTptStringValueExpression StringValueExpression(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             uint flags = 0U;
             int rootIndex = 0;
             global::Miberia.T12Data.Script.Ast.TdsExpr option = null;
@@ -274,7 +274,7 @@ namespace Miberia.T12Data.Script.Parser {
             if (s.MλAlloc(ref __cursor)) {
                 rootIndex = __cursor.c.RootIndex;
                 __cursor.c.Save();
-                Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                 fragment = __cursor.c.CreateFragment();
                 option = StringValueExpressionOption(fragment);
                 // Without a first operand, the rule fails outright and resets to rootIndex.
@@ -331,11 +331,11 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches the concatenation token followed by a whole StringValueExpression. The recursion
         /// through StringValueExpression is what allows chains of any length.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptStringValueExprConcatenation StringValueConcatenation(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptStringValueExprConcatenation StringValueConcatenation(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token concatToken = null;
+            global::Zenletia.Parsers.Coco.Token concatToken = null;
             global::Miberia.T12Data.Script.Ast.TdsTptStringValueExpression expression = null;
             global::Miberia.T12Data.Script.Ast.TdsTptStringValueExpression expressionResult = null;
             if (s.MλAlloc(ref __cursor)) {
@@ -355,7 +355,7 @@ namespace Miberia.T12Data.Script.Parser {
                         MλMatched(__cursor.c.Value);
                         concatToken = __cursor.c.Value;
                         __cursor.c.Save();
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                        Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                         fragment = __cursor.c.CreateFragment();
                         // Both the token and the right-hand expression are required. A trailing
                         // concatenation token with nothing after it fails, and the token is given
@@ -386,13 +386,13 @@ namespace Miberia.T12Data.Script.Parser {
         /// and CastNull. Unlike TptFactorOption, there is no typed NULL and no parenthesized form
         /// here.
         /// </summary>
-        private global::Miberia.T12Data.Script.Ast.TdsExpr StringValueExpressionOption(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        private global::Miberia.T12Data.Script.Ast.TdsExpr StringValueExpressionOption(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             global::Miberia.T12Data.Script.Ast.TdsSingleAccess singleAccess = null;
             global::Miberia.T12Data.Script.Ast.TdsSingleAccess singleAccessResult = null;
-            Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+            Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref __cursor)) {
                 rootIndex = __cursor.c.RootIndex;
                 __cursor.c.Save();
@@ -490,14 +490,14 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches ( value-expression ). Both parentheses are required, and the inner expression is
         /// a full ValueExpression, so nesting recurses through it.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptParenthesizedValueExpression ParenthesizedValueExpression(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptParenthesizedValueExpression ParenthesizedValueExpression(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token lparToken = null;
+            global::Zenletia.Parsers.Coco.Token lparToken = null;
             global::Miberia.T12Data.Script.Ast.TdsTptValueExpression valueExpression = null;
             global::Miberia.T12Data.Script.Ast.TdsTptValueExpression valueExpressionResult = null;
-            global::Artinsoft.Parsers.Coco.Token rparToken = null;
+            global::Zenletia.Parsers.Coco.Token rparToken = null;
             if (s.MλAlloc(ref __cursor)) {
                 rootIndex = __cursor.c.RootIndex;
                 if (__cursor.c.MoveNext()) {
@@ -515,7 +515,7 @@ namespace Miberia.T12Data.Script.Parser {
                         MλMatched(__cursor.c.Value);
                         lparToken = __cursor.c.Value;
                         __cursor.c.Save();
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                        Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                         fragment = __cursor.c.CreateFragment();
                         // The inner expression gets its own fragment. If it fails, its tokens are
                         // rolled back before the reset below.
@@ -562,17 +562,17 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches CASE, one or more WHEN…THEN branches, an ELSE branch and END. In this rule, ELSE
         /// and END are both required.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseValueExpr CaseValueExpr(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseValueExpr CaseValueExpr(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             uint flags = 0U;
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token caseToken = null;
+            global::Zenletia.Parsers.Coco.Token caseToken = null;
             global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenThen whenThen = null;
             IList<global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenThen> whenThens = null;
             global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenElse whenElse = null;
             global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenElse whenElseResult = null;
-            global::Artinsoft.Parsers.Coco.Token endToken = null;
+            global::Zenletia.Parsers.Coco.Token endToken = null;
             int whenThenCount = 0;
             if (s.MλAlloc(ref __cursor)) {
                 rootIndex = __cursor.c.RootIndex;
@@ -596,7 +596,7 @@ namespace Miberia.T12Data.Script.Parser {
                         // whenThens stays null until the first branch is bound, so a null list
                         // counts as zero branches.
                         whenThenCount = (((whenThens == (null)) ? (0) : (whenThens.Count)));
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                        Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                         // Collects branches until CaseWhenThen fails. Only the failing attempt is
                         // rolled back; branches matched earlier stay committed.
                         while (true) {
@@ -669,14 +669,14 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches WHEN condition THEN value. The condition is a general Expression. The value is
         /// either a value expression or a keyword, as returned by NullOrValueExpression.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenThen CaseWhenThen(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenThen CaseWhenThen(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token whenToken = null;
+            global::Zenletia.Parsers.Coco.Token whenToken = null;
             global::Miberia.T12Data.Script.Ast.TdsExpr condition = null;
             global::Miberia.T12Data.Script.Ast.TdsExpr conditionResult = null;
-            global::Artinsoft.Parsers.Coco.Token thenToken = null;
+            global::Zenletia.Parsers.Coco.Token thenToken = null;
             global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword> value = default(global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword>);
             global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword> valueResult = default(global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword>);
             if (s.MλAlloc(ref __cursor)) {
@@ -696,7 +696,7 @@ namespace Miberia.T12Data.Script.Parser {
                         MλMatched(__cursor.c.Value);
                         whenToken = __cursor.c.Value;
                         __cursor.c.Save();
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                        Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                         fragment = __cursor.c.CreateFragment();
                         // The condition is parsed in its own fragment, so a failed condition rolls
                         // back only its own tokens before the reset.
@@ -756,11 +756,11 @@ namespace Miberia.T12Data.Script.Parser {
         /// Matches ELSE value. The value goes through the same NullOrValueExpression rule as a THEN
         /// value, so it may be a value expression or a keyword.
         /// </summary>
-        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenElse CaseWhenElse(in Fragment<global::Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<global::Artinsoft.Parsers.Coco.Token> __cursor;
-            __cursor = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        protected global::Miberia.T12Data.Script.Ast.TdsTptCaseWhenElse CaseWhenElse(in Fragment<global::Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<global::Zenletia.Parsers.Coco.Token> __cursor;
+            __cursor = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            global::Artinsoft.Parsers.Coco.Token elseToken = null;
+            global::Zenletia.Parsers.Coco.Token elseToken = null;
             global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword> value = default(global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword>);
             global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword> valueResult = default(global::Zenletia.Common.AST.Choice<global::Miberia.T12Data.Script.Ast.TdsTptValueExpression, global::Miberia.T12Data.Script.Ast.TdsKeyword>);
             if (s.MλAlloc(ref __cursor)) {
@@ -780,7 +780,7 @@ namespace Miberia.T12Data.Script.Parser {
                         MλMatched(__cursor.c.Value);
                         elseToken = __cursor.c.Value;
                         __cursor.c.Save();
-                        Fragment<global::Artinsoft.Parsers.Coco.Token> fragment;
+                        Fragment<global::Zenletia.Parsers.Coco.Token> fragment;
                         fragment = __cursor.c.CreateFragment();
                         // If no value follows ELSE, the rule fails and the ELSE token is given
                         // back through the reset below.

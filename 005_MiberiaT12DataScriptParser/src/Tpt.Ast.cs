@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools;
-using Zenletia.Parsers.Tds;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -21,42 +20,8 @@ namespace Miberia.T12Data.Script.Parser {
         SnowFlake.Common.Script.Ast.IScriptParser { 
 
         #region Constant
-        /// <summary>
-        /// The char literal converts implicitly to its UTF-16 code, so this constant holds 51.
-        /// </summary>
-        const int FailedTokenClauseLength = '3';
 
         #region Tokens Map
-        /// <summary>
-        /// Maps token kinds to operator types for ToStandardOperatorKeyword. A kind missing here
-        /// makes that method throw, so each new standard operator token needs an entry. The map is
-        /// static and shared by every parser instance, and nothing here writes to it after it is
-        /// built.
-        /// </summary>
-        static Dictionary<int, OperatorTypes> operatorTypesMap = new Dictionary<int, OperatorTypes> {
-            { Parser.Tokens._ROW, OperatorTypes.Row  },
-            { Parser.Tokens._INMOD, OperatorTypes.Inmod  },
-            { Parser.Tokens._FILTER, OperatorTypes.Filter  },
-            { Parser.Tokens._NOTIFY, OperatorTypes.Notify  },
-            { Parser.Tokens._STATLOG, OperatorTypes.Statlog  },
-            { Parser.Tokens._CONSUMER, OperatorTypes.Consumer  },
-            { Parser.Tokens._OUTLOGGER, OperatorTypes.Outlogger  },
-            { Parser.Tokens._OUTMOD, OperatorTypes.Outmod },
-            { Parser.Tokens._PRODUCER, OperatorTypes.Producer },
-            { Parser.Tokens._SCHEMA, OperatorTypes.Schema },
-            { Parser.Tokens._FASTLOAD, OperatorTypes.Fastload },
-            { Parser.Tokens._MULTILOAD, OperatorTypes.Multiload },
-            { Parser.Tokens._LOAD, OperatorTypes.Load },
-            { Parser.Tokens._UPDATE, OperatorTypes.Update },
-            { Parser.Tokens._FASTEXPORT, OperatorTypes.Fastexport },
-            { Parser.Tokens._STREAM, OperatorTypes.Stream },
-            { Parser.Tokens._BTEQIM, OperatorTypes.Bteqim },
-            { Parser.Tokens._FIRSTROW, OperatorTypes.Firstrow },
-            { Parser.Tokens._INSERT, OperatorTypes.Insert },
-            { Parser.Tokens._DELETE, OperatorTypes.Delete },
-            { Parser.Tokens._STANDALONE, OperatorTypes.Standalone },
-            { Parser.Tokens._CLI, OperatorTypes.Cli }
-        };
 
 
         #endregion
@@ -69,25 +34,25 @@ namespace Miberia.T12Data.Script.Parser {
         /// </summary>
         TdsTptDataConnector CreateTptDataConnector(Token dt, Token cp) {
             return new TdsTptDataConnector(
-                ToKeyword(dt, Keyword.data),
+                ToKeyword(dt, global::Miberia.T12Data.Script.Ast.Keyword.Data),
                 ToConsumerOrProducerKeyword(cp));
         }
         TdsTptFastloadInmod CreateTptFastloadInmod(Token fl, Token cp) {
             return new TdsTptFastloadInmod(
-                ToKeyword(fl, Keyword.fastload),
-                ToKeyword(cp, Keyword.inmod));
+                ToKeyword(fl, global::Miberia.T12Data.Script.Ast.Keyword.FastLoad),
+                ToKeyword(cp, global::Miberia.T12Data.Script.Ast.Keyword.Inmod));
         }
         
         TdsTptFastExportOutmod CreateTptFastexportOutmod(Token fl, Token cp) {
             return new TdsTptFastExportOutmod(
-                ToKeyword(fl, Keyword.fastexport),
-                ToKeyword(cp, Keyword.outmod));
+                ToKeyword(fl, global::Miberia.T12Data.Script.Ast.Keyword.FastExport),
+                ToKeyword(cp, global::Miberia.T12Data.Script.Ast.Keyword.Outmod));
         }
         
         TdsTptOsCommand CreateTptOsCommand(Token os, Token cp) {
             return new TdsTptOsCommand(
-                ToKeyword(os, Keyword.os),
-                ToKeyword(cp, Keyword.command));
+                ToKeyword(os, global::Miberia.T12Data.Script.Ast.Keyword.Os),
+                ToKeyword(cp, global::Miberia.T12Data.Script.Ast.Keyword.Command));
         }
         
         /// <summary>
@@ -99,14 +64,14 @@ namespace Miberia.T12Data.Script.Parser {
             Token cp,
             Choice<TdsTptOutputSchemaSpec,TdsTptFilterInputOutput> ch) {
             return new TdsTptMultiloadInmod(
-                ToKeyword(ml, Keyword.multiload),
-                ToKeyword(cp, Keyword.inmod),
+                ToKeyword(ml, global::Miberia.T12Data.Script.Ast.Keyword.MultiLoad),
+                ToKeyword(cp, global::Miberia.T12Data.Script.Ast.Keyword.Inmod),
                 ch);
         }
         
         TdsTptOutputSchemaSpec CreateTptOutputSchemaSpec(Token op, TdsTptSchemaSpecification ch) {
             return new TdsTptOutputSchemaSpec(
-                ToKeyword(op, Keyword.output),
+                ToKeyword(op, global::Miberia.T12Data.Script.Ast.Keyword.Output),
                 ch);
         }
 
@@ -122,17 +87,17 @@ namespace Miberia.T12Data.Script.Parser {
             Token outp,
             TdsTptSchemaSpecification ch2) {
             return new TdsTptFilterInputOutput(
-                    ToKeyword(fl, Keyword.filter),
-                    ToKeyword(inp, Keyword.input),
+                    ToKeyword(fl, global::Miberia.T12Data.Script.Ast.Keyword.Filter),
+                    ToKeyword(inp, global::Miberia.T12Data.Script.Ast.Keyword.Input),
                     ch,
-                    ToKeyword(outp, Keyword.output),
+                    ToKeyword(outp, global::Miberia.T12Data.Script.Ast.Keyword.Output),
                     ch2);
         }
 
         TdsTptUpdateStandalone CreateTptUpdateStandalone(Token up, Token stn) {
             return new TdsTptUpdateStandalone(
-                    ToKeyword(up, Keyword.update),
-                    ToKeyword(stn, Keyword.standalone));
+                    ToKeyword(up, global::Miberia.T12Data.Script.Ast.Keyword.Update),
+                    ToKeyword(stn, global::Miberia.T12Data.Script.Ast.Keyword.Standalone));
         }
 
         /// <summary>
@@ -144,7 +109,7 @@ namespace Miberia.T12Data.Script.Parser {
         }
 
         TdsTptDdl CreateTptDDL(Token tk) {
-            return new TdsTptDdl(ToKeyword(tk, Keyword.ddl));
+            return new TdsTptDdl(ToKeyword(tk, global::Miberia.T12Data.Script.Ast.Keyword.DDL));
         }
 
         /// <summary>
@@ -158,18 +123,18 @@ namespace Miberia.T12Data.Script.Parser {
         }
 
         TdsTptStandalone CreateTptStandalone(Token tk) {
-            return new TdsTptStandalone(ToKeyword(tk, Keyword.standalone));
+            return new TdsTptStandalone(ToKeyword(tk, global::Miberia.T12Data.Script.Ast.Keyword.Standalone));
         }
 
         TdsTptExternalName CreateTptExternalName(Token tk, Token nm, TdsLiteralExpr lit) {
-            return new TdsTptExternalName(ToKeyword(tk, Keyword.external),
-                ToKeyword(nm, Keyword.name),
+            return new TdsTptExternalName(ToKeyword(tk, global::Miberia.T12Data.Script.Ast.Keyword.External),
+                ToKeyword(nm, global::Miberia.T12Data.Script.Ast.Keyword.Name),
                 lit);
         }
 
 
         TdsTptSchemaSpecification CreateTptSchemaSpecification(Token tk, TdsSingleAccess lit) {
-            return new TdsTptSchemaSpecification(ToKeyword(tk, Keyword.schema),
+            return new TdsTptSchemaSpecification(ToKeyword(tk, global::Miberia.T12Data.Script.Ast.Keyword.Schema),
                 lit);
         }
         #endregion
@@ -186,7 +151,7 @@ namespace Miberia.T12Data.Script.Parser {
             // The keyword keeps the token's text as written and records its metadata, so output
             // can repeat the source spelling and position.
             if (operatorTypesMap.TryGetValue(tk.kind, out var operatorType)) { 
-                return new TdsOperatorTypesKeyword(tk.val,operatorType, CreateAtomMetadata(tk));
+                return new TdsOperatorTypesKeyword(tk.val,operatorType, ref CreateAtomMetadata(tk));
             }
 
             throw new InvalidOperationException($"Unknown OperatorTypes with kind {tk.kind}.");
@@ -200,11 +165,11 @@ namespace Miberia.T12Data.Script.Parser {
             if (tk is null) { return null; }
 
             if (tk.kind == Tokens._CONSUMER) {
-                return new TdsConsumerOrProducerKeyword(tk.val, ConsumerOrProducer.Consumer, CreateAtomMetadata(tk));
+                return new TdsConsumerOrProducerKeyword(tk.val, ConsumerOrProducer.Consumer, ref CreateAtomMetadata(tk));
             }
 
             if (tk.kind == Tokens._PRODUCER) {
-                return new TdsConsumerOrProducerKeyword(tk.val, ConsumerOrProducer.Producer, CreateAtomMetadata(tk));
+                return new TdsConsumerOrProducerKeyword(tk.val, ConsumerOrProducer.Producer, ref CreateAtomMetadata(tk));
             }
 
             throw new InvalidOperationException($"Unknown ConsumerOrProducer with kind {tk.kind}.");
@@ -218,11 +183,11 @@ namespace Miberia.T12Data.Script.Parser {
             if (tk is null) { return null; }
 
             if (tk.kind == Tokens._ATTR) {
-                return new TdsAttrOrAttributesKeyword(tk.val, AttrOrAttributes.Attribute, CreateAtomMetadata(tk));
+                return new TdsAttrOrAttributesKeyword(tk.val, AttrOrAttributes.Attr, ref CreateAtomMetadata(tk));
             }
 
             if (tk.kind == Tokens._ATTRIBUTES) {
-                return new TdsAttrOrAttributesKeyword(tk.val, AttrOrAttributes.Attributes, CreateAtomMetadata(tk));
+                return new TdsAttrOrAttributesKeyword(tk.val, AttrOrAttributes.Attributes, ref CreateAtomMetadata(tk));
             }
 
             throw new InvalidOperationException($"Unknown AttrOrAttributes with kind {tk.kind}.");
@@ -236,8 +201,8 @@ namespace Miberia.T12Data.Script.Parser {
             Token def, Token sc, TdsSingleAccess sa, TdsTptAdjustUnicode au, TdsTptDescription desc,
             TdsTptDefaultMacrocharset dmc, Choice<TdsTptSchemaElementList,TdsTptFromTableOrSelect> elems, Token sm) {
             return new TdsTptDefineSchema(
-                ToKeyword(def, Keyword.define),
-                ToKeyword(sc, Keyword.schema),
+                ToKeyword(def, global::Miberia.T12Data.Script.Ast.Keyword.Define),
+                ToKeyword(sc, global::Miberia.T12Data.Script.Ast.Keyword.Schema),
                 sa,
                 au,
                 desc,
@@ -247,16 +212,16 @@ namespace Miberia.T12Data.Script.Parser {
         }
         TdsTptAdjustUnicode CreateTptAdjustUnicode(Token ad, Token un) {
             return new TdsTptAdjustUnicode(
-                ToKeyword(ad, Keyword.adjust),
-                ToKeyword(un, Keyword.unicode));
+                ToKeyword(ad, global::Miberia.T12Data.Script.Ast.Keyword.Adjust),
+                ToKeyword(un, global::Miberia.T12Data.Script.Ast.Keyword.Unicode));
         }
 
         TdsTptDescription CreateTptDescription(Token desc, TdsLiteralExpr le) {
-            return new TdsTptDescription(ToKeyword(desc, Keyword.description), le);
+            return new TdsTptDescription(ToKeyword(desc, global::Miberia.T12Data.Script.Ast.Keyword.Description), le);
         }
 
         TdsTptDefaultMacrocharset CreateTptDefaultMacocharset(Token def, TdsCommonMacrocharset mc) {
-            return new TdsTptDefaultMacrocharset(ToKeyword(def, Keyword.@default), mc);
+            return new TdsTptDefaultMacrocharset(ToKeyword(def, global::Miberia.T12Data.Script.Ast.Keyword.Default), mc);
         }
 
         /// <summary>
@@ -287,31 +252,31 @@ namespace Miberia.T12Data.Script.Parser {
         /// The choice is between reading the schema from a table and reading it from a select.
         /// </summary>
         TdsTptFromTableOrSelect CreateTptFromTableOrSelect(Token fr, Choice<TdsTptFromTable, TdsTptFromSelect > dt ) {
-            return new TdsTptFromTableOrSelect(ToKeyword(fr, Keyword.from), dt);
+            return new TdsTptFromTableOrSelect(ToKeyword(fr, global::Miberia.T12Data.Script.Ast.Keyword.From), dt);
         }
 
 
         TdsTptFromTable CreateTptFromTable(Token tab, Token del, TdsLiteralExpr lit) {
-            return new TdsTptFromTable(ToKeyword(tab, Keyword.table), ToKeyword(del, Keyword.delimiter), lit);
+            return new TdsTptFromTable(ToKeyword(tab, global::Miberia.T12Data.Script.Ast.Keyword.Table), ToKeyword(del, global::Miberia.T12Data.Script.Ast.Keyword.Delimiter), lit);
         }
 
         TdsTptFromSelect CreateTptFromSelect(Token sel, Token del, IScriptTopLevelElement lit) {
-            return new TdsTptFromSelect(ToKeyword(sel, Keyword.select), ToKeyword(del, Keyword.delimiter), lit);
+            return new TdsTptFromSelect(ToKeyword(sel, global::Miberia.T12Data.Script.Ast.Keyword.Select), ToKeyword(del, global::Miberia.T12Data.Script.Ast.Keyword.Delimiter), lit);
         }
 
         TdsTptOfOperator CreateTptOfOperator(Token of, Token op, TdsSingleAccess sa) {
-            return new TdsTptOfOperator(ToKeyword(of, Keyword.of), ToKeyword(op, Keyword.@operator), sa);
+            return new TdsTptOfOperator(ToKeyword(of, global::Miberia.T12Data.Script.Ast.Keyword.Of), ToKeyword(op, global::Miberia.T12Data.Script.Ast.Keyword.Operator), sa);
         }
 
         TdsTptMetadata CreateTptMetadataOption(Token mt, Token lpar, TdsSingleAccess sa, Token rpar) {
-            return new TdsTptMetadata(ToKeyword(mt, Keyword.metadata),
+            return new TdsTptMetadata(ToKeyword(mt, global::Miberia.T12Data.Script.Ast.Keyword.Metadata),
                 ToPunctuator(lpar),
                 sa,
                 ToPunctuator(rpar));
         }
 
         TdsTptUsingExtension CreateTptUsingextensionOption(Token mt, Token lpar, TdsLiteralExpr sa, Token rpar) {
-            return new TdsTptUsingExtension(ToKeyword(mt, Keyword.metadata),
+            return new TdsTptUsingExtension(ToKeyword(mt, global::Miberia.T12Data.Script.Ast.Keyword.Metadata),
                 ToPunctuator(lpar),
                 sa,
                 ToPunctuator(rpar));
@@ -330,10 +295,10 @@ namespace Miberia.T12Data.Script.Parser {
         /// written back in full.
         /// </summary>
         TdsTptAsDeferred CreateTptAsDeferred(Token @as, Token def, Token by, Token name) {
-            return new TdsTptAsDeferred(ToKeyword(@as, Keyword.As),
-                ToKeyword(def, Keyword.deferred),
-                ToKeyword(by, Keyword.by),
-                ToKeyword(name, Keyword.name));
+            return new TdsTptAsDeferred(ToKeyword(@as, global::Miberia.T12Data.Script.Ast.Keyword.As),
+                ToKeyword(def, global::Miberia.T12Data.Script.Ast.Keyword.Deferred),
+                ToKeyword(by, global::Miberia.T12Data.Script.Ast.Keyword.By),
+                ToKeyword(name, global::Miberia.T12Data.Script.Ast.Keyword.Name));
 
         }
         TdsTptMetadataOrUsingExtension CreateTptMetadataOrUsingExtension(Choice<TdsTptMetadata,TdsTptUsingExtension > opt) {
@@ -359,7 +324,7 @@ namespace Miberia.T12Data.Script.Parser {
         /// chains to a further apply query spec.
         /// </summary>
         TdsTptApplyQuerySpec CreateTptApplyQuerySpecification(TdsTptViaOperator vo, TdsTptQuerySpecification stat, Token wh, TdsExpr qs, TdsTptUnionAll ua) {
-            return new TdsTptApplyQuerySpec(vo, stat, ToKeyword(wh, Keyword.where), qs, ua);
+            return new TdsTptApplyQuerySpec(vo, stat, ToKeyword(wh, global::Miberia.T12Data.Script.Ast.Keyword.Where), qs, ua);
         }
 
         /// <summary>
@@ -367,11 +332,11 @@ namespace Miberia.T12Data.Script.Parser {
         /// k - 1 nested union all nodes.
         /// </summary>
         TdsTptUnionAll CreateTptUnionAll(Token un, Token al, TdsTptApplyQuerySpec ua) {
-            return new TdsTptUnionAll(ToKeyword(un, Keyword.union), ToKeyword(al, Keyword.all), ua);
+            return new TdsTptUnionAll(ToKeyword(un, global::Miberia.T12Data.Script.Ast.Keyword.Union), ToKeyword(al, global::Miberia.T12Data.Script.Ast.Keyword.All), ua);
         }
 
         TdsTptViaOperator CreateTptViaOperator(Token un, Token al, TdsTptOperatorSpecification ua) {
-            return new TdsTptViaOperator(ToKeyword(un, Keyword.via), ToKeyword(al, Keyword.@operator), ua);
+            return new TdsTptViaOperator(ToKeyword(un, global::Miberia.T12Data.Script.Ast.Keyword.Via), ToKeyword(al, global::Miberia.T12Data.Script.Ast.Keyword.Operator), ua);
         }
 
         /// <summary>
@@ -379,7 +344,7 @@ namespace Miberia.T12Data.Script.Parser {
         /// comma-separated column sequence.
         /// </summary>
         TdsTptQuerySpecification CreateTptQuerySpecification(Token un, Choice<TdsSingleAccess,TdsTptColumnSpecificationSequence> ch, Token al, Token op,TdsTptProducerOperatorSpec ua) {
-            return new TdsTptQuerySpecification(ToKeyword(un,Keyword.select), ch, ToKeyword(al, Keyword.from),ToKeyword(op,Keyword.@operator), ua);
+            return new TdsTptQuerySpecification(ToKeyword(un,global::Miberia.T12Data.Script.Ast.Keyword.Select), ch, ToKeyword(al, global::Miberia.T12Data.Script.Ast.Keyword.From),ToKeyword(op,global::Miberia.T12Data.Script.Ast.Keyword.Operator), ua);
         }
 
         /// <summary>
@@ -394,7 +359,7 @@ namespace Miberia.T12Data.Script.Parser {
         }
 
         TdsTptValueExpressionAs CreateTptValueExpressionAs(TdsTptValueExpression un, Token al) {
-            return new TdsTptValueExpressionAs(un, ToKeyword(al,Keyword.As));
+            return new TdsTptValueExpressionAs(un, ToKeyword(al,global::Miberia.T12Data.Script.Ast.Keyword.As));
         }
 
         /// <summary>
@@ -423,7 +388,7 @@ namespace Miberia.T12Data.Script.Parser {
         /// </summary>
         TdsTptNullDatatype CreateTptNullDataType(Token nl, Token lpar, SqlDataType dt, Token rpar) {
             return new TdsTptNullDatatype(
-                ToKeyword(nl, Keyword.NULL),
+                ToKeyword(nl, global::Miberia.T12Data.Script.Ast.Keyword.Null),
                 ToPunctuator(lpar),
                 new TdsDataType(dt),
                 ToPunctuator(rpar));
@@ -451,10 +416,10 @@ namespace Miberia.T12Data.Script.Parser {
         /// </summary>
         TdsTptCaseValueExpr CreateTptCaseValueExpr(Token cs, IList<TdsTptCaseWhenThen> whenThen, TdsTptCaseWhenElse whenElse, Token nd) {
             return new TdsTptCaseValueExpr(
-                ToKeyword(cs, Keyword.CASE),
+                ToKeyword(cs, global::Miberia.T12Data.Script.Ast.Keyword.Case),
                 whenThen.ToSeq(),
                 whenElse,
-                ToKeyword(nd,Keyword.END));
+                ToKeyword(nd,global::Miberia.T12Data.Script.Ast.Keyword.End_));
         }
 
         /// <summary>
@@ -462,15 +427,15 @@ namespace Miberia.T12Data.Script.Parser {
         /// </summary>
         TdsTptCaseWhenThen CreateTptCaseWhenThen(Token tkWhen, TdsExpr expr, Token tkThen, Choice<TdsTptValueExpression,TdsKeyword> expr2) {
             return new TdsTptCaseWhenThen(
-                ToKeyword(tkWhen,Keyword.WHEN),
+                ToKeyword(tkWhen,global::Miberia.T12Data.Script.Ast.Keyword.When),
                 expr,
-                ToKeyword(tkThen, Keyword.THEN),
+                ToKeyword(tkThen, global::Miberia.T12Data.Script.Ast.Keyword.Then),
                 expr2);
         }
 
         TdsTptCaseWhenElse CreateTptCaseWhenElse(Token el, Choice<TdsTptValueExpression,TdsKeyword> expr) {
             return new TdsTptCaseWhenElse(
-                ToKeyword(el, Keyword.ELSE), expr);
+                ToKeyword(el, global::Miberia.T12Data.Script.Ast.Keyword.Else), expr);
         }
         /// <summary>
         /// Every token of the cast-to-null form is kept, and the type is wrapped as TdsDataType,
@@ -478,10 +443,10 @@ namespace Miberia.T12Data.Script.Parser {
         /// </summary>
         TdsTptCastNull CreateTptCastNull(Token cs, Token lpar, Token nl, Token @as, SqlDataType dt, Token rpar) {
             return new TdsTptCastNull(
-                ToKeyword(cs, Keyword.CAST),
+                ToKeyword(cs, global::Miberia.T12Data.Script.Ast.Keyword.Cast),
                 ToPunctuator(lpar),
-                ToKeyword(nl, Keyword.NULL),
-                ToKeyword(@as,Keyword.As),
+                ToKeyword(nl, global::Miberia.T12Data.Script.Ast.Keyword.Null),
+                ToKeyword(@as,global::Miberia.T12Data.Script.Ast.Keyword.As),
                 new TdsDataType(dt),
                 ToPunctuator(rpar));
         }

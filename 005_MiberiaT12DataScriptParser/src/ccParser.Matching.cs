@@ -1,11 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Reporters;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime.Collections;
-using Miberia.T12Data.Scanner.Tds;
 using Miberia.T12Data.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;

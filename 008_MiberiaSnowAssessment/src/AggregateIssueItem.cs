@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Miberia.Assessment.AssessmentMode.Extensions;
 using Miberia.Common.Utils;
 using Miberia.Snow.Issues;
 

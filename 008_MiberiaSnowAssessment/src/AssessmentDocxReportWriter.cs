@@ -9,7 +9,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Reporter.Interfaces;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;
 using Miberia.Snow.Assessment.Interfaces;
-using Miberia.Snow.Assessment.Utils.OpenXmlExtensors;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Microsoft.Extensions.Logging;
@@ -43,7 +42,7 @@ namespace Miberia.Snow.Assessment
         [ImportingConstructor]
         public AssessmentDocxReportWriter(
             IAssessmentConfigurationProvider configurationProvider,
-            AssessmentMode.AssessmentSetup setup,
+            Miberia.Assessment.AssessmentMode.AssessmentSetup setup,
             IAssessmentWriterModel writerModel,
             IEwiProcessor ewiProcessor,
             IEwiFormatter ewiFormatter,

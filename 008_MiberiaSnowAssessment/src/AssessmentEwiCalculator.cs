@@ -97,13 +97,13 @@ namespace Miberia.Snow.Assessment
 
         [AssessmentField]
         public int OverallProcedureTotalOtherEWIs => CountOtherEwisForCodeUnitTypes(
-            ElementKind.Method.GetFriendlyName(),
-            ElementKind.Proc.GetFriendlyName());
+            "METHOD",
+            "PROC");
 
         [AssessmentField]
         public int OverallFunctionTotalOtherEWIs => CountOtherEwisForCodeUnitTypes(
-            ElementKind.Function.GetFriendlyName(),
-            ElementKind.Functions.GetFriendlyName());
+            "FUNCTION",
+            "FUNCTIONS");
 
         [AssessmentField("TotalParsingErrors")]
         public int GetTotalParsingErrors(IAssessmentSummary summary)

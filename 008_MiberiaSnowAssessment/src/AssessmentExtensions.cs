@@ -99,7 +99,7 @@ public static class AssessmentExtensions
     public static bool IsKnownTopLevelCodeUnit(this IDetailedConversionEntry detailedConversionEntry)
     {
         // Units typed as the From element kind are excluded, compared without case.
-        return !detailedConversionEntry.GetCodeUnitType().Equals(ElementKind.From.GetFriendlyName(), StringComparison.OrdinalIgnoreCase);
+        return !detailedConversionEntry.GetCodeUnitType().Equals("FROM", StringComparison.OrdinalIgnoreCase);
     }
 
     public static IEnumerable<IDetailedConversionEntry> GetKnownTopLevelCodeUnits(this IAssessmentModeModel model)

@@ -13,6 +13,14 @@ public class AssessmentFieldAttribute(string? key = null, string value = "")
 
     public string Value { get; set; } = value;
 
+    // Named arguments the calculators set on their fields (AssessmentOverallCalculator): the field's
+    // position and label in the report, and the format of its value.
+    public int DisplayOrder { get; set; }
+
+    public string? DisplayName { get; set; }
+
+    public string? FormatString { get; set; }
+
     public override bool Equals([NotNullWhen(true)] object? obj)
         => obj is AssessmentFieldAttribute a &&
            Key != null &&

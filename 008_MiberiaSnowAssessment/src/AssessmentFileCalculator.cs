@@ -78,12 +78,12 @@ public class AssessmentFileCalculator : AssessmentCalculator, IAssessmentFileCal
     public int ScriptFileCount => scriptFileCount;
 
     [AssessmentField]
-    public double ScriptFilesConversionRate => conversionRateCalculator.GetConversionRate(scriptFileCount, scriptGeneratedFiles);
+    public double ScriptFilesConversionRate => conversionRateCalculator.GetConversionRate(scriptFileCount, scriptGeneratedFiles, nameof(ScriptFilesConversionRate));
 
     [AssessmentField]
-    public double ScriptFilesNotGeneratedPercentage => conversionRateCalculator.GetConversionRate(scriptFileCount, scriptFilesNotGenerated);
+    public double ScriptFilesNotGeneratedPercentage => conversionRateCalculator.GetConversionRate(scriptFileCount, scriptFilesNotGenerated, nameof(ScriptFilesNotGeneratedPercentage));
     [AssessmentField]
-    public double ScriptLocConversionRate => conversionRateCalculator.GetConversionRate(scriptTotalLines, scriptSuccessLines);
+    public double ScriptLocConversionRate => conversionRateCalculator.GetConversionRate(scriptTotalLines, scriptSuccessLines, nameof(ScriptLocConversionRate));
 
     [AssessmentField]
     public double ScriptPartialLocConversionRate => conversionRateCalculator.Round(TotalConversionRate - ScriptLocConversionRate);

@@ -4,8 +4,6 @@ using Zenletia.Common.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment.Interfaces;
-using Miberia.Snow.AssessmentModel.Interfaces;
-using Miberia.Snow.Common.Contracts.AssessmentModel.Interfaces;
 using System.ComponentModel.Composition;
 
 [Export(typeof(IAssessmentCalculator))]

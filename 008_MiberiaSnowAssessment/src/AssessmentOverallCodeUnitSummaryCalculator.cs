@@ -3,9 +3,7 @@ namespace Miberia.Snow.Assessment;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Common.Contracts.AssessmentModel.Enums;
-using Miberia.Snow.Assessment.AssessmentMode.Factories;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;
-using Miberia.Snow.AssessmentModel.Interfaces;
 using System.ComponentModel.Composition;
 
 [Export(typeof(IAssessmentCalculator))]
@@ -43,14 +41,14 @@ public class AssessmentOverallCodeUnitSummaryCalculator : AssessmentCalculator, 
 
             // Only successful entries count as converted; when none is present the converted count
             // is 0. The cast assumes successful entries are character-conversion entries.
-            int convertedOccurrences = codeUnitSummary.ConversionSummaryEntries.TryGetValue(ConversionResult.Successful, out ConversionSummaryEntry entry) ? ((CharacterConversionSummaryEntry)entry).Occurrences : 0;
+            int convertedOccurrences = codeUnitSummary.ConversionSummaryEntries.TryGetValue(ConversionResult.Success, out ConversionSummaryEntry entry) ? ((CharacterConversionSummaryEntry)entry).Occurrences : 0;
             var conversionRate = this.percentageCalculator.GetRate(codeUnitSummary.TotalOccurrences, convertedOccurrences);
             var uniqueLoCConversionRate = this.percentageCalculator.GetRate(codeUnitSummary.LineConversionRate);
 
             // Category and unit name come from the first details entry only, while the message
             // counts below sum over all entries.
             var additionalDetails = codeUnitSummary.AdditionalDetails.FirstOrDefault();
-            var codeUnitCategory = GetValueFromAdditionalDetails(additionalDetails, nameof(TopLevelCodeUnitRow.CodeUnitCategory));
+            var codeUnitCategory = GetValueFromAdditionalDetails(additionalDetails, "CodeUnitCategory");
             var codeUnit = GetValueFromAdditionalDetails(additionalDetails, nameof(TopLevelCodeUnitRow.CodeUnit));
 
             var (totalParsingEwis, totalOtherEwis) = AggregateAdditionalDetailsInformation(codeUnitSummary.AdditionalDetails);
@@ -78,7 +76,7 @@ public class AssessmentOverallCodeUnitSummaryCalculator : AssessmentCalculator, 
         => model.GetObjectSummaryByCriteria(c => CodeUnitSummaryKeyFactory
             .CreateKey(
                 GetValueFromAdditionalDetails(c.AdditionalDetails, nameof(TopLevelCodeUnitRow.CodeUnit)),
-                GetValueFromAdditionalDetails(c.AdditionalDetails, nameof(TopLevelCodeUnitRow.CodeUnitCategory)),
+                GetValueFromAdditionalDetails(c.AdditionalDetails, "CodeUnitCategory"),
                 GetValueFromAdditionalDetails(c.AdditionalDetails, "NestingLevel")));
 
     private string GetValueFromAdditionalDetails(AdditionalDetails additionalDetails, string key)

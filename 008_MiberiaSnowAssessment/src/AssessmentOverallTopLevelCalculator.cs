@@ -364,7 +364,7 @@ public class AssessmentOverallTopLevelCalculator : AssessmentCalculator, IAssess
     private void SummarizeTopLevelInformation(SnowTopLevelObjectSummary summary, TopLevelObjectField field, Func<SnowTopLevelObjectSummary, double> predicate)
     {
         var total = (summary.TopLevelType, field);
-        var classification = (summary.TopLevelType, summary.FileKind, field);
+        var classification = (summary.TopLevelType, field, summary.FileKind);
         var value = predicate(summary);
         this.overall.AddOrUpdate(
             total,
@@ -405,7 +405,7 @@ public class AssessmentOverallTopLevelCalculator : AssessmentCalculator, IAssess
             var classification = objectSummary.GetFileKind();
             // The type is non-null here because both branches that reach this line set it through
             // an out parameter; the continue skips summaries matching neither.
-            yield return new(type!.Value, classification, category.Value, objectSummary.TotalLineCount, objectSummary, conversionErrors);
+            yield return new(type, classification, category.Value, objectSummary.TotalLineCount, objectSummary, conversionErrors);
         }
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Common.AssessmentModel.Interfaces;
 using Miberia.Common.Utils;
 
 namespace Miberia.Snow.Assessment;

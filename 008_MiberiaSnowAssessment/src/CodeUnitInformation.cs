@@ -1,6 +1,7 @@
 using System.Globalization;
 
 using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
@@ -197,6 +198,23 @@ public class CodeUnitInformation : ISqlCodeUnitInformationBuilder
     /// Builds the report record. The values are strings, and SizeEffort uses the invariant culture
     /// so the decimal mark does not change with locale.
     /// </summary>
+    /// <summary>
+    /// Records what the code unit became once converted: the kind of the converted node (its element kind, e.g.
+    /// CreateProcedure) and its name. (Added for 125's CodeUnitStateHandler, which calls it when a code unit is left.)
+    /// </summary>
+    public void UpdateCodeUnitInformation(ICompound result, ISnowReportContext ctx)
+    {
+        if (result is ISqlCodeUnit convertedUnit)
+        {
+            SnowflakeCodeUnit = convertedUnit.GetElementKind().ToString();
+        }
+
+        if ((result as ISqlNamedElement)?.GetName()?.GetName(NameFormat.SimpleQualified) is { Length: > 0 } convertedName)
+        {
+            SnowflakeBaseName = convertedName;
+        }
+    }
+
     public AdditionalDetails GenerateAdditionalDetails()
     {
         var node = new AdditionalDetails();
@@ -337,11 +355,21 @@ public class CodeUnitInformation : ISqlCodeUnitInformationBuilder
     /// </summary>
     private bool TryGetAboveCommentLocation(ICompound node, AstLocatorToken locatorToken, out int lineNumber)
     {
-        if (node.GetStart().HasComments &&
-            node.GetStart().GetComments(out var commentsAbove, out _, out _, out _) &&
-            commentsAbove != null &&
+        // The framework of this version hands the comment lists out without a result and locates
+        // a node through a Location it fills (valid once a position was found).
+        Sequence<IComment> commentsAbove = null;
+        Location location = null;
+        if (node.GetStart().HasComments)
+        {
+            node.GetStart().GetComments(out commentsAbove, out _, out _, out _);
+        }
+        if (commentsAbove != null &&
             !commentsAbove.IsEmpty &&
-            ((ILocatable)commentsAbove[0]).GetLocation(locatorToken, out var location))
+            commentsAbove[0] is ILocatable locatable)
+        {
+            locatable.GetLocation(locatorToken, ref location);
+        }
+        if (location is { IsValid: true })
         {
             lineNumber = location.Line;
             return true;

@@ -1,4 +1,5 @@
 using Zenletia.Common.AST;
+using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment.Decorations;
@@ -61,7 +62,7 @@ public class CodeUnitInformationResolver(IObjectDefinition objectDefinition) : I
 
         return node is ISqlCodeUnit codeUnit
             ? codeUnit.GetElementKind().GetFriendlyName()
-            : ElementKind.Root.GetFriendlyName();
+            : "ROOT";
     }
 
     public string GetCodeUnitName(ICompound node, ISnowReportContext ctx)

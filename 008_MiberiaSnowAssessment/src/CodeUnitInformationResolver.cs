@@ -3,19 +3,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 
 namespace Miberia.Snow.Assessment;
 
-public interface ISqlCodeUnitInformationBuilder : ISqlCodeUnitInformation
-{
-    /// <summary>
-    /// Add an <code>IssueName</code> object to track the issue.
-    /// </summary>
-    void AddEwi(Issues.IssueName issue);
-
-    /// <summary>
-    /// Add / track UDFs used in the code unit.
-    /// </summary>
-    void AddUdf(string udf);
-}
-
 public interface ICodeUnitInformationResolver
 {
     /// <summary>

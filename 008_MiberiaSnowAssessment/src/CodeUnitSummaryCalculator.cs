@@ -1,4 +1,3 @@
-using Miberia.Assessment.AssessmentMode.Calculators.Field;
 using Miberia.Assessment.AssessmentMode.Storage;
 
 namespace Miberia.Snow.Assessment;

@@ -218,7 +218,7 @@ public class DependencyGraph : IDependencyGraph, IAssessmentComponent
     /// Returns every edge of the graph, read from the edge store when one
     /// is attached.
     /// </summary>
-    public IReadOnlyList<(string Caller, CodeUnitLineageInfo Referenced)> GetEdges()
+    public IReadOnlyList<(string From, CodeUnitLineageInfo To)> GetEdges()
     {
         // Without a store, edges come from memory in no fixed order. With a store, they come back
         // in insertion order.

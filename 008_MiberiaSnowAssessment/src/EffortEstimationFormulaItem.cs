@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Miberia.Assessment.AssessmentMode.Extensions;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Utils;
 

@@ -8,7 +8,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.AssessmentModel.Models;
-using Miberia.Common.EFTasks;
 using Miberia.Common.Events;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Assessment.Decorations;
@@ -18,13 +17,9 @@ using Snowflake.SnowConvert.Testbed.Contracts;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.EFTasks.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.Utils;
-using Miberia.Common.Utils.ApplicationCore;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Issues.Services;
-using Miberia.Snow.Transformations;
 using SelveDor.Lineage;
 using ConcurrentCollections;
 
@@ -406,7 +401,7 @@ public class EwiProcessor : AssessmentCalculator, IEwiProcessor
             // culture-sensitive and case-sensitive.
             if (notification.Code.StartsWith(SSCPrefix))
             {
-                var ewi = new EwiInfo.Builder(notification).BuildAsEwiInfo();
+                var ewi = new EwiInfo.Builder(notification.Code, (notification.Line ?? 0).ToString(), (notification.Column ?? 0).ToString(), notification.Args).BuildAsEwiInfo();
 
                 // EWIs from ephemeral SQL fragments are dropped so they do not appear in counts or
                 // reports.

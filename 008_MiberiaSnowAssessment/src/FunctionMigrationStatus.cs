@@ -8,5 +8,7 @@ public enum FunctionMigrationStatus
     Direct,
     Pending,
     Transformation,
-    PendingSPCall
+    PendingSPCall,
+    // What a node that was never tagged reads back as (AssessmentDecorations.GetMigrationStatus).
+    Unknown
 }

@@ -1,4 +1,3 @@
-using Miberia.Assessment.AssessmentMode.Calculators;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Miberia.Assessment.AssessmentMode.Calculators;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Utils;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;

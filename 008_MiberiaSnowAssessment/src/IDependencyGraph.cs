@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 using System.Linq;
 
 using Miberia.Assessment.AssessmentMode.Storage;
-using Miberia.Snow.Assessment.AssessmentMode.Graphs.Dependencies;
 
 namespace Miberia.Snow.Assessment;
 

@@ -4,7 +4,6 @@ using System.Globalization;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.ReportFields;
 
 namespace Miberia.Snow.Assessment;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Issues.ReportFields;
 
 namespace Miberia.Snow.Assessment;
 

@@ -1,4 +1,3 @@
-using Zenletia.Common.Diagnostics;
 
 namespace Miberia.Snow.Assessment;
 

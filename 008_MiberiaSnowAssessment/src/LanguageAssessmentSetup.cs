@@ -7,7 +7,6 @@ using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.TopLevelObjects;
-using Miberia.Snow.TopLevelObjects.DataDefinition;
 
 namespace Miberia.Snow.Assessment;
 
@@ -94,7 +93,7 @@ public abstract class LanguageAssessmentSetup : ILanguageAssessmentSetup
     /// <summary>
     /// Method to determine how the different elements entries are related to lines of the script
     /// </summary>
-    public virtual ElementsEntryKeyParts ElementsEntriesKeyParts => ElementsEntryKeyParts.FileName | ElementsEntryKeyParts.FirstLine | ElementsEntryKeyParts.ConversionStatus;
+    public virtual ElementsEntryKeyParts ElementsEntriesKeyParts => ElementsEntryKeyParts.FileId | ElementsEntryKeyParts.GrammarElement;
 
     /// <summary>
     /// Creates a new instance of the language configuration to build the node name filters
@@ -125,7 +124,7 @@ public abstract class LanguageAssessmentSetup : ILanguageAssessmentSetup
     public HashSet<string> GetRelevantTypeNames(ElementsCategorizerTypes categorizerType)
         => categorizerType switch
         {
-            ElementsCategorizerTypes.Name => GetAstsWithAttributeUniverse(),
+            ElementsCategorizerTypes.Attributes => GetAstsWithAttributeUniverse(),
             _ => GetFilteredNodeNameUniverse()
         };
 

@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Globalization;
-using Miberia.Assessment.AssessmentMode.Calculators;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment.Readme;
-using Miberia.Snow.Issues.ReportFields;
 
 namespace Miberia.Snow.Assessment;
 

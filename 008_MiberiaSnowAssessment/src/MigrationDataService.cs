@@ -121,7 +121,7 @@ public class MigrationDataService: IMigrationDataService
         AppVersion = appVersion;
         // SnowScript is true only for the Snowscript target; every other procedure language leaves
         // it false.
-        SnowScript = pLTargetLanguage == TargetLanguages.Snowscript;
+        SnowScript = pLTargetLanguage == TargetLanguages.SnowScript;
         LicenseData = licenseData;
         PartitionKey = partitionKey;
         this.workloadName = workloadName;
@@ -394,16 +394,16 @@ public class MigrationDataService: IMigrationDataService
         }
         if (MidwayReSync)
         {
-            return EngineWorkFlow.MidwayReSync;
+            return EngineWorkFlow.MidwayResync;
         }
         if (ReSync)
         {
-            return EngineWorkFlow.ReSync;
+            return EngineWorkFlow.Resync;
         }
         if (OverwriteWorkingDirectory)
         {
-            return EngineWorkFlow.OverwriteWorkingDirectory;
+            return EngineWorkFlow.OverrideConversion;
         }
-        return EngineWorkFlow.Normal;
+        return EngineWorkFlow.RegularConversion;
     }
 }

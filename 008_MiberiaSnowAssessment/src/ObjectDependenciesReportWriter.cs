@@ -1,3 +1,5 @@
+using Miberia.Common.Utils.CsvUtils;
+
 namespace Miberia.Snow.Assessment;
 
 /// <summary>

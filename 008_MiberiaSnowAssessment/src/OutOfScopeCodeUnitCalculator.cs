@@ -52,10 +52,10 @@ public class OutOfScopeCodeUnitCalculator : AssessmentCalculator, IOutOfScopeCod
     public void AddOutOfScopeLinesOfCode(ICompound node, AstLocatorToken? locatorToken)
     {
         // A node without a locator adds nothing to either total.
-        if (!locatorToken.HasValue)
+        if (locatorToken is null)
             return;
 
-        var locator = locatorToken.Value;
+        var locator = locatorToken;
 
         var linesOfCodeIncludingComments = locationService.GetLinesOfCodeNumber(node, locator, true);
 

@@ -14,13 +14,13 @@ public class RankedObjectItem: IReportField
 {
     public string Id { get; init; } = string.Empty;
     [JsonIgnore]
-    [Relevance(relevance: 1, shouldReduceScore: false)]
+    [Relevance(relevance: 1, shouldDecreaseScore: false)]
     public double ObjectTypeScore { get; init; }
     [JsonIgnore]
-    [Relevance(relevance: 2, shouldReduceScore: false)]
+    [Relevance(relevance: 2, shouldDecreaseScore: false)]
     public double LinesScore { get; init; }
     [JsonIgnore]
-    [Relevance(relevance: 3, shouldReduceScore: true)]
+    [Relevance(relevance: 3, shouldDecreaseScore: true)]
     public double EffortScore { get; init; }
 
     public bool CanBeShown => true;
@@ -57,7 +57,7 @@ public class RankedObjectItem: IReportField
     /// <summary>
     /// Counted once across the whole type and shared by all instances.
     /// </summary>
-    private static int CriteriaNumber => (m_criteriaNumber ??= AssessmentExtensions.GetRelevantObjectProperties(typeof(RankedObjectItem)).Count()).Value;
+    private static int CriteriaNumber => (m_criteriaNumber ??= AssessmentExtensions.GetRelevantObjectProperties(typeof(RankedObjectItem)).Count());
     private static double HighestPossibleScore
     {
         get
@@ -69,7 +69,7 @@ public class RankedObjectItem: IReportField
                 // for ones that subtract.
                 double value = GetWeight(relevance.Relevance) * (relevance.ShouldDecreaseScore ? 1 : 100);
                 return relevance.ShouldDecreaseScore ? total - value : total + value;
-            })).Value;
+            }));
         }
     }
     private static int? m_criteriaNumber = null;

@@ -1,5 +1,6 @@
 using CsvHelper.Configuration.Attributes;
 using SelveDor.Lineage;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.Assessment;
 

@@ -1,24 +1,17 @@
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using Miberia.AnsiSql.AST.Statements.Unit;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Common.AssessmentModel.MidWay;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Snow.Assessment.Builders;
 using Miberia.Snow.Assessment.Idempotent;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Snow.Assessment.MidwayMapping;
 using Miberia.Snow.Assessment.Providers;
-using Miberia.Snow.Assessment.Report;
 using Miberia.Snow.Assessment.Resolvers;
 using Miberia.Snow.Assessment.Signatures;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TopLevelObjects.Interface;
-using Snowflake.SnowConvert.AssessmentModel.Common;
-using Snowflake.SnowConvert.AssessmentModel.Units;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 using System;
 using System.Collections.Concurrent;
@@ -156,7 +149,7 @@ public class RegistryConversion : IRegistryStrategy
     public bool IsApplicable()
     {
         var workflow = migrationDataService.EngineWorkFlow;
-        return workflow == EngineWorkFlow.Assessment || workflow == EngineWorkFlow.E2E;
+        return workflow == EngineWorkFlow.ParseAndAssess || workflow == EngineWorkFlow.RegularConversion;
     }
 
     public void Execute()
@@ -404,8 +397,8 @@ public class RegistryConversion : IRegistryStrategy
                 resolver,
                 outCursorTypeCollector,
                 migrationDataService.SourceLanguage,
-                topLevel: topLevel,
-                sourceDatabaseBindable: sourceDatabaseBindable.Value);
+                TopLevelReport: topLevel,
+                SourceDatabaseBindable: sourceDatabaseBindable.Value);
 
             var convertedRelativePath = GetConvertedRelativePath(item);
             var convertedFilePath = workingDirFolderName != null
@@ -416,7 +409,7 @@ public class RegistryConversion : IRegistryStrategy
             // throws and the item is skipped through the catch below.
             var providerKind = Enum.Parse<CodeUnitBuilderProviderKind>(item.Kind.ToString());
             var provider = builderResolver.Resolve(providerKind);
-            var codeUnit = provider.BuildForTarget(context, convertedFilePath, persistForFile: true);
+            var codeUnit = provider.BuildForTarget(context, convertedFilePath, includeSource: true);
 
             if (!string.IsNullOrEmpty(item.FilePath))
             {
@@ -878,7 +871,7 @@ public class RegistryConversion : IRegistryStrategy
         // Yields the items selected by the where-filter that are new or pending; already registered
         // items that are not yielded are tracked as unchanged.
         IEnumerable<ICodeUnitItem> allItems = objectsCalculator.Items
-            .Concat(scriptsCalculator.ScriptItems.Values)
+            .Concat<ICodeUnitItem>(scriptsCalculator.ScriptItems.Values)
             .Concat(queryCalculator.QueryItems.Values)
             .Concat(parameterizedReferenceCalculator.Items)
             .Concat(packageMemberCalculator.Items);

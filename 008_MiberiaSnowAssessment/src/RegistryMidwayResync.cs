@@ -53,7 +53,7 @@ namespace Miberia.Snow.Assessment
       0;
 
     public bool IsApplicable() =>
-      migrationDataService.EngineWorkFlow == EngineWorkFlow.Midway;
+      migrationDataService.EngineWorkFlow == EngineWorkFlow.MidwayResync;
 
     public void Execute()
     {

@@ -1290,13 +1290,13 @@ public sealed class RegistryOperations : IDisposable
 
     private static readonly HashSet<string> RelationAccessRelationTypes = new(StringComparer.OrdinalIgnoreCase)
     {
-        RelationKind.TableUsage.GetFriendlyName(),
-        RelationKind.ViewUsage.GetFriendlyName(),
+        "TABLE USAGE",
+        "VIEW USAGE",
         RelationKind.Call.GetFriendlyName(),
-        RelationKind.TableWrite.GetFriendlyName(),
-        RelationKind.SelectInto.GetFriendlyName(),
+        "TABLE WRITE",
+        "SELECT INTO",
         RelationKind.Merge.GetFriendlyName(),
-        RelationKind.DropTable.GetFriendlyName(),
+        "DROP TABLE",
     };
 
     private sealed record PackageParentInfo(string Database, string Schema, string PackageName);

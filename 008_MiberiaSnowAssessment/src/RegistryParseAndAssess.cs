@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment.Providers;
 using Miberia.Snow.Assessment.Resolvers;
-using Miberia.Snow.Configuration.Interfaces;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.CodeUnitRegistry;
@@ -121,7 +120,7 @@ public class RegistryParseAndAssess : IRegistryStrategy
             // thread-safe bag and their order is not preserved.
             Parallel.ForEach(
                 objectsInfo.Items
-                    .Concat(scriptsInfo.ScriptItems.Values)
+                    .Concat<ICodeUnitItem>(scriptsInfo.ScriptItems.Values)
                     .Concat(queryInfo.QueryItems.Values)
                     .Concat(parameterizedReferenceCalculator.Items)
                     .Concat(packageMemberCalculator.Items),
@@ -171,10 +170,8 @@ public class RegistryParseAndAssess : IRegistryStrategy
             var ctx = new CodeUnitBuildContext(
                 Item: item,
                 Resolver: resolver,
-                SymbolTable: null,
-                SourceLanguage: migrationDataService.SourceLanguage,
-                Connection: null,
-                Options: null);
+                CursorTypeCollector: null,
+                SourceLanguage: migrationDataService.SourceLanguage);
 
             // The item kind is mapped to the builder kind by enum name, so both enums must keep
             // matching member names or Enum.Parse throws, and that item is then skipped.

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment.Providers;
 using Miberia.Snow.Assessment.Resolvers;
 using Miberia.Snow.Assessment.Signatures;
-using Miberia.Snow.Configuration.Interfaces;
 using Miberia.Snow.Constants;
 using Snowflake.SnowConvert.CodeUnitRegistry;
 
@@ -57,7 +56,7 @@ public class RegistryResync : IRegistryStrategy
 
     private string ResyncChangesPath => migrationDataService.ResyncChangesPath;
 
-    public bool IsApplicable() => migrationDataService.EngineWorkFlow == EngineWorkFlow.ReSync;
+    public bool IsApplicable() => migrationDataService.EngineWorkFlow == EngineWorkFlow.Resync;
 
     public void Execute()
     {

@@ -288,7 +288,7 @@ internal sealed class RegistryResyncOperations : IDisposable
         var convertedFilePath = RegistryPath.Combine(projectFolder, sqlItem.FilePath);
         var buildContext = new CodeUnitBuildContext(sqlItem, resolver, null, sourceLanguage);
         var newCodeUnit = builderResolver.Resolve(CodeUnitBuilderProviderKind.DatabaseObject)
-            .BuildForTarget(buildContext, convertedFilePath, isMissing: false);
+            .BuildForTarget(buildContext, convertedFilePath);
 
         var cacheKey = GetCacheKey(convertedFilePath);
         // The id is assigned after Create so the cached unit can be used for later updates without

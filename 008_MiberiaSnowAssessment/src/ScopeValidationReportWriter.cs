@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Globalization;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Assessment.AssessmentMode.Model.DynamicTableModels;
 using Miberia.Assessment.AssessmentMode.Reporter.Interfaces;
 using CsvHelper;
 using CsvHelper.Configuration;

@@ -7,7 +7,6 @@ namespace Miberia.Snow.Assessment
     using System.Collections.Generic;
     using Microsoft.Extensions.Logging;
     using Miberia.Common.Utils.Progress;
-    using Miberia.Common.Utils.FileIO;
     using Miberia.Assessment.AssessmentMode.Reporter;
     using Miberia.Snow.Common;
     
@@ -36,13 +35,13 @@ namespace Miberia.Snow.Assessment
         [ImportingConstructor]
         public SnowReportGenerationListener(
             [ImportMany] IEnumerable<IDataRecipient> dataRecipients,
-            [Import(AllowDefault = true, ContractName = "Writer")] ISingleProgressDescriptor? progressDescriptor,
+            [Import("Writer", AllowDefault = true)] ISingleProgressDescriptor? progressDescriptor,
             IAssessmentConfigurationProvider configurationProvider,
             IAssessmentWriterModel model,
             IConversionRateModeSelector conversionRateModeSelector,
             IUntraceableAstHandler untraceableAstHandler,
             ILogger? logger,
-            [Import(AllowDefault = true, ContractName = "IsLightWeightVersion")]
+            [Import("IsLightWeightVersion", AllowDefault = true)]
             bool isLightWeightVersion = false)
         {
             // Fails composition when the provider or its configuration is null, even though the

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Miberia.Snow.Assessment.Extensions;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Common.Contracts;
 using Miberia.Snow.Assessment.MidwayMapping;

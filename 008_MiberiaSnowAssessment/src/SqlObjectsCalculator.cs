@@ -63,7 +63,7 @@ namespace Miberia.Snow.Assessment
             // a repository row appears once.
             return repository.EnumerateDistinct()
                 .Select(Hydrate)
-                .Union(udfsInventory.GetUsedUdfs(includeExternalFunctions: true))
+                .Union(udfsInventory.GetUsedUdfs())
                 .Union(generatedViewsInventory.GeneratedViews);
         }
 

@@ -13,10 +13,9 @@ public static class TargetLanguagesExtensions
 	/// <param name="targetLanguage">The target language</param>
 	public static TargetFormat? ToTargetFormat(this TargetLanguages targetLanguage) => targetLanguage switch
 	{
-		TargetLanguages.SqlServerTransactSql => TargetFormat.SqlServer,
-		TargetLanguages.OracleSql => TargetFormat.Oracle,
-		TargetLanguages.PlpgSql => TargetFormat.Postgres,
-		TargetLanguages.SnowConvertScript => TargetFormat.Snowscript,
+		// TargetLanguages of this version has no SQL Server, Oracle or PL/pgSQL script targets (their
+		// arms mapped them to SqlServer, Oracle and Postgres); its SnowScript is the Snowscript target.
+		TargetLanguages.SnowScript => TargetFormat.Snowscript,
 		_ => default
 	};
 }

@@ -106,7 +106,7 @@ public class TopNObjectsFilter : AssessmentDynamicCalculator, ITopNObjectsFilter
     /// </summary>
     private IEnumerable<RankedObjectItem> GetTopLevelObjectsData() =>
         assessmentModeModel.GetTopLevelObjects(ObjectDefinition.ShouldShowConversionEntry)
-            .Where(item => item.ConversionResult != ConversionResult.ParsingError
+            .Where(item => item.ConversionResult != ConversionResult.Failed
                            && item.ParsingErrors == 0
                            && item.GetObjectId() != "N/A")
             .Select(conversionEntry => new { conversionEntry, lineStart = conversionEntry.GetObjectStartLine() })

@@ -20,7 +20,7 @@ public class TrialModeReportWriter : SnowCustomReportWriter<RankedObjectItem>
         IAssessmentWriterModel writerModel,
         ILogger logger,
         [Import("TrialModeEnabled", AllowDefault = true)] bool trialModeEnabled
-    ) : base(configurationProvider, setup, writerModel, writers: null, logger)
+    ) : base(configurationProvider, setup, writerModel, tableRecordConverter: null, logger)
     {
         // The import allows a default, so when no "TrialModeEnabled" value is exported the flag is
         // false and the report is skipped.

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
-using static Miberia.AnsiSql.AST.AnsiSqlNodeFactory;
 
 namespace SelveDor.Lineage
 {

@@ -3,9 +3,8 @@ using System.IO;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using static Miberia.AnsiSql.AST.AnsiSqlNodeFactory;
+using Miberia.AnsiSql.SymbolTable.Extensions;
 using Snowflake.Etl.AST;
-using static Snowflake.Sql.Constants.SnowflakeElementKind;
 
 namespace SelveDor.Lineage
 {
@@ -65,9 +64,9 @@ namespace SelveDor.Lineage
 			string isEmbeddedSqlFragment = null;
 			// An ETL fragment does not open a new fragment caller when one is already current,
 			// which keeps nested fragments under the outer caller.
-			if (IsEtlProcess(node) || (IsEmbeddedEtlSqlFragment(ctx, out isEmbeddedSqlFragment) && ctx.Tracker.CurrentCallerObjectType != ElementKind.Snowflake_SqlParameterFragment))
+			if (IsEtlProcess(node) || (IsEmbeddedEtlSqlFragment(ctx, out isEmbeddedSqlFragment) && ctx.Tracker.CurrentCallerObjectType != ElementKind.EtlProcess))
 			{
-				var startCallerElement = new CallerElement(ElementKind.Snowflake_SqlParameterFragment);
+				var startCallerElement = new CallerElement(ElementKind.EtlProcess);
 				// Name fallback order is the embedded fragment text, then the node name, then the
 				// file-based process name.
 				ctx.Tracker.Setup([null, null, isEmbeddedSqlFragment ?? name?.GetName() ?? GetProcessName(ctx)], startCallerElement, !ctx.Tracker.IsCurrentAtTop());
@@ -168,7 +167,7 @@ namespace SelveDor.Lineage
 
 			// An index is named under its table: for the table name "db.s.t" and the index "i",
 			// the last part becomes "t.i".
-			if (node is SqlCreateIndex createIndex && createIndex.GetNameScopeTable() is {} idxParentTable && config.GetObjectNames(idxParentTable, defaultDatabase, defaultSchema, withSchemaLevelSupport: false) is var idxParentTableNames)
+			if (node is SqlCreateIndex createIndex && createIndex.GetNameScopeTable() is {} idxParentTable && config.GetObjectNames(idxParentTable, defaultDatabase, defaultSchema) is var idxParentTableNames)
 			{
 				idxParentTableNames[^1] += $".{defNames[^1]}"; //Create a name for the index based on the table name
 				return idxParentTableNames;
@@ -186,7 +185,7 @@ namespace SelveDor.Lineage
 
 		private bool IsEtlProcess(TNode node)
 		{
-			return node.GetElementKind() == ElementKind.Snowflake_SqlParameterFragment &&
+			return node.GetElementKind() == ElementKind.EtlProcess &&
 			       !string.IsNullOrWhiteSpace(EtlReplatformPath);
 		}
 

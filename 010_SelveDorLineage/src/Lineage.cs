@@ -5,10 +5,8 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.EFTasks;
 using Miberia.Common.Tasks;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.Workspace;
 using Microsoft.Extensions.Logging;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
@@ -80,7 +78,7 @@ namespace SelveDor.Lineage
             ctx.EnableParentTracking();
             // Collectors run in sibling order, which lets USE statements set the scope seen by
             // later statements.
-            transformationVisitors.GetCollector<LineageContext>("Lineage", Traversal.PreviousToNextSibling).Execute(builder, ctx);
+            transformationVisitors.GetCollector<LineageContext>("Lineage", Traversal.PreOrder).Execute(builder, ctx);
 
             return Task.FromResult<RepositoryItemBuilder>(builder);
         }

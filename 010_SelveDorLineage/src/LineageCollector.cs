@@ -21,7 +21,7 @@ namespace SelveDor.Lineage
 		/// </summary>
 		protected override bool HandleException(IAst node, TContext ctx, string methodName, Exception exception)
 		{
-			var locationExists = node.GetLocation(ctx.Locator, out var location);
+			var locationExists = node.GetLocation(ctx.Locator, out FullLocation location);
 			// -1 marks a node without a known location.
 			int line = locationExists ? location.Line : -1;
 			var file = ctx.CurrentItem.SourceBuilder.Name;

@@ -43,7 +43,7 @@ public class LineageContext : ScopeAwareContext, ILineageContext
         LineOffset = lineOffset;
         CellId = cellId;
         // The origin must be a TextItem, or this cast throws.
-        SourceLanguage = ((TextItem)sourceBuilder.Origin).Language;
+        SourceLanguage = ((AstSource)sourceBuilder.Origin).Language;
     }
     public SqlUseScopeHandler UseScopeHandler { get; }
     private readonly Stack<string> implicitContextDatabases = new();
@@ -79,7 +79,7 @@ public class LineageContext : ScopeAwareContext, ILineageContext
     {
         // Only Dtsx and InfPc sources get implicit context handling, since those are the only
         // languages this checks for.
-        var language = ((TextItem)CurrentItem.Source)?.Language;
+        var language = ((AstSource)CurrentItem.Source)?.Language;
         return language == "Dtsx" || language == "InfPc";
     }
 

@@ -63,7 +63,7 @@ public static class LineageExt
     {
         // The package part is left out of the name before the key is built.
         var key = SqlSymbolKeyFactory.Instance.CreateKey(
-            node.GetName(NameFormat.FullyQualified | NameFormat.ExcludePackage));
+            node.GetName(NameFormat.FullyQualified));
         // Only the qualifier part of the name is looked up as a type.
         if (key is IQualifiedSymbolKey qualifiedKey)
         {

@@ -1,4 +1,5 @@
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using SnowFlake.Common.Script.Ast;
 using System;
@@ -80,7 +81,7 @@ namespace SelveDor.Lineage
             }
         }
 
-        public RelationKind RelationType => relations.TryPeek(out var peeked) ? peeked.Relation : RelationKind.Undefined;
+        public RelationKind RelationType => relations.TryPeek(out var peeked) ? peeked.Relation : RelationKind.Unknown;
 
         public RelationKind GetRelationType(ISqlNamedElement reference)
         {
@@ -135,7 +136,7 @@ namespace SelveDor.Lineage
         private readonly record struct RelationFrame(
             RelationKind Relation,
             ISqlName WriteTarget = null,
-            RelationKind WriteRelation = RelationKind.Undefined);
+            RelationKind WriteRelation = RelationKind.Unknown);
 
         private RelationFrame CreateFrame(IScriptLineageRelation lineageRelation)
         {
@@ -210,7 +211,7 @@ namespace SelveDor.Lineage
 
                 // A procedure's caller type is kept when something is embedded in it.
                 if (
-                    this.CurrentCallerObjectType != ElementKind.CreateProcedureStatement
+                    this.CurrentCallerObjectType != ElementKind.CreateProcedure
                 )
                 {
                     this.CurrentCallerObjectType = currentCaller.Kind;

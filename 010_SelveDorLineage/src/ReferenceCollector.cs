@@ -15,7 +15,7 @@ using System.Linq;
 
 namespace SelveDor.Lineage
 {
-    public abstract class ReferenceCollector<TNode> :
+    public abstract partial class ReferenceCollector<TNode> :
         NamedObjectCollector<TNode, LineageContext>
         where TNode : class, ISqlNamedElement
     {
@@ -48,11 +48,9 @@ namespace SelveDor.Lineage
             // The && binds only to the last pattern, so the node type check applies to
             // SqlIndexOnObject alone; the other caller kinds match regardless of whether the node
             // is partially referenced.
-            if (ctx.Tracker.ClosestCaller is ElementKind.SqlTableName or
-                ElementKind.TableLikeIndexTableName or
-                ElementKind.SqlTableConstraint or
-                ElementKind.OraIndexDef or
-                ElementKind.SqlIndexOnObject &&
+            if (ctx.Tracker.ClosestCaller is ElementKind.CreateTable or
+                ElementKind.CreateConstraint or
+                ElementKind.CreateIndex &&
                 node is ISqlPartiallyReferencedElement tableNode)
             {
                 return tableNode.GetPartialName();
@@ -72,7 +70,7 @@ namespace SelveDor.Lineage
                 nodeName,
                 ctx.UseScopeHandler.Database ?? ctx.ImplicitContextDatabase,
                 ctx.UseScopeHandler.Schema,
-                erasePartsWithoutValues: true);
+                includeFullObjectName: true);
         }
 
         /// <summary>
@@ -125,7 +123,7 @@ namespace SelveDor.Lineage
 
                         // Names are compared through the resolver's key factory, so the comparison
                         // follows the dialect's rules for identifiers.
-                        if (commonTableExpressionKey.Equals(keyFactory.CreateKey(commonTableExpression.QueryName.GetName(NameFormat.SimpleName))))
+                        if (commonTableExpressionKey.Equals(keyFactory.CreateKey(commonTableExpression.QueryName.GetName(NameFormat.Simple))))
                         {
                             return true;
                         }
@@ -194,7 +192,7 @@ namespace SelveDor.Lineage
             var parent = lineageContext.Parent;
             (ISqlName? tableName, string? indexName) = node switch
             {
-                SqlIndexOnObject indexRef => (indexRef.GetNameScopeTable(), indexRef.GetScopedIndexName()?.GetName(NameFormat.SimpleName)),
+                SqlIndexOnObject indexRef => (indexRef.GetNameScopeTable(), indexRef.GetScopedIndexName()?.GetName(NameFormat.Simple)),
                 _ when parent is SqlAlterIndex alterIndex => (alterIndex.GetNameScopeTable(), nodeNameStr),
                 _ => (null, null),
             };
@@ -209,8 +207,7 @@ namespace SelveDor.Lineage
             var tableParts = configuration.GetObjectNames(
                 tableName,
                 lineageContext.UseScopeHandler.Database,
-                lineageContext.UseScopeHandler.Schema ?? ctx.SymbolResolver.DefaultSchema,
-                erasePartsWithoutValues: false);
+                lineageContext.UseScopeHandler.Schema ?? ctx.SymbolResolver.DefaultSchema);
             // The last part becomes the table-scoped index name, and empty parts are dropped when
             // the name is joined. For example, [db, dbo, T] with index IX gives the scoped name of
             // T and IX, prefixed with db.dbo.
@@ -246,19 +243,19 @@ namespace SelveDor.Lineage
         private bool IsContextConceptualTable(string nodeNameStr, ILineageContext ctx)
         {
             if (ctx.CurrentItem.Source is null ||
-                !((TextItem)ctx.CurrentItem.Source).Language.Equals("Transact", StringComparison.OrdinalIgnoreCase))
+                !((AstSource)ctx.CurrentItem.Source).Language.Equals("Transact", StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
 
-            return ctx.Tracker.CurrentCallerObjectType == ElementKind.TriggerTestGeneratorTable &&
+            return ctx.Tracker.CurrentCallerObjectType == ElementKind.CreateTrigger &&
                 TriggerConceptualTables.Contains(nodeNameStr);
         }
 
         private void AddMergeTargetCteBaseReference(TNode node, ISqlName nodeName, string nodeNameStr, LineageContext ctx)
         {
             // Only MERGE targets in DML statements are redirected from a CTE to its base table.
-            if (ctx.Tracker.RelationType != SnowFlake.Common.Script.Ast.RelationKind.DataManipulationLanguage ||
+            if (ctx.Tracker.RelationType != SnowFlake.Common.Script.Ast.RelationKind.Merge ||
                 node is not SqlMergeTargetName)
             {
                 return;
@@ -309,7 +306,7 @@ namespace SelveDor.Lineage
 
         private int GetNodeLine(TNode node, LineageContext ctx)
         {
-            var result = node.GetLocation(ctx.Locator, out Location nodeLocation);
+            var result = node.GetLocation(ctx.Locator, out FullLocation nodeLocation);
 
             // -1 means no source location was found; otherwise the line is offset to where this
             // item begins in its source.
@@ -374,8 +371,8 @@ namespace SelveDor.Lineage
 
         protected override ISqlName? GetName(SqlMemberAccessExpr node, ILineageContext ctx)
         {
-            var member = ((SqlName)node.Member).GetName(NameFormat.SimpleName);
-            var language = ((TextItem?)ctx.CurrentItem.Source)?.Language;
+            var member = ((SqlName)node.Member).GetName(NameFormat.Simple);
+            var language = ((AstSource?)ctx.CurrentItem.Source)?.Language;
 
             if (SequenceSupportedLanguages.Contains(language) && ValidSequenceProps.Contains(member))
             {

@@ -6,7 +6,7 @@ namespace SnowFlake.Common.Script.Ast;
 /// Combines a statement with lineage relation data; HasTerminationToken reports whether the
 /// terminator was written explicitly.
 /// </summary>
-public interface IScriptStatWithTermination : IScriptStat, IScriptLineageRelation
+public interface IScriptStatWithTermination : IScriptStat, IScriptLineageRelation, IStatement
 {
     /// <summary>
     /// La instruccion a la que hace referencia

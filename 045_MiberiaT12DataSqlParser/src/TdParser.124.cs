@@ -366,7 +366,7 @@ namespace Miberia.T12Data.Sql.Parser
 
           if (!FailOps.MλIsFail(action))
           {
-            cursor.c.SyncParent();
+            // base.Action reported how far it read on s itself.
             return action;
           }
         }

@@ -618,7 +618,8 @@ namespace Miberia.T12Data.Sql.Parser
 			_b.c.Reset(( _mark1 ));
 			goto _l20;
 			_l18:;
-			_b.c.SyncParent();
+			// The base rule reported how far it read on _s itself; syncing this cursor (one token in)
+			// would cut the type short.
 			return _r13;
 			
 			_l20:;

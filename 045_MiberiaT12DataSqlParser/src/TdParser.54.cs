@@ -206,7 +206,7 @@ public partial class TdParser : SqlParser
                 baseArgument = base.DataTypeSizeArgument(in s);
                 if (!MatcherOps.MλIsFail(baseArgument))
                 {
-                    cursor.c.SyncParent();
+                    // The base rule reported how far it read on s itself.
                     return baseArgument;
                 }
             }

@@ -27,16 +27,6 @@ public static class ElementKindExtensions
     /// "CREATE TABLE", while runs of capitals are not split.
     /// </summary>
     private const string ExpectedUppercasePattern = "(?<=[a-z])([A-Z])";
-    /// <summary>
-    /// Gets a human-friendly representation of the AST node type.
-    /// </summary>
-    /// <returns>A friendly name for the AST element kind.</returns>
-    public static string GetFriendlyName(this ElementKind kind) =>
-        kind switch {
-            ElementKind.CreatePackageBodyFunction => ExpectedCreatePackageBodyFunction,
-            ElementKind.CreatePackageBodyProcedure => ExpectedCreatePackageBodyProcedure,
-            ElementKind.GotoLabel => ExpectedGotoLabel,
-            ElementKind.BeginEnd => ExpectedBeginEnd,
-            _ => Regex.Replace(kind.ToString(), ExpectedUppercasePattern, " $1").ToUpper()
-        };
+    // GetFriendlyName(ElementKind) stands in EnumExtensions.cs with the same lines (two copies made
+    // every call ambiguous); that copy is kept.
 }

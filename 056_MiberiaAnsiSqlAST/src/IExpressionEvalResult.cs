@@ -20,6 +20,12 @@ public interface IExpressionEvalResult
     /// <summary>The results of the branches of a conditional value; else null.</summary>
     IReadOnlyList<IExpressionEvalResult> BranchResults { get; }
 
+    /// <summary>The parts of a certain value (literal pieces and variable references), in order; else null.</summary>
+    IReadOnlyList<IDynamicSqlSegment> Segments { get; }
+
+    /// <summary>The estimated length of the value's text once resolved (for conditional values, of its branches together).</summary>
+    long ResolvedLength { get; }
+
     /// <summary>Every value the expression can have.</summary>
     IEnumerable<string> GetAllResolvedValues();
 }

@@ -46,6 +46,14 @@ public enum SqlType {
 	UnknownType = 1024,
 	// SMALLDATETIME (101 VtSmallDateTime; 032, 186, 211 name it) at the ordinal of the T-SQL keyword
 	// (Miberia.Transact.Sql.Ast.Keyword.Smalldatetime), so it equals (SqlType)TSqlType.Smalldatetime (181).
-	SmallDateTime = 908
+	SmallDateTime = 908,
+	// Kinds the shared type replacers of 187 (SqlToOtherDataTypeReplacer, SqlSimpleDataTypeReplacer,
+	// SqlStringTypeReplaceDelegate) map. Dialect kinds sit at their dialect keyword ordinal, as the dialect
+	// nodes compute them ((SqlType)kind): BIGSERIAL and Record at the PostgreSQL ones (PgType.BigSerial,
+	// PgType.Record), UNIQUEIDENTIFIER and DateTimeOffset at the T-SQL ones (TSqlType), VARIANT at the
+	// Snowflake one (SfType.Variant). The others have no keyword ordinal and are numbered on from 1025.
+	BIGSERIAL = 665, Record = 798, UNIQUEIDENTIFIER = 948, DateTimeOffset = 704, VARIANT = 618,
+	ENUM = 1025, TIMESTAMP8 = 1026, TString = 1027, FloatType = 1028, IntType = 1029,
+	TimeWithoutTimeZone = 1030, BinaryType = 1031
 }
 } // namespace Miberia.AnsiSql.AST

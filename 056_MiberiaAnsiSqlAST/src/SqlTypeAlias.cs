@@ -17,6 +17,11 @@ public enum SqlTypeAlias {
 	Timetz = 565, Binary = 41, Blob = 45, Varbinary = 615, Varbyte = 616, Geography = 229, 
 	Geometry = 230, LAST = 231,
 	// TIMESTAMPTZ at its keyword ordinal (as SqlType.Timestamptz): 039 RSConvertTypeSpellings maps the spelling to it.
-	Timestamptz = 562
+	Timestamptz = 562,
+	// ARRAY and VARIANT at their keyword ordinals (as SqlType.Array, Keyword.Variant): the PostgreSQL converter (211) maps
+	// array, range and unknown types to them.
+	Array = 20, Variant = 618,
+	// UNKNOWN (Keyword.Unknown): 211 gives a function without a RETURNS clause this return type.
+	Unknown = 598
 }
 } // namespace Miberia.AnsiSql.AST

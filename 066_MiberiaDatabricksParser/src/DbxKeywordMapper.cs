@@ -16,11 +16,11 @@ public class DbxKeywordMapper : SqlKeywordMapperBase<DbxKeywordMapper>
 {
 	protected override Dictionary<(int, string), Enum> TokenToKeyword { get; } = new()
 	{
-		{ (Tokens._TIMESTAMP, nameof(VersionOrTimestamp)), VersionOrTimestamp.TIMESTAMP_SYM },
-		{ (Tokens._VERSION, nameof(VersionOrTimestamp)), VersionOrTimestamp.VERSION_SYM }
+		{ (Tokens._TIMESTAMP, nameof(VersionOrTimestamp)), VersionOrTimestamp.Timestamp },
+		{ (Tokens._VERSION, nameof(VersionOrTimestamp)), VersionOrTimestamp.Version }
 	};
 
-	public override TE? GetKeyword<TE>(Token token, string enumName)
+	public override TE GetKeyword<TE>(Token token, string enumName)
 	{
 		// An unknown pair yields default rather than throwing, so callers see null for a
 		// non-keyword token.

@@ -43,12 +43,12 @@ public class DbxParser : SparkParser
 
 	protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner (Buffer buffer) => new Miberia.Databricks.Parser.Scanner(buffer);
 
-	protected override DbxStat CreateLanguageStatement (ISqlStatement statement, Token semicolon) => new (statement, ToAtom(semicolon, Punctuator.SEMICOLON_SYM));
+	protected override DbxStat CreateLanguageStatement (ISqlStatement statement, Token semicolon) => new (statement, ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon));
 
 	protected DbxVersionOrTimestampKeyword CreateVersionOrTimestampKeyword (Token keyword) => new (keyword.val, mapper.GetKeyword<VersionOrTimestamp>(keyword, nameof(VersionOrTimestamp))!, ref CreateAtomMetadata(keyword));
 
 	protected DbxDeltaTableReference CreateDeltaTableReference (SqlName tableName, DbxVersionOrTimestampKeyword versionOrTimestamp, Token aas, Token of, SqlExpr versionValue, IList<ISqlTableFactorOption> options) =>
-		new (tableName, versionOrTimestamp, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.AS), ToAtom(of, Miberia.AnsiSql.AST.Keyword.OF), versionValue, options.ToSeq());
+		new (tableName, versionOrTimestamp, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of), versionValue, options.ToSeq());
 
 	private DbxKeyword? ToAtom (Token? alias, Miberia.Databricks.Sql.Ast.Keyword kind)
 	{

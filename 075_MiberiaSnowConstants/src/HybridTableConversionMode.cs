@@ -12,5 +12,8 @@ public enum HybridTableConversionMode
     Standard,
     Hybrid,
     Selective,
-    Auto
+    Auto,
+    // Member of another version of this enum that 033's parameter validation names (hybrid tables
+    // created through a procedure call), appended by E3.
+    ProceduralCall
 }

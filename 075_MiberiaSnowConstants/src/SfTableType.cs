@@ -6,5 +6,7 @@ namespace Miberia.Snow.Constants;
 public enum SfTableType
 {
     Regular,
-    SnowflakeIceberg
+    SnowflakeIceberg,
+    // Snowflake hybrid tables: 008 MigrationDataService's default target of the "TablesTransformationTarget" import.
+    HybridTable
 }

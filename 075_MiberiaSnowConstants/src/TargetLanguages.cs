@@ -9,5 +9,11 @@ public enum TargetLanguages
     SnowScript,
     JavaScript,
     Python,
-    SQL
+    SQL,
+    // Members of another version of this enum that 120's conversion builders name (BTEQ target
+    // StoredProcedure; the Spark/Snowpark targets of ConversionParameterHelpers), appended by E3.
+    StoredProcedure,
+    Spark,
+    SparkSql,
+    Pandas
 }

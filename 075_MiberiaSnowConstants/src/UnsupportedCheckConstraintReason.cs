@@ -6,5 +6,8 @@ namespace Miberia.Snow.Constants;
 public enum UnsupportedCheckConstraintReason
 {
     UserDefinedFunction,
-    NonDeterministicFunction
+    NonDeterministicFunction,
+    // Any other expression a check constraint cannot keep (187 SqlCheckConstraintFunctionPreprocess; its label
+    // is the generic one of CheckConstraintUnsupportedExpressionHelper.MapReasonToLabel).
+    UnsupportedExpression
 }

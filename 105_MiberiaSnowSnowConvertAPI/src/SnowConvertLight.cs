@@ -91,12 +91,12 @@ namespace Miberia.Snow.SnowConvert.API
             AttributedModelServices.ComposeExportedValue(container, "InputPath", input);
             AttributedModelServices.ComposeExportedValue(container, "OutputPath", output);
             AttributedModelServices.ComposeExportedValue(container, "PartitionKey", sessionId);
-            AttributedModelServices.ComposeExportedValue(container, "BteqTargetLanguage", TargetLanguages.SnowScripting);
-            AttributedModelServices.ComposeExportedValue(container, "PLTargetLanguage", TargetLanguages.SnowScripting);
+            AttributedModelServices.ComposeExportedValue(container, "BteqTargetLanguage", TargetLanguages.SnowScript);
+            AttributedModelServices.ComposeExportedValue(container, "PLTargetLanguage", TargetLanguages.SnowScript);
             AttributedModelServices.ComposeExportedValue(container, "ReportsPath", reportsPath);
             AttributedModelServices.ComposeExportedValue(container, "SessionTimestamp", sessionTimestamp);
-            AttributedModelServices.ComposeExportedValue(container, "ElementsCategorizer", ElementsCategorizerTypes.PatternMatching);
-            AttributedModelServices.ComposeExportedValue(container, ExecutionMode.Run);
+            AttributedModelServices.ComposeExportedValue(container, "ElementsCategorizer", ElementsCategorizerTypes.Delegates);
+            AttributedModelServices.ComposeExportedValue(container, ExecutionMode.Conversion);
             // The same language string is exported both as a parsed enum and, below, as the
             // "SourceLanguage" text contract; a name that does not parse throws here before the
             // rest is registered.
@@ -131,16 +131,16 @@ namespace Miberia.Snow.SnowConvert.API
         {
             return taskManager.ExecuteTasks(source, ref builder,
                 TaskKind.Parsing,
-                TaskKind.SymbolLoading,
-                TaskKind.DmlReferenceAnalysis);
+                TaskKind.PartialSemanticAnaylsis,
+                TaskKind.FullSemanticAnalysis);
         }
 
         public bool ParseAndLoad(string code, out AstSource source, string fileName)
         {
             return taskManager.ExecuteTasks(code, out source, fileName,
                 TaskKind.Parsing,
-                TaskKind.SymbolLoading,
-                TaskKind.DmlReferenceAnalysis);
+                TaskKind.PartialSemanticAnaylsis,
+                TaskKind.FullSemanticAnalysis);
         }
 
         public bool Parse(string code, out AstSource source, string fileName)

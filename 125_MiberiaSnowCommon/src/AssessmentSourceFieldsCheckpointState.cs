@@ -48,7 +48,7 @@ public sealed class AssessmentSourceFieldsCheckpointState : ILineageCheckpointSt
         {
             // Counts are added to what the calculator already holds, not set, so restoring twice
             // doubles them.
-            calculator.Add(key, count, isApplex: false);
+            calculator.Add(key, count, overrideValue: false);
         }
         foreach (var (key, values) in snapshot.Values)
         {

@@ -82,7 +82,7 @@ namespace Miberia.Snow.Common
 
             // The cast throws when neither originNode nor sourceNode is compound, which happens if
             // the original node is not compound and the argument is a non-compound node.
-            snowContext.EwiProcessor.AddEwiDecoration((ICompound)decorable, sourceNode, snowContext, Issues.IssueName.ExceptionThown, CommentPos.Leading, args);
+            snowContext.EwiProcessor.AddEwiDecoration((ICompound)decorable, sourceNode, snowContext, Issues.IssueName.ExceptionThown, CommentPos.Above, args);
 
 
             // The EWI is attached before the node is commented out, so the leading warning comment

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Metrics;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
@@ -66,7 +65,7 @@ namespace Miberia.Snow.Common
             // traversal.
             context.EnableParentTracking();
 
-            var visitor = transformationVisitors.GetCollector<AstSerializationContext>(TransformType.AstSerialization);
+            var visitor = transformationVisitors.GetCollector<AstSerializationContext>("AstSerialization");
             visitor.Execute(builder.Origin, context);
             // Written only after the full traversal, so each serializer emits a complete tree.
             context.AstSerializer.Serialize();

@@ -50,7 +50,7 @@ public static class AutoPreserveCommentUtils
         }
 
         // Get comments 
-        var innerCommentsPos = preserveInnerComments ? CommentPos.Leading : default(CommentPos?);
+        var innerCommentsPos = preserveInnerComments ? CommentPos.Above : default(CommentPos?);
 
         // SourceBuilder is only read when the current item has an instance, so items without one
         // skip the dynamic SQL check.
@@ -65,7 +65,7 @@ public static class AutoPreserveCommentUtils
         // delegator before conversion. Anything in the first or last that is absent from the
         // result is treated as missing.
         var originalComments = CommentUtils.CopyNodeComments(ctx.OriginalNode, EmbeddedCommentsBehavior.All, innerCommentsPos, sourceDecorable);
-        var newComments = CommentUtils.CopyNodeComments(result, EmbeddedCommentsBehavior.All, CommentPos.Leading);
+        var newComments = CommentUtils.CopyNodeComments(result, EmbeddedCommentsBehavior.All, CommentPos.Above);
         var preConversionComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
 
         var missingComments = GetMissingComments(originalComments, newComments, preConversionComments);
@@ -163,10 +163,10 @@ public static class AutoPreserveCommentUtils
         // the inputs are dropped.
         var result = new Dictionary<CommentPos, List<IComment>>
         {
-            { CommentPos.Leading, new() },
-            { CommentPos.Trailing, new() },
-            { CommentPos.TrailingOnSameLine, new() },
-            { CommentPos.PrevTrailing, new() }
+            { CommentPos.Above, new() },
+            { CommentPos.Below, new() },
+            { CommentPos.Right, new() },
+            { CommentPos.Left, new() }
         };
 
         // Seeding the set with the result's existing comments keeps comments already on the new

@@ -8,12 +8,8 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.Snow.Common;
-using Miberia.Snow.Config;
-using Miberia.Snow.ConversionProperties;
-using Miberia.Snow.EwiMessages.core;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.Constants.Globals;
 using IExtensibleAstDelegateContext = Zenletia.Common.Tools.Composition.IExtensibleAstDelegateContext;
 
 namespace Miberia.Snow.Common;
@@ -30,13 +26,13 @@ public abstract class BaseDefaultFormatTypeReplacer<TContext>
         SqlFunctionExpr node,
         TContext ctx)
     {
-        ((ISqlNodeWithSignature)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+        ((ISqlNodeWithSignature)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         // A format that is not a literal cannot be checked, so only an unquoted-format warning
         // naming FormatParameter is added.
         if (IsFormatArgumentNonLiteral(node))
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnquotedFormat, DefaultCommentPos, FormatParameter);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnquotedFormat, CommentPos.Above, FormatParameter);
         }
         else
         {
@@ -67,7 +63,7 @@ public abstract class BaseDefaultFormatTypeReplacer<TContext>
     private void AddEwi(SqlExpr node, IssueName issueName, string format, TContext ctx)
     {
         // Note: this method adds comment _before_ the node.
-        EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, issueName, DefaultCommentPos, format);
+        EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, issueName, CommentPos.Above, format);
     }
     
     protected virtual string FormatParameter => "Format";

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AST.Generator.ExecNormalizeTransformer;
 using Miberia.Common.Collections;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
@@ -29,7 +28,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
     {
         var sqlEmit = Sql;
         var routineInvocation = sqlEmit.RoutineInvocation(
-            CommonUtils.EmitSqlName(functionExpr.Name.GetName(NameFormat.WithoutBrackets)),
+            CommonUtils.EmitSqlName(((ISqlName)functionExpr.Name).GetName(NameFormat.SimpleQualified)),
             functionExpr.ArgumentList);
         var originalComments = CommentUtils.CopyNodeComments(functionExpr.Name,
             EmbeddedCommentsBehavior.All, default,
@@ -153,7 +152,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         }
 
         JSCall = NodeCommentsUtils.AddOriginalComments(JSCall,
-            new Dictionary<CommentPos, List<IComment>>() { [CommentPos.Leading] = comments });
+            new Dictionary<CommentPos, List<IComment>>() { [CommentPos.Above] = comments });
         return JSCall;
     }
 
@@ -169,7 +168,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         // Bindings are passed through fixBind only when binds is truthy, so an EXEC call without
         // bindings leaves binds undefined instead of failing on map.
         var cond = Js.Cond(binds, map, binds);
-        var assign = Js.Assign(binds, AsgOperator.NoOp, cond);
+        var assign = Js.Assign(binds, AsgOperator.Assign, cond);
         var stat = Js.ExpressionStat(assign);
 
         var rsCreateStat = GetRSCreateStatement();
@@ -183,7 +182,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
     protected JSStat GetRSCreateStatement()
     {
         return  Js.ExpressionStat(
-            Js.Assign(Js.SingleAccess("_RS"),AsgOperator.NoOp, 
+            Js.Assign(Js.SingleAccess("_RS"),AsgOperator.Assign, 
             TransformToJsHelper.Instance.BuildSnowFlakeCreateStatementWithoutExecuteAndVariableBinds("binds", "stmt"))
             );
     }
@@ -194,7 +193,7 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
         var executeCall = Js.Call(rsMemberAccess, Js.ArgList(null));
         
         return Js.ExpressionStat(
-            Js.Assign(Js.SingleAccess("_ROWS"),AsgOperator.NoOp,executeCall)
+            Js.Assign(Js.SingleAccess("_ROWS"),AsgOperator.Assign,executeCall)
         );
     }
     
@@ -205,11 +204,11 @@ public abstract class BaseExecHelperGenerator<T> : JsHelperGenerator, IExecHelpe
     
     protected virtual JSTry ObtainTryCatchNode(JSBlock tryBlock)
     {
-        var messageTextStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("MESSAGE_TEXT"), AsgOperator.NoOp,
+        var messageTextStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("MESSAGE_TEXT"), AsgOperator.Assign,
             Js.ExprMemberAccess(Js.SingleAccess("error"), "message")));
-        var sqlCodeStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("SQLCODE"), AsgOperator.NoOp,
+        var sqlCodeStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("SQLCODE"), AsgOperator.Assign,
             Js.ExprMemberAccess(Js.SingleAccess("error"), "code")));
-        var sqlStateStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("SQLSTATE".ToUpper()), AsgOperator.NoOp,
+        var sqlStateStatement = Js.ExpressionStat(Js.Assign(Js.SingleAccess("SQLSTATE".ToUpper()), AsgOperator.Assign,
                 Js.ExprMemberAccess(Js.SingleAccess("error"), "state")));
         
         // The template is a backtick literal, so the generated script fills ${SQLCODE},

@@ -8,12 +8,8 @@ using Miberia.Snow.Assessment.Decorations;
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Common;
-using Miberia.Snow.Config;
-using Miberia.Snow.ConversionProperties;
-using Miberia.Snow.EwiMessages.core;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.Constants.Globals;
 using IExtensibleAstDelegateContext = Zenletia.Common.Tools.Composition.IExtensibleAstDelegateContext;
 
 namespace Miberia.Snow.Common;
@@ -43,7 +39,7 @@ public abstract class BaseFormatTypeReplacer<TContext>
     {
         if (IsFormatArgumentNonLiteral(node))
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnquotedFormat, DefaultCommentPos, FormatParameter);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnquotedFormat, CommentPos.Above, FormatParameter);
             // A non-literal format leaves the call unchanged, with only the warning attached.
             return node;
         }
@@ -109,7 +105,7 @@ public abstract class BaseFormatTypeReplacer<TContext>
             ctx.OriginalNode,
             ctx,
             issueName,
-            DefaultCommentPos,
+            CommentPos.Above,
             arguments);
     }
 
@@ -131,9 +127,7 @@ public abstract class BaseFormatTypeReplacer<TContext>
             format,
             inputExpression,
             provider,
-            context,
-            aggregatedMixParenthesis: false,
-            useIsNumberFromStrings: false
+            context
         );
 
         if (!unsupportedItem)
@@ -151,7 +145,7 @@ public abstract class BaseFormatTypeReplacer<TContext>
         );
 
         ((ISqlNodeWithSignature)context.OriginalNode)
-            .SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Partial);
+            .SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Transformation);
 
         return sqlExpr;
     }

@@ -1,8 +1,7 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using static Zenletia.Common.Tools.Search;
-using static Zenletia.Common.Tools.DepthSearch;
+using Zenletia.Common.Tools.Search;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Snow.Common;
@@ -44,16 +43,16 @@ public abstract class BaseIdentityColumnConverter
         var columnTableConstraintDef = (SqlTableConstraintDefinition)key;
         // Comments are cut off the constraint first so they can be re-attached to the ALTER TABLE
         // statement instead of being emitted twice.
-        var constraintComments = CommentUtils.CutNodeComments(ref columnTableConstraintDef);
+        var constraintComments = CommentUtils.CutNodeComments(ref columnTableConstraintDef, EmbeddedCommentsBehavior.All);
         var constraintPlaceHolder = sql.TableConstraintDefinition(
                     columnTableConstraintDef.TableConstraint,
-                    columnTableConstraintDef.ConstraintNameDefinition,
+                    columnTableConstraintDef.ConstraintNameDefinition.Value,
                     columnTableConstraintDef.ConstraintCharacteristics);
         var addColumn = sql.AddColumnTableElement(constraintPlaceHolder);
         var constraintComment = new Comments(
-            constraintComments[CommentPos.Inline],
-            constraintComments[CommentPos.After],
-            constraintComments[CommentPos.Before],
+            constraintComments[CommentPos.Right],
+            constraintComments[CommentPos.Below],
+            constraintComments[CommentPos.Left],
             constraintComments[CommentPos.Above]);
         var alterTable = sql.AlterTableStatement(
             Sequence(table.TableName),

@@ -6,11 +6,8 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
 using Microsoft.Extensions.Logging.Abstractions;
-using Miberia.Snow.Config;
-using Miberia.Snow.ConversionProperties;
-using Miberia.Snow.EwiMessages.core;
 
-using static Miberia.Snow.Assessment.AssessmentStatusExtensions;
+using static Miberia.Assessment.AssessmentMode.Model.AssessmentStatusExtensions;
 
 namespace Miberia.Snow.Common;
 
@@ -50,8 +47,8 @@ public abstract class BaseRemoveNodeReplacer<TDelegator, TContext>
     private void MarkConversionStatus(TContext ctx)
     {
         var assessmentStatus = ctx.ShouldMarkWithEmbeddedStatus 
-            ? Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Embedded
-            : Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Removed;
+            ? Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.EmbeddedMigrated
+            : Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Ignored;
         
         ctx.OriginalNode.MarkTransformation(ctx, assessmentStatus);
     }

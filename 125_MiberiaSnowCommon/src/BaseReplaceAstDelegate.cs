@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Assessment;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.AstInterfaces;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.SnowFlake.Sql.Ast;

@@ -7,7 +7,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Constants;
 using Miberia.Assessment.AssessmentMode.Model;
-using Zenletia.Common.Loging;
 using Miberia.Snow.Assessment.Interfaces;
 using System.Diagnostics.CodeAnalysis;
 

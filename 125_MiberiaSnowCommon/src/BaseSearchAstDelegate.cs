@@ -34,7 +34,7 @@ public abstract class BaseSearchAstDelegate<TDelegator, TContext> : SearchAstDel
     {     
         // Nodes flagged Ignore are skipped along with their children, and no applicability or
         // AlwaysOnEnter logic runs for them.
-        if ((node.Kind & AstNodeKind.Ignore) != 0) {
+        if ((node.Kind & NodeKind.Ignore) != 0) {
             ctx.SearchContext.Visitor.SkipChildren(true);
             return;
         }

@@ -1,7 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Assessment.AssessmentMode.AssessmentExtensions;
+using static Miberia.Assessment.AssessmentMode.AssessmentExtensions;
 using Miberia.Assessment.AssessmentMode.Model;
 using System.Diagnostics.CodeAnalysis;
 
@@ -15,7 +15,7 @@ namespace Miberia.Snow.Common;
 /// <c>*FilterForUnknownLanguageReplacer</c> classes.
 /// </summary>
 /// <remarks>
-/// The conversion status is <see cref="AssessmentStatus.DoesNotApply"/> by default.
+/// The conversion status is <see cref="AssessmentStatus.NonRelevant"/> by default.
 /// Subclasses that need to count the node as unsupported (for
 /// <c>STMT_UNSUPPORTED</c>, <c>STMT_UNSUPPORTED_NOT_PORTED</c> or
 /// <c>Unknown</c>/<c>FilterForUnknownLanguage</c> scenarios) override
@@ -34,10 +34,10 @@ public abstract class BaseSkipReplacer<TDelegator, TContext> :
 
     /// <summary>
     /// Conversion status to use when transforming the node.
-    /// Defaults to <see cref="AssessmentStatus.DoesNotApply"/>;
+    /// Defaults to <see cref="AssessmentStatus.NonRelevant"/>;
     /// override it for unsupported / unknown node handling.
     /// </summary>
-    protected virtual AssessmentStatus ConversionStatus => AssessmentStatus.DoesNotApply;
+    protected virtual AssessmentStatus ConversionStatus => AssessmentStatus.NonRelevant;
 
     /// <summary>
     /// Skips children during the one-pass traversal so that any inner

@@ -53,7 +53,7 @@ public abstract class BaseTransformationPendingReplacer<TDelegator, TContext> :
             result,
             ctx,
             IssueName.RedundantWarning,
-            CommentPos.After,
+            CommentPos.Below,
             GetNodeName(node));
 
         return result;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
+using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Zenletia.JavaScript.AST;
 

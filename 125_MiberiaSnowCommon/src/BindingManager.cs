@@ -1,11 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Lineal;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Extensions;
 using Miberia.Common.SymbolTable.Interfaces;
 using ISymbol = Miberia.Common.SymbolTable.Interfaces.ISymbol;
 
@@ -110,7 +108,7 @@ public abstract class BindingManager
 
     protected internal virtual bool IsSingleAccessAColumnInTable(ISqlName name, IAnsiSymbolResolver resolver)
     {
-        var key = KeyFactory.CreateKey(name.GetName(NameFormat.Value));
+        var key = KeyFactory.CreateKey(name.GetName(NameFormat.SimpleQualified));
         return ((ISymbolResolver)resolver).GetSymbol(key) is IColumnSymbol;
     }
 
@@ -169,7 +167,7 @@ public abstract class BindingManager
         var parentName = ctx.ParametrizableObjectName.Count > 0
             ? ctx.ParametrizableObjectName.Peek()
             : string.Empty;
-        var symbolName = node.GetName(NameFormat.Value);
+        var symbolName = node.GetName(NameFormat.SimpleQualified);
         return IsParameterOrLocalVariable(parentName, symbolName, ctx);
     }
 
@@ -180,8 +178,8 @@ public abstract class BindingManager
 
     private bool ShoulAddDateKeyword(SqlSingleNameExpr node, ISymbolResolverContext ctx)
     {
-        var symbol = ctx.GetSymbol<ISymbol>(node.GetName(NameFormat.Value));
-        var type = SqlType.Unknown;
+        var symbol = ctx.GetSymbol<ISymbol>(node.GetName(NameFormat.SimpleQualified));
+        var type = SqlType.UnknownType;
         // Column or other symbols leave the type Unknown, so they never get the date cast.
         if (symbol is ISqlTypeSymbol sqlTypeSymbol && sqlTypeSymbol is ParameterSymbol or LocalVariableSymbol)
         {
@@ -192,8 +190,7 @@ public abstract class BindingManager
         return type switch
         {
             SqlType.Date => true,
-            SqlType.SnowScriptDate => true,
-            SqlType.SnowScriptDateTime => true,
+            SqlType.Datetime => true,
             _ => false
         };
     }

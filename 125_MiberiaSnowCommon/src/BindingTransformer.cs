@@ -26,8 +26,8 @@ public class BindingTransformer
             var rightSideNode = sqlQualifiedNameExpr.Right;
             target.Add(
                 JSEmit.Instance.ExprMemberAccess(
-                    JSEmit.Instance.SingleAccess(sqlQualifiedNameExpr.Left.GetName(NameFormat.Value).ToUpper()),
-                    rightSideNode.GetName(NameFormat.Value)
+                    JSEmit.Instance.SingleAccess(sqlQualifiedNameExpr.Left.GetName(NameFormat.SimpleQualified).ToUpper()),
+                    rightSideNode.GetName(NameFormat.SimpleQualified)
                 )
             );
         }

@@ -75,30 +75,27 @@ namespace Miberia.Snow.Common
             IBuilderSlot<JSExpr> rightSlot = null;
             switch (node.Operator.Kind)
             {
-                case Operator.Add:
-                // The outer join plus is emitted as a plain addition, so its join meaning does not
-                // carry over.
-                case Operator.OuterJoinAdd:
+                case Miberia.AnsiSql.AST.Operator.Plus:
                     var plusBuilder = TargetUtils.AddWithFactory<JSPlus, JSPlus.Builder>(target, JSPlus.Factory);
                     leftSlot = plusBuilder.GetLeftSlot();
                     rightSlot = plusBuilder.GetRightSlot();
                     break;
-                case Operator.Subtract:
+                case Miberia.AnsiSql.AST.Operator.Minus:
                     var minusBuilder = TargetUtils.AddWithFactory<JSMinus, JSMinus.Builder>(target, JSMinus.Factory);
                     leftSlot = minusBuilder.GetLeftSlot();
                     rightSlot = minusBuilder.GetRightSlot();
                     break;
-                case Operator.Divide:
+                case Miberia.AnsiSql.AST.Operator.Divide:
                     var divBuilder = TargetUtils.AddWithFactory<JSDiv, JSDiv.Builder>(target, JSDiv.Factory);
                     leftSlot = divBuilder.GetLeftSlot();
                     rightSlot = divBuilder.GetRightSlot();
                     break;
-                case Operator.Multiply:
+                case Miberia.AnsiSql.AST.Operator.Multiply:
                     var multBuilder = TargetUtils.AddWithFactory<JSMult, JSMult.Builder>(target, JSMult.Factory);
                     leftSlot = multBuilder.GetLeftSlot();
                     rightSlot = multBuilder.GetRightSlot();
                     break;
-                case Operator.Modulo:
+                case Miberia.AnsiSql.AST.Operator.Modulo:
                     var modBuilder = TargetUtils.AddWithFactory<JSMod, JSMod.Builder>(target, JSMod.Factory);
                     leftSlot = modBuilder.GetLeftSlot();
                     rightSlot = modBuilder.GetRightSlot();

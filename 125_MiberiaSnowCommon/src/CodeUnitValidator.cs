@@ -56,14 +56,14 @@ public class CodeUnitValidator : ISqlCodeUnitValidator
         TopLevelType type
     )
     {
-        return type == TopLevelType.PROCEDURE;
+        return type == TopLevelType.Procedure;
     }
 
     public virtual bool IsCurrentObjectFunction(
         TopLevelType type
     )
     {
-        return type == TopLevelType.FUNCTION;
+        return type == TopLevelType.Function;
     }
 
     public virtual bool ShouldCountAsTopLevel(
@@ -89,7 +89,7 @@ public class CodeUnitValidator : ISqlCodeUnitValidator
 
     protected virtual bool IsScriptUnitRoot(ICompound node)
     {
-        return node is SnowFlake.Common.Script.Ast.IScriptUnit;
+        return node is global::SnowFlake.Common.Script.Ast.IScriptUnit;
     }
 
     public virtual bool ShouldCountAsEmbedded(
@@ -248,7 +248,7 @@ public class CodeUnitValidator : ISqlCodeUnitValidator
 
     private void SplitNameParts(string fullName, out string leftName, out string rightName)
     {
-        NameManipulationUtils.GetNameParts(fullName, out leftName, out rightName, separatorIndex: FindLastNameSeparator(fullName));
+        NameManipulationUtils.GetNameParts(fullName, out leftName, out rightName, lastSeparatorIndex: FindLastNameSeparator(fullName));
     }
 
     protected virtual string GetDatabaseName(string objectDbName, ISnowReportContext ctx) =>

@@ -28,7 +28,7 @@ public class CollectDynamicSqlInfoContext
         // Placeholders already present in this node's literals, or in nested dynamic SQL below it,
         // must not be reused, so the scan finds their highest number first.
         var maxNumber = 0;
-        foreach (var literal in node.Descendants(includeRoot: false).Prepend(node).OfType<SqlLiteralExpr>())
+        foreach (var literal in node.Descendants(includeSelf: false).Prepend(node).OfType<SqlLiteralExpr>())
         {
             foreach (Match match in ProcedureConstants.DynamicSqlPlaceholderPattern.Matches(literal.Literal.Text))
             {

@@ -119,7 +119,7 @@ namespace Miberia.Snow.Common
 		{
 			Dictionary<CommentPos, List<IComment>> dictionary = null;
 			var aboveComments = Natives.GetCommentsAtPosition(node, CommentPos.Above) ?? new List<IComment>();
-			var innerComments = behavior == EmbeddedCommentsBehavior.All ? Natives.GetCommentsAtPosition(node, CommentPos.Inner) : new List<IComment>();
+			var innerComments = behavior == EmbeddedCommentsBehavior.All ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();
 
 			// Comments that the native lookup returns both above and inside the node would be
 			// emitted twice. The overlap is kept in the Above list and dropped from the Inner
@@ -153,8 +153,8 @@ namespace Miberia.Snow.Common
 				{
 					{ CommentPos.Above, aboveComments },
 					{ CommentPos.Right, new List<IComment>() },
-					{ CommentPos.Inner, innerComments },
-					{ CommentPos.Outside, new List<IComment>() },
+					{ CommentPos.Left, innerComments },
+					{ CommentPos.Below, new List<IComment>() },
 				};
 
 				if (customPositionForInner is not null)
@@ -203,8 +203,8 @@ namespace Miberia.Snow.Common
 				{
 					{ CommentPos.Above, new List<IComment>() },
 					{ CommentPos.Right, new List<IComment>() },
-					{ CommentPos.Inner, new List<IComment>() },
-					{ CommentPos.Outside, new List<IComment>() },
+					{ CommentPos.Left, new List<IComment>() },
+					{ CommentPos.Below, new List<IComment>() },
 				};
 			if (behavior == EmbeddedCommentsBehavior.All)
 			{
@@ -212,9 +212,9 @@ namespace Miberia.Snow.Common
 					? Natives.CutCommentsAtPositionWithPrune(ref node, CommentPos.Above)
 					: Natives.CutCommentsAtPosition(ref node, CommentPos.Above, null);
 
-				dictionary[CommentPos.Inner] = usePrune
-					? Natives.CutCommentsAtPositionWithPrune(ref node, CommentPos.Inner)
-					: Natives.CutCommentsAtPosition(ref node, CommentPos.Inner, null);
+				dictionary[CommentPos.Left] = usePrune
+					? Natives.CutCommentsAtPositionWithPrune(ref node, CommentPos.Left)
+					: Natives.CutCommentsAtPosition(ref node, CommentPos.Left, null);
 			}
 			else if (behavior == EmbeddedCommentsBehavior.None)
 			{
@@ -243,8 +243,8 @@ namespace Miberia.Snow.Common
 				{
 					{ CommentPos.Above,	 node[CommentPos.Above]?.ToList() ?? new List<IComment>() },
 					{ CommentPos.Right,  node[CommentPos.Right]?.ToList()  ?? new List<IComment>() },
-					{ CommentPos.Inner,  node[CommentPos.Inner]?.ToList()  ?? new List<IComment>() },
-					{ CommentPos.Outside,node[CommentPos.Outside]?.ToList()?? new List<IComment>() },
+					{ CommentPos.Left,  node[CommentPos.Left]?.ToList()  ?? new List<IComment>() },
+					{ CommentPos.Below,node[CommentPos.Below]?.ToList()?? new List<IComment>() },
 				};
 			}
 			return new Dictionary<CommentPos, List<IComment>>();
@@ -258,7 +258,7 @@ namespace Miberia.Snow.Common
 			{
 				// Each comment is applied in its own call, so the target is rebuilt once per
 				// comment in source order.
-				target = target.ApplyToComments(aboveComments => aboveComments.Add(comm), tracker: context);
+				target = target.ApplyToComments(aboveComments => aboveComments.Add(comm), context: context);
 			}
 
 			return target;
@@ -270,7 +270,7 @@ namespace Miberia.Snow.Common
 			source.ExtractComments(out comments);
 			foreach (var comm in comments)
 			{
-				target = target.ApplyToComments(aboveComments => aboveComments.Add(comm), tracker: context);
+				target = target.ApplyToComments(aboveComments => aboveComments.Add(comm), context: context);
 			}
 
 			return target;
@@ -281,9 +281,9 @@ namespace Miberia.Snow.Common
 			where T : class, ICompound
 		{
 			var atomComments = ExtractAtomComments(keyword);
-			if (atomComments.ContainsKey(CommentPos.Inner) && atomComments[CommentPos.Inner].Any())
+			if (atomComments.ContainsKey(CommentPos.Left) && atomComments[CommentPos.Left].Any())
 			{
-				NodeCommentsUtils.AddOriginalComments(ref target, null, atomComments[CommentPos.Inner], null, null, null);
+				NodeCommentsUtils.AddOriginalComments(ref target, null, atomComments[CommentPos.Left], null, null, null);
 			}
 			return target;
 		}
@@ -322,7 +322,7 @@ namespace Miberia.Snow.Common
 			var commentsSeq = new Comments();
 			if(originalComments is not null)
 			{
-				commentsSeq.Add(originalComments[CommentPos.Above], originalComments[CommentPos.Right], originalComments[CommentPos.Inner], originalComments[CommentPos.Outside]);
+				commentsSeq.Add(originalComments[CommentPos.Above], originalComments[CommentPos.Right], originalComments[CommentPos.Left], originalComments[CommentPos.Below]);
 			}
 			return commentsSeq;
 		}

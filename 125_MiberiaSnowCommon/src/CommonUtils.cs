@@ -262,7 +262,7 @@ namespace Miberia.Snow.Common
                 // "db..t" yields simple name "db." then dot name with "t".
                 if (pieces[i] == string.Empty)
                 {
-                    name = emit.SimpleName(name.GetName() + @".");
+                    name = emit.SimpleName(name.GetName(NameFormat.Fullname) + @".");
                     continue;
                 }
                 name = emit.DotName(name, GetSimpleNameCheckingRequiresQuotes(pieces[i]));
@@ -366,7 +366,7 @@ namespace Miberia.Snow.Common
             // Token comments on the original name are carried to the new expression node so they
             // are not lost in the rewrite.
             CommentsManager.ExtractComments(node, ExtractOptions.TokenComments & ~ExtractOptions.Only, ref comments);
-            return EmitSqlExprName(node.GetName()).ApplyToComments(above => above.Add(comments));
+            return EmitSqlExprName(node.GetName(NameFormat.Fullname)).ApplyToComments(above => above.Add(comments));
         }
 
         public static List<ICompound> AddToList<ICompound>(ICompound element, List<ICompound> list)
@@ -408,11 +408,11 @@ namespace Miberia.Snow.Common
         {
             return right switch
             {
-                ISqlQualifiedName qualifiedName => qualifiedName.GetLeftPart().GetName(),
+                ISqlQualifiedName qualifiedName => qualifiedName.GetLeftPart().GetName(NameFormat.Fullname),
                 SqlMemberAccessExpr memberAccessExpr => member
-                    ? memberAccessExpr.Member.GetName()
-                    : memberAccessExpr.GetOwnerName(),
-                ISqlName name => name.GetName(),
+                    ? memberAccessExpr.Member.GetName(NameFormat.Fullname)
+                    : memberAccessExpr.GetOwnerName(NameFormat.Fullname),
+                ISqlName name => name.GetName(NameFormat.Fullname),
                 _ => null
             };
         }
@@ -425,15 +425,15 @@ namespace Miberia.Snow.Common
             SqlNameProvider qualifiedSnowNamesProvider = new SqlNameProvider(ctx.CustomSchemaName, ctx.CustomDatabaseName, string.Empty, ctx.UseExistingNameQualification);
             return right switch
             {
-                ISqlQualifiedName qualifiedName => emit.SingleNameExpr(emit.Ident(qualifiedSnowNamesProvider.GetNewName(qualifiedName.GetLeftPart()).GetName())),
-                ISqlName name => emit.SingleNameExpr(emit.Ident(qualifiedSnowNamesProvider.GetNewName(name).GetName())),
+                ISqlQualifiedName qualifiedName => emit.SingleNameExpr(emit.Ident(qualifiedSnowNamesProvider.GetNewName(qualifiedName.GetLeftPart()).GetName(NameFormat.Fullname))),
+                ISqlName name => emit.SingleNameExpr(emit.Ident(qualifiedSnowNamesProvider.GetNewName(name).GetName(NameFormat.Fullname))),
                 _ => null
             };
         }
 
         public static void AddGlobalTemporaryEwi(this SqlName node, ToSnowContext ctx, IEwiProcessor ewiProcessor, string sourceName = null)
         {
-            var name = node.GetName();
+            var name = node.GetName(NameFormat.Fullname);
             var symbol = ctx.SymbolResolver.GetSymbol<Miberia.Common.SymbolTable.Interfaces.ISymbol>(name);
 
             // When the node was renamed, the symbol may not be registered
@@ -482,7 +482,7 @@ namespace Miberia.Snow.Common
             var projectionExpr = Sequence.Create<SqlExpr, SqlComma>(emit.SingleNameExpr(columnName));
 
             var fromClause = emit.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(tableValuedFunctionCallExpr));
-            var selectBodyExpr = emit.SelectBody(projection: projectionExpr, clauses: Sequence.Create<SqlSelectBodyClause>(fromClause));
+            var selectBodyExpr = emit.SelectBody(columns: projectionExpr, selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromClause));
 
             return emit.Select(selectBodyExpr);
         }
@@ -539,7 +539,7 @@ namespace Miberia.Snow.Common
             var fromClause = emit.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(tableValuedFunctionCallExpr));
             // INTO is placed before FROM in the clause sequence, matching the emitted SELECT ...
             // INTO ... FROM order.
-            var selectBodyExpr = emit.SelectBody(projection: projectionExpr, clauses: Sequence.Create<SqlSelectBodyClause>(intoExpr, fromClause));
+            var selectBodyExpr = emit.SelectBody(columns: projectionExpr, selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(intoExpr, fromClause));
 
             return emit.Select(selectBodyExpr);
         }

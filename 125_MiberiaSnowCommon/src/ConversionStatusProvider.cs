@@ -31,6 +31,6 @@ public class ConversionStatusProvider
 
     private bool HasDecoration(ICompound node, out AssessmentStatus status)
     {
-        return itemInstance.GetDecoration<AssessmentStatus>(Decorations.AssessmentStatus).TryGetValue(node, out status);
+        return itemInstance.GetDecoration<AssessmentStatus>(AssessmentStatusDecoration.DecorationKey).TryGetValue(node, out status);
     }
 }

@@ -61,13 +61,13 @@ public class CorrelatedSubqueryReplacer : SingleReplaceAstDelegate<SqlSubQuery, 
                 return result;
             }
         }
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CorrelatedSubqueryWithAnyValue, pos: CommentPos.Above);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CorrelatedSubqueryWithAnyValue, position: CommentPos.Above);
 
         // The invalid-subquery issue is added here as well as by InvalidSubqueryReplacer, so a
         // correlated and invalid subquery shows both comments.
         if (Decorations.GetDecorationIsInvalidSubquery(node, ctx.ItemInstance))
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.GeneralInvalidSubquery, pos: CommentPos.Above);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.GeneralInvalidSubquery, position: CommentPos.Above);
         }
 
         return result;
@@ -80,8 +80,8 @@ public class CorrelatedSubqueryReplacer : SingleReplaceAstDelegate<SqlSubQuery, 
     private static SqlSelect AddAggregateFunctionToSubquery(SqlSelect node, ToSnowContext ctx)
     {
         var wrappedColumn = WrapInAnyValue(node.SelectBody.Columns.First, ctx);
-        var newSelectBody = node.SelectBody.Copy(columns: new List<SqlExpr>() { wrappedColumn }, csCtx: ctx);
-        return node.Copy(selectBody: newSelectBody, csCtx: ctx);
+        var newSelectBody = node.SelectBody.Copy(columns: new List<SqlExpr>() { wrappedColumn }, trackerTokenSource: ctx);
+        return node.Copy(selectBody: newSelectBody, trackerTokenSource: ctx);
     }
 
     private static SqlExpr WrapInAnyValue(SqlExpr column, ToSnowContext ctx)
@@ -90,7 +90,7 @@ public class CorrelatedSubqueryReplacer : SingleReplaceAstDelegate<SqlSubQuery, 
         // name seen by the outer query is kept.
         if (column is SqlExprAliasBase sqlExprAliasBase)
         {
-            return sqlExprAliasBase.Copy(expr: BuildSingleArgumentCall("ANY_VALUE", sqlExprAliasBase.Expr), csCtx: ctx);
+            return sqlExprAliasBase.Copy(expr: BuildSingleArgumentCall("ANY_VALUE", sqlExprAliasBase.Expr), trackerTokenSource: ctx);
         }
         else
         {

@@ -40,7 +40,7 @@ public class CreateViewManager : ICreateViewManager, IGeneratedViewsInventory
         if (views.Count == 0) return;
 
         foreach (var fileGroup in views.GroupBy(
-            view => ToFileSafeName(view.ViewName.GetName(NameFormat.DoubleQuotePartsWithPreservedCase)) + SqlExtension,
+            view => ToFileSafeName(view.ViewName.GetName(NameFormat.SimpleQualified)) + SqlExtension,
             StringComparer.OrdinalIgnoreCase))
         {
             try
@@ -88,7 +88,7 @@ public class CreateViewManager : ICreateViewManager, IGeneratedViewsInventory
             FileAccess.Write,
             FileShare.None,
             bufferSize: 81920);
-        using var writer = new StreamWriter(stream, EncodingDetector.UTF8WithoutBOM);
+        using var writer = new StreamWriter(stream, new System.Text.UTF8Encoding(false));
         writer.WriteLine(text);
     }
 
@@ -100,7 +100,7 @@ public class CreateViewManager : ICreateViewManager, IGeneratedViewsInventory
     public void AddView(SqlCreateView createView, string sourceTableName)
     {
         views.Add(createView);
-        var viewFullName = createView.ViewName.GetName(NameFormat.DoubleQuotePartsWithPreservedCase);
+        var viewFullName = createView.ViewName.GetName(NameFormat.SimpleQualified);
         // When a view is registered against several tables, only the ordinally smallest table name
         // is kept.
         viewToTableMap.AddOrUpdate(viewFullName, sourceTableName, (_, existing) => FirstInOrdinalOrder(existing, sourceTableName));
@@ -122,7 +122,7 @@ public class CreateViewManager : ICreateViewManager, IGeneratedViewsInventory
         {
             foreach (var view in views)
             {
-                var viewFullName = view.ViewName.GetName(NameFormat.DoubleQuotePartsWithPreservedCase);
+                var viewFullName = view.ViewName.GetName(NameFormat.SimpleQualified);
                 var fileSafeName = ToFileSafeName(viewFullName);
                 var filePath = Path.Combine(ViewsFolderName, fileSafeName + SqlExtension);
                 yield return new SqlObjectItem

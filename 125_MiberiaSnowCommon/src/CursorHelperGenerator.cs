@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builder;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;

@@ -264,7 +264,7 @@ namespace Miberia.Snow.Common
             // Decimal. The array must hold at least three elements, or the indexing throws.
             var targetType = dataTypeInfo[0].Equals(NumberTypeName, StringComparison.OrdinalIgnoreCase) 
                 ? OraTypeAlias.Number
-                : OraTypeAlias.Decimal;
+                : OraTypeAlias.Decfloat;
             var typeAlias = OraEmit.Instance.TypeAliasKeyword(targetType);
             
             int? size = TryParseNullableInt(dataTypeInfo?[1]);

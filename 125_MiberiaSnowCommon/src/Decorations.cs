@@ -2371,11 +2371,11 @@ public static class Decorations
         return GetDecoration<List<string>>(node, instance, SsUdfUnsupportedElementsList, new List<string>());
     }
 
-    public static void SetShouldTransformISqlSelectToAssign(this ISqlSetQuery node, IDecorable instance)
+    public static void SetShouldTransformISqlSelectToAssign(this ISqlCompound node, IDecorable instance)
     {
         instance.GetDecoration<bool>(ShouldTransformSelectToAssign).Save(node, true);
     }
-    public static bool ShouldTransformISqlSelectToAssign(this ISqlSetQuery node, IDecorable instance)
+    public static bool ShouldTransformISqlSelectToAssign(this ISqlCompound node, IDecorable instance)
     {
         return GetDecoration(node, instance, ShouldTransformSelectToAssign, false);
     }
@@ -2525,7 +2525,7 @@ public static class Decorations
         // Entries are appended to a single string per table as "name<RS>reason". Example: column
         // Total with reason 2 gives "Total\x1E2". Adding column Amount with reason 1 then gives
         // "Total\x1E2\x1FAmount\x1E1".
-        var columnName = column.ColumnName.GetName(NameFormat.Export);
+        var columnName = column.ColumnName.GetName(NameFormat.SimpleQualified);
         var entry = $"{columnName}{UnsupportedComputedColumnFieldSeparator}{(int)reason}";
 
         var decoration = instance.GetDecoration<string>(TableUnsupportedComputedColumnsListKey);

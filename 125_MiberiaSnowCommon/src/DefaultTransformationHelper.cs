@@ -55,7 +55,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
     public bool NodeIsFunctionalEquivalent(Compound node)
     {
         var configuration = this.configurationProvider.Configuration;
-        return configuration.IsNodeSupported(node, TargetLanguages.Snowflake);
+        return configuration.IsNodeSupported(node, TargetLanguages.SQL);
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
         try
         {
             var config = this.configurationProvider.GetConfigurationForDialect(dialect);
-            return config.IsNodeSupported(node, TargetLanguages.Snowflake);
+            return config.IsNodeSupported(node, TargetLanguages.SQL);
         }
         catch (InvalidOperationException ex)
         {
@@ -122,7 +122,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
             {
                 nodeWithSignature.SetMigrationStatus(
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.SupportedFromListingButNotFromConfiguration);
+                    FunctionMigrationStatus.Pending);
             }
             // The warning encloses the node and names the function or compound type being
             // reported.
@@ -130,7 +130,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
                 result,
                 ctx,
                 issue,
-                CommentPos.Enclosing,
+                CommentPos.Above,
                 functionName);
         }
 

@@ -32,10 +32,10 @@ namespace Miberia.Snow.Common
         private bool MatchesName(ISqlName name)
         {
             if (name is null) return false;
-            // Use NameFormat.Auto to get the actual identifier name without decorations (like quotes)
-            var target = name.GetName(NameFormat.Auto);
-            var tableNameStr = TableName?.GetName(NameFormat.Auto);
-            var aliasNameStr = AliasName?.GetName(NameFormat.Auto);
+            // Use NameFormat.SimpleQualified to get the actual identifier name without decorations (like quotes)
+            var target = name.GetName(NameFormat.SimpleQualified);
+            var tableNameStr = TableName?.GetName(NameFormat.SimpleQualified);
+            var aliasNameStr = AliasName?.GetName(NameFormat.SimpleQualified);
 
             return (tableNameStr != null && tableNameStr.Equals(target, StringComparison.OrdinalIgnoreCase)) ||
                    (aliasNameStr != null && aliasNameStr.Equals(target, StringComparison.OrdinalIgnoreCase));

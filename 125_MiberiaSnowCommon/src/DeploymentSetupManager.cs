@@ -6,12 +6,10 @@ using System.IO.Abstractions;
 using System.Reflection;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Common.CommonUtils;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.CommonUtils;
 using Miberia.Snow.Common.Utils;
 using Miberia.SnowFlake.Script.Ast;
-using SnowFlake.Common.Script.Ast;
+using global::SnowFlake.Common.Script.Ast;
 
 /// <summary>
 /// Exported under both interfaces so the same accumulated setup state can be written out and also

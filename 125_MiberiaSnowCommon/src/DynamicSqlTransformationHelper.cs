@@ -46,13 +46,13 @@ public abstract class DynamicSqlTransformationHelper<TContext> where TContext : 
                 {
                     // Only a variable explicitly marked as not executable returns true; an unknown
                     // variable counts as executable.
-                    shouldExecute = context.DontExecuteVariable.TryGetValue(sqlExprName1.GetName(), out bool execute) &&
+                    shouldExecute = context.DontExecuteVariable.TryGetValue(sqlExprName1.GetName(NameFormat.Fullname), out bool execute) &&
                                     !execute;
                 }
                 break;
             case SqlExprName sqlExprName:
                 transformedExpr = expression;
-                shouldExecute = context.DontExecuteVariable.TryGetValue(sqlExprName.GetName(), out bool shouldExecute2) &&
+                shouldExecute = context.DontExecuteVariable.TryGetValue(sqlExprName.GetName(NameFormat.Fullname), out bool shouldExecute2) &&
                                 !shouldExecute2;
                 break;
             case SqlLiteralExpr literalExpr:
@@ -83,7 +83,7 @@ public abstract class DynamicSqlTransformationHelper<TContext> where TContext : 
         bool result = dynamicSqlTransformer.TryTransform<TContext>(out var jsBuilder, out ast, generateBuilderIfFailed);
         if (jsBuilder != null)
         {
-            target.AddExpressionWithBuilder(jsBuilder);
+            target.AddExpressionWithBuilder<JSTemplateLiteral, JSTemplateLiteral.Builder>(jsBuilder);
         }
 
         return result;

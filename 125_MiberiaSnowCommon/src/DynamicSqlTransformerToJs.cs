@@ -42,7 +42,7 @@ public class DynamicSqlTransformerToJs<TInContext, TOutContext>
         // The collector joins the SQL pieces into one text with placeholders and records each
         // interpolated expression by its placeholder key.
         var collector = JsContext.TransformationVisitors.GetCollector<TContext>(
-            "DynamicSqlCollectorContract", TraversalKinds.CollectDynamicSql);
+            "DynamicSqlCollectorContract");
         var context = new TContext { Context = JsContext };
 
         collector.Execute(node, context, null);

@@ -34,7 +34,7 @@ public class DynamicSqlTransformerToSS<TInContext, TOutContext>
         SqlExpr result = null;
         ast = null;
         var collector = SnowContext.TransformationVisitors.GetCollector<TContext>(
-            "DynamicSqlCollectorContract", TraversalKinds.CollectDynamicSql);
+            "DynamicSqlCollectorContract");
         var context = new TContext {Context = SnowContext};
 
         // Placeholders are numbered starting after any enclosing ones, so nested conversions use

@@ -19,5 +19,11 @@ public enum EmbeddedCommentsBehavior
     /// Remaps an item that can be potentially commented at root level as unmanaged code which is then
     /// shown as usual when any embedded statement is enclosed by it.
     /// </summary>
-    Unmanaged
+    Unmanaged,
+
+    /// <summary>
+    /// Embedded comments are left in place; only the comments above the item are cut (see
+    /// CommentUtils.CutNodeComments). Added: CommentUtils uses it and the enum lacked it.
+    /// </summary>
+    None
 }

@@ -36,7 +36,7 @@ public static class EmbeddedSqlEwiHarvester {
             }
             // Children are enumerated left to right, keeping the harvested order the same as the
             // source order.
-            foreach (Compound child in node.Children(isRightToLeft: false)) {
+            foreach (Compound child in node.Children()) {
                 if (child is not null) {
                     Walk(child);
                 }

@@ -49,9 +49,9 @@ public abstract class ExecHelperGenerator<T> : BaseExecHelperGenerator<T> where 
         // Wraps the single expression as the only select-list item of a select with no other
         // clauses, so it can run through exec.
         IAst ast = Sql.Select(
-            body: Sql.SelectBody(
+            selectBody: Sql.SelectBody(
                 null,
-                selectList: new ArrayList<SqlExpr>() { node },
+                new ArrayList<SqlExpr>() { node },
                 null),
             null,
             null,
@@ -65,9 +65,9 @@ public abstract class ExecHelperGenerator<T> : BaseExecHelperGenerator<T> where 
     {
         var propertyNameInto = Js.PropertyName("INTO");
         var returnInto = Js.Return(
-            expr: Js.Call(target: Js.SingleAccess("INTO"))
+            expr: Js.Call(Js.SingleAccess("INTO"))
         );
-        var blockInto = Js.Block(statements: [returnInto]);
+        var blockInto = Js.Block(returnInto);
         var functionInto = Js.FunctionExpr(body: blockInto);
         var arrowFunctionPropertyValueInto = Js.NameValuePropertyAssignment(propertyNameInto, functionInto);
         var propertyInto = Js.ObjectLiteral(
@@ -75,7 +75,7 @@ public abstract class ExecHelperGenerator<T> : BaseExecHelperGenerator<T> where 
         );
         var returnObject = Js.Return(expr: propertyInto);
         // When INTO is truthy, returns an object whose INTO method forwards to the INTO function.
-        var ifInto = Js.If(cond: Js.SingleAccess("INTO"), then: returnObject);
+        var ifInto = Js.If(condition: Js.SingleAccess("INTO"), then: returnObject);
 
         return ifInto;
     }

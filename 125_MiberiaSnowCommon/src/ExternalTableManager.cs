@@ -88,7 +88,7 @@ public class ExternalTableManager : IExternalTableManager
         // disposed.
         using var downloadResult = new FileStream(resultFile, FileMode.Create, FileAccess.Write, FileShare.None, 81920);
         // Written as UTF-8 without a byte order mark.
-        using var downloadResultWriter = new StreamWriter(downloadResult, EncodingDetector.UTF8WithoutBOM);
+        using var downloadResultWriter = new StreamWriter(downloadResult, new System.Text.UTF8Encoding(false));
 
         // A hash set has no defined order, so statements can appear in the file in a different
         // order from how they were added.

@@ -146,7 +146,7 @@ public static class FunctionArgumentUtils
     /// "f"; nameFormat applies only to SqlExprName. An unrecognised name shape yields the text
     /// "UNDEFINED" instead of null.
     /// </summary>
-    public static string GetFunctionName(this Miberia.AnsiSql.AST.SqlFunctionExpr functionExpr, Miberia.AnsiSql.AST.NameFormat nameFormat = Miberia.AnsiSql.AST.NameFormat.OriginalCaseSensitive)
+    public static string GetFunctionName(this Miberia.AnsiSql.AST.SqlFunctionExpr functionExpr, Miberia.AnsiSql.AST.NameFormat nameFormat = Miberia.AnsiSql.AST.NameFormat.SimpleQualified)
         => functionExpr.Name switch
         {
             Miberia.AnsiSql.AST.SqlSingleNameExpr singleNameExpr => singleNameExpr.Name.Text,
@@ -176,7 +176,7 @@ public static class FunctionArgumentUtils
     public static string GetArgumentText(this Miberia.AnsiSql.AST.SqlArgument argument)
         => argument.Expr switch
         {
-            Miberia.AnsiSql.AST.SqlExprName sqlExprName => sqlExprName.GetName(Miberia.AnsiSql.AST.NameFormat.OriginalCaseSensitive | Miberia.AnsiSql.AST.NameFormat.WithoutQuotes),
+            Miberia.AnsiSql.AST.SqlExprName sqlExprName => sqlExprName.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified | Miberia.AnsiSql.AST.NameFormat.SimpleQualified),
             _ => string.Empty,
         };
 

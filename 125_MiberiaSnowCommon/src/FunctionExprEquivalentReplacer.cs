@@ -1,4 +1,5 @@
 using System.Collections.Immutable;
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -24,13 +25,13 @@ public abstract class FunctionExprEquivalentReplacer<TContext> : SingleReplaceAs
     {
         // Lookup uses the raw function name, so matching follows the dictionary's key comparer;
         // names absent from the mapping are left to other replacers.
-        return EquivalenceMapping.ContainsKey(node.GetFunctionName(NameFormat.Undefined));
+        return EquivalenceMapping.ContainsKey(node.GetFunctionName(NameFormat.SimpleQualified));
 
     }
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, TContext ctx)
     {
-        var targetFunction = EquivalenceMapping[node.GetFunctionName(NameFormat.Undefined)];
+        var targetFunction = EquivalenceMapping[node.GetFunctionName(NameFormat.SimpleQualified)];
 
         var callee = Sql.SingleNameExpr(targetFunction);
         // Composite functions keep their post-function parts; only the callee name changes and the
@@ -39,10 +40,10 @@ public abstract class FunctionExprEquivalentReplacer<TContext> : SingleReplaceAs
                                      ? Sql.CompositeFunction(callee, node.ArgumentList, compositeFunction.PostFunctions)
                                      : Sql.FunctionExpr(callee, node.ArgumentList);
 
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.FunctionReplacedByEquivalent, pos: CommentPos.SameLine, node.GetFunctionName(NameFormat.Undefined), targetFunction);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.FunctionReplacedByEquivalent, position: CommentPos.Right, node.GetFunctionName(NameFormat.SimpleQualified), targetFunction);
 
 
-        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.EquivalentExists);
+        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         return result;
     }

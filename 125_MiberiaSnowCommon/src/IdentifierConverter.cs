@@ -63,7 +63,7 @@ public class IdentifierConverter
     public IdentifierConverter(IEwiProcessor ewiProcessor, TargetLanguages pLTargetLanguage, SourceLanguage language)
     {
         this.ewiProcessor = ewiProcessor;
-        ToSnowScript = pLTargetLanguage == TargetLanguages.SnowflakeScripting;
+        ToSnowScript = pLTargetLanguage == TargetLanguages.SnowScript;
         Language = language;
     }
 
@@ -78,14 +78,14 @@ public class IdentifierConverter
         var jsEmit = JSEmit.Instance;
         var newSplittedIdents = TransformIdentifierNameSeparated(name, out var replacedIdentifiers);
 
-        var newCall = jsEmit.SingleAccess(newSplittedIdents.First());
+        JSExpr newCall = jsEmit.SingleAccess(newSplittedIdents.First());
         foreach (var ident in newSplittedIdents.Skip(1))
         {
             newCall = jsEmit.ExprMemberAccess(newCall, ident);
         }
         if (replacedIdentifiers)
         {
-            ewiProcessor.AddEwiDecoration(newCall, name, ctx, IssueName.ReplacedIdentifiers, CommentPos.Inline, name.GetName(NameFormat.DoubleQuotePartsWithPreservedCase));
+            ewiProcessor.AddEwiDecoration(newCall, name, ctx, IssueName.ReplacedIdentifiers, CommentPos.Right, name.GetName(NameFormat.SimpleQualified));
         }
         return newCall;
     }
@@ -98,7 +98,7 @@ public class IdentifierConverter
         {
             return atomResult;
         }
-        var ewi = ewiProcessor.ProcessEWI(name, ctx, IssueName.ReplacedIdentifiers, name.GetName(NameFormat.DoubleQuotePartsWithPreservedCase));
+        var ewi = ewiProcessor.ProcessEWI(name, ctx, IssueName.ReplacedIdentifiers, name.GetName(NameFormat.SimpleQualified));
         atomResult = NodeCommentsUtils.AppendCommentAboveNode(ewi, atomResult);
         return atomResult;
     }

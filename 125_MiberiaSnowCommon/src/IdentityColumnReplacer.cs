@@ -21,7 +21,7 @@ namespace Miberia.Snow.Common
         {
             // The cast assumes the source identity expression is always parenthesized; any other
             // expression throws here. An order option is always attached.
-            result = Sf.IdentityColumnOption((SqlParenthesizedExpr)node.Expr, (SqlOrderIdentityOption)Sql.Order(), default(Comments));
+            result = Sf.IdentityColumnOption(node.Expr.Value, (SqlOrderIdentityOption)Sql.Order(), default(Comments));
             return true;
         }
     }

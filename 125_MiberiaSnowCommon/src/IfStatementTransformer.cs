@@ -23,7 +23,7 @@ public static class IfStatementTransformer
         var comments = node.CopyNodeComments(EmbeddedCommentsBehavior.All);
 
         // NULL will be replaced by the TransformConditionalExpression in a few lines.
-        var jsOut = new JSIf.Builder(null).AddOriginalComments(comments, JSLanguageServices.Instance);
+        var jsOut = new JSIf.Builder(null).AddOriginalComments<JSIf.Builder, JSIf>(comments, JSLanguageServices.Instance);
 
         SetConditionalExpressionTarget(node.ConditionalExpression, ctx, jsOut);
 
@@ -49,7 +49,7 @@ public static class IfStatementTransformer
         }
 
         // Add <if_statement> to the provided target
-        TargetUtils.AddWithBuilder(target, jsOut);
+        TargetUtils.AddWithBuilder<JSIf, JSIf.Builder>(target, jsOut);
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public static class IfStatementTransformer
         // which bring their own.
         var comments = elseIf.CopyNodeComments(EmbeddedCommentsBehavior.Starting);
         var ifStatement = currentIf.GetElseBuilder(JSElse.Factory)
-            .AddOriginalComments(comments, JSLanguageServices.Instance) // Add comments from previous branch
+            .AddOriginalComments<JSElse.Builder, JSElse>(comments, JSLanguageServices.Instance) // Add comments from previous branch
             .GetStatBuilder(JSIf.Factory);
 
         SetConditionalExpressionTarget(elseIf.ConditionalExpression, ctx, ifStatement);

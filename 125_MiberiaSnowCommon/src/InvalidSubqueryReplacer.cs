@@ -30,7 +30,7 @@ public class InvalidSubqueryReplacer : SingleReplaceAstDelegate<SqlSubQuery, Sql
     {
         var result = node;
         // The node is returned as is; this replacer only attaches the issue comment.
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.GeneralInvalidSubquery, pos: CommentPos.Above);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.GeneralInvalidSubquery, position: CommentPos.Above);
         return result;
     }
 }

@@ -22,7 +22,7 @@ public class JSHelpersManager
         BuildHelpers(ctx, comments ?? new List<IComment>());
         foreach (var pair in HelpersBuilderSlot)
         {
-            TargetUtils.Add(target, pair.Item);
+            TargetUtils.Add(target, pair);
         }
     }
 

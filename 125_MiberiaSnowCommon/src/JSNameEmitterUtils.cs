@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;

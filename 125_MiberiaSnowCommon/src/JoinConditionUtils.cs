@@ -57,7 +57,7 @@ public static class JoinConditionUtils
     /// <returns>The join specification used for the join, otherwise it returns null.</returns>
     private static SqlExpr? GetOnExpressionFromJoin(SqlJoinElement joinElement, out SqlTableReference? tableReference, out JoinType joinType)
     {
-        tableReference = joinElement.TableReference2;
+        tableReference = joinElement.TableReference2.Value;
         switch (joinElement)
         {
             // The cast assumes the specification is an ON condition; any other specification
@@ -86,9 +86,9 @@ public static class JoinConditionUtils
         // join type is treated as INNER.
         return joinTypeNode switch
         {
-            SqlJoinTypeOuter outerJoin => outerJoin.Type.Kind == KeywordKind.RIGHT
+            SqlJoinTypeOuter outerJoin => outerJoin.Type.Kind == Miberia.AnsiSql.AST.Keyword.Right
                 ? JoinType.RIGHT
-                : outerJoin.Type.Kind == KeywordKind.LEFT ? JoinType.LEFT : JoinType.FULL,
+                : outerJoin.Type.Kind == Miberia.AnsiSql.AST.Keyword.Left ? JoinType.LEFT : JoinType.FULL,
             _ => JoinType.INNER,
         };
     }
@@ -202,12 +202,12 @@ public static class JoinConditionUtils
         // The alias is preferred over the table name, because qualified column references in the
         // ON condition use the alias when one is given.
         var firstName = (secondTableReference.GetTableAlias() ?? secondTableReference.GetName())
-            .GetName(NameFormat.Logical);
+            .GetName(NameFormat.SimpleQualified);
 
         // Both the left and right parts of the qualified name are checked, so the column matches
         // whether the qualifier sits in either position.
-        bool isLeftPart = SameTableReference(firstName, qualifiedCondition.GetLeftPart().GetName(NameFormat.Logical), appliedSchema);
-        bool isRightPart = SameTableReference(firstName, qualifiedCondition.GetRightPart().GetName(NameFormat.Logical), appliedSchema);
+        bool isLeftPart = SameTableReference(firstName, qualifiedCondition.GetLeftPart().GetName(NameFormat.SimpleQualified), appliedSchema);
+        bool isRightPart = SameTableReference(firstName, qualifiedCondition.GetRightPart().GetName(NameFormat.SimpleQualified), appliedSchema);
 
         return isLeftPart || isRightPart;
     }

@@ -7,14 +7,11 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common.Utils.Graph;
-using Miberia.Snow.Common.Utils.Graph.Structures;
 using SelveDor.Lineage;
-using static Miberia.AnsiSql.Parser.SyntaxToken;
 
 namespace Miberia.Snow.Common
 {
@@ -48,20 +45,20 @@ namespace Miberia.Snow.Common
             // The caller name is used only when the node has a name and is not a dynamic caller;
             // otherwise the code unit id is set with a null caller.
             var callerName = node.GetName() != null && node is not IDynamicCallerElement ? tracker.CurrentCallerObjectFullName : null;
-            _ = node.SetCodeUnitId(ctx.ItemInstance, callerName);
-            _ = node.SetCodeUnitDatabase(ctx.ItemInstance, tracker.CurrentCallerObjectDatabase);
-            _ = node.SetCodeUnitSchema(ctx.ItemInstance, tracker.CurrentCallerObjectSchema);
+            node.SetCodeUnitId(ctx.ItemInstance, callerName);
+            node.SetCodeUnitDatabase(ctx.ItemInstance, tracker.CurrentCallerObjectDatabase);
+            node.SetCodeUnitSchema(ctx.ItemInstance, tracker.CurrentCallerObjectSchema);
 
             // Without a caller name, the node's hash code becomes the topological level key and
             // graph node, so each such node stays a distinct unit instead of all sharing one empty
             // key.
             callerName = string.IsNullOrEmpty(callerName) ? node.GetHashCode().ToString() : callerName;
-            _ = node.SetTopologicalLevelKey(ctx.ItemInstance, callerName);
+            node.SetTopologicalLevelKey(ctx.ItemInstance, callerName);
 
             // Function-to-function edges are tracked only for Transact sources; a null source
             // makes this false.
-            var isSqlServer = ((Zenletia.Common.Store.TextItem)ctx.CurrentItem.Source)?.Language == "Transact";
-            if (isSqlServer && tracker.CurrentCallerObjectType == ElementKind.FunctionDefinition)
+            var isSqlServer = ctx.CurrentItem.Source?.Language == "Transact";
+            if (isSqlServer && tracker.CurrentCallerObjectType == ElementKind.CreateFunction)
             {
                 if (node is ISqlNodeWithSignatureDefinition nodeWithSignature)
                 {
@@ -103,14 +100,14 @@ namespace Miberia.Snow.Common
 
             // A reference counts as missing when its type is unknown or it resolves only to a
             // file, not an object.
-            var codeUnit = new CodeUnitLineageInfo(referenceFullName, isMissing: !(referenceType.HasValue && referenceType.Value != ElementKind.FileDefinition));
+            var codeUnit = new CodeUnitLineageInfo(referenceFullName, isMissing: !(referenceType.HasValue && referenceType.Value != ElementKind.MissingObject));
 
             // Add edge: caller (src) -> reference or caller -> new node, the AddEdge method will add the new node if it doesn't exist.
             dependenciesGraph.AddEdge(currentCallerObjectFullName, codeUnit);
 
             // Only a Transact function calling a function, from a node with a signature, adds an
             // edge to the function graph.
-            if (!isSqlServer || callerObjectType != ElementKind.FunctionDefinition || referenceType != ElementKind.FunctionDefinition || node is not ISqlNodeWithSignatureDefinition nodeWithSignature)
+            if (!isSqlServer || callerObjectType != ElementKind.CreateFunction || referenceType != ElementKind.CreateFunction || node is not ISqlNodeWithSignatureDefinition nodeWithSignature)
             {
                 return;
             }

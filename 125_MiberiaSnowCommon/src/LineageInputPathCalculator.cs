@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using SelveDor.Lineage;
-using SelveDor.LineageParser;
 
 namespace Miberia.Snow.Common
 {
@@ -29,7 +28,7 @@ namespace Miberia.Snow.Common
         {
             var hasEtlPath = !string.IsNullOrWhiteSpace(migrationData.EtlInputPath);
             var isEtlCode = ctx.CurrentItem.Source.IsEtlSqlFragmentSource()
-                || caller.Kind == ElementKind.DtsSyntax;
+                || caller.Kind == ElementKind.EtlProcess;
 
             return hasEtlPath && isEtlCode
                 ? migrationData.EtlInputPath

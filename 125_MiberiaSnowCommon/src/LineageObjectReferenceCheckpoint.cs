@@ -93,12 +93,12 @@ namespace Miberia.Snow.Common
 
             // Found references are written first, then missing ones, and each row keeps its own
             // flag.
-            foreach (var reference in references.Query(false))
+            foreach (var reference in references.Query(false, false))
             {
                 rows.Add(Row.From(reference, isMissing: false));
             }
 
-            foreach (var reference in references.Query(true))
+            foreach (var reference in references.Query(true, false))
             {
                 rows.Add(Row.From(reference, isMissing: true));
             }

@@ -21,7 +21,7 @@ public static class LiteralEmitterUtils
         // When the slot does not accept a negate node, nothing is built and false is returned so
         // the caller can try another route.
         bool hasBeenTransformed = false;
-        if (target.AddWithFactory<JSNegate, JSNegate.Builder>(JSNegate.Factory) is {} builder)
+        if (TargetUtils.AddWithFactory<JSNegate, JSNegate.Builder>(target, JSNegate.Factory) is {} builder)
         {
             node.Expr.SetTarget(builder.GetExprSlot(), JSDefaults.DefaultExpression, ctx);
             return true;
@@ -75,7 +75,7 @@ public static class LiteralEmitterUtils
     {
         // Only quoted string literals are treated as embedded SQL and can produce an ast; every
         // other kind leaves ast null.
-        if (literal.Literal.Kind.Equals(LiteralKind.StringQ))
+        if (literal.Literal.Kind.Equals(LiteralKind.String))
         {
             string code = literal.GetFirstStatement();
             return EmitCleanLiteral(literal, out ast, code, embeddedTransformer);
@@ -96,7 +96,7 @@ public static class LiteralEmitterUtils
     {
         switch (node.Literal.Kind)
         {
-            case LiteralKind.StringQ:
+            case LiteralKind.String:
                 return CreateSimpleLiteral(node, embeddedTransformer);
             case LiteralKind.Long:
                 // Hexadecimal numbers (0x...) are converted to an INT
@@ -202,8 +202,7 @@ public static class LiteralEmitterUtils
         embeddedTransformer.TryTransformEmbeddedSql(
             code,
             out string? transformation,
-            out ast,
-            keepFirstAndLastCharacter: true);
+            out ast);
         var transformedSql = RemoveQuotes(
             string.IsNullOrEmpty(transformation)
                 ? literal.Literal.Text

@@ -127,13 +127,13 @@ public class LocationService : ILocationService
     public FullLocation GetLocation(IAst node, ILocationContext context)
     {
         // Returns a default location when no locator token is set, instead of failing.
-        if (node == null || !context.LocatorToken.HasValue)
+        if (node == null || context.LocatorToken is null)
         {
             return default;
         }
         FullLocation location = default;
 
-        node.GetLocation(context.LocatorToken.Value, ref location);
+        node.GetLocation(context.LocatorToken, ref location);
 
         return location;
     }

@@ -49,7 +49,7 @@ public class MissingDependenciesHelper
 
         var missingObjectsString = GetMissingDependenciesString(missingObjects);
 
-        ewiProcessor.AddEwiDecoration(result, ctx, IssueName.MissingDependency, CommentPos.Inherited, missingObjectsString.ToString());
+        ewiProcessor.AddEwiDecoration(result, ctx, IssueName.MissingDependency, CommentPos.Above, missingObjectsString.ToString());
 
         if (!CommentIfMissingDependencies)
         {
@@ -76,7 +76,7 @@ public class MissingDependenciesHelper
 
         var missingObjectsString = GetMissingDependenciesString(missingObjects);
 
-        ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.MissingDependency, CommentPos.Inherited, missingObjectsString.ToString());
+        ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.MissingDependency, CommentPos.Above, missingObjectsString.ToString());
 
         if (!CommentIfMissingDependencies)
         {

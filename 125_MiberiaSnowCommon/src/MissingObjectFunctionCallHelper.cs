@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.MissingObjectsCollector;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.Common;

@@ -93,7 +93,7 @@ public static class NameManipulationUtils
     /// <returns></returns>
     public static string RemoveDoubleQuotesWithCaseSensitivity(ISqlName node)
     {
-        return RemoveDoubleQuotesWithCaseSensitivity(node.GetName(NameFormat.ToEmit));
+        return RemoveDoubleQuotesWithCaseSensitivity(node.GetName(NameFormat.SimpleQualified));
     }
 
     /// <summary>
@@ -243,7 +243,7 @@ public static class NameManipulationUtils
     public static string RemoveAtCharacterFromName(ISqlName name)
     {
         // Only leading @ characters are removed; one inside the name is kept.
-        return name.GetName(NameFormat.ToEmit).TrimStart('@');
+        return name.GetName(NameFormat.SimpleQualified).TrimStart('@');
     }
 
     public static string GetNodeName(SqlExpr node)
@@ -252,10 +252,10 @@ public static class NameManipulationUtils
         // gives a; unknown node kinds give an empty string.
         return node switch
                {
-                   SqlSingleNameExpr nameExpr => nameExpr.GetName(NameFormat.ToEmit),
+                   SqlSingleNameExpr nameExpr => nameExpr.GetName(NameFormat.SimpleQualified),
                    SqlQualifiedNameExpr qualifiedName => GetNodeName(qualifiedName.Left),
                    SqlMemberAccessExpr memberAccess => GetNodeName(memberAccess.Owner),
-                   SqlFunctionExpr functionExpr => functionExpr.GetFunctionName(NameFormat.ToEmit),
+                   SqlFunctionExpr functionExpr => functionExpr.GetFunctionName(NameFormat.SimpleQualified),
                    SfSemiStructuredAccessExpression s => $"{NamingUtils.GetNonTopLevelObjectName(s.Expression)}.{NamingUtils.GetNonTopLevelObjectName(s.MemberName)}",
                    SqlDollarExpression d => $"${d.Number.Text}",
                    _ => string.Empty
@@ -290,7 +290,7 @@ public static class NameManipulationUtils
     /// <param name="expr"></param>
     /// <param name="nameFormat"></param>
     /// <returns></returns>
-    public static string GetExpressionName(this SqlExpr expr, NameFormat nameFormat = NameFormat.ToEmit)
+    public static string GetExpressionName(this SqlExpr expr, NameFormat nameFormat = NameFormat.SimpleQualified)
     {
         if (!expr.TryGetName(nameFormat, out string? result))
         {
@@ -330,13 +330,13 @@ public static class NameManipulationUtils
             case SqlName:
                 {
                     var leftExprName = Sql.SimpleName(leftName);
-                    var rightExprName = Sql.SimpleName(name.GetName(NameFormat.ToEmit));
+                    var rightExprName = Sql.SimpleName(name.GetName(NameFormat.SimpleQualified));
                     return Sql.DotName(leftExprName, rightExprName);
                 }
             case SqlExprName:
                 {
                     var leftExprName = Sql.SingleNameExpr(leftName);
-                    var rightExprName = Sql.SingleNameExpr(name.GetName(NameFormat.ToEmit));
+                    var rightExprName = Sql.SingleNameExpr(name.GetName(NameFormat.SimpleQualified));
                     return Sql.QualifiedNameExpr(leftExprName, rightExprName);
                 }
         }

@@ -6,7 +6,6 @@ using SnowFlake.Common.Script.Ast;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Snow.Common.GeneralDiagnostics;
 
 namespace Miberia.Snow.Common;
 
@@ -52,7 +51,7 @@ public static class NamingUtils
     /// <returns></returns>
     public static string GetTopLevelObjectName(IAst node, IAssessmentContext ctx, out bool isTopLevelObject)
     {
-        string? name = (node as ISqlTopLevelObject)?.GetName()?.GetName(NameFormat.ToEmit);
+        string? name = (node as ISqlNamedElement)?.GetName()?.GetName(NameFormat.SimpleQualified);
         isTopLevelObject = !string.IsNullOrEmpty(name);
         return name ?? string.Empty;
     }
@@ -69,12 +68,12 @@ public static class NamingUtils
             case SqlMemberAccessExpr memberAccess:
                 // Owners are resolved recursively, so an owner kind not handled below adds an
                 // empty segment and the result starts with a dot.
-                return GetNonTopLevelObjectName(memberAccess.Owner) + "." + memberAccess.Member.GetName(NameFormat.ToEmit);
+                return GetNonTopLevelObjectName(memberAccess.Owner) + "." + memberAccess.Member.GetName(NameFormat.SimpleQualified);
 
             case SqlInsertStatement sqlStatement:
                 {
                     var body = sqlStatement.Body as SqlInsertIntoBody;
-                    return (body?.InsertionTarget as SqlInsertionTargetName)?.InsertionTarget.GetName(NameFormat.ToEmit) ?? string.Empty;
+                    return (body?.InsertionTarget as SqlInsertionTargetName)?.InsertionTarget.GetName(NameFormat.SimpleQualified) ?? string.Empty;
                 }
 
             case SqlArgument sqlArgument:
@@ -85,7 +84,7 @@ public static class NamingUtils
             // This case precedes the name-expression cases, so any node that is a named element
             // uses its own name even if a later case also matches.
             case ISqlNamedElement namedElement:
-                return namedElement.GetName().GetName(NameFormat.ToEmit);
+                return namedElement.GetName().GetName(NameFormat.SimpleQualified);
 
             case SqlSingleNameExpr sqlName:
                 return (string)sqlName.Name;
@@ -97,7 +96,7 @@ public static class NamingUtils
                 return literalExpr.Literal.Text;
 
             case SqlSimpleName simpleName:
-                return simpleName.GetName(NameFormat.ToEmit);
+                return simpleName.GetName(NameFormat.SimpleQualified);
 
             case SqlLocalVariableDeclare variableDeclare:
                 return GetNonTopLevelObjectName(variableDeclare.VariablesNames.Names.First);
@@ -124,7 +123,7 @@ public static class NamingUtils
                 return GetNonTopLevelObjectName(sqlAsClause.Name);
 
             case SqlColumnDefinition columnDefinition:
-                return columnDefinition.ColumnName?.GetName(NameFormat.ToEmit) ?? string.Empty;
+                return columnDefinition.ColumnName?.GetName(NameFormat.SimpleQualified) ?? string.Empty;
 
             case SfSemiStructuredAccessExpression s:
                 return GetNonTopLevelObjectName(s.Expression) + "." + GetNonTopLevelObjectName(s.MemberName);
@@ -173,7 +172,7 @@ public static class NamingUtils
 
     public static (string, string) SplitNameIntoDatabaseAndObjectName(ISqlName name)
     {
-        var fullName = name.GetName(NameFormat.ToEmit);
+        var fullName = name.GetName(NameFormat.SimpleQualified);
         // Splitting at the first dot puts only the leading part on the left, so db.schema.t gives
         // db and schema.t.
         var lastIndexOfSeparator = fullName.IndexOf('.');

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools;
-using Miberia.Snow.Utilities;
 
 namespace Miberia.Snow.Common
 {

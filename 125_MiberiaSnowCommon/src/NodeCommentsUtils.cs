@@ -8,7 +8,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Python.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Teradata;
 using Miberia.Snow.Issues;
@@ -19,7 +18,7 @@ namespace Miberia.Snow.Common
     /// <summary>
     /// Class for adding comments to a node.
     /// </summary>
-    public static class NodeCommentsUtils
+    public static partial class NodeCommentsUtils
     {
         public static NodeCommentsNatives Natives => NodeCommentsNatives.Instance;
 
@@ -297,43 +296,45 @@ namespace Miberia.Snow.Common
             return CommonUtils.PrettyPrintBlockCommentAware(node, locator);
         }
 
-        public static T AddPythonComment<T>(
-            this T node,
-            string commentText,
-            CommentPos position = CommentPos.Above,
-            ToSnowContext context = null) where T : class, IAst
-        {
-            return Natives.AddCommentInPosition(node, position, PyEmit.Instance.LineComment(commentText), context);
-        }
-
         public static T TranscribeComments<T>(T node, Dictionary<CommentPos, List<IComment>> comments, ICopyTrackerTokenSource context = null) where T : class, IAst
         {
             foreach (var positionComment in comments)
             {
                 foreach (var comment in positionComment.Value)
                 {
-                    // For Python nodes, a block comment becomes one line comment per line.
-                    // AddPythonComment is called with its default position, so these lines go
-                    // above the node whatever key they came from.
-                    if (node is IPy)
+                    // For Python nodes, a block comment becomes one line comment per line
+                    // (TranscribePythonComment, in NodeCommentsUtils.Python.cs).
+                    bool handled = false;
+                    TranscribePythonComment(ref node, comment, ref handled);
+                    if (handled)
                     {
-                        if (comment is BlockComment blockComment)
-                        {
-                            foreach (var line in blockComment.Lines)
-                            {
-                                // Each line is appended in turn, so the original line order is
-                                // kept.
-                                node = node.AddPythonComment(line);
-                            }
-
-                            continue;
-                        }
+                        continue;
                     }
 
                     node = Natives.AddCommentInPosition(node, positionComment.Key, comment, context);
                 }
             }
 
+            return node;
+        }
+
+        static partial void TranscribePythonComment<T>(ref T node, IComment comment, ref bool handled) where T : class, IAst;
+
+        /// <summary>
+        /// Puts <paramref name="comment"/> (e.g. an EWI text from ProcessEWI) above the token <paramref name="node"/> and
+        /// returns the token. (Added: IdentifierConverter uses it and this class lacked it.)
+        /// </summary>
+        public static TNode AppendCommentAboveNode<TNode>(string comment, TNode node) where TNode : class, IAtom
+        {
+            if (string.IsNullOrEmpty(comment) || node is not Atom atom)
+            {
+                return node;
+            }
+
+            IComment toAdd = comment.StartsWith("--", StringComparison.Ordinal)
+                ? new LineComment(comment)
+                : new BlockComment(comment.StartsWith("/*", StringComparison.Ordinal) ? comment : "/*" + comment + "*/");
+            atom.ApplyToComments(above => above.Add(toAdd));
             return node;
         }
 

@@ -13,7 +13,7 @@ public static class NodePrinter
   public static string PrettyPrint<T>(
     this T root,
     IDecorable itemInstance = null,
-    AstLocatorToken locator = new AstLocatorToken())
+    AstLocatorToken locator = default)
     where T : ICompound
   {
     using (var writer = new StringWriter())

@@ -23,7 +23,7 @@ public static class NumberDataTypeUtilities
         // here.
         var dataTypeSize = Sql.DataTypeSize(
             precision: Sql.LiteralPrecision(DefaultPrecisionValue),
-            isPrecisionNullable: true,
+            comma: true,
             scale: Sql.LiteralPrecision(DefaultScaleValue)
         );
 

@@ -50,7 +50,7 @@ public class ObjectReferenceCalculator : AssessmentDynamicCalculator, IDataLinea
         this.dbtModelRegistry = dbtModelRegistry;
     }
 
-    public override ReportKind Kind => ReportKind.ObjectReference;
+    public override ReportKind Kind => ReportKind.ObjectReferences;
 
     public void Add(ICompound node, ILineageContext ctx)
     {
@@ -249,7 +249,7 @@ public class ObjectReferenceCalculator : AssessmentDynamicCalculator, IDataLinea
             var attributed = group.Where(row => row.CallerCodeUnitFullName != "N/A")
                 .ToList();
             // The N/A rows survive only when the group has no identified caller.
-            foreach (var reference in attributed.Count > 0 ? attributed : group)
+            foreach (var reference in attributed.Count > 0 ? attributed : group.ToList())
             {
                 yield return reference;
             }

@@ -109,6 +109,19 @@ public class ObjectTaggingProvider : IObjectTaggingProvider
     return sfEmit.CommentClause(sqlEmit.LiteralExpr(commentText), true);
   }
 
+  /// <summary>
+  /// Appends the tag comment as one more DDL option to <paramref name="ddlOptions"/> when the context's
+  /// object is to be tagged. (Added: the interface requires it and this class lacked it.)
+  /// </summary>
+  public void AddObjectTagCommentAsDdlOption<TDdlOption>(IList<TDdlOption> ddlOptions, IObjectTaggingContext context)
+    where TDdlOption : ISqlDdlOption
+  {
+    if (GetObjectTagComment(context) is TDdlOption tagComment)
+    {
+      ddlOptions.Add(tagComment);
+    }
+  }
+
   public string GetObjectUdfTagComment()
   {
     return CommonUtils.PrettyPrint(sfEmit.CommentClause(sqlEmit.LiteralExpr(udfComment), true), null, true);

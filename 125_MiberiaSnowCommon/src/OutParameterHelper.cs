@@ -38,7 +38,7 @@ namespace Miberia.Snow.Common
 
         public virtual SqlStat BuildReturnStat(IEnumerable<IParameterSymbol> procedureParameters)
         {
-            return sf.Stat(BuildReturnStatement(procedureParameters), emitSemiColon: true);
+            return sf.Stat(BuildReturnStatement(procedureParameters), semicolon: true);
         }
 
         public virtual string GetTransformedVariableName(string defaultName)
@@ -80,8 +80,8 @@ namespace Miberia.Snow.Common
             // The call is wrapped in parentheses and its result stored in call_results, the
             // variable that BuildOutParameterAssignment later reads from.
             return sf.Stat(sf.AssignStat(sql.SimpleName(CALLRESULTS), sql.SubQuery(call,
-                                                                             emitLeftParen: true,
-                                                                             emitRightParen: true)), emitSemiColon: true);
+                                                                             lpar: true,
+                                                                             rpar: true)), semicolon: true);
         }
 
 
@@ -140,20 +140,20 @@ namespace Miberia.Snow.Common
 
         public virtual SqlStat BuildTempTableForCursor(ISqlName name, SqlQuery query)
         {
-            var scope = sql.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY);
+            var scope = sql.TemporaryScope(TempOrTemporaryKeyword.Temporary);
             var createTableStart = sql.CreateTableStart(sql.OrReplace(), scope);
             // The name is read as a variable at run time through IDENTIFIER(:var), so the table
             // gets the name held in that variable, not the literal text.
-            var tableName = sql.SimpleName("IDENTIFIER(:"+name.GetName()+")");
+            var tableName = sql.SimpleName("IDENTIFIER(:"+name.GetName(NameFormat.Fullname)+")");
             var contentSource = sql.AsSubqueryClause(sql.SubQuery(query));
-            return sql.CreateTable(createTableStart, tableName, contentSource: contentSource);
+            return sql.CreateTable(createTableStart, tableName, tableContentsSource: contentSource);
         }
 
         public SqlStat BuildTempTableForLastQuery(ISqlName name)
         {
-            var scope = sql.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY);
+            var scope = sql.TemporaryScope(TempOrTemporaryKeyword.Temporary);
             var createTableStart = sql.CreateTableStart(sql.OrReplace(), scope);
-            var tableName = sql.SimpleName("IDENTIFIER(:" + name.GetName() + ")");
+            var tableName = sql.SimpleName("IDENTIFIER(:" + name.GetName(NameFormat.Fullname) + ")");
             
             // TABLE(RESULT_SCAN(LAST_QUERY_ID())) reads the rows of the statement that ran just
             // before this one. Any statement emitted between that query and this one changes what
@@ -171,7 +171,7 @@ namespace Miberia.Snow.Common
             var selectBody = sql.SelectBody(null, columns, Sequence.Create<SqlSelectBodyClause>(fromClause));
             var select = sql.Select(selectBody, null);
             var contentSource = sql.AsSubqueryClause(sql.SubQuery(select));
-            return sql.CreateTable(createTableStart, tableName, contentSource: contentSource);
+            return sql.CreateTable(createTableStart, tableName, tableContentsSource: contentSource);
         }
 
         /// <summary>
@@ -221,9 +221,9 @@ namespace Miberia.Snow.Common
             var cursorDeclaration = sf.CursorDeclaration(cursorNameRef, query, null);
             // The cursor is declared inline and then opened, so it is ready for the caller to
             // fetch from. Both statements are produced lazily.
-            yield return sf.Stat(sf.InlineDeclaration(cursorDeclaration), emitSemiColon: true);
+            yield return sf.Stat(sf.InlineDeclaration(cursorDeclaration), semicolon: true);
             //Add the open statement for the cursor
-            yield return sf.Stat(sql.OpenStatement(cursorNameRef), emitSemiColon: true);
+            yield return sf.Stat(sql.OpenStatement(cursorNameRef), semicolon: true);
         }
 
         public virtual IEnumerable<SqlStat> CreateOutputCursorStatements(string cursorName, string tempTableName, string orderColumnName)
@@ -238,7 +238,7 @@ namespace Miberia.Snow.Common
             // The argument is assigned by its resolved name, which IsValidOutputVariableName has
             // checked is not empty.
             var argumentName = NamingUtils.GetNonTopLevelObjectName(FunctionArgumentUtils.ToRegularArgument(argument)?.GetExpression());
-            return sf.Stat(sf.AssignStat(sql.SimpleName(argumentName), valueExpression), emitSemiColon: true);
+            return sf.Stat(sf.AssignStat(sql.SimpleName(argumentName), valueExpression), semicolon: true);
         }
 
         protected virtual SqlStat BuildOutParameterAssignment(IParameterSymbol calledProcedureParameter, SqlArgumentBase callArgument,
@@ -269,7 +269,7 @@ namespace Miberia.Snow.Common
         {
             // This is null when the accessed expression is not a host parameter.
             var hostParamName = (objectMember.Expression as SqlHostParameterName)?.Identifier;
-            string objectKey = objectMember.MemberName.GetName();
+            string objectKey = objectMember.MemberName.GetName(NameFormat.Fullname);
             var objectInsertArgs = sql.ArgumentList(new List<SqlArgumentBase> {
                         sql.Argument(hostParamName),
                         sql.Argument(sql.LiteralExpr(sql.Literal(objectKey))),
@@ -279,7 +279,7 @@ namespace Miberia.Snow.Common
             var objectInsert = sql.SingleNameExpr("OBJECT_INSERT");
             var updateObject = sql.FunctionExpr(objectInsert, objectInsertArgs);
             var assignment = sf.AssignStat(sql.SimpleName(NamingUtils.GetNonTopLevelObjectName(hostParamName)), updateObject);
-            return sf.Stat(assignment, emitSemiColon: true);
+            return sf.Stat(assignment, semicolon: true);
         }
 
         protected virtual SqlExpr GenerateObjectConstruct(IEnumerable<IParameterSymbol> outParameters)

@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Logging;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Snow.Constants;
@@ -153,7 +152,7 @@ namespace Miberia.Snow.Common
         public string GetOutputFileName(string currentFilePath)
         {
             var fileExtension = fileDefinition.GetFileExtension(currentFilePath);
-            if (fileExtension.GetKind() == FileExtensionKind.Sql)
+            if (fileExtension.GetKind() == FileKind.Sql)
             {
                 var fileNameWithoutExtension = fileSystem.Path.GetFileNameWithoutExtension(currentFilePath);
                 var extension = toPython ? PythonExtension : SqlExtension;
@@ -184,7 +183,7 @@ namespace Miberia.Snow.Common
             if (string.IsNullOrEmpty(relativePath))
             {
                 var fileExtension = fileDefinition.GetFileExtension(fileName);
-                if (fileExtension.GetKind() == FileExtensionKind.Sql)
+                if (fileExtension.GetKind() == FileKind.Sql)
                 {
                     // Files directly in the input folder go under a folder named after their SQL
                     // file kind rather than the output root.

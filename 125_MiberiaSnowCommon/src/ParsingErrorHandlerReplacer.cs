@@ -111,12 +111,12 @@ public class ParsingErrorHandlerReplacer : SingleReplaceAstDelegate<Compound, Co
         // error with its arguments.
         if (ParsingErrorInformationHelper.IsDynamicSqlBranchParseError(node, ctx))
         {
-            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.DynamicPathParsingError, pos: CommentPos.Above);
+            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.DynamicPathParsingError, position: CommentPos.Above);
         }
         else
         {
             var arguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, ctx);
-            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.ParsingError, pos: CommentPos.Above, arguments);
+            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.ParsingError, position: CommentPos.Above, arguments);
         }
 
         // Mirrors the branching in EnterNode so flags update the same handler the unit was added

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Common.Contexts;
 using System;
@@ -63,7 +64,7 @@ public class PostfixJsHelpersManager
         JSStat lastStatement = helperStatements[^1];
         // The region start goes before the first statement and the end after the last; with one
         // statement both land on it.
-        helperStatements[0] = firstStatement.AddCommentInPosition(CommentPos.AheadStart, $" REGION SnowConvert Helpers Code");
-        helperStatements[^1] = lastStatement.AddCommentInPosition(CommentPos.AheadEnd, $" END REGION", null, true);
+        helperStatements[0] = firstStatement.AddCommentInPosition(CommentPos.Above, $" REGION SnowConvert Helpers Code");
+        helperStatements[^1] = lastStatement.AddCommentInPosition(CommentPos.Below, $" END REGION", null, true);
     }
 }

@@ -521,7 +521,7 @@ public class PreConversionAssessmentContext : ScopeAwareContext
     {
         // This is a substring test, so "_CI" anywhere in the compact collation name counts, in any
         // letter case.
-        return collationName.GetName(NameFormat.Compact).Contains("_CI", StringComparison.OrdinalIgnoreCase);
+        return collationName.GetName(NameFormat.SimpleQualified).Contains("_CI", StringComparison.OrdinalIgnoreCase);
     }
 
     public void IncrementTableCounts(IAssessmentSourceCalculator sourceCalculator)
@@ -633,7 +633,7 @@ public class PreConversionAssessmentContext : ScopeAwareContext
             // A definition opens a computed scope only when its key matches one of the keys
             // collected for the table on top. Both sides go through ColumnKey, so differently
             // written forms of the same name match.
-            string key = ColumnKey(definition.ColumnName.GetName(NameFormat.Compact));
+            string key = ColumnKey(definition.ColumnName.GetName(NameFormat.SimpleQualified));
             if (key != null && entry.Columns.Contains(key))
             {
                 computedExpressions.TryAdd((entry.Table, key), new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase));

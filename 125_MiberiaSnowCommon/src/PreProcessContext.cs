@@ -232,7 +232,7 @@ namespace Miberia.Snow.Common
         /// checked.
         /// </summary>
         public virtual bool IsDummyTable(ISqlName tableReference)
-            => tableReference is not null && IsDummyTableName(tableReference.GetName(AnsiSql.AST.NameFormat.UnquotedFullyQualified));
+            => tableReference is not null && IsDummyTableName(tableReference.GetName(AnsiSql.AST.NameFormat.Fullname));
 
         /// <summary>
         /// Every name counts as a normal table unless a dialect overrides this.

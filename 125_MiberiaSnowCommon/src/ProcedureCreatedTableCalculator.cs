@@ -42,19 +42,19 @@ namespace Miberia.Snow.Common
         {
             var tracker = ctx.Tracker;
             if (!ctx.SymbolResolver.LinksTablesCreatedInProcedures ||
-                tracker.CurrentCallerObjectType != Miberia.AnsiSql.AST.ElementKind.Procedure ||
+                tracker.CurrentCallerObjectType != Miberia.AnsiSql.AST.ElementKind.CreateProcedure ||
                 node is not Compound compound)
             {
                 return;
             }
 
-            var caller = tracker.GetCallerElement(node, RelationKind.Creates);
+            var caller = tracker.GetCallerElement(node, RelationKind.Create);
             var filePath = inputPathProvider.GetInputPath(ctx, caller) ?? migrationData.InputPath;
             // Deduplicates by qualified symbol name within a single procedure only. Separate Add
             // calls, and restored creations, may still queue the same table again.
             var created = new HashSet<string>();
 
-            foreach (var descendant in compound.DescendentCompounds(inlcudeThis: false))
+            foreach (var descendant in compound.DescendentCompounds(includeSelf: false))
             {
                 var tableName = GetCreatedTableName(descendant);
                 if (tableName is null) continue;
@@ -69,7 +69,7 @@ namespace Miberia.Snow.Common
                 // by the context line offset.
                 var line = -1;
                 Zenletia.Common.AST.Location location = default;
-                if (descendant.GetLocation(ctx.Locator, ref location))
+                if (descendant.GetLocation(ctx.Locator, out location))
                 {
                     line = ctx.LineOffset + location.Line;
                 }
@@ -79,7 +79,7 @@ namespace Miberia.Snow.Common
                 var reference = new ReferenceInfo(
                     line,
                     nameParts[2],
-                    RelationKind.Creates,
+                    RelationKind.Create,
                     nameParts[0],
                     nameParts[1],
                     objectQualifiedSymbolName,

@@ -40,8 +40,8 @@ namespace Miberia.Snow.Common
         public string TransformName(ISqlName name, IAssessmentContext ctx)
         {
             if (ctx != null)
-                name.MarkTransformation(ctx, AssessmentStatus.NoNeed, false, false);
-            return TransformName(name.GetName(NameFormat.ExtendedIdentifier));
+                name.MarkTransformation(ctx, AssessmentStatus.NonRelevant, false, false);
+            return TransformName(name.GetName(NameFormat.SimpleQualified));
         }
 
         /// <summary>

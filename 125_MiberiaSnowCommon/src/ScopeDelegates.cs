@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Interfaces.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
 

@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.ComponentModel.Composition.Hosting;
 using Zenletia.Common.AST;
+using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Tools;
 using Miberia.Snow.Common.Tasks;
 using Microsoft.Extensions.Logging;
@@ -92,10 +93,10 @@ public class SnowConvertTaskProvider : ISnowConvertTaskProvider
 
     public bool ExecuteTasks(AstSource source, int lineOffset, int columnOffset, int cellId, out string transformedCode, params TaskKind[] tasksToExecute)
     {
-        var result = ExecuteTasks(source, lineOffset, columnOffset, cellId, out var transformedBuilder, tasksToExecute);
+        var result = ExecuteTasks(source, lineOffset, columnOffset, cellId, out AstSourceBuilder? transformedBuilder, tasksToExecute);
 
         var writer = new StringWriter();
-        var options = PrettyPrinter.PrettyPrinterOptions.Spaced(spaces: 2);
+        var options = Zenletia.Common.Tools.PrettyPrinter.PrettyPrinterOptions.Spaced(numIndentSpaces: 2);
 
         // When no builder came back nothing is printed and the output is an empty string, while
         // the task result is still returned.

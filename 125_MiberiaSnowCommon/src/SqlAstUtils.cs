@@ -4,10 +4,8 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 
-using Miberia.Common.EFTasks;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Generated;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -41,7 +39,7 @@ public static class SqlAstUtils
         {
             // The name comes with its prefix, and any leading ':', '@' or '$' marks are then
             // stripped, so ":v" and "@v" both give "v".
-            return hostParam.GetName(NameFormat.WithPrefixName)?.TrimStart(':', '@', '$');
+            return hostParam.GetName(NameFormat.SimpleQualified)?.TrimStart(':', '@', '$');
         }
 
         return null;
@@ -82,7 +80,7 @@ public static class SqlAstUtils
 
         // A temporary EXECUTE name node is built only so the key factory derives the same key it
         // would for a parsed statement.
-        SqlExecuteBodyName nameNode = Sql.ExecuteBodyName(BuildQualifiedName(qualifiedName), null);
+        SqlExecuteBodyName nameNode = Sql.ExecuteBodyName(CommonUtils.NameToExprName(BuildQualifiedName(qualifiedName)), null);
         var symbolKey = SqlSymbolKeyFactory.Instance.CreateKey(nameNode);
         return resolver.GetSymbol(symbolKey);
     }

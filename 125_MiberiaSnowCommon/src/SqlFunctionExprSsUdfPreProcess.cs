@@ -64,7 +64,7 @@ namespace Miberia.Snow.Common
         private bool IsUserDefinedFunction(SqlFunctionExpr node, PreProcessContext ctx)
         {
             SqlSymbolType symbolType = default;
-            if (ctx.TypeSolver.IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key), ref symbolType))
+            if (ctx.TypeSolver.IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key), out symbolType))
             {
                 ctx.UnsupportedSsUdfElements.Add($"USER-DEFINED FUNCTION {FunctionArgumentUtils.GetFunctionName(node, NameFormat.Qualified) ?? string.Empty}");
                 return true;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Generated;
-using Miberia.Snow.Language;
 
 using Microsoft.VisualBasic.CompilerServices;
 
@@ -18,8 +16,8 @@ public abstract class SqlIdentityUtils
         var createNode = SqlEmit.Instance;
         // Position 0 of the identity arguments is the start value and position 1 the increment;
         // both become 1 when no arguments are given.
-        var identityStartExpr = ValidateSignedLiteral(ObtainExpr(node.Expr, 0));
-        var identityIncrementExpr = ValidateSignedLiteral(ObtainExpr(node.Expr, 1));
+        var identityStartExpr = ValidateSignedLiteral(ObtainExpr(node.Expr.Value, 0));
+        var identityIncrementExpr = ValidateSignedLiteral(ObtainExpr(node.Expr.Value, 1));
         SqlSequenceGeneratorStartWithOption identityStart = createNode.SequenceGeneratorStartWithOption(
             createNode.SequenceGeneratorStartValue(identityStartExpr));
         SqlSequenceGeneratorIncrementByOption identityIncrement = createNode.SequenceGeneratorIncrementByOption(

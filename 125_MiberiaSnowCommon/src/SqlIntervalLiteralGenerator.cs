@@ -82,12 +82,12 @@ public class SqlIntervalLiteralGenerator
     /// </remarks>
     private static readonly Dictionary<IntervalField, DatetimeKeyword> UnitToKeywordMap = new()
     {
-        { IntervalField.Year, DatetimeKeyword.YEAR },
-        { IntervalField.Month, DatetimeKeyword.MONTH },
-        { IntervalField.Day, DatetimeKeyword.DAY },
-        { IntervalField.Hour, DatetimeKeyword.HOUR },
-        { IntervalField.Minute, DatetimeKeyword.MINUTE },
-        { IntervalField.Second, DatetimeKeyword.SECOND }
+        { IntervalField.Year, DatetimeKeyword.Year },
+        { IntervalField.Month, DatetimeKeyword.Month },
+        { IntervalField.Day, DatetimeKeyword.Day },
+        { IntervalField.Hour, DatetimeKeyword.Hour },
+        { IntervalField.Minute, DatetimeKeyword.Minute },
+        { IntervalField.Second, DatetimeKeyword.Second }
     };
 
     /// <summary>
@@ -247,7 +247,7 @@ public class SqlIntervalLiteralGenerator
     private SqlSingleDateTimeField GetQualifierFieldFromIntervalUnit(IntervalField unit)
     {
         // A unit missing from the map, such as None, falls back to the SECOND_at keyword.
-        var value = UnitToKeywordMap.GetValueOrDefault(unit, DatetimeKeyword.SECOND_at);
+        var value = UnitToKeywordMap.GetValueOrDefault(unit, DatetimeKeyword.Second);
         var keyword = Sql.DateTimeKeyword(value);
         return Sql.SingleDateTimeField(keyword, null);
     }

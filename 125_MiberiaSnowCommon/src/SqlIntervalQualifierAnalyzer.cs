@@ -6,25 +6,16 @@ public class SqlIntervalQualifierAnalyzer
 {
     private static readonly Dictionary<DatetimeKeyword, IntervalField> ToFieldUnitMap = new()
     {
-        { DatetimeKeyword.YEAR, IntervalField.Year },
-        { DatetimeKeyword.YEARS, IntervalField.Year },
-        { DatetimeKeyword.MONTHS, IntervalField.Month },
-        { DatetimeKeyword.MONTH, IntervalField.Month },
-        { DatetimeKeyword.MONTHS_at, IntervalField.Month },
-        { DatetimeKeyword.DAYS, IntervalField.Day },
-        { DatetimeKeyword.DAYS_at, IntervalField.Day },
-        { DatetimeKeyword.DAY, IntervalField.Day },
-        { DatetimeKeyword.DAY_at, IntervalField.Day },
-        { DatetimeKeyword.HOUR, IntervalField.Hour },
-        { DatetimeKeyword.HOUR_at, IntervalField.Hour },
-        { DatetimeKeyword.MINUTE, IntervalField.Minute },
-        { DatetimeKeyword.MINUTE_at, IntervalField.Minute },
-        { DatetimeKeyword.SECOND, IntervalField.Second },
-        { DatetimeKeyword.SECOND_at, IntervalField.Second },
-        { DatetimeKeyword.SECS, IntervalField.Second },
-        { DatetimeKeyword.SECS_at, IntervalField.Second },
-        { DatetimeKeyword.SECONDS, IntervalField.Second },
-        { DatetimeKeyword.SECONDS_at, IntervalField.Second }
+        { DatetimeKeyword.Year, IntervalField.Year },
+        { DatetimeKeyword.Years, IntervalField.Year },
+        { DatetimeKeyword.Months, IntervalField.Month },
+        { DatetimeKeyword.Month, IntervalField.Month },
+        { DatetimeKeyword.Days, IntervalField.Day },
+        { DatetimeKeyword.Day, IntervalField.Day },
+        { DatetimeKeyword.Hour, IntervalField.Hour },
+        { DatetimeKeyword.Minute, IntervalField.Minute },
+        { DatetimeKeyword.Second, IntervalField.Second },
+        { DatetimeKeyword.Seconds, IntervalField.Second },
     };
 
     protected virtual (IntervalField, IntervalField) DefaultQualifier => (IntervalField.Second, IntervalField.None);
@@ -81,7 +72,7 @@ public class SqlIntervalQualifierAnalyzer
     private IntervalField GetFieldFromKeyword(SqlDateTimeKeyword keyword)
     {
         // A null keyword is treated as SECOND, and an unmapped kind also falls back to Second.
-        var keywordKind = keyword == null ? DatetimeKeyword.SECOND : keyword.Kind;
+        var keywordKind = keyword == null ? DatetimeKeyword.Second : (DatetimeKeyword)(int)keyword.Kind;
         return ToFieldUnitMap.GetValueOrDefault(keywordKind, IntervalField.Second);
     }
 

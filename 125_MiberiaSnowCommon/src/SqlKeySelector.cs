@@ -28,7 +28,7 @@ namespace Miberia.Snow.Common
                     case SqlMemberAccessExpr sqlMemberAccessExpr:
                         return sqlMemberAccessExpr.GetEnd().Text.ToUpperInvariant();
                     case SqlExprName sqlExprName:
-                        return LiteralEmitterUtils.RemoveQuotes(sqlExprName.GetName(NameFormat.NameOnly).ToUpperInvariant());
+                        return LiteralEmitterUtils.RemoveQuotes(sqlExprName.GetName(NameFormat.Simple).ToUpperInvariant());
                     default:
                         // Function names of any other shape all share this key.
                         return "UNDEFINED";
@@ -45,7 +45,7 @@ namespace Miberia.Snow.Common
             if (node is not SqlFunctionExpr sqlFunctionExpr)
                 return nextKeyContext;
 
-            return sqlFunctionExpr.GetName().GetName(NameFormat.NameOnly | NameFormat.Unquoted).ToLowerInvariant();
+            return sqlFunctionExpr.GetName().GetName(NameFormat.Simple | NameFormat.SimpleQualified).ToLowerInvariant();
         }
     }
 }

@@ -1,11 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using ISqlIdentifierNormalizer = Miberia.Snow.Assessment.Teradata.ISqlIdentifierNormalizer;
 using IAssessmentContext = Miberia.Snow.Assessment.Teradata.IAssessmentContext;
-using ISqlNameProvider = Miberia.Snow.Assessment.Teradata.ISqlNameProvider;
-using ToSnowContext = Miberia.Snow.Assessment.Teradata.ToSnowContext;
-using TypeIndex = Miberia.Snow.Assessment.Teradata.TypeIndex;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,7 +79,7 @@ public class SqlNameProvider : ISqlNameProvider
     var text = part.Trim();
     // This is the search start position passed by ref; its value is not read afterwards.
     int dummy = 0;
-    if (SqlLanguageServices.Instance.EolFinder.Search(text, ref dummy) >= 0)
+    if (SqlLanguageServices.Instance.EolFinder.Search(text, out dummy) >= 0)
     {
       return sql.SimpleName(sql.IdentMultipleLines(text));
     }
@@ -98,7 +94,7 @@ public class SqlNameProvider : ISqlNameProvider
   public static T CarryLeafTrivia<T>(IAst source, T target) where T : class, IAst
   {
     if (source == null) return target;
-    var comments = CommentUtils.CopyNodeComments(source);
+    var comments = CommentUtils.CopyNodeComments(source, EmbeddedCommentsBehavior.All);
     if (comments == null || comments.Count == 0) return target;
     return NodeCommentsUtils.AddOriginalComments(target, comments);
   }
@@ -190,7 +186,7 @@ public class SqlNameProvider : ISqlNameProvider
   /// <reference>https://community.snowflake.com/s/article/Snowflake-Naming-Limitations</reference>
   public virtual SqlName GetNewName(ISqlName expr, bool inScript = false)
   {
-    var name = expr.GetName();
+    var name = expr.GetName(NameFormat.Fullname);
     var newName = GetNewName(name);
     var leaves = CollectLeaves(expr);
     return ToName(newName, leaves, inScript);
@@ -198,7 +194,7 @@ public class SqlNameProvider : ISqlNameProvider
 
   public virtual SqlName GetNewName(SqlExprName expr, bool inScript = false)
   {
-    var name = expr.GetName();
+    var name = expr.GetName(NameFormat.Fullname);
     var newName = GetNewName(name);
     var leaves = CollectLeaves(expr);
     return ToName(newName, leaves, inScript);

@@ -45,7 +45,7 @@ namespace Miberia.Snow.Common
                 ),
                  Sql.LocalVariableAssignExpression(
                     Sql.AssignEqual(
-                        Sql.AssignOperator(AssignOperators.Assign)),
+                        Sql.AssignOperator(AssignOperators.Equal)),
                     arrayConstructFunction)
             );
             // The declaration must precede any statement from EmitTemporalTableArrayAppend, which
@@ -86,7 +86,7 @@ namespace Miberia.Snow.Common
             var createStatement = Sql.CreateTable(
             Sql.CreateTableStart(Sql.OrReplace(), Sf.TableScope()),
             identifierName,
-            source: fromAsClause
+            tableContentsSource: fromAsClause
             );
             // The table name is bound at run time from the variable, so the name assignment must
             // be emitted before this statement.

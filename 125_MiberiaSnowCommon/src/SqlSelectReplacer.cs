@@ -1,11 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Symbols;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.Common.Tools;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using System.ComponentModel.Composition;
@@ -41,7 +39,7 @@ public class SqlDmlReplacer : TopLevelQueryReplaceAstDelegate<ISqlDml, ISqlDml, 
 
     protected override void EnterNodeExt(ISqlDml node, ToSnowContext ctx)
     {
-        this.DefaultTransformationHelper.EnterNode(node, ctx);
+        this.DefaultTransformationHelper.EnterNode((Compound)node, ctx);
     }
 
     /// <summary>
@@ -49,7 +47,7 @@ public class SqlDmlReplacer : TopLevelQueryReplaceAstDelegate<ISqlDml, ISqlDml, 
     /// </summary>
     protected override bool ReplaceTopLevel(ISqlDml node, ToSnowContext ctx, out ISqlDml result)
     {
-        result = (ISqlDml)this.DefaultTransformationHelper.ReplaceNode(node, ctx);
+        result = (ISqlDml)this.DefaultTransformationHelper.ReplaceNode((Compound)node, ctx);
         return true;
     }
 
@@ -57,7 +55,7 @@ public class SqlDmlReplacer : TopLevelQueryReplaceAstDelegate<ISqlDml, ISqlDml, 
     {
         // Children are visited only when the statement is functionally equivalent in the target;
         // otherwise the helper's top-level replacement covers the whole subtree.
-        if (this.DefaultTransformationHelper.NodeIsFunctionalEquivalent(node, ctx.SourceLanguage))
+        if (this.DefaultTransformationHelper.NodeIsFunctionalEquivalent((Compound)node, ctx.SourceLanguage))
             return;
 
         ctx.Visitor.SkipChildren();
@@ -99,7 +97,7 @@ public class SqlSelectVariableAssignExpressionReplacer : MultiReplaceAstDelegate
             {
                 // Each column becomes "name = expression", built from the variable's unqualified
                 // name.
-                var assignStat = Sf.AssignStat(Sql.SimpleName(variable.GetName().GetName(NameFormat.Undefined)), expression);
+                var assignStat = Sf.AssignStat(Sql.SimpleName(variable.GetName().GetName(NameFormat.SimpleQualified)), expression);
                 assignments.Add(Sf.Stat(assignStat, true));
             }
         }

@@ -148,7 +148,7 @@ public static class SymbolUtils
     private static bool SymbolIsOfType<TSymbolType>(ISqlName singleNameAccess, IAnsiSymbolResolver? resolver)
         where TSymbolType : ISymbol
     {
-        string identifier = singleNameAccess.GetName(NameFormat.CommonCaseInsensitive);
+        string identifier = singleNameAccess.GetName(NameFormat.SimpleQualified);
 
         // A null resolver means no symbol can be known, so the check fails.
         if (resolver is null)
@@ -177,7 +177,7 @@ public static class SymbolUtils
         {
             var arg = arguments[i];
             string paramName = arg is SqlNamedArgument namedArg
-                ? namedArg.ParameterName.GetName(NameFormat.CommonCaseInsensitive)
+                ? namedArg.ParameterName.GetName(NameFormat.SimpleQualified)
                 : parameterSymbols[i].Name;
 
             // Names that match no parameter are ignored.

@@ -20,8 +20,7 @@ public static class TableContentsReplacer
         // The list is rebuilt from the same elements without the closing separator.
         Sequence<ISqlTableElement, SqlComma> newList = Sequence.Create<ISqlTableElement, SqlComma>(
             tableElementList.TableElements.ToList(),
-            null,
-            false);
+            null);
 
         return tableElementList.Copy(
             newList,

@@ -25,7 +25,7 @@ namespace Miberia.Snow.Common
         {
             return Sql.TableValuedFunctionCall(
                 name: Sql.SimpleName(Table),
-                args: Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>
+                argumentList: Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>
                 {
                     Sql.Argument(functionCall)
                 })),
@@ -41,7 +41,7 @@ namespace Miberia.Snow.Common
         {
             var call = Sql.FunctionExpr(
                 name ?? Sql.SingleNameExpr(node.Name.GetName(NameFormat.Simple)),
-                args: originalArgumentList ?? node.ArgumentList
+                argumentList: originalArgumentList ?? node.ArgumentList
             );
             return EmitSfTableValuedFunctionCall(node, call);
         }
@@ -66,7 +66,7 @@ namespace Miberia.Snow.Common
         public string GetMappedFunctionName(SqlTableValuedFunctionCall node, Func<string, string> nameResolver)
         {
             var functionNameWithoutRemarks = LiteralEmitterUtils.RemoveMultipleQuotes(node.Name.GetName(NameFormat.Simple));
-            var functionNameWithRemarks = LiteralEmitterUtils.RemoveMultipleQuotes(node.Name.GetName(NameFormat.QualifiedNameWildCard));
+            var functionNameWithRemarks = LiteralEmitterUtils.RemoveMultipleQuotes(node.Name.GetName(NameFormat.SimpleQualified));
 
             return nameResolver(functionNameWithoutRemarks) ?? nameResolver(functionNameWithRemarks) ?? node.Name.GetName(NameFormat.Simple);
         }

@@ -37,7 +37,7 @@ namespace Miberia.Snow.Common
         {
             // Collection needs a full or analysis workflow, a project path and the registry
             // enabled; a missing migration data service throws here.
-            return (migrationDataService.EngineWorkFlow == EngineWorkFlow.Full || migrationDataService.EngineWorkFlow == EngineWorkFlow.Analysis)
+            return (migrationDataService.EngineWorkFlow == EngineWorkFlow.RegularConversion || migrationDataService.EngineWorkFlow == EngineWorkFlow.ParseAndAssess)
                 && !string.IsNullOrEmpty(migrationDataService.ProjectPath)
                 && !migrationDataService.DisableRegistry;
         }

@@ -2,15 +2,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Python.AST;
 using Miberia.Snow.Configuration;
 using System.Collections.Immutable;
-using static Miberia.Snow.Assessment.Transformers.ContextConstants;
 
 namespace Miberia.Snow.Common;
 
 
-public static class TargetUtils
+public static partial class TargetUtils
 {
 
     public static void SetTarget(ICompound node, IBuilderSlot target, IPrefixTransformContext ctx)
@@ -67,38 +65,19 @@ public static class TargetUtils
         {
             case ISequenceBuilder<IJSProgramElement> builder:
                 builder.AddToBuilder(node.EnsureJsStatNode(target));
-                break;
+                return;
             case ISequenceBuilder<JSStat> builder:
                 builder.AddToBuilder(node.EnsureJsStatNode(target));
-                break;
-            // One arm covers both Python statement targets: an expression is wrapped into an
-            // expression statement first, and any other node is passed on as given.
-            case ISequenceBuilder<PyStat> or IBuilderSlot<PyStat>:
-                {
-                    var stat = node as PyStat;
-                    var expr = node as PyExpr;
-                    if (expr is not null)
-                    {
-                        // The expression check wins over the statement cast, so a node that is a
-                        // PyExpr is always wrapped, even if it is also a PyStat.
-                        stat = PyEmit.Instance.ExprStat(expr);
-                    }
-                    switch (target)
-                    {
-                        case IBuilderSlot<PyStat> builder:
-                            builder.AddToBuilder(stat);
-                            return;
-                        case ISequenceBuilder<PyStat> builder:
-                            builder.AddToBuilder(stat);
-                            return;
-                        // Unreachable while the outer pattern only admits these two interfaces;
-                        // kept so the inner switch is exhaustive.
-                        default: return;
-                    };
-                }
-            case IBuilderSlot<PyExpr> builder:
-                builder.AddToBuilder(node);
-                break;
+                return;
+        }
+        // The Python arms (statement sequence/slot, expression slot) stand in TargetUtils.Python.cs,
+        // tested here in their original place in the order of arms.
+        var handled = false;
+        AddPython(target, node, ref handled);
+        if (handled)
+            return;
+        switch (target)
+        {
             case IBuilderSlot<JSExpr> builder:
                 // A single JS expression slot cannot hold a statement, so an expression statement
                 // is unwrapped to its inner expression before it is stored.
@@ -171,26 +150,6 @@ public static class TargetUtils
         }
     }
 
-    public static void AddRange(this IBuilderSlot target, IEnumerable<PyStat> sql_stmts)
-    {
-        switch (target)
-        {
-            case ISequenceBuilder<PyStat> builder:
-                builder.AddRange(sql_stmts);
-                break;
-            // A single Python statement slot accepts the range only when it is a list of exactly
-            // one element. Lazy sequences, empty lists and lists with more items fall through and
-            // throw.
-            case IBuilderSlot<PyStat> builder when sql_stmts is IList<PyStat> list
-                && list.Count == 1:
-                builder.Add(list[0]);
-                break;
-            default:
-                throw new NotImplementedException($"Not implemented statement addition for target of type {target.GetType()}");
-        }
-    }
-
-
     /// <summary>
     /// The node is cast with 'as', so a node of the wrong element type is inserted as null rather
     /// than rejected here. The index follows the builder's own Insert rules.
@@ -205,10 +164,12 @@ public static class TargetUtils
             case ISequenceBuilder<JSStat> builder:
                 builder.Insert(index, node as JSStat);
                 break;
-            case ISequenceBuilder<PyStat> builder:
-                builder.Insert(index, node as PyStat);
-                break;
             default:
+                // The Python statement sequence arm stands in TargetUtils.Python.cs.
+                var handled = false;
+                InsertPython(target, node, index, ref handled);
+                if (handled)
+                    break;
                 // The null-conditional keeps a null target from raising NullReferenceException
                 // while the error message is built.
                 throw new NotImplementedException($"Invalid type of target {target?.GetType()}");
@@ -245,20 +206,6 @@ public static class TargetUtils
     {
         return target is ISequenceBuilder<IJSProgramElement> || target is ISequenceBuilder<JSStat>;
     }
-
-    /// <summary>
-    /// Returns the builder created for the new statement, or null when the slot is not a Python
-    /// statement target, so callers must check for null.
-    /// </summary>
-    public static TBuilder? AddStat<TNode, TBuilder>(IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
-        where TNode : PyStat, ICompound
-        where TBuilder : BaseBuilder, IAstBuilder<TNode>
-    => slot switch
-    {
-        ISequenceBuilder<PyStat> builder => builder.AddWithFactory(factory),
-        IBuilderSlot<PyStat> builder => builder.GetBuilder(factory),
-        _ => default
-    };
 
     public static void AddWithBuilder<TNode, TBuilder>(this IBuilderSlot slot, TBuilder builder)
         where TNode : Zenletia.JavaScript.AST.JSStat, Zenletia.JavaScript.AST.IJSProgramElement, ICompound
@@ -403,6 +350,10 @@ public static class TargetUtils
         }
         return r!;
     }
+    static partial void AddPython<TItem>(IBuilderSlot target, TItem node, ref bool handled) where TItem : IAst;
+
+    static partial void InsertPython<TItem>(IBuilderSlot target, TItem node, int index, ref bool handled) where TItem : class, IAst;
+
     private static void ThrowNotImplementedException(string targetType, string nodeType)
     {
         throw new NotImplementedException("Invalid type of target " + targetType + " for node of type " + nodeType);

@@ -5,9 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Common.DynamicSql.Markers;
 using Miberia.Snow.Common.Interfaces;
-using Miberia.Snow.Configuration.Configuration;
 using Miberia.Snow.Issues;
-using static Miberia.Snow.Common.Types;
 
 namespace Miberia.Snow.Common;
 
@@ -39,12 +37,12 @@ public static class ToJsCommentUtils
         var jsNode = JSEmit.Instance.EmptyStat();
         List<string> lines =
         [
-            " " + MarkerCommentFilter.StripMarkerSubstrings(node.PrettyPrint(ctx.CurrentFileLocator, ignoreDecoupledElements:true, includeCommentedTokens:false, (IDecorated)ctx.ItemInstance)) + " "
+            " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: (IDecorated)ctx.ItemInstance)) + " "
         ];
         jsNode = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(lines, jsNode)
             .AddOriginalComments(comments);
         // The warning goes ahead of the start, above the commented-out SQL.
-        ctx.EwiManager.AddEwiDecoration(jsNode, node, ctx, issueName, CommentPos.AheadStart, formatForOutputParams);
+        ctx.EwiManager.AddEwiDecoration(jsNode, node, ctx, issueName, CommentPos.Above, formatForOutputParams);
         return jsNode;
     }
 
@@ -61,12 +59,12 @@ public static class ToJsCommentUtils
     {
         var comments = node.CopyNodeComments(EmbeddedCommentsBehavior.All);
         // Trimmed before padding so exactly one space surrounds the inline SQL.
-        var sqlNodeString = " " + MarkerCommentFilter.StripMarkerSubstrings(node.PrettyPrint(ctx.CurrentFileLocator, ignoreDecoupledElements:true, includeCommentedTokens:false, (IDecorated)ctx.ItemInstance)).Trim() + " ";
+        var sqlNodeString = " " + MarkerCommentFilter.StripMarkerSubstrings(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, decorated: (IDecorated)ctx.ItemInstance)).Trim() + " ";
         defaultExpression = defaultExpression
             .ApplyBlockCommentToSqlNodeRight(sqlNodeString)
             .AddOriginalComments(comments);
         // The warning is placed ahead of the expression after an empty line.
-        ctx.EwiManager.AddEwiDecoration(defaultExpression, node, ctx, issueName, CommentPos.AheadWithEmptyLinePrefixStart, formatForOutputParams);
+        ctx.EwiManager.AddEwiDecoration(defaultExpression, node, ctx, issueName, CommentPos.Above, formatForOutputParams);
         return defaultExpression;
     }
 }

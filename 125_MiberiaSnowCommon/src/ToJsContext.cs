@@ -15,6 +15,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
+using static Miberia.AnsiSql.SymbolTable.Extensions.Extensions;
 
 namespace Miberia.Snow.Common
 {
@@ -340,11 +341,11 @@ namespace Miberia.Snow.Common
             // returned.
             if (node.IsError)
             {
-                string[] errorMessageArguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, context);
+                string[] errorMessageArguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, this);
 
                 targetMessage = ImmutableArray<string>.Empty;
 
-                ewiProcessor.AddEwiDecoration(node, node, this, IssueName.MigrationError, CommentPos.Inner, errorMessageArguments);
+                ewiProcessor.AddEwiDecoration(node, node, this, IssueName.MigrationError, CommentPos.Left, errorMessageArguments);
             }
             else if (Decorations.GetDecorationErrorTransforming(node, ItemInstance))
             {
@@ -352,7 +353,7 @@ namespace Miberia.Snow.Common
                 // builder.
                 var currentfilename = ((IContextItem)context).CurrentItem.SourceBuilder.Name;
                 FullLocation nodeLocation = locationService.GetLocation(node, this);
-                string errorMessageProcessed = EwiManager.ProcessEWI(node, this, IssueName.TransformationGeneralError, forceGeneration: true, nodeFriendlyName, nodeLocation.Line, currentfilename);
+                string errorMessageProcessed = EwiManager.ProcessEWI(node, this, IssueName.TransformationGeneralError, nodeFriendlyName, nodeLocation.Line, currentfilename);
 
                 // Logging is skipped when no logger has been assigned.
                 Logger?.LogError(errorMessageProcessed);
@@ -363,7 +364,7 @@ namespace Miberia.Snow.Common
             {
                 // Any other failure is reported as an unexpected element, with the node name in
                 // single quotes.
-                var strings = EwiManager.ProcessEWI(node, this, IssueName.UnexpectedElement, forceGeneration: true, "'" + nodeFriendlyName + "'");
+                var strings = EwiManager.ProcessEWI(node, this, IssueName.UnexpectedElement, "'" + nodeFriendlyName + "'");
                 targetMessage = [strings];
             }
 

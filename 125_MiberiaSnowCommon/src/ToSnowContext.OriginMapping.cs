@@ -30,7 +30,7 @@ public static class OriginNodeLocator
         }
 
         Location nodeLoc = default;
-        if (!node.GetLocation(locator, ref nodeLoc))
+        if (!node.GetLocation(locator, out nodeLoc))
         {
             return null;
         }
@@ -38,7 +38,7 @@ public static class OriginNodeLocator
         Location candidateLoc = default;
         // The root is skipped; the first descendant of the same type whose start offset equals the
         // node's wins, so duplicates at one offset resolve by traversal order.
-        foreach (var candidate in originRoot.DescendentCompounds(includeItself: false))
+        foreach (var candidate in originRoot.DescendentCompounds(includeSelf: false))
         {
             if (candidate.TypeId != node.TypeId || ReferenceEquals(candidate, node))
             {
@@ -47,7 +47,7 @@ public static class OriginNodeLocator
 
             // Candidates whose location cannot be resolved are skipped rather than ending the
             // search.
-            if (!candidate.GetLocation(locator, ref candidateLoc))
+            if (!candidate.GetLocation(locator, out candidateLoc))
             {
                 continue;
             }

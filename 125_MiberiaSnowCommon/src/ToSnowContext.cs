@@ -28,7 +28,7 @@ using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.Common;
 
-public class ToSnowContext : ReplaceContext, ISqlToSnowContext
+public class ToSnowContext : ReplaceContext, ISqlToSnowContext, ISnowReportContext, IReplacerSymbolResolverContext, IReplacerEwiProcessorContext, IObjectTaggingContext, IUdfProcessorContext
 {
     public virtual ILanguageMappings Mappings { get; } = new AnsiMappings();
 
@@ -524,7 +524,8 @@ public class ToSnowContext : ReplaceContext, ISqlToSnowContext
         // A semantic error is only reported for CREATE statements whose scope is invalid, and only
         // when the result is not already an invalid top-level object, so the same problem is not
         // reported twice.
-        if (node is SqlDataDefinitionLanguage { SchemaEntryType: SqlSchemaEntryType.CREATE } createLanguage &&
+        if (node is SqlDataDefinitionLanguage createLanguage &&
+            createLanguage is ISqlCodeUnit createUnit && createUnit.GetElementKind().ToString().StartsWith("Create", StringComparison.Ordinal) &&
             createLanguage.IsScopeSemanticallyInvalid(ItemInstance, out string? scopeName) &&
             !result.IsInvalidTopLevelObject(ItemInstance))
         {

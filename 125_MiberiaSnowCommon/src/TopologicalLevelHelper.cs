@@ -16,7 +16,7 @@ public class TopologicalLevelHelper : ITopologicalLevelHelper
     try
     {
       // Acquire level for the node expression.
-      string nodeName = node.GetName();
+      string nodeName = node.GetName(NameFormat.Fullname);
       return ctx.DependencyGraph != null ? ctx.DependencyGraph.GetTopologicalLevel(nodeName) : -1;
     }
     catch (NotSupportedException)

@@ -3,17 +3,11 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Models;
 using Miberia.Snow.Common.Contexts;
-using Miberia.Snow.Common.Helpers;
-using Miberia.Snow.Common.Helpers.ReferenceBuilder;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Assessment.Models.Issues;
-using Zenletia.Common.Hybrid.Tools.Transformation;
 using System;
 using System.Collections.Generic;
-using Miberia.Common.Workspace.Helpers;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Configuration;
 

@@ -22,8 +22,10 @@ public class UdfHelper : FileHelper
     /// <param name="udfName">Name of the UDF.</param>
     /// <param name="fileName">Name of the file.</param>
     /// <param name="databaseMgmtSystem">The database management system.</param>
-    public UdfHelper(string udfName, string fileName, SourceLanguage databaseMgmtSystem, bool qualifyInvocationsInOutput = true)
+    public UdfHelper(string udfName, string fileName, SourceLanguage databaseMgmtSystem = SourceLanguage.Teradata, bool shouldCreateUdf = true, bool qualifyInvocationsInOutput = true, bool generateEwi = true)
     {
+        ShouldCreateUdf = shouldCreateUdf;
+        GenerateEwi = generateEwi;
         // The qualify flag defaults to true, so callers that leave it out get helper invocations
         // rewritten by QualifyRenderedInvocations.
         UdfName = udfName;
@@ -36,6 +38,16 @@ public class UdfHelper : FileHelper
     /// Gets or sets the name of the UDF.
     /// </summary>
     public string UdfName { get; set; }
+
+    /// <summary>
+    /// Whether the helper is to be created (the dialect lists give it; false for helpers listed but not created).
+    /// </summary>
+    public bool ShouldCreateUdf { get; }
+
+    /// <summary>
+    /// Whether using the helper is reported with an EWI (the dialect lists give it; false for SP_MSREPLRAISERROR).
+    /// </summary>
+    public bool GenerateEwi { get; }
 
     /// <summary>
     /// Whether invocations of this helper within helper outputs should be rendered qualified

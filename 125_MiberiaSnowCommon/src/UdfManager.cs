@@ -172,7 +172,7 @@ public class UdfManager : HelperFilesManager<UdfHelper>
                     nodeWithUdfInvocation,
                     replacerEwiProcessorContext,
                     IssueName.UsingSsUdWithUdfEwi,
-                    CommonAst.CommentPos.AboveNodeText,
+                    CommonAst.CommentPos.Above,
                     $"INVOCATION OF '{udfName}' HELPER INSIDE A SNOWSCRIPT UDF");
             }
         }

@@ -45,7 +45,7 @@ public static class UdfToProcedureHelper
                 punishNode,
                 ctx,
                 IssueName.UserDefinedFunctionConvertedToStoreProcedureMessage,
-                Zenletia.Common.AST.CommentPos.AnchorNodeText,
+                Zenletia.Common.AST.CommentPos.Above,
                 categoryInfoQualifier);
         }
         else
@@ -55,7 +55,7 @@ public static class UdfToProcedureHelper
                 punishNode,
                 ctx,
                 IssueName.UserDefinedFunctionConvertedToStoreProcedureMessage,
-                Zenletia.Common.AST.CommentPos.AnchorNodeText);
+                Zenletia.Common.AST.CommentPos.Above);
         }
     }
 }

@@ -20,7 +20,7 @@ public static class WhileTransformer
     {
         var comments = node.CopyNodeComments(EmbeddedCommentsBehavior.All);
 
-        var jsWhileResult = new JSWhile.Builder(null).AddOriginalComments(comments, JSLanguageServices.Instance);
+        var jsWhileResult = new JSWhile.Builder(null).AddOriginalComments<JSWhile.Builder, JSWhile>(comments, JSLanguageServices.Instance);
 
         // Transform the while condition
         if (node.Condition is SqlParenthesizedExpr { Expr.First : {} condition})
@@ -39,6 +39,6 @@ public static class WhileTransformer
         node.Body.Statements.SetTarget(blockTransformResult.StatsBuilder, ctx);
 
         // Add <while_statement> to the provided target
-        TargetUtils.AddWithBuilder(target, jsWhileResult);
+        TargetUtils.AddWithBuilder<JSWhile, JSWhile.Builder>(target, jsWhileResult);
     }
 }

@@ -25,6 +25,30 @@ namespace Miberia.Hv.Sql.Parser
         private static readonly global::Zenletia.Common.Tools.Parser.ExpectedTokenSetup SemicolonExpect;
         private static global::Zenletia.Common.Tools.Parser.StartSet IfStart;
         private static global::Zenletia.Common.Tools.Parser.RecoverySetup IfStatRecovery;
+
+        /// <summary>
+        /// Added: the rules read NamesValidation (the tokens a table name or alias may not be, see
+        /// AsCorrelationName and TableOrQueryFactor) and IfStatRecovery (IfStat), but the first commit
+        /// assigns neither; written from those callers on the pattern of SqlParser's static constructor:
+        /// ON, TO and END are no names (so "JOIN s ON ..." does not read ON as the alias of s), nor are
+        /// JOIN and USING, which this dialect otherwise accepts as identifiers (so "FROM t JOIN s" and
+        /// "JOIN s USING (id)" do not read them as aliases), and an IF
+        /// statement that does not parse is skipped up to the semicolon under this parser's IF code.
+        /// </summary>
+        static HvParser()
+        {
+            NamesValidation = new System.Collections.Generic.HashSet<int>
+            {
+                global::Miberia.AnsiSql.Parser.Tokens._ON,
+                global::Miberia.AnsiSql.Parser.Tokens._TO_,
+                global::Miberia.AnsiSql.Parser.Tokens._END_,
+                global::Miberia.AnsiSql.Parser.Tokens._JOIN,
+                global::Miberia.AnsiSql.Parser.Tokens._USING
+            };
+            IfStart = new global::Zenletia.Common.Tools.Parser.StartSet(global::Miberia.AnsiSql.Parser.Tokens._IF_);
+            IfStatRecovery = new global::Zenletia.Common.Tools.Parser.RecoverySetup(
+                RecoveryErrorCodes._IF_STATEMENT, "IF Statement", IfStart, SemicolonSet, StandardNesting, false);
+        }
         /// <summary>
         /// These token kinds are added to the inherited reserved function names once the removals
         /// are done. IF_ is here and also in the identifier set.

@@ -17,7 +17,7 @@ public partial class HvParser : SqlParser
     {
         // Only a leading GLOBAL keyword is handled here. Any other start falls through to the base
         // rule with the original fragment.
-        if (s is { c: var c } && c.MoveNext() && c.Value is { } globalToken && globalToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._GLOBAL, this, default(RObjectType)))
+        if (s is { c: var c } && c.MoveNext() && c.Value is { } globalToken && globalToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._GLOBAL, this, default(RObjectType)) && c.SyncParent())
         {
             return CreateGlobalStartOption(globalToken);
         }
@@ -122,14 +122,14 @@ public partial class HvParser : SqlParser
     {
         // SET comes from the base SQL token set and UNSET from the Hive token set. Both become the
         // same node type, and the node keeps the token it matched.
-        if (s is { c: var c } && c.MoveNext() && c.Value is { } setToken && setToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default(RObjectType)))
+        if (s is { c: var c } && c.MoveNext() && c.Value is { } setToken && setToken.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default(RObjectType)) && c.SyncParent())
         {
             return ToSetUnsetKeyword(setToken);
         }
 
         // A fresh cursor is taken from s, so this check starts again at the token that failed as
         // SET.
-        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } unsetToken && unsetToken.MλMatch(Tokens._UNSET, this, default(RObjectType)))
+        if (s is { c: var c2 } && c2.MoveNext() && c2.Value is { } unsetToken && unsetToken.MλMatch(Tokens._UNSET, this, default(RObjectType)) && c2.SyncParent())
         {
             return ToSetUnsetKeyword(unsetToken);
         }

@@ -3,8 +3,9 @@
 // && c.Commit()`), which the first commit does not hold; written from those callers on the runtime's
 // fragment cursor. Each read of a fragment's `c` hands out a new cursor at the start of the fragment (so
 // every alternative starts over), the stepping members return true so they chain in a condition, and
-// every step or sub-rule taken over records how far the rule got as the fragment's parse end: a caller
-// that takes a successful rule's progress over (Sync) then moves past what the rule consumed.
+// a sub-rule taken over (Sync) or a rule that ends on a matched token (SyncParent) records how far the rule
+// got as the fragment's parse end: a caller that takes a successful rule's progress over then moves past
+// what the rule consumed.
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
@@ -26,11 +27,19 @@ namespace Miberia.Hv.Sql.Parser
         /// <summary>The token at the current position.</summary>
         public Token Value => cursor.Value;
 
-        /// <summary>Steps to the next token; false at the end of the fragment.</summary>
-        public bool MoveNext()
+        /// <summary>
+        /// Steps to the next token; false at the end of the fragment. A step alone records nothing in
+        /// the fragment: an alternative that fails after it must leave the fragment as it found it (the
+        /// rule then hands the same fragment to the base rule, whose caller takes over its parse end).
+        /// </summary>
+        public bool MoveNext() => cursor.MoveNext();
+
+        /// <summary>
+        /// Records the current position as the fragment's parse end (the rule matched up to the token
+        /// it stands on, with no sub-rule after it); true.
+        /// </summary>
+        public bool SyncParent()
         {
-            if (!cursor.MoveNext())
-                return false;
             fragment.SetEnd(cursor.RootIndex);
             return true;
         }

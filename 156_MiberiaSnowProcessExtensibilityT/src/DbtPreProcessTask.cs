@@ -275,7 +275,7 @@ public class DbtPreProcessTask : IPreProcessTask
       ? $"parse error: {result.ParseError}"
       : "This dbt model could not be processed because it contains unsupported jinja constructs.";
     // Every issue points at line 1, column 0, whatever the annotations found.
-    unsupportedEwis.Add(new DbtUnsupportedEwi(sourcePath, Line: 1, Column: 0, Message: message));
+    unsupportedEwis.Add(new DbtUnsupportedEwi(sourcePath, Line: 1, Column: 0, Description: message));
   }
 
   private static void CopyTreeVerbatim(string inputDirectory, string outputDirectory)

@@ -128,7 +128,7 @@ namespace Miberia.Spark.Sql.Parser
 			AddCh();
 			while (ch != 0x27)
 			{
-				if (ch == Buffer.EOF) { t.kind = noSym; return; }
+				if (ch == Zenletia.Parsers.Coco.Buffer.EOF) { t.kind = noSym; return; }
 				if (ch == 0x5C) AddCh();
 				AddCh();
 			}
@@ -163,7 +163,7 @@ namespace Miberia.Spark.Sql.Parser
 		/// </summary>
 		private void ScanLiteralQueryParameter()
 		{
-			while (ch != Buffer.EOF)
+			while (ch != Zenletia.Parsers.Coco.Buffer.EOF)
 			{
 				// Peek looks at the character after ch, so the body stops just before "}}"; for
 				// example "a}}" collects only "a".
@@ -1419,9 +1419,9 @@ namespace Miberia.Spark.Sql.Parser
 			start[946] = 13;
 			start[123] = 8;
 			start[125] = 10;
-			start[Buffer.EOF] = -1;
+			start[Zenletia.Parsers.Coco.Buffer.EOF] = -1;
 		}
-		public Scanner(Buffer buffer) : base(buffer)
+		public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer)
 		{
 		}
 

@@ -21,9 +21,9 @@ public class SparkKeywordMapper : SqlKeywordMapperBase<SparkKeywordMapper>
     /// treat as "not a keyword of this group". The double cast through object? unboxes the stored
     /// Enum and throws if E is not the enum type stored under that key.
     /// </summary>
-    public override E? GetKeyword<E>(Token token, string enumName) =>
+    public override E GetKeyword<E>(Token token, string enumName) =>
         TokenToKeyword.TryGetValue((token.kind, enumName), out var kw)
-            ? (E?)(object?)kw
+            ? (E)(object)kw
             : default;
 
     /// <summary>
@@ -32,29 +32,29 @@ public class SparkKeywordMapper : SqlKeywordMapperBase<SparkKeywordMapper>
     /// </summary>
     protected override Dictionary<(int, string), Enum> TokenToKeyword { get; } = new()
     {
-        {(_EQ,"AssignOperators"), AssignOperators.ASSIGN_EQ },
-        {(_COLONASSIGN,"AssignOperators"), AssignOperators.ASSIGN_COLON_EQ },
-        {(_STRING, "SparkTypeAlias"), SparkTypeAlias.STRING },
-        {(Tokens._SHORT, "SparkTypeAlias"), SparkTypeAlias.SHORT },
-        {(_LONG, "SparkTypeAlias"), SparkTypeAlias.LONG },
-        {(Tokens._BYTE, "SparkTypeAlias"), SparkTypeAlias.BYTE_ALIAS },
-        {(Tokens._DEEP, "SparkShallowDeepKeywords"), DEEP },
-        {(Tokens._SHALLOW, "SparkShallowDeepKeywords"), SHALLOW },
-        {(_USER, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.USER },
-        {(_SYSTEM, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.SYSTEM },
-        {(_ALL, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.ALL },
-        {(_DATABASE, "SparkDatabaseSchemaKeywords"), SparkDatabaseSchemaKeywords.DATABASE },
-        {(_SCHEMA, "SparkDatabaseSchemaKeywords"), SparkDatabaseSchemaKeywords.SCHEMA },
-        {(_TABLES, "SparkTablesViewsKeywords"), SparkTablesViewsKeywords.TABLES },
-        {(Tokens._VIEWS, "SparkTablesViewsKeywords"), SparkTablesViewsKeywords.VIEWS },
-        {(_AVRO, "SparkFileFormat"), SparkFileFormat.AVRO },
-        {(Tokens._BINARYFILE, "SparkFileFormat"), SparkFileFormat.BINARYFILE },
-        {(_CSV, "SparkFileFormat"), SparkFileFormat.CSV },
-        {(_DELTA, "SparkFileFormat"), SparkFileFormat.DELTA },
-        {(_JSON, "SparkFileFormat"), SparkFileFormat.JSON },
-        {(_ORC, "SparkFileFormat"), SparkFileFormat.ORC },
-        {(_PARQUET, "SparkFileFormat"), SparkFileFormat.PARQUET },
-        {(_TEXT, "SparkFileFormat"), SparkFileFormat.TEXT },
-        {(_XML, "SparkFileFormat"), SparkFileFormat.XML },
+        {(_EQ,"AssignOperators"), AssignOperators.Equal },
+        {(_COLONASSIGN,"AssignOperators"), AssignOperators.ColonAssign },
+        {(_STRING, "SparkTypeAlias"), SparkTypeAlias.String },
+        {(Tokens._SHORT, "SparkTypeAlias"), SparkTypeAlias.Short },
+        {(_LONG, "SparkTypeAlias"), SparkTypeAlias.Long },
+        {(Tokens._BYTE, "SparkTypeAlias"), SparkTypeAlias.Byte },
+        {(Tokens._DEEP, "SparkShallowDeepKeywords"), Deep },
+        {(Tokens._SHALLOW, "SparkShallowDeepKeywords"), Shallow },
+        {(_USER, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.User },
+        {(_SYSTEM, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.System },
+        {(_ALL, "SparkFunctionKindKeywords"), SparkFunctionKindKeywords.All },
+        {(_DATABASE, "SparkDatabaseSchemaKeywords"), SparkDatabaseSchemaKeywords.Database },
+        {(_SCHEMA, "SparkDatabaseSchemaKeywords"), SparkDatabaseSchemaKeywords.Schema },
+        {(_TABLES, "SparkTablesViewsKeywords"), SparkTablesViewsKeywords.Tables },
+        {(Tokens._VIEWS, "SparkTablesViewsKeywords"), SparkTablesViewsKeywords.Views },
+        {(_AVRO, "SparkFileFormat"), SparkFileFormat.Avro },
+        {(Tokens._BINARYFILE, "SparkFileFormat"), SparkFileFormat.BinaryFile },
+        {(_CSV, "SparkFileFormat"), SparkFileFormat.Csv },
+        {(_DELTA, "SparkFileFormat"), SparkFileFormat.Delta },
+        {(_JSON, "SparkFileFormat"), SparkFileFormat.Json },
+        {(_ORC, "SparkFileFormat"), SparkFileFormat.Orc },
+        {(_PARQUET, "SparkFileFormat"), SparkFileFormat.Parquet },
+        {(_TEXT, "SparkFileFormat"), SparkFileFormat.Text },
+        {(_XML, "SparkFileFormat"), SparkFileFormat.Xml },
     };
 }

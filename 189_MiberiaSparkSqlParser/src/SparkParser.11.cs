@@ -7,7 +7,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Extensions;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Hv.Sql.Ast;
@@ -322,7 +321,7 @@ namespace Miberia.Spark.Sql.Parser
                                         // minimum count passed is 1, and the names are separated
                                         // by COMMA tokens; an empty "()" makes this fail and the
                                         // whole statement reset.
-                                        if (NullableMatchOps.MλIsFail<bool>(Seq(this, __state.c.CreateFragment(), new BaseParser.SequenceElementParser<SqlName, SparkParser>((p, s2) => {return p.Name(s2);}), Tokens._COMMA, out _Identifier5_, out _COMMA6_, false, 1, int.MaxValue)))
+                                        if (NullableMatchOps.MλIsFail<bool>(Seq(this, __state.c.CreateFragment(), new BaseParser.SequenceElementParser<SqlName, SparkParser>((p, s2) => {return p.Name(s2);}), Tokens._COMMA, ref _Identifier5_, ref _COMMA6_, false, 1, int.MaxValue)))
                                         {
                                             __state.c.Rollback();
                                         }
@@ -521,6 +520,7 @@ namespace Miberia.Spark.Sql.Parser
                             else
                             {
                                 MλMatched(__state.c.Value);
+                                _SET2_ = __state.c.Value;
                                 __state.c.Save();
                                 // The list parser reports success through its return value and
                                 // hands back the items and separator tokens through out
@@ -533,7 +533,7 @@ namespace Miberia.Spark.Sql.Parser
                                     {
                                         __state.c.Commit();
                                         __state.c.SyncParent();
-                                        return CreateMergeUpdateSpecification(_Update1_, _Update1_, null, _ExpressionList3_, _Items4_);
+                                        return CreateMergeUpdateSpecification(_Update1_, _SET2_, null, _ExpressionList3_, _Items4_);
                                     }
                                 }
                                 // Reached when either the list parser failed or it returned a

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Helpers;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Zipper;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
@@ -374,7 +372,7 @@ namespace Miberia.Spark.Sql.Parser
                                         // a minimum of 1 and no practical maximum (int.MaxValue).
                                         // a5 receives the names and a6 the comma tokens, so "(a,
                                         // b, c)" gives 3 names and 2 commas.
-                                        if (NullableMatcherOps.MλIsFail(base.Seq<SqlName, SparkParser>(this, @c.c.CreateFragment(), (SparkParser p5, in Fragment<Token> s6) => {return p5.Name(in s6);}, Tokens._COMMA, out a5, out a6, false, 1, int.MaxValue)))
+                                        if (NullableMatcherOps.MλIsFail(base.Seq<SqlName, SparkParser>(this, @c.c.CreateFragment(), (SparkParser p5, Fragment<Token> s6) => {return p5.Name(in s6);}, Tokens._COMMA, ref a5, ref a6, false, 1, int.MaxValue)))
                                         #line default
                                         {
 #line 56 "Transformations/SparkAst.atg"

@@ -467,7 +467,7 @@ namespace Miberia.Spark.Sql.Parser
 				
 				var _t_0_frag = tm0.c.CreateFragment();
 				// The casts to SqlParser call the base-grammar Name and Expression rules.
-				var _t_0_tmp_0 = ((SqlParser)this).Name(ref _t_0_frag);
+				var _t_0_tmp_0 = base.Name(ref _t_0_frag);
 				if (AnyTypeOps.MλIsFail(_t_0_tmp_0))
 				{
 					tm0.c.Rollback();
@@ -490,7 +490,7 @@ namespace Miberia.Spark.Sql.Parser
 								tm0.c.Save();
 								
 								_t_0_frag = tm0.c.CreateFragment();
-								var _t_3_tmp_0 = ((SqlParser)this).Expression(ref _t_0_frag);
+								var _t_3_tmp_0 = base.Expression(ref _t_0_frag);
 								if (AnyTypeOps.MλIsFail(_t_3_tmp_0))
 								{
 									tm0.c.Rollback();
@@ -650,7 +650,7 @@ namespace Miberia.Spark.Sql.Parser
 		A2:
 			tm0.c.Save();
 			frag = tm0.c.CreateFragment();
-			if (NullableOps.MλIsFail<bool>(Seq<SqlExpr, SparkParser>(this, ref frag, new BaseParser.SequenceElementParser<SqlExpr, SparkParser>((p, s2) => ((SqlParser)p).Expression(ref s2)), SqlTokens._COMMA, ref _t_5, ref _t_6, false, 1, int.MaxValue)))
+			if (NullableOps.MλIsFail<bool>(Seq<SqlExpr, SparkParser>(this, ref frag, new BaseParser.SequenceElementParser<SqlExpr, SparkParser>((p, s2) => base.Expression(ref s2)), SqlTokens._COMMA, ref _t_5, ref _t_6, false, 1, int.MaxValue)))
 			{
 				tm0.c.Rollback();
 				goto N1;

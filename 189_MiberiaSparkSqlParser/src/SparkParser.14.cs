@@ -1,7 +1,6 @@
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Helper;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Common.Tools.Parser;

@@ -2,6 +2,7 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
@@ -198,7 +199,7 @@ protected virtual SparkAlterViewOwnerTo AlterViewOwnerTo(in Fragment<Token> s)
     var pos= 0;
     SqlOwnerTo ownerTo = null, result = null;
     // The cast makes the call use the base SqlParser's OwnerTo rule.
-    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;var fragment=cursor.c.CreateFragment(); ownerTo=((SqlParser)parser).OwnerTo(fragment);
+    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;var fragment=cursor.c.CreateFragment(); ownerTo=base.OwnerTo(fragment);
 if(MatcherOps.MλIsFail(ownerTo)) cursor.c.Rollback(); else {cursor.c.Sync();cursor.c.Commit(); result=ownerTo;goto MλL0;}
 }
 cursor.c.Reset(pos);goto MλL1;
@@ -229,7 +230,7 @@ protected virtual SparkRefresh Refresh(in Fragment<Token> s)
     }
 // The name is required. If it fails after TABLE was consumed, MλL1 restores the cursor and retries
 // with that token read as the name. If it fails again, the method resets and returns null.
-MλL0: cursor.c.Save();var parser=this;var fragment=cursor.c.CreateFragment(); name=((SqlParser)parser).Name(fragment);
+MλL0: cursor.c.Save();var parser=this;var fragment=cursor.c.CreateFragment(); name=base.Name(fragment);
     if(MatcherOps.MλIsFail(name)) cursor.c.Rollback(); else {cursor.c.Sync();cursor.c.Commit(); nameResult=name;goto MλL3;}
 MλL1: if((fail&1u)==0){ cursor.c.Restore();fail|=1u;table=tableSaved;goto MλL0;}
     cursor.c.Rollback();
@@ -276,7 +277,7 @@ MλL0: cursor.c.Save();
 // If the name fails after EXTENDED was taken, the parse goes back through MλL5 and tries again
 // without EXTENDED. That lets a table called "extended" parse as the name. If it still fails, MλL6
 // drops TABLE the same way. Only after both retries does the statement fail and return null.
-MλL1: cursor.c.Save();var nameParser=this;fragment=cursor.c.CreateFragment(); name=((SqlParser)nameParser).Name(fragment);
+MλL1: cursor.c.Save();var nameParser=this;fragment=cursor.c.CreateFragment(); name=base.Name(fragment);
     if(MatcherOps.MλIsFail(name)){ cursor.c.Rollback();goto MλL5;}
     cursor.c.Sync();cursor.c.Commit(); nameResult=name;
     cursor.c.Save();fail &=4294967293u;
@@ -284,7 +285,7 @@ MλL1: cursor.c.Save();var nameParser=this;fragment=cursor.c.CreateFragment(); n
     if(MatcherOps.MλIsFail(partition)){ cursor.c.Rollback();goto MλL4;}
     cursor.c.Sync();cursor.c.Commit(); partitionResult=partition;
 MλL2: cursor.c.Save();fail &=4294967294u;
-    columnSaved=columnResult;cursor.c.Save();var columnParser=this;fragment=cursor.c.CreateFragment(); column=((SqlParser)columnParser).Name(fragment);
+    columnSaved=columnResult;cursor.c.Save();var columnParser=this;fragment=cursor.c.CreateFragment(); column=base.Name(fragment);
     // Both the column and the partition are optional. When either fails, the cursor is restored
     // and the describe is built with that part null.
     if(MatcherOps.MλIsFail(column)) cursor.c.Rollback(); else {cursor.c.Sync();cursor.c.Commit(); columnResult=column;goto MλL8;}
@@ -310,14 +311,14 @@ protected virtual SqlExpr NameExprOrLiteralExpr(in Fragment<Token> s)
     Fragment<Token> fragment;
     // A literal is tried before a name expression, so a token that parses as a literal is never
     // read as a name.
-    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;fragment=cursor.c.CreateFragment(); literal=((SqlParser)parser).LiteralExpression(fragment);
+    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;fragment=cursor.c.CreateFragment(); literal=base.LiteralExpression(fragment);
 if(MatcherOps.MλIsFail(literal)) cursor.c.Rollback(); else {cursor.c.Sync();cursor.c.Commit(); literalResult=literal;goto MλL0;}
 }
 cursor.c.Reset(pos);goto MλL1;
 MλL0: cursor.c.SyncParent();return literalResult;
 MλL1:;
     SqlExpr nameExpr = null, nameExprResult = null;
-    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;fragment=cursor.c.CreateFragment(); nameExpr=((SqlParser)parser).NameExpr(fragment);
+    if(s.MλAlloc(out cursor)){pos=cursor.c.RootIndex;cursor.c.Save();var parser=this;fragment=cursor.c.CreateFragment(); nameExpr=base.NameExpr(fragment);
 if(MatcherOps.MλIsFail(nameExpr)) cursor.c.Rollback(); else {cursor.c.Sync();cursor.c.Commit(); nameExprResult=nameExpr;goto MλL2;}
 }
 cursor.c.Reset(pos);goto MλL3;

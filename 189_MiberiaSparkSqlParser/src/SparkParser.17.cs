@@ -109,7 +109,7 @@ namespace Miberia.Spark.Sql.Parser
                 {
                     cursor.c.Save();
                     var literalFragment = cursor.c.CreateFragment();
-                    var parsedLiteral = ((SqlParser)this).Literal(ref literalFragment);
+                    var parsedLiteral = base.Literal(ref literalFragment);
                     if (RefFail.MλIsFail(parsedLiteral))
                     {
                         cursor.c.Rollback();

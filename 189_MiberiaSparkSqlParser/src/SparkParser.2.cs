@@ -27,15 +27,15 @@ public partial class SparkParser : HvParser
     protected SparkQueryParameter CreateQueryParameter(Token? dblLBrac, SqlLiteral literal, Token? dblRBrac)
     {
         return new SparkQueryParameter(
-            ToAtom(dblLBrac, SparkPunctuator.TwoLeftBrackets),
+            ToAtom(dblLBrac, SparkPunctuator.DoubleLBraces),
             literal,
-            ToAtom(dblRBrac, SparkPunctuator.TwoRightBrackets)
+            ToAtom(dblRBrac, SparkPunctuator.DoubleRBraces)
         );
     }
 
     protected SqlLiteral CreateQueryParamBlock(Token tk)
     {
-        return base.ToAtom(tk, LiteralKind.Block);
+        return base.ToAtom(tk, LiteralKind.Any);
     }
 
     /// <summary>
@@ -76,18 +76,18 @@ public partial class SparkParser : HvParser
 
     protected SparkLikeSqlNameOrRegex CreateLikeSqlNameOrRegex(Token? tkLike, Choice<SqlName, SqlLiteralExpr> value)
     {
-        return new SparkLikeSqlNameOrRegex((Option<SqlKeyword>)base.ToAtom(tkLike, Keyword.LIKE), value);
+        return new SparkLikeSqlNameOrRegex((Option<SqlKeyword>)base.ToAtom(tkLike, Keyword.Like), value);
     }
 
     protected SparkShowFunctions CreateShowFunctions(Token tkS, SparkFunctionKindKeyword? fK, Token tkF, SparkFromInSchema? fIS, SparkLikeSqlNameOrRegex? sqlNORx)
     {
-        return new SparkShowFunctions(base.ToAtom(tkS, Keyword.SHOW), 
-        (Option<SparkFunctionKindKeyword>)fK, ToAtom(tkF, SparkKeywordKind.FUNCTIONS), (Option<SparkFromInSchema>)fIS, (Option<SparkLikeSqlNameOrRegex>)sqlNORx);
+        return new SparkShowFunctions(base.ToAtom(tkS, Keyword.Show), 
+        (Option<SparkFunctionKindKeyword>)fK, ToAtom(tkF, SparkKeywordKind.Functions), (Option<SparkFromInSchema>)fIS, (Option<SparkLikeSqlNameOrRegex>)sqlNORx);
     }
 
     protected SparkShowTablesViews CreateShowTablesViews(Token tkShow, SparkTablesViewsKeyword? kwTablesViews, SparkFromInSchema? fromInSchema, SparkLikeSqlNameOrRegex? sqlNORx)
     {
-        return new SparkShowTablesViews(base.ToAtom(tkShow, Keyword.SHOW), 
+        return new SparkShowTablesViews(base.ToAtom(tkShow, Keyword.Show), 
         kwTablesViews,
         (Option<SparkFromInSchema>)fromInSchema,
         (Option<SparkLikeSqlNameOrRegex>)sqlNORx);
@@ -95,7 +95,7 @@ public partial class SparkParser : HvParser
 
     protected virtual SparkLateralTableFactor CreateLateralTableFactor(Token lateralToken, SqlExpr derivedTable, IList<ISqlTableFactorOption> options)
     {
-        return new SparkLateralTableFactor(base.ToAtom(lateralToken, Keyword.LATERAL), derivedTable, options.ToSeq());
+        return new SparkLateralTableFactor(base.ToAtom(lateralToken, Keyword.Lateral), derivedTable, options.ToSeq());
     }
 
     private SparkConcatStat? CreateConcatStat(Token? concat)
@@ -114,7 +114,7 @@ public partial class SparkParser : HvParser
     protected virtual SqlDelete CreateDelete(Token delete, SqlFromClause fromClause, SqlWhereClause whereClause, SqlUsing usingClause, Token concat)
     {
         return new SparkDeleteStatement(
-            base.ToAtom(delete, Keyword.DELETE),
+            base.ToAtom(delete, Keyword.Delete),
             (Option<SqlFromClause>)fromClause,
             (Option<SqlWhereClause>)whereClause,
             (Option<SqlUsing>)usingClause,
@@ -130,8 +130,8 @@ public partial class SparkParser : HvParser
     {
         return new SparkDescribeTable(
             descKw,
-            (Option<SqlKeyword>)base.ToAtom(tableTk, Keyword.TABLE),
-            (Option<SparkKeyword>)ToAtom(extendedTk, SparkKeywordKind.EXTENDED),
+            (Option<SqlKeyword>)base.ToAtom(tableTk, Keyword.Table),
+            (Option<SparkKeyword>)ToAtom(extendedTk, SparkKeywordKind.Extended),
             name,
             (Option<HvPartitionClause>)partition,
             (Option<SqlName>)colName);
@@ -140,8 +140,8 @@ public partial class SparkParser : HvParser
     protected virtual SparkRefresh CreateRefresh(Token refresh, Token? table, SqlName name)
     {
         return new SparkRefresh(
-            base.ToAtom(refresh, Keyword.REFRESH),
-            (Option<SqlKeyword>)base.ToAtom(table, Keyword.TABLE),
+            base.ToAtom(refresh, Keyword.Refresh),
+            (Option<SqlKeyword>)base.ToAtom(table, Keyword.Table),
             name);
     }
 
@@ -158,9 +158,9 @@ public partial class SparkParser : HvParser
             return this.CreateLateralView(lat, vw, exp, nm, asCls, commas);
         }
         return new SparkLateralView(
-            base.ToAtom(lat, Keyword.LATERAL),
-            base.ToAtom(vw, Keyword.VIEW),
-            Option.New<SqlKeyword>(base.ToAtom(ot, Keyword.OUTER)),
+            base.ToAtom(lat, Keyword.Lateral),
+            base.ToAtom(vw, Keyword.View),
+            base.ToAtom(ot, Keyword.Outer),
             exp!,
             Option.New<SqlName>(nm),
             this.ToCommaSeq<SqlAsClause>(asCls, commas));
@@ -203,17 +203,17 @@ public partial class SparkParser : HvParser
 
     protected SparkFileFromElement CreateFileFromElement(SparkFileFormatKeyword fileFormat, Token dot, SqlLiteral filePath)
     { 
-       return new SparkFileFromElement(fileFormat, base.ToAtom(dot, Operator.DOT), filePath);
+       return new SparkFileFromElement(fileFormat, base.ToAtom(dot, Operator.Dot), filePath);
     }
 
     protected SparkUsingCommandOrScript CreateUsingCommandOrScript(Token usingKeyword, SqlLiteral commandOrScript, SparkAsColumnNameTypes? columns)
     {
-        return new SparkUsingCommandOrScript(base.ToAtom(usingKeyword, Keyword.USING), commandOrScript, (Option<SparkAsColumnNameTypes>)columns);
+        return new SparkUsingCommandOrScript(base.ToAtom(usingKeyword, Keyword.Using), commandOrScript, (Option<SparkAsColumnNameTypes>)columns);
     }
 
     protected SparkAsColumnNameTypes CreateAsColumnNameTypes(Token aas, Token lpar, IList<SqlColumnNameDataType> columns, IList<Token> commas, Token rpar)
     {
-        return new SparkAsColumnNameTypes(base.ToAtom(aas, Keyword.AS), base.ToAtom(lpar, Punctuator.LeftParenthesis), this.ToCommaSeq<SqlColumnNameDataType>(columns, commas), base.ToAtom(rpar, Punctuator.RightParenthesis));
+        return new SparkAsColumnNameTypes(base.ToAtom(aas, Keyword.Aas), base.ToAtom(lpar, Punctuator.Lpar), this.ToCommaSeq<SqlColumnNameDataType>(columns, commas), base.ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected SparkTransformFunctionExpr CreateTransformFunctionExpr(Token transform, SqlArgumentList expressions, HvRowFormat? firstRowFormat, HvRecordReaderWriterClass? recordWriter, SparkUsingCommandOrScript usingClause, HvRowFormat? secondRowFormat, HvRecordReaderWriterClass? recordReader)
@@ -242,7 +242,7 @@ public partial class SparkParser : HvParser
     /// </summary>
     protected SparkMultiUnitsIntervalExpr CreateMultiUnitsIntervalExpr(Token interval, IList<SparkIntervalUnitValue> units)
     {
-        return new SparkMultiUnitsIntervalExpr(base.ToAtom(interval, Keyword.INTERVAL), units.ToSeq());
+        return new SparkMultiUnitsIntervalExpr(base.ToAtom(interval, Keyword.Interval), units.ToSeq());
     }
 
     /// <summary>
@@ -328,7 +328,7 @@ public partial class SparkParser : HvParser
             tokens = cursor.c.CreateFragment();
             // The cast calls the SqlParser rule explicitly rather than this class's own Statement,
             // which would otherwise recurse into itself.
-            ISqlTopLevelStatement statement = ((SqlParser)this).Statement(ref tokens, true);
+            ISqlTopLevelStatement statement = base.Statement(ref tokens, true);
             if (MatcherOps.MλIsFail(statement))
             {
                 cursor.c.Rollback();
@@ -338,7 +338,7 @@ public partial class SparkParser : HvParser
                 cursor.c.Sync();
                 cursor.c.Commit();
                 cursor.c.SyncParent();
-                return statement;
+                return (ISqlStatement)statement;
             }
         }
         cursor.c.Reset(markerIndex);

@@ -80,7 +80,7 @@ protected virtual SparkDescOrDescribeKeyword DescribeKeyword(in CFragment s)
  f &= 4294967294;
  // A null current token matches only when the expected token constant is itself null; otherwise
  // the token decides through MλMatch.
- if((object)c.c.Value== null ? Tokens._DESC==(object)null : c.c.Value.MλMatch(Tokens._DESC,this)) MλMatched(c.c.Value); else
+ if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DESC, this)) MλMatched(c.c.Value); else
  {
   MλFailed(c.c.Value);
   goto matchFailed3;
@@ -92,7 +92,7 @@ protected virtual SparkDescOrDescribeKeyword DescribeKeyword(in CFragment s)
  if((f & 1)==0)
  {
   f|= 1;
-  if((object)c.c.Value== null ? Tokens._DESCRIBE==(object)null : c.c.Value.MλMatch(Tokens._DESCRIBE,this)) MλMatched(c.c.Value); else
+  if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DESCRIBE, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    goto matchFailed4;
@@ -136,7 +136,7 @@ protected virtual SparkSetDropKeyword SetDropKeyword(in CFragment s)
  c.c.Save();
  // Same one-shot flag as in DescribeKeyword: bit 0 stops the SET alternative from being retried.
  f &= 4294967294;
- if((object)c.c.Value== null ? Tokens._DROP==(object)null : c.c.Value.MλMatch(Tokens._DROP,this)) MλMatched(c.c.Value); else
+ if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DROP, this)) MλMatched(c.c.Value); else
  {
   MλFailed(c.c.Value);
   goto matchFailed5;
@@ -148,7 +148,7 @@ protected virtual SparkSetDropKeyword SetDropKeyword(in CFragment s)
  if((f & 1)==0)
  {
   f|= 1;
-  if((object)c.c.Value== null ? Tokens._SET==(object)null : c.c.Value.MλMatch(Tokens._SET,this)) MλMatched(c.c.Value); else
+  if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._SET, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    goto matchFailed6;
@@ -189,7 +189,7 @@ protected virtual SparkTablesViewsKeyword TablesViewsKeyword(in CFragment s)
  c.c.Save();
  // Bit 0 guards the single retry with VIEWS after TABLES fails.
  f &= 4294967294;
- if((object)c.c.Value== null ? Tokens._TABLES==(object)null : c.c.Value.MλMatch(Tokens._TABLES,this)) MλMatched(c.c.Value); else
+ if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._TABLES, this)) MλMatched(c.c.Value); else
  {
   MλFailed(c.c.Value);
   goto matchFailed7;
@@ -201,7 +201,7 @@ protected virtual SparkTablesViewsKeyword TablesViewsKeyword(in CFragment s)
  if((f & 1)==0)
  {
   f|= 1;
-  if((object)c.c.Value== null ? Tokens._VIEWS==(object)null : c.c.Value.MλMatch(Tokens._VIEWS,this)) MλMatched(c.c.Value); else
+  if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._VIEWS, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    goto matchFailed8;
@@ -231,7 +231,7 @@ protected SparkSelectExceptClause SelectExceptClause(in CFragment s)
   p = c.c.RootIndex;
   if(c.c.MoveNext())
   {
-   if((object)c.c.Value== null ? Tokens._EXCEPT==(object)null : c.c.Value.MλMatch(Tokens._EXCEPT,this)) MλMatched(c.c.Value); else
+   if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._EXCEPT, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    c.c.Reset(p);
@@ -442,7 +442,7 @@ protected override ISqlTopLevelStatement Statement(in CFragment s,bool isNested)
   p = c.c.RootIndex;
   if(c.c.MoveNext())
   {
-   if((object)c.c.Value== null ? Tokens._CREATE==(object)null : c.c.Value.MλMatch(Tokens._CREATE,this)) MλMatched(c.c.Value); else
+   if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._CREATE, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    c.c.Reset(p);
@@ -575,7 +575,7 @@ protected SparkDropAlterTableAction DropTableAlterAction(in CFragment s)
   p = c.c.RootIndex;
   if(c.c.MoveNext())
   {
-   if((object)c.c.Value== null ? Tokens._DROP==(object)null : c.c.Value.MλMatch(Tokens._DROP,this)) MλMatched(c.c.Value); else
+   if(c.c.Value is not null && c.c.Value.MλMatch(Tokens._DROP, this)) MλMatched(c.c.Value); else
   {
    MλFailed(c.c.Value);
    c.c.Reset(p);

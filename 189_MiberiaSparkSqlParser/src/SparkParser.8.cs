@@ -63,7 +63,7 @@ namespace Miberia.Spark.Sql.Parser
                                         toToken = cursor.c.Value;
                                         cursor.c.Save();
                                         Fragment<Token> nameFragment = cursor.c.CreateFragment();
-                                        nameResult = ((SqlParser)this).Name(ref nameFragment);
+                                        nameResult = base.Name(ref nameFragment);
                                         if (FailTest.MatcherOps.MλIsFail<SqlName>(nameResult))
                                         {
                                             cursor.c.Rollback();

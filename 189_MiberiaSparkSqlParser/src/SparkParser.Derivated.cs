@@ -33,7 +33,7 @@ namespace Miberia.Spark.Sql.Parser
         idx0 = c.c.RootIndex;
         if (c.c.MoveNext())
         {
-          if (!(c.c.Value >= Tokens._RECOVER))
+          if (!((c.c.Value is not null && c.c.Value.MλMatch(Tokens._RECOVER, this))))
           {
             MλFailed(c.c.Value);
           }
@@ -44,7 +44,7 @@ namespace Miberia.Spark.Sql.Parser
 
             if (c.c.MoveNext())
             {
-              if (!(c.c.Value >= AnsiSql.Parser.Tokens._PARTITIONS))
+              if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._PARTITIONS, this))))
               {
                 MλFailed(c.c.Value);
               }
@@ -147,7 +147,7 @@ namespace Miberia.Spark.Sql.Parser
       // PURGE.
       purge_2_1 = purge_1_1;
 
-      if (!(c.c.Value >= AnsiSql.Parser.Tokens._PURGE))
+      if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._PURGE, this))))
       {
         MλFailed(c.c.Value);
       }
@@ -207,7 +207,7 @@ namespace Miberia.Spark.Sql.Parser
         idx0 = c.c.RootIndex;
         if (c.c.MoveNext())
         {
-          if (!(c.c.Value >= AnsiSql.Parser.Tokens._IF_))
+          if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._IF_, this))))
           {
             MλFailed(c.c.Value);
           }
@@ -218,7 +218,7 @@ namespace Miberia.Spark.Sql.Parser
 
             if (c.c.MoveNext())
             {
-              if (!(c.c.Value >= AnsiSql.Parser.Tokens._EXISTS))
+              if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._EXISTS, this))))
               {
                 MλFailed(c.c.Value);
               }
@@ -270,7 +270,7 @@ namespace Miberia.Spark.Sql.Parser
         goto phase_final_failure;
       }
 
-      if (!(c.c.Value >= AnsiSql.Parser.Tokens._ADD))
+      if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._ADD, this))))
       {
         MλFailed(c.c.Value);
         goto phase_final_failure;
@@ -448,7 +448,7 @@ namespace Miberia.Spark.Sql.Parser
         phase0 &= ~0x2u;
         not_bk2_1 = not_1_1;
 
-        if (!(c.c.Value >= AnsiSql.Parser.Tokens._NOT))
+        if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._NOT, this))))
         {
           MλFailed(c.c.Value);
           // A first token that is not NOT is not a failure yet. phase3 restores the cursor and
@@ -470,7 +470,7 @@ namespace Miberia.Spark.Sql.Parser
         phase0 &= ~0x1u;
         initially_bk2_1 = initially_1_1;
 
-        if (!(c.c.Value >= AnsiSql.Parser.Tokens._INITIALLY))
+        if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._INITIALLY, this))))
         {
           this.MλFailed(c.c.Value);
           // Likewise, a missing INITIALLY drops back through phase2, which restores the cursor and
@@ -485,7 +485,7 @@ namespace Miberia.Spark.Sql.Parser
     phase1_next:
       if (c.c.MoveNext())
       {
-        if (!(c.c.Value >= AnsiSql.Parser.Tokens._DEFERRABLE))
+        if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._DEFERRABLE, this))))
         {
           MλFailed(c.c.Value);
         }
@@ -553,7 +553,7 @@ namespace Miberia.Spark.Sql.Parser
 
       // RELY is tried first. On a mismatch, NORELY is checked against the same current token
       // instead of reading a new one.
-      if (!(c.c.Value >= AnsiSql.Parser.Tokens._RELY))
+      if (!((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._RELY, this))))
       {
         MλFailed(c.c.Value);
         goto phase0_1_deffered;
@@ -572,7 +572,7 @@ namespace Miberia.Spark.Sql.Parser
         // Bit 0x1 ensures the NORELY alternative is tried at most once before the rule fails.
         phase0 |= 0x1u;
 
-        if (c.c.Value >= AnsiSql.Parser.Tokens._NORELY)
+        if ((c.c.Value is not null && c.c.Value.MλMatch(AnsiSql.Parser.Tokens._NORELY, this)))
         {
           MλMatched(c.c.Value);
           goto fill0;
@@ -632,7 +632,7 @@ namespace Miberia.Spark.Sql.Parser
 
         if (c.c.MoveNext())
         {
-          if (!(c.c.Value >= Tokens._TIMESERIES))
+          if (!((c.c.Value is not null && c.c.Value.MλMatch(Tokens._TIMESERIES, this))))
           {
             MλFailed(c.c.Value);
           }

@@ -214,6 +214,42 @@ namespace Miberia.Spark.Sql.Parser
         private static RecoverySetup CreateDbSchemaRecovery;
 
         /// <summary>
+        /// Added: the rules read mapper (keyword conversions), StatementStart (statement recovery) and
+        /// SemicolonExpect (the statement terminator), but the first commit assigns none of them;
+        /// written from those callers on the pattern of SqlParser's static constructor: the ANSI
+        /// statement starts plus the Hive/Spark statements, and the semicolon expectation under this
+        /// parser's own recovery code.
+        /// </summary>
+        static SparkParser()
+        {
+            mapper = SparkKeywordMapper.Instance;
+
+            StartSet.Builder start = default(StartSet.Builder);
+            foreach (int kind in new[]
+            {
+                Tokens._ALLOCATE, Tokens._ALTER, Tokens._BEGIN, Tokens._CALL, Tokens._CASE, Tokens._CLOSE,
+                Tokens._COLLECT, Tokens._CREATE, Tokens._DEALLOCATE, Tokens._DECLARE, Tokens._DELETE,
+                Tokens._DROP, Tokens._EXEC, Tokens._EXECUTE, Tokens._FETCH, Tokens._FOR, Tokens._IDENT,
+                Tokens._IF_, Tokens._INSERT, Tokens._LOOP, Tokens._MERGE, Tokens._OPEN, Tokens._POSITION,
+                Tokens._PREPARE, Tokens._ROLLBACK, Tokens._SELECT, Tokens._LPAR, Tokens._WITH, Tokens._SET,
+                Tokens._UPDATE, Tokens._WHILE,
+                Tokens._ANALYZE, Tokens._CACHE, Tokens._DESC, Tokens._DESCRIBE, Tokens._LOAD,
+                Tokens._OPTIMIZE, Tokens._REFRESH, Tokens._SHOW, Tokens._USE,
+            })
+            {
+                start.Add(kind);
+            }
+            StatementStart = (StartSet)start;
+
+            SemicolonExpect = new ExpectedTokenSetup(
+                code: RecoveryErrorCodes._SEMICOLON_EXPECT,
+                exprKind: "Semicolon",
+                token: Tokens._SCOLON,
+                tokenText: ";",
+                resume: System.Collections.Immutable.ImmutableHashSet<int>.Empty);
+        }
+
+        /// <summary>
         /// Both arguments are handed unchanged to the base parser; the dialect's reserved function
         /// names are adjusted only after the base constructor has run.
         /// </summary>
@@ -291,7 +327,7 @@ namespace Miberia.Spark.Sql.Parser
             Zenletia.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
 
         protected SparkUsing CreateUsing(Zenletia.Parsers.Coco.Token tk, SqlName nm) =>
-            new SparkUsing(ToAtom(tk, AnsiKeyword.USING), nm);
+            new SparkUsing(ToAtom(tk, AnsiKeyword.Using), nm);
         /// <summary>
         /// Turns an optional keyword token into a typed keyword node. A null token yields null, so
         /// a keyword left out of the source simply leaves the node empty. The mapper is static and
@@ -304,7 +340,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkAlterChangeKeywords);
                 return new SparkAlterChangeKeyword(keyword.val,
                 mapper.GetKeyword<SparkAlterChangeKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -316,7 +352,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkSetDropKeywords);
                 return new SparkSetDropKeyword(keyword.val,
                 mapper.GetKeyword<SparkSetDropKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -328,7 +364,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkTablesViewsKeywords);
                 return new SparkTablesViewsKeyword(keyword.val,
                 mapper.GetKeyword<SparkTablesViewsKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -340,7 +376,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkDatabaseSchemaKeywords);
                 return new SparkDatabaseSchemaKeyword(keyword.val,
                 mapper.GetKeyword<SparkDatabaseSchemaKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -352,7 +388,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkDescribeKeywords);
                 return new SparkDescOrDescribeKeyword(keyword.val,
                 mapper.GetKeyword<SparkDescribeKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -362,10 +398,10 @@ namespace Miberia.Spark.Sql.Parser
         /// through to ToAtom as null.
         /// </summary>
         protected virtual SparkStat CreateLanguageStatement(ISqlStatement stat, Zenletia.Parsers.Coco.Token semicolon) =>
-            new SparkStat(stat, ToAtom(semicolon, AnsiPunctuator.SEMICOLON));
+            new SparkStat(stat, ToAtom(semicolon, AnsiPunctuator.Semicolon));
 
         protected SparkSelectExceptClause CreateSelectExceptClause(Zenletia.Parsers.Coco.Token ecTk, SqlArgumentList arguments) =>
-            new SparkSelectExceptClause(ToAtom(ecTk, AnsiKeyword.EXCEPT), arguments);
+            new SparkSelectExceptClause(ToAtom(ecTk, AnsiKeyword.Except), arguments);
 
         /// <summary>
         /// Tries the dialect's type aliases first. When the mapper gives SparkTypeAlias.None, the
@@ -375,8 +411,8 @@ namespace Miberia.Spark.Sql.Parser
         {
             const string typeName = nameof(SparkTypeAlias);
             SparkTypeAlias sqlKeyword = mapper.GetKeyword<SparkTypeAlias>(tk, typeName);
-            if (sqlKeyword != SparkTypeAlias.None)
-                return new SparkTypeAliasKeyword(tk.val, sqlKeyword, CreateAtomMetadata(tk));
+            if (sqlKeyword != default(SparkTypeAlias))
+                return new SparkTypeAliasKeyword(tk.val, sqlKeyword, ref CreateAtomMetadata(tk));
 
             return base.ToSqlTypeAlias(tk);
         }
@@ -386,7 +422,7 @@ namespace Miberia.Spark.Sql.Parser
         protected virtual SparkSetOwnerTo CreateOwnerTo(Zenletia.Parsers.Coco.Token tkset, Zenletia.Parsers.Coco.Token tkowner, Zenletia.Parsers.Coco.Token tkto,
             SqlName newOwnerName)
         {
-            return new SparkSetOwnerTo(ToAtom(tkset, AnsiKeyword.SET), ToAtom(tkowner, AnsiKeyword.OWNER), ToAtom(tkto, AnsiKeyword.TO), newOwnerName);
+            return new SparkSetOwnerTo(ToAtom(tkset, AnsiKeyword.Set), ToAtom(tkowner, AnsiKeyword.Owner), ToAtom(tkto, AnsiKeyword.To), newOwnerName);
         }
 
         /// <summary>
@@ -394,7 +430,7 @@ namespace Miberia.Spark.Sql.Parser
         /// being stored directly.
         /// </summary>
         private SparkOptimize CreateOptimize(Zenletia.Parsers.Coco.Token opt, SqlName name, SqlWhereClause whr, SparkZOrderClause zOrd)
-                                => new SparkOptimize(ToAtom(opt, SparkKeywordKind.OPTIMIZE),
+                                => new SparkOptimize(ToAtom(opt, SparkKeywordKind.Optimize),
                                                      name,
                                                      Option.New(whr),
                                                      Option.New(zOrd));
@@ -409,11 +445,11 @@ namespace Miberia.Spark.Sql.Parser
                                                      IList<SqlName> columns,
                                                      IList<Zenletia.Parsers.Coco.Token> commas,
                                                      Zenletia.Parsers.Coco.Token rp)
-                                => new SparkZOrderClause(ToAtom(zOrd, SparkKeywordKind.ZORDER),
-                                                         ToAtom(by, AnsiKeyword.BY),
-                                                         ToAtom(lp, AnsiPunctuator.OPENPAREN),
+                                => new SparkZOrderClause(ToAtom(zOrd, SparkKeywordKind.ZOrder),
+                                                         ToAtom(by, AnsiKeyword.By),
+                                                         ToAtom(lp, AnsiPunctuator.Lpar),
                                                          ToCommaSeq(columns, commas),
-                                                         ToAtom(rp, AnsiPunctuator.CLOSEDPAREN));
+                                                         ToAtom(rp, AnsiPunctuator.Rpar));
 
         /// <summary>
         /// Builds a dialect keyword atom and returns null for a missing token, so optional keywords
@@ -424,7 +460,7 @@ namespace Miberia.Spark.Sql.Parser
             if (alias == null)
                 return null;
             AtomMetadata atomMetadata = default;
-            return new SparkKeyword(alias.val, kind, CreateAtomMetadata(alias, ref atomMetadata));
+            return new SparkKeyword(alias.val, kind, ref CreateAtomMetadata(alias, ref atomMetadata));
         }
 
         protected SparkPunctuator ToAtom(Zenletia.Parsers.Coco.Token tk, SparkPunctuatorKind kind)
@@ -432,7 +468,7 @@ namespace Miberia.Spark.Sql.Parser
             if (tk == null)
                 return null;
             AtomMetadata atomMetadata = default;
-            return new SparkPunctuator(tk.val, kind, CreateAtomMetadata(tk, ref atomMetadata));
+            return new SparkPunctuator(tk.val, kind, ref CreateAtomMetadata(tk, ref atomMetadata));
         }
 
         /// <summary>
@@ -445,7 +481,7 @@ namespace Miberia.Spark.Sql.Parser
                 return null;
             AtomMetadata atomMetadata = default;
             if (tk.kind != Tokens._QUOTEDMULTILINEIDENTIFIER)
-                return new SparkIdent(tk.val, CreateAtomMetadata(tk, ref atomMetadata));
+                return new SparkIdent(tk.val, ref CreateAtomMetadata(tk, ref atomMetadata));
             return ToMultiLineAtom(tk);
         }
         /// <summary>
@@ -457,13 +493,13 @@ namespace Miberia.Spark.Sql.Parser
                                                          Zenletia.Parsers.Coco.Token tkcolumns,
                                                          SqlNameList nameList)
         {
-            return new SparkForClause(ToAtom(tkfor , AnsiKeyword.FOR),
-                                      ToAtom(tkall , AnsiKeyword.ALL),
-                                      ToAtom(tkcolumns , AnsiKeyword.COLUMNS),
+            return new SparkForClause(ToAtom(tkfor , AnsiKeyword.For),
+                                      ToAtom(tkall , AnsiKeyword.All),
+                                      ToAtom(tkcolumns , AnsiKeyword.Columns),
                                       nameList);
         }
 
-        protected virtual SparkKeyword CreateNoscanKeyword(Zenletia.Parsers.Coco.Token noscan) => ToAtom(noscan, SparkKeywordKind.NOSCAN);
+        protected virtual SparkKeyword CreateNoscanKeyword(Zenletia.Parsers.Coco.Token noscan) => ToAtom(noscan, SparkKeywordKind.Noscan);
 
         /// <summary>
         /// The options hold either the NOSCAN keyword or a FOR clause, never both.
@@ -473,8 +509,8 @@ namespace Miberia.Spark.Sql.Parser
 
         protected virtual SparkComputeStatistics CreateComputeStatistics(Zenletia.Parsers.Coco.Token tkcompute, Zenletia.Parsers.Coco.Token tkstatistics,
                                                   SparkComputeStatisticsOptions computeStatisticsOptions)
-                        => new SparkComputeStatistics(ToAtom(tkcompute , AnsiKeyword.COMPUTE),
-                                                      ToAtom(tkstatistics , AnsiKeyword.STATISTICS),
+                        => new SparkComputeStatistics(ToAtom(tkcompute , AnsiKeyword.Compute),
+                                                      ToAtom(tkstatistics , AnsiKeyword.Statistics),
                                                       computeStatisticsOptions);
 
         /// <summary>
@@ -483,8 +519,8 @@ namespace Miberia.Spark.Sql.Parser
         /// </summary>
         protected virtual SparkAnalyzeTable CreateAnalyzeTable(Zenletia.Parsers.Coco.Token tkanalyze, Zenletia.Parsers.Coco.Token tktable,
                                                                SqlName name, HvPartitionClause partitionClause, SparkComputeStatistics computeStatistics)
-                        => new SparkAnalyzeTable(ToAtom(tkanalyze , AnsiKeyword.ANALYZE),
-                                                 ToAtom(tktable , AnsiKeyword.TABLE),
+                        => new SparkAnalyzeTable(ToAtom(tkanalyze , AnsiKeyword.Analyze),
+                                                 ToAtom(tktable , AnsiKeyword.Table),
                                                  name,
                                                  partitionClause,
                                                  computeStatistics);
@@ -496,10 +532,10 @@ namespace Miberia.Spark.Sql.Parser
         protected virtual SparkOptions CreateOptions(Zenletia.Parsers.Coco.Token options, Zenletia.Parsers.Coco.Token Lpar,
                                                      IList<ISqlDdlOption> optionsList, IList<Zenletia.Parsers.Coco.Token> commas, 
                                                      Zenletia.Parsers.Coco.Token Rpar)
-                        => new SparkOptions(ToAtom(options, SparkKeywordKind.OPTIONS),
-                                            ToAtom(Lpar , AnsiPunctuator.OPENPAREN),
+                        => new SparkOptions(ToAtom(options, SparkKeywordKind.Options),
+                                            ToAtom(Lpar , AnsiPunctuator.Lpar),
                                             ToCommaSeq(optionsList, commas),
-                                            ToAtom(Rpar, AnsiPunctuator.CLOSEDPAREN));
+                                            ToAtom(Rpar, AnsiPunctuator.Rpar));
 
         protected SparkShallowDeepKeyword ToShallowDeepKeyword(Zenletia.Parsers.Coco.Token keyword)
         {
@@ -508,7 +544,7 @@ namespace Miberia.Spark.Sql.Parser
                 const string typeName = nameof(SparkShallowDeepKeywords);
                 return new SparkShallowDeepKeyword(keyword.val,
                 mapper.GetKeyword<SparkShallowDeepKeywords>(keyword, typeName),
-                                   CreateAtomMetadata(keyword));
+                                   ref CreateAtomMetadata(keyword));
             }
             return null;
         }
@@ -519,13 +555,13 @@ namespace Miberia.Spark.Sql.Parser
         /// </summary>
         protected SparkTableCloneClause CreateCloneClause(SparkShallowDeepKeyword kwClause, 
             Zenletia.Parsers.Coco.Token tkClone, SqlName sourceTable)
-                        => new SparkTableCloneClause(kwClause, ToAtom(tkClone , AnsiKeyword.CLONE), sourceTable);
+                        => new SparkTableCloneClause(kwClause, ToAtom(tkClone , AnsiKeyword.Clone), sourceTable);
 
         protected virtual SqlInsertStatementBody CreateInsertStatementBody(Zenletia.Parsers.Coco.Token overWrite, SqlName nameTargetTable,
                                  Zenletia.Parsers.Coco.Token table, SqlName nameSourceTable)
-                        => new SparkInsertStatementBody(ToAtom(overWrite , AnsiKeyword.OVERWRITE),
+                        => new SparkInsertStatementBody(ToAtom(overWrite , AnsiKeyword.Overwrite),
                                                         nameTargetTable,
-                                                        ToAtom(table , AnsiKeyword.TABLE),
+                                                        ToAtom(table , AnsiKeyword.Table),
                                                         nameSourceTable);
 
         /// <summary>
@@ -537,7 +573,7 @@ namespace Miberia.Spark.Sql.Parser
                                              SqlExpr right, 
                                              Miberia.Spark.Sql.Ast.BinaryOperator binaryOperator)
         {
-            var binOp = new SparkBinaryOperator(op.val, binaryOperator, CreateAtomMetadata(op));
+            var binOp = new SparkBinaryOperator(op.val, binaryOperator, ref CreateAtomMetadata(op));
             return new SparkBinaryExpr(left, binOp, right);
         }
 
@@ -550,6 +586,6 @@ namespace Miberia.Spark.Sql.Parser
                                                                 Zenletia.Parsers.Coco.Token tkPurge) 
                         => new SparkDropPartition(ifExists,
                                                   ToCommaSeq(values, commas0),
-                                                  ToAtom(tkPurge , AnsiKeyword.PURGE));
+                                                  ToAtom(tkPurge , AnsiKeyword.Purge));
     }
 }

@@ -1,13 +1,14 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Details;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Hv.Sql.Ast;
 using Miberia.Hv.Sql.Parser;
 using Miberia.Spark.Sql.Ast;
-using SqlScanner = Miberia.Spark.Sql.Scanner.SparkScanner;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using Operator = Miberia.AnsiSql.AST.Operator;
 
 
 namespace Miberia.Spark.Sql.Parser;
@@ -19,7 +20,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkAddPartition CreateAddPartition(Token tkAdd, SqlIfNotExists ifNotExists, IList<SparkPartitionLocation> values)
 	{
-		return new SparkAddPartition(ToAtom(tkAdd, Keyword.ADD), ifNotExists, values.ToSeq());
+		return new SparkAddPartition(ToAtom(tkAdd, Keyword.Add), ifNotExists, values.ToSeq());
 	}
 
 	protected virtual SparkPartitionLocation CreatePartitionLocation(HvPartitionClause partitionClause, HvLocation location)
@@ -29,17 +30,17 @@ partial class SparkParser
 
 	protected virtual SparkPartitionSetLocation CreatePartitionSetLocation(HvPartitionClause partition, Token set, HvLocation location)
 	{
-		return new SparkPartitionSetLocation(partition, ToAtom(set, Keyword.SET), location);
+		return new SparkPartitionSetLocation(partition, ToAtom(set, Keyword.Set), location);
 	}
 
 	protected virtual SparkRenamePartition CreateRenamePartition(HvPartitionClause fromPartition, Token rename, Token to, HvPartitionClause toPartition)
 	{
-		return new SparkRenamePartition(fromPartition, ToAtom(rename, Keyword.RENAME), ToAtom(to, Keyword.TO), toPartition);
+		return new SparkRenamePartition(fromPartition, ToAtom(rename, Keyword.Rename), ToAtom(to, Keyword.To), toPartition);
 	}
 
 	protected virtual SparkRecoverPartitions CreateRecoverPartitions(Token recover, Token partitions)
 	{
-		return new SparkRecoverPartitions(ToAtom(recover, SparkKeyword.RECOVER), ToAtom(partitions, Keyword.PARTITIONS));
+		return new SparkRecoverPartitions(ToAtom(recover, Miberia.Spark.Sql.Ast.Keyword.Recover), ToAtom(partitions, Keyword.Partitions));
 	}
 
 	/// <summary>
@@ -53,7 +54,7 @@ partial class SparkParser
 
 	protected virtual SparkTimeSeriesColumnItem CreateTimeSeriesColumnItem(SqlName columnName, Token timeseries)
 	{
-		return new SparkTimeSeriesColumnItem(columnName, ToAtom(timeseries, SparkKeyword.TIMESERIES));
+		return new SparkTimeSeriesColumnItem(columnName, ToAtom(timeseries, Miberia.Spark.Sql.Ast.Keyword.Timeseries));
 	}
 
 	/// <summary>
@@ -62,7 +63,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SqlDeferrable CreateDeferrable(Token not, Token initially, Token deferrable)
 	{
-		return new SparkInitiallyDeferrable(ToAtom(initially, Keyword.INITIALLY), CreateNotKeyword(not), ToAtom(deferrable, Keyword.DEFERRABLE));
+		return new SparkInitiallyDeferrable(ToAtom(initially, Keyword.Initially), CreateNotKeyword(not), ToAtom(deferrable, Keyword.Deferrable));
 	}
 
 	/// <summary>
@@ -77,7 +78,7 @@ partial class SparkParser
 	protected SparkDropAlterTableAction CreateDropAlterTableAction(Token drp, IList<SparkDropAction> actions)
 	{
 		return new SparkDropAlterTableAction(
-			ToAtom(drp, Keyword.DROP),
+			ToAtom(drp, Keyword.Drop),
 			actions.ToSeq()
 		);
 	}
@@ -89,8 +90,8 @@ partial class SparkParser
 	protected SparkDropPrimaryKey CreateDropPrimaryKey(Token pr, Token ky, SqlIfNotExists ifEx, SqlCascadeRestrictKeyword casOrRes)
 	{
 		return new SparkDropPrimaryKey(
-			ToAtom(pr, Keyword.PRIMARY),
-			ToAtom(ky, Keyword.KEY),
+			ToAtom(pr, Keyword.Primary),
+			ToAtom(ky, Keyword.Key),
 			Option.New(ifEx),
 			Option.New(casOrRes)
 		);
@@ -103,8 +104,8 @@ partial class SparkParser
 	protected SparkDropForeignKey CreateDropForeignKey(Token fr, Token ky, SqlIfNotExists ifEx, SqlParenthesizedNameList cols)
 	{
 		return new SparkDropForeignKey(
-				ToAtom(fr, Keyword.FOREIGN),
-				ToAtom(ky, Keyword.KEY),
+				ToAtom(fr, Keyword.Foreign),
+				ToAtom(ky, Keyword.Key),
 				Option.New(ifEx),
 				cols
 		);
@@ -117,7 +118,7 @@ partial class SparkParser
 	protected SparkDropConstraint CreateDropConstraint(Token cns, SqlIfNotExists ifEx, SqlName name, SqlCascadeRestrictKeyword casOrRes)
 	{
 		return new SparkDropConstraint(
-			ToAtom(cns, Keyword.CONSTRAINT),
+			ToAtom(cns, Keyword.Constraint),
 			Option.New(ifEx),
 			name,
 			Option.New(casOrRes)
@@ -127,17 +128,17 @@ partial class SparkParser
 
 	protected virtual SparkSetSerde CreateSetSerde(Token set, Token serde, SqlLiteralExpr serdeClassName, SparkWithSerdeProperties withSerdeProperties)
 	{
-		return new SparkSetSerde(ToAtom(set, Keyword.SET), ToAtom(serde, SparkKeyword.SERDE), serdeClassName, withSerdeProperties);
+		return new SparkSetSerde(ToAtom(set, Keyword.Set), ToAtom(serde, Miberia.Spark.Sql.Ast.Keyword.Serde), serdeClassName, withSerdeProperties);
 	}
 
 	protected virtual SparkWithSerdeProperties CreateWithSerdeProperties(Token with, Token serdeproperties, SqlParenthesizedExpr properties)
 	{
-		return new SparkWithSerdeProperties(ToAtom(with, Keyword.WITH), ToAtom(serdeproperties, SparkKeyword.SERDEPROPERTIES), properties);
+		return new SparkWithSerdeProperties(ToAtom(with, Keyword.With), ToAtom(serdeproperties, Miberia.Spark.Sql.Ast.Keyword.Serdeproperties), properties);
 	}
 
 	protected virtual SparkRowFilter CreateRowFilter(Token tkRow, Token tkFilter)
 	{
-		return new SparkRowFilter(ToAtom(tkRow, Keyword.ROW), ToAtom(tkFilter, Keyword.FILTER));
+		return new SparkRowFilter(ToAtom(tkRow, Keyword.Row), ToAtom(tkFilter, Keyword.Filter));
 	}
 
 	/// <summary>
@@ -154,12 +155,12 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkRowFilterStatement CreateRowFilterStatement(SparkRowFilter rowFilter, SqlName funcName, Token tkOn, Token lpar, IList<SqlName> names, IList<Token> commas, Token rpar)
 	{
-		return new SparkRowFilterStatement(rowFilter, funcName, ToAtom(tkOn, Keyword.ON), ToAtom(lpar, Punctuator.LEFT_PAREN), ToCommaSeq(names, commas), ToAtom(rpar, Punctuator.RIGHT_PAREN));
+		return new SparkRowFilterStatement(rowFilter, funcName, ToAtom(tkOn, Keyword.On), ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(names, commas), ToAtom(rpar, Punctuator.Rpar));
 	}
 
 	protected virtual SparkSetRowFilter CreateSetRowFilter(Token tkSet, SparkRowFilterStatement rowFilter)
 	{
-		return new SparkSetRowFilter(ToAtom(tkSet, Keyword.SET), rowFilter);
+		return new SparkSetRowFilter(ToAtom(tkSet, Keyword.Set), rowFilter);
 	}
 
 	/// <summary>
@@ -171,41 +172,41 @@ partial class SparkParser
 		// Each separator in commas1 sits between two items of set, so for three assignments the
 		// parser is expected to pass two commas.
 		var items = set != null ? ToCommaSeq(set, commas1!) : ToCommaSeq(new List<SqlExpr>(), new List<Token>());
-		return new SparkMergeUpdateSpecification(ToAtom(tku, Keyword.UPDATE), ToAtom(tks, Keyword.SET), ToAtom(pointer, Punctuator.DOT), items);
+		return new SparkMergeUpdateSpecification(ToAtom(tku, Keyword.Update), ToAtom(tks, Keyword.Set), ToAtom(pointer, Punctuator.Pointer), items);
 
 	}
 
 	protected virtual SparkMergeInsertSpecification CreateMergeInsertSpecification(Token insert, Token pointer)
 	{
-		return new SparkMergeInsertSpecification(ToAtom(insert, Keyword.INSERT), ToAtom(pointer, Punctuator.DOT));
+		return new SparkMergeInsertSpecification(ToAtom(insert, Keyword.Insert), ToAtom(pointer, Punctuator.Pointer));
 
 	}
 
 	protected virtual SparkPositionIdentifierFirst CreatePositionIdentifierFirst(Token tkFirst)
 	{
-		return new SparkPositionIdentifierFirst(ToAtom(tkFirst, Keyword.FIRST));
+		return new SparkPositionIdentifierFirst(ToAtom(tkFirst, Keyword.First));
 	}
 
 	protected virtual SparkPositionIdentifierAfter CreatePositionIdentifierAfter(Token tkAfter, SqlName literal)
 	{
-		return new SparkPositionIdentifierAfter(ToAtom(tkAfter, Keyword.AFTER), literal);
+		return new SparkPositionIdentifierAfter(ToAtom(tkAfter, Keyword.After), literal);
 	}
 	/// <summary>
 	/// The USING COLUMNS part is optional and is passed through as null when absent.
 	/// </summary>
 	protected virtual SparkMaskClause CreateMaskClause(Token tkMask, SqlName literal, SparkUsingColumns? usingCols)
 	{
-		return new SparkMaskClause(ToAtom(tkMask, SparkKeyword.MASK), literal, usingCols);
+		return new SparkMaskClause(ToAtom(tkMask, Miberia.Spark.Sql.Ast.Keyword.Mask), literal, usingCols);
 	}
 
 	protected virtual SparkMaskDrop CreateMaskDrop(Token tkDrop, Token tkMask)
 	{
-		return new SparkMaskDrop(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkMask, SparkKeyword.MASK));
+		return new SparkMaskDrop(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkMask, Miberia.Spark.Sql.Ast.Keyword.Mask));
 	}
 
 	protected virtual SparkMaskSet CreateMaskSet(Token kwSet, SparkMaskClause maskClause)
 	{
-		return new SparkMaskSet(ToAtom(kwSet, Keyword.SET), maskClause);
+		return new SparkMaskSet(ToAtom(kwSet, Keyword.Set), maskClause);
 	}
 
 	protected virtual SparkSetDropNotNull CreateSetDropNotNull(SparkSetDropKeyword kwSetDrop, SqlNotNullClause notNullClause)
@@ -215,23 +216,23 @@ partial class SparkParser
 
 	protected virtual SparkSyncIdentity CreateSyncIdentity(Token tkSync, Token tkIdentity)
 	{
-		return new SparkSyncIdentity(ToAtom(tkSync, SparkKeyword.SYNC), ToAtom(tkIdentity, SparkKeyword.IDENTITY));
+		return new SparkSyncIdentity(ToAtom(tkSync, Miberia.Spark.Sql.Ast.Keyword.Sync), ToAtom(tkIdentity, Miberia.Spark.Sql.Ast.Keyword.Identity));
 	}
 
 	protected virtual SparkSetUnsetTags CreateSetUnsetTags(HvSetUnsetKeyword kwSetUnset, Token tkTags, SqlArgumentList arguments)
 	{
-		return new SparkSetUnsetTags(kwSetUnset, ToAtom(tkTags, SparkKeyword.TAGS), arguments);
+		return new SparkSetUnsetTags(kwSetUnset, ToAtom(tkTags, Miberia.Spark.Sql.Ast.Keyword.Tags), arguments);
 	}
 
 	protected virtual SparkAlterColumnDefinition CreateAlterColumnDefinition(SparkAlterChangeKeyword kwAlterChange, Token tkColumn, SqlName name, SqlAlterColumnAction aca)
 	{
-		return new SparkAlterColumnDefinition(kwAlterChange, ToAtom(tkColumn, Keyword.COLUMN), name, aca);
+		return new SparkAlterColumnDefinition(kwAlterChange, ToAtom(tkColumn, Keyword.Column), name, aca);
 	}
 
 	protected virtual SparkUsingColumns CreateUsingColumns(Token tkUsing, Token tkColumns, Token lp, IList<SqlName> columns, IList<Token> commas, Token rp)
 	{
-		return new SparkUsingColumns(ToAtom(tkUsing, Keyword.USING), ToAtom(tkColumns, Keyword.COLUMNS),
-		ToAtom(lp, Punctuator.LEFT_PAREN), ToCommaSeq(columns, commas), ToAtom(rp, Punctuator.RIGHT_PAREN));
+		return new SparkUsingColumns(ToAtom(tkUsing, Keyword.Using), ToAtom(tkColumns, Keyword.Columns),
+		ToAtom(lp, Punctuator.Lpar), ToCommaSeq(columns, commas), ToAtom(rp, Punctuator.Rpar));
 	}
 
 	/// <summary>
@@ -254,18 +255,18 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkInsertIntoBody CreateInsertIntoBody(Token overwriteInto, Token table, SqlInsertionTarget insertionTarget, HvPartitionClause partitionClause, SqlByExpr byExpr, SparkReplaceWhereClause replaceWhereClause, SqlInsertIntoValues intoValues)
 	{
-		return new SparkInsertIntoBody(CreateOverwriteIntoKeywordAST(overwriteInto), ToAtom(table, Keyword.TABLE),
+		return new SparkInsertIntoBody(CreateOverwriteIntoKeywordAST(overwriteInto), ToAtom(table, Keyword.Table),
 			Option.Empty, insertionTarget, partitionClause, byExpr, replaceWhereClause, intoValues);
 	}
 
 	protected SparkDatabaseProperties CreateDatabaseProperties(Token tkDbProperties, SqlArgumentList args)
 	{
-		return new SparkDatabaseProperties(ToAtom(tkDbProperties, SparkKeyword.DBPROPERTIES), args);
+		return new SparkDatabaseProperties(ToAtom(tkDbProperties, Miberia.Spark.Sql.Ast.Keyword.DbProperties), args);
 	}
 
 	protected virtual SparkWithDatabaseProperties CreateWithDatabaseProperties(Token tkWith, SparkDatabaseProperties dbProperties)
 	{
-		return new SparkWithDatabaseProperties(ToAtom(tkWith, Keyword.WITH), dbProperties);
+		return new SparkWithDatabaseProperties(ToAtom(tkWith, Keyword.With), dbProperties);
 	}
 
 	/// <summary>
@@ -273,7 +274,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkCreateDatabaseSchema CreateDatabaseSchema(Token tkCreate, SparkDatabaseSchemaKeyword kwDbSchema, SqlIfNotExists ifExists, SqlName name, IList<ISparkCreateDbSchemaOption> options)
 	{
-		return new SparkCreateDatabaseSchema(ToAtom(tkCreate, Keyword.CREATE), kwDbSchema, ifExists, name, options.ToSeq());
+		return new SparkCreateDatabaseSchema(ToAtom(tkCreate, Keyword.Create), kwDbSchema, ifExists, name, options.ToSeq());
 	}
 
 	/// <summary>
@@ -281,7 +282,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkSetStatement CreateSetStatement(Token set, IList<SparkSetItem> items, IList<Token> commas)
 	{
-		return new SparkSetStatement(ToAtom(set, Keyword.SET), ToCommaSeq(items, commas));
+		return new SparkSetStatement(ToAtom(set, Keyword.Set), ToCommaSeq(items, commas));
 	}
 
 	/// <summary>
@@ -289,7 +290,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkLocalVariableSet CreateLocalVariableSet(SqlName name, Token assi, SqlExpr expression)
 	{
-		return new SparkLocalVariableSet(name, ToAtom(assi, Operator.ASSIGNMENT), expression);
+		return new SparkLocalVariableSet(name, ToAtom(assi, Operator.Assign), expression);
 	}
 
 
@@ -299,7 +300,7 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkLocalVariableSetParen CreateLocalVariableSetParen(Token lpar, SqlNameList names, Token rpar, Token assi, Token lpar2, IList<SqlExpr> items, IList<Token> commas, Token rpar2)
 	{
-		return new SparkLocalVariableSetParen(ToAtom(lpar, Punctuator.LEFT_PAREN), names, ToAtom(rpar, Punctuator.RIGHT_PAREN), ToAtom(assi, Operator.ASSIGNMENT), ToAtom(lpar2, Punctuator.LEFT_PAREN), ToCommaSeq<SqlExpr>(items, commas), ToAtom(rpar2, Punctuator.RIGHT_PAREN));
+		return new SparkLocalVariableSetParen(ToAtom(lpar, Punctuator.Lpar), names, ToAtom(rpar, Punctuator.Rpar), ToAtom(assi, Operator.Assign), ToAtom(lpar2, Punctuator.Lpar), ToCommaSeq<SqlExpr>(items, commas), ToAtom(rpar2, Punctuator.Rpar));
 	}
 
 	/// <summary>
@@ -307,11 +308,11 @@ partial class SparkParser
 	/// </summary>
 	protected virtual SparkCreateWidget CreateWidget(Token tkCreate, Token tkWidget, Token tkText, SqlName name, SqlDefaultClause defaultClause)
 	{
-		return new SparkCreateWidget(ToAtom(tkCreate, Keyword.CREATE), ToAtom(tkWidget, SparkKeyword.WIDGET), ToAtom(tkText, Keyword.TEXT), name, defaultClause);
+		return new SparkCreateWidget(ToAtom(tkCreate, Keyword.Create), ToAtom(tkWidget, Miberia.Spark.Sql.Ast.Keyword.Widget), ToAtom(tkText, Keyword.Text), name, defaultClause);
 	}
 
 	protected virtual SparkRemoveWidget CreateRemoveWidget(Token tkRemove, Token tkWidget, SqlName name)
 	{
-		return new SparkRemoveWidget(ToAtom(tkRemove, SparkKeyword.REMOVE), ToAtom(tkWidget, SparkKeyword.WIDGET), name);
+		return new SparkRemoveWidget(ToAtom(tkRemove, Miberia.Spark.Sql.Ast.Keyword.Remove), ToAtom(tkWidget, Miberia.Spark.Sql.Ast.Keyword.Widget), name);
 	}
 }

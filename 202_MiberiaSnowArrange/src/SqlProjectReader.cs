@@ -288,8 +288,8 @@ public sealed class SqlProjectReader
         // Synthetic names are built only from lowercase letters, digits and underscores, so they
         // go unbracketed.
         return synthetic
-            ? new("USE " + name, name, IsSyntheticDefault: true)
-            : new("USE " + Quote(name), name, IsSyntheticDefault: false);
+            ? new("USE " + name, name, isSyntheticDefault: true)
+            : new("USE " + Quote(name), name, isSyntheticDefault: false);
     }
 
     /// <summary>

@@ -192,7 +192,7 @@ namespace Miberia.Snow.Arrange
 
             Directory.CreateDirectory(outputFolder);
             var path = Path.Combine(outputFolder, "database-placeholders.json");
-            File.WriteAllText(path, BindableDatabase.DatabasePlaceholdersFile.Serialize(databases));
+            File.WriteAllText(path, Common.BindableDatabase.DatabasePlaceholdersFile.Serialize(databases));
         }
 
         public void SortElements(List<ArrangedElement> elements, IComparer<ArrangedElement>? comparer = null)

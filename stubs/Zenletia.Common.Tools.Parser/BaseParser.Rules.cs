@@ -120,6 +120,11 @@ public abstract partial class BaseParser
         => SeqCore(this, fragment, (BaseParser p, Fragment<Token> f) => p.Match(f, element), separator, null,
             ref items, ref separators, emptyAllowed, min, max);
 
+    /// <summary>As the Seq of single tokens above, for a non-empty list of any length (001's dotted names).</summary>
+    protected bool? Seq(ref readonly Fragment<Token> fragment, int element, int separator,
+        ref IList<Token> items, ref IList<Token> separators)
+        => Seq(in fragment, element, separator, ref items, ref separators, false, 1, int.MaxValue);
+
     /// <summary>
     /// The separated list of hand-written rules: at least <paramref name="minLength"/> elements separated by
     /// tokens of kind <paramref name="separator"/> from the start of <paramref name="fragment"/> (the fragment
@@ -348,6 +353,18 @@ public abstract partial class BaseParser
         error?.Throw();
         return result;
     }
+
+    /// <summary>A rule method that is handed its parser (001's static lambdas).</summary>
+    public delegate TResult RuleMethod<TResult, TParser>(in Fragment<Token> fragment, TParser parser);
+
+    /// <summary>
+    /// <see cref="DeepRecursionPatch{TResult, TParser}(in Fragment{Token}, RuleMethod{TResult}, TParser, CancellationToken, ref int)"/>
+    /// for a rule that takes the parser as its second argument.
+    /// </summary>
+    public static TResult DeepRecursionPatch<TResult, TParser>(in Fragment<Token> fragment, RuleMethod<TResult, TParser> rule, TParser parser,
+        CancellationToken cancellationToken, ref int depth)
+        where TParser : BaseParser
+        => DeepRecursionPatch<TResult, TParser>(in fragment, (in Fragment<Token> f) => rule(in f, parser), parser, cancellationToken, ref depth);
 
     /// <summary>Stack size of the threads DeepRecursionPatch runs rules on (256 MB).</summary>
     public const int DeepRecursionStackSize = 256 * 1024 * 1024;

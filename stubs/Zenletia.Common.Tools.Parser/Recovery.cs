@@ -115,6 +115,14 @@ public class FollowSet : IEnumerable<FollowEntry>
 
         public Builder Add(int kind, FollowKind kind2, IEnumerable<int> next) => Add(kind, kind2, next?.ToArray());
 
+        /// <summary>Adds each of <paramref name="kinds"/> with the follow kind <paramref name="kind2"/> (001's <c>{ FollowKind.X, [k1, k2] }</c>).</summary>
+        public Builder Add(FollowKind kind2, int[] kinds)
+        {
+            foreach (var kind in kinds ?? Array.Empty<int>())
+                Add(kind, kind2, null);
+            return this;
+        }
+
         public readonly FollowSet ToFollowSet() => new FollowSet(entries?.ToImmutable() ?? ImmutableArray<FollowEntry>.Empty);
 
         public static implicit operator FollowSet(Builder builder) => builder.ToFollowSet();

@@ -11,6 +11,14 @@ public readonly struct Nil : IEquatable<Nil>
     /// <summary>Same as <see cref="Value"/>; read where the result is not important.</summary>
     public static Nil NotImportant => default;
 
+    /// <summary>
+    /// Called on a type's InitToken in its constructors (143): reading the static field has already run the
+    /// type's static constructor, which is all the call asks for.
+    /// </summary>
+    public void AssertReady()
+    {
+    }
+
     /// <summary>Does nothing: callers read their InitToken through it only to touch it (141 DbxPrettyPrinter).</summary>
     public void Noop()
     {

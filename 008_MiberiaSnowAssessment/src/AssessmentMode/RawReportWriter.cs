@@ -2,12 +2,10 @@ using System.ComponentModel.Composition;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Snow.Assessment.AssessmentMode.PlaceHolders;
 using Miberia.Snow.Issues;
 using Newtonsoft.Json.Linq;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Assessment.AssessmentMode.Reporter.Interfaces;
-using Miberia.Snow.Assessment.AssessmentMode.Model.SummaryModel;
 
 namespace Miberia.Snow.Assessment.AssessmentMode;
 

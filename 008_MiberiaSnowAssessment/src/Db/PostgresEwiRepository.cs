@@ -213,15 +213,15 @@ VALUES (@session_id, @migration_id, @code, @name, @description, @severity, @line
 	private EwiCategory ClassifyCategory(IssueName kind)
 	{
 		// Warnings and information both map to the same category, so only kinds that are neither
-		// count as EwiCategory.Issue in CountByCategory.
+		// count as EwiCategory.Error in CountByCategory.
 		if (ewiInformation.IsWarning(kind))
 		{
-			return EwiCategory.SynonymWhileProcessing;
+			return EwiCategory.Warning;
 		}
 		if (ewiInformation.IsInformation(kind))
 		{
-			return EwiCategory.SynonymWhileProcessing;
+			return EwiCategory.Warning;
 		}
-		return EwiCategory.Issue;
+		return EwiCategory.Error;
 	}
 }

@@ -220,8 +220,8 @@ public sealed class SqliteAssessmentModeRepository : IAssessmentModeRepository
             // Counts are stored as INTEGER but read with GetInt32, so values above int range will
             // not fit here.
             var rate = new Miberia.Common.Contracts.AssessmentModel.Models.AstConversionRateEntry(
-                nodeRepresentation: nodeType,
-                conversionResult: (ConversionResult)reader.GetInt32(1),
+                nodeType: nodeType,
+                result: (ConversionResult)reader.GetInt32(1),
                 occurrences: reader.GetInt32(4),
                 charCount: reader.GetInt32(3))
                 {

@@ -92,13 +92,13 @@ public static class AssessmentDecorations
         decoration.Save(node, ewis);
     }
 
-    public static void SetMigrationStatus(this ISqlNodeWithSignature node, IDecorable instance,
+    public static void SetMigrationStatus(this ISqlCompound node, IDecorable instance,
         FunctionMigrationStatus status)
     {
         instance.GetDecoration<int>(MigrationStatusKey).Save(node, (int)status);
     }
 
-    public static FunctionMigrationStatus GetMigrationStatus(this ISqlNodeWithSignature node, IDecorable instance)
+    public static FunctionMigrationStatus GetMigrationStatus(this ISqlCompound node, IDecorable instance)
     {
         // The enum is stored as an int. A node that was never tagged reads back as
         // FunctionMigrationStatus.Unknown.

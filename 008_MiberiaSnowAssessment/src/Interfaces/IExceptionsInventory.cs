@@ -21,7 +21,7 @@ public interface IExceptionsInventory
     /// Data lineage failures are returned as plain tuples in a concurrent bag, so they may be added
     /// from several threads.
     /// </summary>
-    ConcurrentBag<(string, string, string)> GetDataLineageExceptions();
+    ConcurrentBag<(string processType, string filePath, string errorMessage)> GetDataLineageExceptions();
 
     ILogger GetLogger();
 

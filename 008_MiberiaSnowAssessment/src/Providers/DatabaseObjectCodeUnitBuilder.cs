@@ -55,8 +55,8 @@ public sealed class DatabaseObjectCodeUnitBuilder : SqlObjectCodeUnitBuilderProv
             Signature = signatureBuilder.Build(
                 item,
                 context.Resolver,
-                hydrateArgumentDescriptors: false,
-                collectOutCursorTypes: context.CursorTypeCollector)
+                isTarget: false,
+                cursorTypeCollector: context.CursorTypeCollector)
         };
     }
 
@@ -84,8 +84,8 @@ public sealed class DatabaseObjectCodeUnitBuilder : SqlObjectCodeUnitBuilderProv
         var signature = signatureBuilder.Build(
             item,
             context.Resolver,
-            hydrateArgumentDescriptors: !includeSource,
-            collectOutCursorTypes: context.CursorTypeCollector);
+            isTarget: !includeSource,
+            cursorTypeCollector: context.CursorTypeCollector);
         // Assessment is set only when source is included, so target-only records carry conversion
         // status alone.
         var codeStatus = new CodeStatus

@@ -13,17 +13,16 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 using System.Text.Json.Serialization.Metadata;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.AssessmentModel;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment.Interfaces;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.TestBed.Base.DataClasses.AssessmentIssues.Relationships;
 using AnsiSignatureSymbol = Miberia.AnsiSql.SymbolTable.SignatureSymbol;
 
 namespace Miberia.Snow.Assessment.Signatures;
@@ -430,7 +429,7 @@ public sealed class SignatureBuilder : ISignatureBuilder
         // A column is nullable only when it is neither flagged as primary key nor constrained NOT
         // NULL or PRIMARY KEY.
         return !column.IsPrimaryKey
-            && (column.ConstraintTypes & (ConstraintTypes.NotNull | ConstraintTypes.PrimaryKey)) == ConstraintTypes.None;
+            && (column.ConstraintTypes & (SqlConstraintType.NotNull | SqlConstraintType.PrimaryKey)) == SqlConstraintType.None;
     }
 
     private static Columns CreateColumn(string name, string type, bool isTarget, bool isPrimaryKey = false, bool isCaseSpecific = false, bool nullable = true)

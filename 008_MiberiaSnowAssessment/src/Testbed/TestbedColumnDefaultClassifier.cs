@@ -68,7 +68,7 @@ public sealed class TestbedColumnDefaultVisitor : IValueExpressionVisitor
 
         // Checked in descending volatility, so any volatile marker outranks an unclassified
         // function.
-        if (this.volatileKind == VolatileDefaultKind.CurrentTime)
+        if (this.volatileKind == VolatileDefaultKind.Clock)
         {
             return "current_time";
         }
@@ -149,7 +149,7 @@ public sealed class TestbedColumnDefaultVisitor : IValueExpressionVisitor
         if (node is ISqlName name)
         {
             // Unlike a call, a name absent from the volatile catalog is not marked unclassified.
-            TakeVolatileKind(name.GetName(NameFormat.Plain));
+            TakeVolatileKind(name.GetName(NameFormat.Simple));
         }
 
         return Ignored;
@@ -222,7 +222,7 @@ public sealed class TestbedColumnDefaultVisitor : IValueExpressionVisitor
     /// <summary>current_time &gt; generated_id &gt; session, the precedence the classifier publishes.</summary>
     private static int Volatility(VolatileDefaultKind kind) => kind switch
     {
-        VolatileDefaultKind.CurrentTime => 3,
+        VolatileDefaultKind.Clock => 3,
         VolatileDefaultKind.GeneratedId => 2,
         _ => 1,
     };
@@ -232,6 +232,6 @@ public sealed class TestbedColumnDefaultVisitor : IValueExpressionVisitor
         // A value function whose class is Unknown is treated as unrecognised, not stable.
         return this.mappings?.ValueFunctions is { } valueFunctions
             && valueFunctions.TryGetValue(name, out ValueFunction function)
-            && function.Class != ValueFunctionClass.Unknown;
+            && Enum.IsDefined(function.Class);
     }
 }

@@ -202,14 +202,10 @@ public sealed class TestbedConsumerTypeFold
             consumer.Type,
             consumer.SourceType,
             consumer.Consumer,
-            UsedAsNumber: true,
-            UsedAsInteger: true,
-            UsedAsNumberFromValues: false,
-            UsedAsIntegerFromValues: false,
-            UsedForOrdering: false,
-            IsSingleSource: false,
-            consumer.IntegerLow,
-            consumer.IntegerHigh);
+            IsInteger: true,
+            IsNumber: true,
+            IntegerLow: consumer.IntegerLow,
+            IntegerHigh: consumer.IntegerHigh);
 
     /// <summary>
     /// The column fold. <b>Integer</b> columns fold the INTEGER fact (declaration +

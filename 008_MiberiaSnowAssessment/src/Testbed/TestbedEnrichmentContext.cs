@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Miberia.Snow.Assessment.Testbed.Models;
-using Miberia.Snow.Assessment.Testbed.Tenants;
 using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Snow.Assessment.Testbed;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Miberia.Snow.Assessment.Testbed.Tenants;
 using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Snow.Assessment.Testbed;

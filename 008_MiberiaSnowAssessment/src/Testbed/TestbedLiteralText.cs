@@ -24,7 +24,7 @@ public sealed class TestbedLiteralText : ITestbedLiteralText
         }
         // NULL is a literal too, but yields null so it is never rendered as text.
         if (value is not ISqlLiteral literal || IsNull(value)) return null;
-        return literal.GetLiteral(LiteralFormat.Pretty);
+        return literal.GetLiteral(LiteralFormat.Raw);
     }
 
     /// <summary>Whether <paramref name="value"/> is <c>NULL</c>.</summary>

@@ -290,7 +290,7 @@ public sealed class TestbedTableRecordBuilder
         if (tableSymbol.PrimaryKeyColumns is not { Count: > 0 } rawKeyColumns)
         {
             return columns
-                .Where(column => column.ConstraintTypes.HasFlag(SqlConstraintType.Key))
+                .Where(column => column.ConstraintTypes.HasFlag(SqlConstraintType.PrimaryKey))
                 .Select(column => column.Name);
         }
 
@@ -658,7 +658,7 @@ public sealed class TestbedTableRecordBuilder
             // A sysname column is weighed as NVarChar, so its per-character byte width follows
             // that type rather than its own.
             indexKeyBytesPerCharacter = mappings.IndexKeyByteWidth(
-                isSysname ? SqlType.NVarChar : typeValue,
+                isSysname ? SqlType.NVarchar : typeValue,
                 column.Type?.Size?.HasPrecision == true ? (int)column.Type.Size!.Precision : null);
         }
 
@@ -684,8 +684,7 @@ public sealed class TestbedTableRecordBuilder
 
         // The copy handed to the semantic classifier has its string flag widened to include
         // sysname; the other flags are unchanged.
-        var category = classified;
-        category.IsString = isString;
+        var category = classified with { IsString = isString };
 
         return new TestbedColumn(
             column.Name,
@@ -697,9 +696,9 @@ public sealed class TestbedTableRecordBuilder
             classified.IsDatetime,
             classified.IsBoolean,
             classified.IsBinary,
-            !isSysname && !Has(SqlConstraintType.NotNull) && !Has(SqlConstraintType.Key)
+            !isSysname && !Has(SqlConstraintType.NotNull) && !Has(SqlConstraintType.PrimaryKey)
                 && !nonNullKeyColumns.Contains(column.Name),
-            Has(SqlConstraintType.Key),
+            Has(SqlConstraintType.PrimaryKey),
             Has(SqlConstraintType.ForeignKey) || outOfLine is not null,
             Has(SqlConstraintType.Unique),
             Has(SqlConstraintType.Identity),
@@ -733,8 +732,8 @@ public sealed class TestbedTableRecordBuilder
             preserveSourceDefault,
             sourceDefaultExpression,
             null,
-            numericRange?.MinValue,
-            numericRange?.MaxValue,
+            numericRange?.Low,
+            numericRange?.High,
             null,
             null,
             classified.EmittedIsTime,

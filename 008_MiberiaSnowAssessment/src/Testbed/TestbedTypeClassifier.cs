@@ -40,9 +40,9 @@ public static class TestbedTypeClassifier
             // An implicit binary length decides on its own: any string, numeric or other
             // membership the mappings also list is ignored.
             return new TestbedTypeCategory(
-                Numeric: false, Integer: false, String: false, Datetime: false,
-                Timestamp: false, Boolean: false, Binary: true, TimeOfDay: false,
-                Xml: false);
+                IsNumber: false, IsInteger: false, IsString: false, IsDate: false,
+                IsDatetime: false, IsBoolean: false, IsBinary: true, IsTime: false,
+                IsXml: false);
         }
 
         // Binary membership is taken once and subtracted from the string flag, so a type listed as
@@ -160,9 +160,9 @@ public static class TestbedTypeClassifier
         var transact = IsTransactFamily(sourceLanguage);
         return value switch
         {
-            SqlType.TinyInt when transact => (0, 255),
-            SqlType.TinyInt or SqlType.ByteInt => (-128, 127),
-            SqlType.SmallInt => (-32768, 32767),
+            SqlType.Tinyint when transact => (0, 255),
+            SqlType.Tinyint or SqlType.Byteint => (-128, 127),
+            SqlType.Smallint => (-32768, 32767),
             SqlType.Int or SqlType.Integer => (-2147483648, 2147483647),
             _ => null,
         };

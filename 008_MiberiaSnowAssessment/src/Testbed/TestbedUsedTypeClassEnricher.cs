@@ -67,12 +67,12 @@ public sealed class TestbedUsedTypeClassEnricher(
                 key,
                 usedType.Type.ToLowerInvariant(),
                 new TestbedTypeCategory(
-                    Numeric: true, Integer: true, String: false, Datetime: false,
-                    Timestamp: false, Boolean: false, Binary: false, TimeOfDay: false,
-                    Xml: false),
-                isEmpty: false,
-                isProcedureOutput: false,
-                isScalarBinding: false);
+                    IsNumber: true, IsInteger: true, IsString: false, IsDate: false,
+                    IsDatetime: false, IsBoolean: false, IsBinary: false, IsTime: false,
+                    IsXml: false),
+                hasEnumDomain: false,
+                hasCheck: false,
+                hasFormat: false);
 
             // Only the year class is copied onto the column; any other answer from the classifier
             // is dropped.

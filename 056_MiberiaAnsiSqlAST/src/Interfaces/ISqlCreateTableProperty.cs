@@ -3,6 +3,6 @@
 namespace Miberia.AnsiSql.AST;
 
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
-public interface ISqlCreateTableProperty : ISqlCompound
+public interface ISqlCreateTableProperty : ISqlCompound, ISqlDdlOption
 {
 }

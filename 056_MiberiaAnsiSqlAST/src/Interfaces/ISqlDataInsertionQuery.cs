@@ -3,7 +3,7 @@
 namespace Miberia.AnsiSql.AST;
 
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
-public interface ISqlDataInsertionQuery : ISqlCompound
+public interface ISqlDataInsertionQuery : ISqlCompound, ISqlTopLevelStatement
 {
     /// <summary>The INTO clause of the query, when it has one.</summary>
     bool TryGetIntoClause(out SqlInto into);

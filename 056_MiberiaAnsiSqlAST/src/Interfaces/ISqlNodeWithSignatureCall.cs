@@ -3,7 +3,7 @@
 namespace Miberia.AnsiSql.AST;
 
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
-public interface ISqlNodeWithSignatureCall : ISqlCompound
+public interface ISqlNodeWithSignatureCall : ISqlCompound, ISqlNodeWithSignature
 {
     /// <summary>The name of the routine called.</summary>
     ISqlName GetName();

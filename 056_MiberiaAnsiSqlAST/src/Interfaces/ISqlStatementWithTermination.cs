@@ -3,7 +3,7 @@
 namespace Miberia.AnsiSql.AST;
 
 /// <summary>A statement wrapper that holds one statement and its terminator (e.g. a semicolon).</summary>
-public interface ISqlStatementWithTermination : ISql
+public interface ISqlStatementWithTermination : ISql, Zenletia.Common.AST.IStatement
 {
     /// <summary>The statement the wrapper terminates.</summary>
     ISqlStatement GetStatement();

@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlWriteTarget : ISqlCompound
 {
+    /// <summary>The name of the object the statement writes (null when the node does not name it). Added for 125's callers.</summary>
+    ISqlName GetWriteTarget() => null;
 }

@@ -37,7 +37,7 @@ public class TdDerivedPeriodColumnLoader : SymbolLoaderDelegate<TdDerivedPeriodC
             yield break;
         }
 
-        yield return new SymbolData(node.PeriodName.GetName());
+        yield return new SymbolData(node.PeriodName.GetName(NameFormat.Simple));
     }
 
     protected override ISymbol CreateSymbol(TdDerivedPeriodColumn node, TdSymbolLoaderContext ctx,
@@ -63,7 +63,7 @@ public class TdDerivedPeriodColumnLoader : SymbolLoaderDelegate<TdDerivedPeriodC
         // Plain means no VALIDTIME or TRANSACTIONTIME marker and a name other than SYSTEM_TIME,
         // compared case-insensitively. A null period name counts as plain.
         return !node.ValidOrTransaction.HasValue
-            && !SystemTimePeriodName.Equals(node.PeriodName?.GetName(NameFormat.Upper), System.StringComparison.OrdinalIgnoreCase);
+            && !SystemTimePeriodName.Equals(node.PeriodName?.GetName(NameFormat.Simple), System.StringComparison.OrdinalIgnoreCase);
     }
 
     private static bool TryGetBaseColumnNames(

@@ -21,7 +21,7 @@ public class TdForStatementLoader : BaseScopeLoader<SqlForStatement, TdSymbolLoa
     protected override IEnumerable<ScopeData> CreateScopeData(SqlForStatement node, TdSymbolLoaderContext ctx)
     {
         // Only the first name in the list is used; the others get no scope of their own.
-        yield return new ScopeData(node.NameList.Names.First.GetName(NameFormat.Upper));
+        yield return new ScopeData(node.NameList.Names.First.GetName(NameFormat.Simple));
     }
 
     protected override IScopeSymbol CreateScope(

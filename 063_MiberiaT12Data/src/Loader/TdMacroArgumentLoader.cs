@@ -20,11 +20,11 @@ public class TdMacroArgumentLoader : SymbolLoaderDelegate<TdMacroArgument, TdSym
 
     protected override IEnumerable<SymbolData> CreateSymbolData(TdMacroArgument node, TdSymbolLoaderContext ctx)
     {
-        yield return new SymbolData(node.ColumnName.GetName());
+        yield return new SymbolData(node.ColumnName.GetName(NameFormat.Simple));
     }
 
     protected override ISymbol CreateSymbol(TdMacroArgument node, TdSymbolLoaderContext ctx, ref SymbolData data)
     {
-        return new ParameterSymbol(data.Key, data.Name, ctx.TypeAnalyzer.CreateType(node.ColumnType));
+        return new ParameterSymbol(data.Key, data.Name, ctx.TypeAnalyzer.CreateType(node.ColumnType), ParameterModeKind.DefaultMode);
     }
 }

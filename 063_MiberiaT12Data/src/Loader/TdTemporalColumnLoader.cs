@@ -34,7 +34,7 @@ public class TdTemporalColumnLoader : SymbolLoaderDelegate<TdTemporalColumn, TdS
 
     protected override IEnumerable<SymbolData> CreateSymbolData(TdTemporalColumn node, TdSymbolLoaderContext ctx)
     {
-        yield return new SymbolData(node.ColumnIdent.GetName());
+        yield return new SymbolData(node.ColumnIdent.GetName(NameFormat.Simple));
     }
 
     protected override ISymbol CreateSymbol(TdTemporalColumn node, TdSymbolLoaderContext ctx, ref SymbolData data)

@@ -32,7 +32,7 @@ public class ConstraintSymbol : DdlSymbol, IConstraintSymbol
     {
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.Constraint;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateConstraint;
     public string ConstraintName { get; internal set; }
 
     public override string SymbolTypeName => "CONSTRAINT";

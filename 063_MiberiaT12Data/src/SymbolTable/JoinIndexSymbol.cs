@@ -42,7 +42,7 @@ public class JoinIndexSymbol : DdlSymbol, IDataOriginObject
         }
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.JoinIndex;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateJoinIndex;
 
     public override string SymbolTypeName => "JOIN INDEX";
 

@@ -28,7 +28,7 @@ public class MacroSymbol : SignatureSymbol, IMacroSymbol
     {
     }
 
-    public override ElementKind ReferencedElementKind => ElementKind.Macro;
+    public override ElementKind ReferencedElementKind => ElementKind.CreateMacro;
 
     public string MacroName { get; internal set; }
 

@@ -22,7 +22,7 @@ public static class TdErrorTableNames
     public static SqlName BuildDefaultName(SqlName dataTableName)
     {
         // A missing name becomes empty, giving just "ET_".
-        string baseName = dataTableName.GetName(NameFormat.Unquoted) ?? string.Empty;
+        string baseName = dataTableName.GetName(NameFormat.Simple) ?? string.Empty;
         // Unquoted case: Orders becomes ET_Orders.
         string errorName = DefaultNamePrefix + baseName;
 

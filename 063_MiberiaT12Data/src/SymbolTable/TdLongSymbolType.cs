@@ -19,7 +19,7 @@ public class TdLongSymbolType
     public TdLongSymbolType(
         SqlSymbolType longType)
         : base(
-            TdType.Long,
+            (SqlType)TdType.Long,
             TdType.Long.ToString(),
             null)
     {

@@ -25,14 +25,14 @@ namespace Miberia.T12Data.SymbolTable
             var sliceFunctions = new Dictionary<string, SliceFunction>(StringComparer.OrdinalIgnoreCase);
             // The third constructor argument matches each form's largest argument count. LEFT,
             // RIGHT and INDEX take two arguments; SUBSTR, SUBSTRING and INSTR take three.
-            sliceFunctions["LEFT"] = new SliceFunction(SliceIdiom.Left, 0, 2, null, null, 1);
-            sliceFunctions["RIGHT"] = new SliceFunction(SliceIdiom.Right, 0, 2, null, null, 1);
-            sliceFunctions["SUBSTR"] = new SliceFunction(SliceIdiom.SubstrSubstring, 0, 3, null, 1, 2);
-            sliceFunctions["SUBSTRING"] = new SliceFunction(SliceIdiom.SubstrSubstring, 0, 3, null, 1, 2);
-            // INDEX and INSTR share SliceIdiom.Index. INSTR differs only in taking a third
+            sliceFunctions["LEFT"] = new SliceFunction(SliceIdiom.None, 0, 2, null, null, 1);
+            sliceFunctions["RIGHT"] = new SliceFunction(SliceIdiom.None, 0, 2, null, null, 1);
+            sliceFunctions["SUBSTR"] = new SliceFunction(SliceIdiom.SubstrComma, 0, 3, null, 1, 2);
+            sliceFunctions["SUBSTRING"] = new SliceFunction(SliceIdiom.SubstrComma, 0, 3, null, 1, 2);
+            // INDEX and INSTR share SliceIdiom.None. INSTR differs only in taking a third
             // argument and setting the fifth field.
-            sliceFunctions["INDEX"] = new SliceFunction(SliceIdiom.Index, 0, 2, 1, null, null);
-            sliceFunctions["INSTR"] = new SliceFunction(SliceIdiom.Index, 0, 3, 1, 2, null);
+            sliceFunctions["INDEX"] = new SliceFunction(SliceIdiom.None, 0, 2, 1, null, null);
+            sliceFunctions["INSTR"] = new SliceFunction(SliceIdiom.None, 0, 3, 1, 2, null);
 
             // This map holds only these six names and is not seeded from ANSI. A slice form
             // missing here is not recognized for Teradata.
@@ -43,53 +43,53 @@ namespace Miberia.T12Data.SymbolTable
                 AnsiMappings.AnsiValueFunctions, StringComparer.OrdinalIgnoreCase);
 
             /* COALESCE */
-            valueFunctions["COALESCE"] = new ValueFunction(ValueFunctionClass.COALESCE, null, null, "coalesce");
+            valueFunctions["COALESCE"] = new ValueFunction(ValueFunctionClass.DeterministicScalar, null, null, "coalesce");
 
             /* String, date and numeric functions */
-            valueFunctions["SUBSTR"] = new ValueFunction(ValueFunctionClass.COALESCE);
+            valueFunctions["SUBSTR"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
             // These names use the COALESCE class without the extra arguments that COALESCE itself
             // is given.
-            valueFunctions["OREPLACE"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["OTRANSLATE"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["ADD_MONTHS"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["INDEX"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["ZEROIFNULL"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["NULLIFZERO"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["TO_CHAR"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["TO_DATE"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["TO_NUMBER"] = new ValueFunction(ValueFunctionClass.COALESCE);
-            valueFunctions["TRUNC"] = new ValueFunction(ValueFunctionClass.COALESCE);
+            valueFunctions["OREPLACE"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["OTRANSLATE"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["ADD_MONTHS"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["INDEX"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["ZEROIFNULL"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["NULLIFZERO"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["TO_CHAR"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["TO_DATE"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["TO_NUMBER"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
+            valueFunctions["TRUNC"] = new ValueFunction(ValueFunctionClass.DeterministicScalar);
 
             /* Date/String functions */
-            valueFunctions["LAST_DAY"] = new ValueFunction(ValueFunctionClass.COALESCE, null, null, "last_day");
+            valueFunctions["LAST_DAY"] = new ValueFunction(ValueFunctionClass.DeterministicScalar, null, null, "last_day");
 
             /* Date/String functions that may omit argument list */
-            valueFunctions["SYSDATE"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["SYSDATE"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
 
             /* Date/String functions */
-            valueFunctions["SYSTIMESTAMP"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["SYSTIMESTAMP"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
 
             /* DATE/TIME functions */
-            valueFunctions["DATE"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["DATE"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
             // DATE and TIME are OMISSIBLEARGS, so they may appear without an argument list. The
             // same names also sit in VolatileDefaultKinds below.
-            valueFunctions["TIME"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["TIME"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
 
             /* Session functions (OMISSIBLEARGS). */
-            valueFunctions["SESSION"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["SESSION"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
             // SESSION and DATABASE are also listed as Session volatile defaults, and again in
             // PredefinedSingleAccess.
-            valueFunctions["DATABASE"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["DATABASE"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
 
             /* Random-number function (keyword). */
-            valueFunctions["RANDOM"] = new ValueFunction(ValueFunctionClass.OMISSIBLEARGS);
+            valueFunctions["RANDOM"] = new ValueFunction(ValueFunctionClass.Nondeterministic);
 
             /* Hash functions (keyword). */
-            valueFunctions["HASHROW"] = new ValueFunction(ValueFunctionClass.SPECIALFORM);
+            valueFunctions["HASHROW"] = new ValueFunction(ValueFunctionClass.NonInvertible);
             // SPECIALFORM is kept apart from OMISSIBLEARGS, so the hash functions are not treated
             // as bare keywords.
-            valueFunctions["HASHBUCKET"] = new ValueFunction(ValueFunctionClass.SPECIALFORM);
-            valueFunctions["HASHAMP"] = new ValueFunction(ValueFunctionClass.SPECIALFORM);
+            valueFunctions["HASHBUCKET"] = new ValueFunction(ValueFunctionClass.NonInvertible);
+            valueFunctions["HASHAMP"] = new ValueFunction(ValueFunctionClass.NonInvertible);
 
             // The get-only overrides are set only here, so these maps cannot be swapped after
             // construction.
@@ -100,10 +100,10 @@ namespace Miberia.T12Data.SymbolTable
                 AnsiMappings.AnsiVolatileDefaultKinds,
                 StringComparer.OrdinalIgnoreCase)
             {
-                ["SYSDATE"] = VolatileDefaultKind.DateTime,
-                ["SYSTIMESTAMP"] = VolatileDefaultKind.DateTime,
-                ["DATE"] = VolatileDefaultKind.DateTime,
-                ["TIME"] = VolatileDefaultKind.DateTime,
+                ["SYSDATE"] = VolatileDefaultKind.Clock,
+                ["SYSTIMESTAMP"] = VolatileDefaultKind.Clock,
+                ["DATE"] = VolatileDefaultKind.Clock,
+                ["TIME"] = VolatileDefaultKind.Clock,
                 ["SESSION"] = VolatileDefaultKind.Session,
                 ["DATABASE"] = VolatileDefaultKind.Session,
             };
@@ -117,7 +117,7 @@ namespace Miberia.T12Data.SymbolTable
             {
                 ["||"] = new[]
                 {
-                    new ValueOperator("concat_strict", OperandDomain.String, 2),
+                    new ValueOperator("concat_strict", OperandDomain.Text, 2),
                 },
             };
 
@@ -126,23 +126,23 @@ namespace Miberia.T12Data.SymbolTable
             this.NeutralTypes = new Dictionary<SqlType, NeutralType>
             {
                 // Character strings
-                [SqlType.VARCHAR] = new("text"),
-                [SqlType.LONG_VARCHAR] = new("text", NeutralTypeFacet.CharacterMaximumLength),
-                [SqlType.CHARACTER_VARYING] = new("text", NeutralTypeFacet.CharacterMaximumLength),
-                [SqlType.CHAR_VARYING] = new("text", NeutralTypeFacet.CharacterMaximumLength),
-                [SqlType.CHAR] = new("fixed_text", NeutralTypeFacet.CharacterMaximumLength),
-                [SqlType.CHARACTER] = new("fixed_text", NeutralTypeFacet.CharacterMaximumLength),
+                [SqlType.Varchar] = new("text"),
+                [SqlType.LongVarchar] = new("text", NeutralTypeFacet.None),
+                [SqlType.CharacterVarying] = new("text", NeutralTypeFacet.None),
+                [SqlType.CharVarying] = new("text", NeutralTypeFacet.None),
+                [SqlType.Char] = new("fixed_text", NeutralTypeFacet.None),
+                [SqlType.Character] = new("fixed_text", NeutralTypeFacet.None),
 
                 // Exact numeric
-                [SqlType.INTEGER] = new("integer"),
-                [SqlType.INT] = new("integer"),
-                [SqlType.BYTEINT] = new("integer"),
-                [SqlType.SMALLINT] = new("integer"),
-                [SqlType.BIGINT] = new("integer"),
-                [SqlType.DECIMAL] = new("decimal", NeutralTypeFacet.NumericPrecision),
-                [SqlType.DEC] = new("decimal", NeutralTypeFacet.NumericPrecision),
-                [SqlType.NUMBER] = new("decimal", NeutralTypeFacet.NumericPrecision),
-                [SqlType.DATE] = new("date"),
+                [SqlType.Integer] = new("integer"),
+                [SqlType.Int] = new("integer"),
+                [SqlType.Byteint] = new("integer"),
+                [SqlType.Smallint] = new("integer"),
+                [SqlType.Bigint] = new("integer"),
+                [SqlType.Decimal] = new("decimal", NeutralTypeFacet.ScaleOptional),
+                [SqlType.Dec] = new("decimal", NeutralTypeFacet.ScaleOptional),
+                [SqlType.Number] = new("decimal", NeutralTypeFacet.ScaleOptional),
+                [SqlType.Date] = new("date"),
             };
 
             // The remaining steps write into collections owned by the base class rather than
@@ -293,9 +293,9 @@ namespace Miberia.T12Data.SymbolTable
             // Adding a type that is already in the base set has no effect.
             var exactNumericTypes = new HashSet<SqlType>
             {
-                SqlType.NUMERIC,
-                SqlType.TD_BYTEINT,
-                SqlType.TD_NUMBER
+                SqlType.Numeric,
+                SqlType.Byteint,
+                (SqlType)TdType.Number
             };
             base.ExactNumericTypes.UnionWith(exactNumericTypes);
         }
@@ -309,7 +309,7 @@ namespace Miberia.T12Data.SymbolTable
             // gets no neutral description from this class.
             var stringTypes = new HashSet<SqlType>
             {
-                SqlType.VARGRAPHIC,
+                (SqlType)TdType.VarGraphic,
             };
             base.StringTypes.UnionWith(stringTypes);
 

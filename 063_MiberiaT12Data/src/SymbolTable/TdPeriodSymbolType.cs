@@ -19,7 +19,7 @@ public class TdPeriodSymbolType
     public TdPeriodSymbolType(
         SqlSymbolType dateTime)
         : base(
-            TdType.Period,
+            (SqlType)TdType.Period,
             TdType.Period.ToString(),
             null)
     {

@@ -43,7 +43,7 @@ public static class TdSelectOutputNames
         {
             ISqlSelectAllColumns { HasAsterisk: true } => null,
             ISqlColumnAlias alias => alias.GetAliasName(),
-            SqlExprName name => name.GetName(NameFormat.Nominal),
+            SqlExprName name => name.GetName(NameFormat.Simple),
             _ => null,
         };
     }

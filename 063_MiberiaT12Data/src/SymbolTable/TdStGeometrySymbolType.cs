@@ -15,7 +15,7 @@ public class TdStGeometrySymbolType
 {
     public TdStGeometrySymbolType(
         SqlSymbolTypeSize size)
-        : base(TdType.StGeometry, size)
+        : base(TdType.STGeometry, size)
     {
 
     }

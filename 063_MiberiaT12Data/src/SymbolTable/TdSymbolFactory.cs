@@ -46,11 +46,11 @@ public class TdSymbolFactory : SqlSymbolFactory
             // when a CREATE TABLE is visited.
             tableSymbol = new TdTableSymbol(
                 key: key,
-                name: ctx.CurrentTopLevelName!,
-                isDeclared: true,
-                indexes: GetIndexes(node),
+                tableName: ctx.CurrentTopLevelName!,
+                isVolatile: true,
+                indexNames: GetIndexes(node),
                 isGlobalTemporary: IsGlobalTemporary(node),
-                elementNames: GetElementNamesList(node.TableContentsSource!.Value));
+                tableElementList: GetElementNamesList(node.TableContentsSource!.Value));
         }
         else
         {
@@ -70,8 +70,8 @@ public class TdSymbolFactory : SqlSymbolFactory
             };
             var bounds = kindString is null
                 ? null
-                : new PartitionRangeBounds(kindString, rp.Lower, rp.Upper, rp.Increment);
-            sqlTable.SetPartitionInfo(rp.ColumnName, rp.Direction, bounds);
+                : new PartitionRangeBounds(kindString, rp.Lower, rp.Upper, rp.Interval);
+            sqlTable.SetPartitionInfo(rp.Column, rp.Range, bounds);
         }
 
         // Runs for both the volatile and the base path, so every SqlTableSymbol gets its primary
@@ -131,7 +131,7 @@ public class TdSymbolFactory : SqlSymbolFactory
         if (asSubquery.ColumnNameList is { HasValue: true } columnNameList)
         {
             return columnNameList.Value.ColumnNames
-                .Select(columnName => columnName.GetName(NameFormat.Nominal))
+                .Select(columnName => columnName.GetName(NameFormat.Simple))
                 .ToImmutableList();
         }
 
@@ -190,7 +190,7 @@ public class TdSymbolFactory : SqlSymbolFactory
             if (createTableOption is TdIndexDefinitionOrPartitionOption { Value: TdBaseOrPrimaryIndex baseOrPrimaryIndex })
             {
                 result.Add(this.GetIndexConstraintName(
-                    baseOrPrimaryIndex.IndexName,
+                    baseOrPrimaryIndex.IndexName.Value,
                     baseOrPrimaryIndex.IndexColumns.ColumnNames));
             }
         }

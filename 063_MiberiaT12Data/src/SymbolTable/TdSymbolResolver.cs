@@ -54,7 +54,7 @@ namespace Miberia.T12Data.SymbolTable
 
         public override bool IsMacro(string name)
         {
-            return IsType<MacroSymbol>(name, isRootScope: true);
+            return IsType<MacroSymbol>(name);
         }
 
         public override bool IsObjectWithSignatureName(string name)

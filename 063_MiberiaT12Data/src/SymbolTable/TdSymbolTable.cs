@@ -99,7 +99,7 @@ namespace Miberia.T12Data.SymbolTable
         private TdJsonSymbolType CreateJsonType(TdJsonType node)
         {
             // -1 marks an absent length or inline length in SqlSymbolTypeSize.
-            var length = node.Length.Value?.Precision ?? -1;
+            var length = ((ITypeSize)node.Length.Value)?.Precision ?? -1;
             var inlineLength = node.InLineLength.Value?.GetLength() ?? -1;
 
             // Stays empty when no character set or storage clause is given, so the JSON type then
@@ -140,7 +140,7 @@ namespace Miberia.T12Data.SymbolTable
 
         private TdStGeometrySymbolType CreateSTGeometryType(TdSTGeometry node)
         {
-            var length = node.GeometryLength.Value?.Precision ?? -1;
+            var length = ((ITypeSize)node.GeometryLength.Value)?.Precision ?? -1;
             var inlineLength = node.InLineLength.Value?.GetLength() ?? -1;
 
             return new TdStGeometrySymbolType(
@@ -150,7 +150,7 @@ namespace Miberia.T12Data.SymbolTable
 
         private TdXmlSymbolType CreateXmlType(TdXmlType node)
         {
-            var length = node.Length.Value?.Precision ?? -1;
+            var length = ((ITypeSize)node.Length.Value)?.Precision ?? -1;
             var inlineLength = node.InLineLength.Value?.GetLength() ?? -1;
 
             return new TdXmlSymbolType(
@@ -170,7 +170,7 @@ namespace Miberia.T12Data.SymbolTable
         #region Constructors
 
         public TdInlineLengthSymbolType(TdType type, SqlSymbolTypeSize size) 
-            : base(type, type.ToString(), size) { }
+            : base((SqlType)type, type.ToString(), size) { }
 
         protected TdInlineLengthSymbolType() { }
 

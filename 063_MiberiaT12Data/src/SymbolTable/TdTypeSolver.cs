@@ -1,12 +1,13 @@
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.T12Data.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.T12Data.SymbolTable
 {
@@ -40,7 +41,7 @@ namespace Miberia.T12Data.SymbolTable
                     TdCast tdCast => GetTdCastType(tdCast, getSymbol, recursionContext),
                     TdCurrentTimestampLiteral tdCurrentTimestampLiteral => GetDeclaredPrecisionDatetimeType(
                         tdCurrentTimestampLiteral,
-                        SqlType.TimeStamp),
+                        SqlType.Timestamp),
                     TdInPredicate => SqlPredefinedTypes.Boolean,
                     _ => null,
                 },
@@ -61,7 +62,7 @@ namespace Miberia.T12Data.SymbolTable
                     type = new SqlTimestampSymbolType(
                         new SqlSymbolTypeSize(GetWrittenFractionalPrecision(timestampLiteral), -1),
                         string.Empty,
-                        SqlType.TimeStamp);
+                        SqlType.Timestamp);
                     return true;
                 case SqlTimeLiteral timeLiteral:
                     type = new SqlTimestampSymbolType(
@@ -102,21 +103,12 @@ namespace Miberia.T12Data.SymbolTable
         {
             return expr.Literal.Kind switch
             {
-                LiteralKind.DecimalUnsigned or
-                LiteralKind.DinamyLits or
                 LiteralKind.Decimal or
-                LiteralKind.BinaryBits or
-                LiteralKind.SignedInteger or
+                LiteralKind.Integer or
                 LiteralKind.UnsignedInteger or
-                LiteralKind.DateLiteral or
-                LiteralKind.IntervalUnsigned or
-                LiteralKind.BigIntLiteral or
-                LiteralKind.UnsignedSmallIntegerLiteral or
-                LiteralKind.UnsignedTinyIntegerLiteral or
-                LiteralKind.ApostropheString or
-                LiteralKind.HexNumber => SqlPredefinedTypes.ExactNumeric,
-                LiteralKind.PgAprox or
-                LiteralKind.Aprox => SqlPredefinedTypes.AproxNumeric,
+                LiteralKind.LongLong or
+                LiteralKind.Byte => SqlPredefinedTypes.ExactNumeric,
+                LiteralKind.Real => SqlPredefinedTypes.AproxNumeric,
                 _ => base.GetLiteralExprType(expr, getSymbol, recursionContext),
             };
         }
@@ -136,7 +128,7 @@ namespace Miberia.T12Data.SymbolTable
             }
 
             var type = typeAnalyzer.CreateType(cast!.DataType!);
-            var typeValue = type != null ? type!.Value : SqlType.Unknown;
+            var typeValue = type != null ? type!.Value : SqlType.UnknownType;
             if (Mappings.StringTypes.Contains(typeValue))
             {
                 return SqlPredefinedTypes.String;
@@ -301,11 +293,11 @@ namespace Miberia.T12Data.SymbolTable
                     return GetTypeSafe(tdExpressionCastTarget.Expression, recursionContext, getSymbol, forceOriginalType);
                 case TdCastTargetType tdCastTargetType:
                     var type = typeAnalyzer.CreateType(tdCastTargetType.TypeTarget!);
-                    var typeValue = type == null ? SqlType.Unknown : type!.Value;
+                    var typeValue = type == null ? SqlType.UnknownType : type!.Value;
                     var isStringType = Mappings.StringTypes.Contains(typeValue);
                     return isStringType ? SqlPredefinedTypes.String : type;
                 case TdDataAttributeCastTarget tdDataAttributeCastTarget when tdDataAttributeCastTarget.DataAttribute is TdFormatDataTypeAttribute:
-                    return GetTypeSafe(expr.CastOperand.Operand, recursionContext, getSymbol, forceOriginalType);
+                    return GetTypeSafe(expr.CastOperand.Operand.Value1, recursionContext, getSymbol, forceOriginalType);
                 default:
                     return base.GetCastSpecificationType(expr, getSymbol, recursionContext, forceOriginalType);
             }
@@ -349,7 +341,7 @@ namespace Miberia.T12Data.SymbolTable
         /// </summary>
         protected override SqlSymbolType? GetExprNameType(SqlExprName expr, Func<ISymbolKey, ISymbol?>? getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)
         {
-            var exprName = expr.GetName().ToLower();
+            var exprName = expr.GetName(NameFormat.Simple).ToLower();
             if(Mappings.PredefinedSingleAccess.TryGetValue(exprName, out var predefinedType))
             {
                 return predefinedType;
@@ -519,7 +511,7 @@ namespace Miberia.T12Data.SymbolTable
             {
                 _ when functionName.Equals("current_timestamp", StringComparison.OrdinalIgnoreCase) ||
                        functionName.Equals("localtimestamp", StringComparison.OrdinalIgnoreCase) =>
-                    SqlType.TimeStamp,
+                    SqlType.Timestamp,
                 _ when functionName.Equals("current_time", StringComparison.OrdinalIgnoreCase) ||
                        functionName.Equals("localtime", StringComparison.OrdinalIgnoreCase) =>
                     SqlType.Time,

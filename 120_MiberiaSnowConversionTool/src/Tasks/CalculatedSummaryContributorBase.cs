@@ -39,7 +39,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
         protected static int CountSuccessfullyRepointedFiles(IEnumerable<EtlAndBiRepointingReportItem> items)
         {
             return CountDistinctFiles(items.Where(item =>
-                item.Status == Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlAndBiRepointStatus.Successful));
+                item.Status == Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlAndBiRepointStatus.Repointed));
         }
 
         protected static string SerializeByPlatform<TMetric>(

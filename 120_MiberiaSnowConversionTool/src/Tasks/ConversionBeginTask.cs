@@ -17,9 +17,9 @@ namespace Miberia.Snow.ConversionTool.Tasks
     /// </summary>
     [ExcludeFromCodeCoverage]
     [SnowConvertTask("Parsing")]
-    public class ConversionBeginTask : SnowWorkspaceTask
+    public partial class ConversionBeginTask : SnowWorkspaceTask
     {
-        protected override TaskKind TaskKind => TaskKind.PreProcessing;
+        protected override TaskKind TaskKind => TaskKind.Parsing;
 
         protected override string InitRepositoryDirectory()
         {

@@ -4,16 +4,11 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Common;
 using Miberia.Common.Tools;
-using Miberia.Common.SymbolTable.EntityFramework;
-using Miberia.Common.Tasks.Trees;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Tasks;
-using Miberia.Common.SymbolTable.Builders;
-using Miberia.Snow.Arrange.Contracts;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Zenletia.Common.Extensions;
 using Microsoft.Extensions.Logging.Abstractions;
 namespace Miberia.Snow.ConversionTool.Tasks;
 

@@ -10,5 +10,5 @@ public class DynamicSqlAnalysisTask : SnowWorkspaceTask
     /// </summary>
     protected override int Priority => 1;
 
-    protected override TaskKind TaskKind => TaskKind.PostProcessingAndValidation;
+    protected override TaskKind TaskKind => TaskKind.DynamicSqlAnalysis;
 }

@@ -1,7 +1,6 @@
 namespace Miberia.Snow.ConversionTool.Tasks;
 
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.EFTasks.EntityFramework;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Common;
 using System.Threading.Tasks;

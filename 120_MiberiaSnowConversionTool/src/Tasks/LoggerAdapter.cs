@@ -1,6 +1,7 @@
 using Miberia.Common.Utils.LoggerUtils;
 using Microsoft.Extensions.Logging;
 using ILogger = Miberia.Common.Utils.LoggerUtils.ILogger;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Miberia.Snow.ConversionTool.Tasks;
 

@@ -11,5 +11,5 @@ using Miberia.Snow.Common;
 [SnowConvertTask("PreConversionAssessment")]
 public class PreConversionAssessmentTask : SnowWorkspaceTask
 {
-    protected override TaskKind TaskKind => TaskKind.Assessment;
+    protected override TaskKind TaskKind => TaskKind.PreConversionAssessment;
 }

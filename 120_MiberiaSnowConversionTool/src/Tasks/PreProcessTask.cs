@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 [SnowConvertTask("Preprocessing")]
 public class PreProcessTask : SnowWorkspaceTask
 {
-    protected override TaskKind TaskKind => TaskKind.Preprocessing;
+    protected override TaskKind TaskKind => TaskKind.Preprocess;
 
     protected override Task<bool> BeforeProcessingAsync()
     {

@@ -1,6 +1,5 @@
 namespace Miberia.Snow.ConversionTool.Tasks;
 
-using global::Miberia.Common.Workspace.Providers.FileSystem;
 using global::Miberia.Common.Utils;
 using Microsoft.Extensions.Logging;
 using System;

@@ -1,11 +1,7 @@
 namespace Miberia.Snow.ConversionTool.Tasks;
 
 using Zenletia.Common.AST;
-using Common.Extensions;
-using Common.Workspace.Extensions;
-using Zenletia.Common.Extensions;
 
-using global::Miberia.Common.EFTasks.EntityFramework;
 using global::Miberia.Common.Tasks;
 using Microsoft.Extensions.Logging;
 using Miberia.Snow.Common;

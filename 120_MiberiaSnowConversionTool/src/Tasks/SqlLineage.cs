@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Common.EFTasks;
 using Miberia.Common.Tasks;
 using Miberia.Common.Utils;
 using Miberia.Common.Contracts;

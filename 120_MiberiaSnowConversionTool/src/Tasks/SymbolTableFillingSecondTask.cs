@@ -13,5 +13,5 @@ public class SymbolTableFillingSecondTask : SnowWorkspaceTask
 
     protected override int Priority => 1;
 
-    protected override TaskKind TaskKind => TaskKind.Step2;
+    protected override TaskKind TaskKind => TaskKind.FullSemanticAnalysis;
 }

@@ -12,6 +12,6 @@ public class SymbolTableFillingTask : SnowWorkspaceTask
 
     protected override int Priority => 1;
 
-    protected override TaskKind TaskKind => TaskKind.Step1;
+    protected override TaskKind TaskKind => TaskKind.PartialSemanticAnaylsis;
 
 }

@@ -4,7 +4,7 @@ using Microsoft.Extensions.Logging;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Common.Contracts;
 using Miberia.Common.Tasks;
-using Miberia.Common.Tasks.ContainerTask;
+using static Miberia.Common.Tasks.ContainerTask;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
 
@@ -37,8 +37,8 @@ public class TargetSymbolFullFillingTask : WorkspaceTask
             return base.BeforeProcessingAsync();
 
         // The task provider receives a null logger when none is exported.
-        var taskProvider = new SnowConvertTaskProvider(Container, SourceLanguage.Ssis, logger!);
-        snowflakeTask = taskProvider.GetTask(TaskKind.Step2);
+        var taskProvider = new SnowConvertTaskProvider(Container, SourceLanguage.SSIS, logger!);
+        snowflakeTask = taskProvider.GetTask(TaskKind.FullSemanticAnalysis);
 
         // Symbol keys are announced and old decorations cleared so a second pass over the same
         // items starts clean.

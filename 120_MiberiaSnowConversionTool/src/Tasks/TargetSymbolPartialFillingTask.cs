@@ -4,7 +4,7 @@ using Microsoft.Extensions.Logging;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Common.Contracts;
 using Miberia.Common.Tasks;
-using Miberia.Common.Tasks.ContainerTask;
+using static Miberia.Common.Tasks.ContainerTask;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
 
@@ -35,8 +35,8 @@ public class TargetSymbolPartialFillingTask : WorkspaceTask
 
         // Step1 loads only tables; views and top-level statements are left to the full filling
         // task.
-        var taskProvider = new SnowConvertTaskProvider(Container, SourceLanguage.Ssis, logger!);
-        snowflakeTask = taskProvider.GetTask(TaskKind.Step1);
+        var taskProvider = new SnowConvertTaskProvider(Container, SourceLanguage.SSIS, logger!);
+        snowflakeTask = taskProvider.GetTask(TaskKind.PartialSemanticAnaylsis);
 
         // Symbol keys are announced and old decorations cleared before this pass runs.
         if (snowflakeTask is SemanticAnalyzer<Miberia.Snowflake.Loader.SfSymbolLoaderContext> semAnalyzer)

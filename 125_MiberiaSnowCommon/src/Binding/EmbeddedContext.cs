@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
-using Miberia.AnsiSql.SymbolTable.Nodes.Scoped;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common.Binding;
 

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Nodes.Scoped;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common.Binding;
 using Miberia.Snow.Common.BindableDatabase;
@@ -27,7 +26,7 @@ namespace Miberia.Snow.Common.Binding
             // step then closes only when IsEmbedded is set.
             if (ctx.SymbolResolver == null || node.IsError) { return; }
 
-            var parametrizableObjectName = GetSymbolKey(node).GetName(NameFormat.SnowFlake);
+            var parametrizableObjectName = GetSymbolKey(node).GetName(NameFormat.SimpleQualified);
 
             if (node is ISqlNodeWithSignatureDefinition paramSigDef)
             {

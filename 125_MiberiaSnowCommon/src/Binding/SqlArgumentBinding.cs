@@ -36,7 +36,7 @@ public class SqlArgumentBinding : BaseSearchAstDelegate<SqlArgument, PreProcessC
             if (function is not null && ctx.BindingManager.IsUdfFunction(function, ctx))
             {
                 // The Count check short-circuits the Any scan when there are no parents at all.
-                var hasQueryParent = ctx.GetParents().Count != 0 && ctx.GetParents().Any(ctx, (ctx, e) => e.IsQuery());
+                var hasQueryParent = ctx.GetParents().Count != 0 && ctx.GetParents().Any(ctx, (ctx, e) => CommonUtils.IsQuery(e));
                 return ctx.IsEmbedded && !hasQueryParent;
             }
 

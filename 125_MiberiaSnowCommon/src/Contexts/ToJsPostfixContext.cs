@@ -1,3 +1,4 @@
+using Miberia.AnsiSql.SymbolTable.Extensions;
 using System.Collections.Concurrent;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -292,19 +293,13 @@ public class ToJsPostfixContext : PostfixTransformContext, IToJsContext, ISqlToS
         var name = node.GetFriendlyName();
         if (node.IsError)
         {
-            var arguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, context);
+            var arguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, this);
             targetMessage = System.Collections.Immutable.ImmutableArray<string>.Empty;
-            ewiProcessor.AddEwiDecoration(
-                source: node,
-                target: node,
-                context: this,
-                issueName: IssueName.SyntaxError,
-                commentPos: CommentPos.Before,
-                arguments: arguments);
+            ewiProcessor.AddEwiDecoration(node, node, this, IssueName.SyntaxError, CommentPos.Above, arguments);
             return true;
         }
 
-        if (node.GetDecorationErrorTransforming(ItemInstance))
+        if (Decorations.GetDecorationErrorTransforming(node, ItemInstance))
         {
             // The cell id is the name of the current item's source builder; this cast needs the
             // search context to implement IContextItem.
@@ -312,12 +307,7 @@ public class ToJsPostfixContext : PostfixTransformContext, IToJsContext, ISqlToS
             FullLocation fullLocation = locationService.GetLocation(node, this);
             // Only the line is reported; the column from the location is not used.
             int row = fullLocation.Line;
-            var warningWorkItem = EwiManager.ProcessEWI(
-                source: node,
-                context: this,
-                issueName: IssueName.ErrorOnTransformation,
-                useTryCatchFallback: true,
-                arguments: [name, row, cellId]);
+            var warningWorkItem = EwiManager.ProcessEWI(node, this, IssueName.ErrorOnTransformation, name, row, cellId);
             Logger?.LogError(warningWorkItem);
             targetMessage = System.Collections.Immutable.ImmutableArray.Create(warningWorkItem);
             return true;
@@ -326,12 +316,7 @@ public class ToJsPostfixContext : PostfixTransformContext, IToJsContext, ISqlToS
         // This is the fallback when the node is neither a parse error nor flagged as a
         // transforming error; the friendly name is quoted in the message, so a node named SELECT
         // shows as 'SELECT'.
-        var warningWorkItem2 = EwiManager.ProcessEWI(
-            source: node,
-            context: this,
-            issueName: IssueName.EmbeddedCodeUnknownStatement,
-            useTryCatchFallback: true,
-            arguments: [$"'{name}'"]);
+        var warningWorkItem2 = EwiManager.ProcessEWI(node, this, IssueName.EmbeddedCodeUnknownStatement, $"'{name}'");
         targetMessage = System.Collections.Immutable.ImmutableArray.Create(warningWorkItem2);
         return true;
     }

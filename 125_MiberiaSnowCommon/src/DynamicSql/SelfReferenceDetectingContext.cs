@@ -23,7 +23,7 @@ internal class SelfReferenceDetectingContext(IExpressionEvaluationContext inner,
   public IExpressionEvalResult ResolveName(ISqlName name)
   {
     // Names are compared in readable form, ignoring case, so @Sql and @SQL match.
-    if (string.Equals(name.GetName(NameFormat.Readable), targetVarName, StringComparison.OrdinalIgnoreCase))
+    if (string.Equals(name.GetName(NameFormat.SimpleQualified), targetVarName, StringComparison.OrdinalIgnoreCase))
     {
       FoundSelfReference = true;
     }
@@ -60,7 +60,7 @@ internal class SelfReferenceDetectingContext(IExpressionEvaluationContext inner,
   /// </summary>
   public IExpressionEvalResult? Replace(ISqlName subject, string searchLiteral, string replacementLiteral)
   {
-    if (string.Equals(subject.GetName(NameFormat.Readable), targetVarName, StringComparison.OrdinalIgnoreCase))
+    if (string.Equals(subject.GetName(NameFormat.SimpleQualified), targetVarName, StringComparison.OrdinalIgnoreCase))
     {
       FoundSelfReference = true;
     }

@@ -50,14 +50,14 @@ public static class InlineProcedureBodyAnalyzer
                 // The name is compared without qualifier and case-insensitively; a null name never
                 // matches.
                 case SqlFunctionExpr function
-                    when DisallowedDynamicContextFunctions.Contains(function.GetName()?.GetName(NameFormat.OnlyName)):
+                    when DisallowedDynamicContextFunctions.Contains(function.GetName()?.GetName(NameFormat.Simple)):
                     accumulator.AddReason(InlineProcedureIneligibilityReason.DynamicContextFunction);
                     break;
 
                 case ISqlStatementWithTermination terminatedStatement:
                     // Only terminated statements are classified; bare expressions are checked only
                     // by the cases above.
-                    ClassifyStatement(Unwrap(terminatedStatement), accumulator);
+                    ClassifyStatement(Unwrap((ISqlStatement)terminatedStatement), accumulator);
                     break;
             }
         }
@@ -154,7 +154,7 @@ public static class InlineProcedureBodyAnalyzer
 
         // OUT and INOUT parameters both disqualify.
         return parameters.ParametersDeclarionList.OfType<SqlParameterDeclaration>()
-            .Any(parameter => parameter.GetParameterMode() is ParameterModeKind.Out or ParameterModeKind.Inout);
+            .Any(parameter => parameter.GetParameterMode() is ParameterModeKind.Out or ParameterModeKind.InOut);
     }
 
     /// <summary>
@@ -172,5 +172,5 @@ public static class InlineProcedureBodyAnalyzer
     /// True when the table reference names DUAL.
     /// </summary>
     public static bool IsDualTable(ISqlTableReference reference) =>
-        string.Equals(reference.GetName()?.GetName(), "DUAL", StringComparison.OrdinalIgnoreCase);
+        string.Equals(reference.GetName()?.GetName(NameFormat.Fullname), "DUAL", StringComparison.OrdinalIgnoreCase);
 }

@@ -26,5 +26,5 @@ public static class InlineProcedureDecorations
     /// </summary>
     public static InlineProcedureEligibility GetInlineProcedureEligibility(
         this ICompound node, IDecorable instance) =>
-        node.GetDecoration<InlineProcedureEligibility>(instance, InlineProcedureEligibilityKey);
+        instance.GetDecoration<InlineProcedureEligibility>(InlineProcedureEligibilityKey).TryGetValue(node, out var eligibility) ? eligibility : default;
 }

@@ -25,7 +25,7 @@ public class InlineProcedureDialectFallback : IInlineProcedureDialectFallback
     public InlineProcedureEligibility? BuildUnsupportedProcedureConversionFallback()
     {
         // Off mode: the hook stays silent.
-        if (this.migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Off)
+        if (this.migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Standard)
         {
             return null;
         }

@@ -29,12 +29,7 @@ public static class InlineProcedureEmit
     // Null arguments are passed for the parts that are not being rewritten.
     return procedure.Copy(
       procedureStart: start,
-      procedureName: null,
-      procedureParameterClause: null,
-      returnsClause: null,
       routineCharacteristics: characteristics,
-      commentClause: null,
-      executeAsClause: null,
       routineBody: routineBody,
       trackerTokenSource: trackerTokenSource);
   }

@@ -12,7 +12,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts;
-using Miberia.Common.EFTasks;
 using Miberia.Common.Events;
 using Miberia.Snow.Common.Interfaces;
 

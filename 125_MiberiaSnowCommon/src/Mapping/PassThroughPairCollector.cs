@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
-using Miberia.SnowFlake.Common.Visitor;
 using System.ComponentModel.Composition;
 using System.Linq;
 

@@ -26,9 +26,9 @@ namespace Miberia.Snow.Common.PreConversionAssessment
         {
             return node switch
             {
-                SqlTableOrQueryFactor query => query.TableOrQuery.GetName(),
+                SqlTableOrQueryFactor query => query.TableOrQuery.GetName(NameFormat.Fullname),
                 SqlDerivedTableFactor => ctx.MaterializedTracker.IsInMainFrom ? $"<SC_SELECT_{ctx.MaterializedTracker.ReferencedObjects.Count}>" : string.Empty,
-                OraNameObjectReference oracle => oracle.Name.GetName(),
+                OraNameObjectReference oracle => oracle.Name.GetName(NameFormat.Fullname),
                 _ => string.Empty
             };
         }

@@ -6,7 +6,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.Configuration;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Visitor;
 using System.ComponentModel.Composition;
 using System.IO;
 

@@ -7,7 +7,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Constants.Keys;
 using SnowFlake.Common.Script.Ast;
 using System.ComponentModel.Composition;
 using System.IO;
@@ -43,7 +42,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment
             IScriptCalculator scriptsCalculator,
             IAssessmentConfigurationProvider assessmentConfigurationProvider,
             IScriptFileClassifier scriptFileClassifier,
-            [Import("BteqTargetLanguage", AllowDefault = true)] TargetLanguages scriptsTargetLanguage = TargetLanguages.Unknown)
+            [Import("BteqTargetLanguage", AllowDefault = true)] TargetLanguages scriptsTargetLanguage = TargetLanguages.None)
         {
             this.locationService = locationService;
             this.migrationDataService = migrationDataService;

@@ -34,7 +34,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment
         {
             // A name that resolves to no symbol, or to another kind of symbol, is not treated as a
             // variable.
-            ISymbol symbol = ctx.SymbolResolver.GetSymbol<ISymbol>(node.GetName());
+            ISymbol symbol = ctx.SymbolResolver.GetSymbol<ISymbol>(node.GetName(NameFormat.Fullname));
             return symbol is Miberia.AnsiSql.SymbolTable.Interfaces.ILocalVariableSymbol || symbol is Miberia.AnsiSql.SymbolTable.Interfaces.IParameterSymbol;
         }
     }

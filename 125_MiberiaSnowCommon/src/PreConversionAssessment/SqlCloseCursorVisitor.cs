@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Constants;
-using SnowFlake.Common.Script.Visitor;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.Common.PreConversionAssessment;

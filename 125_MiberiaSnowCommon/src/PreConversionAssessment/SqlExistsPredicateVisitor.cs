@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment.Decorations;
-using SnowFlake.Common.Script.Visitor;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.Common.PreConversionAssessment;

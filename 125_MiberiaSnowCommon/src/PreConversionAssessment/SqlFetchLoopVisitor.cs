@@ -25,7 +25,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment
         {
             // The pretty-printed and trimmed target is used as the name, so the same cursor
             // written the same way maps to one entry.
-            return CommonUtils.PrettyPrint(node.FetchTarget, default(AstLocatorToken?), symbolHighlight: true, makeSqlLowerCase: false).Trim();
+            return CommonUtils.PrettyPrint(node.FetchTarget, default(AstLocatorToken?)).Trim();
         }
     }
 }

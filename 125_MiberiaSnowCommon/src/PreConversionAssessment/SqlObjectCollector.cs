@@ -1,3 +1,4 @@
+using Miberia.AnsiSql.SymbolTable.Extensions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -9,7 +10,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Constants.Keys;
 using SnowFlake.Common.Script.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -301,7 +301,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment
         private static bool IsIndexOnSessionScopedTemporaryTable(ISqlCodeUnit codeUnit, IAnsiSymbolResolver resolver)
         {
             if (codeUnit is SqlCreateIndex createIndex
-                && createIndex.GetNameScopeTable()?.GetName() is { } indexTableName)
+                && createIndex.GetNameScopeTable()?.GetName(NameFormat.Fullname) is { } indexTableName)
             {
                 // The index's scope table name is checked as a whole against the temporary tables,
                 // with no leaf extraction.
@@ -370,8 +370,8 @@ namespace Miberia.Snow.Common.PreConversionAssessment
             "SEQUENCE" or
             "SCHEMA" or
             "MATERIALIZED VIEW" or
-            "JOIN INDEX" => nameof(ConversionConstants.AssessmentPresence.BOTH),
-            _ => nameof(ConversionConstants.AssessmentPresence.SOURCE_ONLY)
+            "JOIN INDEX" => "BOTH",
+            _ => "SOURCE_ONLY"
         };
 
     }

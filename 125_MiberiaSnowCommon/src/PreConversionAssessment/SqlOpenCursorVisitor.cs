@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.Script.Visitor;
 using System.ComponentModel.Composition;
 
 using OpenStatement = Miberia.AnsiSql.AST.SqlOpenStatement;

@@ -59,7 +59,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment
             var linesOfCodeKey = GetLinesOfCodeKey(node, ctx);
             // Nested comments are ignored when counting lines; a 40-line unit with 5 comment lines
             // would add about 35.
-            var linesNumber = LocationService.GetLinesOfCodeNumber(node, ctx.CurrentFileLocator, forceIgnoreNestedComments: true);
+            var linesNumber = LocationService.GetLinesOfCodeNumber(node, ctx.CurrentFileLocator);
             SourceCalculator.Add(linesOfCodeKey, linesNumber);
 
             // Runs after the base counters, so overrides can assume this unit is already counted.

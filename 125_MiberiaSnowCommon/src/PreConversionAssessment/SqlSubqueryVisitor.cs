@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.NST;
-using Miberia.Snow.Common.PreConversionAssessment.Calculators;
 
 namespace Miberia.Snow.Common.PreConversionAssessment;
 

@@ -9,8 +9,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Snow.Common.Assessment.Models.Issues;
-using Miberia.Snow.Common.Constants;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.Common.Models;
 using Miberia.Snow.Common.Utils;
@@ -152,8 +150,8 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
             {
                 case ISqlTableReference sqlTableReference:
                 {
-                    var tableName = sqlTableReference.GetName()?.GetName();
-                    var tableAlias = sqlTableReference.GetTableAlias()?.GetName();
+                    var tableName = sqlTableReference.GetName()?.GetName(NameFormat.Fullname);
+                    var tableAlias = sqlTableReference.GetTableAlias()?.GetName(NameFormat.Fullname);
                     if (!string.IsNullOrEmpty(tableName))
                     {
                         // The alias wins over the table name because qualified references in the
@@ -214,7 +212,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
 
         foreach (var col in scope.Columns)
         {
-            var colName = col.GetName();
+            var colName = col.GetName(NameFormat.Fullname);
             // Columns the local resolver binds are skipped first, so a local column with the same
             // name as an outer one is never treated as outer.
             if (localScope.IsLocalColumnReference(col))
@@ -296,7 +294,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
         }
 
         // Handle the '*'  cases
-        if (columns.Columns.First is SqlExprName { } exprName && exprName.GetName().Equals("*"))
+        if (columns.Columns.First is SqlExprName { } exprName && exprName.GetName(NameFormat.Fullname).Equals("*"))
         {
             // A star under EXISTS, IN or a quantified comparison yields a row set, hence
             // non-scalar.
@@ -513,7 +511,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
         var outerRelationNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         foreach (var col in scope.Columns)
         {
-            var colName = col.GetName();
+            var colName = col.GetName(NameFormat.Fullname);
             if (!colName.Contains('.'))
             {
                 continue;
@@ -537,7 +535,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
 
         foreach (var column in outerColumns)
         {
-            var columnName = column.GetName();
+            var columnName = column.GetName(NameFormat.Fullname);
             if (columnName.Contains('.')
                 && !context.OuterQueryTableNames.Contains(columnName.Split('.')[0]))
             {
@@ -689,7 +687,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
         HashSet<string> lateralCorrelationTables = null;
         foreach (var outerColumn in outerColumns)
         {
-            var columnName = outerColumn.GetName();
+            var columnName = outerColumn.GetName(NameFormat.Fullname);
             // Unqualified references and those qualified by a known outer table pass; only unknown
             // qualifiers need the measured-shape exceptions below.
             if (!columnName.Contains('.')
@@ -770,7 +768,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
         // to a measured relation.
         foreach (var column in scope.Columns.Concat(outerColumns))
         {
-            var columnName = column.GetName();
+            var columnName = column.GetName(NameFormat.Fullname);
             if (columnName.Contains('.') && measuredRelationNames.Contains(columnName.Split('.')[0]))
             {
                 relationColumns.Add(column);
@@ -842,7 +840,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
                 return false;
             }
 
-            var name = columnName.GetName();
+            var name = columnName.GetName(NameFormat.Fullname);
             // A qualified name whose qualifier is not a subquery table points outside and rejects
             // the HAVING.
             if (name.Contains('.') && !context.SubqueryTableNames.Contains(name.Split('.')[0]))
@@ -886,7 +884,7 @@ public abstract class BaseSubqueryTypePreProcess<TContext> : BaseSearchAstDelega
         var outerColumnSet = new HashSet<SqlExprName>(outerColumns);
         return scope.ProjectionColumns.Any(column =>
         {
-            var columnName = column.GetName();
+            var columnName = column.GetName(NameFormat.Fullname);
             return outerColumnSet.Contains(column)
                    || columnName.Contains('.') && IsOuterQueryTableReference(columnName, context);
         });

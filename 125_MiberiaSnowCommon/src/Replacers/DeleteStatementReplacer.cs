@@ -103,7 +103,7 @@ namespace Miberia.Snow.Common.Replacers
             from = GetFrom(node);
             if (from is not null)
             {
-                sqlFromClause = from.From.Value.PreserveComments(sqlFromClause, ctx);
+                sqlFromClause = CommentUtils.PreserveComments(from.From.Value, sqlFromClause, ctx);
             }
 
             var whereClause = CreateNewWhere(node, localCtx, appliedSchema);
@@ -120,7 +120,7 @@ namespace Miberia.Snow.Common.Replacers
             var sqlCompound = result;
             // Trailing comments are cut from the finished statement; the delete path keeps them
             // only where they were reattached to individual nodes.
-            CommentUtils.Natives.CutCommentsAtPosition(ref sqlCompound, CommentPos.After, null);
+            CommentUtils.Natives.CutCommentsAtPosition(ref sqlCompound, CommentPos.Below, null);
             result = sqlCompound;
 
             return true;
@@ -267,7 +267,7 @@ namespace Miberia.Snow.Common.Replacers
             {
                 // With no WHERE and no join conditions, the original empty WHERE is returned
                 // unchanged, so the statement keeps having no filter.
-                return condition == null ? (SqlWhereClause)node.Where : Sql.WhereClause(condition);
+                return condition == null ? node.Where.Value : Sql.WhereClause(condition);
             }
         }
 
@@ -407,11 +407,11 @@ namespace Miberia.Snow.Common.Replacers
                 UpdateTargetTableInformation(tableName, tableAlias, HasAsCorrelationName(element), ref localCtx);
             }
 
-            var targetAlias = localCtx.TargetTableAlias?.GetName(NameFormat.FQN) ?? string.Empty;
-            var targetName = localCtx.TargetTableName?.GetName(NameFormat.FQN) ?? string.Empty;
+            var targetAlias = localCtx.TargetTableAlias?.GetName(NameFormat.Fullname) ?? string.Empty;
+            var targetName = localCtx.TargetTableName?.GetName(NameFormat.Fullname) ?? string.Empty;
 
-            var currentTableName = tableName?.GetName(NameFormat.FQN) ?? string.Empty;
-            var currentTableAlias = tableAlias?.GetName(NameFormat.FQN) ?? string.Empty;
+            var currentTableName = tableName?.GetName(NameFormat.Fullname) ?? string.Empty;
+            var currentTableAlias = tableAlias?.GetName(NameFormat.Fullname) ?? string.Empty;
 
             // With a known target alias, an element is matched by alias; otherwise its alias is
             // compared with the target table name.
@@ -443,8 +443,8 @@ namespace Miberia.Snow.Common.Replacers
         /// </summary>
         private void UpdateTargetTableInformation(ISqlName tableName, ISqlName tableAlias, bool hasAsCorrelationName, ref DeleteContextStruct localCtx)
         {
-            var targetFqn = localCtx.TargetTableName?.GetName(NameFormat.FQN) ?? string.Empty;
-            var currentAliasName = tableAlias?.GetName(NameFormat.FQN) ?? string.Empty;
+            var targetFqn = localCtx.TargetTableName?.GetName(NameFormat.Fullname) ?? string.Empty;
+            var currentAliasName = tableAlias?.GetName(NameFormat.Fullname) ?? string.Empty;
             var targetParts = targetFqn.Split('.');
             // The last dot-separated part is the unqualified name, e.g. "db.sch.orders" gives
             // "orders"; an alias equal to it marks this element as the target.
@@ -460,8 +460,8 @@ namespace Miberia.Snow.Common.Replacers
             }
             else
             {
-                var currentTableName = tableName?.GetName(NameFormat.FQN) ?? string.Empty;
-                var currentSimpleAlias = localCtx.TargetTableAlias?.GetName(NameFormat.FQN) ?? string.Empty;
+                var currentTableName = tableName?.GetName(NameFormat.Fullname) ?? string.Empty;
+                var currentSimpleAlias = localCtx.TargetTableAlias?.GetName(NameFormat.Fullname) ?? string.Empty;
 
                 // Alias substitution rule
                 if (currentTableName.Equals(targetFqn, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(currentAliasName))
@@ -509,13 +509,13 @@ namespace Miberia.Snow.Common.Replacers
                 return;
             }
 
-            var targetAlias = localCtx.TargetTableAlias?.GetName(NameFormat.FQN) ?? string.Empty;
+            var targetAlias = localCtx.TargetTableAlias?.GetName(NameFormat.Fullname) ?? string.Empty;
 
             // Comparing the name convention is ignored for the moment
-            var tableName = localCtx.TargetTableName?.GetName(NameFormat.FQN) ?? string.Empty;
+            var tableName = localCtx.TargetTableName?.GetName(NameFormat.Fullname) ?? string.Empty;
             // The right operand of a comparison is treated as a candidate table name, and it
             // counts only when the symbol resolver knows it as a table.
-            var currentName = nameColumn.GetName(NameFormat.FQN);
+            var currentName = nameColumn.GetName(NameFormat.Fullname);
             var matchesAnyTarget = tableName.Equals(currentName, StringComparison.OrdinalIgnoreCase) ||
                 targetAlias.Equals(currentName, StringComparison.OrdinalIgnoreCase);
 

@@ -39,11 +39,11 @@ namespace Miberia.Snow.Common.Replacers
             // An empty or missing lag falls back to "1 day", which is also the value the check
             // below treats as "not supplied by the user".
             var targetLag = string.IsNullOrEmpty(ConversionFlagsService.TargetLagValue) ? "1 day" : ConversionFlagsService.TargetLagValue;
-            var ddlTargetLag = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.DT_LAG), Sf.DdlLiteralConfigurationValue(Sql.NlString(targetLag)));
+            var ddlTargetLag = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.Target_Lag), Sf.DdlLiteralConfigurationValue(Sql.NlString(targetLag)));
             // Warehouse names that are not plain identifiers get quoted by FormatWarehouseName, so
             // the emitted value is an identifier, not a string literal.
             var warehouseName = string.IsNullOrEmpty(ConversionFlagsService.WarehouseName) ? "UPDATE_DUMMY_WAREHOUSE" : FormatWarehouseName();
-            var ddlWarehouse = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.WAREHOUSE), Sf.DdlIdentConfigurationValue(Sql.SimpleName(warehouseName)));
+            var ddlWarehouse = Sf.SimpleDdlConfigurationElement(Sf.DdlConfigurationKeyword(DdlConfigurationOption.Warehouse), Sf.DdlIdentConfigurationValue(Sql.SimpleName(warehouseName)));
 
             // A user who types exactly "1 day" is also flagged, because the default and an
             // explicit value cannot be told apart here. The flag goes on the lag element even when
@@ -75,7 +75,7 @@ namespace Miberia.Snow.Common.Replacers
             if (ConversionFlagsService?.UseIntervalDatatype != true)
                 return;
 
-            var originalSourceNameString = originalSourceName.GetName(NameFormat.StandardObjectName);
+            var originalSourceNameString = originalSourceName.GetName(NameFormat.SimpleQualified);
 
             // Returns quietly when the source is not a known data-origin symbol or has no query,
             // so nothing gets flagged for unresolved sources.
@@ -84,7 +84,7 @@ namespace Miberia.Snow.Common.Replacers
 
             // Catches both ways an interval column can be typed: as an interval symbol type, or as
             // a primitive whose kind is INTERVAL.
-            if (originSourceSymbol.Query.Symbols.OfType<IColumnSymbol>().Any(col => col.Type is SqlIntervalSymbolType || col.Type?.Value == SqlPrimitiveKind.INTERVAL))
+            if (originSourceSymbol.Query.Symbols.OfType<IColumnSymbol>().Any(col => col.Type is SqlIntervalSymbolType || col.Type?.Value == SqlType.Interval))
             {
                 ewiProcessor?.AddEwiDecoration(result, ctx, IssueName.SnowflakeDoesntSupportIntervalDatatypeForStreamsDTs);
             }

@@ -1,8 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.Common.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.Common.Replacers;

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Common.Contracts;
 using Miberia.Common.Tasks;
-using Miberia.AnsiSql.AST.Builders;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using SelveDor.Lineage;

@@ -75,7 +75,7 @@ public class OutputSerializer : IOutputSerializer
         var sourceName = source.GetItemName();
         var fileExtension = configurationProvider.Configuration.FileDefinition.GetFileExtension(sourceName);
 
-        if (executionMode == ExecutionMode.Convert && (ShouldBeExcluded(source) || fileExtension.IsScript()))
+        if (executionMode == ExecutionMode.Conversion && (ShouldBeExcluded(source) || fileExtension.IsScript()))
         {
             return;
         }
@@ -110,7 +110,7 @@ public class OutputSerializer : IOutputSerializer
     {
         try
         {
-            if (executionMode == ExecutionMode.Convert)
+            if (executionMode == ExecutionMode.Conversion)
             {
                 outputFilePathProducer.CopyReadmeToOutput();
             }

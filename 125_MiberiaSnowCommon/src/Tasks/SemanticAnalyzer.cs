@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Utils;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Tasks;
 
@@ -52,13 +51,13 @@ namespace Miberia.Snow.Common.Tasks
 
         protected override TContext CreateContext(AstSource source, ref AstSourceBuilder builder, int lineOffset = 0, int cellId = 0)
         {
-            var sqlSymbolResolver = SymbolTable.CreateSymbolResolver();
+            var sqlSymbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver();
             sqlSymbolResolver.SourceFileName = source.GetItemName();
 
             TContext context = new TContext()
             {
                 SymbolResolver = sqlSymbolResolver,
-                SymbolTableLoader = SymbolTable.CreateScopeLoader(),
+                SymbolTableLoader = (IAnsiScopeLoader)SymbolTable.CreateScopeLoader(),
                 IsColumnNameAReservedWordInTargetSource = (string name) => SnowflakeReservedKeywords.Instance.IsASnowflakeReservedColumnName(name),
                 ParentFileName = source.GetItemName(),
                 ItemInstance = builder,

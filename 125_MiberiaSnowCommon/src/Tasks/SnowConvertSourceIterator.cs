@@ -29,7 +29,7 @@ namespace Miberia.Snow.Common.Tasks
 
         protected virtual IAnsiSymbolResolver CreateSymbolResolverForSource(AstSource source)
         {
-            var symbolResolver = SymbolTable.CreateSymbolResolver();
+            var symbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver();
             string? implicitScope = AssessmentDecorations.GetImplicitScope(source);
             // A scope that fails to open is only logged; the resolver is still returned, using its
             // default scope.

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Builders;
 using Zenletia.Common.Tools;
+using Zenletia.Common.Tools.Transform;
 using Miberia.Common.Tasks;
 using Miberia.Common.Utils;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

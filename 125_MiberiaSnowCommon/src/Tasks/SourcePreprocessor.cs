@@ -6,7 +6,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Configuration;
-using Miberia.Snow.Configuration.Extensions;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Common.Utils.Graph;
 
@@ -54,7 +53,7 @@ namespace Miberia.Snow.Common.Tasks
             {
                 ItemInstance = builder,
                 CurrentFileLocator = source.GetLocatorToken(),
-                SymbolResolver = SymbolTable.CreateSymbolResolver(),
+                SymbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(),
                 ParentFileName = source.GetItemName(),
                 Logger = Logger,
                 ShouldMigrateToSnowScript = (PLTargetLanguage == TargetLanguages.SnowScript),

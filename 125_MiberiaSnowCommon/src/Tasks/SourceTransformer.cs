@@ -14,7 +14,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Utils;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.CodeProcessor;
@@ -58,7 +57,7 @@ namespace Miberia.Snow.Common.Tasks
         ///
         /// <value> The execution mode. </value>
         [Import(AllowDefault = true)]
-        internal ExecutionMode ExecutionMode { get; set; } = ExecutionMode.TruFullMode;
+        internal ExecutionMode ExecutionMode { get; set; } = ExecutionMode.Conversion;
 
         /// <summary> Specialized constructor for use only by derived class. </summary>
         protected SourceTransformer

@@ -57,7 +57,7 @@ namespace Miberia.Snow.Common.Tasks
             foreach (KeyValuePair<string, double> item in taskTimes)
             {
                 yield return new AssessmentFieldAttribute(
-                    name: item.Key + "Time",
+                    key: item.Key + "Time",
                     value: item.Value.ToString()
                 );
             }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.Common.Utils
         {
             // Returns the expression unchanged when it is already an UPPER call, so repeated calls
             // never nest UPPER(UPPER(x)).
-            if (((expr as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName(NameFormat.Normal).Equals(Upper, StringComparison.OrdinalIgnoreCase) == true)
+            if (((expr as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName(NameFormat.SimpleQualified).Equals(Upper, StringComparison.OrdinalIgnoreCase) == true)
                 return expr;
             var collateExpr = Sql.SingleNameExpr(Upper);
             var args = Sql.ArgumentList(new List<SqlArgumentBase>
@@ -48,7 +48,7 @@ namespace Miberia.Snow.Common.Utils
         {
             // Same guard as ApplyUpper: an existing RTRIM call is returned as is rather than
             // wrapped again.
-            if (((expr as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName(NameFormat.Normal).Equals(Rtrim, StringComparison.OrdinalIgnoreCase) == true)
+            if (((expr as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName(NameFormat.SimpleQualified).Equals(Rtrim, StringComparison.OrdinalIgnoreCase) == true)
                 return expr;
             var collateExpr = Sql.SingleNameExpr(Rtrim);
             var args = Sql.ArgumentList(new List<SqlArgumentBase>
@@ -67,7 +67,7 @@ namespace Miberia.Snow.Common.Utils
             if (!(expr is SqlFunctionExpr functionExpr))
                 return ApplyUpper(ApplyRTrim(expr));
 
-            var functionName = (functionExpr.Name as SqlSingleNameExpr)?.GetName()
+            var functionName = (functionExpr.Name as SqlSingleNameExpr)?.GetName(NameFormat.Fullname)
                 .ToUpper();
             // An outer RTRIM only needs UPPER around it.
             if (functionName?.Equals(Rtrim, StringComparison.OrdinalIgnoreCase) ?? false)
@@ -76,7 +76,7 @@ namespace Miberia.Snow.Common.Utils
             // Looks one level into the first argument to spot an existing UPPER(RTRIM(x)); a bare
             // UPPER(x) falls through and becomes UPPER(RTRIM(UPPER(x))).
             var innerFunctionName = ((((functionExpr.ArgumentList.Arguments.First as SqlArgument)
-                ?.Expr) as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName()
+                ?.Expr) as SqlFunctionExpr)?.Name as SqlSingleNameExpr)?.GetName(NameFormat.Fullname)
                 .ToUpper();
             if ((functionName?.Equals(Upper, StringComparison.OrdinalIgnoreCase) ?? false)
                 && (innerFunctionName?.Equals(Rtrim, StringComparison.OrdinalIgnoreCase) ?? false))

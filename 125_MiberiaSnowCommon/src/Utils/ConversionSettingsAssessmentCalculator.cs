@@ -82,13 +82,13 @@ namespace Miberia.Snow.Common.Utils
         }
 
         [AssessmentField("JavaScriptAsTargetLanguage")]
-        public string JavaScriptAsTargetLanguage => FormatBooleanValue(migrationDataService.ProcedureTargetLanguage == TargetLanguages.Javascript);
+        public string JavaScriptAsTargetLanguage => FormatBooleanValue(migrationDataService.ProcedureTargetLanguage == TargetLanguages.JavaScript);
 
         [AssessmentField("PrepareMyCodeForConversion")]
         public string PrepareMyCode => FormatBooleanValue(migrationDataService.Preprocessed);
 
         [AssessmentField("SnowflakeScriptingAsTargetLanguage")]
-        public string SnowflakeScriptingAsTargetLanguage => FormatBooleanValue(migrationDataService.ProcedureTargetLanguage == TargetLanguages.Sfscript);
+        public string SnowflakeScriptingAsTargetLanguage => FormatBooleanValue(migrationDataService.ProcedureTargetLanguage == TargetLanguages.SnowScript);
 
         /// <summary>
         /// ConversionRateMode must not be null here; it is compared case-insensitively, so

@@ -60,7 +60,7 @@ public static class HybridTableIndezalnoTiaisInputBuilder
         return elements.TableElements
             .OfType<SqlColumnDefinition>()
             .Where(column => (SqlColumnDefinitionHybridConstraintExtensions.GetEffectiveColumnConstraints(column) & SqlConstraintType.PrimaryKey) != 0)
-            .Select(column => column.ColumnName.GetName(NameFormat.Full))
+            .Select(column => column.ColumnName.GetName(NameFormat.Fullname))
             .ToList();
     }
 
@@ -92,7 +92,7 @@ public static class HybridTableIndezalnoTiaisInputBuilder
         {
             if ((SqlColumnDefinitionHybridConstraintExtensions.GetEffectiveColumnConstraints(column) & SqlConstraintType.ForeignKey) != 0)
             {
-                var columnName = column.ColumnName.GetName(NameFormat.Full);
+                var columnName = column.ColumnName.GetName(NameFormat.Fullname);
                 var key = BuildOrderedKey(new[] { columnName }, comparer);
                 if (seenKeys.Add(key))
                 {

@@ -36,9 +36,9 @@ namespace Miberia.Snow.Common.Utils
             }
 
             IdentifierNameComparer comparer = migrationDataService.HybridTableNameComparer;
-            HybridIndezalnoTiaisInput input = HybridTableIndezalnoTiaisInputBuilder.Build(elements, comparer);
+            HybridTableIndezalnoTiaisInput input = HybridTableIndezalnoTiaisInputBuilder.Build(elements, comparer);
             IReadOnlyList<HybridIndexRecommendation> recommendations =
-                Analyzer.Analyze(input, nameCollisionCheck: true, comparer);
+                Analyzer.Analyze(input, enableSecondaryIndexes: true, comparer);
 
             if (recommendations.Count == 0)
             {
@@ -70,10 +70,9 @@ namespace Miberia.Snow.Common.Utils
                 {
                     synthesizedIndex = NodeCommentsUtils.AddCommentInPosition(
                         synthesizedIndex,
-                        CommentPos.Before,
+                        CommentPos.Above,
                         comment,
-                        toSnowContext,
-                        forceMigrationComments: false);
+                        toSnowContext);
                 }
 
                 spliced.Add(synthesizedIndex);

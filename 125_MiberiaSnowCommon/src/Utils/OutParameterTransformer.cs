@@ -46,13 +46,13 @@ namespace Miberia.Snow.Common.Utils
             List<string> returnElements = new List<string>();
             if (parameterList.Value.ParametersDeclarionList.Any())
             {
-                parameterList.Value.ParametersDeclarionList.ForEach((item, _, _) =>
+                parameterList.Value.ParametersDeclarionList.ForEach((item, _) =>
                 {
                     if (item is SqlParameterDeclarationValue paramDeclarationValue && IsInOutOrOut(paramDeclarationValue))
                     {
                         // Only OUT and OUTPUT parameters are collected, with upper-cased names so
                         // they match the identifiers used in the generated script.
-                        returnElements.Add(item.Name.Value.GetName(NameFormat.Identifier | NameFormat.Database).ToUpper());
+                        returnElements.Add(item.Name.Value.GetName(NameFormat.Simple).ToUpper());
                     }
                 });
             }
@@ -62,7 +62,7 @@ namespace Miberia.Snow.Common.Utils
         private bool IsInOutOrOut(SqlParameterDeclarationValue item)
         {
             return item.ParameterMode.Value is SqlParameterMode sqlParameterMode &&
-                   (sqlParameterMode.Keyword.Kind == TSqlTokensConstants.Out || sqlParameterMode.Keyword.Kind == TSqlTokensConstants.Output);
+                   (sqlParameterMode.Keyword.Kind == Miberia.AnsiSql.AST.Keyword.Out || sqlParameterMode.Keyword.Kind == Miberia.AnsiSql.AST.Keyword.Output);
         }
     }
 }

@@ -27,4 +27,33 @@ public static class ParsingErrorInformationHelper
         // current item's source belongs to this node; an empty error list counts as no match.
         return Decorations.WasAnalyzedForDynamicSql(context) && context.CurrentItem.Source.Errors.All(error => error.Node != errorNode);
     }
+
+    /// <summary>
+    /// The arguments of the parsing-error EWI of <paramref name="errorNode"/>, read from the message of the parse
+    /// error the parser recorded for it on the current source: the token the failed statement starts at, the text
+    /// the grammar expected, the last matching token with its line and column, and the failed token with its line
+    /// and column. A part the message does not give is <see cref="UnavailableInformationPlaceholder"/>.
+    /// (Added: callers in this part, 032 and 186 use it; the class held only its patterns.)
+    /// </summary>
+    public static string[] GetArgumentsForParsingError(ICompound errorNode, ISqlTransformContext context)
+    {
+        var message = context?.CurrentItem?.Source?.Errors
+            .FirstOrDefault(error => ReferenceEquals(error.Node, errorNode))?.Text ?? string.Empty;
+
+        var startAndExpected = StartTokenAndExpectedExtractor.Match(message);
+        var lastMatching = LastMatchingTokenExtractor.Match(message);
+        var failed = FailedTokenExtractor.Match(message);
+
+        return new[]
+        {
+            Group(startAndExpected, 1), Group(startAndExpected, 2),
+            Group(lastMatching, 1), Group(lastMatching, 2), Group(lastMatching, 3),
+            Group(failed, 1), Group(failed, 2), Group(failed, 3),
+        };
+    }
+
+    private static string Group(Match match, int index)
+        => match.Success && match.Groups[index].Success && match.Groups[index].Value.Length > 0
+            ? match.Groups[index].Value
+            : UnavailableInformationPlaceholder;
 }

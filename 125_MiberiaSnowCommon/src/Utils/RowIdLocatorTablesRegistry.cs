@@ -1,6 +1,5 @@
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Miberia.Common.Fundamental;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

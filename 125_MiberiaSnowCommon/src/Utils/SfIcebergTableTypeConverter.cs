@@ -2,7 +2,6 @@
 using System.Collections.Concurrent;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
@@ -145,14 +144,14 @@ namespace Miberia.Snow.Common.Utils
             // The set holds each type's upper-cased text once, so a type used by several columns
             // is listed one time.
             string types = string.Join(", ", context.CurrentTableConversionResources.DatatypesInvalidForCurrentTable);
-            ewiProcessor.AddEwiDecoration(icebergTable, context, Miberia.Snow.Issues.IssueName._93_CONVERTING_TO_ICEBERG_TABLES_UNSUPPORTED_COLUMN_TYPE, CommentPos.Append, types);
+            ewiProcessor.AddEwiDecoration(icebergTable, context, Miberia.Snow.Issues.IssueName._93_CONVERTING_TO_ICEBERG_TABLES_UNSUPPORTED_COLUMN_TYPE, CommentPos.Below, types);
         }
 
         private void AddAlterToDatabaseOrSchema(SqlName tableName)
         {
             // Only the part count is checked: three parts mean database.schema.table and two mean
             // schema.table; an unqualified name queues nothing.
-            var tableNameParts = tableName.GetName(NameFormat.External).Split('.');
+            var tableNameParts = tableName.GetName(NameFormat.SimpleQualified).Split('.');
             if (tableNameParts.Length == 1)
             {
                 return;

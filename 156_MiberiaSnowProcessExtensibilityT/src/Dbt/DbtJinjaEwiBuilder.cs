@@ -73,8 +73,12 @@ public static class DbtJinjaEwiBuilder
         foreach (var construct in result.Constructs)
         {
             // Placeholders and directives are supported and produce no EWI.
-            if (construct.Kind == JinjaConstructKind.Placeholder
-                || construct.Kind == JinjaConstructKind.Directive)
+            // (This scanner names them by kind: the migratable kinds of its JinjaAnalyzer.IsMigratableKind.)
+            if (construct.Kind is JinjaConstructKind.Ref or JinjaConstructKind.Source or JinjaConstructKind.Config
+                or JinjaConstructKind.If or JinjaConstructKind.Elif or JinjaConstructKind.Else or JinjaConstructKind.EndIf
+                or JinjaConstructKind.Comment or JinjaConstructKind.Set or JinjaConstructKind.For or JinjaConstructKind.EndFor
+                or JinjaConstructKind.Var or JinjaConstructKind.This or JinjaConstructKind.Target or JinjaConstructKind.Adapter
+                or JinjaConstructKind.UnsupportedExpression)
             {
                 continue;
             }

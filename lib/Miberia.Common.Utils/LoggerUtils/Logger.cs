@@ -25,13 +25,15 @@ public class Logger : ILogger
     /// <param name="addTimestamp">Start each line with the local date and time.</param>
     /// <param name="consoleLogLevel">Lowest level echoed to the console.</param>
     /// <param name="saveToFileLogLevel">Lowest level written to the file.</param>
+    /// <param name="flushAfterWrite">Flush the file after every entry (otherwise when the writer's buffer fills and on dispose).</param>
     public Logger(
         string logFilePath,
         bool showInConsole = false,
         LogLevel minimumEventRaisingLevel = LogLevel.Error,
         bool addTimestamp = true,
         LogLevel consoleLogLevel = LogLevel.Info,
-        LogLevel saveToFileLogLevel = LogLevel.MethodLog)
+        LogLevel saveToFileLogLevel = LogLevel.MethodLog,
+        bool flushAfterWrite = true)
     {
         this.showInConsole = showInConsole;
         this.minimumEventRaisingLevel = minimumEventRaisingLevel;
@@ -39,7 +41,7 @@ public class Logger : ILogger
         this.consoleLogLevel = consoleLogLevel;
         this.saveToFileLogLevel = saveToFileLogLevel;
         LogFilePath = Path.GetFullPath(logFilePath);
-        writer = OpenWriter(LogFilePath);
+        writer = OpenWriter(LogFilePath, flushAfterWrite);
     }
 
     /// <summary>
@@ -146,7 +148,7 @@ public class Logger : ILogger
         return builder.ToString();
     }
 
-    private static StreamWriter OpenWriter(string path)
+    private static StreamWriter OpenWriter(string path, bool autoFlush)
     {
         var directory = Path.GetDirectoryName(path);
         if (!string.IsNullOrEmpty(directory))
@@ -155,6 +157,6 @@ public class Logger : ILogger
         }
 
         var stream = new FileStream(path, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete);
-        return new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = true };
+        return new StreamWriter(stream, new UTF8Encoding(false)) { AutoFlush = autoFlush };
     }
 }

@@ -161,6 +161,9 @@ public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
     /// <summary>The decoration named <paramref name="key"/> of the source's nodes (created on first use).</summary>
     public WritableDecoration<T> GetDecoration<T>(long key) => decorations.Get<T>(key);
 
+    /// <summary>Copies the decorations of <paramref name="from"/> onto <paramref name="to"/> (a node that replaces it); <paramref name="overwrite"/>: also over values <paramref name="to"/> already has.</summary>
+    public void CopyDecorations(ICompound to, ICompound from, bool overwrite = false) => decorations.CopyAll(from, to, overwrite);
+
     protected AstSourceBuilder(AstSource origin)
         : base(origin)
     {

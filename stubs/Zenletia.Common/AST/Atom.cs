@@ -58,6 +58,18 @@ public abstract class Atom : IAtom
 
         /// <summary>The token stands for a node with a single descendant (BigQuery raw string and raw bytes literals, 040).</summary>
         HasSingleDescendant = 8192,
+
+        /// <summary>The token is a quoted string (Python string literals, 168).</summary>
+        IsQuoted = 16384,
+
+        /// <summary>The token is an identifier (Python names, 168).</summary>
+        IsIdentifier = 32768,
+
+        /// <summary>The token may be repeated as a modifier of the next one (adjacent Python string literals, 168).</summary>
+        RepeatAsModifier = 65536,
+
+        /// <summary>The token's text follows from its kind (Python punctuators, 168).</summary>
+        NodeKind = 131072,
     }
 
     private static int nodeIndexCounter;

@@ -180,6 +180,28 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
     /// <summary>Told of every copy the builder makes of its origin.</summary>
     public ICopyTrackerTokenSource CopyTrackerToken { get; set; }
 
+    private List<IComment> pendingAbove, pendingBelow;
+
+    /// <summary>Comments to put above the built node's first token (see <see cref="CommentBuilderExtensions.AddCommentsAbove"/>).</summary>
+    internal List<IComment> PendingAbove => pendingAbove ??= new List<IComment>();
+
+    /// <summary>Comments to put below the built node's last token (see <see cref="CommentBuilderExtensions.AddCommentsBelow"/>).</summary>
+    internal List<IComment> PendingBelow => pendingBelow ??= new List<IComment>();
+
+    /// <summary>Puts the comments added through the builder on <paramref name="node"/> (once built).</summary>
+    protected TNode ApplyPendingComments<TNode>(TNode node)
+    {
+        if (node is IAst ast && ((pendingAbove?.Count ?? 0) > 0 || (pendingBelow?.Count ?? 0) > 0))
+        {
+            var above = pendingAbove?.ToList();
+            var below = pendingBelow?.ToList();
+            Zenletia.Common.Tools.CommentsManager.ApplyToComments(ast,
+                above: above == null ? null : b => b.AddRange(above),
+                below: below == null ? null : b => b.AddRange(below));
+        }
+        return node;
+    }
+
     /// <summary>
     /// Turns the null-argument error of an emitter (a required member never set) into the error callers
     /// of Build see: which member of which builder is missing.
@@ -295,8 +317,8 @@ public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where 
     {
         MakeReadOnly();
         if (Origin != null && !IsModified)
-            return Origin;
-        return BuildImpl();
+            return ApplyPendingComments(Origin);
+        return ApplyPendingComments(BuildImpl());
     }
 
     /// <summary>
@@ -459,4 +481,33 @@ public static class BuilderExtensions
         where TNode : TSlot
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
         => member.GetBuilder(factory, owner as BaseBuilder);
+}
+
+/// <summary>Adds comments, given as text, to the node a builder makes.</summary>
+public static class CommentBuilderExtensions
+{
+    /// <summary>Comments put above the built node's first token: lines that together form one block comment of the language become that block comment, other texts line comments.</summary>
+    public static void AddCommentsAbove(this BaseBuilder builder, LanguageServices services, params string[] comments)
+        => builder.PendingAbove.AddRange(ToComments(services, comments));
+
+    /// <summary>Comments put below the built node's last token (as <see cref="AddCommentsAbove"/>).</summary>
+    public static void AddCommentsBelow(this BaseBuilder builder, LanguageServices services, params string[] comments)
+        => builder.PendingBelow.AddRange(ToComments(services, comments));
+
+    private static IEnumerable<IComment> ToComments(LanguageServices services, string[] comments)
+    {
+        if (comments == null || comments.Length == 0)
+            yield break;
+        var marks = services?.BlockCommentMarks ?? default;
+        var (open, close) = marks.IsDefaultOrEmpty ? ("/*", "*/") : marks[0];
+        var first = comments[0]?.TrimStart() ?? string.Empty;
+        var last = comments[^1]?.TrimEnd() ?? string.Empty;
+        if (first.StartsWith(open, StringComparison.Ordinal) && last.EndsWith(close, StringComparison.Ordinal))
+        {
+            yield return new BlockComment(string.Join(Environment.NewLine, comments));
+            yield break;
+        }
+        foreach (var text in comments)
+            yield return services != null ? LineComment.Emit(text, services) : new LineComment(text);
+    }
 }

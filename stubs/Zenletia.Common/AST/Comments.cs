@@ -26,8 +26,15 @@ public interface IComment
     LocationInfo Location { get; }
 }
 
+/// <summary>A line or block comment (the common base of <see cref="LineComment"/> and <see cref="BlockComment"/>).</summary>
+public abstract class Comment : IComment
+{
+    public abstract string Text { get; }
+    public abstract LocationInfo Location { get; }
+}
+
 /// <summary>A comment that runs to the end of its line ("-- ...").</summary>
-public class LineComment : IComment
+public class LineComment : Comment
 {
     public LineComment(string text, LocationInfo location = default)
     {
@@ -35,8 +42,8 @@ public class LineComment : IComment
         Location = location;
     }
 
-    public string Text { get; }
-    public LocationInfo Location { get; }
+    public override string Text { get; }
+    public override LocationInfo Location { get; }
     public override string ToString() => Text;
 
     /// <summary>A new line comment of the language of <paramref name="services"/>: its first line-comment mark, then <paramref name="text"/>.</summary>
@@ -50,7 +57,7 @@ public class LineComment : IComment
 }
 
 /// <summary>A delimited comment ("/* ... */"), possibly over several lines.</summary>
-public class BlockComment : IComment
+public class BlockComment : Comment
 {
     public BlockComment(string text, LocationInfo location = default)
     {
@@ -58,8 +65,8 @@ public class BlockComment : IComment
         Location = location;
     }
 
-    public string Text { get; }
-    public LocationInfo Location { get; }
+    public override string Text { get; }
+    public override LocationInfo Location { get; }
 
     /// <summary>The lines of the comment as written (the first with the opening mark, the last with the closing one).</summary>
     public IReadOnlyList<string> Lines => (Text ?? string.Empty).Split('\n').Select(l => l.TrimEnd('\r')).ToList();
@@ -68,6 +75,10 @@ public class BlockComment : IComment
     public int LineCount => Lines.Count;
 
     public override string ToString() => Text;
+
+    /// <summary>A new block comment of the language of <paramref name="services"/> holding the lines of <paramref name="text"/>.</summary>
+    public static BlockComment Emit(LanguageServices services, string text)
+        => Emit(services, (text ?? string.Empty).Replace("\r\n", "\n").Split('\n'));
 
     /// <summary>
     /// A new block comment of the language of <paramref name="services"/> holding <paramref name="lines"/>:

@@ -4,10 +4,13 @@
 namespace Zenletia.Common.AST;
 
 /// <summary>Something that holds decorations (a source builder).</summary>
-public interface IDecorable
+public interface IDecorable : IDecorated
 {
     /// <summary>The decoration of values of type <typeparamref name="T"/> named <paramref name="key"/> (created on first use).</summary>
-    WritableDecoration<T> GetDecoration<T>(long key);
+    new WritableDecoration<T> GetDecoration<T>(long key);
+
+    /// <summary>What can be written can be read: a source being built is read like a built one.</summary>
+    Decoration<T> IDecorated.GetDecoration<T>(long key) => GetDecoration<T>(key);
 }
 
 /// <summary>Something whose decorations can be read (a built source).</summary>
@@ -43,8 +46,14 @@ public class Decoration<T>
     public int Count => values.Count;
 }
 
+/// <summary>A decoration whose value on one node can be copied to another (whatever its value type).</summary>
+internal interface ICopyableDecoration
+{
+    void CopyValue(ICompound from, ICompound to, bool overwrite);
+}
+
 /// <summary>A decoration that can be written.</summary>
-public class WritableDecoration<T> : Decoration<T>
+public class WritableDecoration<T> : Decoration<T>, ICopyableDecoration
 {
     public WritableDecoration(long key)
         : base(key)
@@ -64,12 +73,29 @@ public class WritableDecoration<T> : Decoration<T>
 
     /// <summary>Removes the values attached to all nodes.</summary>
     public void Clear() => values.Clear();
+    void ICopyableDecoration.CopyValue(ICompound from, ICompound to, bool overwrite)
+    {
+        if (from == null || to == null || !values.TryGetValue(from, out var value))
+            return;
+        if (overwrite || !values.ContainsKey(to))
+            values[to] = value;
+    }
 }
 
 /// <summary>The decorations of one decorable object, by key.</summary>
 internal sealed class DecorationTable
 {
     private readonly Dictionary<long, object> decorations = new();
+
+    /// <summary>Copies every decoration value of <paramref name="from"/> to <paramref name="to"/> (keeping values <paramref name="to"/> has unless <paramref name="overwrite"/>).</summary>
+    public void CopyAll(ICompound from, ICompound to, bool overwrite)
+    {
+        lock (decorations)
+        {
+            foreach (var decoration in decorations.Values.OfType<ICopyableDecoration>())
+                decoration.CopyValue(from, to, overwrite);
+        }
+    }
 
     public WritableDecoration<T> Get<T>(long key)
     {

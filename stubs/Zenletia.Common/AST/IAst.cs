@@ -41,6 +41,9 @@ public enum NodeKind
 
     /// <summary>A node that stands for a value put in place of the original node by a transformation.</summary>
     ValueReplacementNode = 4,
+
+    /// <summary>A node the transformation walks skip with its children (search delegates test it; no node of this framework is one).</summary>
+    Ignore = 8,
 }
 
 /// <summary>Something with a place in a source text (every node).</summary>
@@ -76,6 +79,9 @@ public interface ICompound : IAst, IVisitable<IAst>, ILocatable
 public interface IAtom : IAst
 {
     string Text { get; }
+
+    /// <summary>The comments of the token at <paramref name="pos"/> (empty when it is not a token of this framework).</summary>
+    IReadOnlyList<IComment> this[CommentPos pos] => (this as Atom)?.Comments[pos] ?? Array.Empty<IComment>();
 }
 
 /// <summary>A statement node.</summary>

@@ -22,6 +22,9 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     /// <summary>Lifts a node that may be null into an option (empty for null); the form 144's parser writes (<c>Option&lt;X&gt;.From(node)</c>).</summary>
     public static Option<T> From(T value) => new Option<T>(value);
 
+    /// <summary>The node <paramref name="value"/> when there is one (a builder's result), else <paramref name="option"/> (168's builders).</summary>
+    public static Option<T> ValueOrOption(T value, Option<T> option) => value != null ? new Option<T>(value) : option;
+
     public bool HasValue => hasValue;
 
     /// <summary>
@@ -59,6 +62,9 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     public static implicit operator Option<T>(T value) => new Option<T>(value);
 
     public static implicit operator Option<T>(OptionEmpty _) => default;
+
+    /// <summary>The node, or default (null) when empty, like <see cref="Value"/>: 168's emitters write <c>x ?? (X)Option&lt;X&gt;.Empty</c>.</summary>
+    public static explicit operator T(Option<T> option) => option.value;
 
     /// <summary>
     /// A token kind (a value of a language's keyword/punctuator enum) as an option of its token node:

@@ -175,6 +175,14 @@ public class Sequence<T, TSeparator> : Sequence<T>
     /// <summary>The separator tokens, in order.</summary>
     public IReadOnlyList<TSeparator> Separators => separators;
 
+    /// <summary>
+    /// The separator at <paramref name="separatorIndex"/> (the one after that item); when the sequence holds
+    /// none there, default, or an exception when <paramref name="required"/> (001's GetLastComma).
+    /// </summary>
+    public TSeparator this[int separatorIndex, bool required]
+        => separatorIndex >= 0 && separatorIndex < separators.Count ? separators[separatorIndex]
+            : required ? throw new ArgumentOutOfRangeException(nameof(separatorIndex)) : default;
+
     /// <summary>True when a separator follows the last item.</summary>
     public bool HasClosingSeparator => separators.Count > 0 && separators.Count >= items.Count;
 
@@ -286,6 +294,19 @@ public static class Sequence
 
     public static Sequence<T, TSeparator> Create<T, TSeparator>(params T[] items) => new Sequence<T, TSeparator>(items);
 
+    /// <summary>
+    /// Items separated by <paramref name="separator"/>, or by new separators (<see cref="SeparatorFactory{T}"/>)
+    /// when it is null; with <paramref name="closingSeparator"/> one more separator ends the list (001).
+    /// </summary>
+    public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, TSeparator separator, bool closingSeparator)
+    {
+        var list = items?.ToList() ?? new List<T>();
+        var separators = new List<TSeparator>();
+        for (int i = closingSeparator ? 0 : 1; i < list.Count; i++)
+            separators.Add(separator != null ? separator : SeparatorFactory<TSeparator>.Create());
+        return new Sequence<T, TSeparator>(list, separators);
+    }
+
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, Comments comments)
         => new Sequence<T, TSeparator>(items, comments, null);
 }
@@ -312,6 +333,15 @@ public static class SequenceExt
 
     /// <summary>A separated sequence of the items (separators made by <see cref="SeparatorFactory{T}"/>).</summary>
     public static Sequence<T, TSeparator> ToSeq<T, TSeparator>(this IEnumerable<T> items) => new Sequence<T, TSeparator>(items);
+
+    /// <summary>
+    /// As the ToSeq below, with factories that are handed <paramref name="parser"/>; a negative count reads to the
+    /// end of its list (001's CreateAttr).
+    /// </summary>
+    public static Sequence<TItem, TSeparator> ToSeq<T, TSepSource, TItem, TSeparator, TParser>(IList<T> items, IList<TSepSource> separators,
+        TParser parser, Func<TParser, T, TItem> toItem, Func<TParser, TSepSource, TSeparator> toSeparator, int start, int count, int sepStart, int sepCount)
+        => ToSeq(items, start, count < 0 ? (items?.Count ?? 0) - start : count, separators, sepStart,
+            sepCount < 0 ? (separators?.Count ?? 0) - sepStart : sepCount, item => toItem(parser, item), sep => toSeparator(parser, sep));
 
     /// <summary>A separated sequence from parser lists: items[start..start+count) through toItem,
     /// separators[sepStart..sepStart+sepCount) through toSeparator (null lists read as empty).</summary>

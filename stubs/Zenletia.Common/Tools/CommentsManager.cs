@@ -111,7 +111,7 @@ public static class CommentsManager
         Action<Sequence.Builder<IComment>> right = null,
         Action<Sequence.Builder<IComment>> below = null,
         ForcedCommentOptions forcedCommentOptions = ForcedCommentOptions.None,
-        ICopyTrackerTokenSource tracker = null) where T : class, IAst
+        ICopyTrackerTokenSource context = null) where T : class, IAst
     {
         var (first, last) = Ends(node);
         if (first == null)

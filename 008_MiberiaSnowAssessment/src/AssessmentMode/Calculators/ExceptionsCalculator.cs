@@ -1,4 +1,3 @@
-using Miberia.Assessment.AssessmentMode.Calculators;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Miberia.Assessment.AssessmentMode.Calculators;
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment.Interfaces;

@@ -3,7 +3,6 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Reporter;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Utils.CsvUtils;
-using Miberia.Snow.Assessment.AssessmentMode.Model.MigrationData;
 
 namespace Miberia.Snow.Assessment.AssessmentMode.Writers;
 

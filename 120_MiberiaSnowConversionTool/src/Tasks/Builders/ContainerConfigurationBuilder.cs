@@ -12,11 +12,12 @@ using Miberia.Snow.Common.Replacers.Renaming;
 using Miberia.Snow.Common.Utils.Graph;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Process.Contracts.Configuration;
 using Miberia.Snow.SnowConvert.API;
+#if ETL_PARTS
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
+#endif
 using System.IO.Abstractions;
 using System.Text.Json;
 
@@ -188,7 +189,7 @@ internal sealed class ContainerConfigurationBuilder
         // The session timestamp uses local time with its UTC offset, for example "2024/03/05
         // 9:07:01 -05:00".
         container.ComposeExportedValue("CreateSession", $"{DateTime.Now:yyyy/MM/dd H:mm:ss zzz}");
-        container.ComposeExportedValue("ElementsCategorizer", ElementsCategorizerTypes.SnowConvert);
+        container.ComposeExportedValue("ElementsCategorizer", ElementsCategorizerTypes.Attributes);
         container.ComposeExportedValue("Arrange", arrange);
         container.ComposeExportedValue("CustomSchema", customSchema);
         container.ComposeExportedValue("Database", database);
@@ -307,7 +308,7 @@ internal sealed class ContainerConfigurationBuilder
         // The export at the end of this method inverts the value into
         // UseCollateForCaseSpecification.
         var disableCollateForCaseSpecification =
-            targetTableType == SfTableType.Hybrid ||
+            targetTableType == SfTableType.HybridTable ||
             GetFlag("DisableCollateForCaseSpecification");
         var sessionMode = GetSessionMode(
             executionParameters.GetAdditionalParameter("SessionMode", TdSessionMode.Tera.ToString()));
@@ -432,7 +433,9 @@ internal sealed class ContainerConfigurationBuilder
             // The container itself is passed in, so this object can resolve exports composed
             // before this point.
             container.ComposeExportedValue<ISnowConvertLight>(new SnowConvertLight(sourceLanguage.ToString(), container));
+#if ETL_PARTS
             AddSsisConnectionManagerServiceDependency(container);
+#endif
         }
         // Seldavex Server repointing does not use the ETL pipeline, but still needs to
         // register SnowConvert services for connection/logging mapping.
@@ -442,6 +445,7 @@ internal sealed class ContainerConfigurationBuilder
         }
     }
 
+#if ETL_PARTS
     private static void AddSsisConnectionManagerServiceDependency(CompositionContainer container)
     {
         // The file-system service is exported first and then read back, so both SSIS services
@@ -458,6 +462,7 @@ internal sealed class ContainerConfigurationBuilder
             new SsisConnectionManagerService(fileSystemService, logger,
                 container.GetExportedValue<ISsisProjectParameterService>()));
     }
+#endif
 
     #endregion
 
@@ -507,6 +512,9 @@ internal sealed class ContainerConfigurationBuilder
                     logger?.LogWarning("ODBC dialect mapping file not found: '{FullPath}'", fullPath);
                     return;
                 }
+#if !ETL_PARTS
+                throw new NotSupportedException("Waiting: the ODBC dialect mapping needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
+#else
                 var mappingData = JsonSerializer.Deserialize<Snowflake.SnowConvert.EtlToDbt.Configuration.OdbcDialectMappingData>(File.ReadAllText(fullPath));
                 if (mappingData is not null)
                 {
@@ -517,6 +525,7 @@ internal sealed class ContainerConfigurationBuilder
                 {
                     logger?.LogWarning("ODBC dialect mapping file '{FullPath}' is empty or invalid", fullPath);
                 }
+#endif
             }
             catch (Exception ex)
             {
@@ -590,7 +599,7 @@ internal sealed class ContainerConfigurationBuilder
     {
         // Hybrid tables force both the interval and period datatypes off, overriding the caller's
         // flag. Every other table type returns the configured value unchanged.
-        if (targetTableType == SfTableType.Hybrid)
+        if (targetTableType == SfTableType.HybridTable)
         {
             return false;
         }
@@ -618,7 +627,7 @@ internal sealed class ContainerConfigurationBuilder
         // The parse is case-insensitive. Null, empty or unknown values all give Standard.
         if (!Enum.TryParse<SfTableType>(type, true, out var result))
         {
-            return SfTableType.Standard;
+            return SfTableType.Regular;
         }
         return result;
     }

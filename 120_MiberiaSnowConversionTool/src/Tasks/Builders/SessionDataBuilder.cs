@@ -6,22 +6,22 @@ using Zenletia.Common.Store;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.CodeProcessor;
-using Miberia.Common.Tasks.Workspace;
+using static Miberia.Common.Tasks.Workspace;
 using Miberia.Common.Utils.Progress;
-using Miberia.GlobalHelpers.System.Collections;
-using Miberia.Assessment.AssessmentMode.Common.Tasks;
 using Miberia.Snow.Common;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
 using Miberia.Snow.ConversionTool.Tasks.Builders;
 using Miberia.T12Data;
 using Snowflake.SnowConvert.CodeUnitRegistry;
+#if ETL_PARTS
 using Snowflake.SnowConvert.EtlToDbt;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.Tbl.AST;
 using Snowflake.SnowConvert.SeldavexRepointing.WorkspaceSetup;
 using Snowflake.SnowConvert.EtlToDbt.WorkspaceSetup;
+#endif
 
 using System.Text;
 
@@ -147,7 +147,7 @@ internal sealed class SessionDataBuilder
             { "processingProgressDescriptor", processingProgressDescriptor },
             { "writeResultsProgressDescriptor", writeResultsProgressDescriptor },
             { "RepositoryDirectory", RepositoryDirectory() },
-            { "SnowScript", ConversionParameterHelpers.GetTargetLanguage(executionParameters.GetAdditionalParameter("PLTargetLanguage", "")) == TargetLanguages.Snowscript },
+            { "SnowScript", ConversionParameterHelpers.GetTargetLanguage(executionParameters.GetAdditionalParameter("PLTargetLanguage", "")) == TargetLanguages.SnowScript },
             { "ScriptsToSnow", executionParameters.GetAdditionalFlagParameter("ScriptsToSnow", false) },
             { "SymbolTableProvider", null },
             { "UntrackableAstManager", null }
@@ -212,10 +212,11 @@ internal sealed class SessionDataBuilder
         }
 
         // DruidSql never gets Cp4d flavors, even when an ETL path is set.
-        if (sourceLanguage == Miberia.Snow.Common.SourceLanguage.DruidSql)
+        if (sourceLanguage == Miberia.Snow.Common.SourceLanguage.Druid)
         {
             builder.Add(new Zenletia.Common.Store.Loader.Flavor(sourceLanguage.ToString(), ".json"));
         }
+#if ETL_PARTS
         else if (!string.IsNullOrEmpty(replatformPath))
         {
             var cp4dDataStageFolderName = new RelevantEtlFileNameCollector(customLogger, null, true).ReadListedCp4dFlows(replatformPath);
@@ -224,6 +225,7 @@ internal sealed class SessionDataBuilder
                 builder.Add(new Zenletia.Common.Store.Loader.Flavor("Cp4dDataStage", item));
             }
         }
+#endif
 
         // Add custom encoding if specified, otherwise add defaults
         var encodingValue = executionParameters.GetAdditionalParameter("Encoding", "");
@@ -273,11 +275,12 @@ internal sealed class SessionDataBuilder
 
     private ItemMetadata.Builder CreateItemMetadataBuilder(string etlWspPath, string seldavexPath)
     {
-        var workspace = sourceLanguage is Miberia.Snow.Common.SourceLanguage.DruidSql
+        var workspace = sourceLanguage is Miberia.Snow.Common.SourceLanguage.Druid
                         ? WorkspaceSetup.DruidWorkspace
                         : WorkspaceSetup.T12Workspace;
         var seldavexWspPath = executionParameters.GetAdditionalParameter("SeldavexRepointing", "");
 
+#if ETL_PARTS
         // Seldavex only (no Etl)
         if (!string.IsNullOrEmpty(seldavexWspPath) && string.IsNullOrEmpty(etlWspPath))
         {
@@ -294,19 +297,24 @@ internal sealed class SessionDataBuilder
             result.Add(workspace);
             return result;
         }
+#endif
         // Neither Seldavex and Etl
+#if ETL_PARTS
         if (string.IsNullOrEmpty(etlWspPath) && string.IsNullOrEmpty(seldavexPath))
+#endif
         {
             var result = new ItemMetadata.Builder();
             result.Add(workspace);
             return result;
         }
+#if ETL_PARTS
         // Seldavex and Etl
         var result2 = new ItemMetadata.Builder();
         result2.Add(EtlWorkspaceSetup.CreateEtlWorkspaceSetup(etlWspPath));
         result2.Add(SeldavexWorkspaceSetup.CreateSeldavexWorkspaceSetup(seldavexPath));
         result2.Add(workspace);
         return result2;
+#endif
     }
 
     private static Encoding GetEncoding(string encodingValue)
@@ -321,6 +329,9 @@ internal sealed class SessionDataBuilder
         // Null, not empty, signals "no ETL input". The callers test with IsNullOrEmpty or
         // IsNullOrWhiteSpace, so either value works.
         if (string.IsNullOrEmpty(etlReplatformSourcePath)) return null;
+#if !ETL_PARTS
+        throw new NotSupportedException("Waiting: ETL replatform needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
+#endif
         if (!Path.Exists(etlReplatformSourcePath))
         {
             customLogger?.LogWarning("Path for ETL replatform files does not exist: '{0}'", etlReplatformSourcePath);
@@ -336,9 +347,11 @@ internal sealed class SessionDataBuilder
             // The old list is deleted before regenerating, so entries from an earlier run in the
             // same folder cannot carry over into this one.
             ResetWorkspaceFileList(wspFilePath);
+#if ETL_PARTS
             var relevantEtlFileNameCollector = new RelevantEtlFileNameCollector(customLogger, null,
                 RelevantEtlFileNameCollector.IncludesCp4dFlows(sourceLanguage));
             relevantEtlFileNameCollector.CreateReplatformFileList(etlReplatformSourcePath, wspFilePath);
+#endif
         }
         return wspFilePath;
     }
@@ -348,6 +361,9 @@ internal sealed class SessionDataBuilder
         var seldavexSourcePath = executionParameters.GetAdditionalParameter("SeldavexRepointing", "");
 
         if (string.IsNullOrEmpty(seldavexSourcePath)) return null;
+#if !ETL_PARTS
+        throw new NotSupportedException("Waiting: Seldavex repointing needs parts 023_SnowflakeSnowConvertEtlToDbt and 093_SnowflakeSnowConvertSeldavexRepo, which are not built yet.");
+#endif
         if (!Path.Exists(seldavexSourcePath))
         {
             customLogger?.LogWarning("Path for Seldavex repointing files does not exist: '{0}'", seldavexSourcePath);
@@ -361,8 +377,10 @@ internal sealed class SessionDataBuilder
         if (resetWspFileIfExits)
         {
             ResetWorkspaceFileList(wspFilePath);
+#if ETL_PARTS
             var relevantEtlFileNameCollector = new RelevantEtlFileNameCollector(customLogger, null, true);
             relevantEtlFileNameCollector.CreateReplatformFileList(seldavexSourcePath, wspFilePath);
+#endif
         }
         return wspFilePath;
     }

@@ -8,7 +8,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Assessment.Models;
 using Miberia.Snow.Common.Contexts;
-using Miberia.Snow.Common.Extensions;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
@@ -26,7 +25,7 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
     }
 
     [Export("PrintEwis", typeof(IExtensibleAstDelegate))]
-    public class AddEwisReplacer : BaseReplaceAstDelegate<ICompound, ICompound, ReportPrintEwisContext, AddEwisLocalContext>
+    public partial class AddEwisReplacer : BaseReplaceAstDelegate<ICompound, ICompound, ReportPrintEwisContext, AddEwisLocalContext>
     {
         internal readonly Issues.IEwiFormatter EwiFormatter;
         internal readonly Issues.IEwiInformationService EwiInformationService;
@@ -74,19 +73,19 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
                     var breakingEwiComment = EwiBreakingComment.New("!!!RESOLVE EWI!!! /*" + ewiComment + "*/!!!");
                     // JavaScript and Python nodes use their own comment insertion; other nodes use
                     // the native SQL path.
-                    result = (result is IJS or Miberia.Python.AST.IPy)
+                    result = (result is IJS || IsPythonNode(result))
                         ? AddEwiToNode(result, breakingEwiComment, ewi.Position, ctx)
                         : NodeCommentsNatives.Instance.AddCommentInPosition(result, ewi.Position, breakingEwiComment, ctx);
                 }
                 else
                 {
-                    result = (result is IJS or Miberia.Python.AST.IPy)
+                    result = (result is IJS || IsPythonNode(result))
                         ? AddEwiToNode(result, ewiComment, ewi.Position, ctx)
                         : NodeCommentsUtils.AddCommentInPosition(result, ewi.Position, ewiComment, Sql, ctx.ItemInstance, ctx);
 
                     // A commented-out source node is commented out again after the note is added,
                     // so the output stays commented; Python nodes are excluded.
-                    if (localCtx.IsCommentedOut && result is not Miberia.Python.AST.IPy)
+                    if (localCtx.IsCommentedOut && !IsPythonNode(result))
                     {
                         PrettyPrinter.CommentOut(ctx.CurrentItem.SourceBuilder, result);
                     }
@@ -103,12 +102,23 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
             return true;
         }
 
+        // Whether the node is a Python node (NodeCommentsUtils-style partial: the test is in
+        // AddEwisReplacer.Python.cs, which waits for 076_MiberiaPythonAST; without it no node is one).
+        private static bool IsPythonNode(ICompound node)
+        {
+            bool isPython = false;
+            IsPythonNode(node, ref isPython);
+            return isPython;
+        }
+
+        static partial void IsPythonNode(ICompound node, ref bool isPython);
+
         /// <summary>
         /// NONE position means no explicit anchor, so the comment goes at the top of the node.
         /// </summary>
         private ICompound AddEwiToNode(ICompound result, EwiBreakingComment comment, CommentPos position, ReportPrintEwisContext context)
         {
-            if (position != CommentPos.NONE)
+            if (position != CommentPos.Above)
             {
                 return NodeCommentsNatives.Instance.AddCommentInPosition(result, position, comment, context);
             }
@@ -118,7 +128,7 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
         
         private ICompound AddEwiToNode(ICompound result, string message, CommentPos position, ReportPrintEwisContext context)
         {
-            if (position != CommentPos.NONE)
+            if (position != CommentPos.Above)
             {
                 return result.AddCommentInPosition(position, message, context);
             }

@@ -7,11 +7,8 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Assessment.Models;
 using Miberia.Snow.Common.Contexts;
 using Miberia.Snow.Common.Utils;
-using Miberia.Snow.Common.Extensions;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.SnowFlake.Script.Ast;
-using Miberia.Python.AST;
-using Miberia.Python.AST.Zero;
 using Miberia.Ora.Sql.Ast;
 using Zenletia.JavaScript.AST;
 
@@ -80,7 +77,7 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
 		private Ewi CreateParsingErrorEwi(ToSnowContext ctx)
 		{
 			var parsingData = ParsingErrorInformationHelper.GetArgumentsForParsingError(ctx.OriginalNode as Compound, ctx);
-			return EwiProcessor.CreateEwi(ctx.OriginalNode, ctx, Issues.IssueName.ParsingError, arguments: parsingData);
+			return EwiProcessor.CreateEwi(ctx.OriginalNode, ctx, Issues.IssueName.ParsingError, ewiDescriptionArguments: parsingData);
 		}
 
 		private void ReapplyParsingErrorMessage(ISnowReportContext ctx, ICompound result, Ewi parsingErrorEwi)

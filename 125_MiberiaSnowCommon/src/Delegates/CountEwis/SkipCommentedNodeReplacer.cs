@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common.Contexts;
-using Miberia.Snow.Common.Sql;
 
 namespace Miberia.Snow.Common.Delegates.CountEwis
 {
@@ -16,7 +15,7 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
         protected override bool IsApplicable(CommentedNode node, ReportPrintEwisContext context)
         {
             IAst start = node.GetStart();
-            if (start != null && (start.Kind & AstKind.Comment) == 0)
+            if (start != null && start is not IComment)
             {
                 context.Visitor.SkipChildren(true);
             }

@@ -393,7 +393,7 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             if (origin != null)
             {
                 // When the origin counterpart is not found, no penalty is recorded.
-                origin.MarkTransformation(ctx, AssessmentStatus.AsObserved, true, true);
+                origin.MarkTransformation(ctx, AssessmentStatus.Failed, true, true);
             }
         }
 

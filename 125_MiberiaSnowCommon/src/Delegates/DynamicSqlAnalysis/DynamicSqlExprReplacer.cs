@@ -3,20 +3,16 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.Snow.Common.Tasks.DynamicSqlAnalysis;
-using Miberia.Snow.Assessment.Constants;
 using Miberia.Snow.Assessment.Decorations;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Zero;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Python.AST;
 using Miberia.Common.Contracts;
 using Miberia.Common.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common.DynamicSql.Analysis;
-using Miberia.Snow.Common.Extensions;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment.Models;
@@ -299,7 +295,7 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             // Only name nodes have a bare variable name; an empty name is treated as none.
             if (node is not ISqlName sqlName)
                 return null;
-            var name = sqlName.GetName(NameFormat.FullOriginal);
+            var name = sqlName.GetName(NameFormat.Fullname);
             return string.IsNullOrEmpty(name) ? null : name;
         }
     }

@@ -47,7 +47,7 @@ public abstract class BaseDefaultTransformationTransformer<TContext> : BaseTrans
             var originalNode = node;
             // Comments are cut first so they move onto the placeholder rather than being printed
             // inside the commented-out block as well.
-            var comments = CommentUtils.CutNodeComments(ref node);
+            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             result = CreateDefaultPlaceholderNode(comments);
             AddCommentedNodeToPlaceHolder(ref result, node, ctx);
             var (issueName, ewiIssueInfoElement) = GetIssueToApply(node, ctx);
@@ -57,7 +57,7 @@ public abstract class BaseDefaultTransformationTransformer<TContext> : BaseTrans
                 (IAst)originalNode,
                 ctx,
                 issueName,
-                CommentPos.Default,
+                CommentPos.Above,
                 ewiIssueInfoElement);
 
             TargetUtils.Add(target, result);
@@ -89,8 +89,7 @@ public abstract class BaseDefaultTransformationTransformer<TContext> : BaseTrans
     {
         var block = CommonUtils.PrettyPrint(
             nodeToComment,
-            ctx.CurrentItem.Source.GetLocatorToken(),
-            replaceCommentPosition: true);
+            ctx.CurrentItem.Source.GetLocatorToken());
         placeholderNode = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(block, placeholderNode);
     }
 

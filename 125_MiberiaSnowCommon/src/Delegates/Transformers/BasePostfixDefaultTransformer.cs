@@ -40,12 +40,11 @@ public abstract class BasePostfixDefaultTransformer<TContext> : BasePostfixTrans
     {
         // Comments are cut before printing so they land on the replacement instead of inside the
         // commented-out block.
-        var comments = CommentUtils.CutNodeComments(ref node);
+        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
         var blockCommentPrettyPrint = CommonUtils.PrettyPrint(
             node,
-            context.CurrentItem.Source.GetLocatorToken(),
-            replaceCommentPosition: true);
+            context.CurrentItem.Source.GetLocatorToken());
 
         result = NodeCommentsUtils.AddOriginalComments(DefaultValue, comments);
 
@@ -57,7 +56,7 @@ public abstract class BasePostfixDefaultTransformer<TContext> : BasePostfixTrans
             node,
             context,
             IssueName.UnsupportedStatement,
-            CommentPos.Default,
+            CommentPos.Above,
             nodeName);
 
         return true;

@@ -57,8 +57,8 @@ public static class CharacterConcatenationChain
         return expr switch
         {
             SqlNLiteralExpr => true,
-            SqlLiteralExpr { Literal: { } literal } => literal.Kind is LiteralKind.String or LiteralKind.CharCharset,
-            ISqlName name => isCharacterVariable(name.GetName(NameFormat.Canonical)),
+            SqlLiteralExpr { Literal: { } literal } => literal.Kind is LiteralKind.String or LiteralKind.Char,
+            ISqlName name => isCharacterVariable(name.GetName(NameFormat.SimpleQualified)),
             _ => false,
         };
     }

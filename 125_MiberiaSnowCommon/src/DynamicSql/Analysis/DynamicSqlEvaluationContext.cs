@@ -52,7 +52,7 @@ public class DynamicSqlEvaluationContext : IExpressionEvaluationContext
 
     public IExpressionEvalResult ResolveName(ISqlName name)
     {
-        var varName = name.GetName(NameFormat.AllNameParts);
+        var varName = name.GetName(NameFormat.Fullname);
         if (!scope.GetAllVariables().TryGetValue(varName, out var state))
         {
             // An undeclared name still becomes a variable reference, with an unresolvable value
@@ -115,7 +115,7 @@ public class DynamicSqlEvaluationContext : IExpressionEvaluationContext
         string searchLiteral,
         string replacementLiteral)
     {
-        var varName = subject.GetName(NameFormat.AllNameParts);
+        var varName = subject.GetName(NameFormat.Fullname);
         // Inside an execution argument the variable reference is never rewritten, and any
         // non-literal argument or unknown value also stops the prefix substitution.
         if (EvaluatesExecutionArgument
@@ -581,10 +581,10 @@ public class DynamicSqlEvaluationContext : IExpressionEvaluationContext
     public static bool IsStringType(SqlType targetType)
     {
         return targetType is SqlType.String
-            or SqlType.NationalString
-            or SqlType.TSqlVarchar
-            or SqlType.TSqlNVarchar
-            or SqlType.TSqlChar;
+            or SqlType.NString
+            or SqlType.Varchar
+            or SqlType.NVarchar
+            or SqlType.Char;
     }
 
     private IExpressionEvalResult BuildVarRef(string varName, IExpressionEvalResult state, int inheritedOriginId)

@@ -141,7 +141,7 @@ public class DynamicSqlScopeHandler : IDynamicSqlScope
         // as unresolvable.
         foreach (var name in assignment.GetAssignedVariableNames())
         {
-            string normalizedName = name.GetName(NameFormat.VarPrefixed);
+            string normalizedName = name.GetName(NameFormat.SimpleQualified);
             // NextBackPropId is called only when rawExpr is not null, so a null value never
             // consumes an id.
             SqlExpr? rawExpr = valueEnumerator.MoveNext() ? valueEnumerator.Current : null;
@@ -239,7 +239,7 @@ public class DynamicSqlScopeHandler : IDynamicSqlScope
         if (declare.DataType.HasValue)
             declaredType = declare.DataType.Value;
         foreach (var varName in declare.GetAssignedVariableNames())
-            RecordBinding(varName.GetName(NameFormat.VarPrefixed), declaredType);
+            RecordBinding(varName.GetName(NameFormat.SimpleQualified), declaredType);
     }
 
     private void RecordBinding(string name, ISqlDataType? type)

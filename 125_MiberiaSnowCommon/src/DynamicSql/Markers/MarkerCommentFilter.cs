@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Metadata.Analysis;
 using Miberia.Snow.Common.DynamicSql;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
@@ -57,7 +56,7 @@ public static class MarkerCommentFilter
         TContext ctx,
         bool preserveInnerComments)
         where TDelegator : class, IAst
-        where TContext : ReplaceState, Transform.IReplaceContext, Composition.IExtensibleAstDelegateContext, ILocationContext, ICopyTrackerTokenSource
+        where TContext : ReplaceState, Zenletia.Common.Tools.Transform.IReplaceContext, Zenletia.Common.Tools.Composition.IExtensibleAstDelegateContext, ILocationContext, ICopyTrackerTokenSource
         where TResult : Compound
     {
         AutoPreserveCommentUtils.PreserveOriginalComments(node, ref result, ctx, preserveInnerComments);
@@ -124,7 +123,7 @@ public static class MarkerCommentFilter
                     }
                 }
             },
-            Traversal.YieldingStatements,
+            Traversal.Default,
             copyTracker);
     }
 

@@ -106,7 +106,7 @@ namespace Miberia.Snow.Common.DynamicSql.Replacers
             // ones in place.
             try
             {
-                EwiProcessor.AddEwiDecoration(node, originForEwi, extnCtx, issue, CommentPos.Unknown, arguments);
+                EwiProcessor.AddEwiDecoration(node, originForEwi, extnCtx, issue, CommentPos.Above, arguments);
             }
             finally
             {
@@ -266,8 +266,8 @@ namespace Miberia.Snow.Common.DynamicSql.Replacers
         /// swapped back.
         /// </summary>
         private static bool IsStringLiteralKind(LiteralKind kind)
-            => kind == LiteralKind.StringLiteral || kind == LiteralKind.NString
-               || kind == LiteralKind.CustomNStringLiteral || kind == LiteralKind.DateTimeLiteral;
+            => kind == LiteralKind.String || kind == LiteralKind.NLiteral
+               || kind == LiteralKind.NlString || kind == LiteralKind.DateTime;
 
         private static Dictionary<int, SqlExpr> GetBackPropTable(DynamicSqlBackPropContext ctx)
         {

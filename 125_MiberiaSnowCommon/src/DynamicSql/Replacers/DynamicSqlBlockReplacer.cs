@@ -8,7 +8,6 @@ using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
-using Miberia.Snow.Assessment.Handlers;
 using Miberia.Snow.Assessment.Models;
 using Miberia.Snow.Common.DynamicSql.Tree;
 using Miberia.Snow.Constants;
@@ -586,7 +585,7 @@ public class DynamicSqlBlockReplacer : BaseReplaceAstDelegate<SqlDynamicSqlBlock
             if (Decorations.TryGetBackPropStatement(ctx.ItemInstance, id, out var setStat)
                 && setStat is not null)
             {
-                setStat.MarkTransformation(ctx, AssessmentStatus.Warning);
+                setStat.MarkTransformation(ctx, AssessmentStatus.MigratedWithWarnings);
             }
         }
     }

@@ -204,7 +204,7 @@ public sealed class DynamicSqlBlockAssembler
 
         if (OriginalShapeSelector.TryFindSingleBranchWrap(this.root.Children, out var wrap) && wrap is not null)
         {
-            var (hintSelection, replaced) = OriginalShapeSelector.Select(wrap, displacedSibling: false);
+            var (hintSelection, replaced) = OriginalShapeSelector.Select(wrap, frameDisplacedByRoundTrip: false);
 
             // A wrap whose chosen shape is a single marker among only whitespace or ';' collapses
             // to that marker's host parameter.

@@ -72,7 +72,7 @@ public class AggregateAssignmentCardinalityGate : ICardinalityGate
         // A qualified name is a column, not a variable, so it never matches.
         if (inner is ISqlName name and not ISqlQualifiedName)
         {
-            variable = name.GetName(NameFormat.PlainTextName);
+            variable = name.GetName(NameFormat.Simple);
             return !string.IsNullOrEmpty(variable);
         }
 

@@ -122,7 +122,7 @@ public class AggregateSubqueryCardinalityGate : ICardinalityGate
         }
 
         // Any other temp table has no known defining query, so it is rejected.
-        if (ctx.SymbolResolver.IsTemporaryTable(baseName.GetName(NameFormat.PlainTextName)))
+        if (ctx.SymbolResolver.IsTemporaryTable(baseName.GetName(NameFormat.Simple)))
         {
             return false;
         }

@@ -91,7 +91,7 @@ public static class CardinalityFilterBuilder
         {
             // Names the symbol table cannot find are skipped rather than failing, so the read-set
             // may be shorter than the operand list.
-            var symbol = ctx.SymbolResolver.GetSymbol<IColumnSymbol>(operandName, failIfNotFound: false);
+            var symbol = ctx.SymbolResolver.GetSymbol<IColumnSymbol>(operandName);
             if (symbol is null) continue;
             // A column reached through a view resolves to its base table and column.
             string table;
@@ -161,7 +161,7 @@ public static class CardinalityFilterBuilder
         if (body.FromClause?.SingleTableSource is not ISqlSingleTableReference tableReference)
             return false;
 
-        var sourceSymbol = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableReference.GetBaseTableName(), failIfNotFound: false);
+        var sourceSymbol = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableReference.GetBaseTableName());
         if (sourceSymbol is null) return false;
         var sourceName = MiningResolution.GetQualifiedName(sourceSymbol);
         if (string.IsNullOrEmpty(sourceName)) return false;

@@ -35,7 +35,7 @@ public class ComputedCountBranchRule : INonBindableBranchRule
             return false;
         }
         // Compares the normalized name with the recorded assignments without regard to case.
-        var variable = MiningResolution.NormalizeVariableName(name.GetName(NameFormat.AsIs));
+        var variable = MiningResolution.NormalizeVariableName(name.GetName(NameFormat.SimpleQualified));
         return !string.IsNullOrEmpty(variable) &&
                record.AggregateAssignments.Any(candidate => string.Equals(candidate.Variable, variable, StringComparison.OrdinalIgnoreCase));
     }

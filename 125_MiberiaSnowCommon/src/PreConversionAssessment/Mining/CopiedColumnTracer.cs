@@ -94,7 +94,7 @@ public sealed class CopiedColumnTracer : ICopiedColumnTracer
             return null;
         }
         // Compares normalized keys, so a name that normalizes to empty cannot match anything.
-        var columnName = resolver.KeyFactory.CreateKey(name.GetName(NameFormat.AsIs))?.Key;
+        var columnName = resolver.KeyFactory.CreateKey(name.GetName(NameFormat.SimpleQualified))?.Key;
         if (string.IsNullOrEmpty(columnName))
         {
             return null;

@@ -40,7 +40,7 @@ public abstract class IntegerConsumerCollectorBase<TNode> : TestbedMiningCollect
         }
 
         SqlSymbolType declared = MiningResolution.DeclaredVariableType(variable, resolver);
-        AddIntegerConsumer(ctx, column, declared, variable.GetName(NameFormat.SchemaAndName));
+        AddIntegerConsumer(ctx, column, declared, variable.GetName(NameFormat.SimpleQualified));
     }
 
     /// <summary>Records one typed consumption of a persisted numeric column with the integer range of the holder type.</summary>

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Snow.Assessment.SymbolResolver;
 using Miberia.Snow.Assessment.Testbed;
 using Miberia.Snow.Common.DynamicSql.Markers;
 using Snowflake.SnowConvert.Testbed.Contracts;
@@ -236,7 +235,7 @@ public static class MiningResolution
     /// single named column out of one (a bare name, or the inner name of a wrapper such as
     /// <c>CONVERT(int, x)</c>).
     /// </summary>
-    public static string? GetSimpleColumnName(SqlExpr? expression) => expression is ISqlName name ? name.GetName(NameFormat.Sql) : null;
+    public static string? GetSimpleColumnName(SqlExpr? expression) => expression is ISqlName name ? name.GetName(NameFormat.SimpleQualified) : null;
 
     /// <summary>
     /// The name of the table an <c>INSERT</c> targets — the qualified name of the table symbol, or of the
@@ -310,7 +309,7 @@ public static class MiningResolution
             return null;
         }
 
-        return FindColumn(table, name.GetName(NameFormat.Sql), resolver);
+        return FindColumn(table, name.GetName(NameFormat.SimpleQualified), resolver);
     }
 
     private static IColumnSymbol? FindColumn(IScope table, string? columnName, IAnsiSymbolResolver resolver)
@@ -426,7 +425,7 @@ public static class MiningResolution
         {
             // The qualifier is kept in the dedup key, so `t.a` and `a` are processed separately
             // while a repeated `t.a` is handled once; the comparison ignores case.
-            var qualified = nameExpr.GetName(NameFormat.Sql | NameFormat.QualifierPart);
+            var qualified = nameExpr.GetName(NameFormat.SimpleQualified | NameFormat.Qualified);
             // An empty name, or one already seen, adds nothing, so each qualified text yields at
             // most one ref and the map never overwrites an entry.
             if (string.IsNullOrEmpty(qualified) || !seen.Add(qualified))
@@ -451,7 +450,7 @@ public static class MiningResolution
                 map[qualified] = cref;
             }
             else if (nameExpr is not ISqlQualifiedName
-                     && ResolveVariable(nameExpr.GetName(NameFormat.Sql), variableBindings) is { } variableRef)
+                     && ResolveVariable(nameExpr.GetName(NameFormat.SimpleQualified), variableBindings) is { } variableRef)
             {
                 // A local variable, optionally inside a module/db (label-qualified) — qualifier chains don't resolve
                 // to the variable symbol, so resolve the leaf name. EASSESS-605 step 4: a declared variable's bound
@@ -526,7 +525,7 @@ public static class MiningResolution
     /// </summary>
     public static SqlSymbolType? DeclaredVariableType(ISqlName name, IAnsiSymbolResolver resolver)
     {
-        var qualified = name.GetName(NameFormat.Sql | NameFormat.QualifierPart);
+        var qualified = name.GetName(NameFormat.SimpleQualified | NameFormat.Qualified);
         if (string.IsNullOrEmpty(qualified))
         {
             return null;

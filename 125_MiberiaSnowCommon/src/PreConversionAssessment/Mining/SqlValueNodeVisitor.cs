@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Snow.Common.AssessmentMode.Conversion;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.Snow.Common.PreConversionAssessment.Mining;
@@ -250,7 +249,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         // plain variable.
         if (name is ISqlQualifiedName)
         {
-            var qualifiedColumn = name.GetName(NameFormat.Normal);
+            var qualifiedColumn = name.GetName(NameFormat.SimpleQualified);
             if (!string.IsNullOrEmpty(qualifiedColumn))
             {
                 MarkColumn(qualifiedColumn);
@@ -259,7 +258,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         }
 
         // Whatever remains unresolved and unqualified is taken as a parameter.
-        var parameter = name.GetName(NameFormat.Absolute);
+        var parameter = name.GetName(NameFormat.Fullname);
         if (string.IsNullOrEmpty(parameter))
         {
             return Opaque(node);
@@ -452,7 +451,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         // kept, not by the resolved qualified name.
         if (forEvaluation && name is ISqlQualifiedName)
         {
-            var leaf = name.GetName(NameFormat.NoUpperCase);
+            var leaf = name.GetName(NameFormat.SimpleQualified);
             if (leaf is { Length: > 0 })
             {
                 return leaf;
@@ -483,7 +482,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
 
         if (expr is ISqlName { } name && name is not ISqlQualifiedName)
         {
-            var keyword = name.GetName(NameFormat.Absolute);
+            var keyword = name.GetName(NameFormat.Fullname);
             if (keyword is { Length: > 0 })
             {
                 return keyword;

@@ -110,7 +110,7 @@ public sealed class TestbedCallArgumentCollector : TestbedMiningCollectorBase<IS
         if (resolver != null && MiningResolution.ResolveNamedColumnOperand(value, resolver) != null) return null;
         // Key format is used so the forwarded name matches the caller's parameter key rather than
         // its display spelling.
-        string invariant = name.GetName(NameFormat.Key);
+        string invariant = name.GetName(NameFormat.SimpleQualified);
         return string.IsNullOrEmpty(invariant) ? null : invariant;
     }
 

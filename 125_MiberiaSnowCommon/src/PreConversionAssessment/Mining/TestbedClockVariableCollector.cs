@@ -42,7 +42,7 @@ public class TestbedClockVariableCollector : TestbedMiningCollectorBase<ISqlVari
         IReadOnlyList<ValueNode> operands = classifier.BuildOperands(values, ctx);
         for (int i = 0; i < names.Count; i++)
         {
-            string? name = names[i]?.GetName(NameFormat.Log);
+            string? name = names[i]?.GetName(NameFormat.SimpleQualified);
             if (string.IsNullOrEmpty(name)) continue;
             if (!RunDateRecognizer.IsRunDate(ctx.Mappings, operands[i])) continue;
             // Names are normalized so later reads of the variable match this registration

@@ -34,7 +34,7 @@ public class TestbedFetchFlowCollector : TestbedMiningCollectorBase<SqlFetchStat
             RecordVariableWrite(ctx, GetTargetName(argument));
 
         // The cursor's SELECT projection supplies the columns the targets are bound to.
-        if ((node.FetchTarget as SqlFetchName)?.Name?.GetName(NameFormat.Log) is not { Length: > 0 } cursor) return;
+        if ((node.FetchTarget as SqlFetchName)?.Name?.GetName(NameFormat.SimpleQualified) is not { Length: > 0 } cursor) return;
         // Null when the cursor's SELECT was not captured under this name; the writes above still
         // stand.
         var projection = ctx.GetCursorProjections(cursor);

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Testbed;
-using Miberia.Snow.Common.Helpers;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.Snow.Common.PreConversionAssessment.Mining

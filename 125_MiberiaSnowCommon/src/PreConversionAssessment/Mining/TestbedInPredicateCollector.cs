@@ -6,7 +6,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Testbed;
-using Miberia.Snow.Common.Helpers;
 
 namespace Miberia.Snow.Common.PreConversionAssessment.Mining
 {

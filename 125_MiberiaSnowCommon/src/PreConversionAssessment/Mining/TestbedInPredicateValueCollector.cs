@@ -12,7 +12,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
         {
             // Every literal the walk enters is passed on here without any scope check of its own,
             // always in quoted form rather than raw text.
-            ctx.CollectInPredicateValue(node.GetLiteral(LiteralFormat.Quoted));
+            ctx.CollectInPredicateValue(node.GetLiteral(LiteralFormat.Raw));
         }
     }
 }

@@ -252,7 +252,7 @@ public class TestbedInsertProvenanceCollector : TestbedMiningCollectorBase<SqlSe
         if (value is ISqlLiteral) return true;
         var name = value as ISqlName;
         if (name is null or ISqlQualifiedName) return false;
-        string? simpleName = name.GetName(NameFormat.Native);
+        string? simpleName = name.GetName(NameFormat.SimpleQualified);
         if (simpleName is not { Length: > 0 }) return false;
         // A name that loses characters when normalised carries a variable prefix and is a variable
         // without further lookup.

@@ -36,7 +36,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
             // A named target type is recorded by its normalised qualified name; otherwise, or if
             // that name is null, the data type's own text is used.
             if (node.Target is SqlCastTargetType castTarget)
-                targetText = castTarget.TypeTarget.GetName(NameFormat.FullyQualifiedNormalized) ?? target.ToString();
+                targetText = castTarget.TypeTarget.GetName(NameFormat.Fullname) ?? target.ToString();
             AddConversionUse(ctx, column, target, targetText, node);
         }
     }

@@ -35,7 +35,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
                 if (reading.StringColumn(operand) is not { } column)
                     continue;
 
-                AddConversionUse(ctx, column, target.Value, target.GetName(NameFormat.FullyQualifiedNormalized), node);
+                AddConversionUse(ctx, column, target.Value, target.GetName(NameFormat.Fullname), node);
             }
         }
     }

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.AssessmentMode.Tools;
 using Miberia.Snow.Assessment.Testbed;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
@@ -50,7 +49,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
         /// <summary>The named target of a stored-procedure argument expression.</summary>
         protected static string? GetTargetName(SqlArgumentBase argument)
             => argument is SqlArgument named && named.HasName
-                ? named.GetName().GetName(NameFormat.Terminal)
+                ? named.GetName().GetName(NameFormat.Simple)
                 : null;
 
         /// <summary>Records a write to a variable under its normalized name.</summary>

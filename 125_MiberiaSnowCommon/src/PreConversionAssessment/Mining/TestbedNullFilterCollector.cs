@@ -49,8 +49,8 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
         // when the name is unqualified.
         private static string? ExtractAlias(ISqlName name)
         {
-            string text = name.GetName(NameFormat.IgnoringParentheses);
-            string terminal = name.GetName(NameFormat.Terminal);
+            string text = name.GetName(NameFormat.SimpleQualified);
+            string terminal = name.GetName(NameFormat.Simple);
             // Unqualified names, where the full text equals the terminal name, have no alias.
             if (string.IsNullOrEmpty(text)
                 || string.IsNullOrEmpty(terminal)

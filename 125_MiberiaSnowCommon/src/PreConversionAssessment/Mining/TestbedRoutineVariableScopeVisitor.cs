@@ -26,7 +26,7 @@ public sealed class TestbedRoutineVariableScopeVisitor
         foreach (var name in node.VariablesNames.Names)
         {
             // The rename-safe form is stored so later lookups compare names written the same way.
-            ctx.DeclareRoutineVariable(name.GetName(Miberia.AnsiSql.AST.NameFormat.RenameSafeValue));
+            ctx.DeclareRoutineVariable(name.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified));
         }
     }
 }

@@ -30,7 +30,7 @@ public class TestbedSemiAntiTableCollector(
         }
 
         var tableSymbol = node.TableOrQuery is { } table
-            ? ctx.SymbolResolver.GetSymbol<IDdlSymbol>(table, searchGlobally: false)
+            ? ctx.SymbolResolver.GetSymbol<IDdlSymbol>(table)
             : null;
         // A synonym is followed first on the reference itself and, failing that, through its
         // alias.
@@ -38,10 +38,10 @@ public class TestbedSemiAntiTableCollector(
             ?? FollowAliasedSynonym(node, ctx);
         // Falls back from the resolved object to the unresolved symbol and then to the written
         // name, so an unknown table is still recorded.
-        frame.Table = (resolved ?? tableSymbol)?.GetQualifiedName() ?? node.TableOrQuery?.GetName(NameFormat.RenameSafeValue);
+        frame.Table = (resolved ?? tableSymbol)?.GetQualifiedName() ?? node.TableOrQuery?.GetName(NameFormat.SimpleQualified);
         // The inner relation's bare object name — what a column's declaring table is
         // compared against.
-        frame.InnerTable = resolved?.ObjectName ?? node.TableOrQuery?.GetName(NameFormat.OnlyObjectNameValue);
+        frame.InnerTable = resolved?.ObjectName ?? node.TableOrQuery?.GetName(NameFormat.Simple);
     }
 
     /// <summary>Resolves the table under its alias when the reference itself stayed opaque,
@@ -55,7 +55,7 @@ public class TestbedSemiAntiTableCollector(
         }
 
         return MiningResolution.FollowSynonym(
-            ctx.SymbolResolver.GetSymbol<Miberia.Common.SymbolTable.Interfaces.ISymbol>(alias, searchGlobally: false),
+            ctx.SymbolResolver.GetSymbol<Miberia.Common.SymbolTable.Interfaces.ISymbol>(alias),
             ctx.SymbolResolver);
     }
 }

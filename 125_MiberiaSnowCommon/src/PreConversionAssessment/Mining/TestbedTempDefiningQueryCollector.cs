@@ -61,7 +61,7 @@ public class TestbedTempDefiningQueryCollector : TestbedMiningCollectorBase<SqlS
             ISqlName targetName = sqlArg.GetName();
             // Targets that do not resolve to a DDL symbol are skipped silently. Each resolved
             // target adds its own record, so several INTO targets add several records.
-            IDdlSymbol? temp = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(targetName, throwExceptionIfNotFound: false);
+            IDdlSymbol? temp = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(targetName);
             if (temp == null)
             {
                 continue;
@@ -85,7 +85,7 @@ public class TestbedTempDefiningQueryCollector : TestbedMiningCollectorBase<SqlS
             }
 
             ISqlName targetName = sqlArg.GetName();
-            IDdlSymbol? temp = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(targetName, throwExceptionIfNotFound: false);
+            IDdlSymbol? temp = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(targetName);
             if (temp != null)
             {
                 return true;
@@ -110,7 +110,7 @@ public class TestbedTempDefiningQueryCollector : TestbedMiningCollectorBase<SqlS
             return;
         }
 
-        IDdlSymbol? baseSymbol = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableRef.GetBaseTableName(), throwExceptionIfNotFound: false);
+        IDdlSymbol? baseSymbol = ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableRef.GetBaseTableName());
         if (baseSymbol == null)
         {
             return;
@@ -148,7 +148,7 @@ public class TestbedTempDefiningQueryCollector : TestbedMiningCollectorBase<SqlS
                 whereCondition,
                 ctx.GetOperandNames(whereCondition),
                 ctx,
-                targetName.GetName(NameFormat.Unquoted),
+                targetName.GetName(NameFormat.SimpleQualified),
                 "select_into",
                 out cursorColumns);
         }

@@ -50,7 +50,7 @@ public class TestbedTimeZoneOperandCollector : TestbedMiningCollectorBase<SqlInt
             }
             else if (arm is ISqlName name and not ISqlQualifiedName)
             {
-                string variableName = MiningResolution.NormalizeVariableName(name.GetName(NameFormat.Unquoted));
+                string variableName = MiningResolution.NormalizeVariableName(name.GetName(NameFormat.SimpleQualified));
                 if (!string.IsNullOrEmpty(variableName))
                 {
                     record.TimeZoneVariables.Add(variableName);

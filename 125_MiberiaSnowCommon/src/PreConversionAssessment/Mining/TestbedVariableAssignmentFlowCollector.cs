@@ -99,7 +99,7 @@ public class TestbedVariableAssignmentFlowCollector : TestbedMiningCollectorBase
     {
         if (!classifier.IsLiteral(value)
             || literalText.Of(value) is not { } literal
-            || variable?.GetName() is not { Length: > 0 } variableName)
+            || variable?.GetName(NameFormat.Fullname) is not { Length: > 0 } variableName)
         {
             return;
         }

@@ -126,7 +126,7 @@ public class TestbedVariableFlowCollector : TestbedMiningCollectorBase<SqlSelect
             var name = argument.GetName();
 
             // A DDL-resolved INTO target is a table, not a procedure variable — skip it.
-            if (ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.IDdlSymbol>(name, throwException: false) != null)
+            if (ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.IDdlSymbol>(name) != null)
             {
                 continue;
             }

@@ -157,7 +157,7 @@ public class TestbedViewUnionArmCollector : TestbedMiningCollectorBase<SqlSelect
                 return clean;
 
             case SqlTableOrQueryFactor { TableOrQuery: { } name }:
-                string qualified = ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.ITableSymbol>(name, throwException: false)?.GetQualifiedName();
+                string qualified = ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.ITableSymbol>(name)?.GetQualifiedName();
                 if (!string.IsNullOrEmpty(qualified))
                 {
                     tables.Add(qualified);

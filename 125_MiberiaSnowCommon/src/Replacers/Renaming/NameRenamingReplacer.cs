@@ -2,14 +2,11 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.Common.Extensions;
 using System.ComponentModel.Composition;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.AST.Visitors;
 
 namespace Miberia.Snow.Common.Replacers.Renaming;
 
@@ -51,7 +48,7 @@ public abstract class NameRenamingReplacer<TContext>
     protected override bool IsApplicable(SqlName node, TContext context, out NameRenamingReplacerStruct localCtx)
     {
         localCtx = default;
-        var nodeName = node.GetName(NameFormat.StandardObjectName);
+        var nodeName = node.GetName(NameFormat.SimpleQualified);
         // The name is computed before the guard, so it is evaluated even when renaming is off.
         if (RenamingData?.ShouldApply != true || RenamingUtils.IsInvalidParent(context.Parent))
             return false;
@@ -95,8 +92,8 @@ public abstract class NameRenamingReplacer<TContext>
         // In [wardrobe].[dbo].[scripts_tests] the innermost node is [wardrobe].[dbo], so
         // "database" here is wardrobe and "object" is dbo. Only the qualifier is renamed and the
         // right part is kept.
-        var databaseName = dotName.Left.GetName(NameFormat.StandardObjectName);
-        var objectName = dotName.Right.GetName(NameFormat.StandardObjectName);
+        var databaseName = dotName.Left.GetName(NameFormat.SimpleQualified);
+        var objectName = dotName.Right.GetName(NameFormat.SimpleQualified);
         // Database qualifiers are renamed directly.
         if (RenamingData!.TrySearchInDatabasesDirect(databaseName, context, out var renamedDatabase))
         {
@@ -199,8 +196,8 @@ public class QualifiedNameExprRenamingReplacer : SingleReplaceAstDelegate<SqlQua
     {
         // Under a function the whole qualified name is looked up. Otherwise only the left
         // qualifier is looked up, and the right part is appended back when the node is emitted.
-        return context.Parent is SqlFunctionExpr ? ((SqlExprName)node).GetName(NameFormat.StandardObjectName)
-                                                 : node.Left.GetName(NameFormat.StandardObjectName);
+        return context.Parent is SqlFunctionExpr ? ((SqlExprName)node).GetName(NameFormat.SimpleQualified)
+                                                 : node.Left.GetName(NameFormat.SimpleQualified);
     }
 
     private static string GetNameToEmit(SqlQualifiedNameExpr node, ToSnowContext context, ref NameRenamingReplacerStruct localCtx)
@@ -208,7 +205,7 @@ public class QualifiedNameExprRenamingReplacer : SingleReplaceAstDelegate<SqlQua
         // For example, a.b with a mapped to x emits "x.b", while a function name is emitted as the
         // mapped value alone.
         return context.Parent is SqlFunctionExpr ? localCtx.NewName
-                                                 : localCtx.NewName + "." + node.Right.GetName(NameFormat.StandardObjectName);
+                                                 : localCtx.NewName + "." + node.Right.GetName(NameFormat.SimpleQualified);
     }
 }
 

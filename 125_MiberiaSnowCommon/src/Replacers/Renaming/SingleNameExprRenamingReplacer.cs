@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Transformation.Renaming.Json;
 
 namespace Miberia.Snow.Common.Replacers.Renaming
 {
@@ -49,7 +48,7 @@ namespace Miberia.Snow.Common.Replacers.Renaming
                 return false;
             }
 
-            var nameStr = node.GetName();
+            var nameStr = node.GetName(NameFormat.Fullname);
 
             // Only names found among the function renames are replaced; any other name is left
             // unchanged.

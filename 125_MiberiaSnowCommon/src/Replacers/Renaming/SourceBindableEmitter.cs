@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.IO.Abstractions;
 using Zenletia.Common.AST;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Assessment;
@@ -71,7 +70,7 @@ public class SourceBindableEmitter : ISourceBindableEmitter
         // Falls back to the source root when the walker reports a change but no target builder
         // exists.
         var root = changed
-            ? context.CurrentItem.TargetBuilder?.Root ?? sourceBuilder.Root
+            ? context.CurrentItem.SourceBuilder?.Root ?? sourceBuilder.Root
             : sourceBuilder.Root;
 
         return Render(root!);

@@ -63,7 +63,7 @@ public class DynamicSqlAnalyzer : SnowConvertTask
 			// resolved first.
 			var replacer = transformationVisitors.GetReplacer<DynamicSqlAnalysisContext>(
 				"DynamicSqlAnalysisContract",
-				Traversal.Postorder);
+				Traversal.PostOrder);
 			// A new context is built per file, so scope state and flags never carry over between
 			// files.
 			return replacer.Execute(builder, transformationContext, true);

@@ -86,6 +86,34 @@ public class FunctionDependenciesGraph : IDirectedGraph<ISymbolKey>, ILineageChe
     }
 
     /// <summary>
+    /// The level of a function in the call graph, as <see cref="DirectedGraph"/> computes it: 0 for a
+    /// function that calls no registered function, else one more than its deepest callee; -1 for a
+    /// null or unregistered node. (Added: the interface requires it and this class lacked it.)
+    /// </summary>
+    public int GetTopologicalLevel(ISymbolKey node)
+    {
+        if (node is null || !adjacencyLists.ContainsKey(node))
+        {
+            return -1;
+        }
+
+        return GetTopologicalLevelInternal(node, new HashSet<ISymbolKey>());
+    }
+
+    private int GetTopologicalLevelInternal(ISymbolKey node, ISet<ISymbolKey> visitedNodes)
+    {
+        if (!visitedNodes.Add(node))
+        {
+            throw new NotSupportedException("There is a cycle in the graph");
+        }
+
+        var childs = GetChildsFrom(node).Where(adjacencyLists.ContainsKey).ToList();
+        var level = childs.Count > 0 ? childs.Max(c => GetTopologicalLevelInternal(c, visitedNodes)) + 1 : 0;
+        visitedNodes.Remove(node);
+        return level;
+    }
+
+    /// <summary>
     /// Store the state of the dependencies and patterns in the environment's repository
     /// </summary>
     /// <param name="repository"></param>

@@ -289,12 +289,62 @@ public abstract class PrettyPrinter : IPrettyPrinter
             case Atom atom:
                 PrintAtom(atom, ctx);
                 break;
+            case Compound commented when IsCommentedOut(commented, ctx, out var why):
+                PrintCommentedOut(commented, why, ctx);
+                break;
             case Compound compound:
                 foreach (var child in compound.ChildNodes())
                     PrintNode(child, ctx);
                 break;
         }
     }
+
+    /// <summary>Whether the source's comment-out decoration (see <see cref="CommentOut"/>) holds <paramref name="node"/>, with the lines saying why.</summary>
+    private static bool IsCommentedOut(Compound node, PrettyPrinterContext ctx, out System.Collections.Immutable.ImmutableArray<string> why)
+    {
+        why = default;
+        return ctx.Decorations != null
+            && ctx.Decorations.GetDecoration<System.Collections.Immutable.ImmutableArray<string>>(CommentOutDecorationExtensions.CommentOutDecorationKey).TryGetValue(node, out why);
+    }
+
+    /// <summary>Writes <paramref name="node"/> as one block comment of its language: the lines saying why, then the node as printed.</summary>
+    private static void PrintCommentedOut(Compound node, System.Collections.Immutable.ImmutableArray<string> why, PrettyPrinterContext ctx)
+    {
+        using var writer = new StringWriter();
+        var inner = new PrettyPrinterContext(writer, ctx.Options)
+        {
+            Locator = ctx.Locator,
+            AboveCommentsTemplate = ctx.AboveCommentsTemplate,
+            LeftCommentsTemplate = ctx.LeftCommentsTemplate,
+            RightCommentsTemplate = ctx.RightCommentsTemplate,
+            BelowCommentsTemplate = ctx.BelowCommentsTemplate,
+        };
+        foreach (var child in node.ChildNodes())
+            PrintNode(child, inner);
+        writer.Flush();
+        var lines = (why.IsDefault ? Enumerable.Empty<string>() : why)
+            .Concat(writer.ToString().Replace("\r\n", "\n").TrimEnd('\n').Split('\n'));
+        ctx.WriteComment(BlockComment.Emit(node.Services, lines));
+    }
+
+    /// <summary>Marks <paramref name="node"/> to be printed as a comment (commented-out code) in the source <paramref name="decorable"/> belongs to.</summary>
+    public static void CommentOut(IDecorable decorable, ICompound node)
+    {
+        var decoration = decorable?.GetCommentOutDecoration();
+        if (decoration != null && !decoration.TryGetValue(node, out _))
+            decoration.Save(node, System.Collections.Immutable.ImmutableArray<string>.Empty);
+    }
+
+    /// <summary>
+    /// Marks <paramref name="node"/> to be printed as a comment, preceded by the lines <paramref name="why"/> (e.g. the
+    /// EWI saying why; default: none), in the source <paramref name="decorable"/> belongs to.
+    /// </summary>
+    public static void CommentOut(IDecorable decorable, ICompound node, System.Collections.Immutable.ImmutableArray<string> why)
+        => decorable?.GetCommentOutDecoration().Save(node, why.IsDefault ? System.Collections.Immutable.ImmutableArray<string>.Empty : why);
+
+    /// <summary>The comment-out decoration of <paramref name="decorable"/>'s nodes (null for no decorable).</summary>
+    public static WritableDecoration<System.Collections.Immutable.ImmutableArray<string>> GetCommentOutDecoration(IDecorable decorable)
+        => CommentOutDecorationExtensions.GetCommentOutDecoration(decorable);
 
     private static void PrintAtom(Atom atom, PrettyPrinterContext ctx)
     {

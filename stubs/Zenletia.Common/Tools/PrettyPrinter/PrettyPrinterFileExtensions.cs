@@ -1,6 +1,6 @@
 // Replaces the file-printing forms of IPrettyPrinter.Print of the maker's framework (not in the first
 // commit): `printer.Print(source, fileName, options)` and `printer.Print(node, fileName, options)`, which the
-// output writers call to write a converted source to its output file.
+// output writers call to write a converted source to its output file, and `printer.Print(source, writer, options)`.
 using System.Text;
 using Zenletia.Common.AST;
 
@@ -19,6 +19,10 @@ public static class PrettyPrinterFileExtensions
         printer.Print(source.Root, writer, options, source as IDecorated, source.GetLocatorToken());
         WriteFile(writer.ToString(), fileName, options);
     }
+
+    /// <summary>Prints the root of <paramref name="source"/> (with the source's decorations and locator) to <paramref name="writer"/>.</summary>
+    public static void Print(this IPrettyPrinter printer, IAstSource source, TextWriter writer, PrettyPrinterOptions options)
+        => printer.Print(source.Root, writer, options, source as IDecorated, source.GetLocatorToken());
 
     /// <summary>Prints <paramref name="node"/> into <paramref name="fileName"/>, creating its folder and replacing the file.</summary>
     public static void Print(this IPrettyPrinter printer, ICompound node, string fileName, PrettyPrinterOptions options)

@@ -19,6 +19,9 @@ public class ContextItem
     /// <summary>The builder of the processed source (its Origin is <see cref="Source"/>).</summary>
     public AstSourceBuilder SourceBuilder { get; }
 
+    /// <summary>True when the item has a builder of its result (an instance being made).</summary>
+    public bool HasInstance => SourceBuilder != null;
+
     /// <summary>Same as <see cref="SourceBuilder"/> (languages name their builders XSourceInstance).</summary>
     public AstSourceBuilder SourceInstance => SourceBuilder;
 }

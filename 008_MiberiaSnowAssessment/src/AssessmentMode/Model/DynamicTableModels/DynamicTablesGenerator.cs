@@ -11,7 +11,6 @@ using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Snow.Issues;
 using Newtonsoft.Json.Linq;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Snow.Issues.CustomExtractors;
 using Miberia.Snow.Assessment.AssessmentMode;
 
 namespace Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels

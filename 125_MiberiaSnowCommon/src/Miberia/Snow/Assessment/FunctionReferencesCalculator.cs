@@ -20,7 +20,7 @@ namespace Miberia.Snow.Assessment
             this.referencesCollector = referencesCollector;
         }
 
-        public override ReportKind Kind => ReportKind.FunctionReferences;
+        public override ReportKind Kind => ReportKind.FunctionsInventory;
 
         /// <summary>
         /// The model is not used. Rows are whatever the shared collector holds when the report is

@@ -22,7 +22,7 @@ namespace Miberia.Snow.Assessment
             this.referencesCollector = referencesCollector;
         }
 
-        public override ReportKind Kind => ReportKind.FunctionUsage;
+        public override ReportKind Kind => ReportKind.FunctionsUsage;
 
         public override IEnumerable<IReportField> EnumerateRows(IAssessmentModeModel model)
         {

@@ -95,7 +95,7 @@ namespace Miberia.Snow.Assessment
 
             var functionSymbol = sqlToSnowContext.SymbolResolver.GetSymbol<IFunctionSymbol>(target.GetName());
             // Prefers the resolved symbol's object name and falls back to the name as written.
-            var functionName = functionSymbol?.ObjectName ?? target.GetName()?.GetName();
+            var functionName = functionSymbol?.ObjectName ?? target.GetName()?.GetName(NameFormat.Fullname);
 
             // Empty names and dynamic SQL placeholders are skipped so they never appear as
             // functions in the report.
@@ -109,9 +109,9 @@ namespace Miberia.Snow.Assessment
             // otherwise.
             var category = functionSymbol != null
                 ? functionSymbol.IsBuiltInElement
-                    ? FunctionCategoryKind.System
-                    : FunctionCategoryKind.User
-                : FunctionCategoryKind.Unknown;
+                    ? FunctionCategoryKind.Built_In
+                    : FunctionCategoryKind.User_Defined
+                : FunctionCategoryKind.Not_Categorized;
 
             var sourceBuilder = nodeReplacingContext.CurrentItem.SourceBuilder;
             // The item name from the decorations wins over the builder name. The path is made

@@ -58,7 +58,7 @@ namespace Miberia.Snow.Common.Tasks.Transformation.Idempotent
             }
 
             return !string.Equals(currentChecksum, entry.StoredChecksum, StringComparison.OrdinalIgnoreCase)
-                ? SkipDecision.SkipBecause(SkipReason.SourceChanged)
+                ? SkipDecision.SkipBecause(SkipReason.ManualEdit)
                 : SkipDecision.Allow;
         }
     }

@@ -32,7 +32,7 @@ public sealed class ConversionTimestampGapSkipRule : IFileSkipRule
         // The comparison is strict: equal timestamps allow the write. For example, a resync one
         // second after the conversion skips the file.
         return entry.ResyncUpdatedAt > entry.ConversionUpdatedAt
-            ? SkipDecision.SkipBecause(SkipReason.RegistryConversionGap)
+            ? SkipDecision.SkipBecause(SkipReason.ResyncTouch)
             : SkipDecision.Allow;
     }
 }

@@ -43,7 +43,7 @@ public sealed class ConverterVersionMatchSkipRule : IFileSkipRule
         // Matching ignores case, so a version recorded in different casing still counts as the
         // same tool version.
         return string.Equals(entry.ConversionConverterVersion, migrationDataService.AppVersion, StringComparison.OrdinalIgnoreCase)
-            ? SkipDecision.SkipBecause(SkipReason.RegistryConverterVersionMatch)
+            ? SkipDecision.SkipBecause(SkipReason.ConverterVersionMatch)
             : SkipDecision.Allow;
     }
 }

@@ -30,7 +30,7 @@ public class SnowAssessmentSetup : AssessmentSetup
         ICodeModelWriter codeModelWriter,
         ICodeModelReader codeModelReader,
         IMigrationDataService migrationDataService,
-        [Import("ElementsCategorizer")] ElementsCategorizerTypes categorizerType = ElementsCategorizerTypes.ElementCategory,
+        [Import("ElementsCategorizer")] ElementsCategorizerTypes categorizerType = ElementsCategorizerTypes.Attributes,
         [Import(AllowDefault = true)]
         IExtendedAssessmentSetup extendedAssessmentSetup = null,
         [Import("SkipReports", AllowDefault = true)]
@@ -47,7 +47,7 @@ public class SnowAssessmentSetup : AssessmentSetup
         ICodeModelReader codeModelReader,
         string reportDirectory,
         string sessionTimestamp,
-        ElementsCategorizerTypes categorizerType = ElementsCategorizerTypes.ElementCategory,
+        ElementsCategorizerTypes categorizerType = ElementsCategorizerTypes.Attributes,
         IExtendedAssessmentSetup extendedAssessmentSetup = null,
         bool skipReports = false)
     {
@@ -71,7 +71,7 @@ public class SnowAssessmentSetup : AssessmentSetup
         CodeModelReader = codeModelReader;
         // Without an extension, nodes default to NoChange. Otherwise the extension's value is cast
         // to AssessmentStatus.
-        DefaultNodeStatus = extendedAssessmentSetup == null ? AssessmentStatus.NoChange : (AssessmentStatus)extendedAssessmentSetup.DefaultNodeStatus;
+        DefaultNodeStatus = extendedAssessmentSetup == null ? AssessmentStatus.Migrated : (AssessmentStatus)extendedAssessmentSetup.DefaultNodeStatus;
 
         RequiredObjectDetails = [.. setup.RequiredObjectDetails, .. (extendedAssessmentSetup?.RequiredObjectDetails ?? [])];
         EnableEmbeddedCategory = setup.EnableEmbeddedCategory;
@@ -82,8 +82,8 @@ public class SnowAssessmentSetup : AssessmentSetup
         if (skipReports)
             Reports = ReportFlags.None;
         else
-            Reports = ReportFlags.InPlaceReviewReport
-            | ReportFlags.LineOfCodeByStatusReport;
+            Reports = ReportFlags.Notifications
+            | ReportFlags.ConversionRate | ReportFlags.Summary | ReportFlags.Customs;
         // This relies on RequiredObjectDetails already being built above, because it unions into
         // that set in place.
         SetupElementsReport(setup, categorizerType, skipReports);
@@ -101,7 +101,7 @@ public class SnowAssessmentSetup : AssessmentSetup
         if (setup == null) return;
 
         if (!skipReports)
-            Reports |= ReportFlags.ElementsReport;
+            Reports |= ReportFlags.Elements;
 
         RequiredObjectDetails.UnionWith(setup.GetRelevantTypeNames(categorizerType));
         ElementsEntriesKeyParts = setup.ElementsEntriesKeyParts;

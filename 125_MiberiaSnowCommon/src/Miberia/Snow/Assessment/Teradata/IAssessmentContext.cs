@@ -3,9 +3,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.Common.Collections;
 using Miberia.Snow.Common;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Common.Workspace;
-using Miberia.Snow.Common.Constants;
-using Miberia.ProjectHelpers;
 using Zenletia.Common.AST;
 
 namespace Miberia.Snow.Assessment.Teradata
