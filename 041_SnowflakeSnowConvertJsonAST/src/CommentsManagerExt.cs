@@ -43,10 +43,10 @@ public static class CommentsManagerExt
     /// </summary>
     public static T ApplyToComments<T>(
         this T node,
-        Action<Sequence<IComment>.Builder> above = null,
-        Action<Sequence<IComment>.Builder> left = null,
-        Action<Sequence<IComment>.Builder> right = null,
-        Action<Sequence<IComment>.Builder> below = null,
+        Action<Sequence.Builder<IComment>> above = null,
+        Action<Sequence.Builder<IComment>> left = null,
+        Action<Sequence.Builder<IComment>> right = null,
+        Action<Sequence.Builder<IComment>> below = null,
         ForcedCommentOptions forcedCommentOptions = ForcedCommentOptions.None,
         ICopyTrackerTokenSource copyTracker = null
     )
@@ -67,7 +67,7 @@ public static class CommentsManagerExt
     /// </summary>
     public static T ApplyToComments<T>(
         this T node,
-        Action<Compound, Atom, Sequence<IComment>.Builder, CommentPos> action,
+        Action<Compound, Atom, Sequence.Builder<IComment>, CommentPos> action,
         Traversal traversal,
         ICopyTrackerTokenSource copyTracker = null
     )

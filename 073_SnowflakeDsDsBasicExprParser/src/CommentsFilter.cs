@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Miberia.Common.Collections;
 

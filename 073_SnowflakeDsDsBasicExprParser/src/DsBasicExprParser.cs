@@ -5,15 +5,15 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
     using System.Collections.Immutable;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
-    using Artinsoft.Parsers.Coco.Buffers;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
+    using Zenletia.Parsers.Coco.Buffers;
     using AST = Snowflake.Ds.DsBasicExpr.AST;
-    using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-    using NullableMatcherOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-    using Token = Artinsoft.Parsers.Coco.Token;
+    using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using NullableMatcherOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+    using Token = Zenletia.Parsers.Coco.Token;
 
     /// <summary>
     /// Recursive-descent parser over the scanned token list. Precedence from lowest to highest is
@@ -74,7 +74,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
         /// <param name="code"></param>
         /// <param name="cancellationToken"></param>
         /// <returns></returns>
-        public AST.DsBasicExprSource ParseExpr(string code, System.Threading.CancellationToken cancellationToken)
+        public AST.DsBasicExprSource ParseExpr(string code, System.Threading.CancellationToken cancellationToken = default)
         {
             // Null or empty input returns an empty program with empty source text without calling
             // Init or scanning. Otherwise the parsed unit is wrapped as a one-element program.
@@ -105,27 +105,27 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             // symbolic operator token that reaches a Create*Expression call needs an entry here.
             return optk.kind switch
             {
-                40 => AST.Operator.LeftParen,
-                41 => AST.Operator.RightParen,
-                38 => AST.Operator.LeftBracket,
-                39 => AST.Operator.RightBracket,
-                42 => AST.Operator.Plus,
-                26 => AST.Operator.Minus,
-                43 => AST.Operator.Star,
-                44 => AST.Operator.Colon,
-                45 => AST.Operator.Excl,
-                30 => AST.Operator.Slash,
-                31 => AST.Operator.Caret,
-                46 => AST.Operator.DoubleStar,
-                47 => AST.Operator.Hash,
-                32 => AST.Operator.LessThan,
-                33 => AST.Operator.GreaterThan,
-                34 => AST.Operator.LessThanOrEqual,
-                35 => AST.Operator.GreaterThanOrEqual,
-                36 => AST.Operator.LessThanGreaterThan,
-                37 => AST.Operator.GreaterThanLessThan,
-                48 => AST.Operator.EqLt,
-                49 => AST.Operator.EqGt,
+                Tokens.PLUS => AST.Operator.Plus,
+                Tokens.MINUS => AST.Operator.Minus,
+                Tokens.STAR => AST.Operator.Multiply,
+                Tokens.COLON => AST.Operator.Concat,
+                Tokens.EXCL => AST.Operator.Exclamation,
+                Tokens.SLASH => AST.Operator.Divide,
+                Tokens.CARET => AST.Operator.Power,
+                Tokens.DOUBLESTAR => AST.Operator.DoubleStar,
+                Tokens.HASH => AST.Operator.Hash,
+                Tokens.LT => AST.Operator.Lt,
+                Tokens.GT => AST.Operator.Gt,
+                Tokens.LTEQ => AST.Operator.Le,
+                Tokens.GTEQ => AST.Operator.Ge,
+                Tokens.LTGT => AST.Operator.LtGt,
+                Tokens.GTLT => AST.Operator.GtLt,
+                Tokens.EQLT => AST.Operator.EqLt,
+                Tokens.EQGT => AST.Operator.GtEq,
+                Tokens.EQ => AST.Operator.Eq,
+                Tokens.HASHGT => AST.Operator.HashGt,
+                Tokens.HASHLT => AST.Operator.HashLt,
+                Tokens.AMP => AST.Operator.Ampersand,
                 _ => throw new NotImplementedException($"Unknown operator token kind: {optk.kind}")
             };
         }
@@ -142,21 +142,21 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             // else throws.
             return kwtk.kind switch
             {
-                9 => AST.Keyword.And,
-                10 => AST.Keyword.Or,
-                11 => AST.Keyword.Not,
-                12 => AST.Keyword.CatString,
-                14 => AST.Keyword.MatchesString,
-                13 => AST.Keyword.Match,
-                15 => AST.Keyword.EqualString,
-                16 => AST.Keyword.NotEqualString,
-                17 => AST.Keyword.LessThan,
-                18 => AST.Keyword.GreaterThan,
-                19 => AST.Keyword.LessThanOrEqual,
-                20 => AST.Keyword.GreaterThanOrEqual,
-                21 => AST.Keyword.If,
-                22 => AST.Keyword.Then,
-                23 => AST.Keyword.Else,
+                Tokens.ANDKW => AST.Keyword.And,
+                Tokens.ORKW => AST.Keyword.Or,
+                Tokens.NOTKW => AST.Keyword.Not,
+                Tokens.CATKW => AST.Keyword.Cat,
+                Tokens.MATCHESKW => AST.Keyword.Matches,
+                Tokens.MATCHKW => AST.Keyword.Match,
+                Tokens.EQKW => AST.Keyword.Eq,
+                Tokens.NEKW => AST.Keyword.Ne,
+                Tokens.LTKW => AST.Keyword.Lt,
+                Tokens.GTKW => AST.Keyword.Gt,
+                Tokens.LEKW => AST.Keyword.Le,
+                Tokens.GEKW => AST.Keyword.Ge,
+                Tokens.IFKW => AST.Keyword.If,
+                Tokens.THENKW => AST.Keyword.Then,
+                Tokens.ELSEKW => AST.Keyword.Else,
                 _ => throw new NotImplementedException($"Unknown keyword token kind: {kwtk.kind}")
             };
         }
@@ -173,7 +173,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             return tk.kind == IdentKind;
         }
 
-        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer)
+        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
@@ -270,7 +270,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
             AST.DsBasicExprIdent name, Token lp, IList<AST.DsBasicExprExpression> args,
             IList<Token> commas, Token rp)
         {
-            return new AST.DsBasicExprCall(name, ToAtom(lp, AST.Punctuator.LeftParen), ToCommaSeq(args, commas), ToAtom(rp, AST.Punctuator.RightParen));
+            return new AST.DsBasicExprCall(name, ToAtom(lp, AST.Punctuator.Lpar), ToCommaSeq(args, commas), ToAtom(rp, AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
         /// <returns>an AST expression</returns>
         private AST.DsBasicExprExpression CreateNestedExpr(Token lp, AST.DsBasicExprExpression expr, Token rp)
         {
-            return new AST.DsBasicExprNestedExpr(ToAtom(lp, AST.Punctuator.LeftParen), expr, ToAtom(rp, AST.Punctuator.RightParen));
+            return new AST.DsBasicExprNestedExpr(ToAtom(lp, AST.Punctuator.Lpar), expr, ToAtom(rp, AST.Punctuator.Rpar));
         }
 
         private AST.DsBasicExprExpression CreateIdAccessExpression(AST.DsBasicExprIdent id)
@@ -515,16 +515,16 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
         {
             // The `<` and `>` delimiters are stored as punctuators, not comparison operators,
             // because here they bracket an index list.
-            return new AST.DsBasicExprDynArrayAccess(array, ToAtom(la, AST.Punctuator.LessThan),
-                ToCommaSeq(indices, commas), ToAtom(ra, AST.Punctuator.GreaterThan));
+            return new AST.DsBasicExprDynArrayAccess(array, ToAtom(la, AST.Punctuator.Langle),
+                ToCommaSeq(indices, commas), ToAtom(ra, AST.Punctuator.Rangle));
         }
 
         private AST.DsBasicExprExpression CreateSubstringAccess(
             AST.DsBasicExprExpression str, Token lb,
             IList<AST.DsBasicExprExpression> indices, IList<Token> commas, Token rb)
         {
-            return new AST.DsBasicExprSubstringAccess(str, ToAtom(lb, AST.Punctuator.LeftBracket),
-                ToCommaSeq(indices, commas), ToAtom(rb, AST.Punctuator.RightBracket));
+            return new AST.DsBasicExprSubstringAccess(str, ToAtom(lb, AST.Punctuator.Lbrack),
+                ToCommaSeq(indices, commas), ToAtom(rb, AST.Punctuator.Rbrack));
         }
 
         /// <summary>
@@ -1461,7 +1461,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateLiteral(tk, AST.LiteralKind.Int);
+                    return CreateLiteral(tk, AST.LiteralKind.Integer);
                 }
             }
             cursor.c.Reset(restorePoint);
@@ -1473,7 +1473,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateLiteral(tk, AST.LiteralKind.Real);
+                    return CreateLiteral(tk, AST.LiteralKind.RealNumber);
                 }
             }
             cursor.c.Reset(restorePoint);
@@ -1485,7 +1485,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateStringLiteral(tk, AST.LiteralKind.SqString);
+                    return CreateStringLiteral(tk, AST.LiteralKind.SingleQuoteString);
                 }
             }
             cursor.c.Reset(restorePoint);
@@ -1497,7 +1497,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateStringLiteral(tk, AST.LiteralKind.DqString);
+                    return CreateStringLiteral(tk, AST.LiteralKind.DoubleQuoteString);
                 }
             }
             cursor.c.Reset(restorePoint);
@@ -1509,7 +1509,7 @@ namespace Snowflake.Ds.DsBasicExpr.Parser
                 {
                     var tk = cursor.c.Value;
                     cursor.c.SyncParent();
-                    return CreateStringLiteral(tk, AST.LiteralKind.BsString);
+                    return CreateStringLiteral(tk, AST.LiteralKind.BackslashString);
                 }
             }
             cursor.c.Reset(restorePoint);

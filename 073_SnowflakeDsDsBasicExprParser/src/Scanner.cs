@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -21,7 +21,7 @@ namespace Snowflake.SnowConvert.InfExpr.AST
             this T receivingNode,
             Compound searchedNode,
             AstLocatorToken locator,
-            ExtractOptions options = ExtractOptions.TransferAndReset,
+            ExtractOptions options = ExtractOptions.Default,
             ICopyTrackerTokenSource copyTracker = null)
             where T : class, ICompound
             => CommentsManager.SetComments(receivingNode, searchedNode, locator, options, copyTracker);

@@ -216,7 +216,7 @@ namespace Miberia.Vt.Sql.Ast
 			// removes it. Lbracket and Rbracket are always kept from this node. For example,
 			// Copy(comma: false) on "[INT, 10]" yields a node with no comma but the same
 			// MaxElements.
-			var result = VtEmit.Instance.CreateComplexTypeDefinition(this.Lbracket, dataType ?? this.DataType, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : this.Comma, maxElements.HasValue ? maxElements.Value : this.MaxElements, this.Rbracket);
+			var result = VtEmit.Instance.CreateComplexTypeDefinition(this.Lbracket, dataType ?? this.DataType, comma.HasValue ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : (Option<SqlPunctuator>)Option.Empty) : this.Comma, maxElements.HasValue ? maxElements.Value : this.MaxElements, this.Rbracket);
 			// The copy is registered with the tracker only after it is fully created, so the
 			// tracker sees the final node.
 			this.TrackCopy(result, trackerTokenSource);
@@ -305,7 +305,7 @@ namespace Miberia.Vt.Sql.Ast
 				where TNode : SqlDataType
 				where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
-				return GetBuilder<TNode, TBuilder>(factory, ref this.dataType);
+				return GetBuilder(factory, ref this.dataType);
 			}
 
 			public void SetDataTypeBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlDataType
@@ -336,7 +336,7 @@ namespace Miberia.Vt.Sql.Ast
 				where TNode : SqlSignedNumericLiteral
 				where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
-				return GetBuilder<TNode, TBuilder>(factory, ref this.maxElements);
+				return GetBuilder(factory, ref this.maxElements);
 			}
 
 			public void SetMaxElementsBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlSignedNumericLiteral
@@ -639,7 +639,7 @@ namespace Miberia.Vt.Sql.Ast
 				where TNode : SqlDataTypeSize
 				where TBuilder : BaseBuilder, IAstBuilder<TNode>
 			{
-				return GetBuilder<TNode, TBuilder>(factory, ref this.timePrecision);
+				return GetBuilder(factory, ref this.timePrecision);
 			}
 
 			public void SetTimePrecisionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SqlDataTypeSize

@@ -70,7 +70,7 @@ public class VtEmit : Emit
 	/// unbalanced pair. A null element list becomes an empty sequence.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtAddTableElement AddTableElement(bool? column = null, SqlIfNotExists ifNotExists = null, bool? lpar = null, Sequence<SqlAddColumnElement, SqlComma> elements = null, bool? rpar = null, Comments comments = default(Comments)) { return this.CreateAddTableElement(SqlEmit.Instance.Keyword(SqlKeywordKind.ADD, comments), (column.HasValue ? column.Value : this.addTableElementColumnDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.COLUMN, comments) : Option<SqlKeyword>.Empty, Option.New(ifNotExists), (lpar.HasValue ? lpar.Value : this.addTableElementLparDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments) : Option<SqlPunctuator>.Empty, elements == null ? Sequence<SqlAddColumnElement, SqlComma>.Empty : elements, (rpar.HasValue ? rpar.Value : this.addTableElementRparDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments) : Option<SqlPunctuator>.Empty); }
+	public VtAddTableElement AddTableElement(bool? column = null, SqlIfNotExists ifNotExists = null, bool? lpar = null, Sequence<SqlAddColumnElement, SqlComma> elements = null, bool? rpar = null, Comments comments = default(Comments)) { return this.CreateAddTableElement(SqlEmit.Instance.Keyword(SqlKeywordKind.Add, comments), (column.HasValue ? column.Value : this.addTableElementColumnDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Column, comments) : Option<SqlKeyword>.Empty, Option.New(ifNotExists), (lpar.HasValue ? lpar.Value : this.addTableElementLparDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments) : Option<SqlPunctuator>.Empty, elements == null ? Sequence<SqlAddColumnElement, SqlComma>.Empty : elements, (rpar.HasValue ? rpar.Value : this.addTableElementRparDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments) : Option<SqlPunctuator>.Empty); }
 	[ExcludeFromCodeCoverage]
 	internal VtAddTableElement CreateAddTableElement(SqlKeyword @add, Option<SqlKeyword> column, Option<SqlIfNotExists> ifNotExists, Option<SqlPunctuator> lpar, Sequence<SqlAddColumnElement, SqlComma> elements, Option<SqlPunctuator> rpar){return new VtAddTableElement(@add, column, ifNotExists, lpar, elements, rpar);}
 
@@ -81,7 +81,7 @@ public class VtEmit : Emit
 	/// ALTER is emitted. A null characteristics list becomes empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtAlterTableConstraintDefinition AlterTableConstraintDefinition(SqlConstraintNameDefinition constraintName, SqlEnabledDisabledKeyword keyword, Sequence<ISqlConstraintCharacteristics> characteristics = null, Comments comments = default(Comments)) { return this.CreateAlterTableConstraintDefinition(SqlEmit.Instance.Keyword(SqlKeywordKind.ALTER, comments), constraintName, keyword, characteristics == null ? Sequence<ISqlConstraintCharacteristics>.Empty : characteristics); }
+	public VtAlterTableConstraintDefinition AlterTableConstraintDefinition(SqlConstraintNameDefinition constraintName, SqlEnabledDisabledKeyword keyword, Sequence<ISqlConstraintCharacteristics> characteristics = null, Comments comments = default(Comments)) { return this.CreateAlterTableConstraintDefinition(SqlEmit.Instance.Keyword(SqlKeywordKind.Alter, comments), constraintName, keyword, characteristics == null ? Sequence<ISqlConstraintCharacteristics>.Empty : characteristics); }
 	[ExcludeFromCodeCoverage]
 	internal VtAlterTableConstraintDefinition CreateAlterTableConstraintDefinition(SqlKeyword alter, SqlConstraintNameDefinition constraintName, SqlEnabledDisabledKeyword keyword, Sequence<ISqlConstraintCharacteristics> characteristics){return new VtAlterTableConstraintDefinition(alter, constraintName, keyword, characteristics);}
 
@@ -89,7 +89,7 @@ public class VtEmit : Emit
 
     #region AlterTableSet
 	[ExcludeFromCodeCoverage]
-	public VtAlterTableSet AlterTableSet(VtAlterTableSetAction action, Comments comments = default(Comments)) { return this.CreateAlterTableSet(SqlEmit.Instance.Keyword(SqlKeywordKind.SET, comments), action); }
+	public VtAlterTableSet AlterTableSet(VtAlterTableSetAction action, Comments comments = default(Comments)) { return this.CreateAlterTableSet(SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments), action); }
 	[ExcludeFromCodeCoverage]
 	internal VtAlterTableSet CreateAlterTableSet(SqlKeyword @set, VtAlterTableSetAction action){return new VtAlterTableSet(@set, action);}
 
@@ -109,7 +109,7 @@ public class VtEmit : Emit
 
     #region ForceOuter
 	[ExcludeFromCodeCoverage]
-	public VtForceOuter ForceOuter(SqlExpr integer, Comments comments = default(Comments)) { return this.CreateForceOuter(SqlEmit.Instance.Keyword(SqlKeywordKind.FORCE, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.OUTER, comments), integer); }
+	public VtForceOuter ForceOuter(SqlExpr integer, Comments comments = default(Comments)) { return this.CreateForceOuter(SqlEmit.Instance.Keyword(SqlKeywordKind.Force, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Outer, comments), integer); }
 	[ExcludeFromCodeCoverage]
 	internal VtForceOuter CreateForceOuter(SqlKeyword force, SqlKeyword outer, SqlExpr integer){return new VtForceOuter(force, outer, integer);}
 
@@ -155,7 +155,7 @@ public class VtEmit : Emit
 	/// SCHEMA defaults to absent. PRIVILEGES is always emitted after it.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtSchemaPrivileges SchemaPrivileges(IncludeExcludeMaterializeKeyword keyword, bool? schema = null, Comments comments = default(Comments)) { return this.CreateSchemaPrivileges(this.IncludeExcludeMaterializeKeyword(keyword, comments), (schema.HasValue ? schema.Value : this.schemaPrivilegesSchemaDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.SCHEMA, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(SqlKeywordKind.PRIVILEGES, comments)); }
+	public VtSchemaPrivileges SchemaPrivileges(IncludeExcludeMaterializeKeyword keyword, bool? schema = null, Comments comments = default(Comments)) { return this.CreateSchemaPrivileges(this.IncludeExcludeMaterializeKeyword(keyword, comments), (schema.HasValue ? schema.Value : this.schemaPrivilegesSchemaDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Schema, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(SqlKeywordKind.Privileges, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtSchemaPrivileges CreateSchemaPrivileges(VtIncludeExcludeMaterializeKeyword keyword, Option<SqlKeyword> schema, SqlKeyword privileges){return new VtSchemaPrivileges(keyword, schema, privileges);}
 
@@ -179,7 +179,7 @@ public class VtEmit : Emit
 
     #region SetSchema
 	[ExcludeFromCodeCoverage]
-	public VtSetSchema SetSchema(SqlName schemaName, Comments comments = default(Comments)) { return this.CreateSetSchema(SqlEmit.Instance.Keyword(SqlKeywordKind.SCHEMA, comments), schemaName); }
+	public VtSetSchema SetSchema(SqlName schemaName, Comments comments = default(Comments)) { return this.CreateSetSchema(SqlEmit.Instance.Keyword(SqlKeywordKind.Schema, comments), schemaName); }
 	[ExcludeFromCodeCoverage]
 	internal VtSetSchema CreateSetSchema(SqlKeyword schema, SqlName schemaName){return new VtSetSchema(schema, schemaName);}
 
@@ -190,7 +190,7 @@ public class VtEmit : Emit
 	/// USING PARAMETER is always emitted. A null list becomes empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtUsingParameters UsingParameters(Sequence<SqlNameExprValue, SqlComma> expr = null, Comments comments = default(Comments)) { return this.CreateUsingParameters(SqlEmit.Instance.Keyword(SqlKeywordKind.USING, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.PARAMETER, comments), expr == null ? Sequence<SqlNameExprValue, SqlComma>.Empty : expr); }
+	public VtUsingParameters UsingParameters(Sequence<SqlNameExprValue, SqlComma> expr = null, Comments comments = default(Comments)) { return this.CreateUsingParameters(SqlEmit.Instance.Keyword(SqlKeywordKind.Using, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Parameter, comments), expr == null ? Sequence<SqlNameExprValue, SqlComma>.Empty : expr); }
 	[ExcludeFromCodeCoverage]
 	internal VtUsingParameters CreateUsingParameters(SqlKeyword @using, SqlKeyword parameter, Sequence<SqlNameExprValue, SqlComma> expr){return new VtUsingParameters(@using, parameter, expr);}
 
@@ -202,7 +202,7 @@ public class VtEmit : Emit
 	/// IF NOT EXISTS comes last.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCreateProcedureStart CreateProcedureStart(Sequence<SqlStartOption> startOptions = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateProcedureStart(SqlEmit.Instance.Keyword(SqlKeywordKind.CREATE, comments), startOptions == null ? Sequence<SqlStartOption>.Empty : startOptions, SqlEmit.Instance.Keyword(SqlKeywordKind.PROCEDURE, comments), Option.New(ifNotExists)); }
+	public VtCreateProcedureStart CreateProcedureStart(Sequence<SqlStartOption> startOptions = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateProcedureStart(SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments), startOptions == null ? Sequence<SqlStartOption>.Empty : startOptions, SqlEmit.Instance.Keyword(SqlKeywordKind.Procedure, comments), Option.New(ifNotExists)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCreateProcedureStart CreateCreateProcedureStart(SqlKeyword create, Sequence<SqlStartOption> startOptions, SqlKeyword procedure, Option<SqlIfNotExists> ifNotExists){return new VtCreateProcedureStart(create, startOptions, procedure, ifNotExists);}
 
@@ -213,7 +213,7 @@ public class VtEmit : Emit
 	/// LANGUAGE and USER are fixed. All three literals are required.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtExternalRoutineBody ExternalRoutineBody(SqlLiteralExpr externalName, SqlLiteralExpr languageName, SqlLiteralExpr userName, Comments comments = default(Comments)) { return this.CreateExternalRoutineBody(externalName, SqlEmit.Instance.Keyword(SqlKeywordKind.LANGUAGE, comments), languageName, SqlEmit.Instance.Keyword(SqlKeywordKind.USER, comments), userName); }
+	public VtExternalRoutineBody ExternalRoutineBody(SqlLiteralExpr externalName, SqlLiteralExpr languageName, SqlLiteralExpr userName, Comments comments = default(Comments)) { return this.CreateExternalRoutineBody(externalName, SqlEmit.Instance.Keyword(SqlKeywordKind.Language, comments), languageName, SqlEmit.Instance.Keyword(SqlKeywordKind.User, comments), userName); }
 	[ExcludeFromCodeCoverage]
 	internal VtExternalRoutineBody CreateExternalRoutineBody(SqlLiteralExpr externalName, SqlKeyword language, SqlLiteralExpr languageName, SqlKeyword user, SqlLiteralExpr userName){return new VtExternalRoutineBody(externalName, language, languageName, user, userName);}
 
@@ -232,7 +232,7 @@ public class VtEmit : Emit
 
     #region DefaultUsingClause
 	[ExcludeFromCodeCoverage]
-	public VtDefaultUsingClause DefaultUsingClause(SqlExpr expr, Comments comments = default(Comments)) { return this.CreateDefaultUsingClause(SqlEmit.Instance.Keyword(SqlKeywordKind.USING, comments), expr); }
+	public VtDefaultUsingClause DefaultUsingClause(SqlExpr expr, Comments comments = default(Comments)) { return this.CreateDefaultUsingClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Using, comments), expr); }
 	[ExcludeFromCodeCoverage]
 	internal VtDefaultUsingClause CreateDefaultUsingClause(SqlKeyword @using, SqlExpr expr){return new VtDefaultUsingClause(@using, expr);}
 
@@ -240,7 +240,7 @@ public class VtEmit : Emit
 
     #region SetUsingClause
 	[ExcludeFromCodeCoverage]
-	public VtSetUsingClause SetUsingClause(SqlExpr expr, Comments comments = default(Comments)) { return this.CreateSetUsingClause(SqlEmit.Instance.Keyword(SqlKeywordKind.SET, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.USING, comments), expr); }
+	public VtSetUsingClause SetUsingClause(SqlExpr expr, Comments comments = default(Comments)) { return this.CreateSetUsingClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Using, comments), expr); }
 	[ExcludeFromCodeCoverage]
 	internal VtSetUsingClause CreateSetUsingClause(SqlKeyword @set, SqlKeyword @using, SqlExpr expr){return new VtSetUsingClause(@set, @using, expr);}
 
@@ -282,7 +282,7 @@ public class VtEmit : Emit
 	/// null.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtPartitionClauseOption PartitionClauseOption(SqlExpr partitionExpr, VtGroupByClause groupByClause = null, SqlExpr activePartitionCountExpr = null, Comments comments = default(Comments)) { return this.CreatePartitionClauseOption(SqlEmit.Instance.Keyword(SqlKeywordKind.PARTITION, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.BY, comments), partitionExpr, Option.New(groupByClause), Option.New(activePartitionCountExpr)); }
+	public VtPartitionClauseOption PartitionClauseOption(SqlExpr partitionExpr, VtGroupByClause groupByClause = null, SqlExpr activePartitionCountExpr = null, Comments comments = default(Comments)) { return this.CreatePartitionClauseOption(SqlEmit.Instance.Keyword(SqlKeywordKind.Partition, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.By, comments), partitionExpr, Option.New(groupByClause), Option.New(activePartitionCountExpr)); }
 	[ExcludeFromCodeCoverage]
 	internal VtPartitionClauseOption CreatePartitionClauseOption(SqlKeyword partition, SqlKeyword by, SqlExpr partitionExpr, Option<VtGroupByClause> groupByClause, Option<SqlExpr> activePartitionCountExpr){return new VtPartitionClauseOption(partition, by, partitionExpr, groupByClause, activePartitionCountExpr);}
 
@@ -306,7 +306,7 @@ public class VtEmit : Emit
 	/// )".
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtAsCopyColumns AsCopyColumns(bool? column = null, bool? option_ = null, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions = null, Comments comments = default(Comments)) { return this.CreateAsCopyColumns((column.HasValue ? column.Value : this.asCopyColumnsColumnDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.COLUMN, comments) : Option<SqlKeyword>.Empty, (option_.HasValue ? option_.Value : this.asCopyColumnsOption_DefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.OPTION, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), columnDefinitions == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columnDefinitions, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments)); }
+	public VtAsCopyColumns AsCopyColumns(bool? column = null, bool? option_ = null, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions = null, Comments comments = default(Comments)) { return this.CreateAsCopyColumns((column.HasValue ? column.Value : this.asCopyColumnsColumnDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Column, comments) : Option<SqlKeyword>.Empty, (option_.HasValue ? option_.Value : this.asCopyColumnsOption_DefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Option_, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), columnDefinitions == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columnDefinitions, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtAsCopyColumns CreateAsCopyColumns(Option<SqlKeyword> column, Option<SqlKeyword> option_, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions, SqlPunctuator rpar){return new VtAsCopyColumns(column, option_, lpar, columnDefinitions, rpar);}
 
@@ -318,7 +318,7 @@ public class VtEmit : Emit
 	/// empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtAsCopyFrom AsCopyFrom(VtAsCopyColumns copyColumnOption = null, Sequence<VtAsCopyFromSource, SqlComma> fromSource = null, Comments comments = default(Comments)) { return this.CreateAsCopyFrom(SqlEmit.Instance.Keyword(SqlKeywordKind.AS, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.COPY, comments), Option.New(copyColumnOption), SqlEmit.Instance.Keyword(SqlKeywordKind.FROM, comments), fromSource == null ? Sequence<VtAsCopyFromSource, SqlComma>.Empty : fromSource); }
+	public VtAsCopyFrom AsCopyFrom(VtAsCopyColumns copyColumnOption = null, Sequence<VtAsCopyFromSource, SqlComma> fromSource = null, Comments comments = default(Comments)) { return this.CreateAsCopyFrom(SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Copy_, comments), Option.New(copyColumnOption), SqlEmit.Instance.Keyword(SqlKeywordKind.From, comments), fromSource == null ? Sequence<VtAsCopyFromSource, SqlComma>.Empty : fromSource); }
 	[ExcludeFromCodeCoverage]
 	internal VtAsCopyFrom CreateAsCopyFrom(SqlKeyword aas, SqlKeyword copy_, Option<VtAsCopyColumns> copyColumnOption, SqlKeyword from, Sequence<VtAsCopyFromSource, SqlComma> fromSource){return new VtAsCopyFrom(aas, copy_, copyColumnOption, from, fromSource);}
 
@@ -340,7 +340,7 @@ public class VtEmit : Emit
 	/// MANAGED defaults to absent and is placed directly after CREATE, before OR REPLACE.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCreateExternalTableStart CreateExternalTableStart(bool? @managed = null, SqlOrReplace orReplace = null, SqlTableScope tableScope = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateExternalTableStart(SqlEmit.Instance.Keyword(SqlKeywordKind.CREATE, comments), (managed.HasValue ? managed.Value : this.createExternalTableStartManagedDefaultValue) ? this.Keyword(VtKeywordKind.Managed, comments) : Option<VtKeyword>.Empty, Option.New(orReplace), SqlEmit.Instance.Keyword(SqlKeywordKind.EXTERNAL, comments), Option.New(tableScope), SqlEmit.Instance.Keyword(SqlKeywordKind.TABLE, comments), Option.New(ifNotExists)); }
+	public VtCreateExternalTableStart CreateExternalTableStart(bool? @managed = null, SqlOrReplace orReplace = null, SqlTableScope tableScope = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateExternalTableStart(SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments), (managed.HasValue ? managed.Value : this.createExternalTableStartManagedDefaultValue) ? this.Keyword(VtKeywordKind.Managed, comments) : Option<VtKeyword>.Empty, Option.New(orReplace), SqlEmit.Instance.Keyword(SqlKeywordKind.External, comments), Option.New(tableScope), SqlEmit.Instance.Keyword(SqlKeywordKind.Table, comments), Option.New(ifNotExists)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCreateExternalTableStart CreateCreateExternalTableStart(SqlKeyword create, Option<VtKeyword> @managed, Option<SqlOrReplace> orReplace, SqlKeyword external, Option<SqlTableScope> tableScope, SqlKeyword table, Option<SqlIfNotExists> ifNotExists){return new VtCreateExternalTableStart(create, @managed, orReplace, external, tableScope, table, ifNotExists);}
 
@@ -348,7 +348,7 @@ public class VtEmit : Emit
 
     #region FromSourceOn
 	[ExcludeFromCodeCoverage]
-	public VtFromSourceOn FromSourceOn(SqlExpr sourceName, Comments comments = default(Comments)) { return this.CreateFromSourceOn(SqlEmit.Instance.Keyword(SqlKeywordKind.ON, comments), sourceName); }
+	public VtFromSourceOn FromSourceOn(SqlExpr sourceName, Comments comments = default(Comments)) { return this.CreateFromSourceOn(SqlEmit.Instance.Keyword(SqlKeywordKind.On, comments), sourceName); }
 	[ExcludeFromCodeCoverage]
 	internal VtFromSourceOn CreateFromSourceOn(SqlKeyword on, SqlExpr sourceName){return new VtFromSourceOn(on, sourceName);}
 
@@ -361,7 +361,7 @@ public class VtEmit : Emit
 	/// privileges, ON COMMIT, AS and the epoch clause. AS is emitted only when aas is true.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtAsSubqueryClause AsSubqueryClause(SqlSubQuery tableSubquery, SqlColumnNameList columnNameList = null, VtInheritedPrivileges inheritedPrivileges = null, SqlCreateTableOnCommit onCommit = null, bool? aas = null, VtEpochQuery epochClause = null, SqlDataFillingOption withOrWithoutData = null, VtEncodedByClause encodedByClause = null, VtSegmentationSpec segmentationSpec = null, Comments comments = default(Comments)) { return this.CreateAsSubqueryClause(Option.New(columnNameList), Option.New(inheritedPrivileges), Option.New(onCommit), (aas.HasValue ? aas.Value : this.asSubqueryClauseAasDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.AS, comments) : Option<SqlKeyword>.Empty, Option.New(epochClause), tableSubquery, Option.New(withOrWithoutData), Option.New(encodedByClause), Option.New(segmentationSpec)); }
+	public VtAsSubqueryClause AsSubqueryClause(SqlSubQuery tableSubquery, SqlColumnNameList columnNameList = null, VtInheritedPrivileges inheritedPrivileges = null, SqlCreateTableOnCommit onCommit = null, bool? aas = null, VtEpochQuery epochClause = null, SqlDataFillingOption withOrWithoutData = null, VtEncodedByClause encodedByClause = null, VtSegmentationSpec segmentationSpec = null, Comments comments = default(Comments)) { return this.CreateAsSubqueryClause(Option.New(columnNameList), Option.New(inheritedPrivileges), Option.New(onCommit), (aas.HasValue ? aas.Value : this.asSubqueryClauseAasDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments) : Option<SqlKeyword>.Empty, Option.New(epochClause), tableSubquery, Option.New(withOrWithoutData), Option.New(encodedByClause), Option.New(segmentationSpec)); }
 	/// <summary>
 	/// Arguments are passed in the order in which the parts appear in the statement.
 	/// </summary>
@@ -375,7 +375,7 @@ public class VtEmit : Emit
 	/// A null option list becomes empty. Inherited privileges stay optional.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtLikeTableSource LikeTableSource(SqlName sourceTable, Sequence<SqlTableLikeClauseOption> likeClauseOptions = null, VtInheritedPrivileges inheritedPrivileges = null, Comments comments = default(Comments)) { return this.CreateLikeTableSource(SqlEmit.Instance.Keyword(SqlKeywordKind.LIKE, comments), sourceTable, likeClauseOptions == null ? Sequence<SqlTableLikeClauseOption>.Empty : likeClauseOptions, Option.New(inheritedPrivileges)); }
+	public VtLikeTableSource LikeTableSource(SqlName sourceTable, Sequence<SqlTableLikeClauseOption> likeClauseOptions = null, VtInheritedPrivileges inheritedPrivileges = null, Comments comments = default(Comments)) { return this.CreateLikeTableSource(SqlEmit.Instance.Keyword(SqlKeywordKind.Like, comments), sourceTable, likeClauseOptions == null ? Sequence<SqlTableLikeClauseOption>.Empty : likeClauseOptions, Option.New(inheritedPrivileges)); }
 	[ExcludeFromCodeCoverage]
 	internal VtLikeTableSource CreateLikeTableSource(SqlKeyword like, SqlName sourceTable, Sequence<SqlTableLikeClauseOption> likeClauseOptions, Option<VtInheritedPrivileges> inheritedPrivileges){return new VtLikeTableSource(like, sourceTable, likeClauseOptions, inheritedPrivileges);}
 
@@ -383,7 +383,7 @@ public class VtEmit : Emit
 
     #region NoProjection
 	[ExcludeFromCodeCoverage]
-	public VtNoProjection NoProjection(Comments comments = default(Comments)) { return this.CreateNoProjection(SqlEmit.Instance.Keyword(SqlKeywordKind.NO, comments), this.Keyword(VtKeywordKind.Projection, comments)); }
+	public VtNoProjection NoProjection(Comments comments = default(Comments)) { return this.CreateNoProjection(SqlEmit.Instance.Keyword(SqlKeywordKind.No, comments), this.Keyword(VtKeywordKind.Projection, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtNoProjection CreateNoProjection(SqlKeyword no, VtKeyword projection){return new VtNoProjection(no, projection);}
 
@@ -409,7 +409,7 @@ public class VtEmit : Emit
 	/// IF NOT EXISTS comes last.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCreateTableStart CreateTableStart(SqlOrReplace orReplace = null, SqlTableScope tableScope = null, VtFlexibleKeyword flexibleKeyword = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateTableStart(SqlEmit.Instance.Keyword(SqlKeywordKind.CREATE, comments), Option.New(orReplace), Option.New(tableScope), Option.New(flexibleKeyword), SqlEmit.Instance.Keyword(SqlKeywordKind.TABLE, comments), Option.New(ifNotExists)); }
+	public VtCreateTableStart CreateTableStart(SqlOrReplace orReplace = null, SqlTableScope tableScope = null, VtFlexibleKeyword flexibleKeyword = null, SqlIfNotExists ifNotExists = null, Comments comments = default(Comments)) { return this.CreateCreateTableStart(SqlEmit.Instance.Keyword(SqlKeywordKind.Create, comments), Option.New(orReplace), Option.New(tableScope), Option.New(flexibleKeyword), SqlEmit.Instance.Keyword(SqlKeywordKind.Table, comments), Option.New(ifNotExists)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCreateTableStart CreateCreateTableStart(SqlKeyword create, Option<SqlOrReplace> orReplace, Option<SqlTableScope> tableScope, Option<VtFlexibleKeyword> flexibleKeyword, SqlKeyword table, Option<SqlIfNotExists> ifNotExists){return new VtCreateTableStart(create, orReplace, tableScope, flexibleKeyword, table, ifNotExists);}
 
@@ -421,7 +421,7 @@ public class VtEmit : Emit
 	/// empty options when null.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorBoundDeclare CursorBoundDeclare(SqlName cursorName, bool? declare = null, SqlCursorProperties cursorProperties = null, SqlParameterList arguments = null, bool? @for = null, SqlCursorSetQueryOrName setQueryOrName = null, SqlUpdatabilityClause updatabilityClause = null, Comments comments = default(Comments)) { return this.CreateCursorBoundDeclare((declare.HasValue ? declare.Value : this.cursorBoundDeclareDeclareDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.DECLARE, comments) : Option<SqlKeyword>.Empty, cursorName, Option.New(cursorProperties), Option.New(arguments), (@for.HasValue ? @for.Value : this.cursorBoundDeclareForDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.FOR, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause)); }
+	public VtCursorBoundDeclare CursorBoundDeclare(SqlName cursorName, bool? declare = null, SqlCursorProperties cursorProperties = null, SqlParameterList arguments = null, bool? @for = null, SqlCursorSetQueryOrName setQueryOrName = null, SqlUpdatabilityClause updatabilityClause = null, Comments comments = default(Comments)) { return this.CreateCursorBoundDeclare((declare.HasValue ? declare.Value : this.cursorBoundDeclareDeclareDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Declare, comments) : Option<SqlKeyword>.Empty, cursorName, Option.New(cursorProperties), Option.New(arguments), (@for.HasValue ? @for.Value : this.cursorBoundDeclareForDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.For, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorBoundDeclare CreateCursorBoundDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlParameterList> arguments, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause){return new VtCursorBoundDeclare(declare, cursorName, cursorProperties, arguments, @for, setQueryOrName, updatabilityClause);}
 
@@ -433,7 +433,7 @@ public class VtEmit : Emit
 	/// part stays optional.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorBoundOpenStatement CursorBoundOpenStatement(SqlName cursorName, SqlArgumentList arguments = null, SqlUsing @using = null, Comments comments = default(Comments)) { return this.CreateCursorBoundOpenStatement(SqlEmit.Instance.Keyword(SqlKeywordKind.OPEN, comments), cursorName, arguments ?? SqlEmit.Instance.ArgumentList(), Option.New(@using)); }
+	public VtCursorBoundOpenStatement CursorBoundOpenStatement(SqlName cursorName, SqlArgumentList arguments = null, SqlUsing @using = null, Comments comments = default(Comments)) { return this.CreateCursorBoundOpenStatement(SqlEmit.Instance.Keyword(SqlKeywordKind.Open, comments), cursorName, arguments ?? SqlEmit.Instance.ArgumentList(), Option.New(@using)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorBoundOpenStatement CreateCursorBoundOpenStatement(SqlKeyword open, SqlName cursorName, SqlArgumentList arguments, Option<SqlUsing> @using){return new VtCursorBoundOpenStatement(open, cursorName, arguments, @using);}
 
@@ -446,7 +446,7 @@ public class VtEmit : Emit
 	/// list.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorFetchStatement CursorFetchStatement(SqlName cursorName, SqlNameList variables = null, Comments comments = default(Comments)) { return this.CreateCursorFetchStatement(variables ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Operator(SqlOperatorKind.COLONASSIGN, comments), this.Keyword(VtKeywordKind.Fetch, comments), cursorName); }
+	public VtCursorFetchStatement CursorFetchStatement(SqlName cursorName, SqlNameList variables = null, Comments comments = default(Comments)) { return this.CreateCursorFetchStatement(variables ?? SqlEmit.Instance.NameList(), SqlEmit.Instance.Operator(SqlOperatorKind.ColonAssign, comments), this.Keyword(VtKeywordKind.Fetch, comments), cursorName); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorFetchStatement CreateCursorFetchStatement(SqlNameList variables, SqlOperator colonAssign, VtKeyword fetch, SqlName cursorName){return new VtCursorFetchStatement(variables, colonAssign, fetch, cursorName);}
 
@@ -458,7 +458,7 @@ public class VtEmit : Emit
 	/// list. DECLARE and FOR are optional and default to absent.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorUnboundDeclare CursorUnboundDeclare(SqlName cursorName, SqlDataType type, bool? declare = null, SqlCursorProperties cursorProperties = null, bool? @for = null, SqlCursorSetQueryOrName setQueryOrName = null, SqlUpdatabilityClause updatabilityClause = null, Comments comments = default(Comments)) { return this.CreateCursorUnboundDeclare((declare.HasValue ? declare.Value : this.cursorUnboundDeclareDeclareDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.DECLARE, comments) : Option<SqlKeyword>.Empty, cursorName, type, Option.New(cursorProperties), (@for.HasValue ? @for.Value : this.cursorUnboundDeclareForDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.FOR, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause)); }
+	public VtCursorUnboundDeclare CursorUnboundDeclare(SqlName cursorName, SqlDataType type, bool? declare = null, SqlCursorProperties cursorProperties = null, bool? @for = null, SqlCursorSetQueryOrName setQueryOrName = null, SqlUpdatabilityClause updatabilityClause = null, Comments comments = default(Comments)) { return this.CreateCursorUnboundDeclare((declare.HasValue ? declare.Value : this.cursorUnboundDeclareDeclareDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Declare, comments) : Option<SqlKeyword>.Empty, cursorName, type, Option.New(cursorProperties), (@for.HasValue ? @for.Value : this.cursorUnboundDeclareForDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.For, comments) : Option<SqlKeyword>.Empty, Option.New(setQueryOrName), Option.New(updatabilityClause)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorUnboundDeclare CreateCursorUnboundDeclare(Option<SqlKeyword> declare, SqlName cursorName, SqlDataType type, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause){return new VtCursorUnboundDeclare(declare, cursorName, type, cursorProperties, @for, setQueryOrName, updatabilityClause);}
 
@@ -470,7 +470,7 @@ public class VtEmit : Emit
 	/// SQL FOR keyword. Changing one does not change the other.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorUnboundOpenStatement CursorUnboundOpenStatement(SqlName cursorName, ISqlQuery query, SqlUsing @using = null, Comments comments = default(Comments)) { return this.CreateCursorUnboundOpenStatement(SqlEmit.Instance.Keyword(SqlKeywordKind.OPEN, comments), cursorName, this.Keyword(VtKeywordKind.For, comments), query, Option.New(@using)); }
+	public VtCursorUnboundOpenStatement CursorUnboundOpenStatement(SqlName cursorName, ISqlQuery query, SqlUsing @using = null, Comments comments = default(Comments)) { return this.CreateCursorUnboundOpenStatement(SqlEmit.Instance.Keyword(SqlKeywordKind.Open, comments), cursorName, this.Keyword(VtKeywordKind.For, comments), query, Option.New(@using)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorUnboundOpenStatement CreateCursorUnboundOpenStatement(SqlKeyword open, SqlName cursorName, VtKeyword @for, ISqlQuery query, Option<SqlUsing> @using){return new VtCursorUnboundOpenStatement(open, cursorName, @for, query, @using);}
 
@@ -481,7 +481,7 @@ public class VtEmit : Emit
 	/// The size is optional. The element definition brings its own brackets.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtArrayType ArrayType(VtComplexTypeDefinition arrayDefinition, SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateArrayType(SqlEmit.Instance.Keyword(SqlKeywordKind.ARRAY, comments), arrayDefinition, Option.New(size)); }
+	public VtArrayType ArrayType(VtComplexTypeDefinition arrayDefinition, SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateArrayType(SqlEmit.Instance.Keyword(SqlKeywordKind.Array, comments), arrayDefinition, Option.New(size)); }
 	[ExcludeFromCodeCoverage]
 	internal VtArrayType CreateArrayType(SqlKeyword array, VtComplexTypeDefinition arrayDefinition, Option<SqlDataTypeSize> size){return new VtArrayType(array, arrayDefinition, size);}
 
@@ -501,7 +501,7 @@ public class VtEmit : Emit
 	/// separately from maxElements, so a maximum can be given with no comma in front of it.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtComplexTypeDefinition ComplexTypeDefinition(SqlDataType dataType, bool? comma = null, SqlSignedNumericLiteral maxElements = null, Comments comments = default(Comments)) { return this.CreateComplexTypeDefinition(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_BRACKET, comments), dataType, (comma.HasValue ? comma.Value : this.complexTypeDefinitionCommaDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.COMMA, comments) : Option<SqlPunctuator>.Empty, Option.New(maxElements), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_BRACKET, comments)); }
+	public VtComplexTypeDefinition ComplexTypeDefinition(SqlDataType dataType, bool? comma = null, SqlSignedNumericLiteral maxElements = null, Comments comments = default(Comments)) { return this.CreateComplexTypeDefinition(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lbracket, comments), dataType, (comma.HasValue ? comma.Value : this.complexTypeDefinitionCommaDefaultValue) ? SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Comma, comments) : Option<SqlPunctuator>.Empty, Option.New(maxElements), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rbracket, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtComplexTypeDefinition CreateComplexTypeDefinition(SqlPunctuator lbracket, SqlDataType dataType, Option<SqlPunctuator> comma, Option<SqlSignedNumericLiteral> maxElements, SqlPunctuator rbracket){return new VtComplexTypeDefinition(lbracket, dataType, comma, maxElements, rbracket);}
 
@@ -513,7 +513,7 @@ public class VtEmit : Emit
 	/// whereas SmallDateTime and the LONG types keep a missing size as an empty option.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtDate Date(SqlDataTypeSize timePrecision = null, Comments comments = default(Comments)) { return this.CreateDate(SqlEmit.Instance.Keyword(SqlKeywordKind.DATE, comments), timePrecision ?? SqlEmit.Instance.DataTypeSize()); }
+	public VtDate Date(SqlDataTypeSize timePrecision = null, Comments comments = default(Comments)) { return this.CreateDate(SqlEmit.Instance.Keyword(SqlKeywordKind.Date, comments), timePrecision ?? SqlEmit.Instance.DataTypeSize()); }
 	[ExcludeFromCodeCoverage]
 	internal VtDate CreateDate(SqlKeyword date, SqlDataTypeSize timePrecision){return new VtDate(date, timePrecision);}
 
@@ -524,7 +524,7 @@ public class VtEmit : Emit
 	/// The size is optional.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtLongVarbinaryType LongVarbinaryType(SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateLongVarbinaryType(SqlEmit.Instance.Keyword(SqlKeywordKind.LONG, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.VARBINARY, comments), Option.New(size)); }
+	public VtLongVarbinaryType LongVarbinaryType(SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateLongVarbinaryType(SqlEmit.Instance.Keyword(SqlKeywordKind.Long, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Varbinary, comments), Option.New(size)); }
 	[ExcludeFromCodeCoverage]
 	internal VtLongVarbinaryType CreateLongVarbinaryType(SqlKeyword @long, SqlKeyword varbinary, Option<SqlDataTypeSize> size){return new VtLongVarbinaryType(@long, varbinary, size);}
 
@@ -535,7 +535,7 @@ public class VtEmit : Emit
 	/// The size is optional.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtLongVarcharType LongVarcharType(SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateLongVarcharType(SqlEmit.Instance.Keyword(SqlKeywordKind.LONG, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.VARCHAR, comments), Option.New(size)); }
+	public VtLongVarcharType LongVarcharType(SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateLongVarcharType(SqlEmit.Instance.Keyword(SqlKeywordKind.Long, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Varchar, comments), Option.New(size)); }
 	[ExcludeFromCodeCoverage]
 	internal VtLongVarcharType CreateLongVarcharType(SqlKeyword @long, SqlKeyword varchar, Option<SqlDataTypeSize> size){return new VtLongVarcharType(@long, varchar, size);}
 
@@ -547,7 +547,7 @@ public class VtEmit : Emit
 	/// empty, which leaves the brackets with nothing between them.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtMapType MapType(Sequence<SqlDataType, SqlComma> keyValue = null, Comments comments = default(Comments)) { return this.CreateMapType(SqlEmit.Instance.Keyword(SqlKeywordKind.MAP, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_TYPE, comments), keyValue == null ? Sequence<SqlDataType, SqlComma>.Empty : keyValue, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_TYPE, comments)); }
+	public VtMapType MapType(Sequence<SqlDataType, SqlComma> keyValue = null, Comments comments = default(Comments)) { return this.CreateMapType(SqlEmit.Instance.Keyword(SqlKeywordKind.Map, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Ltype, comments), keyValue == null ? Sequence<SqlDataType, SqlComma>.Empty : keyValue, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rtype, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtMapType CreateMapType(SqlKeyword map, SqlPunctuator ltype, Sequence<SqlDataType, SqlComma> keyValue, SqlPunctuator rtype){return new VtMapType(map, ltype, keyValue, rtype);}
 
@@ -566,7 +566,7 @@ public class VtEmit : Emit
 	/// The parentheses are always emitted. A null column list becomes empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtRowType RowType(Sequence<SqlColumnDefinition, SqlComma> columnDefinition = null, Comments comments = default(Comments)) { return this.CreateRowType(SqlEmit.Instance.Keyword(SqlKeywordKind.ROW, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), columnDefinition == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columnDefinition, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments)); }
+	public VtRowType RowType(Sequence<SqlColumnDefinition, SqlComma> columnDefinition = null, Comments comments = default(Comments)) { return this.CreateRowType(SqlEmit.Instance.Keyword(SqlKeywordKind.Row, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), columnDefinition == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columnDefinition, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtRowType CreateRowType(SqlKeyword row, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columnDefinition, SqlPunctuator rpar){return new VtRowType(row, lpar, columnDefinition, rpar);}
 
@@ -577,7 +577,7 @@ public class VtEmit : Emit
 	/// Same shape as ArrayType.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtSetType SetType(VtComplexTypeDefinition setDefinition, SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateSetType(SqlEmit.Instance.Keyword(SqlKeywordKind.SET, comments), setDefinition, Option.New(size)); }
+	public VtSetType SetType(VtComplexTypeDefinition setDefinition, SqlDataTypeSize size = null, Comments comments = default(Comments)) { return this.CreateSetType(SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments), setDefinition, Option.New(size)); }
 	[ExcludeFromCodeCoverage]
 	internal VtSetType CreateSetType(SqlKeyword @set, VtComplexTypeDefinition setDefinition, Option<SqlDataTypeSize> size){return new VtSetType(@set, setDefinition, size);}
 
@@ -635,7 +635,7 @@ public class VtEmit : Emit
 	/// creates a terminal carrying the same comments as the parentheses.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtParenthesizedRegex ParenthesizedRegex(Sequence<SqlExpr> regex = null, RegexOperator? @operator = null, Comments comments = default(Comments)) { return this.CreateParenthesizedRegex(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), regex == null ? Sequence<SqlExpr>.Empty : regex, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments), @operator.HasValue ? (Option<VtRegexOperator>)this.RegexOperator(@operator.Value, comments) : Option<VtRegexOperator>.Empty); }
+	public VtParenthesizedRegex ParenthesizedRegex(Sequence<SqlExpr> regex = null, RegexOperator? @operator = null, Comments comments = default(Comments)) { return this.CreateParenthesizedRegex(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), regex == null ? Sequence<SqlExpr>.Empty : regex, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments), @operator.HasValue ? (Option<VtRegexOperator>)this.RegexOperator(@operator.Value, comments) : Option<VtRegexOperator>.Empty); }
 	[ExcludeFromCodeCoverage]
 	internal VtParenthesizedRegex CreateParenthesizedRegex(SqlPunctuator lpar, Sequence<SqlExpr> regex, SqlPunctuator rpar, Option<VtRegexOperator> @operator){return new VtParenthesizedRegex(lpar, regex, rpar, @operator);}
 
@@ -658,7 +658,7 @@ public class VtEmit : Emit
 	/// by parentheses.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtRowExpression RowExpression(SqlParenthesizedExpr parenthesizedExpr = null, SqlAsCorrelationName correlationClause = null, Comments comments = default(Comments)) { return this.CreateRowExpression(SqlEmit.Instance.Keyword(SqlKeywordKind.ROW, comments), parenthesizedExpr ?? SqlEmit.Instance.ParenthesizedExpr(), Option.New(correlationClause)); }
+	public VtRowExpression RowExpression(SqlParenthesizedExpr parenthesizedExpr = null, SqlAsCorrelationName correlationClause = null, Comments comments = default(Comments)) { return this.CreateRowExpression(SqlEmit.Instance.Keyword(SqlKeywordKind.Row, comments), parenthesizedExpr ?? SqlEmit.Instance.ParenthesizedExpr(), Option.New(correlationClause)); }
 	[ExcludeFromCodeCoverage]
 	internal VtRowExpression CreateRowExpression(SqlKeyword row, SqlParenthesizedExpr parenthesizedExpr, Option<SqlAsCorrelationName> correlationClause){return new VtRowExpression(row, parenthesizedExpr, correlationClause);}
 
@@ -669,7 +669,7 @@ public class VtEmit : Emit
 	/// The square brackets are always emitted. A null list gives an empty set expression.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtSetExpression SetExpression(Sequence<SqlExpr, SqlComma> expr = null, Comments comments = default(Comments)) { return this.CreateSetExpression(SqlEmit.Instance.Keyword(SqlKeywordKind.SET, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_BRACKET, comments), expr == null ? Sequence<SqlExpr, SqlComma>.Empty : expr, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_BRACKET, comments)); }
+	public VtSetExpression SetExpression(Sequence<SqlExpr, SqlComma> expr = null, Comments comments = default(Comments)) { return this.CreateSetExpression(SqlEmit.Instance.Keyword(SqlKeywordKind.Set, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lbracket, comments), expr == null ? Sequence<SqlExpr, SqlComma>.Empty : expr, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rbracket, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtSetExpression CreateSetExpression(SqlKeyword @set, SqlPunctuator lbracket, Sequence<SqlExpr, SqlComma> expr, SqlPunctuator rbracket){return new VtSetExpression(@set, lbracket, expr, rbracket);}
 
@@ -681,7 +681,7 @@ public class VtEmit : Emit
 	/// directly followed by the value.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorArg CursorArg(SqlExpr value, SqlName name = null, bool? colonAssign = null, Comments comments = default(Comments)) { return this.CreateCursorArg(Option.New(name), (colonAssign.HasValue ? colonAssign.Value : this.cursorArgColonAssignDefaultValue) ? SqlEmit.Instance.Operator(SqlOperatorKind.COLONASSIGN, comments) : Option<SqlOperator>.Empty, value); }
+	public VtCursorArg CursorArg(SqlExpr value, SqlName name = null, bool? colonAssign = null, Comments comments = default(Comments)) { return this.CreateCursorArg(Option.New(name), (colonAssign.HasValue ? colonAssign.Value : this.cursorArgColonAssignDefaultValue) ? SqlEmit.Instance.Operator(SqlOperatorKind.ColonAssign, comments) : Option<SqlOperator>.Empty, value); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorArg CreateCursorArg(Option<SqlName> name, Option<SqlOperator> colonAssign, SqlExpr value){return new VtCursorArg(name, colonAssign, value);}
 
@@ -692,7 +692,7 @@ public class VtEmit : Emit
 	/// The parentheses are always emitted, even when the list is empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtCursorArgList CursorArgList(Sequence<VtCursorArg, SqlComma> argList = null, Comments comments = default(Comments)) { return this.CreateCursorArgList(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), argList == null ? Sequence<VtCursorArg, SqlComma>.Empty : argList, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments)); }
+	public VtCursorArgList CursorArgList(Sequence<VtCursorArg, SqlComma> argList = null, Comments comments = default(Comments)) { return this.CreateCursorArgList(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), argList == null ? Sequence<VtCursorArg, SqlComma>.Empty : argList, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtCursorArgList CreateCursorArgList(SqlPunctuator lpar, Sequence<VtCursorArg, SqlComma> argList, SqlPunctuator rpar){return new VtCursorArgList(lpar, argList, rpar);}
 
@@ -704,7 +704,7 @@ public class VtEmit : Emit
 	/// all.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtForCursorBody ForCursorBody(SqlName cursorName, VtCursorArgList arguments = null, Comments comments = default(Comments)) { return this.CreateForCursorBody(SqlEmit.Instance.Keyword(SqlKeywordKind.CURSOR, comments), cursorName, Option.New(arguments)); }
+	public VtForCursorBody ForCursorBody(SqlName cursorName, VtCursorArgList arguments = null, Comments comments = default(Comments)) { return this.CreateForCursorBody(SqlEmit.Instance.Keyword(SqlKeywordKind.Cursor, comments), cursorName, Option.New(arguments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtForCursorBody CreateForCursorBody(SqlKeyword cursor, SqlName cursorName, Option<VtCursorArgList> arguments){return new VtForCursorBody(cursor, cursorName, arguments);}
 
@@ -716,7 +716,7 @@ public class VtEmit : Emit
 	/// after RANGE, before the left bound.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtForRangeBody ForRangeBody(SqlExpr leftExpr, SqlExpr rightExpr, bool? reverse = null, SqlByExpr byExpr = null, Comments comments = default(Comments)) { return this.CreateForRangeBody(SqlEmit.Instance.Keyword(SqlKeywordKind.RANGE, comments), (reverse.HasValue ? reverse.Value : this.forRangeBodyReverseDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.REVERSE, comments) : Option<SqlKeyword>.Empty, leftExpr, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.DOUBLE_DOT, comments), rightExpr, Option.New(byExpr)); }
+	public VtForRangeBody ForRangeBody(SqlExpr leftExpr, SqlExpr rightExpr, bool? reverse = null, SqlByExpr byExpr = null, Comments comments = default(Comments)) { return this.CreateForRangeBody(SqlEmit.Instance.Keyword(SqlKeywordKind.Range, comments), (reverse.HasValue ? reverse.Value : this.forRangeBodyReverseDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Reverse, comments) : Option<SqlKeyword>.Empty, leftExpr, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.DoubleDot, comments), rightExpr, Option.New(byExpr)); }
 	[ExcludeFromCodeCoverage]
 	internal VtForRangeBody CreateForRangeBody(SqlKeyword range, Option<SqlKeyword> reverse, SqlExpr leftExpr, SqlPunctuator doubleDot, SqlExpr rightExpr, Option<SqlByExpr> byExpr){return new VtForRangeBody(range, reverse, leftExpr, doubleDot, rightExpr, byExpr);}
 
@@ -811,7 +811,7 @@ public class VtEmit : Emit
 	/// NOT defaults to absent and is placed between the left operand and the LIKE operator.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtLikePredicate LikePredicate(SqlExpr leftExpr, VtLikeOperator likeOperator, SqlExpr rightExpr, bool? not = null, SqlEscapeSpecifier escapeSpecifier = null, Comments comments = default(Comments)) { return this.CreateLikePredicate(leftExpr, (not.HasValue ? not.Value : this.likePredicateNotDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.NOT, comments) : Option<SqlKeyword>.Empty, likeOperator, rightExpr, Option.New(escapeSpecifier)); }
+	public VtLikePredicate LikePredicate(SqlExpr leftExpr, VtLikeOperator likeOperator, SqlExpr rightExpr, bool? not = null, SqlEscapeSpecifier escapeSpecifier = null, Comments comments = default(Comments)) { return this.CreateLikePredicate(leftExpr, (not.HasValue ? not.Value : this.likePredicateNotDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Not, comments) : Option<SqlKeyword>.Empty, likeOperator, rightExpr, Option.New(escapeSpecifier)); }
 	[ExcludeFromCodeCoverage]
 	internal VtLikePredicate CreateLikePredicate(SqlExpr leftExpr, Option<SqlKeyword> not, VtLikeOperator likeOperator, SqlExpr rightExpr, Option<SqlEscapeSpecifier> escapeSpecifier){return new VtLikePredicate(leftExpr, not, likeOperator, rightExpr, escapeSpecifier);}
 
@@ -819,7 +819,7 @@ public class VtEmit : Emit
 
     #region DefineBodyClauses
 	[ExcludeFromCodeCoverage]
-	public VtDefineBodyClauses DefineBodyClauses(SqlName name, SqlExpr condition, Comments comments = default(Comments)) { return this.CreateDefineBodyClauses(name, SqlEmit.Instance.Keyword(SqlKeywordKind.AS, comments), condition); }
+	public VtDefineBodyClauses DefineBodyClauses(SqlName name, SqlExpr condition, Comments comments = default(Comments)) { return this.CreateDefineBodyClauses(name, SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments), condition); }
 	[ExcludeFromCodeCoverage]
 	internal VtDefineBodyClauses CreateDefineBodyClauses(SqlName name, SqlKeyword aas, SqlExpr condition){return new VtDefineBodyClauses(name, aas, condition);}
 
@@ -843,7 +843,7 @@ public class VtEmit : Emit
 	/// parameter.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtLimitClause LimitClause(SqlExpr limitValue, SqlOverExpression overExpression, SqlOffsetWithinLimitClause offsetWithin = null, Comments comments = default(Comments)) { return this.CreateLimitClause(SqlEmit.Instance.Keyword(SqlKeywordKind.LIMIT, comments), Option.New(offsetWithin), limitValue, overExpression); }
+	public VtLimitClause LimitClause(SqlExpr limitValue, SqlOverExpression overExpression, SqlOffsetWithinLimitClause offsetWithin = null, Comments comments = default(Comments)) { return this.CreateLimitClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Limit, comments), Option.New(offsetWithin), limitValue, overExpression); }
 	[ExcludeFromCodeCoverage]
 	internal VtLimitClause CreateLimitClause(SqlKeyword limit, Option<SqlOffsetWithinLimitClause> offsetWithin, SqlExpr limitValue, SqlOverExpression overExpression){return new VtLimitClause(limit, offsetWithin, limitValue, overExpression);}
 
@@ -851,7 +851,7 @@ public class VtEmit : Emit
 
     #region MatchClause
 	[ExcludeFromCodeCoverage]
-	public VtMatchClause MatchClause(VtMatchClauseBody matchBody, Comments comments = default(Comments)) { return this.CreateMatchClause(SqlEmit.Instance.Keyword(SqlKeywordKind.MATCH, comments), matchBody); }
+	public VtMatchClause MatchClause(VtMatchClauseBody matchBody, Comments comments = default(Comments)) { return this.CreateMatchClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Match, comments), matchBody); }
 	[ExcludeFromCodeCoverage]
 	internal VtMatchClause CreateMatchClause(SqlKeyword match, VtMatchClauseBody matchBody){return new VtMatchClause(match, matchBody);}
 
@@ -864,7 +864,7 @@ public class VtEmit : Emit
 	/// parts always exist in the tree even when there is nothing in them.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtMatchClauseBody MatchClauseBody(VtPatternClause pattern, VtMatchRule matchRule, SqlWindowPartitionClause partition = null, SqlOrderBy orderBy = null, VtDefineEvent defineEvent = null, Comments comments = default(Comments)) { return this.CreateMatchClauseBody(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), Option.New(partition), orderBy ?? SqlEmit.Instance.OrderBy(), defineEvent ?? this.DefineEvent(), pattern, matchRule, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments)); }
+	public VtMatchClauseBody MatchClauseBody(VtPatternClause pattern, VtMatchRule matchRule, SqlWindowPartitionClause partition = null, SqlOrderBy orderBy = null, VtDefineEvent defineEvent = null, Comments comments = default(Comments)) { return this.CreateMatchClauseBody(SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), Option.New(partition), orderBy ?? SqlEmit.Instance.OrderBy(), defineEvent ?? this.DefineEvent(), pattern, matchRule, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtMatchClauseBody CreateMatchClauseBody(SqlPunctuator lpar, Option<SqlWindowPartitionClause> partition, SqlOrderBy orderBy, VtDefineEvent defineEvent, VtPatternClause pattern, VtMatchRule matchRule, SqlPunctuator rpar){return new VtMatchClauseBody(lpar, partition, orderBy, defineEvent, pattern, matchRule, rpar);}
 
@@ -875,7 +875,7 @@ public class VtEmit : Emit
 	/// ROWS MATCH is followed by the two terminals that the caller supplies.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtMatchRule MatchRule(VtAllFirst allFirst, VtEventEvents events, Comments comments = default(Comments)) { return this.CreateMatchRule(SqlEmit.Instance.Keyword(SqlKeywordKind.ROWS, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.MATCH, comments), allFirst, events); }
+	public VtMatchRule MatchRule(VtAllFirst allFirst, VtEventEvents events, Comments comments = default(Comments)) { return this.CreateMatchRule(SqlEmit.Instance.Keyword(SqlKeywordKind.Rows, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Match, comments), allFirst, events); }
 	[ExcludeFromCodeCoverage]
 	internal VtMatchRule CreateMatchRule(SqlKeyword rows, SqlKeyword match, VtAllFirst allFirst, VtEventEvents events){return new VtMatchRule(rows, match, allFirst, events);}
 
@@ -887,7 +887,7 @@ public class VtEmit : Emit
 	/// parentheses.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtPatternClause PatternClause(SqlName name, VtParenthesizedRegex regex = null, Comments comments = default(Comments)) { return this.CreatePatternClause(this.Keyword(VtKeywordKind.Pattern, comments), name, SqlEmit.Instance.Keyword(SqlKeywordKind.AS, comments), regex ?? this.ParenthesizedRegex()); }
+	public VtPatternClause PatternClause(SqlName name, VtParenthesizedRegex regex = null, Comments comments = default(Comments)) { return this.CreatePatternClause(this.Keyword(VtKeywordKind.Pattern, comments), name, SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments), regex ?? this.ParenthesizedRegex()); }
 	[ExcludeFromCodeCoverage]
 	internal VtPatternClause CreatePatternClause(VtKeyword pattern, SqlName name, SqlKeyword aas, VtParenthesizedRegex regex){return new VtPatternClause(pattern, name, aas, regex);}
 
@@ -898,7 +898,7 @@ public class VtEmit : Emit
 	/// The ORDER BY part is optional. The OVER part is required.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtTimeSeriesClause TimeSeriesClause(SqlName columnName, SqlLiteral timeSpect, SqlOverExpression overClause, SqlOrderBy orderBy = null, Comments comments = default(Comments)) { return this.CreateTimeSeriesClause(this.Keyword(VtKeywordKind.Timeseries, comments), columnName, SqlEmit.Instance.Keyword(SqlKeywordKind.AS, comments), timeSpect, overClause, Option.New(orderBy)); }
+	public VtTimeSeriesClause TimeSeriesClause(SqlName columnName, SqlLiteral timeSpect, SqlOverExpression overClause, SqlOrderBy orderBy = null, Comments comments = default(Comments)) { return this.CreateTimeSeriesClause(this.Keyword(VtKeywordKind.Timeseries, comments), columnName, SqlEmit.Instance.Keyword(SqlKeywordKind.Aas, comments), timeSpect, overClause, Option.New(orderBy)); }
 	[ExcludeFromCodeCoverage]
 	internal VtTimeSeriesClause CreateTimeSeriesClause(VtKeyword timeseries, SqlName columnName, SqlKeyword aas, SqlLiteral timeSpect, SqlOverExpression overClause, Option<SqlOrderBy> orderBy){return new VtTimeSeriesClause(timeseries, columnName, aas, timeSpect, overClause, orderBy);}
 
@@ -922,7 +922,7 @@ public class VtEmit : Emit
 
     #region AllProjections
 	[ExcludeFromCodeCoverage]
-	public VtAllProjections AllProjections(Comments comments = default(Comments)) { return this.CreateAllProjections(SqlEmit.Instance.Keyword(SqlKeywordKind.ALL, comments), this.Keyword(VtKeywordKind.Projections, comments)); }
+	public VtAllProjections AllProjections(Comments comments = default(Comments)) { return this.CreateAllProjections(SqlEmit.Instance.Keyword(SqlKeywordKind.All, comments), this.Keyword(VtKeywordKind.Projections, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtAllProjections CreateAllProjections(SqlKeyword all, VtKeyword projections){return new VtAllProjections(all, projections);}
 
@@ -941,7 +941,7 @@ public class VtEmit : Emit
 	/// A null column list gives ENCODED BY with nothing after it.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtEncodedByClause EncodedByClause(Sequence<SqlName, SqlComma> columnList = null, Comments comments = default(Comments)) { return this.CreateEncodedByClause(this.Keyword(VtKeywordKind.Encoded, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.BY, comments), columnList == null ? Sequence<SqlName, SqlComma>.Empty : columnList); }
+	public VtEncodedByClause EncodedByClause(Sequence<SqlName, SqlComma> columnList = null, Comments comments = default(Comments)) { return this.CreateEncodedByClause(this.Keyword(VtKeywordKind.Encoded, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.By, comments), columnList == null ? Sequence<SqlName, SqlComma>.Empty : columnList); }
 	[ExcludeFromCodeCoverage]
 	internal VtEncodedByClause CreateEncodedByClause(VtKeyword encoded, SqlKeyword by, Sequence<SqlName, SqlComma> columnList){return new VtEncodedByClause(encoded, by, columnList);}
 
@@ -961,7 +961,7 @@ public class VtEmit : Emit
 	/// always emitted.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtEpoch Epoch(Choice<SqlKeyword, SqlSignedNumericLiteral> latestOrNumericLiteral, SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpoch(SqlEmit.Instance.Keyword(SqlKeywordKind.AT, comments), this.Keyword(VtKeywordKind.Epoch, comments), latestOrNumericLiteral, Option.New(query)); }
+	public VtEpoch Epoch(Choice<SqlKeyword, SqlSignedNumericLiteral> latestOrNumericLiteral, SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpoch(SqlEmit.Instance.Keyword(SqlKeywordKind.At, comments), this.Keyword(VtKeywordKind.Epoch, comments), latestOrNumericLiteral, Option.New(query)); }
 	[ExcludeFromCodeCoverage]
 	internal VtEpoch CreateEpoch(SqlKeyword at, VtKeyword epoch, Choice<SqlKeyword, SqlSignedNumericLiteral> latestOrNumericLiteral, Option<SqlStat> query){return new VtEpoch(at, epoch, latestOrNumericLiteral, query);}
 
@@ -972,7 +972,7 @@ public class VtEmit : Emit
 	/// Only AT is emitted here. The optional statement follows it.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtEpochQuery EpochQuery(SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpochQuery(SqlEmit.Instance.Keyword(SqlKeywordKind.AT, comments), Option.New(query)); }
+	public VtEpochQuery EpochQuery(SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpochQuery(SqlEmit.Instance.Keyword(SqlKeywordKind.At, comments), Option.New(query)); }
 	[ExcludeFromCodeCoverage]
 	internal VtEpochQuery CreateEpochQuery(SqlKeyword at, Option<SqlStat> query){return new VtEpochQuery(at, query);}
 
@@ -983,7 +983,7 @@ public class VtEmit : Emit
 	/// AT TIME is followed by the required expression and an optional statement.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtEpochTime EpochTime(SqlExpr expr, SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpochTime(SqlEmit.Instance.Keyword(SqlKeywordKind.AT, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.TIME, comments), expr, Option.New(query)); }
+	public VtEpochTime EpochTime(SqlExpr expr, SqlStat query = null, Comments comments = default(Comments)) { return this.CreateEpochTime(SqlEmit.Instance.Keyword(SqlKeywordKind.At, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Time, comments), expr, Option.New(query)); }
 	[ExcludeFromCodeCoverage]
 	internal VtEpochTime CreateEpochTime(SqlKeyword at, SqlKeyword time, SqlExpr expr, Option<SqlStat> query){return new VtEpochTime(at, time, expr, query);}
 
@@ -991,7 +991,7 @@ public class VtEmit : Emit
 
     #region GroupByClause
 	[ExcludeFromCodeCoverage]
-	public VtGroupByClause GroupByClause(SqlExpr groupExpr, Comments comments = default(Comments)) { return this.CreateGroupByClause(SqlEmit.Instance.Keyword(SqlKeywordKind.GROUP, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.BY, comments), groupExpr); }
+	public VtGroupByClause GroupByClause(SqlExpr groupExpr, Comments comments = default(Comments)) { return this.CreateGroupByClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Group, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.By, comments), groupExpr); }
 	[ExcludeFromCodeCoverage]
 	internal VtGroupByClause CreateGroupByClause(SqlKeyword group, SqlKeyword by, SqlExpr groupExpr){return new VtGroupByClause(group, by, groupExpr);}
 
@@ -1002,7 +1002,7 @@ public class VtEmit : Emit
 	/// GROUPED and its parentheses are always emitted. A null list becomes empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtGroupedClause GroupedClause(Sequence<SqlColumnDefinition, SqlComma> columReferenceList = null, Comments comments = default(Comments)) { return this.CreateGroupedClause(this.Keyword(VtKeywordKind.Grouped, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.LEFT_PAREN, comments), columReferenceList == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columReferenceList, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.RIGHT_PAREN, comments)); }
+	public VtGroupedClause GroupedClause(Sequence<SqlColumnDefinition, SqlComma> columReferenceList = null, Comments comments = default(Comments)) { return this.CreateGroupedClause(this.Keyword(VtKeywordKind.Grouped, comments), SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Lpar, comments), columReferenceList == null ? Sequence<SqlColumnDefinition, SqlComma>.Empty : columReferenceList, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Rpar, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtGroupedClause CreateGroupedClause(VtKeyword grouped, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columReferenceList, SqlPunctuator rpar){return new VtGroupedClause(grouped, lpar, columReferenceList, rpar);}
 
@@ -1013,7 +1013,7 @@ public class VtEmit : Emit
 	/// Emits SEGMENTED BY, the expression, then ALL NODES. Only the offset is optional.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtHashSegmentationClause HashSegmentationClause(SqlExpr expression, SqlResultOffsetClause offset = null, Comments comments = default(Comments)) { return this.CreateHashSegmentationClause(this.Keyword(VtKeywordKind.Segmented, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.BY, comments), expression, SqlEmit.Instance.Keyword(SqlKeywordKind.ALL, comments), this.Keyword(VtKeywordKind.Nodes, comments), Option.New(offset)); }
+	public VtHashSegmentationClause HashSegmentationClause(SqlExpr expression, SqlResultOffsetClause offset = null, Comments comments = default(Comments)) { return this.CreateHashSegmentationClause(this.Keyword(VtKeywordKind.Segmented, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.By, comments), expression, SqlEmit.Instance.Keyword(SqlKeywordKind.All, comments), this.Keyword(VtKeywordKind.Nodes, comments), Option.New(offset)); }
 	[ExcludeFromCodeCoverage]
 	internal VtHashSegmentationClause CreateHashSegmentationClause(VtKeyword segmented, SqlKeyword by, SqlExpr expression, SqlKeyword all, VtKeyword nodes, Option<SqlResultOffsetClause> offset){return new VtHashSegmentationClause(segmented, by, expression, all, nodes, offset);}
 
@@ -1025,7 +1025,7 @@ public class VtEmit : Emit
 	/// that is already built.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtInheritedPrivileges InheritedPrivileges(SqlIncludeExcludeKeyword includeExclude, bool? schema = null, Comments comments = default(Comments)) { return this.CreateInheritedPrivileges(includeExclude, (schema.HasValue ? schema.Value : this.inheritedPrivilegesSchemaDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.SCHEMA, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(SqlKeywordKind.PRIVILEGES, comments)); }
+	public VtInheritedPrivileges InheritedPrivileges(SqlIncludeExcludeKeyword includeExclude, bool? schema = null, Comments comments = default(Comments)) { return this.CreateInheritedPrivileges(includeExclude, (schema.HasValue ? schema.Value : this.inheritedPrivilegesSchemaDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Schema, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(SqlKeywordKind.Privileges, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtInheritedPrivileges CreateInheritedPrivileges(SqlIncludeExcludeKeyword includeExclude, Option<SqlKeyword> schema, SqlKeyword privileges){return new VtInheritedPrivileges(includeExclude, schema, privileges);}
 
@@ -1037,7 +1037,7 @@ public class VtEmit : Emit
 	/// absent, and a null argument list becomes empty.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtIntoClause IntoClause(VtLocalGlobalKeyword localGlobal = null, TempOrTemporaryKeyword? tempTemporary = null, bool? table = null, Sequence<SqlArgumentBase, SqlComma> arguments = null, VtOnCommitScope onCommitScope = null, Comments comments = default(Comments)) { return this.CreateIntoClause(SqlEmit.Instance.Keyword(SqlKeywordKind.INTO, comments), Option.New(localGlobal), tempTemporary.HasValue ? (Option<SqlTempOrTemporaryKeyword>)SqlEmit.Instance.TempOrTemporaryKeyword(tempTemporary.Value, comments) : Option<SqlTempOrTemporaryKeyword>.Empty, (table.HasValue ? table.Value : this.intoClauseTableDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.TABLE, comments) : Option<SqlKeyword>.Empty, arguments == null ? Sequence<SqlArgumentBase, SqlComma>.Empty : arguments, Option.New(onCommitScope)); }
+	public VtIntoClause IntoClause(VtLocalGlobalKeyword localGlobal = null, TempOrTemporaryKeyword? tempTemporary = null, bool? table = null, Sequence<SqlArgumentBase, SqlComma> arguments = null, VtOnCommitScope onCommitScope = null, Comments comments = default(Comments)) { return this.CreateIntoClause(SqlEmit.Instance.Keyword(SqlKeywordKind.Into, comments), Option.New(localGlobal), tempTemporary.HasValue ? (Option<SqlTempOrTemporaryKeyword>)SqlEmit.Instance.TempOrTemporaryKeyword(tempTemporary.Value, comments) : Option<SqlTempOrTemporaryKeyword>.Empty, (table.HasValue ? table.Value : this.intoClauseTableDefaultValue) ? SqlEmit.Instance.Keyword(SqlKeywordKind.Table, comments) : Option<SqlKeyword>.Empty, arguments == null ? Sequence<SqlArgumentBase, SqlComma>.Empty : arguments, Option.New(onCommitScope)); }
 	[ExcludeFromCodeCoverage]
 	internal VtIntoClause CreateIntoClause(SqlKeyword into, Option<VtLocalGlobalKeyword> localGlobal, Option<SqlTempOrTemporaryKeyword> tempTemporary, Option<SqlKeyword> table, Sequence<SqlArgumentBase, SqlComma> arguments, Option<VtOnCommitScope> onCommitScope){return new VtIntoClause(into, localGlobal, tempTemporary, table, arguments, onCommitScope);}
 
@@ -1045,7 +1045,7 @@ public class VtEmit : Emit
 
     #region LimitAll
 	[ExcludeFromCodeCoverage]
-	public VtLimitAll LimitAll(Comments comments = default(Comments)) { return this.CreateLimitAll(SqlEmit.Instance.Keyword(SqlKeywordKind.ALL, comments)); }
+	public VtLimitAll LimitAll(Comments comments = default(Comments)) { return this.CreateLimitAll(SqlEmit.Instance.Keyword(SqlKeywordKind.All, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtLimitAll CreateLimitAll(SqlKeyword all){return new VtLimitAll(all);}
 
@@ -1056,7 +1056,7 @@ public class VtEmit : Emit
 	/// ON COMMIT and ROWS are fixed around the delete or preserve keyword.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtOnCommitScope OnCommitScope(VtDeletePreserveKeyword deletePreserve, Comments comments = default(Comments)) { return this.CreateOnCommitScope(SqlEmit.Instance.Keyword(SqlKeywordKind.ON, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.COMMIT, comments), deletePreserve, SqlEmit.Instance.Keyword(SqlKeywordKind.ROWS, comments)); }
+	public VtOnCommitScope OnCommitScope(VtDeletePreserveKeyword deletePreserve, Comments comments = default(Comments)) { return this.CreateOnCommitScope(SqlEmit.Instance.Keyword(SqlKeywordKind.On, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.Commit, comments), deletePreserve, SqlEmit.Instance.Keyword(SqlKeywordKind.Rows, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtOnCommitScope CreateOnCommitScope(SqlKeyword on, SqlKeyword commit, VtDeletePreserveKeyword deletePreserve, SqlKeyword rows){return new VtOnCommitScope(on, commit, deletePreserve, rows);}
 
@@ -1094,7 +1094,7 @@ public class VtEmit : Emit
 	/// Builds just ALL NODES. SegmentationSpecOption uses it as its default.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtSegmentationSpec SegmentationSpec(Comments comments = default(Comments)) { return this.CreateSegmentationSpec(SqlEmit.Instance.Keyword(SqlKeywordKind.ALL, comments), this.Keyword(VtKeywordKind.Nodes, comments)); }
+	public VtSegmentationSpec SegmentationSpec(Comments comments = default(Comments)) { return this.CreateSegmentationSpec(SqlEmit.Instance.Keyword(SqlKeywordKind.All, comments), this.Keyword(VtKeywordKind.Nodes, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtSegmentationSpec CreateSegmentationSpec(SqlKeyword all, VtKeyword nodes){return new VtSegmentationSpec(all, nodes);}
 
@@ -1113,7 +1113,7 @@ public class VtEmit : Emit
 	/// Every statement built here ends with a semicolon that carries the given comments.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtStat Stat(ISqlStatement stat, Comments comments = default(Comments)) { return this.CreateStat(stat, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.SEMICOLON, comments)); }
+	public VtStat Stat(ISqlStatement stat, Comments comments = default(Comments)) { return this.CreateStat(stat, SqlEmit.Instance.Punctuator(SqlPunctuatorKind.Semicolon, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtStat CreateStat(ISqlStatement stat, SqlPunctuator semicolon){return new VtStat(stat, semicolon);}
 
@@ -1124,7 +1124,7 @@ public class VtEmit : Emit
 	/// UNSEGMENTED is always followed by ALL NODES.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtUnsegmentedClause UnsegmentedClause(Comments comments = default(Comments)) { return this.CreateUnsegmentedClause(this.Keyword(VtKeywordKind.Unsegmented, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.ALL, comments), this.Keyword(VtKeywordKind.Nodes, comments)); }
+	public VtUnsegmentedClause UnsegmentedClause(Comments comments = default(Comments)) { return this.CreateUnsegmentedClause(this.Keyword(VtKeywordKind.Unsegmented, comments), SqlEmit.Instance.Keyword(SqlKeywordKind.All, comments), this.Keyword(VtKeywordKind.Nodes, comments)); }
 	[ExcludeFromCodeCoverage]
 	internal VtUnsegmentedClause CreateUnsegmentedClause(VtKeyword unsegmented, SqlKeyword all, VtKeyword nodes){return new VtUnsegmentedClause(unsegmented, all, nodes);}
 
@@ -1135,7 +1135,7 @@ public class VtEmit : Emit
 	/// The name and value are joined by ":=" from the base SQL operators.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public VtValueArgument ValueArgument(SqlName name, SqlExpr value, Comments comments = default(Comments)) { return this.CreateValueArgument(name, SqlEmit.Instance.Operator(SqlOperatorKind.COLONASSIGN, comments), value); }
+	public VtValueArgument ValueArgument(SqlName name, SqlExpr value, Comments comments = default(Comments)) { return this.CreateValueArgument(name, SqlEmit.Instance.Operator(SqlOperatorKind.ColonAssign, comments), value); }
 	[ExcludeFromCodeCoverage]
 	internal VtValueArgument CreateValueArgument(SqlName name, SqlOperator colonAssign, SqlExpr value){return new VtValueArgument(name, colonAssign, value);}
 

@@ -53,6 +53,12 @@ namespace Miberia.Vt.Sql.Ast
 
 		private static readonly Nil InitToken = VtLanguageServices.InitToken;
 
+		[ExcludeFromCodeCoverage]
+		internal VtAsSubqueryClause(Option<AST.SqlColumnNameList> columnNameList, Option<VtInheritedPrivileges> inheritedPrivileges, Option<AST.SqlCreateTableOnCommit> onCommit, Option<AST.SqlKeyword> aas, Option<VtEpochQuery> epochClause, AST.SqlSubQuery tableSubquery, Option<AST.SqlDataFillingOption> withOrWithoutData, Option<VtEncodedByClause> encodedByClause, Option<VtSegmentationSpec> segmentationSpec) : this(MemberValidation(tableSubquery) ? columnNameList : default, inheritedPrivileges, onCommit, aas, epochClause, tableSubquery, withOrWithoutData, encodedByClause, segmentationSpec, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal VtAsSubqueryClause(Option<AST.SqlColumnNameList> columnNameList, Option<VtInheritedPrivileges> inheritedPrivileges, Option<AST.SqlCreateTableOnCommit> onCommit, Option<AST.SqlKeyword> aas, Option<VtEpochQuery> epochClause, AST.SqlSubQuery tableSubquery, Option<AST.SqlDataFillingOption> withOrWithoutData, Option<VtEncodedByClause> encodedByClause, Option<VtSegmentationSpec> segmentationSpec, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableSubquery) ? columnNameList : default, inheritedPrivileges, onCommit, aas, epochClause, tableSubquery, withOrWithoutData, encodedByClause, segmentationSpec) { }
+
 		protected VtAsSubqueryClause(
 				 Option<AST.SqlColumnNameList> columnNameList
 				, Option<VtInheritedPrivileges> inheritedPrivileges
@@ -199,7 +205,7 @@ namespace Miberia.Vt.Sql.Ast
 				columnNameList.HasValue ? columnNameList.Value : ColumnNameList,
 				inheritedPrivileges.HasValue ? inheritedPrivileges.Value : InheritedPrivileges,
 				onCommit.HasValue ? onCommit.Value : OnCommit,
-				aas.HasValue ? aas.Value ? (Option<AST.SqlKeyword>)(AST.SqlKeyword)AST.Keyword.As : Option.Empty : Aas,
+				aas.HasValue ? aas.Value ? (Option<AST.SqlKeyword>)(AST.SqlKeyword)AST.Keyword.Aas : Option.Empty : Aas,
 				epochClause.HasValue ? epochClause.Value : EpochClause,
 				tableSubquery ?? TableSubquery,
 				withOrWithoutData.HasValue ? withOrWithoutData.Value : WithOrWithoutData,

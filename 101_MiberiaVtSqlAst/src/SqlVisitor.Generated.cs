@@ -8,7 +8,7 @@ namespace Miberia.Vt.Sql.Ast
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
     using System.Collections.Immutable;
@@ -16,487 +16,487 @@ namespace Miberia.Vt.Sql.Ast
     
     public abstract partial class VtDelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
-        [DelegateRequest(TargetType = typeof(VtRefCursorType), Order=46, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 46, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefCursorType(VtRefCursorType node, TContext ctx)
         {
             BeforeChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRefCursorType), Order=46, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 46, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefCursorType(VtRefCursorType node, TContext ctx)
         {
             AfterChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRefCursorType), Order=46, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 46, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefCursorType(VtRefCursorType node, TContext ctx)
         {
             EnterNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRefCursorType), Order=46, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 46, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefCursorType(VtRefCursorType node, TContext ctx)
         {
             ExitNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowType), Order=47, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 47, VisitorRequest.Visit)]
         protected virtual void VisitRowType(VtRowType node, TContext ctx)
         {
             VisitDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowType), Order=47, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 47, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowType(VtRowType node, TContext ctx)
         {
             BeforeChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowType), Order=47, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 47, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowType(VtRowType node, TContext ctx)
         {
             AfterChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowType), Order=47, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 47, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowType(VtRowType node, TContext ctx)
         {
             EnterNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowType), Order=47, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 47, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowType(VtRowType node, TContext ctx)
         {
             ExitNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetType), Order=48, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 48, VisitorRequest.Visit)]
         protected virtual void VisitSetType(VtSetType node, TContext ctx)
         {
             VisitDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetType), Order=48, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 48, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetType(VtSetType node, TContext ctx)
         {
             BeforeChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetType), Order=48, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 48, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetType(VtSetType node, TContext ctx)
         {
             AfterChildrenDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetType), Order=48, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 48, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetType(VtSetType node, TContext ctx)
         {
             EnterNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetType), Order=48, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 48, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetType(VtSetType node, TContext ctx)
         {
             ExitNodeDataType(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSmallDateTime), Order=49, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 49, VisitorRequest.Visit)]
         protected virtual void VisitSmallDateTime(VtSmallDateTime node, TContext ctx)
         {
             VisitDateTime(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSmallDateTime), Order=49, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 49, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSmallDateTime(VtSmallDateTime node, TContext ctx)
         {
             BeforeChildrenDateTime(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSmallDateTime), Order=49, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 49, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSmallDateTime(VtSmallDateTime node, TContext ctx)
         {
             AfterChildrenDateTime(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSmallDateTime), Order=49, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 49, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSmallDateTime(VtSmallDateTime node, TContext ctx)
         {
             EnterNodeDateTime(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSmallDateTime), Order=49, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 49, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSmallDateTime(VtSmallDateTime node, TContext ctx)
         {
             ExitNodeDateTime(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtTimezone), Order=50, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 50, VisitorRequest.Visit)]
         protected virtual void VisitTimezone(VtTimezone node, TContext ctx)
         {
             VisitTimeZoneOption(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtTimezone), Order=50, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 50, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimezone(VtTimezone node, TContext ctx)
         {
             BeforeChildrenTimeZoneOption(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtTimezone), Order=50, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 50, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimezone(VtTimezone node, TContext ctx)
         {
             AfterChildrenTimeZoneOption(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtTimezone), Order=50, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimezone(VtTimezone node, TContext ctx)
         {
             EnterNodeTimeZoneOption(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtTimezone), Order=50, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTimezone(VtTimezone node, TContext ctx)
         {
             ExitNodeTimeZoneOption(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtActivePartitionCountExpr), Order=51, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 51, VisitorRequest.Visit)]
         protected virtual void VisitActivePartitionCountExpr(VtActivePartitionCountExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtActivePartitionCountExpr), Order=51, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 51, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenActivePartitionCountExpr(VtActivePartitionCountExpr node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtActivePartitionCountExpr), Order=51, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 51, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenActivePartitionCountExpr(VtActivePartitionCountExpr node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtActivePartitionCountExpr), Order=51, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 51, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeActivePartitionCountExpr(VtActivePartitionCountExpr node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtActivePartitionCountExpr), Order=51, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 51, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeActivePartitionCountExpr(VtActivePartitionCountExpr node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtExplicitSafeCast), Order=52, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 52, VisitorRequest.Visit)]
         protected virtual void VisitExplicitSafeCast(VtExplicitSafeCast node, TContext ctx)
         {
             VisitCast(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtExplicitSafeCast), Order=52, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 52, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExplicitSafeCast(VtExplicitSafeCast node, TContext ctx)
         {
             BeforeChildrenCast(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtExplicitSafeCast), Order=52, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 52, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExplicitSafeCast(VtExplicitSafeCast node, TContext ctx)
         {
             AfterChildrenCast(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtExplicitSafeCast), Order=52, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 52, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExplicitSafeCast(VtExplicitSafeCast node, TContext ctx)
         {
             EnterNodeCast(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtExplicitSafeCast), Order=52, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 52, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExplicitSafeCast(VtExplicitSafeCast node, TContext ctx)
         {
             ExitNodeCast(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtNullsEqualExpr), Order=53, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 53, VisitorRequest.Visit)]
         protected virtual void VisitNullsEqualExpr(VtNullsEqualExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtNullsEqualExpr), Order=53, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 53, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNullsEqualExpr(VtNullsEqualExpr node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtNullsEqualExpr), Order=53, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 53, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNullsEqualExpr(VtNullsEqualExpr node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtNullsEqualExpr), Order=53, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 53, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullsEqualExpr(VtNullsEqualExpr node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtNullsEqualExpr), Order=53, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 53, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullsEqualExpr(VtNullsEqualExpr node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtParenthesizedRegex), Order=54, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 54, VisitorRequest.Visit)]
         protected virtual void VisitParenthesizedRegex(VtParenthesizedRegex node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtParenthesizedRegex), Order=54, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 54, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParenthesizedRegex(VtParenthesizedRegex node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtParenthesizedRegex), Order=54, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 54, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParenthesizedRegex(VtParenthesizedRegex node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtParenthesizedRegex), Order=54, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 54, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParenthesizedRegex(VtParenthesizedRegex node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtParenthesizedRegex), Order=54, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 54, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParenthesizedRegex(VtParenthesizedRegex node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRegex), Order=55, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 55, VisitorRequest.Visit)]
         protected virtual void VisitRegex(VtRegex node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRegex), Order=55, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRegex(VtRegex node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRegex), Order=55, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 55, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRegex(VtRegex node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRegex), Order=55, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRegex(VtRegex node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRegex), Order=55, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRegex(VtRegex node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowExpression), Order=56, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 56, VisitorRequest.Visit)]
         protected virtual void VisitRowExpression(VtRowExpression node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowExpression), Order=56, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRowExpression(VtRowExpression node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowExpression), Order=56, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 56, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRowExpression(VtRowExpression node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowExpression), Order=56, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRowExpression(VtRowExpression node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtRowExpression), Order=56, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRowExpression(VtRowExpression node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetExpression), Order=57, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 57, VisitorRequest.Visit)]
         protected virtual void VisitSetExpression(VtSetExpression node, TContext ctx)
         {
             VisitExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetExpression), Order=57, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 57, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetExpression(VtSetExpression node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetExpression), Order=57, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 57, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetExpression(VtSetExpression node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetExpression), Order=57, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetExpression(VtSetExpression node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtSetExpression), Order=57, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetExpression(VtSetExpression node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArg), Order=58, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 58, VisitorRequest.Visit)]
         protected virtual void VisitCursorArg(VtCursorArg node, TContext ctx)
         {
             VisitBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArg), Order=58, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorArg(VtCursorArg node, TContext ctx)
         {
             BeforeChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArg), Order=58, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 58, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorArg(VtCursorArg node, TContext ctx)
         {
             AfterChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArg), Order=58, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorArg(VtCursorArg node, TContext ctx)
         {
             EnterNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArg), Order=58, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorArg(VtCursorArg node, TContext ctx)
         {
             ExitNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArgList), Order=59, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 59, VisitorRequest.Visit)]
         protected virtual void VisitCursorArgList(VtCursorArgList node, TContext ctx)
         {
             VisitBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArgList), Order=59, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCursorArgList(VtCursorArgList node, TContext ctx)
         {
             BeforeChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArgList), Order=59, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCursorArgList(VtCursorArgList node, TContext ctx)
         {
             AfterChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArgList), Order=59, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCursorArgList(VtCursorArgList node, TContext ctx)
         {
             EnterNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtCursorArgList), Order=59, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCursorArgList(VtCursorArgList node, TContext ctx)
         {
             ExitNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForCursorBody), Order=60, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 60, VisitorRequest.Visit)]
         protected virtual void VisitForCursorBody(VtForCursorBody node, TContext ctx)
         {
             VisitBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForCursorBody), Order=60, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForCursorBody(VtForCursorBody node, TContext ctx)
         {
             BeforeChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForCursorBody), Order=60, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 60, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForCursorBody(VtForCursorBody node, TContext ctx)
         {
             AfterChildrenBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForCursorBody), Order=60, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForCursorBody(VtForCursorBody node, TContext ctx)
         {
             EnterNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForCursorBody), Order=60, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForCursorBody(VtForCursorBody node, TContext ctx)
         {
             ExitNodeBaseForBody(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForRangeBody), Order=61, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 61, VisitorRequest.Visit)]
         protected virtual void VisitForRangeBody(VtForRangeBody node, TContext ctx)
         {
             VisitForRangeBody((SqlForRangeBody) node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForRangeBody), Order=61, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenForRangeBody(VtForRangeBody node, TContext ctx)
         {
             BeforeChildrenForRangeBody((SqlForRangeBody) node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForRangeBody), Order=61, Request=VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 61, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenForRangeBody(VtForRangeBody node, TContext ctx)
         {
             AfterChildrenForRangeBody((SqlForRangeBody) node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForRangeBody), Order=61, Request=VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForRangeBody(VtForRangeBody node, TContext ctx)
         {
             EnterNodeForRangeBody((SqlForRangeBody) node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtForRangeBody), Order=61, Request=VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForRangeBody(VtForRangeBody node, TContext ctx)
         {
             ExitNodeForRangeBody((SqlForRangeBody) node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtDivisionOperator), Order=62, Request=VisitorRequest.Default)]
+        [DelegateRequest(1, 62, VisitorRequest.Visit)]
         protected virtual void VisitDivisionOperator(VtDivisionOperator node, TContext ctx)
         {
             VisitBinaryOperatorBase(node, ctx);
         }
         
-        [DelegateRequest(TargetType = typeof(VtDivisionOperator), Order=62, Request=VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDivisionOperator(VtDivisionOperator node, TContext ctx)
         {
             BeforeChildrenBinaryOperatorBase(node, ctx);

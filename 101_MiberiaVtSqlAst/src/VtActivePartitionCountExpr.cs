@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.AST.PrimitiveTokenizer;
 
 namespace Miberia.Vt.Sql.Ast
 {
@@ -33,7 +32,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         protected override Miberia.AnsiSql.AST.Precedence Precedence
         {
-            get { return Miberia.AnsiSql.AST.Precedence.Parenthesis; }
+            get { return Miberia.AnsiSql.AST.Precedence.Atomic; }
         }
 
         /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Validation;
-using Zenletia.Common.DiagnosticInfo;
 using System.ComponentModel.Composition;
-using Zenletia.Common.DataStructures;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -167,11 +164,11 @@ public class VtAddTableElement : Miberia.AnsiSql.AST.SqlAddTableElement, IVtAst
       VtAddTableElement copy = VtEmit.Instance.CreateAddTableElement
       (
          Add,
-         column.HasValue?column.Value?((Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.COLUMN)):Option.Empty:Column,
+         column.HasValue?column.Value?((Option<Miberia.AnsiSql.AST.SqlKeyword>)((Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column)):Option.Empty:Column,
          ifNotExists.HasValue?ifNotExists.Value:IfNotExists,
-         lpar.HasValue?lpar.Value?(Option<Miberia.AnsiSql.AST.SqlPunctuator>)((Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.LPAR):Option.Empty:Lpar,
+         lpar.HasValue?lpar.Value?(Option<Miberia.AnsiSql.AST.SqlPunctuator>)((Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar):Option.Empty:Lpar,
          elements!=null?elements:Elements,
-         rpar.HasValue?rpar.Value?(Option<Miberia.AnsiSql.AST.SqlPunctuator>)((Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.RPAR):Option.Empty:Rpar
+         rpar.HasValue?rpar.Value?(Option<Miberia.AnsiSql.AST.SqlPunctuator>)((Miberia.AnsiSql.AST.SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar):Option.Empty:Rpar
       );
       // Records the copy against the source node so trackers can relate the two.
       TrackCopy(copy, trackerTokenSource);

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 namespace Miberia.Vt.Sql.Ast
 {

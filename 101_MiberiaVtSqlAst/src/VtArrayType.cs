@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -142,7 +141,6 @@ public class VtArrayType : SqlDataType
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<VtArrayType, VtArrayType.Builder> factory;
 
     [ExcludeFromCodeCoverage]
@@ -290,7 +288,6 @@ public class VtArrayType : SqlDataType
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723730640440;
     [ExcludeFromCodeCoverage]
     public VtArrayType Copy(VtComplexTypeDefinition? arrayDefinition = null, Option<SqlDataTypeSize>? size = null, ICopyTrackerTokenSource? trackerTokenSource = null)

@@ -7,9 +7,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Comments;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Metrics;
 
 /// <summary>
 /// Optional COLUMN and OPTION keywords followed by parenthesised, comma-separated column
@@ -45,6 +43,12 @@ public class VtAsCopyColumns : VtCompound
     /// <summary>
     /// Does no validation; the serializer's CreateObject builds nodes through here.
     /// </summary>
+    [ExcludeFromCodeCoverage]
+    internal VtAsCopyColumns(Option<SqlKeyword> column, Option<SqlKeyword> option_, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions, SqlPunctuator rpar) : this(MemberValidation(lpar, columnDefinitions, rpar) ? column : default, option_, lpar, columnDefinitions, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal VtAsCopyColumns(Option<SqlKeyword> column, Option<SqlKeyword> option_, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, columnDefinitions, rpar) ? column : default, option_, lpar, columnDefinitions, rpar) { }
+
     [ExcludeFromCodeCoverage]
     protected VtAsCopyColumns(Option<SqlKeyword> column, Option<SqlKeyword> option_, SqlPunctuator lpar, Sequence<SqlColumnDefinition, SqlComma> columnDefinitions, SqlPunctuator rpar, int __filler)
         : base(0)
@@ -148,7 +152,7 @@ public class VtAsCopyColumns : VtCompound
         // For column and option_, null keeps the current keyword, true puts in Keyword.Column or
         // Keyword.Option, and false removes it. For example, Copy(column: false) drops COLUMN and
         // keeps everything else. Lpar and Rpar are always reused.
-        var copy = VtEmit.Instance.CreateAsCopyColumns(column.HasValue ? column.Value ? (SqlKeyword)Keyword.Column : Option.Empty : this.Column, option_.HasValue ? option_.Value ? (SqlKeyword)Keyword.Option : Option.Empty : this.Option_, this.Lpar, columnDefinitions ?? this.ColumnDefinitions, this.Rpar);
+        var copy = VtEmit.Instance.CreateAsCopyColumns(column.HasValue ? column.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : Option.Empty : this.Column, option_.HasValue ? option_.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Option_ : Option.Empty : this.Option_, this.Lpar, columnDefinitions ?? this.ColumnDefinitions, this.Rpar);
         this.TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -350,9 +350,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723730590401L;
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static readonly Zenletia.Common.Nil InitToken = VtLanguageServices.InitToken;
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory Nodefactory;
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public override Zenletia.Common.AST.LanguageServices Services => VtLanguageServices.Instance;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -129,7 +128,6 @@ public class VtCanonicalFloatVarcharType : SqlDataType
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<VtCanonicalFloatVarcharType, VtCanonicalFloatVarcharType.Builder> factory;
 
     [ExcludeFromCodeCoverage]
@@ -203,7 +201,6 @@ public class VtCanonicalFloatVarcharType : SqlDataType
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723730642368;
     [ExcludeFromCodeCoverage]
     public VtCanonicalFloatVarcharType Copy(ICopyTrackerTokenSource? trackerTokenSource = null)

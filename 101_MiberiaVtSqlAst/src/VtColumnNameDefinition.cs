@@ -19,7 +19,7 @@ public class VtColumnNameDefinition : SqlName
     /// </summary>
     public override IEnumerable<string> Names { get
         {
-            yield return Name.HasValue ? Name.Value.GetName(NameFormat.Vt) : string.Empty;
+            yield return Name.HasValue ? Name.Value.GetName(NameFormat.Simple) : string.Empty;
         }
     }
     /// <summary>
@@ -28,9 +28,9 @@ public class VtColumnNameDefinition : SqlName
     /// </summary>
     public override string GetName(NameFormat format)
     {
-        if ((format & NameFormat.Vt) == 0 || !Name.HasValue)
+        if ((format & NameFormat.Simple) == 0 || !Name.HasValue)
             return string.Empty;
-        return Name.Value.GetName(NameFormat.Vt);
+        return Name.Value.GetName(NameFormat.Simple);
     }
 
     [ExcludeFromCodeCoverage]
@@ -39,6 +39,11 @@ public class VtColumnNameDefinition : SqlName
         if(memberName != null)
             throw new System.ArgumentNullException(memberName, "VtColumnNameDefinition must not contain null members.");        return true;
     }    [ExcludeFromCodeCoverage]
+    internal VtColumnNameDefinition(Option<SqlName> name, Option<VtEncodingClause> encodingClause, Option<VtAccessrankClause> accessrankClause, Option<VtGroupedClause> groupedClause) : this(MemberValidation() ? name : default, encodingClause, accessrankClause, groupedClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal VtColumnNameDefinition(Option<SqlName> name, Option<VtEncodingClause> encodingClause, Option<VtAccessrankClause> accessrankClause, Option<VtGroupedClause> groupedClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? name : default, encodingClause, accessrankClause, groupedClause) { }
+
     protected VtColumnNameDefinition(Option<SqlName> name, Option<VtEncodingClause> encodingClause, Option<VtAccessrankClause> accessrankClause, Option<VtGroupedClause> groupedClause, int __filler) : base(0) {
         // Reading InitToken forces the static constructor to run, so VtLanguageServices is
         // initialised before any instance exists.

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 #pragma warning disable 109
 
 namespace Miberia.Vt.Sql.Ast

@@ -151,7 +151,6 @@ namespace Miberia.Vt.Sql.Ast
 				return new VtAsCopyFrom(text);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static Factory<VtAsCopyFrom, Builder> factory = null;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -191,7 +190,6 @@ namespace Miberia.Vt.Sql.Ast
 				return new VtAsCopyFrom((SqlKeyword)ctx.Read(), (SqlKeyword)ctx.Read(), Option<VtAsCopyColumns>.Read(ctx), (SqlKeyword)ctx.Read(), Sequence<VtAsCopyFromSource,SqlComma>.Read(ctx), 0);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723730597776;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -421,7 +419,6 @@ namespace Miberia.Vt.Sql.Ast
 				return new VtAsCopyFromSource(text);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private static Factory<VtAsCopyFromSource, Builder> factory = null;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -448,7 +445,6 @@ namespace Miberia.Vt.Sql.Ast
 				return new VtAsCopyFromSource((SqlExpr)ctx.Read(), Option<VtFromSourceOn>.Read(ctx), 0);
 			}
 		}
-		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723730599854;
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -158,6 +158,18 @@ namespace Miberia.Vt.Sql.Ast
             /// written data unreadable as this type.
             /// </summary>
             public override long Key { get { return uniqueKey; } }
+
+            protected override void WriteChildren(VtCreateExternalTableStart node, SerializerContext ctx)
+            {
+                // Written in the order CreateObject reads them back.
+                ctx.Write(node.Create);
+                node.Managed.Serialize(ctx);
+                node.OrReplace.Serialize(ctx);
+                ctx.Write(node.External);
+                node.TableScope.Serialize(ctx);
+                ctx.Write(node.Table);
+                node.IfNotExists.Serialize(ctx);
+            }
             /// <summary>
             /// Reads the members in the same order as the slots, Create, Managed, OrReplace,
             /// External, TableScope, Table, IfNotExists, so changing either order breaks stored
@@ -173,6 +185,26 @@ namespace Miberia.Vt.Sql.Ast
         public new class Builder : CompoundBuilder<VtCreateExternalTableStart>
         {
             public override int TypeId => VtConstants.CreateExternalTableStart;
+
+            public Builder(VtCreateExternalTableStart origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    managed = origin.Managed.HasValue;
+                    if (origin.OrReplace.HasValue)
+                    {
+                        orReplace.Value = origin.OrReplace.Value;
+                    }
+                    if (origin.TableScope.HasValue)
+                    {
+                        tableScope.Value = origin.TableScope.Value;
+                    }
+                    if (origin.IfNotExists.HasValue)
+                    {
+                        ifNotExists.Value = origin.IfNotExists.Value;
+                    }
+                }
+            }
             /// <summary>
             /// A null value means MANAGED is left unspecified; in a copy it keeps the original
             /// node's setting.

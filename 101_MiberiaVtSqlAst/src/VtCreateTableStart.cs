@@ -6,7 +6,7 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 using AnsiIfNotExists = Miberia.AnsiSql.AST.SqlIfNotExists;
 using AnsiOrReplace = Miberia.AnsiSql.AST.SqlOrReplace;
@@ -205,6 +205,17 @@ namespace Miberia.Vt.Sql.Ast
 		{
 			public override long Key => uniqueKey;
 
+			protected override void WriteChildren(VtCreateTableStart node, SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.Create);
+				node.OrReplace.Serialize(ctx);
+				node.TableScope.Serialize(ctx);
+				node.FlexibleKeyword.Serialize(ctx);
+				ctx.Write(node.Table);
+				node.IfNotExists.Serialize(ctx);
+			}
+
 			/// <summary>
 			/// Members are read in slot order, using the constructor that skips null validation.
 			/// </summary>
@@ -218,6 +229,29 @@ namespace Miberia.Vt.Sql.Ast
 		public new partial class Builder : CompoundBuilder<VtCreateTableStart> 
 		{ 
 			public override int TypeId => VtConstants.CreateTableStart; 
+
+			public Builder(VtCreateTableStart origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.OrReplace.HasValue)
+					{
+						orReplace.Value = origin.OrReplace.Value;
+					}
+					if (origin.TableScope.HasValue)
+					{
+						tableScope.Value = origin.TableScope.Value;
+					}
+					if (origin.FlexibleKeyword.HasValue)
+					{
+						flexibleKeyword = origin.FlexibleKeyword.Value;
+					}
+					if (origin.IfNotExists.HasValue)
+					{
+						ifNotExists.Value = origin.IfNotExists.Value;
+					}
+				}
+			}
  
 
 			#region OrReplace

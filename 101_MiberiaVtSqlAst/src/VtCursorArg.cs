@@ -71,6 +71,11 @@ namespace Miberia.Vt.Sql.Ast
 		// Factory Constructor
 		// Do not call this constructor.
 		// Use the factory to instantiate this class.
+		internal VtCursorArg([SuppressMessage("Microsoft.Usage", "CA1801")] Option<SqlName> name, [SuppressMessage("Microsoft.Usage", "CA1801")] Option<SqlOperator> colonAssign, SqlExpr value) : this(MemberValidation(value) ? name : default, colonAssign, value, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal VtCursorArg([SuppressMessage("Microsoft.Usage", "CA1801")] Option<SqlName> name, [SuppressMessage("Microsoft.Usage", "CA1801")] Option<SqlOperator> colonAssign, SqlExpr value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? name : default, colonAssign, value) { }
+
 		[SuppressMessage("Microsoft.Maintainability", "CA1502")]
 		protected VtCursorArg(
 			[SuppressMessage("Microsoft.Usage", "CA1801")] Option<SqlName> name,
@@ -207,7 +212,7 @@ namespace Miberia.Vt.Sql.Ast
 			// For colonAssign, null keeps the current operator, true puts in Operator.ColonAssign,
 			// and false clears it to empty. The Name argument works the same way, since a null
 			// Option keeps the existing Name.
-			var copy = VtEmit.Instance.CreateCursorArg(name ?? Name, colonAssign != null ? colonAssign.Value ? (Option<SqlOperator>)(Operator.ColonAssign) : Option.Empty : ColonAssign, value ?? Value);
+			var copy = VtEmit.Instance.CreateCursorArg(name ?? Name, colonAssign != null ? colonAssign.Value ? (Option<SqlOperator>)(Miberia.AnsiSql.AST.Operator.ColonAssign) : Option.Empty : ColonAssign, value ?? Value);
 			// Links the copy to this node so tracker tokens can relate the two.
 			TrackCopy(copy, trackerTokenSource);
 			return copy;

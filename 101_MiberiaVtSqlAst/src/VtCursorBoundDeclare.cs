@@ -24,6 +24,12 @@ namespace Miberia.Vt.Sql.Ast
         static NodeFactory factory;
         const long uniqueKey = 639276723730626960L;
 
+        [ExcludeFromCodeCoverage]
+        internal VtCursorBoundDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlParameterList> arguments, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause) : this(declare, cursorName, cursorProperties, arguments, @for, setQueryOrName, updatabilityClause, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal VtCursorBoundDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlParameterList> arguments, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause, ref LocationInfo locationInfo) : this(ref locationInfo, declare, cursorName, cursorProperties, arguments, @for, setQueryOrName, updatabilityClause) { }
+
         [ExcludeFromCodeCoverage()]
         protected VtCursorBoundDeclare(Option<SqlKeyword> declare, SqlName cursorName, Option<SqlCursorProperties> cursorProperties, Option<SqlParameterList> arguments, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause, int __filler) : base(declare, cursorName, cursorProperties, @for, setQueryOrName, updatabilityClause, 0)
         {
@@ -456,7 +462,7 @@ namespace Miberia.Vt.Sql.Ast
             // it. For example, declare = false with For left null gives a node with no DECLARE but
             // the same FOR as this node. A null Option argument keeps the current part; a given
             // empty Option removes it.
-            var __result = (VtCursorBoundDeclare)VtEmit.Instance.CreateCursorBoundDeclare(declare != null ? declare == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Declare : Option.Empty : this.Declare, cursorName ?? this.CursorName, cursorProperties ?? this.CursorProperties, arguments ?? this.Arguments, @for != null ? @for == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.For : Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
+            var __result = (VtCursorBoundDeclare)VtEmit.Instance.CreateCursorBoundDeclare(declare != null ? declare == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Declare : Option.Empty : this.Declare, cursorName ?? this.CursorName, cursorProperties ?? this.CursorProperties, arguments ?? this.Arguments, @for != null ? @for == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.For : Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
             // The copy is recorded against this node, so trackers can link the new node back to
             // its source.
             this.TrackCopy(__result, trackerTokenSource);

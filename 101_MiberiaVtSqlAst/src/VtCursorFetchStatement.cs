@@ -334,7 +334,7 @@ public class VtCursorFetchStatement : SqlStat, ISqlTopLevelStatement
             try
             {
                 return VtEmit.Instance.CursorFetchStatement(
-                    cName: cursorName.GetValue(),
+                    cursorName: cursorName.GetValue(),
                     variables: variables.Builder?.Build() ?? variables.Value, comments: Comments
                 );
             }

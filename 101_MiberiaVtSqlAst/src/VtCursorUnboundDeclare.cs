@@ -56,6 +56,12 @@ public class VtCursorUnboundDeclare : SqlCursorDeclare
     /// The trailing int only separates this overload from the others; callers pass 0.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal VtCursorUnboundDeclare(Option<SqlKeyword> declare, SqlName cursorName, SqlDataType type, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause) : this(declare, cursorName, type, cursorProperties, @for, setQueryOrName, updatabilityClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal VtCursorUnboundDeclare(Option<SqlKeyword> declare, SqlName cursorName, SqlDataType type, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause, ref LocationInfo locationInfo) : this(ref locationInfo, declare, cursorName, type, cursorProperties, @for, setQueryOrName, updatabilityClause) { }
+
+    [ExcludeFromCodeCoverage]
     protected VtCursorUnboundDeclare(Option<SqlKeyword> declare, SqlName cursorName, SqlDataType type, Option<SqlCursorProperties> cursorProperties, Option<SqlKeyword> @for, Option<SqlCursorSetQueryOrName> setQueryOrName, Option<SqlUpdatabilityClause> updatabilityClause, int __filler)
         : base(declare, cursorName, cursorProperties, @for, setQueryOrName, updatabilityClause, 0)
     {
@@ -168,7 +174,7 @@ public class VtCursorUnboundDeclare : SqlCursorDeclare
         // Keyword flags are three-state: true inserts the keyword, false removes it, null keeps
         // this node's current token. Other arguments replace a member only when non-null, so an
         // optional child is cleared by passing an empty option, not null.
-        var node = VtEmit.Instance.CreateCursorUnboundDeclare(declare == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DECLARE : declare == false ? Option.Empty : this.Declare, cursorName ?? this.CursorName, type ?? this.Type, cursorProperties ?? this.CursorProperties, @for == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.FOR : @for == false ? Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
+        var node = VtEmit.Instance.CreateCursorUnboundDeclare(declare == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Declare : declare == false ? Option.Empty : this.Declare, cursorName ?? this.CursorName, type ?? this.Type, cursorProperties ?? this.CursorProperties, @for == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.For : @for == false ? Option.Empty : this.For, setQueryOrName ?? this.SetQueryOrName, updatabilityClause ?? this.UpdatabilityClause);
         // Records the new node as a copy of this one, so a tracker can link the two.
         this.TrackCopy(node, trackerTokenSource);
         return node;

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -7,14 +7,14 @@ namespace Miberia.Vt.Sql.Ast
     [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 120)]
     public abstract partial class VtDelegateProvider<TContext>
-        : SqlDelegateProvider<TContext>
+        : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Every hook for one node type carries the same second number in its DelegateRequest, and
         /// only the VisitorRequest value tells them apart. A new node type needs a number not
         /// already used in this class.
         /// </summary>
-        [DelegateRequest(1, 62, VisitorRequest.After)]
+        [DelegateRequest(1, 62, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDivisionOperator(VtDivisionOperator node, TContext ctx)
         {
             // Division is a binary operator, so its hooks forward to the binary-operator hooks. An
@@ -22,12 +22,12 @@ namespace Miberia.Vt.Sql.Ast
             // stop it.
             AfterChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 62, VisitorRequest.Enter)]
+        [DelegateRequest(1, 62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDivisionOperator(VtDivisionOperator node, TContext ctx)
         {
             EnterNodeBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 62, VisitorRequest.Exit)]
+        [DelegateRequest(1, 62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDivisionOperator(VtDivisionOperator node, TContext ctx)
         {
             ExitNodeBinaryOperatorBase(node, ctx);
@@ -44,22 +44,22 @@ namespace Miberia.Vt.Sql.Ast
             // not see these nodes.
             VisitBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 63, VisitorRequest.Before)]
+        [DelegateRequest(1, 63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEqualVariantOperator(VtEqualVariantOperator node, TContext ctx)
         {
             BeforeChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 63, VisitorRequest.After)]
+        [DelegateRequest(1, 63, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEqualVariantOperator(VtEqualVariantOperator node, TContext ctx)
         {
             AfterChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 63, VisitorRequest.Enter)]
+        [DelegateRequest(1, 63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEqualVariantOperator(VtEqualVariantOperator node, TContext ctx)
         {
             EnterNodeBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 63, VisitorRequest.Exit)]
+        [DelegateRequest(1, 63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEqualVariantOperator(VtEqualVariantOperator node, TContext ctx)
         {
             ExitNodeBinaryOperatorBase(node, ctx);
@@ -73,22 +73,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 64, VisitorRequest.Before)]
+        [DelegateRequest(1, 64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExclusiveOrOperator(VtExclusiveOrOperator node, TContext ctx)
         {
             BeforeChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 64, VisitorRequest.After)]
+        [DelegateRequest(1, 64, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExclusiveOrOperator(VtExclusiveOrOperator node, TContext ctx)
         {
             AfterChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 64, VisitorRequest.Enter)]
+        [DelegateRequest(1, 64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExclusiveOrOperator(VtExclusiveOrOperator node, TContext ctx)
         {
             EnterNodeBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 64, VisitorRequest.Exit)]
+        [DelegateRequest(1, 64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExclusiveOrOperator(VtExclusiveOrOperator node, TContext ctx)
         {
             ExitNodeBinaryOperatorBase(node, ctx);
@@ -103,22 +103,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 65, VisitorRequest.Before)]
+        [DelegateRequest(1, 65, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExponentiationOperator(VtExponentiationOperator node, TContext ctx)
         {
             BeforeChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 65, VisitorRequest.After)]
+        [DelegateRequest(1, 65, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExponentiationOperator(VtExponentiationOperator node, TContext ctx)
         {
             AfterChildrenBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 65, VisitorRequest.Enter)]
+        [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExponentiationOperator(VtExponentiationOperator node, TContext ctx)
         {
             EnterNodeBinaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 65, VisitorRequest.Exit)]
+        [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExponentiationOperator(VtExponentiationOperator node, TContext ctx)
         {
             ExitNodeBinaryOperatorBase(node, ctx);
@@ -132,22 +132,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 66, VisitorRequest.Before)]
+        [DelegateRequest(1, 66, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAbsoluteOperator(VtAbsoluteOperator node, TContext ctx)
         {
             BeforeChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 66, VisitorRequest.After)]
+        [DelegateRequest(1, 66, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAbsoluteOperator(VtAbsoluteOperator node, TContext ctx)
         {
             AfterChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 66, VisitorRequest.Enter)]
+        [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAbsoluteOperator(VtAbsoluteOperator node, TContext ctx)
         {
             EnterNodeUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 66, VisitorRequest.Exit)]
+        [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAbsoluteOperator(VtAbsoluteOperator node, TContext ctx)
         {
             ExitNodeUnaryOperatorBase(node, ctx);
@@ -157,22 +157,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 67, VisitorRequest.Before)]
+        [DelegateRequest(1, 67, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCubeRootOperator(VtCubeRootOperator node, TContext ctx)
         {
             BeforeChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 67, VisitorRequest.After)]
+        [DelegateRequest(1, 67, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCubeRootOperator(VtCubeRootOperator node, TContext ctx)
         {
             AfterChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 67, VisitorRequest.Enter)]
+        [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCubeRootOperator(VtCubeRootOperator node, TContext ctx)
         {
             EnterNodeUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 67, VisitorRequest.Exit)]
+        [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCubeRootOperator(VtCubeRootOperator node, TContext ctx)
         {
             ExitNodeUnaryOperatorBase(node, ctx);
@@ -190,22 +190,22 @@ namespace Miberia.Vt.Sql.Ast
             // type's hooks above.
             VisitExpr(node, ctx);
         }
-        [DelegateRequest(1, 68, VisitorRequest.Before)]
+        [DelegateRequest(1, 68, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFactorialOperator(VtFactorialOperator node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
-        [DelegateRequest(1, 68, VisitorRequest.After)]
+        [DelegateRequest(1, 68, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFactorialOperator(VtFactorialOperator node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
-        [DelegateRequest(1, 68, VisitorRequest.Enter)]
+        [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFactorialOperator(VtFactorialOperator node, TContext ctx)
         {
             EnterNodeExpr(node, ctx);
         }
-        [DelegateRequest(1, 68, VisitorRequest.Exit)]
+        [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFactorialOperator(VtFactorialOperator node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
@@ -219,22 +219,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 69, VisitorRequest.Before)]
+        [DelegateRequest(1, 69, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFactorialPrefixOperator(VtFactorialPrefixOperator node, TContext ctx)
         {
             BeforeChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 69, VisitorRequest.After)]
+        [DelegateRequest(1, 69, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFactorialPrefixOperator(VtFactorialPrefixOperator node, TContext ctx)
         {
             AfterChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 69, VisitorRequest.Enter)]
+        [DelegateRequest(1, 69, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFactorialPrefixOperator(VtFactorialPrefixOperator node, TContext ctx)
         {
             EnterNodeUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 69, VisitorRequest.Exit)]
+        [DelegateRequest(1, 69, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFactorialPrefixOperator(VtFactorialPrefixOperator node, TContext ctx)
         {
             ExitNodeUnaryOperatorBase(node, ctx);
@@ -244,22 +244,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 70, VisitorRequest.Before)]
+        [DelegateRequest(1, 70, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSquareRootOperator(VtSquareRootOperator node, TContext ctx)
         {
             BeforeChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 70, VisitorRequest.After)]
+        [DelegateRequest(1, 70, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSquareRootOperator(VtSquareRootOperator node, TContext ctx)
         {
             AfterChildrenUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 70, VisitorRequest.Enter)]
+        [DelegateRequest(1, 70, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSquareRootOperator(VtSquareRootOperator node, TContext ctx)
         {
             EnterNodeUnaryOperatorBase(node, ctx);
         }
-        [DelegateRequest(1, 70, VisitorRequest.Exit)]
+        [DelegateRequest(1, 70, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSquareRootOperator(VtSquareRootOperator node, TContext ctx)
         {
             ExitNodeUnaryOperatorBase(node, ctx);
@@ -273,22 +273,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitPredicate(node, ctx);
         }
-        [DelegateRequest(1, 71, VisitorRequest.Before)]
+        [DelegateRequest(1, 71, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLikePredicate(VtLikePredicate node, TContext ctx)
         {
             BeforeChildrenPredicate(node, ctx);
         }
-        [DelegateRequest(1, 71, VisitorRequest.After)]
+        [DelegateRequest(1, 71, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLikePredicate(VtLikePredicate node, TContext ctx)
         {
             AfterChildrenPredicate(node, ctx);
         }
-        [DelegateRequest(1, 71, VisitorRequest.Enter)]
+        [DelegateRequest(1, 71, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLikePredicate(VtLikePredicate node, TContext ctx)
         {
             EnterNodePredicate(node, ctx);
         }
-        [DelegateRequest(1, 71, VisitorRequest.Exit)]
+        [DelegateRequest(1, 71, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLikePredicate(VtLikePredicate node, TContext ctx)
         {
             ExitNodePredicate(node, ctx);
@@ -303,22 +303,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(1, 72, VisitorRequest.Before)]
+        [DelegateRequest(1, 72, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineBodyClauses(VtDefineBodyClauses node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 72, VisitorRequest.After)]
+        [DelegateRequest(1, 72, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDefineBodyClauses(VtDefineBodyClauses node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 72, VisitorRequest.Enter)]
+        [DelegateRequest(1, 72, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDefineBodyClauses(VtDefineBodyClauses node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1, 72, VisitorRequest.Exit)]
+        [DelegateRequest(1, 72, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineBodyClauses(VtDefineBodyClauses node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -328,22 +328,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(1, 73, VisitorRequest.Before)]
+        [DelegateRequest(1, 73, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDefineEvent(VtDefineEvent node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 73, VisitorRequest.After)]
+        [DelegateRequest(1, 73, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDefineEvent(VtDefineEvent node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 73, VisitorRequest.Enter)]
+        [DelegateRequest(1, 73, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDefineEvent(VtDefineEvent node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1, 73, VisitorRequest.Exit)]
+        [DelegateRequest(1, 73, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDefineEvent(VtDefineEvent node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -360,28 +360,28 @@ namespace Miberia.Vt.Sql.Ast
             // SqlLimitClause overload, which this node can be passed to.
             VisitLimitClause((SqlLimitClause)node, ctx);
         }
-        [DelegateRequest(1, 74, VisitorRequest.Before)]
+        [DelegateRequest(1, 74, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLimitClause(VtLimitClause node, TContext ctx)
         {
             // The cast selects the SqlLimitClause overload; without it this method would call
             // itself.
             BeforeChildrenLimitClause((SqlLimitClause)node, ctx);
         }
-        [DelegateRequest(1, 74, VisitorRequest.After)]
+        [DelegateRequest(1, 74, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLimitClause(VtLimitClause node, TContext ctx)
         {
             // The cast selects the SqlLimitClause overload; without it this method would call
             // itself.
             AfterChildrenLimitClause((SqlLimitClause)node, ctx);
         }
-        [DelegateRequest(1, 74, VisitorRequest.Enter)]
+        [DelegateRequest(1, 74, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLimitClause(VtLimitClause node, TContext ctx)
         {
             // The cast selects the SqlLimitClause overload; without it this method would call
             // itself.
             EnterNodeLimitClause((SqlLimitClause)node, ctx);
         }
-        [DelegateRequest(1, 74, VisitorRequest.Exit)]
+        [DelegateRequest(1, 74, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLimitClause(VtLimitClause node, TContext ctx)
         {
             // The cast selects the SqlLimitClause overload; without it this method would call
@@ -397,22 +397,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 75, VisitorRequest.Before)]
+        [DelegateRequest(1, 75, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMatchClause(VtMatchClause node, TContext ctx)
         {
             BeforeChildrenSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 75, VisitorRequest.After)]
+        [DelegateRequest(1, 75, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMatchClause(VtMatchClause node, TContext ctx)
         {
             AfterChildrenSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 75, VisitorRequest.Enter)]
+        [DelegateRequest(1, 75, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMatchClause(VtMatchClause node, TContext ctx)
         {
             EnterNodeSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 75, VisitorRequest.Exit)]
+        [DelegateRequest(1, 75, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMatchClause(VtMatchClause node, TContext ctx)
         {
             ExitNodeSelectBodyClause(node, ctx);
@@ -422,22 +422,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(1, 76, VisitorRequest.Before)]
+        [DelegateRequest(1, 76, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMatchClauseBody(VtMatchClauseBody node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 76, VisitorRequest.After)]
+        [DelegateRequest(1, 76, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMatchClauseBody(VtMatchClauseBody node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 76, VisitorRequest.Enter)]
+        [DelegateRequest(1, 76, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMatchClauseBody(VtMatchClauseBody node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1, 76, VisitorRequest.Exit)]
+        [DelegateRequest(1, 76, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMatchClauseBody(VtMatchClauseBody node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -447,22 +447,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(1, 77, VisitorRequest.Before)]
+        [DelegateRequest(1, 77, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMatchRule(VtMatchRule node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 77, VisitorRequest.After)]
+        [DelegateRequest(1, 77, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMatchRule(VtMatchRule node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 77, VisitorRequest.Enter)]
+        [DelegateRequest(1, 77, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMatchRule(VtMatchRule node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1, 77, VisitorRequest.Exit)]
+        [DelegateRequest(1, 77, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMatchRule(VtMatchRule node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -472,22 +472,22 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(1, 78, VisitorRequest.Before)]
+        [DelegateRequest(1, 78, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPatternClause(VtPatternClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 78, VisitorRequest.After)]
+        [DelegateRequest(1, 78, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPatternClause(VtPatternClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(1, 78, VisitorRequest.Enter)]
+        [DelegateRequest(1, 78, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePatternClause(VtPatternClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(1, 78, VisitorRequest.Exit)]
+        [DelegateRequest(1, 78, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePatternClause(VtPatternClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -501,17 +501,17 @@ namespace Miberia.Vt.Sql.Ast
         {
             VisitSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 79, VisitorRequest.Before)]
+        [DelegateRequest(1, 79, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimeSeriesClause(VtTimeSeriesClause node, TContext ctx)
         {
             BeforeChildrenSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 79, VisitorRequest.After)]
+        [DelegateRequest(1, 79, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTimeSeriesClause(VtTimeSeriesClause node, TContext ctx)
         {
             AfterChildrenSelectBodyClause(node, ctx);
         }
-        [DelegateRequest(1, 79, VisitorRequest.Enter)]
+        [DelegateRequest(1, 79, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTimeSeriesClause(VtTimeSeriesClause node, TContext ctx)
         {
             EnterNodeSelectBodyClause(node, ctx);

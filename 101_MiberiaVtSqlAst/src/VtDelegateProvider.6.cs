@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Vt.Sql.Ast
 {
-   [ExcludeFromCodeCoverage]
    [DelegateProviderBase.DelegateProviderRoot(1, 120)]
    public abstract partial class VtDelegateProvider<TContext>: SqlDelegateProvider<TContext>
    {

@@ -346,21 +346,21 @@ public abstract partial class VtDelegateProvider<TContext> : SqlDelegateProvider
         /// Keep the cast on all five forwards. If only some keep it, one node kind could reach
         /// members declared on two different classes depending on the event.
         /// </summary>
-        protected override void Visit(VtCreateProcedureStart node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).VisitCreateProcedureStart (node, ctx);
+        protected override void Visit(VtCreateProcedureStart node, TContext ctx) => owner.VisitCreateProcedureStart((SqlCreateProcedureStart)node, ctx);
 
-        protected override void BeforeChildren(VtCreateProcedureStart node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).BeforeChildrenCreateProcedureStart(node, ctx);
+        protected override void BeforeChildren(VtCreateProcedureStart node, TContext ctx) => owner.BeforeChildrenCreateProcedureStart((SqlCreateProcedureStart)node, ctx);
 
-        protected override void AfterChildren(VtCreateProcedureStart node, TContext ctx) => ((SqlDelegateProvider<TContext>)owner).AfterChildrenCreateProcedureStart(node, ctx);
+        protected override void AfterChildren(VtCreateProcedureStart node, TContext ctx) => owner.AfterChildrenCreateProcedureStart((SqlCreateProcedureStart)node, ctx);
 
         /// <summary>
         /// Enter and exit go through the same cast as visit, so all five events for a
         /// create-procedure-start node bind to the same declaring class.
         /// </summary>
         protected override void EnterNode(VtCreateProcedureStart node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).EnterNodeCreateProcedureStart(node, ctx);
+            owner.EnterNodeCreateProcedureStart((SqlCreateProcedureStart)node, ctx);
 
         protected override void ExitNode(VtCreateProcedureStart node, TContext ctx) =>
-            ((SqlDelegateProvider<TContext>)owner).ExitNodeCreateProcedureStart(node, ctx);
+            owner.ExitNodeCreateProcedureStart((SqlCreateProcedureStart)node, ctx);
     }
 
     /// <summary>

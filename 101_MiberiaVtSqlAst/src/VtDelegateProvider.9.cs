@@ -196,16 +196,16 @@ namespace Miberia.Vt.Sql.Ast
                 this.owner = owner; 
             } 
             protected override void Visit(VtForRangeBody node, TContext ctx) 
-            { ((SqlDelegateProvider<TContext>)owner).VisitForRangeBody((SqlForRangeBody)node, ctx); }
+            { owner.VisitForRangeBody((SqlForRangeBody)node, ctx); }
             /// <summary>
             /// All five ForRangeBody events go through the same cast, so every phase of the walk
             /// reaches the ANSI handlers. Routing only some of them to dialect handlers would split
             /// one node's events between two handler families.
             /// </summary>
-            protected override void BeforeChildren(VtForRangeBody node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenForRangeBody((SqlForRangeBody)node, ctx); }
-            protected override void AfterChildren(VtForRangeBody node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenForRangeBody((SqlForRangeBody)node, ctx); }
-            protected override void EnterNode(VtForRangeBody node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeForRangeBody((SqlForRangeBody)node, ctx); }
-            protected override void ExitNode(VtForRangeBody node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeForRangeBody((SqlForRangeBody)node, ctx); }
+            protected override void BeforeChildren(VtForRangeBody node, TContext ctx) { owner.BeforeChildrenForRangeBody((SqlForRangeBody)node, ctx); }
+            protected override void AfterChildren(VtForRangeBody node, TContext ctx) { owner.AfterChildrenForRangeBody((SqlForRangeBody)node, ctx); }
+            protected override void EnterNode(VtForRangeBody node, TContext ctx) { owner.EnterNodeForRangeBody((SqlForRangeBody)node, ctx); }
+            protected override void ExitNode(VtForRangeBody node, TContext ctx) { owner.ExitNodeForRangeBody((SqlForRangeBody)node, ctx); }
         }
         
         /// <summary>
@@ -440,16 +440,16 @@ namespace Miberia.Vt.Sql.Ast
                 this.owner = owner; 
             } 
             protected override void Visit(VtLimitClause node, TContext ctx) 
-            { ((SqlDelegateProvider<TContext>)owner).VisitLimitClause((SqlLimitClause)node, ctx); }
+            { owner.VisitLimitClause((SqlLimitClause)node, ctx); }
             /// <summary>
             /// Keep these casts matched with the Visit route above. A limit clause that entered
             /// through one handler family and exited through another would leave state built in
             /// EnterNode without its counterpart in ExitNode.
             /// </summary>
-            protected override void BeforeChildren(VtLimitClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenLimitClause((SqlLimitClause)node, ctx); }
-            protected override void AfterChildren(VtLimitClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenLimitClause((SqlLimitClause)node, ctx); }
-            protected override void EnterNode(VtLimitClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeLimitClause((SqlLimitClause)node, ctx); }
-            protected override void ExitNode(VtLimitClause node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeLimitClause((SqlLimitClause)node, ctx); }
+            protected override void BeforeChildren(VtLimitClause node, TContext ctx) { owner.BeforeChildrenLimitClause((SqlLimitClause)node, ctx); }
+            protected override void AfterChildren(VtLimitClause node, TContext ctx) { owner.AfterChildrenLimitClause((SqlLimitClause)node, ctx); }
+            protected override void EnterNode(VtLimitClause node, TContext ctx) { owner.EnterNodeLimitClause((SqlLimitClause)node, ctx); }
+            protected override void ExitNode(VtLimitClause node, TContext ctx) { owner.ExitNodeLimitClause((SqlLimitClause)node, ctx); }
         }
         
         /// <summary>

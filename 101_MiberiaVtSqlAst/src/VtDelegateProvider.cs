@@ -1,7 +1,7 @@
 #nullable disable
 #pragma warning disable CS8669
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System;
 
 namespace Miberia.Vt.Sql.Ast;
@@ -59,7 +59,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 107, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 107, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEventEvents(VtEventEvents node, TContext ctx)
 		{
 			// This defers to EnterNodeKeyword, which in turn reaches EnterNodeAtom.
@@ -71,7 +71,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 107, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 107, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEventEvents(VtEventEvents node, TContext ctx)
 		{
 			// This defers to ExitNodeKeyword, which in turn reaches ExitNodeAtom.
@@ -123,7 +123,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 108, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 108, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -135,7 +135,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 108, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 108, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeFlexibleKeyword(VtFlexibleKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -186,7 +186,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 109, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 109, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -198,7 +198,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 109, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 109, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIncludeExcludeMaterializeKeyword(VtIncludeExcludeMaterializeKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -249,7 +249,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 110, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 110, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -261,7 +261,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 110, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 110, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeInheritedViewPrivilegesKeyword(VtInheritedViewPrivilegesKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -315,7 +315,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 111, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 111, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeKeyword(VtKeyword node, TContext ctx)
 		{
 			// This is the shared enter point for keyword kinds. From here control passes on to
@@ -328,7 +328,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 111, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 111, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeKeyword(VtKeyword node, TContext ctx)
 		{
 			// This is the shared exit point for keyword kinds. From here control passes on to
@@ -380,7 +380,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 112, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 112, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -392,7 +392,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 112, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 112, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLanguageNameKeyword(VtLanguageNameKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -444,7 +444,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 113, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 113, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to EnterNodeOperator.
@@ -456,7 +456,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 113, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 113, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLikeOperator(VtLikeOperator node, TContext ctx)
 		{
 			// This forwards to ExitNodeOperator.
@@ -507,7 +507,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 114, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 114, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -519,7 +519,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 114, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 114, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeLocalGlobalKeyword(VtLocalGlobalKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -571,7 +571,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 115, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 115, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared enter point for operator kinds.
@@ -583,7 +583,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 115, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 115, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeOperator(VtOperator node, TContext ctx)
 		{
 			// This is the shared exit point for operator kinds.
@@ -635,7 +635,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 116, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 116, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to EnterNodeAtom.
@@ -647,7 +647,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 116, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 116, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePunctuator(VtPunctuator node, TContext ctx)
 		{
 			// This forwards directly to ExitNodeAtom.
@@ -698,7 +698,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 117, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 117, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to EnterNodeOperator.
@@ -710,7 +710,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 117, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 117, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeRegexOperator(VtRegexOperator node, TContext ctx)
 		{
 			// This forwards to ExitNodeOperator.
@@ -761,7 +761,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 118, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 118, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to EnterNodeKeyword.
@@ -773,7 +773,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 118, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 118, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSetDropKeyword(VtSetDropKeyword node, TContext ctx)
 		{
 			// This forwards to ExitNodeKeyword.
@@ -827,7 +827,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 119, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 119, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTypeAliasKeyword(VtTypeAliasKeyword node, TContext ctx)
 		{
 			// Enter handling for type alias keywords skips EnterNodeKeyword and goes straight to
@@ -840,7 +840,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 119, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 119, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTypeAliasKeyword(VtTypeAliasKeyword node, TContext ctx)
 		{
 			// Exit handling for type alias keywords skips ExitNodeKeyword and goes to the AnsiSql
@@ -893,7 +893,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 13, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 13, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeUsingParameters(VtUsingParameters node, TContext ctx)
 		{
 			// This forwards to EnterNodeCompound.
@@ -905,7 +905,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 13, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 13, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeUsingParameters(VtUsingParameters node, TContext ctx)
 		{
 			// This forwards to ExitNodeCompound.
@@ -962,7 +962,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 14, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 14, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCreateProcedureStart(VtCreateProcedureStart node, TContext ctx)
 		{
 			// The cast selects the SqlCreateProcedureStart overload of
@@ -975,7 +975,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 14, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 14, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCreateProcedureStart(VtCreateProcedureStart node, TContext ctx)
 		{
 			// The cast selects the SqlCreateProcedureStart overload of
@@ -1027,7 +1027,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 15, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 15, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to EnterNodeRoutineBodyOptions.
@@ -1039,7 +1039,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 15, VisitorRequest.OnExitNode)]
+		[DelegateRequestAttribute(1, 15, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeExternalRoutineBody(VtExternalRoutineBody node, TContext ctx)
 		{
 			// This forwards to ExitNodeRoutineBodyOptions.
@@ -1090,7 +1090,7 @@ namespace Miberia.Vt.Sql.Ast;
 		/// </summary>
 		/// <param name="node">The ast node to process.</param>
 		/// <param name="ctx">The visiting context.</param>
-		[DelegateRequestAttribute(1, 16, VisitorRequest.OnEnterNode)]
+		[DelegateRequestAttribute(1, 16, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAutoIncrementSequence(VtAutoIncrementSequence node, TContext ctx)
 		{
 			// This forwards to EnterNodeCompound.

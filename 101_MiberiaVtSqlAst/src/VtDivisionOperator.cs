@@ -16,7 +16,7 @@ namespace Miberia.Vt.Sql.Ast
     {
         public const string NodeName = "DivisionOperator";
         public VtOperator DOUBLESLASH { get { return Operator; } }
-        protected override Precedence Precedence => Precedence.Times;
+        protected override Precedence Precedence => Precedence.Multiplicative;
         [ExcludeFromCodeCoverage]
         internal VtDivisionOperator(SqlExpr left, VtOperator @operator, SqlExpr right) :
             this(MemberValidation(left, @operator, right) ? left : null, @operator, right, 0)
@@ -95,7 +95,6 @@ namespace Miberia.Vt.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 3; } }
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

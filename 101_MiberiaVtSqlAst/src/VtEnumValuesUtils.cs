@@ -5,7 +5,6 @@ using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.Enums;
-using Miberia.AnsiSql.AST.Visitors;
 
 namespace Miberia.Vt.Sql.Ast
 {
@@ -29,7 +28,7 @@ namespace Miberia.Vt.Sql.Ast
 			return text;
 		}
 
-		public override string GetText(Keyword kw)
+		public override string GetText(Miberia.AnsiSql.AST.Keyword kw)
 		{
 			// try vtx keywords
 			var text = VtKeywordExt.Values[(int)kw];

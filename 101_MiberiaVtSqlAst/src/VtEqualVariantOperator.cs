@@ -15,7 +15,7 @@ namespace Miberia.Vt.Sql.Ast
     {
         public const string NodeName = "EqualVariantOperator";
         public VtOperator EQUALVARIANT { get { return Operator; } }
-        protected override Precedence Precedence => Precedence.Times;
+        protected override Precedence Precedence => Precedence.Multiplicative;
         [ExcludeFromCodeCoverage]
         internal VtEqualVariantOperator(SqlExpr left, VtOperator @operator, SqlExpr right) :
             this(MemberValidation(left, @operator, right) ? left : null, @operator, right, 0)
@@ -94,7 +94,6 @@ namespace Miberia.Vt.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 3; } }
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

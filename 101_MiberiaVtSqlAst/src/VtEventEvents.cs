@@ -7,7 +7,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
+using Zenletia.Common;
 
 namespace Miberia.Vt.Sql.Ast
 {

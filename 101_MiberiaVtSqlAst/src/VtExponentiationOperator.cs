@@ -29,7 +29,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         protected override Miberia.AnsiSql.AST.Precedence Precedence
         {
-            get { return Miberia.AnsiSql.AST.Precedence.REL; }
+            get { return Miberia.AnsiSql.AST.Precedence.RelationalAndTypeTesting; }
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ namespace Miberia.Vt.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.IO;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -23,7 +22,7 @@ namespace Miberia.Vt.Sql.Ast
     public class VtFactorialOperator :
         SqlExpr
     { 
-        protected override Precedence Precedence => Precedence.PrimaryMember;
+        protected override Precedence Precedence => Precedence.Primary;
 
         /// <summary>
         /// Public-facing constructor that validates first. MemberValidation throws on a null member

@@ -10,7 +10,6 @@ namespace Miberia.Vt.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.IO;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;

@@ -1,7 +1,6 @@
 namespace Miberia.Vt.Sql.Ast {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Visitors;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;

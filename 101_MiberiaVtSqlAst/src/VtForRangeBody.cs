@@ -1,6 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -320,7 +320,7 @@ namespace Miberia.Vt.Sql.Ast
         	// A reverse of null keeps the current Reverse, true adds a Reverse keyword and false
         	// removes it. Range and DoubleDot are always kept from this node. A null leftExpr or
         	// rightExpr means keep the existing one, so Copy cannot clear them.
-        	VtForRangeBody node = VtEmit.Instance.CreateForRangeBody(this.Range, reverse.HasValue ? (reverse.Value ? Option.New<SqlKeyword>(Keyword.Reverse) : Option.Empty) : this.Reverse, leftExpr ?? this.LeftExpr, this.DoubleDot, rightExpr ?? this.RightExpr, byExpr.HasValue ? byExpr.Value : this.ByExpr);
+        	VtForRangeBody node = VtEmit.Instance.CreateForRangeBody(this.Range, reverse.HasValue ? (reverse.Value ? Option.New<SqlKeyword>((SqlKeyword)Miberia.AnsiSql.AST.Keyword.Reverse) : Option.Empty) : this.Reverse, leftExpr ?? this.LeftExpr, this.DoubleDot, rightExpr ?? this.RightExpr, byExpr.HasValue ? byExpr.Value : this.ByExpr);
         	((Compound)this).TrackCopy(node, trackerTokenSource);
         	return node;
         }

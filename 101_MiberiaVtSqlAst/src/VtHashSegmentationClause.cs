@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Diagnostics;
-using Zenletia.Common.Parser;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;

@@ -7,9 +7,6 @@ namespace Miberia.Vt.Sql.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.TreeWriter;
-    using TreeWriterImpl = Zenletia.Common.TreeWriter.TreeWriter;
-    using LocatableImpl = Zenletia.Common.AST.Locatable;
     using Zenletia.Common;
 
 

@@ -266,7 +266,7 @@ namespace Miberia.Vt.Sql.Ast
 				Into,
 				localGlobal.HasValue ? localGlobal.Value : LocalGlobal,
 				tempTemporary.HasValue ? (Option<SqlTempOrTemporaryKeyword>)(SqlTempOrTemporaryKeyword)tempTemporary.Value : TempTemporary,
-				table.HasValue ? table.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TABLE : Option.Empty : Table,
+				table.HasValue ? table.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : Option.Empty : Table,
 				arguments ?? Arguments,
 				onCommitScope ?? OnCommitScope
             );
@@ -330,7 +330,7 @@ ctx.Apply(OnCommitScope)
 				    if(origin.LocalGlobal.HasValue)
 				        localGlobal = origin.LocalGlobal.Value;
 					if(origin.TempTemporary.HasValue)
-						tempTemporary = ((SqlKeyword)origin.TempTemporary.Value).Kind;
+						tempTemporary = (TempOrTemporaryKeyword)((SqlKeyword)origin.TempTemporary.Value).Kind;
 					if(origin.Table.HasValue)
 						table = origin.Table.HasValue;
 				    arguments = origin.Arguments;

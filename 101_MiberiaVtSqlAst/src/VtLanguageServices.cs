@@ -27,12 +27,12 @@ namespace Miberia.Vt.Sql.Ast
         /// Single-line comments start with "--" and run to the end of the line.
         /// </summary>
         protected override ImmutableArray<string> InitLineCommentMarks() => ["--"];
-        protected override ImmutableArray<(string Start, string End)> InitBlockCommentMarks() => [("/*", "*/")];
+        protected override ImmutableArray<(string, string)> InitBlockCommentMarks() => [("/*", "*/")];
         /// <summary>
         /// Commented AST markers begin and end with "--". The contained prefix is left at default,
         /// which is null for a string.
         /// </summary>
-        protected override (string AstBegin, string AstEnd, string ContainedPrefix) InitCommentedAstMarks() => ("--", "--", default);
+        protected override (string, string, string) InitCommentedAstMarks() => ("--", "--", default);
         /// <summary>
         /// The line-end set covers CR and LF, plus the Unicode next-line, line-separator and
         /// paragraph-separator characters. The EolFinder therefore recognises those Unicode line
@@ -168,16 +168,16 @@ namespace Miberia.Vt.Sql.Ast
                     [EncodingKeyword],
                     [EventEvents],
                     [FlexibleKeyword],
-                    [IncludeExcludeMaterializeKeyword],
-                    [InheritedViewPrivilegesKeyword],
-                    [Keyword],
+                    [VtTaggedConstants.IncludeExcludeMaterializeKeyword],
+                    [VtTaggedConstants.InheritedViewPrivilegesKeyword],
+                    [VtTaggedConstants.Keyword],
                     [LanguageNameKeyword],
                     [LikeOperator],
-                    [LocalGlobalKeyword],
-                    [Operator],
-                    [Punctuator],
-                    [RegexOperator],
-                    [SetDropKeyword],
+                    [VtTaggedConstants.LocalGlobalKeyword],
+                    [VtTaggedConstants.Operator],
+                    [VtTaggedConstants.Punctuator],
+                    [VtTaggedConstants.RegexOperator],
+                    [VtTaggedConstants.SetDropKeyword],
                     [TypeAliasKeyword],
                     [
                         Mergeout,
@@ -308,15 +308,15 @@ namespace Miberia.Vt.Sql.Ast
                     ValueArgument,
                     BinaryOperatorBase,
                     UnaryOperatorBase,
-                    Compound,
+                    VtTaggedConstants.Compound,
                     SqlTaggedConstants.AlterTableConstraintDefinition, 1, AlterTableConstraintDefinition,
                     SqlTaggedConstants.AlterColumnAction, 2,
                     EncodingProjections,
                     SetDropExpression,
                     SqlTaggedConstants.Atom, 4,
-                    Keyword,
-                    Operator,
-                    Punctuator,
+                    VtTaggedConstants.Keyword,
+                    VtTaggedConstants.Operator,
+                    VtTaggedConstants.Punctuator,
                     TypeAliasKeyword,
                     SqlTaggedConstants.TypeAliasKeywordBase, 1, TypeAliasKeyword,
                     SqlTaggedConstants.Keyword, 1, TypeAliasKeyword,
@@ -968,6 +968,9 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => VtPrettyPrinter.Instance;
+        public static VtLanguageServices Instance;
+        internal static Nil InitToken;
+
         /// <summary>
         /// The runtime runs a static constructor once, before the first use of the type.
         /// </summary>

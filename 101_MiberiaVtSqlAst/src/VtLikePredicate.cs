@@ -74,7 +74,7 @@ namespace Miberia.Vt.Sql.Ast
 		// A protected constructor with a filler parameter is used to avoid infinite recursion.
 		[ExcludeFromCodeCoverage]
 		protected VtLikePredicate(SqlExpr leftExpr, Option<SqlKeyword> not, VtLikeOperator likeOperator, SqlExpr rightExpr, Option<SqlEscapeSpecifier> escapeSpecifier, int __filler) :
-			base(default(Nil))
+			base(0)
 		{
 			_ = InitToken;
 			LeftExpr = leftExpr;
@@ -186,7 +186,7 @@ namespace Miberia.Vt.Sql.Ast
 				not == null
 					? this.Not
 					: (not.Value
-						? Option.New<SqlKeyword>(Keyword.Not)
+						? Option.New<SqlKeyword>((SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not)
 						: Option.Empty),
 				likeOperator ?? this.LikeOperator,
 				rightExpr ?? this.RightExpr,
@@ -222,7 +222,7 @@ namespace Miberia.Vt.Sql.Ast
 	
 		const long uniqueKey = 639276723730733691L;
 		
-		protected override Precedence Precedence{ get { return Precedence.LogicalPredicate; } }
+		protected override Precedence Precedence{ get { return Precedence.RelationalAndTypeTesting; } }
 		[ExcludeFromCodeCoverage]
 		private class NodeFactory : Factory<VtLikePredicate, VtLikePredicate.Builder>
 		{	

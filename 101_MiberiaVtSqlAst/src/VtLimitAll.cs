@@ -5,7 +5,6 @@ namespace Miberia.Vt.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.IO;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -44,7 +43,7 @@ namespace Miberia.Vt.Sql.Ast
         static readonly Nil InitToken = VtLanguageServices.InitToken;
         private static NodeFactory factory;
 
-        protected override Precedence Precedence { get { return Precedence.Postfix; } }
+        protected override Precedence Precedence { get { return Precedence.Primary; } }
 
         #region Constructors
 

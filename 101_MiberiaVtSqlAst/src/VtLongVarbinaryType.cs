@@ -228,7 +228,7 @@ public class VtLongVarbinaryType: SqlDataType
             {
                 // When copying an existing node, a Size sub-builder takes priority over a directly
                 // set value; the result is always wrapped in an Option, so Copy replaces Size.
-                return this.Origin.Copy(size: Option.New((this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value), trackerTokenSource: this.copyTrackerToken); }
+                return this.Origin.Copy(size: Option.New((this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value), trackerTokenSource: this.CopyTrackerToken); }
             else
             {
                 try
@@ -236,7 +236,7 @@ public class VtLongVarbinaryType: SqlDataType
                     // With no origin the node is created fresh; an ArgumentNullException from
                     // creation is turned into a missing-member error for the builder.
                     return VtEmit.Instance.LongVarbinaryType(
-                        (this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value, this.comments);
+                        (this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value, this.Comments);
                 } catch (ArgumentNullException exn)
                 {
                     throw GetMissingMemberException(exn);

@@ -229,7 +229,7 @@ public class VtLongVarcharType: SqlDataType
                 // A Size sub-builder takes priority over a directly set value; the result is
                 // always wrapped in an Option, so the copy's Size is replaced.
                 return this.Origin.Copy(size: Option.New((this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value)
-                    , trackerTokenSource: this.copyTrackerToken); }
+                    , trackerTokenSource: this.CopyTrackerToken); }
             else
             {
                 try
@@ -237,7 +237,7 @@ public class VtLongVarcharType: SqlDataType
                     // With no origin the node is created fresh; an ArgumentNullException from
                     // creation becomes a missing-member error for the builder.
                     return VtEmit.Instance.LongVarcharType(
-                        (this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value, this.comments);
+                        (this.size.Builder as IBuilder<SqlDataTypeSize>)?.Build() ?? this.size.Value, this.Comments);
                 } catch (ArgumentNullException exn)
                 {
                     throw GetMissingMemberException(exn);

@@ -1,6 +1,6 @@
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common;
@@ -185,7 +185,6 @@ namespace Miberia.Vt.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// <para>Creates a copy of the current node with possibly modified members.</para>

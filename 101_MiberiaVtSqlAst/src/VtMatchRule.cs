@@ -109,18 +109,12 @@ namespace Miberia.Vt.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 4; } }
 
-        [ExcludeFromCodeCoverage]
         public readonly SqlKeyword Rows;
-        [ExcludeFromCodeCoverage]
         public readonly SqlKeyword Match;
-        [ExcludeFromCodeCoverage]
         public readonly VtAllFirst AllFirst;
-        [ExcludeFromCodeCoverage]
         public readonly VtEventEvents Events;
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "MatchRule";
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Diagnostics;
-using Zenletia.Common.AST.Serialization;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
 

@@ -107,18 +107,12 @@ namespace Miberia.Vt.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 4; } }
 
-        [ExcludeFromCodeCoverage]
         public readonly VtKeyword Pattern;
-        [ExcludeFromCodeCoverage]
         public readonly SqlName Name;
-        [ExcludeFromCodeCoverage]
         public readonly SqlKeyword Aas;
-        [ExcludeFromCodeCoverage]
         public readonly VtParenthesizedRegex Regex;
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "PatternClause";
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using AstType = System.Int32;
-using AstText = Zenletia.Common.Sequence<Zenletia.Common.AST.PlainAtom>;
+using AstText = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 using AstLocation = Zenletia.Common.AST.LocationInfo;
 using MissingSlot = Zenletia.Common.AST.Atom;
 using AstAttributes = System.Collections.Immutable.ImmutableDictionary<System.String, System.Object>;
@@ -10,6 +10,7 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
+using Zenletia.Common;
 namespace Miberia.Vt.Sql.Ast
 {
     using Contracts = System.Diagnostics.Contracts;

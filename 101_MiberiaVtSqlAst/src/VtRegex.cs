@@ -3,9 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reporting;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Source;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
@@ -29,7 +27,7 @@ namespace Miberia.Vt.Sql.Ast
         /// <summary /> 
         public readonly Option<VtRegexOperator> Operator;
         /// <inheritdoc/>
-        protected override Precedence Precedence { get { return Precedence.ConditionalExpression; } }
+        protected override Precedence Precedence { get { return Precedence.RelationalAndTypeTesting; } }
         /// <summary />
         [ExcludeFromCodeCoverage]
         internal VtRegex(SqlExpr @event, Option<VtRegexOperator> @operator)

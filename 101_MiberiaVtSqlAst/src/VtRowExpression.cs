@@ -19,7 +19,7 @@ public class VtRowExpression : Miberia.AnsiSql.AST.SqlExpr, IVtAst, Zenletia.Com
     protected override Miberia.AnsiSql.AST.Precedence Precedence
     {
         get
-        { return Miberia.AnsiSql.AST.Precedence.UnaryPostfix; }
+        { return Miberia.AnsiSql.AST.Precedence.Primary; }
     }
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

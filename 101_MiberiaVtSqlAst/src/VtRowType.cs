@@ -282,12 +282,12 @@ namespace Miberia.Vt.Sql.Ast
                 // the copy is tracked. A null column result falls back to the origin's own list
                 // inside Copy.
                 if ((object)this.Origin != null)
-                    return this.Origin.Copy((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>)this.columnDefinitionBuilder?.Build<Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>>() ?? this.columnDefinition, this.CopyTrackerToken);
+                    return this.Origin.Copy((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>)this.columnDefinitionBuilder?.Build() ?? this.columnDefinition, this.CopyTrackerToken);
                 try
                 {
                     // With no origin, the factory method supplies the fixed tokens and attaches
                     // the builder's comments.
-                    return VtEmit.Instance.RowType((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>)this.columnDefinitionBuilder?.Build<Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>>() ?? this.columnDefinition, this.Comments);
+                    return VtEmit.Instance.RowType((Zenletia.Common.AST.Sequence<Miberia.AnsiSql.AST.SqlColumnDefinition, Miberia.AnsiSql.AST.SqlComma>)this.columnDefinitionBuilder?.Build() ?? this.columnDefinition, this.Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

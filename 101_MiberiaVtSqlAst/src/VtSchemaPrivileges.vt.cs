@@ -180,7 +180,7 @@ namespace Miberia.Vt.Sql.Ast
     {
       // A new mode keyword is built without comments, so comments on the old keyword are not
       // carried into the copy.
-      VtSchemaPrivileges copy = VtEmit.Instance.CreateSchemaPrivileges(keyword.HasValue ? VtEmit.Instance.IncludeExcludeMaterializeKeyword(keyword.Value, default(Comments)) : this.Keyword, schema.HasValue ? schema.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.SchemaKeyword
+      VtSchemaPrivileges copy = VtEmit.Instance.CreateSchemaPrivileges(keyword.HasValue ? VtEmit.Instance.IncludeExcludeMaterializeKeyword(keyword.Value, default(Comments)) : this.Keyword, schema.HasValue ? schema.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Schema
                   : Option.Empty
               : this.Schema, this.Privileges);
       this.TrackCopy(copy, trackerTokenSource);

@@ -7,9 +7,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Comments;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Metrics;
 
 /// <summary>
 /// (Original defined in rewritten grammar)

@@ -7,7 +7,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 
 namespace Miberia.Vt.Sql.Ast
 {

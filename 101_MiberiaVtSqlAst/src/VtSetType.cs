@@ -287,12 +287,12 @@ namespace Miberia.Vt.Sql.Ast
                 // size, even when it is unset, and never falls back to the origin's size. A nested
                 // builder's output takes precedence over a directly set value.
                 if ((object)this.Origin != null)
-                    return this.Origin.Copy(this.setDefinition.GetValue(), (Option<Miberia.AnsiSql.AST.SqlDataTypeSize>?)Option.New<Miberia.AnsiSql.AST.SqlDataTypeSize>(this.size.Builder?.Build<Miberia.AnsiSql.AST.SqlDataTypeSize>() ?? this.size.Value), this.CopyTrackerToken);
+                    return this.Origin.Copy(this.setDefinition.GetValue(), (Option<Miberia.AnsiSql.AST.SqlDataTypeSize>?)Option.New<Miberia.AnsiSql.AST.SqlDataTypeSize>(this.size.Builder?.Build() ?? this.size.Value), this.CopyTrackerToken);
                 try
                 {
                     // A missing SetDefinition surfaces as ArgumentNullException from the factory
                     // and is rethrown below as a missing-member error.
-                    return VtEmit.Instance.SetType(this.setDefinition.GetValue(), this.size.Builder?.Build<Miberia.AnsiSql.AST.SqlDataTypeSize>() ?? this.size.Value, this.Comments);
+                    return VtEmit.Instance.SetType(this.setDefinition.GetValue(), this.size.Builder?.Build() ?? this.size.Value, this.Comments);
                 }
                 catch (ArgumentNullException ex)
                 {

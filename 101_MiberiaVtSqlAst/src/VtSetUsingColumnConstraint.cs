@@ -37,6 +37,12 @@ namespace Miberia.Vt.Sql.Ast
     /// overloads apart.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal VtSetUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, VtSetUsingClause usingClause) : this(MemberValidation(usingClause) ? nameDefinition : default, usingClause, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal VtSetUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, VtSetUsingClause usingClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(usingClause) ? nameDefinition : default, usingClause) { }
+
+    [ExcludeFromCodeCoverage]
     protected VtSetUsingColumnConstraint(Option<SqlConstraintNameDefinition> nameDefinition, VtSetUsingClause usingClause, int __filler)
       : base(nameDefinition, 0)
     {

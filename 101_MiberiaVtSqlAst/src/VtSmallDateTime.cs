@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.AST.PrimitiveTokenizer;
 
 namespace Miberia.Vt.Sql.Ast
 {
@@ -34,7 +33,7 @@ namespace Miberia.Vt.Sql.Ast
 
         public override SqlType Value
         {
-            get { return Miberia.AnsiSql.AST.SqlType.SmallDateTimeKw; }
+            get { return Miberia.AnsiSql.AST.SqlType.SmallDateTime; }
         }
 
         public override SqlDataTypeSize GetSize()

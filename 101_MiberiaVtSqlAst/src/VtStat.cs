@@ -21,7 +21,7 @@ namespace Miberia.Vt.Sql.Ast
         /// </summary>
         public RelationKind RelationKind
         {
-            get { return RelationKind.VT_STAT; }
+            get { return RelationKind.SqlStatement; }
         }
 
         public ISqlStatement GetStatement()

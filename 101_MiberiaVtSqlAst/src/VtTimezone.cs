@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using static Zenletia.AST.PrimitiveTokenizer;
 
 namespace Miberia.Vt.Sql.Ast
 {

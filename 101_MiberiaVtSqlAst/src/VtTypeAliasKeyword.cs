@@ -19,9 +19,9 @@ namespace Miberia.Vt.Sql.Ast
 		protected VtTypeAliasKeyword() : base() {}
 
 		
-			internal VtTypeAliasKeyword(string text, VtTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md) {}
+			internal VtTypeAliasKeyword(string text, VtTypeAlias kind, ref AtomMetadata md) : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md) {}
 		
-			internal VtTypeAliasKeyword(VtTypeAlias kind, ref EmitMetadata md) : base(kind, ref md) {}
+			internal VtTypeAliasKeyword(VtTypeAlias kind, ref EmitMetadata md) : base((Miberia.AnsiSql.AST.Keyword)kind, ref md) {}
 		
 		/// <summary>
 		/// Implicit conversion from the alias enum goes through the shared emitter.

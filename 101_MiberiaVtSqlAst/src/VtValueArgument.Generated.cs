@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -66,7 +66,7 @@ namespace Miberia.Vt.Sql.Ast
         /// Gives this node Relational precedence, which the base type uses when deciding how this
         /// argument is placed or parenthesized among operators.
         /// </summary>
-        protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Relational;
+        protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.RelationalAndTypeTesting;
 
         [ExcludeFromCodeCoverage]
         internal VtValueArgument(Miberia.AnsiSql.AST.SqlName name, Miberia.AnsiSql.AST.SqlOperator colonAssign, Miberia.AnsiSql.AST.SqlExpr value, ref LocationInfo locationInfo)

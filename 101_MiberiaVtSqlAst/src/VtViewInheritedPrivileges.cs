@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common;
 #pragma warning disable 109
 
 namespace Miberia.Vt.Sql.Ast

@@ -3,15 +3,15 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Feature.Combinator;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Services;
-using AnsiSql = Miberia.AnsiSql.AST;
 using VT = Miberia.Vt.Sql.Ast;
 
 namespace Miberia.Vt.Sql.Ast;
+
+// Inside the namespace: at file level the alias would lose to the namespace Miberia.AnsiSql.
+using AnsiSql = Miberia.AnsiSql.AST;
 
 public class VtEpoch: VtEpochQuery {
   [AfterAttribute("At")] public readonly VtKeyword Epoch;
@@ -243,7 +243,7 @@ public class VtEpoch: VtEpochQuery {
     var copy = VtEmit.Instance.CreateEpoch(
       this.At,
       this.Epoch,
-      latestOrNumericLiteral.Kind == ChoiceKind._ ? this.LatestOrNumericLiteral : latestOrNumericLiteral,
+      latestOrNumericLiteral.Kind == ChoiceKind.None ? this.LatestOrNumericLiteral : latestOrNumericLiteral,
       query.HasValue ? query.Value : this.Query
     );
 

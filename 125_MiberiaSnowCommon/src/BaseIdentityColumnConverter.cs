@@ -55,8 +55,9 @@ public abstract class BaseIdentityColumnConverter
             constraintComments[CommentPos.Left],
             constraintComments[CommentPos.Above]);
         var alterTable = sql.AlterTableStatement(
-            Sequence(table.TableName),
-            Sequence(sql.AddTableElement(ADD, COLUMN, Sequence(addColumn), Parenthesized: false, Comments.NoComment)),
+            Sequence.Create<SqlName, SqlComma>(table.TableName),
+            Sequence.Create<SqlAlterTableAction>(sql.AddTableElement(column: true, lpar: false,
+                elements: Sequence.Create<SqlAddColumnElement, SqlComma>(addColumn), rpar: false)),
             constraintComment);
         // Restores any comments still on the source constraint onto the new statement after it is
         // built.

@@ -307,7 +307,7 @@ public abstract class CursorHelperGenerator<T, TEmbeddedStatementContext>
             Js.SingleAccess("fetch"),
             argList);
 
-        var assignExpr = Js.Assign(selfAccess, AsgOperator.Equals, expr);
+        var assignExpr = Js.Assign(selfAccess, AsgOperator.Assign, expr);
         return Js.ExpressionStat(assignExpr, true);
     }
 
@@ -348,7 +348,7 @@ public abstract class CursorHelperGenerator<T, TEmbeddedStatementContext>
     {
         // Methods are anonymous function expressions assigned to this.NAME so each instance gets
         // its own closure over the cursor variables.
-        var function = Js.FunctionExpr(null, ident: null, paramList, statements);
+        var function = Js.FunctionExpr(null, name: null, paramList, statements);
 
         var thisAccess = Js.This();
         var identFunctionName = Js.Ident(methodName);
@@ -453,7 +453,7 @@ public abstract class CursorHelperGenerator<T, TEmbeddedStatementContext>
         // node is returned unchanged.
         if (node is SqlNestedQuery sqlNestedQuery)
         {
-            var temp = sqlNestedQuery.Select;
+            IAst temp = sqlNestedQuery.Select;
             return GetSelectOrSetOperation(ref temp);
         }
         return node;

@@ -63,14 +63,14 @@ public class JSHelpersManager
         // With no helpers, no region comments are emitted and any caller comments are dropped.
         if (HelpersBuilderSlot.Count > 0)
         {
-            HelpersBuilderSlot[0] = HelpersBuilderSlot[0].ApplyToComments(
+            HelpersBuilderSlot[0] = CommentsManager.ApplyToComments(HelpersBuilderSlot[0],
                 above =>
                 {
                     // Caller comments go above the region start marker.
                     above.Add(comments);
                     above.Add(RegionCommentAbove);
                 });
-            HelpersBuilderSlot[index] = HelpersBuilderSlot[index].ApplyToComments(
+            HelpersBuilderSlot[index] = CommentsManager.ApplyToComments(HelpersBuilderSlot[index],
                 null, null, null, below => below.Add(RegionCommentBelow));
         }
     }

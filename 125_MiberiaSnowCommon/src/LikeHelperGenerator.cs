@@ -77,14 +77,14 @@ namespace Miberia.Snow.Common
         {
             // The ^ and $ anchors make the match cover the whole value, as SQL LIKE requires,
             // rather than any substring.
-            JSSimpleLiteralExpr regExpPattern = Literal(js,"^${fixPattern(pattern,esc)}$", QuoteType.SequenceOfNonQuotes);
+            JSSimpleLiteralExpr regExpPattern = JSEmitExt.Literal(js,"^${fixPattern(pattern,esc)}$", QuoteType.BackTick);
             // A truthy cs gives no flags, so matching is case-sensitive; a falsy or missing cs
             // adds the "i" flag and the match ignores case.
-            JSCond arguments = js.Cond(js.SingleAccess("cs"), Literal(js,string.Empty, QuoteType.Single), Literal(js,"i", QuoteType.Single));
+            JSCond arguments = js.Cond(js.SingleAccess("cs"), JSEmitExt.Literal(js,string.Empty, QuoteType.SingleQuote), JSEmitExt.Literal(js,"i", QuoteType.SingleQuote));
             JSCall regExpExpr = js.Call(js.SingleAccess("RegExp"), js.ArgList(new List<JSExpr> { regExpPattern, arguments }));
 
             return js.Return(
-                js.NewObject(js.NotEql(js.Call(js.ExprMemberAccess(regExpExpr,"exec"),js.ArgList(new List<JSExpr>{js.SingleAccess("expr")})),Null(js))));
+                js.NewObject(js.NotEql(js.Call(js.ExprMemberAccess(regExpExpr,"exec"),js.ArgList(new List<JSExpr>{js.SingleAccess("expr")})),JSEmitExt.Null(js))));
         }
 
         private JSStat EmitFixPatternFunction()
@@ -119,7 +119,7 @@ namespace Miberia.Snow.Common
 
             return js.ForVar(
                 "i",
-                Literal(js,0),
+                JSEmitExt.Literal(js,0),
                 untilSentence,
                 js.Inc(js.SingleAccess("i")),
                 forBody);
@@ -131,7 +131,7 @@ namespace Miberia.Snow.Common
             // the escape and never as a wildcard. If esc is undefined, no character equals it and
             // nothing is escaped.
             JSExpr cMustBeExactEsc = EmitCExactEql(js.SingleAccess("esc"));
-            return js.If(cMustBeExactEsc, EmitFirstIfBody(), elseStatement: js.Else(EmitSecondIf()));
+            return js.If(cMustBeExactEsc, EmitFirstIfBody(), @else: js.Else(EmitSecondIf()));
         }
 
         private JSBlock EmitIfBody(JSExpr expr)
@@ -141,24 +141,24 @@ namespace Miberia.Snow.Common
 
         private JSIf EmitSecondIf()
         {
-            JSExpr cExactEqlPercent = EmitCExactEql(Literal(js,"%", QuoteType.Single));
+            JSExpr cExactEqlPercent = EmitCExactEql(JSEmitExt.Literal(js,"%", QuoteType.SingleQuote));
             // The lazy ".*?" stands for any run of characters, including none, so "a%" becomes
             // "^a.*?$".
-            return js.If(cExactEqlPercent, EmitIfBody(Literal(js,".*?", QuoteType.Double)), js.Else(EmitThirdIf()));
+            return js.If(cExactEqlPercent, EmitIfBody(JSEmitExt.Literal(js,".*?", QuoteType.DoubleQuote)), js.Else(EmitThirdIf()));
         }
 
         private JSIf EmitThirdIf()
         {
-            JSExpr cExactEqlUnderscore = EmitCExactEql(Literal(js,"_", QuoteType.Single));
+            JSExpr cExactEqlUnderscore = EmitCExactEql(JSEmitExt.Literal(js,"_", QuoteType.SingleQuote));
             // "." matches exactly one character, as '_' does in LIKE.
-            return js.If(cExactEqlUnderscore, EmitIfBody(Literal(js,".", QuoteType.Double)), js.Else(EmitForthIf()));
+            return js.If(cExactEqlUnderscore, EmitIfBody(JSEmitExt.Literal(js,".", QuoteType.DoubleQuote)), js.Else(EmitForthIf()));
         }
 
         private JSIf EmitForthIf()
         {
             // Brackets are passed through unescaped, so a "[...]" group in the LIKE pattern
             // reaches the regex as a character class, even though fix would escape them.
-            JSOr specialOpenCloseSquareBracket = js.Or(EmitCExactEql(Literal(js,"[", QuoteType.Single)), EmitCExactEql(Literal(js,"]", QuoteType.Single)));
+            JSOr specialOpenCloseSquareBracket = js.Or(EmitCExactEql(JSEmitExt.Literal(js,"[", QuoteType.SingleQuote)), EmitCExactEql(JSEmitExt.Literal(js,"]", QuoteType.SingleQuote)));
             // Every other character goes through fix, which puts a backslash before regex
             // metacharacters so that they match literally.
             JSElse thenStatement = js.Else(EmitNewPatternPlusAssign(js.Call(js.SingleAccess("fix"), js.ArgList(new List<JSExpr> { js.SingleAccess("c") }))));
@@ -173,7 +173,7 @@ namespace Miberia.Snow.Common
 
         private JSStat EmitNewPatternPlusAssign(JSExpr expr)
         {
-            return js.ExpressionStat(js.Assign(js.SingleAccess("newPattern"), AsgOp.PlusEqual, expr));
+            return js.ExpressionStat(js.Assign(js.SingleAccess("newPattern"), AsgOperator.Plus, expr));
         }
 
         private JSBlock EmitFirstIfBody()
@@ -184,7 +184,7 @@ namespace Miberia.Snow.Common
             JSStat addCCharsPlusToNewPattern = EmitNewPatternPlusAssign(
                                                 js.ExprElementAccess(
                                                     js.SingleAccess("pattern"),
-                                                    js.Plus(js.SingleAccess("i"), Literal(js,1))));
+                                                    js.Plus(js.SingleAccess("i"), JSEmitExt.Literal(js,1))));
 
             // Skips the escaped character so the next iteration does not read it again as a
             // wildcard or as the escape.
@@ -195,7 +195,7 @@ namespace Miberia.Snow.Common
 
         private JSVarStat EmitVarCPattern()
         {
-            return VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("c", js.VarInit(js.ExprElementAccess(js.SingleAccess("pattern"), js.SingleAccess("i"))))));
+            return JSEmitExt.VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("c", js.VarInit(js.ExprElementAccess(js.SingleAccess("pattern"), js.SingleAccess("i"))))));
         }
 
         private JSVarStat EmitFixArrowFunction()
@@ -206,14 +206,14 @@ namespace Miberia.Snow.Common
                 js.ArgList(paramList),
                 js.Cond(EmitSpecialsIncludesC(), EmitSlashPlusC(), js.SingleAccess("c")));
 
-            return VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("fix", js.VarInit(fixFunction))));
+            return JSEmitExt.VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("fix", js.VarInit(fixFunction))));
         }
 
         private JSPlus EmitSlashPlusC()
         {
             // The C# literal holds two backslashes, and the emitted JavaScript string reads them
             // as one backslash placed before c.
-            return js.Plus(Literal(js,"\\\\", QuoteType.Single), js.SingleAccess("c"));
+            return js.Plus(JSEmitExt.Literal(js,"\\\\", QuoteType.SingleQuote), js.SingleAccess("c"));
         }
 
         private JSCall EmitSpecialsIncludesC()
@@ -223,7 +223,7 @@ namespace Miberia.Snow.Common
 
         private JSVarStat EmitNewPattern()
         {
-            return VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("newPattern", js.VarInit(Literal(js,string.Empty, QuoteType.Double)))));
+            return JSEmitExt.VarStat(js, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("newPattern", js.VarInit(JSEmitExt.Literal(js,string.Empty, QuoteType.DoubleQuote)))));
         }
 
         private JSVarStat EmitConstSpecials()
@@ -231,8 +231,8 @@ namespace Miberia.Snow.Common
             // split('') turns the string into an array of single characters, which fix checks with
             // includes. The doubled backslash in the emitted JavaScript string gives one backslash
             // entry.
-            JSSimpleLiteralExpr specialsCharsString = Literal(js,"/.*+?|(){}[]\\\\", QuoteType.Single);
-            JSCall splitSpecialChars = js.Call(js.ExprMemberAccess(specialsCharsString, "split"), js.ArgList(new List<JSExpr> { Literal(js,string.Empty, QuoteType.Single) }));
+            JSSimpleLiteralExpr specialsCharsString = JSEmitExt.Literal(js,"/.*+?|(){}[]\\\\", QuoteType.SingleQuote);
+            JSCall splitSpecialChars = js.Call(js.ExprMemberAccess(specialsCharsString, "split"), js.ArgList(new List<JSExpr> { JSEmitExt.Literal(js,string.Empty, QuoteType.SingleQuote) }));
 
             return js.VarStat(VarDeclarationKeyword.Const, Sequence.Create<JSVarDecl, JSComma>(js.VarDeclarator("specials", js.VarInit(splitSpecialChars))));
         }

@@ -685,7 +685,7 @@ namespace Miberia.Snow.Common
                 // edited in place.
                 var newAboveComments = new List<IComment>() ?? aboveComments.ToList();
                 newAboveComments.Add(lineCommentToEmit(comment));
-                node = node.SetComments(
+                node = CommentsManager.SetComments(node,
                     newAboveComments,
                     leftComments,
                     rightComments,

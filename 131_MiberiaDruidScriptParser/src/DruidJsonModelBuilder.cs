@@ -1876,7 +1876,7 @@ namespace Miberia.Druid.Script.Parser
         private static SqlExpr CastToVarchar(SqlExpr operand)
         {
             SqlDataType varchar = Sql.SimpleDataType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), null);
+                Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), null);
             return Sql.CastSpecification(
                 Sql.CastOperand(operand),
                 Sql.CastTargetType(varchar));

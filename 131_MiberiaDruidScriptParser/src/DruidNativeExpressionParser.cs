@@ -308,8 +308,8 @@ internal sealed class DruidNativeExpressionParser
     // Any dot makes the literal decimal, including a trailing one such as "1.". With a sign of -1,
     // "2.5" becomes "-2.5".
     LiteralKind kind = value.Contains('.') ?
-      LiteralKind.DecimalLiteralKind :
-      LiteralKind.NumericLiteralKind;
+      LiteralKind.Decimal :
+      LiteralKind.Integer;
     return Sql.SignedNumericLiteral(Sql.Literal(signedValue, kind));
   }
 

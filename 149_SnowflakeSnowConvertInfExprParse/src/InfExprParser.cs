@@ -22,7 +22,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
         /// </summary>
         protected override Snowflake.SnowConvert.InfExpr.AST.InfExprSource ParseSource()
         {
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> tokens;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens;
             tokens = CommentsFilter.ScanAll().ToFragment();
             var expr = Expression(in tokens);
             var prog = new Snowflake.SnowConvert.InfExpr.AST.InfExprProg((Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression>)new Snowflake.SnowConvert.InfExpr.AST.InfExprExpression[] { expr });
@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
         /// because SingleExpression fails when tokens are left over. A null result means the text
         /// did not form a single expression.
         /// </summary>
-        public Snowflake.SnowConvert.InfExpr.AST.InfExprExpression ParseExpr(string code, System.Threading.CancellationToken cancellationToken)
+        public Snowflake.SnowConvert.InfExpr.AST.InfExprExpression ParseExpr(string code, System.Threading.CancellationToken cancellationToken = default)
         {
             // The nesting check runs before any scanning or parsing, so input that is too deeply
             // nested is refused with an InvalidOperationException before the recursive descent can
@@ -41,8 +41,8 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
             EnsureNestingDepthWithinLimit(code);
             // Init must run before CommentsFilter.ScanAll, because the scanner reads from the
             // buffer given here. Reusing the parser re-initialises it for each call.
-            Init((string)null, new Artinsoft.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> tokens = CommentsFilter.ScanAll().ToFragment();
+            Init((string)null, new Zenletia.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens = CommentsFilter.ScanAll().ToFragment();
             // SingleExpression is used here instead of Expression, so trailing tokens such as "a
             // b" make the whole parse fail instead of being ignored.
             return SingleExpression(in tokens);
@@ -94,13 +94,13 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
         /// ArgumentOutOfRangeException, including tokens that the grammar accepts but that have no
         /// case here.
         /// </summary>
-        Snowflake.SnowConvert.InfExpr.AST.Operator GetOperatorKind(Artinsoft.Parsers.Coco.Token optk)
+        Snowflake.SnowConvert.InfExpr.AST.Operator GetOperatorKind(Zenletia.Parsers.Coco.Token optk)
 {
 switch(optk.kind){
 case Tokens.TIMES:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.Multiply;
 case Tokens.DIVISION:
-return Snowflake.SnowConvert.InfExpr.AST.Operator.Div;
+return Snowflake.SnowConvert.InfExpr.AST.Operator.Divide;
 case Tokens.PERC:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.Modulus;
 case Tokens.MINUS:
@@ -120,22 +120,22 @@ return Snowflake.SnowConvert.InfExpr.AST.Operator.GreaterEqualThan;
 case Tokens.GT:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.GreaterThan;
 case Tokens.EQL:
-return Snowflake.SnowConvert.InfExpr.AST.Operator.EqualsTo;
+return Snowflake.SnowConvert.InfExpr.AST.Operator.Equals;
 case Tokens.NOTEQUALS:
-return Snowflake.SnowConvert.InfExpr.AST.Operator.NotEqualsTo;
+return Snowflake.SnowConvert.InfExpr.AST.Operator.NotEqualTo;
 case Tokens.DIFFERENT:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.Different;
 case Tokens.CARET_NOT_EQUALS:
-return Snowflake.SnowConvert.InfExpr.AST.Operator.CaretNotEqualsTo;
+return Snowflake.SnowConvert.InfExpr.AST.Operator.CaretNotEqualTo;
 case Tokens.CONCATPIPE:
 return Snowflake.SnowConvert.InfExpr.AST.Operator.ConcatPipe;
 default:
 throw new System.ArgumentOutOfRangeException(nameof(optk));}
-}protected override bool IsIdent(Artinsoft.Parsers.Coco.Token tk)
+}protected override bool IsIdent(Zenletia.Parsers.Coco.Token tk)
 {
 return tk.kind == Tokens.IDENT;
 }
-        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer)
+        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
 {
 return new Scanner(buffer);
         }protected virtual Snowflake.SnowConvert.InfExpr.AST.InfExprSource CreateSource(Snowflake.SnowConvert.InfExpr.AST.InfExprProg unit)
@@ -144,15 +144,15 @@ return new Scanner(buffer);
 // produced.
 Zenletia.Common.AST.Compound root = (Zenletia.Common.AST.Compound)((object)unit ?? CreateCommentedRoot());
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprSource(CreateSourceMetadata(unit), root);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprIdent CreateIdentifier(Artinsoft.Parsers.Coco.Token token)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprIdent CreateIdentifier(Zenletia.Parsers.Coco.Token token)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprIdent(token.val, CreateAtomMetadata(token));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef CreateVarRef(Artinsoft.Parsers.Coco.Token token)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprIdent(token.val, ref CreateAtomMetadata(token));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef CreateVarRef(Zenletia.Parsers.Coco.Token token)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef(token.val, CreateAtomMetadata(token));
-        }Zenletia.Common.AST.Sequence<T, Snowflake.SnowConvert.InfExpr.AST.InfExprComma> ToCommaSeq<T>(System.Collections.Generic.IList<T> items, System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas) where T : class, Zenletia.Common.AST.IAst
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef(token.val, ref CreateAtomMetadata(token));
+        }Zenletia.Common.AST.Sequence<T, Snowflake.SnowConvert.InfExpr.AST.InfExprComma> ToCommaSeq<T>(System.Collections.Generic.IList<T> items, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas) where T : class, Zenletia.Common.AST.IAst
 {
-return items.ToSeq<T, Artinsoft.Parsers.Coco.Token, T, Snowflake.SnowConvert.InfExpr.AST.InfExprComma>(0, Count(items), commas, 0, Count(commas), Nop<T>
+return items.ToSeq<T, Zenletia.Parsers.Coco.Token, T, Snowflake.SnowConvert.InfExpr.AST.InfExprComma>(0, Count(items), commas, 0, Count(commas), Nop<T>
         , ToComma);
 }
 /// <summary>
@@ -162,49 +162,49 @@ private static int Count<T>(System.Collections.Generic.IList<T> list)
 {
 return (list != null) ? list.Count : 0;
 }
-private static T Nop<T>(T x) => x;        Snowflake.SnowConvert.InfExpr.AST.InfExprComma ToComma(Artinsoft.Parsers.Coco.Token tk)
+private static T Nop<T>(T x) => x;        Snowflake.SnowConvert.InfExpr.AST.InfExprComma ToComma(Zenletia.Parsers.Coco.Token tk)
 {
 // Null in, null out, so optional tokens can be passed without a check at each call site.
-return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprComma(CreateAtomMetadata(tk));
-        }public Snowflake.SnowConvert.InfExpr.AST.InfExprOperator ToAtom(Artinsoft.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Operator kind)
+return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprComma(ref CreateAtomMetadata(tk));
+        }public Snowflake.SnowConvert.InfExpr.AST.InfExprOperator ToAtom(Zenletia.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Operator kind)
 {
-return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprOperator(kind, CreateAtomMetadata(tk));
+return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprOperator(kind, ref CreateAtomMetadata(tk));
 }
-public Snowflake.SnowConvert.InfExpr.AST.InfExprKeyword ToAtom(Artinsoft.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Keyword kind)
+public Snowflake.SnowConvert.InfExpr.AST.InfExprKeyword ToAtom(Zenletia.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Keyword kind)
 {
-return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprKeyword(kind, CreateAtomMetadata(tk));
+return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprKeyword(kind, ref CreateAtomMetadata(tk));
 }
-public Snowflake.SnowConvert.InfExpr.AST.InfExprPunctuator ToAtom(Artinsoft.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Punctuator kind)
+public Snowflake.SnowConvert.InfExpr.AST.InfExprPunctuator ToAtom(Zenletia.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.Punctuator kind)
 {
-return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprPunctuator(kind, CreateAtomMetadata(tk));
+return tk == null ? null : new Snowflake.SnowConvert.InfExpr.AST.InfExprPunctuator(kind, ref CreateAtomMetadata(tk));
 }
         /// <summary>
         /// Builds a call whose only argument is a star node. The empty comma list matches the
         /// single argument. The star token must be a TIMES token, because GetOperatorKind maps it
         /// to Multiply and throws for anything else.
         /// </summary>
-        Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallWithStarExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, Artinsoft.Parsers.Coco.Token multiply, Artinsoft.Parsers.Coco.Token rp)
+        Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallWithStarExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, Zenletia.Parsers.Coco.Token multiply, Zenletia.Parsers.Coco.Token rp)
 {
-var args = ToCommaSeq(new System.Collections.Generic.List<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> { new Snowflake.SnowConvert.InfExpr.AST.InfExprStar (ToAtom(multiply, GetOperatorKind(multiply)))}, new System.Collections.Generic.List<Artinsoft.Parsers.Coco.Token> { });
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall(name, ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), args, ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallWithStarAndFilterExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, Artinsoft.Parsers.Coco.Token multiply, Artinsoft.Parsers.Coco.Token comma, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression filterExpr, Artinsoft.Parsers.Coco.Token rp)
+var args = ToCommaSeq(new System.Collections.Generic.List<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> { new Snowflake.SnowConvert.InfExpr.AST.InfExprStar (ToAtom(multiply, GetOperatorKind(multiply)))}, new System.Collections.Generic.List<Zenletia.Parsers.Coco.Token> { });
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall(name, ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), args, ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallWithStarAndFilterExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, Zenletia.Parsers.Coco.Token multiply, Zenletia.Parsers.Coco.Token comma, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression filterExpr, Zenletia.Parsers.Coco.Token rp)
 {
 var args = new System.Collections.Generic.List<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> { new Snowflake.SnowConvert.InfExpr.AST.InfExprStar (ToAtom(multiply, GetOperatorKind(multiply))), filterExpr};
-var commas = new System.Collections.Generic.List<Artinsoft.Parsers.Coco.Token>  { comma };
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall(name, ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), ToCommaSeq(args, commas), ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas, Artinsoft.Parsers.Coco.Token rp)
+var commas = new System.Collections.Generic.List<Zenletia.Parsers.Coco.Token>  { comma };
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall(name, ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), ToCommaSeq(args, commas), ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprCall CreateCallExpression(Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rp)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall (name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprUdfCall CreateUdfCallExpression(Artinsoft.Parsers.Coco.Token udftok, Artinsoft.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas, Artinsoft.Parsers.Coco.Token rp)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprCall (name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprUdfCall CreateUdfCallExpression(Zenletia.Parsers.Coco.Token udftok, Zenletia.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rp)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprUdfCall (ToAtom(udftok, Snowflake.SnowConvert.InfExpr.AST.Keyword.UDF), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprSpCall CreateStoredProcCallExpression(Artinsoft.Parsers.Coco.Token sp, Artinsoft.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas, Artinsoft.Parsers.Coco.Token rp)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprUdfCall (ToAtom(udftok, Snowflake.SnowConvert.InfExpr.AST.Keyword.Udf), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprSpCall CreateStoredProcCallExpression(Zenletia.Parsers.Coco.Token sp, Zenletia.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rp)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprSpCall (ToAtom(sp, Snowflake.SnowConvert.InfExpr.AST.Keyword.SP), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprLookupCall CreateLookupCallExpression(Artinsoft.Parsers.Coco.Token lkp, Artinsoft.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Artinsoft.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas, Artinsoft.Parsers.Coco.Token rp)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprSpCall (ToAtom(sp, Snowflake.SnowConvert.InfExpr.AST.Keyword.Sp), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprLookupCall CreateLookupCallExpression(Zenletia.Parsers.Coco.Token lkp, Zenletia.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent name, Zenletia.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rp)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprLookupCall (ToAtom(lkp, Snowflake.SnowConvert.InfExpr.AST.Keyword.LKP), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateConcatenativeExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprLookupCall (ToAtom(lkp, Snowflake.SnowConvert.InfExpr.AST.Keyword.Lkp), ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), name, ToAtom(lp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), ToCommaSeq (args, commas), ToAtom(rp,Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateConcatenativeExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
@@ -217,7 +217,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprConcatPipe (leftOrExp, resul
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
 };
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateEqualityExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateEqualityExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
@@ -236,7 +236,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprCaretNotEqualToThan (leftOrE
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
 };
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateRelationalExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateRelationalExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
@@ -255,29 +255,29 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLessEqualThan (leftOrExp, re
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
 };
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateAndExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateAndExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
 var kind = GetOperatorKind (op);
 var resultOp = ToAtom(op, kind);
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprAnd (leftOrExp, resultOp, right);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateOrExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateOrExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
 var kind = GetOperatorKind (op);
 var resultOp = ToAtom(op, kind);
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprOr (leftOrExp, resultOp, right);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprPositive CreatePositiveExpression (Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprPositive CreatePositiveExpression (Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
 {
 var kind = GetOperatorKind (op);
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprPositive (ToAtom(op, kind), expr);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprNegative CreateNegativeExpression (Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprNegative CreateNegativeExpression (Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
 {
 var kind = GetOperatorKind (op);
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprNegative (ToAtom(op, kind), expr);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateAdditiveExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateAdditiveExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
@@ -292,7 +292,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprPlus (leftOrExp, resultOp, r
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
 };
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateMultiplicativeExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Artinsoft.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateMultiplicativeExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprExpression leftOrExp, Zenletia.Parsers.Coco.Token op, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression right)
 {
 if (right == null)
 return leftOrExp;
@@ -309,37 +309,37 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprModulus (leftOrExp, atomOp, 
 default:
 throw new System.ArgumentOutOfRangeException(nameof(op));
 };
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateNestedExpr (Artinsoft.Parsers.Coco.Token lp, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr, Artinsoft.Parsers.Coco.Token rp)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateNestedExpr (Zenletia.Parsers.Coco.Token lp, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr, Zenletia.Parsers.Coco.Token rp)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprNestedExpr (ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.LeftParen), expr, ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.RightParen));
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateNotExpr (Artinsoft.Parsers.Coco.Token notkw, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprNestedExpr (ToAtom(lp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Lpar), expr, ToAtom(rp, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Rpar));
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateNotExpr (Zenletia.Parsers.Coco.Token notkw, Snowflake.SnowConvert.InfExpr.AST.InfExprExpression expr)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprNot (ToAtom(notkw, Snowflake.SnowConvert.InfExpr.AST.Keyword.NOT), expr);
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprNot (ToAtom(notkw, Snowflake.SnowConvert.InfExpr.AST.Keyword.Not), expr);
         }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateIdAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprIdent id)
 {
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprIdAccess (id);
         }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateVarRefAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef varRef)
 {
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprVarRefAccess (varRef);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateTaskPropertyAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef taskRef, Artinsoft.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent propertyName)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateTaskPropertyAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef taskRef, Zenletia.Parsers.Coco.Token dot, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent propertyName)
 {
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprTaskPropertyAccess (taskRef, ToAtom(dot, Snowflake.SnowConvert.InfExpr.AST.Punctuator.Dot), propertyName);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateInstanceTableNameAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef instanceRef, Artinsoft.Parsers.Coco.Token at, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent tableName)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateInstanceTableNameAccessExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef instanceRef, Zenletia.Parsers.Coco.Token at, Snowflake.SnowConvert.InfExpr.AST.InfExprIdent tableName)
 {
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprInstanceTableNameAccess (instanceRef, ToAtom(at, Snowflake.SnowConvert.InfExpr.AST.Punctuator.AT), tableName);
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprInstanceTableNameAccess (instanceRef, ToAtom(at, Snowflake.SnowConvert.InfExpr.AST.Punctuator.At), tableName);
         }Snowflake.SnowConvert.InfExpr.AST.InfExprExpression CreateLiteralExpression (Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue literalValue)
 {
 return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralExpr (literalValue);
-        }Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue CreateLiteral(Artinsoft.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.LiteralKind kind)
+        }Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue CreateLiteral(Zenletia.Parsers.Coco.Token tk, Snowflake.SnowConvert.InfExpr.AST.LiteralKind kind)
 {
 // Stores the literal kind as an int next to the raw token text. No value conversion happens here.
-return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) kind, CreateAtomMetadata(tk));
+return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) kind, ref CreateAtomMetadata(tk));
         }
         /// <summary>
         /// Reports every token test to the matcher runtime as a match or a failure, then passes the
         /// result through unchanged so it can sit inside an if condition.
         /// </summary>
-        private bool TrackMatch(Artinsoft.Parsers.Coco.Token token, bool matched)
+        private bool TrackMatch(Zenletia.Parsers.Coco.Token token, bool matched)
         {
             if (matched)
                 MλMatched(token);
@@ -352,12 +352,12 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// name(*, filter) and name(*). Each failed attempt resets the cursor to root before the
         /// next shape starts from the same token.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprCall Call(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprCall Call(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             // First shape: a comma-separated argument list that may be empty (minimum 0, no upper
             // limit). "*" is not an expression, so "f(*)" and "f(*, x)" fail here and fall through
             // to the star shapes below.
@@ -367,7 +367,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var name = this.FunctionName(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                 {
                     c.c.Rollback();
                 }
@@ -376,17 +376,17 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                     c.c.Sync();
                     c.c.Commit();
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                     {
                         var left = c.c.Value;
                         c.c.Save();
                         fragment = c.c.CreateFragment();
                         System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args = null;
-                        System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas = null;
+                        System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
                         // Seq collects the expressions and the separating comma tokens into args
                         // and commas. The two lists stay aligned, with one comma fewer than
                         // arguments, which ToCommaSeq expects.
-                        if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
+                        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(this.Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
                         {
                             c.c.Rollback();
                         }
@@ -395,7 +395,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                             {
                                 var right = c.c.Value;
                                 c.c.SyncParent();
@@ -416,7 +416,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var name = this.FunctionName(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                 {
                     c.c.Rollback();
                 }
@@ -425,21 +425,21 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                     c.c.Sync();
                     c.c.Commit();
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                     {
                         var lp = c.c.Value;
                         if (c.c.MoveNext()
-                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default)))
+                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default)))
                         {
                             var starExpr = c.c.Value;
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._COMMA, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._COMMA, this, default)))
                             {
                                 var comma = c.c.Value;
                                 c.c.Save();
                                 fragment = c.c.CreateFragment();
                                 var filterExpr = this.Expression(in fragment);
-                                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(filterExpr))
+                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(filterExpr))
                                 {
                                     c.c.Rollback();
                                 }
@@ -448,7 +448,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                                     c.c.Sync();
                                     c.c.Commit();
                                     if (c.c.MoveNext()
-                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                                     {
                                         var right = c.c.Value;
                                         c.c.SyncParent();
@@ -468,7 +468,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var name = this.FunctionName(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                 {
                     c.c.Rollback();
                 }
@@ -477,15 +477,15 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                     c.c.Sync();
                     c.c.Commit();
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                     {
                         var left = c.c.Value;
                         if (c.c.MoveNext()
-                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default)))
+                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default)))
                         {
                             var starExpr = c.c.Value;
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                             {
                                 var right = c.c.Value;
                                 c.c.SyncParent();
@@ -503,26 +503,26 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// a plain identifier (a session variable is not allowed here, unlike in FunctionName). The
         /// argument list may be empty.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression StoredProcCall(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression StoredProcCall(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._SP, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._SP, this, default)))
                 {
                     var sp = c.c.Value;
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
                     {
                         var dot = c.c.Value;
                         c.c.Save();
                         var fragment = c.c.CreateFragment();
                         var name = Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                         {
                             c.c.Rollback();
                         }
@@ -531,14 +531,14 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                             {
                                 var lp = c.c.Value;
                                 c.c.Save();
                                 fragment = c.c.CreateFragment();
                                 System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args = null;
-                                System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas = null;
-                                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
+                                System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
+                                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
                                 {
                                     c.c.Rollback();
                                 }
@@ -547,7 +547,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                                     c.c.Sync();
                                     c.c.Commit();
                                     if (c.c.MoveNext()
-                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                                     {
                                         var rp = c.c.Value;
                                         c.c.SyncParent();
@@ -565,26 +565,26 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// <summary>
         /// Matches LKP.name(args) with the same shape rules as StoredProcCall.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression LookupCall(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression LookupCall(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LKP, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LKP, this, default)))
                 {
                     var lkp = c.c.Value;
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
                     {
                         var dot = c.c.Value;
                         c.c.Save();
                         var fragment = c.c.CreateFragment();
                         var name = Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                         {
                             c.c.Rollback();
                         }
@@ -593,14 +593,14 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                             {
                                 var lp = c.c.Value;
                                 c.c.Save();
                                 fragment = c.c.CreateFragment();
                                 System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args = null;
-                                System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas = null;
-                                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
+                                System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
+                                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
                                 {
                                     c.c.Rollback();
                                 }
@@ -609,7 +609,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                                     c.c.Sync();
                                     c.c.Commit();
                                     if (c.c.MoveNext()
-                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                                     {
                                         var rp = c.c.Value;
                                         c.c.SyncParent();
@@ -627,26 +627,26 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// <summary>
         /// Matches UDF.name(args) with the same shape rules as StoredProcCall.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression UdfCall(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression UdfCall(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._UDF, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._UDF, this, default)))
                 {
                     var udftok = c.c.Value;
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
                     {
                         var dot = c.c.Value;
                         c.c.Save();
                         var fragment = c.c.CreateFragment();
                         var name = Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(name))
                         {
                             c.c.Rollback();
                         }
@@ -655,14 +655,14 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             if (c.c.MoveNext()
-                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                                && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                             {
                                 var lp = c.c.Value;
                                 c.c.Save();
                                 fragment = c.c.CreateFragment();
                                 System.Collections.Generic.IList<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression> args = null;
-                                System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> commas = null;
-                                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
+                                System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
+                                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(Seq<Snowflake.SnowConvert.InfExpr.AST.InfExprExpression, InfExprParser>(this, ref fragment, (parser, items) => parser.Expression(in items), Tokens._COMMA, ref args, ref commas, false, 0, int.MaxValue)))
                                 {
                                     c.c.Rollback();
                                 }
@@ -671,7 +671,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                                     c.c.Sync();
                                     c.c.Commit();
                                     if (c.c.MoveNext()
-                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                                     {
                                         var rp = c.c.Value;
                                         c.c.SyncParent();
@@ -691,10 +691,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// is tried first. A session-variable token is wrapped as an identifier node, not as a
         /// variable reference.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprIdent FunctionName(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprIdent FunctionName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -702,7 +702,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var ident = this.Ident(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(ident))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(ident))
                 {
                     c.c.Rollback();
                 }
@@ -721,7 +721,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._SESSION_VAR, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._SESSION_VAR, this, default)))
                 {
                     var sessionVar = c.c.Value;
                     c.c.SyncParent();
@@ -735,10 +735,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Parses an OrExpression and succeeds only when no token follows it. A trailing token
         /// resets the cursor to root and returns null, so a partial match is never returned.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression SingleExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression SingleExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -746,7 +746,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var expr = this.OrExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                 {
                     c.c.Rollback();
                 }
@@ -771,10 +771,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// tokens to the caller. Call arguments and parenthesised groups rely on this so that their
         /// closing tokens stay unread.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression Expression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression Expression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -782,7 +782,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var expr = this.OrExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                 {
                     c.c.Rollback();
                 }
@@ -801,10 +801,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Left-associative chain of additive operands joined by concatenation operators. "a || b
         /// || c" builds ((a || b) || c).
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression ConcatenativeExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression ConcatenativeExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -812,7 +812,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.AdditiveExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -837,8 +837,8 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             // The "!" form is matched here. CreateConcatenativeExpression and
                             // GetOperatorKind map only CONCATPIPE to a node.
                             bool matched = current != null && (alternative == 0
-                                ? current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATPIPE, this, default)
-                                : current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATEXCL, this, default));
+                                ? current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATPIPE, this, default)
+                                : current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CONCATEXCL, this, default));
                             if (!TrackMatch(current, matched))
                                 continue;
                             var op = c.c.Value;
@@ -848,7 +848,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             // When the right operand fails, only that attempt is rolled back. The
                             // loop then tries the next alternative, or ends the chain with the
                             // operator left unconsumed.
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                             {
                                 c.c.Rollback();
                                 continue;
@@ -856,7 +856,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             var combined = this.CreateConcatenativeExpression(leftOrExp, op, right);
-                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             {
                                 leftOrExp = combined;
                                 // This commit fixes the operator and its right operand into the
@@ -881,10 +881,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Relational operators bind tighter than equality and looser than concatenation, and they
         /// chain left to right. "a &lt; b &lt; c" parses as ((a &lt; b) &lt; c).
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression RelationalExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression RelationalExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -892,7 +892,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.ConcatenativeExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -916,10 +916,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             var current = c.c.Value;
                             bool matched = current != null && alternative switch
                             {
-                                0 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._GT, this, default),
-                                1 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LT, this, default),
-                                2 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._GTEQ, this, default),
-                                _ => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LTEQ, this, default)
+                                0 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._GT, this, default),
+                                1 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LT, this, default),
+                                2 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._GTEQ, this, default),
+                                _ => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LTEQ, this, default)
                             };
                             if (!TrackMatch(current, matched))
                                 continue;
@@ -927,7 +927,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Save();
                             fragment = c.c.CreateFragment();
                             var right = this.ConcatenativeExpression(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                             {
                                 c.c.Rollback();
                                 continue;
@@ -935,7 +935,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             var combined = this.CreateRelationalExpression(leftOrExp, op, right);
-                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             {
                                 leftOrExp = combined;
                                 c.c.Commit();
@@ -956,10 +956,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Equality level, with four spellings of equal or not-equal, each kept as its own node
         /// type so the original spelling is preserved.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression EqualityExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression EqualityExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -967,7 +967,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.RelationalExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -988,10 +988,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             var current = c.c.Value;
                             bool matched = current != null && alternative switch
                             {
-                                0 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._EQL, this, default),
-                                1 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._NOTEQUALS, this, default),
-                                2 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DIFFERENT, this, default),
-                                _ => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._CARET_NOT_EQUALS, this, default)
+                                0 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EQL, this, default),
+                                1 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._NOTEQUALS, this, default),
+                                2 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DIFFERENT, this, default),
+                                _ => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CARET_NOT_EQUALS, this, default)
                             };
                             if (!TrackMatch(current, matched))
                                 continue;
@@ -999,7 +999,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Save();
                             fragment = c.c.CreateFragment();
                             var right = this.RelationalExpression(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                             {
                                 c.c.Rollback();
                                 continue;
@@ -1007,7 +1007,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             var combined = this.CreateEqualityExpression(leftOrExp, op, right);
-                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             {
                                 leftOrExp = combined;
                                 c.c.Commit();
@@ -1028,10 +1028,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// And level. It loops directly instead of through alternatives, because only one operator
         /// can continue the chain. It is left-associative: "a AND b AND c" gives ((a AND b) AND c).
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression AndExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression AndExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -1039,7 +1039,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.EqualityExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -1053,7 +1053,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         c.c.Save();
                         if (!c.c.MoveNext())
                             break;
-                        if (!TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._ANDKW, this, default)))
+                        if (!TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ANDKW, this, default)))
                             break;
                         var op = c.c.Value;
                         c.c.Save();
@@ -1062,7 +1062,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         // A trailing AND with no valid right operand ends the chain. The rollback
                         // puts the AND token back for the caller, where it usually makes
                         // SingleExpression fail.
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                         {
                             c.c.Rollback();
                             break;
@@ -1070,7 +1070,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         c.c.Sync();
                         c.c.Commit();
                         var combined = this.CreateAndExpression(leftOrExp, op, right);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             break;
                         leftOrExp = combined;
                         c.c.Commit();
@@ -1089,10 +1089,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Or is the loosest level and the root of every expression. It has the same loop and
         /// rollback rules as AndExpression.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression OrExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression OrExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -1100,7 +1100,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.AndExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -1114,13 +1114,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         c.c.Save();
                         if (!c.c.MoveNext())
                             break;
-                        if (!TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._ORKW, this, default)))
+                        if (!TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._ORKW, this, default)))
                             break;
                         var op = c.c.Value;
                         c.c.Save();
                         fragment = c.c.CreateFragment();
                         var right = this.AndExpression(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                         {
                             c.c.Rollback();
                             break;
@@ -1128,7 +1128,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         c.c.Sync();
                         c.c.Commit();
                         var combined = this.CreateOrExpression(leftOrExp, op, right);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             break;
                         leftOrExp = combined;
                         c.c.Commit();
@@ -1145,10 +1145,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Additive level. It is left-associative, so "a - b - c" builds ((a - b) - c), not (a - (b
         /// - c)).
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression AdditiveExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression AdditiveExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -1156,7 +1156,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.MultiplicativeExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -1176,15 +1176,15 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         {
                             var current = c.c.Value;
                             bool matched = current != null && (alternative == 0
-                                ? current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._PLUS, this, default)
-                                : current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._MINUS, this, default));
+                                ? current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._PLUS, this, default)
+                                : current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._MINUS, this, default));
                             if (!TrackMatch(current, matched))
                                 continue;
                             var op = c.c.Value;
                             c.c.Save();
                             fragment = c.c.CreateFragment();
                             var right = this.MultiplicativeExpression(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                             {
                                 c.c.Rollback();
                                 continue;
@@ -1192,7 +1192,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             var combined = this.CreateAdditiveExpression(leftOrExp, op, right);
-                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             {
                                 leftOrExp = combined;
                                 c.c.Commit();
@@ -1213,10 +1213,10 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Multiplicative level. Its operands are PrimaryExpr, so unary operators bind tighter than
         /// *, / and %. "-a * b" is ((-a) * b).
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression MultiplicativeExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression MultiplicativeExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
@@ -1224,7 +1224,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 var first = this.PrimaryExpr(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(first))
                 {
                     c.c.Rollback();
                 }
@@ -1245,9 +1245,9 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             var current = c.c.Value;
                             bool matched = current != null && alternative switch
                             {
-                                0 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default),
-                                1 => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DIVISION, this, default),
-                                _ => current.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._PERC, this, default)
+                                0 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TIMES, this, default),
+                                1 => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DIVISION, this, default),
+                                _ => current.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._PERC, this, default)
                             };
                             if (!TrackMatch(current, matched))
                                 continue;
@@ -1255,7 +1255,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Save();
                             fragment = c.c.CreateFragment();
                             var right = this.PrimaryExpr(in fragment);
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(right))
                             {
                                 c.c.Rollback();
                                 continue;
@@ -1263,7 +1263,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                             c.c.Sync();
                             c.c.Commit();
                             var combined = this.CreateMultiplicativeExpression(leftOrExp, op, right);
-                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
+                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(combined))
                             {
                                 leftOrExp = combined;
                                 c.c.Commit();
@@ -1286,19 +1286,19 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// identifier. Property and table access are tried before the bare variable reference, so
         /// that "$x.p" is not cut short at "$x".
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression PrimaryExpr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression PrimaryExpr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var unary = this.UnaryExpression(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(unary))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(unary))
                 {
                     c.c.Rollback();
                 }
@@ -1318,13 +1318,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._LPAR, this, default)))
                 {
                     var left = c.c.Value;
                     c.c.Save();
                     fragment = c.c.CreateFragment();
                     var expr = this.Expression(in fragment);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                     {
                         c.c.Rollback();
                     }
@@ -1333,7 +1333,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                         c.c.Sync();
                         c.c.Commit();
                         if (c.c.MoveNext()
-                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
+                            && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._RPAR, this, default)))
                         {
                             var right = c.c.Value;
                             c.c.SyncParent();
@@ -1351,7 +1351,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var taskRef = this.VarRef(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(taskRef))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(taskRef))
                 {
                     c.c.Rollback();
                 }
@@ -1360,13 +1360,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                     c.c.Sync();
                     c.c.Commit();
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._DOT, this, default)))
                     {
                         var dot = c.c.Value;
                         c.c.Save();
                         fragment = c.c.CreateFragment();
                         var propertyName = this.Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(propertyName))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(propertyName))
                         {
                             c.c.Rollback();
                         }
@@ -1388,7 +1388,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var instanceRef = this.VarRef(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(instanceRef))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(instanceRef))
                 {
                     c.c.Rollback();
                 }
@@ -1397,13 +1397,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                     c.c.Sync();
                     c.c.Commit();
                     if (c.c.MoveNext()
-                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._AT, this, default)))
+                        && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._AT, this, default)))
                     {
                         var at = c.c.Value;
                         c.c.Save();
                         fragment = c.c.CreateFragment();
                         var tableName = this.Ident(in fragment);
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(tableName))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(tableName))
                         {
                             c.c.Rollback();
                         }
@@ -1426,7 +1426,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var varRef = this.VarRef(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(varRef))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(varRef))
                 {
                     c.c.Rollback();
                 }
@@ -1447,7 +1447,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var id = this.Ident(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(id))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(id))
                 {
                     c.c.Rollback();
                 }
@@ -1466,7 +1466,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var literalValue = this.Literal(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(literalValue))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(literalValue))
                 {
                     c.c.Rollback();
                 }
@@ -1485,23 +1485,23 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Prefix NOT, + and - each apply to a single PrimaryExpr, so "NOT a AND b" parses as ((NOT
         /// a) AND b). After these, the call forms are tried in order: plain call, LKP, SP, UDF.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression UnaryExpression(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprExpression UnaryExpression(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._NOTKW, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._NOTKW, this, default)))
                 {
                     var notkw = c.c.Value;
                     c.c.Save();
                     fragment = c.c.CreateFragment();
                     var expr = this.PrimaryExpr(in fragment);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                     {
                         c.c.Rollback();
                     }
@@ -1519,13 +1519,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._PLUS, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._PLUS, this, default)))
                 {
                     var plus = c.c.Value;
                     c.c.Save();
                     fragment = c.c.CreateFragment();
                     var expr = this.PrimaryExpr(in fragment);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                     {
                         c.c.Rollback();
                     }
@@ -1543,13 +1543,13 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._MINUS, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._MINUS, this, default)))
                 {
                     var minus = c.c.Value;
                     c.c.Save();
                     fragment = c.c.CreateFragment();
                     var expr = this.PrimaryExpr(in fragment);
-                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
+                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(expr))
                     {
                         c.c.Rollback();
                     }
@@ -1571,7 +1571,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var call = this.Call(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(call))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(call))
                 {
                     c.c.Rollback();
                 }
@@ -1590,7 +1590,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var lookupCall = this.LookupCall(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(lookupCall))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(lookupCall))
                 {
                     c.c.Rollback();
                 }
@@ -1609,7 +1609,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var storedProcCall = this.StoredProcCall(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(storedProcCall))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(storedProcCall))
                 {
                     c.c.Rollback();
                 }
@@ -1628,7 +1628,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
                 c.c.Save();
                 fragment = c.c.CreateFragment();
                 var udfCall = this.UdfCall(in fragment);
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(udfCall))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(udfCall))
                 {
                     c.c.Rollback();
                 }
@@ -1647,20 +1647,20 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
         /// Integer, real and string literals are tried in that order, each one matching a single
         /// token whose text is kept as written.
         /// </summary>
-        private Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue Literal(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue Literal(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTCON, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._INTCON, this, default)))
                 {
                     var token = c.c.Value;
                     c.c.SyncParent();
-                    return CreateLiteral(token, Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Integer);
+                    return CreateLiteral(token, Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Number);
                 }
             }
             c.c.Reset(root);
@@ -1668,11 +1668,11 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._REALCON, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._REALCON, this, default)))
                 {
                     var token = c.c.Value;
                     c.c.SyncParent();
-                    return CreateLiteral(token, Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Double);
+                    return CreateLiteral(token, Snowflake.SnowConvert.InfExpr.AST.LiteralKind.RealNumber);
                 }
             }
             c.c.Reset(root);
@@ -1680,7 +1680,7 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._STRINGCON, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._STRINGCON, this, default)))
                 {
                     var token = c.c.Value;
                     c.c.SyncParent();
@@ -1690,16 +1690,16 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             c.c.Reset(root);
             return null;
         }
-        public Snowflake.SnowConvert.InfExpr.AST.InfExprIdent Ident(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.InfExpr.AST.InfExprIdent Ident(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._IDENT, this, default)))
                 {
                     var token = c.c.Value;
                     c.c.SyncParent();
@@ -1709,16 +1709,16 @@ return new Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralValue(tk.val, (int) k
             c.c.Reset(root);
             return null;
         }
-        public Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef VarRef(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.InfExpr.AST.InfExprVariableRef VarRef(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int root = 0;
             if (s.MλAlloc(ref c))
             {
                 root = c.c.RootIndex;
                 if (c.c.MoveNext()
-                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._SESSION_VAR, this, default)))
+                    && TrackMatch(c.c.Value, c.c.Value != null && c.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._SESSION_VAR, this, default)))
                 {
                     var token = c.c.Value;
                     c.c.SyncParent();

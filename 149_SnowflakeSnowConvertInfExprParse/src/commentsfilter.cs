@@ -2,7 +2,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
     using Miberia.Common.Collections;
     using System;
     using System.Collections.Generic;
@@ -21,7 +21,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
         }
 
         #region Overrides
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             // Local constants are needed because switch case labels must be compile-time values,
             // which the static readonly fields are not.
@@ -42,7 +42,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
                             // The begin location is passed by reference so the base class can
                             // carry its position state across consecutive comments.
                             var blockLocation = this.CreateLocationInfo(tk, ref blockBegin, false);
-                            currentSection.AddComment(CommentsFilter.CreateBlockComment(new[]
+                            currentSection.AddComment(CreateBlockComment(new[]
                             {
                                 (tk.val, blockLocation)
                             }));
@@ -54,7 +54,7 @@ namespace Snowflake.SnowConvert.InfExpr.Parser
                     case _LINECOMMENT:
                         {
                             var tokenLocation = this.CreateLocationInfo(tk, ref lineBegin, false);
-                            currentSection.AddComment(CommentsFilter.CreateLineComment(tk.val, ref tokenLocation));
+                            currentSection.AddComment(CreateLineComment(tk.val, ref tokenLocation));
                             break;
                         }
                     

@@ -21,7 +21,7 @@ namespace Miberia.Ansi.Script.Ast
             this T receivingNode,
             Compound searchedNode,
             AstLocatorToken locator,
-            ExtractOptions options = ExtractOptions.DharmaApplyToComments,
+            ExtractOptions options = ExtractOptions.Default,
             ICopyTrackerTokenSource copyTracker = null)
                 where T : class, ICompound
         {

@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.Dsx.Parser
 
 		InputSection currentSection = new InputSection();
 
-		public CommentsFilter(BaseParser parser) : base(parser, allowRetainedComments: false)
+		public CommentsFilter(BaseParser parser) : base(parser, false)
 		{}
 
 		/// <summary>
@@ -48,12 +48,12 @@ namespace Snowflake.SnowConvert.Dsx.Parser
                 switch (tk.kind)
                 {
                     case Tokens.BLOCKCOMMENT:
-                        LocationInfo loc = CreateLocationInfo(tk, ref commentLoc);
+                        LocationInfo loc = CreateLocationInfo(tk, ref commentLoc, false);
 
 						this.currentSection.AddComment(CreateBlockComment(new (string, LocationInfo)[] { (tk.val, loc) }));
                         break;
                     case Tokens.LINECOMMENT:
-                        this.currentSection.AddComment(CreateLineComment(tk.val, CreateLocationInfo(tk, ref commentLoc)));
+                        this.currentSection.AddComment(CreateLineComment(tk.val, CreateLocationInfo(tk, ref commentLoc, false)));
                         break;
                     default:
 						SetActualSkippedCommentId(commentLoc);
@@ -67,7 +67,7 @@ namespace Snowflake.SnowConvert.Dsx.Parser
 				{
 					// The location of the last comment is recorded before the skipped comment id
 					// is set at end of input.
-					CreateLocationInfo(last, ref commentLoc);
+					CreateLocationInfo(last, ref commentLoc, false);
 
 					SetActualSkippedCommentId(commentLoc);
 
@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.Dsx.Parser
 			{
 				// All collected comments are attached to the token, starting at index 0 and
 				// replacing any existing ones.
-				return SetComments(tk, comments, start: 0, append: false, v => false);
+				return SetComments(tk, comments, start: 0, false, v => false);
 			}
 
 			return false;

@@ -1,10 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
+using Zenletia.Parsers.Coco.Buffers;
 using Snowflake.SnowConvert.Dsx.AST;
 using System;
 using System.Collections.Generic;
@@ -12,9 +12,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Snowflake.SnowConvert.Dsx.Parser;
 
@@ -68,7 +68,7 @@ public class DsxParser : BaseParser<DsxSource>
 
     protected override bool IsIdent(Token tk) => tk.kind == Tokens._IDENT;
 
-    protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
+    protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
 
     public IItemSourceStore SourceStore => FileSystemItemSourceStore.Instance;
 

@@ -1,4 +1,5 @@
 using Zenletia.Parsers.Coco;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Threading;

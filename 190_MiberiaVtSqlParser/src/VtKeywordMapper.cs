@@ -36,7 +36,7 @@ namespace Miberia.Vt.Sql.Parser
     /// <remarks>
     /// This dictionary should NOT be modified outside this class.
     /// </remarks>
-    protected override Dictionary<(int tokenValue, string enumName), System.Enum> TokenToKeyword { get; } = new Dictionary<(int, string), System.Enum>
+    protected override Dictionary<(int tokenKind, string enumName), System.Enum> TokenToKeyword { get; } = new Dictionary<(int, string), System.Enum>
       {
         // InheritedViewPrivilegesKeyword
         {(Tokens._EXCLUDE, nameof(InheritedViewPrivilegesKeyword)), InheritedViewPrivilegesKeyword.Exclude},
@@ -48,18 +48,18 @@ namespace Miberia.Vt.Sql.Parser
 
         // VtEncodingKeywords
         {(Tokens._AUTO, nameof(VtEncodingKeywords)), VtEncodingKeywords.Auto},
-        {(Tokens._BLOCK_DICT, nameof(VtEncodingKeywords)), VtEncodingKeywords.BlockDict},
-        {(Tokens._BLOCKDICT_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.BlockDictComp},
-        {(Tokens._BZIP_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.BzipComp},
-        {(Tokens._COMMONDELTA_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.CommondeltaComp},
-        {(Tokens._DELTARANGE_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.DeltarangeComp},
+        {(Tokens._BLOCK_DICT, nameof(VtEncodingKeywords)), VtEncodingKeywords.Block_Dict},
+        {(Tokens._BLOCKDICT_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.BlockDict_Comp},
+        {(Tokens._BZIP_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Bzip_Comp},
+        {(Tokens._COMMONDELTA_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Commondelta_Comp},
+        {(Tokens._DELTARANGE_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Deltarange_Comp},
         {(Tokens._DELTAVAL, nameof(VtEncodingKeywords)), VtEncodingKeywords.Deltaval},
         {(Tokens._GCDDELTA, nameof(VtEncodingKeywords)), VtEncodingKeywords.Gcddelta},
-        {(Tokens._GZIP_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.GzipComp},
+        {(Tokens._GZIP_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Gzip_Comp},
         {(Tokens._RLE, nameof(VtEncodingKeywords)), VtEncodingKeywords.Rle},
-        {(Tokens._ZSTD_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.ZstdComp},
-        {(Tokens._ZSTD_FAST_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.ZstdFastComp},
-        {(Tokens._ZSTD_HIGH_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.ZstdHighComp},
+        {(Tokens._ZSTD_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Zstd_Comp},
+        {(Tokens._ZSTD_FAST_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Zstd_Fast_Comp},
+        {(Tokens._ZSTD_HIGH_COMP, nameof(VtEncodingKeywords)), VtEncodingKeywords.Zstd_High_Comp},
 
         // VtTypeAlias
         {(Tokens._MONEY, nameof(VtTypeAlias)), VtTypeAlias.Money},
@@ -74,24 +74,24 @@ namespace Miberia.Vt.Sql.Parser
         {(Tokens._LOCAL, nameof(VtLocalGlobal)), VtLocalGlobal.Local},
         {(Tokens._GLOBAL, nameof(VtLocalGlobal)), VtLocalGlobal.Global},
 
-        {(Tokens._EVENT, nameof(VtEventEventsKeywords)), VtEventEventsKeywords.EVENT},
-        {(Tokens._EVENTS, nameof(VtEventEventsKeywords)), VtEventEventsKeywords.EVENTS},
+        {(Tokens._EVENT, nameof(VtEventEventsKeywords)), VtEventEventsKeywords.Event},
+        {(Tokens._EVENTS, nameof(VtEventEventsKeywords)), VtEventEventsKeywords.Events},
 
         {(Tokens._ALL, nameof(AllFirstKeyword)), AllFirstKeyword.All},
         {(Tokens._FIRST, nameof(AllFirstKeyword)), AllFirstKeyword.First},
 
-        {(Tokens._DOUBLEQUESTION, nameof(RegexOperator)), RegexOperator.DoubleQuestion },
-        {(Tokens._PLUSQUESTION, nameof(RegexOperator)), RegexOperator.PlusQuestion},
-        {(Tokens._TIMESQUESTION, nameof(RegexOperator)), RegexOperator.TimesQuestion },
+        {(Tokens._DOUBLEQUESTION, nameof(RegexOperator)), RegexOperator.DOUBLEQUESTION },
+        {(Tokens._PLUSQUESTION, nameof(RegexOperator)), RegexOperator.PLUSQUESTION},
+        {(Tokens._TIMESQUESTION, nameof(RegexOperator)), RegexOperator.TIMESQUESTION },
 
-        {(Tokens._DOUBLEPLUS, nameof(RegexOperator)), RegexOperator.DoublePlus },
-        {(Tokens._TIMESPLUS, nameof(RegexOperator)), RegexOperator.TimesPlus },
-        {(Tokens._QUESTIONPLUS, nameof(RegexOperator)), RegexOperator.QuestionPlus},
-        {(Tokens._PLUS, nameof(RegexOperator)), RegexOperator.Plus},
+        {(Tokens._DOUBLEPLUS, nameof(RegexOperator)), RegexOperator.DOUBLEPLUS },
+        {(Tokens._TIMESPLUS, nameof(RegexOperator)), RegexOperator.TIMESPLUS },
+        {(Tokens._QUESTIONPLUS, nameof(RegexOperator)), RegexOperator.QUESTIONPLUS},
+        {(Tokens._PLUS, nameof(RegexOperator)), RegexOperator.PLUS},
 
-        {(Tokens._QUESTION, nameof(RegexOperator)), RegexOperator.Question },
-        {(Tokens._TIMES, nameof(RegexOperator)), RegexOperator.Times },
-        {(Tokens._PIPE, nameof(RegexOperator)), RegexOperator.Pipe },
+        {(Tokens._QUESTION, nameof(RegexOperator)), RegexOperator.QUESTION },
+        {(Tokens._TIMES, nameof(RegexOperator)), RegexOperator.TIMES },
+        {(Tokens._PIPE, nameof(RegexOperator)), RegexOperator.PIPE },
 
 
 		// VtLikeOperators
@@ -106,15 +106,15 @@ namespace Miberia.Vt.Sql.Parser
 		{(Tokens._NOTILIKEOP, nameof(VtLikeOperators)), VtLikeOperators.NOTILIKEOP},
 		{(Tokens._NOTILIKEBOP, nameof(VtLikeOperators)), VtLikeOperators.NOTILIKEBOP},
 
-		{(Tokens._SET, nameof(SetDropKeyword)), SetDropKeyword.SET},
-        {(Tokens._DROP, nameof(SetDropKeyword)), SetDropKeyword.DROP},
+		{(Tokens._SET, nameof(SetDropKeyword)), SetDropKeyword.Set},
+        {(Tokens._DROP, nameof(SetDropKeyword)), SetDropKeyword.Drop},
 
-		{(Tokens._INCLUDE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.INCLUDE},
-		{(Tokens._EXCLUDE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.EXCLUDE},
-        {(Tokens._MATERIALIZE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.MATERIALIZE},
+		{(Tokens._INCLUDE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.Include},
+		{(Tokens._EXCLUDE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.Exclude},
+        {(Tokens._MATERIALIZE, nameof(IncludeExcludeMaterializeKeyword)), IncludeExcludeMaterializeKeyword.Materialize},
 
-        {(Tokens._FLEX, nameof(VtFlexibleKeywords)), VtFlexibleKeywords.FLEX},
-        {(Tokens._FLEXIBLE, nameof(VtFlexibleKeywords)), VtFlexibleKeywords.FLEXIBLE}
+        {(Tokens._FLEX, nameof(VtFlexibleKeywords)), VtFlexibleKeywords.Flex},
+        {(Tokens._FLEXIBLE, nameof(VtFlexibleKeywords)), VtFlexibleKeywords.Flexible}
 	  };
   }
 }

@@ -134,7 +134,7 @@ namespace Miberia.Vt.Sql.Parser
 						seqFail &= ~1u;
 						s1Saved = s1;
 						_.c.Save();
-						ISqlTopLevelStatement s1Result = ((SqlParser)this).Statement(_.c.CreateFragment(), true);
+						ISqlTopLevelStatement s1Result = this.Statement(_.c.CreateFragment(), true);
 						if (RT.MatcherOps.MλIsFail(s1Result))
 						{
 							_.c.Rollback();
@@ -233,7 +233,7 @@ namespace Miberia.Vt.Sql.Parser
 						seqFail &= ~2u;
 						s1Saved = s1;
 						_.c.Save();
-						ISqlTopLevelStatement s1Result = ((SqlParser)this).Statement(_.c.CreateFragment(), true);
+						ISqlTopLevelStatement s1Result = this.Statement(_.c.CreateFragment(), true);
 						if (RT.MatcherOps.MλIsFail(s1Result))
 						{
 							_.c.Rollback();

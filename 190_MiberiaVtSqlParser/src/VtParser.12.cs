@@ -87,7 +87,7 @@ namespace Miberia.Vt.Sql.Parser
                             {
                                 c.c.Save();
 
-                                if (BoolFailTest.MλIsFail<bool>(ArgsListNoParenthesis(c.c.CreateFragment(), ref args, ref parenthesisTokens)))
+                                if (BoolFailTest.MλIsFail<bool>(ArgsListNoParenthesis(c.c.CreateFragment(), out args, out parenthesisTokens)))
                                 {
                                     c.c.Rollback();
                                 }
@@ -406,7 +406,7 @@ namespace Miberia.Vt.Sql.Parser
                     c.c.SyncParent();
                     // The ALL token becomes a keyword atom so the tree keeps the original token
                     // next to its meaning.
-                    return new VtLimitAll(base.ToAtom(allToken, AnsiSql.AST.Keyword.ALL));
+                    return new VtLimitAll(base.ToAtom(allToken, AnsiSql.AST.Keyword.All));
                 }
             }
 

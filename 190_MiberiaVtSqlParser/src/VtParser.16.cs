@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Ast;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Common.Tools.MatchineIntegration;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.ExtensionMethods;
 using static Zenletia.Matchine.Runtime.MatcherOps;
 
 using Miberia.Vt.Sql.Ast;

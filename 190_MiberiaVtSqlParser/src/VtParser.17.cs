@@ -22,7 +22,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected override SqlTableElementList? TableElementList(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if (c.MoveNext() && c.Value.MλMatch(Tokens._LPAR, this).MTest())
                 {
@@ -31,7 +31,7 @@ namespace Miberia.Vt.Sql.Parser
                     // Each element is parsed by FirstTableElement and the elements are separated
                     // by commas; requireFirst means an empty list between the parentheses does not
                     // match, and elements that fail go through ColumnDefinitionRecovery.
-                    var split = this.MAnyTimes<ISqlTableElement, SqlColumnDefinition>(s => FirstTableElement(in s),
+                    var split = this.MAnyTimes<ISqlTableElement, SqlColumnDefinition>(c, s => FirstTableElement(in s),
                         Tokens._COMMA,
                         ColumnDefinitionRecovery,
                         SqlColumnDefinition.Factory,
@@ -55,7 +55,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected override ISqlCreateTableStart? TableStart(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 // This override only accepts the flexible table form; a plain CREATE TABLE without
                 // FLEXIBLE or FLEX fails here.
@@ -65,23 +65,22 @@ namespace Miberia.Vt.Sql.Parser
 
                     // OR REPLACE and the table scope are both optional and must come in this
                     // order, between CREATE and FLEXIBLE.
-                    var orReplace = this.MOptional(s => OrReplace(in s));
-                    var tableScope = this.MOptional(s => TableScope(in s));
+                    var orReplace = this.MOptional(c, s => OrReplace(in s));
+                    var tableScope = this.MOptional(c, s => TableScope(in s));
 
                     // Either FLEXIBLE or FLEX is accepted here, and the token is kept so the tree
                     // records which spelling was used.
-                    if (c.MoveNext() && c.Value.MλMatch(Tokens._FLEXIBLE, this).MOrOptional(Tokens._FLEX, this))
+                    if (this.MOrOptional(c, Tokens._FLEXIBLE, Tokens._FLEX, out var flex))
                     {
-                        var flex = c.Current;
 
                         if (c.MoveNext() && c.Value.MλMatch(Tokens._TABLE, this).MTest())
                         {
                             var table = c.Current;
 
                             // IF NOT EXISTS is optional and is read only after TABLE.
-                            var ifNotExists = this.MOptional(s => IfNotExists(in s));
+                            var ifNotExists = this.MOptional(c, s => IfNotExists(in s));
 
-                            return CreateCreateTableStart(in create, orReplace, tableScope, flex, table, ifNotExists);
+                            return CreateCreateTableStart(create, orReplace, tableScope, flex, table, ifNotExists);
                         }
                     }
                 }
@@ -100,7 +99,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual ISqlTopLevelStatement? FetchDeclare(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 var nameList = NameList(c.CreateFragment());
                 // On failure the cursor is rolled back; since the else branch holds the rest of
@@ -138,7 +137,7 @@ namespace Miberia.Vt.Sql.Parser
                                 c.Sync();
                                 c.Commit();
 
-                                return CreateFetchStatement(in nameList, in colonAssign, in fetch, in name);
+                                return CreateFetchStatement(nameList, colonAssign, fetch, name);
                             }
                         }
                     }
@@ -157,7 +156,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected override ISqlTopLevelStatement? OpenStatement(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if (c.MoveNext() && c.Value.MλMatch(Tokens._OPEN, this).MTest())
                 {
@@ -198,7 +197,7 @@ namespace Miberia.Vt.Sql.Parser
                 }
             }
 
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c2 = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c2 = s.Cursor;
             {
                 // This second attempt uses a new cursor on the same fragment, so it starts again
                 // at OPEN regardless of how far the first attempt got.
@@ -219,7 +218,7 @@ namespace Miberia.Vt.Sql.Parser
 
                         // Without an argument list this form still matches, so OPEN Name on its
                         // own is a valid statement.
-                        var argumentList = this.MOptional(s => ArgumentList(in s));
+                        var argumentList = this.MOptional(c2, s => ArgumentList(in s));
 
                         return CreateOpenStatement(open, cursorName, argumentList);
                     }
@@ -236,7 +235,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual VtAlterTableSet? AlterTableSet(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if (c.MoveNext() && c.Value.MλMatch(Tokens._SET, this).MTest())
                 {
@@ -270,7 +269,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual VtSetActivePartitionCount? SetActivePartitionCount(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if (c.MoveNext() && c.Value.MλMatch(Tokens._ACTIVEPARTITIONCOUNT, this).MTest())
                 {
@@ -303,7 +302,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual VtMergeout? Mergeout(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if(c.MoveNext() && c.Value.MλMatch(Tokens._MERGEOUT, this).MTest())
                 {
@@ -336,7 +335,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual VtSetSchema? SetSchema(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            using CursorForFragment<Zenletia.Parsers.Coco.Token> c = s.MλAlloc();
+            using FragmentCursor<Zenletia.Parsers.Coco.Token> c = s.Cursor;
             {
                 if (c.MoveNext() && c.Value.MλMatch(Tokens._SCHEMA, this).MTest())
                 {

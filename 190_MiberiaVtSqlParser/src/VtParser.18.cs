@@ -28,7 +28,7 @@ namespace Miberia.Vt.Sql.Parser
 			
 			// If no cursor can be allocated over the fragment, the block is skipped and the next
 			// alternative is tried.
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				// Remember the start position so that a failed alternative can rewind the cursor
 				// before the next one is tried.
@@ -70,7 +70,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.Vt.Sql.Ast.VtMergeout al = null;
 			Miberia.Vt.Sql.Ast.VtMergeout @as = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -102,7 +102,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.Vt.Sql.Ast.VtSetActivePartitionCount bc = null;
 			Miberia.Vt.Sql.Ast.VtSetActivePartitionCount bd = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -148,7 +148,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.AnsiSql.AST.SqlForQueryBody r = null;
 			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> t;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -180,7 +180,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.Vt.Sql.Ast.VtForRangeBody al = null;
 			Miberia.Vt.Sql.Ast.VtForRangeBody @as = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -212,7 +212,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.Vt.Sql.Ast.VtForCursorBody bc = null;
 			Miberia.Vt.Sql.Ast.VtForCursorBody bd = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				c.c.Save();
@@ -264,7 +264,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.AnsiSql.AST.SqlCursorCall bd = al;
 			Zenletia.Parsers.Coco.Token be = r;
 			
-			if (!s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (!s.MλAlloc(ref c))
 			{
 				goto L2;
 			}
@@ -413,7 +413,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.AnsiSql.AST.SqlByExpr bh = bg;
 			Zenletia.Parsers.Coco.Token bi = t;
 			
-			if (!s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (!s.MλAlloc(ref c))
 			{
 				goto L1;
 			}
@@ -624,7 +624,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.Vt.Sql.Ast.VtCursorArgList al = null;
 			Miberia.Vt.Sql.Ast.VtCursorArgList @as = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				
@@ -714,7 +714,7 @@ namespace Miberia.Vt.Sql.Parser
 			System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> al = null;
 			Zenletia.Parsers.Coco.Token @as = null;
 			
-			if (s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (s.MλAlloc(ref c))
 			{
 				l = c.c.RootIndex;
 				
@@ -827,7 +827,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.AnsiSql.AST.SqlExpr bc = null;
 			e<Zenletia.Parsers.Coco.Token, Miberia.AnsiSql.AST.SqlName> bd = null;
 			
-			if (!s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (!s.MλAlloc(ref c))
 			{
 				goto L1;
 			}
@@ -958,7 +958,7 @@ namespace Miberia.Vt.Sql.Parser
 			Miberia.AnsiSql.AST.SqlOverrideClause bi = bc;
 			Miberia.AnsiSql.AST.SqlInsertColumnList bj = al;
 			
-			if (!s.MλAlloc<Zenletia.Parsers.Coco.Token, Zenletia.Matchine.Runtime.ExecutionContext, Zenletia.Matchine.Runtime.Cursor<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>, Zenletia.Parsers.Coco.Token>>(ref c))
+			if (!s.MλAlloc(ref c))
 			{
 				goto L2;
 			}

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Numerics;
 
 using AnsiAST = Miberia.AnsiSql.AST;
+using Coco = Zenletia.Parsers.Coco;
 namespace Miberia.Vt.Sql.Parser;
 
 public partial class VtParser : SqlParser
@@ -20,44 +21,44 @@ public partial class VtParser : SqlParser
         var v = this.mapper.GetKeyword<VtTypeAlias>(tk, typeof(VtTypeAlias).Name);
         // VtTypeAlias.Null is the mapper's "not a dialect alias" result, so only real dialect
         // aliases produce a VtTypeAliasKeyword.
-        if (v == VtTypeAlias.Null)
+        if (v == default(VtTypeAlias))
             return base.ToSqlTypeAlias(tk);
 
-        return new VtTypeAliasKeyword(tk.val, v, CreateAtomMetadata(tk));
+        return new VtTypeAliasKeyword(tk.val, v, ref CreateAtomMetadata(tk));
     }
     protected virtual VtArrayType CreateArrayType(Coco.Token tkarray, VtComplexTypeDefinition arrayDefinition, AnsiAST.SqlDataTypeSize size)
     {
-        return new VtArrayType(ToAtom(tkarray, AnsiAST.Keyword.ARRAY), arrayDefinition, size);
+        return new VtArrayType(ToAtom(tkarray, AnsiAST.Keyword.Array), arrayDefinition, size);
     }
     protected virtual VtSetType CreateSetType(Coco.Token tkset, VtComplexTypeDefinition setDefinition, AnsiAST.SqlDataTypeSize size)
     {
-        return new VtSetType(ToAtom(tkset, AnsiAST.Keyword.SET), setDefinition, size);
+        return new VtSetType(ToAtom(tkset, AnsiAST.Keyword.Set), setDefinition, size);
     }
     protected virtual VtMapType CreateMapType(Coco.Token tkmap, Coco.Token ltype, IList<AnsiAST.SqlDataType> dataTypes, IList<Coco.Token> commas, Coco.Token rtype)
     {
-        return new VtMapType(ToAtom(tkmap, AnsiAST.Keyword.MAP), ToAtom(ltype, AnsiAST.Punctuator.LAngleBracket), ToCommaSeq(dataTypes, commas), ToAtom(rtype, AnsiAST.Punctuator.RAngleBracket));
+        return new VtMapType(ToAtom(tkmap, AnsiAST.Keyword.Map), ToAtom(ltype, AnsiAST.Punctuator.Ltype), ToCommaSeq(dataTypes, commas), ToAtom(rtype, AnsiAST.Punctuator.Rtype));
     }
     protected virtual VtRowType CreateRowType(Coco.Token tkrow, Coco.Token lpar, IList<AnsiAST.SqlColumnDefinition> columnDefinition, IList<Coco.Token> commas, Coco.Token rpar)
     {
-        return new VtRowType(ToAtom(tkrow, AnsiAST.Keyword.ROW), ToAtom(lpar, AnsiAST.Punctuator.LeftParenthesis), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, AnsiAST.Punctuator.RightParenthesis));
+        return new VtRowType(ToAtom(tkrow, AnsiAST.Keyword.Row), ToAtom(lpar, AnsiAST.Punctuator.Lpar), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, AnsiAST.Punctuator.Rpar));
     }
     protected virtual VtRowExpression CreateRowExpression(Coco.Token tkrow, AnsiAST.SqlParenthesizedExpr parenthesizedExpr, AnsiAST.SqlAsCorrelationName correlationClause)
     {
-        return new VtRowExpression(ToAtom(tkrow, AnsiAST.Keyword.ROW), parenthesizedExpr, correlationClause);
+        return new VtRowExpression(ToAtom(tkrow, AnsiAST.Keyword.Row), parenthesizedExpr, correlationClause);
     }
 
 
     protected virtual VtSetExpression CreateSetExpression(Coco.Token tkset, Coco.Token lbracket, IList<AnsiAST.SqlExpr> expr, IList<Coco.Token> commas, Coco.Token rbracket)
     {
-        return new VtSetExpression(ToAtom(tkset, AnsiAST.Keyword.SET), ToAtom(lbracket, AnsiAST.Punctuator.LeftSquareBracket), ToCommaSeq(expr, commas), ToAtom(rbracket, AnsiAST.Punctuator.RightSquareBracket));
+        return new VtSetExpression(ToAtom(tkset, AnsiAST.Keyword.Set), ToAtom(lbracket, AnsiAST.Punctuator.Lbracket), ToCommaSeq(expr, commas), ToAtom(rbracket, AnsiAST.Punctuator.Rbracket));
     }
     protected virtual VtTimezone CreateVtTimeZone(Coco.Token tktimezone)
     {
-        return new VtTimezone(ToAtom(tktimezone, Keyword.TIMEZONE));
+        return new VtTimezone(ToAtom(tktimezone, Keyword.Timezone));
     }
     protected virtual VtProjectionClause CreateProjectionClause(Coco.Token tkincludingExcluding, Coco.Token tkprojections)
     {
-        return new VtProjectionClause(this.ToIncludingOrExcludingKeyword(tkincludingExcluding), ToAtom(tkprojections, Keyword.PROJECTIONS));
+        return new VtProjectionClause(this.ToIncludingOrExcludingKeyword(tkincludingExcluding), ToAtom(tkprojections, Keyword.Projections));
     }
     /// <summary>
     /// Builds a dialect node only when inherited privileges are present. Otherwise it defers to the
@@ -66,16 +67,16 @@ public partial class VtParser : SqlParser
     protected virtual AnsiAST.SqlTableLikeClause CreateLikeClause(Coco.Token tklike, AnsiAST.SqlName name, IList<AnsiAST.SqlTableLikeClauseOption> options, VtInheritedPrivileges? inheritedPrivileges)
     {
         if (inheritedPrivileges is not null)
-            return new VtLikeTableSource(ToAtom(tklike, AnsiAST.Keyword.LIKE), name, options.ToSeq(), inheritedPrivileges);
+            return new VtLikeTableSource(ToAtom(tklike, AnsiAST.Keyword.Like), name, options.ToSeq(), inheritedPrivileges);
 
         return CreateLikeClause(tklike, name, options);
     }
 
     protected virtual VtEncodedByClause CreateEncodedByClause(Coco.Token tkencoded, Coco.Token tkby, IList<AnsiAST.SqlName> names, IList<Coco.Token> commas)
-        => new VtEncodedByClause(ToAtom(tkencoded, Keyword.ENCODED), ToAtom(tkby, AnsiAST.Keyword.BY), ToCommaSeq(names, commas));
+        => new VtEncodedByClause(ToAtom(tkencoded, Keyword.Encoded), ToAtom(tkby, AnsiAST.Keyword.By), ToCommaSeq(names, commas));
 
     protected virtual VtGroupedClause CreateGroupedClause(Coco.Token tkgrouped, Coco.Token lpar, IList<AnsiAST.SqlColumnDefinition> columnDefinition, IList<Coco.Token> commas, Coco.Token rpar)
-        => new VtGroupedClause(ToAtom(tkgrouped, Keyword.GROUPED), ToAtom(lpar, AnsiAST.Punctuator.LeftParenthesis), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, AnsiAST.Punctuator.RightParenthesis));
+        => new VtGroupedClause(ToAtom(tkgrouped, Keyword.Grouped), ToAtom(lpar, AnsiAST.Punctuator.Lpar), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, AnsiAST.Punctuator.Rpar));
 
     /// <summary>
     /// Returns the bare name when no dialect clause is attached, so callers may get either a plain
@@ -99,13 +100,13 @@ public partial class VtParser : SqlParser
     }
 
     protected virtual AnsiAST.SqlKeyword CreateLatestKeyword(Coco.Token tklatest)
-        => ToAtom(tklatest, AnsiAST.Keyword.LATEST);
+        => ToAtom(tklatest, AnsiAST.Keyword.Latest);
 
     protected virtual VtEpochQuery CreateEpoch(Coco.Token tkAt, Coco.Token tkepoch, Choice<AnsiAST.SqlKeyword, AnsiAST.SqlSignedNumericLiteral> latestOrNumericLiteral, AnsiAST.SqlStat? query)
-        => new VtEpoch(ToAtom(tkAt, AnsiAST.Keyword.AT), ToAtom(tkepoch, Keyword.EPOCH), latestOrNumericLiteral, query);
+        => new VtEpoch(ToAtom(tkAt, AnsiAST.Keyword.At), ToAtom(tkepoch, Keyword.Epoch), latestOrNumericLiteral, query);
 
     protected virtual VtEpochQuery CreateEpochTime(Coco.Token tkAt, Coco.Token tktime, AnsiAST.SqlExpr expression, AnsiAST.SqlStat? query)
-        => new VtEpochTime(ToAtom(tkAt, AnsiAST.Keyword.AT), ToAtom(tktime, AnsiAST.Keyword.TIME), expression, query);
+        => new VtEpochTime(ToAtom(tkAt, AnsiAST.Keyword.At), ToAtom(tktime, AnsiAST.Keyword.Time), expression, query);
 
     /// <summary>
     /// Falls back to the standard AS-subquery node when every dialect-only part is absent. A column
@@ -134,7 +135,7 @@ public partial class VtParser : SqlParser
         }
 
         // The data-filling slot is passed as default because the dialect never sets it.
-        return new VtAsSubqueryClause(columnList, inheritedPrivileges, onCommit, ToAtom(aas, AnsiAST.Keyword.AS), epochClause, subquery, default, encodedClause, segmentationSpec);
+        return new VtAsSubqueryClause(columnList, inheritedPrivileges, onCommit, ToAtom(aas, AnsiAST.Keyword.Aas), epochClause, subquery, default, encodedClause, segmentationSpec);
     }
 
     protected virtual VtRoutineBodyCompoundStat CreateRoutineBodyCompoundStat(AnsiAST.SqlStat statement)
@@ -146,10 +147,10 @@ public partial class VtParser : SqlParser
         IList<AnsiAST.SqlStartOption> startOptions,
         Coco.Token procedure,
         AnsiAST.SqlIfNotExists ifNotExists)
-        => new VtCreateProcedureStart(ToAtom(create, AnsiAST.Keyword.CREATE), startOptions.ToSeq(), ToAtom(procedure, AnsiAST.Keyword.PROCEDURE), ifNotExists);
+        => new VtCreateProcedureStart(ToAtom(create, AnsiAST.Keyword.Create), startOptions.ToSeq(), ToAtom(procedure, AnsiAST.Keyword.Procedure), ifNotExists);
     protected virtual VtExternalRoutineBody CreateExternalRoutineBody(AnsiAST.SqlLiteralExpr externalName, Coco.Token language, AnsiAST.SqlLiteralExpr languageName, Coco.Token user, AnsiAST.SqlLiteralExpr userName)
     {
-        return new VtExternalRoutineBody(externalName, ToAtom(language, AnsiAST.Keyword.LANGUAGE), languageName, ToAtom(user, AnsiAST.Keyword.USER), userName);
+        return new VtExternalRoutineBody(externalName, ToAtom(language, AnsiAST.Keyword.Language), languageName, ToAtom(user, AnsiAST.Keyword.User), userName);
     }
 
     protected virtual VtSpecificLanguage CreateVtSpecificLanguage(Coco.Token language)
@@ -162,7 +163,7 @@ public partial class VtParser : SqlParser
     {
         if (tk is null) return null;
         var v = this.mapper.GetKeyword<VtLanguageNameKeywords>(tk, typeof(VtLanguageNameKeywords).Name);
-        return new VtLanguageNameKeyword(tk.val, v, CreateAtomMetadata(tk));
+        return new VtLanguageNameKeyword(tk.val, v, ref CreateAtomMetadata(tk));
     }
 
     /// <summary>
@@ -170,10 +171,10 @@ public partial class VtParser : SqlParser
     /// has no LOCAL/GLOBAL or TEMP marker.
     /// </summary>
     protected virtual VtIntoClause CreateVtIntoClause(Coco.Token tkint, Coco.Token? scope, Coco.Token? temp, Coco.Token table, IList<AnsiAST.SqlArgumentBase> args0, IList<Coco.Token> commas0, VtOnCommitScope? commit)
-        => new(ToAtom(tkint, AnsiAST.Keyword.INTO), ToLocalGlobalKeyword(scope), CreateTempOrTemporaryKeyword(temp), ToAtom(table, AnsiAST.Keyword.TABLE), ToCommaSeq(args0, commas0), commit);
+        => new(ToAtom(tkint, AnsiAST.Keyword.Into), ToLocalGlobalKeyword(scope), CreateTempOrTemporaryKeyword(temp), ToAtom(table, AnsiAST.Keyword.Table), ToCommaSeq(args0, commas0), commit);
 
     protected virtual VtOnCommitScope CreateOnCommitScope(Coco.Token ontk, Coco.Token commitkey, Coco.Token? delprestk, Coco.Token rowstk)
-        => new(ToAtom(ontk, AnsiAST.Keyword.ON), ToAtom(commitkey, AnsiAST.Keyword.COMMIT), ToDeletePreserveKeyword(delprestk), ToAtom(rowstk, AnsiAST.Keyword.ROWS));
+        => new(ToAtom(ontk, AnsiAST.Keyword.On), ToAtom(commitkey, AnsiAST.Keyword.Commit), ToDeletePreserveKeyword(delprestk), ToAtom(rowstk, AnsiAST.Keyword.Rows));
 
 
     /// <summary>
@@ -188,9 +189,9 @@ public partial class VtParser : SqlParser
         Coco.Token? tkFor,
         AnsiAST.SqlCursorSetQueryOrName? setQueryOrName,
         AnsiAST.SqlUpdatabilityClause? uc)
-        => new VtCursorBoundDeclare(ToAtom(tkDeclare, AnsiAST.Keyword.DECLARE), name, cp, args, ToAtom(tkFor, AnsiAST.Keyword.FOR), setQueryOrName, uc);
+        => new VtCursorBoundDeclare(ToAtom(tkDeclare, AnsiAST.Keyword.Declare), name, cp, args, ToAtom(tkFor, AnsiAST.Keyword.For), setQueryOrName, uc);
     protected virtual AnsiAST.SqlArgumentBase CreateArgument(AnsiAST.SqlName name, Coco.Token colonassign, AnsiAST.SqlExpr value)
-        => new VtValueArgument(name, ToAtom(colonassign, AnsiAST.Operator.COLON_ASSIGN), value);
+        => new VtValueArgument(name, ToAtom(colonassign, AnsiAST.Operator.ColonAssign), value);
     /// <summary>
     /// Unbound cursor declaration, which carries only a name and a data type. The bound-only parts
     /// are always left null.
@@ -199,18 +200,18 @@ public partial class VtParser : SqlParser
         Coco.Token kdeclare,
         AnsiAST.SqlName name,
         AnsiAST.SqlDataType type)
-        => new VtCursorUnboundDeclare(ToAtom(kdeclare, AnsiAST.Keyword.DECLARE), name, type, null, null, null, null);
+        => new VtCursorUnboundDeclare(ToAtom(kdeclare, AnsiAST.Keyword.Declare), name, type, default, default, default, default);
 
 
     protected virtual AnsiAST.ISqlTopLevelStatement CreateFetchStatement(AnsiAST.SqlNameList variables, Coco.Token pca, Coco.Token tf, AnsiAST.SqlName cursorname)
-        => new VtCursorFetchStatement(variables, ToAtom(pca, AnsiAST.Operator.COLON_ASSIGN), ToAtom(tf, Keyword.FROM), cursorname);
+        => new VtCursorFetchStatement(variables, ToAtom(pca, AnsiAST.Operator.ColonAssign), ToAtom(tf, Keyword.Fetch), cursorname);
 
     /// <summary>
     /// Opens a bound cursor with optional arguments. The dialect has no USING part here, so that
     /// slot is always empty.
     /// </summary>
     protected virtual AnsiAST.ISqlTopLevelStatement CreateOpenStatement(Coco.Token tkOpen, AnsiAST.SqlName name, AnsiAST.SqlArgumentList? al)
-        => new VtCursorBoundOpenStatement(ToAtom(tkOpen, AnsiAST.Keyword.OPEN), ToReferencedName(name), al, default(AnsiAST.SqlUsing?));
+        => new VtCursorBoundOpenStatement(ToAtom(tkOpen, AnsiAST.Keyword.Open), ToReferencedName(name), al, default(AnsiAST.SqlUsing?));
 
 
     /// <summary>
@@ -218,7 +219,7 @@ public partial class VtParser : SqlParser
     /// set.
     /// </summary>
     protected virtual AnsiAST.ISqlTopLevelStatement CreateOpenStatement(Coco.Token tkOpen, AnsiAST.SqlName name, Coco.Token tkfor, AnsiAST.ISqlQuery query)
-        => new VtCursorUnboundOpenStatement(ToAtom(tkOpen, AnsiAST.Keyword.OPEN), ToReferencedName(name), ToAtom(tkfor, Keyword.FOR), query, default(AnsiAST.SqlUsing?));
+        => new VtCursorUnboundOpenStatement(ToAtom(tkOpen, AnsiAST.Keyword.Open), ToReferencedName(name), ToAtom(tkfor, Keyword.For), query, default(AnsiAST.SqlUsing?));
 
     /// <summary>
     /// A missing scope token means neither LOCAL nor GLOBAL was written, so null is returned
@@ -228,7 +229,7 @@ public partial class VtParser : SqlParser
     {
         if (scope is null) return null;
         var v = this.mapper.GetKeyword<VtLocalGlobal>(scope, typeof(VtLocalGlobal).Name);
-        return new VtLocalGlobalKeyword(scope.val, v, CreateAtomMetadata(scope));
+        return new VtLocalGlobalKeyword(scope.val, v, ref CreateAtomMetadata(scope));
     }
     /// <summary>
     /// A missing token means ON COMMIT named neither DELETE nor PRESERVE, so null is returned.
@@ -237,24 +238,24 @@ public partial class VtParser : SqlParser
     {
         if (delprestk is null) return null;
         var v = this.mapper.GetKeyword<VtDeletePreserve>(delprestk, typeof(VtDeletePreserve).Name);
-        return new VtDeletePreserveKeyword(delprestk.val, v, CreateAtomMetadata(delprestk));
+        return new VtDeletePreserveKeyword(delprestk.val, v, ref CreateAtomMetadata(delprestk));
     }
     private VtMatchClause CreateMatchClause(Coco.Token matchKey, VtMatchClauseBody matchBody)
-        => new(ToAtom(matchKey, AnsiAST.Keyword.MATCH), matchBody);
+        => new(ToAtom(matchKey, AnsiAST.Keyword.Match), matchBody);
     /// <summary>
     /// The parentheses wrap the whole MATCH body. PARTITION BY is optional, while ORDER BY, DEFINE,
     /// PATTERN and the match rule are always present.
     /// </summary>
     private VtMatchClauseBody CreateMatchClauseBody(Coco.Token lpar, AnsiAST.SqlWindowPartitionClause? partition, AnsiAST.SqlOrderBy orderBy, VtDefineEvent define, VtPatternClause pattern, VtMatchRule rule, Coco.Token rpar)
-        => new(ToAtom(lpar, AnsiAST.Punctuator.LeftParenthesis), partition, orderBy, define, pattern, rule, ToAtom(rpar, AnsiAST.Punctuator.RightParenthesis));
+        => new(ToAtom(lpar, AnsiAST.Punctuator.Lpar), partition, orderBy, define, pattern, rule, ToAtom(rpar, AnsiAST.Punctuator.Rpar));
     /// <summary>
     /// The event definitions and the commas between them are paired into one comma-separated
     /// sequence, so there is one fewer comma than element.
     /// </summary>
     private VtDefineEvent CreateDefineEvent(Coco.Token defineKey, IList<VtDefineBodyClauses> elements, IList<Coco.Token> commas)
-        => new(ToAtom(defineKey, Keyword.DEFINE), ToCommaSeq(elements, commas));
+        => new(ToAtom(defineKey, Keyword.Define), ToCommaSeq(elements, commas));
     private VtDefineBodyClauses CreateDefineBodyClause(AnsiAST.SqlName name, Coco.Token aas, AnsiAST.SqlExpr expr)
-        => new(name, ToAtom(aas, AnsiAST.Keyword.AS), expr);
+        => new(name, ToAtom(aas, AnsiAST.Keyword.Aas), expr);
     private VtPatternClause CreatePatternClause(Coco.Token pattern, AnsiAST.SqlName name, Coco.Token aas, VtParenthesizedRegex regex)
-        => new(ToAtom(pattern, Keyword.PATTERN), name, ToAtom(aas, AnsiAST.Keyword.AS), regex);
+        => new(ToAtom(pattern, Keyword.Pattern), name, ToAtom(aas, AnsiAST.Keyword.Aas), regex);
 }

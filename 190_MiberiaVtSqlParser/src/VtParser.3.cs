@@ -10,13 +10,12 @@ using Coco = Zenletia.Parsers.Coco;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
 using VtAst = Miberia.Vt.Sql.Ast;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Vt.Sql.Parser
 {
     public partial class VtParser : SqlParser
     {
-        VtKeywordMapper mapper;
-
         /// <summary>
         /// Builds one MATCH rule node. The ROWS and MATCH tokens become keyword atoms. ALL/FIRST
         /// and EVENT/EVENTS go through the mapper-backed converters, which return null when their
@@ -73,9 +72,9 @@ namespace Miberia.Vt.Sql.Parser
         {
             return new VtParenthesizedRegex
             (
-                ToAtom( lpar, Punctuator.LParen ),
+                ToAtom( lpar, Punctuator.Lpar ),
                 elements.ToSeq(),
-                ToAtom( rpar, Punctuator.RParen ),
+                ToAtom( rpar, Punctuator.Rpar ),
                 oper
             );
         }
@@ -112,9 +111,9 @@ namespace Miberia.Vt.Sql.Parser
         {
             return new VtTimeSeriesClause
             (
-                    ToAtom( timeTk, VtAst.Keyword.Time, false ),
+                    ToAtom( timeTk, VtAst.Keyword.Timeseries, false ),
                     name,
-                    ToAtom( aas, Keyword.As ),
+                    ToAtom( aas, Keyword.Aas ),
                     time,
                     over,
                     orderBy
@@ -286,7 +285,7 @@ namespace Miberia.Vt.Sql.Parser
         protected virtual VtSetActivePartitionCount CreateSetActivePartitionCount( Coco.Token tk, SqlExpr expr)
         {
             return new VtSetActivePartitionCount(
-                                 ToAtom(tk, VtAst.Keyword.SetActivePartitionCount, false),
+                                 ToAtom(tk, VtAst.Keyword.ActivePartitionCount, false),
                                  expr
                 );
         }
@@ -346,9 +345,9 @@ namespace Miberia.Vt.Sql.Parser
         protected virtual VtCursorArgList CreateCursorArgList( Coco.Token lpar, IList<VtCursorArg> args, IList<Coco.Token> commas, Coco.Token rpar )
         {
             return new VtCursorArgList(
-                ToAtom( lpar, Punctuator.LParen ),
+                ToAtom( lpar, Punctuator.Lpar ),
                 ToCommaSeq( args, commas ),
-                ToAtom( rpar, Punctuator.RParen ) );
+                ToAtom( rpar, Punctuator.Rpar ) );
         }
 
         /// <summary>
@@ -359,7 +358,7 @@ namespace Miberia.Vt.Sql.Parser
         {
             return new VtCursorArg(
                 name,
-                ToAtom(tkColonAssign, Operator.ColonAssignment),
+                ToAtom(tkColonAssign, Operator.ColonAssign),
                 value
                 );
         }
@@ -401,7 +400,7 @@ namespace Miberia.Vt.Sql.Parser
         /// </summary>
         protected virtual VtAsCopyFrom CreateAsCopyFrom( Coco.Token tkAs, Coco.Token tkCopy, VtAsCopyColumns columns, Coco.Token tkFrom, IList<VtAsCopyFromSource> elements, IList<Coco.Token> commas )
         {
-            return new VtAsCopyFrom( ToAtom( tkAs, Keyword.As ), ToAtom( tkCopy, Keyword.Copy ), columns, ToAtom( tkFrom, Keyword.From ), ToCommaSeq( elements, commas ) );
+            return new VtAsCopyFrom( ToAtom( tkAs, Keyword.Aas ), ToAtom( tkCopy, Keyword.Copy_ ), columns, ToAtom( tkFrom, Keyword.From ), ToCommaSeq( elements, commas ) );
         }
 
         /// <summary>
@@ -412,17 +411,17 @@ namespace Miberia.Vt.Sql.Parser
         {
             return new VtAsCopyColumns(
                 ToAtom( tkColumns, Keyword.Columns ),
-                ToAtom( tkOption, Keyword.Option),
-                ToAtom( lpar, Punctuator.LParen ),
+                ToAtom( tkOption, Keyword.Option_),
+                ToAtom( lpar, Punctuator.Lpar ),
                 ToCommaSeq( columnDefinitions, commas ),
-                ToAtom( rpar, Punctuator.RParen ) );
+                ToAtom( rpar, Punctuator.Rpar ) );
         }
 
         protected virtual SqlColumnDefinition CreateAsCopyColumnDefinition( SqlName name, IList<ISqlColumnDefinitionOption> columnDefinitions )
         {
             // The column definitions of AS COPY carry no data type, so Option.Empty takes the
             // type's place in the standard column definition.
-            return base.CreateColumnDefinition( name, Option.Empty, columnDefinitions );
+            return base.CreateColumnDefinition( name, (SqlDataType)null, columnDefinitions );
         }
 
         protected virtual VtAsCopyFromSource CreateAsCopyFromSource( SqlExpr source, VtFromSourceOn fromSourceOn )
@@ -441,7 +440,7 @@ namespace Miberia.Vt.Sql.Parser
             // that matches on the operator kind sees it as that operator.
             return new VtExplicitSafeCast(
                 expression,
-                ToAtom( safeCast, VtAst.Operator.IncrementAssignment),
+                ToAtom( safeCast, VtAst.Operator.SAFECAST),
                 type );
         }
 

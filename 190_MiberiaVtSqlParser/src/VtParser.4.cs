@@ -216,7 +216,7 @@ namespace Miberia.Vt.Sql.Parser
           cursor.c.Commit();
           dyg_bk_2_value_returned = dyg_bk_2_CallResult;
           cursor.c.SyncParent();
-          return dyg_bk_2_value_returned;
+          return (ISqlStatement)dyg_bk_2_value_returned;
         }
       }
 

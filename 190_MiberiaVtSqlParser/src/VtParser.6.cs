@@ -1,12 +1,10 @@
 #pragma warning disable
 
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using ASTNode = Zenletia.Common.AST.ASTNode;
 using Token = Zenletia.Parsers.Coco.Token;
 using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 

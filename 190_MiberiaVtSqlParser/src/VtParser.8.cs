@@ -10,8 +10,6 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
-using Zenletia.Matchine.Runtime.Model;
-using Zenletia.Matchine.Runtime.FailTest.Flag;
 
 namespace Miberia.Vt.Sql.Parser
 {

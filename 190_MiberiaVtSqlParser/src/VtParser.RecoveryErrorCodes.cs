@@ -9,10 +9,6 @@ namespace Miberia.Vt.Sql.Parser;
 
 public partial class VtParser
 {
-    /// <summary>
-    /// Keywords are matched without regard to case, so "grant" and "GRANT" both count.
-    /// </summary>
-    protected static readonly HashSet<string> SqlDataStartTokens = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "GET", "GRANT", "HOLD", "INCLUDE", "SAVEPOINT", "SIGNAL", "WHENEVER" };
     private static readonly HashSet<int> NotIdents = new HashSet<int>() { Tokens._FOR, Tokens._TIMESERIES };
     private static HashSet<int> NamesValidation = new HashSet<int>() {Tokens._GROUPED, Tokens._ENCODED, Tokens._LIMIT, Tokens._LEFT,Tokens._SEGMENTED,Tokens._UNSEGMENTED,Tokens._ENCODED};
     /// <summary>

@@ -12,8 +12,6 @@ using Miberia.Vt.Sql.Ast;
 
 using static Miberia.AnsiSql.Parser.Tokens;
 
-using static Miberia.Vt.Sql.Ast.VtSqlAstBuilder;
-
 using Fragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
 
 using Cursor = Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>;

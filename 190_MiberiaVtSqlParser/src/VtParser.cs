@@ -14,6 +14,7 @@ using Keyword = Miberia.Vt.Sql.Ast.Keyword;
 using Operator = Miberia.Vt.Sql.Ast.Operator;
 using Punctuator = Miberia.Vt.Sql.Ast.Punctuator;
 using SqlAnsiKeywords = Miberia.AnsiSql.AST.Keyword;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 #endregion
 namespace Miberia.Vt.Sql.Parser
 {
@@ -151,29 +152,9 @@ namespace Miberia.Vt.Sql.Parser
 		protected virtual HashSet<string> VtReservedFunctionNamesValues { get; set; } = []; 
 
 		/// <summary>
-		/// A  value that indicates all names validation keywords for all case expressions.
-		/// </summary>
-		private static HashSet<int> NamesValidation = [];
-
-		/// <summary>
 		/// A  value that indicates an available list of resource keywords updated to be used on names validation context.
 		/// </summary>
 		private readonly HashSet<int> NamesValidationUpdate = [];
-
-		/// <summary>
-		/// A  value that indicates the token kinds that are never handled as identifiers.
-		/// </summary>
-		private static readonly HashSet<int> NotIdents = [];
-
-		private static StartSet StatementStart;
-
-		private static readonly ExpectedTokenSetup EndExpect;
-
-		private static readonly ExpectedTokenSetup SemicolonExpect;
-
-		private static StartSet IfStart;
-
-		private static RecoverySetup IfStatRecovery;
 
 		/// <summary>
 		/// These are lower-case token texts that can start a SQL statement or block in this
@@ -307,7 +288,7 @@ namespace Miberia.Vt.Sql.Parser
 		protected virtual VtStat CreateLanguageStatement(ISqlStatement stat, Token semicolon)
 		{
 			// The semicolon may be missing, and then the statement keeps a null terminator atom.
-			return new VtStat(stat, ToAtom(semicolon, AnsiPunctuator.SEMICOLON));
+			return new VtStat(stat, ToAtom(semicolon, AnsiPunctuator.Semicolon));
 		}
 
 		/// <summary>
@@ -366,19 +347,19 @@ namespace Miberia.Vt.Sql.Parser
 			// directly, so op must not be null.
 			if (op.kind == AnsiTokens._ARROBA)
 			{
-				return new VtAbsoluteOperator(ToAtom(op, Operator.AT_SIGN), expr);
+				return new VtAbsoluteOperator(ToAtom(op, Operator.ARROBA), expr);
 			}
 			else if (op.kind == Tokens._SQUAREROOT)
 			{
-				return new VtSquareRootOperator(ToAtom(op, Operator.PIPE_SLASH), expr);
+				return new VtSquareRootOperator(ToAtom(op, Operator.SQUAREROOT), expr);
 			}
 			else if (op.kind == Tokens._CUBEROOT)
 			{
-				return new VtCubeRootOperator(ToAtom(op, Operator.DOUBLE_PIPE_SLASH), expr);
+				return new VtCubeRootOperator(ToAtom(op, Operator.CUBEROOT), expr);
 			}
 			else if (op.kind == Tokens._DOUBLEEXCLAMATION)
 			{
-				return new VtFactorialPrefixOperator(ToAtom(op, Operator.DOUBLE_EXCLAMATION_MARK), expr);
+				return new VtFactorialPrefixOperator(ToAtom(op, Operator.DOUBLEEXCLAMATION), expr);
 			}
 			else
 			{
@@ -411,7 +392,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// In this dialect # is exclusive or, so the token is stored with the HASH operator
 			// kind.
-			return new VtExclusiveOrOperator(left, ToAtom(oper, Operator.HASH), right);
+			return new VtExclusiveOrOperator(left, ToAtom(oper, Operator.EXCLUSIVEOR), right);
 		}
 
 		/// <summary>
@@ -423,7 +404,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <returns>A <see cref="SqlExpr"/> with the variables specified.</returns>
 		protected SqlExpr CreateExponentiationOperator(SqlExpr left, Token oper, SqlExpr right)
 		{
-			return new VtExponentiationOperator(left, ToAtom(oper, Operator.CARET), right);
+			return new VtExponentiationOperator(left, ToAtom(oper, Operator.CIRCUMFLEX), right);
 		}
 
 		/// <summary>
@@ -435,7 +416,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <returns>A <see cref="SqlExpr"/> with the variables specified.</returns>
 		protected SqlExpr CreateEqualVariantOperator(SqlExpr left, Token oper, SqlExpr right)
 		{
-			return new VtEqualVariantOperator(left, ToAtom(oper, Operator.LESS_EQUAL_GREATER), right);
+			return new VtEqualVariantOperator(left, ToAtom(oper, Operator.EQUALVARIANT), right);
 		}
 
 		/// <summary>
@@ -449,7 +430,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// // is integer division here. It gets its own node, separate from the ordinary
 			// division built by the base parser.
-			return new VtDivisionOperator(left, ToAtom(oper, Operator.DOUBLE_FORWARD_SLASH), right);
+			return new VtDivisionOperator(left, ToAtom(oper, Operator.DOUBLESLASH), right);
 		}
 
 		/// <summary>
@@ -462,7 +443,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// A postfix ! becomes a single-exclamation factorial. This is separate from the !!
 			// prefix form handled in ToUnaryOperation.
-			return new VtFactorialOperator(left, ToAtom(exclamationMark, Operator.EXCLAMATION_MARK));
+			return new VtFactorialOperator(left, ToAtom(exclamationMark, Operator.EXCLAMATIONMARK));
 		}
 
 		/// <summary>
@@ -550,7 +531,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <param name="expr">A value that indicates an full SQL expression to tale part of the using clause object instance definition to be created.</param>
 		protected virtual VtDefaultUsingClause CreateDefaultUsingClause(Token tkusing, SqlExpr expr)
 		{
-			return new VtDefaultUsingClause(ToAtom(tkusing, SqlAnsiKeywords.USING), expr);
+			return new VtDefaultUsingClause(ToAtom(tkusing, SqlAnsiKeywords.Using), expr);
 		}
 
 		/// <summary>
@@ -563,7 +544,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// SET and USING are kept as two separate atoms, so either one can be null when the
 			// grammar leaves it out.
-			return new VtSetUsingClause(ToAtom(tkset, SqlAnsiKeywords.SET), ToAtom(tkusing, SqlAnsiKeywords.USING), expr);
+			return new VtSetUsingClause(ToAtom(tkset, SqlAnsiKeywords.Set), ToAtom(tkusing, SqlAnsiKeywords.Using), expr);
 		}
 
 		/// <summary>
@@ -584,7 +565,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <param name="privileges">An actual valur that indicates if it is a INHERIT PRIVILEGES keyword</param>
 		protected virtual VtInheritedPrivileges CreateInheritedPrivileges(SqlIncludeExcludeKeyword include, Token schema, Token privileges)
 		{
-			return new VtInheritedPrivileges(include, ToAtom(schema, SqlAnsiKeywords.SCHEMA), ToAtom(privileges, SqlAnsiKeywords.PRIVILEGES));
+			return new VtInheritedPrivileges(include, ToAtom(schema, SqlAnsiKeywords.Schema), ToAtom(privileges, SqlAnsiKeywords.Privileges));
 		}
 
 		/// <summary>
@@ -597,7 +578,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// The K-safety level is kept as the parsed signed literal. Its range is not checked
 			// here.
-			return new VtKsafeOption(ToAtom(ksafe, Keyword.KSAFE), intValue);
+			return new VtKsafeOption(ToAtom(ksafe, Keyword.Ksafe), intValue);
 		}
 
 		/// <summary>
@@ -609,7 +590,7 @@ namespace Miberia.Vt.Sql.Parser
 		protected virtual VtAccessrankClause CreateAccessrankClause(Zenletia.Parsers.Coco.Token accessrank, Miberia.AnsiSql.AST.SqlSignedNumericLiteral intValue)
 		{
 			// The access rank value is stored as parsed. Sign and range are not checked here.
-			return new VtAccessrankClause(ToAtom(accessrank, Keyword.ACCESSRANK), intValue);
+			return new VtAccessrankClause(ToAtom(accessrank, Keyword.Accessrank), intValue);
 		}
 
 		/// <summary>
@@ -622,7 +603,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// The ENCODING keyword and the encoding type are turned into atoms on their own. If
 			// encodingType is null, the clause keeps a null type.
-			return new VtEncodingClause(ToAtom(encoding, Keyword.ENCODING), ToEncodingKeyword(encodingType));
+			return new VtEncodingClause(ToAtom(encoding, Keyword.Encoding), ToEncodingKeyword(encodingType));
 		}
 
 		protected virtual VtInheritedPrivilegesOption CreateInheritedPrivilegesOption(VtInheritedPrivileges inheritedPrivileges)
@@ -638,7 +619,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <returns>A <see cref="VtAutoIncrementSequence"/> value instantiated when specified auto-increment clause</returns>
 		protected virtual VtAutoIncrementSequence CreateAutoIncrementSequence(Token autoIncrement, SqlParenthesizedExpr expressions)
 		{
-			return new VtAutoIncrementSequence(ToAtom(autoIncrement, Keyword.AUTO_INCREMENT), expressions);
+			return new VtAutoIncrementSequence(ToAtom(autoIncrement, Keyword.Auto_Increment), expressions);
 		}
 
 		/// <summary>
@@ -649,7 +630,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <param name="expr">A value that indicates SQL expression value type</param>
 		protected virtual VtGroupByClause CreateGroupByClause(Token tkgroup, Token tkby, SqlExpr expr)
 		{
-			return new VtGroupByClause(ToAtom(tkgroup, SqlAnsiKeywords.GROUP), ToAtom(tkby, SqlAnsiKeywords.BY), expr);
+			return new VtGroupByClause(ToAtom(tkgroup, SqlAnsiKeywords.Group), ToAtom(tkby, SqlAnsiKeywords.By), expr);
 		}
 
 		/// <summary>
@@ -664,7 +645,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// The GROUP BY clause and the active partition count may each be null when the
 			// statement leaves them out. They are passed through unchanged.
-			return new VtPartitionClauseOption(ToAtom(tkpartition, SqlAnsiKeywords.PARTITION), ToAtom(tkby, SqlAnsiKeywords.BY), partitionExpr,
+			return new VtPartitionClauseOption(ToAtom(tkpartition, SqlAnsiKeywords.Partition), ToAtom(tkby, SqlAnsiKeywords.By), partitionExpr,
 				groupByClause, activePartitionCountExpr);
 		}
 
@@ -676,7 +657,7 @@ namespace Miberia.Vt.Sql.Parser
 		protected virtual VtActivePartitionCountExpr CreateActivePartitionCountExpression(Token tkactivePartitionCount, SqlSignedNumericLiteral intValue)
 		{
 			// The count literal is stored as written, and no bound is checked here.
-			return new VtActivePartitionCountExpr(ToAtom(tkactivePartitionCount, Keyword.ACTIVEPARTITIONCOUNT), intValue);
+			return new VtActivePartitionCountExpr(ToAtom(tkactivePartitionCount, Keyword.ActivePartitionCount), intValue);
 		}
 
 		/// <summary>
@@ -692,8 +673,8 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// ALL, NODES and the offset are optional. Each missing token becomes a null atom, so
 			// SEGMENTED BY expr can stand alone.
-			return new VtHashSegmentationClause(ToAtom(tksegmented, Keyword.SEGMENTED), ToAtom(tkby, SqlAnsiKeywords.BY),
-				expression, ToAtom(tkall, SqlAnsiKeywords.ALL), ToAtom(tknodes, Keyword.NODES), offset);
+			return new VtHashSegmentationClause(ToAtom(tksegmented, Keyword.Segmented), ToAtom(tkby, SqlAnsiKeywords.By),
+				expression, ToAtom(tkall, SqlAnsiKeywords.All), ToAtom(tknodes, Keyword.Nodes), offset);
 		}
 
 		/// <summary>
@@ -706,7 +687,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// A null ALL or NODES token gives a null atom, so UNSEGMENTED may appear without the
 			// ALL NODES suffix.
-			return new VtUnsegmentedClause(ToAtom(tkunsegmented, Keyword.UNSEGMENTED), ToAtom(tkall, SqlAnsiKeywords.ALL), ToAtom(tknodes, Keyword.NODES));
+			return new VtUnsegmentedClause(ToAtom(tkunsegmented, Keyword.Unsegmented), ToAtom(tkall, SqlAnsiKeywords.All), ToAtom(tknodes, Keyword.Nodes));
 		}
 
 		/// <summary>
@@ -728,7 +709,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// LONG and VARBINARY are kept as two atoms so their source positions stay apart. The
 			// size can be null when none is written.
-			return new VtLongVarbinaryType(ToAtom(tklong, SqlAnsiKeywords.LONG), ToAtom(varbinary, SqlAnsiKeywords.VARBINARY), size);
+			return new VtLongVarbinaryType(ToAtom(tklong, SqlAnsiKeywords.Long), ToAtom(varbinary, SqlAnsiKeywords.Varbinary), size);
 		}
 
 		/// <summary>
@@ -741,7 +722,7 @@ namespace Miberia.Vt.Sql.Parser
 		{
 			// This has the same layout as the long varbinary type: two keyword atoms and an
 			// optional size.
-			return new VtLongVarcharType(ToAtom(tklong, SqlAnsiKeywords.LONG), ToAtom(varchar, SqlAnsiKeywords.VARCHAR), size);
+			return new VtLongVarcharType(ToAtom(tklong, SqlAnsiKeywords.Long), ToAtom(varchar, SqlAnsiKeywords.Varchar), size);
 		}
 
 		/// <summary>
@@ -751,7 +732,7 @@ namespace Miberia.Vt.Sql.Parser
 		/// <returns>A <see cref="VtRefCursorType"/> describing type with an specified kref.</returns>
 		protected virtual VtRefCursorType CreateRefCursorType(Token kref)
 		{
-			return new VtRefCursorType(ToAtom(kref, Keyword.REFCURSOR));
+			return new VtRefCursorType(ToAtom(kref, Keyword.Refcursor));
 		}
 
 		/// <summary>
@@ -763,7 +744,7 @@ namespace Miberia.Vt.Sql.Parser
 		protected virtual VtSmallDateTime CreateSmallDateTimeType(Token smallDate, SqlDataTypeSize precision)
 		{
 			// The precision is optional and is passed on as given.
-			return new VtSmallDateTime(ToAtom(smallDate, Keyword.SMALLDATETIME), precision);
+			return new VtSmallDateTime(ToAtom(smallDate, Keyword.Smalldatetime), precision);
 		}
 
 		/// <summary>
@@ -782,11 +763,11 @@ namespace Miberia.Vt.Sql.Parser
 			// element count is expected to be absent too. The brackets use the ANSI punctuator
 			// kinds, not the dialect ones.
 			return new VtComplexTypeDefinition(
-				ToAtom(lbracket, AnsiPunctuator.LEFT_BRACKET),
+				ToAtom(lbracket, AnsiPunctuator.Lbracket),
 				dataType,
-				ToAtom(comma, AnsiPunctuator.COMMA),
+				ToAtom(comma, AnsiPunctuator.Comma),
 				maxElements,
-				ToAtom(rbracket, AnsiPunctuator.RIGHT_BRACKET)
+				ToAtom(rbracket, AnsiPunctuator.Rbracket)
 				);
 		}
 

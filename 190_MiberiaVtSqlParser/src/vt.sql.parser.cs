@@ -6,20 +6,16 @@ using System.Linq;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Matchers;
 using Zenletia.Common.Tools.Parser;
 
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.Scanners;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Tracing;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.API;
 using Miberia.Vt.Sql.Parser;
 using Miberia.Vt.Sql.Ast;
 #pragma warning disable CS0618, CS0162, CS8073, CS8600, CS8602, CS9264, CS1998, CS8321, CS8625, CS0219, CS8321, CS0169, CS0414, CS0693, CS9135, CS8019, CS8981, CS8618

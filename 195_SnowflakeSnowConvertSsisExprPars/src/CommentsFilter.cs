@@ -5,7 +5,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
     using Miberia.Common.Collections;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
 
     // {{{ GenTokensClasses
     public class Tokens

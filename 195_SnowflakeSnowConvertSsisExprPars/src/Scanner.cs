@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Threading;
 using Zenletia.Common.Tools.Parser;
-using Token = Artinsoft.Parsers.Coco.Token;
+using Token = Zenletia.Parsers.Coco.Token;
 
 namespace Snowflake.SnowConvert.SsisExpr.Parser;
 public class Scanner : Zenletia.Common.Tools.Parser.Scanner
@@ -111,7 +111,7 @@ public class Scanner : Zenletia.Common.Tools.Parser.Scanner
 		start[65536] = -1;
 	}
 
-	public Scanner(Artinsoft.Parsers.Coco.Buffer buffer) : base(buffer)
+	public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer)
 	{
 		Init();
 	}

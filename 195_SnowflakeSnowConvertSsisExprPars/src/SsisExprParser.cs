@@ -3,15 +3,15 @@ using System.Collections.Generic;
 using System.Threading;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.SsisExpr.AST;
 using static Snowflake.SnowConvert.SsisExpr.Parser.Tokens;
 using AtomMetadata = Zenletia.Common.AST.AtomMetadata;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 namespace Snowflake.SnowConvert.SsisExpr.Parser
 {
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
             // All tokens are scanned up front, after comment filtering, into one fragment that the
             // rules walk by cursor.
             var ts = CommentsFilter.ScanAll();
-            var newFragment = FragmentExt.ToFragment(ts);
+            var newFragment = FragmentExtensions.ToFragment(ts);
             var open = this.SingleExpression(in newFragment);
 
             // The program always holds exactly one expression. The expression is null when parsing
@@ -72,9 +72,9 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         {
             // Each call re-initializes the parser on the given string, so earlier input is not
             // carried over. The result is null when the whole string is not a single expression.
-            Init(null, new Artinsoft.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
+            Init(null, new Zenletia.Parsers.Coco.Buffers.StringBuffer(code), cancellationToken);
             var ts = CommentsFilter.ScanAll();
-            var newFragment = FragmentExt.ToFragment(ts);
+            var newFragment = FragmentExtensions.ToFragment(ts);
             var result = this.SingleExpression(in newFragment);
 
             return result;
@@ -89,20 +89,20 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         {
             switch (optk.kind)
             {
-                case _TIMES: return Operator.Multiplication;
-                case _DIVISION: return Operator.Division;
-                case _PLUS: return Operator.Addition;
-                case _MINUS: return Operator.Minus;
-                case _OR: return Operator.Or;
-                case _AND: return Operator.And;
-                case _GT: return Operator.GreaterThan;
-                case _LT: return Operator.LessThan;
-                case _GTEQ: return Operator.GreaterEqual;
-                case _LTEQ: return Operator.LessEqual;
-                case _EQL: return Operator.Equal;
-                case _NOTEQUALS: return Operator.NotEqual;
-                case _ASSIGN: return Operator.Assign;
-                case _MODULUS: return Operator.Modulus;
+                case TIMES: return Operator.Multiply;
+                case DIVISION: return Operator.Divide;
+                case PLUS: return Operator.Plus;
+                case MINUS: return Operator.Minus;
+                case OR: return Operator.Or;
+                case AND: return Operator.And;
+                case GT: return Operator.GreaterThan;
+                case LT: return Operator.LessThan;
+                case GTEQ: return Operator.GreaterEqualThan;
+                case LTEQ: return Operator.LessEqualThan;
+                case EQL: return Operator.Equals;
+                case NOTEQUALS: return Operator.NotEqualTo;
+                case ASSIGN: return Operator.Assign;
+                case MODULUS: return Operator.Modulus;
                 default: throw new NotImplementedException();
             }
         }
@@ -118,7 +118,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         /// <summary>
         /// Creates the scanner associated with this parser.
         /// </summary>
-        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer)
+        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
@@ -194,9 +194,9 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
 
             return new SsisExprCall(
                 name,
-                ToAtom(lp, Punctuator.LeftParenthesis),
+                ToAtom(lp, Punctuator.Lpar),
                 ToCommaSeq(args, commas),
-                ToAtom(rp, Punctuator.RightParenthesis));
+                ToAtom(rp, Punctuator.Rpar));
 
         }
 
@@ -210,8 +210,8 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
             if (right is not null)
                 switch (op.kind)
                 {
-                    case _EQL: return new SsisExprEqualsThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _NOTEQUALS: return new SsisExprNotEqualToThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case EQL: return new SsisExprEqualsThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case NOTEQUALS: return new SsisExprNotEqualToThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
                     default: throw new NotImplementedException();
                 }
             return leftOrExp;
@@ -226,10 +226,10 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
             if (right is not null)
                 switch (op.kind)
                 {
-                    case _GT: return new SsisExprGreaterThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _GTEQ: return new SsisExprGreaterEqualThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _LT: return new SsisExprLessThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _LTEQ: return new SsisExprLessEqualThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case GT: return new SsisExprGreaterThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case GTEQ: return new SsisExprGreaterEqualThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case LT: return new SsisExprLessThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case LTEQ: return new SsisExprLessEqualThan(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
                     default: throw new NotImplementedException();
                 }
             return leftOrExp;
@@ -269,8 +269,8 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
             if (right is not null)
                 switch (op.kind)
                 {
-                    case _MINUS: return new SsisExprMinus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _PLUS: return new SsisExprPlus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case MINUS: return new SsisExprMinus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case PLUS: return new SsisExprPlus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
                     default: throw new NotImplementedException();
                 }
             return leftOrExp;
@@ -283,9 +283,9 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
             if (right is not null)
                 switch (op.kind)
                 {
-                    case _TIMES: return new SsisExprMultiply(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _DIVISION: return new SsisExprDiv(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
-                    case _MODULUS: return new SsisExprModulus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case TIMES: return new SsisExprMultiply(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case DIVISION: return new SsisExprDiv(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
+                    case MODULUS: return new SsisExprModulus(leftOrExp, ToAtom(op, GetOperatorKind(op)), right);
                     default: throw new NotImplementedException();
                 }
             return leftOrExp;
@@ -320,7 +320,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
 
         private SsisExprExpression CreateNestedExpr(Token lp, SsisExprExpression expr, Token rp)
         {
-            return new SsisExprNestedExpr(ToAtom(lp, Punctuator.LeftParenthesis), expr, ToAtom(rp, Punctuator.RightParenthesis));
+            return new SsisExprNestedExpr(ToAtom(lp, Punctuator.Lpar), expr, ToAtom(rp, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         private SsisExprExpression CreateConditionalExpr(SsisExprExpression conditionOrResult, Token qtk, SsisExprExpression thenExpr, Token colontk, SsisExprExpression elseExpr)
         {
             if (qtk is not null)
-                return new SsisExprConditionalExpr(conditionOrResult, ToAtom(qtk, Punctuator.QuestionMark), thenExpr, ToAtom(colontk, Punctuator.Colon), elseExpr);
+                return new SsisExprConditionalExpr(conditionOrResult, ToAtom(qtk, Punctuator.Question), thenExpr, ToAtom(colontk, Punctuator.Colon), elseExpr);
             return conditionOrResult;
         }
 
@@ -339,7 +339,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         /// </summary>
         private SsisExprExpression CreateNotExpr(Token notkw, SsisExprExpression expr)
         {
-            return new SsisExprNot(ToAtom(notkw, Punctuator.ExclamationMark), expr);
+            return new SsisExprNot(ToAtom(notkw, Punctuator.Exclamation), expr);
         }
 
         private SsisExprIdentifierAccess CreateIdAccessExpression(SsisExprIdent id)
@@ -351,9 +351,9 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         {
             return new SsisExprCast(
                 new SsisExprSingleTypeCastSection(
-                    ToAtom(lpar, Punctuator.LeftParenthesis),
+                    ToAtom(lpar, Punctuator.Lpar),
                     typeName,
-                    ToAtom(rpar, Punctuator.RightParenthesis)),
+                    ToAtom(rpar, Punctuator.Rpar)),
                 exp);
         }
 
@@ -361,11 +361,11 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         {
             return new SsisExprCast(
                 new SsisExprTypeCastLengthSection(
-                    ToAtom(lpar, Punctuator.LeftParenthesis),
+                    ToAtom(lpar, Punctuator.Lpar),
                     typeName,
                     ToAtom(comma, Punctuator.Comma),
                     lengthLiteral,
-                    ToAtom(rpar, Punctuator.RightParenthesis)),
+                    ToAtom(rpar, Punctuator.Rpar)),
                 exp);
         }
 
@@ -373,13 +373,13 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
         {
             return new SsisExprCast(
                 new SsisExprTypeCastLengthCodePrecSection(
-                    ToAtom(lpar, Punctuator.LeftParenthesis),
+                    ToAtom(lpar, Punctuator.Lpar),
                     typeName,
                     ToAtom(comma1, Punctuator.Comma),
                     lengthLiteral,
                     ToAtom(comma2, Punctuator.Comma),
                     precisionLiteral,
-                    ToAtom(rpar, Punctuator.RightParenthesis)),
+                    ToAtom(rpar, Punctuator.Rpar)),
                 exp);
         }
 
@@ -972,7 +972,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
                 if (TryToken(ref cursor, _INTCON, out var tk0))
                 {
                     cursor.c.SyncParent();
-                    return CreateLiteral(tk0, LiteralKind.Numeric);
+                    return CreateLiteral(tk0, LiteralKind.Number);
                 }
             }
             cursor.c.Reset(initialIndex);
@@ -983,7 +983,7 @@ namespace Snowflake.SnowConvert.SsisExpr.Parser
                 if (TryToken(ref cursor, _REALCON, out var tk1))
                 {
                     cursor.c.SyncParent();
-                    return CreateLiteral(tk1, LiteralKind.Real);
+                    return CreateLiteral(tk1, LiteralKind.RealNumber);
                 }
             }
             cursor.c.Reset(initialIndex);

@@ -1,4 +1,3 @@
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;

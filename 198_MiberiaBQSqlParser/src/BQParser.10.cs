@@ -16,17 +16,7 @@ namespace Miberia.BQ.Sql.Parser{
 	/// BQParser extends the ANSI SqlParser with BigQuery rules; each rule method returns null on
 	/// failure and leaves the parent cursor where it was.
 	/// </summary>
-	public class BQParser : SqlParser{
-		/// <summary>
-		/// Handed to Name when a correlation name is parsed; it stays null unless set outside the
-		/// methods shown here.
-		/// </summary>
-		private static HashSet<int> NamesValidation=null;
-		/// <summary>
-		/// Handed to TryRecover when IfStat fails; it stays null unless set outside the methods
-		/// shown here.
-		/// </summary>
-		private static RecoverySetup IfStatRecovery=null;
+	public partial class BQParser : SqlParser{
 		/*If*/
 		protected virtual BQPivotUnpivotClause /*If*/ PivotUnpivotClause(in Fragment<Token> s){
 			/*If*/
@@ -103,7 +93,7 @@ namespace Miberia.BQ.Sql.Parser{
 			c.c.Save();/*!*/
 			// One or more comma-separated expressions, each allowed its own AS alias. Failure goes
 			// to L6, which rolls back and then enters the L3 fallback.
-			if(base.Seq<SqlExpr,BQParser>(this, c.c.CreateFragment(), (p,s2)=>p.ExpressionWithOptionalAsClause(s2,false),Tokens._COMMA,out br,out bs,false,1,int.MaxValue).MλIsFail()){
+			if(base.Seq<SqlExpr,BQParser>(this, c.c.CreateFragment(), (p,s2)=>p.ExpressionWithOptionalAsClause(s2,false),Tokens._COMMA,ref br,ref bs,false,1,int.MaxValue).MλIsFail()){
 				goto L6;
 			}
 			c.c.Sync();/*!*/

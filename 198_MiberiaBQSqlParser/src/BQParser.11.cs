@@ -154,7 +154,7 @@ public partial class BQParser : SqlParser
 				var mλ2s_ = c.c.CreateFragment();
 				// Needs at least one element; the separators are returned so the tree can keep the
 				// commas.
-				if (!base.Seq<SqlFromElement, BQParser>(this, mλ2s_, (p, s2) => p.FromElement(s2), Tokens._COMMA, out ss, out seps, false, 1, Int32.MaxValue).MλIsFail())
+				if (!base.Seq<SqlFromElement, BQParser>(this, mλ2s_, (p, s2) => p.FromElement(s2), Tokens._COMMA, ref ss, ref seps, false, 1, Int32.MaxValue).MλIsFail())
 				{
 					c.c.Sync();
 					c.c.Commit();
@@ -536,7 +536,7 @@ public partial class BQParser : SqlParser
 					// The true argument together with the recovery set and the SqlColumnDefinition
 					// factory lets the sequence continue after a bad element by building a column
 					// definition node.
-					var mλ1b0 = base.Seq<ISqlTableElement, BQParser, SqlColumnDefinition>(this, mλ2s_, (p0, s2) => p0.FirstTableElement(s2), Tokens._COMMA, SqlParser.ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, out x, out cs, true, 1, Int32.MaxValue).MλIsFail();
+					var mλ1b0 = base.Seq<ISqlTableElement, BQParser, SqlColumnDefinition>(this, mλ2s_, (p0, s2) => p0.FirstTableElement(s2), Tokens._COMMA, SqlParser.ColumnDefinitionRecovery, (Factory<SqlColumnDefinition>)SqlColumnDefinition.Factory, ref x, ref cs, true, 1, Int32.MaxValue).MλIsFail();
 					if (!mλ1b0)
 					{
 						c.c.Sync();

@@ -4,9 +4,7 @@ using Miberia.AnsiSql.Parser;
 using Zenletia.Parsers.Coco;
 using Miberia.BQ.Sql.Parser;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SqlDataTypes;
 using Zenletia.Common.Tools.Parser;
-using Miberia.AnsiSql.Parser.Commands;
 using Miberia.BQ.Sql.Ast;
 namespace Miberia.BQ.Sql.Parser
 {

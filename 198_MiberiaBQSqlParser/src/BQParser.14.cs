@@ -439,7 +439,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             listExpr = default;
             commas = default;
-            var result = base.Seq<SqlExpr, BQParser, SqlLiteralExpr>(this, in s, (p, f) => p.SelectSublist(f), AnsiTokens._COMMA, SelectListRecovery, SqlLiteralExpr.Factory, ref listExpr, ref commas);
+            var result = base.Seq<SqlExpr, BQParser, SqlLiteralExpr>(this, in s, (p, f) => p.SelectSublist(f), AnsiTokens._COMMA, SelectListRecovery, SqlLiteralExpr.Factory, ref listExpr, ref commas, false, 1, int.MaxValue);
             if (!NullableFail.MλIsFail(result)) return true;
             return null;
         }
@@ -562,7 +562,7 @@ namespace Miberia.BQ.Sql.Parser
             var s1 = cursor.c.CreateFragment();
             // At least one WITH element is required. If none parse, control goes through
             // onFailBody to the retry without the parenthesis.
-            if (NullableFail.MλIsFail(base.Seq<SqlWithElement, BQParser>(this, in s1, (p, f) => p.WithElementBase(f), AnsiTokens._COMMA, ref body, ref bodyCommas, false, 1)))
+            if (NullableFail.MλIsFail(base.Seq<SqlWithElement, BQParser>(this, in s1, (p, f) => p.WithElementBase(f), AnsiTokens._COMMA, ref body, ref bodyCommas, false, 1, int.MaxValue)))
             {
                 goto onFailBody;
             }

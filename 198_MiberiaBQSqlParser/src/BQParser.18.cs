@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Tools;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Coco.BM;
-using Zenletia.Parsers.Coco.TokenClasses;
-using IMatcher = Zenletia.Common.Tools.Parser.IMatcher;
 using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
 using Miberia.AnsiSql.Parser;
@@ -898,7 +894,7 @@ next_branch_1:
         {
           return p.AlterTableAction(ref s2);
         },
-                                        Tokens._COMMA, out t3, out t4, false, 1, Int32.MaxValue)))
+                                        Tokens._COMMA, ref t3, ref t4, false, 1, Int32.MaxValue)))
         {
           a.c.Sync();
           a.c.Commit();

@@ -7,6 +7,7 @@ namespace Miberia.BQ.Sql.Parser
     using Miberia.BQ.Sql.Ast;
     using System.Collections.Generic;
     using Keyword = Miberia.AnsiSql.AST.Keyword;
+    using Punctuator = Miberia.AnsiSql.AST.Punctuator;
     using Operator = Miberia.AnsiSql.AST.Operator;
     using BQKeyword = Miberia.BQ.Sql.Ast.Keyword;
     using BQOperator = Miberia.BQ.Sql.Ast.Operator;
@@ -24,7 +25,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The IF NOT EXISTS part is optional and becomes an empty Option when null; the schema
             // name is wrapped as a reference to an existing name, not a declaration.
-            return new BQAlterSchema(ToAtom(alter, Keyword.ALTER), ToAtom(schema, Keyword.SCHEMA), Option.FromNull(ifNotExists), ToReferencedName(schemaName), action);
+            return new BQAlterSchema(ToAtom(alter, Keyword.Alter), ToAtom(schema, Keyword.Schema), Option.NewNullable(ifNotExists), ToReferencedName(schemaName), action);
         }
 
         #endregion
@@ -38,8 +39,8 @@ namespace Miberia.BQ.Sql.Parser
         {
             // A null ifExists gives an empty Option, so DROP TABLE FUNCTION without IF EXISTS is
             // kept as written.
-            return new BQDropTableFunction(ToAtom(drop, Keyword.DROP), ToAtom(table, Keyword.TABLE), ToAtom(function, Keyword.FUNCTION),
-                Option.FromNull(ifExists), ToReferencedName(functionName));
+            return new BQDropTableFunction(ToAtom(drop, Keyword.Drop), ToAtom(table, Keyword.Table), ToAtom(function, Keyword.Function),
+                Option.NewNullable(ifExists), ToReferencedName(functionName));
         }
 
         #endregion
@@ -54,7 +55,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The same node serves both ADD and DROP; which one is recorded comes from the keyword
             // mapped off the first token. A null options list becomes an empty Option.
-            return new BQAddOrDropReplica(ToAddOrDropKeyword(addOrDrop), ToAtom(replica, BQKeyword.REPLICA), replicaName, Option.FromNull(options));
+            return new BQAddOrDropReplica(ToAddOrDropKeyword(addOrDrop), ToAtom(replica, BQKeyword.Replica), replicaName, Option.NewNullable(options));
         }
 
         #endregion
@@ -69,7 +70,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </returns>
         protected virtual BQSetAlterSchema CreateSetAlterSchema(Token set, Choice<BQDefaultCollate, BQOptions> property)
         {
-            return new BQSetAlterSchema(ToAtom(set, Keyword.SET), property);
+            return new BQSetAlterSchema(ToAtom(set, Keyword.Set), property);
         } 
 
         #endregion
@@ -85,8 +86,8 @@ namespace Miberia.BQ.Sql.Parser
 
             // OPTIONS is carried as a one-element characteristic sequence, separate from the
             // parsed characteristics list, so the two are never merged or reordered.
-            return new BQCreateFunction(function, name, Option.FromNull(pl), Option.FromNull(rt), characteristics.ToSeq(), 
-                Option.FromNull(dis), Option.FromNull(routine), Sequence.Create<ISqlRoutineCharacteristic>(options));
+            return new BQCreateFunction(function, name, Option.NewNullable(pl), Option.NewNullable(rt), characteristics.ToSeq(), 
+                Option.NewNullable(dis), Option.NewNullable(routine), Sequence.Create<ISqlRoutineCharacteristic>(options));
         }
 
         #endregion
@@ -98,7 +99,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQRemoteFunction CreateRemoteFunction(Token remote, Token with, Token connection, SqlName pathName)
         {
-            return new BQRemoteFunction(ToAtom(remote, BQKeyword.REMOTE), ToAtom(with, Keyword.WITH), ToAtom(connection, Keyword.CONNECTION), pathName);
+            return new BQRemoteFunction(ToAtom(remote, BQKeyword.Remote), ToAtom(with, Keyword.With), ToAtom(connection, Keyword.Connection), pathName);
         }
 
         #endregion
@@ -110,7 +111,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQConnectionClause CreateConnectionClause(Token with, Token connection, SqlName pathName)
         {
-            return new BQConnectionClause(ToAtom(with, Keyword.WITH), ToAtom(connection, Keyword.CONNECTION), pathName);
+            return new BQConnectionClause(ToAtom(with, Keyword.With), ToAtom(connection, Keyword.Connection), pathName);
         }
 
         #endregion
@@ -122,7 +123,7 @@ namespace Miberia.BQ.Sql.Parser
         protected override SqlExpr CreateAdditiveExpr(SqlExpr left, Token oper, SqlExpr right)
         {
             if (oper.kind == Tokens._CIRCUMFLEX)
-                return new BQLogicalXor(left, ToAtom(oper, BQOperator.CIRCUMFLEX), right);
+                return new BQLogicalXor(left, ToAtom(oper, BQOperator.LogicalXor), right);
 
             return base.CreateAdditiveExpr(left, oper, right);
         }
@@ -134,7 +135,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQHavingMaxMin CreateHavingMaxMin(Token having, Token maxmin, SqlExpr expr)
         {
-            return new BQHavingMaxMin(ToAtom(having, Keyword.HAVING), ToMaxMinKeyword(maxmin), expr);
+            return new BQHavingMaxMin(ToAtom(having, Keyword.Having), ToMaxMinKeyword(maxmin), expr);
         }
 
         #endregion
@@ -159,7 +160,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The dot and the right-hand name are both optional, so a single identifier with no
             // qualifier yields a node with two empty Options.
-            return new BQSystemVariableName(ToAtom(tkIdent), Option.FromNull(ToAtom(dot, Operator.DOT)), Option.FromNull(rightName));
+            return new BQSystemVariableName(ToAtom(tkIdent), Option.NewNullable(ToAtom(dot, Operator.Dot)), Option.NewNullable(rightName));
         }
 
         #endregion
@@ -176,7 +177,7 @@ namespace Miberia.BQ.Sql.Parser
             if(ifNotExists == null)
                 return base.CreateCreateProcedureStart(create, startOptions, procedure);
 
-            return new BQCreateProcedureStart(ToAtom(create, Keyword.CREATE), startOptions.ToSeq(), ToAtom(procedure, Keyword.PROCEDURE), Option.FromNull(ifNotExists));
+            return new BQCreateProcedureStart(ToAtom(create, Keyword.Create), startOptions.ToSeq(), ToAtom(procedure, Keyword.Procedure), Option.NewNullable(ifNotExists));
         }
 
         #endregion
@@ -206,7 +207,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQSpecificLanguage CreateSpecificLanguage(Token lang)
         {
-            return new BQSpecificLanguage(ToAtom(lang, BQKeyword.JS));
+            return new BQSpecificLanguage(ToAtom(lang, BQKeyword.Js));
         }
 
         #endregion
@@ -218,7 +219,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQPythonLanguage CreatePythonLanguage(Token lang)
         {
-            return new BQPythonLanguage(ToAtom(lang, BQKeyword.PY));
+            return new BQPythonLanguage(ToAtom(lang, BQKeyword.Python));
         }
 
         #endregion
@@ -230,7 +231,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQTableStartOption CreateTableStartOption(Token table)
         {
-            return new BQTableStartOption(ToAtom(table, Keyword.TABLE));
+            return new BQTableStartOption(ToAtom(table, Keyword.Table));
         }
 
         #endregion
@@ -242,7 +243,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQAggregateStartOption CreateAggregateStartOption(Token aggregate)
         {
-            return new BQAggregateStartOption(ToAtom(aggregate, BQKeyword.AGGREGATE));
+            return new BQAggregateStartOption(ToAtom(aggregate, BQKeyword.Aggregate));
         }
 
         #endregion
@@ -262,7 +263,7 @@ namespace Miberia.BQ.Sql.Parser
 
             // NOT and AGGREGATE are passed straight to ToAtom, so when absent they are stored as
             // whatever ToAtom returns for a null token, not as an Option.
-            return new BQAggregateParameterDeclaration(mode, id, tp, ToAtom(not, Keyword.NOT), ToAtom(aggregate, BQKeyword.AGGREGATE));
+            return new BQAggregateParameterDeclaration(mode, id, tp, ToAtom(not, Keyword.Not), ToAtom(aggregate, BQKeyword.Aggregate));
         }
 
         #endregion
@@ -277,8 +278,8 @@ namespace Miberia.BQ.Sql.Parser
         {
             // Angle brackets are stored as less-than and greater-than punctuators, keeping the
             // commas paired with the column definitions they separate.
-            return new BQReturnsTable(ToAtom(table, Keyword.TABLE), ToAtom(ltype, Punctuator.LESS_THAN),
-                ToCommaSeq(columnDefinition, commas), ToAtom(rtype, Punctuator.GREATER_THAN));
+            return new BQReturnsTable(ToAtom(table, Keyword.Table), ToAtom(ltype, Punctuator.Ltype),
+                ToCommaSeq(columnDefinition, commas), ToAtom(rtype, Punctuator.Rtype));
         }
 
         #endregion
@@ -291,8 +292,8 @@ namespace Miberia.BQ.Sql.Parser
         protected virtual BQTableType CreateTableType(Token table, Token ltype, IList<SqlColumnDefinition> columnDefinition,
             IList<Token> commas, Token rtype)
         {
-            return new BQTableType(ToAtom(table, Keyword.TABLE), ToAtom(ltype, Punctuator.LESS_THAN),
-                ToCommaSeq(columnDefinition, commas), ToAtom(rtype, Punctuator.GREATER_THAN));
+            return new BQTableType(ToAtom(table, Keyword.Table), ToAtom(ltype, Punctuator.Ltype),
+                ToCommaSeq(columnDefinition, commas), ToAtom(rtype, Punctuator.Rtype));
         }
 
         #endregion
@@ -307,8 +308,8 @@ namespace Miberia.BQ.Sql.Parser
         {
             // Parentheses are present only in the tuple form of SET, so each is wrapped as
             // optional; in the single-variable form both are empty.
-            return new BQSetLocalVariable(ToAtom(setTk,Keyword.SET), Option.FromNull(ToAtom(lpar, Punctuator.LPAR)),
-                ToCommaSeq(names, comma), Option.FromNull(ToAtom(rpar, Punctuator.RPAR)), Option.FromNull(assignExpression));
+            return new BQSetLocalVariable(ToAtom(setTk,Keyword.Set), Option.NewNullable(ToAtom(lpar, Punctuator.Lpar)),
+                ToCommaSeq(names, comma), Option.NewNullable(ToAtom(rpar, Punctuator.Rpar)), Option.NewNullable(assignExpression));
         }
 
         #endregion
@@ -320,7 +321,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQPivotingFor CreatePivotingFor(Token forToken, SqlName columnName)
         {
-            return new BQPivotingFor(ToAtom(forToken, Keyword.FOR), columnName);
+            return new BQPivotingFor(ToAtom(forToken, Keyword.For), columnName);
         }
 
         #endregion
@@ -332,7 +333,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQPivotingIn CreatePivotingIn(Token inToken, SqlParenthesizedExpr expressionsWithAlias)
         {
-            return new BQPivotingIn(ToAtom(inToken, Keyword.IN), expressionsWithAlias);
+            return new BQPivotingIn(ToAtom(inToken, Keyword.In), expressionsWithAlias);
         } 
 
         #endregion
@@ -348,9 +349,9 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The PIVOT or UNPIVOT keyword is resolved by the base parser's mapping; the
             // null-handling clause and the alias are optional, while FOR and IN are required.
-            return new BQPivotUnpivotClause(base.ToPivotUnpivotKeyword(pivoting), Option.FromNull(exclusionClause),
-                ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(aggregateFunctions, commas), pivFor, pivIn,
-                ToAtom(rpar, Punctuator.RPAR), Option.FromNull(aas));
+            return new BQPivotUnpivotClause(base.ToPivotUnpivotKeyword(pivoting), Option.NewNullable(exclusionClause),
+                ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(aggregateFunctions, commas), pivFor, pivIn,
+                ToAtom(rpar, Punctuator.Rpar), Option.NewNullable(aas));
         }
 
         protected virtual BQPivotUnpivotTableReference CreatePivotUnpivotTableReference(SqlTableReference reference, BQPivotUnpivotClause pivoting)
@@ -367,7 +368,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQWithOffset CreateWithOffset(Token with, Token offset, SqlAsCorrelationName aas)
         {
-            return new BQWithOffset(ToAtom(with, Keyword.WITH), ToAtom(offset, Keyword.OFFSET), Option.FromNull(aas));
+            return new BQWithOffset(ToAtom(with, Keyword.With), ToAtom(offset, Keyword.Offset), Option.NewNullable(aas));
         }
 
         #endregion
@@ -376,7 +377,7 @@ namespace Miberia.BQ.Sql.Parser
 
         protected virtual BQDefaultCollate CreateDefaultCollate(Token defaultToken, BQCollate collate)
         {
-            return new BQDefaultCollate(ToAtom(defaultToken, Keyword.DEFAULT), collate);
+            return new BQDefaultCollate(ToAtom(defaultToken, Keyword.Default), collate);
         } 
 
         #endregion
@@ -391,7 +392,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The parentheses around the collation strings are optional and wrapped as Options;
             // the literal list and its commas are always stored.
-            return new BQCollate(ToAtom(collate, Keyword.COLLATE), Option.FromNull(ToAtom(lpar, Punctuator.LPAR)), ToCommaSeq(literal, commas),Option.FromNull(ToAtom(rpar, Punctuator.RPAR)));
+            return new BQCollate(ToAtom(collate, Keyword.Collate), Option.NewNullable(ToAtom(lpar, Punctuator.Lpar)), ToCommaSeq(literal, commas),Option.NewNullable(ToAtom(rpar, Punctuator.Rpar)));
         } 
 
         #endregion
@@ -408,7 +409,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQWithConnectionTableOption CreateWithConnectionTableOption(Token with, Token connection, SqlName name)
         {
-            return new BQWithConnectionTableOption(ToAtom(with, Keyword.WITH), ToAtom(connection, Keyword.CONNECTION), name);
+            return new BQWithConnectionTableOption(ToAtom(with, Keyword.With), ToAtom(connection, Keyword.Connection), name);
         } 
 
         #endregion
@@ -417,7 +418,7 @@ namespace Miberia.BQ.Sql.Parser
 
         protected virtual BQColumnDefinitionList CreateColumnDefinitionList(Token lpar, IList<SqlColumnDefinition> columnDefinition, IList<Token> commas, Token rpar)
         {
-            return new BQColumnDefinitionList(ToAtom(lpar, Punctuator.LPAR), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, Punctuator.RPAR));
+            return new BQColumnDefinitionList(ToAtom(lpar, Punctuator.Lpar), ToCommaSeq(columnDefinition, commas), ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -427,7 +428,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // The column definition list may be absent, for WITH PARTITION COLUMNS with no list,
             // and is then an empty Option.
-            return new BQWithPartitionColumnsTableOption(ToAtom(with, Keyword.WITH), ToAtom(partition, Keyword.PARTITION), ToAtom(columns, Keyword.COLUMNS), Option.FromNull(columnsDefinition));
+            return new BQWithPartitionColumnsTableOption(ToAtom(with, Keyword.With), ToAtom(partition, Keyword.Partition), ToAtom(columns, Keyword.Columns), Option.NewNullable(columnsDefinition));
         }
 
         #endregion
@@ -441,7 +442,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // Double-quoted text is tagged with the default literal kind, unlike the prefixed
             // forms, which each carry their own kind.
-            return new BQMultipleQuotesLiteralExpr(ToMultipleQuotesLiteral(tk, LiteralKind.Default));
+            return new BQMultipleQuotesLiteralExpr(ToMultipleQuotesLiteral(tk, LiteralKind.MultipleQuotesLiteral));
         }
 
         /// <summary>
@@ -466,7 +467,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQRawStringLiteralExpr CreateRawStringLiteralExpr(Token tk)
         {
-            return new BQRawStringLiteralExpr(ToRawStringLiteral(tk, LiteralKind.String));
+            return new BQRawStringLiteralExpr(ToRawStringLiteral(tk, LiteralKind.RawString));
         }
 
         /// <summary>
@@ -491,7 +492,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQBytesLiteralExpr CreateBytesLiteralExpr(Token tk)
         {
-            return new BQBytesLiteralExpr(ToBytesLiteral(tk, LiteralKind.ByteString));
+            return new BQBytesLiteralExpr(ToBytesLiteral(tk, LiteralKind.Bytes));
         }
 
         /// <summary>
@@ -516,7 +517,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQRawBytesLiteralExpr CreateRawBytesLiteralExpr(Token tk)
         {
-            return new BQRawBytesLiteralExpr(ToRawBytesLiteral(tk, LiteralKind.RawByteString));
+            return new BQRawBytesLiteralExpr(ToRawBytesLiteral(tk, LiteralKind.RawBytes));
         }
 
         /// <summary>
@@ -562,7 +563,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQPercent CreatePercentClause(SqlSignedNumericLiteral number, Token percent)
         {
-            return new BQPercent(number, ToAtom(percent, Keyword.PERCENT));
+            return new BQPercent(number, ToAtom(percent, Keyword.Percent));
         }
 
         #endregion

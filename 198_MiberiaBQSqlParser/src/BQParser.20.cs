@@ -227,7 +227,7 @@ public partial class BQParser : SqlParser
                 // The table options are matched as a sequence that can leave options null, and a
                 // failure here rejects the whole named form rather than returning the name without
                 // options.
-                if (!FP.MatcherOps.MλIsFail(SeqTableFactorOption(ref fragment, ref options)))
+                if (!FP.MatcherOps.MλIsFail(SeqTableFactorOption(in fragment, out options)))
                 {
                     c.c.Sync();
                     c.c.Commit();

@@ -8,7 +8,6 @@ namespace Miberia.BQ.Sql.Parser
 	using global::Zenletia.Matchine.Runtime;
 	using global::Zenletia.Matchine.Runtime.Collections;
 	using global::Zenletia.Matchine.Runtime.Matcher;
-	using global::Zenletia.Matchine.Runtime.LexerMatchine;
 	using global::Zenletia.Matchine.Runtime.FailTest;
 	using global::Zenletia.Parsers.Coco;
 

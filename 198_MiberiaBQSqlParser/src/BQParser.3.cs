@@ -9,7 +9,9 @@ using Miberia.BQ.Sql.Ast;
 using Miberia.BQ.Sql.KeywordMapping;
 using Miberia.BQ.Sql.Parser;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 using BQKeyword = Miberia.BQ.Sql.Ast.Keyword;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.BQ.Sql.Parser
 {
@@ -24,32 +26,32 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQAsStructValue CreateAsStructValue(Token token, Token structValue)
         {
-            return new BQAsStructValue(ToAtom(token, Keyword.AS), CreateStructValueKeyword(structValue));
+            return new BQAsStructValue(ToAtom(token, Keyword.Aas), CreateStructValueKeyword(structValue));
         }
 
         protected virtual BQPartitionBy CreatePartitionBy(Token partitionToken, Token byToken, IBQPartitionExpr partitionExpression)
         {
-            return new BQPartitionBy(ToAtom(partitionToken, Keyword.PARTITION), ToAtom(byToken, Keyword.BY), partitionExpression);
+            return new BQPartitionBy(ToAtom(partitionToken, Keyword.Partition), ToAtom(byToken, Keyword.By), partitionExpression);
         }
 
         protected virtual BQWithDifferentialPrivacyClause CreateWithDifferentialPrivacyClause(Token with, Token differentialprivacy, BQOptions optionlist)
         {
-            return new BQWithDifferentialPrivacyClause(ToAtom(with, Keyword.WITH), ToAtom(differentialprivacy, BQKeyword.DIFFERENTIAL_PRIVACY), optionlist);
+            return new BQWithDifferentialPrivacyClause(ToAtom(with, Keyword.With), ToAtom(differentialprivacy, BQKeyword.DifferentialPrivacy), optionlist);
         }
 
         protected virtual BQPartitionDate CreatePartitionDate(Token partitiondate)
         {
-            return new BQPartitionDate(ToAtom(partitiondate, BQKeyword.PARTITION_DATE));
+            return new BQPartitionDate(ToAtom(partitiondate, BQKeyword.Partitiondate));
         }
 
         protected virtual BQDatePartition CreateDatePartition(Token dateToken, Token lpar, BQPartitionBody body, Token rpar)
         {
-            return new BQDatePartition(ToAtom(dateToken, Keyword.DATE), ToAtom(lpar, Punctuator.LPAR), body, ToAtom(rpar, Punctuator.RPAR));
+            return new BQDatePartition(ToAtom(dateToken, Keyword.Date), ToAtom(lpar, Punctuator.Lpar), body, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual BQPartitionTime CreatePartitionTime(Token partitiontime)
         {
-            return new BQPartitionTime(ToAtom(partitiontime, BQKeyword.PARTITION_TIME));
+            return new BQPartitionTime(ToAtom(partitiontime, BQKeyword.Partitiontime));
         }
 
         protected virtual BQPartitionColumn CreateColumnName(SqlName columnName)
@@ -63,7 +65,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQTruncPartition CreateTruncPartition(Token truncToken, Token lpar, BQPartitionBody body, Token comma, Token timeToken, Token rpar)
         {
-            return new BQTruncPartition(ToTruncOptionKeyword(truncToken), ToAtom(lpar, Punctuator.LPAR), body, ToAtom(comma, Punctuator.COMMA), ToTimeKeyword(timeToken), ToAtom(rpar, Punctuator.RPAR));
+            return new BQTruncPartition(ToTruncOptionKeyword(truncToken), ToAtom(lpar, Punctuator.Lpar), body, ToAtom(comma, Punctuator.Comma), ToTimeKeyword(timeToken), ToAtom(rpar, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -77,7 +79,7 @@ namespace Miberia.BQ.Sql.Parser
             // The type name is passed to the mapper along with the token, and the generic argument
             // selects the keyword set that the token's text is looked up in.
             var tokenKeyword = typeof(BQTruncOptionKeywords).Name;
-            return new BQTruncOptionKeyword(truncToken.val, mapper.GetKeyword<BQTruncOptionKeywords>(truncToken, tokenKeyword), CreateAtomMetadata(truncToken));
+            return new BQTruncOptionKeyword(truncToken.val, mapper.GetKeyword<BQTruncOptionKeywords>(truncToken, tokenKeyword), ref CreateAtomMetadata(truncToken));
         }
 
         /// <summary>
@@ -88,12 +90,12 @@ namespace Miberia.BQ.Sql.Parser
             if (timeToken == null)
                 return null;
             var tokenKeyword = typeof(BQTimeKeywords).Name;
-            return new BQTimeKeyword(timeToken.val, mapper.GetKeyword<BQTimeKeywords>(timeToken, tokenKeyword), CreateAtomMetadata(timeToken));
+            return new BQTimeKeyword(timeToken.val, mapper.GetKeyword<BQTimeKeywords>(timeToken, tokenKeyword), ref CreateAtomMetadata(timeToken));
         }
 
         protected virtual BQRangeBucketPartition CreateRangeBucketPartition(Token rangeBucket, SqlParenthesizedExpr func)
         {
-            return new BQRangeBucketPartition(ToAtom(rangeBucket, BQKeyword.GENERATE_RANGE_BUCKET), func);
+            return new BQRangeBucketPartition(ToAtom(rangeBucket, BQKeyword.Rangebucket), func);
         }
 
         /// <summary>
@@ -116,22 +118,22 @@ namespace Miberia.BQ.Sql.Parser
 
         protected virtual BQExceptionCondition CreateExceptionError(Token tkError)
         {
-            return new BQExceptionCondition(ToAtom(tkError, Keyword.ERROR));
+            return new BQExceptionCondition(ToAtom(tkError, Keyword.Error));
         }
 
         protected virtual BQMergeInsertRowBody CreateMergeInsertRowBody(Token tkRow)
         {
-            return new BQMergeInsertRowBody(ToAtom(tkRow, Keyword.ROW));
+            return new BQMergeInsertRowBody(ToAtom(tkRow, Keyword.Row));
         }
 
         protected virtual BQTableCopyClause CreateCopyClause(Token tkCopy, SqlName sourceTable)
         {
-            return new BQTableCopyClause(ToAtom(tkCopy, Keyword.COPY), sourceTable);
+            return new BQTableCopyClause(ToAtom(tkCopy, Keyword.Copy_), sourceTable);
         }
 
         protected virtual BQAlterViewSetOption CreateAlterViewSetOptions(Token set, BQOptions options)
         {
-            return new BQAlterViewSetOption(ToAtom(set, Keyword.SET), options);
+            return new BQAlterViewSetOption(ToAtom(set, Keyword.Set), options);
         }
 
         /// <summary>
@@ -149,12 +151,12 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQAlterMaterializedViewStatement CreateAlterMaterializedView(Token alter, Token materialized, Token view, SqlIfNotExists ifexists, SqlName name, ISqlAlterViewOption options)
         {
-            return new BQAlterMaterializedViewStatement(ToAtom(alter, Keyword.ALTER), ToAtom(materialized, Keyword.MATERIALIZED), ToAtom(view, Keyword.VIEW), ifexists, ToReferencedName(name), options);
+            return new BQAlterMaterializedViewStatement(ToAtom(alter, Keyword.Alter), ToAtom(materialized, Keyword.Materialized), ToAtom(view, Keyword.View), ifexists, ToReferencedName(name), options);
         }
 
         protected virtual BQSnapshotTableScope CreateSnapshotTableScope(Token snapshot)
         {
-            return new BQSnapshotTableScope(ToAtom(snapshot, BQKeyword.SNAPSHOT));
+            return new BQSnapshotTableScope(ToAtom(snapshot, BQKeyword.Snapshot));
         }
 
         /// <summary>
@@ -162,7 +164,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQTableCloneClause CreateCloneClause(Token tkClone, SqlName sourceTable, SqlForKeywordTime forSystemTime)
         {
-            return new BQTableCloneClause(ToAtom(tkClone, Keyword.CLONE), sourceTable, forSystemTime);
+            return new BQTableCloneClause(ToAtom(tkClone, Keyword.Clone), sourceTable, forSystemTime);
         }
 
         protected virtual BQMaterializedViewPartitionBy CreateMaterializedViewPartitionBy(BQPartitionBy partitionBy)
@@ -196,7 +198,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             if (tk.kind == Tokens._MULTIPLEQUOTESLITERAL)
             {
-                return LiteralKind.QuotedString;
+                return LiteralKind.String;
             }
             return base.ToLiteral(tk);
         }
@@ -208,19 +210,19 @@ namespace Miberia.BQ.Sql.Parser
 
         BQDatetimeLiteral CreateDatetimeLiteral(Token datetime, SqlLiteral literal)
         {
-            return new BQDatetimeLiteral(ToAtom(datetime, Keyword.DATETIME), literal);
+            return new BQDatetimeLiteral(ToAtom(datetime, Keyword.Datetime), literal);
         }
 
         protected virtual BQSafeCast CreateSafeCast(Token safe_cast, Token lpar, SqlCastOperand operand, Token asToken, SqlCastTarget target, Token rpar)
         {
-            return new BQSafeCast(ToAtom(safe_cast, BQKeyword.SAFE_CAST), ToAtom(lpar, Punctuator.LPAR), operand, ToAtom(asToken, Keyword.AS), target, ToAtom(rpar, Punctuator.RPAR));
+            return new BQSafeCast(ToAtom(safe_cast, BQKeyword.Safe_Cast), ToAtom(lpar, Punctuator.Lpar), operand, ToAtom(asToken, Keyword.Aas), target, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected virtual BQCastWithFormat CreateCastWithFormat(Token cast, Token lpar, SqlCastOperand operand, Token asToken, SqlCastTarget target, Token formatToken, SqlLiteralExpr formatString, Token rpar)
         {
             return new BQCastWithFormat(
-                ToAtom(cast, BQKeyword.CAST), ToAtom(lpar, Punctuator.LPAR), operand, ToAtom(asToken, Keyword.AS), target,
-                ToAtom(formatToken, Keyword.FORMAT), formatString, ToAtom(rpar, Punctuator.RPAR)
+                ToAtom(cast, BQKeyword.Cast), ToAtom(lpar, Punctuator.Lpar), operand, ToAtom(asToken, Keyword.Aas), target,
+                ToAtom(formatToken, Keyword.Format), formatString, ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -231,8 +233,8 @@ namespace Miberia.BQ.Sql.Parser
         protected virtual BQCastWithFormat CreateSafeCastWithFormat(Token safe_cast, Token lpar, SqlCastOperand operand, Token asToken, SqlCastTarget target, Token formatToken, SqlLiteralExpr formatString, Token rpar)
         {
             return new BQCastWithFormat(
-                ToAtom(safe_cast, BQKeyword.SAFE_CAST), ToAtom(lpar, Punctuator.LPAR), operand, ToAtom(asToken, Keyword.AS), target,
-                ToAtom(formatToken, Keyword.FORMAT), formatString, ToAtom(rpar, Punctuator.RPAR)
+                ToAtom(safe_cast, BQKeyword.Safe_Cast), ToAtom(lpar, Punctuator.Lpar), operand, ToAtom(asToken, Keyword.Aas), target,
+                ToAtom(formatToken, Keyword.Format), formatString, ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -242,7 +244,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQAlterTableStatement CreateAlterTableStatement(Token alter, Token table, SqlIfNotExists ifExists, SqlName tableName, IList<SqlAlterTableAction> actions, IList<Token> commas)
         {
-            return new BQAlterTableStatement(ToAtom(alter, Keyword.ALTER), ToAtom(table, Keyword.TABLE), ifExists, ToCommaSeq<SqlName>(new List<SqlName> { ToReferencedName(tableName) }), ToCommaSeq(actions, commas));
+            return new BQAlterTableStatement(ToAtom(alter, Keyword.Alter), ToAtom(table, Keyword.Table), ifExists, ToCommaSeq<SqlName>(new List<SqlName> { ToReferencedName(tableName) }, null), ToCommaSeq(actions, commas));
         }
 
         /// <summary>
@@ -255,27 +257,27 @@ namespace Miberia.BQ.Sql.Parser
             {
                 return base.CreateAlterColumnDefinition(alterModify, column, columnName, action);
             }
-            return new BQAlterColumnDefinition(ToAlterModifyKeyword(alterModify), ToAtom(column, Keyword.COLUMN), ifExists, columnName, action);
+            return new BQAlterColumnDefinition(ToAlterModifyKeyword(alterModify), ToAtom(column, Keyword.Column), ifExists, columnName, action);
         }
 
         protected virtual BQAlterTableSetDefaultCollate CreateAlterTableSetDefaultCollate(Token tkSet, BQDefaultCollate defaultCollate)
         {
-            return new BQAlterTableSetDefaultCollate(ToAtom(tkSet, Keyword.SET), defaultCollate);
+            return new BQAlterTableSetDefaultCollate(ToAtom(tkSet, Keyword.Set), defaultCollate);
         }
 
         protected virtual BQAlterTableDropPrimaryKey CreateAlterTableDropPrimaryKey(Token tkDrop, Token tkPrimary, Token tkKey, SqlIfNotExists ifExists)
         {
-            return new BQAlterTableDropPrimaryKey(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkPrimary, Keyword.PRIMARY), ToAtom(tkKey, Keyword.KEY), ifExists);
+            return new BQAlterTableDropPrimaryKey(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkPrimary, Keyword.Primary), ToAtom(tkKey, Keyword.Key), ifExists);
         }
 
         protected virtual BQAlterTableDropConstraint CreateAlterTableDropConstraint(Token tkDrop, Token tkConstraint, SqlIfNotExists ifExists, SqlName name)
         {
-            return new BQAlterTableDropConstraint(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkConstraint, Keyword.CONSTRAINT), ifExists, name);
+            return new BQAlterTableDropConstraint(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkConstraint, Keyword.Constraint), ifExists, name);
         }
 
         protected virtual BQAlterTableDropColumn CreateAlterTableDropColumn(Token tkDrop, Token tkColumn, SqlIfNotExists ifExists, SqlName name)
         {
-            return new BQAlterTableDropColumn(ToAtom(tkDrop, Keyword.DROP), ToAtom(tkColumn, Keyword.COLUMN), ifExists, name);
+            return new BQAlterTableDropColumn(ToAtom(tkDrop, Keyword.Drop), ToAtom(tkColumn, Keyword.Column), ifExists, name);
         }
 
         /// <summary>
@@ -288,7 +290,7 @@ namespace Miberia.BQ.Sql.Parser
             {
                 return base.CreateConstraintNameDefinition(tkConstraint, ident);
             }
-            return new BQConstraintNameDefinition(ToAtom(tkConstraint, Keyword.CONSTRAINT), ifExists, ident);
+            return new BQConstraintNameDefinition(ToAtom(tkConstraint, Keyword.Constraint), ifExists, ident);
         }
 
         /// <summary>
@@ -301,7 +303,7 @@ namespace Miberia.BQ.Sql.Parser
             {
                 return base.CreateAddTableElementDefinition(tkAdd, tkColumn, element);
             }
-            return new BQAddTableElement(ToAtom(tkAdd, Keyword.ADD), ToAtom(tkColumn, Keyword.COLUMN), ifExists, Option.Empty, ToCommaSeq<SqlAddColumnElement>(new List<SqlAddColumnElement> { element }), Option.Empty);
+            return new BQAddTableElement(ToAtom(tkAdd, Keyword.Add), ToAtom(tkColumn, Keyword.Column), ifExists, Option.Empty, ToCommaSeq<SqlAddColumnElement>(new List<SqlAddColumnElement> { element }, null), Option.Empty);
         }
 
         protected virtual BQAlterColumnSetOptions CreateAlterColumnSetOptions(BQSetOptions SetOptions)
@@ -316,7 +318,7 @@ namespace Miberia.BQ.Sql.Parser
 
         protected virtual BQSetOptions CreateSetOptions(Token tkSet, BQOptions options)
         {
-            return new BQSetOptions(ToAtom(tkSet, Keyword.SET), options);
+            return new BQSetOptions(ToAtom(tkSet, Keyword.Set), options);
         }
 
         /// <summary>
@@ -329,7 +331,7 @@ namespace Miberia.BQ.Sql.Parser
                 return base.CreateAlterRename(tkRename, tk, sourceName, tkTo, targetName);
             }
             var names = new List<SqlName> { targetName };
-            return new BQAlterRename(ToAtom(tkRename, Keyword.RENAME), CreateAlterRenameElementKeyword(tk), ifExists, sourceName, ToAtom(tkTo, Keyword.TO), ToCommaSeq(names));
+            return new BQAlterRename(ToAtom(tkRename, Keyword.Rename), CreateAlterRenameElementKeyword(tk), ifExists, sourceName, ToAtom(tkTo, Keyword.To), ToCommaSeq(names, null));
         }
 
         /// <summary>
@@ -343,7 +345,7 @@ namespace Miberia.BQ.Sql.Parser
             // null when part2 has no trailing dot.
             if (part2.val.EndsWith('.'))
             {
-                (Token, Token) endTokens = Scanner.SplitToken(part2, part2.val.Length - 1, Miberia.AnsiSql.Parser.Tokens._IDENT, Miberia.AnsiSql.Parser.Tokens._DOT);
+                (Token, Token) endTokens = Zenletia.Common.Tools.Parser.Scanner.SplitToken(part2, part2.val.Length - 1, Miberia.AnsiSql.Parser.Tokens._IDENT, Miberia.AnsiSql.Parser.Tokens._DOT);
                 part2 = endTokens.Item1;
                 endDot = endTokens.Item2;
             }
@@ -353,7 +355,7 @@ namespace Miberia.BQ.Sql.Parser
             }
             // The combined token keeps part1's kind, so a dashed name scans on as the same kind as
             // its first segment.
-            return Scanner.Combine(part1, dash, part2, part1.kind);
+            return Zenletia.Common.Tools.Parser.Scanner.Combine(Zenletia.Common.Tools.Parser.Scanner.Combine(part1, dash, part1.kind), part2, part1.kind);
         }
 
         /// <summary>
@@ -377,7 +379,7 @@ namespace Miberia.BQ.Sql.Parser
         /// </summary>
         protected virtual BQNamedParameter CreateNamedParameter(Token at, Token name)
         {
-            return new BQNamedParameter(ToAtom(at, Punctuator.AT), ToAtom(name));
+            return new BQNamedParameter(ToAtom(at, Punctuator.At), ToAtom(name));
         }
     }
 }

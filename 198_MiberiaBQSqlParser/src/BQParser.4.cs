@@ -6,7 +6,7 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Token = Zenletia.Parsers.Coco.Token;
-
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.BQ.Sql.Ast;
@@ -172,7 +172,7 @@ namespace Miberia.BQ.Sql.Parser
                 clause_ = c.c.RootIndex;
                 c.c.Save();
                 fragment = c.c.CreateFragment();
-                var _returnVal_ = ((SqlParser)this).Statement(ref fragment, true);
+                var _returnVal_ = Statement(in fragment, true);
                 if (MatcherOps.MλIsFail<ISqlTopLevelStatement>(_returnVal_))
                 {
                     c.c.Rollback();
@@ -183,7 +183,7 @@ namespace Miberia.BQ.Sql.Parser
                     c.c.Commit();
                     var result = _returnVal_;
                     c.c.SyncParent();
-                    return result;
+                    return (ISqlStatement)result;
                 }
             }
             c.c.Reset(clause_);

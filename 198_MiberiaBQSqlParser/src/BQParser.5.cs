@@ -344,7 +344,6 @@ namespace Miberia.BQ.Sql.Parser
 					SqlExpr primary = base.ValueExpressionPrimary(s);
 					if (!primary.MλIsFail())
 					{
-						c.c.SyncParent();
 						return primary;
 					}
 				}

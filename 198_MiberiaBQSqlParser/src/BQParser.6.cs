@@ -14,7 +14,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         int rootIndex = default;
         Zenletia.Parsers.Coco.Token keyword = default;
         Miberia.AnsiSql.AST.SqlLiteral literal = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
@@ -62,7 +62,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         int rootIndex = default;
         Zenletia.Parsers.Coco.Token keyword = default;
         Miberia.AnsiSql.AST.SqlLiteral literal = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())
@@ -109,7 +109,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         int rootIndex = default;
         Zenletia.Parsers.Coco.Token token = default;
         bool matched = false;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             // An empty fragment fails before any token kind is tested.
@@ -229,7 +229,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         int rootIndex = default;
         Zenletia.Parsers.Coco.Token token = default;
         bool matched = false;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
@@ -325,7 +325,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         var savedSign = sign;
         bool tryLiteral = false;
         Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             if (!cursor.c.MoveNext())
@@ -435,7 +435,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = default;
 
         Miberia.BQ.Sql.Ast.BQDatetimeLiteral datetimeLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -460,7 +460,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQLiteralDataTypeExpression dataTypeExpression = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -482,7 +482,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQMultipleQuotesLiteralExpr multipleQuotesLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -504,7 +504,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQBytesLiteralExpr bytesLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -526,7 +526,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQRawBytesLiteralExpr rawBytesLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -548,7 +548,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQRawStringLiteralExpr rawStringLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -570,7 +570,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         cursor.c.Reset(rootIndex);
 
         Miberia.BQ.Sql.Ast.BQBitStringLiteralExpr bitStringLiteral = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             cursor.c.Save();
@@ -612,7 +612,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         var savedValue = value;
         var savedAssign = assign;
         int step = 0;
-        if (!s.MλAlloc(out cursor))
+        if (!s.MλAlloc(ref cursor))
         {
             step = 1;
         }
@@ -730,7 +730,7 @@ public partial class BQParser : Miberia.AnsiSql.Parser.SqlParser
         System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> expressions = default;
         System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> separators = default;
         Zenletia.Parsers.Coco.Token close = default;
-        if (s.MλAlloc(out cursor))
+        if (s.MλAlloc(ref cursor))
         {
             rootIndex = cursor.c.RootIndex;
             if (cursor.c.MoveNext())

@@ -1,4 +1,3 @@
-using Zenletia.Common.Tools.Matcher;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -6,7 +5,6 @@ using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Zenletia.Text.Scanner;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.BQ.Sql.Ast;

@@ -2,6 +2,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using AnsiSql = Miberia.AnsiSql.AST;
 using BQSql = Miberia.BQ.Sql.Ast;
 

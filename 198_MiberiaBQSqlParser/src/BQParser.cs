@@ -9,6 +9,8 @@ using Miberia.BQ.Sql.KeywordMapping;
 using System.Collections.Generic;
 using Keyword = Miberia.AnsiSql.AST.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.BQ.Sql.Parser
 {
@@ -172,17 +174,17 @@ namespace Miberia.BQ.Sql.Parser
                 return null;
             var name =  typeof(BQStructValue).Name;
 
-            return new BQStructValueKeyword(token.val, mapper.GetKeyword<BQStructValue>(token, name), CreateAtomMetadata(token));
+            return new BQStructValueKeyword(token.val, mapper.GetKeyword<BQStructValue>(token, name), ref CreateAtomMetadata(token));
         }
 
         protected BQKeyword ToAtom(Token alias, Sql.Ast.Keyword kind)
         {
-            return alias == null ? null : new BQKeyword(alias.val, kind, CreateAtomMetadata(alias));
+            return alias == null ? null : new BQKeyword(alias.val, kind, ref CreateAtomMetadata(alias));
         }
         protected virtual BQOperator ToAtom(Token tk, Sql.Ast.Operator kind)
         {
 
-            return tk == null ? null : new BQOperator(tk.val, kind, CreateAtomMetadata(tk));
+            return tk == null ? null : new BQOperator(tk.val, kind, ref CreateAtomMetadata(tk));
         }
 
         protected virtual SqlExpr CreateLikeQuantified(SqlExpr expr1, Token not, Token like, Token quantified, SqlExpr expr2, SqlEscapeSpecifier escapeSpecifier)
@@ -205,7 +207,7 @@ namespace Miberia.BQ.Sql.Parser
 
             var name = typeof(BQPredicates).Name;
 
-            return new BQPredicateKeyword(alias.val, mapper.GetKeyword<BQPredicates>(alias, name), CreateAtomMetadata(alias));
+            return new BQPredicateKeyword(alias.val, mapper.GetKeyword<BQPredicates>(alias, name), ref CreateAtomMetadata(alias));
         }
        
         protected BQMaxMinKeyword ToMaxMinKeyword(Token alias)
@@ -214,7 +216,7 @@ namespace Miberia.BQ.Sql.Parser
                 return null;
             var name = typeof(BQMaxMin).Name;
 
-            return new BQMaxMinKeyword(alias.val, mapper.GetKeyword<BQMaxMin>(alias, name), CreateAtomMetadata(alias));
+            return new BQMaxMinKeyword(alias.val, mapper.GetKeyword<BQMaxMin>(alias, name), ref CreateAtomMetadata(alias));
         }
         //BQinclude predicates
         protected virtual BQPredicate CreatePredicate(SqlExpr expr, Token isTk, Token notTk, Token predicateTk)
@@ -236,9 +238,9 @@ namespace Miberia.BQ.Sql.Parser
         protected override SqlTypeAliasKeywordBase ToSqlTypeAlias(Token tk)
         {
             var res = mapper.GetKeyword<BQTypeAlias>(tk, typeof(BQTypeAlias).Name);
-            if (res == BQTypeAlias._Invalid_)
+            if (res == default(BQTypeAlias))
                 return base.ToSqlTypeAlias(tk);
-            return new BQTypeAliasKeyword(tk.val, res, CreateAtomMetadata(tk));
+            return new BQTypeAliasKeyword(tk.val, res, ref CreateAtomMetadata(tk));
         }
         protected virtual BQIntervalExpr CreateIntervalExpression(Token interval, SqlSign sign, SqlExpr expr)
         {
@@ -257,13 +259,13 @@ namespace Miberia.BQ.Sql.Parser
 
             // Elements and commas are combined into one comma-separated sequence; for n elements
             // the parser is expected to supply n-1 commas.
-            return new BQArrayLiteralExpr(arrayType, ToAtom(Lbracket, Punctuator.LeftBracket), ToCommaSeq(expr, commas), ToAtom(Rbracket, Punctuator.RightBracket));
+            return new BQArrayLiteralExpr(arrayType, ToAtom(Lbracket, Punctuator.Lbracket), ToCommaSeq(expr, commas), ToAtom(Rbracket, Punctuator.Rbracket));
            
         }
         protected virtual BQRangeType CreateRangeType(Token tkrange, Token ltype, SqlDateTimeType type, Token rtype)
         {
             // The brace tokens become LeftBrace and RightBrace atoms around the date/time type.
-            return new BQRangeType(ToAtom(tkrange, Keyword.Range), ToAtom(ltype, Punctuator.LeftBrace), type, ToAtom(rtype, Punctuator.RightBrace));
+            return new BQRangeType(ToAtom(tkrange, Keyword.Range), ToAtom(ltype, Punctuator.Lbrace), type, ToAtom(rtype, Punctuator.Rbrace));
         }
         protected virtual BQAnyType CreateAnyType(Token any, Token type)
         {
@@ -274,7 +276,7 @@ namespace Miberia.BQ.Sql.Parser
         {
             // Options and the commas between them are combined into one comma-separated sequence
             // inside the parentheses.
-            return new BQOptions(ToAtom(options, Sql.Ast.Keyword.Options), ToAtom(Lpar, Punctuator.LeftParen), ToCommaSeq(optionsList, commas), ToAtom(Rpar, Punctuator.RightParen));
+            return new BQOptions(ToAtom(options, Sql.Ast.Keyword.Options), ToAtom(Lpar, Punctuator.Lpar), ToCommaSeq(optionsList, commas), ToAtom(Rpar, Punctuator.Rpar));
         }
 
         protected virtual BQAddOrDropKeyword ToAddOrDropKeyword(Token tk)
@@ -285,7 +287,7 @@ namespace Miberia.BQ.Sql.Parser
             // Unlike ToSqlTypeAlias, the mapped value is used as is, with no fallback for an
             // unrecognized token.
             var res = mapper.GetKeyword<BQAddOrDrop>(tk, nameof(BQAddOrDrop));
-            return new BQAddOrDropKeyword(tk.val, res, CreateAtomMetadata(tk));            
+            return new BQAddOrDropKeyword(tk.val, res, ref CreateAtomMetadata(tk));            
         }
     }
 

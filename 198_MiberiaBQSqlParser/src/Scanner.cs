@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Zenletia.Parsers.Coco;
-using Miberia.BQ.Sql.Parser.AST;
 using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.BQ.Sql.Parser;
@@ -17,6 +16,7 @@ public class Scanner : AnsiSql.Parser.Scanner
 	private const string NumericRegex = "^\\d+[.]?\\d*([eE][+-]?\\d+)?[dDfF]?$";
 	private const char EOL = '\n';
 	private const int eofSym = 0;
+	private const int LineCommentKind = 20004;
 
 	private static readonly int maxT;
 	private static readonly int noSym;
@@ -53,6 +53,7 @@ public class Scanner : AnsiSql.Parser.Scanner
 
 	public Scanner(Buffer buffer) : base(buffer)
 	{
+		PushState(ScanState | (int)ScanStates.Bigquery);
 	}
 
 	protected override void InitLiterals()
@@ -264,6 +265,19 @@ public class Scanner : AnsiSql.Parser.Scanner
 		}
 
 		return false;
+	}
+
+	/// <summary>
+	/// Reads the rest of a line comment, up to but not including the line end, as a line comment token
+	/// (kind 20004, the one the comments filter keeps as a line comment).
+	/// </summary>
+	private void ReadLineComment()
+	{
+		while (ch != Buffer.EOF && ch != EOL && ch != '\r')
+		{
+			AddCh();
+		}
+		t.kind = LineCommentKind;
 	}
 
 	private void ScanLineComment(ref int tokenStart)

@@ -82,7 +82,7 @@ public static class IntoClauseExtensions
     {
         // Names use the ANSI SQL format; dollar parameters keep their number text behind "$", for
         // example "$2".
-        targetName = (node is ISqlName sqlName ? sqlName.GetName(NameFormat.AnsiSql)
+        targetName = (node is ISqlName sqlName ? sqlName.GetName(NameFormat.SimpleQualified)
                      : node is SqlDollarExpression sqlDollarExpression ? $"${sqlDollarExpression.Number.Text}"
                      : null);
 

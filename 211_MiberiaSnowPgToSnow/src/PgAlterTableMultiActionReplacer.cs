@@ -9,7 +9,7 @@ using Miberia.Snow.Issues;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Miberia.Pg.Sql.Ast.PgSqlEmit;
+using static Miberia.Pg.Sql.Ast.PgEmit;
 
 namespace Miberia.Snow.PgToSnow
 {
@@ -21,7 +21,7 @@ namespace Miberia.Snow.PgToSnow
     public class PgAlterTableMultiActionReplacer : TopLevelUnitMultiReplaceAstDelegate<PgsStatWithTermination, PgsStat, PgToSnowContext, AlterTableLocalContext>
     {
         private readonly PgAlterTableStatementUtils AlterUtils;
-        public override PriorityLevel SCPriority => PriorityLevel.AboveAverage;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         private readonly PgsEmit pg = PgsEmit.Instance;
 

@@ -138,7 +138,7 @@ public class PgAlterTableStatementUtils
         // Each action becomes a separate ALTER TABLE that keeps IF EXISTS and the table name.
         var nodeSequence = Zenletia.Common.AST.Sequence.Create(node);
 
-        return PgEmit.Instance.AlterTableStatement(alterTable.IfExists, null, alterTable.TableName,
+        return PgEmit.Instance.AlterTableStatement(alterTable.IfExists.Value, null, alterTable.TableName,
             null, nodeSequence, default);
     }
 

@@ -54,7 +54,7 @@ namespace Miberia.Snow.PgToSnow
 
         private static SqlTableConstraintDefinition? GetAddedConstraint(SqlAddColumnElement element) => element switch
         {
-            PgAddColumnTableConstraint pgAdd => pgAdd.TableConstraint,
+            Miberia.Pg.Sql.Ast.PgAddColumnTableConstraint pgAdd => pgAdd.TableConstraint,
             SqlAddColumnTableElement { Element: SqlTableConstraintDefinition c } => c,
             _ => null
         };

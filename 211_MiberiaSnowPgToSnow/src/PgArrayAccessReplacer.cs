@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Utils.Extensions;
 using Miberia.AnsiSql.AST;
-using Miberia.Pg.SymbolTable.Symbols;
-using Miberia.Pg.SymbolTable.Services;
-using Miberia.AnsiSql.SymbolTable.Services;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.PgToSnow;

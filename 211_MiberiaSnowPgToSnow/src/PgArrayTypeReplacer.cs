@@ -12,7 +12,6 @@ using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Atom = Zenletia.Common.AST.Atom;
-using SqlDataTypeMergeRule = Miberia.AnsiSql.AST.SqlDataTypeMergeRule;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.PgToSnow

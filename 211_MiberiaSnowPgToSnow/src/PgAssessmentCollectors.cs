@@ -88,7 +88,7 @@ public class PgCreateFunctionCollector : PgBaseAssessmentCollector<SqlCreateFunc
         }
 
         // A void scalar function gets its own count instead of the scalar counts.
-        if (symbol is IScalarFunction { Type: SqlType.Void })
+        if (symbol is IScalarFunction { Type.Value: (SqlType)Miberia.Pg.Sql.Ast.PgType.Void })
         {
             AssessmentFunctionCollector.AddAssessmentInformation(node, ctx.CurrentFileLocator, "FunctionReturnsVoidCount", "FunctionReturnsVoidLoc");
             return;

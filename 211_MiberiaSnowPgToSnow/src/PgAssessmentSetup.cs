@@ -25,5 +25,5 @@ public class PgAssessmentSetup : LanguageAssessmentSetup
     /// Registers the PostgreSQL prefix with its constants type as the one custom language for this
     /// setup.
     /// </summary>
-    protected override IList<(string Prefix, System.Type ConstantsType)> CustomLanguages => [(PgLanguageServices.Instance.Prefix, typeof(PgConstants))];
+    protected override IList<(string Prefix, System.Type ConstantType)> CustomLanguages => [(PgLanguageServices.Instance.Prefix, typeof(PgConstants))];
 }

@@ -19,7 +19,7 @@ namespace Miberia.Snow.PgToSnow
     {
         protected override ISqlStatement NewNode(PgAssignStat node, PgToSnowContext ctx)
         {
-            PgAssignStat newAssignStat = node.Copy(null, Sql.AssignOperator(AssignOperators.Assign), null, ctx);
+            PgAssignStat newAssignStat = node.Copy(null, Sql.AssignOperator(AssignOperators.ColonAssign), null, ctx);
             string paramName = ctx.ElidedWriteOnlyOutParameter;
             if (string.IsNullOrEmpty(paramName))
                 return newAssignStat;

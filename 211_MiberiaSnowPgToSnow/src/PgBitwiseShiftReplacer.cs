@@ -35,13 +35,13 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
     /// </summary>
     private readonly Dictionary<SqlType, int> numericTypesBitSizes = new()
     {
-        {SqlType.BigInt, BigIntSize},
+        {SqlType.Bigint, BigIntSize},
         {SqlType.Double, BigIntSize},
         {SqlType.Integer, IntSize},
         {SqlType.Int, IntSize},
         {SqlType.MediumInt, IntSize},
-        {SqlType.SmallInt, SmallIntSize},
-        {SqlType.TinyInt, SmallIntSize}
+        {SqlType.Smallint, SmallIntSize},
+        {SqlType.Tinyint, SmallIntSize}
     };
 
     /// <summary>

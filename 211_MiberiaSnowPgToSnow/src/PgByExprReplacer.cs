@@ -6,8 +6,8 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
-using static Miberia.AnsiSql.AST.AnsiSqlEmit;
-using static Miberia.Pg.Sql.Ast.PgSqlEmit;
+using static Miberia.AnsiSql.AST.SqlEmit;
+using static Miberia.Pg.Sql.Ast.PgEmit;
 
 namespace Miberia.Snow.PgToSnow
 {

@@ -64,7 +64,7 @@ public class PgCapturedVariantInsertReplacer
         // since HashSet lookup uses the set's comparer.
         if (expr is SqlHostParameterName magic)
         {
-            var captureName = magic.GetName(NameFormat.Atom);
+            var captureName = magic.GetName(NameFormat.Simple);
             return !string.IsNullOrEmpty(captureName) && variantNames.Contains(captureName);
         }
         if (expr is SqlQualifiedNameExpr field)

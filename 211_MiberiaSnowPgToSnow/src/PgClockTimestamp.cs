@@ -16,7 +16,7 @@ public class PgClockTimestamp
         {
             if (column is SqlFunctionExpr functionExpr && ValidateFunctionExpr(functionExpr))
             {
-                column.SetDecorationClockTimestampOnSelect(ctx.ItemInstance);
+                Decorations.SetDecorationClockTimestampOnSelect(column, ctx.ItemInstance);
                 hasClockTimestamp = true;
             }
         }

@@ -46,7 +46,7 @@ namespace Miberia.Snow.PgToSnow
 
             // The decoration is set only when forcing applies and a forced expression was actually
             // produced.
-            if (ForceType.ShouldForceTypeColumnConstraint(defaultOptionExpression, node.ColumnType, out var forcedExpression)
+            if (ForceType.ShouldForceTypeColumnConstraint(defaultOptionExpression, node.ColumnType.Value, out var forcedExpression)
                 && forcedExpression != null)
             {
                 Decorations.SetDecorationForceType(defaultOptionExpression, ctx.ItemInstance);

@@ -54,7 +54,7 @@ namespace Miberia.Snow.PgToSnow
 
             return new ColumnGeneratedProcessedInfo()
             {
-                ColumnName = node.ColumnName.GetName(),
+                ColumnName = node.ColumnName.GetName(NameFormat.SimpleQualified),
                 StartValue = startValue,
             };
         }

@@ -21,7 +21,7 @@ public class PgCompoundStatEmptyReplacer : SingleReplaceAstDelegate<SqlCompoundS
     /// Very low priority lets other delegates rewrite the block contents before the emptiness check
     /// runs.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Verylow;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool IsApplicable(SqlCompoundStat node, PgToSnowContext ctx)
     {

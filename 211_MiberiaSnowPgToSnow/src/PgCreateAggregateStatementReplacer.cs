@@ -30,7 +30,7 @@ namespace Miberia.Snow.PgToSnow
             // The issue text names the statement's own compound type rather than a fixed string.
             string objectType = node.Services.GetCompoundName(node.TypeId);
             result = node;
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TypeNotSupported, CommentPos.Before, objectType);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TypeNotSupported, CommentPos.Left, objectType);
             return true;
         }
     }

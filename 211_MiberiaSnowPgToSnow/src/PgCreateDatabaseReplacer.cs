@@ -70,7 +70,7 @@ namespace Miberia.Snow.PgToSnow
             var registry = bindableDatabaseRegistry.ForSqlConversionOnly(sourceFile);
             // Casing is preserved only for explicitly quoted names, so the registered key matches
             // how the name was written.
-            var name1 = name.GetName(NameFormat.PreserveCasingWhenExplicit);
+            var name1 = name.GetName(NameFormat.Simple);
             registry?.Register(name1);
             if (registry != null && registry.TryGetToken(name1, out var token))
             {

@@ -6,8 +6,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contract;
-using Miberia.Snow.Common.Domain;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.Snow.PgToSnow

@@ -21,10 +21,10 @@ namespace Miberia.Snow.PgToSnow
   {
     // HACK: We need to use another priorty level to guarantee post-plpgsqls things are executed first.
     // This breaks the relationship "a delegate should be related to its own node type"
-    public override PriorityLevel SCPriority => PriorityLevel.STREAM_AUTHENTICAL;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(PgCreateFunction node, PgToSnowContext ctx) =>
-      node.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.Function;
+      node.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.ToSqlFunction;
 
     protected override void BeforeChildren(PgCreateFunction node, PgToSnowContext ctx)
     {
@@ -49,14 +49,14 @@ namespace Miberia.Snow.PgToSnow
         specs: Sequence.Create(orderdSpecs),
         characteristics: Sequence<ISqlRoutineCharacteristic>.Empty,
         body: body,
-        ctx: ctx);
+        trackerTokenSource: ctx);
     }
 
     protected override void AfterChildren(PgCreateFunction node, PgToSnowContext ctx)
     {
       ctx.DecreaseEmbeddedLevel();
       // Reset so nodes after this function are not treated as inside one.
-      ctx.FunctionTargetTransformation = FunctionTargetTransformation.None;
+      ctx.FunctionTargetTransformation = FunctionTargetTransformation.Undefined;
       ctx.IsInsideFunction = false;
     }
 
@@ -75,7 +75,7 @@ namespace Miberia.Snow.PgToSnow
       // A null result means nothing was stripped, so the original body is kept rather than copied.
       return options is null
         ? body
-        : definition.Copy(routineOptions: options, ctx: ctx);
+        : definition.Copy(routineOptions: options, trackerTokenSource: ctx);
     }
 
     /// <summary>
@@ -87,10 +87,10 @@ namespace Miberia.Snow.PgToSnow
       {
         SqlRoutineBodyDollarQuote dollarQuote
           when TryStripTerminators(dollarQuote.Statements, ctx, out Sequence<ISqlStatement> statements) =>
-          dollarQuote.Copy(statements: statements, ctx: ctx),
+          dollarQuote.Copy(statements: statements, trackerTokenSource: ctx),
         PgRoutineBodyDollarTag dollarTag
           when TryStripTerminators(dollarTag.Statements, ctx, out Sequence<ISqlStatement> statements) =>
-          dollarTag.Copy(statements: statements, ctx: ctx),
+          dollarTag.Copy(statements: statements, trackerTokenSource: ctx),
         _ => null,
       };
 
@@ -113,7 +113,7 @@ namespace Miberia.Snow.PgToSnow
         // through as they are.
         if (statement is PgStat { Semicolon: { HasValue: true } } pgStat)
         {
-          values.Add(pgStat.Copy(semicolon: false, ctx: ctx));
+          values.Add(pgStat.Copy(semicolon: false, trackerTokenSource: ctx));
           changed = true;
           continue;
         }

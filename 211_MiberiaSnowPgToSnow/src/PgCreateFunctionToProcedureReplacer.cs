@@ -23,9 +23,9 @@ namespace Miberia.Snow.PgToSnow
   [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
   public class PgCreateFunctionToProcedureReplacer : PgTopLevelObjectReplaceAstDelegate<PgCreateFunction, SqlCreateProcedure>
   {
-    public override PriorityLevel SCPriority => PriorityLevel.STREAM_AUTHENTICAL;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
     protected override bool IsApplicable(PgCreateFunction node, PgToSnowContext ctx) =>
-      node.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.Procedure;
+      node.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.ToSsProcedure;
 
     protected override SqlCreateProcedure NewNode(PgCreateFunction node, PgToSnowContext ctx)
     {
@@ -39,7 +39,7 @@ namespace Miberia.Snow.PgToSnow
 
       // A null symbol, or one that is not a ScalarFunction, takes the else branch and gets the
       // warning about missing returns.
-      if (functionSymbol?.Type == SqlType.Void)
+      if (functionSymbol?.Type == (SqlType)PgType.Void)
       {
         EwiProcessor.AddEwiDecoration(sqlCreateProcedure, ctx, IssueName.ProcedureConvertedFromVoidFunction);
       }
@@ -68,7 +68,7 @@ namespace Miberia.Snow.PgToSnow
       ctx.IsInsideFunction = false;
       // Clears the flag so a raise message from this body does not carry into the next object.
       ctx.HasLetRaiseMessage = false;
-      ctx.FunctionTargetTransformation = FunctionTargetTransformation.None;
+      ctx.FunctionTargetTransformation = FunctionTargetTransformation.Undefined;
     }
 
     private SqlCreateProcedure EmitNewProcedure(PgCreateFunction node, PgToSnowContext ctx)
@@ -83,7 +83,7 @@ namespace Miberia.Snow.PgToSnow
       // has a returns clause.
       SqlReturnsClause returnsClause = node.ReturnsClause.HasValue
         ? node.ReturnsClause.Value
-        : Sql.ReturnsClause(Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.UNKNOWN), null), null));
+        : Sql.ReturnsClause(Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Unknown), null), null));
 
       // Always emitted as CREATE OR REPLACE; specs are not reordered here, unlike the function
       // replacer.
@@ -91,7 +91,7 @@ namespace Miberia.Snow.PgToSnow
         Sql.CreateProcedureStart([Sql.OrReplace()]),
         node.SchemaQualifiedRoutineName,
         returnsClause,
-        node.Body,
+        node.Body.Value,
         (SqlParameterList)node.ParameterList,
         emittedSpecs);
     }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.PgToSnow
     /// Applies only to functions decorated with the DirectReturn target transformation.
     /// </summary>
     protected override bool IsApplicable(PgCreateFunction node, PgToSnowContext context) =>
-      node.GetDecorationFunctionTargetTransformation(context.ItemInstance) is FunctionTargetTransformation.DirectReturn;
+      node.GetDecorationFunctionTargetTransformation(context.ItemInstance) is FunctionTargetTransformation.ToPyFunction;
 
     protected override void BeforeChildren(PgCreateFunction node, PgToSnowContext ctx)
     {
@@ -55,8 +55,8 @@ namespace Miberia.Snow.PgToSnow
 
     protected override PgCreateFunction NewNode(PgCreateFunction node, PgToSnowContext ctx)
     {
-      SqlNameExprValue languageRuntime = Sql.NameExprValue(Sql.SimpleName(RuntimeVersion), isQuoted: true, value: Sql.LiteralExpr(PyVersion));
-      SqlNameExprValue functionHandler = Sql.NameExprValue(Sql.SimpleName(Handler), isQuoted: true, value: Sql.LiteralExpr(HandlerName));
+      SqlNameExprValue languageRuntime = Sql.NameExprValue(Sql.SimpleName(RuntimeVersion), equal: true, value: Sql.LiteralExpr(PyVersion));
+      SqlNameExprValue functionHandler = Sql.NameExprValue(Sql.SimpleName(Handler), equal: true, value: Sql.LiteralExpr(HandlerName));
 
       var specs = node.Specs
         .Concat(node.Characteristics)
@@ -75,7 +75,7 @@ namespace Miberia.Snow.PgToSnow
       PgCreateFunction newNode = node.Copy(
         specs: Sequence.Create(orderedSpecs),
         characteristics: Sequence<ISqlRoutineCharacteristic>.Empty,
-        ctx: ctx);
+        trackerTokenSource: ctx);
 
       // The warning differs depending on whether the migration data was preprocessed.
       IssueName issueName = dataService.Preprocessed

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.SnowFlake.Sql.Enum;
 using Miberia.Pg.Sql.Ast;
 
 namespace Miberia.Snow.PgToSnow;
@@ -33,7 +32,7 @@ public class PgCreateProcedureReplacer : PgTopLevelObjectReplaceAstDelegate<SqlC
             node.SchemaQualifiedRoutineName,
             returnsWithReturnClause,
             node.RoutineBody,
-            node.ParameterList,
+            node.ParameterList.Value,
             characteristics);
 
         result = replacement;
@@ -57,10 +56,10 @@ public class PgCreateProcedureReplacer : PgTopLevelObjectReplaceAstDelegate<SqlC
     {
         // ArgumentSymbols are resolved from the original node so parameter symbols match the
         // source symbol table.
-        ctx.ArgumentSymbols = ctx.GetProcedureParameterSymbols((ISqlNamedElement)ctx.OriginalNode, out _);
+        ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, (ISqlNamedElement)ctx.OriginalNode, out _);
         ctx.IsProcedure = true;
         ctx.ElidedWriteOnlyOutParameter = PgWriteOnlyOutResult.NameIfSoleTerminalOut(node);
-        ctx.ProcedureOrFunctionName = node.SchemaQualifiedRoutineName.GetName(NameFormat.DbInterchange);
+        ctx.ProcedureOrFunctionName = node.SchemaQualifiedRoutineName.GetName(NameFormat.SimpleQualified);
         // Cursor bindings collected for an earlier procedure are dropped before this body is
         // visited.
         ctx.OpenCursorBindingsInformation.Clear();
@@ -107,7 +106,7 @@ public class PgCreateProcedureReplacer : PgTopLevelObjectReplaceAstDelegate<SqlC
     private SqlReturnsClause CreateReturnClause(PgToSnowContext ctx)
     {
         // Without the empty-table case, every procedure returns a BOOLEAN.
-        var returnType = Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean_1)));
+        var returnType = Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)));
         return Sql.ReturnsClause(returnType);
     }
 

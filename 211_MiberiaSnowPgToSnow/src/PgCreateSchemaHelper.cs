@@ -38,7 +38,7 @@ public class PgCreateSchemaHelper : IPgCreateSchemaHelper
     private static SqlCreateSchema CreateNewSchema(SqlCreateSchema node, SfCommentClause? commentClause)
     {
         // The name is printed in catalog format as a single simple name.
-        var name = Sql.SchemaNameClause(Sql.SimpleName(node.GetName().GetName(NameFormat.Catalog)));
+        var name = Sql.SchemaNameClause(Sql.SimpleName(node.GetName().GetName(NameFormat.FullyQualified)));
         List<ISqlDdlOption> options = [];
 
         if (commentClause != null)

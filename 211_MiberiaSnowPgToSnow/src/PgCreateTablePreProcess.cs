@@ -28,7 +28,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         protected override void BeforeChildren(SqlCreateTable node, PgToSnowPreProcessContext ctx)
         {
-            ctx.CurrentObjectName = node.TableName.GetName();
+            ctx.CurrentObjectName = node.TableName.GetName(NameFormat.SimpleQualified);
             base.BeforeChildren(node, ctx);
         }
 
@@ -47,7 +47,7 @@ namespace Miberia.Snow.PgToSnow
             // Each parent listed in INHERITS is recorded as a base of this child table; no
             // INHERITS yields an empty list and nothing is recorded.
             var baseTables = GetBaseTablesList(node);
-            var childTable = node.TableName.GetName();
+            var childTable = node.TableName.GetName(NameFormat.SimpleQualified);
 
             foreach (var parentTable in baseTables)
             {
@@ -65,7 +65,7 @@ namespace Miberia.Snow.PgToSnow
             if (inheritsOption is PgInherits pgInherits)
             {
                 var tables = pgInherits.TableNames
-                    .Select(tableName => tableName.GetName());
+                    .Select(tableName => tableName.GetName(NameFormat.SimpleQualified));
 
                 return ImmutableList.ToImmutableList(tables);
             }

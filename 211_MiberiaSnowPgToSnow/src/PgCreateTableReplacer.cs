@@ -67,13 +67,13 @@ namespace Miberia.Snow.PgToSnow
                     default,
                     default,
                     default,
-                    TableContentsReplacer.RemoveColumnsClosingSeparator(node.TableContentsSource.Value),
+                    Option.New<ISqlTableContentsSource>(TableContentsReplacer.RemoveColumnsClosingSeparator(node.TableContentsSource.Value)),
                     default,
                     default);
 
             if (objectTaggingUtils != null)
             {
-                objectTaggingUtils.AddCommentClauseToTable(result, ctx, ref result);
+                objectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
             }
 
             if (originalNode != null)

@@ -13,7 +13,7 @@ namespace Miberia.Snow.PgToSnow
         /// <summary>
         /// Cursor priority orders this binding relative to other parametrizable statements.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Cursor;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Bindings are keyed by the cursor name.

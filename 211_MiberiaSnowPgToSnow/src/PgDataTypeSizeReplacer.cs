@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Applicability = Miberia.Snow.Common.Applicability;
 using Atom = Zenletia.Common.AST.Atom;
 using BaseRemoveNodeReplacer = Miberia.Snow.Common.BaseRemoveNodeReplacer<Miberia.AnsiSql.AST.SqlDataTypeSize, Miberia.Snow.PgToSnow.PgToSnowContext>;
-using SipUc = Miberia.Snow.Common.StringUtil;
 
 namespace Miberia.Snow.PgToSnow
 {

@@ -31,7 +31,7 @@ namespace Miberia.Snow.PgToSnow
 
             // Every rewritten call is flagged, supported part or not; unsupported parts also get a
             // second, part-specific flag.
-            EwiProcessor.AddEwiDecoration(replacement, ctx, EwiIssuesRepository.Get(IssueName.PgFunctionNotSupported));
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.PgFunctionNotSupported);
             return replacement;
         }
 
@@ -96,7 +96,7 @@ namespace Miberia.Snow.PgToSnow
             }
 
             var projectDatePartFunction = PgFunctionUtils.CreateNewFunction("DATE_PART", argumentList);
-            EwiProcessor.AddEwiDecoration(projectDatePartFunction, ctx, EwiIssuesRepository.Get(IssueName.PgDatePartNotFixed), [datePart]);
+            EwiProcessor.AddEwiDecoration(projectDatePartFunction, ctx, IssueName.PgDatePartNotFixed, default, [datePart]);
             return projectDatePartFunction;
         }
 

@@ -24,14 +24,14 @@ public class PgDeclarationItemReplacer : SingleReplaceAstDelegate<PgLocalVariabl
     protected override PgLocalVariableDeclare NewNode(PgLocalVariableDeclare node, PgToSnowContext ctx)
     {
         var result = node.Copy(
-            assignExpr: (Option<SqlLocalVariableAssignExpression>)GetLocalVariableAssignExpr((SqlLocalVariableAssignExpression)node.AssignExpression),
-            copyTracker: ctx
+            assignExpression: (Option<SqlLocalVariableAssignExpression>)GetLocalVariableAssignExpr((SqlLocalVariableAssignExpression)node.AssignExpression),
+            trackerTokenSource: ctx
         );
         // The collate clause is kept on the copy; only a warning is attached, so the output still
         // carries it.
         if (IsPendingFunctionalEquivalence(node))
         {
-            this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PgConstantOption, CommentPos.Inline, node.GetFriendlyName());
+            this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PgConstantOption, CommentPos.Right, node.GetFriendlyName());
         }
         return result;
     }
@@ -40,9 +40,9 @@ public class PgDeclarationItemReplacer : SingleReplaceAstDelegate<PgLocalVariabl
     {
         // Only an equal-sign assignment is rebuilt with the target Eq operator; any other
         // assignment form, or a missing one, is returned unchanged.
-        if (expr?.Assignment is SqlAssignEqual assignEqual && assignEqual.Assign.Kind == Operator.Equal)
+        if (expr?.Assignment is SqlAssignEqual assignEqual && assignEqual.Assign.Kind == Miberia.AnsiSql.AST.Operator.Equal)
         {
-            return Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Eq)), expr?.Value);
+            return Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), expr?.Value);
         }
 
         return expr;

@@ -32,6 +32,6 @@ public class PgDeclareStatementReplacer : SingleReplaceAstDelegate<SqlDeclareSta
     protected override SqlDeclareStatement NewNode(SqlDeclareStatement node, PgToSnowContext ctx)
     {
         // The first argument is passed as false, whatever the source node held.
-        return Sql.DeclareStatement(false, body: Sql.DeclarationItemList());
+        return Sql.DeclareStatement(false, value: Sql.DeclarationItemList());
     }
 }

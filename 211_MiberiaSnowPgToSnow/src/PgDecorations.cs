@@ -80,7 +80,7 @@ namespace Miberia.Snow.PgToSnow
         public static PgRecordUsageKind GetRecordUsageKind(this Zenletia.Common.AST.ICompound node,
             Zenletia.Common.AST.IDecorable instance)
         {
-            return (PgRecordUsageKind)Miberia.Snow.Common.Utils.DecorationUtils.GetDecoration(node, instance, RecordUsageKind, (int)PgRecordUsageKind.Unset);
+            return (PgRecordUsageKind)Miberia.Snow.Common.Utils.DecorationUtils.GetDecoration(node, instance, RecordUsageKind, (int)PgRecordUsageKind.Unclassified);
         }
 
         public static void SetReferencedLoopLabel(this Zenletia.Common.AST.ICompound node,

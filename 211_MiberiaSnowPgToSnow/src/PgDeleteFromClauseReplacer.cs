@@ -5,10 +5,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.PgToSnow;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Common.Utils;
-using Zenletia.Common.Errors;
 using Zenletia.Common.AST;
-using Zenletia.Common.Utils;
-using Zenletia.Common.AST.Annotations;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Snow.PgToSnow

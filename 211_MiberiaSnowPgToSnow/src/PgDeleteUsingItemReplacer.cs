@@ -1,4 +1,3 @@
-using Zenletia.Common.AST.Annotations;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;

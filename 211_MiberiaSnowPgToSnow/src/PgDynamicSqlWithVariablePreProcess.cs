@@ -79,7 +79,7 @@ namespace Miberia.Snow.PgToSnow
 
                 if (executeBody.Name is ISqlName sqlName)
                 {
-                    queryNames.Add(sqlName.GetName());
+                    queryNames.Add(sqlName.GetName(NameFormat.SimpleQualified));
                 }
                 else
                 {

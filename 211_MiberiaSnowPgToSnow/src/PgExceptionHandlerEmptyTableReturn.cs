@@ -62,7 +62,7 @@ public static class PgExceptionHandlerEmptyTableReturn
 
     public static bool HasExceptionHandler(ICompound body)
     {
-        return body.Descendants(includeThis: false).Any(descendant => descendant is SqlExceptionHandlerSection);
+        return body.Descendants(includeSelf: false).Any(descendant => descendant is SqlExceptionHandlerSection);
     }
 
     private static bool HasOutOrInOutParameter(PgToSnowContext ctx)
@@ -121,9 +121,9 @@ public static class PgExceptionHandlerEmptyTableReturn
     private static string GetAvailableResultName(Sequence<ISqlStatement> statements)
     {
         var existingNames = statements
-            .SelectMany(statement => statement.Descendants(includeThis: false).OfType<PgLocalVariableDeclare>())
+            .SelectMany(statement => statement.Descendants(includeSelf: false).OfType<PgLocalVariableDeclare>())
             .SelectMany(declaration => declaration.VariablesNames.Names)
-            .Select(name => name.GetName())
+            .Select(name => name.GetName(NameFormat.SimpleQualified))
             .ToHashSet(System.StringComparer.OrdinalIgnoreCase);
 
         const string AfterLocals = "ProcedureResultSet";
@@ -249,10 +249,10 @@ public static class PgExceptionHandlerEmptyTableReturn
     /// </summary>
     private static System.Collections.Generic.List<ISqlStatement> EmptyReturnStatements(string resultName)
     {
-        var whereClause = Sql.WhereClause(Sql.LiteralExpr(Sql.Literal(LiteralValue.False)));
+        var whereClause = Sql.WhereClause(Sql.LiteralExpr(Sql.Literal(Miberia.AnsiSql.AST.LiteralValue.False)));
         var selectBody = Sql.SelectBody(
             null,
-            new System.Collections.Generic.List<SqlExpr> { Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)) },
+            new System.Collections.Generic.List<SqlExpr> { Sql.LiteralExpr(Sql.Literal(Miberia.AnsiSql.AST.LiteralValue.Null)) },
             Sql.SelectBodySequence(new SqlSelectBodyClause[] { whereClause }));
         var select = Sql.Select(selectBody);
         var assignment = Sf.Stat(Sf.AssignStat(Sql.SimpleName(resultName), Sql.SelectExpr(select)), true);

@@ -1,8 +1,6 @@
-using Zenletia.Common.AST.Annotations;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
-using Miberia.Pg.SymbolTable.Symbols;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.PgToSnow;
@@ -11,7 +9,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.Collections.Generic;
 using ProcedureWithDynamicSqlList = System.Collections.Generic.HashSet<string>;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 
 namespace Miberia.Snow.PgToSnow
 {

@@ -24,7 +24,7 @@ public class PgExitReplacer : SingleReplaceAstDelegate<SqlFlowInterruptionStatem
     protected override bool IsApplicable(SqlFlowInterruptionStatement node, PgToSnowContext context)
     {
         // Only EXIT is handled; other flow interruption kinds pass through unchanged.
-        return node.Action.Kind == FlowInterruptionActionKind.Exit;
+        return (int)node.Action.Kind == (int)FlowInterruptionAction.Exit;
     }
 
     protected override PgStat NewNode(SqlFlowInterruptionStatement node, PgToSnowContext ctx)
@@ -38,7 +38,7 @@ public class PgExitReplacer : SingleReplaceAstDelegate<SqlFlowInterruptionStatem
     {
         var condition = exitStatement.Condition;
         // The new EXIT keeps the label so it still leaves the same loop.
-        var originalBlock = Sql.FlowInterruptionStatement(FlowInterruptionAction.Exit, exitStatement.LabelName);
+        var originalBlock = Sql.FlowInterruptionStatement(FlowInterruptionAction.Exit, exitStatement.LabelName.Value);
         return Sf.IfStatement(condition.Value,
             Sequence.Create(new List<ISqlStatement> { Pg.Stat(originalBlock, true) }));
     }

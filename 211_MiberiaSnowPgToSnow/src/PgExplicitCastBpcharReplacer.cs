@@ -23,7 +23,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         protected override bool IsApplicable(Miberia.AnsiSql.AST.SqlExplicitCast node, PgToSnowContext context)
         {
-            return node.DataType.Value.Equals(SqlType.BPChar) && IsValidExpr(node.Expr);
+            return node.DataType.Value.Equals((SqlType)Miberia.Pg.Sql.Ast.PgType.Bpchar) && IsValidExpr(node.Expr);
         }
         protected override Miberia.AnsiSql.AST.SqlExplicitCast NewNode(Miberia.AnsiSql.AST.SqlExplicitCast node, PgToSnowContext ctx)
         {

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using AST = Zenletia.Common.AST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using BaseSnowTypesReplacer = Miberia.Snow.Common.BaseTypesReplacer<Miberia.Snow.PgToSnow.PgToSnowContext>;
-using SipUc = Miberia.Snow.Common.StringUtil;
 using Miberia.Pg.SymbolTable;
 using System.ComponentModel.Composition;
 

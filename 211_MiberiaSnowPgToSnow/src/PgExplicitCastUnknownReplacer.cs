@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Common;
 using Atom = Zenletia.Common.AST.Atom;
-using FormattingUtil = Miberia.Snow.Common.FormattingUtil;
 using System.ComponentModel.Composition;
 using System;
 
@@ -39,7 +38,7 @@ namespace Miberia.Snow.PgToSnow
             {
                 // Both conditions must hold. NULL cast to any other type, and a non-NULL value
                 // cast to unknown, are left alone.
-                return node.DataType.Value.Equals(SqlType.Unknown);
+                return node.DataType.Value.Equals((SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown);
             }
             return false;
         }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.PgToSnow
             SqlExprAlias result = node;
             // The warning goes after the node and names its compound type.
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TypeNotSupported,
-                CommentPos.After,
+                CommentPos.Right,
                 node.Services.GetCompoundName(node.TypeId));
             
             return result;

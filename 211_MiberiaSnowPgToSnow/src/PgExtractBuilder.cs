@@ -31,11 +31,11 @@ public class PgExtractBuilder : IPgExtractBuilder
     {
         var newArg = compositeArgument.Copy(
             argument: Sql.Argument(Sql.SingleNameExpr(Sql.Ident(newDatePart))),
-            ctx: ctx);
+            trackerTokenSource: ctx);
         // The argument list is replaced by a single composite argument.
         return node.Copy(
             argumentList: Sql.ArgumentList(new SqlArgumentBase[] { newArg }),
-            ctx: ctx);
+            trackerTokenSource: ctx);
     }
 
     /// <summary>

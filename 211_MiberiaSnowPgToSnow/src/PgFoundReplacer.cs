@@ -64,7 +64,7 @@ namespace Miberia.Snow.PgToSnow
                 expression = Sql.Not(expression);
             }
             // Body, ELSIF and ELSE branches carry over unchanged.
-            return Sf.IfStatement(expression, ifStat.Statements, ifStat.ElseIf, ifStat.Else);
+            return Sf.IfStatement(expression, ifStat.Statements, ifStat.ElseIf, ifStat.Else.Value);
         }
     }
 }

@@ -23,8 +23,8 @@ public static class PgFunctionUtils
     public static bool IsInOutOrOut(this SqlParameterDeclarationValue item)
     {
         return item.GetMode()?.Mode is
-            ParameterModeKind.INOUT or
-            ParameterModeKind.OUT;
+            ParameterModeKind.InOut or
+            ParameterModeKind.Out;
     }
 
     public static bool IsLanguageSql(
@@ -39,7 +39,7 @@ public static class PgFunctionUtils
             {
                 Language: SqlLanguageNameKeyword
                 {
-                    Kind: Miberia.AnsiSql.SqlTokenCode.SQL_LANGUAGE
+                    Kind: (Keyword)LanguageName.SQL
                 }
             }
         };
@@ -76,7 +76,7 @@ public static class PgFunctionUtils
         var paramList = parameters
             .Where(p => p.Name.HasValue)
             .Select((parameter, index) => calledSymbol.GetSymbol(
-                SqlSymbolKeyFactory.Instance.CreateKey(parameter.Name.Value.GetName()))
+                SqlSymbolKeyFactory.Instance.CreateKey(parameter.Name.Value.GetName(NameFormat.SimpleQualified)))
             )
             .Cast<IParameterSymbol>();
         return paramList;
@@ -120,7 +120,7 @@ public static class PgFunctionUtils
                     timestamp
                 });
 
-        return Sql.FunctionExpr(function: Sql.SingleNameExpr(Sql.Ident(functionName)), arguments);
+        return Sql.FunctionExpr(name: Sql.SingleNameExpr(Sql.Ident(functionName)), arguments);
     }
 
     /// <summary>
@@ -129,7 +129,7 @@ public static class PgFunctionUtils
     public static SqlFunctionExpr CreateNewFunction(string functionName, SqlArgumentList arguments)
     {
         return Sql.FunctionExpr(
-            function: Sql.SingleNameExpr(Sql.Ident(functionName)),
+            name: Sql.SingleNameExpr(Sql.Ident(functionName)),
             argumentList: arguments);
     }
 
@@ -141,7 +141,7 @@ public static class PgFunctionUtils
     public static SqlFunctionExpr CreateNewFunction(string functionName, params SqlArgumentBase[] arguments)
     {
         var args = Sql.ArgumentList(arguments.ToList());
-        return Sql.FunctionExpr(function: Sql.SingleNameExpr(Sql.Ident(functionName)), argumentList: args);
+        return Sql.FunctionExpr(name: Sql.SingleNameExpr(Sql.Ident(functionName)), argumentList: args);
     }
 
     /// <summary>

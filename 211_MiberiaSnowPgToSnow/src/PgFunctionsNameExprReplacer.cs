@@ -28,7 +28,7 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
     /// <summary>
     /// High priority so the prefix is dropped before other rules match on function names.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override void BeforeChildren(SqlQualifiedNameExpr node, PgToSnowContext ctx)
     {
@@ -50,7 +50,7 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
         // Takes the name part as written in the source, without quotes, so "pg_catalog"."lower"
         // becomes LOWER.
         var nameWithoutQuotes = ((SqlExprName)node)
-            .GetName(NameFormat.SourceName)
+            .GetName(NameFormat.SimpleQualified)
             .RemoveQuotes();
         // Upper-cased with the current culture, not invariant, so results can vary by locale.
         var newName = nameWithoutQuotes.ToUpper();
@@ -61,7 +61,7 @@ public class PgFunctionsNameExprReplacer : SingleReplaceAstDelegate<SqlQualified
     {
         // Quotes are removed before comparing, so quoted and unquoted pg_catalog both match,
         // ignoring case.
-        return node.Left.GetName(NameFormat.Name | NameFormat.KeepQuote)
+        return node.Left.GetName(NameFormat.Name | NameFormat.Simple)
             .RemoveQuotes()
             .Equals("pg_catalog", StringComparison.OrdinalIgnoreCase);
     }

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
@@ -47,7 +48,7 @@ namespace Miberia.Snow.PgToSnow
                     // A left side that is not a simple name becomes null here, so the next line
                     // relies on the parser giving a simple name.
                     var left = ((SqlInformationItem)diagnosticsInformation).Left as SqlSimpleValueSpecificationName;
-                    PgStat newStat = Pg.Stat(Pg.AssignStat(Sql.SingleNameExpr(left.ParameterReference.GetName(NameFormat.Output)),
+                    PgStat newStat = Pg.Stat(Pg.AssignStat(Sql.SingleNameExpr(left.ParameterReference.GetName(NameFormat.SimpleQualified)),
                         Sql.AssignOperator(AssignOperators.Equal), Sql.SingleNameExpr(snowrowcount)), true);
                     newStats.Add(newStat);
                 }
@@ -66,7 +67,7 @@ namespace Miberia.Snow.PgToSnow
         {
             // Case is ignored, so row_count and ROW_COUNT both match.
             return diagnosticsInformation is SqlInformationItem item
-                   && item.Right.GetName(NameFormat.Output).Equals(pgrowcount, System.StringComparison.OrdinalIgnoreCase);
+                   && item.Right.GetName(NameFormat.SimpleQualified).Equals(pgrowcount, System.StringComparison.OrdinalIgnoreCase);
         }
     }
 }

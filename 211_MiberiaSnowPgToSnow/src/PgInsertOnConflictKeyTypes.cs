@@ -133,14 +133,14 @@ namespace Miberia.Snow.PgToSnow
             string columnName = null;
             if (value is SqlSingleNameExpr singleName)
             {
-                columnName = singleName.GetName(NameFormat.TypePreserved);
+                columnName = singleName.GetName(NameFormat.Name);
             }
             else if (value is SqlQualifiedNameExpr qualifiedName &&
                      qualifiedName.Left is SqlSingleNameExpr qualifier &&
                      qualifiedName.Right is SqlSingleNameExpr columnReference &&
                      IsSameName(qualifier, factor.GetTableAlias() ?? factor.TableOrQuery, resolver))
             {
-                columnName = columnReference.GetName(NameFormat.TypePreserved);
+                columnName = columnReference.GetName(NameFormat.Name);
             }
 
             return columnName == null ? null : (table.GetSymbol(
@@ -153,8 +153,8 @@ namespace Miberia.Snow.PgToSnow
             IAnsiSymbolResolver resolver)
         {
             return Equals(
-                resolver.KeyFactory.CreateKey(qualifier.GetName(NameFormat.ColumnNameAsDefined)),
-                resolver.KeyFactory.CreateKey(tableReference.GetName(NameFormat.ColumnNameAsDefined)));
+                resolver.KeyFactory.CreateKey(qualifier.GetName(NameFormat.Simple)),
+                resolver.KeyFactory.CreateKey(tableReference.GetName(NameFormat.Simple)));
         }
 
         private static IEnumerable<SqlExpr> GetProposedValues(PgInsertOnConflictShape shape, int position)

@@ -37,8 +37,7 @@ public static class PgInsertOnConflictMergeBuilder
         if (shape.Assignments != null)
         {
             SqlMergeUpdateSpecification update = Sql.MergeUpdateSpecification(
-                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(shape.Assignments.ToList(),
-                    null, hasExplicitSeparator: false));
+                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(shape.Assignments.ToList()));
 
             operations.Add(Sql.MergeWhenMatchedClause(
                 update,
@@ -55,12 +54,10 @@ public static class PgInsertOnConflictMergeBuilder
         SqlMergeInsertSpecification insert = Sql.MergeInsertSpecification(
             Sql.MergeInsertValuesBody(
                 true,
-                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(insertValues,
-                    null, hasExplicitSeparator: false)),
+                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(insertValues)),
             Sql.InsertColumnList(
                 Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(
-                    columnNames.Select(name => (SqlExpr)Column(name)).ToList(),
-                    null, hasExplicitSeparator: false)),
+                    columnNames.Select(name => (SqlExpr)Column(name)).ToList())),
             null,
             null);
 
@@ -138,8 +135,7 @@ public static class PgInsertOnConflictMergeBuilder
                 Sql.SimpleName(Sql.Ident(sourceName))),
             Sql.ColumnNameList(
                 Zenletia.Common.AST.Sequence.Create<SqlName, SqlComma>(
-                    names.Select(name => (SqlName)Sql.SimpleName(Sql.Ident(name))).ToList(),
-                    null, hasExplicitSeparator: false)));
+                    names.Select(name => (SqlName)Sql.SimpleName(Sql.Ident(name))).ToList())));
 
         if (shape.Rows == null)
         {
@@ -157,21 +153,18 @@ public static class PgInsertOnConflictMergeBuilder
         {
             List<SqlExpr> values = rows
                 .Select(row => (SqlExpr)Sql.ParenthesizedExpr(
-                    Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(row,
-                        null, hasExplicitSeparator: false))).ToList();
+                    Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(row))).ToList();
             if (!plan.ReadsSubquery)
             {
                 return Sql.FromValues(
-                    Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(values,
-                        null, hasExplicitSeparator: false),
+                    Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(values),
                     factorOptions);
             }
 
             // When the plan reads a subquery, the VALUES list is wrapped in SELECT * FROM VALUES
             // rather than used directly as the source.
             SqlFromValues fromValues = Sql.FromValues(
-                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(values,
-                    null, hasExplicitSeparator: false),
+                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(values),
                 null);
             SqlSelect select = Sql.Select(Sql.SelectBody(
                 null,
@@ -185,8 +178,7 @@ public static class PgInsertOnConflictMergeBuilder
         List<SqlSelect> selects = rows
             .Select(row => Sql.Select(Sql.SelectBody(
                 null,
-                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(row,
-                    null, hasExplicitSeparator: false), null))).ToList();
+                Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(row), null))).ToList();
         ISqlQuery query = selects[0];
         if (selects.Count > 1)
         {
@@ -241,8 +233,7 @@ public static class PgInsertOnConflictMergeBuilder
 
         SqlSelect select = Sql.Select(Sql.SelectBody(
             null,
-            Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(columnNames.Select(name => (SqlExpr)Column(name)).ToList(),
-                null, hasExplicitSeparator: false),
+            Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(columnNames.Select(name => (SqlExpr)Column(name)).ToList()),
             Zenletia.Common.AST.Sequence.Create<SqlSelectBodyClause>(
                 Sql.FromClause(true,
                     Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(deduplicated)), Sql.Qualify(qualifyCondition))));
@@ -261,8 +252,7 @@ public static class PgInsertOnConflictMergeBuilder
         // ROW_NUMBER takes an empty argument list; all its behaviour comes from the OVER clause.
         SqlArgumentList arguments = Sql.ArgumentList(Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>());
         var window = Sql.WindowPartitionClause(null,
-            Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(keyNames.Select(key => (SqlExpr)Column(key)).ToList(),
-                null, hasExplicitSeparator: false),
+            Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(keyNames.Select(key => (SqlExpr)Column(key)).ToList()),
             null);
         var ordering = Sql.OrderBy(Zenletia.Common.AST.Sequence.Create<SqlOrderByValue, SqlComma>(
             Sql.OrderDirection(order, null, null)));

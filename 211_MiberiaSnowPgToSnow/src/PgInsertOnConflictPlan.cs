@@ -78,7 +78,7 @@ public sealed class PgInsertOnConflictPlan
         column = string.Empty;
         if (name is SqlQualifiedNameExpr { Left: SqlSingleNameExpr table,
                                             Right: SqlSingleNameExpr columnExpr } &&
-            IsExcludedName(table.GetName(NameFormat.Ordinary), keyFactory))
+            IsExcludedName(table.GetName(NameFormat.SimpleQualified), keyFactory))
         {
             // The table part is compared in ordinary form, but the column is returned normalized
             // so callers can resolve it against the table.

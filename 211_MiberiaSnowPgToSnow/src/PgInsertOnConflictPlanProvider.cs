@@ -98,9 +98,9 @@ public class PgInsertOnConflictPlanProvider : IPgInsertOnConflictPlanProvider
         // A target or alias named "excluded" would be confused with the pseudo-table, so such
         // statements are not planned.
         if (shape is null ||
-            PgInsertOnConflictPlan.IsExcludedName(shape.Target.GetName(NameFormat.Ordinary), resolver.KeyFactory) ||
+            PgInsertOnConflictPlan.IsExcludedName(shape.Target.GetName(NameFormat.SimpleQualified), resolver.KeyFactory) ||
             shape.Alias is { } alias &&
-            PgInsertOnConflictPlan.IsExcludedName(alias.CorrelationName.Value.GetName(NameFormat.Ordinary), resolver.KeyFactory) ||
+            PgInsertOnConflictPlan.IsExcludedName(alias.CorrelationName.Value.GetName(NameFormat.SimpleQualified), resolver.KeyFactory) ||
             resolver.GetSymbol<ITableSymbol>(shape.Target, false) is not { } table ||
             PgDecorations.GetInsertOnConflictUpdateFacts(shape.Body, context.ItemInstance) is not { } facts ||
             GetInsertColumns(shape, table, resolver) is not { } insertColumns ||

@@ -199,7 +199,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         static bool IsDefaultKeyword(SqlExpr expr)
             => expr is SqlSingleNameExpr name &&
-               string.Equals(name.GetName(), DefaultKeyword,
+               string.Equals(name.GetName(NameFormat.SimpleQualified), DefaultKeyword,
                              System.StringComparison.OrdinalIgnoreCase);
 
         // True when the column expression is a star reference (`*` or `tbl.*`)

@@ -47,7 +47,7 @@ namespace Miberia.Snow.PgToSnow
             }
 
             // No MERGE could be built: keep the statement and flag the clause.
-            EwiProcessor.AddEwiDecoration(node.Body, ctx, IssueName.SchemaMapping, CommentPos.Pre, OnConflictClauseName);
+            EwiProcessor.AddEwiDecoration(node.Body, ctx, IssueName.SchemaMapping, CommentPos.Left, OnConflictClauseName);
             result = node;
             return true;
         }

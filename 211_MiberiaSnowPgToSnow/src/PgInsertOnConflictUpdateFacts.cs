@@ -115,7 +115,7 @@ namespace Miberia.Snow.PgToSnow
             // interval format.
             if (literalExprStr.Contains("-"))
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NotSupportedSyntax, CommentPos.Pre, "INTERVAL FORMAT");
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NotSupportedSyntax, CommentPos.Left, "INTERVAL FORMAT");
                 return true;
             }
 
@@ -132,14 +132,14 @@ namespace Miberia.Snow.PgToSnow
                 // format may not be preserved exactly.
                 if (node.DataType is SqlIntervalType intervalType && intervalType.IntervalQualifier.Value is { } value)
                 {
-                    EwiProcessor.AddEwiDecoration(intervalLiteral, ctx, IssueName.NotSupportedSyntax, CommentPos.Pre, "INTERVAL FORMAT");
+                    EwiProcessor.AddEwiDecoration(intervalLiteral, ctx, IssueName.NotSupportedSyntax, CommentPos.Left, "INTERVAL FORMAT");
                     intervalLiteral = intervalLiteral.Copy(intervalQualifier: value);
                 }
                 result = intervalLiteral;
                 return true;
             }
             // No transform matched, so the original cast stays and is flagged.
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NotSupportedSyntax, CommentPos.Pre, "INTERVAL FORMAT");
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NotSupportedSyntax, CommentPos.Left, "INTERVAL FORMAT");
             return true;
         }
 

@@ -34,8 +34,8 @@ namespace Miberia.Snow.PgToSnow
 
         protected override bool IsApplicable(SqlDiv node, PgToSnowContext context)
         {
-            SqlSymbolType leftType = PgTypeSolver.Instance.GetType(node.Left, key => context.SymbolResolver.GetSymbol(key), true);
-            SqlSymbolType rightType = PgTypeSolver.Instance.GetType(node.Right, key => context.SymbolResolver.GetSymbol(key), true);
+            SqlSymbolType leftType = PgTypeSolver.Instance.GetType(node.Left, key => context.SymbolResolver.GetSymbol(key), forceOriginalType: true);
+            SqlSymbolType rightType = PgTypeSolver.Instance.GetType(node.Right, key => context.SymbolResolver.GetSymbol(key), forceOriginalType: true);
             // If either operand's type cannot be resolved, the division is left as is.
             return leftType is not null && rightType is not null && IntTypes.Contains(leftType.Name) && IntTypes.Contains(rightType.Name);
         }

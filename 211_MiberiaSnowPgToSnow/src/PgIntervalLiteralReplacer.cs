@@ -29,13 +29,13 @@ namespace Miberia.Snow.PgToSnow
             // Intervals directly under a select body are left as they are and only flagged.
             if (ctx.Parent is SqlSelectBody)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.IntervalFormatWithAutomaticFix, CommentPos.Inner, string.Empty);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.IntervalFormatWithAutomaticFix, CommentPos.Right, string.Empty);
                 return true;
             }
             else if (atomText.Contains('-'))
             {
                 //Cannot transform negative intervals. This should be covered by the CastLiteral change, since is where most of them comes from.
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Inner, "INTERVAL FORMAT");
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Right, "INTERVAL FORMAT");
                 return true;
             }
 
@@ -60,7 +60,7 @@ namespace Miberia.Snow.PgToSnow
                 {
                     //It contains an automatic fix, but is changing the value y has the possibility to change the logic, it could be more invasive and difficult to solve
                     //if we do not add the EWI here.
-                    EwiProcessor.AddEwiDecoration(transformedInterval, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Inner, "INTERVAL FORMAT");
+                    EwiProcessor.AddEwiDecoration(transformedInterval, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Right, "INTERVAL FORMAT");
                     transformedInterval = transformedInterval.Copy(null, null, node.IntervalQualifier, ctx);
                 }
 
@@ -69,7 +69,7 @@ namespace Miberia.Snow.PgToSnow
             }
 
             // Reached only when none of the three attempts matched.
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Inner, "INTERVAL FORMAT");
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Right, "INTERVAL FORMAT");
 
             return true;
         }

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
@@ -161,7 +162,7 @@ namespace Miberia.Snow.PgToSnow
                 }
             }
 
-            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Inner, "INTERVAL FORMAT");
+            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalFormatWithoutAutomaticFix, CommentPos.Right, "INTERVAL FORMAT");
 
             return result;
         }

@@ -85,7 +85,7 @@ namespace Miberia.Snow.PgToSnow
                 }
             }
 
-            var arr = Sql.ArrayExpression(Sql.Lb(), Sql.Rb(), args: pathExpressions);
+            var arr = Sql.ArrayExpression(Sql.Lb(), Sql.Rb(), arrayElements: pathExpressions);
 
             var node = Sql.FunctionExpr(
                 Sql.SingleNameExpr(SnowFunctions.ARRAY_TO_STRING),

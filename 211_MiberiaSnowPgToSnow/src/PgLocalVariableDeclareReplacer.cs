@@ -51,7 +51,7 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
             {
                 localContext.IsRecordType = true;
             }
-            else if (!localContext.IsRecordType && sqlTypeName == SqlType.RefCursor)
+            else if (!localContext.IsRecordType && sqlTypeName == (SqlType)PgType.Refcursor)
             {
                 localContext.IsRefcursorType = true;
             }
@@ -66,7 +66,7 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
         // default or modifiers are dropped.
         if (localContext.IsRefcursorType)
         {
-            var varName = node.VariablesNames.Names.First.GetName(NameFormat.PlainNoEscape);
+            var varName = node.VariablesNames.Names.First.GetName(NameFormat.Simple);
             return Sf.ResultsetDeclaration(Sql.SimpleName(varName));
         }
 
@@ -80,7 +80,7 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
         var result = node.Copy(
             constant: false
             , notNull: Option.Empty
-            , copyTracker: context
+            , trackerTokenSource: context
         );
 
         if (node.NotNull.HasValue)
@@ -109,7 +109,7 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
     private ISqlDeclarationItem RenderRecordDeclaration(PgLocalVariableDeclare node, PgToSnowContext context)
     {
         var kind = PgRecordUsageClassifier.ClassificationOf(node, context);
-        var varName = node.VariablesNames.Names.First.GetName(NameFormat.PlainNoEscape);
+        var varName = node.VariablesNames.Names.First.GetName(NameFormat.Simple);
 
         if (kind == PgRecordUsageKind.AsResultset)
         {
@@ -128,17 +128,17 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
             return node.Copy(
                 notNull: Option.Empty
                 , constant: false
-                , names: Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(captureName)))
-                , copyTracker: context
+                , variablesNames: Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(captureName)))
+                , trackerTokenSource: context
                 , dataType: declaredType
-                , assignExpr: Option.Empty
+                , assignExpression: Option.Empty
             );
         }
 
         var result = node.Copy(
             constant: false
             , notNull: Option.Empty
-            , copyTracker: context
+            , trackerTokenSource: context
         );
         if (result is null)
         {
@@ -153,7 +153,7 @@ public class PgLocalVariableDeclareReplacer : SingleReplaceAstDelegate<PgLocalVa
         }
 
         this.EwiProcessor.AddEwiDecoration(result, context, IssueName.PlSqlRecordToStructLowering);
-        context.ItemInstance.CommentOut(result);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(context.ItemInstance, result);
         Decorations.SetHasCommentOutMarker(result, context.ItemInstance);
         return result;
     }

@@ -50,7 +50,7 @@ namespace Miberia.Snow.PgToSnow
             }
             // The decoration is added even when no rewrite happened, because results may still
             // differ after conversion.
-            EwiProcessor.AddEwiDecoration(node1, ctx, IssueName.IncompatibleFunctionNextDay, CommentPos.EndOfLine);
+            EwiProcessor.AddEwiDecoration(node1, ctx, IssueName.IncompatibleFunctionNextDay, CommentPos.Right);
             return node1;
         }
     }

@@ -19,7 +19,7 @@ namespace Miberia.Snow.PgToSnow
     public class PgNextValReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, PgToSnowContext>
 
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlFunctionExpr node, PgToSnowContext context)
         {
@@ -27,7 +27,7 @@ namespace Miberia.Snow.PgToSnow
             // of a literal; any other form is left as written.
             return
                 node.Name is ISqlName name &&
-                name.GetName(Miberia.AnsiSql.AST.NameFormat.Default).ToLower() == "nextval" &&
+                name.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified).ToLower() == "nextval" &&
                 node.ArgumentList.Arguments.Count == 1 &&
                 FunctionArgumentUtils.GetExpression(node.ArgumentList.Arguments[0]) is SqlLiteralExpr or SqlExplicitCast
                 { Expr: SqlLiteralExpr };
@@ -46,7 +46,7 @@ namespace Miberia.Snow.PgToSnow
 
             // The sequence is flagged because how its values are stored may not match after
             // conversion.
-            EwiProcessor.AddEwiDecoration(functionParts, ctx, IssueName.SequenceFunctionsStoringPattern, CommentPos.BeforeCompound);
+            EwiProcessor.AddEwiDecoration(functionParts, ctx, IssueName.SequenceFunctionsStoringPattern, CommentPos.Left);
 
             return functionParts;
         }

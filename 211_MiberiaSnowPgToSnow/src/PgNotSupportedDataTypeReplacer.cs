@@ -3,10 +3,7 @@ using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using System.Reflection;
 using AST = Zenletia.Common.AST;
-using MethodBase = Miberia.Snow.Common.MethodBase;
 using Miberia.Snow.Issues;
-using Zenletia.Common.Exceptions;
-using Miberia.Snow.Common.SymbolTable;
 using Miberia.Pg.SymbolTable;
 using Miberia.Snow.Assessment;
 
@@ -29,7 +26,7 @@ namespace Miberia.Snow.PgToSnow
         /// Runs after the other delegates, so types that earlier replacers already mapped away are
         /// not flagged.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Last;
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
         protected override bool IsApplicable(SqlSimpleDataType node, PgToSnowContext context)
         {
@@ -49,12 +46,12 @@ namespace Miberia.Snow.PgToSnow
                 // unsupported issue uses the upper-cased ANSI name.
                 var datatypeName = node.Services.GetCompoundName(node.TypeId);
                 this.EwiProcessor.AddEwiDecoration(output, ctx, IssueName.PgUnsupportedDatatypePendingFunctionalReview,
-                    AST.CommentPos.Hanging, datatypeName);
+                    AST.CommentPos.Right, datatypeName);
             }
             else
             {
                 this.EwiProcessor.AddEwiDecoration(output, ctx, IssueName.DtUnsupported,
-                    AST.CommentPos.Hanging, node.GetName(NameFormat.AnsiSql).ToUpper());
+                    AST.CommentPos.Right, node.GetName(NameFormat.SimpleQualified).ToUpper());
             }
 
             return output;

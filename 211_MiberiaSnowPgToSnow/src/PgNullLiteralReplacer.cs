@@ -18,7 +18,7 @@ namespace Miberia.Snow.PgToSnow
     {
         protected override bool IsApplicable(SqlLiteralExpr node, PgToSnowContext context)
         {
-            return context.IsInsideComment && node.Literal.Kind == LiteralKind.NullLiteral;
+            return context.IsInsideComment && node.Literal.Kind == Miberia.AnsiSql.AST.LiteralKind.Null;
         }
 
         protected override SqlLiteralExpr NewNode(SqlLiteralExpr node, PgToSnowContext ctx)

@@ -8,16 +8,10 @@ using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.Collections;
 using Miberia.Common.SymbolTable;
-using Miberia.Snow.Assessment.Decoration;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Pg.Script.Ast;
 using Miberia.Snow.Constants;
-using SnowFlake.Ast;
-using SnowFlake.Ast.Query;
-using SnowFlake.Ast.Ddl;
-using SnowFlake.Ast.Sequences;
-using SnowFlake.Ast.Query.Core;
 using Miberia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -32,7 +26,7 @@ namespace Miberia.Snow.PgToSnow
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class PgNumericForLoopCounterBinding : BaseSearchAstDelegate<SqlSingleNameExpr, PgToSnowPreProcessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Binding;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Marks a name for binding when it is used inside a DML statement and matches the counter
@@ -48,11 +42,11 @@ namespace Miberia.Snow.PgToSnow
             {
                 return;
             }
-            var srcName = node.GetName();
+            var srcName = node.GetName(NameFormat.SimpleQualified);
             // The match is case-insensitive and only against the first loop name, and only for
             // range bodies, so a FOR loop over a query result does not qualify.
             if (!ancestors.Any(srcName, 
-                (name, parent) => parent is SqlForStatement forStmt && forStmt.ForBody is SqlForRangeBody && forStmt.NameList.Names.First.GetName().Equals(name, StringComparison.OrdinalIgnoreCase)))
+                (name, parent) => parent is SqlForStatement forStmt && forStmt.ForBody is SqlForRangeBody && forStmt.NameList.Names.First.GetName(NameFormat.SimpleQualified).Equals(name, StringComparison.OrdinalIgnoreCase)))
             {
                 return;
             }

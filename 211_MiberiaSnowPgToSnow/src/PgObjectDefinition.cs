@@ -34,8 +34,8 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelDataControlTypeNames {
             get; } = new Dictionary<string, TopLevelType> {
-            { "SqlRevokeStatement", TopLevelType.SqlRevokeStatement }
-            ,{ "SqlGrantStatement", TopLevelType.SqlGrantStatement }                            
+            { "SqlRevokeStatement", TopLevelType.Revoke }
+            ,{ "SqlGrantStatement", TopLevelType.Grant }                            
             };
         /// <summary>
         /// Several PostgreSQL-specific nodes share a category with their generic counterpart, so
@@ -45,24 +45,24 @@ namespace Miberia.Snow.PgToSnow
         public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames {
             get; 
         } = new Dictionary<string, TopLevelType> {
-            { "PgAlterTableStatement", TopLevelType.PgAlterTableStatement }
-            ,{ "PgCreateAggregateStatement", TopLevelType.PgCreateAggregateStatement }
-            ,{ "PgCreateDatabase", TopLevelType.SqlCreateDatabase }
-            ,{ "PgCreateFunction", TopLevelType.SqlCreateFunction }
-            ,{ "PgCreateIndex", TopLevelType.SqlCreateIndex }
-            ,{ "PgCreateProcedure", TopLevelType.SqlCreateProcedure }
-            ,{ "PgRefreshMaterializedView", TopLevelType.SqlCreateMaterializedView }
-            ,{ "SqlAlterRoutineStatement", TopLevelType.SqlAlterRoutineStatement }
-            ,{ "SqlCreateDatabase", TopLevelType.SqlCreateDatabase }
-            ,{ "SqlCreateExternalTable", TopLevelType.SqlCreateExternalTable }
-            ,{ "SqlCreateFunction", TopLevelType.SqlCreateFunction }
-            ,{ "SqlCreateIndex", TopLevelType.SqlCreateIndex }
-            ,{ "SqlCreateMaterializedView", TopLevelType.SqlCreateMaterializedView }
-            ,{ "SqlCreateProcedure", TopLevelType.SqlCreateProcedure }
-            ,{ "SqlCreateTable", TopLevelType.SqlCreateTable }
-            ,{ "SqlCreateType", TopLevelType.SqlCreateType }
-            ,{ "SqlCreateView", TopLevelType.SqlCreateView }
-            ,{ "SqlSequenceGeneratorDefinition", TopLevelType.SqlSequenceGeneratorDefinition }
+            { "PgAlterTableStatement", TopLevelType.AlterTable }
+            ,{ "PgCreateAggregateStatement", TopLevelType.Aggregate }
+            ,{ "PgCreateDatabase", TopLevelType.Database }
+            ,{ "PgCreateFunction", TopLevelType.Function }
+            ,{ "PgCreateIndex", TopLevelType.Index }
+            ,{ "PgCreateProcedure", TopLevelType.Procedure }
+            ,{ "PgRefreshMaterializedView", TopLevelType.MaterializedView }
+            ,{ "SqlAlterRoutineStatement", TopLevelType.AlterRoutine }
+            ,{ "SqlCreateDatabase", TopLevelType.Database }
+            ,{ "SqlCreateExternalTable", TopLevelType.ExternalTable }
+            ,{ "SqlCreateFunction", TopLevelType.Function }
+            ,{ "SqlCreateIndex", TopLevelType.Index }
+            ,{ "SqlCreateMaterializedView", TopLevelType.MaterializedView }
+            ,{ "SqlCreateProcedure", TopLevelType.Procedure }
+            ,{ "SqlCreateTable", TopLevelType.Table }
+            ,{ "SqlCreateType", TopLevelType.Type }
+            ,{ "SqlCreateView", TopLevelType.View }
+            ,{ "SqlSequenceGeneratorDefinition", TopLevelType.Sequence }
             };
 
         /// <summary>
@@ -71,13 +71,13 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelQueryTypeNames {
             get; } = new Dictionary<string, TopLevelType> {
-                { "SqlInsertStatement", TopLevelType.SqlInsertStatement }
-                ,{ "PgDelete", TopLevelType.SqlDeleteStatement }
-                ,{ "SqlDeleteStatement", TopLevelType.SqlDeleteStatement }
-                ,{ "SqlUpdateStatement", TopLevelType.SqlUpdateStatement }         
-                ,{ "SqlSelect", TopLevelType.SqlSelect }
-                ,{ "SqlSetOperation", TopLevelType.SqlSelect }       
-                ,{ "SqlWithCte", TopLevelType.SqlWithCte }       
+                { "SqlInsertStatement", TopLevelType.Insert }
+                ,{ "PgDelete", TopLevelType.Delete }
+                ,{ "SqlDeleteStatement", TopLevelType.Delete }
+                ,{ "SqlUpdateStatement", TopLevelType.Update }         
+                ,{ "SqlSelect", TopLevelType.Select }
+                ,{ "SqlSetOperation", TopLevelType.Select }       
+                ,{ "SqlWithCte", TopLevelType.WithCte }       
             };
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Miberia.Snow.PgToSnow
             // Any SqlOrderBy ancestor counts, not just the direct parent. Other operators are left
             // untouched.
             return context.GetParents().HasOfType<SqlOrderBy>(context)
-                && (node.Operator.Kind == Operator.OpenAngledBracket || node.Operator.Kind == Operator.ClosedAngledBracket);
+                && (node.Operator.Kind == Miberia.Pg.Sql.Ast.Operator.LessThan || node.Operator.Kind == Miberia.Pg.Sql.Ast.Operator.GreaterThan);
         }
 
         protected override void EnterNode(PgUsingOperator node, PgToSnowContext ctx)
@@ -42,12 +42,12 @@ namespace Miberia.Snow.PgToSnow
         {
             // Only < maps to ascending order. The > operator, the only other one that reaches
             // here, maps to DESC.
-            if(node.Operator.Kind != Operator.OpenAngledBracket)
+            if(node.Operator.Kind != Miberia.Pg.Sql.Ast.Operator.LessThan)
             {
-                return Sql.DirectionKeyword(Direction.DESC); 
+                return Sql.DirectionKeyword(Direction.Desc); 
             }
          
-            return Sql.DirectionKeyword(Direction.ASC);
+            return Sql.DirectionKeyword(Direction.Asc);
         }
     }
 }

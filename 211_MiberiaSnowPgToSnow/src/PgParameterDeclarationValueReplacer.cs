@@ -18,7 +18,7 @@ namespace Miberia.Snow.PgToSnow
         {
             base.BeforeChildren(node, ctx);
 
-            SkipChildren(false);
+            ctx.Visitor.SkipChildren(false);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Miberia.Snow.PgToSnow
     [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
     public class PgParameterModeReplacer : SingleReplaceAstDelegate<SqlBaseParameterMode, SqlParameterMode, PgToSnowContext>
     {
-        public override PriorityLevel SCPriority { get { return PriorityLevel.Critical; } }
+        public override PriorityLevel SCPriority { get { return PriorityLevel.VeryHigh; } }
         /// <summary>
         /// <see cref="SingleReplaceAstDelegate.IsApplicable"/>
         /// </summary>
@@ -26,10 +26,10 @@ namespace Miberia.Snow.PgToSnow
         {
             // Both OUT and INOUT become OUT, so an INOUT parameter loses its input direction in
             // the generated procedure.
-            var result = (node.Mode is ParameterModeKind.OUT or ParameterModeKind.INOUT);
+            var result = (node.Mode is ParameterModeKind.Out or ParameterModeKind.InOut);
             // Only applies while a function is being turned into a procedure; a null context or
             // any other target leaves the mode untouched.
-            return result && ctx != null && ctx.IsInsideFunction && ctx.FunctionTargetTransformation == FunctionTargetTransformation.FunctionToProcedure;
+            return result && ctx != null && ctx.IsInsideFunction && ctx.FunctionTargetTransformation == FunctionTargetTransformation.ToSsProcedure;
         }
 
         /// <summary>

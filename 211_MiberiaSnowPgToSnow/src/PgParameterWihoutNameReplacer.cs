@@ -16,7 +16,7 @@ namespace Miberia.Snow.PgToSnow
     public class PgParameterWihoutNameReplacer : SingleReplaceAstDelegate<SqlParameterDeclarationValue, SqlParameterDeclarationValue, PgToSnowContext>
     {
 
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Determines whether this instance is applicable.
@@ -52,7 +52,7 @@ namespace Miberia.Snow.PgToSnow
             SqlSimpleName newNodeName = Sql.SimpleName(argName);
             // The type and mode are kept and only the name is added, so an out parameter without a
             // name is still treated as an out parameter.
-            return Sql.ParameterDeclarationValue(node.ColumnType, node.ParameterMode, newNodeName);
+            return Sql.ParameterDeclarationValue(node.ColumnType, node.ParameterMode.Value, newNodeName);
         }
     }
 }

@@ -25,6 +25,6 @@ public static class PgParenthesizedExprBind
         // Children are rebuilt comma-separated in their original order, so the wrapper keeps its
         // arity.
         var newParen = Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(inner.ToArray());
-        return paren.Copy(newParen, ctx: ctx);
+        return paren.Copy(newParen, trackerTokenSource: ctx);
     }
 }

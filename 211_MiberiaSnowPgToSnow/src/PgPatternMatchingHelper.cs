@@ -62,7 +62,7 @@ public class PgPatternMatchingHelper : IPatternMatchingHelper
     /// </summary>
     private static string? GetColumnName(SqlExpr expr)
         => expr is SqlExprName exprName
-            ? exprName.GetName(Miberia.AnsiSql.AST.NameFormat.Bare | Miberia.AnsiSql.AST.NameFormat.NameSeparatorOmitted)
+            ? exprName.GetName(Miberia.AnsiSql.AST.NameFormat.Simple | Miberia.AnsiSql.AST.NameFormat.Simple)
             : null;
 
 

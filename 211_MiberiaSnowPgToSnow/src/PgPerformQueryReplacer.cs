@@ -22,13 +22,13 @@ namespace Miberia.Snow.PgToSnow
                 // The builder starts from an empty sequence, so the list holds only the PERFORM
                 // value.
                 var selectList = new SequenceBuilder<SqlExpr, SqlComma>((Sequence<SqlExpr, SqlComma>)null);
-                selectList.Add(node.PerformValue);
+                selectList.Add((SqlExpr)node.PerformValue.Value);
                 return Sql.Select(Sql.SelectBody(null, selectList.Build(), null));
             }
 
             // Any value that is not an expression is assumed to be a select body, and the cast
             // throws otherwise.
-            return Sql.Select((SqlSelectBody)node.PerformValue);
+            return Sql.Select((SqlSelectBody)node.PerformValue.Value);
         }
     }
 }

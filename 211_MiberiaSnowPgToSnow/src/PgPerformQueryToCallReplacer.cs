@@ -42,7 +42,7 @@ namespace Miberia.Snow.PgToSnow
         {
             var sqlFunctionExpr = (SqlFunctionExpr)node.PerformValue.Value;
             // The fully qualified name is used, so the schema prefix survives in the CALL.
-            string qualifiedName = sqlFunctionExpr.Name.GetName(NameFormat.FullyQualifiedName);
+            string qualifiedName = sqlFunctionExpr.Name.GetName(NameFormat.FullyQualified);
             return Sql.Call(Sql.RoutineInvocation(Sql.SimpleName(qualifiedName), sqlFunctionExpr.ArgumentList));
         }
     }

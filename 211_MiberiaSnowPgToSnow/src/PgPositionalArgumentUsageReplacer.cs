@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.PgToSnow.SymbolTable;
 using Miberia.Snow.PgToSnow;
 using Zenletia.Common.AST;
 

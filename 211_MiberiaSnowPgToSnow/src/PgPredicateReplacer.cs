@@ -30,9 +30,9 @@ namespace Miberia.Snow.PgToSnow
             // Any other predicate keyword returns the node unchanged, so no rewrite happens.
             return ((PgKeyword)(node.Predicate)).Kind switch
             {
-                Keyword.TRUE         => DistinctFrom(operand,  true,  negated),
-                Keyword.FALSE        => DistinctFrom(operand, false,  negated),
-                Keyword.UNKNOWN      => Sql.NullPredicate(operand, Sql.NullPredicateIsNotNull(NotKeywordIf(negated))),
+                Miberia.Pg.Sql.Ast.Keyword.True         => DistinctFrom(operand,  true,  negated),
+                Miberia.Pg.Sql.Ast.Keyword.False        => DistinctFrom(operand, false,  negated),
+                Miberia.Pg.Sql.Ast.Keyword.Unknown      => Sql.NullPredicate(operand, Sql.NullPredicateIsNotNull(NotKeywordIf(negated))),
                 _                    => node,
             };
         }

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Pg.Sql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using System.ComponentModel.Composition;
@@ -30,15 +29,15 @@ namespace Miberia.Snow.PgToSnow
             // Quotes are doubled before the outer quotes are added, so a"b becomes "a""b".
             var replaceFunction = Sql.FunctionExpr(
                     Sql.SingleNameExpr(SnowFunctions.REPLACE),
-                    Sql.ArgumentList(firstArg,
+                    Sql.ArgumentList(new List<SqlArgumentBase> { firstArg,
                                       quoteArg,
                                       doubleQuoteArg
-                    )
+                    })
                 );
 
             var concatFunction = Sql.FunctionExpr(
                     Sql.SingleNameExpr(SnowFunctions.CONCAT),
-                    Sql.ArgumentList(quoteArg, Sql.Argument(replaceFunction), quoteArg)
+                    Sql.ArgumentList(new List<SqlArgumentBase> { quoteArg, Sql.Argument(replaceFunction), quoteArg })
                 );
 
             return concatFunction;

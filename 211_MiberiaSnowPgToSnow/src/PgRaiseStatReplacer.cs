@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
+using Keyword = Miberia.Pg.Sql.Ast.Keyword;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System;
@@ -41,10 +42,10 @@ public class PgRaiseStatReplacer : SingleReplaceAstDelegate<PgRaiseStat, PgRaise
         PgRaiseStat raiseStat = node;
 
         EwiProcessor.AddEwiDecoration(
-            node: raiseStat,
+            convertedNode: raiseStat,
             context: ctx,
-            issueName: IssueName.UnsupportedRaiseInstructions,
-            commentPos: CommentPos.Left,
+            issue: IssueName.UnsupportedRaiseInstructions,
+            position: CommentPos.Left,
             args: new[]
             {
                 "RAISE STAT"
@@ -55,7 +56,7 @@ public class PgRaiseStatReplacer : SingleReplaceAstDelegate<PgRaiseStat, PgRaise
 
     private bool IsLevelNotice(PgRaiseLevelKeyword keyword)
     {
-        return keyword.Kind.Equals(Keyword.NOTICE);
+        return keyword.Kind.Equals(Keyword.Notice);
     }
 
     private bool IsLevelValid(PgRaiseStat node)
@@ -68,7 +69,7 @@ public class PgRaiseStatReplacer : SingleReplaceAstDelegate<PgRaiseStat, PgRaise
 
     private bool IsLevelException(PgRaiseLevelKeyword keyword)
     {
-        return keyword.Kind.Equals(Keyword.EXCEPTION);
+        return keyword.Kind.Equals(Keyword.Exception);
     }
 
     private bool HasRaiseExpression(PgRaiseStat node)

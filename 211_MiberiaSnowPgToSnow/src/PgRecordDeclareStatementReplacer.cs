@@ -34,7 +34,7 @@ public class PgRecordDeclareStatementReplacer : SingleReplaceAstDelegate<SqlDecl
     {
         return node.Value.HasValue
                 && node.Value.Value is SqlDeclarationItemList item 
-                && item.List.Any(item => item.Item is { } compound && PgRecordUsageClassifier.ClassificationOf(compound, context) != PgRecordUsageKind.AsDetect);
+                && item.List.Any(item => item.Item is { } compound && PgRecordUsageClassifier.ClassificationOf(compound, context) != PgRecordUsageKind.Decline);
     }
 
     protected override SqlDeclareStatement NewNode(SqlDeclareStatement node, PgToSnowContext ctx)
@@ -52,7 +52,7 @@ public class PgRecordDeclareStatementReplacer : SingleReplaceAstDelegate<SqlDecl
             // replacer from being commented out twice.
             if (IsKeptAsComment(item, ctx.ItemInstance) && !Decorations.HasCommentOutMarker(item, ctx.ItemInstance))
             {
-                ctx.ItemInstance.CommentOut(item);
+                Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, item);
                 Decorations.SetHasCommentOutMarker(item, ctx.ItemInstance);
             }
         }
@@ -62,12 +62,12 @@ public class PgRecordDeclareStatementReplacer : SingleReplaceAstDelegate<SqlDecl
         // uncommented.
         if (!anyKept && removed.Count > 0)
         {
-            ctx.ItemInstance.CommentOut(node);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             Decorations.SetHasCommentOutMarker(node, ctx.ItemInstance);
         }
 
-        var body = ( (SqlDeclarationItemList)node.Value.Value).Copy(tokens: Sequence.Create(removed), copyTracker: ctx);
-        return node.Copy(body: body, copyTracker: ctx);
+        var body = ( (SqlDeclarationItemList)node.Value.Value).Copy(list: Sequence.Create(removed), trackerTokenSource: ctx);
+        return node.Copy(value: body, trackerTokenSource: ctx);
     }
 
     private static bool IsRemoved(SqlDeclarationItemWithSemiColon item, IDecorable instance)

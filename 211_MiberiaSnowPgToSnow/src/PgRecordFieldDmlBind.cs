@@ -54,7 +54,7 @@ public static class PgRecordFieldDmlBind
                 ctx,
                 sourceOwnedNames
             );
-            yield return compound.Copy(Sequence.Create(body), ctx: ctx);
+            yield return compound.Copy(Sequence.Create(body), trackerTokenSource: ctx);
             yield break;
         }
         // A Pg wrapper around a compound body is rebuilt around the rewritten body, so the wrapper
@@ -71,8 +71,8 @@ public static class PgRecordFieldDmlBind
                 ctx,
                 sourceOwnedNames
             );
-            SqlCompoundStat rewritten = pgCompoundBody.Copy(Sequence.Create(body), ctx: ctx);
-            yield return pgCompound.Copy(rewritten, ctx: ctx);
+            SqlCompoundStat rewritten = pgCompoundBody.Copy(Sequence.Create(body), trackerTokenSource: ctx);
+            yield return pgCompound.Copy(rewritten, trackerTokenSource: ctx);
             yield break;
         }
 
@@ -158,12 +158,12 @@ public static class PgRecordFieldDmlBind
         if (insert.Body is SqlInsertIntoBody insertedBody)
             insertedFrom = insert.Copy(
                 body: insertedBody.Copy(
-                    insertFormatOpt: null,
+                    into: null,
                     insertionTarget: null,
-                    insertIntoValues: valuesBody,
+                    insertBody: valuesBody,
                     ctx
                 ),
-                ctx: ctx
+                trackerTokenSource: ctx
             );
 
         // The declarations must come before the rewritten statement, because the statement reads
@@ -251,7 +251,7 @@ public static class PgRecordFieldDmlBind
         // With no row source, or no matching column, no source expression is passed on and the
         // type falls back by the LocalDataType rules, usually to VARCHAR.
         SqlExpr? fieldSource = rowSource == null ? null : FieldSource(rowSource, field);
-        IType? solved = fieldSource == null
+        SqlSymbolType? solved = fieldSource == null
             ? null
             : ctx.TypeSolver.GetType(
                 fieldSource,
@@ -339,7 +339,7 @@ public static class PgRecordFieldDmlBind
 
     private static SqlDataType VarcharType()
     {
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
     }
 
     private static Sequence<SqlExpr, SqlComma> ColumnsOf(IReadOnlyList<SqlExpr> values)
@@ -359,7 +359,7 @@ public static class PgRecordFieldDmlBind
     {
         // Falls back to the initializer when the row source has no matching column, so the solver
         // still gets something to type.
-        IType? solved = ctx.TypeSolver.GetType(
+        SqlSymbolType? solved = ctx.TypeSolver.GetType(
             fieldSource ?? initializer,
             key => ctx.SymbolResolver.GetSymbol(key),
             null
@@ -381,7 +381,7 @@ public static class PgRecordFieldDmlBind
             initializer
         );
         SqlLocalVariableDeclare declaration = Sql.LocalVariableDeclare(
-            Sql.NameList(Sequence.Create(Sql.SimpleName(localName))),
+            Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(localName))),
             Sql.DataTypeAttribute(dataType),
             assignExpr
         );
@@ -390,7 +390,7 @@ public static class PgRecordFieldDmlBind
         return Snowflake.Stat(Snowflake.InlineDeclaration(declaration), true);
     }
 
-    private static SqlDataType LocalDataType(SqlExpr? sourceExpression, IType? solvedType)
+    private static SqlDataType LocalDataType(SqlExpr? sourceExpression, SqlSymbolType? solvedType)
     {
         // An explicit cast's type wins over the solved type, for both the base type and the size.
         SqlDataType? explicitType = (sourceExpression as SqlExplicitCast)?.DataType;
@@ -399,7 +399,7 @@ public static class PgRecordFieldDmlBind
             return Sql.VariantType();
 
         if (sourceExpression is SqlConcatenation)
-            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
+            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
 
         // A numeric literal with no '.', 'e' or 'E' is typed INT. For example, 42 becomes INT,
         // while 4.2 and 1e3 keep whatever the solver gave.
@@ -408,35 +408,35 @@ public static class PgRecordFieldDmlBind
             && sourceExpression is SqlSignedNumericLiteral numericLiteral
             && numericLiteral.Literal.Text.IndexOfAny(['.', 'e', 'E']) < 0
         )
-            sourceType = SqlType.INT;
+            sourceType = SqlType.Int;
 
         SqlTypeAlias? alias = sourceType switch
         {
-            SqlType.BINARY or SqlType.BINARY_LARGE_OBJECT or SqlType.BINARY_VARYING
-            or SqlType.BLOB or SqlType.VARBINARY or SqlType.VARBYTE => SqlTypeAlias.BINARY,
-            SqlType.BIT or SqlType.BOOL or SqlType.BOOLEAN => SqlTypeAlias.BOOLEAN,
-            SqlType.CHAR or SqlType.CHARACTER or SqlType.CHARACTER_LARGE_OBJECT
-            or SqlType.CHARACTER_VARYING or SqlType.CLOB or SqlType.NATIONAL_CHAR
-            or SqlType.NATIONAL_CHARACTER or SqlType.NATIONAL_CHARACTER_VARYING
-            or SqlType.NCHAR or SqlType.NCHAR_VARYING or SqlType.NCLOB or SqlType.NTEXT
-            or SqlType.NVARCHAR or SqlType.STRING or SqlType.VARCHAR => SqlTypeAlias.VARCHAR,
-            SqlType.DATE => SqlTypeAlias.DATE,
-            SqlType.DEC or SqlType.DECIMAL => SqlTypeAlias.DECIMAL,
-            SqlType.FLOAT or SqlType.FLOAT4 => SqlTypeAlias.FLOAT,
-            SqlType.MONEY or SqlType.NUMBER or SqlType.NUMERIC => SqlTypeAlias.NUMERIC,
-            SqlType.DOUBLE or SqlType.DOUBLE_PRECISION or SqlType.FLOAT8
-            or SqlType.REAL => SqlTypeAlias.DOUBLE,
-            SqlType.BIGINT or SqlType.BYTEINT or SqlType.MEDIUMINT or SqlType.INT
-            or SqlType.INTEGER or SqlType.SMALLINT or SqlType.TINYINT => SqlTypeAlias.INT,
-            SqlType.TIME or SqlType.TIMETZ => SqlTypeAlias.TIME,
-            SqlType.DATETIME or SqlType.TIMESTAMP or SqlType.TIMESTAMP_LTZ
-            or SqlType.TIMESTAMP_NTZ or SqlType.TIMESTAMP_TZ
-            or SqlType.TIMESTAMPTZ => SqlTypeAlias.TIMESTAMP,
+            SqlType.Binary or SqlType.BinaryLargeObject or SqlType.BinaryVarying
+            or SqlType.Blob or SqlType.Varbinary or SqlType.Varbyte => SqlTypeAlias.Binary,
+            SqlType.Bit or SqlType.Bool or SqlType.Boolean => SqlTypeAlias.Boolean,
+            SqlType.Char or SqlType.Character or SqlType.CharacterLargeObject
+            or SqlType.CharacterVarying or SqlType.Clob or DataTypes.PgSql.NATIONAL_CHAR
+            or SqlType.NationalCharacter or SqlType.NationalCharacterVarying
+            or SqlType.NChar or SqlType.NCharVarying or SqlType.NClob or SqlType.NText
+            or SqlType.NVarchar or SqlType.String or SqlType.Varchar => SqlTypeAlias.Varchar,
+            SqlType.Date => SqlTypeAlias.Date,
+            SqlType.Dec or SqlType.Decimal => SqlTypeAlias.Decimal,
+            SqlType.Float or SqlType.Float4 => SqlTypeAlias.Float,
+            SqlType.Money or SqlType.Number or SqlType.Numeric => SqlTypeAlias.Numeric,
+            SqlType.Double or SqlType.DoublePrecision or SqlType.Float8
+            or SqlType.Real => SqlTypeAlias.Double,
+            SqlType.Bigint or SqlType.Byteint or DataTypes.PgSql.MEDIUMINT or SqlType.Int
+            or SqlType.Integer or SqlType.Smallint or SqlType.Tinyint => SqlTypeAlias.Int,
+            SqlType.Time or SqlType.Timetz => SqlTypeAlias.Time,
+            SqlType.Datetime or SqlType.Timestamp or SqlType.Timestamp_LTZ
+            or SqlType.Timestamp_NTZ or SqlType.Timestamptz
+            or SqlType.Timestamptz => SqlTypeAlias.Timestamp,
             _ => null,
         };
         // Types with no mapping, and a source with no type, fall back to VARCHAR with no size.
         if (alias == null)
-            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
+            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
 
         ITypeSize? size = explicitType?.GetSize() ?? solvedType?.GetSize();
         SqlDataTypeSize? dataTypeSize = null;
@@ -458,7 +458,7 @@ public static class PgRecordFieldDmlBind
     {
         // Array and JSON sources, and JSON-parse calls, become VARIANT. This check comes before
         // the concatenation and literal rules.
-        if (sourceType is SqlType.ARRAY or SqlType.JSON or SqlType.JSONB or SqlType.VARIANT)
+        if (sourceType is SqlType.Array or SqlType.Json or (SqlType)PgType.Jsonb or SqlType.VARIANT)
             return true;
         return PgRecordUsageClassifier.IsJsonParseCall(sourceExpression);
     }
@@ -669,7 +669,7 @@ public static class PgRecordFieldDmlBind
         if (sourceOwnedNames == null || expr is not ISqlName name)
             return false;
 
-        sourceName = name.GetName(NameFormat.Normal) ?? string.Empty;
+        sourceName = name.GetName(NameFormat.SimpleQualified) ?? string.Empty;
         return !string.IsNullOrEmpty(sourceName) && sourceOwnedNames.Contains(sourceName);
     }
 
@@ -740,9 +740,9 @@ public static class PgRecordFieldDmlBind
         // dot. The part after the dot, including any further dots, becomes the field.
         if (expr is SqlQualifiedNameExpr qualified)
         {
-            string fullName = qualified.GetName(NameFormat.Full) ?? string.Empty;
-            string left = qualified.Left.GetName(NameFormat.Normal) ?? string.Empty;
-            string right = qualified.Right.GetName(NameFormat.Normal) ?? string.Empty;
+            string fullName = qualified.GetName(NameFormat.FullyQualified) ?? string.Empty;
+            string left = qualified.Left.GetName(NameFormat.SimpleQualified) ?? string.Empty;
+            string right = qualified.Right.GetName(NameFormat.SimpleQualified) ?? string.Empty;
             if (
                 string.IsNullOrEmpty(left)
                 && fullName.Contains('.')
@@ -765,7 +765,7 @@ public static class PgRecordFieldDmlBind
 
         if (
             expr is ISqlName name
-            && name.GetName(NameFormat.Full) is string fullParts
+            && name.GetName(NameFormat.FullyQualified) is string fullParts
         )
         {
             // The record prefix is matched without regard to case. Only the first segment after it
@@ -793,8 +793,8 @@ public static class PgRecordFieldDmlBind
         // statement-level wrapping is kept.
         return original switch
         {
-            PgStat stat => stat.Copy(rewritten, ctx: ctx),
-            SfStat sfStat => sfStat.Copy(rewritten, ctx: ctx),
+            PgStat stat => stat.Copy(rewritten, trackerTokenSource: ctx),
+            SfStat sfStat => sfStat.Copy(rewritten, trackerTokenSource: ctx),
             _ => rewritten,
         };
     }

@@ -119,7 +119,7 @@ public static class PgRecordResultsetExpand
 			: setOperation.Copy(
 				left,
 				Sequence.Create(normalizedParts),
-				ctx: ctx);
+				trackerTokenSource: ctx);
 	}
 
 	private static SqlSelect EnsureSelectOffsetHasLimit(SqlSelect select, PgToSnowContext ctx)
@@ -736,7 +736,7 @@ public static class PgRecordResultsetExpand
 			SqlExecuteBodyExpr expr => expr.Expr,
 			SqlExecuteBodyName name when name.Name is SqlExpr expr => expr,
 			SqlExecuteBodyName name when name.Name is ISqlName nameValue =>
-				Sql.HostParameterName(Sql.SingleNameExpr(nameValue.GetName(NameFormat.Unquoted | NameFormat.SchemaQualified))),
+				Sql.HostParameterName(Sql.SingleNameExpr(nameValue.GetName(NameFormat.Simple | NameFormat.FullyQualified))),
 			_ => null,
 		};
 		return commandExpression is not null;

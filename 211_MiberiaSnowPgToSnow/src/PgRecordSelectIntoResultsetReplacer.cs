@@ -20,7 +20,7 @@ public class PgRecordSelectIntoResultsetReplacer : SingleReplaceAstDelegate<SqlS
     /// Platform-specific priority puts this replacer ahead of generic SELECT handling for the same
     /// node.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.PlatformSpecific;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlSelect node, PgToSnowContext context)
         => TryGetAsResultsetTarget(node, context, out _);

@@ -167,7 +167,7 @@ public static class PgRecordUsageClassifier
                 return false;
             }
 
-            var fullName = occurrence.Right.GetName(NameFormat.Full) ?? string.Empty;
+            var fullName = occurrence.Right.GetName(NameFormat.FullyQualified) ?? string.Empty;
             var fieldName = occurrence.Right.GetName(NameFormat.Simple) ?? string.Empty;
             // Quoted field names are refused so the capture variable name built from the field
             // stays a plain identifier.
@@ -298,7 +298,7 @@ public static class PgRecordUsageClassifier
 
         // A quoted single name is not a candidate, since SimpleNameOf strips quotes and could
         // match a different identifier.
-        return !(names[0].GetName(NameFormat.Full) ?? string.Empty).Contains('"');
+        return !(names[0].GetName(NameFormat.FullyQualified) ?? string.Empty).Contains('"');
     }
 
     public static bool BindsName(SqlForStatement loop, string recordName)
@@ -337,7 +337,7 @@ public static class PgRecordUsageClassifier
     /// </summary>
     public static string SimpleNameOf(ISqlName name)
     {
-        var full = name.GetName(NameFormat.Full) ?? string.Empty;
+        var full = name.GetName(NameFormat.FullyQualified) ?? string.Empty;
         var separator = full.IndexOf('.');
         if (separator >= 0)
         {
@@ -427,7 +427,7 @@ public static class PgRecordUsageClassifier
         }
 
         // A dotted target is a field, not the whole record.
-        return !(name.GetName(NameFormat.Full) ?? string.Empty).Contains('.', System.StringComparison.Ordinal)
+        return !(name.GetName(NameFormat.FullyQualified) ?? string.Empty).Contains('.', System.StringComparison.Ordinal)
                && NamesMatch(SimpleNameOf(name), recordName);
     }
 

@@ -121,7 +121,7 @@ public class PgRegexpReplaceReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
         if (IsSecondArgumentNonLiteral(argument))
         {
             // Self-referenced EWI: PGRPLC1018 -> PGRPLC1018
-            EwiProcessor.AddEwiDecoration(argument, ctx, Issues.IssueName.PgRpLc1018, CommentPos.Same, RegexParameter);
+            EwiProcessor.AddEwiDecoration(argument, ctx, Issues.IssueName.PgRpLc1018, CommentPos.Right, RegexParameter);
         }
         else if (!IsValidPosixArgument(argument))
         {
@@ -129,7 +129,7 @@ public class PgRegexpReplaceReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
             var functionName = FunctionArgumentUtils.GetFunctionName(node);
             // Any non-literal pattern gets PgRpLc1018 instead, so a pattern receives at most one
             // of these warnings.
-            EwiProcessor.AddEwiDecoration(argument, ctx, Issues.IssueName.PgRpLa1006, CommentPos.Same, functionName);
+            EwiProcessor.AddEwiDecoration(argument, ctx, Issues.IssueName.PgRpLa1006, CommentPos.Right, functionName);
         }
         return argument;
     }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.PgToSnow
         /// Runs at critical priority so the RETURN QUERY wrapper is removed before lower priority
         /// rules see it.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Critical;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
         /// <summary>
         /// <see cref="SingleReplaceAstDelegate.NewNode"/>
         /// </summary>

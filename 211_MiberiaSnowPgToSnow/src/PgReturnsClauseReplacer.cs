@@ -27,7 +27,7 @@ namespace Miberia.Snow.PgToSnow
                 DataType: PgPseudoTypes
                 {
                     // The match is on the token kind, not on the alias text.
-                    Alias: PgPseudoTypeKeyword { Kind: PgTokenKind.Void }
+                    Alias: PgPseudoTypeKeyword { Kind: Miberia.Pg.Sql.Ast.Keyword.Void }
                 }
             };
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.PgToSnow
     [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
     public class PgRoutineBodyDollarQuoteInsideFunctionReplacer : SingleReplaceAstDelegate<ISqlRoutineBodyBoundary, SqlRoutineBodyDollarQuote, PgToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Critical;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
         /// <summary>
         /// <see cref="SingleReplaceAstDelegate.IsApplicable"/>
         /// </summary>
@@ -28,7 +28,7 @@ namespace Miberia.Snow.PgToSnow
             var statements = node.GetStatements();
             // The statements must hold a single return statement; anything else, such as a body
             // with several statements, falls through to other rules.
-            return ctx != null && ctx.IsInsideFunction && ctx.FunctionTargetTransformation == FunctionTargetTransformation.RoutineBodyToCompoundStat && statements.HasOnlyReturnStatement(out var returnStatement);
+            return ctx != null && ctx.IsInsideFunction && ctx.FunctionTargetTransformation == FunctionTargetTransformation.ToSqlInlineFunction && statements.HasOnlyReturnStatement(out var returnStatement);
         }
 
         /// <summary>
@@ -58,12 +58,12 @@ namespace Miberia.Snow.PgToSnow
                 returnExpression = Sql.Select(
                     Sql.SelectBody(
                         null,
-                        Sql.Sequence(sqlExpr)
+                        Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(sqlExpr)
                     )
                 );
             }
 
-            return Sql.RoutineBodyDollarQuote(Sql.Sequence(returnExpression));
+            return Sql.RoutineBodyDollarQuote(Zenletia.Common.AST.Sequence.Create(returnExpression));
         }
     }
 
@@ -80,12 +80,12 @@ namespace Miberia.Snow.PgToSnow
         /// Shares its node type with the inside-function rule; the two differ only by the
         /// FunctionTargetTransformation they require.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Critical;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
         protected override bool IsApplicable(ISqlRoutineBodyBoundary node, PgToSnowContext ctx)
         {
             return ctx != null
                 && ctx.IsInsideFunction
-                && ctx.FunctionTargetTransformation == FunctionTargetTransformation.FunctionToProcedure
+                && ctx.FunctionTargetTransformation == FunctionTargetTransformation.ToSsProcedure
                 // Only migrate to procedure if the stat is not a compound stat node, this avoids nested compound stats like:
                 // MY_FUNCTION()
                 // returns record language plpgsql as $$
@@ -101,7 +101,7 @@ namespace Miberia.Snow.PgToSnow
             var statements = node.GetStatements();
             // All statements are kept in their original order inside the new block.
             var compoundStat = Sql.CompoundStat(statements);
-            return Sql.RoutineBodyDollarQuote(Sql.Sequence(compoundStat));
+            return Sql.RoutineBodyDollarQuote(Zenletia.Common.AST.Sequence.Create<ISqlStatement>(compoundStat));
         }
     }
 }

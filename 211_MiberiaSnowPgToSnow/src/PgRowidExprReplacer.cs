@@ -17,7 +17,7 @@ namespace Miberia.Snow.PgToSnow
         private const string RowId = "rowid";
 
         protected override bool IsApplicable(SqlMemberAccessExpr node, PgToSnowContext ctx)
-            => node.Member.GetName().Equals(RowId, StringComparison.OrdinalIgnoreCase);
+            => node.Member.GetName(NameFormat.SimpleQualified).Equals(RowId, StringComparison.OrdinalIgnoreCase);
 
         protected override IssueName IssueToApply(SqlMemberAccessExpr node, PgToSnowContext ctx)
             => IssueName.RowidNotSupported;

@@ -17,7 +17,7 @@ namespace Miberia.Snow.PgToSnow
         private const string RowId = "rowid";
 
         protected override bool IsApplicable(SqlExprName node, PgToSnowContext ctx)
-            => node.GetName().Equals(RowId, StringComparison.OrdinalIgnoreCase)
+            => node.GetName(NameFormat.SimpleQualified).Equals(RowId, StringComparison.OrdinalIgnoreCase)
                 && ctx.Parent is not SqlMemberAccessExpr;
 
         protected override IssueName IssueToApply(SqlExprName node, PgToSnowContext ctx)

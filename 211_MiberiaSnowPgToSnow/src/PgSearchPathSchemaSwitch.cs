@@ -25,7 +25,7 @@ public static class PgSearchPathSchemaSwitch
       // Every condition must hold. A search_path with an empty assignment or an unusable first
       // item is left for other replacers.
       return node.ConfParameter.Name is SqlSimpleName name &&
-             name.GetName(NameFormat.Ansi).Equals(SearchPathParameter, System.StringComparison.OrdinalIgnoreCase) &&
+             name.GetName(NameFormat.SimpleQualified).Equals(SearchPathParameter, System.StringComparison.OrdinalIgnoreCase) &&
              node.ConfParameter.Assignment.HasValue &&
              node.ConfParameter.Assignment.Value.Expression.Count > 0 &&
              SchemaName(node.ConfParameter.Assignment.Value.Expression.First) is not null;
@@ -45,8 +45,8 @@ public static class PgSearchPathSchemaSwitch
          return null;
       }
 
-      return expr is SqlSingleNameExpr name ? name.GetName(NameFormat.Ansi) :
-         expr is SqlLiteralExpr literal ? AsSnowflakeIdentifier(literal.GetLiteral(LiteralFormat.None)) :
+      return expr is SqlSingleNameExpr name ? name.GetName(NameFormat.SimpleQualified) :
+         expr is SqlLiteralExpr literal ? AsSnowflakeIdentifier(literal.GetLiteral(LiteralFormat.Raw)) :
          null;
    }
 
@@ -58,8 +58,8 @@ public static class PgSearchPathSchemaSwitch
    {
       // Unlike SchemaName, this applies no validation or quoting, so DEFAULT, $user and lists pass
       // through for the comment text.
-      return expr is SqlSingleNameExpr name ? name.GetName(NameFormat.Ansi) :
-         expr is SqlLiteralExpr literal ? literal.GetLiteral(LiteralFormat.None) :
+      return expr is SqlSingleNameExpr name ? name.GetName(NameFormat.SimpleQualified) :
+         expr is SqlLiteralExpr literal ? literal.GetLiteral(LiteralFormat.Raw) :
          null;
    }
 
@@ -72,8 +72,8 @@ public static class PgSearchPathSchemaSwitch
    {
       // Quotes are stripped from names before the checks, so "DEFAULT" written as a delimited name
       // is still treated as the special token.
-      string item = expr is SqlSingleNameExpr name ? Undelimited(name.GetName(NameFormat.Ansi)) :
-         expr is SqlLiteralExpr literal ? ListItemAsWritten(literal.GetLiteral(LiteralFormat.None)) :
+      string item = expr is SqlSingleNameExpr name ? Undelimited(name.GetName(NameFormat.SimpleQualified)) :
+         expr is SqlLiteralExpr literal ? ListItemAsWritten(literal.GetLiteral(LiteralFormat.Raw)) :
          null;
       // The null check has to come first because the token and list checks dereference item.
       return item is not null && !string.IsNullOrWhiteSpace(item) &&

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Linq;
-using Miberia.Snow.Common.Sql;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -40,7 +39,7 @@ public class PgSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
     internal readonly IOutParameterHelper? OutParameterHelper;
 
     /// <inheritdoc />
-    public override PriorityLevel SCPriority => PriorityLevel.Normal;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     [ImportingConstructor]
     public PgSelectBodyReplacer([Import(AllowDefault = true)]IOutParameterHelper? outParameterHelper)
@@ -65,7 +64,7 @@ public class PgSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
         return
             currentFunction is not null
             && routineBodyDollarQuote is not null
-            && currentFunction.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.CONVERT_TO_PROCEDURE
+            && currentFunction.GetDecorationFunctionTargetTransformation(ctx.ItemInstance) is FunctionTargetTransformation.ToSsProcedure
             && routineBodyDollarQuote.GetDecorationAddIntoToSelect(ctx.ItemInstance);
     }
 

@@ -21,7 +21,7 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
    private const string DISTINCT = "DISTINCT";
    private const string ROWNUMBER = "row_number";
 
-   public override PriorityLevel SCPriority => PriorityLevel.Default;
+   public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
    protected override void InitTopLevelDependencies(
       ISqlSelect node,
@@ -49,17 +49,17 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
          select.SelectBody.StartOptions, out PgSetQuantifierDistinct setQuantifier);
 
       var selectBody = Sql.SelectBody(
-         startOptions: new Sequence<ISqlSelectBodyStartOption>(null, orderedDistincts),
+         startOptions: new Sequence<ISqlSelectBodyStartOption>(orderedDistincts),
          columns: select.SelectBody.Columns,
          selectBodyClauses: select.SelectBody.SelectBodyClauses);
 
       // The select is rebuilt so that the rewritten body keeps the original ORDER BY, OFFSET and
       // FETCH clauses.
       select = Sql.Select(
-         body: selectBody,
+         selectBody: selectBody,
          orderBy: (SqlOrderBy)select.OrderBy,
          resultOffset: (SqlResultOffsetClause)select.ResultOffset,
-         fetchFirst: (SqlFetchFirstClause)select.FetchFirstClause);
+         fetchFirstClause: (SqlFetchFirstClause)select.FetchFirstClause);
 
       // With DISTINCT ON (a, b), the output is the select followed by QUALIFY row_number() OVER
       // (PARTITION BY a, b ORDER BY a, b) = 1, keeping one row per key.
@@ -74,17 +74,17 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
             CreateOrderByValuesFromColumns(setQuantifier.OnExpression.Value.Expr));
 
          SqlWindowSpecification window = Sql.WindowSpecification(
-            windowName: null,
-            partition: partition,
-            orderBy: orderBy,
-            frame: null);
+            existingWindowName: null,
+            partitionClause: partition,
+            orderByClause: orderBy,
+            frameClause: null);
 
          Sequence<ISqlPostFunction> pflist = Sequence.Create<ISqlPostFunction>(Sql.OverExpression(window));
 
          SqlCompositeFunction rnFunction = Sql.CompositeFunction(
-            expr: Sql.SingleNameExpr(ROWNUMBER),
-            parm: null,
-            postFunctionList: pflist);
+            name: Sql.SingleNameExpr(ROWNUMBER),
+            argumentList: null,
+            postFunctions: pflist);
 
          SqlEql eql = Sql.Eql(
             rnFunction,
@@ -93,22 +93,22 @@ public class PgSelectDistinctReplacer : PgTopLevelQueryReplaceAstDelegate<ISqlSe
          SqlQualify qualify = Sql.Qualify(eql);
 
          result = Sf.QuerySyntax(
-            queryExpr: (ISqlQuery)select,
+            query: (ISqlQuery)select,
             qualify: qualify,
             orderBy: null,
             resultOffset: null,
-            fetchFirst: null);
+            fetchFirstClause: null);
 
          return true;
       }
       // This path is reached when only a plain DISTINCT was present. It wraps the original node,
       // not the rebuilt select.
       result = Sf.QuerySyntax(
-         queryExpr: (SqlSelect)node,
+         query: (SqlSelect)node,
          qualify: null,
          orderBy: null,
          resultOffset: null,
-         fetchFirst: null);
+         fetchFirstClause: null);
 
       return true;
    }

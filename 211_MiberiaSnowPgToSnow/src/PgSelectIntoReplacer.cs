@@ -8,7 +8,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.Common.NodeBuilders;
 
 namespace Miberia.Snow.PgToSnow;
 
@@ -22,7 +21,7 @@ namespace Miberia.Snow.PgToSnow;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class PgSelectIntoReplacer : TopLevelQueryReplaceAstDelegate<ISqlDataInsertionQuery, SqlCreateTable, PgToSnowContext, PgSelectIntoTableLocalCtx>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Normal;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(ISqlDataInsertionQuery node, PgToSnowContext context, out PgSelectIntoTableLocalCtx localCtx)
     {
@@ -59,10 +58,10 @@ public class PgSelectIntoReplacer : TopLevelQueryReplaceAstDelegate<ISqlDataInse
 
         // Comments are cut from the query before it is wrapped and reattached to the CREATE TABLE,
         // so they stay on the outer statement.
-        var commentsCache = CommentUtils.CutNodeComments(ref subQueryCopy, copyTracker: null);
+        var commentsCache = CommentUtils.CutNodeComments(ref subQueryCopy, EmbeddedCommentsBehavior.All, copyTracker: null);
 
         var subQueryClause = Sql.AsSubqueryClause(
-            Sql.SubQuery(subQueryCopy));
+            Sql.SubQuery((ISqlQuery)subQueryCopy));
 
         var targetTable = localCtx.Into.GetTargets().FirstOrDefault();
 
@@ -74,9 +73,9 @@ public class PgSelectIntoReplacer : TopLevelQueryReplaceAstDelegate<ISqlDataInse
         result = Sql.CreateTable(
             createTableStart,
             ctx.GetNewName(Sql.SimpleName(targetTable)),
-            columnsDefinition: null,
-            tableContents: subQueryClause,
-            tableOptions: null);
+            propertiesOptions: null,
+            tableContentsSource: subQueryClause,
+            createTableOptions: null);
 
         result = result.AddOriginalComments(commentsCache, ctx);
 
@@ -91,15 +90,15 @@ public class PgSelectIntoReplacer : TopLevelQueryReplaceAstDelegate<ISqlDataInse
 
         if (intoClause is not Miberia.Pg.Sql.Ast.PgIntoClause { TableOptions.Value: { } pgScopeTransaction })
         {
-            return isTempTable ? Sql.TemporaryScope(TempOrTemporaryKeyword.TEMP) : null;
+            return isTempTable ? Sql.TemporaryScope(TempOrTemporaryKeyword.Temp) : null;
         }
 
         // An explicit TEMP or TEMPORARY, in any case, is kept as written. Any other option falls
         // back to the '#' name rule.
         var temporaryScope = pgScopeTransaction.Text.ToUpper() switch
         {
-            "TEMP" => TempOrTemporaryKeyword.TEMP,
-            "TEMPORARY" => TempOrTemporaryKeyword.TEMPORARY,
+            "TEMP" => TempOrTemporaryKeyword.Temp,
+            "TEMPORARY" => TempOrTemporaryKeyword.Temporary,
             _ => (TempOrTemporaryKeyword?)null,
         };
 
@@ -108,7 +107,7 @@ public class PgSelectIntoReplacer : TopLevelQueryReplaceAstDelegate<ISqlDataInse
             return Sql.TemporaryScope(temporaryScope.Value);
         }
 
-        return isTempTable ? Sql.TemporaryScope(TempOrTemporaryKeyword.TEMP) : null;
+        return isTempTable ? Sql.TemporaryScope(TempOrTemporaryKeyword.Temp) : null;
     }
 }
 

@@ -21,12 +21,12 @@ namespace Miberia.Snow.PgToSnow
     {
         private static readonly HashSet<SqlType> SerialTypes = new()
         {
-            SqlType.BigSerial,
-            SqlType.IndexSerial,
-            SqlType.SmallSerial,
+            SqlType.BIGSERIAL,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Serial4,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.SmallSerial,
             SqlType.Serial,
-            SqlType.Serial2,
-            SqlType.Serial8,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Serial2,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Serial8,
         };
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Miberia.Snow.PgToSnow
             
             // Only name, type and options are passed on, so anything else on the original column
             // definition is not copied.
-            return Sql.ColumnDefinition(node.ColumnName, node.ColumnType, columnOptions);
+            return Sql.ColumnDefinition(node.ColumnName, node.ColumnType.Value, columnOptions);
         }
     }
 }

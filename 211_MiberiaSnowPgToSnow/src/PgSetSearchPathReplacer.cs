@@ -39,7 +39,7 @@ public class PgSetSearchPathReplacer : SingleReplaceAstDelegate<PgSetClause, SfU
       // SchemaName is non-null here because IsApplicable already checked it through
       // IsSchemaSwitch.
       SqlSimpleName name = Sql.SimpleName((SqlIdent)schemaName);
-      var result = Sf.UseStatement(StorageKind.SCHEMA, name);
+      var result = Sf.UseStatement(StorageKind.Schema, name);
       // Snowflake keeps only one current schema, so the extra entries go into a comment together
       // with the multi-set EWI.
       if (names.Count > 1)

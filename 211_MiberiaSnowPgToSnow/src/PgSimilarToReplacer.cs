@@ -82,7 +82,7 @@ namespace Miberia.Snow.PgToSnow
             // unchanged with an EWI attached.
             if (searchPattern is not SqlLiteralExpr literal)
             {
-                EwiProcessor.AddEwiDecoration(searchPattern, ctx, IssueName.ExpressionSimilarToSFlksFuncs, ArgumentsOnly: SearchPattern);
+                EwiProcessor.AddEwiDecoration(searchPattern, ctx, IssueName.ExpressionSimilarToSFlksFuncs, default, SearchPattern);
                 return searchPattern;
             }
 

@@ -6,29 +6,10 @@ using Miberia.Snow.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KeyValuePair = Miberia.Snow.Common.KeyValuePair;
-using StringUC = Miberia.Snow.Common.StringUtil;
-using Miberia.Snow.Common.Converters;
-using Miberia.Snow.SnowTransformer.PackageResolver;
 using Atom = Zenletia.Common.AST.Atom;
 using BaseReplaceAstDelegate = Miberia.Snow.Common.BaseReplaceAstDelegate<Miberia.AnsiSql.AST.SqlSimpleDataType, Miberia.AnsiSql.AST.SqlDataType, Miberia.Snow.PgToSnow.PgToSnowContext>;
-using BaseMethod = Miberia.Snow.Common.BaseMethod;
 using Miberia.Snow.Issues;
-using FormattingUtil = Miberia.Snow.Common.FormattingUtil;
-using Miberia.Snow.Common.Constants;
-using DataTypeVisitor = Miberia.Snow.Common.DataTypeVisitor;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.SnowFlake.Sql.rowset;
-using Zenletia.Common.Warnings;
-using Zenletia.Common.Extensions;
-using Miberia.Snow.Constants.Literals;
-using Miberia.Snow.Common.DateTimeManagement;
-using Zenletia.Common.Misc;
-using Miberia.Snow.Common.ApplicationInterface;
-using Miberia.Snow.SnowTransformer.PackageResolver.Packages;
-using Token = Miberia.Snow.Issues.Token; // Need to define token here so we point to this definition by default.
-using NameUtils = Miberia.Snow.SnowScript.Wrapper.NameUtils;
-using Miberia.Snow.Common.SymbolTable;
 
 
 namespace Miberia.Snow.PgToSnow
@@ -44,7 +25,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         private static readonly HashSet<SqlType> CharacterTypeAlias = new HashSet<SqlType>()
         {
-            SqlType.NChar, SqlType.Char, SqlType.WChar, SqlType.LVarChar, SqlType.VarChar, SqlType.BPChar
+            SqlType.NChar, SqlType.Char, DataTypes.PgSql.WCHAR, DataTypes.PgSql.LVARCHAR, SqlType.Varchar, (SqlType)Miberia.Pg.Sql.Ast.PgType.Bpchar
         };
 
 		/// <summary>
@@ -66,7 +47,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         private static readonly HashSet<SqlType> NotSupportedTypes = new HashSet<SqlType>()
         {
-            SqlType.Cidr, SqlType.Inet, SqlType.Macaddr8
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Cidr, (SqlType)Miberia.Pg.Sql.Ast.PgType.Inet, (SqlType)Miberia.Pg.Sql.Ast.PgType.Macaddr8
         };
 
         public static bool IsUnsupportedDataType(SqlSimpleDataType node)
@@ -81,11 +62,11 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         private static readonly HashSet<SqlType> PendingFunctionalEquivalenceTypes = new HashSet<SqlType>()
         {
-            SqlType.Circle, SqlType.Point, SqlType.Polygon,
-            SqlType.Box, SqlType.Line, SqlType.Lseg, SqlType.Path, SqlType.BitVar, SqlType.JSon,
-            SqlType.JSonB, SqlType.LVarChar, SqlType.Ltree, SqlType.Lquery, SqlType.Ltxtquery,
-            SqlType.Cube, SqlType.Int4Range, SqlType.Int8Range, SqlType.NumRange, SqlType.TsRange,
-            SqlType.TstzRange, SqlType.DateRange, SqlType.Anyrange
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Circle, (SqlType)Miberia.Pg.Sql.Ast.PgType.Point, (SqlType)Miberia.Pg.Sql.Ast.PgType.Polygon,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Box, (SqlType)Miberia.Pg.Sql.Ast.PgType.Line, (SqlType)Miberia.Pg.Sql.Ast.PgType.Lseg, (SqlType)Miberia.Pg.Sql.Ast.PgType.Path, (SqlType)Miberia.Pg.Sql.Ast.PgType.Varbit, SqlType.Json,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Jsonb, DataTypes.PgSql.LVARCHAR, DataTypes.PgSql.LTREE, DataTypes.PgSql.LQUERY, DataTypes.PgSql.LTXTQUERY,
+            DataTypes.PgSql.CUBE, (SqlType)Miberia.Pg.Sql.Ast.PgType.Int4Range, (SqlType)Miberia.Pg.Sql.Ast.PgType.Int8Range, (SqlType)Miberia.Pg.Sql.Ast.PgType.Numrange, (SqlType)Miberia.Pg.Sql.Ast.PgType.Tsrange,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Tstzrange, (SqlType)Miberia.Pg.Sql.Ast.PgType.Daterange, (SqlType)Miberia.Pg.Sql.Ast.PgType.Anyrange
         };
 
         /// <summary>

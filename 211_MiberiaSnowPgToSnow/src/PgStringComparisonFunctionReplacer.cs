@@ -85,10 +85,10 @@ public class PgStringComparisonFunctionReplacer : SingleReplaceAstDelegate<SqlFu
     /// </summary>
     private Sequence<SqlArgumentBase, SqlComma> BuildRTrimmedArguments(IEnumerable<SqlArgumentBase> arguments)
     {
-        return arguments.Select(argument => WrapArgument(argument))
+        return Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(arguments.Select(argument => WrapArgument(argument))
             .Select(argumentList => CreateRTrimFunction(argumentList))
             .Select(rtrimFunction => (SqlArgumentBase)Sql.Argument((SqlExpr)rtrimFunction))
-            .Cast<SqlArgumentBase>().ToList().ToSeq();
+            .Cast<SqlArgumentBase>().ToList().ToSeq());
     }
 
     private SqlArgumentList WrapArgument(SqlArgumentBase argument)

@@ -47,7 +47,7 @@ public class PgSubstringReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
 
         // A new node is built from the original name, so SUBSTR stays SUBSTR and SUBSTRING stays
         // SUBSTRING.
-        return Sql.FunctionExpr(function.Name, Sql.ArgumentList(postArgumentsGroup.ToSeq()));
+        return Sql.FunctionExpr(function.Name, Sql.ArgumentList(Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(postArgumentsGroup)));
     }
 
     private List<SqlArgumentBase> ProcessPostArguments(SqlCompositeArgument compositeArgument)

@@ -23,5 +23,5 @@ public class PgTemporaryScopeReplacer : SingleReplaceAstDelegate<SqlTemporarySco
     /// </summary>
     protected override bool IsApplicable(SqlTemporaryScope node, ToSnowContext context) => node.Keyword.HasValue;
 
-    protected override SqlTemporaryScope NewNode(SqlTemporaryScope node, ToSnowContext ctx) => Sql.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY);
+    protected override SqlTemporaryScope NewNode(SqlTemporaryScope node, ToSnowContext ctx) => Sql.TemporaryScope(TempOrTemporaryKeyword.Temporary);
 }

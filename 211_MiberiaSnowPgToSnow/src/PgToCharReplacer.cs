@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SelveDorMappings;
 using Miberia.Pg.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.AnsiToSnow.AssessmentDecorations;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Issues;
@@ -15,7 +13,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Snow.Common.Utility;
 
 namespace Miberia.Snow.PgToSnow
 {
@@ -34,22 +31,22 @@ namespace Miberia.Snow.PgToSnow
 
         private static HashSet<SqlType> datetimeTypes = new HashSet<SqlType>
         {
-           SqlType.DATE,
-            SqlType.TIMESTAMP,
-            SqlType.TIME_WITH_TIMEZONE,
-            SqlType.TIME_WITHOUT_TIMEZONE,
+           SqlType.Date,
+            SqlType.Timestamp,
+            SqlType.Timetz,
+            SqlType.TimeWithoutTimeZone,
         };
 
         private static HashSet<SqlType> numericTypes = new HashSet<SqlType>
         {
-            SqlType.INT,
-            SqlType.INT2,
-            SqlType.INT4,
-            SqlType.INT8,
-            SqlType.BYTEINT,
-            SqlType.BIGINTEGER,
-            SqlType.BIGINT,
-            SqlType.NUMERIC,
+            SqlType.Int,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Int2,
+            (SqlType)Miberia.Pg.Sql.Ast.PgType.Int4,
+            SqlType.Int8,
+            SqlType.Byteint,
+            SqlType.Bigint,
+            SqlType.Bigint,
+            SqlType.Numeric,
         };
 
         protected override object SelectionKey => "TO_CHAR";
@@ -96,7 +93,7 @@ namespace Miberia.Snow.PgToSnow
             if (IsSecondArgumentNonLiteral(node))
             {
                 var functionNode = node;
-                EwiProcessor.AddEwiDecoration(functionNode, ctx, IssueName.PartialFunctionFormatSupport, CommentPos.Before, FormatParameter);
+                EwiProcessor.AddEwiDecoration(functionNode, ctx, IssueName.PartialFunctionFormatSupport, CommentPos.Left, FormatParameter);
                 return functionNode;
             }
 
@@ -154,20 +151,20 @@ namespace Miberia.Snow.PgToSnow
             // Interval formatting is reported with the raw format, quotes included, unlike the
             // other warnings, which strip them.
             AddEwi(node, IssueName.PartialFunctionConversion, format, ctx);
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             return node;
         }
 
         private SqlFunctionExpr ProcessDefaultLiteral(SqlFunctionExpr node, string format, PgToSnowContext ctx)
         {
             AddEwi(node, IssueName.FormattingValuePartiallySupported, LiteralEmitterUtils.RemoveQuotes(format), ctx);
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             return node;
         }
 
         private void AddEwi(SqlExpr node, IssueName issueName, string format, PgToSnowContext ctx)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, issueName, CommentPos.Last, format);
+            EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, issueName, CommentPos.Right, format);
         }
 
         private SqlExpr TransformWithProvider(

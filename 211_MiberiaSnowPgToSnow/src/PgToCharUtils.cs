@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SelveDorMappings;
-using Miberia.AnsiSql.AST.SelveDorMappings.Redshift;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Pg.SymbolTable;
 using Miberia.Snow.Common;
@@ -67,17 +65,17 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         private static HashSet<SqlType> NumericTypes { get; } = new HashSet<SqlType>
         {
-            SqlType.INT,
-            SqlType.INT2,
-            SqlType.INT4,
-            SqlType.INT8,
-            SqlType.BYTEINT,
-            SqlType.SMALLINT,
-            SqlType.INTEGER,
-            SqlType.BIGINT,
-            SqlType.BIGINTEGER,
-            SqlType.DECIMAL,
-            SqlType.NUMERIC,
+            SqlType.Int,
+            (SqlType)PgType.Int2,
+            (SqlType)PgType.Int4,
+            SqlType.Int8,
+            SqlType.Byteint,
+            SqlType.Smallint,
+            SqlType.Integer,
+            SqlType.Bigint,
+            SqlType.Bigint,
+            SqlType.Decimal,
+            SqlType.Numeric,
         };
 
         /// <summary>

@@ -3,11 +3,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SelveDorMappings;
 using Miberia.Snow.Common;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.Utility;
 using Miberia.Snow.Issues;
 using System;
 using System.Collections.Generic;
@@ -61,7 +59,7 @@ namespace Miberia.Snow.PgToSnow
                 if (PgAddAndToDateUtils.IsFalseLiteral(node.ArgumentList.Arguments[ThirdParameter]))
                 {
                     var argumentList = CreateNewArgumentList(PgAddAndToDateUtils.GetArgumentToString(node.ArgumentList.Arguments[0]), node.ArgumentList.Arguments[1]);
-                    EwiProcessor.AddEwiDecoration(argumentList.Arguments[0], ctx, IssueName.ToDateConvertedToTryToDate, CommentPos.Before);
+                    EwiProcessor.AddEwiDecoration(argumentList.Arguments[0], ctx, IssueName.ToDateConvertedToTryToDate, CommentPos.Left);
 
                     //original node is sqlFunctionExpr and the "TRY_TO_DATE" function needs to be replaced.
                     functionNode = Sql.FunctionExpr(
@@ -86,7 +84,7 @@ namespace Miberia.Snow.PgToSnow
             if (IsSecondArgumentNonLiteral(node))
             {
                 functionNode = node;
-                EwiProcessor.AddEwiDecoration(functionNode, ctx, IssueName.PartialFunctionFormatSupport, CommentPos.Before, FormatParameter);
+                EwiProcessor.AddEwiDecoration(functionNode, ctx, IssueName.PartialFunctionFormatSupport, CommentPos.Left, FormatParameter);
                 return functionNode;
             }
             if (PgToCharUtils.TryTransformRedshiftDateTimeFormat(functionNode, ctx, out var transformed))
@@ -98,7 +96,7 @@ namespace Miberia.Snow.PgToSnow
             // unconverted.
             if (PgToCharUtils.IsInvalidFormat(node))
             {
-                EwiProcessor.AddEwiDecoration(functionNode, ctx.OriginalNode, ctx, IssueName.FormattingValuePartiallySupported, CommentPos.Last, format.RemoveQuotes());
+                EwiProcessor.AddEwiDecoration(functionNode, ctx.OriginalNode, ctx, IssueName.FormattingValuePartiallySupported, CommentPos.Right, format.RemoveQuotes());
                 return functionNode;
             }
             else

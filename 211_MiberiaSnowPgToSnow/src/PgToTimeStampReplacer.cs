@@ -57,13 +57,13 @@ namespace Miberia.Snow.PgToSnow
                 result,
                 ctx,
                 IssueName.DateTimeFormatMayBehaveDifferently,
-                CommentPos.BeforeInline,
+                CommentPos.Left,
                 LiteralEmitterUtils.RemoveQuotes(format));
 
             // The status is recorded on the original node, not on the returned one, so assessment
             // reports the call as needing manual review.
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
-                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.MigratedWithIssueManual);
+                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
             return result;
         }

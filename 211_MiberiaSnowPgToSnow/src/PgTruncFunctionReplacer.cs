@@ -28,8 +28,8 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         private static HashSet<SqlType> DateTypes { get; } = new HashSet<SqlType>
         {
-            SqlType.DateTime,
-            SqlType.DateTime2,
+            SqlType.Datetime,
+            SqlType.Timestamp,
             SqlType.Date,      
             SqlType.Time, SqlType.SmallDateTime,
         };

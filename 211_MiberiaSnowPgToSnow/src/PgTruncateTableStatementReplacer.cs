@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -36,14 +37,14 @@ public class PgTruncateTableStatementReplacer : BaseTopLevelReplaceAstDelegate<S
     /// view. A null helper or a null list both count as no match.
     /// </summary>
     protected override bool IsApplicable(SqlTruncateTableStatement node, PgToSnowContext context)
-        => node.Names.Any(name => TableDependenciesHelper?.GetBaseTablesList(name.GetName())?.Any() == true);
+        => node.Names.Any(name => TableDependenciesHelper?.GetBaseTablesList(name.GetName(NameFormat.SimpleQualified))?.Any() == true);
 
     protected override bool ReplaceTopLevel(SqlTruncateTableStatement node, PgToSnowContext ctx, out SqlTruncateTableStatement result)
     {
         // The node is kept unchanged and only gets an issue decoration placed after it.
         result = node;
 
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TruncateTableMaterializedView, CommentPos.After, node.Services.GetCompoundName(node.TypeId));
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TruncateTableMaterializedView, CommentPos.Right, node.Services.GetCompoundName(node.TypeId));
         return true;
     }
 

@@ -1,13 +1,8 @@
 using System.ComponentModel.Composition;
-using Applicability = Miberia.Snow.Common.Applicability;
 using AST = Zenletia.Common.AST;
-using AstEmitter = Zenletia.Common.AST.AstEmitter;
-using Time = Miberia.Snow.Common.Time;
 using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Atom = Zenletia.Common.AST.Atom;
-using SipUc = Miberia.Snow.Common.StringUtil;
-using Miberia.Snow.Common.ApplicationInterface;
 using NameFormat = Miberia.AnsiSql.AST.NameFormat;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -38,7 +33,7 @@ namespace Miberia.Snow.PgToSnow
                 originalIndexParameters,
                 ctx,
                 Miberia.Snow.Issues.IssueName.PgUniqueConstraintIndexParametersNotSupported,
-                AST.CommentPos.Default,
+                AST.CommentPos.Above,
                 output.IndexParameter.Value.GetFriendlyName());
             // Records that this constraint was handled, so it counts as transformed even though
             // only a decoration was added.

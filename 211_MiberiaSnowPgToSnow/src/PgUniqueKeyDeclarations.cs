@@ -32,7 +32,7 @@ namespace Miberia.Snow.PgToSnow
             var columns = ResolveColumns(
                 table,
                 constraint.ColumnList.Select(
-                    (global::Miberia.AnsiSql.AST.SqlColumnNameElement column) => column.ColumnName.GetName(NameFormat.Original)),
+                    (global::Miberia.AnsiSql.AST.SqlColumnNameElement column) => column.ColumnName.GetName(NameFormat.SimpleQualified)),
                 resolver);
 
             return columns == null
@@ -60,7 +60,7 @@ namespace Miberia.Snow.PgToSnow
             // constraints are present.
             var columnName = ResolveColumn(
                 table,
-                column.ColumnName.GetName(NameFormat.Original),
+                column.ColumnName.GetName(NameFormat.SimpleQualified),
                 resolver);
             if (columnName == null)
             {
@@ -139,7 +139,7 @@ namespace Miberia.Snow.PgToSnow
             IAnsiSymbolResolver resolver) =>
                 nameDefinition.HasValue && nameDefinition.Value.Name != null
                     ? resolver.KeyFactory.CreateKey(
-                        nameDefinition.Value.Name.GetName(NameFormat.Original))
+                        nameDefinition.Value.Name.GetName(NameFormat.SimpleQualified))
                     : null;
     }
 }

@@ -30,8 +30,8 @@ public class PgUpdateSetCompositeFieldReplacer : SingleReplaceAstDelegate<SqlUpd
         var left = (SqlQualifiedNameExpr)eqlExpr.Left;
         // Only the first two name parts are read, so the left part is the column and the right
         // part the field inside it.
-        var columnName = left.Left.GetName();
-        var fieldName = left.Right.GetName();
+        var columnName = left.Left.GetName(NameFormat.SimpleQualified);
+        var fieldName = left.Right.GetName(NameFormat.SimpleQualified);
 
         var valueExpression = eqlExpr.Right;
         var objectInsertExpr = BuildObjectInsertExpression(columnName, fieldName, valueExpression);

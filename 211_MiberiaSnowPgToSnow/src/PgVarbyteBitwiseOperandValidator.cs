@@ -15,10 +15,10 @@ namespace Miberia.Snow.PgToSnow
     {
         private static readonly HashSet<SqlType> BinaryTypes = new HashSet<SqlType>
         {
-            SqlType.ByteA,
-            SqlType.VariantBinary,
-            SqlType.VariantVarBinary,
-            SqlType.VariantBlob
+            SqlType.Bytea,
+            SqlType.Binary,
+            SqlType.Varbinary,
+            SqlType.Blob
         };
 
         public static SqlArgumentList AddLeftParameterToBitwiseOperation(SqlExpr left, SqlExpr right, IAnsiSymbolResolver symbolResolver)

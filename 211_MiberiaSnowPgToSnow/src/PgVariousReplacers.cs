@@ -29,14 +29,14 @@ public class PgILikeReplacer : SingleReplaceAstDelegate<PgLikePredicate, SqlILik
     /// matches one replacer.
     /// </summary>
     protected override bool IsApplicable(PgLikePredicate node, PgToSnowContext context) =>
-         node.LikeOperator.Kind == Operator.ILike
-         || node.LikeOperator.Kind == Operator.NotILike;
+         node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.IlikeOp
+         || node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotIlikeOp;
 
     protected override SqlILikeExpression NewNode(PgLikePredicate node, PgToSnowContext ctx)
     {
         // The negated operator becomes a NOT keyword on the ILIKE expression. The plain form
         // leaves it null.
-        var notKeyWord = node.LikeOperator.Kind == Operator.NotILike ? Sql.NotKeyword() : null;
+        var notKeyWord = node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotIlikeOp ? Sql.NotKeyword() : null;
 
         // The escape specifier is passed through the helper so any escape clause is carried
         // across.
@@ -62,13 +62,13 @@ public class PgLikeReplacer : SingleReplaceAstDelegate<PgLikePredicate, SqlLikeE
     /// Only LIKE and NOT LIKE are handled; the ILIKE variants are left to PgILikeReplacer.
     /// </summary>
     protected override bool IsApplicable(PgLikePredicate node, PgToSnowContext context) =>
-   node.LikeOperator.Kind == Operator.Like
-    || node.LikeOperator.Kind == Operator.NotLike;
+   node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.LikeOp
+    || node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotLikeOp;
 
     protected override SqlLikeExpression NewNode(PgLikePredicate node, PgToSnowContext ctx)
     {
         // PostgreSQL LIKE works like SF LIKE with regard to case sensitivity.
-        var notKeyWord = node.LikeOperator.Kind == Operator.NotLike ? Sql.NotKeyword() : null;
+        var notKeyWord = node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotLikeOp ? Sql.NotKeyword() : null;
 
         return Sql.LikeExpression(node.LeftExpr, node.RightExpr, notKeyWord, PatternMatchingHelper.CreateEscapeClause(node.EscapeSpecifier.Value));
     }

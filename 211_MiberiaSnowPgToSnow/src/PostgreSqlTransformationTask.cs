@@ -27,5 +27,5 @@ public class PostgreSqlTransformationTask(
     protected override string Contract { get; } = "Pg->Snow";
 
     protected override PgToSnowContext CreateContext(IAstSource source, ref AstSourceBuilder builder)
-        => new(EwiCalculator, LocationService);
+        => new(EwiCalculator, LocationService, null);
 }

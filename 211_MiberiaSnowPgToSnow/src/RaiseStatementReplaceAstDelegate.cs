@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
+using Keyword = Miberia.Pg.Sql.Ast.Keyword;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.Collections.Generic;
@@ -21,11 +22,11 @@ public abstract class RaiseStatementReplaceAstDelegate : MultiReplaceAstDelegate
     private const string StringFormatUDF = "STRING_FORMAT_UDF";
     private static readonly HashSet<Keyword> ValidLevels = new()
     {
-        Keyword.NOTICE,
-        Keyword.WARNING,
-        Keyword.EXCEPTION,
-        Keyword.INFO,
-        Keyword.LOG
+        Keyword.Notice,
+        Keyword.Warning,
+        Keyword.Exception,
+        Keyword.Info,
+        Keyword.Log
     };
 
     protected virtual IssueName? IssueToUse => null;
@@ -50,8 +51,8 @@ public abstract class RaiseStatementReplaceAstDelegate : MultiReplaceAstDelegate
             return new SqlStat[] { recordInfoStat };
         }
 
-        ctx.UdfManager?.AddUDF(RaiseMessage, ctx, parameterSourceLanguage: null);
-        ctx.UdfManager?.AddUDF(StringFormatUDF, ctx, parameterSourceLanguage: null);
+        ctx.UdfManager?.AddUDF(RaiseMessage, ctx, udfSourceLanguage: null);
+        ctx.UdfManager?.AddUDF(StringFormatUDF, ctx, udfSourceLanguage: null);
         return GetStats(raiseStat, ctx, ref localContext).ToArray();
     }
 
@@ -62,7 +63,7 @@ public abstract class RaiseStatementReplaceAstDelegate : MultiReplaceAstDelegate
     /// </summary>
     private static bool IsConvertibleRecordInfo(PgRaiseStat raiseStat, PgToSnowContext ctx)
     {
-        if (!PgRecordUsageClassifier.IsEnabledFor(ctx) || !raiseStat.Level.HasValue || raiseStat.Level.Value.Kind != Keyword.INFO)
+        if (!PgRecordUsageClassifier.IsEnabledFor(ctx) || !raiseStat.Level.HasValue || raiseStat.Level.Value.Kind != Keyword.Info)
         {
             return false;
         }
@@ -133,7 +134,7 @@ public abstract class RaiseStatementReplaceAstDelegate : MultiReplaceAstDelegate
 
         if (expr is ISqlName name)
         {
-            var fullName = name.GetName(NameFormat.FullName) ?? string.Empty;
+            var fullName = name.GetName(NameFormat.FullyQualified) ?? string.Empty;
             // A name without a dot is the record itself or an unrelated variable, not a field
             // read.
             return fullName.Contains('.') && PgRecordUsageClassifier.NamesMatch(

@@ -6,6 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
+using Keyword = Miberia.Pg.Sql.Ast.Keyword;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -78,7 +79,7 @@ namespace Miberia.Snow.PgToSnow
         /// </summary>
         protected override bool IsApplicable(SqlCommentOn node, PgToSnowContext context) =>
             node.CommentedObjectType.Value is SqlCommentOnRoutineArgType argType &&
-            argType.Keyword.Kind != SqlKeywordKind.SqlVariant;
+            (int)argType.Keyword.Kind != (int)RoutineKeywordEnum.Routine;
 
         protected override SfCommentOn NewNode(SqlCommentOn node, PgToSnowContext ctx)
         {

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Visitor;
@@ -18,7 +18,7 @@ public static class CommentsManagerExt
         this T receivingNode,
         Compound searchedNode,
         AstLocatorToken locator,
-        ExtractOptions options = ExtractOptions.Text | ExtractOptions.Keyword,
+        ExtractOptions options = ExtractOptions.Default,
         ICopyTrackerTokenSource? copyTracker = null)
         where T : class, ICompound
         => CommentsManager.SetComments(receivingNode, searchedNode, locator, options, copyTracker);

@@ -271,6 +271,13 @@ public abstract partial class BaseParser : ITokenMatcher
     protected AstSourceMetadata CreateSourceMetadata(Compound root, string name)
         => new AstSourceMetadata(name, root, errors.ToArray());
 
+    /// <summary>As <see cref="CreateSourceMetadata(Compound)"/>, written into <paramref name="md"/> (the sources take it by reference).</summary>
+    protected ref AstSourceMetadata CreateSourceMetadata(Compound root, ref AstSourceMetadata md)
+    {
+        md = CreateSourceMetadata(root);
+        return ref md;
+    }
+
     /// <summary>The root of a source without statements: it holds the source's comments.</summary>
     protected Compound CreateCommentedRoot()
         => new CommentedRoot(CommentsFilter?.GetAllComments());

@@ -173,6 +173,33 @@ public abstract class CommentsFilter
         return added > 0;
     }
 
+    /// <summary>
+    /// The line-end token a grammar where a line break ends a construct inserts after <paramref name="prevTk"/>
+    /// (the scanner skips line ends): text "\n", just past the end of <paramref name="prevTk"/>, of kind
+    /// <see cref="EolKind"/>.
+    /// </summary>
+    protected Token CreateEol(Token prevTk)
+    {
+        if (prevTk == null)
+            return null;
+        int length = prevTk.val?.Length ?? 0;
+        return new Token
+        {
+            kind = EolKind,
+            pos = prevTk.pos + length,
+            charPos = prevTk.charPos + length,
+            line = prevTk.line,
+            col = prevTk.col + length,
+            val = "\n",
+            pos2 = prevTk.pos + length + 1,
+            line2 = prevTk.line,
+            col2 = prevTk.col + length + 1,
+        };
+    }
+
+    /// <summary>The kind of the tokens <see cref="CreateEol"/> makes (the language's filter gives its own; -1: none).</summary>
+    protected virtual int EolKind => -1;
+
     /// <summary>The source location of <paramref name="tk"/>.</summary>
     protected LocationInfo CreateLocationInfo(Token tk) => BaseParser.LocationOf(tk);
 
@@ -185,6 +212,12 @@ public abstract class CommentsFilter
         location = BaseParser.LocationOf(tk);
         return ref location;
     }
+
+    /// <summary>Where the comments the filter skipped last (before the token it stopped at) end.</summary>
+    protected LocationInfo SkippedCommentLocation { get; private set; }
+
+    /// <summary>Records <paramref name="location"/> as <see cref="SkippedCommentLocation"/>.</summary>
+    protected void SetActualSkippedCommentId(LocationInfo location) => SkippedCommentLocation = location;
 
     /// <summary>A line comment ("-- ..."): the text as scanned (the marker is added when the scanner dropped it).</summary>
     protected IComment CreateLineComment(string text, LocationInfo location)
@@ -215,6 +248,25 @@ public abstract class CommentsFilter
     }
 
     protected IComment CreateBlockComment(string text, LocationInfo location) => CreateBlockComment(new[] { (text, location) });
+
+    /// <summary>
+    /// A block comment of kind <paramref name="kind"/>: 0 is the "/* ... */" form (as
+    /// <see cref="CreateBlockComment((string text, LocationInfo location)[])"/>); another kind is a block of the
+    /// language's own form, kept as scanned.
+    /// </summary>
+    protected IComment CreateBlockComment((string text, LocationInfo location)[] parts, uint kind)
+    {
+        if (kind == 0 || parts == null || parts.Length == 0)
+            return CreateBlockComment(parts);
+        var location = parts[0].location;
+        for (int i = 1; i < parts.Length; i++)
+            location = LocationInfo.Union(location, parts[i].location);
+        return new BlockComment(string.Join("\n", parts.Select(p => p.text)), location);
+    }
+
+    /// <summary>As <see cref="CreateLineComment(string, ref LocationInfo, int)"/>, the location passed by value.</summary>
+    protected IComment CreateLineComment(string text, LocationInfo location, uint kind)
+        => kind == 0 ? CreateLineComment(text, location) : new LineComment(text, location);
 
     /// <summary>The token that names the source for comment locations.</summary>
     protected AstLocatorToken GetLocatorToken() => new AstLocatorToken(parser.Filename);

@@ -1,6 +1,3 @@
-using Antlr4.Runtime.Misc;
-using Zenletia.Common.Tools.Ast;
-using Zenletia.Common.Tools.Errors;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Design;

@@ -2,7 +2,6 @@ namespace Miberia.Vt.Sql.Ast.AMG
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Utilities;
     using Miberia.AnsiSql.AST;
     using System.Collections.Generic;
     using System.Collections.Immutable;

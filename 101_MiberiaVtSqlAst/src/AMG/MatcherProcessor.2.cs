@@ -153,7 +153,7 @@ namespace Miberia.Vt.Sql.Ast.AMG
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareEpochMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)
         {
             var x = (VtEpoch)xP;
-            return this.Factory.CreateVtEpochMatcher(this.PrepareChoiceTypeMatcher(((int?)(x.LatestOrNumericLiteral.Kind)).Value, (x.LatestOrNumericLiteral.Kind == VtEpoch.Choices.Value1 ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.LatestOrNumericLiteral.Value1, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.LatestOrNumericLiteral.Value2, ctxt))), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
+            return this.Factory.CreateVtEpochMatcher(this.PrepareChoiceTypeMatcher(((int?)(x.LatestOrNumericLiteral.Kind)).Value, (x.LatestOrNumericLiteral.Kind == Zenletia.Common.AST.ChoiceKind.Value1 ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareAtomValueMatcher(x.LatestOrNumericLiteral.Value1, ctxt) : (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.LatestOrNumericLiteral.Value2, ctxt))), this.PrepareOptionTypeMatcher(true, (x.Query.HasValue ? (Zenletia.Common.Tools.Matching.IMatcher)this.PrepareTypeMatcher(x.Query.Value, ctxt) : null)));
         }
 
         public virtual Zenletia.Common.Tools.Matching.IMatcher PrepareEpochQueryMatcher(Zenletia.Common.AST.ICompound xP, Zenletia.Common.Tools.Matching.IPrepareContext ctxt)

@@ -4,15 +4,12 @@ using System.Text;
 // <u-acl:using>
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeGeneration.CodeDom;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST.AMG;
 using Miberia.Vt.Sql.Ast;
 using Miberia.Vt.Sql.Ast.AMG;
-using Miberia.Vt.Sql.Ast.AMG.Extensions;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.AMG;
 // </u-acl:using>
 
 namespace Miberia.Vt.Sql.Ast.AMG

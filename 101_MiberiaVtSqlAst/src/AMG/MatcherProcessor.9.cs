@@ -2,12 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Miberia.AnsiSql.AMG;
-using Miberia.AnsiSql.AMG.TSql;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.TSql;
-using SnowFlake.Common.Script.Ast.AMG;
-using Miberia.Vt.Sql.Ast.Dialects.Teradata;
 
 namespace Miberia.Vt.Sql.Ast.AMG;
 

@@ -1,13 +1,17 @@
 using Miberia.Common.Utils.Progress;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;
+#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.HvToSnow;
+#endif
 using Miberia.Snow.ScopeValidator.FileFormatUtils;
 using Miberia.Snow.ScopeValidator.FilesOutScopeReport;
 using Miberia.Snow.ScopeValidator.Results;
 using Miberia.Snow.ScopeValidator.Validators;
 using Miberia.Snow.ScopeValidator.Validators.FileValidators;
+#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.T12ToSnow;
+#endif
 using System.Text;
 
 namespace Miberia.Snow.ScopeValidator.ValidatorsHandlers;
@@ -23,8 +27,10 @@ public static class FileValidatorsHandler
     /// </summary>
     private static readonly Dictionary<string, FileDefinition> FileDefinitionsByLanguage = new()
     {
+#if CONVERTER_FILE_DEFINITIONS
         { "Teradata", new TeradataFileDefinition() },
         { "Hive", new HiveFileDefinition() },
+#endif
     };
     /// <summary>
     /// These validators are static and shared across runs. SystemObjectValidator holds per-language

@@ -2,10 +2,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 
-using Miberia.AnsiSql.Common.Composition;
 using Miberia.Vt.SymbolTable;
-using Miberia.AnsiSql.Common.Log;
-using Miberia.Vt.AST;
 using Miberia.AnsiSql.Loader;
 using Miberia.Vt.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;

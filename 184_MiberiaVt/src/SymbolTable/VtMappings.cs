@@ -31,8 +31,8 @@ namespace Miberia.Vt.SymbolTable
         protected override void UpdateDateTimeTypes()
         {
             // These types are specific to Vertica and are not ANSI SQL defined.
-            DatetimeTypes.Add(SqlType.TimestampTZ);
-            TimestampFamilyTypes.Add(SqlType.TimestampTZ);
+            DatetimeTypes.Add(SqlType.Timestamptz);
+            TimestampFamilyTypes.Add(SqlType.Timestamptz);
         }
     }
 }

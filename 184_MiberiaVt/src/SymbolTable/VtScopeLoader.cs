@@ -6,9 +6,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Vt.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.Common.SymbolTable;
-using Miberia.Common.SymbolTable.Symbols;
 
 namespace Miberia.Vt.SymbolTable
 {

@@ -5,7 +5,6 @@ using Miberia.Vt.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Microsoft.Extensions.Logging;
 using System.Buffers.Text;
 using Miberia.Common.SymbolTable;

@@ -1,20 +1,14 @@
-using Miberia.Common.Resources;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Zenletia.Common.Store;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using Miberia.Vt.SymbolTable.BuiltInSymbols;
-using Miberia.AnsiSql.Common.Log;
-using Miberia.Vt.AST;
 using System.Diagnostics.Contracts;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Constraints;
 using Miberia.Common.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Resources;
 
 namespace Miberia.Vt.SymbolTable
 {

@@ -1,8 +1,6 @@
 using Miberia.Common.SymbolTable;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Vt.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.Vt.SymbolTable;
 

@@ -1,9 +1,7 @@
-using Zenletia.Common.Extensions;
 using Miberia.Common.SymbolTable;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Vt.SymbolTable;
 
-using simple = Miberia.Vt.AST;
 
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

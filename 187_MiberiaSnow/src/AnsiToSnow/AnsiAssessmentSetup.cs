@@ -21,5 +21,5 @@ public class AnsiAssessmentSetup : LanguageAssessmentSetup
 
     public override string SourceLanguage => "Ansi";
 
-    protected override IList<(string Name, Type Constants)> CustomLanguages { get; }
+    protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; }
 }

@@ -24,16 +24,16 @@ public class AnsiObjectDefinition : ObjectDefinition
             { "SqlCreateTable", TopLevelType.Table },
             { "SqlCreateExternalTable", TopLevelType.ExternalTable },
             { "SqlCreateView", TopLevelType.View },
-            { "SqlCreateProcedure", TopLevelType.StoreProcedure },
+            { "SqlCreateProcedure", TopLevelType.Procedure },
             { "SqlCreateFunction", TopLevelType.Function }
         };
 
     public override Dictionary<string, TopLevelType> TopLevelQueryTypeNames { get; } =
         new Dictionary<string, TopLevelType>
         {
-            { "SqlInsertStatement", TopLevelType.InsertStatement },
-            { "SqlDeleteStatement", TopLevelType.DeleteStatement},
-            { "SqlUpdateStatement", TopLevelType.UpdateStatement},
+            { "SqlInsertStatement", TopLevelType.Insert },
+            { "SqlDeleteStatement", TopLevelType.Delete},
+            { "SqlUpdateStatement", TopLevelType.Update},
             { "SqlSelect", TopLevelType.Select},
             { "SqlSetOperation", TopLevelType.Select},
         };

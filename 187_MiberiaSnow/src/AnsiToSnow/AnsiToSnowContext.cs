@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools;
-using Miberia.Snow.Common.SourceCodeExtraction;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.AnsiSql.SymbolTable;

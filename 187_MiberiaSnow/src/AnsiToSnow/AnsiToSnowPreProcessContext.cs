@@ -7,6 +7,6 @@ public class AnsiToSnowPreProcessContext : PreProcessContext
 {
     public override AnsiTypeSolver TypeSolver { get; set; } = AnsiTypeSolver.Instance;
     public AnsiToSnowPreProcessContext()
-        : base(exceptionHandler: null, bindingManager: AnsiBindingManager.Instance)
+        : base(null, AnsiBindingManager.Instance)
     {}
 }

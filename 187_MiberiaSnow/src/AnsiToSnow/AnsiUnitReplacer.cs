@@ -1,10 +1,7 @@
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.ScriptableObjects;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SourceCodeExtraction;
 using Miberia.Ansi.Script.Ast;
-using Miberia.Snow.Assessment.ScopeObjects;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.AnsiToSnow;

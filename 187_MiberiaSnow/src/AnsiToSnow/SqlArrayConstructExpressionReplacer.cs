@@ -21,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow
     [Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
     public class SqlArrayConstructExpressionReplacer : SingleReplaceAstDelegate<SqlArrayExpression, SqlFunctionExpr, ToSnowContext> 
     {
-        public override PriorityLevel SCPriority => PriorityLevel.RedirectOperator;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
         protected override bool IsApplicable(SqlArrayExpression node, ToSnowContext ctx) 
         {
             // The flag is set only while the comparison replacer is visiting its children, so

@@ -206,7 +206,7 @@ public abstract class SqlBuiltInFunctionsMapperDelegate<TContext> : SingleReplac
     /// </summary>
     protected virtual IEnumerable<string> InvalidMappings => new List<string>();
 
-    public override PriorityLevel SCPriority => PriorityLevel.Early;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     private BuiltInFunctionMappings? internalMappings;
 
@@ -261,19 +261,19 @@ public abstract class SqlBuiltInFunctionsMapperDelegate<TContext> : SingleReplac
             : node
                 .Copy(Sql.SingleNameExpr(targetFunctionName), newFunctionArguments, ctx);
 
-        FunctionMigrationStatus migrationStatus = FunctionMigrationStatus.Supported;
+        FunctionMigrationStatus migrationStatus = FunctionMigrationStatus.Direct;
 
         // A mapping that carries an issue still converts the call. The output node gets the
         // warning decoration and the call counts as partially supported instead of supported.
         if (mapping.targetIssue is not null)
         {
             EwiProcessor.AddEwiDecoration(targetFunction!, ctx, mapping.targetIssue.Value);
-            migrationStatus = FunctionMigrationStatus.PartiallySupported;
+            migrationStatus = FunctionMigrationStatus.Transformation;
         }
 
         // The status is recorded on the original source node, not on the rewritten one, so
         // assessment reports refer to the call as written.
-        AssessmentDecorations.SetMigrationStatus(ctx.OriginalNode, ctx.ItemInstance, migrationStatus);
+        AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, migrationStatus);
 
         return targetFunction!;
     }

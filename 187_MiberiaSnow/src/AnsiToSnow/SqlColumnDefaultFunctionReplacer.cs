@@ -61,7 +61,7 @@ namespace Miberia.Snow.AnsiToSnow
                            context.UserDefinedFunctionTargetTransformation,
                            symbol.Key.Key,
                            out var target)
-                       && target is FunctionTargetTransformation.StatementAndMakeTransient;
+                       && target is FunctionTargetTransformation.ToSsProcedure;
             }
 
             return false;

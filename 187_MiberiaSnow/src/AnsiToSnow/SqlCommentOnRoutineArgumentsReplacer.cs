@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.CodeObjects;
 
 namespace Miberia.Snow.AnsiToSnow;
 

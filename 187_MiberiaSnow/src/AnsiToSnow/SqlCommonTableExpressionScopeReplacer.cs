@@ -28,14 +28,14 @@ public class SqlCommonTableExpressionScopeReplacer : ScopeReplaceAstDelegate<Sql
     /// <summary>
     /// Runs after the other rules for this node, so it sees their output.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.After;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     protected override bool ReplaceScope(SqlCommonTableExpression node, ToSnowContext ctx, out SqlCommonTableExpression result)
     {
         // A node that already has AS is returned unchanged, and no copy is made. A node without it
         // is copied with hasAs set, so the original tree is not changed.
-        result = node.Aas.HasValue ? node : node.Copy(hasAs: true,
-            contextCopy: ctx);
+        result = node.Aas.HasValue ? node : node.Copy(aas: true,
+            trackerTokenSource: ctx);
 
         // Always true, so this rule claims every CTE scope it is offered.
         return true;

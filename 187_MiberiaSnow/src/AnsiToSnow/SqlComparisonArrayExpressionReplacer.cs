@@ -21,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow
     [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
     public class SqlComparisonArrayExpressionReplacer : SingleReplaceAstDelegate<SqlComparisonOperation, SqlInPredicate, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.RedirectOperator;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
         protected override bool IsApplicable(SqlComparisonOperation node, ToSnowContext context)
         {
             if (node.Alias.HasValue)

@@ -57,6 +57,6 @@ public class SqlComputedColumnDateTimeValueFunctionPreprocess :
         // CURRENT_TIMESTAMP, LOCALTIMESTAMP, CURRENT_TIME, CURRENT_DATE are
         // non-deterministic in Snowflake and cannot be retained in
         // a persisted generation expression.
-        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.UnsupportedDateTimeFunction);
+        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.NonDeterministicFunction);
     }
 }

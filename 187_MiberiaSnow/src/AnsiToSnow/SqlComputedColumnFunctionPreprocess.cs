@@ -70,7 +70,7 @@ public class SqlComputedColumnFunctionPreprocess :
         {
             // Every non-deterministic built-in function is reported with the datetime reason, not
             // only datetime functions.
-            state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.UnsupportedDateTimeFunction);
+            state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.NonDeterministicFunction);
             return true;
         }
         return false;
@@ -84,7 +84,7 @@ public class SqlComputedColumnFunctionPreprocess :
             return false;
         }
 
-        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.UnsupportedFunction);
+        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.UnsupportedExpression);
         return true;
     }
 }

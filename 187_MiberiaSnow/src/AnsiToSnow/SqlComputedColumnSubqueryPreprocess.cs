@@ -53,6 +53,6 @@ public class SqlComputedColumnSubqueryPreprocess :
         }
 
 
-        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.UnsupportedSubQueryInvocation);
+        state.PendingUnsupportedReasons.Add(UnsupportedComputedColumnReason.Subquery);
     }
 }

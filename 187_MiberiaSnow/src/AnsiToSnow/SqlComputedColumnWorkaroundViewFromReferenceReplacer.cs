@@ -55,7 +55,7 @@ public class SqlComputedColumnWorkaroundViewFromReferenceReplacer : SingleReplac
 
     private static bool IsTableChangeByView(SqlTableOrQueryFactor node, ToSnowContext ctx)
     {
-        var tableName = node.TableOrQuery.GetName();
+        var tableName = node.TableOrQuery.GetName(NameFormat.SimpleQualified);
         // Derived tables and subqueries have no name and are never repointed.
         if (string.IsNullOrEmpty(tableName))
         {

@@ -253,7 +253,7 @@ namespace Miberia.Snow.AnsiToSnow
                 Sequence.Create(statement));
             
             return Sql.ExceptionHandlerSection(
-                DeclareOrExceptionKeyword.EXCEPTION,
+                DeclareOrExceptionKeyword.Exception,
                 null,
                 false,
                 Sequence.Create(handler));

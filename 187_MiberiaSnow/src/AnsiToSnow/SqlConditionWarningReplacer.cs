@@ -43,6 +43,6 @@ namespace Miberia.Snow.AnsiToSnow
             => Sql.ExceptionOrSequence(
                 Sf.ErrorStateCondition(
                     Sql.LiteralExpr("01%"), true, false,
-                    ErrorStateOptions.NOT), null);
+                    ErrorStateOptions.Not), null);
     }
 }

@@ -28,7 +28,7 @@ namespace Miberia.Snow.AnsiToSnow
         {
             // Only the direct parent is checked, so a name nested deeper under a CREATE TABLE is
             // renamed only for unsupported characters.
-            return ShouldApply(context.Parent) || CommonUtils.ContainsSnowflakeUnsupportedCharacters(node.GetName(NameFormat.IgnoreCase));
+            return ShouldApply(context.Parent) || CommonUtils.ContainsSnowflakeUnsupportedCharacters(node.GetName(NameFormat.SimpleQualified));
         }
 
         protected override SqlName NewNode(SqlName node, ToSnowContext ctx)

@@ -25,12 +25,12 @@ namespace Miberia.Snow.AnsiToSnow
     {
         protected override bool IsApplicable(SqlSingleNameExpr node, ToSnowContext context)
         {
-            return CommonUtils.ContainsSnowflakeUnsupportedCharacters(node.GetName());
+            return CommonUtils.ContainsSnowflakeUnsupportedCharacters(node.GetName(NameFormat.SimpleQualified));
         }
 
         protected override SqlSingleNameExpr NewNode(SqlSingleNameExpr node, ToSnowContext ctx)
         {
-            var nameToUse = node.GetName();
+            var nameToUse = node.GetName(NameFormat.SimpleQualified);
             // A name already wrapped in double quotes is kept as written, because quoting already
             // lets the target accept the characters.
             if (nameToUse.StartsWith(@"""") && nameToUse.EndsWith(@""""))
@@ -38,7 +38,7 @@ namespace Miberia.Snow.AnsiToSnow
                 return node;
             }
             // Only the text of the new name is reused; a fresh expression is built around it.
-            return Sql.SingleNameExpr(ctx.GetNewName(node).GetName());
+            return Sql.SingleNameExpr(ctx.GetNewName(node).GetName(NameFormat.SimpleQualified));
         }
     }
 }

@@ -8,8 +8,6 @@ namespace Miberia.Snow.AnsiToSnow
     using Miberia.Snow.Common;
 
     using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate;
-    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate.Sf;
-    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate.Sql;
 
     [Export(typeof(ITypeReplaceDelegate))]
     public class SqlDateTimeReplacer : TypeReplaceDelegate
@@ -26,7 +24,7 @@ namespace Miberia.Snow.AnsiToSnow
             // passes types from TypesToReplace.
             var datetime = this.Mappings[type.Value](size);
 
-            return DateTimeType(datetime);
+            return Sql.DateTimeType(datetime);
         }
 
         /// <summary>
@@ -35,9 +33,9 @@ namespace Miberia.Snow.AnsiToSnow
         /// </summary>
         private IDictionary<SqlType, Func<SqlDataTypeSize, SqlDateTime>> Mappings { get; } =
             System.Collections.Immutable.ImmutableDictionary.Create<SqlType, Func<SqlDataTypeSize, SqlDateTime>>()
-                .Add(SqlType.TimestampTZ, size => Sf.TimestampTZ(size))
-                .Add(SqlType.TimestampLTZ, _ => Sql.TimestampNTZ())
-                .Add(SqlType.DateDataType, _ => Sql.DateTimeDataType())
+                .Add(SqlType.Timestamptz, size => Sf.TimestampTZ(size))
+                .Add(SqlType.Timestamp_LTZ, _ => Sql.TimestampNTZ())
+                .Add(SqlType.Date, _ => Sql.DateTimeDataType())
                 .Add(SqlType.Timestamp, size => Sql.Timestamp(size));
     }
 }

@@ -17,11 +17,11 @@ namespace Miberia.Snow.AnsiToSnow
 
         protected abstract bool ValidateParent(ToSnowContext context);
 
-        public override PriorityLevel SCPriority => PriorityLevel.Level100;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected sealed override bool IsApplicable(SqlNameExprValue node, ToSnowContext context)
         {
-            var name = node.Name.GetName().Trim('"');
+            var name = node.Name.GetName(NameFormat.SimpleQualified).Trim('"');
             // Options directly under a column definition are left alone; this assumes the parent
             // chain has at least two entries.
             return ValidateParent(context) && !(context.GetParents()[1] is SqlColumnDefinition) && name.Equals(OptionName, StringComparison.OrdinalIgnoreCase)

@@ -14,7 +14,7 @@ namespace Miberia.Snow.AnsiToSnow
         {
             get
             {
-                yield return SqlType.DoublePrecisionType; 
+                yield return SqlType.DoublePrecision; 
             }
         }
 

@@ -51,7 +51,7 @@ namespace Miberia.Snow.AnsiToSnow
         protected override SqlCompoundStat NewNode(SqlCompoundStat node, ToSnowContext ctx)
         {
             var baseStatements = node.Statements.Where(
-                statement => GetStatement(statement) is not SqlExceptionHandlerSection).ToList();
+                statement => statement.GetStatement() is not SqlExceptionHandlerSection).ToList();
             var handlerSections = GetHandlerSections(node);
 
             // When every handler resolves to a SQLSTATE and the body supports it, a single
@@ -63,7 +63,7 @@ namespace Miberia.Snow.AnsiToSnow
 
             var useNativeHandlers = UseNativeHandlers(node, ctx);
             var exceptionHandlerSections = TransformExceptionHandlerSection(
-                (SqlExceptionHandlerSection)node.Exception, node.Statements, ctx, useNativeHandlers);
+                node.Exception.Value, node.Statements, ctx, useNativeHandlers);
 
             // Continue handlers that would lose their resume point are downgraded and get a
             // statement-level continue warning.
@@ -73,7 +73,7 @@ namespace Miberia.Snow.AnsiToSnow
                         section,
                         ctx,
                         IssueName.SemanticSeverityErrorToWarningConversion,
-                        CommentPos.None,
+                        default(CommentPos),
                         StatementLevelContinueHandler);
 
             var beginSection = BuildBeginSection(baseStatements, exceptionHandlerSections, ctx.ItemInstance);
@@ -121,7 +121,7 @@ namespace Miberia.Snow.AnsiToSnow
             if (SqlConditionSqlStateDispatchEmitter.MixesContinueAndExit(sections))
             {
                 var emittedDispatch = resolvedStatements
-                    .Select(statement => GetStatement(statement))
+                    .Select(statement => statement.GetStatement())
                     .OfType<SqlExceptionHandlerSection>()
                     .LastOrDefault();
 
@@ -153,7 +153,7 @@ namespace Miberia.Snow.AnsiToSnow
             // processed of each kind wins, and that is the node's own section if it has one.
             foreach (var statement in statements)
             {
-                if (GetStatement(statement) is SqlExceptionHandlerSection handlerSection)
+                if (statement.GetStatement() is SqlExceptionHandlerSection handlerSection)
                     ProcessHandlerSection(handlerSection, continueWhenList, exitWhenList, ref continueElse, ref exitElse, ref hasUndoHandler, ctx);
             }
 
@@ -349,7 +349,7 @@ namespace Miberia.Snow.AnsiToSnow
                 exceptionHandler = exceptionHandler.Copy(null, null, Option.Empty, null, null, ctx);
             }
 
-            return Sql.ExceptionHandlerSection(DeclareOrExceptionKeyword.EXCEPTION, null,
+            return Sql.ExceptionHandlerSection(DeclareOrExceptionKeyword.Exception, null,
                     false, Sequence.Create<SqlExceptionHandler>(exceptionHandler));
         }
 

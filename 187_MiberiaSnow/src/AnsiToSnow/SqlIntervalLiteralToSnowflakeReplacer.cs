@@ -27,7 +27,7 @@ public class SqlIntervalLiteralToSnowflakeReplacer : SingleReplaceAstDelegate<IS
     /// Level100 gives this delegate a different priority from the Level10 value-expression
     /// delegates.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Level100;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     [ImportingConstructor]
     public SqlIntervalLiteralToSnowflakeReplacer([Import(AllowDefault = true)] IMigrationDataService migrationDataService)

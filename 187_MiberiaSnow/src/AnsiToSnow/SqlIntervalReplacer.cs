@@ -140,7 +140,7 @@ namespace Miberia.Snow.AnsiToSnow
                 ? CommonUtils.PrettyPrint(compound, ctx.CurrentFileLocator).ToUpperInvariant()
                 : type.ToString().ToUpperInvariant();
             // The trailing empty string fills the last warning argument.
-            AddEwi(varchar, ctx, IssueName.VarcharAndPotentiallyIncompatible, CommentPos.After, actualType, "VARCHAR", string.Empty);
+            AddEwi(varchar, ctx, IssueName.VarcharAndPotentiallyIncompatible, CommentPos.Right, actualType, "VARCHAR", string.Empty);
             return varchar;
         }
     }

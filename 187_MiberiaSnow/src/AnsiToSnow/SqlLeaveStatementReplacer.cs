@@ -21,11 +21,11 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
     /// <summary>
     /// Runs before the other rules registered for this node type.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Before;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlFlowInterruptionStatement node, ToSnowContext context)
     {
-        return node.Action.Kind == FlowInterruptionAction.LEAVE;
+        return node.Action.Kind == FlowInterruptionAction.Leave;
     }
 
     protected override SqlStat NewNode(SqlFlowInterruptionStatement node, ToSnowContext ctx)
@@ -42,14 +42,14 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
         else if (!string.IsNullOrEmpty(label))
         {
             copiedNode = node.Copy(
-                action: FlowInterruptionAction.BREAK,
+                action: FlowInterruptionAction.Break,
                 labelName: Sql.SimpleName(Sql.Ident(label)),
                 contextCopy: ctx);
         }
         else
         {
             copiedNode = node.Copy(
-                action: FlowInterruptionAction.BREAK,
+                action: FlowInterruptionAction.Break,
                 labelName: null,
                 contextCopy: ctx);
         }
@@ -60,7 +60,7 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
         // unlabeled LEAVE checks the empty string against the labels.
         if (ctx.LoopCounter == 0 || ctx.CompoundStatLabels.Contains(label))
         {
-            EwiProcessor.AddEwiDecoration(copiedNode, ctx, IssueName.CrossLoopLeave, CommentPos.PreComment, Argument);
+            EwiProcessor.AddEwiDecoration(copiedNode, ctx, IssueName.CrossLoopLeave, CommentPos.Left, Argument);
         }
 
         return copiedNode;
@@ -74,7 +74,7 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
     {
         if(label is not null)
         {
-            return label.GetName(NameFormat.Atom);
+            return label.GetName(NameFormat.Simple);
         }
 
         return string.Empty;

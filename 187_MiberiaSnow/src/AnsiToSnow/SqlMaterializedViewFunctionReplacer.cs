@@ -17,7 +17,7 @@ namespace Miberia.Snow.AnsiToSnow
         /// This delegate runs at HighRise priority, so its ordering against other delegates that
         /// touch the same function nodes is set here.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.HighRise;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <inheritdoc/>
         protected override bool IsApplicable(SqlFunctionExpr node, ToSnowContext context)
@@ -63,7 +63,7 @@ namespace Miberia.Snow.AnsiToSnow
                            context.UserDefinedFunctionTargetTransformation,
                            symbol.Key.Key,
                            out var target)
-                       && target is FunctionTargetTransformation.StatementAndMakeTransient;
+                       && target is FunctionTargetTransformation.ToSsProcedure;
             }
 
             return false;

@@ -3,8 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Cloud;
-using Miberia.Snow.Common.CodeObjects;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -22,7 +20,7 @@ public abstract class SqlOptionsReplacer : MultiReplaceAstDelegate<ISqlExternalT
         IEnumerable<string> optionNames, IReplacerEwiProcessorContext ctx);
 
     /// <inheritdoc/>
-    public override PriorityLevel SCPriority => PriorityLevel.AnsiConvertFileTypeOptions;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <inheritdoc/>
     protected override bool IsApplicable(ISqlExternalTableOption node, ToSnowContext context)
@@ -59,7 +57,7 @@ public abstract class SqlOptionsReplacer : MultiReplaceAstDelegate<ISqlExternalT
                 // Only named options contribute a name to the report, so the name list can be
                 // shorter than the unsupported option list.
                 if (option is SqlNameExprValue nameValue)
-                    formatOptionNames.Add(nameValue.Name.GetName(NameFormat.Irregular | NameFormat.RemoveQuotes).ToLowerInvariant());
+                    formatOptionNames.Add(nameValue.Name.GetName(NameFormat.Simple).ToLowerInvariant());
             }
 
         }

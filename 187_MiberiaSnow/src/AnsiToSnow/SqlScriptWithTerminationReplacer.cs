@@ -7,8 +7,6 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Cloud;
-using Miberia.Snow.Common.CodeObjects;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Script.Ast;
 using SnowFlake.Common.Script.Ast;

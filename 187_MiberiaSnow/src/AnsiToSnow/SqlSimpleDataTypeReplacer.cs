@@ -7,7 +7,6 @@ namespace Miberia.Snow.AnsiToSnow
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
 
-    using static Miberia.Snow.AnsiToSnow.TypeReplaceDelegate.Sql;
 
     [Export(typeof(ITypeReplaceDelegate))]
     public class SqlSimpleDataTypeReplacer : TypeReplaceDelegate
@@ -19,12 +18,12 @@ namespace Miberia.Snow.AnsiToSnow
             var sqlType = type.Value;
             // Only the BinaryVaryingType and BinaryType kinds are capped; the other binary aliases
             // in the mapping keep their size.
-            if (sqlType is SqlType.BinaryVaryingType or SqlType.BinaryType
+            if (sqlType is SqlType.BinaryVarying or SqlType.BinaryType
                 && IsUnsupportedSize(type.GetSize()))
             {
                 // An oversized size is clamped to 8,388,608, for example VARBINARY(10000000)
                 // becomes VARBINARY(8388608).
-                return DataTypeSize(LiteralPrecision(MaxBinaryTypePrecision));
+                return Sql.DataTypeSize(Sql.LiteralPrecision(MaxBinaryTypePrecision));
             }
 
             return base.CreateTypeSize(type, context);
@@ -48,20 +47,20 @@ namespace Miberia.Snow.AnsiToSnow
         /// </summary>
         protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } =
             System.Collections.Immutable.ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
-                .Add(SqlType.BigIntType, SqlTypeAlias.BigIntType)
+                .Add(SqlType.Bigint, SqlTypeAlias.Bigint)
                 .Add(SqlType.Binary, SqlTypeAlias.Binary)
                 .Add(SqlType.BinaryLargeObject, SqlTypeAlias.Binary)
                 .Add(SqlType.Bit, SqlTypeAlias.Boolean)
                 .Add(SqlType.Blob, SqlTypeAlias.Binary)
                 .Add(SqlType.Bool, SqlTypeAlias.Boolean)
                 .Add(SqlType.Boolean, SqlTypeAlias.Boolean)
-                .Add(SqlType.ByteInt, SqlTypeAlias.ByteInt)
+                .Add(SqlType.Byteint, SqlTypeAlias.Byteint)
                 .Add(SqlType.Char, SqlTypeAlias.Char)
                 .Add(SqlType.Character, SqlTypeAlias.Character)
                 .Add(SqlType.CharacterVarying, SqlTypeAlias.Varchar)
                 .Add(SqlType.Clob, SqlTypeAlias.Varchar)
                 .Add(SqlType.Date, SqlTypeAlias.Date)
-                .Add(SqlType.DateTime, SqlTypeAlias.DateTime)
+                .Add(SqlType.Datetime, SqlTypeAlias.Timestamp)
                 .Add(SqlType.DateTimeOffset, SqlTypeAlias.Varchar)
                 .Add(SqlType.Dec, SqlTypeAlias.Dec)
                 .Add(SqlType.Double, SqlTypeAlias.Double)
@@ -69,24 +68,24 @@ namespace Miberia.Snow.AnsiToSnow
                 .Add(SqlType.Float, SqlTypeAlias.Float)
                 .Add(SqlType.Float4, SqlTypeAlias.Float4)
                 .Add(SqlType.Float8, SqlTypeAlias.Float8)
-                .Add(SqlType.GeographyType, SqlTypeAlias.GeographyType)
-                .Add(SqlType.GeometryType, SqlTypeAlias.GeometryType)
+                .Add(SqlType.Geography, SqlTypeAlias.Geography)
+                .Add(SqlType.Geometry, SqlTypeAlias.Geometry)
                 .Add(SqlType.Int, SqlTypeAlias.Int)
-                .Add(SqlType.IntType, SqlTypeAlias.IntegerType)
-                .Add(SqlType.IntegerType, SqlTypeAlias.IntegerType)
+                .Add(SqlType.IntType, SqlTypeAlias.Integer)
+                .Add(SqlType.Integer, SqlTypeAlias.Integer)
                 .Add(SqlType.NChar, SqlTypeAlias.NChar)
                 .Add(SqlType.NClob, SqlTypeAlias.Varchar)
-                .Add(SqlType.Record, SqlTypeAlias.Record)
+                .Add(SqlType.Record, SqlTypeAlias.Varchar)
                 .Add(SqlType.NationalCharacter, SqlTypeAlias.NChar)
                 .Add(SqlType.NationalCharacterVarying, SqlTypeAlias.Varchar)
                 .Add(SqlType.NCharVarying, SqlTypeAlias.Varchar)
                 .Add(SqlType.Real, SqlTypeAlias.Real)
-                .Add(SqlType.SmallInt, SqlTypeAlias.SmallInt)
-                .Add(SqlType.Text, SqlTypeAlias.Text)
+                .Add(SqlType.Smallint, SqlTypeAlias.Smallint)
+                .Add(SqlType.Text, SqlTypeAlias.Varchar)
                 .Add(SqlType.Time, SqlTypeAlias.Time)
                 .Add(SqlType.TimeWithoutTimeZone, SqlTypeAlias.Time)
-                .Add(SqlType.TinyInt, SqlTypeAlias.TinyInt)
-                .Add(SqlType.BinaryVaryingType, SqlTypeAlias.BinaryVaryingType)
+                .Add(SqlType.Tinyint, SqlTypeAlias.Tinyint)
+                .Add(SqlType.BinaryVarying, SqlTypeAlias.Varbinary)
                 .Add(SqlType.BinaryType, SqlTypeAlias.Binary)
                 .Add(SqlType.Varchar, SqlTypeAlias.Varchar);
     }

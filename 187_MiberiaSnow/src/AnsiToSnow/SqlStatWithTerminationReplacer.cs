@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.CodeObjects;
 using Miberia.SnowFlake.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 
@@ -32,7 +31,7 @@ public class SqlStatWithTerminationReplacer
     : SingleReplaceAstDelegate<IScriptStatWithTermination, IScriptStatWithTermination, ToSnowContext>
 {
     /// <inheritdoc/>
-    public override PriorityLevel SCPriority => PriorityLevel.AnsiConvertEmptyStatements;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <inheritdoc/>
     public override bool PreserveInnerComments { get { return false; } }
@@ -64,7 +63,7 @@ public class SqlStatWithTerminationReplacer
         newNodeValue = hasTermination switch
         {
             true => newNodeValue,
-            false => Sfs.StatWithTermination(stat, hasTermination: true),
+            false => Sfs.StatWithTermination(stat, semicolon: true),
             _ => Sfs.StatWithTermination(stat),
         };
         // A commented statement that already had a terminator is rebuilt without forcing one, so
@@ -83,7 +82,7 @@ public class SqlStatWithTerminationReplacer
     private static bool IsEmptyStatOrViewMissingDependencies(IScriptTopLevelElement node, ToSnowContext ctx)
     {
         return node is SfEmptyQuery ||
-               node is SqlCreateView view && view.GetDecorationHasMissingDependencies(ctx.ItemInstance);
+               node is SqlCreateView view && Decorations.GetDecorationHasMissingDependencies(view, ctx.ItemInstance);
     }
 
     private static bool IsNullContainedStat(IScriptStatWithTermination node)

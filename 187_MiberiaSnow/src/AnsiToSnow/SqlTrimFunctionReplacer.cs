@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser.Utils;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using System.ComponentModel.Composition;

@@ -27,7 +27,7 @@ public class SqlUnsupportedGeneratedClauseReplacer
 : BaseCommentOutEwiReplacer<SqlGeneratedClause, ToSnowContext>
 {
     /// <inheritdoc/>
-    public override CommentPos CommentPosition => CommentPos.Single;
+    public override CommentPos CommentPosition => default(CommentPos);
 
     /// <inheritdoc/>
     protected override IssueName IssueToApply(SqlGeneratedClause node, ToSnowContext ctx)

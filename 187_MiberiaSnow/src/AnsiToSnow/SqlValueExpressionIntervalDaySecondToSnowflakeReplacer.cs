@@ -14,7 +14,7 @@ namespace Miberia.Snow.AnsiToSnow;
 public class SqlValueExpressionIntervalDaySecondToSnowflakeReplacer : SqlValueExpressionIntervalToSnowflakeBaseReplacer
 {
     private readonly IMigrationDataService MigrationDataService;
-    public override PriorityLevel SCPriority => PriorityLevel.Level10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     
     protected override HashSet<IntervalField> SupportedFieldUnits => 
         new HashSet<IntervalField> 

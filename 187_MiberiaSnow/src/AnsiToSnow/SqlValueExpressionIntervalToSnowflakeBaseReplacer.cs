@@ -16,7 +16,7 @@ public abstract class SqlValueExpressionIntervalToSnowflakeBaseReplacer : Single
     private readonly IMigrationDataService MigrationDataService;
 
     protected abstract HashSet<IntervalField> SupportedFieldUnits { get; }
-    public override PriorityLevel SCPriority => PriorityLevel.Level10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     [ImportingConstructor]
     protected SqlValueExpressionIntervalToSnowflakeBaseReplacer([Import(AllowDefault = true)] IMigrationDataService migrationDataService)

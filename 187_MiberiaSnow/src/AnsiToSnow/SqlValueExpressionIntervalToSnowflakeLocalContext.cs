@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser.Utils;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using static Miberia.AnsiSql.AST.SqlEmit;

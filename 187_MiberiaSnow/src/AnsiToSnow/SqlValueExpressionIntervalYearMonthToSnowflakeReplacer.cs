@@ -13,7 +13,7 @@ namespace Miberia.Snow.AnsiToSnow;
 public class SqlValueExpressionIntervalYearMonthToSnowflakeReplacer : SqlValueExpressionIntervalToSnowflakeBaseReplacer
 {
     private readonly IMigrationDataService MigrationDataService;
-    public override PriorityLevel SCPriority => PriorityLevel.Level10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     
     protected override HashSet<IntervalField> SupportedFieldUnits => 
         new HashSet<IntervalField> 

@@ -21,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow
         /// CoreLowRise priority sets where this runs relative to other delegates over the same view
         /// query nodes.
         /// </summary>
-        public override Common.PriorityLevel SCPriority => Common.PriorityLevel.CoreLowRise;
+        public override Common.PriorityLevel SCPriority => Common.PriorityLevel.Low;
         /// <inheritdoc/>
         protected override bool IsApplicable(SqlViewQueryExpression node, ToSnowContext ctx)
         {
@@ -35,7 +35,7 @@ namespace Miberia.Snow.AnsiToSnow
             var newNode = node;
             // The view query is kept as is; the warning is placed before the node so it appears
             // ahead of the query in the output.
-            this.EwiProcessor.AddEwiDecoration(newNode, ctx, Issues.IssueName.SelectClauseColumnWithTable, CommentPos.Before);
+            this.EwiProcessor.AddEwiDecoration(newNode, ctx, Issues.IssueName.SelectClauseColumnWithTable, CommentPos.Left);
             return newNode;
         }
     }

@@ -31,5 +31,5 @@ public class SqlWithQueryScopeReplacer : TopLevelUnitReplaceAstDelegate<SqlWithC
     /// <summary>
     /// The only override is ordering: this rule runs after the other rules for SqlWithCte.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.After;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 }

@@ -7,8 +7,6 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Cloud;
-using Miberia.Snow.Common.CodeObjects;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.AnsiToSnow;
@@ -36,7 +34,7 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
     }
 
     /// <inheritdoc/>
-    public override PriorityLevel SCPriority => PriorityLevel.AnsiConvertStatementTerminations;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <inheritdoc/>
     protected override void BeforeChildren(TDelegator node, ToSnowContext ctx)
@@ -77,7 +75,7 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
         {
             MarkTransformationStatus(node, ctx);
             //If its not a warning just ewi it and comment out the statement
-            ctx.ItemInstance.CommentOut(node);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
         }
 
         // The wrapper is registered as the code unit when it is one, otherwise the inner
@@ -101,8 +99,8 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
         // Embedded-status contexts record a stub, meaning the statement is counted as only partly
         // converted.
         AssessmentStatus status = ctx is not null && ((IEwiProcessorContext)ctx).ShouldMarkWithEmbeddedStatus
-            ? AssessmentStatus.Stub
-            : AssessmentStatus.Complete;
+            ? AssessmentStatus.Stubbed
+            : AssessmentStatus.Migrated;
 
         ctx.OriginalNode.MarkTransformation(ctx, status);
     }

@@ -56,7 +56,7 @@ namespace Miberia.Snow.AnsiToSnow
         protected virtual SqlType GetReturnType(IType type, ToSnowContext context)
         {
             if (!Mappings.TryGetValue(type.Value, out var converted)) return SqlType.String;
-            return converted;
+            return (SqlType)converted;
         }
 
         protected virtual SqlDataTypeSize CreateTypeSize(IType type, ToSnowContext context)
@@ -107,7 +107,7 @@ namespace Miberia.Snow.AnsiToSnow
             ICompound convertedType,
             ToSnowContext context,
             IssueName issue,
-            CommentPos pos,
+            CommentPos pos = default,
             params string[] args)
             => this.ewiProcessor?.AddEwiDecoration(convertedType, context, issue, pos, args);
     }

@@ -33,8 +33,8 @@ public class SqlBaseLabeledStatPreProcess : BaseSearchAstDelegate<SqlBaseLabeled
     private static (ISqlStatement? Statement, string? Label) GetStatementAndLabel(SqlBaseLabeledStat node)
         => node switch
         {
-            SqlLabeledStat ansiLabeled => (ansiLabeled.Statement, ansiLabeled.Label.LabelName.GetName(NameFormat.OriginalName)),
-            OraLabeledStat oraLabeled => (oraLabeled.Statement.First, oraLabeled.Labels.First.LabelName.GetName(NameFormat.OriginalName)),
+            SqlLabeledStat ansiLabeled => (ansiLabeled.Statement, ansiLabeled.Label.LabelName.GetName(NameFormat.SimpleQualified)),
+            OraLabeledStat oraLabeled => (oraLabeled.Statement.First, oraLabeled.Labels.First.LabelName.GetName(NameFormat.SimpleQualified)),
             _ => (null, null)
         };
 }

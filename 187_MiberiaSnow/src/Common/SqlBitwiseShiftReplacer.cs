@@ -25,7 +25,7 @@ namespace Miberia.Snow.Common
     [Export("Vt->Snow", typeof(IExtensibleAstDelegate))]
     public class SqlBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOperation, SqlFunctionExpr, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Only these two operator kinds have a Snowflake function name. The indexer in NewNode
@@ -33,8 +33,8 @@ namespace Miberia.Snow.Common
         /// </summary>
         private readonly Dictionary<Operator, string> bitwiseShiftOperators = new()
         {
-            { Operator.BitwiseLRShift, "BITSHIFTRIGHT" },
-            { Operator.BitwiseLogicalLShift, "BITSHIFTLEFT" },
+            { Operator.DoubleGT, "BITSHIFTRIGHT" },
+            { Operator.DoubleLT, "BITSHIFTLEFT" },
         };
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace Miberia.Snow.Common
 
             // Records in the assessment that the shift was translated, so no issue is reported for
             // it.
-            operatorFuncExpr.MarkTransformation(ctx, AssessmentStatus.Successfully);
+            operatorFuncExpr.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             return operatorFuncExpr;
         }

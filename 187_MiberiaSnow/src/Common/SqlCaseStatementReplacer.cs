@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.DomainSymbols;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.Snow.Common;
@@ -57,7 +56,7 @@ namespace Miberia.Snow.Common
 
             // The match value and the closing form are carried over unchanged; only the arms are
             // rebuilt.
-            return Sql.CaseStatement(node.ValueToMatch, newWhenCases.ToSeq(), elseCase, node.Case2);
+            return Sql.CaseStatement(node.ValueToMatch.Value, newWhenCases.ToSeq(), elseCase, node.Case2.HasValue);
         }
     }
 }

@@ -75,7 +75,7 @@ public class SqlCheckConstraintFunctionPreprocess : BaseSearchAstDelegate<SqlFun
             return;
         }
 
-        var functionName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.OriginalName) ?? string.Empty;
+        var functionName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.SimpleQualified) ?? string.Empty;
         if (string.IsNullOrEmpty(functionName))
             return;
 

@@ -84,7 +84,7 @@ public class SqlCompositeFunctionPreProcess : BaseSearchAstDelegate<SqlComposite
     }
 
     private static string GetFunctionName(SqlCompositeFunction node)
-        => ((SqlFunctionExpr)node).GetFunctionName(NameFormat.OriginalName).RemoveQuotes();
+        => ((SqlFunctionExpr)node).GetFunctionName(NameFormat.SimpleQualified).RemoveQuotes();
 
     private static SqlExpr GetFirstParameterExpression(SqlCompositeFunction node)
     {
@@ -94,7 +94,7 @@ public class SqlCompositeFunctionPreProcess : BaseSearchAstDelegate<SqlComposite
 
         // A composite argument is unwrapped to its inner argument.
         return functionParameterExpression is SqlCompositeArgument compositeArgument
-           ? (SqlArgumentBase)compositeArgument.Argument
+           ? compositeArgument.Argument.Value
            : functionParameterExpression;
     }
     private static bool IsFirstOrLastValue(string functionName)

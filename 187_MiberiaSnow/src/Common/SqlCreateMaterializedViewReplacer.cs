@@ -73,7 +73,7 @@ namespace Miberia.Snow.Common
         /// </summary>
         private readonly DynamicTableReplacer dynamicTableReplacer;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Normal;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         [ImportingConstructor]
         public SqlCreateMaterializedViewReplacer([Import(AllowDefault = true)]DynamicTableReplacer dynamicTableReplacer)
@@ -102,7 +102,7 @@ namespace Miberia.Snow.Common
 
             // The final true argument is passed to the dynamic table replacer; the CLUSTER BY list
             // is empty when the view had none.
-            result = this.dynamicTableReplacer.Replace(node.ViewName, node.QueryExpression, ctx, additionalTableOptions, true);
+            result = this.dynamicTableReplacer.Replace(node.ViewName, node.QueryExpression.Value, ctx, additionalTableOptions, true);
 
             // Check for INTERVAL columns and add issue
             dynamicTableReplacer.CheckForIntervalColumns(result, node.ViewName, ctx);

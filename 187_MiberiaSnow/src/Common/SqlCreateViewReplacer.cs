@@ -77,10 +77,10 @@ namespace Miberia.Snow.Common
                 viewStart: null,
                 viewName: null,
                 viewSpecification: viewSpecifications,
-                hasCheckOption: null,
+                aas: null,
                 queryExpression: null,
                 viewOptions: null,
-                setCopyTrackerToriginal: null);
+                trackerTokenSource: null);
             return true;
         }
     }

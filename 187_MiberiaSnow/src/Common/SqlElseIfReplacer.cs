@@ -36,7 +36,7 @@ namespace Miberia.Snow.Common
             return Sql.ElseIf(
                 node.ElseIfStart,
                 Sql.ParenthesizedExpr(new List<SqlExpr> { node.ConditionalExpression }),
-                node.Then,
+                node.Then.HasValue,
                 node.Statements);
         }
     }

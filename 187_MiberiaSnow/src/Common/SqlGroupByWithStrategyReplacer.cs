@@ -7,9 +7,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ansi.Script.Parser;
-using Miberia.Ansi.Script.Ast.Ast;
-using Miberia.SnowFlake.Script.Ast.Ast;
-using SnowFlake.Common.Script.Ast.Ast;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Script.Ast;
 using Zenletia.Common.AST;
@@ -30,7 +27,7 @@ namespace Miberia.Snow.Common;
 [Export("Spark->Snow", typeof(IExtensibleAstDelegate))]
 public class SqlGroupByWithStrategyReplacer : SingleReplaceAstDelegate<SqlGroupBy, SqlGroupBy, ToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Severe;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     /// <summary>
     /// Only GROUP BY clauses with a CUBE or ROLLUP strategy are rewritten; plain groupings are left

@@ -39,14 +39,14 @@ namespace Miberia.Snow.Common
             {
                 // The notice quotes the label in its source form so the reviewer can find what was
                 // removed.
-                EwiProcessor.AddEwiDecoration(newNode, ctx, Ewi.UnsupportedLabel, arguments: FormatLabel(node.Label));
+                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.UnsupportedLabel, default, FormatLabel(node.Label));
             }
             return newNode;
         }
 
         private string FormatLabel(SqlBaseLabel node)
         {
-            var output = node.LabelName.GetName(NameFormat.UNMODIFIED);
+            var output = node.LabelName.GetName(NameFormat.SimpleQualified);
 
             // A colon label such as L1 prints as L1:, and any other label kind prints in angle
             // brackets as <<L1>>.

@@ -30,7 +30,7 @@ namespace Miberia.Snow.Common
     [Export("Vt->Snow", typeof(IExtensibleAstDelegate))]
     public class SqlOutOfScopeReplacer : TopLevelUnitReplaceAstDelegate<ISqlOutOfScopeTopLevelCodeUnit, ISqlOutOfScopeTopLevelCodeUnit, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Child nodes are skipped because the whole unit is commented out. Rewriting its children
@@ -48,9 +48,9 @@ namespace Miberia.Snow.Common
             result = node;
             // The issue comment is attached before the unit is commented out, so the leading
             // comment stays visible above the commented code.
-            ctx.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.CodeUnitUnsupported, CommentPos.Leading, result.GetFriendlyName());
+            ctx.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.CodeUnitUnsupported, CommentPos.Left, result.GetFriendlyName());
             PrettyPrinter.CommentOut(ctx.ItemInstance, result, default(ImmutableArray<string>));
-            node.MarkTransformation(ctx, AssessmentStatus.Successfully, true, true);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated, true, true);
             // Counts the commented lines as out of scope so assessment totals include them.
             base.OutOfScopeCodeUnitCalculator.AddOutOfScopeLinesOfCode(result, ctx.LocatorToken);
             // Always reports success, since every out-of-scope unit is handled by commenting it

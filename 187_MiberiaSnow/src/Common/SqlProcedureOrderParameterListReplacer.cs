@@ -44,7 +44,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
     /// <summary>
     /// Builds the replacement list in emission order, records the original
     /// declaration order in context, and marks the rewrite with
-    /// <see cref="SnowFlakeIssueCodes.ReorderedNamedParameterList405" />.
+    /// <see cref="IssueName.ReorderedNamedParameterList" />.
     /// </summary>
     /// <param name="node">The original parameter list.</param>
     /// <param name="ctx">The SnowConvert context the order is recorded in.</param>
@@ -77,8 +77,8 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
             EwiProcessor.AddEwiDecoration(
                 result,
                 ctx,
-                SnowFlakeIssueCodes.ReorderedNamedParameterList405,
-                CommentPos.Pre);
+                IssueName.ReorderedNamedParameterList,
+                CommentPos.Left);
         }
 
         // The original order is stored only after a successful reorder, so entries exist just for
@@ -176,8 +176,8 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
         EwiProcessor.AddEwiDecoration(
             result,
             ctx,
-            SnowFlakeIssueCodes.UnknownNodeReached1165,
-            CommentPos.Front,
+            IssueName.UnknownNodeReached,
+            CommentPos.Left,
             "SqlParameterList");
         return result;
     }

@@ -20,7 +20,7 @@ public class SqlProcedureParameterReplacer : SingleReplaceAstDelegate<SqlParamet
     /// Runs at the lowest priority so that replacers which handle specific parameter forms get to
     /// act first on the source declaration.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.MaximLow;
+    public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
     protected override SfParameterDeclaration NewNode(SqlParameterDeclaration node, ToSnowContext ctx)
     {
@@ -29,7 +29,7 @@ public class SqlProcedureParameterReplacer : SingleReplaceAstDelegate<SqlParamet
         // Snowflake declaration that the ordering step recognises.
         return Sf.ParameterDeclaration(
             node.GetParameterType(),
-            node.Name,
+            node.Name.Value,
             node.GetMode(),
             node.GetDefaultValue()
         );

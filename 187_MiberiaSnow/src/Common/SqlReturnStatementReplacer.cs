@@ -18,7 +18,7 @@ public class SqlReturnStatementReplacer : SingleReplaceAstDelegate<SqlReturnStat
 {
     const string ExprToReturn = "NULL";
 
-    public override PriorityLevel SCPriority => PriorityLevel.Maximum;
+    public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
     protected override bool IsApplicable(SqlReturnStatement node, ToSnowContext context)
     {

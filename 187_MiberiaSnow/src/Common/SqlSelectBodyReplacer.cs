@@ -4,9 +4,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ansi.Script.Parser;
-using Miberia.Ansi.Script.Ast.Ast;
-using Miberia.SnowFlake.Script.Ast.Ast;
-using SnowFlake.Common.Script.Ast.Ast;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Script.Ast;
 

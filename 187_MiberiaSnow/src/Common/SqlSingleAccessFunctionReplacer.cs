@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Initialization;
 using Miberia.AnsiSql.AST.Interfaces;
 using System;
 using System.ComponentModel.Composition;
@@ -23,7 +22,7 @@ namespace Miberia.Snow.Common {
             get {
                 // This fixed priority sets where the rule runs relative to other rules in the same
                 // pass.
-                return PriorityLevel.PRIORITY_100;
+                return PriorityLevel.VeryHigh;
             }
         }
     

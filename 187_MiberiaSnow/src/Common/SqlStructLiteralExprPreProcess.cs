@@ -44,7 +44,7 @@ public class SqlStructLiteralExprPreProcess
                 ];
 
                 Decorations.SetDecorationStructLocation(expr, decorationStructLocation, ctx.ItemInstance);
-                Decorations.SetDecorationReferencedItem(expr, value.FieldName.Value?.GetName(NameFormat.OriginalName) ?? string.Empty, ctx.ItemInstance);
+                Decorations.SetDecorationReferencedItem(expr, value.FieldName.Value?.GetName(NameFormat.SimpleQualified) ?? string.Empty, ctx.ItemInstance);
                 Decorations.SetDecorationReferencedItemDataType(expr, value.DataType, ctx.ItemInstance);
 
                 index++;

@@ -74,7 +74,7 @@ namespace Miberia.Snow.Common
         /// Normal priority, ahead of the Low-priority general create table replacer for the same
         /// node type.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Normal;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlCreateTable node, ToSnowContext context)
         {
@@ -93,12 +93,12 @@ namespace Miberia.Snow.Common
             // Null arguments keep the existing parts; only the contents are replaced by the single
             // LIKE clause.
             result = node.Copy(
-                createTableStart: null,
-                tableObject: null,
-                tableProperties: null,
+                tableStart: null,
+                tableName: null,
+                propertiesOptions: null,
                 tableContentsSource: likeClause,
-                tableOptions: null,
-                setCopyTrackerToriginal: null);
+                createTableOptions: null,
+                trackerTokenSource: null);
 
             return true;
         }

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Initialization;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Issues;
@@ -31,7 +30,7 @@ namespace Miberia.Snow.Common {
     ///   And UDP function can have a PathOp like P2.P3_1().
     ///   So, we need UDP function name as P2.P3_1 in this rule.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.PRIORITY_10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlFunctionExpr node, ToSnowContext context) {
       // The lookup is repeated in NewNode because that overload hands back the symbol, which this
@@ -46,16 +45,16 @@ namespace Miberia.Snow.Common {
       var oldNode = (SqlFunctionExpr)ctx.OriginalNode;
 
       // By default every user-defined function call is reported as migrated with warnings.
-      var status = FunctionMigrationStatus.WithWarnings;
+      var status = FunctionMigrationStatus.Transformation;
 
       // A call is only NotSupported when its function is set to become a single-use procedure and
       // the call hasn't already been handled as a procedure call. If the transformation map is
       // missing, the condition is false through the null-conditional.
       if (ctx.UserDefinedFunctionTargetTransformation?.GetUserDefinedFunctionTargetTransformation(funcSymbol.Key.Key, out var transformation) == true &&
-          transformation == FunctionTargetTransformation.TransformToSingleUseProcedure &&
+          transformation == FunctionTargetTransformation.ToSsProcedure &&
           !ctx.IsHandledFunctionProcedureCall) {
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.I19_FunctionNotSupported, CommentPos.After, FunctionArgumentUtils.GetFunctionName(node), Queries);
-        status = FunctionMigrationStatus.NotSupported;
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.I19_FunctionNotSupported, CommentPos.Right, FunctionArgumentUtils.GetFunctionName(node), Queries);
+        status = FunctionMigrationStatus.Pending;
       }
 
       oldNode.SetMigrationStatus(ctx.ItemInstance, status);

@@ -11,5 +11,5 @@ public class SqlUnitPreProcess : BaseScopeSearchAstDelegate<IScriptUnit, PreProc
     /// <summary>
     /// Highest priority, so the script unit scope opens before every other scope.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Highest;
+    public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 }

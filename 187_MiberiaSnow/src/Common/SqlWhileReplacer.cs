@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.DomainSymbols;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
 using System.Collections.Generic;

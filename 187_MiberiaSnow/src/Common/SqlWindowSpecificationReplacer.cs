@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SourceCodeExtraction;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.Common;
@@ -33,8 +32,8 @@ public class SqlWindowSpecificationReplacer
         // The copy replaces only option2, the ordering slot; the rest of the specification is
         // kept.
         return node.Copy(
-            option2: orderBy,
-            ctx: ctx
+            orderByClause: orderBy,
+            trackerTokenSource: ctx
         );
     }
 }

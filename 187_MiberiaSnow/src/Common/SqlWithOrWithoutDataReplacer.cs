@@ -79,7 +79,7 @@ namespace Miberia.Snow.Common
     /// </summary>
     public class SqlWithOrWithoutDataReplacer : SingleReplaceAstDelegate<SqlWithOrWithoutData, SqlWithOrWithoutData, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Normal;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override SqlWithOrWithoutData NewNode(SqlWithOrWithoutData node, ToSnowContext ctx)
         {

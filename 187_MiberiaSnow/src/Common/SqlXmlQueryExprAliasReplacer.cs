@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.Common;
 
@@ -28,6 +29,6 @@ public class SqlXmlQueryExprAliasReplacer : BaseCommentOutEwiReplacer<SqlExprAli
 
     protected override Issues.IssueName IssueToApply(SqlExprAlias node, ToSnowContext ctx)
     {
-        return SnowFlakeIssueCodes.FunctionNotSupported196;
+        return IssueName.FunctionNotSupported;
     }
 }

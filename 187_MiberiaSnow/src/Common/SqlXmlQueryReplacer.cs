@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.Common;
 
@@ -21,6 +22,6 @@ public class SqlXmlQueryReplacer : BaseCommentOutEwiReplacer<SqlXmlQuery, ToSnow
 
     protected override Issues.IssueName IssueToApply(SqlXmlQuery node, ToSnowContext ctx)
     {
-        return SnowFlakeIssueCodes.FunctionNotSupported196;
+        return IssueName.FunctionNotSupported;
     }
 }

@@ -1,5 +1,6 @@
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Issues;
 using Miberia.Snow.Assessment;
 using System.ComponentModel.Composition;
 
@@ -14,6 +15,6 @@ public class SqlXmlTableFactorReplacer : BaseCommentOutEwiReplacer<SqlXmlTableFa
 {
     protected override Issues.IssueName IssueToApply(SqlXmlTableFactor node, ToSnowContext ctx)
     {
-        return SnowFlakeIssueCodes.IssueDB2XmlTableFunction301;
+        return IssueName.IssueDB2XmlTableFunction;
     }
 }

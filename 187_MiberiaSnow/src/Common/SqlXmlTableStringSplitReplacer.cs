@@ -57,8 +57,8 @@ namespace Miberia.Snow.Common
 
             var tvf = Sql.TableValuedFunctionCall(Sql.SimpleName("TABLE"), orderedArgs, factorOptions);
 
-            var ewiName = exactComma ? Ewi.XmlTableStringSplitDowngradedToStrtokSplitToTable : Ewi.XmlTableStringSplitDowngradedToSplitToTable;
-            EwiProcessor.AddEwiDecoration(tvf, ctx, ewiName, CoreCommentPos.BEFORE);
+            var ewiName = exactComma ? IssueName.XmlTableStringSplitDowngradedToStrtokSplitToTable : IssueName.XmlTableStringSplitDowngradedToSplitToTable;
+            EwiProcessor.AddEwiDecoration(tvf, ctx, ewiName, CoreCommentPos.Left);
 
             return tvf;
         }
@@ -73,7 +73,7 @@ namespace Miberia.Snow.Common
             var alias = node.GetOption<SqlAsCorrelationName>();
             if (alias != null && alias.CorrelationName.HasValue)
             {
-                return alias.CorrelationName.Value.GetName(NameFormat.UNMODIFIED);
+                return alias.CorrelationName.Value.GetName(NameFormat.SimpleQualified);
             }
 
             return GeneratedTableAlias;

@@ -1,7 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Utils.Sql;
 using Miberia.AnsiSql.Parser;
-using Miberia.Snow.Common.SourceCodeExtraction;
 
 namespace Miberia.Snow.Common;
 

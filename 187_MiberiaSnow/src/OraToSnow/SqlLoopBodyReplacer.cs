@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Initialization;
 using Miberia.AnsiSql.AST.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
@@ -54,7 +53,7 @@ namespace Miberia.Snow.OraToSnow {
 
       return node.Copy(KeepBodyCreatable(node, ctx),
         endLabelName:
-          string.IsNullOrEmpty(loopLabel) ? node.EndLabelName : Sql.SimpleName(Sql.SimpleIdent(loopLabel)), track:
+          string.IsNullOrEmpty(loopLabel) ? node.EndLabelName : Sql.SimpleName(Sql.Ident(loopLabel)), trackerTokenSource:
           ctx);
     }
 

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Initialization;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
@@ -36,7 +35,7 @@ namespace Miberia.Snow.PgToSnow {
 
       // The ELSEIF and ELSE parts are passed along untouched, and only the main condition gets
       // parentheses.
-      return Sql.IfStatement(Sql.ParenthesizedExpr(node.ConditionalExpression), statements, node.ElseIf, node.Else);
+      return Sql.IfStatement(Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(node.ConditionalExpression)), statements, node.ElseIf, node.Else.Value);
     }
   }
 }

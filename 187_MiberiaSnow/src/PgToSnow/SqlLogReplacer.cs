@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Initialization;
 using Miberia.Snow.Common;
 using System;
 using System.Collections.Generic;
@@ -45,7 +44,7 @@ namespace Miberia.Snow.PgToSnow {
 
       // Only the argument list is replaced. The function name and other parts of the node are
       // copied as they are.
-      return node.Copy(argumentList: Sql.ArgumentList(argsList), track: ctx);
+      return node.Copy(argumentList: Sql.ArgumentList(argsList), trackerTokenSource: ctx);
     }
   }
 }

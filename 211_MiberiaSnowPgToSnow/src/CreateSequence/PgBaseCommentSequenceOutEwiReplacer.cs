@@ -15,7 +15,7 @@ namespace Miberia.Snow.PgToSnow.CreateSequence {
         where TDelegator : class, Zenletia.Common.AST.IAst, Zenletia.Common.AST.ICompound
     {
 
-        public override CommentPos CommentPosition => CommentPos.Head;
+        public override CommentPos CommentPosition => CommentPos.Left;
 
         protected override bool IsApplicable(TDelegator node, PgToSnowContext context)
         {

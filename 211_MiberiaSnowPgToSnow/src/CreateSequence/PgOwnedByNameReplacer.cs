@@ -15,7 +15,7 @@ namespace Miberia.Snow.PgToSnow.CreateSequence
         /// </summary>
         protected override string[] EwiArguments(PgOwnedByName node, PgToSnowContext ctx)
         {
-            var ownedOption = $"{node.Owned.Text} {node.By.Text} " + (node.NameOrNone.Value1?.Names[0].GetName()
+            var ownedOption = $"{node.Owned.Text} {node.By.Text} " + (node.NameOrNone.Value1?.Names[0].GetName(NameFormat.SimpleQualified)
                 + node.NameOrNone.Value2?.Text);
             
             return new[] { $"{ownedOption}" };

@@ -52,7 +52,7 @@ public class PgGeneratedColumnDefinitionReplacer : SingleReplaceAstDelegate<SqlC
         var definition = Sf.ComputedColumnDefinition(
             node.ColumnName,
             node.ColumnType.Value!,
-            expr: expr
+            computedColumnExpr: expr
         );
 
         // Columns whose expression uses a UDF helper are marked unsupported for later assessment.

@@ -49,7 +49,7 @@ namespace Miberia.Snow.PgToSnow.CreateType
             }
 
             // The fields are wrapped as a table-style parameter list for the object type.
-            var paramList = Sql.ParameterList(true, parameters, asTable: true);
+            var paramList = Sql.ParameterList(true, parameters, rpar: true);
 
             var sfObjectType = Sf.ObjectType(null).Copy(paramList);
 

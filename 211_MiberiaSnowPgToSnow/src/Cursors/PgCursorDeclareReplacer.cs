@@ -50,7 +50,7 @@ public class PgCursorDeclareReplacer : ScopeReplaceAstDelegate<PgCursorDeclare, 
         // USING instead.
         var copy = node.Copy(arguments: Option.Empty);
         var argumentsList = node.Arguments.HasValue ? node.Arguments.Value.ParametersDeclarionList : Sequence<SqlParameterDeclaration, SqlComma>.Empty;
-        string cursorName = node.GetName().GetName(NameFormat.Original);
+        string cursorName = node.GetName().GetName(NameFormat.SimpleQualified);
         BuildExpandedParametersInformation(cursorName, argumentsList, ctx);
         result = copy;
         return true;

@@ -13,6 +13,6 @@ public class PgCursorPropertiesReplacer : SingleReplaceAstDelegate<SqlCursorProp
     protected override SqlCursorProperties NewNode(SqlCursorProperties node, PgToSnowContext ctx)
     {
         // All cursor options are dropped.
-        return Sql.CursorProperties(options: null!);
+        return Sql.CursorProperties(cursorOptions: null!);
     }
 }

@@ -27,7 +27,7 @@ public class PgOpenCursorReplacer : SingleReplaceAstDelegate<SqlOpenStatement, S
 
     protected override SqlOpenStatement NewNode(SqlOpenStatement node, PgToSnowContext ctx)
     {
-        string cursorName = node.CursorName.GetName(Miberia.AnsiSql.AST.NameFormat.Original);
+        string cursorName = node.CursorName.GetName(Miberia.AnsiSql.AST.NameFormat.SimpleQualified);
         // Cursors with no recorded bindings are left unchanged.
         if (!ctx.OpenCursorBindingsInformation.TryGetValue(cursorName, out var openCursorBindingsInformation))
         {
@@ -43,7 +43,7 @@ public class PgOpenCursorReplacer : SingleReplaceAstDelegate<SqlOpenStatement, S
 
         SqlUsing newUsing = CreateNewUsing(originalUsingItems, openCursorBindingsInformation);
 
-        var copy = node.Copy(name: null!, usingClause: newUsing);
+        var copy = node.Copy(cursorName: null!, @using: newUsing);
         return copy;
     }
 

@@ -18,7 +18,7 @@ public class PgSingleNameExprBindingReplacer : SingleReplaceAstDelegate<SqlSingl
     /// Runs at high priority so the binding is swapped for a placeholder before other delegates
     /// rewrite the name.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlSingleNameExpr node, PgToSnowContext context)
     {
@@ -32,12 +32,12 @@ public class PgSingleNameExprBindingReplacer : SingleReplaceAstDelegate<SqlSingl
     {
         // Comments are cut from the node first so they move to the placeholder instead of being
         // lost.
-        var originalComments = CommentUtils.CutNodeComments(ref node);
+        var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
         // Create the placeholder exactly as Snowflake expects
-        var result = Sql.SingleNameExpr(new SqlIdent("?")).AddOriginalComments(originalComments);
+        var result = Sql.SingleNameExpr(Sql.Ident("?")).AddOriginalComments(originalComments);
 
-        var nodeName = node.GetName();
+        var nodeName = node.GetName(NameFormat.SimpleQualified);
         // The bound name is recorded in placeholder order so the cursor can later supply values
         // for each "?".
         ctx.CursorBoundVariableNames.Add(nodeName);

@@ -21,7 +21,7 @@ namespace Miberia.Snow.PgToSnow.DataTypes
         /// </summary>
         public override IEnumerable<SqlType> TypesToReplace{get{
                 yield return PgSql.VARBIT;
-                yield return SqlType.BitVarying;
+                yield return (SqlType)PgType.BitVarying;
         }}
 
 
@@ -29,7 +29,7 @@ namespace Miberia.Snow.PgToSnow.DataTypes
         {
             // The bit string becomes VARCHAR, and the source size carries over unchanged.
             return Sql.CharacterVaryingType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), size);
+                Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), size);
         }
     }
 }

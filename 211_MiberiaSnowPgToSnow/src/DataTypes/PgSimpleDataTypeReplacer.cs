@@ -22,17 +22,17 @@ public class PgSimpleDataTypeReplacer : TypeReplaceDelegate
     /// </summary>
     protected override System.Collections.Generic.IDictionary<SqlType, SqlTypeAlias> Mappings { get; }
         = ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
-            .Add(PgSql.NUMERIC, SqlTypeAlias.NUMBER)
-            .Add(PgSql.NUMERIC_ARRAY, SqlTypeAlias.NUMERIC_ARRAY)
-            .Add(PgSql.FLOAT4_ARRAY, SqlTypeAlias.ARRAY)
-            .Add(PgSql.SMALLINT, SqlTypeAlias.NUMBER)
-            .Add(PgSql.XID, SqlTypeAlias.NUMBER)
-            .Add(PgSql.SMALLINT_ARRAY, SqlTypeAlias.ARRAY)
-            .Add(PgSql.JSONB_ARRAY, SqlTypeAlias.ARRAY)
-            .Add(PgSql.PG_LSN, SqlTypeAlias.NUMBER)
-            .Add(PgSql.DATEMULTIRANGE, SqlTypeAlias.ARRAY)
-            .Add(PgSql.DATERANGE, SqlTypeAlias.VARIANT)
-            .Add(PgSql.INT8RANGE, SqlTypeAlias.VARIANT)
-            .Add(PgSql.JSON_INPUT, SqlTypeAlias.VARCHAR)
-            .Add(PgSql.TSRANGE, SqlTypeAlias.VARIANT);
+            .Add(PgSql.NUMERIC, SqlTypeAlias.Number)
+            .Add(PgSql.NUMERIC_ARRAY, SqlTypeAlias.Array)
+            .Add(PgSql.FLOAT4_ARRAY, SqlTypeAlias.Array)
+            .Add(PgSql.SMALLINT, SqlTypeAlias.Number)
+            .Add(PgSql.XID, SqlTypeAlias.Number)
+            .Add(PgSql.SMALLINT_ARRAY, SqlTypeAlias.Array)
+            .Add(PgSql.JSONB_ARRAY, SqlTypeAlias.Array)
+            .Add(PgSql.PG_LSN, SqlTypeAlias.Number)
+            .Add(PgSql.DATEMULTIRANGE, SqlTypeAlias.Array)
+            .Add(PgSql.DATERANGE, SqlTypeAlias.Variant)
+            .Add(PgSql.INT8RANGE, SqlTypeAlias.Variant)
+            .Add(PgSql.JSON_INPUT, SqlTypeAlias.Varchar)
+            .Add(PgSql.TSRANGE, SqlTypeAlias.Variant);
 }

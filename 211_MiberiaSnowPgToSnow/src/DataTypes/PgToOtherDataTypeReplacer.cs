@@ -44,11 +44,11 @@ public class PgToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, S
     {
         SqlType.Array, SqlType.Float4, SqlType.Float8, SqlType.Numeric, SqlType.Interval,
 
-        SqlType.Macaddr, SqlType.Macaddr8, SqlType.UnknownType, SqlType.Bit, SqlType.Uuid,
+        (SqlType)Miberia.Pg.Sql.Ast.PgType.Macaddr, (SqlType)Miberia.Pg.Sql.Ast.PgType.Macaddr8, SqlType.UnknownType, SqlType.Bit, (SqlType)Miberia.Pg.Sql.Ast.PgType.Uuid,
 
-        SqlType.Box, SqlType.Circle, SqlType.Line, SqlType.Lseg, SqlType.Polygon, SqlType.Year,
+        (SqlType)Miberia.Pg.Sql.Ast.PgType.Box, (SqlType)Miberia.Pg.Sql.Ast.PgType.Circle, (SqlType)Miberia.Pg.Sql.Ast.PgType.Line, (SqlType)Miberia.Pg.Sql.Ast.PgType.Lseg, (SqlType)Miberia.Pg.Sql.Ast.PgType.Polygon, SqlType.Year,
 
-        SqlType.Unknown, SqlType.Double, SqlType.Text, SqlType.Money, SqlType.Character, SqlType.Boolean,
+        (SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown, SqlType.Double, SqlType.Text, SqlType.Money, SqlType.Character, SqlType.Boolean,
 
     };
 
@@ -75,26 +75,26 @@ public class PgToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, S
         switch (node.Value)
         {
             case SqlType.Numeric:
-                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.NumericalPrecisionChanged, CommentPos.End, Array.Empty<string>());
+                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.NumericalPrecisionChanged, CommentPos.Right, Array.Empty<string>());
                 break;
             case SqlType.Interval:
-                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.IntervalTypeNotSupported, CommentPos.End, Array.Empty<string>());
+                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.IntervalTypeNotSupported, CommentPos.Right, Array.Empty<string>());
                 break;
             case SqlType.Array:
                 // The array element type name is passed as the warning argument.
-                var arrayTypeName = ((ISqlArrayType)node).GetDataTypeName();
-                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.ConvertedArrayToVariant, CommentPos.End, arrayTypeName);
+                var arrayTypeName = node.GetName(NameFormat.Name);
+                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.ConvertedArrayToVariant, CommentPos.Right, arrayTypeName);
                 break;
             case SqlType.Money:
             case SqlType.Float8:
             case SqlType.Year:
                 // Both the source and the target type names go into the warning so the size change
                 // can be compared.
-                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.PotentialStorageSizeChange, CommentPos.End, node.GetName(), transformedNode.GetName());
+                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.PotentialStorageSizeChange, CommentPos.Right, node.GetName(NameFormat.SimpleQualified), transformedNode.GetName(NameFormat.SimpleQualified));
                 break;
             // Types not listed here, such as Text or Boolean, are mapped without any warning.
-            case SqlType.Unknown:
-                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.DataTypeSpecialHandlingRequired, CommentPos.End, Array.Empty<string>());
+            case (SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown:
+                EwiProcessor.AddEwiDecoration(transformedNode, ctx, IssueName.DataTypeSpecialHandlingRequired, CommentPos.Right, Array.Empty<string>());
                 break;
         }
 

@@ -17,7 +17,7 @@ public class PgUnknownDataTypeReplacer : TypeReplaceDelegate
     {
         get
         {
-            yield return SqlType.Unknown;
+            yield return (SqlType)Miberia.Pg.Sql.Ast.PgType.Unknown;
         }
     }
 

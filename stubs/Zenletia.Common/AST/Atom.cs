@@ -213,7 +213,12 @@ public abstract class Atom : IAtom
     {
         public abstract long Key { get; }
 
-        public Type Type => typeof(T);
+        /// <summary>
+        /// The token class the delegate serves: the class it is nested in, when that derives from
+        /// <typeparamref name="T"/> (a token class reusing its base's delegate, as SqlComma does with
+        /// SqlPunctuator's), else <typeparamref name="T"/>.
+        /// </summary>
+        public Type Type => GetType().DeclaringType is { } owner && owner != typeof(T) && typeof(T).IsAssignableFrom(owner) ? owner : typeof(T);
 
         /// <summary>The type the delegate handles (as a well-known delegate).</summary>
         public Type Delegator => typeof(T);

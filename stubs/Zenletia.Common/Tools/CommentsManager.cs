@@ -1,9 +1,10 @@
 // Replaces Zenletia.Common.Tools.CommentsManager, ExtractOptions and ForcedCommentOptions of the maker's
 // framework (not in the first commit): reads, changes and removes the comments a tree carries on its tokens
 // (see Comments: each token holds comments above, left, right and below it). Written from the callers in
-// 125 (NodeCommentsNatives, CommentUtils, CommonUtils, MarkerCommentFilter) and the wrappers in 021/109/201
-// (CommentsManagerExt). The comments of a node are those of its tokens: its leading comments are the ones
-// above and left of its first token, its trailing comments the ones right of and below its last token.
+// 125 (NodeCommentsNatives, CommentUtils, CommonUtils, MarkerCommentFilter), the bool use of GetComments in
+// 022/023/035/111, and the wrappers (CommentsManagerExt) in 021/034/041/097/109/174/183/201/213/215.
+// The comments of a node are those of its tokens: its leading comments are the ones above and left of
+// its first token, its trailing comments the ones right of and below its last token.
 // Changing comments sets new comment lists on the tokens concerned (no node is copied, so no copy is
 // reported to a copy tracker).
 using Zenletia.Common.AST;
@@ -24,6 +25,10 @@ public enum ExtractOptions
     Post = 4,
     /// <summary>Skip comments the result list already holds.</summary>
     NoDuplicates = 8,
+    /// <summary>The comments below the node's last token.</summary>
+    Below = 16,
+    /// <summary>The comments right of the node's last token.</summary>
+    Right = 32,
     /// <summary>The comments of the node's tokens other than its leading and trailing ones.</summary>
     Inner = 64,
     /// <summary>Only the node's first token (all its comments).</summary>
@@ -58,9 +63,20 @@ public static class CommentsManager
     public static void ExtractComments(this ICompound node, ExtractOptions options, ref List<IComment> result)
     {
         result ??= new List<IComment>();
+        foreach (var (atom, pos, _, _) in Selected(node, options))
+            Append(result, atom.Comments[pos], options);
+    }
+
+    /// <summary>
+    /// The token positions of <paramref name="node"/> whose comments <paramref name="options"/> selects, in print order,
+    /// each marked when it is a leading one (above or left of the first token) or a trailing one (right of or below
+    /// the last token).
+    /// </summary>
+    private static IEnumerable<(Atom Atom, CommentPos Pos, bool Leading, bool Trailing)> Selected(ICompound node, ExtractOptions options)
+    {
         var atoms = node is Compound c ? c.DescendentAtoms().ToList() : new List<Atom>();
         if (atoms.Count == 0)
-            return;
+            yield break;
         var first = atoms[0];
         var last = atoms[^1];
         foreach (var atom in atoms)
@@ -74,9 +90,11 @@ public static class CommentsManager
                     ((options & ExtractOptions.One) != 0 && leading) ||
                     ((options & ExtractOptions.Pre) != 0 && ReferenceEquals(atom, first) && pos == CommentPos.Above) ||
                     ((options & ExtractOptions.Post) != 0 && trailing) ||
+                    ((options & ExtractOptions.Below) != 0 && trailing && pos == CommentPos.Below) ||
+                    ((options & ExtractOptions.Right) != 0 && trailing && pos == CommentPos.Right) ||
                     ((options & ExtractOptions.Inner) != 0 && !leading && !trailing);
                 if (take)
-                    Append(result, atom.Comments[pos], options);
+                    yield return (atom, pos, leading, trailing);
             }
         }
     }
@@ -90,7 +108,9 @@ public static class CommentsManager
             bool take = (options & (ExtractOptions.Only | ExtractOptions.Inner)) != 0 ||
                         ((options & ExtractOptions.One) != 0 && (pos == CommentPos.Above || pos == CommentPos.Left)) ||
                         ((options & ExtractOptions.Pre) != 0 && pos == CommentPos.Above) ||
-                        ((options & ExtractOptions.Post) != 0 && (pos == CommentPos.Right || pos == CommentPos.Below));
+                        ((options & ExtractOptions.Post) != 0 && (pos == CommentPos.Right || pos == CommentPos.Below)) ||
+                        ((options & ExtractOptions.Below) != 0 && pos == CommentPos.Below) ||
+                        ((options & ExtractOptions.Right) != 0 && pos == CommentPos.Right);
             if (take)
                 Append(result, atom.Comments[pos], options);
         }
@@ -159,20 +179,98 @@ public static class CommentsManager
         return node;
     }
 
-    /// <summary>The comment lists of <paramref name="atom"/> (null where it has none).</summary>
-    public static void GetComments(this Atom atom, out Sequence<IComment> above, out Sequence<IComment> left, out Sequence<IComment> right, out Sequence<IComment> below)
+    /// <summary>The comment lists of <paramref name="atom"/> (null where it has none); true when it has any.</summary>
+    public static bool GetComments(this Atom atom, out Sequence<IComment> above, out Sequence<IComment> left, out Sequence<IComment> right, out Sequence<IComment> below)
     {
         above = OrNull(atom.Comments.Above);
         left = OrNull(atom.Comments.Left);
         right = OrNull(atom.Comments.Right);
         below = OrNull(atom.Comments.Below);
+        return above != null || left != null || right != null || below != null;
     }
 
     /// <summary>Gives <paramref name="atom"/> these comment lists (null: none at that position). Returns the atom.</summary>
-    public static T SetComments<T>(this T atom, Sequence<IComment> above, Sequence<IComment> left, Sequence<IComment> right, Sequence<IComment> below)
+    public static T SetComments<T>(this T atom, Sequence<IComment> aboveComments, Sequence<IComment> leftComments, Sequence<IComment> rightComments, Sequence<IComment> belowComments)
         where T : Atom
     {
-        atom.SetComments(new Comments(above?.ToList(), left?.ToList(), right?.ToList(), below?.ToList()));
+        atom.SetComments(new Comments(aboveComments?.ToList(), leftComments?.ToList(), rightComments?.ToList(), belowComments?.ToList()));
+        return atom;
+    }
+
+    /// <summary>
+    /// Copies onto <paramref name="receivingNode"/> the comments of <paramref name="searchedNode"/> that
+    /// <paramref name="options"/> selects (as <see cref="ExtractComments(ICompound, ExtractOptions, ref List{IComment})"/>):
+    /// the ones above and left of the searched node's first token go to the same positions of the receiving node's
+    /// first token, the ones right of and below its last token to the same positions of the receiving node's last
+    /// token, the others (inner ones) above the receiving node's first token. A comment already at its place is not
+    /// added again. The comments keep their places relative to the tokens, so <paramref name="locator"/> (the source
+    /// of the nodes) is not needed to place them. Returns the receiving node.
+    /// </summary>
+    public static T SetComments<T>(T receivingNode, Compound searchedNode, AstLocatorToken locator,
+        ExtractOptions options = ExtractOptions.Default, ICopyTrackerTokenSource copyTracker = null)
+        where T : class, ICompound
+    {
+        var (first, last) = Ends(receivingNode);
+        if (first == null || searchedNode == null)
+            return receivingNode;
+        foreach (var (atom, pos, leading, trailing) in Selected(searchedNode, options).ToList())
+        {
+            var (target, targetPos) =
+                leading && (pos == CommentPos.Above || pos == CommentPos.Left) ? (first, pos) :
+                trailing && (pos == CommentPos.Right || pos == CommentPos.Below) ? (last, pos) :
+                (first, CommentPos.Above);
+            foreach (var comment in atom.Comments[pos].ToList())
+                if (!target.Comments[targetPos].Contains(comment))
+                    Change(target, targetPos, b => b.Add(comment));
+        }
+        return receivingNode;
+    }
+
+    /// <summary>
+    /// Replaces the comments above the first token of <paramref name="node"/> with <paramref name="aboveComments"/> and
+    /// those below its last token with <paramref name="belowComments"/> (null: none there). Returns the node.
+    /// </summary>
+    public static T SetComments<T>(T node, AstLocatorToken locator, List<IComment> aboveComments, List<IComment> belowComments,
+        ICopyTrackerTokenSource copyTracker)
+        where T : class, ICompound
+    {
+        var (first, last) = Ends(node);
+        if (first == null)
+            return node;
+        Change(first, CommentPos.Above, b => { b.Clear(); b.Add(aboveComments); });
+        Change(last, CommentPos.Below, b => { b.Clear(); b.Add(belowComments); });
+        return node;
+    }
+
+    /// <summary>
+    /// Binds the comments of <paramref name="lst"/> to <paramref name="atom"/>, as a comments filter binds the comments
+    /// met between tokens: walking the tokens first to last (<paramref name="traversal"/> neither BottomUp nor PostOrder)
+    /// the comments stand before the atom and go above it, except after the last token (<paramref name="isLast"/>),
+    /// where they go below it; walking them last to first, the other way round. A comment that ends on the line where
+    /// the atom starts (a comment before it) goes left of it, one that starts on the line where the atom ends (after
+    /// it) right of it; the lines are read through <paramref name="locator"/>. Returns the atom.
+    /// </summary>
+    public static T BindComments<T>(T atom, List<IComment> lst, Traversal traversal, bool isLast, AstLocatorToken locator)
+        where T : Atom
+    {
+        if (atom == null || lst == null)
+            return atom;
+        bool reverse = (traversal & (Traversal.BottomUp | Traversal.PostOrder)) != 0;
+        bool before = reverse ? isLast : !isLast;
+        Location start = null;
+        atom.GetLocation(locator, ref start);
+        int endLine = atom.GetFullLocation().Line2;
+        foreach (var comment in lst)
+        {
+            if (comment == null)
+                continue;
+            var pos = before ? CommentPos.Above : CommentPos.Below;
+            if (before && start.IsValid && comment.Location.EndLine == start.Line)
+                pos = CommentPos.Left;
+            else if (!before && endLine > 0 && comment.Location.StartLine == endLine)
+                pos = CommentPos.Right;
+            Change(atom, pos, b => b.Add(comment));
+        }
         return atom;
     }
 

@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.SymbolTable.Symbols;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;

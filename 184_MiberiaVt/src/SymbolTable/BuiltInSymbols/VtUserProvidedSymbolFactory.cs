@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
-using Miberia.Common.SymbolTable.Symbols;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 

@@ -26,7 +26,7 @@ public class SqlAlterIndexReplacer : TopLevelUnitReplaceAstDelegate<SqlAlterInde
     /// High priority makes this replacer run before lower-priority delegates that target the same
     /// statement.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.High100P;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override void BeforeChildren(SqlAlterIndex node, ToSnowContext ctx)
     {

@@ -151,7 +151,7 @@ public class SqlCreateExternalTableReplacer
                 Sql.SimpleName("LOCATION"), true, Sql.SingleNameExpr("@EXTERNAL_STAGE"));
         if (context.LocationOption is null)
         {
-            EwiProcessor.AddEwiDecoration(locationOption, context, IssueName.UnknownSqlServerExternalLocation, "AN EXTERNAL LOCATION");
+            EwiProcessor.AddEwiDecoration(locationOption, context, IssueName.UnknownSqlServerExternalLocation, default, "AN EXTERNAL LOCATION");
         }
 
         // AUTO_REFRESH is always emitted as FALSE.
@@ -188,7 +188,7 @@ public class SqlCreateExternalTableReplacer
     {
         // Dots and hyphens become underscores. For example, "sales.my-tbl" gives the format name
         // SC_SALES_MY_TBL_FORMAT.
-        string tableName = node.TableName.GetName(NameFormat.NoDb).Replace('.', '_').Replace('-', '_');
+        string tableName = node.TableName.GetName(NameFormat.SimpleQualified).Replace('.', '_').Replace('-', '_');
         context.CurrentExternalTableFileFormatName = $"SC_{tableName.ToUpper()}_FORMAT";
 
         SqlFunctionExpr objectConstructFunction = CreateObjectConstruct();

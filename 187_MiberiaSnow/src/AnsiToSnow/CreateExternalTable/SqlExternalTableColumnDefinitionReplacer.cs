@@ -26,7 +26,7 @@ public class SqlExternalTableColumnDefinitionReplacer : SingleReplaceAstDelegate
 
     protected override SqlColumnDefinition NewNode(SqlColumnDefinition node, ToSnowContext ctx)
     {
-        var columnName = node.ColumnName.GetName(NameFormat.FullDisTableNameWithUniqueSymbols);
+        var columnName = node.ColumnName.GetName(NameFormat.Simple);
         var columnType = node.ColumnType.Value;
 
         var columnOption = CreateAsExpressionColumnOption(columnName, columnType, ctx);
@@ -41,7 +41,7 @@ public class SqlExternalTableColumnDefinitionReplacer : SingleReplaceAstDelegate
     {
         // CSV rows have no field names, so columns are addressed positionally as c1, c2 and so on;
         // the counter is shared and advances once per column.
-        var identifier = (context.ExternalTableFileType == (int)FileType.CSV)
+        var identifier = (context.ExternalTableFileType == (int)FileType.Csv)
             ? $"c{context.ExternalTableColumnsCounter++}"
             : columnName;
 

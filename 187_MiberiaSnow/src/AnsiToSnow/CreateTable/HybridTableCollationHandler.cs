@@ -24,10 +24,10 @@ public static class HybridTableCollationHandler
             return true;
 
         // Check table-level constraints referencing this column
-        var columnName = column.ColumnName.GetName(NameFormat.ALLCaps);
+        var columnName = column.ColumnName.GetName(NameFormat.Simple);
         return tableElements.GetEffectiveTableConstraintsByColumn()
-            .Any(constraint => (constraint.Type & IndexedConstraintTypes) != 0
-                               && constraint.Columns.Any(name => string.Equals(name, columnName,
+            .Any(constraint => (constraint.Item1 & IndexedConstraintTypes) != 0
+                               && constraint.Item2.Any(name => string.Equals(name, columnName,
                                    System.StringComparison.OrdinalIgnoreCase)));
     }
 

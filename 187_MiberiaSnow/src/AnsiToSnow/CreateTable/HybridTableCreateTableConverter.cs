@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
-using Miberia.Snow.AnsiToSnow.Issues;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
@@ -30,7 +29,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
         {
             // A null data service is treated the same as the Disabled mode, so no table is
             // converted.
-            if (migrationDataService == null || migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Disabled)
+            if (migrationDataService == null || migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Standard)
             {
                 return false;
             }
@@ -58,7 +57,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
             // it is the unchanged input node.
             result = node;
 
-            if (migrationDataService == null || migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Disabled)
+            if (migrationDataService == null || migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Standard)
             {
                 return false;
             }
@@ -189,8 +188,8 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
             // The table name is taken from the original node when the context has one, so
             // selection patterns match the name as written in the source rather than any name
             // produced by earlier rewrites.
-            var tableName = (ctx?.GetOriginalNode() as SqlCreateTable)?.TableName.GetName(NameFormat.Unqualified)
-                ?? node.TableName.GetName(NameFormat.Unqualified);
+            var tableName = (ctx?.GetOriginalNode() as SqlCreateTable)?.TableName.GetName(NameFormat.Simple)
+                ?? node.TableName.GetName(NameFormat.Simple);
             var hasUnique = false;
             var hasForeignKey = false;
 
@@ -310,7 +309,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
         private static bool IsIncompatibleReferenceOption(object option)
         {
             // MATCH FULL is incompatible. Other match types pass this check.
-            if (option is SqlMatchMatchType match && match.MatchAlias.Kind == SqlKind.MatchFull)
+            if (option is SqlMatchMatchType match && (int)match.MatchAlias.Kind == (int)MatchOption.Full)
             {
                 return true;
             }
@@ -374,7 +373,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
                     }
 
                     var result = HybridTableIndexedColumnDataTypeValidator.Validate(
-                        column.ColumnName.GetName(NameFormat.Unqualified),
+                        column.ColumnName.GetName(NameFormat.Simple),
                         dataType,
                         kind);
 
@@ -418,7 +417,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
                 kinds.Add(HybridIndexedColumnConstraintKind.ForeignKey);
             }
 
-            var columnName = column.ColumnName.GetName(NameFormat.Unqualified);
+            var columnName = column.ColumnName.GetName(NameFormat.Simple);
             foreach (var (constraintType, names) in elements.GetEffectiveTableConstraintsByColumn())
             {
                 // Column names from table-level constraints are compared case-insensitively, so
@@ -455,14 +454,14 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
             var dataType = column.ColumnType.Value;
 
             // TIMESTAMP_TZ is returned directly instead of through the formatted type name.
-            if (dataType.Value == SqlKind.Timestamp_TZ)
+            if (dataType.Value == SqlType.Timestamptz)
             {
                 // The validator receives the literal TIMESTAMP_TZ for this kind instead of the
-                // formatted name from the NameFormat.Snowflake path.
+                // formatted name from the NameFormat.Name path.
                 return "TIMESTAMP_TZ";
             }
 
-            return dataType.GetName(NameFormat.Snowflake);
+            return dataType.GetName(NameFormat.Name);
         }
 
         private static SqlCreateTable ApplyHybridConversion(
@@ -537,7 +536,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
                 filteredProperties,
                 Option.New<ISqlTableContentsSource>(tableContents),
                 filteredOptions,
-                ctx);
+                ctx as Zenletia.Common.Tools.ICopyTrackerTokenSource);
 
             // EWIs are attached after the copy so they land on the converted node rather than on
             // the discarded original.

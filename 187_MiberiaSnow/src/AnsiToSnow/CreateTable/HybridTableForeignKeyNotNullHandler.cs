@@ -28,7 +28,7 @@ public static class HybridTableForeignKeyNotNullHandler
         if ((column.GetColumnConstraints() & SqlConstraintType.ForeignKey) != 0)
             return true;
 
-        var columnName = column.ColumnName.GetName(NameFormat.IgnoreDelimiters);
+        var columnName = column.ColumnName.GetName(NameFormat.Simple);
 
         // Table-level FOREIGN KEY constraints list their columns by name, so the match ignores
         // delimiters and case, e.g. "Id" matches ID.

@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 
 /// <summary>
 /// Comments out a column-level check constraint node and adds an EWI.

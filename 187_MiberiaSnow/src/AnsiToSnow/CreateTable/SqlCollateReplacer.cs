@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 /// <summary>
 /// Comments out a COLLATE clause on a column definition and adds an EWI.
 /// </summary>
@@ -21,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable;
 [Export(Constants.VtToSnowExportKey, typeof(IExtensibleAstDelegate))]
 public class SqlCollateReplacer : BaseCommentOutEwiReplacer<SqlCollate, ToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     /// <summary>
     /// Only a COLLATE whose direct parent is a column definition is handled; in any other position
     /// it is left as is.

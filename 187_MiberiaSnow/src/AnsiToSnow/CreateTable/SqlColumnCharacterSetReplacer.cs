@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 
 /// <summary>
 /// This delegate comments out the node SqlCharacterSet in the AST, that represents the specification of
@@ -25,7 +25,7 @@ public class SqlColumnCharacterSetReplacer : BaseCommentOutEwiReplacer<SqlCharac
     /// <summary>
     /// Uses the same priority as the COLLATE replacer, and so runs at the same level.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     /// <summary>
     /// Only a character set attached directly to a column definition is commented out; other uses
     /// are left in place.

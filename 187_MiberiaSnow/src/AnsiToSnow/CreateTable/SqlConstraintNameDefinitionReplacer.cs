@@ -27,7 +27,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable;
 public class SqlConstraintNameDefinitionReplacer
     : SingleReplaceAstDelegate<SqlConstraintNameDefinition, SqlConstraintNameDefinition, ToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     /// <summary>
     /// Applies only when some ancestor in the tree is itself a named-constraint node.
     /// </summary>
@@ -45,7 +45,7 @@ public class SqlConstraintNameDefinitionReplacer
             _ => "CONSTRAINT"
         };
 
-        var args = new[] { node.Name.GetName(NameFormat.IgnoreDelimiters), constraintName };
+        var args = new[] { node.Name.GetName(NameFormat.Simple), constraintName };
 
         // The warning goes on the parent constraint, because this name node is removed and cannot
         // carry it.

@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 /// <summary>
 /// Comments out WITH SYSTEM VERSIONING on a CREATE TABLE and adds an EWI; other table options pass
 /// through.
@@ -22,7 +22,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable;
 [Export(Constants.VtToSnowExportKey, typeof(IExtensibleAstDelegate))]
 public class SqlCreateTableOptionReplacer : BaseCommentOutEwiReplacer<ISqlCreateTableOption, ToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
     protected override bool IsApplicable(ISqlCreateTableOption node, ToSnowContext context)
     {
         // Both checks are needed: the option must sit directly under CREATE TABLE and be system

@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 
 /// <summary>
 /// Removes ON COMMIT PRESERVE ROWS from CREATE TABLE without a warning.
@@ -28,7 +28,7 @@ public class SqlOnCommitPreserveRowsReplacer : BaseRemoveNodeReplacer<SqlCreateT
     /// Higher priority than the generic ON COMMIT replacer at level 10, which would otherwise
     /// comment out PRESERVE ROWS with a warning.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel._100;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     /// <summary>
     /// Other commit actions are left to the generic ON COMMIT replacer.

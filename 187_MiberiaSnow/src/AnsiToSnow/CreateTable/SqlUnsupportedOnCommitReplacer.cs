@@ -3,9 +3,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable;
+using Constants = Miberia.Snow.Constants.Statics;
 
 /// <summary>
 /// Comments out any ON COMMIT clause not removed earlier and reports its commit action.
@@ -24,7 +24,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable;
 [Export(Constants.VtToSnowExportKey, typeof(IExtensibleAstDelegate))]
 public class SqlUnsupportedOnCommitReplacer : BaseCommentOutEwiReplacer<SqlCreateTableOnCommit, ToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override Issues.IssueName IssueToApply(SqlCreateTableOnCommit node, ToSnowContext ctx) =>
         Issues.IssueName._00331;

@@ -30,7 +30,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateType
             // Each column becomes a named parameter of its declared type, keeping the original
             // column order.
             var parameterDeclarations = columnDefinitions.Select(col
-                => Sql.ParameterDeclarationValue(col.ColumnType.Value, null, col.ColumnName)).ToList();
+                => Sql.ParameterDeclarationValue(col.ColumnType.Value, null, col.ColumnName)).ToList<SqlParameterDeclaration>();
 
             var parameterList = Sql.ParameterList(true, 
                 parameterDeclarations,

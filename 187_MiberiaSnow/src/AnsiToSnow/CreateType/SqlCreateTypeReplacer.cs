@@ -9,7 +9,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateType
     /// </summary>
     public abstract class SqlCreateTypeReplacer : SingleReplaceAstDelegate<SqlCreateType, SqlCreateType, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Simple;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected SqlCreateType TransformWithDataType(SqlCreateType node, SqlDataType dataType, ToSnowContext ctx)
         {

@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
-using Miberia.Snow.Common.GeneralStructures;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Zenletia.Common.AST;
 using Miberia.Snow.AnsiToSnow.Interfaces;
-using Miberia.Snow.Common.Decorations.DecorationLists;
 
 namespace Miberia.Snow.AnsiToSnow.DataTypes;
 

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.DataTypes;
 using Miberia.Snow.Assessment;
@@ -46,7 +47,7 @@ public class SqlStructTypeReplacer : SingleReplaceAstDelegate<SqlStructType, Sql
 
         // The warning records the source type text, for example STRUCT<INT, VARCHAR(10)>, next to
         // the VARIANT it became.
-        EwiProcessor.AddEwiDecoration(varTypeNode, ctx, IssueName.DataTypeConvertedToAnotherDataType, CommentPos.After,
+        EwiProcessor.AddEwiDecoration(varTypeNode, ctx, IssueName.DataTypeConvertedToAnotherDataType, CommentPos.Right,
             $"{node.Struct.Text}<{GetDataType(node)}>",
             Variant);
 
@@ -57,7 +58,7 @@ public class SqlStructTypeReplacer : SingleReplaceAstDelegate<SqlStructType, Sql
         if (dataService != null && dataService.UseIntervalDatatype && ContainsIntervalType(node))
         {
             // Snowflake does not support the Interval data type. Consider using a supported data type for temporal/time-based representation.
-            EwiProcessor.AddEwiDecoration(varTypeNode, ctx, IssueName.InvalidSnowflakeDatatypeUsed, CommentPos.After);
+            EwiProcessor.AddEwiDecoration(varTypeNode, ctx, IssueName.InvalidSnowflakeDatatypeUsed, CommentPos.Right);
         }
         return varTypeNode;
     }

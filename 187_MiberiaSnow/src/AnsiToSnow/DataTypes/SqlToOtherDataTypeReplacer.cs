@@ -1,4 +1,5 @@
 using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Assessment;
@@ -50,10 +51,10 @@ public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, 
         // Types in Mappings lose their size during mapping, while types in MappingsWithSize keep
         // it.
         SqlDataType newNode = DataTypeMapper.Transform(node, ctx, Mappings.Contains(node.Value));
-        if(node.Value == SqlType.BIT)
+        if(node.Value == SqlType.Bit)
         {
             // In Snowflake, casting integers other than 0 and 1 to BINARY will result into an error. In TSQL BIT accepts any value.
-            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.DataTypeTranslated, CommentPos.After );
+            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.DataTypeTranslated, CommentPos.Right );
         }     
         return newNode;
     }
@@ -63,20 +64,20 @@ public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, 
     /// </summary>
     private static readonly ISet<SqlType> Mappings = new HashSet<SqlType>()
     {
-        SqlType.ARRAY,
+        SqlType.Array,
         SqlType.BIGSERIAL,
-        SqlType.BIGINT,
-        SqlType.BOOLEAN,
-        SqlType.NUMBER,
-        SqlType.NUMERIC,
-        SqlType.DATETIME,
-        SqlType.JSON,
+        SqlType.Bigint,
+        SqlType.Boolean,
+        SqlType.Number,
+        SqlType.Numeric,
+        SqlType.Datetime,
+        SqlType.Json,
         SqlType.VARIANT,
         SqlType.UNIQUEIDENTIFIER,
-        SqlType.BIT,
-        SqlType.DOUBLE,
-        SqlType.MONEY,
-        SqlType.FLOAT,
+        SqlType.Bit,
+        SqlType.Double,
+        SqlType.Money,
+        SqlType.Float,
     };
 
     /// <summary>
@@ -85,11 +86,11 @@ public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, 
     private static readonly ISet<SqlType> MappingsWithSize = new HashSet<SqlType>()
     {
         SqlType.ENUM,
-        SqlType.BINARY,
-        SqlType.BINARYVARYING,
-        SqlType.VARCHAR,
+        SqlType.Binary,
+        SqlType.BinaryVarying,
+        SqlType.Varchar,
         SqlType.TIMESTAMP8,
-        SqlType.TIMESTAMP,
-        SqlType.CHARACTERVARYING,
+        SqlType.Timestamp,
+        SqlType.CharacterVarying,
     };
 }

@@ -20,7 +20,7 @@ public class SqlVaryingDataTypeReplacer : TypeReplaceDelegate
 
         // Only CHARACTER VARYING is clamped; other mapped types keep their size even when it
         // exceeds the limit.
-        if (type.Value == SqlType.CHARACTERVARYING && type.GetSize()?.Precision > MaxBinaryTypePrecision)
+        if (type.Value == SqlType.CharacterVarying && type.GetSize()?.Precision > MaxBinaryTypePrecision)
         {
             // For example, CHARACTER VARYING(10000000) becomes CHARACTER VARYING(8388608).
             return Sql.CharacterVaryingType(Sql.TypeAliasKeyword(Mappings[type.Value]),
@@ -36,11 +36,11 @@ public class SqlVaryingDataTypeReplacer : TypeReplaceDelegate
     /// </summary>
     protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } =
         ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
-            .Add(SqlType.NCHAR, SqlTypeAlias.NVARCHAR)
-            .Add(SqlType.NATIONALCHARACTERVARYING, SqlTypeAlias.NATIONALCHARACTERVARYING)
-            .Add(SqlType.VARBINARY, SqlTypeAlias.VARCHAR)
-            .Add(SqlType.CHARACTERVARYING, SqlTypeAlias.CHARACTERVARYING)
-            .Add(SqlType.VARCHAR, SqlTypeAlias.VARCHAR)
+            .Add(SqlType.NChar, SqlTypeAlias.NVarchar)
+            .Add(SqlType.NationalCharacterVarying, SqlTypeAlias.NVarchar)
+            .Add(SqlType.Varbinary, SqlTypeAlias.Varchar)
+            .Add(SqlType.CharacterVarying, SqlTypeAlias.Varchar)
+            .Add(SqlType.Varchar, SqlTypeAlias.Varchar)
             ;
 
 }

@@ -2,6 +2,7 @@
 namespace Miberia.Snow.AnsiToSnow.IntervalReplacers;
 
 using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.Snow.Assessment;
@@ -59,7 +60,7 @@ public class SqlCastExpressionIntervalReplacer : BaseReplaceAstDelegate<SqlCastS
         // The node is returned unchanged and only decorated, so the output keeps the original cast
         // with a warning at the start of the line.
         result = node;
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ConvertIntervalImplicitCast, CommentPos.LineStart, EwiMessage);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ConvertIntervalImplicitCast, CommentPos.Left, EwiMessage);
         return true;
     }
 }

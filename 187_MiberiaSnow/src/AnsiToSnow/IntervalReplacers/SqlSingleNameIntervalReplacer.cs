@@ -2,6 +2,7 @@
 namespace Miberia.Snow.AnsiToSnow.IntervalReplacers;
 
 using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.Snow.Assessment;
@@ -52,7 +53,7 @@ public class SqlSingleNameIntervalReplacer : BaseReplaceAstDelegate<SqlSingleNam
         // The reference stays as it is and only carries the unsupported-interval warning; it runs
         // at low priority, so replacers with higher priority see this node first.
         result = node;
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalUnsupported, CommentPos.LineStart, "");
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IntervalUnsupported, CommentPos.Left, "");
         return true;
     }
 }

@@ -9,7 +9,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.RenameIdentifiers;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
@@ -255,7 +254,7 @@ public abstract class SqlNestedProcedureDefinitionReplacer
 
     private void ValidateOverloading(SfNestedProcedureDefinition node, ToSnowContext ctx)
     {
-        var nodeName = node.Heading.Name.GetName();
+        var nodeName = node.Heading.Name.GetName(NameFormat.SimpleQualified);
 
         // HashSet.Add returns false for a name already recorded in this context, so the second and
         // every later definition with the same name receives the warning, not the first.

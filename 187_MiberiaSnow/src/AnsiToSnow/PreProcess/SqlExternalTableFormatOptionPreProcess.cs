@@ -21,7 +21,7 @@ public class SqlExternalTableFormatOptionPreProcess() : BaseSearchAstDelegate<Sq
         // The option name is compared without regard to case against the context's
         // FormatClauseName rather than a literal; a FORMAT option with no value is skipped, so the
         // later read of Value.Value never runs on an empty option.
-        return node.Name.GetName()
+        return node.Name.GetName(NameFormat.SimpleQualified)
             .Equals(ctx.FormatClauseName, StringComparison.OrdinalIgnoreCase) && node.Value.HasValue;
     }
 

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -10,7 +11,7 @@ namespace Miberia.Snow.AnsiToSnow.Utils
         /// <summary>
         /// Determines whether the node is a reference to an interval column
         /// </summary>
-        public static bool IsRefToIntervalColumn(SqlExpr node, ToSnowContext context)
+        public static bool IsRefToIntervalColumn(this SqlExpr node, ToSnowContext context)
         {
             // Both checks must pass. The node must sit in a selected column, and its symbol must
             // resolve to an interval type. Non-name expressions give a null symbol and so false.
@@ -20,7 +21,7 @@ namespace Miberia.Snow.AnsiToSnow.Utils
         /// <summary>
         /// Determines whether the context parent, or the parent of an alias is in a selected column
         /// </summary>
-        public static bool IsParentColumnOrExprAlias(ToSnowContext context, bool isCastExpressionInterval = false)
+        public static bool IsParentColumnOrExprAlias(this ToSnowContext context, bool isCastExpressionInterval = false)
         {
             var containsParentAColumnSelect = IsParentAColumnSelect(context.Parent);
 
@@ -64,7 +65,7 @@ namespace Miberia.Snow.AnsiToSnow.Utils
 
             // The key uses the AtomTeradata name format. Names written in another format may not
             // find their symbol.
-            var key = SqlSymbolKeyFactory.Instance.CreateKey(columnName.GetName(NameFormat.AtomTeradata));
+            var key = SqlSymbolKeyFactory.Instance.CreateKey(columnName.GetName(NameFormat.Simple));
             // The result is null when the symbol is missing or is not a column.
             return context.SymbolResolver.GetSymbol(key) as IColumnSymbol;
         }

@@ -16,7 +16,7 @@ namespace Miberia.Snow.AnsiToSnow.Utils
             var handlers = node.Statements.Select(statement => statement.GetStatement()).OfType<SqlExceptionHandlerSection>().ToList();
             // The exception section is added last, after the body handlers, and only when one is
             // present.
-            var handlerSection = (SqlExceptionHandlerSection)node.Exception;
+            var handlerSection = node.Exception.Value;
             if (handlerSection != null)
             {
                 handlers.Add(handlerSection);
@@ -32,7 +32,7 @@ namespace Miberia.Snow.AnsiToSnow.Utils
 
             // Only CONTINUE, compared in upper case, maps to CONTINUE. Every other option name
             // becomes EXIT.
-            return handlerSection.ExceptionActionHandler.Value.GetOptionName().ToUpper() == ContinueAction ? ConditionHandler.CONTINUE : ConditionHandler.EXIT;
+            return handlerSection.ExceptionActionHandler.Value.GetOptionName().ToUpper() == ContinueAction ? ConditionHandler.Continue : ConditionHandler.Exit;
         }
     }
 }

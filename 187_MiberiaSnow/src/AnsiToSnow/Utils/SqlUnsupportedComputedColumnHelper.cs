@@ -49,14 +49,14 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         // SCHEMA.TABLE_View and the schema qualifier is kept.
         if (originalTableName is SqlDotName dotName)
         {
-            var tableNameStr = dotName.Right.GetName(NameFormat.Original);
+            var tableNameStr = dotName.Right.GetName(NameFormat.SimpleQualified);
             return dotName.Copy(null,
                 Sql.SimpleName(tableNameStr + ViewNameSuffix),
                 null);
         }
 
         // An unqualified name gets the suffix directly, so ORDERS becomes ORDERS_View.
-        return Sql.SimpleName(originalTableName.GetName(NameFormat.Original) + ViewNameSuffix);
+        return Sql.SimpleName(originalTableName.GetName(NameFormat.SimpleQualified) + ViewNameSuffix);
     }
 
     /// <summary>
@@ -87,8 +87,8 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         // untouched.
         if (!expression.ContainsUdfHelperInvocation(ctx.ItemInstance))
             return;
-        originalNode.SetUnsupportedComputedColumn(UnsupportedComputedColumnReason.UDFHelper, ctx.ItemInstance);
-        originalNode.AddToParentTableAsUnsupported(UnsupportedComputedColumnReason.UDFHelper, ctx.GetParents(), ctx.ItemInstance);
+        originalNode.SetUnsupportedComputedColumn(UnsupportedComputedColumnReason.UdfHelperFunction, ctx.ItemInstance);
+        originalNode.AddToParentTableAsUnsupported(UnsupportedComputedColumnReason.UdfHelperFunction, ctx.GetParents(), ctx.ItemInstance);
     }
 
     /// <summary>
@@ -111,14 +111,14 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         // Both view names are compared in fully-qualified search form and ignoring case, so
         // differences in case do not hide a self-reference.
         var workaroundViewName = BuildViewName(referencedTableName)
-            .GetName(NameFormat.FullyQualifiedForSearch);
+            .GetName(NameFormat.FullyQualified);
 
         // Skip if the SELECT is inside the workaround view's own definition —
         // repointing the view's reference to itself would create a self-reference.
         // Note: SqlViewQueryExpression is NOT checked — inner CREATE VIEW's reference to the
         // table CAN be repointed (e.g., nested CREATE VIEW ... AS CREATE VIEW ... AS SELECT).
         var parentsAnyOfWorkaroundViewItself = parents.Any<ToSnowContext>(ctx,
-            (_, p) => p is SqlCreateView cv && string.Equals(cv.ViewName.GetName(NameFormat.FullyQualifiedForSearch), workaroundViewName, StringComparison.OrdinalIgnoreCase));
+            (_, p) => p is SqlCreateView cv && string.Equals(cv.ViewName.GetName(NameFormat.FullyQualified), workaroundViewName, StringComparison.OrdinalIgnoreCase));
         return !parentsAnyOfWorkaroundViewItself;
     }
 
@@ -137,12 +137,12 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
     /// <inheritdoc />
     public bool HasUnsupportedComputedColumns(SqlCreateTable createTable, IDecorable decorable)
     {
-        var unsupportedColumnsWithReasons = decorable.GetUnsupportedComputedColumnsWithReasons(createTable);
+        var unsupportedColumnsWithReasons = createTable.GetUnsupportedComputedColumnsWithReasons(decorable);
         return unsupportedColumnsWithReasons.Count > 0;
     }
 
     /// <inheritdoc />
-    public (SqlCreateTable? Table, SqlCreateView? View) ProcessUnsupportedComputedColumns(
+    public (SqlCreateTable?, SqlCreateView?) ProcessUnsupportedComputedColumns(
         SqlCreateTable originalCreateTable,
         SqlCreateTable transformedCreateTable,
         ToSnowContext ctx,
@@ -150,11 +150,11 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         IObjectTaggingProvider objectTaggingProvider)
     {
         // Get unsupported computed column names and reasons from the decoration
-        var unsupportedColumnsWithReasons = ctx.GetUnsupportedComputedColumnsWithReasons(originalCreateTable);
+        var unsupportedColumnsWithReasons = originalCreateTable.GetUnsupportedComputedColumnsWithReasons(ctx.ItemInstance);
         // Column names are compared case-insensitively and with delimiters stripped, so "[Total]"
         // from the decoration and "TOTAL" from the transformed table count as the same column.
         var unsupportedColumnNames = new HashSet<string>(
-            unsupportedColumnsWithReasons.Select(c => NormalizeColumnName(c.Name)),
+            unsupportedColumnsWithReasons.Select(c => NormalizeColumnName(c.ColumnName)),
             StringComparer.OrdinalIgnoreCase);
 
         // Each reason appears only once in the description, however many columns share it.
@@ -165,7 +165,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         var transformedUnsupportedColumns = GetTransformedUnsupportedColumns(transformedCreateTable, unsupportedColumnNames);
 
         // Get the original table name for view registration
-        var tableName = originalCreateTable.TableName.GetName(NameFormat.FullyQualifiedForSearch);
+        var tableName = originalCreateTable.TableName.GetName(NameFormat.FullyQualified);
 
         // Register this table in the context so that queries can reference it
         var tableSymbol = ctx.SymbolResolver.GetSymbol<ITableSymbol>(tableName);
@@ -180,10 +180,10 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
 
         // Build a table WITHOUT unsupported columns (we'll query them from the view instead)
         var tableWithoutUnsupportedColumns = CreateTableWithoutUnsupportedColumns(transformedCreateTable, unsupportedColumnNames);
-        var viewName = transformedCreateTable.TableName.GetName(NameFormat.FullyQualifiedForSearch) + ViewNameSuffix;
+        var viewName = transformedCreateTable.TableName.GetName(NameFormat.FullyQualified) + ViewNameSuffix;
         // The warning names the view the caller should query instead. For example, table T gives
         // "T_View", together with the list of reasons.
-        ewiProcessor.AddEwiDecoration(tableWithoutUnsupportedColumns, ctx, Miberia.Snow.Issues.IssueName.UnsupportedVirtualColumn, CommentPos.BeforeAndAfter, viewName, reasonsDescription);
+        ewiProcessor.AddEwiDecoration(tableWithoutUnsupportedColumns, ctx, Miberia.Snow.Issues.IssueName.UnsupportedVirtualColumn, CommentPos.Above, viewName, reasonsDescription);
 
         // Emit DDL for the workaround view
         var createViewStatement = EmitCreateViewStatement(tableWithoutUnsupportedColumns, transformedUnsupportedColumns, ctx, objectTaggingProvider);
@@ -217,7 +217,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         if (workaroundView is not null && createViewManager is not null)
         {
             // Register the view with table name for immediate ordering
-            var tableName = strippedTable.TableName.GetName(NameFormat.FullyQualifiedForSearch);
+            var tableName = strippedTable.TableName.GetName(NameFormat.FullyQualified);
             // The view is keyed by the table name so that it can be ordered right after its table.
             createViewManager.AddView(workaroundView, tableName);
         }
@@ -248,8 +248,8 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
                 UnsupportedComputedColumnReason.NonDeterministicFunction => "Non-deterministic functions",
                 UnsupportedComputedColumnReason.UserDefinedFunction => "User-defined functions",
                 UnsupportedComputedColumnReason.UnsupportedExpression => "Unsupported expressions",
-                UnsupportedComputedColumnReason.UDFHelper => "UDF helper functions",
-                UnsupportedComputedColumnReason.UnsupportedSubquery => "Unsupported subquery",
+                UnsupportedComputedColumnReason.UdfHelperFunction => "UDF helper functions",
+                UnsupportedComputedColumnReason.Subquery => "Unsupported subquery",
                 _ => throw new ArgumentOutOfRangeException(nameof(reasons), reason, "Unhandled UnsupportedComputedColumnReason value.")
             });
 
@@ -271,7 +271,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
             // to the view.
             if (element is not SfComputedColumnDefinition computedColumn) continue;
 
-            var name = computedColumn.ColumnName.GetName(NameFormat.FullyQualifiedForSearch);
+            var name = computedColumn.ColumnName.GetName(NameFormat.FullyQualified);
             if (!unsupportedColumnNames.Contains(NormalizeColumnName(name))) continue;
 
             // The name is kept as it appears in the transformed table, not normalized, so the view
@@ -299,7 +299,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         {
             if (element is SfComputedColumnDefinition computedColumn)
             {
-                var name = computedColumn.ColumnName.GetName(NameFormat.FullyQualifiedForSearch);
+                var name = computedColumn.ColumnName.GetName(NameFormat.FullyQualified);
                 if (unsupportedColumnNames.Contains(NormalizeColumnName(name)))
                     continue; // Skip unsupported columns
             }
@@ -307,7 +307,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
             filteredElements.Add(element);
         }
 
-        var newTableElementList = Sequence.Create<ISqlTableElement, SqlComma>(filteredElements, null, false);
+        var newTableElementList = Sequence.Create<ISqlTableElement, SqlComma>(filteredElements);
         var newTable = Sql.TableElementList(newTableElementList);
 
         return Sql.CreateTable(
@@ -379,7 +379,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         ToSnowContext ctx,
         IObjectTaggingProvider objectTaggingProvider)
     {
-        var viewName = tableName.GetName(NameFormat.FullyQualifiedForSearch) + ViewNameSuffix;
+        var viewName = tableName.GetName(NameFormat.FullyQualified) + ViewNameSuffix;
 
         // Build select expressions for regular columns (SELECT column_name)
         var selectExpressions = new List<SqlExpr>();
@@ -404,10 +404,10 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         var fromClauses = new List<SqlFromElement> { fromElement };
         var fromClause = Sql.FromClause(
             true,
-            Sequence.Create<SqlFromElement, SqlComma>(fromClauses, null, false));
+            Sequence.Create<SqlFromElement, SqlComma>(fromClauses));
 
         var selectClauses = Sequence.Create<SqlSelectBodyClause>(fromClause);
-        var selectBody = Sf.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(selectExpressions, null, false), selectClauses);
+        var selectBody = Sf.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(selectExpressions), selectClauses);
 
         var selectQuery = Sql.Select(selectBody);
 
@@ -449,7 +449,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
         sourceCalculator.Add("TotalVirtualColumns", totalVirtualColumns);
 
         // Count unsupported virtual columns by reason
-        var unsupportedColumnsWithReasons = decorable.GetUnsupportedComputedColumnsWithReasons(originalCreateTable);
+        var unsupportedColumnsWithReasons = originalCreateTable.GetUnsupportedComputedColumnsWithReasons(decorable);
         foreach (var unsupportedColumn in unsupportedColumnsWithReasons)
         {
             // Unsupported expressions and unsupported subqueries share one counter; any other
@@ -462,11 +462,11 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
                 case UnsupportedComputedColumnReason.UserDefinedFunction:
                     sourceCalculator.Add("UnsupportedVirtualColumnUDF", 1);
                     break;
-                case UnsupportedComputedColumnReason.UDFHelper:
+                case UnsupportedComputedColumnReason.UdfHelperFunction:
                     sourceCalculator.Add("UnsupportedVirtualColumnUDFHelper", 1);
                     break;
                 case UnsupportedComputedColumnReason.UnsupportedExpression:
-                case UnsupportedComputedColumnReason.UnsupportedSubquery:
+                case UnsupportedComputedColumnReason.Subquery:
                     sourceCalculator.Add("UnsupportedVirtualColumnUnsupportedExpression", 1);
                     break;
             }
@@ -518,8 +518,8 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
             // columns that remain in the table are included.
             string? columnName = element switch
             {
-                SqlColumnDefinition { IsError: false } columnDef => columnDef.ColumnName.GetName(NameFormat.FullyQualifiedForSearch),
-                SfComputedColumnDefinition computedColumn => computedColumn.ColumnName.GetName(NameFormat.FullyQualifiedForSearch),
+                SqlColumnDefinition { IsError: false } columnDef => columnDef.ColumnName.GetName(NameFormat.FullyQualified),
+                SfComputedColumnDefinition computedColumn => computedColumn.ColumnName.GetName(NameFormat.FullyQualified),
                 _ => null
             };
             if (columnName is not null)

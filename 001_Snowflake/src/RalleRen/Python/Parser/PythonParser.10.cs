@@ -1,35 +1,35 @@
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Snowflake.RalleRen.Python.AST;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
-    public partial class PythonParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.RalleRen.Python.AST.PySource>
+    public partial class PythonParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.SnowConvert.Python.AST.PySource>
     {
         /// <summary>
         /// Entry point for a single keyword pattern. The fragment must match, and no token may
         /// follow it. If tokens are left over, the method returns null rather than a partial
         /// result.
         /// </summary>
-        public Snowflake.RalleRen.Python.AST.PyKeywordPattern ParseKeywordPattern(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.Python.AST.PyKeywordPattern ParseKeywordPattern(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var attempt = default(Snowflake.RalleRen.Python.AST.PyKeywordPattern);
-            var result = default(Snowflake.RalleRen.Python.AST.PyKeywordPattern);
+            var attempt = default(Snowflake.SnowConvert.Python.AST.PyKeywordPattern);
+            var result = default(Snowflake.SnowConvert.Python.AST.PyKeywordPattern);
     
-            if (Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
+            if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 attempt = this.KeywordPattern(in fragment);
         
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
                 {
                     c.c.Rollback();
                 }
@@ -64,16 +64,16 @@ namespace Snowflake.RalleRen.Python.Parser
         /// itself. Every part is required, and any missing part resets the cursor to the root index
         /// and returns null.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyKeywordPattern KeywordPattern(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        Snowflake.SnowConvert.Python.AST.PyKeywordPattern KeywordPattern(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var comma = default(Artinsoft.Parsers.Coco.Token);
-            var nameAttempt = default(Snowflake.RalleRen.Python.AST.PyName);
-            var name = default(Snowflake.RalleRen.Python.AST.PyName);
-            var equal = default(Artinsoft.Parsers.Coco.Token);
-            var patternAttempt = default(Snowflake.RalleRen.Python.AST.PyPattern);
-            var pattern = default(Snowflake.RalleRen.Python.AST.PyPattern);
+            var comma = default(Zenletia.Parsers.Coco.Token);
+            var nameAttempt = default(Snowflake.SnowConvert.Python.AST.PyName);
+            var name = default(Snowflake.SnowConvert.Python.AST.PyName);
+            var equal = default(Zenletia.Parsers.Coco.Token);
+            var patternAttempt = default(Snowflake.SnowConvert.Python.AST.PyPattern);
+            var pattern = default(Snowflake.SnowConvert.Python.AST.PyPattern);
     
             if (s.MλAlloc(ref c))
             {
@@ -93,7 +93,7 @@ namespace Snowflake.RalleRen.Python.Parser
                         var nameFragment = c.c.CreateFragment();
                         nameAttempt = this.Name(in nameFragment);
             
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nameAttempt))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nameAttempt))
                         {
                             c.c.Rollback();
                         }
@@ -118,7 +118,7 @@ namespace Snowflake.RalleRen.Python.Parser
                                     var patternFragment = c.c.CreateFragment();
                                     patternAttempt = this.Pattern(in patternFragment);
                         
-                                    if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(patternAttempt))
+                                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(patternAttempt))
                                     {
                                         c.c.Rollback();
                                     }
@@ -153,15 +153,15 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Same rule as the overload above, for callers that have already consumed the COMMA. Here
         /// the fragment starts at the name, and the caller's comma token is stored in the node.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyKeywordPattern KeywordPattern(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, Artinsoft.Parsers.Coco.Token comma)
+        Snowflake.SnowConvert.Python.AST.PyKeywordPattern KeywordPattern(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, Zenletia.Parsers.Coco.Token comma)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var nameAttempt = default(Snowflake.RalleRen.Python.AST.PyName);
-            var name = default(Snowflake.RalleRen.Python.AST.PyName);
-            var equal = default(Artinsoft.Parsers.Coco.Token);
-            var patternAttempt = default(Snowflake.RalleRen.Python.AST.PyPattern);
-            var pattern = default(Snowflake.RalleRen.Python.AST.PyPattern);
+            var nameAttempt = default(Snowflake.SnowConvert.Python.AST.PyName);
+            var name = default(Snowflake.SnowConvert.Python.AST.PyName);
+            var equal = default(Zenletia.Parsers.Coco.Token);
+            var patternAttempt = default(Snowflake.SnowConvert.Python.AST.PyPattern);
+            var pattern = default(Snowflake.SnowConvert.Python.AST.PyPattern);
     
             if (s.MλAlloc(ref c))
             {
@@ -170,7 +170,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 var nameFragment = c.c.CreateFragment();
                 nameAttempt = this.Name(in nameFragment);
     
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nameAttempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(nameAttempt))
                 {
                     c.c.Rollback();
                 }
@@ -193,7 +193,7 @@ namespace Snowflake.RalleRen.Python.Parser
                             var patternFragment = c.c.CreateFragment();
                             patternAttempt = this.Pattern(in patternFragment);
                 
-                            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(patternAttempt))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(patternAttempt))
                             {
                                 c.c.Rollback();
                             }
@@ -223,21 +223,21 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Entry point for a pattern. The whole token sequence must form one pattern with nothing
         /// left over, otherwise the method returns null.
         /// </summary>
-        public Snowflake.RalleRen.Python.AST.PyPattern ParsePattern(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.Python.AST.PyPattern ParsePattern(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var attempt = default(Snowflake.RalleRen.Python.AST.PyPattern);
-            var result = default(Snowflake.RalleRen.Python.AST.PyPattern);
+            var attempt = default(Snowflake.SnowConvert.Python.AST.PyPattern);
+            var result = default(Snowflake.SnowConvert.Python.AST.PyPattern);
     
-            if (Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
+            if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 attempt = this.Pattern(in fragment);
         
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
                 {
                     c.c.Rollback();
                 }
@@ -268,15 +268,15 @@ namespace Snowflake.RalleRen.Python.Parser
         /// both parts, and captureTarget stays default when no target follows. Fails only when the
         /// or-pattern fails.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyPattern Pattern(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        Snowflake.SnowConvert.Python.AST.PyPattern Pattern(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var tried = 0u;
             var rootIndex = 0;
-            var orPatternAttempt = default(Snowflake.RalleRen.Python.AST.PyOrPattern);
-            var orPattern = default(Snowflake.RalleRen.Python.AST.PyOrPattern);
-            var captureTargetAttempt = default(Snowflake.RalleRen.Python.AST.PyAsPatternCaptureTarget);
-            var captureTarget = default(Snowflake.RalleRen.Python.AST.PyAsPatternCaptureTarget);
+            var orPatternAttempt = default(Snowflake.SnowConvert.Python.AST.PyOrPattern);
+            var orPattern = default(Snowflake.SnowConvert.Python.AST.PyOrPattern);
+            var captureTargetAttempt = default(Snowflake.SnowConvert.Python.AST.PyAsPatternCaptureTarget);
+            var captureTarget = default(Snowflake.SnowConvert.Python.AST.PyAsPatternCaptureTarget);
             // This snapshot lets the optional branch put the capture target back to its state
             // before the attempt. A failed try must not leave a partial value behind.
             var savedCaptureTarget = captureTarget;
@@ -288,7 +288,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 var orFragment = c.c.CreateFragment();
                 orPatternAttempt = this.OrPattern(in orFragment);
     
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(orPatternAttempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(orPatternAttempt))
                 {
                     c.c.Rollback();
                     goto LBL_ACTION0;
@@ -307,7 +307,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     var captureFragment = c.c.CreateFragment();
                         captureTargetAttempt = this.AsPatternCaptureTarget(in captureFragment);
             
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(captureTargetAttempt))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(captureTargetAttempt))
                         {
                             c.c.Rollback();
                         }
@@ -350,21 +350,21 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Entry point for a dotted name. It succeeds only when the dotted name spans the whole
         /// input.
         /// </summary>
-        public Snowflake.RalleRen.Python.AST.PyAttr ParseAttr(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.Python.AST.PyAttr ParseAttr(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var attempt = default(Snowflake.RalleRen.Python.AST.PyAttr);
-            var result = default(Snowflake.RalleRen.Python.AST.PyAttr);
+            var attempt = default(Snowflake.SnowConvert.Python.AST.PyAttr);
+            var result = default(Snowflake.SnowConvert.Python.AST.PyAttr);
 
-            if (Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
+            if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 attempt = this.Attr(in fragment);
 
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
                 {
                     c.c.Rollback();
                 }
@@ -394,12 +394,12 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Matches a dotted name such as a.b.c: NAME tokens separated by DOT. Names and dots are
         /// collected into separate lists, which are passed to CreateAttr in that order.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyAttr Attr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        Snowflake.SnowConvert.Python.AST.PyAttr Attr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var names = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
-            var dots = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
+            var names = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
+            var dots = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
 
             if (s.MλAlloc(ref c))
             {
@@ -409,7 +409,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 {
                     var sequence = this.Seq(ref fragment, Tokens._NAME, Tokens._DOT, ref names, ref dots);
 
-                    if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(sequence))
+                    if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(sequence))
                     {
                         c.c.Rollback();
                     }
@@ -419,7 +419,7 @@ namespace Snowflake.RalleRen.Python.Parser
 
                         // Seq can succeed and still leave names unset. A dotted name needs at
                         // least one NAME, so that case is a failure too.
-                        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(names))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(names))
                         {
                             c.c.Rollback();
                         }
@@ -446,21 +446,21 @@ namespace Snowflake.RalleRen.Python.Parser
         /// <summary>
         /// Entry point for a literal pattern or string atom. Trailing tokens make it fail.
         /// </summary>
-        public Snowflake.RalleRen.Python.AST.PyLiteralPatternOrStr ParseLiteralPatternOrStr(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.Python.AST.PyLiteralPatternOrStr ParseLiteralPatternOrStr(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var attempt = default(Snowflake.RalleRen.Python.AST.PyLiteralPatternOrStr);
-            var result = default(Snowflake.RalleRen.Python.AST.PyLiteralPatternOrStr);
+            var attempt = default(Snowflake.SnowConvert.Python.AST.PyLiteralPatternOrStr);
+            var result = default(Snowflake.SnowConvert.Python.AST.PyLiteralPatternOrStr);
     
-            if (Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
+            if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 attempt = this.LiteralPatternOrStr(in fragment);
         
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
                 {
                     c.c.Rollback();
                 }
@@ -491,12 +491,12 @@ namespace Snowflake.RalleRen.Python.Parser
         /// literal branch has reset the cursor to the fragment root, so both branches start from
         /// the same token.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyLiteralPatternOrStr LiteralPatternOrStr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        Snowflake.SnowConvert.Python.AST.PyLiteralPatternOrStr LiteralPatternOrStr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var literalAttempt = default(Snowflake.RalleRen.Python.AST.PyLiteralPattern);
-            var literal = default(Snowflake.RalleRen.Python.AST.PyLiteralPattern);
+            var literalAttempt = default(Snowflake.SnowConvert.Python.AST.PyLiteralPattern);
+            var literal = default(Snowflake.SnowConvert.Python.AST.PyLiteralPattern);
             var fragment = s;
 
             if (s.MλAlloc(ref c))
@@ -506,7 +506,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 fragment = c.c.CreateFragment();
                 literalAttempt = this.LiteralPattern(in fragment);
 
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(literalAttempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(literalAttempt))
                 {
                     c.c.Rollback();
                 }
@@ -530,8 +530,8 @@ namespace Snowflake.RalleRen.Python.Parser
             // makes it start from the root index again.
             LBL_FAILED: ;
             {
-            var stringsAttempt = default(Snowflake.RalleRen.Python.AST.PyAtomStrings);
-            var strings = default(Snowflake.RalleRen.Python.AST.PyAtomStrings);
+            var stringsAttempt = default(Snowflake.SnowConvert.Python.AST.PyAtomStrings);
+            var strings = default(Snowflake.SnowConvert.Python.AST.PyAtomStrings);
 
             if (s.MλAlloc(ref c))
             {
@@ -540,7 +540,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 fragment = c.c.CreateFragment();
                 stringsAttempt = this.AtomStrings(in fragment);
 
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(stringsAttempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(stringsAttempt))
                 {
                     c.c.Rollback();
                 }
@@ -572,14 +572,14 @@ namespace Snowflake.RalleRen.Python.Parser
         /// fails the first alternative, because no operator follows it, and is then matched by the
         /// second.
         /// </summary>
-        Snowflake.RalleRen.Python.AST.PyLiteralPattern LiteralPattern(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        Snowflake.SnowConvert.Python.AST.PyLiteralPattern LiteralPattern(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             var tried = 0u;
             var rootIndex = 0;
-            var leftToken = default(Artinsoft.Parsers.Coco.Token);
-            var operatorToken = default(Artinsoft.Parsers.Coco.Token);
-            var rightToken = default(Artinsoft.Parsers.Coco.Token);
+            var leftToken = default(Zenletia.Parsers.Coco.Token);
+            var operatorToken = default(Zenletia.Parsers.Coco.Token);
+            var rightToken = default(Zenletia.Parsers.Coco.Token);
 
             if (!s.MλAlloc(ref c))
             {
@@ -668,7 +668,7 @@ namespace Snowflake.RalleRen.Python.Parser
 
             LBL_FAILED: ;
             {
-            var literalToken = default(Artinsoft.Parsers.Coco.Token);
+            var literalToken = default(Zenletia.Parsers.Coco.Token);
 
             if (!s.MλAlloc(ref c))
             {
@@ -785,21 +785,21 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Entry point for a statement. The whole input must form exactly one statement, otherwise
         /// the method returns null.
         /// </summary>
-        public Snowflake.RalleRen.Python.AST.PyStat ParseStat(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        public Snowflake.SnowConvert.Python.AST.PyStat ParseStat(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> c = default;
+            Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> c = default;
             var i = 0;
-            var attempt = default(Snowflake.RalleRen.Python.AST.PyStat);
-            var result = default(Snowflake.RalleRen.Python.AST.PyStat);
+            var attempt = default(Snowflake.SnowConvert.Python.AST.PyStat);
+            var result = default(Snowflake.SnowConvert.Python.AST.PyStat);
     
-            if (Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
+            if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c))
             {
                 i = c.c.RootIndex;
                 c.c.Save();
                 var fragment = c.c.CreateFragment();
                 attempt = this.Stat(in fragment);
         
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(attempt))
                 {
                     c.c.Rollback();
                 }

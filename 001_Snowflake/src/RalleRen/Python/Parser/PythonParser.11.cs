@@ -1,14 +1,14 @@
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
     using System.Collections.Generic;
-    using Snowflake.RalleRen.Python.AST;
+    using Snowflake.SnowConvert.Python.AST;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-    using StructFailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+    using StructFailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
     
     
     public partial class PythonParser : BaseParser<PySource>
@@ -18,12 +18,12 @@ namespace Snowflake.RalleRen.Python.Parser
         /// normal statement is tried first. Three recovery forms follow, for badly indented input.
         /// Returns null when nothing matches, and the cursor is reset to where it started.
         /// </summary>
-        private Snowflake.RalleRen.Python.AST.PyStat Stat(in Fragment<Artinsoft.Parsers.Coco.Token> input)
+        private Snowflake.SnowConvert.Python.AST.PyStat Stat(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Fragment<Artinsoft.Parsers.Coco.Token> fragment;
-            Snowflake.RalleRen.Python.AST.PyStat stat = null;
+            Fragment<Zenletia.Parsers.Coco.Token> fragment;
+            Snowflake.SnowConvert.Python.AST.PyStat stat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
@@ -36,7 +36,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
                     stat = StatInternal(fragment);
-                    if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyStat>(stat) == false))
+                    if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyStat>(stat) == false))
                     {
                         // Sync, Commit, then SyncParent publishes the consumed tokens to the
                         // caller's cursor. Returning without SyncParent would leave the caller
@@ -55,7 +55,7 @@ namespace Snowflake.RalleRen.Python.Parser
             // Reset discards anything the failed alternative left behind, so the next alternative
             // starts from the same root position.
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PySimpleStat recoveredMember = null;
+            Snowflake.SnowConvert.Python.AST.PySimpleStat recoveredMember = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
@@ -65,8 +65,8 @@ namespace Snowflake.RalleRen.Python.Parser
                 {
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
-                    recoveredMember = TryRecover<Snowflake.RalleRen.Python.AST.PySimpleStat>(ref fragment, ClassMemberRecovery, Snowflake.RalleRen.Python.AST.PySimpleStat.Factory);
-                    if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySimpleStat>(recoveredMember) == false))
+                    recoveredMember = TryRecover<Snowflake.SnowConvert.Python.AST.PySimpleStat>(ref fragment, ClassMemberRecovery, Snowflake.SnowConvert.Python.AST.PySimpleStat.Factory);
+                    if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySimpleStat>(recoveredMember) == false))
                     {
                         cursor.c.Sync();
                         cursor.c.Commit();
@@ -86,7 +86,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PySimpleStat recoveredDef = null;
+            Snowflake.SnowConvert.Python.AST.PySimpleStat recoveredDef = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
@@ -97,8 +97,8 @@ namespace Snowflake.RalleRen.Python.Parser
                 {
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
-                    recoveredDef = TryRecover<Snowflake.RalleRen.Python.AST.PySimpleStat>(ref fragment, DefRecovery, Snowflake.RalleRen.Python.AST.PySimpleStat.Factory);
-                    if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySimpleStat>(recoveredDef) == false))
+                    recoveredDef = TryRecover<Snowflake.SnowConvert.Python.AST.PySimpleStat>(ref fragment, DefRecovery, Snowflake.SnowConvert.Python.AST.PySimpleStat.Factory);
+                    if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySimpleStat>(recoveredDef) == false))
                     {
                         cursor.c.Sync();
                         cursor.c.Commit();
@@ -115,7 +115,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PySimpleStat recoveredDefMember = null;
+            Snowflake.SnowConvert.Python.AST.PySimpleStat recoveredDefMember = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
@@ -126,8 +126,8 @@ namespace Snowflake.RalleRen.Python.Parser
                 {
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
-                    recoveredDefMember = TryRecover<Snowflake.RalleRen.Python.AST.PySimpleStat>(ref fragment, ClassMemberRecovery, Snowflake.RalleRen.Python.AST.PySimpleStat.Factory);
-                    if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySimpleStat>(recoveredDefMember) == false))
+                    recoveredDefMember = TryRecover<Snowflake.SnowConvert.Python.AST.PySimpleStat>(ref fragment, ClassMemberRecovery, Snowflake.SnowConvert.Python.AST.PySimpleStat.Factory);
+                    if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySimpleStat>(recoveredDefMember) == false))
                     {
                         cursor.c.Sync();
                         cursor.c.Commit();
@@ -151,19 +151,19 @@ namespace Snowflake.RalleRen.Python.Parser
         /// Compound statements are tried before simple ones. A keyword-led block is never split
         /// into a simple statement that would leave its body unparsed.
         /// </summary>
-        private Snowflake.RalleRen.Python.AST.PyStat StatInternal(in Fragment<Artinsoft.Parsers.Coco.Token> input)
+        private Snowflake.SnowConvert.Python.AST.PyStat StatInternal(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Fragment<Artinsoft.Parsers.Coco.Token> fragment;
-            Snowflake.RalleRen.Python.AST.PyCompoundStat compoundStat = null;
+            Fragment<Zenletia.Parsers.Coco.Token> fragment;
+            Snowflake.SnowConvert.Python.AST.PyCompoundStat compoundStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 compoundStat = CompoundStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyCompoundStat>(compoundStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyCompoundStat>(compoundStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -176,14 +176,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PySimpleStat simpleStat = null;
+            Snowflake.SnowConvert.Python.AST.PySimpleStat simpleStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 simpleStat = SimpleStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySimpleStat>(simpleStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySimpleStat>(simpleStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -204,28 +204,28 @@ namespace Snowflake.RalleRen.Python.Parser
         /// required, or null is returned. The heads list always holds one more entry than the
         /// separators list, except for a trailing semicolon, which is parsed separately.
         /// </summary>
-        private Snowflake.RalleRen.Python.AST.PySimpleStat SimpleStat(in Fragment<Artinsoft.Parsers.Coco.Token> input)
+        private Snowflake.SnowConvert.Python.AST.PySimpleStat SimpleStat(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint _state = 0;
             int rootIndex = 0;
-            Snowflake.RalleRen.Python.AST.PySmallStat first = null;
-            IList<Snowflake.RalleRen.Python.AST.PySmallStat> heads = null;
-            IList<Artinsoft.Parsers.Coco.Token> separators = null;
-            Snowflake.RalleRen.Python.AST.PySmallStat last = null;
-            Snowflake.RalleRen.Python.AST.PySemiColon parsedSemiColon = null;
-            Snowflake.RalleRen.Python.AST.PySemiColon semiColon = null;
-            Snowflake.RalleRen.Python.AST.PySemiColon @default = semiColon;
+            Snowflake.SnowConvert.Python.AST.PySmallStat first = null;
+            IList<Snowflake.SnowConvert.Python.AST.PySmallStat> heads = null;
+            IList<Zenletia.Parsers.Coco.Token> separators = null;
+            Snowflake.SnowConvert.Python.AST.PySmallStat last = null;
+            Snowflake.SnowConvert.Python.AST.PySemiColon parsedSemiColon = null;
+            Snowflake.SnowConvert.Python.AST.PySemiColon semiColon = null;
+            Snowflake.SnowConvert.Python.AST.PySemiColon @default = semiColon;
             StatCounts<int, int> counts = default(StatCounts<int, int>);
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 first = SmallStat(fragment);
                 // With no first small statement there is no simple statement at all. Returning
                 // null here lets the caller try other alternatives.
-                if (StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySmallStat>(first))
+                if (StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySmallStat>(first))
                 {
                     cursor.c.Rollback();
                     cursor.c.Reset(rootIndex);
@@ -273,7 +273,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     cursor.c.Save();
                     fragment = cursor.c.CreateFragment();
                     last = SmallStat(fragment);
-                    if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySmallStat>(last) == false))
+                    if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySmallStat>(last) == false))
                     {
                         cursor.c.Sync();
                         cursor.c.Commit();
@@ -310,7 +310,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 // The optional trailing semicolon is tried here. When present it is stored in the
                 // node; otherwise the fallback uses the default, which is null.
                 parsedSemiColon = SemiColon(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySemiColon>(parsedSemiColon) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySemiColon>(parsedSemiColon) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -346,19 +346,19 @@ namespace Snowflake.RalleRen.Python.Parser
         /// just the left-hand side of an assignment. It would then stop before the '=' and leave
         /// the rest unparsed.
         /// </summary>
-        private Snowflake.RalleRen.Python.AST.PySmallStat SmallStat(in Fragment<Artinsoft.Parsers.Coco.Token> input)
+        private Snowflake.SnowConvert.Python.AST.PySmallStat SmallStat(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Fragment<Artinsoft.Parsers.Coco.Token> fragment;
-            Snowflake.RalleRen.Python.AST.PyAssignment assignment = null;
+            Fragment<Zenletia.Parsers.Coco.Token> fragment;
+            Snowflake.SnowConvert.Python.AST.PyAssignment assignment = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 assignment = Assignment(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignment>(assignment) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignment>(assignment) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -373,14 +373,14 @@ namespace Snowflake.RalleRen.Python.Parser
             // Between alternatives, Reset returns the cursor to the root index. Each keyword
             // statement then starts from the same token.
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyBreak breakStat = null;
+            Snowflake.SnowConvert.Python.AST.PyBreak breakStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 breakStat = Break(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyBreak>(breakStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyBreak>(breakStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -393,14 +393,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyReturn returnStat = null;
+            Snowflake.SnowConvert.Python.AST.PyReturn returnStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 returnStat = Return(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyReturn>(returnStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyReturn>(returnStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -413,14 +413,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyGlobalStat globalStat = null;
+            Snowflake.SnowConvert.Python.AST.PyGlobalStat globalStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 globalStat = GlobalStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyGlobalStat>(globalStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyGlobalStat>(globalStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -433,14 +433,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyContinue continueStat = null;
+            Snowflake.SnowConvert.Python.AST.PyContinue continueStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 continueStat = Continue(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyContinue>(continueStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyContinue>(continueStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -453,14 +453,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyPass passStat = null;
+            Snowflake.SnowConvert.Python.AST.PyPass passStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 passStat = Pass(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyPass>(passStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyPass>(passStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -474,14 +474,14 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             cursor.c.Reset(rootIndex);
             // StarExprs is tried only after the keyword-led forms before it have failed.
-            Snowflake.RalleRen.Python.AST.PyStarExprs starExprs = null;
+            Snowflake.SnowConvert.Python.AST.PyStarExprs starExprs = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 starExprs = StarExprs(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyStarExprs>(starExprs) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyStarExprs>(starExprs) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -494,14 +494,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyNonLocalStat nonLocalStat = null;
+            Snowflake.SnowConvert.Python.AST.PyNonLocalStat nonLocalStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 nonLocalStat = NonLocalStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyNonLocalStat>(nonLocalStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyNonLocalStat>(nonLocalStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -514,14 +514,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyYieldStat yieldStat = null;
+            Snowflake.SnowConvert.Python.AST.PyYieldStat yieldStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 yieldStat = YieldStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyYieldStat>(yieldStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyYieldStat>(yieldStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -534,14 +534,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyAssertStat assertStat = null;
+            Snowflake.SnowConvert.Python.AST.PyAssertStat assertStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 assertStat = AssertStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssertStat>(assertStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssertStat>(assertStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -554,14 +554,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyRaise raiseStat = null;
+            Snowflake.SnowConvert.Python.AST.PyRaise raiseStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 raiseStat = Raise(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyRaise>(raiseStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyRaise>(raiseStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -574,14 +574,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyDelStat delStat = null;
+            Snowflake.SnowConvert.Python.AST.PyDelStat delStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 delStat = DelStat(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyDelStat>(delStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyDelStat>(delStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -594,14 +594,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyImport importStat = null;
+            Snowflake.SnowConvert.Python.AST.PyImport importStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 importStat = Import(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyImport>(importStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyImport>(importStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -624,19 +624,19 @@ namespace Snowflake.RalleRen.Python.Parser
         /// saves, tries one form, and either publishes the tokens it consumed to the parent or
         /// rolls back. The first success is returned.
         /// </summary>
-        private Snowflake.RalleRen.Python.AST.PyCompoundStat CompoundStat(in Fragment<Artinsoft.Parsers.Coco.Token> input)
+        private Snowflake.SnowConvert.Python.AST.PyCompoundStat CompoundStat(in Fragment<Zenletia.Parsers.Coco.Token> input)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Fragment<Artinsoft.Parsers.Coco.Token> fragment;
-            Snowflake.RalleRen.Python.AST.PyFuncDef funcDef = null;
+            Fragment<Zenletia.Parsers.Coco.Token> fragment;
+            Snowflake.SnowConvert.Python.AST.PyFuncDef funcDef = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 funcDef = FuncDef(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyFuncDef>(funcDef) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyFuncDef>(funcDef) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -651,14 +651,14 @@ namespace Snowflake.RalleRen.Python.Parser
             // A failed function definition must leave no trace before the class definition is
             // tried, so the position is reset to the root index.
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyClassDef classDef = null;
+            Snowflake.SnowConvert.Python.AST.PyClassDef classDef = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 classDef = ClassDef(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyClassDef>(classDef) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyClassDef>(classDef) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -671,14 +671,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyTry tryStat = null;
+            Snowflake.SnowConvert.Python.AST.PyTry tryStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 tryStat = Try(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyTry>(tryStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyTry>(tryStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -691,14 +691,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyWith withStat = null;
+            Snowflake.SnowConvert.Python.AST.PyWith withStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 withStat = With(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyWith>(withStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyWith>(withStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -711,14 +711,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyIf ifStat = null;
+            Snowflake.SnowConvert.Python.AST.PyIf ifStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 ifStat = If(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyIf>(ifStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyIf>(ifStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -731,14 +731,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyFor forStat = null;
+            Snowflake.SnowConvert.Python.AST.PyFor forStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 forStat = For(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyFor>(forStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyFor>(forStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -751,14 +751,14 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
             }
             cursor.c.Reset(rootIndex);
-            Snowflake.RalleRen.Python.AST.PyWhile whileStat = null;
+            Snowflake.SnowConvert.Python.AST.PyWhile whileStat = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 whileStat = While(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyWhile>(whileStat) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyWhile>(whileStat) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();
@@ -773,14 +773,14 @@ namespace Snowflake.RalleRen.Python.Parser
             cursor.c.Reset(rootIndex);
             // Match is the last block form tried. When it also fails, null is returned with the
             // cursor reset, and StatInternal moves on to simple statements.
-            Snowflake.RalleRen.Python.AST.PyMatch match = null;
+            Snowflake.SnowConvert.Python.AST.PyMatch match = null;
             if (input.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
                 fragment = cursor.c.CreateFragment();
                 match = Match(fragment);
-                if ((StructFailOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyMatch>(match) == false))
+                if ((StructFailOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyMatch>(match) == false))
                 {
                     cursor.c.Sync();
                     cursor.c.Commit();

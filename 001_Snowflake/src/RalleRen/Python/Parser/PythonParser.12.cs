@@ -4,16 +4,15 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common;
-using Zenletia.Common.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using AST = Snowflake.RalleRen.Python.AST;
+using AST = Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
 	public partial class PythonParser : BaseParser<AST.PySource>
 	{
@@ -26,7 +25,7 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches exactly one semicolon token. On failure the cursor is reset to its start and null is
     /// returned.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PySemiColon SemiColon(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PySemiColon SemiColon(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
@@ -47,7 +46,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     }
                     else
                     {
-                        λ1 = (c.c.Value).MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Zenletia.Parsers.Coco.Tokens._SEMICOLON, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+                        λ1 = (c.c.Value).MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Snowflake.SnowConvert.Python.Parser.Tokens.SEMICOLON, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     }
                     if ((!(λ1)))
                         this.MλFailed(c.c.Value);
@@ -85,13 +84,13 @@ namespace Snowflake.RalleRen.Python.Parser
     /// targets, then augmented assignment. The annotated forms come before the plain chain, so
     /// reordering them changes which node a statement yields. Returns null when none match.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignment Assignment(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignment Assignment(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative Assignment$/AssignName*/
-            global::Snowflake.RalleRen.Python.AST.PyAssignName A1 = default(global::Snowflake.RalleRen.Python.AST.PyAssignName), A2 = default(global::Snowflake.RalleRen.Python.AST.PyAssignName);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignName A1 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignName), A2 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignName);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -104,7 +103,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 }
                 // A failed sub-match rolls back to the save point, so the next alternative starts
                 // from the same token.
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignName>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignName>(A1)))
                     c.c.Rollback();
                 else
                 {
@@ -125,7 +124,7 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             λ57:	/*failed alternative Assignment$/AssignName*/
             /*alternative Assignment$/AssignSingle*/
-            global::Snowflake.RalleRen.Python.AST.PyAssignSingle A3 = default(global::Snowflake.RalleRen.Python.AST.PyAssignSingle), A4 = default(global::Snowflake.RalleRen.Python.AST.PyAssignSingle);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignSingle A3 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignSingle), A4 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignSingle);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -136,7 +135,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A3 = this.AssignSingle(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignSingle>(A3)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignSingle>(A3)))
                     c.c.Rollback();
                 else
                 {
@@ -155,7 +154,7 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             λ58:	/*failed alternative Assignment$/AssignSingle*/
             /*alternative Assignment$/AssignSingleSubs*/
-            global::Snowflake.RalleRen.Python.AST.PyAssignSingleSubs A5 = default(global::Snowflake.RalleRen.Python.AST.PyAssignSingleSubs), A6 = default(global::Snowflake.RalleRen.Python.AST.PyAssignSingleSubs);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignSingleSubs A5 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignSingleSubs), A6 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignSingleSubs);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -166,7 +165,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A5 = this.AssignSingleSubs(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignSingleSubs>(A5)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignSingleSubs>(A5)))
                     c.c.Rollback();
                 else
                 {
@@ -185,7 +184,7 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             λ59:	/*failed alternative Assignment$/AssignSingleSubs*/
             /*alternative Assignment$/AssignStar*/
-            global::Snowflake.RalleRen.Python.AST.PyAssignStar A7 = default(global::Snowflake.RalleRen.Python.AST.PyAssignStar), A8 = default(global::Snowflake.RalleRen.Python.AST.PyAssignStar);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignStar A7 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignStar), A8 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignStar);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -196,7 +195,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A7 = this.AssignStar(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignStar>(A7)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignStar>(A7)))
                     c.c.Rollback();
                 else
                 {
@@ -215,7 +214,7 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             λ60:	/*failed alternative Assignment$/AssignStar*/
             /*alternative Assignment$/AssignAugAssign*/
-            global::Snowflake.RalleRen.Python.AST.PyAssignAugAssign A9 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAugAssign), A10 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAugAssign);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignAugAssign A9 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAugAssign), A10 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAugAssign);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -226,7 +225,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A9 = this.AssignAugAssign(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignAugAssign>(A9)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignAugAssign>(A9)))
                     c.c.Rollback();
                 else
                 {
@@ -260,19 +259,19 @@ namespace Snowflake.RalleRen.Python.Parser
     /// and an optional right-hand side. Either optional part can be dropped by the fallbacks below,
     /// so "x: T" and "x: T = v" both parse.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignName AssignName(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignName AssignName(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         uint x1 = 0u;
         int x2 = 0;
-        global::Snowflake.RalleRen.Python.AST.PyName A1 = default(global::Snowflake.RalleRen.Python.AST.PyName), A2 = default(global::Snowflake.RalleRen.Python.AST.PyName);
+        global::Snowflake.SnowConvert.Python.AST.PyName A1 = default(global::Snowflake.SnowConvert.Python.AST.PyName), A2 = default(global::Snowflake.SnowConvert.Python.AST.PyName);
         global::Zenletia.Parsers.Coco.Token A3 = null;
-        global::Snowflake.RalleRen.Python.AST.PyTypeHint A4 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint), A5 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint);
+        global::Snowflake.SnowConvert.Python.AST.PyTypeHint A4 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint), A5 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint);
         global::Zenletia.Parsers.Coco.Token A6 = null;
         global::Zenletia.Parsers.Coco.Token A7 = null;
-        global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs A8 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs), A9 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs);
+        global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs A8 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs), A9 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs);
         global::Zenletia.Parsers.Coco.Token x3 = A7;
-        global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs x4 = A9;
+        global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs x4 = A9;
         /*alternatives*/
         /*alternative AssignName$Name_TypeHint_BackSlash_AssignAnnotatedRhs/Name*/
             if ((!s.MλAlloc(ref c)))
@@ -286,7 +285,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 // returned.
                 A1 = (Name(in f4));
             }
-            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyName>(A1)))
+            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyName>(A1)))
             {
                 c.c.Rollback();
                 goto λ4;
@@ -316,7 +315,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f4 = c.c.CreateFragment();
                 A4 = (TypeHint(in f4));
             }
-            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyTypeHint>(A4)))
+            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyTypeHint>(A4)))
             {
                 c.c.Rollback();
                 goto λ4;
@@ -358,7 +357,7 @@ namespace Snowflake.RalleRen.Python.Parser
                 global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f4 = c.c.CreateFragment();
                 A8 = (AssignAnnotatedRhs(in f4));
             }
-            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs>(A8)))
+            if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs>(A8)))
                 c.c.Rollback();
             else
             {
@@ -413,7 +412,7 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches token kind 61, a single target, token kind 62, token kind 55, a type hint and an
     /// optional right-hand side. Every part before the right-hand side is required.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignSingle AssignSingle(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignSingle AssignSingle(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         uint x1 = 0u;
@@ -421,11 +420,11 @@ namespace Snowflake.RalleRen.Python.Parser
         /*alternatives*/
         /*alternative AssignSingle$Equal_SingleTarget_Column_TypeHint_AssignAnnotatedRhs/Equal_SingleTarget_Column_TypeHint_AssignAnnotatedRhs*/
             global::Zenletia.Parsers.Coco.Token A1 = default(global::Zenletia.Parsers.Coco.Token);
-            global::Snowflake.RalleRen.Python.AST.PySingleTarget A2 = default(global::Snowflake.RalleRen.Python.AST.PySingleTarget), A3 = default(global::Snowflake.RalleRen.Python.AST.PySingleTarget);
+            global::Snowflake.SnowConvert.Python.AST.PySingleTarget A2 = default(global::Snowflake.SnowConvert.Python.AST.PySingleTarget), A3 = default(global::Snowflake.SnowConvert.Python.AST.PySingleTarget);
             global::Zenletia.Parsers.Coco.Token A4 = default(global::Zenletia.Parsers.Coco.Token), A5 = default(global::Zenletia.Parsers.Coco.Token);
-            global::Snowflake.RalleRen.Python.AST.PyTypeHint A6 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint), A7 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint);
-            global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs A8 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs), A9 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs);
-            global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs x3 = A9;
+            global::Snowflake.SnowConvert.Python.AST.PyTypeHint A6 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint), A7 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs A8 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs), A9 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs x3 = A9;
             if ((s.MλAlloc(ref c)))
             {
                 x2 = c.c.RootIndex;
@@ -449,7 +448,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A2 = (SingleTarget(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySingleTarget>(A2)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySingleTarget>(A2)))
                 {
                     c.c.Rollback();
                     goto λ7;
@@ -491,7 +490,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A6 = (TypeHint(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyTypeHint>(A6)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyTypeHint>(A6)))
                 {
                     c.c.Rollback();
                     goto λ7;
@@ -512,7 +511,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A8 = (AssignAnnotatedRhs(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs>(A8)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs>(A8)))
                     c.c.Rollback();
                 else
                 {
@@ -559,18 +558,18 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches a subscript or attribute target, token kind 55, a type hint and an optional
     /// right-hand side.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignSingleSubs AssignSingleSubs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignSingleSubs AssignSingleSubs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         uint x1 = 0u;
         int x2 = 0;
         /*alternatives*/
         /*alternative AssignSingleSubs$SingleSubscriptAttributeTarget_Column_TypeHint_AssignAnnotatedRhs/SingleSubscriptAttributeTarget_Column_TypeHint_AssignAnnotatedRhs*/
-            global::Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget A1 = default(global::Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget), A2 = default(global::Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget);
+            global::Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget A1 = default(global::Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget), A2 = default(global::Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget);
             global::Zenletia.Parsers.Coco.Token A3 = default(global::Zenletia.Parsers.Coco.Token);
-            global::Snowflake.RalleRen.Python.AST.PyTypeHint A4 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint), A5 = default(global::Snowflake.RalleRen.Python.AST.PyTypeHint);
-            global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs A6 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs), A7 = default(global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs);
-            global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs x3 = A7;
+            global::Snowflake.SnowConvert.Python.AST.PyTypeHint A4 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint), A5 = default(global::Snowflake.SnowConvert.Python.AST.PyTypeHint);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs A6 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs), A7 = default(global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs);
+            global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs x3 = A7;
             if ((s.MλAlloc(ref c)))
             {
                 x2 = c.c.RootIndex;
@@ -580,7 +579,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A1 = (SingleSubscriptAttributeTarget(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget>(A1)))
                 {
                     c.c.Rollback();
                     goto λ3;
@@ -608,7 +607,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A4 = (TypeHint(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyTypeHint>(A4)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyTypeHint>(A4)))
                 {
                     c.c.Rollback();
                     goto λ3;
@@ -628,7 +627,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                     A6 = (AssignAnnotatedRhs(in f5));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs>(A6)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs>(A6)))
                     c.c.Rollback();
                 else
                 {
@@ -673,16 +672,16 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches one or more star-target assignments followed by a value. The list A3 holds the
     /// targets in source order.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignStar AssignStar(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignStar AssignStar(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative AssignStar$StarTargets_Assign$_StarTargets_Assign_$Equal_AnnotatedRhs*/
-            global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign A1 = default(global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign), A2 = default(global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign);
-            System.Collections.Generic.IList<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign> A3 = default(System.Collections.Generic.IList<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>);
-            global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign A4 = default(global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign);
-            global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs A6 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs), A7 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs);
+            global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign A1 = default(global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign), A2 = default(global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign);
+            System.Collections.Generic.IList<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign> A3 = default(System.Collections.Generic.IList<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>);
+            global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign A4 = default(global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign);
+            global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs A6 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs), A7 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs);
             int x2 = 0;
             if ((s.MλAlloc(ref c)))
             {
@@ -693,7 +692,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f4 = c.c.CreateFragment();
                     A1 = (StarTargetsAssign(in f4));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>(A1)))
                     c.c.Rollback();
                 else
                 {
@@ -703,8 +702,8 @@ namespace Snowflake.RalleRen.Python.Parser
                     // The first target is required. The while loop below adds any further targets
                     // for chained assignments such as "a = b = value"; it stops at the first
                     // target that fails and rolls that one back.
-                    global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign, global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>(ref A3, A2);
-                    x2 = ((A3) == (default(System.Collections.Generic.IList<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>))) ? 0 : A3.Count;
+                    global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign, global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>(ref A3, A2);
+                    x2 = ((A3) == (default(System.Collections.Generic.IList<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>))) ? 0 : A3.Count;
                     /*matches$*/
                     while (true)
                     {
@@ -714,15 +713,15 @@ namespace Snowflake.RalleRen.Python.Parser
                             global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f5 = c.c.CreateFragment();
                             A4 = (StarTargetsAssign(in f5));
                         }
-                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>(A4)))
+                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>(A4)))
                         {
                             c.c.Rollback();
                             break;
                         }
                         c.c.Sync();
                         c.c.Commit();
-                        global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign, global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>(ref A3, A4);
-                        x2 = ((A3) == (default(System.Collections.Generic.IList<global::Snowflake.RalleRen.Python.AST.PyStarTargetsAssign>))) ? 0 : A3.Count;
+                        global::Zenletia.Matchine.Runtime.MatcherOps.AddBinding<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign, global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>(ref A3, A4);
+                        x2 = ((A3) == (default(System.Collections.Generic.IList<global::Snowflake.SnowConvert.Python.AST.PyStarTargetsAssign>))) ? 0 : A3.Count;
                     }
                     // Trims the list back to x2, the count taken after the last successful target.
                     // This keeps the list from holding a target whose match was rolled back.
@@ -733,7 +732,7 @@ namespace Snowflake.RalleRen.Python.Parser
                         global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f4 = c.c.CreateFragment();
                         A6 = (AnnotatedRhs(in f4));
                     }
-                    if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAnnotatedRhs>(A6)))
+                    if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs>(A6)))
                         c.c.Rollback();
                     else
                     {
@@ -773,15 +772,15 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches a single target, an augmented operator and a value, all required. If any part fails,
     /// the cursor resets to the start.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignAugAssign AssignAugAssign(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignAugAssign AssignAugAssign(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative AssignAugAssign$SingleTarget_AugAssign_AnnotatedRhs/SingleTarget_AugAssign_AnnotatedRhs*/
-            global::Snowflake.RalleRen.Python.AST.PySingleTarget A1 = default(global::Snowflake.RalleRen.Python.AST.PySingleTarget), A2 = default(global::Snowflake.RalleRen.Python.AST.PySingleTarget);
-            global::Snowflake.RalleRen.Python.AST.PyAugAssign A3 = default(global::Snowflake.RalleRen.Python.AST.PyAugAssign), A4 = default(global::Snowflake.RalleRen.Python.AST.PyAugAssign);
-            global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs A5 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs), A6 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs);
+            global::Snowflake.SnowConvert.Python.AST.PySingleTarget A1 = default(global::Snowflake.SnowConvert.Python.AST.PySingleTarget), A2 = default(global::Snowflake.SnowConvert.Python.AST.PySingleTarget);
+            global::Snowflake.SnowConvert.Python.AST.PyAugAssign A3 = default(global::Snowflake.SnowConvert.Python.AST.PyAugAssign), A4 = default(global::Snowflake.SnowConvert.Python.AST.PyAugAssign);
+            global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs A5 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs), A6 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -791,7 +790,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A1 = (SingleTarget(in f3));
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PySingleTarget>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PySingleTarget>(A1)))
                     c.c.Rollback();
                 else
                 {
@@ -804,7 +803,7 @@ namespace Snowflake.RalleRen.Python.Parser
                         global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                         A3 = (AugAssign(in f3));
                     }
-                    if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAugAssign>(A3)))
+                    if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAugAssign>(A3)))
                         c.c.Rollback();
                     else
                     {
@@ -817,7 +816,7 @@ namespace Snowflake.RalleRen.Python.Parser
                             global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                             A5 = (AnnotatedRhs(in f3));
                         }
-                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAnnotatedRhs>(A5)))
+                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs>(A5)))
                             c.c.Rollback();
                         else
                         {
@@ -852,14 +851,14 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Matches an equals token followed by a value. Returns null if either is missing, and the
     /// cursor is reset to where it began.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAssignAnnotatedRhs AssignAnnotatedRhs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAssignAnnotatedRhs AssignAnnotatedRhs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative AssignAnnotatedRhs$Equal_AnnotatedRhs/Equal_AnnotatedRhs*/
             global::Zenletia.Parsers.Coco.Token A1 = default(global::Zenletia.Parsers.Coco.Token);
-            global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs A2 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs), A3 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs);
+            global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs A2 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs), A3 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -873,7 +872,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     }
                     else
                     {
-                        λ2 = (c.c.Value).MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Zenletia.Parsers.Coco.Tokens._EQUAL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
+                        λ2 = (c.c.Value).MλMatch<global::Zenletia.Matchine.Runtime.Matcher.RObjectType>(global::Snowflake.SnowConvert.Python.Parser.Tokens.EQUAL, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     }
                     if ((!(λ2)))
                         this.MλFailed(c.c.Value);
@@ -887,7 +886,7 @@ namespace Snowflake.RalleRen.Python.Parser
                             global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                             A2 = (AnnotatedRhs(in f3));
                         }
-                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAnnotatedRhs>(A2)))
+                        if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs>(A2)))
                             c.c.Rollback();
                         else
                         {
@@ -921,13 +920,13 @@ namespace Snowflake.RalleRen.Python.Parser
     /// <summary>
     /// A yield expression is tried before starred expressions, and the first one that matches wins.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAnnotatedRhs AnnotatedRhs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAnnotatedRhs AnnotatedRhs(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative AnnotatedRhs$AnnotatedYield/AnnotatedYield*/
-            global::Snowflake.RalleRen.Python.AST.PyAnnotatedYield A1 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedYield), A2 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedYield);
+            global::Snowflake.SnowConvert.Python.AST.PyAnnotatedYield A1 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedYield), A2 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedYield);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -938,7 +937,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A1 = this.AnnotatedYield(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAnnotatedYield>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAnnotatedYield>(A1)))
                     c.c.Rollback();
                 else
                 {
@@ -957,7 +956,7 @@ namespace Snowflake.RalleRen.Python.Parser
             }
             λ8:	/*failed alternative AnnotatedRhs$AnnotatedYield/AnnotatedYield*/
             /*alternative AnnotatedRhs$AnnotatedStars/AnnotatedStars*/
-            global::Snowflake.RalleRen.Python.AST.PyAnnotatedStars A3 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedStars), A4 = default(global::Snowflake.RalleRen.Python.AST.PyAnnotatedStars);
+            global::Snowflake.SnowConvert.Python.AST.PyAnnotatedStars A3 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedStars), A4 = default(global::Snowflake.SnowConvert.Python.AST.PyAnnotatedStars);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -968,7 +967,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A3 = this.AnnotatedStars(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyAnnotatedStars>(A3)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyAnnotatedStars>(A3)))
                     c.c.Rollback();
                 else
                 {
@@ -1001,13 +1000,13 @@ namespace Snowflake.RalleRen.Python.Parser
     /// Wraps a yield expression in an annotated-yield node. Returns null when no yield expression
     /// matches.
     /// </summary>
-    private global::Snowflake.RalleRen.Python.AST.PyAnnotatedYield AnnotatedYield(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyAnnotatedYield AnnotatedYield(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
         global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int x1 = 0;
         /*alternatives*/
         /*alternative AnnotatedYield$YieldExpr/YieldExpr*/
-            global::Snowflake.RalleRen.Python.AST.PyYieldExpr A1 = default(global::Snowflake.RalleRen.Python.AST.PyYieldExpr), A2 = default(global::Snowflake.RalleRen.Python.AST.PyYieldExpr);
+            global::Snowflake.SnowConvert.Python.AST.PyYieldExpr A1 = default(global::Snowflake.SnowConvert.Python.AST.PyYieldExpr), A2 = default(global::Snowflake.SnowConvert.Python.AST.PyYieldExpr);
             if ((s.MλAlloc(ref c)))
             {
                 x1 = c.c.RootIndex;
@@ -1018,7 +1017,7 @@ namespace Snowflake.RalleRen.Python.Parser
                     global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> f3 = c.c.CreateFragment();
                     A1 = this.YieldExpr(in f3);
                 }
-                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.RalleRen.Python.AST.PyYieldExpr>(A1)))
+                if ((global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail<Snowflake.SnowConvert.Python.AST.PyYieldExpr>(A1)))
                     c.c.Rollback();
                 else
                 {

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-using Artinsoft.Parsers.Coco;
-using Snowflake.RalleRen.Python.AST;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Parsers.Coco;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
     public partial class PythonParser:BaseParser<PySource>
     {
@@ -171,7 +171,8 @@ namespace Snowflake.RalleRen.Python.Parser
                         c.c.CreateSlice(sliceStart, ref slice);
                         // GetRelativeItem with offset 1 peeks at the next token without advancing
                         // the cursor. The terminating token is left for the caller to consume.
-                        if(Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c, 1, out Token next))
+                        Token next = null;
+                        if(Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c, 1, ref next))
                         {
                             if(next==default||!next.MλMatch(62,this))
                             {

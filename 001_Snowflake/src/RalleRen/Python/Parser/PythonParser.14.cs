@@ -9,10 +9,10 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime.Matcher;
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
     public partial class PythonParser : BaseParser<PySource>
     {
@@ -373,7 +373,7 @@ namespace Snowflake.RalleRen.Python.Parser
         }
 
         private void AddAboveComment(Sequence.Builder<IComment> aboveComments)
-            => aboveComments.Insert(0, CommentsFilter.GetAllComments()?[0]);
+            => aboveComments.InsertRange(0, CommentsFilter.GetAllComments()?[0] ?? Enumerable.Empty<IComment>());
 
         private delegate IPy ParseNode(IEnumerable<Token> tokens);
 

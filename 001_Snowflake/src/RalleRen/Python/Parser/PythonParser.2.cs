@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
 	public  partial class PythonParser { 
 		/// <summary>
@@ -6,11 +6,11 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// and returns the first that matches. Name must come after the subscript form; otherwise
 		/// "a" in "a.b" would match alone and the suffix would be left over.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PySingleTarget SingleTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleTarget SingleTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PySingleTargetSingleSubscript m = null; 
-			Snowflake.RalleRen.Python.AST.PySingleTargetSingleSubscript p = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetSingleSubscript m = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetSingleSubscript p = null; 
 			// Each alternative has its own Save/Rollback. On failure the cursor is reset to the
 			// root index i, so the next alternative starts from the same token.
 			if (s.MλAlloc(ref c)) { 
@@ -37,8 +37,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return p; 
 			TagL1:  
 			 
-			Snowflake.RalleRen.Python.AST.PySingleTargetName x = null; 
-			Snowflake.RalleRen.Python.AST.PySingleTargetName aa = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetName x = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetName aa = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -61,8 +61,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return aa; 
 			TagL3:  
 			 
-			Snowflake.RalleRen.Python.AST.PySingleTargetPSingle cb = null; 
-			Snowflake.RalleRen.Python.AST.PySingleTargetPSingle cc = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetPSingle cb = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTargetPSingle cc = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -87,11 +87,11 @@ namespace Snowflake.RalleRen.Python.Parser
 			 
 			return null; 
 		} 
-		private Snowflake.RalleRen.Python.AST.PySingleTargetSingleSubscript SingleTargetSingleSubscript(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleTargetSingleSubscript SingleTargetSingleSubscript(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget m = null; 
-			Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget p = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget m = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -115,11 +115,11 @@ namespace Snowflake.RalleRen.Python.Parser
 			TagL1:  
 			return null; 
 		} 
-		private Snowflake.RalleRen.Python.AST.PySingleTargetName SingleTargetName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleTargetName SingleTargetName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PyName m = null; 
-			Snowflake.RalleRen.Python.AST.PyName p = null; 
+			Snowflake.SnowConvert.Python.AST.PyName m = null; 
+			Snowflake.SnowConvert.Python.AST.PyName p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -147,12 +147,12 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// Parenthesised target: a token of kind 61, a nested SingleTarget by recursion, then a
 		/// token of kind 62. Any failure, including running out of tokens, resets and returns null.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PySingleTargetPSingle SingleTargetPSingle(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleTargetPSingle SingleTargetPSingle(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
 			Zenletia.Parsers.Coco.Token m = null; 
-			Snowflake.RalleRen.Python.AST.PySingleTarget p = null; 
-			Snowflake.RalleRen.Python.AST.PySingleTarget t = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTarget p = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleTarget t = null; 
 			Zenletia.Parsers.Coco.Token x = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
@@ -199,11 +199,11 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// Public entry point. It succeeds only if the target uses up the whole token sequence; any
 		/// tokens left after the match cause a reset and a null result.
 		/// </summary>
-		public Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget ParseSingleSubscriptAttributeTarget(System.Collections.Generic.IEnumerable<Zenletia.Parsers.Coco.Token> s) { 
+		public Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget ParseSingleSubscriptAttributeTarget(System.Collections.Generic.IEnumerable<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget m = null; 
-			Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget p = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget m = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget p = null; 
 			if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc(s, ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -236,11 +236,11 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// Tries the dot form before the bracket form. Both begin with a TPrimary, so the order
 		/// only matters when both could match.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PySingleSubscriptAttributeTarget SingleSubscriptAttributeTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleSubscriptAttributeTarget SingleSubscriptAttributeTarget(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetDot m = null; 
-			Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetDot p = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetDot m = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetDot p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -263,8 +263,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return p; 
 			TagL1:  
 			 
-			Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetBrace x = null; 
-			Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetBrace aa = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetBrace x = null; 
+			Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetBrace aa = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -288,11 +288,11 @@ namespace Snowflake.RalleRen.Python.Parser
 			TagL3:  
 			return null; 
 		} 
-		private Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetDot SingleSubsAttribTargetDot(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetDot SingleSubsAttribTargetDot(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PyTPrimaryDotName m = null; 
-			Snowflake.RalleRen.Python.AST.PyTPrimaryDotName p = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPrimaryDotName m = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPrimaryDotName p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -316,11 +316,11 @@ namespace Snowflake.RalleRen.Python.Parser
 			TagL1:  
 			return null; 
 		} 
-		private Snowflake.RalleRen.Python.AST.PySingleSubsAttribTargetBrace SingleSubsAttribTargetBrace(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PySingleSubsAttribTargetBrace SingleSubsAttribTargetBrace(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PyTPrimaryBracedSlices m = null; 
-			Snowflake.RalleRen.Python.AST.PyTPrimaryBracedSlices p = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPrimaryBracedSlices m = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPrimaryBracedSlices p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -349,15 +349,15 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// the atom is one of three lookahead kinds (61, then 75, then 58), so it returns null
 		/// instead of a bare atom.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PyTPrimary TPrimary(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PyTPrimary TPrimary(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			uint i = 0; 
 			int m = 0; 
-			Snowflake.RalleRen.Python.AST.PyAtomElem p = null; 
-			Snowflake.RalleRen.Python.AST.PyAtomElem t = null; 
+			Snowflake.SnowConvert.Python.AST.PyAtomElem p = null; 
+			Snowflake.SnowConvert.Python.AST.PyAtomElem t = null; 
 			Zenletia.Parsers.Coco.Token x = null; 
-			Snowflake.RalleRen.Python.AST.PyTPrimarySuffix aa = null; 
-			System.Collections.Generic.IList<Snowflake.RalleRen.Python.AST.PyTPrimarySuffix> bb = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPrimarySuffix aa = null; 
+			System.Collections.Generic.IList<Snowflake.SnowConvert.Python.AST.PyTPrimarySuffix> bb = null; 
 			var e = 0; 
 			if (!s.MλAlloc(ref c)) { 
 				goto TagL1;
@@ -373,7 +373,7 @@ namespace Snowflake.RalleRen.Python.Parser
 			c.c.Sync();
 			c.c.Commit();
 			t = p; 
-			if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,out x)) { 
+			if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,ref x)) { 
 				goto TagL2;
 			} 
 			// Clear bits 1 and 2 so that each fallback lookahead below is tried at most once, even
@@ -439,11 +439,11 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// Suffix alternatives in order: dot-name, bracketed slices, generator expression,
 		/// parenthesised arguments. The first one that matches wins and the rest are not tried.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PyTPrimarySuffix TPrimarySuffix(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PyTPrimarySuffix TPrimarySuffix(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			var i = 0; 
-			Snowflake.RalleRen.Python.AST.PyTPSDotName m = null; 
-			Snowflake.RalleRen.Python.AST.PyTPSDotName p = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSDotName m = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSDotName p = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -466,8 +466,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return p; 
 			TagL1:  
 			 
-			Snowflake.RalleRen.Python.AST.PyTPSBracedSlices x = null; 
-			Snowflake.RalleRen.Python.AST.PyTPSBracedSlices aa = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSBracedSlices x = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSBracedSlices aa = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -490,8 +490,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return aa; 
 			TagL3:  
 			 
-			Snowflake.RalleRen.Python.AST.PyTPSGenExp cb = null; 
-			Snowflake.RalleRen.Python.AST.PyTPSGenExp cc = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSGenExp cb = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSGenExp cc = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -514,8 +514,8 @@ namespace Snowflake.RalleRen.Python.Parser
 			 c.c.SyncParent(); return cc; 
 			TagL5:  
 			 
-			Snowflake.RalleRen.Python.AST.PyTPSPar ce = null; 
-			Snowflake.RalleRen.Python.AST.PyTPSPar cf = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSPar ce = null; 
+			Snowflake.SnowConvert.Python.AST.PyTPSPar cf = null; 
 			if (s.MλAlloc(ref c)) { 
 				i = c.c.RootIndex; 
 				{ 
@@ -544,13 +544,13 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// 61, 75 or 58. If the path that consumed the leading token fails, it retries once with
 		/// that token left unconsumed.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PyTPSDotName TPSDotName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PyTPSDotName TPSDotName(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			uint i = 0; 
 			int m = 0; 
 			Zenletia.Parsers.Coco.Token p = null; 
-			Snowflake.RalleRen.Python.AST.PyDotName t = null; 
-			Snowflake.RalleRen.Python.AST.PyDotName x = null; 
+			Snowflake.SnowConvert.Python.AST.PyDotName t = null; 
+			Snowflake.SnowConvert.Python.AST.PyDotName x = null; 
 			Zenletia.Parsers.Coco.Token aa = null; 
 			// bb saves the initial leading-token value, null, so the retry path can clear p before
 			// parsing DotName again.
@@ -588,7 +588,7 @@ namespace Snowflake.RalleRen.Python.Parser
 			x = t; 
 			// Peeks at the next token without consuming it, so the lookahead does not become part
 			// of this node.
-			if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,out aa)) { 
+			if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,ref aa)) { 
 				goto TagL2;
 			} 
 			i &= 4294967293;
@@ -646,14 +646,14 @@ namespace Snowflake.RalleRen.Python.Parser
 		/// lookahead. The newline state flows in through ThereIsNewLine and is passed to
 		/// BracedSlices by ref.
 		/// </summary>
-		private Snowflake.RalleRen.Python.AST.PyTPSBracedSlices TPSBracedSlices(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
+		private Snowflake.SnowConvert.Python.AST.PyTPSBracedSlices TPSBracedSlices(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) { 
 			var c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>); 
 			uint i = 0; 
 			int m = 0; 
 			bool p = false; 
 			bool t = false; 
-			Snowflake.RalleRen.Python.AST.PyBracedSlices x = null; 
-			Snowflake.RalleRen.Python.AST.PyBracedSlices aa = null; 
+			Snowflake.SnowConvert.Python.AST.PyBracedSlices x = null; 
+			Snowflake.SnowConvert.Python.AST.PyBracedSlices aa = null; 
 			Zenletia.Parsers.Coco.Token bb = null; 
 			if (s.MλAlloc(ref c)) { 
 				m = c.c.RootIndex; 
@@ -677,7 +677,7 @@ namespace Snowflake.RalleRen.Python.Parser
 						aa = x; 
 						// As in TPrimary, the following token is only peeked at, so the caller's
 						// suffix loop can still see it.
-						if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,out bb)) { 
+						if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref c.c,1,ref bb)) { 
 							goto TagL0;
 						} 
 						{ 

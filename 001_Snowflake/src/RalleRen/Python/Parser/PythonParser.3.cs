@@ -1,17 +1,17 @@
-namespace Snowflake.RalleRen.Python.Parser;
+namespace Snowflake.SnowConvert.Python.Parser;
 
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Parsers.Coco;
 
 public partial class PythonParser : BaseParser<PySource>
 {
@@ -70,7 +70,7 @@ public partial class PythonParser : BaseParser<PySource>
             genExp = parsed;
             // Looking ahead one item does not consume it. If there is no next item, the rule
             // fails.
-            if (!Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, out lookahead))
+            if (!Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, ref lookahead))
             {
                 cursor.c.Reset(mark);
                 return null;
@@ -117,7 +117,7 @@ public partial class PythonParser : BaseParser<PySource>
             }
 
             close = cursor.c.Value;
-            return Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, out lookahead)
+            return Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, 1, ref lookahead)
                 && MatchTPrimaryLookahead(lookahead);
         }
 
@@ -414,8 +414,9 @@ public partial class PythonParser : BaseParser<PySource>
         {
             mark = cursor.c.RootIndex;
             // The token before the current one must be readable before its line can be compared.
+            Token previous = null;
             if (cursor.c.MoveNext()
-                && Artinsoft.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, -1, out Token? previous)
+                && Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref cursor.c, -1, ref previous)
                 && !previous.MλIsFail())
             {
                 // Recovery is tried only when the kind-75 token is on the same line as the token

@@ -1,14 +1,14 @@
-using Artinsoft.Matchine.Runtime.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using P=Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.AST;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using P=Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
-using T=Artinsoft.Parsers.Coco.Token;
-using Snowflake.RalleRen.Python.Parser;
-namespace Snowflake.RalleRen.Python.Parser{
+using Zenletia.Parsers.Coco;
+using T=Zenletia.Parsers.Coco.Token;
+using Snowflake.SnowConvert.Python.Parser;
+namespace Snowflake.SnowConvert.Python.Parser{
     public partial class PythonParser:Zenletia.Common.Tools.Parser.BaseParser<PySource> {
 		#region rules
 		/// <summary>
@@ -16,28 +16,28 @@ namespace Snowflake.RalleRen.Python.Parser{
 		/// side and a right-recursive BitwiseOr, so "a | b | c" nests to the right. With no "|" the
 		/// node is built with null op and right.
 		/// </summary>
-		private P.PyFExpr BitwiseOr(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr BitwiseOr(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint flags=0u;
 			int _fi=default(int);
 			P.PyFExpr leftResult=default(P.PyFExpr);
 			P.PyFExpr left=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token leftNewLine=default(Artinsoft.Parsers.Coco.Token);
-			Artinsoft.Parsers.Coco.Token op=default(Artinsoft.Parsers.Coco.Token);
-			Artinsoft.Parsers.Coco.Token rightNewLine=default(Artinsoft.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token leftNewLine=default(Zenletia.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token op=default(Zenletia.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token rightNewLine=default(Zenletia.Parsers.Coco.Token);
 			P.PyFExpr rightResult=default(P.PyFExpr);
 			P.PyFExpr right=default(P.PyFExpr);
 			// Captured before any match so that a failed optional newline attempt can restore the
 			// variable to its prior value.
-			Artinsoft.Parsers.Coco.Token savedRightNewLine=rightNewLine;
-			Artinsoft.Parsers.Coco.Token savedLeftNewLine=leftNewLine;
-			SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token> savedOperand=null;
+			Zenletia.Parsers.Coco.Token savedRightNewLine=rightNewLine;
+			Zenletia.Parsers.Coco.Token savedLeftNewLine=leftNewLine;
+			SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token> savedOperand=null;
 			if (!s.MλAlloc(ref c))
 				goto _L5;
 			_fi=c.c.RootIndex;
 			c.c.Save();
-			Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 			leftResult=BitwiseXor(in fragment,openedGroup);
 			if (MatcherOps.MλIsFail(leftResult))
 			{
@@ -52,7 +52,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			flags&=4294967291;
 			// Snapshot of right and op while both are still default, used later to build the
 			// operand-only result.
-			savedOperand=new SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token>(right,op);
+			savedOperand=new SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token>(right,op);
 			c.c.Save();
 			// Bit 2 set means the optional left newline has already been skipped, so no further
 			// retry of that branch remains.
@@ -64,7 +64,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 				savedLeftNewLine=leftNewLine;
 				// Token kind 54 is treated as the optional line break before the operator; any
 				// other token fails this branch and falls to the retry without it.
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L3;
@@ -75,7 +75,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L0:
 			if (!c.c.MoveNext())
 				goto _L3;
-			bool matchedPipe=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._PIPE,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+			bool matchedPipe=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._PIPE,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			if (!matchedPipe)
 			{
 				this.MλFailed(c.c.Value);
@@ -91,7 +91,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			{
 				flags&=4294967294;
 				savedRightNewLine=rightNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L2;
@@ -165,7 +165,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			return null;
 		}
 		#endregion rules
-		private P.PyFExpr BitwiseXor(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		private P.PyFExpr BitwiseXor(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
 			return BitwiseXor(in s,false);
 		}
@@ -173,22 +173,22 @@ namespace Snowflake.RalleRen.Python.Parser{
 		/// Parses an and-level operand optionally followed by "^" and a right-recursive BitwiseXor;
 		/// no newline tokens are accepted around "^".
 		/// </summary>
-		private P.PyFExpr BitwiseXor(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr BitwiseXor(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint flags=0u;
 			int _fi=default(int);
 			P.PyFExpr leftResult=default(P.PyFExpr);
 			P.PyFExpr left=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token op=default(Artinsoft.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token op=default(Zenletia.Parsers.Coco.Token);
 			P.PyFExpr rightResult=default(P.PyFExpr);
 			P.PyFExpr right=default(P.PyFExpr);
-			SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token> savedOperand=null;
+			SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token> savedOperand=null;
 			if (s.MλAlloc(ref c))
 			{
 				_fi=c.c.RootIndex;
 				c.c.Save();
-				Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+				Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 				leftResult=BitwiseAnd(in fragment,openedGroup);
 				if (MatcherOps.MλIsFail(leftResult))
 				{
@@ -206,8 +206,8 @@ namespace Snowflake.RalleRen.Python.Parser{
 					goto _L1;
 				}
 				flags&=4294967294;
-				savedOperand=new SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token>(right,op);
-				bool matchedCircumflex=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._CIRCUMFLEX,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+				savedOperand=new SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token>(right,op);
+				bool matchedCircumflex=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._CIRCUMFLEX,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				if (!matchedCircumflex)
 				{
 					this.MλFailed(c.c.Value);
@@ -252,7 +252,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L2:
 			return null;
 		}
-		private P.PyFExpr BitwiseAnd(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		private P.PyFExpr BitwiseAnd(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
 			return BitwiseAnd(in s,false);
 		}
@@ -260,24 +260,24 @@ namespace Snowflake.RalleRen.Python.Parser{
 		/// Parses a shift-level operand, an optional backslash continuation token, then optionally
 		/// "&amp;" and a right-recursive BitwiseAnd.
 		/// </summary>
-		private P.PyFExpr BitwiseAnd(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr BitwiseAnd(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint flags=0u;
 			int _fi=default(int);
 			P.PyFExpr leftResult=default(P.PyFExpr);
 			P.PyFExpr left=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token continuation=default(Artinsoft.Parsers.Coco.Token);
-			Artinsoft.Parsers.Coco.Token op=default(Artinsoft.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token continuation=default(Zenletia.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token op=default(Zenletia.Parsers.Coco.Token);
 			P.PyFExpr rightResult=default(P.PyFExpr);
 			P.PyFExpr right=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token savedContinuation=continuation;
-			SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token> savedOperand=null;
+			Zenletia.Parsers.Coco.Token savedContinuation=continuation;
+			SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token> savedOperand=null;
 			if (!s.MλAlloc(ref c))
 				goto _L3;
 			_fi=c.c.RootIndex;
 			c.c.Save();
-			Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 			leftResult=ShiftExpr(in fragment,openedGroup);
 			if (MatcherOps.MλIsFail(leftResult))
 			{
@@ -290,7 +290,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			// Bit 2 marks the operand-only fallback as taken; bit 1 marks that the
 			// continuation-free retry has been done.
 			flags&=4294967293;
-			savedOperand=new SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token>(right,op);
+			savedOperand=new SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token>(right,op);
 			c.c.Save();
 			if (!c.c.MoveNext())
 				flags|=1;
@@ -300,7 +300,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 				savedContinuation=continuation;
 				// Only a backslash token is accepted as the continuation here, unlike the newline
 				// token used by "|" and "+"/"-".
-				bool matchedBackslash=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._BACKSLASH,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+				bool matchedBackslash=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._BACKSLASH,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				if (!matchedBackslash)
 				{
 					this.MλFailed(c.c.Value);
@@ -312,7 +312,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L0:
 			if (c.c.MoveNext())
 			{
-				bool matchedAmpersand=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._AMPERSAND,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+				bool matchedAmpersand=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._AMPERSAND,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				if (!matchedAmpersand)
 				{
 					this.MλFailed(c.c.Value);
@@ -368,29 +368,29 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L5:
 			return null;
 		}
-		private P.PyFExpr ShiftExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		private P.PyFExpr ShiftExpr(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
 			return ShiftExpr(in s,false);
 		}
 		/// <summary>
 		/// Parses a sum, then optionally "&lt;&lt;" or "&gt;&gt;" and a right-recursive ShiftExpr.
 		/// </summary>
-		private P.PyFExpr ShiftExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr ShiftExpr(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint flags=0u;
 			int _fi=default(int);
 			P.PyFExpr leftResult=default(P.PyFExpr);
 			P.PyFExpr left=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token op=default(Artinsoft.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token op=default(Zenletia.Parsers.Coco.Token);
 			P.PyFExpr rightResult=default(P.PyFExpr);
 			P.PyFExpr right=default(P.PyFExpr);
-			SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token> savedOperand=null;
+			SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token> savedOperand=null;
 			if (!s.MλAlloc(ref c))
 				goto _L3;
 			_fi=c.c.RootIndex;
 			c.c.Save();
-			Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 			leftResult=Sum(in fragment,openedGroup);
 			if (MatcherOps.MλIsFail(leftResult))
 			{
@@ -410,10 +410,10 @@ namespace Snowflake.RalleRen.Python.Parser{
 				goto _L4;
 			}
 			flags&=4294967293;
-			savedOperand=new SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token>(right,op);
+			savedOperand=new SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token>(right,op);
 			// Bit 1 marks that ">>" has been tried; bit 2 marks the operand-only fallback.
 			flags&=4294967294;
-			bool matchedShiftLeft=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._SHIFTL,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+			bool matchedShiftLeft=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._SHIFTL,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			if (!matchedShiftLeft)
 			{
 				this.MλFailed(c.c.Value);
@@ -444,7 +444,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 				flags|=1;
 				// The same current token is tested again, now against ">>", since no cursor move
 				// happened after the "<<" failure.
-				bool matchedShiftRight=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._SHIFTR,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+				bool matchedShiftRight=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._SHIFTR,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				if (matchedShiftRight)
 				{
 					this.MλMatched(c.c.Value);
@@ -478,7 +478,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L5:
 			return null;
 		}
-		private P.PyFExpr Sum(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		private P.PyFExpr Sum(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
 			return Sum(in s,false);
 		}
@@ -486,26 +486,26 @@ namespace Snowflake.RalleRen.Python.Parser{
 		/// Parses a term, then optionally "+" or "-" with optional newline tokens on both sides and
 		/// a right-recursive Sum.
 		/// </summary>
-		private P.PyFExpr Sum(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr Sum(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint flags=0u;
 			int _fi=default(int);
 			P.PyFExpr leftResult=default(P.PyFExpr);
 			P.PyFExpr left=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token leftNewLine=default(Artinsoft.Parsers.Coco.Token);
-			Artinsoft.Parsers.Coco.Token op=default(Artinsoft.Parsers.Coco.Token);
-			Artinsoft.Parsers.Coco.Token rightNewLine=default(Artinsoft.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token leftNewLine=default(Zenletia.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token op=default(Zenletia.Parsers.Coco.Token);
+			Zenletia.Parsers.Coco.Token rightNewLine=default(Zenletia.Parsers.Coco.Token);
 			P.PyFExpr rightResult=default(P.PyFExpr);
 			P.PyFExpr right=default(P.PyFExpr);
-			Artinsoft.Parsers.Coco.Token savedRightNewLine=rightNewLine;
-			Artinsoft.Parsers.Coco.Token savedLeftNewLine=leftNewLine;
-			SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token> savedOperand=null;
+			Zenletia.Parsers.Coco.Token savedRightNewLine=rightNewLine;
+			Zenletia.Parsers.Coco.Token savedLeftNewLine=leftNewLine;
+			SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token> savedOperand=null;
 			if (!s.MλAlloc(ref c))
 				goto _L7;
 			_fi=c.c.RootIndex;
 			c.c.Save();
-			Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+			Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 			leftResult=Term(in fragment,openedGroup);
 			if (MatcherOps.MλIsFail(leftResult))
 			{
@@ -518,7 +518,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			// Bit 8 is the operand-only fallback, bit 4 the left-newline retry, bit 2 the "-"
 			// alternative and bit 1 the right-newline retry.
 			flags&=4294967287;
-			savedOperand=new SavedOperandPair<P.PyFExpr,Artinsoft.Parsers.Coco.Token>(right,op);
+			savedOperand=new SavedOperandPair<P.PyFExpr,Zenletia.Parsers.Coco.Token>(right,op);
 			c.c.Save();
 			if (!c.c.MoveNext())
 				flags|=4;
@@ -526,7 +526,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			{
 				flags&=4294967291;
 				savedLeftNewLine=leftNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L5;
@@ -541,7 +541,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			// operator token.
 			c.c.Save();
 			flags&=4294967293;
-			bool matchedPlus=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._PLUS,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+			bool matchedPlus=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._PLUS,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 			if (!matchedPlus)
 			{
 				this.MλFailed(c.c.Value);
@@ -557,7 +557,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			{
 				flags&=4294967294;
 				savedRightNewLine=rightNewLine;
-				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)):false))
+				if (!((object)c.c.Value!=null?c.c.Value.MλMatch(54,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType)):false))
 				{
 					this.MλFailed(c.c.Value);
 					goto _L3;
@@ -598,7 +598,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 				flags|=2;
 				// The "-" test reuses the current token, which is still the one that failed or
 				// followed the "+" attempt.
-				bool matchedMinus=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._MINUS,this,default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+				bool matchedMinus=c.c.Value==null?false:c.c.Value.MλMatch(Tokens._MINUS,this,default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
 				if (matchedMinus)
 				{
 					this.MλMatched(c.c.Value);
@@ -636,7 +636,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			_L9:
 			return null;
 		}
-		private P.PyFExpr Term(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+		private P.PyFExpr Term(in Fragment<Zenletia.Parsers.Coco.Token> s)
 		{
 			return Term(in s,false);
 		}
@@ -644,9 +644,9 @@ namespace Snowflake.RalleRen.Python.Parser{
 		/// Parses a factor, checks whether a newline follows, and hands both to RefactoredTerm,
 		/// which builds the final term; the rule fails if either step fails.
 		/// </summary>
-		private P.PyFExpr Term(in Fragment<Artinsoft.Parsers.Coco.Token> s,bool openedGroup)
+		private P.PyFExpr Term(in Fragment<Zenletia.Parsers.Coco.Token> s,bool openedGroup)
 		{
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c=default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c=default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int _fi=default(int);
 			P.PyFExpr factorResult=default(P.PyFExpr);
 			P.PyFExpr factor=default(P.PyFExpr);
@@ -658,7 +658,7 @@ namespace Snowflake.RalleRen.Python.Parser{
 			{
 				_fi=c.c.RootIndex;
 				c.c.Save();
-				Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment=c.c.CreateFragment();
+				Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment=c.c.CreateFragment();
 				factorResult=Factor(in fragment);
 				if (MatcherOps.MλIsFail(factorResult))
 				{

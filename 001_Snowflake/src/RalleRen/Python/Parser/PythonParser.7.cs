@@ -1,13 +1,13 @@
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
     using global::System.Collections.Generic;
     
     public partial class PythonParser : BaseParser<PySource> 
@@ -532,7 +532,7 @@ namespace Snowflake.RalleRen.Python.Parser
 							    }
 							    c.c.Sync();
 							    c.c.Commit();
-							    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<PyDoubleStarKvpair, PyDoubleStarKvpair>(ref ret__10, ret__6);
+							    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<PyDoubleStarKvpair, PyDoubleStarKvpair>(ref ret__10, ret__6);
 							
 							    bool reachedEnd = false;
 							    // Each pass consumes one comma then one entry; the loop stops at
@@ -556,7 +556,7 @@ namespace Snowflake.RalleRen.Python.Parser
 							            break;
 							        }
 							        this.MλMatched(c.c.Value);
-							        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref ret__11, c.c.Value);
+							        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Token, Token>(ref ret__11, c.c.Value);
 							        c.c.Save();
 							        var fragment__4 = c.c.CreateFragment();
 							        ret__22 = DoubleStarKvpair(in fragment__4);
@@ -567,7 +567,7 @@ namespace Snowflake.RalleRen.Python.Parser
 							        }
 							        c.c.Sync();
 							        c.c.Commit();
-							        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<PyDoubleStarKvpair, PyDoubleStarKvpair>(ref ret__10, ret__22);
+							        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<PyDoubleStarKvpair, PyDoubleStarKvpair>(ref ret__10, ret__22);
 							        c.c.Commit();
 							    }
 							    if (!reachedEnd)
@@ -576,8 +576,8 @@ namespace Snowflake.RalleRen.Python.Parser
 							        // a failed entry, so a dangling comma is not kept in the
 							        // separator list. After reaching the end of input every bound
 							        // item is complete and nothing is trimmed.
-							        Artinsoft.Matchine.Runtime.MatcherOps.SetLength<PyDoubleStarKvpair>(ret__10, ret__14.exprs);
-							        Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Token>(ret__11, ret__14.commas);
+							        Zenletia.Matchine.Runtime.MatcherOps.SetLength<PyDoubleStarKvpair>(ret__10, ret__14.exprs);
+							        Zenletia.Matchine.Runtime.MatcherOps.SetLength<Token>(ret__11, ret__14.commas);
 							    }
 							
 							    // Moves the cursor back to the save point taken at the start of

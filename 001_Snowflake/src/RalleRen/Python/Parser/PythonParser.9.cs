@@ -1,22 +1,18 @@
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
-  using Snowflake.RalleRen.Python.AST;
+  using Snowflake.SnowConvert.Python.AST;
   using System;
   using System.Collections;
   using System.Collections.Generic;
-  using Artinsoft.Parsers.Coco;
+  using Zenletia.Parsers.Coco;
   using System.Linq;
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Tools.IO;
   using Zenletia.Common.Tools.Parser;
-  using Zenletia.Common.Tools.Reports;
-  using Artinsoft.Matchine;
-  using Artinsoft.Matchine.Configuration;
-  using Artinsoft.Matchine.Runtime;
-  using Artinsoft.Matchine.Runtime.Matcher;
-  using Artinsoft.Matchine.Runtime.Collections;
-  using Artinsoft.Matchine.Runtime.FailTest;
-  using Ouch = Zenletia.Common.Tools.Result.OuchResult<Artinsoft.Matchine.Runtime.Matcher.MatchResult>;
+  using Zenletia.Matchine;
+  using Zenletia.Matchine.Runtime;
+  using Zenletia.Matchine.Runtime.Matcher;
+  using Zenletia.Matchine.Runtime.Collections;
+  using Zenletia.Matchine.Runtime.FailTest;
   #pragma warning disable
 
   public partial class PythonParser : BaseParser<PySource>

@@ -1,32 +1,29 @@
 using System;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime.Options;
-using DefaultObject = Artinsoft.Matchine.Runtime.Optional.Object.Optional;
-using Artinsoft.Matchine.Runtime.Optional.Object;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Matcher;
-using AnyTypeFailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using AST = Snowflake.RalleRen.Python.AST;
+using Zenletia.Matchine.Runtime.Matcher;
+using AnyTypeFailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
+using AST = Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.Parser
+namespace Snowflake.SnowConvert.Python.Parser
 {
  public partial class PythonParser : BaseParser <AST.PySource>
  {
-  Snowflake.RalleRen.Python.AST.PyTryFinally TryFinally (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyTryFinally TryFinally (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    int l0 = 0;
    Token t0 = null;
    Token t1 = null;
-   Snowflake.RalleRen.Python.AST.PyBlock b;
-   Snowflake.RalleRen.Python.AST.PyBlock b0 = null;
-   Snowflake.RalleRen.Python.AST.PyFinally f;
-   Snowflake.RalleRen.Python.AST.PyFinally f0 = null;
+   Snowflake.SnowConvert.Python.AST.PyBlock b;
+   Snowflake.SnowConvert.Python.AST.PyBlock b0 = null;
+   Snowflake.SnowConvert.Python.AST.PyFinally f;
+   Snowflake.SnowConvert.Python.AST.PyFinally f0 = null;
    if (s . MλAlloc (ref c))
    {
     l0 = c . c . RootIndex;
@@ -94,22 +91,22 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyTryExcepts TryExcepts (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyTryExcepts TryExcepts (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    uint l0 = 0;
    int l1 = 0;
    Token t0 = null;
    Token t1 = null;
-   Snowflake.RalleRen.Python.AST.PyBlock b;
-   Snowflake.RalleRen.Python.AST.PyBlock b0 = null;
-   Snowflake.RalleRen.Python.AST.PyExcept e;
-   IList <Snowflake.RalleRen.Python.AST.PyExcept> l2 = null;
-   Snowflake.RalleRen.Python.AST.PyExcept e1;
-   Snowflake.RalleRen.Python.AST.PyElse e2;
-   Snowflake.RalleRen.Python.AST.PyElse e3 = null;
-   Snowflake.RalleRen.Python.AST.PyFinally f;
-   Snowflake.RalleRen.Python.AST.PyFinally f0 = null;
+   Snowflake.SnowConvert.Python.AST.PyBlock b;
+   Snowflake.SnowConvert.Python.AST.PyBlock b0 = null;
+   Snowflake.SnowConvert.Python.AST.PyExcept e;
+   IList <Snowflake.SnowConvert.Python.AST.PyExcept> l2 = null;
+   Snowflake.SnowConvert.Python.AST.PyExcept e1;
+   Snowflake.SnowConvert.Python.AST.PyElse e2;
+   Snowflake.SnowConvert.Python.AST.PyElse e3 = null;
+   Snowflake.SnowConvert.Python.AST.PyFinally f;
+   Snowflake.SnowConvert.Python.AST.PyFinally f0 = null;
    var l3 = f0;
    var l4 = e3;
    int l5 = 0;
@@ -177,7 +174,7 @@ namespace Snowflake.RalleRen.Python.Parser
     l5 =  l2 == null ? 0 :  l2 . Count;
    }
    // If l2 stayed null, l5 is 0 and the trim leaves no clauses behind.
-   RuntimeOps . SetLength <Snowflake.RalleRen.Python.AST.PyExcept> (l2, l5);
+   RuntimeOps . SetLength <Snowflake.SnowConvert.Python.AST.PyExcept> (l2, l5);
    {
     c . c . Save ();
     // Bit 1 of l0 records that the optional else clause has already been tried. Clearing it here
@@ -256,22 +253,22 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyTryExceptStar TryExceptStar (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyTryExceptStar TryExceptStar (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    uint l0 = 0;
    int l1 = 0;
    Token t0 = null;
    Token t1 = null;
-   Snowflake.RalleRen.Python.AST.PyBlock b;
-   Snowflake.RalleRen.Python.AST.PyBlock b0 = null;
-   Snowflake.RalleRen.Python.AST.PyExceptStarBlock e;
-   IList <Snowflake.RalleRen.Python.AST.PyExceptStarBlock> l2 = null;
-   Snowflake.RalleRen.Python.AST.PyExceptStarBlock e1;
-   Snowflake.RalleRen.Python.AST.PyElse e2;
-   Snowflake.RalleRen.Python.AST.PyElse e3 = null;
-   Snowflake.RalleRen.Python.AST.PyFinally f;
-   Snowflake.RalleRen.Python.AST.PyFinally f0 = null;
+   Snowflake.SnowConvert.Python.AST.PyBlock b;
+   Snowflake.SnowConvert.Python.AST.PyBlock b0 = null;
+   Snowflake.SnowConvert.Python.AST.PyExceptStarBlock e;
+   IList <Snowflake.SnowConvert.Python.AST.PyExceptStarBlock> l2 = null;
+   Snowflake.SnowConvert.Python.AST.PyExceptStarBlock e1;
+   Snowflake.SnowConvert.Python.AST.PyElse e2;
+   Snowflake.SnowConvert.Python.AST.PyElse e3 = null;
+   Snowflake.SnowConvert.Python.AST.PyFinally f;
+   Snowflake.SnowConvert.Python.AST.PyFinally f0 = null;
    var l3 = f0;
    var l4 = e3;
    int l5 = 0;
@@ -336,7 +333,7 @@ namespace Snowflake.RalleRen.Python.Parser
     l5 =  l2 == null ? 0 :  l2 . Count;
    }
    // This drops any entries added past the last committed except-star block.
-   RuntimeOps . SetLength <Snowflake.RalleRen.Python.AST.PyExceptStarBlock> (l2, l5);
+   RuntimeOps . SetLength <Snowflake.SnowConvert.Python.AST.PyExceptStarBlock> (l2, l5);
    {
     c . c . Save ();
     // This follows the same one-shot retry flags as TryExcepts. Bit 1 covers else and bit 0 covers
@@ -404,14 +401,14 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyFinally Finally (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyFinally Finally (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    int l0 = 0;
    Token t0 = null;
    Token t1 = null;
-   Snowflake.RalleRen.Python.AST.PyBlock b;
-   Snowflake.RalleRen.Python.AST.PyBlock b0 = null;
+   Snowflake.SnowConvert.Python.AST.PyBlock b;
+   Snowflake.SnowConvert.Python.AST.PyBlock b0 = null;
    if (s . MλAlloc (ref c))
    {
     l0 = c . c . RootIndex;
@@ -461,12 +458,12 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyIf If (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyIf If (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    int l0 = 0;
-   Snowflake.RalleRen.Python.AST.PyIf r = null;
-   Snowflake.RalleRen.Python.AST.PyIf r0 = null;
+   Snowflake.SnowConvert.Python.AST.PyIf r = null;
+   Snowflake.SnowConvert.Python.AST.PyIf r0 = null;
    if (s . MλAlloc (ref c))
    {
     l0 = c . c . RootIndex;
@@ -494,18 +491,18 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyIf IfElifOrElse (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyIf IfElifOrElse (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    int l0 = 0;
    Token t0 = null;
-   Snowflake.RalleRen.Python.AST.PyNamedExpr n;
-   Snowflake.RalleRen.Python.AST.PyNamedExpr n0 = null;
+   Snowflake.SnowConvert.Python.AST.PyNamedExpr n;
+   Snowflake.SnowConvert.Python.AST.PyNamedExpr n0 = null;
    Token t1 = null;
-   Snowflake.RalleRen.Python.AST.PyBlock b;
-   Snowflake.RalleRen.Python.AST.PyBlock b0 = null;
-   Snowflake.RalleRen.Python.AST.PyIf r;
-   Snowflake.RalleRen.Python.AST.PyIf r0 = null;
+   Snowflake.SnowConvert.Python.AST.PyBlock b;
+   Snowflake.SnowConvert.Python.AST.PyBlock b0 = null;
+   Snowflake.SnowConvert.Python.AST.PyIf r;
+   Snowflake.SnowConvert.Python.AST.PyIf r0 = null;
    if (s . MλAlloc (ref c))
    {
     l0 = c . c . RootIndex;
@@ -581,13 +578,13 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyIf IfElifOrElseRemaning (in Fragment <Token> s, Token @if, Snowflake.RalleRen.Python.AST.PyNamedExpr expr, Token colon, Snowflake.RalleRen.Python.AST.PyBlock block)
+  Snowflake.SnowConvert.Python.AST.PyIf IfElifOrElseRemaning (in Fragment <Token> s, Token @if, Snowflake.SnowConvert.Python.AST.PyNamedExpr expr, Token colon, Snowflake.SnowConvert.Python.AST.PyBlock block)
   {
    CursorForFragment <Token> c = default;
    uint l0 = 0;
    int l1 = 0;
-   Snowflake.RalleRen.Python.AST.PyElifStat e;
-   Snowflake.RalleRen.Python.AST.PyElifStat e0 = null;
+   Snowflake.SnowConvert.Python.AST.PyElifStat e;
+   Snowflake.SnowConvert.Python.AST.PyElifStat e0 = null;
    if (s . MλAlloc (ref c))
    {
     l1 = c . c . RootIndex;
@@ -614,10 +611,10 @@ namespace Snowflake.RalleRen.Python.Parser
    c . c . SyncParent ();
    return CreateIfElif (@if, expr, colon, block, e0);
    l1:;
-   Snowflake.RalleRen.Python.AST.PyElse e2;
-   Snowflake.RalleRen.Python.AST.PyElse e3 = null;
+   Snowflake.SnowConvert.Python.AST.PyElse e2;
+   Snowflake.SnowConvert.Python.AST.PyElse e3 = null;
    // e4 keeps e3 as it was before the else attempt, so the retry can restore it.
-   Snowflake.RalleRen.Python.AST.PyElse e4 = e3;
+   Snowflake.SnowConvert.Python.AST.PyElse e4 = e3;
    if (s . MλAlloc (ref c))
    {
     l1 = c . c . RootIndex;
@@ -661,12 +658,12 @@ namespace Snowflake.RalleRen.Python.Parser
    return null;
   }
 
-  Snowflake.RalleRen.Python.AST.PyElifStat ElifStat (in Fragment <Token> s)
+  Snowflake.SnowConvert.Python.AST.PyElifStat ElifStat (in Fragment <Token> s)
   {
    CursorForFragment <Token> c = default;
    int l0 = 0;
-   Snowflake.RalleRen.Python.AST.PyElifStat e;
-   Snowflake.RalleRen.Python.AST.PyElifStat e0 = null;
+   Snowflake.SnowConvert.Python.AST.PyElifStat e;
+   Snowflake.SnowConvert.Python.AST.PyElifStat e0 = null;
    if (s . MλAlloc (ref c))
    {
     l0 = c . c . RootIndex;

@@ -1,15 +1,13 @@
-// Snowflake.RalleRen.Python.Parser.PythonParser
-namespace Snowflake.RalleRen.Python.Parser;
+// Snowflake.SnowConvert.Python.Parser.PythonParser
+namespace Snowflake.SnowConvert.Python.Parser;
 
 using System;
 using System.Collections.Generic;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine;
-using Artinsoft.Matchine.Tokens;
-using Artinsoft.Matchine.Helpers;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine;
+using Zenletia.Parsers.Coco;
 using TR = Zenletia.Common.AST.SequenceExt;
 
 public partial class PythonParser : BaseParser<PySource>
@@ -35,7 +33,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// | '\' '(' arguments ')' '\'
 	/// </summary>
 	protected PyTailArguments CreateTailArguments(Token lpar, PyArguments? arguments, Token rpar, Token? backSlash) =>
-		new PyTailArguments(ToAtom(lpar, Punctuator.LParenthesis), Option.New(arguments), ToAtom(rpar, Punctuator.RParenthesis), Option.New(ToAtom(backSlash, Punctuator.Backslash)));
+		new PyTailArguments(ToAtom(lpar, Punctuator.Lpar), Option.New(arguments), ToAtom(rpar, Punctuator.Rpar), Option.New(ToAtom(backSlash, Punctuator.BackSlash)));
 
 	/// <summary>
 	/// Priority: 
@@ -80,27 +78,27 @@ public partial class PythonParser : BaseParser<PySource>
 	/// '\'? starred_expression
 	/// </summary>
 	protected PyArgStarExpr CreateArgStarExpr(PyStarredExpr starredExpr, Token? backSlash) => 
-		new PyArgStarExpr(starredExpr, ToAtom(backSlash, Punctuator.Backslash));
+		new PyArgStarExpr(starredExpr, ToAtom(backSlash, Punctuator.BackSlash));
 
 	/// <summary>
 	///  '\'? assignment_expression
 	/// </summary>
 	protected PyArgAssigExpr CreateArgAssigExpr(PyAssignmentExpr assignmentExpr, Token? backSlash) =>
-        new PyArgAssigExpr(assignmentExpr, ToAtom(backSlash, Punctuator.Backslash));
+        new PyArgAssigExpr(assignmentExpr, ToAtom(backSlash, Punctuator.BackSlash));
 
 	/// <summary>
 	/// Priority: 
 	/// '\'? expression ['=' expression ] 
 	/// </summary>
 	protected PyArgExprExpr CreateArgExprExpr(PyExpr expr, Token? backSlash) =>
-		new PyArgExprExpr(expr, ToAtom(backSlash, Punctuator.Backslash));
+		new PyArgExprExpr(expr, ToAtom(backSlash, Punctuator.BackSlash));
 
 	/// <summary>
 	/// Priority: 
 	/// ',' ['\'] kwargs 
 	/// </summary>
 	protected PyCommaKwargs CreateCommaKwargs(PyComma comma, Token? backSlash, PyKwargs kwargs) =>
-		new PyCommaKwargs(comma, ToAtom(backSlash, Punctuator.Backslash), kwargs);		
+		new PyCommaKwargs(comma, ToAtom(backSlash, Punctuator.BackSlash), kwargs);		
 
 	/// <summary>
 	/// Priority: 
@@ -135,7 +133,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// ',' ['\']  kwarg_or_starred
 	/// </summary>
 	protected PyCommaKwargOrStar CreateCommaKwargOrStar(Token comma, Token? backSlash, PyKwargOrStar kwargOrStar) =>
-		new PyCommaKwargOrStar(ToAtom(comma, Punctuator.Comma), ToAtom(backSlash, Punctuator.Backslash), kwargOrStar);		
+		new PyCommaKwargOrStar(ToAtom(comma, Punctuator.Comma), ToAtom(backSlash, Punctuator.BackSlash), kwargOrStar);		
 
 	/// <summary>
 	/// Priority: 
@@ -191,7 +189,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// ['\'] '*' expression
 	/// </summary>
 	protected PyStarredExpr CreateStarredExpr(Token? backSlash, Token star, PyExpr expr) =>
-		new PyStarredExpr(Option.New(ToAtom(backSlash, Punctuator.Backslash)), ToAtom(star, Operator.Star), expr);		
+		new PyStarredExpr(Option.New(ToAtom(backSlash, Punctuator.BackSlash)), ToAtom(star, Operator.Star), expr);		
 
 	/// <summary>
 	/// Priority: 
@@ -201,14 +199,14 @@ public partial class PythonParser : BaseParser<PySource>
 	/// ['\'] -> Excluded, is done in upper level
 	/// </summary>
 	protected PyDoubleStarExpr CreateDoubleStarExpr(Token doubleStar, PyExpr expr) =>
-		new PyDoubleStarExpr(ToAtom(doubleStar, Operator.Doublestar), expr);		
+		new PyDoubleStarExpr(ToAtom(doubleStar, Operator.DoubleStar), expr);		
 
 	/// <summary>
 	/// Priority: 
 	/// ['\']? name '=' expression
 	/// </summary>
 	protected PyKwarg CreateKwarg(Token? backSlash, PyName name, Token assing, PyExpr expr) =>
-		new PyKwarg(Option.New(ToAtom(backSlash, Punctuator.Backslash)), name, ToAtom(assing, Operator.Assign), expr);		
+		new PyKwarg(Option.New(ToAtom(backSlash, Punctuator.BackSlash)), name, ToAtom(assing, Operator.Assign), expr);		
 
 	/// <summary>
 	/// Priority: 
@@ -216,7 +214,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PySetComp CreateSetComp(Token lbrace, PyNamedExpr namedExpr, PyForIfClauses forIfClauses, Token rbrace) =>
-		new PySetComp(ToAtom(lbrace, Punctuator.LBrace), namedExpr, forIfClauses, ToAtom(rbrace, Punctuator.RBrace));
+		new PySetComp(ToAtom(lbrace, Punctuator.Lbrace), namedExpr, forIfClauses, ToAtom(rbrace, Punctuator.Rbrace));
 
 	/// <summary>
 	/// Priority: 
@@ -224,7 +222,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PyListComp CreateListComp(Token lbracket, PyNamedExpr namedExpr, PyForIfClauses forIfClauses, Token rbracket) =>
-		new PyListComp(ToAtom(lbracket, Punctuator.LBracket), namedExpr, forIfClauses, ToAtom(rbracket, Punctuator.RBracket));
+		new PyListComp(ToAtom(lbracket, Punctuator.Lbracket), namedExpr, forIfClauses, ToAtom(rbracket, Punctuator.Rbracket));
 
 	/// <summary>
 	/// Priority: 
@@ -241,7 +239,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PyDictComp CreateDictComp(Token lbrace, PyKvpair kvpair, PyForIfClauses forIfClauses, Token rbrace) =>
-		new PyDictComp(ToAtom(lbrace, Punctuator.LBrace), kvpair, forIfClauses, ToAtom(rbrace, Punctuator.RBrace));
+		new PyDictComp(ToAtom(lbrace, Punctuator.Lbrace), kvpair, forIfClauses, ToAtom(rbrace, Punctuator.Rbrace));
 
 	/// <summary>
 	/// Priority: 
@@ -250,7 +248,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PySet CreateSet(Token lbrace, PyStarNamedExprs starNamedExprs, Token rbrace) =>
-		new PySet(ToAtom(lbrace, Punctuator.LBrace), starNamedExprs, ToAtom(rbrace, Punctuator.RBrace));
+		new PySet(ToAtom(lbrace, Punctuator.Lbrace), starNamedExprs, ToAtom(rbrace, Punctuator.Rbrace));
 
 	/// <summary>
 	/// Priority: 
@@ -259,7 +257,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PyList CreateList(Token lbracket, PyStarNamedExprs? starNamedExprs, Token rbracket) =>
-		new PyList(ToAtom(lbracket, Punctuator.LBracket), Option.New(starNamedExprs), ToAtom(rbracket, Punctuator.RBracket));
+		new PyList(ToAtom(lbracket, Punctuator.Lbracket), Option.New(starNamedExprs), ToAtom(rbracket, Punctuator.Rbracket));
 
 	/// <summary>
 	/// Priority: 
@@ -277,7 +275,7 @@ public partial class PythonParser : BaseParser<PySource>
 	/// 
 	/// </summary>
 	protected PyTuple CreateTuple(Token lpar, PyTupleExprSeq? tupleExprSeq, Token rpar) =>
-		new PyTuple(ToAtom(lpar, Punctuator.LParenthesis), Option.New(tupleExprSeq), ToAtom(rpar, Punctuator.RParenthesis));
+		new PyTuple(ToAtom(lpar, Punctuator.Lpar), Option.New(tupleExprSeq), ToAtom(rpar, Punctuator.Rpar));
 
 	/// <summary>
 	/// Priority: 
@@ -334,7 +332,7 @@ public partial class PythonParser : BaseParser<PySource>
 	///   -> CreateDoubleStarKvpairDouble(doubleStar, expr)
 	///
 	/// </summary>
-	protected PyDoubleStarKvpair CreateDoubleStarKvpairDouble(Token doubleStar, PyFExpr expr) => new PyDoubleStarKvpairDoubleFExpr(ToAtom(doubleStar, Operator.Doublestar), expr);
+	protected PyDoubleStarKvpair CreateDoubleStarKvpairDouble(Token doubleStar, PyFExpr expr) => new PyDoubleStarKvpairDoubleFExpr(ToAtom(doubleStar, Operator.DoubleStar), expr);
 
 	/// <summary>
 	/// Priority: 
@@ -358,7 +356,7 @@ public partial class PythonParser : BaseParser<PySource>
 	///
 	/// </summary>
 	protected PyDict CreateDict(Token lbrace, PyDoubleStarKvpairs? doubleStarKvpairs, Token rbrace) =>
-		new PyDict(ToAtom(lbrace, Punctuator.LBrace), Option.New(doubleStarKvpairs), ToAtom(rbrace, Punctuator.RBrace));
+		new PyDict(ToAtom(lbrace, Punctuator.Lbrace), Option.New(doubleStarKvpairs), ToAtom(rbrace, Punctuator.Rbrace));
 
 	/// <summary>
 	/// Priority: 
@@ -380,7 +378,7 @@ public partial class PythonParser : BaseParser<PySource>
 	///
 	/// </summary>
 	protected PyLambdaParam CreateLambdaParam(Token? backSlash1, PyName name, Token? backSlash2) => 
-		new PyLambdaParam(Option.New(ToAtom(backSlash1, Punctuator.Backslash)), name, Option.New(ToAtom(backSlash2, Punctuator.Backslash)));
+		new PyLambdaParam(Option.New(ToAtom(backSlash1, Punctuator.BackSlash)), name, Option.New(ToAtom(backSlash2, Punctuator.BackSlash)));
 
 	/// <summary>
 	/// Priority: 
@@ -427,7 +425,7 @@ public partial class PythonParser : BaseParser<PySource>
 	///   -> CreateLambdaKwds(doubleStar, lambdaParamNoDefault)
 	/// </summary>
 	protected PyLambdaKwds CreateLambdaKwds(Token doubleStar, PyLambdaParamNoDefault lambdaParamNoDefault) => 
-		new PyLambdaKwds(ToAtom(doubleStar, Operator.Doublestar), lambdaParamNoDefault);
+		new PyLambdaKwds(ToAtom(doubleStar, Operator.DoubleStar), lambdaParamNoDefault);
 
 	/// <summary>
 	/// Priority: 

@@ -4,8 +4,7 @@ using System.Collections;
 using Miberia.Common.Collections;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
-using Artinsoft.Parsers.Coco;
-using DO = Zenletia.Common.Tools.DynamicObjects;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
 
 namespace Snowflake.SnowConvert.Python.Parser
@@ -37,7 +36,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         {
         }
 
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             // Consecutive 20002 tokens are all stored as line comments, so a run of them lands in
             // one section.
@@ -49,11 +48,11 @@ namespace Snowflake.SnowConvert.Python.Parser
                     return true;
 
                 LocationInfo cloc;
-                LocationInfo tkLoc = CreateLocationInfo(tk, out cloc, false);
+                LocationInfo tkLoc = CreateLocationInfo(tk, out cloc);
 
                 currentSection.AddComment(CreateLineComment(tk.val, ref tkLoc, 0));
             }
-            while (scanner.Next(out tk));
+            while (scanner.Next(ref tk));
 
             // Reaching here means the scanner ran out while only comment tokens were seen.
             return false;

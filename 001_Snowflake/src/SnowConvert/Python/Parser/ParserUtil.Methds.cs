@@ -30,13 +30,13 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyParamWithDefaultComma CreateParamWithDefaultComma(PyParam param,
             PyDefault @default, Token comma, Token backSlash, PyTypeComment typeComment)
         {
-            return new PyParamWithDefaultComma(param, @default, ToAtom(comma, Punctuator.COMMA),
-            ToAtom(backSlash, Punctuator.BACK_SLASH), typeComment);
+            return new PyParamWithDefaultComma(param, @default, ToAtom(comma, Punctuator.Comma),
+            ToAtom(backSlash, Punctuator.BackSlash), typeComment);
 }
 
         protected PyTypeCommentSuffixComma CreateTypeCommentSuffixComma(Token comma, PyTypeComment typeComment)
         {
-            var pyComma = ToAtom(comma, Punctuator.COMMA);
+            var pyComma = ToAtom(comma, Punctuator.Comma);
             return new PyTypeCommentSuffixComma(pyComma, Option.New(typeComment));
         }
 
@@ -54,12 +54,12 @@ namespace Snowflake.SnowConvert.Python.Parser
             Token rpar, Token colon, PyBlock block)
         {
             return new PyWithPar(async,
-            ToAtom(with, Keyword.WITH),
-            ToAtom(lpar, Punctuator.L_PAR),
+            ToAtom(with, Keyword.With),
+            ToAtom(lpar, Punctuator.Lpar),
             ToKeywordSeq(withItems, commas, ToComma),
             Option.New(ToComma(comma)),
-            ToAtom(rpar, Punctuator.R_PAR),
-            ToAtom(colon, Punctuator.COLON),
+            ToAtom(rpar, Punctuator.Rpar),
+            ToAtom(colon, Punctuator.Colon),
             block);
 }
 
@@ -71,9 +71,9 @@ namespace Snowflake.SnowConvert.Python.Parser
             IList<Token> commas, Token colon, PyTypeComment typeComment, PyBlock block)
         {
             return new PyWithComma(async, 
-            ToAtom(with, Keyword.WITH), 
+            ToAtom(with, Keyword.With), 
             ToKeywordSeq(withItems, commas, ToComma),
-            ToAtom(colon, Punctuator.COLON),
+            ToAtom(colon, Punctuator.Colon),
             typeComment,
             block);
 }
@@ -85,7 +85,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyDecorator CreateDecorator(Token atToken, PyNamedExpr namedExpr)
         {
-            return new PyDecorator(ToAtom(atToken, Operator.AT), namedExpr);
+            return new PyDecorator(ToAtom(atToken, Operator.At), namedExpr);
 }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyDelStat CreateDelStat(Token del, PyDelTargets delTargets)
         {
             return new PyDelStat(
-                ToAtom(del, Keyword.DEL),
+                ToAtom(del, Keyword.Del),
                 delTargets
             );
 }
@@ -179,7 +179,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyRaise CreateRaise(Token raise, PyRaiseExpr raiseExpr)
         {
             return new PyRaise(
-                ToAtom(raise, Keyword.RAISE),
+                ToAtom(raise, Keyword.Raise),
                 Option.New(raiseExpr)
             );
 }
@@ -195,7 +195,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyFromExpr CreateFromExpr(Token from, PyExpr expr){
             return new PyFromExpr(
-                ToAtom(from, Keyword.FROM),
+                ToAtom(from, Keyword.From),
                 expr
             );
 }
@@ -206,8 +206,8 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// </summary>
         protected PyArrowExpr CreateArrowExpr(Token backSlash, Token arrow, PyTypeHint typeHint){
             return new PyArrowExpr(
-                Option.New(ToAtom(backSlash, Punctuator.BACK_SLASH)),
-                ToAtom(arrow, Operator.RIGHT_ARROW),
+                Option.New(ToAtom(backSlash, Punctuator.BackSlash)),
+                ToAtom(arrow, Operator.Arrow),
                 typeHint
             );
 }
@@ -222,14 +222,14 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
             return new PyFuncDef(
                 Option.New(decorators),
                 Option.New(async),
-                ToAtom(def, Keyword.DEF),
+                ToAtom(def, Keyword.Def),
                 name,
-                ToAtom(lpar, Punctuator.L_PAR),
+                ToAtom(lpar, Punctuator.Lpar),
                 @params,
-                ToAtom(rpar, Punctuator.R_PAR),
+                ToAtom(rpar, Punctuator.Rpar),
                 arrowExpr,
-                ToAtom(backSlash, Punctuator.BACK_SLASH),
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(backSlash, Punctuator.BackSlash),
+                ToAtom(colon, Punctuator.Colon),
                 funcTypeComment,
                 block
             );
@@ -244,10 +244,10 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         {
             return new PyClassDef(
                 Option.New(decorators),
-                ToAtom(@class, Keyword.CLASS),
+                ToAtom(@class, Keyword.Class),
                 name, 
                 Option.New(tailArguments),
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block
             );
 }
@@ -258,9 +258,9 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         /// </summary>
         protected PyIfElif CreateIfElif(Token @if, PyNamedExpr namedExpr, Token colon, PyBlock block, PyElifStat elifStat){
             return new PyIfElif(
-                ToAtom(@if, Keyword.IF),
+                ToAtom(@if, Keyword.If),
                 namedExpr,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block,
                 elifStat
             );
@@ -271,9 +271,9 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         /// </summary>
         protected PyElifStatElif CreateElifStatElif(Token elif, PyNamedExpr namedExpr, Token colon, PyBlock block, PyElifStat elifStat){
             return new PyElifStatElif(
-                ToAtom(elif, Keyword.ELIF),
+                ToAtom(elif, Keyword.Elif),
                 namedExpr,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block,
                 elifStat
             );
@@ -285,9 +285,9 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         /// </summary>
         protected PyElifStatElse CreateElifStatElse(Token elif, PyNamedExpr namedExpr, Token colon, PyBlock block, PyElse @else){
             return new PyElifStatElse(
-                ToAtom(elif, Keyword.ELIF),
+                ToAtom(elif, Keyword.Elif),
                 namedExpr,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block,
                 Option.New(@else)
             );
@@ -300,9 +300,9 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
             PyElse @else)
         {
             return new PyIfElse(
-                ToAtom(@if, Keyword.IF),
+                ToAtom(@if, Keyword.If),
                 namedExpr,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block,
                 Option.New(@else)
             );
@@ -310,8 +310,8 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
 
         protected PyElse CreateElse(Token @else, Token colon, PyBlock elseBlock){
             return new PyElse(
-                ToAtom(@else, Keyword.ELSE),
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(@else, Keyword.Else),
+                ToAtom(colon, Punctuator.Colon),
                 elseBlock
             );
 }
@@ -325,12 +325,12 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         {
             return new PyFor(
                 Option.New(async),
-                ToAtom(@for, Keyword.FOR),
+                ToAtom(@for, Keyword.For),
                 starTargets,
-                ToAtom(@in, Keyword.IN),
-                Option.New(ToAtom(backSlash, Punctuator.BACK_SLASH)),
+                ToAtom(@in, Keyword.In),
+                Option.New(ToAtom(backSlash, Punctuator.BackSlash)),
                 starExprs,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 typeComment,
                 block,
                 @else
@@ -343,9 +343,9 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         protected PyWhile CreateWhile(Token @while, PyNamedExpr namedExpr, Token colon, PyBlock block, PyElse @else)
         {
             return new PyWhile(
-                ToAtom(@while, Keyword.WHILE),
+                ToAtom(@while, Keyword.While),
                 namedExpr,
-                ToAtom(colon, Punctuator.COLON),
+                ToAtom(colon, Punctuator.Colon),
                 block,
                 @else
             );
@@ -357,7 +357,7 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
                 return null;
             }
             AtomMetadata metadata;
-            return new PyName(token.val, ref CreateAtomMetadata(token, out metadata, false));
+            return new PyName(token.val, ref CreateAtomMetadata(token, out metadata));
         }
 
         /// <summary>
@@ -372,17 +372,17 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
             DotEllipsis punctuator;
             switch (token.kind)
             {
-                case (int)CocoPyTerminals.PYDOT:
-                    punctuator = DotEllipsis.DOT;
+                case Tokens.DOT:
+                    punctuator = DotEllipsis.Dot;
                     break;
-                case (int)CocoPyTerminals.PYELLIPSIS:
-                    punctuator = DotEllipsis.ELLIPSIS;
+                case Tokens.ELLIPSIS:
+                    punctuator = DotEllipsis.Ellipsis;
                     break;
                 default:
                     throw new System.ArgumentException("Invalid value for argument token: " + token.val);
             }
             AtomMetadata metadata;
-            return new PyDotOrEllipsisPunctuator(punctuator, ref CreateAtomMetadata(token, out metadata, false));
+            return new PyDotOrEllipsisPunctuator(punctuator, ref CreateAtomMetadata(token, out metadata));
 }
 
         /// <summary>
@@ -397,7 +397,7 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
 
         protected PyAsStarTarget CreateAsStarTarget(Token @as, PyStarTarget starTarget){
             return new PyAsStarTarget(
-                ToAtom(@as, Keyword.AS),
+                ToAtom(@as, Keyword.As),
                 starTarget
             );
 }
@@ -405,7 +405,7 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         public PyTestDelStatSemiColon CreateTestDelStatSemiColon(PyDelStat delstat, Token semicolon){
             return new PyTestDelStatSemiColon(
                 delstat,
-                ToAtom(semicolon, Punctuator.SEMICOLON)
+                ToAtom(semicolon, Punctuator.SemiColon)
             );
 }
 
@@ -415,7 +415,7 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         public PyTestDelStatNewLine CreateTestDelStatNewLine(PyDelStat delstat, Token colon){
             return new PyTestDelStatNewLine(
                 delstat,
-                ToAtom(colon, Punctuator.COLON)
+                ToAtom(colon, Punctuator.Colon)
             );
 }
 
@@ -426,35 +426,35 @@ protected PyFuncDef CreateFuncDef(PyDecorators decorators, PyAsync async, Token 
         public PyTestTPrimaryDotNameComma CreateTestTPrimaryDotName(PyTPrimaryDotName tPrimaryDotName, Token comma){
             return new PyTestTPrimaryDotNameComma(
                 tPrimaryDotName,
-                ToAtom(comma, Punctuator.COMMA)
+                ToAtom(comma, Punctuator.Comma)
             );
 }
 
         public PyTestTPSDotNameLpar CreateTestTPSDotNameLpar(PyTPSDotName tPSDotName, Token lpar){
             return new PyTestTPSDotNameLpar(
                 tPSDotName,
-                ToAtom(lpar, Punctuator.L_PAR)
+                ToAtom(lpar, Punctuator.Lpar)
             );
 }
 
         private PyTestTPrimaryDot CreateTestTPrimaryDot(PyTPrimary tPrimary, Token dot){
             return new PyTestTPrimaryDot(
                 tPrimary,
-                ToAtom(dot, Punctuator.DOT)
+                ToAtom(dot, Punctuator.Dot)
             );
 }
 
         private PyTestTPrimarySuffixDot CreateTestTPrimarySuffixDot(PyTPrimarySuffix tPrimarySuffix, Token dot){
             return new PyTestTPrimarySuffixDot(
                 tPrimarySuffix,
-                ToAtom(dot, Punctuator.DOT)
+                ToAtom(dot, Punctuator.Dot)
             );
 }
 
         public PyTestArguments CreateTestArguments(PyArguments arguments, Token rpar){
             return new PyTestArguments(
                 arguments,
-                ToAtom(rpar, Punctuator.R_PAR)
+                ToAtom(rpar, Punctuator.Rpar)
             );
 }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Interfaces;
+using Zenletia.Parsers.Coco;
 
 using Snowflake.SnowConvert.Python.AST;
 
@@ -14,16 +13,16 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// Leftover tokens, an empty or unallocatable input, or a failed match all return default and
     /// reset the cursor root.
     /// </summary>
-    public PyLambdaParam ParseLambdaParam( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaParam ParseLambdaParam( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaParam( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -46,18 +45,18 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// first tried present, then absent, through the _tries bit flags.
     /// </summary>
     PyLambdaParam LambdaParam(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       UInt32 _tries = 0;
       var _prevRoot = 0;
-      Artinsoft.Parsers.Coco.Token _r0_arg = null;
+      Zenletia.Parsers.Coco.Token _r0_arg = null;
       PyName _r1_name = null;
-      Artinsoft.Parsers.Coco.Token _r1_arg = null;
+      Zenletia.Parsers.Coco.Token _r1_arg = null;
       // Snapshots of the optional captures. A retry puts these back so that a token captured on a
       // failed path does not leak into the result.
-      Artinsoft.Parsers.Coco.Token _r0_saved = _r0_arg;
-      Artinsoft.Parsers.Coco.Token _r1_saved = _r1_arg;
+      Zenletia.Parsers.Coco.Token _r0_saved = _r0_arg;
+      Zenletia.Parsers.Coco.Token _r1_saved = _r1_arg;
       if( !s.MλAlloc( ref _cursor ) ) {
         // With no cursor, control jumps into the retry chain. Both _tries bits are still 0 at this
         // point, so each retry runs once before the method fails.
@@ -72,7 +71,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r0 = BackSlash( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
           _cursor.c.Rollback();
           goto _retry_r0;
         }
@@ -85,7 +84,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r1 = Name( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
           _cursor.c.Rollback();
           goto _retry_r0;
         }
@@ -100,7 +99,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r2 = BackSlash( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
           _cursor.c.Rollback();
         } else {
           _cursor.c.Sync();
@@ -144,16 +143,16 @@ namespace Snowflake.SnowConvert.Python.Parser
       // _r0_arg and _r1_arg are null when the matching BackSlash was taken as absent.
       return ( CreateLambdaParam( _r0_arg, _r1_name, _r1_arg ) );
     }
-    public PyLambdaParamMaybeDefault ParseLambdaParamMaybeDefault( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaParamMaybeDefault ParseLambdaParamMaybeDefault( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaParamMaybeDefault( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -173,9 +172,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// fails at once. The Default and Comma each get one retry as absent.
     /// </summary>
     PyLambdaParamMaybeDefault LambdaParamMaybeDefault(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       UInt32 _tries = 0;
       var _prevRoot = 0;
       PyLambdaParam _r0_param = null;
@@ -192,7 +191,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r0 = LambdaParam( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
           _cursor.c.Rollback();
           goto _fail;
         }
@@ -209,7 +208,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r1 = Default( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
           _cursor.c.Rollback();
           goto _retry_r1;
         }
@@ -227,7 +226,7 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Save();
       {
         var _r2 = Comma( _cursor.c.CreateFragment() );
-        if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
+        if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
           _cursor.c.Rollback();
         } else {
           _cursor.c.Sync();
@@ -264,16 +263,16 @@ namespace Snowflake.SnowConvert.Python.Parser
       // _r1_default and _r2_comma are null for whichever optional part was skipped.
       return ( CreateLambdaParamMaybeDefault( _r0_param, _r1_default, _r2_comma ) );
     }
-    public PyLambdaParamWithDefault ParseLambdaParamWithDefault( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaParamWithDefault ParseLambdaParamWithDefault( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaParamWithDefault( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -293,9 +292,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// a fallback: if it is not matched, the param is accepted without it.
     /// </summary>
     PyLambdaParamWithDefault LambdaParamWithDefault(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       UInt32 _tries = 0;
       var _prevRoot = 0;
       PyLambdaParam _r0_param = null;
@@ -307,7 +306,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         _cursor.c.Save();
         {
           var _r0 = LambdaParam( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
             goto _fail;
           }
@@ -319,7 +318,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         _cursor.c.Save();
         {
           var _r1 = Default( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
             _cursor.c.Rollback();
             goto _fail;
           }
@@ -334,7 +333,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         _cursor.c.Save();
         {
           var _r2 = Comma( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r2 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -361,16 +360,16 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.SyncParent();
       return ( CreateLambdaParamWithDefault( _r0_param, _r1_default, _r2_comma ) );
     }
-    public PyLambdaParamNoDefault ParseLambdaParamNoDefault( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaParamNoDefault ParseLambdaParamNoDefault( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaParamNoDefault( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -389,9 +388,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// Matches a LambdaParam with no default value, optionally followed by a Comma.
     /// </summary>
     PyLambdaParamNoDefault LambdaParamNoDefault(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       UInt32 _tries = 0;
       var _prevRoot = 0;
       PyLambdaParam _r0_param = null;
@@ -402,7 +401,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         _cursor.c.Save();
         {
           var _r0 = LambdaParam( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
             goto _fail;
           }
@@ -422,7 +421,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         _cursor.c.Save();
         {
           var _r1 = Comma( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -449,16 +448,16 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.SyncParent();
       return ( CreateLambdaParamNoDefault( _r0_param, _r1_comma ) );
     }
-    public PyLambdaKwds ParseLambdaKwds( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaKwds ParseLambdaKwds( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaKwds( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -478,9 +477,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// passed to CreateLambdaKwds together with the parameter.
     /// </summary>
     PyLambdaKwds LambdaKwds(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
       if( s.MλAlloc( ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
@@ -490,18 +489,18 @@ namespace Snowflake.SnowConvert.Python.Parser
           // A null token value counts as a mismatch and is reported through MλFailed, like any
           // other wrong token.
           var _matched = _cursor.c.Value is not null
-            && _cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>( Tokens._DOUBLE_STAR, this, default );
+            && _cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>( Tokens._DOUBLE_STAR, this, default );
           if( !_matched ) {
             MλFailed( _cursor.c.Value );
           } else {
             MλMatched( _cursor.c.Value );
-            Artinsoft.Parsers.Coco.Token _r0_arg = _cursor.c.Value;
+            Zenletia.Parsers.Coco.Token _r0_arg = _cursor.c.Value;
             _cursor.c.Save();
             {
               // If the parameter after the DOUBLE_STAR fails, the method does not try another
               // reading; it resets the root and returns default.
               var _r1 = LambdaParamNoDefault( _cursor.c.CreateFragment() );
-              if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
+              if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r1 ) ) {
                 _cursor.c.Rollback();
               } else {
                 _cursor.c.Sync();
@@ -516,16 +515,16 @@ namespace Snowflake.SnowConvert.Python.Parser
       _cursor.c.Reset( _prevRoot );
       return default;
     }
-    public PyLambdaStarEtcKwds ParseLambdaStarEtcKwds( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaStarEtcKwds ParseLambdaStarEtcKwds( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaStarEtcKwds( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -545,16 +544,16 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// here.
     /// </summary>
     PyLambdaStarEtcKwds LambdaStarEtcKwds(
-      in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s )
+      in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
       if( s.MλAlloc( ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaKwds( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();
@@ -571,16 +570,16 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// Public entry point for LambdaStarEtcStarComma. Like the other Parse methods, it needs the
     /// match to consume all of the input.
     /// </summary>
-    public PyLambdaStarEtcStarComma ParseLambdaStarEtcStarComma( IEnumerable<Artinsoft.Parsers.Coco.Token> s )
+    public PyLambdaStarEtcStarComma ParseLambdaStarEtcStarComma( IEnumerable<Zenletia.Parsers.Coco.Token> s )
     {
-      Artinsoft.Matchine.Runtime.CursorForEnum<Artinsoft.Parsers.Coco.Token> _cursor = default;
+      Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> _cursor = default;
       var _prevRoot = 0;
-      if( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
+      if( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc( s, ref _cursor ) ) {
         _prevRoot = _cursor.c.RootIndex;
         _cursor.c.Save();
         {
           var _r0 = LambdaStarEtcStarComma( _cursor.c.CreateFragment() );
-          if( Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
+          if( Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail( _r0 ) ) {
             _cursor.c.Rollback();
           } else {
             _cursor.c.Sync();

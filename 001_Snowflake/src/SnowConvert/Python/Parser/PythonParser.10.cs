@@ -1,15 +1,14 @@
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Extensions;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Generic;
 using System;
 using System.Collections.Immutable;
-using AllocOps = Artinsoft.Matchine.Runtime.Matcher.AllocOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using AllocOps = Zenletia.Matchine.Runtime.Matcher.AllocOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 namespace Snowflake.SnowConvert.Python.Parser
 {
     public partial class PythonParser

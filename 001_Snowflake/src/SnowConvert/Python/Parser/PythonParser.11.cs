@@ -6,22 +6,15 @@ namespace Snowflake.SnowConvert.Python.Parser
     using System.Collections.Generic;
     using System.Collections.Immutable;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Parsers.SymbolTable;
-    using Zenletia.Parsers.SymbolTable.UniversalSymbolTable;
     using Snowflake.SnowConvert.Python.AST;
 
-    using UniversalMethodInvocation = Zenletia.Parsers.SymbolTable.UniversalSymbolTable.MethodInvocation;
     using PyToken = Zenletia.Parsers.Coco.Token;
     using Zenletia.Common.Tools.Parser;
-    using Zenletia.Common.Tools.State;
-    using Zenletia.Common.Tools.Utils;
-    using Zenletia.Common.Tools.Error;
     using SC = System.Collections;
     using MatchState = System.Int32;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;
-    using Zenletia.Matchine.Runtime.Error;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.FailTest.Nullable;
     using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;

@@ -1,14 +1,13 @@
 namespace Snowflake.SnowConvert.Python.Parser;
 
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
-using MatchFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatchFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 public partial class PythonParser : BaseParser<PySource>
 {

@@ -3,15 +3,15 @@ namespace Snowflake.SnowConvert.Python.Parser
   using System.Collections;
   using System.Collections.Generic;
   using System;
-  using Artinsoft.Parsers.Coco;
+  using Zenletia.Parsers.Coco;
   using Zenletia.Common.Tools.Parser;
   using Snowflake.SnowConvert.Python.AST;
   using System.Linq;
-  using Artinsoft.Matchine.Runtime;
-  using Artinsoft.Matchine.Runtime.Matcher;
-  using Artinsoft.Matchine.Runtime.Collections;
-  using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-  using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+  using Zenletia.Matchine.Runtime;
+  using Zenletia.Matchine.Runtime.Matcher;
+  using Zenletia.Matchine.Runtime.Collections;
+  using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+  using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 
   public partial class PythonParser:
     BaseParser<PySource>
@@ -20,9 +20,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     // Generated parsers definitions
 
     // Generated an ordered choice for: Kwarg
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarKwarg KwargOrDoubleStarKwarg(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarKwarg KwargOrDoubleStarKwarg(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       if ( s.MλAlloc(ref c ) )
@@ -57,9 +57,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated an ordered choice for: DoubleStarExpr
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarDoubleStar KwargOrDoubleStarDoubleStar(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarDoubleStar KwargOrDoubleStarDoubleStar(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       if ( s.MλAlloc(ref c ) )
@@ -94,9 +94,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated an ordered choice for: KwargOrDoubleStarKwarg | KwargOrDoubleStarDoubleStar
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStar KwargOrDoubleStar(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStar KwargOrDoubleStar(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
       var r1 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarKwarg  );
       var r2 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStarDoubleStar  );
@@ -159,12 +159,12 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a count n kleene star parser for: KwargOrDoubleStar (COMMA KwargOrDoubleStar)*
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargsDoubleStarSeq KwargsDoubleStarSeq(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargsDoubleStarSeq KwargsDoubleStarSeq(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
       var r1 = default ( IList<global::Snowflake.SnowConvert.Python.AST.PyKwargOrDoubleStar> );
-      var r2 = default ( IList<global::Artinsoft.Parsers.Coco.Token> );
+      var r2 = default ( IList<global::Zenletia.Parsers.Coco.Token> );
       var r4 = default ( SequenceCounts<int, int> );
 
       if ( s.MλAlloc(ref c ) )
@@ -209,7 +209,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 break;
               }
               this.MλMatched(c.c.Value);
-              BindingOps.AddBinding<global::Artinsoft.Parsers.Coco.Token, global::Artinsoft.Parsers.Coco.Token>(ref r2, c.c.Value);
+              BindingOps.AddBinding<global::Zenletia.Parsers.Coco.Token, global::Zenletia.Parsers.Coco.Token>(ref r2, c.c.Value);
 
               c.c.Save();
 
@@ -251,9 +251,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated an ordered choice for: KwargOrStarKwarg | KwargOrStarStar
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStar KwargOrStar(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStar KwargOrStar(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
       var r1 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarKwarg  );
       var r2 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarStar  );
@@ -314,9 +314,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a count n kleene star parser for: KwargOrStar (CommaKwargOrStar)*
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargsStarSeq KwargsStarSeq(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargsStarSeq KwargsStarSeq(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
       var r1 = default ( global::Snowflake.SnowConvert.Python.AST.PyKwargOrStar );
       var r2 = default ( IList<global::Snowflake.SnowConvert.Python.AST.PyCommaKwargOrStar> );
@@ -375,12 +375,12 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a sequence: COMMA,Optional<BACKSLASH>,KwargOrStar
-    private global::Snowflake.SnowConvert.Python.AST.PyCommaKwargOrStar CommaKwargOrStar(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyCommaKwargOrStar CommaKwargOrStar(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
-      var r1 = default( global::Artinsoft.Parsers.Coco.Token );
-      var r2 = default ( global::Artinsoft.Parsers.Coco.Token );
+      var r1 = default( global::Zenletia.Parsers.Coco.Token );
+      var r2 = default ( global::Zenletia.Parsers.Coco.Token );
       var r3 = default( global::Snowflake.SnowConvert.Python.AST.PyKwargOrStar );
 
       // bit 0 is set once the optional token may no longer be given up
@@ -485,9 +485,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated an ordered choice for: Kwarg
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarKwarg KwargOrStarKwarg(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarKwarg KwargOrStarKwarg(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       if ( s.MλAlloc(ref c ) )
@@ -520,9 +520,9 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated an ordered choice for: StarredExpr
-    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarStar KwargOrStarStar(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwargOrStarStar KwargOrStarStar(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       if ( s.MλAlloc(ref c ) )
@@ -555,12 +555,12 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a sequence: Optional<BACKSLASH>,STAR,Expr
-    private global::Snowflake.SnowConvert.Python.AST.PyStarredExpr StarredExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyStarredExpr StarredExpr(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
-      var r1 = default ( global::Artinsoft.Parsers.Coco.Token );
-      var r2 = default ( global::Artinsoft.Parsers.Coco.Token );
+      var r1 = default ( global::Zenletia.Parsers.Coco.Token );
+      var r2 = default ( global::Zenletia.Parsers.Coco.Token );
       var r3 = default( global::Snowflake.SnowConvert.Python.AST.PyExpr );
 
       // bit 0 is set once the optional token may no longer be given up
@@ -650,15 +650,15 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a sequence: DOUBLE_STAR,Expr
-    private global::Snowflake.SnowConvert.Python.AST.PyDoubleStarExpr DoubleStarExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyDoubleStarExpr DoubleStarExpr(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       if ( s.MλAlloc(ref c ) )
       {
         r = c.c.RootIndex;
-        var r1 = default ( global::Artinsoft.Parsers.Coco.Token );
+        var r1 = default ( global::Zenletia.Parsers.Coco.Token );
         var r2 = default( global::Snowflake.SnowConvert.Python.AST.PyExpr  );
 
         if ( c.c.MoveNext() )
@@ -700,13 +700,13 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Generated a sequence: Optional<BACKSLASH>,Name,EQUAL,Expr
-    private global::Snowflake.SnowConvert.Python.AST.PyKwarg Kwarg(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+    private global::Snowflake.SnowConvert.Python.AST.PyKwarg Kwarg(in Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForFragment<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForFragment<Zenletia.Parsers.Coco.Token> );
       var r = 0;
-      var r1 = default ( global::Artinsoft.Parsers.Coco.Token );
+      var r1 = default ( global::Zenletia.Parsers.Coco.Token );
       var r2 = default( global::Snowflake.SnowConvert.Python.AST.PyName );
-      var r3 = default ( global::Artinsoft.Parsers.Coco.Token );
+      var r3 = default ( global::Zenletia.Parsers.Coco.Token );
       var r4 = default( global::Snowflake.SnowConvert.Python.AST.PyExpr );
 
       // bit 0 is set once the optional token may no longer be given up
@@ -816,14 +816,14 @@ namespace Snowflake.SnowConvert.Python.Parser
     }
 
     // Parser: PySetComp <- SetComp
-    public global::Snowflake.SnowConvert.Python.AST.PySetComp ParseSetComp(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+    public global::Snowflake.SnowConvert.Python.AST.PySetComp ParseSetComp(IEnumerable<Zenletia.Parsers.Coco.Token> s)
     {
-      var c = default( CursorForEnum<Artinsoft.Parsers.Coco.Token> );
+      var c = default( CursorForEnum<Zenletia.Parsers.Coco.Token> );
       var r = 0;
 
       // Public entry point over a plain enumerable; a cursor is allocated over the whole stream
       // rather than a sub-fragment.
-      if ( Artinsoft.Matchine.Runtime.Matcher.AllocOps.MλAlloc<Artinsoft.Parsers.Coco.Token>(s, ref c ) )
+      if ( Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc<Zenletia.Parsers.Coco.Token>(s, ref c ) )
       {
         r = c.c.RootIndex;
         var r1 = default( global::Snowflake.SnowConvert.Python.AST.PySetComp  );

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using Snowflake.SnowConvert.Python.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Snowflake.SnowConvert.Python.Parser
 {
     /// <summary>

@@ -11,7 +11,6 @@ using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
 using MatcherOps=Zenletia.Matchine.Runtime.MatcherOps;
 using RObjectType=Zenletia.Matchine.Runtime.Matcher.RObjectType;
-using RRepeatOperator=Zenletia.Matchine.Runtime.Matcher.RRepeatOperator;
 
 
 #pragma warning disable 1591

@@ -1,21 +1,14 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.Tools.Parser;
 using Snowflake.SnowConvert.Python.AST;
 using AST = Snowflake.SnowConvert.Python.AST;
-using Parser=Artinsoft.Parsers.Coco;
-using Antlr4Parsers=Artinsoft.Parsers.Antlr4.Python;
-using Finaliza_la_Definicion_del_Parser;
-using ErrorMessages;
+using Parser=Zenletia.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
-using Artinsoft.Matchine.Runtime.Location;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Memory;
-using Artinsoft.Matchine.Runtime.Tab;
-using Artinsoft.Matchine.Runtime.Testing;
-using Artinsoft.Matchine.Runtime.Update;
+using Zenletia.Matchine.Runtime.Matcher;
 
 namespace Snowflake.SnowConvert.Python.Parser {
 	public partial class PythonParser

@@ -6,24 +6,20 @@
 using System;
 using System.Collections.Immutable;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using CC = Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Parsers.Coco;
+using CC = Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
 using Zenletia.Common.Tools.Parser;
-using static Artinsoft.Matchine.Runtime.Extensions;
-using Zenletia.Common.Positional;
 using Zenletia.Common.Text;
-using Artinsoft.Parsers.Coco.Syntax;
-using M = Artinsoft.Matchine.Runtime.Matcher;
+using M = Zenletia.Matchine.Runtime.Matcher;
 using System.Collections;
-using Artinsoft.Matchine.Runtime.ASTEvents;
 using Zenletia.Common.AST;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest;
-using CsFailure = System.Collections.Generic.List<Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token>>;    
-using ObjFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest;
+using CsFailure = System.Collections.Generic.List<Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>>;    
+using ObjFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 using Snowflake.SnowConvert.Python.AST;
 namespace Snowflake.SnowConvert.Python.Parser { 
 public partial class PythonParser : BaseParser<PySource> 

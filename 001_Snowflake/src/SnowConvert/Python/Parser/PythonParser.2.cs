@@ -139,7 +139,7 @@ public partial class PythonParser : BaseParser<AST.PySource>
         };
     }
 
-    protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Artinsoft.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
+    protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer) => new Scanner(buffer);
     protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner) => new CommentsFilter(this);
 
     /// <summary>
@@ -174,20 +174,20 @@ public partial class PythonParser : BaseParser<AST.PySource>
         // The metadata is still built from the original unit, which may be null, even when a
         // substitute root is used.
         var root = unit ?? CreateCommentedRoot();
-        return new AST.PySource(CreateSourceMetadata(unit, out var metadata), root);
+        return new AST.PySource(CreateSourceMetadata(unit), root);
     }
 
     /// <summary>
     /// A token counts as an identifier if the scanner marked it as one, or if it is a keyword that
     /// is allowed to act as a name.
     /// </summary>
-    protected override bool IsIdent(Artinsoft.Parsers.Coco.Token tk)
-       => tk.kind == Tokens.identifier || IsKeywordAsName(tk);
+    protected override bool IsIdent(Zenletia.Parsers.Coco.Token tk)
+       => tk.kind == Tokens.NAME || IsKeywordAsName(tk);
 
     /// <summary>
     /// True when a keyword token may be used as a plain name.
     /// </summary>
-    private bool IsKeywordAsName(Artinsoft.Parsers.Coco.Token tk)
+    private bool IsKeywordAsName(Zenletia.Parsers.Coco.Token tk)
     {
         if (IsKeywordIdent(tk))
             return true;
@@ -197,7 +197,7 @@ public partial class PythonParser : BaseParser<AST.PySource>
         // This test relies on the numeric order of the token kinds, so reordering the Tokens
         // constants changes which tokens qualify.
         if (tk.kind >= 14
-            && tk.kind <= Tokens.Yield
+            && tk.kind <= Tokens.YIELD
             && !AST.EnumValues.KeywordTexts.Contains(tk.val))
             return true;
 
@@ -208,7 +208,7 @@ public partial class PythonParser : BaseParser<AST.PySource>
     /// "match" and "case" are soft keywords and are always accepted as names, whatever their token
     /// kind. The match statement parsing decides from context when they act as keywords.
     /// </summary>
-    private bool IsKeywordIdent(Artinsoft.Parsers.Coco.Token tk)
+    private bool IsKeywordIdent(Zenletia.Parsers.Coco.Token tk)
     {
         switch (tk.val)
         {
@@ -225,10 +225,10 @@ public partial class PythonParser : BaseParser<AST.PySource>
     /// kept unchanged, and each separator token is converted by func. A null list counts as zero
     /// elements, so an empty or missing list produces an empty sequence instead of failing.
     /// </summary>
-    private static Zenletia.Common.AST.Sequence<TItem, TSep> ToKeywordSeq<TItem, TSep>(IList<TItem> items, IList<Artinsoft.Parsers.Coco.Token> seps, Func<Artinsoft.Parsers.Coco.Token, TSep> func)
+    private static Zenletia.Common.AST.Sequence<TItem, TSep> ToKeywordSeq<TItem, TSep>(IList<TItem> items, IList<Zenletia.Parsers.Coco.Token> seps, Func<Zenletia.Parsers.Coco.Token, TSep> func)
        where TItem : class, Zenletia.Common.AST.IAst
        where TSep : Zenletia.Common.AST.Atom
-        => items.ToSeq<TItem, Artinsoft.Parsers.Coco.Token, TItem, TSep>(0, Count(items), seps, 0, Count(seps), Nop<TItem>, func);
+        => items.ToSeq<TItem, Zenletia.Parsers.Coco.Token, TItem, TSep>(0, Count(items), seps, 0, Count(seps), Nop<TItem>, func);
 
 
     /// <summary>
@@ -241,57 +241,57 @@ public partial class PythonParser : BaseParser<AST.PySource>
     /// The To* helpers below turn a token into an atom node that carries its source metadata. A
     /// null token gives null, so optional tokens can be passed straight through.
     /// </summary>
-    private AST.PyComma ToComma(Artinsoft.Parsers.Coco.Token tk)
-    => tk is null ? null : new AST.PyComma(CreateAtomMetadata(tk, out _));
+    private AST.PyComma ToComma(Zenletia.Parsers.Coco.Token tk)
+    => tk is null ? null : new AST.PyComma(ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyPipe ToPipe(Artinsoft.Parsers.Coco.Token tk)
-        => tk is null ? null : new AST.PyPipe(CreateAtomMetadata(tk, out _));
+    private AST.PyPipe ToPipe(Zenletia.Parsers.Coco.Token tk)
+        => tk is null ? null : new AST.PyPipe(ref CreateAtomMetadata(tk, out _));
 
-    private AST.PySemiColon ToSemiColon(Artinsoft.Parsers.Coco.Token tk)
-        => tk is null ? null : new AST.PySemiColon(CreateAtomMetadata(tk, out _));
+    private AST.PySemiColon ToSemiColon(Zenletia.Parsers.Coco.Token tk)
+        => tk is null ? null : new AST.PySemiColon(ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyDot ToDot(Artinsoft.Parsers.Coco.Token tk)
-        => tk is null ? null : new AST.PyDot(CreateAtomMetadata(tk, out _));
+    private AST.PyDot ToDot(Zenletia.Parsers.Coco.Token tk)
+        => tk is null ? null : new AST.PyDot(ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyKeyword ToAtom(Artinsoft.Parsers.Coco.Token tk, AST.Keyword kind)
-        => tk is null ? null : new AST.PyKeyword(kind, CreateAtomMetadata(tk, out _));
+    private AST.PyKeyword ToAtom(Zenletia.Parsers.Coco.Token tk, AST.Keyword kind)
+        => tk is null ? null : new AST.PyKeyword(kind, ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyPunctuator ToAtom(Artinsoft.Parsers.Coco.Token tk, AST.Punctuator kind)
-        => tk is null ? null : new AST.PyPunctuator(kind, CreateAtomMetadata(tk, out _));
+    private AST.PyPunctuator ToAtom(Zenletia.Parsers.Coco.Token tk, AST.Punctuator kind)
+        => tk is null ? null : new AST.PyPunctuator(kind, ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyOperator ToAtom(Artinsoft.Parsers.Coco.Token tk, AST.Operator kind)
-        => tk is null ? null : new AST.PyOperator(kind, CreateAtomMetadata(tk, out _));
+    private AST.PyOperator ToAtom(Zenletia.Parsers.Coco.Token tk, AST.Operator kind)
+        => tk is null ? null : new AST.PyOperator(kind, ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyBinaryOperator ToAtom(Artinsoft.Parsers.Coco.Token tk, AST.BinaryOperator kind)
-        => tk is null ? null : new AST.PyBinaryOperator(kind, CreateAtomMetadata(tk, out _));
+    private AST.PyBinaryOperator ToAtom(Zenletia.Parsers.Coco.Token tk, AST.BinaryOperator kind)
+        => tk is null ? null : new AST.PyBinaryOperator(kind, ref CreateAtomMetadata(tk, out _));
 
-    private AST.PyUnaryOperator ToAtom(Artinsoft.Parsers.Coco.Token tk, AST.UnaryOperator kind)
-        => tk is null ? null : new AST.PyUnaryOperator(kind, CreateAtomMetadata(tk, out _));
+    private AST.PyUnaryOperator ToAtom(Zenletia.Parsers.Coco.Token tk, AST.UnaryOperator kind)
+        => tk is null ? null : new AST.PyUnaryOperator(kind, ref CreateAtomMetadata(tk, out _));
 
     /// <summary>
     /// Maps a literal token to a PyLiteral of the matching kind. Null gives null. Any token kind
     /// not listed here throws InvalidOperationException, which ParseSource then records as an
     /// error.
     /// </summary>
-    protected AST.PyLiteral CreateLiteral(Artinsoft.Parsers.Coco.Token token)
+    protected AST.PyLiteral CreateLiteral(Zenletia.Parsers.Coco.Token token)
     {
         if (token is null)
             return null;
 
         switch (token.kind)
         {
-            case Tokens.False:
-                return new AST.PyLiteral(token.val, AST.LiteralValue.False.Kind, CreateAtomMetadata(token, out _));
-            case Tokens.Others:
-                return new AST.PyLiteral(token.val, AST.AllLiteralKind.PegParser, CreateAtomMetadata(token, out _));
-            case Tokens.NUMBER:
-                return new AST.PyLiteral(token.val, AST.AllLiteralKind.Number, CreateAtomMetadata(token, out _));
-            case Tokens.None:
-                return new AST.PyLiteral(token.val, AST.LiteralValue.None.Kind, CreateAtomMetadata(token, out _));
-            case Tokens.PegParser:
-                return new AST.PyLiteral(token.val, AST.LiteralValue.PegParser.Kind, CreateAtomMetadata(token, out _));
-            case Tokens.True:
-                return new AST.PyLiteral(token.val, AST.LiteralValue.True.Kind, CreateAtomMetadata(token, out _));
+            case Tokens.FALSE:
+                return new AST.PyLiteral(token.val, AST.LiteralValue.False.Kind, ref CreateAtomMetadata(token, out _));
+            case Tokens.INTLITERAL:
+                return new AST.PyLiteral(token.val, AST.AllLiteralKind.Integer, ref CreateAtomMetadata(token, out _));
+            case Tokens.FLOATLITERAL:
+                return new AST.PyLiteral(token.val, AST.AllLiteralKind.Real, ref CreateAtomMetadata(token, out _));
+            case Tokens.NONE:
+                return new AST.PyLiteral(token.val, AST.LiteralValue.None.Kind, ref CreateAtomMetadata(token, out _));
+            case Tokens.PEG_PARSER:
+                return new AST.PyLiteral(token.val, AST.LiteralValue.PegParser.Kind, ref CreateAtomMetadata(token, out _));
+            case Tokens.TRUE:
+                return new AST.PyLiteral(token.val, AST.LiteralValue.True.Kind, ref CreateAtomMetadata(token, out _));
             default: throw new System.InvalidOperationException($"Unknown For Argument Option: {token.val}");
         };
     }
@@ -300,32 +300,28 @@ public partial class PythonParser : BaseParser<AST.PySource>
     /// Keeps the string prefix and quote style as distinct literal kinds, so output can reproduce
     /// the exact form. Any other token kind throws.
     /// </summary>
-    protected AST.PyLiteralString CreateLiteralString(Artinsoft.Parsers.Coco.Token token)
+    protected AST.PyLiteralString CreateLiteralString(Zenletia.Parsers.Coco.Token token)
     {
         if (token is null)
             return null;
 
-        AST.AllLiteralKind kind = token.kind switch
+        AST.StringLiteralKind kind = token.kind switch
         {
-            Tokens.BString => AST.AllLiteralKind.BString,
-            Tokens.BbString => AST.AllLiteralKind.BbString,
-            Tokens.BbsTRING => AST.AllLiteralKind.BbsTRING,
-            Tokens.BsTRING => AST.AllLiteralKind.BsTRING,
-            Tokens.FString => AST.AllLiteralKind.FString,
-            Tokens.FfString => AST.AllLiteralKind.FfString,
-            Tokens.STRING => AST.AllLiteralKind.STRING,
-            Tokens.STRING1 => AST.AllLiteralKind.STRING1,
+            Tokens.SSTRINGLITERAL => AST.StringLiteralKind.SString,
+            Tokens.DSTRINGLITERAL => AST.StringLiteralKind.DString,
+            Tokens.MSSTRINGLITERAL => AST.StringLiteralKind.MSString,
+            Tokens.MDSTRINGLITERAL => AST.StringLiteralKind.MDString,
             _ => throw new System.InvalidOperationException($"Unknown For Argument Option: {token.val}")
         };
 
-        return new AST.PyLiteralString(token.val, kind, CreateAtomMetadata(token, out _));
+        return new AST.PyLiteralString(token.val, kind, ref CreateAtomMetadata(token, out _));
     }
 
     protected AST.PyAtomName CreateAtomName(AST.PyName name) => new AST.PyAtomName(name);
     protected AST.PyAtomGroup CreateAtomGroup(AST.PyGroup group) => new AST.PyAtomGroup(group);
 
-    protected AST.PyGroupYieldExpr CreateGroupYieldExpr(Artinsoft.Parsers.Coco.Token lpar, AST.PyYieldExpr yieldExpr, Artinsoft.Parsers.Coco.Token rpar) => new AST.PyGroupYieldExpr(ToAtom(lpar, AST.Punctuator.LPar), yieldExpr, ToAtom(rpar, AST.Punctuator.RPar));
-    protected AST.PyGroupNamedExpr CreateGroupNamedExpr(Artinsoft.Parsers.Coco.Token lpar, AST.PyNamedExpr namedExpr, Artinsoft.Parsers.Coco.Token rpar) => new AST.PyGroupNamedExpr(ToAtom(lpar, AST.Punctuator.LPar), namedExpr, ToAtom(rpar, AST.Punctuator.RPar));
+    protected AST.PyGroupYieldExpr CreateGroupYieldExpr(Zenletia.Parsers.Coco.Token lpar, AST.PyYieldExpr yieldExpr, Zenletia.Parsers.Coco.Token rpar) => new AST.PyGroupYieldExpr(ToAtom(lpar, AST.Punctuator.Lpar), yieldExpr, ToAtom(rpar, AST.Punctuator.Rpar));
+    protected AST.PyGroupNamedExpr CreateGroupNamedExpr(Zenletia.Parsers.Coco.Token lpar, AST.PyNamedExpr namedExpr, Zenletia.Parsers.Coco.Token rpar) => new AST.PyGroupNamedExpr(ToAtom(lpar, AST.Punctuator.Lpar), namedExpr, ToAtom(rpar, AST.Punctuator.Rpar));
 
     protected AST.PyAtomGenExp CreateAtomGenExp(AST.PyGenExp genExp) => new AST.PyAtomGenExp(genExp);
 
@@ -350,5 +346,5 @@ public partial class PythonParser : BaseParser<AST.PySource>
         return new AST.PyAtomStrings(literalStrings.ToSeq());
     }
 
-    protected AST.PyAtomEllipsis CreateAtomEllipsis(Artinsoft.Parsers.Coco.Token token) => new AST.PyAtomEllipsis(ToAtom(token, AST.Punctuator.DotDotDot));
+    protected AST.PyAtomEllipsis CreateAtomEllipsis(Zenletia.Parsers.Coco.Token token) => new AST.PyAtomEllipsis(ToAtom(token, AST.Punctuator.Ellipsis));
 }

@@ -2,15 +2,15 @@ using System;
 using System.Collections.Immutable;
 using System.Collections;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
 using Snowflake.SnowConvert.Python.AST;
-using AnyFail = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFail = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using AnyFail = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFail = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 namespace Snowflake.SnowConvert.Python.Parser
 {
     public  partial class PythonParser

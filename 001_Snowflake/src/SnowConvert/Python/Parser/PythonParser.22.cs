@@ -1,16 +1,15 @@
 using System;
-using Art=Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
+using Art=Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.CoreAST;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using AST=Snowflake.SnowConvert.Python.AST;
-using AnyTypeOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using AnyTypeOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 
 namespace Snowflake.SnowConvert.Python.Parser

@@ -1,13 +1,13 @@
 using Zenletia.Common.Tools.Parser;
 using Snowflake.SnowConvert.Python.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {
@@ -302,7 +302,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 // Peeks at the token right after the star target without consuming it. It only
                 // decides whether this alternative applies. The returned node and cursor end after
                 // the star target itself.
-                if (!BindingOps.GetRelativeItem (ref c.c, 1, out @as))
+                if (!BindingOps.GetRelativeItem (ref c.c, 1, ref @as))
                 {
                     c.c.Reset (m);
                     return (null);

@@ -1,12 +1,12 @@
 using Snowflake.SnowConvert.Python.AST;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
 using System;
-using FailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using FailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {
@@ -18,7 +18,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// There is no module name after the dots. Returns null when the rule fails, and the cursor
         /// is reset to where the rule began.
         /// </summary>
-        private PyImportFromDot ImportFromDot(in Artinsoft.Matchine.Runtime.Collections.Fragment<Token> s)
+        private PyImportFromDot ImportFromDot(in Zenletia.Matchine.Runtime.Collections.Fragment<Token> s)
         {
             CursorForFragment<Token> c = default(CursorForFragment<Token>);
             int MλBeginMark0 = 0;

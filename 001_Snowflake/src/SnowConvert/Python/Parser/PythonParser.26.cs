@@ -1,11 +1,11 @@
 #pragma warning disable
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using Snowflake.SnowConvert.Python.AST;
-using Manus = Artinsoft.Matchine.Runtime.Matcher;
+using Manus = Zenletia.Matchine.Runtime.Matcher;
 using Parse = Zenletia.Common.Tools.Parser;
-using token = Artinsoft.Parsers.Coco.Token;
+using token = Zenletia.Parsers.Coco.Token;
 namespace Snowflake.SnowConvert.Python.Parser
 {
   public partial class PythonParser : Parse.BaseParser<global::Snowflake.SnowConvert.Python.AST.PySource>
@@ -16,7 +16,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// MaybeDefault needs a star followed directly by a comma. Returns null only when no form
     /// matches.
     /// </summary>
-    private PyStarEtc StarEtc(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyStarEtc StarEtc(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -90,7 +90,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// and an optional keyword collector. Returns null unless both the star and the first parameter
     /// match.
     /// </summary>
-    private PyStarEtcNoDefault StarEtcNoDefault(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyStarEtcNoDefault StarEtcNoDefault(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -164,7 +164,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// Same shape as StarEtcNoDefault, except that the first parameter after the star may carry a
     /// starred annotation.
     /// </summary>
-    private PyStarEtcNoDefaultStar StarEtcNoDefaultStar(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyStarEtcNoDefaultStar StarEtcNoDefaultStar(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -230,7 +230,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// come zero or more parameters that may have defaults and an optional keyword collector. Both
     /// the star and the comma are required.
     /// </summary>
-    private PyStarEtcMaybeDefault StarEtcMaybeDefault(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyStarEtcMaybeDefault StarEtcMaybeDefault(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -296,7 +296,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// <summary>
     /// Matches only a keyword collector. Returns null, with the cursor reset, when none is present.
     /// </summary>
-    private PyStarEtcKwds StarEtcKwds(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyStarEtcKwds StarEtcKwds(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -349,7 +349,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// Matches a name, then an optional backslash line continuation, then an optional annotation.
     /// Only the name is required, and a missing backslash or annotation produces a null field.
     /// </summary>
-    private PyParam Param(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyParam Param(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -431,7 +431,7 @@ namespace Snowflake.SnowConvert.Python.Parser
     /// backslash. The second is a parameter followed by a token of kind 62 that is checked but not
     /// consumed. Returns null if neither matches.
     /// </summary>
-    private PyParamNoDefault ParamNoDefault(in Artinsoft.Matchine.Runtime.Collections.Fragment<token> s)
+    private PyParamNoDefault ParamNoDefault(in Zenletia.Matchine.Runtime.Collections.Fragment<token> s)
     {
       var cursor = default(CursorForFragment<token>);
       int rootIndex = 0;
@@ -500,10 +500,10 @@ namespace Snowflake.SnowConvert.Python.Parser
         } else {
           cursor.c.Sync();
           cursor.c.Commit();
-          token next;
+          token next = null;
           // GetRelativeItem reads the token one position past the parameter without moving the
           // cursor. The lookahead token stays in the stream for the caller to match.
-          if (MatcherOps.GetRelativeItem<token>(ref cursor.c, 1, out next)) {
+          if (MatcherOps.GetRelativeItem<token>(ref cursor.c, 1, ref next)) {
             if (next != null && next.MλMatch(62, this, default(Manus.RObjectType))) {
               this.MλMatched(next);
               cursor.c.SyncParent();

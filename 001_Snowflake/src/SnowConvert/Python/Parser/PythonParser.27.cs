@@ -1,13 +1,12 @@
-using Zenletia.Common.Tools.Lexer;
-using Snowflake.SnowConvert.Python.AST.SqlExpr;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using AllocOps = Artinsoft.Matchine.Runtime.Matcher.AllocOps;
-using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using AllocOps = Zenletia.Matchine.Runtime.Matcher.AllocOps;
+using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {

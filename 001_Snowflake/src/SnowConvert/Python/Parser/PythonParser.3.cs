@@ -2,20 +2,12 @@
 using System;
 using System.Collections;
 using System.Linq;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Lexers.Runtime;
-using Artinsoft.Parsers.Parsers.ll1.Coco;
-using Python.Parsing;
-using Artinsoft.Matchine.Runtime.Machines;
-using Artinsoft.Matchine.Runtime.Transitions;
-using Artinsoft.Matchine.Runtime.States;
-using Artinsoft.Matchine.Runtime.Inputs;
 using Systems = System;
 using Snowflake.SnowConvert.Python.AST;
 using Output = Snowflake.SnowConvert.Python.AST;
-using ArtProgram = Zenletia.Common.AST.Program;
 using Zenletia.Common.AST;
 #pragma warning restore
 
@@ -51,7 +43,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// separately from the comma-joined list.
         /// </summary>
         protected Output.PyStarNamedExprs CreateStarNamedExprs(IList<PyStarNamedExpr> exprs, IList<Token> commas, Token comma, Token backSlash) {
-            return new Output.PyStarNamedExprs(ToKeywordSeq<PyStarNamedExpr, PyComma>(exprs, commas, ToComma), Option.New(ToComma(comma)), Option.New(ToAtom(backSlash, Punctuator.Backslash)));
+            return new Output.PyStarNamedExprs(ToKeywordSeq<PyStarNamedExpr, PyComma>(exprs, commas, ToComma), Option.New(ToComma(comma)), Option.New(ToAtom(backSlash, Punctuator.BackSlash)));
         }
 
         protected Output.PyStarNameExprStar CreateStarNameExprStar(Output.PyStarBitwiseOr expr) {
@@ -63,7 +55,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
         }
 
         protected Output.PyStarBitwiseOr CreateStarBitwiseOr(Token tk, Output.PyFExpr expr) {
-            return new Output.PyStarBitwiseOr(ToAtom(tk, Operator.BitOr), expr);
+            return new Output.PyStarBitwiseOr(ToAtom(tk, Operator.Star), expr);
         }
 
         protected Output.PyNamedExprName CreateNamedExprName(Output.PyAssignmentExpr assignmentExpr) {
@@ -91,15 +83,15 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// goes after the keyword.
         /// </summary>
         protected Output.PyFExpr CreateInversionNot(Token backSlash, Token not, Output.PyFExpr inversion) {
-            return new PyUnaryExpr(Option.Empty, ToAtom(not, UnaryOperator.Not), Option.New(ToAtom(backSlash, Punctuator.Backslash)), inversion);
+            return new PyUnaryExpr(Option.Empty, ToAtom(not, UnaryOperator.Not), Option.New(ToAtom(backSlash, Punctuator.BackSlash)), inversion);
         }
 
         protected Output.PyFExpr CreateConjunctionOpInversion(Output.PyFExpr leftExpr, Token leftBackSlash, Token and, Token backSlash, Output.PyFExpr rightExpr) {
-            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.Backslash), ToAtom(and, BinaryOperator.And), ToAtom(backSlash, Punctuator.Backslash), rightExpr);
+            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.BackSlash), ToAtom(and, BinaryOperator.And), ToAtom(backSlash, Punctuator.BackSlash), rightExpr);
         }
 
         protected Output.PyFExpr CreateDisjunctionOpConjunction(Output.PyFExpr leftExpr, Token leftBackSlash, Token or, Token backSlash, Output.PyFExpr rightExpr) {
-            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.Backslash), ToAtom(or, BinaryOperator.Or), ToAtom(backSlash, Punctuator.Backslash), rightExpr);
+            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.BackSlash), ToAtom(or, BinaryOperator.Or), ToAtom(backSlash, Punctuator.BackSlash), rightExpr);
         }
 
         /// <summary>
@@ -107,7 +99,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// keyword token is converted here.
         /// </summary>
         protected Output.PyFExpr CreateCompareOpBitwiseOrPair(Output.PyFExpr leftExpr, Token leftBackSlash, Output.PyBinaryOperator cmpOp, Token backSlash, Output.PyFExpr rightExpr) {
-            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.Backslash), cmpOp, ToAtom(backSlash, Punctuator.Backslash), rightExpr);
+            return new PyBinaryExpr(leftExpr, ToAtom(leftBackSlash, Punctuator.BackSlash), cmpOp, ToAtom(backSlash, Punctuator.BackSlash), rightExpr);
         }
 
         /// <summary>
@@ -121,7 +113,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
             } else {
                 // The right operand is the result of the same rule parsed recursively, so "a | b |
                 // c" nests as a | (b | c).
-                return new PyBinaryExpr(btwsXor, ToAtom(backSlash1, Punctuator.Backslash), CreateBinaryOperator(token), ToAtom(backSlash2, Punctuator.Backslash), btwsOr);
+                return new PyBinaryExpr(btwsXor, ToAtom(backSlash1, Punctuator.BackSlash), CreateBinaryOperator(token), ToAtom(backSlash2, Punctuator.BackSlash), btwsOr);
             }
         }
 
@@ -141,7 +133,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
             } else {
                 // Only a continuation before the operator is captured here; the slot after it
                 // stays empty.
-                return new PyBinaryExpr(shiftExpr, ToAtom(backSlash, Punctuator.Backslash), CreateBinaryOperator(token), Option.Empty, btwsAnd);
+                return new PyBinaryExpr(shiftExpr, ToAtom(backSlash, Punctuator.BackSlash), CreateBinaryOperator(token), Option.Empty, btwsAnd);
             }
         }
 
@@ -158,7 +150,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
             if (token == null) {
                 return term;
             } else {
-                return new PyBinaryExpr(term, ToAtom(backSlash1, Punctuator.Backslash), CreateBinaryOperator(token), ToAtom(backSlash2, Punctuator.Backslash), sum);
+                return new PyBinaryExpr(term, ToAtom(backSlash1, Punctuator.BackSlash), CreateBinaryOperator(token), ToAtom(backSlash2, Punctuator.BackSlash), sum);
             }
         }
 
@@ -170,7 +162,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
             if (token == null) {
                 return factor;
             } else {
-                return new PyBinaryExpr(factor, Option.Empty, CreateBinaryOperator(token), ToAtom(backSlash, Punctuator.Backslash), term);
+                return new PyBinaryExpr(factor, Option.Empty, CreateBinaryOperator(token), ToAtom(backSlash, Punctuator.BackSlash), term);
             }
         }
 
@@ -179,7 +171,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// after "not"; the two slots of PyUnaryExpr are not interchangeable.
         /// </summary>
         protected Output.PyFExpr CreateFactorOp(Token backSlash, Token op, Output.PyFExpr factor) {
-            return new PyUnaryExpr(Option.New(ToAtom(backSlash, Punctuator.Backslash)), CreateUnaryOperator(op), Option.Empty, factor);
+            return new PyUnaryExpr(Option.New(ToAtom(backSlash, Punctuator.BackSlash)), CreateUnaryOperator(op), Option.Empty, factor);
         }
 
         /// <summary>
@@ -214,15 +206,15 @@ namespace Snowflake.SnowConvert.Python.Parser {
         }
 
         protected Output.PyFExpr CreatePrimaryAtomElem(Output.PyAwait await, Token backSlash1, Output.PyAtomElem atomElem, Token backSlash2, IList<Output.PyTail> tails) {
-            return new PyPrimaryAtomElem(await, ToAtom(backSlash1, Punctuator.Backslash), atomElem, ToAtom(backSlash2, Punctuator.Backslash), tails.ToSeq());
+            return new PyPrimaryAtomElem(await, ToAtom(backSlash1, Punctuator.BackSlash), atomElem, ToAtom(backSlash2, Punctuator.BackSlash), tails.ToSeq());
         }
 
         protected Output.PyPrimary CreatePrimaryFuncCall(Output.PyAwait await, Token backSlash1, Output.PyFuncCall funcCall, Token backSlash2, IList<Output.PyTail> tails) {
-            return new PyPrimaryFuncCall(await, ToAtom(backSlash1, Punctuator.Backslash), funcCall, ToAtom(backSlash2, Punctuator.Backslash), tails.ToSeq());
+            return new PyPrimaryFuncCall(await, ToAtom(backSlash1, Punctuator.BackSlash), funcCall, ToAtom(backSlash2, Punctuator.BackSlash), tails.ToSeq());
         }
 
         private Output.PyTailFuncCall CreateTailFuncCall(Token backSlash1, Token dotToken, Token backSlash2, Output.PyFuncCall funcCall) {
-            return new PyTailFuncCall(Option.New(ToAtom(backSlash1, Punctuator.Backslash)), ToAtom(dotToken, Punctuator.Dot), Option.New(ToAtom(backSlash2, Punctuator.Backslash)), funcCall);
+            return new PyTailFuncCall(Option.New(ToAtom(backSlash1, Punctuator.BackSlash)), ToAtom(dotToken, Punctuator.Dot), Option.New(ToAtom(backSlash2, Punctuator.BackSlash)), funcCall);
         }
 
         /// <summary>
@@ -230,19 +222,19 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// sequence, never null.
         /// </summary>
         private Output.PyFuncCall CreateFuncCall(Output.PyName name, Token backSlash, Token lPar, Output.PyArguments arguments, Token rPar, IList<Token> backSlashes = null) {
-            IList<Output.PyPunctuator> slashes = backSlashes == null ? new List<Output.PyPunctuator>() : backSlashes.Select(tk => ToAtom(tk, Punctuator.Backslash)).ToList();
-            return new Output.PyFuncCall(name, ToAtom(backSlash, Punctuator.Backslash), ToAtom(lPar, Punctuator.LeftPar), arguments, ToAtom(rPar, Punctuator.RightPar), slashes.ToSeq());
+            IList<Output.PyPunctuator> slashes = backSlashes == null ? new List<Output.PyPunctuator>() : backSlashes.Select(tk => ToAtom(tk, Punctuator.BackSlash)).ToList();
+            return new Output.PyFuncCall(name, ToAtom(backSlash, Punctuator.BackSlash), ToAtom(lPar, Punctuator.Lpar), arguments, ToAtom(rPar, Punctuator.Rpar), slashes.ToSeq());
         }
 
         protected Output.PyAwait CreateAwait(Token token) {
             // Only the metadata matters for await; the return value of CreateAtomMetadata is
             // discarded.
             _ = CreateAtomMetadata(token, out AtomMetadata metadata);
-            return new Output.PyAwait(metadata);
+            return new Output.PyAwait(ref metadata);
         }
 
         protected Output.PyTailDotName CreateTailDotName(Token backSlash, PyDotName dotName) {
-            return new Output.PyTailDotName(ToAtom(backSlash, Punctuator.Backslash), dotName);
+            return new Output.PyTailDotName(ToAtom(backSlash, Punctuator.BackSlash), dotName);
         }
 
         protected Output.PyTailBSlices CreateTailBSlices(PyBracedSlices bracedSlices) {
@@ -268,7 +260,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
         protected Output.PyComma CreateComma(Token token) {
             // Commas carry just position and text metadata, built the same way as await and async.
             _ = CreateAtomMetadata(token, out AtomMetadata metadata);
-            return new Output.PyComma(metadata);
+            return new Output.PyComma(ref metadata);
         }
 
         protected Output.PySliceExpr CreateSliceExpr(PyNamedExpr expr) {
@@ -289,7 +281,7 @@ namespace Snowflake.SnowConvert.Python.Parser {
 
         protected Output.PyAsync CreateAsync(Token token) {
             _ = CreateAtomMetadata(token, out AtomMetadata metadata);
-            return new Output.PyAsync(metadata);
+            return new Output.PyAsync(ref metadata);
         }
 
         protected Output.PyTailGenExp CreateTailGenExp(Output.PyGenExp genExp) {
@@ -302,11 +294,11 @@ namespace Snowflake.SnowConvert.Python.Parser {
         /// expression.
         /// </summary>
         protected Output.PyGenExpAssign CreateGenExpAssign(Token token1, Output.PyAssignmentExpr assignmentExpr, Output.PyForIfClauses forIfClauses, Token token2) {
-            return new PyGenExpAssign(ToAtom(token1, Punctuator.LeftPar), assignmentExpr, forIfClauses, ToAtom(token2, Punctuator.RightPar));
+            return new PyGenExpAssign(ToAtom(token1, Punctuator.Lpar), assignmentExpr, forIfClauses, ToAtom(token2, Punctuator.Rpar));
         }
 
         protected Output.PyGenExpExp CreateGenExpExp(Token token1, Output.PyExpr expr, Output.PyForIfClauses forIfClauses, Token token2) {
-            return new PyGenExpExp(ToAtom(token1, Punctuator.LeftPar), expr, forIfClauses, ToAtom(token2, Punctuator.RightPar));
+            return new PyGenExpExp(ToAtom(token1, Punctuator.Lpar), expr, forIfClauses, ToAtom(token2, Punctuator.Rpar));
         }
 
         protected Output.PyForIfClauses CreateForIfClauses(IList<Output.PyForIfClause> forIfClauses) {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
 
 namespace Snowflake.SnowConvert.Python.Parser
@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyLambDef CreateLambDef(Token lambda, PyLambdaParams lambdaParams, Token colon, PyExpr expr)
         {
             // The parameter list is wrapped as optional because a lambda may have no parameters.
-            return new PyLambDef(ToAtom(lambda, Keyword.LAMBDA), Option.New(lambdaParams), ToAtom(colon, Punctuator.COLON), expr);
+            return new PyLambDef(ToAtom(lambda, Keyword.Lambda), Option.New(lambdaParams), ToAtom(colon, Punctuator.Colon), expr);
         }
 
         protected PyExprLambDef CreateExprLambDef(PyLambDef lambDef)
@@ -38,7 +38,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyLitStringOptBackSlash CreateLitStringOptBackSlash(PyLitString literalString, Token backSlash)
         {
-            return new PyLitStringOptBackSlash(ToAtom(backSlash, Punctuator.BACKSLASH), literalString);
+            return new PyLitStringOptBackSlash(ToAtom(backSlash, Punctuator.BackSlash), literalString);
         }
 
         protected PyLitStringLiteral CreateLitStringLiteral(PyLiteralString literalString)
@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyIfFExprElse CreateIfFExprElse(Token token1, PyFExpr fExpr, Token token2, PyExpr expr)
         {
-            return new PyIfFExprElse(ToAtom(token1, Keyword.IF), fExpr, ToAtom(token2, Keyword.ELSE), expr);
+            return new PyIfFExprElse(ToAtom(token1, Keyword.If), fExpr, ToAtom(token2, Keyword.Else), expr);
         }
         protected PyBinaryOperator CreateBinaryOperator(Token token)
         {
@@ -91,36 +91,35 @@ namespace Snowflake.SnowConvert.Python.Parser
             // "is" and "not" on their own, throws ArgumentException with the token text.
             BinaryOperator @operator = token.kind switch
             {
-                Tokens._AT => BinaryOperator.OPERATOR_AT,
-                Tokens._ADD => BinaryOperator.OPERATOR_ADD,
-                Tokens._MINUS => BinaryOperator.OPERATOR_MINUS,
-                Tokens._TILDE => BinaryOperator.OPERATOR_TILDE,
-                Tokens._BIT_OR => BinaryOperator.OPERATOR_BIT_OR,
-                Tokens._BIT_XOR => BinaryOperator.OPERATOR_BIT_XOR,
-                Tokens._POWER => BinaryOperator.OPERATOR_POWER,
-                Tokens._LSHIFT => BinaryOperator.OPERATOR_LSHIFT,
-                Tokens._RSHIFT => BinaryOperator.OPERATOR_RSHIFT,
-                Tokens._FLOOR_DIV => BinaryOperator.OPERATOR_FLOOR_DIV,
-                Tokens._MOD => BinaryOperator.OPERATOR_MOD,
-                Tokens._DIV => BinaryOperator.OPERATOR_DIV,
-                Tokens._EQ => BinaryOperator.OPERATOR_EQ,
-                Tokens._NOT_EQ => BinaryOperator.OPERATOR_NOT_EQ,
-                Tokens._LT_OR_LT_GT => BinaryOperator.OPERATOR_LT_OR_LT_GT,
-                Tokens._OR => BinaryOperator.OPERATOR_OR,
-                Tokens._AND => BinaryOperator.OPERATOR_AND,
-                Tokens._IN => BinaryOperator.OPERATOR_IN,
-                Tokens._MUL => BinaryOperator.OPERATOR_MUL,
-                Tokens._GT => BinaryOperator.OPERATOR_GT,
-                Tokens._LT => BinaryOperator.OPERATOR_LT,
-                Tokens._GT_EQ => BinaryOperator.OPERATOR_GT_EQ,
-                Tokens._LT_EQ => BinaryOperator.OPERATOR_LT_EQ,
-                Tokens._ASSIGNMENT => BinaryOperator.OPERATOR_ASSIGNMENT,
+                Tokens.AT => BinaryOperator.At,
+                Tokens.PLUS => BinaryOperator.Plus,
+                Tokens.MINUS => BinaryOperator.Minus,
+                Tokens.PIPE => BinaryOperator.BtwsOr,
+                Tokens.CIRCUMFLEX => BinaryOperator.BtwsXor,
+                Tokens.AMPERSAND => BinaryOperator.BtwsAnd,
+                Tokens.DOUBLE_STAR => BinaryOperator.DoubleStar,
+                Tokens.SHIFTL => BinaryOperator.ShiftLeft,
+                Tokens.SHIFTR => BinaryOperator.ShiftRight,
+                Tokens.DOUBLE_SLASH => BinaryOperator.FDiv,
+                Tokens.PERCENTAGE => BinaryOperator.Modulo,
+                Tokens.SLASH => BinaryOperator.Div,
+                Tokens.DOUBLE_EQUAL => BinaryOperator.Eql,
+                Tokens.DISTINCT => BinaryOperator.Distinct,
+                Tokens.DISTINCT_LG => BinaryOperator.Distinct_LG,
+                Tokens.OR => BinaryOperator.Or,
+                Tokens.AND => BinaryOperator.And,
+                Tokens.IN => BinaryOperator.In,
+                Tokens.STAR => BinaryOperator.Star,
+                Tokens.GT => BinaryOperator.GreaterThan,
+                Tokens.LT => BinaryOperator.LessThan,
+                Tokens.GT_EQUAL => BinaryOperator.GreaterOrEqual,
+                Tokens.LT_EQUAL => BinaryOperator.LessOrEqual,
                 _ => throw new ArgumentException("Invalid value for argument token: " + token.val)
             };
 
             // Metadata comes from the operator token; the out value from CreateAtomMetadata is not
             // needed here.
-            return new PyBinaryOperator(@operator, CreateAtomMetadata(token, out _));
+            return new PyBinaryOperator(@operator, ref CreateAtomMetadata(token, out _));
         }
         /// <summary>
         /// Handles the two-token operators "is not" and "not in"; the order of the tokens matters,
@@ -129,20 +128,20 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyBinaryOperator CreateBinaryOperator(Token token1, Token token2)
         {
             BinaryOperator @operator;
-            if (token1.kind == Tokens._IS && token2.kind == Tokens._NOT)
+            if (token1.kind == Tokens.IS && token2.kind == Tokens.NOT)
             {
-                @operator = BinaryOperator.OPERATOR_IS_NOT;
+                @operator = BinaryOperator.IsNot;
             }
-            else if (token1.kind == Tokens._NOT && token2.kind == Tokens._IN)
+            else if (token1.kind == Tokens.NOT && token2.kind == Tokens.IN)
             {
-                @operator = BinaryOperator.OPERATOR_NOT_IN;
+                @operator = BinaryOperator.NotIn;
             }
             else
             {
                 throw new ArgumentException("Invalid value for arguments tokens: " + token1.val + " and " + token2.val);
             }
 
-            return new PyBinaryOperator(@operator, CreateAtomMetadata(token1, out _));
+            return new PyBinaryOperator(@operator, ref CreateAtomMetadata(token1, out _));
         }
         protected PyUnaryOperator CreateUnaryOperator(Token token)
         {
@@ -150,15 +149,14 @@ namespace Snowflake.SnowConvert.Python.Parser
             // ArgumentException.
             UnaryOperator @operator = token.kind switch
             {
-                Tokens._MINUS => UnaryOperator.OPERATOR_MINUS,
-                Tokens._ADD => UnaryOperator.OPERATOR_ADD,
-                Tokens._NOT => UnaryOperator.OPERATOR_NOT,
-                Tokens._TILDE => UnaryOperator.OPERATOR_TILDE,
-                Tokens._M_OP => UnaryOperator.OPERATOR_M_OP,
+                Tokens.MINUS => UnaryOperator.Minus,
+                Tokens.PLUS => UnaryOperator.Plus,
+                Tokens.NOT => UnaryOperator.Not,
+                Tokens.INVERT => UnaryOperator.Invert,
                 _ => throw new ArgumentException("Invalid value for argument token: " + token.val)
             };
 
-            return new PyUnaryOperator(@operator, CreateAtomMetadata(token, out _));
+            return new PyUnaryOperator(@operator, ref CreateAtomMetadata(token, out _));
         }
 
         /// <summary>
@@ -184,7 +182,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         {
             var comment = PyEmit.Instance.CommentStat(default);
             var smallStat = PyEmit.Instance.SimpleStat(Sequence.Create<PySmallStat, PySemiColon>([comment], null), default, default);
-            var pyProgram = new PyProgram(Sequence.Create<PyStat>([smallStat]));
+            var pyProgram = new PyProgram(Sequence.Create<PyStat>(smallStat));
 
             // Comment attachment is skipped when the filter has no comment collection, leaving the
             // bare placeholder statement.
@@ -213,7 +211,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 			{
 				return null;
 			}
-			var val = new PyMagicArgs(tk.val, CreateAtomMetadata(tk, out _));
+			var val = new PyMagicArgs(tk.val, ref CreateAtomMetadata(tk, out _));
 			return val;
 		}
 
@@ -221,14 +219,14 @@ namespace Snowflake.SnowConvert.Python.Parser
 		{
 			// A missing name token yields null rather than throwing, so callers must allow for a
 			// null magic name.
-			return token is not null ? new PyMagicName(token.val, CreateAtomMetadata(token, out _)) : null;
+			return token is not null ? new PyMagicName(token.val, ref CreateAtomMetadata(token, out _)) : null;
 		}
 
 		protected PyMatch CreateMatch(Token match, PySubjectExpr subExpr, Token colon, IList<PyCaseBlock> caseBlocks)
         {
-            return new(ToAtom(match, Keyword.MATCH),
+            return new(ToAtom(match, Keyword.Match),
                        subExpr,
-                       ToAtom(colon, Punctuator.COLON),
+                       ToAtom(colon, Punctuator.Colon),
                        caseBlocks.ToSeq());
         }
 
@@ -239,16 +237,16 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyCaseBlock CreateCaseBlock(Token @case, PyPatterns patterns, PyGuard guard, Token colon, PyBlock block)
         {
-            return new(ToAtom(@case, Keyword.CASE),
+            return new(ToAtom(@case, Keyword.Case),
                        patterns,
                        guard,
-                       ToAtom(colon, Punctuator.COLON),
+                       ToAtom(colon, Punctuator.Colon),
                        block);
         }
 
         protected PyGuard CreateGuard(Token @if, PyNamedExpr namedExpr)
         {
-            return new(ToAtom(@if, Keyword.IF), namedExpr);
+            return new(ToAtom(@if, Keyword.If), namedExpr);
         }
 
         /// <summary>
@@ -262,7 +260,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyAsPatternCaptureTarget CreateAsPatternCaptureTarget(Token @as, PyCapturePattern cp)
         {
-            return new(ToAtom(@as, Keyword.AS), cp);
+            return new(ToAtom(@as, Keyword.As), cp);
         }
         protected PyValuePattern CreateValuePattern(PyAttr attr)
         {
@@ -271,7 +269,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         public PyGroupPattern CreateGroupPattern(Token lpar, PyPattern ptrn, Token rpar)
         {
-            return new(ToAtom(lpar, Punctuator.LPAR), ptrn, ToAtom(rpar, Punctuator.RPAR));
+            return new(ToAtom(lpar, Punctuator.Lpar), ptrn, ToAtom(rpar, Punctuator.Rpar));
         }
 
         protected PyCPLiteralPatternOrStr CreateCPLiteralPatternOrStr(PyLiteralPatternOrStr lpos)
@@ -280,24 +278,24 @@ namespace Snowflake.SnowConvert.Python.Parser
         }
         private PyCPUnderscore CreateCPUnderscore(Token underscore)
         {
-            return new(ToAtom(underscore, Punctuator.UNDERSCORE));
+            return new(ToAtom(underscore, Punctuator.Underscore));
         }
 
         protected PyBMaybeSeqPattern CreateBMaybeSeqPattern(Token lbracket, PyMaybeSequencePattern maybeSequencePattern, Token rbracket)
         {
             return new(
-                ToAtom(lbracket, Punctuator.LBRACK),
+                ToAtom(lbracket, Punctuator.Lbracket),
                 Option.New(maybeSequencePattern),
-                ToAtom(rbracket, Punctuator.RBRACK)
+                ToAtom(rbracket, Punctuator.Rbracket)
             );
         }
 
         protected PyPOpenSeqPattern CreatePOpenSeqPattern(Token lpar, PyOpenSequencePattern openSequencePattern, Token rpar)
         {
             return new(
-                ToAtom(lpar, Punctuator.LPAR),
+                ToAtom(lpar, Punctuator.Lpar),
                 Option.New(openSequencePattern),
-                ToAtom(rpar, Punctuator.RPAR)
+                ToAtom(rpar, Punctuator.Rpar)
             );
         }
 
@@ -325,11 +323,11 @@ namespace Snowflake.SnowConvert.Python.Parser
         protected PyStarCapturePattern CreateStarCapturePattern(Token star, PyCapturePattern capturePattern)
         {
             // The star of a star pattern is recorded as Operator.STAR.
-            return new(ToAtom(star, Operator.STAR), capturePattern);
+            return new(ToAtom(star, Operator.Star), capturePattern);
         }
         protected PyStarWildcard CreateStarWildcard(Token star, Token underscore)
         {
-            return new(ToAtom(star, Operator.STAR), ToAtom(underscore, Punctuator.UNDERSCORE));
+            return new(ToAtom(star, Operator.Star), ToAtom(underscore, Punctuator.Underscore));
         }
         /// <summary>
         /// Both commas are optional: comma1 separates the items from the double-star pattern, and
@@ -340,12 +338,12 @@ namespace Snowflake.SnowConvert.Python.Parser
                                                         Token comma2, Token rbrace)
         {
             return new(
-                      ToAtom(lbrace, Punctuator.LBRACE),
+                      ToAtom(lbrace, Punctuator.Lbrace),
                       Option.New(itemsPattern),
                       Option.New(ToComma(comma1)),
                       Option.New(doubleStarPattern),
                       Option.New(ToComma(comma2)),
-                      ToAtom(rbrace, Punctuator.RBRACE)
+                      ToAtom(rbrace, Punctuator.Rbrace)
                    );
         }
 
@@ -361,7 +359,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
 		protected PyKeyValuePattern CreateKeyValuePattern(PyKeyPattern keyPattern, Token colon, PyPattern pattern)
 		{
-			return new PyKeyValuePattern(keyPattern, Punctuator.COLON, pattern);
+			return new PyKeyValuePattern(keyPattern, Punctuator.Colon, pattern);
 		}
 
 		protected PyItemsPattern CreateItemsPattern(IList<PyKeyValuePattern> keyValuePtrn, IList<Token> commas)
@@ -373,7 +371,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         {
             // The "**" of a double-star capture is recorded as Operator.POWER, since the lexer has
             // a single token for both uses.
-            return new PyDoubleStarPattern(ToAtom(doubleStar, Operator.POWER), capturePattern);
+            return new PyDoubleStarPattern(ToAtom(doubleStar, Operator.DoubleStar), capturePattern);
         }
 
 		protected PyCapturePattern CreateCapturePattern(PyName name)
@@ -387,7 +385,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// </summary>
         private PyClassPattern CreateClassPattern(PyAttr attr, Token lpar, PyPositionalPatterns positionalPatterns, PyComma pyComma, PyKeywordPatterns keywordPatterns, Token comma2, Token rpar)
         {
-            return new(attr, ToAtom(lpar, Punctuator.LPAR), Option.New(positionalPatterns), Option.New(pyComma), Option.New(keywordPatterns), Option.New(ToComma(comma2)), ToAtom(rpar, Punctuator.RPAR));
+            return new(attr, ToAtom(lpar, Punctuator.Lpar), Option.New(positionalPatterns), Option.New(pyComma), Option.New(keywordPatterns), Option.New(ToComma(comma2)), ToAtom(rpar, Punctuator.Rpar));
         }
         private PyPositionalPatterns CreatePositionalPatterns(IList<PyPattern> patterns, IList<Token> commas)
         {

@@ -1,6 +1,5 @@
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
-using Zenletia.Parsers.Coco.ExtendedSet;
 using Snowflake.SnowConvert.Python.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
@@ -22,24 +21,24 @@ public partial class PythonParser : BaseParser<PySource>
         // change that renumbers these kinds must be mirrored here.
         var op = token.kind switch
         {
-            87 => AssignOperator.AddEqual,
-            88 => AssignOperator.MinusEqual,
-            89 => AssignOperator.TimesEqual,
-            90 => AssignOperator.AtEqual,
-            91 => AssignOperator.DivEqual,
-            92 => AssignOperator.ModEqual,
-            93 => AssignOperator.AndEqual,
-            94 => AssignOperator.OrEqual,
-            95 => AssignOperator.XorEqual,
-            96 => AssignOperator.LeftShiftEqual,
-            97 => AssignOperator.RightShiftEqual,
-            98 => AssignOperator.PowEqual,
-            99 => AssignOperator.FloorDivEqual,
+            87 => AssignOperator.PlusAssign,
+            88 => AssignOperator.MinusAssign,
+            89 => AssignOperator.StarAssign,
+            90 => AssignOperator.AtAssign,
+            91 => AssignOperator.DivAssign,
+            92 => AssignOperator.ModuloAssign,
+            93 => AssignOperator.BtwsAndAssign,
+            94 => AssignOperator.BtwsOrAssign,
+            95 => AssignOperator.BtwsXorAssign,
+            96 => AssignOperator.ShiftLeftAssign,
+            97 => AssignOperator.ShiftRightAssign,
+            98 => AssignOperator.DoubleStarAssign,
+            99 => AssignOperator.FDivAssign,
             _ => throw new ArgumentException($"Invalid value for argument token: {token.val}"),
         };
         // The out value from CreateAtomMetadata is discarded; only the metadata built from the
         // token is kept with the operator.
-        return new PyAssignOperator(op, CreateAtomMetadata(token, out _, false));
+        return new PyAssignOperator(op, ref CreateAtomMetadata(token, out _));
     }
 
     /// <summary>
@@ -47,7 +46,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyTryFinally CreateTryFinally(Token @try, Token colon, PyBlock block, PyFinally @finally)
     {
-        return new PyTryFinally(ToAtom(@try, Keyword._tryKeyword), ToAtom(colon, Punctuator._colon), block, @finally);
+        return new PyTryFinally(ToAtom(@try, Keyword.Try), ToAtom(colon, Punctuator.Colon), block, @finally);
     }
 
     /// <summary>
@@ -58,7 +57,7 @@ public partial class PythonParser : BaseParser<PySource>
     {
         // The finally clause is passed through unwrapped, unlike else, so the node receives
         // whatever the caller supplied.
-        return new PyTryExcepts(ToAtom(@try, Keyword._tryKeyword), ToAtom(colon, Punctuator._colon), block, excepts.ToSeq(), Option.New(@else), @finally);
+        return new PyTryExcepts(ToAtom(@try, Keyword.Try), ToAtom(colon, Punctuator.Colon), block, excepts.ToSeq(), Option.New(@else), @finally);
     }
 
     /// <summary>
@@ -67,24 +66,24 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyTryExceptStar CreateTryExceptStar(Token @try, Token colon, PyBlock block, IList<PyExceptStarBlock> excepts, PyElse @else, PyFinally @finally)
     {
-        return new PyTryExceptStar(ToAtom(@try, Keyword._tryKeyword), ToAtom(colon, Punctuator._colon), block, excepts.ToSeq(), Option.New(@else), @finally);
+        return new PyTryExceptStar(ToAtom(@try, Keyword.Try), ToAtom(colon, Punctuator.Colon), block, excepts.ToSeq(), Option.New(@else), @finally);
     }
 
     protected PyFinally CreateFinally(Token @finally, Token colon, PyBlock block)
     {
-        return new PyFinally(ToAtom(@finally, Keyword._finallyKeyword), ToAtom(colon, Punctuator._colon), block);
+        return new PyFinally(ToAtom(@finally, Keyword.Finally), ToAtom(colon, Punctuator.Colon), block);
     }
 
     protected PyExcept CreateExcept(Token except, PyExprAsName exprAsName, Token colon, PyBlock block)
     {
-        return new PyExcept(ToAtom(except, Keyword._exceptKeyword), exprAsName, ToAtom(colon, Punctuator._colon), block);
+        return new PyExcept(ToAtom(except, Keyword.Except), exprAsName, ToAtom(colon, Punctuator.Colon), block);
     }
 
     protected PyExceptStarBlock CreateExceptStarBlock(Token except, Token star, PyExprAsName exprAsName, Token colon, PyBlock block)
     {
         // The star after except is recorded as the multiplication operator atom, the same atom
         // used for unpacking and wildcard imports.
-        return new PyExceptStarBlock(ToAtom(except, Keyword._exceptKeyword), ToAtom(star, Operator._TIMES), exprAsName, ToAtom(colon, Punctuator._colon), block);
+        return new PyExceptStarBlock(ToAtom(except, Keyword.Except), ToAtom(star, Operator.Star), exprAsName, ToAtom(colon, Punctuator.Colon), block);
     }
 
     protected PyExprAsName CreateExprAsName(PyExpr expr, PyAsName asName)
@@ -98,28 +97,28 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyAsName CreateAsName(Token backSlash1, Token token, Token backSlash2, PyName name)
     {
-        return new PyAsName(ToAtom(backSlash1, Punctuator._Backslash), ToAtom(token, Keyword._asKeyword), ToAtom(backSlash2, Punctuator._Backslash), name);
+        return new PyAsName(ToAtom(backSlash1, Punctuator.BackSlash), ToAtom(token, Keyword.As), ToAtom(backSlash2, Punctuator.BackSlash), name);
     }
 
     protected PyBreak CreateBreak(Token token)
     {
-        return new PyBreak(ToAtom(token, Keyword._breakKeyword));
+        return new PyBreak(ToAtom(token, Keyword.Break));
     }
 
     protected PyContinue CreateContinue(Token token)
     {
-        return new PyContinue(ToAtom(token, Keyword._continueKeyword));
+        return new PyContinue(ToAtom(token, Keyword.Continue));
     }
 
     protected PyPass CreatePass(Token token)
     {
-        return new PyPass(ToAtom(token, Keyword._passKeyword));
+        return new PyPass(ToAtom(token, Keyword.Pass));
     }
 
     protected PyReturn CreateReturn(Token token, PyStarExprs exprs)
     {
         // The returned expressions are optional, so a bare return is stored with an empty Option.
-        return new PyReturn(ToAtom(token, Keyword._returnKeyword), Option.New(exprs));
+        return new PyReturn(ToAtom(token, Keyword.Return), Option.New(exprs));
     }
 
     protected PyYieldStat CreateYieldStat(PyYieldExpr expr)
@@ -130,12 +129,12 @@ public partial class PythonParser : BaseParser<PySource>
     protected PyAssertStat CreateAssertStat(Token assertStat, PyExpr expr, PyCommaExpr commaExpr)
     {
         // The message part after the comma is optional and wrapped in an Option.
-        return new PyAssertStat(ToAtom(assertStat, Keyword._assertKeyword), expr, Option.New(commaExpr));
+        return new PyAssertStat(ToAtom(assertStat, Keyword.Assert), expr, Option.New(commaExpr));
     }
 
     protected PyCommaExpr CreateCommaExpr(PyComma comma, Token backSlash, PyExpr expr)
     {
-        return new PyCommaExpr(comma, ToAtom(backSlash, Punctuator._Backslash), expr);
+        return new PyCommaExpr(comma, ToAtom(backSlash, Punctuator.BackSlash), expr);
     }
 
     protected PyBlock CreateBlock(IList<PyStat> stats)
@@ -154,7 +153,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyNonLocalStat CreateNonLocal(Token nonlocal, IList<PyName> names, IList<Token> commas)
     {
-        return new PyNonLocalStat(ToAtom(nonlocal, Keyword._nonlocalKeyword), ToKeywordSeq(names, commas, ToComma));
+        return new PyNonLocalStat(ToAtom(nonlocal, Keyword.Nonlocal), ToKeywordSeq(names, commas, ToComma));
     }
 
     /// <summary>
@@ -163,12 +162,12 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyGlobalStat CreateGlobalStat(Token @global, IList<PyGlobalStatName> globalStatNames, IList<Token> commas)
     {
-        return new PyGlobalStat(ToAtom(@global, Keyword._globalKeyword), ToKeywordSeq(globalStatNames, commas, ToComma));
+        return new PyGlobalStat(ToAtom(@global, Keyword.Global), ToKeywordSeq(globalStatNames, commas, ToComma));
     }
 
     protected PyGlobalStatName CreateGlobalStatName(Token backSlash1, PyName name, Token backSlash2)
     {
-        return new PyGlobalStatName(ToAtom(backSlash1, Punctuator._Backslash), name, ToAtom(backSlash2, Punctuator._Backslash));
+        return new PyGlobalStatName(ToAtom(backSlash1, Punctuator.BackSlash), name, ToAtom(backSlash2, Punctuator.BackSlash));
     }
 
     protected PyDottedName CreateDottedName(IList<PyName> names, IList<Token> dots)
@@ -183,7 +182,7 @@ public partial class PythonParser : BaseParser<PySource>
 
     protected PyImportFromAsName CreateImportFromAsName(Token backSlash, PyName name, PyAsName asName)
     {
-        return new PyImportFromAsName(ToAtom(backSlash, Punctuator._Backslash), name, Option.New(asName));
+        return new PyImportFromAsName(ToAtom(backSlash, Punctuator.BackSlash), name, Option.New(asName));
     }
 
     protected PyImportFromAsNames CreateImportFromAsNames(IList<PyImportFromAsName> importFromAsNames, IList<Token> commas)
@@ -197,7 +196,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyImportFromAsNamesPSeq CreateImportFromAsNamesPSeq(Token lpar, PyImportFromAsNames importFromAsNames, Token comma, Token rpar)
     {
-        return new PyImportFromAsNamesPSeq(ToAtom(lpar, Punctuator._LeftParens), importFromAsNames, Option.New(ToComma(comma)), ToAtom(rpar, Punctuator._RightParens));
+        return new PyImportFromAsNamesPSeq(ToAtom(lpar, Punctuator.Lpar), importFromAsNames, Option.New(ToComma(comma)), ToAtom(rpar, Punctuator.Rpar));
     }
 
     protected PyImportFromAsNameSeq CreateImportFromAsNameSeq(PyImportFromAsNames importFromAsNames)
@@ -210,7 +209,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyImportFromAsStar CreateImportFromAsStar(Token star)
     {
-        return new PyImportFromAsStar(ToAtom(star, Operator._TIMES));
+        return new PyImportFromAsStar(ToAtom(star, Operator.Star));
     }
 
     /// <summary>
@@ -219,7 +218,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyImportFromDot CreateImportFromDot(Token from, IList<PyDotOrEllipsis> dotOrEllipsis, Token import, PyImportFromTargets importFromTargets)
     {
-        return new PyImportFromDot(ToAtom(from, Keyword._fromKeyword), dotOrEllipsis.ToSeq(), ToAtom(import, Keyword._importKeyword), importFromTargets);
+        return new PyImportFromDot(ToAtom(from, Keyword.From), dotOrEllipsis.ToSeq(), ToAtom(import, Keyword.Import), importFromTargets);
     }
 
     /// <summary>
@@ -227,12 +226,12 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyImportFromDotName CreateImportFromDotName(Token from, IList<PyDotOrEllipsis> dotOrEllipsis, PyDottedName dottedName, Token backSlash, Token import, PyImportFromTargets importFromTargets)
     {
-        return new PyImportFromDotName(ToAtom(from, Keyword._fromKeyword), dotOrEllipsis.ToSeq(), dottedName, ToAtom(backSlash, Punctuator._Backslash), ToAtom(import, Keyword._importKeyword), importFromTargets);
+        return new PyImportFromDotName(ToAtom(from, Keyword.From), dotOrEllipsis.ToSeq(), dottedName, ToAtom(backSlash, Punctuator.BackSlash), ToAtom(import, Keyword.Import), importFromTargets);
     }
 
     protected PyImportName CreateImportName(Token token, IList<PyDottedAsName> dottedAsNames, IList<Token> commas)
     {
-        return new PyImportName(ToAtom(token, Keyword._importKeyword), ToKeywordSeq(dottedAsNames, commas, ToComma));
+        return new PyImportName(ToAtom(token, Keyword.Import), ToKeywordSeq(dottedAsNames, commas, ToComma));
     }
 
     /// <summary>
@@ -241,12 +240,12 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PySlashComma CreateSlashComma(Token slash, Token comma)
     {
-        return new PySlashComma(ToAtom(slash, Operator._DIV), ToAtom(comma, Punctuator._Comma));
+        return new PySlashComma(ToAtom(slash, Operator.Div), ToAtom(comma, Punctuator.Comma));
     }
 
     protected PySlashLARPar CreateSlashLARPar(Token slash)
     {
-        return new PySlashLARPar(ToAtom(slash, Operator._DIV));
+        return new PySlashLARPar(ToAtom(slash, Operator.Div));
     }
 
     /// <summary>
@@ -254,18 +253,18 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyDefault CreateDefault(Token equal, PyExpr expr)
     {
-        return new PyDefault(ToAtom(equal, Operator._EQUAL), expr);
+        return new PyDefault(ToAtom(equal, Operator.Assign), expr);
     }
 
     protected PyAnnotation CreateAnnotation(Token colon, PyTypeHint typeHint)
     {
-        return new PyAnnotation(ToAtom(colon, Punctuator._colon), typeHint);
+        return new PyAnnotation(ToAtom(colon, Punctuator.Colon), typeHint);
     }
 
     protected PyKwds CreateKwds(Token doubleStar, PyParamNoDefault paramNoDefault)
     {
         // The "**" before a keyword-arguments parameter is recorded as the power operator atom.
-        return new PyKwds(ToAtom(doubleStar, Operator._POW), paramNoDefault);
+        return new PyKwds(ToAtom(doubleStar, Operator.DoubleStar), paramNoDefault);
     }
 
     /// <summary>
@@ -273,7 +272,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyStarEtcNoDefault CreateStarEtcNoDefault(Token star, PyParamNoDefault paramNoDefault, IList<PyParamMaybeDefault> paramsMaybeDefault, PyKwds kwds)
     {
-        return new PyStarEtcNoDefault(ToAtom(star, Operator._TIMES), paramNoDefault, paramsMaybeDefault.ToSeq(), Option.New(kwds));
+        return new PyStarEtcNoDefault(ToAtom(star, Operator.Star), paramNoDefault, paramsMaybeDefault.ToSeq(), Option.New(kwds));
     }
 
     /// <summary>
@@ -281,7 +280,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyStarEtcNoDefaultStar CreateStarEtcNoDefaultStar(Token star, PyParamNoDefaultStarAnnotation paramNoDefStar, IList<PyParamMaybeDefault> paramsMaybeDefault, PyKwds kwds)
     {
-        return new PyStarEtcNoDefaultStar(ToAtom(star, Operator._TIMES), paramNoDefStar, paramsMaybeDefault.ToSeq(), Option.New(kwds));
+        return new PyStarEtcNoDefaultStar(ToAtom(star, Operator.Star), paramNoDefStar, paramsMaybeDefault.ToSeq(), Option.New(kwds));
     }
 
     /// <summary>
@@ -289,7 +288,7 @@ public partial class PythonParser : BaseParser<PySource>
     /// </summary>
     protected PyStarEtcMaybeDefault CreateStarEtcMaybeDefault(Token star, Token comma, IList<PyParamMaybeDefault> paramsMaybeDefault, PyKwds kwds)
     {
-        return new PyStarEtcMaybeDefault(ToAtom(star, Operator._TIMES), ToAtom(comma, Punctuator._Comma), paramsMaybeDefault.ToSeq(), Option.New(kwds));
+        return new PyStarEtcMaybeDefault(ToAtom(star, Operator.Star), ToAtom(comma, Punctuator.Comma), paramsMaybeDefault.ToSeq(), Option.New(kwds));
     }
 
     protected PyStarEtcKwds CreateStarEtcKwds(PyKwds kwds)
@@ -300,7 +299,7 @@ public partial class PythonParser : BaseParser<PySource>
     protected PyParam CreateParam(PyName name, Token backSlash, PyAnnotation annotation)
     {
         // The annotation is optional; a parameter without a type hint stores an empty Option.
-        return new PyParam(name, ToAtom(backSlash, Punctuator._Backslash), Option.New(annotation));
+        return new PyParam(name, ToAtom(backSlash, Punctuator.BackSlash), Option.New(annotation));
     }
 
     protected PyParamNoDefault CreateParamNoDefault(PyParam param, PyTypeComment typeComment)
@@ -310,7 +309,7 @@ public partial class PythonParser : BaseParser<PySource>
 
     protected PyParamNoDefaultComma CreateParamNoDefaultComma(PyParam param, Token comma, Token backSlash, PyTypeComment typeComment)
     {
-        return new PyParamNoDefaultComma(param, ToAtom(comma, Punctuator._Comma), ToAtom(backSlash, Punctuator._Backslash), typeComment);
+        return new PyParamNoDefaultComma(param, ToAtom(comma, Punctuator.Comma), ToAtom(backSlash, Punctuator.BackSlash), typeComment);
     }
 
     protected PyParamMaybeDefault CreateParamMaybeDefault(PyParam param, PyDefault @default, PyTypeComment typeComment)
@@ -324,7 +323,7 @@ public partial class PythonParser : BaseParser<PySource>
     {
         // The trailing comma is optional here, unlike CreateParamNoDefaultComma where the comma
         // atom is stored directly.
-        return new PyParamNoDefStarAnnotationComma(param, Option.New(ToComma(comma)), typeComment);
+        return new PyParamNoDefStarAnnotationComma(param, ToComma(comma), typeComment);
     }
 
     protected PyParamNoDefStarAnnotation CreateParamNoDefStarAnnotation(PyParamStarAnnotation param, PyTypeComment typeComment)
@@ -339,11 +338,11 @@ public partial class PythonParser : BaseParser<PySource>
 
     protected PyStarAnnotation CreateStarAnnotation(Token colon, PyStarExpr starExpr)
     {
-        return new PyStarAnnotation(ToAtom(colon, Punctuator._colon), starExpr);
+        return new PyStarAnnotation(ToAtom(colon, Punctuator.Colon), starExpr);
     }
 
     protected PyParamMaybeDefaultComma CreateParamMaybeDefaultComma(PyParam param, PyDefault @default, Token comma, PyTypeComment typeComment)
     {
-        return new PyParamMaybeDefaultComma(param, Option.New(@default), ToAtom(comma, Punctuator._Comma), typeComment);
+        return new PyParamMaybeDefaultComma(param, Option.New(@default), ToAtom(comma, Punctuator.Comma), typeComment);
     }
 }

@@ -523,7 +523,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                 root = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool opened = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAREN, this, default(RObjectType));
+                    bool opened = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens.LPAR, this, default(RObjectType));
                     if (!opened)
                     {
                         MλFailed(cursor.c.Value);
@@ -548,7 +548,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                             // SyncParent.
                             if (cursor.c.MoveNext())
                             {
-                                bool closed = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAREN, this, default(RObjectType));
+                                bool closed = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens.RPAR, this, default(RObjectType));
                                 if (!closed)
                                 {
                                     MλFailed(cursor.c.Value);
@@ -596,7 +596,7 @@ namespace Snowflake.SnowConvert.Python.Parser
                     return null;
                 }
 
-                bool opened = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._LPAREN, this, default(RObjectType));
+                bool opened = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens.LPAR, this, default(RObjectType));
                 if (!opened)
                 {
                     MλFailed(cursor.c.Value);
@@ -637,7 +637,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             {
                 if (tryClose && cursor.c.MoveNext())
                 {
-                    bool closed = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens._RPAREN, this, default(RObjectType));
+                    bool closed = cursor.c.Value is not null && cursor.c.Value.MλMatch(Tokens.RPAR, this, default(RObjectType));
                     if (closed)
                     {
                         MλMatched(cursor.c.Value);

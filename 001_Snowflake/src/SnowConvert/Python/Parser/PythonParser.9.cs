@@ -2,12 +2,12 @@ using System.Collections.Generic;
 
 using Snowflake.SnowConvert.Python.AST;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 
 namespace Snowflake.SnowConvert.Python.Parser {
@@ -19,8 +19,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// matched by an earlier rule is not taken as a name. Returns null when no alternative
 		/// matches.
 		/// </summary>
-		private PyAtomElem AtomElem(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyAtomElem AtomElem(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 
 			{
@@ -296,11 +296,11 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// PEG parser token, float, int. Float is tried before int. Returns null on an empty stream
 		/// or when no kind matches.
 		/// </summary>
-		private PyLiteral Literal(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyLiteral Literal(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 			bool matched = false;
-			Artinsoft.Parsers.Coco.Token value = null;
+			Zenletia.Parsers.Coco.Token value = null;
 
 			if (s.MλAlloc(ref c)) {
 				offset = c.c.RootIndex;
@@ -374,11 +374,11 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// Single-token rule for string and byte literals. Each multi-line form is tried before its
 		/// single-line form in the same quote style, first for strings, then for bytes.
 		/// </summary>
-		private PyLiteralString LiteralString(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyLiteralString LiteralString(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 			bool matched = false;
-			Artinsoft.Parsers.Coco.Token value = null;
+			Zenletia.Parsers.Coco.Token value = null;
 
 			if (s.MλAlloc(ref c)) {
 				offset = c.c.RootIndex;
@@ -456,8 +456,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// Thin wrapper with one alternative; it exists so LitString can be the type shared by
 		/// AtomStrings and LitStringOptBackSlash.
 		/// </summary>
-		private PyLitString LitString(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyLitString LitString(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 
 			PyLitStringLiteral a = null;
@@ -486,8 +486,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// Wraps a matched LiteralString token in its own node; on failure the cursor returns to
 		/// the entry offset.
 		/// </summary>
-		private PyLitStringLiteral LitStringLiteral(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyLitStringLiteral LitStringLiteral(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 
 			PyLiteralString a = null;
@@ -517,15 +517,15 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// first consumes the token when present. If the string then fails, the cursor is restored
 		/// and the string is retried without that token.
 		/// </summary>
-		private PyLitStringOptBackSlash LitStringOptBackSlash(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyLitStringOptBackSlash LitStringOptBackSlash(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			uint match = 0U;
 			int offset = 0;
-			Artinsoft.Parsers.Coco.Token _lhs = null;
+			Zenletia.Parsers.Coco.Token _lhs = null;
 			PyLitString a = null;
 			bool parseString = false;
 
-			Artinsoft.Parsers.Coco.Token _temp_6 = _lhs;
+			Zenletia.Parsers.Coco.Token _temp_6 = _lhs;
 			if (s.MλAlloc(ref c)) {
 				offset = c.c.RootIndex;
 				c.c.Save();
@@ -586,8 +586,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 			return null;
 		}
 
-		private PyAtomLiteral AtomLiteral(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyAtomLiteral AtomLiteral(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 
 			PyLiteral a = null;
@@ -616,8 +616,8 @@ namespace Snowflake.SnowConvert.Python.Parser {
 		/// One string followed by zero or more LitStringOptBackSlash parts, matched greedily until
 		/// one fails. Fails only when the first string fails. rhs stays null when no part follows.
 		/// </summary>
-		private PyAtomStrings AtomStrings(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-			CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+		private PyAtomStrings AtomStrings(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+			CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
 			int offset = 0;
 
 			PyLitString lhs = null;
@@ -651,12 +651,12 @@ namespace Snowflake.SnowConvert.Python.Parser {
 						}
 						c.c.Sync();
 						c.c.Commit();
-						Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<PyLitStringOptBackSlash, PyLitStringOptBackSlash>(ref rhs, a);
+						Zenletia.Matchine.Runtime.MatcherOps.AddBinding<PyLitStringOptBackSlash, PyLitStringOptBackSlash>(ref rhs, a);
 						rhs_match = rhs == null ? 0 : rhs.Count;
 					}
 					// Trims the list to the number of committed bindings; with no parts, rhs is
 					// still passed through as null.
-					Artinsoft.Matchine.Runtime.MatcherOps.SetLength<PyLitStringOptBackSlash>(rhs, rhs_match);
+					Zenletia.Matchine.Runtime.MatcherOps.SetLength<PyLitStringOptBackSlash>(rhs, rhs_match);
 
 					c.c.SyncParent();
 					return CreateAtomStrings(lhs, rhs);

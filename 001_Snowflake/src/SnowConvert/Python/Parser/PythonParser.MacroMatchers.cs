@@ -4,14 +4,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
 using AST;
-using Artinsoft.Parsers.Coco;
-using static Artinsoft.Matchine.Runtime.MatcherOps;
-using MatcherOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using Zenletia.Parsers.Coco;
+using static Zenletia.Matchine.Runtime.MatcherOps;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 
 public partial class PythonParser : BaseParser<PySource>
 {
@@ -170,8 +170,9 @@ public partial class PythonParser : BaseParser<PySource>
                         targets = targetsParsed;
                         // The newline is only looked at one item ahead, so this alternative does
                         // not consume it.
-                        if (GetRelativeItem(ref cursor.c, 1, out var nextToken)) {
-                            if (nextToken != null && nextToken.MλMatch<RObjectType>(Tokens.NEW_LINE_AS_TOKEN, this)) {
+                        Token nextToken = null;
+                        if (GetRelativeItem(ref cursor.c, 1, ref nextToken)) {
+                            if (nextToken != null && nextToken.MλMatch<RObjectType>(Tokens.NEWLINE, this)) {
                                 MλMatched(nextToken);
                                 goto matchedWithNewLine;
                             }
@@ -332,7 +333,7 @@ public partial class PythonParser : BaseParser<PySource>
             if (!cursor.c.MoveNext()) {
                 goto failed;
             }
-            if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens._ATSIGN, this)) {
+            if (cursor.c.Value != null && cursor.c.Value.MλMatch<RObjectType>(Tokens.AT, this)) {
                 MλMatched(cursor.c.Value);
                 atSign = cursor.c.Value;
                 cursor.c.Save();

@@ -2,14 +2,14 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
 
 using AST=Snowflake.SnowConvert.Python.AST;
-using Parsers=Artinsoft.Parsers.Coco;
-using FailTest=Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using MatcherOps=Artinsoft.Matchine.Runtime.MatcherOps;
+using Parsers=Zenletia.Parsers.Coco;
+using FailTest=Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using MatcherOps=Zenletia.Matchine.Runtime.MatcherOps;
 using Zenletia.Common.Tools.Parser;
 namespace Snowflake.SnowConvert.Python.Parser
 {

@@ -4,106 +4,21 @@ using System.ComponentModel.Composition;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Parsers.Coco.Buffers;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {
     public partial class PythonParser : BaseParser<PySource>
     {
-        /// <summary>
-        /// Recovery at program level reports problems as warnings instead of errors.
-        /// </summary>
-        private static RecoverySetup ProgramRecovery = new RecoverySetup {SeverityLevel = LogSeverityLevel.Warning};
-
-        private Dictionary<Type, ParseNode> ParseByType;
-
         private int LastStatementLine;
 
         private IPythonParserParams parserParams = null;
 
-        /// <summary>
-        /// Upper limit for recursionDepth.
-        /// </summary>
-        private static readonly int MaxRecursionDepth = 1000;
-
         private int recursionDepth = 0;
 
-        private static StartSet DefStartSet =
-            new StartSet(
-                new List<Type>
-                {
-                    typeof(PyAssignment), typeof(PyDefStmt), typeof(PyDotName), typeof(PyTPrimary)
-                }
-            );
-
-        /// <summary>
-        /// Opening and closing token pairs that recovery tracks while skipping input. Double quote
-        /// appears as both opener and closer, because the same token opens and closes a string.
-        /// </summary>
-        protected static Zenletia.Common.Tools.Parser.NestingPairs StandardNesting =
-            new Zenletia.Common.Tools.Parser.NestingPairs
-            {
-                { (int)Punctuator.LPar_KWA, (int)Punctuator.RPar_KWA },
-                { (int)Punctuator.LBracket_KWA, (int)Punctuator.RBracket_KWA },
-                { (int)Punctuator.LBrace_KWA, (int)Punctuator.RBrace_KWA },
-                { (int)Punctuator.DoubleQuote_KWA, (int)Punctuator.DoubleQuote_KWA }
-            };
-
-        private static FollowSet BracketFollow =
-            new FollowSet { { typeof(PyPunctuator), new List<int>() { (int)Punctuator.RBracket_KWA } } };
-
-        private static FollowSet ClassMemberFollow = new FollowSet
-        {
-            {
-                typeof(PyPunctuator),
-                new List<int>()
-                {
-                    (int)Punctuator.Async_KWA, (int)Punctuator.Def_KWA, (int)Punctuator.Pass_KWA
-                }
-            }
-        };
-
-        /// <summary>
-        /// Recovery inside a class body skips ahead to the next async, def or pass keyword.
-        /// IsPartOfSync is false and severity is Information, unlike the definition and slice
-        /// recovery setups.
-        /// </summary>
-        private static RecoverySetup ClassMemberRecovery = new RecoverySetup
-        {
-            FollowSet = ClassMemberFollow, IsPartOfSync = false, SeverityLevel = LogSeverityLevel.Information,
-            NestingPairs = StandardNesting
-        };
-
-        /// <summary>
-        /// Recovery for function definitions resynchronises on the next def or async keyword. It
-        /// also takes part in the enclosing sync and replaces the start set with DefStartSet.
-        /// </summary>
-        private static RecoverySetup DefRecovery = new RecoverySetup
-        {
-            FollowSet = new FollowSet
-            {
-                {
-                    typeof(PyPunctuator),
-                    new List<int> { (int)Punctuator.Def_KWA, (int)Punctuator.Async_KWA }
-                }
-            },
-            IsPartOfSync = true,
-            OverrideStartSet = DefStartSet,
-            NestingPairs = StandardNesting
-        };
-
-        /// <summary>
-        /// Recovery inside a subscript stops at the closing bracket. StandardNesting keeps an inner
-        /// pair from ending the skip early; for example, in "a[f(x]" the unmatched parenthesis is
-        /// tracked before "]" is accepted.
-        /// </summary>
-        private static RecoverySetup BracedSliceRecovery = new RecoverySetup
-        {
-            FollowSet = BracketFollow, IsPartOfSync = true, NestingPairs = StandardNesting
-        };
 #region STAR_TARGETS
         public PyStarTargetsSingle CreateStarTargetsSingle(PyStarTarget starTargets)
             => new PyStarTargetsSingle(starTargets);
@@ -132,7 +47,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             => new PyStarTargetsTupleSingle(starTarget, comma);
 
         public PyStarTargetStar CreateStarTargetStar(Token star, PyStarTarget starTarget)
-            => new PyStarTargetStar(ToAtom(star, Operator.Mul), starTarget);
+            => new PyStarTargetStar(ToAtom(star, Operator.Star), starTarget);
 
         /// <summary>
         /// The backslash token is optional, since a line continuation may or may not precede the
@@ -141,7 +56,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         public PyStarTargetWithStarAtom CreateStarTargetWithStarAtom(Token backSlash, PyTargetWithStarAtom
             targetwithStarAtom)
             => new(
-                ToAtom(backSlash, Punctuator.Backslash), //Optional
+                ToAtom(backSlash, Punctuator.BackSlash), //Optional
                 targetwithStarAtom);
 
         public PyTWSADot CreateTWSADot(PyTPrimaryDotName tPrimaryDotName) => new PyTWSADot(tPrimaryDotName);
@@ -154,24 +69,24 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         public PyStarAtomPTarget CreateStarAtomPTarget(Token lPar, PyTargetWithStarAtom targetWithAStarAtom,
             Token rPar)
-            => new PyStarAtomPTarget(ToAtom(lPar, Punctuator.LPar),
+            => new PyStarAtomPTarget(ToAtom(lPar, Punctuator.Lpar),
                 targetWithAStarAtom,
-                ToAtom(rPar, Punctuator.RPar));
+                ToAtom(rPar, Punctuator.Rpar));
 
         /// <summary>
         /// Wrapped in Option because the parenthesised star form may have no inner sequence, as in
         /// "()".
         /// </summary>
         public PyStarAtomPStar CreateStarAtomPStar(Token lPar, PyStarTargetsTupleSeq starTargetsTupleSeq, Token rPar)
-            => new PyStarAtomPStar(ToAtom(lPar, Punctuator.LPar),
+            => new PyStarAtomPStar(ToAtom(lPar, Punctuator.Lpar),
                 Option.New(starTargetsTupleSeq),
-                ToAtom(rPar, Punctuator.RPar));
+                ToAtom(rPar, Punctuator.Rpar));
 
         public PyStarAtomBStar
             CreateStarAtomBStar(Token lBracket, PyStarTargetsListSeq starTargetsListSeq, Token rBracket)
-            => new PyStarAtomBStar(ToAtom(lBracket, Punctuator.LBracket),
+            => new PyStarAtomBStar(ToAtom(lBracket, Punctuator.Lbracket),
                 Option.New(starTargetsListSeq),
-                ToAtom(rBracket, Punctuator.RBracket));
+                ToAtom(rBracket, Punctuator.Rbracket));
 #endregion
 #region SINGLE_TARGET
 
@@ -182,9 +97,9 @@ namespace Snowflake.SnowConvert.Python.Parser
         public PySingleTargetName CreateSingleTargetName(PyName name) => new PySingleTargetName(name);
 
         public PySingleTargetPSingle CreateSingleTargetPSingle(Token lpar, PySingleTarget singleTarget, Token rpar)
-            => new PySingleTargetPSingle(ToAtom(lpar, Punctuator.LPar),
+            => new PySingleTargetPSingle(ToAtom(lpar, Punctuator.Lpar),
                 singleTarget,
-                ToAtom(rpar, Punctuator.RPar));
+                ToAtom(rpar, Punctuator.Rpar));
 #endregion
 #region SINGLE_SUBSCRIPT_ATTRIBUTE_TARGET
 
@@ -209,7 +124,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// </summary>
         public PyTPSDotName CreateTPSDotName(Token backSlash, PyDotName dotName)
             => new PyTPSDotName(
-                ToAtom(backSlash, Punctuator.Backslash), //Optional    
+                ToAtom(backSlash, Punctuator.BackSlash), //Optional    
                 dotName);
 
         public PyTPSBracedSlices CreateTPSBracedSlices(PyBracedSlices bracedSlices)
@@ -218,9 +133,9 @@ namespace Snowflake.SnowConvert.Python.Parser
         public PyTPSGenExp CreateTPSGenExp(PyGenExp genExp) => new PyTPSGenExp(genExp);
 
         public PyTPSPar CreateTPSPar(Token lpar, PyArguments? arguments, Token rpar)
-            => new PyTPSPar(ToAtom(lpar, Punctuator.LPar),
+            => new PyTPSPar(ToAtom(lpar, Punctuator.Lpar),
                 arguments,
-                ToAtom(rpar, Punctuator.RPar));
+                ToAtom(rpar, Punctuator.Rpar));
         public PyTPrimaryDotName CreateTPrimaryDotName(PyTPrimary tPrimary, PyDotName dotName)
             => new PyTPrimaryDotName(tPrimary, dotName);
 
@@ -235,14 +150,14 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// </summary>
         public PyDotName CreateDotName(Token dotToken, Token backSlash, PyName name)
             => new PyDotName(ToAtom(dotToken, Punctuator.Dot),
-                Option.New(ToAtom(backSlash, Punctuator.Backslash)),
+                Option.New(ToAtom(backSlash, Punctuator.BackSlash)),
                 name
             );
 
         public PyBracedSlices CreateBracedSlices(Token lbracket, PySlices slices, Token rbracket)
-            => new PyBracedSlices(ToAtom(lbracket, Punctuator.LBracket),
+            => new PyBracedSlices(ToAtom(lbracket, Punctuator.Lbracket),
                 slices,
-                ToAtom(rbracket, Punctuator.RBracket));
+                ToAtom(rbracket, Punctuator.Rbracket));
 #endregion
 #region DEL_TARGET
         public PyDelTName CreateDelTName(PyName name) => new PyDelTName(name);
@@ -267,21 +182,21 @@ namespace Snowflake.SnowConvert.Python.Parser
 #endregion DEL_TARGETS
 #region DEL_ATOM
         public PyDelTAtomTarget CreateDelAtomTarget(Token lpar, PyDelTarget delTarget, Token rpar)
-            => new PyDelTAtomTarget(ToAtom(lpar, Punctuator.LPar),
+            => new PyDelTAtomTarget(ToAtom(lpar, Punctuator.Lpar),
                 delTarget,
-                ToAtom(rpar, Punctuator.RPar));
+                ToAtom(rpar, Punctuator.Rpar));
 
         public PyDelTAtomTargetsP CreateDelTAtomTargetsP(Token lpar, PyDelTargets delTargets, Token rpar)
             => new PyDelTAtomTargetsP(
-                ToAtom(lpar, Punctuator.LPar),
+                ToAtom(lpar, Punctuator.Lpar),
                 Option.New(delTargets),
-                ToAtom(rpar, Punctuator.RPar));
+                ToAtom(rpar, Punctuator.Rpar));
 
         public PyDelTAtomTargetsB CreateDelTAtomTargetsB(Token lbracket, PyDelTargets delTargets, Token rbracket)
             => new PyDelTAtomTargetsB(
-                ToAtom(lbracket, Punctuator.LBracket),
+                ToAtom(lbracket, Punctuator.Lbracket),
                 Option.New(delTargets),
-                ToAtom(rbracket, Punctuator.RBracket));
+                ToAtom(rbracket, Punctuator.Rbracket));
 #endregion
         
         private Stack<int> IndentStack = new Stack<int>();
@@ -316,7 +231,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         /// ParsingErrorCustomization is null, the base messages are returned unchanged.
         /// </summary>
         protected override ImmutableArray<string> GetErrorMessage(int code, string exprKind, int line, int col,
-            Artinsoft.Parsers.Coco.Token start)
+            Zenletia.Parsers.Coco.Token start)
         {
             // The null-conditional keeps the parameterless constructor usable, since it passes
             // null for parserParams.

@@ -5,8 +5,8 @@ using Snowflake.SnowConvert.Python.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {
@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.Python.Parser
         {
             // The complex literal text is the three token values joined with no spaces. For
             // example, "1", "+" and "2j" give "1+2j". Metadata comes only from the first token.
-            return new PyLiteralPattern(token.val + op.val + token2.val, LiteralPattern.Complex, ref CreateAtomMetadata(token, out AtomMetadata metadata, false));
+            return new PyLiteralPattern(token.val + op.val + token2.val, Snowflake.SnowConvert.Python.AST.LiteralPattern.ComplexNumber, ref CreateAtomMetadata(token, out AtomMetadata metadata));
         }
 
         /// <summary>
@@ -98,22 +98,22 @@ namespace Snowflake.SnowConvert.Python.Parser
             {
                 case 47:
                 case 28:
-                    kind = LiteralPattern.Bool;
+                    kind = Snowflake.SnowConvert.Python.AST.LiteralPattern.Boolean;
                     break;
                 case 39:
-                    kind = LiteralPattern.None;
+                    kind = Snowflake.SnowConvert.Python.AST.LiteralPattern.None;
                     break;
                 case 4:
-                    kind = LiteralPattern.String;
+                    kind = Snowflake.SnowConvert.Python.AST.LiteralPattern.Real;
                     break;
                 case 3:
-                    kind = LiteralPattern.Number;
+                    kind = Snowflake.SnowConvert.Python.AST.LiteralPattern.Integer;
                     break;
                 default:
                     throw new ArgumentException("Invalid value for argument token: " + token.val);
             }
 
-            return new PyLiteralPattern(token.val, kind, ref CreateAtomMetadata(token, out AtomMetadata metadata, false));
+            return new PyLiteralPattern(token.val, kind, ref CreateAtomMetadata(token, out AtomMetadata metadata));
         }
 
         protected PyLiteralPatternOrStr CreateLiteralPatternOrStr(PyLiteralPattern literalPattern)
@@ -725,9 +725,9 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PyAssignSingle CreateAssignSingle(Token lPar, PySingleTarget singleTarget, Token rPar, Token colon, PyTypeHint typeHint, PyAssignAnnotatedRhs assignAnnotatedRhs)
         {
-            return new PyAssignSingle(ToAtom(lPar, Punctuator.LPar),
+            return new PyAssignSingle(ToAtom(lPar, Punctuator.Lpar),
                                       singleTarget,
-                                      ToAtom(rPar, Punctuator.RPar),
+                                      ToAtom(rPar, Punctuator.Rpar),
                                       ToAtom(colon, Punctuator.Colon),
                                       typeHint,
                                       Option.New(assignAnnotatedRhs));
@@ -785,7 +785,7 @@ namespace Snowflake.SnowConvert.Python.Parser
 
         protected PySemiColon CreateSemiColon(Token semiColon)
         {
-            return new PySemiColon(ref CreateAtomMetadata(semiColon, out AtomMetadata metadata, false));
+            return new PySemiColon(ref CreateAtomMetadata(semiColon, out AtomMetadata metadata));
         }
 
         protected PyAnnotatedStars CreateAnnotatedStars(PyStarExprs starExprs)

@@ -3,12 +3,12 @@ namespace Snowflake.SnowConvert.Python.Parser
     using System.Collections.Generic;
     using Snowflake.SnowConvert.Python.AST;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Coco = Artinsoft.Parsers.Coco;
-    using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Coco = Zenletia.Parsers.Coco;
+    using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
     public partial class PythonParser
         : BaseParser<PySource>

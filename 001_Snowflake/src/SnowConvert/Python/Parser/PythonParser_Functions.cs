@@ -1,11 +1,11 @@
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Generic;
-using AllocOps = Artinsoft.Matchine.Runtime.Matcher.AllocOps;
-using NullableFailOps = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using AllocOps = Zenletia.Matchine.Runtime.Matcher.AllocOps;
+using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {

@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Python.Parser
             int oldstate = ScanState;
             #region CommentsMagic And MagicArgs
             // InExtra is tested as a bit flag, so other bits may be set alongside it.
-            if ((oldstate & (int)State.InExtra) == (int)State.InExtra)
+            if ((oldstate & ScriptState) == ScriptState)
             {
                 // Only a '#' starts a line comment here; any other character falls through to
                 // normal scanning.
@@ -49,9 +49,9 @@ namespace Snowflake.SnowConvert.Python.Parser
             var oldState = ScanState;
             
             // A magic name seen in extra mode switches the scanner into reading its arguments.
-            if ((oldState & (int)State.InExtra) == (int)State.InExtra)
+            if ((oldState & ScriptState) == ScriptState)
             {
-                if (t.kind == (int)Tokens._MAGICNAME)
+                if (t.kind == (int)Tokens.MAGICNAME)
                 {
                     PushState(InMagicArgsState);
                 }

@@ -1,9 +1,9 @@
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using System;
 using System.Collections.Immutable;
 using System.Threading;
 using Zenletia.Common.Tools.Parser;
-using Buffer = Artinsoft.Parsers.Coco.Buffer;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Snowflake.SnowConvert.Python.Parser
 {

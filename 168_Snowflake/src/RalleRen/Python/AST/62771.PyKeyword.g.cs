@@ -1,11 +1,11 @@
-namespace Snowflake.RalleRen.Python.AST   {
+namespace Snowflake.SnowConvert.Python.AST   {
   
   public class PyTryFinally : PyTry
   {
-    public readonly global::Snowflake.RalleRen.Python.AST.PyKeyword Try;
-    public readonly global::Snowflake.RalleRen.Python.AST.PyPunctuator Colon;
-    public readonly global::Snowflake.RalleRen.Python.AST.PyBlock Body;
-    public readonly global::Snowflake.RalleRen.Python.AST.PyFinally Finally;
+    public readonly global::Snowflake.SnowConvert.Python.AST.PyKeyword Try;
+    public readonly global::Snowflake.SnowConvert.Python.AST.PyPunctuator Colon;
+    public readonly global::Snowflake.SnowConvert.Python.AST.PyBlock Body;
+    public readonly global::Snowflake.SnowConvert.Python.AST.PyFinally Finally;
     public const string NodeName = "TryFinally";
     private static NodeFactory factory;
     private const long uniqueKey = 638309936253313220L;
@@ -16,15 +16,15 @@ namespace Snowflake.RalleRen.Python.AST   {
     }
     
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	internal PyTryFinally(global::Snowflake.RalleRen.Python.AST.PyKeyword @try, global::Snowflake.RalleRen.Python.AST.PyPunctuator colon, global::Snowflake.RalleRen.Python.AST.PyBlock body, global::Snowflake.RalleRen.Python.AST.PyFinally @finally)
+  	internal PyTryFinally(global::Snowflake.SnowConvert.Python.AST.PyKeyword @try, global::Snowflake.SnowConvert.Python.AST.PyPunctuator colon, global::Snowflake.SnowConvert.Python.AST.PyBlock body, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally)
   		: this(MemberValidation(@try, colon, body, @finally) ? @try : null, colon, body, @finally, 0)
   	{
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	private static bool MemberValidation(global::Snowflake.RalleRen.Python.AST.PyKeyword @try, global::Snowflake.RalleRen.Python.AST.PyPunctuator colon, global::Snowflake.RalleRen.Python.AST.PyBlock body, global::Snowflake.RalleRen.Python.AST.PyFinally @finally)
+  	private static bool MemberValidation(global::Snowflake.SnowConvert.Python.AST.PyKeyword @try, global::Snowflake.SnowConvert.Python.AST.PyPunctuator colon, global::Snowflake.SnowConvert.Python.AST.PyBlock body, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally)
   	{
-  		string missing = @try == null ? global::Snowflake.RalleRen.Python.AST.PyTry.NodeName : colon == null ? "Colon" : body == null ? "Body" : @finally == null ? "Finally" : null;
+  		string missing = @try == null ? global::Snowflake.SnowConvert.Python.AST.PyTry.NodeName : colon == null ? "Colon" : body == null ? "Body" : @finally == null ? "Finally" : null;
   		if (missing != null)
   		{
   			throw new global::System.ArgumentNullException(missing, "PyTryFinally must not contain null members.");
@@ -33,7 +33,7 @@ namespace Snowflake.RalleRen.Python.AST   {
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	protected PyTryFinally(global::Snowflake.RalleRen.Python.AST.PyKeyword @try, global::Snowflake.RalleRen.Python.AST.PyPunctuator colon, global::Snowflake.RalleRen.Python.AST.PyBlock body, global::Snowflake.RalleRen.Python.AST.PyFinally @finally, int __filler) : base(0)
+  	protected PyTryFinally(global::Snowflake.SnowConvert.Python.AST.PyKeyword @try, global::Snowflake.SnowConvert.Python.AST.PyPunctuator colon, global::Snowflake.SnowConvert.Python.AST.PyBlock body, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally, int __filler) : base(0)
   	{
   		this.Try = @try;
   		this.Colon = colon;
@@ -42,13 +42,13 @@ namespace Snowflake.RalleRen.Python.AST   {
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	internal PyTryFinally(global::Snowflake.RalleRen.Python.AST.PyKeyword @try, global::Snowflake.RalleRen.Python.AST.PyPunctuator colon, global::Snowflake.RalleRen.Python.AST.PyBlock body, global::Snowflake.RalleRen.Python.AST.PyFinally @finally, ref global::Zenletia.Common.AST.LocationInfo locationInfo)
+  	internal PyTryFinally(global::Snowflake.SnowConvert.Python.AST.PyKeyword @try, global::Snowflake.SnowConvert.Python.AST.PyPunctuator colon, global::Snowflake.SnowConvert.Python.AST.PyBlock body, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally, ref global::Zenletia.Common.AST.LocationInfo locationInfo)
   		: this(ref locationInfo, MemberValidation(@try, colon, body, @finally) ? @try : null, colon, body, @finally)
   	{
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	protected PyTryFinally(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Snowflake.RalleRen.Python.AST.PyKeyword @try, global::Snowflake.RalleRen.Python.AST.PyPunctuator colon, global::Snowflake.RalleRen.Python.AST.PyBlock body, global::Snowflake.RalleRen.Python.AST.PyFinally @finally) : base(ref locationInfo, false)
+  	protected PyTryFinally(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Snowflake.SnowConvert.Python.AST.PyKeyword @try, global::Snowflake.SnowConvert.Python.AST.PyPunctuator colon, global::Snowflake.SnowConvert.Python.AST.PyBlock body, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally) : base(ref locationInfo, false)
   	{
   		this.Try = @try;
   		this.Colon = colon;
@@ -77,7 +77,7 @@ namespace Snowflake.RalleRen.Python.AST   {
   	}
     
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	protected override int AstType { get { return global::Snowflake.RalleRen.Python.AST.PyConstants.TryFinally; } }
+  	protected override int AstType { get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.TryFinally; } }
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   	protected override int GetSlot(int index, ref global::Zenletia.Common.AST.Slot slot)
@@ -96,15 +96,15 @@ namespace Snowflake.RalleRen.Python.AST   {
   	protected override int SlotCount { get { return 4; } }
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	public static global::Zenletia.Common.AST.Factory<global::Snowflake.RalleRen.Python.AST.PyTryFinally, global::Snowflake.RalleRen.Python.AST.PyTryFinally.Builder> Factory 
+  	public static global::Zenletia.Common.AST.Factory<global::Snowflake.SnowConvert.Python.AST.PyTryFinally, global::Snowflake.SnowConvert.Python.AST.PyTryFinally.Builder> Factory 
   	{
   		get { return factory ?? (factory = new NodeFactory()); }
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	public global::Snowflake.RalleRen.Python.AST.PyTryFinally Copy(global::Snowflake.RalleRen.Python.AST.PyBlock body = null, global::Snowflake.RalleRen.Python.AST.PyFinally @finally = null, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+  	public global::Snowflake.SnowConvert.Python.AST.PyTryFinally Copy(global::Snowflake.SnowConvert.Python.AST.PyBlock body = null, global::Snowflake.SnowConvert.Python.AST.PyFinally @finally = null, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
   	{
-  		global::Snowflake.RalleRen.Python.AST.PyTryFinally copy = global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreateTryFinally(this.Try, this.Colon, body ?? this.Body, @finally ?? this.Finally);
+  		global::Snowflake.SnowConvert.Python.AST.PyTryFinally copy = global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreateTryFinally(this.Try, this.Colon, body ?? this.Body, @finally ?? this.Finally);
   		TrackCopy(copy, trackerTokenSource);
   		return copy;
   	}
@@ -112,35 +112,35 @@ namespace Snowflake.RalleRen.Python.AST   {
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   	protected override global::Zenletia.Common.AST.Compound Replace(global::Zenletia.Common.Tools.ReplacerContext ctx)
   	{
-  		return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreateTryFinally(ctx.Apply<global::Snowflake.RalleRen.Python.AST.PyKeyword>(this.Try), ctx.Apply<global::Snowflake.RalleRen.Python.AST.PyPunctuator>(this.Colon), ctx.Apply<global::Snowflake.RalleRen.Python.AST.PyBlock>(this.Body), ctx.Apply<global::Snowflake.RalleRen.Python.AST.PyFinally>(this.Finally));
+  		return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreateTryFinally(ctx.Apply<global::Snowflake.SnowConvert.Python.AST.PyKeyword>(this.Try), ctx.Apply<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>(this.Colon), ctx.Apply<global::Snowflake.SnowConvert.Python.AST.PyBlock>(this.Body), ctx.Apply<global::Snowflake.SnowConvert.Python.AST.PyFinally>(this.Finally));
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	private class NodeFactory : global::Zenletia.Common.AST.Factory<global::Snowflake.RalleRen.Python.AST.PyTryFinally, global::Snowflake.RalleRen.Python.AST.PyTryFinally.Builder>
+  	private class NodeFactory : global::Zenletia.Common.AST.Factory<global::Snowflake.SnowConvert.Python.AST.PyTryFinally, global::Snowflake.SnowConvert.Python.AST.PyTryFinally.Builder>
   	{
-  		protected override global::Snowflake.RalleRen.Python.AST.PyTryFinally CreateErrorNode(ref global::Zenletia.Common.AST.LocationInfo location)
+  		protected override global::Snowflake.SnowConvert.Python.AST.PyTryFinally CreateErrorNode(ref global::Zenletia.Common.AST.LocationInfo location)
   		{
-        return new global::Snowflake.RalleRen.Python.AST.PyTryFinally(ref location);
+        return new global::Snowflake.SnowConvert.Python.AST.PyTryFinally(ref location);
   		}
   		
-  		protected override global::Snowflake.RalleRen.Python.AST.PyTryFinally CreateErrorNode(global::Zenletia.Common.AST.Sequence<global::Zenletia.Common.AST.PlainAtom> text)
+  		protected override global::Snowflake.SnowConvert.Python.AST.PyTryFinally CreateErrorNode(global::Zenletia.Common.AST.Sequence<global::Zenletia.Common.AST.PlainAtom> text)
   		{
-        return new global::Snowflake.RalleRen.Python.AST.PyTryFinally(text);
+        return new global::Snowflake.SnowConvert.Python.AST.PyTryFinally(text);
   		}
   		
-  		public override global::Snowflake.RalleRen.Python.AST.PyTryFinally.Builder CreateBuilder(global::Snowflake.RalleRen.Python.AST.PyTryFinally node)
+  		public override global::Snowflake.SnowConvert.Python.AST.PyTryFinally.Builder CreateBuilder(global::Snowflake.SnowConvert.Python.AST.PyTryFinally node)
   		{
-  			return new global::Snowflake.RalleRen.Python.AST.PyTryFinally.Builder(node);
+  			return new global::Snowflake.SnowConvert.Python.AST.PyTryFinally.Builder(node);
   		}
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
   	[global::System.ComponentModel.Composition.Export(typeof(global::Zenletia.Common.Serialization.ISerializerDelegate))]
-  	internal class Serializer : global::Zenletia.Common.AST.Compound.CompoundSerializer<global::Snowflake.RalleRen.Python.AST.PyTryFinally>
+  	internal class Serializer : global::Zenletia.Common.AST.Compound.CompoundSerializer<global::Snowflake.SnowConvert.Python.AST.PyTryFinally>
   	{
   		public override long Key { get { return uniqueKey; } }
   		
-  		protected override void WriteChildren(global::Snowflake.RalleRen.Python.AST.PyTryFinally node, global::Zenletia.Common.Serialization.SerializerContext ctx)
+  		protected override void WriteChildren(global::Snowflake.SnowConvert.Python.AST.PyTryFinally node, global::Zenletia.Common.Serialization.SerializerContext ctx)
   		{
   		  ctx.Write(node.Try);
   		  ctx.Write(node.Colon);
@@ -148,25 +148,25 @@ namespace Snowflake.RalleRen.Python.AST   {
   		  ctx.Write(node.Finally);
   		}
   		
-  		protected override global::Snowflake.RalleRen.Python.AST.PyTryFinally CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
+  		protected override global::Snowflake.SnowConvert.Python.AST.PyTryFinally CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
   		{
-  			return new global::Snowflake.RalleRen.Python.AST.PyTryFinally(
-  				(global::Snowflake.RalleRen.Python.AST.PyKeyword)ctx.Read(),
-  				(global::Snowflake.RalleRen.Python.AST.PyPunctuator)ctx.Read(),
-  				(global::Snowflake.RalleRen.Python.AST.PyBlock)ctx.Read(),
-  				(global::Snowflake.RalleRen.Python.AST.PyFinally)ctx.Read(),
+  			return new global::Snowflake.SnowConvert.Python.AST.PyTryFinally(
+  				(global::Snowflake.SnowConvert.Python.AST.PyKeyword)ctx.Read(),
+  				(global::Snowflake.SnowConvert.Python.AST.PyPunctuator)ctx.Read(),
+  				(global::Snowflake.SnowConvert.Python.AST.PyBlock)ctx.Read(),
+  				(global::Snowflake.SnowConvert.Python.AST.PyFinally)ctx.Read(),
   				0
   			);
   		}
   	}
   	
   	[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-  	public class Builder : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.RalleRen.Python.AST.PyTryFinally>
+  	public class Builder : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.SnowConvert.Python.AST.PyTryFinally>
   	{
-  		private global::Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.RalleRen.Python.AST.PyBlock> body;
-  		private global::Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.RalleRen.Python.AST.PyFinally> @finally;
+  		private global::Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.SnowConvert.Python.AST.PyBlock> body;
+  		private global::Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.SnowConvert.Python.AST.PyFinally> @finally;
   		
-  		public Builder(global::Snowflake.RalleRen.Python.AST.PyTryFinally origin = null) : base(origin)
+  		public Builder(global::Snowflake.SnowConvert.Python.AST.PyTryFinally origin = null) : base(origin)
   		{
   		  if (origin != null)
   		  {
@@ -175,65 +175,65 @@ namespace Snowflake.RalleRen.Python.AST   {
   		  }
   		}
   		
-  		public override int TypeId { get { return global::Snowflake.RalleRen.Python.AST.PyConstants.TryFinally; } }
+  		public override int TypeId { get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.TryFinally; } }
   		
-  		public global::Snowflake.RalleRen.Python.AST.PyBlock Body
+  		public global::Snowflake.SnowConvert.Python.AST.PyBlock Body
   		{
   			get { return this.body.Value; }
   			set { this.body.SetValue(value != null ? value : throw new global::System.ArgumentNullException(nameof(value), $"{nameof(PyTryFinally.Body)} value can't be null."), this); }
   		}
   		
-  		public TBuilder GetBodyBuilder<TNode, TBuilder>(global::Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : global::Snowflake.RalleRen.Python.AST.PyBlock where TBuilder : global::Zenletia.Common.AST.BaseBuilder, global::Zenletia.Common.AST.IAstBuilder<TNode>
+  		public TBuilder GetBodyBuilder<TNode, TBuilder>(global::Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : global::Snowflake.SnowConvert.Python.AST.PyBlock where TBuilder : global::Zenletia.Common.AST.BaseBuilder, global::Zenletia.Common.AST.IAstBuilder<TNode>
   		{
   			return ((global::Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder(factory, ref body);
   		}
   		
-  		public global::Snowflake.RalleRen.Python.AST.PyBlock.Builder GetBodyBuilder()
+  		public global::Snowflake.SnowConvert.Python.AST.PyBlock.Builder GetBodyBuilder()
   		{
-  			return GetBodyBuilder(global::Snowflake.RalleRen.Python.AST.PyBlock.Factory);
+  			return GetBodyBuilder(global::Snowflake.SnowConvert.Python.AST.PyBlock.Factory);
   		}
   		
-  		public void SetBodyBuilder<TNode>(global::Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : global::Snowflake.RalleRen.Python.AST.PyBlock
+  		public void SetBodyBuilder<TNode>(global::Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : global::Snowflake.SnowConvert.Python.AST.PyBlock
   		{
   		  this.body.SetBuilder(builder, this);
   		}
   		
-  		public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.RalleRen.Python.AST.PyBlock> GetBodySlot()
+  		public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.Python.AST.PyBlock> GetBodySlot()
   		{
   			return CreateMemberProxy(this, (b) => ref b.body);
   		}
-  		public global::Snowflake.RalleRen.Python.AST.PyFinally Finally
+  		public global::Snowflake.SnowConvert.Python.AST.PyFinally Finally
   		{
   			get { return this.@finally.Value; }
   			set { this.@finally.SetValue(value != null ? value : throw new global::System.ArgumentNullException(nameof(value), $"{nameof(PyTryFinally.Finally)} value can't be null."), this); }
   		}
   		
-  		public TBuilder GetFinallyBuilder<TNode, TBuilder>(global::Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : global::Snowflake.RalleRen.Python.AST.PyFinally where TBuilder : global::Zenletia.Common.AST.BaseBuilder, global::Zenletia.Common.AST.IAstBuilder<TNode>
+  		public TBuilder GetFinallyBuilder<TNode, TBuilder>(global::Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory) where TNode : global::Snowflake.SnowConvert.Python.AST.PyFinally where TBuilder : global::Zenletia.Common.AST.BaseBuilder, global::Zenletia.Common.AST.IAstBuilder<TNode>
   		{
   			return ((global::Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder(factory, ref @finally);
   		}
   		
-  		public global::Snowflake.RalleRen.Python.AST.PyFinally.Builder GetFinallyBuilder()
+  		public global::Snowflake.SnowConvert.Python.AST.PyFinally.Builder GetFinallyBuilder()
   		{
-  			return GetFinallyBuilder(global::Snowflake.RalleRen.Python.AST.PyFinally.Factory);
+  			return GetFinallyBuilder(global::Snowflake.SnowConvert.Python.AST.PyFinally.Factory);
   		}
   		
-  		public void SetFinallyBuilder<TNode>(global::Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : global::Snowflake.RalleRen.Python.AST.PyFinally
+  		public void SetFinallyBuilder<TNode>(global::Zenletia.Common.AST.IAstBuilder<TNode> builder) where TNode : global::Snowflake.SnowConvert.Python.AST.PyFinally
   		{
   		  this.@finally.SetBuilder(builder, this);
   		}
   		
-  		public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.RalleRen.Python.AST.PyFinally> GetFinallySlot()
+  		public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.Python.AST.PyFinally> GetFinallySlot()
   		{
   			return CreateMemberProxy(this, (b) => ref b.@finally);
   		}
   		
-  		protected override global::Snowflake.RalleRen.Python.AST.PyTryFinally BuildImpl()
+  		protected override global::Snowflake.SnowConvert.Python.AST.PyTryFinally BuildImpl()
   		{
   			if (this.Origin != null) return this.Origin.Copy(body.Builder?.Build() ?? body.Value, @finally.Builder?.Build() ?? @finally.Value, base.CopyTrackerToken);
   			try
   			{
-  				return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.@TryFinally(body.Builder?.Build() ?? body.Value, @finally.Builder?.Build() ?? @finally.Value, base.Comments);
+  				return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.@TryFinally(body.Builder?.Build() ?? body.Value, @finally.Builder?.Build() ?? @finally.Value, base.Comments);
   			}
   			catch (global::System.ArgumentNullException e)
   			{

@@ -4,7 +4,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     partial class PyAssignAugAssign
     {

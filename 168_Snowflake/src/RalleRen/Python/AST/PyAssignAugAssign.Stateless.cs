@@ -5,7 +5,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     public partial class PyAssignAugAssign : PyAssignment
 	{

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Python.AST;
+namespace Snowflake.SnowConvert.Python.AST;
 
 #nullable disable
 using System.Diagnostics.CodeAnalysis;

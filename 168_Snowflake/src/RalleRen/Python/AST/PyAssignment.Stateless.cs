@@ -1,7 +1,7 @@
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Base for assignment statements such as the augmented form; it adds no members and forwards

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Python.AST;
+namespace Snowflake.SnowConvert.Python.AST;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -36,7 +36,7 @@ public class PyAtomEllipsis : PyAtomElem
    /// already hold a valid punctuator, such as deserialization, skip validation.
    /// </summary>
    protected PyAtomEllipsis (PyPunctuator ellipsis, int __filler)
-      : base()
+      : base(0)
    {
       Ellipsis = ellipsis;
    }

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Python.AST;
+namespace Snowflake.SnowConvert.Python.AST;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -36,7 +36,7 @@ public class PyAtomGenExp : PyAtomElem
    /// uses it.
    /// </summary>
    protected PyAtomGenExp (PyGenExp genExp, int __filler)
-      : base()
+      : base(0)
    {
       GenExp = genExp;
    }

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Python.AST;
+namespace Snowflake.SnowConvert.Python.AST;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -36,7 +36,7 @@ public class PyAtomGroup : PyAtomElem
    /// uses it.
    /// </summary>
    protected PyAtomGroup (PyGroup group, int __filler)
-      : base()
+      : base(0)
    {
       Group = group;
    }

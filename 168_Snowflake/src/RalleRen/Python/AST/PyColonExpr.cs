@@ -1,10 +1,10 @@
-using Snowflake.RalleRen.Python;
+using Snowflake.SnowConvert.Python;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// A colon punctuator followed by an optional expression. The colon is required, while the
@@ -34,7 +34,7 @@ namespace Snowflake.RalleRen.Python.AST
         {
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        private static bool MemberValidation(Snowflake.RalleRen.Python.AST.PyPunctuator colon)
+        private static bool MemberValidation(Snowflake.SnowConvert.Python.AST.PyPunctuator colon)
         {
             // Only Colon is checked, because Expr is an Option and may legitimately be empty.
             string argName = 
@@ -174,7 +174,7 @@ namespace Snowflake.RalleRen.Python.AST
             {
                 return new PyColonExpr(text);
             }
-            public override PyColonExpr.Builder CreateBuilder(Snowflake.RalleRen.Python.AST.PyColonExpr node)
+            public override PyColonExpr.Builder CreateBuilder(Snowflake.SnowConvert.Python.AST.PyColonExpr node)
             {
                 return new PyColonExpr.Builder(node);
             }
@@ -251,7 +251,7 @@ namespace Snowflake.RalleRen.Python.AST
             }
             public TBuilder GetExprBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
                 where TNode:
-                        Snowflake.RalleRen.Python.AST.PyExpr
+                        Snowflake.SnowConvert.Python.AST.PyExpr
                 where TBuilder:
                         Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
             {
@@ -259,7 +259,7 @@ namespace Snowflake.RalleRen.Python.AST
             }
             public void SetExprBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
                 where TNode:
-                        Snowflake.RalleRen.Python.AST.PyExpr
+                        Snowflake.SnowConvert.Python.AST.PyExpr
             {
                 expr.SetBuilder(builder, this);
             }

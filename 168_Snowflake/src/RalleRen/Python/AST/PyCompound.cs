@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Shared base for compound nodes. Every constructor touches InitToken so the language services

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// The @ operator and the decorated named expression. Both are required.
@@ -155,7 +155,7 @@ namespace Snowflake.RalleRen.Python.AST
             {
                 return new PyDecorator(text);
             }
-            public override PyDecorator.Builder CreateBuilder(Snowflake.RalleRen.Python.AST.PyDecorator node)
+            public override PyDecorator.Builder CreateBuilder(Snowflake.SnowConvert.Python.AST.PyDecorator node)
             {
                 return new PyDecorator.Builder(node);
             }
@@ -224,7 +224,7 @@ namespace Snowflake.RalleRen.Python.AST
             }
             public TBuilder GetNamedExprBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
                 where TNode:
-                        Snowflake.RalleRen.Python.AST.PyNamedExpr
+                        Snowflake.SnowConvert.Python.AST.PyNamedExpr
                 where TBuilder:
                         Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
             {
@@ -232,7 +232,7 @@ namespace Snowflake.RalleRen.Python.AST
             }
             public void SetNamedExprBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
                 where TNode:
-                        Snowflake.RalleRen.Python.AST.PyNamedExpr
+                        Snowflake.SnowConvert.Python.AST.PyNamedExpr
             {
                 namedExpr.SetBuilder(builder, this);
             }

@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// An ordered sequence of decorators. The sequence must be non-null, but it may be empty.
@@ -26,7 +26,7 @@ namespace Snowflake.RalleRen.Python.AST
         {
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        private static bool MemberValidation(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Python.AST.PyDecorator> decorator)
+        private static bool MemberValidation(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Python.AST.PyDecorator> decorator)
         {
             // Only a null sequence is rejected. Null elements inside it are not checked here.
             string argName = 
@@ -143,7 +143,7 @@ namespace Snowflake.RalleRen.Python.AST
             {
                 return new PyDecorators(text);
             }
-            public override PyDecorators.Builder CreateBuilder(Snowflake.RalleRen.Python.AST.PyDecorators node)
+            public override PyDecorators.Builder CreateBuilder(Snowflake.SnowConvert.Python.AST.PyDecorators node)
             {
                 return new PyDecorators.Builder(node);
             }
@@ -177,8 +177,8 @@ namespace Snowflake.RalleRen.Python.AST
             /// The builder holds either a plain sequence or a sequence builder. If the sequence
             /// builder exists, it wins at build time.
             /// </summary>
-            Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Python.AST.PyDecorator> decorator;
-            Zenletia.Common.AST.SequenceBuilder<Snowflake.RalleRen.Python.AST.PyDecorator> decoratorBuilder;
+            Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Python.AST.PyDecorator> decorator;
+            Zenletia.Common.AST.SequenceBuilder<Snowflake.SnowConvert.Python.AST.PyDecorator> decoratorBuilder;
             public Builder(PyDecorators origin = null): 
                     base(origin)
             {

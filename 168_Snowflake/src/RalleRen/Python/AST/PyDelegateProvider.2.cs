@@ -1,9 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

@@ -1,7 +1,7 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-namespace Snowflake.RalleRen.Python.AST{
+namespace Snowflake.SnowConvert.Python.AST{
 
     public abstract partial class PyDelegateProvider<TContext>: DelegateProviderBase<TContext>
     {

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Node for an expression optionally followed by an "as" alias; acts as a variable declaration

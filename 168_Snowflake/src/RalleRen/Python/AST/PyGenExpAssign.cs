@@ -6,7 +6,7 @@ using Zenletia.Common.Tools;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
 	#region PyGenExpAssign
 	/// <summary>

@@ -1,8 +1,12 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.AST;
+using static Zenletia.Common.AST.BaseBuilder;
+using Zenletia.Common.Serialization;
+using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST;
+namespace Snowflake.SnowConvert.Python.AST;
 
 /// <summary>
 /// <para>py_grammar.PyOpenSequencePattern</para>

@@ -4,12 +4,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Patterns;
 using Zenletia.Common.Serialization;
-using Value = Zenletia.Common.AST.IPrimitiveValueBuilder;
-using static Zenletia.Common.AST.Keywords;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Abstract base for the no-default starred-annotation parameter variants; it only forwards

@@ -1,10 +1,8 @@
-namespace Snowflake.RalleRen.Python.AST {
+namespace Snowflake.SnowConvert.Python.AST {
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Navigation;
-    using Zenletia.Common.AST.Parsing;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
@@ -487,7 +485,7 @@ namespace Snowflake.RalleRen.Python.AST {
                 Nullable<Option<PyTypeComment>> typeComment = default,
                 ICopyTrackerTokenSource trackerTokenSource = null) {
             // Null arguments keep the current values. Comma can never be replaced through Copy.
-            var newNode = global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreateParamWithDefaultComma(
+            var newNode = global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreateParamWithDefaultComma(
                 param: param ?? this.Param,
                 @default: @default ?? this.Default,
                 comma: this.Comma,
@@ -502,7 +500,7 @@ namespace Snowflake.RalleRen.Python.AST {
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx) {
             // Every slot, Comma included, passes through the replacer, unlike Copy.
-            return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreateParamWithDefaultComma(
+            return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreateParamWithDefaultComma(
                 param: ctx.Apply(this.Param),
                 @default: ctx.Apply(this.Default),
                 comma: ctx.Apply(this.Comma),

@@ -4,7 +4,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Node for a parameter list that is only a star part. StarEtc is required and is never null on

@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Primary whose head is an atom element: optional await, optional backslash, the atom,
@@ -14,10 +14,10 @@ namespace Snowflake.RalleRen.Python.AST
     /// backslashes and the await may be empty.
     /// </summary>
     public class PyPrimaryAtomElem
-        : global::Snowflake.RalleRen.Python.AST.PyPrimary
+        : global::Snowflake.SnowConvert.Python.AST.PyPrimary
     {
         public const string NodeName = "PrimaryAtomElem";
-        private static new global::Snowflake.RalleRen.Python.AST.PyPrimaryAtomElem.Factory315 factory;
+        private static new global::Snowflake.SnowConvert.Python.AST.PyPrimaryAtomElem.Factory315 factory;
         /// <summary>
         /// Serialization key for this node type; changing it makes data written earlier unreadable
         /// as this type.
@@ -32,7 +32,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        private static bool MemberValidation(global::Snowflake.RalleRen.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail)
+        private static bool MemberValidation(global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail)
         {
             // Only the atom and the tail are checked; the await and backslash options are value
             // wrappers that may simply be empty.
@@ -46,16 +46,22 @@ namespace Snowflake.RalleRen.Python.AST
         /// BackSlash1 and BackSlash2 are mutable fields while AtomElem is readonly, so the
         /// backslashes can be changed on an existing node but the atom cannot.
         /// </summary>
-        public global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> BackSlash1;
-        public readonly global::Snowflake.RalleRen.Python.AST.PyAtomElem AtomElem;
-        public global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> BackSlash2;
+        public global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> BackSlash1;
+        public readonly global::Snowflake.SnowConvert.Python.AST.PyAtomElem AtomElem;
+        public global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> BackSlash2;
 
         /// <summary>
         /// The unused trailing int only separates this overload from the location-taking one; it is
         /// always passed as 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PyPrimaryAtomElem(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail) : this(MemberValidation(atomElem, @tail) ? @await : default, backSlash1, atomElem, backSlash2, @tail, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyPrimaryAtomElem(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(atomElem, @tail) ? @await : default, backSlash1, atomElem, backSlash2, @tail) { }
+
         [ExcludeFromCodeCoverage()]
-        protected PyPrimaryAtomElem(global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash1, global::Snowflake.RalleRen.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail, int __filler)
+        protected PyPrimaryAtomElem(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, int __filler)
             : base(@await:@await, @tail:@tail, __filler:0)
         {
             this.BackSlash1 = backSlash1;
@@ -64,7 +70,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        protected PyPrimaryAtomElem(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash1, global::Snowflake.RalleRen.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail)
+        protected PyPrimaryAtomElem(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail)
             : base(locationInfo: ref locationInfo, @await: @await, @tail: @tail)
         {
             this.BackSlash1 = backSlash1;
@@ -102,7 +108,7 @@ namespace Snowflake.RalleRen.Python.AST
         [ExcludeFromCodeCoverage()]
         protected override int AstType
         {
-            get { return global::Snowflake.RalleRen.Python.AST.PyConstants.PrimaryAtomElem; }
+            get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.PrimaryAtomElem; }
         }
 
         /// <summary>
@@ -140,7 +146,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        protected override global::Snowflake.RalleRen.Python.AST.PyPrimary CopyPrimary(bool? @await, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
+        protected override global::Snowflake.SnowConvert.Python.AST.PyPrimary CopyPrimary(bool? @await, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
         {
             // Passing null for the node-specific members keeps this node's backslashes and atom,
             // so only the await and the tail can change through the base.
@@ -153,13 +159,13 @@ namespace Snowflake.RalleRen.Python.AST
         /// backslash and keeps everything else.
         /// </summary>
         [ExcludeFromCodeCoverage()]
-        public PyPrimaryAtomElem Copy(bool? @await = default, bool? backSlash1 = default, global::Snowflake.RalleRen.Python.AST.PyAtomElem atomElem = null, bool? backSlash2 = default, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyPrimaryAtomElem Copy(bool? @await = default, bool? backSlash1 = default, global::Snowflake.SnowConvert.Python.AST.PyAtomElem atomElem = null, bool? backSlash2 = default, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreatePrimaryAtomElem(
-                @await: @await.HasValue ? @await.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait>)global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.Await() : global::Zenletia.Common.AST.Option.Empty : this.Await,
-                backSlash1: backSlash1.HasValue ? backSlash1.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>)(global::Snowflake.RalleRen.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash1,
+            var result = global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreatePrimaryAtomElem(
+                @await: @await.HasValue ? @await.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait>)global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.Await() : global::Zenletia.Common.AST.Option.Empty : this.Await,
+                backSlash1: backSlash1.HasValue ? backSlash1.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>)(global::Snowflake.SnowConvert.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash1,
                 atomElem: atomElem ?? this.AtomElem,
-                backSlash2: backSlash2.HasValue ? backSlash2.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>)(global::Snowflake.RalleRen.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash2,
+                backSlash2: backSlash2.HasValue ? backSlash2.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>)(global::Snowflake.SnowConvert.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash2,
                 @tail: @tail ?? this.Tail
             );
             // Records the copy against the tracker token so later passes can link the new node
@@ -173,7 +179,7 @@ namespace Snowflake.RalleRen.Python.AST
         {
             // Builds a new node from each child after the context has applied its replacements,
             // keeping slot order.
-            return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreatePrimaryAtomElem(
+            return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreatePrimaryAtomElem(
                 @await: ctx.Apply(this.Await),
                 backSlash1: ctx.Apply(this.BackSlash1),
                 atomElem: ctx.Apply(this.AtomElem),
@@ -209,7 +215,7 @@ namespace Snowflake.RalleRen.Python.AST
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : Zenletia.Common.AST.Compound.CompoundSerializer<PyPrimaryAtomElem>
         {
-            public override long Key => global::Snowflake.RalleRen.Python.AST.PyPrimaryAtomElem.uniqueKey;
+            public override long Key => global::Snowflake.SnowConvert.Python.AST.PyPrimaryAtomElem.uniqueKey;
 
             /// <summary>
             /// Write order is the read order in CreateObject and the slot order; reordering any of
@@ -228,11 +234,11 @@ namespace Snowflake.RalleRen.Python.AST
             {
                 // The final 0 selects the filler constructor, which takes no location.
                 return new PyPrimaryAtomElem(
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait>.Read(ctx),
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>.Read(ctx),
-                    (global::Snowflake.RalleRen.Python.AST.PyAtomElem)ctx.Read(),
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>.Read(ctx),
-                    global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail>.Read(ctx),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait>.Read(ctx),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>.Read(ctx),
+                    (global::Snowflake.SnowConvert.Python.AST.PyAtomElem)ctx.Read(),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>.Read(ctx),
+                    global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail>.Read(ctx),
                     0
                 );
             }
@@ -240,7 +246,7 @@ namespace Snowflake.RalleRen.Python.AST
 
         [ExcludeFromCodeCoverage()]
         public new class Builder
-            : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.RalleRen.Python.AST.PyPrimaryAtomElem>
+            : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.SnowConvert.Python.AST.PyPrimaryAtomElem>
         {
             /// <summary>
             /// Tri-state flags: null means no change when the builder has an origin, and is also
@@ -248,12 +254,12 @@ namespace Snowflake.RalleRen.Python.AST
             /// </summary>
             private bool? @await;
             private bool? backSlash1;
-            private Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.RalleRen.Python.AST.PyAtomElem> atomElem;
+            private Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.SnowConvert.Python.AST.PyAtomElem> atomElem;
             private bool? backSlash2;
-            private global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail;
-            private global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.RalleRen.Python.AST.PyTail> tailBuilder;
+            private global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail;
+            private global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.SnowConvert.Python.AST.PyTail> tailBuilder;
 
-            public Builder(global::Snowflake.RalleRen.Python.AST.PyPrimaryAtomElem origin = null) : base(origin)
+            public Builder(global::Snowflake.SnowConvert.Python.AST.PyPrimaryAtomElem origin = null) : base(origin)
             {
                 // An origin member that is present becomes true; an absent one stays null, which
                 // Copy reads as keep, giving the same empty result.
@@ -269,7 +275,7 @@ namespace Snowflake.RalleRen.Python.AST
 
             public override int TypeId
             {
-                get { return global::Snowflake.RalleRen.Python.AST.PyConstants.PrimaryAtomElem; }
+                get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.PrimaryAtomElem; }
             }
 
             public bool? Await
@@ -290,7 +296,7 @@ namespace Snowflake.RalleRen.Python.AST
                     SetModified();
                 }
             }
-            public global::Snowflake.RalleRen.Python.AST.PyAtomElem AtomElem
+            public global::Snowflake.SnowConvert.Python.AST.PyAtomElem AtomElem
             {
                 get { return this.atomElem.Value; }
                 // Null is rejected here at once, rather than when the node is built.
@@ -298,19 +304,19 @@ namespace Snowflake.RalleRen.Python.AST
             }
 
             public TBuilder GetAtomElemBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
-                where TNode : global::Snowflake.RalleRen.Python.AST.PyAtomElem
+                where TNode : global::Snowflake.SnowConvert.Python.AST.PyAtomElem
                 where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
             {
                 return GetBuilder(factory, ref this.atomElem);
             }
 
             public void SetAtomElemBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
-                where TNode : global::Snowflake.RalleRen.Python.AST.PyAtomElem
+                where TNode : global::Snowflake.SnowConvert.Python.AST.PyAtomElem
             {
                 this.atomElem.SetBuilder(builder, this);
             }
 
-            public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.RalleRen.Python.AST.PyAtomElem> GetAtomElemSlot()
+            public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.Python.AST.PyAtomElem> GetAtomElemSlot()
             {
                 return CreateMemberProxy(this, static builder => ref builder.atomElem);
             }
@@ -323,7 +329,7 @@ namespace Snowflake.RalleRen.Python.AST
                     SetModified();
                 }
             }
-            public global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.RalleRen.Python.AST.PyTail> TailBuilder
+            public global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.SnowConvert.Python.AST.PyTail> TailBuilder
             {
                 get
                 {
@@ -332,7 +338,7 @@ namespace Snowflake.RalleRen.Python.AST
                     return tailBuilder ??= CreateSequenceBuilder(@tail);
                 }
             }
-            public global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> Tail
+            public global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> Tail
             {
                 get { return @tail; }
                 set
@@ -345,7 +351,7 @@ namespace Snowflake.RalleRen.Python.AST
                 }
             }
 
-            protected override global::Snowflake.RalleRen.Python.AST.PyPrimaryAtomElem BuildImpl()
+            protected override global::Snowflake.SnowConvert.Python.AST.PyPrimaryAtomElem BuildImpl()
             {
                 // With an origin the node is built by copying it, so unchanged members and copy
                 // tracking are kept.
@@ -363,7 +369,7 @@ namespace Snowflake.RalleRen.Python.AST
                     {
                         // Without an origin a missing atom surfaces as ArgumentNullException,
                         // which is turned into a missing-member error.
-                        return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.PrimaryAtomElem(
+                        return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.PrimaryAtomElem(
                             atomElem: atomElem.GetValue(),
                             @await:@await,
                             backSlash1:backSlash1,

@@ -6,17 +6,17 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Primary whose head is a function call: optional await, optional backslash, the call,
     /// optional backslash, then the tail accessors. FuncCall and Tail must be non-null.
     /// </summary>
     public class PyPrimaryFuncCall
-        : global::Snowflake.RalleRen.Python.AST.PyPrimary
+        : global::Snowflake.SnowConvert.Python.AST.PyPrimary
     {
         public const string NodeName = "PrimaryFuncCall";
-        private static new global::Snowflake.RalleRen.Python.AST.PyPrimaryFuncCall.Factory316 factory;
+        private static new global::Snowflake.SnowConvert.Python.AST.PyPrimaryFuncCall.Factory316 factory;
         /// <summary>
         /// Serialization key for this node type; it must stay stable and distinct from every other
         /// node key.
@@ -30,7 +30,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        private static bool MemberValidation(global::Snowflake.RalleRen.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail)
+        private static bool MemberValidation(global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail)
         {
             if (funcCall is null)
                 throw new global::System.ArgumentNullException("FuncCall", $"{nameof(PyPrimaryFuncCall)} must not contain null members.");
@@ -41,16 +41,22 @@ namespace Snowflake.RalleRen.Python.AST
         /// <summary>
         /// The backslashes are mutable fields, but FuncCall is readonly once built.
         /// </summary>
-        public global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> BackSlash1;
-        public readonly global::Snowflake.RalleRen.Python.AST.PyFuncCall FuncCall;
-        public global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> BackSlash2;
+        public global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> BackSlash1;
+        public readonly global::Snowflake.SnowConvert.Python.AST.PyFuncCall FuncCall;
+        public global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> BackSlash2;
 
         /// <summary>
         /// The unused trailing int only tells this overload apart from the location-taking one; it
         /// is always 0.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PyPrimaryFuncCall(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail) : this(MemberValidation(funcCall, @tail) ? @await : default, backSlash1, funcCall, backSlash2, @tail, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyPrimaryFuncCall(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(funcCall, @tail) ? @await : default, backSlash1, funcCall, backSlash2, @tail) { }
+
         [ExcludeFromCodeCoverage()]
-        protected PyPrimaryFuncCall(global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash1, global::Snowflake.RalleRen.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail, int __filler)
+        protected PyPrimaryFuncCall(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, int __filler)
             : base(@await:@await, @tail:@tail, __filler:0)
         {
             this.BackSlash1 = backSlash1;
@@ -59,7 +65,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        protected PyPrimaryFuncCall(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash1, global::Snowflake.RalleRen.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail)
+        protected PyPrimaryFuncCall(ref global::Zenletia.Common.AST.LocationInfo locationInfo, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait> @await, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash1, global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall, global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator> backSlash2, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail)
             : base(locationInfo: ref locationInfo, @await: @await, @tail: @tail)
         {
             this.BackSlash1 = backSlash1;
@@ -94,7 +100,7 @@ namespace Snowflake.RalleRen.Python.AST
         [ExcludeFromCodeCoverage()]
         protected override int AstType
         {
-            get { return global::Snowflake.RalleRen.Python.AST.PyConstants.PrimaryFuncCall; }
+            get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.PrimaryFuncCall; }
         }
 
         /// <summary>
@@ -131,7 +137,7 @@ namespace Snowflake.RalleRen.Python.AST
         }
 
         [ExcludeFromCodeCoverage()]
-        protected override global::Snowflake.RalleRen.Python.AST.PyPrimary CopyPrimary(bool? @await, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
+        protected override global::Snowflake.SnowConvert.Python.AST.PyPrimary CopyPrimary(bool? @await, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource)
         {
             // Null for the call and both backslashes keeps this node's values; only the await and
             // the tail are replaced through the base.
@@ -143,13 +149,13 @@ namespace Snowflake.RalleRen.Python.AST
         /// funcCall or tail keeps the existing one.
         /// </summary>
         [ExcludeFromCodeCoverage()]
-        public PyPrimaryFuncCall Copy(bool? @await = default, bool? backSlash1 = default, global::Snowflake.RalleRen.Python.AST.PyFuncCall funcCall = null, bool? backSlash2 = default, global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyPrimaryFuncCall Copy(bool? @await = default, bool? backSlash1 = default, global::Snowflake.SnowConvert.Python.AST.PyFuncCall funcCall = null, bool? backSlash2 = default, global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreatePrimaryFuncCall(
-                @await: @await.HasValue ? @await.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait>)global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.Await() : global::Zenletia.Common.AST.Option.Empty : this.Await,
-                backSlash1: backSlash1.HasValue ? backSlash1.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>)(global::Snowflake.RalleRen.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash1,
+            var result = global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreatePrimaryFuncCall(
+                @await: @await.HasValue ? @await.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait>)global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.Await() : global::Zenletia.Common.AST.Option.Empty : this.Await,
+                backSlash1: backSlash1.HasValue ? backSlash1.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>)(global::Snowflake.SnowConvert.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash1,
                 funcCall: funcCall ?? this.FuncCall,
-                backSlash2: backSlash2.HasValue ? backSlash2.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>)(global::Snowflake.RalleRen.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash2,
+                backSlash2: backSlash2.HasValue ? backSlash2.Value ? (global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>)(global::Snowflake.SnowConvert.Python.AST.PyPunctuator)Punctuator.BackSlash : global::Zenletia.Common.AST.Option.Empty : this.BackSlash2,
                 @tail: @tail ?? this.Tail
             );
             // Links the copy to this node through the tracker token.
@@ -161,7 +167,7 @@ namespace Snowflake.RalleRen.Python.AST
         protected override Zenletia.Common.AST.Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Rebuilds the node from the replaced children, in slot order.
-            return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreatePrimaryFuncCall(
+            return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreatePrimaryFuncCall(
                 @await: ctx.Apply(this.Await),
                 backSlash1: ctx.Apply(this.BackSlash1),
                 funcCall: ctx.Apply(this.FuncCall),
@@ -193,7 +199,7 @@ namespace Snowflake.RalleRen.Python.AST
         [Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : Zenletia.Common.AST.Compound.CompoundSerializer<PyPrimaryFuncCall>
         {
-            public override long Key => global::Snowflake.RalleRen.Python.AST.PyPrimaryFuncCall.uniqueKey;
+            public override long Key => global::Snowflake.SnowConvert.Python.AST.PyPrimaryFuncCall.uniqueKey;
 
             /// <summary>
             /// Must write in the same order CreateObject reads, which is also the slot order.
@@ -211,11 +217,11 @@ namespace Snowflake.RalleRen.Python.AST
             {
                 // The final 0 picks the filler constructor, so no location is restored.
                 return new PyPrimaryFuncCall(
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyAwait>.Read(ctx),
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>.Read(ctx),
-                    (global::Snowflake.RalleRen.Python.AST.PyFuncCall)ctx.Read(),
-                    global::Zenletia.Common.AST.Option<global::Snowflake.RalleRen.Python.AST.PyPunctuator>.Read(ctx),
-                    global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail>.Read(ctx),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyAwait>.Read(ctx),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>.Read(ctx),
+                    (global::Snowflake.SnowConvert.Python.AST.PyFuncCall)ctx.Read(),
+                    global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.Python.AST.PyPunctuator>.Read(ctx),
+                    global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail>.Read(ctx),
                     0
                 );
             }
@@ -223,16 +229,16 @@ namespace Snowflake.RalleRen.Python.AST
 
         [ExcludeFromCodeCoverage()]
         public new class Builder
-            : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.RalleRen.Python.AST.PyPrimaryFuncCall>
+            : global::Zenletia.Common.AST.CompoundBuilder<global::Snowflake.SnowConvert.Python.AST.PyPrimaryFuncCall>
         {
             private bool? @await;
             private bool? backSlash1;
-            private Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.RalleRen.Python.AST.PyFuncCall> funcCall;
+            private Zenletia.Common.AST.BaseBuilder.Member<global::Snowflake.SnowConvert.Python.AST.PyFuncCall> funcCall;
             private bool? backSlash2;
-            private global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> @tail;
-            private global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.RalleRen.Python.AST.PyTail> tailBuilder;
+            private global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> @tail;
+            private global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.SnowConvert.Python.AST.PyTail> tailBuilder;
 
-            public Builder(global::Snowflake.RalleRen.Python.AST.PyPrimaryFuncCall origin = null) : base(origin)
+            public Builder(global::Snowflake.SnowConvert.Python.AST.PyPrimaryFuncCall origin = null) : base(origin)
             {
                 // Present origin members become true and absent ones stay null, which Copy treats
                 // as unchanged.
@@ -248,7 +254,7 @@ namespace Snowflake.RalleRen.Python.AST
 
             public override int TypeId
             {
-                get { return global::Snowflake.RalleRen.Python.AST.PyConstants.PrimaryFuncCall; }
+                get { return global::Snowflake.SnowConvert.Python.AST.PyConstants.PrimaryFuncCall; }
             }
 
             public bool? Await
@@ -269,7 +275,7 @@ namespace Snowflake.RalleRen.Python.AST
                     SetModified();
                 }
             }
-            public global::Snowflake.RalleRen.Python.AST.PyFuncCall FuncCall
+            public global::Snowflake.SnowConvert.Python.AST.PyFuncCall FuncCall
             {
                 get { return this.funcCall.Value; }
                 // Rejects null at assignment time instead of at Build.
@@ -277,7 +283,7 @@ namespace Snowflake.RalleRen.Python.AST
             }
 
             public TBuilder GetFuncCallBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
-                where TNode : global::Snowflake.RalleRen.Python.AST.PyFuncCall
+                where TNode : global::Snowflake.SnowConvert.Python.AST.PyFuncCall
                 where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
             {
                 return GetBuilder(factory, ref this.funcCall);
@@ -286,20 +292,20 @@ namespace Snowflake.RalleRen.Python.AST
             /// <summary>
             /// Shortcut that gets a builder for the call using the standard PyFuncCall factory.
             /// </summary>
-            public global::Snowflake.RalleRen.Python.AST.PyFuncCall.Builder GetFuncCallBuilder()
+            public global::Snowflake.SnowConvert.Python.AST.PyFuncCall.Builder GetFuncCallBuilder()
             {
                 return GetFuncCallBuilder(
-                    global::Snowflake.RalleRen.Python.AST.PyFuncCall.Factory
+                    global::Snowflake.SnowConvert.Python.AST.PyFuncCall.Factory
                 );
             }
 
             public void SetFuncCallBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
-                where TNode : global::Snowflake.RalleRen.Python.AST.PyFuncCall
+                where TNode : global::Snowflake.SnowConvert.Python.AST.PyFuncCall
             {
                 this.funcCall.SetBuilder(builder, this);
             }
 
-            public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.RalleRen.Python.AST.PyFuncCall> GetFuncCallSlot()
+            public global::Zenletia.Common.AST.MemberProxy<global::Snowflake.SnowConvert.Python.AST.PyFuncCall> GetFuncCallSlot()
             {
                 return CreateMemberProxy(this, static builder => ref builder.funcCall);
             }
@@ -312,7 +318,7 @@ namespace Snowflake.RalleRen.Python.AST
                     SetModified();
                 }
             }
-            public global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.RalleRen.Python.AST.PyTail> TailBuilder
+            public global::Zenletia.Common.AST.SequenceBuilder<global::Snowflake.SnowConvert.Python.AST.PyTail> TailBuilder
             {
                 get
                 {
@@ -321,7 +327,7 @@ namespace Snowflake.RalleRen.Python.AST
                     return tailBuilder ??= CreateSequenceBuilder(@tail);
                 }
             }
-            public global::Zenletia.Common.AST.Sequence<global::Snowflake.RalleRen.Python.AST.PyTail> Tail
+            public global::Zenletia.Common.AST.Sequence<global::Snowflake.SnowConvert.Python.AST.PyTail> Tail
             {
                 get { return @tail; }
                 set
@@ -333,7 +339,7 @@ namespace Snowflake.RalleRen.Python.AST
                 }
             }
 
-            protected override global::Snowflake.RalleRen.Python.AST.PyPrimaryFuncCall BuildImpl()
+            protected override global::Snowflake.SnowConvert.Python.AST.PyPrimaryFuncCall BuildImpl()
             {
                 // Copying the origin keeps unchanged members and records the copy through the
                 // tracker token.
@@ -351,7 +357,7 @@ namespace Snowflake.RalleRen.Python.AST
                     {
                         // Without an origin a missing call raises ArgumentNullException, reported
                         // as a missing-member error.
-                        return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.PrimaryFuncCall(
+                        return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.PrimaryFuncCall(
                             funcCall: funcCall.GetValue(),
                             @await:@await,
                             backSlash1:backSlash1,

@@ -1,10 +1,8 @@
-namespace Snowflake.RalleRen.Python.AST {
+namespace Snowflake.SnowConvert.Python.AST {
     using System;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Navigation;
-    using Zenletia.Common.AST.Parsing;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     
@@ -254,7 +252,7 @@ namespace Snowflake.RalleRen.Python.AST {
         /// <inheritdoc/>
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx) {
-            return global::Snowflake.RalleRen.Python.AST.PyEmit.Instance.CreateSlashComma(
+            return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.CreateSlashComma(
                 div: ctx.Apply(this.Div),
                 comma: ctx.Apply(this.Comma));
         }

@@ -1,8 +1,6 @@
-namespace Snowflake.RalleRen.Python.AST {
+namespace Snowflake.SnowConvert.Python.AST {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Navigation;
-    using Zenletia.Common.AST.Parsing;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     

@@ -1,6 +1,6 @@
 #nullable disable
 #pragma warning disable 108, 109, 114
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// Represents the non-terminal PySmallStat.
     /// 	PySmallStat: <derived>;

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.PrettyPrinter;
 
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     /// <summary>
     /// Excluded from coverage because it only builds a fixed table and contains no branching logic

@@ -3,7 +3,7 @@ using System;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     public partial class PyTailFuncCall : PyTail
     {
@@ -48,6 +48,12 @@ namespace Snowflake.RalleRen.Python.AST
             }
             return true;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyTailFuncCall(Option<PyPunctuator> backSlash1, PyPunctuator dot, Option<PyPunctuator> backSlash2, PyFuncCall funcCall) : this(MemberValidation(dot, funcCall) ? backSlash1 : default, dot, backSlash2, funcCall, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyTailFuncCall(Option<PyPunctuator> backSlash1, PyPunctuator dot, Option<PyPunctuator> backSlash2, PyFuncCall funcCall, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dot, funcCall) ? backSlash1 : default, dot, backSlash2, funcCall) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PyTailFuncCall(Option<PyPunctuator> backSlash1, PyPunctuator dot, Option<PyPunctuator> backSlash2, PyFuncCall funcCall, int __filler) : base(0)
@@ -336,7 +342,7 @@ namespace Snowflake.RalleRen.Python.AST
     }
 }
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     public partial class PyTailGenExp : PyTail
     {
@@ -580,7 +586,7 @@ namespace Snowflake.RalleRen.Python.AST
     }
 }
 
-namespace Snowflake.RalleRen.Python.AST
+namespace Snowflake.SnowConvert.Python.AST
 {
     public partial class PyTestArguments : PyCompound
     {

@@ -1,5 +1,5 @@
-namespace Snowflake.RalleRen.Python.AST   {
-  public abstract class PyWith : global::Snowflake.RalleRen.Python.AST.PyCompoundStat, global::Snowflake.RalleRen.Python.AST.IPyScopeStatement
+namespace Snowflake.SnowConvert.Python.AST   {
+  public abstract class PyWith : global::Snowflake.SnowConvert.Python.AST.PyCompoundStat, global::Snowflake.SnowConvert.Python.AST.IPyScopeStatement
   {
   	public const string NodeName = "With";
   	

@@ -1,17 +1,11 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostic;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using System;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Serialization;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.AntlrExtensions;
-using Zenletia.Common.Visitors;
-using Zenletia.Common.Cli;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

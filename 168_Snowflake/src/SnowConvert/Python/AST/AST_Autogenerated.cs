@@ -440,7 +440,7 @@ public class PyStarExprExpr: PyStarExpr
         {
             // The static lambda returns a reference to the field, letting the proxy read and write
             // the member without capturing this builder.
-            return this.CreateMemberProxy(static (builder) => ref builder.expr);
+            return CreateMemberProxy(this, static (builder) => ref builder.expr);
         }
 
         protected override PyStarExprExpr BuildImpl()
@@ -652,7 +652,7 @@ public class PyStarExprStar: PyStarExpr
 
         public MemberProxy<PyStarBitwiseOr> GetStarBitwiseOrSlot()
         {
-            return this.CreateMemberProxy(static (builder) => ref builder.starBitwiseOr);
+            return CreateMemberProxy(this, static (builder) => ref builder.starBitwiseOr);
         }
 
         protected override PyStarExprStar BuildImpl()

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using TextSpan = Zenletia.Common.AST.TextSpan;
 using AstNode = Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;

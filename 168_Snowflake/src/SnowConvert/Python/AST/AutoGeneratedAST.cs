@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Services;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
@@ -66,6 +64,12 @@ namespace Snowflake.SnowConvert.Python.AST
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal PyTPSDotName(Option<PyPunctuator> backSlash, PyDotName dotName) : this(MemberValidation(dotName) ? backSlash : default, dotName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyTPSDotName(Option<PyPunctuator> backSlash, PyDotName dotName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dotName) ? backSlash : default, dotName) { }
 
         [ExcludeFromCodeCoverage]
         protected PyTPSDotName(Option<PyPunctuator> backSlash, PyDotName dotName, int __filler) : base(0)

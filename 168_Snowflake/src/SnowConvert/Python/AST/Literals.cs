@@ -5,6 +5,7 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
+using JetBrains.Annotations;
 using static Snowflake.SnowConvert.Python.AST.PyConstants;
 
 namespace Snowflake.SnowConvert.Python.AST

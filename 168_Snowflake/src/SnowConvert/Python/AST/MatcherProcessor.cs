@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.Code.Annotations;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 

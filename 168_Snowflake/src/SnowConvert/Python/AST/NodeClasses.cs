@@ -456,6 +456,12 @@ namespace Snowflake.SnowConvert.Python.AST
         }
 
         [ExcludeFromCodeCoverage]
+        internal PyUnaryExpr(Option<PyPunctuator> backSlash1, PyUnaryOperator @operator, Option<PyPunctuator> backSlash2, PyFExpr expr) : this(MemberValidation(@operator, expr) ? backSlash1 : default, @operator, backSlash2, expr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyUnaryExpr(Option<PyPunctuator> backSlash1, PyUnaryOperator @operator, Option<PyPunctuator> backSlash2, PyFExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@operator, expr) ? backSlash1 : default, @operator, backSlash2, expr) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyUnaryExpr(Option<PyPunctuator> backSlash1, PyUnaryOperator @operator, Option<PyPunctuator> backSlash2, PyFExpr expr, int __filler) : base(0)
         {
             BackSlash1 = backSlash1;

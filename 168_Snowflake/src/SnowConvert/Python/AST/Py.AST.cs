@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 using Language = Snowflake.SnowConvert.Python.AST.PyEmit;
 using Literal = Snowflake.SnowConvert.Python.AST.PyConstants;
@@ -249,7 +248,7 @@ public class PyDoubleStarExpr : PyCompound
 			get { return this.expr.Value; }
 			// The null check runs before SetValue, so a rejected value leaves the stored member
 			// unchanged.
-			set { this.expr.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Expr value can't be null."), board: this); }
+			set { this.expr.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Expr value can't be null."), owner: this); }
 		}
 
 		public TBuilder GetExprBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) 
@@ -260,7 +259,7 @@ public class PyDoubleStarExpr : PyCompound
 
 		public void SetExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyExpr
 		{
-			this.expr.SetBuilder((IAstBuilder<PyExpr>)builder, board: this);
+			this.expr.SetBuilder((IAstBuilder<PyExpr>)builder, owner: this);
 		}
 		
 		public MemberProxy<PyExpr> GetExprSlot()
@@ -336,6 +335,12 @@ public class PyDoubleStarExpr : PyCompound
 			return true;
 		}
 
+
+		[ExcludeFromCodeCoverage]
+		internal PyKwarg(Option<PyPunctuator> backSlash, PyName name, PyOperator assign, PyExpr expr) : this(MemberValidation(name, assign, expr) ? backSlash : default, name, assign, expr, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PyKwarg(Option<PyPunctuator> backSlash, PyName name, PyOperator assign, PyExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name, assign, expr) ? backSlash : default, name, assign, expr) { }
 
 		[ExcludeFromCodeCoverage]
 		protected PyKwarg(Option<PyPunctuator> backSlash, PyName name, PyOperator assign, PyExpr expr, int __filler)
@@ -549,7 +554,7 @@ public class PyDoubleStarExpr : PyCompound
 			public PyExpr Expr
 			{
 				get { return this.expr.Value; }
-				set { this.expr.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Expr value can't be null."), board: this); }
+				set { this.expr.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Expr value can't be null."), owner: this); }
 			}
 
 			public TBuilder GetExprBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) 
@@ -560,7 +565,7 @@ public class PyDoubleStarExpr : PyCompound
 
 			public void SetExprBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : PyExpr
 			{
-				this.expr.SetBuilder((IAstBuilder<PyExpr>)builder, board: this);
+				this.expr.SetBuilder((IAstBuilder<PyExpr>)builder, owner: this);
 			}
 			
 			public MemberProxy<PyExpr> GetExprSlot()

@@ -1,10 +1,7 @@
-using Snowflake.SnowConvert.Python.AST.Builders;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
-using PyBuilders = Snowflake.SnowConvert.Python.AST.Builders;
-using ArtinSoft.Emitters.Language.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 #nullable disable

@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.AST
         }
         public const string NodeName = "AnnotatedStars";
         [ExcludeFromCodeCoverage]
-        protected PyAnnotatedStars(PyStarExprs starExprs, int __filler) : base(default) {
+        protected PyAnnotatedStars(PyStarExprs starExprs, int __filler) : base(0) {
             StarExprs = starExprs;
         }
         [ExcludeFromCodeCoverage]

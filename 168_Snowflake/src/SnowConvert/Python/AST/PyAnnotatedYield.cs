@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.AST
         }
         public const string NodeName = "AnnotatedYield";
         [ExcludeFromCodeCoverage]
-        protected PyAnnotatedYield(PyYieldExpr yieldExpr, int __filler) : base(default) {
+        protected PyAnnotatedYield(PyYieldExpr yieldExpr, int __filler) : base(0) {
             YieldExpr = yieldExpr;
         }
         [ExcludeFromCodeCoverage]

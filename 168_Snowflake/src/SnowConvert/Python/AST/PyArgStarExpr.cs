@@ -121,7 +121,6 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         public static Factory<PyArgStarExpr, PyArgStarExpr.Builder> Factory => factory ?? (factory = new Factory259());
 
-        [ExcludeFromCodeCoverage]
         private static PyArgStarExpr.Factory259 factory;
 
         [ExcludeFromCodeCoverage]
@@ -169,7 +168,6 @@ namespace Snowflake.SnowConvert.Python.AST
         /// Serialization key for this node type; changing it makes earlier serialized trees
         /// unreadable as PyArgStarExpr.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309936253098550L;
 
         [ExcludeFromCodeCoverage]

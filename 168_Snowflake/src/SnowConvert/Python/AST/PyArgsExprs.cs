@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // Yields one name per argument expression, in source order. An empty sequence gives an
             // empty array, not null.
-            return this.ArgExprs.Select<string>(x => x.GetName()).ToArray();
+            return this.ArgExprs.Select(x => x.GetName()).ToArray();
         }
 
         /// <summary> 

@@ -121,7 +121,6 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         public static Factory<PyArguments, PyArguments.Builder> Factory => factory ?? (factory = new Factory260());
 
-        [ExcludeFromCodeCoverage]
         private static PyArguments.Factory260 factory;
 
         [ExcludeFromCodeCoverage]
@@ -165,7 +164,6 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Fixed per-type key used to match serialized data to this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309936253101160L;
 
         [ExcludeFromCodeCoverage]

@@ -39,7 +39,13 @@ namespace Snowflake.SnowConvert.Python.AST
         }
         public const string NodeName = "ArrowExpr";
         [ExcludeFromCodeCoverage]
-        protected PyArrowExpr(Option<PyPunctuator> backSlash, PyOperator arrow, PyTypeHint typeHint, int __filler) : base(default) {
+        internal PyArrowExpr(Option<PyPunctuator> backSlash, PyOperator arrow, PyTypeHint typeHint) : this(MemberValidation(arrow, typeHint) ? backSlash : default, arrow, typeHint, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyArrowExpr(Option<PyPunctuator> backSlash, PyOperator arrow, PyTypeHint typeHint, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(arrow, typeHint) ? backSlash : default, arrow, typeHint) { }
+
+        [ExcludeFromCodeCoverage]
+        protected PyArrowExpr(Option<PyPunctuator> backSlash, PyOperator arrow, PyTypeHint typeHint, int __filler) : base(0) {
             BackSlash = backSlash;
             Arrow = arrow;
             TypeHint = typeHint;

@@ -44,6 +44,12 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         #pragma warning disable
         private static bool MemberValidation(PyKeyword @as, PyName name) { string name_ = null == @as ? "As" : null == name ? "Name" : null; if (name_ is object) throw new ArgumentNullException(name_, "PyAsName must not contain null members."); return true; }
+        [ExcludeFromCodeCoverage]
+        internal PyAsName(Option<PyPunctuator> backSlash1, PyKeyword @as, Option<PyPunctuator> backSlash2, PyName name) : this(MemberValidation(@as, name) ? backSlash1 : default, @as, backSlash2, name, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyAsName(Option<PyPunctuator> backSlash1, PyKeyword @as, Option<PyPunctuator> backSlash2, PyName name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@as, name) ? backSlash1 : default, @as, backSlash2, name) { }
+
         /// <summary>
         /// This constructor does not validate. The serializer uses it, so members read back from
         /// storage are not null-checked.

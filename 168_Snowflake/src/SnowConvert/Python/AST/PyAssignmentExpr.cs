@@ -195,7 +195,7 @@ namespace Snowflake.SnowConvert.Python.AST
             private BaseBuilder.Member<PyExpr> expr;
 
             public Builder(PyAssignmentExpr origin = null)
-              : base((IAst) origin)
+              : base(origin)
             {
                 if (origin == null)
                     return;

@@ -41,7 +41,8 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             try
             {
-                GetLocation(locator, out Location location);
+                Location location = null;
+                GetLocation(locator, ref location);
                 // Returns the line as text so callers can place it straight into messages.
                 return location.Line.ToString();
             }

@@ -146,7 +146,6 @@ namespace Snowflake.SnowConvert.Python.AST
     /// Created lazily without locking; a duplicate instance from a race does no harm, as factories
     /// hold no state.
     /// </summary>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory355 factory = null;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -152,7 +152,6 @@ namespace Snowflake.SnowConvert.Python.AST
     /// Built lazily by the Factory getter with no lock, so two threads may each build one; either
     /// instance serves equally.
     /// </summary>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory354 factory = null;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -142,7 +142,6 @@ namespace Snowflake.SnowConvert.Python.AST
     /// <summary>
     /// Built lazily by the Factory getter without locking; a duplicate from a race is harmless.
     /// </summary>
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     private static Factory356 factory = null;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

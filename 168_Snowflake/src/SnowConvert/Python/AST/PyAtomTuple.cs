@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -178,7 +177,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         /// </summary>
         private const long uniqueKey = 638309936253223350L;
         [ExcludeFromCodeCoverage]
-        public override long Key { get { return uniqueKey; } }
+        public long Key { get { return uniqueKey; } }
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -197,7 +196,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         /// </summary>
         private const long uniqueKey = 638309936253224960L;
         [ExcludeFromCodeCoverage]
-        public override long Key { get { return uniqueKey; } }
+        public long Key { get { return uniqueKey; } }
 
         [ExcludeFromCodeCoverage]
         [Export(typeof(ISerializerDelegate))]

@@ -19,7 +19,7 @@ namespace Snowflake.SnowConvert.Python.AST
         override public string GetName()
         {
             // The name is the text registered for the punctuator's kind, not a stored string.
-            return Zenletia.Common.Text.EnumValues.GetText(this.Underscore.Kind);
+            return EnumValues.GetText(this.Underscore.Kind);
 
         }
 

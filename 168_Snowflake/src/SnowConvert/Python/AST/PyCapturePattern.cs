@@ -79,7 +79,6 @@ null;
     protected PyCapturePattern(PlainAtom node) : base(node) { }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern
 {
     protected override int AstType => PyConstants.CapturePattern;
@@ -98,7 +97,6 @@ public partial class PyCapturePattern
     protected override int SlotCount => 1;
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern
 {
     static Factory<PyCapturePattern, Builder>? factory;
@@ -109,7 +107,6 @@ public partial class PyCapturePattern
     public static Factory<PyCapturePattern, Builder> Factory => factory ??= new NodeFactory();
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern// builder methods
 {
     public PyCapturePattern Copy(
@@ -127,7 +124,6 @@ public partial class PyCapturePattern// builder methods
     }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern// factory methods
 {
     protected override Compound Replace(ReplacerContext ctx)
@@ -139,7 +135,6 @@ public partial class PyCapturePattern// factory methods
     }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern// serialization
 {
     [global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
@@ -166,7 +161,6 @@ public partial class PyCapturePattern// serialization
 }
 
 
-[ExcludeFromCodeCoverage]
 public partial class PyCapturePattern// builder class
 {
     public class Builder : CompoundBuilder<PyCapturePattern>

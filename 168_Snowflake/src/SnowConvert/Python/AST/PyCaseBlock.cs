@@ -119,7 +119,6 @@ null;
     protected PyCaseBlock(PlainAtom node) : base(node) { }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock
 {
     protected override int AstType => PyConstants.CaseBlock;
@@ -144,14 +143,12 @@ public partial class PyCaseBlock
     protected override int SlotCount => 5;
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock
 {
     static Factory<PyCaseBlock, Builder>? factory;
     public static Factory<PyCaseBlock, Builder> Factory => factory ??= new NodeFactory();
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock// builder methods
 {
     /// <summary>
@@ -178,7 +175,6 @@ public partial class PyCaseBlock// builder methods
     }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock// factory methods
 {
     protected override Compound Replace(ReplacerContext ctx)
@@ -194,7 +190,6 @@ public partial class PyCaseBlock// factory methods
     }
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock// serialization
 {
     [global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
@@ -222,7 +217,6 @@ public partial class PyCaseBlock// serialization
 
 }
 
-[ExcludeFromCodeCoverage]
 public partial class PyCaseBlock// builder class
 {
     public class Builder : CompoundBuilder<PyCaseBlock>

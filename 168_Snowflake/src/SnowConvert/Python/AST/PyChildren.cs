@@ -26,7 +26,6 @@ namespace Snowflake.SnowConvert.Python.AST
 	using System.Linq;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Traversal;
 	using System.Collections.Immutable;
 	using Zenletia.Common.Serialization;
 	using System.ComponentModel.Composition;
@@ -295,7 +294,6 @@ namespace Snowflake.SnowConvert.Python.AST
 	using System.Linq;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Traversal;
 	using System.Collections.Immutable;
 	using Zenletia.Common.Serialization;
 	using System.ComponentModel.Composition;

@@ -417,6 +417,12 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal PyLiteralPatternOrStr(Choice<PyLiteralPattern, PyAtomStrings> literal) : this(MemberValidation(literal) ? literal : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PyLiteralPatternOrStr(Choice<PyLiteralPattern, PyAtomStrings> literal, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(literal) ? literal : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected PyLiteralPatternOrStr(Choice<PyLiteralPattern, PyAtomStrings> literal, int __filler) : base(0) {
 			this.Literal = literal;
 		}

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Elements;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.Python.Visitors;
 using System;
 using System.ComponentModel.Composition;
 
@@ -100,7 +98,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         /// <summary>
         /// Returns the i-th slot of this node. Fills the given slot accordingly.
-        /// <remarks>Used internally by Artinsoft.Common.AST classes.</remarks>
+        /// <remarks>Used internally by Zenletia.Common.AST classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -115,14 +113,14 @@ namespace Snowflake.SnowConvert.Python.AST
 
         /// <summary>
         /// Returns the number of slots on this node.
-        /// <remarks>Used internally by Artinsoft.Common.AST classes.</remarks>
+        /// <remarks>Used internally by Zenletia.Common.AST classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 1; } }
 
         /// <summary>
         /// Gets the type that provides factory services for this node.
-        /// <remarks>Used by Artinsoft.Common.AST.Factory classes.</remarks>
+        /// <remarks>Used by Zenletia.Common.AST.Factory classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<PyDelTPrimaryBracedSlices, Builder> Factory

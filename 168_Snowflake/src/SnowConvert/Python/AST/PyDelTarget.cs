@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Elements;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.Python.Visitors;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

@@ -1,5 +1,5 @@
 #pragma warning disable
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 namespace Snowflake.SnowConvert.Python.AST
 {
@@ -29,7 +29,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// DoubleStarPattern
-		[DelegateRequest(0, 138, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 138, VisitorRequest.Visit)]
 		protected virtual void VisitDoubleStarPattern(Snowflake.SnowConvert.Python.AST.PyDoubleStarPattern node, TContext ctx)
 		{
 			// Forwarding to Compound rather than to a pattern group means a handler written for
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// GroupPattern
-		[DelegateRequest(0, 139, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 139, VisitorRequest.Visit)]
 		protected virtual void VisitGroupPattern(Snowflake.SnowConvert.Python.AST.PyGroupPattern node, TContext ctx)
 		{
 			// GroupPattern goes through ClosedPattern, so an override there runs for this kind
@@ -98,7 +98,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// Guard
-		[DelegateRequest(0, 140, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 140, VisitorRequest.Visit)]
 		protected virtual void VisitGuard(Snowflake.SnowConvert.Python.AST.PyGuard node, TContext ctx)
 		{
 			// Guard is routed straight to Compound and does not go through any pattern group hook.
@@ -130,7 +130,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// ItemsPattern
-		[DelegateRequest(0, 141, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 141, VisitorRequest.Visit)]
 		protected virtual void VisitItemsPattern(Snowflake.SnowConvert.Python.AST.PyItemsPattern node, TContext ctx)
 		{
 			// ItemsPattern goes straight to Compound, while MappingPattern goes through
@@ -163,7 +163,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// KeyAttrPattern
-		[DelegateRequest(0, 142, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 142, VisitorRequest.Visit)]
 		protected virtual void VisitKeyAttrPattern(Snowflake.SnowConvert.Python.AST.PyKeyAttrPattern node, TContext ctx)
 		{
 			// KeyAttrPattern and KPLiteralPatternOrStr are the only kinds here that forward to
@@ -199,7 +199,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// KeyValuePattern
-		[DelegateRequest(0, 143, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 143, VisitorRequest.Visit)]
 		protected virtual void VisitKeyValuePattern(Snowflake.SnowConvert.Python.AST.PyKeyValuePattern node, TContext ctx)
 		{
 			// KeyValuePattern skips KeyPattern and goes to Compound, so a KeyPattern override does
@@ -232,7 +232,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// KeywordPattern
-		[DelegateRequest(0, 144, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 144, VisitorRequest.Visit)]
 		protected virtual void VisitKeywordPattern(Snowflake.SnowConvert.Python.AST.PyKeywordPattern node, TContext ctx)
 		{
 			// KeywordPattern and KeywordPatterns both go to Compound and do not share a group hook
@@ -265,7 +265,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// KeywordPatterns
-		[DelegateRequest(0, 145, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 145, VisitorRequest.Visit)]
 		protected virtual void VisitKeywordPatterns(Snowflake.SnowConvert.Python.AST.PyKeywordPatterns node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
@@ -296,7 +296,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// KPLiteralPatternOrStr
-		[DelegateRequest(0, 146, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 146, VisitorRequest.Visit)]
 		protected virtual void VisitKPLiteralPatternOrStr(Snowflake.SnowConvert.Python.AST.PyKPLiteralPatternOrStr node, TContext ctx)
 		{
 			// The literal-or-string key is grouped under KeyPattern, not under Literal, so literal
@@ -329,7 +329,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// LiteralLit
-		[DelegateRequest(0, 290, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 290, VisitorRequest.Visit)]
 		protected virtual void VisitLiteralLit(Snowflake.SnowConvert.Python.AST.PyLiteralLit node, TContext ctx)
 		{
 			// LiteralLit and LiteralPattern both forward to Literal; their request ids sit apart
@@ -363,7 +363,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// LiteralPattern
-		[DelegateRequest(0, 291, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 291, VisitorRequest.Visit)]
 		protected virtual void VisitLiteralPattern(Snowflake.SnowConvert.Python.AST.PyLiteralPattern node, TContext ctx)
 		{
 			// Because LiteralPattern goes to Literal, a handler for all literals catches literal
@@ -396,7 +396,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// LiteralPatternOrStr
-		[DelegateRequest(0, 147, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 147, VisitorRequest.Visit)]
 		protected virtual void VisitLiteralPatternOrStr(Snowflake.SnowConvert.Python.AST.PyLiteralPatternOrStr node, TContext ctx)
 		{
 			// LiteralPatternOrStr forwards to Compound, not to Literal, unlike LiteralPattern;
@@ -429,7 +429,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// MappingPattern
-		[DelegateRequest(0, 148, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 148, VisitorRequest.Visit)]
 		protected virtual void VisitMappingPattern(Snowflake.SnowConvert.Python.AST.PyMappingPattern node, TContext ctx)
 		{
 			// MappingPattern forwards to ClosedPattern, the same group as GroupPattern and
@@ -462,7 +462,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// Match
-		[DelegateRequest(0, 149, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 149, VisitorRequest.Visit)]
 		protected virtual void VisitMatch(Snowflake.SnowConvert.Python.AST.PyMatch node, TContext ctx)
 		{
 			// Match is the only kind here that forwards to CompoundStat, so statement-level
@@ -497,7 +497,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// MaybeSequencePattern
-		[DelegateRequest(0, 150, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 150, VisitorRequest.Visit)]
 		protected virtual void VisitMaybeSequencePattern(Snowflake.SnowConvert.Python.AST.PyMaybeSequencePattern node, TContext ctx)
 		{
 			// MaybeSequencePattern goes to Compound, while OpenSequencePattern goes to Patterns,
@@ -530,7 +530,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// OpenSequencePattern
-		[DelegateRequest(0, 151, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 151, VisitorRequest.Visit)]
 		protected virtual void VisitOpenSequencePattern(Snowflake.SnowConvert.Python.AST.PyOpenSequencePattern node, TContext ctx)
 		{
 			// OpenSequencePattern and Pattern share the Patterns hooks; an override of
@@ -563,7 +563,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// OrPattern
-		[DelegateRequest(0, 152, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 152, VisitorRequest.Visit)]
 		protected virtual void VisitOrPattern(Snowflake.SnowConvert.Python.AST.PyOrPattern node, TContext ctx)
 		{
 			// OrPattern goes straight to Compound, without any pattern group in between.
@@ -595,7 +595,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// Pattern
-		[DelegateRequest(0, 153, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 153, VisitorRequest.Visit)]
 		protected virtual void VisitPattern(Snowflake.SnowConvert.Python.AST.PyPattern node, TContext ctx)
 		{
 			// Pattern forwards to Patterns, a separate group from ClosedPattern and KeyPattern.
@@ -627,7 +627,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		// PositionalPatterns
-		[DelegateRequest(0, 154, VisitorRequest.VisitNode)]
+		[DelegateRequest(0, 154, VisitorRequest.Visit)]
 		protected virtual void VisitPositionalPatterns(Snowflake.SnowConvert.Python.AST.PyPositionalPatterns node, TContext ctx)
 		{
 			// PositionalPatterns goes straight to Compound.

@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using Zenletia.Common.Tools;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.Python.AST;
@@ -24,7 +25,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// for one concrete kind belongs in its override, with a call to base where the shared behavior
     /// is still wanted.
     /// </summary>
-    [DelegateRequest(typeof(PyStarEtcMaybeDefault),VisitorRequest.Visit)]
+    [DelegateRequest(0, 216, VisitorRequest.Visit)]
     protected virtual void VisitStarEtcMaybeDefault(PyStarEtcMaybeDefault node, TContext ctx)
     {
         // All three star-parameter variants share the StarEtc handlers. Overriding VisitStarEtc
@@ -39,7 +40,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// down in the matching AfterChildren hook must stay paired, or the context leaks state into
     /// sibling nodes.
     /// </summary>
-    [DelegateRequest(typeof(PyStarEtcMaybeDefault),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 216, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStarEtcMaybeDefault(PyStarEtcMaybeDefault node, TContext ctx)
     {
     BeforeChildrenStarEtc(node, ctx);
@@ -49,7 +50,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// This hook is the counterpart of BeforeChildren. It runs once the children have been visited,
     /// so it can see whatever they left in the context.
     /// </summary>
-    [DelegateRequest(typeof(PyStarEtcMaybeDefault),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 216, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStarEtcMaybeDefault(PyStarEtcMaybeDefault node, TContext ctx)
     {
     AfterChildrenStarEtc(node, ctx);
@@ -61,7 +62,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// BeforeChildren and AfterChildren, and each pair forwards independently to its own general
     /// handler.
     /// </summary>
-    [DelegateRequest(typeof(PyStarEtcMaybeDefault),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 216, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStarEtcMaybeDefault(PyStarEtcMaybeDefault node, TContext ctx)
     {
         EnterNodeStarEtc(node, ctx);
@@ -72,13 +73,13 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// Overriding only one side of the Enter/Exit pair keeps the other side forwarding to the
     /// general handler. Make sure both sides still agree on the state they share.
     /// </summary>
-    [DelegateRequest(typeof(PyStarEtcMaybeDefault),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 216, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStarEtcMaybeDefault(PyStarEtcMaybeDefault node, TContext ctx)
     {
         ExitNodeStarEtc(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarEtcNoDefault),VisitorRequest.Visit)]
+    [DelegateRequest(0, 217, VisitorRequest.Visit)]
     protected virtual void VisitStarEtcNoDefault(PyStarEtcNoDefault node, TContext ctx)
     {
         // This variant has no default and forwards to the same StarEtc handler as the other
@@ -87,33 +88,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefault),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 217, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStarEtcNoDefault(PyStarEtcNoDefault node, TContext ctx)
     {
     BeforeChildrenStarEtc(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarEtcNoDefault),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 217, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStarEtcNoDefault(PyStarEtcNoDefault node, TContext ctx)
     {
     AfterChildrenStarEtc(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefault),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 217, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStarEtcNoDefault(PyStarEtcNoDefault node, TContext ctx)
     {
         EnterNodeStarEtc(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefault),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 217, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStarEtcNoDefault(PyStarEtcNoDefault node, TContext ctx)
     {
         ExitNodeStarEtc(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarEtcNoDefaultStar),VisitorRequest.Visit)]
+    [DelegateRequest(0, 218, VisitorRequest.Visit)]
     protected virtual void VisitStarEtcNoDefaultStar(PyStarEtcNoDefaultStar node, TContext ctx)
     {
         // The star-only variant also lands on the shared StarEtc handler, so general logic cannot
@@ -122,33 +123,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefaultStar),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 218, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStarEtcNoDefaultStar(PyStarEtcNoDefaultStar node, TContext ctx)
     {
     BeforeChildrenStarEtc(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarEtcNoDefaultStar),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 218, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStarEtcNoDefaultStar(PyStarEtcNoDefaultStar node, TContext ctx)
     {
     AfterChildrenStarEtc(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefaultStar),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 218, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStarEtcNoDefaultStar(PyStarEtcNoDefaultStar node, TContext ctx)
     {
         EnterNodeStarEtc(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarEtcNoDefaultStar),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 218, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStarEtcNoDefaultStar(PyStarEtcNoDefaultStar node, TContext ctx)
     {
         ExitNodeStarEtc(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyTypeCommentSuffixComma),VisitorRequest.Visit)]
+    [DelegateRequest(0, 219, VisitorRequest.Visit)]
     protected virtual void VisitTypeCommentSuffixComma(PyTypeCommentSuffixComma node, TContext ctx)
     {
         // Both type-comment suffix forms, with and without a comma, reach VisitTypeCommentSuffix.
@@ -158,33 +159,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixComma),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 219, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTypeCommentSuffixComma(PyTypeCommentSuffixComma node, TContext ctx)
     {
     BeforeChildrenTypeCommentSuffix(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyTypeCommentSuffixComma),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 219, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTypeCommentSuffixComma(PyTypeCommentSuffixComma node, TContext ctx)
     {
     AfterChildrenTypeCommentSuffix(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixComma),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 219, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTypeCommentSuffixComma(PyTypeCommentSuffixComma node, TContext ctx)
     {
         EnterNodeTypeCommentSuffix(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixComma),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 219, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTypeCommentSuffixComma(PyTypeCommentSuffixComma node, TContext ctx)
     {
         ExitNodeTypeCommentSuffix(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyTypeCommentSuffixSingle),VisitorRequest.Visit)]
+    [DelegateRequest(0, 220, VisitorRequest.Visit)]
     protected virtual void VisitTypeCommentSuffixSingle(PyTypeCommentSuffixSingle node, TContext ctx)
     {
         // The single form of the suffix shares the general handler with the comma form.
@@ -192,33 +193,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixSingle),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 220, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTypeCommentSuffixSingle(PyTypeCommentSuffixSingle node, TContext ctx)
     {
     BeforeChildrenTypeCommentSuffix(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyTypeCommentSuffixSingle),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 220, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTypeCommentSuffixSingle(PyTypeCommentSuffixSingle node, TContext ctx)
     {
     AfterChildrenTypeCommentSuffix(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixSingle),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 220, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTypeCommentSuffixSingle(PyTypeCommentSuffixSingle node, TContext ctx)
     {
         EnterNodeTypeCommentSuffix(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyTypeCommentSuffixSingle),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 220, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTypeCommentSuffixSingle(PyTypeCommentSuffixSingle node, TContext ctx)
     {
         ExitNodeTypeCommentSuffix(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAugAssign),VisitorRequest.Visit)]
+    [DelegateRequest(0, 221, VisitorRequest.Visit)]
     protected virtual void VisitAugAssign(PyAugAssign node, TContext ctx)
     {
         // PyAugAssign forwards to the compound handler, but PyAssignAugAssign forwards to the
@@ -228,7 +229,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAugAssign),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 221, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAugAssign(PyAugAssign node, TContext ctx)
     {
     // Each stage of PyAugAssign keeps to the compound family, so the Visit, Children and
@@ -236,27 +237,27 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAugAssign),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 221, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAugAssign(PyAugAssign node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAugAssign),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 221, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAugAssign(PyAugAssign node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAugAssign),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 221, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAugAssign(PyAugAssign node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyCommaExpr),VisitorRequest.Visit)]
+    [DelegateRequest(0, 222, VisitorRequest.Visit)]
     protected virtual void VisitCommaExpr(PyCommaExpr node, TContext ctx)
     {
         // Comma expressions are treated as compound nodes, so every general compound override runs
@@ -265,33 +266,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyCommaExpr),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 222, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommaExpr(PyCommaExpr node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyCommaExpr),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 222, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommaExpr(PyCommaExpr node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyCommaExpr),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 222, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommaExpr(PyCommaExpr node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyCommaExpr),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 222, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommaExpr(PyCommaExpr node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignAnnotatedRhs),VisitorRequest.Visit)]
+    [DelegateRequest(0, 223, VisitorRequest.Visit)]
     protected virtual void VisitAssignAnnotatedRhs(PyAssignAnnotatedRhs node, TContext ctx)
     {
         // An annotated right-hand side is visited as a compound node, not as an assignment.
@@ -299,33 +300,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignAnnotatedRhs),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 223, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignAnnotatedRhs(PyAssignAnnotatedRhs node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignAnnotatedRhs),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 223, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignAnnotatedRhs(PyAssignAnnotatedRhs node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignAnnotatedRhs),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 223, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignAnnotatedRhs(PyAssignAnnotatedRhs node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignAnnotatedRhs),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 223, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignAnnotatedRhs(PyAssignAnnotatedRhs node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignAugAssign),VisitorRequest.Visit)]
+    [DelegateRequest(0, 224, VisitorRequest.Visit)]
     protected virtual void VisitAssignAugAssign(PyAssignAugAssign node, TContext ctx)
     {
         // This one goes to the assignment handler, unlike PyAugAssign, which goes to the compound
@@ -334,34 +335,34 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignAugAssign),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 224, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignAugAssign(PyAssignAugAssign node, TContext ctx)
     {
     // Each stage of PyAssignAugAssign keeps to the assignment family, matching its Visit hook.
     BeforeChildrenAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignAugAssign),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 224, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignAugAssign(PyAssignAugAssign node, TContext ctx)
     {
     AfterChildrenAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignAugAssign),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 224, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignAugAssign(PyAssignAugAssign node, TContext ctx)
     {
         EnterNodeAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignAugAssign),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 224, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignAugAssign(PyAssignAugAssign node, TContext ctx)
     {
         ExitNodeAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignName),VisitorRequest.Visit)]
+    [DelegateRequest(0, 225, VisitorRequest.Visit)]
     protected virtual void VisitAssignName(PyAssignName node, TContext ctx)
     {
         // Name assignments forward to the assignment handler, which is shared with the single,
@@ -370,33 +371,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignName),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 225, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignName(PyAssignName node, TContext ctx)
     {
     BeforeChildrenAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignName),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 225, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignName(PyAssignName node, TContext ctx)
     {
     AfterChildrenAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignName),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 225, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignName(PyAssignName node, TContext ctx)
     {
         EnterNodeAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignName),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 225, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignName(PyAssignName node, TContext ctx)
     {
         ExitNodeAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignSingle),VisitorRequest.Visit)]
+    [DelegateRequest(0, 226, VisitorRequest.Visit)]
     protected virtual void VisitAssignSingle(PyAssignSingle node, TContext ctx)
     {
         // Single-target assignment shares VisitAssignment with the other PyAssign* kinds.
@@ -404,33 +405,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingle),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 226, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignSingle(PyAssignSingle node, TContext ctx)
     {
     BeforeChildrenAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignSingle),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 226, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignSingle(PyAssignSingle node, TContext ctx)
     {
     AfterChildrenAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingle),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 226, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignSingle(PyAssignSingle node, TContext ctx)
     {
         EnterNodeAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingle),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 226, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignSingle(PyAssignSingle node, TContext ctx)
     {
         ExitNodeAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignSingleSubs),VisitorRequest.Visit)]
+    [DelegateRequest(0, 227, VisitorRequest.Visit)]
     protected virtual void VisitAssignSingleSubs(PyAssignSingleSubs node, TContext ctx)
     {
         // Subscript assignment also reaches VisitAssignment. Any subscript-specific handling must
@@ -439,33 +440,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingleSubs),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 227, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignSingleSubs(PyAssignSingleSubs node, TContext ctx)
     {
     BeforeChildrenAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignSingleSubs),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 227, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignSingleSubs(PyAssignSingleSubs node, TContext ctx)
     {
     AfterChildrenAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingleSubs),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 227, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignSingleSubs(PyAssignSingleSubs node, TContext ctx)
     {
         EnterNodeAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignSingleSubs),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 227, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignSingleSubs(PyAssignSingleSubs node, TContext ctx)
     {
         ExitNodeAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignStar),VisitorRequest.Visit)]
+    [DelegateRequest(0, 228, VisitorRequest.Visit)]
     protected virtual void VisitAssignStar(PyAssignStar node, TContext ctx)
     {
         // Star assignment forwards to VisitAssignment, unlike PyStarTargetsAssign, which forwards
@@ -474,33 +475,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAssignStar),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 228, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAssignStar(PyAssignStar node, TContext ctx)
     {
     BeforeChildrenAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAssignStar),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 228, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAssignStar(PyAssignStar node, TContext ctx)
     {
     AfterChildrenAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignStar),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 228, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAssignStar(PyAssignStar node, TContext ctx)
     {
         EnterNodeAssignment(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAssignStar),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 228, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAssignStar(PyAssignStar node, TContext ctx)
     {
         ExitNodeAssignment(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarTargetsAssign),VisitorRequest.Visit)]
+    [DelegateRequest(0, 229, VisitorRequest.Visit)]
     protected virtual void VisitStarTargetsAssign(PyStarTargetsAssign node, TContext ctx)
     {
         // Star-target assignments forward to the compound handler, not the assignment handler used
@@ -510,33 +511,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyStarTargetsAssign),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 229, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStarTargetsAssign(PyStarTargetsAssign node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyStarTargetsAssign),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 229, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStarTargetsAssign(PyStarTargetsAssign node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarTargetsAssign),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 229, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStarTargetsAssign(PyStarTargetsAssign node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyStarTargetsAssign),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 229, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStarTargetsAssign(PyStarTargetsAssign node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAsName),VisitorRequest.Visit)]
+    [DelegateRequest(0, 230, VisitorRequest.Visit)]
     protected virtual void VisitAsName(PyAsName node, TContext ctx)
     {
         // Alias nodes are handled as compound nodes. PyExprAsName follows the same route.
@@ -544,33 +545,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyAsName),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 230, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenAsName(PyAsName node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyAsName),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 230, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenAsName(PyAsName node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAsName),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 230, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAsName(PyAsName node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyAsName),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 230, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAsName(PyAsName node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExcept),VisitorRequest.Visit)]
+    [DelegateRequest(0, 231, VisitorRequest.Visit)]
     protected virtual void VisitExcept(PyExcept node, TContext ctx)
     {
         // This node is routed to the small-statement handler, not the compound handler used by
@@ -580,7 +581,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyExcept),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 231, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExcept(PyExcept node, TContext ctx)
     {
     // Before-children processing for a single handler goes to the small-statement family, in
@@ -588,14 +589,14 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     BeforeChildrenSmallStat(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExcept),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 231, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenExcept(PyExcept node, TContext ctx)
     {
     AfterChildrenSmallStat(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExcept),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 231, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExcept(PyExcept node, TContext ctx)
     {
         // Enter and Exit for a single handler also go to the small-statement handlers, so this
@@ -604,13 +605,13 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyExcept),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 231, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExcept(PyExcept node, TContext ctx)
     {
         ExitNodeSmallStat(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExcepts),VisitorRequest.Visit)]
+    [DelegateRequest(0, 232, VisitorRequest.Visit)]
     protected virtual void VisitExcepts(PyExcepts node, TContext ctx)
     {
         // The handler list as a whole goes to the compound handler, while each PyExcept inside it
@@ -620,33 +621,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyExcepts),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 232, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExcepts(PyExcepts node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExcepts),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 232, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenExcepts(PyExcepts node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExcepts),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 232, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExcepts(PyExcepts node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExcepts),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 232, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExcepts(PyExcepts node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExceptStarBlock),VisitorRequest.Visit)]
+    [DelegateRequest(0, 233, VisitorRequest.Visit)]
     protected virtual void VisitExceptStarBlock(PyExceptStarBlock node, TContext ctx)
     {
         // The except-star block is treated like the plain handler list and forwards to the
@@ -655,33 +656,33 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyExceptStarBlock),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 233, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExceptStarBlock(PyExceptStarBlock node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExceptStarBlock),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 233, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenExceptStarBlock(PyExceptStarBlock node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExceptStarBlock),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 233, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExceptStarBlock(PyExceptStarBlock node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExceptStarBlock),VisitorRequest.ExitNode)]
+    [DelegateRequest(0, 233, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeExceptStarBlock(PyExceptStarBlock node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExprAsName),VisitorRequest.Visit)]
+    [DelegateRequest(0, 234, VisitorRequest.Visit)]
     protected virtual void VisitExprAsName(PyExprAsName node, TContext ctx)
     {
         // Aliased expressions forward to the compound handler, just as PyAsName does.
@@ -689,20 +690,20 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     }
 
     
-    [DelegateRequest(typeof(PyExprAsName),VisitorRequest.BeforeChildren)]
+    [DelegateRequest(0, 234, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenExprAsName(PyExprAsName node, TContext ctx)
     {
     BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(typeof(PyExprAsName),VisitorRequest.AfterChildren)]
+    [DelegateRequest(0, 234, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenExprAsName(PyExprAsName node, TContext ctx)
     {
     AfterChildrenCompound(node, ctx);
     }
 
     
-    [DelegateRequest(typeof(PyExprAsName),VisitorRequest.EnterNode)]
+    [DelegateRequest(0, 234, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeExprAsName(PyExprAsName node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);

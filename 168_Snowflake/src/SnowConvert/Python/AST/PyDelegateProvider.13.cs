@@ -383,4 +383,72 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// </summary>
     [DelegateRequest(0, 273, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx) => AfterChildrenCompound(node, ctx);
+
+    // Added: the hooks of the last compound kinds (273 to 277), cut off at the end of this file in the first
+    // commit; the delegates in PyDelegateProvider.4.cs call them. Written in the form of the hooks above.
+    [DelegateRequest(0, 273, VisitorRequest.EnterNode)]
+    protected virtual void EnterNodeTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx) => EnterNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 273, VisitorRequest.ExitNode)]
+    protected virtual void ExitNodeTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx) => ExitNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 274, VisitorRequest.Visit)]
+    protected virtual void VisitTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx) => VisitCompound(node, ctx);
+
+    [DelegateRequest(0, 274, VisitorRequest.BeforeChildren)]
+    protected virtual void BeforeChildrenTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx) => BeforeChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 274, VisitorRequest.AfterChildren)]
+    protected virtual void AfterChildrenTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx) => AfterChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 274, VisitorRequest.EnterNode)]
+    protected virtual void EnterNodeTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx) => EnterNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 274, VisitorRequest.ExitNode)]
+    protected virtual void ExitNodeTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx) => ExitNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 275, VisitorRequest.Visit)]
+    protected virtual void VisitTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx) => VisitCompound(node, ctx);
+
+    [DelegateRequest(0, 275, VisitorRequest.BeforeChildren)]
+    protected virtual void BeforeChildrenTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx) => BeforeChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 275, VisitorRequest.AfterChildren)]
+    protected virtual void AfterChildrenTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx) => AfterChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 275, VisitorRequest.EnterNode)]
+    protected virtual void EnterNodeTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx) => EnterNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 275, VisitorRequest.ExitNode)]
+    protected virtual void ExitNodeTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx) => ExitNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 276, VisitorRequest.Visit)]
+    protected virtual void VisitTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx) => VisitCompound(node, ctx);
+
+    [DelegateRequest(0, 276, VisitorRequest.BeforeChildren)]
+    protected virtual void BeforeChildrenTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx) => BeforeChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 276, VisitorRequest.AfterChildren)]
+    protected virtual void AfterChildrenTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx) => AfterChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 276, VisitorRequest.EnterNode)]
+    protected virtual void EnterNodeTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx) => EnterNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 276, VisitorRequest.ExitNode)]
+    protected virtual void ExitNodeTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx) => ExitNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 277, VisitorRequest.Visit)]
+    protected virtual void VisitTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx) => VisitCompound(node, ctx);
+
+    [DelegateRequest(0, 277, VisitorRequest.BeforeChildren)]
+    protected virtual void BeforeChildrenTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx) => BeforeChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 277, VisitorRequest.AfterChildren)]
+    protected virtual void AfterChildrenTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx) => AfterChildrenCompound(node, ctx);
+
+    [DelegateRequest(0, 277, VisitorRequest.EnterNode)]
+    protected virtual void EnterNodeTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx) => EnterNodeCompound(node, ctx);
+
+    [DelegateRequest(0, 277, VisitorRequest.ExitNode)]
+    protected virtual void ExitNodeTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx) => ExitNodeCompound(node, ctx);
 }

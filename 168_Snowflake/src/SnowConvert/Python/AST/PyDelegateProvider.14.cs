@@ -32,7 +32,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// VisitNode is the hook for the node as a whole. The BeforeChildren and AfterChildren hooks
     /// wrap the walk of the node's children. EnterNode and ExitNode bracket the node itself.
     /// </summary>
-    [DelegateRequest(323, VisitorRequest.VisitNode)]
+    [DelegateRequest(323, VisitorRequest.Visit)]
     protected virtual void VisitTPrimarySuffix(PyTPrimarySuffix node, TContext ctx)
     {
         // Most kinds here have no broader kind of their own besides Compound, so Compound
@@ -59,7 +59,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(324, VisitorRequest.VisitNode)]
+    [DelegateRequest(324, VisitorRequest.Visit)]
     protected virtual void VisitDoubleStarKvpair(PyDoubleStarKvpair node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -84,7 +84,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(325, VisitorRequest.VisitNode)]
+    [DelegateRequest(325, VisitorRequest.Visit)]
     protected virtual void VisitPrimary(PyPrimary node, TContext ctx)
     {
         // Primary hooks forward to the FExpr hooks rather than straight to Compound, so an
@@ -113,7 +113,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeFExpr(node, ctx);
     }
-    [DelegateRequest(326, VisitorRequest.VisitNode)]
+    [DelegateRequest(326, VisitorRequest.Visit)]
     protected virtual void VisitLambdaParams(PyLambdaParams node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -138,7 +138,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(327, VisitorRequest.VisitNode)]
+    [DelegateRequest(327, VisitorRequest.Visit)]
     protected virtual void VisitLambdaStarEtc(PyLambdaStarEtc node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -163,7 +163,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(328, VisitorRequest.VisitNode)]
+    [DelegateRequest(328, VisitorRequest.Visit)]
     protected virtual void VisitGenExp(PyGenExp node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -188,7 +188,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(329, VisitorRequest.VisitNode)]
+    [DelegateRequest(329, VisitorRequest.Visit)]
     protected virtual void VisitNamedExpr(PyNamedExpr node, TContext ctx)
     {
         // NamedExpr hooks forward to the SubjectExpr hooks, not to Compound. Logic added in a
@@ -216,7 +216,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeSubjectExpr(node, ctx);
     }
-    [DelegateRequest(330, VisitorRequest.VisitNode)]
+    [DelegateRequest(330, VisitorRequest.Visit)]
     protected virtual void VisitGroup(PyGroup node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -241,7 +241,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(331, VisitorRequest.VisitNode)]
+    [DelegateRequest(331, VisitorRequest.Visit)]
     protected virtual void VisitAtomElem(PyAtomElem node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -270,7 +270,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// Expr maps straight to Compound, not to FExpr or SubjectExpr. A PyExpr node therefore skips
     /// the handlers that primaries and named expressions pass through.
     /// </summary>
-    [DelegateRequest(332, VisitorRequest.VisitNode)]
+    [DelegateRequest(332, VisitorRequest.Visit)]
     protected virtual void VisitExpr(PyExpr node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -299,7 +299,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// FExpr is a broader kind for PyPrimary, whose five hooks all land here. Anything put in these
     /// overrides sees both plain FExpr nodes and primaries.
     /// </summary>
-    [DelegateRequest(333, VisitorRequest.VisitNode)]
+    [DelegateRequest(333, VisitorRequest.Visit)]
     protected virtual void VisitFExpr(PyFExpr node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -328,7 +328,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// StarExpr, StarNamedExpr, TargetWithStarAtom and DoubleStarKvpair have no shared star hook.
     /// Logic common to starred forms has to be overridden on each kind, or on Compound.
     /// </summary>
-    [DelegateRequest(334, VisitorRequest.VisitNode)]
+    [DelegateRequest(334, VisitorRequest.Visit)]
     protected virtual void VisitStarExpr(PyStarExpr node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -353,7 +353,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(335, VisitorRequest.VisitNode)]
+    [DelegateRequest(335, VisitorRequest.Visit)]
     protected virtual void VisitStarNamedExpr(PyStarNamedExpr node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -378,7 +378,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(336, VisitorRequest.VisitNode)]
+    [DelegateRequest(336, VisitorRequest.Visit)]
     protected virtual void VisitYieldExpr(PyYieldExpr node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -407,7 +407,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// String literals are routed through Compound like any composite node. An override meant only
     /// for string literals belongs here, not in Compound.
     /// </summary>
-    [DelegateRequest(337, VisitorRequest.VisitNode)]
+    [DelegateRequest(337, VisitorRequest.Visit)]
     protected virtual void VisitLitString(PyLitString node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -436,7 +436,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// The pattern kinds, MaybeStarPattern, ClosedPattern, KeyPattern and Patterns, each go
     /// straight to Compound. There is no shared pattern hook between them.
     /// </summary>
-    [DelegateRequest(338, VisitorRequest.VisitNode)]
+    [DelegateRequest(338, VisitorRequest.Visit)]
     protected virtual void VisitMaybeStarPattern(PyMaybeStarPattern node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -461,7 +461,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(339, VisitorRequest.VisitNode)]
+    [DelegateRequest(339, VisitorRequest.Visit)]
     protected virtual void VisitClosedPattern(PyClosedPattern node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -486,7 +486,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     {
         ExitNodeCompound(node, ctx);
     }
-    [DelegateRequest(340, VisitorRequest.VisitNode)]
+    [DelegateRequest(340, VisitorRequest.Visit)]
     protected virtual void VisitKeyPattern(PyKeyPattern node, TContext ctx)
     {
         VisitCompound(node, ctx);
@@ -515,7 +515,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
     /// Patterns follows the same forwarding rule as the other kinds: every hook defined for it
     /// passes the node to the Compound hook of the same phase.
     /// </summary>
-    [DelegateRequest(341, VisitorRequest.VisitNode)]
+    [DelegateRequest(341, VisitorRequest.Visit)]
     protected virtual void VisitPatterns(PyPatterns node, TContext ctx)
     {
         VisitCompound(node, ctx);

@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.Python.AST.Nodes;
 
 #nullable disable
 namespace Snowflake.SnowConvert.Python.AST;

@@ -9,7 +9,7 @@ namespace Snowflake.SnowConvert.Python.AST;
 
 #region MainClass
 
-[ExcludeFromCodeCoverage, DelegateProviderRoot]
+[DelegateProviderRoot]
 public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {
 	#region InsteadOfVisitorMethods
@@ -20,7 +20,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Exit hook for PyStarEtc; by default it only forwards to the compound exit hook, so
 	/// overriding ExitNodeCompound also covers this node unless this method is overridden too.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 361, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStarEtc(PyStarEtc node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -34,7 +34,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// PyTypeComment forwards each of its five steps to the matching Compound hook; overriding one
 	/// step leaves the other four on the default.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 362, VisitorRequest.Visit)]
 	protected virtual void VisitTypeComment(PyTypeComment node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -48,7 +48,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Each BeforeChildren hook keeps to its own step: it forwards only to BeforeChildren of the
 	/// more general kind, never to Visit or another step.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 362, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTypeComment(PyTypeComment node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -62,7 +62,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// AfterChildren forwards to the Compound AfterChildren hook; the pairing with BeforeChildren
 	/// is set by the visitor, not here.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 362, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTypeComment(PyTypeComment node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -76,7 +76,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// An override that does not call the base method cuts the chain, so the Compound enter hook
 	/// will not run for this node.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 362, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTypeComment(PyTypeComment node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -90,7 +90,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Exit hooks keep the same forwarding as the enter hooks, so enter and exit reach the same
 	/// general kind by default.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 362, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTypeComment(PyTypeComment node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -104,7 +104,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// PyTypeCommentSuffix forwards to Compound directly, not through the PyTypeComment hooks, so
 	/// overrides of those do not reach it.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 363, VisitorRequest.Visit)]
 	protected virtual void VisitTypeCommentSuffix(PyTypeCommentSuffix node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -114,7 +114,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 363, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTypeCommentSuffix(PyTypeCommentSuffix node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -124,7 +124,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 363, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTypeCommentSuffix(PyTypeCommentSuffix node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -134,7 +134,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 363, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTypeCommentSuffix(PyTypeCommentSuffix node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -144,7 +144,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 363, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTypeCommentSuffix(PyTypeCommentSuffix node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -157,7 +157,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// <summary>
 	/// PyStat forwards straight to Compound and does not pass through the SmallStat hooks.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 364, VisitorRequest.Visit)]
 	protected virtual void VisitStat(PyStat node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -167,7 +167,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 364, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStat(PyStat node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -177,7 +177,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 364, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStat(PyStat node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -187,7 +187,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 364, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStat(PyStat node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -197,7 +197,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 364, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStat(PyStat node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -211,7 +211,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Assignment forwards to the SmallStat hooks, not directly to Compound; overriding a SmallStat
 	/// hook changes the default for assignments and imports together.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 365, VisitorRequest.Visit)]
 	protected virtual void VisitAssignment(PyAssignment node, TContext ctx)
 	{
 		VisitSmallStat(node, ctx);
@@ -221,7 +221,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 365, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAssignment(PyAssignment node, TContext ctx)
 	{
 		BeforeChildrenSmallStat(node, ctx);
@@ -231,7 +231,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 365, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAssignment(PyAssignment node, TContext ctx)
 	{
 		AfterChildrenSmallStat(node, ctx);
@@ -241,7 +241,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 365, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAssignment(PyAssignment node, TContext ctx)
 	{
 		EnterNodeSmallStat(node, ctx);
@@ -251,7 +251,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 365, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAssignment(PyAssignment node, TContext ctx)
 	{
 		ExitNodeSmallStat(node, ctx);
@@ -265,7 +265,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Import sits between ImportFrom and SmallStat in the forwarding chain, so changes here reach
 	/// both PyImport and PyImportFrom.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 366, VisitorRequest.Visit)]
 	protected virtual void VisitImport(PyImport node, TContext ctx)
 	{
 		VisitSmallStat(node, ctx);
@@ -275,7 +275,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 366, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenImport(PyImport node, TContext ctx)
 	{
 		BeforeChildrenSmallStat(node, ctx);
@@ -285,7 +285,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 366, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenImport(PyImport node, TContext ctx)
 	{
 		AfterChildrenSmallStat(node, ctx);
@@ -295,7 +295,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 366, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeImport(PyImport node, TContext ctx)
 	{
 		EnterNodeSmallStat(node, ctx);
@@ -305,7 +305,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 366, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeImport(PyImport node, TContext ctx)
 	{
 		ExitNodeSmallStat(node, ctx);
@@ -320,7 +320,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// ImportFrom, Import, SmallStat, Compound; an override of VisitImport therefore also runs for
 	/// PyImportFrom nodes unless VisitImportFrom is overridden without calling it.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 367, VisitorRequest.Visit)]
 	protected virtual void VisitImportFrom(PyImportFrom node, TContext ctx)
 	{
 		VisitImport(node, ctx);
@@ -334,7 +334,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Same three-level chain as VisitImportFrom: BeforeChildrenImport sees PyImportFrom nodes
 	/// unless this hook is overridden.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 367, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenImportFrom(PyImportFrom node, TContext ctx)
 	{
 		BeforeChildrenImport(node, ctx);
@@ -348,7 +348,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Forwards to the Import hook, so AfterChildrenImport also runs for PyImportFrom nodes by
 	/// default.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 367, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenImportFrom(PyImportFrom node, TContext ctx)
 	{
 		AfterChildrenImport(node, ctx);
@@ -362,7 +362,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Forwards to EnterNodeImport; an override here that skips the base call stops the Import and
 	/// SmallStat enter hooks for this node.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 367, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeImportFrom(PyImportFrom node, TContext ctx)
 	{
 		EnterNodeImport(node, ctx);
@@ -376,7 +376,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Forwards to ExitNodeImport, keeping the exit chain the same as the other four steps for
 	/// PyImportFrom.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 367, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeImportFrom(PyImportFrom node, TContext ctx)
 	{
 		ExitNodeImport(node, ctx);
@@ -390,7 +390,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// PyImportFromTargets forwards straight to Compound, not through the Import chain, so Import
 	/// overrides do not see the target list node.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 368, VisitorRequest.Visit)]
 	protected virtual void VisitImportFromTargets(PyImportFromTargets node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -400,7 +400,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 368, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenImportFromTargets(PyImportFromTargets node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -410,7 +410,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 368, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenImportFromTargets(PyImportFromTargets node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -420,7 +420,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 368, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeImportFromTargets(PyImportFromTargets node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -430,7 +430,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 368, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeImportFromTargets(PyImportFromTargets node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -444,7 +444,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// SmallStat is the shared fallback for Assignment, Import and ImportFrom; each SmallStat hook
 	/// then forwards to the matching Compound hook.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 369, VisitorRequest.Visit)]
 	protected virtual void VisitSmallStat(PySmallStat node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -454,7 +454,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 369, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSmallStat(PySmallStat node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -464,7 +464,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 369, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSmallStat(PySmallStat node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -474,7 +474,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 369, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSmallStat(PySmallStat node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -484,7 +484,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 369, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSmallStat(PySmallStat node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);
@@ -497,7 +497,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// <summary>
 	/// PyTail has no more specific parent kind here and forwards to the Compound hooks.
 	/// </summary>
-	[DelegateRequest(VisitorRequest.Visit, VisitorPriority.First)]
+	[DelegateRequest(0, 370, VisitorRequest.Visit)]
 	protected virtual void VisitTail(PyTail node, TContext ctx)
 	{
 		VisitCompound(node, ctx);
@@ -507,7 +507,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region BeforeChildren Override
 
-	[DelegateRequest(VisitorRequest.BeforeChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 370, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTail(PyTail node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -517,7 +517,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region AfterChildren Override
 
-	[DelegateRequest(VisitorRequest.AfterChildren, VisitorPriority.First)]
+	[DelegateRequest(0, 370, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTail(PyTail node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -527,7 +527,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region EnterNode Override
 
-	[DelegateRequest(VisitorRequest.EnterNode, VisitorPriority.First)]
+	[DelegateRequest(0, 370, VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeTail(PyTail node, TContext ctx)
 	{
 		EnterNodeCompound(node, ctx);
@@ -537,7 +537,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 
 	#region ExitNode Override
 
-	[DelegateRequest(VisitorRequest.ExitNode, VisitorPriority.First)]
+	[DelegateRequest(0, 370, VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeTail(PyTail node, TContext ctx)
 	{
 		ExitNodeCompound(node, ctx);

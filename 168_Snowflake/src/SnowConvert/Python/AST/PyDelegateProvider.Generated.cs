@@ -23,7 +23,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// PreRequest runs before the children are visited. Leaving out the call to the compound hook
 	/// here means the compound-level pre-processing never runs for this node kind.
 	/// </summary>
-	[DelegateRequest(0, 64, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 64, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParam(PyLambdaParam node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
@@ -32,7 +32,7 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// PostRequest runs after the children are visited, so an override here sees any results
 	/// already produced for the children.
 	/// </summary>
-	[DelegateRequest(0, 64, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 64, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParam(PyLambdaParam node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -60,12 +60,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 65, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 65, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamMaybeDefault(PyLambdaParamMaybeDefault node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 65, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 65, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamMaybeDefault(PyLambdaParamMaybeDefault node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -89,12 +89,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 66, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 66, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamNoDefault(PyLambdaParamNoDefault node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 66, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 66, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamNoDefault(PyLambdaParamNoDefault node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -121,12 +121,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 		// runs for this kind. The other parameter-list kinds are not affected.
 		this.VisitLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 67, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 67, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamsNoDefault(PyLambdaParamsNoDefault node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 67, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 67, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamsNoDefault(PyLambdaParamsNoDefault node, TContext ctx)
 	{
 		this.AfterChildrenLambdaParams(node, ctx);
@@ -150,12 +150,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 68, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 68, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamsSlashNoDefault(PyLambdaParamsSlashNoDefault node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 68, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 68, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamsSlashNoDefault(PyLambdaParamsSlashNoDefault node, TContext ctx)
 	{
 		this.AfterChildrenLambdaParams(node, ctx);
@@ -175,12 +175,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 69, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 69, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamsSlashWithDefault(PyLambdaParamsSlashWithDefault node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 69, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 69, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamsSlashWithDefault(PyLambdaParamsSlashWithDefault node, TContext ctx)
 	{
 		this.AfterChildrenLambdaParams(node, ctx);
@@ -204,12 +204,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 70, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 70, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamsStarEtc(PyLambdaParamsStarEtc node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 70, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 70, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamsStarEtc(PyLambdaParamsStarEtc node, TContext ctx)
 	{
 		this.AfterChildrenLambdaParams(node, ctx);
@@ -229,12 +229,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 71, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 71, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamsWithDefault(PyLambdaParamsWithDefault node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaParams(node, ctx);
 	}
-	[DelegateRequest(0, 71, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 71, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamsWithDefault(PyLambdaParamsWithDefault node, TContext ctx)
 	{
 		this.AfterChildrenLambdaParams(node, ctx);
@@ -258,12 +258,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 72, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 72, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaParamWithDefault(PyLambdaParamWithDefault node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 72, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 72, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaParamWithDefault(PyLambdaParamWithDefault node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -287,12 +287,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 73, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 73, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaSlashNoDefault(PyLambdaSlashNoDefault node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 73, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 73, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaSlashNoDefault(PyLambdaSlashNoDefault node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -312,12 +312,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 74, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 74, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaSlashWithDefault(PyLambdaSlashWithDefault node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 74, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 74, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaSlashWithDefault(PyLambdaSlashWithDefault node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -341,12 +341,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 75, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 75, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaStarEtcKwds(PyLambdaStarEtcKwds node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 75, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 75, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaStarEtcKwds(PyLambdaStarEtcKwds node, TContext ctx)
 	{
 		this.AfterChildrenLambdaStarEtc(node, ctx);
@@ -370,12 +370,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 76, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 76, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaStarEtcStar(PyLambdaStarEtcStar node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 76, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 76, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaStarEtcStar(PyLambdaStarEtcStar node, TContext ctx)
 	{
 		this.AfterChildrenLambdaStarEtc(node, ctx);
@@ -398,12 +398,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 77, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 77, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambdaStarEtcStarComma(PyLambdaStarEtcStarComma node, TContext ctx)
 	{
 		this.BeforeChildrenLambdaStarEtc(node, ctx);
 	}
-	[DelegateRequest(0, 77, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 77, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambdaStarEtcStarComma(PyLambdaStarEtcStarComma node, TContext ctx)
 	{
 		this.AfterChildrenLambdaStarEtc(node, ctx);
@@ -427,12 +427,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 78, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 78, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLambDef(PyLambDef node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 78, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 78, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLambDef(PyLambDef node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -456,12 +456,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 79, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 79, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenForIfClause(PyForIfClause node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 79, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 79, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenForIfClause(PyForIfClause node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -485,12 +485,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	{
 		this.VisitCompound(node, ctx);
 	}
-	[DelegateRequest(0, 80, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 80, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenForIfClauses(PyForIfClauses node, TContext ctx)
 	{
 		this.BeforeChildrenCompound(node, ctx);
 	}
-	[DelegateRequest(0, 80, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 80, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenForIfClauses(PyForIfClauses node, TContext ctx)
 	{
 		this.AfterChildrenCompound(node, ctx);
@@ -519,12 +519,12 @@ public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBas
 	/// Before-children handling for this kind runs the generator-expression pre-processing first.
 	/// An override that drops the base call skips that step for assignment forms only.
 	/// </summary>
-	[DelegateRequest(0, 81, VisitorRequest.PreRequest)]
+	[DelegateRequest(0, 81, VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenGenExpAssign(PyGenExpAssign node, TContext ctx)
 	{
 		this.BeforeChildrenGenExp(node, ctx);
 	}
-	[DelegateRequest(0, 81, VisitorRequest.PostRequest)]
+	[DelegateRequest(0, 81, VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenGenExpAssign(PyGenExpAssign node, TContext ctx)
 	{
 		this.AfterChildrenGenExp(node, ctx);

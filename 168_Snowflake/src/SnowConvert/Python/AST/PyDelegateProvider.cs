@@ -3,7 +3,6 @@
 namespace Snowflake.SnowConvert.Python.AST
 {
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRoot(0, 308)]
-    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
     public abstract partial class PyDelegateProvider<TContext> : Zenletia.Common.Tools.DelegateProviderBase<TContext>
     {
         

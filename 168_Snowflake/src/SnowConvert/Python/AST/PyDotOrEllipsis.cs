@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Tracking;
 
 namespace Snowflake.SnowConvert.Python.AST {
   /// <summary>

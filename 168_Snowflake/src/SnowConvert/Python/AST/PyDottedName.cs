@@ -5,7 +5,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Tracking;
 
 namespace Snowflake.SnowConvert.Python.AST {
   /// <summary>

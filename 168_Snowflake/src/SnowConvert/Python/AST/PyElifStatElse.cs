@@ -8,7 +8,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Errors;
 using Zenletia.Common.Serialization;
 
 

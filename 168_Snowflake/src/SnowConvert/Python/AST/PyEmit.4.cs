@@ -31,7 +31,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// becomes empty and a null kwds becomes an empty option.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyLambdaStarEtcStar LambdaStarEtcStar(PyLambdaParamNoDefault lambdaParamNoDefault, Sequence<PyLambdaParamMaybeDefault>  lambdaParamMaybeDefaults = default, PyLambdaKwds  lambdaKwds = default, Comments comments = default) => CreateLambdaStarEtcStar(Instance.Operator(Operator.Star, comments), lambdaParamNoDefault, lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults, lambdaKwds ?? Option<PyLambdaKwds>.Empty);
+    public PyLambdaStarEtcStar LambdaStarEtcStar(PyLambdaParamNoDefault lambdaParamNoDefault, Sequence<PyLambdaParamMaybeDefault>  lambdaParamMaybeDefaults = default, PyLambdaKwds  lambdaKwds = default, Comments comments = default) => CreateLambdaStarEtcStar(Instance.Operator(AST.Operator.Star, comments), lambdaParamNoDefault, lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults, lambdaKwds ?? Option<PyLambdaKwds>.Empty);
     [ExcludeFromCodeCoverage]
     internal PyLambdaStarEtcStar CreateLambdaStarEtcStar(PyOperator star,PyLambdaParamNoDefault lambdaParamNoDefault,Sequence<PyLambdaParamMaybeDefault> lambdaParamMaybeDefaults,Option<PyLambdaKwds> lambdaKwds)
     {
@@ -42,7 +42,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// comments passed by the caller.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyLambdaStarEtcStarComma LambdaStarEtcStarComma(Sequence<PyLambdaParamMaybeDefault>  lambdaParamMaybeDefaults = default, PyLambdaKwds  lambdaKwds = default, Comments comments = default) => CreateLambdaStarEtcStarComma(Instance.Operator(Operator.Star, comments), Instance.Comma(comments), lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults, lambdaKwds ?? Option<PyLambdaKwds>.Empty);
+    public PyLambdaStarEtcStarComma LambdaStarEtcStarComma(Sequence<PyLambdaParamMaybeDefault>  lambdaParamMaybeDefaults = default, PyLambdaKwds  lambdaKwds = default, Comments comments = default) => CreateLambdaStarEtcStarComma(Instance.Operator(AST.Operator.Star, comments), Instance.Comma(comments), lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults, lambdaKwds ?? Option<PyLambdaKwds>.Empty);
     [ExcludeFromCodeCoverage]
     internal PyLambdaStarEtcStarComma CreateLambdaStarEtcStarComma(PyOperator star,PyComma comma,Sequence<PyLambdaParamMaybeDefault> lambdaParamMaybeDefaults,Option<PyLambdaKwds> lambdaKwds)
     {
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// and an absent one yields a lambda with no parameters.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyLambDef LambDef(PyExpr pyExpr, PyLambdaParams  lambdaParams = default, Comments comments = default) => CreateLambDef(Instance.Keyword(Keyword.Lambda, comments), lambdaParams ?? Option<PyLambdaParams>.Empty, Instance.Punctuator(Punctuator.Colon, comments), pyExpr);
+    public PyLambDef LambDef(PyExpr pyExpr, PyLambdaParams  lambdaParams = default, Comments comments = default) => CreateLambDef(Instance.Keyword(AST.Keyword.Lambda, comments), lambdaParams ?? Option<PyLambdaParams>.Empty, Instance.Punctuator(AST.Punctuator.Colon, comments), pyExpr);
     [ExcludeFromCodeCoverage]
     internal PyLambDef CreateLambDef(PyKeyword lambda,Option<PyLambdaParams> lambdaParams,PyPunctuator colon,PyExpr pyExpr)
     {
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// if filters.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyForIfClause ForIfClause(PyStarTargets starTargets, PyFExpr fExpr, bool? @async = default, Sequence<PyIfFExpr>  ifFExpr = default, Comments comments = default) => CreateForIfClause((@async ?? forIfClauseAsyncDefaultValue) ? Instance.Async(comments) : Option<PyAsync>.Empty, Instance.Keyword(Keyword.For, comments), starTargets, Instance.Keyword(Keyword.In, comments), fExpr, ifFExpr == null ? Sequence<PyIfFExpr>.Empty : ifFExpr);
+    public PyForIfClause ForIfClause(PyStarTargets starTargets, PyFExpr fExpr, bool? @async = default, Sequence<PyIfFExpr>  ifFExpr = default, Comments comments = default) => CreateForIfClause((@async ?? forIfClauseAsyncDefaultValue) ? Instance.Async(comments) : Option<PyAsync>.Empty, Instance.Keyword(AST.Keyword.For, comments), starTargets, Instance.Keyword(AST.Keyword.In, comments), fExpr, ifFExpr == null ? Sequence<PyIfFExpr>.Empty : ifFExpr);
     [ExcludeFromCodeCoverage]
     internal PyForIfClause CreateForIfClause(Option<PyAsync> @async,PyKeyword @for,PyStarTargets starTargets,PyKeyword @in,PyFExpr fExpr,Sequence<PyIfFExpr> ifFExpr)
     {
@@ -80,7 +80,8 @@ namespace Snowflake.SnowConvert.Python.AST
       {
         // An empty clause list has no tokens to derive a position from, so it gets an explicit
         // default LocationInfo instead of the constructor's own location handling.
-        return new PyForIfClauses(forIfClause, default(LocationInfo));
+        var locationInfo = default(LocationInfo);
+        return new PyForIfClauses(forIfClause, ref locationInfo);
       }
       return new PyForIfClauses(forIfClause);
     }
@@ -89,7 +90,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// a non-null clause list even though it prints as a plain parenthesized assignment.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyGenExpAssign GenExpAssign(PyAssignmentExpr assignmentExpr,  PyForIfClauses forIfClauses = null, Comments comments = default) => CreateGenExpAssign(Instance.Punctuator(Punctuator.Lpar, comments), assignmentExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(Punctuator.Rpar, comments));
+    public PyGenExpAssign GenExpAssign(PyAssignmentExpr assignmentExpr,  PyForIfClauses forIfClauses = null, Comments comments = default) => CreateGenExpAssign(Instance.Punctuator(AST.Punctuator.Lpar, comments), assignmentExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(AST.Punctuator.Rpar, comments));
     [ExcludeFromCodeCoverage]
     internal PyGenExpAssign CreateGenExpAssign(PyPunctuator lpar,PyAssignmentExpr assignmentExpr,PyForIfClauses forIfClauses,PyPunctuator rpar)
     {
@@ -100,7 +101,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// never see null here.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyGenExpExp GenExpExp(PyExpr expr,  PyForIfClauses forIfClauses = null, Comments comments = default) => CreateGenExpExp(Instance.Punctuator(Punctuator.Lpar, comments), expr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(Punctuator.Rpar, comments));
+    public PyGenExpExp GenExpExp(PyExpr expr,  PyForIfClauses forIfClauses = null, Comments comments = default) => CreateGenExpExp(Instance.Punctuator(AST.Punctuator.Lpar, comments), expr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(AST.Punctuator.Rpar, comments));
     [ExcludeFromCodeCoverage]
     internal PyGenExpExp CreateGenExpExp(PyPunctuator lpar,PyExpr expr,PyForIfClauses forIfClauses,PyPunctuator rpar)
     {
@@ -108,7 +109,7 @@ namespace Snowflake.SnowConvert.Python.AST
     }
 
     [ExcludeFromCodeCoverage]
-    public PyIfFExpr IfFExpr(PyFExpr fExpr, Comments comments = default) => CreateIfFExpr(Instance.Keyword(Keyword.If, comments), fExpr);
+    public PyIfFExpr IfFExpr(PyFExpr fExpr, Comments comments = default) => CreateIfFExpr(Instance.Keyword(AST.Keyword.If, comments), fExpr);
     [ExcludeFromCodeCoverage]
     internal PyIfFExpr CreateIfFExpr(PyKeyword @if,PyFExpr fExpr)
     {
@@ -129,7 +130,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// name and the assigned expression.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyAssignmentExpr AssignmentExpr(PyName name, PyExpr expr, Comments comments = default) => CreateAssignmentExpr(name, Instance.Operator(Operator.Walrus, comments), expr);
+    public PyAssignmentExpr AssignmentExpr(PyName name, PyExpr expr, Comments comments = default) => CreateAssignmentExpr(name, Instance.Operator(AST.Operator.Walrus, comments), expr);
     [ExcludeFromCodeCoverage]
     internal PyAssignmentExpr CreateAssignmentExpr(PyName name,PyOperator walrus,PyExpr expr)
     {
@@ -153,7 +154,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// Parentheses are generated around the named expression; both get the same comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyGroupNamedExpr GroupNamedExpr(PyNamedExpr namedExpr, Comments comments = default) => CreateGroupNamedExpr(Instance.Punctuator(Punctuator.Lpar, comments), namedExpr, Instance.Punctuator(Punctuator.Rpar, comments));
+    public PyGroupNamedExpr GroupNamedExpr(PyNamedExpr namedExpr, Comments comments = default) => CreateGroupNamedExpr(Instance.Punctuator(AST.Punctuator.Lpar, comments), namedExpr, Instance.Punctuator(AST.Punctuator.Rpar, comments));
     [ExcludeFromCodeCoverage]
     internal PyGroupNamedExpr CreateGroupNamedExpr(PyPunctuator lpar,PyNamedExpr namedExpr,PyPunctuator rpar)
     {
@@ -164,7 +165,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyGroupYieldExpr GroupYieldExpr(PyYieldExpr yieldExpr, Comments comments = default) => CreateGroupYieldExpr(Instance.Punctuator(Punctuator.Lpar, comments), yieldExpr, Instance.Punctuator(Punctuator.Rpar, comments));
+    public PyGroupYieldExpr GroupYieldExpr(PyYieldExpr yieldExpr, Comments comments = default) => CreateGroupYieldExpr(Instance.Punctuator(AST.Punctuator.Lpar, comments), yieldExpr, Instance.Punctuator(AST.Punctuator.Rpar, comments));
     [ExcludeFromCodeCoverage]
     internal PyGroupYieldExpr CreateGroupYieldExpr(PyPunctuator lpar,PyYieldExpr yieldExpr,PyPunctuator rpar)
     {
@@ -192,7 +193,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// The ellipsis is a single generated punctuator, so only comments can be supplied.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyAtomEllipsis AtomEllipsis(Comments comments = default) => CreateAtomEllipsis(Instance.Punctuator(Punctuator.Ellipsis, comments));
+    public PyAtomEllipsis AtomEllipsis(Comments comments = default) => CreateAtomEllipsis(Instance.Punctuator(AST.Punctuator.Ellipsis, comments));
     [ExcludeFromCodeCoverage]
     internal PyAtomEllipsis CreateAtomEllipsis(PyPunctuator ellipsis)
     {
@@ -274,7 +275,8 @@ namespace Snowflake.SnowConvert.Python.AST
       {
         // An empty string run carries no tokens to take a location from, so a default LocationInfo
         // is passed explicitly; a non-empty run uses the other constructor.
-        return new PyAtomStrings(litStringOptBackSlash, default(LocationInfo));
+        var locationInfo = default(LocationInfo);
+        return new PyAtomStrings(litStringOptBackSlash, ref locationInfo);
       }
       return new PyAtomStrings(litStringOptBackSlash);
     }
@@ -294,7 +296,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// the default is true.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyBinaryExpr BinaryExpr(PyFExpr leftExpr, BinaryOperator @operator, PyFExpr rightExpr, bool? backSlash1 = default, bool? backSlash2 = default, Comments comments = default) => CreateBinaryExpr(leftExpr, (backSlash1 ?? binaryExprBackSlash1DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.BinaryOperator(@operator, comments), (backSlash2 ?? binaryExprBackSlash2DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, rightExpr);
+    public PyBinaryExpr BinaryExpr(PyFExpr leftExpr, BinaryOperator @operator, PyFExpr rightExpr, bool? backSlash1 = default, bool? backSlash2 = default, Comments comments = default) => CreateBinaryExpr(leftExpr, (backSlash1 ?? binaryExprBackSlash1DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.BinaryOperator(@operator, comments), (backSlash2 ?? binaryExprBackSlash2DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, rightExpr);
     [ExcludeFromCodeCoverage]
     internal PyBinaryExpr CreateBinaryExpr(PyFExpr leftExpr,Option<PyPunctuator> backSlash1,PyBinaryOperator @operator,Option<PyPunctuator> backSlash2,PyFExpr rightExpr)
     {
@@ -306,7 +308,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// embedded expression are the same punctuator kind.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyEmbededExpr EmbededExpr(ICompound comp, Comments comments = default) => CreateEmbededExpr(Instance.Punctuator(Punctuator.LQuote, comments), comp, Instance.Punctuator(Punctuator.LQuote, comments));
+    public PyEmbededExpr EmbededExpr(ICompound comp, Comments comments = default) => CreateEmbededExpr(Instance.Punctuator(AST.Punctuator.LQuote, comments), comp, Instance.Punctuator(AST.Punctuator.LQuote, comments));
     [ExcludeFromCodeCoverage]
     internal PyEmbededExpr CreateEmbededExpr(PyPunctuator lQuote1,ICompound comp,PyPunctuator lQuote2)
     {
@@ -324,7 +326,8 @@ namespace Snowflake.SnowConvert.Python.AST
       {
         // No elements and no separators means no source span, so the node is built with a default
         // LocationInfo rather than one computed from its children.
-        return new PyExprs(exprs, default(LocationInfo));
+        var locationInfo = default(LocationInfo);
+        return new PyExprs(exprs, ref locationInfo);
       }
       return new PyExprs(exprs);
     }
@@ -343,7 +346,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// The if and else keywords are generated in source order: if, condition, else, alternative.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyIfFExprElse IfFExprElse(PyFExpr fExpr, PyExpr expr, Comments comments = default) => CreateIfFExprElse(Instance.Keyword(Keyword.If, comments), fExpr, Instance.Keyword(Keyword.Else, comments), expr);
+    public PyIfFExprElse IfFExprElse(PyFExpr fExpr, PyExpr expr, Comments comments = default) => CreateIfFExprElse(Instance.Keyword(AST.Keyword.If, comments), fExpr, Instance.Keyword(AST.Keyword.Else, comments), expr);
     [ExcludeFromCodeCoverage]
     internal PyIfFExprElse CreateIfFExprElse(PyKeyword @if,PyFExpr fExpr,PyKeyword @else,PyExpr expr)
     {
@@ -353,7 +356,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// The star operator is generated in front of the operand.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyStarBitwiseOr StarBitwiseOr(PyFExpr fExpr, Comments comments = default) => CreateStarBitwiseOr(Instance.Operator(Operator.Star, comments), fExpr);
+    public PyStarBitwiseOr StarBitwiseOr(PyFExpr fExpr, Comments comments = default) => CreateStarBitwiseOr(Instance.Operator(AST.Operator.Star, comments), fExpr);
     [ExcludeFromCodeCoverage]
     internal PyStarBitwiseOr CreateStarBitwiseOr(PyOperator star,PyFExpr fExpr)
     {
@@ -371,7 +374,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// between it and the operand, each added only when its flag or the class default is true.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyUnaryExpr UnaryExpr(UnaryOperator @operator, PyFExpr expr, bool? backSlash1 = default, bool? backSlash2 = default, Comments comments = default) => CreateUnaryExpr((backSlash1 ?? unaryExprBackSlash1DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.UnaryOperator(@operator, comments), (backSlash2 ?? unaryExprBackSlash2DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, expr);
+    public PyUnaryExpr UnaryExpr(UnaryOperator @operator, PyFExpr expr, bool? backSlash1 = default, bool? backSlash2 = default, Comments comments = default) => CreateUnaryExpr((backSlash1 ?? unaryExprBackSlash1DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.UnaryOperator(@operator, comments), (backSlash2 ?? unaryExprBackSlash2DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, expr);
     [ExcludeFromCodeCoverage]
     internal PyUnaryExpr CreateUnaryExpr(Option<PyPunctuator> backSlash1,PyUnaryOperator @operator,Option<PyPunctuator> backSlash2,PyFExpr expr)
     {
@@ -381,7 +384,7 @@ namespace Snowflake.SnowConvert.Python.AST
     /// The unsupported keyword is generated here, so callers supply only comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyUnsupportedExpr UnsupportedExpr(Comments comments = default) => CreateUnsupportedExpr(Instance.Keyword(Keyword.Unsupported, comments));
+    public PyUnsupportedExpr UnsupportedExpr(Comments comments = default) => CreateUnsupportedExpr(Instance.Keyword(AST.Keyword.Unsupported, comments));
     [ExcludeFromCodeCoverage]
     internal PyUnsupportedExpr CreateUnsupportedExpr(PyKeyword unsupported)
     {
@@ -406,6 +409,6 @@ namespace Snowflake.SnowConvert.Python.AST
     /// are true; a null sequence becomes an empty one, never null.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public PyStarNamedExprs StarNamedExprs(Sequence<PyStarNamedExpr, PyComma>  starNamedExpr = default, bool? comma = default, bool? backSlash = default, Comments comments = default) => CreateStarNamedExprs(starNamedExpr == null ? Sequence<PyStarNamedExpr, PyComma>.Empty : starNamedExpr, (comma ?? starNamedExprsCommaDefaultValue) ? Instance.Comma(comments) : Option<PyComma>.Empty, (backSlash ?? starNamedExprsBackSlashDefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
+    public PyStarNamedExprs StarNamedExprs(Sequence<PyStarNamedExpr, PyComma>  starNamedExpr = default, bool? comma = default, bool? backSlash = default, Comments comments = default) => CreateStarNamedExprs(starNamedExpr == null ? Sequence<PyStarNamedExpr, PyComma>.Empty : starNamedExpr, (comma ?? starNamedExprsCommaDefaultValue) ? Instance.Comma(comments) : Option<PyComma>.Empty, (backSlash ?? starNamedExprsBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
   }
 }

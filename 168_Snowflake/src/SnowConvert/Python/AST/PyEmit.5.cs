@@ -47,7 +47,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyYieldExprFrom YieldExprFrom(PyExpr expr, Comments comments = default) {
             // The same comments are handed to both keywords, so "yield" and "from" are both built
             // with them.
-            return CreateYieldExprFrom(Instance.Keyword(Keyword.Yield, comments), Instance.Keyword(Keyword.From, comments), expr);
+            return CreateYieldExprFrom(Instance.Keyword(AST.Keyword.Yield, comments), Instance.Keyword(AST.Keyword.From, comments), expr);
         }
 
         [ExcludeFromCodeCoverage]
@@ -58,7 +58,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         [ExcludeFromCodeCoverage]
         public PyYieldExprStar YieldExprStar(PyStarExprs starExprs = default, Comments comments = default) {
             // With no expressions this renders as a bare "yield".
-            return CreateYieldExprStar(Instance.Keyword(Keyword.Yield, comments), starExprs ?? Option<PyStarExprs>.Empty);
+            return CreateYieldExprStar(Instance.Keyword(AST.Keyword.Yield, comments), starExprs ?? Option<PyStarExprs>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -70,7 +70,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyDictComp DictComp(PyKvpair kvpair, PyForIfClauses forIfClauses = default, Comments comments = default) {
             // Braces wrap a key-value pair and its for/if clauses; when no clauses are given, an
             // empty clause list from ForIfClauses(null) is used so the node always has one.
-            return CreateDictComp(Instance.Punctuator(Punctuator.Lbrace, comments), kvpair, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(Punctuator.Rbrace, comments));
+            return CreateDictComp(Instance.Punctuator(AST.Punctuator.Lbrace, comments), kvpair, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(AST.Punctuator.Rbrace, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -82,7 +82,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyListComp ListComp(PyNamedExpr namedExpr, PyForIfClauses forIfClauses = default, Comments comments = default) {
             // Brackets wrap the element and its clauses; omitted clauses become the empty clause
             // list.
-            return CreateListComp(Instance.Punctuator(Punctuator.Lbracket, comments), namedExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(Punctuator.Rbracket, comments));
+            return CreateListComp(Instance.Punctuator(AST.Punctuator.Lbracket, comments), namedExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(AST.Punctuator.Rbracket, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -94,7 +94,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PySetComp SetComp(PyNamedExpr namedExpr, PyForIfClauses forIfClauses = default, Comments comments = default) {
             // Same braces as DictComp, told apart only by holding a named expression instead of a
             // key-value pair.
-            return CreateSetComp(Instance.Punctuator(Punctuator.Lbrace, comments), namedExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(Punctuator.Rbrace, comments));
+            return CreateSetComp(Instance.Punctuator(AST.Punctuator.Lbrace, comments), namedExpr, forIfClauses ?? Instance.ForIfClauses(null), Instance.Punctuator(AST.Punctuator.Rbrace, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -105,7 +105,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         [ExcludeFromCodeCoverage]
         public PyList List(PyStarNamedExprs starNamedExprs = default, Comments comments = default) {
             // The list contents are optional; when omitted the list renders as "[]".
-            return CreateList(Instance.Punctuator(Punctuator.Lbracket, comments), starNamedExprs ?? Option<PyStarNamedExprs>.Empty, Instance.Punctuator(Punctuator.Rbracket, comments));
+            return CreateList(Instance.Punctuator(AST.Punctuator.Lbracket, comments), starNamedExprs ?? Option<PyStarNamedExprs>.Empty, Instance.Punctuator(AST.Punctuator.Rbracket, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -117,7 +117,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyLiteralSql LiteralSql(PyLiteralString sqlUnit, Comments comments = default) {
             // The SQL text is placed between two triple-double-quote punctuators built with the
             // same comments.
-            return CreateLiteralSql(Instance.Punctuator(Punctuator.TripleDoubleQuote, comments), sqlUnit, Instance.Punctuator(Punctuator.TripleDoubleQuote, comments));
+            return CreateLiteralSql(Instance.Punctuator(AST.Punctuator.TripleDoubleQuote, comments), sqlUnit, Instance.Punctuator(AST.Punctuator.TripleDoubleQuote, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -139,7 +139,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyLitStringOptBackSlash LitStringOptBackSlash(PyLitString litString, bool? backSlash = default, Comments comments = default) {
             // A null backSlash falls back to litStringOptBackSlashBackSlashDefaultValue; only a
             // resolved true emits the backslash punctuator, and false leaves the option empty.
-            return CreateLitStringOptBackSlash(((backSlash == null? litStringOptBackSlashBackSlashDefaultValue : backSlash.Value)? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty), litString);
+            return CreateLitStringOptBackSlash(((backSlash == null? litStringOptBackSlashBackSlashDefaultValue : backSlash.Value)? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty), litString);
         }
 
         [ExcludeFromCodeCoverage]
@@ -151,7 +151,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PySet Set(PyStarNamedExprs starNamedExprs = default, Comments comments = default) {
             // Unlike List, a set always gets a star-named-expression node, empty when omitted,
             // because "{}" would otherwise read as an empty dict in Python.
-            return CreateSet(Instance.Punctuator(Punctuator.Lbrace, comments), starNamedExprs ?? Instance.StarNamedExprs(null), Instance.Punctuator(Punctuator.Rbrace, comments));
+            return CreateSet(Instance.Punctuator(AST.Punctuator.Lbrace, comments), starNamedExprs ?? Instance.StarNamedExprs(null), Instance.Punctuator(AST.Punctuator.Rbrace, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -162,7 +162,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         [ExcludeFromCodeCoverage]
         public PyTuple Tuple(PyTupleExprSeq tupleExprSeq = default, Comments comments = default) {
             // The tuple sequence is optional; when omitted the result renders as "()".
-            return CreateTuple(Instance.Punctuator(Punctuator.Lpar, comments), tupleExprSeq ?? Option<PyTupleExprSeq>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTuple(Instance.Punctuator(AST.Punctuator.Lpar, comments), tupleExprSeq ?? Option<PyTupleExprSeq>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -174,7 +174,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyTupleExprSeq TupleExprSeq(PyStarNamedExpr starNamedExpr, PyStarNamedExprs starNamedExprs = default, Comments comments = default) {
             // The comma after the first element is always emitted, so a one-element tuple renders
             // as "(x,)" rather than a parenthesised expression.
-            return CreateTupleExprSeq(starNamedExpr, Instance.Punctuator(Punctuator.Comma, comments), starNamedExprs ?? Option<PyStarNamedExprs>.Empty);
+            return CreateTupleExprSeq(starNamedExpr, Instance.Punctuator(AST.Punctuator.Comma, comments), starNamedExprs ?? Option<PyStarNamedExprs>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -212,7 +212,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         [ExcludeFromCodeCoverage]
         public PyAsPatternCaptureTarget AsPatternCaptureTarget(PyCapturePattern capturePattern, Comments comments = default) {
             // The "as" keyword precedes the name that captures the matched value.
-            return CreateAsPatternCaptureTarget(Instance.Keyword(Keyword.As, comments), capturePattern);
+            return CreateAsPatternCaptureTarget(Instance.Keyword(AST.Keyword.As, comments), capturePattern);
         }
 
         [ExcludeFromCodeCoverage]
@@ -252,7 +252,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyCaseBlock CaseBlock(PyPatterns patterns, PyGuard guard = default, PyBlock block = default, Comments comments = default) {
             // The guard is optional and the body defaults to the block from Block(null); the
             // "case" keyword and the colon are always emitted.
-            return CreateCaseBlock(Instance.Keyword(Keyword.Case, comments), patterns, guard ?? Option<PyGuard>.Empty, Instance.Punctuator(Punctuator.Colon, comments), block ?? Instance.Block(null));
+            return CreateCaseBlock(Instance.Keyword(AST.Keyword.Case, comments), patterns, guard ?? Option<PyGuard>.Empty, Instance.Punctuator(AST.Punctuator.Colon, comments), block ?? Instance.Block(null));
         }
 
         [ExcludeFromCodeCoverage]
@@ -265,7 +265,7 @@ namespace Snowflake.SnowConvert.Python.AST {
             // Each bool? comma flag resolves null to its classPattern default value; true emits a
             // comma after the positional or keyword group, and false leaves the option empty. The
             // attribute defaults to an empty dotted name.
-            return CreateClassPattern(attr ?? Instance.Attr(null), Instance.Punctuator(Punctuator.Lpar, comments), positionalPatterns ?? Option<PyPositionalPatterns>.Empty, (comma == null? classPatternCommaDefaultValue : comma.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, keywordPatterns ?? Option<PyKeywordPatterns>.Empty, (comma2 == null? classPatternComma2DefaultValue : comma2.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateClassPattern(attr ?? Instance.Attr(default(Sequence<PyName, PyDot>)), Instance.Punctuator(AST.Punctuator.Lpar, comments), positionalPatterns ?? Option<PyPositionalPatterns>.Empty, (comma == null? classPatternCommaDefaultValue : comma.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, keywordPatterns ?? Option<PyKeywordPatterns>.Empty, (comma2 == null? classPatternComma2DefaultValue : comma2.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -285,7 +285,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 
         [ExcludeFromCodeCoverage]
         public PyCPUnderscore CPUnderscore(Comments comments = default) {
-            return CreateCPUnderscore(Instance.Punctuator(Punctuator.Underscore, comments));
+            return CreateCPUnderscore(Instance.Punctuator(AST.Punctuator.Underscore, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -297,7 +297,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyDoubleStarPattern DoubleStarPattern(PyCapturePattern pattern, Comments comments = default) {
             // The "**" operator is placed before the capture pattern that collects the remaining
             // mapping entries.
-            return CreateDoubleStarPattern(Instance.Operator(Operator.DoubleStar, comments), pattern);
+            return CreateDoubleStarPattern(Instance.Operator(AST.Operator.DoubleStar, comments), pattern);
         }
 
         [ExcludeFromCodeCoverage]
@@ -309,7 +309,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyGroupPattern GroupPattern(PyPattern pattern = default, Comments comments = default) {
             // A missing inner pattern is replaced by the empty pattern from Pattern(null,null), so
             // the node renders as "()" around nothing.
-            return CreateGroupPattern(Instance.Punctuator(Punctuator.Lpar, comments), pattern ?? Instance.Pattern(null,null), Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateGroupPattern(Instance.Punctuator(AST.Punctuator.Lpar, comments), pattern ?? Instance.Pattern(null,null), Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -320,7 +320,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         [ExcludeFromCodeCoverage]
         public PyGuard Guard(PyNamedExpr namedExpr, Comments comments = default) {
             // The guard is the "if" keyword followed by the condition expression.
-            return CreateGuard(Instance.Keyword(Keyword.If, comments), namedExpr);
+            return CreateGuard(Instance.Keyword(AST.Keyword.If, comments), namedExpr);
         }
 
         [ExcludeFromCodeCoverage]
@@ -348,7 +348,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 
         [ExcludeFromCodeCoverage]
         public PyKeyAttrPattern KeyAttrPattern(PyAttr attr = default) {
-            return CreateKeyAttrPattern(attr ?? Instance.Attr(null));
+            return CreateKeyAttrPattern(attr ?? Instance.Attr(default(Sequence<PyName, PyDot>)));
         }
 
         [ExcludeFromCodeCoverage]
@@ -366,7 +366,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyKeyValuePattern KeyValuePattern(PyKeyPattern keyPattern, PyPattern pattern = default, Comments comments = default) {
             // The colon between key and value is always emitted; a missing value pattern becomes
             // the empty pattern.
-            return CreateKeyValuePattern(keyPattern, Instance.Punctuator(Punctuator.Colon, comments), pattern ?? Instance.Pattern(null,null));
+            return CreateKeyValuePattern(keyPattern, Instance.Punctuator(AST.Punctuator.Colon, comments), pattern ?? Instance.Pattern(null,null));
         }
 
         [ExcludeFromCodeCoverage]
@@ -379,7 +379,7 @@ namespace Snowflake.SnowConvert.Python.AST {
             // The leading comma is always emitted, so each keyword pattern renders as ",
             // name=pattern"; a sequence of these follows the first pattern in KeywordPatterns
             // without extra separators.
-            return CreateKeywordPattern(Instance.Comma(comments), name, Instance.Operator(Operator.Assign, comments), pattern ?? Instance.Pattern(null,null));
+            return CreateKeywordPattern(Instance.Comma(comments), name, Instance.Operator(AST.Operator.Assign, comments), pattern ?? Instance.Pattern(null,null));
         }
 
         [ExcludeFromCodeCoverage]
@@ -433,7 +433,7 @@ namespace Snowflake.SnowConvert.Python.AST {
             // The two commas follow the items pattern and the double-star pattern respectively; a
             // null flag takes the mappingPattern default value, and omitted parts become empty
             // options inside the braces.
-            return CreateMappingPattern(Instance.Punctuator(Punctuator.Lbrace, comments), itemsPattern ?? Option<PyItemsPattern>.Empty, (comma == null? mappingPatternCommaDefaultValue : comma.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, doubleStarPattern ?? Option<PyDoubleStarPattern>.Empty, (comma2 == null? mappingPatternComma2DefaultValue : comma2.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, Instance.Punctuator(Punctuator.Rbrace, comments));
+            return CreateMappingPattern(Instance.Punctuator(AST.Punctuator.Lbrace, comments), itemsPattern ?? Option<PyItemsPattern>.Empty, (comma == null? mappingPatternCommaDefaultValue : comma.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, doubleStarPattern ?? Option<PyDoubleStarPattern>.Empty, (comma2 == null? mappingPatternComma2DefaultValue : comma2.Value)? Instance.Comma(comments) : Option<PyComma>.Empty, Instance.Punctuator(AST.Punctuator.Rbrace, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -445,7 +445,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         public PyMatch Match(PySubjectExpr subjectExpr, Sequence<PyCaseBlock> caseBlocks = default, Comments comments = default) {
             // The "match" keyword and colon are always emitted; a null case list becomes an empty
             // sequence, so a match with no cases can still be built.
-            return CreateMatch(Instance.Keyword(Keyword.Match, comments), subjectExpr, Instance.Punctuator(Punctuator.Colon, comments), caseBlocks == null ? Sequence<PyCaseBlock>.Empty : caseBlocks);
+            return CreateMatch(Instance.Keyword(AST.Keyword.Match, comments), subjectExpr, Instance.Punctuator(AST.Punctuator.Colon, comments), caseBlocks == null ? Sequence<PyCaseBlock>.Empty : caseBlocks);
         }
 
         [ExcludeFromCodeCoverage]

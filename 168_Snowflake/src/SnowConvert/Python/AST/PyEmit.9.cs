@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The star is built as an operator token, not a punctuator, and it carries the
             // caller's comments.
-            return CreateImportFromAsStar(Instance.Operator(Operator.Star,comments));
+            return CreateImportFromAsStar(Instance.Operator(AST.Operator.Star,comments));
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The same comments object is passed to both the from and import keywords. A null dot
             // list is replaced by the empty sequence, so the node always holds a sequence.
-            return CreateImportFromDot(Instance.Keyword(Keyword.From,comments), dotOrEllipsis == null ? Sequence<PyDotOrEllipsis>.Empty : dotOrEllipsis, Instance.Keyword(Keyword.Import,comments), importFromTargets);
+            return CreateImportFromDot(Instance.Keyword(AST.Keyword.From,comments), dotOrEllipsis == null ? Sequence<PyDotOrEllipsis>.Empty : dotOrEllipsis, Instance.Keyword(AST.Keyword.Import,comments), importFromTargets);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // keyword, the backslash and the import keyword. A null dot list becomes empty, a null
             // dotted name becomes a default DottedName, and a null backslash flag falls back to
             // the class default.
-            return CreateImportFromDotName(Instance.Keyword(Keyword.From, comments), dotOrEllipsis == null ? Sequence<PyDotOrEllipsis>.Empty : dotOrEllipsis, dottedName ?? Instance.DottedName(), (backSlash ?? importFromDotNameBackSlashDefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Keyword(Keyword.Import, comments), importFromTargets);
+            return CreateImportFromDotName(Instance.Keyword(AST.Keyword.From, comments), dotOrEllipsis == null ? Sequence<PyDotOrEllipsis>.Empty : dotOrEllipsis, dottedName ?? Instance.DottedName(), (backSlash ?? importFromDotNameBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Keyword(AST.Keyword.Import, comments), importFromTargets);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A null list of dotted names becomes the empty sequence. Only the import keyword
             // carries the comments.
-            return CreateImportName(Instance.Keyword(Keyword.Import,comments), dottedAsNames == null ? Sequence<PyDottedAsName, PyComma>.Empty : dottedAsNames);
+            return CreateImportName(Instance.Keyword(AST.Keyword.Import,comments), dottedAsNames == null ? Sequence<PyDottedAsName, PyComma>.Empty : dottedAsNames);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // Casting the empty option to PyCommaExpr gives both operands of ?? one type. The
             // result then reaches a parameter typed Option<PyCommaExpr>, so an omitted comma
             // expression arrives as an empty option instead of null.
-            return CreateAssertStat(Instance.Keyword(Keyword.Assert,comments), expr, commaExpr ?? (PyCommaExpr)Option<PyCommaExpr>.Empty);
+            return CreateAssertStat(Instance.Keyword(AST.Keyword.Assert,comments), expr, commaExpr ?? (PyCommaExpr)Option<PyCommaExpr>.Empty);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyBreak Break(Comments comments = default)
         {
             // The break keyword is the only token, and it carries the comments.
-            return CreateBreak(Instance.Keyword(Keyword.Break,comments));
+            return CreateBreak(Instance.Keyword(AST.Keyword.Break,comments));
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A comment statement is represented by a single hash punctuator. Any comment text
             // travels in the attached comments.
-            return CreateCommentStat(Instance.Punctuator(Punctuator.Hash, comments));
+            return CreateCommentStat(Instance.Punctuator(AST.Punctuator.Hash, comments));
         }
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyContinue Continue(Comments comments = default)
         {
             // The continue keyword is the only token and carries the comments.
-            return CreateContinue(Instance.Keyword(Keyword.Continue,comments));
+            return CreateContinue(Instance.Keyword(AST.Keyword.Continue,comments));
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // When targets are omitted, a default DelTargets node is created instead, so the
             // statement always has a targets child.
-            return CreateDelStat(Instance.Keyword(Keyword.Del,comments), targets ?? Instance.DelTargets());
+            return CreateDelStat(Instance.Keyword(AST.Keyword.Del,comments), targets ?? Instance.DelTargets());
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // An empty statement is still represented by a keyword token, Keyword.Empty, so the
             // comments have a token to attach to.
-            return CreateEmptyStat(Instance.Keyword(Keyword.Empty,comments));
+            return CreateEmptyStat(Instance.Keyword(AST.Keyword.Empty,comments));
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A null name list becomes the empty sequence, so a global statement built with no
             // arguments has only its keyword.
-            return CreateGlobalStat(Instance.Keyword(Keyword.Global, comments), globalStatNames == null ? Sequence<PyGlobalStatName, PyComma>.Empty : globalStatNames);
+            return CreateGlobalStat(Instance.Keyword(AST.Keyword.Global, comments), globalStatNames == null ? Sequence<PyGlobalStatName, PyComma>.Empty : globalStatNames);
         }
         
         /// <summary>
@@ -301,7 +301,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // The name can have a backslash on either side. Each backslash is controlled
             // separately and falls back to its own class default, and both share the comments
             // object.
-            return CreateGlobalStatName((backSlash1 ?? globalStatNameBackSlash1DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, name, (backSlash2 ?? globalStatNameBackSlash2DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
+            return CreateGlobalStatName((backSlash1 ?? globalStatNameBackSlash1DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, name, (backSlash2 ?? globalStatNameBackSlash2DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A migration note is a node with only a keyword. Its content comes from the comments
             // attached to that keyword.
-            return CreateMigrationNote(Instance.Keyword(Keyword.Migrationnote,comments));
+            return CreateMigrationNote(Instance.Keyword(AST.Keyword.Migrationnote,comments));
         }
 
         /// <summary>
@@ -347,7 +347,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyNonLocalStat NonLocalStat(Sequence<PyName, PyComma> names = default, Comments comments = default)
         {
             // A null name list is replaced by the empty sequence, the same way as for global.
-            return CreateNonLocalStat(Instance.Keyword(Keyword.Nonlocal, comments), names == null ? Sequence<PyName, PyComma>.Empty : names  );
+            return CreateNonLocalStat(Instance.Keyword(AST.Keyword.Nonlocal, comments), names == null ? Sequence<PyName, PyComma>.Empty : names  );
         }
         
         
@@ -370,7 +370,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyPass Pass(Comments comments = default)
         {
             // The pass keyword is the only token and carries the comments.
-            return CreatePass(Instance.Keyword(Keyword.Pass, comments));
+            return CreatePass(Instance.Keyword(AST.Keyword.Pass, comments));
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // As with assert, the cast empty option lets ?? type-check. A bare return with no
             // values carries an empty option for its expressions.
-            return CreateReturn(Instance.Keyword(Keyword.Return, comments), starExprs ?? (PyStarExprs)Option<PyStarExprs>.Empty);
+            return CreateReturn(Instance.Keyword(AST.Keyword.Return, comments), starExprs ?? (PyStarExprs)Option<PyStarExprs>.Empty);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // An unsupported statement also consists only of a keyword, and anything it needs to
             // say rides on the comments.
-            return CreateUnsupportedStat(Instance.Keyword(Keyword.Unsupported,comments));
+            return CreateUnsupportedStat(Instance.Keyword(AST.Keyword.Unsupported,comments));
         }
 
         /// <summary>
@@ -534,7 +534,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyFromExpr FromExpr(PyExpr expr, Comments comments = default)
         {
             // The from keyword takes the comments. The expression is stored as it is given.
-            return CreateFromExpr(Instance.Keyword(Keyword.From,comments), expr);
+            return CreateFromExpr(Instance.Keyword(AST.Keyword.From,comments), expr);
         }
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // A raise with no expression gets an empty option through the same cast, and only the
             // raise keyword carries the comments.
-            return CreateRaise(Instance.Keyword(Keyword.Raise, comments), expr ?? (PyRaiseExpr)Option<PyRaiseExpr>.Empty);
+            return CreateRaise(Instance.Keyword(AST.Keyword.Raise, comments), expr ?? (PyRaiseExpr)Option<PyRaiseExpr>.Empty);
         }
 
         /// <summary>
@@ -613,7 +613,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // backslashes. The comments object is passed to the backslash and to both parentheses.
             // A null argument list becomes an empty option, and a null backslash sequence becomes
             // empty.
-            return CreateFuncCall(name, (backSlash ?? funcCallBackSlashDefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Punctuator(Punctuator.Lpar, comments), arguments ?? (PyArguments)Option<PyArguments>.Empty, Instance.Punctuator(Punctuator.Rpar, comments), backSlashes == null ? Sequence<PyPunctuator>.Empty : backSlashes);
+            return CreateFuncCall(name, (backSlash ?? funcCallBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Punctuator(AST.Punctuator.Lpar, comments), arguments ?? (PyArguments)Option<PyArguments>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments), backSlashes == null ? Sequence<PyPunctuator>.Empty : backSlashes);
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The parentheses are always emitted, even when there are no arguments, so this
             // produces "()". The optional backslash comes after the closing parenthesis.
-            return CreateTailArguments(Instance.Punctuator(Punctuator.Lpar, comments), arguments ?? (PyArguments)Option<PyArguments>.Empty, Instance.Punctuator(Punctuator.Rpar, comments), (backSlash ?? tailArgumentsBackSlashDefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
+            return CreateTailArguments(Instance.Punctuator(AST.Punctuator.Lpar, comments), arguments ?? (PyArguments)Option<PyArguments>.Empty, Instance.Punctuator(AST.Punctuator.Rpar, comments), (backSlash ?? tailArgumentsBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty);
         }
 
         /// <summary>
@@ -689,7 +689,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // The optional backslash comes before the dot name. A null flag falls back to the
             // class default.
-            return CreateTailDotName((backSlash ?? tailDotNameBackSlashDefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, dotName);
+            return CreateTailDotName((backSlash ?? tailDotNameBackSlashDefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, dotName);
         }
 
         /// <summary>
@@ -717,7 +717,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // There are two independent optional backslashes, one before and one after the dot.
             // Each uses its own class default when its flag is null, and both receive the same
             // comments object as the dot.
-            return CreateTailFuncCall((backSlash1 ?? tailFuncCallBackSlash1DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Punctuator(Punctuator.Dot, comments), (backSlash2 ?? tailFuncCallBackSlash2DefaultValue) ? Instance.Punctuator(Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, funcCall);
+            return CreateTailFuncCall((backSlash1 ?? tailFuncCallBackSlash1DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, Instance.Punctuator(AST.Punctuator.Dot, comments), (backSlash2 ?? tailFuncCallBackSlash2DefaultValue) ? Instance.Punctuator(AST.Punctuator.BackSlash, comments) : Option<PyPunctuator>.Empty, funcCall);
         }
 
         /// <summary>
@@ -765,7 +765,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // Only the closing parenthesis is created here. The node pairs the arguments with the
             // rpar that follows them and has no opening parenthesis.
-            return CreateTestArguments(arguments, Instance.Punctuator(Punctuator.Rpar, comments));
+            return CreateTestArguments(arguments, Instance.Punctuator(AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -790,7 +790,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // When no del statement is passed, the default one is built through Instance.DelStat,
             // which also fills in default targets. This node is then followed by a colon token,
             // and the comments are attached to that colon.
-            return CreateTestDelStatNewLine(delStat ?? Instance.DelStat(), Instance.Punctuator(Punctuator.Colon, comments));
+            return CreateTestDelStatNewLine(delStat ?? Instance.DelStat(), Instance.Punctuator(AST.Punctuator.Colon, comments));
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // This is the same defaulting as the newline variant, except that the following token
             // is a semicolon.
-            return CreateTestDelStatSemiColon(delStat ?? Instance.DelStat(), Instance.Punctuator(Punctuator.SemiColon, comments));
+            return CreateTestDelStatSemiColon(delStat ?? Instance.DelStat(), Instance.Punctuator(AST.Punctuator.SemiColon, comments));
         }
 
         /// <summary>
@@ -840,7 +840,7 @@ namespace Snowflake.SnowConvert.Python.AST
         {
             // This node pairs a t-primary with the dot token that follows it. The comments go on
             // the dot.
-            return CreateTestTPrimaryDot(tPrimary, Instance.Punctuator(Punctuator.Dot, comments));
+            return CreateTestTPrimaryDot(tPrimary, Instance.Punctuator(AST.Punctuator.Dot, comments));
         }
 
         /// <summary>
@@ -864,7 +864,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyTestTPrimaryDotNameComma TestTPrimaryDotNameComma(PyTPrimaryDotName tPrimaryDotName, Comments comments = default)
         {
             // This pairs the dotted t-primary with the comma that follows it.
-            return CreateTestTPrimaryDotNameComma(tPrimaryDotName, Instance.Punctuator(Punctuator.Comma,comments));
+            return CreateTestTPrimaryDotNameComma(tPrimaryDotName, Instance.Punctuator(AST.Punctuator.Comma,comments));
         }
 
         /// <summary>
@@ -888,7 +888,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyTestTPrimarySuffixDot TestTPrimarySuffixDot(PyTPrimarySuffix tPrimarySuffix, Comments comments = default)
         {
             // This pairs the t-primary suffix with the dot that follows it.
-            return CreateTestTPrimarySuffixDot(tPrimarySuffix, Instance.Punctuator(Punctuator.Dot,comments));
+            return CreateTestTPrimarySuffixDot(tPrimarySuffix, Instance.Punctuator(AST.Punctuator.Dot,comments));
         }
 
         /// <summary>
@@ -912,7 +912,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyTestTPSDotNameLpar TestTPSDotNameLpar(PyTPSDotName tPSDotName, Comments comments = default)
         {
             // This pairs the dotted name with the opening parenthesis that follows it.
-            return CreateTestTPSDotNameLpar(tPSDotName, Instance.Punctuator(Punctuator.Lpar,comments));
+            return CreateTestTPSDotNameLpar(tPSDotName, Instance.Punctuator(AST.Punctuator.Lpar,comments));
         }
 
         /// <summary>

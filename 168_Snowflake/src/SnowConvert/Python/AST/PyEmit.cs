@@ -91,7 +91,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         public LineComment LineComment(string text)
         {
-            return LineComment.Emit(text, PyLanguageServices.Instance);
+            return Zenletia.Common.AST.LineComment.Emit(text, PyLanguageServices.Instance);
         }
 
         public LineComment[] MultilineComment(string comment)
@@ -114,12 +114,12 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyEmptyStat EmptyStat(string comment, string header = "")
         {
             Comments comments = new Comments();
-            SequenceInstance<IComment> preCommentsToken = null;
-            SequenceInstance<IComment> postCommentsToken = null;
+            Sequence.Builder<IComment> preCommentsToken = null;
+            Sequence.Builder<IComment> postCommentsToken = null;
 
             if (!string.IsNullOrEmpty(header))
             {
-                preCommentsToken = new SequenceInstance<IComment>() { LineComment(header) };
+                preCommentsToken = new Sequence.Builder<IComment>() { LineComment(header) };
             }
 
             // lineComments always holds at least one element, which makes lineComments[0] below
@@ -130,17 +130,17 @@ namespace Snowflake.SnowConvert.Python.AST
             // become post-comments. For "a\r\nb\r\nc" that gives pre = [a] and post = [b, c].
             if (preCommentsToken == null)
             {
-                preCommentsToken = new SequenceInstance<IComment>() { lineComments[0] };
+                preCommentsToken = new Sequence.Builder<IComment>() { lineComments[0] };
                 if (lineComments.Length > 1)
                 {
-                    postCommentsToken = new SequenceInstance<IComment>();
+                    postCommentsToken = new Sequence.Builder<IComment>();
                     for (int i = 1, n = lineComments.Length; i < n; i++)
                         postCommentsToken.Add(lineComments[i]);
                 }
             }
             else
             {
-                postCommentsToken = new SequenceInstance<IComment>();
+                postCommentsToken = new Sequence.Builder<IComment>();
                 foreach (var lineC in lineComments)
                 {
                     postCommentsToken.Add(lineC);
@@ -149,7 +149,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
             // The null-conditional calls let a missing post-comment sequence pass as null rather
             // than as an empty sequence.
-            comments.Add(preCommentsToken: preCommentsToken?.ToSeq(), postCommentsToken: postCommentsToken?.ToSeq());
+            comments.Add(preCommentsToken?.ToSeq(), null, null, postCommentsToken?.ToSeq());
 
             return EmptyStat(comments);
         }
@@ -200,7 +200,7 @@ namespace Snowflake.SnowConvert.Python.AST
                 // Multi-line text gets a separate heading comment followed by one comment per
                 // line, so no line ends up carrying the long prefix.
                 return Instance.UnsupportedStat().ApplyToComments(
-                    post: x =>
+                    below: x =>
                     {
                         x.Add(Instance.LineComment("Unsupported Statement:"));
                         x.Add(Instance.MultilineComment(text));
@@ -211,7 +211,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // comment line.
             text = "Unsupported Statement: " + text;
             return Instance.UnsupportedStat().ApplyToComments(
-                    post: x =>
+                    below: x =>
                     {
                         x.Add(Instance.LineComment(text));
                     }
@@ -223,7 +223,7 @@ namespace Snowflake.SnowConvert.Python.AST
             // The text argument is not used, and every unsupported expression gets the same fixed
             // comment.
             return Instance.UnsupportedExpr().ApplyToComments(
-                post: x =>
+                below: x =>
                 {
                     x.Add(Instance.LineComment("Unsupported"));
                 }

@@ -1,14 +1,11 @@
 using System;
-using System.ArtinSoft;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Snowflake.SnowConvert.Python.Semantics;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

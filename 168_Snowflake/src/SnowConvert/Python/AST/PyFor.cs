@@ -52,6 +52,12 @@ namespace Snowflake.SnowConvert.Python.AST
     /// Assigns members without validation. CreateObject is the caller shown here.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PyFor(Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, Option<PyPunctuator> backSlash, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else) : this(MemberValidation(@for, starTargets, @in, starExprs, colon, body) ? @async : default, @for, starTargets, @in, backSlash, starExprs, colon, typeComment, body, @else, 0) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal PyFor(Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, Option<PyPunctuator> backSlash, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, starTargets, @in, starExprs, colon, body) ? @async : default, @for, starTargets, @in, backSlash, starExprs, colon, typeComment, body, @else) { }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected PyFor(Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, Option<PyPunctuator> backSlash, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else, int __filler) : base(0)
     {
       Async = @async;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Enums;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -50,6 +49,12 @@ namespace Snowflake.SnowConvert.Python.AST
                 throw new ArgumentNullException(argName, "PyForIfClause must not contain null members.");
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyFExpr fExpr, Sequence<PyIfFExpr> ifFExpr) : this(MemberValidation(@for, starTargets, @in, fExpr, ifFExpr) ? async : default, @for, starTargets, @in, fExpr, ifFExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyFExpr fExpr, Sequence<PyIfFExpr> ifFExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, starTargets, @in, fExpr, ifFExpr) ? async : default, @for, starTargets, @in, fExpr, ifFExpr) { }
 
         [ExcludeFromCodeCoverage]
         protected PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyFExpr fExpr, Sequence<PyIfFExpr> ifFExpr, int __filler)

@@ -77,6 +77,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <param name="backSlash">The value of <see cref="BackSlash" />.</param>
         /// <param name="funcTypeComment">The value of <see cref="FuncTypeComment" />.</param>
         [ExcludeFromCodeCoverage]
+        internal PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, Option<PyPunctuator> backSlash, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block) : this(decorators, async, def, name, lpar, @params, rpar, arrowExpr, backSlash, colon, funcTypeComment, block, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, Option<PyPunctuator> backSlash, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, decorators, async, def, name, lpar, @params, rpar, arrowExpr, backSlash, colon, funcTypeComment, block) { }
+
+        [ExcludeFromCodeCoverage]
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Generated method from ASTBuilder.")]
         protected PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, Option<PyPunctuator> backSlash, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block, int __filler)
             : base(0)
@@ -260,7 +266,6 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Represents a factory of the PyFuncDef node type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory430 factory;
         /// <summary>
         /// Gets the node factory.

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using Zenletia.Common.AST.Builder;
 using Zenletia.Common.Tools;
 
 namespace Snowflake.SnowConvert.Python.AST
@@ -23,13 +22,11 @@ namespace Snowflake.SnowConvert.Python.AST
         ///<summary>
         /// <code>&lt;Global&gt;</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly PyKeyword Global;
 
         ///<summary>
         /// <code>GlobalStatNames</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly Sequence<PyGlobalStatName, PyComma> GlobalStatNames;
 
         /// <summary>
@@ -53,19 +50,16 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Backing field for Factory property, don't use it directly
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static Factory507 factory = null;
         ///<summary>
         ///AST node name
         /// <code>GlobalStat</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public const string NodeName = "GlobalStat";
         /// <summary>
         /// The serializer's Key is read from this constant, so it has to stay the same and unique
         /// for data written earlier to be read back as this node type.
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const Int64 uniqueKey = 638309936253378500L;
 
         ///<summary>

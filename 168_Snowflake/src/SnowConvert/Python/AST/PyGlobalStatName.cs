@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using Zenletia.Common.AST.Builder;
 using Zenletia.Common.Tools;
 
 namespace Snowflake.SnowConvert.Python.AST
@@ -23,19 +22,16 @@ namespace Snowflake.SnowConvert.Python.AST
         ///<summary>
         /// <code>\</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly Option<PyPunctuator> BackSlash1;
 
         ///<summary>
         /// <code>Name</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly PyName Name;
 
         ///<summary>
         /// <code>\</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly Option<PyPunctuator> BackSlash2;
 
         /// <summary>
@@ -50,19 +46,16 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Backing field for Factory property, don't use it directly
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static Factory508 factory = null;
         ///<summary>
         ///AST node name
         /// <code>GlobalStatName</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public const string NodeName = "GlobalStatName";
         /// <summary>
         /// This constant is the serializer key, so it has to stay stable and distinct from the keys
         /// of the other node types.
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const Int64 uniqueKey = 638309936253379640L;
 
         /// <summary>
@@ -83,6 +76,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Initialize a new PyGlobalStatName instance with a filler value just to avoid collision with the built-in initializer.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyGlobalStatName(Option<PyPunctuator> backSlash1, PyName name, Option<PyPunctuator> backSlash2) : this(MemberValidation(name) ? backSlash1 : default, name, backSlash2, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyGlobalStatName(Option<PyPunctuator> backSlash1, PyName name, Option<PyPunctuator> backSlash2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? backSlash1 : default, name, backSlash2) { }
+
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected PyGlobalStatName(
                 Option<PyPunctuator> backSlash1

@@ -170,7 +170,7 @@ namespace Snowflake.SnowConvert.Python.AST
             private BaseBuilder.Member<PyFExpr> fExpr;
 
             public Builder(PyIfFExpr origin = null)
-              : base((IAst) origin)
+              : base(origin)
             {
                 if (origin != null)
                     this.fExpr.Value = origin.FExpr;

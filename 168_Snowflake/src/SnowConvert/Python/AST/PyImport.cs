@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.Tracking;
 
 namespace Snowflake.SnowConvert.Python.AST {
   /// <summary>

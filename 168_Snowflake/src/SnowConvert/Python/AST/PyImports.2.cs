@@ -27,6 +27,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// what the serializer calls, so Name here may be whatever was read.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyImportFromAsName(Option<PyPunctuator> backSlash, PyName name, Option<PyAsName> asName) : this(MemberValidation(name) ? backSlash : default, name, asName, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyImportFromAsName(Option<PyPunctuator> backSlash, PyName name, Option<PyAsName> asName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? backSlash : default, name, asName) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PyImportFromAsName(Option<PyPunctuator> backSlash, PyName name, Option<PyAsName> asName, int __filler) : base(0)
         {
             this.BackSlash = backSlash;

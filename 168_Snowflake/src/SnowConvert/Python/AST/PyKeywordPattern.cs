@@ -1,9 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Microsoft.Language.Xml;
 
 namespace Snowflake.SnowConvert.Python.AST;
 
@@ -130,7 +128,6 @@ public class PyKeywordPattern : PyCompound
     return PyEmit.Instance.CreateKeywordPattern(ctx.Apply<PyComma>(this.Comma), ctx.Apply<PyName>(this.Name), ctx.Apply<PyOperator>(this.Assign), ctx.Apply<PyPattern>(this.Pattern));
   }
 
-  [ExcludeFromCodeCoverage]
   public const string NodeName = "KeywordPattern";
 
 

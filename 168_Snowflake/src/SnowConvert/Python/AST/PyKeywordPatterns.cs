@@ -1,9 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Microsoft.Language.Xml;
 
 namespace Snowflake.SnowConvert.Python.AST;
 
@@ -107,7 +105,6 @@ public class PyKeywordPatterns : PyCompound
     return PyEmit.Instance.CreateKeywordPatterns(ctx.Apply<PyPattern>(this.Pattern), ctx.Apply<PyKeywordPattern>(this.CommaKeywordPatterns));
   }
 
-  [ExcludeFromCodeCoverage]
   public const string NodeName = "KeywordPatterns";
 
 

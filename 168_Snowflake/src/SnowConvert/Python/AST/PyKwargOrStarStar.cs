@@ -8,7 +8,6 @@ namespace Snowflake.SnowConvert.Python.AST
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Atoms;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
 

@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public override string[] GetNames()
         {
             // Returns this node's own name, then one name per trailing item in sequence order.
-            return JoinNameAndNames(this.GetName(), this.KwargOrStars.Select<string>((PyCommaKwargOrStar k) => k.GetName()));
+            return JoinNameAndNames(this.GetName(), this.KwargOrStars.Select((PyCommaKwargOrStar k) => k.GetName()));
         }
         [ExcludeFromCodeCoverage]
         internal PyKwargsStarSeq(PyKwargOrStar kwargOrStar, Sequence<PyCommaKwargOrStar> kwargOrStars) : this((MemberValidation(kwargOrStar, kwargOrStars) ? kwargOrStar : null), kwargOrStars, 0)

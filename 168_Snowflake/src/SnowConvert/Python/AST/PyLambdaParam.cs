@@ -40,6 +40,12 @@ return this.Name.GetName();   }
            return true;              
        }                        
        [ExcludeFromCodeCoverage]
+       internal PyLambdaParam(Option<PyPunctuator> backSlash1, PyName       name, Option<PyPunctuator> backSlash2) : this(MemberValidation(name) ? backSlash1 : default, name, backSlash2, 0) { }
+
+       [ExcludeFromCodeCoverage]
+       internal PyLambdaParam(Option<PyPunctuator> backSlash1, PyName       name, Option<PyPunctuator> backSlash2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? backSlash1 : default, name, backSlash2) { }
+
+       [ExcludeFromCodeCoverage]
        protected PyLambdaParam(
            Option<PyPunctuator> backSlash1, 
            PyName       name, 

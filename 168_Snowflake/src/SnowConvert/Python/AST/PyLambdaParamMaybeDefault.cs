@@ -337,7 +337,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
                 try
                 {
-                    return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.LambdaParamMaybeDefault(name.GetValue(), global::Zenletia.Common.AST.Option<PyDefault>.ValueOrOption(@default.Builder?.Build(), @default.Value), this.comma, this.Comments);
+                    return global::Snowflake.SnowConvert.Python.AST.PyEmit.Instance.LambdaParamMaybeDefault(name.GetValue(), global::Zenletia.Common.AST.Option<PyDefault>.ValueOrOption(@default.Builder?.Build(), @default.Value).Value, this.comma, this.Comments);
                 }
                 catch (global::System.ArgumentNullException e)
                 {

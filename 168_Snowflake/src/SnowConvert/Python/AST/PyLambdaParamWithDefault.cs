@@ -3,11 +3,8 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Quotation;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Linq;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

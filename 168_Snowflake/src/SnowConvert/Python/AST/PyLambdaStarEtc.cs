@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utilities;
 
 namespace Snowflake.SnowConvert.Python.AST
 {
@@ -159,7 +158,6 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         private static Factory330 factory = null;
         [ExcludeFromCodeCoverage]
         private class Factory330 : Factory<PyLambdaStarEtcKwds, Builder>

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utilities;
 
 namespace Snowflake.SnowConvert.Python.AST
 {
@@ -137,7 +136,6 @@ namespace Snowflake.SnowConvert.Python.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [ExcludeFromCodeCoverage]
         private static Factory331 factory = null;
         [ExcludeFromCodeCoverage]
         private class Factory331 : Factory<PyLambdaStarEtcStar, Builder>

@@ -40,6 +40,12 @@ public class PyLitStringOptBackSlash : PyCompound
     /// helper.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal PyLitStringOptBackSlash(Option<PyPunctuator> backSlash, PyLitString litString) : this(MemberValidation(litString) ? backSlash : default, litString, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PyLitStringOptBackSlash(Option<PyPunctuator> backSlash, PyLitString litString, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(litString) ? backSlash : default, litString) { }
+
+    [ExcludeFromCodeCoverage]
     protected PyLitStringOptBackSlash(Option<PyPunctuator> backSlash, PyLitString litString, int __filler) : base(0)
     {
         BackSlash = backSlash;

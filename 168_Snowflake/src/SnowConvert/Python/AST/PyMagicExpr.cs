@@ -166,7 +166,7 @@ namespace Snowflake.SnowConvert.Python.AST
             private PyMagicArgs args;
 
             public Builder(PyMagicExpr origin = null)
-              : base((IAst) origin)
+              : base(origin)
             {
                 if (origin == null)
                     return;

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
-using Zenletia.Common.AST.Builder;
 using Zenletia.Common.Tools;
 
 namespace Snowflake.SnowConvert.Python.AST
@@ -20,7 +19,6 @@ namespace Snowflake.SnowConvert.Python.AST
         ///<summary>
         /// <code>&lt;Migrationnote&gt;</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public readonly PyKeyword Migrationnote;
 
         /// <summary>
@@ -34,19 +32,16 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Backing field for Factory property, don't use it directly
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static Factory509 factory = null;
         ///<summary>
         ///AST node name
         /// <code>MigrationNote</code>
         ///</summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public const string NodeName = "MigrationNote";
         /// <summary>
         /// This constant is the serialization key, so changing it breaks reading data that was
         /// saved earlier.
         /// </summary>
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const Int64 uniqueKey = 638309936253380490L;
 
         ///<summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.AST;
+using static Zenletia.Common.AST.BaseBuilder;
 
-using Option = Zenletia.Common.AST.Option<PyDefault>;
+using Option = Zenletia.Common.AST.Option<Snowflake.SnowConvert.Python.AST.PyDefault>;
 using Sequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 
 namespace Snowflake.SnowConvert.Python.AST
@@ -100,7 +102,6 @@ namespace Snowflake.SnowConvert.Python.AST
     }
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 4;
-    [ExcludeFromCodeCoverage]
     static Factory<PyParamMaybeDefaultComma, Builder> factory;
     /// <summary>
     /// Lazy creation without locking, so two threads can each build a Factory452; either instance

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using Zenletia.Common.AST;
+using static Zenletia.Common.AST.BaseBuilder;
 
 using Sequence = Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>;
 
@@ -90,7 +92,6 @@ namespace Snowflake.SnowConvert.Python.AST
     /// The name comes from the wrapped parameter; Param is null on error nodes.
     /// </summary>
     public override string GetName() { return this.Param.GetName(); }
-    [ExcludeFromCodeCoverage]
     static Factory<PyParamNoDefault, Builder> factory;
     /// <summary>
     /// Lazy creation without locking; a race only creates a second equivalent Factory453.

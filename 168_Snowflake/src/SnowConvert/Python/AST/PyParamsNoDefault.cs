@@ -54,7 +54,7 @@ namespace Snowflake.SnowConvert.Python.AST {
         }
         
         [ExcludeFromCodeCoverage()]
-        protected PyParamsNoDefault(Sequence<PyParamNoDefault> paramsNoDefault, Sequence<PyParamWithDefault> paramsWithDefault, Option<PyStarEtc> starEtc, int __filler) : 
+        protected internal PyParamsNoDefault(Sequence<PyParamNoDefault> paramsNoDefault, Sequence<PyParamWithDefault> paramsWithDefault, Option<PyStarEtc> starEtc, int __filler) : 
                 base(0) {
             this.ParamsNoDefault = paramsNoDefault;
             this.ParamsWithDefault = paramsWithDefault;

@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-		protected PyParamsWithDefault(Sequence<PyParamWithDefault> paramsWithDefault, Option<PyStarEtc> starEtc, int __filler) :
+		protected internal PyParamsWithDefault(Sequence<PyParamWithDefault> paramsWithDefault, Option<PyStarEtc> starEtc, int __filler) :
 			base(0) {
 			this.ParamsWithDefault = paramsWithDefault;
 			this.StarEtc = starEtc;

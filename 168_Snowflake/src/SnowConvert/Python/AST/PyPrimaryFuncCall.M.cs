@@ -2,8 +2,6 @@ namespace Snowflake.SnowConvert.Python.AST
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Matchers = Zenletia.Common.Tools.Matching.Matchers;
-    using ArtASTCommon;
     using System.Diagnostics.CodeAnalysis;
 
     namespace AMG

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Parsers;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Parsers;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Parsers;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -49,6 +48,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// <summary>
         /// Skips MemberValidation, so a null Colon is accepted here; the serializer uses this path.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr) : this(MemberValidation(colon) ? expr1 : default, colon, expr2, colonExpr, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(colon) ? expr1 : default, colon, expr2, colonExpr) { }
+
         [ExcludeFromCodeCoverage]
         protected PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr, int __filler)
             : base(0)

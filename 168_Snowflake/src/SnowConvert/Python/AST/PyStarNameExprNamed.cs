@@ -51,9 +51,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 		}
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 1; } }
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253237840L;
-		[ExcludeFromCodeCoverage]
 		private static PyStarNameExprNamed.Factory370 factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<PyStarNameExprNamed, PyStarNameExprNamed.Builder> Factory { 

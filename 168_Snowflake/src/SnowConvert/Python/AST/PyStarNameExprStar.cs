@@ -51,9 +51,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 		}
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 1; } }
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253238740L;
-		[ExcludeFromCodeCoverage]
 		private static PyStarNameExprStar.Factory371 factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<PyStarNameExprStar, PyStarNameExprStar.Builder> Factory { 

@@ -63,9 +63,7 @@ namespace Snowflake.SnowConvert.Python.AST {
 		}
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; } }
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253236960L;
-		[ExcludeFromCodeCoverage]
 		private static PyStarNamedExprs.Factory369 factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<PyStarNamedExprs, PyStarNamedExprs.Builder> Factory { 

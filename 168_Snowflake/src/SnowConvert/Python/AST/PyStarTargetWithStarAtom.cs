@@ -37,6 +37,12 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal PyStarTargetWithStarAtom(Option<PyPunctuator> backSlash, PyTargetWithStarAtom targetWithStarAtom) : this(MemberValidation(targetWithStarAtom) ? backSlash : default, targetWithStarAtom, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PyStarTargetWithStarAtom(Option<PyPunctuator> backSlash, PyTargetWithStarAtom targetWithStarAtom, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(targetWithStarAtom) ? backSlash : default, targetWithStarAtom) { }
+
+		[ExcludeFromCodeCoverage]
 		protected PyStarTargetWithStarAtom(Option<PyPunctuator> backSlash, PyTargetWithStarAtom targetWithStarAtom, int __filler) : base(0)
 		{
 			this.BackSlash = backSlash;

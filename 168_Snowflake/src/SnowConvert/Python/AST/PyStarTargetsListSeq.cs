@@ -5,7 +5,6 @@ using System.Linq;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using SimpleVisitor = Zenletia.Common.AST.SimpleVisitor;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

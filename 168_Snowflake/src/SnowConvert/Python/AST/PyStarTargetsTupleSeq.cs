@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using TextSpan = Zenletia.Common.AST.TextSpan;
 using AstNode = Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Elements;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.Python.Visitors;
 using System;
 using System.ComponentModel.Composition;
 
@@ -68,6 +66,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// matches the order in which the serializer reads the members back.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyStarredExpr(Zenletia.Common.AST.Option<PyPunctuator> backSlash, PyOperator star, PyExpr expr) : this(MemberValidation(star, expr) ? backSlash : default, star, expr, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyStarredExpr(Zenletia.Common.AST.Option<PyPunctuator> backSlash, PyOperator star, PyExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(star, expr) ? backSlash : default, star, expr) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PyStarredExpr(Zenletia.Common.AST.Option<PyPunctuator> backSlash, PyOperator star, PyExpr expr, int __filler) // This order of arguments is used by the factory
             : base(0)
         {
@@ -113,7 +117,7 @@ namespace Snowflake.SnowConvert.Python.AST
 
         /// <summary>
         /// Returns the i-th slot of this node. Fills the given slot accordingly.
-        /// <remarks>Used internally by Artinsoft.Common.AST classes.</remarks>
+        /// <remarks>Used internally by Zenletia.Common.AST classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int GetSlot(int index, ref Slot slot)
@@ -133,14 +137,14 @@ namespace Snowflake.SnowConvert.Python.AST
 
         /// <summary>
         /// Returns the number of slots on this node.
-        /// <remarks>Used internally by Artinsoft.Common.AST classes.</remarks>
+        /// <remarks>Used internally by Zenletia.Common.AST classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 3; } }
 
         /// <summary>
         /// Gets the type that provides factory services for this node.
-        /// <remarks>Used by Artinsoft.Common.AST.Factory classes.</remarks>
+        /// <remarks>Used by Zenletia.Common.AST.Factory classes.</remarks>
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<PyStarredExpr, Builder> Factory
@@ -159,7 +163,7 @@ namespace Snowflake.SnowConvert.Python.AST
         public PyStarredExpr Copy(bool? backSlash = null, PyExpr expr = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var newCopy = (PyEmit.Instance.CreateStarredExpr(
-                            backSlash.HasValue ? (backSlash.Value) ? (Zenletia.Common.AST.Option<PyPunctuator>)(PyPunctuator)Zenletia.Common.AST.Punctuator.BackSlash : (Zenletia.Common.AST.Option<PyPunctuator>)Zenletia.Common.AST.Option.Empty : this.BackSlash,
+                            backSlash.HasValue ? (backSlash.Value) ? (Zenletia.Common.AST.Option<PyPunctuator>)(PyPunctuator)Punctuator.BackSlash : (Zenletia.Common.AST.Option<PyPunctuator>)Zenletia.Common.AST.Option.Empty : this.BackSlash,
                             this.Star,
                             expr ??
                             this.Expr));

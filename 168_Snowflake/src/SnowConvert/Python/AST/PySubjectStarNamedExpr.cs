@@ -120,14 +120,14 @@ namespace Snowflake.SnowConvert.Python.AST
         /// null Nullable keeps StarNamedExprs; passing an Option that holds no value clears it.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public PySubjectStarNamedExpr Copy(PyStarNamedExpr starNamedExpr = default(PyStarNamedExpr), System.Nullable<Option<PyStarNamedExprs>> starNamedExprs = default(System.Nullable<Option<PyStarNamedExprs>>), Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PySubjectStarNamedExpr Copy(PyStarNamedExpr starNamedExpr = default(PyStarNamedExpr), System.Nullable<Option<PyStarNamedExprs>> starNamedExprs = default(System.Nullable<Option<PyStarNamedExprs>>), Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = PyEmit.Instance.CreateSubjectStarNamedExpr((starNamedExpr ?? this.StarNamedExpr), this.Comma, (starNamedExprs != null ? starNamedExprs.Value : this.StarNamedExprs));
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // Every child, Comma included, goes through the replacer context, unlike Copy.
             return PyEmit.Instance.CreateSubjectStarNamedExpr(ctx.Apply(StarNamedExpr), ctx.Apply(Comma), ctx.Apply(StarNamedExprs));

@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Linq;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

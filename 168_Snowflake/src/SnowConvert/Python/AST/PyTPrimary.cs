@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Linq;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

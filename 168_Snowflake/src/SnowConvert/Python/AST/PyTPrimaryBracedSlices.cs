@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using SimpleVisitor = Zenletia.Common.AST.SimpleVisitor;
 
 namespace Snowflake.SnowConvert.Python.AST
 {

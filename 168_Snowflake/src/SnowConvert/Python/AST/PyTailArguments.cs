@@ -66,7 +66,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		    PyPunctuator rpar,
 		    Option<PyPunctuator> backSlash,
 		    int __filler)
-		    :base()
+		    :base(0)
 		{
 		    this.Lpar = lpar;
 		    this.Arguments = arguments;
@@ -164,7 +164,6 @@ namespace Snowflake.SnowConvert.Python.AST
 			protected override PyTailArguments CreateErrorNode(Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom> text) { return new PyTailArguments(text); }
 			public override PyTailArguments.Builder CreateBuilder(PyTailArguments node) { return new PyTailArguments.Builder(node); }
 		}
-		[ExcludeFromCodeCoverage]
 		private static Zenletia.Common.AST.Factory<PyTailArguments, PyTailArguments.Builder> factory = null;
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<PyTailArguments, PyTailArguments.Builder> Factory
@@ -194,7 +193,6 @@ namespace Snowflake.SnowConvert.Python.AST
 		    TrackCopy(node, trackerTokenSource);
 		    return node;
 		}
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253395740L;
 		#endregion
 		#region Replacer

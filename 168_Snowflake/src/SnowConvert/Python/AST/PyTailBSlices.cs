@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.Python.AST
 		protected PyTailBSlices(
 		    PyBracedSlices bracedSlices,
 		    int __filler)
-		    :base()
+		    :base(0)
 		{
 		    this.BracedSlices = bracedSlices;
 		}
@@ -119,7 +119,6 @@ namespace Snowflake.SnowConvert.Python.AST
 			protected override PyTailBSlices CreateErrorNode(Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom> text) { return new PyTailBSlices(text); }
 			public override PyTailBSlices.Builder CreateBuilder(PyTailBSlices node) { return new PyTailBSlices.Builder(node); }
 		}
-		[ExcludeFromCodeCoverage]
 		private static Zenletia.Common.AST.Factory<PyTailBSlices, PyTailBSlices.Builder> factory = null;
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<PyTailBSlices, PyTailBSlices.Builder> Factory
@@ -140,7 +139,6 @@ namespace Snowflake.SnowConvert.Python.AST
 		    TrackCopy(node, trackerTokenSource);
 		    return node;
 		}
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253396620L;
 		#endregion
 		#region Replacer

@@ -45,11 +45,17 @@ namespace Snowflake.SnowConvert.Python.AST
 		}
 		
 		[ExcludeFromCodeCoverage]
+		internal PyTailDotName(Option<PyPunctuator> backSlash, PyDotName dotName) : this(MemberValidation(dotName) ? backSlash : default, dotName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal PyTailDotName(Option<PyPunctuator> backSlash, PyDotName dotName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dotName) ? backSlash : default, dotName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected PyTailDotName(
 		    Option<PyPunctuator> backSlash,
 		    PyDotName dotName,
 		    int __filler)
-		    :base()
+		    :base(0)
 		{
 		    this.BackSlash = backSlash;
 		    this.DotName = dotName;
@@ -122,7 +128,6 @@ namespace Snowflake.SnowConvert.Python.AST
 			protected override PyTailDotName CreateErrorNode(Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom> text) { return new PyTailDotName(text); }
 			public override PyTailDotName.Builder CreateBuilder(PyTailDotName node) { return new PyTailDotName.Builder(node); }
 		}
-		[ExcludeFromCodeCoverage]
 		private static Zenletia.Common.AST.Factory<PyTailDotName, PyTailDotName.Builder> factory = null;
 		[ExcludeFromCodeCoverage]
 		public static Zenletia.Common.AST.Factory<PyTailDotName, PyTailDotName.Builder> Factory
@@ -144,7 +149,6 @@ namespace Snowflake.SnowConvert.Python.AST
 		    TrackCopy(node, trackerTokenSource);
 		    return node;
 		}
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309936253397640L;
 		#endregion
 		#region Replacer

@@ -40,6 +40,12 @@ namespace Snowflake.SnowConvert.Python.AST
         /// serializer passes 0 and skips member checks.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment) : this(MemberValidation() ? typeComment : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? typeComment : default) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment, int __filler) : base(0)
         {
             this.TypeComment = typeComment;

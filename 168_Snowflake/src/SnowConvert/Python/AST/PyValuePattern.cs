@@ -107,14 +107,14 @@ namespace Snowflake.SnowConvert.Python.AST
         /// recorded against the same tracker source.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public PyValuePattern Copy(Sequence<PyName, PyDot> names = default(Sequence<PyName, PyDot>), Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyValuePattern Copy(Sequence<PyName, PyDot> names = default(Sequence<PyName, PyDot>), Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = PyEmit.Instance.CreateValuePattern(this.Attr.Copy(names, trackerTokenSource));
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             // The replacer may substitute Attr; the result is always a new node.
             return PyEmit.Instance.CreateValuePattern(ctx.Apply(Attr));

@@ -51,6 +51,16 @@ public readonly PyBlock Block;
 
         /// <exclude />
         [ExcludeFromCodeCoverage]
+        internal PyWithPar(Option<PyAsync> async, PyKeyword with, PyPunctuator lpar, Sequence<PyWithItem
+       , PyComma
+   > withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block) : this(MemberValidation(with, lpar, withItem, rpar, colon, block) ? async : default, with, lpar, withItem, comma, rpar, colon, block, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyWithPar(Option<PyAsync> async, PyKeyword with, PyPunctuator lpar, Sequence<PyWithItem
+       , PyComma
+   > withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(with, lpar, withItem, rpar, colon, block) ? async : default, with, lpar, withItem, comma, rpar, colon, block) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyWithPar(Option<PyAsync> async, PyKeyword with, PyPunctuator lpar, Sequence<PyWithItem
        , PyComma
    > withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block, int __filler) : base(0)

@@ -4,10 +4,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 /// <summary>
 /// Node that wraps exactly one star pattern; its name is the wrapped pattern's name, so GetName
 /// throws if StarPattern is null, as it is on error nodes built from text or location only.
@@ -35,7 +33,7 @@ public class PyMaybeSPattern : PyMaybeStarPattern {
         return true;
     }
     [ExcludeFromCodeCoverage]
-    protected PyMaybeSPattern(PyStarPattern starPattern, int __filler) : base(default) {
+    protected PyMaybeSPattern(PyStarPattern starPattern, int __filler) : base(0) {
         this.StarPattern = starPattern;
     }
     [ExcludeFromCodeCoverage]
@@ -166,7 +164,7 @@ public class PyMaybeSPattern : PyMaybeStarPattern {
 public abstract class PyMaybeStarPattern : PyCompound {
     public const string NodeName = "MaybeStarPattern";
     [ExcludeFromCodeCoverage]
-    protected PyMaybeStarPattern(int __filler) : base(default) {
+    protected PyMaybeStarPattern(int __filler) : base(0) {
     }
     [ExcludeFromCodeCoverage]
     protected PyMaybeStarPattern(ref LocationInfo locationInfo, bool isError) : base(ref locationInfo, isError) {
@@ -212,7 +210,7 @@ public class PyAsPatternCaptureTarget : PyCompound {
         return true;
     }
     [ExcludeFromCodeCoverage]
-    protected PyAsPatternCaptureTarget(PyKeyword @as, PyCapturePattern capturePattern, int __filler) : base(default) {
+    protected PyAsPatternCaptureTarget(PyKeyword @as, PyCapturePattern capturePattern, int __filler) : base(0) {
         this.As = @as;
         this.CapturePattern = capturePattern;
     }
@@ -374,7 +372,7 @@ public class PyAttr : PyCompound {
         return true;
     }
     [ExcludeFromCodeCoverage]
-    protected PyAttr(Sequence<PyName,  PyDot> names, int __filler) : base(default) {
+    protected PyAttr(Sequence<PyName,  PyDot> names, int __filler) : base(0) {
         this.Names = names;
     }
     [ExcludeFromCodeCoverage]

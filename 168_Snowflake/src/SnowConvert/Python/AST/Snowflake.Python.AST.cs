@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;

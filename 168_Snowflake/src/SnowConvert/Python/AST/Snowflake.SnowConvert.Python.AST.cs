@@ -773,6 +773,8 @@ namespace Snowflake.SnowConvert.Python.AST
 		/// </summary>
 		public static readonly PyLanguageServices Instance;
 
+		internal static Nil InitToken;
+
 		/// <summary>
 		/// C# runs the static constructor once, before Instance or any other static member of this
 		/// class is first used. Instance is created first, so the constructor finishes before Init

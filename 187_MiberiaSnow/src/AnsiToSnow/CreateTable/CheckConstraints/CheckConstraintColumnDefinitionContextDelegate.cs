@@ -4,9 +4,9 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Constants = Miberia.Snow.Constants.Statics;
 
 namespace Miberia.Snow.AnsiToSnow.CreateTable.CheckConstraints;
+using Constants = Miberia.Snow.Constants.Statics;
 
 [Export(Constants.TSqlToSnowExportKey, typeof(IExtensibleAstDelegate))]
 [Export(Constants.OraToSnowExportKey, typeof(IExtensibleAstDelegate))]

@@ -53,7 +53,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable.CheckConstraints
             // All reasons go into one warning on the constraint, e.g. "user-defined function,
             // non-deterministic function: 'RAND'".
             var combinedLabel = string.Join(", ", reasons);
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.CheckConstraintUnsupportedExpression, message: combinedLabel);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.CheckConstraintUnsupportedExpression, default, combinedLabel);
 
             // Counting is per reason, not per constraint, so a constraint with two recognised
             // reasons adds one to each of two metrics.

@@ -46,7 +46,7 @@ namespace Miberia.Snow.RSToSnow
             if (node.CommentedObjectType.HasValue && node.CommentedObjectType.Value is PgCommentOnObject { ObjectName: ISqlQualifiedName qualifiedName })
             {
                 // An unresolved name gives no symbol, so the statement is left untouched.
-                ISymbolKey key = SymbolKeyFactory.CreateKey(qualifiedName.GetLeftPart().GetName(NameFormat.DisplayName));
+                ISymbolKey key = SymbolKeyFactory.CreateKey(qualifiedName.GetLeftPart().GetName(NameFormat.SimpleQualified));
                 // Materialized views are excluded even though they are matched as view symbols.
                 return context.SymbolResolver.GetSymbol(key) is IViewSymbol symbol and not IMaterializedViewSymbol;
             }
@@ -57,7 +57,7 @@ namespace Miberia.Snow.RSToSnow
         {
             if(node.CommentedObjectType.HasValue && node.CommentedObjectType.Value is PgCommentOnObject pgCommentOn)
             {
-                return ((PgKeyword)pgCommentOn.Keyword).Kind == Keyword.ColumnKw;
+                return ((PgKeyword)pgCommentOn.Keyword).Kind == Miberia.Pg.Sql.Ast.Keyword.Column;
             }
             return false;
         }
@@ -87,7 +87,7 @@ namespace Miberia.Snow.RSToSnow
             }
             // When there is no AS-IS comment, an empty string is emitted so the COMMENT clause
             // always has a value.
-            return Sql.LiteralExpr(Sql.Literal((LiteralValue)(string.Empty)));
+            return Sql.LiteralExpr(Sql.Literal((Miberia.AnsiSql.AST.LiteralValue)(string.Empty)));
         }
     }
 }

@@ -26,7 +26,7 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
     private static readonly PgEmit PgEmitter = PgEmit.Instance;
     private static readonly SqlEmit SqlEmitter = SqlEmit.Instance;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Standard;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     public override bool PreserveInnerComments => false;
 
@@ -226,8 +226,8 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
         var label = Decorations.GetDecorationLabelOfLoop(ctx.Parent, ctx.ItemInstance);
         // The parent's label wins over the end label; a label "outer" with variable "r" gives
         // "outer.r".
-        var loopName = string.IsNullOrEmpty(label) ? node.LoopBody.EndLabelName.Value.GetName() : label;
-        return $"{loopName}.{node.NameList.Names.First.GetName()}";
+        var loopName = string.IsNullOrEmpty(label) ? node.LoopBody.EndLabelName.Value.GetName(NameFormat.SimpleQualified) : label;
+        return $"{loopName}.{node.NameList.Names.First.GetName(NameFormat.SimpleQualified)}";
     }
 }
 
@@ -240,13 +240,13 @@ public class PgQualifiedNameExprInLoopsReplacer : BaseCommentOutEwiReplacer<SqlQ
     /// <summary>
     /// First priority lets label-qualified references be flagged before other rules rewrite them.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.First;
+    public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
     /// <summary>
     /// Matches a qualified name such as "outer.r" only while a loop that registered that name is
     /// being visited.
     /// </summary>
-    protected override bool IsApplicable(SqlQualifiedNameExpr node, PgToSnowContext ctx) => ctx.FullyQualifiedVariableNamesOfForStatements.Contains(node.GetName());
+    protected override bool IsApplicable(SqlQualifiedNameExpr node, PgToSnowContext ctx) => ctx.FullyQualifiedVariableNamesOfForStatements.Contains(node.GetName(NameFormat.SimpleQualified));
 
     protected override IssueName IssueToApply(SqlQualifiedNameExpr node, PgToSnowContext ctx) => IssueName.LabelQualifiedVariableNames;
 }

@@ -21,8 +21,8 @@ public static class CommentsManagerExt
         this T receivingNode,
         Compound searchedNode,
         AstLocatorToken locator,
-        ExtractOptions options = ExtractOptions.ExtractAbove
-            | ExtractOptions.ExtractRight,
+        ExtractOptions options = ExtractOptions.Above
+            | ExtractOptions.Right,
         ICopyTrackerTokenSource copyTracker = null
     )
         where T : class, ICompound

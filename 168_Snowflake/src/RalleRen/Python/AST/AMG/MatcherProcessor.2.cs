@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
@@ -269,7 +269,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     // If the node has it and the pattern specifies it, the value is matched. If
                     // both are absent, the property counts as a match. If one is present and the
                     // other is absent, the match fails.
-                    if(typedNode.BackSlash!=null && BackSlashPropMatcher.Specified)
+                    if(typedNode.BackSlash.HasValue && BackSlashPropMatcher.Specified)
                     {
                         // BackSlash is matched as an atom through MatchAtom rather than
                         // MatchCompound, and .Value unwraps the nullable value that the null check
@@ -282,7 +282,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.BackSlash==null && !BackSlashPropMatcher.Specified)
+                        if(!typedNode.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
                         {
                             // Combining a fresh success keeps result unchanged in meaning while
                             // keeping the same form as the branch where the value is present.
@@ -319,7 +319,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                 if(compound is PyTPSDotName)
                 {
                     var typedNode = (PyTPSDotName)compound;
-                    if(typedNode.BackSlash!=null && BackSlashPropMatcher.Specified)
+                    if(typedNode.BackSlash.HasValue && BackSlashPropMatcher.Specified)
                     {
                         // For each BackSlash answer, every DotName answer is enumerated on that
                         // binding. The total is the product of the two counts per branch.
@@ -335,7 +335,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.BackSlash==null && !BackSlashPropMatcher.Specified)
+                        if(!typedNode.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
                         {
                             // SingleElementSequence wraps the unchanged currBs into a one-item
                             // sequence, so the absent case goes through the same nested loop as
@@ -463,7 +463,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                 {
                     var typedNode = (PyTPSPar)compound;
                     result = new MatchResult(true);
-                    if(typedNode.Arguments!=null && ArgumentsPropMatcher.Specified)
+                    if(typedNode.Arguments.HasValue && ArgumentsPropMatcher.Specified)
                     {
                         var AuxResult0 = ArgumentsPropMatcher.Matcher.MatchCompound(typedNode.Arguments.Value);
                         if(!AuxResult0.Success){
@@ -473,7 +473,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.Arguments==null && !ArgumentsPropMatcher.Specified)
+                        if(!typedNode.Arguments.HasValue && !ArgumentsPropMatcher.Specified)
                         {
                             result = result.Combine(new MatchResult(true));
                         }
@@ -503,7 +503,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                 if(compound is PyTPSPar)
                 {
                     var typedNode = (PyTPSPar)compound;
-                    if(typedNode.Arguments!=null && ArgumentsPropMatcher.Specified)
+                    if(typedNode.Arguments.HasValue && ArgumentsPropMatcher.Specified)
                     {
                         foreach(var bsItemTypedNode in ArgumentsPropMatcher.Matcher.MultiMatchCompound(typedNode.Arguments.Value, currBsAux, ctxt))
                         {
@@ -513,7 +513,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.Arguments==null && !ArgumentsPropMatcher.Specified)
+                        if(!typedNode.Arguments.HasValue && !ArgumentsPropMatcher.Specified)
                         {
                             foreach(var bsItemTypedNode in Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currBsAux))
                             {
@@ -562,7 +562,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                 {
                     var typedNode = (PyDict)compound;
                     result = new MatchResult(true);
-                    if(typedNode.DoubleStarKvpairs!=null && DoubleStarKvpairsPropMatcher.Specified)
+                    if(typedNode.DoubleStarKvpairs.HasValue && DoubleStarKvpairsPropMatcher.Specified)
                     {
                         var AuxResult0 = DoubleStarKvpairsPropMatcher.Matcher.MatchCompound(typedNode.DoubleStarKvpairs.Value);
                         if(!AuxResult0.Success){
@@ -572,7 +572,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.DoubleStarKvpairs==null && !DoubleStarKvpairsPropMatcher.Specified)
+                        if(!typedNode.DoubleStarKvpairs.HasValue && !DoubleStarKvpairsPropMatcher.Specified)
                         {
                             result = result.Combine(new MatchResult(true));
                         }
@@ -601,7 +601,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                 if(compound is PyDict)
                 {
                     var typedNode = (PyDict)compound;
-                    if(typedNode.DoubleStarKvpairs!=null && DoubleStarKvpairsPropMatcher.Specified)
+                    if(typedNode.DoubleStarKvpairs.HasValue && DoubleStarKvpairsPropMatcher.Specified)
                     {
                         foreach(var bsItemTypedNode in DoubleStarKvpairsPropMatcher.Matcher.MultiMatchCompound(typedNode.DoubleStarKvpairs.Value, currBsAux, ctxt))
                         {
@@ -611,7 +611,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.DoubleStarKvpairs==null && !DoubleStarKvpairsPropMatcher.Specified)
+                        if(!typedNode.DoubleStarKvpairs.HasValue && !DoubleStarKvpairsPropMatcher.Specified)
                         {
                             foreach(var bsItemTypedNode in Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currBsAux))
                             {
@@ -802,7 +802,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                             return AuxResult0;
                        }
                        result = result.Combine(AuxResult0);
-                    if(typedNode.Comma!=null && CommaPropMatcher.Specified)
+                    if(typedNode.Comma.HasValue && CommaPropMatcher.Specified)
                     {
                         var AuxResult1 = CommaPropMatcher.Matcher.MatchAtom(typedNode.Comma.Value);
                         if(!AuxResult1.Success){
@@ -812,7 +812,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     }
                     else
                     {
-                        if(typedNode.Comma==null && !CommaPropMatcher.Specified)
+                        if(!typedNode.Comma.HasValue && !CommaPropMatcher.Specified)
                         {
                             result = result.Combine(new MatchResult(true));
                         }
@@ -845,7 +845,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                     foreach(var bsItemTypedNode in DoubleStarKvpairsPropMatcher.MultiMatch(0, typedNode.DoubleStarKvpairs, currBsAux, ctxt) )
                     {
                         currBsAux = bsItemTypedNode;
-                        if(typedNode.Comma!=null && CommaPropMatcher.Specified)
+                        if(typedNode.Comma.HasValue && CommaPropMatcher.Specified)
                         {
                             foreach(var bsItemTypedNode0 in CommaPropMatcher.Matcher.MultiMatchAtom(typedNode.Comma.Value, currBsAux, ctxt))
                             {
@@ -855,7 +855,7 @@ namespace Snowflake.RalleRen.Python.AST.AMG
                         }
                         else
                         {
-                            if(typedNode.Comma==null && !CommaPropMatcher.Specified)
+                            if(!typedNode.Comma.HasValue && !CommaPropMatcher.Specified)
                             {
                                 foreach(var bsItemTypedNode0 in Zenletia.Common.Tools.Matching.MatchResult.SingleElementSequence(currBsAux))
                                 {

@@ -5,9 +5,8 @@ using System.Collections;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using CST = Snowflake.RalleRen.Python.CST;
 
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {

@@ -3,7 +3,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Text;
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
     /// <summary>
     /// Common Base Class for all matcher Processors.

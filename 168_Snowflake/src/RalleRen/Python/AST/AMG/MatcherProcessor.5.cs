@@ -5,9 +5,8 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 
 
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
-    using Snowflake.RalleRen.AST;
 
 public abstract partial class MatcherProcessor : BaseMatcherProcessor 
 {

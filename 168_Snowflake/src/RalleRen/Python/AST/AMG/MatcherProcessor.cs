@@ -6,7 +6,7 @@ using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
   public abstract partial class MatcherProcessor
     : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
@@ -101,9 +101,9 @@ namespace Snowflake.RalleRen.Python.AST.AMG
           // needs a specified option matcher, and an absent one needs an unspecified matcher.
           // Either mismatch fails the match, so a pattern with no BackSlash never matches a node
           // that has one.
-          if (prg_0.BackSlash != null && BackSlashPropMatcher.Specified)
+          if (prg_0.BackSlash.HasValue && BackSlashPropMatcher.Specified)
             rx_0 = BackSlashPropMatcher.Matcher.MatchAtom((Atom)prg_0.BackSlash.Value);
-          else if (prg_0.BackSlash == null && !BackSlashPropMatcher.Specified)
+          else if (!prg_0.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
             rx_0 = new MatchResult(true);
           else rx_0 = MatchResult.Fail;
           // Match returns the first failing property result itself, not MatchResult.Fail. Callers
@@ -137,9 +137,9 @@ namespace Snowflake.RalleRen.Python.AST.AMG
           // This mirrors the BackSlash rule in Match. When both sides lack a BackSlash, the
           // incoming bindings pass through once unchanged. When presence disagrees, the method
           // yields nothing, so callers see zero ways to match.
-          if (prg_0.BackSlash != null && BackSlashPropMatcher.Specified)
+          if (prg_0.BackSlash.HasValue && BackSlashPropMatcher.Specified)
             s = BackSlashPropMatcher.Matcher.MultiMatchAtom((Atom)prg_0.BackSlash.Value, r, ctxt);
-          else if (prg_0.BackSlash == null && !BackSlashPropMatcher.Specified)
+          else if (!prg_0.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
             s = MatchResult.SingleElementSequence(r);
           else yield break;
           // The nested loops form the cross product of alternatives in property order: BackSlash,

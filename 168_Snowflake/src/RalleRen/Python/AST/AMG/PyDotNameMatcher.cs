@@ -1,7 +1,7 @@
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Python.AST.AMG
+namespace Snowflake.SnowConvert.Python.AST.AMG
 {
     public abstract partial class MatcherProcessor
     {

@@ -14,16 +14,16 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyAtomStrings)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyAtomStrings)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyAtomStrings)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomStrings)compound;
                     // Starts from an empty success so Combine can fold in each child's bindings; a
                     // successful result is the combination of all child results.
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // The sequence is matched from index 0, so the child matcher sees the whole
                     // LitStringOptBackSlash list.
-                    propResult2 = LitStringOptBackSlashPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.AMG.PyLitStringOptBackSlash>)castedCompound2.LitStringOptBackSlash);
+                    propResult2 = LitStringOptBackSlashPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyLitStringOptBackSlash>)castedCompound2.LitStringOptBackSlash);
                     // The child's own failing result is returned rather than MatchResult.Fail, so
                     // whatever the child reports travels back to the caller.
                     if (!propResult2.Success)
@@ -48,10 +48,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyAtomStrings)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyAtomStrings)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyAtomStrings)compound;
-                    foreach (var bs2 in LitStringOptBackSlashPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.AMG.PyLitStringOptBackSlash>)castedCompound2.LitStringOptBackSlash, accBs2, ctxt))
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomStrings)compound;
+                    foreach (var bs2 in LitStringOptBackSlashPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyLitStringOptBackSlash>)castedCompound2.LitStringOptBackSlash, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;
@@ -96,10 +96,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyAtomTuple)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyAtomTuple)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyAtomTuple)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomTuple)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = TuplePropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Tuple);
                     if (!propResult2.Success)
@@ -124,9 +124,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyAtomTuple)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyAtomTuple)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyAtomTuple)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyAtomTuple)compound;
                     foreach (var bs2 in TuplePropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Tuple, accBs2, ctxt))
                     {
                         accBs2 = bs2;
@@ -180,10 +180,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyBinaryExpr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyBinaryExpr)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyBinaryExpr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyBinaryExpr)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = LeftExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.LeftExpr);
                     if (!propResult2.Success)
@@ -275,9 +275,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyBinaryExpr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyBinaryExpr)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyBinaryExpr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyBinaryExpr)compound;
                     foreach (var bs2 in LeftExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.LeftExpr, accBs2, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iter242;
@@ -404,10 +404,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyEmbededExpr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyEmbededExpr)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyEmbededExpr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyEmbededExpr)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Comp is passed without a cast, unlike the other children here.
                     propResult2 = CompPropMatcher.MatchCompound(castedCompound2.Comp);
@@ -432,9 +432,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyEmbededExpr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyEmbededExpr)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyEmbededExpr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyEmbededExpr)compound;
                     foreach (var bs2 in CompPropMatcher.MultiMatchCompound(castedCompound2.Comp, accBs2, ctxt))
                     {
                         accBs2 = bs2;
@@ -462,8 +462,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
         /// </summary>
         public class PyExprsMatcher : BaseTypeMatcher
         {
-            private ISeqMatcher<Snowflake.SnowConvert.Python.AST.AMG.PyExpr> ExprsPropMatcher;
-            public PyExprsMatcher(ISeqMatcher<Snowflake.SnowConvert.Python.AST.AMG.PyExpr> ExprsPropMatcher)
+            private ISeqMatcher<Snowflake.SnowConvert.Python.AST.PyExpr> ExprsPropMatcher;
+            public PyExprsMatcher(ISeqMatcher<Snowflake.SnowConvert.Python.AST.PyExpr> ExprsPropMatcher)
             {
                 this.ExprsPropMatcher = ExprsPropMatcher;
             }
@@ -471,13 +471,13 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyExprs)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyExprs)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyExprs)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyExprs)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     // Matching starts at index 0 of Exprs.
-                    propResult2 = ExprsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.AMG.PyExpr>)castedCompound2.Exprs);
+                    propResult2 = ExprsPropMatcher.Match(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyExpr>)castedCompound2.Exprs);
                     if (!propResult2.Success)
                     {
                         return propResult2;
@@ -496,12 +496,12 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyExprs)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyExprs)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyExprs)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyExprs)compound;
                     // Each yielded result is a binding set from the sequence matcher starting at
                     // index 0 with currBs.
-                    foreach (var bs2 in ExprsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.AMG.PyExpr>)castedCompound2.Exprs, accBs2, ctxt))
+                    foreach (var bs2 in ExprsPropMatcher.MultiMatch(0, (Zenletia.Common.AST.ISequence<Snowflake.SnowConvert.Python.AST.PyExpr>)castedCompound2.Exprs, accBs2, ctxt))
                     {
                         accBs2 = bs2;
                         yield return accBs2;
@@ -543,10 +543,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyFExprIf)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyFExprIf)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyFExprIf)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyFExprIf)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
                     if (!propResult2.Success)
@@ -595,9 +595,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyFExprIf)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyFExprIf)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyFExprIf)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyFExprIf)compound;
                     foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
                     {
                         System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> iter243;
@@ -673,10 +673,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyIfFExprElse)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyIfFExprElse)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyIfFExprElse)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyIfFExprElse)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
                     if (!propResult2.Success)
@@ -708,9 +708,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyIfFExprElse)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyIfFExprElse)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyIfFExprElse)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyIfFExprElse)compound;
                     foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
                     {
                         accBs2 = bs2;
@@ -759,10 +759,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyStarBitwiseOr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyStarBitwiseOr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = FExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr);
                     if (!propResult2.Success)
@@ -786,9 +786,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyStarBitwiseOr)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyStarBitwiseOr)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyStarBitwiseOr)compound;
                     foreach (var bs2 in FExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.FExpr, accBs2, ctxt))
                     {
                         accBs2 = bs2;
@@ -825,10 +825,10 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override Zenletia.Common.Tools.Matching.IMatchResult Match(Zenletia.Common.AST.ICompound compound)
             {
                 Zenletia.Common.Tools.Matching.IMatchResult result;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyTypeHint)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyTypeHint)
                 {
                     var propResult2 = default(Zenletia.Common.Tools.Matching.IMatchResult);
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyTypeHint)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyTypeHint)compound;
                     result = new Zenletia.Common.Tools.Matching.MatchResult(true);
                     propResult2 = ExprPropMatcher.MatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr);
                     if (!propResult2.Success)
@@ -852,9 +852,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
             public override System.Collections.Generic.IEnumerable<Zenletia.Common.Tools.Matching.IMatchResult> MultiMatchCompound(Zenletia.Common.AST.ICompound compound, Zenletia.Common.Tools.Matching.IMatchResult currBs, Zenletia.Common.Tools.Matching.IMatchContext ctxt)
             {
                 var accBs2 = currBs;
-                if (compound is Snowflake.SnowConvert.Python.AST.AMG.PyTypeHint)
+                if (compound is Snowflake.SnowConvert.Python.AST.PyTypeHint)
                 {
-                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.AMG.PyTypeHint)compound;
+                    var castedCompound2 = (Snowflake.SnowConvert.Python.AST.PyTypeHint)compound;
                     foreach (var bs2 in ExprPropMatcher.MultiMatchCompound((Zenletia.Common.AST.ICompound)castedCompound2.Expr, accBs2, ctxt))
                     {
                         accBs2 = bs2;

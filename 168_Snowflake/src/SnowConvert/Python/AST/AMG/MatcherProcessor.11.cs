@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 namespace Snowflake.SnowConvert.Python.AST.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
@@ -620,11 +619,11 @@ public class PyLiteralPatternOrStrMatcher : BaseTypeMatcher
 					// built for; an atom matcher never tests a compound value and vice versa.
 					if(typedTarget.Literal.Kind == LiteralPropMatcher.Kind)
 					{
-					if(typedTarget.Literal.Kind == ChoiceKind.Atom)
+					if(typedTarget.Literal.Kind == ChoiceKind.Value1)
 					{
 						partialResult = LiteralPropMatcher.Matcher.MatchAtom(typedTarget.Literal.Value1);
 					}
-					else if(typedTarget.Literal.Kind == ChoiceKind.Compound)
+					else if(typedTarget.Literal.Kind == ChoiceKind.Value2)
 					{
 						partialResult = LiteralPropMatcher.Matcher.MatchCompound(typedTarget.Literal.Value2);
 					}
@@ -657,7 +656,7 @@ public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound,
 				// which is the multi-match form of failure.
 				if(typedTarget.Literal.Kind == LiteralPropMatcher.Kind)
 				{
-				if(typedTarget.Literal.Kind == ChoiceKind.Atom)
+				if(typedTarget.Literal.Kind == ChoiceKind.Value1)
 				{
 				foreach (var cBs1 in LiteralPropMatcher.Matcher.MultiMatchAtom(typedTarget.Literal.Value1, cBs, ctxt))
 				{
@@ -665,7 +664,7 @@ public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound,
 					yield return cBs;
 				}
 				}
-				else if(typedTarget.Literal.Kind == ChoiceKind.Compound)
+				else if(typedTarget.Literal.Kind == ChoiceKind.Value2)
 				{
 				foreach (var cBs2 in LiteralPropMatcher.Matcher.MultiMatchCompound(typedTarget.Literal.Value2, cBs, ctxt))
 				{

@@ -29,8 +29,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					// being present: both present means the sub-matcher is run, and both absent
 					// passes the current binding through unchanged. If only one side is present,
 					// the whole enumeration stops with no results.
-					if (cast_.Decorators != null && DecoratorsPropMatcher.Specified) { iterator_266 = DecoratorsPropMatcher.Matcher.MultiMatchCompound(cast_.Decorators.Value, __prevMbs__, ctxt); }
-					else if (cast_.Decorators == null && !DecoratorsPropMatcher.Specified) { iterator_266 = MatchResult.SingleElementSequence(__prevMbs__); }
+					if (cast_.Decorators.HasValue && DecoratorsPropMatcher.Specified) { iterator_266 = DecoratorsPropMatcher.Matcher.MultiMatchCompound(cast_.Decorators.Value, __prevMbs__, ctxt); }
+					else if (!cast_.Decorators.HasValue && !DecoratorsPropMatcher.Specified) { iterator_266 = MatchResult.SingleElementSequence(__prevMbs__); }
 					else { yield break; }
 
 					foreach (var __mbs__ in iterator_266) {
@@ -43,8 +43,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 							__prevMbs__ = __mbs2__;
 
 							IEnumerable<IMatchResult> iterator_267 ;
-							if (cast_.TailArguments != null && TailArgumentsPropMatcher.Specified) { iterator_267 = TailArgumentsPropMatcher.Matcher.MultiMatchCompound(cast_.TailArguments.Value, __prevMbs__, ctxt); }
-							else if (cast_.TailArguments == null && !TailArgumentsPropMatcher.Specified) { iterator_267 = MatchResult.SingleElementSequence(__prevMbs__); }
+							if (cast_.TailArguments.HasValue && TailArgumentsPropMatcher.Specified) { iterator_267 = TailArgumentsPropMatcher.Matcher.MultiMatchCompound(cast_.TailArguments.Value, __prevMbs__, ctxt); }
+							else if (!cast_.TailArguments.HasValue && !TailArgumentsPropMatcher.Specified) { iterator_267 = MatchResult.SingleElementSequence(__prevMbs__); }
 							else { yield break; }
 
 							foreach (var __mbs3__ in iterator_267) {
@@ -139,8 +139,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 						// A present Async value is matched as an atom, while TypeComment and Else
 						// are matched as compounds. Whether a value is present must agree with
 						// Specified, or the match fails.
-						if (cast_.Async != null && AsyncPropMatcher.Specified) { __cmp__ = AsyncPropMatcher.Matcher.MatchAtom(cast_.Async.Value); }
-						else if (cast_.Async == null && !AsyncPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Async.HasValue && AsyncPropMatcher.Specified) { __cmp__ = AsyncPropMatcher.Matcher.MatchAtom(cast_.Async.Value); }
+						else if (!cast_.Async.HasValue && !AsyncPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						// Stops at the first failure, so later parts are never evaluated and their
@@ -162,8 +162,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.BackSlash != null && BackSlashPropMatcher.Specified) { __cmp__ = BackSlashPropMatcher.Matcher.MatchAtom(cast_.BackSlash.Value); }
-						else if (cast_.BackSlash == null && !BackSlashPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.BackSlash.HasValue && BackSlashPropMatcher.Specified) { __cmp__ = BackSlashPropMatcher.Matcher.MatchAtom(cast_.BackSlash.Value); }
+						else if (!cast_.BackSlash.HasValue && !BackSlashPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -184,8 +184,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 						IMatchResult __cmp__;
 
 
-						if (cast_.TypeComment != null && TypeCommentPropMatcher.Specified) { __cmp__ = TypeCommentPropMatcher.Matcher.MatchCompound(cast_.TypeComment.Value); }
-						else if (cast_.TypeComment == null && !TypeCommentPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.TypeComment.HasValue && TypeCommentPropMatcher.Specified) { __cmp__ = TypeCommentPropMatcher.Matcher.MatchCompound(cast_.TypeComment.Value); }
+						else if (!cast_.TypeComment.HasValue && !TypeCommentPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -205,8 +205,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.Else != null && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -229,8 +229,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					PyFor cast_ = (PyFor)compound;
 
 					IEnumerable<IMatchResult> iterator_268 ;
-					if (cast_.Async != null && AsyncPropMatcher.Specified) { iterator_268 = AsyncPropMatcher.Matcher.MultiMatchAtom(cast_.Async.Value, __prevMbs__, ctxt); }
-					else if (cast_.Async == null && !AsyncPropMatcher.Specified) { iterator_268 = MatchResult.SingleElementSequence(__prevMbs__); }
+					if (cast_.Async.HasValue && AsyncPropMatcher.Specified) { iterator_268 = AsyncPropMatcher.Matcher.MultiMatchAtom(cast_.Async.Value, __prevMbs__, ctxt); }
+					else if (!cast_.Async.HasValue && !AsyncPropMatcher.Specified) { iterator_268 = MatchResult.SingleElementSequence(__prevMbs__); }
 					else { yield break; }
 
 					foreach (var __mbs__ in iterator_268) {
@@ -240,8 +240,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 							__prevMbs__ = __mbs2__;
 
 							IEnumerable<IMatchResult> iterator_269 ;
-							if (cast_.BackSlash != null && BackSlashPropMatcher.Specified) { iterator_269 = BackSlashPropMatcher.Matcher.MultiMatchAtom(cast_.BackSlash.Value, __prevMbs__, ctxt); }
-							else if (cast_.BackSlash == null && !BackSlashPropMatcher.Specified) { iterator_269 = MatchResult.SingleElementSequence(__prevMbs__); }
+							if (cast_.BackSlash.HasValue && BackSlashPropMatcher.Specified) { iterator_269 = BackSlashPropMatcher.Matcher.MultiMatchAtom(cast_.BackSlash.Value, __prevMbs__, ctxt); }
+							else if (!cast_.BackSlash.HasValue && !BackSlashPropMatcher.Specified) { iterator_269 = MatchResult.SingleElementSequence(__prevMbs__); }
 							else { yield break; }
 
 							foreach (var __mbs3__ in iterator_269) {
@@ -251,8 +251,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 									__prevMbs__ = __mbs4__;
 
 									IEnumerable<IMatchResult> iterator_270 ;
-									if (cast_.TypeComment != null && TypeCommentPropMatcher.Specified) { iterator_270 = TypeCommentPropMatcher.Matcher.MultiMatchCompound(cast_.TypeComment.Value, __prevMbs__, ctxt); }
-									else if (cast_.TypeComment == null && !TypeCommentPropMatcher.Specified) { iterator_270 = MatchResult.SingleElementSequence(__prevMbs__); }
+									if (cast_.TypeComment.HasValue && TypeCommentPropMatcher.Specified) { iterator_270 = TypeCommentPropMatcher.Matcher.MultiMatchCompound(cast_.TypeComment.Value, __prevMbs__, ctxt); }
+									else if (!cast_.TypeComment.HasValue && !TypeCommentPropMatcher.Specified) { iterator_270 = MatchResult.SingleElementSequence(__prevMbs__); }
 									else { yield break; }
 
 									foreach (var __mbs5__ in iterator_270) {
@@ -266,8 +266,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 										__prevMbs__ = __mbs6__;
 
 										IEnumerable<IMatchResult> iterator_271 ;
-										if (cast_.Else != null && ElsePropMatcher.Specified) { iterator_271 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
-										else if (cast_.Else == null && !ElsePropMatcher.Specified) { iterator_271 = MatchResult.SingleElementSequence(__prevMbs__); }
+										if (cast_.Else.HasValue && ElsePropMatcher.Specified) { iterator_271 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
+										else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { iterator_271 = MatchResult.SingleElementSequence(__prevMbs__); }
 										else { yield break; }
 
 										foreach (var __mbs7__ in iterator_271) {
@@ -378,8 +378,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 
 						// An else clause is matched only when both the node and the pattern have
 						// one. A missing clause on both sides succeeds and adds no bindings.
-						if (cast_.Else != null && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -408,8 +408,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 						__prevMbs__ = __mbs2__;
 
 						IEnumerable<IMatchResult> iterator_272 ;
-						if (cast_.Else != null && ElsePropMatcher.Specified) { iterator_272 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { iterator_272 = MatchResult.SingleElementSequence(__prevMbs__); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { iterator_272 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { iterator_272 = MatchResult.SingleElementSequence(__prevMbs__); }
 						else { yield break; }
 
 						foreach (var __mbs3__ in iterator_272) {
@@ -556,8 +556,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.Else != null && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -567,8 +567,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.Finally != null && FinallyPropMatcher.Specified) { __cmp__ = FinallyPropMatcher.Matcher.MatchCompound(cast_.Finally.Value); }
-						else if (cast_.Finally == null && !FinallyPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Finally.HasValue && FinallyPropMatcher.Specified) { __cmp__ = FinallyPropMatcher.Matcher.MatchCompound(cast_.Finally.Value); }
+						else if (!cast_.Finally.HasValue && !FinallyPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -595,8 +595,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 						__prevMbs__ = __mbs2__;
 
 						IEnumerable<IMatchResult> iterator_273 ;
-						if (cast_.Else != null && ElsePropMatcher.Specified) { iterator_273 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { iterator_273 = MatchResult.SingleElementSequence(__prevMbs__); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { iterator_273 = ElsePropMatcher.Matcher.MultiMatchCompound(cast_.Else.Value, __prevMbs__, ctxt); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { iterator_273 = MatchResult.SingleElementSequence(__prevMbs__); }
 						else { yield break; }
 
 						foreach (var __mbs3__ in iterator_273) {
@@ -606,8 +606,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 							// The Finally presence check runs after Else has matched, so a try
 							// whose finally clause does not match still enumerates its Body and
 							// Excepts before stopping.
-							if (cast_.Finally != null && FinallyPropMatcher.Specified) { iterator_274 = FinallyPropMatcher.Matcher.MultiMatchCompound(cast_.Finally.Value, __prevMbs__, ctxt); }
-							else if (cast_.Finally == null && !FinallyPropMatcher.Specified) { iterator_274 = MatchResult.SingleElementSequence(__prevMbs__); }
+							if (cast_.Finally.HasValue && FinallyPropMatcher.Specified) { iterator_274 = FinallyPropMatcher.Matcher.MultiMatchCompound(cast_.Finally.Value, __prevMbs__, ctxt); }
+							else if (!cast_.Finally.HasValue && !FinallyPropMatcher.Specified) { iterator_274 = MatchResult.SingleElementSequence(__prevMbs__); }
 							else { yield break; }
 
 							foreach (var __mbs4__ in iterator_274) {
@@ -697,8 +697,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.Else != null && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
-						else if (cast_.Else == null && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Else.HasValue && ElsePropMatcher.Specified) { __cmp__ = ElsePropMatcher.Matcher.MatchCompound(cast_.Else.Value); }
+						else if (!cast_.Else.HasValue && !ElsePropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }
@@ -708,8 +708,8 @@ namespace Snowflake.SnowConvert.Python.AST.AMG {
 					{
 						IMatchResult __cmp__;
 
-						if (cast_.Finally != null && FinallyPropMatcher.Specified) { __cmp__ = FinallyPropMatcher.Matcher.MatchCompound(cast_.Finally.Value); }
-						else if (cast_.Finally == null && !FinallyPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
+						if (cast_.Finally.HasValue && FinallyPropMatcher.Specified) { __cmp__ = FinallyPropMatcher.Matcher.MatchCompound(cast_.Finally.Value); }
+						else if (!cast_.Finally.HasValue && !FinallyPropMatcher.Specified) { __cmp__ = new MatchResult(true); }
 						else { __cmp__ = MatchResult.Fail; }
 
 						if (!__cmp__.Success) { return __cmp__; }

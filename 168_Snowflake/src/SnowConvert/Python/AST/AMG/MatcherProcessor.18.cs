@@ -29,13 +29,13 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 					// An optional property matches only when node and pattern agree on presence:
 					// both present means the inner matcher decides, both absent is a success, and
 					// one without the other fails.
-					if (cast.StarEtc != null && StarEtcPropMatcher.Specified)
+					if (cast.StarEtc.HasValue && StarEtcPropMatcher.Specified)
 					{
 						// The optional child is unwrapped with .Value only on this branch, where
 						// it has been checked for null.
 						partialResult = StarEtcPropMatcher.Matcher.MatchCompound(cast.StarEtc.Value);
 					}
-					else if (cast.StarEtc == null && !StarEtcPropMatcher.Specified)
+					else if (!cast.StarEtc.HasValue && !StarEtcPropMatcher.Specified)
 					{
 						partialResult = new MatchResult(true);
 					}
@@ -68,11 +68,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 						localBs = elem;
 						IEnumerable<IMatchResult> MatcherEnum;
 
-						if (cast.StarEtc != null && StarEtcPropMatcher.Specified)
+						if (cast.StarEtc.HasValue && StarEtcPropMatcher.Specified)
 						{
 							MatcherEnum = StarEtcPropMatcher.Matcher.MultiMatchCompound(cast.StarEtc.Value, localBs, ctxt);
 						}
-						else if (cast.StarEtc == null && !StarEtcPropMatcher.Specified)
+						else if (!cast.StarEtc.HasValue && !StarEtcPropMatcher.Specified)
 						{
 							// Both sides absent: the current bindings pass through as a single
 							// alternative, adding nothing.
@@ -154,11 +154,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 					if (!partialResult.Success) return partialResult;
 					result = result.Combine(partialResult);
 
-					if (cast.TypeComment != null && TypeCommentPropMatcher.Specified)
+					if (cast.TypeComment.HasValue && TypeCommentPropMatcher.Specified)
 					{
 						partialResult = TypeCommentPropMatcher.Matcher.MatchCompound(cast.TypeComment.Value);
 					}
-					else if (cast.TypeComment == null && !TypeCommentPropMatcher.Specified)
+					else if (!cast.TypeComment.HasValue && !TypeCommentPropMatcher.Specified)
 					{
 						partialResult = new MatchResult(true);
 					}
@@ -187,11 +187,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 							localBs = innerElem;
 							IEnumerable<IMatchResult> MatcherEnum;
 
-							if (cast.TypeComment != null && TypeCommentPropMatcher.Specified)
+							if (cast.TypeComment.HasValue && TypeCommentPropMatcher.Specified)
 							{
 								MatcherEnum = TypeCommentPropMatcher.Matcher.MultiMatchCompound(cast.TypeComment.Value, localBs, ctxt);
 							}
-							else if (cast.TypeComment == null && !TypeCommentPropMatcher.Specified)
+							else if (!cast.TypeComment.HasValue && !TypeCommentPropMatcher.Specified)
 							{
 								MatcherEnum = MatchResult.SingleElementSequence(localBs);
 							}
@@ -269,13 +269,13 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 					if (!partialResult.Success) return partialResult;
 					result = result.Combine(partialResult);
 
-					if (cast.BackSlash != null && BackSlashPropMatcher.Specified)
+					if (cast.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 					{
 						// BackSlash is matched as an atom, not a compound, so MatchAtom is used
 						// here and MultiMatchAtom in the multi-match path.
 						partialResult = BackSlashPropMatcher.Matcher.MatchAtom(cast.BackSlash.Value);
 					}
-					else if (cast.BackSlash == null && !BackSlashPropMatcher.Specified)
+					else if (!cast.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 					{
 						partialResult = new MatchResult(true);
 					}
@@ -286,11 +286,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 					if (!partialResult.Success) return partialResult;
 					result = result.Combine(partialResult);
 
-					if (cast.TypeComment != null && TypeCommentPropMatcher.Specified)
+					if (cast.TypeComment.HasValue && TypeCommentPropMatcher.Specified)
 					{
 						partialResult = TypeCommentPropMatcher.Matcher.MatchCompound(cast.TypeComment.Value);
 					}
-					else if (cast.TypeComment == null && !TypeCommentPropMatcher.Specified)
+					else if (!cast.TypeComment.HasValue && !TypeCommentPropMatcher.Specified)
 					{
 						partialResult = new MatchResult(true);
 					}
@@ -322,11 +322,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 							// Alternatives nest Param, then Default, then BackSlash, then
 							// TypeComment; the total is the product of the counts from each level,
 							// e.g. 2 Param ways by 3 Default ways give up to 6 results.
-							if (cast.BackSlash != null && BackSlashPropMatcher.Specified)
+							if (cast.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 							{
 								MatcherEnum = BackSlashPropMatcher.Matcher.MultiMatchAtom(cast.BackSlash.Value, localBs, ctxt);
 							}
-							else if (cast.BackSlash == null && !BackSlashPropMatcher.Specified)
+							else if (!cast.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 							{
 								MatcherEnum = MatchResult.SingleElementSequence(localBs);
 							}
@@ -343,11 +343,11 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 								localBs = element;
 								IEnumerable<IMatchResult> innerMatcherEnum;
 
-								if (cast.TypeComment != null && TypeCommentPropMatcher.Specified)
+								if (cast.TypeComment.HasValue && TypeCommentPropMatcher.Specified)
 								{
 									innerMatcherEnum = TypeCommentPropMatcher.Matcher.MultiMatchCompound(cast.TypeComment.Value, localBs, ctxt);
 								}
-								else if (cast.TypeComment == null && !TypeCommentPropMatcher.Specified)
+								else if (!cast.TypeComment.HasValue && !TypeCommentPropMatcher.Specified)
 								{
 									innerMatcherEnum = MatchResult.SingleElementSequence(localBs);
 								}

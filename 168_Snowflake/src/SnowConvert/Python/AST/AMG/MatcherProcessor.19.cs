@@ -26,7 +26,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				PyStarEtcMaybeDefault pyStarEtcMaybeDefault = (PyStarEtcMaybeDefault)compound;
 				// The result starts as a success and each property result is combined into it. A
 				// node with all properties matching thus returns the union of their bindings.
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// The sequence sub-matcher is started at index 0, so the whole ParamMaybeDefault
 				// list is matched from its first element.
 				IMatchResult matchResult2 = ParamMaybeDefaultPropMatcher.Match(0, pyStarEtcMaybeDefault.ParamMaybeDefault);
@@ -41,7 +41,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				// value with a specified sub-matcher is delegated to it, an absent value with an
 				// unspecified matcher succeeds, and any mismatch (value without a matcher, or a
 				// matcher without a value) fails.
-				matchResult2 = ((pyStarEtcMaybeDefault.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcMaybeDefault.Kwds.Value) : ((pyStarEtcMaybeDefault.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				matchResult2 = ((pyStarEtcMaybeDefault.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcMaybeDefault.Kwds.Value) : ((pyStarEtcMaybeDefault.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -137,7 +137,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyStarEtcNoDefault)
 			{
 				PyStarEtcNoDefault pyStarEtcNoDefault = (PyStarEtcNoDefault)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				IMatchResult matchResult2 = ParamNoDefaultPropMatcher.MatchCompound(pyStarEtcNoDefault.ParamNoDefault);
 				if (!matchResult2.Success)
 				{
@@ -154,7 +154,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				matchResult = matchResult.Combine(matchResult2);
 				// Same optional-property rule as for the other star forms: presence of Kwds and
 				// specification of its matcher must agree.
-				matchResult2 = ((pyStarEtcNoDefault.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcNoDefault.Kwds.Value) : ((pyStarEtcNoDefault.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				matchResult2 = ((pyStarEtcNoDefault.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcNoDefault.Kwds.Value) : ((pyStarEtcNoDefault.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -249,7 +249,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyStarEtcNoDefaultStar)
 			{
 				PyStarEtcNoDefaultStar pyStarEtcNoDefaultStar = (PyStarEtcNoDefaultStar)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				IMatchResult matchResult2 = ParamNoDefStarAnnotationPropMatcher.MatchCompound(pyStarEtcNoDefaultStar.ParamNoDefStarAnnotation);
 				if (!matchResult2.Success)
 				{
@@ -262,7 +262,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					return matchResult2;
 				}
 				matchResult = matchResult.Combine(matchResult2);
-				matchResult2 = ((pyStarEtcNoDefaultStar.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcNoDefaultStar.Kwds.Value) : ((pyStarEtcNoDefaultStar.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				matchResult2 = ((pyStarEtcNoDefaultStar.Kwds.HasValue && KwdsPropMatcher.Specified) ? KwdsPropMatcher.Matcher.MatchCompound(pyStarEtcNoDefaultStar.Kwds.Value) : ((pyStarEtcNoDefaultStar.Kwds.HasValue || KwdsPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -347,10 +347,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyTypeCommentSuffixComma)
 			{
 				PyTypeCommentSuffixComma pyTypeCommentSuffixComma = (PyTypeCommentSuffixComma)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// TypeComment follows the optional rule: the match fails if only one of value and
 				// matcher is present.
-				IMatchResult matchResult2 = ((pyTypeCommentSuffixComma.TypeComment.HasValue && TypeCommentPropMatcher.Specified) ? TypeCommentPropMatcher.Matcher.MatchCompound(pyTypeCommentSuffixComma.TypeComment.Value) : ((pyTypeCommentSuffixComma.TypeComment.HasValue || TypeCommentPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				IMatchResult matchResult2 = ((pyTypeCommentSuffixComma.TypeComment.HasValue && TypeCommentPropMatcher.Specified) ? TypeCommentPropMatcher.Matcher.MatchCompound(pyTypeCommentSuffixComma.TypeComment.Value) : ((pyTypeCommentSuffixComma.TypeComment.HasValue || TypeCommentPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -408,9 +408,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyTypeCommentSuffixSingle)
 			{
 				PyTypeCommentSuffixSingle pyTypeCommentSuffixSingle = (PyTypeCommentSuffixSingle)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// Same optional TypeComment rule as the comma suffix form.
-				IMatchResult matchResult2 = ((pyTypeCommentSuffixSingle.TypeComment.HasValue && TypeCommentPropMatcher.Specified) ? TypeCommentPropMatcher.Matcher.MatchCompound(pyTypeCommentSuffixSingle.TypeComment.Value) : ((pyTypeCommentSuffixSingle.TypeComment.HasValue || TypeCommentPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				IMatchResult matchResult2 = ((pyTypeCommentSuffixSingle.TypeComment.HasValue && TypeCommentPropMatcher.Specified) ? TypeCommentPropMatcher.Matcher.MatchCompound(pyTypeCommentSuffixSingle.TypeComment.Value) : ((pyTypeCommentSuffixSingle.TypeComment.HasValue || TypeCommentPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -468,7 +468,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyAugAssign)
 			{
 				PyAugAssign pyAugAssign = (PyAugAssign)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// AssignOperator is matched as an atom, not a compound node.
 				IMatchResult matchResult2 = AssignOperatorPropMatcher.MatchAtom(pyAugAssign.AssignOperator);
 				if (!matchResult2.Success)
@@ -527,10 +527,10 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyCommaExpr)
 			{
 				PyCommaExpr pyCommaExpr = (PyCommaExpr)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// BackSlash is optional and is tested before Expr, so a presence mismatch fails
 				// without the Expr matcher ever running.
-				IMatchResult matchResult2 = ((pyCommaExpr.BackSlash.HasValue && BackSlashPropMatcher.Specified) ? BackSlashPropMatcher.Matcher.MatchAtom(pyCommaExpr.BackSlash.Value) : ((pyCommaExpr.BackSlash.HasValue || BackSlashPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(val: true)));
+				IMatchResult matchResult2 = ((pyCommaExpr.BackSlash.HasValue && BackSlashPropMatcher.Specified) ? BackSlashPropMatcher.Matcher.MatchAtom(pyCommaExpr.BackSlash.Value) : ((pyCommaExpr.BackSlash.HasValue || BackSlashPropMatcher.Specified) ? MatchResult.Fail : new MatchResult(true)));
 				if (!matchResult2.Success)
 				{
 					return matchResult2;
@@ -600,7 +600,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyAssignAnnotatedRhs)
 			{
 				PyAssignAnnotatedRhs pyAssignAnnotatedRhs = (PyAssignAnnotatedRhs)compound;
-				IMatchResult matchResult = new MatchResult(val: true);
+				IMatchResult matchResult = new MatchResult(true);
 				// The single property is required, and the node matches exactly when the
 				// AnnottatedRhs sub-matcher does.
 				IMatchResult matchResult2 = AnnottatedRhsPropMatcher.MatchCompound(pyAssignAnnotatedRhs.AnnottatedRhs);

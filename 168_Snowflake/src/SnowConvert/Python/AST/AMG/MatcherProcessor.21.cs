@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Naming;
 using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.SnowConvert.Python.AST.AMG {

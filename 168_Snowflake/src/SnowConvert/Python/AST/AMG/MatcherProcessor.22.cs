@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.SnowConvert.Python.AST.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     { 
 		public partial class PyImportFromAsNameMatcher : BaseTypeMatcher
@@ -37,9 +36,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    // it, and an absent value matches only when the pattern leaves it unspecified. A
 		    // pattern that omits BackSlash therefore rejects nodes that have one, rather than
 		    // treating the omission as a wildcard.
-		    if(_.BackSlash != null && BackSlashPropMatcher.Specified)
+		    if(_.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 		      rpart = BackSlashPropMatcher.Matcher.MatchAtom(_.BackSlash.Value);
-		    else if(_.BackSlash == null && !BackSlashPropMatcher.Specified)
+		    else if(!_.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 		      rpart = new MatchResult(true);
 		    else
 		      rpart = MatchResult.Fail;
@@ -57,9 +56,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		      
 		    // The same optional rule applies as for BackSlash. Here the value is a compound, so
 		    // MatchCompound is used instead of MatchAtom.
-		    if(_.AsName != null && AsNamePropMatcher.Specified)
+		    if(_.AsName.HasValue && AsNamePropMatcher.Specified)
 		      rpart = AsNamePropMatcher.Matcher.MatchCompound(_.AsName.Value);
-		    else if(_.AsName == null && !AsNamePropMatcher.Specified)
+		    else if(!_.AsName.HasValue && !AsNamePropMatcher.Specified)
 		      rpart = new MatchResult(true);
 		    else
 		      rpart = MatchResult.Fail;
@@ -100,9 +99,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    // The yield break on a mismatch ends the whole sequence. This gives up no
 		    // alternatives, because the condition depends only on the node and the pattern, never
 		    // on r.
-		    if(_.BackSlash != null && BackSlashPropMatcher.Specified)
+		    if(_.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 		      bsseq1 = BackSlashPropMatcher.Matcher.MultiMatchAtom(_.BackSlash.Value, r, ctxt);
-		    else if(_.BackSlash == null && !BackSlashPropMatcher.Specified)
+		    else if(!_.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 		      bsseq1 = MatchResult.SingleElementSequence(r);
 		    else yield break;
 		    foreach(var r1 in bsseq1)
@@ -124,9 +123,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    
 		    // This check sits inside the outer loops, but its outcome is the same on every pass.
 		    // When it fails, it fails on the first pass, before anything has been yielded.
-		    if(_.AsName != null && AsNamePropMatcher.Specified)
+		    if(_.AsName.HasValue && AsNamePropMatcher.Specified)
 		      bsseq3 = AsNamePropMatcher.Matcher.MultiMatchCompound(_.AsName.Value, r, ctxt);
-		    else if(_.AsName == null && !AsNamePropMatcher.Specified)
+		    else if(!_.AsName.HasValue && !AsNamePropMatcher.Specified)
 		      bsseq3 = MatchResult.SingleElementSequence(r);
 		    else yield break;
 		    foreach(var r3 in bsseq3)
@@ -374,9 +373,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		      
 		    // Comma follows the same optional rule. A pattern with no Comma matches only an
 		    // unparenthesised list that has no trailing comma node.
-		    if(_.Comma != null && CommaPropMatcher.Specified)
+		    if(_.Comma.HasValue && CommaPropMatcher.Specified)
 		      rpart = CommaPropMatcher.Matcher.MatchAtom(_.Comma.Value);
-		    else if(_.Comma == null && !CommaPropMatcher.Specified)
+		    else if(!_.Comma.HasValue && !CommaPropMatcher.Specified)
 		      rpart = new MatchResult(true);
 		    else
 		      rpart = MatchResult.Fail;
@@ -416,9 +415,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    
 		    // This yield break on a mismatch cannot drop results already produced, since the Comma
 		    // check gives the same answer for every ImportFromAsNames candidate.
-		    if(_.Comma != null && CommaPropMatcher.Specified)
+		    if(_.Comma.HasValue && CommaPropMatcher.Specified)
 		      bsseq2 = CommaPropMatcher.Matcher.MultiMatchAtom(_.Comma.Value, r, ctxt);
-		    else if(_.Comma == null && !CommaPropMatcher.Specified)
+		    else if(!_.Comma.HasValue && !CommaPropMatcher.Specified)
 		      bsseq2 = MatchResult.SingleElementSequence(r);
 		    else yield break;
 		    foreach(var r2 in bsseq2)
@@ -681,9 +680,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    // This is a line-continuation backslash between the module name and "import". The
 		    // optional rule applies, so an unspecified pattern only accepts nodes with no
 		    // backslash.
-		    if(_.BackSlash != null && BackSlashPropMatcher.Specified)
+		    if(_.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 		      rpart = BackSlashPropMatcher.Matcher.MatchAtom(_.BackSlash.Value);
-		    else if(_.BackSlash == null && !BackSlashPropMatcher.Specified)
+		    else if(!_.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 		      rpart = new MatchResult(true);
 		    else
 		      rpart = MatchResult.Fail;
@@ -741,9 +740,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		    
 		    // The mismatch exit depends only on the node and the pattern, so it triggers on the
 		    // first pass through the outer loops, before any result is yielded.
-		    if(_.BackSlash != null && BackSlashPropMatcher.Specified)
+		    if(_.BackSlash.HasValue && BackSlashPropMatcher.Specified)
 		      bsseq3 = BackSlashPropMatcher.Matcher.MultiMatchAtom(_.BackSlash.Value, r, ctxt);
-		    else if(_.BackSlash == null && !BackSlashPropMatcher.Specified)
+		    else if(!_.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
 		      bsseq3 = MatchResult.SingleElementSequence(r);
 		    else yield break;
 		    foreach(var r3 in bsseq3)
@@ -922,9 +921,9 @@ namespace Snowflake.SnowConvert.Python.AST.AMG
 		      
 		    // CommaExpr is a compound, unlike the atom-valued optionals in the import matchers, so
 		    // its value goes through MatchCompound.
-		    if(_.CommaExpr != null && CommaExprPropMatcher.Specified)
+		    if(_.CommaExpr.HasValue && CommaExprPropMatcher.Specified)
 		      rpart = CommaExprPropMatcher.Matcher.MatchCompound(_.CommaExpr.Value);
-		    else if(_.CommaExpr == null && !CommaExprPropMatcher.Specified)
+		    else if(!_.CommaExpr.HasValue && !CommaExprPropMatcher.Specified)
 		      rpart = new MatchResult(true);
 		    else
 		      rpart = MatchResult.Fail;

@@ -273,7 +273,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         // branch, so the matcher can tell which alternative was present. Only the
         // None_True_False_Option1 kind holds an atom in Value1, and every other kind holds a node
         // in Value2. If a new kind stores an atom, this test has to change.
-        return Factory.CreatePyLiteralPatternOrStrMatcher(PrepareChoiceTypeMatcher((int)xPKind.Literal.Kind, xPKind.Literal.Kind == PyLiteralPatternOrStr.DNSMKind.None_True_False_Option1 ? PrepareAtomValueMatcher(xPKind.Literal.Value1, ctxt) : PrepareTypeMatcher(xPKind.Literal.Value2, ctxt)));
+        return Factory.CreatePyLiteralPatternOrStrMatcher(PrepareChoiceTypeMatcher((int)xPKind.Literal.Kind, xPKind.Literal.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(xPKind.Literal.Value1, ctxt) : PrepareTypeMatcher(xPKind.Literal.Value2, ctxt)));
     }
     public virtual IMatcher PrepareMappingPatternMatcher(ICompound xP, IPrepareContext ctxt)
     {

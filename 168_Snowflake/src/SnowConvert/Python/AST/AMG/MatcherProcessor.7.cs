@@ -20,11 +20,11 @@ IMatchResult Bs = new MatchResult(true);
 //div=1, min=1 max=1
    IMatchResult NewBs;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.StarTargetsTupleSeq is not null && StarTargetsTupleSeqPropMatcher.Specified)
+   if(comp.StarTargetsTupleSeq.HasValue && StarTargetsTupleSeqPropMatcher.Specified)
    {
        NewBs = StarTargetsTupleSeqPropMatcher.Matcher.MatchCompound(comp.StarTargetsTupleSeq.Value);
    }
-   else if (comp.StarTargetsTupleSeq is null && !StarTargetsTupleSeqPropMatcher.Specified)
+   else if (!comp.StarTargetsTupleSeq.HasValue && !StarTargetsTupleSeqPropMatcher.Specified)
    {
        NewBs = new MatchResult(true);
    }
@@ -57,11 +57,11 @@ if(compound is PyStarAtomPStar comp)
 //div=1, min=1 max=1
    IEnumerable<IMatchResult> NewBsSeq;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.StarTargetsTupleSeq is not null && StarTargetsTupleSeqPropMatcher.Specified)
+   if(comp.StarTargetsTupleSeq.HasValue && StarTargetsTupleSeqPropMatcher.Specified)
    {
        NewBsSeq = StarTargetsTupleSeqPropMatcher.Matcher.MultiMatchCompound(comp.StarTargetsTupleSeq.Value,Bs, ctxt);
    }
-   else if (comp.StarTargetsTupleSeq is null && !StarTargetsTupleSeqPropMatcher.Specified)
+   else if (!comp.StarTargetsTupleSeq.HasValue && !StarTargetsTupleSeqPropMatcher.Specified)
    {
        // Nothing is matched, so the incoming bindings pass through unchanged as the only result.
        NewBsSeq = MatchResult.SingleElementSequence(Bs);
@@ -192,11 +192,11 @@ IMatchResult Bs = new MatchResult(true);
 //div=1, min=1 max=1
    NewBs = default(IMatchResult);
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.Comma is not null && CommaPropMatcher.Specified)
+   if(comp.Comma.HasValue && CommaPropMatcher.Specified)
    {
        NewBs = CommaPropMatcher.Matcher.MatchAtom(comp.Comma.Value);
    }
-   else if (comp.Comma is null && !CommaPropMatcher.Specified)
+   else if (!comp.Comma.HasValue && !CommaPropMatcher.Specified)
    {
        NewBs = new MatchResult(true);
    }
@@ -231,13 +231,13 @@ if(compound is PyStarTargetsTupleSequence comp)
 //div=1, min=1 max=1
    IEnumerable<IMatchResult> NewBsSeq1;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.Comma is not null && CommaPropMatcher.Specified)
+   if(comp.Comma.HasValue && CommaPropMatcher.Specified)
    {
        // The comma matcher extends the bindings of the current star-target branch, not the
        // original currBs. This is why Bs is reassigned before this call.
        NewBsSeq1 = CommaPropMatcher.Matcher.MultiMatchAtom(comp.Comma.Value,Bs, ctxt);
    }
-   else if (comp.Comma is null && !CommaPropMatcher.Specified)
+   else if (!comp.Comma.HasValue && !CommaPropMatcher.Specified)
    {
        NewBsSeq1 = MatchResult.SingleElementSequence(Bs);
    }
@@ -366,11 +366,11 @@ IMatchResult Bs = new MatchResult(true);
 //div=1, min=1 max=1
    NewBs = default(IMatchResult);
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.Comma is not null && CommaPropMatcher.Specified)
+   if(comp.Comma.HasValue && CommaPropMatcher.Specified)
    {
        NewBs = CommaPropMatcher.Matcher.MatchAtom(comp.Comma.Value);
    }
-   else if (comp.Comma is null && !CommaPropMatcher.Specified)
+   else if (!comp.Comma.HasValue && !CommaPropMatcher.Specified)
    {
        NewBs = new MatchResult(true);
    }
@@ -405,11 +405,11 @@ if(compound is PyStarTargetsSeq comp)
 //div=1, min=1 max=1
    IEnumerable<IMatchResult> NewBsSeq1;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.Comma is not null && CommaPropMatcher.Specified)
+   if(comp.Comma.HasValue && CommaPropMatcher.Specified)
    {
        NewBsSeq1 = CommaPropMatcher.Matcher.MultiMatchAtom(comp.Comma.Value,Bs, ctxt);
    }
-   else if (comp.Comma is null && !CommaPropMatcher.Specified)
+   else if (!comp.Comma.HasValue && !CommaPropMatcher.Specified)
    {
        NewBsSeq1 = MatchResult.SingleElementSequence(Bs);
    }
@@ -582,11 +582,11 @@ IMatchResult Bs = new MatchResult(true);
 //div=1, min=1 max=1
    IMatchResult NewBs;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.BackSlash is not null && BackSlashPropMatcher.Specified)
+   if(comp.BackSlash.HasValue && BackSlashPropMatcher.Specified)
    {
        NewBs = BackSlashPropMatcher.Matcher.MatchAtom(comp.BackSlash.Value);
    }
-   else if (comp.BackSlash is null && !BackSlashPropMatcher.Specified)
+   else if (!comp.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
    {
        NewBs = new MatchResult(true);
    }
@@ -623,11 +623,11 @@ if(compound is PyStarTargetWithStarAtom comp)
 //div=1, min=1 max=1
    IEnumerable<IMatchResult> NewBsSeq;
 //sep type=Always minOccur=0 maxOccurs=1 min=0 max=1
-   if(comp.BackSlash is not null && BackSlashPropMatcher.Specified)
+   if(comp.BackSlash.HasValue && BackSlashPropMatcher.Specified)
    {
        NewBsSeq = BackSlashPropMatcher.Matcher.MultiMatchAtom(comp.BackSlash.Value,Bs, ctxt);
    }
-   else if (comp.BackSlash is null && !BackSlashPropMatcher.Specified)
+   else if (!comp.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
    {
        NewBsSeq = MatchResult.SingleElementSequence(Bs);
    }

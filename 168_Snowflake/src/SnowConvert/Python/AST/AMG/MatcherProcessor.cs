@@ -8,7 +8,6 @@ namespace Snowflake.SnowConvert.Python.AST.AMG;
 /// <summary>
 /// This class provides a method to match the <see cref="Snowflake.SnowConvert.Python.AST"/> elements.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     /// <summary>

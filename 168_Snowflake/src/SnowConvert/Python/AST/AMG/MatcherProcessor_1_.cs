@@ -5,8 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using Zenletia.Common.Tools.Visitor;
-using Zenletia.Common.Tools.Drivers.Transformation;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 

@@ -4,40 +4,20 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-using PropertyInfoPair = System.Tuple<Zenletia.Common.AST.DSLProperty, System.Reflection.PropertyInfo>;
 
 namespace Snowflake.SnowConvert.Python.AST.AMG
 {
-  using AtomMatcher = Zenletia.Common.Tools.Matching.AtomMatcher;
   using BaseMatcherProcessor = Zenletia.Common.Tools.Matching.BaseMatcherProcessor;
   using BaseTypeMatcher = Zenletia.Common.Tools.Matching.BaseTypeMatcher;
-  using ConcretePerAtomMatcher = Zenletia.Common.Tools.Matching.ConcretePerAtomMatcher;
   using IMatcher = Zenletia.Common.Tools.Matching.IMatcher;
   using IMatchResult = Zenletia.Common.Tools.Matching.IMatchResult;
   using IMatchContext = Zenletia.Common.Tools.Matching.IMatchContext;
-  using ISeqMatcher = Zenletia.Common.Tools.Matching.ISeqMatcher;
+  using Zenletia.Common.Tools.Matching;
   using MatchResult = Zenletia.Common.Tools.Matching.MatchResult;
-  using MatchResultList = Zenletia.Common.Tools.Matching.MatchResultList;
   using OptionMatcher = Zenletia.Common.Tools.Matching.OptionMatcher;
-  using PerAtomMatcher = Zenletia.Common.Tools.Matching.PerAtomMatcher;
-  using MatchElemFromHeadAndTail = Zenletia.Common.Tools.Matching.MatchElemFromHeadAndTail;
-  using MatchElemAppendToTail = Zenletia.Common.Tools.Matching.MatchElemAppendToTail;
-  using MatchHierarchiesClassifier = Zenletia.Common.Tools.Matching.MatchHierarchiesClassifier;
-  using MultipleMatcher = Zenletia.Common.Tools.Matching.MultipleMatcher;
   using ICompound = Zenletia.Common.AST.ICompound;
-  using ISequence = Zenletia.Common.AST.ISequence;
-  using DSLProperty = Zenletia.Common.AST.DSLProperty;
   using Atom = Zenletia.Common.AST.Atom;
-  using EmptyValue = Zenletia.Common.AST.EmptyValue;
-  using ScalarDSLProperty = Zenletia.Common.AST.ScalarDSLProperty;
-  using SequenceDSLProperty = Zenletia.Common.AST.SequenceDSLProperty;
-  using ScalarDSLPropertyValue = Zenletia.Common.AST.ScalarDSLPropertyValue;
-  using SequenceDSLPropertyValue = Zenletia.Common.AST.SequenceDSLPropertyValue;
-  using MatchMultipliers = Zenletia.Common.Tools.Matching.MatchMultipliers;
-  using MatchElemByMatchOption = Zenletia.Common.Tools.Matching.MatchElemByMatchOption;
-  using MatchNCompoundSeq = Zenletia.Common.Tools.Matching.MatchNCompoundSeq;
 
-  [ExcludeFromCodeCoverage]
   public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
     public class PyMaybeSPatternMatcher : BaseTypeMatcher

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 using System.Collections.Generic;
-using Zenletia.Common.CoreAST;
 using System.Text;
 
 namespace Snowflake.SnowConvert.Python.AST.AMG;
@@ -25,11 +24,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 // backslash needs a specified matcher, and an absent one needs an unspecified
                 // matcher. A present value against an unspecified matcher, or an absent one
                 // against a specified matcher, fails.
-                if (casted.BackSlash1 is not null && BackSlash1PropMatcher.Specified)
+                if (casted.BackSlash1.HasValue && BackSlash1PropMatcher.Specified)
                 {
                     currBs = BackSlash1PropMatcher.Matcher.MatchAtom(casted.BackSlash1.Value);
                 }
-                else if (casted.BackSlash1 is null && !BackSlash1PropMatcher.Specified)
+                else if (!casted.BackSlash1.HasValue && !BackSlash1PropMatcher.Specified)
                 {
                     currBs = new MatchResult(true);
                 }
@@ -54,11 +53,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 result = result.Combine(currBs);
 
-                if (casted.BackSlash2 is not null && BackSlash2PropMatcher.Specified)
+                if (casted.BackSlash2.HasValue && BackSlash2PropMatcher.Specified)
                 {
                     currBs = BackSlash2PropMatcher.Matcher.MatchAtom(casted.BackSlash2.Value);
                 }
-                else if (casted.BackSlash2 is null && !BackSlash2PropMatcher.Specified)
+                else if (!casted.BackSlash2.HasValue && !BackSlash2PropMatcher.Specified)
                 {
                     currBs = new MatchResult(true);
                 }
@@ -101,11 +100,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var result = (IMatchResult)currBs;
                 IEnumerable<IMatchResult> currResults;
 
-                if (casted.BackSlash1 is not null && BackSlash1PropMatcher.Specified)
+                if (casted.BackSlash1.HasValue && BackSlash1PropMatcher.Specified)
                 {
                     currResults = BackSlash1PropMatcher.Matcher.MultiMatchAtom(casted.BackSlash1.Value, result, ctxt);
                 }
-                else if (casted.BackSlash1 is null && !BackSlash1PropMatcher.Specified)
+                else if (!casted.BackSlash1.HasValue && !BackSlash1PropMatcher.Specified)
                 {
                     // An absent slot with an unspecified matcher passes the incoming result
                     // through unchanged as its one alternative.
@@ -129,14 +128,14 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                         // Which case applies depends only on the node and the matcher, never on
                         // the operator alternative, so checking it again for each alternative
                         // gives the same outcome each time.
-                        if (casted.BackSlash2 is not null && BackSlash2PropMatcher.Specified)
+                        if (casted.BackSlash2.HasValue && BackSlash2PropMatcher.Specified)
                         {
                             // currResults is reused here for the second backslash. This does not
                             // disturb the outer loop, which already holds its own enumerator over
                             // the first backslash's results.
                             currResults = BackSlash2PropMatcher.Matcher.MultiMatchAtom(casted.BackSlash2.Value, result, ctxt);
                         }
-                        else if (casted.BackSlash2 is null && !BackSlash2PropMatcher.Specified)
+                        else if (!casted.BackSlash2.HasValue && !BackSlash2PropMatcher.Specified)
                         {
                             currResults = MatchResult.SingleElementSequence(result);
                         }
@@ -394,11 +393,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 result = result.Combine(currBs);
 
-                if (casted.Comma is not null && CommaPropMatcher.Specified)
+                if (casted.Comma.HasValue && CommaPropMatcher.Specified)
                 {
                     currBs = CommaPropMatcher.Matcher.MatchAtom(casted.Comma.Value);
                 }
-                else if (casted.Comma is null && !CommaPropMatcher.Specified)
+                else if (!casted.Comma.HasValue && !CommaPropMatcher.Specified)
                 {
                     currBs = new MatchResult(true);
                 }
@@ -412,11 +411,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                 result = result.Combine(currBs);
 
-                if (casted.BackSlash is not null && BackSlashPropMatcher.Specified)
+                if (casted.BackSlash.HasValue && BackSlashPropMatcher.Specified)
                 {
                     currBs = BackSlashPropMatcher.Matcher.MatchAtom(casted.BackSlash.Value);
                 }
-                else if (casted.BackSlash is null && !BackSlashPropMatcher.Specified)
+                else if (!casted.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
                 {
                     currBs = new MatchResult(true);
                 }
@@ -451,11 +450,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                     IEnumerable<IMatchResult> currResults;
 
-                    if (casted.Comma is not null && CommaPropMatcher.Specified)
+                    if (casted.Comma.HasValue && CommaPropMatcher.Specified)
                     {
                         currResults = CommaPropMatcher.Matcher.MultiMatchAtom(casted.Comma.Value, result, ctxt);
                     }
-                    else if (casted.Comma is null && !CommaPropMatcher.Specified)
+                    else if (!casted.Comma.HasValue && !CommaPropMatcher.Specified)
                     {
                         currResults = MatchResult.SingleElementSequence(result);
                     }
@@ -473,11 +472,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 
                         IEnumerable<IMatchResult> backSlashResults;
 
-                        if (casted.BackSlash is not null && BackSlashPropMatcher.Specified)
+                        if (casted.BackSlash.HasValue && BackSlashPropMatcher.Specified)
                         {
                             backSlashResults = BackSlashPropMatcher.Matcher.MultiMatchAtom(casted.BackSlash.Value, result, ctxt);
                         }
-                        else if (casted.BackSlash is null && !BackSlashPropMatcher.Specified)
+                        else if (!casted.BackSlash.HasValue && !BackSlashPropMatcher.Specified)
                         {
                             backSlashResults = MatchResult.SingleElementSequence(result);
                         }
@@ -729,13 +728,13 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 IMatchResult result = new MatchResult(true);
                 IMatchResult currBs;
 
-                if (casted.StarExprs is not null && StarExprsPropMatcher.Specified)
+                if (casted.StarExprs.HasValue && StarExprsPropMatcher.Specified)
                 {
                     // Here the optional value is a compound node, so it is matched with
                     // MatchCompound rather than MatchAtom.
                     currBs = StarExprsPropMatcher.Matcher.MatchCompound(casted.StarExprs.Value);
                 }
-                else if (casted.StarExprs is null && !StarExprsPropMatcher.Specified)
+                else if (!casted.StarExprs.HasValue && !StarExprsPropMatcher.Specified)
                 {
                     currBs = new MatchResult(true);
                 }
@@ -762,11 +761,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
                 var result = (IMatchResult)currBs;
                 IEnumerable<IMatchResult> currResults;
 
-                if (casted.StarExprs is not null && StarExprsPropMatcher.Specified)
+                if (casted.StarExprs.HasValue && StarExprsPropMatcher.Specified)
                 {
                     currResults = StarExprsPropMatcher.Matcher.MultiMatchCompound(casted.StarExprs.Value, result, ctxt);
                 }
-                else if (casted.StarExprs is null && !StarExprsPropMatcher.Specified)
+                else if (!casted.StarExprs.HasValue && !StarExprsPropMatcher.Specified)
                 {
                     currResults = MatchResult.SingleElementSequence(result);
                 }

@@ -24,7 +24,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
             PrepareTypeMatcher(xTarget.SlashNoDefault, ctxt), 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsNoDefault, ctxt), 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsWithDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
         );
     }
 
@@ -40,7 +40,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.SlashWithDefault, ctxt), 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsWithDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
         );
     }
 
@@ -81,7 +81,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyParamsWithDefaultMatcher
         ( 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsWithDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.StarEtc.HasValue  ? PrepareTypeMatcher(xTarget.StarEtc.Value, ctxt)  : null)
         );
     }
 
@@ -96,7 +96,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.Param, ctxt), 
             PrepareTypeMatcher(xTarget.Default, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
         );
     }
 
@@ -112,8 +112,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.Param, ctxt), 
             PrepareTypeMatcher(xTarget.Default, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
         );
     }
 
@@ -204,7 +204,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyStarEtcMaybeDefaultMatcher
         ( 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamMaybeDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
         );
     }
 
@@ -219,7 +219,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.ParamNoDefault, ctxt), 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsMaybeDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
         );
     }
 
@@ -234,7 +234,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.ParamNoDefStarAnnotation, ctxt), 
             PrepareCompoundSequenceTypeMatcher(xTarget.ParamsMaybeDefault, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.Kwds.HasValue  ? PrepareTypeMatcher(xTarget.Kwds.Value, ctxt)  : null)
         );
     }
 
@@ -247,7 +247,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyTypeCommentSuffixComma)xP;
         return Factory.CreatePyTypeCommentSuffixCommaMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
         );
     }
 
@@ -260,7 +260,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyTypeCommentSuffixSingle)xP;
         return Factory.CreatePyTypeCommentSuffixSingleMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.TypeComment.HasValue  ? PrepareTypeMatcher(xTarget.TypeComment.Value, ctxt)  : null)
         );
     }
 
@@ -285,7 +285,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyCommaExpr)xP;
         return Factory.CreatePyCommaExprMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
             PrepareTypeMatcher(xTarget.Expr, ctxt)
         );
     }
@@ -327,8 +327,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareAtomValueMatcher(xTarget.Name, ctxt), 
             PrepareTypeMatcher(xTarget.TypeHint, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
         );
     }
 
@@ -343,7 +343,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.SingleTarget, ctxt), 
             PrepareTypeMatcher(xTarget.TypeHint, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
         );
     }
 
@@ -358,7 +358,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareTypeMatcher(xTarget.SingleSubscrptAttributeTarget, ctxt), 
             PrepareTypeMatcher(xTarget.TypeHint, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.AssignAnnotatedRhs.HasValue  ? PrepareTypeMatcher(xTarget.AssignAnnotatedRhs.Value, ctxt)  : null)
         );
     }
 
@@ -386,8 +386,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyStarTargetsAssignMatcher
         ( 
             PrepareTypeMatcher(xTarget.StarTargets, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash1.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash1.Value, ctxt)  : null), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash2.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash2.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash1.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash1.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash2.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash2.Value, ctxt)  : null)
         );
     }
 
@@ -399,8 +399,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyAsName)xP;
         return Factory.CreatePyAsNameMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash1.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash1.Value, ctxt)  : null), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash2.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash2.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash1.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash1.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash2.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash2.Value, ctxt)  : null), 
             PrepareAtomValueMatcher(xTarget.Name, ctxt)
         );
     }
@@ -414,7 +414,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyExcept)xP;
         return Factory.CreatePyExceptMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.ExprAsName.HasValue  ? PrepareTypeMatcher(xTarget.ExprAsName.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(true, xTarget.ExprAsName.HasValue  ? PrepareTypeMatcher(xTarget.ExprAsName.Value, ctxt)  : null), 
             PrepareTypeMatcher(xTarget.Body, ctxt)
         );
     }
@@ -429,8 +429,8 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyExceptsMatcher
         ( 
             PrepareCompoundSequenceTypeMatcher(xTarget.Excepts, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Else.HasValue  ? PrepareTypeMatcher(xTarget.Else.Value, ctxt)  : null), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Finally.HasValue  ? PrepareTypeMatcher(xTarget.Finally.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.Else.HasValue  ? PrepareTypeMatcher(xTarget.Else.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(true, xTarget.Finally.HasValue  ? PrepareTypeMatcher(xTarget.Finally.Value, ctxt)  : null)
         );
     }
 
@@ -456,7 +456,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyExprAsNameMatcher
         ( 
             PrepareTypeMatcher(xTarget.Expr, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.AsName.HasValue  ? PrepareTypeMatcher(xTarget.AsName.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.AsName.HasValue  ? PrepareTypeMatcher(xTarget.AsName.Value, ctxt)  : null)
         );
     }
 
@@ -482,7 +482,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyDottedAsNameMatcher
         ( 
             PrepareTypeMatcher(xTarget.DottedName, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.Alias.HasValue  ? PrepareTypeMatcher(xTarget.Alias.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.Alias.HasValue  ? PrepareTypeMatcher(xTarget.Alias.Value, ctxt)  : null)
         );
     }
 
@@ -508,9 +508,9 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         var xTarget  = (PyImportFromAsName)xP;
         return Factory.CreatePyImportFromAsNameMatcher
         ( 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
             PrepareAtomValueMatcher(xTarget.Name, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.AsName.HasValue  ? PrepareTypeMatcher(xTarget.AsName.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.AsName.HasValue  ? PrepareTypeMatcher(xTarget.AsName.Value, ctxt)  : null)
         );
     }
 
@@ -548,7 +548,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyImportFromAsNamesPSeqMatcher
         ( 
             PrepareTypeMatcher(xTarget.ImportFromAsNames, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.Comma.HasValue  ? PrepareAtomValueMatcher(xTarget.Comma.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(false, xTarget.Comma.HasValue  ? PrepareAtomValueMatcher(xTarget.Comma.Value, ctxt)  : null)
         );
     }
 
@@ -588,7 +588,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         ( 
             PrepareCompoundSequenceTypeMatcher(xTarget.DotOrEllipsis, ctxt), 
             PrepareTypeMatcher(xTarget.DottedName, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
+            PrepareOptionTypeMatcher(false, xTarget.BackSlash.HasValue  ? PrepareAtomValueMatcher(xTarget.BackSlash.Value, ctxt)  : null), 
             PrepareTypeMatcher(xTarget.ImportFromTargets, ctxt)
         );
     }
@@ -615,7 +615,7 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreatePyAssertStatMatcher
         ( 
             PrepareTypeMatcher(xTarget.Expr, ctxt), 
-            PrepareOptionTypeMatcher(discardNone: true, xTarget.CommaExpr.HasValue  ? PrepareTypeMatcher(xTarget.CommaExpr.Value, ctxt)  : null)
+            PrepareOptionTypeMatcher(true, xTarget.CommaExpr.HasValue  ? PrepareTypeMatcher(xTarget.CommaExpr.Value, ctxt)  : null)
         );
     }
 

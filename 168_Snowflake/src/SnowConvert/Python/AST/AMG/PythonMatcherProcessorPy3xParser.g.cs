@@ -26,11 +26,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					{
 						bs = b2;
 						IEnumerable<IMatchResult> vseqb2;
-						if (c.Else != null && this.ElsePropMatcher.Specified)
+						if (c.Else.HasValue && this.ElsePropMatcher.Specified)
 						{
 							vseqb2 = this.ElsePropMatcher.Matcher.MultiMatchCompound(c.Else.Value, bs, ctxt);
 						}
-						else if (c.Else == null && !this.ElsePropMatcher.Specified)
+						else if (!c.Else.HasValue && !this.ElsePropMatcher.Specified)
 						{
 							vseqb2 = MatchResult.SingleElementSequence(bs);
 						}
@@ -42,11 +42,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 						{
 							bs = b3;
 							IEnumerable<IMatchResult> vseqb3;
-							if (c.Finally != null && this.FinallyPropMatcher.Specified)
+							if (c.Finally.HasValue && this.FinallyPropMatcher.Specified)
 							{
 								vseqb3 = this.FinallyPropMatcher.Matcher.MultiMatchCompound(c.Finally.Value, bs, ctxt);
 							}
-							else if (c.Finally == null && !this.FinallyPropMatcher.Specified)
+							else if (!c.Finally.HasValue && !this.FinallyPropMatcher.Specified)
 							{
 								vseqb3 = MatchResult.SingleElementSequence(bs);
 							}
@@ -250,11 +250,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			{
 				res = new MatchResult(true);
 				IMatchResult mr;
-				if (c.Async != null && this.AsyncPropMatcher.Specified)
+				if (c.Async.HasValue && this.AsyncPropMatcher.Specified)
 				{
 					mr = this.AsyncPropMatcher.Matcher.MatchAtom(c.Async.Value);
 				}
-				else if (c.Async == null && !this.AsyncPropMatcher.Specified)
+				else if (!c.Async.HasValue && !this.AsyncPropMatcher.Specified)
 				{mr = new MatchResult(true);}
 				else
 				{mr = MatchResult.Fail;}
@@ -269,11 +269,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					return mr;
 				}
 				res = res.Combine(mr);
-				if (c.TypeComment != null && this.TypeCommentPropMatcher.Specified)
+				if (c.TypeComment.HasValue && this.TypeCommentPropMatcher.Specified)
 				{
 					mr = this.TypeCommentPropMatcher.Matcher.MatchCompound(c.TypeComment.Value);
 				}
-				else if (c.TypeComment == null && !this.TypeCommentPropMatcher.Specified)
+				else if (!c.TypeComment.HasValue && !this.TypeCommentPropMatcher.Specified)
 				{mr = new MatchResult(true);}
 				else
 				{mr = MatchResult.Fail;}
@@ -302,11 +302,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyWithComma c)
 			{
 				IEnumerable<IMatchResult> vseqb;
-				if (c.Async != null && this.AsyncPropMatcher.Specified)
+				if (c.Async.HasValue && this.AsyncPropMatcher.Specified)
 				{
 					vseqb = this.AsyncPropMatcher.Matcher.MultiMatchAtom(c.Async.Value, bs, ctxt);
 				}
-				else if (c.Async == null && !this.AsyncPropMatcher.Specified)
+				else if (!c.Async.HasValue && !this.AsyncPropMatcher.Specified)
 				{vseqb = MatchResult.SingleElementSequence(bs);}
 				else
 				{yield break;}
@@ -317,11 +317,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					{
 						bs = b2;
 						IEnumerable<IMatchResult> vseqb2;
-						if (c.TypeComment != null && this.TypeCommentPropMatcher.Specified)
+						if (c.TypeComment.HasValue && this.TypeCommentPropMatcher.Specified)
 						{
 							vseqb2 = this.TypeCommentPropMatcher.Matcher.MultiMatchCompound(c.TypeComment.Value, bs, ctxt);
 						}
-						else if (c.TypeComment == null && !this.TypeCommentPropMatcher.Specified)
+						else if (!c.TypeComment.HasValue && !this.TypeCommentPropMatcher.Specified)
 						{
 							vseqb2 = MatchResult.SingleElementSequence(bs);
 						}
@@ -396,11 +396,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					return mr;
 				}
 				res = res.Combine(mr);
-				if (c.StarTarget != null && this.StarTargetPropMatcher.Specified)
+				if (c.StarTarget.HasValue && this.StarTargetPropMatcher.Specified)
 				{
 					mr = this.StarTargetPropMatcher.Matcher.MatchCompound(c.StarTarget.Value);
 				}
-				else if (c.StarTarget == null && !this.StarTargetPropMatcher.Specified)
+				else if (!c.StarTarget.HasValue && !this.StarTargetPropMatcher.Specified)
 				{mr = new MatchResult(true);}
 				else
 				{mr = MatchResult.Fail;}
@@ -426,11 +426,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 				{
 					bs = b;
 					IEnumerable<IMatchResult> vseqb2;
-					if (c.StarTarget != null && this.StarTargetPropMatcher.Specified)
+					if (c.StarTarget.HasValue && this.StarTargetPropMatcher.Specified)
 					{
 						vseqb2 = this.StarTargetPropMatcher.Matcher.MultiMatchCompound(c.StarTarget.Value, bs, ctxt);
 					}
-					else if (c.StarTarget == null && !this.StarTargetPropMatcher.Specified)
+					else if (!c.StarTarget.HasValue && !this.StarTargetPropMatcher.Specified)
 					{
 						vseqb2 = MatchResult.SingleElementSequence(bs);
 					}
@@ -491,11 +491,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			{
 				res = new MatchResult(true);
 				IMatchResult mr;
-				if (c.Async != null && this.AsyncPropMatcher.Specified)
+				if (c.Async.HasValue && this.AsyncPropMatcher.Specified)
 				{
 					mr = this.AsyncPropMatcher.Matcher.MatchAtom(c.Async.Value);
 				}
-				else if (c.Async == null && !this.AsyncPropMatcher.Specified)
+				else if (!c.Async.HasValue && !this.AsyncPropMatcher.Specified)
 				{mr = new MatchResult(true);}
 				else
 				{mr = MatchResult.Fail;}
@@ -510,11 +510,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					return mr;
 				}
 				res = res.Combine(mr);
-				if (c.Comma != null && this.CommaPropMatcher.Specified)
+				if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
 				{
 					mr = this.CommaPropMatcher.Matcher.MatchAtom(c.Comma.Value);
 				}
-				else if (c.Comma == null && !this.CommaPropMatcher.Specified)
+				else if (!c.Comma.HasValue && !this.CommaPropMatcher.Specified)
 				{mr = new MatchResult(true);}
 				else
 				{mr = MatchResult.Fail;}
@@ -543,11 +543,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 			if (compound is PyWithPar c)
 			{
 				IEnumerable<IMatchResult> vseqb;
-				if (c.Async != null && this.AsyncPropMatcher.Specified)
+				if (c.Async.HasValue && this.AsyncPropMatcher.Specified)
 				{
 					vseqb = this.AsyncPropMatcher.Matcher.MultiMatchAtom(c.Async.Value, bs, ctxt);
 				}
-				else if (c.Async == null && !this.AsyncPropMatcher.Specified)
+				else if (!c.Async.HasValue && !this.AsyncPropMatcher.Specified)
 				{vseqb = MatchResult.SingleElementSequence(bs);}
 				else
 				{yield break;}
@@ -558,11 +558,11 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
 					{
 						bs = b2;
 						IEnumerable<IMatchResult> vseqb2;
-						if (c.Comma != null && this.CommaPropMatcher.Specified)
+						if (c.Comma.HasValue && this.CommaPropMatcher.Specified)
 						{
 							vseqb2 = this.CommaPropMatcher.Matcher.MultiMatchAtom(c.Comma.Value, bs, ctxt);
 						}
-						else if (c.Comma == null && !this.CommaPropMatcher.Specified)
+						else if (!c.Comma.HasValue && !this.CommaPropMatcher.Specified)
 						{
 							vseqb2 = MatchResult.SingleElementSequence(bs);
 						}

@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Snowflake.SnowConvert.Python.AST;
 using Template = Zenletia.Common.Tools.PrettyPrinter.Template;
-using Token = Zenletia.Common.AST.Token;
 using PrettyPrinters = Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter;
 
 namespace Snowflake.SnowConvert.Python.Tools.PrettyPrinter;

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Validation;
-using Zenletia.Common.DiagnosticInfo;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Tools;

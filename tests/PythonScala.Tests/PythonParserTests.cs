@@ -1,0 +1,67 @@
+// Tests of the Python parser (001 PythonParser over 168's Python AST) as the program runs it: 169's Jupyter
+// parser and the SMA loaders create new PythonParser(parserParams) and call Parse(name, buffer, token).
+using System.Text.RegularExpressions;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.PrettyPrinter;
+using Zenletia.Parsers.Coco.Buffers;
+
+namespace PythonScala.Tests;
+
+public class PythonParserTests
+{
+    private static PySource Parse(string code)
+    {
+        var parser = new PythonParser(null);
+        var source = parser.Parse("script.py", new StringBuffer(code), CancellationToken.None);
+        Assert.NotNull(source);
+        return source;
+    }
+
+    private static string Print(IAst node) => ((PrettyPrinter)node.Services.PrettyPrinter).Print(node);
+
+    private static string Squash(string text) => Regex.Replace(text, @"\s+", string.Empty);
+
+    [Fact]
+    public void ImportsDecoratedFunctionClassAndSparkChainBuildTheProgramAndWriteBack()
+    {
+        const string code = "import os\nfrom pyspark.sql import functions as F\n\n@udf\ndef add(a, b=1):\n    return a + b\n\n"
+            + "class Job(Base):\n    name = 'etl'\n\ndf.select('a', F.col('b')).filter(df.a > 1)\n";
+        var source = Parse(code);
+
+        Assert.Empty(source.Errors);
+        var program = Assert.IsType<PyProgram>(source.Root);
+        Assert.Equal(5, program.Stats.Count);
+        Assert.IsType<PyImportName>(Assert.IsType<PySimpleStat>(program.Stats[0]).Children().First());
+        Assert.IsType<PyImportFromDotName>(Assert.IsType<PySimpleStat>(program.Stats[1]).Children().First());
+
+        var function = Assert.IsType<PyFuncDef>(program.Stats[2]);
+        Assert.Equal("add", function.Name.Text);
+        var decorator = Assert.Single(function.Decorators.Value.Decorator);
+        Assert.Equal("@udf", Squash(Print(decorator)));
+        Assert.IsType<PyReturn>(function.Block.Children().OfType<PySimpleStat>().Single().Children().First());
+
+        var type = Assert.IsType<PyClassDef>(program.Stats[3]);
+        Assert.Equal("Job", type.Name.Text);
+
+        var chain = Assert.IsType<PySimpleStat>(program.Stats[4]).Descendants().OfType<PyPrimaryAtomElem>().First();
+        Assert.Equal(new[] { "select", "filter" }, chain.Tail.OfType<PyTailFuncCall>().Select(t => t.Descendants().OfType<PyName>().First().Text));
+
+        // The printer writes the tokens back in order (the framework printer lays out no Python lines, so the
+        // text is compared without its white space).
+        Assert.Equal(Squash(code), Squash(Print(source.Root)));
+    }
+
+    [Fact]
+    public void WrongTextIsReportedAtTheFailedTokenAndKeptInTheTree()
+    {
+        const string code = "def broken(:\n    pass\nx = 1\n";
+        var source = Parse(code);
+
+        var error = Assert.Single(source.Errors);
+        Assert.Contains("FAILED TOKEN: ':' at line 1, column 12", error.ToString());
+        Assert.True(source.Root.IsError);
+        Assert.Equal(Squash(code), Squash(Print(source.Root)));
+    }
+}
